@@ -1,0 +1,308 @@
+using System;
+
+internal static class BinarySearchExpression
+{
+
+    /// <summary>
+    /// Rewrites the indexer that follows an item's name at index and returns the element type it
+    /// yields, or null when nothing is resolved. On success, text after the name is appended to
+    /// typeText, index moves past the closing bracket, and indexerKind records which branch
+    /// applied.
+    /// </summary>
+    internal static TypeInfoItem ResolveIndexedType(TypeInfoItem item, ref string text, ref string typeText, ref int index, out IndexerKind indexerKind)
+    {
+        indexerKind = IndexerKind.None;
+
+        if (item.IsVB6Word)
+            {
+                    if (index < text.Length && StringHelper.CharAt(text, index) == '[')
+                    {
+                        int cStart = text.IndexOf('[', index);
+
+                        // An empty pair of brackets is a type declaration rather than an index, so
+                        // it is left unchanged.
+                        if (StringHelper.CharAt(text, cStart + 1) != ']') // an empty array - leave as is
+                        {
+                            int squareCloseIndex;
+                            int rCloseIndex = BracketMatcher.FindClosingBracket(text, cStart, BracketType.Square, item.DimensionCount, out squareCloseIndex);
+                            if (rCloseIndex > -1)
+                            {
+                                ArrayTranslator.ConvertArrayBrackets(ref text, cStart, ref rCloseIndex);
+
+                                // index is set from the end position as updated by
+                                // ConvertArrayBrackets, because that call can change the length of
+                                // text.
+                                index = rCloseIndex + 1;
+
+                                // The element trait type is returned only when the bracket count
+                                // found equals the declared dimension count; a partial index
+                                // leaves index advanced but returns null.
+                                if (squareCloseIndex == item.DimensionCount)
+                                {
+                                    typeText += text.Substring(cStart, (1 + rCloseIndex) - cStart);
+
+                                    if (item.ArrayTraitType != null)
+                                    {
+                                        indexerKind = IndexerKind.ArrayTypeTraits;
+                                        return item.ArrayTraitType;
+                                    }
+                                    else
+                                        return null;
+                                }
+                            }
+                        }
+                    }
+                }
+                else if (item.HasGenericTrait)
+                {
+                    // An item with a generic trait but no resolved trait type cannot produce an
+                    // element type, so the search stops here.
+                    if (item.GenericTraitType == null)
+                        return null;
+
+                    if (index < text.Length && StringHelper.CharAt(text, index) == '[')
+                    {
+                        int cStart = text.IndexOf('[', index); // can be [,], [,,], [,,,], etc.
+
+                        int sIndex = BracketMatcher.FindMatchingBracket(text, cStart, BracketType.Square);
+
+                        if (sIndex > -1)
+                        {
+                            // For generic and declared types the appended slice starts at index,
+                            // not at the bracket, so any text between them is kept in typeText.
+                            typeText += text.Substring(index, (1 + sIndex) - index);
+                           
+                            index = sIndex + 1;
+
+                            indexerKind = IndexerKind.GenericTypeWithIndexer;
+                            return item.GenericTraitType;
+                        }
+                    }
+                }
+                else if (item.DeclaredType != null)
+                {
+                    if (index < text.Length && StringHelper.CharAt(text, index) == '[')
+                    {
+                        int cStart = text.IndexOf('[', index); // can be [,], [,,], [,,,], etc.
+
+                        if (StringHelper.CharAt(text, cStart + 1) != ']') // an empty array - leave as is
+                        {
+                            int sIndex = BracketMatcher.FindMatchingBracket(text, cStart, BracketType.Square);
+
+                            if (sIndex > -1)
+                            {
+                                typeText += text.Substring(index, (1 + sIndex) - index);
+                              
+                                index = sIndex + 1;
+
+                                indexerKind = IndexerKind.NonGenericTypeWithIndexer;
+                                return item.DeclaredType; // type synth has done its work the list returned is the actual type
+                            }
+                        }
+                    }
+                }
+        
+        return null;
+    }
+
+
+    /// <summary>
+    /// Converts the value on the other side of a comparison or assignment next to the operand so it
+    /// suits typeName. operandStart and operandEnd are kept pointing at the operand while the line
+    /// is rewritten.
+    /// </summary>
+    internal static void ConvertComparisonOperands(ref string line, OperandInfo operand, string typeName, ref int operandStart, ref int operandEnd)
+    {
+        // An operand that follows a closing parenthesis is left alone, since that parenthesis is
+        // likely a cast or a call.
+        if (operandStart > 0 && StringHelper.PrecedingChar(line, operandStart - 1) == ')')
+            return;
+
+        char cThis = StringHelper.CharAt(line, operandEnd);
+
+        if (operandEnd < line.Length)
+        {
+            string right = line.Substring(operandEnd).TrimStart();
+
+            string valOper = "";
+            if (cThis == '=')
+            {
+                int iIndex = line.IndexOf('=', operandEnd);
+                int sIndex = iIndex + 1;
+                char sStr = StringHelper.CharAt(line, sIndex);
+                if (sStr == '=')
+                {
+                    // verbatim X == Y should not be converted to X.Equals(Y) since X may be null
+                    valOper = "==";
+                }
+                else
+                    valOper = "="; 
+            }
+            else if (cThis == '!' && TextSearch.StartsWithText(right, "!="))
+                valOper = "!=";
+            else if (cThis == '<')
+            {
+                int iIndex = line.IndexOf('<', operandEnd);
+                int sIndex = iIndex + 1;
+                char sStr = StringHelper.CharAt(line, sIndex);
+                if (sStr == '=')
+                    valOper = "<=";
+                else if (sStr == '>')
+                    valOper = "<>";
+                else if (sStr != '<')
+                    valOper = "<";
+            }
+            else if (cThis == '>')
+            {
+                int iIndex = line.IndexOf('>', operandEnd);
+                int sIndex = iIndex + 1;
+                char sStr = StringHelper.CharAt(line, sIndex);
+                if (sStr == '=')
+                    valOper = ">=";
+                else if (sStr != '>')
+                    valOper = ">";
+            }
+            else if (operand.IsString && cThis == '+' && TextSearch.StartsWithText(right, "+="))
+                valOper = "+="; // String ONLY
+            else if (!operand.ExcludeCompoundAssignment && operand.NumericType != NumericKind.None)
+            {
+                if (cThis == '+' && TextSearch.StartsWithText(right, "+="))
+                    valOper = "+=";
+                else if (cThis == '-' && TextSearch.StartsWithText(right, "-="))
+                    valOper = "-=";
+                else if (cThis == '*' && TextSearch.StartsWithText(right, "*="))
+                    valOper = "*=";
+                else if (cThis == '/' && TextSearch.StartsWithText(right, "/="))
+                    valOper = "/=";
+            }
+
+            if (valOper.Length > 0)
+            {
+                int operIndex = TextSearch.IndexOfText(line, valOper, operandEnd);
+                int operEndIndex = operIndex + valOper.Length;
+
+                string valRight = ExpressionParser.GetRightOperand(line, operEndIndex - 1, OperandOptions.None).Trim();
+
+                // An empty brace pair after a '[' earlier in the line is taken to be an array
+                // initialiser, not a value to convert.
+                if (valRight == "{}" && line.LastIndexOf('[', operIndex) > -1)
+                    return; // don't pick up array init statements - i.e. no: int[,] arr = {{1, 2}, {3, 4}};
+
+                int valRightLen = valRight.Length;
+                if (valRightLen == 0)
+                    return;
+
+                int valRightIndex = TextSearch.IndexOfText(line, valRight, operEndIndex);
+
+                int valPartMoverIndex;
+                // A right side ending in ')' followed by '=>' is a cast that maps to an element,
+                // so the whole remainder of the line becomes the value instead.
+                if (TextSearch.EndsWithChar(valRight, ')') && valOper == "=")
+                {
+                    valPartMoverIndex = valRightIndex + valRight.Length;
+                    if (valPartMoverIndex < line.Length && StringHelper.CharAt(line, valPartMoverIndex) == '=' && TextSearch.StartsWithText(line.Substring(valPartMoverIndex).TrimStart(), "=>"))
+                    { // e.g. (byte) 'N' => 2, // (byte) is a cast and the '=>' is a map to element indicator - e.g. assign default enum value
+                        valRight = line.Substring(operEndIndex).TrimStart();
+                        valRightLen = valRight.Length;
+                    }
+                }
+
+                // Only comparisons are passed as equality context to TryConvertValue; assignments
+                // and compound assignments are not.
+                bool isEquals = valOper == "==" || valOper == "!=" || valOper == "<>" || valOper == "<=" || valOper == ">=" || valOper == "<" || valOper == ">";
+
+                if (operand.TryConvertValue(ref valRight, typeName, isEquals))
+                {
+                    StringHelper.ReplaceAt(ref line, valRightIndex, valRightLen, valRight);
+                    
+                    if (TextSearch.StartsWithText(valRight, "default("))
+                    {
+                        right = line.Substring(operandEnd).TrimStart();
+
+                        if (TextSearch.StartsWithText(right, "== default("))
+                        {
+                            int parenIndex = line.IndexOf('(', operandEnd); // the index of the most left paren following the operand
+                            int lastParenIndex = BracketMatcher.FindMatchingBracket(line, parenIndex, BracketType.Round); // find the matching last paren of this paren
+                            if (lastParenIndex > -1)
+                            {
+                                // The span runs from the operand's end through the closing
+                                // parenthesis of default(...), so the whole comparison, including
+                                // a negative default value inside it, becomes a single Equals
+                                // call.
+                                StringHelper.ReplaceAt(ref line, operandEnd, 1 + lastParenIndex - operandEnd, ".Equals(" + valRight + ")"); // to accommodate negative number default values
+                            }
+                        }
+                        else if(TextSearch.StartsWithText(right, "!= default("))
+                        {
+                            int parenIndex = line.IndexOf('(', operandEnd); // the index of the most left paren following the operand
+                            int lastParenIndex = BracketMatcher.FindMatchingBracket(line, parenIndex, BracketType.Round); // find the matching last paren of this paren
+                            if (lastParenIndex > -1)
+                            {
+                                StringHelper.ReplaceAt(ref line, operandEnd, 1 + lastParenIndex - operandEnd, ".Equals(" + valRight + ")"); // to accommodate negative number default values
+
+                                // Inserting " ! " adds three characters, but the operand indexes
+                                // are shifted by only two.
+                                line = line.Insert(operandStart, " ! ");
+                                operandStart = operandStart + 2;
+                                operandEnd = operandEnd + 2;
+                            }
+                        }
+                    }
+                }
+            }
+        }
+
+        if (operandStart > 0)
+        {
+            if (operandEnd < line.Length && cThis == '.')
+                return; // lhs operands create invalid bindable statements for conversion
+
+            string left = line.Substring(0, operandStart).TrimEnd();
+            if (left.Length > 0)
+            {
+                string valOper = "";
+                if (TextSearch.EndsWithText(left, "=="))
+                    valOper = "==";
+                else if (TextSearch.EndsWithText(left, "<="))
+                    valOper = "<=";
+                else if (TextSearch.EndsWithChar(left, '<'))
+                    valOper = "<";
+                else if (TextSearch.EndsWithText(left, ">="))
+                    valOper = ">=";
+                else if (TextSearch.EndsWithText(left, "<>"))
+                    valOper = "<>";
+                else if (TextSearch.EndsWithChar(left, '>'))
+                {
+                    // A trailing '>' counts as a comparison only when it has no matching '<',
+                    // which rules out the end of a generic argument list.
+                    if (BracketMatcher.FindMatchingOpenBracket(line, line.LastIndexOf('>', operandStart - 1)) == -1)
+                        valOper = ">";
+                }
+                else if (TextSearch.EndsWithText(left, "!="))
+                    valOper = "!=";
+
+                if (valOper.Length > 0)
+                {
+                    int operIndex = TextSearch.LastIndexOfText(line, valOper, operandStart - 1);
+
+                    string valLeft = ExpressionParser.GetLeftOperand(line, operIndex, OperandOptions.None).Trim();
+                    int valLeftLen = valLeft.Length;
+                    if (valLeftLen == 0)
+                        return;
+
+                    int valLeftIndex = TextSearch.LastIndexOfText(line, valLeft, operIndex);
+
+                    if (operand.TryConvertValue(ref valLeft, typeName, true))
+                    {
+                        StringHelper.ReplaceAt(ref line, valLeftIndex, valLeftLen, valLeft);
+
+                        // The operand indexes shift by the change in length of the converted left
+                        // value, since that value lies before the operand.
+                        operandStart = operandStart + (valLeft.Length - valLeftLen);
+                        operandEnd = operandEnd + (valLeft.Length - valLeftLen);
+                    }
+                }
+            }
+        }
+    }
+}

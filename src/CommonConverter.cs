@@ -1,0 +1,528 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+#pragma warning disable 109
+#pragma warning disable 1591
+
+    internal static class CommonConverter
+    {
+        internal const string VB_COMMENT = "'";
+        internal const string CS_COMMENT = "//";
+
+        /// <summary>
+        /// Converts a comma-separated VB parameter list into C# parameter text, for example "ByVal
+        /// x As Integer, Optional y As String = """ to "int x, string y = \"\"". Empty input
+        /// returns "" with both out flags false.
+        /// </summary>
+        internal static string ConvertVbParameters(string vbParameters, out bool hasOptionalParameters, out bool hasByRefParameters, bool registerParameters, bool inInterfaceImplementation, bool isBaseMethodCall, List<string> vbCodeLines, int beginMethodDeclarationIndex)
+        {
+            hasOptionalParameters = false;
+            hasByRefParameters = false;
+            if (vbParameters.Length == 0)
+            {
+                return "";
+            }
+
+            string csParameters = "";
+            string csParameter, parameterName, csType, typeSuffix, parameterModifier, arraySpecifier;
+            bool addComma = false;
+            bool isOptional;
+            bool hasAttribute = false;
+            string attribute = "";
+            bool isParamArray;
+            string[] parameterList = CodeStringHelper.Split(vbParameters, ',', false);
+            // Any "Optional ByRef" anywhere in the list sets this flag for the whole list, and
+            // that suppresses C# default values on every parameter, not only the ByRef one.
+            hasByRefParameters = CodeStringHelper.IndexOf(vbParameters, "Optional ByRef", 0, false, false, false) > -1;
+            bool usesDynamic = false;
+            for (int i = 0; i < parameterList.Length; i++)
+            {
+                parameterList[i] = parameterList[i].Trim();
+                if (StringEdgeHelper.StartsWithChar(parameterList[i].TrimStart(), '<'))
+                {
+                    hasAttribute = true;
+                    // The attribute is stripped from the parameter text before it is
+                    // deconstructed, so the parser never sees it. Attributes the type helper marks
+                    // as discarded are dropped from the output.
+                    AttributeHelper.RemoveLeadingAttribute(ref parameterList[i], out attribute);
+                    if (VbTypeHelper.IsDiscardedParameterAttribute(attribute))
+                    {
+                        hasAttribute = false;
+                    }
+                }
+                else
+                {
+                    // attribute is reset here because it carries across loop iterations, and it is
+                    // also passed to DeconstructVbParameter.
+                    hasAttribute = false;
+                    attribute = "";
+                }
+
+                bool nameHasTrailingCharacter;
+                string defaultValue;
+                ParameterParser.DeconstructVbParameter(parameterList[i], isBaseMethodCall, out parameterModifier, out parameterName, out csType, out arraySpecifier, out isOptional, out isParamArray, out typeSuffix, out nameHasTrailingCharacter, attribute, out defaultValue);
+
+                string csDefaultValue = "";
+                if (isOptional)
+                {
+                    hasOptionalParameters = true;
+                    if (!ConverterOptions.ConvertOptionalParametersToOverloads && !hasByRefParameters)
+                    {
+                        int equalsIndex = parameterList[i].IndexOf('=');
+                        if (equalsIndex > -1)
+                        {
+                            // The default is taken from the first '=' in the raw parameter text.
+                            // It is converted to the C# type only for non-array parameters.
+                            csDefaultValue = parameterList[i].Substring(equalsIndex + 1).TrimStart();
+
+                            if (arraySpecifier.Length == 0)
+                            {
+                                CsTypeInfo typeInfo = new CsTypeInfo(csType, typeSuffix, arraySpecifier);
+                                typeInfo.ConvertValueExpression(ref csDefaultValue, "", false);
+                            }
+
+                            ConversionFunctionConverter.ConvertStringLiteral(ref csDefaultValue, ConverterOptions.NewLineConversion == "NewLine");
+                            // An empty VB string default on an Object parameter becomes null.
+                            if (csDefaultValue == "\"\"" && VariableTypeHelper.GetVariableType(csType) == VariableType.Object)
+                            {
+                                csDefaultValue = "null";
+                            }
+
+                            csDefaultValue = " = " + csDefaultValue;
+                        }
+                    }
+                }
+
+                if (addComma)
+                {
+                    csParameters += ", ";
+                }
+
+                if (hasAttribute)
+                {
+                    csParameter = attribute + " ";
+                }
+                else
+                {
+                    csParameter = "";
+                }
+
+                string csParameterName;
+                if (nameHasTrailingCharacter)
+                {
+                    // Drops the last character of the name, such as a VB type character, when the
+                    // parser reports one.
+                    csParameterName = parameterName.Substring(0, parameterName.Length - 1);
+                }
+                else
+                {
+                    csParameterName = parameterName;
+                }
+
+                if (isParamArray)
+                {
+                    csParameter = csParameter + LanguageKeywords.Params + " " + csType + typeSuffix + arraySpecifier + " " + csParameterName;
+                }
+                else if (isBaseMethodCall && csParameterName.Length == 0)
+                {
+                    csParameter = csParameter + csType + typeSuffix + arraySpecifier;
+                }
+                else
+                {
+                    // An Object parameter becomes dynamic when any non-comment line in the method
+                    // body uses it late-bound. This scans the VB lines between the declaration and
+                    // the method end.
+                    if (csType == LanguageKeywords.Object && vbCodeLines != null && arraySpecifier.Length == 0)
+                    {
+                        int methodEndIndex = MethodLocator.FindMethodEnd(vbCodeLines, beginMethodDeclarationIndex);
+                        if (methodEndIndex > -1)
+                        {
+                            for (int j = beginMethodDeclarationIndex + 1; j < methodEndIndex; j++)
+                            {
+                                string nextLineOfCode = vbCodeLines[j];
+                                if (nextLineOfCode.Length != 0 && !StringEdgeHelper.StartsWithText(nextLineOfCode, VbComment))
+                                {
+                                    string trailingComment;
+                                    CodeLineHelper.RemoveTrailingComment(ref nextLineOfCode, out trailingComment);
+                                    if (UsesLateBoundMember(nextLineOfCode, csParameterName))
+                                    {
+                                        csType = LanguageKeywords.Dynamic;
+                                        usesDynamic = true;
+                                        break;
+                                    }
+                                }
+                            }
+                        }
+                    }
+
+                    if (parameterModifier.Length > 0)
+                    {
+                        csParameter = csParameter + parameterModifier + " " + csType + typeSuffix + arraySpecifier + " " + csParameterName;
+                    }
+                    else
+                    {
+                        csParameter = csParameter + csType + typeSuffix + arraySpecifier + " " + csParameterName;
+                    }
+                }
+
+                if (isOptional && !ConverterOptions.ConvertOptionalParametersToOverloads && !hasByRefParameters && csDefaultValue.Length > 0)
+                {
+                    csParameter = csParameter + csDefaultValue;
+                }
+
+                csParameters = csParameters + csParameter;
+
+                if (registerParameters)
+                {
+                    bool isReferenceType = arraySpecifier.Length > 0 || VbTypeHelper.IsReferenceType(csType);
+                    // The original parameterName is registered, including any trailing type
+                    // character, not the trimmed C# name.
+                    DeclarationConverter.RegisterVariable(parameterName, "", false, "", csType, typeSuffix, arraySpecifier, false, false, isReferenceType, false, false, false, false, inInterfaceImplementation, false, true);
+                }
+
+                addComma = true;
+            }
+
+            if (usesDynamic)
+            {
+                ConversionState.UsesDynamicParameters = true;
+                // dynamic needs .NET 4, so an unknown or 3.x target queues a priority helper
+                // notice.
+                if (ProjectSettings.TargetFramework == DotNetVersion.Unknown || ProjectSettings.TargetFramework == DotNetVersion.Version3 || ProjectSettings.TargetFramework == DotNetVersion.Version3p5)
+                {
+                    HelperMethodsGeneratorNotifier.AddHelperMethodUsedWithPriority(CommonMethodName.DynamicRequiresVersionFourOrHigherFramework);
+                }
+            }
+
+            return csParameters;
+        }
+
+        /// <summary>
+        /// Comments are removed first, and string literals are stripped into a second copy. Each
+        /// checker then receives both the code and the literal-free text, so names inside strings
+        /// can be told apart.
+        /// </summary>
+        internal static bool UsesVbNamespaceMember(string vbCode)
+        {
+            if (VariableTypeHelper.IsBlank(vbCode))
+            {
+                return false;
+            }
+
+            CommentRemover.RemoveComments(ref vbCode);
+            string strippedCode = CodeLineHelper.StripStringLiterals(vbCode);
+            if (InteractionConverter.UsesVbNamespaceMember(vbCode, strippedCode))
+            {
+                return true;
+            }
+
+            if (VbNamespaceConverters.StringsConverter.UsesVbNamespaceMember(vbCode, strippedCode))
+            {
+                return true;
+            }
+
+            if (VbNamespaceConverters.DateAndTimeConverter.UsesVbNamespaceMember(vbCode, strippedCode))
+            {
+                return true;
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// Returns the first non-null usage list in the order interaction, strings, date and time.
+        /// It returns null when none matches, so lists are never merged.
+        /// </summary>
+        internal static List<VbNamespaceMemberUsage> GetVbNamespaceMemberUsages(string vbCode)
+        {
+            CommentRemover.RemoveComments(ref vbCode);
+            string strippedCode = CodeLineHelper.StripStringLiterals(vbCode);
+            List<VbNamespaceMemberUsage> usages = InteractionConverter.GetVbNamespaceMemberUsages(vbCode, strippedCode);
+            if (usages != null)
+            {
+                return usages;
+            }
+
+            usages = VbNamespaceConverters.StringsConverter.GetVbNamespaceMemberUsages(vbCode, strippedCode);
+            if (usages != null)
+            {
+                return usages;
+            }
+
+            usages = VbNamespaceConverters.DateAndTimeConverter.GetVbNamespaceMemberUsages(vbCode, strippedCode);
+            if (usages != null)
+            {
+                return usages;
+            }
+
+            return null;
+        }
+
+        internal static string ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(string vbExpression)
+        {
+            // An expression wholly wrapped in one matching pair of round brackets is returned
+            // unchanged, for example "(a + b)". "(a)(b)" fails the test because its first bracket
+            // closes early.
+            if (StringEdgeHelper.StartsWithChar(vbExpression, '(') && StringEdgeHelper.EndsWithChar(vbExpression, ')') && BracketMatcher.FindClosingBracket(vbExpression, 0, BracketType.Round) == vbExpression.Length - 1)
+            {
+                return vbExpression;
+            }
+
+            string csExpression = "";
+            string vbx;
+            // The lookup is case-insensitive by upper-casing the input, for example "Integer"
+            // becomes "int". Mapped names skip namespace-usage recording.
+            if (VBVariableNamesConvertedToCsEquivalent.TryGetValue(vbExpression.ToUpper(), out vbx))
+            {
+                csExpression = vbx;
+            }
+            else
+            {
+                if (VbTypeHelper.IsVbCollectionType(vbExpression))
+                {
+                    csExpression = "Collection<object>";
+                    HelperClassNotifier.AddHelperClassUsed(HelperClassName.Collection);
+                }
+                else if (vbExpression == "Properties.Settings.Default")
+                {
+                    csExpression = "Properties.Settings";
+                }
+                else
+                {
+                    csExpression = vbExpression;
+                }
+
+                if (csExpression.Length > 0 && ConversionSettings.RecordNamespaceUsage)
+                {
+                    NamespaceUsageRecorder.RecordUsage(csExpression);
+                }
+            }
+
+            return csExpression;
+        }
+
+        internal static string GetResultTypeName(string typeName, bool useDefaultType)
+        {
+            // Each check compares lengths first so the case-aware comparison runs only on possible
+            // matches. Unrecognised names fall back to DefaultType.
+            if (typeName.Length == LanguageKeywords.DefaultType.Length && CodeStringHelper.AreEqual(typeName, LanguageKeywords.DefaultType))
+            {
+                return LanguageKeywords.DefaultType;
+            }
+
+            if (typeName.Length == LanguageKeywords.AmbiguousType.Length && CodeStringHelper.AreEqual(typeName, LanguageKeywords.AmbiguousType))
+            {
+                if (useDefaultType)
+                {
+                    return LanguageKeywords.DefaultType;
+                }
+
+                return LanguageKeywords.AlternateType;
+            }
+
+            if (typeName.Length == LanguageKeywords.AlternateType.Length && CodeStringHelper.AreEqual(typeName, LanguageKeywords.AlternateType))
+            {
+                return LanguageKeywords.AlternateType;
+            }
+
+            if (typeName.Length == LanguageKeywords.SourceType.Length && CodeStringHelper.AreEqual(typeName, LanguageKeywords.SourceType))
+            {
+                return LanguageKeywords.TargetType;
+            }
+
+            if (typeName.Length == (LanguageKeywords.TypePrefix + " " + LanguageKeywords.SourceType).Length && CodeStringHelper.AreEqual(typeName, LanguageKeywords.TypePrefix + " " + LanguageKeywords.SourceType))
+            {
+                return LanguageKeywords.TypePrefix + " " + LanguageKeywords.TargetType;
+            }
+
+            if (typeName.Length == LanguageKeywords.TypePrefix.Length && CodeStringHelper.AreEqual(typeName, LanguageKeywords.TypePrefix))
+            {
+                return LanguageKeywords.TypePrefix;
+            }
+
+            return LanguageKeywords.DefaultType;
+        }
+
+        internal static bool IsVbNamespaceMethodCall(string expression, out bool requiresHelper)
+        {
+            requiresHelper = false;
+            bool coreRequiresHelper;
+            bool isCoreCall = DeclarationConverter.IsVbNamespaceMethodCall(expression, out coreRequiresHelper);
+            bool converterRequiresHelper, isConverterCall;
+            // The date and string converters are consulted only when the core check fails. Their
+            // helper flag is then combined with the core flag.
+            if (isCoreCall)
+            {
+                isConverterCall = false;
+                converterRequiresHelper = false;
+            }
+            else
+            {
+                isConverterCall = VbNamespaceConverters.DateAndTimeConverter.IsVbNamespaceMethodCall(expression, out converterRequiresHelper);
+                if (!isConverterCall)
+                {
+                    isConverterCall = VbNamespaceConverters.StringsConverter.IsVbNamespaceMethodCall(expression, out converterRequiresHelper);
+                }
+            }
+
+            requiresHelper = converterRequiresHelper || coreRequiresHelper;
+            return isConverterCall || isCoreCall;
+        }
+
+        internal static bool IsVbNamespaceMember(string expression)
+        {
+            if (DeclarationConverter.IsVbNamespaceMember(expression))
+            {
+                return true;
+            }
+
+            if (VbNamespaceConverters.StringsConverter.IsVbNamespaceMember(expression))
+            {
+                return true;
+            }
+
+            if (VbNamespaceConverters.DateAndTimeConverter.IsVbNamespaceMember(expression))
+            {
+                return true;
+            }
+
+            if (ConversionFunctionConverter.IsVbNamespaceMember(expression))
+            {
+                return true;
+            }
+
+            if (ConversionFunctionConverter.IsConversionFunction(expression))
+            {
+                return true;
+            }
+
+            return false;
+        }
+
+        internal static bool ReturnsVbNamespaceType(string expression)
+        {
+            if (DeclarationConverter.ReturnsVbNamespaceType(expression))
+            {
+                return true;
+            }
+
+            if (VbNamespaceConverters.StringsConverter.ReturnsVbNamespaceType(expression))
+            {
+                return true;
+            }
+
+            if (VbNamespaceConverters.DateAndTimeConverter.ReturnsVbNamespaceType(expression))
+            {
+                return true;
+            }
+
+            if (ConversionFunctionConverter.ReturnsVbNamespaceType(expression) || ConversionFunctionConverter.IsVbNamespaceMember(expression))
+            {
+                return true;
+            }
+
+            // A DirectCast or CType counts when its second argument is a VB namespace type. This
+            // needs exactly two top-level arguments and a matched closing bracket.
+            if (StringEdgeHelper.StartsWithText(expression, "DirectCast(") || StringEdgeHelper.StartsWithText(expression, "CType("))
+            {
+                int openIndex = expression.IndexOf('(');
+                int closeIndex = BracketMatcher.FindClosingBracket(expression, openIndex, BracketType.Round);
+                if (closeIndex > -1)
+                {
+                    string arguments = BracketMatcher.GetBracketContents(expression, openIndex, BracketType.Round).Trim();
+                    if (arguments.Length > 0)
+                    {
+                        string[] argumentList = CodeStringHelper.Split(arguments, ',', false);
+                        if (argumentList.Length == 2 && IsVbNamespaceType(argumentList[1].Trim()))
+                        {
+                            return true;
+                        }
+                    }
+                }
+            }
+
+            return false;
+        }
+
+        internal static bool IsVbNamespaceType(string typeName)
+        {
+            if (TypeNameConverter.IsVbNamespaceType(typeName))
+            {
+                return true;
+            }
+
+            if (VbNamespaceConverters.StringsConverter.IsVbNamespaceType(typeName))
+            {
+                return true;
+            }
+
+            if (VbNamespaceConverters.DateAndTimeConverter.IsVbNamespaceType(typeName))
+            {
+                return true;
+            }
+
+            string csTypeName;
+            if (ConversionFunctionConverter.IsVbNamespaceType(typeName, out csTypeName))
+            {
+                return true;
+            }
+
+            return false;
+        }
+
+        internal static bool IsDefaultInitialization(string declaration, string typeName, string typeModifier)
+        {
+            // A declaration with no '=' counts as default-initialised. An initializer counts only
+            // when it equals the null keyword or the type's default-value expression exactly.
+            int equalsIndex = declaration.IndexOf('=');
+            if (equalsIndex > -1)
+            {
+                string initializer = declaration.Substring(equalsIndex + 1).Trim();
+                if (initializer == LanguageKeywords.NullValue)
+                {
+                    return true;
+                }
+
+                if (DefaultValueProvider.GetDefaultValueExpression(typeName, typeModifier, false) == initializer)
+                {
+                    return true;
+                }
+
+                return false;
+            }
+
+            return true;
+        }
+
+        internal static bool IsExcludedFromConversion(string name)
+        {
+            // A file on the exclusion path list excludes every name. An empty name is never
+            // checked against the name list.
+            return ExclusionList.ContainsPath(ConversionState.CurrentFilePath) || name.Length > 0 && ExclusionList.ContainsName(name);
+        }
+
+        /// <summary>
+        /// Returns true at the first "name." occurrence whose member is not in ObjectMemberNames,
+        /// for example "o.Foo". The match is plain text search, so a longer identifier ending in
+        /// the name also matches.
+        /// </summary>
+        internal static bool UsesLateBoundMember(string codeLine, string variableName)
+        {
+            int index = -1;
+            while ((index = CodeStringHelper.IndexOf(codeLine, variableName + ".", index + 1)) > -1)
+            {
+                string memberName = IdentifierHelper.GetLeadingIdentifier(codeLine.Substring(index + variableName.Length + 1));
+                if (!VbNamespaceConverters.ObjectMemberNames.Contains(memberName))
+                {
+                    return true;
+                }
+            }
+
+            return false;
+        }
+
+        internal static string VbComment = "'";
+
+        internal static Dictionary<string, string> VBVariableNamesConvertedToCsEquivalent = new Dictionary<string, string> { { "INTEGER", "int" }, { "DOUBLE", "double" }, { "STRING", "string" }, { "BOOLEAN", "bool" }, { "OBJECT", "object" }, { "SHORT", "short" }, { "LONG", "long" }, { "DECIMAL", "decimal" }, { "SINGLE", "float" }, { "CHAR", "char" }, { "BYTE", "byte" }, { "SBYTE", "sbyte" }, { "USHORT", "ushort" }, { "UINTEGER", "uint" }, { "ULONG", "ulong" }, { "DATE", "System.DateTime" }, { "DATETIME", "System.DateTime" } };
+    }

@@ -1,0 +1,869 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using System.Windows.Forms;
+using System.IO;
+
+internal static class ConversionCommands
+{
+	internal const string GlobalStartMarker = "DorbevoGlobalStart";
+
+	internal const string GlobalEndMarker = "DorbevoGlobalEnd";
+
+	internal static void OpenFile(string path)
+	{
+		// An empty path does nothing and shows no message.
+		if (path.Length > 0)
+		{
+			if (File.Exists(path))
+			{
+				System.Diagnostics.Process.Start(path);
+			}
+			else
+			{
+				AppUI.DisplayMessageBox("The file " + path + " could not be found.");
+			}
+		}
+		return;
+	}
+
+	internal static void ShowConvertedFiles(string path, bool isFile)
+	{
+		if (isFile)
+		{
+			if (File.Exists(path))
+			{
+				// The _g1097.Add() and Remove() calls bracket the file scan and the result list.
+				_g1097.Add();
+				string mFolder;
+				List<string> mFiles;
+				mFolder = Path.GetDirectoryName(path);
+				mFiles = new List<string>();
+				_g368.Copyright_LorriVik_g375(mFolder, "*" + App.Copyright_LorriVik_g40, mFiles);
+				Copyright_LorriVik_g50._g61(mFolder, mFiles);
+				new _g418(AppUI.MainForm, mFiles);
+				_g1097.Remove();
+			}
+			else
+			{
+				AppUI.DisplayMessageBox("The file " + path + " could not be found.");
+			}
+		}
+		else
+		{
+			if (Directory.Exists(path))
+			{
+				_g1097.Add();
+				List<string> mFiles;
+				mFiles = new List<string>();
+				_g368.Copyright_LorriVik_g375(path, "*" + App.Copyright_LorriVik_g40, mFiles);
+				Copyright_LorriVik_g50._g61(path, mFiles);
+				new _g418(AppUI.MainForm, mFiles);
+				_g1097.Remove();
+			}
+			else
+			{
+				AppUI.DisplayMessageBox("The folder " + path + " could not be found.");
+			}
+		}
+		return;
+	}
+
+	internal static void ConvertFromArguments(string[] arguments, List<string> primaryFiles, List<string> secondaryFiles, bool hasExtraArgument)
+	{
+		int mArgumentCount;
+		if (hasExtraArgument)
+		{
+			// The extra argument is not counted, so two paths plus the extra one still take the
+			// two-argument branch.
+			mArgumentCount = arguments.Length - 1;
+		}
+		else
+		{
+			mArgumentCount = arguments.Length;
+		}
+		if (mArgumentCount == 2)
+		{
+			// The first argument decides the mode: project extension, then ".sln", then an
+			// existing folder, then an existing file.
+			if (_g1332.Copyright_LorriVik_g1345(arguments[0].Trim(), App._g39, false, false))
+			{
+				//Project and Folder Paths
+				string mProject = Path.GetFullPath(arguments[0].Trim());
+				string mTarget = Path.GetFullPath(arguments[1].Trim());
+				AppUI.MainForm.Copyright_LorriVik_g450 = mProject;
+				AppUI.MainForm._g452 = mTarget;
+				ConvertProject(primaryFiles, secondaryFiles, false);
+			}
+			else if (_g1332.Copyright_LorriVik_g1345(arguments[0].Trim(), ".sln", false, false))
+			{
+				//Project and Folder Paths
+				string mProject = Path.GetFullPath(arguments[0].Trim());
+				string mTarget = Path.GetFullPath(arguments[1].Trim());
+				AppUI.MainForm.Copyright_LorriVik_g450 = mProject;
+				AppUI.MainForm._g452 = mTarget;
+				ConvertSolution(primaryFiles, secondaryFiles);
+			}
+			else if (Directory.Exists(arguments[0].Trim()))
+			{
+				//Source and Folder Paths
+				string mSource = Path.GetFullPath(arguments[0].Trim());
+				string mTarget = Path.GetFullPath(arguments[1].Trim());
+				AppUI.MainForm._g451 = mSource;
+				AppUI.MainForm._g452 = mTarget;
+				string mSourceFolder;
+				string mTargetFolder;
+				mSourceFolder = "";
+				mTargetFolder = "";
+				// The ref strings start empty; ConvertFolder fills them in only after its checks
+				// pass.
+				ConvertFolder(ref mSourceFolder, ref mTargetFolder);
+			}
+			else if (File.Exists(arguments[0].Trim()))
+			{
+				//Source File and Folder Paths
+				string mSource = Path.GetFullPath(arguments[0].Trim());
+				string mTarget = Path.GetFullPath(arguments[1].Trim());
+				// The source file's folder is stored before the file is read and converted.
+				_g172._g174 = Path.GetDirectoryName(mSource);
+				string mFileContents;
+				_g368.Copyright_LorriVik_g370(mSource, out mFileContents);
+				AppUI.MainForm._g458 = mFileContents;
+				_g841._g842(mSource, false);
+				_g368._g378(mTarget, AppUI.MainForm._g459);
+			}
+		}
+		else if (mArgumentCount == 1)
+		{
+			string mFile = arguments[0].Trim();
+			// A single argument is either a project path or the name of a saved project group.
+			if (_g1323._g1328(mFile, App._g39))
+			{
+				//Project and Folder Paths
+				AppUI.MainForm.Copyright_LorriVik_g450 = Path.GetFullPath(mFile);
+				AppUI._g1069 = false;
+			}
+			else if (TorbeLio.ProjectGroupExists(mFile))
+			{
+				_g841._g843(mFile, new List<string>(), new List<string>());
+			}
+			else
+			{
+				AppUI._g1069 = false;
+				AppUI.DisplayMessageBox("The project group specified does not exist.");
+			}
+		}
+		return;
+	}
+
+	internal static void ConvertProject(List<string> primaryFiles, List<string> secondaryFiles, bool batchMode)
+	{
+		//Project and Folder Paths
+		string mProject = AppUI.MainForm.Copyright_LorriVik_g450;
+		string mTarget = AppUI.MainForm._g452;
+		
+		if (mProject.Length == 0)
+		{
+			if (AppUI._g1069)
+			{
+				AppUI._g1069 = false;
+			}
+			AppUI.DisplayMessageBox("Select a " + App._g42 + " project to convert.");
+			AppUI.MainForm._g447();
+			return;
+		}
+		
+		if (! File.Exists(mProject))
+		{
+			if (AppUI._g1069)
+			{
+				AppUI._g1069 = false;
+			}
+			AppUI.DisplayMessageBox("The " + App._g42 + " project specified does not exist.");
+			AppUI.MainForm._g447();
+			return;
+		}
+		
+		FileInfo mProjectInfo;
+		string mProjectPath;
+		string mProjectName;
+		mProjectInfo = new FileInfo(mProject);
+		mProjectPath = mProjectInfo.DirectoryName;
+		// The project's extension is swapped for the target language's, and the
+		// ".vbdproj"/".csdproj" variants are handled as well.
+		mProjectName = _g1332._g1369(mProjectInfo.Name, App._g39, App._g41, false, false, false);
+		if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.VisualBasicCode)
+		{
+			mProjectName = _g1332._g1369(mProjectName, ".csdproj", ".vbdproj", false, false, false);
+		}
+		else
+		{
+			mProjectName = _g1332._g1369(mProjectName, ".vbdproj", ".csdproj", false, false, false);
+		}
+		string mConvertedProject;
+		mConvertedProject = mTarget + Path.DirectorySeparatorChar + mProjectName;
+		// A false result stops the conversion and hands control back to the form.
+		if (! _g368.Copyright_LorriVik_g385(mTarget, mProjectPath))
+		{
+			AppUI.MainForm._g449();
+			return;
+		}
+		
+		// The overwrite prompt is skipped in batch mode and when AppUI._g1069 is set, so those
+		// runs overwrite without asking.
+		if (File.Exists(mConvertedProject) && ! batchMode && ! AppUI._g1069)
+		{
+			if (AppUI._g1071(AppUI.MainForm, "The converted " + App._g37 + " project has already been written to the target directory. Overwrite these files with a new conversion?", true))
+			{
+				AppUI.DoEvents();
+			}
+			else
+			{
+				return;
+			}
+		}
+		
+		// The control is disabled only when AppUI._g1069 is not set; the finally block re-enables
+		// it under the same condition.
+		if (! AppUI._g1069)
+		{
+			AppUI.MainForm.Copyright_LorriVik_g425 = false;
+		}
+		try
+		{
+			
+			primaryFiles.Clear();
+			secondaryFiles.Clear();
+			
+			AppUI.MainForm._g462();
+			AppUI.MainForm._g438 = false;
+			
+			_g163._g164();
+			_g2103._g2122();
+			_g602.Copyright_LorriVik_g610();
+			
+			string mLaunchPath;
+			int mLineCount;
+			int mStartTime;
+			mLaunchPath = "";
+			// The start time comes back from the conversion call, so the elapsed time covers only
+			// that work.
+			_g2103._g2126(mProjectPath, mProject, mTarget, mConvertedProject, false, false, out mLineCount, out mLaunchPath, batchMode || AppUI._g1069, primaryFiles, secondaryFiles, out mStartTime);
+			if (App._g18)
+			{
+				AppUI.DisplayMessageBox("The project conversion was cancelled.");
+			}
+			else if (mLineCount > 0)
+			{
+				if (AppUI._g1069 && ! batchMode)
+				{
+					Console.WriteLine(_g602.Copyright_LorriVik_g625);
+					AppUI.Copyright_LorriVik_g1070();
+				}
+				else
+				{
+					AppUI.MainForm._g438 = true;
+					// The launch target falls back to the converted project path when the call
+					// returns an empty path.
+					if (mLaunchPath.Length > 0)
+					{
+						AppUI.MainForm._g463(mLaunchPath, "Launch converted project");
+					}
+					else
+					{
+						AppUI.MainForm._g463(mConvertedProject, "Launch converted project");
+					}
+					if (! batchMode)
+					{
+						AppUI.MainForm._g444();
+						int mSeconds;
+						// Integer division truncates: 12500 ms gives 12 seconds.
+						mSeconds = Convert.ToInt32((Environment.TickCount - mStartTime) / 1000);
+						AppUI.DisplayToMessageBoxOrConsole("The conversion to " + App._g37 + " is complete: " + App.ProductName + " converted " + mLineCount.ToString() + " lines in " + mSeconds.ToString() + " seconds.");
+					}
+				}
+			}
+			else
+			{
+				AppUI.DisplayToMessageBoxOrConsole("No lines of code were converted.");
+			}
+		}
+		finally
+		{
+			App._g18 = false;
+			if (! AppUI._g1069)
+			{
+				AppUI.MainForm.Copyright_LorriVik_g425 = true;
+			}
+		}
+		return;
+	}
+	
+	internal static void ConvertSolution(List<string> primaryFiles, List<string> secondaryFiles)
+	{
+		//Project and Folder Paths
+		string mSolution = AppUI.MainForm.Copyright_LorriVik_g450;
+		string mTarget = AppUI.MainForm._g452;
+		
+		if (mSolution.Length == 0)
+		{
+			if (AppUI._g1069)
+			{
+				AppUI._g1069 = false;
+			}
+			AppUI.DisplayMessageBox("Select a solution to convert.");
+			AppUI.MainForm._g447();
+			return;
+		}
+		
+		if (! File.Exists(mSolution))
+		{
+			if (AppUI._g1069)
+			{
+				AppUI._g1069 = false;
+			}
+			AppUI.DisplayMessageBox("The solution specified does not exist.");
+			AppUI.MainForm._g447();
+			return;
+		}
+		
+		FileInfo mSolutionInfo;
+		mSolutionInfo = new FileInfo(mSolution);
+		string mSolutionPath;
+		string mConvertedSolution;
+		mSolutionPath = mSolutionInfo.DirectoryName;
+		mConvertedSolution = mTarget + Path.DirectorySeparatorChar + mSolutionInfo.Name;
+		
+		if (! _g368.Copyright_LorriVik_g385(mTarget, mSolutionPath))
+		{
+			AppUI.MainForm._g449();
+			return;
+		}
+		
+		if (File.Exists(mConvertedSolution) && ! AppUI._g1069)
+		{
+			if (AppUI._g1071(AppUI.MainForm, "The converted " + App._g37 + " solution has already been written to the target directory. Overwrite these files with a new conversion?", true))
+			{
+				AppUI.DoEvents();
+			}
+			else
+			{
+				return;
+			}
+		}
+		
+		if (! AppUI._g1069)
+		{
+			AppUI.MainForm.Copyright_LorriVik_g425 = false;
+		}
+		try
+		{
+			
+			string mFileContents;
+			Encoding mEncoding;
+			_g368.Copyright_LorriVik_g370(mSolution, out mFileContents, out mEncoding);
+			List<string> mProjectsFound;
+			List<string> mVirtualFolders;
+			mProjectsFound = new List<string>();
+			mVirtualFolders = new List<string>();
+			ConvertSolutionText(ref mFileContents, mProjectsFound, mVirtualFolders);
+			
+			if (mProjectsFound.Count == 0)
+			{
+				AppUI.DisplayMessageBox("Use the '" + App._g42 + " source folder' option on the 'Project & Folder Converter' tab for conversion of ASP.NET web sites.");
+				
+				return;
+			}
+			
+			int mIndex;
+			// Any project path naming a localhost URL ends the conversion before anything is
+			// written.
+			for (mIndex = 0; mIndex < mProjectsFound.Count; mIndex++)
+			{
+				if (_g1323._g1327(mProjectsFound[mIndex], "http://localhost"))
+				{
+					AppUI.DisplayMessageBox("Use the '" + App._g42 + " source folder' option on the 'Project & Folder Converter' tab for conversion of ASP.NET version 1.1 web projects.");
+					return;
+				}
+			}
+			
+			
+			// The rewritten solution is written before any project is converted, so it exists even
+			// if the run is cancelled or a project file is missing.
+			_g368._g371(mConvertedSolution, mFileContents, mEncoding);
+			
+			primaryFiles.Clear();
+			secondaryFiles.Clear();
+			
+			AppUI.MainForm._g462();
+			AppUI.MainForm._g438 = false;
+			
+			int mStartTime;
+			mStartTime = Environment.TickCount;
+			int mTotalConverted;
+			mTotalConverted = 0;
+			
+			_g2103._g2122();
+			_g602.Copyright_LorriVik_g610();
+			
+			int mProjectIndex;
+			for (mProjectIndex = 0; mProjectIndex < mProjectsFound.Count; mProjectIndex++)
+			{
+				string mProject;
+				mProject = mSolutionPath + Path.DirectorySeparatorChar + mProjectsFound[mProjectIndex];
+				
+				if (File.Exists(mProject))
+				{
+					string mConvertedProject;
+					string mOutputPath;
+					// An empty virtual folder places the project directly in the target; otherwise
+					// the folder is appended with a trailing separator so the file name can
+					// follow.
+					mOutputPath = mTarget + Path.DirectorySeparatorChar + (mVirtualFolders[mProjectIndex].Length > 0 ? mVirtualFolders[mProjectIndex] + Path.DirectorySeparatorChar : "");
+					
+					FileInfo mProjectInfo;
+					mProjectInfo = new FileInfo(mProject);
+					mConvertedProject = mOutputPath + _g1332._g1369(mProjectInfo.Name, App._g39, App._g41, false, false, false);
+					if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.VisualBasicCode)
+					{
+						mConvertedProject = _g1332._g1369(mConvertedProject, ".csdproj", ".vbdproj", false, false, false);
+					}
+					else
+					{
+						mConvertedProject = _g1332._g1369(mConvertedProject, ".vbdproj", ".csdproj", false, false, false);
+					}
+					
+					_g163._g164();
+					
+					string mLaunchPath;
+					int mLineCount;
+					int mProjectStartTime;
+					mLaunchPath = "";
+					// The nested output folder has to exist before the project is converted into
+					// it.
+					if (! Directory.Exists(mOutputPath))
+					{
+						Directory.CreateDirectory(mOutputPath);
+					}
+					_g2103._g2126(mProjectInfo.DirectoryName, mProject, mOutputPath, mConvertedProject, false, true, out mLineCount, out mLaunchPath, AppUI._g1069, primaryFiles, secondaryFiles, out mProjectStartTime);
+					// Counts from every project are summed; a missing project adds nothing and the
+					// loop keeps going.
+					mTotalConverted += mLineCount;
+					// Cancellation is checked after each project, so projects already finished
+					// stay written.
+					if (App._g18)
+					{
+						AppUI.DisplayMessageBox("The solution conversion was cancelled.");
+						
+						return;
+					}
+				}
+				else
+				{
+					if (AppUI._g1069)
+					{
+						AppUI._g1069 = false;
+					}
+					AppUI.DisplayMessageBox("The project file " + mProject + " was not found.");
+				}
+			}
+			
+			_g172._g176 = mTarget;
+			_g172._g177 = mSolutionPath;
+			
+			if (mTotalConverted > 0)
+			{
+				if (AppUI._g1069)
+				{
+					Console.WriteLine(_g602.Copyright_LorriVik_g625);
+					AppUI.Copyright_LorriVik_g1070();
+				}
+				else
+				{
+					AppUI.MainForm._g438 = true;
+					AppUI.MainForm._g463(mConvertedSolution, "Launch converted solution");
+					AppUI.MainForm._g444();
+					int mSeconds;
+					mSeconds = Convert.ToInt32((Environment.TickCount - mStartTime) / 1000);
+					AppUI.DisplayToMessageBoxOrConsole("The conversion to " + App._g37 + " is complete: " + App.ProductName + " converted " + mTotalConverted.ToString() + " lines in " + mSeconds.ToString() + " seconds.");
+				}
+			}
+			else
+			{
+				AppUI.DisplayToMessageBoxOrConsole("No lines of code were converted.");
+			}
+		}
+		finally
+		{
+			App._g18 = false;
+			if (! AppUI._g1069)
+			{
+				AppUI.MainForm.Copyright_LorriVik_g425 = true;
+			}
+		}
+		return;
+	}
+
+	internal static void ConvertSolutionText(ref string solutionText, List<string> projects, List<string> virtualFolders)
+	{
+		string[] mLines;
+		StringBuilder mFixedLines;
+		// The text is split on '\n' only, so each piece may keep a trailing '\r'; the TrimEnd
+		// below drops it, and the lines are re-joined with _g1332._g1337.
+		mLines = solutionText.Split('\n');
+		mFixedLines = new StringBuilder();
+		
+		for (int mIndex = 0; mIndex < mLines.Length; mIndex++)
+		{
+			string mLine;
+			string mOldLine;
+			mLine = mLines[mIndex].TrimEnd();
+			mOldLine = mLine;
+			try
+			{
+				if (App._g36 == Copyright_LorriVik_g30.Language.CSharp)
+				{
+					mLine = mLine.Replace("Visual Basic", "Visual C#");
+				}
+				else
+				{
+					mLine = mLine.Replace("Visual C#", "Visual Basic");
+				}
+				
+				string projectLine;
+				projectLine = _g1323._g1324(mLine);
+				
+				if (_g1323._g1327(projectLine, "Project(\"{"))
+				{
+					string mFileType;
+					mFileType = App._g39;
+					int mPos;
+					mPos = _g1323.Copyright_LorriVik_g1330(mLine.ToUpper(), mFileType.ToUpper() + "\"");
+					// When the line does not name a project with App._g39, the other language's
+					// ".vbdproj"/".csdproj" extension is tried instead.
+					if (mPos == -1)
+					{
+						if (App._g36 == Copyright_LorriVik_g30.Language.CSharp)
+						{
+							mFileType = ".vbdproj";
+						}
+						else
+						{
+							mFileType = ".csdproj";
+						}
+						mPos = _g1323.Copyright_LorriVik_g1330(mLine.ToUpper(), mFileType.ToUpper() + "\"");
+					}
+					if (mPos > (- 1))
+					{
+						string mOldProject;
+						// The cut ends just past the closing quote of the project path: with mPos
+						// 40 and a 7-character extension it keeps the first 48 characters, so the
+						// quoted path is the last token.
+						mOldProject = _g1332.Copyright_LorriVik_g1360(mLine.Substring(0, mPos + mFileType.Length + 1));
+						// Drops the opening and closing quote characters, leaving the bare
+						// relative path.
+						mOldProject = mOldProject.Substring(1, mOldProject.Length - 2);
+						
+						int mBackupDir;
+						mBackupDir = _g1323._g1331(mOldProject, "..\\");
+						if (mBackupDir == (- 1))
+						{
+							mBackupDir = _g1323._g1331(mOldProject, "../");
+						}
+						string mNewProject;
+						if (mBackupDir > (- 1))
+						{
+							// Both "..\" and "../" are three characters long, so one length works
+							// for either separator; "..\Lib\A.vbproj" matched at 0 becomes
+							// "Lib\A.vbproj".
+							mNewProject = mOldProject.Substring(mBackupDir + "..\\".Length);
+						}
+						else
+						{
+							mNewProject = mOldProject;
+						}
+						
+						if (App._g36 == Copyright_LorriVik_g30.Language.CSharp)
+						{
+							// The extension is swapped by replacing its "vb" letters, so the path
+							// stays the same length up to the extension.
+							mNewProject = mNewProject.Substring(0, mNewProject.Length - mFileType.Length) + mFileType.Replace("vb", "cs");
+						}
+						else
+						{
+							mNewProject = mNewProject.Substring(0, mNewProject.Length - mFileType.Length) + mFileType.Replace("cs", "vb");
+						}
+						
+						// Every occurrence of the old path on the line is replaced, not just the
+						// quoted one.
+						mLine = mLine.Replace(mOldProject, mNewProject);
+						
+						string mRelativePath;
+						int mSlashPos;
+						mSlashPos = mNewProject.LastIndexOf('\\');
+						if (mSlashPos == (- 1))
+						{
+							mSlashPos = mNewProject.LastIndexOf('/');
+						}
+						if (mSlashPos == (- 1))
+						{
+							mRelativePath = "";
+						}
+						else
+						{
+							mRelativePath = mNewProject.Substring(0, mSlashPos);
+						}
+						// Projects and virtualFolders are always added together, so the same index
+						// in both lists refers to the same project; ConvertSolution depends on
+						// this.
+						projects.Add(mOldProject);
+						virtualFolders.Add(mRelativePath);
+						_g1873._g1876(ref mLine);
+					}
+				}
+				
+				if (mIndex == 0)
+				{
+					mFixedLines.Append(mLine);
+				}
+				else
+				{
+					mFixedLines.Append(_g1332._g1337 + mLine);
+				}
+			}
+			catch
+			{
+				mFixedLines.Append(_g1332._g1337 + mOldLine);
+			}
+		}
+		solutionText = mFixedLines.ToString();
+	}
+
+	internal static void ConvertFolder(ref string sourceFolder, ref string targetFolder)
+	{
+		//Source and Target Folders
+		string mSource = AppUI.MainForm._g451;
+		
+		if (mSource.Length == 0)
+		{
+			if (AppUI._g1069)
+			{
+				AppUI._g1069 = false;
+			}
+			AppUI.DisplayMessageBox("Select a source folder.");
+			AppUI.MainForm._g448();
+			return;
+		}
+		
+		if (! Directory.Exists(mSource))
+		{
+			if (AppUI._g1069)
+			{
+				AppUI._g1069 = false;
+			}
+			AppUI.DisplayMessageBox("The source folder specified does not exist.");
+			AppUI.MainForm._g448();
+			return;
+		}
+		
+		string mTarget = AppUI.MainForm._g452;
+		if (! _g368.Copyright_LorriVik_g385(mTarget, mSource))
+		{
+			AppUI.MainForm._g449();
+			return;
+		}
+		
+		if (! AppUI._g1069)
+		{
+			AppUI.MainForm._g426 = false;
+		}
+		try
+		{
+			if (! AppUI._g1069)
+			{
+				_g1097.Add();
+			}
+			
+			_g172.Copyright_LorriVik_g175 = mSource;
+			_g172._g176 = mTarget;
+			
+			AppUI.MainForm._g438 = false;
+			
+			sourceFolder = mSource;
+			targetFolder = mTarget;
+			
+			int mConvertedCount;
+			mConvertedCount = 0;
+			
+			_g163._g164();
+			_g2103._g2122();
+			_g602.Copyright_LorriVik_g610();
+			
+			int mFileCount;
+			int mLineCount;
+			mFileCount = 0;
+			mLineCount = 0;
+			// This pass fills in the file and line totals; when App._g13 is set they are checked
+			// before any conversion happens.
+			_g388._g389(mSource, mTarget, mSource, mTarget, ref mFileCount, ref mLineCount);
+			// A false result from the check ends the run with no message shown.
+			if ((App._g13) && ! App.Copyright_LorriVik_g25(mLineCount, mFileCount))
+			{
+				return;
+			}
+			
+			if (App._g18)
+			{
+				AppUI.DisplayMessageBox("The folder conversion was cancelled.");
+				
+				return;
+			}
+			
+			_g1276._g1288(mSource);
+			_g388.Copyright_LorriVik_g395(mSource, mTarget, mSource, mTarget, ref mConvertedCount);
+			
+			if (App._g18)
+			{
+				AppUI.DisplayMessageBox("The folder conversion was cancelled.");
+				
+				return;
+			}
+			
+			Copyright_LorriVik_g295._g303();
+			
+			_g388._g393(mSource);
+			_g1276.Copyright_LorriVik_g1285();
+			
+			bool mHasMatches;
+			mHasMatches = _g388._g392(mSource);
+			if (mHasMatches)
+			{
+				Copyright_LorriVik_g295._g296._g131();
+				Copyright_LorriVik_g295._g296._g132();
+			}
+			
+			Copyright_LorriVik_g295._g297._g141(mHasMatches);
+			
+			bool mModified;
+			mModified = false;
+			// The two empty lists are created new for this call only.
+			_g388._g391(mSource, mTarget, mSource, mTarget, ref mConvertedCount, ref mModified, new List<string>(), new List<string>());
+			
+			if (App._g18)
+			{
+				AppUI.DisplayMessageBox("The folder conversion was cancelled.");
+				
+				return;
+			}
+			
+			_g388._g394(mSource, mTarget, mSource, mTarget);
+			_g509._g523(mTarget, "");
+			
+			if (App._g18)
+			{
+				AppUI.DisplayMessageBox("The folder conversion was cancelled.");
+				
+				return;
+			}
+			
+			if (Copyright_LorriVik_g180._g201.Length > 0)
+			{
+				_g388.Copyright_LorriVik_g390(mTarget);
+			}
+			
+			TorbeLio.SaveHistoryItem(mSource, mTarget, _g602._g606, _g602._g607, _g602._g608);
+			
+			if (AppUI._g1069)
+			{
+				Console.WriteLine(_g602.Copyright_LorriVik_g625);
+				AppUI.Copyright_LorriVik_g1070();
+			}
+			else
+			{
+				AppUI.DisplayToMessageBoxOrConsole("The conversion to " + App._g37 + " is complete.");
+				
+				AppUI.MainForm._g444();
+				AppUI.MainForm._g438 = true;
+			}
+		}
+		finally
+		{
+			App._g18 = false;
+			// The check on AppUI._g1069 matches the one before _g1097.Add(), so Remove runs only
+			// when Add did.
+			if (! AppUI._g1069)
+			{
+				_g1097.Remove();
+			}
+			if (! AppUI._g1069)
+			{
+				AppUI.MainForm._g426 = true;
+			}
+		}
+		return;
+	}
+	
+	internal static void CompareSourceAndTarget(string sourceFolder, string targetFolder)
+	{
+		//Source and Target Folders
+		if (Directory.Exists(sourceFolder))
+		{
+			if (Directory.Exists(targetFolder))
+			{
+				List<string> mSourceFiles;
+				mSourceFiles = new List<string>();
+				_g368.Copyright_LorriVik_g375(sourceFolder, "*" + App._g38, mSourceFiles);
+				
+				if (mSourceFiles.Count > 0)
+				{
+					List<string> mTargetFiles;
+					mTargetFiles = new List<string>();
+					for (int mIndex = 0; mIndex < mSourceFiles.Count; mIndex++)
+					{
+						string mTargetFile;
+						mTargetFile = _g1332._g1369(mSourceFiles[mIndex], sourceFolder, targetFolder, false, true, true);
+						
+						mTargetFile = mTargetFile.Substring(0, mTargetFile.Length - App._g38.Length) + App.Copyright_LorriVik_g40;
+						//Adjust name of My.Project folder
+						if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.CSharpCode)
+						{
+							// The project-properties folder has a different name in each language,
+							// so the expected target path is adjusted before the files are paired.
+							mTargetFile = mTargetFile.Replace(Path.DirectorySeparatorChar + "My Project" + Path.DirectorySeparatorChar, Path.DirectorySeparatorChar + "Properties" + Path.DirectorySeparatorChar);
+						}
+						else if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.VisualBasicCode)
+						{
+							mTargetFile = mTargetFile.Replace(Path.DirectorySeparatorChar + "Properties" + Path.DirectorySeparatorChar, Path.DirectorySeparatorChar + "My Project" + Path.DirectorySeparatorChar);
+						}
+						
+						// Target files are added in the same order as the source files, so the two
+						// lists pair up by index.
+						mTargetFiles.Add(mTargetFile);
+					}
+					
+					if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.CSharpCode)
+					{
+						new _g398(AppUI.MainForm, mSourceFiles, mTargetFiles, false, true);
+					}
+					else if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.VisualBasicCode)
+					{
+						new _g398(AppUI.MainForm, mSourceFiles, mTargetFiles, true, false);
+					}
+				}
+				else
+				{
+					AppUI.DisplayMessageBox("The path " + sourceFolder + " did not contain any original source code files.");
+				}
+			}
+			else
+			{
+				AppUI.DisplayMessageBox("The path " + targetFolder + " could not be found.");
+			}
+		}
+		else
+		{
+			AppUI.DisplayMessageBox("The path " + sourceFolder + " could not be found.");
+		}
+		return;
+	}
+}

@@ -1,0 +1,15 @@
+/// <summary>
+/// Holds a text, its _g899 kind and a flag, all assigned once by the constructor.
+/// </summary>
+internal class ConversionEntry
+{
+    internal string Text;
+    internal _g899 Kind;
+    internal bool IsSet;
+    internal ConversionEntry(string text, _g899 kind, bool isSet)
+    {
+        Text = text;
+        Kind = kind;
+        IsSet = isSet;
+    }
+}

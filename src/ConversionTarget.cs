@@ -1,0 +1,884 @@
+/// <summary>
+/// Describes a target type that a translated expression is assigned to, and rewrites expressions to
+/// fit it. The constructor sets at most one of the Is* category flags, because it returns as soon
+/// as one is set.
+/// </summary>
+internal class ConversionTarget {
+    internal string TypeName;
+    internal string GenericSuffix;
+    internal string ArraySuffix;
+    internal _g1004 TypeKind;
+    internal bool IsIntegral;
+    internal bool IsEnum;
+    internal bool IsDouble;
+    internal bool IsFloat;
+    internal bool IsString;
+    internal bool IsChar;
+    internal bool IsBoolean;
+    internal bool IsObject;
+    internal bool IsNullable;
+    internal string DefaultValue;
+    internal bool AcceptsNull;
+    internal bool IsDecimal;
+    internal bool IsIntPtr;
+    internal bool IsUIntPtr;
+    internal int ArrayDepth;
+    internal bool IsDate;
+    internal bool IsDelegate;
+    /// <summary>
+    /// The three parts are given separately, for example "List", "&lt;int&gt;" and "[]". Nullable
+    /// types whose inner type is a known kind are reduced to that inner kind, with IsNullable set
+    /// instead.
+    /// </summary>
+    internal ConversionTarget(string typeName, string genericSuffix, string arraySuffix) {
+        TypeKind = _g1008._g1048(typeName);
+        TypeName = typeName;
+        GenericSuffix = genericSuffix;
+        ArraySuffix = arraySuffix;
+        string underlyingType;
+        // This test runs before the default and category work below, so an int? is classified as
+        // an integral that is nullable, not as a generic type.
+        if (GenericSuffix.Length > 0 && _g1008._g1026(TypeName)) {
+            IsNullable = true;
+            underlyingType = _g478.Copyright_LorriVik_g495(GenericSuffix);
+            if (_g1008._g1048(underlyingType) != _g1004.None) {
+                TypeName = underlyingType;
+                GenericSuffix = "";
+                TypeKind = _g1008._g1048(underlyingType);
+            }
+        }
+        if (arraySuffix.Length > 0) {
+            // ArrayDepth counts the '[' characters, so "[][]" gives 2. A single rank with commas,
+            // such as "[,]", gives 1.
+            ArrayDepth = _g1332._g1386(arraySuffix, '[', false);
+        }
+        bool useDefaultExpression = false;
+        // Only a plain, non-array name is checked here. When the check matches, the type's default
+        // is written as default(T) and no literal is looked up.
+        if (GenericSuffix.Length == 0 && ArraySuffix.Length == 0) {
+            _g472 typeInfo = new _g472(TypeName, GenericSuffix);
+            if (typeInfo._g273 > -1 || typeInfo._g473 > -1) {
+                useDefaultExpression = true;
+            }
+        }
+        // Nullable and array targets always take the null default and accept null. The order of
+        // these branches matters, because an array of a type that would use default(T) must still
+        // default to null.
+        if (IsNullable || ArraySuffix.Length > 0) {
+            DefaultValue = Copyright_LorriVik_g2160._g2346;
+            AcceptsNull = true;
+        } else if (useDefaultExpression) {
+            DefaultValue = "default(" + TypeName + ")";
+        } else {
+            if (TypeKind == _g1004.None) {
+                DefaultValue = Copyright_LorriVik_g230._g233(TypeName, GenericSuffix, false);
+            } else {
+                DefaultValue = DefaultValueOf(TypeKind);
+            }
+            // For any other target, it accepts null only when its computed default is itself the
+            // null literal.
+            AcceptsNull = DefaultValue == Copyright_LorriVik_g2160._g2346;
+        }
+        // Integral kinds are tested before the switch, so none of the kind-specific flags below is
+        // ever set for them.
+        if (TypeKind != _g1004.None && _g1008._g1024(TypeKind)) {
+            IsIntegral = true;
+            return;
+        }
+        switch (TypeKind) {
+        case _g1004.Float:
+            IsFloat = true;
+            return;
+        case _g1004.Double:
+            IsDouble = true;
+            return;
+        case _g1004.Char:
+            IsChar = true;
+            return;
+        case _g1004.String:
+            IsString = true;
+            return;
+        case _g1004.Object:
+            IsObject = true;
+            return;
+        case _g1004.Boolean:
+            IsBoolean = true;
+            return;
+        case _g1004.Date:
+            IsDate = true;
+            return;
+        case _g1004.Decimal:
+            IsDecimal = true;
+            return;
+        case _g1004.IntPtr:
+            IsIntPtr = true;
+            return;
+        case _g1004.UIntPtr:
+            IsUIntPtr = true;
+            return;
+        default:
+            if (_g1999._g86(TypeName)) {
+                IsEnum = true;
+                return;
+            }
+            // Only the exact full name System.Delegate is matched here, not the short name or a
+            // derived delegate type.
+            if (TypeName == "System.Delegate") {
+                IsDelegate = true;
+            }
+            return;
+        }
+    }
+    /// <summary>
+    /// Tries to rewrite the expression so it fits this target, and returns true if it changed it.
+    /// The steps run in order and the first one that succeeds wins. isExplicit marks a conversion
+    /// that is already explicit, so the steps that insert casts or conversion calls hold back.
+    /// </summary>
+    internal bool TryCoerce(ref string expression, string sourceText, bool isExplicit) {
+        if (_g941._g942(this, ref expression, sourceText)) {
+            return true;
+        }
+        // A null assigned to a value type is replaced by that type's default. String is left out
+        // because null is a valid string value.
+        if (!AcceptsNull && TypeKind != _g1004.String && expression.Trim() == Copyright_LorriVik_g2160._g2346) {
+            expression = DefaultValue;
+            return true;
+        }
+        if (IsDelegate && !isExplicit && TryWrapLambdaInDelegate(ref expression)) {
+            return true;
+        }
+        // Array targets are fully handled in this block and never fall through to the scalar
+        // coercions below. Any case not matched here returns false.
+        if (ArraySuffix.Length > 0) {
+            string exprType, exprGenerics, exprArray;
+            if (!isExplicit && TypeName != "System.Array" && TypeName != "Array" && _g1008.Copyright_LorriVik_g125(expression, true, out exprType, out exprGenerics, out exprArray)) {
+                if (exprType == "System.Array" || exprType == "Array") {
+                    // An expression typed as the untyped Array is cast to the full array type, for
+                    // example "(int[])arr". Targets that are Array themselves are skipped, since
+                    // no cast is needed.
+                    expression = "(" + TypeName + GenericSuffix + ArraySuffix + ")" + expression;
+                    return true;
+                }
+            }
+            // An empty VB initializer "{}" becomes a zero-length array. With ArrayDepth 3 and
+            // TypeName int, this gives "new int[0][][]". A single rank with commas, such as "[,]",
+            // is not rewritten.
+            if (expression == "{}") {
+                if (ArraySuffix == "[]" || ArrayDepth > 1) {
+                    if (ArrayDepth > 1) {
+                        expression = "new " + TypeName + GenericSuffix + "[0]" + _g1332._g1396(ArrayDepth - 1, "[]");
+                    } else {
+                        expression = "new " + TypeName + GenericSuffix + "[0]";
+                    }
+                    return true;
+                }
+            }
+            // An implicitly typed "new[] {...}" is given the element type so its literals do not
+            // default to int. For example, "new[] {1, 2}" aimed at long[] becomes "new long[] {1,
+            // 2}".
+            if (IsIntegral && TypeName != "int" && _g1323._g1327(expression, "new[]")) {
+                int bracketIndex = expression.IndexOf('[');
+                expression = expression.Insert(bracketIndex, " " + TypeName);
+                return true;
+            }
+            if (IsChar && ArraySuffix == "[]" && _g1008._g1019(expression)) {
+                // A string literal of length 3 holds one character between its quotes, so it
+                // becomes a char literal. Any other string becomes .ToCharArray().
+                if (_g1332._g1349(expression) && expression.Length == 3) {
+                    expression = "'" + expression[1] + "'";
+                } else {
+                    expression = expression + ".ToCharArray()";
+                }
+                return true;
+            }
+            return false;
+        }
+        if (IsDouble) {
+            if (TryCoerceToDouble(ref expression, IsNullable)) {
+                return true;
+            }
+        } else if (IsFloat) {
+            if (TryCoerceToFloat(ref expression, IsNullable)) {
+                return true;
+            }
+        } else if (IsString) {
+            if (TryCoerceToString(ref expression, false, false)) {
+                return true;
+            }
+        } else if (IsChar) {
+            // Strings that both begin with "[ and end with ]" are not sent to the char coercion.
+            if ((!_g1323._g1327(expression, "\"[") || !_g1323._g1328(expression, "]\"")) && TryCoerceToChar(ref expression, IsNullable)) {
+                return true;
+            }
+        } else if (IsIntegral) {
+            if (TryCoerceToIntegral(ref expression, TypeName, TypeKind, isExplicit, false, IsNullable)) {
+                return true;
+            }
+        } else if (IsEnum) {
+            if (TryCoerceToEnum(ref expression, TypeName, isExplicit, IsNullable)) {
+                return true;
+            }
+        } else if (IsDate) {
+            if (TryCoerceToDate(ref expression, IsNullable)) {
+                return true;
+            }
+        } else if (IsDecimal) {
+            if (TryCoerceToDecimal(ref expression, IsNullable)) {
+                return true;
+            }
+        } else if (IsIntPtr) {
+            if (TryCoerceToIntPtr(ref expression, IsNullable)) {
+                return true;
+            }
+        } else if (IsUIntPtr) {
+            if (TryCoerceToUIntPtr(ref expression, IsNullable)) {
+                return true;
+            }
+        } else if (IsBoolean) {
+            if (TryCoerceToBoolean(ref expression)) {
+                return true;
+            }
+            // This runs only when the target is non-nullable. A bool? source is compared
+            // explicitly, because C# does not convert bool? to bool on its own.
+            if (!IsNullable && !_g1193._g1197 && TryCompareNullableBoolean(ref expression)) {
+                return true;
+            }
+        } else {
+            if (_g1961.Copyright_LorriVik_g1985) {
+                return false;
+            }
+            if (!IsObject && TypeName != "var") {
+                string sourceType, sourceGenerics, sourceArray;
+                _g1008.Copyright_LorriVik_g125(expression, true, out sourceType, out sourceGenerics, out sourceArray);
+                // A source typed as object is cast down to the target class. Arrays of object are
+                // excluded, since a cast to a single element type would not fit.
+                if (_g1008._g1048(sourceType) == _g1004.Object && sourceArray.Length == 0) {
+                    if (_g943._g989(expression)) {
+                        expression = "(" + TypeName + ")(" + expression + ")";
+                    } else {
+                        expression = "(" + TypeName + ")" + expression;
+                    }
+                    return true;
+                }
+            }
+        }
+        return false;
+    }
+    static string DefaultValueOf(_g1004 kind) {
+        return Copyright_LorriVik_g230._g233(kind);
+    }
+    /// <summary>
+    /// Wraps a lambda of the form "(params) =&gt; body" in a Func or Action constructor built from
+    /// the body's inferred signature. For example, "(x) =&gt; x + 1" becomes "(System.Func&lt;int,
+    /// int&gt;)((x) =&gt; x + 1)". Returns false when the signature cannot be inferred.
+    /// </summary>
+    internal static bool TryWrapLambdaInDelegate(ref string expression) {
+        if (_g1323.Copyright_LorriVik_g1325(expression.TrimStart(new char[0]), '(')) {
+            int openParen = expression.IndexOf('(');
+            int closeParen = _g144._g149(expression, openParen, _g143.Round);
+            if (closeParen > -1 && closeParen + 1 < expression.Length && _g1323._g1327(expression.Substring(closeParen + 1).TrimStart(new char[0]), "=>")) {
+                int arrowIndex = _g1323.Copyright_LorriVik_g1330(expression, "=>", closeParen + 1);
+                string body = _g943._g982(expression, arrowIndex + 1, Copyright_LorriVik_g940.None);
+                if (body.Length > 0) {
+                    Copyright_LorriVik_g2395 signature = _g2427._g932(body);
+                    if (signature != null) {
+                        string delegateType = "(" + (signature._g578 ? "System.Func" : "System.Action");
+                        // A lambda with no parameters and no return value becomes a plain Action,
+                        // with no type arguments.
+                        if (!signature._g578 && signature._g582 == 0) {
+                            delegateType += ")";
+                        } else {
+                            delegateType += "<";
+                            int index;
+                            for (index = 0; index < signature._g582; index++) {
+                                if (index > 0) {
+                                    delegateType += ", ";
+                                }
+                                delegateType = delegateType + signature._g799[index]._g1123 + signature._g799[index]._g808 + signature._g799[index]._g1124;
+                            }
+                            // For Func, the return type comes last in the type argument list,
+                            // after all the parameter types.
+                            if (signature._g578) {
+                                if (signature._g582 > 0) {
+                                    delegateType += ", ";
+                                }
+                                delegateType = delegateType + signature._g2401._g1123 + signature._g2401._g2351 + signature._g2401._g1124;
+                            }
+                            delegateType += ">)";
+                            // The inserts go from right to left. The closing parenthesis is placed
+                            // after the body first, so the openParen index stays valid for the two
+                            // inserts made before it.
+                            int bodyIndex = _g1323.Copyright_LorriVik_g1330(expression, body, arrowIndex + 1);
+                            int bodyEnd = bodyIndex + body.Length;
+                            expression = expression.Insert(bodyEnd, ")");
+                            expression = expression.Insert(openParen, "(");
+                            expression = expression.Insert(openParen, delegateType);
+                            return true;
+                        }
+                    }
+                }
+            }
+        }
+        return false;
+    }
+    private static bool TryCoerceToDecimal(ref string expression, bool isNullable) {
+        if (!isNullable && expression.Trim() == Copyright_LorriVik_g2160._g2346) {
+            expression = DefaultValueOf(_g1004.Decimal);
+            return true;
+        }
+        // A numeric literal gets the M suffix, so "1.5" becomes "1.5M". Without the suffix, C#
+        // would reject the double-to-decimal assignment.
+        if (_g673._g674(expression.Trim())) {
+            expression = expression.Trim() + "M";
+            return true;
+        }
+        if (_g1193._g1197) {
+            return false;
+        }
+        if (_g1961.Copyright_LorriVik_g1985) {
+            return false;
+        }
+        _g1004 sourceKind = _g1008._g1054(expression);
+        if (sourceKind == _g1004.String) {
+            expression = "System.Convert.ToDecimal(" + expression.Trim() + ")";
+            return true;
+        }
+        if (sourceKind == _g1004.Object || sourceKind == _g1004.Double || sourceKind == _g1004.Float) {
+            expression = "System.Convert.ToDecimal(" + expression + ")";
+            return true;
+        }
+        return false;
+    }
+    /// <summary>
+    /// Coerces to an integral type. skipIntegralCast turns off the integral-to-integral step. The
+    /// order of the steps is significant: null, then enum, then Boolean, object, string, floating
+    /// point and finally other integrals.
+    /// </summary>
+    internal static bool TryCoerceToIntegral(ref string expression, string typeName, _g1004 targetKind, bool isExplicit, bool skipIntegralCast, bool isNullable) {
+        if (!isNullable && expression.Trim() == Copyright_LorriVik_g2160._g2346) {
+            expression = DefaultValueOf(_g1004.Int);
+            return true;
+        }
+        if (_g1961.Copyright_LorriVik_g1985) {
+            return false;
+        }
+        if (_g1999._g123(expression)) {
+            if (_g943._g989(expression)) {
+                expression = "(" + typeName + ")(" + expression + ")";
+            } else {
+                expression = "(" + typeName + ")" + expression;
+            }
+            return true;
+        }
+        if (_g1193._g1197) {
+            return false;
+        }
+        _g1004 sourceKind = _g1008._g1054(expression);
+        if (sourceKind == _g1004.Boolean) {
+            // VB True converts to -1, not 1, so the translation keeps VB's numeric value for
+            // Boolean.
+            if (expression == "true") {
+                expression = "-1";
+            } else if (expression == "false") {
+                expression = "0";
+            } else {
+                if (_g943._g989(expression)) {
+                    expression = "(" + expression + ") ? -1 : 0";
+                } else {
+                    expression = expression + " ? -1 : 0";
+                }
+                // The ternary yields an int. That fits int and long directly, but narrower or
+                // unsigned targets need an explicit cast.
+                if (targetKind != _g1004.Int && targetKind != _g1004.Long) {
+                    expression = "(" + typeName + ")(" + expression + ")";
+                }
+            }
+            return true;
+        }
+        if (sourceKind == _g1004.Object) {
+            string objectConverter = _g1193._g1232(targetKind);
+            if (objectConverter.Length > 0) {
+                expression = objectConverter + "(" + expression + ")";
+            }
+            return true;
+        }
+        if (sourceKind == _g1004.String) {
+            string stringConverter = _g1193._g1232(targetKind);
+            if (stringConverter.Length > 0) {
+                expression = stringConverter + "(" + expression.Trim() + ")";
+            }
+            // This returns true even when no converter name is found and the expression is left as
+            // it was.
+            return true;
+        }
+        if (sourceKind == _g1004.Double || sourceKind == _g1004.Float || sourceKind == _g1004.Decimal) {
+            if (!isExplicit) {
+                string floatingConverter = _g1193._g1232(targetKind);
+                if (floatingConverter.Length > 0) {
+                    expression = floatingConverter + "(" + expression + ")";
+                    return true;
+                }
+            }
+            return false;
+        }
+        if (_g1008.Copyright_LorriVik_g1035(sourceKind) || _g1008._g1036(sourceKind)) {
+            if (_g943._g989(expression)) {
+                expression = "(" + typeName + ")(" + expression + ")";
+            } else {
+                expression = "(" + typeName + ")" + expression;
+            }
+            return true;
+        }
+        if (!skipIntegralCast && _g1008._g1024(sourceKind)) {
+            if (targetKind == _g1004.None) {
+                return false;
+            }
+            // When neither side is short, byte or sbyte, a wrapping Asc or Convert call whose
+            // argument is already integral is removed. For example, "Convert.ToInt32(n)" becomes
+            // "n" when n is integral. The narrow types are left out so their calls stay in place.
+            if (sourceKind != _g1004.Short && sourceKind != _g1004.Byte && sourceKind != _g1004.SByte && targetKind != _g1004.Short && targetKind != _g1004.Byte && targetKind != _g1004.SByte) {
+                string text = expression;
+                string inner = "";
+                if (_g1323._g1327(text, "Asc(") || _g1323._g1327(text, "AscW(") || _g1323._g1327(text, "System.Convert.ToUInt16(") || _g1323._g1327(text, "System.Convert.ToInt32(") || _g1323._g1327(text, "System.Convert.ToUInt32(") || _g1323._g1327(text, "System.Convert.ToInt64(") || _g1323._g1327(text, "System.Convert.ToUInt64(") || _g1323._g1327(text, "Convert.ToUInt16(") || _g1323._g1327(text, "Convert.ToInt32(") || _g1323._g1327(text, "Convert.ToUInt32(") || _g1323._g1327(text, "Convert.ToInt64(") || _g1323._g1327(text, "Convert.ToUInt64(")) {
+                    int open = expression.IndexOf('(');
+                    int close = _g144._g149(expression, open, _g143.Round);
+                    // The unwrap applies only when the call's closing parenthesis is the last
+                    // character, so "Convert.ToInt32(a) + 1" is left unchanged.
+                    if (close > -1 && close == expression.Length - 1) {
+                        string argument = _g144.Copyright_LorriVik_g145(expression, open, close).Trim();
+                        if (_g1008._g1018(argument)) {
+                            inner = argument;
+                        }
+                    }
+                }
+                if (inner.Length > 0) {
+                    expression = inner;
+                    return true;
+                }
+            }
+            _g1004 literalKind;
+            bool literalFits;
+            if (_g673._g677(expression, out literalKind, out literalFits)) {
+                if (isExplicit) {
+                    return false;
+                }
+                // An integral literal that fits the target needs no cast. One that does not fit is
+                // left unchanged rather than cast.
+                if (!literalFits) {
+                    return false;
+                }
+            }
+            bool needsCast = false;
+            if (isExplicit) {
+                // With an explicit conversion, a cast is still added between ulong and the signed
+                // types int, long and short. This happens in either direction.
+                if (targetKind == _g1004.UnsignedLong && (sourceKind == _g1004.Int || sourceKind == _g1004.Long || sourceKind == _g1004.Short)) {
+                    needsCast = true;
+                }
+                if (sourceKind == _g1004.UnsignedLong && (targetKind == _g1004.Int || targetKind == _g1004.Long || targetKind == _g1004.Short)) {
+                    needsCast = true;
+                }
+            } else {
+                needsCast = !_g1008._g1056(sourceKind, targetKind);
+            }
+            if (needsCast) {
+                if (_g943._g989(expression)) {
+                    expression = "(" + typeName + ")(" + expression + ")";
+                } else {
+                    expression = "(" + typeName + ")" + expression;
+                }
+                return true;
+            }
+        }
+        return false;
+    }
+    internal static bool TryCoerceToEnum(ref string expression, string typeName, bool isExplicit, bool isNullable) {
+        if (!isNullable && expression.Trim() == Copyright_LorriVik_g2160._g2346) {
+            // A null enum becomes 0, because 0 is the only integer C# converts to an enum without
+            // a cast.
+            expression = "0";
+            return true;
+        }
+        if (_g1193._g1197) {
+            return false;
+        }
+        if (_g1961.Copyright_LorriVik_g1985) {
+            return false;
+        }
+        if (_g1008._g1031(expression)) {
+            // A literal 0 is left as it is, since it already converts implicitly.
+            if (expression.Trim() == "0") {
+                return false;
+            }
+            if (!isExplicit) {
+                if (_g943._g989(expression)) {
+                    expression = "(" + typeName + ")(" + expression + ")";
+                } else {
+                    expression = "(" + typeName + ")" + expression;
+                }
+                return true;
+            }
+        }
+        // Expressions that already name a member of this enum (Type.Member) are left alone.
+        if (!expression.Contains(_g526._g531(typeName) + ".")) {
+            _g1004 sourceKind = _g1008._g1054(expression);
+            if (sourceKind == _g1004.String) {
+                expression = "(" + typeName + ")System.Convert.ToInt32(" + expression + ")";
+                return true;
+            }
+            if (sourceKind == _g1004.Object) {
+                if (_g943._g989(expression)) {
+                    expression = "(" + typeName + ")(" + expression + ")";
+                } else {
+                    expression = "(" + typeName + ")" + expression;
+                }
+                return true;
+            }
+        }
+        return false;
+    }
+    /// <summary>
+    /// convertBoolean allows bool to become .ToString(). Otherwise Boolean sources are not touched.
+    /// The reserved parameter is not read.
+    /// </summary>
+    internal static bool TryCoerceToString(ref string expression, bool convertBoolean, bool reserved) {
+        if (expression.Trim() == Copyright_LorriVik_g2160._g2346) {
+            return false;
+        }
+        _g1004 sourceKind;
+        string sourceType, sourceGenerics, sourceArray;
+        if (_g1008.Copyright_LorriVik_g125(expression, true, out sourceType, out sourceGenerics, out sourceArray)) {
+            sourceKind = _g1008._g1048(sourceType);
+        } else {
+            sourceKind = _g1004.None;
+        }
+        if (sourceKind == _g1004.Char && sourceArray.Length > 0) {
+            expression = "new string(" + expression + ")";
+            return true;
+        }
+        if (_g1961.Copyright_LorriVik_g1985) {
+            return false;
+        }
+        if (sourceKind == _g1004.Object) {
+            if (_g1193._g1197) {
+                return false;
+            }
+            expression = "System.Convert.ToString(" + expression + ")";
+            return true;
+        }
+        if (sourceKind == _g1004.Boolean) {
+            if (_g1193._g1197) {
+                return false;
+            }
+            if (convertBoolean) {
+                expression = expression + ".ToString()";
+                return true;
+            }
+            return false;
+        }
+        if (_g1008._g1039(sourceKind)) {
+            if (_g1193._g1197) {
+                return false;
+            }
+            // A numeric literal is quoted, so 5 becomes "5".
+            if (_g673.Copyright_LorriVik_g675(expression)) {
+                expression = "\"" + expression + "\"";
+            } else if (_g943._g989(expression)) {
+                expression = "(" + expression + ").ToString()";
+            } else {
+                expression = expression + ".ToString()";
+            }
+            return true;
+        }
+        if (_g1999._g123(expression)) {
+            if (_g1193._g1197) {
+                return false;
+            }
+            // Enum values are cast to int before ToString, so the number is produced instead of
+            // the member name.
+            expression = "((int)" + expression + ").ToString()";
+            return true;
+        }
+        bool allNumeric = true;
+        bool lastWasNumeric = false;
+        bool numericAfterNumeric = false;
+        bool hasString = false;
+        bool hasChar = false;
+        string result = "";
+        // The expression is split on '+' and each operand is checked. The loop refuses (returns
+        // false) when char and string operands are mixed, or when a string follows two adjacent
+        // numerics. In that order, C# would add the numbers before concatenating, while VB would
+        // not.
+        string[] parts = _g1332.Copyright_LorriVik_g1370(expression, '+', false);
+        for (int index = 0; index < parts.Length; index++) {
+            if (index > 0) {
+                result += " + ";
+            }
+            string part = parts[index].Trim();
+            _g1004 partKind = _g1008._g1054(part);
+            if (partKind == _g1004.Char) {
+                hasChar = true;
+                allNumeric = false;
+                if (hasString) {
+                    return false;
+                }
+                _g1678.Copyright_LorriVik_g1700(ref part, _g1961._g1981 == "NewLine");
+                if (_g1332._g1346(part)) {
+                    // A char literal operand is written as a one-character string literal, so "a"c
+                    // becomes "a".
+                    result = result + "\"" + part.Substring(1, part.Length - 2) + "\"";
+                } else if (_g943._g989(part)) {
+                    result = result + "(" + part + ").ToString()";
+                } else {
+                    result = result + part + ".ToString()";
+                }
+            } else if (partKind == _g1004.String) {
+                if (hasChar) {
+                    return false;
+                }
+                if (numericAfterNumeric) {
+                    return false;
+                }
+                hasString = true;
+                lastWasNumeric = false;
+                allNumeric = false;
+                result += part;
+            } else if (_g1008._g1039(partKind)) {
+                if (lastWasNumeric) {
+                    if (hasString) {
+                        return false;
+                    }
+                    numericAfterNumeric = true;
+                } else {
+                    lastWasNumeric = true;
+                }
+                result += part;
+            } else {
+                return false;
+            }
+        }
+        if (allNumeric) {
+            if (_g1193._g1197) {
+                return false;
+            }
+            if (parts.Length == 1) {
+                if (_g673.Copyright_LorriVik_g675(expression)) {
+                    expression = expression + ".ToString()";
+                } else if (_g943._g989(expression)) {
+                    expression = "(" + expression + ").ToString()";
+                } else {
+                    expression = expression + ".ToString()";
+                }
+            } else {
+                // A sum of several numerics is converted as a whole, so C# adds them first, then
+                // formats the result.
+                expression = "System.Convert.ToString(" + expression + ")";
+            }
+            return true;
+        }
+        // The rebuilt concatenation is applied only if it differs from the input. Otherwise false
+        // tells the caller that nothing changed.
+        if (expression != result) {
+            expression = result;
+            return true;
+        }
+        return false;
+    }
+    private static bool TryCoerceToDouble(ref string expression, bool isNullable) {
+        string trimmed = expression.Trim();
+        if (!isNullable && trimmed == Copyright_LorriVik_g2160._g2346) {
+            expression = DefaultValueOf(_g1004.Double);
+            return true;
+        }
+        if (_g1961.Copyright_LorriVik_g1985) {
+            return false;
+        }
+        _g1004 sourceKind = _g1008._g1054(trimmed);
+        if (sourceKind == _g1004.Decimal) {
+            expression = "System.Convert.ToDouble(" + trimmed + ")";
+            return true;
+        }
+        if (_g1193._g1197) {
+            return false;
+        }
+        if (sourceKind == _g1004.Object) {
+            expression = "System.Convert.ToDouble(" + trimmed + ")";
+            return true;
+        }
+        if (sourceKind == _g1004.String) {
+            expression = "System.Convert.ToDouble(" + trimmed + ")";
+            return true;
+        }
+        return false;
+    }
+    private static bool TryCoerceToFloat(ref string expression, bool isNullable) {
+        string trimmed = expression.Trim();
+        if (!isNullable && trimmed == Copyright_LorriVik_g2160._g2346) {
+            expression = DefaultValueOf(_g1004.Float);
+            return true;
+        }
+        // A literal that _g677 matches gets no F suffix and is left unchanged.
+        if (_g673._g677(trimmed)) {
+            return false;
+        }
+        // Other numeric literals get the F suffix, so "2.5" becomes "2.5F".
+        if (_g673._g674(trimmed)) {
+            expression = trimmed + "F";
+            return true;
+        }
+        if (_g1961.Copyright_LorriVik_g1985) {
+            return false;
+        }
+        _g1004 sourceKind = _g1008._g1054(trimmed);
+        if (sourceKind == _g1004.Double || sourceKind == _g1004.Decimal) {
+            if (_g943._g989(expression)) {
+                expression = "(float)(" + expression + ")";
+            } else {
+                expression = "(float)" + expression;
+            }
+            return true;
+        }
+        if (_g1193._g1197) {
+            return false;
+        }
+        if (sourceKind == _g1004.Object) {
+            expression = "System.Convert.ToSingle(" + trimmed + ")";
+            return true;
+        }
+        if (sourceKind == _g1004.String) {
+            expression = "System.Convert.ToSingle(" + trimmed + ")";
+            return true;
+        }
+        return false;
+    }
+    internal static bool TryCoerceToChar(ref string expression, bool isNullable) {
+        if (!isNullable && expression.Trim() == Copyright_LorriVik_g2160._g2346) {
+            expression = DefaultValueOf(_g1004.Char);
+            return true;
+        }
+        // A one-character string literal gets the VB c suffix unless it already has one.
+        if (_g1332._g1347(expression) && !_g1323._g1326(expression.TrimEnd(new char[0]), 'c') && !_g1323._g1326(expression.TrimEnd(new char[0]), 'C')) {
+            expression = expression + "c";
+            return true;
+        }
+        // An empty string and vbNullChar both map to the null character literal.
+        if (expression == "\"\"" || expression == "vbNullChar" || expression == "Microsoft.VisualBasic.Constants.vbNullChar") {
+            expression = "\"\\0\"c";
+            return true;
+        }
+        // Any other string expression gives its first character, which fails at run time if the
+        // string is empty.
+        if (_g1008._g1019(expression) && !_g1332._g1347(expression)) {
+            expression = expression + "[0]";
+            return true;
+        }
+        string original = expression;
+        _g1678.Copyright_LorriVik_g1700(ref expression, _g1961._g1981 == "NewLine");
+        if (expression != original) {
+            return true;
+        }
+        return false;
+    }
+    internal static bool TryCoerceToBoolean(ref string expression) {
+        if (_g1193._g1197) {
+            return false;
+        }
+        // The literal 0 maps to false. Any other literal that _g677 matches maps to true, as VB's
+        // numeric-to-Boolean rule does.
+        if (expression.Trim() == "0") {
+            expression = "false";
+            return true;
+        }
+        if (_g673._g677(expression)) {
+            expression = "true";
+            return true;
+        }
+        if (_g1008._g1039(_g1008._g1054(expression)) || _g1008.Copyright_LorriVik_g1030(expression) || _g1999._g123(expression)) {
+            // Expressions containing bitwise operators are put in parentheses, because != binds
+            // tighter than &, | and ^ in C#.
+            if (_g943._g989(expression) || expression.IndexOf('&') > -1 || expression.IndexOf('|') > -1 || expression.IndexOf('^') > -1) {
+                expression = "(" + expression + ") != 0";
+            } else {
+                expression = expression + " != 0";
+            }
+            return true;
+        }
+        return false;
+    }
+    private static bool TryCoerceToDate(ref string expression, bool isNullable) {
+        if (!isNullable && expression.Trim() == Copyright_LorriVik_g2160._g2346) {
+            expression = DefaultValueOf(_g1004.Date);
+            return true;
+        }
+        if (_g1193._g1197) {
+            return false;
+        }
+        if (_g1961.Copyright_LorriVik_g1985) {
+            return false;
+        }
+        _g1004 sourceKind = _g1008._g1054(expression.Trim());
+        if (sourceKind == _g1004.String || sourceKind == _g1004.Object) {
+            expression = "System.Convert.ToDateTime(" + expression + ")";
+            return true;
+        }
+        return false;
+    }
+    internal static bool TryCoerceToIntPtr(ref string expression, bool isNullable) {
+        if (!isNullable && expression.Trim() == Copyright_LorriVik_g2160._g2346) {
+            expression = DefaultValueOf(_g1004.IntPtr);
+            return true;
+        }
+        if (_g1193._g1197) {
+            return false;
+        }
+        if (_g1961.Copyright_LorriVik_g1985) {
+            return false;
+        }
+        if (_g1008._g1021(expression)) {
+            expression = "(System.IntPtr)" + expression;
+            return true;
+        }
+        return false;
+    }
+    internal static bool TryCoerceToUIntPtr(ref string expression, bool isNullable) {
+        if (!isNullable && expression.Trim() == Copyright_LorriVik_g2160._g2346) {
+            expression = DefaultValueOf(_g1004.UIntPtr);
+            return true;
+        }
+        if (_g1193._g1197) {
+            return false;
+        }
+        if (_g1961.Copyright_LorriVik_g1985) {
+            return false;
+        }
+        if (_g1008._g1021(expression)) {
+            expression = "(System.UIntPtr)" + expression;
+            return true;
+        }
+        return false;
+    }
+    /// <summary>
+    /// Turns a bool? expression into a bool comparison. "!x" becomes "x == false" and "x" becomes
+    /// "x == true", so null compares as false in both cases.
+    /// </summary>
+    internal static bool TryCompareNullableBoolean(ref string expression) {
+        string exprType, exprGenerics, exprArray;
+        if (_g1008.Copyright_LorriVik_g125(expression.TrimStart(new char[] {
+            '!',
+            ' '
+        }), true, out exprType, out exprGenerics, out exprArray) && exprGenerics.Length > 0 && exprArray.Length == 0 && _g1008._g1026(exprType) && _g1008._g1048(_g478.Copyright_LorriVik_g495(exprGenerics)) == _g1004.Boolean) {
+            if (_g1323.Copyright_LorriVik_g1325(expression.TrimStart(new char[] {
+                ' '
+            }), '!')) {
+                expression = expression.TrimStart(new char[] {
+                    '!',
+                    ' '
+                }) + " == false";
+            } else {
+                expression = expression + " == true";
+            }
+            return true;
+        }
+        return false;
+    }
+}

@@ -1,0 +1,54 @@
+/// <summary>
+/// Enum details recorded for later lookup by full name and type parameter count.
+/// </summary>
+internal class EnumTypeInfo : _g1408
+{
+	internal string Name;
+	internal string FullName;
+	internal int TypeParamCount;
+	internal bool IsFlags;
+	internal string UnderlyingType;
+	internal int MemberCount;
+	internal int Style;
+	internal System.Collections.Generic.List<_g1529> Members;
+
+	internal EnumTypeInfo(string name, int typeParamCount, bool isFlags, string underlyingType, int memberCount, int style, System.Collections.Generic.List<_g1529> members) : base()
+	{
+		this.Name = name;
+
+		// The full name uses the namespace current at creation, e.g. "N" and "E" give "N.E".
+		string currentNamespace = _g719._g769;
+
+		if (currentNamespace.Length > 0)
+		{
+			this.FullName = currentNamespace + "." + name;
+		}
+		else
+		{
+			this.FullName = name;
+		}
+
+		this.TypeParamCount = typeParamCount;
+		this.IsFlags = isFlags;
+		this.UnderlyingType = underlyingType;
+		this.MemberCount = memberCount;
+		this.Style = style;
+		this.Members = members;
+	}
+
+	int _g1408.TypeParams
+	{
+		get
+		{
+			return this.TypeParamCount;
+		}
+	}
+
+	string _g1408.FullyQualifiedName
+	{
+		get
+		{
+			return this.FullName;
+		}
+	}
+}

@@ -1,0 +1,545 @@
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// Rewrites single Visual Basic source lines into C# text in place; each method takes the line by
+/// ref and leaves it unchanged when its pattern is absent.
+/// </summary>
+internal static class ExpressionConverter
+{
+	#region Functions
+	/// <summary>
+	/// Strips the "As Type" that follows a Function or Sub lambda's parameter list, so the later
+	/// lambda rewrite sees only the parameters.
+	/// </summary>
+	internal static void RemoveLambdaReturnTypes(ref string line)
+	{
+		// Every lambda needs an opening bracket, so a line without one is skipped cheaply.
+		if (CharSearch.IndexOfChar(line, '(') == -1)
+		{
+			return;
+		}
+
+		foreach (string keyword in LambdaKeywords)
+		{
+			int keywordPos = -1;
+			// Searches resume one past the last hit; the line shrinks after a removal, so
+			// positions are found again from the current text.
+			while ((keywordPos = TextUtilities.IndexOfWord(line, keyword, keywordPos + 1)) > -1)
+			{
+				if (TextUtilities.CharAt(line, keywordPos + keyword.Length) == '(')
+				{
+					int openPos = CharSearch.IndexOfChar(line, '(', keywordPos);
+					int closePos = BracketMatcher.FindClosingBracket(line, openPos, BracketType.Round);
+					// Requires text after the closing bracket that starts with "As ", which keeps
+					// plain calls such as Function(x) without a return type untouched.
+					if (closePos > -1 && closePos < line.Length - 1 && TextUtilities.StartsWithText(line.Substring(closePos + 1).TrimStart(), Keywords.As + " "))
+					{
+						int asPos = TextUtilities.IndexOfText(line, Keywords.As, closePos);
+						string typeName = ExpressionExtraction.GetExpressionAfter(line, asPos + Keywords.As.Length, ExtractionOptions.None);
+						// The type text is located again after "As" so that the removal covers the
+						// exact characters, including any spacing between "As" and the type.
+						int typePos = CharSearch.IndexOfString(line, typeName, asPos + Keywords.As.Length);
+						int typeEnd = typePos + typeName.Length - 1;
+						// Removes from "As" through the last character of the type, e.g.
+						// "Function(x) As Integer x" loses "As Integer".
+						line = line.Remove(asPos, 1 + typeEnd - asPos).TrimEnd();
+					}
+				}
+			}
+		}
+	}
+
+	/// <summary>
+	/// Turns Function(...) and Sub(...) lambdas into "(params) =&gt; " form, dropping Async and
+	/// turning a leading assignment in a Function body into a comparison.
+	/// </summary>
+	internal static void ConvertLambdas(ref string line, List<string> lines, int lineIndex, ConversionState state)
+	{
+		if (CharSearch.IndexOfChar(line, '(') == -1)
+		{
+			return;
+		}
+
+		foreach (string keyword in LambdaKeywords)
+		{
+			int keywordPos = -1;
+			while ((keywordPos = TextUtilities.IndexOfWord(line, keyword, keywordPos + 1)) > -1)
+			{
+				if (TextUtilities.CharAt(line, keywordPos + keyword.Length) == '(')
+				{
+					int openPos = CharSearch.IndexOfChar(line, '(', keywordPos);
+					int closePos = BracketMatcher.FindClosingBracket(line, openPos, BracketType.Round);
+					if (closePos > -1)
+					{
+						// Async is only recognised directly before Function; an Async Sub keeps
+						// its keyword here.
+						bool isAsync = TextUtilities.EndsWithText(line.Substring(0, openPos).TrimEnd(), Keywords.Async + " " + Keywords.Function);
+						if (isAsync)
+						{
+							int asyncPos = TextUtilities.LastIndexOfWord(line, Keywords.Async, openPos);
+							line = line.Remove(asyncPos, Keywords.Async.Length);
+							// All saved positions lie after Async, so each shifts left by its
+							// length to stay valid on the shortened line.
+							keywordPos -= Keywords.Async.Length;
+							openPos -= Keywords.Async.Length;
+							closePos -= Keywords.Async.Length;
+						}
+
+						string parameters = BracketMatcher.GetBracketContents(line, openPos, BracketType.Round).Trim();
+
+						string[] parameterParts = TextUtilities.SplitOutsideBrackets(parameters, ',', false);
+						// Parameters are converted only when the first one contains a space, i.e.
+						// carries a modifier or an "As" type; bare names pass through as they are.
+						if (parameterParts[0].Contains(" "))
+						{
+							parameters = LanguageConverter.ConvertParameterList(parameters, out bool NeedsStrType, out bool NeedsObjType, true, true);
+						}
+
+						TextUtilities.ReplaceAt(ref line, keywordPos, 1 + closePos - keywordPos, "(" + parameters + ") => ");
+						TextUtilities.TidySpacing(ref line);
+
+						// In a Function lambda the body is an expression, so a single '=' right
+						// after its first word is equality and becomes "=="; Sub bodies are
+						// statements and keep '='.
+						if (keyword == Keywords.Function)
+						{
+							int arrowPos = CharSearch.IndexOfString(line, "=>", keywordPos);
+							int bodyStart = arrowPos + "=>".Length;
+							string firstWord = IdentifierHelper.FirstWord(line.Substring(bodyStart));
+							if (firstWord.Length > 0)
+							{
+								int afterWord = CharSearch.IndexOfString(line, firstWord, bodyStart) + firstWord.Length;
+								// Only the character directly after the word is checked, so "x =y"
+								// with a space before '=' is left as it is.
+								if (TextUtilities.CharAt(line, afterWord) == '=')
+								{
+									int equalsPos = CharSearch.IndexOfChar(line, '=', afterWord);
+									TextUtilities.ReplaceAt(ref line, equalsPos, 1, "==");
+								}
+							}
+						}
+					}
+				}
+			}
+		}
+	}
+
+	/// <summary>
+	/// Replaces library calls named in the mappings with their targets, skipping names that are
+	/// excluded for the qualifier or that resolve to user-defined members.
+	/// </summary>
+	internal static void ConvertFunctionCalls(ref string line, bool checkLocals, string typeContext, List<FunctionMapping> mappings, bool exactMatch)
+	{
+		for (int index = 0; index < mappings.Count; index++)
+		{
+			// A quick whole-line test avoids the per-position scan for mappings that cannot match.
+			if (TextUtilities.IndexOfText(line, mappings[index].SourceName, 0) != -1)
+			{
+				FunctionMapping mapping = mappings[index];
+				int position = -1;
+				while ((position = TextUtilities.IndexOfText(line, mapping.SourceName, position + 1)) > -1)
+				{
+					if (IdentifierHelper.IsIdentifierAt(line, position))
+					{
+						string qualifier = ExpressionExtraction.GetQualifierBefore(line, position);
+
+						if (ConversionFilter.IsExcluded(MemberScope.Global, mapping.OwnerType, false, "", false, qualifier, typeContext, exactMatch ? MatchMode.Exact : MatchMode.Normal, ""))
+						{
+							// The loop advances from the current position, so continuing skips
+							// just this occurrence.
+							continue;
+						}
+
+						string assignedValue, arguments;
+						// A mapped property on the left of an assignment becomes a setter call;
+						// without a setter name the line is left alone.
+						if (MemberLookup.IsPropertyAssignment(line, mapping.SourceName, position, out assignedValue, out arguments))
+						{
+							if (mapping.SetterName.Length > 0)
+							{
+								AssignmentConverter.ConvertPropertyAssignment(ref line, mapping.SourceName, position, arguments, assignedValue, mapping.SetterName);
+							}
+						}
+						else
+						{
+							if (mapping.TargetName.Length > 0)
+							{
+								if (!ConversionFilter.IsUserDefinedMember(line, position, mapping.SourceName, qualifier, false, mapping.RequiredNamespace, checkLocals, exactMatch ? MatchMode.Exact : MatchMode.Normal, MemberScope.Global, new MemberMatchOptions(true, false, false, true, -1, -1, false), mapping.Parameters))
+								{
+									TextUtilities.ReplaceAt(ref line, position, mapping.SourceName.Length, mapping.TargetName);
+
+									if (mapping.ConvertsFormat)
+									{
+										FormatStringConverter.ConvertFormatCall(ref line, out bool UsingCurrentCultureFormat, mapping.TargetName, position, mapping.RequiredNamespace, true);
+									}
+								}
+							}
+						}
+					}
+				}
+			}
+		}
+	}
+
+	/// <summary>
+	/// Turns AddHandler/RemoveHandler into "+=" or "-=" on the event, wrapping the handler in an
+	/// explicit delegate when options or a known case need one.
+	/// </summary>
+	internal static void ConvertHandlerStatement(ref string line, string keyword, int keywordPos, bool isStatement)
+	{
+		int commaPos = CharSearch.IndexOfChar(line, ',', keywordPos);
+		string handler = ExpressionExtraction.GetExpressionAfter(line, commaPos, ExtractionOptions.None).Trim();
+		bool isNewDelegate = CharSearch.StartsWithOrdinal(handler, Keywords.New + " ");
+		// One space after the comma is removed first so that the later search for ",New " finds
+		// the comma next to New.
+		if (commaPos + 1 < line.Length && line[commaPos + 1] == ' ')
+		{
+			line = line.Remove(commaPos + 1, 1);
+		}
+		// Removes the keyword and its following space; keywordPos now points at the event
+		// expression.
+		line = line.Remove(keywordPos, keyword.Length + 1);
+
+		if (isNewDelegate)
+		{
+			if (keyword == Keywords.AddHandler)
+			{
+				TextUtilities.ReplaceAll(ref line, "," + Keywords.New + " ", " += " + Keywords.New + " ", false, true, false);
+			}
+			else
+			{
+				TextUtilities.ReplaceAll(ref line, "," + Keywords.New + " ", " -= " + Keywords.New + " ", false, true, false);
+			}
+		}
+		else
+		{
+			string ownerType;
+			string ownerNamespace = "";
+
+			string eventName;
+			// Reads the event from one before keywordPos, where the keyword used to start.
+			string eventExpression = ExpressionExtraction.GetExpressionAfter(line, keywordPos - 1, ExtractionOptions.None).Trim();
+			int dotPos = CharSearch.LastIndexOfChar(eventExpression, '.');
+			if (dotPos > -1)
+			{
+				string owner = ExpressionExtraction.GetExpressionBefore(eventExpression, dotPos, ExtractionOptions.None).Trim();
+				// Me gives no owner type, so the delegate type is looked up without one.
+				if (owner == Keywords.Me)
+				{
+					ownerType = "";
+				}
+				else
+				{
+					TypeResolver.ResolveMemberType(owner, true, out ownerType, out ownerNamespace, out string memberName);
+					// When resolution fails but the owner names a known type, the event is treated
+					// as static on that type.
+					if (ownerType.Length == 0 && TypeRegistry.IsKnownType(owner))
+					{
+						ownerType = owner;
+					}
+				}
+
+				eventName = eventExpression.Substring(dotPos + 1);
+			}
+			else
+			{
+				ownerType = "";
+				eventName = eventExpression;
+			}
+
+			string assignOperator;
+
+			if (keyword == Keywords.AddHandler)
+			{
+				assignOperator = " += ";
+			}
+			else
+			{
+				assignOperator = " -= ";
+			}
+
+			int addressOfPos = TextUtilities.IndexOfWord(line, Keywords.AddressOf + " ", 0);
+			int separatorPos;
+			if (addressOfPos > -1)
+			{
+				// With AddressOf present, the separator is the last comma before it, which skips
+				// commas inside the event's arguments.
+				separatorPos = CharSearch.LastIndexOfChar(line, ',', addressOfPos);
+			}
+			else
+			{
+				separatorPos = CharSearch.IndexOfChar(line, ',', keywordPos);
+			}
+
+			if (addressOfPos > -1)
+			{
+				string handlerName;
+				string delegateType = "";
+
+				handlerName = IdentifierHelper.FirstWord(line.Substring(addressOfPos + Keywords.AddressOf.Length + 1));
+
+				if (handlerName == Keywords.New)
+				{
+					TextUtilities.ReplaceAt(ref line, separatorPos, 1, assignOperator);
+				}
+				else
+				{
+					// This one event of the Settings type gets a fixed delegate type instead of a
+					// looked-up one.
+					if (TextUtilities.EqualsText(eventName, "Shutdown") && TextUtilities.EndsWithText(handlerName, "AutoSaveSettings") && TextUtilities.EqualsText(ConversionContext.CurrentTypeName(), "Settings"))
+					{
+						delegateType = "Microsoft.VisualBasic.ApplicationServices.ShutdownEventHandler";
+					}
+					else if (!ConversionOptions.ExplicitDelegateCreation)
+					{
+						TextUtilities.ReplaceAt(ref line, separatorPos, 1, assignOperator);
+					}
+					else
+					{
+						delegateType = MemberLookup.GetDelegateTypeName(ownerType, TypeNameHelper.Normalize(ownerNamespace), eventName, handlerName);
+					}
+
+					if (delegateType.Length > 0)
+					{
+						TextUtilities.ReplaceAt(ref line, separatorPos, 1, assignOperator + Keywords.New + " " + delegateType + "(");
+						// Closes the delegate constructor opened at the separator; the handler
+						// runs to the end of the line.
+						line = line + ")";
+					}
+				}
+			}
+			else
+			{
+				TextUtilities.ReplaceAt(ref line, separatorPos, 1, assignOperator);
+			}
+		}
+		TextUtilities.ReplaceAll(ref line, Keywords.AddressOf + " ", "", false);
+	}
+
+	/// <summary>
+	/// Builds an "if", "else if" or "else" header for one Case clause, joining values with "||";
+	/// Case Else is only recognised after the first case.
+	/// </summary>
+	internal static void ConvertCaseClause(ref string clause, string selector, bool isFirstCase, string indentation, out bool isElse)
+	{
+		string condition = "";
+		string[] values = TextUtilities.SplitOutsideBrackets(clause, ',', false);
+		isElse = false;
+
+		if (isFirstCase)
+		{
+			condition = indentation + Keywords.CsIf + " (";
+		}
+		else
+		{
+			if (TextUtilities.EqualsText(clause.Trim(), Keywords.Else))
+			{
+				isElse = true;
+				clause = indentation + Keywords.CsElse;
+				return;
+			}
+			condition = indentation + Keywords.CsElseIf + " (";
+		}
+
+		for (int index = 0; index < values.Length; index++)
+		{
+			string value = values[index];
+			if (index == 0)
+			{
+				TextUtilities.ReplaceAll(ref value, Keywords.Case + " ", "", false);
+				TextUtilities.ReplaceAll(ref value, Keywords.Case + "(", "(", false);
+			}
+			value = value.Trim();
+
+			if (index > 0)
+			{
+				condition += " || ";
+			}
+
+			// With several values each part is bracketed, e.g. "Case 1, 3 To 5" on x gives "if ((x
+			// == 1) || (x >= 3 && x <= 5))".
+			if (values.Length > 1)
+			{
+				condition += "(";
+			}
+
+			int toPos = TextUtilities.IndexOfText(value, " " + Keywords.To + " ", 0);
+
+			if (toPos > 0)
+			{
+				string lowerBound = value.Substring(0, toPos).Trim();
+				string upperBound = value.Substring(toPos + Keywords.To.Length + 1).Trim();
+				condition += selector + " >= " + lowerBound + " && " + selector + " <= " + upperBound;
+			}
+			else if (TextUtilities.StartsWithText(value, Keywords.Is))
+			{
+				string comparisonOperator;
+				// Two-character operators are tested before the single characters they contain, so
+				// "Is <= 3" does not match '<'.
+				if (CharSearch.IndexOfString(value, "<>") > -1)
+				{
+					comparisonOperator = "<>";
+				}
+				else if (CharSearch.IndexOfString(value, "<=") > -1)
+				{
+					comparisonOperator = "<=";
+				}
+				else if (CharSearch.IndexOfChar(value, '<') > -1)
+				{
+					comparisonOperator = "<";
+				}
+				else if (CharSearch.IndexOfString(value, ">=") > -1)
+				{
+					comparisonOperator = ">=";
+				}
+				else if (CharSearch.IndexOfChar(value, '>') > -1)
+				{
+					comparisonOperator = ">";
+				}
+				else if (CharSearch.IndexOfChar(value, '=') > -1)
+				{
+					comparisonOperator = "=";
+				}
+				else
+				{
+					comparisonOperator = "";
+				}
+
+				string operand;
+				if (comparisonOperator.Length == 0)
+				{
+					operand = value.Substring(1 + Keywords.Is.Length).Trim();
+					// "Is" with no operator is kept as "Is" with the rest as its operand.
+					comparisonOperator = "Is";
+				}
+				else
+				{
+					// Skips "Is", the one space after it, and the operator; for "Is > 5" the
+					// operand is "5".
+					operand = value.Substring(1 + Keywords.Is.Length + comparisonOperator.Length).Trim();
+				}
+				condition += selector + " " + comparisonOperator + " " + operand;
+			}
+			else if (TextUtilities.IndexOfText(value, '=', 0) > -1 || TextUtilities.IndexOfText(value, '<', 0) > -1 || TextUtilities.IndexOfText(value, '>', 0) > -1 || TextUtilities.IndexOfWord(value, "IsNot", 0, false, true) > -1 || TextUtilities.IndexOfWord(value, "Is", 0, false, true) > -1)
+			{
+				// A value that already holds a comparison is bracketed whole, so the selector is
+				// compared with its result.
+				condition = condition + selector + " == (" + value + ")";
+			}
+			else
+			{
+				if (!CharSearch.StartsWithChar(value, '('))
+				{
+					// Logical keywords are bracketed so that "==" binds to the whole value.
+					if (TextUtilities.IndexOfWord(value, Keywords.And, 0) > -1 || TextUtilities.IndexOfWord(value, Keywords.Or, 0) > -1 || TextUtilities.IndexOfWord(value, Keywords.Xor, 0) > -1)
+					{
+						value = "(" + value + ")";
+					}
+				}
+				condition = condition + selector + " == " + value;
+			}
+
+			if (values.Length > 1)
+			{
+				condition += ")";
+			}
+		}
+
+		clause = condition + ")";
+	}
+
+	/// <summary>
+	/// Turns string comparisons with "" or String.Empty into string.IsNullOrEmpty calls, but only
+	/// when the left side resolves to a string type.
+	/// </summary>
+	internal static void ConvertEmptyStringComparisons(ref string line)
+	{
+		if (CharSearch.IndexOfChar(line, '=') == -1)
+		{
+			return;
+		}
+
+		// String.Empty forms contain a dot, so without one they cannot occur.
+		if (CharSearch.IndexOfChar(line, '.') > -1)
+		{
+			TextUtilities.ReplaceAll(ref line, "System.String.Empty", "String.Empty", true, false, false);
+			TextUtilities.ReplaceAll(ref line, "== String.Empty", "== \"\"", true, false, false);
+			TextUtilities.ReplaceAll(ref line, "==String.Empty", "== \"\"", true, false, false);
+			TextUtilities.ReplaceAll(ref line, "!= String.Empty", "!= \"\"", true, false, false);
+			TextUtilities.ReplaceAll(ref line, "!=String.Empty", "!= \"\"", true, false, false);
+			TextUtilities.ReplaceAll(ref line, ".Equals(\"\")", " == \"\"", true, false, false);
+			TextUtilities.ReplaceAll(ref line, ".Equals(String.Empty)", " == \"\"", true, false, false);
+		}
+
+		// The scans below look for "== \"\"" with one space, so the spacing is normalised first.
+		TextUtilities.ReplaceAll(ref line, "==\"\"", "== \"\"", true);
+
+		int equalPos = -1;
+		while ((equalPos = TextUtilities.IndexOfText(line, "== \"\"", equalPos + 1)) > -1)
+		{
+			// Skips matches where a third quote follows, as in an escaped quote inside a literal.
+			if (CharSearch.IndexOfString(line, "== \"\"\"", equalPos) <= -1)
+			{
+				string leftSide = ExpressionExtraction.GetExpressionBefore(line, equalPos, ExtractionOptions.None).Trim();
+				if (leftSide.Length > 0)
+				{
+					string leftType = TypeResolver.GetExpressionType(leftSide, true);
+					if (leftType.Length > 0 && TypeResolver.GetTypeCategory(leftType) == TypeCategory.String)
+					{
+						if (line[equalPos - 1] != ' ')
+						{
+							line = line.Insert(equalPos, " ");
+							equalPos++;
+						}
+
+						string comparison = leftSide + " == \"\"";
+						string replacement = "string.IsNullOrEmpty(" + leftSide + ")";
+						// Replaces every equal text, so a repeated comparison on this line is
+						// converted in one pass.
+						TextUtilities.ReplaceAll(ref line, comparison, replacement, true);
+					}
+				}
+			}
+		}
+
+		TextUtilities.ReplaceAll(ref line, "!=\"\"", "!= \"\"", true, true, false);
+
+		int notEqualPos = -1;
+		while ((notEqualPos = TextUtilities.IndexOfText(line, "!= \"\"", notEqualPos + 1, true, false)) > -1)
+		{
+			if (CharSearch.IndexOfString(line, "!= \"\"\"", notEqualPos) <= -1)
+			{
+				string leftSide = ExpressionExtraction.GetExpressionBefore(line, notEqualPos, ExtractionOptions.None).Trim();
+				if (leftSide.Length > 0)
+				{
+					string leftType = TypeResolver.GetExpressionType(leftSide, true);
+					if (leftType.Length > 0 && TypeResolver.GetTypeCategory(leftType) == TypeCategory.String)
+					{
+						if (line[notEqualPos - 1] != ' ')
+						{
+							line = line.Insert(notEqualPos, " ");
+							notEqualPos++;
+						}
+
+						string comparison = leftSide + " != \"\"";
+						string replacement = " ! string.IsNullOrEmpty(" + leftSide + ")";
+						TextUtilities.ReplaceAll(ref line, comparison, replacement, true);
+						TextUtilities.TidySpacing(ref line);
+					}
+				}
+			}
+		}
+	}
+	#endregion
+
+	#region Data
+	private readonly static string[] RelationalOperators = new string[] {"<=", ">=", "<", ">"};
+	private readonly static string[] ConversionFunctions = new string[] {"CBool", "CByte", "CChar", "CDate", "CDbl", "CDec", "CInt", "CLng", "CSByte", "CShort", "CSng", "CStr", "CUInt", "CULng", "CUShort"};
+	private readonly static string[] IntegerConvertMethods = new string[] {"ToByte", "ToInt32", "ToInt64", "ToSByte", "ToInt16", "ToUInt32", "ToUInt64", "ToUInt16"};
+	private readonly static List<string> ConvertToStringFunctions = new List<string> {"Convert.ToString", "System.Convert.ToString"};
+	private readonly static List<string> EqualityOperators = new List<string> {"==", "<>"};
+	private readonly static string[] LambdaKeywords = new string[] {Keywords.Function, Keywords.Sub};
+	private readonly static char[] TypeCharacters = new char[] {'%', '&', '#', '!', '@', '$'};
+	#endregion
+}

@@ -1,0 +1,1782 @@
+using System;
+using System.Text;
+using System.Collections.Generic;
+
+/// <summary>
+/// Process-wide conversion state, held per class. Most keys are the current class name from
+/// _g719._g769, so every Add and Get call depends on that value at the moment it runs. Clear resets
+/// all the collections, but not useGivenClassName.
+/// </summary>
+internal static class GlobalVars
+{
+    /// <summary>
+    /// One designer setup line, stored with the conditional symbol that was active when it was
+    /// recorded. InsertInitializeComponentLines uses that symbol to group lines into #if/#endif
+    /// blocks.
+    /// </summary>
+    private class CodeLine
+    {
+        public string Text;
+        public string IfDirective;
+
+        public CodeLine (string line, _g779 directive)
+        {
+            Text = line;
+            IfDirective = directive._g788;
+        }
+    }
+
+    /// <summary>
+    /// Only AddPrivateMember sets this, and only for the length of one AddMember call. While it is
+    /// set, AddMember files the member under the className argument instead of under the current
+    /// class.
+    /// </summary>
+    private static bool useGivenClassName;
+
+    private static Dictionary<string, List<CodeLine>> initializeComponentLines = new Dictionary<string, List<CodeLine>>();
+    private static HashSet<string> classesWithInsertedInitializeComponent = new HashSet<string>();
+    private static HashSet<string> classesWithInitializeComponentLines = new HashSet<string>();
+    private static Dictionary<string, HashSet<string>> recordedNamesByClass = new Dictionary<string, HashSet<string>>();
+    private static Dictionary<string, List<Copyright_LorriVik_g1555>> instanceInitializers = new Dictionary<string, List<Copyright_LorriVik_g1555>>();
+    private static Dictionary<string, List<Copyright_LorriVik_g1555>> otherInitializers = new Dictionary<string, List<Copyright_LorriVik_g1555>>();
+    private static Dictionary<string, List<Copyright_LorriVik_g1555>> lateInitializers = new Dictionary<string, List<Copyright_LorriVik_g1555>>();
+    private static Dictionary<string, List<Copyright_LorriVik_g1555>> staticInitializers = new Dictionary<string, List<Copyright_LorriVik_g1555>>();
+    private static List<_g2382> localVariables = new List<_g2382>();
+    private static Dictionary<string, List<_g2382>> membersByClass = new Dictionary<string, List<_g2382>>();
+    /// <summary>
+    /// Both by-name indexes compare keys case-insensitively, so "Foo" and "foo" land in the same
+    /// list. The by-class dictionaries use the default ordinal comparer.
+    /// </summary>
+    private static Dictionary<string, List<_g2382>> membersByName = new Dictionary<string, List<_g2382>> (StringComparer.OrdinalIgnoreCase);
+    private static Dictionary<string, List<Copyright_LorriVik_g2395>> fieldsByClass = new Dictionary<string, List<Copyright_LorriVik_g2395>>();
+    private static Dictionary<string, List<Copyright_LorriVik_g2395>> fieldsByName = new Dictionary<string, List<Copyright_LorriVik_g2395>> (StringComparer.OrdinalIgnoreCase);
+    private static Dictionary<string, List<_g2421>> handlesClausesByClass = new Dictionary<string, List<_g2421>>();
+
+    internal static Dictionary<string, List<_g2421>> HandlesClauses
+    {
+        get
+        {
+            return handlesClausesByClass;
+        }
+    }
+
+    internal static bool IsField (string name)
+    {
+        return _g869._g892 (name, fieldsByClass);
+    }
+    internal static bool IsFieldVariant (string name)
+    {
+        return _g869._g896 (name, fieldsByClass);
+    }
+    internal static bool IsFieldOrLocal (string name, out bool result)
+    {
+        return _g869._g111 (name, fieldsByClass, fieldsByName, out result);
+    }
+    internal static bool IsFieldByName (string name)
+    {
+        return _g869._g909 (name, fieldsByClass, fieldsByName);
+    }
+    internal static bool IsLocal (string name)
+    {
+        return _g869._g889 (name, localVariables);
+    }
+    internal static bool MatchesLocal (string text)
+    {
+        for (int i = 0; i < localVariables.Count; i++)
+        {
+            if (!localVariables[i]._g2384 && _g1332._g1343 (text, localVariables[i]._g267))
+                return true;
+        }
+        return false;
+    }
+    internal static bool LocalExists (string name)
+    {
+        return _g869.Copyright_LorriVik_g890 (name, localVariables);
+    }
+    internal static string LookupMemberText (string name)
+    {
+        return _g869._g922 (name, localVariables, membersByClass, membersByName);
+    }
+    internal static bool IsSpecialName (string name)
+    {
+        return _g1559._g1568 (name);
+    }
+    internal static bool IsVariable (string name)
+    {
+        return _g869._g903 (name, localVariables, membersByClass, membersByName);
+    }
+    internal static bool IsClassMember (string name)
+    {
+        return _g869._g891 (name, membersByClass);
+    }
+    internal static bool IsClassMember (string name, out bool isShared)
+    {
+        return _g869._g891 (name, out isShared, membersByClass);
+    }
+    internal static List<string> GetCurrentClassMemberNames()
+    {
+        return _g869._g898 (_g719._g769, membersByClass);
+    }
+    internal static List<string> GetCurrentClassFieldNames()
+    {
+        return _g869.Copyright_LorriVik_g900 (_g719._g769, fieldsByClass);
+    }
+    internal static List<Copyright_LorriVik_g2395> GetCurrentClassFields()
+    {
+        return _g869._g901 (_g719._g769, fieldsByClass);
+    }
+    internal static bool IsVariableOrMember (string name)
+    {
+        return _g869._g123 (name, fieldsByClass, fieldsByName, localVariables, membersByClass, membersByName, _g1559._g1574, _g1559._g1573);
+    }
+
+    /// <summary>
+    /// Adds qualifiers to uses of the current class's own fields in text. Returns at once when no
+    /// class has any recorded field.
+    /// </summary>
+    internal static void ReplaceCurrentClassFields (ref string text, bool inConstructor, StringBuilder sb, string className, List<string> errors, int errorCount, bool option, ref bool inserted, bool flag)
+    {
+        if (fieldsByClass.Count == 0)
+            return;
+
+        List<Copyright_LorriVik_g2395> fields;
+        if (fieldsByClass.TryGetValue (_g719._g769, out fields))
+        {
+            foreach (Copyright_LorriVik_g2395 field in fields)
+            {
+                if (field._g579)
+                {
+                    if (_g1332._g1356 (text, Copyright_LorriVik_g2160.Copyright_LorriVik_g2325.Length) && field._g267 == className && _g1332._g1374 (text, className, 0) == -1)
+                        ReplaceField (ref text, inConstructor, field, Copyright_LorriVik_g2160.Copyright_LorriVik_g2325, Copyright_LorriVik_g1410.ClassLevel,
+                            className, option, sb, errors, errorCount, false, ref inserted, flag, -1);
+                }
+                else
+                {
+                    if (_g1332._g1356 (text, field._g267.Length))
+                        ReplaceField (ref text, inConstructor, field, field._g267, Copyright_LorriVik_g1410.ClassLevel,
+                            className, option, sb, errors, errorCount, false, ref inserted, flag, -1);
+
+                    // Also rewrites the underscore-prefixed spelling of a _g2397 field.
+                    // isUnderscoreVariant = true lets ReplaceField drop the underscore and add a
+                    // qualifier.
+                    if (field._g2397 && _g1332._g1356 (text, ("_" + field._g267).Length))
+                        ReplaceField (ref text, inConstructor, field, "_" + field._g267, Copyright_LorriVik_g1410.ClassLevel,
+                            className, option, sb, errors, errorCount, true, ref inserted, flag, -1);
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// Handles fields of the enclosing class when the current class is nested. Both _g769 and _g763
+    /// must contain a dot.
+    /// </summary>
+    internal static void ReplaceOuterClassFields (ref string text, bool inConstructor, StringBuilder sb, string className, List<string> errors, int errorCount, bool option, ref bool inserted, bool flag)
+    {
+        if (fieldsByClass.Count == 0)
+            return;
+
+        string currentClass = _g719._g769;
+        if (currentClass.IndexOf ('.') > -1 && _g719._g763.IndexOf ('.') > -1)
+        {
+            // The outer class is everything before the last dot. For example, "A.B.C" gives "A.B".
+            int pos = currentClass.LastIndexOf ('.');
+            string outerClass = currentClass.Substring (0, pos);
+
+            List<Copyright_LorriVik_g2395> fields;
+            if (fieldsByClass.TryGetValue (outerClass, out fields))
+            {
+                foreach (Copyright_LorriVik_g2395 field in fields)
+                {
+                    if (!field._g579)
+                    {
+                        if (field.Copyright_LorriVik_g795)
+                        {
+                            if (_g1332._g1356 (text, field._g267.Length))
+                                ReplaceField (ref text, inConstructor, field, field._g267, Copyright_LorriVik_g1410.ClassLevel,
+                                    outerClass, option, sb, errors, errorCount, false, ref inserted, flag, -1);
+                        }
+                        else if (field.Copyright_LorriVik_g855 || field._g1554)
+                        {
+                            if (_g1332._g1356 (text, field._g267.Length))
+                                ReplaceField (ref text, inConstructor, field, field._g267, Copyright_LorriVik_g1410.Global,
+                                    className, option, sb, errors, errorCount, false, ref inserted, flag, -1);
+                        }
+                    }
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// Three passes over text. The first handles the qualifier followed by the _g2186 keyword and
+    /// "(". The second handles names that follow each _g2279 keyword. The third handles every name
+    /// that follows a dot.
+    /// </summary>
+    internal static void ReplaceQualifiedFields (ref string text, bool inConstructor, StringBuilder sb, string qualifier, string typeName, string className, List<string> errors, int errorCount, bool option, ref bool inserted, bool flag)
+    {
+        if (fieldsByName.Count == 0)
+            return;
+
+        List<Copyright_LorriVik_g2395> candidates;
+        if (qualifier.Length > 0 && fieldsByName.TryGetValue (qualifier, out candidates)
+            && _g1332.Copyright_LorriVik_g1375 (text, Copyright_LorriVik_g2160._g2186 + "(", 0, false, true, false) > -1
+            && _g1332._g1374 (text, qualifier, 0) == -1)
+        {
+            foreach (Copyright_LorriVik_g2395 field in candidates)
+            {
+                if (field._g579 && field.Copyright_LorriVik_g1550 == typeName)
+                    ReplaceField (ref text, inConstructor, field, Copyright_LorriVik_g2160._g2186, Copyright_LorriVik_g1410.ClassLevel,
+                        className, option, sb, errors, errorCount, false, ref inserted, flag, -1);
+            }
+        }
+
+        int keywordPos = -1;
+        // The search resumes one character past the last keyword hit, so the same occurrence is
+        // never processed twice.
+        while ((keywordPos = _g1332.Copyright_LorriVik_g1375 (text, Copyright_LorriVik_g2160._g2279, keywordPos + 1, false, true, false)) > -1)
+        {
+            int posAfterKeyword = keywordPos + Copyright_LorriVik_g2160._g2279.Length;
+            string expression = _g526.Copyright_LorriVik_g535 (text.Substring (posAfterKeyword));
+            if (expression.Length > 0)
+            {
+                string name = _g943.Copyright_LorriVik_g965 (expression);
+                List<Copyright_LorriVik_g2395> matches;
+                if (fieldsByName.TryGetValue (name, out matches))
+                {
+                    foreach (Copyright_LorriVik_g2395 field in matches)
+                    {
+                        if (field._g579 && field._g1479.Length > 0)
+                        {
+                            // The match position starts after the extracted expression, so
+                            // ReplaceField rewrites only the occurrence belonging to this keyword.
+                            int matchPos = _g1323._g1331 (text, name, posAfterKeyword + expression.Length);
+                            // Stop after the first field that actually replaced something. The
+                            // same reasoning applies as in ReplaceQualifiedMembers: replacing a
+                            // second same-named field would put insert positions out of step.
+                            if (ReplaceField (ref text, inConstructor, field, name, Copyright_LorriVik_g1410.ClassLevel,
+                                className, option, sb, errors, errorCount, false, ref inserted, flag, matchPos))
+                                break;
+                        }
+                    }
+                }
+            }
+        }
+
+        // When the text has no quote character, the dot search can skip string-literal handling.
+        bool noQuotes = text.IndexOf ('"') == -1;
+        int dotPos = -1;
+        while ((dotPos = _g1332._g1374 (text, '.', dotPos + 1, noQuotes)) > -1)
+        {
+            // A dot as the last character has no member name after it, so nothing further in the
+            // text can match.
+            if (dotPos == text.Length - 1)
+                return;
+
+            int posAfterDot = dotPos + 1;
+            string memberName = _g526._g534 (text.Substring (posAfterDot));
+            if (memberName.Length == 0)
+                continue;
+
+            if (!_g1332._g1356 (text, 4)
+                || !_g1332.Copyright_LorriVik_g1345 (text.Substring (0, dotPos), Copyright_LorriVik_g2160.Copyright_LorriVik_g2325, false, true)
+                && !_g1332.Copyright_LorriVik_g1345 (text.Substring (0, dotPos), Copyright_LorriVik_g2160._g2186, false, true))
+            {
+                List<Copyright_LorriVik_g2395> fields;
+                if (fieldsByName.TryGetValue (memberName, out fields))
+                {
+                    foreach (Copyright_LorriVik_g2395 field in fields)
+                    {
+                        if (!field._g579 && field._g1479.Length > 0
+                            && ReplaceField (ref text, inConstructor, field, field._g267, Copyright_LorriVik_g1410.Global,
+                                className, option, sb, errors, errorCount, false, ref inserted, flag, posAfterDot)
+                            && (!field.Copyright_LorriVik_g580 || !field._g2401._g2359))
+                            break;
+                    }
+                }
+                // Skips past the member name. The loop adds 1 back, so the next search starts just
+                // after the name. For example, a dot at 3 and name "Foo" give a next search from
+                // 6.
+                dotPos += memberName.Length - 1;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Rewrites occurrences of name for one field and returns true if at least one occurrence was
+    /// kept. Fields with _g2396 are never rewritten. A startingSearchMatchPos of 0 or more limits
+    /// the work to the single occurrence at or after that position.
+    /// </summary>
+    private static bool ReplaceField (ref string text, bool inConstructor, Copyright_LorriVik_g2395 field, string name, Copyright_LorriVik_g1410 scope,
+        string className, bool option, StringBuilder sb, List<string> errors, int errorCount, bool isUnderscoreVariant, ref bool inserted, bool flag, int startingSearchMatchPos = -1)
+    {
+        if (field._g2396)
+            return false;
+
+        int replacements = 0;
+        int pos;
+        // The finder searches after pos, so starting at pos - 1 lets a match exactly at
+        // startingSearchMatchPos be found.
+        if (startingSearchMatchPos > -1)
+            pos = startingSearchMatchPos - 1;
+        else
+            pos = -1;
+
+        int cursor, endPos;
+        string qualifier, suffix;
+        while ((pos = Copyright_LorriVik_g585._g588 (text, name, scope, pos, field.Copyright_LorriVik_g795, field.Copyright_LorriVik_g1550, field._g794,
+            field.Copyright_LorriVik_g2385, field.Copyright_LorriVik_g580 && !field._g1893, out qualifier, out suffix, className, out cursor, out endPos,
+            field._g801, field._g2401 != null && field._g2401._g2359, option, _g584.UserCode, field._g1717)) > -1)
+        {
+            replacements++;
+
+            // Matches are processed unless the field is _g2399, has no qualifier, starts with the
+            // _g2251+_g2208 text, and has only blanks before it. Those matches are still counted
+            // in replacements.
+            if (!field._g2399 || qualifier.Length != 0
+                || !_g1323._g1327 (text.Substring (pos), Copyright_LorriVik_g2160._g2251 + Copyright_LorriVik_g2160._g2208)
+                || pos != 0 && text.Substring (0, pos).Trim().Length != 0)
+            {
+                bool abort;
+                ProcessFieldMatch (ref text, ref cursor, ref pos, ref endPos, name, field, qualifier, suffix, sb, errors, errorCount, ref inserted, flag, out abort);
+                // An aborted match is not counted. A full scan moves on to the next occurrence,
+                // while a single-position call gives up.
+                if (abort)
+                {
+                    replacements--;
+                    if (startingSearchMatchPos <= -1)
+                        continue;
+                    break;
+                }
+
+                if (isUnderscoreVariant && pos < text.Length - 1 && _g1323._g1327 (text.Substring (pos), name) && _g1323.Copyright_LorriVik_g1325 (name, '_'))
+                {
+                    // In the underscore form, an assignment outside a constructor to a field
+                    // without _g1883 is reported as an error. The rewrite still continues.
+                    if (!inConstructor && !field._g1883 && _g1323._g1327 (_g1323._g1324 (text), name + "="))
+                        _g602._g618 (_g599.CantAssignToReadOnlyPropertyOutsideOfConstructors);
+
+                    // Drops the leading underscore. When there is no qualifier, either className.
+                    // or this. is then inserted. pos and endPos move by the inserted length so
+                    // they keep pointing at the name.
+                    text = text.Remove (pos, 1);
+                    if (qualifier.Length == 0)
+                    {
+                        if (field.Copyright_LorriVik_g795)
+                        {
+                            text = text.Insert (pos, className + ".");
+                            pos += className.Length + 1;
+                            endPos += className.Length + 1;
+                        }
+                        else
+                        {
+                            text = text.Insert (pos, "this.");
+                            pos += "this.".Length;
+                            endPos += "this.".Length;
+                        }
+                    }
+                }
+
+                if (startingSearchMatchPos > -1)
+                    break;
+            }
+        }
+
+        return replacements > 0;
+    }
+
+    /// <summary>
+    /// Rewrites one matched occurrence at pos. cursor, pos and endPos are updated in place whenever
+    /// text before or inside the match grows, so the caller's scan keeps its place. Setting abort
+    /// tells ReplaceField not to count this match.
+    /// </summary>
+    private static void ProcessFieldMatch (ref string text, ref int cursor, ref int pos, ref int endPos, string name, Copyright_LorriVik_g2395 field, string qualifier, string suffix,
+        StringBuilder sb, List<string> errors, int errorCount, ref bool inserted, bool flag, out bool abort)
+    {
+        abort = false;
+        // Restores the declared spelling of the name when the occurrence differs only by case.
+        // This step is skipped while _g1961._g1984 is set.
+        if (!_g1961._g1984 && !_g1323._g1327 (text.Substring (pos), name) && _g1332._g1344 (text.Substring (pos), name))
+            _g1332._g1362 (ref text, pos, name.Length, name);
+
+        if (field.Copyright_LorriVik_g580 && !field._g1893)
+        {
+            _g1193._g1241 (ref text, name, pos, ref endPos);
+        }
+        else if (!field._g579 && field.Copyright_LorriVik_g2400 == 0)
+        {
+            bool hasInitializer = field._g2401 != null && (field._g2401._g1536 || field._g2401.Copyright_LorriVik_g2375);
+            // _g1238 adds two characters when it reports shifted. endPos is moved to match.
+            bool hasArguments = field._g582 > 0 && field.Copyright_LorriVik_g2400 == 0;
+            bool shifted;
+            _g1193._g1238 (ref text, out shifted, name, pos, hasInitializer, field._g578, hasArguments);
+            if (shifted)
+                endPos += 2;
+        }
+
+        if (field._g582 > 0)
+        {
+            int lengthBefore = text.Length;
+            string removedText = "";
+            // endPos is adjusted by the net length change from _g1598, whether text grew or
+            // shrank.
+            if (_g1598.Copyright_LorriVik_g1625 (ref text, out removedText, false, pos, pos + name.Length + 1))
+                endPos += text.Length - lengthBefore;
+
+            if (field._g1893 && field.Copyright_LorriVik_g2400 == 0)
+            {
+                bool shifted;
+                _g1193._g1238 (ref text, out shifted, name, pos, field._g2401._g1536 || field._g2401.Copyright_LorriVik_g2375, true, true);
+                if (shifted)
+                    endPos += 2;
+            }
+
+            string callName;
+            int openParenPos = _g943._g952 (text, pos, name, out callName);
+            if (openParenPos == -1)
+                return;
+
+            string arguments = _g144.Copyright_LorriVik_g145 (text, openParenPos, _g143.Round);
+            if (arguments.Length > 0)
+            {
+                int oldLength = arguments.Length;
+                bool movedByDeclaration, movedByAssignment;
+                string converted = ConvertInitializerArguments (ref text, arguments, field._g582, field.Copyright_LorriVik_g2400, field._g801.Copyright_LorriVik_g270,
+                    name, field._g799, sb, errors, errorCount, qualifier, suffix, field.Copyright_LorriVik_g800,
+                    out abort, out movedByDeclaration, out movedByAssignment, ref inserted, flag);
+                // An empty result means the arguments failed the count or type checks, or abort
+                // was set. In either case the call is left unconverted.
+                if (converted.Length == 0 || abort)
+                    return;
+
+                // Inserting a temporary declaration or an assign-back may move the call within
+                // text. The name and its parentheses are therefore found again from the start
+                // before splicing.
+                if (movedByDeclaration || movedByAssignment)
+                {
+                    pos = _g1332._g1374 (text, name, 0);
+                    if (pos == -1)
+                        return;
+                    openParenPos = _g943._g952 (text, pos, name, out callName);
+                    endPos = _g144._g149 (text, openParenPos, _g143.Round) + 1;
+                }
+                // Replaces exactly the original argument text, oldLength characters after "(",
+                // with the converted arguments.
+                _g1332._g1362 (ref text, openParenPos + 1, oldLength, converted);
+                endPos += converted.Length - oldLength;
+            }
+
+            if (field._g1893)
+            {
+                string initFunction, initParameters;
+                if (_g1749._g1796 (text, name, pos, out initFunction, out initParameters))
+                {
+                    if (field._g1883)
+                    {
+                        if (field._g582 > field.Copyright_LorriVik_g2400)
+                        {
+                            int closeParenPos = _g144._g149 (text, openParenPos, _g143.Round);
+                            if (closeParenPos > -1)
+                            {
+                                string inner = _g144.Copyright_LorriVik_g145 (text, openParenPos, closeParenPos).Trim();
+                                int givenCount;
+                                if (inner.Length == 0)
+                                    givenCount = 0;
+                                else
+                                    givenCount = _g1332.Copyright_LorriVik_g1370 (inner, ',', false).Length;
+
+                                // Missing optional arguments are appended as parameter defaults,
+                                // but only when at least the required number was given. For
+                                // example, with 1 given and _g582 = 3, ", d2, d3" is added before
+                                // ")".
+                                if (givenCount >= field.Copyright_LorriVik_g2400)
+                                {
+                                    for (int argNumber = givenCount + 1; argNumber <= field._g582; argNumber++)
+                                    {
+                                        if (argNumber > 1)
+                                        {
+                                            text = text.Insert (closeParenPos, ", ");
+                                            closeParenPos += ", ".Length;
+                                        }
+                                        string defaultValue = field._g799[argNumber - 1]._g1533;
+                                        text = text.Insert (closeParenPos, defaultValue);
+                                        closeParenPos += defaultValue.Length;
+                                        endPos += defaultValue.Length;
+                                    }
+                                }
+                            }
+                        }
+
+                        // The call name gets a _g2314 prefix through _g636._g646. pos is not
+                        // moved; openParenPos, name and endPos are shifted by the prefix length.
+                        string prefix = Copyright_LorriVik_g2160._g2314 + "_";
+                        _g636._g646 (ref text, name, pos, initParameters, initFunction, prefix + name);
+                        openParenPos += prefix.Length;
+                        name = prefix + name;
+                        endPos += prefix.Length;
+                    }
+                }
+                else if (field._g1882)
+                {
+                    string prefix = Copyright_LorriVik_g2160.Copyright_LorriVik_g2255 + "_";
+                    text = text.Insert (pos, prefix);
+                    openParenPos += prefix.Length;
+                    name = prefix + name;
+                    endPos += prefix.Length;
+                }
+            }
+
+            // The suffix is derived from the arguments only if none was supplied.
+            if (field._g578 && suffix.Length == 0 && arguments.Length > 0)
+                suffix = _g478._g481 (arguments, field._g799);
+        }
+
+        if (field._g578 || field.Copyright_LorriVik_g580 && field._g1882)
+        {
+            if (pos < text.Length && _g1332._g1344 (text.Substring (pos), name))
+            {
+                int cursorBefore = cursor;
+                // pos is moved by however far _g2401's rewrite shifted cursor.
+                field._g2401.Copyright_LorriVik_g2380 (ref text, qualifier, ref cursor, ref endPos, suffix);
+                pos += cursor - cursorBefore;
+            }
+        }
+
+        if (field._g2391 && !field._g579 && pos < text.Length && _g1332._g1344 (text.Substring (pos), name))
+            _g1332._g1362 (ref text, pos, name.Length, Copyright_LorriVik_g180._g202 (name));
+    }
+
+    /// <summary>
+    /// Converts an argument list against the parameter list and returns the new list, or "" when it
+    /// must be left alone. Without isInitializer, the count must lie between requiredCount and
+    /// argumentCount. With isInitializer, only the lower bound applies, and the extra arguments are
+    /// converted with the parameter at requiredCount.
+    /// </summary>
+    private static string ConvertInitializerArguments (ref string text, string arguments, int argumentCount, int requiredCount, bool isInitializer, string fieldName, List<_g1529> parameters,
+        StringBuilder sb, List<string> errors, int errorCount, string qualifier, string suffix, bool checkTypes,
+        out bool typeMismatch, out bool movedByDeclaration, out bool movedByAssignment, ref bool inserted, bool flag)
+    {
+        typeMismatch = false;
+        movedByDeclaration = false;
+        movedByAssignment = false;
+
+        string[] args = _g1332.Copyright_LorriVik_g1370 (arguments, ',', false);
+        if (isInitializer)
+        {
+            if (args.Length < requiredCount)
+                return "";
+        }
+        else if (args.Length > argumentCount || args.Length < requiredCount)
+            return "";
+
+        bool reordered;
+        List<int> argumentOrder;
+        // If _g1268 reorders the arguments, argumentOrder records the mapping, and the result is
+        // rebuilt at the end using named arguments.
+        if (_g1193._g1268 (ref arguments, argumentCount, parameters, out argumentOrder))
+        {
+            reordered = true;
+            args = _g1332.Copyright_LorriVik_g1370 (arguments, ',', false);
+        }
+        else
+            reordered = false;
+
+        if (checkTypes)
+        {
+            for (int i = 0; i < args.Length; i++)
+            {
+                // An initializer may have more arguments than parameters. Type checking covers
+                // only the arguments that have a parameter.
+                if (isInitializer && i >= parameters.Count)
+                    break;
+
+                string trimmedArgument = args[i].Trim();
+                // A blank argument is never type-checked. A single mismatch rejects the whole list
+                // and sets typeMismatch, which ProcessFieldMatch treats as an abort.
+                if (trimmedArgument.Length > 0 && !_g1008._g1057 (trimmedArgument, parameters[i]))
+                {
+                    typeMismatch = true;
+                    return "";
+                }
+            }
+        }
+
+        string result = "";
+        // When optional parameters exist, an empty positional argument takes the parameter's
+        // default. For example, "a,,c" becomes "a, d2, c".
+        bool fillDefaults = argumentCount > requiredCount;
+        for (int index = 0; index < args.Length; index++)
+        {
+            if (index > 0)
+                result += ", ";
+
+            args[index] = args[index].Trim();
+
+            if (isInitializer)
+            {
+                bool keepAsIs = false;
+                string leftPart, rightPart, trailingExpression;
+                // A lone trailing argument in the optional position is kept unchanged when _g1008
+                // splits it and finds a trailing expression.
+                if (index == requiredCount && index == args.Length - 1
+                    && _g1008.Copyright_LorriVik_g125 (args[index], true, out leftPart, out rightPart, out trailingExpression) && trailingExpression.Length > 0)
+                    keepAsIs = true;
+
+                if (index >= requiredCount)
+                {
+                    if (!keepAsIs)
+                    {
+                        _g1122 argumentConverter = new _g1122 (parameters[requiredCount]._g1123, parameters[requiredCount]._g808, "");
+                        argumentConverter._g1149 (ref args[index], suffix, false);
+                    }
+                    result += args[index];
+                    continue;
+                }
+            }
+            else if (fillDefaults && args[index].Length == 0)
+                args[index] = parameters[index]._g1533;
+
+            string originalArgument = args[index];
+            bool useConverterType;
+            _g1122 converter = parameters[index].Copyright_LorriVik_g1540 (qualifier, suffix, out useConverterType);
+            if (converter != null)
+                _ = converter._g1134;
+
+            string typeModifier, typeSuffix;
+            if (useConverterType)
+            {
+                typeModifier = _g478._g493 (converter._g808);
+                typeSuffix = _g943.Copyright_LorriVik_g990 (converter._g1124);
+            }
+            else
+            {
+                typeModifier = parameters[index].Copyright_LorriVik_g1535;
+                typeSuffix = parameters[index]._g1534;
+            }
+
+            if (converter != null)
+            {
+                if (parameters[index].Copyright_LorriVik_g1530 || parameters[index]._g1531)
+                {
+                    string argument = args[index];
+                    if (IsVariable (argument))
+                    {
+                        _g939 blockKind = _g943.Copyright_LorriVik_g995 (text, flag);
+                        if (blockKind != _g939.DoWhileBlock && blockKind != _g939.SwitchBlock)
+                        {
+                            string argumentBefore = argument;
+                            if (converter._g1149 (ref argument, suffix, false))
+                            {
+                                string tempName = _g1421._g1453;
+                                string declaration = parameters[index]._g1123 + parameters[index]._g808 + parameters[index]._g1124 + " " + tempName + " = " + argument + ";";
+                                args[index] = tempName;
+                                _g943._g996 (ref text, blockKind, sb, declaration, errors, errorCount, ref inserted, ref movedByDeclaration, "");
+                                string assignBack = argumentBefore + " = " + tempName;
+                                _g943._g997 (ref text, blockKind, errors, errorCount, assignBack, ref movedByAssignment, true);
+
+                                bool inConditionBlock = blockKind == _g939.IfBlock || blockKind == _g939.ElseIfBlock || blockKind == _g939.WhileBlock;
+                                if (inConditionBlock)
+                                    _g1188._g1192();
+                                // _g1192 and _g1191 are always paired, even if AddMember throws,
+                                // so the state they set is never left behind.
+                                try
+                                {
+                                    AddMember (tempName, "", false, "", parameters[index]._g1123, parameters[index]._g808, parameters[index]._g1124,
+                                        false, false, parameters[index]._g1124.Length > 0, false, false, false, false, false, false, false);
+                                }
+                                finally
+                                {
+                                    if (inConditionBlock)
+                                        _g1188._g1191();
+                                }
+                            }
+                        }
+                    }
+                }
+                else
+                    converter._g1149 (ref args[index], suffix, false);
+            }
+
+            if (parameters[index].Copyright_LorriVik_g1530 || parameters[index]._g1531)
+            {
+                // The keyword prefix is added only when the argument does not already contain
+                // either the _g2308 or the _g2292 keyword.
+                if (_g1332.Copyright_LorriVik_g1375 (args[index], Copyright_LorriVik_g2160._g2308 + " ", 0, false, true, false) == -1
+                    && _g1332.Copyright_LorriVik_g1375 (args[index], Copyright_LorriVik_g2160._g2292 + " ", 0, false, true, false) == -1)
+                {
+                    if (fieldName != Copyright_LorriVik_g2160._g2186 && fieldName != Copyright_LorriVik_g2160.Copyright_LorriVik_g2325)
+                    {
+                        bool endsWithEmptyCall, needsTemporary, needsAssignBack, extraFlag;
+                        _g939 statementBlock;
+                        _g1749._g1801 (text, originalArgument, out endsWithEmptyCall, out needsTemporary, out needsAssignBack, out extraFlag, out statementBlock, flag);
+                        if (needsTemporary)
+                        {
+                            // When _g1749 reports an empty call, a trailing "()" is removed before
+                            // the argument goes into the temporary.
+                            if (endsWithEmptyCall && _g1323._g1328 (args[index], "()"))
+                                args[index] = args[index].Substring (0, args[index].Length - 2);
+
+                            string tempReference, tempDeclaration;
+                            if (parameters[index].Copyright_LorriVik_g1530)
+                                _g1193._g1242 (parameters[index]._g267, converter._g1123, typeModifier, typeSuffix, args[index], extraFlag, out tempDeclaration, out tempReference);
+                            else
+                                _g1193._g1243 (parameters[index]._g267, converter._g1123, typeModifier, typeSuffix, out tempDeclaration, out tempReference);
+
+                            tempDeclaration = _g2024.Copyright_LorriVik_g2030 (tempDeclaration, true, false, null, false, true, "");
+                            args[index] = tempReference;
+                            _g943._g996 (ref text, statementBlock, sb, tempDeclaration, errors, errorCount, ref inserted, ref movedByDeclaration, "");
+                            if (needsAssignBack)
+                                _g943._g997 (ref text, statementBlock, errors, errorCount, originalArgument + " = " + tempReference, ref movedByAssignment, true);
+                        }
+                    }
+
+                    if (parameters[index].Copyright_LorriVik_g1530)
+                        args[index] = Copyright_LorriVik_g2160._g2308 + " " + args[index];
+                    else
+                        args[index] = Copyright_LorriVik_g2160._g2292 + " " + args[index];
+                }
+            }
+
+            result += args[index];
+        }
+
+        // Once the first argument with a non-negative index in argumentOrder is reached, it and
+        // every following argument are written as "name: value" using that index. Arguments before
+        // it stay positional.
+        if (reordered && argumentOrder != null)
+        {
+            string[] convertedArgs = _g1332.Copyright_LorriVik_g1370 (result, ',', false);
+            result = "";
+            bool atNamedArgument = false;
+            for (int i = 0; i < argumentOrder.Count; i++)
+            {
+                int whichArg = argumentOrder[i];
+                if (!atNamedArgument && whichArg != -1)
+                    atNamedArgument = true;
+
+                if (i > 0)
+                    result += ", ";
+                if (atNamedArgument)
+                    result += parameters[whichArg]._g267 + ": " + convertedArgs[whichArg].Trim();
+                else
+                    result += convertedArgs[i].Trim();
+            }
+        }
+
+        return result;
+    }
+
+    internal static void ClearLocals()
+    {
+        localVariables.Clear();
+    }
+
+    /// <summary>
+    /// Removes locals whose level is at or above the given level. Decrementing i after RemoveAt
+    /// keeps the next element from being skipped.
+    /// </summary>
+    internal static void RemoveLocalsFromLevel (int level)
+    {
+        for (int i = 0; i < localVariables.Count; i++)
+        {
+            if (localVariables[i]._g2389 >= level)
+            {
+                localVariables.RemoveAt (i);
+                i--;
+            }
+        }
+    }
+
+    internal static void RemoveTemporaryLocals()
+    {
+        for (int i = 0; i < localVariables.Count; i++)
+        {
+            if (localVariables[i].Copyright_LorriVik_g2390)
+            {
+                localVariables.RemoveAt (i);
+                i--;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Initializers are collected per current class and kept in call order. Shared ones go into a
+    /// separate list.
+    /// </summary>
+    internal static void AddFieldInitializer (string code, bool isShared, _g779 directive)
+    {
+        string currentClass = _g719._g769;
+        if (isShared)
+        {
+            if (!staticInitializers.ContainsKey (currentClass))
+                staticInitializers.Add (currentClass, new List<Copyright_LorriVik_g1555>());
+            staticInitializers[currentClass].Add (new Copyright_LorriVik_g1555 (code, directive));
+            return;
+        }
+
+        if (!instanceInitializers.ContainsKey (currentClass))
+            instanceInitializers.Add (currentClass, new List<Copyright_LorriVik_g1555>());
+        instanceInitializers[currentClass].Add (new Copyright_LorriVik_g1555 (code, directive));
+    }
+
+    internal static void AddOtherInitializer (string code, _g779 directive)
+    {
+        string currentClass = _g719._g769;
+        if (!otherInitializers.ContainsKey (currentClass))
+            otherInitializers.Add (currentClass, new List<Copyright_LorriVik_g1555>());
+        otherInitializers[currentClass].Add (new Copyright_LorriVik_g1555 (code, directive));
+    }
+
+    internal static void AddLateInitializer (string code, _g779 directive)
+    {
+        string currentClass = _g719._g769;
+        if (!lateInitializers.ContainsKey (currentClass))
+            lateInitializers.Add (currentClass, new List<Copyright_LorriVik_g1555>());
+        lateInitializers[currentClass].Add (new Copyright_LorriVik_g1555 (code, directive));
+    }
+
+    /// <summary>
+    /// These getters return the stored list itself when one exists, so changes made by the caller
+    /// persist. Otherwise they return a new empty list that is not stored.
+    /// </summary>
+    internal static List<Copyright_LorriVik_g1555> GetInstanceInitializers (string className)
+    {
+        if (instanceInitializers.ContainsKey (className))
+            return instanceInitializers[className];
+
+        return new List<Copyright_LorriVik_g1555>();
+    }
+
+    internal static List<Copyright_LorriVik_g1555> GetOtherInitializers (string className)
+    {
+        if (otherInitializers.ContainsKey (className))
+            return otherInitializers[className];
+
+        return new List<Copyright_LorriVik_g1555>();
+    }
+
+    internal static List<Copyright_LorriVik_g1555> GetLateInitializers (string className)
+    {
+        if (lateInitializers.ContainsKey (className))
+            return lateInitializers[className];
+
+        return new List<Copyright_LorriVik_g1555>();
+    }
+
+    internal static List<Copyright_LorriVik_g1555> GetStaticInitializers (string className)
+    {
+        if (staticInitializers.ContainsKey (className))
+            return staticInitializers[className];
+
+        return new List<Copyright_LorriVik_g1555>();
+    }
+
+    internal static void Clear()
+    {
+        instanceInitializers.Clear();
+        otherInitializers.Clear();
+        lateInitializers.Clear();
+        staticInitializers.Clear();
+        handlesClausesByClass.Clear();
+        recordedNamesByClass.Clear();
+        membersByName.Clear();
+        membersByClass.Clear();
+        localVariables.Clear();
+        fieldsByName.Clear();
+        fieldsByClass.Clear();
+        initializeComponentLines.Clear();
+        classesWithInsertedInitializeComponent.Clear();
+        classesWithInitializeComponentLines.Clear();
+    }
+
+    /// <summary>
+    /// The returned field can be null.
+    /// </summary>
+    internal static Copyright_LorriVik_g2395 FindField (string className, string name)		// Note:  Returned var can be null.
+    {
+        return _g1559.Copyright_LorriVik_g1575 (className, name, fieldsByClass);
+    }
+
+    internal static Copyright_LorriVik_g2395 FindFieldVariant (string className, string name)		// Note:  Returned var can be null.
+    {
+        return _g1559._g1576 (className, name, fieldsByClass);
+    }
+
+    /// <summary>
+    /// Records a field from a parsed declaration. When a type index resolves, that type is used and
+    /// flag is forced to false. When it does not resolve, only the bare type name is kept.
+    /// </summary>
+    internal static void AddFieldFromDeclaration (_g1924 declaration, string className, bool flag)
+    {
+        string name = declaration._g267;
+        string typeName, typeModifier, arraySuffix;
+        if (declaration._g578)
+        {
+            if (declaration._g1538._g273 > -1)
+            {
+                string resolvedType = _g719._g731 (declaration._g1538._g273);
+                if (resolvedType.Length > 0)
+                {
+                    _g943._g954 (resolvedType, out typeName, out typeModifier, out arraySuffix);
+                    flag = false;
+                }
+                else
+                {
+                    typeName = declaration._g1933._g1123;
+                    typeModifier = "";
+                    arraySuffix = "";
+                }
+            }
+            else
+            {
+                typeName = declaration._g1933._g1123;
+                typeModifier = declaration._g1933._g2351;
+                arraySuffix = declaration._g1933._g1124;
+            }
+        }
+        else
+        {
+            typeName = "";
+            typeModifier = "";
+            arraySuffix = "";
+        }
+
+        List<_g1529> parameters;
+        if (declaration._g799 == null)
+            parameters = null;
+        else
+        {
+            parameters = new List<_g1529>();
+            // Each parameter is copied through _g171 before its type is resolved, so the
+            // declaration's own parameter list is left unchanged.
+            foreach (_g1529 parameter in declaration._g799)
+            {
+                _g1529 copy = parameter._g171;
+                if (copy._g1538._g273 > -1)
+                {
+                    string resolvedParameterType = _g719._g731 (copy._g1538._g273);
+                    if (resolvedParameterType.Length > 0)
+                    {
+                        string parameterType, parameterModifier, parameterSuffix;
+                        _g943._g954 (resolvedParameterType, out parameterType, out parameterModifier, out parameterSuffix);
+                        copy._g1542 (parameterType, _g478._g494 (parameterModifier), _g943._g991 (parameterSuffix));
+                    }
+                }
+                parameters.Add (copy);
+            }
+        }
+
+        Copyright_LorriVik_g2395 field = new Copyright_LorriVik_g2395 (name, className, typeName, _g478._g494 (typeModifier), _g943._g991 (arraySuffix),
+            false, declaration._g1926, false, declaration._g578, false, declaration.Copyright_LorriVik_g795, false, _g2381.None,
+            false, false, false, false, false, false, false, false, "", declaration._g1929, declaration._g798, parameters, false, flag, new _g472(), false);
+
+        string currentClass = _g719._g769;
+        // _g1239 is run against the fields already recorded before this one is added. The first
+        // field of a class skips it.
+        if (!fieldsByClass.ContainsKey (currentClass))
+            fieldsByClass.Add (currentClass, new List<Copyright_LorriVik_g2395>());
+        else
+            _g1193._g1239 (fieldsByClass[currentClass], field);
+        fieldsByClass[currentClass].Add (field);
+
+        if (!field._g1554 && !Copyright_LorriVik_g295._g337 (declaration._g806))
+            _g169.Copyright_LorriVik_g170<Copyright_LorriVik_g2395> (fieldsByName, field, name);
+
+        List<_g851> handlerTargets;
+        if (declaration.Copyright_LorriVik_g795 && !Copyright_LorriVik_g295._g337 (declaration._g806) && _g856.Copyright_LorriVik_g115 (className, out handlerTargets))
+            handlerTargets.Add (new _g851 (name, false, false, declaration._g578, declaration._g1929 > 0, declaration._g1929, declaration._g798, false,
+                declaration._g578 ? declaration._g1933._g2359 : false));
+    }
+
+    internal static void AddSimpleFieldFromDeclaration (_g1924 declaration, string className, bool flag)
+    {
+        string name = declaration._g267;
+        string typeName, typeModifier, arraySuffix;
+        if (declaration._g1538._g273 > -1)
+        {
+            string resolvedType = _g719._g731 (declaration._g1538._g273);
+            if (resolvedType.Length > 0)
+            {
+                _g943._g954 (resolvedType, out typeName, out typeModifier, out arraySuffix);
+                flag = false;
+            }
+            else
+            {
+                typeName = declaration._g1933._g1123;
+                typeModifier = "";
+                arraySuffix = "";
+            }
+        }
+        else
+        {
+            typeName = declaration._g1933._g1123;
+            typeModifier = declaration._g1933._g2351;
+            arraySuffix = declaration._g1933._g1124;
+        }
+
+        Copyright_LorriVik_g2395 field = new Copyright_LorriVik_g2395 (name, className, typeName, typeModifier, arraySuffix,
+            false, declaration._g1926, true, false, false, declaration.Copyright_LorriVik_g795, false, _g2381.None,
+            false, false, false, !declaration._g1928, false, false, false, false, "", 0, 0, null, false, flag, new _g472(), false);
+
+        string currentClass = _g719._g769;
+        List<Copyright_LorriVik_g2395> fields;
+        if (fieldsByClass.TryGetValue (currentClass, out fields))
+            fields.Add (field);
+        else
+            fieldsByClass.Add (currentClass, new List<Copyright_LorriVik_g2395>() { field });
+
+        if (!field._g1554 && !Copyright_LorriVik_g295._g337 (declaration._g806))
+            _g169.Copyright_LorriVik_g170<Copyright_LorriVik_g2395> (fieldsByName, field, name);
+
+        List<_g851> handlerTargets;
+        if (declaration.Copyright_LorriVik_g795 && !Copyright_LorriVik_g295._g337 (declaration._g806) && _g856.Copyright_LorriVik_g115 (className, out handlerTargets))
+            handlerTargets.Add (new _g851 (name, false, true, false, false, 0, 0, false, declaration._g1933._g2359));
+    }
+
+    internal static void AddPropertyFromDeclaration (_g1924 declaration, string className, bool flag)
+    {
+        string name = declaration._g267;
+        string typeName, typeModifier, arraySuffix;
+        if (declaration._g1538._g273 > -1)
+        {
+            string resolvedType = _g719._g731 (declaration._g1538._g273);
+            if (resolvedType.Length > 0)
+            {
+                _g943._g954 (resolvedType, out typeName, out typeModifier, out arraySuffix);
+                flag = false;
+            }
+            else
+            {
+                typeName = declaration._g1933._g1123;
+                typeModifier = "";
+                arraySuffix = "";
+            }
+        }
+        else
+        {
+            typeName = declaration._g1933._g1123;
+            typeModifier = declaration._g1933._g2351;
+            arraySuffix = declaration._g1933._g1124;
+        }
+
+        AddMember (name, className, true, declaration._g1926 ? "protected" : "public", typeName, typeModifier, arraySuffix, false, declaration.Copyright_LorriVik_g795,
+            arraySuffix.Length > 0, false, declaration._g1926, false, false, false, flag, false);
+
+        List<_g851> handlerTargets;
+        if (declaration.Copyright_LorriVik_g795 && _g856.Copyright_LorriVik_g115 (className, out handlerTargets))
+            handlerTargets.Add (new _g851 (name, true, false, false, false, 0, 0, false, declaration._g1933._g2359));
+    }
+
+    internal static void RegisterMember (Copyright_LorriVik_g805 member, string declaredType)
+    {
+        _g1559._g1566 (member._g267, declaredType, _g719._g769, member._g807, member._g808, false, false, false);
+        if (!Copyright_LorriVik_g295._g337 (member._g806))
+            _g1559.Copyright_LorriVik_g1565 (member._g267, declaredType, _g719._g769, member._g807, member._g808, false, false);
+    }
+
+    internal static void MapMembers (string typeName, string otherTypeName, string context, Dictionary<string, List<_g1549>> membersByType, List<_g1549> members)
+    {
+        _g869._g937 (typeName, otherTypeName, context, membersByClass, membersByName, fieldsByClass, fieldsByName, membersByType, members);
+    }
+
+    internal static void MapMembersVariant (string typeName, string otherTypeName, string context, Dictionary<string, List<_g1549>> membersByType, List<_g1549> members)
+    {
+        _g869._g938 (typeName, otherTypeName, context, membersByClass, membersByName, fieldsByClass, fieldsByName, membersByType, members);
+    }
+
+    internal static void AddHandlesClauses (string line, string methodName, string methodText)
+    {
+        string handledEvents = "";
+        int keywordPos = _g1332._g1374 (line, " " + Copyright_LorriVik_g2160._g2256 + " ", 0);
+        if (keywordPos > 0)
+            handledEvents = line.Substring (keywordPos + Copyright_LorriVik_g2160._g2256.Length + 2).Trim();
+
+        if (handledEvents.Length > 0)
+        {
+            foreach (string item in _g1332.Copyright_LorriVik_g1370 (handledEvents, ',', false))
+            {
+                string eventReference = item.Trim();
+                if (eventReference.Length == 0)
+                    continue;
+
+                string handler = _g1749._g1809 (false, line, methodName, eventReference);
+                if (handler.Length == 0)
+                    continue;
+
+                string currentClass = _g719._g769;
+                if (!handlesClausesByClass.ContainsKey (currentClass))
+                    handlesClausesByClass.Add (currentClass, new List<_g2421>());
+
+                bool onOtherObject;
+                if (_g1323._g1327 (eventReference, Copyright_LorriVik_g2160._g2186 + "."))
+                    onOtherObject = false;
+                else if (_g1323._g1327 (eventReference, Copyright_LorriVik_g2160.Copyright_LorriVik_g2325 + ".") && _g1332._g1386 (eventReference, '.', false) == 1)
+                    onOtherObject = false;
+                else
+                    onOtherObject = true;
+
+                if (onOtherObject)
+                {
+                    string objectName;
+                    int lastDot = eventReference.LastIndexOf ('.');
+                    if (lastDot == -1)
+                        objectName = "";
+                    else
+                        objectName = _g526._g531 (eventReference.Substring (0, lastDot));
+
+                    handlesClausesByClass[currentClass].Add (new _g2421 (methodName, methodText, handler, objectName, eventReference));
+                }
+            }
+            return;
+        }
+
+        int otherKeywordPos = _g1332._g1374 (line, Copyright_LorriVik_g2160._g2236, 0, true, false, false);
+        if (otherKeywordPos > 0)
+        {
+            string handler = _g1749._g1809 (false, line, methodName, "");
+            if (handler.Length > 0)
+            {
+                string currentClass = _g719._g769;
+                if (!handlesClausesByClass.ContainsKey (currentClass))
+                    handlesClausesByClass.Add (currentClass, new List<_g2421>());
+                handlesClausesByClass[currentClass].Add (new _g2421 (methodName, methodText, handler, "", ""));
+            }
+        }
+    }
+
+    /// <summary>
+    /// Collects the handlers wired to fieldName in the current class and marks those clauses with
+    /// _g2424, so each clause is handed out only once. handlers is null when the class has no
+    /// clauses at all, and an empty list when none match.
+    /// </summary>
+    internal static void TakeHandlersForField (string fieldName, out List<_g2419> handlers)
+    {
+        handlers = null;
+        string currentClass = _g719._g769;
+        if (handlesClausesByClass.ContainsKey (currentClass))
+        {
+            List<_g2421> clauses = handlesClausesByClass[currentClass];
+            handlers = new List<_g2419>();
+            for (int i = 0; i < clauses.Count; i++)
+            {
+                if (!clauses[i]._g2424 && _g1332._g1343 (clauses[i]._g2423, fieldName))
+                {
+                    string eventName;
+                    int lastDot = clauses[i].Copyright_LorriVik_g2420.LastIndexOf ('.');
+                    if (lastDot > -1)
+                        eventName = clauses[i].Copyright_LorriVik_g2420.Substring (lastDot + 1);
+                    else
+                        eventName = clauses[i].Copyright_LorriVik_g2420;
+
+                    handlers.Add (new _g2419 (eventName, clauses[i].Copyright_LorriVik_g1715));
+                    clauses[i]._g2424 = true;
+                }
+            }
+        }
+    }
+
+    internal static bool QualifierIsFlagged (string name)
+    {
+        int lastDot = name.LastIndexOf ('.');
+        if (lastDot > -1)
+        {
+            string qualifier = name.Substring (0, lastDot);
+            _g2382 member = _g869._g933 (qualifier, localVariables, membersByClass, membersByName);
+            if (member != null)
+                return member._g2387;
+        }
+        return false;
+    }
+
+    internal static bool QualifierIsPlainProperty (string name)
+    {
+        int lastDot = name.LastIndexOf ('.');
+        if (lastDot > -1)
+        {
+            string qualifier = name.Substring (0, lastDot);
+            _g2382 member;
+            return _g869._g891 (qualifier, membersByClass, out member) && member._g2386 && member.Copyright_LorriVik_g2385.Length == 0;
+        }
+        return false;
+    }
+
+    internal static void AddPrivateMember (string name, string className, string typeName)
+    {
+        useGivenClassName = true;
+        try
+        {
+            AddMember (name, className, true, "private", typeName, "", "", false, false, false, false, false, false, false, false, false, false);
+        }
+        finally
+        {
+            useGivenClassName = false;
+        }
+    }
+
+    /// <summary>
+    /// Records a class member or a local. Names that are empty are ignored, and a trailing
+    /// character accepted by _g1803 is removed first. Non-members go to localVariables, after any
+    /// existing local with the same name is handed to _g1577.
+    /// </summary>
+    internal static void AddMember (string name, string className, bool isClassMember, string modifiers, string typeName, string typeModifier, string arraySuffix,
+        bool isProperty, bool isShared, bool isArray, bool flagA, bool isProtected, bool flagB, bool flagC, bool isTemporary, bool flagD, bool isExcluded)
+    {
+        if (name.Length == 0)
+            return;
+
+        if (_g1749._g1803 (name[name.Length - 1]))
+            name = name.Substring (0, name.Length - 1);
+
+        bool isPrivate = _g1332._g1343 (modifiers, Copyright_LorriVik_g2160.Copyright_LorriVik_g2300);
+        bool sameNameAsType = false;
+        _g2381 conflict = _g2381.None;
+        if (name == className)
+        {
+            sameNameAsType = true;
+            conflict = _g2381.MemberSameNameAsEnclosingType;
+        }
+
+        _g2382 member = new _g2382 (name, className, isPrivate, typeName, typeModifier, arraySuffix, isProperty, isShared, isArray, flagA, isProtected, flagB, flagC,
+            isClassMember, isTemporary, flagD, false, sameNameAsType, conflict, isExcluded);
+
+        if (isClassMember)
+        {
+            string key;
+            if (useGivenClassName)
+                key = className;
+            else
+                key = _g719._g769;
+
+            List<_g2382> members;
+            if (membersByClass.TryGetValue (key, out members))
+                members.Add (member);
+            else
+                membersByClass.Add (key, new List<_g2382>() { member });
+
+            // Private and protected members are not indexed by name. Neither is a property whose
+            // modifiers begin with the _g2302 keyword.
+            if (!isPrivate && !isProtected && (!isProperty || !_g1323._g1327 (modifiers, Copyright_LorriVik_g2160._g2302)))
+                _g169.Copyright_LorriVik_g170<_g2382> (membersByName, member, name);
+        }
+        else
+        {
+            if (sameNameAsType)
+                CheckNameConflict (name, conflict);
+            if (IsLocal (name))
+                _g1559._g1577 (name, localVariables);
+            localVariables.Add (member);
+        }
+    }
+
+    internal static void AddGlobalMember (string name, string className)
+    {
+        if (name.Length == 0)
+            return;
+
+        _g2382 member = new _g2382 (name, className, false, className, "", "", false, true, false, false, false, true, false, true, false, false, true, false, _g2381.None, false);
+        _g169.Copyright_LorriVik_g170<_g2382> (membersByName, member, name);
+    }
+
+    /// <summary>
+    /// Records a field from a declaration text. An inherited declaration for which _g1778 is true
+    /// is ignored.
+    /// </summary>
+    internal static void AddField (string modifiers, string name, string className, string declaration, bool isInherited, bool flagA, bool flagB, bool flagC, bool checkConstruction, bool typeFromFirstParameter)
+    {
+        if (name.Length == 0)
+            return;
+
+        bool typeFlag = _g1749._g1778 (declaration);
+        if (isInherited)
+        {
+            if (typeFlag)
+                return;
+        }
+
+        bool isPrivate = _g1332._g1343 (modifiers, Copyright_LorriVik_g2160.Copyright_LorriVik_g2300);
+        // Protected is recognised only by an exact, case-sensitive match on "Protected". Private
+        // is tested with _g1343.
+        bool isProtected = !isPrivate && modifiers == "Protected";
+        bool isNewDeclaration = _g1749._g111 (declaration);
+        bool declarationFlag = _g1749._g1766 (declaration);
+        bool isOtherDeclaration = !isNewDeclaration && _g1749._g1767 (declaration);
+        bool sameNameAsType = false;
+        _g2381 conflict = _g2381.None;
+        if (!isInherited && name == className)
+        {
+            sameNameAsType = true;
+            conflict = _g2381.MemberSameNameAsEnclosingType;
+        }
+
+        bool hasFirstKeyword, hasSecondKeyword;
+        if (isNewDeclaration)
+        {
+            hasFirstKeyword = _g1332.Copyright_LorriVik_g1375 (declaration, Copyright_LorriVik_g2160.Copyright_LorriVik_g2305, 0) > -1;
+            hasSecondKeyword = _g1332.Copyright_LorriVik_g1375 (declaration, Copyright_LorriVik_g2160._g2343, 0) > -1;
+        }
+        else
+        {
+            hasFirstKeyword = false;
+            hasSecondKeyword = false;
+        }
+
+        string initialType;
+        bool trimLastChar = false;
+        string removedText = "";
+        string constructorArguments = "";
+        if (isOtherDeclaration || isNewDeclaration)
+        {
+            bool stop;
+            string expression = _g1749.Copyright_LorriVik_g910 (declaration, name, out trimLastChar, out stop);
+            // When _g1749 reports stop, the field is not recorded.
+            if (stop)
+                return;
+
+            // With no initializer expression, the field takes the _g2286 type.
+            if (expression.Length == 0)
+                initialType = Copyright_LorriVik_g2160._g2286;
+            else
+            {
+                _g1598.Copyright_LorriVik_g1625 (ref expression, out removedText, true, -1, -1);
+                if (_g1323._g1326 (expression, ')'))
+                    _g1193._g1254 (ref expression, out constructorArguments, "");
+                initialType = _g1999.Copyright_LorriVik_g2005 (expression);
+            }
+        }
+        else
+            initialType = "";
+
+        string ownerName = className;
+        string signature = "";
+        bool hasSignature = false;
+        int parameterCount = 0;
+        int requiredCount = 0;
+        List<_g1529> parameters = null;
+        string firstArraySuffix = "";
+        string firstTypeModifier = "";
+        bool signatureFlag = false;
+        if (declaration.Length > 0)
+        {
+            _g1544._g1547 (declaration, isNewDeclaration, out hasSignature, out signature, out parameterCount, out requiredCount, out parameters, out signatureFlag);
+            // When typeFromFirstParameter is set, the first parameter supplies the owner type and
+            // is removed. Both counts drop by one, for example 3 parameters with 2 required become
+            // 2 and 1. This requires a parsed list with at least one parameter.
+            if (typeFromFirstParameter)
+            {
+                ownerName = parameters[0]._g1123;
+                firstArraySuffix = parameters[0]._g1124;
+                firstTypeModifier = parameters[0]._g808;
+                typeFlag = false;
+                parameters.RemoveAt (0);
+                parameterCount--;
+                requiredCount--;
+            }
+        }
+
+        // The trailing character is dropped only after the declaration has been parsed, so parsing
+        // sees the original name.
+        if (trimLastChar)
+            name = name.Substring (0, name.Length - 1);
+
+        bool constructionChecked = checkConstruction && _g1999._g2009 (declaration, initialType, removedText);
+        _g472 initializer = new _g472 (initialType, removedText);
+        Copyright_LorriVik_g2395 field = new Copyright_LorriVik_g2395 (name, ownerName, initialType, removedText, constructorArguments,
+            isPrivate, isProtected, isNewDeclaration, isOtherDeclaration, isInherited, typeFlag, sameNameAsType, conflict, flagA, flagB, flagC,
+            hasFirstKeyword, hasSecondKeyword, hasSignature, declarationFlag, constructionChecked, signature, parameterCount, requiredCount, parameters, signatureFlag,
+            false, initializer, typeFromFirstParameter);
+        if (typeFromFirstParameter)
+        {
+            field._g801._g583 = firstArraySuffix;
+            field._g794 = firstTypeModifier.Length > 0;
+        }
+
+        _g1544.Copyright_LorriVik_g1545 (field, fieldsByClass);
+
+        if (!typeFromFirstParameter)
+        {
+            string key;
+            if (_g1159._g1167)
+                key = className;
+            else
+                key = _g719._g769;
+
+            List<Copyright_LorriVik_g2395> fields;
+            if (fieldsByClass.TryGetValue (key, out fields))
+            {
+                _g1193._g1239 (fieldsByClass[key], field);
+                fields.Add (field);
+            }
+            else
+                fieldsByClass.Add (key, new List<Copyright_LorriVik_g2395>() { field });
+        }
+
+        // Private fields, and those with _g1554, are not indexed by name, so qualified lookups
+        // never find them.
+        if (!isPrivate && !field._g1554)
+            _g169.Copyright_LorriVik_g170<Copyright_LorriVik_g2395> (fieldsByName, field, name);
+    }
+
+    internal static void RecordName (string name)
+    {
+        if (!recordedNamesByClass.ContainsKey (_g719._g769))
+            recordedNamesByClass.Add (_g719._g769, new HashSet<string>());
+
+        if (!recordedNamesByClass[_g719._g769].Contains (name))
+            recordedNamesByClass[_g719._g769].Add (name);
+    }
+
+    internal static bool HasRecordedName (string name)
+    {
+        HashSet<string> names;
+        if (recordedNamesByClass.TryGetValue (_g719._g769, out names) && names.Contains (name))
+            return true;
+        return false;
+    }
+
+    internal static bool HasRecordedNameInClass (string className, string name)
+    {
+        HashSet<string> names;
+        if (recordedNamesByClass.TryGetValue (className, out names) && names.Contains (name))
+            return true;
+
+        // Fallback when there is no exact entry. The first key that _g1061 accepts decides the
+        // answer, and later keys are not checked.
+        foreach (string key in recordedNamesByClass.Keys)
+        {
+            if (_g1008._g1061 (className, key))
+                return recordedNamesByClass[key].Contains (name);
+        }
+        return false;
+    }
+
+    internal static void ReplaceCurrentClassMembers (ref string text, string className, StringBuilder sb, List<string> errors, int errorCount, bool option)
+    {
+        if (membersByClass.Count == 0)
+            return;
+
+        List<_g2382> members;
+        if (membersByClass.TryGetValue (_g719._g769, out members))
+        {
+            foreach (_g2382 member in members)
+            {
+                if (_g1332._g1356 (text, member._g267.Length))
+                    ReplaceMember (ref text, member, Copyright_LorriVik_g1410.ClassLevel, sb, errors, errorCount, className, option, -1);
+            }
+        }
+    }
+
+    internal static void ReplaceOuterClassMembers (ref string text, string className, StringBuilder sb, List<string> errors, int errorCount, bool option)
+    {
+        if (membersByClass.Count == 0)
+            return;
+
+        string currentClass = _g719._g769;
+        if (currentClass.IndexOf ('.') > -1 && _g719._g763.IndexOf ('.') > -1)
+        {
+            int pos = currentClass.LastIndexOf ('.');
+            string outerClass = currentClass.Substring (0, pos);
+
+            List<_g2382> members;
+            if (membersByClass.TryGetValue (outerClass, out members))
+            {
+                foreach (_g2382 member in members)
+                {
+                    if (member.Copyright_LorriVik_g795)
+                    {
+                        if (_g1332._g1356 (text, member._g267.Length))
+                            ReplaceMember (ref text, member, Copyright_LorriVik_g1410.ClassLevel, sb, errors, errorCount, outerClass, option, -1);
+                    }
+                    else if (member.Copyright_LorriVik_g855 || member._g1554)
+                    {
+                        if (_g1332._g1356 (text, member._g267.Length))
+                            ReplaceMember (ref text, member, Copyright_LorriVik_g1410.Global, sb, errors, errorCount, className, option, -1);
+                    }
+                }
+            }
+        }
+    }
+
+    internal static void ReplaceLocals (ref string text, string className, StringBuilder sb, List<string> errors, int errorCount, bool option)
+    {
+        foreach (_g2382 local in localVariables)
+        {
+            if (_g1332._g1356 (text, local._g267.Length))
+                ReplaceMember (ref text, local, Copyright_LorriVik_g1410.Local, sb, errors, errorCount, className, option, -1);
+        }
+    }
+
+    internal static void ReplaceQualifiedMembers (ref string text, string className, StringBuilder sb, List<string> errors, int errorCount, bool option)
+    {
+        if (membersByName.Count == 0)
+            return;
+
+        bool noQuotes = text.IndexOf ('"') == -1;
+        int dotPos = -1;
+        while ((dotPos = _g1332._g1374 (text, '.', dotPos + 1, noQuotes)) > -1)
+        {
+            if (dotPos == text.Length - 1)
+                return;
+
+            int posAfterDot = dotPos + 1;
+            string memberName = _g526._g534 (text.Substring (posAfterDot));
+            if (memberName.Length == 0)
+                continue;
+
+            if (!_g1332._g1356 (text, 4)
+                || !_g1332.Copyright_LorriVik_g1345 (text.Substring (0, dotPos), Copyright_LorriVik_g2160.Copyright_LorriVik_g2325, false, true)
+                && !_g1332.Copyright_LorriVik_g1345 (text.Substring (0, dotPos), Copyright_LorriVik_g2160._g2186, false, true))
+            {
+                List<_g2382> members;
+                if (membersByName.TryGetValue (memberName, out members))
+                {
+                    foreach (_g2382 member in members)
+                    {
+                        if (member._g1479.Length > 0 && ReplaceMember (ref text, member, Copyright_LorriVik_g1410.Global, sb, errors, errorCount, className, option, posAfterDot))
+                            break;		// Insert positions could get out of step if another member with the same name were replaced too.
+                    }
+                }
+                dotPos += memberName.Length - 1;
+            }
+        }
+    }
+
+    private static bool ReplaceMember (ref string text, _g2382 member, Copyright_LorriVik_g1410 scope, StringBuilder sb, List<string> errors, int errorCount, string className, bool option,
+        int startingSearchMatchPos = -1)
+    {
+        int replacements = 0;
+        int pos;
+        if (startingSearchMatchPos > -1)
+            pos = startingSearchMatchPos - 1;
+        else
+            pos = -1;
+
+        // For a _g2386 member that is not also a field, every "name()" has its empty parentheses
+        // removed. The exception is when the word before it is the _g2279 keyword. The search
+        // restarts one character after each hit.
+        if (member._g2386 && !IsField (member._g267))
+        {
+            int callPos = -1;
+            while ((callPos = _g1332.Copyright_LorriVik_g1375 (text, member._g267 + "()", callPos + 1, false, false, false)) > -1)
+            {
+                string precedingWord = _g526._g531 (text.Substring (0, callPos));
+                if (!_g1332._g1343 (precedingWord, Copyright_LorriVik_g2160._g2279))
+                    text = text.Remove (callPos + member._g267.Length, 2);
+            }
+        }
+
+        int cursor, endPos;
+        string qualifier;
+        while ((pos = Copyright_LorriVik_g585._g589 (text, member._g267, scope, pos, member.Copyright_LorriVik_g795, member.Copyright_LorriVik_g1550,
+            member._g794, member.Copyright_LorriVik_g2385, out qualifier, className, out cursor, out endPos, member._g2394._g2359, option, _g584.UserCode)) > -1)
+        {
+            replacements++;
+
+            if (!_g1961._g1984 && !_g1323._g1327 (text.Substring (pos), member._g267) && _g1332._g1344 (text.Substring (pos), member._g267))
+            {
+                // The declared spelling is restored only when _g1276._g1281 is set, or the match
+                // is not inside a _g143.Curly bracket region according to _g144._g152.
+                if (_g1276._g1281 || !_g144._g152 (text, pos, _g143.Curly))
+                    _g1332._g1362 (ref text, pos, member._g267.Length, member._g267);
+            }
+
+            int cursorBefore = cursor;
+            member._g2394.Copyright_LorriVik_g2380 (ref text, qualifier, ref cursor, ref endPos, "");
+            pos += cursor - cursorBefore;
+
+            if (member._g2391 && pos < text.Length && _g1332._g1344 (text.Substring (pos), member._g267))
+                _g1332._g1362 (ref text, pos, member._g267.Length, Copyright_LorriVik_g180._g202 (member._g267));
+
+            if (startingSearchMatchPos > -1)
+                break;
+        }
+
+        // The ".Invoke" form is rewritten before the bare name, so the longer text is matched
+        // first.
+        if (member._g2393 != null)
+        {
+            bool inserted = false;
+            ReplaceField (ref text, false, member._g2393, member._g267 + ".Invoke", scope, className, option, sb, errors, errorCount, false, ref inserted, true, -1);
+            ReplaceField (ref text, false, member._g2393, member._g267, scope, className, option, sb, errors, errorCount, false, ref inserted, true, -1);
+        }
+
+        return replacements > 0;
+    }
+
+    internal static bool IsFlaggedField (string name)
+    {
+        if (fieldsByClass.Count > 0)
+        {
+            string currentClass = _g719._g769;
+            List<Copyright_LorriVik_g2395> fields;
+            if (fieldsByClass.TryGetValue (currentClass, out fields))
+            {
+                for (int i = 0; i < fields.Count; i++)
+                {
+                    if (fields[i]._g267 == name && fields[i]._g2398)
+                        return true;
+                }
+            }
+        }
+        return false;
+    }
+
+    internal static string GetFieldText (string name)
+    {
+        return _g869._g921 (name, fieldsByClass, fieldsByName);
+    }
+    internal static Copyright_LorriVik_g2395 FindFieldByName (string name)
+    {
+        return _g869._g932 (name, fieldsByClass, fieldsByName, true);
+    }
+    internal static bool IsFieldNameVariant (string name)
+    {
+        return _g869._g918 (name, fieldsByClass, fieldsByName);
+    }
+    internal static string ResolveName (string name, int position)
+    {
+        return _g869._g911 (name, localVariables, membersByClass, membersByName, fieldsByClass, fieldsByName, position);
+    }
+    internal static bool TryGetMemberType (string name, out string typeName, out string typeModifier, out string arraySuffix)
+    {
+        return _g869._g916 (name, out typeName, out typeModifier, out arraySuffix, localVariables, membersByClass, membersByName);
+    }
+    internal static bool TryGetFieldType (string name, out string typeName, out string typeModifier, out string arraySuffix)
+    {
+        return _g869._g914 (name, out typeName, out typeModifier, out arraySuffix, fieldsByClass, fieldsByName);
+    }
+    internal static bool Classify (string name, out bool first, out bool second, out bool third, out bool fourth, out bool fifth)
+    {
+        return _g869._g126 (name, localVariables, membersByClass, membersByName, fieldsByClass, fieldsByName, out first, out second, out third, out fourth, out fifth);
+    }
+    internal static bool IsKnownName (string name)
+    {
+        return _g869._g931 (name, localVariables, membersByClass, membersByName, _g1559._g1574, _g1559._g1573);
+    }
+    internal static bool TryResolve (string name, out string first, out string second, out string third)
+    {
+        return _g869._g907 (name, localVariables, membersByClass, membersByName, fieldsByClass, fieldsByName, out first, out second, out third);
+    }
+
+    /// <summary>
+    /// Writes a "Private Sub" with the current class's recorded designer lines into lines, starting
+    /// at insertionIndex. Consecutive lines sharing a symbol are wrapped in one #if/#endif pair.
+    /// For example, the symbols "", A, A, "" give: line, #if A, line, line, #endif, line.
+    /// </summary>
+    internal static void InsertInitializeComponentLines (List<string> lines, int insertionIndex, string indent)
+    {
+        string currentClass = _g719._g769;
+        if (initializeComponentLines.ContainsKey (currentClass))
+        {
+            string lineIndent = indent + _g1421.Copyright_LorriVik_g1450;
+            int index = insertionIndex;
+            lines.Insert (index, lineIndent + "Private Sub " + _g1421.Copyright_LorriVik_g1445 + "()");
+
+            string lastAddedIfDirective = "";
+            foreach (CodeLine codeLine in initializeComponentLines[currentClass])
+            {
+                if (codeLine.IfDirective != lastAddedIfDirective)
+                {
+                    // A change of symbol closes the open block before any new one is opened.
+                    if (lastAddedIfDirective.Length > 0)
+                    {
+                        index++;
+                        lines.Insert (index, "#endif");
+                    }
+                    if (codeLine.IfDirective.Length > 0)
+                    {
+                        index++;
+                        lines.Insert (index, "#if " + codeLine.IfDirective);
+                    }
+                }
+                lastAddedIfDirective = codeLine.IfDirective;
+
+                index++;
+                lines.Insert (index, lineIndent + _g1421.Copyright_LorriVik_g1450 + codeLine.Text);
+            }
+
+            if (lastAddedIfDirective.Length > 0)
+            {
+                index++;
+                lines.Insert (index, "#endif");
+            }
+
+            index++;
+            lines.Insert (index, lineIndent + "End Sub");
+            index++;
+            lines.Insert (index, "");
+
+            // Lets InitializeComponentInserted report the insertion for this class.
+            if (!classesWithInsertedInitializeComponent.Contains (currentClass))
+                classesWithInsertedInitializeComponent.Add (currentClass);
+        }
+    }
+
+    internal static bool InitializeComponentInserted
+    {
+        get
+        {
+            if (classesWithInsertedInitializeComponent.Contains (_g719._g769))
+                return true;
+            return false;
+        }
+    }
+
+    internal static void AddInitializeComponentLine (string line, _g779 directive)
+    {
+        string currentClass = _g719._g769;
+        if (!initializeComponentLines.ContainsKey (currentClass))
+            initializeComponentLines.Add (currentClass, new List<CodeLine>());
+        // Lines are stored trimmed. HasInitializeComponentLine compares text exactly, so callers
+        // should pass trimmed text.
+        initializeComponentLines[currentClass].Add (new CodeLine (line.Trim(), directive));
+
+        if (!classesWithInitializeComponentLines.Contains (currentClass))
+            classesWithInitializeComponentLines.Add (currentClass);
+    }
+
+    internal static bool HasInitializeComponentLine (string line)
+    {
+        string currentClass = _g719._g769;
+        List<CodeLine> codeLines;
+        if (initializeComponentLines.TryGetValue (currentClass, out codeLines))
+        {
+            foreach (CodeLine codeLine in codeLines)
+            {
+                if (codeLine.Text == line)
+                    return true;
+            }
+        }
+        return false;
+    }
+
+    internal static bool HasInitializeComponentLines
+    {
+        get
+        {
+            // When there is no current class name, this is false.
+            return _g719._g769.Length > 0 && classesWithInitializeComponentLines.Contains (_g719._g769);
+        }
+    }
+
+    internal static bool TryGetMemberConflict (string name, out _g2381 conflict)
+    {
+        return _g869.Copyright_LorriVik_g895 (name, membersByClass, out conflict);
+    }
+
+    internal static bool TryGetFieldConflict (string name, out _g2381 conflict)
+    {
+        return _g869._g894 (name, fieldsByClass, out conflict);
+    }
+
+    /// <summary>
+    /// Only the same-name-as-enclosing-type conflict produces an error. Every other value is
+    /// ignored.
+    /// </summary>
+    internal static void CheckNameConflict (string name, _g2381 conflict)
+    {
+        if (conflict != _g2381.MemberSameNameAsEnclosingType)
+            return;
+
+        _g602._g618 (_g599.MembersCannotBeNamedSameAsEnclosingType);
+    }
+}

@@ -1,0 +1,565 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using Object = System.Object;
+
+static class HandlesConverter
+{
+	internal static void ConvertHandles(string className, string methodName, bool isStatic, string handlesClause, List<string> lines, ref int lineIndex, string namespaceName, string typeName, string sourceName, _g779 scope)
+	{
+		// Each comma-separated entry of the Handles clause becomes its own subscription; blank
+		// entries are skipped.
+		foreach (string handler in _g1332.Copyright_LorriVik_g1370(handlesClause, ',', false))
+		{
+			string handlerName = handler.Trim();
+			if (handlerName.Length > 0)
+			{
+				// A PAGE_LOAD method handling BASE.LOAD is rewritten as a this.Load subscription.
+				if (_g1332._g1343(methodName, "PAGE_LOAD") && _g1332._g1343(handlerName, "BASE.LOAD"))
+				{
+					handlerName = "this.Load";
+				}
+
+				bool isProtected;
+				if (Copyright_LorriVik_g1520._g1521)
+				{
+					if (_g1323._g1327(handlerName, Copyright_LorriVik_g2160._g2186 + ".") && _g1332._g1386(handlerName, '.', false) == 1)
+					{
+						isProtected = false;
+					}
+					else if (_g1323._g1327(handlerName, Copyright_LorriVik_g2160.Copyright_LorriVik_g2325 + ".") && _g1332._g1386(handlerName, '.', false) == 1)
+					{
+						isProtected = false;
+					}
+					else if (! Copyright_LorriVik_g1520._g1523 && _g2427._g2454(handlerName))
+					{
+						isProtected = false;
+					}
+					else
+					{
+						isProtected = true;
+					}
+				}
+				else
+				{
+					isProtected = false;
+				}
+
+				bool sharedHandler;
+				if (_g1559._g1582)
+				{
+					if (Copyright_LorriVik_g1520._g1522)
+					{
+						sharedHandler = false;
+					}
+					else
+					{
+						bool qualified = _g1332._g1386(handlerName, '.', false) == 1 && (_g1323._g1327(handlerName, Copyright_LorriVik_g2160.Copyright_LorriVik_g2325 + ".") || _g1323._g1327(handlerName, Copyright_LorriVik_g2160._g2186 + "."));
+						sharedHandler = qualified || _g1559._g1583(handlerName);
+					}
+				}
+				else
+				{
+					sharedHandler = false;
+				}
+
+				// Builds "event += method;". One branch records it for the instance subscription
+				// path, scaled by isStatic; the shared branch instead uses an explicit delegate
+				// construction.
+				string assignment = handlerName + " += " + methodName + ";";
+				if (_g1749._g1756(assignment))
+				{
+					_g2427._g2443(assignment, scope);
+				}
+				else if (! sharedHandler)
+				{
+					if (isProtected)
+					{
+						// With the protected option on, a handler that fails this check still gets
+						// its subscription, but with an added note.
+						if (! _g2427.Copyright_LorriVik_g2455(handlerName))
+						{
+							_g602._g618(_g599.StrictHandlesConversionOnlyAppliesToFieldsDeclaredInSameClass);
+							_g2427._g2441(assignment, isStatic, scope);
+						}
+					}
+					else
+					{
+						_g2427._g2441(assignment, isStatic, scope);
+					}
+				}
+				// Since the event is shared the handlers associated with this event could be declared in multiple files,
+				// so when a handler is associated add it to this static event rather than to just a single handler method:
+				else
+				{
+					string eventType = _g1749._g1809(true, className, methodName, handlerName);
+					// If the event type cannot be determined, no shared subscription is written
+					// for this handler.
+					if (eventType.Length > 0)
+					{
+						string assignment2 = handlerName + " += " + Copyright_LorriVik_g2160._g2279 + " " + eventType + "(" + methodName + ");";
+						_g2427._g2442(assignment2, scope);
+					}
+				}
+			}
+		}
+	}
+
+
+	internal static string InstanceConstructorFlag
+	{
+		get
+		{
+			return ":InstanceConstructor:";
+		}
+	}
+	internal static string StaticConstructorFlag
+	{
+		get
+		{
+			return ":StaticConstructor:";
+		}
+	}
+	internal static string InitializeComponentFlag
+	{
+		get
+		{
+			return ":InitializeComponent:";
+		}
+	}
+	internal static string PageInitFlag
+	{
+		get
+		{
+			return ":Page_Init:";
+		}
+	}
+	internal static string EndClassFlag
+	{
+		get
+		{
+			return ":EndClass:";
+		}
+	}
+
+	internal static string SubscribeToEventsName
+	{
+		get
+		{
+			return "SubscribeToEvents";
+		}
+	}
+	private static string SubscribeToPageInitEventName
+	{
+		get
+		{
+			return "SubscribeToPageInitEvent";
+		}
+	}
+
+	internal static void AppendFlags(StringBuilder output, _g2059 method)
+	{
+		// A static constructor gets only the static-constructor flag and returns; an instance
+		// method may get both an InitializeComponent or Page_Init flag and an instance-constructor
+		// flag.
+		if (method.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880)
+		{
+			if (method.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715 == _g719._g762())
+			{
+				// The flag is written as a trailing comment holding the marker and the current
+				// class name; ProcessFlags later reads that name back from the comment.
+				string flag = "DorbevoTempFlag_" + StaticConstructorFlag + _g719._g769;
+				output.Append(" //" + flag);
+				return;
+			}
+		}
+		else
+		{
+			if (_g1559._g1582)
+			{
+				if (_g1332._g1343(method.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, "InitializeComponent"))
+				{
+					string flag = "DorbevoTempFlag_" + InitializeComponentFlag + _g719._g769;
+					output.Append(" //" + flag);
+				}
+			}
+			else if (_g1559._g1586)
+			{
+				if (_g1332._g1343(method.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, "Page_Init") || _g1332._g1343(method.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, "OnInit"))
+				{
+					string flag = "DorbevoTempFlag_" + PageInitFlag + _g719._g769;
+					output.Append(" //" + flag);
+				}
+			}
+			if (method.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715 == _g719._g762())
+			{
+				string flag = "DorbevoTempFlag_" + InstanceConstructorFlag + _g719._g769;
+				output.Append(" //" + flag);
+			}
+		}
+	}
+
+	internal static void ProcessFlags(string line, StringBuilder output, ref string comment)
+	{
+		// End of class handlers added here
+		int i = _g1323.Copyright_LorriVik_g1330(comment, "DorbevoTempFlag_" + EndClassFlag);
+		// Text after the flag marker is the class name. Handlers go out first, then the marker is
+		// cut from the comment. An end-class flag returns early, so no later flags in the same
+		// comment are handled.
+		if (i > - 1)
+		{
+			string endClassStart = comment.Substring(i + "DorbevoTempFlag_".Length + EndClassFlag.Length);
+			AppendEndClassMembers(endClassStart, output, _g1332._g1339(line));
+			// When the flag starts the comment, nothing before it is kept. Otherwise the text
+			// before it is kept, minus a trailing "//" that only introduced the flag.
+			if (i > 0)
+			{
+				comment = comment.Substring(0, i).TrimEnd(null);
+				if (_g1323._g1328(comment, "//"))
+				{
+					comment = comment.Substring(0, comment.Length - "//".Length).TrimEnd(null);
+				}
+				if (comment.Trim().Length == 0 || comment.Trim() == "//") // if nothing but this flag remains, get rid of everything
+				{
+					comment = "";
+				}
+			}
+			else
+			{
+				comment = "";
+			}
+			return;
+		}
+
+		// InitializeComponent handlers added here:
+		int initializeComponentFlagPosition = _g1323.Copyright_LorriVik_g1330(comment, "DorbevoTempFlag_" + InitializeComponentFlag);
+		// Unlike the end-class, Page_Init and constructor branches, this branch does not return,
+		// so a Page_Init flag later in the same comment is still processed.
+		if (initializeComponentFlagPosition > - 1)
+		{
+			string initializeComponentStart = comment.Substring(initializeComponentFlagPosition + "DorbevoTempFlag_".Length + InitializeComponentFlag.Length);
+			List<Copyright_LorriVik_g1555> handlerOutputs = _g2427.Copyright_LorriVik_g2445(initializeComponentStart);
+			if (handlerOutputs.Count > 0)
+			{
+				_g602._g619(output, _g599.ConvertedDesignTimeEventHandlerWireups);
+				string indent = _g1332.Copyright_LorriVik_g1400(_g1332._g1339(line) + "\t");
+				string text = "";
+				string prevScope = "";
+				int index;
+				// The decrement and increment cancel, so index stays 0; each pass reads the first
+				// item and RemoveAt(0) drops it, so the loop ends once the list is empty.
+				for (index = 0; index < handlerOutputs.Count; index--, index++)
+				{
+					// A directive block is closed and reopened only when the scope changes, so
+					// consecutive outputs with the same scope share one #if/#endif pair; an empty
+					// scope gets no #if.
+					if ((handlerOutputs[index]._g1557 != prevScope))
+					{
+						if (prevScope.Length > 0)
+						{
+							text = text + _g1332._g1337 + "#endif";
+						}
+
+						if (handlerOutputs[index]._g1557.Length > 0)
+						{
+							text = text + _g1332._g1337 + "#if " + handlerOutputs[index]._g1557;
+						}
+					}
+					prevScope = handlerOutputs[index]._g1557;
+					text = text + _g1332._g1337 + indent + handlerOutputs[index]._g1556;
+					handlerOutputs.RemoveAt(index);
+				}
+				// Closes the last open scope; without it an #if opened by the final output would
+				// stay unterminated.
+				if (prevScope.Length > 0)
+				{
+					text = text + _g1332._g1337 + "#endif";
+				}
+
+				string initializeComponentLine = "";
+				_g1314._g1321(ref text, ref initializeComponentLine);
+				output.Append(text);
+			}
+			if (initializeComponentFlagPosition > 0)
+			{
+				comment = comment.Substring(0, initializeComponentFlagPosition).TrimEnd(null);
+				if (_g1323._g1328(comment, "//"))
+				{
+					comment = comment.Substring(0, comment.Length - "//".Length).TrimEnd(null);
+				}
+				if (comment.Trim().Length == 0 || comment.Trim() == "//") // if nothing but this flag remains, get rid of everything
+				{
+					comment = "";
+				}
+			}
+			else
+			{
+				comment = "";
+			}
+		}
+
+		// Page_Init handlers added here:
+		int pageInitFlag = _g1323.Copyright_LorriVik_g1330(comment, "DorbevoTempFlag_" + PageInitFlag);
+		if (pageInitFlag > - 1)
+		{
+			string pageInitStart = comment.Substring(pageInitFlag + "DorbevoTempFlag_".Length + PageInitFlag.Length);
+			if (! _g1559._g1582)
+			{
+				List<Copyright_LorriVik_g1555> handlerOutputs = _g2427._g2444(pageInitStart);
+				if (handlerOutputs.Count > 0)
+				{
+					_g602._g619(output, _g599.ConvertedEventHandlerWireups);
+					string indent = _g1332.Copyright_LorriVik_g1400(_g1332._g1339(line) + "\t");
+					string text = "";
+					string prevScope = "";
+					int index;
+					// As above, index stays 0 and each RemoveAt(0) shortens the list, so every
+					// output is taken in order until none remain.
+					for (index = 0; index < handlerOutputs.Count; index--, index++)
+					{
+						if ((handlerOutputs[index]._g1557 != prevScope))
+						{
+							if (prevScope.Length > 0)
+							{
+								text = text + _g1332._g1337 + "#endif";
+							}
+
+							if (handlerOutputs[index]._g1557.Length > 0)
+							{
+								text = text + _g1332._g1337 + "#if " + handlerOutputs[index]._g1557;
+							}
+						}
+						prevScope = handlerOutputs[index]._g1557;
+						text = text + _g1332._g1337 + indent + handlerOutputs[index]._g1556;
+						handlerOutputs.RemoveAt(index);
+					}
+					if (prevScope.Length > 0)
+					{
+						text = text + _g1332._g1337 + "#endif";
+					}
+
+					string pageInitLine = "";
+					_g1314._g1321(ref text, ref pageInitLine);
+					output.Append(text);
+				}
+			}
+			if (pageInitFlag > 0)
+			{
+				comment = comment.Substring(0, pageInitFlag).TrimEnd(null);
+				if (_g1323._g1328(comment, "//"))
+				{
+					comment = comment.Substring(0, comment.Length - "//".Length).TrimEnd(null);
+				}
+				if (comment.Trim().Length == 0 || comment.Trim() == "//") // if nothing but this flag remains, get rid of everything
+				{
+					comment = "";
+				}
+			}
+			else
+			{
+				comment = "";
+			}
+			return;
+		}
+
+		// SubscribeToPageInitEvent and SubscribeToEvents calls added to instance constructors:
+		int instanceConstructorFlag = _g1323.Copyright_LorriVik_g1330(comment, "DorbevoTempFlag_" + InstanceConstructorFlag);
+		if (instanceConstructorFlag > - 1)
+		{
+			string instanceConstructorStart = comment.Substring(instanceConstructorFlag + "DorbevoTempFlag_".Length + InstanceConstructorFlag.Length);
+			List<Copyright_LorriVik_g1555> finalHandlerOutputs = _g2427._g2446(instanceConstructorStart);
+			// Constructors receive calls to the generated subscription methods rather than the
+			// subscriptions themselves, so the handler lines appear once, at class end, and are
+			// shared by every constructor.
+			if (finalHandlerOutputs.Count > 0)
+			{
+				string spaces = _g1332.Copyright_LorriVik_g1400(_g1332._g1339(line) + "\t");
+				output.Append(_g1332._g1337 + spaces + SubscribeToPageInitEventName + "();");
+			}
+			if (! _g1559._g1587(instanceConstructorStart))
+			{
+				List<Copyright_LorriVik_g1555> handlerOutputs = _g2427._g2444(instanceConstructorStart);
+				if (handlerOutputs.Count > 0)
+				{
+					string spaces = _g1332.Copyright_LorriVik_g1400(_g1332._g1339(line) + "\t");
+					output.Append(_g1332._g1337 + spaces + SubscribeToEventsName + "();");
+				}
+			}
+			if (instanceConstructorFlag > 0)
+			{
+				comment = comment.Substring(0, instanceConstructorFlag).TrimEnd(null);
+				if (_g1323._g1328(comment, "//"))
+				{
+					comment = comment.Substring(0, comment.Length - "//".Length).TrimEnd(null);
+				}
+				if (comment.Trim().Length == 0 || comment.Trim() == "//") // if nothing but this flag remains, get rid of everything
+				{
+					comment = "";
+				}
+			}
+			else
+			{
+				comment = "";
+			}
+			return;
+		}
+
+		// New Shared handlers added here:
+		int staticConstructorFlag = _g1323.Copyright_LorriVik_g1330(comment, "DorbevoTempFlag_" + StaticConstructorFlag);
+		if (staticConstructorFlag > - 1)
+		{
+			string staticConstructorStart = comment.Substring(staticConstructorFlag + "DorbevoTempFlag_".Length + StaticConstructorFlag.Length);
+			AppendStaticHandlers(staticConstructorStart, output, _g1332.Copyright_LorriVik_g1400(_g1332._g1339(line) + "\t"));
+			if (staticConstructorFlag > 0)
+			{
+				comment = comment.Substring(0, staticConstructorFlag).TrimEnd(null);
+				if (_g1323._g1328(comment, "//"))
+				{
+					comment = comment.Substring(0, comment.Length - "//".Length).TrimEnd(null);
+				}
+				if (comment.Trim().Length == 0 || comment.Trim() == "//") // if nothing but this flag remains, get rid of everything
+				{
+					comment = "";
+				}
+			}
+			else
+			{
+				comment = "";
+			}
+		}
+	}
+
+	internal static void AppendEndClassMembers(string className, StringBuilder output, string indent)
+	{
+		// End-of-class members are emitted at most once per class name; the name is recorded
+		// before any output is built.
+		if (! _g1559._g1584(className))
+		{
+			_g1559.Copyright_LorriVik_g1585(className);
+			string spaces = _g1332.Copyright_LorriVik_g1400(indent + "\t");
+			string spaces2 = _g1332.Copyright_LorriVik_g1400(indent + "\t\t");
+			List<Copyright_LorriVik_g1555> handlerOutputs = _g2427._g2446(className);
+			if (handlerOutputs.Count > 0)
+			{
+				string text = "";
+				string prevScope = "";
+				int index;
+				// Unlike the other emitters, this loop advances index and removes nothing, so the
+				// lists are only read here.
+				for (index = 0; index < handlerOutputs.Count; index++)
+				{
+					if ((handlerOutputs[index]._g1557 != prevScope))
+					{
+						if (prevScope.Length > 0)
+						{
+							text = text + _g1332._g1337 + "#endif";
+						}
+
+						if (handlerOutputs[index]._g1557.Length > 0)
+						{
+							text = text + _g1332._g1337 + "#if " + handlerOutputs[index]._g1557;
+						}
+					}
+					prevScope = handlerOutputs[index]._g1557;
+					text = text + _g1332._g1337 + spaces2 + handlerOutputs[index]._g1556;
+				}
+				if (prevScope.Length > 0)
+				{
+					text = text + _g1332._g1337 + "#endif";
+				}
+
+				output.Append(_g1332._g1337);
+				// The generated SubscribeToPageInitEvent sets a flag on its first call and returns
+				// early after that, so calling it more than once subscribes the handlers only
+				// once.
+				string pageInit = _g1332._g1337 + spaces + "private bool PageInitEventSubscribed = false;" + _g1332._g1337 + spaces + "private void " + SubscribeToPageInitEventName + "()" + _g1332._g1337 + spaces + "{" + _g1332._g1337 + spaces2 + "if (PageInitEventSubscribed)" + _g1332._g1337 + spaces2 + "\treturn;" + _g1332._g1337 + spaces2 + "else" + _g1332._g1337 + spaces2 + "\tPageInitEventSubscribed = true;" + _g1332._g1337 + text + _g1332._g1337 + spaces + "}";
+				output.Append(pageInit + _g1332._g1337);
+			}
+			if (! _g1559._g1587(className))
+			{
+				List<Copyright_LorriVik_g1555> handlerOutputs2 = _g2427._g2444(className);
+				if (handlerOutputs2.Count > 0)
+				{
+					string text = "";
+					string prevScope = "";
+					int index;
+					for (index = 0; index < handlerOutputs2.Count; index++)
+					{
+						if ((handlerOutputs2[index]._g1557 != prevScope))
+						{
+							if (prevScope.Length > 0)
+							{
+								text = text + _g1332._g1337 + "#endif";
+							}
+
+							if (handlerOutputs2[index]._g1557.Length > 0)
+							{
+								text = text + _g1332._g1337 + "#if " + handlerOutputs2[index]._g1557;
+							}
+						}
+						prevScope = handlerOutputs2[index]._g1557;
+						// A newline goes between entries only, so the first entry has no leading
+						// newline here; the generated method already adds two newlines before the
+						// text.
+						if (text.Length > 0)
+						{
+							text += _g1332._g1337;
+						}
+						text = text + spaces2 + handlerOutputs2[index]._g1556;
+					}
+					if (prevScope.Length > 0)
+					{
+						text = text + _g1332._g1337 + "#endif";
+					}
+
+					output.Append(_g1332._g1337);
+					_g602._g619(output, _g599.ConvertedEventHandlerWireups);
+					// SubscribeToEvents has the same one-time guard through EventsSubscribed, so
+					// repeated calls from several constructors do not attach handlers twice.
+					string subscribeToEvents = _g1332._g1337 + spaces + "private bool EventsSubscribed = false;" + _g1332._g1337 + spaces + "private void " + SubscribeToEventsName + "()" + _g1332._g1337 + spaces + "{" + _g1332._g1337 + spaces2 + "if (EventsSubscribed)" + _g1332._g1337 + spaces2 + "\treturn;" + _g1332._g1337 + spaces2 + "else" + _g1332._g1337 + spaces2 + "\tEventsSubscribed = true;" + _g1332._g1337 + _g1332._g1337 + text + _g1332._g1337 + spaces + "}";
+					output.Append(subscribeToEvents + _g1332._g1337);
+				}
+			}
+		}
+	}
+
+	internal static void AppendStaticHandlers(string className, StringBuilder output, string indent)
+	{
+		List<Copyright_LorriVik_g1555> staticHandlerOutputs = _g2427._g2447(className);
+		if (staticHandlerOutputs.Count > 0)
+		{
+			_g602._g619(output, _g599.ConvertedStaticEventHandlerWireups);
+			string text = "";
+			string prevScope = "";
+			int index;
+			// Index never moves past 0; the list is drained from the front by RemoveAt(0), and the
+			// loop stops when Count reaches 0.
+			for (index = 0; index < staticHandlerOutputs.Count; index--, index++)
+			{
+				if ((staticHandlerOutputs[index]._g1557 != prevScope))
+				{
+					if (prevScope.Length > 0)
+					{
+						text = text + _g1332._g1337 + "#endif";
+					}
+
+					if (staticHandlerOutputs[index]._g1557.Length > 0)
+					{
+						text = text + _g1332._g1337 + "#if " + staticHandlerOutputs[index]._g1557;
+					}
+				}
+				prevScope = staticHandlerOutputs[index]._g1557;
+				text = text + _g1332._g1337 + indent + staticHandlerOutputs[index]._g1556;
+				staticHandlerOutputs.RemoveAt(index);
+			}
+			if (prevScope.Length > 0)
+			{
+				text = text + _g1332._g1337 + "#endif";
+			}
+
+			string staticHandlersLine = "";
+			_g1314._g1321(ref text, ref staticHandlersLine);
+			output.Append(text);
+		}
+	}
+}

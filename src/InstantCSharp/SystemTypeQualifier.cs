@@ -1,0 +1,108 @@
+using System;
+using System.Collections.Generic;
+
+namespace InstantCSharp
+{
+    internal static class SystemTypeQualifier
+    {
+        /// <summary>
+        /// Call before each run, because usage flags are static and otherwise carry over.
+        /// </summary>
+        internal static void ResetUsage()
+        {
+            foreach (SystemTypeName typeName in _systemTypes.Keys)
+            {
+                _systemTypes[typeName].IsUsed = false;
+            }
+        }
+
+        /// <summary>
+        /// Matching is by exact, case-sensitive name, and every entry with that name is marked.
+        /// </summary>
+        internal static void MarkAsUsed(string name)
+        {
+            foreach (SystemTypeName typeName in _systemTypes.Keys)
+            {
+                if (_systemTypes[typeName].Name == name)
+                    _systemTypes[typeName].IsUsed = true;
+            }
+        }
+
+        internal static string GetTypeName(SystemTypeName typeName)
+        {
+            if (_systemTypes.ContainsKey(typeName))
+            {
+                // A name the code marked as used, for example one that collides with a user type,
+                // is prefixed with "System." from then on.
+                if (AppOptions.AlwaysQualifySystemTypes || _systemTypes[typeName].IsUsed)
+                    return "System." + _systemTypes[typeName].Name;
+
+                return _systemTypes[typeName].Name;
+            }
+            // A name missing from the table reaches this line and throws KeyNotFoundException.
+            return _systemTypes[typeName].Name;
+        }
+
+        /// <summary>
+        /// Returns true when the line uses an unmarked system type as a word and the line does not
+        /// declare a type.
+        /// </summary>
+        internal static bool HasUnqualifiedUsage(string line)
+        {
+            if (AppOptions.AlwaysQualifySystemTypes)
+                return false;
+
+            foreach (SystemTypeName typeName in _systemTypes.Keys)
+            {
+                if (!_systemTypes[typeName].IsUsed)
+                {
+                    bool found = false;
+                    // Types with AccessedWithDot only match as "Name." (for example "Math.");
+                    // DateTime matches as a bare word.
+                    if (_systemTypes[typeName].AccessedWithDot)
+                    {
+                        if (TextFunctions.FindWordPosition(line, _systemTypes[typeName].Name + ".", 0, false, true) > -1)
+                            found = true;
+                    }
+                    else if (TextFunctions.FindWordPosition(line, _systemTypes[typeName].Name, 0, false, true) > -1)
+                        found = true;
+
+                    // Type declarations themselves don't count as usages
+                    if (found &&
+                        TextFunctions.FindWordPosition(line, "class", 0, false, true) == -1 &&
+                        TextFunctions.FindWordPosition(line, "struct", 0, false, true) == -1 &&
+                        TextFunctions.FindWordPosition(line, "enum", 0, false, true) == -1 &&
+                        TextFunctions.FindWordPosition(line, "interface", 0, false, true) == -1 &&
+                        TextFunctions.FindWordPosition(line, "delegate", 0, false, true) == -1)
+                    {
+                        return true;
+                    }
+                }
+            }
+            return false;
+        }
+
+        private static readonly Dictionary<SystemTypeName, SystemTypeEntry> _systemTypes = new Dictionary<SystemTypeName, SystemTypeEntry>()
+        {
+            { SystemTypeName.Array, new SystemTypeEntry("Array", true) },
+            { SystemTypeName.Convert, new SystemTypeEntry("Convert", true) },
+            { SystemTypeName.DateTime, new SystemTypeEntry("DateTime", false) },
+            { SystemTypeName.Math, new SystemTypeEntry("Math", true) }
+        };
+
+        private class SystemTypeEntry
+        {
+            public string Name;
+            public bool IsUsed;
+            public bool AccessedWithDot;
+
+            public SystemTypeEntry(string name, bool accessedWithDot)
+            {
+                Name = name;
+                IsUsed = false;
+                AccessedWithDot = accessedWithDot;
+            }
+        }
+    }
+
+}

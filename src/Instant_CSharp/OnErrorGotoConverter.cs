@@ -1,0 +1,233 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Text;
+using System.Windows.Forms;
+using System.Linq;
+
+namespace Instant_CSharp
+{
+    /// <summary>
+    /// Turns "On Error GoTo &lt;label&gt;" into one try block per procedure. The catch block jumps
+    /// to the active label. State is static, so only one procedure is handled at a time.
+    /// </summary>
+    internal static class OnErrorGotoConverter
+    {
+        private static bool _isActive;
+        private static bool _handlerEmitted;
+        private static bool _needsHandlerVariable;
+        private static string _indent = "";
+        private static List<string> _labels = new List<string>();
+        private static bool _stopAtProcedureKeywords;
+
+        internal static void BeginErrorHandling(List<string> lines, int startIndex, ref int insertIndex, string indent, bool stopAtProcedureKeywords)
+        {
+            _labels.Clear();
+            _handlerEmitted = false;
+            _indent = indent;
+
+            // The try block is opened only when the procedure body names at least one handler
+            // label.
+            _isActive = HasErrorHandlerLabels(lines, startIndex, out _needsHandlerVariable);
+
+            _stopAtProcedureKeywords = stopAtProcedureKeywords;
+
+            if (_isActive)
+            {
+                if (_needsHandlerVariable)
+                {
+                    string str2 = _indent + Copyright_LorriVik_g2160._g2203 + " ActiveErrorHandler " + Copyright_LorriVik_g2160.Copyright_LorriVik_g2185 + " string";
+                    // With more than one label, or a reset by "On Error GoTo 0", the target is
+                    // chosen at run time through a string variable.
+                    lines.Insert(++insertIndex, str2);
+                    lines.Insert(++insertIndex, "");
+                }
+                lines.Insert(++insertIndex, _indent + Copyright_LorriVik_g2160.Copyright_LorriVik_g2330);
+
+                // A blank line just after the opening is marked "ignore".
+                if (insertIndex + 1 < lines.Count && lines[insertIndex + 1].Trim().Length == 0)
+                    lines[insertIndex + 1] = "ignore";
+            }
+        }
+
+        internal static void Reset()
+        {
+            _isActive = false;
+            _handlerEmitted = false;
+            _labels.Clear();
+        }
+
+        internal static void ConvertOnErrorGoto(ref string line)
+        {
+            if (_isActive)
+            {
+                string trimmed = line.Substring(0, line.Length);
+                string numstr = _g1332._g1394(trimmed);
+                // "On Error GoTo 0" clears the variable, or the statement is rewritten by
+                // _g943._g959 when there is no variable.
+                if (numstr == "0")
+                {
+                    if (_needsHandlerVariable)
+                        line = _g1332._g1339(line) + "ActiveErrorHandler = null;";
+                    else
+                        line = _g943._g959(line);
+                }
+                else if (numstr.Length > 0)
+                {
+                    if (_needsHandlerVariable)
+                        line = _g1332._g1339(line) + "ActiveErrorHandler = \"" + numstr + "\";";
+                    else
+                        line = "";
+                    // Every label set here gets a case in the catch block. Duplicates are kept as
+                    // they occur.
+                    _labels.Add(numstr);
+                }
+            }
+        }
+
+        internal static bool IsActive
+        {
+            get
+            {
+                return _isActive;
+            }
+        }
+
+        internal static string Indent
+        {
+            get
+            {
+                return _indent;
+            }
+        }
+
+        /// <summary>
+        /// Emits the catch block once, at the first handler label met. Closing the try ends the
+        /// active state, so later labels pass through. handled reports whether a block has been
+        /// emitted since BeginErrorHandling.
+        /// </summary>
+        internal static void AppendCatchBlock(StringBuilder output, string label, out bool handled)
+        {
+            if (_isActive && !_handlerEmitted && _labels.Contains(label))
+            {
+                _handlerEmitted = true;
+                output.Append(_g1332._g1337 + _indent + "}" + _g1332._g1337 + _indent + Copyright_LorriVik_g2160._g2193 + _g1332._g1337 + _indent + "{");
+                if (_needsHandlerVariable)
+                {
+                    output.Append(_g1332._g1337 + _indent + _g1421.Copyright_LorriVik_g1450 + Copyright_LorriVik_g2160._g2324 + " (ActiveErrorHandler)" + _g1332._g1337 + _indent + _g1421.Copyright_LorriVik_g1450 + "{");
+                    // Each case jumps to its label; Java uses "break label".
+                    for (int index = 0; index < _labels.Count; ++index)
+                    {
+                        output.Append(_g1332._g1337 + _indent + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + Copyright_LorriVik_g2160._g2192 + " \"" + _labels[index] + "\":");
+                        if (App.Copyright_LorriVik_g35 == Instant_CSharp.Copyright_LorriVik_g0.JavaCode)
+                            output.Append(_g1332._g1337 + _indent + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + "break " + _labels[index] + ";");
+                        else
+                            output.Append(_g1332._g1337 + _indent + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + "goto " + _labels[index] + ";");
+                    }
+                    // The last case rethrows, for when no handler is active.
+                    output.Append(_g1332._g1337 + _indent + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + Copyright_LorriVik_g2160._g2201 + ":");
+                    output.Append(_g1332._g1337 + _indent + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + "throw;");
+                    output.Append(_g1332._g1337 + _indent + _g1421.Copyright_LorriVik_g1450 + "}");
+                }
+                else if (App.Copyright_LorriVik_g35 == Instant_CSharp.Copyright_LorriVik_g0.JavaCode)
+                    output.Append(_g1332._g1337 + _indent + _g1421.Copyright_LorriVik_g1450 + "break " + label + ";");
+                else
+                    output.Append(_g1332._g1337 + _indent + _g1421.Copyright_LorriVik_g1450 + "goto " + label + ";");
+                output.Append(_g1332._g1337 + _indent + "}");
+                _isActive = false;
+            }
+            handled = _handlerEmitted;
+        }
+
+        internal static void IndentTryBodyLine(ref string line)
+        {
+            if (IsActive && Indent.Length > 0)
+            {
+                string str = line.Trim();
+                // Lines inside the try get one more indent, except the opening line, the handler
+                // variable declaration and procedure-ending lines.
+                if (str.Length > 0 && !_g1332._g1343(str, Copyright_LorriVik_g2160.Copyright_LorriVik_g2330) && !_g1332._g1344(str, Copyright_LorriVik_g2160._g2203 + " ActiveErrorHandler ") && !_g1332._g1344(str, Copyright_LorriVik_g2160._g2226) && !_g1332._g1344(str, Copyright_LorriVik_g2160._g2217) && !Copyright_LorriVik_g1840._g1858(str, false))
+                    line = _g1421.Copyright_LorriVik_g1450 + line;
+            }
+        }
+
+        /// <summary>
+        /// Scans the procedure from startIndex to its end. It returns false if a handler label sits
+        /// inside a nested block, because a jump from the catch could not reach it.
+        /// </summary>
+        private static bool HasErrorHandlerLabels(List<string> lines, int startIndex, out bool needsHandlerVariable)
+        {
+            needsHandlerVariable = false;
+            List<string> labels = new List<string>();
+
+            int depth = 0;
+            bool resetsHandler = false;
+            bool hasLabels = false;
+            Stack<string> stack = null;
+            for (int i = startIndex; i < lines.Count; i++)
+            {
+                string str = lines[i].Trim();
+                if (str.Length == 0 || _g1323._g1327(str, _g1999._g2002))
+                    continue;
+
+                string comment;
+                _g943._g968(ref str, out comment);
+
+                if (_stopAtProcedureKeywords)
+                {
+                    if (_g1332._g1344(str, Copyright_LorriVik_g2160._g2217, false, false) || _g1332._g1344(str, Copyright_LorriVik_g2160._g2226, false, false))
+                    {
+                        break;
+                    }
+                    else if (_g1332._g1344(str, Copyright_LorriVik_g2160._g2223, false, false))
+                    {
+                        break;
+                    }
+                }
+                else if (Copyright_LorriVik_g1840._g1858(str, stack != null))
+                    break;
+
+                bool ignored;
+                Copyright_LorriVik_g1840.Copyright_LorriVik_g1870(str, ref stack, out ignored);
+
+                if (Copyright_LorriVik_g1840._g1857(str))
+                {
+                    // depth never goes below zero, so a stray block end cannot hide later nested
+                    // labels.
+                    if (depth > 0)
+                        depth--;
+                }
+                else if (Copyright_LorriVik_g1840.Copyright_LorriVik_g1865(str, false))
+                {
+                    depth++;
+                }
+
+                if (_g1332._g1344(str, "ON ERROR GOTO"))
+                {
+                    string numstr = _g1332._g1394(str.Substring(0, str.Length));
+                    if (numstr == "0")
+                    {
+                        resetsHandler = true;
+                    }
+                    else if (numstr.Length > 0 && !labels.Contains(numstr))
+                    {
+                        labels.Add(numstr);
+                        hasLabels = true;
+                    }
+                }
+                else if (str.IndexOf(':') > -1)
+                {
+                    foreach (string lbl in labels)
+                    {
+                        if (_g1332._g1344(str, lbl + ":") && depth > 0)
+                            return false;
+                    }
+                }
+            }
+            // One fixed label can be jumped to directly. Several labels, or a reset of one label,
+            // need the run-time variable.
+            needsHandlerVariable = (labels.Count > 1 || (resetsHandler && labels.Count > 0));
+            return hasLabels;
+        }
+    }
+}

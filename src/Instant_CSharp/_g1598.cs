@@ -1,0 +1,377 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using System.Runtime.CompilerServices;
+
+namespace Instant_CSharp
+{
+    internal static partial class _g1598
+    {
+        /// <summary>
+        /// Rewrites member accesses from three member lists in _g1008 by passing each qualified
+        /// span to _g1664. The line is rewritten in place, so indexes are re-found on every pass of
+        /// each loop.
+        /// </summary>
+        internal static void ConvertKnownMemberAccesses(ref string line, bool firstFlag, bool secondFlag)
+        {
+            // With no dot there can be no member access, so all three passes are skipped.
+            if (line.IndexOf('.') == -1)
+                return;
+
+            int n;
+            int currentIndex;
+            int endIndex;
+            string name;
+            string memberAccess;
+
+            foreach (string item in _g1008._g1011)
+            {
+                n = -1;
+                // The search restarts one character past the last match. Adding 1 to the result
+                // turns a miss (-1) into 0, which ends the loop, so n is the index of the member
+                // name itself.
+                while ((n = 1 + _g1332._g1374(line, "." + item, n + 1)) > 0)
+                {
+                    // Only bare accesses are taken here, those not followed by an argument list.
+                    if (n + item.Length == line.Length || _g1332._g1388(line, n + item.Length) != '(')
+                    {
+                        name = _g943.Copyright_LorriVik_g1000(line, n);
+                        if (name.Length > 0 && !_g1999._g86(name))
+                        {
+                            currentIndex = _g1323._g1331(line, name, n);
+                            endIndex = n + item.Length;
+                            memberAccess = line.Substring(currentIndex, endIndex - currentIndex);
+
+                            _g1664(ref line, memberAccess, ref currentIndex, ref endIndex, firstFlag, secondFlag);
+                        }
+                    }
+                }
+            }
+
+            // Members of this list are converted only when called with a non-empty argument list.
+            foreach (string item in _g1008._g1013)
+            {
+                n = -1;
+                while ((n = 1 + _g1332._g1374(line, "." + item, n + 1)) > 0)
+                {
+                    if (n + item.Length < line.Length && _g1332._g1388(line, n + item.Length) == '(')
+                    {
+                        int openParen = line.IndexOf('(', n + item.Length);
+                        int closeParen = _g144._g149(line, openParen, _g143.Round);
+                        // An unbalanced parenthesis stops the whole conversion, including any
+                        // lists not yet processed.
+                        if (closeParen == -1)
+                            return;
+
+                        string str = _g144.Copyright_LorriVik_g145(line, openParen, closeParen).Trim();
+                        if (str.Length > 0)
+                        {
+                            name = _g943.Copyright_LorriVik_g1000(line, n);
+                            if (name.Length > 0)
+                            {
+                                currentIndex = _g1323._g1331(line, name, n);
+                                endIndex = closeParen + 1;
+                                string value = line.Substring(currentIndex, endIndex - currentIndex);
+                                _g1664(ref line, value, ref currentIndex, ref endIndex, firstFlag, secondFlag);
+                                // When _g943._g948 holds for the rewritten span, the span is
+                                // widened by one character on each side and converted again.
+                                if (_g943._g948(line, currentIndex, endIndex))
+                                {
+                                    endIndex++;
+                                    currentIndex--;
+                                    value = line.Substring(currentIndex, endIndex - currentIndex);
+                                    _g1664(ref line, value, ref currentIndex, ref endIndex, firstFlag, secondFlag);
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+
+            int startIndex;
+            string str2;
+            // Members of this list are taken either with an empty argument list "()" or with no
+            // argument list at all.
+            foreach (string item in _g1008._g1012)
+            {
+                startIndex = -1;
+                n = -1;
+                while ((n = 1 + _g1332._g1374(line, "." + item, n + 1)) > 0)
+                {
+                    if (n + item.Length < line.Length && _g1332._g1388(line, n + item.Length) == '(')
+                    {
+                        int openParen = line.IndexOf('(', n + item.Length);
+                        int closeParen = _g144._g149(line, openParen, _g143.Round);
+                        if (closeParen == -1)
+                            return;
+
+                        // Calls that pass arguments are left untouched by this pass.
+                        if (closeParen != openParen + 1)
+                            continue;
+
+                        name = _g943.Copyright_LorriVik_g1000(line, n);
+                        if (name.Length > 0 && !_g1999._g86(name))
+                        {
+                            startIndex = _g1323._g1331(line, name, n);
+                            endIndex = closeParen + 1;
+                            str2 = line.Substring(startIndex, endIndex - startIndex);
+                        }
+                        else
+                            continue;
+                    }
+                    else
+                    {
+                        name = _g943.Copyright_LorriVik_g1000(line, n);
+                        if (name.Length > 0)
+                        {
+                            startIndex = _g1323._g1331(line, name, n);
+                            endIndex = n + item.Length;
+                            str2 = line.Substring(startIndex, endIndex - startIndex);
+                        }
+                        else
+                            continue;
+                    }
+
+                    // startIndex and endIndex are passed by ref, so the widened span below uses
+                    // the positions after any rewrite.
+                    _g1664(ref line, str2, ref startIndex, ref endIndex, firstFlag, secondFlag);
+                    if (_g943._g948(line, startIndex, endIndex))
+                    {
+                        endIndex++;
+                        startIndex--;
+                        str2 = line.Substring(startIndex, endIndex - startIndex);
+                        _g1664(ref line, str2, ref startIndex, ref endIndex, firstFlag, secondFlag);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Adds a ToString() call (toString() for Java) after the span startIndex..endIndex when it
+        /// is joined by '+' to a string literal. Nothing is added when _g1193._g1197 is set.
+        /// </summary>
+        internal static void AppendToStringForConcatenation(ref string line, int startIndex, int endIndex)
+        {
+            if (_g1193._g1197)
+                return;
+
+            // Operand on the right of '+': the call is added only if the left operand ends in a
+            // quote and the span is not already followed by a member access.
+            if (startIndex > 0 && _g1332.Copyright_LorriVik_g1390(line, startIndex - 1) == '+')
+            {
+                int index = _g1332._g1373(line, '+', startIndex);
+                if (_g1332.Copyright_LorriVik_g1390(line, index - 1) == '"')
+                {
+                    if (endIndex >= line.Length || line[endIndex] != '.')
+                    {
+                        if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.JavaCode)
+                            line = line.Insert(endIndex, ".toString()");
+                        else
+                            line = line.Insert(endIndex, ".ToString()");
+                    }
+                }
+            }
+            else if (endIndex < line.Length && _g1332._g1388(line, endIndex) == '+')
+            {
+                // Operand on the left of '+': the call is added only if a quote follows the plus
+                // sign.
+                int plusIndex = _g1332._g1374(line, '+', endIndex, false);
+                if (_g1332._g1388(line, plusIndex + 1) == '"')
+                {
+                    if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.JavaCode)
+                        line = line.Insert(endIndex, ".toString()");
+                    else
+                        line = line.Insert(endIndex, ".ToString()");
+                }
+            }
+        }
+
+        private static readonly string[] _comparisonOperators = new string[] { "<=", ">=", "<", ">" };
+        private static readonly char[] _typeCharacters = new char[] { '%', '&', '#', '!', '@', '$' };
+
+        /// <summary>
+        /// Tries to convert an operand of a comparison or assignment to the type of the other side
+        /// through _g1658. The right-hand side is checked first, then the left-hand side. Returns
+        /// true only when _g1658 made a change.
+        /// </summary>
+        internal static bool TryConvertComparisonOperand(ref string line, string expression, ref int startIndex, ref int endIndex)
+        {
+            if (_g1193._g1197)
+                return false;
+
+            if (_g1961.Copyright_LorriVik_g1985)
+                return false;
+
+            if (endIndex < line.Length)
+            {
+                char ch = _g1332._g1388(line, endIndex);
+
+                // An operand followed by an index, a call or a member access is not a complete
+                // value, so it is left alone.
+                if (ch == '(' || ch == '[' || ch == '.')
+                    return false;
+
+                if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.CPlusCode)
+                {
+                    // In C++ a following ':' or '-' (such as '::' or '->') continues the
+                    // expression.
+                    if (ch == ':' || ch == '-')
+                        return false;
+                }
+                else if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.CSharpCode && _g1323._g1327(line.Substring(endIndex).TrimStart(), "as "))
+                    return false;
+
+                // A closing parenthesis before the operand means it is part of a larger
+                // expression, such as a cast.
+                if (startIndex > 0 && _g1332.Copyright_LorriVik_g1390(line, startIndex - 1) == ')')
+                    return false;
+
+                string op;
+                if (ch == '=' && _g1323._g1327(line.Substring(endIndex).TrimStart(), "=="))
+                    op = "==";
+                else if (ch == '!' && _g1323._g1327(line.Substring(endIndex).TrimStart(), "!="))
+                    op = "!=";
+                else if (ch == '<' && _g1323._g1327(line.Substring(endIndex).TrimStart(), "<="))
+                    op = "<=";
+                else if (ch == '<')
+                    op = "<";
+                else if (ch == '>' && _g1323._g1327(line.Substring(endIndex).TrimStart(), ">="))
+                    op = ">=";
+                else if (ch == '>')
+                    op = ">";
+                else
+                    op = "";
+
+                if (op.Length > 0)
+                {
+                    // operatorIndex + op.Length - 1 is the last character of the operator. For
+                    // "<=" at index 10 that is 11, and the text after it gives the type of the
+                    // other side.
+                    int operatorIndex = line.IndexOf(ch, endIndex);
+
+                    string str = _g943._g982(line, operatorIndex + op.Length - 1, Copyright_LorriVik_g940.None).Trim();
+                    string typeName, text2, text3;
+                    if (_g1008.Copyright_LorriVik_g125(str, false, out typeName, out text2, out text3))
+                    {
+                        _g1004 typeKind = _g1008._g1048(typeName);
+                        if (typeKind != _g1004.None)
+                        {
+                            if (_g1658(ref line, expression, typeName + text2 + text3, typeKind, ref startIndex, ref endIndex))
+                                return true;
+                        }
+                    }
+                }
+            }
+
+            // Left-hand side: only an '=' just before the operand is looked at here.
+            if (startIndex > 0)
+            {
+                bool isAssignment = false;
+                int operatorIndex = -1;
+                char ch = _g1332.Copyright_LorriVik_g1390(line, startIndex - 1);
+                if (ch == '=')
+                {
+                    int equalsIndex = line.LastIndexOf('=', startIndex - 1);
+                    // '==' or '!=' is a comparison, so the operator starts one character earlier.
+                    // A single '=' is an assignment.
+                    if (line[equalsIndex - 1] == '=' || line[equalsIndex - 1] == '!')
+                    {
+                        operatorIndex = equalsIndex - 1;
+                        isAssignment = false;
+                    }
+                    else
+                    {
+                        operatorIndex = equalsIndex;
+                        isAssignment = true;
+                    }
+                }
+
+                if (operatorIndex > -1)
+                {
+                    ch = _g1332._g1388(line, endIndex);
+                    // A comparison operator after the operand means it was already handled as a
+                    // left operand above.
+                    if (ch == '=' || ch == '!' || ch == '<' || ch == '>')
+                        return false;
+
+                    string str = _g943._g981(line, operatorIndex, Copyright_LorriVik_g940.None).Trim();
+                    string typeName, text2, text3;
+                    if (_g1008.Copyright_LorriVik_g125(str, false, out typeName, out text2, out text3))
+                    {
+                        _g1004 typeKind = _g1008._g1048(typeName);
+                        // A comparison is converted only for a known non-string type. An
+                        // assignment is converted for any parsed type.
+                        if (isAssignment || (typeKind != _g1004.None && typeKind != _g1004.String))
+                        {
+                            if (_g1658(ref line, expression, typeName + text2 + text3, typeKind, ref startIndex, ref endIndex))
+                                return true;
+                        }
+                    }
+                }
+            }
+
+            return false;
+        }
+
+        internal static void ConvertParenthesizedContent(ref string line)
+        {
+            int openParen = line.IndexOf('(');
+            int closeParen = _g144._g149(line, openParen, _g143.Round);
+            if (closeParen > -1)
+            {
+                string str = _g144.Copyright_LorriVik_g145(line, openParen, closeParen).Trim();
+                string text = str;
+                if (_g1122.Copyright_LorriVik_g1155(ref text))
+                    _g1332._g1362(ref line, openParen + 1, closeParen - openParen - 1, text);
+                else if (_g1122._g1158(ref text))
+                    _g1332._g1362(ref line, openParen + 1, closeParen - openParen - 1, text);
+            }
+        }
+
+        internal static void ConvertAssignedMemberComparisons(ref string line, bool lookupFlag)
+        {
+            if (line.IndexOf('=') > -1)
+            {
+                int i = -1;
+                string qualifier;
+                int startIndex;
+                string memberText;
+                int endIndex, previousStart;
+                foreach (string item in Copyright_LorriVik_g295._g298)
+                {
+                    i = -1;
+                    while ((i = _g1332._g1374(line, item, i + 1)) > -1)
+                    {
+                        // _g526._g533 decides whether the match at i is taken; members the lookup
+                        // recognizes for the system assembly are skipped.
+                        if (_g526._g533(line, i))
+                        {
+                            qualifier = _g943.Copyright_LorriVik_g1000(line, i);
+                            if (!Copyright_LorriVik_g585.Copyright_LorriVik_g590(line, i, item, qualifier, false, false, lookupFlag, _g584.SystemAssemblyCode, Copyright_LorriVik_g1410.Global, _memberLookupOptions, false, false))
+                            {
+                                startIndex = _g1323._g1331(line, qualifier, i);
+                                endIndex = _g1749._g1816(line, item, i, false, out memberText);
+                                if (endIndex > -1)
+                                {
+                                    previousStart = startIndex;
+                                    TryConvertComparisonOperand(ref line, qualifier + "." + item, ref startIndex, ref endIndex);
+                                    // A rewrite may move the start of the operand, so i is shifted
+                                    // by the same amount to keep the search past the converted
+                                    // text.
+                                    i += (startIndex - previousStart);
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+        }
+
+        private static readonly string[] _vbConversionFunctions = new string[] { "CBool", "CByte", "CChar", "CDate", "CDbl", "CDec", "CInt", "CLng", "CSByte", "CShort", "CSng", "CStr", "CUInt", "CULng", "CUShort" };
+        private static readonly string[] _integerConversionMethods = new string[] { "ToByte", "ToInt32", "ToInt64", "ToSByte", "ToInt16", "ToUInt32", "ToUInt64", "ToUInt16" };
+        private static readonly List<string> _convertToStringMethods = new List<string> { "Convert.ToString", "System.Convert.ToString" };
+        private static readonly System.Collections.Generic.List<string> _equalityOperators = new System.Collections.Generic.List<string> { "==", "<>" };
+        private static readonly string[] _specialKeywords = new string[] { Copyright_LorriVik_g2160._g2254, Copyright_LorriVik_g2160._g2323 };
+        private static _g577 _memberLookupOptions = new _g577(true, false, false, false, 0, 0, false);
+    }
+}

@@ -1,0 +1,2267 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+internal static class CodeDetailsPass
+{
+    private static bool globalHasParameterlessConstructor;
+    private static bool globalHasSharedConstructor;
+    private static int globalConstructorCount;
+    private static Dictionary<string, List<string>> nestedTypesByParent = new Dictionary<string, List<string>>();
+    private static Dictionary<string, string> interfaceBaseTypes = new Dictionary<string, string>();
+    private static HashSet<string> resourceMembers = new HashSet<string>();
+    private static List<_g1184> moduleDelegates = new List<_g1184>();
+    private static List<_g1184> moduleEnums = new List<_g1184>();
+    private static List<_g1184> moduleStructures = new List<_g1184>();
+    private static List<_g1184> moduleClasses = new List<_g1184>();
+    private static List<_g1184> moduleMethods = new List<_g1184>();
+    private static List<_g1184> moduleFields = new List<_g1184>();
+    private static Dictionary<string, List<_g2417>> delegatesByName = new Dictionary<string, List<_g2417>>();
+    private static Dictionary<string, List<_g2417>> privateDelegatesByScope = new Dictionary<string, List<_g2417>>();
+    private static HashSet<string> delegateScopes = new HashSet<string>();
+    private static Dictionary<string, List<_g1549>> eventsByScope = new Dictionary<string, List<_g1549>>();
+    private static List<_g1549> nonPrivateEvents = new List<_g1549>();
+    private static HashSet<string> enumFullNames = new HashSet<string>();
+    private static Dictionary<string, List<string>> privateEnumsByScope = new Dictionary<string, List<string>>();
+    /// <summary>
+    /// Clears every table this pass fills. Call it before converting a new set of files, or entries
+    /// from an earlier run would still resolve.
+    /// </summary>
+    internal static void Reset()
+    {
+        globalHasSharedConstructor = false;
+        globalHasParameterlessConstructor = false;
+        globalConstructorCount = 0;
+        nestedTypesByParent.Clear();
+        interfaceBaseTypes.Clear();
+        delegatesByName.Clear();
+        delegateScopes.Clear();
+        privateDelegatesByScope.Clear();
+        resourceMembers.Clear();
+        moduleDelegates.Clear();
+        moduleEnums.Clear();
+        moduleStructures.Clear();
+        moduleClasses.Clear();
+        moduleMethods.Clear();
+        moduleFields.Clear();
+        nonPrivateEvents.Clear();
+        eventsByScope.Clear();
+        enumFullNames.Clear();
+        privateEnumsByScope.Clear();
+    }
+    private class BlockInfo
+    {
+        public string Name;
+        public bool IsStructure;
+        public bool IsModule;
+        public bool IsInterface;
+        public BlockInfo(string name, bool isStructure, bool isModule, bool isInterface)
+        {
+            Name = name;
+            IsStructure = isStructure;
+            IsModule = isModule;
+            IsInterface = isInterface;
+        }
+    }
+    /// <summary>
+    /// True if the scope holds private delegates while it is also the current scope, or holds
+    /// non-private delegates, or matches one by _g1008._g1061.
+    /// </summary>
+    internal static bool ScopeHasDelegates(string scope)
+    {
+        string currentScope;
+        if (privateDelegatesByScope.Count > 0)
+        {
+            currentScope = _g719._g769;
+            if (currentScope == scope && privateDelegatesByScope.ContainsKey(currentScope)) return true;
+        }
+        if (delegateScopes.Contains(scope)) return true;
+        foreach (string delegateScope in delegateScopes)
+        {
+            if (_g1008._g1061(scope, delegateScope))
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+    /// <summary>
+    /// Private delegates in the current scope are searched before the global table. A private
+    /// delegate therefore hides a global one with the same name and arity.
+    /// </summary>
+    private static _g2417 FindDelegate(string name, int typeParameterCount)
+    {
+        string nameKey = _g943.Copyright_LorriVik_g965(name);
+        if (privateDelegatesByScope.Count > 0)
+        {
+            string currentScope = _g719._g769;
+            if (privateDelegatesByScope.ContainsKey(currentScope))
+            {
+                _g2417 found = _g1008._g1059<_g2417>(name, typeParameterCount, privateDelegatesByScope[currentScope]);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+        }
+        if (delegatesByName.ContainsKey(nameKey))
+        {
+            _g2417 found = _g1008._g1059<_g2417>(name, typeParameterCount, delegatesByName[nameKey]);
+            if (found != null)
+            {
+                return found;
+            }
+        }
+        return null;
+    }
+    internal static bool IsDelegate(string name, int typeParameterCount)
+    {
+        string fullName;
+        return IsDelegate(name, typeParameterCount, out fullName);
+    }
+    internal static bool IsDelegate(string name, int typeParameterCount, out string fullName)
+    {
+        _g2417 found = FindDelegate(name, typeParameterCount);
+        if (found != null)
+        {
+            fullName = found._g803;
+            return true;
+        }
+        else
+        {
+            fullName = "";
+            return false;
+        }
+    }
+    internal static _g2417 GetDelegate(string name, int typeParameterCount)
+    {
+        return FindDelegate(name, typeParameterCount);
+    }
+    /// <summary>
+    /// Drops the inheritance keyword and splits off any "(Of ...)" part. For example, "Inherits
+    /// List(Of Integer)" gives "List" with typeArguments "(Of Integer)".
+    /// </summary>
+    internal static string GetInheritedTypeName(string line, out string typeArguments)
+    {
+        string typeName = _g1332._g1369(line.Trim(), Copyright_LorriVik_g2160._g2261 + " ", "", false, false, false).Trim();
+        int ofPos = _g1332._g1374(typeName, "(Of ", 0, false, true, false);
+        if (ofPos > -1)
+        {
+            typeArguments = typeName.Substring(ofPos);
+            return typeName.Substring(0, ofPos).TrimEnd();
+        }
+        else
+        {
+            typeArguments = "";
+            return typeName;
+        }
+    }
+    /// <summary>
+    /// A header ending right at its closing parenthesis has no As clause, so the return type is
+    /// Object.
+    /// </summary>
+    private static void RecordMethodSignature(string line, string methodName, string containerName)
+    {
+        int openParen = line.IndexOf('(');
+        int closeParen = _g144._g149(line, openParen, _g143.Round);
+        bool hasTypeParameters;
+        string typeParameters;
+        int requiredParameterCount;
+        int parameterCount;
+        List<_g1529> parameters;
+        bool hasParamArray;
+        _g1544._g1547(line, true, out hasTypeParameters, out typeParameters, out requiredParameterCount, out parameterCount, out parameters, out hasParamArray);
+        string returnType;
+        if (closeParen == line.Length - 1)
+        {
+            returnType = "Object";
+        }
+        else
+        {
+            int asPos = _g1332.Copyright_LorriVik_g1375(line, "As", closeParen + 1);
+            if (asPos > -1)
+            {
+                string afterAs = line.Substring(asPos + "As".Length).Trim();
+                int keywordPos = _g1332.Copyright_LorriVik_g1375(afterAs, Copyright_LorriVik_g2160._g2258, 0);
+                if (keywordPos > -1)
+                {
+                    returnType = afterAs.Substring(0, keywordPos).Trim();
+                }
+                else
+                {
+                    returnType = afterAs;
+                }
+            }
+            else
+            {
+                returnType = "Object";
+            }
+        }
+        _g357._g359(requiredParameterCount, parameterCount, methodName, returnType, hasParamArray);
+    }
+    internal static void AddEvent(string eventName, string ownerName, string scope, string delegateName, string parameters, bool isCustom, bool isProtected)
+    {
+        nonPrivateEvents.Add(new _g1549(eventName, ownerName, scope, delegateName, parameters, isCustom, false, isProtected));
+    }
+    internal static void AddScopedEvent(string eventName, string ownerName, string scope, string delegateName, string parameters, bool isCustom, bool isPrivate, bool isProtected)
+    {
+        string currentScope = _g719._g769;
+        if (!eventsByScope.ContainsKey(currentScope))
+        {
+            eventsByScope.Add(currentScope, new List<_g1549>());
+        }
+        eventsByScope[currentScope].Add(new _g1549(eventName, ownerName, scope, delegateName, parameters, isCustom, isPrivate, isProtected));
+    }
+    private static void AddEnumFullName(string enumName)
+    {
+        string currentScope = _g719._g769;
+        string fullName;
+        if (currentScope.Length > 0)
+        {
+            fullName = currentScope + "." + enumName;
+        }
+        else
+        {
+            fullName = enumName;
+        }
+        if (!enumFullNames.Contains(fullName))
+        {
+            enumFullNames.Add(fullName);
+        }
+    }
+    private static void AddPrivateEnum(string enumName)
+    {
+        string currentScope = _g719._g769;
+        if (!privateEnumsByScope.ContainsKey(currentScope))
+        {
+            privateEnumsByScope.Add(currentScope, new List<string>());
+        }
+        privateEnumsByScope[currentScope].Add(enumName);
+    }
+    /// <summary>
+    /// An unqualified or self-qualified name looks in the current scope's events first. A miss, or
+    /// any other qualifier, falls back to the non-private events, matched by simple name only.
+    /// </summary>
+    internal static bool IsCustomEvent(string fullEventName)
+    {
+        string qualifier;
+        string eventName;
+        int dotPos = fullEventName.LastIndexOf('.');
+        if (dotPos > -1)
+        {
+            qualifier = fullEventName.Substring(0, dotPos);
+            eventName = fullEventName.Substring(dotPos + 1);
+        }
+        else
+        {
+            qualifier = "";
+            eventName = fullEventName;
+        }
+        string currentScope;
+        _g1549 scopedEvent;
+        if (eventsByScope.Count > 0)
+        {
+            if (qualifier.Length == 0 || qualifier == Copyright_LorriVik_g2160.Copyright_LorriVik_g2325)
+            {
+                currentScope = _g719._g769;
+                if (eventsByScope.ContainsKey(currentScope) && ContainsEvent(eventName, eventsByScope[currentScope], out scopedEvent))
+                {
+                    return scopedEvent._g1553;
+                }
+            }
+        }
+        _g1549 foundEvent;
+        return (ContainsEvent(eventName, nonPrivateEvents, out foundEvent) && foundEvent._g1553);
+    }
+    internal static bool IsScopedEvent(string eventName)
+    {
+        if (eventsByScope.Count > 0)
+        {
+            string currentScope = _g719._g769;
+            if (eventsByScope.ContainsKey(currentScope) && ContainsEvent(eventName, eventsByScope[currentScope]))
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+    private static bool ContainsEvent(string eventName, List<_g1549> events)
+    {
+        foreach (_g1549 item in events)
+        {
+            if (item._g267 == eventName) return true;
+        }
+        return false;
+    }
+    private static bool ContainsEvent(string eventName, List<_g1549> events, out _g1549 foundEvent)
+    {
+        foreach (_g1549 item in events)
+        {
+            if (item._g267 == eventName)
+            {
+                foundEvent = item;
+                return true;
+            }
+        }
+        foundEvent = null;
+        return false;
+    }
+    /// <summary>
+    /// A qualified lookup checks the current scope only when the qualifier matches the current
+    /// type. The handler type is prefixed with the qualifier only if that qualified name resolves
+    /// as a delegate. An unqualified lookup searches only the current scope. Returns "" when
+    /// nothing matches.
+    /// </summary>
+    internal static string GetEventHandlerType(string qualifier, int typeParameterCount, string eventName)
+    {
+        if (eventName.Length == 0)
+        {
+            return "";
+        }
+        if (qualifier.Length > 0)
+        {
+            string qualifierKey;
+            qualifierKey = _g943.Copyright_LorriVik_g965(qualifier);
+            if (eventsByScope.Count > 0 && qualifierKey == _g719._g762())
+            {
+                string currentScope;
+                currentScope = _g719._g769;
+                if (_g1008._g1061(qualifier, currentScope) && eventsByScope.ContainsKey(currentScope))
+                {
+                    List<_g1549> events;
+                    events = eventsByScope[currentScope];
+                    for (int index = 0; index < events.Count; index++)
+                    {
+                        if (events[index]._g267 == eventName)
+                        {
+                            if (IsDelegate(events[index]._g1551, typeParameterCount))
+                            {
+                                return qualifier + "." + events[index]._g1551 + events[index]._g1552;
+                            }
+                            else
+                            {
+                                return events[index]._g1551 + events[index]._g1552;
+                            }
+                        }
+                    }
+                }
+            }
+            for (int index = 0; index < nonPrivateEvents.Count; index++)
+            {
+                if (nonPrivateEvents[index]._g267 == eventName && nonPrivateEvents[index]._g792 == qualifierKey && _g1008._g1061(qualifier, nonPrivateEvents[index].Copyright_LorriVik_g1550))
+                {
+                    if (IsDelegate(qualifier + "." + nonPrivateEvents[index]._g1551, typeParameterCount))
+                    {
+                        return qualifier + "." + nonPrivateEvents[index]._g1551 + nonPrivateEvents[index]._g1552;
+                    }
+                    else
+                    {
+                        return nonPrivateEvents[index]._g1551 + nonPrivateEvents[index]._g1552;
+                    }
+                }
+            }
+        }
+        else
+        {
+            if (eventsByScope.Count > 0)
+            {
+                string currentScope;
+                currentScope = _g719._g769;
+                if (eventsByScope.ContainsKey(currentScope))
+                {
+                    List<_g1549> events;
+                    events = eventsByScope[currentScope];
+                    for (int index = 0; index < events.Count; index++)
+                    {
+                        if (events[index]._g267 == eventName)
+                        {
+                            return events[index]._g1551 + events[index]._g1552;
+                        }
+                    }
+                }
+            }
+        }
+        return "";
+    }
+    internal static string FindMemberDelegateName(string memberName)
+    {
+        if (memberName.Length > 0)
+        {
+            if (_g2427.Copyright_LorriVik_g2430.Count > 0)
+            {
+                string currentScope;
+                currentScope = _g719._g769;
+                if (_g2427.Copyright_LorriVik_g2430.ContainsKey(currentScope))
+                {
+                    memberName = _g526._g531(memberName);
+                    List<_g2421> members;
+                    members = _g2427.Copyright_LorriVik_g2430[currentScope];
+                    for (int index = 0; index < members.Count; index++)
+                    {
+                        if (_g1332._g1343(members[index].Copyright_LorriVik_g1715, memberName))
+                        {
+                            return members[index]._g1551;
+                        }
+                    }
+                }
+            }
+        }
+        return "";
+    }
+    /// <summary>
+    /// For each non-custom event the line mentions, the name+"Event" form is replaced with the
+    /// plain event name. This is skipped when a declared event is itself named name+"Event", so a
+    /// real member is not renamed.
+    /// </summary>
+    internal static void RenameScopedEventFields(ref string line)
+    {
+        if (eventsByScope.Count > 0)
+        {
+            string currentScope;
+            currentScope = _g719._g769;
+            if (eventsByScope.ContainsKey(currentScope))
+            {
+                List<_g1549> events;
+                events = eventsByScope[currentScope];
+                for (int index = 0; index < events.Count; index++)
+                {
+                    if (line.Contains(events[index]._g267) && !events[index]._g1553)
+                    {
+                        string fieldName;
+                        fieldName = events[index]._g267 + "Event";
+                        if (!ContainsEvent(fieldName, nonPrivateEvents) && !ContainsEvent(fieldName, events))
+                        {
+                            _g1332._g1363(ref line, fieldName, events[index]._g267, true);
+                        }
+                    }
+                }
+            }
+        }
+    }
+    internal static void RenameEventFields(ref string line)
+    {
+        if (nonPrivateEvents.Count > 0)
+        {
+            string currentScope;
+            currentScope = _g719._g769;
+            bool hasScopedEvents;
+            hasScopedEvents = eventsByScope.ContainsKey(currentScope);
+            for (int index = 0; index < nonPrivateEvents.Count; index++)
+            {
+                if (line.Contains(nonPrivateEvents[index]._g267) && !nonPrivateEvents[index]._g1553)
+                {
+                    string fieldName;
+                    fieldName = nonPrivateEvents[index]._g267 + "Event";
+                    if (!ContainsEvent(fieldName, nonPrivateEvents))
+                    {
+                        if (!hasScopedEvents || !ContainsEvent(fieldName, eventsByScope[currentScope]))
+                        {
+                            _g1332._g1363(ref line, fieldName, nonPrivateEvents[index]._g267, true);
+                        }
+                    }
+                }
+            }
+        }
+    }
+    internal static bool IsStructure(string typeName)
+    {
+        if (!_g526.Copyright_LorriVik_g530(typeName))
+        {
+            return false;
+        }
+        _g2402 typeInfo;
+        return (_g869._g881(typeName, out typeInfo) && typeInfo.Copyright_LorriVik_g2405 == _g868.StructType);
+    }
+    internal static bool IsEnum(string typeName)
+    {
+        if (!_g526.Copyright_LorriVik_g530(typeName))
+        {
+            return false;
+        }
+        _g2402 typeInfo;
+        return (_g869._g881(typeName, out typeInfo) && typeInfo.Copyright_LorriVik_g2405 == _g868.EnumType);
+    }
+    private static void AddNestedType(string typeName)
+    {
+        string currentScope;
+        currentScope = _g719._g769;
+        if (!nestedTypesByParent.ContainsKey(currentScope))
+        {
+            nestedTypesByParent.Add(currentScope, new List<string>());
+        }
+        nestedTypesByParent[currentScope].Add(typeName);
+    }
+    internal static bool GetNestedTypes(string parentName, out List<string> nestedTypes)
+    {
+        nestedTypes = _g1008._g1059<List<string>>(parentName, nestedTypesByParent);
+        return !(nestedTypes == null);
+    }
+    internal static HashSet<string> EnumFullNames { get { return enumFullNames; } }
+    internal static Dictionary<string, List<string>> PrivateEnumsByScope { get { return privateEnumsByScope; } }
+    /// <summary>
+    /// Matches both the signature and the name within the current scope only. Returns null when the
+    /// scope has no entries.
+    /// </summary>
+    internal static Copyright_LorriVik_g2395 FindMatchingMember(string memberName, string signature, Dictionary<string, List<Copyright_LorriVik_g2395>> membersByScope)
+    {
+        if (membersByScope.Count > 0)
+        {
+            string currentScope;
+            currentScope = _g719._g769;
+            if (membersByScope.ContainsKey(currentScope))
+            {
+                List<Copyright_LorriVik_g2395> members;
+                members = membersByScope[currentScope];
+                for (int index = 0; index < members.Count; index++)
+                {
+                    if (_g1332._g1343(signature, members[index].Copyright_LorriVik_g1895) && _g1332._g1343(members[index]._g267, memberName))
+                    {
+                        return members[index];
+                    }
+                }
+            }
+        }
+        return null;
+    }
+    /// <summary>
+    /// Like FindMatchingMember, except that the _g2188 modifier is removed from both signatures
+    /// before comparing. The signature passed in by value is rewritten on every name match.
+    /// </summary>
+    internal static Copyright_LorriVik_g2395 FindMatchingMemberIgnoringModifier(string memberName, string signature, Dictionary<string, List<Copyright_LorriVik_g2395>> membersByScope)
+    {
+        if (membersByScope.Count > 0)
+        {
+            string currentScope;
+            currentScope = _g719._g769;
+            if (membersByScope.ContainsKey(currentScope))
+            {
+                List<Copyright_LorriVik_g2395> members;
+                members = membersByScope[currentScope];
+                for (int index = 0; index < members.Count; index++)
+                {
+                    if (_g1332._g1343(members[index]._g267, memberName))
+                    {
+                        _g1332._g1366(ref signature, Copyright_LorriVik_g2160._g2188 + " ", "", true, false, false);
+                        string memberSignature;
+                        memberSignature = members[index].Copyright_LorriVik_g1895;
+                        _g1332._g1366(ref memberSignature, Copyright_LorriVik_g2160._g2188 + " ", "", true, false, false);
+                        if (_g1332._g1343(signature, memberSignature))
+                        {
+                            return members[index];
+                        }
+                    }
+                }
+            }
+        }
+        return null;
+    }
+    /// <summary>
+    /// Removes only the first item whose name matches.
+    /// </summary>
+    internal static void RemoveByName(string name, List<_g2382> items)
+    {
+        for (int index = 0; index < items.Count; index++)
+        {
+            if (_g1332._g1343(items[index]._g267, name))
+            {
+                items.RemoveAt(index);
+                return;
+            }
+        }
+    }
+    private static void AddResourceMember(string memberName)
+    {
+        if (!resourceMembers.Contains(memberName))
+        {
+            resourceMembers.Add(memberName);
+        }
+    }
+    internal static HashSet<string> ResourceMembers { get { return resourceMembers; } }
+    internal static bool CurrentTypeIsPartial { get { _g2402 typeInfo = _g869._g877; return (typeInfo != null && typeInfo._g2406); } }
+    internal static string CurrentTypeAccess { get { _g2402 typeInfo = _g869._g877; if (typeInfo != null) { return typeInfo._g2407; } else { return ""; } } }
+    internal static bool CurrentTypeHasInitializeComponent { get { _g2402 typeInfo = _g869._g877; return (typeInfo != null && typeInfo._g2408); } }
+    /// <summary>
+    /// The component name is compared in lower case, with any self prefix removed, to match how
+    /// names were stored while InitializeComponent was read.
+    /// </summary>
+    internal static bool IsDesignerComponent(string componentName)
+    {
+        _g2402 typeInfo;
+        typeInfo = _g869._g877;
+        if ((typeInfo != null) && typeInfo._g2408)
+        {
+            string nameKey;
+            if (_g1323._g1327(componentName, Copyright_LorriVik_g2160.Copyright_LorriVik_g2325 + "."))
+            {
+                nameKey = _g526._g534(componentName.Substring(Copyright_LorriVik_g2160.Copyright_LorriVik_g2325.Length + 1));
+            }
+            else
+            {
+                nameKey = _g526._g534(componentName);
+            }
+            return (typeInfo._g2409.Contains(nameKey.ToLower()));
+        }
+        return false;
+    }
+    internal static bool IsTypeMarked(string typeName)
+    {
+        _g2402 typeInfo;
+        typeInfo = _g869.Copyright_LorriVik_g880(typeName);
+        return (typeInfo != null && typeInfo._g2414);
+    }
+    internal static void MarkType(string typeName)
+    {
+        _g2402 typeInfo;
+        typeInfo = _g869.Copyright_LorriVik_g880(typeName);
+        if ((typeInfo != null))
+        {
+            typeInfo._g2414 = true;
+        }
+    }
+    internal static bool CurrentTypeHasPageInit { get { _g2402 typeInfo = _g869._g877; return (typeInfo != null && typeInfo.Copyright_LorriVik_g2410); } }
+    internal static bool TypeHasPageInit(string typeName)
+    {
+        _g2402 typeInfo;
+        typeInfo = _g869.Copyright_LorriVik_g880(typeName);
+        return (typeInfo != null && typeInfo.Copyright_LorriVik_g2410);
+    }
+    internal static void SetCurrentTypeHasPageInit()
+    {
+        _g2402 typeInfo;
+        typeInfo = _g869._g877;
+        if ((typeInfo != null))
+        {
+            typeInfo.Copyright_LorriVik_g2410 = true;
+        }
+    }
+    /// <summary>
+    /// Falls back to the global counters when there is no current type.
+    /// </summary>
+    internal static int ConstructorCount
+    {
+        get
+        {
+            _g2402 typeInfo = _g869._g877;
+            if (typeInfo != null)
+            {
+                return typeInfo._g2412;
+            }
+            else
+            {
+                return globalConstructorCount;
+            }
+        }
+    }
+    internal static bool HasParameterlessConstructor { get { _g2402 typeInfo = _g869._g877; if (typeInfo != null) { return typeInfo._g2411; } else { return globalHasParameterlessConstructor; } } }
+    /// <summary>
+    /// Sets the parameterless flag and adds one to the constructor count. With no current type,
+    /// nothing changes.
+    /// </summary>
+    internal static void AddParameterlessConstructor()
+    {
+        _g2402 typeInfo;
+        typeInfo = _g869._g877;
+        if ((typeInfo != null))
+        {
+            typeInfo._g2411 = true;
+            typeInfo._g2412 += 1;
+        }
+    }
+    internal static bool HasSharedConstructor
+    {
+        get
+        {
+            _g2402 typeInfo = _g869._g877;
+            if (typeInfo != null)
+            {
+                return typeInfo._g2413;
+            }
+            else
+            {
+                return globalHasSharedConstructor;
+            }
+        }
+    }
+    internal static void SetHasSharedConstructor()
+    {
+        _g2402 typeInfo;
+        typeInfo = _g869._g877;
+        if ((typeInfo != null))
+        {
+            typeInfo._g2413 = true;
+        }
+    }
+    /// <summary>
+    /// Single line-by-line pass over one source file. It builds the lookup tables the later
+    /// conversion stages read. passKind chooses which tables are filled: Types, Members,
+    /// BaseClasses, Fields or UserBaseClassMembers. The same file is expected to be run once per
+    /// kind. Every line is processed in its own try block, so a line that throws is skipped and the
+    /// pass carries on with the next line.
+    /// </summary>
+    internal static void AcquireCodeDetails(List<string> lines, Copyright_LorriVik_g840 passKind, bool isWebPage, bool startInsideMethod, string fileName)
+    {
+        // The start tick is read first so the finally block can report the elapsed time even when
+        // the pass returns early or throws.
+        int startTick = Environment.TickCount;
+        _g719._g734();
+        _g719._g732 = true;
+        Stack<BlockInfo> blockStack = new Stack<BlockInfo>();
+        bool insideEnum = false;
+        string enumName = "";
+        Dictionary<string, string> aliases = new Dictionary<string, string>();
+        bool insideMethod = startInsideMethod;
+        bool insideInitializeComponent = false;
+        bool initializeComponentDone = false;
+        bool insideScript = false;
+        Stack<string> openBlocks = null;
+        // Set when a field declaration opens a multi-line initializer. The following lines are
+        // then treated like method body lines until openBlocks returns to null.
+        bool insideFieldInitializer = false;
+        _g602._g609 = true;
+        _g1817.Copyright_LorriVik_g1680();
+        if (_g2103._g2104.Length > 0)
+        {
+            _g719.Copyright_LorriVik_g760(_g2103._g2104);
+        }
+        _g779 directives = new _g779();
+        try
+        {
+            for (int lineIndex = 0; lineIndex < lines.Count; lineIndex++)
+            {
+                // Cancellation check. It returns straight away, and the finally block still resets
+                // the shared flags.
+                if (!AppUI._g1069 && App._g18) return;
+                string rawLine = lines[lineIndex];
+                // Only trailing carriage returns are stripped. A line read with CRLF endings would
+                // otherwise fail the exact string comparisons further down.
+                string line = rawLine.TrimEnd(new char[] { '\r' });
+                try
+                {
+                    _g257._g264(line, "AcquireCodeDetailsPass(" + passKind.ToString() + ")", fileName, false);
+                    // For web pages, only lines between a "<script ... runat=" opening tag and its
+                    // "</script" closing tag are parsed. Both tag lines are skipped too. Markup
+                    // outside the script block never reaches the parser.
+                    if (isWebPage)
+                    {
+                        bool skipLine = false;
+                        if (!insideScript)
+                        {
+                            skipLine = true;
+                            if (_g1332._g1344(line.TrimStart(), "<script ") && _g1332._g1374(_g1323._g1324(line), "runat=", 0, true, false, false) > -1)
+                            {
+                                insideScript = true;
+                            }
+                        }
+                        else
+                        {
+                            if (_g1332._g1344(_g1323._g1324(line), "</script"))
+                            {
+                                skipLine = true;
+                                insideScript = false;
+                            }
+                        }
+                        if (skipLine)
+                        {
+                            continue;
+                        }
+                    }
+                    // Blank lines, and lines starting with _g1999._g2002, are dropped before
+                    // comment stripping so they never touch the scope or block state.
+                    if (line.Trim().Length == 0 || _g1323._g1327(line.TrimStart(), _g1999._g2002))
+                    {
+                        continue;
+                    }
+                    // A line whose whole text is "ignore" is passed over unchanged.
+                    if (line == "ignore")
+                    {
+                        continue;
+                    }
+                    _g1332.Copyright_LorriVik_g1340 = _g1332._g1339(line);
+                    _g163._g67();
+                    string comment;
+                    // The comment is split off before the line is stored in _g602._g622 and before
+                    // aliases are applied. Comment text therefore never affects keyword detection.
+                    _g943._g968(ref line, out comment);
+                    _g602._g622 = line;
+                    _g869._g874(ref line, aliases);
+                    string trimmedLine = line.Trim();
+                    // Option lines carry no declarations and are skipped.
+                    if (_g1332._g1344(trimmedLine, "OPTION"))
+                    {
+                        continue;
+                    }
+                    string attributeText = "";
+                    // A leading attribute is cut off and kept in angle brackets for the method
+                    // handling further down. If nothing but the attribute was on the line, the
+                    // line is finished.
+                    if (_g1193._g1209(line))
+                    {
+                        Copyright_LorriVik_g1840._g1868(ref line, out attributeText);
+                        attributeText = "<" + attributeText + ">";
+                        trimmedLine = line.Trim();
+                        if (trimmedLine.Length == 0)
+                        {
+                            continue;
+                        }
+                    }
+                    else if (_g1323.Copyright_LorriVik_g1325(trimmedLine, '#'))
+                    {
+                        directives._g789(line);
+                        continue;
+                    }
+                    if (_g1332._g1344(trimmedLine, Copyright_LorriVik_g2160._g2227))
+                    {
+                        if (Copyright_LorriVik_g1840._g1858(trimmedLine, openBlocks != null))
+                        {
+                            insideMethod = false;
+                            insideInitializeComponent = false;
+                            continue;
+                        }
+                        else if (_g1332._g1343(trimmedLine, Copyright_LorriVik_g2160._g2213))
+                        {
+                            // Each type-closing End pops both the scope tracker and the local
+                            // blockStack. The two must stay in step, because insideInterface and
+                            // the module and structure flags are read from the top of blockStack.
+                            // The Count check keeps an unmatched End from throwing.
+                            _g719._g758();
+                            if (blockStack.Count > 0)
+                            {
+                                blockStack.Pop();
+                            }
+                            if (insideMethod)
+                            {
+                                insideMethod = false;
+                                insideInitializeComponent = false;
+                            }
+                            continue;
+                        }
+                        else if (_g1332._g1343(trimmedLine, Copyright_LorriVik_g2160._g2229))
+                        {
+                            _g719._g758();
+                            if (blockStack.Count > 0)
+                            {
+                                blockStack.Pop();
+                            }
+                            if (insideMethod)
+                            {
+                                insideMethod = false;
+                                insideInitializeComponent = false;
+                            }
+                            continue;
+                        }
+                        else if (_g1332._g1343(trimmedLine, Copyright_LorriVik_g2160.Copyright_LorriVik_g2220))
+                        {
+                            _g719._g758();
+                            if (blockStack.Count > 0)
+                            {
+                                blockStack.Pop();
+                            }
+                            if (insideMethod)
+                            {
+                                insideMethod = false;
+                                insideInitializeComponent = false;
+                            }
+                            continue;
+                        }
+                        else if (_g1332._g1343(trimmedLine, Copyright_LorriVik_g2160._g2219))
+                        {
+                            _g719._g758();
+                            if (blockStack.Count > 0)
+                            {
+                                blockStack.Pop();
+                            }
+                            // This End branch leaves insideInitializeComponent set, unlike the
+                            // three branches above it.
+                            if (insideMethod)
+                            {
+                                insideMethod = false;
+                            }
+                            continue;
+                        }
+                        else if (_g1332._g1343(trimmedLine, Copyright_LorriVik_g2160._g2214))
+                        {
+                            // Closing an enum resets only the enum state. Enums are not pushed on
+                            // blockStack, so nothing is popped here.
+                            insideEnum = false;
+                            enumName = "";
+                            continue;
+                        }
+                        else if (_g1332._g1343(trimmedLine, Copyright_LorriVik_g2160._g2221))
+                        {
+                            // This End form calls _g719._g761 and does not pop blockStack, because
+                            // namespaces are not pushed onto it either.
+                            _g719._g761();
+                            continue;
+                        }
+                        else if (openBlocks == null)
+                        {
+                            continue;
+                        }
+                    }
+                    // Lines just after a type header belong to the innermost block on the stack.
+                    // Inside an interface, the inheritance keyword is handled like the implements
+                    // keyword just below.
+                    bool insideInterface = blockStack.Count > 0 && blockStack.Peek().IsInterface;
+                    // Inside an interface the inheritance keyword (_g2261) lists further
+                    // interfaces. It goes through this implements path, not the single-base path
+                    // that follows.
+                    if (_g1332._g1344(trimmedLine, Copyright_LorriVik_g2160._g2258) || insideInterface && _g1332._g1344(trimmedLine, Copyright_LorriVik_g2160._g2261))
+                    {
+                        insideMethod = false;
+                        if (passKind == Copyright_LorriVik_g840.UserBaseClassMembers)
+                        {
+                            string declaration;
+                            if (insideInterface)
+                            {
+                                declaration = _g1332._g1369(line.Trim(), Copyright_LorriVik_g2160._g2261 + " ", "", false, false, false);
+                            }
+                            else
+                            {
+                                declaration = _g1332._g1369(line.Trim(), Copyright_LorriVik_g2160._g2258 + " ", "", false, false, false);
+                            }
+                            _g2402 currentType = _g869._g877;
+                            List<string> implementedNames = new List<string>();
+                            // A list such as "IFoo, IBar(Of T)" is split on top-level commas, and
+                            // each entry is recorded on its own with its generic arity. For
+                            // example, "IBar(Of T)" is stored under name IBar with one type
+                            // parameter.
+                            string[] implementedEntries = _g1332.Copyright_LorriVik_g1370(declaration, ',', false);
+                            foreach (string implementedEntry in implementedEntries)
+                            {
+                                string implementedText = implementedEntry.Trim();
+                                implementedNames.Add(implementedText);
+                                string implementedNameKey = _g943.Copyright_LorriVik_g965(implementedText);
+                                string implementedName;
+                                string implementedTypeArguments;
+                                _g478._g492(implementedText, out implementedName, out implementedTypeArguments);
+                                string implementedFullName = _g1008._g1058(implementedName, _g478._g488(implementedTypeArguments));
+                                if (currentType != null)
+                                {
+                                    currentType._g2404.Add(new _g1412(implementedNameKey, implementedName, implementedFullName, implementedTypeArguments));
+                                }
+                                if (_g719._g728)
+                                {
+                                    _g1421._g1436(implementedNameKey);
+                                }
+                                if (insideInterface)
+                                {
+                                    // Failures while loading base interface members are swallowed,
+                                    // so one unresolved interface does not stop the rest of the
+                                    // list from being recorded.
+                                    try
+                                    {
+                                        _g2427._g938(implementedName, implementedNameKey, implementedTypeArguments, eventsByScope, nonPrivateEvents);
+                                    }
+                                    catch
+                                    {
+                                    }
+                                }
+                            }
+                            _g719.Copyright_LorriVik_g755(implementedNames);
+                        }
+                        continue;
+                    }
+                    if (_g1332._g1344(trimmedLine, Copyright_LorriVik_g2160._g2261))
+                    {
+                        insideMethod = false;
+                        string baseTypeArguments;
+                        // Only the base name before "(Of " is used for lookup. The type arguments
+                        // are kept apart and used just to count the base type's generic arity.
+                        string baseTypeName = GetInheritedTypeName(line, out baseTypeArguments);
+                        _g719._g729 = baseTypeName;
+                        int baseTypeParameterCount = _g478._g488(baseTypeArguments);
+                        _g719._g754(baseTypeName, baseTypeParameterCount);
+                        string baseTypeKey = _g943.Copyright_LorriVik_g965(baseTypeName);
+                        string currentTypeName = _g719._g762();
+                        if (passKind == Copyright_LorriVik_g840.UserBaseClassMembers)
+                        {
+                            try
+                            {
+                                _g2427._g937(baseTypeName, baseTypeKey, baseTypeArguments, eventsByScope, nonPrivateEvents);
+                            }
+                            catch
+                            {
+                            }
+                        }
+                        else if (passKind == Copyright_LorriVik_g840.Types)
+                        {
+                            if (_g719._g728)
+                            {
+                                _g1421._g1436(baseTypeKey);
+                            }
+                            try
+                            {
+                                _g719.Copyright_LorriVik_g730 = _g478._g502(line);
+                                Copyright_LorriVik_g295._g297._g124(baseTypeName, baseTypeKey, currentTypeName, baseTypeParameterCount);
+                                Copyright_LorriVik_g295._g296._g124(baseTypeName, baseTypeKey, currentTypeName, baseTypeParameterCount);
+                                if (Copyright_LorriVik_g50._g59(_g2103._g2127) && !Copyright_LorriVik_g50._g64(baseTypeName))
+                                {
+                                    Copyright_LorriVik_g295._g297._g124("System.Web.UI.Page", "Page", currentTypeName, 0);
+                                }
+                            }
+                            catch
+                            {
+                            }
+                        }
+                        else if (passKind == Copyright_LorriVik_g840.BaseClasses && baseTypeName.Length > 0)
+                        {
+                            string currentScope = _g719._g769;
+                            int typeParameterCount = _g478._g488(baseTypeArguments);
+                            // Types that derive from System.Windows.Forms.Form, directly or
+                            // through a known chain, are reported to _g1159 with their scope.
+                            if (_g1008._g1061(baseTypeName, "System.Windows.Forms.Form") || _g869.Copyright_LorriVik_g885(baseTypeName, typeParameterCount, (baseTypeArguments.Length > 0), "System.Windows.Forms.Form", false))
+                            {
+                                _g1159.Copyright_LorriVik_g1165(currentTypeName, currentScope);
+                            }
+                            _g2402 currentType = _g869._g877;
+                            if (currentType != null)
+                            {
+                                int baseParameterCount = _g478._g488(baseTypeArguments);
+                                string baseFullName = _g1008._g1058(baseTypeName, baseParameterCount);
+                                _g2402 baseType = _g869.Copyright_LorriVik_g880(baseFullName, baseParameterCount);
+                                if (baseType != null)
+                                {
+                                    // Designer component names inherited from the base type are
+                                    // copied into the derived type's list, skipping duplicates. A
+                                    // derived form can then recognise controls created in its
+                                    // base's InitializeComponent. This only works if the base type
+                                    // was already recorded when this line is reached.
+                                    foreach (string component in baseType._g2409)
+                                    {
+                                        if (!currentType._g2409.Contains(component))
+                                        {
+                                            currentType._g2409.Add(component);
+                                        }
+                                    }
+                                }
+                                // Classes store a single base type. For interfaces, only the first
+                                // base reached for a scope is kept, because an existing key is
+                                // never overwritten.
+                                if (currentType.Copyright_LorriVik_g2405 == _g868.ClassType)
+                                {
+                                    currentType._g2403 = new _g1412(_g943.Copyright_LorriVik_g965(baseTypeName), baseTypeName, baseFullName, baseTypeArguments);
+                                }
+                                else if (currentType.Copyright_LorriVik_g2405 == _g868.InterfaceType && !interfaceBaseTypes.ContainsKey(currentScope))
+                                {
+                                    interfaceBaseTypes.Add(currentScope, baseFullName);
+                                }
+                                if (currentType.Copyright_LorriVik_g2405 == _g868.ClassType)
+                                {
+                                    Copyright_LorriVik_g295._g341(baseTypeName, baseTypeArguments);
+                                    _g856._g857(currentScope, baseTypeName);
+                                }
+                            }
+                        }
+                        continue;
+                    }
+                    if (insideEnum)
+                    {
+                        // Enum members are only recorded when the header produced a name. The line
+                        // is consumed either way, so member lines never fall through to the
+                        // declaration handling.
+                        if (enumName.Length > 0)
+                        {
+                            if (passKind == Copyright_LorriVik_g840.Types || passKind == Copyright_LorriVik_g840.Members)
+                            {
+                                // Text before '=' is the member list. Without '=', a trailing ';'
+                                // is trimmed. A line like "Red, Green" records two members, both
+                                // under the same qualified enum name.
+                                int equalsPos = _g1332._g1374(line, '=', 0, false);
+                                string memberText;
+                                if (equalsPos > -1)
+                                {
+                                    memberText = line.Substring(0, equalsPos).Trim();
+                                }
+                                else
+                                {
+                                    memberText = line.Trim().TrimEnd(new char[] { ';' }).TrimEnd();
+                                }
+                                if (memberText.Length > 0)
+                                {
+                                    string enumFullName;
+                                    if (_g719._g769.Length > 0)
+                                    {
+                                        enumFullName = _g719._g769 + "." + enumName;
+                                    }
+                                    else
+                                    {
+                                        enumFullName = enumName;
+                                    }
+                                    string[] enumMembers = _g1332.Copyright_LorriVik_g1370(memberText, ',', false);
+                                    foreach (string enumMember in enumMembers)
+                                    {
+                                        if (passKind == Copyright_LorriVik_g840.Types)
+                                        {
+                                            _g856._g859(enumMember.Trim(), enumFullName, true, false, false, 0, 0, false, false);
+                                        }
+                                        else if (passKind == Copyright_LorriVik_g840.Members)
+                                        {
+                                            _g2427._g2458(enumMember.Trim(), enumFullName);
+                                        }
+                                    }
+                                }
+                            }
+                        }
+                        continue;
+                    }
+                    // Inside a method body, declarations are not collected. Only block nesting is
+                    // tracked, plus designer components during the Types pass.
+                    if (insideMethod)
+                    {
+                        bool blockOpened;
+                        Copyright_LorriVik_g1840.Copyright_LorriVik_g1870(line, ref openBlocks, out blockOpened);
+                        // A field initializer ends once its opened blocks all close. Method mode
+                        // is then switched off again so the next declaration is parsed normally.
+                        if (insideFieldInitializer && openBlocks == null)
+                        {
+                            insideMethod = false;
+                            insideFieldInitializer = false;
+                        }
+                        if (passKind == Copyright_LorriVik_g840.UserBaseClassMembers)
+                        {
+                            _g1159._g1168(ref line, true);
+                        }
+                        if (passKind == Copyright_LorriVik_g840.Types)
+                        {
+                            // In InitializeComponent, each "x = new T" line adds x to the current
+                            // type's designer component list, stored in lower case. Recording
+                            // stops at the first SuspendLayout on the type itself, or at the first
+                            // new System.Drawing Point, Size, Font or SizeF. The component
+                            // creation block is taken to end at either of these.
+                            if (insideInitializeComponent && !initializeComponentDone)
+                            {
+                                if (line.IndexOf('=') > -1)
+                                {
+                                    int newPos = _g1332._g1374(line, "= new", 0, false, false, false);
+                                    if (newPos > -1)
+                                    {
+                                        int typePos = newPos + "= new".Length;
+                                        if (line.IndexOf('.') > -1)
+                                        {
+                                            string createdType = _g526.Copyright_LorriVik_g535(line.Substring(typePos));
+                                            if (_g1323._g1327(createdType, "System.Drawing"))
+                                            {
+                                                switch (createdType)
+                                                {
+                                                    case "System.Drawing.Point":
+                                                    case "System.Drawing.Size":
+                                                    case "System.Drawing.Font":
+                                                    case "System.Drawing.SizeF":
+                                                        initializeComponentDone = true;
+                                                        break;
+                                                }
+                                            }
+                                        }
+                                        if (!initializeComponentDone)
+                                        {
+                                            string componentName = line.Substring(0, newPos).Trim();
+                                            if (_g526.Copyright_LorriVik_g530(componentName))
+                                            {
+                                                _g2402 currentType = _g869._g877;
+                                                if (currentType != null)
+                                                {
+                                                    if (_g1323._g1327(componentName, Copyright_LorriVik_g2160.Copyright_LorriVik_g2325 + "."))
+                                                    {
+                                                        componentName = componentName.Substring(Copyright_LorriVik_g2160.Copyright_LorriVik_g2325.Length + 1);
+                                                    }
+                                                    if (!currentType._g2409.Contains(componentName.ToLower()))
+                                                    {
+                                                        currentType._g2409.Add(componentName.ToLower());
+                                                    }
+                                                }
+                                            }
+                                        }
+                                    }
+                                }
+                                else if (line.IndexOf('.') > -1 && trimmedLine == Copyright_LorriVik_g2160.Copyright_LorriVik_g2325 + ".SuspendLayout()")
+                                {
+                                    initializeComponentDone = true;
+                                }
+                            }
+                        }
+                    }
+                    else
+                    {
+                        string modifiers = _g1749._g1786(line);
+                        string ownerName;
+                        if (blockStack.Count > 0)
+                        {
+                            // Stack.ToArray returns the top element first, so the last element is
+                            // the outermost block. Type references are adjusted relative to that
+                            // outermost block, not the innermost one.
+                            BlockInfo[] blocks = blockStack.ToArray();
+                            ownerName = blocks[blocks.Length - 1].Name;
+                        }
+                        else
+                        {
+                            ownerName = "";
+                        }
+                        // Module type references are rewritten before the statement is classified.
+                        // The classifier and the recorders below therefore see the adjusted text.
+                        AdjustModuleTypeReferences(ref line, ownerName, (modifiers.Length > 0), insideMethod);
+                        Copyright_LorriVik_g295._g297.Copyright_LorriVik_g105(ref line, ownerName, (modifiers.Length > 0), insideMethod);
+                        Copyright_LorriVik_g295._g296.Copyright_LorriVik_g105(ref line, ownerName, (modifiers.Length > 0), insideMethod);
+                        // Interface members skip the _g1193._g1208 adjustment, which may also
+                        // change the modifiers used below.
+                        if (!insideInterface)
+                        {
+                            bool isStructureBlock = blockStack.Count > 0 ? blockStack.Peek().IsStructure : false;
+                            _g1193._g1208(ref line, ref modifiers, isStructureBlock);
+                        }
+                        _g1737 statementType = _g1749._g1752(line, modifiers, lines, lineIndex, insideInterface);
+                        switch (statementType)
+                        {
+                            case _g1737.AbstractMethodHeader:
+                                {
+                                    // Declaration headers are wrapped in _g719._g737/_g738 calls.
+                                    // Every case that calls _g737 must reach _g738 on all paths,
+                                    // including early breaks.
+                                    _g719._g737(line);
+                                    string methodName = _g1749._g1768(line);
+                                    if (methodName.Length > 0)
+                                    {
+                                        if (passKind == Copyright_LorriVik_g840.Members)
+                                        {
+                                            _g2427._g2459(modifiers, methodName, _g719._g762(), line, false, false, false, false, false, false);
+                                        }
+                                        else if (passKind == Copyright_LorriVik_g840.Types && _g1749._g1766(line))
+                                        {
+                                            RecordMethodSignature(line, methodName, "");
+                                        }
+                                    }
+                                    _g719._g738();
+                                    break;
+                                }
+                            case _g1737.DelegateDeclaration:
+                                {
+                                    _g719._g737(line);
+                                    string delegateName = _g1749.Copyright_LorriVik_g1770(line);
+                                    if (delegateName.Length > 0)
+                                    {
+                                        if (passKind == Copyright_LorriVik_g840.Members)
+                                        {
+                                            _g1159._g1166(delegateName);
+                                        }
+                                        else if (passKind == Copyright_LorriVik_g840.Types)
+                                        {
+                                            _g361._g366(delegateName);
+                                            if (_g719._g728)
+                                            {
+                                                _g1421._g1436(delegateName);
+                                            }
+                                            bool hasTypeParameters;
+                                            string typeParameters;
+                                            int requiredParameterCount;
+                                            int parameterCount;
+                                            List<_g1529> parameters;
+                                            bool hasParamArray;
+                                            _g1544._g1547(line, false, out hasTypeParameters, out typeParameters, out requiredParameterCount, out parameterCount, out parameters, out hasParamArray);
+                                            bool hasKeyword = _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2254, 0) > -1;
+                                            int delegateTypeParameterCount = _g719._g739;
+                                            _g2417 delegateInfo = new _g2417(delegateName, delegateTypeParameterCount, hasKeyword, typeParameters, requiredParameterCount, parameterCount, parameters);
+                                            string containingTypeName = _g719._g762();
+                                            // Private delegates are kept per scope and only found
+                                            // from that same scope. The other delegates are keyed
+                                            // by simple name and can be found from anywhere. The
+                                            // scope is also remembered so ScopeHasDelegates can
+                                            // match it.
+                                            bool isPrivate = _g1332._g1343(modifiers, Copyright_LorriVik_g2160.Copyright_LorriVik_g2300);
+                                            if (isPrivate)
+                                            {
+                                                string scope = _g719._g769;
+                                                if (!privateDelegatesByScope.ContainsKey(scope))
+                                                {
+                                                    privateDelegatesByScope.Add(scope, new List<_g2417>());
+                                                }
+                                                privateDelegatesByScope[scope].Add(delegateInfo);
+                                            }
+                                            else
+                                            {
+                                                string scope = _g719._g769;
+                                                if (scope.Length > 0 && (!delegateScopes.Contains(scope)))
+                                                {
+                                                    delegateScopes.Add(scope);
+                                                }
+                                                if (!delegatesByName.ContainsKey(delegateName))
+                                                {
+                                                    delegatesByName.Add(delegateName, new List<_g2417>());
+                                                }
+                                                delegatesByName[delegateName].Add(delegateInfo);
+                                            }
+                                            string delegateScope = _g719._g769;
+                                            string delegateFullName;
+                                            if (delegateScope.Length == 0)
+                                            {
+                                                delegateFullName = delegateName;
+                                            }
+                                            else
+                                            {
+                                                delegateFullName = delegateScope + "." + delegateName;
+                                            }
+                                            _g869._g668(delegateName, new _g2402(delegateName, delegateFullName, _g868.Copyright_LorriVik_g315, false, modifiers, null));
+                                            bool inModule = blockStack.Count > 0 ? blockStack.Peek().IsModule : false;
+                                            // Non-private delegates declared directly in a module
+                                            // are listed, so later references to them can be
+                                            // qualified with the module name. Names matching
+                                            // _g2279 are left out.
+                                            if (inModule && !isPrivate && !_g1332._g1343(delegateName, Copyright_LorriVik_g2160._g2279))
+                                            {
+                                                moduleDelegates.Add(new _g1184(delegateName, containingTypeName, _g719._g767));
+                                            }
+                                        }
+                                    }
+                                    _g719._g738();
+                                    break;
+                                }
+                            case _g1737.OlderStyleAPIDeclaration:
+                                {
+                                    if (passKind == Copyright_LorriVik_g840.Members)
+                                    {
+                                        string apiName = _g1749._g1773(line);
+                                        if (apiName.Length > 0)
+                                        {
+                                            _g1159._g1166(apiName);
+                                            string containingTypeName = _g719._g762();
+                                            bool inModule = blockStack.Count > 0 ? blockStack.Peek().IsModule : false;
+                                            // Declare statements in a module that are not private
+                                            // are added to moduleMethods, with their parameter
+                                            // counts, for later call-site qualification.
+                                            if (inModule && !_g1332._g1343(modifiers, Copyright_LorriVik_g2160.Copyright_LorriVik_g2300))
+                                            {
+                                                bool hasTypeParameters;
+                                                string typeParameters;
+                                                int requiredParameterCount;
+                                                int parameterCount;
+                                                List<_g1529> parameters;
+                                                bool hasParamArray;
+                                                _g1544._g1547(line, false, out hasTypeParameters, out typeParameters, out requiredParameterCount, out parameterCount, out parameters, out hasParamArray);
+                                                bool hasKeyword = _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2254, 0) > -1;
+                                                moduleMethods.Add(new _g1184(apiName, containingTypeName, _g719._g767, requiredParameterCount, parameterCount, hasKeyword, false));
+                                            }
+                                            _g2427._g2459(modifiers, apiName, containingTypeName, line, false, inModule, true, false, false, false);
+                                        }
+                                    }
+                                    break;
+                                }
+                            case _g1737.MethodHeader:
+                            case _g1737.ShorthandProperty:
+                                {
+                                    _g719._g737(line);
+                                    // A header opens a body only outside interfaces and for
+                                    // non-shorthand properties. Interface members and shorthand
+                                    // properties have no body to skip.
+                                    if (!insideInterface && statementType != _g1737.ShorthandProperty)
+                                    {
+                                        insideMethod = true;
+                                    }
+                                    // When _g1749._g1762 holds for the header, nothing more is
+                                    // recorded for the member.
+                                    if (_g1749._g1762(line))
+                                    {
+                                        _g719._g738();
+                                        break;
+                                    }
+                                    if (passKind == Copyright_LorriVik_g840.Types)
+                                    {
+                                        string methodName = _g1749._g1768(line);
+                                        bool isConstructor = false;
+                                        if (_g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2323, 0) > -1)
+                                        {
+                                            // Constructors are counted per type. Lines with no
+                                            // scope go to the global counters. A "Shared"
+                                            // constructor only sets the shared flag. Every other
+                                            // constructor raises the count, and the parameterless
+                                            // flag is set only for the exact text "Sub New()".
+                                            if (_g1332._g1343(methodName, "New"))
+                                            {
+                                                isConstructor = true;
+                                                if (_g719._g769.Length == 0)
+                                                {
+                                                    if (_g1332._g1374(line, "Shared", 0) > -1)
+                                                    {
+                                                        globalHasSharedConstructor = true;
+                                                    }
+                                                    else
+                                                    {
+                                                        globalConstructorCount++;
+                                                        if (_g1332._g1374(line, "Sub New()", 0) > -1)
+                                                        {
+                                                            globalHasParameterlessConstructor = true;
+                                                        }
+                                                    }
+                                                }
+                                                else
+                                                {
+                                                    _g2402 currentType = _g869._g877;
+                                                    if (currentType != null)
+                                                    {
+                                                        if (_g1332._g1374(line, "Shared", 0) > -1)
+                                                        {
+                                                            currentType._g2413 = true;
+                                                        }
+                                                        else
+                                                        {
+                                                            currentType._g2412++;
+                                                            if (_g1332._g1374(line, "Sub New()", 0) > -1)
+                                                            {
+                                                                currentType._g2411 = true;
+                                                            }
+                                                        }
+                                                    }
+                                                }
+                                            }
+                                            else if (_g1332._g1343(methodName, "InitializeComponent") && _g1332._g1374(line, "Sub InitializeComponent()", 0) > -1)
+                                            {
+                                                insideInitializeComponent = true;
+                                                _g2402 currentType = _g869._g877;
+                                                if (currentType != null)
+                                                {
+                                                    currentType._g2408 = true;
+                                                }
+                                            }
+                                            else if (_g1332._g1343(methodName, "Page_Init") || _g1332._g1343(methodName, "OnInit"))
+                                            {
+                                                if (_g1999.Copyright_LorriVik_g2010(_g719._g729))
+                                                {
+                                                    _g2402 currentType = _g869._g877;
+                                                    if (currentType != null)
+                                                    {
+                                                        currentType.Copyright_LorriVik_g2410 = true;
+                                                    }
+                                                }
+                                            }
+                                        }
+                                        bool isPrivate = _g1332._g1343(modifiers, Copyright_LorriVik_g2160.Copyright_LorriVik_g2300);
+                                        if (!isConstructor && _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2316, 0) > -1)
+                                        {
+                                            bool hasTypeParameters;
+                                            string typeParameters;
+                                            int requiredParameterCount;
+                                            int parameterCount;
+                                            List<_g1529> parameters;
+                                            bool hasParamArray;
+                                            _g1544._g1547(line, false, out hasTypeParameters, out typeParameters, out requiredParameterCount, out parameterCount, out parameters, out hasParamArray);
+                                            bool isFunction = _g1749._g111(line);
+                                            bool isProperty = !isFunction && _g1749._g1767(line);
+                                            bool firstFlag;
+                                            bool skipMember;
+                                            string returnText = _g1749.Copyright_LorriVik_g910(line, methodName, out firstFlag, out skipMember);
+                                            if (!skipMember)
+                                            {
+                                                // A return type that ends in ')' is recorded as
+                                                // returning an array, for example "As Integer()".
+                                                bool returnsArray = !skipMember && _g1323._g1326(returnText, ')');
+                                                _g856._g859(methodName, _g719._g769, false, isFunction, isProperty, requiredParameterCount, parameterCount, isPrivate, returnsArray);
+                                            }
+                                        }
+                                        // Signatures of non-private members are recorded when
+                                        // _g1749._g1766 holds. The return type is the text after
+                                        // As up to the keyword _g2258, and it defaults to Object.
+                                        if (!isPrivate && _g1749._g1766(line))
+                                        {
+                                            string containerName = blockStack.Count > 0 ? blockStack.Peek().Name : "";
+                                            RecordMethodSignature(line, methodName, containerName);
+                                        }
+                                    }
+                                    else if (passKind == Copyright_LorriVik_g840.BaseClasses)
+                                    {
+                                        string methodName = _g1749._g1768(line);
+                                        bool isExcluded = _g1332._g1343(methodName, Copyright_LorriVik_g2160._g2279);
+                                        if (!isExcluded && _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2316, 0) > -1)
+                                        {
+                                            _g1159._g1166(methodName);
+                                        }
+                                    }
+                                    else if (passKind == Copyright_LorriVik_g840.Members)
+                                    {
+                                        string methodName = _g1749._g1768(line);
+                                        string containingTypeName = _g719._g762();
+                                        bool isNamedAsType;
+                                        // A member named like _g2279 is stored under the
+                                        // containing type's name, or under the self keyword when
+                                        // there is no containing type. The flag passed on marks it
+                                        // as named after its type.
+                                        if (_g1332._g1343(methodName, Copyright_LorriVik_g2160._g2279))
+                                        {
+                                            isNamedAsType = true;
+                                            if (containingTypeName.Length == 0)
+                                            {
+                                                methodName = Copyright_LorriVik_g2160.Copyright_LorriVik_g2325;
+                                            }
+                                            else
+                                            {
+                                                methodName = containingTypeName;
+                                            }
+                                        }
+                                        else
+                                        {
+                                            isNamedAsType = false;
+                                        }
+                                        if (methodName.Length > 0)
+                                        {
+                                            bool hasAttribute = !insideInterface && attributeText.Length > 0 && _g1749.Copyright_LorriVik_g1815(attributeText, false);
+                                            bool inModule = blockStack.Count > 0 ? blockStack.Peek().IsModule : false;
+                                            if (insideInterface)
+                                            {
+                                                string interfaceName = blockStack.Count > 0 ? blockStack.Peek().Name : "";
+                                                _g2427._g2459(modifiers, methodName, interfaceName, line, isNamedAsType, false, false, false, false, false);
+                                                _g2427.Copyright_LorriVik_g2460(methodName);
+                                            }
+                                            else
+                                            {
+                                                bool hasOtherKeyword;
+                                                if (_g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2299, 0) > -1 && (!_g1332._g1343(methodName, Copyright_LorriVik_g2160._g2299)))
+                                                {
+                                                    hasOtherKeyword = true;
+                                                }
+                                                else
+                                                {
+                                                    hasOtherKeyword = false;
+                                                }
+                                                if (_g1961._g1969 && (!hasOtherKeyword) && _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2258, 0, false, false, false) == -1 && _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2296, 0, false, false, false) == -1 && _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2294, 0, false, false, false) == -1)
+                                                {
+                                                    int modifierPos = -1;
+                                                    while ((modifierPos = _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2188, modifierPos + 1, false, false, false)) > -1)
+                                                    {
+                                                        string parameterName = _g526._g534(line.Substring(modifierPos + Copyright_LorriVik_g2160._g2188.Length));
+                                                        if (parameterName.Length > 0)
+                                                        {
+                                                            int parameterNamePos = _g1323.Copyright_LorriVik_g1330(line, parameterName, modifierPos + Copyright_LorriVik_g2160._g2188.Length);
+                                                            int afterNamePos = parameterNamePos + parameterName.Length;
+                                                            if (_g1332._g1344(line.Substring(afterNamePos).TrimStart(), Copyright_LorriVik_g2160.Copyright_LorriVik_g2185))
+                                                            {
+                                                                int asPos = _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160.Copyright_LorriVik_g2185, afterNamePos);
+                                                                int typePos = asPos + Copyright_LorriVik_g2160.Copyright_LorriVik_g2185.Length;
+                                                                string parameterType = _g526.Copyright_LorriVik_g535(line.Substring(typePos));
+                                                                if (Copyright_LorriVik_g295._g89(parameterType))
+                                                                {
+                                                                    continue;
+                                                                }
+                                                            }
+                                                            // The body scan needs the index of the method's end
+                                                            // line. If it is not found (-1), the modifier is
+                                                            // left in place rather than guessed away.
+                                                            int methodEndIndex = Copyright_LorriVik_g1840._g1849(lines, lineIndex);
+                                                            if (methodEndIndex > -1)
+                                                            {
+                                                                bool isAssigned = false;
+                                                                for (int bodyIndex = lineIndex + 1; bodyIndex < methodEndIndex; bodyIndex++)
+                                                                {
+                                                                    string bodyLine = lines[bodyIndex].Trim();
+                                                                    // A body line that starts with the parameter name,
+                                                                    // with no '.' or '(' after it, is taken as the
+                                                                    // parameter being written to, for example "count =
+                                                                    // 5". A line like "count.Clear()" or "count(0)" does
+                                                                    // not count.
+                                                                    if (_g1332._g1344(bodyLine, parameterName))
+                                                                    {
+                                                                        char nextChar = _g1332._g1388(bodyLine, parameterName.Length);
+                                                                        if (nextChar != '.' && nextChar != '(')
+                                                                        {
+                                                                            isAssigned = true;
+                                                                            break;
+                                                                        }
+                                                                    }
+                                                                    if (_g1332._g1344(bodyLine, Copyright_LorriVik_g2160._g2306 + " " + parameterName) || _g1332._g1344(bodyLine, Copyright_LorriVik_g2160._g2307 + " " + parameterName))
+                                                                    {
+                                                                        isAssigned = true;
+                                                                        break;
+                                                                    }
+                                                                    int namePos = -1;
+                                                                    while ((namePos = _g1332.Copyright_LorriVik_g1375(bodyLine, parameterName, namePos + 1, false, false, false)) > -1)
+                                                                    {
+                                                                        // A bare "(name," "(name)" ",name," or ",name)"
+                                                                        // inside round brackets is treated as passing the
+                                                                        // parameter on as an argument, which could write to
+                                                                        // it. That counts as assigned, so the modifier is
+                                                                        // kept.
+                                                                        if (_g144._g152(bodyLine, namePos, _g143.Round))
+                                                                        {
+                                                                            char charAfter = _g1332._g1388(bodyLine, namePos + parameterName.Length);
+                                                                            char charBefore = _g1332.Copyright_LorriVik_g1390(bodyLine, namePos - 1);
+                                                                            if (charAfter == ',' || charAfter == ')')
+                                                                            {
+                                                                                if (charBefore == ',' || charBefore == '(')
+                                                                                {
+                                                                                    isAssigned = true;
+                                                                                    break;
+                                                                                }
+                                                                            }
+                                                                        }
+                                                                    }
+                                                                    if (isAssigned) break;
+                                                                }
+                                                                // The modifier is removed only when no body line
+                                                                // matched any of the three tests above. "modifier
+                                                                // name" becomes just "name" on the header, and later
+                                                                // stages see the shorter text.
+                                                                if (!isAssigned)
+                                                                {
+                                                                    _g1332._g1366(ref line, Copyright_LorriVik_g2160._g2188 + " " + parameterName, parameterName, false, false, false);
+                                                                }
+                                                            }
+                                                        }
+                                                    }
+                                                }
+                                                _g2427._g2459(modifiers, methodName, containingTypeName, line, isNamedAsType, inModule, false, hasOtherKeyword, statementType == _g1737.ShorthandProperty, hasAttribute);
+                                            }
+                                            if (inModule && !_g1332._g1343(modifiers, Copyright_LorriVik_g2160.Copyright_LorriVik_g2300))
+                                            {
+                                                // Public members of a module named exactly
+                                                // "Resources" are also collected in ResourceMembers.
+                                                // The comparison is case sensitive.
+                                                if (containingTypeName == "Resources")
+                                                {
+                                                    AddResourceMember(methodName);
+                                                }
+                                                bool hasTypeParameters;
+                                                string typeParameters;
+                                                int requiredParameterCount;
+                                                int parameterCount;
+                                                List<_g1529> parameters;
+                                                bool hasParamArray;
+                                                _g1544._g1547(line, false, out hasTypeParameters, out typeParameters, out requiredParameterCount, out parameterCount, out parameters, out hasParamArray);
+                                                bool hasKeyword = _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2254, 0) > -1;
+                                                bool hasSecondKeyword = _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2301, 0) > -1;
+                                                moduleMethods.Add(new _g1184(methodName, containingTypeName, _g719._g767, requiredParameterCount, parameterCount, hasKeyword, hasSecondKeyword));
+                                            }
+                                            _g2427._g2452(line, methodName, containingTypeName);
+                                        }
+                                    }
+                                    _g719._g738();
+                                    break;
+                                }
+                            case _g1737.ClassHeader:
+                            case _g1737.ModuleHeader:
+                                {
+                                    // Classes, structures, interfaces and enums nested in an
+                                    // interface are skipped whole, by jumping to their end line.
+                                    // If no end is found (-1), the header is processed normally
+                                    // instead.
+                                    if (insideInterface && statementType == _g1737.ClassHeader)
+                                    {
+                                        int blockEndIndex = Copyright_LorriVik_g1840._g1844(lines, lineIndex);
+                                        if (blockEndIndex > -1)
+                                        {
+                                            lineIndex = blockEndIndex;
+                                            continue;
+                                        }
+                                    }
+                                    string className;
+                                    if (statementType == _g1737.ClassHeader)
+                                    {
+                                        className = _g1749.Copyright_LorriVik_g1790(line);
+                                    }
+                                    else if (statementType == _g1737.ModuleHeader)
+                                    {
+                                        className = _g1749._g1791(line);
+                                    }
+                                    else
+                                    {
+                                        className = "";
+                                    }
+                                    if (className.Length > 0)
+                                    {
+                                        List<string> typeParameterNames;
+                                        Dictionary<string, List<string>> typeConstraints;
+                                        _g478._g504(line, out typeParameterNames, out typeConstraints);
+                                        if (passKind == Copyright_LorriVik_g840.Types)
+                                        {
+                                            _g361._g366(className);
+                                            if (_g719._g728)
+                                            {
+                                                _g1421._g1436(className);
+                                            }
+                                            string parentTypeName = _g719._g762();
+                                            // Nested types are listed under their parent scope
+                                            // before _g719._g752 enters the new type, so
+                                            // AddNestedType still reads the parent's scope.
+                                            if (_g719._g763.Length > 0)
+                                            {
+                                                AddNestedType(className);
+                                            }
+                                            _g719._g752(className, typeParameterNames, typeConstraints);
+                                            string classFullName = _g719._g769;
+                                            bool isPrivate = _g1332._g1343(modifiers, Copyright_LorriVik_g2160.Copyright_LorriVik_g2300);
+                                            _g856._g858(classFullName, isPrivate);
+                                            bool isPartial = _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2299, 0) > -1;
+                                            bool hasKnownBase = false;
+                                            string knownAccess;
+                                            string knownBaseType;
+                                            // When _g2103._g2134 has an entry for the class, the
+                                            // class is forced partial. That entry's access is used
+                                            // if the header has none, and its base type is
+                                            // recorded.
+                                            if (_g2103._g2134(classFullName, out knownAccess, out knownBaseType))
+                                            {
+                                                isPartial = true;
+                                                if (modifiers.Length == 0 && knownAccess.Length > 0)
+                                                {
+                                                    modifiers = knownAccess;
+                                                }
+                                                hasKnownBase = true;
+                                            }
+                                            _g2402 typeInfo = _g869._g877;
+                                            // A type that is already known, for example a second
+                                            // part of a partial type, is updated rather than
+                                            // replaced. Partial is only ever switched on, and
+                                            // access is only overwritten when this header gives
+                                            // one.
+                                            if (typeInfo != null)
+                                            {
+                                                if (isPartial)
+                                                {
+                                                    typeInfo._g2406 = true;
+                                                }
+                                                if (modifiers.Length > 0)
+                                                {
+                                                    typeInfo._g2407 = modifiers;
+                                                }
+                                            }
+                                            else
+                                            {
+                                                typeInfo = new _g2402(className, classFullName, _g868.ClassType, isPartial, modifiers, _g478._g502(line));
+                                                _g869._g668(className, typeInfo);
+                                            }
+                                            if (hasKnownBase && knownBaseType.Length > 0)
+                                            {
+                                                string knownBaseKey = _g943.Copyright_LorriVik_g965(knownBaseType);
+                                                typeInfo._g2403 = new _g1412(knownBaseKey, knownBaseType, classFullName, "");
+                                                Copyright_LorriVik_g295._g297._g124(knownBaseType, knownBaseKey, className, 0);
+                                            }
+                                            bool inModule = blockStack.Count > 0 ? blockStack.Peek().IsModule : false;
+                                            if (inModule && !isPrivate && !_g1332._g1343(className, Copyright_LorriVik_g2160._g2279))
+                                            {
+                                                moduleClasses.Add(new _g1184(className, parentTypeName, _g719._g767));
+                                            }
+                                            _g1817._g1824(_g719._g767, _g719._g763, "");
+                                        }
+                                        else
+                                        {
+                                            if (passKind == Copyright_LorriVik_g840.Members)
+                                            {
+                                                _g1159._g1166(className);
+                                            }
+                                            _g719._g752(className, typeParameterNames, typeConstraints);
+                                        }
+                                    }
+                                    // The class or module is pushed even when its name is empty,
+                                    // so the matching End still has an entry to pop.
+                                    blockStack.Push(new BlockInfo(className, false, statementType == _g1737.ModuleHeader, false));
+                                    break;
+                                }
+                            case _g1737.StructureHeader:
+                                {
+                                    if (insideInterface)
+                                    {
+                                        int blockEndIndex = Copyright_LorriVik_g1840.Copyright_LorriVik_g1845(lines, lineIndex);
+                                        if (blockEndIndex > -1)
+                                        {
+                                            lineIndex = blockEndIndex;
+                                            continue;
+                                        }
+                                    }
+                                    string structureName = _g1749._g1764(line);
+                                    if (structureName.Length > 0)
+                                    {
+                                        List<string> typeParameterNames;
+                                        Dictionary<string, List<string>> typeConstraints;
+                                        _g478._g504(line, out typeParameterNames, out typeConstraints);
+                                        if (passKind == Copyright_LorriVik_g840.Types)
+                                        {
+                                            _g361._g366(structureName);
+                                            if (_g719._g728)
+                                            {
+                                                _g1421._g1436(structureName);
+                                            }
+                                            string parentTypeName = _g719._g762();
+                                            bool isPrivate = _g1332._g1343(modifiers, Copyright_LorriVik_g2160.Copyright_LorriVik_g2300);
+                                            if (_g719._g763.Length > 0)
+                                            {
+                                                AddNestedType(structureName);
+                                            }
+                                            _g719._g752(structureName, typeParameterNames, typeConstraints);
+                                            string structureFullName = _g719._g769;
+                                            _g856._g858(structureFullName, isPrivate);
+                                            bool isPartial = _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2299, 0) > -1;
+                                            _g2402 typeInfo = _g869._g877;
+                                            if (typeInfo != null)
+                                            {
+                                                if (isPartial)
+                                                {
+                                                    typeInfo._g2406 = true;
+                                                }
+                                                if (modifiers.Length > 0)
+                                                {
+                                                    typeInfo._g2407 = modifiers;
+                                                }
+                                            }
+                                            else
+                                            {
+                                                typeInfo = new _g2402(structureName, structureFullName, _g868.StructType, isPartial, modifiers, _g478._g502(line));
+                                                _g869._g668(structureName, typeInfo);
+                                            }
+                                            bool inModule = blockStack.Count > 0 ? blockStack.Peek().IsModule : false;
+                                            if (inModule && !isPrivate && !_g1332._g1343(structureName, Copyright_LorriVik_g2160._g2279))
+                                            {
+                                                moduleStructures.Add(new _g1184(structureName, parentTypeName, _g719._g767));
+                                            }
+                                            _g1817._g1824(_g719._g767, _g719._g763, "");
+                                        }
+                                        else
+                                        {
+                                            if (passKind == Copyright_LorriVik_g840.Members)
+                                            {
+                                                _g1159._g1166(structureName);
+                                            }
+                                            _g719._g752(structureName, typeParameterNames, typeConstraints);
+                                        }
+                                        // Unlike classes, a structure is pushed only when it has a
+                                        // name.
+                                        blockStack.Push(new BlockInfo(structureName, true, false, false));
+                                    }
+                                    break;
+                                }
+                            case _g1737.InterfaceHeader:
+                                {
+                                    if (insideInterface)
+                                    {
+                                        int blockEndIndex = Copyright_LorriVik_g1840._g1847(lines, lineIndex);
+                                        if (blockEndIndex > -1)
+                                        {
+                                            lineIndex = blockEndIndex;
+                                            continue;
+                                        }
+                                    }
+                                    string interfaceName = _g1749.Copyright_LorriVik_g1765(line);
+                                    if (interfaceName.Length > 0)
+                                    {
+                                        List<string> typeParameterNames;
+                                        Dictionary<string, List<string>> typeConstraints;
+                                        _g478._g504(line, out typeParameterNames, out typeConstraints);
+                                        if (passKind == Copyright_LorriVik_g840.Types)
+                                        {
+                                            _g361._g366(interfaceName);
+                                            if (_g719._g728)
+                                            {
+                                                _g1421._g1436(interfaceName);
+                                            }
+                                            string scope = _g719._g769;
+                                            string interfaceFullName = (scope.Length > 0 ? scope + "." : "") + interfaceName;
+                                            int typeParameterCount;
+                                            if (typeParameterNames != null)
+                                            {
+                                                typeParameterCount = typeParameterNames.Count;
+                                            }
+                                            else
+                                            {
+                                                typeParameterCount = 0;
+                                            }
+                                            bool isPartial = _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2299, 0) > -1;
+                                            // Interfaces are looked up by full name and generic
+                                            // arity. This keeps "IFoo" and "IFoo(Of T)" as
+                                            // separate entries.
+                                            _g2402 typeInfo = _g869.Copyright_LorriVik_g880(interfaceFullName, typeParameterCount);
+                                            if (typeInfo != null)
+                                            {
+                                                if (isPartial)
+                                                {
+                                                    typeInfo._g2406 = true;
+                                                }
+                                                if (modifiers.Length > 0)
+                                                {
+                                                    typeInfo._g2407 = modifiers;
+                                                }
+                                            }
+                                            else
+                                            {
+                                                typeInfo = new _g2402(interfaceName, interfaceFullName, _g868.InterfaceType, isPartial, modifiers, _g478._g502(line));
+                                                _g869._g668(interfaceName, typeInfo);
+                                            }
+                                            if (_g719._g763.Length > 0)
+                                            {
+                                                AddNestedType(interfaceName);
+                                            }
+                                            if (_g719._g763.Length > 0)
+                                            {
+                                                _g1817._g1824(_g719._g767, _g719._g763 + "." + interfaceName, "");
+                                            }
+                                            else
+                                            {
+                                                _g1817._g1824(_g719._g767, interfaceName, "");
+                                            }
+                                        }
+                                        else if (passKind == Copyright_LorriVik_g840.Members)
+                                        {
+                                            _g1159._g1166(interfaceName);
+                                        }
+                                        _g719._g752(interfaceName, typeParameterNames, typeConstraints);
+                                    }
+                                    // Interfaces are pushed even when unnamed, which keeps End
+                                    // Interface balanced with the stack.
+                                    blockStack.Push(new BlockInfo(interfaceName, false, false, true));
+                                    break;
+                                }
+                            case _g1737.EnumHeader:
+                                {
+                                    if (insideInterface)
+                                    {
+                                        int blockEndIndex = Copyright_LorriVik_g1840._g1848(lines, lineIndex);
+                                        if (blockEndIndex > -1)
+                                        {
+                                            lineIndex = blockEndIndex;
+                                            continue;
+                                        }
+                                    }
+                                    // insideEnum is set even when no name is found. Member lines
+                                    // are then consumed without being recorded until End Enum.
+                                    insideEnum = true;
+                                    enumName = _g1749.Copyright_LorriVik_g1795(line);
+                                    if (passKind == Copyright_LorriVik_g840.Types)
+                                    {
+                                        string qualifiedEnumName;
+                                        if (_g719._g769.Length > 0)
+                                        {
+                                            qualifiedEnumName = _g719._g769 + "." + enumName;
+                                        }
+                                        else
+                                        {
+                                            qualifiedEnumName = enumName;
+                                        }
+                                        _g856._g858(qualifiedEnumName, _g1332._g1343(modifiers, Copyright_LorriVik_g2160.Copyright_LorriVik_g2300));
+                                    }
+                                    if (enumName.Length > 0)
+                                    {
+                                        if (passKind == Copyright_LorriVik_g840.Types)
+                                        {
+                                            _g361._g366(enumName);
+                                            if (_g719._g728)
+                                            {
+                                                _g1421._g1436(enumName);
+                                            }
+                                            // Private enums are listed per scope. Other enums are
+                                            // stored by full name, and when declared directly in a
+                                            // module, also listed for module qualification.
+                                            if (_g1332._g1343(modifiers, Copyright_LorriVik_g2160.Copyright_LorriVik_g2300))
+                                            {
+                                                AddPrivateEnum(enumName);
+                                            }
+                                            else
+                                            {
+                                                AddEnumFullName(enumName);
+                                                bool inModule = blockStack.Count > 0 ? blockStack.Peek().IsModule : false;
+                                                if (inModule)
+                                                {
+                                                    moduleEnums.Add(new _g1184(enumName, _g719._g762(), _g719._g767));
+                                                }
+                                            }
+                                            string scope = _g719._g769;
+                                            string enumFullName;
+                                            if (scope.Length > 0)
+                                            {
+                                                enumFullName = scope + "." + enumName;
+                                            }
+                                            else
+                                            {
+                                                enumFullName = enumName;
+                                            }
+                                            _g2402 typeInfo = new _g2402(enumName, enumFullName, _g868.EnumType, false, modifiers, null);
+                                            _g869._g668(enumName, typeInfo);
+                                            if (_g719._g763.Length > 0)
+                                            {
+                                                AddNestedType(enumName);
+                                            }
+                                            if (_g719._g763.Length > 0)
+                                            {
+                                                _g1817._g1824(_g719._g767, _g719._g763 + "." + enumName, "");
+                                            }
+                                            else
+                                            {
+                                                _g1817._g1824(_g719._g767, enumName, "");
+                                            }
+                                        }
+                                        else if (passKind == Copyright_LorriVik_g840.Members)
+                                        {
+                                            _g1159._g1166(enumName);
+                                        }
+                                    }
+                                    break;
+                                }
+                            case _g1737.CustomEvent:
+                            case _g1737.EventDeclaration:
+                                {
+                                    if (passKind == Copyright_LorriVik_g840.Members)
+                                    {
+                                        string eventName;
+                                        string implicitDelegateName;
+                                        string declaredDelegateType;
+                                        string eventParameters;
+                                        _g1749._g1782(line, out eventName, out implicitDelegateName, out declaredDelegateType, out eventParameters);
+                                        _g1159._g1166(eventName);
+                                        string blockName = blockStack.Count > 0 ? blockStack.Peek().Name : "";
+                                        string eventOwner;
+                                        if (blockName.Length > 0)
+                                        {
+                                            eventOwner = blockName;
+                                        }
+                                        else
+                                        {
+                                            eventOwner = _g719._g762();
+                                        }
+                                        string delegateName;
+                                        if (declaredDelegateType.Length > 0)
+                                        {
+                                            _g1936.Copyright_LorriVik_g1960(ref declaredDelegateType);
+                                            // A declared delegate type that exactly matches a
+                                            // known name key is replaced by the full name of the
+                                            // first entry that _g1008._g1061 accepts. This lets
+                                            // the event refer to the delegate by its qualified
+                                            // name.
+                                            foreach (string delegateKey in delegatesByName.Keys)
+                                            {
+                                                if (delegateKey == declaredDelegateType)
+                                                {
+                                                    foreach (_g2417 delegateInfo in delegatesByName[delegateKey])
+                                                    {
+                                                        if (_g1008._g1061(declaredDelegateType, delegateInfo._g803))
+                                                        {
+                                                            declaredDelegateType = delegateInfo._g803;
+                                                            break;
+                                                        }
+                                                    }
+                                                    break;
+                                                }
+                                            }
+                                            delegateName = declaredDelegateType;
+                                        }
+                                        else
+                                        {
+                                            delegateName = implicitDelegateName;
+                                        }
+                                        bool isPrivate = _g1332._g1343(modifiers, Copyright_LorriVik_g2160.Copyright_LorriVik_g2300);
+                                        // The event counts as protected only when the modifier
+                                        // text is exactly "Protected". "Protected Friend" does not
+                                        // count.
+                                        bool isProtected = !isPrivate && modifiers == "Protected";
+                                        AddScopedEvent(eventName, eventOwner, _g719._g769, delegateName, eventParameters, statementType == _g1737.CustomEvent, isPrivate, isProtected);
+                                        if (implicitDelegateName.Length > 0)
+                                        {
+                                            bool hasTypeParameters;
+                                            string typeParameters;
+                                            int requiredParameterCount;
+                                            int parameterCount;
+                                            List<_g1529> parameters;
+                                            bool hasParamArray;
+                                            _g1544._g1547(line, false, out hasTypeParameters, out typeParameters, out requiredParameterCount, out parameterCount, out parameters, out hasParamArray);
+                                            _g2417 eventDelegate = new _g2417(delegateName, 0, false, typeParameters, requiredParameterCount, parameterCount, parameters);
+                                            // An event with an implicit delegate adds that
+                                            // delegate to the per-scope table. A non-private one
+                                            // also adds it to the global table, so FindDelegate
+                                            // can resolve it from either place.
+                                            if (eventOwner.Length > 0)
+                                            {
+                                                string scope = _g719._g769;
+                                                if (!privateDelegatesByScope.ContainsKey(scope))
+                                                {
+                                                    privateDelegatesByScope.Add(scope, new List<_g2417>());
+                                                }
+                                                privateDelegatesByScope[scope].Add(eventDelegate);
+                                            }
+                                            if ((!_g1332._g1343(modifiers, Copyright_LorriVik_g2160.Copyright_LorriVik_g2300)) && implicitDelegateName.Length > 0)
+                                            {
+                                                string scope = _g719._g769;
+                                                if (scope.Length > 0 && (!delegateScopes.Contains(scope)))
+                                                {
+                                                    delegateScopes.Add(scope);
+                                                }
+                                                if (!delegatesByName.ContainsKey(delegateName))
+                                                {
+                                                    delegatesByName.Add(delegateName, new List<_g2417>());
+                                                }
+                                                delegatesByName[delegateName].Add(eventDelegate);
+                                            }
+                                        }
+                                        if (!_g1332._g1343(modifiers, Copyright_LorriVik_g2160.Copyright_LorriVik_g2300))
+                                        {
+                                            AddEvent(eventName, eventOwner, _g719._g769, delegateName, eventParameters, statementType == _g1737.CustomEvent, isProtected);
+                                        }
+                                        _g2427._g2457(eventName, eventOwner, true, _g1999._g2006(modifiers, false), delegateName, "", "", false, (_g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2316, 0) > -1), false, false, modifiers == "Protected", false, true, false, false, false);
+                                    }
+                                    break;
+                                }
+                            case _g1737.FieldDeclaration:
+                                {
+                                    if (passKind == Copyright_LorriVik_g840.Types)
+                                    {
+                                        if (_g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2316, 0) > -1)
+                                        {
+                                            bool inStructure = blockStack.Count > 0 ? blockStack.Peek().IsStructure : false;
+                                            // Private fields are hidden. _g2203 fields are hidden
+                                            // too, but only outside structures.
+                                            bool isHidden = _g1332._g1343(modifiers, Copyright_LorriVik_g2160.Copyright_LorriVik_g2300) || (!inStructure && _g1332._g1343(modifiers, Copyright_LorriVik_g2160._g2203));
+                                            string remaining = line;
+                                            // One declaration line can declare several fields, for
+                                            // example "Dim a, b As Integer". _g1497._g1501 takes
+                                            // one declarator at a time and returns the rest, and
+                                            // the loop ends when nothing remains.
+                                            do
+                                            {
+                                                string rest;
+                                                _g1497._g1501(modifiers, ref remaining, out rest);
+                                                string fieldName = _g1749.Copyright_LorriVik_g1750(remaining);
+                                                bool isArray = _g1749._g1769(remaining);
+                                                _g856._g859(fieldName, _g719._g769, true, false, false, 0, 0, isHidden, isArray);
+                                                remaining = rest;
+                                            } while (remaining.Length > 0);
+                                        }
+                                    }
+                                    else if (passKind == Copyright_LorriVik_g840.BaseClasses)
+                                    {
+                                        if (_g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2316, 0) > -1 || _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160.Copyright_LorriVik_g2195, 0) > -1)
+                                        {
+                                            string remaining = line;
+                                            do
+                                            {
+                                                string rest;
+                                                _g1497._g1501(modifiers, ref remaining, out rest);
+                                                string fieldName = _g1749.Copyright_LorriVik_g1750(remaining);
+                                                _g1159._g1166(fieldName);
+                                                remaining = rest;
+                                            } while (remaining.Length > 0);
+                                        }
+                                    }
+                                    else if (passKind == Copyright_LorriVik_g840.Fields)
+                                    {
+                                        bool inStructure = blockStack.Count > 0 ? blockStack.Peek().IsStructure : false;
+                                        bool isHidden = _g1332._g1343(modifiers, Copyright_LorriVik_g2160.Copyright_LorriVik_g2300) || (!inStructure && _g1332._g1343(modifiers, Copyright_LorriVik_g2160._g2203));
+                                        string remaining = line;
+                                        do
+                                        {
+                                            string rest;
+                                            _g1497._g1501(modifiers, ref remaining, out rest);
+                                            string containingTypeName = _g719._g762();
+                                            bool inModule = blockStack.Count > 0 ? blockStack.Peek().IsModule : false;
+                                            string fieldName;
+                                            string fieldText;
+                                            bool fieldFlag;
+                                            _g1936._g1951(modifiers, ref remaining, true, inStructure, inModule, out fieldName, containingTypeName, false, true, isWebPage, out fieldText, out fieldFlag, lines, lineIndex, null, directives, false, "");
+                                            if (inModule && !isHidden && fieldName.Length > 0)
+                                            {
+                                                if (containingTypeName == "Resources")
+                                                {
+                                                    AddResourceMember(fieldName);
+                                                }
+                                                moduleFields.Add(new _g1184(fieldName, containingTypeName, _g719._g767));
+                                            }
+                                            remaining = rest;
+                                        } while (remaining.Length > 0);
+                                    }
+                                    bool initializerOpened;
+                                    // A field whose initializer opens a multi-line block, such as
+                                    // a lambda, switches to method-body mode. Its inner lines are
+                                    // then not read as member declarations.
+                                    Copyright_LorriVik_g1840.Copyright_LorriVik_g1870(line, ref openBlocks, out initializerOpened);
+                                    if (initializerOpened)
+                                    {
+                                        insideMethod = true;
+                                        insideFieldInitializer = true;
+                                    }
+                                    break;
+                                }
+                            case _g1737.ImportsStatement:
+                                {
+                                    bool importFlag;
+                                    string importedName;
+                                    string importAlias;
+                                    _g1936._g1939(ref line, out importFlag, out importedName, aliases, out importAlias);
+                                    break;
+                                }
+                            case _g1737.NamespaceStatement:
+                                {
+                                    string namespaceName = _g1749._g1807(line);
+                                    // A "Global." prefix clears the namespace taken from
+                                    // _g2103._g2104 before the rest is applied. A bare "Global"
+                                    // only clears it.
+                                    if (_g1323._g1327(namespaceName, "Global.") || namespaceName == "Global")
+                                    {
+                                        if (_g2103._g2104.Length > 0)
+                                        {
+                                            _g719._g761();
+                                        }
+                                        if (_g1323._g1327(namespaceName, "Global."))
+                                        {
+                                            namespaceName = namespaceName.Substring("Global.".Length);
+                                        }
+                                        else if (namespaceName == "Global")
+                                        {
+                                            break;
+                                        }
+                                    }
+                                    _g719.Copyright_LorriVik_g760(namespaceName);
+                                    break;
+                                }
+                            default:
+                                {
+                                    // Any other statement outside a method turns on method mode.
+                                    // Lines that start with a string literal, or with "+ \"" or "&
+                                    // \"", are excluded, as they continue an expression.
+                                    if ((!_g1323.Copyright_LorriVik_g1325(trimmedLine, '\"')) && (!_g1323._g1327(trimmedLine, "+ \"")) && (!_g1323._g1327(trimmedLine, "& \"")))
+                                    {
+                                        insideMethod = true;
+                                    }
+                                    break;
+                                }
+                        }
+                    }
+                }
+                catch
+                {
+                }
+            }
+        }
+        finally
+        {
+            // Always runs. It clears the shared in-pass flags set at the start and logs the
+            // elapsed ticks under the file name, or under "snippet" when no name was given.
+            _g602._g609 = false;
+            _g719._g732 = false;
+            _g257._g263((fileName.Length > 0 ? fileName : "snippet"), Environment.TickCount - startTick, "ACD");
+        }
+    }
+    /// <summary>
+    /// An exact key returns the stored base. A loose match through _g1008._g1061 returns the
+    /// matching key itself, not its base. Returns "" when nothing matches.
+    /// </summary>
+    internal static string GetInterfaceBase(string interfaceName)
+    {
+        if (interfaceBaseTypes.ContainsKey(interfaceName))
+        {
+            return interfaceBaseTypes[interfaceName];
+        }
+        foreach (string key in interfaceBaseTypes.Keys)
+        {
+            if (_g1008._g1061(interfaceName, key))
+            {
+                return key;
+            }
+        }
+        return "";
+    }
+    internal static void AdjustModuleMemberReferences(ref string line, string ownerName, bool firstFlag, bool secondFlag, bool thirdFlag)
+    {
+        if (moduleMethods.Count > 0 || moduleFields.Count > 0)
+        {
+            _g1187._g104(moduleMethods, moduleFields, ref line, ownerName, secondFlag, firstFlag, thirdFlag);
+        }
+    }
+    /// <summary>
+    /// Skipped when no module types were recorded, which leaves the line unchanged.
+    /// </summary>
+    internal static void AdjustModuleTypeReferences(ref string line, string ownerName, bool hasModifiers, bool insideMethod)
+    {
+        if (moduleClasses.Count > 0 || moduleStructures.Count > 0 || moduleEnums.Count > 0 || moduleDelegates.Count > 0)
+        {
+            _g1187.Copyright_LorriVik_g105(moduleClasses, moduleStructures, moduleEnums, moduleDelegates, ref line, ownerName, hasModifiers, insideMethod);
+        }
+    }
+}

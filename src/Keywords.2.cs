@@ -1,0 +1,252 @@
+/// <summary>
+/// Keyword text the conversion matches on, holding both VB keywords and their C# counterparts, plus
+/// LINQ query words and some multi-word VB phrases.
+/// </summary>
+internal static class Keywords
+{
+    /// <summary>
+    /// The query words in this first block are mostly lower case, but Aggregate and Order By keep
+    /// their capitals, so any comparison that is case-sensitive will only match them as written.
+    /// </summary>
+    internal static readonly string Aggregate = "Aggregate";
+    internal static readonly string Ascending = "ascending";
+    internal static readonly string Avg = "avg";
+    internal static readonly string By = "by";
+    internal static readonly string Count = "count";
+    internal static readonly string Descending = "descending";
+    internal static readonly string Distinct = "distinct";
+    internal static readonly string EqualsKeyword = "equals";
+    internal static readonly string Group = "group";
+    internal static readonly string Into = "into";
+    internal static readonly string Join = "join";
+    internal static readonly string Let = "let";
+    internal static readonly string Max = "max";
+    internal static readonly string Min = "min";
+    internal static readonly string On = "on";
+    internal static readonly string OrderBy = "orderby";
+    /// <summary>
+    /// OrderBySpaced is the two-word VB spelling, while OrderBy is the single C# word; they are
+    /// separate entries because one cannot be matched against the other.
+    /// </summary>
+    internal static readonly string OrderBySpaced = "Order By";
+    internal static readonly string Sum = "sum";
+
+    /// <summary>
+    /// Most entries from here on are lower case, which suits matching against lower-cased text; Dim
+    /// and RaiseEvent keep their capitals, so they will not equal a lower-cased token under an
+    /// ordinal comparison.
+    /// </summary>
+    internal static readonly string Abstract = "abstract";
+    internal static readonly string AddressOf = "addressof";
+    internal static readonly string Add = "add";
+    internal static readonly string AddHandler = "addhandler";
+    internal static readonly string And = "and";
+    internal static readonly string AndAlso = "andalso";
+    internal static readonly string As = "as";
+    internal static readonly string Base = "base";
+    internal static readonly string Break = "break";
+    internal static readonly string ByRef = "byref";
+    internal static readonly string Byte = "byte";
+    internal static readonly string ByVal = "byval";
+    /// <summary>
+    /// Multi-word phrases such as case else, continue do, end if, exit sub and redim preserve hold
+    /// exactly one space, so source that uses other whitespace between the words will not match
+    /// them as literal strings.
+    /// </summary>
+    internal static readonly string CaseElse = "case else";
+    internal static readonly string Case = "case";
+    internal static readonly string Catch = "catch";
+    internal static readonly string Class = "class";
+    internal static readonly string Const = "const";
+    internal static readonly string Continue = "continue";
+    internal static readonly string ContinueDo = "continue do";
+    internal static readonly string ContinueFor = "continue for";
+    internal static readonly string ContinueWhile = "continue while";
+    internal static readonly string Custom = "custom";
+    /// <summary>
+    /// Several entries are C# words rather than VB ones, such as base, this, null, override,
+    /// sealed, params and struct, and they sit beside the VB words they replace.
+    /// </summary>
+    internal static readonly string Default = "default";
+    internal static readonly string Delegate = "delegate";
+    internal static readonly string Dim = "Dim";
+    internal static readonly string Do = "do";
+    internal static readonly string DoUntil = "do until";
+    internal static readonly string DoWhile = "do while";
+    internal static readonly string Dynamic = "dynamic";
+    internal static readonly string Each = "each";
+    internal static readonly string Else = "else";
+    /// <summary>
+    /// Both else if and elseif are listed, as VB accepts the joined form and the spaced one appears
+    /// in C#.
+    /// </summary>
+    internal static readonly string ElseIfSpaced = "else if";
+    internal static readonly string ElseIf = "elseif";
+    internal static readonly string EndAddHandler = "end addhandler";
+    internal static readonly string EndClass = "end class";
+    internal static readonly string EndEnum = "end enum";
+    internal static readonly string EndEvent = "end event";
+    internal static readonly string EndFunction = "end function";
+    internal static readonly string EndGet = "end get";
+    internal static readonly string EndIf = "end if";
+    internal static readonly string EndInterface = "end interface";
+    internal static readonly string EndModule = "end module";
+    internal static readonly string EndNamespace = "end namespace";
+    internal static readonly string EndOperator = "end operator";
+    internal static readonly string EndProperty = "end property";
+    internal static readonly string EndRemoveHandler = "end removehandler";
+    internal static readonly string EndSelect = "end select";
+    internal static readonly string EndSet = "end set";
+    /// <summary>
+    /// End is the bare word, listed among the end-block phrases; when matching by prefix, a longer
+    /// phrase such as end sub has to be tried before this one or the bare word matches first.
+    /// </summary>
+    internal static readonly string End = "end";
+    internal static readonly string EndSub = "end sub";
+    internal static readonly string EndStructure = "end structure";
+    internal static readonly string EndTry = "end try";
+    internal static readonly string EndUsing = "end using";
+    internal static readonly string EndWhile = "end while";
+    internal static readonly string EndWith = "end with";
+    internal static readonly string Enum = "enum";
+    internal static readonly string Erase = "erase";
+    internal static readonly string EventArgs = "eventargs";
+    internal static readonly string Event = "event";
+    internal static readonly string EventHandler = "eventhandler";
+    internal static readonly string ExitDo = "exit do";
+    internal static readonly string ExitFor = "exit for";
+    internal static readonly string ExitFunction = "exit function";
+    internal static readonly string ExitOperator = "exit operator";
+    internal static readonly string ExitProperty = "exit property";
+    internal static readonly string ExitSelect = "exit select";
+    internal static readonly string ExitSub = "exit sub";
+    internal static readonly string ExitTry = "exit try";
+    internal static readonly string ExitWhile = "exit while";
+    internal static readonly string Explicit = "explicit";
+    internal static readonly string False = "false";
+    internal static readonly string Finally = "finally";
+    internal static readonly string For = "for";
+    internal static readonly string Friend = "friend";
+    internal static readonly string From = "from";
+    internal static readonly string Function = "function";
+    internal static readonly string Get = "get";
+    internal static readonly string Handles = "handles";
+    internal static readonly string If = "if";
+    internal static readonly string Implements = "implements";
+    internal static readonly string Implicit = "implicit";
+    internal static readonly string In = "in";
+    internal static readonly string Inherits = "inherits";
+    internal static readonly string InitializeComponent = "initializecomponent";
+    internal static readonly string InStr = "instr";
+    internal static readonly string Int = "int";
+    internal static readonly string Interface = "interface";
+    internal static readonly string Internal = "internal";
+    internal static readonly string IsNot = "isnot";
+    internal static readonly string Is = "is";
+    internal static readonly string Item = "item";
+    internal static readonly string Iterator = "iterator";
+    internal static readonly string Long = "long";
+    internal static readonly string Loop = "loop";
+    internal static readonly string LoopUntil = "loop until";
+    internal static readonly string LoopWhile = "loop while";
+    internal static readonly string Module = "module";
+    internal static readonly string MustInherit = "mustinherit";
+    internal static readonly string MustOverride = "mustoverride";
+    internal static readonly string Namespace = "namespace";
+    internal static readonly string Narrowing = "narrowing";
+    internal static readonly string New = "new";
+    internal static readonly string Next = "next";
+    internal static readonly string Not = "not";
+    internal static readonly string Nothing = "nothing";
+    internal static readonly string NotInheritable = "notinheritable";
+    internal static readonly string NotOverridable = "notoverridable";
+    internal static readonly string Null = "null";
+    internal static readonly string Object = "object";
+    internal static readonly string Of = "of";
+    internal static readonly string Operator = "operator";
+    internal static readonly string Optional = "optional";
+    internal static readonly string Or = "or";
+    internal static readonly string OrElse = "orelse";
+    internal static readonly string Out = "out";
+    internal static readonly string Overloads = "overloads";
+    internal static readonly string Overridable = "overridable";
+    internal static readonly string Override = "override";
+    internal static readonly string Overrides = "overrides";
+    internal static readonly string ParamArray = "paramarray";
+    internal static readonly string Params = "params";
+    internal static readonly string Partial = "partial";
+    internal static readonly string Private = "private";
+    internal static readonly string Property = "property";
+    internal static readonly string Protected = "protected";
+    internal static readonly string Public = "public";
+    internal static readonly string RaiseEvent = "RaiseEvent";
+    internal static readonly string ReadOnly = "readonly";
+    internal static readonly string ReDim = "redim";
+    internal static readonly string ReDimPreserve = "redim preserve";
+    internal static readonly string Ref = "ref";
+    internal static readonly string RemoveHandler = "removehandler";
+    internal static readonly string Remove = "remove";
+    internal static readonly string Return = "return";
+    internal static readonly string Sealed = "sealed";
+    internal static readonly string Select = "select";
+    internal static readonly string Set = "set";
+    internal static readonly string Shadows = "shadows";
+    internal static readonly string Shared = "shared";
+    internal static readonly string Short = "short";
+    internal static readonly string Static = "static";
+    internal static readonly string Step = "step";
+    internal static readonly string Stop = "stop";
+    internal static readonly string Struct = "struct";
+    internal static readonly string Structure = "structure";
+    internal static readonly string Sub = "sub";
+    internal static readonly string Switch = "switch";
+    internal static readonly string This = "this";
+    internal static readonly string Then = "then";
+    internal static readonly string Throw = "throw";
+    internal static readonly string To = "to";
+    internal static readonly string True = "true";
+    internal static readonly string Try = "try";
+    internal static readonly string TypeOf = "typeof";
+    internal static readonly string UInt = "uint";
+    internal static readonly string Using = "using";
+    internal static readonly string Value = "value";
+    internal static readonly string Var = "var";
+    internal static readonly string Virtual = "virtual";
+    internal static readonly string Void = "void";
+    internal static readonly string Where = "where";
+    internal static readonly string While = "while";
+    internal static readonly string Widening = "widening";
+    internal static readonly string WithEvents = "withevents";
+    internal static readonly string With = "with";
+    internal static readonly string WriteOnly = "writeonly";
+    internal static readonly string Xor = "xor";
+    /// <summary>
+    /// The fields are static readonly, not const, so their values are read when the program runs
+    /// and are not copied into other assemblies at build time.
+    /// </summary>
+    internal static readonly string Yield = "yield";
+
+    /// <summary>
+    /// The CSharp properties below return the same strings as the fields they wrap, so changing
+    /// Null, Base, This or New also changes the matching property.
+    /// </summary>
+    internal static string CSharpNull
+    {
+        get { return Null; }
+    }
+
+    internal static string CSharpBase
+    {
+        get { return Base; }
+    }
+
+    internal static string CSharpThis
+    {
+        get { return This; }
+    }
+
+    internal static string CSharpNew
+    {
+        get { return New; }
+    }
+}

@@ -1,0 +1,2040 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+
+namespace LorriVik
+{
+    /// <summary>
+    /// Static helpers that classify single VB source lines and pull names, types and clauses out of
+    /// them. Each method reads only the text it is given, apart from the List&lt;string&gt;
+    /// overloads that look ahead at later lines.
+    /// </summary>
+    internal static class cGeneral2
+    {
+        /// <summary>
+        /// Fallback delegate type. GetEventHandlerType also compares against it to tell "nothing
+        /// better found" from a real lookup result.
+        /// </summary>
+        private const string DELEGATE_KEYWORD = "System.EventHandler";
+
+        //name will be sometimes followed by a field initializer or array bounds
+        internal static string GetFieldOrVariableNameOnly(string lineText)
+        {
+            // The position of the As keyword decides where the name ends. For "x(5) As Integer =
+            // 3" the As comes before the '=', so the name part is "x(5)".
+            int parenPos = cUtil.Pos(lineText, cH.AS, 0, false, false, false);
+            int equalPos = cUtil.Find(lineText, '=', 0, false);
+            string fieldName;
+
+            // As counts only when no '=' comes before it. Otherwise an As inside the initializer,
+            // as in "x = y As ...", would cut the name short.
+            if (parenPos > -1 && (equalPos == -1 || parenPos < equalPos))
+            {  //variable
+                fieldName = lineText.Substring(0, parenPos).TrimEnd();
+            }
+            else if (equalPos > -1)
+                fieldName = lineText.Substring(0, equalPos).TrimEnd();
+            else
+                fieldName = lineText;
+
+            // A trailing round group is array bounds. "x(5)" becomes "x". If no matching open
+            // bracket is found, the result is an empty string, not the raw text.
+            if (fieldName.EndsWith(")", StringComparison.Ordinal))
+            {
+                int pp = Brackets.OpenOfTrailingGroup(fieldName, fieldName.Length - 1, BracketType.Round);
+                if (pp > -1)
+                    return cUtil.Trim(fieldName.Substring(0, pp));
+                else
+                    return "";
+            }
+
+            return cUtil.Trim(fieldName);
+        }
+
+        internal static bool LineStartsLocalDeclaration(string lineText)
+        {
+            // Tests the line with leading whitespace removed, so indented Dim, Static and Const
+            // lines count as local declarations.
+            return cUtil.StartsWithIgnoreCase(lineText.TrimStart(), cH.DIM, false, false) || cUtil.StartsWithIgnoreCase(lineText.TrimStart(), cH.STATIC, false, false) || cUtil.StartsWithIgnoreCase(lineText.TrimStart(), cH.CONST, false, false);
+        }
+
+        /// <summary>
+        /// Order matters. MustOverride and Declare lines also contain Function or Sub, and Custom
+        /// Event lines also contain Event, so the more specific checks must run before
+        /// LineIsMethodHeader and LineIsEventDeclaration. With headersOnly set, only delegate,
+        /// method and type headers and plain events are recognised.
+        /// </summary>
+        internal static eStatementType IdentifyStatementType(string lineText, string accessModifier, List<string> lines, int index, bool headersOnly)
+        {
+            if (!headersOnly && LineIsAbstractMethodDeclaration(lineText))
+                return eStatementType.AbstractMethodHeader;
+            else if (LineIsDelegateDeclaration(lineText))
+                return eStatementType.DelegateDeclaration;
+            else if (!headersOnly && LineIsDeclareStatement(lineText))
+                return eStatementType.OlderStyleAPIDeclaration;
+            else if (!headersOnly && LineIsShorthandProperty(lineText, lines, index))
+                return eStatementType.ShorthandProperty;
+            else if (LineIsMethodHeader(lineText))
+                return eStatementType.MethodHeader;
+            else if (LineIsClassDeclaration(lineText))
+                return eStatementType.ClassHeader;
+            else if (LineIsModuleDeclaration(lineText))
+                return eStatementType.ModuleHeader;
+            else if (LineIsStructureDeclaration(lineText))
+                return eStatementType.StructureHeader;
+            else if (LineIsInterfaceDeclaration(lineText))
+                return eStatementType.InterfaceHeader;
+            else if (LineIsEnumDeclaration(lineText))
+                return eStatementType.EnumHeader;
+            else if (!headersOnly && LineIsCustomEventDeclaration(lineText))
+                return eStatementType.CustomEvent;
+            else if (LineIsEventDeclaration(lineText))
+                return eStatementType.EventDeclaration;
+            else if (!headersOnly)
+            {
+                // Any non-empty access modifier classifies the line as a field once every header
+                // check has failed. GetAccessModifier returns "Dim" for Dim lines, so those are
+                // fields here as well.
+                if (accessModifier.Length > 0)
+                    return eStatementType.FieldDeclaration;
+                else if (cUtil.StartsWithIgnoreCase(lineText.TrimStart(), "IMPORTS"))
+                    return eStatementType.ImportsStatement;
+                else if (cUtil.StartsWithIgnoreCase(lineText.TrimStart(), cH.NAMESPACE))
+                    return eStatementType.NamespaceStatement;
+                else if (cStrings.StartsWithChar(lineText.TrimStart(), '"') || cStrings.StartsWithChar(lineText.TrimStart(), '+'))
+                    return eStatementType.PreservedMultilineStringFieldInitializer;
+            }
+            // Statements inside a method body, and anything unrecognised when headersOnly is set,
+            // fall through to Other.
+            return eStatementType.Other;
+        }
+
+        /// <summary>
+        /// A shorthand property is a Property line without a Get block after it. The next code line
+        /// decides: a bare "Get", or a line ending in Get, or an accessor with its own modifier
+        /// means a full property, and a Set line also means a full property. When no next line
+        /// exists, the answer is true.
+        /// </summary>
+        internal static bool LineIsShorthandProperty(string lineText, List<string> lines, int index)
+        {
+            // "Property As" is excluded, which keeps a member that is merely named Property from
+            // matching.
+            if (cUtil.PosIgnoreCase(lineText, cH.PROPERTY, 0, false) > -1 && cUtil.Pos(lineText, cH.PROPERTY + " " + cH.AS, 0) == -1)
+            {
+                int iLine = LineUtil.NextNonBlankCodeLine(lines, index + 1);
+                if (iLine > -1)
+                {
+                    string nextLine = lines[iLine].Trim();
+                    string tempvar;
+                    // The line-number label is stripped before testing for Get, so a numbered "10
+                    // Get" is still recognised.
+                    LineUtil.SplitLineNumber(ref nextLine, out tempvar);
+                    if (cUtil.Pos(nextLine, cH.GET, 0) > -1)
+                    {
+                        string tempvar2;
+                        LineUtil.SplitLineNumber(ref nextLine, out tempvar2);
+                        if (cUtil.EqualsIgnoreCase(nextLine, cH.GET) || cUtil.EndsWithIgnoreCase(nextLine, cH.GET))
+                            return false;    //these will have a block of statements
+                        if (GetAccessModifier(nextLine).Length > 0)
+                            return false;
+                        return true;
+                    }
+                    else if (cUtil.Pos(nextLine, cH.SET, 0) > -1)
+                        return false;
+                    // The next line holds neither Get nor Set, so this Property line has no
+                    // accessor block of its own.
+                    return true;
+                }
+                return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Removes the leading Dim, Static or Const from lineText and reports which one it was.
+        /// When stripping leaves a second statement, that statement is inserted into lines after
+        /// the current one and index is advanced to it, so callers must re-read both lines and
+        /// index. With no keyword, lineText is left alone and keyword is an empty string.
+        /// </summary>
+        internal static void SeparateLocalDeclarationKeyword(ref string lineText, List<string> lines, ref int index, out string keyword, out bool isDim, out bool isStatic, out bool isConst)
+        {
+            // "Static Dim" and "Dim Static" both reduce to Static. Without this, "Dim Static x"
+            // would be taken as a Dim and Static would stay in the name.
+            cUtil.Replace(ref lineText, cH.STATIC + " " + cH.DIM, cH.STATIC, false);
+            cUtil.Replace(ref lineText, cH.DIM + " " + cH.STATIC, cH.STATIC, false);
+            isDim = cUtil.StartsWithIgnoreCase(lineText.TrimStart(), cH.DIM);
+
+            isStatic = false;
+            isConst = false;
+            if (isDim)
+                keyword = cH.DIM;
+            else
+            {
+                isStatic = cUtil.StartsWithIgnoreCase(lineText.TrimStart(), cH.STATIC);
+                if (isStatic)
+                    keyword = cH.STATIC;
+                else
+                {
+                    isConst = cUtil.StartsWithIgnoreCase(lineText.TrimStart(), cH.CONST);
+                    if (isConst)
+                        keyword = cH.CONST;
+                    else
+                    {
+                        keyword = "";
+                        return;
+                    }
+                }
+            }
+            string tempvar;
+            Statements.RemoveLeadingKeyword(keyword, ref lineText, out tempvar);   //strip the Dim, Static, or Const
+            if (tempvar.Length > 0)
+            {
+                // Increment first, then insert, so the split-off text lands directly after the
+                // current line.
+                index += 1;
+                lines.Insert(index, tempvar);
+            }
+        }
+
+        /// <summary>
+        /// True when the expression has a declared type of Double, Float or Date, or a Nullable of
+        /// one of them. A C# switch cannot take those types. When the declared type is unknown, the
+        /// result is false.
+        /// </summary>
+        private static bool IsNonSwitchableType(string expression)
+        {
+            string typeName, typeArguments, extra;
+            if (VariableTypes.TryGetDeclaredType(expression, true, out typeName, out typeArguments, out extra))
+            {
+                string checkedTypeName;
+                if (typeArguments.Length > 0 && VariableTypes.IsNullable(typeName))
+                {
+                    // For a Nullable such as Nullable<Double>, the type inside the angle brackets
+                    // is checked instead of Nullable itself.
+                    string temp = Brackets.Contents(typeArguments, 0, BracketType.Angle).Trim();
+                    checkedTypeName = temp;
+                }
+                else
+                    checkedTypeName = typeName;
+
+                DataType tempVariable = VariableTypes.DataTypeFromName(checkedTypeName);
+                switch (tempVariable)
+                {
+                    case DataType.Double:
+                    case DataType.Float:
+                    case DataType.Date:
+                        return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Looks over a Select Case block to decide whether it can become a C# switch. Cases that
+        /// are not literals, unless they are identifiers with no declared type, rule out a switch.
+        /// A repeated local name in a Dim at the top level of the block sets
+        /// duplicateLocalDeclarations, since in C# the switch sections share one scope.
+        /// selectExpression comes back bracketed and, for a String or Object selector whose cases
+        /// are all integers, wrapped in Convert.ToInt32.
+        /// </summary>
+        internal static void AnalyzeSelectCase(string lineText, List<string> lines, int index, string moduleName, out string selectExpression, out bool cannotUseSwitch, out bool duplicateLocalDeclarations)
+        {
+            cannotUseSwitch = false;
+            duplicateLocalDeclarations = false;
+
+            int selectPos = cUtil.Pos(lineText, cH.SELECT + " " + cH.CASE, 0);
+            // The expression starts after "Select", one space and "Case". For "Select Case x + 1"
+            // it is "x + 1".
+            selectExpression = lineText.Substring(selectPos + cH.SELECT.Length + 1 + cH.CASE.Length).Trim();
+
+            if (LineUtil.NeedsParentheses(selectExpression))
+            {
+                selectExpression = "(" + selectExpression + ")";
+            }
+
+            string expression;
+            if (cStrings.StartsWithChar(selectExpression, '('))
+                expression = Brackets.Contents(selectExpression, 0, BracketType.Round).Trim();
+            else
+                expression = selectExpression;
+
+            // The type check is made on the expression without its outer brackets, since
+            // selectExpression may have gained brackets just above.
+            if (IsNonSwitchableType(expression))
+            {
+                cannotUseSwitch = true;
+                return;
+            }
+
+            bool allIntegerCases = true;
+            DataType expressionType = VariableTypes.ExpressionDataType(expression);
+            bool isStringOrObject = expressionType == DataType.String || expressionType == DataType.Object;
+            List<string> localNames = null;
+
+            // Depth counter for nested Select blocks. Only Case lines at depth 1 belong to this
+            // Select, and the scan ends when the matching End Select brings it back to 0.
+            int selectLevel = 1;
+            for (int i = index + 1; i < lines.Count; i++)
+            {
+                string line = lines[i].Trim();
+                if (line.Length != 0 && !cStrings.StartsWithOrdinal(line, Members.COMMENT_PREFIX))
+                {
+                    // End Select is tested before the general Select prefix, because "End Select"
+                    // does not start with Select and must never raise the depth.
+                    if (cUtil.StartsWithIgnoreCase(line, cH.END_SELECT))
+                    {
+                        selectLevel -= 1;
+                        if (selectLevel == 0)
+                        {
+                            if (isStringOrObject)
+                            {
+                                // Only a String or Object selector whose every case is an integer
+                                // literal gets converted to Int32, so that the cases can stay
+                                // numeric labels.
+                                if (allIntegerCases && !cannotUseSwitch)
+                                    selectExpression = "System.Convert.ToInt32(" + LineUtil.RemoveOuterParentheses(selectExpression) + ")";
+                            }
+                            // Returns at the matching End Select. If it is never found, the loop
+                            // simply runs to the end of lines and selectExpression stays bracketed
+                            // but unconverted.
+                            return;
+                        }
+                    }
+                    else if (cUtil.StartsWithIgnoreCase(line, cH.SELECT))
+                        ++selectLevel;
+                    else if (selectLevel <= 1)
+                    {
+                        if (cUtil.StartsWithIgnoreCase(line, cH.CASE))
+                        {
+                            if (!cUtil.StartsWithIgnoreCase(line, cH.CASE_ELSE))
+                            {
+                                // Case values are qualified against the current file, the
+                                // framework tables and then the project tables, so a member
+                                // constant reads the same way the switch labels will.
+                                CurrentFileMembers.QualifyReferences(ref line, moduleName, false, true);
+                                MemberTables.Framework.QualifyReferences(ref line, moduleName, false, true);
+                                MemberTables.Project.QualifyReferences(ref line, moduleName, false, true);
+
+                                // "Case Is = 5" becomes "Case 5". Only single-value cases are
+                                // handled, because a comma could mean several Is clauses.
+                                if (line.IndexOf('=') > -1 && cUtil.StartsWithIgnoreCase(line, cH.CASE + " IS =", true, false) && line.IndexOf(',') == -1)
+                                {
+                                    cUtil.Replace(ref line, " Is = ", " ", false);
+                                    cUtil.Replace(ref line, " Is =", " ", false);
+                                }
+
+                                if (!cannotUseSwitch)
+                                {
+                                    string lineNumber;
+                                    LineUtil.SplitLineNumber(ref line, out lineNumber);
+
+                                    int casePos = cUtil.Pos(line, cH.CASE, 0);
+                                    string caseValues = line.Substring(casePos + cH.CASE.Length).Trim();
+                                    caseValues = LineUtil.RemoveOuterParentheses(caseValues);
+
+                                    foreach (string caseValue in cUtil.Split(caseValues, ',', true))
+                                    {
+                                        string value = caseValue.Trim();
+                                        if (Literals.IsNumericLiteral(value))
+                                        {
+                                            // With a String or Object selector, one numeric
+                                            // literal outside the integer range stops the Int32
+                                            // conversion. The block can still be a switch.
+                                            if (isStringOrObject && !IntegerLiterals.IsInIntegerRange(value))
+                                                allIntegerCases = false;
+                                        }
+                                        else
+                                        {
+                                            // An identifier with no declared type is skipped and
+                                            // may still be a constant label. A typed variable, or
+                                            // any other expression, rules out a switch.
+                                            if (Words.IsIdentifier(value))
+                                            {
+                                                string typeName, typeArguments, extra;
+                                                if (!VariableTypes.TryGetDeclaredType(value, true, out typeName, out typeArguments, out extra))
+                                                    continue;
+                                                cannotUseSwitch = true;
+                                                allIntegerCases = false;
+                                                break;
+                                            }
+                                            cannotUseSwitch = true;
+                                            allIntegerCases = false;
+                                            break;
+                                        }
+                                    }
+                                }
+                            }
+                        }
+                        else if (!duplicateLocalDeclarations && cUtil.StartsWithIgnoreCase(line, cH.DIM))
+                        {
+                            int dimPos = cUtil.Find(line, cH.DIM, 0);
+                            // The name is the first word after Dim. A second declaration of the
+                            // same name at this level sets the flag once, and later Dim lines are
+                            // no longer checked.
+                            string localName = cUtil.FirstWord(line.Substring(dimPos + cH.DIM.Length));
+                            if (localNames == null)
+                                localNames = new List<string>();
+                            if (localNames.Contains(localName))
+                                duplicateLocalDeclarations = true;
+                            else
+                                localNames.Add(localName);
+                        }
+                    }
+                }
+            }
+        }
+
+        internal static bool LineIsPageInitHandler(string lineText)
+        {
+            // Both ".Init" and "Page_Init" must appear, for example "Handles Me.Init" together
+            // with a Page_Init method name.
+            return cUtil.Find(lineText, ".Init", 0) > -1 && cUtil.Find(lineText, "Page_Init", 0) > -1;
+        }
+
+        internal static bool LineIsClassDeclaration(string lineText)
+        {
+            // The keyword must be followed by a space, so longer identifiers that merely start
+            // with Class are not counted. The five trailing flags of cUtil.Pos are passed the same
+            // way in every sibling test below.
+            if (cUtil.Pos(lineText, cH.CLASS + " ", 0, false, false, false) > -1)
+                return true;
+            return false;
+        }
+
+        internal static bool LineIsModuleDeclaration(string lineText)
+        {
+            if (cUtil.Pos(lineText, cH.MODULE + " ", 0, false, false, false) > -1)
+                return true;
+            return false;
+        }
+
+        internal static bool LineIsStructureDeclaration(string lineText)
+        {
+            if (cUtil.Pos(lineText, cH.STRUCTURE + " ", 0, false, false, false) > -1)
+                return true;
+            return false;
+        }
+
+        internal static bool LineIsEnumDeclaration(string lineText)
+        {
+            if (cUtil.Pos(lineText, cH.ENUM + " ", 0, false, false, false) > -1)
+                return true;
+            return false;
+        }
+
+        internal static bool LineIsInterfaceDeclaration(string lineText)
+        {
+            if (cUtil.Pos(lineText, cH.INTERFACE + " ", 0, false, false, false) > -1)
+                return true;
+            return false;
+        }
+
+        internal static bool LineIsOperatorDeclaration(string lineText)
+        {
+            if (cUtil.Pos(lineText, cH.OPERATOR + " ", 0, false, false, false) > -1)
+                return true;
+            return false;
+        }
+
+        private static bool LineIsAbstractMethodDeclaration(string lineText)
+        {
+            if (cUtil.Pos(lineText, cH.MUSTOVERRIDE + " ", 0, false, false, false) > -1)
+                return true;
+            return false;
+        }
+
+        internal static bool LineIsDelegateDeclaration(string lineText)
+        {
+            if (cUtil.Pos(lineText, cH.DELEGATE + " ", 0, false, false, false) > -1)
+                return true;
+            return false;
+        }
+
+        internal static string GetStructureHeaderStructureName(string lineText)
+        {
+            // Name starts one character after the keyword. If Structure is absent, Pos gives -1
+            // and the start index becomes the keyword length, so the caller must pass a real
+            // Structure header.
+            int ret = cUtil.Pos(lineText, cH.STRUCTURE, 0, false, false, false) + cH.STRUCTURE.Length + 1;
+            return Words.GetLeadingIdentifier(lineText.Substring(ret).Trim());
+        }
+
+        internal static string GetInterfaceHeaderInterfaceName(string lineText)
+        {
+            int ret = cUtil.Pos(lineText, cH.INTERFACE, 0, false, false, false) + cH.INTERFACE.Length + 1;
+            return Words.GetLeadingIdentifier(lineText.Substring(ret).Trim());
+        }
+
+        internal static bool LineContainsDefault(string lineText)
+        {
+            if (cUtil.PosIgnoreCase(lineText, cH.DEFAULT, 0, false) > -1)
+                return true;
+            return false;
+        }
+
+        /// <summary>
+        /// Matches a line that starts with Property, or one that has Property followed by a space
+        /// anywhere, such as "Public ReadOnly Property X".
+        /// </summary>
+        internal static bool LineIsPropertyDeclaration(string lineText)
+        {
+            if (cUtil.StartsWithIgnoreCase(lineText.Trim(), cH.PROPERTY))
+                return true;
+            if (cUtil.Pos(lineText, cH.PROPERTY + " ", 0) > -1)
+                return true;
+            return false;
+        }
+
+        internal static bool LineContainsFunction(string lineText)
+        {
+            if (cUtil.PosIgnoreCase(lineText, cH.FUNCTION, 0, false) > -1)
+                return true;
+            return false;
+        }
+
+        /// <summary>
+        /// Returns the declared name with leading attributes, generic parameters, a parameter list
+        /// and any As clause removed. For "&lt;A&gt; Sub F(Of T)(x)" it gives "Sub F", with
+        /// keywords still in place. An unmatched generic bracket gives an empty string.
+        /// </summary>
+        internal static string GetDeclaredName(string lineText)
+        {
+            int attributeStart, attributeEnd;
+            if (cStrings.StartsWithChar(lineText.TrimStart(), '<'))
+            {
+                attributeStart = lineText.IndexOf('<');
+                attributeEnd = ClosingPosAfterAttributes(lineText, attributeStart);
+                if (attributeEnd > -1)
+                    lineText = lineText.Substring(attributeEnd + 1);
+            }
+
+            int parenPos = lineText.IndexOf('(');
+            int genericEnd;
+            // A '>' just before the first '(' marks a generic name in angle-bracket form. The name
+            // is then cut at the matching '<' instead of at the '('.
+            if (cUtil.PrevNonSpaceChar(lineText, parenPos - 1) == '>')
+            {
+                genericEnd = lineText.LastIndexOf('>', parenPos);
+                parenPos = Brackets.MatchingOpen(lineText, genericEnd, BracketType.Angle);
+                if (parenPos == -1)
+                    return "";
+            }
+
+            int asPos = cUtil.PosIgnoreCase(lineText, cH.AS, 0, false);
+            if (asPos > -1)
+            {
+                // A bracket after As belongs to the type, as in "x As List(Of T)", so the cut is
+                // made at As.
+                if (parenPos == -1 || parenPos > asPos)
+                    return cUtil.Trim(lineText.Substring(0, asPos));
+                return cUtil.Trim(lineText.Substring(0, parenPos));
+            }
+            if (parenPos == -1)
+                return cUtil.Trim(lineText);
+            return cUtil.Trim(lineText.Substring(0, parenPos));
+        }
+
+        /// <summary>
+        /// True for arrays, written either as "x() As T" or with bounds on the type, "As T(5)", and
+        /// for List(Of, ArrayList and Collection types. "New T(...)" and "T(Of ...)" end in ')' but
+        /// are constructor calls and generics, so they are excluded.
+        /// </summary>
+        internal static bool LineDeclaresArrayOrCollection(string lineText)
+        {
+            int asPos = cUtil.Pos(lineText, cH.AS, 0, false, false, false);
+            if (asPos > -1)
+            {
+                if (cUtil.PrevNonSpaceChar(lineText, asPos - 1) == ')')
+                    return true;
+
+                string typeName = LineUtil.ExpressionAfter(lineText, asPos + cH.AS.Length, ScanDirection.None).Trim();
+                if (cStrings.EndsWithChar(typeName, ')') && !cUtil.StartsWithIgnoreCase(typeName, "New "))
+                {
+                    int openPos = Brackets.MatchingOpen(typeName, typeName.Length - 1, BracketType.Round);
+                    if (openPos > -1 && !cUtil.StartsWithIgnoreCase(typeName.Substring(openPos), "(Of "))
+                        return true;
+                }
+
+                if (cStrings.StartsWithOrdinal(typeName, "List(Of ") || cStrings.StartsWithOrdinal(typeName, "System.Collections.Generic.List(Of ") || cStrings.StartsWithOrdinal(typeName, "ArrayList") || cStrings.StartsWithOrdinal(typeName, "Collection"))
+                    return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Finds the text after ") As" in a method header. With no such text, the method name's
+        /// type character is used, as in Name$ giving String, and failing that a plain " As "
+        /// before any '(' is used. Implements and Handles clauses are trimmed off the type. An
+        /// empty string means no declared return type.
+        /// </summary>
+        internal static string GetReturnType(string lineText, string methodName, out bool fromTypeCharacter, out bool isParenthesized)
+        {
+            fromTypeCharacter = false;
+            isParenthesized = false;
+
+            int asPos = cUtil.LastPos(lineText, ") " + cH.AS, lineText.Length - 1);
+            // An ") As" inside the parameter brackets belongs to a parameter's type, not the
+            // return type.
+            if (Brackets.IsInside(lineText, asPos, BracketType.Round))
+                asPos = -1;
+
+            if (asPos == -1)
+            {
+                if (methodName.Length > 0)
+                {
+                    string typeName = "";
+                    fromTypeCharacter = methodName.Length > 0 && TryGetTypeFromTypeCharacter(methodName, out typeName);
+                    if (fromTypeCharacter)
+                        return typeName;
+                }
+
+                int parenPos = cUtil.Find(lineText, '(', 0, false);
+                asPos = cUtil.Find(lineText, " " + cH.AS + " ", 0);
+                // A " As " after the first '(' belongs to a parameter, so it does not count as the
+                // return type.
+                if (parenPos > -1 && asPos > parenPos)
+                    asPos = -1;
+            }
+
+            if (asPos > -1)
+            {
+                // Skips ") " plus "As" plus the following space. For ") As Integer" the type
+                // starts 4 characters past the match.
+                string returnType = lineText.Substring(asPos + 2 + cH.AS.Length).Trim();
+
+                int implementsPos = cUtil.PosIgnoreCase(returnType, cH.IMPLEMENTS, 0, false);
+                if (implementsPos > -1)
+                    returnType = returnType.Substring(0, implementsPos).TrimEnd();
+
+                int handlesPos = cUtil.Pos(returnType, cH.HANDLES, 0);
+                if (handlesPos > -1)
+                    returnType = returnType.Substring(0, handlesPos).TrimEnd();
+
+                // "(Of T)" style types are flagged only when the whole text is one bracketed
+                // group. "(a)(b)" is not flagged.
+                if (cStrings.StartsWithChar(returnType, '(') && cStrings.EndsWithChar(returnType, ')') && Brackets.MatchingClose(returnType, 0, BracketType.Round) == returnType.Length - 1)
+                    isParenthesized = true;
+
+                return returnType;
+            }
+            return "";
+        }
+
+        internal static string GetNameBeforeParenthesis(string lineText)
+        {
+            int parenPos = lineText.IndexOf('(');
+            if (parenPos > -1)
+                return Words.GetLastTerm(lineText.Substring(0, parenPos));
+            return "";
+        }
+
+        internal static string GetGenericParameterList(string lineText)
+        {
+            int ofPos = cUtil.Find(lineText, "(Of ", 0, false, true, false);
+            if (ofPos > -1)
+            {
+                int closePos = Brackets.MatchingClose(lineText, ofPos, BracketType.Round);
+                if (closePos > -1)
+                    return lineText.Substring(ofPos, 1 + closePos - ofPos);
+            }
+            return "";
+        }
+
+        internal static bool LineIsEventDeclaration(string lineText)
+        {
+            if (cUtil.Pos(lineText, cH.EVENT + " ", 0, false, false, false) > -1)
+                return true;
+            return false;
+        }
+
+        internal static bool LineIsCustomEventDeclaration(string lineText)
+        {
+            if (cUtil.Pos(lineText, cH.CUSTOM + " " + cH.EVENT + " ", 0) > -1)
+                return true;
+            return false;
+        }
+
+        /// <summary>
+        /// The method name is the word after Function or Sub, looked for at word index 1, 2 or 3,
+        /// with index 5 assumed otherwise. The first word is never checked, so "Sub F()" without
+        /// modifiers gives the word after F. A line with fewer words than the index needed throws
+        /// IndexOutOfRangeException.
+        /// </summary>
+        internal static string GetMethodName(string lineText)
+        {
+            int parenPos = lineText.Trim().IndexOf('(');
+            if (parenPos > -1)
+            {
+                string[] split = cUtil.Split(lineText.Trim().Substring(0, parenPos), ' ', false);
+                if (cUtil.EqualsIgnoreCase(split[1], cH.FUNCTION) || cUtil.EqualsIgnoreCase(split[1], cH.SUB))
+                    return split[2];
+                else if (cUtil.EqualsIgnoreCase(split[2], cH.FUNCTION) || cUtil.EqualsIgnoreCase(split[2], cH.SUB))
+                    return split[3];
+                else if (cUtil.EqualsIgnoreCase(split[3], cH.FUNCTION) || cUtil.EqualsIgnoreCase(split[3], cH.SUB))
+                    return split[4];
+                return split[5];
+            }
+            return "";
+        }
+
+        private static bool LineIsDeclareStatement(string lineText)
+        {
+            int declarePos = cUtil.PosIgnoreCase(lineText, "DECLARE", 0, false);
+            if (declarePos > -1)
+            {
+                // Function or Sub must appear after Declare. The search is a plain substring
+                // search, not a whole-word one.
+                if (cUtil.PosIgnoreCase(lineText, "FUNCTION", declarePos, false) > -1)
+                    return true;
+                if (cUtil.PosIgnoreCase(lineText, "SUB", declarePos, false) > -1)
+                    return true;
+            }
+            return false;
+        }
+
+        internal static bool LineIsMethodHeader(string lineText)
+        {
+            // "Keyword As" is excluded in each pair, so a variable named Function, Sub, Property
+            // or Operator is not taken for a header.
+            if (cUtil.Pos(lineText, cH.FUNCTION + " ", 0) > -1 && cUtil.Pos(lineText, cH.FUNCTION + " " + cH.AS, 0) == -1)
+                return true;
+            if (cUtil.Pos(lineText, cH.SUB + " ", 0) > -1 && cUtil.Pos(lineText, cH.SUB + " " + cH.AS, 0) == -1)
+                return true;
+            if (cUtil.Pos(lineText, cH.PROPERTY + " ", 0) > -1 && cUtil.Pos(lineText, cH.PROPERTY + " " + cH.AS, 0) == -1)
+                return true;
+            if (cUtil.Pos(lineText, cH.OPERATOR + " ", 0) > -1 && cUtil.Pos(lineText, cH.OPERATOR + " " + cH.AS, 0) == -1)
+                return true;
+            return false;
+        }
+
+        internal static bool LineIsSetAccessor(string lineText)
+        {
+            if (cUtil.PosIgnoreCase(lineText, cH.SET, 0, false) > -1)
+            {
+                string trimmed = lineText.Trim();
+                // Recognises "Set", "Set(...)" and Set with Private, Friend, Protected or
+                // Protected Friend in front. A line like "SetValue = 1" is ruled out, because it
+                // has no space or bracket after Set.
+                if (cUtil.EqualsIgnoreCase(trimmed, cH.SET) || cUtil.StartsWithIgnoreCase(trimmed, cH.SET + "(", true, false) || cUtil.StartsWithIgnoreCase(trimmed, cH.SET + " (", true, false) || cUtil.StartsWithIgnoreCase(trimmed, cH.PRIVATE + " " + cH.SET) || cUtil.StartsWithIgnoreCase(trimmed, cH.FRIEND + " " + cH.SET) || cUtil.StartsWithIgnoreCase(trimmed, cH.PROTECTED + " " + cH.SET) || cUtil.StartsWithIgnoreCase(trimmed, cH.PROTECTED + " " + cH.FRIEND + " " + cH.SET))
+                    return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// True when name is used as a plain value. Uses followed by '(' or '[', as calls or
+        /// indexes, are skipped, and so are member-access uses and uses after New, Return, Of, As,
+        /// Is and IsNot. ReDim of the name counts as a reference. With skipQueries, a line holding
+        /// a From or Aggregate query is never a reference.
+        /// </summary>
+        internal static bool LineReferencesName(string lineText, string name, bool skipQueries)
+        {
+            if (skipQueries)
+            {
+                if (cUtil.Pos(lineText, cH.FROM, 0, false, false, false) > -1 || cUtil.Pos(lineText, cH.AGGREGATE, 0, false, false, false) > -1)
+                    return false;
+            }
+
+            int namePos = -1;
+            while ((namePos = cUtil.Pos(lineText, name, namePos + 1, false, false, false)) > -1)
+            {
+                int afterName = namePos + name.Length;
+                // A name at the very end of the line has nothing after it, so it counts as a
+                // reference.
+                if (lineText.Length > afterName)
+                {
+                    char nextChar = cUtil.NextNonSpaceChar(lineText, namePos + name.Length);
+                    if (nextChar == '(')
+                    {
+                        string before = lineText.Substring(0, namePos).Trim();
+                        // ReDim resizes the variable itself, so "ReDim x(5)" is a reference even
+                        // though a '(' follows.
+                        if (cUtil.EqualsIgnoreCase(before, "ReDim") || cUtil.EqualsIgnoreCase(before, "ReDim Preserve"))
+                            return true;
+                    }
+
+                    if (nextChar == '(' || nextChar == '[')
+                        continue;
+
+                    if (nextChar != '.' && !CodeSearch.IsPartOfQualifiedName(lineText, name, namePos))
+                    {
+                        string previousWord = Words.GetLastWord(lineText.Substring(0, namePos));
+                        if (namePos <= 0 || !cUtil.EqualsIgnoreCase(previousWord, cH.NEW) && !cUtil.EqualsIgnoreCase(previousWord, cH.RETURN) && !cUtil.EqualsIgnoreCase(previousWord, cH.OF) && !cUtil.EqualsIgnoreCase(previousWord, cH.AS) && !cUtil.EqualsIgnoreCase(previousWord, cH.ISNOT) && !cUtil.EqualsIgnoreCase(previousWord, cH.IS))
+                            return true;
+                    }
+                }
+                else
+                    return true;
+            }
+            return false;
+        }
+
+        internal static bool LineAssignsName(string lineText, string name)
+        {
+            if (lineText.IndexOf('=') == -1)
+                return false;
+
+            // Spaces are removed before comparing, so "x  +=  1" matches "x+=". Only a name at the
+            // start of the line counts, and "x.y = 1" is not a match, since "x.y=" does not start
+            // with "x=".
+            if (cUtil.StartsWithIgnoreCase(lineText.TrimStart(), name))
+            {
+                string compact = cStrings.RemoveSpaces(lineText);
+                if (cUtil.StartsWithIgnoreCase(compact, name + "=") || cUtil.StartsWithIgnoreCase(compact, name + "+=") || cUtil.StartsWithIgnoreCase(compact, name + "-=") || cUtil.StartsWithIgnoreCase(compact, name + "/=") || cUtil.StartsWithIgnoreCase(compact, name + "*=") || cUtil.StartsWithIgnoreCase(compact, name + "&="))
+                    return true;
+            }
+            return false;
+        }
+
+        internal static bool LineIsShared(string lineText)
+        {
+            return cUtil.PosIgnoreCase(lineText, cH.SHARED, 0, false) > -1;
+        }
+
+        /// <summary>
+        /// Tells the VB Collection type apart from the framework's generic Collection. A bare
+        /// "Collection" counts unless it is imported as System.Collections.ObjectModel.Collection
+        /// or declared as a user type. Names ending in "VisualBasic.Collection" or
+        /// "VB6.Collection", and "Collection&lt;object&gt;", always count.
+        /// </summary>
+        internal static bool TypeIsVBCollection(string typeName)
+        {
+            if (cUtil.EndsWithIgnoreCase(typeName, "Collection", true, false))
+            {
+                if (typeName.IndexOf('.') == -1 && cUtil.EqualsIgnoreCase(typeName, "Collection"))
+                {
+                    if (VariableTypes.IsImportedAs("Collection", "System.Collections.ObjectModel.Collection"))
+                        return false;
+                    if (UserTypes.Exists("Collection"))
+                        return false;
+                    return true;
+                }
+                if (cUtil.EndsWithIgnoreCase(typeName, "VisualBasic.Collection", true, false) || cUtil.EndsWithIgnoreCase(typeName, "VB6.Collection", true, false))
+                    return true;
+            }
+            if (typeName == "Collection<object>")
+                return true;
+            return false;
+        }
+
+        internal static bool PositionIsInsideDateLiteral(string lineText, int pos)
+        {
+            // Looks back for the nearest '#' at or before pos, then forward for the next one. pos
+            // lies inside a date literal when the text between them has only digits, spaces, '-',
+            // '/', ':' and AM/PM letters.
+            int startPos = lineText.LastIndexOf('#', pos);
+            if (startPos > -1)
+            {
+                int endPos = lineText.IndexOf('#', startPos + 1);
+                if (endPos > startPos && IsDateLiteralText(lineText.Substring(startPos + 1, endPos - startPos - 1)))
+                    return true;
+            }
+            return false;
+        }
+
+        internal static bool IsDateLiteralText(string text)
+        {
+            return !cUtil.ContainsCharsOtherThan(text, "0123456789 -/:aApPmM");
+        }
+
+        /// <summary>
+        /// Two forms. "Event E(args)" yields eventName E and a handler name "EEventHandler" to be
+        /// generated. "Event E As T(Of X)" yields the delegate T and the type arguments "(Of X)".
+        /// An As that comes after '(' belongs to a parameter and is ignored.
+        /// </summary>
+        internal static void ParseEventDeclaration(string lineText, out string eventName, out string handlerTypeName, out string delegateTypeName, out string typeArguments)
+        {
+            int parenPos = lineText.IndexOf('(');
+            int asPos = cUtil.Pos(lineText, cH.AS, 0, false, false, false);
+            if (parenPos > -1 && asPos > parenPos)
+                asPos = -1;
+
+            if (asPos == -1)
+            {
+                int eventPos = cUtil.Pos(lineText, cH.EVENT, 0, false, false, false);
+                // The name starts one character past "Event", so "Event Changed(x)" gives
+                // "Changed".
+                int nameStart = eventPos + cH.EVENT.Length + 1;
+                if (parenPos == -1)
+                    eventName = lineText.Substring(nameStart).Trim();
+                else
+                    eventName = lineText.Substring(nameStart, parenPos - nameStart).Trim();
+                handlerTypeName = eventName + "EventHandler";
+                delegateTypeName = "";
+                typeArguments = "";
+                return;
+            }
+
+            handlerTypeName = "";
+            int typeStart = asPos + cH.AS.Length;
+            delegateTypeName = Words.GetFirstTerm(lineText.Substring(typeStart).Trim());
+            eventName = Words.GetLastWord(lineText.Substring(0, asPos)).Trim();
+            int typePos = cStrings.IndexOfOrdinal(lineText, delegateTypeName, typeStart);
+            int afterType = typePos + delegateTypeName.Length;
+            // Only "(Of " right after the delegate name is taken as type arguments. A plain '('
+            // after it is left alone.
+            if (afterType < lineText.Length && cUtil.StartsWithIgnoreCase(lineText.Substring(afterType).TrimStart(), "(Of "))
+            {
+                int openPos = lineText.IndexOf('(', afterType);
+                int closePos = Brackets.MatchingClose(lineText, openPos, BracketType.Round);
+                typeArguments = lineText.Substring(openPos, 1 + closePos - openPos);
+                return;
+            }
+            typeArguments = "";
+        }
+
+        internal static string GetFirstParameterName(string lineText)
+        {
+            int parenPos = lineText.IndexOf('(');
+            if (parenPos > -1)
+            {
+                string modifiers, parameterName, typeName, defaultValue, attributes;
+                bool isByRef, isOptional, isParamArray;
+                string extra;
+                ParameterParser.Parse(Brackets.Contents(lineText, parenPos, BracketType.Round), false, out modifiers, out parameterName, out typeName, out defaultValue, out isByRef, out isOptional, out attributes, out isParamArray, "", out extra);
+                return parameterName;
+            }
+            return "";
+        }
+
+        internal static bool LineIsConstructor(string lineText)
+        {
+            return cUtil.Pos(lineText, cH.SUB + " " + cH.NEW, 0) > -1;
+        }
+
+        internal static string GetForEachVariableName(string lineText)
+        {
+            int forEachPos = cUtil.Find(lineText, cH.FOR + " " + cH.EACH + " ", 0);
+            // The extra 2 skips the spaces in "For Each ". If an As clause comes before In, the
+            // loop declares its own typed variable, and an empty string is returned.
+            string variableName = Words.GetLeadingIdentifier(lineText.Substring(forEachPos + cH.FOR.Length + cH.EACH.Length + 2));
+            int inPos = cUtil.Pos(lineText, cH.IN, forEachPos, false, false, false);
+            int asPos = cUtil.Pos(lineText, cH.AS, forEachPos, false, false, false);
+            if (asPos > forEachPos && asPos < inPos)
+                return "";
+            return variableName;
+        }
+
+        /// <summary>
+        /// Prefix order matters. "Protected Friend" must be tested before plain Protected, or it
+        /// would come back as "Protected". Dim is returned as cH.DIM, not in proper case.
+        /// </summary>
+        internal static string GetAccessModifier(string lineText)
+        {
+            string trimmed = lineText.Trim();
+            if (cUtil.StartsWithIgnoreCase(trimmed, cH.DIM))
+                return cH.DIM;
+            if (cUtil.StartsWithIgnoreCase(trimmed, cH.PRIVATE))
+                return cUtil.ProperCase(cH.PRIVATE);
+            if (cUtil.StartsWithIgnoreCase(trimmed, cH.PUBLIC))
+                return cUtil.ProperCase(cH.PUBLIC);
+            if (cUtil.StartsWithIgnoreCase(trimmed, cH.FRIEND))
+                return cUtil.ProperCase(cH.FRIEND);
+            if (cUtil.StartsWithIgnoreCase(trimmed, cH.PROTECTED + " " + cH.FRIEND))
+                return cUtil.ProperCase(cH.PROTECTED) + " " + cUtil.ProperCase(cH.FRIEND);
+            if (cUtil.StartsWithIgnoreCase(trimmed, cH.PROTECTED))
+                return cUtil.ProperCase(cH.PROTECTED);
+            return "";
+        }
+
+        internal static bool IsOutAttribute(string attributeText)
+        {
+            if (attributeText.Length > 0 && cUtil.Find(attributeText, "OUT", 0, true, false, false) > -1)
+            {
+                // Accepts only [Out], [Out()] and the fully qualified InteropServices forms, so
+                // attributes such as [OutputCache] do not match.
+                if (cUtil.EqualsIgnoreCase(attributeText, "[OUT()]") || cUtil.EqualsIgnoreCase(attributeText, "[OUT]") || cUtil.EndsWithIgnoreCase(attributeText, "INTEROPSERVICES.OUT()]", true, false) || cUtil.EndsWithIgnoreCase(attributeText, "INTEROPSERVICES.OUT]", true, false))
+                    return true;
+            }
+            return false;
+        }
+
+        internal static bool IsTypeHeader(eStatementType statementType)
+        {
+            eStatementType localp0 = statementType;
+            switch (localp0)
+            {
+                case eStatementType.ClassHeader:
+                case eStatementType.StructureHeader:
+                case eStatementType.ModuleHeader:
+                case eStatementType.InterfaceHeader:
+                case eStatementType.EnumHeader:
+                    return true;
+                default:
+                    return false;
+            }
+        }
+
+        /// <summary>
+        /// Matches the VB6-compatibility control array types by their unqualified name. Any other
+        /// name ending in "Array" is false.
+        /// </summary>
+        internal static bool LineIsVBArrayDeclaration(string typeName)
+        {
+            if (cStrings.EndsWithOrdinal(typeName, "Array"))
+            {
+                typeName = LineUtil.StripQualifier(typeName);
+                string temp = typeName;
+                switch (temp)
+                {
+                    case "ButtonArray":
+                    case "CheckBoxArray":
+                    case "CheckedListBoxArray":
+                    case "ComboBoxArray":
+                    case "DirListBoxArray":
+                    case "DriveListBoxArray":
+                    case "FileListBoxArray":
+                    case "GroupBoxArray":
+                    case "HScrollBarArray":
+                    case "LabelArray":
+                    case "ListBoxArray":
+                    case "MenuItemArray":
+                    case "PanelArray":
+                    case "PictureBoxArray":
+                    case "RadioButtonArray":
+                    case "TabControlArray":
+                    case "TextBoxArray":
+                    case "TimerArray":
+                    case "VScrollBarArray":
+                        return true;
+                }
+            }
+            return false;
+        }
+
+        internal static string GetClassHeaderClassName(string lineText)
+        {
+            int ret = cUtil.Pos(lineText, cH.CLASS, 0, false, false, false) + cH.CLASS.Length + 1;
+            return Words.GetLeadingIdentifier(lineText.Substring(ret));
+        }
+
+        internal static string GetModuleHeaderModuleName(string lineText)
+        {
+            int ret = cUtil.Pos(lineText, cH.MODULE, 0, false, false, false) + cH.MODULE.Length + 1;
+            return Words.GetLeadingIdentifier(lineText.Substring(ret));
+        }
+
+        internal static bool IsCatchVariable(string name, List<string> lines, int index)
+        {
+            int foundIndex;
+            // The last argument excludes "Catch name As", so only a Catch that reuses an existing
+            // variable matches.
+            return CodeSearch.FindLine(lines, cH.CATCH + " " + name, SearchScope.Local, index + 1, false, true, out foundIndex, cH.CATCH + " " + name + " " + cH.AS);
+        }
+
+        internal static bool IsForEachVariable(string name, List<string> lines, int index)
+        {
+            int foundIndex;
+            return CodeSearch.FindLine(lines, cH.FOR + " " + cH.EACH + " " + name, SearchScope.Local, index + 1, false, false, out foundIndex, "");
+        }
+
+        /// <summary>
+        /// Decides whether pasted code is a bare method body, not a whole type or module. The first
+        /// executable statement decides true. Attributes, #define, access modifiers other than Dim,
+        /// Shared, ReadOnly and Shadows fields, and any header decide false. Code made only of
+        /// blank or comment lines gives true.
+        /// </summary>
+        internal static bool IsMethodBodySnippet(string code)
+        {
+            List<string> lines = new List<string>();
+            lines.AddRange(cUtil.SplitLines(code));
+            for (int i = 0; i < lines.Count; i++)
+            {
+                string line = lines[i].TrimEnd('\r').Trim();
+                if (line.Length != 0)
+                {
+                    if (line[0] == '#')
+                    {
+                        if (cStrings.StartsWithOrdinal(line, "#define"))
+                            return false;
+                    }
+                    else
+                    {
+                        if (line[0] == '<')
+                            return false;
+
+                        if (!cStrings.StartsWithOrdinal(line, "//"))
+                        {
+                            string accessModifier = GetAccessModifier(line);
+                            // Dim is allowed, because a local Dim inside a body also yields an
+                            // access modifier here.
+                            if (accessModifier.Length > 0 && !cUtil.EqualsIgnoreCase(accessModifier, cH.DIM))
+                                return false;
+
+                            if (CodeSearch.IsExecutableStatement(line, true))
+                                return true;
+
+                            string lineNumber;
+                            LineUtil.SplitLineNumber(ref line, out lineNumber);
+                            eStatementType statementType = IdentifyStatementType(line, accessModifier, lines, i, false);
+                            if (statementType == eStatementType.FieldDeclaration)
+                            {
+                                if (cUtil.PosIgnoreCase(line, cH.SHARED, 0, false) > -1)
+                                    return false;
+                                if (cUtil.PosIgnoreCase(line, cH.READONLY, 0, false) > -1)
+                                    return false;
+                                if (cUtil.PosIgnoreCase(line, cH.SHADOWS, 0, false) > -1)
+                                    return false;
+                            }
+                            else
+                            {
+                                // A continued string initializer is taken as body content, so the
+                                // scan stops and returns true.
+                                if (statementType == eStatementType.PreservedMultilineStringFieldInitializer)
+                                    return true;
+                                if (statementType != eStatementType.Other)
+                                    return false;
+                            }
+                        }
+                    }
+                }
+            }
+            return true;
+        }
+
+        internal static string GetEnumHeaderEnumName(string lineText)
+        {
+            int ret = cUtil.Pos(lineText, cH.ENUM, 0, false, false, false) + cH.ENUM.Length + 1;
+            return Words.GetLeadingIdentifier(lineText.Substring(ret));
+        }
+
+        /// <summary>
+        /// For a line such as "name(i) += v", with nothing but name's qualifier before it, returns
+        /// the operator and the text after it. "&amp;=" is not recognised. The scan for a compound
+        /// operator starts at the first character after the closing bracket.
+        /// </summary>
+        internal static bool TryGetIndexerAssignment(string lineText, string name, int namePos, out string value, out string assignmentOperator)
+        {
+            value = "";
+            assignmentOperator = "";
+            if (lineText.IndexOf('=') == -1)
+                return false;
+
+            string qualifiedName = LineUtil.ExpressionBefore(lineText, namePos + name.Length, ScanDirection.None);
+            // The qualified expression that ends at name must start the line. "a.b(i) = 1" with
+            // name "b" qualifies, but "x = b(i)" does not.
+            if (lineText.Substring(0, namePos - (qualifiedName.Length - name.Length)).Trim().Length == 0)
+            {
+                string ignored;
+                int openPos = LineUtil.FindOpenParenOf(lineText, namePos, name, out ignored);
+                if (openPos == -1)
+                    return false;
+
+                int closePos = Brackets.MatchingClose(lineText, openPos, BracketType.Round);
+                if (closePos > -1)
+                {
+                    string rest = lineText.Substring(closePos + 1).TrimStart();
+                    if (cStrings.StartsWithChar(rest, '='))
+                        assignmentOperator = "=";
+                    else if (cStrings.StartsWithOrdinal(rest, "+="))
+                        assignmentOperator = "+=";
+                    else if (cStrings.StartsWithOrdinal(rest, "-="))
+                        assignmentOperator = "-=";
+                    else if (cStrings.StartsWithOrdinal(rest, "*="))
+                        assignmentOperator = "*=";
+                    else if (cStrings.StartsWithOrdinal(rest, "/="))
+                        assignmentOperator = "/=";
+
+                    if (assignmentOperator.Length > 0)
+                    {
+                        int operatorPos = cStrings.IndexOfOrdinal(lineText, assignmentOperator, closePos + 1);
+                        value = lineText.Substring(operatorPos + assignmentOperator.Length).Trim();
+                        return true;
+                    }
+                }
+            }
+            return false;
+        }
+
+        //returns the end of the expression starting at the given position
+        internal static void NotInStringFindNext(string lineText, int startPos, out bool foundEnd, out bool followedByIsNot, out int endPos)
+        {
+            followedByIsNot = false;
+            foundEnd = false;
+            endPos = -1;
+            // Starts one position back, so a delimiter sitting exactly at startPos is found.
+            int startingPos = startPos - 1;
+            int lastPos = startingPos;
+
+            while (lineText.Length > lastPos + 1 && (startingPos = lineText.IndexOfAny(startArray, lastPos + 1)) > lastPos)
+            {
+                if (cUtil.IsInsideString(lineText, startingPos))
+                {
+                    lastPos = startingPos;
+                }
+                else
+                {
+                    //usually matching parens, brackets
+                    char found_ch = lineText[startingPos];
+                    switch (found_ch)
+                    {
+                        case '(':
+                        case '[':
+                            {
+                                if (found_ch == '(')
+                                {
+                                    startingPos = Brackets.MatchingClose(lineText, startingPos, BracketType.Round);
+                                    if (startingPos == -1)
+                                        return;
+                                    // Records when a bracketed group is followed by IsNot, as in
+                                    // "(x) IsNot Nothing". The scan still goes on past the group.
+                                    if (cUtil.StartsWithIgnoreCase(lineText.Substring(startingPos + 1).Trim(), cH.ISNOT))
+                                        followedByIsNot = true;
+                                }
+                                else if (found_ch == '[')
+                                {
+                                    startingPos = Brackets.MatchingClose(lineText, startingPos, BracketType.Square);
+                                    if (startingPos == -1)
+                                        return;
+                                }
+                                if (startingPos == lineText.Length - 1)
+                                {
+                                    foundEnd = true;
+                                    endPos = startingPos;
+                                    return;
+                                }
+                                lastPos = startingPos;
+                                break;
+                            }
+                        // Any other delimiter, including a closing bracket or a comma, ends the
+                        // expression just before itself.
+                        default:
+                            {
+                                foundEnd = true;
+                                endPos = startingPos - 1;
+                                return;
+                            }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Turns MsgBox style flags, with or without a vb prefix, joined by '+' or '|', into the
+        /// MessageBox.Show arguments in order: buttons, icon, default button, options. An unknown
+        /// flag makes the whole result an empty string, so the caller can keep the original call.
+        /// With no button flag, the buttons part is MessageBoxButtons.OK.
+        /// </summary>
+        internal static string GetResultForMessageBoxType(string flags)
+        {
+            string fixedPart = "";
+            string optButtonPart = "";
+            string defaultPart = "";
+            string modalPart = "";
+
+            cUtil.Replace(ref flags, "|", "+", true);
+            string[] max = cUtil.Split(flags, '+', false);
+
+            for (int i = 0; i <= max.Length - 1; i++)
+            {
+                // Only the last dotted part counts, so "MsgBoxStyle.YesNo" and "vbYesNo" map the
+                // same way.
+                int idxlast = max[i].LastIndexOf('.');
+                string lastword;
+                if (idxlast == -1)
+                    lastword = max[i].Trim();
+                else
+                    lastword = max[i].Substring(idxlast + 1).Trim();
+
+                switch (lastword.ToUpper())
+                {
+                    //buttons
+                    case "ABORTRETRYIGNORE":
+                    case "VBABORTRETRYIGNORE":
+                        fixedPart += "MessageBoxButtons.AbortRetryIgnore + ";
+                        break;
+                    case "OKONLY":
+                    case "VBOKONLY":
+                        fixedPart += "MessageBoxButtons.OK + ";
+                        break;
+                    case "OKCANCEL":
+                    case "VBOKCANCEL":
+                        fixedPart += "MessageBoxButtons.OKCancel + ";
+                        break;
+                    case "YESNO":
+                    case "VBYESNO":
+                        fixedPart += "MessageBoxButtons.YesNo + ";
+                        break;
+                    case "YESNOCANCEL":
+                    case "VBYESNOCANCEL":
+                        fixedPart += "MessageBoxButtons.YesNoCancel + ";
+                        break;
+                    case "RETRYCANCEL":
+                    case "VBRETRYCANCEL":
+                        fixedPart += "MessageBoxButtons.RetryCancel + ";
+                        break;
+                    //icons
+                    case "CRITICAL":
+                    case "VBCRITICAL":
+                        optButtonPart += "MessageBoxIcon.Error + ";
+                        break;
+                    case "QUESTION":
+                    case "VBQUESTION":
+                        optButtonPart += "MessageBoxIcon.Question + ";
+                        break;
+                    case "EXCLAMATION":
+                    case "VBEXCLAMATION":
+                        optButtonPart += "MessageBoxIcon.Exclamation + ";
+                        break;
+                    case "INFORMATION":
+                    case "VBINFORMATION":
+                        optButtonPart += "MessageBoxIcon.Information + ";
+                        break;
+                    //defaultbuttons
+                    case "DEFAULTBUTTON1":
+                    case "VBDEFAULTBUTTON1":
+                        defaultPart += "MessageBoxDefaultButton.Button1 + ";
+                        break;
+                    case "DEFAULTBUTTON2":
+                    case "VBDEFAULTBUTTON2":
+                        defaultPart += "MessageBoxDefaultButton.Button2 + ";
+                        break;
+                    case "DEFAULTBUTTON3":
+                    case "VBDEFAULTBUTTON3":
+                        defaultPart += "MessageBoxDefaultButton.Button3 + ";
+                        break;
+                    //modals
+                    case "MSGBOXRTLREADING":
+                    case "VBMSGBOXRTLREADING":
+                        modalPart += "MessageBoxOptions.RtlReading + ";
+                        break;
+                    case "MSGBOXRIGHT":
+                    case "VBMSGBOXRIGHT":
+                        modalPart += "MessageBoxOptions.RightAlign + ";
+                        break;
+                    default:
+                        return "";
+                }
+            }
+            string result = fixedPart.TrimEnd(new char[] { ' ', '+' });
+            if (result.Length == 0)
+            {
+                result = "MessageBoxButtons.OK";
+            }
+            if (optButtonPart.Length > 0)
+            {
+                result = result + ", " + optButtonPart.TrimEnd(new char[] { ' ', '+' });
+            }
+            if (defaultPart.Length > 0)
+            {
+                // A default button must come after an icon argument, so MessageBoxIcon.None fills
+                // that position when no icon was given. Example: "vbYesNo + vbDefaultButton2"
+                // gives "MessageBoxButtons.YesNo, MessageBoxIcon.None,
+                // MessageBoxDefaultButton.Button2".
+                if (optButtonPart.Length == 0)
+                    result += ", MessageBoxIcon.None";
+                result = result + ", " + defaultPart.TrimEnd(new char[] { ' ', '+' });
+            }
+
+            if (modalPart.Length > 0)
+                result = result + ", " + modalPart.TrimEnd(new char[] { ' ', '+' });
+
+            return result;
+        }
+
+        /// <summary>
+        /// Decides whether the '=' at idx assigns or compares. Neighbouring operator characters,
+        /// query clauses (Let, By, Select, Into and Group targets), object initializer members,
+        /// lambdas and For/Using header brackets all count as non-assignments. Otherwise, on a line
+        /// that does not start with Return, only an '=' outside round brackets and other than the
+        /// first '=' counts.
+        /// </summary>
+        internal static bool EqualsSignIsAssignment(string lineText, int idx, int firstEqualsPos)
+        {
+            // On a line starting with '#', such as a #Const directive, '=' is always an
+            // assignment.
+            if (cStrings.StartsWithChar(lineText.TrimStart(), '#'))
+                return true;
+
+            if (idx + 1 < lineText.Length)
+            {
+                if (lineText[idx + 1] == '>') return false;
+                if (lineText[idx + 1] == '=') return false;
+                if (lineText[idx + 1] == '<') return false;
+            }
+
+            if (idx - 1 > -1)
+            {
+                char op1 = lineText[idx - 1];
+                switch (op1)
+                {
+                    case '!':
+                    case '<':
+                    case '>':
+                    case '+':
+                    case '-':
+                    case '*':
+                    case '/':
+                    case '^':
+                    case '%':
+                    case ':':
+                        return false;
+                }
+                // An '=' quoted as the character literal "'='" is text, not an operator.
+                if (idx - 1 == cStrings.IndexOfOrdinal(lineText, "'='", idx - 1))
+                    return false;
+            }
+
+            //query expressions
+            if (cUtil.Pos(lineText, cH.FROM, 0) > -1 || cUtil.Pos(lineText, cH.AGGREGATE, 0) > -1)
+            {
+                if (Words.GetFirstTerm(lineText.Substring(idx + 1)) == "Group")
+                    return false;
+
+                string rangeVariable = Words.GetLastTerm(lineText.Substring(0, idx));
+                if (rangeVariable.Length > 0)
+                {
+                    int rangeVariablePos = cStrings.LastIndexOfOrdinal(lineText, rangeVariable, idx);
+                    if (rangeVariablePos > -1)
+                    {
+                        if (cStrings.EndsWithChar(lineText.Substring(0, rangeVariablePos).TrimEnd(), ','))
+                            return false;
+
+                        string queryKeyword = Words.GetLastTerm(lineText.Substring(0, rangeVariablePos));
+                        if (cUtil.EqualsIgnoreCase(queryKeyword, "Let") || cUtil.EqualsIgnoreCase(queryKeyword, "By") || cUtil.EqualsIgnoreCase(queryKeyword, "Select") || cUtil.EqualsIgnoreCase(queryKeyword, "Into"))
+                            return false;
+                    }
+                }
+            }
+
+            //object initializers: {.x = 10, .y = 20}
+            if (Brackets.IsInside(lineText, idx, BracketType.Curly))
+            {
+                string memberName = Words.GetLastTerm(lineText.Substring(0, idx));
+                if (memberName.Length > 0 && memberName[0] == '.')
+                {
+                    int memberPos = cStrings.LastIndexOfOrdinal(lineText, memberName, idx);
+                    if (memberPos > 0)
+                    {
+                        char before = cUtil.PrevNonSpaceChar(lineText, memberPos - 1);
+                        if (before == '{' || before == ',')
+                            return false;
+                        if (cUtil.EndsWithIgnoreCase(lineText.Substring(0, memberPos).TrimEnd(), "Key"))
+                            return false;
+                    }
+                }
+            }
+
+            string target = Words.GetLastTerm(lineText.Substring(0, idx));
+            if (target.Length > 0)
+            {
+                int targetPos = cStrings.LastIndexOfOrdinal(lineText, target, idx);
+                if (cStrings.EndsWithOrdinal(lineText.Substring(0, targetPos).TrimEnd(), "=>"))
+                    return false;
+            }
+
+            if (Brackets.IsInside(lineText, idx, BracketType.Round))
+            {
+                if (cUtil.StartsWithIgnoreCase(lineText.TrimStart(), cH.FOR) || cUtil.StartsWithIgnoreCase(lineText.TrimStart(), cH.USING))
+                {
+                    int openPos = lineText.IndexOf('(');
+                    int closePos = Brackets.MatchingClose(lineText, openPos, BracketType.Round);
+                    // For a For or Using header, the outermost brackets are removed. If idx is
+                    // then no longer inside brackets, the '=' sits at the top level of the header.
+                    // idx - 1 allows for the removed opening bracket.
+                    string withoutParens = lineText.Remove(closePos, 1);
+                    withoutParens = withoutParens.Remove(openPos, 1);
+                    int adjustedPos = idx - 1;
+                    if (!Brackets.IsInside(withoutParens, adjustedPos, BracketType.Round))
+                        return false;
+                }
+                else
+                    return true;
+            }
+
+            if (cUtil.StartsWithIgnoreCase(lineText.TrimStart(), cH.RETURN + " "))
+                return true;
+
+            // The first '=' on an ordinary line is not an assignment by this rule. That is checked
+            // last, after every special case.
+            if (idx != firstEqualsPos)
+                return true;
+
+            return false;
+        }
+
+        internal static bool LineCallsConstructor(string lineText, out int myBasePos, out int mePos, out int myClassPos)
+        {
+            myBasePos = -1;
+            mePos = -1;
+            myClassPos = -1;
+            // MyBase.New is checked first, then Me.New, then MyClass.New. Only the first match
+            // found has its position set, and the other positions stay -1.
+            if ((myBasePos = cUtil.Pos(lineText, cH.MYBASE + "." + cH.NEW, 0)) <= -1)
+            {
+                if ((mePos = cUtil.Pos(lineText, cH.ME + "." + cH.NEW, 0)) <= -1)
+                {
+                    return (myClassPos = cUtil.Pos(lineText, "MyClass." + cH.NEW, 0)) > -1;
+                }
+            }
+
+            return true;
+        }
+
+        internal static bool LineCallsConstructor(string lineText)
+        {
+            int myBasePos, mePos, myClassPos;
+            return LineCallsConstructor(lineText, out myBasePos, out mePos, out myClassPos);
+        }
+
+        /// <summary>
+        /// Classifies an argument passed ByRef. Literals, constants, members, calls, indexed items,
+        /// base references, Array and AddressOf arguments cannot be passed as C# ref. Outside a
+        /// DoWhile or switch block such an argument gets a temporary. Inside one a warning note is
+        /// added, because the temporary cannot be declared there. A property or indexer used with a
+        /// temporary also needs a write-back.
+        /// </summary>
+        internal static void AnalyzeRefArgument(string lineText, string argument, out bool isMember, out bool needsTemporary, out bool needsWriteBack, out bool isArrayArgument, out BlockType blockType, bool includeConditions)
+        {
+            isMember = false;
+            needsTemporary = false;
+            needsWriteBack = false;
+            isArrayArgument = false;
+            bool isLiteral = false;
+            bool isProperty = false;
+            bool isFunctionCall = false;
+            bool isConstant = false;
+            bool isIndexed = false;
+            bool isBaseReference = false;
+            bool isAddressOf = false;
+
+            blockType = LineUtil.GetBlockType(lineText, includeConditions);
+            isLiteral = Literals.IsNumericLiteral(argument) || LineUtil.IsLiteral(argument);
+
+            if (!isLiteral)
+            {
+                if (Words.IsIdentifier(argument))
+                {
+                    if (CurrentTypeMembers.Contains(argument))
+                    {
+                        if (CurrentTypeMembers.IsConstant(argument))
+                            isConstant = true;
+                        else if (argument == cH.MYBASE || argument == cH.BASE)
+                            isBaseReference = true;
+                    }
+                    else
+                        isMember = Members.IsFieldOrProperty(argument, out isProperty);
+                }
+                else if (cUtil.StartsWithIgnoreCase(argument, cH.ADDRESS_OF, false, true))
+                    isAddressOf = true;
+                else if (cUtil.StartsWithIgnoreCase(argument, cH.ARRAY))
+                    isArrayArgument = true;
+                else if (argument.Length > 0 && argument[argument.Length - 1] == ')')
+                {
+                    int openPos = Brackets.MatchingOpen(argument, argument.Length - 1, BracketType.Round);
+                    if (openPos > -1)
+                    {
+                        // An argument that is entirely one bracketed expression, as in "(x)", is a
+                        // value and always needs a temporary.
+                        if (openPos == 0)
+                            needsTemporary = true;
+                        else
+                        {
+                            string callee = argument.Substring(0, openPos);
+                            if (cStrings.EndsWithOrdinal(callee, ".ToString"))
+                                isFunctionCall = true;
+                            else if (cStrings.IndexOfOrdinal(callee, "Convert.To") > -1)
+                                isFunctionCall = true;
+                            else if (cStrings.EndsWithOrdinal(callee, ".Item"))
+                                isIndexed = true;
+                            else
+                            {
+                                foreach (string suffix in CodeSearch.ConversionMethodSuffixes)
+                                {
+                                    if (cStrings.EndsWithOrdinal(callee, suffix))
+                                    {
+                                        isFunctionCall = true;
+                                        break;
+                                    }
+                                }
+
+                                if (!isFunctionCall)
+                                {
+                                    bool isKnown;
+                                    bool found = CurrentTypeMembers.TryGetMemberInfo(argument, out isKnown, out isFunctionCall, out isMember, out isProperty, out isIndexed);
+                                    // A qualified name is looked up in the project tables and then
+                                    // the framework tables once the current type has no entry for
+                                    // it.
+                                    if (!found && argument.IndexOf('.') > -1)
+                                    {
+                                        found = MemberTables.Project.TryGetMemberInfo(argument, out isKnown, out isFunctionCall, out isMember, out isProperty, out isIndexed);
+                                        if (!found)
+                                            MemberTables.Framework.TryGetMemberInfo(argument, out isKnown, out isFunctionCall, out isMember, out isProperty, out isIndexed);
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+
+            if (isLiteral || isMember || isFunctionCall || isConstant || isIndexed || isBaseReference || isArrayArgument || isAddressOf)
+            {
+                if (blockType == BlockType.DoWhileBlock || blockType == BlockType.SwitchBlock)
+                {
+                    if (isProperty)
+                        ConversionNotes.Add(NoteType.Warning, "In VB, the following line changed the value of the property " + argument + " as a side effect. It will need to be recoded since " + App.TargetLanguage + " does not allow passing properties as 'ref' arguments:");
+                    else if (isIndexed)
+                        ConversionNotes.Add(NoteType.Warning, "In VB, the following line changed the value of the indexed element " + argument + " as a side effect. It will need to be recoded since " + App.TargetLanguage + " does not allow passing indexed elements as 'ref' arguments:");
+                    else
+                        ConversionNotes.Add(StandardNote.PassingConstantFunctionCallOrPropertyCallAsRefArg);
+                }
+                else
+                    needsTemporary = true;
+
+                if (needsTemporary)
+                    needsWriteBack = isProperty || isIndexed;
+            }
+        }
+
+        /// <summary>
+        /// Returns the closing bracket of the call that opens at parenPos, chaining over directly
+        /// adjacent groups. For "f(a)(b)" the result is the index of the last ')'. A -1 parenPos
+        /// gives -1.
+        /// </summary>
+        internal static int EvaluateEndOfFunctionCallToSkipOver(string lineText, int parenPos)
+        {
+            if (parenPos == -1)
+            {
+                return -1;    //none found
+            }
+
+            int endOfArgsPos = Brackets.MatchingClose(lineText, parenPos, BracketType.Round);
+            bool otherCase = true;
+            while (otherCase)
+            {
+                if (lineText.Length > endOfArgsPos + 1)
+                {
+                    if (lineText[endOfArgsPos + 1] == '(')
+                    {
+                        endOfArgsPos = Brackets.MatchingClose(lineText, endOfArgsPos + 1, BracketType.Round);
+                    }
+                    else
+                    {
+                        otherCase = false;
+                    }
+                }
+                else
+                {
+                    otherCase = false;
+                }
+            }
+            return endOfArgsPos;
+        }
+
+        internal static bool IsTypeCharacter(char c)
+        {
+            switch (c)
+            {
+                case '!':
+                case '#':
+                case '$':
+                case '%':
+                case '&':
+                case '@':
+                    return true;
+                default:
+                    return false;
+            }
+        }
+
+        /// <summary>
+        /// Maps VB type characters to type names, for example "count%" to Integer and "total@" to
+        /// Decimal. An empty name, or one without a type character, returns false with an empty
+        /// typeName.
+        /// </summary>
+        internal static bool TryGetTypeFromTypeCharacter(string name, out string typeName)
+        {
+            if (name.Length == 0)
+            {
+                typeName = "";
+                return false;
+            }
+
+            switch (name[name.Length - 1])
+            {
+                case '$':
+                    typeName = "String";
+                    return true;
+                case '%':
+                    typeName = "Integer";
+                    return true;
+                case '&':
+                    typeName = "Long";
+                    return true;
+                case '#':
+                    typeName = "Double";
+                    return true;
+                case '!':
+                    typeName = "Single";
+                    return true;
+                case '@':
+                    typeName = "Decimal";
+                    return true;
+                default:
+                    typeName = "";
+                    return false;
+            }
+        }
+
+        /// <summary>
+        /// Expects "name As Type". With one word the type is Object. A two-word input throws,
+        /// because split[2] does not exist.
+        /// </summary>
+        internal static void SplitNameAndType(string declaration, out string name, out string typeName)
+        {
+            string[] split = cUtil.Split(declaration, ' ', false);
+            name = split[0].Trim();
+            if (split.Length == 1)
+            {
+                typeName = cUtil.ProperCase(cH.OBJECT);
+                return;
+            }
+            typeName = split[2].Trim();
+        }
+
+        internal static string GetApplicationBaseTypeName(ApplicationBaseType applicationType)
+        {
+            string result;
+            switch (applicationType)
+            {
+                case ApplicationBaseType.WindowsFormBase:
+                    result = "Microsoft.VisualBasic.ApplicationServices.WindowsFormsApplicationBase";
+                    break;
+                case ApplicationBaseType.ConsoleBase:
+                    result = "Microsoft.VisualBasic.ApplicationServices.ConsoleApplicationBase";
+                    break;
+                default:
+                    result = "Microsoft.VisualBasic.ApplicationServices.ApplicationBase";
+                    break;
+            }
+            return result;
+        }
+
+        internal static string GetNamespaceName(string lineText)
+        {
+            // Assumes the trimmed line starts with the Namespace keyword. Whatever follows is
+            // returned as the name.
+            return lineText.Trim().Substring(cH.NAMESPACE.Length).Trim();
+        }
+
+        /// <summary>
+        /// Looks up the event's delegate type in the current file first, then in the project
+        /// tables, then in the framework tables. Those last two lookups need a known typeName.
+        /// Failing that, the handler's own delegate type is used, and the last fallback is
+        /// System.EventHandler.
+        /// </summary>
+        internal static string GetEventDelegateType(string typeName, int typeArgumentCount, string eventName, string handlerName)
+        {
+            string delegateType = CurrentFileMembers.GetEventDelegateType(typeName, typeArgumentCount, eventName);
+            if (delegateType.Length > 0)
+                return delegateType;
+
+            if (typeName.Length > 0)
+            {
+                delegateType = MemberTables.Project.GetEventDelegateType(typeName, eventName);
+                if (delegateType.Length > 0)
+                    return delegateType;
+
+                delegateType = MemberTables.Framework.GetEventDelegateType(typeName, eventName);
+                if (delegateType.Length > 0)
+                    return delegateType;
+            }
+
+            delegateType = CurrentFileMembers.GetHandlerDelegateType(handlerName);
+            if (delegateType.Length > 0)
+                return delegateType;
+
+            return DELEGATE_KEYWORD;
+        }
+
+        internal static string GetEventHandlerType(bool fromParameterList, string signature, string handlerName, string handlesClause)
+        {
+            if (handlesClause.Length > 0)
+            {
+                int dotPos = handlesClause.LastIndexOf('.');
+                if (dotPos > -1)
+                {
+                    string handledTypeArguments = "";
+                    string eventName = handlesClause.Substring(dotPos + 1).Trim();
+                    string objectName = handlesClause.Substring(0, dotPos);
+                    string typeName;
+                    // MyBase and base events have no declared variable type, so only the file and
+                    // handler lookups can succeed.
+                    if (objectName == cH.MYBASE || objectName == cH.BASE)
+                        typeName = "";
+                    else
+                    {
+                        string extra;
+                        VariableTypes.TryGetDeclaredType(objectName, true, out typeName, out handledTypeArguments, out extra);
+                    }
+
+                    string delegateType = GetEventDelegateType(typeName, TypeArgumentInfo.Count(handledTypeArguments), eventName, handlerName);
+                    if (delegateType != DELEGATE_KEYWORD)
+                        return delegateType;
+                }
+            }
+
+            // Without a Handles match, the type is guessed from the parameter whose type ends in
+            // EventArgs. "ByVal e As MouseEventArgs" gives "MouseEventHandler", and "(Of T)"
+            // arguments after EventArgs are carried over.
+            int argsPos = -1;
+            if (fromParameterList)
+                argsPos = cUtil.LastPos(signature, cH.EVENT_ARGS + " ", signature.Length - 1, true, false);
+            else
+                argsPos = cUtil.LastPos(signature, cH.EVENT_ARGS, signature.Length - 1, true, false);
+
+            if (argsPos == -1)
+                return DELEGATE_KEYWORD;
+
+            string prefix = "";
+            string genericArguments = "";
+            if (fromParameterList)
+            {
+                // In a parameter list, the prefix runs from the last comma before EventArgs. If no
+                // comma comes before it, the prefix stays empty and System.EventHandler is
+                // returned.
+                int commaPos = signature.LastIndexOf(',', argsPos);
+                if (commaPos > 0)
+                    prefix = signature.Substring(commaPos + 1, argsPos - commaPos - 1).Trim();
+            }
+            else
+            {
+                int spacePos = cStrings.LastIndexOfOrdinal(signature, " ", argsPos);
+                if (spacePos > 0)
+                {
+                    if (cStrings.StartsWithOrdinal(signature.Substring(argsPos + cH.EVENT_ARGS.Length).TrimStart(), "(Of "))
+                    {
+                        int ofPos = cStrings.IndexOfOrdinal(signature, "(Of ", argsPos);
+                        int closePos = Brackets.MatchingClose(signature, ofPos, BracketType.Round);
+                        if (closePos > -1)
+                            genericArguments = signature.Substring(ofPos, 1 + closePos - ofPos);
+                    }
+                    prefix = signature.Substring(spacePos + 1, argsPos - spacePos - 1).Trim();
+                }
+            }
+
+            if (prefix.Length == 0)
+                return DELEGATE_KEYWORD;
+
+            return prefix + "EventHandler" + genericArguments;
+        }
+
+        internal static bool TypeIsValueType(string typeName, string typeArguments)
+        {
+            // Nullable<T> is judged by T. This matches the Nullable unwrapping in
+            // IsNonSwitchableType.
+            if (typeArguments.Length > 0 && VariableTypes.IsNullable(typeName))
+            {
+                string innerType = Brackets.Contents(typeArguments, 0, BracketType.Angle).Trim();
+                return Members.IsValueType(innerType);
+            }
+            return Members.IsValueType(typeName);
+        }
+
+        /// <summary>
+        /// Await is an operator when it is followed by an identifier character, or by '(' whose
+        /// contents start with "new ". Otherwise it is read as an ordinary name.
+        /// </summary>
+        internal static bool IsAwaitOperator(string lineText, int awaitPos)
+        {
+            int afterAwait = awaitPos + "Await".Length;
+            if (afterAwait < lineText.Length)
+            {
+                char nextChar = cUtil.NextNonSpaceChar(lineText, afterAwait);
+                if (nextChar == '(')
+                {
+                    int parenPos = lineText.IndexOf('(', afterAwait);
+                    if (parenPos + 1 < lineText.Length && cStrings.StartsWithOrdinal(lineText.Substring(parenPos + 1).TrimStart(), "new "))
+                        return true;
+                }
+                else if (Words.IsIdentifierChar(nextChar))
+                    return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Given the position of the first '&lt;', returns the closing '&gt;' of the last attribute
+        /// block in a run. "&lt;A&gt; &lt;B&gt; Sub" gives the position of the '&gt;' after B. An
+        /// unmatched block gives -1.
+        /// </summary>
+        internal static int ClosingPosAfterAttributes(string lineText, int openPos)
+        {
+            if (openPos == -1)
+                return -1;
+
+            int closePos = Brackets.MatchingAngleClose(lineText, openPos);
+            bool otherCase = true;
+            while (otherCase)
+            {
+                if (closePos == -1)
+                    return -1;
+
+                if (lineText.Length > closePos + 1)
+                {
+                    if (cUtil.NextNonSpaceChar(lineText, closePos + 1) == '<')
+                    {
+                        int nextOpenPos = lineText.IndexOf('<', closePos + 1);
+                        closePos = Brackets.MatchingAngleClose(lineText, nextOpenPos);
+                    }
+                    else
+                    {
+                        otherCase = false;
+                    }
+                }
+                else
+                {
+                    otherCase = false;
+                }
+            }
+            return closePos;
+        }
+
+        internal static bool NextLineAssigns(List<string> lines, int index, string name)
+        {
+            int lineIndex;
+            string value;
+            bool hasBlankLinesBetween;
+
+            return NextLineAssigns(lines, index, name, out lineIndex, out value, out hasBlankLinesBetween);
+        }
+
+        /// <summary>
+        /// True when the next code line is "name = value" and value does not mention name. value
+        /// comes back trimmed with any line number removed, and hasBlankLinesBetween reports blank
+        /// lines before it. The name check is case-sensitive.
+        /// </summary>
+        internal static bool NextLineAssigns(List<string> lines, int index, string name, out int lineIndex, out string value, out bool hasBlankLinesBetween)
+        {
+            int nextIndex = LineUtil.NextCodeLine(lines, index + 1);
+            if (nextIndex > -1)
+            {
+                string nextLine = lines[nextIndex].Trim();
+                if (cStrings.StartsWithOrdinal(nextLine, name))
+                {
+                    int nameLength = name.Length;
+                    if (cUtil.NextNonSpaceChar(nextLine, nameLength) == '=')
+                    {
+                        int equalsPos = nextLine.IndexOf('=', nameLength);
+                        string assignedValue = nextLine.Substring(equalsPos + 1);
+                        string lineNumber;
+                        LineUtil.SplitLineNumber(ref assignedValue, out lineNumber);
+                        // "x = x + 1" is rejected, because the value depends on the earlier value
+                        // of x.
+                        if (cUtil.Pos(assignedValue, name, 0) == -1)
+                        {
+                            lineIndex = nextIndex;
+                            value = assignedValue.Trim();
+                            hasBlankLinesBetween = LineUtil.NextNonBlankLine(lines, index + 1) < nextIndex;
+                            return true;
+                        }
+                    }
+                }
+            }
+
+            lineIndex = -1;
+            value = "";
+            hasBlankLinesBetween = false;
+            return false;
+        }
+
+        /// <summary>
+        /// Sets typeName from the initializer after the first '=', falling back to Integer when
+        /// nothing can be inferred. With no '=', typeName is left as passed and equalsPos is -1.
+        /// </summary>
+        internal static void InferTypeFromInitializer(string lineText, ref string typeName, out int equalsPos)
+        {
+            equalsPos = lineText.IndexOf('=');
+            if (equalsPos > -1)
+            {
+                string initializer = lineText.Substring(equalsPos + 1).Trim();
+                typeName = VariableTypes.InferType(initializer, false);
+                if (typeName.Length == 0)
+                    typeName = "Integer";
+            }
+        }
+
+        internal static bool IsExtensionAttribute(string attributeText, bool squareBrackets)
+        {
+            // Recognises the Extension attribute in either bracket style, alone or first or last
+            // in a list. Spaces are removed before comparing, so "< Extension() >" matches.
+            if (attributeText.Contains("CompilerServices.Extension"))
+                return true;
+
+            if (attributeText.Contains("Extension"))
+            {
+                string compact = cStrings.RemoveSpaces(attributeText);
+                if (squareBrackets)
+                    return compact == "[Extension]" || cStrings.StartsWithOrdinal(compact, "[Extension()") || cStrings.StartsWithOrdinal(compact, "[Extension,") || cStrings.EndsWithOrdinal(compact, "Extension()]") || cStrings.EndsWithOrdinal(compact, ",Extension]");
+                return compact == "<Extension>" || cStrings.StartsWithOrdinal(compact, "<Extension()") || cStrings.StartsWithOrdinal(compact, "<Extension,") || cStrings.EndsWithOrdinal(compact, "Extension()>") || cStrings.EndsWithOrdinal(compact, ",Extension>");
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Returns the index just past a member reference, including generic arguments in "(Of
+        /// ...)" or "&lt;...&gt;" form and one following argument list. An unmatched bracket stops
+        /// at the end of the name. With nameOnly, the generic and argument checks are skipped.
+        /// </summary>
+        internal static int GetMemberReferenceEnd(string lineText, string name, int namePos, bool nameOnly, out string typeArguments)
+        {
+            typeArguments = "";
+            if (nameOnly)
+                return namePos + name.Length;
+
+            int afterName = namePos + name.Length;
+            if (afterName < lineText.Length)
+            {
+                char nextChar = cUtil.NextNonSpaceChar(lineText, afterName);
+                if (nextChar == '(')
+                {
+                    int openPos = lineText.IndexOf('(', afterName);
+                    if (cUtil.StartsWithIgnoreCase(lineText.Substring(openPos), "(Of ", false, true))
+                    {
+                        int closePos = Brackets.MatchingClose(lineText, openPos, BracketType.Round);
+                        if (closePos == -1)
+                            return afterName;
+
+                        typeArguments = lineText.Substring(openPos, 1 + closePos - openPos);
+                        if (closePos + 1 < lineText.Length && cUtil.NextNonSpaceChar(lineText, closePos + 1) == '(')
+                            openPos = lineText.IndexOf('(', closePos + 1);
+                        else
+                            return closePos + 1;
+                    }
+                    // When MatchingClose fails it gives -1, so this returns 0. Callers should not
+                    // take 0 as a valid end.
+                    return 1 + Brackets.MatchingClose(lineText, openPos, BracketType.Round);
+                }
+
+                if (nextChar == '<')
+                {
+                    int angleOpenPos = lineText.IndexOf('<', afterName);
+                    int angleClosePos = Brackets.MatchingGenericClose(lineText, angleOpenPos);
+                    if (angleClosePos == -1)
+                        return afterName;
+
+                    typeArguments = lineText.Substring(angleOpenPos, 1 + angleClosePos - angleOpenPos);
+                    int argumentsOpenPos;
+                    if (angleClosePos + 1 < lineText.Length && cUtil.NextNonSpaceChar(lineText, angleClosePos + 1) == '(')
+                        argumentsOpenPos = lineText.IndexOf('(', angleClosePos + 1);
+                    else
+                        return angleClosePos + 1;
+
+                    return 1 + Brackets.MatchingClose(lineText, argumentsOpenPos, BracketType.Round);
+                }
+                return afterName;
+            }
+            return afterName;
+        }
+
+        /// <summary>
+        /// Characters that end an expression for NotInStringFindNext. Opening round and square
+        /// brackets are skipped over, not treated as ends.
+        /// </summary>
+        private static readonly char[] startArray = new char[] { '[', '(', '{', ']', ')', '}', '&', '|', '^', ',', ':' };
+    }
+
+}

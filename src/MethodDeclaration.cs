@@ -1,0 +1,1435 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+
+/// <summary>
+/// Holds the state of one VB member declaration while it is rewritten as C#. convert fills most
+/// fields; the other methods read them to emit setters, overloads and interface forwarders, so
+/// convert must run first.
+/// </summary>
+internal class MethodDeclaration
+{
+	internal bool isFunction;
+	internal bool isProperty;
+	internal bool isOperator;
+	internal bool isShared;
+	internal bool hasGetter;
+	internal bool hasSetter;
+	internal bool hasReturnTypeSuffix;
+	internal bool isInterfaceMember;
+	internal bool isConstructor;
+	internal bool wasConstructor;
+	internal bool isIterator;
+	internal int startIndex;
+	internal bool overloaded;
+	internal int endIndex;
+	internal bool isGeneric;
+	internal int overloadCount;
+	internal bool isParameterizedProperty;
+	internal bool nameHasTypeCharacter;
+	internal bool isAsync;
+	private VariableType returnTypeInfo;
+	private bool isIndexer;
+	private bool hasOptionalParameters;
+	private bool hasParamArray;
+	private bool isAbstract;
+	private bool isVirtual;
+	private bool isOverride;
+	private bool isSealed;
+	private bool hasNoBody;
+	internal string name = "";
+	internal string setterParameterName = "";
+	internal string setterAccessModifier = "";
+	internal string parameters = "";
+	internal string initialLeadingWhitespace = "";
+	private string accessModifier = "";
+	private string returnTypeAttributes = "";
+	private string convertedReturnType = "";
+	private string convertedTypeArguments = "";
+	private string returnType = "";
+	private string returnTypeSuffix = "";
+	private string returnArrayClause = "";
+	private string returnTypeArguments = "";
+
+	private List<string> parameterAdditions = new List<string>();
+	private List<string> extraOverloadAdditions = new List<string>();
+
+	internal MethodDeclaration()
+	{
+	}
+
+	/// <summary>
+	/// Copy for a second declaration. MemberwiseClone alone would share the two lists, so they are
+	/// copied to keep additions on the clone from showing up in the original.
+	/// </summary>
+	internal MethodDeclaration clone
+	{
+		get
+		{
+			MethodDeclaration result = (MethodDeclaration)this.MemberwiseClone();
+			result.parameterAdditions = ListHelper.copy<string>(parameterAdditions, null);
+			result.extraOverloadAdditions = ListHelper.copy<string>(extraOverloadAdditions, null);
+			return result;
+		}
+	}
+
+	/// <summary>
+	/// If the function's own name is used inside its body (a VB return-value variable), a local
+	/// named temp+name is declared in its place. For properties the statement is only stored in
+	/// methodInfo and is not inserted here.
+	/// </summary>
+	internal void handleReturnType(List<string> intermediateFileContent, int elementStart, ref int arraySubscript, string initialLeadingWhitespace, MethodModifierInfo methodInfo)
+	{
+		methodInfo.originalArrayName = "";
+		methodInfo.firstStatementModifier = "";
+		if (DeclarationHelper.isReferenced(intermediateFileContent, name, elementStart + 1, isProperty))
+		{
+			methodInfo.originalArrayName = "temp" + name.TrimStart('@');
+			methodInfo.firstStatementModifier = makeArrayStatement(methodInfo.originalArrayName, initialLeadingWhitespace);
+			if (!isProperty)
+			{
+				// The Dim goes right after the current line and the caller's index moves past it,
+				// so later inserts keep their order.
+				arraySubscript = arraySubscript + 1;
+				intermediateFileContent.Insert(arraySubscript, methodInfo.firstStatementModifier);
+			}
+		}
+		else if (nameHasTypeCharacter)
+		{
+			// The name ends in a type character such as "$". The reference check is retried
+			// without it, so "Foo$" also matches uses of "Foo".
+			string strippedName = name.Substring(0, name.Length - 1);
+			if (DeclarationHelper.isReferenced(intermediateFileContent, strippedName, elementStart + 1, isProperty))
+			{
+				methodInfo.originalArrayName = "temp" + strippedName.TrimStart('@');
+				methodInfo.firstStatementModifier = makeArrayStatement(methodInfo.originalArrayName, initialLeadingWhitespace);
+				if (!isProperty)
+				{
+					arraySubscript = arraySubscript + 1;
+					intermediateFileContent.Insert(arraySubscript, methodInfo.firstStatementModifier);
+				}
+			}
+		}
+		// The temp variable is registered with the return type so later expression conversion can
+		// see its type.
+		if (methodInfo.originalArrayName.Length > 0)
+		{
+			SymbolTable.addVariable(methodInfo.originalArrayName, methodInfo.containingType.className, false, "", ConvertedReturnType, ConvertedTypeArguments, ReturnTypeSuffix, false, false, (ReturnTypeSuffix.Length > 0), false, false, false, false, false, false, false);
+		}
+	}
+
+	internal bool HasOptionalParameters
+	{
+		get
+		{
+			return hasOptionalParameters;
+		}
+	}
+
+	internal bool HasParamArray
+	{
+		get
+		{
+			return hasParamArray;
+		}
+	}
+
+	internal string ReturnTypeAttributes
+	{
+		get
+		{
+			return returnTypeAttributes;
+		}
+	}
+
+	internal string ConvertedReturnType
+	{
+		get
+		{
+			return convertedReturnType;
+		}
+	}
+
+	internal string ConvertedTypeArguments
+	{
+		get
+		{
+			return convertedTypeArguments;
+		}
+	}
+
+	internal string ReturnTypeSuffix
+	{
+		get
+		{
+			return returnTypeSuffix;
+		}
+	}
+
+	/// <summary>
+	/// Suffix-typed returns (array-like) default to null. Otherwise the default follows the
+	/// converted type.
+	/// </summary>
+	internal string DefaultReturnValue
+	{
+		get
+		{
+			if (hasReturnTypeSuffix)
+			{
+				return Keywords.Null;
+			}
+			return DefaultValues.forType(convertedReturnType, convertedTypeArguments, false);
+		}
+	}
+
+	internal void addToParameters(string parameterAddition)
+	{
+		parameterAdditions.Add(parameterAddition);
+	}
+
+	internal void addToOverloads(string extraOverloadAddition)
+	{
+		extraOverloadAdditions.Add(extraOverloadAddition);
+	}
+
+	/// <summary>
+	/// When a setter exists, the pending overload lines are dropped before the property is split
+	/// into methods. The note chosen tells whether one or two methods result.
+	/// </summary>
+	internal void reportParameterizedPropertyConversion(ref string nextStatement)
+	{
+		if (hasSetter)
+		{
+			extraOverloadAdditions.Clear();
+			if (hasGetter)
+			{
+				ConversionNotes.report(ConversionIssue.ParameterizedPropertyDivideIntoTwoMethods);
+			}
+			else
+			{
+				ConversionNotes.report(ConversionIssue.ParameterizedPropertyRewrittenAsSet);
+			}
+		}
+		else
+		{
+			ConversionNotes.report(ConversionIssue.ParameterizedPropertyRewrittenAsFunction);
+		}
+	}
+
+	/// <summary>
+	/// A parameterized property has no C# counterpart, so a VB "Sub Set_name(params, byval value as
+	/// T)" is inserted after the current line and converted by a later pass. Interface or abstract
+	/// members get a declaration only, with no body or End Sub.
+	/// </summary>
+	internal void insertSetterMethod(string nextStatement, List<string> lines, ref int index, bool isInterfaceDeclaration)
+	{
+		if (isParameterizedProperty)
+		{
+			// Interface and abstract members get the setter signature even without a setter, so
+			// implementers have something to match.
+			if (isInterfaceDeclaration || isAbstract || hasSetter)
+			{
+				string leadingWhitespace = StringHelper.getLeadingWhitespace(nextStatement);
+				string valueName;
+				if (setterParameterName.Length > 0)
+				{
+					valueName = setterParameterName;
+				}
+				else
+				{
+					valueName = Keywords.Value;
+				}
+				string access;
+				if (setterAccessModifier.Length > 0)
+				{
+					access = setterAccessModifier;
+				}
+				else
+				{
+					access = accessModifier;
+				}
+				string modifiers;
+				if (access.Length > 0)
+				{
+					if (isShared)
+					{
+						modifiers = access + " " + Keywords.Shared + " ";
+					}
+					else
+					{
+						modifiers = access + " ";
+					}
+				}
+				else if (isShared)
+				{
+					modifiers = Keywords.Shared + " ";
+				}
+				else
+				{
+					modifiers = "";
+				}
+				// Inheritance modifiers are added in VB keywords because the inserted line is VB
+				// text that is converted again later.
+				if (isSealed)
+				{
+					modifiers = modifiers + Keywords.NotOverridable + " ";
+				}
+				if (isOverride)
+				{
+					modifiers = modifiers + Keywords.Overrides + " ";
+				}
+				if (isVirtual)
+				{
+					modifiers = modifiers + Keywords.Overridable + " ";
+				}
+				if (isAbstract)
+				{
+					modifiers = modifiers + Keywords.MustOverride + " ";
+				}
+				// ByVal and default values are stripped, since the setter's optional handling
+				// comes from the overloads. "a As Integer = 5, b" becomes "a As Integer, b".
+				string parameterList = parameters;
+				StringHelper.replace(ref parameterList, Keywords.ByVal + " ", "", true);
+				int equalsLoc = -1;
+				int endLoc, commaLoc;
+				while ((equalsLoc = parameterList.IndexOf('=')) > -1)
+				{
+					// This assumes '=' is never the first character. A space before it is removed
+					// so no trailing blank is left.
+					if (parameterList[equalsLoc - 1] == ' ')
+					{
+						parameterList = parameterList.Remove(equalsLoc - 1, 1);
+						equalsLoc--;
+					}
+					endLoc = -1;
+					commaLoc = parameterList.IndexOf(',', equalsLoc);
+					if (commaLoc > -1)
+					{
+						endLoc = commaLoc;
+					}
+					else
+					{
+						endLoc = parameterList.Length;
+					}
+					if (endLoc <= -1)
+					{
+						break;
+					}
+					// The text is removed up to the next comma or the end. A comma inside a
+					// default value such as a string would cut it short.
+					parameterList = parameterList.Remove(equalsLoc, endLoc - equalsLoc);
+				}
+				string setterDeclaration = leadingWhitespace + modifiers + Keywords.Sub + " " + Keywords.Set + "_" + name + "(" + parameterList + ", byval " + valueName + " as " + returnType + returnTypeArguments + returnArrayClause + ")";
+				index = index + 1;
+				lines.Insert(index, setterDeclaration);
+				if (!isInterfaceDeclaration && !isAbstract)
+				{
+					foreach (string line in extraOverloadAdditions)
+					{
+						index = index + 1;
+						lines.Insert(index, line);
+					}
+					// The pending overload lines go inside this setter only once, then are cleared
+					// so they are not emitted again.
+					extraOverloadAdditions.Clear();
+					index = index + 1;
+					lines.Insert(index, leadingWhitespace + "End Sub");
+				}
+			}
+		}
+	}
+
+	private string makeArrayStatement(string originalArrayName, string initialLeadingWhitespace)
+	{
+		string defaultValue = DefaultReturnValue;
+		string initializer;
+		if (defaultValue.Length > 0)
+		{
+			initializer = " = " + defaultValue;
+		}
+		else
+		{
+			initializer = "";
+		}
+		return initialLeadingWhitespace + "Dim " + originalArrayName + " As " + returnType + returnTypeArguments + returnArrayClause + initializer;
+	}
+
+	/// <summary>
+	/// VB "Sub New" becomes the class name. With no enclosing class name, a placeholder is written
+	/// and noted, and name is left empty.
+	/// </summary>
+	internal void convertConstructorName(ref string nextStatement, string className, out bool missingClassName)
+	{
+		if (className.Length == 0)
+		{
+			StringHelper.replaceFirst(ref nextStatement, " " + Keywords.Void + " " + Keywords.New, " " + CodeFormatting.missingTypeName, false);
+			ConversionNotes.report(ConversionIssue.ConstructorButNoType);
+			name = "";
+			missingClassName = true;
+			return;
+		}
+		missingClassName = false;
+		name = DeclarationParser.getMethodName(className);
+		StringHelper.replaceFirst(ref nextStatement, " " + Keywords.Void + " " + Keywords.New, " " + name, false);
+	}
+
+	/// <summary>
+	/// Splits off the Implements clause and returns the qualified member names. The declaration is
+	/// truncated before it.
+	/// </summary>
+	internal void handleImplementsClause(ref string nextStatement, out bool hasImplementsClause, out string[] implementedMembers)
+	{
+		hasImplementsClause = false;
+		implementedMembers = null;
+		int implementsLoc = StringHelper.indexOfKeyword(nextStatement, Keywords.Implements + " ", 0);
+		if (implementsLoc > -1)
+		{
+			hasImplementsClause = true;
+			string implementsList = nextStatement.Substring(implementsLoc + Keywords.Implements.Length);
+			implementedMembers = StringHelper.split(implementsList, ',', false);
+			for (int i = 0; i < implementedMembers.Length; i++)
+			{
+				implementedMembers[i] = implementedMembers[i].Trim();
+				int dotLoc = implementedMembers[i].LastIndexOf('.');
+				string interfaceName;
+				if (dotLoc > -1)
+				{
+					interfaceName = implementedMembers[i].Substring(0, dotLoc);
+				}
+				else
+				{
+					// An unqualified entry ends the whole method early, before the clause is cut
+					// from nextStatement, and the entries after it stay untrimmed.
+					return;
+				}
+				int ofLoc = StringHelper.indexOf(implementedMembers[i], "(Of ", 0, false, true, false);
+				if (ofLoc > -1)
+				{
+					int closeLoc = BracketHelper.closingBracketIndex(implementedMembers[i], ofLoc, BracketType.Round);
+					if (closeLoc > -1)
+					{
+						string genericClause = implementedMembers[i].Substring(ofLoc, 1 + closeLoc - ofLoc);
+						string convertedGenericClause = GenericsHelper.convertGenericClause(genericClause);
+						StringHelper.replaceAt(ref implementedMembers[i], ofLoc, genericClause.Length, convertedGenericClause);
+						// The generic clause changed length, so the dot is found again before the
+						// member name is taken from it.
+						dotLoc = implementedMembers[i].LastIndexOf('.');
+					}
+				}
+				// A property implementing an interface's default member is marked Default, so it
+				// later becomes a C# indexer.
+				if (StringHelper.indexOfKeyword(nextStatement, Keywords.Property, 0) > -1 && StringHelper.indexOfKeyword(nextStatement, Keywords.Default, 0) == -1)
+				{
+					List<TypeMember> defaultMembers = DeclarationConverter.getDefaultMembers(interfaceName);
+					if (defaultMembers != null)
+					{
+						string memberName = implementedMembers[i].Substring(dotLoc + 1);
+						foreach (TypeMember member in defaultMembers)
+						{
+							if (member.name == memberName)
+							{
+								StringHelper.replace(ref nextStatement, Keywords.Property, StringHelper.properCase(Keywords.Default) + " " + StringHelper.properCase(Keywords.Property), false);
+								// The Default insertion moved the clause, so its position is found
+								// again before the final truncation.
+								implementsLoc = StringHelper.indexOfKeyword(nextStatement, Keywords.Implements + " ", 0);
+								break;
+							}
+						}
+					}
+				}
+				else
+				{
+					string memberName = implementedMembers[i].Substring(dotLoc + 1);
+					if (!SymbolTable.isKnownMember(memberName))
+					{
+						bool searching = true;
+						string namespaceName = interfaceName;
+						// An unknown member name is searched for up the parent namespaces of the
+						// interface, and the first one that declares it qualifies the entry.
+						while (searching)
+						{
+							string parentNamespace = NamespaceHelper.getParentNamespace(namespaceName);
+							if (parentNamespace.Length == 0)
+							{
+								searching = false;
+							}
+							else if (SymbolTable.memberExistsIn(parentNamespace, memberName))
+							{
+								implementedMembers[i] = parentNamespace + "." + memberName;
+								searching = false;
+							}
+							else
+							{
+								namespaceName = parentNamespace;
+							}
+						}
+					}
+				}
+			}
+			nextStatement = nextStatement.Substring(0, implementsLoc).TrimEnd(' ');
+		}
+	}
+
+	internal void convertDestructorName(ref string nextStatement, string finalizeText, string className)
+	{
+		if (className.Length == 0)
+		{
+			StringHelper.replaceFirst(ref nextStatement, finalizeText, "~ " + CodeFormatting.missingTypeName, false);
+			ConversionNotes.report(ConversionIssue.DestructorButNoType);
+			return;
+		}
+		StringHelper.replaceFirst(ref nextStatement, finalizeText, "~" + className, false);
+	}
+
+	/// <summary>
+	/// VB allows "Sub Foo" or "Function Foo As T" without parentheses. "()" is inserted before As,
+	/// or appended at the end. The original statement kept for notes gets the same edit, at the
+	/// same offset, only on the first pass.
+	/// </summary>
+	internal void addMissingParentheses(ref string nextStatement, bool isFollowup)
+	{
+		if (isIndexer || isProperty)
+		{
+			return;
+		}
+		int asLoc = StringHelper.indexOf(nextStatement, " " + Keywords.As + " ", 0);
+		if (nextStatement.IndexOf('(') == -1 || asLoc > -1 && asLoc < nextStatement.IndexOf('('))
+		{
+			if (asLoc > -1)
+			{
+				nextStatement = nextStatement.Insert(asLoc, "()");
+				if (!isFollowup)
+				{
+					ConversionNotes.originalStatement = ConversionNotes.originalStatement.Insert(asLoc, "()");
+				}
+			}
+			else
+			{
+				nextStatement = nextStatement + "()";
+				if (!isFollowup)
+				{
+					ConversionNotes.originalStatement += "()";
+				}
+			}
+		}
+	}
+
+	/// <summary>
+	/// Parameters recorded through addToParameters are renamed to name_param, using whole-word
+	/// replacement, so they do not clash across members.
+	/// </summary>
+	internal void prefixParameterAdditions(ref string nextStatement)
+	{
+		if (parameterAdditions.Count > 0 && name.Length > 0)
+		{
+			for (int i = 0; i < parameterAdditions.Count; i++)
+			{
+				StringHelper.replace(ref nextStatement, parameterAdditions[i], name + "_" + parameterAdditions[i], true, false, true);
+			}
+		}
+	}
+
+	/// <summary>
+	/// Operators get their return type placed before "operator". CType becomes implicit or explicit
+	/// conversion with the target type as its name. IsTrue and IsFalse map to true and false.
+	/// </summary>
+	private void convertOperator(ref string nextStatement, StringBuilder extraCode)
+	{
+		string operatorName = DeclarationParser.getMethodName(nextStatement);
+		if (StringHelper.equalsIgnoreCase(operatorName, "CTYPE"))
+		{
+			StringHelper.replace(ref nextStatement, Keywords.Widening, Keywords.Implicit, false);
+			StringHelper.replace(ref nextStatement, Keywords.Narrowing, Keywords.Explicit, false);
+			StringHelper.replace(ref nextStatement, Keywords.Operator + " CType", Keywords.Operator + " " + convertedReturnType + convertedTypeArguments + returnTypeSuffix, false);
+			return;
+		}
+		StringHelper.replace(ref nextStatement, Keywords.Operator, convertedReturnType + convertedTypeArguments + returnTypeSuffix + " " + Keywords.Operator, false);
+		if (StringHelper.indexOf(nextStatement, Keywords.Operator + " Like", 0) > -1)
+		{
+			ConversionNotes.report(ConversionIssue.NoEquivalentToOverloadingLikeOperator);
+		}
+		else if (StringHelper.equalsIgnoreCase(operatorName, "IsTrue"))
+		{
+			StringHelper.replace(ref nextStatement, Keywords.Operator + " IsTrue", Keywords.Operator + " true", false);
+		}
+		else if (StringHelper.equalsIgnoreCase(operatorName, "IsFalse"))
+		{
+			StringHelper.replace(ref nextStatement, Keywords.Operator + " IsFalse", Keywords.Operator + " false", false);
+		}
+		// A binary + also gets an op_Concatenate twin marked SpecialName, so VB callers using &
+		// still find it. Both operands need identifiable names or nothing is emitted.
+		if (TextSearch.indexOf(nextStatement, Keywords.Operator + " +") > -1 && extraCode != null)
+		{
+			int openParenLoc = nextStatement.IndexOf('(');
+			if (openParenLoc > -1)
+			{
+				string parameterText = BracketHelper.contentsWithin(nextStatement, openParenLoc, BracketType.Round).Trim();
+				string[] operands = StringHelper.split(parameterText, ',', false);
+				if (operands.Length == 2)
+				{
+					string left = IdentifierHelper.lastIdentifier(operands[0].Trim());
+					string right = IdentifierHelper.lastIdentifier(operands[1].Trim());
+					if (left.Length == 0 || right.Length == 0)
+					{
+						return;
+					}
+					string leadingWhitespace = StringHelper.getLeadingWhitespace(nextStatement);
+					string concatenateDeclaration = nextStatement;
+					StringHelper.replace(ref concatenateDeclaration, Keywords.Operator + " +", "op_Concatenate", false, false, true);
+					ConversionNotes.appendNote(extraCode, ConversionIssue.ConcatenationOperatorForVBAccess);
+					extraCode.Append(StringHelper.lineBreak + leadingWhitespace + "[System.Runtime.CompilerServices.SpecialName]");
+					extraCode.Append(StringHelper.lineBreak + concatenateDeclaration);
+					extraCode.Append(StringHelper.lineBreak + leadingWhitespace + "{");
+					extraCode.Append(StringHelper.lineBreak + leadingWhitespace + CodeFormatting.indent + "return " + left + " + " + right + ";");
+					extraCode.Append(StringHelper.lineBreak + leadingWhitespace + "}");
+				}
+			}
+		}
+	}
+
+	/// <summary>
+	/// Rewrites one VB declaration line into a C# header and records its modifiers, kind and return
+	/// type. The trailing comment is taken off first so keyword searches ignore it, and it is put
+	/// back at the end.
+	/// </summary>
+	internal void convert(string accessMemberModifier, ref string nextStatement, bool isInterfaceMember, bool isModule, bool isNestedType, bool isDeclareStatement, bool skipDefaultModifiers, bool isExtension, string className, bool isStructure, bool hasNoBody, StringBuilder extraCode, List<string> declareStatementsAndOptionalTypeInfo, int index)
+	{
+		string convertedArguments = "";
+		string keyword = "";
+		initialLeadingWhitespace = StringHelper.getLeadingWhitespace(nextStatement);
+		accessModifier = accessMemberModifier;
+		hasReturnTypeSuffix = false;
+		this.isInterfaceMember = isInterfaceMember;
+		this.hasNoBody = hasNoBody;
+		isConstructor = DeclarationParser.isConstructor(nextStatement);
+		wasConstructor = isConstructor;
+		isIterator = DeclarationHelper.removeIteratorModifier(ref nextStatement);
+		if (StringHelper.indexOfKeyword(nextStatement, "Async", 0) > -1)
+		{
+			isAsync = true;
+			StringHelper.replace(ref nextStatement, "Async", "async", false, false, true);
+		}
+		string trailingComment;
+		LineProcessor.splitTrailingComment(ref nextStatement, out trailingComment);
+		int mustOverrideLoc = StringHelper.indexOfKeyword(nextStatement, Keywords.MustOverride + " ", 0);
+		// Modifiers inside parentheses belong to parameters or attributes, so those are left
+		// alone.
+		if (mustOverrideLoc > -1 && !BracketHelper.isWithinBrackets(nextStatement, mustOverrideLoc, BracketType.Round))
+		{
+			StringHelper.replace(ref nextStatement, Keywords.MustOverride + " ", Keywords.Abstract + " ", false);
+			isAbstract = true;
+		}
+		int overridableLoc = StringHelper.indexOfKeyword(nextStatement, Keywords.Overridable + " ", 0);
+		if (overridableLoc > -1 && !BracketHelper.isWithinBrackets(nextStatement, overridableLoc, BracketType.Round))
+		{
+			StringHelper.replace(ref nextStatement, Keywords.Overridable + " ", Keywords.Virtual + " ", false);
+			isVirtual = true;
+		}
+		int overridesLoc = StringHelper.indexOfKeyword(nextStatement, Keywords.Overrides + " ", 0);
+		if (overridesLoc > -1 && !BracketHelper.isWithinBrackets(nextStatement, overridesLoc, BracketType.Round))
+		{
+			StringHelper.replace(ref nextStatement, Keywords.Overrides + " ", Keywords.Override + " ", false);
+			isOverride = true;
+		}
+		int notOverridableLoc = StringHelper.indexOfKeyword(nextStatement, Keywords.NotOverridable + " ", 0);
+		if (notOverridableLoc > -1 && !BracketHelper.isWithinBrackets(nextStatement, notOverridableLoc, BracketType.Round))
+		{
+			StringHelper.replace(ref nextStatement, Keywords.NotOverridable + " ", Keywords.Sealed + " ", false);
+			isSealed = true;
+		}
+		// Replaces Overloads with itself, so the text is unchanged.
+		StringHelper.replace(ref nextStatement, Keywords.Overloads + " ", Keywords.Overloads + " ", false);
+		bool isStaticConstructor = false;
+		bool noClassName;
+		if (accessMemberModifier.Length > 0)
+		{
+			StringHelper.replaceFirst(ref nextStatement, accessMemberModifier + " ", DeclarationConverter.convertAccessModifier(accessMemberModifier, false) + " ", false);
+		}
+		else if (!skipDefaultModifiers)
+		{
+			// A static constructor, including any constructor in a module, must not get an access
+			// modifier in C#.
+			isStaticConstructor = isConstructor && (isModule || DeclarationParser.isSharedConstructor(nextStatement));
+			if (!isInterfaceMember && !isStaticConstructor)
+			{
+				if (isStructure)
+				{
+					noClassName = className.Length == 0;
+					ModifierConverter.addStructureAccessModifier(ref nextStatement, noClassName);
+				}
+				else
+				{
+					ModifierConverter.addDefaultAccessModifier(ref nextStatement);
+				}
+			}
+		}
+		int sharedLoc = StringHelper.indexOfKeyword(nextStatement, Keywords.Shared + " ", 0);
+		if (sharedLoc > -1 && !BracketHelper.isWithinBrackets(nextStatement, sharedLoc, BracketType.Round))
+		{
+			StringHelper.replace(ref nextStatement, Keywords.Shared + " ", Keywords.Static + " ", false);
+			isShared = true;
+		}
+		else
+		{
+			isShared = false;
+		}
+		// Module and extension members are static in C#. Nested types are skipped because they are
+		// not implicitly shared.
+		if (isModule || isExtension)
+		{
+			if (!isShared && !isInterfaceMember && !isNestedType)
+			{
+				ModifierConverter.addStaticModifier(ref nextStatement, isStaticConstructor);
+				isShared = true;
+			}
+		}
+		DeclarationHelper.adjustModifiers(ref nextStatement);
+		// With no '(' this gives parameterStart 0. addMissingParentheses is expected to have added
+		// "()" first.
+		int parameterStart = nextStatement.IndexOf('(') + 1;
+		int parameterEnd = BracketHelper.closingBracketIndex(nextStatement, parameterStart - 1, BracketType.Round) - 1;
+		// Return-type attributes after the closing parenthesis are pulled out before the return
+		// type is parsed.
+		string afterParameters = nextStatement.Substring(parameterEnd + 2);
+		if (afterParameters.Trim().IndexOf('<') > -1)
+		{
+			DeclarationHelper.extractReturnTypeAttributes(ref afterParameters, out returnTypeAttributes);
+			nextStatement = nextStatement.Substring(0, parameterEnd + 2) + afterParameters;
+		}
+		int parameterLength;
+		MethodSignature baseMethod;
+		if (parameterEnd >= parameterStart)
+		{
+			parameterLength = 1 + parameterEnd - parameterStart;
+			parameters = nextStatement.Substring(parameterStart, parameterLength);
+			if (!isInterfaceMember && !isStructure && !hasNoBody && Options.matchBaseMethodSignatures)
+			{
+				baseMethod = SymbolTable.findBaseMethod(DeclarationParser.getMethodName(nextStatement), parameters);
+				// If the ByRef count differs from the base method, the base parameter list is used
+				// so the override signature matches.
+				if (baseMethod != null && StringHelper.countOf(parameters, Keywords.ByRef, false, false, false) != StringHelper.countOf(baseMethod.parameters, Keywords.ByRef, false, false, false))
+				{
+					parameters = baseMethod.parameters;
+					ConversionNotes.report(ConversionIssue.ChangedByRefParamToValueParam);
+				}
+			}
+			convertedArguments = DeclarationConverter.convertParameterList(parameters, out hasOptionalParameters, out hasParamArray, isDeclareStatement, false, false, declareStatementsAndOptionalTypeInfo, index);
+			if (isExtension)
+			{
+				convertedArguments = Keywords.This + " " + convertedArguments;
+			}
+			StringHelper.replaceAt(ref nextStatement, parameterStart, parameterLength, convertedArguments);
+			if (nextStatement.IndexOf('[') > -1)
+			{
+				// A ParamArray attribute left by parameter conversion becomes the C# params
+				// keyword.
+				StringHelper.replace(ref nextStatement, "[@ParamArray]", Keywords.Params, false, false, true);
+				StringHelper.replace(ref nextStatement, "[System.ParamArrayAttribute]", Keywords.Params, false, false, true);
+				StringHelper.replace(ref nextStatement, "[ParamArrayAttribute]", Keywords.Params, false, false, true);
+			}
+		}
+		else
+		{
+			parameters = "";
+		}
+		isFunction = false;
+		isProperty = false;
+		isOperator = false;
+		int functionLoc = StringHelper.indexOfKeyword(nextStatement, Keywords.Function + " ", 0);
+		int propertyLoc, readOnlyLoc, writeOnlyLoc, operatorLoc;
+		if (functionLoc > -1 && !BracketHelper.isWithinBrackets(nextStatement, functionLoc, BracketType.Round))
+		{
+			keyword = Keywords.Function;
+			isFunction = true;
+		}
+		else
+		{
+			propertyLoc = StringHelper.indexOfKeyword(nextStatement, Keywords.Property + " ", 0);
+			if (propertyLoc > -1 && !BracketHelper.isWithinBrackets(nextStatement, propertyLoc, BracketType.Round))
+			{
+				keyword = Keywords.Property;
+				isProperty = true;
+				readOnlyLoc = StringHelper.indexOfKeyword(nextStatement, Keywords.ReadOnly + " ", 0);
+				if (readOnlyLoc > -1 && !BracketHelper.isWithinBrackets(nextStatement, readOnlyLoc, BracketType.Round))
+				{
+					hasGetter = true;
+					hasSetter = false;
+					StringHelper.replace(ref nextStatement, Keywords.ReadOnly + " ", "", false);
+				}
+				else
+				{
+					writeOnlyLoc = StringHelper.indexOfKeyword(nextStatement, Keywords.WriteOnly + " ", 0);
+					if (writeOnlyLoc > -1 && !BracketHelper.isWithinBrackets(nextStatement, writeOnlyLoc, BracketType.Round))
+					{
+						hasSetter = true;
+						hasGetter = false;
+						StringHelper.replace(ref nextStatement, Keywords.WriteOnly + " ", "", false);
+					}
+					else
+					{
+						hasGetter = true;
+						hasSetter = true;
+					}
+				}
+			}
+			else
+			{
+				operatorLoc = StringHelper.indexOfKeyword(nextStatement, Keywords.Operator + " ", 0);
+				if (operatorLoc > -1 && !BracketHelper.isWithinBrackets(nextStatement, operatorLoc, BracketType.Round))
+				{
+					keyword = Keywords.Operator;
+					isOperator = true;
+					StringHelper.replace(ref nextStatement, Keywords.Operator + " Mod", Keywords.Operator + " %", false);
+					StringHelper.replace(ref nextStatement, Keywords.Operator + " =", Keywords.Operator + " ==", false);
+				}
+				else
+				{
+					StringHelper.replace(ref nextStatement, Keywords.Sub + " ", Keywords.Void + " ", false);
+					keyword = Keywords.Sub;
+				}
+			}
+		}
+		string methodName = DeclarationParser.getMethodName(nextStatement);
+		RenamedMember renamedMember;
+		if (methodName.Length > 0 && !isConstructor && SymbolTable.isRenamedMember(methodName, out renamedMember))
+		{
+			SymbolTable.registerRename(methodName, renamedMember);
+			string newName = NameGenerator.uniqueName(methodName);
+			StringHelper.replace(ref nextStatement, methodName, newName, false, false, true);
+			methodName = newName;
+		}
+		if (isFunction || isProperty || isOperator)
+		{
+			bool isTuple, hasTypeCharacter;
+			string vbReturnType = DeclarationParser.getReturnType(nextStatement, methodName, out hasTypeCharacter, out isTuple);
+			bool isSimpleType;
+			// A missing As clause means Object. A type character means a simple type with the
+			// character stripped from the name.
+			if (vbReturnType.Length == 0)
+			{
+				isSimpleType = true;
+				vbReturnType = Keywords.Object;
+			}
+			else if (hasTypeCharacter)
+			{
+				string nameWithoutTypeCharacter = methodName.Substring(0, methodName.Length - 1);
+				StringHelper.replaceFirst(ref nextStatement, methodName, nameWithoutTypeCharacter, false);
+				nameHasTypeCharacter = true;
+				isSimpleType = true;
+			}
+			else
+			{
+				isSimpleType = false;
+			}
+			if (isSimpleType)
+			{
+				convertedReturnType = DeclarationConverter.convertType(vbReturnType);
+				if (isOperator)
+				{
+					convertOperator(ref nextStatement, extraCode);
+				}
+				else
+				{
+					StringHelper.replaceFirst(ref nextStatement, keyword, convertedReturnType, false);
+				}
+			}
+			else
+			{
+				string originalReturnType = vbReturnType;
+				returnTypeArguments = GenericsHelper.getGenericClause(vbReturnType);
+				string typeArguments;
+				if (returnTypeArguments.Length > 0)
+				{
+					ModifierConverter.extractTypeArguments(ref vbReturnType, out typeArguments, true, -1, -1);
+					convertedTypeArguments = typeArguments;
+					TypeUsage.register(vbReturnType);
+				}
+				else
+				{
+					typeArguments = "";
+				}
+				returnArrayClause = "";
+				int arrayOpenLoc, arrayCloseLoc;
+				// Tuple return types are written with parentheses, so they must not be read as an
+				// array clause.
+				if (!isTuple)
+				{
+					arrayOpenLoc = vbReturnType.IndexOf('(');
+					if (arrayOpenLoc > -1)
+					{
+						arrayCloseLoc = BracketHelper.closingBracketIndexAfter(vbReturnType, arrayOpenLoc, BracketType.Round);
+						if (arrayCloseLoc > -1)
+						{
+							returnArrayClause = vbReturnType.Substring(arrayOpenLoc, 1 + arrayCloseLoc - arrayOpenLoc);
+						}
+					}
+				}
+				string typeSuffix = "";
+				if (!isTuple)
+				{
+					DeclarationHelper.extractTypeSuffix(ref vbReturnType, out typeSuffix, "");
+					if (typeSuffix.Length > 0)
+					{
+						hasReturnTypeSuffix = true;
+						returnTypeSuffix = typeSuffix;
+					}
+				}
+				if (isTuple)
+				{
+					bool tupleHasOptional, tupleHasParamArray;
+					// Tuple elements are converted like a parameter list and put back inside
+					// parentheses.
+					string tupleElements = BracketHelper.contentsWithin(vbReturnType, 0, vbReturnType.Length - 1);
+					string convertedTupleElements = DeclarationConverter.convertParameterList(tupleElements, out tupleHasOptional, out tupleHasParamArray, false, false, true, declareStatementsAndOptionalTypeInfo, index);
+					convertedReturnType = "(" + convertedTupleElements + ")";
+				}
+				else
+				{
+					convertedReturnType = DeclarationConverter.convertType(vbReturnType);
+				}
+				// The VB "As T" is removed and the keyword is replaced by the C# type, turning
+				// "Function F() As T" into "T F()".
+				StringHelper.replaceFirst(ref nextStatement, Keywords.As + " " + originalReturnType, "", false);
+				nextStatement = nextStatement.TrimEnd(' ');
+				if (isOperator)
+				{
+					convertOperator(ref nextStatement, extraCode);
+				}
+				else
+				{
+					StringHelper.replaceFirst(ref nextStatement, keyword, convertedReturnType + typeArguments + typeSuffix, false);
+				}
+			}
+			returnType = vbReturnType;
+			returnTypeInfo = new VariableType(convertedReturnType, convertedTypeArguments, returnTypeSuffix);
+			if (isProperty)
+			{
+				if (convertedArguments.Length > 0)
+				{
+					// A Default property with parameters becomes this[...]. Other properties with
+					// parameters are marked and later split into methods.
+					if (DeclarationParser.isDefaultProperty(nextStatement))
+					{
+						isIndexer = true;
+						nextStatement = nextStatement.Replace("(" + convertedArguments + ")", " " + Keywords.This + "[" + convertedArguments + "]");
+						int thisLoc = TextSearch.indexOf(nextStatement, " " + Keywords.This + "[");
+						string propertyName = IdentifierHelper.lastIdentifier(nextStatement.Substring(0, thisLoc));
+						StringHelper.replace(ref nextStatement, propertyName + " " + Keywords.This, Keywords.This, false);
+						StringHelper.replace(ref nextStatement, Keywords.Default + " ", "", false);
+					}
+					else
+					{
+						isParameterizedProperty = true;
+					}
+				}
+				else
+				{
+					// Only removes "()" from properties without parameters. Any other empty "()"
+					// on the line is removed as well.
+					nextStatement = nextStatement.Replace("()", "");
+				}
+				// Bodiless properties get auto-accessor braces. Parameterized ones are skipped
+				// because they become methods.
+				if (isInterfaceMember || isAbstract || this.hasNoBody)
+				{
+					if (!isParameterizedProperty)
+					{
+						if (hasGetter && hasSetter)
+						{
+							nextStatement = nextStatement + " {" + Keywords.Get + "; " + Keywords.Set + ";}";
+						}
+						else if (hasGetter)
+						{
+							nextStatement = nextStatement + " {" + Keywords.Get + ";}";
+						}
+						else if (hasSetter)
+						{
+							nextStatement = nextStatement + " {" + Keywords.Set + ";}";
+						}
+					}
+				}
+			}
+		}
+		if (trailingComment.Length > 0)
+		{
+			nextStatement = nextStatement + trailingComment;
+		}
+	}
+
+	/// <summary>
+	/// Strips access and inheritance modifiers so explicit interface members carry none. "Protected
+	/// Friend" goes before its parts so both words are removed.
+	/// </summary>
+	private void removeModifiers(ref string nextStatement)
+	{
+		StringHelper.replace(ref nextStatement, Keywords.Public + " ", "", false);
+		StringHelper.replace(ref nextStatement, Keywords.Private + " ", "", false);
+		StringHelper.replace(ref nextStatement, Keywords.Protected + " " + Keywords.Friend + " ", "", false);
+		StringHelper.replace(ref nextStatement, Keywords.Friend + " ", "", false);
+		StringHelper.replace(ref nextStatement, Keywords.Protected + " ", "", false);
+		StringHelper.replace(ref nextStatement, Keywords.Sealed + " ", "", false);
+		StringHelper.replace(ref nextStatement, Keywords.Virtual + " ", "", false);
+		StringHelper.replace(ref nextStatement, Keywords.New + " ", "", false);
+	}
+
+	/// <summary>
+	/// Emits forwarders for interface members whose name differs from this member, or when explicit
+	/// implementation is needed. A matching name with implicit implementation only makes the member
+	/// public.
+	/// </summary>
+	internal void writeInterfaceImplementations(ref string nextStatement, string[] implementedMembers, StringBuilder extraCode, int argumentCount, List<MethodParameter> parameterInfo)
+	{
+		if (isParameterizedProperty)
+		{
+			return;
+		}
+		bool useAccessorMethods = false;
+		bool useExplicitImplementation;
+		// Non-public members can only satisfy an interface through explicit implementation.
+		if (accessModifier.Length == 0 || accessModifier == "Public")
+		{
+			useExplicitImplementation = Options.alwaysExplicitImplementation;
+		}
+		else
+		{
+			useExplicitImplementation = true;
+		}
+		int i;
+		bool isQualified;
+		string memberName;
+		// An implicit indexer cannot implement a differently named default member, so the member
+		// switches to get_/set_ accessor methods behind explicit indexers.
+		if (isIndexer && !useExplicitImplementation)
+		{
+			for (i = 0; i < implementedMembers.Length; i++)
+			{
+				isQualified = implementedMembers[i].LastIndexOf('.') > -1;
+				if (isQualified)
+				{
+					memberName = IdentifierHelper.lastIdentifier(implementedMembers[i]);
+				}
+				else
+				{
+					memberName = implementedMembers[i];
+				}
+				if (memberName != name)
+				{
+					useAccessorMethods = true;
+					useExplicitImplementation = true;
+					break;
+				}
+			}
+		}
+		bool madePublic = false;
+		for (int j = 0; j < implementedMembers.Length; j++)
+		{
+			bool qualified = implementedMembers[j].LastIndexOf('.') > -1;
+			string implementedName;
+			if (qualified)
+			{
+				implementedName = IdentifierHelper.lastIdentifier(implementedMembers[j]);
+			}
+			else
+			{
+				implementedName = implementedMembers[j];
+			}
+			if (implementedName == name && !useExplicitImplementation)
+			{
+				if (!madePublic)
+				{
+					ModifierConverter.makePublic(ref nextStatement);
+					madePublic = true;
+				}
+			}
+			else
+			{
+				string implementation = nextStatement;
+				string interfaceName;
+				int dotLoc;
+				if (isIndexer)
+				{
+					dotLoc = implementedMembers[j].LastIndexOf('.');
+					if (dotLoc > -1)
+					{
+						interfaceName = implementedMembers[j].Substring(0, dotLoc);
+					}
+					else
+					{
+						interfaceName = "";
+					}
+					StringHelper.replaceWord(ref implementation, Keywords.This, interfaceName + "." + Keywords.This);
+				}
+				else
+				{
+					StringHelper.replaceWord(ref implementation, name, implementedMembers[j]);
+				}
+				removeModifiers(ref implementation);
+				if (isAbstract)
+				{
+					StringHelper.replace(ref implementation, Keywords.Abstract + " ", "", false);
+				}
+				int braceLoc;
+				// Bodiless declarations end in auto-accessor braces. These are dropped before the
+				// forwarding body is added.
+				if (hasNoBody || isAbstract)
+				{
+					if (TextSearch.endsWith(implementation.TrimEnd(), '}'))
+					{
+						braceLoc = implementation.LastIndexOf('{');
+						if (braceLoc > -1)
+						{
+							implementation = implementation.Substring(0, braceLoc).TrimEnd();
+						}
+					}
+				}
+				string leadingWhitespace = StringHelper.getLeadingWhitespace(nextStatement);
+				string body = StringHelper.lineBreak + implementation + StringHelper.lineBreak + leadingWhitespace + "{";
+				if (isProperty)
+				{
+					string getterExpression, setterStatement;
+					if (isIndexer)
+					{
+						string indexArgument;
+						// Only the first index parameter is forwarded, so multi-parameter indexers
+						// pass just one argument.
+						int asLoc = StringHelper.indexOfKeyword(parameters, Keywords.As, 0);
+						if (asLoc > -1)
+						{
+							indexArgument = IdentifierHelper.lastIdentifier(parameters.Substring(0, asLoc));
+						}
+						else
+						{
+							indexArgument = IdentifierHelper.lastIdentifier(parameters);
+						}
+						if (useAccessorMethods)
+						{
+							getterExpression = Keywords.This + ".get_" + name + "(" + indexArgument + ")";
+							setterStatement = Keywords.This + ".set_" + name + "(" + indexArgument + ", " + Keywords.Value + ")";
+						}
+						else
+						{
+							getterExpression = Keywords.This + "[" + indexArgument + "]";
+							setterStatement = Keywords.This + "[" + indexArgument + "] = " + Keywords.Value;
+						}
+					}
+					else
+					{
+						getterExpression = Keywords.This + "." + name;
+						setterStatement = Keywords.This + "." + name + " = " + Keywords.Value;
+					}
+					if (hasGetter)
+					{
+						body = body + StringHelper.lineBreak + leadingWhitespace + CodeFormatting.indent + Keywords.Get + StringHelper.lineBreak + leadingWhitespace + CodeFormatting.indent + "{" + StringHelper.lineBreak + leadingWhitespace + CodeFormatting.indent + CodeFormatting.indent + Keywords.Return + " " + getterExpression + ";" + StringHelper.lineBreak + leadingWhitespace + CodeFormatting.indent + "}";
+					}
+					if (hasSetter)
+					{
+						body = body + StringHelper.lineBreak + leadingWhitespace + CodeFormatting.indent + Keywords.Set + StringHelper.lineBreak + leadingWhitespace + CodeFormatting.indent + "{" + StringHelper.lineBreak + leadingWhitespace + CodeFormatting.indent + CodeFormatting.indent + setterStatement + ";" + StringHelper.lineBreak + leadingWhitespace + CodeFormatting.indent + "}";
+					}
+				}
+				else
+				{
+					if (isFunction)
+					{
+						body = body + StringHelper.lineBreak + leadingWhitespace + CodeFormatting.indent + Keywords.Return + " " + Keywords.This + "." + name + "(";
+					}
+					else
+					{
+						body = body + StringHelper.lineBreak + leadingWhitespace + CodeFormatting.indent + Keywords.This + "." + name + "(";
+					}
+					// argumentCount may be less than parameterInfo.Count, so shorter overloads
+					// forward only their kept parameters.
+					for (int k = 0; k < argumentCount; k++)
+					{
+						if (parameterInfo[k].isByRef)
+						{
+							body = body + Keywords.Ref + " ";
+						}
+						else if (parameterInfo[k].isOut)
+						{
+							body = body + Keywords.Out + " ";
+						}
+						body += parameterInfo[k].name;
+						if (k < argumentCount - 1)
+						{
+							body += ", ";
+						}
+					}
+					body += ");";
+				}
+				LineProcessor.finishStatement(ref body);
+				body = body + StringHelper.lineBreak + leadingWhitespace + "}";
+				extraCode.Append(body);
+			}
+		}
+		// The indexer header becomes get_name(...) and the member is treated as a parameterized
+		// property, so insertSetterMethod later adds the set_ half.
+		if (useAccessorMethods)
+		{
+			if (hasGetter)
+			{
+				StringHelper.replaceWord(ref nextStatement, Keywords.This, "get_" + name);
+				int closeLoc = nextStatement.LastIndexOf(']');
+				int openLoc = BracketHelper.openingBracketIndex(nextStatement, closeLoc, BracketType.Square);
+				StringHelper.replaceAt(ref nextStatement, closeLoc, 1, ")");
+				StringHelper.replaceAt(ref nextStatement, openLoc, 1, "(");
+			}
+			isIndexer = false;
+			isParameterizedProperty = true;
+			extraOverloadAdditions.Clear();
+		}
+	}
+
+	internal void writeOptionalParameterOverloads(string declaration, string originalStatement, StringBuilder extraCode, string leadingWhitespace, bool hasImplementsClause, string[] implementedMembers, string attributes)
+	{
+		MethodSignature signature = SymbolTable.findMethod(name, parameters);
+		if (signature == null)
+		{
+			return;
+		}
+		ConversionNotes.report(ConversionIssue.OverloadedMethodsCreated);
+		int openLoc;
+		string parameterText;
+		if (signature.isIndexer)
+		{
+			openLoc = declaration.IndexOf('[');
+			parameterText = BracketHelper.contentsWithin(declaration, openLoc, BracketType.Square);
+		}
+		else
+		{
+			openLoc = declaration.IndexOf('(');
+			parameterText = BracketHelper.contentsWithin(declaration, openLoc, BracketType.Round);
+		}
+		string[] convertedParameters = StringHelper.split(parameterText, ',', false);
+		string declarationStart = declaration.Substring(0, openLoc);
+		// One overload per omitted trailing optional parameter. With 4 parameters of which 2 are
+		// required, optionalCount is 2, giving overloads that keep 3 and then 2 parameters.
+		for (int optionalCount = signature.parameterCount - signature.requiredParameterCount, omitted = 1; omitted <= optionalCount; omitted++)
+		{
+			// Temporary names restart for each overload because every overload is a separate body,
+			// so the same names can be reused without clashing.
+			CodeFormatting.resetTemporaryNames();
+			if (attributes.Length > 0)
+			{
+				extraCode.Append(attributes);
+			}
+			string overloadParameters = "";
+			string arguments = "";
+			string temporaryDeclarations = "";
+			// keptCount is taken from the converted parameter text, not from
+			// signature.parameterCount, so both must split into the same number of entries for
+			// parameterInfo[k] to line up.
+			int keptCount = convertedParameters.Length - omitted;
+			int j;
+			for (j = 0; j < keptCount; j++)
+			{
+				if (j == 0)
+				{
+					overloadParameters += convertedParameters[j].Trim();
+					if (signature.parameterInfo[j].isByRef)
+					{
+						arguments = arguments + Keywords.Ref + " " + signature.parameterInfo[j].name;
+					}
+					else
+					{
+						arguments += signature.parameterInfo[j].name;
+					}
+				}
+				else
+				{
+					overloadParameters = overloadParameters + ", " + convertedParameters[j].Trim();
+					if (signature.parameterInfo[j].isByRef)
+					{
+						arguments = arguments + ", " + Keywords.Ref + " " + signature.parameterInfo[j].name;
+					}
+					else
+					{
+						arguments = arguments + ", " + signature.parameterInfo[j].name;
+					}
+				}
+			}
+			int k;
+			VariableType parameterType;
+			bool canBeNull;
+			string temporaryName;
+			for (k = keptCount; k < convertedParameters.Length; k++)
+			{
+				MethodParameter parameter = signature.parameterInfo[k];
+				// A Nothing default on a type that cannot hold null is swapped for that type's
+				// default value, so the forwarding call passes something the C# type accepts.
+				// Suffix-typed parameters keep null.
+				if (parameter.defaultValue == Keywords.Null && parameter.typeSuffix.Length == 0)
+				{
+					parameterType = parameter.getVariableType();
+					canBeNull = parameterType != null && parameterType.isNullable;
+					if (!canBeNull)
+					{
+						parameter.defaultValue = DefaultValues.forType(parameter.type, parameter.typeArguments, false);
+					}
+				}
+				// A ByRef parameter cannot take a literal, so a temporary local holding the
+				// default is declared and passed by ref instead. Interface and abstract overloads
+				// have no body, so they get no declaration, only the name in the argument list.
+				if (parameter.isByRef)
+				{
+					temporaryName = CodeFormatting.nextTemporaryName;
+					if (!isInterfaceMember && !isAbstract)
+					{
+						temporaryDeclarations = temporaryDeclarations + StringHelper.lineBreak + leadingWhitespace + CodeFormatting.indent + parameter.type + parameter.typeArguments + " " + temporaryName + parameter.typeSuffix + " = " + parameter.defaultValue + ";";
+						ExpressionConverter.convert(ref temporaryDeclarations, ConversionContext.Statement);
+						LineProcessor.finishStatement(ref temporaryDeclarations);
+					}
+					// k starts at keptCount, so k == 0 only when every parameter is omitted. In
+					// that case there is no leading comma.
+					if (k == 0)
+					{
+						arguments = arguments + Keywords.Ref + " " + temporaryName;
+					}
+					else
+					{
+						arguments = arguments + ", " + Keywords.Ref + " " + temporaryName;
+					}
+				}
+				else if (k == 0)
+				{
+					arguments += parameter.defaultValue;
+				}
+				else
+				{
+					arguments = arguments + ", " + parameter.defaultValue;
+				}
+			}
+			string overloadDeclaration, callStatement, valueName, setterDeclaration, setterCall;
+			// A write-only parameterized property gets no getter-style overload here. Only the
+			// Set_ overload below is written for it.
+			if (!isParameterizedProperty || hasGetter)
+			{
+				if (signature.isIndexer)
+				{
+					overloadDeclaration = declarationStart + "[" + overloadParameters + "]";
+				}
+				else
+				{
+					overloadDeclaration = declarationStart + "(" + overloadParameters + ")";
+				}
+				ExpressionConverter.convert(ref overloadDeclaration, ConversionContext.Statement);
+				if (hasImplementsClause)
+				{
+					// A throwaway declaration carrying just the flags
+					// writeInterfaceImplementations reads emits forwarders for this shorter
+					// signature. Only the first keptCount entries of parameterInfo are forwarded.
+					new MethodDeclaration() { isParameterizedProperty = isParameterizedProperty, isIndexer = isIndexer, name = name, parameters = overloadParameters, hasGetter = hasGetter, hasSetter = hasSetter, isFunction = isFunction, isAbstract = isAbstract, isVirtual = isVirtual }.writeInterfaceImplementations(ref overloadDeclaration, implementedMembers, extraCode, keptCount, signature.parameterInfo);
+				}
+				LineProcessor.finishStatement(ref overloadDeclaration);
+				if (isInterfaceMember || isAbstract)
+				{
+					extraCode.Append(StringHelper.lineBreak + overloadDeclaration + ";");
+				}
+				else
+				{
+					if (isConstructor)
+					{
+						// A constructor overload chains to the full constructor through this(...),
+						// so its body stays empty and the temporaries are never written for it.
+						overloadDeclaration = overloadDeclaration + ": " + Keywords.This + "(" + arguments + ")";
+					}
+					extraCode.Append(StringHelper.lineBreak + overloadDeclaration);
+					extraCode.Append(StringHelper.lineBreak + leadingWhitespace + "{");
+				}
+				if (!isInterfaceMember && !isAbstract)
+				{
+					if (!isConstructor)
+					{
+						if (temporaryDeclarations.Length > 0)
+						{
+							LineProcessor.finishStatement(ref temporaryDeclarations);
+							extraCode.Append(temporaryDeclarations);
+						}
+						if (signature.isIndexer)
+						{
+							extraCode.Append(StringHelper.lineBreak + leadingWhitespace + CodeFormatting.indent + "get");
+							extraCode.Append(StringHelper.lineBreak + leadingWhitespace + CodeFormatting.indent + "{");
+						}
+						// A void declaration is called as a statement. An indexer returns
+						// this[...] inside a get block. Anything else returns the call result.
+						if (TextSearch.indexOf(declaration, " " + Keywords.Void + " ", 0) > -1)
+						{
+							callStatement = name + "(" + arguments + ");";
+						}
+						else if (signature.isIndexer)
+						{
+							callStatement = Keywords.Return + " this[" + arguments + "];";
+						}
+						else
+						{
+							callStatement = Keywords.Return + " " + name + "(" + arguments + ");";
+						}
+						ExpressionConverter.convert(ref callStatement, ConversionContext.Statement);
+						if (signature.isIndexer)
+						{
+							extraCode.Append(StringHelper.lineBreak + leadingWhitespace + CodeFormatting.indent + CodeFormatting.indent + callStatement);
+						}
+						else
+						{
+							extraCode.Append(StringHelper.lineBreak + leadingWhitespace + CodeFormatting.indent + callStatement);
+						}
+						if (signature.isIndexer)
+						{
+							extraCode.Append(StringHelper.lineBreak + leadingWhitespace + CodeFormatting.indent + "}");
+						}
+					}
+					extraCode.Append(StringHelper.lineBreak + leadingWhitespace + "}" + StringHelper.lineBreak);
+				}
+			}
+			if (isParameterizedProperty && hasSetter)
+			{
+				if (setterParameterName.Length > 0)
+				{
+					valueName = setterParameterName;
+				}
+				else
+				{
+					valueName = Keywords.Value;
+				}
+				// The setter overload is built from the getter-shaped start. The return type
+				// becomes void, the name becomes Set_name, and the value is appended as the last
+				// argument.
+				setterDeclaration = declarationStart + "(" + overloadParameters + (overloadParameters.Length == 0 ? "" : ", ") + convertedReturnType + " " + valueName + ")";
+				// This replaces every occurrence of the return type text, so a parameter of the
+				// same type written in declarationStart would also become void.
+				StringHelper.replace(ref setterDeclaration, convertedReturnType, Keywords.Void, false);
+				StringHelper.replace(ref setterDeclaration, name, Keywords.Set + "_" + name, false);
+				arguments = arguments + ", " + valueName;
+				if (hasImplementsClause)
+				{
+					new MethodDeclaration() { isParameterizedProperty = isParameterizedProperty, isIndexer = isIndexer, name = name, parameters = overloadParameters, hasGetter = hasGetter, hasSetter = hasSetter, isFunction = isFunction, isAbstract = isAbstract, isVirtual = isVirtual }.writeInterfaceImplementations(ref setterDeclaration, implementedMembers, extraCode, keptCount, signature.parameterInfo);
+				}
+				LineProcessor.finishStatement(ref setterDeclaration);
+				if (isInterfaceMember || isAbstract)
+				{
+					extraCode.Append(StringHelper.lineBreak + setterDeclaration + ";");
+				}
+				else
+				{
+					extraCode.Append(StringHelper.lineBreak + setterDeclaration);
+					extraCode.Append(StringHelper.lineBreak + leadingWhitespace + "{");
+				}
+				if (!isInterfaceMember && !isAbstract)
+				{
+					if (temporaryDeclarations.Length > 0)
+					{
+						LineProcessor.finishStatement(ref temporaryDeclarations);
+						extraCode.Append(temporaryDeclarations);
+					}
+					setterCall = Keywords.Set + "_" + name + "(" + arguments + ");";
+					extraCode.Append(StringHelper.lineBreak + leadingWhitespace + CodeFormatting.indent + setterCall);
+					extraCode.Append(StringHelper.lineBreak + leadingWhitespace + "}" + StringHelper.lineBreak);
+				}
+			}
+		}
+	}
+
+	internal VariableType getVariableType()
+	{
+		return returnTypeInfo;
+	}
+}

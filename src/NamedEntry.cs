@@ -1,0 +1,12 @@
+internal class NamedEntry
+{
+    public string Name, Value;
+    /// <summary>
+    /// Value is read from the source once, when constructed, and is not kept in sync.
+    /// </summary>
+    public NamedEntry(string name, _g779 source)
+    {
+        Name = name;
+        Value = source._g788;
+    }
+}

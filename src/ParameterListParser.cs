@@ -1,0 +1,509 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Windows.Forms;
+#region Using Directives
+#endregion
+
+internal static class ParameterListParser
+{
+    #region Methods
+    /// <summary>
+    /// "parameterStatements" is all the statements inside the signature statement's parentheses.
+    /// Each of the statements in "parameterStatements" can indicate the type of the param
+    /// and also if it's an array, and separate the type and name by whitespace.
+    /// </summary>
+    private static List<_g1529> ParseParameters(string[] parameterStatements, out int requiredCount, out bool hasParamArray)
+    {
+        // Outputs start cleared so an empty statement array returns an empty list with zero
+        // required and no ParamArray.
+        requiredCount = 0;
+        hasParamArray = false;
+        List<_g1529> parameters = new List<_g1529>();
+        
+        for (int index = 0; index < parameterStatements.Length; index++)
+        {
+            string attributes = "";
+            // Leading attribute blocks are split off first, because ParseParameter reads them
+            // separately and would otherwise see them as the first word.
+            if (_g1323.ElvaLin_g1325(parameterStatements[index].TrimStart(), '<'))
+            {
+                _g1193._g1269(ref parameterStatements[index], out attributes);
+            }
+
+            string modifier, name, convertedType, typeDetail, arraySuffix;
+            bool isOptional, isParamArray, typeFromSuffix;
+            string originalType;
+            ParseParameter(parameterStatements[index], false, out modifier, out name, out convertedType, out arraySuffix, out isOptional, out isParamArray, out typeDetail, out typeFromSuffix, attributes, out originalType);
+            _g472 typeInfo = new _g472(convertedType, typeDetail);
+            if (isParamArray)
+            {
+                hasParamArray = true;
+            }
+            bool isByRef = false;
+            bool isOut = false;
+            if (modifier == ElvaLin_g2160._g2308)
+            {
+                isByRef = true;
+            }
+            else if (modifier == ElvaLin_g2160._g2292)
+            {
+                isOut = true;
+            }
+            string defaultValue = "";
+            if (isOptional)
+            {
+                // This works on the untrimmed statement: ParseParameter receives its own copy, so
+                // the default value text after the first '=' is still here.
+                int equalsIndex = parameterStatements[index].IndexOf('=');
+                // If an optional statement had no '=', IndexOf gives -1 and the whole statement
+                // becomes the default value.
+                defaultValue = parameterStatements[index].Substring(equalsIndex + 1).Trim();
+            }
+
+            _g1529 parameter = new _g1529(name, isByRef, isOut, defaultValue, convertedType, arraySuffix, typeDetail, typeInfo, isParamArray);
+            if (isOptional)
+            {
+                // Array parameters keep their raw default text; only scalar defaults are converted
+                // to match the parameter's type.
+                if (arraySuffix.Length == 0)
+                {
+                    _g1122 parameterType = parameter._g1541();
+                    if (parameterType != null)
+                    {
+                        parameterType._g1149(ref defaultValue, "", false);
+                    }
+                    _g1678.ElvaLin_g1700(ref defaultValue, _g1961._g1981 == "NewLine");
+                    // The converted default replaces the raw text already passed to the
+                    // constructor.
+                    parameter._g1533 = defaultValue;
+                }
+            }
+            else if (!isParamArray)
+            {
+                requiredCount++;
+            }
+
+            parameters.Add(parameter);
+        }
+
+        // The list has one entry per statement, in order, including ParamArray and optional ones;
+        // only requireds are counted in requiredCount.
+        return parameters;
+    }
+
+    /// <summary>
+    /// This is used for checking if any calls to overloaded
+    /// functions need to be changed to a different function name.
+    /// If any calls need to be changed, it marks them.
+    /// </summary>
+    internal static void MarkOverloadedCalls(ElvaLin_g2395 signature, Dictionary<string, List<ElvaLin_g2395>> signaturesByName)
+    {
+        // The lookup key comes from shared state, not from the signature, so every call compares
+        // against the same candidate list.
+        string key = _g719._g769;
+        // Signatures without parameters are never compared, so they can never be marked.
+        if (signature._g799 != null && signature._g799.Count > 0 && signaturesByName.ContainsKey(key))
+        {
+            foreach (ElvaLin_g2395 candidate in signaturesByName[key])
+            {
+                if (candidate._g799 != null && candidate._g799.Count > 0)
+                {
+                    // The parameter count ranges must overlap, e.g. one signature taking 1 to 3
+                    // and another taking 2 to 4 can be confused at a call site with 2 or 3
+                    // arguments.
+                    bool countsOverlap = candidate._g582 >= signature.ElvaLin_g2400 && !(candidate.ElvaLin_g2400 > signature._g582);
+                    if (countsOverlap && candidate._g267 == signature._g267)
+                    {
+                        // Only positions both signatures have are compared; the loop stops at the
+                        // shorter list.
+                        for (int index = 0; index < signature._g799.Count; index++)
+                        {
+                            // Stops at the candidate's last parameter so indexing it never goes
+                            // out of range.
+                            if (index == candidate._g799.Count)
+                            {
+                                break;
+                            }
+                            // A difference in the first two per-parameter flags marks both but
+                            // keeps comparing later positions.
+                            if (candidate._g799[index].ElvaLin_g1530 != signature._g799[index].ElvaLin_g1530)
+                            {
+                                candidate.ElvaLin_g800 = true;
+                                signature.ElvaLin_g800 = true;
+                            }
+                            if (candidate._g799[index]._g1531 != signature._g799[index]._g1531)
+                            {
+                                candidate.ElvaLin_g800 = true;
+                                signature.ElvaLin_g800 = true;
+                            }
+                            _g1122 signatureType = signature._g799[index]._g1541();
+                            // A parameter whose type cannot be resolved ends the whole method,
+                            // leaving any later candidates unchecked.
+                            if (signatureType == null)
+                            {
+                                return;
+                            }
+                            _g1122 candidateType = candidate._g799[index]._g1541();
+                            if (candidateType == null)
+                            {
+                                return;
+                            }
+                            // On the first type difference both are marked and each position
+                            // records the other's type; the remaining positions are not compared.
+                            if (signatureType.ElvaLin_g1125 != candidateType.ElvaLin_g1125)
+                            {
+                                candidate.ElvaLin_g800 = true;
+                                signature.ElvaLin_g800 = true;
+                                candidate._g799[index]._g1539.Add(signatureType.ElvaLin_g1125);
+                                signature._g799[index]._g1539.Add(candidateType.ElvaLin_g1125);
+                                break;
+                            }
+                            if (candidateType._g1126 != signatureType._g1126)
+                            {
+                                candidate.ElvaLin_g800 = true;
+                                signature.ElvaLin_g800 = true;
+                                break;
+                            }
+                            if (candidateType._g1132 != signatureType._g1132)
+                            {
+                                candidate.ElvaLin_g800 = true;
+                                signature.ElvaLin_g800 = true;
+                                break;
+                            }
+                            if (candidateType._g1133 != signatureType._g1133)
+                            {
+                                candidate.ElvaLin_g800 = true;
+                                signature.ElvaLin_g800 = true;
+                                break;
+                            }
+                            if (candidateType._g1128 != signatureType._g1128)
+                            {
+                                candidate.ElvaLin_g800 = true;
+                                signature.ElvaLin_g800 = true;
+                                break;
+                            }
+                            if (candidateType._g1129 != signatureType._g1129)
+                            {
+                                candidate.ElvaLin_g800 = true;
+                                signature.ElvaLin_g800 = true;
+                                break;
+                            }
+                            if (candidateType.ElvaLin_g1130 != signatureType.ElvaLin_g1130)
+                            {
+                                candidate.ElvaLin_g800 = true;
+                                signature.ElvaLin_g800 = true;
+                                break;
+                            }
+                            if (candidateType._g1127 != signatureType._g1127)
+                            {
+                                candidate.ElvaLin_g800 = true;
+                                signature.ElvaLin_g800 = true;
+                                break;
+                            }
+                            if (candidateType._g1131 != signatureType._g1131)
+                            {
+                                candidate.ElvaLin_g800 = true;
+                                signature.ElvaLin_g800 = true;
+                                break;
+                            }
+                            if (candidateType.ElvaLin_g1140 != signatureType.ElvaLin_g1140)
+                            {
+                                candidate.ElvaLin_g800 = true;
+                                signature.ElvaLin_g800 = true;
+                                break;
+                            }
+                            if (candidateType._g1141 != signatureType._g1141)
+                            {
+                                candidate.ElvaLin_g800 = true;
+                                signature.ElvaLin_g800 = true;
+                                break;
+                            }
+                            if (candidateType._g1142 != signatureType._g1142)
+                            {
+                                candidate.ElvaLin_g800 = true;
+                                signature.ElvaLin_g800 = true;
+                                break;
+                            }
+                        }
+                    }
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// This is used when source code declaration is not available.
+    /// </summary>
+    internal static List<_g1529> GetParametersFromMetadata(ParameterInfo[] parameterInfos, Type[] genericArguments, Type[] methodGenericArguments, out int requiredCount, out List<bool> typeFlags, out List<string> flaggedTypeNames, out bool anyTypeFlagged, out bool hasParamArray)
+    {
+        // requiredCount counts every non-optional parameter, then a ParamArray one is taken back
+        // off.
+        requiredCount = 0;
+        // Null or empty metadata returns null with null lists, not empty ones, so callers must
+        // test for null.
+        if (parameterInfos == null || parameterInfos.Length == 0)
+        {
+            typeFlags = null;
+            flaggedTypeNames = null;
+            anyTypeFlagged = false;
+            hasParamArray = false;
+            return null;
+        }
+        typeFlags = new List<bool>();
+        flaggedTypeNames = new List<string>();
+        anyTypeFlagged = false;
+        hasParamArray = false;
+
+        List<_g1529> parameters = new List<_g1529>();
+
+        foreach (ParameterInfo parameterInfo in parameterInfos)
+        {
+            // Parameters declared optional in metadata never add to requiredCount.
+            if (!parameterInfo.IsOptional)
+            {
+                requiredCount++;
+            }
+            string typeName, typeDetail, arraySuffix;
+            ElvaLin_g295._g317(parameterInfo.ParameterType, out typeName, out typeDetail, out arraySuffix);
+            int typeInfo0, typeInfo1, typeInfo2, typeInfo3;
+            _g478._g483(parameterInfo, typeName, typeDetail, arraySuffix, methodGenericArguments, genericArguments, out typeInfo0, out typeInfo1, out typeInfo2, out typeInfo3);
+            _g472 typeInfo = new _g472(typeInfo0, typeInfo1, typeInfo2, typeInfo3);
+            bool isOut, isByRef;
+            ElvaLin_g295._g342(parameterInfo, out isByRef, out isOut);
+            string defaultValue;
+            if (parameterInfo.IsOptional)
+            {
+                defaultValue = ElvaLin_g295._g321(parameterInfo);
+            }
+            else
+            {
+                defaultValue = "";
+            }
+            bool isParamArray = false;
+            foreach (Attribute attribute in parameterInfo.GetCustomAttributes(true))
+            {
+                if (attribute is ParamArrayAttribute)
+                {
+                    isParamArray = true;
+                    hasParamArray = true;
+                    // Undoes the increment above, since a ParamArray parameter is not marked
+                    // optional in metadata yet needs no argument.
+                    requiredCount--;
+                    break;
+                }
+            }
+            string convertedType = _g1999.ElvaLin_g2005(typeName);
+
+            _g1529 parameter = new _g1529(parameterInfo.Name, isByRef, isOut, defaultValue, convertedType, arraySuffix, typeDetail, typeInfo, isParamArray);
+
+            bool isFlagged = parameter._g1543;
+            string flaggedTypeName;
+            if (isFlagged)
+            {
+                // Flagged names use the metadata type name plus array suffix, not the converted
+                // type.
+                flaggedTypeName = typeName + arraySuffix;
+                anyTypeFlagged = true;
+            }
+            else
+            {
+                flaggedTypeName = "";
+            }
+
+            // typeFlags and flaggedTypeNames stay index-aligned with parameters; unflagged entries
+            // hold false and an empty string.
+            typeFlags.Add(isFlagged);
+            flaggedTypeNames.Add(flaggedTypeName);
+
+            parameters.Add(parameter);
+        }
+
+        return parameters;
+    }
+
+    /// <summary>
+    /// Get any list of "arguments" or "parameters" of a signature or function call, in parentheses.
+    /// If "isLambda" is true, then this is for lambda parameter lists.
+    /// </summary>
+    internal static void GetParameterList(string statement, bool isLambda, out bool needsParentheses, out string parameterText, out int parameterCount, out int requiredCount, out List<_g1529> parameters, out bool hasParamArray)
+    {
+        // Every output is reset first so each early return leaves a consistent empty result.
+        needsParentheses = false;
+        parameterText = "";
+        parameterCount = 0;
+        requiredCount = 0;
+        parameters = null;
+        hasParamArray = false;
+
+        int openIndex = statement.IndexOf('(');
+        if (openIndex == -1)
+        {
+            return;
+        }
+        int closeIndex;
+        // For a generic "(Of ...)" declaration the first parentheses hold type parameters, so the
+        // parameter list is the next parenthesised group.
+        if (_g1332._g1344(statement.Substring(openIndex), "(Of "))
+        {
+            closeIndex = _g144._g149(statement, openIndex, _g143.Round);
+            // No matching close, or nothing after it, means there is no parameter list.
+            if (closeIndex == -1 || closeIndex == statement.Length - 1)
+            {
+                return;
+            }
+            openIndex = statement.IndexOf('(', closeIndex + 1);
+        }
+        string inside = _g144.ElvaLin_g145(statement, openIndex, _g143.Round);
+
+        parameterText = inside;
+        // Empty parentheses leave parameters null and counts zero.
+        if (inside.Length > 0 && _g1332._g1354(inside, ","))
+        {
+            // The split ignores commas nested in brackets or strings, so each part is one whole
+            // parameter.
+            string[] parts = _g1332.ElvaLin_g1370(inside, ',', false);
+            parameterCount = parts.Length;
+
+            if (isLambda && !_g1749._g1766(statement))
+            {
+                needsParentheses = true;
+            }
+
+            parameters = ParseParameters(parts, out requiredCount, out hasParamArray);
+		}
+	}
+
+    /// <summary>
+    /// This gets the type of the parameter and the name of its variable.
+    /// If "isLambda" is true, "statement" may not have a type in it.
+    /// </summary>
+    internal static void ParseParameter(string statement, bool isLambda, out string modifier, out string name, out string convertedType, out string arraySuffix, out bool isOptional, out bool isParamArray, out string typeDetail, out bool typeFromSuffix, string attributes, out string originalType)
+    {
+        typeFromSuffix = false;
+        convertedType = "";
+        // Trimming first lets the keyword and word positions below be found from the start of the
+        // text.
+        statement = statement.Trim();
+        _g1598.ElvaLin_g1625(ref statement, out typeDetail, true, -1, -1);
+
+        string firstWord;
+        int equalsIndex;
+        if (_g1332.ElvaLin_g1375(statement, ElvaLin_g2160._g2289 + " ", 0, false, false, false) > -1)
+        {
+            isOptional = true;
+            // The default value is cut off here so the type word is not confused with the '='
+            // text.
+            _g1332._g1363(ref statement, ElvaLin_g2160._g2289 + " ", "", false);
+            equalsIndex = statement.IndexOf('=');
+            if (equalsIndex > 0)
+            {
+                statement = statement.Substring(0, equalsIndex).Trim();
+            }
+        }
+        else
+        {
+            isOptional = false;
+        }
+        if (_g1332.ElvaLin_g1375(statement, ElvaLin_g2160._g2297, 0) > -1)
+        {
+            isParamArray = true;
+            _g1332._g1363(ref statement, ElvaLin_g2160._g2297 + " ", "", false);
+        }
+        else
+        {
+            isParamArray = false;
+        }
+
+        // Outside lambdas a missing passing keyword is added at the front, so the name is always
+        // the second word.
+        if (!isLambda && !_g1332._g1344(statement, ElvaLin_g2160._g2188) && !_g1332._g1344(statement, ElvaLin_g2160.ElvaLin_g2190))
+        {
+            statement = ElvaLin_g2160.ElvaLin_g2190 + " " + statement;
+        }
+
+        // Array brackets are taken off the name before splitting, leaving the words in a fixed
+        // shape.
+        _g1193._g1254(ref statement, out arraySuffix, "");
+        string[] words = _g1332.ElvaLin_g1370(statement, ' ', false);
+        firstWord = words[0];
+        // Attributes take priority: an attribute-marked parameter becomes out even if declared
+        // with the by-reference keyword.
+        if (_g1749._g1787(attributes))
+        {
+            modifier = "out";
+        }
+        else if (_g1332._g1343(firstWord, ElvaLin_g2160._g2188))
+        {
+            modifier = "ref";
+        }
+        else
+        {
+            modifier = "";
+        }
+
+        // Four words are keyword, name, "As", type.
+        if (words.Length == 4)
+        {
+            name = words[1].Trim();
+            originalType = words[3].Trim();
+            convertedType = _g1999.ElvaLin_g2005(originalType);
+            return;
+        }
+        // A lambda with three words has no keyword: name, "As", type.
+        if (words.Length == 3)
+        {
+            if (isLambda)
+            {
+                name = words[0].Trim();
+                originalType = words[2].Trim();
+                convertedType = _g1999.ElvaLin_g2005(originalType);
+                return;
+            }
+        }
+        // A lambda with a single word keeps it as the type, with an empty name.
+        if (words.Length == 1)
+        {
+            if (isLambda)
+            {
+                name = "";
+                originalType = words[0].Trim();
+                convertedType = _g1999.ElvaLin_g2005(originalType);
+                return;
+            }
+        }
+
+        // With no "As" clause the type comes from a type-character suffix on the name, or else the
+        // target language's default type.
+        name = words[1].Trim();
+        string suffixType;
+        // A suffixed name yields its suffix type; the name stays as written here.
+        if (_g1749._g1804(name, out suffixType))
+        {
+            convertedType = _g1999.ElvaLin_g2005(suffixType);
+            originalType = suffixType;
+            typeFromSuffix = true;
+        }
+        else if (App.ElvaLin_g35 == ElvaLin_g0.CSharpCode)
+        {
+            convertedType = ElvaLin_g2160._g2286;
+            originalType = _g1332._g1351(ElvaLin_g2160._g2286);
+        }
+        else if (App.ElvaLin_g35 == ElvaLin_g0.CPlusCode)
+        {
+            convertedType = _g1332._g1351(ElvaLin_g2160._g2286);
+            originalType = convertedType;
+        }
+        else if (App.ElvaLin_g35 == ElvaLin_g0.JavaCode)
+        {
+            convertedType = _g1332._g1351(ElvaLin_g2160._g2286);
+            originalType = convertedType;
+        }
+        else
+        {
+            convertedType = "";
+            originalType = "";
+        }
+    }
+    #endregion
+}

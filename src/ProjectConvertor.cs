@@ -1,0 +1,1392 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Text;
+
+internal static class ProjectConvertor {
+
+    internal static string RootNamespace = "";
+    private static string CurrentFileName = "";
+    internal static ProjectType ProjectTypeValue = ProjectType.NoBase;
+    internal static string StartupObject = "";
+    internal static bool MicrosoftVBAssemblyReferenced = false, MyApplicationIsStartupObject = false, MicrosoftCSharpReferenceNeeded = false;
+    private static string MyType = "";
+    private static List<string> ProjectItemsAlreadyProcessedFullPath = new List<string>();
+    private static List<string> NamespaceImports = new List<string>();
+    private static List<string> UserNamespaces = new List<string>();
+    private static Dictionary<string, FileInfo> UserTypesDefinedInFile = new Dictionary<string, FileInfo>();
+    private static List<XamlClassInfo> XamlClasses = new List<XamlClassInfo>();
+
+    private class FileInfo {
+        internal string UserTypesRootNamespace;
+        internal bool RootNamespaceSet;
+        internal List<string> UserNamespaces = new List<string>();
+    }
+
+    private class XamlClassInfo {
+        internal string ClassName;
+        internal string Modifier;
+        internal string BaseType;
+        internal XamlClassInfo(string className, string modifier, string baseType) {
+            ClassName = className;
+            Modifier = modifier;
+            BaseType = baseType;
+        }
+    }
+
+    private static BackgroundWorker theBackgroundWorker = new BackgroundWorker();
+    private class CoversionArgs {
+        public bool WebProjConversion;
+        public List<string> ProjectItems;
+        public string OutPutPath;
+        public List<string> OutputRelativePaths;
+        public int TotalErrorsThatNeedManualConversionCount;
+        public CoversionArgs(bool webProjConversion, List<string> projectItems, string path, List<string> relativePaths) {
+            WebProjConversion = webProjConversion;
+            ProjectItems = projectItems;
+            OutPutPath = path;
+            OutputRelativePaths = relativePaths;
+        }
+    }
+    static ProjectConvertor() {
+        theBackgroundWorker.WorkerReportsProgress = true;
+        theBackgroundWorker.WorkerSupportsCancellation = true;
+        theBackgroundWorker.DoWork += convertProjectAndCodeFilesBackground;
+        theBackgroundWorker.ProgressChanged += reportProgress;
+    }
+
+    internal static bool IsProjectItemAlreadyProcessed(string fullPath) {
+        return ProjectItemsAlreadyProcessedFullPath.Contains(fullPath.ToUpper());
+    }
+
+    internal static void ClearProjectItemsAlreadyProcessed() {
+        ProjectItemsAlreadyProcessedFullPath.Clear();
+    }
+
+    internal static void ResetConversionHistory() {
+        ProjectFileConverter.Reset();
+        NamespaceImports.Clear();
+        UserNamespaces.Clear();
+        RootNamespace = "";
+        ProjectTypeValue = ProjectType.NoBase;
+        StartupObject = "";
+        MicrosoftVBAssemblyReferenced = false;
+        MyApplicationIsStartupObject = false;
+        MicrosoftCSharpReferenceNeeded = false;
+        UserTypesDefinedInFile.Clear();
+        CurrentFileName = "";
+        MyType = "";
+        ProjectConversion.Reset();
+        XamlClasses.Clear();
+    } // end ResetConversionHistory
+
+    internal static void AddUserNamespace(string userNamespace) {
+        if (CurrentFileName.Length > 0 && UserTypesDefinedInFile.ContainsKey(CurrentFileName)) {
+            UserTypesDefinedInFile[CurrentFileName].UserNamespaces.Add(userNamespace);
+        }
+    }
+
+    internal static string CurrentFileNamespace {
+        set {
+            if (CurrentFileName.Length > 0 && UserTypesDefinedInFile.ContainsKey(CurrentFileName)) {
+                UserTypesDefinedInFile[CurrentFileName].UserTypesRootNamespace = value;
+                UserTypesDefinedInFile[CurrentFileName].RootNamespaceSet = true;
+            }
+        }
+    }
+
+    internal static string CurrentFile {
+        get {
+            return CurrentFileName;
+        }
+    }
+
+    internal static List<string> ProjectImports {
+        get {
+            return NamespaceImports;
+        }
+    }
+
+    internal static List<string> WebConfigNamespaces {
+        get {
+            return UserNamespaces;
+        }
+    }
+
+    /// <summary>
+    /// Converts one project. It reads the project text, reports missing items, lists code and other
+    /// files, rewrites the project file, converts code in passes, then writes the project and the
+    /// other files. The finally block always resets all static state, so this class holds data for
+    /// only one project at a time.
+    /// </summary>
+    internal static void ConvertProject(string projectFolder, string projectFilePath, string outputFolder,
+        string outputProjectFilePath, bool webProjConversion, bool convertProjectReferences,
+        out int totalErrorsThatNeedManualConversionCount, out string otherFilesMessage, bool batchMode,
+        List<string> convertedCodeFiles, List<string> convertedOutputFiles, out int startTickCount) {
+        otherFilesMessage = "";
+        totalErrorsThatNeedManualConversionCount = 0;
+        string projectText;
+        Encoding encoding;
+        TextFile.Read(projectFilePath, out projectText, out encoding);
+        // Removes a quote that sits just before "</Package>" before any parsing happens.
+        projectText = projectText.Replace("\"</Package>", "</Package>");
+        bool isMSBuildProject = ProjectConversion.IsMSBuildFormat(projectText);
+        ProjectFileConverter.ReadProjectSettings(projectText, projectFolder);
+        ProjectFileConverter.SetSourceFolder(projectFolder);
+        ReferenceResolver.SetProjectFolder(projectFolder);
+        string userFilePath = projectFilePath + ".user";
+        bool userFileExists = File.Exists(userFilePath);
+        List<MissingProjectItem> missingItems = new List<MissingProjectItem>();
+        if (isMSBuildProject) {
+            List<string> userFileItems = new List<string>();
+            if (userFileExists) {
+                ProjectFileConverter.ReadUserFileItems(userFilePath, userFileItems);
+            }
+            ProjectFileConverter.FindMissingMSBuildItems(projectFolder, projectText, missingItems, userFileItems);
+        } else {
+            ProjectFileConverter.FindMissingLegacyItems(projectFolder, projectText, missingItems);
+        }
+
+        // Batch mode records missing items instead of asking the user. When the user declines in
+        // the dialog, the method sets the cancel flag and returns before any output is made. The
+        // start tick count is still assigned, because it is an out parameter.
+        if (missingItems.Count > 0) {
+            if (batchMode) {
+                ProjectConversion.RecordMissingItems(missingItems);
+            } else if (!ProjectConversion.SuppressMissingItemsDialog) {
+                bool continueConversion = true;
+                string projectFileName = Path.GetFileName(projectFilePath);
+                new MissingItemsDialog(AppUI.MainForm, projectFolder, projectFileName, missingItems, ref continueConversion);
+                if (!continueConversion) {
+                    App.CancelRequested = true;
+                    startTickCount = Environment.TickCount;
+                    return;
+                }
+            }
+        }
+
+        if (!AppUI.RunningInVisualSTudio_Development) {
+            BusyIndicator.Add();
+        }
+        startTickCount = Environment.TickCount;
+        // Failures while clearing the type cache are ignored, so conversion goes ahead with
+        // whatever the cache still holds.
+        try {
+            ProjectConversion.TypeCache.ClearTypes();
+            ProjectConversion.TypeCache.ClearMembers();
+        } catch {
+        }
+
+        try {
+            ConversionPaths.OutputFolder = outputFolder;
+            ConversionPaths.SourceFolder = projectFolder;
+            ProjectFileConverter.PrepareOutputFolder(projectFolder, outputFolder);
+            ProjectFileConverter.DetermineProjectKind(projectText, isMSBuildProject);
+
+            List<string> codeFiles = new List<string>();
+            List<string> codeRelativePaths = new List<string>();
+            List<string> otherFiles = new List<string>();
+            List<string> otherRelativePaths = new List<string>();
+            List<string> extraFiles = new List<string>();
+            List<string> extraRelativePaths = new List<string>();
+
+            // The .user file, a .webinfo file and every *.config file in the project folder are
+            // treated as other files with an empty relative path, which places them in the output
+            // root.
+            if (userFileExists) {
+                otherFiles.Add(userFilePath);
+                otherRelativePaths.Add("");
+            }
+            string webInfoPath = projectFilePath + ".webinfo";
+            if (File.Exists(webInfoPath)) {
+                otherFiles.Add(webInfoPath);
+                otherRelativePaths.Add("");
+            }
+            string[] configFiles = Directory.GetFiles(projectFolder, "*.config");
+            if (configFiles != null) {
+                foreach (string configFile in configFiles) {
+                    otherFiles.Add(configFile);
+                    otherRelativePaths.Add("");
+                }
+            }
+
+            if (isMSBuildProject) {
+                ProjectFileConverter.GetMSBuildProjectItems(ref projectText, projectFolder, codeFiles, codeRelativePaths,
+                    otherFiles, otherRelativePaths, extraFiles, extraRelativePaths);
+                // For MSBuild projects, if the output files are not confirmed, the method returns
+                // without writing anything. The finally block still resets state.
+                if (!ProjectFileConverter.ConfirmOutputFiles(outputFolder, codeFiles, codeRelativePaths)) {
+                    return;
+                }
+            } else {
+                ProjectFileConverter.GetLegacyProjectItems(ref projectText, projectFolder, codeFiles, codeRelativePaths,
+                    otherFiles, otherRelativePaths, extraFiles, extraRelativePaths);
+            }
+
+            // The caller's lists are filled before any code is converted, so they contain these
+            // files even if the conversion is later cancelled.
+            for (int n = 0; n < codeFiles.Count; n++) {
+                convertedCodeFiles.Add(codeFiles[n]);
+                convertedOutputFiles.Add(ProjectFileConverter.GetFilePath(Path.GetFileName(codeFiles[n]), outputFolder,
+                    codeRelativePaths[n], false));
+            }
+
+            if (isMSBuildProject) {
+                // A web conversion also forces project references to be converted.
+                ConvertMSBuildProjectFile(ref projectText, webProjConversion || convertProjectReferences);
+            } else {
+                ConvertLegacyProjectFile(ref projectText);
+            }
+
+            // Totals are taken now so that the history entry records only this project's lines,
+            // errors and warnings.
+            int linesConvertedBefore = ConversionStatistics.LinesConverted;
+            int errorsBefore = ConversionStatistics.ErrorsReported;
+            int warningsBefore = ConversionStatistics.WarningsReported;
+
+            if (codeFiles.Count > 0) {
+                // XAML class information is gathered before code conversion so that
+                // TryGetXamlClassInfo can answer lookups during the passes.
+                for (int n = 0; n < otherFiles.Count; n++) {
+                    string otherFileName = Path.GetFileName(otherFiles[n]);
+                    if (Token.EndsWith(otherFileName, ".XAML", true, false)) {
+                        string xamlText;
+                        TextFile.Read(otherFiles[n], out xamlText);
+                        CollectXamlClassInfo(xamlText);
+                    }
+                }
+                ConvertCodeFiles(codeFiles, outputFolder, out totalErrorsThatNeedManualConversionCount, codeRelativePaths,
+                    webProjConversion);
+                // On cancel, the partly converted code files are deleted and the project file is
+                // not written.
+                if (App.CancelRequested) {
+                    ProjectFileConverter.DeleteOutputFiles(codeFiles, outputFolder, codeRelativePaths);
+                    return;
+                }
+            } else if (!webProjConversion) {
+                AppUI.DisplayToMessageBoxOrConsole("No .vb code files were referenced in the project file ("
+                    + Path.GetFileName(projectFilePath) + ").");
+            }
+
+            if (isMSBuildProject) {
+                // Adds the Microsoft.CSharp reference before the first reference line, and the
+                // generated compile items before the first compile item. The flag is cleared after
+                // the reference is added, so the reference is added once only. If the project has
+                // no reference line, the flag stays set until the reset.
+                if (MicrosoftCSharpReferenceNeeded || GeneratedMyCode.IsNeeded) {
+                    bool changed = false;
+                    bool compileItemFound = false;
+                    StringBuilder newText = new StringBuilder();
+                    string[] lines = Token.GetAllLinesInTextAsArray(projectText);
+                    for (int n = 0; n < lines.Length; n++) {
+                        string line = lines[n].TrimEnd();
+                        if (MicrosoftCSharpReferenceNeeded && Token.FindThis(line, "<Reference Include", 0) > -1) {
+                            MicrosoftCSharpReferenceNeeded = false;
+                            newText.Append(Token.NewLine + Token.GetIndentation(line) + "<Reference Include=\"Microsoft.CSharp\" />");
+                            changed = true;
+                        }
+                        if (!compileItemFound && Token.StartsWith(line.TrimStart(), "<Compile Include")) {
+                            compileItemFound = true;
+                            GeneratedMyCode.AddCompileItems(newText);
+                            changed = true;
+                        }
+                        if (n == 0) {
+                            newText.Append(line);
+                        } else {
+                            newText.Append(Token.NewLine + line);
+                        }
+                    }
+                    if (changed) {
+                        projectText = newText.ToString();
+                    }
+                }
+            }
+
+            TextFile.Write(outputProjectFilePath, projectText, encoding);
+            OtherFileConverter.ConvertFiles(otherFiles, outputFolder, projectFolder, otherRelativePaths,
+                out otherFilesMessage, ProjectItemsAlreadyProcessedFullPath);
+            if (extraFiles.Count > 0) {
+                ProjectFileConverter.CopyFiles(extraFiles, outputFolder, extraRelativePaths, ProjectItemsAlreadyProcessedFullPath);
+            }
+            TorbeLio.SaveHistoryItem(projectFilePath, outputProjectFilePath,
+                ConversionStatistics.LinesConverted - linesConvertedBefore,
+                ConversionStatistics.ErrorsReported - errorsBefore,
+                ConversionStatistics.WarningsReported - warningsBefore);
+        } finally {
+            ResetConversionHistory();
+            if (!AppUI.RunningInVisualSTudio_Development) {
+                BusyIndicator.Remove();
+            }
+        }
+    } // end ConvertProject
+
+    /// <summary>
+    /// Turns a Visual Basic DefineConstants value into C# form. One layer of quotes, double or
+    /// single, is removed. Items are split on commas outside strings. "=True" markers are dropped,
+    /// and items with any other value are discarded, except _MyType, whose value is kept. For
+    /// example, 'A=True,_MyType="WindowsForms"' with debug on becomes
+    /// "DEBUG;A;WindowsForms;MYTYPE", where MYTYPE stands for the stored MyType value.
+    /// </summary>
+    private static string ConvertDefineConstants(string defines, bool defineDebug, bool defineTrace) {
+        if (StringFunctions.StartsWith(defines, "\"")) {
+            defines = defines.Substring(1);
+            if (StringFunctions.EndsWith(defines, "\"")) {
+                defines = defines.Substring(0, defines.Length - 1);
+            }
+        }
+        if (StringFunctions.StartsWith(defines, "'")) {
+            defines = defines.Substring(1);
+            if (StringFunctions.EndsWith(defines, "'")) {
+                defines = defines.Substring(0, defines.Length - 1);
+            }
+        }
+
+        string result = "";
+        string[] items = Token.SplitOutsideStrings(defines, ',', false);
+        for (int n = 0; n < items.Length; n++) {
+            if (items[n].Trim().Length == 0) {
+                continue;
+            }
+            // The separator depends on the index, so a skipped first item still adds a leading
+            // separator before later items.
+            if (n > 0) {
+                result += ";";
+            }
+            string item = StringFunctions.RemoveExtraSpaces(items[n]);
+            Token.ReplaceAll(ref item, "=True", "", false);
+            Token.ReplaceAll(ref item, "=\"True\"", "", false);
+            if (item.IndexOf('=') > -1) {
+                if (StringFunctions.StartsWith(item, "_MyType=\"")) {
+                    int openQuote = StringFunctions.IndexOf(item, "\"");
+                    int closeQuote = Token.FindClosingQuote(item, openQuote);
+                    string myTypeValue = item.Substring(openQuote + 1, closeQuote - openQuote - 1);
+                    if (myTypeValue == "WindowsForms") {
+                        ProjectTypeValue = ProjectType.WindowsFormBase;
+                    }
+                    result += myTypeValue;
+                }
+            } else {
+                result += item;
+            }
+        }
+        // MyType is appended both here and after the DEBUG and TRACE prefixes, so a non-empty
+        // MyType appears twice in the result.
+        if (MyType.Length > 0) {
+            result = result + ";" + MyType;
+        }
+        if (defineDebug) {
+            result = "DEBUG;" + result;
+        }
+        if (defineTrace) {
+            result = "TRACE;" + result;
+        }
+        if (MyType.Length > 0) {
+            result = result + ";" + MyType;
+        }
+        return result;
+    } // end ConvertDefineConstants
+
+    /// <summary>
+    /// Within each configuration property group, folds DefineDebug and DefineTrace into
+    /// DefineConstants, since the separate elements are dropped in the line pass. When the group
+    /// has no DefineConstants element, a new one is inserted before the debug or trace element.
+    /// </summary>
+    private static void ConvertDefineDebugAndTrace(ref string projectText) {
+        Token.ReplaceAll(ref projectText, "<DefineDebug> true", "<DefineDebug>true", true);
+        Token.ReplaceAll(ref projectText, "<DefineTrace> true", "<DefineTrace>true", true);
+        int groupStart = -1;
+        while ((groupStart = Token.FindThis(projectText, "<PropertyGroup Condition", groupStart + 1)) > -1) {
+            int groupEnd = Token.FindThis(projectText, "</PropertyGroup>", groupStart);
+            int debugPos = Token.FindThis(projectText, "<DefineDebug>true", groupStart);
+            // Matches found after the group's end belong to a later group and are ignored here.
+            if (groupEnd > -1 && debugPos > groupEnd) {
+                debugPos = -1;
+            }
+            int tracePos = Token.FindThis(projectText, "<DefineTrace>true", groupStart);
+            if (groupEnd > -1 && tracePos > groupEnd) {
+                tracePos = -1;
+            }
+            int definesPos = Token.FindThis(projectText, "<DefineConstants>", groupStart);
+            if (debugPos > -1 || tracePos > -1 || MyType.Length > 0) {
+                if (definesPos > -1 && definesPos < groupEnd) {
+                    int valueStart = definesPos + "<DefineConstants>".Length;
+                    // The closing tag is searched in upper case, so this relies on FindThis
+                    // matching without regard to case.
+                    int valueEnd = Token.FindThis(projectText, "</DEFINECONSTANTS>", definesPos) - 1;
+                    int valueLength = 1 + valueEnd - valueStart;
+                    string defines = projectText.Substring(valueStart, valueLength).Trim();
+                    string newDefines = ConvertDefineConstants(defines, debugPos > -1, tracePos > -1);
+                    Token.ReplaceAt(ref projectText, valueStart, valueLength, newDefines);
+                } else {
+                    string definesElement = "<DefineConstants>";
+                    if (debugPos > -1) {
+                        definesElement += "DEBUG";
+                    }
+                    if (tracePos > -1) {
+                        if (debugPos > -1) {
+                            definesElement += ";";
+                        }
+                        definesElement += "TRACE";
+                    }
+                    if (MyType.Length > 0) {
+                        if (debugPos > -1 || tracePos > -1) {
+                            definesElement += ";";
+                        }
+                        definesElement += MyType;
+                    }
+                    definesElement += "</DefineConstants>";
+                    if (debugPos > -1) {
+                        projectText = projectText.Insert(debugPos, definesElement + Token.NewLine);
+                    } else if (tracePos > -1) {
+                        projectText = projectText.Insert(tracePos, definesElement + Token.NewLine);
+                    }
+                }
+            }
+        }
+    } // end ConvertDefineDebugAndTrace
+
+    /// <summary>
+    /// Treats a reference as present if any of these spacing variants of the reference line is
+    /// found in the project text.
+    /// </summary>
+    private static bool ReferenceAlreadyPresent(string projectText, string referenceLine) {
+        return Token.FindThis(projectText, referenceLine, 0) != -1
+            || Token.FindThis(projectText, referenceLine.Replace("<Reference Include=", "<Reference Include = "), 0) != -1
+            || Token.FindThis(projectText, referenceLine.Replace(" />", ">"), 0) != -1
+            || Token.FindThis(projectText, referenceLine.Replace(" />", "/>"), 0) != -1;
+    }
+
+    /// <summary>
+    /// Rewrites an MSBuild Visual Basic project file line by line into C# form. It records the root
+    /// namespace, startup object, options and imports into static state. A line that throws an
+    /// exception is copied through unchanged.
+    /// </summary>
+    private static void ConvertMSBuildProjectFile(ref string projectText, bool convertProjectReferences) {
+        bool addVbReference = false;
+        bool addMscorlibReference = false;
+        bool firstReference = true;
+        bool warningLevelAdded = false;
+        bool pocketPCProject = false;
+        bool addAppDesignerFolder = false;
+
+        // If "<MyType>" is missing, the start position is -1 and the search still works from a
+        // small offset. MyType is set only when a closing tag is found, and it is stored in upper
+        // case.
+        int myTypeStart = StringFunctions.IndexOf(projectText, "<MyType>");
+        int myTypeValueStart = myTypeStart + "<MyType>".Length;
+        int myTypeEnd = StringFunctions.IndexOf(projectText, "</MyType>", myTypeValueStart);
+        if (myTypeEnd > -1) {
+            MyType = projectText.Substring(myTypeValueStart, myTypeEnd - myTypeValueStart).Trim().ToUpper();
+            if (MyType == "WINDOWSFORMS") {
+                ProjectTypeValue = ProjectType.WindowsFormBase;
+            } else if (MyType == "CONSOLE") {
+                ProjectTypeValue = ProjectType.ConsoleBase;
+            } else {
+                ProjectTypeValue = ProjectType.SomeOtherBase;
+            }
+        }
+
+        // This must run before the line pass, which removes the DefineDebug and DefineTrace lines
+        // this step reads.
+        ConvertDefineDebugAndTrace(ref projectText);
+
+        StringBuilder newText = new StringBuilder();
+        string[] lines = Token.GetAllLinesInTextAsArray(projectText);
+        for (int n = 0; n < lines.Length; n++) {
+            string line = lines[n].TrimEnd();
+            string originalLine = line;
+            try {
+                // A closing tag on its own line belongs to a value that the opening line already
+                // merged from the next line, so the closing line is dropped.
+                if (Token.StartsWith(line.TrimStart(), "</RootNamespace>")) {
+                    continue;
+                }
+                if (Token.StartsWith(line.TrimStart(), "</StartupObject>")) {
+                    continue;
+                }
+                Token.ReplaceKeyword(ref line, "VbMyResourcesResXFileCodeGenerator", "ResXFileCodeGenerator", false);
+                string compactLine = StringFunctions.RemoveExtraSpaces(line).Trim();
+                if (Token.EqualsIgnoreCase(compactLine, "<CustomToolNamespace>My.Resources</CustomToolNamespace>")
+                    || Token.EqualsIgnoreCase(compactLine, "<CustomToolNamespace>My</CustomToolNamespace>")) {
+                    continue;
+                }
+
+                // The Option settings are passed to the code converter and their lines are
+                // removed, because C# project files have no such elements.
+                if (Token.StartsWith(line.TrimStart(), "<OptionStrict", true, false)
+                    || Token.EndsWith(line.TrimEnd(), "OptionStrict>", true, false)) {
+                    VbOptions.SetOptionStrict(StringFunctions.IndexOf(line, ">On") > -1 || StringFunctions.IndexOf(line, "On<") > -1);
+                    continue;
+                }
+                if (Token.StartsWith(line.TrimStart(), "<OptionInfer", true, false)
+                    || Token.EndsWith(line.TrimEnd(), "OptionInfer>", true, false)) {
+                    VbOptions.SetOptionInfer(StringFunctions.IndexOf(line, ">On") > -1 || StringFunctions.IndexOf(line, "On<") > -1);
+                    continue;
+                }
+                if (Token.StartsWith(line.TrimStart(), "<OptionCompare", true, false)
+                    || Token.EndsWith(line.TrimEnd(), "OptionCompare>", true, false)) {
+                    VbOptions.SetOptionCompareText(StringFunctions.IndexOf(line, ">Text") > -1 || StringFunctions.IndexOf(line, "Text<") > -1);
+                    continue;
+                }
+                // This catches Option lines that the checks above missed. In practice, the checks
+                // above already handle any line that starts with "<OptionCompare".
+                if (Token.StartsWith(line.TrimStart(), "<OptionCompare", true, false)
+                    || Token.StartsWith(line.TrimStart(), "<OptionExplicit", true, false)) {
+                    continue;
+                }
+                if (Token.EndsWith(line.TrimEnd(), "OptionCompare>", true, false)
+                    || Token.EndsWith(line.TrimEnd(), "OptionExplicit>", true, false)) {
+                    continue;
+                }
+
+                if (Token.StartsWith(line.TrimStart(), "<PlatformFamilyName>") && Token.FindThis(line, "PocketPC", 0) > -1) {
+                    pocketPCProject = true;
+                }
+
+                if (Token.StartsWith(line.TrimStart(), "<DefineDebug>", true, false)
+                    || Token.StartsWith(line.TrimStart(), "</DefineDebug>", true, false)
+                    || Token.StartsWith(line.TrimStart(), "<DefineTrace>", true, false)
+                    || Token.StartsWith(line.TrimStart(), "</DefineTrace>", true, false)) {
+                    continue;
+                }
+
+                // The NoWarn and WarningsAsErrors elements are replaced, at their first
+                // occurrence, by one WarningLevel element taken from the conversion options.
+                if (Token.StartsWith(line.TrimStart(), "<NoWarn>", true, false)
+                    || Token.StartsWith(line.TrimStart(), "</NoWarn>", true, false)
+                    || Token.StartsWith(line.TrimStart(), "<WarningsAsErrors>", true, false)
+                    || Token.StartsWith(line.TrimStart(), "</WarningsAsErrors>", true, false)) {
+                    if (!warningLevelAdded) {
+                        string warningLevelLine = Token.GetIndentation(line) + "<WarningLevel>"
+                            + ConversionOptions.WarningLevel.ToString() + "</WarningLevel>";
+                        newText.Append(Token.NewLine + warningLevelLine);
+                        warningLevelAdded = true;
+                    }
+                    continue;
+                }
+
+                int rootNamespaceStart = Token.FindThis(line, "<RootNamespace>", 0);
+                if (rootNamespaceStart > -1) {
+                    int rootNamespaceEnd = Token.FindThis(line, "</RootNamespace>", rootNamespaceStart);
+                    if (rootNamespaceEnd < 0) {
+                        // The value wraps onto the next line, which is merged here. A tag left
+                        // open on the last line goes past the end of the array, and the catch then
+                        // keeps the original line.
+                        line += lines[n + 1].Trim();
+                        rootNamespaceEnd = Token.FindThis(line, "</RootNamespace>", rootNamespaceStart);
+                    }
+                    if (rootNamespaceEnd > -1) {
+                        int valueStart = rootNamespaceStart + "<RootNamespace>".Length;
+                        string value = line.Substring(valueStart, rootNamespaceEnd - valueStart).Trim();
+                        if (value.Length > 0) {
+                            RootNamespace = value;
+                        }
+                        addAppDesignerFolder = true;
+                    }
+                }
+
+                if (Token.StartsWith(line.TrimStart(), "<ProjectTypeGuids>", true, false)) {
+                    OtherFileConverter.ConvertProjectTypeGuids(ref line);
+                }
+
+                int startupObjectStart = Token.FindThis(line, "<StartupObject>", 0);
+                if (startupObjectStart > -1) {
+                    int startupObjectEnd = Token.FindThis(line, "</StartupObject>", startupObjectStart);
+                    if (startupObjectEnd < 0) {
+                        line += lines[n + 1].Trim();
+                        startupObjectEnd = Token.FindThis(line, "</StartupObject>", startupObjectStart);
+                    }
+                    if (startupObjectEnd > -1) {
+                        int valueStart = startupObjectStart + "<StartupObject>".Length;
+                        string value = line.Substring(valueStart, startupObjectEnd - valueStart).Trim();
+                        if (value.Length > 0) {
+                            // A startup object of "(None)", raw or URL-escaped, is emptied.
+                            // Otherwise only the part after the last dot is kept, so "App.Module1"
+                            // becomes "Module1".
+                            if (StringFunctions.EndsWith(value, "(None)") || StringFunctions.EndsWith(value, "%28None%29")) {
+                                line = line.Remove(valueStart, value.Length);
+                            } else {
+                                if (value.IndexOf('.') > -1) {
+                                    int lastDot = value.LastIndexOf('.');
+                                    StartupObject = value.Substring(lastDot + 1);
+                                } else {
+                                    StartupObject = value;
+                                    if (value.ToLower() == "sub main") {
+                                        line = line.Remove(valueStart, value.Length);
+                                    }
+                                }
+                                if (Token.EndsWith(value, "My.MyApplication") || Token.EndsWith(value, "My.Application")) {
+                                    MyApplicationIsStartupObject = true;
+                                }
+                            }
+                        }
+                    }
+                }
+
+                int importPos = Token.FindThis(line, "<Import Include", 0);
+                if (importPos > -1) {
+                    string importedNamespace = ProjectFileConverter.GetAttributeValue(line, "<Import Include", importPos);
+                    if (importedNamespace.Length > 0) {
+                        NamespaceImports.Add(importedNamespace);
+                    }
+                } else if (firstReference && Token.FindThis(line, "<Reference Include", 0) > -1) {
+                    firstReference = false;
+                    addVbReference = ConversionOptions.AddVisualBasicReference;
+                    addMscorlibReference = pocketPCProject;
+                }
+
+                line = line.Replace(".VisualBasic.", ".CSharp.");
+                line = line.Replace(".VISUALBASIC.", ".CSharp.");
+                line = line.Replace("VisualBasic.Targets", "CSharp.Targets");
+                line = line.Replace("VISUALBASIC.Targets", "CSharp.Targets");
+                // The blanket VisualBasic-to-CSharp replacement above also hits these Visual
+                // Basic-only assemblies, so their names are put back here.
+                line = line.Replace("Microsoft.CSharp.Compatibility", "Microsoft.VisualBasic.Compatibility");
+                line = line.Replace("Microsoft.CSharp.PowerPacks", "Microsoft.VisualBasic.PowerPacks");
+                line = line.Replace(" Include=\"My Project\\", " Include=\"Properties\\");
+                line = line.Replace(" Include=\"My Project/", " Include=\"Properties/");
+                line = line.Replace(" Include = \"My Project\\", " Include=\"Properties\\");
+                line = line.Replace(" Include = \"My Project/", " Include=\"Properties/");
+                line = line.Replace("My Project\\AppManifest.xml", "Properties\\AppManifest.xml");
+                line = line.Replace("My Project/AppManifest.xml", "Properties/AppManifest.xml");
+                line = line.Replace("My Project\\app.manifest", "Properties\\app.manifest");
+                line = line.Replace("My Project/app.manifest", "Properties/app.manifest");
+                line = line.Replace(">My Project\\", ">Properties\\");
+                line = line.Replace(">My Project/", ">Properties/");
+                if (ProjectFileConverter.IsWpfProject) {
+                    line = line.Replace("\"Application.xaml", "\"App.xaml");
+                    // The "Application.xaml" replacement above has already turned ".vb" names into
+                    // "App.xaml.vb", so these two lines do not match. The ".vb" ending is changed
+                    // later by the extension loop.
+                    line = line.Replace("\"Application.xaml.vb", "\"App.xaml.cs");
+                    line = line.Replace("\"Application.xaml.VB", "\"App.xaml.cs");
+                    line = line.Replace(">Application.xaml", ">App.xaml");
+                    line = line.Replace("> Application.xaml", ">App.xaml");
+                }
+
+                int extensionPos = -1;
+                // Replaces ".vb" only where it ends a name, meaning the next character is not an
+                // identifier character, a dot or a hyphen, or the line ends there. ".vbproj" is
+                // also converted when project references are converted. For example, "Form1.vb\""
+                // becomes "Form1.cs\"", while ".vbx" is left alone.
+                while ((extensionPos = StringFunctions.IndexOf(line.ToUpper(), ".VB", extensionPos + 1)) > -1) {
+                    if (line.Length <= extensionPos + 3
+                        || (convertProjectReferences && StringFunctions.StartsWith(line.Substring(extensionPos).ToUpper(), ".VBPROJ")
+                        || line[extensionPos + 3] != '-' && line[extensionPos + 3] != '.'
+                        && !Identifier.IsIdentifierChar(line[extensionPos + 3]))) {
+                        Token.ReplaceAt(ref line, extensionPos, 3, ".cs");
+                    }
+                }
+                // The extension loop also changes "VB6" in this assembly name, so it is restored
+                // here.
+                line = line.Replace("Microsoft.VisualBasic.Compatibility.cs6", "Microsoft.VisualBasic.Compatibility.VB6");
+
+                if (addVbReference) {
+                    addVbReference = false;
+                    string vbReference = Token.GetIndentation(line) + "<Reference Include=\"Microsoft.VisualBasic\" />";
+                    if (!ReferenceAlreadyPresent(projectText, vbReference)) {
+                        newText.Append(Token.NewLine + vbReference);
+                    }
+                }
+                if (pocketPCProject) {
+                    if (addMscorlibReference) {
+                        addMscorlibReference = false;
+                        string mscorlibReference = Token.GetIndentation(line) + "<Reference Include=\"mscorlib\" />";
+                        if (!ReferenceAlreadyPresent(projectText, mscorlibReference)) {
+                            newText.Append(Token.NewLine + mscorlibReference);
+                        }
+                    }
+                }
+                if (addAppDesignerFolder) {
+                    addAppDesignerFolder = false;
+                    string appDesignerFolder = Token.GetIndentation(line) + "<AppDesignerFolder>Properties</AppDesignerFolder>";
+                    if (Token.FindThis(projectText, appDesignerFolder, 0) == -1) {
+                        newText.Append(Token.NewLine + appDesignerFolder);
+                    }
+                }
+
+                if (n == 0) {
+                    newText.Append(line);
+                } else {
+                    newText.Append(Token.NewLine + line);
+                }
+            } catch {
+                newText.Append(Token.NewLine + originalLine);
+            }
+        }
+        projectText = newText.ToString();
+    } // end ConvertMSBuildProjectFile
+
+    /// <summary>
+    /// Rewrites a pre-MSBuild project file, whose settings are attributes. Configuration state
+    /// spans lines from "&lt;Config" up to the self-closing line that ends the element.
+    /// </summary>
+    private static void ConvertLegacyProjectFile(ref string projectText) {
+        bool addVbReference = false;
+        bool inConfig = false;
+        bool debugConfig = false;
+        bool releaseConfig = false;
+        StringBuilder newText = new StringBuilder();
+        string[] lines = Token.GetAllLinesInTextAsArray(projectText);
+        for (int n = 0; n < lines.Length; n++) {
+            string line = lines[n].TrimEnd();
+            string originalLine = line;
+            try {
+                bool selfClosing = Token.EndsWith(line.TrimEnd(), "/>");
+                if (selfClosing) {
+                    line = line.TrimEnd();
+                }
+                if (Token.FindThis(line, "<Config", 0) > -1) {
+                    inConfig = true;
+                    debugConfig = false;
+                    releaseConfig = false;
+                }
+
+                AttributeText.NormalizeAttributeSpacing(ref line, "Name");
+                if (Token.FindThis(line, "Name = \"Debug", 0, true, false, false) > -1) {
+                    if (inConfig) {
+                        debugConfig = true;
+                    }
+                } else if (Token.FindThis(line, "Name = \"Release", 0, true, false, false) > -1) {
+                    if (inConfig) {
+                        releaseConfig = true;
+                    }
+                }
+
+                AttributeText.NormalizeAttributeSpacing(ref line, "DefineConstants");
+                if (Token.FindThis(line, "DefineConstants =", 0) > -1) {
+                    line = line.Replace("DefineConstants ='", "DefineConstants = '");
+                    if (Token.FindThis(line, "DefineConstants = '", 0) > -1 && StringFunctions.EndsWith(line, "'")) {
+                        line = line.Replace("DefineConstants = '", "DefineConstants = \"");
+                        line = line.Substring(0, line.Length - 1) + "\"";
+                    }
+                    // Debug configurations get both DEBUG and TRACE, and release configurations
+                    // get TRACE, unless already present. Each prefix goes right after the opening
+                    // quote.
+                    if (debugConfig) {
+                        if (StringFunctions.IndexOf(line.ToUpper(), "TRACE") == -1) {
+                            Token.ReplaceAll(ref line, "DefineConstants = \"", "DefineConstants = \"TRACE;", false);
+                        }
+                        if (StringFunctions.IndexOf(line.ToUpper(), "DEBUG") == -1) {
+                            Token.ReplaceAll(ref line, "DefineConstants = \"", "DefineConstants = \"DEBUG;", false);
+                        }
+                    } else if (releaseConfig && StringFunctions.IndexOf(line.ToUpper(), "TRACE", 0) == -1) {
+                        Token.ReplaceAll(ref line, "DefineConstants = \"", "DefineConstants = \"TRACE;", false);
+                    }
+                    // Commas become semicolons and "=True" markers are dropped. For example,
+                    // "A=True, B" becomes "A;B". A trailing semicolon before the closing quote is
+                    // also removed.
+                    line = line.Replace(", ", ";");
+                    line = line.Replace(",", ";");
+                    line = line.Replace("=True", "");
+                    line = line.Replace("=true", "");
+                    line = line.Replace("= True", "");
+                    line = line.Replace("= true", "");
+                    line = line.Replace("=\"True\"", "");
+                    line = line.Replace("=\"true\"", "");
+                    line = line.Replace("= \"True\"", "");
+                    line = line.Replace("= \"true\"", "");
+                    Token.ReplaceAll(ref line, ";\"", "\"", true);
+                }
+
+                if (Token.FindThis(line, "DefineDebug", 0) > -1 || Token.FindThis(line, "DefineTrace", 0) > -1) {
+                    if (Token.StartsWith(line.TrimStart(), "DefineDebug", true, false)
+                        || Token.StartsWith(line.TrimStart(), "DefineTrace", true, false)) {
+                        continue;
+                    }
+                }
+
+                AttributeText.NormalizeAttributeSpacing(ref line, "WarningLevel");
+                if (Token.FindThis(line, "WarningLevel = ", 0) > -1) {
+                    int warningLevel = ConversionOptions.WarningLevel;
+                    string newWarningLevel = "WarningLevel = \"" + warningLevel.ToString() + "\"";
+                    // Only levels zero to four are rewritten. Any other value is kept as it is.
+                    for (int level = 0; level <= 4; level++) {
+                        line = line.Replace("WarningLevel = \"" + level.ToString() + "\"", newWarningLevel);
+                    }
+                }
+
+                if (selfClosing) {
+                    inConfig = false;
+                    debugConfig = false;
+                    releaseConfig = false;
+                }
+
+                if (Token.StartsWith(line.TrimStart(), "OptionStrict", true, false)) {
+                    if (StringFunctions.IndexOf(line, "\"On\"") > -1) {
+                        VbOptions.SetOptionStrict(true);
+                    } else if (StringFunctions.IndexOf(line, "\"Off\"") > -1) {
+                        VbOptions.SetOptionStrict(false);
+                    }
+                    continue;
+                }
+                if (Token.StartsWith(line.TrimStart(), "OptionCompare", true, false)
+                    || Token.StartsWith(line.TrimStart(), "OptionExplicit", true, false)) {
+                    continue;
+                }
+
+                int rootNamespacePos = Token.FindThis(line, "RootNamespace", 0);
+                if (rootNamespacePos > -1) {
+                    string value = ProjectFileConverter.GetAttributeValue(line, "RootNamespace", rootNamespacePos);
+                    if (value.Length > 0) {
+                        RootNamespace = value;
+                    }
+                }
+
+                int startupObjectPos = Token.FindThis(line, "StartupObject", 0);
+                if (startupObjectPos > -1) {
+                    string value = ProjectFileConverter.GetAttributeValue(line, "StartupObject", startupObjectPos);
+                    if (value.Length > 0) {
+                        if (value.IndexOf('.') > -1) {
+                            int lastDot = value.LastIndexOf('.');
+                            StartupObject = value.Substring(lastDot + 1);
+                        } else {
+                            StartupObject = value;
+                        }
+                    }
+                }
+
+                if (Token.StartsWith(line.TrimStart(), "<Imports>", true, false)
+                    || Token.StartsWith(line.TrimStart(), "</Imports>", true, false)) {
+                    continue;
+                }
+                int importPos = Token.FindThis(line, "Import Namespace", 0);
+                if (importPos > -1) {
+                    string importedNamespace = ProjectFileConverter.GetAttributeValue(line, "Import Namespace", importPos);
+                    if (importedNamespace.Length > 0) {
+                        NamespaceImports.Add(importedNamespace);
+                    }
+                    continue;
+                }
+
+                if (Token.FindThis(line, "<References>", 0) > -1) {
+                    addVbReference = ConversionOptions.AddVisualBasicReference;
+                }
+
+                Token.ReplaceAll(ref line, "<VisualBasic", "<CSHARP", true);
+                Token.ReplaceAll(ref line, "<EVisualBasic", "<ECSHARP", true);
+                Token.ReplaceAll(ref line, "</VisualBasic", "</CSHARP", true);
+                Token.ReplaceAll(ref line, "</EVisualBasic", "</ECSHARP", true);
+
+                int extensionPos = -1;
+                while ((extensionPos = StringFunctions.IndexOf(line.ToUpper(), ".VB", extensionPos + 1)) > -1) {
+                    if (line.Length <= extensionPos + 3
+                        || line[extensionPos + 3] != '-' && line[extensionPos + 3] != '.'
+                        && !Identifier.IsIdentifierChar(line[extensionPos + 3])) {
+                        Token.ReplaceAt(ref line, extensionPos, 3, ".cs");
+                    }
+                }
+
+                if (n == 0) {
+                    newText.Append(line);
+                } else {
+                    newText.Append(Token.NewLine + line);
+                }
+
+                // The Microsoft.VisualBasic reference element is added right after the line that
+                // holds "<References>".
+                if (addVbReference) {
+                    addVbReference = false;
+                    string vbReference = Token.NewLine + "\t            <Reference"
+                        + Token.NewLine + "\t                Name = \"Microsoft.VisualBasic\""
+                        + Token.NewLine + "\t                AssemblyName = \"Microsoft.VisualBasic\""
+                        + Token.NewLine + "\t            />";
+                    newText.Append(vbReference);
+                }
+            } catch {
+                newText.Append(Token.NewLine + originalLine);
+            }
+        }
+        projectText = newText.ToString();
+    } // end ConvertLegacyProjectFile
+
+    /// <summary>
+    /// Records each namespace from the config's add-namespace entries once. The stored value has
+    /// its surrounding quotes removed.
+    /// </summary>
+    internal static void CollectWebConfigNamespaces(string configText) {
+        int pos = -1;
+        while ((pos = Token.FindThis(configText, "add namespace=\"", pos + 1, false, false, false)) > -1) {
+            int valueStart = pos + "add namespace=".Length;
+            string value = Token.GetStringLiteral(configText.Substring(valueStart));
+            value = value.Substring(1, value.Length - 2);
+            if (!UserNamespaces.Contains(value)) {
+                UserNamespaces.Add(value);
+            }
+        }
+    }
+
+    /// <summary>
+    /// A progress value of -1 means only the message changes. Any other value advances the bar.
+    /// </summary>
+    static void reportProgress(object sender, ProgressChangedEventArgs e) {
+        if (e.ProgressPercentage == -1) {
+            AppUI.MainForm.SetProgressMessage((string) e.UserState);
+        } else {
+            AppUI.MainForm.AdvaceProgessBarAndReDisplayMessage((string) e.UserState,
+e.ProgressPercentage);
+        }
+    } // end reportProgress
+
+    private static void ReportPassStart(string passName) {
+        if (AppUI.RunningInVisualSTudio_Development) {
+            Console.WriteLine(passName + " pass...");
+        } else {
+            theBackgroundWorker.ReportProgress(-1, passName + " pass:");
+        }
+    }
+
+    private static void ReportFileProgress(int index, string projectItem) {
+        if (!AppUI.RunningInVisualSTudio_Development) {
+            // Progress is one-based, so the bar reaches the item count at the last file.
+            theBackgroundWorker.ReportProgress(index + 1, projectItem);
+        }
+    }
+
+    private static string GetOutputFilePath(CoversionArgs args, int index, bool firstPass) {
+        return ProjectFileConverter.GetFilePath(Path.GetFileName(args.ProjectItems[index]), args.OutPutPath,
+            args.OutputRelativePaths[index], firstPass);
+    }
+
+    private static bool CollectTypeInformation(CoversionArgs args, string passName, CollectionPass pass) {
+        ReportPassStart(passName);
+        for (int next = 0; next < args.ProjectItems.Count; next++) {
+            ReportFileProgress(next, args.ProjectItems[next]);
+            string outFilePath = GetOutputFilePath(args, next, false);
+            string fileText;
+            TextFile.Read(outFilePath, out fileText);
+            SetCurrentFile(outFilePath);
+            List<string> fileLines = new List<string>();
+            fileLines.AddRange(Token.GetAllLinesInTextAsArray(fileText));
+            TypeCollector.Collect(fileLines, pass, false, false, CurrentFileName);
+            CurrentFileName = "";
+            if (App.CancelRequested) {
+                return false;
+            }
+        }
+        return true;
+    }
+
+    /// <summary>
+    /// Runs every pass over the same list in a fixed order. Pass one writes converted text to the
+    /// output paths, and every later pass reads and rewrites those output files, so no later pass
+    /// can run until the first has written every file. A cancel stops at the next check and leaves
+    /// the remaining passes unrun.
+    /// </summary>
+    static void convertProjectAndCodeFilesBackground(object sender, DoWorkEventArgs e) {
+        CoversionArgs args = e.Argument as CoversionArgs;
+
+        // Pass one parses Visual Basic source, so the line comment marker is set to the Visual
+        // Basic one for this pass and restored to "//" afterwards. An early return on cancel
+        // leaves the marker at "'".
+        CommentStyle.LineCommentMarker = "'";
+        ReportPassStart("First");
+        for (int n = 0; n < args.ProjectItems.Count; n++) {
+            ReportFileProgress(n, args.ProjectItems[n]);
+            string outFilePath = GetOutputFilePath(args, n, true);
+            // Upper-cased so that IsProjectItemAlreadyProcessed, which upper-cases its argument,
+            // matches regardless of path casing. The other-file conversion and copy steps receive
+            // this list and can use it to skip files already handled here.
+            ProjectItemsAlreadyProcessedFullPath.Add(args.ProjectItems[n].ToUpper());
+            string fileText;
+            Encoding encoding;
+            TextFile.Read(args.ProjectItems[n], out fileText, out encoding);
+            string justFileName = Path.GetFileName(args.ProjectItems[n]);
+            int errCount;
+            string newFileText = CodeConverter.Convert(fileText, out errCount, false, false, false, justFileName);
+            // Errors are summed on the shared argument object, and ConvertCodeFiles reads the
+            // total once the worker has stopped.
+            args.TotalErrorsThatNeedManualConversionCount += errCount;
+            // The cancel check comes before the write, so a cancelled file is not written.
+            // ConvertProject then deletes the output files.
+            if (App.CancelRequested) {
+                return;
+            }
+            TextFile.Write(outFilePath, newFileText, encoding);
+        }
+        CommentStyle.LineCommentMarker = "//";
+
+        // Passes two to six only collect type information into shared state and write nothing.
+        // Each pass relies on what the earlier ones gathered, so their order matters.
+        if (!CollectTypeInformation(args, "Second", CollectionPass.TypesIndexersStaticsAndAssemblyBaseClassMembers)) {
+            return;
+        }
+        if (!CollectTypeInformation(args, "Third", CollectionPass.BaseClasses)) {
+            return;
+        }
+        if (!CollectTypeInformation(args, "Fourth", CollectionPass.Members)) {
+            return;
+        }
+        if (!CollectTypeInformation(args, "Fifth", CollectionPass.Fields)) {
+            return;
+        }
+        if (!CollectTypeInformation(args, "Sixth", CollectionPass.UserBaseClassMembers)) {
+            return;
+        }
+
+        // Called after all type collection and before post-processing, which runs in pass seven.
+        GeneratedMyCode.Prepare();
+        ReportPassStart("Seventh");
+        for (int next = 0; next < args.ProjectItems.Count; next++) {
+            ReportFileProgress(next, args.ProjectItems[next]);
+            string outFilePath = GetOutputFilePath(args, next, false);
+            string fileText;
+            Encoding encoding;
+            TextFile.Read(outFilePath, out fileText, out encoding);
+            SetCurrentFile(outFilePath);
+            // SetCurrentFile is called just before this so that AddUserNamespace and
+            // CurrentFileNamespace, when called during processing, record data under this file's
+            // name. The name is cleared afterwards so that calls made outside a file have no
+            // effect.
+            string newFileText = CodePostProcessor.Process(fileText, false, false, null, false, false, CurrentFileName);
+            CurrentFileName = "";
+            if (App.CancelRequested) {
+                return;
+            }
+            TextFile.Write(outFilePath, newFileText, encoding);
+        }
+
+        // In a web conversion, generated files go into App_Code if that folder already exists in
+        // the output. Otherwise they go into the output root.
+        string appCodeFolder = args.OutPutPath + Path.DirectorySeparatorChar + "App_Code";
+        string generatedCodeFolder;
+        if (args.WebProjConversion && Directory.Exists(appCodeFolder)) {
+            generatedCodeFolder = appCodeFolder;
+        } else {
+            generatedCodeFolder = args.OutPutPath;
+        }
+        GeneratedMyCode.WriteFiles(generatedCodeFolder, RootNamespace);
+
+        ReportPassStart("Eighth");
+        for (int next = 0; next < args.ProjectItems.Count; next++) {
+            ReportFileProgress(next, args.ProjectItems[next]);
+            string outFilePath = GetOutputFilePath(args, next, false);
+            string codeText;
+            Encoding encoding;
+            TextFile.Read(outFilePath, out codeText, out encoding);
+            string justFileName = Path.GetFileName(outFilePath);
+            int usingInsertPosition;
+            bool needsWindowsForms;
+            codeText = CodePostProcessor.Finish(codeText, out usingInsertPosition, false, justFileName, out needsWindowsForms);
+
+            // Files are keyed by bare file name, so two files with the same name in different
+            // folders share one entry.
+            if (UserTypesDefinedInFile.ContainsKey(justFileName) && UserTypesDefinedInFile[justFileName].RootNamespaceSet) {
+                string extraUsings = "";
+                string fileNamespace = UserTypesDefinedInFile[justFileName].UserTypesRootNamespace;
+                List<string> fileUserNamespaces = UserTypesDefinedInFile[justFileName].UserNamespaces;
+                // Only the first other file with the same root namespace is used, because of the
+                // break. For each of its namespaces that this file lacks, a using directive is
+                // added.
+                foreach (string otherFileName in UserTypesDefinedInFile.Keys) {
+                    FileInfo otherFileInfo = UserTypesDefinedInFile[otherFileName];
+                    if (otherFileName != justFileName && otherFileInfo.RootNamespaceSet
+                        && otherFileInfo.UserTypesRootNamespace == fileNamespace) {
+                        foreach (string otherNamespace in otherFileInfo.UserNamespaces) {
+                            if (!fileUserNamespaces.Contains(otherNamespace)) {
+                                extraUsings = extraUsings + "using " + otherNamespace + ";" + Token.NewLine;
+                            }
+                        }
+                        break;
+                    }
+                }
+                if (extraUsings.Length > 0 && codeText.Length > 0) {
+                    // At position zero there is nothing above to separate from, so no leading
+                    // newline is added.
+                    if (usingInsertPosition == 0) {
+                        codeText = codeText.Insert(usingInsertPosition, extraUsings + Token.NewLine);
+                    } else {
+                        codeText = codeText.Insert(usingInsertPosition, Token.NewLine + extraUsings + Token.NewLine);
+                    }
+                }
+            }
+
+            // The check for an existing directive is an exact text match, so a directive with
+            // different spacing gets added a second time.
+            if (needsWindowsForms && !codeText.Contains("using System.Windows.Forms;")) {
+                // A blank line is added only when the file does not already begin with using
+                // directives, which keeps the using block together.
+                if (StringFunctions.StartsWith(codeText.TrimStart(), "using ")) {
+                    codeText = "using System.Windows.Forms;" + Token.NewLine + codeText;
+                } else {
+                    codeText = "using System.Windows.Forms;" + Token.NewLine + Token.NewLine + codeText;
+                }
+            }
+            if (!codeText.Contains("using System;")) {
+                if (StringFunctions.StartsWith(codeText.TrimStart(), "using ")) {
+                    codeText = "using System;" + Token.NewLine + codeText;
+                } else {
+                    codeText = "using System;" + Token.NewLine + Token.NewLine + codeText;
+                }
+            }
+
+            // Only AssemblyInfo.vb files that already contain assembly attributes get the four
+            // missing attributes, each filled with an empty or false value.
+            if (Token.EndsWith(args.ProjectItems[next], "ASSEMBLYINFO.VB", true, false)
+                && StringFunctions.IndexOf(codeText, "assembly:") > -1) {
+                string missingAttributes = "";
+                if (Token.FindThis(codeText, "AssemblyConfiguration", 0) == -1) {
+                    missingAttributes = missingAttributes + Token.NewLine + "[assembly: AssemblyConfiguration(\"\")]";
+                }
+                if (Token.FindThis(codeText, "AssemblyDelaySign", 0) == -1) {
+                    missingAttributes = missingAttributes + Token.NewLine + "[assembly: AssemblyDelaySign(false)]";
+                }
+                if (Token.FindThis(codeText, "AssemblyKeyFile", 0) == -1) {
+                    missingAttributes = missingAttributes + Token.NewLine + "[assembly: AssemblyKeyFile(\"\")]";
+                }
+                if (Token.FindThis(codeText, "AssemblyKeyName", 0) == -1) {
+                    missingAttributes = missingAttributes + Token.NewLine + "[assembly: AssemblyKeyName(\"\")]";
+                }
+                if (missingAttributes.Length > 0) {
+                    if (Token.FindThis(codeText, "using System.Reflection;", 0) == -1) {
+                        // The text is prepended. The leading newline is removed later by the
+                        // TrimStart at the write.
+                        codeText = Token.NewLine + "using System.Reflection;" + Token.NewLine + codeText;
+                    }
+                    int insertPos = -1;
+                    // Attributes go before the root namespace declaration when one is found. If
+                    // not, they go before the first "#REGION". If neither is found, they are
+                    // appended at the end of the file.
+                    if (RootNamespace.Length > 0) {
+                        insertPos = Token.FindWholeWord(codeText, "namespace " + RootNamespace, 0, false, true, false);
+                    }
+                    if (insertPos == -1) {
+                        insertPos = Token.FindThis(codeText, "#REGION", 0);
+                    }
+                    if (insertPos > -1) {
+                        codeText = codeText.Substring(0, insertPos) + Token.NewLine + missingAttributes + Token.NewLine
+                            + Token.NewLine + codeText.Substring(insertPos);
+                    } else {
+                        codeText = codeText + Token.NewLine + missingAttributes + Token.NewLine;
+                    }
+                }
+            }
+            if (App.CancelRequested) {
+                return;
+            }
+            // Leading line breaks left by earlier inserts are trimmed so that the file does not
+            // begin with blank lines.
+            TextFile.Write(outFilePath, codeText.TrimStart(new char[] { '\n', '\r' }), encoding);
+        }
+
+        // Custom replacements are skipped for web conversions and when no replacements are
+        // configured.
+        if (ConversionSettings.CustomReplacements.Length > 0 && !args.WebProjConversion) {
+            ReportPassStart("Ninth");
+            for (int next = 0; next < args.ProjectItems.Count; next++) {
+                ReportFileProgress(next, args.ProjectItems[next]);
+                string outFilePath = GetOutputFilePath(args, next, false);
+                string codeText;
+                Encoding encoding;
+                TextFile.Read(outFilePath, out codeText, out encoding);
+                codeText = CustomReplacer.Apply(codeText);
+                if (App.CancelRequested) {
+                    return;
+                }
+                TextFile.Write(outFilePath, codeText.TrimStart(new char[] { '\n', '\r' }), encoding);
+            }
+        }
+    } // end convertProjectAndCodeFilesBackground
+
+    /// <summary>
+    /// Runs the passes either on the caller's thread when running inside Visual Studio, or on the
+    /// background worker. In the worker case it pumps UI events until the worker finishes, so the
+    /// call still returns only after all passes are complete.
+    /// </summary>
+    internal static void ConvertCodeFiles(List<string> projectItems, string outputPath,
+        out int totalErrorsThatNeedManualConversionCount, List<string> outputRelativePaths, bool webProjConversion) {
+        App.ConversionInProgress = true;
+        try {
+            totalErrorsThatNeedManualConversionCount = 0;
+            // The free-edition limit applies only to non-web conversions. When the limit is
+            // exceeded, the method returns with a count of zero and nothing is converted.
+            if (App.FreeEdition && !webProjConversion && !App.WithinFreeEditionLimits(projectItems, ConversionKind.Projects)) {
+                return;
+            }
+            if (!AppUI.RunningInVisualSTudio_Development) {
+                AppUI.MainForm.InitializeProgressBar(projectItems.Count);
+            }
+            CoversionArgs argument = new CoversionArgs(webProjConversion, projectItems, outputPath, outputRelativePaths);
+            if (AppUI.RunningInVisualSTudio_Development) {
+                convertProjectAndCodeFilesBackground(null, new DoWorkEventArgs(argument));
+            } else {
+                theBackgroundWorker.RunWorkerAsync(argument);
+                while (theBackgroundWorker.IsBusy) {
+                    AppUI.DoEvents();
+                }
+            }
+            // This is read only after the worker has stopped, so the total is complete unless the
+            // run was cancelled.
+            totalErrorsThatNeedManualConversionCount = argument.TotalErrorsThatNeedManualConversionCount;
+        } finally {
+            // Always cleared, even on exceptions, so the in-progress flag does not stay set.
+            App.ConversionInProgress = false;
+            if (!AppUI.RunningInVisualSTudio_Development) {
+                AppUI.MainForm.ClearProgressInfo();
+            }
+        }
+    } // end ConvertCodeFiles
+
+    private static void SetCurrentFile(string filePath) {
+        CurrentFileName = Path.GetFileName(filePath);
+        if (!UserTypesDefinedInFile.ContainsKey(CurrentFileName)) {
+            UserTypesDefinedInFile.Add(CurrentFileName, new FileInfo());
+        }
+    }
+
+    /// <summary>
+    /// Strict and explicit settings are removed from the compilation section, and a
+    /// Microsoft.VisualBasic assembly entry is added to the first assemblies block when that block
+    /// lacks one.
+    /// </summary>
+    internal static void ConvertWebConfig(ref string configText) {
+        OtherFileConverter.ConvertCompilationSection(ref configText);
+        Token.ReplaceAll(ref configText, "Set strict=", "Set strict ", false);
+        Token.ReplaceAll(ref configText, "Set strict =", "Set strict ", false);
+        Token.ReplaceAll(ref configText, "Set explicit=", "Set explicit ", false);
+        Token.ReplaceAll(ref configText, "Set explicit =", "Set explicit ", false);
+        Token.ReplaceAll(ref configText, "strict=\"false\"", "", true);
+        Token.ReplaceAll(ref configText, "strict=\"true\"", "", true);
+        Token.ReplaceAll(ref configText, "explicit=\"false\"", "", true);
+        Token.ReplaceAll(ref configText, "explicit=\"true\"", "", true);
+        Token.ReplaceAll(ref configText, "strict = \"false\"", "", true);
+        Token.ReplaceAll(ref configText, "strict = \"true\"", "", true);
+        Token.ReplaceAll(ref configText, "explicit = \"false\"", "", true);
+        Token.ReplaceAll(ref configText, "explicit = \"true\"", "", true);
+
+        bool vbAssemblyFound = false;
+        bool assembliesDone = false;
+        string indentation = "";
+        StringBuilder newText = new StringBuilder();
+        string[] lines = Token.GetAllLinesInTextAsArray(configText);
+        for (int n = 0; n < lines.Length; n++) {
+            string line = lines[n].TrimEnd();
+            if (!assembliesDone) {
+                if (!vbAssemblyFound && StringFunctions.StartsWith(line.TrimStart(), "<add assembly")) {
+                    if (line.Contains("Microsoft.VisualBasic")) {
+                        vbAssemblyFound = true;
+                    }
+                    // The new entry uses the indentation of the first add-assembly line. If the
+                    // block has none, no indentation is used.
+                    if (indentation.Length == 0) {
+                        indentation = Token.GetIndentation(line);
+                    }
+                }
+                if (StringFunctions.StartsWith(line.TrimStart(), "</assemblies>")) {
+                    if (!vbAssemblyFound) {
+                        newText.Append(Token.NewLine + indentation
+                            + "<add assembly=\"Microsoft.VisualBasic, Version=10.0.0.0, Culture=neutral, PublicKeyToken=B03F5F7F11D50A3A\"/>");
+                    }
+                    assembliesDone = true;
+                }
+            }
+            if (n == 0) {
+                newText.Append(line);
+            } else {
+                newText.Append(Token.NewLine + line);
+            }
+        }
+        configText = newText.ToString();
+    } // end ConvertWebConfig
+
+    /// <summary>
+    /// Qualifies x:Class with the root namespace unless some class in the file already has that
+    /// qualification, and turns Visual Basic access modifiers into C# ones. Application.xaml is
+    /// renamed to App.xaml, both in the file name and in the path.
+    /// </summary>
+    internal static void ConvertXaml(ref string xamlText, ref string fileName, ref string filePath) {
+        if (RootNamespace.Length > 0) {
+            string qualifiedClass = ":Class=\"" + RootNamespace + ".";
+            if (StringFunctions.IndexOf(xamlText, qualifiedClass) == -1) {
+                xamlText = xamlText.Replace(":Class=\"", qualifiedClass);
+            }
+        }
+        xamlText = xamlText.Replace("Modifier=\"Public\"", "Modifier=\"public\"");
+        xamlText = xamlText.Replace("Modifier=\"Private\"", "Modifier=\"private\"");
+        xamlText = xamlText.Replace("Modifier=\"Friend\"", "Modifier=\"internal\"");
+        xamlText = xamlText.Replace("Modifier=\"Protected\"", "Modifier=\"protected\"");
+        xamlText = xamlText.Replace("Modifier=\"Protected Friend\"", "Modifier=\"protected internal\"");
+        xamlText = xamlText.Replace("Modifier=\"Friend Protected\"", "Modifier=\"protected internal\"");
+        if (fileName.ToUpper() == "Application.xaml".ToUpper()) {
+            string oldFileName = fileName;
+            fileName = "App.xaml";
+            filePath = filePath.Replace(oldFileName, fileName);
+        }
+    } // end ConvertXaml
+
+    /// <summary>
+    /// Collects the class name, modifier and root element type of one XAML file. A file without a
+    /// class is ignored. When no ClassModifier is given, "Public" is stored as the modifier.
+    /// </summary>
+    private static void CollectXamlClassInfo(string xamlText) {
+        int classPos = StringFunctions.IndexOf(xamlText, ":Class=\"");
+        if (classPos == -1) {
+            return;
+        }
+        int openQuote = xamlText.IndexOf('"', classPos);
+        int closeQuote = xamlText.IndexOf('"', openQuote + 1);
+        if (closeQuote == -1) {
+            return;
+        }
+        string className = xamlText.Substring(openQuote + 1, closeQuote - openQuote - 1);
+        // This is a prefix test, so a class name that merely begins with the root namespace text
+        // is not qualified.
+        if (RootNamespace.Length > 0 && !StringFunctions.StartsWith(className, RootNamespace)) {
+            className = RootNamespace + "." + className;
+        }
+
+        string modifier = "";
+        int modifierPos = StringFunctions.IndexOf(xamlText, ":ClassModifier=\"");
+        if (modifierPos > -1) {
+            int modifierOpenQuote = xamlText.IndexOf('"', modifierPos);
+            int modifierCloseQuote = xamlText.IndexOf('"', modifierOpenQuote + 1);
+            if (modifierCloseQuote > -1) {
+                modifier = xamlText.Substring(modifierOpenQuote + 1, modifierCloseQuote - modifierOpenQuote - 1);
+            }
+        } else {
+            modifier = "Public";
+        }
+
+        int rootElementPos = -1;
+        int searchPos = -1;
+        // The root element is the first "<" followed by an identifier character, which skips
+        // processing instructions and comments.
+        while (rootElementPos == -1) {
+            searchPos = xamlText.IndexOf('<', searchPos + 1);
+            if (searchPos == -1) {
+                break;
+            }
+            if (searchPos + 1 < xamlText.Length && Identifier.IsIdentifierChar(xamlText[searchPos + 1])) {
+                rootElementPos = searchPos;
+            }
+        }
+        if (rootElementPos > -1) {
+            string baseType;
+            string elementName = Identifier.GetLeadingIdentifier(xamlText.Substring(rootElementPos + 1));
+            if (elementName.Length > 0) {
+                baseType = XamlTypes.GetTypeName(elementName, 0);
+            } else {
+                baseType = "";
+            }
+            XamlClasses.Add(new XamlClassInfo(className, modifier, baseType));
+        }
+    } // end CollectXamlClassInfo
+
+    /// <summary>
+    /// Finds the first entry whose class name matches exactly, with case counted. When there is no
+    /// match, it returns false with empty strings.
+    /// </summary>
+    internal static bool TryGetXamlClassInfo(string className, out string modifier, out string baseType) {
+        foreach (XamlClassInfo xamlClass in XamlClasses) {
+            if (xamlClass.ClassName == className) {
+                modifier = xamlClass.Modifier;
+                baseType = xamlClass.BaseType;
+                return true;
+            }
+        }
+        modifier = "";
+        baseType = "";
+        return false;
+    }
+} // end class ProjectConvertor

@@ -1,0 +1,932 @@
+using System;
+using System.Linq;
+using System.Collections.Generic;
+
+/// <summary>
+/// Type information about a variable, used to adjust the converted text where the variable is used.
+/// </summary>
+internal class VariableTypeInfo
+{
+    internal ConversionType _Type;
+    internal int GenericCount;
+    internal bool IsArray;
+    internal int _ArrayLevel;
+    internal int _ArrayNestingLevel;
+    private TypeTextRecord _TypeTextRecord;
+    /// <summary>
+    /// Type info for the element type, built only when array brackets were given; the loop in
+    /// ConvertUsage steps into it when the usage indexes the array.
+    /// </summary>
+    internal VariableTypeInfo ArrayElementRetriever;
+    internal int BaseTypeGenericCount;
+    internal ConversionContext _Context;
+
+    internal bool IsNumeric;
+    internal bool IsDelegate;
+    internal bool IsSystemDelegate;
+    internal bool IsDictionary;
+    internal bool IsVbCollection;
+    internal bool IsIndexable;
+    internal bool IsString;
+    internal bool IsObject;
+    internal bool IsChar;
+    internal bool IsBoolean;
+    internal bool IsFloat;
+    internal bool IsDouble;
+    internal bool IsDecimal;
+    internal bool IsIntegral;
+    internal bool IsUnsignedLong;
+    internal bool IsDate;
+    internal bool IsIntPtr;
+    internal bool IsUIntPtr;
+    internal bool IsEnum;
+    internal bool IsStruct;
+    internal bool IsNullable;
+    internal bool IsEnumerable;
+    internal bool IsInterface;
+
+    internal bool HasIndexer;
+    internal List<IndexerRecord> Indexers;
+    /// <summary>
+    /// Type info for what the first indexer returns, so a chained index such as x[0][1] can be
+    /// converted one level at a time.
+    /// </summary>
+    internal VariableTypeInfo IndexerTypeRetriever;
+    internal bool IsGenericCollection;
+    /// <summary>
+    /// Type info for the element argument of a generic collection, used the same way as the array
+    /// and indexer retrievers.
+    /// </summary>
+    internal VariableTypeInfo GenericElementRetriever;
+
+    private bool _IsNetName;
+    private List<MethodRecord> _Methods;
+    /// <summary>
+    /// Shared across instances and filled on first use by ArrayMethods.
+    /// </summary>
+    private static List<MethodRecord> StaticArrayMethods;
+
+    internal string Text = "";
+    internal string ShortName = "";
+    internal string GenericText = "";
+    internal string _ArrayText = "";
+    internal string BaseTypeName = "";
+
+    /// <summary>
+    /// Static guard set while an indexer's return type is being built, so a type whose indexer
+    /// returns the same type does not recurse without end. It is not thread-safe.
+    /// </summary>
+    private static bool _IsCreatingIndexerType = false;
+
+    /// <summary>
+    /// Class constructor.
+    /// </summary>
+    /// <param name="text"> The type text.</param>
+    /// <param name="genericText"> The generic type arguments of the type.</param>
+    /// <param name="arrayText"> The array brackets of the type.</param>
+    /// <param name="isDelegate"> Specifies whether the type is known to be a delegate.</param>
+    /// <param name="context"> The conversion context.</param>
+    /// <param name="isNetName"> Specifies whether the type text is already the .NET name.</param>
+    internal VariableTypeInfo(string text, string genericText, string arrayText, bool isDelegate, ConversionContext context, bool isNetName)
+    {
+        // An empty type text leaves every field at its default, so the instance has no type, no
+        // flags and no retrievers.
+        if (text.Length == 0)
+            return;
+
+        var isUserType = false;
+        UserTypeRecord userType = null;
+        GenericText = genericText;
+        var hasGenerics = GenericText.Length > 0;
+        // The generic count takes part in every lookup below, so Foo and Foo<T> resolve as
+        // different types.
+        GenericCount = GenericArguments.Count(GenericText);
+
+        if (isNetName)
+        {
+            Text = text;
+        }
+        else
+        {
+            isUserType = UserTypes.TryGetType(text, GenericCount, out userType);
+            if (isUserType)
+            {
+                Text = userType.NetText;
+                if (userType.BaseType != null)
+                {
+                    BaseTypeName = userType.BaseType.Name;
+                    BaseTypeGenericCount = userType.BaseType.GenericCount;
+                }
+            }
+            else
+            {
+                // The text is cleaned and replaced by a declared type when one exists. The local
+                // text and genericText are overwritten here as well, so the element retriever
+                // built later describes the declared type and not the text that was passed in.
+                TypeText.Clean(ref text);
+                Text = text;
+                var declaredTypeText = Declarations.GetDeclaredTypeText(Text);
+                if (declaredTypeText.Length > 0)
+                {
+                    string declaredName, declaredGenerics, declaredArray;
+                    TypeParser.SplitTypeText(declaredTypeText, out declaredName, out declaredGenerics, out declaredArray);
+                    Text = TypeNames.ToNetName(declaredName);
+                    text = Text;
+                    if (declaredGenerics.Length > 0)
+                        genericText = GenericArguments.Normalize(declaredGenerics);
+                }
+            }
+        }
+
+        ShortName = TypeParser.GetShortName(Text);
+
+        _IsNetName = isNetName;
+        _Context = context;
+        if (arrayText.Length > 0)
+        {
+            IsArray = true;
+            _ArrayText = arrayText;
+            // Each '[' is one array level and each ',' one more dimension. For example "[,][]"
+            // gives _ArrayLevel 2 and _ArrayNestingLevel 3.
+            _ArrayLevel = TextHelper.CountChar(arrayText, '[', false);
+            _ArrayNestingLevel = _ArrayLevel + TextHelper.CountChar(arrayText, ',', false);
+        }
+        else if (Text == "Array" || Text == "System.Array")
+        {
+            IsArray = true;
+            _ArrayText = "[]";
+            _ArrayLevel = 1;
+            _ArrayNestingLevel = 1;
+        }
+
+        if (isUserType)
+        {
+            // User types get no primitive kind, so none of the numeric or string flags are set for
+            // them.
+            _Type = ConversionType.None;
+        }
+        else
+        {
+            if (_IsNetName && Text == "System.Nullable")
+                IsNullable = true;
+            else if (!_IsNetName && Text == "Nullable")
+            {
+                IsNullable = true;
+                Text = "System.Nullable";
+            }
+            else if (Text == "System.Nullable")
+                IsNullable = true;
+
+            if (_IsNetName)
+                _Type = TypeLookup.GetNetType(Text);
+            else
+                _Type = TypeLookup.GetVbType(Text);
+            if (_Type != ConversionType.None)
+            {
+                IsIntegral = TypeLookup.IsIntegral(_Type);
+                if (IsIntegral)
+                {
+                    IsNumeric = true;
+                    if (_Type == ConversionType.UnsignedLong)
+                    {
+                        IsUnsignedLong = true;
+                    }
+                }
+                else
+                {
+                    switch (_Type)
+                    {
+                        case ConversionType.Boolean:
+                        {
+                            IsBoolean = true;
+                            // Boolean, Char, IntPtr and UIntPtr count as numeric as well, so their
+                            // uses go through the numeric conversions like the integral types do.
+                            IsNumeric = true;
+                            break;
+                        }
+                        case ConversionType.Double:
+                        {
+                            IsDouble = true;
+                            IsNumeric = true;
+                            break;
+                        }
+                        case ConversionType.Object:
+                        {
+                            IsObject = true;
+                            break;
+                        }
+                        case ConversionType.String:
+                        {
+                            IsString = true;
+                            break;
+                        }
+                        case ConversionType.Char:
+                        {
+                            IsChar = true;
+                            IsNumeric = true;
+                            break;
+                        }
+                        case ConversionType.Float:
+                        {
+                            IsFloat = true;
+                            IsNumeric = true;
+                            break;
+                        }
+                        case ConversionType.Decimal:
+                        {
+                            IsDecimal = true;
+                            IsNumeric = true;
+                            break;
+                        }
+                        case ConversionType.Date:
+                        {
+                            IsDate = true;
+                            break;
+                        }
+                        case ConversionType.IntPtr:
+                        {
+                            IsIntPtr = true;
+                            IsNumeric = true;
+                            break;
+                        }
+                        case ConversionType.UIntPtr:
+                        {
+                            IsUIntPtr = true;
+                            IsNumeric = true;
+                            break;
+                        }
+                    }
+                }
+            }
+        }
+
+        var isFrameworkType = false;
+        var frameworkName = "";
+        var isReferencedType = false;
+        var referencedName = "";
+        if (isUserType)
+        {
+            if (userType.Kind == UserTypeKind.StructType)
+            {
+                IsStruct = true;
+            }
+            else if (userType.Kind == UserTypeKind.EnumType)
+            {
+                IsEnum = true;
+            }
+            else if (userType.Kind == UserTypeKind.InterfaceType)
+            {
+                IsInterface = true;
+            }
+        }
+        else if (_IsNetName)
+        {
+            frameworkName = Text;
+            isFrameworkType = true;
+        }
+        else if (Strings.StartsWithOrdinal(Text, "System."))
+        {
+            frameworkName = Text;
+            isFrameworkType = true;
+        }
+        else
+        {
+            var systemName = TypeLookup.GetSystemTypeName(Text);
+            if (systemName.Length > 0)
+            {
+                frameworkName = systemName;
+                isFrameworkType = true;
+            }
+            else
+            {
+                var resolvedName = TypeCatalogs.Referenced.ResolveName(Text, GenericCount);
+                if (resolvedName.Length > 0)
+                {
+                    referencedName = resolvedName;
+                    isReferencedType = true;
+                }
+                else
+                {
+                    resolvedName = TypeCatalogs.Framework.ResolveName(Text, GenericCount);
+                    if (resolvedName.Length > 0)
+                    {
+                        frameworkName = resolvedName;
+                        isFrameworkType = true;
+                    }
+                }
+            }
+        }
+
+        // Primitive kinds are never handled as enums or structs, whatever the catalogs report.
+        if (IsNumeric || IsObject || IsString)
+        {
+            IsEnum = false;
+            IsStruct = false;
+        }
+        else if (isFrameworkType)
+        {
+            IsEnum = TypeCatalogs.Framework.IsEnum(frameworkName);
+            if (IsEnum)
+            {
+                IsStruct = false;
+            }
+            else
+            {
+                IsStruct = TypeCatalogs.Framework.IsValueType(frameworkName);
+                if (isDelegate || TypeCatalogs.Framework.IsDelegate(frameworkName, GenericCount))
+                {
+                    IsDelegate = true;
+                    if (Text == "System.Delegate")
+                        IsSystemDelegate = true;
+                }
+                else
+                {
+                    if (hasGenerics)
+                    {
+                        if (frameworkName == "System.Collections.Generic.Dictionary"
+                            || frameworkName == "System.Collections.Generic.IDictionary")
+                        {
+                            IsDictionary = true;
+                        }
+                    }
+                    // && binds tighter than ||, so a type the catalog reports as enumerable counts
+                    // even without generic arguments.
+                    if (hasGenerics && frameworkName == "System.Collections.Generic.IEnumerable"
+                        || TypeCatalogs.Framework.IsEnumerable(frameworkName))
+                    {
+                        IsEnumerable = true;
+                    }
+                }
+                // Indexers are copied even for delegates, so HasIndexer depends only on what the
+                // catalog returns.
+                AddIndexerCopies(TypeCatalogs.Framework.GetIndexers(frameworkName));
+            }
+        }
+        else if (isReferencedType)
+        {
+            IsEnum = TypeCatalogs.Referenced.IsEnum(referencedName);
+            if (IsEnum)
+            {
+                IsStruct = false;
+            }
+            else
+            {
+                IsStruct = TypeCatalogs.Referenced.IsValueType(referencedName);
+                if (isDelegate || TypeCatalogs.Referenced.IsDelegate(referencedName, GenericCount))
+                    IsDelegate = true;
+                else if (TypeCatalogs.Referenced.IsEnumerable(referencedName))
+                    IsEnumerable = true;
+                AddIndexerCopies(TypeCatalogs.Referenced.GetIndexers(referencedName));
+            }
+        }
+        else if (isUserType)
+        {
+            // User enums get no delegate, enumerable or indexer checks.
+            if (!IsEnum)
+            {
+                if (isDelegate || Delegates.IsDelegate(Text, GenericCount))
+                    IsDelegate = true;
+                else if (UserTypes.Implements(userType.NetText, GenericCount, "IEnumerable"))
+                    IsEnumerable = true;
+                AddIndexerCopies(UserTypeMembers.GetIndexers(userType.NetText));
+            }
+        }
+        else
+        {
+            string underlyingType;
+            IsEnum = TypeText.IsEnum(Text, out underlyingType);
+            // An unresolved name is never marked as a struct.
+            IsStruct = false;
+            if (!IsEnum)
+            {
+                if (isDelegate || TextHelper.IsInList(Text, KnownNames.DelegateTypeNames, true, false) || Delegates.IsDelegate(Text, GenericCount)
+                    || TypeCatalogs.Framework.IsDelegate(Text, GenericCount) || TypeCatalogs.Referenced.IsDelegate(Text, GenericCount))
+                {
+                    IsDelegate = true;
+                }
+                else if (hasGenerics && ShortName == "IEnumerable" || UserTypes.Implements(Text, GenericCount, "IEnumerable")
+                    || TypeCatalogs.Framework.IsEnumerable(Text) || TypeCatalogs.Referenced.IsEnumerable(Text))
+                {
+                    IsEnumerable = true;
+                }
+                else if (VbCollections.IsCollection(Text))
+                {
+                    HasIndexer = true;
+                    IsVbCollection = true;
+                }
+            }
+        }
+
+        // This is computed before the retrievers are built, so it depends only on the flags set
+        // above.
+        IsIndexable = IsArray || HasIndexer || IsString || IsEnumerable;
+        _TypeTextRecord = new TypeTextRecord(Text, GenericText, _ArrayText);
+        if (arrayText.Length > 0)
+        {
+            // The element retriever is built from the same text with the brackets removed. The
+            // Array/System.Array case gets no retriever, because its arrayText is empty.
+            ArrayElementRetriever = new VariableTypeInfo(text, genericText, "", isDelegate, context, isNetName);
+        }
+
+        List<MethodRecord> methods;
+        if (isUserType)
+        {
+            if (UserTypeMethods.TryGetMethods(userType.NetText, out methods))
+            {
+                // Private methods are kept only when the variable's type is the type currently
+                // being converted.
+                var isCurrentType = ShortName == Declarations.GetCurrentTypeName();
+                foreach (var method in methods)
+                {
+                    if (isCurrentType || !method.IsPrivate)
+                        AddMethod(method);
+                }
+            }
+        }
+        else if (isFrameworkType)
+        {
+            if (TypeCatalogs.Framework.TryGetMethods(frameworkName, GenericCount, out methods) && methods != null)
+            {
+                foreach (var method in methods)
+                    AddMethod(method);
+            }
+        }
+        else if (isReferencedType && TypeCatalogs.Referenced.TryGetMethods(referencedName, GenericCount, out methods) && methods != null)
+        {
+            foreach (var method in methods)
+                AddMethod(method);
+        }
+
+        if (hasGenerics)
+        {
+            IsGenericCollection = GenericCollections.IsCollection(Text);
+            if (IsGenericCollection)
+            {
+                // A collection whose generic text ends in ".Enumerator" is handled as a plain
+                // type. The return skips the indexer branch below.
+                if (Strings.EndsWithOrdinal(GenericText, ".Enumerator"))
+                {
+                    IsGenericCollection = false;
+                    return;
+                }
+                // When no element argument can be found, the type is treated as an ordinary
+                // generic and no element retriever is built.
+                var elementText = GenericArguments.GetElementArgument(GenericText);
+                if (elementText.Length == 0)
+                {
+                    IsGenericCollection = false;
+                    return;
+                }
+                string elementName, elementGenerics, elementArray;
+                TypeParser.SplitGenericArgument(elementText, out elementName, out elementGenerics, out elementArray);
+                GenericElementRetriever = new VariableTypeInfo(elementName, elementGenerics, elementArray, false, new ConversionContext(), _IsNetName);
+            }
+        }
+        else if (HasIndexer && !IsVbCollection && !_IsCreatingIndexerType && Indexers != null)
+        {
+            string returnName, returnGenerics, returnArray;
+            TypeParser.SplitTypeText(Indexers[0].ReturnType, out returnName, out returnGenerics, out returnArray);
+            var returnTypeName = TypeNames.ToNetName(returnName);
+            // An indexer returning its own type must not create retrievers endlessly.
+            _IsCreatingIndexerType = returnTypeName == ShortName || Strings.EndsWithOrdinal(returnTypeName, "." + ShortName);
+            try
+            {
+                var indexerGenerics = returnGenerics;
+                var indexerArray = returnArray;
+                NormalizeTypeParts(ref indexerGenerics, ref indexerArray);
+                IndexerTypeRetriever = new VariableTypeInfo(returnTypeName, indexerGenerics, indexerArray, false, new ConversionContext(), _IsNetName);
+            }
+            finally
+            {
+                _IsCreatingIndexerType = false;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Each indexer is copied into a fresh record, so later changes to this list do not touch the
+    /// catalog's records. A null or empty source leaves HasIndexer unchanged.
+    /// </summary>
+    private void AddIndexerCopies(List<IndexerRecord> source)
+    {
+        if (source == null || source.Count == 0)
+            return;
+        HasIndexer = true;
+        if (Indexers == null)
+        {
+            Indexers = new List<IndexerRecord>();
+        }
+        foreach (var indexer in source)
+        {
+            Indexers.Add(new IndexerRecord(indexer.LookFor, indexer.MinArguments, indexer.MaxArguments, indexer.ReturnType, indexer.DeclaringType, indexer.IsDefault, indexer.IsStatic));
+        }
+    }
+
+    private void AddMethod(MethodRecord method)
+    {
+        if (_Methods == null)
+        {
+            _Methods = new List<MethodRecord>();
+        }
+        _Methods.Add(method);
+    }
+
+    internal static void NormalizeTypeParts(ref string genericText, ref string arrayText)
+    {
+        genericText = GenericArguments.Normalize(genericText);
+        arrayText = TypeParser.NormalizeArrayText(arrayText);
+    }
+
+    /// <summary>
+    /// The System.Array methods, loaded once and shared by every array variable. They stay null if
+    /// the catalog has no entry.
+    /// </summary>
+    private static List<MethodRecord> ArrayMethods
+    {
+        get
+        {
+            if (StaticArrayMethods == null)
+            {
+                TypeCatalogs.Framework.TryGetMethods("System.Array", 0, out StaticArrayMethods);
+            }
+            return StaticArrayMethods;
+        }
+    }
+
+    /// <summary>
+    /// Rewrites one use of the variable, found at code[start..end), according to its type. The loop
+    /// walks through chained retrievals (element, indexer result, collection item) and stops at the
+    /// first level it cannot step into. start and end are kept pointing at the usage while text is
+    /// inserted.
+    /// </summary>
+    internal void ConvertUsage(ref string code, string memberName, ref int start, ref int end, string identifier)
+    {
+        var typeText = Text;
+        var genericText = GenericText;
+        var arrayText = _ArrayText;
+        VariableTypeInfo current;
+        // The identifier can be bound to a type argument for this member; when it is resolved to a
+        // concrete type, that type is used instead of this instance.
+        if (GenericArguments.TryResolve(identifier, _Context, memberName, ref typeText, ref genericText, ref arrayText))
+        {
+            current = new VariableTypeInfo(typeText, genericText, arrayText, false, new ConversionContext(), false);
+        }
+        else
+        {
+            current = this;
+        }
+        var isEnclosed = TypeParser.IsEnclosed(code, start, end);
+        // The range is widened to take in the enclosing characters, and the finally block narrows
+        // it back so the caller gets the original bounds even if an exception is thrown.
+        if (isEnclosed)
+        {
+            end++;
+            start--;
+        }
+        try
+        {
+            // This is captured once, before any rewrite, and is used to find the usage again after
+            // insertions move it.
+            var usageText = code.Substring(start, end - start);
+            var firstPass = true;
+            // The first pass always runs on the variable itself. Later passes run only while the
+            // current level can yield another level.
+            while (firstPass || current.IsGenericCollection || current.IndexerTypeRetriever != null || current.IsArray)
+            {
+                if (firstPass)
+                    firstPass = false;
+                else
+                {
+                    RetrievalKind retrievalKind;
+                    current = Retrieval.GetNextRetriever(current, ref code, ref usageText, ref end, out retrievalKind);
+                    // A null retriever means no further retrieval follows in the text.
+                    if (current == null)
+                        break;
+                }
+                Retrieval.ApplyTypeText(ref code, current._TypeTextRecord, identifier, ref start, ref end);
+                if (current.IsArray)
+                {
+                    ConvertArrayUsage(ref code, usageText, current.Text, current.GenericText, current._ArrayText, current._ArrayLevel, ref start, ref end);
+                    // When no member access follows the array usage, the loop goes on to the
+                    // element type. Otherwise the members are converted as System.Array calls and
+                    // the loop ends.
+                    if (end >= code.Length || TextHelper.CharAt(code, end) != '.')
+                        continue;
+                    MemberConversions.ConvertMethodCalls(ref code, usageText, "System.Array", ArrayMethods, start, end);
+                    break;
+                }
+
+                if (current.IsDictionary && end < code.Length)
+                {
+                    // For example, d.Keys[2] becomes d.Keys.ElementAtOrDefault(2). The close
+                    // bracket is replaced first so the open position stays valid.
+                    if (Strings.StartsWithOrdinal(code.Substring(end), ".Values[") || Strings.StartsWithOrdinal(code.Substring(end), ".Keys["))
+                    {
+                        int openPos = code.IndexOf('[', end);
+                        var closePos = Brackets.FindClosing(code, openPos, BracketType.Square);
+                        if (closePos > -1)
+                        {
+                            // Turn the indexing into an ElementAtOrDefault() call.
+                            TextHelper.ReplaceRange(ref code, closePos, 1, ")");
+                            TextHelper.ReplaceRange(ref code, openPos, 1, "(");
+                            code = code.Insert(openPos, ".ElementAtOrDefault");
+                        }
+                    }
+                }
+                if (current.IsVbCollection)
+                {
+                    ConvertCollectionUsage(ref code, usageText, ref start, ref end);
+                }
+                else if (current.HasIndexer && current.Indexers != null)
+                {
+                    ConvertIndexerUsage(ref code, usageText, current.Indexers, ref start, ref end);
+                }
+                else if (current.IsEnumerable && !current.HasIndexer)
+                {
+                    // A call such as e(3) on a plain enumerable becomes e.ElementAtOrDefault(3).
+                    // The length check skips the rewrite when the call's closing bracket is the
+                    // last non-space character of the text.
+                    if (end < code.Length && Strings.StartsWithChar(code.Substring(end), '('))
+                    {
+                        int openPos = code.IndexOf('(', end);
+                        int closePos = Brackets.FindClosing(code, openPos, BracketType.Round);
+                        if (closePos > -1 && code.Trim().Length > 1 + closePos - start)
+                        {
+                            code = code.Insert(end, ".ElementAtOrDefault");
+                        }
+                    }
+                }
+                else
+                {
+                    if (current.IsIntegral)
+                    {
+                        MemberConversions.ConvertNumericUsage(ref code, usageText, ref start, ref end);
+                        if (current.IsUnsignedLong)
+                        {
+                            CastForUnsignedLong(ref code, usageText, ref start, ref end);
+                        }
+                    }
+                    else if (current.IsChar)
+                    {
+                        MemberConversions.ConvertCharUsage(ref code, usageText, ref start, ref end);
+                    }
+                    else if (current.IsDecimal)
+                    {
+                        CastDecimalOperand(ref code, usageText, current.IsNullable, ref start, ref end);
+                    }
+                    else if (current.IsString)
+                    {
+                        MemberConversions.ConvertStringUsage(ref code, usageText, ref start, ref end, ConversionSettings.NewLineStyle == "NewLine", true);
+                    }
+                    else if (current.IsObject)
+                    {
+                        MemberConversions.ConvertObjectComparison(ref code, start, end);
+                        MemberConversions.ConvertObjectUsage(ref code, usageText, ref start, ref end);
+                    }
+                    else if (current.IsDouble)
+                    {
+                        MemberConversions.ConvertNumericUsage(ref code, usageText, ref start, ref end);
+                    }
+                    else if (current.IsFloat)
+                    {
+                        MemberConversions.ConvertNumericUsage(ref code, usageText, ref start, ref end);
+                    }
+                    // When a method call is converted, the method returns at once, so the enum and
+                    // interface handling and ConvertFollowingMembers do not run for that usage.
+                    if (code.IndexOf('.') > -1 && current._Methods != null && MemberConversions.ConvertMethodCalls(ref code, usageText, current.Text, current._Methods, start, end))
+                    {
+                        return;
+                    }
+                    if (current.IsEnum)
+                    {
+                        // Enums go through the numeric conversion first, then the enum-specific
+                        // one.
+                        MemberConversions.ConvertNumericUsage(ref code, usageText, ref start, ref end);
+                        MemberConversions.ConvertEnumUsage(ref code, ref start, ref end);
+                    }
+                    else if (current.IsInterface)
+                    {
+                        MemberConversions.ConvertInterfaceUsage(ref code, current.Text, usageText, ref start, ref end);
+                    }
+                }
+                MemberConversions.ConvertFollowingMembers(ref code, current, end);
+            }
+        }
+        finally
+        {
+            if (isEnclosed)
+            {
+                start++;
+                end--;
+            }
+        }
+    }
+
+    private static void ConvertIndexerUsage(ref string code, string usageText, List<IndexerRecord> indexers, ref int start, ref int end)
+    {
+        foreach (var indexer in indexers)
+        {
+            MemberConversions.ConvertIndexer(ref code, usageText, ref start, ref end, indexer.MinArguments, indexer.MaxArguments, indexer.LookFor, false, false, indexer.UsesBrackets, indexer.IsDefault, indexer.IsStatic);
+        }
+    }
+
+    /// <summary>
+    /// When the usage matched an array creation, the usage is found again from the start of the
+    /// code, because CheckArrayMatch may have rewritten the text before it. An empty "()" is left
+    /// alone.
+    /// </summary>
+    private static void ConvertArrayUsage(ref string code, string usageText, string typeText, string genericText, string arrayText, int arrayLevel, ref int start, ref int end)
+    {
+        if (MemberConversions.CheckArrayMatch(ref code, usageText, start, typeText, genericText))
+        {
+            start = TextHelper.FindText(code, usageText, 0, false, true, false);
+            end = start + usageText.Length;
+        }
+        if (end < code.Length && TextHelper.CharAt(code, end) == '(')
+        {
+            var openPos = code.IndexOf('(', end);
+            if (TextHelper.CharAt(code, openPos + 1) == ')')
+            {
+                return;
+            }
+            ArrayIndexing.ConvertIndexArguments(ref code, openPos, arrayLevel);
+        }
+        // Applied to every array usage, whether or not round-bracket arguments were found.
+        IndexBrackets.Convert(ref code, end);
+    }
+
+    /// <summary>
+    /// After the indexer conversion, the arguments of a following .Add call are trimmed, and empty
+    /// ones after the first are filled with null. For example, "(x, , k)" becomes "(x, null, k)".
+    /// The text is replaced only when it changed.
+    /// </summary>
+    private static void ConvertCollectionUsage(ref string code, string usageText, ref int start, ref int end)
+    {
+        MemberConversions.ConvertIndexer(ref code, usageText, ref start, ref end, 1, 1, KnownNames.CollectionIndexerNames, false, false, true, false, false);
+
+        if (end < code.Length && TextHelper.StartsWithWord(code.Substring(end), ".Add"))
+        {
+            var openPos = code.IndexOf('(', end);
+            if (openPos > -1)
+            {
+                var arguments = Brackets.GetContents(code, openPos, BracketType.Round);
+                var split = TextHelper.Split(arguments, ',', false);
+                var newArguments = "";
+                for (var index = 0; index < split.Length; index++)
+                {
+                    if (index > 0)
+                    {
+                        newArguments += ", ";
+                    }
+                    if (index > 0 && string.IsNullOrWhiteSpace(split[index]))
+                    {
+                        newArguments += "null";
+                    }
+                    else
+                    {
+                        newArguments += split[index].Trim();
+                    }
+                }
+                if (newArguments != arguments)
+                {
+                    TextHelper.ReplaceRange(ref code, openPos + 1, arguments.Length, newArguments);
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// When a simple int, long, short or sbyte operand is next to a ulong usage, it is cast to
+    /// decimal, so the result is computed in decimal. For example, "i + u" becomes "(decimal)i +
+    /// u". A member access after the usage stops the cast. A compound operator such as "+=" blocks
+    /// the cast only on the right-hand side.
+    /// </summary>
+    private static void CastForUnsignedLong(ref string code, string usageText, ref int start, ref int end)
+    {
+        if (end < code.Length && code[end] == '.')
+        {
+            return;
+        }
+        if (start > 0)
+        {
+            var previousChar = TextHelper.PreviousNonSpaceChar(code, start - 1);
+            if (previousChar == '*' || previousChar == '/' || previousChar == '+' || previousChar == '-')
+            {
+                var operatorPos = code.LastIndexOf(previousChar, start - 1);
+                var previousOperand = TypeParser.GetPreviousOperand(code, operatorPos, OperandOptions.None).Trim();
+                if (!Operands.IsComplex(previousOperand))
+                {
+                    var previousType = TypeLookup.GetExpressionType(previousOperand);
+                    if (previousType == ConversionType.Int || previousType == ConversionType.Long
+                        || previousType == ConversionType.Short || previousType == ConversionType.SByte)
+                    {
+                        // This searches backward from the operator for the text of the operand. A
+                        // cast inserted before the usage shifts it, so start and end are moved by
+                        // the cast's length.
+                        var operandPos = Strings.LastIndexOfOrdinal(code, previousOperand, operatorPos - 1);
+                        code = code.Insert(operandPos, "(decimal)");
+                        start += "(decimal)".Length;
+                        end = start + usageText.Length;
+                        return;
+                    }
+                }
+            }
+        }
+        if (end < code.Length)
+        {
+            var nextChar = TextHelper.CharAt(code, end);
+            if (nextChar == '*' || nextChar == '/' || nextChar == '+' || nextChar == '-')
+            {
+                var operatorPos = code.IndexOf(nextChar, end);
+                if (TextHelper.CharAt(code, operatorPos + 1) != '=')
+                {
+                    var nextOperand = TypeParser.GetNextOperand(code, operatorPos, OperandOptions.None).Trim();
+                    if (!Operands.IsComplex(nextOperand))
+                    {
+                        var nextType = TypeLookup.GetExpressionType(nextOperand);
+                        if (nextType == ConversionType.Int
+                            || nextType == ConversionType.Long
+                            || nextType == ConversionType.Short
+                            || nextType == ConversionType.SByte)
+                        {
+                            // Only the right-hand operand is cast here, after the usage, so start
+                            // and end do not change.
+                            var operandPos = Strings.IndexOfOrdinal(code, nextOperand, operatorPos + 1);
+                            code = code.Insert(operandPos, "(decimal)");
+                        }
+                    }
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// When a decimal usage sits next to a simple double or float operand, it is the decimal usage
+    /// itself that is cast to double or float, so the arithmetic compiles. For example, "d * m"
+    /// becomes "d * (double)m". The operand on the left is checked first, and the first cast
+    /// returns. isNullable is not used in this method.
+    /// </summary>
+    private static void CastDecimalOperand(ref string code, string usageText, bool isNullable, ref int start, ref int end)
+    {
+        if (end < code.Length && code[end] == '.')
+        {
+            return;
+        }
+        if (start > 0)
+        {
+            var previousChar = TextHelper.PreviousNonSpaceChar(code, start - 1);
+            if (previousChar == '*' || previousChar == '/' || previousChar == '+' || previousChar == '-')
+            {
+                var operatorPos = code.LastIndexOf(previousChar, start - 1);
+                var previousOperand = TypeParser.GetPreviousOperand(code, operatorPos, OperandOptions.None).Trim();
+                if (!Operands.IsComplex(previousOperand))
+                {
+                    var previousType = TypeLookup.GetExpressionType(previousOperand);
+                    if (previousType == ConversionType.Double)
+                    {
+                        code = code.Insert(start, "(double)");
+                        start += "(double)".Length;
+                        end = start + usageText.Length;
+                        return;
+                    }
+                    if (previousType == ConversionType.Float)
+                    {
+                        code = code.Insert(start, "(float)");
+                        start += "(float)".Length;
+                        end = start + usageText.Length;
+                        return;
+                    }
+                }
+            }
+        }
+        if (end < code.Length)
+        {
+            var nextChar = TextHelper.CharAt(code, end);
+            if (nextChar == '*' || nextChar == '/' || nextChar == '+' || nextChar == '-')
+            {
+                var operatorPos = code.IndexOf(nextChar, end);
+                if (TextHelper.CharAt(code, operatorPos + 1) != '=')
+                {
+                    var nextOperand = TypeParser.GetNextOperand(code, operatorPos, OperandOptions.None).Trim();
+                    if (!Operands.IsComplex(nextOperand))
+                    {
+                        var nextType = TypeLookup.GetExpressionType(nextOperand);
+                        if (nextType == ConversionType.Double)
+                        {
+                            code = code.Insert(start, "(double)");
+                            start += "(double)".Length;
+                            end = start + usageText.Length;
+                            return;
+                        }
+                        if (nextType == ConversionType.Float)
+                        {
+                            code = code.Insert(start, "(float)");
+                            start += "(float)".Length;
+                            end = start + usageText.Length;
+                        }
+                    }
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,775 @@
+internal static partial class _g1598
+{
+	internal static void _g1613(ref string line)
+	{
+		_g1332._g1363(ref line, "){}", ") {}", true, true, true);
+		int pos = -1;
+		while ((pos = _g1332.Copyright_LorriVik_g1375(line, "new ", pos + 1, false, true, false)) > -1)
+		{
+			// Occurrences whose preceding text passes this check are skipped and left as they are.
+			if (Copyright_LorriVik_g230._g232(line.Substring(0, pos).Trim()))
+			{
+				continue;
+			}
+
+			string word = _g526.Copyright_LorriVik_g535(line.Substring(pos + "new ".Length));
+			// "new With" is an anonymous-type initializer, so there is no type name to convert.
+			if (word == "With")
+			{
+				continue;
+			}
+
+			string typeName = word;
+			if (typeName == "ThreadSafeObjectProvider")
+			{
+				_g509._g517(_g508.ThreadSafeObjectProvider);
+			}
+
+			int afterName = pos + "new ".Length + typeName.Length;
+			int openParen;
+			int closeParen;
+			if (afterName < line.Length && _g1332._g1388(line, afterName) == '(')
+			{
+				openParen = line.IndexOf('(', pos);
+				closeParen = _g144.Copyright_LorriVik_g160(line, openParen, _g143.Round);
+				// A parenthesised creation followed by this keyword is left unchanged apart from
+				// recording the converted type name.
+				if (closeParen > -1 && _g1332._g1343(_g526.Copyright_LorriVik_g535(line.Substring(closeParen + 1)), Copyright_LorriVik_g2160._g2342))
+				{
+					if (typeName.Length > 0 && _g719._g728)
+					{
+						_g1421._g1436(_g1999.Copyright_LorriVik_g2005(typeName));
+					}
+
+					continue;
+				}
+			}
+			else if (_g1332._g1344(line.Substring(pos), "new " + typeName + " " + Copyright_LorriVik_g2160._g2342))
+			{
+				if (typeName.Length > 0 && _g719._g728)
+				{
+					_g1421._g1436(_g1999.Copyright_LorriVik_g2005(typeName));
+				}
+
+				continue;
+			}
+
+			bool hasAngle = afterName < line.Length && _g1332._g1388(line, afterName) == '<';
+
+			bool isGeneric;
+			string typeArguments = "";
+			if (hasAngle == true)
+			{
+				isGeneric = true;
+			}
+			else
+			{
+				isGeneric = afterName < line.Length && _g1332._g1344(line.Substring(afterName).TrimStart(new char[] {}), "(Of ");
+				if (isGeneric)
+				{
+					Copyright_LorriVik_g1625(ref line, out typeArguments, false, pos, -1);
+				}
+			}
+
+			char nextChar;
+			int nextIndex = -1;
+			int angleOpen, angleClose;
+			if (isGeneric)
+			{
+				angleOpen = _g1332._g1374(line, '<', pos, false);
+				angleClose = _g144._g161(line, angleOpen);
+				if (angleClose > -1)
+				{
+					nextIndex = angleClose + 1;
+					nextChar = _g1332._g1388(line, nextIndex);
+					if (hasAngle)
+					{
+						typeArguments = line.Substring(angleOpen, 1 + angleClose - angleOpen);
+					}
+				}
+				else
+				{
+					// An unmatched '<' leaves the rest of the line unprocessed, because no later
+					// position can be trusted.
+					return;
+				}
+			}
+			else
+			{
+				nextIndex = afterName;
+				nextChar = _g1332._g1388(line, nextIndex);
+			}
+
+			string convertedName = _g1999.Copyright_LorriVik_g2005(typeName);
+			if (convertedName.Length > 0 && _g719._g728)
+			{
+				_g1421._g1436(convertedName);
+			}
+
+			switch (nextChar)
+			{
+				case '(':
+				case '[':
+					break;
+				default:
+				{
+					if (_g1332._g1344(line.Substring(nextIndex).TrimStart(new char[] {}), Copyright_LorriVik_g2160._g2253))
+					{
+						// An initializer keyword directly after the type name still needs an empty
+						// argument list, so "()" is inserted before it.
+						line = line.Insert(nextIndex, "()");
+						nextChar = '(';
+					}
+					else if (isGeneric || nextChar == '<')
+					{
+						int lessThan = _g1332._g1374(line, "<", pos);
+						int greaterThan = _g144._g161(line, lessThan);
+						// For generic types, the empty argument list goes right after the closing
+						// '>', unless one is already there.
+						if (greaterThan > -1 && _g1332._g1388(line, greaterThan + 1) != '(')
+						{
+							line = line.Insert(greaterThan + 1, "()");
+							nextChar = '(';
+						}
+					}
+					else
+					{
+						line = line.Insert(nextIndex, "()");
+						nextChar = '(';
+					}
+
+					break;
+				}
+			}
+
+			if (nextChar == '(')
+			{
+				int argsOpen = line.IndexOf('(', afterName);
+				int argsClose = _g1749._g1802(line, argsOpen);
+				if (_g1332._g1344(line.Substring(argsClose + 1).TrimStart(new char[] {}), Copyright_LorriVik_g2160._g2253))
+				{
+					if (isGeneric)
+					{
+						int fromIndex = _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2253, argsClose + 1);
+						int afterFrom = fromIndex + Copyright_LorriVik_g2160._g2253.Length;
+						if (afterFrom < line.Length && _g1332._g1388(line, afterFrom) == '{')
+						{
+							int braceOpen = line.IndexOf('{', afterFrom);
+							int braceClose = _g144._g149(line, braceOpen, _g143.Curly);
+							if (braceClose > -1)
+							{
+								// One type argument means a list-style initializer and two mean a
+								// dictionary, where the second argument is the one passed on.
+								System.Collections.Generic.List<string> typeArgumentList = _g478._g487(typeArguments);
+								if (typeArgumentList.Count == 1)
+								{
+									_g1421._g1457(ref line, typeArgumentList[0], _g1407.ListType, braceOpen, ref braceClose);
+								}
+								else if (typeArgumentList.Count == 2)
+								{
+									_g1421._g1457(ref line, typeArgumentList[1], _g1407.DictionaryType, braceOpen, ref braceClose);
+								}
+							}
+						}
+					}
+				}
+				else if (_g1332._g1388(line, argsClose + 1) == '{')
+				{
+					string suffix = "";
+					// The creation text is reworked on its own and spliced back with its old
+					// length, so everything after it shifts by the change in length.
+					string creation = line.Substring(pos, 1 + argsClose - pos);
+					int creationLength = creation.Length;
+					_g1193._g1254(ref creation, out suffix, "");
+					creation += suffix;
+					_g1332._g1362(ref line, pos, creationLength, creation);
+					int initOpen = line.IndexOf('{', pos + creation.Length);
+					string initContents = _g144.Copyright_LorriVik_g145(line, initOpen, _g143.Curly);
+					// Bodies whose suffix contains "][" are not given an element type.
+					if (initContents.Trim().Length > 0 && _g1323.Copyright_LorriVik_g1330(suffix, "][") == -1)
+					{
+						int initClose = _g144._g149(line, initOpen, _g143.Curly);
+						_g1421._g1457(ref line, convertedName, _g1407.ArrayType, initOpen, ref initClose);
+					}
+				}
+				else if (convertedName == "List" || convertedName == "System.Collections.Generic.List")
+				{
+					string argument = _g144.Copyright_LorriVik_g145(line, argsOpen, argsClose).Trim();
+					string argumentType, argumentDetail, argumentRest;
+					if (argument.Length > 0 && _g1332.Copyright_LorriVik_g1370(argument, ',', false).Length == 1 && convertedName != "System.Array" && convertedName != "Array" && _g1008.Copyright_LorriVik_g125(argument, true, out argumentType, out argumentDetail, out argumentRest))
+					{
+						if (argumentType == "System.Array" || argumentType == "Array")
+						{
+							if (_g943._g989(argument))
+							{
+								// The argument is wrapped in its own parentheses before the array
+								// cast is added, so the cast applies to the whole argument rather
+								// than its first term.
+								line = line.Insert(argsClose, ")");
+								line = line.Insert(argsOpen + 1, "(");
+								// Only argsClose shifts here, since the later insertions at
+								// argsOpen + 1 happen before it.
+								argsClose++;
+							}
+
+							line = line.Insert(argsOpen + 1, "(" + _g478.Copyright_LorriVik_g495(typeArguments) + "[])");
+						}
+					}
+				}
+
+				// The type name is replaced last, because every index used above was measured
+				// against the unconverted name.
+				_g1332._g1362(ref line, pos, ("new ").Length + typeName.Length, "new " + convertedName);
+				_g1193._g1252(ref line, pos);
+			}
+
+		}
+	}
+
+	internal static bool _g1614(ref string line, string qualifier, string replacement, System.Collections.Generic.List<_g851> members, int start, int dotIndex)
+	{
+		if (line.IndexOf('.') == -1)
+		{
+			return false;
+		}
+
+		// A dotIndex at or past the end of the line, or an empty member list, means no rewrite.
+		if (dotIndex < line.Length && members != null && members.Count > 0)
+		{
+			foreach (_g851 member in members)
+			{
+				if (_g1332._g1344(line.Substring(dotIndex), "." + member._g267))
+				{
+					int afterMember = dotIndex + 1 + member._g267.Length;
+					if (member._g852)
+					{
+						if (afterMember < line.Length && _g1332._g1388(line, afterMember) == '(')
+						{
+							continue;
+						}
+					}
+					else if (member.Copyright_LorriVik_g580)
+					{
+						if (afterMember < line.Length && _g1332._g1388(line, afterMember) == '(')
+						{
+							int openParen = line.IndexOf('(', afterMember);
+							if (_g144.Copyright_LorriVik_g145(line, openParen, _g143.Round).Trim().Length > 0)
+							{
+								continue;
+							}
+						}
+					}
+					else
+					{
+						string expression;
+						if (afterMember < line.Length && _g1332._g1388(line, afterMember) == '(')
+						{
+							int argsOpen = line.IndexOf('(', afterMember);
+							string arguments = _g144.Copyright_LorriVik_g145(line, argsOpen, _g143.Round).Trim();
+							int argumentCount;
+							if (arguments.Length == 0)
+							{
+								if (member._g269 > 0)
+								{
+									continue;
+								}
+
+								argumentCount = 0;
+							}
+							else
+							{
+								if (member._g854 == 0)
+								{
+									continue;
+								}
+
+								string[] argumentParts = _g1332.Copyright_LorriVik_g1370(arguments, ',', false);
+								argumentCount = argumentParts.Length;
+								// A call is matched only when its argument count lies within the
+								// member's allowed range.
+								if (argumentCount < member._g269 || argumentCount > member._g854)
+								{
+									continue;
+								}
+							}
+
+							int argsClose = _g144._g149(line, argsOpen, _g143.Round);
+							if (argsClose > -1)
+							{
+								expression = line.Substring(start, 1 + argsClose - start);
+							}
+							else
+							{
+								return false;
+							}
+						}
+						else
+						{
+							if (member._g269 > 0)
+							{
+								continue;
+							}
+
+							expression = line.Substring(start, dotIndex - start);
+						}
+
+						if (_g2427._g918(expression))
+						{
+							continue;
+						}
+					}
+
+					// For these two qualifiers the qualifier and the dot after it are removed; any
+					// other qualifier is replaced in place.
+					if (qualifier == Copyright_LorriVik_g2160._g2348 || qualifier == Copyright_LorriVik_g2160._g2347)
+					{
+						line = line.Remove(start, qualifier.Length + 1);
+					}
+					else
+					{
+						_g1332._g1362(ref line, start, qualifier.Length, replacement);
+					}
+
+					return true;
+				}
+			}
+		}
+
+		return false;
+	}
+
+	internal static bool Copyright_LorriVik_g1615(ref string line, ref int start, ref int end)
+	{
+		// A following dot means a member is being accessed on the result, so no cast is added.
+		if (end < line.Length && line[end] == '.')
+		{
+			return false;
+		}
+
+		if (start > 0)
+		{
+			char before = _g1332.Copyright_LorriVik_g1390(line, start - 1);
+			bool bitwiseBefore = false;
+			bool comparisonBefore = false;
+			int castIndex = -1;
+			// When the expression is the first item inside parentheses and the parenthesised group
+			// continues with an operator or closes, the cast is placed before the outer
+			// parenthesis and the character before that group is examined instead.
+			if (before == '(' && end < line.Length)
+			{
+				char next = _g1332._g1388(line, end);
+				if (next == ')' || next == '|' || next == '&' || next == '^' || next == '+' || next == '-')
+				{
+					int outerOpen = line.LastIndexOf('(', start - 1);
+					if (outerOpen > 0)
+					{
+						before = _g1332.Copyright_LorriVik_g1390(line, outerOpen - 1);
+						int outerClose = _g144._g149(line, outerOpen, _g143.Round);
+						if (outerClose > -1)
+						{
+							castIndex = outerOpen;
+						}
+					}
+				}
+			}
+
+			if (before == '|' && _g1323._g1328(line.Substring(0, start).TrimEnd(new char[] {}), "||") == false)
+			{
+				int operatorIndex = line.LastIndexOf('|', start - 1);
+				string operand = _g943._g981(line, operatorIndex, Copyright_LorriVik_g940.None).Trim();
+				bitwiseBefore = _g1008._g1021(operand);
+			}
+			else if (before == '&' && _g1323._g1328(line.Substring(0, start).TrimEnd(new char[] {}), "&&") == false)
+			{
+				int operatorIndex = line.LastIndexOf('&', start - 1);
+				string operand = _g943._g981(line, operatorIndex, Copyright_LorriVik_g940.None).Trim();
+				bitwiseBefore = _g1008._g1021(operand);
+			}
+			else if (before == '^')
+			{
+				int operatorIndex = line.LastIndexOf('^', start - 1);
+				string operand = _g943._g981(line, operatorIndex, Copyright_LorriVik_g940.None).Trim();
+				bitwiseBefore = _g1008._g1021(operand);
+			}
+			else if (before == '~')
+			{
+				int operatorIndex = line.LastIndexOf('~', start - 1);
+				string preceding = line.Substring(0, operatorIndex).TrimEnd(new char[] {});
+				if (_g1323._g1326(preceding, '('))
+				{
+					preceding = preceding.TrimEnd(new char[] {'(', ' '});
+				}
+
+				// The character before '~' must be an operator for the operand check; a preceding
+				// '(' and spaces are trimmed first so "a & (~" still qualifies.
+				if (preceding[preceding.Length - 1] == '&' || preceding[preceding.Length - 1] == '|' || preceding[preceding.Length - 1] == '^')
+				{
+					string operand = _g943._g981(preceding, preceding.Length - 1, Copyright_LorriVik_g940.None).Trim();
+					bitwiseBefore = _g1008._g1021(operand);
+				}
+			}
+			else if (before == '=')
+			{
+				string preceding = line.Substring(0, start).TrimEnd(new char[] {});
+				if (_g1323._g1328(preceding, "==") || _g1323._g1328(preceding, "!="))
+				{
+					// The index is moved one left from the last '=' so it lands on the first
+					// character of '==' or '!=' before the left operand is read.
+					int operatorIndex = line.LastIndexOf('=', start - 1) - 1;
+					string operand = _g943._g981(line, operatorIndex, Copyright_LorriVik_g940.None).Trim();
+					comparisonBefore = _g1008._g1021(operand);
+					if (comparisonBefore == false)
+					{
+						operand = _g943._g988(operand);
+						// An operand that is itself a sum or difference is also treated as needing
+						// an integer comparison.
+						if (_g1332.Copyright_LorriVik_g1370(operand, '+', false).Length > 1 || _g1332.Copyright_LorriVik_g1370(operand, '-', false).Length > 1)
+						{
+							comparisonBefore = true;
+						}
+					}
+				}
+			}
+
+			if (bitwiseBefore || comparisonBefore || before == '+' || before == '-' || before == '/' || _g1323._g1328(line.Substring(0, start).TrimEnd(new char[] {}), _g1599))
+			{
+				if (castIndex > -1)
+				{
+					line = line.Insert(castIndex, "(int)");
+				}
+				else
+				{
+					line = line.Insert(start, "(int)");
+				}
+
+				// Both bounds shift by the five inserted characters, so callers keep pointing at
+				// the same expression even when the cast went in at castIndex, earlier in the
+				// line.
+				start = start + "(int)".Length;
+				end = end + "(int)".Length;
+				return true;
+			}
+
+		}
+
+		if (end < line.Length)
+		{
+			char after = _g1332._g1388(line, end);
+			bool bitwiseAfter = false;
+			bool comparisonAfter = false;
+			if (after == '|' && _g1323._g1327(line.Substring(end).TrimStart(new char[] {}), "||") == false)
+			{
+				int operatorIndex = line.IndexOf('|', end);
+				string operand = _g943._g982(line, operatorIndex, Copyright_LorriVik_g940.None).Trim();
+				bitwiseAfter = _g1008._g1021(operand);
+			}
+			else if (after == '&' && _g1323._g1327(line.Substring(end).TrimStart(new char[] {}), "&&") == false)
+			{
+				int operatorIndex = line.IndexOf('&', end);
+				string operand = _g943._g982(line, operatorIndex, Copyright_LorriVik_g940.None).Trim();
+				bitwiseAfter = _g1008._g1021(operand);
+			}
+			else if (after == '^')
+			{
+				int operatorIndex = line.IndexOf('^', end);
+				string operand = _g943._g982(line, operatorIndex, Copyright_LorriVik_g940.None).Trim();
+				bitwiseAfter = _g1008._g1021(operand);
+			}
+			else if (after == '=')
+			{
+				string following = line.Substring(end).TrimStart(new char[] {});
+				if (_g1323._g1327(following, "==") || _g1323._g1327(following, "!="))
+				{
+					// The index is moved one past the first '=' so the right operand is read after
+					// the whole '==' or '!=' operator.
+					int operatorIndex = line.IndexOf('=', end) + 1;
+					string operand = _g943._g982(line, operatorIndex, Copyright_LorriVik_g940.None).Trim();
+					comparisonAfter = _g1008._g1021(operand);
+					if (comparisonAfter == false)
+					{
+						operand = _g943._g988(operand);
+						if (_g1332.Copyright_LorriVik_g1370(operand, '+', false).Length > 1 || _g1332.Copyright_LorriVik_g1370(operand, '-', false).Length > 1)
+						{
+							comparisonAfter = true;
+						}
+					}
+				}
+			}
+
+			if (bitwiseAfter || comparisonAfter || after == '+' || after == '-' || after == '/' || _g1323._g1327(line.Substring(end).TrimStart(new char[] {}), _g1599))
+			{
+				// The cast is skipped when the expression is already preceded by "(int)", which
+				// keeps repeated calls from stacking casts.
+				if (start <= 0 || _g1323._g1328(line.Substring(0, start).TrimEnd(new char[] {}), "(int)") == false)
+				{
+					line = line.Insert(start, "(int)");
+					start = start + "(int)".Length;
+					end = end + "(int)".Length;
+					return true;
+				}
+			}
+
+		}
+
+		return false;
+	}
+
+	internal static void _g1616(ref string line)
+	{
+		int indent = line.Length - line.TrimStart(new char[] {' '}).Length;
+		line = line.Insert(indent, Copyright_LorriVik_g2160._g2303 + " ");
+	}
+
+	internal static void _g1617(ref string line, bool alternate)
+	{
+		int indent = line.Length - line.TrimStart(new char[] {' '}).Length;
+		if (alternate)
+		{
+			line = line.Insert(indent, Copyright_LorriVik_g2160.Copyright_LorriVik_g2265 + " ");
+		}
+		else
+		{
+			line = line.Insert(indent, Copyright_LorriVik_g2160._g2303 + " ");
+		}
+
+	}
+
+	internal static void _g1618(System.Text.StringBuilder output, System.Collections.Generic.List<Copyright_LorriVik_g2425> declarations, int insertIndex)
+	{
+		// A negative insertIndex or an empty list leaves output untouched, and the list is kept.
+		if (insertIndex > -1 && declarations.Count > 0)
+		{
+			string block = "";
+			_g602._g621(ref block, _g599.FormerlyVBStaticLocalVariables);
+			if (block.Length > 0)
+			{
+				block = _g1332._g1337 + block;
+			}
+
+			string currentCondition = "";
+			for(int index = 0; index < declarations.Count; index++)
+			{
+				var declaration = declarations[index];
+				// Declarations with the same condition share one #if block; a change of condition
+				// closes the open block first.
+				if (declaration._g1557 != currentCondition)
+				{
+					if (currentCondition.Length > 0)
+					{
+						block += _g1332._g1337 + "#endif";
+					}
+
+					if (declaration._g1557.Length > 0)
+					{
+						block += _g1332._g1337 + "#if " + declaration._g1557;
+					}
+
+				}
+
+				currentCondition = declaration._g1557;
+				block += _g1332._g1337 + declaration._g2426;
+			}
+
+			if (currentCondition.Length > 0)
+			{
+				block += _g1332._g1337 + "#endif";
+			}
+
+			output.Insert(insertIndex, block + _g1332._g1337);
+			// The list is cleared after insertion so the same declarations cannot be inserted
+			// twice.
+			declarations.Clear();
+		}
+
+	}
+
+	internal static void _g1619(ref string line)
+	{
+		if (line.IndexOf('(') > -1)
+		{
+			_g1332._g1363(ref line, "UBound( ", "UBound(", true);
+			_g1332._g1363(ref line, "LBound( ", "LBound(", true);
+			_m4(ref line, "Microsoft.VisualBasic.Information.UBound");
+			_m4(ref line, "Microsoft.VisualBasic.Information.LBound");
+		}
+
+		if (_g1332._g1344(line.TrimStart(new char[] {}), Copyright_LorriVik_g2160.Copyright_LorriVik_g2235))
+		{
+			_g1332._g1363(ref line, Copyright_LorriVik_g2160.Copyright_LorriVik_g2235 + " ", "", false);
+			string[] names = _g1332.Copyright_LorriVik_g1370(line, ',', false);
+			// A single name gets the assignment appended without a semicolon; with several names
+			// each one goes on its own line with the same indent and a semicolon.
+			if (names.Length == 1)
+			{
+				line = line + " = " + Copyright_LorriVik_g2160._g2346;
+				return ;
+			}
+
+			string indent = _g1332._g1339(line);
+			line = "";
+			for(int index = 0; index < names.Length; index++)
+			{
+				if (index > 0)
+				{
+					line = line + _g1332._g1337;
+				}
+
+				line = line + indent + names[index].Trim() + " = " + Copyright_LorriVik_g2160._g2346 + ";";
+			}
+
+		}
+
+	}
+
+	internal static void Copyright_LorriVik_g1620(ref string line)
+	{
+		if (line.IndexOf('(') == -1)
+		{
+			return ;
+		}
+
+		int pos = -1;
+		while ((pos = _g1332._g1374(line, ")(", pos + 1)) > -1)
+		{
+			int openIndex = _g144.Copyright_LorriVik_g150(line, pos, _g143.Round);
+			if (openIndex > 0)
+			{
+				char beforeOpen = _g1332.Copyright_LorriVik_g1390(line, openIndex - 1);
+				// Only ")(" pairs whose first group follows a closing brace, an identifier
+				// character or a digit are treated as an indexer on a call result.
+				if (_g1332.Copyright_LorriVik_g1390(line, pos - 1) == '}' || _g526._g529(beforeOpen) || char.IsDigit(beforeOpen))
+				{
+					string word = _g526._g531(line.Substring(0, openIndex));
+					if (_g548.Copyright_LorriVik_g560(word) || _g548._g556(word))
+					{
+						continue;
+					}
+
+					if (_g2012._g2019(word))
+					{
+						// For these names the second group becomes an ElementAtOrDefault call
+						// instead of a changed bracket.
+						line = line.Insert(pos + 1, ".ElementAtOrDefault");
+					}
+					else
+					{
+						_g1193._g1237(ref line, pos + 1, 1);
+					}
+
+				}
+
+			}
+
+		}
+
+		pos = -1;
+		while ((pos = _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2348 + "(", pos + 1)) > -1)
+		{
+			if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.JavaCode)
+			{
+				if (_g1323._g1327(line.TrimStart(new char[] {}), Copyright_LorriVik_g2160._g2348 + "("))
+				{
+					int firstOpen = line.IndexOf('(');
+					int firstClose = _g144._g149(line, firstOpen, _g143.Round);
+					// In Java mode a statement made only of this call, with one character after
+					// its closing parenthesis, is left as it is.
+					if (firstClose == line.Length - 2)
+					{
+						continue;
+					}
+
+				}
+
+			}
+			else
+			{
+				// In other modes an occurrence preceded by ':' is left as it is.
+				if (_g1332.Copyright_LorriVik_g1390(line, pos - 1) == ':')
+				{
+					continue;
+				}
+			}
+
+			int parenIndex = pos + Copyright_LorriVik_g2160._g2348.Length;
+			_g1193._g1237(ref line, parenIndex, 1);
+
+		}
+
+	}
+
+	internal static void _g1621(ref string line)
+	{
+		int pos = -1;
+		// Double quotes are swapped for single quotes only in the searched copy, so positions
+		// found there still index the real line; the real line keeps its double quotes until the
+		// replacement below.
+		while ((pos = _g1332._g1374(line.Replace("\"", "'"), "'c", pos + 1, true, false, false)) > -1)
+		{
+			if (_g1332.Copyright_LorriVik_g1380(line, pos + 1))
+			{
+				continue;
+			}
+
+			int openQuote = _g1332._g1361(line.Substring(0, pos + 1));
+			if (openQuote > -1)
+			{
+				// The literal spans from the opening quote through the closing quote and trailing
+				// c, so its length is pos - openQuote + 2; for "x"c with openQuote 0 and pos 2
+				// that is 4, and the content is the 1 character between the quotes.
+				int literalLength = 2 + pos - openQuote;
+				string content = line.Substring(openQuote + 1, literalLength - 3);
+				// A lone single quote must be escaped once it sits inside a single-quoted C# char
+				// literal.
+				if (content == "'")
+				{
+					content = "\\'";
+				}
+
+				_g1332._g1362(ref line, openQuote, literalLength, "'" + content + "'");
+			}
+
+		}
+
+		pos = -1;
+		// The second pass scans char literals that sit next to string concatenation and turns them
+		// back into one-character strings.
+		while ((pos = _g1332._g1374(line, '\'', pos + 1, false)) > -1)
+		{
+			int closeQuote;
+			// Only plain 'x' or escaped '\x' forms are recognised; any other quote stops the pass
+			// for the whole line.
+			if (pos + 2 < line.Length && line[pos + 2] == '\'')
+			{
+				closeQuote = pos + 2;
+			}
+			else if (pos + 3 < line.Length && line[pos + 3] == '\'' && line[pos + 1] == '\\')
+			{
+				closeQuote = pos + 3;
+			}
+			else
+			{
+				closeQuote = -1;
+			}
+
+			if (closeQuote > -1)
+			{
+				if (_g1323._g1328(_g1323._g1324(line.Substring(0, pos)), "\"+") || _g1323._g1327(_g1323._g1324(line.Substring(closeQuote + 1)), "+\""))
+				{
+					_g1332._g1362(ref line, pos, 1, "\"");
+					_g1332._g1362(ref line, closeQuote, 1, "\"");
+				}
+
+				// Scanning resumes after the closing quote so it is not taken as the opening quote
+				// of another literal.
+				pos = closeQuote;
+			}
+			else
+			{
+				return ;
+			}
+
+		}
+
+	}
+
+}

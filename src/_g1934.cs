@@ -1,0 +1,1489 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Windows.Forms;
+
+internal class _g1934 : _g809
+{
+	/// <summary>
+	/// These three tables ignore case, matching Visual Basic name lookup. Each name maps to every
+	/// member recorded under it, and the first one that matches wins.
+	/// </summary>
+	private Dictionary<string, List<_g1924>> _fieldsByName = new Dictionary<string, List<_g1924>>(StringComparer.OrdinalIgnoreCase);
+	private Dictionary<string, List<_g1924>> _propertiesByName = new Dictionary<string, List<_g1924>>(StringComparer.OrdinalIgnoreCase);
+	private Dictionary<string, List<_g1924>> _functionsByName = new Dictionary<string, List<_g1924>>(StringComparer.OrdinalIgnoreCase);
+
+	/// <summary>
+	/// Unlike the member tables, these enumerable tables compare names with exact case.
+	/// </summary>
+	private Dictionary<string, List<string>> _enumerableTypesByName = new Dictionary<string, List<string>>();
+	private HashSet<string> _enumerableTypeNames = new HashSet<string>();
+
+	private Dictionary<string, List<_g1723>> _propertyConversions = new Dictionary<string, List<_g1723>>(StringComparer.OrdinalIgnoreCase);
+	private List<_g1718> _indexedProperties = new List<_g1718>();
+	private Dictionary<string, List<_g1714>> _parameterlessMembers = new Dictionary<string, List<_g1714>>(StringComparer.OrdinalIgnoreCase);
+	private Dictionary<string, List<Copyright_LorriVik_g790>> _methodOverloads = new Dictionary<string, List<Copyright_LorriVik_g790>>(StringComparer.OrdinalIgnoreCase);
+	private Dictionary<string, List<Copyright_LorriVik_g790>> _constructorOverloads = new Dictionary<string, List<Copyright_LorriVik_g790>>(StringComparer.OrdinalIgnoreCase);
+
+	private static readonly _g577 _defaultConditions = new _g577(false, false, false, false, 0, 0, false);
+	private static readonly _g577 _functionConditions = new _g577(true, false, false, false, 0, 0, false);
+	private static readonly _g577 _propertyConditions = new _g577(false, false, true, false, 0, 0, false);
+
+
+	internal _g1934(string source)
+		:
+		base(source)
+	{
+	}
+
+
+	internal _g1934(string source, bool option, out bool success)
+		: base(source, option, out success)
+	{
+	}
+
+
+	internal void _g818()
+	{
+		_g818(AddType, _parameterlessMembers);
+	}
+
+
+	internal void Copyright_LorriVik_g820(Dictionary<string, List<_g266>> conversions, Dictionary<string, List<_g266>> extraConversions)
+	{
+		Copyright_LorriVik_g820(AddTypeMembers, conversions, extraConversions);
+	}
+
+
+	internal bool Copyright_LorriVik_g75(ref string line, bool option, string context, string identifier, int position)
+	{
+		List<_g1714> list;
+		if (_parameterlessMembers.TryGetValue(identifier, out list))
+		{
+			foreach (_g1714 item in list)
+			{
+				_g577 conditions;
+				// Members flagged _g578 use the function conditions; all others use the default
+				// ones.
+				if (item._g578)
+				{
+					conditions = _functionConditions;
+				}
+				else
+				{
+					conditions = _defaultConditions;
+				}
+
+				int start;
+				int end;
+				string qualifier;
+				string suffix;
+				if (Copyright_LorriVik_g585._g586(line, item.Copyright_LorriVik_g1715, position, Copyright_LorriVik_g1410.Global, item.Copyright_LorriVik_g795, item._g793, item._g794, "", false, out qualifier, out suffix, context, out start, out end, conditions, item._g1716, option, (_g584)(_g812 ? 2 : 1), item._g1717))
+				{
+					bool changed;
+					_g1193._g1238(ref line, out changed, item.Copyright_LorriVik_g1715, position, item._g1716, item._g578, false);
+
+					// The lookup dictionaries ignore case, so identifier can differ from the
+					// stored name only in casing. The text is rewritten to the stored casing
+					// unless _g1961._g1984 is set.
+					if (!_g1961._g1984 && identifier != item.Copyright_LorriVik_g1715)
+					{
+						_g1332._g1362(ref line, position, item.Copyright_LorriVik_g1715.Length, item.Copyright_LorriVik_g1715);
+					}
+					return true;
+				}
+			}
+		}
+
+		return false;
+	}
+
+
+	internal bool _g114(string typeName, int genericCount, out List<string> nestedTypes)
+	{
+		Copyright_LorriVik_g1920 typeInfo = _g828(typeName, genericCount);
+
+		if (typeInfo != null)
+		{
+			nestedTypes = typeInfo._g848;
+			return true;
+		}
+
+		nestedTypes = null;
+		return false;
+	}
+
+
+	internal bool Copyright_LorriVik_g115(string typeName, int genericCount, out List<_g851> staticMembers)
+	{
+		Copyright_LorriVik_g1920 typeInfo = _g828(typeName, genericCount);
+
+		if (typeInfo != null)
+		{
+			staticMembers = typeInfo._g847;
+			return true;
+		}
+
+		staticMembers = null;
+		return false;
+	}
+
+
+	internal bool Copyright_LorriVik_g1935(ref string line, string context, bool option, string identifier, int position)
+	{
+		List<_g1723> list;
+		if (_propertyConversions.TryGetValue(identifier, out list))
+		{
+			foreach (_g1723 item in list)
+			{
+				_g577 conditions = new _g577(true, false, true, true, item._g268, item._g268, false);
+
+				int start;
+				int end;
+				string qualifier;
+				string qualifiedName;
+				if (Copyright_LorriVik_g585._g586(line, item._g1724, position, Copyright_LorriVik_g1410.Global, item._g1727, item._g1728, item._g794, "", true, out qualifier, out qualifiedName, context, out start, out end, conditions, true, option, (_g584)(_g812 ? 2 : 1), false))
+				{
+					// With a qualifier the name becomes "qualifier.member". Without one it is the
+					// empty qualifier itself.
+					if (qualifier.Length > 0)
+					{
+						qualifiedName = qualifier + "." + item._g1724;
+					}
+					else
+					{
+						qualifiedName = qualifier;
+					}
+					_g1598.Copyright_LorriVik_g1640(ref line, qualifiedName, ref start, ref end, item._g268, item._g268, item.Copyright_LorriVik_g1725, true, _g1961._g1984, item._g1726, false, false);
+					return true;
+				}
+			}
+		}
+
+		return false;
+	}
+
+
+	internal bool _g118(ref string line, bool option, string context, string identifier, int position)
+	{
+		List<_g1924> list;
+		if (_propertiesByName.TryGetValue(identifier, out list))
+		{
+			foreach (_g1924 item in list)
+			{
+				int start;
+				int end;
+				string qualifier;
+				string suffix;
+				if (Copyright_LorriVik_g585._g586(line, item._g267, position, Copyright_LorriVik_g1410.Global, item.Copyright_LorriVik_g795, item._g806, item._g794, "", true, out qualifier, out suffix, context, out start, out end, _propertyConditions, item._g796, option, (_g584)(_g812 ? 2 : 1), false))
+				{
+					if (!_g1961._g1984 && identifier != item._g267)
+					{
+						_g1332._g1362(ref line, position, item._g267.Length, item._g267);
+					}
+					_g1193._g1241(ref line, item._g267, position, ref end);
+					item._g1933.Copyright_LorriVik_g2380(ref line, qualifier, ref start, ref end, "");
+					return true;
+				}
+			}
+		}
+
+		return false;
+	}
+
+
+	internal bool _g117(ref string line, bool option, string context, string identifier, int position)
+	{
+		List<_g1924> list;
+		if (_fieldsByName.TryGetValue(identifier, out list))
+		{
+			foreach (_g1924 item in list)
+			{
+				int start;
+				int end;
+				string qualifier;
+				if (Copyright_LorriVik_g585._g587(line, item._g267, position, Copyright_LorriVik_g1410.Global, item.Copyright_LorriVik_g795, item._g806, item._g794, "", out qualifier, context, out start, out end, item._g796, option, (_g584)(_g812 ? 2 : 1)))
+				{
+					if (!_g1961._g1984 && identifier != item._g267)
+					{
+						_g1332._g1362(ref line, position, item._g267.Length, item._g267);
+					}
+					item._g1933.Copyright_LorriVik_g2380(ref line, qualifier, ref start, ref end, "");
+					return true;
+				}
+			}
+		}
+
+		return false;
+	}
+
+
+	/// <summary>
+	/// The enum, structure and class or interface branches are mutually exclusive, while the check
+	/// at line 284 runs for every type.
+	/// </summary>
+	private void AddType(Type type, string name, string fullName, int genericCount, bool skipMembers)
+	{
+		if (!_g812)
+		{
+			_g361._g366(name);
+		}
+
+		if (type.IsEnum)
+		{
+			Copyright_LorriVik_g835(fullName, name);
+		}
+		else if (type.IsValueType && !type.IsPrimitive)
+		{
+			_g833(fullName, name);
+
+			Copyright_LorriVik_g830(type, name, fullName);
+		}
+		else if (type.IsInterface || type.IsClass)
+		{
+			List<string> functionNames;
+			_g827(_g812, type, fullName, name, _functionsByName, out functionNames, skipMembers);
+
+			if (functionNames != null)
+			{
+				foreach (string item in functionNames)
+				{
+					_g169.Copyright_LorriVik_g170(_parameterlessMembers, new _g1714(item, true, fullName, type.IsGenericType, false, false), item);
+				}
+			}
+
+			if (!skipMembers)
+			{
+				Copyright_LorriVik_g830(type, name, fullName);
+
+				if (type.IsClass)
+				{
+					// Only public nested types are listed. Generic types look up their info with
+					// genericCount, others with 0.
+					Type[] nestedTypes = type.GetNestedTypes(BindingFlags.Public);
+					if (nestedTypes != null)
+					{
+						Copyright_LorriVik_g1920 typeInfo;
+						if (type.IsGenericType)
+						{
+							typeInfo = _g828(fullName, genericCount);
+						}
+						else
+						{
+							typeInfo = _g828(fullName, 0);
+						}
+
+						foreach (Type nestedType in nestedTypes)
+						{
+							typeInfo._g848.Add(nestedType.Name);
+						}
+					}
+				}
+
+				EventInfo[] events = type.GetEvents(Copyright_LorriVik_g295._g327);
+				if (events != null && events.Length > 0)
+				{
+					foreach (EventInfo eventInfo in events)
+					{
+						string typeName;
+						string typeQualifier;
+						string typeSuffix;
+
+						Copyright_LorriVik_g295._g317(eventInfo.EventHandlerType, out typeName, out typeQualifier, out typeSuffix);
+
+						_g826(name, new Copyright_LorriVik_g805(eventInfo.Name, fullName, typeName, typeQualifier));
+					}
+				}
+			}
+		}
+
+		if (Copyright_LorriVik_g295.Copyright_LorriVik_g315(type, name))
+		{
+			_g821(name, new _g1923(fullName, genericCount));
+		}
+	}
+
+
+	private void AddTypeMembers(Type type, Copyright_LorriVik_g1920 typeInfo, string name, string fullName, Type[] typeParameters, int genericCount, _g809.Copyright_LorriVik_g810 kind, Dictionary<string, List<_g266>> conversions, Dictionary<string, List<_g266>> extraConversions, bool skipRecording)
+	{
+		if (type.IsGenericType && !(_g812 && type.FullName == "System.Collections.Generic.IEnumerable`1") && Copyright_LorriVik_g295._g92(type))
+		{
+			AddEnumerableType(fullName, name);
+		}
+
+		bool recordMembers;
+		if (skipRecording)
+		{
+			recordMembers = false;
+		}
+		else
+		{
+			_g838(type, name, _g812, out recordMembers);
+		}
+
+		MemberInfo[] defaultMembers = null;
+		// When a conversion is registered for this type's full name, its "Item" property is not
+		// recorded here. Which table is checked depends on _g812.
+		bool hasItem = (_g812 && conversions.ContainsKey(fullName)) || (!_g812 && extraConversions.ContainsKey(fullName));
+		bool hasItemOf = Copyright_LorriVik_g295._g336(fullName);
+
+		foreach (PropertyInfo propertyInfo in type.GetProperties(Copyright_LorriVik_g295._g327))
+		{
+			if (hasItem && propertyInfo.Name == "Item")
+			{
+				continue;
+			}
+			if (hasItemOf && propertyInfo.Name == "ItemOf")
+			{
+				continue;
+			}
+			if (!_g812 && Copyright_LorriVik_g295._g318(propertyInfo.Name))
+			{
+				continue;
+			}
+
+			MethodInfo methodInfo = Copyright_LorriVik_g295._g326(propertyInfo);
+
+			if (methodInfo == null)
+			{
+				continue;
+			}
+
+			string memberName;
+			if (_g548.Copyright_LorriVik_g560(propertyInfo.Name) || _g548._g561(propertyInfo.Name))
+			{
+				// When a name passes either _g548 check, "@" is put in front of it. Every table is
+				// keyed by the prefixed form, so lookups must pass the same form.
+				memberName = "@" + propertyInfo.Name;
+			}
+			else
+			{
+				memberName = propertyInfo.Name;
+			}
+
+			bool isStatic = methodInfo.IsStatic;
+			bool isProtected = methodInfo.IsFamily;
+
+			string typeName;
+			string typeQualifier;
+			string typeSuffix;
+			Copyright_LorriVik_g295._g317(propertyInfo.PropertyType, out typeName, out typeQualifier, out typeSuffix);
+
+			int genericPosition;
+			if (propertyInfo.PropertyType.IsGenericParameter)
+			{
+				genericPosition = propertyInfo.PropertyType.GenericParameterPosition;
+			}
+			else
+			{
+				genericPosition = -1;
+			}
+
+			_g472 conversionMethodInfo = new _g472(genericPosition, -1);
+
+			_g1924 item = new _g1924(_g1409.Properties, memberName, typeName, isProtected, isStatic, fullName, type.IsGenericType, genericCount, propertyInfo.CanWrite, typeQualifier, typeSuffix, _g832(typeName), null, 0, conversionMethodInfo, false, _g812);
+			_g824(name, item, methodInfo.IsAbstract);
+
+			if (!isProtected)
+			{
+				if (recordMembers)
+				{
+					_g836(memberName, name, 0, 0, type.Namespace, false, true);
+				}
+				_g822(item);
+
+
+				if (isStatic)
+				{
+					typeInfo._g847.Add(new _g851(memberName, false, true, false, false, 0, 0, false, typeSuffix.Length > 0));
+				}
+
+				_g169.Copyright_LorriVik_g170(_propertiesByName, item, memberName);
+
+				// Property conversions are recorded only for non-array properties of reference
+				// types, and never for String-typed properties or for the SystemString kind.
+				if (kind != _g809.Copyright_LorriVik_g810.SystemString && !propertyInfo.PropertyType.IsArray && !type.IsValueType && typeName != "System.String")
+				{
+					List<_g266> list;
+					if (conversions != null && conversions.TryGetValue(typeName, out list))
+					{
+						foreach (_g266 item2 in list)
+						{
+							_g169.Copyright_LorriVik_g170(_propertyConversions, new _g1723(memberName, item2._g267, item2._g268, item2._g271, isStatic, fullName, type.IsGenericType), memberName);
+						}
+					}
+
+					// The extra conversions are added only when _g812 is false. An empty
+					// identifier list from either table simply adds nothing.
+					if (!_g812 && extraConversions != null && extraConversions.TryGetValue(typeName, out list))
+					{
+						foreach (_g266 item2 in list)
+						{
+							_g169.Copyright_LorriVik_g170(_propertyConversions, new _g1723(memberName, item2._g267, item2._g268, item2._g271, isStatic, fullName, type.IsGenericType), memberName);
+						}
+					}
+				}
+
+				if (!_g812)
+				{
+					try
+					{
+						ParameterInfo[] indexParameters = propertyInfo.GetIndexParameters();
+						if (indexParameters.Length > 0)
+						{
+							bool isDefaultMember = false;
+							// The default members are fetched once per type, on the first indexed
+							// property that needs them, and then reused.
+							if (defaultMembers == null)
+							{
+								defaultMembers = type.GetDefaultMembers();
+							}
+							for (int index = 0; index < defaultMembers.Length; index++)
+							{
+								if (defaultMembers[index].Name == memberName)
+								{
+									isDefaultMember = true;
+									break;
+								}
+							}
+							// Indexed properties that are the type's default member are left out.
+							// Only named indexers with a getter or a setter are kept for _g103.
+							if (!isDefaultMember)
+							{
+								string getterName = "";
+								if (propertyInfo.CanRead)
+								{
+									MethodInfo getMethod = propertyInfo.GetGetMethod();
+									if (getMethod != null)
+									{
+										getterName = getMethod.Name;
+									}
+								}
+								string setterName = "";
+								if (propertyInfo.CanWrite)
+								{
+									MethodInfo setMethod = propertyInfo.GetSetMethod();
+									if (setMethod != null)
+									{
+										setterName = setMethod.Name;
+									}
+								}
+								if (getterName.Length > 0 || setterName.Length > 0)
+								{
+									_g1718 item3 = new _g1718(memberName, getterName, setterName, name, fullName, propertyInfo.PropertyType.IsArray, indexParameters[0].IsOptional, isStatic);
+									_indexedProperties.Add(item3);
+								}
+							}
+						}
+					}
+					catch
+					{
+					}
+				}
+			}
+		}
+
+
+		Dictionary<string, _g1714> parameterlessMethods = null;
+		HashSet<string> methodsWithParameters = null;
+		Dictionary<string, _g1924> functions = null;
+		HashSet<string> ambiguousFunctions = null;
+		Dictionary<string, _g851> staticMethods = null;
+		HashSet<string> instanceMethods = null;
+		MethodInfo[] methods = type.GetMethods(Copyright_LorriVik_g295._g327);
+
+		for (int i = 0; i < methods.Length; i++)
+		{
+			if (!Copyright_LorriVik_g295._g331(methods[i]) && !methods[i].IsSpecialName && (!Copyright_LorriVik_g295._g324.Contains(methods[i].Name) || kind == _g809.Copyright_LorriVik_g810.SystemConvert && methods[i].Name == "ToString") && (_g812 || !Copyright_LorriVik_g295._g318(methods[i].Name)))
+			{
+				string memberName;
+				if (_g548.Copyright_LorriVik_g560(methods[i].Name) || _g548._g561(methods[i].Name))
+				{
+					memberName = "@" + methods[i].Name;
+				}
+				else
+				{
+					memberName = methods[i].Name;
+				}
+
+				if (kind == _g809.Copyright_LorriVik_g810.SystemMath && _g1008._g1016.Contains(memberName))
+				{
+					continue;
+				}
+
+				bool isProtected = methods[i].IsFamily;
+				bool returnsValue = methods[i].ReturnType != typeof(void);
+				string typeName;
+				string typeQualifier;
+				string typeSuffix;
+				if (returnsValue)
+				{
+					Copyright_LorriVik_g295._g317(methods[i].ReturnType, out typeName, out typeQualifier, out typeSuffix);
+				}
+				else
+				{
+					typeName = "";
+					typeQualifier = "";
+					typeSuffix = "";
+				}
+				bool isStatic = methods[i].IsStatic;
+				ParameterInfo[] parameters = methods[i].GetParameters();
+				Type[] genericArguments = methods[i].GetGenericArguments();
+				_g472 conversionInfo;
+				if (returnsValue)
+				{
+					conversionInfo = _g478.Copyright_LorriVik_g480(typeParameters, genericArguments, typeName, typeQualifier, typeSuffix);
+				}
+				else
+				{
+					conversionInfo = null;
+				}
+
+				int requiredCount;
+				bool hasOptionalParameters;
+				bool hasParamArray;
+				List<bool> optionalFlags;
+				List<string> parameterTypeNames;
+				List<_g1529> parameterInfos = _g1544._g1546(parameters, typeParameters, genericArguments, out requiredCount, out optionalFlags, out parameterTypeNames, out hasOptionalParameters, out hasParamArray);
+
+				_g1924 methodMember = new _g1924(_g1409.Methods, memberName, typeName, isProtected, isStatic, fullName, type.IsGenericType, genericCount, false, typeQualifier, typeSuffix, _g832(typeName), parameterInfos, requiredCount, conversionInfo, returnsValue, _g812);
+
+				// The key is the member name with the parameter count appended, so "Compare" with
+				// two parameters becomes "Compare2". Overloads that share a name and a count fall
+				// together under one key, while different counts stay apart.
+				string overloadKey = memberName + parameters.Length;
+
+				if (isStatic)
+				{
+					if (staticMethods == null)
+					{
+						staticMethods = new Dictionary<string, _g851>();
+					}
+
+					// A static entry is kept only when no instance method has the same key. Lines
+					// 549-552 also remove a static entry when the instance method comes later, so
+					// the result does not depend on the order reflection returns the methods in.
+					if (!staticMethods.ContainsKey(overloadKey) && (instanceMethods == null || !instanceMethods.Contains(overloadKey)))
+					{
+						staticMethods.Add(overloadKey, new _g851(memberName, false, false, returnsValue, parameters.Length > 0, parameters.Length, requiredCount, false, typeSuffix.Length > 0));
+					}
+				}
+				else
+				{
+					if (instanceMethods == null)
+					{
+						instanceMethods = new HashSet<string>();
+					}
+
+					if (!instanceMethods.Contains(overloadKey))
+					{
+						instanceMethods.Add(overloadKey);
+					}
+
+					if (staticMethods != null && staticMethods.ContainsKey(overloadKey))
+					{
+						staticMethods.Remove(overloadKey);
+					}
+				}
+
+				Copyright_LorriVik_g825(name, methodMember, methods[i].IsAbstract);
+
+				if (!isProtected)
+				{
+					if (recordMembers)
+					{
+						_g836(memberName, name, parameters.Length, requiredCount, type.Namespace, returnsValue, false);
+					}
+
+					bool isArray;
+					if (returnsValue)
+					{
+						isArray = methods[i].ReturnType.IsArray;
+						_g822(methodMember);
+
+						if (parameters.Length > 0 || !Copyright_LorriVik_g295._g298.Contains(memberName))
+						{
+							string functionKey = memberName + parameters.Length;
+							// Once a key has been marked ambiguous it is never added again. A
+							// third overload with the same name and count cannot bring it back,
+							// even if its return type matches one of the first two.
+							if (ambiguousFunctions == null || !ambiguousFunctions.Contains(functionKey))
+							{
+								if (functions == null)
+								{
+									functions = new Dictionary<string, _g1924>();
+								}
+
+								_g1924 existing;
+								if (functions.TryGetValue(functionKey, out existing))
+								{
+									// Two value-returning overloads with the same name and count
+									// but different return type names make the return type
+									// unknowable, so the key is removed and marked ambiguous. If
+									// the return type names are equal, the first entry is kept.
+									if (existing.Copyright_LorriVik_g290 != typeName)
+									{
+										functions.Remove(functionKey);
+
+										if (ambiguousFunctions == null)
+										{
+											ambiguousFunctions = new HashSet<string>();
+										}
+										ambiguousFunctions.Add(functionKey);
+									}
+								}
+								else
+								{
+									functions.Add(functionKey, methodMember);
+								}
+							}
+						}
+					}
+					else
+					{
+						isArray = false;
+					}
+
+					if (parameters.Length == 0)
+					{
+						if (returnsValue && _g1193.Copyright_LorriVik_g1195.Contains(memberName) || (!returnsValue && _g1193._g1196.Contains(memberName)))
+						{
+							continue;
+						}
+
+						if (parameterlessMethods == null)
+						{
+							parameterlessMethods = new Dictionary<string, _g1714>();
+						}
+
+						if (!parameterlessMethods.ContainsKey(memberName))
+						{
+							_g1714 member = new _g1714(memberName, returnsValue, fullName, type.IsGenericType, isStatic, isArray);
+							parameterlessMethods.Add(memberName, member);
+
+							// The flag is set here when a same-named method with a required first
+							// parameter came earlier, and at line 688 when one comes later. Either
+							// way the flag ends up the same whatever order the methods are listed
+							// in.
+							if (methodsWithParameters != null && methodsWithParameters.Contains(memberName))
+							{
+								member._g1717 = true;
+							}
+						}
+					}
+					else
+					{
+						// A method whose first parameter is optional can be called with no
+						// arguments, so it is recorded as a parameterless member just like one
+						// that takes no parameters.
+						if (parameters[0].IsOptional)
+						{
+							if (!(returnsValue && _g1193.Copyright_LorriVik_g1195.Contains(memberName) || (!returnsValue && _g1193._g1196.Contains(memberName))))
+							{
+								if (parameterlessMethods == null)
+								{
+									parameterlessMethods = new Dictionary<string, _g1714>();
+								}
+
+								if (!parameterlessMethods.ContainsKey(memberName))
+								{
+									_g1714 member = new _g1714(memberName, returnsValue, fullName, type.IsGenericType, isStatic, isArray);
+
+									parameterlessMethods.Add(memberName, member);
+
+									if (methodsWithParameters != null && methodsWithParameters.Contains(memberName))
+									{
+										member._g1717 = true;
+									}
+								}
+							}
+						}
+						else if (isStatic && type.IsSealed && !type.IsGenericType && !type.IsNested && parameters.Length == 1 && methods[i].IsDefined(typeof(System.Runtime.CompilerServices.ExtensionAttribute), false))
+						{
+							string extendedTypeName;
+							string extendedTypeQualifier;
+							string extendedTypeSuffix;
+							Copyright_LorriVik_g295._g317(parameters[0].ParameterType, out extendedTypeName, out extendedTypeQualifier, out extendedTypeSuffix);
+
+							if (parameterlessMethods == null)
+							{
+								parameterlessMethods = new Dictionary<string, _g1714>();
+							}
+
+							if (!parameterlessMethods.ContainsKey(memberName))
+							{
+								_g1714 member = new _g1714(memberName, returnsValue, extendedTypeName, parameters[0].ParameterType.IsGenericType, false, isArray);
+								parameterlessMethods.Add(memberName, member);
+
+								if (methodsWithParameters != null && methodsWithParameters.Contains(memberName))
+								{
+									member._g1717 = true;
+								}
+							}
+						}
+						else
+						{
+							if (methodsWithParameters == null)
+							{
+								methodsWithParameters = new HashSet<string>();
+							}
+							methodsWithParameters.Add(memberName);
+							if (parameterlessMethods != null)
+							{
+								_g1714 value;
+								if (parameterlessMethods.TryGetValue(memberName, out value))
+								{
+									value._g1717 = true;
+								}
+							}
+						}
+
+						try
+						{
+							if (hasOptionalParameters)
+							{
+								// On the SystemConvert type, methods whose names start with "To"
+								// are skipped. The continue here moves to the next method, so such
+								// a method gets no overload entry.
+								if (kind == _g809.Copyright_LorriVik_g810.SystemConvert && _g1323._g1327(memberName, "To"))
+								{
+									continue;
+								}
+
+								bool hasTypeDifferences = false;
+								bool hasGenericOverload = false;
+								int j = 0;
+								// Each overload with optional parameters is compared against every
+								// other method that has the same name and the same number of
+								// parameters. Only the positions marked optional in this overload
+								// are compared.
+								while (j < methods.Length)
+								{
+									if (j != i && !Copyright_LorriVik_g295._g331(methods[j]) && methods[j].Name == methods[i].Name)
+									{
+										ParameterInfo[] otherParameters = methods[j].GetParameters();
+										if (otherParameters.Length == parameters.Length)
+										{
+											Type[] otherGenericArguments = methods[j].GetGenericArguments();
+											int otherRequiredCount;
+											List<bool> otherOptionalFlags;
+											List<string> otherParameterTypeNames;
+											bool otherHasOptional;
+											bool otherHasParamArray;
+											List<_g1529> otherParameterInfos = _g1544._g1546(otherParameters, typeParameters, otherGenericArguments, out otherRequiredCount, out otherOptionalFlags, out otherParameterTypeNames, out otherHasOptional, out otherHasParamArray);
+											for (int k = 0; k < parameters.Length; k++)
+											{
+												if (optionalFlags[k])
+												{
+													if (parameterInfos[k]._g1531 != otherParameterInfos[k]._g1531 || parameterInfos[k].Copyright_LorriVik_g1530 != otherParameterInfos[k].Copyright_LorriVik_g1530)
+													{
+														hasTypeDifferences = true;
+													}
+													else
+													{
+														// If the other overload is generic at an optional
+														// position, this overload is not recorded at all,
+														// because the default that would apply cannot be
+														// told apart.
+														if (otherParameters[k].ParameterType.IsGenericParameter)
+														{
+															hasGenericOverload = true;
+															break;
+														}
+														else if (parameterTypeNames[k] != otherParameterTypeNames[k])
+														{
+															hasTypeDifferences = true;
+															_g1122 typeConverter = parameterInfos[k]._g1541();
+															if (typeConverter != null && typeConverter._g1126)
+															{
+																_g1004 alternativeType = _g1008._g1049(otherParameterTypeNames[k]);
+																if (_g1008._g1024(alternativeType))
+																{
+																	parameterInfos[k]._g1539.Add(alternativeType);
+																}
+															}
+														}
+													}
+												}
+											}
+											if (hasGenericOverload)
+											{
+												break;
+											}
+										}
+									}
+									j++;
+								}
+								if (!hasGenericOverload)
+								{
+									Copyright_LorriVik_g790 overloadInfo = new Copyright_LorriVik_g790(memberName, name, fullName, type.IsGenericType, returnsValue, isStatic, isArray, parameters.Length, requiredCount, parameterInfos, hasTypeDifferences, hasParamArray);
+
+									_g169.Copyright_LorriVik_g170(_methodOverloads, overloadInfo, memberName);
+								}
+							}
+						}
+						catch
+						{
+						}
+					}
+				}
+			}
+		}
+
+		if (parameterlessMethods != null)
+		{
+			foreach (string key in parameterlessMethods.Keys)
+			{
+				_g169.Copyright_LorriVik_g170(_parameterlessMembers, parameterlessMethods[key], key);
+			}
+		}
+		if (staticMethods != null)
+		{
+			foreach (string key2 in staticMethods.Keys)
+			{
+				typeInfo._g847.Add(staticMethods[key2]);
+			}
+		}
+		if (functions != null)
+		{
+			foreach (string key3 in functions.Keys)
+			{
+				_g169.Copyright_LorriVik_g170(_functionsByName, functions[key3], functions[key3]._g267);
+			}
+		}
+
+
+		if (!type.IsInterface)
+		{
+			// Parameterless constructors are skipped. A constructor is recorded only when it has
+			// optional parameters and no other constructor with the same count is generic at an
+			// optional position.
+			ConstructorInfo[] constructors = type.GetConstructors();
+			for (int i = 0; i < constructors.Length; i++)
+			{
+				try
+				{
+					ParameterInfo[] constructorParameters = constructors[i].GetParameters();
+					if (constructorParameters.Length == 0)
+					{
+						continue;
+					}
+
+					int requiredCount;
+					List<bool> optionalFlags;
+					List<string> parameterTypeNames;
+					bool hasOptionalParameters;
+					bool hasParamArrayParameter;
+					List<_g1529> parameterInfos = _g1544._g1546(constructorParameters, typeParameters, null, out requiredCount, out optionalFlags, out parameterTypeNames, out hasOptionalParameters, out hasParamArrayParameter);
+					bool hasTypeDifferences = false;
+					bool hasGenericOverload = false;
+
+					if (hasOptionalParameters)
+					{
+						for (int otherIndex = 0; otherIndex < constructors.Length; otherIndex++)
+						{
+							if (otherIndex != i)
+							{
+								ParameterInfo[] otherParameters = constructors[otherIndex].GetParameters();
+								if (otherParameters.Length == constructorParameters.Length)
+								{
+									int otherRequiredCount;
+									List<bool> otherOptionalFlags;
+									List<string> otherParameterTypeNames;
+									bool otherHasOptional;
+									bool otherHasParamArray;
+									_g1544._g1546(otherParameters, typeParameters, null, out otherRequiredCount, out otherOptionalFlags, out otherParameterTypeNames, out otherHasOptional, out otherHasParamArray);
+
+									for (int k = 0; k < constructorParameters.Length; k++)
+									{
+										if (optionalFlags[k])
+										{
+											if (otherParameters[k].ParameterType.IsGenericParameter)
+											{
+												hasGenericOverload = true;
+												break;
+											}
+											else if (parameterTypeNames[k] != otherParameterTypeNames[k])
+											{
+												hasTypeDifferences = true;
+												_g1122 typeConverter = parameterInfos[k]._g1541();
+												if (typeConverter != null && typeConverter._g1126)
+												{
+													_g1004 alternativeType = _g1008._g1049(otherParameterTypeNames[k]);
+													if (_g1008._g1024(alternativeType))
+													{
+														parameterInfos[k]._g1539.Add(alternativeType);
+													}
+												}
+											}
+										}
+									}
+									if (hasGenericOverload)
+									{
+										break;
+									}
+								}
+							}
+						}
+
+						if (!hasGenericOverload)
+						{
+							// Constructors are keyed by the short type name, so _g121 looks them
+							// up by the identifier that follows the creation keyword.
+							Copyright_LorriVik_g790 overloadInfo = new Copyright_LorriVik_g790(name, name, fullName, type.IsGenericType, false, constructors[i].IsStatic, false, constructorParameters.Length, requiredCount, parameterInfos, hasTypeDifferences, hasParamArrayParameter);
+
+							_g169.Copyright_LorriVik_g170(_constructorOverloads, overloadInfo, name);
+						}
+					}
+				}
+				catch
+				{
+				}
+			}
+		}
+
+
+		FieldInfo[] fields = type.GetFields(Copyright_LorriVik_g295._g327);
+
+		for (int i = 0; i < fields.Length; i++)
+		{
+			if (!fields[i].IsSpecialName && !Copyright_LorriVik_g295._g332(fields[i]) && (_g812 || !Copyright_LorriVik_g295._g318(fields[i].Name)))
+			{
+				string memberName;
+				if (_g548.Copyright_LorriVik_g560(fields[i].Name) || _g548._g561(fields[i].Name))
+				{
+					memberName = "@" + fields[i].Name;
+				}
+				else
+				{
+					memberName = fields[i].Name;
+				}
+
+				string typeName;
+				string typeQualifier;
+				string typeSuffix;
+				Copyright_LorriVik_g295._g317(fields[i].FieldType, out typeName, out typeQualifier, out typeSuffix);
+
+				if (fields[i].IsStatic)
+				{
+					typeInfo._g847.Add(new _g851(memberName, true, false, false, false, 0, 0, false, typeSuffix.Length > 0));
+				}
+
+				bool isProtected = fields[i].IsFamily;
+				int genericPosition;
+				if (fields[i].FieldType.IsGenericParameter)
+				{
+					genericPosition = fields[i].FieldType.GenericParameterPosition;
+				}
+				else
+				{
+					genericPosition = -1;
+				}
+
+				_g472 conversionMethodInfo = new _g472(genericPosition, -1);
+
+				_g1924 fieldMember = new _g1924(_g1409.Fields, memberName, typeName, isProtected, fields[i].IsStatic, fullName, type.IsGenericType, genericCount, false, typeQualifier, typeSuffix, _g832(typeName), null, 0, conversionMethodInfo, false, _g812);
+
+				_g823(name, fieldMember);
+
+				// Protected fields are still recorded through _g823, but they are kept out of the
+				// lookup tables below.
+				if (isProtected)
+				{
+					continue;
+				}
+
+				if (recordMembers)
+				{
+					_g837(memberName, name, type.Namespace);
+				}
+
+				_g822(fieldMember);
+
+				// Fields of the SystemString kind are not added to the name lookup.
+				if (kind != _g809.Copyright_LorriVik_g810.SystemString)
+				{
+					_g169.Copyright_LorriVik_g170(_fieldsByName, fieldMember, memberName);
+				}
+			}
+		}
+	}
+
+
+	internal bool _g119(ref string line, bool option, string context, string identifier, int position)
+	{
+		List<_g1924> list;
+		if (_functionsByName.TryGetValue(identifier, out list))
+		{
+			foreach (_g1924 item in list)
+			{
+				int start;
+				int end;
+				string qualifier;
+				string suffix;
+				if (Copyright_LorriVik_g585._g586(line, item._g267, position, Copyright_LorriVik_g1410.Global, item.Copyright_LorriVik_g795, item._g806, item._g794, "", false, out qualifier, out suffix, context, out start, out end, item._g801, item._g796, option, (_g584)(_g812 ? 2 : 1), false))
+				{
+					if (!_g1961._g1984 && identifier != item._g267)
+					{
+						_g1332._g1362(ref line, position, item._g267.Length, item._g267);
+					}
+					// When the function's conditions have _g578 set, no suffix was found and
+					// _g1929 is above zero, the suffix is worked out from the call text.
+					if (item._g801._g578 && suffix.Length == 0 && item._g1929 > 0)
+					{
+						suffix = _g478._g481(line, position, end, item._g799);
+					}
+					item._g1933.Copyright_LorriVik_g2380(ref line, qualifier, ref start, ref end, suffix);
+					return true;
+				}
+			}
+		}
+
+		return false;
+	}
+
+
+	internal void _g103(ref string line, bool option, string context)
+	{
+		_g1598._g103(ref line, option, context, _indexedProperties, _g812);
+	}
+
+
+	internal bool _g121(ref string line, System.Text.StringBuilder output, List<string> lines, int lineIndex, bool option, string context, string identifier, int position, ref bool hasChanges, bool flag)
+	{
+		List<Copyright_LorriVik_g790> list;
+		if (_constructorOverloads.TryGetValue(identifier, out list))
+		{
+			foreach (Copyright_LorriVik_g790 item in list)
+			{
+				string typeText = _g526._g532(line.Substring(0, position + identifier.Length));
+				int typeStart = _g1323._g1331(line, typeText, position + identifier.Length);
+				string prefix = line.Substring(0, typeStart).TrimEnd();
+
+				if (_g1332.Copyright_LorriVik_g1345(prefix, Copyright_LorriVik_g2160._g2279, false, true) && _g1008._g1061(typeText, item._g793))
+				{
+					string callContext;
+					int openParen = _g943._g952(line, position, identifier, out callContext);
+					if (openParen == -1)
+					{
+						return false;
+					}
+					// The argument text is the content of the round brackets starting at
+					// openParen, trimmed. Empty text means zero arguments.
+					string argumentText = _g144.Copyright_LorriVik_g145(line, openParen, _g143.Round).Trim();
+					int argumentCount;
+					if (argumentText.Length == 0)
+					{
+						argumentCount = 0;
+					}
+					else
+					{
+						argumentCount = _g1332.Copyright_LorriVik_g1370(argumentText, ',', false).Length;
+					}
+
+					// The argument count must lie between the required count _g798 and the total
+					// _g797. For example, with 1 required and 3 total, 1 to 3 arguments pass.
+					bool countMatches = argumentCount <= item._g797 && argumentCount >= item._g798;
+					if (countMatches && ConvertArguments(ref line, position, item._g792, "", item, output, lines, lineIndex, true, ref hasChanges, flag))
+					{
+						return true;
+					}
+				}
+			}
+		}
+		return false;
+	}
+
+
+	internal bool Copyright_LorriVik_g120(ref string line, System.Text.StringBuilder output, List<string> lines, int lineIndex, bool option, string context, string identifier, int position, ref bool hasChanges, bool flag)
+	{
+		List<Copyright_LorriVik_g790> list;
+		if (_methodOverloads.TryGetValue(identifier, out list))
+		{
+			foreach (Copyright_LorriVik_g790 item in list)
+			{
+				int start;
+				int end;
+				string qualifier;
+				string suffix;
+
+				if (Copyright_LorriVik_g585._g586(line, item._g791, position, Copyright_LorriVik_g1410.Global, item.Copyright_LorriVik_g795, item._g793, item._g794, "", false, out qualifier, out suffix, context, out start, out end, item._g801, item._g796, option, (_g584)(_g812 ? 2 : 1), false))
+				{
+					// A method match with no qualifier is skipped so that only qualified calls are
+					// rewritten.
+					if (qualifier.Length == 0)
+					{
+						continue;
+					}
+					if (ConvertArguments(ref line, position, item._g791, qualifier, item, output, lines, lineIndex, false, ref hasChanges, flag))
+					{
+						return true;
+					}
+				}
+			}
+		}
+
+		return false;
+	}
+
+
+	private bool ConvertArguments(ref string line, int position, string name, string qualifier, Copyright_LorriVik_g790 overload, System.Text.StringBuilder output, List<string> lines, int lineIndex, bool isConstructor, ref bool hasChanges, bool flag)
+	{
+		string context;
+		int openParen = _g943._g952(line, position, name, out context);
+		if (openParen == -1)
+		{
+			return false;
+		}
+
+		string original = line;
+		string argumentText = _g144.Copyright_LorriVik_g145(line, openParen, _g143.Round).Trim();
+		int argumentLength = argumentText.Length;
+
+		List<int> argumentOrder;
+		// _g1193._g1268 may reorder argumentText into parameter order and returns the original
+		// order in argumentOrder, which is used at line 1240.
+		bool hasNamedArguments = _g1193._g1268(ref argumentText, overload._g797, overload._g799, out argumentOrder);
+
+		string[] arguments = _g1332.Copyright_LorriVik_g1370(argumentText, ',', false);
+		for (int i = 0; i < arguments.Length; i++)
+		{
+			arguments[i] = arguments[i].Trim();
+		}
+
+		int emptyCount = 0;
+		for (int i = 0; i < arguments.Length; i++)
+		{
+			if (arguments[i].Length == 0)
+			{
+				emptyCount++;
+			}
+		}
+
+		bool changed = false;
+		bool filledDefaults = false;
+		if (_g1276._g1281 || emptyCount > 0)
+		{
+			// Defaults are filled in when there are fewer arguments than _g797, or when some
+			// argument was left empty. The array is widened to _g797 only once, on the first
+			// parameter that has _g1532 set.
+			if (argumentText.Length == 0 && overload._g797 > 0 || (arguments.Length < overload._g797 || emptyCount > 0))
+			{
+				bool expanded = false;
+				for (int j = 0; j < overload._g799.Count; j++)
+				{
+					if (overload._g799[j]._g1532)
+					{
+						if (!expanded)
+						{
+							expanded = true;
+							string[] expandedArguments = new string[overload._g797];
+							if (arguments != null)
+							{
+								Array.Copy(arguments, expandedArguments, arguments.Length);
+							}
+							arguments = expandedArguments;
+						}
+
+						// An argument the caller did supply is kept. Only null slots, from the
+						// widening, or empty slots, such as "a, , c", take the value from _g1533.
+						if (arguments[j] == null || arguments[j].Length == 0)
+						{
+							arguments[j] = overload._g799[j]._g1533;
+						}
+						changed = true;
+						filledDefaults = true;
+					}
+				}
+			}
+		}
+
+		// An empty argument list with no defaults filled in skips all checks. The method still
+		// returns true, so the call counts as handled without any change.
+		if (argumentText.Length > 0 || filledDefaults)
+		{
+			bool countMatches;
+			if (overload.Copyright_LorriVik_g270)
+			{
+				countMatches = (arguments.Length >= overload._g798);
+			}
+			else
+			{
+				countMatches = (arguments.Length <= overload._g797 && arguments.Length >= overload._g798);
+			}
+
+			if (countMatches && overload._g799 != null)
+			{
+				if (overload.Copyright_LorriVik_g800)
+				{
+					for (int j = 0; j < arguments.Length; j++)
+					{
+						// For param-array overloads, arguments beyond the declared parameters are
+						// not type-checked here, since _g799 has no entry for them.
+						if (overload.Copyright_LorriVik_g270 && j >= overload._g799.Count)
+						{
+							break;
+						}
+						if (arguments[j].Length > 0 && !_g1008._g1057(arguments[j], overload._g799[j]))
+						{
+							// The line is restored from the copy taken at line 1064 before
+							// returning false. This lets the caller try the next overload on the
+							// unchanged text.
+							line = original;
+							return false;
+						}
+					}
+				}
+
+				for (int j = 0; j < arguments.Length; j++)
+				{
+					if (overload.Copyright_LorriVik_g270)
+					{
+						bool isParameterInVarParamArray = false;
+						string argumentPrefix;
+						string argumentBody;
+						string argumentSuffix;
+						if (j == overload._g798 && j == arguments.Length - 1 && _g1008.Copyright_LorriVik_g125(arguments[j], true, out argumentPrefix, out argumentBody, out argumentSuffix) && argumentSuffix.Length > 0)
+						{
+							isParameterInVarParamArray = true;
+						}
+
+						// Every argument at or beyond index _g798 is converted with the converter
+						// built from the parameter at index _g798, so all trailing param-array
+						// arguments share one element type.
+						if (j >= overload._g798)
+						{
+							if (isParameterInVarParamArray)
+							{
+								continue;
+							}
+
+							_g1122 converter = new _g1122(overload._g799[overload._g798]._g1123, overload._g799[overload._g798]._g808, "");
+							if (!converter._g1149(ref arguments[j], context, false))
+							{
+								continue;
+							}
+
+							changed = true;
+							continue;
+						}
+					}
+
+					if (overload._g799[j]._g1543)
+					{
+						bool isResultCollection;
+						_g1122 converter = overload._g799[j].Copyright_LorriVik_g1540(qualifier, context, out isResultCollection);
+
+						if (converter != null && !overload._g799[j].Copyright_LorriVik_g1530 && !overload._g799[j]._g1531 && converter._g1149(ref arguments[j], context, false))
+						{
+							changed = true;
+						}
+
+						if (overload._g799[j].Copyright_LorriVik_g1530 || overload._g799[j]._g1531)
+						{
+							string inputElementType;
+							string elementKind;
+							string valueFormat;
+							if (isResultCollection)
+							{
+								inputElementType = converter._g1123;
+								elementKind = converter._g808;
+								valueFormat = converter._g1124;
+							}
+							else
+							{
+								inputElementType = overload._g799[j]._g1123;
+								elementKind = overload._g799[j]._g808;
+								valueFormat = overload._g799[j]._g1124;
+							}
+
+							bool insertedBefore;
+							bool insertedAfter;
+							ConvertByRefArgument(original, overload._g799[j]._g267, inputElementType, elementKind, valueFormat, ref arguments[j], overload._g799[j].Copyright_LorriVik_g1530, overload._g799[j]._g1531, overload, output, lines, lineIndex, ref changed, context, out insertedBefore, out insertedAfter, ref hasChanges, flag);
+
+							// Inserting a declaration or an assignment line changes the text of
+							// line. Position and openParen are then looked up again from the
+							// start. If the name can no longer be found, the call is reported as
+							// not converted.
+							if (insertedBefore || insertedAfter)
+							{
+								position = _g1332._g1374(line, name, 0);
+								if (position == -1)
+								{
+									return false;
+								}
+
+								string unusedContext;
+								openParen = _g943._g952(line, position, name, out unusedContext);
+							}
+						}
+					}
+				}
+			}
+		}
+
+		if (changed)
+		{
+			string argumentList = "";
+			for (int j = 0; j < arguments.Length; j++)
+			{
+				argumentList += arguments[j];
+				if (j < arguments.Length - 1)
+				{
+					argumentList += ", ";
+				}
+			}
+			// argumentOrder lists one parameter index per argument, with -1 for positional ones.
+			// Once the first index other than -1 appears, every later argument is written with its
+			// parameter name. For example, [-1, 2, 0] gives "parts[0], p2: parts[2], p0:
+			// parts[0]".
+			if (hasNamedArguments && argumentOrder != null)
+			{
+				string[] parts = _g1332.Copyright_LorriVik_g1370(argumentList, ',', false);
+				argumentList = "";
+				bool useNames = false;
+				for (int j = 0; j < argumentOrder.Count; j++)
+				{
+					int index = argumentOrder[j];
+					if (!useNames && index != -1)
+					{
+						useNames = true;
+					}
+					if (j > 0)
+					{
+						argumentList += ", ";
+					}
+					if (useNames)
+					{
+						argumentList = argumentList + overload._g799[index]._g267 + ": " + parts[index].Trim();
+					}
+					else
+					{
+						argumentList += parts[j].Trim();
+					}
+				}
+			}
+			_g1332._g1362(ref line, openParen + 1, argumentLength, argumentList);
+
+			// The name is rewritten only when the match at position differs from it, which fixes
+			// the casing. For constructors, "String" and "Decimal" are never rewritten.
+			if (_g1323.Copyright_LorriVik_g1330(line, name, position) != position)
+			{
+				if (isConstructor)
+				{
+					if (name != "String" && name != "Decimal")
+					{
+						_g1332._g1362(ref line, position, name.Length, name);
+					}
+				}
+				else
+				{
+					_g1332._g1362(ref line, position, name.Length, name);
+				}
+			}
+		}
+		return true;
+	}
+
+
+	private void ConvertByRefArgument(string line, string parameterName, string typeName, string elementKind, string valueFormat, ref string argument, bool isRef, bool isOut, Copyright_LorriVik_g790 overload, System.Text.StringBuilder output, List<string> lines, int lineIndex, ref bool changed, string context, out bool insertedBefore, out bool insertedAfter, ref bool hasChanges, bool flag)
+	{
+		insertedBefore = false;
+		insertedAfter = false;
+		string originalArgument = argument;
+		if (_g1332.Copyright_LorriVik_g1375(argument, Copyright_LorriVik_g2160._g2308 + " ", 0, false, true, false) == -1 && _g1332.Copyright_LorriVik_g1375(argument, Copyright_LorriVik_g2160._g2292 + " ", 0, false, true, false) == -1)
+		{
+			bool isCall;
+			bool needsTemporary;
+			bool needsAssignment;
+			bool isIndexed;
+			_g939 statementInfo;
+			_g1749._g1801(line, originalArgument, out isCall, out needsTemporary, out needsAssignment, out isIndexed, out statementInfo, flag);
+
+			if (needsTemporary)
+			{
+				// When the argument is a call ending in "()", those two characters are removed
+				// before the temporary variable is declared from it.
+				if (isCall && _g1323._g1328(argument, "()"))
+				{
+					argument = argument.Substring(0, argument.Length - 2);
+				}
+
+				string declaration;
+				string elementTypeName = _g478._g493(elementKind);
+				string format = _g943.Copyright_LorriVik_g990(valueFormat);
+
+				if (isRef)
+				{
+					_g1193._g1242(parameterName, typeName, elementTypeName, format, argument.Trim(), isIndexed, out declaration, out argument);
+				}
+				else
+				{
+					_g1193._g1243(parameterName, typeName, elementTypeName, format, out declaration, out argument);
+				}
+				declaration = _g2024.Copyright_LorriVik_g2030(declaration, true, false, null, false, true, "");
+				_g943._g996(ref line, statementInfo, output, declaration, lines, lineIndex, ref hasChanges, ref insertedBefore, "");
+				// Only when _g1749._g1801 reports that an assignment is needed is a line written
+				// after the statement that copies the temporary back, as "originalArgument =
+				// temp".
+				if (needsAssignment)
+				{
+					_g943._g997(ref line, statementInfo, lines, lineIndex, originalArgument + " = " + argument, ref insertedAfter, true);
+				}
+			}
+			if (isRef)
+			{
+				argument = Copyright_LorriVik_g2160._g2308 + " " + argument.Trim();
+			}
+			else
+			{
+				argument = Copyright_LorriVik_g2160._g2292 + " " + argument.Trim();
+			}
+
+			changed = true;
+		}
+	}
+
+
+	private void AddEnumerableType(string fullName, string name)
+	{
+		// One short name can map to several full names from different namespaces, and each one is
+		// kept.
+		if (!_enumerableTypesByName.ContainsKey(name))
+		{
+			_enumerableTypesByName.Add(name, new List<string>());
+		}
+		_enumerableTypesByName[name].Add(fullName);
+
+		if (!_enumerableTypeNames.Contains(fullName))
+		{
+			_enumerableTypeNames.Add(fullName);
+		}
+	}
+
+
+	/// <summary>
+	/// The method returns true when the full name was recorded as enumerable, or when it matches
+	/// any full name recorded under the same short name according to _g1008._g1061. An unknown
+	/// short name gives false.
+	/// </summary>
+	internal bool _g92(string fullName, string name)
+	{
+		if (_enumerableTypesByName.ContainsKey(name))
+		{
+			if (_enumerableTypeNames.Contains(fullName))
+			{
+				return true;
+			}
+			foreach (string text in _enumerableTypesByName[name])
+			{
+				if (_g1008._g1061(fullName, text))
+				{
+					return true;
+				}
+			}
+		}
+
+		return false;
+	}
+}

@@ -1,0 +1,2117 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+
+internal static partial class _g2024
+{
+	internal static string Copyright_LorriVik_g2030(string source, Boolean isPartialPass, Boolean reportProgress, _g2059 previousState, Boolean isWebPage, Boolean withinMethodBody, String sourceName = "")
+	{
+		Int32 startTicks = Environment.TickCount;
+
+		StringBuilder output = new StringBuilder();
+		// A partial pass keeps the caller's state so a fragment is converted inside the context
+		// already built. A full pass always starts from fresh state.
+		_g2059 state = isPartialPass && previousState != null ? previousState : new _g2059();
+		Stack<_g2059> stateStack = new Stack<_g2059>();
+		Dictionary<String, String> importAliases = new Dictionary<String, String>();
+		List<Copyright_LorriVik_g2425> pendingMembers = new List<Copyright_LorriVik_g2425>();
+		Boolean optionsProcessed = false;
+		Boolean isWebHandler = false;
+		// The web context exists only for pages; every use of it below is guarded by isWebPage.
+		_g43 webContext = isWebPage ? new _g43() : null;
+		List<String> lines = new List<String>();
+		lines.AddRange(_g1332._g1341(source));
+		state._g2086 = withinMethodBody;
+
+		// Conversion that starts inside a method body resets block tracking up front; a partial
+		// pass keeps the counts it inherited.
+		if (withinMethodBody && !isPartialPass)
+		{
+			_g1188.Copyright_LorriVik_g1190();
+		}
+
+		_g779 directiveTracker = new _g779();
+
+		// Global tables are reset only on a full pass, so a partial pass sees the types and
+		// namespaces already collected.
+		if (!isPartialPass)
+		{
+			state._g2061.Clear();
+			_g719._g734();
+			_g163.Copyright_LorriVik_g165();
+			_g163._g167();
+			_g163._g168();
+
+			if (isWebPage)
+			{
+				if (_g2103._g2104.Length > 0)
+				{
+					_g719.Copyright_LorriVik_g760(_g2103._g2104);
+				}
+
+				//look for inherits attribute in file
+
+				Boolean foundInherits = false;
+				// Both spacings of the page directive are tried; the Inherits attribute is only
+				// looked for after the directive.
+				Int32 pageDirectiveIndex = _g1323.Copyright_LorriVik_g1330(source, "<%@ Page");
+				if (pageDirectiveIndex == -1)
+				{
+					pageDirectiveIndex = _g1323.Copyright_LorriVik_g1330(source, "<%@Page");
+				}
+
+				if (pageDirectiveIndex > -1)
+				{
+					Int32 inheritsIndex = _g1323.Copyright_LorriVik_g1330(source, "Inherits=\"", pageDirectiveIndex);
+					if (inheritsIndex > -1)
+					{
+						Int32 openQuoteIndex = _g1323.Copyright_LorriVik_g1330(source, "\"", inheritsIndex);
+						// The opening quote is found from the start of the Inherits text, which
+						// ends in a quote. The closing quote is searched for one past it, so an
+						// empty value yields an empty name rather than a negative length.
+						Int32 closeQuoteIndex = _g1323.Copyright_LorriVik_g1330(source, "\"", openQuoteIndex + 1);
+						if (closeQuoteIndex > -1)
+						{
+							foundInherits = true;
+							String inheritedName = source.Substring(openQuoteIndex + 1, closeQuoteIndex - openQuoteIndex - 1).Trim();
+
+							// Example: Inherits="A.B.Page1" gives class "Page1" and namespace
+							// "A.B"; a name without a dot is used whole as the class.
+							Int32 lastDotIndex = inheritedName.LastIndexOf('.');
+							String className = "";
+
+							if (lastDotIndex > -1)
+							{
+								className = inheritedName.Substring(lastDotIndex + 1);
+								String namespaceName = inheritedName.Substring(0, lastDotIndex);
+								if (_g2103._g2104.Length == 0)
+								{
+									_g719.Copyright_LorriVik_g760(namespaceName);
+								}
+								else if (namespaceName != _g2103._g2104)
+								{
+									// Namespaces under the root are emitted relative to it. With
+									// root "Root" and "Root.Sub.X", the dot at index 4 is found
+									// and "Sub.X" is used.
+									if (_g1323._g1327(namespaceName, _g2103._g2104 + "."))
+									{
+										//find next dot
+										Int32 nextDotIndex = namespaceName.IndexOf('.', _g2103._g2104.Length);
+										String relativeNamespace = namespaceName.Substring(nextDotIndex + 1);
+										_g719.Copyright_LorriVik_g760(relativeNamespace);
+									}
+									else
+									{
+										_g719.Copyright_LorriVik_g760(namespaceName);
+									}
+								}
+							}
+							else
+							{
+								className = inheritedName;
+							}
+
+							// Each type scope pushes one entry; the class-end and interface-end
+							// handling below pops it again.
+							state._g2061.Push(new _g1478(className, false, false, false, ""));
+
+							_g719._g752(className, null, null);
+						}
+					}
+				}
+
+				// With no usable Inherits value, an unnamed class is opened and the page base type
+				// is registered, so members still get a containing type.
+				if (!foundInherits)
+				{
+					state._g2061.Push(new _g1478("", false, false, false, ""));
+					_g719._g752("", null, null);
+					Copyright_LorriVik_g295._g297._g124("System.Web.UI.Page", "Page", "", 0);
+				}
+			}
+			else
+			{
+				// Outside web pages, this flag requires an unnamed wrapper class to be opened
+				// before any line is read.
+				if (_g719._g728)
+				{
+					state._g2061.Push(new _g1478("", false, false, false, ""));
+					_g719._g752("", null, null);
+				}
+			}
+		}
+
+		String line = "";
+		Int32 lineIndex = -1;
+
+		// lineIndex starts at -1 and is only advanced inside the try, so every continue still
+		// moves to the next line; the loop ends once the last index has been processed.
+		while (lineIndex < lines.Count - 1)
+		{
+			// Returns an empty result rather than partial output when the run is stopped.
+			if (!AppUI._g1069 && App._g18)
+			{
+				return "";
+			}
+
+			if (!isPartialPass || reportProgress)
+			{
+				_g602._g611();
+			}
+
+			String trailingComment = "";
+
+			_g1706 closedBlock = _g1706.None;
+
+			String blockBodyStart = "";
+			bool appendPendingLine = false;
+			String pendingLine = "";
+			String precedingLine = "";
+
+			bool isClassHeader = false;
+			bool isStructureHeader = false;
+			bool isEnumHeader = false;
+			bool isInterfaceHeader = false;
+			bool isMethodEnd = false;
+			bool isClassEnd = false;
+			bool isTypeEnd = false;
+			bool isInterfaceEnd = false;
+			bool opensBlock = false;
+			bool needsBlockFollowUp = false;
+			bool addSemicolon = false;
+			bool needsLineFollowUp = false;
+			bool isDeclarationHeader = false;
+			bool declarationFlag = false;
+			bool isVariableDeclaration = false;
+			String fieldTrailer = "";
+			bool isBlockStatement = false;
+
+			try
+			{
+				// Writes the previous iteration's converted text back into the list. This happens
+				// even after a continue, so lookahead on later lines and any reprocessing see the
+				// converted form, or the "ignore" marker, rather than the source.
+				if (lineIndex > -1)
+				{
+					lines[lineIndex] = line;
+				}
+
+				lineIndex++;
+				Int32 lookaheadIndex = lineIndex;
+
+				line = lines[lineIndex].TrimEnd('\r');
+
+				// "ignore" marks a line that an earlier step consumed or dropped. It produces no
+				// output, even if the index is visited again.
+				if (line == "ignore")
+				{
+					continue;
+				}
+
+				if (_g719._g728)
+				{
+					_g257._g264(line, "MainPass", "", isPartialPass);
+				}
+				else
+				{
+					_g257._g264(line, "MainPass", _g2103._g2127, isPartialPass);
+				}
+
+				if (!isPartialPass)
+				{
+					// Records the leading whitespace of the source line, so inserted text can be
+					// indented to match.
+					_g1332.Copyright_LorriVik_g1340 = _g1332._g1339(line);
+				}
+
+				Boolean lineComplete = false;
+
+				// Checked cheaply for '<' and '%' first; the WebHandler directive then switches
+				// off page handling for the rest of the file.
+				if (line.IndexOf('<') > -1 && line.IndexOf('%') > -1 && _g1323._g1327(_g1323._g1324(line), "<%@WebHandler"))
+				{
+					isWebHandler = true;
+					if (!isWebPage)
+					{
+						Copyright_LorriVik_g50._g62(ref line);
+						Copyright_LorriVik_g50._g58(ref line);
+					}
+				}
+				else
+				{
+					if (isWebPage && !isWebHandler && line.Trim().Length > 0)
+					{
+						Copyright_LorriVik_g50._g53(ref line);
+
+						Boolean webClassEnd;
+						Boolean webReset;
+						Copyright_LorriVik_g50._g54(ref line, lines, ref lookaheadIndex, false, webContext, ref state._g2086, ref lineComplete, out webClassEnd, out webReset);
+
+						// Page markup ended the code block, so method, block and nesting counters
+						// start again from zero.
+						if (webReset)
+						{
+							_g163._g168();
+							state.Copyright_LorriVik_g2075 = 0;
+							state._g2076 = 0;
+							state._g2063.Clear();
+							_g1188.Copyright_LorriVik_g1190();
+						}
+					}
+
+					if (!lineComplete)
+					{
+						// When the extra wrapper level is active, each code line is indented one
+						// more step. Preprocessor lines are left alone, and so are commented
+						// directives and comments already added by the converter, so they are not
+						// indented twice.
+						if (state.Copyright_LorriVik_g2095 && !isPartialPass && line.Trim().Length > 0)
+						{
+							if (line.IndexOf('#') <= -1 || !_g1323.Copyright_LorriVik_g1325(line.TrimStart(new Char[0]), '#'))
+							{
+								if (_g1323.Copyright_LorriVik_g1325(line, '/') && _g1323._g1327(line, "//"))
+								{
+									if (!_g1323.Copyright_LorriVik_g1325(line.TrimStart(new Char[] { '/' }).TrimStart(new Char[0]), '#') && !_g1323._g1327(line, "//ORIGINAL LINE: ") && !_g1323._g1327(line, "//" + App.ProductName.ToUpper()))
+									{
+										line = _g1421.Copyright_LorriVik_g1450 + line;
+									}
+								}
+								else
+								{
+									line = _g1421.Copyright_LorriVik_g1450 + line;
+								}
+							}
+						}
+
+						if (!isPartialPass)
+						{
+							Copyright_LorriVik_g1670._g1677(ref line);
+						}
+
+						// This helper may consume the whole line, for example as part of a
+						// construct spread over several lines; nothing is emitted for it here.
+						if (_g1193.Copyright_LorriVik_g1255(state, ref line))
+						{
+							continue;
+						}
+
+						if (state.Copyright_LorriVik_g2060._g1893)
+						{
+							Boolean eventLineHandled;
+							_g1193.Copyright_LorriVik_g1245(ref line, state, out eventLineHandled);
+							if (eventLineHandled)
+							{
+								continue;
+							}
+						}
+
+						if (_g1323._g1327(line.TrimStart(new Char[0]), "//"))
+						{
+							addSemicolon = false;
+
+							// Comments are indented by one fixed step per open entry on this
+							// stack, so they line up with the converted code around them.
+							if (state._g2067.Count > 0)
+							{
+								_g1332._g1403(ref line, Copyright_LorriVik_g180._g199 * state._g2067.Count);
+							}
+
+							if (!state._g2094)
+							{
+								// Lines in the "Formerly VB " form are left to the normal path and
+								// are not passed to _m18 here.
+								if (_g602.Copyright_LorriVik_g605(line, lines, lineIndex) && _g1323.Copyright_LorriVik_g1330(lines[lineIndex], "Formerly VB ") == -1)
+								{
+									_m18(ref line, state, output, source, false);
+								}
+								else if (_g1323._g1327(line, "///"))
+								{
+									_m18(ref line, state, output, source, true);
+								}
+							}
+						}
+						else
+						{
+							if (!isPartialPass)
+							{
+								_g602._g622 = line;
+							}
+
+							// Option lines are looked for only until the first one is handled;
+							// once optionsProcessed is set this check is skipped.
+							if (!optionsProcessed)
+							{
+								Boolean optionLineHandled;
+								_g1193._g1246(ref line, ref optionsProcessed, out optionLineHandled);
+								if (optionLineHandled)
+								{
+									continue;
+								}
+							}
+
+							if (line.Trim().Length == 0)
+							{
+								addSemicolon = false;
+							}
+							else
+							{
+								_g163._g67();
+
+								// The trailing comment is split off first, so the later rewrites
+								// and the semicolon test see only code; it is appended again after
+								// the line is written.
+								_g943._g968(ref line, out trailingComment);
+								_g1497._g1506(ref line);
+
+								if (state._g2079)
+								{
+									addSemicolon = false;
+								}
+								else
+								{
+									addSemicolon = true;
+									// A line ending in '+' or '=' continues on the next line, so
+									// no semicolon is added yet.
+									if (_g1323._g1326(line, '+') || _g1323._g1326(line, '='))
+									{
+										addSemicolon = false;
+									}
+									else if (_g1323.Copyright_LorriVik_g1325(line.TrimStart(new Char[0]), '\"') || _g1323._g1326(line, '\"'))
+									{
+										if (lineIndex + 1 < lines.Count)
+										{
+											Int32 nextLineIndex = _g943._g974(lines, lineIndex + 1);
+											if (nextLineIndex > -1)
+											{
+												if (_g1323.Copyright_LorriVik_g1325(lines[nextLineIndex].TrimStart(new Char[0]), '&') || _g1323.Copyright_LorriVik_g1325(lines[nextLineIndex].TrimStart(new Char[0]), '+') || _g1323.Copyright_LorriVik_g1325(lines[nextLineIndex].TrimStart(new Char[0]), '\"'))
+												{
+													addSemicolon = false;
+												}
+											}
+										}
+									}
+								}
+
+								// Modifiers are measured before the rewrites below change the
+								// line, so those rewrites know whether this is a modified
+								// declaration.
+								Boolean hasModifiers = _g1749._g1786(line).Length > 0;
+								_g1559.Copyright_LorriVik_g105(ref line, state._g2101, hasModifiers, state._g2086);
+								Copyright_LorriVik_g295._g297.Copyright_LorriVik_g105(ref line, state._g2101, hasModifiers, state._g2086);
+								Copyright_LorriVik_g295._g296.Copyright_LorriVik_g105(ref line, state._g2101, hasModifiers, state._g2086);
+								_g1598.Copyright_LorriVik_g1635(ref line);
+								_g1598._g1636(ref line);
+								_g1817._g1834(ref line);
+								_g869._g874(ref line, importAliases);
+
+								// If _m22 completes the line, the later stages are skipped and the
+								// original text stays recorded as the current source line.
+								if (_g1193._g1209(line))
+								{
+									_m22(ref line, state, ref declarationFlag, ref appendPendingLine, ref pendingLine, ref addSemicolon, out lineComplete);
+									if (!lineComplete && !isPartialPass)
+									{
+										_g602._g622 = line;
+									}
+								}
+
+								if (!lineComplete)
+								{
+									_g869._g878(ref line);
+
+									// Preprocessor directives never get a semicolon. Region and
+									// #Const lines skip the expression rewrite that is applied to
+									// the other directives.
+									if (line.IndexOf('#') > -1 && _g1323.Copyright_LorriVik_g1325(line.TrimStart(new Char[0]), '#'))
+									{
+										addSemicolon = false;
+
+										Boolean isRegionDirective = _g1323._g1327(line.TrimStart(new Char[0]), "#region") || _g1323._g1327(line.TrimStart(new Char[0]), "#endregion");
+										if (!isRegionDirective && !_g1323._g1327(line.TrimStart(new Char[0]), "#Const"))
+										{
+											_g1598._g1646(ref line, false);
+										}
+
+										directiveTracker._g789(line);
+
+										Boolean closesBlock;
+										_g1193._g1256(line.Trim(), output, lines, lineIndex, state, out closesBlock);
+										// A directive that ends an open class or structure scope
+										// runs the same closing path as a type end; if that path
+										// asks for it, the directive itself is not written.
+										if (closesBlock)
+										{
+											Boolean skipDirective;
+											_m4(output, _g1332._g1397(lines, lineIndex - 1), lines, ref lineIndex, state, out skipDirective);
+											if (skipDirective)
+											{
+												continue;
+											}
+										}
+
+										if (!_g1193._g1257(ref line, lines, lineIndex, _g2103._g2109))
+										{
+											if (!state._g2094 && !isRegionDirective)
+											{
+												Int32 nextCodeIndex = _g943._g974(lines, lineIndex + 1);
+												// A note for a directive is not emitted when the
+												// next code line is an assembly attribute.
+												if (nextCodeIndex > -1 && !_g1323._g1327(lines[nextCodeIndex].TrimStart(new Char[0]), "<Assembly:"))
+												{
+													_m18(ref line, state, output, source, false);
+												}
+											}
+
+											// Inside a method, the line after an #if is converted
+											// ahead of time, so its state changes are in place
+											// before the directive is written.
+											if (state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1885 && _g1323._g1327(line.TrimStart(new Char[0]), "#if"))
+											{
+												Int32 followingIndex = _g943._g974(lines, lineIndex + 1);
+												if (followingIndex > -1 && !_g1749.Copyright_LorriVik_g1800(lines[followingIndex]))
+												{
+													String followingLine = lines[followingIndex];
+													Boolean followingSkipped;
+													Copyright_LorriVik_m10(ref followingLine, state, lines, followingIndex, output, ref trailingComment, out followingSkipped);
+												}
+											}
+
+											_g1421._g1463(line.Trim(), lines, lineIndex, stateStack, ref state);
+										}
+									}
+									else
+									{
+										Boolean skipLine;
+
+										// A bare InitializeComponent call gets its parentheses
+										// added.
+										if (line.IndexOf('(') == -1 && _g1332._g1343(line.Trim(), "InitializeComponent"))
+										{
+											_g1332._g1363(ref line, "InitializeComponent", "InitializeComponent()", false);
+										}
+										else
+										{
+											Boolean lineHandled;
+											_m24(ref line, state, out lineHandled, out skipLine, output, lines, lineIndex, ref lookaheadIndex, out isMethodEnd, out isClassEnd, out isTypeEnd, out isInterfaceEnd, ref addSemicolon, ref opensBlock, ref needsBlockFollowUp, ref closedBlock, ref needsLineFollowUp);
+											if (skipLine)
+											{
+												continue;
+											}
+											// A line counts as finished only outside a method
+											// body. Inside one it still goes through the
+											// method-specific steps below.
+											if (lineHandled && !state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1885)
+											{
+												lineComplete = true;
+											}
+										}
+
+										if (!lineComplete)
+										{
+											String modifiers;
+
+											// Inside a method body, no modifiers are read from
+											// statements.
+											if (state._g2086)
+											{
+												modifiers = "";
+											}
+											else
+											{
+												modifiers = _g1749._g1786(line);
+
+												if (!state._g2096)
+												{
+													_g1193._g1208(ref line, ref modifiers, state._g2097);
+												}
+											}
+
+											if (state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1885)
+											{
+												Copyright_LorriVik_m10(ref line, state, lines, lineIndex, output, ref trailingComment, out skipLine);
+												if (skipLine)
+												{
+													continue;
+												}
+											}
+											else if (state._g2081)
+											{
+												_m13(ref line, state, output, lines, lineIndex, ref trailingComment, out skipLine);
+												if (skipLine)
+												{
+													continue;
+												}
+											}
+											else if (state._g2071 || state._g2078)
+											{
+												_m14(ref line, state, output, lines, ref lineIndex, ref trailingComment, out skipLine);
+												if (skipLine)
+												{
+													continue;
+												}
+											}
+
+											_g1737 lineKind = _g1737.Other;
+
+											if (state._g2079 && line.Trim().Length > 0)
+											{
+												_g1598.Copyright_LorriVik_g1645(ref line, lines, lineIndex, state.Copyright_LorriVik_g2080);
+											}
+											else
+											{
+												if (state._g2096 && _g1749._g1752(line, modifiers, lines, lineIndex, true) == _g1737.MethodHeader)
+												{
+													Copyright_LorriVik_m15(ref line, state, output, lines, ref lookaheadIndex, pendingLine, declarationFlag, isWebPage, modifiers, isPartialPass, ref addSemicolon, out skipLine);
+													if (skipLine)
+													{
+														continue;
+													}
+													isDeclarationHeader = true;
+												}
+												else if (!(line.IndexOf('{') > -1 && line.Trim() == "{" || line.IndexOf('}') > -1 && line.Trim() == "}"))
+												{
+													_g1598._g1659(ref line);
+
+													_g571._g574(ref line, lines, lineIndex, state);
+													_g1598.Copyright_LorriVik_g1660(ref line, lines, lineIndex, state);
+
+													// Inside a body, every line is a statement; member
+													// classification is only done at type level.
+													if (state._g2086)
+													{
+														lineKind = _g1737.Other;
+													}
+													else
+													{
+														lineKind = _g1749._g1752(line, modifiers, lines, lineIndex, false);
+													}
+
+													_g1193._g1217(ref line, lineKind, _g719._g762(), state._g2073, _g2103._g2107, _g2103._g2104);
+
+													if (lineKind != _g1737.Other)
+													{
+														switch (lineKind)
+														{
+															case _g1737.AbstractMethodHeader:
+																_m17(ref line, state, output, lines, ref lookaheadIndex, isWebPage, declarationFlag, modifiers, pendingLine, isPartialPass, ref addSemicolon, out skipLine);
+																if (skipLine)
+																{
+																	continue;
+																}
+																isDeclarationHeader = true;
+																break;
+															case _g1737.DelegateDeclaration:
+																if (state._g2096)
+																{
+																	_g602._g618(_g599.DelegatesWithinInterface);
+																}
+																else if (!state._g2094)
+																{
+																	_m18(ref line, state, output, source, true);
+																}
+
+																_g1878 delegateParser = new _g1878();
+
+																delegateParser._g1913(ref line, isPartialPass);
+
+																_g719._g737(line);
+																delegateParser.Copyright_LorriVik_g1915(modifiers, ref line, false, false, state._g2097, false, isWebPage, declarationFlag, _g719._g762(), true, false, output, null, -1);
+																_g719._g738();
+
+																// The keyword of the converted delegate declaration
+																// is replaced with its C# keyword.
+																_g1332._g1363(ref line, Copyright_LorriVik_g2160.Copyright_LorriVik_g2315 + " ", Copyright_LorriVik_g2160._g2279 + " ", false);
+																isDeclarationHeader = true;
+																break;
+															case _g1737.OlderStyleAPIDeclaration:
+																_g1936._g1957(modifiers, ref line, out precedingLine);
+																isDeclarationHeader = true;
+																break;
+															case _g1737.MethodHeader:
+															case _g1737.ShorthandProperty:
+																isDeclarationHeader = true;
+																_m7(ref line, state, lineKind, output, lines, lineIndex, ref lookaheadIndex, isPartialPass, isWebPage, modifiers, pendingLine, declarationFlag, ref addSemicolon, ref opensBlock, directiveTracker, out skipLine);
+																if (skipLine)
+																{
+																	continue;
+																}
+																break;
+															case _g1737.ClassHeader:
+															case _g1737.ModuleHeader:
+																_g163._g167();
+																_m8(ref line, lineKind, state, output, lines, lineIndex, source, modifiers, ref addSemicolon, ref pendingLine, ref isClassHeader);
+																lineComplete = true;
+																break;
+															case _g1737.StructureHeader:
+																_g163._g167();
+																_m9(ref line, state, output, source, modifiers, ref isStructureHeader, ref addSemicolon);
+																lineComplete = true;
+																break;
+															case _g1737.InterfaceHeader:
+																_m16(ref line, state, output, modifiers, source, ref addSemicolon, ref isInterfaceHeader);
+																lineComplete = true;
+																break;
+															case _g1737.EnumHeader:
+																if (state._g2096)
+																{
+																	_g602._g618(_g599.EnumsWithinInterface);
+																}
+																else if (!state._g2094)
+																{
+																	_m18(ref line, state, output, source, true);
+																}
+
+																isEnumHeader = true;
+																// The enum is converted here; later lines are read
+																// as enum members because the flag is set after the
+																// line has been written.
+																_g1936.Copyright_LorriVik_g1945(modifiers, ref line, _g719._g771(state._g2061.Count), out state.Copyright_LorriVik_g2080);
+																opensBlock = true;
+																addSemicolon = false;
+																lineComplete = true;
+																break;
+															case _g1737.CustomEvent:
+																// A custom event is treated as a body: its accessors
+																// are converted as code, and the event's name is
+																// kept for the raise and handler checks further
+																// down.
+																state._g2086 = true;
+																isDeclarationHeader = true;
+																state._g2087 = true;
+																state._g2089 = "";
+																_g1193.Copyright_LorriVik_g1220(state);
+																String customEventDeclaration;
+																String customEventName;
+																_g1936._g1941(modifiers, ref line, state._g2096, out customEventDeclaration, out customEventName, _g719._g762(), true);
+																state._g2088 = customEventName;
+
+																_g1332._g1363(ref line, Copyright_LorriVik_g2160.Copyright_LorriVik_g2200 + " ", "", false);
+																opensBlock = true;
+																addSemicolon = false;
+																break;
+															case _g1737.EventDeclaration:
+																String eventDeclaration;
+																String eventName;
+																_g1936._g1941(modifiers, ref line, state._g2096, out eventDeclaration, out eventName, _g719._g762(), false);
+																// Events declared inside an interface are collected
+																// and written after the interface closes. Elsewhere
+																// the declaration goes straight to the output.
+																if (eventDeclaration.Length > 0)
+																{
+																	if (state._g2096)
+																	{
+																		state._g2069.Add(eventDeclaration.TrimStart(new Char[0]));
+																	}
+																	else
+																	{
+																		output.Append(_g1332._g1337 + eventDeclaration);
+																	}
+																}
+																isDeclarationHeader = true;
+																break;
+															case _g1737.FieldDeclaration:
+																isVariableDeclaration = true;
+																_m19(ref line, state, lines, ref lookaheadIndex, output, isWebPage, modifiers, directiveTracker, out skipLine, out fieldTrailer);
+																Boolean fieldSpecialSyntax = Copyright_LorriVik_g230._g231(line);
+																_g1559._g104(ref line, state._g2101, true, fieldSpecialSyntax, false);
+																Copyright_LorriVik_g295._g297._g104(ref line, true, fieldSpecialSyntax, false);
+																Copyright_LorriVik_g295._g296._g104(ref line, true, fieldSpecialSyntax, false);
+																if (skipLine)
+																{
+																	continue;
+																}
+																break;
+															case _g1737.ImportsStatement:
+																Boolean ignoreImport;
+																String importedNamespace;
+																String importExtra;
+																_g1936._g1939(ref line, out ignoreImport, out importedNamespace, importAliases, out importExtra);
+																// An import that is not needed is dropped; the
+																// marker also hides it if the index is processed
+																// again.
+																if (ignoreImport)
+																{
+																	line = "ignore";
+																	continue;
+																}
+																if (importedNamespace.Length > 0 && !_g719._g728)
+																{
+																	_g2103._g2124(importedNamespace);
+																}
+																if (importExtra.Length > 0)
+																{
+																	output.Append(_g1332._g1337 + importExtra);
+																}
+																if (_g1323._g1327(line.TrimStart(new Char[0]), "//"))
+																{
+																	addSemicolon = false;
+																}
+																lineComplete = true;
+																break;
+															case _g1737.NamespaceStatement:
+																String declaredNamespace = _g1749._g1807(line);
+																String namespaceName = declaredNamespace;
+
+																_g1193._g1218(ref line, ref declaredNamespace, lines, ref lineIndex, output, out skipLine);
+
+																if (skipLine)
+																{
+																	continue;
+																}
+
+																if (!state._g2094)
+																{
+																	// A "Global." prefix is stripped and the flag is
+																	// set, so the following namespace is declared from
+																	// the root.
+																	if (_g1323._g1327(namespaceName, "Global."))
+																	{
+																		state._g2094 = true;
+																		namespaceName = namespaceName.Substring("Global.".Length);
+																		_g1332._g1366(ref line, "Global.", "", false);
+																		if (_g1323._g1327(declaredNamespace, "Global."))
+																		{
+																			declaredNamespace = declaredNamespace.Substring("Global.".Length);
+																		}
+																	}
+																	else
+																	{
+																		// A plain "Global" namespace produces no namespace
+																		// line; only the flag is set.
+																		if (namespaceName == "Global")
+																		{
+																			state._g2094 = true;
+																			continue;
+																		}
+																		_m18(ref line, state, output, source, true);
+																	}
+																}
+
+																_g719.Copyright_LorriVik_g760(namespaceName);
+
+																_g1332._g1363(ref line, "Namespace ", "namespace ", false);
+																opensBlock = true;
+																addSemicolon = false;
+																lineComplete = true;
+																break;
+														}
+													}
+
+													if (lineKind == _g1737.Other || lineKind == _g1737.FieldDeclaration)
+													{
+														Copyright_LorriVik_g295.Copyright_LorriVik_g345(ref line);
+													}
+
+													if (lineKind == _g1737.Other)
+													{
+														state._g2086 = true;
+														// Any other line at type level means code is now
+														// inside a body; the method state gets to see the
+														// line before the declaration check.
+														state.Copyright_LorriVik_g2060._g1914(ref line);
+														if (_g1749._g1751(line))
+														{
+															isVariableDeclaration = true;
+															Copyright_LorriVik_m20(ref line, state, lines, lineIndex, ref lookaheadIndex, pendingMembers, isWebPage, directiveTracker, ref addSemicolon, out lineComplete, out skipLine);
+															if (skipLine)
+															{
+																continue;
+															}
+															// A lambda assigned to var is flagged, unless the
+															// "=>" is inside parentheses.
+															if (!lineComplete && _g1323._g1327(line.TrimStart(new Char[0]), "var "))
+															{
+																Int32 lambdaIndex = _g1323.Copyright_LorriVik_g1330(line, "=>");
+																if (lambdaIndex > -1 && !_g144._g152(line, lambdaIndex, _g143.Round))
+																{
+																	_g602._g618(_g599.CannotAssignLambdaToVar);
+																}
+															}
+														}
+
+														if (!lineComplete)
+														{
+															Boolean specialSyntax = Copyright_LorriVik_g230._g231(line);
+															_g1559._g104(ref line, state._g2101, isVariableDeclaration, specialSyntax, false);
+															Copyright_LorriVik_g295._g297._g104(ref line, isVariableDeclaration, specialSyntax, false);
+															Copyright_LorriVik_g295._g296._g104(ref line, isVariableDeclaration, specialSyntax, false);
+															if (state.Copyright_LorriVik_g2060._g578 ||
+																state.Copyright_LorriVik_g2060._g1888)
+															{
+																// Besides the full name of the current method, the
+																// same name without its last character is also
+																// processed.
+																if (state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715.Length > 0)
+																{
+																	_g1193.Copyright_LorriVik_g1240(lines, ref line, lineIndex, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, state._g2082, state.Copyright_LorriVik_g2070.Count > 0);
+
+																	if (state.Copyright_LorriVik_g2060._g1894)
+																	{
+																		_g1193.Copyright_LorriVik_g1240(lines, ref line, lineIndex, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715.Substring(0, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715.Length - 1), state._g2082, state.Copyright_LorriVik_g2070.Count > 0);
+																	}
+																}
+															}
+															if (!isVariableDeclaration)
+															{
+																_g1497._g1502(ref line, lines, ref lookaheadIndex);
+
+																String trimmedLine = line.Trim();
+																String leadingWord = _g526.Copyright_LorriVik_g535(trimmedLine);
+
+																// The start of an If block counts as one nesting
+																// level in the block tracker.
+																if (_g1332._g1343(leadingWord, Copyright_LorriVik_g2160._g2257))
+																{
+																	_g1598._g1626(ref line);
+
+																	_g1188._g1191();
+
+																	if (state._g2077)
+																	{
+																		Copyright_LorriVik_g1515._g1191(true);
+																	}
+
+																	isBlockStatement = true;
+																	opensBlock = true;
+																	addSemicolon = false;
+																}
+																else if (_g1332._g1344(trimmedLine, Copyright_LorriVik_g2160.Copyright_LorriVik_g2210))
+																{
+																	_g1598._g1627(ref line);
+																	_g1188._g1192();
+																	_g1188._g1191();
+																	needsBlockFollowUp = true;
+																	if (state._g2077)
+																	{
+																		Copyright_LorriVik_g1515._g1518(false);
+																	}
+																	isBlockStatement = true;
+																	opensBlock = true;
+																	addSemicolon = false;
+																}
+																else if (_g1332._g1343(leadingWord, Copyright_LorriVik_g2160._g2251))
+																{
+																	if (_g1332._g1344(trimmedLine, Copyright_LorriVik_g2160._g2251 + " " + Copyright_LorriVik_g2160._g2208, false, false))
+																	{
+																		// Each For pushes a ForBlock entry; the matching
+																		// Next closes it. The counter makes Next recognised
+																		// only while a For is open.
+																		state._g2063.Add(new _g1707(_g1706.ForBlock));
+																		_g1188._g1191();
+
+																		state._g2092++;
+
+																		String eachVariable;
+																		Boolean eachFlag;
+																		_g1936._g1956(ref line, lines, lineIndex, output, state._g2064, out eachVariable, out eachFlag);
+
+																		opensBlock = true;
+																		addSemicolon = false;
+
+																		_g1193._g1262(eachFlag, eachVariable, lines, lineIndex, state, ref blockBodyStart);
+																	}
+																	else
+																	{
+																		state._g2063.Add(new _g1707(_g1706.ForBlock));
+																		_g1188._g1191();
+
+																		state._g2092++;
+
+																		Int32 loopValue;
+																		String loopVariable;
+																		_g1598._g1642(ref line, lines, lineIndex, output, out loopValue, out loopVariable);
+
+																		// A counted For pushes a placeholder onto this
+																		// stack, so every For still has one entry for the
+																		// Next handling below to remove.
+																		state._g2066.Push("ignore");
+
+																		if (loopVariable.Length > 0)
+																		{
+																			_g1193._g1216(ref line, state, loopVariable, ref loopValue, lines, lineIndex, output);
+																		}
+
+																		opensBlock = true;
+																		addSemicolon = false;
+																	}
+																}
+																else if (state._g2092 > 0 && _g1332._g1343(leadingWord, Copyright_LorriVik_g2160.Copyright_LorriVik_g2280))
+																{
+																	_g1188._g1192();
+																	_g1598._g1644(ref line, ref closedBlock, ref state._g2092, state._g2066, lines, ref lookaheadIndex);
+																	addSemicolon = false;
+																}
+																else if (_g1332._g1343(leadingWord, Copyright_LorriVik_g2160._g2311))
+																{
+																	if (state._g2077)
+																	{
+																		Copyright_LorriVik_g1515._g1517 = false;
+																	}
+																}
+																else if (_g1332._g1343(leadingWord, Copyright_LorriVik_g2160._g2339))
+																{
+																	state._g2063.Add(new _g1707(_g1706.WhileBlock));
+																	_g1188._g1191();
+
+																	_g1598.Copyright_LorriVik_g1630(ref line, lines, lineIndex, output);
+
+																	isBlockStatement = true;
+																	opensBlock = true;
+																	addSemicolon = false;
+																}
+																else
+																{
+																	if (_g1332._g1343(leadingWord, Copyright_LorriVik_g2160._g2204))
+																	{
+																		if (_g1332._g1344(trimmedLine, Copyright_LorriVik_g2160._g2206) || _g1332._g1344(trimmedLine, Copyright_LorriVik_g2160.Copyright_LorriVik_g2205))
+																		{
+																			state._g2063.Add(new _g1707(_g1706.DoBlock));
+																			_g1188._g1191();
+
+																			// The flag records whether the Do had no condition.
+																			// Start-of-loop conditions push false; a bare Do
+																			// pushes true, which the closing Loop reads.
+																			state._g2068.Push(false);
+																			_g1598.Copyright_LorriVik_g1630(ref line, lines, lineIndex, output);
+
+																			isBlockStatement = true;
+																			opensBlock = true;
+																			addSemicolon = false;
+																		}
+																		else if (_g1332._g1343(trimmedLine, Copyright_LorriVik_g2160._g2204))
+																		{
+																			state._g2063.Add(new _g1707(_g1706.DoBlock));
+																			_g1188._g1191();
+
+																			state._g2068.Push(true);
+																			_g1332._g1363(ref line, Copyright_LorriVik_g2160._g2204, Copyright_LorriVik_g2160._g2204, false);
+
+																			opensBlock = true;
+																			addSemicolon = false;
+																			lineComplete = true;
+																		}
+																	}
+																	else if (_g1332._g1343(leadingWord, Copyright_LorriVik_g2160._g2271))
+																	{
+																		if (_g1332._g1344(trimmedLine, Copyright_LorriVik_g2160._g2272))
+																		{
+																			_g1598._g1628(ref line);
+
+																			// A conditional Loop closes the Do and drops its
+																			// flag without reading it; the condition goes into
+																			// the rewritten line.
+																			if (state._g2068.Count > 0)
+																			{
+																				state._g2068.Pop();
+																			}
+
+																			isBlockStatement = true;
+																			_g1188._g1192();
+																			closedBlock = _g1706.DoBlock;
+																		}
+																		else if (_g1332._g1344(trimmedLine, Copyright_LorriVik_g2160._g2273))
+																		{
+																			_g1598._g1629(ref line);
+
+																			if (state._g2068.Count > 0)
+																			{
+																				state._g2068.Pop();
+																			}
+
+																			isBlockStatement = true;
+																			_g1188._g1192();
+																			closedBlock = _g1706.DoBlock;
+																		}
+																		else if (_g1332._g1343(trimmedLine, Copyright_LorriVik_g2160._g2271))
+																		{
+																			// A bare Loop ends a bare Do with a brace plus a
+																			// while clause. Any other Do ends with a brace only.
+																			// An empty stack counts as the second case.
+																			if (state._g2068.Count > 0 && state._g2068.Pop())
+																			{
+																				_g1332._g1363(ref line, Copyright_LorriVik_g2160._g2271, "} " + Copyright_LorriVik_g2160._g2339 + " (" + Copyright_LorriVik_g2160._g2329 + ");", false);
+																			}
+																			else
+																			{
+																				_g1332._g1363(ref line, Copyright_LorriVik_g2160._g2271, "}", false);
+																			}
+
+																			_g1188._g1192();
+																			closedBlock = _g1706.DoBlock;
+																			addSemicolon = false;
+																			lineComplete = true;
+																		}
+																	}
+																	else if (_g1332._g1343(leadingWord, Copyright_LorriVik_g2160._g2192))
+																	{
+																		_m21(ref line, state, ref addSemicolon, ref opensBlock, ref needsBlockFollowUp, ref needsLineFollowUp, out lineComplete);
+																	}
+																	else if (_g1332._g1343(leadingWord, Copyright_LorriVik_g2160._g2313))
+																	{
+																		state._g2063.Add(new _g1707(_g1706.SelectBlock));
+																		_g1188._g1191();
+
+																		Boolean selectConverted;
+																		_g1598._g1657(ref line, lines, lineIndex, state._g2101, state._g2067, ref addSemicolon, ref opensBlock, state._g2062, ref state._g2074, out selectConverted);
+
+																		if (selectConverted)
+																		{
+																			if (_g602.Copyright_LorriVik_g615(_g599.SelectCase))
+																			{
+																				_g602._g618(_g599.SelectCase);
+																				line = _g943._g959(_g602._g622);
+																				lineComplete = true;
+																			}
+																			else
+																			{
+																				continue;
+																			}
+																		}
+																	}
+																	else if (_g1332._g1343(leadingWord, Copyright_LorriVik_g2160._g2193))
+																	{
+																		// A Case-style line closes the previous branch and
+																		// opens the next, like ElseIf.
+																		_g1188._g1192();
+																		_g1188._g1191();
+																		_g1936.Copyright_LorriVik_g1950(ref line, state.Copyright_LorriVik_g2065);
+
+																		needsBlockFollowUp = true;
+																		opensBlock = true;
+																		addSemicolon = false;
+
+																		if (state._g2077)
+																		{
+																			Copyright_LorriVik_g1515._g1518(false);
+																		}
+
+																		if (_g1332._g1343(line.Trim(), Copyright_LorriVik_g2160._g2193))
+																		{
+																			lineComplete = true;
+																		}
+																	}
+																	else if (_g1332._g1343(leadingWord, Copyright_LorriVik_g2160._g2327))
+																	{
+																		_g1332._g1363(ref line, Copyright_LorriVik_g2160._g2327, Copyright_LorriVik_g2160._g2327, false);
+																		if (state._g2077)
+																		{
+																			Copyright_LorriVik_g1515._g1517 = false;
+																		}
+
+																		if (_g1332._g1343(line.Trim(), Copyright_LorriVik_g2160._g2327))
+																		{
+																			lineComplete = true;
+																		}
+																	}
+																	else if (_g1332._g1343(leadingWord, Copyright_LorriVik_g2160._g2342))
+																	{
+																		// _m23 writes this statement itself, so the main
+																		// path emits nothing for it.
+																		_m23(ref line, state, lines, lineIndex, output);
+																		continue;
+																	}
+																	else if (_g1332._g1344(trimmedLine, Copyright_LorriVik_g2160._g2233, false, false))
+																	{
+																		// Ends the scope pushed for the block; the line
+																		// itself is dropped.
+																		if (state._g2067.Count > 0)
+																		{
+																			state._g2067.Pop();
+																		}
+
+																		line = "ignore";
+																		continue;
+																	}
+																	else if (_g1332._g1343(leadingWord, Copyright_LorriVik_g2160._g2304))
+																	{
+																		// Inside a custom event, the helper decides whether
+																		// the line is dropped; outside one, the keyword is
+																		// removed and "()" is added when the call has no
+																		// closing parenthesis.
+																		if (state._g2087)
+																		{
+																			if (_g1193._g1261(line, lines, lineIndex, state._g2088))
+																			{
+																				line = "ignore";
+																				continue;
+																			}
+																		}
+																		else
+																		{
+																			_g1332._g1363(ref line, Copyright_LorriVik_g2160._g2304 + " ", "", false);
+																			if (!_g1323._g1328(line, ")"))
+																			{
+																				line += "()";
+																			}
+
+																			_m28(ref line, output, lines, lineIndex);
+																		}
+																	}
+																	else if (state._g2087 && _g1332._g1371(line, Copyright_LorriVik_g2160._g2182, 0, false) > -1)
+																	{
+																		if (_g1332._g1344(trimmedLine.Replace(" (", "("), Copyright_LorriVik_g2160._g2182 + "(", true, false))
+																		{
+																			state._g2089 = _g1749._g1783(line);
+																			line = _g1332._g1339(line) + Copyright_LorriVik_g2160._g2181;
+
+																			addSemicolon = false;
+																			opensBlock = true;
+																			lineComplete = true;
+																		}
+																		else if (_g1332._g1343(trimmedLine, Copyright_LorriVik_g2160._g2182))
+																		{
+																			state._g2088 = "";
+																			state._g2089 = "";
+																			line = _g1332._g1339(line) + Copyright_LorriVik_g2160._g2181;
+
+																			addSemicolon = false;
+																			opensBlock = true;
+																			lineComplete = true;
+																		}
+																	}
+																	else if (state._g2087 && _g1332._g1371(line, Copyright_LorriVik_g2160._g2309, 0, false) > -1)
+																	{
+																		if (_g1332._g1344(trimmedLine.Replace(" (", "("), Copyright_LorriVik_g2160._g2309 + "(", true, false))
+																		{
+																			state._g2089 = _g1749._g1783(line);
+																			line = _g1332._g1339(line) + Copyright_LorriVik_g2160.Copyright_LorriVik_g2310;
+
+																			addSemicolon = false;
+																			opensBlock = true;
+																			lineComplete = true;
+																		}
+																		else if (_g1332._g1343(trimmedLine, Copyright_LorriVik_g2160._g2309))
+																		{
+																			state._g2088 = "";
+																			state._g2089 = "";
+																			line = _g1332._g1339(line) + Copyright_LorriVik_g2160.Copyright_LorriVik_g2310;
+
+																			addSemicolon = false;
+																			opensBlock = true;
+																			lineComplete = true;
+																		}
+																	}
+																	else if (_g1332._g1343(leadingWord, Copyright_LorriVik_g2160.Copyright_LorriVik_g2345))
+																	{
+																		_g1332._g1366(ref line, Copyright_LorriVik_g2160.Copyright_LorriVik_g2345, Copyright_LorriVik_g2160.Copyright_LorriVik_g2345 + " " + Copyright_LorriVik_g2160._g2311, false);
+																	}
+																	else if (_g1332._g1343(leadingWord, "RESUME"))
+																	{
+																		_g1332._g1363(ref line, "resume ", "goto ", false);
+																		lineComplete = true;
+																	}
+																	else if (_g1332._g1344(trimmedLine, "ON ERROR GOTO", false, false))
+																	{
+																		// The On Error Goto rewrite may reduce the line to
+																		// nothing, in which case the line is not written at
+																		// all.
+																		if (Copyright_LorriVik_g1670._g1674)
+																		{
+																			Copyright_LorriVik_g1670._g1673(ref line);
+																			if (line.Length == 0)
+																			{
+																				continue;
+																			}
+																		}
+																		else
+																		{
+																			_g602._g618(_g599.FollowingOnErrorGotoCannotBeConverted);
+																		}
+
+																		addSemicolon = false;
+																		lineComplete = true;
+																	}
+																	else if (_g1323._g1326(trimmedLine, ':'))
+																	{
+																		String labelName = trimmedLine.TrimEnd(new Char[] { ':' });
+
+																		Boolean labelHandled;
+																		Copyright_LorriVik_g1670._g1676(output, labelName, out labelHandled);
+
+																		if (labelHandled && _g1323._g1327(line, _g1421.Copyright_LorriVik_g1450))
+																		{
+																			line = line.Substring(_g1421.Copyright_LorriVik_g1450.Length);
+																		}
+
+																		if (_g673._g674(labelName))
+																		{
+																			_g602._g618(_g599.NumericLabels);
+																		}
+
+																		addSemicolon = false;
+																		lineComplete = true;
+																	}
+																	else if (_g1332._g1343(leadingWord, "CALL"))
+																	{
+																		// "Call Foo(x)" becomes "Foo(x)", with the line's
+																		// indent kept.
+																		line = _g1332._g1339(line) + trimmedLine.Substring("call".Length).TrimStart(new Char[0]);
+																	}
+																	else if (_g1332._g1343(leadingWord, "SYNCLOCK"))
+																	{
+																		Int32 syncLockIndex = _g1332.Copyright_LorriVik_g1375(line, "SYNCLOCK", 0);
+																		String lockTarget = line.Substring(syncLockIndex + "SYNCLOCK".Length).Trim();
+																		// C# lock needs parentheses, so a target that is not
+																		// already in them is wrapped: "SyncLock o" becomes
+																		// "lock (o)".
+																		if (!_g1323.Copyright_LorriVik_g1325(lockTarget, '('))
+																		{
+																			lockTarget = "(" + lockTarget + ")";
+																		}
+																		line = _g1332._g1339(line) + "lock " + lockTarget;
+
+																		opensBlock = true;
+																		addSemicolon = false;
+																	}
+																	else if (_g1332._g1344(trimmedLine, "END SYNCLOCK", false, false))
+																	{
+																		_g1332._g1363(ref line, "End SyncLock", "}", false);
+																		addSemicolon = false;
+																	}
+																	else if (_g1332._g1343(leadingWord, Copyright_LorriVik_g2160._g2333))
+																	{
+																		state._g2063.Add(new _g1707(_g1706.UsingBlock));
+
+																		_g1188._g1191();
+
+																		_g1936.Copyright_LorriVik_g1940(ref line, lines, ref lookaheadIndex, state.Copyright_LorriVik_g2095);
+
+																		opensBlock = true;
+																		addSemicolon = false;
+																	}
+																}
+															}
+
+															if (!lineComplete)
+															{
+																Int32 handlerIndex;
+
+																// Each handler keyword is rewritten one at a time.
+																// The loop stops when the helper reports no change,
+																// because the keyword would still be found and the
+																// loop would never end.
+																while ((handlerIndex = _g1332._g1371(line, Copyright_LorriVik_g2160._g2182, 0, false)) > -1)
+																{
+																	if (!_g1598._g1661(ref line, Copyright_LorriVik_g2160._g2182, handlerIndex, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880))
+																	{
+																		break;
+																	}
+																}
+
+																while ((handlerIndex = _g1332._g1371(line, Copyright_LorriVik_g2160._g2309, 0, false)) > -1)
+																{
+																	if (!_g1598._g1661(ref line, Copyright_LorriVik_g2160._g2309, handlerIndex, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880))
+																	{
+																		break;
+																	}
+																}
+
+																_g1193._g1258(ref line, state._g2066);
+
+																// Inside a custom event accessor, the recorded
+																// parameter name, or the keyword when none was
+																// recorded, is replaced with the C# accessor value
+																// keyword.
+																if (state._g2087)
+																{
+																	if (state._g2089.Length > 0)
+																	{
+																		_g1332._g1366(ref line, state._g2089, Copyright_LorriVik_g2160._g2334, true);
+																	}
+																	else
+																	{
+																		_g1332._g1366(ref line, Copyright_LorriVik_g2160._g2334, Copyright_LorriVik_g2160._g2334, true);
+																	}
+																}
+
+																if (state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1890)
+																{
+																	if (state.Copyright_LorriVik_g2060._g1881.Length > 0)
+																	{
+																		_g1332._g1366(ref line, state.Copyright_LorriVik_g2060._g1881, Copyright_LorriVik_g2160._g2334, true);
+																	}
+																	else
+																	{
+																		_g1332._g1366(ref line, Copyright_LorriVik_g2160._g2334, Copyright_LorriVik_g2160._g2334, true);
+																	}
+																}
+															}
+														}
+													}
+
+													if (!lineComplete)
+													{
+														if (lineKind == _g1737.Other || lineKind == _g1737.FieldDeclaration)
+														{
+															_g1598._g1613(ref line);
+															Copyright_LorriVik_g295._g356(ref line);
+															_g1193._g1222(ref line);
+															_g1936._g1952(ref line, isVariableDeclaration);
+															_g1936._g1946(ref line);
+														}
+
+														_g1598._g1604(ref line, lineKind);
+														_g1598._g1623(ref line);
+														_g1598._g1646(ref line, isDeclarationHeader);
+
+														if (lineKind == _g1737.Other || lineKind == _g1737.FieldDeclaration || lineKind == _g1737.AbstractMethodHeader || lineKind == _g1737.MethodHeader || lineKind == _g1737.DelegateDeclaration)
+														{
+															_g1817._g1827(ref line, isVariableDeclaration);
+														}
+
+														_g1678._g1691(ref line, _g2103._g2104);
+
+														if (lineKind == _g1737.Other || lineKind == _g1737.FieldDeclaration || isDeclarationHeader)
+														{
+															_g1678._g1693(ref line, isVariableDeclaration);
+
+															// DateInterval is pointed at the helper class when
+															// that option is on.
+															if (_g1961._g1704)
+															{
+																_g1332._g1366(ref line, "Microsoft.VisualBasic.DateInterval", HelperClasses.DateHelperClassName + ".DateInterval", true);
+															}
+														}
+
+														if (lineKind == _g1737.Other || lineKind == _g1737.FieldDeclaration)
+														{
+															_g1159._g1168(ref line, false);
+															_g1936._g1954(ref line);
+
+															// CreateObject(p) is replaced, through its matching
+															// ')', by
+															// Activator.CreateInstance(Type.GetTypeFromProgID(p));
+															// the length 1 + close - start covers the closing
+															// parenthesis.
+															if (line.IndexOf('.') > -1 && line.IndexOf('(') > -1)
+															{
+																Int32 createObjectIndex = _g1332.Copyright_LorriVik_g1375(line, "Microsoft.VisualBasic.Interaction.CreateObject(", 0, false, true, false);
+
+																if (createObjectIndex > -1)
+																{
+																	Int32 openParenIndex = line.IndexOf('(', createObjectIndex);
+																	Int32 closeParenIndex = _g144._g149(line, openParenIndex, _g143.Round);
+																	if (closeParenIndex > -1)
+																	{
+																		String progId = _g144.Copyright_LorriVik_g145(line, openParenIndex, closeParenIndex).Trim();
+
+																		_g1332._g1362(ref line, createObjectIndex, (1 + closeParenIndex - createObjectIndex), "System.Activator.CreateInstance(System.Type.GetTypeFromProgID(" + progId + "))");
+																	}
+																}
+															}
+
+															if (lineKind == _g1737.Other)
+															{
+																_g1678._g1696(ref line);
+																_g2012._g2022(ref line, lines, lineIndex);
+															}
+
+															_g1678._g1697(ref line, "IsNothing", "Information", Copyright_LorriVik_g2160._g2346);
+															_g1678._g1689(ref line, "IsDBNull", "Information", "System.Convert.IsDBNull", "", "");
+
+															if (_g1961._g1992)
+															{
+																_g1678._g1699(ref line);
+															}
+															if (_g1961._g1988)
+															{
+																Copyright_LorriVik_g1835._g1836(ref line);
+
+																// These checks only mark the strings helper as used
+																// when one of the listed members appears.
+																if (_g1961._g1989 && line.IndexOf('.') > -1 && _g1323.Copyright_LorriVik_g1330(line, HelperClasses.VBStringsClassName + ".") > -1)
+																{
+																	if (_g1323.Copyright_LorriVik_g1330(line, HelperClasses.VBStringsClassName + ".Right") > -1)
+																	{
+																		_g509._g517(_g508.VBStrings);
+																	}
+																	if (_g1323.Copyright_LorriVik_g1330(line, HelperClasses.VBStringsClassName + ".Left") > -1)
+																	{
+																		_g509._g517(_g508.VBStrings);
+																	}
+																	if (_g1323.Copyright_LorriVik_g1330(line, HelperClasses.VBStringsClassName + ".Mid") > -1)
+																	{
+																		_g509._g517(_g508.VBStrings);
+																	}
+																	if (_g1323.Copyright_LorriVik_g1330(line, HelperClasses.VBStringsClassName + ".Replace") > -1)
+																	{
+																		_g509._g517(_g508.VBStrings);
+																	}
+																}
+															}
+															if (_g1961._g1987 && line.IndexOf('.') > -1 && (line.IndexOf('C') > -1 || line.IndexOf('c') > -1))
+															{
+																// These checks only mark the casting helper as used
+																// when one of the listed numeric casts appears.
+																if (line.Length > HelperClasses.VBCastingClassName.Length && _g1323.Copyright_LorriVik_g1330(line, HelperClasses.VBCastingClassName + ".") > -1)
+																{
+																	if (_g1323.Copyright_LorriVik_g1330(line, HelperClasses.VBCastingClassName + ".CDbl") > -1 || _g1323.Copyright_LorriVik_g1330(line, HelperClasses.VBCastingClassName + ".CSng") > -1 || _g1323.Copyright_LorriVik_g1330(line, HelperClasses.VBCastingClassName + ".CShort") > -1 || _g1323.Copyright_LorriVik_g1330(line, HelperClasses.VBCastingClassName + ".CInt") > -1 || _g1323.Copyright_LorriVik_g1330(line, HelperClasses.VBCastingClassName + ".CLng") > -1 || _g1323.Copyright_LorriVik_g1330(line, HelperClasses.VBCastingClassName + ".CUShort") > -1 || _g1323.Copyright_LorriVik_g1330(line, HelperClasses.VBCastingClassName + ".CUInt") > -1 || _g1323.Copyright_LorriVik_g1330(line, HelperClasses.VBCastingClassName + ".CULng") > -1 || _g1323.Copyright_LorriVik_g1330(line, HelperClasses.VBCastingClassName + ".CByte") > -1 || _g1323.Copyright_LorriVik_g1330(line, HelperClasses.VBCastingClassName + ".CSByte") > -1)
+																	{
+																		_g509._g517(_g508.VBCasting);
+																	}
+																}
+															}
+
+															if (_g1961._g1701)
+															{
+																_g1678._g1701(ref line);
+															}
+															if (_g1961._g1702)
+															{
+																_g1678._g1702(ref line);
+															}
+															if (_g1961._g1703)
+															{
+																_g1678._g1703(ref line);
+															}
+															if (_g1961._g1704)
+															{
+																_g1678._g1704(ref line);
+															}
+
+															Copyright_LorriVik_g1835._g1839(ref line);
+															Copyright_LorriVik_g1835._g1838(ref line);
+															Copyright_LorriVik_g1835._g1837(ref line);
+
+															_g1678._g1694(ref line);
+															_g1678._g1698(ref line);
+														}
+
+														Copyright_LorriVik_m25(ref line, _g719._g767);
+
+														if (line.IndexOf('.') > -1 && _g1332._g1374(line, "Assembly.GetManifestResourceNames", 0, false, true, false) > -1)
+														{
+															_g602._g618(_g599.DifferentFormatsForEmbeddedResourceNames);
+														}
+
+														if (lineKind == _g1737.Other && _g1332._g1344(line.TrimStart(new Char[0]), Copyright_LorriVik_g2160._g2311))
+														{
+															_g1193._g1259(ref line, state, state.Copyright_LorriVik_g2060._g1902);
+														}
+
+														// Rewrites of member access go only to statements;
+														// declaration headers skip them.
+														if (!isDeclarationHeader)
+														{
+															if (state._g2102 != null)
+															{
+																state._g2102._g1496(ref line, _g1961._g1984);
+															}
+
+															String ownerClass;
+															String ownerBase;
+															String ownerExtra;
+															if (state._g2102 != null)
+															{
+																ownerClass = state._g2102._g1479;
+																ownerBase = state._g2102._g1493;
+																ownerExtra = state._g2102.Copyright_LorriVik_g1495;
+															}
+															else
+															{
+																ownerClass = "";
+																ownerBase = "";
+																ownerExtra = "";
+															}
+
+															Boolean methodFlag = (state.Copyright_LorriVik_g2060 != null) && state.Copyright_LorriVik_g2060._g1886;
+															_g2427.Copyright_LorriVik_g2435(ref line, methodFlag, output, ownerClass, lines, lineIndex, isVariableDeclaration, ref needsBlockFollowUp, addSemicolon);
+															_g2427._g2436(ref line, methodFlag, output, ownerClass, lines, lineIndex, isVariableDeclaration, ref needsBlockFollowUp, addSemicolon);
+															_g2427._g2437(ref line, methodFlag, output, ownerBase, ownerExtra, ownerClass, lines, lineIndex, isVariableDeclaration, ref needsBlockFollowUp, addSemicolon);
+														}
+
+														if (lineKind == _g1737.Other || lineKind == _g1737.FieldDeclaration)
+														{
+															_g2012.Copyright_LorriVik_g2020(ref line);
+															_g1936._g1949(ref line);
+															Copyright_LorriVik_g295._g296._g103(ref line, isVariableDeclaration, _g719._g762());
+															Copyright_LorriVik_g295._g296._g118(ref line, isVariableDeclaration, _g719._g762());
+															Copyright_LorriVik_g295._g297._g118(ref line, isVariableDeclaration, _g719._g762());
+															Copyright_LorriVik_g295._g296._g117(ref line, isVariableDeclaration, _g719._g762());
+															Copyright_LorriVik_g295._g297._g117(ref line, isVariableDeclaration, _g719._g762());
+														}
+													}
+												}
+
+												if (!lineComplete && !((line.IndexOf('{') > -1 && line.Trim() == "{") || (line.IndexOf('}') > -1 && line.Trim() == "}")))
+												{
+													_g1936.Copyright_LorriVik_g1960(ref line);
+
+													if (!state._g2096)
+													{
+														if (!isDeclarationHeader)
+														{
+															_g1421._g1458(ref line);
+
+															_g1598._g1619(ref line);
+
+															String currentClassName;
+															if (state._g2102 != null)
+															{
+																currentClassName = state._g2102._g1479;
+															}
+															else
+															{
+																currentClassName = "";
+															}
+
+															Copyright_LorriVik_g295._g297.Copyright_LorriVik_g75(ref line, isVariableDeclaration, currentClassName);
+															Copyright_LorriVik_g295._g296.Copyright_LorriVik_g75(ref line, isVariableDeclaration, currentClassName);
+
+															Copyright_LorriVik_g295._g297._g119(ref line, isVariableDeclaration, currentClassName);
+															Copyright_LorriVik_g295._g296._g119(ref line, isVariableDeclaration, currentClassName);
+
+															_g1598._g1669(ref line, isVariableDeclaration);
+
+															_g1598._g1639(ref line);
+
+															_g1936._g1948(ref line);
+
+															_g1598._g1663(ref line);
+
+															_g2427._g2463(ref line, currentClassName, output, lines, lineIndex, isVariableDeclaration);
+															_g2427._g2464(ref line, currentClassName, output, lines, lineIndex, isVariableDeclaration);
+															_g2427._g2466(ref line, currentClassName, output, lines, lineIndex, isVariableDeclaration);
+															_g2427.Copyright_LorriVik_g2465(ref line, currentClassName, output, lines, lineIndex, isVariableDeclaration);
+
+															if (_g1332._g1344(line.TrimStart(new Char[0]), Copyright_LorriVik_g2160._g2306, false, false))
+															{
+																_g602._g618(_g599.ReDimCouldNotBeResolved);
+															}
+
+															_g1559._g1571(ref line);
+
+															_g1559.Copyright_LorriVik_g1570(ref line);
+
+															Copyright_LorriVik_g1840._g1869(ref line);
+
+															_g1598._g1637(ref line);
+
+															_g1598._g1638(ref line);
+
+															_g1193._g1244(ref line);
+
+															if (isBlockStatement)
+															{
+																_g1598._g1668(ref line);
+															}
+
+															Copyright_LorriVik_g295._g297._g121(ref line, output, lines, lineIndex, isVariableDeclaration, currentClassName, ref needsBlockFollowUp, addSemicolon);
+															Copyright_LorriVik_g295._g296._g121(ref line, output, lines, lineIndex, isVariableDeclaration, currentClassName, ref needsBlockFollowUp, addSemicolon);
+															Copyright_LorriVik_g295._g297.Copyright_LorriVik_g120(ref line, output, lines, lineIndex, isVariableDeclaration, currentClassName, ref needsBlockFollowUp, addSemicolon);
+															Copyright_LorriVik_g295._g296.Copyright_LorriVik_g120(ref line, output, lines, lineIndex, isVariableDeclaration, currentClassName, ref needsBlockFollowUp, addSemicolon);
+
+															_m29(ref line);
+
+															_g1678.Copyright_LorriVik_g1700(ref line, _g1961._g1981 == "NewLine");
+															_g1598.Copyright_LorriVik_g1655(ref line);
+
+															_g636._g663(ref line, "Like", "Microsoft.VisualBasic.CompilerServices.StringType.StrLike", _g1193._g1203, false, Copyright_LorriVik_g2160._g2288);
+															_g1598._g1607(ref line);
+														}
+
+														_g1497._g1507(ref line, state.Copyright_LorriVik_g2060 == null ? null : state.Copyright_LorriVik_g2060._g1902);
+														_g1598._g1608(ref line);
+
+														_g1678._g1687(line);
+														_g1598._g1606(ref line, isVariableDeclaration);
+														_g1598.Copyright_LorriVik_g1605(ref line);
+														if (line.IndexOf('.') > -1)
+														{
+															// A remaining "Date." member access is pointed at
+															// the framework type.
+															_g1332._g1366(ref line, "Date.", "System.Convert.DateTime.", false);
+														}
+
+														if (!isDeclarationHeader)
+														{
+															// With this option on, "== \"lit\"" comparisons
+															// become case-insensitive Equals calls. The search
+															// starts again just past each match, and the
+															// rewritten text no longer contains the pattern, so
+															// the loop ends.
+															if (_g1193._g1199)
+															{
+																Int32 equalsIndex = -1;
+																while ((equalsIndex = _g1332._g1374(line, "== \"", equalsIndex + 1)) > -1)
+																{
+																	Char precedingChar = _g1332.Copyright_LorriVik_g1390(line, equalsIndex - 1);
+
+																	Int32 operandStart = line.LastIndexOf(precedingChar, equalsIndex - 1);
+
+																	Int32 quoteStart = _g1323.Copyright_LorriVik_g1330(line, "\"", equalsIndex);
+																	Int32 quoteEnd = _g1332.Copyright_LorriVik_g1385(line, quoteStart);
+																	if (quoteEnd > -1)
+																	{
+																		String literal = line.Substring(quoteStart, (1 + quoteEnd - quoteStart));
+																		_g1332._g1362(ref line, operandStart + 1, (quoteEnd - operandStart), ".Equals(" + literal + ", System.StringComparison.OrdinalIgnoreCase)");
+																	}
+																}
+
+																Int32 notEqualsIndex = -1;
+																// The same is done for "!=": the operand found
+																// before the operator is negated in front of the
+																// Equals call.
+																while ((notEqualsIndex = _g1332._g1374(line, "!= \"", notEqualsIndex + 1)) > -1)
+																{
+																	String operand = _g943._g981(line, notEqualsIndex, Copyright_LorriVik_g940.None);
+																	if (operand.Length > 0)
+																	{
+																		Int32 operandIndex = _g1323._g1331(line, operand, notEqualsIndex - 1);
+																		Int32 literalStart = _g1323.Copyright_LorriVik_g1330(line, "\"", notEqualsIndex);
+																		Int32 literalEnd = _g1332.Copyright_LorriVik_g1385(line, literalStart);
+																		if (literalEnd > -1)
+																		{
+																			String comparedLiteral = line.Substring(literalStart, (1 + literalEnd - literalStart));
+																			_g1332._g1362(ref line, operandIndex, (1 + literalEnd - operandIndex), "! " + operand.Trim() + ".Equals(" + comparedLiteral + ", System.StringComparison.OrdinalIgnoreCase)");
+																		}
+																	}
+																}
+															}
+
+															_g1936._g1953(ref line, lines, ref lookaheadIndex, state.Copyright_LorriVik_g2095, fieldTrailer);
+
+															_g1598._g1641(ref line);
+															_g1598.Copyright_LorriVik_g1665(ref line, (_g1961._g1981 == "NewLine"), true);
+
+															_g1678.Copyright_LorriVik_g1690(ref line, _g1961._g1988);
+														}
+
+														// A line that contains the lambda token is not
+														// counted here, so its pending state is kept.
+														if (!isPartialPass && lineKind == _g1737.Other && !line.Contains("DorbevoLambdaToken"))
+														{
+															_g2427.Copyright_LorriVik_g2440();
+														}
+													}
+
+													_g869.Copyright_LorriVik_g875(ref line, importAliases);
+
+													if (!state._g2079 && !state._g2096)
+													{
+														_g1678.Copyright_LorriVik_g1695(ref line);
+														_g1598._g1643(ref line);
+													}
+
+													if (lineKind == _g1737.Other)
+													{
+														if (_g1961._g1967 || _g1961._g1966)
+														{
+															// An assignment of null at the top nesting level of
+															// a method is looked at to see if it can be removed.
+															if (state.Copyright_LorriVik_g2060 != null && _g1188._g1189 == 0 && _g1323._g1328(line, "= null"))
+															{
+																if (!_g1332._g1344(_g602._g622.TrimStart(new Char[0]), Copyright_LorriVik_g2160.Copyright_LorriVik_g2235))
+																{
+																	Int32 assignIndex = line.LastIndexOf('=');
+																	String assignedTarget = line.Substring(0, assignIndex).Trim();
+																	if (assignedTarget.Length > 0 && _g2427._g2431(assignedTarget))
+																	{
+																		Boolean isUnnecessary = false;
+
+																		// The scan stops at the first later use of the
+																		// target; if the method end comes first, the
+																		// assignment has no effect.
+																		for (Int32 scanIndex = lineIndex + 1; scanIndex < lines.Count; scanIndex++)
+																		{
+																			String scanLine = lines[scanIndex].Trim();
+																			if (scanLine.Length > 0 && !_g1323._g1327(scanLine, "//"))
+																			{
+																				if (_g1332.Copyright_LorriVik_g1375(scanLine, assignedTarget, 0) > -1)
+																				{
+																					break;
+																				}
+
+																				if (Copyright_LorriVik_g1840._g1858(scanLine, state.Copyright_LorriVik_g2070.Count > 0))
+																				{
+																					isUnnecessary = true;
+																					break;
+																				}
+																			}
+																		}
+
+																		// An assignment found to have no effect is not
+																		// written, either with a warning note or silently,
+																		// depending on the option.
+																		if (isUnnecessary)
+																		{
+																			if (_g1961._g1966)
+																			{
+																				_g602._g619(output, _g599.UnnecessaryAssignmentToNothing);
+																				continue;
+																			}
+																			if (_g1961._g1967)
+																			{
+																				continue;
+																			}
+																		}
+																	}
+																}
+															}
+														}
+													}
+
+													if (_g1961._g1974 && !isWebPage)
+													{
+														if (lineKind == _g1737.Other || lineKind == _g1737.FieldDeclaration || lineKind == _g1737.AbstractMethodHeader || lineKind == _g1737.MethodHeader || lineKind == _g1737.DelegateDeclaration)
+														{
+															_g1817._g1828(ref line);
+														}
+													}
+												}
+											}
+										}
+									}
+								}
+							}
+						}
+					}
+				}
+
+				// Added only at the very end, so every rewrite above can still change the line
+				// ending; a line that already ends in ';' is left as it is.
+				if (addSemicolon && !_g1323._g1326(line, ';'))
+				{
+					line = line.TrimEnd(new Char[0]) + ";";
+				}
+
+				if (needsLineFollowUp)
+				{
+					_g1193.Copyright_LorriVik_g1250(output, lines, lineIndex);
+				}
+
+				if (needsBlockFollowUp)
+				{
+					_g1193._g1249(line, output);
+				}
+
+				// Stores the output offset where the first body begins; pending members are
+				// inserted there when the type closes.
+				if (state._g2086 && state._g2093 == -1)
+				{
+					state._g2093 = output.Length;
+				}
+
+				if (isWebPage)
+				{
+					Boolean rerunLine;
+					Copyright_LorriVik_g50._g57(ref line, webContext, out rerunLine);
+					// The page helper changed the line so that it must be converted again. It is
+					// stored and the index moved back one place before the loop continues.
+					if (rerunLine)
+					{
+						lines[lineIndex] = line;
+						lineIndex--;
+						continue;
+					}
+				}
+
+				if (!isPartialPass || reportProgress)
+				{
+					_g602._g612(output);
+				}
+
+				if (appendPendingLine)
+				{
+					output.Append(_g1332._g1337 + _g1332._g1339(line) + pendingLine);
+				}
+
+				// A block being closed is reported before the line is written, and removed from
+				// the block stack only after the line has been written.
+				if (state._g2063.Count > 0 && closedBlock != _g1706.None)
+				{
+					_g1193._g1247(line, output, closedBlock, state._g2063[state._g2063.Count - 1]);
+				}
+
+				if (!isClassEnd && !isTypeEnd)
+				{
+					if (precedingLine.Length > 0)
+					{
+						output.Append(_g1332._g1337 + precedingLine);
+					}
+
+					// The helper may take the line over; otherwise it is appended, without a
+					// leading newline when the output is still empty.
+					if (!_g571.Copyright_LorriVik_g575(ref line, output, state))
+					{
+						if (output.Length == 0)
+						{
+							output.Append(line);
+						}
+						else
+						{
+							output.Append(_g1332._g1337 + line);
+						}
+					}
+
+					if (trailingComment.Length > 0)
+					{
+						if (!isMethodEnd || !_g1332._g1343(state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, "InitializeComponent"))
+						{
+							if (!isMethodEnd || !(state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715 == _g719._g762() && _g1332._g1343(_g719._g762(), "MyApplication")))
+							{
+								// For type headers and lines inside a method, the comment is held
+								// in state and written later with the header, since the brace is
+								// only added after this line.
+								if (isClassHeader || isStructureHeader || isInterfaceHeader || state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1885)
+								{
+									state._g2091 = trailingComment;
+								}
+								else
+								{
+									output.Append(" //" + trailingComment);
+								}
+							}
+						}
+					}
+					trailingComment = "";
+				}
+
+				if (state._g2063.Count > 0 && closedBlock != _g1706.None)
+				{
+					_g1193._g1248(line, output, closedBlock, state._g2063);
+					state._g2063.RemoveAt(state._g2063.Count - 1);
+				}
+
+				if (opensBlock)
+				{
+					// The opening brace goes on its own line, indented like the header; any body
+					// preamble, such as a For Each variable, follows it.
+					output.Append(_g1332._g1337 + _g1332._g1339(line) + "{");
+
+					if (blockBodyStart.Length > 0)
+					{
+						output.Append(_g1332._g1337 + blockBodyStart);
+					}
+				}
+			}
+			catch (Exception ex)
+			{
+				_g602._g633(output, isPartialPass, ex);
+			}
+
+			// Runs after the try/catch, so a type end is still closed when converting the line
+			// threw.
+			if (isClassEnd || isTypeEnd)
+			{
+				state._g2086 = false;
+				_g163._g167();
+
+				if (state._g2071 || state._g2078)
+				{
+					Boolean skipClosing;
+					_m4(output, _g1332._g1397(lines, lineIndex - 1), lines, ref lineIndex, state, out skipClosing);
+					if (skipClosing)
+					{
+						continue;
+					}
+				}
+
+				if (isClassEnd)
+				{
+					_g1159._g1169(output, _g719._g762(), _g1332._g1339(line));
+
+					if (_g2103.Copyright_LorriVik_g2105.Length > 0 && state._g2102 != null)
+					{
+						if (_g2103.Copyright_LorriVik_g2105 == state._g2102._g1479 && !_g2103._g2106)
+						{
+							_m26(output, _g1332._g1339(line));
+							_g2103.Copyright_LorriVik_g2105 = "";
+						}
+					}
+				}
+
+				_g1598._g1618(output, pendingMembers, state._g2093);
+
+				if (isClassEnd)
+				{
+					// DorbevoTempFlag markers tag inserted text with the type's identifier, so
+					// that a later pass can locate and finish it.
+					trailingComment = trailingComment + "DorbevoTempFlag_" + Copyright_LorriVik_g1170._g1176 + _g719._g769;
+
+					String typeName = _g719._g762();
+					if (typeName.Length == 0)
+					{
+						typeName = "<missing class>";
+					}
+
+					// A static constructor is added only if the type has pending static
+					// initialisers and no static constructor has been emitted yet.
+					if (!_g1559._g1592 && _g2427._g2447(_g719._g769).Count > 0)
+					{
+						String staticConstructor = _g1332._g1337 + _g1332._g1337 + state._g2102._g1339 + _g1421.Copyright_LorriVik_g1450 + "static " + typeName + "()" + _g1332._g1337 + state._g2102._g1339 + _g1421.Copyright_LorriVik_g1450 + "{" + _g1332._g1337 + _g1332._g1337 + state._g2102._g1339 + _g1421.Copyright_LorriVik_g1450 + "} //DorbevoTempFlag_" + Copyright_LorriVik_g1170._g1173 + _g719._g769;
+
+						output.Append(staticConstructor);
+
+						_g1559._g1593();
+					}
+
+					// Designer files get no generated constructor or OnInit.
+					if (!_g1332.Copyright_LorriVik_g1345(_g2103._g2127, ".Designer.cs"))
+					{
+						Boolean isWebFormClass = state._g2102 != null && _g1999.Copyright_LorriVik_g2010(state._g2102._g1493);
+						// Web form classes take their pending initialisation in an OnInit override
+						// that calls base.OnInit; other classes use a constructor.
+						if (isWebFormClass && _g2427._g2444(_g719._g769).Count > 0 && !_g1559._g1586)
+						{
+							String onInitMethod = _g1332._g1337 + _g1332._g1337 + state._g2102._g1339 + _g1421.Copyright_LorriVik_g1450 + "override protected void OnInit(EventArgs e)" + _g1332._g1337 + state._g2102._g1339 + _g1421.Copyright_LorriVik_g1450 + "{" + _g1332._g1337 + state._g2102._g1339 + _g1421.Copyright_LorriVik_g1450 + "oninit_token; //DorbevoTempFlag_" + Copyright_LorriVik_g1170.Copyright_LorriVik_g1175 + _g719._g769 + _g1332._g1337 + _g1332._g1337 + state._g2102._g1339 + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + "base.OnInit(e);" + _g1332._g1337 + state._g2102._g1339 + _g1421.Copyright_LorriVik_g1450 + "}";
+
+							output.Append(onInitMethod);
+
+							_g1559._g1588();
+						}
+
+						if (_g2427._g2446(_g719._g769).Count > 0 || (!isWebFormClass && _g2427._g2444(_g719._g769).Count > 0))
+						{
+							// A default constructor is added only if the type has none of its own.
+							if (_g1559._g1589 == 0)
+							{
+								String constructor = _g1332._g1337 + _g1332._g1337 + state._g2102._g1339 + _g1421.Copyright_LorriVik_g1450 + "public " + typeName + "()" + _g1332._g1337 + state._g2102._g1339 + _g1421.Copyright_LorriVik_g1450 + "{" + _g1332._g1337 + state._g2102._g1339 + _g1421.Copyright_LorriVik_g1450 + "} //DorbevoTempFlag_" + Copyright_LorriVik_g1170._g1172 + _g719._g769;
+
+								output.Append(constructor);
+								_g1559._g1591();
+							}
+						}
+					}
+				}
+
+				output.Append(_g1332._g1337 + _g1332._g1339(line) + "}");
+
+				if (trailingComment.Length > 0)
+				{
+					output.Append(" //" + trailingComment);
+				}
+
+				// Clears the body offset, so the next type records its own.
+				state._g2093 = -1;
+
+				if (state._g2061.Count > 0)
+				{
+					state._g2061.Pop();
+				}
+				_g719._g758();
+			}
+			else if (isInterfaceEnd)
+			{
+				if (state._g2061.Count > 0)
+				{
+					state._g2061.Pop();
+				}
+				_g719._g758();
+
+				// Interface events collected earlier are written after the interface, as internal
+				// at top level or private when nested.
+				if (state._g2069.Count > 0)
+				{
+					foreach (String pendingEvent in state._g2069)
+					{
+						if (state._g2061.Count == 0 || (_g719._g728 && state._g2061.Count == 1))
+						{
+							output.Append(_g1332._g1337 + _g1332._g1339(line) + "internal " + pendingEvent);
+						}
+						else
+						{
+							output.Append(_g1332._g1337 + _g1332._g1339(line) + "private " + pendingEvent);
+						}
+					}
+
+					state._g2069.Clear();
+				}
+			}
+			else if (isMethodEnd)
+			{
+				state._g2086 = false;
+
+				Copyright_LorriVik_g1170._g1178(output, state);
+
+				// After InitializeComponent the body offset is cleared, so pending members go in
+				// at the next body instead of inside the generated method.
+				if (!state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880 && state._g2102._g1479.Length > 0 && _g1332._g1343(state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, "InitializeComponent"))
+				{
+					state._g2093 = -1;
+				}
+
+				// Each method starts with fresh method state.
+				state.Copyright_LorriVik_g2060 = new _g1878();
+			}
+			else if (isEnumHeader)
+			{
+				state._g2079 = true;
+			}
+			else if (isClassHeader)
+			{
+				state._g2071 = true;
+			}
+			else if (isStructureHeader)
+			{
+				state._g2078 = true;
+			}
+			else if (isInterfaceHeader)
+			{
+				state._g2081 = true;
+			}
+		}
+
+		if (!isPartialPass)
+		{
+			try
+			{
+				// Closes the extra wrapper level opened for this output.
+				if (state.Copyright_LorriVik_g2095)
+				{
+					output.Append(_g1332._g1337 + "}");
+				}
+
+				// Code that never closed a type still gets its pending members. Constructors are
+				// generated under the placeholder type name, with a warning that no type was
+				// declared.
+				if (state._g2093 > -1)
+				{
+					_g1598._g1618(output, pendingMembers, state._g2093);
+
+					if (_g2427._g2444("").Count > 0)
+					{
+						if (_g1559._g1589 == 0)
+						{
+							_g602._g619(output, _g599.ConstructorButNoType);
+
+							output.Append(_g1332._g1337 + _g1421.Copyright_LorriVik_g1450 + "public " + _g1421._g1462 + "()");
+							output.Append(_g1332._g1337 + _g1421.Copyright_LorriVik_g1450 + "{");
+							output.Append(_g1332._g1337 + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + Copyright_LorriVik_g1170._g1177 + "();");
+							output.Append(_g1332._g1337 + _g1421.Copyright_LorriVik_g1450 + "}");
+						}
+
+						Copyright_LorriVik_g1170.Copyright_LorriVik_g1180("", output, _g1332._g1339(line));
+					}
+
+					if (_g2427._g2447("").Count > 0 && !_g1559._g1592)
+					{
+						_g602._g619(output, _g599.ConstructorButNoType);
+
+						output.Append(_g1332._g1337 + _g1421.Copyright_LorriVik_g1450 + "static " + _g1421._g1462 + "()");
+
+						output.Append(_g1332._g1337 + _g1421.Copyright_LorriVik_g1450 + "{");
+						Copyright_LorriVik_g1170._g1181("", output, _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450);
+						output.Append(_g1332._g1337 + _g1421.Copyright_LorriVik_g1450 + "}");
+					}
+				}
+			}
+			catch
+			{
+				// An error during final assembly clears this flag instead of discarding the
+				// output.
+				_g602._g609 = false;
+			}
+		}
+
+		if (!isPartialPass)
+		{
+			state._g2061.Clear();
+		}
+
+		// The timing is logged under the source name, or "snippet" when no name was given.
+		_g257._g263(sourceName.Length > 0 ? sourceName : "snippet", Environment.TickCount - startTicks, "MP");
+
+		return output.ToString();
+	}
+}

@@ -1,0 +1,640 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using System.ComponentModel;
+
+internal static partial class _g2024
+{
+
+    internal static string FinalPass(string code, out int codeStartPosition, bool preprocess, string fileName, out bool usesMessageBox)
+    {
+        usesMessageBox = false;
+        bool needsUsingSystem = false;
+        int startTicks = System.Environment.TickCount;
+        StringBuilder output = new StringBuilder();
+        codeStartPosition = 0;
+        bool codeStartFound = false;
+        bool isWebHandler = false;
+        _g43 preprocessState = preprocess ? new _g43() : null;
+        List<string> conditionSymbols = new List<string>();
+        List<string> defineLines = new List<string>();
+        int ifDepth = 0;
+        List<string> lines = new List<string>();
+        // Work on a list so a line can be rewritten in place and revisited: the preprocess step
+        // below stores the rewritten line back and steps the index back one.
+        lines.AddRange(_g1332._g1341(code));
+        string line = "";
+        int lineIndex = -1;
+
+        // The index is advanced at the top of the loop, so "continue" always moves to the next
+        // line and the reprocess path only has to subtract one to repeat the current line.
+        while (lineIndex < lines.Count - 1)
+        {
+            // Leaving early returns an empty string rather than partial output, so callers see no
+            // half-converted result when the run is cancelled.
+            if (!AppUI._g1069 && App._g18)
+                return "";
+
+            lineIndex = lineIndex + 1;
+            // Separate copy of the index passed by ref to helpers that may consume following
+            // lines, while lineIndex itself still drives the loop and the reprocess step.
+            int lineRef = lineIndex;
+            line = lines[lineIndex].TrimEnd('\r');
+            // Lines holding exactly this marker produce no output at all, not even a line break.
+            if (line == "ignore")
+                continue;
+
+            _g257._g264(line, "FinalPass", fileName, false);
+            _g602._g611();
+            string comment = "";
+            try
+            {
+                bool isComment = false;
+                bool skipped = false;
+                if (line.Trim().Length >= 2)
+                {
+                    if (_g1323._g1327(line.TrimStart(), "//"))
+                    {
+                        if (line.TrimStart() == "//temp_closing_brace")
+                        {
+                            // The marker comment becomes a real closing brace, keeping the leading
+                            // whitespace the helper returns so the indentation stays as it was.
+                            line = _g1332._g1339(line) + "}";
+                        }
+                        else
+                        {
+                            int globalStart;
+                            // Strips every DorbevoGlobalStart…DorbevoGlobalEnd span from a
+                            // comment line. An unmatched start ends the loop, so a line without
+                            // its end marker is left as it is rather than looping forever.
+                            while ((globalStart = _g1323.ElvaLin_g1330(line, "DorbevoGlobalStart", 0)) > -1)
+                            {
+                                int globalEnd = _g1323.ElvaLin_g1330(line, "DorbevoGlobalEnd", globalStart);
+                                if (globalEnd <= -1)
+                                    break;
+
+                                int afterGlobalEnd = globalEnd + "DorbevoGlobalEnd".Length;
+                                line = line.Remove(globalStart, afterGlobalEnd - globalStart);
+                                // When removing the span leaves only a bare "//" at the end, the
+                                // slashes and spaces are trimmed so no empty comment is emitted.
+                                if (_g1323._g1328(line.TrimEnd(), "//"))
+                                    line = line.TrimEnd('/', ' ');
+                            }
+
+                            if (!codeStartFound && _g602.ElvaLin_g605(line, lines, lineIndex))
+                            {
+                                // codeStartPosition is the offset in the output where this line
+                                // will begin: past the existing text plus the separator appended
+                                // before it. When nothing is written yet it is 0, because the
+                                // first line gets no separator.
+                                if (output.Length == 0)
+                                    codeStartPosition = 0;
+                                else
+                                    codeStartPosition = output.Length + _g1332._g1337.Length;
+                                codeStartFound = true;
+                            }
+                            isComment = true;
+                        }
+                    }
+
+                    if (!isComment)
+                    {
+                        // The cheap IndexOf checks run first so the longer prefix test only runs
+                        // on lines that can contain "<%".
+                        if (line.IndexOf('<') > -1 && line.IndexOf('%') > -1 && _g1323._g1327(_g1323._g1324(line), "<%@WebHandler"))
+                        {
+                            // Once a web handler directive is seen, preprocessing is switched off
+                            // for every later line in this file.
+                            isWebHandler = true;
+                        }
+                        else
+                        {
+                            if (preprocess && !isWebHandler)
+                            {
+                                bool preprocessFlag = false;
+                                bool preprocessOut1;
+                                bool preprocessOut2;
+                                ElvaLin_g50._g54(ref line, lines, ref lineRef, true, preprocessState, ref preprocessFlag, ref skipped, out preprocessOut1, out preprocessOut2);
+                            }
+
+                            if (!skipped)
+                            {
+                                _g602._g622 = line;
+                                if (line.IndexOf('#') > -1 && _g1323.ElvaLin_g1325(line.TrimStart(), '#'))
+                                {
+                                    bool isDefine = _g1323._g1327(line.TrimStart(), "#define ");
+                                    bool isUndef = !isDefine && _g1323._g1327(line.TrimStart(), "#undef ");
+                                    if (isDefine || isUndef)
+                                    {
+                                        // #define and #undef lines are hoisted to the top only
+                                        // outside any #if block. Inside one they stay in place so
+                                        // their conditional meaning is kept.
+                                        if (ifDepth == 0)
+                                        {
+                                            bool usedBeforeDefine = false;
+                                            string symbol;
+                                            if (isDefine)
+                                                symbol = _g526._g534(line.TrimStart().Substring("#define ".Length));
+                                            else
+                                                symbol = _g526._g534(line.TrimStart().Substring("#undef ".Length));
+
+                                            // If the symbol already appeared in an earlier #if or
+                                            // #elif condition, hoisting it would change how that
+                                            // earlier test evaluates, so the line stays in place
+                                            // and gets a warning instead.
+                                            foreach (string condition in conditionSymbols)
+                                            {
+                                                if (_g1332.ElvaLin_g1375(condition, symbol, 0, false, true, false) > -1)
+                                                {
+                                                    usedBeforeDefine = true;
+                                                    break;
+                                                }
+                                            }
+
+                                            if (usedBeforeDefine)
+                                            {
+                                                _g602._g618(_g599.TestForThisDefineOccursBeforeTheDefine);
+                                            }
+                                            else
+                                            {
+                                                // Hoisted lines are removed from the body.
+                                                // Duplicates are collapsed, so two identical
+                                                // "#define X" lines yield a single header line.
+                                                if (!defineLines.Contains(line.TrimStart()))
+                                                    defineLines.Add(line.TrimStart());
+                                                continue;
+                                            }
+                                        }
+                                    }
+                                    else if (_g1323._g1327(line.TrimStart(), "#if ") || _g1323._g1327(line.TrimStart(), "#elif "))
+                                    {
+                                        int spacePos = line.TrimStart().IndexOf(' ');
+                                        string condition = line.TrimStart().Substring(spacePos + 1).Trim();
+                                        conditionSymbols.Add(condition);
+                                        // Only #if adds to the depth. #elif shares the depth of
+                                        // its #if but still records its condition for the check
+                                        // above.
+                                        if (_g1323._g1327(line.TrimStart(), "#if "))
+                                            ifDepth = ifDepth + 1;
+                                    }
+                                    else if (_g1323._g1327(line.TrimStart(), "#endif") && ifDepth > 0)
+                                    {
+                                        ifDepth = ifDepth - 1;
+                                    }
+                                }
+                                else
+                                {
+                                    int operatorPos = line.Length;
+                                    // Scans backwards from the end, so replacing a later
+                                    // occurrence leaves the positions of earlier ones valid. Each
+                                    // search starts one before the last hit.
+                                    while ((operatorPos = _g1332._g1378(line, "DorbevoTempSpecialIfOperator(", operatorPos - 1, false, true)) > -1)
+                                    {
+                                        int openParen = line.IndexOf('(', operatorPos);
+                                        int closeParen = _g144._g149(line, openParen, _g143.Round);
+                                        if (closeParen > -1)
+                                        {
+                                            string arguments = _g144.ElvaLin_g145(line, openParen, closeParen).Trim();
+                                            string[] parts = _g1332.ElvaLin_g1370(arguments, ',', false);
+                                            // Only the three-argument form is rewritten:
+                                            // condition, value when null, value when not null.
+                                            // Anything else is left as it is.
+                                            if (parts.Length == 3)
+                                            {
+                                                string condition = parts[0].Trim();
+                                                // Rewrites "X == null ? … : X.Member" into
+                                                // "X?.Member". Example: arguments "a == null, null,
+                                                // a.Length" give "a?.Length". This applies only when
+                                                // the third argument begins with the tested
+                                                // expression.
+                                                if (_g1323._g1328(condition, "== null"))
+                                                {
+                                                    string testedExpression = condition.Substring(0, condition.Length - "== null".Length).TrimEnd();
+                                                    testedExpression = _g943._g988(testedExpression);
+                                                    string falsePart = parts[2].Trim();
+                                                    if (_g1323._g1327(falsePart.TrimStart('('), testedExpression.TrimStart('(')))
+                                                    {
+                                                        string memberAccess;
+                                                        if (_g1323.ElvaLin_g1325(falsePart, '('))
+                                                        {
+                                                            int closing = _g144._g149(falsePart, 0, _g143.Round);
+                                                            // For a parenthesised third argument such as "(x as
+                                                            // T).Name", the member access is what follows the
+                                                            // closing parenthesis. The tested expression is
+                                                            // wrapped in parentheses unless the check at line
+                                                            // 182 says it can stand alone.
+                                                            if (closing > -1 && closing + 1 < falsePart.Length)
+                                                            {
+                                                                memberAccess = falsePart.Substring(closing + 1);
+                                                                if (!_g943._g987(testedExpression))
+                                                                    testedExpression = "(" + testedExpression + ")";
+                                                            }
+                                                            else
+                                                            {
+                                                                memberAccess = falsePart.Substring(testedExpression.Length);
+                                                            }
+                                                        }
+                                                        else
+                                                        {
+                                                            memberAccess = falsePart.Substring(testedExpression.Length);
+                                                        }
+                                                        string replacement = testedExpression + "?" + memberAccess;
+                                                        _g1332._g1362(ref line, operatorPos, 1 + closeParen - operatorPos, replacement);
+                                                    }
+                                                }
+                                            }
+                                        }
+                                    }
+
+                                    // The first non-comment, non-directive line that reaches this
+                                    // point always marks where code begins, if no comment line
+                                    // already did.
+                                    if (!codeStartFound)
+                                    {
+                                        if (output.Length == 0)
+                                            codeStartPosition = 0;
+                                        else
+                                            codeStartPosition = output.Length + _g1332._g1337.Length;
+                                        codeStartFound = true;
+                                    }
+
+                                    // Splits off any trailing comment, so the rewrites below touch
+                                    // only code text and the comment is appended again at the end.
+                                    _g943._g968(ref line, out comment);
+                                    if (comment.Length > 0)
+                                    {
+                                        int globalStart;
+                                        while ((globalStart = _g1323.ElvaLin_g1330(comment, "DorbevoGlobalStart", 0)) > -1)
+                                        {
+                                            int globalEnd = _g1323.ElvaLin_g1330(comment, "DorbevoGlobalEnd", globalStart);
+                                            if (globalEnd <= -1)
+                                                break;
+
+                                            // Each global name carried in the comment is qualified
+                                            // with "global::" in the code. The second replacement
+                                            // collapses a doubled prefix when the name was already
+                                            // qualified.
+                                            int nameStart = globalStart + "DorbevoGlobalStart".Length;
+                                            string globalName = comment.Substring(nameStart, globalEnd - nameStart);
+                                            _g1332._g1366(ref line, globalName, "global::" + globalName, true, false, true);
+                                            _g1332._g1366(ref line, "global::global::", "global::", true, false, true);
+                                            int afterGlobalEnd = globalEnd + "DorbevoGlobalEnd".Length;
+                                            comment = comment.Remove(globalStart, afterGlobalEnd - globalStart);
+                                        }
+
+                                        ElvaLin_g1170._g1179(line, output, ref comment);
+                                        // This token line has done its job once the comment is
+                                        // handled, and is not written out.
+                                        if (line.Trim() == "oninit_token;")
+                                            continue;
+                                    }
+
+                                    if (_g943.ElvaLin_g960(line, lines, ref lineRef, comment))
+                                        continue;
+
+                                    _g2012._g2023(ref line, lines, lineIndex);
+                                    // "Async" is lowercased only on lines containing a lambda
+                                    // arrow.
+                                    if (_g1323.ElvaLin_g1330(line, "=>") > -1)
+                                        _g1332._g1366(ref line, "Async", "async", false, false, true);
+
+                                    _g1598.ElvaLin_g1600(ref line);
+                                    _g1598._g1603(ref line);
+                                    _g1598._g1612(ref line);
+                                    _g1598.ElvaLin_g1620(ref line);
+                                    _g1598._g1622(ref line);
+                                    _g1598._g1611(ref line);
+                                    _g1598.ElvaLin_g1610(ref line);
+                                    _g1598._g1609(ref line);
+                                    _g1332._g1366(ref line, "Microsoft.VisualBasic.MsgBoxResult", "DialogResult", true, false, false);
+                                    // These calls run in a fixed sequence, and the later ones see
+                                    // the output of the earlier ones.
+                                    _g673._g687(ref line, "SB", "");
+                                    _g673._g687(ref line, "UB", "");
+                                    _g673._g687(ref line, "D", "M");
+                                    _g673._g687(ref line, "R", "D");
+                                    _g673._g687(ref line, "S", "");
+                                    _g673._g687(ref line, "I", "");
+                                    _g673._g687(ref line, "UI", "U");
+                                    _g673._g687(ref line, "US", "");
+
+                                    // Appends an empty statement when a line of this kind is
+                                    // followed directly by a closing brace, since C# rejects a
+                                    // label with no statement after it.
+                                    if (_g1323._g1326(line, ':'))
+                                    {
+                                        int nextIndex = _g943._g971(lines, lineIndex + 1);
+                                        if (nextIndex > -1 && _g1323.ElvaLin_g1325(lines[nextIndex].TrimStart(), '}'))
+                                            line = line + " ;";
+                                    }
+
+                                    _g1598._g1647(ref line);
+                                    _g548._g567(ref line);
+                                    // The using flags and the MessageBox shortening are skipped in
+                                    // the preprocess run.
+                                    if (!preprocess)
+                                    {
+                                        if (_g361._g367(ref line) && _g719._g728)
+                                            needsUsingSystem = true;
+
+                                        if (_g1332.ElvaLin_g1375(line, "System.Windows.Forms.MessageBox.Show", 0, false, true, false) > -1)
+                                        {
+                                            _g1332._g1366(ref line, "System.Windows.Forms.MessageBox.Show", "MessageBox.Show", false, false, true);
+                                            usesMessageBox = true;
+                                        }
+                                    }
+
+                                    _g234._g251(ref line);
+                                    ElvaLin_g295._g347(ref line);
+                                    ElvaLin_g180._g229(ref line, lines, lineIndex);
+
+                                    if (_g1961.ElvaLin_g1965)
+                                    {
+                                        int quoteStart = -1;
+                                        // Turns ordinary literals containing escaped backslashes
+                                        // or doubled quotes into verbatim strings. Example:
+                                        // "c:\\dir" becomes @"c:\dir".
+                                        while ((quoteStart = _g1332._g1374(line, '"', quoteStart + 1, false)) > -1)
+                                        {
+                                            int quoteEnd = _g1332.ElvaLin_g1385(line, quoteStart);
+                                            if (quoteEnd <= -1)
+                                                break;
+
+                                            // A literal directly followed by c or C is a character
+                                            // literal and is left alone.
+                                            if (quoteEnd >= line.Length - 1 || (line[quoteEnd + 1] != 'c' && line[quoteEnd + 1] != 'C'))
+                                            {
+                                                if (!_g1497.ElvaLin_g1505(line, quoteStart))
+                                                {
+                                                    bool makeVerbatim = false;
+                                                    string literal = line.Substring(quoteStart + 1, quoteEnd - quoteStart - 1);
+                                                    if (_g1323.ElvaLin_g1330(literal, "\\\\") > -1)
+                                                    {
+                                                        makeVerbatim = true;
+                                                        literal = literal.Replace("\\\\", "\\");
+                                                    }
+                                                    if (_g1323.ElvaLin_g1330(literal, "\"\"") > -1)
+                                                        makeVerbatim = true;
+
+                                                    if (makeVerbatim)
+                                                    {
+                                                        if (quoteEnd == line.Length - 1)
+                                                            line = line.Substring(0, quoteStart) + "@\"" + literal + "\"";
+                                                        else
+                                                            line = string.Concat(line.Substring(0, quoteStart), "@\"", literal, "\"", line.Substring(quoteEnd + 1));
+
+                                                        // After the line is rebuilt, the search resumes from
+                                                        // the end of the new literal, so its contents are
+                                                        // not scanned again.
+                                                        quoteStart = _g1332.ElvaLin_g1385(line, quoteStart + 1);
+                                                    }
+                                                }
+                                            }
+                                        }
+                                    }
+
+                                    _g1598._g1621(ref line);
+                                    if (!_g1961.ElvaLin_g1965)
+                                        _g1193._g1223(ref line);
+                                    if (_g1961._g1994)
+                                        _g1936._g1959(ref line);
+                                    _g1497._g1513(ref line);
+                                }
+                            }
+                        }
+                    }
+                }
+
+                _g602._g612(output);
+                if (preprocess)
+                {
+                    bool reprocess;
+                    // When the preprocessor asks for it, the rewritten line is stored back and the
+                    // same index is processed again on the next pass.
+                    ElvaLin_g50._g57(ref line, preprocessState, out reprocess);
+                    if (reprocess)
+                    {
+                        lines[lineIndex] = line;
+                        lineIndex = lineIndex - 1;
+                        continue;
+                    }
+                }
+
+                if (!skipped)
+                {
+                    if (!isComment)
+                        _g234._g242(ref line, lines, lineIndex, false);
+                    if (isComment)
+                        _g773._g777(ref line, ref comment);
+                    line = _g1332.ElvaLin_g1400(line);
+                    if (!isComment && !_g234._g238)
+                        _g943._g964(line, lines, lineIndex);
+                }
+
+                _g1314._g1321(ref line, ref comment);
+                if (!isComment && !skipped && !_g1323.ElvaLin_g1325(line.TrimStart(), '#'))
+                {
+                    bool skipLine;
+                    _g1497._g1509(ref line);
+                    // This helper may advance lineIndex to consume later lines, or drop the
+                    // current line entirely.
+                    _g234._g243(ref line, lines, ref lineIndex, out skipLine);
+                    if (skipLine)
+                        continue;
+                }
+
+                // The separator goes before each line except the first, which keeps the
+                // codeStartPosition calculation above correct.
+                if (output.Length == 0)
+                    output.Append(line);
+                else
+                    output.Append(_g1332._g1337 + line);
+
+                if (comment.Length > 0 && !skipped)
+                    output.Append(" //" + comment);
+            }
+            catch
+            {
+                // A failing line is handed to the error handler and conversion continues with the
+                // next line rather than aborting the file.
+                _g602._g634(output);
+            }
+        }
+
+        // Temporary flag prefixes are removed only after every line is done, because the passes
+        // above rely on them.
+        output.Replace("DorbevoTempFlag_", "");
+        string result = "";
+        // Hoisted #define and #undef lines go at the very top, followed by one blank line.
+        if (defineLines.Count > 0)
+        {
+            foreach (string defineLine in defineLines)
+                result = result + defineLine + _g1332._g1337;
+            result = result + _g1332._g1337;
+        }
+        result = result + output.ToString();
+        _g1314._g1322(ref result);
+
+        if (_g719._g728)
+        {
+            // A using line is added only when it is missing. When the result does not already
+            // start with usings, an extra blank line separates it from the code.
+            if (usesMessageBox && !result.Contains("using System.Windows.Forms;"))
+            {
+                if (_g1323._g1327(result.TrimStart(), "using "))
+                    result = "using System.Windows.Forms;" + _g1332._g1337 + result;
+                else
+                    result = "using System.Windows.Forms;" + _g1332._g1337 + _g1332._g1337 + result;
+            }
+            if (needsUsingSystem && !result.Contains("using System;"))
+            {
+                if (_g1323._g1327(result.TrimStart(), "using "))
+                    result = "using System;" + _g1332._g1337 + result;
+                else
+                    result = "using System;" + _g1332._g1337 + _g1332._g1337 + result;
+            }
+        }
+
+        string logName = fileName.Length <= 0 ? "snippet" : fileName;
+        _g257._g263(logName, System.Environment.TickCount - startTicks, "FP");
+        // The App._g16 text is prepended only when App._g13 is set and _g719._g728 is clear, after
+        // the usings are added, so it ends up first.
+        if (App._g13 && !_g719._g728)
+            result = App._g16 + _g1332._g1337 + _g1332._g1337 + result;
+
+        return result;
+    }
+
+    private static void ConvertWorker_DoWork(object sender, DoWorkEventArgs e)
+    {
+        _g2029 job = e.Argument as _g2029;
+        // Comment prefix switched to the VB form for the reverse pass, then back to "//" after it.
+        _g1999._g2002 = "'"; //so that convert to vb will comment unknowns correctly
+        if (job._g2027)
+        {
+            // When preprocessing is on, the job's input is replaced by the helper's output before
+            // conversion.
+            job.ElvaLin_g2025 = ElvaLin_g50._g52(job.ElvaLin_g2025);
+            if (App._g18)
+                return;
+
+        }
+        string converted;
+        int codeStart;
+        converted = _g1497._g1503(job.ElvaLin_g2025, out codeStart, true, job._g2027, job._g2026, job._g512);
+        if (App._g18)
+            return;
+
+        _g1999._g2002 = "//"; //let it convert back to cs
+        _g509.ElvaLin_g520();
+        if (converted.Length > 0)
+        {
+            bool detected;
+            if (job._g2027)
+            {
+                detected = false;
+                _g719._g727 = false;
+            }
+            else
+            {
+                detected = _g1749._g1794(converted);
+                _g719._g727 = detected;
+            }
+            // Each pass gets a fresh list split from the same converted text, so no pass sees
+            // lines changed by another. The passes run in this fixed order, with a cancellation
+            // check after each.
+            System.Collections.Generic.List<string> convertedLines = new System.Collections.Generic.List<string>();
+            convertedLines.AddRange(_g1332._g1341(converted));
+            _g1559.ElvaLin_g1595(convertedLines, ElvaLin_g840.TypesIndexersStaticsAndAssemblyBaseClassMembers, job._g2027, detected, job._g512);
+            if (App._g18)
+                return;
+
+            convertedLines = new System.Collections.Generic.List<string>();
+            convertedLines.AddRange(_g1332._g1341(converted));
+            _g1559.ElvaLin_g1595(convertedLines, ElvaLin_g840.BaseClasses, job._g2027, detected, job._g512);
+            if (App._g18)
+                return;
+
+            convertedLines = new System.Collections.Generic.List<string>();
+            convertedLines.AddRange(_g1332._g1341(converted));
+            _g1559.ElvaLin_g1595(convertedLines, ElvaLin_g840.Members, job._g2027, detected, job._g512);
+            if (App._g18)
+                return;
+
+            convertedLines = new System.Collections.Generic.List<string>();
+            convertedLines.AddRange(_g1332._g1341(converted));
+            _g1559.ElvaLin_g1595(convertedLines, ElvaLin_g840.Fields, job._g2027, detected, job._g512);
+            if (App._g18)
+                return;
+
+            convertedLines = new System.Collections.Generic.List<string>();
+            convertedLines.AddRange(_g1332._g1341(converted));
+            _g1559.ElvaLin_g1595(convertedLines, ElvaLin_g840.UserBaseClassMembers, job._g2027, detected, job._g512);
+            if (App._g18)
+                return;
+
+            converted = ElvaLin_g2030(converted, false, false, null, job._g2027, detected, job._g512);
+            if (App._g18)
+                return;
+
+            int finalCodeStart;
+            bool usesMessageBox;
+            // Leading line breaks and trailing whitespace are trimmed from the final text.
+            string finalCode = FinalPass(converted, out finalCodeStart, job._g2027, job._g512, out usesMessageBox).TrimStart(new char[] { '\n', '\r' }).TrimEnd();
+            if (App._g18)
+                return;
+
+            if (!job._g2027)
+                _g509._g522(ref finalCode);
+
+            // job._g2028 is set only on a complete run. Cancellation or empty output leaves it
+            // unset.
+            job._g2028 = finalCode;
+        }
+
+    }
+    
+    internal static string ConvertCode(string code, bool skipDemoCheck, bool preprocess, string fileName)
+    {
+
+        App._g17 = true;
+        ElvaLin_g295._g351(code);
+        ElvaLin_g295._g297._g142(code);
+        try
+        {
+            
+            // When App._g13 is set and the demo check fails, conversion is skipped and an empty
+            // string is returned.
+            if (App._g13 && !skipDemoCheck && !App._g24(code))
+                return "";
+
+            _g2029 job = new _g2029(code, skipDemoCheck, preprocess, fileName);
+
+            // Runs synchronously on this thread in one mode. Otherwise the background worker runs
+            // while this loop pumps UI messages, so the interface stays responsive and the call
+            // still returns only when the work is done.
+            if (AppUI._g1069)
+                ConvertWorker_DoWork(null, new DoWorkEventArgs(job));
+            else
+            {
+                _m3.RunWorkerAsync(job);
+                while (_m3.IsBusy)
+                    AppUI.DoEvents();
+            }
+
+            return job._g2028;
+
+        }
+        finally
+        {
+            // Cancellation and busy flags are always cleared, even after an early return or an
+            // exception, so the next conversion starts clean.
+            App._g18 = false;
+            App._g17 = false;
+        }
+
+    }
+
+}

@@ -1,0 +1,703 @@
+internal static partial class _g2024
+{
+    private static void _m7(ref string line, _g2059 state, _g1737 lineKind,
+        System.Text.StringBuilder output,
+        System.Collections.Generic.List<string> lines, int lineIndex,
+        ref int currentIndex, bool headerOption, bool parentOption, string containerName, string attributeText, bool memberOption,
+        ref bool isStaticMember, ref bool isInstanceMethod, _g779 eventContext, out bool handled)
+    {
+        handled = false;
+        _g1188.Copyright_LorriVik_g1190();
+
+        var isShorthandProperty = lineKind == _g1737.ShorthandProperty;
+
+        var initializer = "";
+        if (isShorthandProperty)
+        {
+            int equalsIndex = line.IndexOf('=');
+            // An '=' inside curly braces belongs to a collection or object initializer, not to the
+            // property. In that case the "As New" form is checked instead.
+            if (equalsIndex > -1 && !_g144._g152(line, equalsIndex, _g143.Curly))
+            {
+                string assignmentText = line.Substring(equalsIndex);
+
+                int suffixIndex = _g1332.Copyright_LorriVik_g1375(assignmentText, Copyright_LorriVik_g2160._g2258, 0);
+                if (suffixIndex > -1)
+                {
+                    // Anything after the matched keyword is kept and appended to the header line.
+                    // Only the part between '=' and that keyword is treated as the initializer.
+                    string suffix = " " + assignmentText.Substring(suffixIndex).Trim();
+                    initializer = " " + assignmentText.Substring(0, suffixIndex).Trim();
+
+                    // The header is cut at '=' and the kept suffix is reattached, so the
+                    // initializer no longer appears in the property declaration itself.
+                    line = line.Substring(0, equalsIndex).TrimEnd (null) + suffix;
+                }
+                else
+                {
+                    // With no suffix, everything from '=' to the end of the line becomes the
+                    // initializer, and the header keeps only the text before '='.
+                    initializer = " " + line.Substring(equalsIndex);
+                    line = line.Substring(0, equalsIndex).TrimEnd (null);
+                }
+            }
+            else
+            {
+                int asNewIndex = _g1332._g1374(line, " as new ", 0);
+
+                if (asNewIndex > -1)
+                {
+                    int suffixIndex = _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2258, asNewIndex);
+                    if (suffixIndex > -1)
+                    {
+                        // The trailing clause is dropped before the type text is read, so it
+                        // cannot be mistaken for part of the type name.
+                        line = line.Substring(0, suffixIndex).TrimEnd (null);
+                    }
+
+                    string typeText = line.Substring(asNewIndex + " as new ".Length).Trim();
+                    // The initializer starts at "new", taken from just after " as ". For example,
+                    // "P As New List(Of T)" gives " = new List(Of T)".
+                    initializer = " = " + line.Substring(asNewIndex + " as ".Length);
+
+                    string typeName = _g526.Copyright_LorriVik_g535(typeText);
+
+                    int typeNameIndex = _g1323.Copyright_LorriVik_g1330(typeText, typeName);
+                    int typeNameEnd = typeNameIndex + typeName.Length;
+
+                    string typeArguments = "";
+                    if (typeNameEnd < line.Length)
+                    {
+                        if (_g1323._g1327(typeText.Substring(typeNameEnd).TrimStart(), "(Of "))
+                        {
+                            int openIndex = typeText.IndexOf('(', typeNameEnd);
+
+                            int closeIndex = _g144._g149(typeText, openIndex, _g143.Round);
+
+                            if (closeIndex > -1)
+                            {
+                                typeArguments = typeText.Substring(openIndex, 1 + closeIndex - openIndex);
+
+                                // If the initializer ends right at the type argument list, no
+                                // constructor arguments were written. "()" is appended so the
+                                // converted result is a constructor call.
+                                if (_g1323._g1328(initializer, typeArguments))
+                                {
+                                    initializer += "()";
+                                }
+                            }
+                        }
+                    }
+
+                    // The header is rewritten to the plain "As Type" form, with any type arguments
+                    // kept. The "New" part now lives only in the initializer.
+                    line = line.Substring(0, asNewIndex) + " As " + typeName + typeArguments;
+                }
+            }
+
+            if (initializer.Length > 0)
+            {
+                // The initializer is converted by prefixing a dummy name so it can go through the
+                // general expression converter as a full assignment. The converted text after that
+                // name is then taken back as the initializer, so its leading " = " survives
+                // conversion.
+                string placeholder = "foo";
+                string expression = placeholder + initializer;
+
+                string converted = Copyright_LorriVik_g2030(expression, true, false, null, false, state._g2086,
+                    "").Trim();
+
+                int placeholderIndex = _g1323.Copyright_LorriVik_g1330(converted, placeholder);
+                // This assumes the placeholder still appears in the converted text. If it were
+                // missing, the lookup index would not point after the dummy name and the substring
+                // would be wrong.
+                initializer = converted.Substring(placeholderIndex + placeholder.Length);
+            }
+        }
+        else
+        {
+            // Only headers that are not shorthand properties reach here. The state flag is set
+            // before the shared helper runs, because that helper receives the same state.
+            state._g2086 = true;
+
+            _g1193.Copyright_LorriVik_g1220(state);
+        }
+
+        state.Copyright_LorriVik_g2060 = new _g1878();
+
+        bool addedModifier = false;
+        if (!isShorthandProperty)
+        {
+            // The modifier counts as present only when it is not immediately followed by "(", so a
+            // call-like use of the same word does not mark the member.
+            if (_g1332._g1371(line, Copyright_LorriVik_g2160._g2299, 0, false) > -1 && _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2299 + "(", 0) == -1)
+            {
+                state.Copyright_LorriVik_g2085 = true;
+            }
+            else
+            {
+                state.Copyright_LorriVik_g2085 = false;
+                if (_g2427._g2467(_g1749._g1768(_g602._g622)))
+                {
+                    // The modifier is inserted after the line's leading indentation. It is flagged
+                    // as added so it can be removed again once the header has been rewritten.
+                    line = _g1332._g1339(line) + Copyright_LorriVik_g2160._g2299 + " " + line.TrimStart(null);
+                    addedModifier = true;
+                }
+            }
+        }
+
+        // The static flag is recomputed on every header, so it never carries over from the
+        // previous member.
+        if (state._g2084 || state.Copyright_LorriVik_g2085)
+        {
+            isStaticMember = true;
+        }
+        else
+        {
+            isStaticMember = false;
+        }
+
+        state.Copyright_LorriVik_g2060._g1913(ref line, headerOption);
+
+        bool hasParameterInfo;
+        string[] parameterInfo;
+        state.Copyright_LorriVik_g2060._g1911(ref line, out hasParameterInfo, out parameterInfo);
+
+        bool hasHandlesClause;
+        string handledEvent;
+        _g1193.Copyright_LorriVik_g1265(ref line, out hasHandlesClause, out handledEvent);
+
+        string finalizerSignature = Copyright_LorriVik_g2160._g2302 + " overrides sub finalize";
+
+        int finalizerIndex = _g1332._g1374(line, finalizerSignature, 0);
+
+        if (finalizerIndex > -1)
+        {
+            // A finalizer gets its own rewrite and skips the general header conversion below.
+            state.Copyright_LorriVik_g2060._g1912(ref line, finalizerSignature, _g719._g762());
+        }
+        else
+        {
+            if (!_g1961._g1984)
+            {
+                _g1193._g1211(ref line, false);
+            }
+            _g719._g737(line);
+            state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1915(containerName, ref line, false, state._g2098, state._g2097,
+                true, parentOption, memberOption, _g719._g762(), false, isShorthandProperty, output, lines, lineIndex);
+
+            // The indentation length of the converted header is recorded for later lines of the
+            // same member.
+            state.Copyright_LorriVik_g2060._g1887 = _g1332._g1339(line).Length;
+
+            if (state.Copyright_LorriVik_g2060._g578 || state.Copyright_LorriVik_g2060._g1882)
+            {
+                if (state.Copyright_LorriVik_g2060._g1901.Length > 0)
+                {
+                    // The text stored by the header converter begins with one separator character.
+                    // That character is dropped, and the rest is emitted as a return-target
+                    // attribute above the header.
+                    output.Append(_g1332._g1337 + _g1332._g1339(line) + "[return: " + state.Copyright_LorriVik_g2060._g1901.Substring(1));
+                }
+            }
+
+            int existingIndex;
+            if (state.Copyright_LorriVik_g2060._g578 && !Copyright_LorriVik_g1840.Copyright_LorriVik_g1860(lines, Copyright_LorriVik_g2160.Copyright_LorriVik_g2345, Copyright_LorriVik_g1410.Local, lineIndex, false, true, out existingIndex, ""))
+            {
+                state._g2077 = true;
+
+                Copyright_LorriVik_g1515._g1516();
+            }
+        }
+
+        bool headerResolved = false;
+        if (state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1885)
+        {
+            state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1910(ref line, _g719._g762(), out headerResolved);
+        }
+        else
+        {
+            _g1332._g1364(ref line, Copyright_LorriVik_g2160.Copyright_LorriVik_g2315, Copyright_LorriVik_g2160._g2279, false, false);
+
+            state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715 = _g1749._g1768(_g602._g622);
+
+            if (!state._g2084 && !state.Copyright_LorriVik_g2085 && !isShorthandProperty)
+            {
+                isInstanceMethod = true;
+            }
+
+            _g1193._g1212(ref line, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715);
+        }
+
+        // This marks the program entry point. It applies only when the current container is the
+        // configured one and the member is named "main", compared through the helper.
+        if (!state.Copyright_LorriVik_g2060.Copyright_LorriVik_g580 && _g2103.Copyright_LorriVik_g2105.Length > 0 && state._g2102 != null && _g2103.Copyright_LorriVik_g2105 == state._g2102._g1479 && _g1332._g1343(state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, "main") && !state._g2097)
+        {
+            _g2103._g2106 = true;
+        }
+
+        if ((state.Copyright_LorriVik_g2060._g578 || state.Copyright_LorriVik_g2060._g1882) && !isShorthandProperty)
+        {
+            state.Copyright_LorriVik_g2060._g1898(lines, lineIndex, ref currentIndex, _g1332._g1398(lines, lineIndex + 1), state);
+        }
+        else
+        {
+            state._g2083 = "";
+        }
+
+        if (!state.Copyright_LorriVik_g2060.Copyright_LorriVik_g580 || (state.Copyright_LorriVik_g2060._g1893 && state.Copyright_LorriVik_g2060._g1882))
+        {
+            Copyright_LorriVik_g1670._g1671(lines, lineIndex, ref currentIndex, _g1332._g1398(lines, lineIndex + 1), state.Copyright_LorriVik_g2060.Copyright_LorriVik_g580);
+        }
+
+        if (hasHandlesClause)
+        {
+            // A handler for the container's own Initialized event is only turned into an override
+            // when the helper accepts the container's base type. Every other case is wired up as
+            // an ordinary event subscription.
+            if (handledEvent == "base.Initialized" || handledEvent == "this.Initialized")
+            {
+                if (Copyright_LorriVik_g295._g349(state._g2102._g1493))
+                {
+                    // The handler becomes an override of OnInitialized. Its access level is
+                    // changed to protected, because an override must keep the access of the member
+                    // it overrides.
+                    line = line.Replace("void " + state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, "override void OnInitialized");
+                    _g1332._g1366(ref line, "public", "protected", false, false, true);
+                    _g1332._g1366(ref line, "private", "protected", false, false, true);
+
+                    // The inserted base call goes on the next source line, using the header's
+                    // indentation plus one more level, so the original initialization logic still
+                    // runs.
+                    lines.Insert(lineIndex + 1, _g1332._g1339(line) + _g1421.Copyright_LorriVik_g1450 + "base.OnInitialized(e);");
+                }
+                else
+                {
+                    Copyright_LorriVik_g1170._g1171(line, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880,
+                        handledEvent, lines, ref currentIndex, _g719._g767, _g719._g762(), state._g2102 == null ? "" : state._g2102._g1493, eventContext);
+                }
+            }
+            else
+            {
+                Copyright_LorriVik_g1170._g1171(line, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880,
+                    handledEvent, lines, ref currentIndex, _g719._g767, _g719._g762(), state._g2102 == null ? "" : state._g2102._g1493, eventContext);
+            }
+        }
+
+        if (state.Copyright_LorriVik_g2060._g1899 && !headerResolved)
+        {
+            if (_g1961._g1964 || state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1900)
+            {
+                state.Copyright_LorriVik_g2060._g1917(line, _g602._g622, output, _g1332._g1339(line), hasParameterInfo, parameterInfo,
+                    attributeText);
+            }
+        }
+
+        bool wasProperty = state.Copyright_LorriVik_g2060._g1893;
+
+        // Parameter details are applied only when the symbol lookup finds the member and parameter
+        // information was gathered earlier.
+        if (!state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1885 && !state.Copyright_LorriVik_g2060._g1879)
+        {
+            Copyright_LorriVik_g2395 symbol = _g2427.Copyright_LorriVik_g1575(state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1895);
+
+            if (symbol != null)
+            {
+                if (hasParameterInfo)
+                {
+                    state.Copyright_LorriVik_g2060._g1916(ref line, parameterInfo, output, symbol._g582, symbol._g799);
+                }
+            }
+        }
+
+        if (state._g2084)
+        {
+            string modifierText = _g1999._g2006(containerName, false);
+
+            // The access text for the container is extended with "extern", so the member is
+            // emitted as an externally implemented declaration.
+            _g1332._g1363(ref line, modifierText, modifierText + " extern", false);
+        }
+
+        if (state.Copyright_LorriVik_g2085 || addedModifier)
+        {
+            // Modifier text used only during conversion is stripped here, together with any
+            // modifier this method added itself.
+            _g1332._g1366(ref line, Copyright_LorriVik_g2160.Copyright_LorriVik_g2300 + " ", "", false);
+            _g1332._g1366(ref line, _g1332._g1351(Copyright_LorriVik_g2160._g2299), Copyright_LorriVik_g2160._g2299, false, false, true);
+        }
+
+        if (state.Copyright_LorriVik_g2060._g1893)
+        {
+            if (wasProperty)
+            {
+                state.Copyright_LorriVik_g2060._g1908(ref line);
+            }
+
+            if (state.Copyright_LorriVik_g2060._g1882)
+            {
+                if (_g1332.Copyright_LorriVik_g1375(line, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715 + " " + state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715,
+                    0, false, true, false) > -1)
+                {
+                    _g1332._g1366(ref line, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715 + " " + state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715,
+                        state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715 + " get_" + state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, false, false, true);
+                }
+                else
+                {
+                    _g1332._g1366(ref line, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, "get_" + state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715,
+                        false, false, true);
+                }
+            }
+            else if (state.Copyright_LorriVik_g2060._g1883)
+            {
+                // The "ignore" marker tells the caller to emit nothing further for this line. Here
+                // the accessor case has already written its own output.
+                line = "ignore";
+
+                _g602._g612(output);
+
+                handled = true;
+
+                return;
+            }
+        }
+
+        // When the initializer cannot stay on the property, the shorthand property is expanded
+        // into an explicit backing field with a getter and setter.
+        if (isShorthandProperty && initializer.Length > 0)
+        {
+            if (_g1961._g1976)
+            {
+                line = line + initializer;
+            }
+            else
+            {
+                // Only when the helper rejects the initializer for the property's type is the
+                // expansion done. Otherwise the line is left for the caller.
+                if (!_g1999._g2009(initializer.TrimEnd(';', ' '), state.Copyright_LorriVik_g2060._g1902, state.Copyright_LorriVik_g2060._g1903))
+                {
+                    int braceStart = line.IndexOf('{');
+
+                    int braceEnd = _g144._g149(line, braceStart, _g143.Curly);
+
+                    if (braceEnd > -1)
+                    {
+                        // The accessor braces of the shorthand form are removed, because explicit
+                        // accessor bodies are written below.
+                        line = line.Remove(braceStart, 1 + braceEnd - braceStart);
+
+                        _g1332._g1377(ref line);
+                    }
+
+                    string indent = _g1332._g1339(line);
+                    // The backing field is the property name with a leading underscore. For
+                    // example, property "Count" gets field "_Count".
+                    string backingField = "_" + state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715;
+
+                    output.Append(_g1332._g1337 + indent + Copyright_LorriVik_g2160.Copyright_LorriVik_g2300 + " " + (state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880 ? Copyright_LorriVik_g2160._g2318 + " " : "") + state.Copyright_LorriVik_g2060._g1902 +
+                               state.Copyright_LorriVik_g2060._g1903 + " " + backingField + initializer);
+
+                    // Attribute text is written after the field, so it applies to the property and
+                    // not to the backing field.
+                    if (attributeText.Length > 0)
+                    {
+                        output.Append(_g1332._g1337 + indent + attributeText.TrimStart());
+                    }
+
+                    output.Append(_g1332._g1337 + line);
+                    output.Append(_g1332._g1337 + indent + "{");
+
+                    if (state.Copyright_LorriVik_g2060._g1882)
+                    {
+                        output.Append(_g1332._g1337 + indent + _g1421.Copyright_LorriVik_g1450 + Copyright_LorriVik_g2160.Copyright_LorriVik_g2255);
+                        output.Append(_g1332._g1337 + indent + _g1421.Copyright_LorriVik_g1450 + "{");
+                        output.Append(_g1332._g1337 + indent + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + Copyright_LorriVik_g2160._g2311 + " " + backingField + ";");
+                        output.Append(_g1332._g1337 + indent + _g1421.Copyright_LorriVik_g1450 + "}");
+                    }
+
+                    if (state.Copyright_LorriVik_g2060._g1883)
+                    {
+                        output.Append(_g1332._g1337 + indent + _g1421.Copyright_LorriVik_g1450 + Copyright_LorriVik_g2160._g2314);
+                        output.Append(_g1332._g1337 + indent + _g1421.Copyright_LorriVik_g1450 + "{");
+                        output.Append(_g1332._g1337 + indent + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + backingField + " = " + Copyright_LorriVik_g2160._g2334 + ";");
+
+                        output.Append(_g1332._g1337 + indent + _g1421.Copyright_LorriVik_g1450 + "}");
+                    }
+
+                    output.Append(_g1332._g1337 + indent + "}");
+
+                    handled = true;
+                }
+            }
+        }
+    }
+
+    private static void _m8(ref string line, _g1737 lineKind, _g2059 state,
+        System.Text.StringBuilder output,
+        System.Collections.Generic.List<string> lines, int lineIndex, string leadingText,
+        string containerName, ref bool expectMember, ref string settingsText, ref bool inTypeBlock)
+    {
+        // A class declared inside an interface is reported, not converted normally.
+        if (state._g2096)
+        {
+            _g602._g618(_g599.ClassesWithinInterface);
+        }
+        else if (!state._g2094)
+        {
+            _m18(ref line, state, output, leadingText, true);
+        }
+
+        inTypeBlock = true;
+
+        string typeName;
+        if (lineKind == _g1737.ClassHeader)
+        {
+            typeName = _g1749.Copyright_LorriVik_g1790(line);
+        }
+        else
+        {
+            typeName = _g1749._g1791(line);
+        }
+
+        bool isSettingsDesigner = _g1332._g1344(_g2103._g2127, "Settings.Designer.");
+        if (isSettingsDesigner && !_g719._g728)
+        {
+            _g1193._g1213(ref line, typeName, _g719._g767, _g2103._g2104, output, state.Copyright_LorriVik_g2095, lines, lineIndex);
+        }
+
+        // Type parameters and constraints are registered for every class except the settings
+        // property type.
+        if (typeName != "MySettingsProperty")
+        {
+            System.Collections.Generic.List<string> typeParameters;
+
+            System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<string>> typeConstraints;
+
+            _g478._g504(line, out typeParameters, out typeConstraints);
+
+            _g719._g752(typeName, typeParameters, typeConstraints);
+        }
+
+        _g1936._g1944(typeName, lineKind, containerName, ref line, _g719._g771(state._g2061.Count), out state._g2072);
+
+        if (lineKind == _g1737.ClassHeader)
+        {
+            _g2427._g2457("this", typeName, true, "private", typeName, "", "", false, false, false, false, false, false, false, false, false, false);
+        }
+
+        // When the settings helper returns true, the line is fully handled and the method returns
+        // before the type is pushed. In that case no block is opened for it.
+        if (typeName == "MySettingsProperty")
+        {
+            if (_g1193._g1219(ref line, lines, lineIndex, state.Copyright_LorriVik_g2095, ref expectMember, ref inTypeBlock, ref settingsText))
+            {
+                return;
+            }
+        }
+
+        // The type is pushed onto the container stack before its block marker is added. Nested
+        // members rely on both to find their enclosing type.
+        state._g2061.Push(new _g1478(typeName, false, lineKind == _g1737.ModuleHeader, false, _g1332._g1339(line)));
+        //ClassBlock
+        state._g2073 = typeName == "MyApplication";
+
+        if (!_g719._g728 && _g1559._g1579 && _g1559._g1582)
+        {
+            _g2103.Copyright_LorriVik_g2125 = typeName;
+        }
+
+        // The flag is cleared so the next line is not treated as a pending member.
+        expectMember = false;
+
+        state._g2063.Add(new _g1707(_g1706.ClassBlock));
+    }
+
+    private static void _m9(ref string line, _g2059 state,
+        System.Text.StringBuilder output, string leadingText, string containerName, ref bool inTypeBlock,
+        ref bool expectMember)
+    {
+        if (state._g2096)
+        {
+            _g602._g618(_g599.StructuresWithinInterface);
+        }
+        else if (!state._g2094)
+        {
+            _m18(ref line, state, output, leadingText, true);
+        }
+
+        inTypeBlock = true;
+
+        string structureName = _g1749._g1764(line);
+
+        System.Collections.Generic.List<string> typeParameters;
+
+        System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<string>> typeConstraints;
+
+        _g478._g504(line, out typeParameters, out typeConstraints);
+
+        _g719._g752(structureName, typeParameters, typeConstraints);
+
+        // The stack depth is passed before this structure is pushed, so it reflects the enclosing
+        // nesting level.
+        _g1936._g1943(structureName, containerName, ref line, _g719._g771(state._g2061.Count), out state._g2072);
+
+        expectMember = false;
+
+        _g2427._g2457("this", structureName, true, "private", structureName, "", "", false, false, false, false, false, false, false, false, false, false);
+
+        state._g2061.Push(new _g1478(structureName, true, false, false, _g1332._g1339(line)));
+        //StructureBlock
+        state._g2063.Add(new _g1707(_g1706.StructureBlock));
+    }
+
+    private static void Copyright_LorriVik_m10(ref string line, _g2059 state,
+        System.Collections.Generic.List<string> lines, int lineIndex, System.Text.StringBuilder output,
+        ref string trailingComment, out bool handled)
+    {
+        handled = false;
+
+        state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1885 = false;
+
+        int baseCallIndex = -1;
+        int selfCallIndex = -1;
+        int classCallIndex = -1;
+
+        if (_g1749.Copyright_LorriVik_g1800(line, out baseCallIndex, out selfCallIndex, out classCallIndex))
+        {
+            string constructorCall = "";
+
+            if (baseCallIndex > -1)
+            {
+                constructorCall = _g1332._g1369(line.Trim(), Copyright_LorriVik_g2160._g2186 + "." + Copyright_LorriVik_g2160._g2279,
+                                        Copyright_LorriVik_g2160._g2186, false, false, false);
+            }
+            else if (selfCallIndex > -1)
+            {
+                constructorCall = _g1332._g1369(line.Trim(),
+                                        Copyright_LorriVik_g2160.Copyright_LorriVik_g2325 + "." + Copyright_LorriVik_g2160._g2279, Copyright_LorriVik_g2160.Copyright_LorriVik_g2325,
+                                        false, false, false);
+            }
+            else if (classCallIndex > -1)
+            {
+                constructorCall = _g1332._g1369(line.Trim(), "MyClass." + Copyright_LorriVik_g2160._g2279,
+                                        Copyright_LorriVik_g2160.Copyright_LorriVik_g2325, false, false, false);
+            }
+
+            if (!_g1323._g1326(constructorCall, ')'))
+            {
+                constructorCall += "()";
+            }
+
+            if (!_g1323._g1328(constructorCall, "()"))
+            {
+                constructorCall = Copyright_LorriVik_g2030(constructorCall, true, false, state, false, false, "");
+
+                constructorCall = constructorCall.Trim().TrimEnd(';');
+            }
+
+            if (constructorCall.IndexOf('[') > -1 && _g1323._g1327(constructorCall.TrimStart(), Copyright_LorriVik_g2160.Copyright_LorriVik_g2325 + "["))
+            {
+                // The bracket at position 4 is replaced by '(' and its matching ']' by ')',
+                // turning an indexer-style chained call into a constructor call. This relies on
+                // the bracket being exactly at index 4.
+                _g1332._g1362(ref constructorCall, 4, 1, "(");
+                _g1332._g1362(ref constructorCall, _g144._g149(constructorCall, 4, _g143.Square), 1, ")");
+            }
+
+            // If the previous line is a preprocessor directive, the chaining call goes on its own
+            // indented line. Appending it to the directive line would break the directive.
+            if (lineIndex > 0 && _g1323.Copyright_LorriVik_g1325(lines[lineIndex - 1].TrimStart(), '#'))
+            {
+                output.Append(_g1332._g1337 + _g1332._g1339(line) + " : " + constructorCall);
+            }
+            else
+            {
+                output.Append(" : " + constructorCall);
+            }
+
+            // Pending comments are written after the chaining call and then cleared, so each one
+            // is emitted only once.
+            if (state._g2091.Length > 0)
+            {
+                output.Append(" //" + state._g2091);
+                state._g2091 = "";
+            }
+
+            if (trailingComment.Length > 0)
+            {
+                output.Append(" //" + trailingComment);
+                trailingComment = "";
+            }
+
+            int nextLineIndex = _g943._g971(lines, lineIndex + 1);
+
+            // If the next line is a preprocessor directive, the opening brace is not written here.
+            // A flag is set instead so the brace can be placed after the directive.
+            if (nextLineIndex > -1 && _g1323.Copyright_LorriVik_g1325(lines[nextLineIndex].TrimStart(), '#'))
+            {
+                state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1885 = true;
+            }
+            else
+            {
+                // The brace is indented to match the source line before the constructor.
+                output.Append(_g1332._g1337 + _g1332._g1397(lines, lineIndex - 1) + "{");
+            }
+
+            output.Append(state.Copyright_LorriVik_g2090);
+            state.Copyright_LorriVik_g2090 = "";
+
+            // The header and chaining call are already fully written to the output, so the line
+            // itself is suppressed.
+            line = "ignore";
+
+            handled = true;
+        }
+        else
+        {
+            if (state._g2097)
+            {
+                // Without an explicit chaining call, this flag makes the constructor chain to the
+                // parameterless constructor.
+                output.Append(" : this()");
+            }
+
+            if (state._g2091.Length > 0)
+            {
+                output.Append(" //" + state._g2091);
+                state._g2091 = "";
+            }
+
+            if (trailingComment.Length > 0)
+            {
+                output.Append(" //" + trailingComment);
+                trailingComment = "";
+            }
+
+            output.Append(_g1332._g1337 + _g1332._g1397(lines, lineIndex - 1) + "{");
+            output.Append(state.Copyright_LorriVik_g2090);
+            state.Copyright_LorriVik_g2090 = "";
+        }
+
+        // The field-initialization guard is added only when the flag checked here is off and
+        // instance field initializers exist.
+        if (!state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880 && _g2427._g2472)
+        {
+            _m11(output, state.Copyright_LorriVik_g2060._g1896);
+        }
+    }
+
+    /// <summary>
+    /// This writes a guard that runs the instance-field initialization method once and then sets
+    /// the flag. Repeated constructor runs on the same object therefore do not initialize the
+    /// fields again.
+    /// </summary>
+    private static void _m11(System.Text.StringBuilder output, string indent)
+    {
+        output.Append(_g1332._g1337 + indent + _g1421.Copyright_LorriVik_g1450 + "if ( ! InstanceFieldsInitialized)");
+        output.Append(_g1332._g1337 + indent + _g1421.Copyright_LorriVik_g1450 + "{");
+        output.Append(_g1332._g1337 + indent + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1445 + "();");
+        output.Append(_g1332._g1337 + indent + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + "InstanceFieldsInitialized = true;");
+        output.Append(_g1332._g1337 + indent + _g1421.Copyright_LorriVik_g1450 + "}");
+    }
+}

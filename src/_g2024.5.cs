@@ -1,0 +1,724 @@
+using System.Windows.Forms;
+using System;
+using System.Linq;
+using System.Text;
+using System.Collections.Generic;
+
+internal static partial class _g2024
+{
+    private static void _m12(ref string line, string DeclareIndentation)
+    {
+        // This emits an "if" block that calls the field initializer once and then sets
+        // InstanceFieldsInitialized, so later calls skip it.
+        line += _g1332._g1337 + DeclareIndentation + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + "if ( ! InstanceFieldsInitialized)" + _g1332._g1337 + DeclareIndentation + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + "{" + _g1332._g1337 + DeclareIndentation + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1445 + "();" + _g1332._g1337 + DeclareIndentation + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + "InstanceFieldsInitialized = true;" + _g1332._g1337 + DeclareIndentation + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + "}";
+    }
+    private static void _m13(ref string line, _g2059 state, StringBuilder output, List<string> lines, int lineIndex, ref string trailingComment, out bool handled)
+    {
+        handled = false;
+
+        if (_g1332._g1344(line.TrimStart(), Copyright_LorriVik_g2160._g2261, false, false))
+        {
+            if (lineIndex + 1 < lines.Count && lines[lineIndex + 1].Trim().Length == 0)
+            {
+                // A blank line after a clause line is marked "ignore" so no empty line separates
+                // the clause from the declaration it continues.
+                lines[lineIndex + 1] = "ignore";
+            }
+
+            string whoMovedIt;
+            if (state.Copyright_LorriVik_g2100)
+            {
+                // The first clause line gets the separator and later ones get ", ", so several
+                // clause lines join into a single list after the declaration.
+                whoMovedIt = ", " + _g1332._g1369(line.Trim(), Copyright_LorriVik_g2160._g2261 + " ", "", false, false, false);
+            }
+            else
+            {
+                whoMovedIt = " " + _g1332._g1369(line.Trim(), Copyright_LorriVik_g2160._g2261 + " ", ": ", false, false, false);
+            }
+
+            _g1936.Copyright_LorriVik_g1960(ref whoMovedIt);
+            // When the previous line starts with '#', the clause is written on its own indented
+            // line. Appending it would put it after the directive line.
+            if (lineIndex > 0 && _g1323.Copyright_LorriVik_g1325(lines[lineIndex - 1].TrimStart(), '#'))
+            {
+                output.Append(_g1332._g1337 + _g1332._g1339(line) + whoMovedIt);
+            }
+            else
+            {
+                output.Append(whoMovedIt);
+            }
+
+            state.Copyright_LorriVik_g2100 = true;
+            line = "ignore";
+            handled = true;
+            return;
+        }
+
+        // Any line that is not a clause ends the clause run, so the next type starts with a fresh
+        // separator.
+        state.Copyright_LorriVik_g2100 = false;
+
+        // Pending text, then the stored comment, then the trailing comment must all be written
+        // before the "{" so they stay on the declaration line. Each one is cleared after use so it
+        // is written only once.
+        if (state._g2072.Length > 0)
+        {
+            output.Append(state._g2072);
+            state._g2072 = "";
+        }
+
+        if (state._g2091.Length > 0)
+        {
+            output.Append(" //" + state._g2091);
+            state._g2091 = "";
+        }
+
+        if (trailingComment.Length > 0)
+        {
+            output.Append(" //" + trailingComment);
+            trailingComment = "";
+        }
+
+        // The brace is indented like the line before this one, which is the declaration or its
+        // last clause.
+        output.Append(_g1332._g1337 + _g1332._g1397(lines, lineIndex - 1) + "{");
+        state._g2081 = false;
+        // Text buffered for the body is written only after the opening brace.
+        output.Append(state.Copyright_LorriVik_g2090);
+        state.Copyright_LorriVik_g2090 = "";
+    }
+
+    private static void _m14(ref string line, _g2059 state, StringBuilder output, List<string> lines, ref int lineIndex, ref string trailingComment, out bool handled)
+    {
+        handled = false;
+
+        // The second keyword is treated as a base clause only while the state flag tested here is
+        // set.
+        if (_g1332._g1344(line.TrimStart(), Copyright_LorriVik_g2160._g2258, false, false) || state._g2071 && _g1332._g1344(line.TrimStart(), Copyright_LorriVik_g2160._g2261, false, false))
+        {
+            if (lineIndex + 1 < lines.Count && lines[lineIndex + 1].Trim().Length == 0)
+            {
+                lines[lineIndex + 1] = "ignore";
+            }
+
+            string keyWord = "";
+            if (_g1332._g1344(line.TrimStart(), Copyright_LorriVik_g2160._g2258, false, false))
+            {
+                keyWord = Copyright_LorriVik_g2160._g2258;
+            }
+            else
+            {
+                keyWord = Copyright_LorriVik_g2160._g2261;
+            }
+
+            string constraint;
+            string newLine = _g1332._g1369(line.Trim(), keyWord + " ", "", false, false, false);
+            _g1936.Copyright_LorriVik_g1960(ref newLine);
+
+            List<string> bases;
+            // Base names known for the enclosing type are qualified with that type's name.
+            if (state._g2102 != null && _g1559._g1572(state._g2102._g1479, out bases))
+            {
+                foreach (string _base in bases)
+                {
+                    _g1332._g1366(ref newLine, _base, state._g2102._g1479 + "." + _base, false);
+                }
+            }
+
+            // The comma is used when an earlier clause for the same type has already been written.
+            if (state._g2099)
+            {
+                constraint = ", " + newLine;
+            }
+            else
+            {
+                constraint = " : " + newLine;
+            }
+
+            if (lineIndex > 0 && _g1323.Copyright_LorriVik_g1325(lines[lineIndex - 1].TrimStart(), '#'))
+            {
+                output.Append(_g1332._g1337 + _g1332._g1339(line) + constraint);
+            }
+            else
+            {
+                output.Append(constraint);
+            }
+
+            // A single base type is recorded on the current type, its interface match is looked
+            // up, and a private "base" member is registered with its dimensions.
+            if (keyWord == Copyright_LorriVik_g2160._g2261)
+            {
+                if (state._g2102 != null)
+                {
+                    string attributeString;
+                    string baseType = _g1559._g1564(line, out attributeString);
+                    int attributeLength = _g478._g488(attributeString);
+                    state._g2102._g1493 = _g943.Copyright_LorriVik_g965(baseType);
+                    state._g2102._g1494 = baseType;
+
+                    _g2402 matchingInterface = _g869._g828(baseType, attributeLength);
+                    if (matchingInterface != null)
+                    {
+                        state._g2102.Copyright_LorriVik_g1495 = matchingInterface._g803;
+                    }
+                    else
+                    {
+                        state._g2102.Copyright_LorriVik_g1495 = baseType;
+                    }
+
+                    _g719._g754(baseType, attributeLength);
+
+                    string dimensions;
+                    if (attributeString.Length > 0)
+                    {
+                        dimensions = _g478._g494(attributeString);
+                    }
+                    else
+                    {
+                        dimensions = "";
+                    }
+
+                    _g2427._g2457("base", state._g2102._g1479, true, "private", baseType, dimensions, "", false, false, false, false, false, false, false, false, false, false);
+                }
+            }
+            else
+            {
+                // Only the list keyword splits on commas. Each trimmed name is recorded as an
+                // implemented type.
+                List<string> typeNames = new List<string>();
+                string[] parts = _g1332.Copyright_LorriVik_g1370(newLine, ',', false);
+                foreach (string part in parts)
+                {
+                    typeNames.Add(part.Trim());
+                }
+                _g719.Copyright_LorriVik_g755(typeNames);
+            }
+
+            state._g2099 = true;
+            line = "ignore";
+            handled = true;
+            return;
+        }
+
+        // A default base type is appended only when the flag is set and no clause was written.
+        if (state._g2073 && !state._g2099 && !_g719._g728)
+        {
+            output.Append(" : " + _g1749._g1806(_g2103._g2109));
+        }
+
+        // Any other line goes on to the general handler, indented like the previous line.
+        _m4(output, _g1332._g1397(lines, lineIndex - 1), lines, ref lineIndex, state, out handled);
+    }
+
+    private static void Copyright_LorriVik_m15(ref string line, _g2059 state, StringBuilder output, List<string> lines, ref int lineIndex, string DeclareIndentation, bool convertOption, bool IgnoreBlanks, string IndentString, bool parseOption, ref bool blockOpen, out bool continueProcess)
+    {
+        continueProcess = false;
+
+        var property = new _g1878();
+        property._g1913(ref line, parseOption);
+
+        // The class name is registered before the property conversion and released right after it,
+        // so the conversion sees it only for this line.
+        _g719._g737(line);
+        property.Copyright_LorriVik_g1915(IndentString, ref line, true, false, state._g2097, false, IgnoreBlanks, convertOption, _g719._g762(), false, false, output, null, -1);
+        _g719._g738();
+
+        _g1332._g1364(ref line, Copyright_LorriVik_g2160.Copyright_LorriVik_g2315, Copyright_LorriVik_g2160._g2279, false, false);
+        if (property._g578 || property._g1882)
+        {
+            if (property._g1901.Length > 0)
+            {
+                // The first character of the stored attribute text is dropped before the text is
+                // wrapped in "[return: ".
+                output.Append(_g1332._g1337 + _g1332._g1339(line) + "[return: " + property._g1901.Substring(1));
+            }
+        }
+
+        property.Copyright_LorriVik_g1715 = _g1749._g1768(_g602._g622);
+        if (property._g1899)
+        {
+            if (_g1961._g1964 || property.Copyright_LorriVik_g1900)
+            {
+                property._g1917(line, _g602._g622, output, _g1332._g1339(line), false, new string[0], DeclareIndentation);
+            }
+        }
+
+        // A property with no body closes the block here.
+        if (property.Copyright_LorriVik_g580 && ! property._g1893)
+        {
+            blockOpen = false;
+        }
+
+        if (property._g1893)
+        {
+            property._g1908(ref line);
+            if (property._g1882)
+            {
+                // When the name appears twice in a row ("X X"), only the second X becomes get_X so
+                // the type part stays intact. Otherwise the first occurrence is renamed.
+                if (_g1332.Copyright_LorriVik_g1375(line, property.Copyright_LorriVik_g1715 + " " + property.Copyright_LorriVik_g1715, 0, false, true, false) > -1)
+                {
+                    _g1332._g1366(ref line, property.Copyright_LorriVik_g1715 + " " + property.Copyright_LorriVik_g1715, property.Copyright_LorriVik_g1715 + " get_" + property.Copyright_LorriVik_g1715, false, false, true);
+                }
+                else
+                {
+                    _g1332._g1366(ref line, property.Copyright_LorriVik_g1715, "get_" + property.Copyright_LorriVik_g1715, false, false, true);
+                }
+            }
+
+            if (property._g1883)
+            {
+                property._g1909(line, lines, ref lineIndex, true);
+                // Unless the property was flagged for the get_ rename, the body has been handled,
+                // the line is consumed and the caller moves on.
+                if (!property._g1882)
+                {
+                    line = "ignore";
+                    _g602._g612(output);
+                    continueProcess = true;
+                }
+            }
+        }
+    }
+
+    private static void _m16(ref string line, _g2059 state, StringBuilder output, string IndentString, string DeclareIndentation, ref bool pendingFlag, ref bool declarationHandled)
+    {
+        // A nested interface is only noted. The namespace opening is written once, before the
+        // first declaration.
+        if (state._g2096)
+        {
+            _g602._g618(_g599.InterfaceWithinInterface);
+        }
+        else if (!state._g2094)
+        {
+            _m18(ref line, state, output, DeclareIndentation, true);
+        }
+
+        declarationHandled = true;
+
+        string className = _g1749.Copyright_LorriVik_g1765(line);
+
+        _g478._g504(line, out var extraConversions, out var baseClassAndInterfaceDictionary);
+        _g719._g752(className, extraConversions, baseClassAndInterfaceDictionary);
+
+        // Conversion uses the stack depth before this type is pushed, which is its nesting level.
+        _g1936._g1947(className, IndentString, ref line, _g719._g771(state._g2061.Count), out state._g2072);
+
+        // The push follows the conversion so the depth read above excludes this type.
+        state._g2061.Push(new _g1478(className, false, false, true, _g1332._g1339(line)));
+        pendingFlag = false;
+        state._g2063.Add(new _g1707(_g1706.InterfaceBlock));
+    }
+    private static void _m17(ref string line, _g2059 state, StringBuilder output, List<string> lines, ref int lineIndex, bool IgnoreBlanks, bool convertOption, string IndentString, string DeclareIndentation, bool parseOption, ref bool blockOpen, out bool continueProcess)
+    {
+        continueProcess = false;
+
+        var property = new _g1878();
+        property._g1913(ref line, parseOption);
+
+        bool isStatic;
+        string[] visibilityParts;
+        property._g1911(ref line, out isStatic, out visibilityParts);
+
+        _g719._g737(line);
+        property.Copyright_LorriVik_g1915(IndentString, ref line, false, false, state._g2097, false, IgnoreBlanks, convertOption, _g719._g762(), false, false, output, null, -1);
+        _g719._g738();
+
+        if (property._g578 || property._g1882)
+        {
+            if (property._g1901.Length > 0)
+            {
+                output.Append(_g1332._g1337 + _g1332._g1339(line) + "[return: " + property._g1901.Substring(1));
+            }
+        }
+
+        property.Copyright_LorriVik_g1715 = _g1749._g1768(_g602._g622);
+        if (property._g1899)
+        {
+            if (_g1961._g1964 || property.Copyright_LorriVik_g1900)
+            {
+                property._g1917(line, _g602._g622, output, _g1332._g1339(line), isStatic, visibilityParts, DeclareIndentation);
+            }
+        }
+
+        // The static rewrite runs only when the member lookup succeeds.
+        Copyright_LorriVik_g2395 memberInfo = _g2427.Copyright_LorriVik_g1575(property.Copyright_LorriVik_g1715, property.Copyright_LorriVik_g1895);
+        if (memberInfo != null)
+        {
+            if (isStatic)
+            {
+                property._g1916(ref line, visibilityParts, output, memberInfo._g582, memberInfo._g799);
+            }
+        }
+
+        if (property.Copyright_LorriVik_g580 && ! property._g1893)
+        {
+            blockOpen = false;
+        }
+
+        if (property._g1893)
+        {
+            property._g1908(ref line);
+            if (property._g1882)
+            {
+                if (_g1332.Copyright_LorriVik_g1375(line, property.Copyright_LorriVik_g1715 + " " + property.Copyright_LorriVik_g1715, 0, false, true, false) > -1)
+                {
+                    _g1332._g1366(ref line, property.Copyright_LorriVik_g1715 + " " + property.Copyright_LorriVik_g1715, property.Copyright_LorriVik_g1715 + " get_" + property.Copyright_LorriVik_g1715, false, false, true);
+                }
+                else
+                {
+                    _g1332._g1366(ref line, property.Copyright_LorriVik_g1715, "get_" + property.Copyright_LorriVik_g1715, false, false, true);
+                }
+            }
+
+            if (property._g1883)
+            {
+                property._g1909(line, lines, ref lineIndex, false);
+                if (!property._g1882)
+                {
+                    line = "ignore";
+                    _g602._g612(output);
+                    continueProcess = true;
+                }
+            }
+        }
+    }
+
+    private static void _m18(ref string line, _g2059 state, StringBuilder output, string DeclareIndentation, bool prependNewLines)
+    {
+        if (_g2103._g2104.Length > 0)
+        {
+            string namespaceLine = "namespace " + _g2103._g2104;
+            // A newline is added first when the output does not already end in one, so the
+            // namespace starts on a fresh line.
+            if (! _g1323._g1328(output.ToString(), _g1332._g1337))
+            {
+                output.Append(_g1332._g1337);
+            }
+
+            output.Append(_g1332._g1337 + namespaceLine + _g1332._g1337 + "{");
+            state.Copyright_LorriVik_g2095 = true;
+            _g719.Copyright_LorriVik_g760(_g2103._g2104);
+
+            // The line is prefixed only when the namespace is actually opened here.
+            if (prependNewLines)
+            {
+                line = _g1421.Copyright_LorriVik_g1450 + line;
+            }
+        }
+        else
+        {
+            state.Copyright_LorriVik_g2095 = false;
+        }
+
+        // This is set even when there is no namespace, so the check is never repeated.
+        state._g2094 = true;
+    }
+
+    private static void _m19(ref string line, _g2059 state, List<string> lines, ref int lineIndex, StringBuilder output, bool IgnoreBlanks, string IndentString, _g779 preprocessorFlag, out bool extensionHandled, out string VBNClassName)
+    {
+        extensionHandled = false;
+        VBNClassName = "";
+
+        string attributeTarget;
+        _g1497._g1501(IndentString, ref line, out attributeTarget);
+        if (attributeTarget.Length > 0)
+        {
+            // The extracted attribute target is inserted straight after the current line, and
+            // lineIndex is moved onto it.
+            lineIndex = lineIndex + 1;
+            lines.Insert(lineIndex, attributeTarget);
+        }
+
+        string classNameWrittenAlready = _g719._g762();
+        string newIndentString;
+        _g1936._g1951(IndentString, ref line, true, state._g2097, state._g2098, out VBNClassName, classNameWrittenAlready, false, false, IgnoreBlanks, out newIndentString, out bool isExtensionModule, lines, lineIndex, state._g2063, preprocessorFlag, false, "");
+        if (isExtensionModule && Copyright_LorriVik_g1520._g1521)
+        {
+            if (_g719._g728 || Copyright_LorriVik_g1520._g1523 || ! _g1276._g1303)
+            {
+                // Extension handling is skipped when a ".Foo" member is found for this class and
+                // the setting checked here is off.
+                var isFoo = !Copyright_LorriVik_g1520._g1522 && _g1559._g1583(VBNClassName + ".Foo");
+                if (! isFoo)
+                {
+                    _m27(ref line, VBNClassName, output, IndentString, out extensionHandled);
+                }
+            }
+        }
+    }
+    private static void Copyright_LorriVik_m20(ref string line, _g2059 state, List<string> lines, int lineIndex, ref int scanIndex, List<Copyright_LorriVik_g2425> movedDeclarations, bool IgnoreBlanks, _g779 preprocessorFlag, ref bool pendingFlag, out bool handled, out bool deleteLine)
+    {
+        handled = false;
+        deleteLine = false;
+
+        _g1749._g1754(ref line, lines, ref scanIndex, out string memberVBNString, out bool fieldMemberInvocation, out bool arrayMemberInvocation, out bool methodMemberInvocation);
+
+        // Both spellings are tested, with and without a space before the bracket, because either
+        // can appear in the source line.
+        bool isTuple = _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160.Copyright_LorriVik_g2185 + " (", 0, false, false, false) > -1 || _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160.Copyright_LorriVik_g2185 + "(", 0, false, false, false) > -1;
+        string tupleText = "";
+        if (isTuple)
+        {
+            int tuplePosition = _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160.Copyright_LorriVik_g2185, 0, false, false, false);
+            int tupleParenthesisPosition1 = line.IndexOf('(', tuplePosition);
+            int tupleParenthesisPosition2 = _g144._g149(line, tupleParenthesisPosition1, _g143.Round);
+            // A position of -1 means no matching closing bracket was found, and the tuple text is
+            // then left as it is.
+            if (tupleParenthesisPosition2 > -1)
+            {
+                string tupleInstance = _g144.Copyright_LorriVik_g145(line, tupleParenthesisPosition1, tupleParenthesisPosition2).Trim();
+                tupleText = _g1999._g2003(tupleInstance, out _, out _, false, false, true, lines, lineIndex);
+                if (tupleText.Length > 0)
+                {
+                    // The whole parenthesised tuple, brackets included, is replaced by a
+                    // placeholder so the member conversion below never parses it. With brackets at
+                    // 10 and 20 the replaced span is 1 + 20 - 10 = 11 characters.
+                    _g1332._g1362(ref line, tupleParenthesisPosition1, 1 + tupleParenthesisPosition2 - tupleParenthesisPosition1, "ConverterTuplePlaceholder");
+                }
+                else
+                {
+                    // An empty conversion result leaves the original tuple text in the line, and
+                    // clearing the flag keeps the finally block from inserting an empty "()".
+                    isTuple = false;
+                }
+            }
+        }
+
+        try
+        {
+            if (fieldMemberInvocation)
+            {
+                _g1936._g1951(memberVBNString, ref line, false, false, state._g2098, out var VBNClassName, "", false, false, IgnoreBlanks, out var newIndentString, out _, lines, lineIndex, state._g2063, preprocessorFlag, true, state._g2083);
+
+                if (_g1961.Copyright_LorriVik_g1970 && _g1323._g1327(line.TrimStart(), "//"))
+                {
+                    handled = true;
+                    return;
+                }
+
+                if (_g1961._g1971 && line.Length == 0)
+                {
+                    deleteLine = true;
+                    return;
+                }
+
+                if (_g1749._g1792(VBNClassName, lines, lineIndex))
+                {
+                    _g1193._g1214(ref line, VBNClassName, state.Copyright_LorriVik_g2065);
+                    handled = true;
+                    return;
+                }
+
+                if (_g1749._g1793(VBNClassName, lines, lineIndex))
+                {
+                    _g1193.Copyright_LorriVik_g1215(ref line, VBNClassName, lines, lineIndex, newIndentString, state._g2064, out bool alreadyWriteIndentString);
+                    if (alreadyWriteIndentString)
+                    {
+                        handled = true;
+                        return;
+                    }
+                }
+            }
+            else if (arrayMemberInvocation)
+            {
+                string lineChangeForOperationAdded = line;
+
+                if (state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715.Length > 0)
+                {
+                    // The array name is the text after the keyword. It is prefixed with the
+                    // enclosing property name so statics from different properties cannot collide.
+                    // For example, property "Total" and array "cache" become "Total_cache".
+                    string arrayName = _g526._g534(lineChangeForOperationAdded.Trim().Substring(Copyright_LorriVik_g2160._g2318.Length));
+                    state.Copyright_LorriVik_g2060._g1906(arrayName);
+                    string arrayNameNew = state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715 + "_" + arrayName;
+
+                    _g1332._g1363(ref lineChangeForOperationAdded, arrayName, arrayNameNew, false);
+                }
+
+                // The moved field becomes Shared when the member it came from is static or the
+                // state flag for the container is set. Otherwise it stays an instance field.
+                if (state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880 || state._g2098)
+                {
+                    _g1332._g1366(ref lineChangeForOperationAdded, Copyright_LorriVik_g2160._g2318, "Private Shared", false);
+                }
+                else
+                {
+                    _g1332._g1366(ref lineChangeForOperationAdded, Copyright_LorriVik_g2160._g2318, "Private", false);
+                }
+
+                // The moved declaration takes the stored indentation, not the indentation of the
+                // local line it came from.
+                lineChangeForOperationAdded = state.Copyright_LorriVik_g2060._g1896 + lineChangeForOperationAdded.TrimStart();
+
+                lineChangeForOperationAdded = Copyright_LorriVik_g2030(lineChangeForOperationAdded, true, false, null, false, false, "");
+
+                if (_g1961.Copyright_LorriVik_g1970 && _g1323._g1327(lineChangeForOperationAdded.TrimStart(), "//"))
+                {
+                    line = lineChangeForOperationAdded;
+                    handled = true;
+                    return;
+                }
+
+                if (_g1961._g1971 && lineChangeForOperationAdded.Length == 0)
+                {
+                    line = "";
+                    deleteLine = true;
+                    return;
+                }
+
+                // The declaration is queued for output at class level, and the original line is
+                // replaced by the generated note text.
+                movedDeclarations.Add(new Copyright_LorriVik_g2425(lineChangeForOperationAdded, preprocessorFlag));
+                _g602._g618(_g599.LocalStaticVariableMovedToClassLevel);
+                line = _g943._g959(_g602._g622);
+
+                // The declaration has been consumed here, so the pending flag must not carry over
+                // to the next line.
+                pendingFlag = false;
+                handled = true;
+                return;
+            }
+            else if (methodMemberInvocation)
+            {
+                _g1936._g1951("", ref line, false, false, state._g2098, out _, "", false, false, IgnoreBlanks, out _, out _, lines, lineIndex, state._g2063, preprocessorFlag, false, "");
+            }
+        }
+        finally
+        {
+            if (isTuple)
+            {
+                _g1332._g1366(ref line, "ConverterTuplePlaceholder", "(" + tupleText + ")", true, false, true);
+            }
+        }
+    }
+
+    private static void _m21(ref string line, _g2059 state, ref bool resetFlag, ref bool caseFlag, ref bool breakFlag, ref bool blockFlag, out bool continueProcess)
+    {
+        continueProcess = false;
+
+        bool skipLine;
+        // Inside a case block of a select, the pending select note is cleared before the case is
+        // converted.
+        if (state._g2062.Count > 0 && state._g2062.Peek()._g1742)
+        {
+            if (_g602.Copyright_LorriVik_g615(_g599.SelectCase))
+            {
+                _g602._g623();
+            }
+
+            _g1598._g1662(ref line, state._g2062.Peek()._g1744, state._g2074, state._g2062.Peek().Copyright_LorriVik_g1740, out skipLine);
+            caseFlag = true;
+
+            // Without the fall-through flag, a break is needed before the next case.
+            if (! state._g2074)
+            {
+                breakFlag = true;
+            }
+        }
+        else
+        {
+            _g1598._g1632(ref line, state, out skipLine);
+            if (! state._g2074)
+            {
+                blockFlag = true;
+
+                // When the enclosing block needs a break, it is requested here too.
+                if (state._g2062.Count > 0 && state._g2062.Peek()._g1743)
+                {
+                    breakFlag = true;
+                }
+            }
+
+            if (state._g2062.Count > 0 && state._g2062.Peek()._g1743)
+            {
+                caseFlag = true;
+            }
+        }
+
+        if (state._g2077)
+        {
+            if (state._g2074)
+            {
+                Copyright_LorriVik_g1515._g1191(true);
+            }
+            else
+            {
+                Copyright_LorriVik_g1515._g1518(skipLine);
+            }
+        }
+
+        resetFlag = false;
+        // The fall-through state applies only to one case line.
+        state._g2074 = false;
+        if (skipLine)
+        {
+            continueProcess = true;
+        }
+    }
+
+    private static void _m22(ref string line, _g2059 state, ref bool attributeHandled, ref bool attributePending, ref string attributeText, ref bool keepLine, out bool continueProcess)
+    {
+        continueProcess = false;
+
+        attributePending = true;
+        _g1193._g1269(ref line, out attributeText);
+
+        // Both attribute spellings mark the declaration as an external import.
+        if (_g1332._g1374(attributeText, "DLLIMPORT", 0) > -1 || _g1332._g1374(attributeText, "DLLIMPORTATTRIBUTE", 0) > -1)
+        {
+            state._g2084 = true;
+        }
+
+        if (_g1749.Copyright_LorriVik_g1815(attributeText, true))
+        {
+            attributeHandled = true;
+            attributePending = false;
+            attributeText = "";
+        }
+
+        // An attribute on its own line becomes the whole line, with nothing pending.
+        if (line.Trim().Length == 0)
+        {
+            line = attributeText;
+            attributePending = false;
+            attributeText = "";
+            keepLine = false;
+            continueProcess = true;
+        }
+    }
+
+    private static void _m23(ref string line, _g2059 state, List<string> lines, int lineIndex, StringBuilder output)
+    {
+        _g1598._g1656(ref line, lines, lineIndex, output, out string value, out string propertyName, out string propertyType);
+
+        if (propertyName.Length > 0)
+        {
+            string finalVersion = propertyName + " = " + value;
+            finalVersion = Copyright_LorriVik_g2030(finalVersion, true, false, null, false, true, "").Trim();
+            // Without a known type, "var" is used unless the option is set, in which case it
+            // becomes "object".
+            if (string.IsNullOrEmpty(propertyType))
+            {
+                if (! _g1276._g1281)
+                {
+                    propertyType = "var";
+                }
+                else
+                {
+                    propertyType = "object";
+                }
+            }
+            output.Append(_g1332._g1337 + _g1332._g1339(line) + propertyType + " " + finalVersion);
+
+            // The stack then holds the new variable name, not the original expression.
+            value = propertyName;
+        }
+
+        state._g2067.Push(value);
+
+        // The statement has been written to the output, so the line itself is consumed.
+        line = "ignore";
+    }
+}

@@ -1,0 +1,116 @@
+using System;
+
+internal static class _g941
+{
+	internal static bool _g942(_g1122 converter, ref string statement, string context)
+	{
+		string secondValue;
+		string firstValue;
+		int firstPos; int secondPos;
+		if (_g943._g947(statement, out firstPos, out firstValue, out secondPos, out secondValue))
+		{
+			bool secondConverted = false;
+			int secondLength;
+			if (!_g943._g966(secondValue))
+			{
+				// The length is taken before conversion because the conversion rewrites
+				// secondValue through ref, and the replacement must cover the original text.
+				secondLength = (secondValue).Length;
+				if (converter._g1149(ref secondValue, context, false))
+				{
+					secondConverted = true;
+					// The second side is replaced first so that, when it lies after the first, its
+					// change in length cannot shift firstPos.
+					_g1332._g1362(ref statement, secondPos, secondLength, secondValue);
+				}
+			}
+			bool firstConverted = false;
+			if (!_g943._g966(firstValue))
+			{
+				int firstLength = (firstValue).Length;
+				if (converter._g1149(ref firstValue, context, false))
+				{
+					firstConverted = true;
+					_g1332._g1362(ref statement, firstPos, firstLength, firstValue);
+				}
+			}
+			if (firstConverted || secondConverted)
+			{
+				return true;
+			}
+		}
+		else if (_g1323._g1327(statement, "If(") || _g1323._g1327(statement, "IIf(") || _g1323._g1327(statement, "Microsoft.VisualBasic.Interaction.IIf("))
+		{
+			int openParenPos = statement.IndexOf('(');
+			int closeParenPos = _g144._g149(statement, openParenPos, _g143.Round);
+
+			if (closeParenPos > -1)
+			{
+				// Only the text between the parentheses is taken. For example, "If(a, b)" has the
+				// parenthesis at 2 and the close at 7, giving "a, b".
+				string inner = _g144.Copyright_LorriVik_g145(statement, openParenPos, closeParenPos).Trim();
+
+				if (inner.Length > 0)
+				{
+					string[] arguments = _g1332.Copyright_LorriVik_g1370(inner, ',', false);
+
+					if (arguments.Length == 2)
+					{
+						firstValue = arguments[0].Trim();
+						secondValue = arguments[1].Trim();
+
+						bool success = false;
+
+						if (!_g943._g966(firstValue) && converter._g1149(ref firstValue, context, false))
+						{
+							success = true;
+						}
+						bool success2 = false;
+						if (!_g943._g966(secondValue) && converter._g1149(ref secondValue, context, false))
+						{
+							success2 = true;
+						}
+
+						if (success || success2)
+						{
+							// This rebuilds the argument list with ", " separators. It replaces
+							// exactly the original span, which here starts at 3 with a length of
+							// 4.
+							_g1332._g1362(ref statement, openParenPos + 1, closeParenPos - openParenPos - 1, firstValue + ", " + secondValue);
+							return true;
+						}
+					}
+					else if (arguments.Length == 3)
+					{
+						// The condition is kept as it is, and only the two result values are
+						// converted.
+						string conditionValue = arguments[0].Trim();
+						firstValue = arguments[1].Trim();
+						secondValue = arguments[2].Trim();
+
+						bool success = false;
+
+						if (!_g943._g966(firstValue) && converter._g1149(ref firstValue, context, false))
+						{
+							success = true;
+						}
+						bool success2 = false;
+						if (!_g943._g966(secondValue) && converter._g1149(ref secondValue, context, false))
+						{
+							success2 = true;
+						}
+
+						if (success || success2)
+						{
+							_g1332._g1362(ref statement, openParenPos + 1, closeParenPos - openParenPos - 1, conditionValue + ", " + firstValue + ", " + secondValue);
+							return true;
+						}
+					}
+				}
+			}
+		}
+
+		// Any other argument count, an unmatched parenthesis, or no conversion gives false.
+		return false;
+	}
+}

@@ -1,0 +1,4 @@
+internal class frmBlank : System.Windows.Forms.Form
+{
+    public frmBlank() { }
+}

@@ -1,0 +1,756 @@
+using System;
+using System.Text;
+using System.Collections.Generic;
+using System.Diagnostics;
+
+using System.Linq;
+
+namespace melnetor
+	{
+	#region Status List
+
+	/// <summary>
+	/// Methods to manage the list of status messages
+	/// </summary>
+	static class StatusList
+		{
+		internal const string ORIGINAL_LINE = "ORIGINAL LINE: ";
+
+		#region Private Data Members
+
+		static int NoteCount;
+		static int WarningCount;
+		static int TodoCount;
+		static bool FilterMessages = false;
+		static bool hasBeenIncluded = false;
+		static string theOriginalLineOfText;
+		static List<string> theStatusList = new List<string>();
+		static HashSet<StatusKey> theDistinctStatusHash = new HashSet<StatusKey>();
+		static Dictionary<StatusKey, Status> theStatusMessageList = new Dictionary<StatusKey, Status>();
+
+		#region theStatusMessageList
+
+		// Status messages are stored in their respective classes
+		// This is the list of all messages that could be added to the final code
+		static internal Dictionary<StatusKey, Status> theDictionary { get { return theStatusMessageList; } }
+
+		#endregion //theStatusMessageList
+
+		#region Constructor
+
+		/// <summary>
+		/// Every key's message is registered before any lookup, since the Add paths index the
+		/// dictionary directly.
+		/// </summary>
+		static StatusList()
+			{
+			StatusMessageLists.PopulateTheList(theStatusMessageList);
+			}
+
+		#endregion
+
+		#endregion
+
+		/// <summary>
+		/// A note, warning or conversion comment counts as late-added only when a following line
+		/// exists and that line is not itself a comment.
+		/// </summary>
+		internal static bool IsALateAddedComment(string lineStr, List<string> allLines, int i)
+			{
+			if (i + 1 < allLines.Count && !StringFunctions.StartsWith(allLines[i + 1].TrimStart(), "//"))
+				{
+				if (StringFunctions.StartsWith(lineStr.TrimStart(), "//" + Strings.NOTE) || StringFunctions.StartsWith(lineStr.TrimStart(), "//" + Strings.WARNING) || StringFunctions.StartsWith(lineStr.TrimStart(), "//" + Strings.CONVERSION))
+					return true;
+				}
+			return false;
+			}
+
+		#region Public Count Properties
+
+		internal static int NoteCounter
+			{
+			get
+				{
+				return NoteCount;
+				}
+			}
+
+		internal static int WarningCounter
+			{
+			get
+				{
+				return WarningCount;
+				}
+			}
+
+		internal static int TodoCounter
+			{
+			get
+				{
+				return TodoCount;
+				}
+			}
+
+		internal static bool FilterMessagesFlag
+			{
+			set
+				{
+				FilterMessages = value;
+				}
+			}
+
+		#endregion
+
+		#region Reset Methods
+
+		internal static void ResetCounters()
+			{
+			NoteCount = 0;
+			WarningCount = 0;
+			TodoCount = 0;
+			}
+
+		/// <summary>
+		/// This clears the pending messages and the one-original-line flag but leaves the counters
+		/// alone; ResetCounters handles those separately.
+		/// </summary>
+		internal static void ResetTheStatusList()
+			{
+			hasBeenIncluded = false;
+			theStatusList.Clear();
+			theDistinctStatusHash.Clear();
+			}
+
+		#endregion
+
+		#region Comment Placement Methods
+
+		#region At Beginning of Text
+
+		/// <summary>
+		/// These write the collected messages in list order, each prefixed with "//". Nothing is
+		/// written while conversions are stopped.
+		/// </summary>
+		internal static void InsertStatusMessageAtBeginningOfText(StringBuilder theText)
+			{
+			if (modFunctions.StopConversions)
+				return;
+
+			for (int i = 0; i < theStatusList.Count; i++)
+				{
+				// A newline separates entries only when theText already holds text, so an empty
+				// builder gets no leading blank line.
+				if (theText.Length > 0)
+					theText.Append(TextFunctions.NewLine);
+
+				theText.Append("//" + theStatusList[i]);
+				}
+			}
+
+		internal static void InsertStatusMessageAtBeginningOfText(StringBuilder theText, string LineStart)
+			{
+			if (modFunctions.StopConversions)
+				return;
+
+			for (int i = 0; i < theStatusList.Count; i++)
+				{
+				if (theText.Length > 0)
+					theText.Append(TextFunctions.NewLine);
+
+				theText.Append(LineStart + "//" + theStatusList[i]);
+				}
+			}
+
+		internal static void InsertStatusMessageAtBeginningOfText(List<string> theTextList)
+			{
+			if (modFunctions.StopConversions)
+				return;
+
+			for (int i = 0; i < theStatusList.Count; i++)
+				{
+				theTextList.Add("//" + theStatusList[i]);
+				}
+			}
+
+		internal static void InsertStatusMessageAtBeginningOfText(List<string> theTextList, int initialInsertPosition, out int insertCount)
+			{
+			if (modFunctions.StopConversions)
+				{
+				insertCount = 0;
+				return;
+				}
+
+			insertCount = theStatusList.Count;
+
+			for (int i = 0; i < theStatusList.Count; i++)
+				{
+				insertCount++;
+				theTextList.Insert(initialInsertPosition, "//" + theStatusList[i]);
+				initialInsertPosition++;
+				}
+			}
+
+		/// <summary>
+		/// The insert position advances after each insert, keeping the messages in their original
+		/// order rather than reversing them.
+		/// </summary>
+		internal static void InsertStatusMessageAtBeginningOfText(List<string> theTextList, int initialInsertPosition)
+			{
+			if (modFunctions.StopConversions)
+				return;
+
+			for (int i = 0; i < theStatusList.Count; i++)
+				{
+				theTextList.Insert(initialInsertPosition, "//" + theStatusList[i]);
+				initialInsertPosition++;
+				}
+			}
+
+		#endregion
+
+		#region In Middle of Text
+
+		#region Check if Status Message Should Be Inserted
+
+		static internal bool ShouldInsertStatusKey(StatusKey theStatusMessageKey)
+			{
+			// A key with no entry in the message dictionary is never inserted; otherwise the
+			// per-key option, named as in Status.LabelText, decides, and it counts as enabled when
+			// the option is not set.
+			if (theStatusMessageList.ContainsKey(theStatusMessageKey))
+				return Convert.ToBoolean(TorbeLio.GetOptionValue(Status.LabelText(theStatusMessageKey), true.ToString()));
+
+			return false;
+			}
+
+		#endregion
+
+		#region Remove Status Message
+
+		internal static void RemoveAStatusMessage(StatusKey theStatusMessageKey)
+			{
+			// The key and its formatted text are removed independently. The dictionary lookup
+			// below throws for a key that has no registered message.
+			if (theDistinctStatusHash.Contains(theStatusMessageKey))
+				theDistinctStatusHash.Remove(theStatusMessageKey);
+
+			string theOriginalStatusMessage = GetTheOriginalStatusMessage(theStatusMessageList[theStatusMessageKey].Message, theStatusMessageList[theStatusMessageKey].Type);
+
+			if (theStatusList.Contains(theOriginalStatusMessage))
+				theStatusList.Remove(theOriginalStatusMessage);
+
+			}
+
+		internal static void RemoveAStatusMessage(string theMessageText)
+			{
+			foreach (string theStatusMessage in theStatusList)
+				{
+				if (theStatusMessage.Contains(theMessageText))
+					{
+					// Removing while enumerating invalidates the foreach, so the loop must stop
+					// right after the first match. Only the first message containing the text is
+					// removed.
+					theStatusList.Remove(theStatusMessage);
+					break;
+					}
+				}
+			}
+
+		#endregion
+
+		#region Check if A Set Contains a Status Message
+
+		static internal bool Contains(StatusKey theStatusMessageKey)
+			{
+			return theDistinctStatusHash.Contains(theStatusMessageKey);
+			}
+
+		#endregion
+
+		#region Add Status Message
+
+		static internal void AddAStatusMessage(StatusKey theStatusMessageKey)
+			{
+			AddAStatusMessage(theStatusMessageKey, "");
+			}
+
+		static internal void AddAStatusMessage(StatusKey theStatusMessageKey, string StatusMessageExtension)
+			{
+			if (modFunctions.StopConversions)
+				return;
+
+			if (FilterMessages)
+				return;
+
+			if (!ShouldInsertStatusKey(theStatusMessageKey))
+				return;
+
+			// The counter is raised before the template checks below, so a message rejected by
+			// them is still counted.
+			AddToTheStatusCount(theStatusMessageList[theStatusMessageKey].Type);
+
+			// Messages holding "..." are templates. They are kept only when an extension is
+			// supplied, and plain messages only when none is. For example, "Cannot convert ..."
+			// with extension "x" becomes "Cannot convert x".
+			string theOriginalStatusMessage = GetTheOriginalStatusMessage(theStatusMessageList[theStatusMessageKey].Message, theStatusMessageList[theStatusMessageKey].Type);
+
+			if (StatusMessageExtension.Length == 0 && theOriginalStatusMessage.Contains("..."))
+				return;
+
+			if (StatusMessageExtension.Length > 0 && !theOriginalStatusMessage.Contains("..."))
+				return;
+
+			if (StatusMessageExtension.Length > 0)
+				theOriginalStatusMessage = theOriginalStatusMessage.Replace("...", StatusMessageExtension);
+
+			// The list keeps each formatted text once, but the key is recorded in the hash even
+			// when the text was already present.
+			if (!theStatusList.Contains(theOriginalStatusMessage))
+				theStatusList.Add(theOriginalStatusMessage);
+			theDistinctStatusHash.Add(theStatusMessageKey);
+
+			// Only keys flagged DisplayMessage bring in the original source line, and
+			// IncludeCommentWithOriginalText adds it at most once per reset.
+			if (theStatusMessageList[theStatusMessageKey].DisplayMessage)
+				IncludeCommentWithOriginalText();
+			}
+
+		static internal void AddAStatusMessage(StatusType theMessageType, string theOriginalMessage)
+			{
+			AddAStatusMessage(theMessageType, theOriginalMessage, "");
+			}
+
+		static internal void AddAStatusMessage(StatusType theMessageType, string theOriginalMessage, string StatusMessageExtension)
+			{
+			if (modFunctions.StopConversions)
+				return;
+
+			if (FilterMessages)
+				return;
+
+			AddToTheStatusCount(theMessageType);
+
+			string theOriginalStatusMessage = GetTheOriginalStatusMessage(theOriginalMessage, theMessageType);
+
+			if (StatusMessageExtension.Length == 0 && theOriginalStatusMessage.Contains("..."))
+				return;
+
+			if (StatusMessageExtension.Length > 0 && !theOriginalStatusMessage.Contains("..."))
+				return;
+
+			if (StatusMessageExtension.Length > 0)
+				theOriginalStatusMessage = theOriginalStatusMessage.Replace("...", StatusMessageExtension);
+
+			if (!theStatusList.Contains(theOriginalStatusMessage))
+				theStatusList.Add(theOriginalStatusMessage);
+			}
+
+		#endregion
+
+		#region Original Line Included
+
+		#region AddAStatusMessage
+
+		static internal void AddAStatusMessage(StringBuilder theText, StatusKey theStatusMessageKey)
+			{
+			AddAStatusMessage(theText, theStatusMessageKey, "");
+			}
+
+		static internal void AddAStatusMessage(StringBuilder theText, StatusKey theStatusMessageKey, string StatusMessageExtension)
+			{
+			if (modFunctions.StopConversions)
+				return;
+
+			if (FilterMessages)
+				return;
+
+			if (!ShouldInsertStatusKey(theStatusMessageKey))
+				return;
+
+			AddToTheStatusCount(theStatusMessageList[theStatusMessageKey].Type);
+
+			// The newline is appended before the template checks, so a rejected message can still
+			// leave a trailing line break in theText.
+			if (theText.Length > 0)
+				theText.Append(TextFunctions.NewLine);
+
+			string theStatusMessage = GetTheOriginalStatusMessage(theStatusMessageList[theStatusMessageKey].Message, theStatusMessageList[theStatusMessageKey].Type);
+
+			if (StatusMessageExtension.Length == 0 && theStatusMessage.Contains("..."))
+				return;
+
+			if (StatusMessageExtension.Length > 0 && !theStatusMessage.Contains("..."))
+				return;
+
+			if (StatusMessageExtension.Length > 0)
+				theStatusMessage = theStatusMessage.Replace("...", StatusMessageExtension);
+
+			theText.Append("//" + theStatusMessage);
+
+			if (theStatusMessageList[theStatusMessageKey].DisplayMessage)
+				IncludeCommentWithOriginalText(theText);
+			}
+
+		static internal void AddAStatusMessage(StringBuilder theText, StatusType theMessageType, string theOriginalMessage)
+			{
+			if (modFunctions.StopConversions)
+				return;
+
+			if (FilterMessages)
+				return;
+
+			AddToTheStatusCount(theMessageType);
+
+			if (theText.Length > 0)
+				theText.Append(TextFunctions.NewLine);
+
+			theText.Append("//" + GetTheOriginalStatusMessage(theOriginalMessage, theMessageType));
+			}
+
+		static internal void AddAStatusMessage(List<string> theTextList, StatusKey theStatusMessageKey)
+			{
+			if (modFunctions.StopConversions)
+				return;
+
+			if (FilterMessages)
+				return;
+
+			if (!ShouldInsertStatusKey(theStatusMessageKey))
+				return;
+
+			AddToTheStatusCount(theStatusMessageList[theStatusMessageKey].Type);
+
+			string theStatusMessage = GetTheOriginalStatusMessage(theStatusMessageList[theStatusMessageKey].Message, theStatusMessageList[theStatusMessageKey].Type);
+
+			theTextList.Add("//" + theStatusMessage);
+
+			if (theStatusMessageList[theStatusMessageKey].DisplayMessage)
+				{
+				// This overload writes the original line every time and ignores hasBeenIncluded.
+				// It also rewrites theOriginalLineOfText in place through PrepareOriginalLine.
+				Converter.PrepareOriginalLine(ref theOriginalLineOfText);
+
+				if (App.TargetLanguage == CodeLanguage.CSharp)
+					ConvertGenericsInOriginalLine();
+
+				if (App.SourceLanguage == CodeLanguage.CSharp)
+					theTextList.Add("//" + ORIGINAL_LINE + theOriginalLineOfText.Trim().TrimEnd(';'));
+				else
+					theTextList.Add("//" + ORIGINAL_LINE + theOriginalLineOfText.Trim());
+				}
+			}
+
+		static internal void AddAStatusMessage(List<string> theTextList, StatusType theMessageType, string theOriginalMessage)
+			{
+			if (modFunctions.StopConversions)
+				return;
+
+			if (FilterMessages)
+				return;
+
+			AddToTheStatusCount(theMessageType);
+
+			string theStatusMessage = GetTheOriginalStatusMessage(theOriginalMessage, theMessageType);
+
+			theTextList.Add("//" + theStatusMessage);
+			}
+
+		static internal void AddAStatusMessage(List<string> theTextList, int initialInsertPosition, StatusKey theStatusMessageKey)
+			{
+			if (modFunctions.StopConversions)
+				return;
+
+			if (FilterMessages)
+				return;
+
+			if (!ShouldInsertStatusKey(theStatusMessageKey))
+				return;
+
+			AddToTheStatusCount(theStatusMessageList[theStatusMessageKey].Type);
+
+			string theStatusMessages = GetTheOriginalStatusMessage(theStatusMessageList[theStatusMessageKey].Message, theStatusMessageList[theStatusMessageKey].Type);
+
+			theTextList.Insert(initialInsertPosition, "//" + theStatusMessages);
+			}
+
+		static internal void AddAStatusMessage(List<string> theTextList, int initialInsertPosition, StatusType theMessageType, string theOriginalMessage)
+			{
+			if (modFunctions.StopConversions)
+				return;
+
+			if (FilterMessages)
+				return;
+
+			AddToTheStatusCount(theMessageType);
+
+			string theStatusMessage = GetTheOriginalStatusMessage(theOriginalMessage, theMessageType);
+
+			theTextList.Insert(initialInsertPosition, "//" + theStatusMessage);
+			}
+
+		#endregion
+
+		#endregion
+
+		#endregion
+
+		#endregion
+
+		#region Add Message to StringBuilder
+
+		static internal void AddTheStatusMessage(ref string destinationText, StatusKey theStatusMessageKey)
+			{
+			if (modFunctions.StopConversions)
+				return;
+
+			if (FilterMessages)
+				return;
+
+			if (!ShouldInsertStatusKey(theStatusMessageKey))
+				return;
+
+			AddToTheStatusCount(theStatusMessageList[theStatusMessageKey].Type);
+
+			string theStatusMessage = GetTheOriginalStatusMessage(theStatusMessageList[theStatusMessageKey].Message, theStatusMessageList[theStatusMessageKey].Type);
+
+			destinationText = destinationText + "//" + theStatusMessage;
+			}
+		
+		static internal void AddTheStatusMessage(ref string destinationText, StatusType theMessageType, string theOriginalMessage)
+			{
+			if (FilterMessages)
+				return;
+
+			if (modFunctions.StopConversions)
+				return;
+
+			AddToTheStatusCount(theMessageType);
+
+			string theStatusMessage = GetTheOriginalStatusMessage(theOriginalMessage, theMessageType);
+
+			destinationText = destinationText + "//" + theStatusMessage;
+			}
+
+		#endregion
+
+		#region Format the Status String for the Converter
+
+		/// <summary>
+		/// An unknown StatusType yields an empty string, so the caller emits a bare "//".
+		/// </summary>
+		static string GetTheOriginalStatusMessage(string theMessage, StatusType theStatusType)
+			{
+			switch (theStatusType)
+				{
+				case StatusType.Note:
+					return Strings.NOTE + theMessage;
+				case StatusType.Warning:
+					return Strings.WARNING + theMessage;
+				case StatusType.ToDo:
+					return Strings.CONVERSION + theMessage;
+				default:
+					return "";
+				}
+			}
+
+		static void AddToTheStatusCount(StatusType theStatus)
+			{
+			switch (theStatus)
+				{
+				case StatusType.Note:
+					NoteCount++;
+					break;
+				case StatusType.Warning:
+					WarningCount++;
+					break;
+				case StatusType.ToDo:
+					TodoCount++;
+					break;
+				default:
+					break;
+				}
+			}
+
+		#endregion
+
+		#region Get Text and Lines
+
+		static internal string ORIGINAL_LINE_Text
+			{
+			get
+				{
+				return theOriginalLineOfText;
+				}
+			set
+				{
+				theOriginalLineOfText = value;
+				}
+			}
+
+		static internal void IncludeCommentWithOriginalText()
+			{
+			if (FilterMessages)
+				return;
+
+			// hasBeenIncluded keeps a line with several messages to a single ORIGINAL LINE entry
+			// until ResetTheStatusList clears the flag. Nothing is added while no original line
+			// has been set.
+			if (!hasBeenIncluded && theOriginalLineOfText != null)
+				{
+				hasBeenIncluded = true;
+				Converter.PrepareOriginalLine(ref theOriginalLineOfText);
+
+				if (App.TargetLanguage == CodeLanguage.CSharp)
+					ConvertGenericsInOriginalLine();
+
+				// A C# source line has its trailing semicolons stripped so the comment shows the
+				// bare statement.
+				if (App.SourceLanguage == CodeLanguage.CSharp)
+					theStatusList.Add(ORIGINAL_LINE + theOriginalLineOfText.Trim().TrimEnd(';'));
+				else
+					theStatusList.Add(ORIGINAL_LINE + theOriginalLineOfText.Trim());
+				}
+			}
+
+		/// <summary>
+		/// This writes the original line directly into theText on every call, unlike the
+		/// parameterless overload, which is guarded by hasBeenIncluded.
+		/// </summary>
+		static internal void IncludeCommentWithOriginalText(StringBuilder theText)
+			{
+			if (FilterMessages)
+				return;
+
+			if (theText.Length > 0)
+				theText.Append(TextFunctions.NewLine);
+
+			Converter.PrepareOriginalLine(ref theOriginalLineOfText);
+
+			if (App.TargetLanguage == CodeLanguage.CSharp)
+				ConvertGenericsInOriginalLine();
+
+			if (App.SourceLanguage == CodeLanguage.CSharp)
+				theText.Append("//" + ORIGINAL_LINE + theOriginalLineOfText.Trim().TrimEnd(';'));
+			else
+				theText.Append("//" + ORIGINAL_LINE + theOriginalLineOfText.Trim());
+			}
+
+		// turns each "(Of ...)" in the original line into "<...>"
+		static void ConvertGenericsInOriginalLine()
+			{
+			int ofPosition = -1;
+			while ((ofPosition = TextFunctions.FindText(theOriginalLineOfText, "(Of ", ofPosition + 1, false, true, false)) > -1)
+				{
+				int closingPosition = BracketFunctions.FindClosingBracket(theOriginalLineOfText, ofPosition, BracketType.Round);
+				if (closingPosition > -1)
+					{
+					TextFunctions.ReplaceText(ref theOriginalLineOfText, closingPosition, 1, ">");
+					TextFunctions.ReplaceText(ref theOriginalLineOfText, ofPosition, "(Of ".Length, "<");
+					}
+				}
+			}
+
+		#endregion
+
+		static internal string StatusMessageComplete
+			{
+			get
+				{
+				return "Conversion completed.";
+				}
+			}
+
+		#region Common Messages
+
+		[DebuggerHidden]
+		internal static string GetNoticeText()
+			{
+			return StringEncoding.Decode("ibsesrearwotgfeobsa ostichpte leesauc nootp ndrepzcihraoahrteumac redniot Methrtl ktwoanp fsoio sdaenrcertbndeo nerdbosce rneomidtsacrottsdilgeepra uerhnTTsid");
+			}
+
+		[DebuggerHidden]
+		internal static string GetCopyrightText()
+			{
+			return StringEncoding.Decode("pOr.jcmnbId xsunFojirtTuflDoiSo reWr2aowytufgo4Sa AenlbbFidgSnlaDTe c©xtUhygrirrRyopkopCgVon");
+			}
+
+		[DebuggerHidden]
+		internal static string GetShortNoticeText()
+			{
+			return StringEncoding.Decode("Sochmcmtdiawpsp sltloihkehoP");
+			}
+
+		[DebuggerHidden]
+		internal static string GetQuestionText()
+			{
+			return StringEncoding.Decode("iso?!riestjruebvpneoacq lswiphftz cetdiawmp soghkWehoP");
+			}
+
+		[DebuggerHidden]
+		internal static string GetProductNoticeText()
+			{
+			return StringEncoding.Decode("pOrsunFojirtTuflDoiSo reWr2aowytufgo4Sa AenlbbFidgSnlaDTe UtycrartRnoopCgVon");
+			}
+
+		[DebuggerHidden]
+		internal static string GetDirectiveNoticeText()
+			{
+			return StringEncoding.Decode("le#httrikws ddnevrmeoppmuait# wnbedembm dsnacha xnvoeigtsiadnEY sewehroFr eseifhttn dfaos rtrirmfiklf deanoiile bm#udmoipxratmj kedhaTObst");
+			}
+
+		[DebuggerHidden]
+		internal static string GetEllipsis()
+			{
+			return "...";
+			}
+		#endregion
+
+		#region Parse Errors
+
+		internal static void HandleParseError(StringBuilder CodeSnippetStringBuilder, bool isEndOfLine, Exception e)
+			{
+			// No messages are produced while scanning.
+			if (App.DoScan)
+				return;
+
+			// Filtering is switched off so that the parse-error message is never suppressed.
+			FilterMessagesFlag = false;
+			// In the middle of a line, the message and the original text go straight into the
+			// snippet. At end of line, they are queued for later insertion at the beginning of
+			// text.
+			if (!isEndOfLine)
+				{
+				StatusList.AddAStatusMessage(CodeSnippetStringBuilder, StatusType.ToDo, "The following line could not be converted:");
+				CodeSnippetStringBuilder.Append(TextFunctions.NewLine + ORIGINAL_LINE_Text);
+				}
+			else
+				{
+				StatusList.AddAStatusMessage(StatusType.ToDo, "The following line could not be converted:");
+				StatusList.IncludeCommentWithOriginalText();
+				}
+			}
+
+		internal static void HandleParseErrorThatIsDisplayed(StringBuilder CodeSnippetStringBuilder)
+			{
+			if (App.DoScan)
+				return;
+
+			FilterMessagesFlag = false;
+			StatusList.AddAStatusMessage(CodeSnippetStringBuilder, StatusType.ToDo, "The following line could not be converted:");
+			CodeSnippetStringBuilder.Append(TextFunctions.NewLine + ORIGINAL_LINE_Text);
+			}
+
+		internal static void HandleParseErrorWithoutComment(StringBuilder CodeSnippetStringBuilder)
+			{
+			if (App.DoScan)
+				return;
+
+			FilterMessagesFlag = false;
+			StatusList.AddAStatusMessage(CodeSnippetStringBuilder, StatusType.ToDo, "The following line could not be converted:");
+			CodeSnippetStringBuilder.Append(TextFunctions.NewLine + ORIGINAL_LINE_Text);
+			}
+
+		#endregion
+		}
+	#endregion
+	}

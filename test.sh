@@ -1,0 +1,18 @@
+#!/usr/bin/env bash
+# Builds the program and its tests, then runs the tests under Mono with a virtual display.
+set -euo pipefail
+cd "$(dirname "$0")"
+dotnet build tests/Converter.Tests.csproj -nologo -v q
+runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
+export MONO_IOMAP=all
+set +e
+xvfb-run -a mono "$runner" tests/bin/Debug/net48/Converter.Tests.dll -noshadow | tee test-output.log
+status=${PIPESTATUS[0]}
+set -e
+summary=$(grep -E 'Total: [0-9]+' test-output.log | tail -1)
+total=$(sed -E 's/.*Total: ([0-9]+).*/\1/' <<<"$summary")
+failed=$(sed -E 's/.*Failed: ([0-9]+).*/\1/' <<<"$summary")
+errors=$(sed -E 's/.*Errors: ([0-9]+).*/\1/' <<<"$summary")
+skipped=$(sed -E 's/.*Skipped: ([0-9]+).*/\1/' <<<"$summary")
+echo "$((total - failed - skipped)) passed, $((failed + errors)) failed, $skipped skipped"
+exit "$status"

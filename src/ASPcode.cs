@@ -233,7 +233,7 @@ internal static class ASPcode
 						}
 						else if (hasPeriodSoPlaceInQuotes && stripSemicolon.Length > 0)
 						{
-							StringUtil.Replace(ref oneLine, start4, taken.Length, "\"" + stripSemicolon + "\"");
+							StringFunctions.ReplaceAt(ref oneLine, start4, taken.Length, "\"" + stripSemicolon + "\"");
 						}
 					}
 				}
@@ -501,7 +501,7 @@ internal static class ASPcode
 		{
 			if (content.Length <= start + protect || !Identifier.ValidIdentifierChars(content[start + protect]))
 			{
-				StringUtil.Replace(ref content, start, protect, App.CSharpFileExtension);
+				StringFunctions.ReplaceAt(ref content, start, protect, App.CSharpFileExtension);
 			}
 		}
 	}
@@ -625,7 +625,7 @@ internal static class ASPcode
 				int vbStart = Common.SearchFrom(oneLine, "VB", z);
 				if (vbStart > -1)
 				{
-					StringUtil.Replace(ref oneLine, vbStart, 2, "C#");
+					StringFunctions.ReplaceAt(ref oneLine, vbStart, 2, "C#");
 				}
 			}
 		}

@@ -28,11 +28,11 @@ internal class AddProjectToGroupForm : Form
 		projectGroup = groupName;
 		switch (App._g36)
 		{
-			case Copyright_LorriVik_g0.VBCode:
+			case CodeLanguage.VBCode:
 				lblSourceProjects.Text = "&Original VB project file:";
 				break;
 
-			case Copyright_LorriVik_g0.CSharpCode:
+			case CodeLanguage.CSharpCode:
 				lblSourceProjects.Text = "&Original C# project file:";
 				break;
 
@@ -41,19 +41,19 @@ internal class AddProjectToGroupForm : Form
 		}
 		switch (App.Copyright_LorriVik_g35)
 		{
-			case Copyright_LorriVik_g0.VBCode:
+			case CodeLanguage.VBCode:
 				lblTargetProjects.Text = "&Converted VB project folder:";
 				break;
 
-			case Copyright_LorriVik_g0.CSharpCode:
+			case CodeLanguage.CSharpCode:
 				lblTargetProjects.Text = "&Converted C# project folder:";
 				break;
 
-			case Copyright_LorriVik_g0.CPlusCode:
+			case CodeLanguage.CPlusCode:
 				lblTargetProjects.Text = "&Converted C++ file folder:";
 				break;
 
-			case Copyright_LorriVik_g0.JavaCode:
+			case CodeLanguage.JavaCode:
 				lblTargetProjects.Text = "&Converted Java file folder:";
 				break;
 
@@ -243,7 +243,7 @@ internal class AddProjectToGroupForm : Form
 		}
 
 		string filter;
-		if (App._g36 == Copyright_LorriVik_g0.VBCode)
+		if (App._g36 == CodeLanguage.VBCode)
 		{
 			filter = "Source Project Files (*.vbproj)|*.vb*proj";
 

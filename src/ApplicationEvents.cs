@@ -5,8 +5,8 @@ internal static class ApplicationEvents
         _g257._g258();
 
         _g1678._g164();
-        if (_g719._g728)
-            _g1421.Copyright_LorriVik_g1435();
+        if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+            SharedHelpers.ResetUsedItems();
         _g869._g358();
         _g571._g164();
         _g856._g358();
@@ -27,14 +27,14 @@ internal static class ApplicationEvents
     }
     internal static void Refresh()
     {
-        Copyright_LorriVik_g295._g296._g68();
-        Copyright_LorriVik_g295._g297._g68();
+        FrameworkTypeInfo.ProjectTypes._g68();
+        FrameworkTypeInfo.CloneMethodNames._g68();
         _g869._g167();
     }
     internal static void Reset()
     {
-        Copyright_LorriVik_g295._g296._g67();
-        Copyright_LorriVik_g295._g297._g67();
+        FrameworkTypeInfo.ProjectTypes._g67();
+        FrameworkTypeInfo.CloneMethodNames._g67();
         _g869._g67();
         _g1008._g67();
         Copyright_LorriVik_g585._g67();
@@ -43,6 +43,6 @@ internal static class ApplicationEvents
     internal static void Cleanup()
     {
         _g2427._g2438();
-        _g1421._g1454();
+        SharedHelpers.ResetTempVarCounter();
     }
 } //End of class

@@ -138,7 +138,7 @@ internal static class BinarySearchExpression
                 else
                     valOper = "="; 
             }
-            else if (cThis == '!' && TextSearch.StartsWithText(right, "!="))
+            else if (cThis == '!' && Extensions.StartsWith(right, "!="))
                 valOper = "!=";
             else if (cThis == '<')
             {
@@ -162,23 +162,23 @@ internal static class BinarySearchExpression
                 else if (sStr != '>')
                     valOper = ">";
             }
-            else if (operand.IsString && cThis == '+' && TextSearch.StartsWithText(right, "+="))
+            else if (operand.IsString && cThis == '+' && Extensions.StartsWith(right, "+="))
                 valOper = "+="; // String ONLY
             else if (!operand.ExcludeCompoundAssignment && operand.NumericType != NumericKind.None)
             {
-                if (cThis == '+' && TextSearch.StartsWithText(right, "+="))
+                if (cThis == '+' && Extensions.StartsWith(right, "+="))
                     valOper = "+=";
-                else if (cThis == '-' && TextSearch.StartsWithText(right, "-="))
+                else if (cThis == '-' && Extensions.StartsWith(right, "-="))
                     valOper = "-=";
-                else if (cThis == '*' && TextSearch.StartsWithText(right, "*="))
+                else if (cThis == '*' && Extensions.StartsWith(right, "*="))
                     valOper = "*=";
-                else if (cThis == '/' && TextSearch.StartsWithText(right, "/="))
+                else if (cThis == '/' && Extensions.StartsWith(right, "/="))
                     valOper = "/=";
             }
 
             if (valOper.Length > 0)
             {
-                int operIndex = TextSearch.IndexOfText(line, valOper, operandEnd);
+                int operIndex = Extensions.IndexOfChar(line, valOper, operandEnd);
                 int operEndIndex = operIndex + valOper.Length;
 
                 string valRight = ExpressionParser.GetRightOperand(line, operEndIndex - 1, OperandOptions.None).Trim();
@@ -192,15 +192,15 @@ internal static class BinarySearchExpression
                 if (valRightLen == 0)
                     return;
 
-                int valRightIndex = TextSearch.IndexOfText(line, valRight, operEndIndex);
+                int valRightIndex = Extensions.IndexOfChar(line, valRight, operEndIndex);
 
                 int valPartMoverIndex;
                 // A right side ending in ')' followed by '=>' is a cast that maps to an element,
                 // so the whole remainder of the line becomes the value instead.
-                if (TextSearch.EndsWithChar(valRight, ')') && valOper == "=")
+                if (Extensions.EndsWith(valRight, ')') && valOper == "=")
                 {
                     valPartMoverIndex = valRightIndex + valRight.Length;
-                    if (valPartMoverIndex < line.Length && StringHelper.CharAt(line, valPartMoverIndex) == '=' && TextSearch.StartsWithText(line.Substring(valPartMoverIndex).TrimStart(), "=>"))
+                    if (valPartMoverIndex < line.Length && StringHelper.CharAt(line, valPartMoverIndex) == '=' && Extensions.StartsWith(line.Substring(valPartMoverIndex).TrimStart(), "=>"))
                     { // e.g. (byte) 'N' => 2, // (byte) is a cast and the '=>' is a map to element indicator - e.g. assign default enum value
                         valRight = line.Substring(operEndIndex).TrimStart();
                         valRightLen = valRight.Length;
@@ -213,13 +213,13 @@ internal static class BinarySearchExpression
 
                 if (operand.TryConvertValue(ref valRight, typeName, isEquals))
                 {
-                    StringHelper.ReplaceAt(ref line, valRightIndex, valRightLen, valRight);
+                    StringFunctions.ReplaceAt(ref line, valRightIndex, valRightLen, valRight);
                     
-                    if (TextSearch.StartsWithText(valRight, "default("))
+                    if (Extensions.StartsWith(valRight, "default("))
                     {
                         right = line.Substring(operandEnd).TrimStart();
 
-                        if (TextSearch.StartsWithText(right, "== default("))
+                        if (Extensions.StartsWith(right, "== default("))
                         {
                             int parenIndex = line.IndexOf('(', operandEnd); // the index of the most left paren following the operand
                             int lastParenIndex = BracketMatcher.FindMatchingBracket(line, parenIndex, BracketType.Round); // find the matching last paren of this paren
@@ -229,16 +229,16 @@ internal static class BinarySearchExpression
                                 // parenthesis of default(...), so the whole comparison, including
                                 // a negative default value inside it, becomes a single Equals
                                 // call.
-                                StringHelper.ReplaceAt(ref line, operandEnd, 1 + lastParenIndex - operandEnd, ".Equals(" + valRight + ")"); // to accommodate negative number default values
+                                StringFunctions.ReplaceAt(ref line, operandEnd, 1 + lastParenIndex - operandEnd, ".Equals(" + valRight + ")"); // to accommodate negative number default values
                             }
                         }
-                        else if(TextSearch.StartsWithText(right, "!= default("))
+                        else if(Extensions.StartsWith(right, "!= default("))
                         {
                             int parenIndex = line.IndexOf('(', operandEnd); // the index of the most left paren following the operand
                             int lastParenIndex = BracketMatcher.FindMatchingBracket(line, parenIndex, BracketType.Round); // find the matching last paren of this paren
                             if (lastParenIndex > -1)
                             {
-                                StringHelper.ReplaceAt(ref line, operandEnd, 1 + lastParenIndex - operandEnd, ".Equals(" + valRight + ")"); // to accommodate negative number default values
+                                StringFunctions.ReplaceAt(ref line, operandEnd, 1 + lastParenIndex - operandEnd, ".Equals(" + valRight + ")"); // to accommodate negative number default values
 
                                 // Inserting " ! " adds three characters, but the operand indexes
                                 // are shifted by only two.
@@ -261,40 +261,40 @@ internal static class BinarySearchExpression
             if (left.Length > 0)
             {
                 string valOper = "";
-                if (TextSearch.EndsWithText(left, "=="))
+                if (Extensions.EndsWith(left, "=="))
                     valOper = "==";
-                else if (TextSearch.EndsWithText(left, "<="))
+                else if (Extensions.EndsWith(left, "<="))
                     valOper = "<=";
-                else if (TextSearch.EndsWithChar(left, '<'))
+                else if (Extensions.EndsWith(left, '<'))
                     valOper = "<";
-                else if (TextSearch.EndsWithText(left, ">="))
+                else if (Extensions.EndsWith(left, ">="))
                     valOper = ">=";
-                else if (TextSearch.EndsWithText(left, "<>"))
+                else if (Extensions.EndsWith(left, "<>"))
                     valOper = "<>";
-                else if (TextSearch.EndsWithChar(left, '>'))
+                else if (Extensions.EndsWith(left, '>'))
                 {
                     // A trailing '>' counts as a comparison only when it has no matching '<',
                     // which rules out the end of a generic argument list.
-                    if (BracketMatcher.FindMatchingOpenBracket(line, line.LastIndexOf('>', operandStart - 1)) == -1)
+                    if (BracketHelper.FindClosingAngleBracket(line, line.LastIndexOf('>', operandStart - 1)) == -1)
                         valOper = ">";
                 }
-                else if (TextSearch.EndsWithText(left, "!="))
+                else if (Extensions.EndsWith(left, "!="))
                     valOper = "!=";
 
                 if (valOper.Length > 0)
                 {
-                    int operIndex = TextSearch.LastIndexOfText(line, valOper, operandStart - 1);
+                    int operIndex = Extensions.LastIndexOfChar(line, valOper, operandStart - 1);
 
                     string valLeft = ExpressionParser.GetLeftOperand(line, operIndex, OperandOptions.None).Trim();
                     int valLeftLen = valLeft.Length;
                     if (valLeftLen == 0)
                         return;
 
-                    int valLeftIndex = TextSearch.LastIndexOfText(line, valLeft, operIndex);
+                    int valLeftIndex = Extensions.LastIndexOfChar(line, valLeft, operIndex);
 
                     if (operand.TryConvertValue(ref valLeft, typeName, true))
                     {
-                        StringHelper.ReplaceAt(ref line, valLeftIndex, valLeftLen, valLeft);
+                        StringFunctions.ReplaceAt(ref line, valLeftIndex, valLeftLen, valLeft);
 
                         // The operand indexes shift by the change in length of the converted left
                         // value, since that value lies before the operand.

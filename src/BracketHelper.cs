@@ -5,10 +5,10 @@
 internal static class BracketHelper
 {
     [System.Diagnostics.DebuggerStepThrough]
-    internal static string GetBracketContents(string text, int openIndex, _g143 bracketType)
+    internal static string GetBracketContents(string text, int openIndex, BracketType bracketType)
     {
         int closeIndex;
-        if (_g143.Angle.Equals(bracketType))
+        if (BracketType.Angle.Equals(bracketType))
         {
             closeIndex = FindMatchingClose(text, openIndex, '<', '>');
         }
@@ -28,7 +28,7 @@ internal static class BracketHelper
         return "";
     }
     [System.Diagnostics.DebuggerStepThrough]
-    internal static int FindEnclosingOpenBracket(string text, int index, _g143 bracketType)
+    internal static int FindEnclosingOpenBracket(string text, int index, BracketType bracketType)
     {
         // With index 0 there is nothing before it to search.
         if (index < 1)
@@ -38,7 +38,7 @@ internal static class BracketHelper
         int closeCount = 0;
 
 
-        if (_g143.Round.Equals(bracketType))
+        if (BracketType.Round.Equals(bracketType))
         {
             // The loop stops at position 1, so a bracket at index 0 is never reported as the
             // enclosing one.
@@ -56,7 +56,7 @@ internal static class BracketHelper
                 }
             }
         }
-        else if (_g143.Curly.Equals(bracketType))
+        else if (BracketType.Curly.Equals(bracketType))
         {
             for (int position = index - 1; position > 0; position--)
             {
@@ -72,7 +72,7 @@ internal static class BracketHelper
                 }
             }
         }
-        else if (_g143.Square.Equals(bracketType))
+        else if (BracketType.Square.Equals(bracketType))
         {
             for (int position = index - 1; position > 0; position--)
             {
@@ -88,7 +88,7 @@ internal static class BracketHelper
                 }
             }
         }
-        else if (_g143.Angle.Equals(bracketType))
+        else if (BracketType.Angle.Equals(bracketType))
         {
             for (int position = index - 1; position > 0; position--)
             {
@@ -120,11 +120,11 @@ internal static class BracketHelper
             {
                 // Jumps to the end of the string literal, so the loop's increment resumes just
                 // past it.
-                position = _g1332.Copyright_LorriVik_g1385(text, position);
+                position = StringFunctions.IndexOfClosingQuote(text, position);
             }
             else if (text[position] == '\'')
             {
-                position = _g1332._g1384(text, position);
+                position = StringFunctions.IndexOfCharLiteralEnd(text, position);
             }
             else if (text[position] == ')')
             {
@@ -163,7 +163,7 @@ internal static class BracketHelper
         {
             if (text[position] == '"')
             {
-                int quoteEnd = _g1332.Copyright_LorriVik_g1385(text, position);
+                int quoteEnd = StringFunctions.IndexOfClosingQuote(text, position);
                 // An unterminated string literal makes the whole match fail rather than guessing.
                 if (quoteEnd > -1)
                     position = quoteEnd;
@@ -182,23 +182,23 @@ internal static class BracketHelper
         return -1;
     }
     [System.Diagnostics.DebuggerStepThrough]
-    internal static int FindMatchingClose(string text, int openIndex, _g143 bracketType)
+    internal static int FindMatchingClose(string text, int openIndex, BracketType bracketType)
     {
-        _g143 type = bracketType;
+        BracketType type = bracketType;
         switch (type)
         {
-            case _g143.Curly:
+            case BracketType.Curly:
                 return FindMatchingClose(text, openIndex, '{', '}');
-            case _g143.Round:
+            case BracketType.Round:
                 return FindMatchingClose(text, openIndex, '(', ')');
-            case _g143.Square:
+            case BracketType.Square:
                 return FindMatchingClose(text, openIndex, '[', ']');
             default:
                 return -1;
         }
     }
     [System.Diagnostics.DebuggerStepThrough]
-    internal static int FindMatchingOpen(string text, int closeIndex, _g143 bracketType)
+    internal static int FindMatchingOpen(string text, int closeIndex, BracketType bracketType)
     {
         bool found = false;
         int depth = 1;
@@ -210,32 +210,32 @@ internal static class BracketHelper
             return -1;
         do
         {
-            _g143 type = bracketType;
+            BracketType type = bracketType;
             switch (type)
             {
-                case _g143.Round:
-                    lastOpen = _g1332._g1373(text, '(', position - 1);
+                case BracketType.Round:
+                    lastOpen = StringFunctions.LastIndexOfInCode(text, '(', position - 1);
                     if (lastOpen == -1)
                         return -1;
-                    lastClose = _g1332._g1373(text, ')', position - 1);
+                    lastClose = StringFunctions.LastIndexOfInCode(text, ')', position - 1);
                     break;
-                case _g143.Square:
-                    lastOpen = _g1332._g1373(text, '[', position - 1);
+                case BracketType.Square:
+                    lastOpen = StringFunctions.LastIndexOfInCode(text, '[', position - 1);
                     if (lastOpen == -1)
                         return -1;
-                    lastClose = _g1332._g1373(text, ']', position - 1);
+                    lastClose = StringFunctions.LastIndexOfInCode(text, ']', position - 1);
                     break;
-                case _g143.Curly:
-                    lastOpen = _g1332._g1373(text, '{', position - 1);
+                case BracketType.Curly:
+                    lastOpen = StringFunctions.LastIndexOfInCode(text, '{', position - 1);
                     if (lastOpen == -1)
                         return -1;
-                    lastClose = _g1332._g1373(text, '}', position - 1);
+                    lastClose = StringFunctions.LastIndexOfInCode(text, '}', position - 1);
                     break;
-                case _g143.Angle:
-                    lastOpen = _g1332._g1373(text, '<', position - 1);
+                case BracketType.Angle:
+                    lastOpen = StringFunctions.LastIndexOfInCode(text, '<', position - 1);
                     if (lastOpen == -1)
                         return -1;
-                    lastClose = _g1332._g1373(text, '>', position - 1);
+                    lastClose = StringFunctions.LastIndexOfInCode(text, '>', position - 1);
                     break;
                 default:
                     return -1;
@@ -265,22 +265,22 @@ internal static class BracketHelper
         return lastOpen;
     }
     [System.Diagnostics.DebuggerStepThrough]
-    internal static int FindMatchingOpenOfChain(string text, int closeIndex, _g143 bracketType)
+    internal static int FindMatchingOpenOfChain(string text, int closeIndex, BracketType bracketType)
     {
         if (closeIndex == -1)
             return -1;
         int openIndex = FindMatchingOpen(text, closeIndex, bracketType);
         char closeChar = default(char);
-        _g143 type = bracketType;
+        BracketType type = bracketType;
         switch (type)
         {
-            case _g143.Round:
+            case BracketType.Round:
                 closeChar = ')';
                 break;
-            case _g143.Square:
+            case BracketType.Square:
                 closeChar = ']';
                 break;
-            case _g143.Angle:
+            case BracketType.Angle:
                 closeChar = '>';
                 break;
             default:
@@ -304,43 +304,43 @@ internal static class BracketHelper
         return openIndex;
     }
     [System.Diagnostics.DebuggerStepThrough]
-    internal static bool IsInsideBrackets(string text, int index, _g143 bracketType)
+    internal static bool IsInsideBrackets(string text, int index, BracketType bracketType)
     {
         if (index < 1)
             return false;
-        _g143 type = bracketType;
+        BracketType type = bracketType;
         switch (type)
         {
-            case _g143.Round:
+            case BracketType.Round:
                 int roundOpen = index;
-                while (roundOpen > 0 && (roundOpen = _g1332._g1373(text, '(', roundOpen - 1)) > -1)
+                while (roundOpen > 0 && (roundOpen = StringFunctions.LastIndexOfInCode(text, '(', roundOpen - 1)) > -1)
                 {
-                    int roundClose = FindMatchingClose(text, roundOpen, _g143.Round);
+                    int roundClose = FindMatchingClose(text, roundOpen, BracketType.Round);
                     if (roundClose > index || (roundClose == -1))
                         return true;
                 }
                 return false;
-            case _g143.Square:
+            case BracketType.Square:
                 int squareOpen = index;
-                while (squareOpen > 0 && (squareOpen = _g1332._g1373(text, '[', squareOpen - 1)) > -1)
+                while (squareOpen > 0 && (squareOpen = StringFunctions.LastIndexOfInCode(text, '[', squareOpen - 1)) > -1)
                 {
-                    int squareClose = FindMatchingClose(text, squareOpen, _g143.Square);
+                    int squareClose = FindMatchingClose(text, squareOpen, BracketType.Square);
                     if (squareClose > index || (squareClose == -1))
                         return true;
                 }
                 return false;
-            case _g143.Curly:
+            case BracketType.Curly:
                 int curlyOpen = index;
-                while (curlyOpen > 0 && (curlyOpen = _g1332._g1373(text, '{', curlyOpen - 1)) > -1)
+                while (curlyOpen > 0 && (curlyOpen = StringFunctions.LastIndexOfInCode(text, '{', curlyOpen - 1)) > -1)
                 {
-                    int curlyClose = FindMatchingClose(text, curlyOpen, _g143.Curly);
+                    int curlyClose = FindMatchingClose(text, curlyOpen, BracketType.Curly);
                     if (curlyClose > index || (curlyClose == -1))
                         return true;
                 }
                 return false;
-            case _g143.Angle:
+            case BracketType.Angle:
                 int angleOpen = index;
-                while (angleOpen > 0 && (angleOpen = _g1332._g1373(text, '<', angleOpen - 1)) > -1)
+                while (angleOpen > 0 && (angleOpen = StringFunctions.LastIndexOfInCode(text, '<', angleOpen - 1)) > -1)
                 {
                     int angleClose = FindClosingAngleBracket(text, angleOpen);
                     if (angleClose == -1)
@@ -354,7 +354,7 @@ internal static class BracketHelper
         }
     }
     [System.Diagnostics.DebuggerStepThrough]
-    internal static int CountBracketGroups(string text, int openIndex, _g143 bracketType)
+    internal static int CountBracketGroups(string text, int openIndex, BracketType bracketType)
     {
         int closeIndex = FindMatchingCloseOfChain(text, openIndex, bracketType);
         if (closeIndex > -1)
@@ -365,18 +365,18 @@ internal static class BracketHelper
         return 0;
     }
     [System.Diagnostics.DebuggerStepThrough]
-    internal static int CountBracketGroups(string groups, _g143 bracketType)
+    internal static int CountBracketGroups(string groups, BracketType bracketType)
     {
         int count = 0;
         int openIndex = -1;
         char openChar = default(char);
-        _g143 type = bracketType;
+        BracketType type = bracketType;
         switch (type)
         {
-            case _g143.Round:
+            case BracketType.Round:
                 openChar = '(';
                 break;
-            case _g143.Square:
+            case BracketType.Square:
                 openChar = '[';
                 break;
             default:
@@ -395,16 +395,16 @@ internal static class BracketHelper
         return count;
     }
     [System.Diagnostics.DebuggerStepThrough]
-    internal static System.Collections.Generic.List<string> GetBracketGroups(string text, _g143 bracketType)
+    internal static System.Collections.Generic.List<string> GetBracketGroups(string text, BracketType bracketType)
     {
         char openChar = default(char);
-        _g143 type = bracketType;
+        BracketType type = bracketType;
         switch (type)
         {
-            case _g143.Round:
+            case BracketType.Round:
                 openChar = '(';
                 break;
-            case _g143.Square:
+            case BracketType.Square:
                 openChar = '[';
                 break;
             default:
@@ -429,9 +429,9 @@ internal static class BracketHelper
         for (int position = 0; position < index; position++)
         {
             if (text[position] == '\"')
-                position = _g1332.Copyright_LorriVik_g1385(text, position);
+                position = StringFunctions.IndexOfClosingQuote(text, position);
             else if (text[position] == '\'')
-                position = _g1332._g1384(text, position);
+                position = StringFunctions.IndexOfCharLiteralEnd(text, position);
             else if (text[position] == '(' || text[position] == '{' || text[position] == '[')
                 depth += 1;
             else if (text[position] == ')' || text[position] == '}' || text[position] == ']')
@@ -447,9 +447,9 @@ internal static class BracketHelper
         for (int position = 0; position < index; position++)
         {
             if (text[position] == '\"')
-                position = _g1332.Copyright_LorriVik_g1385(text, position);
+                position = StringFunctions.IndexOfClosingQuote(text, position);
             else if (text[position] == '\'')
-                position = _g1332._g1384(text, position);
+                position = StringFunctions.IndexOfCharLiteralEnd(text, position);
             else if (text[position] == '(')
                 depth += 1;
             else if (text[position] == ')')
@@ -477,46 +477,46 @@ internal static class BracketHelper
             }
             else if (text[position] == '\"')
             {
-                if ((position = _g1332.Copyright_LorriVik_g1385(text, position)) == -1)
+                if ((position = StringFunctions.IndexOfClosingQuote(text, position)) == -1)
                     break;
             }
             else if (text[position] == '\'')
             {
-                if ((position = _g1332._g1384(text, position)) == -1)
+                if ((position = StringFunctions.IndexOfCharLiteralEnd(text, position)) == -1)
                     break;
             }
             else if (text[position] == '(')
             {
-                if ((position = FindMatchingClose(text, position, _g143.Round)) == -1)
+                if ((position = FindMatchingClose(text, position, BracketType.Round)) == -1)
                     break;
             }
             else if (text[position] == '{')
             {
-                if ((position = FindMatchingClose(text, position, _g143.Curly)) == -1)
+                if ((position = FindMatchingClose(text, position, BracketType.Curly)) == -1)
                     break;
             }
             else if (text[position] == '[')
             {
-                if ((position = FindMatchingCloseOfChain(text, position, _g143.Square)) == -1)
+                if ((position = FindMatchingCloseOfChain(text, position, BracketType.Square)) == -1)
                     break;
             }
         }
         return position;
     }
     [System.Diagnostics.DebuggerStepThrough]
-    internal static int FindChainedClose(string text, int openIndex, _g143 bracketType, int maxGroups, out int groupCount)
+    internal static int FindChainedClose(string text, int openIndex, BracketType bracketType, int maxGroups, out int groupCount)
     {
         groupCount = -1;
         if (openIndex == -1)
             return -1;
         char openChar = default(char);
-        _g143 type = bracketType;
+        BracketType type = bracketType;
         switch (type)
         {
-            case _g143.Round:
+            case BracketType.Round:
                 openChar = '(';
                 break;
-            case _g143.Square:
+            case BracketType.Square:
                 openChar = '[';
                 break;
         }
@@ -532,7 +532,7 @@ internal static class BracketHelper
             }
             if (text.Length > groupClose + 1)
             {
-                if (_g1332._g1388(text, groupClose + 1) == openChar)
+                if (StringFunctions.NextNonWhitespaceChar(text, groupClose + 1) == openChar)
                 {
                     groupOpen = text.IndexOf(openChar, groupClose + 1);
                 }
@@ -551,22 +551,22 @@ internal static class BracketHelper
         return -1;
     }
     [System.Diagnostics.DebuggerStepThrough]
-    internal static int FindMatchingCloseOfChain(string text, int openIndex, _g143 bracketType)
+    internal static int FindMatchingCloseOfChain(string text, int openIndex, BracketType bracketType)
     {
         if (openIndex == -1)
             return -1;
         int closeIndex = FindMatchingClose(text, openIndex, bracketType);
         char openChar = default(char);
-        _g143 type = bracketType;
+        BracketType type = bracketType;
         switch (type)
         {
-            case _g143.Round:
+            case BracketType.Round:
                 openChar = '(';
                 break;
-            case _g143.Square:
+            case BracketType.Square:
                 openChar = '[';
                 break;
-            case _g143.Angle:
+            case BracketType.Angle:
                 openChar = '<';
                 break;
             default:
@@ -580,7 +580,7 @@ internal static class BracketHelper
                 return -1;
             if (text.Length > closeIndex + 1)
             {
-                if (_g1332._g1388(text, closeIndex + 1) == openChar)
+                if (StringFunctions.NextNonWhitespaceChar(text, closeIndex + 1) == openChar)
                 {
                     int nextOpen = text.IndexOf(openChar, closeIndex + 1);
                     closeIndex = FindMatchingClose(text, nextOpen, bracketType);
@@ -610,7 +610,7 @@ internal static class BracketHelper
     {
         if (closeIndex < 1 || closeIndex >= text.Length || text[closeIndex] != '>')
             return -1;
-        int openIndex = FindMatchingOpen(text, closeIndex, _g143.Angle);
+        int openIndex = FindMatchingOpen(text, closeIndex, BracketType.Angle);
         if (openIndex == -1)
             return -1;
         string argumentList = text.Substring(openIndex, 1 + closeIndex - openIndex);
@@ -631,7 +631,7 @@ internal static class BracketHelper
             // Any character outside letters, digits, whitespace and the punctuation used in type
             // names rejects the list, so "<a + b>" is not generic.
             if (!char.IsWhiteSpace(text[position]) 
-                && !_g526._g529(text[position]) 
+                && !IdentifierHelper.IsIdentifierLetter(text[position]) 
                 && !char.IsDigit(text[position]) 
                 && (text[position] != '_') 
                 && (text[position] != '<') 

@@ -31,13 +31,13 @@ internal static class CSharpMethods
         for (int i = startIndex + 1; i < lines.Count; i++)
         {
             string trimmedLine = lines[i].Trim();
-            if (trimmedLine.Length == 0 || StringMethods.StartsWith(trimmedLine, Placeholders.CommentMarker))
+            if (trimmedLine.Length == 0 || Extensions.StartsWith(trimmedLine, Placeholders.CommentMarker))
             { continue; }
 
             string comment;
             Comments.RemoveEndOfLineCommentPlaceholders(ref trimmedLine, out comment); // remove any code-line end of line comment EOLCCommentPlaceholders
 
-            if (TriviaMethods.StartsWithWord(trimmedLine, "End Class"))
+            if (StringFunctions.StartsWithWord(trimmedLine, "End Class"))
             {
                 count--;
                 if (count == 0)
@@ -47,7 +47,7 @@ internal static class CSharpMethods
             }
             else
             {
-                if (TriviaMethods.IndexOfWord(trimmedLine, "Class ", 0) > -1)
+                if (StringFunctions.IndexOfUnqualifiedWord(trimmedLine, "Class ", 0) > -1)
                 { count++; continue; }
             }
             // This check only runs for lines that are neither an "End Class" nor a class opener,
@@ -63,13 +63,13 @@ internal static class CSharpMethods
         for (int i = startIndex + 1; i < lines.Count; i++)
         {
             string trimmedLine = lines[i].Trim();
-            if (trimmedLine.Length == 0 || StringMethods.StartsWith(trimmedLine, Placeholders.CommentMarker))
+            if (trimmedLine.Length == 0 || Extensions.StartsWith(trimmedLine, Placeholders.CommentMarker))
             { continue; }
 
             string comment;
             Comments.RemoveEndOfLineCommentPlaceholders(ref trimmedLine, out comment); // remove any code-line end of line comment EOLCCommentPlaceholders
 
-            if (TriviaMethods.StartsWithWord(trimmedLine, "End Structure"))
+            if (StringFunctions.StartsWithWord(trimmedLine, "End Structure"))
             {
                 count--;
                 if (count == 0)
@@ -79,7 +79,7 @@ internal static class CSharpMethods
             }
             else
             {
-                if (TriviaMethods.IndexOfWord(trimmedLine, "Structure ", 0) > -1)
+                if (StringFunctions.IndexOfUnqualifiedWord(trimmedLine, "Structure ", 0) > -1)
                 { count++; continue; }
             }
             if (TriviaMethods.MatchesLine(trimmedLine, "End Namespace")
@@ -97,13 +97,13 @@ internal static class CSharpMethods
         for (int i = startIndex + 1; i < lines.Count; i++)
         {
             string trimmedLine = lines[i].Trim();
-            if (trimmedLine.Length == 0 || StringMethods.StartsWith(trimmedLine, Placeholders.CommentMarker))
+            if (trimmedLine.Length == 0 || Extensions.StartsWith(trimmedLine, Placeholders.CommentMarker))
             { continue; }
 
             string comment;
             Comments.RemoveEndOfLineCommentPlaceholders(ref trimmedLine, out comment); // remove any code-line end of line comment EOLCCommentPlaceholders
 
-            if (TriviaMethods.StartsWithWord(trimmedLine, "End Module"))
+            if (StringFunctions.StartsWithWord(trimmedLine, "End Module"))
             { return i; }
             if (TriviaMethods.MatchesLine(trimmedLine, "End Namespace")
                 || TriviaMethods.MatchesLine(trimmedLine, "End Class"))
@@ -117,13 +117,13 @@ internal static class CSharpMethods
         for (int i = startIndex + 1; i < lines.Count; i++)
         {
             string trimmedLine = lines[i].Trim();
-            if (trimmedLine.Length == 0 || StringMethods.StartsWith(trimmedLine, Placeholders.CommentMarker))
+            if (trimmedLine.Length == 0 || Extensions.StartsWith(trimmedLine, Placeholders.CommentMarker))
             { continue; }
 
             string comment;
             Comments.RemoveEndOfLineCommentPlaceholders(ref trimmedLine, out comment); // remove any code-line end of line comment EOLCCommentPlaceholders
 
-            if (TriviaMethods.StartsWithWord(trimmedLine, "End Interface"))
+            if (StringFunctions.StartsWithWord(trimmedLine, "End Interface"))
             {
                 count--;
                 if (count == 0)
@@ -133,7 +133,7 @@ internal static class CSharpMethods
             }
             else
             {
-                if (TriviaMethods.IndexOfWord(trimmedLine, "Interface ", 0) > -1)
+                if (StringFunctions.IndexOfUnqualifiedWord(trimmedLine, "Interface ", 0) > -1)
                 { count++; continue; }
             }
             if (TriviaMethods.MatchesLine(trimmedLine, "End Namespace")
@@ -148,13 +148,13 @@ internal static class CSharpMethods
         for (int i = startIndex + 1; i < lines.Count; i++)
         {
             string trimmedLine = lines[i].Trim();
-            if (trimmedLine.Length == 0 || StringMethods.StartsWith(trimmedLine, Placeholders.CommentMarker))
+            if (trimmedLine.Length == 0 || Extensions.StartsWith(trimmedLine, Placeholders.CommentMarker))
             { continue; }
 
             string comment;
             Comments.RemoveEndOfLineCommentPlaceholders(ref trimmedLine, out comment); // remove any code-line end of line comment EOLCCommentPlaceholders
 
-            if (TriviaMethods.StartsWithWord(trimmedLine, "End Enum"))
+            if (StringFunctions.StartsWithWord(trimmedLine, "End Enum"))
             {
                 count--;
                 if (count == 0)
@@ -164,7 +164,7 @@ internal static class CSharpMethods
             }
             else
             {
-                if (TriviaMethods.IndexOfWord(trimmedLine, "Enum ", 0) > -1)
+                if (StringFunctions.IndexOfUnqualifiedWord(trimmedLine, "Enum ", 0) > -1)
                 { count++; continue; }
             }
             if (TriviaMethods.MatchesLine(trimmedLine, "End Namespace")
@@ -180,7 +180,7 @@ internal static class CSharpMethods
         for (int i = startIndex + 1; i < lines.Count; i++)
         {
             string trimmedLine = lines[i].Trim();
-            if (trimmedLine.Length == 0 || StringMethods.StartsWith(trimmedLine, Placeholders.CommentMarker))
+            if (trimmedLine.Length == 0 || Extensions.StartsWith(trimmedLine, Placeholders.CommentMarker))
             { continue; }
 
             // The end test comes before frame tracking. While a nested lambda frame is open, a
@@ -203,10 +203,10 @@ internal static class CSharpMethods
         for (int i = startIndex + 1; i < lines.Count; i++)
         {
             string trimmedLine = lines[i].Trim();
-            if (trimmedLine.Length == 0 || StringMethods.StartsWith(trimmedLine, Placeholders.CommentMarker))
+            if (trimmedLine.Length == 0 || Extensions.StartsWith(trimmedLine, Placeholders.CommentMarker))
             { continue; }
 
-            if (TriviaMethods.StartsWithWord(trimmedLine, "End Event"))
+            if (StringFunctions.StartsWithWord(trimmedLine, "End Event"))
             { return i; }
             if (IsTypeEnd(trimmedLine))
             { return -1; }
@@ -225,13 +225,13 @@ internal static class CSharpMethods
         for (int i = startIndex + 1; i < lines.Count; i++)
         {
             string trimmedLine = lines[i].Trim();
-            if (trimmedLine.Length == 0 || StringMethods.StartsWith(trimmedLine, Placeholders.CommentMarker))
+            if (trimmedLine.Length == 0 || Extensions.StartsWith(trimmedLine, Placeholders.CommentMarker))
             { continue; }
 
             string comment;
             Comments.RemoveEndOfLineCommentPlaceholders(ref trimmedLine, out comment); // remove any code-line end of line comment EOLCCommentPlaceholders
 
-            if (TriviaMethods.StartsWithWord(trimmedLine, "Loop While"))
+            if (StringFunctions.StartsWithWord(trimmedLine, "Loop While"))
             {
                 count--;
                 if (count == 0)
@@ -255,7 +255,7 @@ internal static class CSharpMethods
         for (int i = startIndex + 1; i < lines.Count; i++)
         {
             string trimmedLine = lines[i].Trim();
-            if (trimmedLine.Length == 0 || StringMethods.StartsWith(trimmedLine, Placeholders.CommentMarker))
+            if (trimmedLine.Length == 0 || Extensions.StartsWith(trimmedLine, Placeholders.CommentMarker))
             { continue; }
 
             string comment;
@@ -269,7 +269,7 @@ internal static class CSharpMethods
                     return i;
                 }
             }
-            else if (TriviaMethods.StartsWithWord(trimmedLine, "Using"))
+            else if (StringFunctions.StartsWithWord(trimmedLine, "Using"))
             { count++; continue; }
             if (IsMethodEnd(trimmedLine, methodFramesStack != null))
             { return -1; }
@@ -285,7 +285,7 @@ internal static class CSharpMethods
         for (int i = startIndex + 1; i < lines.Count; i++)
         {
             string trimmedLine = lines[i].Trim();
-            if (trimmedLine.Length == 0 || StringMethods.StartsWith(trimmedLine, Placeholders.CommentMarker))
+            if (trimmedLine.Length == 0 || Extensions.StartsWith(trimmedLine, Placeholders.CommentMarker))
             { continue; }
 
             string comment;
@@ -299,7 +299,7 @@ internal static class CSharpMethods
                     return i;
                 }
             }
-            else if (TriviaMethods.StartsWithWord(trimmedLine, "Select"))
+            else if (StringFunctions.StartsWithWord(trimmedLine, "Select"))
             { count++; continue; }
             if (IsMethodEnd(trimmedLine, methodFramesStack != null))
             { return -1; }
@@ -315,7 +315,7 @@ internal static class CSharpMethods
         for (int i = startIndex + 1; i < lines.Count; i++)
         {
             string trimmedLine = lines[i].Trim();
-            if (trimmedLine.Length == 0 || StringMethods.StartsWith(trimmedLine, Placeholders.CommentMarker))
+            if (trimmedLine.Length == 0 || Extensions.StartsWith(trimmedLine, Placeholders.CommentMarker))
             { continue; }
 
             string comment;
@@ -329,7 +329,7 @@ internal static class CSharpMethods
                     return i;
                 }
             }
-            else if (TriviaMethods.StartsWithWord(trimmedLine, "If"))
+            else if (StringFunctions.StartsWithWord(trimmedLine, "If"))
             { count++; continue; }
             if (IsMethodEnd(trimmedLine, methodFramesStack != null))
             { return -1; }
@@ -349,7 +349,7 @@ internal static class CSharpMethods
         for (int i = startIndex + 1; i < lines.Count; i++)
         {
             string trimmedLine = lines[i].Trim();
-            if (trimmedLine.Length == 0 || StringMethods.StartsWith(trimmedLine, Placeholders.CommentMarker))
+            if (trimmedLine.Length == 0 || Extensions.StartsWith(trimmedLine, Placeholders.CommentMarker))
             { continue; }
 
             string comment;
@@ -364,9 +364,9 @@ internal static class CSharpMethods
                     return i;
                 }
             }
-            else if (TriviaMethods.StartsWithWord(trimmedLine, "While")
-                || TriviaMethods.StartsWithWord(trimmedLine, "Do While")
-                || TriviaMethods.StartsWithWord(trimmedLine, "Do Until"))
+            else if (StringFunctions.StartsWithWord(trimmedLine, "While")
+                || StringFunctions.StartsWithWord(trimmedLine, "Do While")
+                || StringFunctions.StartsWithWord(trimmedLine, "Do Until"))
             { count++; continue; }
             if (IsMethodEnd(trimmedLine, methodFramesStack != null))
             { return -1; }
@@ -386,13 +386,13 @@ internal static class CSharpMethods
         for (int i = startIndex + 1; i < lines.Count; i++)
         {
             string trimmedLine = lines[i].Trim();
-            if (trimmedLine.Length == 0 || StringMethods.StartsWith(trimmedLine, Placeholders.CommentMarker))
+            if (trimmedLine.Length == 0 || Extensions.StartsWith(trimmedLine, Placeholders.CommentMarker))
             { continue; }
 
             string comment;
             Comments.RemoveEndOfLineCommentPlaceholders(ref trimmedLine, out comment); // remove any code-line end of line comment EOLCCommentPlaceholders
 
-            if (TriviaMethods.StartsWithWord(trimmedLine, "Next"))
+            if (StringFunctions.StartsWithWord(trimmedLine, "Next"))
             {
                 count--;
                 if (count == 0)
@@ -400,7 +400,7 @@ internal static class CSharpMethods
                     return i;
                 }
             }
-            else if (TriviaMethods.StartsWithWord(trimmedLine, "For"))
+            else if (StringFunctions.StartsWithWord(trimmedLine, "For"))
             { count++; continue; }
             if (IsMethodEnd(trimmedLine, methodFramesStack != null))
             { return -1; }
@@ -412,11 +412,11 @@ internal static class CSharpMethods
     internal static bool IsBlockEnd(string line)
     {
         bool trim = true;
-        if (TriviaMethods.StartsWithWord(line, "Loop", false, !trim) || TriviaMethods.StartsWithWord(line, "Next", false, !trim))
+        if (StringFunctions.StartsWithWord(line, "Loop", false, !trim) || StringFunctions.StartsWithWord(line, "Next", false, !trim))
         { return true; }
-        if (TriviaMethods.StartsWithWord(line, "End", false, !trim))
+        if (StringFunctions.StartsWithWord(line, "End", false, !trim))
         {
-            if (TriviaMethods.StartsWithWord(line, "End If", false, !trim) || TriviaMethods.StartsWithWord(line, "End Select", false, !trim) || TriviaMethods.StartsWithWord(line, "End With", false, !trim) || TriviaMethods.StartsWithWord(line, "End While", false, !trim) || TriviaMethods.StartsWithWord(line, "End Using", false, !trim) || TriviaMethods.StartsWithWord(line, "End SyncLock", false, !trim))
+            if (StringFunctions.StartsWithWord(line, "End If", false, !trim) || StringFunctions.StartsWithWord(line, "End Select", false, !trim) || StringFunctions.StartsWithWord(line, "End With", false, !trim) || StringFunctions.StartsWithWord(line, "End While", false, !trim) || StringFunctions.StartsWithWord(line, "End Using", false, !trim) || StringFunctions.StartsWithWord(line, "End SyncLock", false, !trim))
             { return true; }
         }
         return false;
@@ -430,14 +430,14 @@ internal static class CSharpMethods
         bool trim = true;
         if (insideNestedFrame)
         { return false; }
-        if (TriviaMethods.StartsWithWord(line, "End", false, !trim))
+        if (StringFunctions.StartsWithWord(line, "End", false, !trim))
         {
-            if (TriviaMethods.StartsWithWord(line, "End Sub", false, !trim) || TriviaMethods.StartsWithWord(line, "End Function", false, !trim) || TriviaMethods.StartsWithWord(line, "End Property", false, !trim))
+            if (StringFunctions.StartsWithWord(line, "End Sub", false, !trim) || StringFunctions.StartsWithWord(line, "End Function", false, !trim) || StringFunctions.StartsWithWord(line, "End Property", false, !trim))
             { return true; }
             if (App.CurrentInputCode != InputCode.JavaCode)
             {
-                if (TriviaMethods.StartsWithWord(line, "End Event", false, !trim)
-                    || TriviaMethods.StartsWithWord(line, "End Operator", false, !trim))
+                if (StringFunctions.StartsWithWord(line, "End Event", false, !trim)
+                    || StringFunctions.StartsWithWord(line, "End Operator", false, !trim))
                 { return true; }
             }
         }
@@ -446,7 +446,7 @@ internal static class CSharpMethods
     internal static bool IsTypeEnd(string line)
     {
         bool trim = true;
-        return TriviaMethods.StartsWithWord(line, "End", false, !trim) && (TriviaMethods.StartsWithWord(line, "End Class", false, !trim) || TriviaMethods.StartsWithWord(line, "End Structure", false, !trim) || TriviaMethods.StartsWithWord(line, "End Module", false, !trim) || TriviaMethods.StartsWithWord(line, "End Enum", false, !trim) || TriviaMethods.StartsWithWord(line, "End Interface", false, !trim));
+        return StringFunctions.StartsWithWord(line, "End", false, !trim) && (StringFunctions.StartsWithWord(line, "End Class", false, !trim) || StringFunctions.StartsWithWord(line, "End Structure", false, !trim) || StringFunctions.StartsWithWord(line, "End Module", false, !trim) || StringFunctions.StartsWithWord(line, "End Enum", false, !trim) || StringFunctions.StartsWithWord(line, "End Interface", false, !trim));
     }
 
     /// <summary>
@@ -464,7 +464,7 @@ internal static class CSharpMethods
         for (int i = startIndex; i < lines.Count; i++)
         {
             string trimmedLine = lines[i].Trim();
-            if (trimmedLine.Length == 0 || StringMethods.StartsWith(trimmedLine, Placeholders.CommentMarker))
+            if (trimmedLine.Length == 0 || Extensions.StartsWith(trimmedLine, Placeholders.CommentMarker))
             { continue; }
 
             string comment;
@@ -488,14 +488,14 @@ internal static class CSharpMethods
             }
             else if (atLineStart)
             {
-                if (TriviaMethods.StartsWithWord(trimmedLine, text, false, !trim))
+                if (StringFunctions.StartsWithWord(trimmedLine, text, false, !trim))
                 {
                     // With a non-empty excludedStart, a line that starts with text but also starts
                     // with excludedStart is skipped, for example "Else" without "Else If".
                     // excludedStart must not be null.
                     if (excludedStart.Length > 0)
                     {
-                        if (!TriviaMethods.StartsWithWord(trimmedLine, excludedStart, false, !trim))
+                        if (!StringFunctions.StartsWithWord(trimmedLine, excludedStart, false, !trim))
                         {
                             foundIndex = i;
                             return true;
@@ -544,7 +544,7 @@ internal static class CSharpMethods
         for (int i = startIndex; i < lines.Count; i++)
         {
             string trimmedLine = lines[i].Trim();
-            if (trimmedLine.Length == 0 || StringMethods.StartsWith(trimmedLine, Placeholders.CommentMarker))
+            if (trimmedLine.Length == 0 || Extensions.StartsWith(trimmedLine, Placeholders.CommentMarker))
             { continue; }
 
             string comment;
@@ -559,11 +559,11 @@ internal static class CSharpMethods
             // do not end this section.
             if (methodLevel <= 1)
             {
-                if (TriviaMethods.StartsWithWord(trimmedLine, "Else", false, !trim))
+                if (StringFunctions.StartsWithWord(trimmedLine, "Else", false, !trim))
                 { return i; }
-                if (TriviaMethods.StartsWithWord(trimmedLine, "Catch", false, !trim))
+                if (StringFunctions.StartsWithWord(trimmedLine, "Catch", false, !trim))
                 { return i; }
-                if (TriviaMethods.StartsWithWord(trimmedLine, "Finally", false, !trim))
+                if (StringFunctions.StartsWithWord(trimmedLine, "Finally", false, !trim))
                 { return i; }
             }
 
@@ -585,7 +585,7 @@ internal static class CSharpMethods
         for (int i = firstIndex; i <= lastIndex; i++)
         {
             string trimmedLine = lines[i].Trim();
-            if (trimmedLine.Length == 0 || StringMethods.StartsWith(trimmedLine, Placeholders.CommentMarker))
+            if (trimmedLine.Length == 0 || Extensions.StartsWith(trimmedLine, Placeholders.CommentMarker))
             { continue; }
 
             // With atLineStart, end-of-line comment placeholders are kept, since only the start of
@@ -606,7 +606,7 @@ internal static class CSharpMethods
             }
             else if (atLineStart)
             {
-                if(TriviaMethods.StartsWithWord(trimmedLine, text, false, true))
+                if(StringFunctions.StartsWithWord(trimmedLine, text, false, true))
                 {
                     matches.Add(lines[i]);
                 }
@@ -628,7 +628,7 @@ internal static class CSharpMethods
         for (int i = startIndex; i < lines.Count; i++)
         {
             string trimmedLine = lines[i].Trim();
-            if (trimmedLine.Length == 0 || StringMethods.StartsWith(trimmedLine, Placeholders.CommentMarker))
+            if (trimmedLine.Length == 0 || Extensions.StartsWith(trimmedLine, Placeholders.CommentMarker))
             { continue; }
 
             string comment;
@@ -644,7 +644,7 @@ internal static class CSharpMethods
 
             if (context != FindContext_InContext.Global)
             {
-                if (TriviaMethods.StartsWithWord(trimmedLine, "End Class") || TriviaMethods.StartsWithWord(trimmedLine, "End Namespace"))
+                if (StringFunctions.StartsWithWord(trimmedLine, "End Class") || StringFunctions.StartsWithWord(trimmedLine, "End Namespace"))
                 { return false; }
             }
             if (TriviaMethods.IndexOfText(comment, text, 0, false, true, false) > -1)
@@ -664,15 +664,15 @@ internal static class CSharpMethods
     internal static bool IsBlockStart(string line, bool includeMiddleSections)
     {
         bool trim = true;
-        if (TriviaMethods.StartsWithWord(line, "If", false, !trim))
+        if (StringFunctions.StartsWithWord(line, "If", false, !trim))
         { return true; }
-        if (TriviaMethods.StartsWithWord(line, "Else", false, !trim))
+        if (StringFunctions.StartsWithWord(line, "Else", false, !trim))
         {
             if (includeMiddleSections)
             { return true; }
             return false;
         }
-        if (TriviaMethods.StartsWithWord(line, "Catch", false, !trim))
+        if (StringFunctions.StartsWithWord(line, "Catch", false, !trim))
         {
             if (includeMiddleSections)
             { return true; }
@@ -686,13 +686,13 @@ internal static class CSharpMethods
             { return true; }
             return false;
         }
-        if (TriviaMethods.StartsWithWord(line, "Select", false, !trim)
-            || TriviaMethods.StartsWithWord(line, "For", false, !trim)
-            || TriviaMethods.StartsWithWord(line, "With", false, !trim)
-            || TriviaMethods.StartsWithWord(line, "Do", false, !trim)
-            || TriviaMethods.StartsWithWord(line, "While", false, !trim)
-            || TriviaMethods.StartsWithWord(line, "Using", false, !trim)
-            || TriviaMethods.StartsWithWord(line, "SyncLock", false, !trim))
+        if (StringFunctions.StartsWithWord(line, "Select", false, !trim)
+            || StringFunctions.StartsWithWord(line, "For", false, !trim)
+            || StringFunctions.StartsWithWord(line, "With", false, !trim)
+            || StringFunctions.StartsWithWord(line, "Do", false, !trim)
+            || StringFunctions.StartsWithWord(line, "While", false, !trim)
+            || StringFunctions.StartsWithWord(line, "Using", false, !trim)
+            || StringFunctions.StartsWithWord(line, "SyncLock", false, !trim))
         { return true; }
         return false;
     }
@@ -820,8 +820,8 @@ internal static class CSharpMethods
         int pos = line.IndexOf('<');
         int TypeParamsEnd = Generics.FindClosingAngle(line, pos);
         typeParameters = line.Substring(pos + 1, TypeParamsEnd - pos - 1).TrimEnd();
-        TriviaMethods.ReplaceAll(ref typeParameters, "><", ", ", true);
-        TriviaMethods.ReplaceAll(ref typeParameters, "> <", ", ", true);
+        StringFunctions.ReplaceWord(ref typeParameters, "><", ", ", true);
+        StringFunctions.ReplaceWord(ref typeParameters, "> <", ", ", true);
         line = line.Substring(0, pos) + line.Substring(TypeParamsEnd + 1).TrimStart();
     }
     internal static void ConvertCasts(ref string line)
@@ -845,8 +845,8 @@ internal static class CSharpMethods
         // Each pass searches only after the previous hit. After a cast is converted, StartAt stays
         // near that spot, so the next search skips text already handled. CTypeDynamic and TryCast
         // are not matched here.
-        while ((CTypePos = TriviaMethods.IndexOfWord(line, "CType(", StartAt + 1, false, true, false)) > -1 // CTypeDynamic( not being handled, for now.
-            || (DirectCastPos = TriviaMethods.IndexOfWord(line, "DirectCast(", StartAt + 1, false, true, false)) > -1)
+        while ((CTypePos = StringFunctions.IndexOfUnqualifiedWord(line, "CType(", StartAt + 1, false, true, false)) > -1 // CTypeDynamic( not being handled, for now.
+            || (DirectCastPos = StringFunctions.IndexOfUnqualifiedWord(line, "DirectCast(", StartAt + 1, false, true, false)) > -1)
         {
             if (CTypePos > -1)
             { StartAt = CTypePos; }
@@ -909,14 +909,14 @@ internal static class CSharpMethods
                 // Only a two-part argument list "expr, type" is rewritten, with commas inside
                 // nested brackets not counting. Any other count leaves the cast as written and the
                 // loop moves on.
-                Parts = TriviaMethods.SplitOutsideBrackets(Expr, ',', false);
+                Parts = StringFunctions.SplitOutsideBrackets(Expr, ',', false);
                 if (Parts.Length == 2)
                 {
                     VarType = Parts[1].Trim();
                     // Square brackets in the type text become round ones before the type is split
                     // into core, prefix and suffix.
-                    TriviaMethods.ReplaceAll(ref VarType, "[", "(", true, false, true);
-                    TriviaMethods.ReplaceAll(ref VarType, "]", ")", true, false, true);
+                    StringFunctions.ReplaceWord(ref VarType, "[", "(", true, false, true);
+                    StringFunctions.ReplaceWord(ref VarType, "]", ")", true, false, true);
                     Comments.SplitTypeText(VarType, out TypeCore, out TypePrefix, out TypeSuffix);
                     Cast.AdjustAffixes(ref TypePrefix, ref TypeSuffix);
                     string typeName = Placeholders.Restore(TypeCore);
@@ -943,7 +943,7 @@ internal static class CSharpMethods
         // before anything on the same line could push a new one. The stack goes back to null when
         // it empties, which keeps the null test in callers meaningful.
         if (methodFramesStack != null && methodFramesStack.Count > 0
-            && TriviaMethods.StartsWithWord(line.TrimStart(), "End " + methodFramesStack.Peek()))
+            && StringFunctions.StartsWithWord(line.TrimStart(), "End " + methodFramesStack.Peek()))
         {
             methodFramesStack.Pop();
             if (methodFramesStack.Count == 0)
@@ -957,7 +957,7 @@ internal static class CSharpMethods
         foreach (string methodFrame in MethodKeywords)
         {
             searchPosn = -1;
-            while ((searchPosn = TriviaMethods.IndexOfWord(line, methodFrame, searchPosn + 1)) > -1)
+            while ((searchPosn = StringFunctions.IndexOfUnqualifiedWord(line, methodFrame, searchPosn + 1)) > -1)
             {
                 // A keyword counts as a frame only when it is directly followed by a parameter
                 // list. If that list's closing paren is the last character of the line, the body
@@ -972,7 +972,7 @@ internal static class CSharpMethods
                         // "Iterator" is removed from the local copy so the positions line up with
                         // the text without it. All three indexes move back by the removed length,
                         // 8 characters, before the end-of-line test.
-                        isIterator = TriviaMethods.EndsWithWord(line.Substring(0, parenStart).TrimEnd(), "Iterator Function");
+                        isIterator = StringFunctions.EndsWithWord(line.Substring(0, parenStart).TrimEnd(), "Iterator Function");
                         if (isIterator)
                         {
                             genStart = TriviaMethods.LastIndexOfWord(line, "Iterator", parenStart);

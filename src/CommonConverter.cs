@@ -31,7 +31,7 @@ using System.Linq;
             bool hasAttribute = false;
             string attribute = "";
             bool isParamArray;
-            string[] parameterList = CodeStringHelper.Split(vbParameters, ',', false);
+            string[] parameterList = StringFunctions.SplitOutsideBrackets(vbParameters, ',', false);
             // Any "Optional ByRef" anywhere in the list sets this flag for the whole list, and
             // that suppresses C# default values on every parameter, not only the ByRef one.
             hasByRefParameters = CodeStringHelper.IndexOf(vbParameters, "Optional ByRef", 0, false, false, false) > -1;
@@ -39,7 +39,7 @@ using System.Linq;
             for (int i = 0; i < parameterList.Length; i++)
             {
                 parameterList[i] = parameterList[i].Trim();
-                if (StringEdgeHelper.StartsWithChar(parameterList[i].TrimStart(), '<'))
+                if (Extensions.StartsWith(parameterList[i].TrimStart(), '<'))
                 {
                     hasAttribute = true;
                     // The attribute is stripped from the parameter text before it is
@@ -141,7 +141,7 @@ using System.Linq;
                             for (int j = beginMethodDeclarationIndex + 1; j < methodEndIndex; j++)
                             {
                                 string nextLineOfCode = vbCodeLines[j];
-                                if (nextLineOfCode.Length != 0 && !StringEdgeHelper.StartsWithText(nextLineOfCode, VbComment))
+                                if (nextLineOfCode.Length != 0 && !Extensions.StartsWith(nextLineOfCode, VbComment))
                                 {
                                     string trailingComment;
                                     CodeLineHelper.RemoveTrailingComment(ref nextLineOfCode, out trailingComment);
@@ -264,7 +264,7 @@ using System.Linq;
             // An expression wholly wrapped in one matching pair of round brackets is returned
             // unchanged, for example "(a + b)". "(a)(b)" fails the test because its first bracket
             // closes early.
-            if (StringEdgeHelper.StartsWithChar(vbExpression, '(') && StringEdgeHelper.EndsWithChar(vbExpression, ')') && BracketMatcher.FindClosingBracket(vbExpression, 0, BracketType.Round) == vbExpression.Length - 1)
+            if (Extensions.StartsWith(vbExpression, '(') && Extensions.EndsWith(vbExpression, ')') && BracketMatcher.FindClosingBracket(vbExpression, 0, BracketType.Round) == vbExpression.Length - 1)
             {
                 return vbExpression;
             }
@@ -424,16 +424,16 @@ using System.Linq;
 
             // A DirectCast or CType counts when its second argument is a VB namespace type. This
             // needs exactly two top-level arguments and a matched closing bracket.
-            if (StringEdgeHelper.StartsWithText(expression, "DirectCast(") || StringEdgeHelper.StartsWithText(expression, "CType("))
+            if (Extensions.StartsWith(expression, "DirectCast(") || Extensions.StartsWith(expression, "CType("))
             {
                 int openIndex = expression.IndexOf('(');
                 int closeIndex = BracketMatcher.FindClosingBracket(expression, openIndex, BracketType.Round);
                 if (closeIndex > -1)
                 {
-                    string arguments = BracketMatcher.GetBracketContents(expression, openIndex, BracketType.Round).Trim();
+                    string arguments = BracketHelper.GetBracketContents(expression, openIndex, BracketType.Round).Trim();
                     if (arguments.Length > 0)
                     {
-                        string[] argumentList = CodeStringHelper.Split(arguments, ',', false);
+                        string[] argumentList = StringFunctions.SplitOutsideBrackets(arguments, ',', false);
                         if (argumentList.Length == 2 && IsVbNamespaceType(argumentList[1].Trim()))
                         {
                             return true;

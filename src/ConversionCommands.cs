@@ -86,7 +86,7 @@ internal static class ConversionCommands
 		{
 			// The first argument decides the mode: project extension, then ".sln", then an
 			// existing folder, then an existing file.
-			if (_g1332.Copyright_LorriVik_g1345(arguments[0].Trim(), App._g39, false, false))
+			if (StringFunctions.EndsWithWord(arguments[0].Trim(), App._g39, false, false))
 			{
 				//Project and Folder Paths
 				string mProject = Path.GetFullPath(arguments[0].Trim());
@@ -95,7 +95,7 @@ internal static class ConversionCommands
 				AppUI.MainForm._g452 = mTarget;
 				ConvertProject(primaryFiles, secondaryFiles, false);
 			}
-			else if (_g1332.Copyright_LorriVik_g1345(arguments[0].Trim(), ".sln", false, false))
+			else if (StringFunctions.EndsWithWord(arguments[0].Trim(), ".sln", false, false))
 			{
 				//Project and Folder Paths
 				string mProject = Path.GetFullPath(arguments[0].Trim());
@@ -137,7 +137,7 @@ internal static class ConversionCommands
 		{
 			string mFile = arguments[0].Trim();
 			// A single argument is either a project path or the name of a saved project group.
-			if (_g1323._g1328(mFile, App._g39))
+			if (Extensions.EndsWithOrdinal(mFile, App._g39))
 			{
 				//Project and Folder Paths
 				AppUI.MainForm.Copyright_LorriVik_g450 = Path.GetFullPath(mFile);
@@ -191,14 +191,14 @@ internal static class ConversionCommands
 		mProjectPath = mProjectInfo.DirectoryName;
 		// The project's extension is swapped for the target language's, and the
 		// ".vbdproj"/".csdproj" variants are handled as well.
-		mProjectName = _g1332._g1369(mProjectInfo.Name, App._g39, App._g41, false, false, false);
-		if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.VisualBasicCode)
+		mProjectName = StringFunctions.GetReplacedWord(mProjectInfo.Name, App._g39, App._g41, false, false, false);
+		if (App.Copyright_LorriVik_g35 == CodeLanguage.VisualBasicCode)
 		{
-			mProjectName = _g1332._g1369(mProjectName, ".csdproj", ".vbdproj", false, false, false);
+			mProjectName = StringFunctions.GetReplacedWord(mProjectName, ".csdproj", ".vbdproj", false, false, false);
 		}
 		else
 		{
-			mProjectName = _g1332._g1369(mProjectName, ".vbdproj", ".csdproj", false, false, false);
+			mProjectName = StringFunctions.GetReplacedWord(mProjectName, ".vbdproj", ".csdproj", false, false, false);
 		}
 		string mConvertedProject;
 		mConvertedProject = mTarget + Path.DirectorySeparatorChar + mProjectName;
@@ -240,7 +240,7 @@ internal static class ConversionCommands
 			
 			_g163._g164();
 			_g2103._g2122();
-			_g602.Copyright_LorriVik_g610();
+			StatusList.ResetCounters();
 			
 			string mLaunchPath;
 			int mLineCount;
@@ -257,7 +257,7 @@ internal static class ConversionCommands
 			{
 				if (AppUI._g1069 && ! batchMode)
 				{
-					Console.WriteLine(_g602.Copyright_LorriVik_g625);
+					Console.WriteLine(StatusList.StatusMessageComplete);
 					AppUI.Copyright_LorriVik_g1070();
 				}
 				else
@@ -380,7 +380,7 @@ internal static class ConversionCommands
 			// written.
 			for (mIndex = 0; mIndex < mProjectsFound.Count; mIndex++)
 			{
-				if (_g1323._g1327(mProjectsFound[mIndex], "http://localhost"))
+				if (Extensions.StartsWithOrdinal(mProjectsFound[mIndex], "http://localhost"))
 				{
 					AppUI.DisplayMessageBox("Use the '" + App._g42 + " source folder' option on the 'Project & Folder Converter' tab for conversion of ASP.NET version 1.1 web projects.");
 					return;
@@ -404,7 +404,7 @@ internal static class ConversionCommands
 			mTotalConverted = 0;
 			
 			_g2103._g2122();
-			_g602.Copyright_LorriVik_g610();
+			StatusList.ResetCounters();
 			
 			int mProjectIndex;
 			for (mProjectIndex = 0; mProjectIndex < mProjectsFound.Count; mProjectIndex++)
@@ -423,14 +423,14 @@ internal static class ConversionCommands
 					
 					FileInfo mProjectInfo;
 					mProjectInfo = new FileInfo(mProject);
-					mConvertedProject = mOutputPath + _g1332._g1369(mProjectInfo.Name, App._g39, App._g41, false, false, false);
-					if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.VisualBasicCode)
+					mConvertedProject = mOutputPath + StringFunctions.GetReplacedWord(mProjectInfo.Name, App._g39, App._g41, false, false, false);
+					if (App.Copyright_LorriVik_g35 == CodeLanguage.VisualBasicCode)
 					{
-						mConvertedProject = _g1332._g1369(mConvertedProject, ".csdproj", ".vbdproj", false, false, false);
+						mConvertedProject = StringFunctions.GetReplacedWord(mConvertedProject, ".csdproj", ".vbdproj", false, false, false);
 					}
 					else
 					{
-						mConvertedProject = _g1332._g1369(mConvertedProject, ".vbdproj", ".csdproj", false, false, false);
+						mConvertedProject = StringFunctions.GetReplacedWord(mConvertedProject, ".vbdproj", ".csdproj", false, false, false);
 					}
 					
 					_g163._g164();
@@ -475,7 +475,7 @@ internal static class ConversionCommands
 			{
 				if (AppUI._g1069)
 				{
-					Console.WriteLine(_g602.Copyright_LorriVik_g625);
+					Console.WriteLine(StatusList.StatusMessageComplete);
 					AppUI.Copyright_LorriVik_g1070();
 				}
 				else
@@ -531,14 +531,14 @@ internal static class ConversionCommands
 				}
 				
 				string projectLine;
-				projectLine = _g1323._g1324(mLine);
+				projectLine = Extensions.RemoveWhiteSpace(mLine);
 				
-				if (_g1323._g1327(projectLine, "Project(\"{"))
+				if (Extensions.StartsWithOrdinal(projectLine, "Project(\"{"))
 				{
 					string mFileType;
 					mFileType = App._g39;
 					int mPos;
-					mPos = _g1323.Copyright_LorriVik_g1330(mLine.ToUpper(), mFileType.ToUpper() + "\"");
+					mPos = Extensions.IndexOfOrdinal(mLine.ToUpper(), mFileType.ToUpper() + "\"");
 					// When the line does not name a project with App._g39, the other language's
 					// ".vbdproj"/".csdproj" extension is tried instead.
 					if (mPos == -1)
@@ -551,7 +551,7 @@ internal static class ConversionCommands
 						{
 							mFileType = ".csdproj";
 						}
-						mPos = _g1323.Copyright_LorriVik_g1330(mLine.ToUpper(), mFileType.ToUpper() + "\"");
+						mPos = Extensions.IndexOfOrdinal(mLine.ToUpper(), mFileType.ToUpper() + "\"");
 					}
 					if (mPos > (- 1))
 					{
@@ -559,16 +559,16 @@ internal static class ConversionCommands
 						// The cut ends just past the closing quote of the project path: with mPos
 						// 40 and a 7-character extension it keeps the first 48 characters, so the
 						// quoted path is the last token.
-						mOldProject = _g1332.Copyright_LorriVik_g1360(mLine.Substring(0, mPos + mFileType.Length + 1));
+						mOldProject = StringFunctions.GetTrailingStringLiteral(mLine.Substring(0, mPos + mFileType.Length + 1));
 						// Drops the opening and closing quote characters, leaving the bare
 						// relative path.
 						mOldProject = mOldProject.Substring(1, mOldProject.Length - 2);
 						
 						int mBackupDir;
-						mBackupDir = _g1323._g1331(mOldProject, "..\\");
+						mBackupDir = Extensions.LastIndexOfOrdinal(mOldProject, "..\\");
 						if (mBackupDir == (- 1))
 						{
-							mBackupDir = _g1323._g1331(mOldProject, "../");
+							mBackupDir = Extensions.LastIndexOfOrdinal(mOldProject, "../");
 						}
 						string mNewProject;
 						if (mBackupDir > (- 1))
@@ -628,12 +628,12 @@ internal static class ConversionCommands
 				}
 				else
 				{
-					mFixedLines.Append(_g1332._g1337 + mLine);
+					mFixedLines.Append(StringFunctions.NewLine + mLine);
 				}
 			}
 			catch
 			{
-				mFixedLines.Append(_g1332._g1337 + mOldLine);
+				mFixedLines.Append(StringFunctions.NewLine + mOldLine);
 			}
 		}
 		solutionText = mFixedLines.ToString();
@@ -697,7 +697,7 @@ internal static class ConversionCommands
 			
 			_g163._g164();
 			_g2103._g2122();
-			_g602.Copyright_LorriVik_g610();
+			StatusList.ResetCounters();
 			
 			int mFileCount;
 			int mLineCount;
@@ -729,7 +729,7 @@ internal static class ConversionCommands
 				return;
 			}
 			
-			Copyright_LorriVik_g295._g303();
+			FrameworkTypeInfo.ResetAssemblyTypes();
 			
 			_g388._g393(mSource);
 			_g1276.Copyright_LorriVik_g1285();
@@ -738,11 +738,11 @@ internal static class ConversionCommands
 			mHasMatches = _g388._g392(mSource);
 			if (mHasMatches)
 			{
-				Copyright_LorriVik_g295._g296._g131();
-				Copyright_LorriVik_g295._g296._g132();
+				FrameworkTypeInfo.ProjectTypes._g131();
+				FrameworkTypeInfo.ProjectTypes._g132();
 			}
 			
-			Copyright_LorriVik_g295._g297._g141(mHasMatches);
+			FrameworkTypeInfo.CloneMethodNames._g141(mHasMatches);
 			
 			bool mModified;
 			mModified = false;
@@ -771,11 +771,11 @@ internal static class ConversionCommands
 				_g388.Copyright_LorriVik_g390(mTarget);
 			}
 			
-			TorbeLio.SaveHistoryItem(mSource, mTarget, _g602._g606, _g602._g607, _g602._g608);
+			TorbeLio.SaveHistoryItem(mSource, mTarget, StatusList.NoteCounter, StatusList.WarningCounter, StatusList.TodoCounter);
 			
 			if (AppUI._g1069)
 			{
-				Console.WriteLine(_g602.Copyright_LorriVik_g625);
+				Console.WriteLine(StatusList.StatusMessageComplete);
 				AppUI.Copyright_LorriVik_g1070();
 			}
 			else
@@ -821,17 +821,17 @@ internal static class ConversionCommands
 					for (int mIndex = 0; mIndex < mSourceFiles.Count; mIndex++)
 					{
 						string mTargetFile;
-						mTargetFile = _g1332._g1369(mSourceFiles[mIndex], sourceFolder, targetFolder, false, true, true);
+						mTargetFile = StringFunctions.GetReplacedWord(mSourceFiles[mIndex], sourceFolder, targetFolder, false, true, true);
 						
 						mTargetFile = mTargetFile.Substring(0, mTargetFile.Length - App._g38.Length) + App.Copyright_LorriVik_g40;
 						//Adjust name of My.Project folder
-						if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.CSharpCode)
+						if (App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode)
 						{
 							// The project-properties folder has a different name in each language,
 							// so the expected target path is adjusted before the files are paired.
 							mTargetFile = mTargetFile.Replace(Path.DirectorySeparatorChar + "My Project" + Path.DirectorySeparatorChar, Path.DirectorySeparatorChar + "Properties" + Path.DirectorySeparatorChar);
 						}
-						else if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.VisualBasicCode)
+						else if (App.Copyright_LorriVik_g35 == CodeLanguage.VisualBasicCode)
 						{
 							mTargetFile = mTargetFile.Replace(Path.DirectorySeparatorChar + "Properties" + Path.DirectorySeparatorChar, Path.DirectorySeparatorChar + "My Project" + Path.DirectorySeparatorChar);
 						}
@@ -841,11 +841,11 @@ internal static class ConversionCommands
 						mTargetFiles.Add(mTargetFile);
 					}
 					
-					if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.CSharpCode)
+					if (App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode)
 					{
 						new _g398(AppUI.MainForm, mSourceFiles, mTargetFiles, false, true);
 					}
-					else if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.VisualBasicCode)
+					else if (App.Copyright_LorriVik_g35 == CodeLanguage.VisualBasicCode)
 					{
 						new _g398(AppUI.MainForm, mSourceFiles, mTargetFiles, true, false);
 					}

@@ -84,7 +84,7 @@ class ConversionErrorLogger
 	{
 		for (int i = 0; i <= m_declarations.Count - 1; i++)
 		{
-			aBuilder.Append(CSharpProx.NEW_LINE + "//" + m_declarations[i]);
+			aBuilder.Append(StringFunctions.NewLine + "//" + m_declarations[i]);
 		}
 	}
 	

@@ -60,7 +60,7 @@ internal static class ConversionLog
 	internal static void RecordStep(string step, int milliseconds, string source) 
 	{
 		if (RecordProcess)
-			_g368._g372(ProcessFile, step + " - " + source + " - " + milliseconds + " ms" + _g1332._g1337, Encoding.UTF8);
+			_g368._g372(ProcessFile, step + " - " + source + " - " + milliseconds + " ms" + StringFunctions.NewLine, Encoding.UTF8);
 	}
 
 	internal static void RecordLine(string line, string method, string source, bool recursive) 
@@ -90,9 +90,9 @@ internal static class ConversionLog
 			string s = "";
 			for (int i = 0; i < RecordedLines.Count; i++)
 			{
-				s += _g1332._g1337 + RecordedLines[i];
+				s += StringFunctions.NewLine + RecordedLines[i];
 			}
-			s += _g1332._g1337 + "//" + LastSource;
+			s += StringFunctions.NewLine + "//" + LastSource;
 			
 			_g368._g371(LastLinesFile, s, Encoding.UTF8);
 			RecordedLines.Clear();

@@ -7,7 +7,7 @@ internal class ConversionTarget {
     internal string TypeName;
     internal string GenericSuffix;
     internal string ArraySuffix;
-    internal _g1004 TypeKind;
+    internal PrimitiveType TypeKind;
     internal bool IsIntegral;
     internal bool IsEnum;
     internal bool IsDouble;
@@ -41,7 +41,7 @@ internal class ConversionTarget {
         if (GenericSuffix.Length > 0 && _g1008._g1026(TypeName)) {
             IsNullable = true;
             underlyingType = _g478.Copyright_LorriVik_g495(GenericSuffix);
-            if (_g1008._g1048(underlyingType) != _g1004.None) {
+            if (_g1008._g1048(underlyingType) != PrimitiveType.None) {
                 TypeName = underlyingType;
                 GenericSuffix = "";
                 TypeKind = _g1008._g1048(underlyingType);
@@ -50,7 +50,7 @@ internal class ConversionTarget {
         if (arraySuffix.Length > 0) {
             // ArrayDepth counts the '[' characters, so "[][]" gives 2. A single rank with commas,
             // such as "[,]", gives 1.
-            ArrayDepth = _g1332._g1386(arraySuffix, '[', false);
+            ArrayDepth = StringFunctions.CountOccurrences(arraySuffix, '[', false);
         }
         bool useDefaultExpression = false;
         // Only a plain, non-array name is checked here. When the check matches, the type's default
@@ -65,55 +65,55 @@ internal class ConversionTarget {
         // these branches matters, because an array of a type that would use default(T) must still
         // default to null.
         if (IsNullable || ArraySuffix.Length > 0) {
-            DefaultValue = Copyright_LorriVik_g2160._g2346;
+            DefaultValue = Keywords.NullLiteral;
             AcceptsNull = true;
         } else if (useDefaultExpression) {
             DefaultValue = "default(" + TypeName + ")";
         } else {
-            if (TypeKind == _g1004.None) {
+            if (TypeKind == PrimitiveType.None) {
                 DefaultValue = Copyright_LorriVik_g230._g233(TypeName, GenericSuffix, false);
             } else {
                 DefaultValue = DefaultValueOf(TypeKind);
             }
             // For any other target, it accepts null only when its computed default is itself the
             // null literal.
-            AcceptsNull = DefaultValue == Copyright_LorriVik_g2160._g2346;
+            AcceptsNull = DefaultValue == Keywords.NullLiteral;
         }
         // Integral kinds are tested before the switch, so none of the kind-specific flags below is
         // ever set for them.
-        if (TypeKind != _g1004.None && _g1008._g1024(TypeKind)) {
+        if (TypeKind != PrimitiveType.None && _g1008._g1024(TypeKind)) {
             IsIntegral = true;
             return;
         }
         switch (TypeKind) {
-        case _g1004.Float:
+        case PrimitiveType.Float:
             IsFloat = true;
             return;
-        case _g1004.Double:
+        case PrimitiveType.Double:
             IsDouble = true;
             return;
-        case _g1004.Char:
+        case PrimitiveType.Char:
             IsChar = true;
             return;
-        case _g1004.String:
+        case PrimitiveType.String:
             IsString = true;
             return;
-        case _g1004.Object:
+        case PrimitiveType.Object:
             IsObject = true;
             return;
-        case _g1004.Boolean:
+        case PrimitiveType.Boolean:
             IsBoolean = true;
             return;
-        case _g1004.Date:
+        case PrimitiveType.Date:
             IsDate = true;
             return;
-        case _g1004.Decimal:
+        case PrimitiveType.Decimal:
             IsDecimal = true;
             return;
-        case _g1004.IntPtr:
+        case PrimitiveType.IntPtr:
             IsIntPtr = true;
             return;
-        case _g1004.UIntPtr:
+        case PrimitiveType.UIntPtr:
             IsUIntPtr = true;
             return;
         default:
@@ -140,7 +140,7 @@ internal class ConversionTarget {
         }
         // A null assigned to a value type is replaced by that type's default. String is left out
         // because null is a valid string value.
-        if (!AcceptsNull && TypeKind != _g1004.String && expression.Trim() == Copyright_LorriVik_g2160._g2346) {
+        if (!AcceptsNull && TypeKind != PrimitiveType.String && expression.Trim() == Keywords.NullLiteral) {
             expression = DefaultValue;
             return true;
         }
@@ -166,7 +166,7 @@ internal class ConversionTarget {
             if (expression == "{}") {
                 if (ArraySuffix == "[]" || ArrayDepth > 1) {
                     if (ArrayDepth > 1) {
-                        expression = "new " + TypeName + GenericSuffix + "[0]" + _g1332._g1396(ArrayDepth - 1, "[]");
+                        expression = "new " + TypeName + GenericSuffix + "[0]" + StringFunctions.Repeat(ArrayDepth - 1, "[]");
                     } else {
                         expression = "new " + TypeName + GenericSuffix + "[0]";
                     }
@@ -176,7 +176,7 @@ internal class ConversionTarget {
             // An implicitly typed "new[] {...}" is given the element type so its literals do not
             // default to int. For example, "new[] {1, 2}" aimed at long[] becomes "new long[] {1,
             // 2}".
-            if (IsIntegral && TypeName != "int" && _g1323._g1327(expression, "new[]")) {
+            if (IsIntegral && TypeName != "int" && Extensions.StartsWithOrdinal(expression, "new[]")) {
                 int bracketIndex = expression.IndexOf('[');
                 expression = expression.Insert(bracketIndex, " " + TypeName);
                 return true;
@@ -184,7 +184,7 @@ internal class ConversionTarget {
             if (IsChar && ArraySuffix == "[]" && _g1008._g1019(expression)) {
                 // A string literal of length 3 holds one character between its quotes, so it
                 // becomes a char literal. Any other string becomes .ToCharArray().
-                if (_g1332._g1349(expression) && expression.Length == 3) {
+                if (StringFunctions.IsStringLiteral(expression) && expression.Length == 3) {
                     expression = "'" + expression[1] + "'";
                 } else {
                     expression = expression + ".ToCharArray()";
@@ -207,7 +207,7 @@ internal class ConversionTarget {
             }
         } else if (IsChar) {
             // Strings that both begin with "[ and end with ]" are not sent to the char coercion.
-            if ((!_g1323._g1327(expression, "\"[") || !_g1323._g1328(expression, "]\"")) && TryCoerceToChar(ref expression, IsNullable)) {
+            if ((!Extensions.StartsWithOrdinal(expression, "\"[") || !Extensions.EndsWithOrdinal(expression, "]\"")) && TryCoerceToChar(ref expression, IsNullable)) {
                 return true;
             }
         } else if (IsIntegral) {
@@ -252,7 +252,7 @@ internal class ConversionTarget {
                 _g1008.Copyright_LorriVik_g125(expression, true, out sourceType, out sourceGenerics, out sourceArray);
                 // A source typed as object is cast down to the target class. Arrays of object are
                 // excluded, since a cast to a single element type would not fit.
-                if (_g1008._g1048(sourceType) == _g1004.Object && sourceArray.Length == 0) {
+                if (_g1008._g1048(sourceType) == PrimitiveType.Object && sourceArray.Length == 0) {
                     if (_g943._g989(expression)) {
                         expression = "(" + TypeName + ")(" + expression + ")";
                     } else {
@@ -264,7 +264,7 @@ internal class ConversionTarget {
         }
         return false;
     }
-    static string DefaultValueOf(_g1004 kind) {
+    static string DefaultValueOf(PrimitiveType kind) {
         return Copyright_LorriVik_g230._g233(kind);
     }
     /// <summary>
@@ -273,12 +273,12 @@ internal class ConversionTarget {
     /// int&gt;)((x) =&gt; x + 1)". Returns false when the signature cannot be inferred.
     /// </summary>
     internal static bool TryWrapLambdaInDelegate(ref string expression) {
-        if (_g1323.Copyright_LorriVik_g1325(expression.TrimStart(new char[0]), '(')) {
+        if (Extensions.StartsWith(expression.TrimStart(new char[0]), '(')) {
             int openParen = expression.IndexOf('(');
-            int closeParen = _g144._g149(expression, openParen, _g143.Round);
-            if (closeParen > -1 && closeParen + 1 < expression.Length && _g1323._g1327(expression.Substring(closeParen + 1).TrimStart(new char[0]), "=>")) {
-                int arrowIndex = _g1323.Copyright_LorriVik_g1330(expression, "=>", closeParen + 1);
-                string body = _g943._g982(expression, arrowIndex + 1, Copyright_LorriVik_g940.None);
+            int closeParen = BracketHelper.FindMatchingClose(expression, openParen, BracketType.Round);
+            if (closeParen > -1 && closeParen + 1 < expression.Length && Extensions.StartsWithOrdinal(expression.Substring(closeParen + 1).TrimStart(new char[0]), "=>")) {
+                int arrowIndex = Extensions.IndexOfOrdinal(expression, "=>", closeParen + 1);
+                string body = _g943._g982(expression, arrowIndex + 1, OperatorPrecedence.None);
                 if (body.Length > 0) {
                     Copyright_LorriVik_g2395 signature = _g2427._g932(body);
                     if (signature != null) {
@@ -308,7 +308,7 @@ internal class ConversionTarget {
                             // The inserts go from right to left. The closing parenthesis is placed
                             // after the body first, so the openParen index stays valid for the two
                             // inserts made before it.
-                            int bodyIndex = _g1323.Copyright_LorriVik_g1330(expression, body, arrowIndex + 1);
+                            int bodyIndex = Extensions.IndexOfOrdinal(expression, body, arrowIndex + 1);
                             int bodyEnd = bodyIndex + body.Length;
                             expression = expression.Insert(bodyEnd, ")");
                             expression = expression.Insert(openParen, "(");
@@ -322,8 +322,8 @@ internal class ConversionTarget {
         return false;
     }
     private static bool TryCoerceToDecimal(ref string expression, bool isNullable) {
-        if (!isNullable && expression.Trim() == Copyright_LorriVik_g2160._g2346) {
-            expression = DefaultValueOf(_g1004.Decimal);
+        if (!isNullable && expression.Trim() == Keywords.NullLiteral) {
+            expression = DefaultValueOf(PrimitiveType.Decimal);
             return true;
         }
         // A numeric literal gets the M suffix, so "1.5" becomes "1.5M". Without the suffix, C#
@@ -338,12 +338,12 @@ internal class ConversionTarget {
         if (_g1961.Copyright_LorriVik_g1985) {
             return false;
         }
-        _g1004 sourceKind = _g1008._g1054(expression);
-        if (sourceKind == _g1004.String) {
+        PrimitiveType sourceKind = _g1008._g1054(expression);
+        if (sourceKind == PrimitiveType.String) {
             expression = "System.Convert.ToDecimal(" + expression.Trim() + ")";
             return true;
         }
-        if (sourceKind == _g1004.Object || sourceKind == _g1004.Double || sourceKind == _g1004.Float) {
+        if (sourceKind == PrimitiveType.Object || sourceKind == PrimitiveType.Double || sourceKind == PrimitiveType.Float) {
             expression = "System.Convert.ToDecimal(" + expression + ")";
             return true;
         }
@@ -354,9 +354,9 @@ internal class ConversionTarget {
     /// order of the steps is significant: null, then enum, then Boolean, object, string, floating
     /// point and finally other integrals.
     /// </summary>
-    internal static bool TryCoerceToIntegral(ref string expression, string typeName, _g1004 targetKind, bool isExplicit, bool skipIntegralCast, bool isNullable) {
-        if (!isNullable && expression.Trim() == Copyright_LorriVik_g2160._g2346) {
-            expression = DefaultValueOf(_g1004.Int);
+    internal static bool TryCoerceToIntegral(ref string expression, string typeName, PrimitiveType targetKind, bool isExplicit, bool skipIntegralCast, bool isNullable) {
+        if (!isNullable && expression.Trim() == Keywords.NullLiteral) {
+            expression = DefaultValueOf(PrimitiveType.Int);
             return true;
         }
         if (_g1961.Copyright_LorriVik_g1985) {
@@ -373,8 +373,8 @@ internal class ConversionTarget {
         if (_g1193._g1197) {
             return false;
         }
-        _g1004 sourceKind = _g1008._g1054(expression);
-        if (sourceKind == _g1004.Boolean) {
+        PrimitiveType sourceKind = _g1008._g1054(expression);
+        if (sourceKind == PrimitiveType.Boolean) {
             // VB True converts to -1, not 1, so the translation keeps VB's numeric value for
             // Boolean.
             if (expression == "true") {
@@ -389,20 +389,20 @@ internal class ConversionTarget {
                 }
                 // The ternary yields an int. That fits int and long directly, but narrower or
                 // unsigned targets need an explicit cast.
-                if (targetKind != _g1004.Int && targetKind != _g1004.Long) {
+                if (targetKind != PrimitiveType.Int && targetKind != PrimitiveType.Long) {
                     expression = "(" + typeName + ")(" + expression + ")";
                 }
             }
             return true;
         }
-        if (sourceKind == _g1004.Object) {
+        if (sourceKind == PrimitiveType.Object) {
             string objectConverter = _g1193._g1232(targetKind);
             if (objectConverter.Length > 0) {
                 expression = objectConverter + "(" + expression + ")";
             }
             return true;
         }
-        if (sourceKind == _g1004.String) {
+        if (sourceKind == PrimitiveType.String) {
             string stringConverter = _g1193._g1232(targetKind);
             if (stringConverter.Length > 0) {
                 expression = stringConverter + "(" + expression.Trim() + ")";
@@ -411,7 +411,7 @@ internal class ConversionTarget {
             // it was.
             return true;
         }
-        if (sourceKind == _g1004.Double || sourceKind == _g1004.Float || sourceKind == _g1004.Decimal) {
+        if (sourceKind == PrimitiveType.Double || sourceKind == PrimitiveType.Float || sourceKind == PrimitiveType.Decimal) {
             if (!isExplicit) {
                 string floatingConverter = _g1193._g1232(targetKind);
                 if (floatingConverter.Length > 0) {
@@ -430,22 +430,22 @@ internal class ConversionTarget {
             return true;
         }
         if (!skipIntegralCast && _g1008._g1024(sourceKind)) {
-            if (targetKind == _g1004.None) {
+            if (targetKind == PrimitiveType.None) {
                 return false;
             }
             // When neither side is short, byte or sbyte, a wrapping Asc or Convert call whose
             // argument is already integral is removed. For example, "Convert.ToInt32(n)" becomes
             // "n" when n is integral. The narrow types are left out so their calls stay in place.
-            if (sourceKind != _g1004.Short && sourceKind != _g1004.Byte && sourceKind != _g1004.SByte && targetKind != _g1004.Short && targetKind != _g1004.Byte && targetKind != _g1004.SByte) {
+            if (sourceKind != PrimitiveType.Short && sourceKind != PrimitiveType.Byte && sourceKind != PrimitiveType.SByte && targetKind != PrimitiveType.Short && targetKind != PrimitiveType.Byte && targetKind != PrimitiveType.SByte) {
                 string text = expression;
                 string inner = "";
-                if (_g1323._g1327(text, "Asc(") || _g1323._g1327(text, "AscW(") || _g1323._g1327(text, "System.Convert.ToUInt16(") || _g1323._g1327(text, "System.Convert.ToInt32(") || _g1323._g1327(text, "System.Convert.ToUInt32(") || _g1323._g1327(text, "System.Convert.ToInt64(") || _g1323._g1327(text, "System.Convert.ToUInt64(") || _g1323._g1327(text, "Convert.ToUInt16(") || _g1323._g1327(text, "Convert.ToInt32(") || _g1323._g1327(text, "Convert.ToUInt32(") || _g1323._g1327(text, "Convert.ToInt64(") || _g1323._g1327(text, "Convert.ToUInt64(")) {
+                if (Extensions.StartsWithOrdinal(text, "Asc(") || Extensions.StartsWithOrdinal(text, "AscW(") || Extensions.StartsWithOrdinal(text, "System.Convert.ToUInt16(") || Extensions.StartsWithOrdinal(text, "System.Convert.ToInt32(") || Extensions.StartsWithOrdinal(text, "System.Convert.ToUInt32(") || Extensions.StartsWithOrdinal(text, "System.Convert.ToInt64(") || Extensions.StartsWithOrdinal(text, "System.Convert.ToUInt64(") || Extensions.StartsWithOrdinal(text, "Convert.ToUInt16(") || Extensions.StartsWithOrdinal(text, "Convert.ToInt32(") || Extensions.StartsWithOrdinal(text, "Convert.ToUInt32(") || Extensions.StartsWithOrdinal(text, "Convert.ToInt64(") || Extensions.StartsWithOrdinal(text, "Convert.ToUInt64(")) {
                     int open = expression.IndexOf('(');
-                    int close = _g144._g149(expression, open, _g143.Round);
+                    int close = BracketHelper.FindMatchingClose(expression, open, BracketType.Round);
                     // The unwrap applies only when the call's closing parenthesis is the last
                     // character, so "Convert.ToInt32(a) + 1" is left unchanged.
                     if (close > -1 && close == expression.Length - 1) {
-                        string argument = _g144.Copyright_LorriVik_g145(expression, open, close).Trim();
+                        string argument = BracketHelper.GetBracketContents(expression, open, close).Trim();
                         if (_g1008._g1018(argument)) {
                             inner = argument;
                         }
@@ -456,7 +456,7 @@ internal class ConversionTarget {
                     return true;
                 }
             }
-            _g1004 literalKind;
+            PrimitiveType literalKind;
             bool literalFits;
             if (_g673._g677(expression, out literalKind, out literalFits)) {
                 if (isExplicit) {
@@ -472,10 +472,10 @@ internal class ConversionTarget {
             if (isExplicit) {
                 // With an explicit conversion, a cast is still added between ulong and the signed
                 // types int, long and short. This happens in either direction.
-                if (targetKind == _g1004.UnsignedLong && (sourceKind == _g1004.Int || sourceKind == _g1004.Long || sourceKind == _g1004.Short)) {
+                if (targetKind == PrimitiveType.UnsignedLong && (sourceKind == PrimitiveType.Int || sourceKind == PrimitiveType.Long || sourceKind == PrimitiveType.Short)) {
                     needsCast = true;
                 }
-                if (sourceKind == _g1004.UnsignedLong && (targetKind == _g1004.Int || targetKind == _g1004.Long || targetKind == _g1004.Short)) {
+                if (sourceKind == PrimitiveType.UnsignedLong && (targetKind == PrimitiveType.Int || targetKind == PrimitiveType.Long || targetKind == PrimitiveType.Short)) {
                     needsCast = true;
                 }
             } else {
@@ -493,7 +493,7 @@ internal class ConversionTarget {
         return false;
     }
     internal static bool TryCoerceToEnum(ref string expression, string typeName, bool isExplicit, bool isNullable) {
-        if (!isNullable && expression.Trim() == Copyright_LorriVik_g2160._g2346) {
+        if (!isNullable && expression.Trim() == Keywords.NullLiteral) {
             // A null enum becomes 0, because 0 is the only integer C# converts to an enum without
             // a cast.
             expression = "0";
@@ -520,13 +520,13 @@ internal class ConversionTarget {
             }
         }
         // Expressions that already name a member of this enum (Type.Member) are left alone.
-        if (!expression.Contains(_g526._g531(typeName) + ".")) {
-            _g1004 sourceKind = _g1008._g1054(expression);
-            if (sourceKind == _g1004.String) {
+        if (!expression.Contains(IdentifierHelper.GetTrailingIdentifier(typeName) + ".")) {
+            PrimitiveType sourceKind = _g1008._g1054(expression);
+            if (sourceKind == PrimitiveType.String) {
                 expression = "(" + typeName + ")System.Convert.ToInt32(" + expression + ")";
                 return true;
             }
-            if (sourceKind == _g1004.Object) {
+            if (sourceKind == PrimitiveType.Object) {
                 if (_g943._g989(expression)) {
                     expression = "(" + typeName + ")(" + expression + ")";
                 } else {
@@ -542,31 +542,31 @@ internal class ConversionTarget {
     /// The reserved parameter is not read.
     /// </summary>
     internal static bool TryCoerceToString(ref string expression, bool convertBoolean, bool reserved) {
-        if (expression.Trim() == Copyright_LorriVik_g2160._g2346) {
+        if (expression.Trim() == Keywords.NullLiteral) {
             return false;
         }
-        _g1004 sourceKind;
+        PrimitiveType sourceKind;
         string sourceType, sourceGenerics, sourceArray;
         if (_g1008.Copyright_LorriVik_g125(expression, true, out sourceType, out sourceGenerics, out sourceArray)) {
             sourceKind = _g1008._g1048(sourceType);
         } else {
-            sourceKind = _g1004.None;
+            sourceKind = PrimitiveType.None;
         }
-        if (sourceKind == _g1004.Char && sourceArray.Length > 0) {
+        if (sourceKind == PrimitiveType.Char && sourceArray.Length > 0) {
             expression = "new string(" + expression + ")";
             return true;
         }
         if (_g1961.Copyright_LorriVik_g1985) {
             return false;
         }
-        if (sourceKind == _g1004.Object) {
+        if (sourceKind == PrimitiveType.Object) {
             if (_g1193._g1197) {
                 return false;
             }
             expression = "System.Convert.ToString(" + expression + ")";
             return true;
         }
-        if (sourceKind == _g1004.Boolean) {
+        if (sourceKind == PrimitiveType.Boolean) {
             if (_g1193._g1197) {
                 return false;
             }
@@ -609,21 +609,21 @@ internal class ConversionTarget {
         // false) when char and string operands are mixed, or when a string follows two adjacent
         // numerics. In that order, C# would add the numbers before concatenating, while VB would
         // not.
-        string[] parts = _g1332.Copyright_LorriVik_g1370(expression, '+', false);
+        string[] parts = StringFunctions.SplitOutsideBrackets(expression, '+', false);
         for (int index = 0; index < parts.Length; index++) {
             if (index > 0) {
                 result += " + ";
             }
             string part = parts[index].Trim();
-            _g1004 partKind = _g1008._g1054(part);
-            if (partKind == _g1004.Char) {
+            PrimitiveType partKind = _g1008._g1054(part);
+            if (partKind == PrimitiveType.Char) {
                 hasChar = true;
                 allNumeric = false;
                 if (hasString) {
                     return false;
                 }
                 _g1678.Copyright_LorriVik_g1700(ref part, _g1961._g1981 == "NewLine");
-                if (_g1332._g1346(part)) {
+                if (StringFunctions.IsCharLiteral(part)) {
                     // A char literal operand is written as a one-character string literal, so "a"c
                     // becomes "a".
                     result = result + "\"" + part.Substring(1, part.Length - 2) + "\"";
@@ -632,7 +632,7 @@ internal class ConversionTarget {
                 } else {
                     result = result + part + ".ToString()";
                 }
-            } else if (partKind == _g1004.String) {
+            } else if (partKind == PrimitiveType.String) {
                 if (hasChar) {
                     return false;
                 }
@@ -686,26 +686,26 @@ internal class ConversionTarget {
     }
     private static bool TryCoerceToDouble(ref string expression, bool isNullable) {
         string trimmed = expression.Trim();
-        if (!isNullable && trimmed == Copyright_LorriVik_g2160._g2346) {
-            expression = DefaultValueOf(_g1004.Double);
+        if (!isNullable && trimmed == Keywords.NullLiteral) {
+            expression = DefaultValueOf(PrimitiveType.Double);
             return true;
         }
         if (_g1961.Copyright_LorriVik_g1985) {
             return false;
         }
-        _g1004 sourceKind = _g1008._g1054(trimmed);
-        if (sourceKind == _g1004.Decimal) {
+        PrimitiveType sourceKind = _g1008._g1054(trimmed);
+        if (sourceKind == PrimitiveType.Decimal) {
             expression = "System.Convert.ToDouble(" + trimmed + ")";
             return true;
         }
         if (_g1193._g1197) {
             return false;
         }
-        if (sourceKind == _g1004.Object) {
+        if (sourceKind == PrimitiveType.Object) {
             expression = "System.Convert.ToDouble(" + trimmed + ")";
             return true;
         }
-        if (sourceKind == _g1004.String) {
+        if (sourceKind == PrimitiveType.String) {
             expression = "System.Convert.ToDouble(" + trimmed + ")";
             return true;
         }
@@ -713,8 +713,8 @@ internal class ConversionTarget {
     }
     private static bool TryCoerceToFloat(ref string expression, bool isNullable) {
         string trimmed = expression.Trim();
-        if (!isNullable && trimmed == Copyright_LorriVik_g2160._g2346) {
-            expression = DefaultValueOf(_g1004.Float);
+        if (!isNullable && trimmed == Keywords.NullLiteral) {
+            expression = DefaultValueOf(PrimitiveType.Float);
             return true;
         }
         // A literal that _g677 matches gets no F suffix and is left unchanged.
@@ -729,8 +729,8 @@ internal class ConversionTarget {
         if (_g1961.Copyright_LorriVik_g1985) {
             return false;
         }
-        _g1004 sourceKind = _g1008._g1054(trimmed);
-        if (sourceKind == _g1004.Double || sourceKind == _g1004.Decimal) {
+        PrimitiveType sourceKind = _g1008._g1054(trimmed);
+        if (sourceKind == PrimitiveType.Double || sourceKind == PrimitiveType.Decimal) {
             if (_g943._g989(expression)) {
                 expression = "(float)(" + expression + ")";
             } else {
@@ -741,23 +741,23 @@ internal class ConversionTarget {
         if (_g1193._g1197) {
             return false;
         }
-        if (sourceKind == _g1004.Object) {
+        if (sourceKind == PrimitiveType.Object) {
             expression = "System.Convert.ToSingle(" + trimmed + ")";
             return true;
         }
-        if (sourceKind == _g1004.String) {
+        if (sourceKind == PrimitiveType.String) {
             expression = "System.Convert.ToSingle(" + trimmed + ")";
             return true;
         }
         return false;
     }
     internal static bool TryCoerceToChar(ref string expression, bool isNullable) {
-        if (!isNullable && expression.Trim() == Copyright_LorriVik_g2160._g2346) {
-            expression = DefaultValueOf(_g1004.Char);
+        if (!isNullable && expression.Trim() == Keywords.NullLiteral) {
+            expression = DefaultValueOf(PrimitiveType.Char);
             return true;
         }
         // A one-character string literal gets the VB c suffix unless it already has one.
-        if (_g1332._g1347(expression) && !_g1323._g1326(expression.TrimEnd(new char[0]), 'c') && !_g1323._g1326(expression.TrimEnd(new char[0]), 'C')) {
+        if (StringFunctions.IsCharStringLiteral(expression) && !Extensions.EndsWith(expression.TrimEnd(new char[0]), 'c') && !Extensions.EndsWith(expression.TrimEnd(new char[0]), 'C')) {
             expression = expression + "c";
             return true;
         }
@@ -768,7 +768,7 @@ internal class ConversionTarget {
         }
         // Any other string expression gives its first character, which fails at run time if the
         // string is empty.
-        if (_g1008._g1019(expression) && !_g1332._g1347(expression)) {
+        if (_g1008._g1019(expression) && !StringFunctions.IsCharStringLiteral(expression)) {
             expression = expression + "[0]";
             return true;
         }
@@ -806,8 +806,8 @@ internal class ConversionTarget {
         return false;
     }
     private static bool TryCoerceToDate(ref string expression, bool isNullable) {
-        if (!isNullable && expression.Trim() == Copyright_LorriVik_g2160._g2346) {
-            expression = DefaultValueOf(_g1004.Date);
+        if (!isNullable && expression.Trim() == Keywords.NullLiteral) {
+            expression = DefaultValueOf(PrimitiveType.Date);
             return true;
         }
         if (_g1193._g1197) {
@@ -816,16 +816,16 @@ internal class ConversionTarget {
         if (_g1961.Copyright_LorriVik_g1985) {
             return false;
         }
-        _g1004 sourceKind = _g1008._g1054(expression.Trim());
-        if (sourceKind == _g1004.String || sourceKind == _g1004.Object) {
+        PrimitiveType sourceKind = _g1008._g1054(expression.Trim());
+        if (sourceKind == PrimitiveType.String || sourceKind == PrimitiveType.Object) {
             expression = "System.Convert.ToDateTime(" + expression + ")";
             return true;
         }
         return false;
     }
     internal static bool TryCoerceToIntPtr(ref string expression, bool isNullable) {
-        if (!isNullable && expression.Trim() == Copyright_LorriVik_g2160._g2346) {
-            expression = DefaultValueOf(_g1004.IntPtr);
+        if (!isNullable && expression.Trim() == Keywords.NullLiteral) {
+            expression = DefaultValueOf(PrimitiveType.IntPtr);
             return true;
         }
         if (_g1193._g1197) {
@@ -841,8 +841,8 @@ internal class ConversionTarget {
         return false;
     }
     internal static bool TryCoerceToUIntPtr(ref string expression, bool isNullable) {
-        if (!isNullable && expression.Trim() == Copyright_LorriVik_g2160._g2346) {
-            expression = DefaultValueOf(_g1004.UIntPtr);
+        if (!isNullable && expression.Trim() == Keywords.NullLiteral) {
+            expression = DefaultValueOf(PrimitiveType.UIntPtr);
             return true;
         }
         if (_g1193._g1197) {
@@ -866,8 +866,8 @@ internal class ConversionTarget {
         if (_g1008.Copyright_LorriVik_g125(expression.TrimStart(new char[] {
             '!',
             ' '
-        }), true, out exprType, out exprGenerics, out exprArray) && exprGenerics.Length > 0 && exprArray.Length == 0 && _g1008._g1026(exprType) && _g1008._g1048(_g478.Copyright_LorriVik_g495(exprGenerics)) == _g1004.Boolean) {
-            if (_g1323.Copyright_LorriVik_g1325(expression.TrimStart(new char[] {
+        }), true, out exprType, out exprGenerics, out exprArray) && exprGenerics.Length > 0 && exprArray.Length == 0 && _g1008._g1026(exprType) && _g1008._g1048(_g478.Copyright_LorriVik_g495(exprGenerics)) == PrimitiveType.Boolean) {
+            if (Extensions.StartsWith(expression.TrimStart(new char[] {
                 ' '
             }), '!')) {
                 expression = expression.TrimStart(new char[] {

@@ -82,7 +82,7 @@ internal static class ConverterSettings
           string additional = AdditionalNamespaces;
           if (additional.Length > 0)
           {
-               var entries = _g1332._g1341(additional);
+               var entries = StringFunctions.SplitLines(additional);
                foreach (var entry in entries)
                {
                     var trimmed = entry.Trim();
@@ -184,7 +184,7 @@ internal static class ConverterSettings
           // are dropped. For " a ; ; . ;b" this stores "a;b".
           set {
                var tags = value;
-               tags = _g1323._g1324(tags);
+               tags = Extensions.RemoveWhiteSpace(tags);
                if (tags.Length > 0)
                {
                     var parts = tags.Split(';');
@@ -221,7 +221,7 @@ internal static class ConverterSettings
           // Applies the same list normalization as OmitFromConversionTag.
           set {
                var tags = value;
-               tags = _g1323._g1324(tags);
+               tags = Extensions.RemoveWhiteSpace(tags);
                if (tags.Length > 0)
                {
                     var parts = tags.Split(';');
@@ -260,7 +260,7 @@ internal static class ConverterSettings
                TorbeLio.SetOptionValue(TabSizeKey, value.ToString());
                // A negative value throws ArgumentOutOfRangeException from PadLeft, and that
                // happens after the value has already been stored.
-               global::_g1421.ElvaLin_g1450 = "".PadLeft(value, ' ');
+               global::SharedHelpers.Indent = "".PadLeft(value, ' ');
           }
      }
      private const string LeadingWhiteSpaceTabsKey = "Leading White Space Tabs";
@@ -294,7 +294,7 @@ internal static class ConverterSettings
                // A leading '@' verbatim marker is dropped when the token is prefixed. "@class"
                // with a prefix token "_Renamed" gives "_Renamedclass". As a suffix, the name keeps
                // its '@'.
-               if (_g1323.ElvaLin_g1325(name, '@'))
+               if (Extensions.StartsWith(name, '@'))
                     return RenamingToken + name.Substring(1);
                else
                     return RenamingToken + name;
@@ -427,9 +427,9 @@ internal static class ConverterSettings
                // With operators at the start, "&&" begins the second line. Otherwise it ends the
                // first line and the second line starts with the condition.
                if (opsAtStart) // no space before operator
-                    return "if (" + (firstOnNewLine ? _g1332._g1337 + "\tconditionOne" : "conditionOne") + _g1332._g1337 + "\t&& conditionTwo" + (closeOnNewLine ? _g1332._g1337 + (indentClose ? "\t" : "") : "") + ")";
+                    return "if (" + (firstOnNewLine ? StringFunctions.NewLine + "\tconditionOne" : "conditionOne") + StringFunctions.NewLine + "\t&& conditionTwo" + (closeOnNewLine ? StringFunctions.NewLine + (indentClose ? "\t" : "") : "") + ")";
                else
-                    return "if (" + (firstOnNewLine ? _g1332._g1337 + "\tconditionOne" : "conditionOne") + " &&" + _g1332._g1337 + "\tconditionTwo" + (closeOnNewLine ? _g1332._g1337 + (indentClose ? "\t" : "") : "") + ")";
+                    return "if (" + (firstOnNewLine ? StringFunctions.NewLine + "\tconditionOne" : "conditionOne") + " &&" + StringFunctions.NewLine + "\tconditionTwo" + (closeOnNewLine ? StringFunctions.NewLine + (indentClose ? "\t" : "") : "") + ")";
           }
           else
                return "if (conditionOne && conditionTwo)";
@@ -491,7 +491,7 @@ internal static class ConverterSettings
      {
           if (breakEnabled && minItems == 2 && minLineLength < 20)
           {
-               return "method(" + (firstOnNewLine ? _g1332._g1337 + "\targOne," : "argOne") + _g1332._g1337 + "\targTwo" + (closeOnNewLine ? _g1332._g1337 + (indentClose ? "\t" : "") : "") + ")" + (App.ElvaLin_g35 == App.NET_CoreRuntime.dotNET ? "" : ";");
+               return "method(" + (firstOnNewLine ? StringFunctions.NewLine + "\targOne," : "argOne") + StringFunctions.NewLine + "\targTwo" + (closeOnNewLine ? StringFunctions.NewLine + (indentClose ? "\t" : "") : "") + ")" + (App.ElvaLin_g35 == App.NET_CoreRuntime.dotNET ? "" : ";");
           }
           else
                return "method(argOne, argTwo)" + (App.ElvaLin_g35 == App.NET_CoreRuntime.dotNET ? "" : ";");
@@ -526,25 +526,25 @@ internal static class ConverterSettings
                {
                     if (line.Contains("&&") | line.Contains("||"))
                     {
-                         var trimmedLine = _g1323._g1324(line);
+                         var trimmedLine = Extensions.RemoveWhiteSpace(line);
                          // The prefix test is done on a form of the line produced by
                          // _g1323._g1324, which the spaced-out keywords must match. "else if (" is
                          // therefore tested as "elseif(".
-                         if (_g1323._g1327(trimmedLine, "if(") | _g1323._g1327(trimmedLine, "elseif(") | _g1323._g1327(trimmedLine, "while(") | _g1323._g1327(trimmedLine, "}while("))
+                         if (Extensions.StartsWithOrdinal(trimmedLine, "if(") | Extensions.StartsWithOrdinal(trimmedLine, "elseif(") | Extensions.StartsWithOrdinal(trimmedLine, "while(") | Extensions.StartsWithOrdinal(trimmedLine, "}while("))
                          {
                               var open = line.IndexOf('(');
-                              var close = _g144._g149(line, open, _g143.Round);
+                              var close = BracketHelper.FindMatchingClose(line, open, BracketType.Round);
                               // With no matching ')' the control structure is treated as
                               // incomplete and the line is left as it is.
                               if (close == -1)
                                    return;
-                              var do_while = _g1323._g1327(trimmedLine, "}while(");
+                              var do_while = Extensions.StartsWithOrdinal(trimmedLine, "}while(");
                               var cond_lines = new List<string>();
                               var prev = 0;
                               // count the conditions
                               var cond = 1;
                               var addOpenParen = "";
-                              var leadingWhiteSpace = _g1332._g1339(line);
+                              var leadingWhiteSpace = StringFunctions.GetLeadingWhitespace(line);
 
                               var opPositionNext = 0;
                               // The search starts at opPositionNext + 2, so it begins at index 2
@@ -559,7 +559,7 @@ internal static class ConverterSettings
                                         // Only operators at depth 1, directly inside the outer
                                         // parentheses, split the condition. For "} while (", the
                                         // depth is measured on the text after the leading '}'.
-                                        if (!do_while && _g144.ElvaLin_g155(line, opPositionNext) == 1 || do_while && _g144.ElvaLin_g155(line.Trim().Substring(1), opPositionNext) == 1)
+                                        if (!do_while && BracketHelper.GetNestingDepth(line, opPositionNext) == 1 || do_while && BracketHelper.GetNestingDepth(line.Trim().Substring(1), opPositionNext) == 1)
                                         {
                                              cond += 1;
                                              // At the first operator, the head kept on the
@@ -572,9 +572,9 @@ internal static class ConverterSettings
                                                   {
                                                        addOpenParen = line.Substring(0, open + 1);
                                                        if (BreakControlStructuresOpsAtStart)
-                                                            cond_lines.Add(leadingWhiteSpace + _g1421.ElvaLin_g1450 + line.Substring(open + 1, opPositionNext - open - 1).TrimEnd());
+                                                            cond_lines.Add(leadingWhiteSpace + SharedHelpers.Indent + line.Substring(open + 1, opPositionNext - open - 1).TrimEnd());
                                                        else
-                                                            cond_lines.Add(leadingWhiteSpace + _g1421.ElvaLin_g1450 + line.Substring(open + 1, opPositionNext + 2 - open - 1).TrimStart().TrimEnd());
+                                                            cond_lines.Add(leadingWhiteSpace + SharedHelpers.Indent + line.Substring(open + 1, opPositionNext + 2 - open - 1).TrimStart().TrimEnd());
                                                   }
                                                   else if (BreakControlStructuresOpsAtStart)
                                                        addOpenParen = line.Substring(0, opPositionNext).TrimEnd();
@@ -582,9 +582,9 @@ internal static class ConverterSettings
                                                        addOpenParen = line.Substring(0, opPositionNext + 2);
                                              }
                                              else if (BreakControlStructuresOpsAtStart)
-                                                  cond_lines.Add(leadingWhiteSpace + _g1421.ElvaLin_g1450 + line.Substring(prev, opPositionNext - prev - 1).TrimEnd());
+                                                  cond_lines.Add(leadingWhiteSpace + SharedHelpers.Indent + line.Substring(prev, opPositionNext - prev - 1).TrimEnd());
                                              else
-                                                  cond_lines.Add(leadingWhiteSpace + _g1421.ElvaLin_g1450 + line.Substring(prev + 2, 1 + opPositionNext + 2 - (prev + 2)).TrimStart().TrimEnd());
+                                                  cond_lines.Add(leadingWhiteSpace + SharedHelpers.Indent + line.Substring(prev + 2, 1 + opPositionNext + 2 - (prev + 2)).TrimStart().TrimEnd());
                                              // prev marks where the current operator starts. Each
                                              // later piece, and the final piece, is cut from here.
                                              prev = opPositionNext;
@@ -604,9 +604,9 @@ internal static class ConverterSettings
                                    }
                                    string close_cond;
                                    if (BreakControlStructuresOpsAtStart)
-                                        close_cond = leadingWhiteSpace + _g1421.ElvaLin_g1450 + line.Substring(prev);
+                                        close_cond = leadingWhiteSpace + SharedHelpers.Indent + line.Substring(prev);
                                    else
-                                        close_cond = leadingWhiteSpace + _g1421.ElvaLin_g1450 + line.Substring(prev + 2).TrimStart().TrimEnd();
+                                        close_cond = leadingWhiteSpace + SharedHelpers.Indent + line.Substring(prev + 2).TrimStart().TrimEnd();
 
                                    var add_open_curly = false;
                                    var last_line_semi = false;
@@ -614,15 +614,15 @@ internal static class ConverterSettings
                                    // added back on its own line or directly after the last piece.
                                    // A trailing "){" or a do-while's ");" are kept by setting
                                    // flags for them.
-                                   if (_g1323._g1326(close_cond, ')'))
+                                   if (Extensions.EndsWith(close_cond, ')'))
                                         close_cond = close_cond.Substring(0, close_cond.Length - 1);
-                                   else if (_g1323._g1326(close_cond, '{') && _g1323._g1328(_g1323._g1324(close_cond), "){"))
+                                   else if (Extensions.EndsWith(close_cond, '{') && Extensions.EndsWithOrdinal(Extensions.RemoveWhiteSpace(close_cond), "){"))
                                    {
                                         var olc = close_cond.LastIndexOf(')');
                                         close_cond = close_cond.Substring(0, olc);
                                         add_open_curly = true;
                                    }
-                                   else if (do_while && _g1323._g1326(close_cond, ';'))
+                                   else if (do_while && Extensions.EndsWith(close_cond, ';'))
                                    {
                                         var cls = close_cond.LastIndexOf(')');
                                         close_cond = close_cond.Substring(0, cls);
@@ -636,7 +636,7 @@ internal static class ConverterSettings
                                         insertAt += 1;
                                         lines.Insert(insertAt, close_cond);
                                         insertAt += 1;
-                                        lines.Insert(insertAt, leadingWhiteSpace + (BreakControlStructuresIndentClose ? _g1421.ElvaLin_g1450 : "") + ")" + (last_line_semi ? ";" : "") + (add_open_curly ? " {" : ""));
+                                        lines.Insert(insertAt, leadingWhiteSpace + (BreakControlStructuresIndentClose ? SharedHelpers.Indent : "") + ")" + (last_line_semi ? ";" : "") + (add_open_curly ? " {" : ""));
                                    }
                                    else
                                    {
@@ -661,22 +661,22 @@ internal static class ConverterSettings
 
                     // Every '(' found through _g1332._g1374 is handled in turn. Because line is
                     // cut down after a split, later searches only see what is left of the head.
-                    while ((open = _g1332._g1374(line, '(', open + 1)) > -1)
+                    while ((open = StringFunctions.IndexOfInCode(line, '(', open + 1)) > -1)
                     {
                          // insertAt is reset for each call, so lines from a later split go in
                          // directly after lineIndex, above the lines from an earlier split.
                          insertAt = lineIndex;
-                         var cls = _g144._g149(line, open, _g143.Round);
+                         var cls = BracketHelper.FindMatchingClose(line, open, BracketType.Round);
                          if (cls > -1)
                          {
-                              var mi = _g144.ElvaLin_g145(line, open, cls).Trim();
+                              var mi = BracketHelper.GetBracketContents(line, open, cls).Trim();
                               // Empty argument lists are never split.
                               if (mi.Length > 0)
                               {
-                                   var items = _g1332.ElvaLin_g1370(mi, ',');
+                                   var items = StringFunctions.SplitOutsideBrackets(mi, ',');
                                    if (BreakMethodsRequireBoth && lineIsLong != false && items.Length >= BreakMethodsMinItems || !BreakMethodsRequireBoth && (lineIsLong || items.Length >= BreakMethodsMinItems))
                                    {
-                                        var leadingWhiteSpace = _g1332._g1339(line);
+                                        var leadingWhiteSpace = StringFunctions.GetLeadingWhitespace(line);
                                         // Whatever follows the matching ')' is attached to the
                                         // last line, so for instance a trailing ";" survives the
                                         // split.
@@ -691,18 +691,18 @@ internal static class ConverterSettings
                                                   {
                                                        if (BreakMethodsCloseOnNewLine)
                                                        {
-                                                            lines.Insert(insertAt, leadingWhiteSpace + _g1421.ElvaLin_g1450 + items[i].Trim());
+                                                            lines.Insert(insertAt, leadingWhiteSpace + SharedHelpers.Indent + items[i].Trim());
                                                             insertAt += 1;
                                                             if (BreakMethodsIndentClose)
-                                                                 lines.Insert(insertAt, leadingWhiteSpace + _g1421.ElvaLin_g1450 + ")" + close);
+                                                                 lines.Insert(insertAt, leadingWhiteSpace + SharedHelpers.Indent + ")" + close);
                                                             else
                                                                  lines.Insert(insertAt, leadingWhiteSpace + ")" + close);
                                                        }
                                                        else
-                                                            lines.Insert(insertAt, leadingWhiteSpace + _g1421.ElvaLin_g1450 + items[i].Trim() + ")" + close);
+                                                            lines.Insert(insertAt, leadingWhiteSpace + SharedHelpers.Indent + items[i].Trim() + ")" + close);
                                                   }
                                                   else
-                                                       lines.Insert(insertAt, leadingWhiteSpace + _g1421.ElvaLin_g1450 + items[i].Trim() + ",");
+                                                       lines.Insert(insertAt, leadingWhiteSpace + SharedHelpers.Indent + items[i].Trim() + ",");
                                              }
                                         }
                                         else
@@ -718,18 +718,18 @@ internal static class ConverterSettings
                                                   {
                                                        if (BreakMethodsCloseOnNewLine)
                                                        {
-                                                            lines.Insert(insertAt, leadingWhiteSpace + _g1421.ElvaLin_g1450 + items[i].Trim());
+                                                            lines.Insert(insertAt, leadingWhiteSpace + SharedHelpers.Indent + items[i].Trim());
                                                             insertAt += 1;
                                                             if (BreakMethodsIndentClose)
-                                                                 lines.Insert(insertAt, leadingWhiteSpace + _g1421.ElvaLin_g1450 + ")" + close);
+                                                                 lines.Insert(insertAt, leadingWhiteSpace + SharedHelpers.Indent + ")" + close);
                                                             else
                                                                  lines.Insert(insertAt, leadingWhiteSpace + ")" + close);
                                                        }
                                                        else
-                                                            lines.Insert(insertAt, leadingWhiteSpace + _g1421.ElvaLin_g1450 + items[i].Trim() + ")" + close);
+                                                            lines.Insert(insertAt, leadingWhiteSpace + SharedHelpers.Indent + items[i].Trim() + ")" + close);
                                                   }
                                                   else
-                                                       lines.Insert(insertAt, leadingWhiteSpace + _g1421.ElvaLin_g1450 + items[i].Trim() + ",");
+                                                       lines.Insert(insertAt, leadingWhiteSpace + SharedHelpers.Indent + items[i].Trim() + ",");
                                              }
                                         }
                                    }

@@ -15,7 +15,7 @@ internal static class SyntaxHighlighter
 		// Appending the newline and reading Text back makes offsets match what the box stores,
 		// since the box may normalize line breaks; all selection offsets below index into this
 		// copy.
-		box.Text = output + ParseUtil.NewLine;
+		box.Text = output + StringFunctions.NewLine;
 		output = box.Text;
 
 		try
@@ -32,13 +32,13 @@ internal static class SyntaxHighlighter
 				int quoteFind = -1;
 				// Each match restarts one past the previous hit, so overlapping backslash-quote
 				// runs are all visited.
-				while ((quoteFind = TextUtil.IndexOf(output, "\\\"", quoteFind + 1)) > -1)
+				while ((quoteFind = Extensions.IndexOfChar(output, "\\\"", quoteFind + 1)) > -1)
 				{
 					if (ParseUtil.IsDoubleQuote(output, quoteFind + 1))
 					{
 						// Replacing two characters with two keeps every offset aligned with the
 						// box text, which is never changed.
-						ParseUtil.Replace(ref output, quoteFind, 2, "**");
+						StringFunctions.ReplaceAt(ref output, quoteFind, 2, "**");
 					}
 				}
 			}
@@ -67,18 +67,18 @@ internal static class SyntaxHighlighter
 					bool isCommentStart = false;
 					if (checkStrings && !isBlockComment && !isVB)
 					{
-						preprocessorSpaces = ParseUtil.IndexOfWord(line, "/*", 0, false, true, false);
+						preprocessorSpaces = StringFunctions.IndexOfUnqualifiedWord(line, "/*", 0, false, true, false);
 						isBlockComment = preprocessorSpaces > -1 && !(preprocessorSpaces - 1 > -1 && line[preprocessorSpaces - 1] == '/');
 
 						if (isBlockComment)
 						{
-							isCommentStart = TextUtil.StartsWith(line.TrimStart(), "/*");
+							isCommentStart = Extensions.StartsWith(line.TrimStart(), "/*");
 						}
 					}
 
 					// Only applies when the line itself opens with the term; a term later in the
 					// line is handled in the else branch.
-					bool isCommentSingleLine = !isCommentStart && TextUtil.StartsWith(line.TrimStart(), term);
+					bool isCommentSingleLine = !isCommentStart && Extensions.StartsWith(line.TrimStart(), term);
 
 					if (isBlockComment || isCommentSingleLine)
 					{
@@ -92,11 +92,11 @@ internal static class SyntaxHighlighter
 								SetMods(types, box, line, term, checkStrings, lineStart);
 							}
 
-							comEndInd = TextUtil.IndexOf(line, "*/");
+							comEndInd = Extensions.IndexOfChar(line, "*/");
 							// additional check to see if there is a new block comment after the end of the previous one
-							if (comEndInd > -1 && comEndInd + 2 < line.Length && TextUtil.StartsWith(line.Substring(comEndInd + 2).TrimStart(), "/*"))
+							if (comEndInd > -1 && comEndInd + 2 < line.Length && Extensions.StartsWith(line.Substring(comEndInd + 2).TrimStart(), "/*"))
 							{
-								comEndInd = TextUtil.IndexOf(line, "*/", comEndInd + 2);
+								comEndInd = Extensions.IndexOfChar(line, "*/", comEndInd + 2);
 							}
 						}
 						else
@@ -139,7 +139,7 @@ internal static class SyntaxHighlighter
 					{
 						SetTypes(types, box, line, term, checkStrings, lineStart, preMods, lastType);
 
-						int termSpacesChars = ParseUtil.IndexOfWord(line, term, 0, true, true, false);
+						int termSpacesChars = StringFunctions.IndexOfUnqualifiedWord(line, term, 0, true, true, false);
 						// The trailing comment is colored before strings and types, and
 						// SetKeywords stops at this column, so strings inside the comment stay
 						// comment-colored.
@@ -177,7 +177,7 @@ internal static class SyntaxHighlighter
 		int strBeg = -1;
 		while (strBeg < line.Length - 1)
 		{
-			strBeg = TextUtil.IndexOf(line, "\"", strBeg + 1);
+			strBeg = Extensions.IndexOfChar(line, "\"", strBeg + 1);
 			if (strBeg == -1 || (termSpaceChars != -1 && strBeg >= termSpaceChars))
 			{
 				break;
@@ -196,7 +196,7 @@ internal static class SyntaxHighlighter
 				// not treated as escapes.
 				if (isVBOrJava || convertingToCPlus)
 				{
-					terminatorDoubleQuote = TextUtil.IndexOf(line, "\"", strBeg + 1);
+					terminatorDoubleQuote = Extensions.IndexOfChar(line, "\"", strBeg + 1);
 				}
 				else
 				{
@@ -204,7 +204,7 @@ internal static class SyntaxHighlighter
 					int termDoubleQuoteOther = strBeg;
 					while (true)
 					{
-						termDoubleQuoteOther = TextUtil.IndexOf(line, "\"", termDoubleQuoteOther + 1);
+						termDoubleQuoteOther = Extensions.IndexOfChar(line, "\"", termDoubleQuoteOther + 1);
 						if (termDoubleQuoteOther == -1)
 						{
 							startcomment = true;
@@ -232,7 +232,7 @@ internal static class SyntaxHighlighter
 								// match.
 								line = line.Replace("\"\"", "**");
 
-								termDoubleQuoteOther = TextUtil.IndexOf(line, "\"", 0);
+								termDoubleQuoteOther = Extensions.IndexOfChar(line, "\"", 0);
 								if (termDoubleQuoteOther > -1)
 								{
 									// The closing quote is included, hence the + 1 length.
@@ -377,7 +377,7 @@ internal static class SyntaxHighlighter
 		{
 			// "async" is only colored on lines starting with an access modifier, so a variable
 			// named async elsewhere keeps its color.
-			if (TextUtil.StartsWith(line.TrimStart(), "public") || TextUtil.StartsWith(line.TrimStart(), "private") || TextUtil.StartsWith(line.TrimStart(), "internal") || TextUtil.StartsWith(line.TrimStart(), "protected"))
+			if (Extensions.StartsWith(line.TrimStart(), "public") || Extensions.StartsWith(line.TrimStart(), "private") || Extensions.StartsWith(line.TrimStart(), "internal") || Extensions.StartsWith(line.TrimStart(), "protected"))
 			{
 				CheckAndApplyTypes(box, line, "async", term, checkStrings, lineStart);
 			}
@@ -413,7 +413,7 @@ internal static class SyntaxHighlighter
 				CheckAndApplyTypes(box, line, "equals", term, checkStrings, lineStart);
 			}
 
-			if (TextUtil.StartsWith(line.TrimStart(), "catch"))
+			if (Extensions.StartsWith(line.TrimStart(), "catch"))
 			{
 				CheckAndApplyTypes(box, line, "when", term, checkStrings, lineStart);
 			}
@@ -446,13 +446,13 @@ internal static class SyntaxHighlighter
 			}
 		}
 
-		if (preTerms != null && TextUtil.StartsWithChar(line.TrimStart(), '#'))
+		if (preTerms != null && Extensions.StartsWith(line.TrimStart(), '#'))
 		{
 			foreach (string preTerm in preTerms)
 			{
-				if (ParseUtil.StartsWithWord(line.TrimStart(), preTerm, false, true))
+				if (StringFunctions.StartsWithWord(line.TrimStart(), preTerm, false, true))
 				{
-					int termIndex = TextUtil.IndexOf(line, preTerm);
+					int termIndex = Extensions.IndexOfChar(line, preTerm);
 
 					box.Select(termIndex + lineStart + 1, preTerm.Length);
 					box.SelectionColor = TorbeLio.GetSnippetColor(SnippetColorItem.PreprocessorTermItems);
@@ -464,7 +464,7 @@ internal static class SyntaxHighlighter
 					}
 					else
 					{
-						int thenIndex = TextUtil.LastIndexOf(line, "Then");
+						int thenIndex = Extensions.LastIndexOfChar(line, "Then");
 						box.Select(thenIndex + lineStart + 1, 4);
 						box.SelectionColor = TorbeLio.GetSnippetColor(SnippetColorItem.PreprocessorTermItems);
 					}
@@ -489,7 +489,7 @@ internal static class SyntaxHighlighter
 	private static void ReplaceMods(System.Windows.Forms.RichTextBox box, string line, string type, string term, bool checkStrings, int lineStart)
 	{
 		int index = 0;
-		while ((index = ParseUtil.IndexOfWord(line, type, index, false, true, false)) > -1)
+		while ((index = StringFunctions.IndexOfUnqualifiedWord(line, type, index, false, true, false)) > -1)
 		{
 			// Without string checking, a name directly after '[' is skipped and not colored as a
 			// type.

@@ -67,7 +67,7 @@ static class DefaultInstanceConverter
 	/// </summary>
 	internal static void AddMemberName(string memberName)
 	{
-		string className = _g719._g769;
+		string className = PreprocessDirectiveStack.TypeAndNamespaceNesting;
 		if (entries.ContainsKey(className) && ! entries[className].MemberNames.Contains(memberName.ToLower()))
 		{
 			entries[className].MemberNames.Add(memberName.ToLower());
@@ -107,9 +107,9 @@ static class DefaultInstanceConverter
 				equalsPos = line.IndexOf('=');
 				// A right-hand side that starts with "= " plus the keyword is skipped, so that
 				// construction is left unqualified.
-				if (equalsPos > - 1 && ! _g1323._g1327(line.Substring(equalsPos), "= " + Copyright_LorriVik_g2160._g2349) && _g1332.Copyright_LorriVik_g1345(line, typeName, false, false))
+				if (equalsPos > - 1 && ! Extensions.StartsWithOrdinal(line.Substring(equalsPos), "= " + Keywords.NewKeyword) && StringFunctions.EndsWithWord(line, typeName, false, false))
 				{
-					left = _g526._g532(line);
+					left = IdentifierHelper.GetTrailingQualifiedIdentifier(line);
 					if (_g1008._g1061(left, name))
 					{
 						// The suffix goes at the end of the line, so the right-hand side must be
@@ -132,14 +132,14 @@ static class DefaultInstanceConverter
 				typePos = - 1;
 				// Scanning resumes one past the last match. Text inserted just after a match lies
 				// beyond its start, so the scan moves on to later matches.
-				while ((typePos = _g1332._g1374(line, typeName, typePos + 1, false, true, false)) > - 1)
+				while ((typePos = StringFunctions.IndexOfInCode(line, typeName, typePos + 1, false, true, false)) > - 1)
 				{
 					typeEndPos = typePos + typeName.Length;
 					insert = false;
-					if (typeEndPos < line.Length && _g1332._g1388(line, typeEndPos) == '.')
+					if (typeEndPos < line.Length && StringFunctions.NextNonWhitespaceChar(line, typeEndPos) == '.')
 					{
 						memberStart = typeEndPos + 1;
-						suffix = _g526._g534(line.Substring(memberStart));
+						suffix = IdentifierHelper.GetLeadingIdentifier(line.Substring(memberStart));
 						// Static Form members and members the form declares itself (matched in
 						// lowercase) stay on the type name; any other member access goes through
 						// the default instance.
@@ -151,11 +151,11 @@ static class DefaultInstanceConverter
 					else if (typePos > 0)
 					{
 						precedingText = line.Substring(0, typePos).TrimEnd(null);
-						if (_g1332.Copyright_LorriVik_g1345(precedingText, Copyright_LorriVik_g2160._g2203) || _g1332.Copyright_LorriVik_g1345(precedingText, Copyright_LorriVik_g2160._g2349))
+						if (StringFunctions.EndsWithWord(precedingText, Keywords.Dim) || StringFunctions.EndsWithWord(precedingText, Keywords.NewKeyword))
 						{
 							continue;
 						}
-						prevChar = _g1332.Copyright_LorriVik_g1390(line, typePos - 1);
+						prevChar = StringFunctions.PreviousNonWhitespaceChar(line, typePos - 1);
 						if (prevChar == '=' && typeEndPos == line.Length)
 						{
 							// the type name is being assigned
@@ -173,18 +173,18 @@ static class DefaultInstanceConverter
 							// A type name after a comma inside round parentheses counts as a
 							// method argument only when the opening parenthesis follows an
 							// identifier character, and no listed keyword ends the text before it.
-							if (_g144._g152(line,typePos, _g143.Round))
+							if (BracketHelper.IsInsideBrackets(line,typePos, BracketType.Round))
 							{
-								openPos = _g144._g146(line,typePos, _g143.Round);
-								lastChar = _g1332.Copyright_LorriVik_g1390(line, openPos - 1);
-								if (_g526._g529(lastChar) || Char.IsDigit(lastChar) || lastChar == '_')
+								openPos = BracketHelper.FindEnclosingOpenBracket(line,typePos, BracketType.Round);
+								lastChar = StringFunctions.PreviousNonWhitespaceChar(line, openPos - 1);
+								if (IdentifierHelper.IsIdentifierLetter(lastChar) || Char.IsDigit(lastChar) || lastChar == '_')
 								{
 									// the type name is being passed as an argument to a method
 									insert = true;
 									prefix = line.Substring(0, openPos).TrimEnd(null);
 									foreach (string keyword in Copyright_LorriVik_g1840._g1841)
 									{
-										if (_g1332.Copyright_LorriVik_g1345(prefix, keyword))
+										if (StringFunctions.EndsWithWord(prefix, keyword))
 										{
 											insert = false;
 											break;
@@ -196,13 +196,13 @@ static class DefaultInstanceConverter
 						else if (prevChar == '(')
 						{
 							parenPos = line.LastIndexOf('(', typePos - 1);
-							lastChar = _g1332.Copyright_LorriVik_g1390(line, parenPos - 1);
-							if (_g526._g529(lastChar) || Char.IsDigit(lastChar) || lastChar == '_')
+							lastChar = StringFunctions.PreviousNonWhitespaceChar(line, parenPos - 1);
+							if (IdentifierHelper.IsIdentifierLetter(lastChar) || Char.IsDigit(lastChar) || lastChar == '_')
 							{
 								string prefix2 = line.Substring(0, parenPos).TrimEnd(null);
 								// GetType(...), using(...) and foreach(...) take the type itself,
 								// so they are left unqualified.
-								if (! _g1332.Copyright_LorriVik_g1345(prefix2, "GetType") && ! _g1332.Copyright_LorriVik_g1345(prefix2, "using") && ! _g1332.Copyright_LorriVik_g1345(prefix2, "foreach"))
+								if (! StringFunctions.EndsWithWord(prefix2, "GetType") && ! StringFunctions.EndsWithWord(prefix2, "using") && ! StringFunctions.EndsWithWord(prefix2, "foreach"))
 								{
 									insert = true;
 								}
@@ -211,7 +211,7 @@ static class DefaultInstanceConverter
 					}
 					if (insert)
 					{
-						string qualifiedName = _g526._g532(line.Substring(0, typeEndPos));
+						string qualifiedName = IdentifierHelper.GetTrailingQualifiedIdentifier(line.Substring(0, typeEndPos));
 						// The insertion is made only when the qualified name matches the
 						// registered name and the check on it returns an empty string.
 						if (_g1008._g1061(qualifiedName, name) && _g2427._g922(qualifiedName).Length == 0)
@@ -264,22 +264,22 @@ static class DefaultInstanceConverter
 					{
 						return;
 					}
-					string innerIndent = indent + _g1421.Copyright_LorriVik_g1450;
+					string innerIndent = indent + SharedHelpers.Indent;
 					string fieldName = "_" + DefaultInstanceName;
-					output.Append(_g1332._g1337);
-					output.Append(_g1332._g1337 + innerIndent + "private static " + typeName + " " + fieldName + ";");
-					output.Append(_g1332._g1337 + innerIndent + "public static " + typeName + " " + DefaultInstanceName);
-					output.Append(_g1332._g1337 + innerIndent + "{");
-					output.Append(_g1332._g1337 + innerIndent + _g1421.Copyright_LorriVik_g1450 + "get");
-					output.Append(_g1332._g1337 + innerIndent + _g1421.Copyright_LorriVik_g1450 + "{");
+					output.Append(StringFunctions.NewLine);
+					output.Append(StringFunctions.NewLine + innerIndent + "private static " + typeName + " " + fieldName + ";");
+					output.Append(StringFunctions.NewLine + innerIndent + "public static " + typeName + " " + DefaultInstanceName);
+					output.Append(StringFunctions.NewLine + innerIndent + "{");
+					output.Append(StringFunctions.NewLine + innerIndent + SharedHelpers.Indent + "get");
+					output.Append(StringFunctions.NewLine + innerIndent + SharedHelpers.Indent + "{");
 					// The instance is recreated when it is null or disposed, so a closed form gets
 					// a new instance on next access instead of a disposed one.
-					output.Append(_g1332._g1337 + innerIndent + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + "if (" + fieldName + " == null || " + fieldName + ".IsDisposed)");
-					output.Append(_g1332._g1337 + innerIndent + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + fieldName + " = new " + typeName + "();");
-					output.Append(_g1332._g1337);
-					output.Append(_g1332._g1337 + innerIndent + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + "return " + fieldName + ";");
-					output.Append(_g1332._g1337 + innerIndent + _g1421.Copyright_LorriVik_g1450 + "}");
-					output.Append(_g1332._g1337 + innerIndent + "}");
+					output.Append(StringFunctions.NewLine + innerIndent + SharedHelpers.Indent + SharedHelpers.Indent + "if (" + fieldName + " == null || " + fieldName + ".IsDisposed)");
+					output.Append(StringFunctions.NewLine + innerIndent + SharedHelpers.Indent + SharedHelpers.Indent + SharedHelpers.Indent + fieldName + " = new " + typeName + "();");
+					output.Append(StringFunctions.NewLine);
+					output.Append(StringFunctions.NewLine + innerIndent + SharedHelpers.Indent + SharedHelpers.Indent + "return " + fieldName + ";");
+					output.Append(StringFunctions.NewLine + innerIndent + SharedHelpers.Indent + "}");
+					output.Append(StringFunctions.NewLine + innerIndent + "}");
 					entries[name].Written = true;
 					return;
 				}

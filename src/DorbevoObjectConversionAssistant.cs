@@ -25,7 +25,7 @@ internal static class DorbevoObjectConversionAssistant
 		// searches below.
 		bool foundTypeExpression = App.TargetLanguage == CodeLanguage.VBCode;
 		// If the operation is followed by "(Of ", it's a type reference:
-		if (end < code.Length && WordSearch.StartsWithWord(code.Substring(end).TrimStart(), "(Of ", false, foundTypeExpression))
+		if (end < code.Length && StringFunctions.StartsWithWord(code.Substring(end).TrimStart(), "(Of ", false, foundTypeExpression))
 		{
 			return true;
 		}
@@ -37,13 +37,13 @@ internal static class DorbevoObjectConversionAssistant
 			before = code.Substring(0, start).TrimEnd();
 
 			// Preceded by As, new, (Of or GetType(, or part of a TypeOf test:
-			if (WordSearch.EndsWithWord(before, " As", false, foundTypeExpression) || WordSearch.EndsWithWord(before, Keywords.New, false, true) || WordSearch.EndsWithWord(before, "(Of", false, foundTypeExpression) || WordSearch.EndsWithWord(before, "GetType(", false, foundTypeExpression))
+			if (StringFunctions.EndsWithWord(before, " As", false, foundTypeExpression) || StringFunctions.EndsWithWord(before, Keywords.New, false, true) || StringFunctions.EndsWithWord(before, "(Of", false, foundTypeExpression) || StringFunctions.EndsWithWord(before, "GetType(", false, foundTypeExpression))
 			{
 				return true;
 			}
-			if (WordSearch.IndexOfWord(before, "TypeOf", 0, false, foundTypeExpression, false) > -1)
+			if (StringFunctions.IndexOfUnqualifiedWord(before, "TypeOf", 0, false, foundTypeExpression, false) > -1)
 			{
-				if (WordSearch.EndsWithWord(before, " Is", false, foundTypeExpression) || WordSearch.EndsWithWord(before, " IsNot", false, foundTypeExpression))
+				if (StringFunctions.EndsWithWord(before, " Is", false, foundTypeExpression) || StringFunctions.EndsWithWord(before, " IsNot", false, foundTypeExpression))
 				{
 					return true;
 				}
@@ -60,7 +60,7 @@ internal static class DorbevoObjectConversionAssistant
 			int groupStart = Grouper.FindEnclosingGroupStart(code, start, GroupType.Round);
 			if (groupStart > -1)
 			{
-				if (WordSearch.StartsWithWord(code.Substring(groupStart), "(Of ", false, foundTypeExpression))
+				if (StringFunctions.StartsWithWord(code.Substring(groupStart), "(Of ", false, foundTypeExpression))
 				{
 					return true;
 				}
@@ -68,7 +68,7 @@ internal static class DorbevoObjectConversionAssistant
 				string textBeforeGroup = code.Substring(0, groupStart).TrimEnd();
 				foreach (string typeName in GenericTypeNames.All)
 				{
-					if (WordSearch.EndsWithWord(textBeforeGroup, typeName, false, foundTypeExpression))
+					if (StringFunctions.EndsWithWord(textBeforeGroup, typeName, false, foundTypeExpression))
 					{
 						return true;
 					}
@@ -135,13 +135,13 @@ internal static class DorbevoObjectConversionAssistant
 				{
 					// With C++ involved, an operation followed by '(' is converted only after "new
 					// " or right after '='. Otherwise the '(' may be a call or a cast.
-					if (!WordSearch.EndsWithWord(before, Keywords.New + " ", false, true) && (start <= 0 || WordSearch.CharAtOrNull(code, start - 1) != '='))
+					if (!StringFunctions.EndsWithWord(before, Keywords.New + " ", false, true) && (start <= 0 || WordSearch.CharAtOrNull(code, start - 1) != '='))
 					{
 						return false;
 					}
 				}
 				// Otherwise it must be preceded by "new ":
-				else if (!WordSearch.EndsWithWord(before, Keywords.New + " ", false, true))
+				else if (!StringFunctions.EndsWithWord(before, Keywords.New + " ", false, true))
 				{
 					return false;
 				}
@@ -153,7 +153,7 @@ internal static class DorbevoObjectConversionAssistant
 				int angleEnd = Grouper.FindClosingAngle(code, angleStart);
 				// "op<...>(" without a "new " before it reads as a generic call, so it is left
 				// alone.
-				if (angleEnd > -1 && angleEnd + 1 < code.Length && WordSearch.CharAt(code, angleEnd + 1) == '(' && !WordSearch.EndsWithWord(before, Keywords.New + " ", false, true))
+				if (angleEnd > -1 && angleEnd + 1 < code.Length && WordSearch.CharAt(code, angleEnd + 1) == '(' && !StringFunctions.EndsWithWord(before, Keywords.New + " ", false, true))
 				{
 					return false;
 				}
@@ -164,7 +164,7 @@ internal static class DorbevoObjectConversionAssistant
 				{
 					// With VB involved, a following '=' is allowed only at the start of the line
 					// or after " As ". Elsewhere '=' may be an assignment or a comparison.
-					if (start > 0 && !WordSearch.EndsWithWord(before, " As ", false, App.TargetLanguage == CodeLanguage.VBCode))
+					if (start > 0 && !StringFunctions.EndsWithWord(before, " As ", false, App.TargetLanguage == CodeLanguage.VBCode))
 					{
 						return false;
 					}
@@ -199,7 +199,7 @@ internal static class DorbevoObjectConversionAssistant
 
 			if (App.SourceLanguage == CodeLanguage.VBCode || App.TargetLanguage == CodeLanguage.VBCode)
 			{
-				if (WordSearch.StartsWithWord(code.Substring(operationEnd), " As ", false, App.TargetLanguage == CodeLanguage.VBCode))
+				if (StringFunctions.StartsWithWord(code.Substring(operationEnd), " As ", false, App.TargetLanguage == CodeLanguage.VBCode))
 				{
 					return false;
 				}
@@ -250,25 +250,25 @@ internal static class DorbevoObjectConversionAssistant
 			{
 				// These early returns skip the null-conditional check at the end, so
 				// isNullConditional stays false on these paths.
-				if (WordSearch.EndsWithWord(before, Keywords.SizeOf + "("))
+				if (StringFunctions.EndsWithWord(before, Keywords.SizeOf + "("))
 				{
 					return true;
 				}
 				if (App.SourceLanguage == CodeLanguage.CSharpCode || App.TargetLanguage == CodeLanguage.CSharpCode)
 				{
-					if (WordSearch.EndsWithWord(before, "foreach (", false, true))
+					if (StringFunctions.EndsWithWord(before, "foreach (", false, true))
 					{
 						return true;
 					}
 				}
 				if (App.SourceLanguage == CodeLanguage.JavaCode || App.TargetLanguage == CodeLanguage.JavaCode || App.SourceLanguage == CodeLanguage.CPlusCode || App.TargetLanguage == CodeLanguage.CPlusCode)
 				{
-					if (WordSearch.EndsWithWord(before, "for (", false, true))
+					if (StringFunctions.EndsWithWord(before, "for (", false, true))
 					{
 						return true;
 					}
 				}
-				if ((App.SourceLanguage == CodeLanguage.CPlusCode || App.TargetLanguage == CodeLanguage.CPlusCode) && WordSearch.EndsWithWord(before, "for each (", false, true))
+				if ((App.SourceLanguage == CodeLanguage.CPlusCode || App.TargetLanguage == CodeLanguage.CPlusCode) && StringFunctions.EndsWithWord(before, "for each (", false, true))
 				{
 					return true;
 				}
@@ -354,17 +354,17 @@ internal static class DorbevoObjectConversionAssistant
 	internal static bool ReplaceMemberName(ref string code, int index, string memberName, string replacement)
 	{
 		// Check for a ".member" in this operand:
-		if (index < code.Length && WordSearch.StartsWithWord(code.Substring(index), "." + memberName, false, true))
+		if (index < code.Length && StringFunctions.StartsWithWord(code.Substring(index), "." + memberName, false, true))
 		{
 			// index points at the '.'. Adding 1 replaces only the member name and keeps the dot.
-			WordSearch.ReplaceAt(ref code, index + 1, memberName.Length, replacement);
+			StringFunctions.ReplaceAt(ref code, index + 1, memberName.Length, replacement);
 			return true;
 		}
 		return false;
 	}
 	internal static bool ReplaceMethodName(ref string code, int index, string methodName, string replacement, int argCount)
 	{
-		if (code.IndexOf('(') > -1 && index < code.Length && WordSearch.StartsWithWord(code.Substring(index), "." + methodName + "(", false, true))
+		if (code.IndexOf('(') > -1 && index < code.Length && StringFunctions.StartsWithWord(code.Substring(index), "." + methodName + "(", false, true))
 		{
 			int methodOpenParen = code.IndexOf('(', index);
 			string args = Grouper.GetGroupContents(code, methodOpenParen, GroupType.Round).Trim();
@@ -382,9 +382,9 @@ internal static class DorbevoObjectConversionAssistant
 				return false;
 			}
 
-			if ((args.Length == 0 && argCount == 0) || WordSearch.SplitTopLevel(args, ',', false).Length == argCount)
+			if ((args.Length == 0 && argCount == 0) || StringFunctions.SplitOutsideBrackets(args, ',', false).Length == argCount)
 			{
-				WordSearch.ReplaceAt(ref code, index + 1, methodName.Length, replacement);
+				StringFunctions.ReplaceAt(ref code, index + 1, methodName.Length, replacement);
 				return true;
 			}
 		}
@@ -412,7 +412,7 @@ internal static class DorbevoObjectConversionAssistant
 
 		string args = Grouper.GetGroupContents(code, groupStart, GroupType.Square);
 		// Empty brackets are never converted, even when argCount is 0.
-		if (args.Trim().Length > 0 && argCount == WordSearch.SplitTopLevel(args, ',', false).Length)
+		if (args.Trim().Length > 0 && argCount == StringFunctions.SplitOutsideBrackets(args, ',', false).Length)
 		{
 			int groupEnd = Grouper.FindGroupEnd(code, groupStart, GroupType.Square);
 			if (groupEnd > -1)
@@ -425,14 +425,14 @@ internal static class DorbevoObjectConversionAssistant
 					// would shift groupEnd. For example, "a[i] = v" with groupStart 1 and groupEnd
 					// 3 becomes "a(i) = v", then "a.Set(i) = v" when the setter name is "Set".
 					// groupStart + 1 skips the inserted dot.
-					WordSearch.ReplaceAt(ref code, groupStart, 1, "(");
-					WordSearch.ReplaceAt(ref code, groupEnd, 1, ")");
+					StringFunctions.ReplaceAt(ref code, groupStart, 1, "(");
+					StringFunctions.ReplaceAt(ref code, groupEnd, 1, ")");
 					code = code.Insert(groupStart, "." + setterName);
 					ConvertToSetterCall(ref code, setterName, groupStart + 1, assignmentOp, listValue, setterName);
 					return;
 				}
-				WordSearch.ReplaceAt(ref code, groupStart, 1, "(");
-				WordSearch.ReplaceAt(ref code, groupEnd, 1, ")");
+				StringFunctions.ReplaceAt(ref code, groupStart, 1, "(");
+				StringFunctions.ReplaceAt(ref code, groupEnd, 1, ")");
 				code = code.Insert(groupStart, "." + getterName);
 			}
 		}
@@ -456,7 +456,7 @@ internal static class DorbevoObjectConversionAssistant
 				return;
 			}
 			// Not a call - fix it:
-			WordSearch.ReplaceAt(ref code, start, length - start, functionName + "(" + operand + ")");
+			StringFunctions.ReplaceAt(ref code, start, length - start, functionName + "(" + operand + ")");
 
 			// Moves start past "functionName(" so the caller resumes inside the new call.
 			start = start + (functionName.Length + 1);
@@ -554,7 +554,7 @@ internal static class DorbevoObjectConversionAssistant
 				// A member already followed by '(' is a call and is left as it is.
 				if (methodEnd == code.Length || WordSearch.CharAt(code, methodEnd) != '(')
 				{
-					WordSearch.ReplaceAt(ref code, methodStart, memberName.Length, getterName + "()");
+					StringFunctions.ReplaceAt(ref code, methodStart, memberName.Length, getterName + "()");
 				}
 			}
 		}
@@ -627,7 +627,7 @@ internal static class DorbevoObjectConversionAssistant
 			// Fix the getter:
 			if (position == code.Length || WordSearch.CharAt(code, position) != '(')
 			{
-				WordSearch.ReplaceAt(ref code, memberStart, memberName.Length, getterName + "()");
+				StringFunctions.ReplaceAt(ref code, memberStart, memberName.Length, getterName + "()");
 				// position shifts by the change in length. For example, "Count" (5 characters)
 				// becoming "getCount()" (10 characters) moves position by 5.
 				position = position + (getterName.Length - memberName.Length + ("()".Length));
@@ -678,7 +678,7 @@ internal static class DorbevoObjectConversionAssistant
 		// Turn a "set" prefix into "get" for the current value:
 		if (TextHelper.StartsWithText(value.Substring(memberStart).TrimStart(), "set"))
 		{
-			WordSearch.ReplaceAt(ref value, memberStart, 1, "g");
+			StringFunctions.ReplaceAt(ref value, memberStart, 1, "g");
 		}
 		value = value.TrimStart();
 
@@ -734,7 +734,7 @@ internal static class DorbevoObjectConversionAssistant
 				return;
 		}
 
-		WordSearch.ReplaceAt(ref code, memberStart, memberName.Length, newCode);
+		StringFunctions.ReplaceAt(ref code, memberStart, memberName.Length, newCode);
 		if (foundExtraSemicolon)
 		{
 			code = code + ";";
@@ -879,7 +879,7 @@ internal static class DorbevoObjectConversionAssistant
 	internal static void ConvertFunctionToMember(ref string code, string functionName, string memberName, bool asMethod)
 	{
 		int start = -1;
-		while ((start = WordSearch.IndexOfWord(code, functionName, start + 1, true, true, false)) > -1)
+		while ((start = StringFunctions.IndexOfUnqualifiedWord(code, functionName, start + 1, true, true, false)) > -1)
 		{
 			string group;
 			int groupEnd = OperandFinder.FindArgumentGroup(code, start, functionName, out group);
@@ -888,7 +888,7 @@ internal static class DorbevoObjectConversionAssistant
 				string expr = Grouper.GetGroupContents(code, groupEnd, GroupType.Round).Trim();
 				if (expr.Length > 0)
 				{
-					string[] args = WordSearch.SplitTopLevel(expr, ',', false);
+					string[] args = StringFunctions.SplitOutsideBrackets(expr, ',', false);
 					if (args.Length == 1)
 					{
 						int groupExprEnd = Grouper.FindGroupEnd(code, groupEnd, GroupType.Round);
@@ -897,11 +897,11 @@ internal static class DorbevoObjectConversionAssistant
 							// A simple identifier gets no parentheses, so "Len(s)" becomes
 							// "s.Length". Any other argument is wrapped, so "Len(a + b)" becomes
 							// "(a + b).Length".
-							WordSearch.ReplaceAt(ref code, start, 1 + groupExprEnd - start, expr + '.' + memberName + (asMethod ? "()" : ""));
+							StringFunctions.ReplaceAt(ref code, start, 1 + groupExprEnd - start, expr + '.' + memberName + (asMethod ? "()" : ""));
 						}
 						else
 						{
-							WordSearch.ReplaceAt(ref code, start, 1 + groupExprEnd - start, '(' + expr + ")." + memberName + (asMethod ? "()" : ""));
+							StringFunctions.ReplaceAt(ref code, start, 1 + groupExprEnd - start, '(' + expr + ")." + memberName + (asMethod ? "()" : ""));
 						}
 					}
 				}
@@ -917,7 +917,7 @@ internal static class DorbevoObjectConversionAssistant
 		bool foundAssignment = false;
 
 		int start = -1;
-		while ((start = WordSearch.IndexOfWord(code, oldName, start + 1, false, true, false)) > -1)
+		while ((start = StringFunctions.IndexOfUnqualifiedWord(code, oldName, start + 1, false, true, false)) > -1)
 		{
 			string group;
 			int groupEnd = OperandFinder.FindArgumentGroup(code, start, oldName, out group);
@@ -932,7 +932,7 @@ internal static class DorbevoObjectConversionAssistant
 						continue;
 					}
 
-					if ((expr.Length == 0 && argCount == 0) || WordSearch.SplitTopLevel(expr, ',', false).Length == argCount)
+					if ((expr.Length == 0 && argCount == 0) || StringFunctions.SplitOutsideBrackets(expr, ',', false).Length == argCount)
 					{
 						// A conversion function ends the whole call with false, even if earlier
 						// matches were already renamed.
@@ -940,7 +940,7 @@ internal static class DorbevoObjectConversionAssistant
 						{
 							return false;
 						}
-						WordSearch.ReplaceAt(ref code, start, oldName.Length, newName);
+						StringFunctions.ReplaceAt(ref code, start, oldName.Length, newName);
 						foundAssignment = true;
 					}
 				}
@@ -975,12 +975,12 @@ internal static class DorbevoObjectConversionAssistant
 				string operand = OperandFinder.GetOperandBefore(code, dotIndex, OperandOptions.None).Trim();
 				if (operand.Length > 0)
 				{
-					if (scope != MemberScope.Static || objectName == AnyObject || operand == objectName)
+					if (scope != Keywords.Static || objectName == AnyObject || operand == objectName)
 					{
 						int operStart = TextHelper.LastIndexOfText(code, operand, dotIndex);
 						int operEnd = dotIndex + memberName.Length;
 
-						WordSearch.ReplaceAt(ref code, operStart, 1 + operEnd - operStart, functionName + "(" + operand.Trim() + ")");
+						StringFunctions.ReplaceAt(ref code, operStart, 1 + operEnd - operStart, functionName + "(" + operand.Trim() + ")");
 					}
 				}
 			}
@@ -994,11 +994,11 @@ internal static class DorbevoObjectConversionAssistant
 		{
 			int dotIndex = code.IndexOf('.', start);
 			string member = OperandFinder.GetOperandBefore(code, dotIndex, OperandOptions.None).Trim();
-			if (scope != MemberScope.Static || member == typeName)
+			if (scope != Keywords.Static || member == typeName)
 			{
 				if (App.SourceLanguage == CodeLanguage.VBCode || WordSearch.CharAt(code, dotIndex + 1 + memberName.Length) != '(')
 				{
-					WordSearch.ReplaceAt(ref code, dotIndex + 1, memberName.Length, methodName + "()");
+					StringFunctions.ReplaceAt(ref code, dotIndex + 1, memberName.Length, methodName + "()");
 				}
 			}
 		}
@@ -1014,7 +1014,7 @@ internal static class DorbevoObjectConversionAssistant
 			{
 				int operStart = TextHelper.LastIndexOfText(code, operand, start);
 				int operEnd = TextHelper.IndexOfText(code, "()", start) + 1;
-				WordSearch.ReplaceAt(ref code, operStart, 1 + operEnd - operStart, functionName + "(" + operand.Trim() + ")");
+				StringFunctions.ReplaceAt(ref code, operStart, 1 + operEnd - operStart, functionName + "(" + operand.Trim() + ")");
 				foundMethod = true;
 			}
 		}
@@ -1030,7 +1030,7 @@ internal static class DorbevoObjectConversionAssistant
 				{
 					int operStart = TextHelper.LastIndexOfText(code, operand, start);
 					int operEnd = TextHelper.IndexOfText(code, "()", start) + 1;
-					WordSearch.ReplaceAt(ref code, operStart, 1 + operEnd - operStart, functionName + "(" + operand.Trim() + ")");
+					StringFunctions.ReplaceAt(ref code, operStart, 1 + operEnd - operStart, functionName + "(" + operand.Trim() + ")");
 					foundMethod = true;
 				}
 			}
@@ -1042,7 +1042,7 @@ internal static class DorbevoObjectConversionAssistant
 	{
 		bool foundMethod = false;
 		int start = -1;
-		while ((start = WordSearch.IndexOfWord(code, functionName, start + 1, false, true, false)) > -1)
+		while ((start = StringFunctions.IndexOfUnqualifiedWord(code, functionName, start + 1, false, true, false)) > -1)
 		{
 			string group;
 			int groupEnd = OperandFinder.FindArgumentGroup(code, start, functionName, out group);
@@ -1059,7 +1059,7 @@ internal static class DorbevoObjectConversionAssistant
 						code = code.Remove(groupExprEnd, 1);
 						code = code.Remove(groupEnd, 1);
 					}
-					WordSearch.ReplaceAt(ref code, start, functionName.Length, memberName);
+					StringFunctions.ReplaceAt(ref code, start, functionName.Length, memberName);
 					foundMethod = true;
 				}
 			}
@@ -1079,16 +1079,16 @@ internal static class DorbevoObjectConversionAssistant
 				string expr = Grouper.GetGroupContents(code, openIndex, closeIndex).Trim();
 				if (expr.Length > 0)
 				{
-					string[] args = WordSearch.SplitTopLevel(expr, ',', false);
+					string[] args = StringFunctions.SplitOutsideBrackets(expr, ',', false);
 					if (args.Length == 1)
 					{
 						if (App.TargetLanguage == CodeLanguage.VBCode)
 						{
-							WordSearch.ReplaceAt(ref code, start, 1 + closeIndex - start, objectName + '(' + args[0].Trim() + ')');
+							StringFunctions.ReplaceAt(ref code, start, 1 + closeIndex - start, objectName + '(' + args[0].Trim() + ')');
 						}
 						else
 						{
-							WordSearch.ReplaceAt(ref code, start, 1 + closeIndex - start, objectName + '[' + args[0].Trim() + ']');
+							StringFunctions.ReplaceAt(ref code, start, 1 + closeIndex - start, objectName + '[' + args[0].Trim() + ']');
 						}
 					}
 				}
@@ -1152,7 +1152,7 @@ internal static class DorbevoObjectConversionAssistant
 				string expr = Grouper.GetGroupContents(code, methodOpenParen, methodCloseParen).Trim();
 				if (expr.Length > 0)
 				{
-					string[] args = WordSearch.SplitTopLevel(expr, ',', false);
+					string[] args = StringFunctions.SplitOutsideBrackets(expr, ',', false);
 					if (args.Length == 1)
 					{
 						bool foundAssignment;
@@ -1176,11 +1176,11 @@ internal static class DorbevoObjectConversionAssistant
 						{
 							if (haveObjName)
 							{
-								WordSearch.ReplaceAt(ref code, start, 1 + methodCloseParen - start, objectName + '.' + memberName + " = " + expr);
+								StringFunctions.ReplaceAt(ref code, start, 1 + methodCloseParen - start, objectName + '.' + memberName + " = " + expr);
 							}
 							else
 							{
-								WordSearch.ReplaceAt(ref code, start, 1 + methodCloseParen - start, memberName + " = " + expr);
+								StringFunctions.ReplaceAt(ref code, start, 1 + methodCloseParen - start, memberName + " = " + expr);
 							}
 							return true;
 						}
@@ -1203,7 +1203,7 @@ internal static class DorbevoObjectConversionAssistant
 				string expr = Grouper.GetGroupContents(code, methodOpenParen, methodCloseParen).Trim();
 				if (expr.Length > 0)
 				{
-					string[] args = WordSearch.SplitTopLevel(expr, ',', false);
+					string[] args = StringFunctions.SplitOutsideBrackets(expr, ',', false);
 					if (args.Length == 2)
 					{
 						bool foundAssignment;
@@ -1225,11 +1225,11 @@ internal static class DorbevoObjectConversionAssistant
 						{
 							if (App.TargetLanguage == CodeLanguage.VBCode)
 							{
-								WordSearch.ReplaceAt(ref code, start, 1 + methodCloseParen - start, objectName + '(' + args[0].Trim() + ") = " + args[1].Trim());
+								StringFunctions.ReplaceAt(ref code, start, 1 + methodCloseParen - start, objectName + '(' + args[0].Trim() + ") = " + args[1].Trim());
 							}
 							else
 							{
-								WordSearch.ReplaceAt(ref code, start, 1 + methodCloseParen - start, objectName + '[' + args[0].Trim() + "] = " + args[1].Trim());
+								StringFunctions.ReplaceAt(ref code, start, 1 + methodCloseParen - start, objectName + '[' + args[0].Trim() + "] = " + args[1].Trim());
 							}
 						}
 					}
@@ -1244,16 +1244,16 @@ internal static class DorbevoObjectConversionAssistant
 		if (code.IndexOf('(') > -1)
 		{
 			int start = -1;
-			while ((start = WordSearch.IndexOfWord(code, functionName + '(', start + 1, false, matchCase, false)) > -1)
+			while ((start = StringFunctions.IndexOfUnqualifiedWord(code, functionName + '(', start + 1, false, matchCase, false)) > -1)
 			{
 				int methodOpenParen = code.IndexOf('(', start);
 				int methodCloseParen = Grouper.FindGroupEnd(code, methodOpenParen, GroupType.Round);
 				if (methodCloseParen > -1)
 				{
 					string expr = Grouper.GetGroupContents(code, methodOpenParen, methodCloseParen).Trim();
-					if ((expr.Length == 0 && argCount == 0) || WordSearch.SplitTopLevel(expr, ',', false).Length == argCount)
+					if ((expr.Length == 0 && argCount == 0) || StringFunctions.SplitOutsideBrackets(expr, ',', false).Length == argCount)
 					{
-						WordSearch.ReplaceAt(ref code, start, 1 + methodCloseParen - start, expr);
+						StringFunctions.ReplaceAt(ref code, start, 1 + methodCloseParen - start, expr);
 					}
 				}
 			}
@@ -1295,11 +1295,11 @@ internal static class DorbevoObjectConversionAssistant
 				// Add cast:
 				if (App.TargetLanguage == CodeLanguage.CPlusCode)
 				{
-					WordSearch.ReplaceAt(ref code, start, functionName.Length, "safe_cast<" + typeName + ">");
+					StringFunctions.ReplaceAt(ref code, start, functionName.Length, "safe_cast<" + typeName + ">");
 				}
 				else
 				{
-					WordSearch.ReplaceAt(ref code, start, functionName.Length, "(" + typeName + ")");
+					StringFunctions.ReplaceAt(ref code, start, functionName.Length, "(" + typeName + ")");
 				}
 			}
 		}
@@ -1360,11 +1360,11 @@ internal static class DorbevoObjectConversionAssistant
 					// Replace operator with a call:
 					if (!string.IsNullOrEmpty(extraArgument))
 					{
-						WordSearch.ReplaceAt(ref code, indexLeft, indexEnd - indexLeft, functionName + '(' + leftValue + ", " + rightValue + ", " + extraArgument + ')');
+						StringFunctions.ReplaceAt(ref code, indexLeft, indexEnd - indexLeft, functionName + '(' + leftValue + ", " + rightValue + ", " + extraArgument + ')');
 					}
 					else
 					{
-						WordSearch.ReplaceAt(ref code, indexLeft, indexEnd - indexLeft, functionName + '(' + leftValue + ", " + rightValue + ')');
+						StringFunctions.ReplaceAt(ref code, indexLeft, indexEnd - indexLeft, functionName + '(' + leftValue + ", " + rightValue + ')');
 					}
 				}
 			}
@@ -1376,7 +1376,7 @@ internal static class DorbevoObjectConversionAssistant
 		if (code.IndexOf('(') > -1)
 		{
 			int start = -1;
-			while ((start = WordSearch.IndexOfWord(code, functionName + '(', start + 1, false, true, false)) > -1)
+			while ((start = StringFunctions.IndexOfUnqualifiedWord(code, functionName + '(', start + 1, false, true, false)) > -1)
 			{
 				int methodOpenParen = code.IndexOf('(', start);
 				int methodCloseParen = Grouper.FindGroupEnd(code, methodOpenParen, GroupType.Round);
@@ -1393,7 +1393,7 @@ internal static class DorbevoObjectConversionAssistant
 					}
 					else
 					{
-						string[] args = WordSearch.SplitTopLevel(value, ',', false);
+						string[] args = StringFunctions.SplitOutsideBrackets(value, ',', false);
 						// Not a match:
 						if (args.Length != argCount)
 						{
@@ -1402,7 +1402,7 @@ internal static class DorbevoObjectConversionAssistant
 					}
 					// The new object is wrapped in parentheses so the member applies to the object
 					// and not to the type name.
-					WordSearch.ReplaceAt(ref code, start, 1 + methodCloseParen - start, "(" + Keywords.New + ' ' + typeName + "(" + value + "))." + memberName);
+					StringFunctions.ReplaceAt(ref code, start, 1 + methodCloseParen - start, "(" + Keywords.New + ' ' + typeName + "(" + value + "))." + memberName);
 				}
 			}
 		}
@@ -1413,7 +1413,7 @@ internal static class DorbevoObjectConversionAssistant
 		if (code.IndexOf('(') > -1)
 		{
 			int start = -1;
-			while ((start = WordSearch.IndexOfWord(code, Keywords.New + ' ' + typeName + '(', start + 1, false, false, false)) > -1)
+			while ((start = StringFunctions.IndexOfUnqualifiedWord(code, Keywords.New + ' ' + typeName + '(', start + 1, false, false, false)) > -1)
 			{
 				int methodOpenParen = code.IndexOf('(', start);
 				int methodCloseParen = Grouper.FindGroupEnd(code, methodOpenParen, GroupType.Round);
@@ -1451,14 +1451,14 @@ internal static class DorbevoObjectConversionAssistant
 					}
 					else
 					{
-						string[] args = WordSearch.SplitTopLevel(value, ',', false);
+						string[] args = StringFunctions.SplitOutsideBrackets(value, ',', false);
 						// Not a match:
 						if (args.Length != argCount)
 						{
 							continue;
 						}
 					}
-					WordSearch.ReplaceAt(ref code, operStart, operEnd - operStart, functionName + "(" + value + ")");
+					StringFunctions.ReplaceAt(ref code, operStart, operEnd - operStart, functionName + "(" + value + ")");
 				}
 			}
 		}

@@ -36,26 +36,26 @@ internal static class TypeInference
 
 		IntReturningMethods = new List<ElvaLin_g900>
 		{
-			new ElvaLin_g900("Count", _g899.Int, true),
-			new ElvaLin_g900("ToInt16", _g899.Short, true),
-			new ElvaLin_g900("ToInt32", _g899.Int, true),
-			new ElvaLin_g900("ToInt64", _g899.Long, true),
-			new ElvaLin_g900("ToUInt16", _g899.UnsignedShort, true),
-			new ElvaLin_g900("ToUInt32", _g899.UnsignedInt, true),
-			new ElvaLin_g900("ToUInt64", _g899.UnsignedLong, true),
-			new ElvaLin_g900("IndexOf", _g899.Int, true),
-			new ElvaLin_g900("IndexOfAny", _g899.Int, true),
-			new ElvaLin_g900("LastIndexOf", _g899.Int, true),
-			new ElvaLin_g900("LastIndexOfAny", _g899.Int, true)
+			new ElvaLin_g900("Count", PrimitiveType.Int, true),
+			new ElvaLin_g900("ToInt16", PrimitiveType.Short, true),
+			new ElvaLin_g900("ToInt32", PrimitiveType.Int, true),
+			new ElvaLin_g900("ToInt64", PrimitiveType.Long, true),
+			new ElvaLin_g900("ToUInt16", PrimitiveType.UnsignedShort, true),
+			new ElvaLin_g900("ToUInt32", PrimitiveType.UnsignedInt, true),
+			new ElvaLin_g900("ToUInt64", PrimitiveType.UnsignedLong, true),
+			new ElvaLin_g900("IndexOf", PrimitiveType.Int, true),
+			new ElvaLin_g900("IndexOfAny", PrimitiveType.Int, true),
+			new ElvaLin_g900("LastIndexOf", PrimitiveType.Int, true),
+			new ElvaLin_g900("LastIndexOfAny", PrimitiveType.Int, true)
 		};
 		// Entries flagged false may also be called unqualified, as VB runtime functions.
-		IntReturningMethods.Add(new ElvaLin_g900("Asc", _g899.Int, false));
-		IntReturningMethods.Add(new ElvaLin_g900("AscW", _g899.Int, false));
-		IntReturningMethods.Add(new ElvaLin_g900("Len", _g899.Int, false));
-		IntReturningMethods.Add(new ElvaLin_g900("InStr", _g899.Int, false));
-		IntReturningMethods.Add(new ElvaLin_g900("InStrRev", _g899.Int, false));
-		IntReturningMethods.Add(new ElvaLin_g900("LBound", _g899.Int, false));
-		IntReturningMethods.Add(new ElvaLin_g900("UBound", _g899.Int, false));
+		IntReturningMethods.Add(new ElvaLin_g900("Asc", PrimitiveType.Int, false));
+		IntReturningMethods.Add(new ElvaLin_g900("AscW", PrimitiveType.Int, false));
+		IntReturningMethods.Add(new ElvaLin_g900("Len", PrimitiveType.Int, false));
+		IntReturningMethods.Add(new ElvaLin_g900("InStr", PrimitiveType.Int, false));
+		IntReturningMethods.Add(new ElvaLin_g900("InStrRev", PrimitiveType.Int, false));
+		IntReturningMethods.Add(new ElvaLin_g900("LBound", PrimitiveType.Int, false));
+		IntReturningMethods.Add(new ElvaLin_g900("UBound", PrimitiveType.Int, false));
 
 		StringPropertyNames = new List<string> { "Name", "Text" };
 
@@ -70,34 +70,34 @@ internal static class TypeInference
 	internal static bool IsCharExpression(string expression)
 	{
 		string typeName, genericPart, arrayPart;
-		if(TryGetExpressionType(expression, true, out typeName, out genericPart, out arrayPart) && GetDataType(typeName) == _g899.Char && genericPart.Length == 0 && arrayPart.Length == 0)
+		if(TryGetExpressionType(expression, true, out typeName, out genericPart, out arrayPart) && GetDataType(typeName) == PrimitiveType.Char && genericPart.Length == 0 && arrayPart.Length == 0)
 			return true;
 
 		return false;
 	}
 	static bool IsCharValue(string expression)
 	{
-		if(_g1238._g1253(expression))
+		if(StringFunctions.IsCharStringLiteral(expression))
 			return true;
 
-		if(_g1238._g1252(expression))
+		if(StringFunctions.IsCharLiteral(expression))
 			return true;
 
-		if(_g1238.ElvaLin_g1250(expression, "ChrW", false, _g1888._g1893 != ElvaLin_g1315.VBCode)
-			|| (_g1228._g1236(expression, '.') > -1 && _g1238.ElvaLin_g1250(expression, "Microsoft.VisualBasic.Strings.ChrW", false, _g1888._g1893 != ElvaLin_g1315.VBCode))
-			|| _g1238.ElvaLin_g1250(expression, "Chr", false, _g1888._g1893 != ElvaLin_g1315.VBCode)
-			|| (_g1228._g1236(expression, '.') > -1 && _g1238.ElvaLin_g1250(expression, "Microsoft.VisualBasic.Strings.Chr", false, _g1888._g1893 != ElvaLin_g1315.VBCode)))
+		if(StringFunctions.StartsWithWord(expression, "ChrW", false, _g1888._g1893 != CodeLanguage.VBCode)
+			|| (Extensions.IndexOfChar(expression, '.') > -1 && StringFunctions.StartsWithWord(expression, "Microsoft.VisualBasic.Strings.ChrW", false, _g1888._g1893 != CodeLanguage.VBCode))
+			|| StringFunctions.StartsWithWord(expression, "Chr", false, _g1888._g1893 != CodeLanguage.VBCode)
+			|| (Extensions.IndexOfChar(expression, '.') > -1 && StringFunctions.StartsWithWord(expression, "Microsoft.VisualBasic.Strings.Chr", false, _g1888._g1893 != CodeLanguage.VBCode)))
 			return true;
 
 		// An index on a string yields a char. Round parentheses count as indexing only for VB
 		// source.
-		if((_g1228._g1231(expression, ']') || (_g1228._g1231(expression, ')') && _g1888._g1893 == ElvaLin_g1315.VBCode)))
+		if((Extensions.EndsWith(expression, ']') || (Extensions.EndsWith(expression, ')') && _g1888._g1893 == CodeLanguage.VBCode)))
 		{
 			int openIndex;
-			if(_g1228._g1231(expression, ']'))
-				openIndex = _g123._g129(expression, expression.Length - 1, _g122.Square);
+			if(Extensions.EndsWith(expression, ']'))
+				openIndex = BracketHelper.FindMatchingOpen(expression, expression.Length - 1, BracketType.Square);
 			else
-				openIndex = _g123._g129(expression, expression.Length - 1, _g122.Round);
+				openIndex = BracketHelper.FindMatchingOpen(expression, expression.Length - 1, BracketType.Round);
 
 			if(openIndex > 0)
 			{
@@ -108,7 +108,7 @@ internal static class TypeInference
 					// char indexing.
 					foreach(string methodName in StringParameterlessMethods)
 					{
-						if(_g1238._g1251(indexedExpression, "." + methodName))
+						if(StringFunctions.EndsWithWord(indexedExpression, "." + methodName))
 						{
 							return false;
 						}
@@ -118,48 +118,48 @@ internal static class TypeInference
 			}
 		}
 
-		if(_g1228._g1236(expression, '.') > -1)
+		if(Extensions.IndexOfChar(expression, '.') > -1)
 		{
 			// Every ControlChars member except CrLf and NewLine is a single char; those two are
 			// strings.
-			if(_g1238.ElvaLin_g1250(expression, "Microsoft.VisualBasic.ControlChars.")
-				&& !_g1238._g1249(expression, "Microsoft.VisualBasic.ControlChars.CrLf")
-				&& !_g1238._g1249(expression, "Microsoft.VisualBasic.ControlChars.NewLine"))
+			if(StringFunctions.StartsWithWord(expression, "Microsoft.VisualBasic.ControlChars.")
+				&& !StringFunctions.EqualsIgnoreCase(expression, "Microsoft.VisualBasic.ControlChars.CrLf")
+				&& !StringFunctions.EqualsIgnoreCase(expression, "Microsoft.VisualBasic.ControlChars.NewLine"))
 				return true;
 
 			if(expression[expression.Length - 1] == ']')
 			{
-				int openIndex = _g123._g129(expression, expression.Length - 1, _g122.Square);
+				int openIndex = BracketHelper.FindMatchingOpen(expression, expression.Length - 1, BracketType.Square);
 
-				if(openIndex > -1 && _g1228._g1233(expression.Substring(0, openIndex).TrimEnd(), ".Chars"))
+				if(openIndex > -1 && Extensions.EndsWithOrdinal(expression.Substring(0, openIndex).TrimEnd(), ".Chars"))
 					return true;
 			}
 
 			if(expression[expression.Length - 1] == ')')
 			{
-				int openIndex = _g123._g129(expression, expression.Length - 1, _g122.Round);
+				int openIndex = BracketHelper.FindMatchingOpen(expression, expression.Length - 1, BracketType.Round);
 
 				if(openIndex > -1)
 				{
-					if((_g1888._g1893 == ElvaLin_g1315.JavaCode || _g1888._g1892 == ElvaLin_g1315.JavaCode) && _g1228._g1233(expression.Substring(0, openIndex).TrimEnd(), ".charAt"))
+					if((_g1888._g1893 == CodeLanguage.JavaCode || _g1888._g1892 == CodeLanguage.JavaCode) && Extensions.EndsWithOrdinal(expression.Substring(0, openIndex).TrimEnd(), ".charAt"))
 						return true;
 
-					if((_g1888._g1893 == ElvaLin_g1315.VBCode || _g1888._g1892 == ElvaLin_g1315.VBCode) && _g1228._g1233(expression.Substring(0, openIndex).TrimEnd(), ".Chars"))
+					if((_g1888._g1893 == CodeLanguage.VBCode || _g1888._g1892 == CodeLanguage.VBCode) && Extensions.EndsWithOrdinal(expression.Substring(0, openIndex).TrimEnd(), ".Chars"))
 						return true;
 				}
 
 				if(expression[0] == 'S')
-					_g1238._g1268(ref expression, "System.", "", true, true, true);
+					StringFunctions.ReplaceUnqualifiedWord(ref expression, "System.", "", true, true, true);
 
 				if(expression[0] == 'C' || expression[0] == 'c')
 				{
-					if(_g1228._g1232(expression, "Char.ToUpper(") || _g1228._g1232(expression, "Char.ToLower(")
-						|| _g1228._g1232(expression, "char.ToUpper(") || _g1228._g1232(expression, "char.ToLower(")
-						|| _g1228._g1232(expression, "Character.ToUpper(") || _g1228._g1232(expression, "Character.ToLower("))
+					if(Extensions.StartsWithOrdinal(expression, "Char.ToUpper(") || Extensions.StartsWithOrdinal(expression, "Char.ToLower(")
+						|| Extensions.StartsWithOrdinal(expression, "char.ToUpper(") || Extensions.StartsWithOrdinal(expression, "char.ToLower(")
+						|| Extensions.StartsWithOrdinal(expression, "Character.ToUpper(") || Extensions.StartsWithOrdinal(expression, "Character.ToLower("))
 					{
-						int openParen = _g1228._g1236(expression, '(');
+						int openParen = Extensions.IndexOfChar(expression, '(');
 
-						int closeParen = _g123._g128(expression, openParen, _g122.Round);
+						int closeParen = BracketHelper.FindMatchingClose(expression, openParen, BracketType.Round);
 
 						if(closeParen > -1 && closeParen == expression.Length - 1)
 							return true;
@@ -174,7 +174,7 @@ internal static class TypeInference
 	{
 		if(expression[0] == '(' && expression[expression.Length - 1] == ')')
 		{
-			int closeParen = _g123._g128(expression, 0, _g122.Round);
+			int closeParen = BracketHelper.FindMatchingClose(expression, 0, BracketType.Round);
 			if(closeParen == expression.Length - 1)
 				expression = expression.Substring(1, expression.Length - 2).Trim();
 		}
@@ -185,10 +185,10 @@ internal static class TypeInference
 		if(expression[0] == '!')
 			return true;
 
-		if(_g1228._g1232(expression, "IsNothing(") || _g1228._g1232(expression, "IsDBNull(")
-			|| _g1228._g1232(expression, "IsNumeric(") || _g1228._g1232(expression, "IsError(")
-			|| _g1228._g1232(expression, "IsDate(") || _g1228._g1232(expression, "IsArray(")
-			|| _g1228._g1232(expression, "IsReference("))
+		if(Extensions.StartsWithOrdinal(expression, "IsNothing(") || Extensions.StartsWithOrdinal(expression, "IsDBNull(")
+			|| Extensions.StartsWithOrdinal(expression, "IsNumeric(") || Extensions.StartsWithOrdinal(expression, "IsError(")
+			|| Extensions.StartsWithOrdinal(expression, "IsDate(") || Extensions.StartsWithOrdinal(expression, "IsArray(")
+			|| Extensions.StartsWithOrdinal(expression, "IsReference("))
 		{
 			return true;
 		}
@@ -196,7 +196,7 @@ internal static class TypeInference
 		if(!isQuery)
 		{
 			int lessIndex = -1;
-			while((lessIndex = _g1238._g1274(expression, '<', lessIndex + 1)) > 0)
+			while((lessIndex = StringFunctions.IndexOfInCode(expression, '<', lessIndex + 1)) > 0)
 			{
 				if(lessIndex < expression.Length - 1)
 				{
@@ -204,27 +204,27 @@ internal static class TypeInference
 					// read as a comparison.
 					if(expression[lessIndex + 1] == '<') //shift operator
 						lessIndex++;
-					else if(!_g123._g131(expression, lessIndex, _g122.Round) && _g123.ElvaLin_g140(expression, lessIndex) == -1)
+					else if(!BracketHelper.IsInsideBrackets(expression, lessIndex, BracketType.Round) && BracketHelper.FindGenericClose(expression, lessIndex) == -1)
 						return true; //it's a less than sign
 				}
 			}
 
 			int greaterIndex = -1;
-			while((greaterIndex = _g1238._g1274(expression, '>', greaterIndex + 1)) > 0)
+			while((greaterIndex = StringFunctions.IndexOfInCode(expression, '>', greaterIndex + 1)) > 0)
 			{
 				if(greaterIndex < expression.Length - 1)
 				{
 					if(expression[greaterIndex + 1] == '>') //shift operator
 						greaterIndex++;
 					else if(expression[greaterIndex - 1] != '=' && expression[greaterIndex - 1] != '-'
-						&& !_g123._g131(expression, greaterIndex, _g122.Round)
-						&& _g123._g141(expression, greaterIndex) == -1)
+						&& !BracketHelper.IsInsideBrackets(expression, greaterIndex, BracketType.Round)
+						&& BracketHelper.FindGenericOpen(expression, greaterIndex) == -1)
 						return true; //it's a greater than sign
 				}
 			}
 		}
 
-		if(_g1238._g1254(expression))
+		if(StringFunctions.IsSpecialKeyword(expression))
 			return true;
 
 		if(IsBooleanMember(expression))
@@ -237,21 +237,21 @@ internal static class TypeInference
 		if(expression.Length == 0)
 			return false;
 
-		if(_g1228._g1236(expression, '.') == -1)
+		if(Extensions.IndexOfChar(expression, '.') == -1)
 			return false;
 
 		if(expression[expression.Length - 1] == ')')
 		{
-			int openParen = _g123._g129(expression, expression.Length - 1, _g122.Round);
+			int openParen = BracketHelper.FindMatchingOpen(expression, expression.Length - 1, BracketType.Round);
 			if(openParen > -1)
 			{
-				string arguments = _g123._g124(expression, openParen, _g122.Round).Trim();
+				string arguments = BracketHelper.GetBracketContents(expression, openParen, BracketType.Round).Trim();
 				if(arguments.Length > 0)
 				{
 					string target = expression.Substring(0, openParen).TrimEnd();
 					foreach(string methodName in BooleanMethodNames)
 					{
-						if(_g1238._g1251(target, "." + methodName))
+						if(StringFunctions.EndsWithWord(target, "." + methodName))
 						{
 							return true;
 						}
@@ -263,9 +263,9 @@ internal static class TypeInference
 		{
 			foreach(string propertyName in BooleanPropertyNames)
 			{
-				if(_g1238._g1251(expression, "." + propertyName))
+				if(StringFunctions.EndsWithWord(expression, "." + propertyName))
 				{
-					int lastDot = _g1228._g1237(expression, '.');
+					int lastDot = Extensions.LastIndexOfChar(expression, '.');
 					string owner = expression.Substring(0, lastDot);
 					// A matched member name counts only when its owner is not recognized by
 					// _g1888._g81.
@@ -282,7 +282,7 @@ internal static class TypeInference
 	internal static bool IsStringExpression(string expression)
 	{
 		string typeName, genericPart, arrayPart;
-		if(TryGetExpressionType(expression, true, out typeName, out genericPart, out arrayPart) && GetDataType(typeName) == _g899.String
+		if(TryGetExpressionType(expression, true, out typeName, out genericPart, out arrayPart) && GetDataType(typeName) == PrimitiveType.String
 			&& genericPart.Length == 0 && arrayPart.Length == 0)
 			return true;
 
@@ -290,7 +290,7 @@ internal static class TypeInference
 	}
 	static bool IsStringValue(string expression)
 	{
-		if(_g1238.ElvaLin_g1255(expression))
+		if(StringFunctions.IsStringLiteral(expression))
 		{
 			return true;
 		}
@@ -298,12 +298,12 @@ internal static class TypeInference
 		if(IsStringMember(expression))
 			return true;
 
-		if(_g1228._g1236(expression, '.') > -1)
+		if(Extensions.IndexOfChar(expression, '.') > -1)
 		{
-			if(_g1238._g1249(expression, "Microsoft.VisualBasic.ControlChars.CrLf") || _g1238._g1249(expression, "Microsoft.VisualBasic.ControlChars.NewLine"))
+			if(StringFunctions.EqualsIgnoreCase(expression, "Microsoft.VisualBasic.ControlChars.CrLf") || StringFunctions.EqualsIgnoreCase(expression, "Microsoft.VisualBasic.ControlChars.NewLine"))
 				return true;
 
-			if(_g1228._g1232(expression, "My.MyApplication"))
+			if(Extensions.StartsWithOrdinal(expression, "My.MyApplication"))
 			{
 				switch(expression) {
 					case "My.MyApplication.Application.Info.AssemblyName":
@@ -318,11 +318,11 @@ internal static class TypeInference
 						return true;
 				}
 			}
-			else if(_g1228._g1232(expression, "Microsoft.VisualBasic.Strings."))
+			else if(Extensions.StartsWithOrdinal(expression, "Microsoft.VisualBasic.Strings."))
 			{
 				string member = expression.Substring("Microsoft.VisualBasic.Strings.".Length);
 
-				string functionName = _g446._g454(member);
+				string functionName = IdentifierHelper.GetLeadingIdentifier(member);
 
 				switch(functionName) {
 					case "Left":
@@ -345,11 +345,11 @@ internal static class TypeInference
 		if(expression.Length == 0)
 			return false;
 
-		if(_g1228._g1236(expression, '.') == -1)
+		if(Extensions.IndexOfChar(expression, '.') == -1)
 			return false;
 
 		// "System.Text" and "System.Drawing.Text" are namespaces, not Text properties.
-		if(_g1228._g1232(expression, "System"))
+		if(Extensions.StartsWithOrdinal(expression, "System"))
 		{
 			if(expression == "System.Text" || expression == "System.Drawing.Text")
 				return false;
@@ -357,22 +357,22 @@ internal static class TypeInference
 
 		if(expression[expression.Length - 1] == ')')
 		{
-			if(_g1228._g1233(expression, "()"))
+			if(Extensions.EndsWithOrdinal(expression, "()"))
 			{
 				foreach(string methodName in StringParameterlessMethods)
 				{
-					if(_g1238._g1251(expression, "." + methodName + "()"))
+					if(StringFunctions.EndsWithWord(expression, "." + methodName + "()"))
 					{
 						return true;
 					}
 				}
 			}
 
-			int openParen = _g123._g129(expression, expression.Length - 1, _g122.Round);
+			int openParen = BracketHelper.FindMatchingOpen(expression, expression.Length - 1, BracketType.Round);
 
 			if(openParen > -1)
 			{
-				string arguments = _g123._g124(expression, openParen, _g122.Round).Trim();
+				string arguments = BracketHelper.GetBracketContents(expression, openParen, BracketType.Round).Trim();
 
 				if(arguments.Length > 0)
 				{
@@ -380,7 +380,7 @@ internal static class TypeInference
 
 					foreach(string methodName in StringMethodsWithArguments)
 					{
-						if(_g1238._g1251(target, "." + methodName))
+						if(StringFunctions.EndsWithWord(target, "." + methodName))
 						{
 							return true;
 						}
@@ -392,9 +392,9 @@ internal static class TypeInference
 		{
 			foreach(string propertyName in StringPropertyNames)
 			{
-				if(_g1238._g1251(expression, "." + propertyName))
+				if(StringFunctions.EndsWithWord(expression, "." + propertyName))
 				{
-					int lastDot = _g1228._g1237(expression, '.');
+					int lastDot = Extensions.LastIndexOfChar(expression, '.');
 
 					string owner = expression.Substring(0, lastDot);
 
@@ -407,9 +407,9 @@ internal static class TypeInference
 
 			foreach(string methodName in StringParameterlessMethods)
 			{
-				if(_g1238._g1251(expression, "." + methodName))
+				if(StringFunctions.EndsWithWord(expression, "." + methodName))
 				{
-					int lastDot = _g1228._g1237(expression, '.');
+					int lastDot = Extensions.LastIndexOfChar(expression, '.');
 
 					string owner = expression.Substring(0, lastDot);
 
@@ -438,9 +438,9 @@ internal static class TypeInference
 	/// Shift, Mod and DorbevoIntDiv operators outside parentheses make the expression int.
 	/// resultType is only filled in if it is still None, so the caller's earlier value is kept.
 	/// </summary>
-	static bool IsIntegralValue(string expression, bool isQuery, ref _g899 resultType, out _g899 dataType)
+	static bool IsIntegralValue(string expression, bool isQuery, ref PrimitiveType resultType, out PrimitiveType dataType)
 	{
-		dataType = _g899.None;
+		dataType = PrimitiveType.None;
 
 		if(expression.Length == 0)
 			return false;
@@ -448,12 +448,12 @@ internal static class TypeInference
 		if(!isQuery)
 		{
 			int shiftIndex = -1;
-			while((shiftIndex = _g1238.ElvaLin_g1275(expression, _g2057._g2188, shiftIndex + 1)) > -1)
+			while((shiftIndex = StringFunctions.IndexOfUnqualifiedWord(expression, Keywords.Or, shiftIndex + 1)) > -1)
 			{
-				if(!_g123._g131(expression, shiftIndex, _g122.Round))
+				if(!BracketHelper.IsInsideBrackets(expression, shiftIndex, BracketType.Round))
 				{
-					dataType = _g899.Int;
-					if(resultType == _g899.None)
+					dataType = PrimitiveType.Int;
+					if(resultType == PrimitiveType.None)
 						resultType = dataType;
 
 					return true;
@@ -461,12 +461,12 @@ internal static class TypeInference
 			}
 
 			int modIndex = -1;
-			while((modIndex = _g1238.ElvaLin_g1275(expression, _g2057.ElvaLin_g2080, modIndex + 1)) > -1)
+			while((modIndex = StringFunctions.IndexOfUnqualifiedWord(expression, Keywords.And, modIndex + 1)) > -1)
 			{
-				if(!_g123._g131(expression, modIndex, _g122.Round))
+				if(!BracketHelper.IsInsideBrackets(expression, modIndex, BracketType.Round))
 				{
-					dataType = _g899.Int;
-					if(resultType == _g899.None)
+					dataType = PrimitiveType.Int;
+					if(resultType == PrimitiveType.None)
 						resultType = dataType;
 
 					return true;
@@ -474,27 +474,27 @@ internal static class TypeInference
 			}
 
 			int divisionIndex = -1;
-			while((divisionIndex = _g1238.ElvaLin_g1275(expression, "DorbevoIntDiv", divisionIndex + 1)) > -1)
+			while((divisionIndex = StringFunctions.IndexOfUnqualifiedWord(expression, "DorbevoIntDiv", divisionIndex + 1)) > -1)
 			{
-				if(!_g123._g131(expression, divisionIndex, _g122.Round))
+				if(!BracketHelper.IsInsideBrackets(expression, divisionIndex, BracketType.Round))
 				{
-					dataType = _g899.Int;
-					if(resultType == _g899.None)
+					dataType = PrimitiveType.Int;
+					if(resultType == PrimitiveType.None)
 						resultType = dataType;
 
 					return true;
 				}
 			}
 
-			if(_g1228._g1236(expression, '>') > -1)
+			if(Extensions.IndexOfChar(expression, '>') > -1)
 			{
 				int rightShiftIndex = -1;
-				while((rightShiftIndex = _g1238._g1274(expression, ">>", rightShiftIndex + 1, false, true)) > -1)
+				while((rightShiftIndex = StringFunctions.IndexOfInCode(expression, ">>", rightShiftIndex + 1, false, true)) > -1)
 				{
-					if(!_g123._g131(expression, rightShiftIndex, _g122.Round) && !_g123._g131(expression, rightShiftIndex, _g122.Square) && _g123._g141(expression, rightShiftIndex) == -1)
+					if(!BracketHelper.IsInsideBrackets(expression, rightShiftIndex, BracketType.Round) && !BracketHelper.IsInsideBrackets(expression, rightShiftIndex, BracketType.Square) && BracketHelper.FindGenericOpen(expression, rightShiftIndex) == -1)
 					{
-						dataType = _g899.Int;
-						if(resultType == _g899.None)
+						dataType = PrimitiveType.Int;
+						if(resultType == PrimitiveType.None)
 							resultType = dataType;
 
 						return true;
@@ -502,15 +502,15 @@ internal static class TypeInference
 				}
 			}
 
-			if(_g1228._g1236(expression, '<') > -1)
+			if(Extensions.IndexOfChar(expression, '<') > -1)
 			{
 				int leftShiftIndex = -1;
-				while((leftShiftIndex = _g1238._g1274(expression, "<<", leftShiftIndex + 1, false, true)) > -1)
+				while((leftShiftIndex = StringFunctions.IndexOfInCode(expression, "<<", leftShiftIndex + 1, false, true)) > -1)
 				{
-					if(!_g123._g131(expression, leftShiftIndex, _g122.Round) && !_g123._g131(expression, leftShiftIndex, _g122.Square) && _g123.ElvaLin_g140(expression, leftShiftIndex) == -1)
+					if(!BracketHelper.IsInsideBrackets(expression, leftShiftIndex, BracketType.Round) && !BracketHelper.IsInsideBrackets(expression, leftShiftIndex, BracketType.Square) && BracketHelper.FindGenericClose(expression, leftShiftIndex) == -1)
 					{
-						dataType = _g899.Int;
-						if(resultType == _g899.None)
+						dataType = PrimitiveType.Int;
+						if(resultType == PrimitiveType.None)
 							resultType = dataType;
 
 						return true;
@@ -521,7 +521,7 @@ internal static class TypeInference
 
 		if(_g596.ElvaLin_g600(expression, out dataType))
 		{
-			if(resultType == _g899.None)
+			if(resultType == PrimitiveType.None)
 				resultType = dataType;
 
 			return true;
@@ -529,7 +529,7 @@ internal static class TypeInference
 
 		if(IsIntegralMember(expression, out dataType))
 		{
-			if(resultType == _g899.None)
+			if(resultType == PrimitiveType.None)
 				resultType = dataType;
 
 			return true;
@@ -542,32 +542,32 @@ internal static class TypeInference
 	/// else, and uint combined with a signed type becomes long. Other types, including byte or
 	/// ushort alone, collapse to int, as arithmetic on them does.
 	/// </summary>
-	static void WidenIntegralType(_g899 dataType, ref _g899 resultType)
+	static void WidenIntegralType(PrimitiveType dataType, ref PrimitiveType resultType)
 	{
-		if(resultType != _g899.UnsignedLong)
+		if(resultType != PrimitiveType.UnsignedLong)
 		{
-			if(dataType == _g899.UnsignedLong)
+			if(dataType == PrimitiveType.UnsignedLong)
 			{
-				resultType = _g899.UnsignedLong;
+				resultType = PrimitiveType.UnsignedLong;
 			}
-			else if(resultType != _g899.Long)
+			else if(resultType != PrimitiveType.Long)
 			{
-				if(dataType == _g899.Long)
+				if(dataType == PrimitiveType.Long)
 				{
-					resultType = _g899.Long;
+					resultType = PrimitiveType.Long;
 				}
-				else if(resultType != _g899.UnsignedInt)
+				else if(resultType != PrimitiveType.UnsignedInt)
 				{
-					if(dataType == _g899.UnsignedInt)
+					if(dataType == PrimitiveType.UnsignedInt)
 					{
-						if(resultType == _g899.SByte || resultType == _g899.Short || resultType == _g899.Int)
-							resultType = _g899.Long;
+						if(resultType == PrimitiveType.SByte || resultType == PrimitiveType.Short || resultType == PrimitiveType.Int)
+							resultType = PrimitiveType.Long;
 						else
-							resultType = _g899.UnsignedInt;
+							resultType = PrimitiveType.UnsignedInt;
 					}
 					else
 					{
-						resultType = _g899.Int;
+						resultType = PrimitiveType.Int;
 					}
 				}
 			}
@@ -577,44 +577,44 @@ internal static class TypeInference
 	/// Picks the wider of two integral types by fixed rank. When neither is integral, short is the
 	/// fallback.
 	/// </summary>
-	internal static _g899 GetWiderIntegralType(_g899 first, _g899 second)
+	internal static PrimitiveType GetWiderIntegralType(PrimitiveType first, PrimitiveType second)
 	{
-		if(first == _g899.UnsignedLong || second == _g899.UnsignedLong)
-			return _g899.UnsignedLong;
+		if(first == PrimitiveType.UnsignedLong || second == PrimitiveType.UnsignedLong)
+			return PrimitiveType.UnsignedLong;
 
-		if(first == _g899.Long || second == _g899.Long)
-			return _g899.Long;
+		if(first == PrimitiveType.Long || second == PrimitiveType.Long)
+			return PrimitiveType.Long;
 
-		if(first == _g899.UnsignedInt || second == _g899.UnsignedInt)
-			return _g899.UnsignedInt;
+		if(first == PrimitiveType.UnsignedInt || second == PrimitiveType.UnsignedInt)
+			return PrimitiveType.UnsignedInt;
 
-		if(first == _g899.Int || second == _g899.Int)
-			return _g899.Int;
+		if(first == PrimitiveType.Int || second == PrimitiveType.Int)
+			return PrimitiveType.Int;
 
-		if(first == _g899.UnsignedShort || second == _g899.UnsignedShort)
-			return _g899.UnsignedShort;
+		if(first == PrimitiveType.UnsignedShort || second == PrimitiveType.UnsignedShort)
+			return PrimitiveType.UnsignedShort;
 
-		if(first == _g899.Short || second == _g899.Short)
-			return _g899.Short;
+		if(first == PrimitiveType.Short || second == PrimitiveType.Short)
+			return PrimitiveType.Short;
 
-		if(first == _g899.Byte || second == _g899.Byte)
-			return _g899.Byte;
+		if(first == PrimitiveType.Byte || second == PrimitiveType.Byte)
+			return PrimitiveType.Byte;
 
-		if(first == _g899.SByte || second == _g899.SByte)
-			return _g899.SByte;
+		if(first == PrimitiveType.SByte || second == PrimitiveType.SByte)
+			return PrimitiveType.SByte;
 
-		return _g899.Short;
+		return PrimitiveType.Short;
 	}
-	static bool IsIntegralMember(string expression, out _g899 dataType)
+	static bool IsIntegralMember(string expression, out PrimitiveType dataType)
 	{
-		dataType = _g899.None;
+		dataType = PrimitiveType.None;
 
 		if(expression.Length == 0)
 			return false;
 
 		if(expression[expression.Length - 1] == ')')
 		{
-			int openParen = _g123._g129(expression, expression.Length - 1, _g122.Round);
+			int openParen = BracketHelper.FindMatchingOpen(expression, expression.Length - 1, BracketType.Round);
 			if(openParen == -1)
 				return false;
 
@@ -622,16 +622,16 @@ internal static class TypeInference
 
 			// Comparisons or assignments in the target mean a member call is not the expression's
 			// own type.
-			if(_g1228._g1236(target, '<') == -1 && _g1228._g1236(target, '>') == -1 && _g1228._g1236(target, '=') == -1)
+			if(Extensions.IndexOfChar(target, '<') == -1 && Extensions.IndexOfChar(target, '>') == -1 && Extensions.IndexOfChar(target, '=') == -1)
 			{
 				foreach(ElvaLin_g900 method in IntReturningMethods)
 				{
-					if(_g1228._g1236(target, '.') > -1 && _g1238._g1251(target, "." + method._g203))
+					if(Extensions.IndexOfChar(target, '.') > -1 && StringFunctions.EndsWithWord(target, "." + method._g203))
 					{
 						dataType = method._g901;
 						return true;
 					}
-					else if(!method._g902 && _g1238._g1251(target, method._g203))
+					else if(!method._g902 && StringFunctions.EndsWithWord(target, method._g203))
 					{
 						dataType = method._g901;
 						return true;
@@ -639,13 +639,13 @@ internal static class TypeInference
 				}
 			}
 		}
-		else if(_g1228._g1236(expression, '<') == -1 && _g1228._g1236(expression, '>') == -1 && _g1228._g1236(expression, '=') == -1)
+		else if(Extensions.IndexOfChar(expression, '<') == -1 && Extensions.IndexOfChar(expression, '>') == -1 && Extensions.IndexOfChar(expression, '=') == -1)
 		{
 			foreach(string propertyName in IntPropertyNames)
 			{
-				if(_g1228._g1233(expression, "." + propertyName))
+				if(Extensions.EndsWithOrdinal(expression, "." + propertyName))
 				{
-					dataType = _g899.Int;
+					dataType = PrimitiveType.Int;
 					return true;
 				}
 			}
@@ -655,11 +655,11 @@ internal static class TypeInference
 	}
 	internal static bool IsValueMember(string expression)
 	{
-		_g899 dataType;
+		PrimitiveType dataType;
 		if(IsIntegralMember(expression, out dataType))
 			return true;
 
-		if(_g1228._g1233(expression, ".Value"))
+		if(Extensions.EndsWithOrdinal(expression, ".Value"))
 			return true;
 
 		return false;
@@ -668,41 +668,41 @@ internal static class TypeInference
 	{
 		return IsIntegralType(GetDataType(typeName));
 	}
-	static bool IsIntegralType(string typeName, out _g899 dataType)
+	static bool IsIntegralType(string typeName, out PrimitiveType dataType)
 	{
-		_g899 candidate = GetDataType(typeName);
+		PrimitiveType candidate = GetDataType(typeName);
 		if(IsIntegralType(candidate))
 		{
 			dataType = candidate;
 			return true;
 		}
 
-		dataType = _g899.None;
+		dataType = PrimitiveType.None;
 		return false;
 	}
-	internal static bool IsIntegralType(_g899 dataType)
+	internal static bool IsIntegralType(PrimitiveType dataType)
 	{
 		switch(dataType) {
-			case _g899.Int:
-			case _g899.Long:
-			case _g899.Short:
-			case _g899.Byte:
-			case _g899.SByte:
-			case _g899.UnsignedInt:
-			case _g899.UnsignedLong:
-			case _g899.UnsignedShort:
+			case PrimitiveType.Int:
+			case PrimitiveType.Long:
+			case PrimitiveType.Short:
+			case PrimitiveType.Byte:
+			case PrimitiveType.SByte:
+			case PrimitiveType.UnsignedInt:
+			case PrimitiveType.UnsignedLong:
+			case PrimitiveType.UnsignedShort:
 				return true;
 			default:
 				return false;
 		}
 	}
-	internal static bool IsSmallIntegralType(_g899 dataType)
+	internal static bool IsSmallIntegralType(PrimitiveType dataType)
 	{
 		switch(dataType) {
-			case _g899.Short:
-			case _g899.Byte:
-			case _g899.SByte:
-			case _g899.UnsignedShort:
+			case PrimitiveType.Short:
+			case PrimitiveType.Byte:
+			case PrimitiveType.SByte:
+			case PrimitiveType.UnsignedShort:
 				return true;
 			default:
 				return false;
@@ -710,7 +710,7 @@ internal static class TypeInference
 	}
 	internal static bool IsSmallIntegralType(string typeName)
 	{
-		_g899 dataType = GetDataType(typeName);
+		PrimitiveType dataType = GetDataType(typeName);
 		return IsSmallIntegralType(dataType);
 	}
 	internal static bool IsNullableTypeName(string typeName)
@@ -742,10 +742,10 @@ internal static class TypeInference
 	}
 	internal static bool IsIntegralOrNullableIntegral(string typeName, string genericPart)
 	{
-		_g899 dataType;
+		PrimitiveType dataType;
 		return IsIntegralOrNullableIntegral(typeName, genericPart, out dataType);
 	}
-	internal static bool IsIntegralOrNullableIntegral(string typeName, string genericPart, out _g899 dataType)
+	internal static bool IsIntegralOrNullableIntegral(string typeName, string genericPart, out PrimitiveType dataType)
 	{
 		string underlyingType;
 
@@ -757,7 +757,7 @@ internal static class TypeInference
 			}
 			else
 			{
-				dataType = _g899.None;
+				dataType = PrimitiveType.None;
 				return false;
 			}
 		}
@@ -788,7 +788,7 @@ internal static class TypeInference
 			underlyingType = typeName;
 		}
 
-		return GetDataType(underlyingType) == _g899.Boolean;
+		return GetDataType(underlyingType) == PrimitiveType.Boolean;
 	}
 	internal static bool IsCharOrNullableChar(string typeName, string genericPart)
 	{
@@ -809,23 +809,23 @@ internal static class TypeInference
 			underlyingType = typeName;
 		}
 
-		return GetDataType(underlyingType) == _g899.Char;
+		return GetDataType(underlyingType) == PrimitiveType.Char;
 	}
 	internal static bool IsIntPtr(string typeName)
 	{
-		return _g1238._g1249(typeName, "IntPtr") || _g1238._g1249(typeName, "System.IntPtr");
+		return StringFunctions.EqualsIgnoreCase(typeName, "IntPtr") || StringFunctions.EqualsIgnoreCase(typeName, "System.IntPtr");
 	}
-	internal static bool IsIntPtr(_g899 dataType)
+	internal static bool IsIntPtr(PrimitiveType dataType)
 	{
-		return dataType == _g899.IntPtr;
+		return dataType == PrimitiveType.IntPtr;
 	}
 	internal static bool IsUIntPtr(string typeName)
 	{
-		return _g1238._g1249(typeName, "UIntPtr") || _g1238._g1249(typeName, "System.UIntPtr");
+		return StringFunctions.EqualsIgnoreCase(typeName, "UIntPtr") || StringFunctions.EqualsIgnoreCase(typeName, "System.UIntPtr");
 	}
-	internal static bool IsUIntPtr(_g899 dataType)
+	internal static bool IsUIntPtr(PrimitiveType dataType)
 	{
-		return dataType == _g899.UIntPtr;
+		return dataType == PrimitiveType.UIntPtr;
 	}
 	internal static bool IsIntPtrOrNullableIntPtr(string typeName, string genericPart)
 	{
@@ -875,25 +875,25 @@ internal static class TypeInference
 	{
 		return IsNumericType(GetDataType(typeName));
 	}
-	internal static bool IsNumericType(_g899 dataType)
+	internal static bool IsNumericType(PrimitiveType dataType)
 	{
 		switch(dataType) {
-			case _g899.Int:
-			case _g899.Long:
-			case _g899.Short:
-			case _g899.Byte:
-			case _g899.SByte:
-			case _g899.Double:
-			case _g899.Float:
-			case _g899.Decimal:
-			case _g899.UnsignedInt:
-			case _g899.UnsignedLong:
-			case _g899.UnsignedShort:
+			case PrimitiveType.Int:
+			case PrimitiveType.Long:
+			case PrimitiveType.Short:
+			case PrimitiveType.Byte:
+			case PrimitiveType.SByte:
+			case PrimitiveType.Double:
+			case PrimitiveType.Float:
+			case PrimitiveType.Decimal:
+			case PrimitiveType.UnsignedInt:
+			case PrimitiveType.UnsignedLong:
+			case PrimitiveType.UnsignedShort:
 				return true;
-			case _g899.Char:
-			case _g899.Boolean:
-			case _g899.Date:
-			case _g899.Object:
+			case PrimitiveType.Char:
+			case PrimitiveType.Boolean:
+			case PrimitiveType.Date:
+			case PrimitiveType.Object:
 			default:
 				return false;
 		}
@@ -901,34 +901,34 @@ internal static class TypeInference
 	internal static bool IsUnsignedType(string typeName)
 	{
 		switch(GetDataType(typeName)) {
-			case _g899.Byte:
-			case _g899.UnsignedInt:
-			case _g899.UnsignedLong:
-			case _g899.UnsignedShort:
+			case PrimitiveType.Byte:
+			case PrimitiveType.UnsignedInt:
+			case PrimitiveType.UnsignedLong:
+			case PrimitiveType.UnsignedShort:
 				return true;
 			default:
 				return false;
 		}
 	}
-	internal static bool IsUnsignedType(_g899 dataType)
+	internal static bool IsUnsignedType(PrimitiveType dataType)
 	{
 		switch(dataType) {
-			case _g899.Byte:
-			case _g899.UnsignedInt:
-			case _g899.UnsignedLong:
-			case _g899.UnsignedShort:
+			case PrimitiveType.Byte:
+			case PrimitiveType.UnsignedInt:
+			case PrimitiveType.UnsignedLong:
+			case PrimitiveType.UnsignedShort:
 				return true;
 			default:
 				return false;
 		}
 	}
-	internal static bool IsSignedIntegralType(_g899 dataType)
+	internal static bool IsSignedIntegralType(PrimitiveType dataType)
 	{
 		switch(dataType) {
-			case _g899.Int:
-			case _g899.Long:
-			case _g899.Short:
-			case _g899.SByte:
+			case PrimitiveType.Int:
+			case PrimitiveType.Long:
+			case PrimitiveType.Short:
+			case PrimitiveType.SByte:
 				return true;
 			default:
 				return false;
@@ -936,7 +936,7 @@ internal static class TypeInference
 	}
 	internal static bool IsBasicType(string typeName)
 	{
-		return GetDataType(typeName) != _g899.None;
+		return GetDataType(typeName) != PrimitiveType.None;
 	}
 	internal static bool IsPrimitiveType(string typeName)
 	{
@@ -944,23 +944,23 @@ internal static class TypeInference
 	}
 	internal static bool IsQualifiedPrimitiveType(string typeName)
 	{
-		_g899 dataType = GetDataTypeFromSystemName(typeName);
+		PrimitiveType dataType = GetDataTypeFromSystemName(typeName);
 		return IsPrimitiveType(dataType);
 	}
-	static bool IsPrimitiveType(_g899 dataType)
+	static bool IsPrimitiveType(PrimitiveType dataType)
 	{
 		if(IsIntegralType(dataType))
 			return true;
 
 		switch(dataType) {
-			case _g899.Double:
-			case _g899.Float:
-			case _g899.Decimal:
-			case _g899.Char:
-			case _g899.Boolean:
-			case _g899.Date:
-			case _g899.IntPtr:
-			case _g899.UIntPtr:
+			case PrimitiveType.Double:
+			case PrimitiveType.Float:
+			case PrimitiveType.Decimal:
+			case PrimitiveType.Char:
+			case PrimitiveType.Boolean:
+			case PrimitiveType.Date:
+			case PrimitiveType.IntPtr:
+			case PrimitiveType.UIntPtr:
 				return true;
 			default:
 				return false;
@@ -971,54 +971,54 @@ internal static class TypeInference
 		if(typeName.Length == 0)
 			return "";
 
-		if(_g1228._g1232(typeName, "System."))
+		if(Extensions.StartsWithOrdinal(typeName, "System."))
 			return typeName;
 
 		switch(GetDataType(typeName)) {
-			case _g899.String:
+			case PrimitiveType.String:
 				return "System.String";
-			case _g899.Boolean:
+			case PrimitiveType.Boolean:
 				return "System.Boolean";
-			case _g899.Byte:
+			case PrimitiveType.Byte:
 				return "System.Byte";
-			case _g899.Char:
+			case PrimitiveType.Char:
 				return "System.Char";
-			case _g899.Date:
+			case PrimitiveType.Date:
 				return "System.DateTime";
-			case _g899.Decimal:
+			case PrimitiveType.Decimal:
 				return "System.Decimal";
-			case _g899.Double:
+			case PrimitiveType.Double:
 				return "System.Double";
-			case _g899.Float:
+			case PrimitiveType.Float:
 				return "System.Single";
-			case _g899.Int:
+			case PrimitiveType.Int:
 				return "System.Int32";
-			case _g899.Long:
+			case PrimitiveType.Long:
 				return "System.Int64";
-			case _g899.Object:
+			case PrimitiveType.Object:
 				return "System.Object";
-			case _g899.SByte:
+			case PrimitiveType.SByte:
 				return "System.SByte";
-			case _g899.Short:
+			case PrimitiveType.Short:
 				return "System.Int16";
-			case _g899.UnsignedInt:
+			case PrimitiveType.UnsignedInt:
 				return "System.UInt32";
-			case _g899.UnsignedLong:
+			case PrimitiveType.UnsignedLong:
 				return "System.UInt64";
-			case _g899.UnsignedShort:
+			case PrimitiveType.UnsignedShort:
 				return "System.UInt16";
-			case _g899.IntPtr:
+			case PrimitiveType.IntPtr:
 				return "System.IntPtr";
-			case _g899.UIntPtr:
+			case PrimitiveType.UIntPtr:
 				return "System.UIntPtr";
 			default:
 				return "";
 		}
 	}
-	internal static _g899 GetDataType(string typeName)
+	internal static PrimitiveType GetDataType(string typeName)
 	{
 		if(typeName.Length == 0)
-			return _g899.None;
+			return PrimitiveType.None;
 
 		switch(typeName) {
 			case "Integer":
@@ -1027,143 +1027,143 @@ internal static class TypeInference
 			case "Int32":
 			case "int32":
 			case "System.Int32":
-				return _g899.Int;
+				return PrimitiveType.Int;
 			case "Long":
 			case "long":
 			case "Int64":
 			case "int64":
 			case "System.Int64":
-				return _g899.Long;
+				return PrimitiveType.Long;
 			case "Short":
 			case "short":
 			case "Int16":
 			case "int16":
 			case "System.Int16":
-				return _g899.Short;
+				return PrimitiveType.Short;
 			case "Byte":
 			case "byte":
 			case "System.Byte":
-				return _g899.Byte;
+				return PrimitiveType.Byte;
 			case "SByte":
 			case "sbyte":
 			case "System.SByte":
-				return _g899.SByte;
+				return PrimitiveType.SByte;
 			case "Double":
 			case "double":
 			case "System.Double":
-				return _g899.Double;
+				return PrimitiveType.Double;
 			case "Single":
 			case "single":
 			case "float":
 			case "System.Single":
-				return _g899.Float;
+				return PrimitiveType.Float;
 			case "Decimal":
 			case "decimal":
 			case "System.Decimal":
 			case "BigDecimal":
 			case "java.math.BigDecimal":
-				return _g899.Decimal;
+				return PrimitiveType.Decimal;
 			case "Char":
 			case "char":
 			case "wchar_t":
 			case "System.Char":
-				return _g899.Char;
+				return PrimitiveType.Char;
 			case "String":
 			case "string":
 			case "System.String":
-				return _g899.String;
+				return PrimitiveType.String;
 			case "Boolean":
 			case "boolean":
 			case "bool":
 			case "System.Boolean":
-				return _g899.Boolean;
+				return PrimitiveType.Boolean;
 			case "Date":
 			case "date":
 			case "java.util.Date":
 			case "java.time.LocalDateTime":
 			case "DateTime":
 			case "System.DateTime":
-				return _g899.Date;
+				return PrimitiveType.Date;
 			case "object":
 			case "Object":
 			case "System.Object":
-				return _g899.Object;
+				return PrimitiveType.Object;
 			case "UInteger":
 			case "uinteger":
 			case "UInt32":
 			case "uint32":
 			case "uint":
 			case "System.UInt32":
-				return _g899.UnsignedInt;
+				return PrimitiveType.UnsignedInt;
 			case "ULong":
 			case "UInt64":
 			case "uint64":
 			case "ulong":
 			case "System.UInt64":
-				return _g899.UnsignedLong;
+				return PrimitiveType.UnsignedLong;
 			case "UShort":
 			case "UInt16":
 			case "uint16":
 			case "ushort":
 			case "System.UInt16":
-				return _g899.UnsignedShort;
+				return PrimitiveType.UnsignedShort;
 			case "IntPtr":
 			case "intptr":
 			case "System.IntPtr":
-				return _g899.IntPtr;
+				return PrimitiveType.IntPtr;
 			case "UIntPtr":
 			case "uintptr":
 			case "System.UIntPtr":
-				return _g899.UIntPtr;
+				return PrimitiveType.UIntPtr;
 		}
 
-		return _g899.None;
+		return PrimitiveType.None;
 	}
-	internal static _g899 GetDataTypeFromSystemName(string typeName)
+	internal static PrimitiveType GetDataTypeFromSystemName(string typeName)
 	{
 		if(typeName.Length == 0)
-			return _g899.None;
+			return PrimitiveType.None;
 
 		switch(typeName) {
 			case "System.Int32":
-				return _g899.Int;
+				return PrimitiveType.Int;
 			case "System.Int64":
-				return _g899.Long;
+				return PrimitiveType.Long;
 			case "System.Int16":
-				return _g899.Short;
+				return PrimitiveType.Short;
 			case "System.Byte":
-				return _g899.Byte;
+				return PrimitiveType.Byte;
 			case "System.SByte":
-				return _g899.SByte;
+				return PrimitiveType.SByte;
 			case "System.Double":
-				return _g899.Double;
+				return PrimitiveType.Double;
 			case "System.Single":
-				return _g899.Float;
+				return PrimitiveType.Float;
 			case "System.Decimal":
-				return _g899.Decimal;
+				return PrimitiveType.Decimal;
 			case "System.Char":
-				return _g899.Char;
+				return PrimitiveType.Char;
 			case "System.String":
-				return _g899.String;
+				return PrimitiveType.String;
 			case "System.Boolean":
-				return _g899.Boolean;
+				return PrimitiveType.Boolean;
 			case "System.DateTime":
-				return _g899.Date;
+				return PrimitiveType.Date;
 			case "System.Object":
-				return _g899.Object;
+				return PrimitiveType.Object;
 			case "System.UInt32":
-				return _g899.UnsignedInt;
+				return PrimitiveType.UnsignedInt;
 			case "System.UInt64":
-				return _g899.UnsignedLong;
+				return PrimitiveType.UnsignedLong;
 			case "System.UInt16":
-				return _g899.UnsignedShort;
+				return PrimitiveType.UnsignedShort;
 			case "System.IntPtr":
-				return _g899.IntPtr;
+				return PrimitiveType.IntPtr;
 			case "System.UIntPtr":
-				return _g899.UIntPtr;
+				return PrimitiveType.UIntPtr;
 		}
 
-		return _g899.None;
+		return PrimitiveType.None;
 	}
 	internal static bool IsPrimitiveTypeName(string typeName)
 	{
@@ -1220,115 +1220,115 @@ internal static class TypeInference
 
 		return false;
 	}
-	internal static string GetTypeName(_g899 dataType)
+	internal static string GetTypeName(PrimitiveType dataType)
 	{
 		//type name as written in the target language
 		switch(dataType) {
-			case _g899.Int:
-				if(_g1888._g1892 == ElvaLin_g1315.VBCode)
+			case PrimitiveType.Int:
+				if(_g1888._g1892 == CodeLanguage.VBCode)
 					return "Integer";
 				else
 					return "int";
-			case _g899.Long:
-				if(_g1888._g1892 == ElvaLin_g1315.VBCode)
+			case PrimitiveType.Long:
+				if(_g1888._g1892 == CodeLanguage.VBCode)
 					return "Long";
-				else if(_g1888._g1892 == ElvaLin_g1315.CPlusCode)
+				else if(_g1888._g1892 == CodeLanguage.CPlusCode)
 					return "Int64";
 				else
 					return "long";
-			case _g899.Short:
-				if(_g1888._g1892 == ElvaLin_g1315.VBCode)
+			case PrimitiveType.Short:
+				if(_g1888._g1892 == CodeLanguage.VBCode)
 					return "Short";
 				else
 					return "short";
-			case _g899.Byte:
-				if(_g1888._g1892 == ElvaLin_g1315.VBCode)
+			case PrimitiveType.Byte:
+				if(_g1888._g1892 == CodeLanguage.VBCode)
 					return "Byte";
-				else if(_g1888._g1892 == ElvaLin_g1315.JavaCode)
+				else if(_g1888._g1892 == CodeLanguage.JavaCode)
 					return "byte";
-				else if(_g1888._g1892 == ElvaLin_g1315.CPlusCode)
+				else if(_g1888._g1892 == CodeLanguage.CPlusCode)
 					return "Byte";
 				else
 					return "byte";
-			case _g899.SByte:
-				if(_g1888._g1892 == ElvaLin_g1315.VBCode)
+			case PrimitiveType.SByte:
+				if(_g1888._g1892 == CodeLanguage.VBCode)
 					return "SByte";
-				else if(_g1888._g1892 == ElvaLin_g1315.JavaCode)
+				else if(_g1888._g1892 == CodeLanguage.JavaCode)
 					return "sbyte";
-				else if(_g1888._g1892 == ElvaLin_g1315.CPlusCode)
+				else if(_g1888._g1892 == CodeLanguage.CPlusCode)
 					return "SByte";
 				else
 					return "sbyte";
-			case _g899.Double:
-				if(_g1888._g1892 == ElvaLin_g1315.VBCode)
+			case PrimitiveType.Double:
+				if(_g1888._g1892 == CodeLanguage.VBCode)
 					return "Double";
 				else
 					return "double";
-			case _g899.Float:
-				if(_g1888._g1892 == ElvaLin_g1315.VBCode)
+			case PrimitiveType.Float:
+				if(_g1888._g1892 == CodeLanguage.VBCode)
 					return "Single";
 				else
 					return "float";
-			case _g899.Decimal:
-				if(_g1888._g1892 == ElvaLin_g1315.VBCode || _g1888._g1892 == ElvaLin_g1315.CPlusCode)
+			case PrimitiveType.Decimal:
+				if(_g1888._g1892 == CodeLanguage.VBCode || _g1888._g1892 == CodeLanguage.CPlusCode)
 					return "Decimal";
-				else if(_g1888._g1892 == ElvaLin_g1315.JavaCode)
+				else if(_g1888._g1892 == CodeLanguage.JavaCode)
 					return "java.math.BigDecimal";
 				else
 					return "decimal";
-			case _g899.Char:
-				if(_g1888._g1892 == ElvaLin_g1315.VBCode)
+			case PrimitiveType.Char:
+				if(_g1888._g1892 == CodeLanguage.VBCode)
 					return "Char";
-				else if(_g1888._g1892 == ElvaLin_g1315.CPlusCode)
+				else if(_g1888._g1892 == CodeLanguage.CPlusCode)
 					return "Char";
 				else
 					return "char";
-			case _g899.String:
-				if(_g1888._g1892 == ElvaLin_g1315.CSharpCode)
+			case PrimitiveType.String:
+				if(_g1888._g1892 == CodeLanguage.CSharpCode)
 					return "string";
 				else
 					return "String";
-			case _g899.Boolean:
-				if(_g1888._g1892 == ElvaLin_g1315.VBCode)
+			case PrimitiveType.Boolean:
+				if(_g1888._g1892 == CodeLanguage.VBCode)
 					return "Boolean";
-				else if(_g1888._g1892 == ElvaLin_g1315.JavaCode)
+				else if(_g1888._g1892 == CodeLanguage.JavaCode)
 					return "boolean";
 				else
 					return "bool";
-			case _g899.Date:
-				if(_g1888._g1892 == ElvaLin_g1315.VBCode)
+			case PrimitiveType.Date:
+				if(_g1888._g1892 == CodeLanguage.VBCode)
 					return "Date";
 				else
 					return "DateTime";
-			case _g899.Object:
-				if(_g1888._g1892 == ElvaLin_g1315.CSharpCode)
+			case PrimitiveType.Object:
+				if(_g1888._g1892 == CodeLanguage.CSharpCode)
 					return "object";
 				else
 					return "Object";
-			case _g899.UnsignedInt:
-				if(_g1888._g1892 == ElvaLin_g1315.VBCode)
+			case PrimitiveType.UnsignedInt:
+				if(_g1888._g1892 == CodeLanguage.VBCode)
 					return "UInteger";
-				else if(_g1888._g1892 == ElvaLin_g1315.JavaCode)
+				else if(_g1888._g1892 == CodeLanguage.JavaCode)
 					return "uint";
-				else if(_g1888._g1892 == ElvaLin_g1315.CPlusCode)
+				else if(_g1888._g1892 == CodeLanguage.CPlusCode)
 					return "UInt32";
 				else
 					return "uint";
-			case _g899.UnsignedLong:
-				if(_g1888._g1892 == ElvaLin_g1315.VBCode)
+			case PrimitiveType.UnsignedLong:
+				if(_g1888._g1892 == CodeLanguage.VBCode)
 					return "ULong";
-				else if(_g1888._g1892 == ElvaLin_g1315.JavaCode)
+				else if(_g1888._g1892 == CodeLanguage.JavaCode)
 					return "ulong";
-				else if(_g1888._g1892 == ElvaLin_g1315.CPlusCode)
+				else if(_g1888._g1892 == CodeLanguage.CPlusCode)
 					return "UInt64";
 				else
 					return "ulong";
-			case _g899.UnsignedShort:
-				if(_g1888._g1892 == ElvaLin_g1315.VBCode)
+			case PrimitiveType.UnsignedShort:
+				if(_g1888._g1892 == CodeLanguage.VBCode)
 					return "UShort";
-				else if(_g1888._g1892 == ElvaLin_g1315.JavaCode)
+				else if(_g1888._g1892 == CodeLanguage.JavaCode)
 					return "ushort";
-				else if(_g1888._g1892 == ElvaLin_g1315.CPlusCode)
+				else if(_g1888._g1892 == CodeLanguage.CPlusCode)
 					return "UInt16";
 				else
 					return "ushort";
@@ -1343,22 +1343,22 @@ internal static class TypeInference
 	internal static string GetNumericLiteralTypeName(string expression)
 	{
 		if(_g596._g599(expression))
-			return GetTypeName(_g899.Double);
+			return GetTypeName(PrimitiveType.Double);
 
-		if(_g1228._g1236(expression, '.') > -1)
-			return GetTypeName(_g899.Double);
+		if(Extensions.IndexOfChar(expression, '.') > -1)
+			return GetTypeName(PrimitiveType.Double);
 
 		if(_g596._g609(expression) > _g596._g608(expression))
-			return GetTypeName(_g899.Double);
+			return GetTypeName(PrimitiveType.Double);
 
 		//need to check this before negative values:
 		if(_g596._g608(expression) > 0 && _g596._g607(expression) == 0)
-			return GetTypeName(_g899.UnsignedLong);
+			return GetTypeName(PrimitiveType.UnsignedLong);
 
 		if(_g596._g607(expression) > _g596.ElvaLin_g605(expression))
-			return GetTypeName(_g899.Long);
+			return GetTypeName(PrimitiveType.Long);
 
-		return GetTypeName(_g899.Int);
+		return GetTypeName(PrimitiveType.Int);
 	}
 	internal static string GetExpressionTypeName(string expression, bool includeMembers)
 	{
@@ -1369,48 +1369,48 @@ internal static class TypeInference
 
 		return "";
 	}
-	internal static _g899 GetNonArrayExpressionDataType(string expression)
+	internal static PrimitiveType GetNonArrayExpressionDataType(string expression)
 	{
 		if(expression.Length == 0)
-			return _g899.None;
+			return PrimitiveType.None;
 
 		string typeName, genericPart, arrayPart;
 		if(TryGetExpressionType(expression, true, out typeName, out genericPart, out arrayPart) && arrayPart.Length == 0)
 			return GetDataType(typeName);
 
-		return _g899.None;
+		return PrimitiveType.None;
 	}
-	internal static _g899 GetExpressionDataType(string expression)
+	internal static PrimitiveType GetExpressionDataType(string expression)
 	{
 		return GetDataType(GetExpressionTypeName(expression, true));
 	}
 	static string GetValueTypeName(string expression, bool isQuery)
 	{
 		if(IsBooleanValue(expression, isQuery))
-			return GetTypeName(_g899.Boolean);
+			return GetTypeName(PrimitiveType.Boolean);
 
 		if(IsStringValue(expression))
-			return GetTypeName(_g899.String);
+			return GetTypeName(PrimitiveType.String);
 
 		if(IsCharValue(expression))
-			return GetTypeName(_g899.Char);
+			return GetTypeName(PrimitiveType.Char);
 
-		_g899 dataType;
+		PrimitiveType dataType;
 
-		_g899 resultType = _g899.None;
+		PrimitiveType resultType = PrimitiveType.None;
 		if(IsIntegralValue(expression, isQuery, ref resultType, out dataType))
 			return GetTypeName(resultType);
 
-		_g899 literalType;
+		PrimitiveType literalType;
 		if(_g596._g598(expression, out literalType))
 		{
-			if(literalType != _g899.None)
+			if(literalType != PrimitiveType.None)
 				return GetTypeName(literalType);
 			else
 				return GetNumericLiteralTypeName(expression);
 		}
 
-		if(_g1228._g1236(expression, '.') > 0 && _g1228._g1233(expression, ".Zero"))
+		if(Extensions.IndexOfChar(expression, '.') > 0 && Extensions.EndsWithOrdinal(expression, ".Zero"))
 		{
 			if(expression == "IntPtr.Zero" || expression == "System.IntPtr.Zero")
 				return "System.IntPtr";
@@ -1418,33 +1418,33 @@ internal static class TypeInference
 				return "System.UIntPtr";
 		}
 
-		if(_g1228._g1236(expression, '(') > -1 && _g1228._g1233(expression, "()"))
+		if(Extensions.IndexOfChar(expression, '(') > -1 && Extensions.EndsWithOrdinal(expression, "()"))
 		{
-			foreach(string methodName in ElvaLin_g230._g234)
+			foreach(string methodName in FrameworkTypeInfo.LinqReturnTypes)
 			{
-				if(_g1228._g1233(expression, methodName + "()"))
-					return GetTypeName(_g899.Object);
+				if(Extensions.EndsWithOrdinal(expression, methodName + "()"))
+					return GetTypeName(PrimitiveType.Object);
 			}
 		}
 
-		if(_g1228._g1236(expression, '(') > -1 && _g1228._g1236(expression, '.') > -1)
+		if(Extensions.IndexOfChar(expression, '(') > -1 && Extensions.IndexOfChar(expression, '.') > -1)
 		{
-			if(_g1228._g1232(expression, "Math.") || _g1228._g1232(expression, "System.Math."))
+			if(Extensions.StartsWithOrdinal(expression, "Math.") || Extensions.StartsWithOrdinal(expression, "System.Math."))
 			{
 				foreach(string functionName in MathFunctionNames)
 				{
-					if(_g1228._g1232(expression, "Math." + functionName + "(") || _g1228._g1232(expression, "System.Math." + functionName + "("))
+					if(Extensions.StartsWithOrdinal(expression, "Math." + functionName + "(") || Extensions.StartsWithOrdinal(expression, "System.Math." + functionName + "("))
 					{
-						int openParen = _g1228._g1236(expression, '(');
-						int closeParen = _g123._g128(expression, openParen, _g122.Round);
+						int openParen = Extensions.IndexOfChar(expression, '(');
+						int closeParen = BracketHelper.FindMatchingClose(expression, openParen, BracketType.Round);
 						if(closeParen > -1)
 						{
-							string arguments = _g123._g124(expression, openParen, closeParen).Trim();
+							string arguments = BracketHelper.GetBracketContents(expression, openParen, closeParen).Trim();
 							if(arguments.Length > 0)
 							{
 								// Math functions return the type of their first argument. For
 								// example, Math.Max(a, b) takes the type of a.
-								string firstArgument = _g1238._g1272(arguments, ',', false)[0];
+								string firstArgument = StringFunctions.SplitOutsideBrackets(arguments, ',', false)[0];
 								return GetExpressionTypeName(firstArgument, true);
 							}
 						}
@@ -1453,94 +1453,94 @@ internal static class TypeInference
 			}
 		}
 
-		if(_g1228._g1236(expression, '(') > -1)
+		if(Extensions.IndexOfChar(expression, '(') > -1)
 		{
-			if(_g1228._g1236(expression, '.') > -1 && _g1228._g1232(expression, HelperClasses.SimulateClassName + "."))
+			if(Extensions.IndexOfChar(expression, '.') > -1 && Extensions.StartsWithOrdinal(expression, HelperClasses.SimulateClassName + "."))
 			{
-				if(_g1228._g1232(expression, HelperClasses.SimulateClassName + ".Val("))
+				if(Extensions.StartsWithOrdinal(expression, HelperClasses.SimulateClassName + ".Val("))
 				{
-					int openParen = _g1228._g1236(expression, '(');
+					int openParen = Extensions.IndexOfChar(expression, '(');
 					// The closing parenthesis must end the expression, so a trailing member access
 					// is not mistyped.
-					if(_g123._g128(expression, openParen, _g122.Round) == expression.Length - 1)
+					if(BracketHelper.FindMatchingClose(expression, openParen, BracketType.Round) == expression.Length - 1)
 					{
-						string argument = _g123._g124(expression, openParen, _g122.Round).Trim();
+						string argument = BracketHelper.GetBracketContents(expression, openParen, BracketType.Round).Trim();
 						// Val on a char argument yields int; on anything else, double.
-						if(GetExpressionDataType(argument) == _g899.Char)
-							return GetTypeName(_g899.Int);
+						if(GetExpressionDataType(argument) == PrimitiveType.Char)
+							return GetTypeName(PrimitiveType.Int);
 						else
-							return GetTypeName(_g899.Double);
+							return GetTypeName(PrimitiveType.Double);
 					}
 				}
-				else if(_g1228._g1232(expression, HelperClasses.SimulateClassName + ".DateDiff("))
+				else if(Extensions.StartsWithOrdinal(expression, HelperClasses.SimulateClassName + ".DateDiff("))
 				{
-					int openParen = _g1228._g1236(expression, '(');
-					if(_g123._g128(expression, openParen, _g122.Round) == expression.Length - 1)
-						return GetTypeName(_g899.Long);
+					int openParen = Extensions.IndexOfChar(expression, '(');
+					if(BracketHelper.FindMatchingClose(expression, openParen, BracketType.Round) == expression.Length - 1)
+						return GetTypeName(PrimitiveType.Long);
 				}
-				else if(_g1228._g1232(expression, HelperClasses.SimulateClassName + ".Right(") || _g1228._g1232(expression, HelperClasses.SimulateClassName + ".Left(")
-					|| _g1228._g1232(expression, HelperClasses.SimulateClassName + ".Mid(") || _g1228._g1232(expression, HelperClasses.SimulateClassName + ".Replace("))
+				else if(Extensions.StartsWithOrdinal(expression, HelperClasses.SimulateClassName + ".Right(") || Extensions.StartsWithOrdinal(expression, HelperClasses.SimulateClassName + ".Left(")
+					|| Extensions.StartsWithOrdinal(expression, HelperClasses.SimulateClassName + ".Mid(") || Extensions.StartsWithOrdinal(expression, HelperClasses.SimulateClassName + ".Replace("))
 				{
-					int openParen = _g1228._g1236(expression, '(');
-					if(_g123._g128(expression, openParen, _g122.Round) == expression.Length - 1)
-						return GetTypeName(_g899.String);
+					int openParen = Extensions.IndexOfChar(expression, '(');
+					if(BracketHelper.FindMatchingClose(expression, openParen, BracketType.Round) == expression.Length - 1)
+						return GetTypeName(PrimitiveType.String);
 				}
 				else
 				{
-					int openParen = _g1228._g1236(expression, '(');
+					int openParen = Extensions.IndexOfChar(expression, '(');
 					if(openParen > -1)
 					{
-						if(_g123._g128(expression, openParen, _g122.Round) == expression.Length - 1)
+						if(BracketHelper.FindMatchingClose(expression, openParen, BracketType.Round) == expression.Length - 1)
 						{
-							if(_g1228._g1232(expression, HelperClasses.SimulateClassName + ".CDbl("))
-								return GetTypeName(_g899.Double);
-							else if(_g1228._g1232(expression, HelperClasses.SimulateClassName + ".CSng("))
-								return GetTypeName(_g899.Float);
-							else if(_g1228._g1232(expression, HelperClasses.SimulateClassName + ".CShort("))
-								return GetTypeName(_g899.Short);
-							else if(_g1228._g1232(expression, HelperClasses.SimulateClassName + ".CInt("))
-								return GetTypeName(_g899.Int);
-							else if(_g1228._g1232(expression, HelperClasses.SimulateClassName + ".CLng("))
-								return GetTypeName(_g899.Long);
-							else if(_g1228._g1232(expression, HelperClasses.SimulateClassName + ".CUShort("))
-								return GetTypeName(_g899.UnsignedShort);
-							else if(_g1228._g1232(expression, HelperClasses.SimulateClassName + ".CUInt("))
-								return GetTypeName(_g899.UnsignedInt);
-							else if(_g1228._g1232(expression, HelperClasses.SimulateClassName + ".CULng("))
-								return GetTypeName(_g899.UnsignedLong);
-							else if(_g1228._g1232(expression, HelperClasses.SimulateClassName + ".CByte("))
-								return GetTypeName(_g899.Byte);
-							else if(_g1228._g1232(expression, HelperClasses.SimulateClassName + ".CSByte("))
-								return GetTypeName(_g899.SByte);
+							if(Extensions.StartsWithOrdinal(expression, HelperClasses.SimulateClassName + ".CDbl("))
+								return GetTypeName(PrimitiveType.Double);
+							else if(Extensions.StartsWithOrdinal(expression, HelperClasses.SimulateClassName + ".CSng("))
+								return GetTypeName(PrimitiveType.Float);
+							else if(Extensions.StartsWithOrdinal(expression, HelperClasses.SimulateClassName + ".CShort("))
+								return GetTypeName(PrimitiveType.Short);
+							else if(Extensions.StartsWithOrdinal(expression, HelperClasses.SimulateClassName + ".CInt("))
+								return GetTypeName(PrimitiveType.Int);
+							else if(Extensions.StartsWithOrdinal(expression, HelperClasses.SimulateClassName + ".CLng("))
+								return GetTypeName(PrimitiveType.Long);
+							else if(Extensions.StartsWithOrdinal(expression, HelperClasses.SimulateClassName + ".CUShort("))
+								return GetTypeName(PrimitiveType.UnsignedShort);
+							else if(Extensions.StartsWithOrdinal(expression, HelperClasses.SimulateClassName + ".CUInt("))
+								return GetTypeName(PrimitiveType.UnsignedInt);
+							else if(Extensions.StartsWithOrdinal(expression, HelperClasses.SimulateClassName + ".CULng("))
+								return GetTypeName(PrimitiveType.UnsignedLong);
+							else if(Extensions.StartsWithOrdinal(expression, HelperClasses.SimulateClassName + ".CByte("))
+								return GetTypeName(PrimitiveType.Byte);
+							else if(Extensions.StartsWithOrdinal(expression, HelperClasses.SimulateClassName + ".CSByte("))
+								return GetTypeName(PrimitiveType.SByte);
 						}
 					}
 				}
 			}
 
-			if(_g1228._g1236(expression, '.') > -1)
+			if(Extensions.IndexOfChar(expression, '.') > -1)
 			{
-				if(_g1238.ElvaLin_g1250(expression, "Microsoft.VisualBasic.Interaction.GetObject("))
-					return GetTypeName(_g899.Object);
+				if(StringFunctions.StartsWithWord(expression, "Microsoft.VisualBasic.Interaction.GetObject("))
+					return GetTypeName(PrimitiveType.Object);
 
-				if(_g1238._g1274(expression, "IIf", 0) > -1 && _g1238.ElvaLin_g1250(expression, "Microsoft.VisualBasic.Interaction.IIf("))
+				if(StringFunctions.IndexOfInCode(expression, "IIf", 0) > -1 && StringFunctions.StartsWithWord(expression, "Microsoft.VisualBasic.Interaction.IIf("))
 				{
-					int openParen = _g1228._g1236(expression, '(');
-					string arguments = _g123._g124(expression, openParen, _g122.Round).Trim();
-					string[] argumentList = _g1238._g1272(arguments, ',', false);
+					int openParen = Extensions.IndexOfChar(expression, '(');
+					string arguments = BracketHelper.GetBracketContents(expression, openParen, BracketType.Round).Trim();
+					string[] argumentList = StringFunctions.SplitOutsideBrackets(arguments, ',', false);
 					if(argumentList.Length == 3)
 					{
 						//see if the IIf return type can be determined from an argument
 						string truePart = argumentList[1].Trim();
-						_g899 trueType = GetExpressionDataType(truePart);
+						PrimitiveType trueType = GetExpressionDataType(truePart);
 						switch(trueType) {
-							case _g899.None:
-							case _g899.Object:
+							case PrimitiveType.None:
+							case PrimitiveType.Object:
 								string falsePart = argumentList[2].Trim();
-								_g899 falseType = GetExpressionDataType(falsePart);
-								if(falseType != _g899.None)
+								PrimitiveType falseType = GetExpressionDataType(falsePart);
+								if(falseType != PrimitiveType.None)
 									return GetTypeName(falseType);
 								else
-									return GetTypeName(_g899.Object);
+									return GetTypeName(PrimitiveType.Object);
 							default:
 								return GetTypeName(trueType);
 						}
@@ -1649,13 +1649,13 @@ internal static class TypeInference
 			return false;
 		}
 
-		if(expression == _g2057._g2244)
+		if(expression == Keywords.CSharpNull)
 		{
 			expressionTypeCache.Add(cacheKey, null);
 			return false;
 		}
 
-		bool isQuery = _g1238.ElvaLin_g1250(expression, _g2057.ElvaLin_g2150 + " ", false, false);
+		bool isQuery = StringFunctions.StartsWithWord(expression, Keywords.From + " ", false, false);
 
 		bool hasUnaryOperator = false;
 		// The sign is removed so the operand can be typed on its own. The flag is kept so that
@@ -1676,7 +1676,7 @@ internal static class TypeInference
 		// An expression containing '=' (outside whatever the search helper skips) is not treated
 		// as a simple value. That stops the bare-unary fallback at the end from labelling it int.
 		bool isSimpleValue;
-		if(_g1238._g1274(expression, '=', 0) > -1)
+		if(StringFunctions.IndexOfInCode(expression, '=', 0) > -1)
 			isSimpleValue = false;
 		else
 			isSimpleValue = true;
@@ -1692,9 +1692,9 @@ internal static class TypeInference
 				int signIndex = -1;
 				// The search starts at index 1 or later, and removing a character does not advance
 				// signIndex. So runs like "--" are collapsed one character at a time.
-				while((signIndex = _g1228._g1236(expression, sign, signIndex + 1)) > 0)
+				while((signIndex = Extensions.IndexOfChar(expression, sign, signIndex + 1)) > 0)
 				{
-					switch(_g1238.ElvaLin_g1290(expression, signIndex - 1)) {
+					switch(StringFunctions.PreviousNonWhitespaceChar(expression, signIndex - 1)) {
 						case '-':
 						case '+':
 						case '/':
@@ -1707,18 +1707,18 @@ internal static class TypeInference
 
 			// A top-level && or || makes the whole expression boolean. It is checked before
 			// arithmetic operators so that "a + b && c" is not typed as numeric.
-			int andIndex = _g1238._g1274(expression, "&&", 0, false, true);
-			if(andIndex > -1 && !_g123._g131(expression, andIndex, _g122.Round))
+			int andIndex = StringFunctions.IndexOfInCode(expression, "&&", 0, false, true);
+			if(andIndex > -1 && !BracketHelper.IsInsideBrackets(expression, andIndex, BracketType.Round))
 			{
-				typeName = GetTypeName(_g899.Boolean);
+				typeName = GetTypeName(PrimitiveType.Boolean);
 				expressionTypeCache.Add(cacheKey, new _g1318(typeName, "", ""));
 				return true;
 			}
 
-			int orIndex = _g1238._g1274(expression, "||", 0, false, true);
-			if(orIndex > -1 && !_g123._g131(expression, orIndex, _g122.Round))
+			int orIndex = StringFunctions.IndexOfInCode(expression, "||", 0, false, true);
+			if(orIndex > -1 && !BracketHelper.IsInsideBrackets(expression, orIndex, BracketType.Round))
 			{
-				typeName = GetTypeName(_g899.Boolean);
+				typeName = GetTypeName(PrimitiveType.Boolean);
 				expressionTypeCache.Add(cacheKey, new _g1318(typeName, "", ""));
 				return true;
 			}
@@ -1728,9 +1728,9 @@ internal static class TypeInference
 			// good.
 			foreach(char binaryOperator in BinaryOperators)
 			{
-				if(_g1228._g1236(expression, binaryOperator) > 0)
+				if(Extensions.IndexOfChar(expression, binaryOperator) > 0)
 				{
-					string[] operands = _g1238._g1272(expression, binaryOperator, false);
+					string[] operands = StringFunctions.SplitOutsideBrackets(expression, binaryOperator, false);
 					if(operands.Length > 1)
 					{
 						if(binaryOperator == '-')
@@ -1742,7 +1742,7 @@ internal static class TypeInference
 								// An operand starting with '>' means the '-' was part of "->".
 								// That operator is skipped so member-access arrows are not read as
 								// subtraction.
-								if(_g1228.ElvaLin_g1230(operands[operandIndex].TrimStart(), '>'))
+								if(Extensions.StartsWith(operands[operandIndex].TrimStart(), '>'))
 								{
 									isArrow = true;
 									break;
@@ -1774,19 +1774,19 @@ internal static class TypeInference
 						bool hasFloat = false;
 						bool hasDecimal = false;
 						bool hasSigned = false;
-						_g899 integralType = _g899.None;
+						PrimitiveType integralType = PrimitiveType.None;
 						for(int operandIndex = 0; operandIndex < operands.Length; operandIndex++)
 						{
 							if(TryGetExpressionType(operands[operandIndex].Trim(), includeMembers, out typeName, out genericPart, out arrayPart))
 							{
 								if(genericPart.Length == 0 && arrayPart.Length == 0)
 								{
-									_g899 operandType = GetDataType(typeName);
+									PrimitiveType operandType = GetDataType(typeName);
 
 									// String concatenation through '+' or '&' with any string
 									// operand makes the whole expression a string, whatever the
 									// other operands are.
-									if(operandType == _g899.String)
+									if(operandType == PrimitiveType.String)
 									{
 										if(binaryOperator == '+' || binaryOperator == '&')
 										{
@@ -1795,19 +1795,19 @@ internal static class TypeInference
 										}
 									}
 									
-									if(operandType == _g899.Double)
+									if(operandType == PrimitiveType.Double)
 									{
 										hasDouble = true;
 										continue;
 									}
 									
-									if(operandType == _g899.Float)
+									if(operandType == PrimitiveType.Float)
 									{
 										hasFloat = true;
 										continue;
 									}
 									
-									if(operandType == _g899.Decimal)
+									if(operandType == PrimitiveType.Decimal)
 									{
 										hasDecimal = true;
 										continue;
@@ -1824,15 +1824,15 @@ internal static class TypeInference
 										WidenIntegralType(operandType, ref integralType);
 										
 										switch(operandType) {
-											case _g899.Int:
-											case _g899.Long:
-											case _g899.Short:
-											case _g899.SByte:
+											case PrimitiveType.Int:
+											case PrimitiveType.Long:
+											case PrimitiveType.Short:
+											case PrimitiveType.SByte:
 												hasSigned = true;
 												continue;
-											case _g899.Byte:
+											case PrimitiveType.Byte:
 												continue;
-											case _g899.UnsignedLong:
+											case PrimitiveType.UnsignedLong:
 												hasUnsignedLong = true;
 												continue;
 											default:
@@ -1842,9 +1842,9 @@ internal static class TypeInference
 										
 									// A char operand met after no numeric operand makes the result
 									// a string. For example, c + "x" or c & d.
-									if(operandType == _g899.Char)
+									if(operandType == PrimitiveType.Char)
 									{
-										typeName = GetTypeName(_g899.String);
+										typeName = GetTypeName(PrimitiveType.String);
 
 										expressionTypeCache.Add(cacheKey, new _g1318(typeName, "", ""));
 										return true;
@@ -1853,7 +1853,7 @@ internal static class TypeInference
 									// A first operand of a non-numeric, non-string type (such as a
 									// user class) decides the result directly. This covers things
 									// like operator overloads.
-									if(!hasDouble && !hasFloat && !hasDecimal && integralType == _g899.None)
+									if(!hasDouble && !hasFloat && !hasDecimal && integralType == PrimitiveType.None)
 									{
 										expressionTypeCache.Add(cacheKey, new _g1318(typeName, "", ""));
 										return true;
@@ -1881,14 +1881,14 @@ internal static class TypeInference
 						{
 							if(hasDouble)
 							{
-								typeName = GetTypeName(_g899.Double);
+								typeName = GetTypeName(PrimitiveType.Double);
 
 								expressionTypeCache.Add(cacheKey, new _g1318(typeName, "", ""));
 								return true;
 							}
 							else if(isBitwise)
 							{
-								typeName = GetTypeName(_g899.Int);
+								typeName = GetTypeName(PrimitiveType.Int);
 
 								expressionTypeCache.Add(cacheKey, new _g1318(typeName, "", ""));
 								return true;
@@ -1902,28 +1902,28 @@ internal static class TypeInference
 						{
 							if(hasDouble)
 							{
-								typeName = GetTypeName(_g899.Double);
+								typeName = GetTypeName(PrimitiveType.Double);
 
 								expressionTypeCache.Add(cacheKey, new _g1318(typeName, "", ""));
 								return true;
 							}
 							else if(hasFloat)
 							{
-								typeName = GetTypeName(_g899.Float);
+								typeName = GetTypeName(PrimitiveType.Float);
 
 								expressionTypeCache.Add(cacheKey, new _g1318(typeName, "", ""));
 								return true;
 							}
 							else if(hasDecimal)
 							{
-								typeName = GetTypeName(_g899.Decimal);
+								typeName = GetTypeName(PrimitiveType.Decimal);
 
 								expressionTypeCache.Add(cacheKey, new _g1318(typeName, "", ""));
 								return true;
 							}
-							else if(isDivision && integralType != _g899.None)
+							else if(isDivision && integralType != PrimitiveType.None)
 							{
-								typeName = GetTypeName(_g899.Double);
+								typeName = GetTypeName(PrimitiveType.Double);
 
 								expressionTypeCache.Add(cacheKey, new _g1318(typeName, "", ""));
 								return true;
@@ -1935,14 +1935,14 @@ internal static class TypeInference
 								// ulong + int gives Decimal.
 								if(hasSigned)
 								{
-									typeName = GetTypeName(_g899.Decimal);
+									typeName = GetTypeName(PrimitiveType.Decimal);
 
 									expressionTypeCache.Add(cacheKey, new _g1318(typeName, "", ""));
 									return true;
 								}
 							}
 
-							if(integralType != _g899.None)
+							if(integralType != PrimitiveType.None)
 							{
 								typeName = GetTypeName(integralType);
 
@@ -1957,7 +1957,7 @@ internal static class TypeInference
 
 		// For a ?? b the type is taken from the fallback operand. A ternary is only looked at when
 		// there is no ??.
-		int coalesceIndex = _g1238._g1274(expression, "??", 0, false, true);
+		int coalesceIndex = StringFunctions.IndexOfInCode(expression, "??", 0, false, true);
 		if(coalesceIndex > -1)
 		{
 			if(coalesceIndex + "??".Length < expression.Length)
@@ -1972,12 +1972,12 @@ internal static class TypeInference
 		}
 		else
 		{
-			int questionIndex = _g1238._g1274(expression, '?', 0);
+			int questionIndex = StringFunctions.IndexOfInCode(expression, '?', 0);
 			if(questionIndex > -1)
 			{
 				// The last ':' is used, so nested ternaries resolve through their final false
 				// branch.
-				int colonIndex = _g1238._g1273(expression, ':', expression.Length - 1);
+				int colonIndex = StringFunctions.LastIndexOfInCode(expression, ':', expression.Length - 1);
 				
 				if(colonIndex > -1 && colonIndex > questionIndex)
 				{
@@ -2003,7 +2003,7 @@ internal static class TypeInference
 				// For example, -(short)x is typed int.
 				if(hasUnaryOperator && IsSmallIntegralType(valueType))
 				{
-					valueType = GetTypeName(_g899.Int);
+					valueType = GetTypeName(PrimitiveType.Int);
 				}
 
 				typeName = valueType;
@@ -2020,7 +2020,7 @@ internal static class TypeInference
 				{
 					if(hasUnaryOperator && IsSmallIntegralType(typeName))
 					{
-						typeName = GetTypeName(_g899.Int);
+						typeName = GetTypeName(PrimitiveType.Int);
 					}
 				}
 
@@ -2033,7 +2033,7 @@ internal static class TypeInference
 		{
 			// "new {" is an anonymous type and has no name to report, so it is left to the later
 			// steps.
-			if(_g1228._g1232(expression, "new ") && !_g1228._g1232(expression, "new {"))
+			if(Extensions.StartsWithOrdinal(expression, "new ") && !Extensions.StartsWithOrdinal(expression, "new {"))
 			{
 				// The new-expression step always succeeds once it is entered, even when
 				// GetNewExpressionType only produced a partial name.
@@ -2045,15 +2045,15 @@ internal static class TypeInference
 		}
 		// Array initializers: a leading brace, or a C# "new T[...] {...}" form. The element type
 		// comes from the first element, and the rank from the number of opening braces.
-		if(expression[0] == '{' || (_g1888._g1893 == ElvaLin_g1315.CSharpCode && _g1228._g1236(expression, '[') > -1 && _g1228._g1232(_g1228._g1229(expression), _g2057._g2247 + "[")))
+		if(expression[0] == '{' || (_g1888._g1893 == CodeLanguage.CSharpCode && Extensions.IndexOfChar(expression, '[') > -1 && Extensions.StartsWithOrdinal(Extensions.RemoveWhiteSpace(expression), Keywords.CSharpNew + "[")))
 		{
 			bool endsWithIndexer = false;
 
 			string initializer;
-			if(_g1888._g1893 == ElvaLin_g1315.CSharpCode)
+			if(_g1888._g1893 == CodeLanguage.CSharpCode)
 			{
-				int openBracket = _g1228._g1236(expression, '[');
-				int closeBracket = _g123._g128(expression, openBracket, _g122.Square);
+				int openBracket = Extensions.IndexOfChar(expression, '[');
+				int closeBracket = BracketHelper.FindMatchingClose(expression, openBracket, BracketType.Square);
 				if(closeBracket == -1)
 				{
 					expressionTypeCache.Add(cacheKey, null);
@@ -2062,7 +2062,7 @@ internal static class TypeInference
 
 				initializer = expression.Substring(closeBracket + 1).TrimStart();
 
-				if(!_g1228.ElvaLin_g1230(initializer, '{'))
+				if(!Extensions.StartsWith(initializer, '{'))
 				{
 					expressionTypeCache.Add(cacheKey, null);
 					return false;
@@ -2070,7 +2070,7 @@ internal static class TypeInference
 
 				// A trailing ']' after the initializer means the created array is indexed. In that
 				// case no array part is added.
-				endsWithIndexer = _g1228._g1231(initializer, ']');
+				endsWithIndexer = Extensions.EndsWith(initializer, ']');
 			}
 			else
 			{
@@ -2092,16 +2092,16 @@ internal static class TypeInference
 				}
 			}
 
-			string contents = _g123._g124(initializer, innermostBrace, _g122.Curly).Trim();
+			string contents = BracketHelper.GetBracketContents(initializer, innermostBrace, BracketType.Curly).Trim();
 
 			if(contents.Length > 0)
 			{
-				string[] elements = _g1238._g1272(contents, ',', false);
+				string[] elements = StringFunctions.SplitOutsideBrackets(contents, ',', false);
 
 				string firstElement = elements[0].Trim();
 				// VB anonymous-object elements ("new With") have no usable type, so no type is
 				// inferred for the array.
-				if(_g1888._g1893 != ElvaLin_g1315.VBCode || !_g1228._g1232(firstElement, "new With"))
+				if(_g1888._g1893 != CodeLanguage.VBCode || !Extensions.StartsWithOrdinal(firstElement, "new With"))
 				{
 					if(TryGetExpressionType(firstElement, true, out string elementType, out string elementGeneric, out string elementArray))
 					{
@@ -2112,15 +2112,15 @@ internal static class TypeInference
 					}
 					else
 					{
-						typeName = GetTypeName(_g899.Object);
+						typeName = GetTypeName(PrimitiveType.Object);
 					}
 
 					if(!endsWithIndexer)
 					{
-						if(_g1888._g1893 == ElvaLin_g1315.VBCode)
-							arrayPart += "(" + _g1238._g1296(rank - 1, ",") + ")";
+						if(_g1888._g1893 == CodeLanguage.VBCode)
+							arrayPart += "(" + StringFunctions.Repeat(rank - 1, ",") + ")";
 						else
-							arrayPart += "[" + _g1238._g1296(rank - 1, ",") + "]";
+							arrayPart += "[" + StringFunctions.Repeat(rank - 1, ",") + "]";
 					}
 
 					expressionTypeCache.Add(cacheKey, new _g1318(typeName, genericPart, arrayPart));
@@ -2129,13 +2129,13 @@ internal static class TypeInference
 			}
 		}
 
-		if(_g1228._g1236(expression, '.') > -1)
+		if(Extensions.IndexOfChar(expression, '.') > -1)
 		{
-			if(_g1228._g1233(expression, ".ToList"))
+			if(Extensions.EndsWithOrdinal(expression, ".ToList"))
 			{
 				typeName = "List";
 
-				if(_g1888._g1892 == ElvaLin_g1315.CSharpCode)
+				if(_g1888._g1892 == CodeLanguage.CSharpCode)
 					genericPart = "<object>";
 				else
 					genericPart = "<Object>";
@@ -2144,9 +2144,9 @@ internal static class TypeInference
 				return true;
 			}
 
-			if(_g1228._g1233(expression, ".ToArray"))
+			if(Extensions.EndsWithOrdinal(expression, ".ToArray"))
 			{
-				typeName = GetTypeName(_g899.Object);
+				typeName = GetTypeName(PrimitiveType.Object);
 				arrayPart = "[]";
 
 				expressionTypeCache.Add(cacheKey, new _g1318(typeName, "", arrayPart));
@@ -2160,7 +2160,7 @@ internal static class TypeInference
 			return true;
 		}
 
-		if(_g1228._g1236(expression, '.') > -1 && _g1228._g1232(expression, "System.Xml.Linq.XElement.Parse("))
+		if(Extensions.IndexOfChar(expression, '.') > -1 && Extensions.StartsWithOrdinal(expression, "System.Xml.Linq.XElement.Parse("))
 		{
 			typeName = "System.Xml.Linq.XElement";
 
@@ -2168,23 +2168,23 @@ internal static class TypeInference
 			return true;
 		}
 
-		if(_g1228._g1236(expression, '.') > -1 && expression[expression.Length - 1] == ')')
+		if(Extensions.IndexOfChar(expression, '.') > -1 && expression[expression.Length - 1] == ')')
 		{
-			int openParen = _g123._g129(expression, expression.Length - 1, _g122.Round);
+			int openParen = BracketHelper.FindMatchingOpen(expression, expression.Length - 1, BracketType.Round);
 
 			if(openParen > -1)
 			{
 				string target = expression.Substring(0, openParen).Trim();
 
-				if(_g446.ElvaLin_g450(target) || _g844._g879(expression, openParen, _g843.None).Trim() == target)
+				if(IdentifierHelper.IsValidIdentifier(target) || _g844._g879(expression, openParen, OperatorPrecedence.None).Trim() == target)
 				{
-					if(_g1228._g1233(target, ".ToDictionary"))
+					if(Extensions.EndsWithOrdinal(target, ".ToDictionary"))
 					{
 						typeName = "Dictionary";
 
-						if(_g1888._g1892 == ElvaLin_g1315.CSharpCode)
+						if(_g1888._g1892 == CodeLanguage.CSharpCode)
 							genericPart = "<object, object>";
-						else if(_g1888._g1892 == ElvaLin_g1315.VBCode)
+						else if(_g1888._g1892 == CodeLanguage.VBCode)
 							genericPart = "(Of Object, Object)";
 						else
 							genericPart = "<Object, Object>";
@@ -2193,13 +2193,13 @@ internal static class TypeInference
 						return true;
 					}
 					
-					if(_g1228._g1233(target, ".ToList"))
+					if(Extensions.EndsWithOrdinal(target, ".ToList"))
 					{
 						typeName = "List";
 
-						if(_g1888._g1892 == ElvaLin_g1315.CSharpCode)
+						if(_g1888._g1892 == CodeLanguage.CSharpCode)
 							genericPart = "<object>";
-						else if(_g1888._g1892 == ElvaLin_g1315.VBCode)
+						else if(_g1888._g1892 == CodeLanguage.VBCode)
 							genericPart = "(Of Object)";
 						else
 							genericPart = "<Object>";
@@ -2208,10 +2208,10 @@ internal static class TypeInference
 						return true;
 					}
 
-					if(_g1228._g1233(target, ".ToArray"))
+					if(Extensions.EndsWithOrdinal(target, ".ToArray"))
 					{
-						typeName = GetTypeName(_g899.Object);
-						if(_g1888._g1892 == ElvaLin_g1315.VBCode)
+						typeName = GetTypeName(PrimitiveType.Object);
+						if(_g1888._g1892 == CodeLanguage.VBCode)
 							arrayPart = "()";
 						else
 							arrayPart = "[]";
@@ -2229,7 +2229,7 @@ internal static class TypeInference
 			{
 				if(hasUnaryOperator && IsSmallIntegralType(typeName))
 				{
-					typeName = GetTypeName(_g899.Int);
+					typeName = GetTypeName(PrimitiveType.Int);
 				}
 			}
 
@@ -2241,7 +2241,7 @@ internal static class TypeInference
 		// reported as object.
 		if(IsDataRowCellAccess(expression)) //must be checked after all basic type checks
 		{
-			typeName = GetTypeName(_g899.Object);
+			typeName = GetTypeName(PrimitiveType.Object);
 
 			expressionTypeCache.Add(cacheKey, new _g1318(typeName, "", ""));
 			return true;
@@ -2249,13 +2249,13 @@ internal static class TypeInference
 
 		// Member lookups are tried only when includeMembers is set. IsDataRowCellAccess passes
 		// false for the table part to keep that lookup shallow.
-		if(includeMembers && _g1228._g1236(expression, '.') > -1 && (ElvaLin_g230._g232._g118(expression, out typeName, out genericPart, out arrayPart) || ElvaLin_g230._g233._g118(expression, out typeName, out genericPart, out arrayPart)))
+		if(includeMembers && Extensions.IndexOfChar(expression, '.') > -1 && (FrameworkTypeInfo._g232._g118(expression, out typeName, out genericPart, out arrayPart) || FrameworkTypeInfo._g233._g118(expression, out typeName, out genericPart, out arrayPart)))
 		{
 			if(genericPart.Length == 0 && arrayPart.Length == 0)
 			{
 				if(hasUnaryOperator && IsSmallIntegralType(typeName))
 				{
-					typeName = GetTypeName(_g899.Int);
+					typeName = GetTypeName(PrimitiveType.Int);
 				}
 			}
 
@@ -2268,7 +2268,7 @@ internal static class TypeInference
 		{
 			if(hasUnaryOperator)
 			{
-				typeName = GetTypeName(_g899.Int);
+				typeName = GetTypeName(PrimitiveType.Int);
 
 				expressionTypeCache.Add(cacheKey, new _g1318(typeName, "", ""));
 				return true;
@@ -2288,15 +2288,15 @@ internal static class TypeInference
 		genericPart = "";
 		arrayPart = "";
 
-		bool isCSharp = _g1888._g1893 == ElvaLin_g1315.CSharpCode;
-		if(_g1228._g1231(expression, '}') || _g1238.ElvaLin_g1275(expression, "group", 0, false, isCSharp) > -1)
+		bool isCSharp = _g1888._g1893 == CodeLanguage.CSharpCode;
+		if(Extensions.EndsWith(expression, '}') || StringFunctions.IndexOfUnqualifiedWord(expression, "group", 0, false, isCSharp) > -1)
 			return false;
 
-		bool isQuery = _g1238.ElvaLin_g1250(expression, "from", false, isCSharp);
+		bool isQuery = StringFunctions.StartsWithWord(expression, "from", false, isCSharp);
 		bool isEnclosedQuery = false;
 		if(!isQuery)
 		{
-			if(_g1238.ElvaLin_g1250(expression, "(from", false, isCSharp) && _g1228._g1231(expression, ')'))
+			if(StringFunctions.StartsWithWord(expression, "(from", false, isCSharp) && Extensions.EndsWith(expression, ')'))
 			{
 				isEnclosedQuery = true;
 			}
@@ -2311,20 +2311,20 @@ internal static class TypeInference
 		if(isEnclosedQuery)
 		{
 			bool queryExtracted = false;
-			int openParen = _g123._g129(expression, expression.Length - 1, _g122.Round);
+			int openParen = BracketHelper.FindMatchingOpen(expression, expression.Length - 1, BracketType.Round);
 			
 			if(openParen > -1)
 			{
-				string methodName = _g446._g451(expression.Substring(0, openParen));
+				string methodName = IdentifierHelper.GetTrailingIdentifier(expression.Substring(0, openParen));
 				
 				if(methodName.Length > 0)
 				{
 					switch(methodName) {
 						case "Count":
-							typeName = GetTypeName(_g899.Int);
+							typeName = GetTypeName(PrimitiveType.Int);
 							return true;
 						case "LongCount":
-							typeName = GetTypeName(_g899.Long);
+							typeName = GetTypeName(PrimitiveType.Long);
 							return true;
 						case "Aggregate":
 						case "ElementAt":
@@ -2343,7 +2343,7 @@ internal static class TypeInference
 						case "Contains":
 						case "Equals":
 						case "SequenceEqual":
-							typeName = GetTypeName(_g899.Boolean);
+							typeName = GetTypeName(PrimitiveType.Boolean);
 							return true;
 						case "AsEnumerable":
 						case "Concat":
@@ -2377,10 +2377,10 @@ internal static class TypeInference
 							return false;
 					}
 
-					int closeParen = _g123._g128(expression, 0, _g122.Round);
+					int closeParen = BracketHelper.FindMatchingClose(expression, 0, BracketType.Round);
 					if(closeParen > -1)
 					{
-						expression = _g123._g124(expression, 0, closeParen).Trim();
+						expression = BracketHelper.GetBracketContents(expression, 0, closeParen).Trim();
 						queryExtracted = true;
 					}
 				}
@@ -2391,19 +2391,19 @@ internal static class TypeInference
 
 		if(isQuery || isEnclosedQuery)
 		{
-			int start = _g2057.ElvaLin_g2150.Length;
-			string rangeVariable = _g446.ElvaLin_g455(expression.Substring(start));
+			int start = Keywords.From.Length;
+			string rangeVariable = IdentifierHelper.GetLeadingQualifiedIdentifier(expression.Substring(start));
 
 			if(rangeVariable.Length > 0)
 			{
-				int rangeVariableIndex = _g1228._g1234(expression, rangeVariable, start);
+				int rangeVariableIndex = Extensions.IndexOfOrdinal(expression, rangeVariable, start);
 				int afterRangeVariable = rangeVariableIndex + rangeVariable.Length;
 				
-				if(_g1238.ElvaLin_g1250(expression.Substring(afterRangeVariable).TrimStart(), _g2057._g2157, false, isCSharp))
+				if(StringFunctions.StartsWithWord(expression.Substring(afterRangeVariable).TrimStart(), Keywords.In, false, isCSharp))
 				{
-					int keywordIndex = _g1238.ElvaLin_g1275(expression, _g2057._g2157, afterRangeVariable, false, isCSharp);
-					int sourceStart = keywordIndex + _g2057._g2157.Length;
-					string source = _g446.ElvaLin_g455(expression.Substring(sourceStart));
+					int keywordIndex = StringFunctions.IndexOfUnqualifiedWord(expression, Keywords.In, afterRangeVariable, false, isCSharp);
+					int sourceStart = keywordIndex + Keywords.In.Length;
+					string source = IdentifierHelper.GetLeadingQualifiedIdentifier(expression.Substring(sourceStart));
 					if(TryGetExpressionType(source, true, out string sourceType, out string sourceGeneric, out string sourceArray))
 					{
 						// A query over an array yields IEnumerable of the element type, regardless
@@ -2412,7 +2412,7 @@ internal static class TypeInference
 						{
 							typeName = "System.Collections.Generic.IEnumerable";
 
-							if(_g1888._g1892 == ElvaLin_g1315.VBCode)
+							if(_g1888._g1892 == CodeLanguage.VBCode)
 								genericPart = "(Of " + sourceType + ")";
 							else
 								genericPart = "<" + sourceType + ">";
@@ -2430,7 +2430,7 @@ internal static class TypeInference
 							else if(isArray)
 							{
 								typeName = _g404._g421(sourceGeneric);
-								if(_g1888._g1892 == ElvaLin_g1315.VBCode)
+								if(_g1888._g1892 == CodeLanguage.VBCode)
 									arrayPart = "()";
 								else
 									arrayPart = "[]";
@@ -2469,72 +2469,72 @@ internal static class TypeInference
 	/// Returns false only for narrowing integral conversions, including any signed-to-unsigned one.
 	/// Pairs not listed, including non-integral ones, count as widening.
 	/// </summary>
-	internal static bool IsWideningConversion(_g899 sourceType, _g899 targetType)
+	internal static bool IsWideningConversion(PrimitiveType sourceType, PrimitiveType targetType)
 	{
 		if(IsSignedIntegralType(sourceType) && IsUnsignedType(targetType))
 			return false;
 
-		if(targetType == _g899.SByte)
+		if(targetType == PrimitiveType.SByte)
 		{
 			switch(sourceType) {
-				case _g899.Int:
-				case _g899.Long:
-				case _g899.Short:
-				case _g899.Byte:
-				case _g899.UnsignedInt:
-				case _g899.UnsignedLong:
-				case _g899.UnsignedShort:
+				case PrimitiveType.Int:
+				case PrimitiveType.Long:
+				case PrimitiveType.Short:
+				case PrimitiveType.Byte:
+				case PrimitiveType.UnsignedInt:
+				case PrimitiveType.UnsignedLong:
+				case PrimitiveType.UnsignedShort:
 					return false;
 			}
 		}
-		else if(targetType == _g899.Byte)
+		else if(targetType == PrimitiveType.Byte)
 		{
 			switch(sourceType) {
-				case _g899.UnsignedInt:
-				case _g899.UnsignedLong:
-				case _g899.UnsignedShort:
+				case PrimitiveType.UnsignedInt:
+				case PrimitiveType.UnsignedLong:
+				case PrimitiveType.UnsignedShort:
 					return false;
 			}
 		}
-		else if(targetType == _g899.Short)
+		else if(targetType == PrimitiveType.Short)
 		{
 			switch(sourceType) {
-				case _g899.Int:
-				case _g899.Long:
-				case _g899.UnsignedInt:
-				case _g899.UnsignedLong:
-				case _g899.UnsignedShort:
+				case PrimitiveType.Int:
+				case PrimitiveType.Long:
+				case PrimitiveType.UnsignedInt:
+				case PrimitiveType.UnsignedLong:
+				case PrimitiveType.UnsignedShort:
 					return false;
 			}
 		}
-		else if(targetType == _g899.UnsignedShort)
+		else if(targetType == PrimitiveType.UnsignedShort)
 		{
 			switch(sourceType) {
-				case _g899.UnsignedInt:
-				case _g899.UnsignedLong:
+				case PrimitiveType.UnsignedInt:
+				case PrimitiveType.UnsignedLong:
 					return false;
 			}
 		}
-		else if(targetType == _g899.Int)
+		else if(targetType == PrimitiveType.Int)
 		{
 			switch(sourceType) {
-				case _g899.Long:
-				case _g899.UnsignedInt:
-				case _g899.UnsignedLong:
+				case PrimitiveType.Long:
+				case PrimitiveType.UnsignedInt:
+				case PrimitiveType.UnsignedLong:
 					return false;
 			}
 		}
-		else if(targetType == _g899.UnsignedInt)
+		else if(targetType == PrimitiveType.UnsignedInt)
 		{
 			switch(sourceType) {
-				case _g899.UnsignedLong:
+				case PrimitiveType.UnsignedLong:
 					return false;
 			}
 		}
-		else if(targetType == _g899.Long)
+		else if(targetType == PrimitiveType.Long)
 		{
 			switch(sourceType) {
-				case _g899.UnsignedLong:
+				case PrimitiveType.UnsignedLong:
 					return false;
 			}
 		}
@@ -2549,22 +2549,22 @@ internal static class TypeInference
 			return false;
 
 		// The null or nothing literal matches any parameter type.
-		if(expression == _g2057._g2244)
+		if(expression == Keywords.CSharpNull)
 			return true;
 
 		string expressionTypeName = GetExpressionTypeName(expression, true);
 		if(expressionTypeName.Length == 0)
 			return false;
 
-		_g899 expressionType = GetDataType(expressionTypeName);
+		PrimitiveType expressionType = GetDataType(expressionTypeName);
 
-		_g899 parameterType;
+		PrimitiveType parameterType;
 		bool allowsWidening;
 		_g1022 parameterInfo = parameter._g1431();
 
 		if(parameterInfo == null)
 		{
-			parameterType = _g899.None;
+			parameterType = PrimitiveType.None;
 			allowsWidening = false;
 		}
 		else
@@ -2573,7 +2573,7 @@ internal static class TypeInference
 			allowsWidening = parameterInfo._g1026;
 		}
 
-		if(expressionType != _g899.None && parameterType != _g899.None)
+		if(expressionType != PrimitiveType.None && parameterType != PrimitiveType.None)
 		{
 			if(expressionType == parameterType)
 				return true;
@@ -2584,7 +2584,7 @@ internal static class TypeInference
 					return true;
 			}
 		}
-		else if(expressionType == _g899.None && parameterType == _g899.None)
+		else if(expressionType == PrimitiveType.None && parameterType == PrimitiveType.None)
 		{
 			// Two user-defined types are compared after _g844._g863 reduces each name.
 			if(_g844._g863(expressionTypeName) == _g844._g863(parameterTypeName))
@@ -2597,13 +2597,13 @@ internal static class TypeInference
 	/// A widening match is rejected if another overload's type is no wider than the target and also
 	/// accepts the value. That way the narrowest candidate overload is preferred.
 	/// </summary>
-	static bool IsPreferredWidening(_g899 sourceType, _g899 targetType, HashSet<_g899> alternativeTypes)
+	static bool IsPreferredWidening(PrimitiveType sourceType, PrimitiveType targetType, HashSet<PrimitiveType> alternativeTypes)
 	{
 		if(IsWideningConversion(sourceType, targetType))
 		{
 			if(alternativeTypes != null)
 			{
-				foreach(_g899 alternativeType in alternativeTypes)
+				foreach(PrimitiveType alternativeType in alternativeTypes)
 				{
 					if(GetWiderIntegralType(alternativeType, targetType) == targetType && IsWideningConversion(sourceType, alternativeType))
 						return false; //a narrower alternative also accepts the value
@@ -2617,7 +2617,7 @@ internal static class TypeInference
 	}
 	static bool IsDataRowCellAccess(string expression)
 	{
-		if(_g1228._g1236(expression, '.') > -1)
+		if(Extensions.IndexOfChar(expression, '.') > -1)
 		{
 			if(expression[expression.Length - 1] == ')' || expression[expression.Length - 1] == ']')
 			{
@@ -2626,24 +2626,24 @@ internal static class TypeInference
 				if(expression.Length < "x.Rows()()".Length)
 					return false;
 
-				int rowsIndex = _g1228._g1234(expression, ".Rows");
+				int rowsIndex = Extensions.IndexOfOrdinal(expression, ".Rows");
 
 				if(rowsIndex > -1)
 				{
-					char nextChar = _g1238._g1288(expression, rowsIndex + ".Rows".Length);
+					char nextChar = StringFunctions.NextNonWhitespaceChar(expression, rowsIndex + ".Rows".Length);
 
 					if(nextChar == '[' || nextChar == '(' || nextChar == '.')
 					{
 						int rowIndexEnd;
-						if(_g1228._g1232(expression.Substring(rowsIndex), ".Rows["))
+						if(Extensions.StartsWithOrdinal(expression.Substring(rowsIndex), ".Rows["))
 						{
-							int openBracket = _g1228._g1236(expression, '[', rowsIndex);
-							rowIndexEnd = _g123._g128(expression, openBracket, _g122.Square);
+							int openBracket = Extensions.IndexOfChar(expression, '[', rowsIndex);
+							rowIndexEnd = BracketHelper.FindMatchingClose(expression, openBracket, BracketType.Square);
 						}
-						else if(_g1228._g1232(expression.Substring(rowsIndex), ".Rows(") || _g1228._g1232(expression.Substring(rowsIndex), ".Rows.Item("))
+						else if(Extensions.StartsWithOrdinal(expression.Substring(rowsIndex), ".Rows(") || Extensions.StartsWithOrdinal(expression.Substring(rowsIndex), ".Rows.Item("))
 						{
-							int openParen = _g1228._g1236(expression, '(', rowsIndex);
-							rowIndexEnd = _g123._g128(expression, openParen, _g122.Round);
+							int openParen = Extensions.IndexOfChar(expression, '(', rowsIndex);
+							rowIndexEnd = BracketHelper.FindMatchingClose(expression, openParen, BracketType.Round);
 						}
 						else
 						{
@@ -2652,20 +2652,20 @@ internal static class TypeInference
 
 						if(rowIndexEnd > -1 && rowIndexEnd + 1 < expression.Length)
 						{
-							nextChar = _g1238._g1288(expression, rowIndexEnd + 1);
+							nextChar = StringFunctions.NextNonWhitespaceChar(expression, rowIndexEnd + 1);
 
 							if(nextChar == '[' || nextChar == '(' || nextChar == '.')
 							{
 								int cellIndexEnd;
-								if(_g1228.ElvaLin_g1230(expression.Substring(rowIndexEnd + 1), '['))
+								if(Extensions.StartsWith(expression.Substring(rowIndexEnd + 1), '['))
 								{
-									int openBracket = _g1228._g1236(expression, '[', rowIndexEnd + 1);
-									cellIndexEnd = _g123._g128(expression, openBracket, _g122.Square);
+									int openBracket = Extensions.IndexOfChar(expression, '[', rowIndexEnd + 1);
+									cellIndexEnd = BracketHelper.FindMatchingClose(expression, openBracket, BracketType.Square);
 								}
-								else if(_g1228.ElvaLin_g1230(expression.Substring(rowIndexEnd + 1).TrimStart(), '(') || _g1228._g1232(expression.Substring(rowIndexEnd + 1).TrimStart(), ".Item("))
+								else if(Extensions.StartsWith(expression.Substring(rowIndexEnd + 1).TrimStart(), '(') || Extensions.StartsWithOrdinal(expression.Substring(rowIndexEnd + 1).TrimStart(), ".Item("))
 								{
-									int openParen = _g1228._g1236(expression, '(', rowIndexEnd + 1);
-									cellIndexEnd = _g123._g128(expression, openParen, _g122.Round);
+									int openParen = Extensions.IndexOfChar(expression, '(', rowIndexEnd + 1);
+									cellIndexEnd = BracketHelper.FindMatchingClose(expression, openParen, BracketType.Round);
 								}
 								else
 								{
@@ -2706,19 +2706,19 @@ internal static class TypeInference
 		genericPart = "";
 		arrayPart = "";
 
-		int spaceIndex = _g1228._g1236(expression, ' ');
-		typeName = _g446.ElvaLin_g455(expression.Substring(spaceIndex + 1));
-		int typeIndex = _g1228._g1234(expression, typeName, spaceIndex);
+		int spaceIndex = Extensions.IndexOfChar(expression, ' ');
+		typeName = IdentifierHelper.GetLeadingQualifiedIdentifier(expression.Substring(spaceIndex + 1));
+		int typeIndex = Extensions.IndexOfOrdinal(expression, typeName, spaceIndex);
 		int afterType = typeIndex + typeName.Length;
 			
 		int position = afterType;
 		if(afterType < expression.Length)
 		{
-			char nextChar = _g1238._g1288(expression, afterType);
+			char nextChar = StringFunctions.NextNonWhitespaceChar(expression, afterType);
 			if(nextChar == '<')
 			{
-				int openAngle = _g1228._g1236(expression, '<', afterType);
-				int closeAngle = _g123.ElvaLin_g140(expression, openAngle);
+				int openAngle = Extensions.IndexOfChar(expression, '<', afterType);
+				int closeAngle = BracketHelper.FindGenericClose(expression, openAngle);
 				if(closeAngle == -1)
 					return;
 
@@ -2727,14 +2727,14 @@ internal static class TypeInference
 					return;
 
 				position = closeAngle + 1;
-				nextChar = _g1238._g1288(expression, position);
+				nextChar = StringFunctions.NextNonWhitespaceChar(expression, position);
 			}
 			else if(nextChar == '(')
 			{
-				if(_g1228._g1232(expression.Substring(afterType).TrimStart(), "(Of ")) //VB generic type arguments
+				if(Extensions.StartsWithOrdinal(expression.Substring(afterType).TrimStart(), "(Of ")) //VB generic type arguments
 				{
-					int openParen = _g1228._g1236(expression, '(', afterType);
-					int closeParen = _g123._g128(expression, openParen, _g122.Round);
+					int openParen = Extensions.IndexOfChar(expression, '(', afterType);
+					int closeParen = BracketHelper.FindMatchingClose(expression, openParen, BracketType.Round);
 					if(closeParen == -1)
 						return;
 
@@ -2743,46 +2743,46 @@ internal static class TypeInference
 						return;
 					
 					position = closeParen + 1;
-					nextChar = _g1238._g1288(expression, position);
+					nextChar = StringFunctions.NextNonWhitespaceChar(expression, position);
 				}
 			}
 
 			if(nextChar == '[')
 			{
-				int openBracket = _g1228._g1236(expression, '[', position);
-				int closeBracket = _g123._g139(expression, openBracket, _g122.Square);
+				int openBracket = Extensions.IndexOfChar(expression, '[', position);
+				int closeBracket = BracketHelper.FindMatchingCloseOfChain(expression, openBracket, BracketType.Square);
 				if(closeBracket > -1)
 				{
-					if(closeBracket + 1 < expression.Length && _g1238._g1288(expression, closeBracket + 1) == '{')
+					if(closeBracket + 1 < expression.Length && StringFunctions.NextNonWhitespaceChar(expression, closeBracket + 1) == '{')
 					{
-						int openBrace = _g1228._g1236(expression, '{', closeBracket + 1);
-						int closeBrace = _g123._g128(expression, openBrace, _g122.Curly);
+						int openBrace = Extensions.IndexOfChar(expression, '{', closeBracket + 1);
+						int closeBrace = BracketHelper.FindMatchingClose(expression, openBrace, BracketType.Curly);
 						if(closeBrace == -1)
 							return;
 
 						// An initialized array that is indexed straight away yields an element,
 						// not an array, so the array part is left empty.
-						if(_g1238._g1288(expression, closeBrace + 1) == '[')
+						if(StringFunctions.NextNonWhitespaceChar(expression, closeBrace + 1) == '[')
 						{
 							return;
 						}
 					}
 					string brackets = expression.Substring(openBracket, (1 + closeBracket) - openBracket);
-					arrayPart = _g1238._g1261(brackets, "[]" + ",");
+					arrayPart = StringFunctions.RemoveCharsNotIn(brackets, "[]" + ",");
 				}
 			}
 			else if(nextChar == '(')
 			{
 				// A VB parenthesized bound is an array only when a brace initializer follows.
 				// Otherwise the parentheses are constructor arguments.
-				if(_g1228._g1231(expression, '}')) //VB array initializer
+				if(Extensions.EndsWith(expression, '}')) //VB array initializer
 				{
-					int openParen = _g1228._g1236(expression, '(', position);
-					int closeParen = _g123._g139(expression, openParen, _g122.Round);
-					if(closeParen > -1 && closeParen + 1 < expression.Length && _g1238._g1288(expression, closeParen + 1) == '{')
+					int openParen = Extensions.IndexOfChar(expression, '(', position);
+					int closeParen = BracketHelper.FindMatchingCloseOfChain(expression, openParen, BracketType.Round);
+					if(closeParen > -1 && closeParen + 1 < expression.Length && StringFunctions.NextNonWhitespaceChar(expression, closeParen + 1) == '{')
 					{
 						string bounds = expression.Substring(openParen, (1 + closeParen) - openParen);
-						arrayPart = _g1238._g1261(bounds, "()" + ",");
+						arrayPart = StringFunctions.RemoveCharsNotIn(bounds, "()" + ",");
 					}
 				}
 			}
@@ -2795,75 +2795,75 @@ internal static class TypeInference
 		genericPart = "";
 		arrayPart = "";
 
-		if(_g1228._g1236(expression, '(') == -1)
+		if(Extensions.IndexOfChar(expression, '(') == -1)
 			return false;
 
-		if(_g1228._g1236(expression, '.') > -1 && _g1228._g1232(expression, "System."))
+		if(Extensions.IndexOfChar(expression, '.') > -1 && Extensions.StartsWithOrdinal(expression, "System."))
 		{
 			// The "System." prefix is dropped so that qualified and short forms match the same
 			// patterns below.
 			expression = expression.Substring("System.".Length);
 		}
 
-		if(_g1228._g1236(expression, '.') > -1 && _g1228._g1232(expression, "Convert.To"))
+		if(Extensions.IndexOfChar(expression, '.') > -1 && Extensions.StartsWithOrdinal(expression, "Convert.To"))
 		{
-			int dotIndex = _g1228._g1236(expression, '.');
-			string methodName = _g446._g454(expression.Substring(dotIndex + 1));
+			int dotIndex = Extensions.IndexOfChar(expression, '.');
+			string methodName = IdentifierHelper.GetLeadingIdentifier(expression.Substring(dotIndex + 1));
 			switch(methodName) {
 				case "ToString":
-					typeName = GetTypeName(_g899.String);
+					typeName = GetTypeName(PrimitiveType.String);
 					break;
 				case "ToBoolean":
-					typeName = GetTypeName(_g899.Boolean);
+					typeName = GetTypeName(PrimitiveType.Boolean);
 					break;
 				case "ToDouble":
-					typeName = GetTypeName(_g899.Double);
+					typeName = GetTypeName(PrimitiveType.Double);
 					break;
 				case "ToSingle":
-					typeName = GetTypeName(_g899.Float);
+					typeName = GetTypeName(PrimitiveType.Float);
 					break;
 				case "ToChar":
-					typeName = GetTypeName(_g899.Char);
+					typeName = GetTypeName(PrimitiveType.Char);
 					break;
 				case "ToDateTime":
-					typeName = GetTypeName(_g899.Date);
+					typeName = GetTypeName(PrimitiveType.Date);
 					break;
 				case "ToDecimal":
-					typeName = GetTypeName(_g899.Decimal);
+					typeName = GetTypeName(PrimitiveType.Decimal);
 					break;
 				case "ToInt32":
-					typeName = GetTypeName(_g899.Int);
+					typeName = GetTypeName(PrimitiveType.Int);
 					break;
 				case "ToInt16":
-					typeName = GetTypeName(_g899.Short);
+					typeName = GetTypeName(PrimitiveType.Short);
 					break;
 				case "ToInt64":
-					typeName = GetTypeName(_g899.Long);
+					typeName = GetTypeName(PrimitiveType.Long);
 					break;
 				case "ToByte":
-					typeName = GetTypeName(_g899.Byte);
+					typeName = GetTypeName(PrimitiveType.Byte);
 					break;
 				case "ToSByte":
-					typeName = GetTypeName(_g899.SByte);
+					typeName = GetTypeName(PrimitiveType.SByte);
 					break;
 				case "ToUInt32":
-					typeName = GetTypeName(_g899.UnsignedInt);
+					typeName = GetTypeName(PrimitiveType.UnsignedInt);
 					break;
 				case "ToUInt16":
-					typeName = GetTypeName(_g899.UnsignedShort);
+					typeName = GetTypeName(PrimitiveType.UnsignedShort);
 					break;
 				case "ToUInt64":
-					typeName = GetTypeName(_g899.UnsignedLong);
+					typeName = GetTypeName(PrimitiveType.UnsignedLong);
 					break;
 			}
 
 			if(typeName.Length > 0)
 			{
-				int openParen = _g1228._g1236(expression, '(');
+				int openParen = Extensions.IndexOfChar(expression, '(');
 				if(openParen == -1)
 					return false;
 
-				int closeParen = _g123._g128(expression, openParen, _g122.Round);
+				int closeParen = BracketHelper.FindMatchingClose(expression, openParen, BracketType.Round);
 				// The closing parenthesis must end the expression, so
 				// "Convert.ToInt32(x).ToString()" is not typed as int.
 				if(closeParen != expression.Length - 1)
@@ -2873,44 +2873,44 @@ internal static class TypeInference
 			}
 		}
 
-		if(_g1228._g1236(expression, '.') > -1 && _g1228._g1234(expression, ".Parse") > -1)
+		if(Extensions.IndexOfChar(expression, '.') > -1 && Extensions.IndexOfOrdinal(expression, ".Parse") > -1)
 		{
-			if(_g1228._g1232(expression, "bool.Parse(") || _g1228._g1232(expression, "Boolean.Parse("))
-				typeName = GetTypeName(_g899.Boolean);
-			else if(_g1228._g1232(expression, "double.Parse(") || _g1228._g1232(expression, "Double.Parse("))
-				typeName = GetTypeName(_g899.Double);
-			else if(_g1228._g1232(expression, "float.Parse(") || _g1228._g1232(expression, "Single.Parse("))
-				typeName = GetTypeName(_g899.Float);
-			else if(_g1228._g1232(expression, "char.Parse(") || _g1228._g1232(expression, "Char.Parse("))
-				typeName = GetTypeName(_g899.Char);
-			else if(_g1228._g1232(expression, "Date.Parse(") || _g1228._g1232(expression, "DateTime.Parse("))
-				typeName = GetTypeName(_g899.Date);
-			else if(_g1228._g1232(expression, "decimal.Parse(") || _g1228._g1232(expression, "Decimal.Parse("))
-				typeName = GetTypeName(_g899.Decimal);
-			else if(_g1228._g1232(expression, "int.Parse(") || _g1228._g1232(expression, "Integer.Parse(") || _g1228._g1232(expression, "Int32.Parse("))
-				typeName = GetTypeName(_g899.Int);
-			else if(_g1228._g1232(expression, "short.Parse(") || _g1228._g1232(expression, "Short.Parse(") || _g1228._g1232(expression, "Int16.Parse("))
-				typeName = GetTypeName(_g899.Short);
-			else if(_g1228._g1232(expression, "long.Parse(") || _g1228._g1232(expression, "Long.Parse(") || _g1228._g1232(expression, "Int64.Parse("))
-				typeName = GetTypeName(_g899.Long);
-			else if(_g1228._g1232(expression, "byte.Parse(") || _g1228._g1232(expression, "Byte.Parse("))
-				typeName = GetTypeName(_g899.Byte);
-			else if(_g1228._g1232(expression, "sbyte.Parse(") || _g1228._g1232(expression, "SByte.Parse("))
-				typeName = GetTypeName(_g899.SByte);
-			else if(_g1228._g1232(expression, "uint.Parse(") || _g1228._g1232(expression, "UInteger.Parse(") || _g1228._g1232(expression, "UInt32.Parse("))
-				typeName = GetTypeName(_g899.UnsignedInt);
-			else if(_g1228._g1232(expression, "ushort.Parse(") || _g1228._g1232(expression, "UShort.Parse(") || _g1228._g1232(expression, "UInt16.Parse("))
-				typeName = GetTypeName(_g899.UnsignedShort);
-			else if(_g1228._g1232(expression, "ulong.Parse(") || _g1228._g1232(expression, "ULong.Parse(") || _g1228._g1232(expression, "UInt64.Parse("))
-				typeName = GetTypeName(_g899.UnsignedLong);
+			if(Extensions.StartsWithOrdinal(expression, "bool.Parse(") || Extensions.StartsWithOrdinal(expression, "Boolean.Parse("))
+				typeName = GetTypeName(PrimitiveType.Boolean);
+			else if(Extensions.StartsWithOrdinal(expression, "double.Parse(") || Extensions.StartsWithOrdinal(expression, "Double.Parse("))
+				typeName = GetTypeName(PrimitiveType.Double);
+			else if(Extensions.StartsWithOrdinal(expression, "float.Parse(") || Extensions.StartsWithOrdinal(expression, "Single.Parse("))
+				typeName = GetTypeName(PrimitiveType.Float);
+			else if(Extensions.StartsWithOrdinal(expression, "char.Parse(") || Extensions.StartsWithOrdinal(expression, "Char.Parse("))
+				typeName = GetTypeName(PrimitiveType.Char);
+			else if(Extensions.StartsWithOrdinal(expression, "Date.Parse(") || Extensions.StartsWithOrdinal(expression, "DateTime.Parse("))
+				typeName = GetTypeName(PrimitiveType.Date);
+			else if(Extensions.StartsWithOrdinal(expression, "decimal.Parse(") || Extensions.StartsWithOrdinal(expression, "Decimal.Parse("))
+				typeName = GetTypeName(PrimitiveType.Decimal);
+			else if(Extensions.StartsWithOrdinal(expression, "int.Parse(") || Extensions.StartsWithOrdinal(expression, "Integer.Parse(") || Extensions.StartsWithOrdinal(expression, "Int32.Parse("))
+				typeName = GetTypeName(PrimitiveType.Int);
+			else if(Extensions.StartsWithOrdinal(expression, "short.Parse(") || Extensions.StartsWithOrdinal(expression, "Short.Parse(") || Extensions.StartsWithOrdinal(expression, "Int16.Parse("))
+				typeName = GetTypeName(PrimitiveType.Short);
+			else if(Extensions.StartsWithOrdinal(expression, "long.Parse(") || Extensions.StartsWithOrdinal(expression, "Long.Parse(") || Extensions.StartsWithOrdinal(expression, "Int64.Parse("))
+				typeName = GetTypeName(PrimitiveType.Long);
+			else if(Extensions.StartsWithOrdinal(expression, "byte.Parse(") || Extensions.StartsWithOrdinal(expression, "Byte.Parse("))
+				typeName = GetTypeName(PrimitiveType.Byte);
+			else if(Extensions.StartsWithOrdinal(expression, "sbyte.Parse(") || Extensions.StartsWithOrdinal(expression, "SByte.Parse("))
+				typeName = GetTypeName(PrimitiveType.SByte);
+			else if(Extensions.StartsWithOrdinal(expression, "uint.Parse(") || Extensions.StartsWithOrdinal(expression, "UInteger.Parse(") || Extensions.StartsWithOrdinal(expression, "UInt32.Parse("))
+				typeName = GetTypeName(PrimitiveType.UnsignedInt);
+			else if(Extensions.StartsWithOrdinal(expression, "ushort.Parse(") || Extensions.StartsWithOrdinal(expression, "UShort.Parse(") || Extensions.StartsWithOrdinal(expression, "UInt16.Parse("))
+				typeName = GetTypeName(PrimitiveType.UnsignedShort);
+			else if(Extensions.StartsWithOrdinal(expression, "ulong.Parse(") || Extensions.StartsWithOrdinal(expression, "ULong.Parse(") || Extensions.StartsWithOrdinal(expression, "UInt64.Parse("))
+				typeName = GetTypeName(PrimitiveType.UnsignedLong);
 
 			if(typeName.Length > 0)
 			{
-				int openParen = _g1228._g1236(expression, '(');
+				int openParen = Extensions.IndexOfChar(expression, '(');
 				if(openParen == -1)
 					return false;
 
-				int closeParen = _g123._g128(expression, openParen, _g122.Round);
+				int closeParen = BracketHelper.FindMatchingClose(expression, openParen, BracketType.Round);
 				if(closeParen != expression.Length - 1)
 					return false;
 
@@ -2921,7 +2921,7 @@ internal static class TypeInference
 		//casts such as:  (object)x  or  (List<object>)x
 		if(expression[0] == '(')
 		{
-			int closeParen = _g123._g128(expression, 0, _g122.Round);
+			int closeParen = BracketHelper.FindMatchingClose(expression, 0, BracketType.Round);
 
 			if(closeParen == -1)
 				return false;
@@ -2930,7 +2930,7 @@ internal static class TypeInference
 			if(closeParen == expression.Length - 1)
 				return false;
 
-			string castType = _g123._g124(expression, 0, closeParen).Trim();
+			string castType = BracketHelper.GetBracketContents(expression, 0, closeParen).Trim();
 
 			if(castType.Length > 0)
 			{
@@ -2938,7 +2938,7 @@ internal static class TypeInference
 
 				if(castType[castType.Length - 1] == ']')
 				{
-					int openBracket = _g123._g129(castType, castType.Length - 1, _g122.Square);
+					int openBracket = BracketHelper.FindMatchingOpen(castType, castType.Length - 1, BracketType.Square);
 					nonArrayType = castType.Substring(0, openBracket).TrimEnd();
 				}
 				else
@@ -2952,7 +2952,7 @@ internal static class TypeInference
 
 					if(nonArrayType[nonArrayType.Length - 1] == '>')
 					{
-						int openAngle = _g123._g129(nonArrayType, nonArrayType.Length - 1, _g122.Angle);
+						int openAngle = BracketHelper.FindMatchingOpen(nonArrayType, nonArrayType.Length - 1, BracketType.Angle);
 						baseType = nonArrayType.Substring(0, openAngle).TrimEnd();
 					}
 					else
@@ -2960,12 +2960,12 @@ internal static class TypeInference
 						baseType = nonArrayType;
 					}
 
-					if(_g446.ElvaLin_g450(baseType))
+					if(IdentifierHelper.IsValidIdentifier(baseType))
 					{
 						string castOperand = expression.Substring(closeParen + 1).Trim();
 						// The rest must be a single operand. For "(int)a + b" the cast does not
 						// cover the whole expression.
-						if(castOperand != _g844.ElvaLin_g880(castOperand, -1, _g843.None).Trim())
+						if(castOperand != _g844.ElvaLin_g880(castOperand, -1, OperatorPrecedence.None).Trim())
 							return false;
 
 						_g844._g851(castType, out typeName, out genericPart, out arrayPart);
@@ -2975,19 +2975,19 @@ internal static class TypeInference
 			}
 		}
 
-		if(_g1228._g1232(expression, "CType(") || _g1228._g1232(expression, "DirectCast(") || _g1228._g1232(expression, "TryCast(") || _g1228._g1232(expression, "CTypeDynamic("))
+		if(Extensions.StartsWithOrdinal(expression, "CType(") || Extensions.StartsWithOrdinal(expression, "DirectCast(") || Extensions.StartsWithOrdinal(expression, "TryCast(") || Extensions.StartsWithOrdinal(expression, "CTypeDynamic("))
 		{
-			int openParen = _g1228._g1236(expression, '(');
+			int openParen = Extensions.IndexOfChar(expression, '(');
 			if(openParen == -1)
 				return false;
 
-			int closeParen = _g123._g128(expression, openParen, _g122.Round);
+			int closeParen = BracketHelper.FindMatchingClose(expression, openParen, BracketType.Round);
 			if(closeParen != expression.Length - 1)
 				return false;
 
-			string arguments = _g123._g124(expression, openParen, _g122.Round).Trim();
+			string arguments = BracketHelper.GetBracketContents(expression, openParen, BracketType.Round).Trim();
 
-			string[] argumentList = _g1238._g1272(arguments, ',', false);
+			string[] argumentList = StringFunctions.SplitOutsideBrackets(arguments, ',', false);
 			if(argumentList.Length == 2)
 			{
 				_g844._g852(argumentList[1].Trim(), out typeName, out genericPart, out arrayPart);
@@ -2997,46 +2997,46 @@ internal static class TypeInference
 
 		if(expression[0] == 'C')
 		{
-			if(_g1228._g1232(expression, "CStr("))
-				typeName = GetTypeName(_g899.String);
-			else if(_g1228._g1232(expression, "CObj("))
-				typeName = GetTypeName(_g899.Object);
-			else if(_g1228._g1232(expression, "CBool("))
-				typeName = GetTypeName(_g899.Boolean);
-			else if(_g1228._g1232(expression, "CDbl("))
-				typeName = GetTypeName(_g899.Double);
-			else if(_g1228._g1232(expression, "CSng("))
-				typeName = GetTypeName(_g899.Float);
-			else if(_g1228._g1232(expression, "CChar("))
-				typeName = GetTypeName(_g899.Char);
-			else if(_g1228._g1232(expression, "CDate("))
-				typeName = GetTypeName(_g899.Date);
-			else if(_g1228._g1232(expression, "CDec("))
-				typeName = GetTypeName(_g899.Decimal);
-			else if(_g1228._g1232(expression, "CInt("))
-				typeName = GetTypeName(_g899.Int);
-			else if(_g1228._g1232(expression, "CShort("))
-				typeName = GetTypeName(_g899.Short);
-			else if(_g1228._g1232(expression, "CLng("))
-				typeName = GetTypeName(_g899.Long);
-			else if(_g1228._g1232(expression, "CByte("))
-				typeName = GetTypeName(_g899.Byte);
-			else if(_g1228._g1232(expression, "CSByte("))
-				typeName = GetTypeName(_g899.SByte);
-			else if(_g1228._g1232(expression, "CUInt("))
-				typeName = GetTypeName(_g899.UnsignedInt);
-			else if(_g1228._g1232(expression, "CUShort("))
-				typeName = GetTypeName(_g899.UnsignedShort);
-			else if(_g1228._g1232(expression, "CULng("))
-				typeName = GetTypeName(_g899.UnsignedLong);
+			if(Extensions.StartsWithOrdinal(expression, "CStr("))
+				typeName = GetTypeName(PrimitiveType.String);
+			else if(Extensions.StartsWithOrdinal(expression, "CObj("))
+				typeName = GetTypeName(PrimitiveType.Object);
+			else if(Extensions.StartsWithOrdinal(expression, "CBool("))
+				typeName = GetTypeName(PrimitiveType.Boolean);
+			else if(Extensions.StartsWithOrdinal(expression, "CDbl("))
+				typeName = GetTypeName(PrimitiveType.Double);
+			else if(Extensions.StartsWithOrdinal(expression, "CSng("))
+				typeName = GetTypeName(PrimitiveType.Float);
+			else if(Extensions.StartsWithOrdinal(expression, "CChar("))
+				typeName = GetTypeName(PrimitiveType.Char);
+			else if(Extensions.StartsWithOrdinal(expression, "CDate("))
+				typeName = GetTypeName(PrimitiveType.Date);
+			else if(Extensions.StartsWithOrdinal(expression, "CDec("))
+				typeName = GetTypeName(PrimitiveType.Decimal);
+			else if(Extensions.StartsWithOrdinal(expression, "CInt("))
+				typeName = GetTypeName(PrimitiveType.Int);
+			else if(Extensions.StartsWithOrdinal(expression, "CShort("))
+				typeName = GetTypeName(PrimitiveType.Short);
+			else if(Extensions.StartsWithOrdinal(expression, "CLng("))
+				typeName = GetTypeName(PrimitiveType.Long);
+			else if(Extensions.StartsWithOrdinal(expression, "CByte("))
+				typeName = GetTypeName(PrimitiveType.Byte);
+			else if(Extensions.StartsWithOrdinal(expression, "CSByte("))
+				typeName = GetTypeName(PrimitiveType.SByte);
+			else if(Extensions.StartsWithOrdinal(expression, "CUInt("))
+				typeName = GetTypeName(PrimitiveType.UnsignedInt);
+			else if(Extensions.StartsWithOrdinal(expression, "CUShort("))
+				typeName = GetTypeName(PrimitiveType.UnsignedShort);
+			else if(Extensions.StartsWithOrdinal(expression, "CULng("))
+				typeName = GetTypeName(PrimitiveType.UnsignedLong);
 
 			if(typeName.Length > 0)
 			{
-				int openParen = _g1228._g1236(expression, '(');
+				int openParen = Extensions.IndexOfChar(expression, '(');
 				if(openParen == -1)
 					return false;
 
-				int closeParen = _g123._g128(expression, openParen, _g122.Round);
+				int closeParen = BracketHelper.FindMatchingClose(expression, openParen, BracketType.Round);
 				if(closeParen != expression.Length - 1)
 					return false;
 
@@ -3048,7 +3048,7 @@ internal static class TypeInference
 	}
 	internal static string GetFullTypeName(string typeName, int typeParameterCount)
 	{
-		if(_g1228._g1236(typeName, '.') > -1 && _g1228._g1232(typeName, "System."))
+		if(Extensions.IndexOfChar(typeName, '.') > -1 && Extensions.StartsWithOrdinal(typeName, "System."))
 			return typeName;
 
 		_g2301 knownType;
@@ -3057,13 +3057,13 @@ internal static class TypeInference
 			return knownType._g709;
 
 		string fullName;
-		fullName = ElvaLin_g230._g232._g106(typeName, typeParameterCount);
+		fullName = FrameworkTypeInfo._g232._g106(typeName, typeParameterCount);
 		if(fullName.Length > 0)
 		{
 			return fullName;
 		}
 
-		fullName = ElvaLin_g230._g233._g106(typeName, typeParameterCount);
+		fullName = FrameworkTypeInfo._g233._g106(typeName, typeParameterCount);
 		if(fullName.Length > 0)
 		{
 			return fullName;
@@ -3089,7 +3089,7 @@ internal static class TypeInference
 		{
 			string candidate = key;
 			NormalizeCandidateName(ref candidate);
-			if(MatchesQualifiedName(name, candidate, _g642._g682))
+			if(MatchesQualifiedName(name, candidate, PreprocessDirectiveStack.TypeAndNamespaceNesting))
 				return types[key];
 		}
 
@@ -3097,7 +3097,7 @@ internal static class TypeInference
 		{
 			string candidate = key;
 			NormalizeCandidateName(ref candidate);
-			if(MatchesImportedName(name, candidate, _g642._g669))
+			if(MatchesImportedName(name, candidate, PreprocessDirectiveStack.GenericMethodParameters))
 				return types[key];
 		}
 
@@ -3125,7 +3125,7 @@ internal static class TypeInference
 			{
 				string candidate = type.FullyQualifiedName;
 				NormalizeCandidateName(ref candidate);
-				if(MatchesQualifiedName(name, candidate, _g642._g682))
+				if(MatchesQualifiedName(name, candidate, PreprocessDirectiveStack.TypeAndNamespaceNesting))
 				{
 					return type;
 				}
@@ -3138,7 +3138,7 @@ internal static class TypeInference
 			{
 				string candidate = type.FullyQualifiedName;
 				NormalizeCandidateName(ref candidate);
-				if(MatchesImportedName(name, candidate, _g642._g669))
+				if(MatchesImportedName(name, candidate, PreprocessDirectiveStack.GenericMethodParameters))
 				{
 					return type;
 				}
@@ -3221,9 +3221,9 @@ internal static class TypeInference
 		NormalizeSearchName(ref name);
 		NormalizeCandidateName(ref fullName);
 
-		if(MatchesQualifiedName(name, fullName, _g642._g682))
+		if(MatchesQualifiedName(name, fullName, PreprocessDirectiveStack.TypeAndNamespaceNesting))
 			return true;
-		if(MatchesImportedName(name, fullName, _g642._g669))
+		if(MatchesImportedName(name, fullName, PreprocessDirectiveStack.GenericMethodParameters))
 			return true;
 		if(MatchesAliasedName(name, fullName, ElvaLin_g1705.ElvaLin_g1720))
 			return true;
@@ -3232,10 +3232,10 @@ internal static class TypeInference
 	}
 	static bool IsSamePrimitiveType(string name, string fullName)
 	{
-		_g899 nameType = GetDataType(name);
-		if(nameType != _g899.None)
+		PrimitiveType nameType = GetDataType(name);
+		if(nameType != PrimitiveType.None)
 		{
-			_g899 fullNameType = GetDataType(fullName);
+			PrimitiveType fullNameType = GetDataType(fullName);
 			if(fullNameType == nameType)
 				return true;
 		}
@@ -3252,28 +3252,28 @@ internal static class TypeInference
 		{
 			if(name.Length == 0)
 			{
-				if(_g1238._g1249(currentNamespace, fullName) || _g1238.ElvaLin_g1250(currentNamespace, fullName + "."))
+				if(StringFunctions.EqualsIgnoreCase(currentNamespace, fullName) || StringFunctions.StartsWithWord(currentNamespace, fullName + "."))
 				{
 					return true;
 				}
 			}
 			else if(currentNamespace.Length == 0)
 			{
-				if(_g1238._g1249(name, fullName) || _g1238._g1251(name, "." + fullName))
+				if(StringFunctions.EqualsIgnoreCase(name, fullName) || StringFunctions.EndsWithWord(name, "." + fullName))
 				{
 					return true;
 				}
 			}
-			else if(_g1228._g1236(currentNamespace, '.') > -1)
+			else if(Extensions.IndexOfChar(currentNamespace, '.') > -1)
 			{
 				string prefix = "";
-				string[] namespaceParts = _g1238._g1272(currentNamespace, '.', false);
+				string[] namespaceParts = StringFunctions.SplitOutsideBrackets(currentNamespace, '.', false);
 				for(int partIndex = 0; partIndex < namespaceParts.Length; partIndex++)
 				{
-					if(_g1238._g1249(name, namespaceParts[partIndex]) || _g1238.ElvaLin_g1250(name, namespaceParts[partIndex] + "."))
+					if(StringFunctions.EqualsIgnoreCase(name, namespaceParts[partIndex]) || StringFunctions.StartsWithWord(name, namespaceParts[partIndex] + "."))
 					{
 						string qualifiedName = prefix + name;
-						if(_g1238._g1249(qualifiedName, fullName) || _g1238._g1251(qualifiedName, "." + fullName))
+						if(StringFunctions.EqualsIgnoreCase(qualifiedName, fullName) || StringFunctions.EndsWithWord(qualifiedName, "." + fullName))
 						{
 							return true;
 						}
@@ -3282,7 +3282,7 @@ internal static class TypeInference
 						{
 							prefix = prefix + namespaceParts[partIndex] + ".";
 							qualifiedName = prefix + name;
-							if(_g1238._g1249(qualifiedName, fullName) || _g1238._g1251(qualifiedName, "." + fullName))
+							if(StringFunctions.EqualsIgnoreCase(qualifiedName, fullName) || StringFunctions.EndsWithWord(qualifiedName, "." + fullName))
 							{
 								return true;
 							}
@@ -3292,16 +3292,16 @@ internal static class TypeInference
 					{
 						prefix = prefix + namespaceParts[partIndex] + ".";
 						string qualifiedName = prefix + name;
-						if(_g1238._g1249(qualifiedName, fullName) || _g1238._g1251(qualifiedName, "." + fullName))
+						if(StringFunctions.EqualsIgnoreCase(qualifiedName, fullName) || StringFunctions.EndsWithWord(qualifiedName, "." + fullName))
 						{
 							return true;
 						}
 					}
 				}
 			}
-			else if(currentNamespace == name || _g1228._g1232(name, currentNamespace + "."))
+			else if(currentNamespace == name || Extensions.StartsWithOrdinal(name, currentNamespace + "."))
 			{
-				if(_g1238._g1249(name, fullName) || _g1238._g1251(name, "." + fullName))
+				if(StringFunctions.EqualsIgnoreCase(name, fullName) || StringFunctions.EndsWithWord(name, "." + fullName))
 				{
 					return true;
 				}
@@ -3309,7 +3309,7 @@ internal static class TypeInference
 			else
 			{
 				string qualifiedName = currentNamespace + "." + name;
-				if(_g1238._g1249(qualifiedName, fullName) || _g1238._g1251(qualifiedName, "." + fullName))
+				if(StringFunctions.EqualsIgnoreCase(qualifiedName, fullName) || StringFunctions.EndsWithWord(qualifiedName, "." + fullName))
 				{
 					return true;
 				}
@@ -3323,11 +3323,11 @@ internal static class TypeInference
 
 		// When _g642.ElvaLin_g650 is set, short names also match types in the listed common
 		// System namespaces.
-		if(_g642.ElvaLin_g650 && _g1228._g1236(fullName, '.') > -1 && name.Length > 0 && fullName.Length > name.Length && _g1238.ElvaLin_g1250(fullName, "System."))
+		if(PreprocessDirectiveStack.HasEnclosingNamespace && Extensions.IndexOfChar(fullName, '.') > -1 && name.Length > 0 && fullName.Length > name.Length && StringFunctions.StartsWithWord(fullName, "System."))
 		{
 			foreach(string systemNamespace in SystemNamespaces)
 			{
-				if(_g1238._g1249(fullName, systemNamespace + "." + name))
+				if(StringFunctions.EqualsIgnoreCase(fullName, systemNamespace + "." + name))
 				{
 					return true;
 				}
@@ -3352,28 +3352,28 @@ internal static class TypeInference
 			if(name.Length == 0)
 			{
 				string qualifier = _g844._g896(fullName);
-				if(qualifier.Length != 0 || (!_g1238._g1249(alias, fullName) && !_g1238.ElvaLin_g1250(alias, fullName + ".")))
+				if(qualifier.Length != 0 || (!StringFunctions.EqualsIgnoreCase(alias, fullName) && !StringFunctions.StartsWithWord(alias, fullName + ".")))
 					continue;
 
 				return true;
 			}
 
-			if(_g1228._g1236(fullName, '.') > -1 && _g1238._g1251(fullName, "." + name))
+			if(Extensions.IndexOfChar(fullName, '.') > -1 && StringFunctions.EndsWithWord(fullName, "." + name))
 			{
 				string qualifier = _g844._g896(fullName);
 				if(qualifier.Length == 0)
 				{
-					if(_g1238._g1249(alias, fullName) || _g1238.ElvaLin_g1250(alias, fullName + "."))
+					if(StringFunctions.EqualsIgnoreCase(alias, fullName) || StringFunctions.StartsWithWord(alias, fullName + "."))
 						return true;
 				}
-				else if(_g1238._g1249(alias, qualifier) || _g1238.ElvaLin_g1250(alias, qualifier + "."))
+				else if(StringFunctions.EqualsIgnoreCase(alias, qualifier) || StringFunctions.StartsWithWord(alias, qualifier + "."))
 				{
 					return true;
 				}
 
 				// An alias that prefixes fullName matches when the alias and name segments
 				// together cover the whole full name, ignoring dots.
-				if(_g1238.ElvaLin_g1250(fullName, alias + ".") && alias.Replace(".", "").Length + name.Replace(".", "").Length >= fullName.Replace(".", "").Length)
+				if(StringFunctions.StartsWithWord(fullName, alias + ".") && alias.Replace(".", "").Length + name.Replace(".", "").Length >= fullName.Replace(".", "").Length)
 				{
 					return true;
 				}
@@ -3387,7 +3387,7 @@ internal static class TypeInference
 		if(fullName.Length < name.Length)
 			return false;
 
-		if(_g642.ElvaLin_g670(name, fullName))
+		if(PreprocessDirectiveStack.TypeParameterHasBound(name, fullName))
 		{
 			return true;
 		}
@@ -3399,12 +3399,12 @@ internal static class TypeInference
 		{
 			if(name.Length == 0)
 			{
-				if(!_g1238.ElvaLin_g1250(fullName, importedNamespace + "."))
+				if(!StringFunctions.StartsWithWord(fullName, importedNamespace + "."))
 					continue;
 
 				return true;
 			}
-			else if(_g1238._g1249(importedNamespace + "." + name, fullName))
+			else if(StringFunctions.EqualsIgnoreCase(importedNamespace + "." + name, fullName))
 			{
 				return true;
 			}

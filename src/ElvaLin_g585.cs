@@ -4,7 +4,7 @@ using System.Collections.Generic;
 internal static class ElvaLin_g585
 {
 #region FindIdStatement
-	internal static bool _g586(string code, string identifier, int position, ElvaLin_g1410 scope, bool isStatic, string className, bool isGenericClass, string baseClassNames, bool isInvocation, out string qualifier, out string trailingText, string containingClassName, out int startIndex, out int endIndex, _g577 memberInfo, bool allowParentheses, bool checkAssignment, _g584 codeOrigin, bool rejectArguments = false)
+	internal static bool _g586(string code, string identifier, int position, DimConversionTypes scope, bool isStatic, string className, bool isGenericClass, string baseClassNames, bool isInvocation, out string qualifier, out string trailingText, string containingClassName, out int startIndex, out int endIndex, _g577 memberInfo, bool allowParentheses, bool checkAssignment, CodeOrigin codeOrigin, bool rejectArguments = false)
 	{
 		trailingText = "";
 		startIndex = -1;
@@ -12,7 +12,7 @@ internal static class ElvaLin_g585
 
 		bool IsPattern;
 
-		if (_g526._g533(code, position))
+		if (IdentifierHelper.IsPrecededByDot(code, position))
 		{
 			qualifier = _g943.ElvaLin_g1000(code, position);
 
@@ -20,7 +20,7 @@ internal static class ElvaLin_g585
 		}
 		else
 		{
-			if (scope == ElvaLin_g1410.Global)
+			if (scope == DimConversionTypes.Global)
 			{
 				qualifier = "";
 
@@ -39,7 +39,7 @@ internal static class ElvaLin_g585
 
 		if (isInvocation)
 		{
-			if (position + identifier.Length < code.Length && _g1332._g1388(code, position + identifier.Length) == '(')
+			if (position + identifier.Length < code.Length && StringFunctions.NextNonWhitespaceChar(code, position + identifier.Length) == '(')
 			{
 				int openParen;
 
@@ -47,7 +47,7 @@ internal static class ElvaLin_g585
 
 				if (memberInfo != null && memberInfo._g582 == 0)
 				{
-					if (_g1332._g1388(code, openParen + 1) == ')')
+					if (StringFunctions.NextNonWhitespaceChar(code, openParen + 1) == ')')
 					{
 						endIndex = 1 + code.IndexOf(')', openParen + 1);
 					}
@@ -58,7 +58,7 @@ internal static class ElvaLin_g585
 				}
 				else
 				{
-					endIndex = 1 + _g144._g149(code, openParen, _g143.Round);
+					endIndex = 1 + BracketHelper.FindMatchingClose(code, openParen, BracketType.Round);
 
 					if (endIndex <= position)
 					{
@@ -85,7 +85,7 @@ internal static class ElvaLin_g585
 		{
 			if (memberInfo == null || !memberInfo._g579)
 			{
-				if (scope == ElvaLin_g1410.ClassLevel || scope == ElvaLin_g1410.Global)
+				if (scope == DimConversionTypes.ClassLevel || scope == DimConversionTypes.Global)
 				{
 					if (qualifier.Length == 0)
 					{
@@ -106,7 +106,7 @@ internal static class ElvaLin_g585
 				}
 			}
 
-			startIndex = _g1323._g1331(code, qualifier, position - 1);
+			startIndex = Extensions.LastIndexOfOrdinal(code, qualifier, position - 1);
 		}
 		else
 		{
@@ -116,16 +116,16 @@ internal static class ElvaLin_g585
 		return true;
 	}
 
-	internal static bool _g587(string code, string typeName, int position, ElvaLin_g1410 scope, bool isStatic, string className, bool isGenericClass, string baseClassNames, out string qualifier, string containingClassName, out int startIndex, out int endIndex, bool allowParentheses, bool checkAssignment, _g584 codeOrigin)
+	internal static bool _g587(string code, string typeName, int position, DimConversionTypes scope, bool isStatic, string className, bool isGenericClass, string baseClassNames, out string qualifier, string containingClassName, out int startIndex, out int endIndex, bool allowParentheses, bool checkAssignment, CodeOrigin codeOrigin)
 	{
 		startIndex = -1;
 		endIndex = -1;
 
 		bool IsPattern;
 
-		if (_g526._g533(code, position))
+		if (IdentifierHelper.IsPrecededByDot(code, position))
 		{
-			if (scope == ElvaLin_g1410.Global)
+			if (scope == DimConversionTypes.Global)
 			{
 				qualifier = "";
 
@@ -138,7 +138,7 @@ internal static class ElvaLin_g585
 		}
 		else
 		{
-			if (scope == ElvaLin_g1410.Global)
+			if (scope == DimConversionTypes.Global)
 			{
 				qualifier = "";
 
@@ -157,7 +157,7 @@ internal static class ElvaLin_g585
 
 		if (IsPattern)
 		{
-			if (scope == ElvaLin_g1410.ClassLevel || scope == ElvaLin_g1410.Global)
+			if (scope == DimConversionTypes.ClassLevel || scope == DimConversionTypes.Global)
 			{
 				if (qualifier.Length == 0)
 				{
@@ -177,7 +177,7 @@ internal static class ElvaLin_g585
 				}
 			}
 
-			startIndex = _g1323._g1331(code, qualifier, position - 1);
+			startIndex = Extensions.LastIndexOfOrdinal(code, qualifier, position - 1);
 		}
 		else
 		{
@@ -189,7 +189,7 @@ internal static class ElvaLin_g585
 		return true;
 	}
 
-	internal static int _g588(string code, string identifier, ElvaLin_g1410 scope, int startPosition, bool isStatic, string className, bool isGenericClass, string baseClassNames, bool isInvocation, out string qualifier, out string trailingText, string containingClassName, out int startIndex, out int endIndex, _g577 memberInfo, bool allowParentheses, bool checkAssignment, _g584 codeOrigin, bool rejectArguments = false)
+	internal static int _g588(string code, string identifier, DimConversionTypes scope, int startPosition, bool isStatic, string className, bool isGenericClass, string baseClassNames, bool isInvocation, out string qualifier, out string trailingText, string containingClassName, out int startIndex, out int endIndex, _g577 memberInfo, bool allowParentheses, bool checkAssignment, CodeOrigin codeOrigin, bool rejectArguments = false)
 	{
 		qualifier = "";
 		trailingText = "";
@@ -199,7 +199,7 @@ internal static class ElvaLin_g585
 		bool isSpecialIdentifier = _g1497.ElvaLin_g1500(identifier);
 
 		int index = startPosition;
-		while ((index = _g1332._g1374(code, identifier, index + 1, false, isSpecialIdentifier, false)) > -1)
+		while ((index = StringFunctions.IndexOfInCode(code, identifier, index + 1, false, isSpecialIdentifier, false)) > -1)
 		{
 			if (_g586(code, identifier, index, scope, isStatic, className, isGenericClass, baseClassNames, isInvocation, out qualifier, out trailingText, containingClassName, out startIndex, out endIndex, memberInfo, allowParentheses, checkAssignment, codeOrigin, rejectArguments))
 			{
@@ -210,7 +210,7 @@ internal static class ElvaLin_g585
 		return -1;
 	}
 
-	internal static int _g589(string code, string typeName, ElvaLin_g1410 scope, int startPosition, bool isStatic, string className, bool isGenericClass, string baseClassNames, out string qualifier, string containingClassName, out int startIndex, out int endIndex, bool allowParentheses, bool checkAssignment, _g584 codeOrigin)
+	internal static int _g589(string code, string typeName, DimConversionTypes scope, int startPosition, bool isStatic, string className, bool isGenericClass, string baseClassNames, out string qualifier, string containingClassName, out int startIndex, out int endIndex, bool allowParentheses, bool checkAssignment, CodeOrigin codeOrigin)
 	{
 		qualifier = "";
 		startIndex = -1;
@@ -219,7 +219,7 @@ internal static class ElvaLin_g585
 		bool isSpecialIdentifier = _g1497.ElvaLin_g1500(typeName);
 
 		int index = startPosition;
-		while ((index = _g1332._g1374(code, typeName, index + 1, false, isSpecialIdentifier, false)) > -1)
+		while ((index = StringFunctions.IndexOfInCode(code, typeName, index + 1, false, isSpecialIdentifier, false)) > -1)
 		{
 			if (_g587(code, typeName, index, scope, isStatic, className, isGenericClass, baseClassNames, out qualifier, containingClassName, out startIndex, out endIndex, allowParentheses, checkAssignment, codeOrigin))
 			{
@@ -242,7 +242,7 @@ internal static class ElvaLin_g585
 		_qualifierCache.Clear();
 	}
 
-	internal static bool ElvaLin_g590(string code, int position, string identifier, string qualifier, bool isTypeName, bool allowParentheses, bool checkAssignment, _g584 codeOrigin, ElvaLin_g1410 scope, _g577 memberInfo, bool isStatic, bool rejectArguments = false)
+	internal static bool ElvaLin_g590(string code, int position, string identifier, string qualifier, bool isTypeName, bool allowParentheses, bool checkAssignment, CodeOrigin codeOrigin, DimConversionTypes scope, _g577 memberInfo, bool isStatic, bool rejectArguments = false)
 	{
 		// The key joins values with no separator, so different inputs can in principle yield the
 		// same string; it also leaves out qualifier, checkAssignment and rejectArguments, so calls
@@ -273,7 +273,7 @@ internal static class ElvaLin_g585
 
 		if (endPosition < code.Length)
 		{
-			FollowingChar = _g1332._g1388(code, endPosition);
+			FollowingChar = StringFunctions.NextNonWhitespaceChar(code, endPosition);
 
 			if (FollowingChar == '<')
 			{
@@ -281,7 +281,7 @@ internal static class ElvaLin_g585
 
 				openAngle = code.IndexOf('<', endPosition);
 
-				closeAngle = _g144._g161(code, openAngle);
+				closeAngle = BracketHelper.FindGenericClose(code, openAngle);
 
 				if (closeAngle > -1)
 				{
@@ -299,14 +299,14 @@ internal static class ElvaLin_g585
 					// string is unchanged.
 					code = code.Remove(openAngle, 1 + closeAngle - openAngle);
 
-					FollowingChar = _g1332._g1388(code, endPosition);
+					FollowingChar = StringFunctions.NextNonWhitespaceChar(code, endPosition);
 				}
 			}
 			else if (FollowingChar == '(')
 			{
 				// A parenthesis opening "(Of " is treated like the angle-bracket case above, as a
 				// type-argument list rather than a call.
-				if (_g1332._g1344(code.Substring(endPosition).TrimStart(), "(Of ", false, false))
+				if (StringFunctions.StartsWithWord(code.Substring(endPosition).TrimStart(), "(Of ", false, false))
 				{
 					if (memberInfo == null || memberInfo.ElvaLin_g580)
 					{
@@ -318,13 +318,13 @@ internal static class ElvaLin_g585
 
 					openParen = code.IndexOf('(', endPosition);
 
-					closeParen = _g144._g149(code, openParen, _g143.Round);
+					closeParen = BracketHelper.FindMatchingClose(code, openParen, BracketType.Round);
 
 					if (closeParen > -1)
 					{
 						code = code.Remove(openParen, 1 + closeParen - openParen);
 
-						FollowingChar = _g1332._g1388(code, endPosition);
+						FollowingChar = StringFunctions.NextNonWhitespaceChar(code, endPosition);
 					}
 				}
 			}
@@ -332,7 +332,7 @@ internal static class ElvaLin_g585
 			{
 				// A following ":=" marks a named argument, so the identifier is a parameter name,
 				// not this member.
-				if (_g1323._g1327(code.Substring(endPosition).TrimStart(), ":="))
+				if (Extensions.StartsWithOrdinal(code.Substring(endPosition).TrimStart(), ":="))
 				{
 					_checkCache.Add(cacheKey, true);
 					return true;
@@ -350,11 +350,11 @@ internal static class ElvaLin_g585
 		{
 			// Only the first "=" in the line is found, so in a line with several assignments all
 			// later ones count as the right-hand side.
-			equalsPosition = _g1332._g1374(code, '=', 0, false);
+			equalsPosition = StringFunctions.IndexOfInCode(code, '=', 0, false);
 
 			if (isTypeName)
 			{
-				if (App.ElvaLin_g35 != ElvaLin_g0.VbCode)
+				if (App.ElvaLin_g35 != CodeLanguage.VbCode)
 				{
 					if (equalsPosition > -1)
 					{
@@ -405,13 +405,13 @@ internal static class ElvaLin_g585
 
 			if (PattrnIsQualified)
 			{
-				qualifierStart = _g1323._g1331(code, qualifier, position - 1);
+				qualifierStart = Extensions.LastIndexOfOrdinal(code, qualifier, position - 1);
 
 				// The left operand of this "or" is always false here, since PattrnIsQualified was
 				// just set true.
 				if (!PattrnIsQualified || (memberInfo != null && memberInfo._g579))
 				{
-					precedingWord = _g526._g532(code.Substring(0, qualifierStart));
+					precedingWord = IdentifierHelper.GetTrailingQualifiedIdentifier(code.Substring(0, qualifierStart));
 				}
 				else
 				{
@@ -429,7 +429,7 @@ internal static class ElvaLin_g585
 						return true;
 					}
 
-					if (codeOrigin != _g584.SystemAssemblyCode && qualifier.IndexOf('.') > -1 && _g1323._g1327(qualifier, "System."))
+					if (codeOrigin != CodeOrigin.SystemAssemblyCode && qualifier.IndexOf('.') > -1 && Extensions.StartsWithOrdinal(qualifier, "System."))
 					{
 						_checkCache.Add(cacheKey, true);
 						return true;
@@ -440,7 +440,7 @@ internal static class ElvaLin_g585
 			{
 				PattrnIsQualified = false;
 
-				precedingWord = _g526._g532(code.Substring(0, position));
+				precedingWord = IdentifierHelper.GetTrailingQualifiedIdentifier(code.Substring(0, position));
 
 				qualifierStart = position;
 			}
@@ -463,7 +463,7 @@ internal static class ElvaLin_g585
 					case "base":
 						// "this", "super" and "base" pass only when the trimmed line begins with
 						// them; any other member of this kind with no preceding word is rejected.
-						if (_g1323._g1327(code.TrimStart(), identifier))
+						if (Extensions.StartsWithOrdinal(code.TrimStart(), identifier))
 						{
 							break;
 						}
@@ -477,7 +477,7 @@ internal static class ElvaLin_g585
 						return true;
 				}
 			}
-			else if (precedingWord != ElvaLin_g2160._g2349)
+			else if (precedingWord != Keywords.NewKeyword)
 			{
 				_checkCache.Add(cacheKey, true);
 				return true;
@@ -493,7 +493,7 @@ internal static class ElvaLin_g585
 			{
 				if (memberInfo == null || !memberInfo._g579)
 				{
-					if (precedingWord == ElvaLin_g2160._g2349)
+					if (precedingWord == Keywords.NewKeyword)
 					{
 						_checkCache.Add(cacheKey, true);
 						return true;
@@ -522,19 +522,19 @@ internal static class ElvaLin_g585
 				}
 			}
 
-			if (_g1332._g1343(precedingWord, "addressof"))
+			if (StringFunctions.EqualsIgnoreCase(precedingWord, "addressof"))
 			{
 				_checkCache.Add(cacheKey, true);
 				return true;
 			}
 
-			if (_g1332._g1343(precedingWord, "of"))
+			if (StringFunctions.EqualsIgnoreCase(precedingWord, "of"))
 			{
 				_checkCache.Add(cacheKey, true);
 				return true;
 			}
 
-			if (_g1332._g1343(precedingWord, "is") || _g1332._g1343(precedingWord, "isnot"))
+			if (StringFunctions.EqualsIgnoreCase(precedingWord, "is") || StringFunctions.EqualsIgnoreCase(precedingWord, "isnot"))
 			{
 				// wordText differs from identifier only when the text at the position matches
 				// case-insensitively but not exactly.
@@ -542,7 +542,7 @@ internal static class ElvaLin_g585
 
 				if (wordText != identifier)
 				{
-					keywordPosition = _g1332.ElvaLin_g1375(code, ElvaLin_g2160._g2331, 0);
+					keywordPosition = StringFunctions.IndexOfUnqualifiedWord(code, Keywords.TypeOf, 0);
 
 					if (keywordPosition > -1 && keywordPosition < position)
 					{
@@ -567,7 +567,7 @@ internal static class ElvaLin_g585
 
 				if (position > 2)
 				{
-					TknChar = _g1332.ElvaLin_g1390(code, position - 1);
+					TknChar = StringFunctions.PreviousNonWhitespaceChar(code, position - 1);
 
 					if (TknChar == '=')
 					{
@@ -575,9 +575,9 @@ internal static class ElvaLin_g585
 
 						leftText = code.Substring(0, position).TrimEnd();
 
-						if (_g1323._g1328(leftText, "==") || _g1323._g1328(leftText, "!="))
+						if (Extensions.EndsWithOrdinal(leftText, "==") || Extensions.EndsWithOrdinal(leftText, "!="))
 						{
-							keywordPosition = _g1332.ElvaLin_g1375(leftText, ElvaLin_g2160._g2331, 0);
+							keywordPosition = StringFunctions.IndexOfUnqualifiedWord(leftText, Keywords.TypeOf, 0);
 
 							if (keywordPosition > -1)
 							{
@@ -589,7 +589,7 @@ internal static class ElvaLin_g585
 								string leftOperand;
 								leftOperand = leftText.Substring(0, equalsPosition).TrimEnd();
 
-								if (_g526.ElvaLin_g530(leftOperand.Substring(keywordPosition + ElvaLin_g2160._g2331.Length).Trim()))
+								if (IdentifierHelper.IsValidIdentifier(leftOperand.Substring(keywordPosition + Keywords.TypeOf.Length).Trim()))
 								{
 									_checkCache.Add(cacheKey, true);
 									return true;
@@ -602,13 +602,13 @@ internal static class ElvaLin_g585
 						string leftOperand;
 						leftOperand = code.Substring(0, position).TrimEnd();
 
-						if (_g1332.ElvaLin_g1345(leftOperand, ElvaLin_g2160._g2201 + "("))
+						if (StringFunctions.EndsWithWord(leftOperand, Keywords.Default + "("))
 						{
 							_checkCache.Add(cacheKey, true);
 							return true;
 						}
 
-						if (_g1332.ElvaLin_g1345(leftOperand, "foreach ("))
+						if (StringFunctions.EndsWithWord(leftOperand, "foreach ("))
 						{
 							_checkCache.Add(cacheKey, true);
 							return true;
@@ -622,9 +622,9 @@ internal static class ElvaLin_g585
 					{
 						// Inside an angle-bracket span and bordered by "<" or "," the identifier
 						// is a type argument, not a standalone use.
-						if (code.IndexOf('<') > -1 && position > 0 && _g144._g152(code, position, _g143.Angle))
+						if (code.IndexOf('<') > -1 && position > 0 && BracketHelper.IsInsideBrackets(code, position, BracketType.Angle))
 						{
-							TknChar = _g1332.ElvaLin_g1390(code, position - 1);
+							TknChar = StringFunctions.PreviousNonWhitespaceChar(code, position - 1);
 
 							if (TknChar == '<' || TknChar == ',')
 							{
@@ -637,7 +637,7 @@ internal static class ElvaLin_g585
 					{
 						if (position > 0)
 						{
-							TknChar = _g1332.ElvaLin_g1390(code, position - 1);
+							TknChar = StringFunctions.PreviousNonWhitespaceChar(code, position - 1);
 
 							if (TknChar == '(')
 							{
@@ -647,10 +647,10 @@ internal static class ElvaLin_g585
 
 								// A bracketed identifier directly followed by a word that is not a
 								// keyword reads as a cast, so it is rejected.
-								if (closeParen + 1 < code.Length && _g526._g527(_g1332._g1388(code, closeParen + 1)))
+								if (closeParen + 1 < code.Length && IdentifierHelper.IsIdentifierStart(StringFunctions.NextNonWhitespaceChar(code, closeParen + 1)))
 								{
 									string nextWord;
-									nextWord = _g526.ElvaLin_g535(code.Substring(closeParen + 1));
+									nextWord = IdentifierHelper.GetLeadingQualifiedIdentifier(code.Substring(closeParen + 1));
 
 									if (!_g548.ElvaLin_g560(nextWord) && !_g548._g556(nextWord))
 									{
@@ -665,36 +665,36 @@ internal static class ElvaLin_g585
 
 				if (position > 1)
 				{
-					if (App._g36 == ElvaLin_g0.CSharpCode || App.ElvaLin_g35 == ElvaLin_g0.CSharpCode)
+					if (App._g36 == CodeLanguage.CSharpCode || App.ElvaLin_g35 == CodeLanguage.CSharpCode)
 					{
-						if (_g1332.ElvaLin_g1390(code, position - 1) == '(' && _g1323._g1328(code.Substring(0, position), "typeof(") && !_g1323._g1328(code.Substring(0, position), ".typeof("))
+						if (StringFunctions.PreviousNonWhitespaceChar(code, position - 1) == '(' && Extensions.EndsWithOrdinal(code.Substring(0, position), "typeof(") && !Extensions.EndsWithOrdinal(code.Substring(0, position), ".typeof("))
 						{
 							_checkCache.Add(cacheKey, true);
 							return true;
 						}
 					}
 
-					if (App._g36 == ElvaLin_g0.VbCode || App.ElvaLin_g35 == ElvaLin_g0.VbCode)
+					if (App._g36 == CodeLanguage.VbCode || App.ElvaLin_g35 == CodeLanguage.VbCode)
 					{
-						if (_g1332.ElvaLin_g1390(code, position - 1) == '(' && _g1323._g1328(code.Substring(0, position), "GetType(") && !_g1323._g1328(code.Substring(0, position), ".GetType("))
+						if (StringFunctions.PreviousNonWhitespaceChar(code, position - 1) == '(' && Extensions.EndsWithOrdinal(code.Substring(0, position), "GetType(") && !Extensions.EndsWithOrdinal(code.Substring(0, position), ".GetType("))
 						{
 							_checkCache.Add(cacheKey, true);
 							return true;
 						}
 					}
 
-					if (App._g36 == ElvaLin_g0.CPlusCode || App.ElvaLin_g35 == ElvaLin_g0.CPlusCode)
+					if (App._g36 == CodeLanguage.CPlusCode || App.ElvaLin_g35 == CodeLanguage.CPlusCode)
 					{
-						if (endPosition < code.Length && code[endPosition] == ':' && _g1323._g1327(code.Substring(endPosition), "::typeid"))
+						if (endPosition < code.Length && code[endPosition] == ':' && Extensions.StartsWithOrdinal(code.Substring(endPosition), "::typeid"))
 						{
 							_checkCache.Add(cacheKey, true);
 							return true;
 						}
 					}
 
-					if (App._g36 == ElvaLin_g0.JavaCode || App.ElvaLin_g35 == ElvaLin_g0.JavaCode)
+					if (App._g36 == CodeLanguage.JavaCode || App.ElvaLin_g35 == CodeLanguage.JavaCode)
 					{
-						if (endPosition < code.Length && code[endPosition] == '.' && _g1323._g1327(code.Substring(endPosition), ".class"))
+						if (endPosition < code.Length && code[endPosition] == '.' && Extensions.StartsWithOrdinal(code.Substring(endPosition), ".class"))
 						{
 							_checkCache.Add(cacheKey, true);
 							return true;
@@ -704,9 +704,9 @@ internal static class ElvaLin_g585
 					// With no preceding word and a word right after the identifier, only the
 					// operator words listed per target language keep the match; any other
 					// following word means a declaration like "Type name".
-					if (precedingWord.Length == 0 && _g526._g529(FollowingChar))
+					if (precedingWord.Length == 0 && IdentifierHelper.IsIdentifierLetter(FollowingChar))
 					{
-						wordText = _g526.ElvaLin_g535(code.Substring(endPosition));
+						wordText = IdentifierHelper.GetLeadingQualifiedIdentifier(code.Substring(endPosition));
 
 						if (wordText.Length == 0)
 						{
@@ -717,14 +717,14 @@ internal static class ElvaLin_g585
 
 						bool OperatorIsValid = false;
 
-						if (App.ElvaLin_g35 == ElvaLin_g0.CSharpCode)
+						if (App.ElvaLin_g35 == CodeLanguage.CSharpCode)
 						{
 							if (wordText == "is" || wordText == "as" || wordText == "in")
 							{
 								OperatorIsValid = true;
 							}
 						}
-						else if (App.ElvaLin_g35 == ElvaLin_g0.VbCode)
+						else if (App.ElvaLin_g35 == CodeLanguage.VbCode)
 						{
 							switch (wordText)
 							{
@@ -741,14 +741,14 @@ internal static class ElvaLin_g585
 									break;
 							}
 						}
-						else if (App.ElvaLin_g35 == ElvaLin_g0.JavaCode)
+						else if (App.ElvaLin_g35 == CodeLanguage.JavaCode)
 						{
 							if (wordText == "instanceof" || wordText == "is")
 							{
 								OperatorIsValid = true;
 							}
 						}
-						else if (App.ElvaLin_g35 == ElvaLin_g0.CPlusCode)
+						else if (App.ElvaLin_g35 == CodeLanguage.CPlusCode)
 						{
 							if (wordText == "in")
 							{
@@ -790,7 +790,7 @@ internal static class ElvaLin_g585
 
 			// At class level an unqualified name that _g2427._g889 matches is rejected as a type
 			// name.
-			if (!PattrnIsQualified && scope == ElvaLin_g1410.ClassLevel && _g2427._g889(identifier))
+			if (!PattrnIsQualified && scope == DimConversionTypes.ClassLevel && _g2427._g889(identifier))
 			{
 				_checkCache.Add(cacheKey, true);
 				return true;
@@ -810,7 +810,7 @@ internal static class ElvaLin_g585
 					{
 						// Any text before an unqualified member rejects it unless that text
 						// contains "(" and _g1323._g1324 returns "for(".
-						if (precedingText.IndexOf('(') == -1 || _g1323._g1324(precedingText) != "for(")
+						if (precedingText.IndexOf('(') == -1 || Extensions.RemoveWhiteSpace(precedingText) != "for(")
 						{
 							_checkCache.Add(cacheKey, true);
 							return true;
@@ -818,7 +818,7 @@ internal static class ElvaLin_g585
 					}
 				}
 
-				if (!memberInfo._g579 && _g1323._g1328(code.Substring(0, qualifierStart).TrimEnd(), ElvaLin_g2160._g2349))
+				if (!memberInfo._g579 && Extensions.EndsWithOrdinal(code.Substring(0, qualifierStart).TrimEnd(), Keywords.NewKeyword))
 				{
 					_checkCache.Add(cacheKey, true);
 					return true;
@@ -833,9 +833,9 @@ internal static class ElvaLin_g585
 					{
 						argumentsStart = code.IndexOf('(', position);
 
-						int argumentsEnd = _g144._g149(code, argumentsStart, _g143.Round);
+						int argumentsEnd = BracketHelper.FindMatchingClose(code, argumentsStart, BracketType.Round);
 
-						if (argumentsEnd > -1 && _g144.ElvaLin_g145(code, argumentsStart, argumentsEnd).Trim().Length > 0)
+						if (argumentsEnd > -1 && BracketHelper.GetBracketContents(code, argumentsStart, argumentsEnd).Trim().Length > 0)
 						{
 							if (rejectArguments)
 							{
@@ -843,7 +843,7 @@ internal static class ElvaLin_g585
 								return true;
 							}
 
-							int lastParen = _g144.ElvaLin_g160(code, argumentsStart, _g143.Round);
+							int lastParen = BracketHelper.FindMatchingCloseOfChain(code, argumentsStart, BracketType.Round);
 
 							// If the qualifier through the closing parenthesis spans the whole
 							// trimmed line, the call is a statement on its own and is rejected.
@@ -862,7 +862,7 @@ internal static class ElvaLin_g585
 
 					openParen = code.IndexOf('(', position);
 
-					if (_g144.ElvaLin_g145(code, openParen, _g143.Round).Trim().Length > 0)
+					if (BracketHelper.GetBracketContents(code, openParen, BracketType.Round).Trim().Length > 0)
 					{
 						_checkCache.Add(cacheKey, true);
 						return true;
@@ -946,10 +946,10 @@ internal static class ElvaLin_g585
 					{
 						if (memberInfo._g582 > 0)
 						{
-							int callCloseParen = _g144._g149(code, callParen, _g143.Round);
+							int callCloseParen = BracketHelper.FindMatchingClose(code, callParen, BracketType.Round);
 
 							string argumentText;
-							argumentText = _g144.ElvaLin_g145(code, callParen, callCloseParen).Trim();
+							argumentText = BracketHelper.GetBracketContents(code, callParen, callCloseParen).Trim();
 
 							int ArgCount;
 
@@ -961,7 +961,7 @@ internal static class ElvaLin_g585
 							{
 								// Arguments are split on commas by _g1332.ElvaLin_g1370; e.g. "a,
 								// f(b, c)" counts as 2 if that split skips nested commas.
-								ArgCount = _g1332.ElvaLin_g1370(argumentText, ',', false).Length;
+								ArgCount = StringFunctions.SplitOutsideBrackets(argumentText, ',', false).Length;
 							}
 
 							// When ElvaLin_g270 is set only the minimum _g269 is enforced, so any
@@ -984,7 +984,7 @@ internal static class ElvaLin_g585
 
 						if (!memberInfo._g578 && !isIndexerProperty)
 						{
-							int callEnd = _g144._g149(code, callParen, _g143.Round);
+							int callEnd = BracketHelper.FindMatchingClose(code, callParen, BracketType.Round);
 
 							// A call result followed by "." is rejected for members without _g578
 							// that are not indexer properties.
@@ -1046,7 +1046,7 @@ internal static class ElvaLin_g585
 
 		FirstChar = expression[0];
 
-		if (!(_g526._g527(FirstChar) || FirstChar == '('))
+		if (!(IdentifierHelper.IsIdentifierStart(FirstChar) || FirstChar == '('))
 		{
 			return;
 		}
@@ -1055,16 +1055,16 @@ internal static class ElvaLin_g585
 		{
 			int IndexOfCloseParen;
 
-			IndexOfCloseParen = _g144._g149(expression, 0, _g143.Round);
+			IndexOfCloseParen = BracketHelper.FindMatchingClose(expression, 0, BracketType.Round);
 
 			// A parenthesised start followed directly by a word, like a cast, yields no member
 			// name.
 			if (IndexOfCloseParen > -1 && IndexOfCloseParen < expression.Length - 1)
 			{
 				char nextChar;
-				nextChar = _g1332._g1388(expression, IndexOfCloseParen + 1);
+				nextChar = StringFunctions.NextNonWhitespaceChar(expression, IndexOfCloseParen + 1);
 
-				if (_g526._g527(nextChar))
+				if (IdentifierHelper.IsIdentifierStart(nextChar))
 				{
 					return;
 				}
@@ -1085,7 +1085,7 @@ internal static class ElvaLin_g585
 
 			// One trailing index and then one trailing argument list are removed, in that order,
 			// so "a.b(1)[2]" reduces to "a.b".
-			IndexOfOpenBkt = _g144._g151(baseExpression, baseExpression.Length - 1, _g143.Square);
+			IndexOfOpenBkt = BracketHelper.FindMatchingOpenOfChain(baseExpression, baseExpression.Length - 1, BracketType.Square);
 
 			// The condition requires an opening bracket after position 0; a bracket at the start,
 			// or none, leaves the expression without a member.
@@ -1105,7 +1105,7 @@ internal static class ElvaLin_g585
 
 		if (LastChar == ')')
 		{
-			openParen = _g144.ElvaLin_g150(baseExpression, baseExpression.Length - 1, _g143.Round);
+			openParen = BracketHelper.FindMatchingOpen(baseExpression, baseExpression.Length - 1, BracketType.Round);
 
 			if (openParen > 0)
 			{
@@ -1125,7 +1125,7 @@ internal static class ElvaLin_g585
 
 			if (LastChar == '>')
 			{
-				openAngle = _g144._g162(baseExpression, baseExpression.Length - 1);
+				openAngle = BracketHelper.FindGenericOpen(baseExpression, baseExpression.Length - 1);
 
 				if (openAngle > -1)
 				{
@@ -1134,9 +1134,9 @@ internal static class ElvaLin_g585
 			}
 			else if (LastChar == ')')
 			{
-				openParen = _g144.ElvaLin_g150(baseExpression, baseExpression.Length - 1, _g143.Round);
+				openParen = BracketHelper.FindMatchingOpen(baseExpression, baseExpression.Length - 1, BracketType.Round);
 
-				if (openParen > -1 && _g1323._g1327(baseExpression.Substring(openParen), "(Of "))
+				if (openParen > -1 && Extensions.StartsWithOrdinal(baseExpression.Substring(openParen), "(Of "))
 				{
 					baseExpression = baseExpression.Substring(0, openParen).TrimEnd();
 				}
@@ -1146,15 +1146,15 @@ internal static class ElvaLin_g585
 
 		int lastDot;
 
-		lastDot = _g1332._g1373(baseExpression, '.', baseExpression.Length - 1);
+		lastDot = StringFunctions.LastIndexOfInCode(baseExpression, '.', baseExpression.Length - 1);
 
 		if (lastDot > -1)
 		{
-			if (_g943._g982(baseExpression, lastDot, ElvaLin_g940.None) == baseExpression.Substring(lastDot + 1))
+			if (_g943._g982(baseExpression, lastDot, OperatorPrecedence.None) == baseExpression.Substring(lastDot + 1))
 			{
-				memberName = _g526._g534(baseExpression.Substring(lastDot + 1));
+				memberName = IdentifierHelper.GetLeadingIdentifier(baseExpression.Substring(lastDot + 1));
 
-				qualifier = _g943._g981(baseExpression, lastDot, ElvaLin_g940.None);
+				qualifier = _g943._g981(baseExpression, lastDot, OperatorPrecedence.None);
 
 				if (qualifier.Length > 0)
 				{
@@ -1170,9 +1170,9 @@ internal static class ElvaLin_g585
 
 					// This branch runs only when the first character is "(" but _g1332._g1388 at
 					// index 0 returns something else.
-					if (qualifier[0] == '(' && _g1332._g1388(qualifier, 0) != '(')
+					if (qualifier[0] == '(' && StringFunctions.NextNonWhitespaceChar(qualifier, 0) != '(')
 					{
-						int closeParen = _g144._g149(qualifier, 0, _g143.Round);
+						int closeParen = BracketHelper.FindMatchingClose(qualifier, 0, BracketType.Round);
 
 						if (closeParen > -1 && closeParen != qualifier.Length - 1 && closeParen + 1 < qualifier.Length)
 						{
@@ -1185,9 +1185,9 @@ internal static class ElvaLin_g585
 		}
 		else
 		{
-			if (_g943._g982(baseExpression, -1, ElvaLin_g940.None) == baseExpression)
+			if (_g943._g982(baseExpression, -1, OperatorPrecedence.None) == baseExpression)
 			{
-				memberName = _g526._g534(baseExpression);
+				memberName = IdentifierHelper.GetLeadingIdentifier(baseExpression);
 			}
 		}
 	}
@@ -1200,25 +1200,25 @@ internal static class ElvaLin_g585
 		{
 			int openParen;
 
-			openParen = _g144.ElvaLin_g150(expression, expression.Length - 1, _g143.Round);
+			openParen = BracketHelper.FindMatchingOpen(expression, expression.Length - 1, BracketType.Round);
 
 			if (openParen > -1)
 			{
-				if (_g1323._g1328(expression.Substring(0, openParen), ".ElementAt"))
+				if (Extensions.EndsWithOrdinal(expression.Substring(0, openParen), ".ElementAt"))
 				{
 					int elementAtIndex;
 
-					elementAtIndex = _g1323._g1331(expression, ".ElementAt", openParen);
+					elementAtIndex = Extensions.LastIndexOfOrdinal(expression, ".ElementAt", openParen);
 
 					expression = expression.Substring(0, elementAtIndex);
 
 					return true;
 				}
-				else if (_g1323._g1328(expression.Substring(0, openParen), ".ElementAtOrDefault"))
+				else if (Extensions.EndsWithOrdinal(expression.Substring(0, openParen), ".ElementAtOrDefault"))
 				{
 					int elementAtIndex;
 
-					elementAtIndex = _g1323._g1331(expression, ".ElementAtOrDefault", openParen);
+					elementAtIndex = Extensions.LastIndexOfOrdinal(expression, ".ElementAtOrDefault", openParen);
 
 					expression = expression.Substring(0, elementAtIndex);
 
@@ -1235,7 +1235,7 @@ internal static class ElvaLin_g585
 	/// taking minArgs to maxArgs arguments; isIndexed reports a trailing index or parenthesised
 	/// arguments on a field or property.
 	/// </summary>
-	internal static bool _g592(string expression, _g1409 memberKind, string memberName, int maxArgs, int minArgs, bool isStatic, out bool isIndexed)
+	internal static bool _g592(string expression, MemberCategory memberKind, string memberName, int maxArgs, int minArgs, bool isStatic, out bool isIndexed)
 	{
 		isIndexed = false;
 
@@ -1248,7 +1248,7 @@ internal static class ElvaLin_g585
 
 		if (expression[expression.Length - 1] == ']')
 		{
-			openBracket = _g144._g151(expression, expression.Length - 1, _g143.Square);
+			openBracket = BracketHelper.FindMatchingOpenOfChain(expression, expression.Length - 1, BracketType.Square);
 
 			if (openBracket > 0)
 			{
@@ -1266,11 +1266,11 @@ internal static class ElvaLin_g585
 
 		if (EndsWithCloseParen)
 		{
-			if (memberKind == _g1409.Fields || memberKind == _g1409.Properties)
+			if (memberKind == MemberCategory.Fields || memberKind == MemberCategory.Properties)
 			{
 				int openParen;
 
-				openParen = _g144.ElvaLin_g150(expression, expression.Length - 1, _g143.Round);
+				openParen = BracketHelper.FindMatchingOpen(expression, expression.Length - 1, BracketType.Round);
 
 				if (openParen == -1)
 				{
@@ -1280,27 +1280,27 @@ internal static class ElvaLin_g585
 				// Non-empty parentheses on a field or property are taken as indexing and accepted
 				// without the argument-count checks; empty ones reject a field but let a property
 				// go on.
-				if (_g144.ElvaLin_g145(expression, openParen, expression.Length - 1).Trim().Length > 0)
+				if (BracketHelper.GetBracketContents(expression, openParen, expression.Length - 1).Trim().Length > 0)
 				{
 					isIndexed = true;
 
 					return true;
 				}
 
-				if (memberKind == _g1409.Fields)
+				if (memberKind == MemberCategory.Fields)
 				{
 					return false;
 				}
 			}
 		}
 
-		if (memberKind == _g1409.Methods || memberKind == _g1409.Properties)
+		if (memberKind == MemberCategory.Methods || memberKind == MemberCategory.Properties)
 		{
 			if (EndsWithCloseParen)
 			{
 				int NewParen;
 
-				NewParen = _g144.ElvaLin_g150(expression, expression.Length - 1, _g143.Round);
+				NewParen = BracketHelper.FindMatchingOpen(expression, expression.Length - 1, BracketType.Round);
 
 				if (NewParen == -1)
 				{
@@ -1309,19 +1309,19 @@ internal static class ElvaLin_g585
 
 				int CloseParen;
 
-				CloseParen = _g144._g151(expression, expression.Length - 1, _g143.Round);
+				CloseParen = BracketHelper.FindMatchingOpenOfChain(expression, expression.Length - 1, BracketType.Round);
 
 				// Two different parenthesis positions mean the expression holds more than one
 				// group, as with "(Of T)(args)"; the text is cut after the first argument list.
 				if (NewParen != CloseParen)
 				{
-					if (_g1323._g1327(expression.Substring(CloseParen), "(Of "))
+					if (Extensions.StartsWithOrdinal(expression.Substring(CloseParen), "(Of "))
 					{
 						int typeArgumentsEnd;
 
-						typeArgumentsEnd = _g144._g149(expression, CloseParen, _g143.Round);
+						typeArgumentsEnd = BracketHelper.FindMatchingClose(expression, CloseParen, BracketType.Round);
 
-						if (typeArgumentsEnd > -1 && _g1332._g1388(expression, typeArgumentsEnd + 1) == '(')
+						if (typeArgumentsEnd > -1 && StringFunctions.NextNonWhitespaceChar(expression, typeArgumentsEnd + 1) == '(')
 						{
 							CloseParen = expression.IndexOf('(', typeArgumentsEnd + 1);
 						}
@@ -1329,7 +1329,7 @@ internal static class ElvaLin_g585
 
 					int argumentsEnd;
 
-					argumentsEnd = _g144._g149(expression, CloseParen, _g143.Round);
+					argumentsEnd = BracketHelper.FindMatchingClose(expression, CloseParen, BracketType.Round);
 
 					if (argumentsEnd > -1)
 					{
@@ -1343,7 +1343,7 @@ internal static class ElvaLin_g585
 
 				string arguments;
 
-				arguments = _g144.ElvaLin_g145(expression, NewParen, _g143.Round).Trim();
+				arguments = BracketHelper.GetBracketContents(expression, NewParen, BracketType.Round).Trim();
 
 				if (arguments.Length == 0)
 				{
@@ -1358,7 +1358,7 @@ internal static class ElvaLin_g585
 					{
 						// Arguments on a member that takes none are accepted only for an indexed
 						// property.
-						if (!isIndexed || memberKind != _g1409.Properties)
+						if (!isIndexed || memberKind != MemberCategory.Properties)
 						{
 							return false;
 						}
@@ -1366,7 +1366,7 @@ internal static class ElvaLin_g585
 					else
 					{
 						string[] argumentList;
-						argumentList = _g1332.ElvaLin_g1370(arguments, ',', false);
+						argumentList = StringFunctions.SplitOutsideBrackets(arguments, ',', false);
 
 						if (argumentList.Length < minArgs || argumentList.Length > maxArgs)
 						{
@@ -1375,7 +1375,7 @@ internal static class ElvaLin_g585
 					}
 				}
 			}
-			else if (memberKind == _g1409.Methods)
+			else if (memberKind == MemberCategory.Methods)
 			{
 				// A method named without parentheses is accepted only if it needs no arguments.
 				if (minArgs > 0)
@@ -1393,7 +1393,7 @@ internal static class ElvaLin_g585
 		char nextChar;
 		if (position + identifier.Length < code.Length)
 		{
-			nextChar = _g1332._g1388(code, position + identifier.Length);
+			nextChar = StringFunctions.NextNonWhitespaceChar(code, position + identifier.Length);
 		}
 		else
 		{
@@ -1426,7 +1426,7 @@ internal static class ElvaLin_g585
 	/// Returns true when the qualifier rules out a match with className; an empty qualifier always
 	/// does. Results are cached in _qualifierCache under a key that includes arraySuffix.
 	/// </summary>
-	internal static bool _g593(ElvaLin_g1410 scope, string className, bool isGenericClass, string baseClassNames, bool isStatic, string qualifier, string containingClassName, _g584 codeOrigin, string arraySuffix)
+	internal static bool _g593(DimConversionTypes scope, string className, bool isGenericClass, string baseClassNames, bool isStatic, string qualifier, string containingClassName, CodeOrigin codeOrigin, string arraySuffix)
 	{
 		if (qualifier.Length == 0)
 		{
@@ -1443,14 +1443,14 @@ internal static class ElvaLin_g585
 
 		// For static members a qualifier ending in ")" is a call result, not a type name, so it
 		// cannot name the class.
-		if (isStatic && _g1323._g1326(qualifier, ')'))
+		if (isStatic && Extensions.EndsWith(qualifier, ')'))
 		{
 			_qualifierCache.Add(cacheKey, true);
 			return true;
 		}
 
 		string[] ClassNames;
-		if (scope == ElvaLin_g1410.ClassLevel)
+		if (scope == DimConversionTypes.ClassLevel)
 		{
 			if (isStatic)
 			{
@@ -1460,7 +1460,7 @@ internal static class ElvaLin_g585
 					return false;
 				}
 
-				if (qualifier == ElvaLin_g2160._g2348 || qualifier == ElvaLin_g2160._g2347)
+				if (qualifier == Keywords.ThisReference || qualifier == Keywords.BaseReference)
 				{
 					_qualifierCache.Add(cacheKey, false);
 					return false;
@@ -1470,7 +1470,7 @@ internal static class ElvaLin_g585
 				{
 					// baseClassNames is a semicolon-separated list; leading and trailing
 					// semicolons are trimmed before splitting.
-					ClassNames = _g1332.ElvaLin_g1370(baseClassNames.Trim(new char[] {';'}), ';', false);
+					ClassNames = StringFunctions.SplitOutsideBrackets(baseClassNames.Trim(new char[] {';'}), ';', false);
 
 					for (int i = 0; i < ClassNames.Length; i++)
 					{
@@ -1487,7 +1487,7 @@ internal static class ElvaLin_g585
 			}
 			else
 			{
-				if (qualifier == ElvaLin_g2160._g2348 || qualifier == ElvaLin_g2160._g2347)
+				if (qualifier == Keywords.ThisReference || qualifier == Keywords.BaseReference)
 				{
 					_qualifierCache.Add(cacheKey, false);
 					return false;
@@ -1497,7 +1497,7 @@ internal static class ElvaLin_g585
 
 				if (_g1008.ElvaLin_g125(qualifier, false, out resolvedName, out resolvedTypeParameters, out resolvedSuffix))
 				{
-					if (_g1008._g1061(resolvedName, _g719._g769))
+					if (_g1008._g1061(resolvedName, PreprocessDirectiveStack.TypeAndNamespaceNesting))
 					{
 						_qualifierCache.Add(cacheKey, false);
 						return false;
@@ -1553,7 +1553,7 @@ internal static class ElvaLin_g585
 		{
 			string foundName, foundTypeParameters, foundSuffix;
 
-			_g1008.ElvaLin_g125(qualifier, (codeOrigin == _g584.SystemAssemblyCode || codeOrigin == _g584.CustomAssemblyCode), out foundName, out foundTypeParameters, out foundSuffix);
+			_g1008.ElvaLin_g125(qualifier, (codeOrigin == CodeOrigin.SystemAssemblyCode || codeOrigin == CodeOrigin.CustomAssemblyCode), out foundName, out foundTypeParameters, out foundSuffix);
 
 			if (foundName.Length > 0)
 			{

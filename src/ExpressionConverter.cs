@@ -15,7 +15,7 @@ internal static class ExpressionConverter
 	internal static void RemoveLambdaReturnTypes(ref string line)
 	{
 		// Every lambda needs an opening bracket, so a line without one is skipped cheaply.
-		if (CharSearch.IndexOfChar(line, '(') == -1)
+		if (Extensions.IndexOfChar(line, '(') == -1)
 		{
 			return;
 		}
@@ -25,21 +25,21 @@ internal static class ExpressionConverter
 			int keywordPos = -1;
 			// Searches resume one past the last hit; the line shrinks after a removal, so
 			// positions are found again from the current text.
-			while ((keywordPos = TextUtilities.IndexOfWord(line, keyword, keywordPos + 1)) > -1)
+			while ((keywordPos = StringFunctions.IndexOfUnqualifiedWord(line, keyword, keywordPos + 1)) > -1)
 			{
 				if (TextUtilities.CharAt(line, keywordPos + keyword.Length) == '(')
 				{
-					int openPos = CharSearch.IndexOfChar(line, '(', keywordPos);
+					int openPos = Extensions.IndexOfChar(line, '(', keywordPos);
 					int closePos = BracketMatcher.FindClosingBracket(line, openPos, BracketType.Round);
 					// Requires text after the closing bracket that starts with "As ", which keeps
 					// plain calls such as Function(x) without a return type untouched.
-					if (closePos > -1 && closePos < line.Length - 1 && TextUtilities.StartsWithText(line.Substring(closePos + 1).TrimStart(), Keywords.As + " "))
+					if (closePos > -1 && closePos < line.Length - 1 && StringFunctions.StartsWithWord(line.Substring(closePos + 1).TrimStart(), Keywords.As + " "))
 					{
 						int asPos = TextUtilities.IndexOfText(line, Keywords.As, closePos);
 						string typeName = ExpressionExtraction.GetExpressionAfter(line, asPos + Keywords.As.Length, ExtractionOptions.None);
 						// The type text is located again after "As" so that the removal covers the
 						// exact characters, including any spacing between "As" and the type.
-						int typePos = CharSearch.IndexOfString(line, typeName, asPos + Keywords.As.Length);
+						int typePos = Extensions.IndexOfChar(line, typeName, asPos + Keywords.As.Length);
 						int typeEnd = typePos + typeName.Length - 1;
 						// Removes from "As" through the last character of the type, e.g.
 						// "Function(x) As Integer x" loses "As Integer".
@@ -56,7 +56,7 @@ internal static class ExpressionConverter
 	/// </summary>
 	internal static void ConvertLambdas(ref string line, List<string> lines, int lineIndex, ConversionState state)
 	{
-		if (CharSearch.IndexOfChar(line, '(') == -1)
+		if (Extensions.IndexOfChar(line, '(') == -1)
 		{
 			return;
 		}
@@ -64,17 +64,17 @@ internal static class ExpressionConverter
 		foreach (string keyword in LambdaKeywords)
 		{
 			int keywordPos = -1;
-			while ((keywordPos = TextUtilities.IndexOfWord(line, keyword, keywordPos + 1)) > -1)
+			while ((keywordPos = StringFunctions.IndexOfUnqualifiedWord(line, keyword, keywordPos + 1)) > -1)
 			{
 				if (TextUtilities.CharAt(line, keywordPos + keyword.Length) == '(')
 				{
-					int openPos = CharSearch.IndexOfChar(line, '(', keywordPos);
+					int openPos = Extensions.IndexOfChar(line, '(', keywordPos);
 					int closePos = BracketMatcher.FindClosingBracket(line, openPos, BracketType.Round);
 					if (closePos > -1)
 					{
 						// Async is only recognised directly before Function; an Async Sub keeps
 						// its keyword here.
-						bool isAsync = TextUtilities.EndsWithText(line.Substring(0, openPos).TrimEnd(), Keywords.Async + " " + Keywords.Function);
+						bool isAsync = StringFunctions.EndsWithWord(line.Substring(0, openPos).TrimEnd(), Keywords.Async + " " + Keywords.Function);
 						if (isAsync)
 						{
 							int asyncPos = TextUtilities.LastIndexOfWord(line, Keywords.Async, openPos);
@@ -86,9 +86,9 @@ internal static class ExpressionConverter
 							closePos -= Keywords.Async.Length;
 						}
 
-						string parameters = BracketMatcher.GetBracketContents(line, openPos, BracketType.Round).Trim();
+						string parameters = BracketHelper.GetBracketContents(line, openPos, BracketType.Round).Trim();
 
-						string[] parameterParts = TextUtilities.SplitOutsideBrackets(parameters, ',', false);
+						string[] parameterParts = StringFunctions.SplitOutsideBrackets(parameters, ',', false);
 						// Parameters are converted only when the first one contains a space, i.e.
 						// carries a modifier or an "As" type; bare names pass through as they are.
 						if (parameterParts[0].Contains(" "))
@@ -96,7 +96,7 @@ internal static class ExpressionConverter
 							parameters = LanguageConverter.ConvertParameterList(parameters, out bool NeedsStrType, out bool NeedsObjType, true, true);
 						}
 
-						TextUtilities.ReplaceAt(ref line, keywordPos, 1 + closePos - keywordPos, "(" + parameters + ") => ");
+						StringFunctions.ReplaceAt(ref line, keywordPos, 1 + closePos - keywordPos, "(" + parameters + ") => ");
 						TextUtilities.TidySpacing(ref line);
 
 						// In a Function lambda the body is an expression, so a single '=' right
@@ -104,18 +104,18 @@ internal static class ExpressionConverter
 						// statements and keep '='.
 						if (keyword == Keywords.Function)
 						{
-							int arrowPos = CharSearch.IndexOfString(line, "=>", keywordPos);
+							int arrowPos = Extensions.IndexOfChar(line, "=>", keywordPos);
 							int bodyStart = arrowPos + "=>".Length;
 							string firstWord = IdentifierHelper.FirstWord(line.Substring(bodyStart));
 							if (firstWord.Length > 0)
 							{
-								int afterWord = CharSearch.IndexOfString(line, firstWord, bodyStart) + firstWord.Length;
+								int afterWord = Extensions.IndexOfChar(line, firstWord, bodyStart) + firstWord.Length;
 								// Only the character directly after the word is checked, so "x =y"
 								// with a space before '=' is left as it is.
 								if (TextUtilities.CharAt(line, afterWord) == '=')
 								{
-									int equalsPos = CharSearch.IndexOfChar(line, '=', afterWord);
-									TextUtilities.ReplaceAt(ref line, equalsPos, 1, "==");
+									int equalsPos = Extensions.IndexOfChar(line, '=', afterWord);
+									StringFunctions.ReplaceAt(ref line, equalsPos, 1, "==");
 								}
 							}
 						}
@@ -167,7 +167,7 @@ internal static class ExpressionConverter
 							{
 								if (!ConversionFilter.IsUserDefinedMember(line, position, mapping.SourceName, qualifier, false, mapping.RequiredNamespace, checkLocals, exactMatch ? MatchMode.Exact : MatchMode.Normal, MemberScope.Global, new MemberMatchOptions(true, false, false, true, -1, -1, false), mapping.Parameters))
 								{
-									TextUtilities.ReplaceAt(ref line, position, mapping.SourceName.Length, mapping.TargetName);
+									StringFunctions.ReplaceAt(ref line, position, mapping.SourceName.Length, mapping.TargetName);
 
 									if (mapping.ConvertsFormat)
 									{
@@ -188,9 +188,9 @@ internal static class ExpressionConverter
 	/// </summary>
 	internal static void ConvertHandlerStatement(ref string line, string keyword, int keywordPos, bool isStatement)
 	{
-		int commaPos = CharSearch.IndexOfChar(line, ',', keywordPos);
+		int commaPos = Extensions.IndexOfChar(line, ',', keywordPos);
 		string handler = ExpressionExtraction.GetExpressionAfter(line, commaPos, ExtractionOptions.None).Trim();
-		bool isNewDelegate = CharSearch.StartsWithOrdinal(handler, Keywords.New + " ");
+		bool isNewDelegate = Extensions.StartsWithOrdinal(handler, Keywords.New + " ");
 		// One space after the comma is removed first so that the later search for ",New " finds
 		// the comma next to New.
 		if (commaPos + 1 < line.Length && line[commaPos + 1] == ' ')
@@ -205,11 +205,11 @@ internal static class ExpressionConverter
 		{
 			if (keyword == Keywords.AddHandler)
 			{
-				TextUtilities.ReplaceAll(ref line, "," + Keywords.New + " ", " += " + Keywords.New + " ", false, true, false);
+				StringFunctions.ReplaceWord(ref line, "," + Keywords.New + " ", " += " + Keywords.New + " ", false, true, false);
 			}
 			else
 			{
-				TextUtilities.ReplaceAll(ref line, "," + Keywords.New + " ", " -= " + Keywords.New + " ", false, true, false);
+				StringFunctions.ReplaceWord(ref line, "," + Keywords.New + " ", " -= " + Keywords.New + " ", false, true, false);
 			}
 		}
 		else
@@ -220,7 +220,7 @@ internal static class ExpressionConverter
 			string eventName;
 			// Reads the event from one before keywordPos, where the keyword used to start.
 			string eventExpression = ExpressionExtraction.GetExpressionAfter(line, keywordPos - 1, ExtractionOptions.None).Trim();
-			int dotPos = CharSearch.LastIndexOfChar(eventExpression, '.');
+			int dotPos = Extensions.LastIndexOfChar(eventExpression, '.');
 			if (dotPos > -1)
 			{
 				string owner = ExpressionExtraction.GetExpressionBefore(eventExpression, dotPos, ExtractionOptions.None).Trim();
@@ -259,17 +259,17 @@ internal static class ExpressionConverter
 				assignOperator = " -= ";
 			}
 
-			int addressOfPos = TextUtilities.IndexOfWord(line, Keywords.AddressOf + " ", 0);
+			int addressOfPos = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.AddressOf + " ", 0);
 			int separatorPos;
 			if (addressOfPos > -1)
 			{
 				// With AddressOf present, the separator is the last comma before it, which skips
 				// commas inside the event's arguments.
-				separatorPos = CharSearch.LastIndexOfChar(line, ',', addressOfPos);
+				separatorPos = Extensions.LastIndexOfChar(line, ',', addressOfPos);
 			}
 			else
 			{
-				separatorPos = CharSearch.IndexOfChar(line, ',', keywordPos);
+				separatorPos = Extensions.IndexOfChar(line, ',', keywordPos);
 			}
 
 			if (addressOfPos > -1)
@@ -281,19 +281,19 @@ internal static class ExpressionConverter
 
 				if (handlerName == Keywords.New)
 				{
-					TextUtilities.ReplaceAt(ref line, separatorPos, 1, assignOperator);
+					StringFunctions.ReplaceAt(ref line, separatorPos, 1, assignOperator);
 				}
 				else
 				{
 					// This one event of the Settings type gets a fixed delegate type instead of a
 					// looked-up one.
-					if (TextUtilities.EqualsText(eventName, "Shutdown") && TextUtilities.EndsWithText(handlerName, "AutoSaveSettings") && TextUtilities.EqualsText(ConversionContext.CurrentTypeName(), "Settings"))
+					if (StringFunctions.EqualsIgnoreCase(eventName, "Shutdown") && StringFunctions.EndsWithWord(handlerName, "AutoSaveSettings") && StringFunctions.EqualsIgnoreCase(ConversionContext.CurrentTypeName(), "Settings"))
 					{
 						delegateType = "Microsoft.VisualBasic.ApplicationServices.ShutdownEventHandler";
 					}
 					else if (!ConversionOptions.ExplicitDelegateCreation)
 					{
-						TextUtilities.ReplaceAt(ref line, separatorPos, 1, assignOperator);
+						StringFunctions.ReplaceAt(ref line, separatorPos, 1, assignOperator);
 					}
 					else
 					{
@@ -302,7 +302,7 @@ internal static class ExpressionConverter
 
 					if (delegateType.Length > 0)
 					{
-						TextUtilities.ReplaceAt(ref line, separatorPos, 1, assignOperator + Keywords.New + " " + delegateType + "(");
+						StringFunctions.ReplaceAt(ref line, separatorPos, 1, assignOperator + Keywords.New + " " + delegateType + "(");
 						// Closes the delegate constructor opened at the separator; the handler
 						// runs to the end of the line.
 						line = line + ")";
@@ -311,10 +311,10 @@ internal static class ExpressionConverter
 			}
 			else
 			{
-				TextUtilities.ReplaceAt(ref line, separatorPos, 1, assignOperator);
+				StringFunctions.ReplaceAt(ref line, separatorPos, 1, assignOperator);
 			}
 		}
-		TextUtilities.ReplaceAll(ref line, Keywords.AddressOf + " ", "", false);
+		StringFunctions.ReplaceWord(ref line, Keywords.AddressOf + " ", "", false);
 	}
 
 	/// <summary>
@@ -324,7 +324,7 @@ internal static class ExpressionConverter
 	internal static void ConvertCaseClause(ref string clause, string selector, bool isFirstCase, string indentation, out bool isElse)
 	{
 		string condition = "";
-		string[] values = TextUtilities.SplitOutsideBrackets(clause, ',', false);
+		string[] values = StringFunctions.SplitOutsideBrackets(clause, ',', false);
 		isElse = false;
 
 		if (isFirstCase)
@@ -333,7 +333,7 @@ internal static class ExpressionConverter
 		}
 		else
 		{
-			if (TextUtilities.EqualsText(clause.Trim(), Keywords.Else))
+			if (StringFunctions.EqualsIgnoreCase(clause.Trim(), Keywords.Else))
 			{
 				isElse = true;
 				clause = indentation + Keywords.CsElse;
@@ -347,8 +347,8 @@ internal static class ExpressionConverter
 			string value = values[index];
 			if (index == 0)
 			{
-				TextUtilities.ReplaceAll(ref value, Keywords.Case + " ", "", false);
-				TextUtilities.ReplaceAll(ref value, Keywords.Case + "(", "(", false);
+				StringFunctions.ReplaceWord(ref value, Keywords.Case + " ", "", false);
+				StringFunctions.ReplaceWord(ref value, Keywords.Case + "(", "(", false);
 			}
 			value = value.Trim();
 
@@ -372,32 +372,32 @@ internal static class ExpressionConverter
 				string upperBound = value.Substring(toPos + Keywords.To.Length + 1).Trim();
 				condition += selector + " >= " + lowerBound + " && " + selector + " <= " + upperBound;
 			}
-			else if (TextUtilities.StartsWithText(value, Keywords.Is))
+			else if (StringFunctions.StartsWithWord(value, Keywords.Is))
 			{
 				string comparisonOperator;
 				// Two-character operators are tested before the single characters they contain, so
 				// "Is <= 3" does not match '<'.
-				if (CharSearch.IndexOfString(value, "<>") > -1)
+				if (Extensions.IndexOfChar(value, "<>") > -1)
 				{
 					comparisonOperator = "<>";
 				}
-				else if (CharSearch.IndexOfString(value, "<=") > -1)
+				else if (Extensions.IndexOfChar(value, "<=") > -1)
 				{
 					comparisonOperator = "<=";
 				}
-				else if (CharSearch.IndexOfChar(value, '<') > -1)
+				else if (Extensions.IndexOfChar(value, '<') > -1)
 				{
 					comparisonOperator = "<";
 				}
-				else if (CharSearch.IndexOfString(value, ">=") > -1)
+				else if (Extensions.IndexOfChar(value, ">=") > -1)
 				{
 					comparisonOperator = ">=";
 				}
-				else if (CharSearch.IndexOfChar(value, '>') > -1)
+				else if (Extensions.IndexOfChar(value, '>') > -1)
 				{
 					comparisonOperator = ">";
 				}
-				else if (CharSearch.IndexOfChar(value, '=') > -1)
+				else if (Extensions.IndexOfChar(value, '=') > -1)
 				{
 					comparisonOperator = "=";
 				}
@@ -421,7 +421,7 @@ internal static class ExpressionConverter
 				}
 				condition += selector + " " + comparisonOperator + " " + operand;
 			}
-			else if (TextUtilities.IndexOfText(value, '=', 0) > -1 || TextUtilities.IndexOfText(value, '<', 0) > -1 || TextUtilities.IndexOfText(value, '>', 0) > -1 || TextUtilities.IndexOfWord(value, "IsNot", 0, false, true) > -1 || TextUtilities.IndexOfWord(value, "Is", 0, false, true) > -1)
+			else if (TextUtilities.IndexOfText(value, '=', 0) > -1 || TextUtilities.IndexOfText(value, '<', 0) > -1 || TextUtilities.IndexOfText(value, '>', 0) > -1 || StringFunctions.IndexOfUnqualifiedWord(value, "IsNot", 0, false, true) > -1 || StringFunctions.IndexOfUnqualifiedWord(value, "Is", 0, false, true) > -1)
 			{
 				// A value that already holds a comparison is bracketed whole, so the selector is
 				// compared with its result.
@@ -429,10 +429,10 @@ internal static class ExpressionConverter
 			}
 			else
 			{
-				if (!CharSearch.StartsWithChar(value, '('))
+				if (!Extensions.StartsWith(value, '('))
 				{
 					// Logical keywords are bracketed so that "==" binds to the whole value.
-					if (TextUtilities.IndexOfWord(value, Keywords.And, 0) > -1 || TextUtilities.IndexOfWord(value, Keywords.Or, 0) > -1 || TextUtilities.IndexOfWord(value, Keywords.Xor, 0) > -1)
+					if (StringFunctions.IndexOfUnqualifiedWord(value, Keywords.And, 0) > -1 || StringFunctions.IndexOfUnqualifiedWord(value, Keywords.Or, 0) > -1 || StringFunctions.IndexOfUnqualifiedWord(value, Keywords.Xor, 0) > -1)
 					{
 						value = "(" + value + ")";
 					}
@@ -455,31 +455,31 @@ internal static class ExpressionConverter
 	/// </summary>
 	internal static void ConvertEmptyStringComparisons(ref string line)
 	{
-		if (CharSearch.IndexOfChar(line, '=') == -1)
+		if (Extensions.IndexOfChar(line, '=') == -1)
 		{
 			return;
 		}
 
 		// String.Empty forms contain a dot, so without one they cannot occur.
-		if (CharSearch.IndexOfChar(line, '.') > -1)
+		if (Extensions.IndexOfChar(line, '.') > -1)
 		{
-			TextUtilities.ReplaceAll(ref line, "System.String.Empty", "String.Empty", true, false, false);
-			TextUtilities.ReplaceAll(ref line, "== String.Empty", "== \"\"", true, false, false);
-			TextUtilities.ReplaceAll(ref line, "==String.Empty", "== \"\"", true, false, false);
-			TextUtilities.ReplaceAll(ref line, "!= String.Empty", "!= \"\"", true, false, false);
-			TextUtilities.ReplaceAll(ref line, "!=String.Empty", "!= \"\"", true, false, false);
-			TextUtilities.ReplaceAll(ref line, ".Equals(\"\")", " == \"\"", true, false, false);
-			TextUtilities.ReplaceAll(ref line, ".Equals(String.Empty)", " == \"\"", true, false, false);
+			StringFunctions.ReplaceWord(ref line, "System.String.Empty", "String.Empty", true, false, false);
+			StringFunctions.ReplaceWord(ref line, "== String.Empty", "== \"\"", true, false, false);
+			StringFunctions.ReplaceWord(ref line, "==String.Empty", "== \"\"", true, false, false);
+			StringFunctions.ReplaceWord(ref line, "!= String.Empty", "!= \"\"", true, false, false);
+			StringFunctions.ReplaceWord(ref line, "!=String.Empty", "!= \"\"", true, false, false);
+			StringFunctions.ReplaceWord(ref line, ".Equals(\"\")", " == \"\"", true, false, false);
+			StringFunctions.ReplaceWord(ref line, ".Equals(String.Empty)", " == \"\"", true, false, false);
 		}
 
 		// The scans below look for "== \"\"" with one space, so the spacing is normalised first.
-		TextUtilities.ReplaceAll(ref line, "==\"\"", "== \"\"", true);
+		StringFunctions.ReplaceWord(ref line, "==\"\"", "== \"\"", true);
 
 		int equalPos = -1;
 		while ((equalPos = TextUtilities.IndexOfText(line, "== \"\"", equalPos + 1)) > -1)
 		{
 			// Skips matches where a third quote follows, as in an escaped quote inside a literal.
-			if (CharSearch.IndexOfString(line, "== \"\"\"", equalPos) <= -1)
+			if (Extensions.IndexOfChar(line, "== \"\"\"", equalPos) <= -1)
 			{
 				string leftSide = ExpressionExtraction.GetExpressionBefore(line, equalPos, ExtractionOptions.None).Trim();
 				if (leftSide.Length > 0)
@@ -497,18 +497,18 @@ internal static class ExpressionConverter
 						string replacement = "string.IsNullOrEmpty(" + leftSide + ")";
 						// Replaces every equal text, so a repeated comparison on this line is
 						// converted in one pass.
-						TextUtilities.ReplaceAll(ref line, comparison, replacement, true);
+						StringFunctions.ReplaceWord(ref line, comparison, replacement, true);
 					}
 				}
 			}
 		}
 
-		TextUtilities.ReplaceAll(ref line, "!=\"\"", "!= \"\"", true, true, false);
+		StringFunctions.ReplaceWord(ref line, "!=\"\"", "!= \"\"", true, true, false);
 
 		int notEqualPos = -1;
 		while ((notEqualPos = TextUtilities.IndexOfText(line, "!= \"\"", notEqualPos + 1, true, false)) > -1)
 		{
-			if (CharSearch.IndexOfString(line, "!= \"\"\"", notEqualPos) <= -1)
+			if (Extensions.IndexOfChar(line, "!= \"\"\"", notEqualPos) <= -1)
 			{
 				string leftSide = ExpressionExtraction.GetExpressionBefore(line, notEqualPos, ExtractionOptions.None).Trim();
 				if (leftSide.Length > 0)
@@ -524,7 +524,7 @@ internal static class ExpressionConverter
 
 						string comparison = leftSide + " != \"\"";
 						string replacement = " ! string.IsNullOrEmpty(" + leftSide + ")";
-						TextUtilities.ReplaceAll(ref line, comparison, replacement, true);
+						StringFunctions.ReplaceWord(ref line, comparison, replacement, true);
 						TextUtilities.TidySpacing(ref line);
 					}
 				}

@@ -94,16 +94,16 @@ internal static class FormatOptions
 		if (indentBraces)
 		{
 			if (openingBraceOnStatementLine)
-				return "if (test) {" + _g1332._g1337 + "\t..." + _g1332._g1337 + "\t}" + (elseOnClosingBraceLine ? " else {" : "");
+				return "if (test) {" + StringFunctions.NewLine + "\t..." + StringFunctions.NewLine + "\t}" + (elseOnClosingBraceLine ? " else {" : "");
 			else
-				return "if (test)" + _g1332._g1337 + "\t{" + _g1332._g1337 + "\t..." + _g1332._g1337 + "\t}" + (elseOnClosingBraceLine ? " else" : "");
+				return "if (test)" + StringFunctions.NewLine + "\t{" + StringFunctions.NewLine + "\t..." + StringFunctions.NewLine + "\t}" + (elseOnClosingBraceLine ? " else" : "");
 		}
 		else
 		{
 			if (openingBraceOnStatementLine)
-				return "if (test) {" + _g1332._g1337 + "\t..." + _g1332._g1337 + "}" + (elseOnClosingBraceLine ? " else {" : "");
+				return "if (test) {" + StringFunctions.NewLine + "\t..." + StringFunctions.NewLine + "}" + (elseOnClosingBraceLine ? " else {" : "");
 			else
-				return "if (test)" + _g1332._g1337 + "{" + _g1332._g1337 + "\t..." + _g1332._g1337 + "}" + (elseOnClosingBraceLine ? " else" : "");
+				return "if (test)" + StringFunctions.NewLine + "{" + StringFunctions.NewLine + "\t..." + StringFunctions.NewLine + "}" + (elseOnClosingBraceLine ? " else" : "");
 		}
 
 	}
@@ -121,9 +121,9 @@ internal static class FormatOptions
 		{
             //put the '{' on its own line
             if (line.Trim() == "{" ||
-				_g1323.Copyright_LorriVik_g1325(line.TrimStart(new char[0]), '}')
+				Extensions.StartsWith(line.TrimStart(new char[0]), '}')
 				)
-				line = _g1421.Copyright_LorriVik_g1450 + line;
+				line = SharedHelpers.Indent + line;
 		}
 	}
 
@@ -142,8 +142,8 @@ internal static class FormatOptions
 			if (App._g36 != _g39.CSharpCode && 
 				index + 1 < lines.Count && 
 				line.Trim() == "}" && 
-				_g1332._g1344(lines[index + 1].TrimStart(new char[0]), Copyright_LorriVik_g2160._g2339, false, true) &&
-				_g1323._g1326(lines[index + 1].TrimEnd(new char[0]), ';'))
+				StringFunctions.StartsWithWord(lines[index + 1].TrimStart(new char[0]), Keywords.While, false, true) &&
+				Extensions.EndsWith(lines[index + 1].TrimEnd(new char[0]), ';'))
 			{
 				// The trailing '\r' is stripped so that no stray carriage return ends up in the
 				// middle of the joined line.
@@ -155,7 +155,7 @@ internal static class FormatOptions
 		{
 			// When the option is off, this does the reverse, splitting "} while" back onto two
 			// lines and keeping the current indentation.
-			_g1332._g1363(ref line, "} " + Copyright_LorriVik_g2160._g2339, "}" + _g1332._g1337 + _g1332._g1339(line) + Copyright_LorriVik_g2160._g2339, false, false, true);
+			StringFunctions.ReplaceWord(ref line, "} " + Keywords.While, "}" + StringFunctions.NewLine + StringFunctions.GetLeadingWhitespace(line) + Keywords.While, false, false, true);
 		}
 
         if (!OpeningBraceOnStatementLine && !ElseCatchOnClosingBraceLine)
@@ -166,7 +166,7 @@ internal static class FormatOptions
 		// throw.
 		if (line.Trim().Length == 0 || 
 			line.TrimStart(new char[0])[0] == '#' ||
-			_g1323._g1327(line.TrimStart(new char[0]), "//") ||
+			Extensions.StartsWithOrdinal(line.TrimStart(new char[0]), "//") ||
 			line.TrimStart(new char[0])[0] == '[')
 			return;
 
@@ -196,7 +196,7 @@ internal static class FormatOptions
 
 					// Only a bare keyword or one starting a clause is merged; "elsewhere" is not
 					// matched by s == "else".
-					if (s == "else" || _g1323._g1327(s, "else if") || s == "catch" || _g1323._g1327(s, "catch (") || _g1323._g1327(s, "catch(") || s == "finally" 
+					if (s == "else" || Extensions.StartsWithOrdinal(s, "else if") || s == "catch" || Extensions.StartsWithOrdinal(s, "catch (") || Extensions.StartsWithOrdinal(s, "catch(") || s == "finally" 
 
 						)
 					{
@@ -313,11 +313,11 @@ internal static class FormatOptions
 	/// </summary>
 	internal static string SpacingSample(bool padParentheses, bool padBraceInitializers, bool padBrackets, bool unarySpaces, bool binarySpaces, bool controlFlowSpaces) 
 	{
-		return "void SomeMethod(" + (padParentheses ? " " : "") + "int param" + (padParentheses ? " " : "") + ")" + _g1332._g1337 +
-			"{" + _g1332._g1337 +
-			"\tint[] local" + (binarySpaces ? " " : "") + "=" + (binarySpaces ? " " : "") + "{" + (padBraceInitializers ? " " : "") + "1, 2, 3" + (padBraceInitializers ? " " : "") + "};" + _g1332._g1337 +
-			"\tif" + (controlFlowSpaces ? " " : "") + "(" + (padParentheses ? " " : "") + "test" + (padParentheses ? " " : "") + ")" + _g1332._g1337 +
-			"\t\ti" + (binarySpaces ? " " : "") + "=" + (binarySpaces ? " " : "") + (unarySpaces && !binarySpaces ? " " : "") + "~" + (unarySpaces ? " " : "") + "i" + (binarySpaces ? " " : "") + "+" + (binarySpaces ? " " : "") + "local[" + (padBrackets ? " " : "") + "0" + (padBrackets ? " " : "") + "];" + _g1332._g1337 +
+		return "void SomeMethod(" + (padParentheses ? " " : "") + "int param" + (padParentheses ? " " : "") + ")" + StringFunctions.NewLine +
+			"{" + StringFunctions.NewLine +
+			"\tint[] local" + (binarySpaces ? " " : "") + "=" + (binarySpaces ? " " : "") + "{" + (padBraceInitializers ? " " : "") + "1, 2, 3" + (padBraceInitializers ? " " : "") + "};" + StringFunctions.NewLine +
+			"\tif" + (controlFlowSpaces ? " " : "") + "(" + (padParentheses ? " " : "") + "test" + (padParentheses ? " " : "") + ")" + StringFunctions.NewLine +
+			"\t\ti" + (binarySpaces ? " " : "") + "=" + (binarySpaces ? " " : "") + (unarySpaces && !binarySpaces ? " " : "") + "~" + (unarySpaces ? " " : "") + "i" + (binarySpaces ? " " : "") + "+" + (binarySpaces ? " " : "") + "local[" + (padBrackets ? " " : "") + "0" + (padBrackets ? " " : "") + "];" + StringFunctions.NewLine +
 			"}";
 	}
 
@@ -329,7 +329,7 @@ internal static class FormatOptions
 	{
 		if (line.Trim().Length == 0 || 
 			line.TrimStart(new char[0])[0] == '#' ||
-			_g1323._g1327(line.TrimStart(new char[0]), "//") ||
+			Extensions.StartsWithOrdinal(line.TrimStart(new char[0]), "//") ||
 			line.TrimStart(new char[0])[0] == '[')
 			return;
 
@@ -340,51 +340,51 @@ internal static class FormatOptions
 			//replace 'if(' with 'if (', 'for(' with 'for (' etc., or the reverse
 			if (SpaceAfterControlFlowKeywords)
 			{
-				_g1332._g1366(ref line, "if(", "if (", true, false, true);
-				_g1332._g1366(ref line, "for(", "for (", true, false, true);
-				_g1332._g1366(ref line, "while(", "while (", true, false, true);
-				_g1332._g1366(ref line, "catch(", "catch (", true, false, true);
-				_g1332._g1366(ref line, "switch(", "switch (", true, false, true);
+				StringFunctions.ReplaceUnqualifiedWord(ref line, "if(", "if (", true, false, true);
+				StringFunctions.ReplaceUnqualifiedWord(ref line, "for(", "for (", true, false, true);
+				StringFunctions.ReplaceUnqualifiedWord(ref line, "while(", "while (", true, false, true);
+				StringFunctions.ReplaceUnqualifiedWord(ref line, "catch(", "catch (", true, false, true);
+				StringFunctions.ReplaceUnqualifiedWord(ref line, "switch(", "switch (", true, false, true);
 
-				if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.CSharpCode)
+				if (App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode)
 				{
-					_g1332._g1366(ref line, "foreach(", "foreach (", true, false, true);
-					_g1332._g1366(ref line, "using(", "using (", true, false, true);
-					_g1332._g1366(ref line, "lock(", "lock (", true, false, true);
+					StringFunctions.ReplaceUnqualifiedWord(ref line, "foreach(", "foreach (", true, false, true);
+					StringFunctions.ReplaceUnqualifiedWord(ref line, "using(", "using (", true, false, true);
+					StringFunctions.ReplaceUnqualifiedWord(ref line, "lock(", "lock (", true, false, true);
 				}
-				else if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.JavaCode)
+				else if (App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode)
 				{
-					_g1332._g1366(ref line, "try(", "try (", true, false, true);
-					_g1332._g1366(ref line, "synchronized(", "synchronized (", true, false, true);
+					StringFunctions.ReplaceUnqualifiedWord(ref line, "try(", "try (", true, false, true);
+					StringFunctions.ReplaceUnqualifiedWord(ref line, "synchronized(", "synchronized (", true, false, true);
 				}
-				else if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.CPlusCode)
+				else if (App.Copyright_LorriVik_g35 == CodeLanguage.CPlusCode)
 				{
-					_g1332._g1366(ref line, "for each(", "for each (", true, false, true);
+					StringFunctions.ReplaceUnqualifiedWord(ref line, "for each(", "for each (", true, false, true);
 				}
 
 			}
 			else
 			{
-				_g1332._g1366(ref line, "if (", "if(", true, false, true);
-				_g1332._g1366(ref line, "for (", "for(", true, false, true);
-				_g1332._g1366(ref line, "while (", "while(", true, false, true);
-				_g1332._g1366(ref line, "catch (", "catch(", true, false, true);
-				_g1332._g1366(ref line, "switch (", "switch(", true, false, true);
+				StringFunctions.ReplaceUnqualifiedWord(ref line, "if (", "if(", true, false, true);
+				StringFunctions.ReplaceUnqualifiedWord(ref line, "for (", "for(", true, false, true);
+				StringFunctions.ReplaceUnqualifiedWord(ref line, "while (", "while(", true, false, true);
+				StringFunctions.ReplaceUnqualifiedWord(ref line, "catch (", "catch(", true, false, true);
+				StringFunctions.ReplaceUnqualifiedWord(ref line, "switch (", "switch(", true, false, true);
 
-				if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.CSharpCode)
+				if (App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode)
 				{
-					_g1332._g1366(ref line, "foreach (", "foreach(", true, false, true);
-					_g1332._g1366(ref line, "using (", "using(", true, false, true);
-					_g1332._g1366(ref line, "lock (", "lock(", true, false, true);
+					StringFunctions.ReplaceUnqualifiedWord(ref line, "foreach (", "foreach(", true, false, true);
+					StringFunctions.ReplaceUnqualifiedWord(ref line, "using (", "using(", true, false, true);
+					StringFunctions.ReplaceUnqualifiedWord(ref line, "lock (", "lock(", true, false, true);
 				}
-				else if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.JavaCode)
+				else if (App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode)
 				{
-					_g1332._g1366(ref line, "try (", "try(", true, false, true);
-					_g1332._g1366(ref line, "synchronized (", "synchronized(", true, false, true);
+					StringFunctions.ReplaceUnqualifiedWord(ref line, "try (", "try(", true, false, true);
+					StringFunctions.ReplaceUnqualifiedWord(ref line, "synchronized (", "synchronized(", true, false, true);
 				}
-				else if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.CPlusCode)
+				else if (App.Copyright_LorriVik_g35 == CodeLanguage.CPlusCode)
 				{
-					_g1332._g1366(ref line, "for each (", "for each(", true, false, true);
+					StringFunctions.ReplaceUnqualifiedWord(ref line, "for each (", "for each(", true, false, true);
 				}
 			}
 		}
@@ -397,9 +397,9 @@ internal static class FormatOptions
 		SpaceOperator(ref line, "++", false, _f);
 		SpaceOperator(ref line, "--", false, _f);
 
-		PadEnclosure(ref line, '(', _g143.Round, PadParentheses);
-		PadEnclosure(ref line, '[', _g143.Square, PadBrackets);
-		PadEnclosure(ref line, '{', _g143.Curly, PadBraceInitializers);
+		PadEnclosure(ref line, '(', BracketType.Round, PadParentheses);
+		PadEnclosure(ref line, '[', BracketType.Square, PadBrackets);
+		PadEnclosure(ref line, '{', BracketType.Curly, PadBraceInitializers);
 
 		_f = SpacesAroundBinaryOperators;
 		SpaceOperator(ref line, "*", true, _f);
@@ -441,26 +441,26 @@ internal static class FormatOptions
 	/// Adds or removes one space inside each bracket pair. Empty pairs and lines shorter than 3
 	/// characters are left unchanged.
 	/// </summary>
-	static void PadEnclosure(ref string line, char opening, _g143 kind, bool pad) 
+	static void PadEnclosure(ref string line, char opening, BracketType kind, bool pad) 
 	{
 		if (line.Trim().Length < 3)
 			return;
 
 		int p = -1;
 
-		while ((p = _g1332._g1374(line, opening, p + 1, false)) > -1)
+		while ((p = StringFunctions.IndexOfInCode(line, opening, p + 1, false)) > -1)
 		{
 			//open parenthesis is not the last character of the string
 			if (p < line.Length - 1)
 			{
-				int p2 = _g144._g149(line, p, kind);
+				int p2 = BracketHelper.FindMatchingClose(line, p, kind);
 				// An unmatched opening character ends the whole scan for this line.
 				if (p2 == -1)
 					return;
 
 				// If the first non-space character after the opener is the closer, the pair is
 				// empty and the scan stops. For example, "()" and "( )" are not padded.
-				if (_g1332._g1389(line, p + 1) == p2)
+				if (StringFunctions.IndexOfNextNonWhitespace(line, p + 1) == p2)
 					return;
 
 				if (pad)
@@ -492,7 +492,7 @@ internal static class FormatOptions
 	static void SpaceOperator(ref string line, string op, bool binary, bool addSpaces) 
 	{
 		int p = -1;
-		while (p < line.Length - 1 && (p = _g1332._g1374(line, op, p + 1, false, true, false)) > 0)
+		while (p < line.Length - 1 && (p = StringFunctions.IndexOfInCode(line, op, p + 1, false, true, false)) > 0)
 		{
 			int lp1 = op.Length;
 
@@ -584,7 +584,7 @@ internal static class FormatOptions
 
 			if (binary)
 			{
-				c = _g1332._g1388(line, p + lp1);
+				c = StringFunctions.NextNonWhitespaceChar(line, p + lp1);
 
 				switch (c)
 				{
@@ -595,7 +595,7 @@ internal static class FormatOptions
 						continue;
 				}
 
-				c = _g1332.Copyright_LorriVik_g1390(line, p - 1);
+				c = StringFunctions.PreviousNonWhitespaceChar(line, p - 1);
 
 				switch (c)
 				{
@@ -619,8 +619,8 @@ internal static class FormatOptions
 				string s = line.Substring(0, p).Trim();
 				// A minus after an integer cast, at the start of a line, or after "return" is
 				// unary, as in "(int)-1" and "return -x".
-				if (op == "-" && c == ')' && (_g1323._g1328(s, "(byte)") || _g1323._g1328(s, "(sbyte)") || _g1323._g1328(s, "(int)") || _g1323._g1328(s, "(uint)") || _g1323._g1328(s, "(short)") || _g1323._g1328(s, "(ushort)") || _g1323._g1328(s, "(long)") || _g1323._g1328(s, "(ulong)")) ||
-					s.Length == 0 || _g526._g532(s) == "return"
+				if (op == "-" && c == ')' && (Extensions.EndsWithOrdinal(s, "(byte)") || Extensions.EndsWithOrdinal(s, "(sbyte)") || Extensions.EndsWithOrdinal(s, "(int)") || Extensions.EndsWithOrdinal(s, "(uint)") || Extensions.EndsWithOrdinal(s, "(short)") || Extensions.EndsWithOrdinal(s, "(ushort)") || Extensions.EndsWithOrdinal(s, "(long)") || Extensions.EndsWithOrdinal(s, "(ulong)")) ||
+					s.Length == 0 || IdentifierHelper.GetTrailingQualifiedIdentifier(s) == "return"
 					)
 					continue;
 			}
@@ -630,10 +630,10 @@ internal static class FormatOptions
 			{
 				// In "List<int>", the '<' and '>' belong to a type argument list and are not
 				// comparison operators.
-				if (_g144._g161(line, p) > -1)
+				if (BracketHelper.FindGenericClose(line, p) > -1)
 					continue;
 			}
-			else if ((op == ">" || op == ">>") && _g144.Copyright_LorriVik_g150(line, p, _g143.Angle) > -1)
+			else if ((op == ">" || op == ">>") && BracketHelper.FindMatchingOpen(line, p, BracketType.Angle) > -1)
 			{
 				continue;
 			}
@@ -651,7 +651,7 @@ internal static class FormatOptions
 				{
 					if (op == "++" || op == "--")
 					{
-						c = _g1332._g1388(line, p + lp1);
+						c = StringFunctions.NextNonWhitespaceChar(line, p + lp1);
 						// In "i++ )" the space is kept, because the "++" here is a postfix
 						// operator.
 						if (_g943._g1002(c))		//unary postfix
@@ -667,7 +667,7 @@ internal static class FormatOptions
 					if (!(p - 2 > -1 && (line[p - 2] == ',' || line[p - 2] == ';' || _g943._g1002(line[p - 2]))))
 					{
 						string s = line.Substring(0, p).Trim();
-						if (!(s.Length == 0 || _g526._g532(s) == "return" || _g1323._g1328(s, "operator")))
+						if (!(s.Length == 0 || IdentifierHelper.GetTrailingQualifiedIdentifier(s) == "return" || Extensions.EndsWithOrdinal(s, "operator")))
 						{
 							line = line.Remove(p - 1, 1);
 							p--;

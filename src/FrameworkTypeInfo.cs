@@ -210,7 +210,7 @@ internal static class FrameworkTypeInfo
                 string CurrentVersion;
                 if (ProjectReferences.FrameworkAssemblyVersions.ContainsKey(CurrentName))
                 {
-                    int VersionIndex = TextMatch.IndexOfIgnoreCase(args.Name, "Version=");
+                    int VersionIndex = Extensions.IndexOfIgnoreCase(args.Name, "Version=");
                     if (VersionIndex > -1)
                     {
                         int FollowingCommaIndex = args.Name.IndexOf(',', VersionIndex);
@@ -275,10 +275,10 @@ internal static class FrameworkTypeInfo
     {
         // Visual Studio, vshost, Microsoft.Build and the converter's own assemblies are skipped.
         return
-            TextMatch.StartsWithIgnoreCase(assemblyName, "Microsoft.VisualStudio") ||
-            TextMatch.StartsWithIgnoreCase(assemblyName, "vshost") ||
-            TextMatch.StartsWithIgnoreCase(assemblyName, "Microsoft.Build") ||
-            TextMatch.StartsWithIgnoreCase(assemblyName, App.ProductName) ||
+            Extensions.StartsWithOrdinal(assemblyName, "Microsoft.VisualStudio") ||
+            Extensions.StartsWithOrdinal(assemblyName, "vshost") ||
+            Extensions.StartsWithOrdinal(assemblyName, "Microsoft.Build") ||
+            Extensions.StartsWithOrdinal(assemblyName, App.ProductName) ||
             assemblyName.Contains("CSharp");
     }
 
@@ -314,7 +314,7 @@ internal static class FrameworkTypeInfo
 
         foreach (string EachAsmName in LoadedAssemblies.Keys)
         {
-            if (EachAsmName == assemblyName || TextMatch.StartsWithIgnoreCase(EachAsmName, assemblyName + ","))
+            if (EachAsmName == assemblyName || Extensions.StartsWithOrdinal(EachAsmName, assemblyName + ","))
             {
                 return LoadedAssemblies[EachAsmName];
             }
@@ -593,8 +593,8 @@ internal static class FrameworkTypeInfo
                 string NameWithAppendedParams = reflectedName.Substring(0, OpenSquareIndex).TrimEnd();
 
                 string ParamsWithoutSquares = Brackets.GetContents(AllParams, 0, AllParams.Length - 1).Trim();
-                string[] NonNestedParams = CodeText.SplitOutsideBrackets(ParamsWithoutSquares, ',', false);
-                string[] NameParts = CodeText.SplitOutsideBrackets(NameWithAppendedParams, '+', false);
+                string[] NonNestedParams = StringFunctions.SplitOutsideBrackets(ParamsWithoutSquares, ',', false);
+                string[] NameParts = StringFunctions.SplitOutsideBrackets(NameWithAppendedParams, '+', false);
 
                 int ParameterConsumed = 0;
                 string NewName = "";
@@ -622,7 +622,7 @@ internal static class FrameworkTypeInfo
                             }
 
                             string CurrentParam = NonNestedParams[ParameterConsumed - 1].Trim();
-                            if (TextMatch.StartsWithChar(CurrentParam, '['))
+                            if (Extensions.StartsWith(CurrentParam, '['))
                             {
                                 // An argument written as "[Type, Assembly, ...]" is cut to the
                                 // type name at the first comma, unless a nested '[' comes first,
@@ -702,7 +702,7 @@ internal static class FrameworkTypeInfo
 
     internal static bool IsUnderscoredInterface(Type type, string typeName, string fullName, out string className, out string fullClassName)
     {
-        if (type.IsInterface && TextMatch.StartsWithChar(typeName, '_'))
+        if (type.IsInterface && Extensions.StartsWith(typeName, '_'))
         {
             className = typeName.Substring(1);
 
@@ -855,7 +855,7 @@ internal static class FrameworkTypeInfo
 
     internal static void RemovePartialModifier(ref string code, string context)
     {
-        CodeText.ReplaceWord(ref code, "partial ", "", false, false, App.SourceLanguage != Language.VBCode);
+        StringFunctions.ReplaceWord(ref code, "partial ", "", false, false, App.SourceLanguage != Language.VBCode);
     }
 
     /*
@@ -1098,7 +1098,7 @@ internal static class FrameworkTypeInfo
         string SubarrayDim = Brackets.GetContents(code, startIndex, BracketType.Curly).Trim();
         if (SubarrayDim.Length > 0)
         {
-            string[] DimParams = CodeText.SplitOutsideBrackets(SubarrayDim, ',', false);
+            string[] DimParams = StringFunctions.SplitOutsideBrackets(SubarrayDim, ',', false);
             ArrayDeclaration.Parse(DimParams[0].Trim(), true, out arrayName, out arrayType, out arrayBounds);
         }
     }
@@ -1292,14 +1292,14 @@ internal static class FrameworkTypeInfo
         int ParseIndex = -1;
         // The search resumes one past the last match, so a match that was replaced by a shorter
         // string literal is not found again.
-        while ((ParseIndex = CodeText.FindTextOutsideStrings(code, "NameOf(", ParseIndex + 1, false, true, false)) > -1)
+        while ((ParseIndex = StringFunctions.IndexOfInCode(code, "NameOf(", ParseIndex + 1, false, true, false)) > -1)
         {
             int OpenRoundIndex = code.IndexOf('(', ParseIndex);
             int CloseRoundIndex = Brackets.FindClosing(code, OpenRoundIndex, BracketType.Round);
             if (CloseRoundIndex > -1)
             {
                 string NameOfArg = Brackets.GetContents(code, OpenRoundIndex, CloseRoundIndex).Trim();
-                if (NameOfArg.Length > 0 && CodeText.SplitOutsideBrackets(NameOfArg, ',', false).Length == 1 &&
+                if (NameOfArg.Length > 0 && StringFunctions.SplitOutsideBrackets(NameOfArg, ',', false).Length == 1 &&
                      !UserSymbols.IsMethod("NameOf") && !UserSymbols.IsProperty("NameOf") && !UserSymbols.IsField("NameOf"))
                 {
                     // A target that has a nameof operator only needs the keyword's case changed;
@@ -1307,7 +1307,7 @@ internal static class FrameworkTypeInfo
                     if (TargetVersion.SupportsNameOf)
                     {
                         // Use the nameof operator to capture the name.
-                        CodeText.ReplaceRange(ref code, ParseIndex, "NameOf".Length, "nameof");
+                        StringFunctions.ReplaceAt(ref code, ParseIndex, "NameOf".Length, "nameof");
                     }
                     else
                     {
@@ -1316,7 +1316,7 @@ internal static class FrameworkTypeInfo
                         string NameOfRef = NameOfConversion.GetReferencedName(NameOfArg);
                         if (NameOfRef.Length > 0)
                         {
-                            CodeText.ReplaceRange(ref code, ParseIndex, 1 + CloseRoundIndex - ParseIndex, "\"" + NameOfRef + "\"");
+                            StringFunctions.ReplaceAt(ref code, ParseIndex, 1 + CloseRoundIndex - ParseIndex, "\"" + NameOfRef + "\"");
                         }
                     }
                 }
@@ -1371,11 +1371,11 @@ internal static class FrameworkTypeInfo
                 ParamArrayIndex++;
 
                 string FullParam = Brackets.GetContents(code, CurlyIndex, CloseCurlyIndex).Trim();
-                string[] StringBuilderParams = CodeText.SplitOutsideBrackets(FullParam, ',', false);    // Not everything read as a parameter below is one.
+                string[] StringBuilderParams = StringFunctions.SplitOutsideBrackets(FullParam, ',', false);    // Not everything read as a parameter below is one.
                 string StrBuilderParam;
                 if (StringBuilderParams.Length == 1)
                 {
-                    string[] FormatSpecify = CodeText.SplitOutsideBrackets(FullParam, ':', false);
+                    string[] FormatSpecify = StringFunctions.SplitOutsideBrackets(FullParam, ':', false);
                     if (FormatSpecify.Length == 1)
                     {
                         StrBuilderParam = FullParam;
@@ -1396,7 +1396,7 @@ internal static class FrameworkTypeInfo
                     StrBuilderParam = StringBuilderParams[0].Trim();
                     FullParam = ParamArrayIndex + FullParam.Substring(StrBuilderParam.Length).TrimStart();
                 }
-                CodeText.ReplaceRange(ref code, CurlyIndex + 1, CloseCurlyIndex - CurlyIndex - 1, FullParam);
+                StringFunctions.ReplaceAt(ref code, CurlyIndex + 1, CloseCurlyIndex - CurlyIndex - 1, FullParam);
                 // The hole text just changed length, so the closing brace is searched again before
                 // the scan continues after it.
                 CloseCurlyIndex = code.IndexOf('}', CurlyIndex + 1);
@@ -1440,7 +1440,7 @@ internal static class FrameworkTypeInfo
     {
         string StringReplaceMethod = "string.Format";
         int ParseIndex = -1;
-        while ((ParseIndex = CodeText.FindTextOutsideStrings(code, StringReplaceMethod + "(", ParseIndex + 1, false, true, false)) > -1)
+        while ((ParseIndex = StringFunctions.IndexOfInCode(code, StringReplaceMethod + "(", ParseIndex + 1, false, true, false)) > -1)
         {
             int OpenRoundIndex = code.IndexOf('(', ParseIndex);
             int CloseRoundIndex = Brackets.FindClosing(code, OpenRoundIndex, BracketType.Round);
@@ -1450,7 +1450,7 @@ internal static class FrameworkTypeInfo
             }
 
             string StrParams = Brackets.GetContents(code, OpenRoundIndex, CloseRoundIndex).Trim();
-            string[] ParamsList = CodeText.SplitOutsideBrackets(StrParams, ',', false);	// Not everything read as a parameter below is one.
+            string[] ParamsList = StringFunctions.SplitOutsideBrackets(StrParams, ',', false);	// Not everything read as a parameter below is one.
 
             // Only calls produced by ConvertInterpolatedStrings end with the marker, so ordinary
             // Format calls in the user's code are not turned into interpolated strings.
@@ -1475,13 +1475,13 @@ internal static class FrameworkTypeInfo
                     }
 
                     string FullParam = Brackets.GetContents(OriginalExpression, CurlyIndex, CloseCurlyIndex).Trim();
-                    string[] StringBuilderParams = CodeText.SplitOutsideBrackets(FullParam, ',', false);	// Not everything read as a parameter below is one.
+                    string[] StringBuilderParams = StringFunctions.SplitOutsideBrackets(FullParam, ',', false);	// Not everything read as a parameter below is one.
                     int FirstCommaIndex;
                     string FirstParam;
 
                     if (StringBuilderParams.Length == 1)
                     {
-                        string[] FormatSpecify = CodeText.SplitOutsideBrackets(FullParam, ':', false);
+                        string[] FormatSpecify = StringFunctions.SplitOutsideBrackets(FullParam, ':', false);
                         FirstParam = FormatSpecify[0].Trim();
                         if (FormatSpecify.Length > 1)
                         {
@@ -1519,7 +1519,7 @@ internal static class FrameworkTypeInfo
                             {
                                 ReplacementFormatParam = ReferenceParam;
                             }
-                            CodeText.ReplaceRange(ref OriginalExpression, CurlyIndex + 1, CloseCurlyIndex - CurlyIndex - 1, ReplacementFormatParam);
+                            StringFunctions.ReplaceAt(ref OriginalExpression, CurlyIndex + 1, CloseCurlyIndex - CurlyIndex - 1, ReplacementFormatParam);
                         }
                     }
                     catch
@@ -1531,7 +1531,7 @@ internal static class FrameworkTypeInfo
                 }
                 // The whole call, from the method name through its closing parenthesis, is
                 // replaced by '$' plus the rebuilt literal.
-                CodeText.ReplaceRange(ref code, ParseIndex, 1 + CloseRoundIndex - ParseIndex, "$" + OriginalExpression);
+                StringFunctions.ReplaceAt(ref code, ParseIndex, 1 + CloseRoundIndex - ParseIndex, "$" + OriginalExpression);
             }
         }
     }
@@ -1578,10 +1578,10 @@ internal static class FrameworkTypeInfo
         if (systemNamespacePresent)
         {
             int WindowsNSIndex = -1;
-            while ((WindowsNSIndex = CodeText.FindTextOutsideStrings(code, "System.Windows", WindowsNSIndex + 1, false, false, false)) > -1)
+            while ((WindowsNSIndex = StringFunctions.IndexOfInCode(code, "System.Windows", WindowsNSIndex + 1, false, false, false)) > -1)
             {
                 // Any System.Windows reference other than System.Windows.Forms counts as WPF.
-                if (!CodeText.StartsWithWord(code.Substring(WindowsNSIndex), "System.Windows.Forms"))
+                if (!StringFunctions.StartsWithWord(code.Substring(WindowsNSIndex), "System.Windows.Forms"))
                 {
                     return true;
                 }
@@ -1590,11 +1590,11 @@ internal static class FrameworkTypeInfo
         if (systemImportPresent)
         {
             int WindowsNSIndex = -1;
-            while ((WindowsNSIndex = CodeText.FindTextOutsideStrings(code, "Windows", WindowsNSIndex + 1, false, false, false)) > -1)
+            while ((WindowsNSIndex = StringFunctions.IndexOfInCode(code, "Windows", WindowsNSIndex + 1, false, false, false)) > -1)
             {
                 // After an "Imports System" line, any "Windows" other than "Windows.Forms" counts
                 // as WPF, including occurrences in unrelated identifiers.
-                if (!CodeText.StartsWithWord(code.Substring(WindowsNSIndex), "Windows.Forms"))
+                if (!StringFunctions.StartsWithWord(code.Substring(WindowsNSIndex), "Windows.Forms"))
                 {
                     return true;
                 }
@@ -1632,7 +1632,7 @@ internal static class FrameworkTypeInfo
         foreach (LinqMethodArgs EachMethod in LinqMethodArgCounts)
         {
             // Deal with open parenthesis issue with an "Of" Type Parameter.
-            CodeText.ReplaceText(ref code, EachMethod.Name + " (Of ", EachMethod.Name + "(Of ", true, false, true);
+            StringFunctions.ReplaceWord(ref code, EachMethod.Name + " (Of ", EachMethod.Name + "(Of ", true, false, true);
 
             int ParseIndex = -1;
             while ((ParseIndex = CodeText.FindText(code, "." + EachMethod.Name + "(Of ", ParseIndex + 1, false, true, false)) > -1)
@@ -1669,7 +1669,7 @@ internal static class FrameworkTypeInfo
                     }
                     else
                     {
-                        int ArgCount = CodeText.SplitOutsideBrackets(Args, ',', false).Length;
+                        int ArgCount = StringFunctions.SplitOutsideBrackets(Args, ',', false).Length;
                         // An argument count outside [MinArgs, MaxArgs] may belong to an overload
                         // that needs the explicit type arguments, so those are kept.
                         if (ArgCount >= EachMethod.MinArgs && ArgCount <= EachMethod.MaxArgs)

@@ -63,12 +63,12 @@ internal static class GlobalMembers
     /// </summary>
     internal static bool IsTernaryOperator(string line, int questionIndex)
     {
-        string trueExpression = GetNextExpression(line, questionIndex, Copyright_LorriVik_g940.LogicalOrHigher);
+        string trueExpression = GetNextExpression(line, questionIndex, OperatorPrecedence.LogicalOrHigher);
         if (trueExpression.Length > 0)
         {
-            int expressionIndex = _g1323.Copyright_LorriVik_g1330(line, trueExpression, questionIndex + 1);
+            int expressionIndex = Extensions.IndexOfOrdinal(line, trueExpression, questionIndex + 1);
             int afterExpression = expressionIndex + trueExpression.Length;
-            if (afterExpression < line.Length && _g1332._g1388(line, afterExpression) == ':')
+            if (afterExpression < line.Length && StringFunctions.NextNonWhitespaceChar(line, afterExpression) == ':')
                 return true;
         }
         return false;
@@ -80,25 +80,25 @@ internal static class GlobalMembers
     /// </summary>
     internal static bool GetTernaryParts(string line, out int trueIndex, out string trueExpression, out int falseIndex, out string falseExpression)
     {
-        int questionIndex = _g1332._g1374(line, '?', 0, false);
-        string condition = GetLastExpression(line, questionIndex, Copyright_LorriVik_g940.LogicalOrHigher).Trim();
+        int questionIndex = StringFunctions.IndexOfInCode(line, '?', 0, false);
+        string condition = GetLastExpression(line, questionIndex, OperatorPrecedence.LogicalOrHigher).Trim();
         // The condition is checked against the start of the trimmed line.
-        if (condition.Length > 0 && _g1323._g1327(line.TrimStart(), condition))
+        if (condition.Length > 0 && Extensions.StartsWithOrdinal(line.TrimStart(), condition))
         {
-            string whenTrue = GetNextExpression(line, questionIndex, Copyright_LorriVik_g940.LogicalOrHigher).Trim();
+            string whenTrue = GetNextExpression(line, questionIndex, OperatorPrecedence.LogicalOrHigher).Trim();
             if (whenTrue.Length > 0)
             {
-                int whenTrueIndex = _g1323.Copyright_LorriVik_g1330(line, whenTrue, questionIndex + 1);
+                int whenTrueIndex = Extensions.IndexOfOrdinal(line, whenTrue, questionIndex + 1);
                 int afterWhenTrue = whenTrueIndex + whenTrue.Length;
-                if (afterWhenTrue < line.Length && _g1332._g1388(line, afterWhenTrue) == ':')
+                if (afterWhenTrue < line.Length && StringFunctions.NextNonWhitespaceChar(line, afterWhenTrue) == ':')
                 {
                     int colonIndex = line.IndexOf(':', afterWhenTrue);
-                    string whenFalse = GetNextExpression(line, colonIndex, Copyright_LorriVik_g940.LogicalOrHigher).Trim();
+                    string whenFalse = GetNextExpression(line, colonIndex, OperatorPrecedence.LogicalOrHigher).Trim();
                     if (whenFalse.Length > 0)
                     {
                         trueIndex = whenTrueIndex;
                         trueExpression = whenTrue;
-                        falseIndex = _g1323.Copyright_LorriVik_g1330(line, whenFalse, colonIndex + 1);
+                        falseIndex = Extensions.IndexOfOrdinal(line, whenFalse, colonIndex + 1);
                         falseExpression = whenFalse;
                         return true;
                     }
@@ -126,8 +126,8 @@ internal static class GlobalMembers
                 return true;
             else
             {
-                char ch = _g1332.Copyright_LorriVik_g1390(line, startIndex - 2);
-                if (!_g526._g528(ch) && ch != ')' && ch != '>')
+                char ch = StringFunctions.PreviousNonWhitespaceChar(line, startIndex - 2);
+                if (!IdentifierHelper.IsIdentifierPart(ch) && ch != ')' && ch != '>')
                     return true;
             }
         }
@@ -143,7 +143,7 @@ internal static class GlobalMembers
     {
         if (startIndex == 0)
             return false;
-        char previous = _g1332.Copyright_LorriVik_g1390(line, startIndex - 1);
+        char previous = StringFunctions.PreviousNonWhitespaceChar(line, startIndex - 1);
         if (endIndex < line.Length)
         {
             switch (previous)
@@ -152,7 +152,7 @@ internal static class GlobalMembers
                 case '[':
                 case ',':
                     {
-                        char next = _g1332._g1388(line, endIndex);
+                        char next = StringFunctions.NextNonWhitespaceChar(line, endIndex);
                         if (next == ',' || next == ')' || next == ']')
                             return true;
                         break;
@@ -182,17 +182,17 @@ internal static class GlobalMembers
     internal static void SplitMultidimensionalIndexes(ref string line)
     {
         int openIndex = -1;
-        while ((openIndex = _g1332._g1374(line, '[', openIndex + 1, false)) > -1)
+        while ((openIndex = StringFunctions.IndexOfInCode(line, '[', openIndex + 1, false)) > -1)
         {
-            int closeIndex = _g144._g149(line, openIndex, _g143.Square);
+            int closeIndex = BracketHelper.FindMatchingClose(line, openIndex, BracketType.Square);
             // Only the first comma after '[' is tested. If it lies beyond the matching ']', the
             // group has one index and is skipped.
             int commaIndex = line.IndexOf(',', openIndex);
             if (commaIndex > openIndex && commaIndex < closeIndex)
             {
-                string contents = _g144.Copyright_LorriVik_g145(line, openIndex, closeIndex);
+                string contents = BracketHelper.GetBracketContents(line, openIndex, closeIndex);
 
-                string[] ranges = _g1332.Copyright_LorriVik_g1370(contents, ',', false);
+                string[] ranges = StringFunctions.SplitOutsideBrackets(contents, ',', false);
                 if (ranges.Length > 1)
                 {
                     string replacement = "";
@@ -205,7 +205,7 @@ internal static class GlobalMembers
 
                     // Replaces just the bracket contents. The search continues from openIndex + 1,
                     // so brackets nested inside the new text are still visited.
-                    _g1332._g1362(ref line, openIndex + 1, closeIndex - openIndex - 1, replacement);
+                    StringFunctions.ReplaceAt(ref line, openIndex + 1, closeIndex - openIndex - 1, replacement);
                 }
             }
         }
@@ -222,7 +222,7 @@ internal static class GlobalMembers
         else if (operatorIndex == line.TrimEnd(';', ' ').Length)
             return true;
 
-        if (GetNextExpression(line, operatorIndex, Copyright_LorriVik_g940.None).Trim().Length == line.Substring(operatorIndex + 1).TrimStart().TrimEnd(';', ' ').Length)
+        if (GetNextExpression(line, operatorIndex, OperatorPrecedence.None).Trim().Length == line.Substring(operatorIndex + 1).TrimStart().TrimEnd(';', ' ').Length)
             return true;
         else
             return false;
@@ -239,11 +239,11 @@ internal static class GlobalMembers
         int afterKeyword = keywordIndex + keyword.Length;
         if (afterKeyword < line.Length)
         {
-            char ch = _g1332._g1388(line, afterKeyword);
+            char ch = StringFunctions.NextNonWhitespaceChar(line, afterKeyword);
             if (ch == '<')
             {
                 int openAngle = line.IndexOf('<', afterKeyword);
-                int closeAngle = _g144._g161(line, openAngle);
+                int closeAngle = BracketHelper.FindGenericClose(line, openAngle);
                 if (closeAngle == -1)
                     return -1;
                 // A '>' in the last position leaves no room for an argument list.
@@ -252,19 +252,19 @@ internal static class GlobalMembers
                 // typeArguments is already set here, even if a '(' does not follow and -1 is
                 // returned.
                 typeArguments = line.Substring(openAngle, 1 + closeAngle - openAngle);
-                ch = _g1332._g1388(line, closeAngle + 1);
+                ch = StringFunctions.NextNonWhitespaceChar(line, closeAngle + 1);
             }
             if (ch == '(')
             {
                 int openParen = line.IndexOf('(', afterKeyword);
-                if (_g1332._g1344(line.Substring(openParen), "(Of ", false, true))
+                if (StringFunctions.StartsWithWord(line.Substring(openParen), "(Of ", false, true))
                 {
-                    int closeParen = _g144._g149(line, openParen, _g143.Round);
+                    int closeParen = BracketHelper.FindMatchingClose(line, openParen, BracketType.Round);
                     if (closeParen == -1)
                         return -1;
                     // A VB "(Of ...)" group must be followed directly by the argument list.
                     // Otherwise there is no constructor call to find.
-                    if (closeParen + 1 < line.Length && _g1332._g1388(line, closeParen + 1) == '(')
+                    if (closeParen + 1 < line.Length && StringFunctions.NextNonWhitespaceChar(line, closeParen + 1) == '(')
                     {
                         typeArguments = line.Substring(openParen, 1 + closeParen - openParen);
                         openParen = line.IndexOf('(', closeParen + 1);
@@ -288,7 +288,7 @@ internal static class GlobalMembers
     {
         for (int i = startIndex; i <= endIndex; i++)
         {
-            if (!_g1323._g1327(lines[i].TrimStart(), "//"))
+            if (!Extensions.StartsWithOrdinal(lines[i].TrimStart(), "//"))
             {
                 string line = lines[i];
                 string comment;
@@ -312,7 +312,7 @@ internal static class GlobalMembers
         string text;
         if (typeText.Length > 0 && typeText[typeText.Length - 1] == ']')
         {
-            int bracketIndex = _g144._g151(typeText, typeText.Length - 1, _g143.Square);
+            int bracketIndex = BracketHelper.FindMatchingOpenOfChain(typeText, typeText.Length - 1, BracketType.Square);
             if (bracketIndex > -1)
             {
                 arrayPart = typeText.Substring(bracketIndex);
@@ -328,7 +328,7 @@ internal static class GlobalMembers
         // A '>' at index 0 cannot close generic arguments.
         if (closeAngle > 0)
         {
-            int openAngle = _g144.Copyright_LorriVik_g150(text, closeAngle, _g143.Angle);
+            int openAngle = BracketHelper.FindMatchingOpen(text, closeAngle, BracketType.Angle);
             if (openAngle > -1)
             {
                 genericPart = text.Substring(openAngle);
@@ -350,7 +350,7 @@ internal static class GlobalMembers
         typeText = typeText.Trim();
         if (typeText.Length > 0 && typeText[typeText.Length - 1] == ')')
         {
-            int openIndex = _g144._g151(typeText, typeText.Length - 1, _g143.Round);
+            int openIndex = BracketHelper.FindMatchingOpenOfChain(typeText, typeText.Length - 1, BracketType.Round);
             if (openIndex > -1)
             {
                 // Text that begins with its only group, such as "(x)", is returned whole as the
@@ -361,11 +361,11 @@ internal static class GlobalMembers
                     return;
                 }
                 typeName = typeText.Substring(0, openIndex).TrimEnd();
-                if (_g1323._g1327(typeText.Substring(openIndex).TrimStart(), "(Of "))
+                if (Extensions.StartsWithOrdinal(typeText.Substring(openIndex).TrimStart(), "(Of "))
                 {
-                    int closeIndex = _g144._g149(typeText, openIndex, _g143.Round);
+                    int closeIndex = BracketHelper.FindMatchingClose(typeText, openIndex, BracketType.Round);
                     genericPart = typeText.Substring(openIndex, 1 + closeIndex - openIndex);
-                    if (closeIndex < typeText.Length - 1 && _g1332._g1388(typeText, closeIndex + 1) == '(')
+                    if (closeIndex < typeText.Length - 1 && StringFunctions.NextNonWhitespaceChar(typeText, closeIndex + 1) == '(')
                         arrayPart = typeText.Substring(closeIndex + 1).TrimStart();
                 }
                 else
@@ -387,18 +387,18 @@ internal static class GlobalMembers
         int parenIndex = -1;
         // A '(' at index 0 or 1 ends the loop, because parenIndex - 2 is read below. Later
         // searches start past the first hit, so only the first result can be that small.
-        while ((parenIndex = _g1332._g1374(line, '(', parenIndex + 1, false)) > 1)
+        while ((parenIndex = StringFunctions.IndexOfInCode(line, '(', parenIndex + 1, false)) > 1)
         {
             if (line[parenIndex - 1] != ' ')
             {
                 string before = line.Substring(0, parenIndex);
-                if (_g1332.Copyright_LorriVik_g1345(before, "Of"))
+                if (StringFunctions.EndsWithWord(before, "Of"))
                 {
                     line = line.Insert(parenIndex, " ");
                     parenIndex++;
                 }
             }
-            else if (_g526._g529(line[parenIndex - 2]) || char.IsDigit(line[parenIndex - 2]) || line[parenIndex - 2] == '_')
+            else if (IdentifierHelper.IsIdentifierLetter(line[parenIndex - 2]) || char.IsDigit(line[parenIndex - 2]) || line[parenIndex - 2] == '_')
             {
                 string before = line.Substring(0, parenIndex).Trim();
                 if (line[parenIndex - 2] != '$')
@@ -439,7 +439,7 @@ internal static class GlobalMembers
                         case "yield":
                             continue;
                     }
-                    if (_g1332.Copyright_LorriVik_g1345(before, "In") || _g1332.Copyright_LorriVik_g1345(before, "To") || _g1332.Copyright_LorriVik_g1345(before, "Step") || _g1332.Copyright_LorriVik_g1345(before, "Not") || _g1332.Copyright_LorriVik_g1345(before, "Is") || _g1332.Copyright_LorriVik_g1345(before, "IsNot") || _g1332.Copyright_LorriVik_g1345(before, "TypeOf") || _g1332.Copyright_LorriVik_g1345(before, "As") || _g1332.Copyright_LorriVik_g1345(before, "And") || _g1332.Copyright_LorriVik_g1345(before, "AndAlso") || _g1332.Copyright_LorriVik_g1345(before, "Or") || _g1332.Copyright_LorriVik_g1345(before, "OrElse") || _g1332.Copyright_LorriVik_g1345(before, "Xor") || _g1332.Copyright_LorriVik_g1345(before, "Mod") || _g1332.Copyright_LorriVik_g1345(before, "Where") || _g1332.Copyright_LorriVik_g1345(before, "Select") || _g1332.Copyright_LorriVik_g1345(before, "Group") || _g1332.Copyright_LorriVik_g1345(before, "By") || _g1332.Copyright_LorriVik_g1345(before, "On") || _g1332.Copyright_LorriVik_g1345(before, "Equals") || _g1332.Copyright_LorriVik_g1345(before, "As") || _g1332.Copyright_LorriVik_g1345(before, "Of"))
+                    if (StringFunctions.EndsWithWord(before, "In") || StringFunctions.EndsWithWord(before, "To") || StringFunctions.EndsWithWord(before, "Step") || StringFunctions.EndsWithWord(before, "Not") || StringFunctions.EndsWithWord(before, "Is") || StringFunctions.EndsWithWord(before, "IsNot") || StringFunctions.EndsWithWord(before, "TypeOf") || StringFunctions.EndsWithWord(before, "As") || StringFunctions.EndsWithWord(before, "And") || StringFunctions.EndsWithWord(before, "AndAlso") || StringFunctions.EndsWithWord(before, "Or") || StringFunctions.EndsWithWord(before, "OrElse") || StringFunctions.EndsWithWord(before, "Xor") || StringFunctions.EndsWithWord(before, "Mod") || StringFunctions.EndsWithWord(before, "Where") || StringFunctions.EndsWithWord(before, "Select") || StringFunctions.EndsWithWord(before, "Group") || StringFunctions.EndsWithWord(before, "By") || StringFunctions.EndsWithWord(before, "On") || StringFunctions.EndsWithWord(before, "Equals") || StringFunctions.EndsWithWord(before, "As") || StringFunctions.EndsWithWord(before, "Of"))
                         continue;
                 }
                 line = line.Remove(parenIndex - 1, 1);
@@ -456,14 +456,14 @@ internal static class GlobalMembers
     /// </summary>
     internal static bool ExpandCompoundAssignment(ref string line, string target, string op, int startIndex)
     {
-        if (_g1323._g1327(line.Substring(startIndex).TrimStart(), op + "="))
+        if (Extensions.StartsWithOrdinal(line.Substring(startIndex).TrimStart(), op + "="))
         {
-            int opIndex = _g1323.Copyright_LorriVik_g1330(line, op, startIndex);
+            int opIndex = Extensions.IndexOfOrdinal(line, op, startIndex);
             // Replaces the op plus '=' (op.Length + 1 characters) with "= x + ". The original
             // space before the operand then leaves " +  ", which the next call reduces to one
             // space.
-            _g1332._g1362(ref line, opIndex, op.Length + 1, "= " + target + " " + op + " ");
-            _g1332._g1363(ref line, " " + op + "  ", " " + op + " ", false, false, true);
+            StringFunctions.ReplaceAt(ref line, opIndex, op.Length + 1, "= " + target + " " + op + " ");
+            StringFunctions.ReplaceWord(ref line, " " + op + "  ", " " + op + " ", false, false, true);
             return true;
         }
         return false;
@@ -471,7 +471,7 @@ internal static class GlobalMembers
 
     internal static string CommentOut(string line)
     {
-        return "//" + _g1332.Copyright_LorriVik_g1400(line);
+        return "//" + StringFunctions.ConvertIndentationToTabs(line);
     }
 
     /// <summary>
@@ -482,19 +482,19 @@ internal static class GlobalMembers
     private static bool SplitNestedInitializer(string line, List<string> lines, ref int lineIndex, string comment)
     {
         // Lines containing an empty "{}" or "{ }" are left alone.
-        bool hasEmptyBraces = _g1332._g1374(line, "{}", 0, false, true, false) > -1 || _g1332._g1374(line, "{ }", 0, false, true, false) > -1;
+        bool hasEmptyBraces = StringFunctions.IndexOfInCode(line, "{}", 0, false, true, false) > -1 || StringFunctions.IndexOfInCode(line, "{ }", 0, false, true, false) > -1;
         if (hasEmptyBraces)
             return false;
 
         // Only initializers that close two braces together ("}}" or "} }") count as nested.
-        bool hasNestedBraces = _g1332._g1374(line, '{', 0, false) > -1 && (_g1332._g1374(line, "}}", 0, false, true, false) > -1 || _g1332._g1374(line, "} }", 0, false, true, false) > -1);
+        bool hasNestedBraces = StringFunctions.IndexOfInCode(line, '{', 0, false) > -1 && (StringFunctions.IndexOfInCode(line, "}}", 0, false, true, false) > -1 || StringFunctions.IndexOfInCode(line, "} }", 0, false, true, false) > -1);
         if (hasNestedBraces)
         {
             string originalLine = line;
             List<int> insertedIndexes = new List<int>();
             try
             {
-                string indent = _g1332._g1339(line);
+                string indent = StringFunctions.GetLeadingWhitespace(line);
                 int braceIndex = -1;
                 int depth = 0;
                 int lastBraceIndex = -1;
@@ -502,7 +502,7 @@ internal static class GlobalMembers
                 {
                     // Braces with only whitespace before them, or those rejected by _g1381, are
                     // left in place.
-                    if (line.Substring(0, braceIndex).TrimStart().Length == 0 || _g1332._g1381(line, braceIndex))
+                    if (line.Substring(0, braceIndex).TrimStart().Length == 0 || StringFunctions.IsInsideQuotes(line, braceIndex))
                         continue;
 
                     if (line[braceIndex] == '{')
@@ -513,7 +513,7 @@ internal static class GlobalMembers
                         int nextBraceIndex = braceIndex;
                         while ((nextBraceIndex = line.IndexOfAny(new char[] { '{', '}' }, nextBraceIndex + 1)) > -1)
                         {
-                            if (!_g1332._g1381(line, nextBraceIndex))
+                            if (!StringFunctions.IsInsideQuotes(line, nextBraceIndex))
                             {
                                 if (line[nextBraceIndex] == '}')
                                     isEmptyBlock = true;
@@ -521,33 +521,33 @@ internal static class GlobalMembers
                             }
                         }
 
-                        string currentIndent = _g1332._g1399(depth);
+                        string currentIndent = StringFunctions.GetIndentation(depth);
                         if (isEmptyBlock)
                         {
                             braceIndex = nextBraceIndex;
                             lastBraceIndex = nextBraceIndex;
-                            if (nextBraceIndex + 1 < line.Length && _g1332._g1388(line, nextBraceIndex + 1) == ',')
+                            if (nextBraceIndex + 1 < line.Length && StringFunctions.NextNonWhitespaceChar(line, nextBraceIndex + 1) == ',')
                             {
                                 int commaIndex = line.IndexOf(',', nextBraceIndex + 1);
                                 if (commaIndex + 1 < line.Length)
-                                    line = line.Substring(0, commaIndex + 1) + _g1332._g1337 + indent + currentIndent + line.Substring(commaIndex + 1).TrimStart();
+                                    line = line.Substring(0, commaIndex + 1) + StringFunctions.NewLine + indent + currentIndent + line.Substring(commaIndex + 1).TrimStart();
                             }
                             continue;
                         }
 
                         depth++;
-                        string innerIndent = _g1332._g1399(depth);
-                        line = line.Substring(0, braceIndex).TrimEnd() + _g1332._g1337 + indent + currentIndent + "{" + _g1332._g1337 + indent + innerIndent + line.Substring(braceIndex + 1).TrimStart();
+                        string innerIndent = StringFunctions.GetIndentation(depth);
+                        line = line.Substring(0, braceIndex).TrimEnd() + StringFunctions.NewLine + indent + currentIndent + "{" + StringFunctions.NewLine + indent + innerIndent + line.Substring(braceIndex + 1).TrimStart();
                         // The line was rebuilt, so the next search starts from the last handled
                         // brace to find the brace just moved.
-                        braceIndex = _g1332._g1374(line, '{', lastBraceIndex + 1, false);
+                        braceIndex = StringFunctions.IndexOfInCode(line, '{', lastBraceIndex + 1, false);
                     }
                     else
                     {
                         depth--;
                         char nextChar;
                         if (braceIndex + 1 < line.Length)
-                            nextChar = _g1332._g1388(line, braceIndex + 1);
+                            nextChar = StringFunctions.NextNonWhitespaceChar(line, braceIndex + 1);
                         else
                             nextChar = '\0';
 
@@ -556,26 +556,26 @@ internal static class GlobalMembers
                         // It goes one level out, and the scan stops.
                         if (nextChar == ';' || nextChar == ')' || nextChar == '\0')
                         {
-                            closingIndent = _g1332._g1399(depth - 1);
-                            line = line.Substring(0, braceIndex).TrimEnd() + _g1332._g1337 + indent + closingIndent + line.Substring(braceIndex);
+                            closingIndent = StringFunctions.GetIndentation(depth - 1);
+                            line = line.Substring(0, braceIndex).TrimEnd() + StringFunctions.NewLine + indent + closingIndent + line.Substring(braceIndex);
                             break;
                         }
 
-                        closingIndent = _g1332._g1399(depth);
+                        closingIndent = StringFunctions.GetIndentation(depth);
                         if (nextChar == ',')
                         {
                             int commaIndex = line.IndexOf(',', braceIndex + 1);
                             if (commaIndex == line.Length - 1)
-                                line = line.Substring(0, braceIndex).TrimEnd() + _g1332._g1337 + indent + closingIndent + "},";
+                                line = line.Substring(0, braceIndex).TrimEnd() + StringFunctions.NewLine + indent + closingIndent + "},";
                             else
-                                line = line.Substring(0, braceIndex).TrimEnd() + _g1332._g1337 + indent + closingIndent + "}," + _g1332._g1337 + indent + closingIndent + line.Substring(commaIndex + 1).TrimStart();
+                                line = line.Substring(0, braceIndex).TrimEnd() + StringFunctions.NewLine + indent + closingIndent + "}," + StringFunctions.NewLine + indent + closingIndent + line.Substring(commaIndex + 1).TrimStart();
                         }
                         else if (braceIndex == line.Length - 1)
-                            line = line.Substring(0, braceIndex).TrimEnd() + _g1332._g1337 + indent + closingIndent + "}";
+                            line = line.Substring(0, braceIndex).TrimEnd() + StringFunctions.NewLine + indent + closingIndent + "}";
                         else
-                            line = line.Substring(0, braceIndex).TrimEnd() + _g1332._g1337 + indent + closingIndent + "}" + _g1332._g1337 + indent + closingIndent + line.Substring(braceIndex + 1).TrimStart();
+                            line = line.Substring(0, braceIndex).TrimEnd() + StringFunctions.NewLine + indent + closingIndent + "}" + StringFunctions.NewLine + indent + closingIndent + line.Substring(braceIndex + 1).TrimStart();
 
-                        braceIndex = _g1332._g1374(line, '}', lastBraceIndex + 1, false);
+                        braceIndex = StringFunctions.IndexOfInCode(line, '}', lastBraceIndex + 1, false);
                     }
                     lastBraceIndex = braceIndex;
                 }
@@ -584,7 +584,7 @@ internal static class GlobalMembers
                 // gives false and inserts nothing.
                 if (line.Length != originalLine.Length)
                 {
-                    string[] newLines = _g1332._g1341(line);
+                    string[] newLines = StringFunctions.SplitLines(line);
                     for (int i = 0; i < newLines.Length; i++)
                     {
                         lineIndex++;
@@ -618,34 +618,34 @@ internal static class GlobalMembers
     /// </summary>
     internal static bool SplitInitializerList(string line, List<string> lines, ref int lineIndex, string comment)
     {
-        int openIndex = _g1332._g1374(line, '{', 0, false);
+        int openIndex = StringFunctions.IndexOfInCode(line, '{', 0, false);
         if (openIndex > -1)
         {
-            int closeIndex = _g144._g149(line, openIndex, _g143.Curly);
+            int closeIndex = BracketHelper.FindMatchingClose(line, openIndex, BracketType.Curly);
             if (closeIndex > -1)
             {
-                string contents = _g144.Copyright_LorriVik_g145(line, openIndex, _g143.Curly).Trim();
-                string[] items = _g1332.Copyright_LorriVik_g1370(contents, ',', false);
+                string contents = BracketHelper.GetBracketContents(line, openIndex, BracketType.Curly).Trim();
+                string[] items = StringFunctions.SplitOutsideBrackets(contents, ',', false);
                 if (items.Length > 1)
                 {
                     // Applies only when the first item starts with the keyword in _g2160._g2349
                     // plus a space, or contains '='.
-                    if (_g1323._g1327(items[0].TrimStart(), Copyright_LorriVik_g2160._g2349 + " ") || _g1332._g1374(items[0], '=', 0, false) > -1)
+                    if (Extensions.StartsWithOrdinal(items[0].TrimStart(), Keywords.NewKeyword + " ") || StringFunctions.IndexOfInCode(items[0], '=', 0, false) > -1)
                     {
                         // Starts at closeIndex, so this remainder begins with the closing '}'.
                         string afterInitializer = line.Substring(closeIndex).TrimStart();
                         lineIndex++;
                         lines.Insert(lineIndex, line.Substring(0, openIndex).TrimEnd());
-                        string indent = _g1332._g1339(line);
+                        string indent = StringFunctions.GetLeadingWhitespace(line);
                         lineIndex++;
                         lines.Insert(lineIndex, indent + "{");
                         for (int i = 0; i < items.Length; i++)
                         {
                             lineIndex++;
                             if (i < items.Length - 1)
-                                lines.Insert(lineIndex, indent + _g1421.Copyright_LorriVik_g1450 + items[i].Trim() + ",");
+                                lines.Insert(lineIndex, indent + SharedHelpers.Indent + items[i].Trim() + ",");
                             else
-                                lines.Insert(lineIndex, indent + _g1421.Copyright_LorriVik_g1450 + items[i].Trim());
+                                lines.Insert(lineIndex, indent + SharedHelpers.Indent + items[i].Trim());
                         }
                         lineIndex++;
                         lines.Insert(lineIndex, indent + afterInitializer);
@@ -672,7 +672,7 @@ internal static class GlobalMembers
             if (checkedLines > maxLines)
                 break;
 
-            if (line.Length != 0 && !_g1323._g1327(line, _g1999._g2002))
+            if (line.Length != 0 && !Extensions.StartsWithOrdinal(line, _g1999._g2002))
             {
                 // The trailing comment is stripped only for exact and substring matching.
                 if (!startMatch)
@@ -680,17 +680,17 @@ internal static class GlobalMembers
                     string comment;
                     SplitTrailingComment(ref line, out comment);
                 }
-                if (App._g36 == Copyright_LorriVik_g0.CSharpCode || App._g36 == Copyright_LorriVik_g0.CPlusCode)
+                if (App._g36 == CodeLanguage.CSharpCode || App._g36 == CodeLanguage.CPlusCode)
                 {
                     if (exactMatch || startMatch)
                     {
                         // In C# and C++, a leading "[...]" attribute is removed before comparing,
                         // unless text itself has '['. A line that holds only an attribute is
                         // skipped.
-                        if (_g1323.Copyright_LorriVik_g1325(line, '[') && !_g1323.Copyright_LorriVik_g1325(text, '['))
+                        if (Extensions.StartsWith(line, '[') && !Extensions.StartsWith(text, '['))
                         {
                             int openIndex = line.IndexOf('[');
-                            int closeIndex = _g144._g149(line, openIndex, _g143.Square);
+                            int closeIndex = BracketHelper.FindMatchingClose(line, openIndex, BracketType.Square);
                             if (closeIndex > -1)
                             {
                                 if (closeIndex == line.Length - 1)
@@ -703,7 +703,7 @@ internal static class GlobalMembers
 
                 if (exactMatch)
                 {
-                    if (_g1332._g1343(line, text))
+                    if (StringFunctions.EqualsIgnoreCase(line, text))
                     {
                         foundIndex = i;
                         return true;
@@ -712,13 +712,13 @@ internal static class GlobalMembers
                 else if (startMatch)
                 {
                     // The flag passed differs between VB and the other languages.
-                    if (_g1332._g1344(line, text, false, App._g36 != Copyright_LorriVik_g0.VBCode))
+                    if (StringFunctions.StartsWithWord(line, text, false, App._g36 != CodeLanguage.VBCode))
                     {
                         foundIndex = i;
                         return true;
                     }
                 }
-                else if (_g1332._g1374(line, text, 0, false, App._g36 != Copyright_LorriVik_g0.VBCode, false) > -1)
+                else if (StringFunctions.IndexOfInCode(line, text, 0, false, App._g36 != CodeLanguage.VBCode, false) > -1)
                 {
                     foundIndex = i;
                     return true;
@@ -736,15 +736,15 @@ internal static class GlobalMembers
     /// </summary>
     internal static void AddSpacesAroundAssignment(ref string line, string name)
     {
-        if (line.IndexOf('=') > -1 && _g1332._g1374(line, name, 0, false, true, false) > -1)
+        if (line.IndexOf('=') > -1 && StringFunctions.IndexOfInCode(line, name, 0, false, true, false) > -1)
         {
-            _g1332._g1363(ref line, name + " =", name + " = ", true, false, true);
-            _g1332._g1363(ref line, name + "=", name + " = ", true, false, true);
-            _g1332._g1363(ref line, name + " =  ", name + " = ", true, false, true);
-            _g1332._g1363(ref line, name + " = =", name + " ==", true, false, true);
-            _g1332._g1363(ref line, name + " = >", name + " =>", true, false, true);
-            _g1332._g1363(ref line, name + " ==", name + " == ", true, false, true);
-            _g1332._g1363(ref line, name + " ==  ", name + " == ", true, false, true);
+            StringFunctions.ReplaceWord(ref line, name + " =", name + " = ", true, false, true);
+            StringFunctions.ReplaceWord(ref line, name + "=", name + " = ", true, false, true);
+            StringFunctions.ReplaceWord(ref line, name + " =  ", name + " = ", true, false, true);
+            StringFunctions.ReplaceWord(ref line, name + " = =", name + " ==", true, false, true);
+            StringFunctions.ReplaceWord(ref line, name + " = >", name + " =>", true, false, true);
+            StringFunctions.ReplaceWord(ref line, name + " ==", name + " == ", true, false, true);
+            StringFunctions.ReplaceWord(ref line, name + " ==  ", name + " == ", true, false, true);
         }
     }
 
@@ -753,11 +753,11 @@ internal static class GlobalMembers
     /// </summary>
     internal static void RemoveSpacesAroundAssignment(ref string line, string name)
     {
-        if (line.IndexOf('=') > -1 && _g1332._g1374(line, name, 0, false, true, false) > -1)
+        if (line.IndexOf('=') > -1 && StringFunctions.IndexOfInCode(line, name, 0, false, true, false) > -1)
         {
-            _g1332._g1363(ref line, name + " = ", name + "=", true, false, true);
-            _g1332._g1363(ref line, name + " =", name + "=", true, false, true);
-            _g1332._g1363(ref line, name + "= ", name + "=", true, false, true);
+            StringFunctions.ReplaceWord(ref line, name + " = ", name + "=", true, false, true);
+            StringFunctions.ReplaceWord(ref line, name + " =", name + "=", true, false, true);
+            StringFunctions.ReplaceWord(ref line, name + "= ", name + "=", true, false, true);
         }
     }
 
@@ -771,11 +771,11 @@ internal static class GlobalMembers
             return;
 
         string trimmed = line.Trim();
-        bool isDo = _g1332._g1344(trimmed, "do", false, true);
+        bool isDo = StringFunctions.StartsWithWord(trimmed, "do", false, true);
         bool isBlockStatement;
-        if (isDo || _g1332._g1344(trimmed, "if", false, true) || _g1332._g1344(trimmed, "else", false, true) || _g1332._g1344(trimmed, "for", false, true) || _g1332._g1344(trimmed, "while", false, true))
+        if (isDo || StringFunctions.StartsWithWord(trimmed, "if", false, true) || StringFunctions.StartsWithWord(trimmed, "else", false, true) || StringFunctions.StartsWithWord(trimmed, "for", false, true) || StringFunctions.StartsWithWord(trimmed, "while", false, true))
             isBlockStatement = true;
-        else if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.CSharpCode && _g1332._g1344(trimmed, "foreach", false, true))
+        else if (App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode && StringFunctions.StartsWithWord(trimmed, "foreach", false, true))
             isBlockStatement = true;
         else
             isBlockStatement = false;
@@ -783,14 +783,14 @@ internal static class GlobalMembers
         if (isBlockStatement)
         {
             int nextIndex = GetNextCodeLineIndex(lines, lineIndex + 1);
-            if (nextIndex > -1 && nextIndex + 1 < lines.Count && _g1323.Copyright_LorriVik_g1325(lines[nextIndex].TrimStart(), '{'))
+            if (nextIndex > -1 && nextIndex + 1 < lines.Count && Extensions.StartsWith(lines[nextIndex].TrimStart(), '{'))
             {
                 int openBraceIndex = nextIndex;
                 nextIndex = GetNextCodeLineIndex(lines, nextIndex + 1);
                 if (nextIndex > -1 && nextIndex + 1 < lines.Count)
                 {
                     // An empty block keeps its braces.
-                    if (_g1323.Copyright_LorriVik_g1325(lines[nextIndex].TrimStart(), '}'))
+                    if (Extensions.StartsWith(lines[nextIndex].TrimStart(), '}'))
                         return;
 
                     // When _g234._g239 is set, a comment line between "{" and the statement keeps
@@ -799,14 +799,14 @@ internal static class GlobalMembers
                     {
                         for (int i = openBraceIndex + 1; i < nextIndex; i++)
                         {
-                            if (_g1323._g1327(lines[i].TrimStart(), "//"))
+                            if (Extensions.StartsWithOrdinal(lines[i].TrimStart(), "//"))
                                 return;
                         }
                     }
 
                     int statementIndex = nextIndex;
                     nextIndex = GetNextCodeLineIndex(lines, nextIndex + 1);
-                    if (nextIndex > -1 && _g1323.Copyright_LorriVik_g1325(lines[nextIndex].TrimStart(), '}'))
+                    if (nextIndex > -1 && Extensions.StartsWith(lines[nextIndex].TrimStart(), '}'))
                     {
                         bool isParenthesizedDeclarator;
                         // A lone declaration is not allowed as an embedded statement in C#, so its
@@ -818,10 +818,10 @@ internal static class GlobalMembers
                         {
                             // For do, the closing "} while (...)" line keeps its indent and the
                             // while part. The braces go only if that while is found.
-                            int whileIndex = _g1332.Copyright_LorriVik_g1375(lines[nextIndex], Copyright_LorriVik_g2160._g2339, 0, false, true, false);
+                            int whileIndex = StringFunctions.IndexOfUnqualifiedWord(lines[nextIndex], Keywords.While, 0, false, true, false);
                             if (whileIndex == -1)
                                 return;
-                            lines[nextIndex] = _g1332._g1339(lines[nextIndex]) + lines[nextIndex].Substring(whileIndex);
+                            lines[nextIndex] = StringFunctions.GetLeadingWhitespace(lines[nextIndex]) + lines[nextIndex].Substring(whileIndex);
                         }
                         else
                             lines[nextIndex] = "ignore";
@@ -839,15 +839,15 @@ internal static class GlobalMembers
     /// </summary>
     internal static string GetLastMemberName(string expression)
     {
-        if (_g1323._g1326(expression, ')'))
+        if (Extensions.EndsWith(expression, ')'))
         {
-            int openParen = _g144.Copyright_LorriVik_g150(expression, expression.Length - 1, _g143.Round);
+            int openParen = BracketHelper.FindMatchingOpen(expression, expression.Length - 1, BracketType.Round);
             if (openParen > -1)
                 expression = expression.Substring(0, openParen).TrimEnd();
         }
-        else if (_g1323._g1326(expression, '>'))
+        else if (Extensions.EndsWith(expression, '>'))
         {
-            int openAngle = _g144.Copyright_LorriVik_g150(expression, expression.Length - 1, _g143.Angle);
+            int openAngle = BracketHelper.FindMatchingOpen(expression, expression.Length - 1, BracketType.Angle);
             if (openAngle > -1)
                 expression = expression.Substring(0, openAngle).TrimEnd();
         }
@@ -866,12 +866,12 @@ internal static class GlobalMembers
         if (statement.Length > 0 && statement[0] == '(')
             statement = statement.Substring(1).TrimStart();
 
-        string name = _g526.Copyright_LorriVik_g535(statement);
-        if (_g526.Copyright_LorriVik_g530(name))
+        string name = IdentifierHelper.GetLeadingQualifiedIdentifier(statement);
+        if (IdentifierHelper.IsValidIdentifier(name))
         {
-            int nameIndex = _g1323.Copyright_LorriVik_g1330(statement, name);
+            int nameIndex = Extensions.IndexOfOrdinal(statement, name);
             int afterName = nameIndex + name.Length;
-            if (_g1323.Copyright_LorriVik_g1325(statement.Substring(afterName).TrimStart(), '='))
+            if (Extensions.StartsWith(statement.Substring(afterName).TrimStart(), '='))
             {
                 int equalsIndex = statement.IndexOf('=', afterName);
                 if (statement[equalsIndex + 1] != '=')
@@ -887,18 +887,18 @@ internal static class GlobalMembers
     internal static int GetCommentIndex(string line)
     {
         int commentIndex = -1;
-        while ((commentIndex = _g1323.Copyright_LorriVik_g1330(line, _g1999._g2002, commentIndex + 1)) > -1)
+        while ((commentIndex = Extensions.IndexOfOrdinal(line, _g1999._g2002, commentIndex + 1)) > -1)
         {
-            if (!_g1332.Copyright_LorriVik_g1380(line, commentIndex))
+            if (!StringFunctions.IsInCharLiteral(line, commentIndex))
             {
                 // For VB, an apostrophe inside angle brackets starts a comment only when an odd
                 // number of apostrophes precede the closing '>'. Otherwise the line is reported as
                 // having no comment.
-                if (_g1999._g2002 != "'" || !_g144._g152(line, commentIndex, _g143.Angle))
+                if (_g1999._g2002 != "'" || !BracketHelper.IsInsideBrackets(line, commentIndex, BracketType.Angle))
                     break;
 
-                int closeAngle = _g1332._g1374(line, '>', commentIndex, false);
-                if (_g1332._g1386(line.Substring(0, closeAngle + 1), "'", true, true, true) % 2 != 0)
+                int closeAngle = StringFunctions.IndexOfInCode(line, '>', commentIndex, false);
+                if (StringFunctions.CountOccurrences(line.Substring(0, closeAngle + 1), "'", true, true, true) % 2 != 0)
                     break;
 
                 return -1;
@@ -920,9 +920,9 @@ internal static class GlobalMembers
         if (_g1999._g2002 == "'")
         {
             int remIndex = -1;
-            while ((remIndex = _g1332.Copyright_LorriVik_g1375(line, " REM ", remIndex + 1, false, false, false)) > -1)
+            while ((remIndex = StringFunctions.IndexOfUnqualifiedWord(line, " REM ", remIndex + 1, false, false, false)) > -1)
             {
-                if (!_g1332.Copyright_LorriVik_g1380(line, remIndex))
+                if (!StringFunctions.IsInCharLiteral(line, remIndex))
                 {
                     comment = line.Substring(remIndex + " REM ".Length);
                     line = line.Substring(0, remIndex).TrimEnd(' ');
@@ -931,10 +931,10 @@ internal static class GlobalMembers
             }
         }
 
-        if (_g1323.Copyright_LorriVik_g1330(line, _g1999._g2002) == -1)
+        if (Extensions.IndexOfOrdinal(line, _g1999._g2002) == -1)
             return;
         // In C++, a line that is entirely a comment is left whole.
-        if (App._g36 == Copyright_LorriVik_g0.CPlusCode && _g1323._g1327(line.TrimStart(), _g1999._g2002))
+        if (App._g36 == CodeLanguage.CPlusCode && Extensions.StartsWithOrdinal(line.TrimStart(), _g1999._g2002))
             return;
 
         int commentIndex = GetCommentIndex(line);
@@ -953,7 +953,7 @@ internal static class GlobalMembers
     {
         for (int i = lineIndex - 1; i > -1; i--)
         {
-            if (!_g1323._g1327(lines[i].TrimStart(), "//"))
+            if (!Extensions.StartsWithOrdinal(lines[i].TrimStart(), "//"))
                 break;
             lines[i] = "ignore";
         }
@@ -966,16 +966,16 @@ internal static class GlobalMembers
     internal static bool HasElseDirective(List<string> lines, int startIndex)
     {
         int depth = 0;
-        if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.VBCode)
+        if (App.Copyright_LorriVik_g35 == CodeLanguage.VBCode)
         {
             for (int i = startIndex; i < lines.Count; i++)
             {
                 string line = lines[i].Trim();
-                if (_g1323.Copyright_LorriVik_g1325(line, '#'))
+                if (Extensions.StartsWith(line, '#'))
                 {
-                    if (_g1323._g1327(line, "#If") || _g1323._g1327(line, "#if"))
+                    if (Extensions.StartsWithOrdinal(line, "#If") || Extensions.StartsWithOrdinal(line, "#if"))
                         depth++;
-                    else if (_g1323._g1327(line, "#End If") || _g1323._g1327(line, "#endif"))
+                    else if (Extensions.StartsWithOrdinal(line, "#End If") || Extensions.StartsWithOrdinal(line, "#endif"))
                     {
                         // Reaching the closing #endif first means there is no else branch.
                         if (depth == 0)
@@ -984,7 +984,7 @@ internal static class GlobalMembers
                     }
                     else if (depth == 0)
                     {
-                        if (_g1323._g1327(line, "#Else") || _g1323._g1327(line, "#else") || _g1323._g1327(line, "#elif"))
+                        if (Extensions.StartsWithOrdinal(line, "#Else") || Extensions.StartsWithOrdinal(line, "#else") || Extensions.StartsWithOrdinal(line, "#elif"))
                             return true;
                     }
                 }
@@ -994,12 +994,12 @@ internal static class GlobalMembers
         {
             for (int i = startIndex; i < lines.Count; i++)
             {
-                string line = _g1323._g1324(lines[i]);
-                if (_g1323.Copyright_LorriVik_g1325(line, '#'))
+                string line = Extensions.RemoveWhiteSpace(lines[i]);
+                if (Extensions.StartsWith(line, '#'))
                 {
-                    if (_g1323._g1327(line, "#if"))
+                    if (Extensions.StartsWithOrdinal(line, "#if"))
                         depth++;
-                    else if (_g1323._g1327(line, "#endif"))
+                    else if (Extensions.StartsWithOrdinal(line, "#endif"))
                     {
                         if (depth == 0)
                             return false;
@@ -1007,7 +1007,7 @@ internal static class GlobalMembers
                     }
                     else if (depth == 0)
                     {
-                        if (_g1323._g1327(line, "#else") || _g1323._g1327(line, "#elif"))
+                        if (Extensions.StartsWithOrdinal(line, "#else") || Extensions.StartsWithOrdinal(line, "#elif"))
                             return true;
                     }
                 }
@@ -1025,16 +1025,16 @@ internal static class GlobalMembers
         elseIndex = -1;
         elifIndex = -1;
         int depth = 0;
-        if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.VBCode)
+        if (App.Copyright_LorriVik_g35 == CodeLanguage.VBCode)
         {
             for (int i = startIndex; i < lines.Count; i++)
             {
                 string line = lines[i].Trim();
-                if (_g1323.Copyright_LorriVik_g1325(line, '#'))
+                if (Extensions.StartsWith(line, '#'))
                 {
-                    if (_g1323._g1327(line, "#If") || _g1323._g1327(line, "#if"))
+                    if (Extensions.StartsWithOrdinal(line, "#If") || Extensions.StartsWithOrdinal(line, "#if"))
                         depth++;
-                    else if (_g1323._g1327(line, "#End If") || _g1323._g1327(line, "#endif"))
+                    else if (Extensions.StartsWithOrdinal(line, "#End If") || Extensions.StartsWithOrdinal(line, "#endif"))
                     {
                         if (depth == 0)
                             return false;
@@ -1042,12 +1042,12 @@ internal static class GlobalMembers
                     }
                     else if (depth == 0)
                     {
-                        if (_g1323._g1327(line, "#Else") || _g1323._g1327(line, "#else"))
+                        if (Extensions.StartsWithOrdinal(line, "#Else") || Extensions.StartsWithOrdinal(line, "#else"))
                         {
                             elseIndex = i;
                             return true;
                         }
-                        if (_g1323._g1327(line, "#elif"))
+                        if (Extensions.StartsWithOrdinal(line, "#elif"))
                         {
                             elifIndex = i;
                             return true;
@@ -1060,12 +1060,12 @@ internal static class GlobalMembers
         {
             for (int i = startIndex; i < lines.Count; i++)
             {
-                string line = _g1323._g1324(lines[i]);
-                if (_g1323.Copyright_LorriVik_g1325(line, '#'))
+                string line = Extensions.RemoveWhiteSpace(lines[i]);
+                if (Extensions.StartsWith(line, '#'))
                 {
-                    if (_g1323._g1327(line, "#if"))
+                    if (Extensions.StartsWithOrdinal(line, "#if"))
                         depth++;
-                    else if (_g1323._g1327(line, "#endif"))
+                    else if (Extensions.StartsWithOrdinal(line, "#endif"))
                     {
                         if (depth == 0)
                             return false;
@@ -1073,12 +1073,12 @@ internal static class GlobalMembers
                     }
                     else if (depth == 0)
                     {
-                        if (_g1323._g1327(line, "#else"))
+                        if (Extensions.StartsWithOrdinal(line, "#else"))
                         {
                             elseIndex = i;
                             return true;
                         }
-                        if (_g1323._g1327(line, "#elif"))
+                        if (Extensions.StartsWithOrdinal(line, "#elif"))
                         {
                             elifIndex = i;
                             return true;
@@ -1097,7 +1097,7 @@ internal static class GlobalMembers
     {
         for (int i = startIndex; i < lines.Count; i++)
         {
-            if (lines[i].Trim().Length > 0 && !_g1323._g1327(lines[i].TrimStart(), _g1999._g2002) && lines[i] != "ignore")
+            if (lines[i].Trim().Length > 0 && !Extensions.StartsWithOrdinal(lines[i].TrimStart(), _g1999._g2002) && lines[i] != "ignore")
                 return i;
         }
         return -1;
@@ -1126,14 +1126,14 @@ internal static class GlobalMembers
         for (int i = startIndex; i < lines.Count; i++)
         {
             string line = lines[i].Trim();
-            if (line.Length > 0 && !_g1323._g1327(line, _g1999._g2002) && lines[i] != "ignore" && !_g1323._g1327(line, "%>") && !_g1323._g1327(line, "<%"))
+            if (line.Length > 0 && !Extensions.StartsWithOrdinal(line, _g1999._g2002) && lines[i] != "ignore" && !Extensions.StartsWithOrdinal(line, "%>") && !Extensions.StartsWithOrdinal(line, "<%"))
             {
                 if (line[0] != '#')
                     return i;
 
-                if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.VBCode)
+                if (App.Copyright_LorriVik_g35 == CodeLanguage.VBCode)
                 {
-                    if (_g1323._g1327(line, "#Else") || _g1323._g1327(line, "#else") || _g1323._g1327(line, "#elif"))
+                    if (Extensions.StartsWithOrdinal(line, "#Else") || Extensions.StartsWithOrdinal(line, "#else") || Extensions.StartsWithOrdinal(line, "#elif"))
                     {
                         int depth = 0;
                         while (i + 1 < lines.Count)
@@ -1141,9 +1141,9 @@ internal static class GlobalMembers
                             // Nested #if blocks raise the depth, so an inner #endif does not end
                             // the skip. The loop then resumes after the outer #endif.
                             i++;
-                            if (_g1323._g1327(lines[i].TrimStart(), "#If") || _g1323._g1327(lines[i].TrimStart(), "#if"))
+                            if (Extensions.StartsWithOrdinal(lines[i].TrimStart(), "#If") || Extensions.StartsWithOrdinal(lines[i].TrimStart(), "#if"))
                                 depth++;
-                            if (_g1323._g1327(lines[i].TrimStart(), "#End If") || _g1323._g1327(lines[i].TrimStart(), "#endif"))
+                            if (Extensions.StartsWithOrdinal(lines[i].TrimStart(), "#End If") || Extensions.StartsWithOrdinal(lines[i].TrimStart(), "#endif"))
                             {
                                 if (depth == 0)
                                     break;
@@ -1152,15 +1152,15 @@ internal static class GlobalMembers
                         }
                     }
                 }
-                else if (_g1323._g1327(_g1323._g1324(line), "#else") || _g1323._g1327(_g1323._g1324(line), "#elif"))
+                else if (Extensions.StartsWithOrdinal(Extensions.RemoveWhiteSpace(line), "#else") || Extensions.StartsWithOrdinal(Extensions.RemoveWhiteSpace(line), "#elif"))
                 {
                     int depth = 0;
                     while (i + 1 < lines.Count)
                     {
                         i++;
-                        if (_g1323._g1327(_g1323._g1324(lines[i]), "#if"))
+                        if (Extensions.StartsWithOrdinal(Extensions.RemoveWhiteSpace(lines[i]), "#if"))
                             depth++;
-                        else if (_g1323._g1327(_g1323._g1324(lines[i]), "#endif"))
+                        else if (Extensions.StartsWithOrdinal(Extensions.RemoveWhiteSpace(lines[i]), "#endif"))
                         {
                             if (depth == 0)
                                 break;
@@ -1181,22 +1181,22 @@ internal static class GlobalMembers
         for (int i = startIndex; i < lines.Count; i++)
         {
             string line = lines[i].Trim();
-            if (line.Length > 0 && !_g1323._g1327(line, _g1999._g2002) && lines[i] != "ignore")
+            if (line.Length > 0 && !Extensions.StartsWithOrdinal(line, _g1999._g2002) && lines[i] != "ignore")
             {
                 if (line[0] != '#')
                     return i;
 
-                if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.VBCode)
+                if (App.Copyright_LorriVik_g35 == CodeLanguage.VBCode)
                 {
-                    if (_g1323._g1327(line, "#Else") || _g1323._g1327(line, "#else") || _g1323._g1327(line, "#elif"))
+                    if (Extensions.StartsWithOrdinal(line, "#Else") || Extensions.StartsWithOrdinal(line, "#else") || Extensions.StartsWithOrdinal(line, "#elif"))
                     {
                         int depth = 0;
                         while (i + 1 < lines.Count)
                         {
                             i++;
-                            if (_g1323._g1327(lines[i].TrimStart(), "#If") || _g1323._g1327(lines[i].TrimStart(), "#if"))
+                            if (Extensions.StartsWithOrdinal(lines[i].TrimStart(), "#If") || Extensions.StartsWithOrdinal(lines[i].TrimStart(), "#if"))
                                 depth++;
-                            if (_g1323._g1327(lines[i].TrimStart(), "#End If") || _g1323._g1327(lines[i].TrimStart(), "#endif"))
+                            if (Extensions.StartsWithOrdinal(lines[i].TrimStart(), "#End If") || Extensions.StartsWithOrdinal(lines[i].TrimStart(), "#endif"))
                             {
                                 if (depth == 0)
                                     break;
@@ -1205,15 +1205,15 @@ internal static class GlobalMembers
                         }
                     }
                 }
-                else if (_g1323._g1327(_g1323._g1324(line), "#else") || _g1323._g1327(_g1323._g1324(line), "#elif"))
+                else if (Extensions.StartsWithOrdinal(Extensions.RemoveWhiteSpace(line), "#else") || Extensions.StartsWithOrdinal(Extensions.RemoveWhiteSpace(line), "#elif"))
                 {
                     int depth = 0;
                     while (i + 1 < lines.Count)
                     {
                         i++;
-                        if (_g1323._g1327(_g1323._g1324(lines[i]), "#if"))
+                        if (Extensions.StartsWithOrdinal(Extensions.RemoveWhiteSpace(lines[i]), "#if"))
                             depth++;
-                        else if (_g1323._g1327(_g1323._g1324(lines[i]), "#endif"))
+                        else if (Extensions.StartsWithOrdinal(Extensions.RemoveWhiteSpace(lines[i]), "#endif"))
                         {
                             if (depth == 0)
                                 break;
@@ -1231,9 +1231,9 @@ internal static class GlobalMembers
         for (int i = startIndex; i > -1; i--)
         {
             string line = lines[i].Trim();
-            if (line.Length > 0 && !_g1323._g1327(line, _g1999._g2002) && lines[i] != "ignore")
+            if (line.Length > 0 && !Extensions.StartsWithOrdinal(line, _g1999._g2002) && lines[i] != "ignore")
             {
-                if (App._g36 != Copyright_LorriVik_g0.VBCode && _g1323._g1328(line, "*/"))
+                if (App._g36 != CodeLanguage.VBCode && Extensions.EndsWithOrdinal(line, "*/"))
                     return -1;
                 return i;
             }
@@ -1249,9 +1249,9 @@ internal static class GlobalMembers
         for (int i = startIndex; i > -1; i--)
         {
             string line = lines[i].Trim();
-            if (line.Length > 0 && !_g1323._g1327(line, _g1999._g2002) && lines[i] != "ignore")
+            if (line.Length > 0 && !Extensions.StartsWithOrdinal(line, _g1999._g2002) && lines[i] != "ignore")
             {
-                if (App._g36 != Copyright_LorriVik_g0.VBCode && _g1323._g1328(line, "*/"))
+                if (App._g36 != CodeLanguage.VBCode && Extensions.EndsWithOrdinal(line, "*/"))
                     return -1;
                 if (line[0] != '#')
                     return i;
@@ -1269,17 +1269,17 @@ internal static class GlobalMembers
     {
         openIndex = -1;
         closeIndex = -1;
-        int closeParen = _g144._g149(line, parenthesisIndex, _g143.Round);
+        int closeParen = BracketHelper.FindMatchingClose(line, parenthesisIndex, BracketType.Round);
         // A ')' in the last position cannot be followed by member access. This check also keeps
         // the reads of closeParen + 1 below in range.
         if (closeParen == -1 || closeParen == line.Length - 1)
             return false;
 
-        if (expressionStart > 0 && _g1332.Copyright_LorriVik_g1390(line, expressionStart - 1) == '(')
+        if (expressionStart > 0 && StringFunctions.PreviousNonWhitespaceChar(line, expressionStart - 1) == '(')
         {
             // Already wrapped, as in "(f(x)).y": the existing pair is reported and the line is not
             // changed.
-            if (_g1332._g1388(line, closeParen + 1) == ')')
+            if (StringFunctions.NextNonWhitespaceChar(line, closeParen + 1) == ')')
             {
                 int outerClose = line.IndexOf(')', closeParen + 1);
                 if (outerClose < line.Length - 1 && line[outerClose + 1] == '.')
@@ -1327,11 +1327,11 @@ internal static class GlobalMembers
     {
         if (indentLevel > 1)
         {
-            bool hasSemicolon = _g1323._g1326(line.TrimEnd(), ';');
-            if (_g1323._g1328(_g1323._g1324(line), "{}" + (hasSemicolon ? ";" : "")))
+            bool hasSemicolon = Extensions.EndsWith(line.TrimEnd(), ';');
+            if (Extensions.EndsWithOrdinal(Extensions.RemoveWhiteSpace(line), "{}" + (hasSemicolon ? ";" : "")))
             {
                 int braceIndex = line.LastIndexOf('{');
-                line = line.Substring(0, braceIndex) + _g1332._g1396(indentLevel, "{") + _g1332._g1396(indentLevel, "}") + (hasSemicolon ? ";" : "");
+                line = line.Substring(0, braceIndex) + StringFunctions.Repeat(indentLevel, "{") + StringFunctions.Repeat(indentLevel, "}") + (hasSemicolon ? ";" : "");
             }
         }
     }
@@ -1356,9 +1356,9 @@ internal static class GlobalMembers
     /// </summary>
     internal static string RemoveSpaceAfterHash(string line)
     {
-        while (_g1323._g1327(line.TrimStart(), "# "))
+        while (Extensions.StartsWithOrdinal(line.TrimStart(), "# "))
         {
-            _g1332._g1363(ref line, "# ", "#", false, false, true);
+            StringFunctions.ReplaceWord(ref line, "# ", "#", false, false, true);
         }
         return line;
     }
@@ -1377,7 +1377,7 @@ internal static class GlobalMembers
     /// stopping at a weaker-binding operator. Index is the operator's first character. Results are
     /// cached per expression, index and level.
     /// </summary>
-    internal static string GetLastExpression(string expression, int index, Copyright_LorriVik_g940 level = Copyright_LorriVik_g940.None)
+    internal static string GetLastExpression(string expression, int index, OperatorPrecedence level = OperatorPrecedence.None)
     {
         // There is nothing before position 0, so an index of 0 or below gives "" and is not
         // cached.
@@ -1391,80 +1391,80 @@ internal static class GlobalMembers
         if (ExpressionCache.TryGetValue(cacheKey, out cached))
             return cached;
 
-        if (level == Copyright_LorriVik_g940.None)
+        if (level == OperatorPrecedence.None)
         {
             // An index at or past the end means the operand runs to the end of the text, and only
             // unary operators may join it.
             if (index >= expression.Length)
-                level = Copyright_LorriVik_g940.UnaryOps;
+                level = OperatorPrecedence.UnaryOps;
             else if (expression[index] == '*' || expression[index] == '/' || expression[index] == '%' || expression[index] == '\\')
-                level = Copyright_LorriVik_g940.MultiplicativeOrHigher;
+                level = OperatorPrecedence.MultiplicativeOrHigher;
             else if (expression[index] == '+' && (index + 1 >= expression.Length || expression[index + 1] != '+'))
-                level = Copyright_LorriVik_g940.AdditiveOrHigher;
+                level = OperatorPrecedence.AdditiveOrHigher;
             else if (expression[index] == '-' && (index + 1 >= expression.Length || expression[index + 1] != '-'))
-                level = Copyright_LorriVik_g940.AdditiveOrHigher;
+                level = OperatorPrecedence.AdditiveOrHigher;
             else if (expression[index] == '&' && index + 1 < expression.Length)
             {
                 if (expression[index + 1] == '&')
-                    level = Copyright_LorriVik_g940.LogicalOrHigher;
+                    level = OperatorPrecedence.LogicalOrHigher;
                 else
-                    level = Copyright_LorriVik_g940.BitwiseOrHigher;
+                    level = OperatorPrecedence.BitwiseOrHigher;
             }
             else if (expression[index] == '|' && index + 1 < expression.Length)
             {
                 if (expression[index + 1] == '|')
-                    level = Copyright_LorriVik_g940.LogicalOrHigher;
+                    level = OperatorPrecedence.LogicalOrHigher;
                 else
-                    level = Copyright_LorriVik_g940.BitwiseOrHigher;
+                    level = OperatorPrecedence.BitwiseOrHigher;
             }
             else if (expression[index] == '^' && (index + 1 >= expression.Length || expression[index + 1] != '^'))
-                level = Copyright_LorriVik_g940.BitwiseOrHigher;
+                level = OperatorPrecedence.BitwiseOrHigher;
             else if (expression[index] == '=' && index + 1 < expression.Length)
             {
                 // "==" is equality. A single '=' is treated as assignment, so the operand extends
                 // over every listed operator.
                 if (expression[index + 1] == '=')
-                    level = Copyright_LorriVik_g940.EqualityOrHigher;
+                    level = OperatorPrecedence.EqualityOrHigher;
                 else
-                    level = Copyright_LorriVik_g940.LogicalOrHigher;
+                    level = OperatorPrecedence.LogicalOrHigher;
             }
             else if (expression[index] == '!' && index + 1 < expression.Length && expression[index + 1] == '=')
-                level = Copyright_LorriVik_g940.EqualityOrHigher;
+                level = OperatorPrecedence.EqualityOrHigher;
             else if (expression[index] == '<' && index + 1 < expression.Length)
             {
                 // "<>" is the VB inequality, and "<<" is a shift.
                 if (expression[index + 1] == '>')
-                    level = Copyright_LorriVik_g940.EqualityOrHigher;
+                    level = OperatorPrecedence.EqualityOrHigher;
                 else if (expression[index + 1] == '<')
-                    level = Copyright_LorriVik_g940.BitShiftsOrHigher;
+                    level = OperatorPrecedence.BitShiftsOrHigher;
                 else
-                    level = Copyright_LorriVik_g940.RelationalOrHigher;
+                    level = OperatorPrecedence.RelationalOrHigher;
             }
             else if (expression[index] == '>' && index + 1 < expression.Length)
             {
                 if (expression[index + 1] == '>')
-                    level = Copyright_LorriVik_g940.BitShiftsOrHigher;
+                    level = OperatorPrecedence.BitShiftsOrHigher;
                 else
-                    level = Copyright_LorriVik_g940.RelationalOrHigher;
+                    level = OperatorPrecedence.RelationalOrHigher;
             }
             else
             {
                 string rest = expression.Substring(index);
-                if (_g1332._g1344(rest, Copyright_LorriVik_g2160._g2183))
-                    level = Copyright_LorriVik_g940.BitwiseOrHigher;
-                else if (_g1332._g1344(rest, Copyright_LorriVik_g2160.Copyright_LorriVik_g2290))
-                    level = Copyright_LorriVik_g940.BitwiseOrHigher;
-                else if (_g1332._g1344(rest, Copyright_LorriVik_g2160._g2184))
-                    level = Copyright_LorriVik_g940.LogicalOrHigher;
-                else if (_g1332._g1344(rest, Copyright_LorriVik_g2160._g2291))
-                    level = Copyright_LorriVik_g940.LogicalOrHigher;
+                if (StringFunctions.StartsWithWord(rest, Keywords.And))
+                    level = OperatorPrecedence.BitwiseOrHigher;
+                else if (StringFunctions.StartsWithWord(rest, Keywords.Or))
+                    level = OperatorPrecedence.BitwiseOrHigher;
+                else if (StringFunctions.StartsWithWord(rest, Keywords.AndAlso))
+                    level = OperatorPrecedence.LogicalOrHigher;
+                else if (StringFunctions.StartsWithWord(rest, Keywords.OrElse))
+                    level = OperatorPrecedence.LogicalOrHigher;
             }
         }
 
         // The operand must end in a closing bracket, digit, quote, letter, '_' or '>'. Otherwise
         // there is no operand before index.
-        char ch = _g1332.Copyright_LorriVik_g1390(expression, index - 1);
-        if (ch != ')' && ch != ']' && ch != '}' && !char.IsDigit(ch) && ch != '"' && ch != '\'' && !_g526._g529(ch) && ch != '_' && ch != '>')
+        char ch = StringFunctions.PreviousNonWhitespaceChar(expression, index - 1);
+        if (ch != ')' && ch != ']' && ch != '}' && !char.IsDigit(ch) && ch != '"' && ch != '\'' && !IdentifierHelper.IsIdentifierLetter(ch) && ch != '_' && ch != '>')
             return "";
 
         bool afterIdentifier = false;
@@ -1479,7 +1479,7 @@ internal static class GlobalMembers
             {
                 // A ')' sends the walk to its matching '(' and then checks for an operator before
                 // it. A negative position means the operand reaches the start of the text.
-                position = _g144.Copyright_LorriVik_g150(expression, position, _g143.Round);
+                position = BracketHelper.FindMatchingOpen(expression, position, BracketType.Round);
                 if (position == -1)
                     return "";
                 previous = '(';
@@ -1496,14 +1496,14 @@ internal static class GlobalMembers
             }
             else if (ch == ']')
             {
-                position = _g144._g151(expression, position, _g143.Square);
+                position = BracketHelper.FindMatchingOpenOfChain(expression, position, BracketType.Square);
                 if (position == -1)
                     return "";
                 previous = '[';
             }
             else if (ch == '}')
             {
-                position = _g144.Copyright_LorriVik_g150(expression, position, _g143.Curly);
+                position = BracketHelper.FindMatchingOpen(expression, position, BracketType.Curly);
                 if (position == -1)
                     return "";
                 previous = '{';
@@ -1523,7 +1523,7 @@ internal static class GlobalMembers
 
                 // A '>' that closes a balanced generic list is skipped whole. An unbalanced one is
                 // a comparison, and the operand starts after it.
-                int openAngle = _g144._g162(expression, position);
+                int openAngle = BracketHelper.FindGenericOpen(expression, position);
                 if (openAngle > -1)
                 {
                     position = openAngle;
@@ -1535,14 +1535,14 @@ internal static class GlobalMembers
                     break;
                 }
             }
-            else if (_g526._g529(ch) || ch == '_' || char.IsDigit(ch))
+            else if (IdentifierHelper.IsIdentifierLetter(ch) || ch == '_' || char.IsDigit(ch))
             {
-                string word = _g526._g532(expression.Substring(0, position + 1));
+                string word = IdentifierHelper.GetTrailingQualifiedIdentifier(expression.Substring(0, position + 1));
                 // For a number, the word is replaced by the numeric scanner's result, so literals
                 // with decimal points or suffixes are stepped over in one move.
                 if (char.IsDigit(ch) && word.Length > 0 && char.IsDigit(word[0]))
                     word = _g673._g718(expression.Substring(0, position + 1));
-                else if (previous != '.' && previous != '\0' && previous != '[' && _g548.Copyright_LorriVik_g560(word) && word != Copyright_LorriVik_g2160._g2348 && word != Copyright_LorriVik_g2160._g2347 && !_g548._g559(word))
+                else if (previous != '.' && previous != '\0' && previous != '[' && _g548.Copyright_LorriVik_g560(word) && word != Keywords.ThisReference && word != Keywords.BaseReference && !_g548._g559(word))
                 {
                     startIndex = position + 2;
                     break;
@@ -1570,7 +1570,7 @@ internal static class GlobalMembers
             }
             else if (ch == '"')
             {
-                string literal = _g1332.Copyright_LorriVik_g1360(expression.Substring(0, position + 1));
+                string literal = StringFunctions.GetTrailingStringLiteral(expression.Substring(0, position + 1));
 
                 position -= literal.Length - 1;
                 if (IsPrecededByOperator(expression, level, true, ref position))
@@ -1589,7 +1589,7 @@ internal static class GlobalMembers
             }
             else if (ch == '\'')
             {
-                int quoteIndex = _g1332._g1383(expression, position);
+                int quoteIndex = StringFunctions.IndexOfCharLiteralStart(expression, position);
                 if (quoteIndex > -1)
                 {
                     position = quoteIndex;
@@ -1623,7 +1623,7 @@ internal static class GlobalMembers
                 break;
             }
 
-            ch = _g1332.Copyright_LorriVik_g1390(expression, position - 1);
+            ch = StringFunctions.PreviousNonWhitespaceChar(expression, position - 1);
             if (ch == '\0')
             {
                 startIndex = position;
@@ -1635,10 +1635,10 @@ internal static class GlobalMembers
             // into the operand.
             if (afterIdentifier)
             {
-                if (_g526._g529(ch) || ch == '_')
+                if (IdentifierHelper.IsIdentifierLetter(ch) || ch == '_')
                 {
-                    if (ch == 'w' && _g1323._g1328(expression.Substring(0, position).TrimEnd(), Copyright_LorriVik_g2160._g2349))
-                        startIndex = position - 1 - Copyright_LorriVik_g2160._g2349.Length;
+                    if (ch == 'w' && Extensions.EndsWithOrdinal(expression.Substring(0, position).TrimEnd(), Keywords.NewKeyword))
+                        startIndex = position - 1 - Keywords.NewKeyword.Length;
                     else
                         startIndex = position;
                     break;
@@ -1658,10 +1658,10 @@ internal static class GlobalMembers
             // With no level, a leading parenthesised group followed by something other than '.',
             // '[' or '(' is taken as a cast, and only what follows it is returned. For example,
             // "(int)x" yields "x".
-            if (expression[startIndex] == '(' && level == Copyright_LorriVik_g940.None)
+            if (expression[startIndex] == '(' && level == OperatorPrecedence.None)
             {
                 string candidate = expression.Substring(startIndex, index - startIndex);
-                int closeParen = _g144._g149(candidate, 0, _g143.Round);
+                int closeParen = BracketHelper.FindMatchingClose(candidate, 0, BracketType.Round);
                 if (closeParen > -1 && closeParen < candidate.TrimEnd().Length - 1 && candidate[closeParen + 1] != '.' && candidate[closeParen + 1] != '[' && candidate[closeParen + 1] != '(')
                 {
                     string castOperand = candidate.Substring(closeParen + 1);
@@ -1685,7 +1685,7 @@ internal static class GlobalMembers
     /// GetLastExpression takes the first character instead. The result keeps any leading space
     /// after the operator, so callers trim it.
     /// </summary>
-    internal static string GetNextExpression(string expression, int index, Copyright_LorriVik_g940 level = Copyright_LorriVik_g940.None)
+    internal static string GetNextExpression(string expression, int index, OperatorPrecedence level = OperatorPrecedence.None)
     {
         // An operator in the last position has nothing after it. An index of -1 is allowed and
         // means "start at the beginning": IsLocalDeclaration uses that to measure a whole
@@ -1696,62 +1696,62 @@ internal static class GlobalMembers
         // With no level given, the level comes from the operator ending at index, so the operand
         // stops at the first operator of equal or weaker binding. The checks look backwards (index
         // - 1) because index is the operator's last character.
-        if (level == Copyright_LorriVik_g940.None)
+        if (level == OperatorPrecedence.None)
         {
             if (index < 0)
-                level = Copyright_LorriVik_g940.UnaryOps;
+                level = OperatorPrecedence.UnaryOps;
             else if (expression[index] == '!' || expression[index] == '~')
-                level = Copyright_LorriVik_g940.UnaryOps;
+                level = OperatorPrecedence.UnaryOps;
             else if (expression[index] == '*' || expression[index] == '/' || expression[index] == '%' || expression[index] == '\\')
-                level = Copyright_LorriVik_g940.MultiplicativeOrHigher;
+                level = OperatorPrecedence.MultiplicativeOrHigher;
             else if (expression[index] == '+' && (index <= 0 || expression[index - 1] != '+'))
-                level = Copyright_LorriVik_g940.AdditiveOrHigher;
+                level = OperatorPrecedence.AdditiveOrHigher;
             else if (expression[index] == '-' && (index <= 0 || expression[index - 1] != '-'))
-                level = Copyright_LorriVik_g940.AdditiveOrHigher;
+                level = OperatorPrecedence.AdditiveOrHigher;
             else if (expression[index] == '&' && index > 0)
             {
                 if (expression[index - 1] == '&')
-                    level = Copyright_LorriVik_g940.LogicalOrHigher;
+                    level = OperatorPrecedence.LogicalOrHigher;
                 else
-                    level = Copyright_LorriVik_g940.BitwiseOrHigher;
+                    level = OperatorPrecedence.BitwiseOrHigher;
             }
             else if (expression[index] == '|' && index > 0)
             {
                 if (expression[index - 1] == '|')
-                    level = Copyright_LorriVik_g940.LogicalOrHigher;
+                    level = OperatorPrecedence.LogicalOrHigher;
                 else
-                    level = Copyright_LorriVik_g940.BitwiseOrHigher;
+                    level = OperatorPrecedence.BitwiseOrHigher;
             }
             else if (expression[index] == '^' && (index <= 0 || expression[index - 1] != '^'))
-                level = Copyright_LorriVik_g940.BitwiseOrHigher;
+                level = OperatorPrecedence.BitwiseOrHigher;
             else if (expression[index] == '=' && index > 0)
             {
                 // "<=" and ">=" end in '=' but are relational. "==" and "!=" are equality. A lone
                 // '=' is an assignment, so the right side runs on through every listed operator.
                 if (expression[index - 1] == '<' || expression[index - 1] == '>')
-                    level = Copyright_LorriVik_g940.RelationalOrHigher;
+                    level = OperatorPrecedence.RelationalOrHigher;
                 else if (expression[index - 1] == '=' || expression[index - 1] == '!')
-                    level = Copyright_LorriVik_g940.EqualityOrHigher;
+                    level = OperatorPrecedence.EqualityOrHigher;
                 else
-                    level = Copyright_LorriVik_g940.LogicalOrHigher;
+                    level = OperatorPrecedence.LogicalOrHigher;
             }
             else if (expression[index] == '<' && index > 0)
             {
                 if (expression[index - 1] == '<')
-                    level = Copyright_LorriVik_g940.BitShiftsOrHigher;
+                    level = OperatorPrecedence.BitShiftsOrHigher;
                 else
-                    level = Copyright_LorriVik_g940.RelationalOrHigher;
+                    level = OperatorPrecedence.RelationalOrHigher;
             }
             else if (expression[index] == '>')
             {
                 // "<>" is the VB inequality, so its closing '>' takes the equality level, not the
                 // relational one.
                 if (index > 0 && expression[index - 1] == '<')
-                    level = Copyright_LorriVik_g940.EqualityOrHigher;
+                    level = OperatorPrecedence.EqualityOrHigher;
                 else if (index > 0 && expression[index - 1] == '>')
-                    level = Copyright_LorriVik_g940.BitShiftsOrHigher;
+                    level = OperatorPrecedence.BitShiftsOrHigher;
                 else
-                    level = Copyright_LorriVik_g940.RelationalOrHigher;
+                    level = OperatorPrecedence.RelationalOrHigher;
             }
             else
             {
@@ -1759,18 +1759,18 @@ internal static class GlobalMembers
                 // of the preceding text. The first two pick the bitwise level and the other two
                 // the logical level.
                 string before = expression.Substring(0, index).TrimEnd();
-                if (_g1332.Copyright_LorriVik_g1345(before, Copyright_LorriVik_g2160._g2183))
-                    level = Copyright_LorriVik_g940.BitwiseOrHigher;
-                else if (_g1332.Copyright_LorriVik_g1345(before, Copyright_LorriVik_g2160.Copyright_LorriVik_g2290))
-                    level = Copyright_LorriVik_g940.BitwiseOrHigher;
-                else if (_g1332.Copyright_LorriVik_g1345(before, Copyright_LorriVik_g2160._g2184))
-                    level = Copyright_LorriVik_g940.LogicalOrHigher;
-                else if (_g1332.Copyright_LorriVik_g1345(before, Copyright_LorriVik_g2160._g2291))
-                    level = Copyright_LorriVik_g940.LogicalOrHigher;
+                if (StringFunctions.EndsWithWord(before, Keywords.And))
+                    level = OperatorPrecedence.BitwiseOrHigher;
+                else if (StringFunctions.EndsWithWord(before, Keywords.Or))
+                    level = OperatorPrecedence.BitwiseOrHigher;
+                else if (StringFunctions.EndsWithWord(before, Keywords.AndAlso))
+                    level = OperatorPrecedence.LogicalOrHigher;
+                else if (StringFunctions.EndsWithWord(before, Keywords.OrElse))
+                    level = OperatorPrecedence.LogicalOrHigher;
             }
         }
 
-        char ch = _g1332._g1388(expression, index + 1);
+        char ch = StringFunctions.NextNonWhitespaceChar(expression, index + 1);
         int ternaryDepth = 0;
         // VB prefixed literals starting with '&' followed by H, O or B are measured as one token
         // by their own scanners. If the scanner reports zero length, there is no operand.
@@ -1802,7 +1802,7 @@ internal static class GlobalMembers
 
         // Only characters that can begin an operand are accepted here. Anything else, such as a
         // closing bracket or a second operator, means there is no following expression.
-        if (ch != '(' && ch != '[' && ch != '{' && !char.IsDigit(ch) && ch != '-' && ch != '!' && ch != '~' && ch != '"' && ch != '\'' && !_g526._g529(ch) && ch != '@' && ch != '_')
+        if (ch != '(' && ch != '[' && ch != '{' && !char.IsDigit(ch) && ch != '-' && ch != '!' && ch != '~' && ch != '"' && ch != '\'' && !IdentifierHelper.IsIdentifierLetter(ch) && ch != '@' && ch != '_')
             return "";
 
         bool afterIdentifier = false;
@@ -1820,12 +1820,12 @@ internal static class GlobalMembers
             position = expression.IndexOf(ch, position + 1);
             if (ch == '(')
             {
-                if (_g1323._g1327(expression.Substring(position).TrimStart(), "(Of "))
+                if (Extensions.StartsWithOrdinal(expression.Substring(position).TrimStart(), "(Of "))
                 {
                     afterGenericArguments = true;
                     isGenericArguments = true;
                 }
-                position = _g144._g149(expression, position, _g143.Round);
+                position = BracketHelper.FindMatchingClose(expression, position, BracketType.Round);
                 if (position == -1)
                     return "";
                 previous = ')';
@@ -1845,7 +1845,7 @@ internal static class GlobalMembers
             {
                 // The call starting at 1571 also returns -1 for an unmatched '[', which ends the
                 // search with "".
-                position = _g144.Copyright_LorriVik_g160(expression, position, _g143.Square);
+                position = BracketHelper.FindMatchingCloseOfChain(expression, position, BracketType.Square);
                 if (position == -1)
                     return "";
                 previous = ']';
@@ -1861,7 +1861,7 @@ internal static class GlobalMembers
             }
             else if (ch == '{')
             {
-                position = _g144._g149(expression, position, _g143.Curly);
+                position = BracketHelper.FindMatchingClose(expression, position, BracketType.Curly);
                 if (position == -1)
                     return "";
                 previous = '}';
@@ -1880,7 +1880,7 @@ internal static class GlobalMembers
                 int closeAngle;
                 // An angle pair that balances, such as generic arguments, is skipped whole. An
                 // unbalanced '<' falls through and ends the operand.
-                if (ch == '<' && (closeAngle = _g144._g161(expression, position)) > -1)
+                if (ch == '<' && (closeAngle = BracketHelper.FindGenericClose(expression, position)) > -1)
                 {
                     position = closeAngle;
                     previous = '>';
@@ -1891,24 +1891,24 @@ internal static class GlobalMembers
                     previous = ch;
                 else if (previous == '\0' && (ch == '!' || ch == '~'))
                     previous = ch;
-                else if (_g526._g529(ch) || ch == '_' || ch == '@' && previous == '\0')
+                else if (IdentifierHelper.IsIdentifierLetter(ch) || ch == '_' || ch == '@' && previous == '\0')
                 {
                     string rest = expression.Substring(position);
                     // The keyword in _g2349 and "AddressOf" are stepped over, so the operand
                     // includes the word that follows them.
-                    if (_g1323._g1327(rest, Copyright_LorriVik_g2160._g2349 + " "))
-                        position += (Copyright_LorriVik_g2160._g2349 + " ").Length;
-                    else if (rest[0] == 'F' && (_g1323._g1327(rest, "From {") || _g1323._g1327(rest, "From{")))
+                    if (Extensions.StartsWithOrdinal(rest, Keywords.NewKeyword + " "))
+                        position += (Keywords.NewKeyword + " ").Length;
+                    else if (rest[0] == 'F' && (Extensions.StartsWithOrdinal(rest, "From {") || Extensions.StartsWithOrdinal(rest, "From{")))
                     {
                         int openBrace = expression.IndexOf('{', position);
-                        int closeBrace = _g144._g149(expression, openBrace, _g143.Curly);
+                        int closeBrace = BracketHelper.FindMatchingClose(expression, openBrace, BracketType.Curly);
                         if (closeBrace > -1)
                         {
                             endIndex = closeBrace;
                             break;
                         }
                     }
-                    else if (rest[0] == 'A' && _g1323._g1327(rest, "AddressOf "))
+                    else if (rest[0] == 'A' && Extensions.StartsWithOrdinal(rest, "AddressOf "))
                         position += "AddressOf ".Length;
                     else if (previous == ']' || previous == '>' || afterGenericArguments && previous == ')')
                     {
@@ -1918,12 +1918,12 @@ internal static class GlobalMembers
                         break;
                     }
 
-                    string word = _g526.Copyright_LorriVik_g535(expression.Substring(position));
+                    string word = IdentifierHelper.GetLeadingQualifiedIdentifier(expression.Substring(position));
                     // After a ')' an identifier may be a keyword that ends the expression. Three
                     // keywords are exempt and carry on.
                     if (previous == ')')
                     {
-                        if (_g548.Copyright_LorriVik_g560(word) && word != Copyright_LorriVik_g2160._g2346 && word != Copyright_LorriVik_g2160._g2348 && word != Copyright_LorriVik_g2160._g2347)
+                        if (_g548.Copyright_LorriVik_g560(word) && word != Keywords.NullLiteral && word != Keywords.ThisReference && word != Keywords.BaseReference)
                         {
                             endIndex = position - 1;
                             if (expression[endIndex] == ' ')
@@ -1933,10 +1933,10 @@ internal static class GlobalMembers
 
                         // Inside a query that contains "from", "Order By" and the words accepted
                         // by the two checks on 1654 end the operand at the preceding ')'.
-                        int fromIndex = _g1332.Copyright_LorriVik_g1375(expression, "from", 0, false, false, false);
+                        int fromIndex = StringFunctions.IndexOfUnqualifiedWord(expression, "from", 0, false, false, false);
                         if (fromIndex > -1 && fromIndex < position)
                         {
-                            if ((word[0] == 'o' || word[0] == 'O') && _g1332._g1344(expression.Substring(position).TrimStart(), "Order By", false, false) || _g548._g553(word) || _g548._g556(word))
+                            if ((word[0] == 'o' || word[0] == 'O') && StringFunctions.StartsWithWord(expression.Substring(position).TrimStart(), "Order By", false, false) || _g548._g553(word) || _g548._g556(word))
                             {
                                 endIndex = position - 1;
                                 if (expression[endIndex] == ' ')
@@ -1949,27 +1949,27 @@ internal static class GlobalMembers
                     position += word.Length - 1;
                     if (position + 1 < expression.Length)
                     {
-                        if (_g1332._g1388(expression, position + 1) == '<')
+                        if (StringFunctions.NextNonWhitespaceChar(expression, position + 1) == '<')
                         {
                             int openAngle = expression.IndexOf('<', position + 1);
                             // "<>" right after a name is an operator, not empty generic arguments,
                             // so the operand ends at the name.
-                            if (openAngle + 1 < expression.Length && _g1332._g1388(expression, openAngle + 1) == '>')
+                            if (openAngle + 1 < expression.Length && StringFunctions.NextNonWhitespaceChar(expression, openAngle + 1) == '>')
                             {
                                 endIndex = position;
                                 break;
                             }
-                            closeAngle = _g144._g161(expression, openAngle);
+                            closeAngle = BracketHelper.FindGenericClose(expression, openAngle);
                             if (closeAngle > -1)
                             {
                                 position = closeAngle;
                                 previous = '>';
                             }
                         }
-                        else if (_g1323._g1327(expression.Substring(position + 1), " as "))
+                        else if (Extensions.StartsWithOrdinal(expression.Substring(position + 1), " as "))
                         {
                             position += " as ".Length;
-                            word = _g526.Copyright_LorriVik_g535(expression.Substring(position));
+                            word = IdentifierHelper.GetLeadingQualifiedIdentifier(expression.Substring(position));
                             if (word.Length > 0)
                                 position += word.Length;
                         }
@@ -2004,7 +2004,7 @@ internal static class GlobalMembers
                     position += _g673._g711(expression.Substring(position)) - 1;
                     // Inside a ternary, or at the logical level with a '?' next, a number cannot
                     // end the operand. The ternary parts must be taken as a whole.
-                    if (!(position + 1 < expression.Length && (ternaryDepth > 0 || level == Copyright_LorriVik_g940.LogicalOrHigher && _g1332._g1388(expression, position + 1) == '?')))
+                    if (!(position + 1 < expression.Length && (ternaryDepth > 0 || level == OperatorPrecedence.LogicalOrHigher && StringFunctions.NextNonWhitespaceChar(expression, position + 1) == '?')))
                     {
                         if (IsFollowedByOperator(expression, level, true, ref position))
                         {
@@ -2021,12 +2021,12 @@ internal static class GlobalMembers
                         }
                     }
                 }
-                else if (char.IsDigit(ch) || previous == '\0' && ch == '-' && char.IsDigit(_g1332._g1388(expression, position + 1)))
+                else if (char.IsDigit(ch) || previous == '\0' && ch == '-' && char.IsDigit(StringFunctions.NextNonWhitespaceChar(expression, position + 1)))
                 {
                     position += _g673._g717(expression.Substring(position)).Length - 1;
                     // A '.' straight after a number (member access or decimal part) also keeps the
                     // operand going.
-                    if (!(position + 1 < expression.Length && (expression[position + 1] == '.' || ternaryDepth > 0 || level == Copyright_LorriVik_g940.LogicalOrHigher && _g1332._g1388(expression, position + 1) == '?')))
+                    if (!(position + 1 < expression.Length && (expression[position + 1] == '.' || ternaryDepth > 0 || level == OperatorPrecedence.LogicalOrHigher && StringFunctions.NextNonWhitespaceChar(expression, position + 1) == '?')))
                     {
                         if (IsFollowedByOperator(expression, level, true, ref position))
                         {
@@ -2045,7 +2045,7 @@ internal static class GlobalMembers
                 }
                 else if (ch == '"')
                 {
-                    position += _g1332._g1357(expression.Substring(position)).Length - 1;
+                    position += StringFunctions.GetLeadingLiteral(expression.Substring(position)).Length - 1;
                     bool continues = false;
                     if (position + 1 < expression.Length)
                     {
@@ -2063,7 +2063,7 @@ internal static class GlobalMembers
                                 continues = true;
                             else if (ternaryDepth > 0)
                                 continues = true;
-                            else if (level == Copyright_LorriVik_g940.LogicalOrHigher && _g1332._g1388(expression, position + 1) == '?')
+                            else if (level == OperatorPrecedence.LogicalOrHigher && StringFunctions.NextNonWhitespaceChar(expression, position + 1) == '?')
                                 continues = true;
                             else
                                 continues = IsFollowedByOperator(expression, level, true, ref position);
@@ -2086,18 +2086,18 @@ internal static class GlobalMembers
                 }
                 else if (ch == '\'')
                 {
-                    int closeQuote = _g1332._g1384(expression, position);
+                    int closeQuote = StringFunctions.IndexOfCharLiteralEnd(expression, position);
                     if (closeQuote > -1)
                     {
                         position = closeQuote;
-                        if (!(position + 1 < expression.Length && (expression[position + 1] == '.' || ternaryDepth > 0 || level == Copyright_LorriVik_g940.LogicalOrHigher && _g1332._g1388(expression, position + 1) == '?')))
+                        if (!(position + 1 < expression.Length && (expression[position + 1] == '.' || ternaryDepth > 0 || level == OperatorPrecedence.LogicalOrHigher && StringFunctions.NextNonWhitespaceChar(expression, position + 1) == '?')))
                         {
                             endIndex = position;
                             break;
                         }
                     }
                 }
-                else if (ch == '?' && level == Copyright_LorriVik_g940.LogicalOrHigher)
+                else if (ch == '?' && level == OperatorPrecedence.LogicalOrHigher)
                 {
                     ternaryDepth++;
                     position = expression.IndexOf('?', position);
@@ -2128,7 +2128,7 @@ internal static class GlobalMembers
                 break;
             }
 
-            ch = _g1332._g1388(expression, position + 1);
+            ch = StringFunctions.NextNonWhitespaceChar(expression, position + 1);
             if (ch == '\0')
             {
                 endIndex = position;
@@ -2139,7 +2139,7 @@ internal static class GlobalMembers
             // the operand, so "a b" gives "a".
             if (afterIdentifier)
             {
-                if (_g526._g527(ch))
+                if (IdentifierHelper.IsIdentifierStart(ch))
                 {
                     endIndex = position;
                     break;
@@ -2159,9 +2159,9 @@ internal static class GlobalMembers
     /// tightly as level. On a match, position moves to the operator's last character so the
     /// caller's walk continues past it. Level None never matches.
     /// </summary>
-    private static bool IsFollowedByOperator(string expression, Copyright_LorriVik_g940 level, bool allowIntegerDivision, ref int position)
+    private static bool IsFollowedByOperator(string expression, OperatorPrecedence level, bool allowIntegerDivision, ref int position)
     {
-        if (level == Copyright_LorriVik_g940.None)
+        if (level == OperatorPrecedence.None)
             return false;
 
         if (position + 1 < expression.Length)
@@ -2175,38 +2175,38 @@ internal static class GlobalMembers
                 // form. For example, "+=" must not be taken as '+'.
                 foreach (string op in operators)
                 {
-                    if (_g1332._g1344(rest, op))
+                    if (StringFunctions.StartsWithWord(rest, op))
                     {
-                        if (op == "!" && _g1323._g1327(rest, "!="))
+                        if (op == "!" && Extensions.StartsWithOrdinal(rest, "!="))
                             continue;
-                        if (op == "*" && _g1323._g1327(rest, "*="))
+                        if (op == "*" && Extensions.StartsWithOrdinal(rest, "*="))
                             continue;
-                        if (op == "/" && _g1323._g1327(rest, "/="))
+                        if (op == "/" && Extensions.StartsWithOrdinal(rest, "/="))
                             continue;
-                        if (allowIntegerDivision && op == "\\" && _g1323._g1327(rest, "\\="))
+                        if (allowIntegerDivision && op == "\\" && Extensions.StartsWithOrdinal(rest, "\\="))
                             continue;
-                        if (op == "%" && _g1323._g1327(rest, "%="))
+                        if (op == "%" && Extensions.StartsWithOrdinal(rest, "%="))
                             continue;
-                        if (op == "+" && (_g1323._g1327(rest, "++") || _g1323._g1327(rest, "+=")))
+                        if (op == "+" && (Extensions.StartsWithOrdinal(rest, "++") || Extensions.StartsWithOrdinal(rest, "+=")))
                             continue;
-                        if (op == "-" && (_g1323._g1327(rest, "--") || _g1323._g1327(rest, "-=")))
+                        if (op == "-" && (Extensions.StartsWithOrdinal(rest, "--") || Extensions.StartsWithOrdinal(rest, "-=")))
                             continue;
-                        if (op == "<" && (_g1323._g1327(rest, "<<") || _g1323._g1327(rest, "<=")))
+                        if (op == "<" && (Extensions.StartsWithOrdinal(rest, "<<") || Extensions.StartsWithOrdinal(rest, "<=")))
                             continue;
-                        if (op == "<" && _g1323._g1327(rest, "<>"))
+                        if (op == "<" && Extensions.StartsWithOrdinal(rest, "<>"))
                             continue;
-                        if (op == ">" && (_g1323._g1327(rest, ">>") || _g1323._g1327(rest, ">=")))
+                        if (op == ">" && (Extensions.StartsWithOrdinal(rest, ">>") || Extensions.StartsWithOrdinal(rest, ">=")))
                             continue;
-                        if (op == "&" && (_g1323._g1327(rest, "&=") || _g1323._g1327(rest, "&&")))
+                        if (op == "&" && (Extensions.StartsWithOrdinal(rest, "&=") || Extensions.StartsWithOrdinal(rest, "&&")))
                             continue;
-                        if (op == "|" && (_g1323._g1327(rest, "|=") || _g1323._g1327(rest, "||")))
+                        if (op == "|" && (Extensions.StartsWithOrdinal(rest, "|=") || Extensions.StartsWithOrdinal(rest, "||")))
                             continue;
-                        if (op == "^" && _g1323._g1327(rest, "^="))
+                        if (op == "^" && Extensions.StartsWithOrdinal(rest, "^="))
                             continue;
-                        if (op == "=" && _g1323._g1327(rest, "=="))
+                        if (op == "=" && Extensions.StartsWithOrdinal(rest, "=="))
                             continue;
 
-                        int operatorIndex = _g1323.Copyright_LorriVik_g1330(expression, op, position + 1);
+                        int operatorIndex = Extensions.IndexOfOrdinal(expression, op, position + 1);
                         position = operatorIndex + op.Length - 1;
                         return true;
                     }
@@ -2220,9 +2220,9 @@ internal static class GlobalMembers
     /// Backward counterpart of IsFollowedByOperator. On a match, position is moved onto the
     /// operator found before it.
     /// </summary>
-    private static bool IsPrecededByOperator(string expression, Copyright_LorriVik_g940 level, bool allowIntegerDivision, ref int position)
+    private static bool IsPrecededByOperator(string expression, OperatorPrecedence level, bool allowIntegerDivision, ref int position)
     {
-        if (level == Copyright_LorriVik_g940.None)
+        if (level == OperatorPrecedence.None)
             return false;
 
         if (position > 0)
@@ -2233,19 +2233,19 @@ internal static class GlobalMembers
                 string before = expression.Substring(0, position).TrimEnd();
                 foreach (string op in operators)
                 {
-                    if (_g1332.Copyright_LorriVik_g1345(before, op))
+                    if (StringFunctions.EndsWithWord(before, op))
                     {
                         if (op == "=")
                         {
                             // A '=' that ends a compound assignment or a comparison is not an
                             // assignment boundary.
-                            if (_g1323._g1328(before, "!=") || _g1323._g1328(before, "+=") || _g1323._g1328(before, "-=") || _g1323._g1328(before, "*=") || _g1323._g1328(before, "/=") || allowIntegerDivision && _g1323._g1328(before, "\\=") || _g1323._g1328(before, "&=") || _g1323._g1328(before, "|=") || _g1323._g1328(before, "^=") || _g1323._g1328(before, "<=") || _g1323._g1328(before, ">=") || _g1323._g1328(before, "%="))
+                            if (Extensions.EndsWithOrdinal(before, "!=") || Extensions.EndsWithOrdinal(before, "+=") || Extensions.EndsWithOrdinal(before, "-=") || Extensions.EndsWithOrdinal(before, "*=") || Extensions.EndsWithOrdinal(before, "/=") || allowIntegerDivision && Extensions.EndsWithOrdinal(before, "\\=") || Extensions.EndsWithOrdinal(before, "&=") || Extensions.EndsWithOrdinal(before, "|=") || Extensions.EndsWithOrdinal(before, "^=") || Extensions.EndsWithOrdinal(before, "<=") || Extensions.EndsWithOrdinal(before, ">=") || Extensions.EndsWithOrdinal(before, "%="))
                                 continue;
                         }
-                        else if ((op == "+" && _g1323._g1328(before, "++")) || (op == "-" && _g1323._g1328(before, "--")) || (op == "<" && _g1323._g1328(before, "<<")) || (op == ">" && _g1323._g1328(before, ">>")) || (op == ">" && _g1323._g1328(before, "<>")) || (op == ">" && _g144._g162(before, before.Length - 1) > -1) || (op == "&" && _g1323._g1328(before, "&&")) || (op == "|" && _g1323._g1328(before, "||")))
+                        else if ((op == "+" && Extensions.EndsWithOrdinal(before, "++")) || (op == "-" && Extensions.EndsWithOrdinal(before, "--")) || (op == "<" && Extensions.EndsWithOrdinal(before, "<<")) || (op == ">" && Extensions.EndsWithOrdinal(before, ">>")) || (op == ">" && Extensions.EndsWithOrdinal(before, "<>")) || (op == ">" && BracketHelper.FindGenericOpen(before, before.Length - 1) > -1) || (op == "&" && Extensions.EndsWithOrdinal(before, "&&")) || (op == "|" && Extensions.EndsWithOrdinal(before, "||")))
                             continue;
 
-                        position = _g1323._g1331(expression, op, position);
+                        position = Extensions.LastIndexOfOrdinal(expression, op, position);
                         return true;
                     }
                 }
@@ -2257,18 +2257,18 @@ internal static class GlobalMembers
     /// <summary>
     /// Level None or any unlisted value gives null, so both operator tests return false.
     /// </summary>
-    private static List<string> GetOperators(Copyright_LorriVik_g940 level)
+    private static List<string> GetOperators(OperatorPrecedence level)
     {
         switch (level)
         {
-            case Copyright_LorriVik_g940.UnaryOps: return UnaryOperators;
-            case Copyright_LorriVik_g940.MultiplicativeOrHigher: return MultiplicativeOrHigherOperators;
-            case Copyright_LorriVik_g940.AdditiveOrHigher: return AdditiveOrHigherOperators;
-            case Copyright_LorriVik_g940.BitShiftsOrHigher: return BitShiftsOrHigherOperators;
-            case Copyright_LorriVik_g940.RelationalOrHigher: return RelationalOrHigherOperators;
-            case Copyright_LorriVik_g940.EqualityOrHigher: return EqualityOrHigherOperators;
-            case Copyright_LorriVik_g940.BitwiseOrHigher: return BitwiseOrHigherOperators;
-            case Copyright_LorriVik_g940.LogicalOrHigher: return LogicalOrHigherOperators;
+            case OperatorPrecedence.UnaryOps: return UnaryOperators;
+            case OperatorPrecedence.MultiplicativeOrHigher: return MultiplicativeOrHigherOperators;
+            case OperatorPrecedence.AdditiveOrHigher: return AdditiveOrHigherOperators;
+            case OperatorPrecedence.BitShiftsOrHigher: return BitShiftsOrHigherOperators;
+            case OperatorPrecedence.RelationalOrHigher: return RelationalOrHigherOperators;
+            case OperatorPrecedence.EqualityOrHigher: return EqualityOrHigherOperators;
+            case OperatorPrecedence.BitwiseOrHigher: return BitwiseOrHigherOperators;
+            case OperatorPrecedence.LogicalOrHigher: return LogicalOrHigherOperators;
             default: return null;
         }
     }
@@ -2281,27 +2281,27 @@ internal static class GlobalMembers
     {
         statement = statement.Trim().TrimEnd(';', ' ');
 
-        if (_g1332._g1344(statement, Copyright_LorriVik_g2160._g2311, false, false) || _g1332._g1344(statement, Copyright_LorriVik_g2160._g2327, false, false) || _g1323._g1327(statement, Copyright_LorriVik_g2160._g2187 + " ") || _g1323._g1327(statement, Copyright_LorriVik_g2160._g2196 + " ") || (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.CPlusCode && _g1332._g1344(statement.TrimStart(), "delete", false, true)))
+        if (StringFunctions.StartsWithWord(statement, Keywords.Return, false, false) || StringFunctions.StartsWithWord(statement, Keywords.Throw, false, false) || Extensions.StartsWithOrdinal(statement, Keywords.Break + " ") || Extensions.StartsWithOrdinal(statement, Keywords.Continue + " ") || (App.Copyright_LorriVik_g35 == CodeLanguage.CPlusCode && StringFunctions.StartsWithWord(statement.TrimStart(), "delete", false, true)))
             return false;
 
         _g478.Copyright_LorriVik_g490(ref statement);
 
-        if (_g1332.Copyright_LorriVik_g1375(statement, "transient", 0, false, true, false) == 0)
+        if (StringFunctions.IndexOfUnqualifiedWord(statement, "transient", 0, false, true, false) == 0)
             statement = statement.Substring("transient".Length + 1);
 
-        if (_g1332.Copyright_LorriVik_g1375(statement, "final", 0, false, true, false) == 0)
+        if (StringFunctions.IndexOfUnqualifiedWord(statement, "final", 0, false, true, false) == 0)
             statement = statement.Substring("final".Length + 1);
 
-        int equalsIndex = _g1332._g1374(statement, '=', 0, false);
+        int equalsIndex = StringFunctions.IndexOfInCode(statement, '=', 0, false);
         // The initializer is cut off unless the '=' lies inside parentheses.
-        if (equalsIndex > -1 && !_g144._g152(statement, equalsIndex, _g143.Round))
+        if (equalsIndex > -1 && !BracketHelper.IsInsideBrackets(statement, equalsIndex, BracketType.Round))
             statement = statement.Substring(0, equalsIndex).TrimEnd();
 
         bool hasTrailingBrackets;
         string trailingBrackets;
-        if (_g1323._g1326(statement, ']'))
+        if (Extensions.EndsWith(statement, ']'))
         {
-            int bracketIndex = _g144._g151(statement, statement.Length - 1, _g143.Square);
+            int bracketIndex = BracketHelper.FindMatchingOpenOfChain(statement, statement.Length - 1, BracketType.Square);
             hasTrailingBrackets = true;
             trailingBrackets = statement.Substring(bracketIndex).Trim();
             statement = statement.Substring(0, bracketIndex).TrimEnd();
@@ -2314,7 +2314,7 @@ internal static class GlobalMembers
 
         int spaceIndex;
         string typeText;
-        string firstWord = _g526.Copyright_LorriVik_g535(statement);
+        string firstWord = IdentifierHelper.GetLeadingQualifiedIdentifier(statement);
 
         if (firstWord.Length == 0)
             return false;
@@ -2323,17 +2323,17 @@ internal static class GlobalMembers
             // Moves trailing brackets onto the type. For example, "int x[10]" is checked as
             // "int[10] x".
             typeText = firstWord + trailingBrackets;
-            _g1332._g1363(ref statement, firstWord, typeText, false, false, true);
-            spaceIndex = _g1332._g1374(statement, ' ', 0, false);
+            StringFunctions.ReplaceWord(ref statement, firstWord, typeText, false, false, true);
+            spaceIndex = StringFunctions.IndexOfInCode(statement, ' ', 0, false);
         }
-        else if (_g1332._g1388(statement, firstWord.Length) == '[')
+        else if (StringFunctions.NextNonWhitespaceChar(statement, firstWord.Length) == '[')
         {
             int openIndex = statement.IndexOf('[');
-            int closeIndex = _g144.Copyright_LorriVik_g160(statement, openIndex, _g143.Square);
+            int closeIndex = BracketHelper.FindMatchingCloseOfChain(statement, openIndex, BracketType.Square);
             if (closeIndex > -1)
             {
                 typeText = statement.Substring(0, closeIndex + 1);
-                spaceIndex = _g1332._g1374(statement, ' ', closeIndex, false);
+                spaceIndex = StringFunctions.IndexOfInCode(statement, ' ', closeIndex, false);
             }
             else
                 return false;
@@ -2341,30 +2341,30 @@ internal static class GlobalMembers
         else
         {
             typeText = firstWord;
-            spaceIndex = _g1332._g1374(statement, ' ', 0, false);
+            spaceIndex = StringFunctions.IndexOfInCode(statement, ' ', 0, false);
         }
 
         // Exactly one space must follow the type.
         if (spaceIndex != typeText.Length)
             return false;
 
-        int secondSpaceIndex = _g1332._g1374(statement, ' ', spaceIndex + 1, false);
+        int secondSpaceIndex = StringFunctions.IndexOfInCode(statement, ' ', spaceIndex + 1, false);
         if (secondSpaceIndex == -1)
         {
-            string name = _g526._g534(statement.Substring(spaceIndex + 1));
+            string name = IdentifierHelper.GetLeadingIdentifier(statement.Substring(spaceIndex + 1));
             if (statement == typeText + " " + name)
                 return true;
-            else if (_g1323._g1327(statement, typeText + " " + name + ","))
+            else if (Extensions.StartsWithOrdinal(statement, typeText + " " + name + ","))
                 return true;
             else
                 return false;
         }
         else
         {
-            string name = _g526._g534(statement.Substring(spaceIndex + 1));
-            if (_g1323._g1327(statement, typeText + " " + name + " ="))
+            string name = IdentifierHelper.GetLeadingIdentifier(statement.Substring(spaceIndex + 1));
+            if (Extensions.StartsWithOrdinal(statement, typeText + " " + name + " ="))
                 return true;
-            else if (_g1323._g1327(statement, typeText + " " + name + ",") || _g1323._g1327(statement, typeText + " " + name + " ,"))
+            else if (Extensions.StartsWithOrdinal(statement, typeText + " " + name + ",") || Extensions.StartsWithOrdinal(statement, typeText + " " + name + " ,"))
                 return true;
         }
 
@@ -2383,14 +2383,14 @@ internal static class GlobalMembers
 
         // Without a closing ';', only lambda-style initializers ("=[" ending in ')', ']',
         // ")mutable" or containing ")->") count. A line ending in '+' or '"' is checked further.
-        if (!_g1323._g1326(statement, ';'))
+        if (!Extensions.EndsWith(statement, ';'))
         {
-            string compact = _g1323._g1324(statement);
-            if (!_g1323._g1326(compact, '+') && !_g1323._g1326(compact, '"'))
+            string compact = Extensions.RemoveWhiteSpace(statement);
+            if (!Extensions.EndsWith(compact, '+') && !Extensions.EndsWith(compact, '"'))
             {
-                if (_g1332._g1374(compact, "=[", 0, false, true, false) > -1)
+                if (StringFunctions.IndexOfInCode(compact, "=[", 0, false, true, false) > -1)
                 {
-                    if (_g1323._g1326(statement, ')') || _g1323._g1326(statement, ']') || _g1323._g1328(compact, ")mutable") || _g1323.Copyright_LorriVik_g1330(compact, ")->") > -1)
+                    if (Extensions.EndsWith(statement, ')') || Extensions.EndsWith(statement, ']') || Extensions.EndsWithOrdinal(compact, ")mutable") || Extensions.IndexOfOrdinal(compact, ")->") > -1)
                         return true;
                 }
                 return false;
@@ -2398,64 +2398,64 @@ internal static class GlobalMembers
         }
         else
         {
-            if (_g1323._g1327(statement, Copyright_LorriVik_g2160._g2311 + " "))
+            if (Extensions.StartsWithOrdinal(statement, Keywords.Return + " "))
                 return false;
-            else if (statement == Copyright_LorriVik_g2160._g2311)
+            else if (statement == Keywords.Return)
                 return false;
         }
 
-        if (_g1323._g1327(statement, "goto ") || _g1323._g1327(statement, Copyright_LorriVik_g2160._g2327 + " ") || _g1323._g1327(statement, Copyright_LorriVik_g2160._g2209 + " "))
+        if (Extensions.StartsWithOrdinal(statement, "goto ") || Extensions.StartsWithOrdinal(statement, Keywords.Throw + " ") || Extensions.StartsWithOrdinal(statement, Keywords.Else + " "))
             return false;
-        if (_g1332._g1344(statement, Copyright_LorriVik_g2160._g2251, false, true))
+        if (StringFunctions.StartsWithWord(statement, Keywords.For, false, true))
             return false;
-        if (_g1332._g1344(statement, "delete", false, true))
+        if (StringFunctions.StartsWithWord(statement, "delete", false, true))
             return false;
         _g478.Copyright_LorriVik_g490(ref statement);
-        if (_g1323._g1327(statement.TrimStart(), "decltype("))
+        if (Extensions.StartsWithOrdinal(statement.TrimStart(), "decltype("))
             return true;
         // A statement that is one whole expression, such as a call, is not a declaration.
-        if (statement.TrimEnd(';') == GetNextExpression(statement, -1, Copyright_LorriVik_g940.None))
+        if (statement.TrimEnd(';') == GetNextExpression(statement, -1, OperatorPrecedence.None))
             return false;
 
-        if (App.Copyright_LorriVik_g35 != Copyright_LorriVik_g0.VBCode && _g1323._g1327(statement.TrimStart(), Copyright_LorriVik_g2160._g2318 + " "))
-            statement = statement.Substring(Copyright_LorriVik_g2160._g2318.Length).TrimStart();
+        if (App.Copyright_LorriVik_g35 != CodeLanguage.VBCode && Extensions.StartsWithOrdinal(statement.TrimStart(), Keywords.Static + " "))
+            statement = statement.Substring(Keywords.Static.Length).TrimStart();
 
-        if (_g1332._g1344(statement, Copyright_LorriVik_g2160.Copyright_LorriVik_g2195, false, true))
+        if (StringFunctions.StartsWithWord(statement, Keywords.Const, false, true))
         {
-            string typeName = _g526.Copyright_LorriVik_g535(statement.Substring(Copyright_LorriVik_g2160.Copyright_LorriVik_g2195.Length));
-            if (_g1323._g1327(_g1323._g1324(statement), Copyright_LorriVik_g2160.Copyright_LorriVik_g2195 + typeName + "="))
+            string typeName = IdentifierHelper.GetLeadingQualifiedIdentifier(statement.Substring(Keywords.Const.Length));
+            if (Extensions.StartsWithOrdinal(Extensions.RemoveWhiteSpace(statement), Keywords.Const + typeName + "="))
                 return true;
         }
 
         // A leading '*' or '&' is a dereference or address expression.
-        if (_g1323.Copyright_LorriVik_g1325(statement, '*') || _g1323.Copyright_LorriVik_g1325(statement, '&'))
+        if (Extensions.StartsWith(statement, '*') || Extensions.StartsWith(statement, '&'))
             return false;
 
-        if (_g1332._g1344(statement, Copyright_LorriVik_g2160._g2337, false, true))
+        if (StringFunctions.StartsWithWord(statement, Keywords.Void, false, true))
             return false;
 
-        _g1332._g1366(ref statement, "volatile ", "", false, false, true);
-        _g1332._g1366(ref statement, "extern ", "", false, false, true);
-        _g1332._g1366(ref statement, "constexpr ", "", false, false, true);
+        StringFunctions.ReplaceUnqualifiedWord(ref statement, "volatile ", "", false, false, true);
+        StringFunctions.ReplaceUnqualifiedWord(ref statement, "extern ", "", false, false, true);
+        StringFunctions.ReplaceUnqualifiedWord(ref statement, "constexpr ", "", false, false, true);
 
-        if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.VBCode)
-            _g1332._g1366(ref statement, Copyright_LorriVik_g2160._g2318 + " ", "", false, false, true);
+        if (App.Copyright_LorriVik_g35 == CodeLanguage.VBCode)
+            StringFunctions.ReplaceUnqualifiedWord(ref statement, Keywords.Static + " ", "", false, false, true);
 
         int spaceIndex;
         string typeText;
-        string firstWord = _g526.Copyright_LorriVik_g535(statement);
-        if (firstWord == "decltype" && _g1332._g1388(statement, firstWord.Length) == '(')
+        string firstWord = IdentifierHelper.GetLeadingQualifiedIdentifier(statement);
+        if (firstWord == "decltype" && StringFunctions.NextNonWhitespaceChar(statement, firstWord.Length) == '(')
             return true;
-        else if (_g1332._g1388(statement, firstWord.Length) == '[' || _g1323._g1327(_g1323._g1324(statement.Substring(firstWord.Length)), "^[") || _g1323._g1327(_g1323._g1324(statement.Substring(firstWord.Length)), "*["))
+        else if (StringFunctions.NextNonWhitespaceChar(statement, firstWord.Length) == '[' || Extensions.StartsWithOrdinal(Extensions.RemoveWhiteSpace(statement.Substring(firstWord.Length)), "^[") || Extensions.StartsWithOrdinal(Extensions.RemoveWhiteSpace(statement.Substring(firstWord.Length)), "*["))
         {
             int openIndex = statement.IndexOf('[');
-            int closeIndex = _g144.Copyright_LorriVik_g160(statement, openIndex, _g143.Square);
+            int closeIndex = BracketHelper.FindMatchingCloseOfChain(statement, openIndex, BracketType.Square);
             if (closeIndex > -1)
             {
-                char ch = _g1332._g1388(statement, closeIndex + 1);
-                if (!_g526._g527(ch))
+                char ch = StringFunctions.NextNonWhitespaceChar(statement, closeIndex + 1);
+                if (!IdentifierHelper.IsIdentifierStart(ch))
                     return false;
-                spaceIndex = _g1332._g1374(statement, ' ', closeIndex, false);
+                spaceIndex = StringFunctions.IndexOfInCode(statement, ' ', closeIndex, false);
                 typeText = firstWord;
             }
             else
@@ -2470,7 +2470,7 @@ internal static class GlobalMembers
                 if (statement[firstWord.Length] == '^' || statement[firstWord.Length] == '&' || statement[firstWord.Length] == '*')
                     statement = statement.Insert(firstWord.Length, " ");
             }
-            spaceIndex = _g1332._g1374(statement, ' ', 0, false);
+            spaceIndex = StringFunctions.IndexOfInCode(statement, ' ', 0, false);
             typeText = firstWord;
             if (spaceIndex != typeText.Length)
                 return false;
@@ -2478,26 +2478,26 @@ internal static class GlobalMembers
 
         string declarator = statement.Substring(spaceIndex + 1).Trim();
 
-        if (_g1323._g1327(declarator, "&&"))
+        if (Extensions.StartsWithOrdinal(declarator, "&&"))
         {
             isRvalueReference = true;
             return true;
         }
-        else if (_g1323.Copyright_LorriVik_g1330(declarator, "::*") > -1)
+        else if (Extensions.IndexOfOrdinal(declarator, "::*") > -1)
         {
             isMemberPointer = true;
             return true;
         }
 
         declarator = declarator.TrimStart('*', '&', '^', '%', ' ');
-        string name = _g526._g534(declarator);
+        string name = IdentifierHelper.GetLeadingIdentifier(declarator);
 
         if (name.Length == 0)
             return false;
 
-        char afterName = _g1332._g1388(declarator, name.Length);
+        char afterName = StringFunctions.NextNonWhitespaceChar(declarator, name.Length);
         // In VB a declaration may end at the line end; in other languages it ends at ';'.
-        if (afterName == '=' || (App.Copyright_LorriVik_g35 != Copyright_LorriVik_g0.VBCode && afterName == ';') || (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.VBCode && afterName == '\0') || afterName == ',' || afterName == '(' || afterName == '[')
+        if (afterName == '=' || (App.Copyright_LorriVik_g35 != CodeLanguage.VBCode && afterName == ';') || (App.Copyright_LorriVik_g35 == CodeLanguage.VBCode && afterName == '\0') || afterName == ',' || afterName == '(' || afterName == '[')
             return true;
 
         return false;
@@ -2511,26 +2511,26 @@ internal static class GlobalMembers
     {
         isParenthesizedDeclarator = false;
         statement = statement.Trim();
-        if (_g1332._g1344(statement, "goto", false, true) || _g1332._g1344(statement, Copyright_LorriVik_g2160._g2327, false, true) || _g1332._g1344(statement, Copyright_LorriVik_g2160._g2311, false, false) || _g1332._g1344(statement, "yield", false, true) || (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.CPlusCode && _g1332._g1344(statement, "delete", false, true)))
+        if (StringFunctions.StartsWithWord(statement, "goto", false, true) || StringFunctions.StartsWithWord(statement, Keywords.Throw, false, true) || StringFunctions.StartsWithWord(statement, Keywords.Return, false, false) || StringFunctions.StartsWithWord(statement, "yield", false, true) || (App.Copyright_LorriVik_g35 == CodeLanguage.CPlusCode && StringFunctions.StartsWithWord(statement, "delete", false, true)))
             return false;
         _g478.Copyright_LorriVik_g490(ref statement);
-        if (_g1332.Copyright_LorriVik_g1375(statement, Copyright_LorriVik_g2160.Copyright_LorriVik_g2195, 0, false, true, false) == 0)
-            statement = statement.Substring(Copyright_LorriVik_g2160.Copyright_LorriVik_g2195.Length + 1);
+        if (StringFunctions.IndexOfUnqualifiedWord(statement, Keywords.Const, 0, false, true, false) == 0)
+            statement = statement.Substring(Keywords.Const.Length + 1);
 
-        if (_g1323.Copyright_LorriVik_g1325(statement, '('))
+        if (Extensions.StartsWith(statement, '('))
         {
             int openIndex = statement.IndexOf('(');
-            int closeIndex = _g144._g149(statement, openIndex, _g143.Round);
+            int closeIndex = BracketHelper.FindMatchingClose(statement, openIndex, BracketType.Round);
             if (closeIndex > -1 && closeIndex + 1 < statement.Length)
             {
-                if (_g1332._g1388(statement, closeIndex + 1) == '=')
+                if (StringFunctions.NextNonWhitespaceChar(statement, closeIndex + 1) == '=')
                     return false;
-                string name = _g526.Copyright_LorriVik_g535(statement.Substring(closeIndex + 1));
+                string name = IdentifierHelper.GetLeadingQualifiedIdentifier(statement.Substring(closeIndex + 1));
                 if (name.Length > 0)
                 {
-                    int nameIndex = _g1323.Copyright_LorriVik_g1330(statement, name, closeIndex + 1);
+                    int nameIndex = Extensions.IndexOfOrdinal(statement, name, closeIndex + 1);
                     int afterName = nameIndex + name.Length;
-                    if (afterName + 1 == statement.Length || _g1332._g1388(statement, afterName) == '=')
+                    if (afterName + 1 == statement.Length || StringFunctions.NextNonWhitespaceChar(statement, afterName) == '=')
                     {
                         isParenthesizedDeclarator = true;
                         return true;
@@ -2542,15 +2542,15 @@ internal static class GlobalMembers
 
         int spaceIndex;
         string typeText;
-        string firstWord = _g526.Copyright_LorriVik_g535(statement);
-        if (_g1332._g1388(statement, firstWord.Length) == '[')
+        string firstWord = IdentifierHelper.GetLeadingQualifiedIdentifier(statement);
+        if (StringFunctions.NextNonWhitespaceChar(statement, firstWord.Length) == '[')
         {
             int openIndex = statement.IndexOf('[');
-            int closeIndex = _g144.Copyright_LorriVik_g160(statement, openIndex, _g143.Square);
+            int closeIndex = BracketHelper.FindMatchingCloseOfChain(statement, openIndex, BracketType.Square);
             if (closeIndex > -1)
             {
                 typeText = statement.Substring(0, closeIndex + 1);
-                spaceIndex = _g1332._g1374(statement, ' ', closeIndex, false);
+                spaceIndex = StringFunctions.IndexOfInCode(statement, ' ', closeIndex, false);
             }
             else
                 return false;
@@ -2558,34 +2558,34 @@ internal static class GlobalMembers
         else
         {
             typeText = firstWord;
-            spaceIndex = _g1332._g1374(statement, ' ', 0, false);
+            spaceIndex = StringFunctions.IndexOfInCode(statement, ' ', 0, false);
         }
 
         if (spaceIndex != typeText.Length)
             return false;
 
-        int equalsIndex = _g1332._g1374(statement, '=', spaceIndex, false);
+        int equalsIndex = StringFunctions.IndexOfInCode(statement, '=', spaceIndex, false);
         // Adds a space before '=' so "int x= 1" matches the " =" pattern below.
         if (equalsIndex > -1 && statement[equalsIndex - 1] != ' ')
             statement = statement.Insert(equalsIndex, " ");
 
-        int secondSpaceIndex = _g1332._g1374(statement, ' ', spaceIndex + 1, false);
+        int secondSpaceIndex = StringFunctions.IndexOfInCode(statement, ' ', spaceIndex + 1, false);
         if (secondSpaceIndex == -1)
         {
-            string name = _g526._g534(statement.Substring(spaceIndex + 1));
+            string name = IdentifierHelper.GetLeadingIdentifier(statement.Substring(spaceIndex + 1));
             if (statement.TrimEnd(';') == typeText + " " + name)
                 return true;
-            else if (_g1323._g1327(statement, typeText + " " + name + ","))
+            else if (Extensions.StartsWithOrdinal(statement, typeText + " " + name + ","))
                 return true;
             else
                 return false;
         }
         else
         {
-            string name = _g526._g534(statement.Substring(spaceIndex + 1));
-            if (_g1323._g1327(statement, typeText + " " + name + " ="))
+            string name = IdentifierHelper.GetLeadingIdentifier(statement.Substring(spaceIndex + 1));
+            if (Extensions.StartsWithOrdinal(statement, typeText + " " + name + " ="))
                 return true;
-            else if (_g1323._g1327(statement, typeText + " " + name + ",") || _g1323._g1327(statement, typeText + " " + name + " ,"))
+            else if (Extensions.StartsWithOrdinal(statement, typeText + " " + name + ",") || Extensions.StartsWithOrdinal(statement, typeText + " " + name + " ,"))
                 return true;
         }
 
@@ -2598,15 +2598,15 @@ internal static class GlobalMembers
     /// </summary>
     internal static bool IsMutatingCall(string statement)
     {
-        if (_g1323._g1326(statement, ')'))
+        if (Extensions.EndsWith(statement, ')'))
         {
-            int openIndex = _g144.Copyright_LorriVik_g150(statement, statement.Length - 1, _g143.Round);
+            int openIndex = BracketHelper.FindMatchingOpen(statement, statement.Length - 1, BracketType.Round);
             if (openIndex > -1)
             {
-                string methodName = _g526._g531(statement.Substring(0, openIndex).TrimEnd());
+                string methodName = IdentifierHelper.GetTrailingIdentifier(statement.Substring(0, openIndex).TrimEnd());
                 if (methodName.Length == 0)
                     return false;
-                if (_g1323._g1327(methodName, "Set") || _g1323._g1327(methodName, "set"))
+                if (Extensions.StartsWithOrdinal(methodName, "Set") || Extensions.StartsWithOrdinal(methodName, "set"))
                     return true;
 
                 switch (methodName)
@@ -2642,7 +2642,7 @@ internal static class GlobalMembers
     [DebuggerStepThrough]
     internal static bool IsEncapsulatedByParentheses(string expression)
     {
-        if (expression.Length > 1 && expression[0] == '(' && _g144._g149(expression, 0, _g143.Round) == expression.Length - 1)
+        if (expression.Length > 1 && expression[0] == '(' && BracketHelper.FindMatchingClose(expression, 0, BracketType.Round) == expression.Length - 1)
             return true;
 
         return false;
@@ -2664,29 +2664,29 @@ internal static class GlobalMembers
     /// </summary>
     internal static bool IsArrayDeclarationWithoutPointerInitialization(string expression)
     {
-        if (_g526.Copyright_LorriVik_g530(expression) || _g673.Copyright_LorriVik_g675(expression) || _g1332._g1347(expression) || _g1332._g1346(expression))
+        if (IdentifierHelper.IsValidIdentifier(expression) || _g673.Copyright_LorriVik_g675(expression) || StringFunctions.IsCharStringLiteral(expression) || StringFunctions.IsCharLiteral(expression))
             return false;
 
         if (IsEncapsulatedByParentheses(expression.Trim()))
             return false;
 
-        if (_g1323._g1326(expression, ')'))
+        if (Extensions.EndsWith(expression, ')'))
         {
-            int openIndex = _g144._g151(expression, expression.Length - 1, _g143.Round);
+            int openIndex = BracketHelper.FindMatchingOpenOfChain(expression, expression.Length - 1, BracketType.Round);
             if (openIndex > -1)
             {
                 string before = expression.Substring(0, openIndex).TrimEnd();
-                if (_g526.Copyright_LorriVik_g530(before))
+                if (IdentifierHelper.IsValidIdentifier(before))
                     return false;
             }
         }
-        else if (_g1323._g1326(expression, ']'))
+        else if (Extensions.EndsWith(expression, ']'))
         {
-            int openIndex = _g144._g151(expression, expression.Length - 1, _g143.Square);
+            int openIndex = BracketHelper.FindMatchingOpenOfChain(expression, expression.Length - 1, BracketType.Square);
             if (openIndex > -1)
             {
                 string before = expression.Substring(0, openIndex).TrimEnd();
-                if (_g526.Copyright_LorriVik_g530(before))
+                if (IdentifierHelper.IsValidIdentifier(before))
                     return false;
             }
         }
@@ -2719,9 +2719,9 @@ internal static class GlobalMembers
     {
         if (line.Length > 0)
         {
-            if (_g1323._g1327(line.TrimStart(), "..") || !_g1332._g1354(line.Trim(), ". "))
+            if (Extensions.StartsWithOrdinal(line.TrimStart(), "..") || !StringFunctions.ContainsCharNotIn(line.Trim(), ". "))
             {
-                line = _g1332._g1339(line) + "//" + line.TrimStart();
+                line = StringFunctions.GetLeadingWhitespace(line) + "//" + line.TrimStart();
                 return true;
             }
         }
@@ -2738,11 +2738,11 @@ internal static class GlobalMembers
         if (blockEnd == -1)
             return;
 
-        output.Append(_g1332._g1337 + indent + Copyright_LorriVik_g2160._g2209);
-        output.Append(_g1332._g1337 + indent + "{");
+        output.Append(StringFunctions.NewLine + indent + Keywords.Else);
+        output.Append(StringFunctions.NewLine + indent + "{");
 
         for (int i = startIndex; i <= blockEnd; i++)
-            lines[i] = _g1421.Copyright_LorriVik_g1450 + lines[i];
+            lines[i] = SharedHelpers.Indent + lines[i];
 
         lines.Insert(blockEnd + 1, indent + _g1999._g2002 + TempClosingBrace);
     }
@@ -2757,53 +2757,53 @@ internal static class GlobalMembers
         if (blockEnd == -1)
             return;
 
-        lines[lineIndex] = indent + lines[lineIndex].TrimStart().Substring(Copyright_LorriVik_g2160._g2209.Length).TrimStart();
-        lines.Insert(lineIndex, indent + Copyright_LorriVik_g2160._g2209);
+        lines[lineIndex] = indent + lines[lineIndex].TrimStart().Substring(Keywords.Else.Length).TrimStart();
+        lines.Insert(lineIndex, indent + Keywords.Else);
 
         // The inserted "else" line moved the block down by one.
         blockEnd++;
 
         for (int i = lineIndex + 1; i <= blockEnd; i++)
-            lines[i] = _g1421.Copyright_LorriVik_g1450 + lines[i];
+            lines[i] = SharedHelpers.Indent + lines[i];
 
-        lines.Insert(blockEnd + 1, indent + Copyright_LorriVik_g2160._g2218);
+        lines.Insert(blockEnd + 1, indent + Keywords.EndIf);
     }
 
     /// <summary>
     /// Keyword tests are done in this order, and the first match wins. A "}" directly followed by
     /// the while keyword is a do-while tail.
     /// </summary>
-    internal static _g939 GetBlockType(string line, bool allowNoBlock)
+    internal static ControlBlock GetBlockType(string line, bool allowNoBlock)
     {
         string trimmed = line.TrimStart();
 
-        if (_g1332._g1344(trimmed, Copyright_LorriVik_g2160._g2257, false, true))
-            return _g939.IfBlock;
-        else if (_g1332._g1344(trimmed, Copyright_LorriVik_g2160.Copyright_LorriVik_g2210, false, true))
-            return _g939.ElseIfBlock;
-        else if (_g1332._g1344(trimmed, Copyright_LorriVik_g2160._g2251, false, true))
-            return _g939.ForBlock;
-        else if (_g1332._g1344(trimmed, Copyright_LorriVik_g2160._g2339, false, true))
-            return _g939.WhileBlock;
-        else if (_g1332._g1344(_g1323._g1324(trimmed), "}" + Copyright_LorriVik_g2160._g2339, false, true))
-            return _g939.DoWhileBlock;
-        else if (_g1332._g1344(trimmed, Copyright_LorriVik_g2160._g2324, false, true))
-            return _g939.SwitchBlock;
+        if (StringFunctions.StartsWithWord(trimmed, Keywords.If, false, true))
+            return ControlBlock.IfBlock;
+        else if (StringFunctions.StartsWithWord(trimmed, Keywords.CSharpElseIf, false, true))
+            return ControlBlock.ElseIfBlock;
+        else if (StringFunctions.StartsWithWord(trimmed, Keywords.For, false, true))
+            return ControlBlock.ForBlock;
+        else if (StringFunctions.StartsWithWord(trimmed, Keywords.While, false, true))
+            return ControlBlock.WhileBlock;
+        else if (StringFunctions.StartsWithWord(Extensions.RemoveWhiteSpace(trimmed), "}" + Keywords.While, false, true))
+            return ControlBlock.DoWhileBlock;
+        else if (StringFunctions.StartsWithWord(trimmed, Keywords.Switch, false, true))
+            return ControlBlock.SwitchBlock;
         else if (allowNoBlock)
-            return _g939.NoBlock;
+            return ControlBlock.NoBlock;
 
-        return _g939.OtherBlock;
+        return ControlBlock.OtherBlock;
     }
 
     /// <summary>
     /// Appends body to output at the line's indent. An else-if is first moved into an else block.
     /// For while and for, extraLine goes into the loop at the index returned by _g1855 or _g1856.
     /// </summary>
-    internal static void AppendBlockBody(ref string line, _g939 blockType, StringBuilder output, string body, List<string> lines, int lineIndex, ref bool pendingOutput, ref bool wrappedInElse, string extraLine = "")
+    internal static void AppendBlockBody(ref string line, ControlBlock blockType, StringBuilder output, string body, List<string> lines, int lineIndex, ref bool pendingOutput, ref bool wrappedInElse, string extraLine = "")
     {
-        string indent = _g1332._g1339(line);
+        string indent = StringFunctions.GetLeadingWhitespace(line);
 
-        if (blockType == _g939.ElseIfBlock && lines != null)
+        if (blockType == ControlBlock.ElseIfBlock && lines != null)
         {
             if (pendingOutput)
             {
@@ -2815,38 +2815,38 @@ internal static class GlobalMembers
 
             WrapInElseBlock(output, lines, lineIndex, indent);
 
-            line = indent + _g1421.Copyright_LorriVik_g1450 + line.TrimStart().Substring(Copyright_LorriVik_g2160._g2209.Length).TrimStart();
+            line = indent + SharedHelpers.Indent + line.TrimStart().Substring(Keywords.Else.Length).TrimStart();
 
             wrappedInElse = true;
         }
-        else if (blockType == _g939.WhileBlock && extraLine.Length > 0 && lines != null)
+        else if (blockType == ControlBlock.WhileBlock && extraLine.Length > 0 && lines != null)
         {
             int insertIndex = Copyright_LorriVik_g1840.Copyright_LorriVik_g1855(lines, lineIndex);
             if (insertIndex > -1)
-                lines.Insert(insertIndex, indent + _g1421.Copyright_LorriVik_g1450 + extraLine);
+                lines.Insert(insertIndex, indent + SharedHelpers.Indent + extraLine);
         }
-        else if (blockType == _g939.ForBlock && extraLine.Length > 0 && lines != null)
+        else if (blockType == ControlBlock.ForBlock && extraLine.Length > 0 && lines != null)
         {
             int insertIndex = Copyright_LorriVik_g1840._g1856(lines, lineIndex);
             if (insertIndex > -1)
-                lines.Insert(insertIndex, indent + _g1421.Copyright_LorriVik_g1450 + extraLine);
+                lines.Insert(insertIndex, indent + SharedHelpers.Indent + extraLine);
         }
 
-        output.Append(_g1332._g1337 + indent + ((blockType == _g939.ElseIfBlock || blockType == _g939.DoWhileBlock) ? _g1421.Copyright_LorriVik_g1450 : "") + body);
+        output.Append(StringFunctions.NewLine + indent + ((blockType == ControlBlock.ElseIfBlock || blockType == ControlBlock.DoWhileBlock) ? SharedHelpers.Indent : "") + body);
     }
 
     /// <summary>
     /// Inserts newLine after the line at lineIndex and, depending on the block, copies it to where
     /// control continues.
     /// </summary>
-    internal static void InsertAfterBlock(ref string line, _g939 blockType, List<string> lines, int lineIndex, string newLine, ref bool usedTempVariable, bool handleElse = true)
+    internal static void InsertAfterBlock(ref string line, ControlBlock blockType, List<string> lines, int lineIndex, string newLine, ref bool usedTempVariable, bool handleElse = true)
     {
         string trimmed = line.TrimStart();
 
-        bool isReturn = blockType == _g939.OtherBlock && _g1332._g1344(trimmed, Copyright_LorriVik_g2160._g2311, false, true);
+        bool isReturn = blockType == ControlBlock.OtherBlock && StringFunctions.StartsWithWord(trimmed, Keywords.Return, false, true);
 
-        string indent = _g1332._g1339(line);
-        newLine = indent + (blockType == _g939.IfBlock || blockType == _g939.ElseIfBlock || blockType == _g939.WhileBlock || blockType == _g939.ForBlock ? _g1421.Copyright_LorriVik_g1450 : "") + newLine;
+        string indent = StringFunctions.GetLeadingWhitespace(line);
+        newLine = indent + (blockType == ControlBlock.IfBlock || blockType == ControlBlock.ElseIfBlock || blockType == ControlBlock.WhileBlock || blockType == ControlBlock.ForBlock ? SharedHelpers.Indent : "") + newLine;
 
         int insertIndex = lineIndex + 1;
 
@@ -2857,37 +2857,37 @@ internal static class GlobalMembers
         // used.
         if (isReturn)
         {
-            string tempName = _g1421._g1453;
-            line = _g1332._g1339(line) + Copyright_LorriVik_g2160.Copyright_LorriVik_g2335 + " " + tempName + " = " + trimmed.Substring(Copyright_LorriVik_g2160._g2311.Length).TrimStart();
-            string returnLine = indent + Copyright_LorriVik_g2160._g2311 + " " + tempName;
-            if (App._g36 != Copyright_LorriVik_g0.VBCode)
+            string tempName = SharedHelpers.NextTempVarName;
+            line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Var + " " + tempName + " = " + trimmed.Substring(Keywords.Return.Length).TrimStart();
+            string returnLine = indent + Keywords.Return + " " + tempName;
+            if (App._g36 != CodeLanguage.VBCode)
                 returnLine += ";";
             insertIndex++;
             lines.Insert(insertIndex, returnLine);
             usedTempVariable = true;
         }
-        else if (blockType == _g939.WhileBlock)
+        else if (blockType == ControlBlock.WhileBlock)
         {
             int blockEnd = Copyright_LorriVik_g1840.Copyright_LorriVik_g1855(lines, lineIndex);
             if (blockEnd > -1)
             {
                 // The copy after the loop is one level out, so one indent unit is removed.
-                _g1332._g1403(ref newLine, _g1421.Copyright_LorriVik_g1450.Length);
+                StringFunctions.RemoveLeadingBlank(ref newLine, SharedHelpers.Indent.Length);
                 lines.Insert(blockEnd + 1, newLine);
                 return;
             }
         }
-        else if (blockType == _g939.ForBlock)
+        else if (blockType == ControlBlock.ForBlock)
         {
             int blockEnd = Copyright_LorriVik_g1840._g1856(lines, lineIndex);
             if (blockEnd > -1)
             {
-                _g1332._g1403(ref newLine, _g1421.Copyright_LorriVik_g1450.Length);
+                StringFunctions.RemoveLeadingBlank(ref newLine, SharedHelpers.Indent.Length);
                 lines.Insert(blockEnd + 1, newLine);
                 return;
             }
         }
-        else if (blockType == _g939.IfBlock || blockType == _g939.ElseIfBlock)
+        else if (blockType == ControlBlock.IfBlock || blockType == ControlBlock.ElseIfBlock)
         {
             int blockEnd = Copyright_LorriVik_g1840._g1854(lines, lineIndex);
             if (blockEnd > -1)
@@ -2901,7 +2901,7 @@ internal static class GlobalMembers
 
                     // Nested if blocks are skipped whole, so only this block's own else branches
                     // get the line.
-                    if (_g1332._g1344(current, Copyright_LorriVik_g2160._g2257))
+                    if (StringFunctions.StartsWithWord(current, Keywords.If))
                     {
                         int nestedEnd = Copyright_LorriVik_g1840._g1854(lines, i);
                         if (nestedEnd <= -1)
@@ -2909,14 +2909,14 @@ internal static class GlobalMembers
                         i = nestedEnd;
                         continue;
                     }
-                    else if (handleElse && _g1332._g1344(current, Copyright_LorriVik_g2160.Copyright_LorriVik_g2210))
+                    else if (handleElse && StringFunctions.StartsWithWord(current, Keywords.CSharpElseIf))
                     {
-                        SplitElseIf(lines, i, _g1332._g1339(lines[i]));
+                        SplitElseIf(lines, i, StringFunctions.GetLeadingWhitespace(lines[i]));
                         lines.Insert(i + 1, newLine);
                         inserted = true;
                         break;
                     }
-                    else if (handleElse && _g1332._g1343(current, Copyright_LorriVik_g2160._g2209))
+                    else if (handleElse && StringFunctions.EqualsIgnoreCase(current, Keywords.Else))
                     {
                         lines.Insert(i + 1, newLine);
                         inserted = true;
@@ -2928,7 +2928,7 @@ internal static class GlobalMembers
                 // when the condition is false.
                 if (handleElse && !inserted)
                 {
-                    lines.Insert(blockEnd, indent + Copyright_LorriVik_g2160._g2209);
+                    lines.Insert(blockEnd, indent + Keywords.Else);
                     lines.Insert(blockEnd + 1, newLine);
                 }
             }
@@ -2971,7 +2971,7 @@ internal static class GlobalMembers
             dotIndex = expression.LastIndexOf('.', dotIndex - 1);
             if (dotIndex == -1)
                 return "";
-        } while (_g144._g152(expression, dotIndex, _g143.Round) || _g144._g152(expression, dotIndex, _g143.Square));
+        } while (BracketHelper.IsInsideBrackets(expression, dotIndex, BracketType.Round) || BracketHelper.IsInsideBrackets(expression, dotIndex, BracketType.Square));
 
         if (dotIndex > 0)
             return expression.Substring(0, dotIndex).TrimStart();
@@ -2984,11 +2984,11 @@ internal static class GlobalMembers
     /// </summary>
     internal static string GetIncrementOperand(string line, int operatorIndex)
     {
-        string operand = GetLastExpression(line, operatorIndex - 1, Copyright_LorriVik_g940.None).Trim();
+        string operand = GetLastExpression(line, operatorIndex - 1, OperatorPrecedence.None).Trim();
 
-        if (_g1323.Copyright_LorriVik_g1325(operand, '('))
+        if (Extensions.StartsWith(operand, '('))
         {
-            int closeIndex = _g144._g149(operand, 0, _g143.Round);
+            int closeIndex = BracketHelper.FindMatchingClose(operand, 0, BracketType.Round);
             if (closeIndex == operand.Length - 1)
                 return operand;
             if (operand[closeIndex + 1] == '.')
@@ -2996,8 +2996,8 @@ internal static class GlobalMembers
             return operand.Substring(closeIndex + 1).TrimStart();
         }
 
-        if (_g1323._g1327(operand, Copyright_LorriVik_g2160._g2349 + " "))
-            operand = operand.Substring(Copyright_LorriVik_g2160._g2349.Length + 1);
+        if (Extensions.StartsWithOrdinal(operand, Keywords.NewKeyword + " "))
+            operand = operand.Substring(Keywords.NewKeyword.Length + 1);
 
         return operand;
     }
@@ -3052,19 +3052,19 @@ internal static class GlobalMembers
                 try
                 {
                     int indexCount = 1;
-                    if (_g1323._g1326(expression, ']'))
+                    if (Extensions.EndsWith(expression, ']'))
                     {
-                        int bracketIndex = _g144._g151(expression, expression.Length - 1, _g143.Square);
+                        int bracketIndex = BracketHelper.FindMatchingOpenOfChain(expression, expression.Length - 1, BracketType.Square);
                         if (bracketIndex > -1)
                         {
                             string indexers = expression.Substring(bracketIndex);
-                            indexCount = 1 + _g1332._g1386(indexers, "][", false);
+                            indexCount = 1 + StringFunctions.CountOccurrences(indexers, "][", false);
                         }
                     }
 
                     if (indexCount == 1)
                     {
-                        if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.VBCode)
+                        if (App.Copyright_LorriVik_g35 == CodeLanguage.VBCode)
                             SplitVbTypeName(typeText, out typeName, out genericPart, out arrayPart);
                         else
                             SplitTypeName(typeText, out typeName, out genericPart, out arrayPart);
@@ -3078,7 +3078,7 @@ internal static class GlobalMembers
                         string currentType = typeText;
                         for (int i = 1; i <= indexCount; i++)
                         {
-                            if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.VBCode)
+                            if (App.Copyright_LorriVik_g35 == CodeLanguage.VBCode)
                                 SplitVbTypeName(currentType, out typeName, out genericPart, out arrayPart);
                             else
                                 SplitTypeName(currentType, out typeName, out genericPart, out arrayPart);
@@ -3112,13 +3112,13 @@ internal static class GlobalMembers
             string arguments;
             if (expression[expression.Length - 1] == ']')
             {
-                int openIndex = _g144.Copyright_LorriVik_g150(expression, expression.Length - 1, _g143.Square);
-                arguments = _g144.Copyright_LorriVik_g145(expression, openIndex, _g143.Square).Trim();
+                int openIndex = BracketHelper.FindMatchingOpen(expression, expression.Length - 1, BracketType.Square);
+                arguments = BracketHelper.GetBracketContents(expression, openIndex, BracketType.Square).Trim();
             }
             else if (expression[expression.Length - 1] == ')')
             {
-                int openIndex = _g144.Copyright_LorriVik_g150(expression, expression.Length - 1, _g143.Round);
-                arguments = _g144.Copyright_LorriVik_g145(expression, openIndex, _g143.Round).Trim();
+                int openIndex = BracketHelper.FindMatchingOpen(expression, expression.Length - 1, BracketType.Round);
+                arguments = BracketHelper.GetBracketContents(expression, openIndex, BracketType.Round).Trim();
             }
             else
                 arguments = "";
@@ -3134,7 +3134,7 @@ internal static class GlobalMembers
                 }
                 else
                 {
-                    string[] ranges = _g1332.Copyright_LorriVik_g1370(arguments, ',', false);
+                    string[] ranges = StringFunctions.SplitOutsideBrackets(arguments, ',', false);
                     if (dataType.Copyright_LorriVik_g1485 != null)
                     {
                         foreach (_g266 indexer in dataType.Copyright_LorriVik_g1485)

@@ -84,7 +84,7 @@ internal static class GlobalVars
     {
         for (int i = 0; i < localVariables.Count; i++)
         {
-            if (!localVariables[i]._g2384 && _g1332._g1343 (text, localVariables[i]._g267))
+            if (!localVariables[i]._g2384 && StringFunctions.EqualsIgnoreCase (text, localVariables[i]._g267))
                 return true;
         }
         return false;
@@ -115,15 +115,15 @@ internal static class GlobalVars
     }
     internal static List<string> GetCurrentClassMemberNames()
     {
-        return _g869._g898 (_g719._g769, membersByClass);
+        return _g869._g898 (PreprocessDirectiveStack.TypeAndNamespaceNesting, membersByClass);
     }
     internal static List<string> GetCurrentClassFieldNames()
     {
-        return _g869.Copyright_LorriVik_g900 (_g719._g769, fieldsByClass);
+        return _g869.Copyright_LorriVik_g900 (PreprocessDirectiveStack.TypeAndNamespaceNesting, fieldsByClass);
     }
     internal static List<Copyright_LorriVik_g2395> GetCurrentClassFields()
     {
-        return _g869._g901 (_g719._g769, fieldsByClass);
+        return _g869._g901 (PreprocessDirectiveStack.TypeAndNamespaceNesting, fieldsByClass);
     }
     internal static bool IsVariableOrMember (string name)
     {
@@ -140,27 +140,27 @@ internal static class GlobalVars
             return;
 
         List<Copyright_LorriVik_g2395> fields;
-        if (fieldsByClass.TryGetValue (_g719._g769, out fields))
+        if (fieldsByClass.TryGetValue (PreprocessDirectiveStack.TypeAndNamespaceNesting, out fields))
         {
             foreach (Copyright_LorriVik_g2395 field in fields)
             {
                 if (field._g579)
                 {
-                    if (_g1332._g1356 (text, Copyright_LorriVik_g2160.Copyright_LorriVik_g2325.Length) && field._g267 == className && _g1332._g1374 (text, className, 0) == -1)
-                        ReplaceField (ref text, inConstructor, field, Copyright_LorriVik_g2160.Copyright_LorriVik_g2325, Copyright_LorriVik_g1410.ClassLevel,
+                    if (StringFunctions.HasWordOfLength (text, Keywords.This.Length) && field._g267 == className && StringFunctions.IndexOfInCode (text, className, 0) == -1)
+                        ReplaceField (ref text, inConstructor, field, Keywords.This, DimConversionTypes.ClassLevel,
                             className, option, sb, errors, errorCount, false, ref inserted, flag, -1);
                 }
                 else
                 {
-                    if (_g1332._g1356 (text, field._g267.Length))
-                        ReplaceField (ref text, inConstructor, field, field._g267, Copyright_LorriVik_g1410.ClassLevel,
+                    if (StringFunctions.HasWordOfLength (text, field._g267.Length))
+                        ReplaceField (ref text, inConstructor, field, field._g267, DimConversionTypes.ClassLevel,
                             className, option, sb, errors, errorCount, false, ref inserted, flag, -1);
 
                     // Also rewrites the underscore-prefixed spelling of a _g2397 field.
                     // isUnderscoreVariant = true lets ReplaceField drop the underscore and add a
                     // qualifier.
-                    if (field._g2397 && _g1332._g1356 (text, ("_" + field._g267).Length))
-                        ReplaceField (ref text, inConstructor, field, "_" + field._g267, Copyright_LorriVik_g1410.ClassLevel,
+                    if (field._g2397 && StringFunctions.HasWordOfLength (text, ("_" + field._g267).Length))
+                        ReplaceField (ref text, inConstructor, field, "_" + field._g267, DimConversionTypes.ClassLevel,
                             className, option, sb, errors, errorCount, true, ref inserted, flag, -1);
                 }
             }
@@ -176,8 +176,8 @@ internal static class GlobalVars
         if (fieldsByClass.Count == 0)
             return;
 
-        string currentClass = _g719._g769;
-        if (currentClass.IndexOf ('.') > -1 && _g719._g763.IndexOf ('.') > -1)
+        string currentClass = PreprocessDirectiveStack.TypeAndNamespaceNesting;
+        if (currentClass.IndexOf ('.') > -1 && PreprocessDirectiveStack.TypeNesting.IndexOf ('.') > -1)
         {
             // The outer class is everything before the last dot. For example, "A.B.C" gives "A.B".
             int pos = currentClass.LastIndexOf ('.');
@@ -192,14 +192,14 @@ internal static class GlobalVars
                     {
                         if (field.Copyright_LorriVik_g795)
                         {
-                            if (_g1332._g1356 (text, field._g267.Length))
-                                ReplaceField (ref text, inConstructor, field, field._g267, Copyright_LorriVik_g1410.ClassLevel,
+                            if (StringFunctions.HasWordOfLength (text, field._g267.Length))
+                                ReplaceField (ref text, inConstructor, field, field._g267, DimConversionTypes.ClassLevel,
                                     outerClass, option, sb, errors, errorCount, false, ref inserted, flag, -1);
                         }
                         else if (field.Copyright_LorriVik_g855 || field._g1554)
                         {
-                            if (_g1332._g1356 (text, field._g267.Length))
-                                ReplaceField (ref text, inConstructor, field, field._g267, Copyright_LorriVik_g1410.Global,
+                            if (StringFunctions.HasWordOfLength (text, field._g267.Length))
+                                ReplaceField (ref text, inConstructor, field, field._g267, DimConversionTypes.Global,
                                     className, option, sb, errors, errorCount, false, ref inserted, flag, -1);
                         }
                     }
@@ -220,13 +220,13 @@ internal static class GlobalVars
 
         List<Copyright_LorriVik_g2395> candidates;
         if (qualifier.Length > 0 && fieldsByName.TryGetValue (qualifier, out candidates)
-            && _g1332.Copyright_LorriVik_g1375 (text, Copyright_LorriVik_g2160._g2186 + "(", 0, false, true, false) > -1
-            && _g1332._g1374 (text, qualifier, 0) == -1)
+            && StringFunctions.IndexOfUnqualifiedWord (text, Keywords.Base + "(", 0, false, true, false) > -1
+            && StringFunctions.IndexOfInCode (text, qualifier, 0) == -1)
         {
             foreach (Copyright_LorriVik_g2395 field in candidates)
             {
                 if (field._g579 && field.Copyright_LorriVik_g1550 == typeName)
-                    ReplaceField (ref text, inConstructor, field, Copyright_LorriVik_g2160._g2186, Copyright_LorriVik_g1410.ClassLevel,
+                    ReplaceField (ref text, inConstructor, field, Keywords.Base, DimConversionTypes.ClassLevel,
                         className, option, sb, errors, errorCount, false, ref inserted, flag, -1);
             }
         }
@@ -234,10 +234,10 @@ internal static class GlobalVars
         int keywordPos = -1;
         // The search resumes one character past the last keyword hit, so the same occurrence is
         // never processed twice.
-        while ((keywordPos = _g1332.Copyright_LorriVik_g1375 (text, Copyright_LorriVik_g2160._g2279, keywordPos + 1, false, true, false)) > -1)
+        while ((keywordPos = StringFunctions.IndexOfUnqualifiedWord (text, Keywords.New, keywordPos + 1, false, true, false)) > -1)
         {
-            int posAfterKeyword = keywordPos + Copyright_LorriVik_g2160._g2279.Length;
-            string expression = _g526.Copyright_LorriVik_g535 (text.Substring (posAfterKeyword));
+            int posAfterKeyword = keywordPos + Keywords.New.Length;
+            string expression = IdentifierHelper.GetLeadingQualifiedIdentifier (text.Substring (posAfterKeyword));
             if (expression.Length > 0)
             {
                 string name = _g943.Copyright_LorriVik_g965 (expression);
@@ -250,11 +250,11 @@ internal static class GlobalVars
                         {
                             // The match position starts after the extracted expression, so
                             // ReplaceField rewrites only the occurrence belonging to this keyword.
-                            int matchPos = _g1323._g1331 (text, name, posAfterKeyword + expression.Length);
+                            int matchPos = Extensions.LastIndexOfOrdinal (text, name, posAfterKeyword + expression.Length);
                             // Stop after the first field that actually replaced something. The
                             // same reasoning applies as in ReplaceQualifiedMembers: replacing a
                             // second same-named field would put insert positions out of step.
-                            if (ReplaceField (ref text, inConstructor, field, name, Copyright_LorriVik_g1410.ClassLevel,
+                            if (ReplaceField (ref text, inConstructor, field, name, DimConversionTypes.ClassLevel,
                                 className, option, sb, errors, errorCount, false, ref inserted, flag, matchPos))
                                 break;
                         }
@@ -266,7 +266,7 @@ internal static class GlobalVars
         // When the text has no quote character, the dot search can skip string-literal handling.
         bool noQuotes = text.IndexOf ('"') == -1;
         int dotPos = -1;
-        while ((dotPos = _g1332._g1374 (text, '.', dotPos + 1, noQuotes)) > -1)
+        while ((dotPos = StringFunctions.IndexOfInCode (text, '.', dotPos + 1, noQuotes)) > -1)
         {
             // A dot as the last character has no member name after it, so nothing further in the
             // text can match.
@@ -274,13 +274,13 @@ internal static class GlobalVars
                 return;
 
             int posAfterDot = dotPos + 1;
-            string memberName = _g526._g534 (text.Substring (posAfterDot));
+            string memberName = IdentifierHelper.GetLeadingIdentifier (text.Substring (posAfterDot));
             if (memberName.Length == 0)
                 continue;
 
-            if (!_g1332._g1356 (text, 4)
-                || !_g1332.Copyright_LorriVik_g1345 (text.Substring (0, dotPos), Copyright_LorriVik_g2160.Copyright_LorriVik_g2325, false, true)
-                && !_g1332.Copyright_LorriVik_g1345 (text.Substring (0, dotPos), Copyright_LorriVik_g2160._g2186, false, true))
+            if (!StringFunctions.HasWordOfLength (text, 4)
+                || !StringFunctions.EndsWithWord (text.Substring (0, dotPos), Keywords.This, false, true)
+                && !StringFunctions.EndsWithWord (text.Substring (0, dotPos), Keywords.Base, false, true))
             {
                 List<Copyright_LorriVik_g2395> fields;
                 if (fieldsByName.TryGetValue (memberName, out fields))
@@ -288,7 +288,7 @@ internal static class GlobalVars
                     foreach (Copyright_LorriVik_g2395 field in fields)
                     {
                         if (!field._g579 && field._g1479.Length > 0
-                            && ReplaceField (ref text, inConstructor, field, field._g267, Copyright_LorriVik_g1410.Global,
+                            && ReplaceField (ref text, inConstructor, field, field._g267, DimConversionTypes.Global,
                                 className, option, sb, errors, errorCount, false, ref inserted, flag, posAfterDot)
                             && (!field.Copyright_LorriVik_g580 || !field._g2401._g2359))
                             break;
@@ -307,7 +307,7 @@ internal static class GlobalVars
     /// kept. Fields with _g2396 are never rewritten. A startingSearchMatchPos of 0 or more limits
     /// the work to the single occurrence at or after that position.
     /// </summary>
-    private static bool ReplaceField (ref string text, bool inConstructor, Copyright_LorriVik_g2395 field, string name, Copyright_LorriVik_g1410 scope,
+    private static bool ReplaceField (ref string text, bool inConstructor, Copyright_LorriVik_g2395 field, string name, DimConversionTypes scope,
         string className, bool option, StringBuilder sb, List<string> errors, int errorCount, bool isUnderscoreVariant, ref bool inserted, bool flag, int startingSearchMatchPos = -1)
     {
         if (field._g2396)
@@ -326,7 +326,7 @@ internal static class GlobalVars
         string qualifier, suffix;
         while ((pos = Copyright_LorriVik_g585._g588 (text, name, scope, pos, field.Copyright_LorriVik_g795, field.Copyright_LorriVik_g1550, field._g794,
             field.Copyright_LorriVik_g2385, field.Copyright_LorriVik_g580 && !field._g1893, out qualifier, out suffix, className, out cursor, out endPos,
-            field._g801, field._g2401 != null && field._g2401._g2359, option, _g584.UserCode, field._g1717)) > -1)
+            field._g801, field._g2401 != null && field._g2401._g2359, option, CodeOrigin.UserCode, field._g1717)) > -1)
         {
             replacements++;
 
@@ -334,7 +334,7 @@ internal static class GlobalVars
             // _g2251+_g2208 text, and has only blanks before it. Those matches are still counted
             // in replacements.
             if (!field._g2399 || qualifier.Length != 0
-                || !_g1323._g1327 (text.Substring (pos), Copyright_LorriVik_g2160._g2251 + Copyright_LorriVik_g2160._g2208)
+                || !Extensions.StartsWithOrdinal (text.Substring (pos), Keywords.For + Keywords.Each)
                 || pos != 0 && text.Substring (0, pos).Trim().Length != 0)
             {
                 bool abort;
@@ -349,12 +349,12 @@ internal static class GlobalVars
                     break;
                 }
 
-                if (isUnderscoreVariant && pos < text.Length - 1 && _g1323._g1327 (text.Substring (pos), name) && _g1323.Copyright_LorriVik_g1325 (name, '_'))
+                if (isUnderscoreVariant && pos < text.Length - 1 && Extensions.StartsWithOrdinal (text.Substring (pos), name) && Extensions.StartsWith (name, '_'))
                 {
                     // In the underscore form, an assignment outside a constructor to a field
                     // without _g1883 is reported as an error. The rewrite still continues.
-                    if (!inConstructor && !field._g1883 && _g1323._g1327 (_g1323._g1324 (text), name + "="))
-                        _g602._g618 (_g599.CantAssignToReadOnlyPropertyOutsideOfConstructors);
+                    if (!inConstructor && !field._g1883 && Extensions.StartsWithOrdinal (Extensions.RemoveWhiteSpace (text), name + "="))
+                        StatusList.Contains (ConversionNote.CantAssignToReadOnlyPropertyOutsideOfConstructors);
 
                     // Drops the leading underscore. When there is no qualifier, either className.
                     // or this. is then inserted. pos and endPos move by the inserted length so
@@ -396,8 +396,8 @@ internal static class GlobalVars
         abort = false;
         // Restores the declared spelling of the name when the occurrence differs only by case.
         // This step is skipped while _g1961._g1984 is set.
-        if (!_g1961._g1984 && !_g1323._g1327 (text.Substring (pos), name) && _g1332._g1344 (text.Substring (pos), name))
-            _g1332._g1362 (ref text, pos, name.Length, name);
+        if (!_g1961._g1984 && !Extensions.StartsWithOrdinal (text.Substring (pos), name) && StringFunctions.StartsWithWord (text.Substring (pos), name))
+            StringFunctions.ReplaceAt (ref text, pos, name.Length, name);
 
         if (field.Copyright_LorriVik_g580 && !field._g1893)
         {
@@ -436,7 +436,7 @@ internal static class GlobalVars
             if (openParenPos == -1)
                 return;
 
-            string arguments = _g144.Copyright_LorriVik_g145 (text, openParenPos, _g143.Round);
+            string arguments = BracketHelper.GetBracketContents (text, openParenPos, BracketType.Round);
             if (arguments.Length > 0)
             {
                 int oldLength = arguments.Length;
@@ -454,15 +454,15 @@ internal static class GlobalVars
                 // before splicing.
                 if (movedByDeclaration || movedByAssignment)
                 {
-                    pos = _g1332._g1374 (text, name, 0);
+                    pos = StringFunctions.IndexOfInCode (text, name, 0);
                     if (pos == -1)
                         return;
                     openParenPos = _g943._g952 (text, pos, name, out callName);
-                    endPos = _g144._g149 (text, openParenPos, _g143.Round) + 1;
+                    endPos = BracketHelper.FindMatchingClose (text, openParenPos, BracketType.Round) + 1;
                 }
                 // Replaces exactly the original argument text, oldLength characters after "(",
                 // with the converted arguments.
-                _g1332._g1362 (ref text, openParenPos + 1, oldLength, converted);
+                StringFunctions.ReplaceAt (ref text, openParenPos + 1, oldLength, converted);
                 endPos += converted.Length - oldLength;
             }
 
@@ -475,15 +475,15 @@ internal static class GlobalVars
                     {
                         if (field._g582 > field.Copyright_LorriVik_g2400)
                         {
-                            int closeParenPos = _g144._g149 (text, openParenPos, _g143.Round);
+                            int closeParenPos = BracketHelper.FindMatchingClose (text, openParenPos, BracketType.Round);
                             if (closeParenPos > -1)
                             {
-                                string inner = _g144.Copyright_LorriVik_g145 (text, openParenPos, closeParenPos).Trim();
+                                string inner = BracketHelper.GetBracketContents (text, openParenPos, closeParenPos).Trim();
                                 int givenCount;
                                 if (inner.Length == 0)
                                     givenCount = 0;
                                 else
-                                    givenCount = _g1332.Copyright_LorriVik_g1370 (inner, ',', false).Length;
+                                    givenCount = StringFunctions.SplitOutsideBrackets (inner, ',', false).Length;
 
                                 // Missing optional arguments are appended as parameter defaults,
                                 // but only when at least the required number was given. For
@@ -509,7 +509,7 @@ internal static class GlobalVars
 
                         // The call name gets a _g2314 prefix through _g636._g646. pos is not
                         // moved; openParenPos, name and endPos are shifted by the prefix length.
-                        string prefix = Copyright_LorriVik_g2160._g2314 + "_";
+                        string prefix = Keywords.Set + "_";
                         _g636._g646 (ref text, name, pos, initParameters, initFunction, prefix + name);
                         openParenPos += prefix.Length;
                         name = prefix + name;
@@ -518,7 +518,7 @@ internal static class GlobalVars
                 }
                 else if (field._g1882)
                 {
-                    string prefix = Copyright_LorriVik_g2160.Copyright_LorriVik_g2255 + "_";
+                    string prefix = Keywords.Get + "_";
                     text = text.Insert (pos, prefix);
                     openParenPos += prefix.Length;
                     name = prefix + name;
@@ -533,7 +533,7 @@ internal static class GlobalVars
 
         if (field._g578 || field.Copyright_LorriVik_g580 && field._g1882)
         {
-            if (pos < text.Length && _g1332._g1344 (text.Substring (pos), name))
+            if (pos < text.Length && StringFunctions.StartsWithWord (text.Substring (pos), name))
             {
                 int cursorBefore = cursor;
                 // pos is moved by however far _g2401's rewrite shifted cursor.
@@ -542,8 +542,8 @@ internal static class GlobalVars
             }
         }
 
-        if (field._g2391 && !field._g579 && pos < text.Length && _g1332._g1344 (text.Substring (pos), name))
-            _g1332._g1362 (ref text, pos, name.Length, Copyright_LorriVik_g180._g202 (name));
+        if (field._g2391 && !field._g579 && pos < text.Length && StringFunctions.StartsWithWord (text.Substring (pos), name))
+            StringFunctions.ReplaceAt (ref text, pos, name.Length, Copyright_LorriVik_g180._g202 (name));
     }
 
     /// <summary>
@@ -560,7 +560,7 @@ internal static class GlobalVars
         movedByDeclaration = false;
         movedByAssignment = false;
 
-        string[] args = _g1332.Copyright_LorriVik_g1370 (arguments, ',', false);
+        string[] args = StringFunctions.SplitOutsideBrackets (arguments, ',', false);
         if (isInitializer)
         {
             if (args.Length < requiredCount)
@@ -576,7 +576,7 @@ internal static class GlobalVars
         if (_g1193._g1268 (ref arguments, argumentCount, parameters, out argumentOrder))
         {
             reordered = true;
-            args = _g1332.Copyright_LorriVik_g1370 (arguments, ',', false);
+            args = StringFunctions.SplitOutsideBrackets (arguments, ',', false);
         }
         else
             reordered = false;
@@ -661,20 +661,20 @@ internal static class GlobalVars
                     string argument = args[index];
                     if (IsVariable (argument))
                     {
-                        _g939 blockKind = _g943.Copyright_LorriVik_g995 (text, flag);
-                        if (blockKind != _g939.DoWhileBlock && blockKind != _g939.SwitchBlock)
+                        ControlBlock blockKind = _g943.Copyright_LorriVik_g995 (text, flag);
+                        if (blockKind != ControlBlock.DoWhileBlock && blockKind != ControlBlock.SwitchBlock)
                         {
                             string argumentBefore = argument;
                             if (converter._g1149 (ref argument, suffix, false))
                             {
-                                string tempName = _g1421._g1453;
+                                string tempName = SharedHelpers.NextTempVarName;
                                 string declaration = parameters[index]._g1123 + parameters[index]._g808 + parameters[index]._g1124 + " " + tempName + " = " + argument + ";";
                                 args[index] = tempName;
                                 _g943._g996 (ref text, blockKind, sb, declaration, errors, errorCount, ref inserted, ref movedByDeclaration, "");
                                 string assignBack = argumentBefore + " = " + tempName;
                                 _g943._g997 (ref text, blockKind, errors, errorCount, assignBack, ref movedByAssignment, true);
 
-                                bool inConditionBlock = blockKind == _g939.IfBlock || blockKind == _g939.ElseIfBlock || blockKind == _g939.WhileBlock;
+                                bool inConditionBlock = blockKind == ControlBlock.IfBlock || blockKind == ControlBlock.ElseIfBlock || blockKind == ControlBlock.WhileBlock;
                                 if (inConditionBlock)
                                     _g1188._g1192();
                                 // _g1192 and _g1191 are always paired, even if AddMember throws,
@@ -701,19 +701,19 @@ internal static class GlobalVars
             {
                 // The keyword prefix is added only when the argument does not already contain
                 // either the _g2308 or the _g2292 keyword.
-                if (_g1332.Copyright_LorriVik_g1375 (args[index], Copyright_LorriVik_g2160._g2308 + " ", 0, false, true, false) == -1
-                    && _g1332.Copyright_LorriVik_g1375 (args[index], Copyright_LorriVik_g2160._g2292 + " ", 0, false, true, false) == -1)
+                if (StringFunctions.IndexOfUnqualifiedWord (args[index], Keywords.Ref + " ", 0, false, true, false) == -1
+                    && StringFunctions.IndexOfUnqualifiedWord (args[index], Keywords.Out + " ", 0, false, true, false) == -1)
                 {
-                    if (fieldName != Copyright_LorriVik_g2160._g2186 && fieldName != Copyright_LorriVik_g2160.Copyright_LorriVik_g2325)
+                    if (fieldName != Keywords.Base && fieldName != Keywords.This)
                     {
                         bool endsWithEmptyCall, needsTemporary, needsAssignBack, extraFlag;
-                        _g939 statementBlock;
+                        ControlBlock statementBlock;
                         _g1749._g1801 (text, originalArgument, out endsWithEmptyCall, out needsTemporary, out needsAssignBack, out extraFlag, out statementBlock, flag);
                         if (needsTemporary)
                         {
                             // When _g1749 reports an empty call, a trailing "()" is removed before
                             // the argument goes into the temporary.
-                            if (endsWithEmptyCall && _g1323._g1328 (args[index], "()"))
+                            if (endsWithEmptyCall && Extensions.EndsWithOrdinal (args[index], "()"))
                                 args[index] = args[index].Substring (0, args[index].Length - 2);
 
                             string tempReference, tempDeclaration;
@@ -731,9 +731,9 @@ internal static class GlobalVars
                     }
 
                     if (parameters[index].Copyright_LorriVik_g1530)
-                        args[index] = Copyright_LorriVik_g2160._g2308 + " " + args[index];
+                        args[index] = Keywords.Ref + " " + args[index];
                     else
-                        args[index] = Copyright_LorriVik_g2160._g2292 + " " + args[index];
+                        args[index] = Keywords.Out + " " + args[index];
                 }
             }
 
@@ -745,7 +745,7 @@ internal static class GlobalVars
         // it stay positional.
         if (reordered && argumentOrder != null)
         {
-            string[] convertedArgs = _g1332.Copyright_LorriVik_g1370 (result, ',', false);
+            string[] convertedArgs = StringFunctions.SplitOutsideBrackets (result, ',', false);
             result = "";
             bool atNamedArgument = false;
             for (int i = 0; i < argumentOrder.Count; i++)
@@ -805,7 +805,7 @@ internal static class GlobalVars
     /// </summary>
     internal static void AddFieldInitializer (string code, bool isShared, _g779 directive)
     {
-        string currentClass = _g719._g769;
+        string currentClass = PreprocessDirectiveStack.TypeAndNamespaceNesting;
         if (isShared)
         {
             if (!staticInitializers.ContainsKey (currentClass))
@@ -821,7 +821,7 @@ internal static class GlobalVars
 
     internal static void AddOtherInitializer (string code, _g779 directive)
     {
-        string currentClass = _g719._g769;
+        string currentClass = PreprocessDirectiveStack.TypeAndNamespaceNesting;
         if (!otherInitializers.ContainsKey (currentClass))
             otherInitializers.Add (currentClass, new List<Copyright_LorriVik_g1555>());
         otherInitializers[currentClass].Add (new Copyright_LorriVik_g1555 (code, directive));
@@ -829,7 +829,7 @@ internal static class GlobalVars
 
     internal static void AddLateInitializer (string code, _g779 directive)
     {
-        string currentClass = _g719._g769;
+        string currentClass = PreprocessDirectiveStack.TypeAndNamespaceNesting;
         if (!lateInitializers.ContainsKey (currentClass))
             lateInitializers.Add (currentClass, new List<Copyright_LorriVik_g1555>());
         lateInitializers[currentClass].Add (new Copyright_LorriVik_g1555 (code, directive));
@@ -914,7 +914,7 @@ internal static class GlobalVars
         {
             if (declaration._g1538._g273 > -1)
             {
-                string resolvedType = _g719._g731 (declaration._g1538._g273);
+                string resolvedType = PreprocessDirectiveStack.GetGenericTypeParameterConverted (declaration._g1538._g273);
                 if (resolvedType.Length > 0)
                 {
                     _g943._g954 (resolvedType, out typeName, out typeModifier, out arraySuffix);
@@ -954,7 +954,7 @@ internal static class GlobalVars
                 _g1529 copy = parameter._g171;
                 if (copy._g1538._g273 > -1)
                 {
-                    string resolvedParameterType = _g719._g731 (copy._g1538._g273);
+                    string resolvedParameterType = PreprocessDirectiveStack.GetGenericTypeParameterConverted (copy._g1538._g273);
                     if (resolvedParameterType.Length > 0)
                     {
                         string parameterType, parameterModifier, parameterSuffix;
@@ -967,10 +967,10 @@ internal static class GlobalVars
         }
 
         Copyright_LorriVik_g2395 field = new Copyright_LorriVik_g2395 (name, className, typeName, _g478._g494 (typeModifier), _g943._g991 (arraySuffix),
-            false, declaration._g1926, false, declaration._g578, false, declaration.Copyright_LorriVik_g795, false, _g2381.None,
+            false, declaration._g1926, false, declaration._g578, false, declaration.Copyright_LorriVik_g795, false, NamingConflict.None,
             false, false, false, false, false, false, false, false, "", declaration._g1929, declaration._g798, parameters, false, flag, new _g472(), false);
 
-        string currentClass = _g719._g769;
+        string currentClass = PreprocessDirectiveStack.TypeAndNamespaceNesting;
         // _g1239 is run against the fields already recorded before this one is added. The first
         // field of a class skips it.
         if (!fieldsByClass.ContainsKey (currentClass))
@@ -979,11 +979,11 @@ internal static class GlobalVars
             _g1193._g1239 (fieldsByClass[currentClass], field);
         fieldsByClass[currentClass].Add (field);
 
-        if (!field._g1554 && !Copyright_LorriVik_g295._g337 (declaration._g806))
+        if (!field._g1554 && !FrameworkTypeInfo.IsWinFormsControlType (declaration._g806))
             _g169.Copyright_LorriVik_g170<Copyright_LorriVik_g2395> (fieldsByName, field, name);
 
         List<_g851> handlerTargets;
-        if (declaration.Copyright_LorriVik_g795 && !Copyright_LorriVik_g295._g337 (declaration._g806) && _g856.Copyright_LorriVik_g115 (className, out handlerTargets))
+        if (declaration.Copyright_LorriVik_g795 && !FrameworkTypeInfo.IsWinFormsControlType (declaration._g806) && _g856.Copyright_LorriVik_g115 (className, out handlerTargets))
             handlerTargets.Add (new _g851 (name, false, false, declaration._g578, declaration._g1929 > 0, declaration._g1929, declaration._g798, false,
                 declaration._g578 ? declaration._g1933._g2359 : false));
     }
@@ -994,7 +994,7 @@ internal static class GlobalVars
         string typeName, typeModifier, arraySuffix;
         if (declaration._g1538._g273 > -1)
         {
-            string resolvedType = _g719._g731 (declaration._g1538._g273);
+            string resolvedType = PreprocessDirectiveStack.GetGenericTypeParameterConverted (declaration._g1538._g273);
             if (resolvedType.Length > 0)
             {
                 _g943._g954 (resolvedType, out typeName, out typeModifier, out arraySuffix);
@@ -1015,21 +1015,21 @@ internal static class GlobalVars
         }
 
         Copyright_LorriVik_g2395 field = new Copyright_LorriVik_g2395 (name, className, typeName, typeModifier, arraySuffix,
-            false, declaration._g1926, true, false, false, declaration.Copyright_LorriVik_g795, false, _g2381.None,
+            false, declaration._g1926, true, false, false, declaration.Copyright_LorriVik_g795, false, NamingConflict.None,
             false, false, false, !declaration._g1928, false, false, false, false, "", 0, 0, null, false, flag, new _g472(), false);
 
-        string currentClass = _g719._g769;
+        string currentClass = PreprocessDirectiveStack.TypeAndNamespaceNesting;
         List<Copyright_LorriVik_g2395> fields;
         if (fieldsByClass.TryGetValue (currentClass, out fields))
             fields.Add (field);
         else
             fieldsByClass.Add (currentClass, new List<Copyright_LorriVik_g2395>() { field });
 
-        if (!field._g1554 && !Copyright_LorriVik_g295._g337 (declaration._g806))
+        if (!field._g1554 && !FrameworkTypeInfo.IsWinFormsControlType (declaration._g806))
             _g169.Copyright_LorriVik_g170<Copyright_LorriVik_g2395> (fieldsByName, field, name);
 
         List<_g851> handlerTargets;
-        if (declaration.Copyright_LorriVik_g795 && !Copyright_LorriVik_g295._g337 (declaration._g806) && _g856.Copyright_LorriVik_g115 (className, out handlerTargets))
+        if (declaration.Copyright_LorriVik_g795 && !FrameworkTypeInfo.IsWinFormsControlType (declaration._g806) && _g856.Copyright_LorriVik_g115 (className, out handlerTargets))
             handlerTargets.Add (new _g851 (name, false, true, false, false, 0, 0, false, declaration._g1933._g2359));
     }
 
@@ -1039,7 +1039,7 @@ internal static class GlobalVars
         string typeName, typeModifier, arraySuffix;
         if (declaration._g1538._g273 > -1)
         {
-            string resolvedType = _g719._g731 (declaration._g1538._g273);
+            string resolvedType = PreprocessDirectiveStack.GetGenericTypeParameterConverted (declaration._g1538._g273);
             if (resolvedType.Length > 0)
             {
                 _g943._g954 (resolvedType, out typeName, out typeModifier, out arraySuffix);
@@ -1069,9 +1069,9 @@ internal static class GlobalVars
 
     internal static void RegisterMember (Copyright_LorriVik_g805 member, string declaredType)
     {
-        _g1559._g1566 (member._g267, declaredType, _g719._g769, member._g807, member._g808, false, false, false);
-        if (!Copyright_LorriVik_g295._g337 (member._g806))
-            _g1559.Copyright_LorriVik_g1565 (member._g267, declaredType, _g719._g769, member._g807, member._g808, false, false);
+        _g1559._g1566 (member._g267, declaredType, PreprocessDirectiveStack.TypeAndNamespaceNesting, member._g807, member._g808, false, false, false);
+        if (!FrameworkTypeInfo.IsWinFormsControlType (member._g806))
+            _g1559.Copyright_LorriVik_g1565 (member._g267, declaredType, PreprocessDirectiveStack.TypeAndNamespaceNesting, member._g807, member._g808, false, false);
     }
 
     internal static void MapMembers (string typeName, string otherTypeName, string context, Dictionary<string, List<_g1549>> membersByType, List<_g1549> members)
@@ -1087,13 +1087,13 @@ internal static class GlobalVars
     internal static void AddHandlesClauses (string line, string methodName, string methodText)
     {
         string handledEvents = "";
-        int keywordPos = _g1332._g1374 (line, " " + Copyright_LorriVik_g2160._g2256 + " ", 0);
+        int keywordPos = StringFunctions.IndexOfInCode (line, " " + Keywords.Handles + " ", 0);
         if (keywordPos > 0)
-            handledEvents = line.Substring (keywordPos + Copyright_LorriVik_g2160._g2256.Length + 2).Trim();
+            handledEvents = line.Substring (keywordPos + Keywords.Handles.Length + 2).Trim();
 
         if (handledEvents.Length > 0)
         {
-            foreach (string item in _g1332.Copyright_LorriVik_g1370 (handledEvents, ',', false))
+            foreach (string item in StringFunctions.SplitOutsideBrackets (handledEvents, ',', false))
             {
                 string eventReference = item.Trim();
                 if (eventReference.Length == 0)
@@ -1103,14 +1103,14 @@ internal static class GlobalVars
                 if (handler.Length == 0)
                     continue;
 
-                string currentClass = _g719._g769;
+                string currentClass = PreprocessDirectiveStack.TypeAndNamespaceNesting;
                 if (!handlesClausesByClass.ContainsKey (currentClass))
                     handlesClausesByClass.Add (currentClass, new List<_g2421>());
 
                 bool onOtherObject;
-                if (_g1323._g1327 (eventReference, Copyright_LorriVik_g2160._g2186 + "."))
+                if (Extensions.StartsWithOrdinal (eventReference, Keywords.Base + "."))
                     onOtherObject = false;
-                else if (_g1323._g1327 (eventReference, Copyright_LorriVik_g2160.Copyright_LorriVik_g2325 + ".") && _g1332._g1386 (eventReference, '.', false) == 1)
+                else if (Extensions.StartsWithOrdinal (eventReference, Keywords.This + ".") && StringFunctions.CountOccurrences (eventReference, '.', false) == 1)
                     onOtherObject = false;
                 else
                     onOtherObject = true;
@@ -1122,7 +1122,7 @@ internal static class GlobalVars
                     if (lastDot == -1)
                         objectName = "";
                     else
-                        objectName = _g526._g531 (eventReference.Substring (0, lastDot));
+                        objectName = IdentifierHelper.GetTrailingIdentifier (eventReference.Substring (0, lastDot));
 
                     handlesClausesByClass[currentClass].Add (new _g2421 (methodName, methodText, handler, objectName, eventReference));
                 }
@@ -1130,13 +1130,13 @@ internal static class GlobalVars
             return;
         }
 
-        int otherKeywordPos = _g1332._g1374 (line, Copyright_LorriVik_g2160._g2236, 0, true, false, false);
+        int otherKeywordPos = StringFunctions.IndexOfInCode (line, Keywords.EventArgs, 0, true, false, false);
         if (otherKeywordPos > 0)
         {
             string handler = _g1749._g1809 (false, line, methodName, "");
             if (handler.Length > 0)
             {
-                string currentClass = _g719._g769;
+                string currentClass = PreprocessDirectiveStack.TypeAndNamespaceNesting;
                 if (!handlesClausesByClass.ContainsKey (currentClass))
                     handlesClausesByClass.Add (currentClass, new List<_g2421>());
                 handlesClausesByClass[currentClass].Add (new _g2421 (methodName, methodText, handler, "", ""));
@@ -1152,14 +1152,14 @@ internal static class GlobalVars
     internal static void TakeHandlersForField (string fieldName, out List<_g2419> handlers)
     {
         handlers = null;
-        string currentClass = _g719._g769;
+        string currentClass = PreprocessDirectiveStack.TypeAndNamespaceNesting;
         if (handlesClausesByClass.ContainsKey (currentClass))
         {
             List<_g2421> clauses = handlesClausesByClass[currentClass];
             handlers = new List<_g2419>();
             for (int i = 0; i < clauses.Count; i++)
             {
-                if (!clauses[i]._g2424 && _g1332._g1343 (clauses[i]._g2423, fieldName))
+                if (!clauses[i]._g2424 && StringFunctions.EqualsIgnoreCase (clauses[i]._g2423, fieldName))
                 {
                     string eventName;
                     int lastDot = clauses[i].Copyright_LorriVik_g2420.LastIndexOf ('.');
@@ -1227,13 +1227,13 @@ internal static class GlobalVars
         if (_g1749._g1803 (name[name.Length - 1]))
             name = name.Substring (0, name.Length - 1);
 
-        bool isPrivate = _g1332._g1343 (modifiers, Copyright_LorriVik_g2160.Copyright_LorriVik_g2300);
+        bool isPrivate = StringFunctions.EqualsIgnoreCase (modifiers, Keywords.Private);
         bool sameNameAsType = false;
-        _g2381 conflict = _g2381.None;
+        NamingConflict conflict = NamingConflict.None;
         if (name == className)
         {
             sameNameAsType = true;
-            conflict = _g2381.MemberSameNameAsEnclosingType;
+            conflict = NamingConflict.MemberSameNameAsEnclosingType;
         }
 
         _g2382 member = new _g2382 (name, className, isPrivate, typeName, typeModifier, arraySuffix, isProperty, isShared, isArray, flagA, isProtected, flagB, flagC,
@@ -1245,7 +1245,7 @@ internal static class GlobalVars
             if (useGivenClassName)
                 key = className;
             else
-                key = _g719._g769;
+                key = PreprocessDirectiveStack.TypeAndNamespaceNesting;
 
             List<_g2382> members;
             if (membersByClass.TryGetValue (key, out members))
@@ -1255,7 +1255,7 @@ internal static class GlobalVars
 
             // Private and protected members are not indexed by name. Neither is a property whose
             // modifiers begin with the _g2302 keyword.
-            if (!isPrivate && !isProtected && (!isProperty || !_g1323._g1327 (modifiers, Copyright_LorriVik_g2160._g2302)))
+            if (!isPrivate && !isProtected && (!isProperty || !Extensions.StartsWithOrdinal (modifiers, Keywords.Protected)))
                 _g169.Copyright_LorriVik_g170<_g2382> (membersByName, member, name);
         }
         else
@@ -1273,7 +1273,7 @@ internal static class GlobalVars
         if (name.Length == 0)
             return;
 
-        _g2382 member = new _g2382 (name, className, false, className, "", "", false, true, false, false, false, true, false, true, false, false, true, false, _g2381.None, false);
+        _g2382 member = new _g2382 (name, className, false, className, "", "", false, true, false, false, false, true, false, true, false, false, true, false, NamingConflict.None, false);
         _g169.Copyright_LorriVik_g170<_g2382> (membersByName, member, name);
     }
 
@@ -1293,7 +1293,7 @@ internal static class GlobalVars
                 return;
         }
 
-        bool isPrivate = _g1332._g1343 (modifiers, Copyright_LorriVik_g2160.Copyright_LorriVik_g2300);
+        bool isPrivate = StringFunctions.EqualsIgnoreCase (modifiers, Keywords.Private);
         // Protected is recognised only by an exact, case-sensitive match on "Protected". Private
         // is tested with _g1343.
         bool isProtected = !isPrivate && modifiers == "Protected";
@@ -1301,18 +1301,18 @@ internal static class GlobalVars
         bool declarationFlag = _g1749._g1766 (declaration);
         bool isOtherDeclaration = !isNewDeclaration && _g1749._g1767 (declaration);
         bool sameNameAsType = false;
-        _g2381 conflict = _g2381.None;
+        NamingConflict conflict = NamingConflict.None;
         if (!isInherited && name == className)
         {
             sameNameAsType = true;
-            conflict = _g2381.MemberSameNameAsEnclosingType;
+            conflict = NamingConflict.MemberSameNameAsEnclosingType;
         }
 
         bool hasFirstKeyword, hasSecondKeyword;
         if (isNewDeclaration)
         {
-            hasFirstKeyword = _g1332.Copyright_LorriVik_g1375 (declaration, Copyright_LorriVik_g2160.Copyright_LorriVik_g2305, 0) > -1;
-            hasSecondKeyword = _g1332.Copyright_LorriVik_g1375 (declaration, Copyright_LorriVik_g2160._g2343, 0) > -1;
+            hasFirstKeyword = StringFunctions.IndexOfUnqualifiedWord (declaration, Keywords.ReadOnly, 0) > -1;
+            hasSecondKeyword = StringFunctions.IndexOfUnqualifiedWord (declaration, Keywords.WriteOnly, 0) > -1;
         }
         else
         {
@@ -1334,11 +1334,11 @@ internal static class GlobalVars
 
             // With no initializer expression, the field takes the _g2286 type.
             if (expression.Length == 0)
-                initialType = Copyright_LorriVik_g2160._g2286;
+                initialType = Keywords.Object;
             else
             {
                 _g1598.Copyright_LorriVik_g1625 (ref expression, out removedText, true, -1, -1);
-                if (_g1323._g1326 (expression, ')'))
+                if (Extensions.EndsWith (expression, ')'))
                     _g1193._g1254 (ref expression, out constructorArguments, "");
                 initialType = _g1999.Copyright_LorriVik_g2005 (expression);
             }
@@ -1398,7 +1398,7 @@ internal static class GlobalVars
             if (_g1159._g1167)
                 key = className;
             else
-                key = _g719._g769;
+                key = PreprocessDirectiveStack.TypeAndNamespaceNesting;
 
             List<Copyright_LorriVik_g2395> fields;
             if (fieldsByClass.TryGetValue (key, out fields))
@@ -1418,17 +1418,17 @@ internal static class GlobalVars
 
     internal static void RecordName (string name)
     {
-        if (!recordedNamesByClass.ContainsKey (_g719._g769))
-            recordedNamesByClass.Add (_g719._g769, new HashSet<string>());
+        if (!recordedNamesByClass.ContainsKey (PreprocessDirectiveStack.TypeAndNamespaceNesting))
+            recordedNamesByClass.Add (PreprocessDirectiveStack.TypeAndNamespaceNesting, new HashSet<string>());
 
-        if (!recordedNamesByClass[_g719._g769].Contains (name))
-            recordedNamesByClass[_g719._g769].Add (name);
+        if (!recordedNamesByClass[PreprocessDirectiveStack.TypeAndNamespaceNesting].Contains (name))
+            recordedNamesByClass[PreprocessDirectiveStack.TypeAndNamespaceNesting].Add (name);
     }
 
     internal static bool HasRecordedName (string name)
     {
         HashSet<string> names;
-        if (recordedNamesByClass.TryGetValue (_g719._g769, out names) && names.Contains (name))
+        if (recordedNamesByClass.TryGetValue (PreprocessDirectiveStack.TypeAndNamespaceNesting, out names) && names.Contains (name))
             return true;
         return false;
     }
@@ -1455,12 +1455,12 @@ internal static class GlobalVars
             return;
 
         List<_g2382> members;
-        if (membersByClass.TryGetValue (_g719._g769, out members))
+        if (membersByClass.TryGetValue (PreprocessDirectiveStack.TypeAndNamespaceNesting, out members))
         {
             foreach (_g2382 member in members)
             {
-                if (_g1332._g1356 (text, member._g267.Length))
-                    ReplaceMember (ref text, member, Copyright_LorriVik_g1410.ClassLevel, sb, errors, errorCount, className, option, -1);
+                if (StringFunctions.HasWordOfLength (text, member._g267.Length))
+                    ReplaceMember (ref text, member, DimConversionTypes.ClassLevel, sb, errors, errorCount, className, option, -1);
             }
         }
     }
@@ -1470,8 +1470,8 @@ internal static class GlobalVars
         if (membersByClass.Count == 0)
             return;
 
-        string currentClass = _g719._g769;
-        if (currentClass.IndexOf ('.') > -1 && _g719._g763.IndexOf ('.') > -1)
+        string currentClass = PreprocessDirectiveStack.TypeAndNamespaceNesting;
+        if (currentClass.IndexOf ('.') > -1 && PreprocessDirectiveStack.TypeNesting.IndexOf ('.') > -1)
         {
             int pos = currentClass.LastIndexOf ('.');
             string outerClass = currentClass.Substring (0, pos);
@@ -1483,13 +1483,13 @@ internal static class GlobalVars
                 {
                     if (member.Copyright_LorriVik_g795)
                     {
-                        if (_g1332._g1356 (text, member._g267.Length))
-                            ReplaceMember (ref text, member, Copyright_LorriVik_g1410.ClassLevel, sb, errors, errorCount, outerClass, option, -1);
+                        if (StringFunctions.HasWordOfLength (text, member._g267.Length))
+                            ReplaceMember (ref text, member, DimConversionTypes.ClassLevel, sb, errors, errorCount, outerClass, option, -1);
                     }
                     else if (member.Copyright_LorriVik_g855 || member._g1554)
                     {
-                        if (_g1332._g1356 (text, member._g267.Length))
-                            ReplaceMember (ref text, member, Copyright_LorriVik_g1410.Global, sb, errors, errorCount, className, option, -1);
+                        if (StringFunctions.HasWordOfLength (text, member._g267.Length))
+                            ReplaceMember (ref text, member, DimConversionTypes.Global, sb, errors, errorCount, className, option, -1);
                     }
                 }
             }
@@ -1500,8 +1500,8 @@ internal static class GlobalVars
     {
         foreach (_g2382 local in localVariables)
         {
-            if (_g1332._g1356 (text, local._g267.Length))
-                ReplaceMember (ref text, local, Copyright_LorriVik_g1410.Local, sb, errors, errorCount, className, option, -1);
+            if (StringFunctions.HasWordOfLength (text, local._g267.Length))
+                ReplaceMember (ref text, local, DimConversionTypes.Local, sb, errors, errorCount, className, option, -1);
         }
     }
 
@@ -1512,26 +1512,26 @@ internal static class GlobalVars
 
         bool noQuotes = text.IndexOf ('"') == -1;
         int dotPos = -1;
-        while ((dotPos = _g1332._g1374 (text, '.', dotPos + 1, noQuotes)) > -1)
+        while ((dotPos = StringFunctions.IndexOfInCode (text, '.', dotPos + 1, noQuotes)) > -1)
         {
             if (dotPos == text.Length - 1)
                 return;
 
             int posAfterDot = dotPos + 1;
-            string memberName = _g526._g534 (text.Substring (posAfterDot));
+            string memberName = IdentifierHelper.GetLeadingIdentifier (text.Substring (posAfterDot));
             if (memberName.Length == 0)
                 continue;
 
-            if (!_g1332._g1356 (text, 4)
-                || !_g1332.Copyright_LorriVik_g1345 (text.Substring (0, dotPos), Copyright_LorriVik_g2160.Copyright_LorriVik_g2325, false, true)
-                && !_g1332.Copyright_LorriVik_g1345 (text.Substring (0, dotPos), Copyright_LorriVik_g2160._g2186, false, true))
+            if (!StringFunctions.HasWordOfLength (text, 4)
+                || !StringFunctions.EndsWithWord (text.Substring (0, dotPos), Keywords.This, false, true)
+                && !StringFunctions.EndsWithWord (text.Substring (0, dotPos), Keywords.Base, false, true))
             {
                 List<_g2382> members;
                 if (membersByName.TryGetValue (memberName, out members))
                 {
                     foreach (_g2382 member in members)
                     {
-                        if (member._g1479.Length > 0 && ReplaceMember (ref text, member, Copyright_LorriVik_g1410.Global, sb, errors, errorCount, className, option, posAfterDot))
+                        if (member._g1479.Length > 0 && ReplaceMember (ref text, member, DimConversionTypes.Global, sb, errors, errorCount, className, option, posAfterDot))
                             break;		// Insert positions could get out of step if another member with the same name were replaced too.
                     }
                 }
@@ -1540,7 +1540,7 @@ internal static class GlobalVars
         }
     }
 
-    private static bool ReplaceMember (ref string text, _g2382 member, Copyright_LorriVik_g1410 scope, StringBuilder sb, List<string> errors, int errorCount, string className, bool option,
+    private static bool ReplaceMember (ref string text, _g2382 member, DimConversionTypes scope, StringBuilder sb, List<string> errors, int errorCount, string className, bool option,
         int startingSearchMatchPos = -1)
     {
         int replacements = 0;
@@ -1556,10 +1556,10 @@ internal static class GlobalVars
         if (member._g2386 && !IsField (member._g267))
         {
             int callPos = -1;
-            while ((callPos = _g1332.Copyright_LorriVik_g1375 (text, member._g267 + "()", callPos + 1, false, false, false)) > -1)
+            while ((callPos = StringFunctions.IndexOfUnqualifiedWord (text, member._g267 + "()", callPos + 1, false, false, false)) > -1)
             {
-                string precedingWord = _g526._g531 (text.Substring (0, callPos));
-                if (!_g1332._g1343 (precedingWord, Copyright_LorriVik_g2160._g2279))
+                string precedingWord = IdentifierHelper.GetTrailingIdentifier (text.Substring (0, callPos));
+                if (!StringFunctions.EqualsIgnoreCase (precedingWord, Keywords.New))
                     text = text.Remove (callPos + member._g267.Length, 2);
             }
         }
@@ -1567,24 +1567,24 @@ internal static class GlobalVars
         int cursor, endPos;
         string qualifier;
         while ((pos = Copyright_LorriVik_g585._g589 (text, member._g267, scope, pos, member.Copyright_LorriVik_g795, member.Copyright_LorriVik_g1550,
-            member._g794, member.Copyright_LorriVik_g2385, out qualifier, className, out cursor, out endPos, member._g2394._g2359, option, _g584.UserCode)) > -1)
+            member._g794, member.Copyright_LorriVik_g2385, out qualifier, className, out cursor, out endPos, member._g2394._g2359, option, CodeOrigin.UserCode)) > -1)
         {
             replacements++;
 
-            if (!_g1961._g1984 && !_g1323._g1327 (text.Substring (pos), member._g267) && _g1332._g1344 (text.Substring (pos), member._g267))
+            if (!_g1961._g1984 && !Extensions.StartsWithOrdinal (text.Substring (pos), member._g267) && StringFunctions.StartsWithWord (text.Substring (pos), member._g267))
             {
                 // The declared spelling is restored only when _g1276._g1281 is set, or the match
                 // is not inside a _g143.Curly bracket region according to _g144._g152.
-                if (_g1276._g1281 || !_g144._g152 (text, pos, _g143.Curly))
-                    _g1332._g1362 (ref text, pos, member._g267.Length, member._g267);
+                if (_g1276._g1281 || !BracketHelper.IsInsideBrackets (text, pos, BracketType.Curly))
+                    StringFunctions.ReplaceAt (ref text, pos, member._g267.Length, member._g267);
             }
 
             int cursorBefore = cursor;
             member._g2394.Copyright_LorriVik_g2380 (ref text, qualifier, ref cursor, ref endPos, "");
             pos += cursor - cursorBefore;
 
-            if (member._g2391 && pos < text.Length && _g1332._g1344 (text.Substring (pos), member._g267))
-                _g1332._g1362 (ref text, pos, member._g267.Length, Copyright_LorriVik_g180._g202 (member._g267));
+            if (member._g2391 && pos < text.Length && StringFunctions.StartsWithWord (text.Substring (pos), member._g267))
+                StringFunctions.ReplaceAt (ref text, pos, member._g267.Length, Copyright_LorriVik_g180._g202 (member._g267));
 
             if (startingSearchMatchPos > -1)
                 break;
@@ -1606,7 +1606,7 @@ internal static class GlobalVars
     {
         if (fieldsByClass.Count > 0)
         {
-            string currentClass = _g719._g769;
+            string currentClass = PreprocessDirectiveStack.TypeAndNamespaceNesting;
             List<Copyright_LorriVik_g2395> fields;
             if (fieldsByClass.TryGetValue (currentClass, out fields))
             {
@@ -1664,12 +1664,12 @@ internal static class GlobalVars
     /// </summary>
     internal static void InsertInitializeComponentLines (List<string> lines, int insertionIndex, string indent)
     {
-        string currentClass = _g719._g769;
+        string currentClass = PreprocessDirectiveStack.TypeAndNamespaceNesting;
         if (initializeComponentLines.ContainsKey (currentClass))
         {
-            string lineIndent = indent + _g1421.Copyright_LorriVik_g1450;
+            string lineIndent = indent + SharedHelpers.Indent;
             int index = insertionIndex;
-            lines.Insert (index, lineIndent + "Private Sub " + _g1421.Copyright_LorriVik_g1445 + "()");
+            lines.Insert (index, lineIndent + "Private Sub " + SharedHelpers.InitializeInstanceFieldsName + "()");
 
             string lastAddedIfDirective = "";
             foreach (CodeLine codeLine in initializeComponentLines[currentClass])
@@ -1691,7 +1691,7 @@ internal static class GlobalVars
                 lastAddedIfDirective = codeLine.IfDirective;
 
                 index++;
-                lines.Insert (index, lineIndent + _g1421.Copyright_LorriVik_g1450 + codeLine.Text);
+                lines.Insert (index, lineIndent + SharedHelpers.Indent + codeLine.Text);
             }
 
             if (lastAddedIfDirective.Length > 0)
@@ -1715,7 +1715,7 @@ internal static class GlobalVars
     {
         get
         {
-            if (classesWithInsertedInitializeComponent.Contains (_g719._g769))
+            if (classesWithInsertedInitializeComponent.Contains (PreprocessDirectiveStack.TypeAndNamespaceNesting))
                 return true;
             return false;
         }
@@ -1723,7 +1723,7 @@ internal static class GlobalVars
 
     internal static void AddInitializeComponentLine (string line, _g779 directive)
     {
-        string currentClass = _g719._g769;
+        string currentClass = PreprocessDirectiveStack.TypeAndNamespaceNesting;
         if (!initializeComponentLines.ContainsKey (currentClass))
             initializeComponentLines.Add (currentClass, new List<CodeLine>());
         // Lines are stored trimmed. HasInitializeComponentLine compares text exactly, so callers
@@ -1736,7 +1736,7 @@ internal static class GlobalVars
 
     internal static bool HasInitializeComponentLine (string line)
     {
-        string currentClass = _g719._g769;
+        string currentClass = PreprocessDirectiveStack.TypeAndNamespaceNesting;
         List<CodeLine> codeLines;
         if (initializeComponentLines.TryGetValue (currentClass, out codeLines))
         {
@@ -1754,16 +1754,16 @@ internal static class GlobalVars
         get
         {
             // When there is no current class name, this is false.
-            return _g719._g769.Length > 0 && classesWithInitializeComponentLines.Contains (_g719._g769);
+            return PreprocessDirectiveStack.TypeAndNamespaceNesting.Length > 0 && classesWithInitializeComponentLines.Contains (PreprocessDirectiveStack.TypeAndNamespaceNesting);
         }
     }
 
-    internal static bool TryGetMemberConflict (string name, out _g2381 conflict)
+    internal static bool TryGetMemberConflict (string name, out NamingConflict conflict)
     {
         return _g869.Copyright_LorriVik_g895 (name, membersByClass, out conflict);
     }
 
-    internal static bool TryGetFieldConflict (string name, out _g2381 conflict)
+    internal static bool TryGetFieldConflict (string name, out NamingConflict conflict)
     {
         return _g869._g894 (name, fieldsByClass, out conflict);
     }
@@ -1772,11 +1772,11 @@ internal static class GlobalVars
     /// Only the same-name-as-enclosing-type conflict produces an error. Every other value is
     /// ignored.
     /// </summary>
-    internal static void CheckNameConflict (string name, _g2381 conflict)
+    internal static void CheckNameConflict (string name, NamingConflict conflict)
     {
-        if (conflict != _g2381.MemberSameNameAsEnclosingType)
+        if (conflict != NamingConflict.MemberSameNameAsEnclosingType)
             return;
 
-        _g602._g618 (_g599.MembersCannotBeNamedSameAsEnclosingType);
+        StatusList.Contains (ConversionNote.MembersCannotBeNamedSameAsEnclosingType);
     }
 }

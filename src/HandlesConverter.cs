@@ -9,13 +9,13 @@ static class HandlesConverter
 	{
 		// Each comma-separated entry of the Handles clause becomes its own subscription; blank
 		// entries are skipped.
-		foreach (string handler in _g1332.Copyright_LorriVik_g1370(handlesClause, ',', false))
+		foreach (string handler in StringFunctions.SplitOutsideBrackets(handlesClause, ',', false))
 		{
 			string handlerName = handler.Trim();
 			if (handlerName.Length > 0)
 			{
 				// A PAGE_LOAD method handling BASE.LOAD is rewritten as a this.Load subscription.
-				if (_g1332._g1343(methodName, "PAGE_LOAD") && _g1332._g1343(handlerName, "BASE.LOAD"))
+				if (StringFunctions.EqualsIgnoreCase(methodName, "PAGE_LOAD") && StringFunctions.EqualsIgnoreCase(handlerName, "BASE.LOAD"))
 				{
 					handlerName = "this.Load";
 				}
@@ -23,11 +23,11 @@ static class HandlesConverter
 				bool isProtected;
 				if (Copyright_LorriVik_g1520._g1521)
 				{
-					if (_g1323._g1327(handlerName, Copyright_LorriVik_g2160._g2186 + ".") && _g1332._g1386(handlerName, '.', false) == 1)
+					if (Extensions.StartsWithOrdinal(handlerName, Keywords.Base + ".") && StringFunctions.CountOccurrences(handlerName, '.', false) == 1)
 					{
 						isProtected = false;
 					}
-					else if (_g1323._g1327(handlerName, Copyright_LorriVik_g2160.Copyright_LorriVik_g2325 + ".") && _g1332._g1386(handlerName, '.', false) == 1)
+					else if (Extensions.StartsWithOrdinal(handlerName, Keywords.This + ".") && StringFunctions.CountOccurrences(handlerName, '.', false) == 1)
 					{
 						isProtected = false;
 					}
@@ -54,7 +54,7 @@ static class HandlesConverter
 					}
 					else
 					{
-						bool qualified = _g1332._g1386(handlerName, '.', false) == 1 && (_g1323._g1327(handlerName, Copyright_LorriVik_g2160.Copyright_LorriVik_g2325 + ".") || _g1323._g1327(handlerName, Copyright_LorriVik_g2160._g2186 + "."));
+						bool qualified = StringFunctions.CountOccurrences(handlerName, '.', false) == 1 && (Extensions.StartsWithOrdinal(handlerName, Keywords.This + ".") || Extensions.StartsWithOrdinal(handlerName, Keywords.Base + "."));
 						sharedHandler = qualified || _g1559._g1583(handlerName);
 					}
 				}
@@ -79,7 +79,7 @@ static class HandlesConverter
 						// its subscription, but with an added note.
 						if (! _g2427.Copyright_LorriVik_g2455(handlerName))
 						{
-							_g602._g618(_g599.StrictHandlesConversionOnlyAppliesToFieldsDeclaredInSameClass);
+							StatusList.Contains(ConversionNote.StrictHandlesConversionOnlyAppliesToFieldsDeclaredInSameClass);
 							_g2427._g2441(assignment, isStatic, scope);
 						}
 					}
@@ -97,7 +97,7 @@ static class HandlesConverter
 					// for this handler.
 					if (eventType.Length > 0)
 					{
-						string assignment2 = handlerName + " += " + Copyright_LorriVik_g2160._g2279 + " " + eventType + "(" + methodName + ");";
+						string assignment2 = handlerName + " += " + Keywords.New + " " + eventType + "(" + methodName + ");";
 						_g2427._g2442(assignment2, scope);
 					}
 				}
@@ -164,11 +164,11 @@ static class HandlesConverter
 		// flag.
 		if (method.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880)
 		{
-			if (method.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715 == _g719._g762())
+			if (method.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715 == PreprocessDirectiveStack.GetTypeName())
 			{
 				// The flag is written as a trailing comment holding the marker and the current
 				// class name; ProcessFlags later reads that name back from the comment.
-				string flag = "DorbevoTempFlag_" + StaticConstructorFlag + _g719._g769;
+				string flag = "DorbevoTempFlag_" + StaticConstructorFlag + PreprocessDirectiveStack.TypeAndNamespaceNesting;
 				output.Append(" //" + flag);
 				return;
 			}
@@ -177,23 +177,23 @@ static class HandlesConverter
 		{
 			if (_g1559._g1582)
 			{
-				if (_g1332._g1343(method.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, "InitializeComponent"))
+				if (StringFunctions.EqualsIgnoreCase(method.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, "InitializeComponent"))
 				{
-					string flag = "DorbevoTempFlag_" + InitializeComponentFlag + _g719._g769;
+					string flag = "DorbevoTempFlag_" + InitializeComponentFlag + PreprocessDirectiveStack.TypeAndNamespaceNesting;
 					output.Append(" //" + flag);
 				}
 			}
 			else if (_g1559._g1586)
 			{
-				if (_g1332._g1343(method.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, "Page_Init") || _g1332._g1343(method.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, "OnInit"))
+				if (StringFunctions.EqualsIgnoreCase(method.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, "Page_Init") || StringFunctions.EqualsIgnoreCase(method.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, "OnInit"))
 				{
-					string flag = "DorbevoTempFlag_" + PageInitFlag + _g719._g769;
+					string flag = "DorbevoTempFlag_" + PageInitFlag + PreprocessDirectiveStack.TypeAndNamespaceNesting;
 					output.Append(" //" + flag);
 				}
 			}
-			if (method.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715 == _g719._g762())
+			if (method.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715 == PreprocessDirectiveStack.GetTypeName())
 			{
-				string flag = "DorbevoTempFlag_" + InstanceConstructorFlag + _g719._g769;
+				string flag = "DorbevoTempFlag_" + InstanceConstructorFlag + PreprocessDirectiveStack.TypeAndNamespaceNesting;
 				output.Append(" //" + flag);
 			}
 		}
@@ -202,20 +202,20 @@ static class HandlesConverter
 	internal static void ProcessFlags(string line, StringBuilder output, ref string comment)
 	{
 		// End of class handlers added here
-		int i = _g1323.Copyright_LorriVik_g1330(comment, "DorbevoTempFlag_" + EndClassFlag);
+		int i = Extensions.IndexOfOrdinal(comment, "DorbevoTempFlag_" + EndClassFlag);
 		// Text after the flag marker is the class name. Handlers go out first, then the marker is
 		// cut from the comment. An end-class flag returns early, so no later flags in the same
 		// comment are handled.
 		if (i > - 1)
 		{
 			string endClassStart = comment.Substring(i + "DorbevoTempFlag_".Length + EndClassFlag.Length);
-			AppendEndClassMembers(endClassStart, output, _g1332._g1339(line));
+			AppendEndClassMembers(endClassStart, output, StringFunctions.GetLeadingWhitespace(line));
 			// When the flag starts the comment, nothing before it is kept. Otherwise the text
 			// before it is kept, minus a trailing "//" that only introduced the flag.
 			if (i > 0)
 			{
 				comment = comment.Substring(0, i).TrimEnd(null);
-				if (_g1323._g1328(comment, "//"))
+				if (Extensions.EndsWithOrdinal(comment, "//"))
 				{
 					comment = comment.Substring(0, comment.Length - "//".Length).TrimEnd(null);
 				}
@@ -232,7 +232,7 @@ static class HandlesConverter
 		}
 
 		// InitializeComponent handlers added here:
-		int initializeComponentFlagPosition = _g1323.Copyright_LorriVik_g1330(comment, "DorbevoTempFlag_" + InitializeComponentFlag);
+		int initializeComponentFlagPosition = Extensions.IndexOfOrdinal(comment, "DorbevoTempFlag_" + InitializeComponentFlag);
 		// Unlike the end-class, Page_Init and constructor branches, this branch does not return,
 		// so a Page_Init flag later in the same comment is still processed.
 		if (initializeComponentFlagPosition > - 1)
@@ -241,8 +241,8 @@ static class HandlesConverter
 			List<Copyright_LorriVik_g1555> handlerOutputs = _g2427.Copyright_LorriVik_g2445(initializeComponentStart);
 			if (handlerOutputs.Count > 0)
 			{
-				_g602._g619(output, _g599.ConvertedDesignTimeEventHandlerWireups);
-				string indent = _g1332.Copyright_LorriVik_g1400(_g1332._g1339(line) + "\t");
+				StatusList.AddAStatusMessage(output, ConversionNote.ConvertedDesignTimeEventHandlerWireups);
+				string indent = StringFunctions.ConvertIndentationToTabs(StringFunctions.GetLeadingWhitespace(line) + "\t");
 				string text = "";
 				string prevScope = "";
 				int index;
@@ -257,23 +257,23 @@ static class HandlesConverter
 					{
 						if (prevScope.Length > 0)
 						{
-							text = text + _g1332._g1337 + "#endif";
+							text = text + StringFunctions.NewLine + "#endif";
 						}
 
 						if (handlerOutputs[index]._g1557.Length > 0)
 						{
-							text = text + _g1332._g1337 + "#if " + handlerOutputs[index]._g1557;
+							text = text + StringFunctions.NewLine + "#if " + handlerOutputs[index]._g1557;
 						}
 					}
 					prevScope = handlerOutputs[index]._g1557;
-					text = text + _g1332._g1337 + indent + handlerOutputs[index]._g1556;
+					text = text + StringFunctions.NewLine + indent + handlerOutputs[index]._g1556;
 					handlerOutputs.RemoveAt(index);
 				}
 				// Closes the last open scope; without it an #if opened by the final output would
 				// stay unterminated.
 				if (prevScope.Length > 0)
 				{
-					text = text + _g1332._g1337 + "#endif";
+					text = text + StringFunctions.NewLine + "#endif";
 				}
 
 				string initializeComponentLine = "";
@@ -283,7 +283,7 @@ static class HandlesConverter
 			if (initializeComponentFlagPosition > 0)
 			{
 				comment = comment.Substring(0, initializeComponentFlagPosition).TrimEnd(null);
-				if (_g1323._g1328(comment, "//"))
+				if (Extensions.EndsWithOrdinal(comment, "//"))
 				{
 					comment = comment.Substring(0, comment.Length - "//".Length).TrimEnd(null);
 				}
@@ -299,7 +299,7 @@ static class HandlesConverter
 		}
 
 		// Page_Init handlers added here:
-		int pageInitFlag = _g1323.Copyright_LorriVik_g1330(comment, "DorbevoTempFlag_" + PageInitFlag);
+		int pageInitFlag = Extensions.IndexOfOrdinal(comment, "DorbevoTempFlag_" + PageInitFlag);
 		if (pageInitFlag > - 1)
 		{
 			string pageInitStart = comment.Substring(pageInitFlag + "DorbevoTempFlag_".Length + PageInitFlag.Length);
@@ -308,8 +308,8 @@ static class HandlesConverter
 				List<Copyright_LorriVik_g1555> handlerOutputs = _g2427._g2444(pageInitStart);
 				if (handlerOutputs.Count > 0)
 				{
-					_g602._g619(output, _g599.ConvertedEventHandlerWireups);
-					string indent = _g1332.Copyright_LorriVik_g1400(_g1332._g1339(line) + "\t");
+					StatusList.AddAStatusMessage(output, ConversionNote.ConvertedEventHandlerWireups);
+					string indent = StringFunctions.ConvertIndentationToTabs(StringFunctions.GetLeadingWhitespace(line) + "\t");
 					string text = "";
 					string prevScope = "";
 					int index;
@@ -321,21 +321,21 @@ static class HandlesConverter
 						{
 							if (prevScope.Length > 0)
 							{
-								text = text + _g1332._g1337 + "#endif";
+								text = text + StringFunctions.NewLine + "#endif";
 							}
 
 							if (handlerOutputs[index]._g1557.Length > 0)
 							{
-								text = text + _g1332._g1337 + "#if " + handlerOutputs[index]._g1557;
+								text = text + StringFunctions.NewLine + "#if " + handlerOutputs[index]._g1557;
 							}
 						}
 						prevScope = handlerOutputs[index]._g1557;
-						text = text + _g1332._g1337 + indent + handlerOutputs[index]._g1556;
+						text = text + StringFunctions.NewLine + indent + handlerOutputs[index]._g1556;
 						handlerOutputs.RemoveAt(index);
 					}
 					if (prevScope.Length > 0)
 					{
-						text = text + _g1332._g1337 + "#endif";
+						text = text + StringFunctions.NewLine + "#endif";
 					}
 
 					string pageInitLine = "";
@@ -346,7 +346,7 @@ static class HandlesConverter
 			if (pageInitFlag > 0)
 			{
 				comment = comment.Substring(0, pageInitFlag).TrimEnd(null);
-				if (_g1323._g1328(comment, "//"))
+				if (Extensions.EndsWithOrdinal(comment, "//"))
 				{
 					comment = comment.Substring(0, comment.Length - "//".Length).TrimEnd(null);
 				}
@@ -363,7 +363,7 @@ static class HandlesConverter
 		}
 
 		// SubscribeToPageInitEvent and SubscribeToEvents calls added to instance constructors:
-		int instanceConstructorFlag = _g1323.Copyright_LorriVik_g1330(comment, "DorbevoTempFlag_" + InstanceConstructorFlag);
+		int instanceConstructorFlag = Extensions.IndexOfOrdinal(comment, "DorbevoTempFlag_" + InstanceConstructorFlag);
 		if (instanceConstructorFlag > - 1)
 		{
 			string instanceConstructorStart = comment.Substring(instanceConstructorFlag + "DorbevoTempFlag_".Length + InstanceConstructorFlag.Length);
@@ -373,22 +373,22 @@ static class HandlesConverter
 			// shared by every constructor.
 			if (finalHandlerOutputs.Count > 0)
 			{
-				string spaces = _g1332.Copyright_LorriVik_g1400(_g1332._g1339(line) + "\t");
-				output.Append(_g1332._g1337 + spaces + SubscribeToPageInitEventName + "();");
+				string spaces = StringFunctions.ConvertIndentationToTabs(StringFunctions.GetLeadingWhitespace(line) + "\t");
+				output.Append(StringFunctions.NewLine + spaces + SubscribeToPageInitEventName + "();");
 			}
 			if (! _g1559._g1587(instanceConstructorStart))
 			{
 				List<Copyright_LorriVik_g1555> handlerOutputs = _g2427._g2444(instanceConstructorStart);
 				if (handlerOutputs.Count > 0)
 				{
-					string spaces = _g1332.Copyright_LorriVik_g1400(_g1332._g1339(line) + "\t");
-					output.Append(_g1332._g1337 + spaces + SubscribeToEventsName + "();");
+					string spaces = StringFunctions.ConvertIndentationToTabs(StringFunctions.GetLeadingWhitespace(line) + "\t");
+					output.Append(StringFunctions.NewLine + spaces + SubscribeToEventsName + "();");
 				}
 			}
 			if (instanceConstructorFlag > 0)
 			{
 				comment = comment.Substring(0, instanceConstructorFlag).TrimEnd(null);
-				if (_g1323._g1328(comment, "//"))
+				if (Extensions.EndsWithOrdinal(comment, "//"))
 				{
 					comment = comment.Substring(0, comment.Length - "//".Length).TrimEnd(null);
 				}
@@ -405,15 +405,15 @@ static class HandlesConverter
 		}
 
 		// New Shared handlers added here:
-		int staticConstructorFlag = _g1323.Copyright_LorriVik_g1330(comment, "DorbevoTempFlag_" + StaticConstructorFlag);
+		int staticConstructorFlag = Extensions.IndexOfOrdinal(comment, "DorbevoTempFlag_" + StaticConstructorFlag);
 		if (staticConstructorFlag > - 1)
 		{
 			string staticConstructorStart = comment.Substring(staticConstructorFlag + "DorbevoTempFlag_".Length + StaticConstructorFlag.Length);
-			AppendStaticHandlers(staticConstructorStart, output, _g1332.Copyright_LorriVik_g1400(_g1332._g1339(line) + "\t"));
+			AppendStaticHandlers(staticConstructorStart, output, StringFunctions.ConvertIndentationToTabs(StringFunctions.GetLeadingWhitespace(line) + "\t"));
 			if (staticConstructorFlag > 0)
 			{
 				comment = comment.Substring(0, staticConstructorFlag).TrimEnd(null);
-				if (_g1323._g1328(comment, "//"))
+				if (Extensions.EndsWithOrdinal(comment, "//"))
 				{
 					comment = comment.Substring(0, comment.Length - "//".Length).TrimEnd(null);
 				}
@@ -436,8 +436,8 @@ static class HandlesConverter
 		if (! _g1559._g1584(className))
 		{
 			_g1559.Copyright_LorriVik_g1585(className);
-			string spaces = _g1332.Copyright_LorriVik_g1400(indent + "\t");
-			string spaces2 = _g1332.Copyright_LorriVik_g1400(indent + "\t\t");
+			string spaces = StringFunctions.ConvertIndentationToTabs(indent + "\t");
+			string spaces2 = StringFunctions.ConvertIndentationToTabs(indent + "\t\t");
 			List<Copyright_LorriVik_g1555> handlerOutputs = _g2427._g2446(className);
 			if (handlerOutputs.Count > 0)
 			{
@@ -452,28 +452,28 @@ static class HandlesConverter
 					{
 						if (prevScope.Length > 0)
 						{
-							text = text + _g1332._g1337 + "#endif";
+							text = text + StringFunctions.NewLine + "#endif";
 						}
 
 						if (handlerOutputs[index]._g1557.Length > 0)
 						{
-							text = text + _g1332._g1337 + "#if " + handlerOutputs[index]._g1557;
+							text = text + StringFunctions.NewLine + "#if " + handlerOutputs[index]._g1557;
 						}
 					}
 					prevScope = handlerOutputs[index]._g1557;
-					text = text + _g1332._g1337 + spaces2 + handlerOutputs[index]._g1556;
+					text = text + StringFunctions.NewLine + spaces2 + handlerOutputs[index]._g1556;
 				}
 				if (prevScope.Length > 0)
 				{
-					text = text + _g1332._g1337 + "#endif";
+					text = text + StringFunctions.NewLine + "#endif";
 				}
 
-				output.Append(_g1332._g1337);
+				output.Append(StringFunctions.NewLine);
 				// The generated SubscribeToPageInitEvent sets a flag on its first call and returns
 				// early after that, so calling it more than once subscribes the handlers only
 				// once.
-				string pageInit = _g1332._g1337 + spaces + "private bool PageInitEventSubscribed = false;" + _g1332._g1337 + spaces + "private void " + SubscribeToPageInitEventName + "()" + _g1332._g1337 + spaces + "{" + _g1332._g1337 + spaces2 + "if (PageInitEventSubscribed)" + _g1332._g1337 + spaces2 + "\treturn;" + _g1332._g1337 + spaces2 + "else" + _g1332._g1337 + spaces2 + "\tPageInitEventSubscribed = true;" + _g1332._g1337 + text + _g1332._g1337 + spaces + "}";
-				output.Append(pageInit + _g1332._g1337);
+				string pageInit = StringFunctions.NewLine + spaces + "private bool PageInitEventSubscribed = false;" + StringFunctions.NewLine + spaces + "private void " + SubscribeToPageInitEventName + "()" + StringFunctions.NewLine + spaces + "{" + StringFunctions.NewLine + spaces2 + "if (PageInitEventSubscribed)" + StringFunctions.NewLine + spaces2 + "\treturn;" + StringFunctions.NewLine + spaces2 + "else" + StringFunctions.NewLine + spaces2 + "\tPageInitEventSubscribed = true;" + StringFunctions.NewLine + text + StringFunctions.NewLine + spaces + "}";
+				output.Append(pageInit + StringFunctions.NewLine);
 			}
 			if (! _g1559._g1587(className))
 			{
@@ -489,12 +489,12 @@ static class HandlesConverter
 						{
 							if (prevScope.Length > 0)
 							{
-								text = text + _g1332._g1337 + "#endif";
+								text = text + StringFunctions.NewLine + "#endif";
 							}
 
 							if (handlerOutputs2[index]._g1557.Length > 0)
 							{
-								text = text + _g1332._g1337 + "#if " + handlerOutputs2[index]._g1557;
+								text = text + StringFunctions.NewLine + "#if " + handlerOutputs2[index]._g1557;
 							}
 						}
 						prevScope = handlerOutputs2[index]._g1557;
@@ -503,21 +503,21 @@ static class HandlesConverter
 						// text.
 						if (text.Length > 0)
 						{
-							text += _g1332._g1337;
+							text += StringFunctions.NewLine;
 						}
 						text = text + spaces2 + handlerOutputs2[index]._g1556;
 					}
 					if (prevScope.Length > 0)
 					{
-						text = text + _g1332._g1337 + "#endif";
+						text = text + StringFunctions.NewLine + "#endif";
 					}
 
-					output.Append(_g1332._g1337);
-					_g602._g619(output, _g599.ConvertedEventHandlerWireups);
+					output.Append(StringFunctions.NewLine);
+					StatusList.AddAStatusMessage(output, ConversionNote.ConvertedEventHandlerWireups);
 					// SubscribeToEvents has the same one-time guard through EventsSubscribed, so
 					// repeated calls from several constructors do not attach handlers twice.
-					string subscribeToEvents = _g1332._g1337 + spaces + "private bool EventsSubscribed = false;" + _g1332._g1337 + spaces + "private void " + SubscribeToEventsName + "()" + _g1332._g1337 + spaces + "{" + _g1332._g1337 + spaces2 + "if (EventsSubscribed)" + _g1332._g1337 + spaces2 + "\treturn;" + _g1332._g1337 + spaces2 + "else" + _g1332._g1337 + spaces2 + "\tEventsSubscribed = true;" + _g1332._g1337 + _g1332._g1337 + text + _g1332._g1337 + spaces + "}";
-					output.Append(subscribeToEvents + _g1332._g1337);
+					string subscribeToEvents = StringFunctions.NewLine + spaces + "private bool EventsSubscribed = false;" + StringFunctions.NewLine + spaces + "private void " + SubscribeToEventsName + "()" + StringFunctions.NewLine + spaces + "{" + StringFunctions.NewLine + spaces2 + "if (EventsSubscribed)" + StringFunctions.NewLine + spaces2 + "\treturn;" + StringFunctions.NewLine + spaces2 + "else" + StringFunctions.NewLine + spaces2 + "\tEventsSubscribed = true;" + StringFunctions.NewLine + StringFunctions.NewLine + text + StringFunctions.NewLine + spaces + "}";
+					output.Append(subscribeToEvents + StringFunctions.NewLine);
 				}
 			}
 		}
@@ -528,7 +528,7 @@ static class HandlesConverter
 		List<Copyright_LorriVik_g1555> staticHandlerOutputs = _g2427._g2447(className);
 		if (staticHandlerOutputs.Count > 0)
 		{
-			_g602._g619(output, _g599.ConvertedStaticEventHandlerWireups);
+			StatusList.AddAStatusMessage(output, ConversionNote.ConvertedStaticEventHandlerWireups);
 			string text = "";
 			string prevScope = "";
 			int index;
@@ -540,21 +540,21 @@ static class HandlesConverter
 				{
 					if (prevScope.Length > 0)
 					{
-						text = text + _g1332._g1337 + "#endif";
+						text = text + StringFunctions.NewLine + "#endif";
 					}
 
 					if (staticHandlerOutputs[index]._g1557.Length > 0)
 					{
-						text = text + _g1332._g1337 + "#if " + staticHandlerOutputs[index]._g1557;
+						text = text + StringFunctions.NewLine + "#if " + staticHandlerOutputs[index]._g1557;
 					}
 				}
 				prevScope = staticHandlerOutputs[index]._g1557;
-				text = text + _g1332._g1337 + indent + staticHandlerOutputs[index]._g1556;
+				text = text + StringFunctions.NewLine + indent + staticHandlerOutputs[index]._g1556;
 				staticHandlerOutputs.RemoveAt(index);
 			}
 			if (prevScope.Length > 0)
 			{
-				text = text + _g1332._g1337 + "#endif";
+				text = text + StringFunctions.NewLine + "#endif";
 			}
 
 			string staticHandlersLine = "";

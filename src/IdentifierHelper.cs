@@ -76,7 +76,7 @@ internal static class IdentifierHelper
 		}
 		// An '@' anywhere but the first position is accepted only right after a dot, so "a.@b"
 		// passes and "a@b" fails.
-		int atIndex = _g1228._g1237(text, '@');
+		int atIndex = Extensions.LastIndexOfChar(text, '@');
 		if (atIndex > 0)
 		{
 			if (text[atIndex - 1] != '.')

@@ -44,15 +44,15 @@ static class DorbevoLambdaDeclarationCollector
                 string prevPart = line.Substring(0, pos).TrimEnd();
                 // The End Sub test is needed because "End Sub" itself ends with the Sub keyword
                 // and would otherwise look like the start of a lambda.
-                bool action = DorbevoStringHelper.EndsWithKeyword(prevPart, VBKeywords.Sub) && !DorbevoStringHelper.EndsWithKeyword(prevPart, VBKeywords.EndSub);
+                bool action = StringFunctions.EndsWithWord(prevPart, Keywords.Sub) && !StringFunctions.EndsWithWord(prevPart, Keywords.EndSub);
                 // A line is treated as a Function lambda only if it was not already taken as a Sub
                 // lambda.
-                bool func = !action && DorbevoStringHelper.EndsWithKeyword(prevPart, VBKeywords.Function) && !DorbevoStringHelper.EndsWithKeyword(prevPart, VBKeywords.EndFunction);
+                bool func = !action && StringFunctions.EndsWithWord(prevPart, Keywords.Function) && !StringFunctions.EndsWithWord(prevPart, Keywords.EndFunction);
                 if (action || func)
                 {
                     List<string> lambda = new List<string>();
                     // Marks the start of an Async Sub lambda for the sub-conversion.
-                    bool firstLine = DorbevoStringHelper.EndsWithKeyword(prevPart, VBKeywords.Async + " " + VBKeywords.Sub);
+                    bool firstLine = StringFunctions.EndsWithWord(prevPart, VBKeywords.Async + " " + Keywords.Sub);
                     options.subOptionsStack.Push(new LambdaSubOptions(firstLine));
                     for (int i = lineNum + 1; i < lines.Count; i++)
                     {
@@ -70,23 +70,23 @@ static class DorbevoLambdaDeclarationCollector
                             bool beginningLambda = false;
                             string openingRoundparensSuffix = "";
                             string currentLineTrimStart = currentLine.TrimStart();
-                            if (action && DorbevoStringHelper.StartsWithKeyword(currentLineTrimStart, VBKeywords.EndSub))
+                            if (action && StringFunctions.StartsWithWord(currentLineTrimStart, Keywords.EndSub))
                             {
                                 beginningLambda = true;
-                                if (currentLineTrimStart.Length > VBKeywords.EndSub.Length)
+                                if (currentLineTrimStart.Length > Keywords.EndSub.Length)
                                 {
                                     // Keeps whatever follows the End keyword, for example the ")"
                                     // in "End Sub)". It is appended after the token so the
                                     // enclosing call still closes.
-                                    openingRoundparensSuffix = currentLineTrimStart.Substring(VBKeywords.EndSub.Length);
+                                    openingRoundparensSuffix = currentLineTrimStart.Substring(Keywords.EndSub.Length);
                                 }
                             }
-                            else if (func && DorbevoStringHelper.StartsWithKeyword(currentLineTrimStart, VBKeywords.EndFunction))
+                            else if (func && StringFunctions.StartsWithWord(currentLineTrimStart, Keywords.EndFunction))
                             {
                                 beginningLambda = true;
-                                if (currentLineTrimStart.Length > VBKeywords.EndFunction.Length)
+                                if (currentLineTrimStart.Length > Keywords.EndFunction.Length)
                                 {
-                                    openingRoundparensSuffix = currentLineTrimStart.Substring(VBKeywords.EndFunction.Length);
+                                    openingRoundparensSuffix = currentLineTrimStart.Substring(Keywords.EndFunction.Length);
                                 }
                             }
                             if (beginningLambda)
@@ -178,7 +178,7 @@ static class DorbevoLambdaDeclarationCollector
                     }
                     ConvertLambdas(lambdaLines, options);
                     // The braces take the indentation of the main text that preceded the token.
-                    string currentIndent = DorbevoStringHelper.GetIndentation(mainResult);
+                    string currentIndent = StringFunctions.GetIndentation(mainResult);
                     lambdaLines.Insert(0, currentIndent + "{");
                     lambdaLines.Add(currentIndent + "}");
                     if (subLine.Length > 0)
@@ -247,7 +247,7 @@ static class DorbevoLambdaDeclarationCollector
         // Replaces the VB body in place with the converted C# lines, so the caller's list now
         // holds C#.
         conversionSourceLines.Clear();
-        conversionSourceLines.AddRange(DorbevoStringHelper.SplitLines(conversionSource));
+        conversionSourceLines.AddRange(StringFunctions.SplitLines(conversionSource));
     }
 
 }

@@ -72,7 +72,7 @@ internal static class CodeDetailsPass
         string currentScope;
         if (privateDelegatesByScope.Count > 0)
         {
-            currentScope = _g719._g769;
+            currentScope = PreprocessDirectiveStack.TypeAndNamespaceNesting;
             if (currentScope == scope && privateDelegatesByScope.ContainsKey(currentScope)) return true;
         }
         if (delegateScopes.Contains(scope)) return true;
@@ -94,7 +94,7 @@ internal static class CodeDetailsPass
         string nameKey = _g943.Copyright_LorriVik_g965(name);
         if (privateDelegatesByScope.Count > 0)
         {
-            string currentScope = _g719._g769;
+            string currentScope = PreprocessDirectiveStack.TypeAndNamespaceNesting;
             if (privateDelegatesByScope.ContainsKey(currentScope))
             {
                 _g2417 found = _g1008._g1059<_g2417>(name, typeParameterCount, privateDelegatesByScope[currentScope]);
@@ -143,8 +143,8 @@ internal static class CodeDetailsPass
     /// </summary>
     internal static string GetInheritedTypeName(string line, out string typeArguments)
     {
-        string typeName = _g1332._g1369(line.Trim(), Copyright_LorriVik_g2160._g2261 + " ", "", false, false, false).Trim();
-        int ofPos = _g1332._g1374(typeName, "(Of ", 0, false, true, false);
+        string typeName = StringFunctions.GetReplacedWord(line.Trim(), Keywords.Inherits + " ", "", false, false, false).Trim();
+        int ofPos = StringFunctions.IndexOfInCode(typeName, "(Of ", 0, false, true, false);
         if (ofPos > -1)
         {
             typeArguments = typeName.Substring(ofPos);
@@ -163,7 +163,7 @@ internal static class CodeDetailsPass
     private static void RecordMethodSignature(string line, string methodName, string containerName)
     {
         int openParen = line.IndexOf('(');
-        int closeParen = _g144._g149(line, openParen, _g143.Round);
+        int closeParen = BracketHelper.FindMatchingClose(line, openParen, BracketType.Round);
         bool hasTypeParameters;
         string typeParameters;
         int requiredParameterCount;
@@ -178,11 +178,11 @@ internal static class CodeDetailsPass
         }
         else
         {
-            int asPos = _g1332.Copyright_LorriVik_g1375(line, "As", closeParen + 1);
+            int asPos = StringFunctions.IndexOfUnqualifiedWord(line, "As", closeParen + 1);
             if (asPos > -1)
             {
                 string afterAs = line.Substring(asPos + "As".Length).Trim();
-                int keywordPos = _g1332.Copyright_LorriVik_g1375(afterAs, Copyright_LorriVik_g2160._g2258, 0);
+                int keywordPos = StringFunctions.IndexOfUnqualifiedWord(afterAs, Keywords.Implements, 0);
                 if (keywordPos > -1)
                 {
                     returnType = afterAs.Substring(0, keywordPos).Trim();
@@ -205,7 +205,7 @@ internal static class CodeDetailsPass
     }
     internal static void AddScopedEvent(string eventName, string ownerName, string scope, string delegateName, string parameters, bool isCustom, bool isPrivate, bool isProtected)
     {
-        string currentScope = _g719._g769;
+        string currentScope = PreprocessDirectiveStack.TypeAndNamespaceNesting;
         if (!eventsByScope.ContainsKey(currentScope))
         {
             eventsByScope.Add(currentScope, new List<_g1549>());
@@ -214,7 +214,7 @@ internal static class CodeDetailsPass
     }
     private static void AddEnumFullName(string enumName)
     {
-        string currentScope = _g719._g769;
+        string currentScope = PreprocessDirectiveStack.TypeAndNamespaceNesting;
         string fullName;
         if (currentScope.Length > 0)
         {
@@ -231,7 +231,7 @@ internal static class CodeDetailsPass
     }
     private static void AddPrivateEnum(string enumName)
     {
-        string currentScope = _g719._g769;
+        string currentScope = PreprocessDirectiveStack.TypeAndNamespaceNesting;
         if (!privateEnumsByScope.ContainsKey(currentScope))
         {
             privateEnumsByScope.Add(currentScope, new List<string>());
@@ -261,9 +261,9 @@ internal static class CodeDetailsPass
         _g1549 scopedEvent;
         if (eventsByScope.Count > 0)
         {
-            if (qualifier.Length == 0 || qualifier == Copyright_LorriVik_g2160.Copyright_LorriVik_g2325)
+            if (qualifier.Length == 0 || qualifier == Keywords.This)
             {
-                currentScope = _g719._g769;
+                currentScope = PreprocessDirectiveStack.TypeAndNamespaceNesting;
                 if (eventsByScope.ContainsKey(currentScope) && ContainsEvent(eventName, eventsByScope[currentScope], out scopedEvent))
                 {
                     return scopedEvent._g1553;
@@ -277,7 +277,7 @@ internal static class CodeDetailsPass
     {
         if (eventsByScope.Count > 0)
         {
-            string currentScope = _g719._g769;
+            string currentScope = PreprocessDirectiveStack.TypeAndNamespaceNesting;
             if (eventsByScope.ContainsKey(currentScope) && ContainsEvent(eventName, eventsByScope[currentScope]))
             {
                 return true;
@@ -322,10 +322,10 @@ internal static class CodeDetailsPass
         {
             string qualifierKey;
             qualifierKey = _g943.Copyright_LorriVik_g965(qualifier);
-            if (eventsByScope.Count > 0 && qualifierKey == _g719._g762())
+            if (eventsByScope.Count > 0 && qualifierKey == PreprocessDirectiveStack.GetTypeName())
             {
                 string currentScope;
-                currentScope = _g719._g769;
+                currentScope = PreprocessDirectiveStack.TypeAndNamespaceNesting;
                 if (_g1008._g1061(qualifier, currentScope) && eventsByScope.ContainsKey(currentScope))
                 {
                     List<_g1549> events;
@@ -366,7 +366,7 @@ internal static class CodeDetailsPass
             if (eventsByScope.Count > 0)
             {
                 string currentScope;
-                currentScope = _g719._g769;
+                currentScope = PreprocessDirectiveStack.TypeAndNamespaceNesting;
                 if (eventsByScope.ContainsKey(currentScope))
                 {
                     List<_g1549> events;
@@ -390,15 +390,15 @@ internal static class CodeDetailsPass
             if (_g2427.Copyright_LorriVik_g2430.Count > 0)
             {
                 string currentScope;
-                currentScope = _g719._g769;
+                currentScope = PreprocessDirectiveStack.TypeAndNamespaceNesting;
                 if (_g2427.Copyright_LorriVik_g2430.ContainsKey(currentScope))
                 {
-                    memberName = _g526._g531(memberName);
+                    memberName = IdentifierHelper.GetTrailingIdentifier(memberName);
                     List<_g2421> members;
                     members = _g2427.Copyright_LorriVik_g2430[currentScope];
                     for (int index = 0; index < members.Count; index++)
                     {
-                        if (_g1332._g1343(members[index].Copyright_LorriVik_g1715, memberName))
+                        if (StringFunctions.EqualsIgnoreCase(members[index].Copyright_LorriVik_g1715, memberName))
                         {
                             return members[index]._g1551;
                         }
@@ -418,7 +418,7 @@ internal static class CodeDetailsPass
         if (eventsByScope.Count > 0)
         {
             string currentScope;
-            currentScope = _g719._g769;
+            currentScope = PreprocessDirectiveStack.TypeAndNamespaceNesting;
             if (eventsByScope.ContainsKey(currentScope))
             {
                 List<_g1549> events;
@@ -431,7 +431,7 @@ internal static class CodeDetailsPass
                         fieldName = events[index]._g267 + "Event";
                         if (!ContainsEvent(fieldName, nonPrivateEvents) && !ContainsEvent(fieldName, events))
                         {
-                            _g1332._g1363(ref line, fieldName, events[index]._g267, true);
+                            StringFunctions.ReplaceWord(ref line, fieldName, events[index]._g267, true);
                         }
                     }
                 }
@@ -443,7 +443,7 @@ internal static class CodeDetailsPass
         if (nonPrivateEvents.Count > 0)
         {
             string currentScope;
-            currentScope = _g719._g769;
+            currentScope = PreprocessDirectiveStack.TypeAndNamespaceNesting;
             bool hasScopedEvents;
             hasScopedEvents = eventsByScope.ContainsKey(currentScope);
             for (int index = 0; index < nonPrivateEvents.Count; index++)
@@ -456,7 +456,7 @@ internal static class CodeDetailsPass
                     {
                         if (!hasScopedEvents || !ContainsEvent(fieldName, eventsByScope[currentScope]))
                         {
-                            _g1332._g1363(ref line, fieldName, nonPrivateEvents[index]._g267, true);
+                            StringFunctions.ReplaceWord(ref line, fieldName, nonPrivateEvents[index]._g267, true);
                         }
                     }
                 }
@@ -465,26 +465,26 @@ internal static class CodeDetailsPass
     }
     internal static bool IsStructure(string typeName)
     {
-        if (!_g526.Copyright_LorriVik_g530(typeName))
+        if (!IdentifierHelper.IsValidIdentifier(typeName))
         {
             return false;
         }
         _g2402 typeInfo;
-        return (_g869._g881(typeName, out typeInfo) && typeInfo.Copyright_LorriVik_g2405 == _g868.StructType);
+        return (_g869._g881(typeName, out typeInfo) && typeInfo.Copyright_LorriVik_g2405 == TypeCategory.StructType);
     }
     internal static bool IsEnum(string typeName)
     {
-        if (!_g526.Copyright_LorriVik_g530(typeName))
+        if (!IdentifierHelper.IsValidIdentifier(typeName))
         {
             return false;
         }
         _g2402 typeInfo;
-        return (_g869._g881(typeName, out typeInfo) && typeInfo.Copyright_LorriVik_g2405 == _g868.EnumType);
+        return (_g869._g881(typeName, out typeInfo) && typeInfo.Copyright_LorriVik_g2405 == TypeCategory.EnumType);
     }
     private static void AddNestedType(string typeName)
     {
         string currentScope;
-        currentScope = _g719._g769;
+        currentScope = PreprocessDirectiveStack.TypeAndNamespaceNesting;
         if (!nestedTypesByParent.ContainsKey(currentScope))
         {
             nestedTypesByParent.Add(currentScope, new List<string>());
@@ -507,14 +507,14 @@ internal static class CodeDetailsPass
         if (membersByScope.Count > 0)
         {
             string currentScope;
-            currentScope = _g719._g769;
+            currentScope = PreprocessDirectiveStack.TypeAndNamespaceNesting;
             if (membersByScope.ContainsKey(currentScope))
             {
                 List<Copyright_LorriVik_g2395> members;
                 members = membersByScope[currentScope];
                 for (int index = 0; index < members.Count; index++)
                 {
-                    if (_g1332._g1343(signature, members[index].Copyright_LorriVik_g1895) && _g1332._g1343(members[index]._g267, memberName))
+                    if (StringFunctions.EqualsIgnoreCase(signature, members[index].Copyright_LorriVik_g1895) && StringFunctions.EqualsIgnoreCase(members[index]._g267, memberName))
                     {
                         return members[index];
                     }
@@ -532,20 +532,20 @@ internal static class CodeDetailsPass
         if (membersByScope.Count > 0)
         {
             string currentScope;
-            currentScope = _g719._g769;
+            currentScope = PreprocessDirectiveStack.TypeAndNamespaceNesting;
             if (membersByScope.ContainsKey(currentScope))
             {
                 List<Copyright_LorriVik_g2395> members;
                 members = membersByScope[currentScope];
                 for (int index = 0; index < members.Count; index++)
                 {
-                    if (_g1332._g1343(members[index]._g267, memberName))
+                    if (StringFunctions.EqualsIgnoreCase(members[index]._g267, memberName))
                     {
-                        _g1332._g1366(ref signature, Copyright_LorriVik_g2160._g2188 + " ", "", true, false, false);
+                        StringFunctions.ReplaceUnqualifiedWord(ref signature, Keywords.ByRef + " ", "", true, false, false);
                         string memberSignature;
                         memberSignature = members[index].Copyright_LorriVik_g1895;
-                        _g1332._g1366(ref memberSignature, Copyright_LorriVik_g2160._g2188 + " ", "", true, false, false);
-                        if (_g1332._g1343(signature, memberSignature))
+                        StringFunctions.ReplaceUnqualifiedWord(ref memberSignature, Keywords.ByRef + " ", "", true, false, false);
+                        if (StringFunctions.EqualsIgnoreCase(signature, memberSignature))
                         {
                             return members[index];
                         }
@@ -562,7 +562,7 @@ internal static class CodeDetailsPass
     {
         for (int index = 0; index < items.Count; index++)
         {
-            if (_g1332._g1343(items[index]._g267, name))
+            if (StringFunctions.EqualsIgnoreCase(items[index]._g267, name))
             {
                 items.RemoveAt(index);
                 return;
@@ -591,13 +591,13 @@ internal static class CodeDetailsPass
         if ((typeInfo != null) && typeInfo._g2408)
         {
             string nameKey;
-            if (_g1323._g1327(componentName, Copyright_LorriVik_g2160.Copyright_LorriVik_g2325 + "."))
+            if (Extensions.StartsWithOrdinal(componentName, Keywords.This + "."))
             {
-                nameKey = _g526._g534(componentName.Substring(Copyright_LorriVik_g2160.Copyright_LorriVik_g2325.Length + 1));
+                nameKey = IdentifierHelper.GetLeadingIdentifier(componentName.Substring(Keywords.This.Length + 1));
             }
             else
             {
-                nameKey = _g526._g534(componentName);
+                nameKey = IdentifierHelper.GetLeadingIdentifier(componentName);
             }
             return (typeInfo._g2409.Contains(nameKey.ToLower()));
         }
@@ -698,13 +698,13 @@ internal static class CodeDetailsPass
     /// kind. Every line is processed in its own try block, so a line that throws is skipped and the
     /// pass carries on with the next line.
     /// </summary>
-    internal static void AcquireCodeDetails(List<string> lines, Copyright_LorriVik_g840 passKind, bool isWebPage, bool startInsideMethod, string fileName)
+    internal static void AcquireCodeDetails(List<string> lines, ReferenceLoadStage passKind, bool isWebPage, bool startInsideMethod, string fileName)
     {
         // The start tick is read first so the finally block can report the elapsed time even when
         // the pass returns early or throws.
         int startTick = Environment.TickCount;
-        _g719._g734();
-        _g719._g732 = true;
+        PreprocessDirectiveStack.ClearAll();
+        PreprocessDirectiveStack.isCSharpOutputLanguage = true;
         Stack<BlockInfo> blockStack = new Stack<BlockInfo>();
         bool insideEnum = false;
         string enumName = "";
@@ -717,11 +717,11 @@ internal static class CodeDetailsPass
         // Set when a field declaration opens a multi-line initializer. The following lines are
         // then treated like method body lines until openBlocks returns to null.
         bool insideFieldInitializer = false;
-        _g602._g609 = true;
+        StatusList.FilterMessagesFlag = true;
         _g1817.Copyright_LorriVik_g1680();
         if (_g2103._g2104.Length > 0)
         {
-            _g719.Copyright_LorriVik_g760(_g2103._g2104);
+            PreprocessDirectiveStack.PushNamespace(_g2103._g2104);
         }
         _g779 directives = new _g779();
         try
@@ -747,14 +747,14 @@ internal static class CodeDetailsPass
                         if (!insideScript)
                         {
                             skipLine = true;
-                            if (_g1332._g1344(line.TrimStart(), "<script ") && _g1332._g1374(_g1323._g1324(line), "runat=", 0, true, false, false) > -1)
+                            if (StringFunctions.StartsWithWord(line.TrimStart(), "<script ") && StringFunctions.IndexOfInCode(Extensions.RemoveWhiteSpace(line), "runat=", 0, true, false, false) > -1)
                             {
                                 insideScript = true;
                             }
                         }
                         else
                         {
-                            if (_g1332._g1344(_g1323._g1324(line), "</script"))
+                            if (StringFunctions.StartsWithWord(Extensions.RemoveWhiteSpace(line), "</script"))
                             {
                                 skipLine = true;
                                 insideScript = false;
@@ -767,7 +767,7 @@ internal static class CodeDetailsPass
                     }
                     // Blank lines, and lines starting with _g1999._g2002, are dropped before
                     // comment stripping so they never touch the scope or block state.
-                    if (line.Trim().Length == 0 || _g1323._g1327(line.TrimStart(), _g1999._g2002))
+                    if (line.Trim().Length == 0 || Extensions.StartsWithOrdinal(line.TrimStart(), _g1999._g2002))
                     {
                         continue;
                     }
@@ -776,17 +776,17 @@ internal static class CodeDetailsPass
                     {
                         continue;
                     }
-                    _g1332.Copyright_LorriVik_g1340 = _g1332._g1339(line);
+                    StringFunctions.StoredText = StringFunctions.GetLeadingWhitespace(line);
                     _g163._g67();
                     string comment;
                     // The comment is split off before the line is stored in _g602._g622 and before
                     // aliases are applied. Comment text therefore never affects keyword detection.
                     _g943._g968(ref line, out comment);
-                    _g602._g622 = line;
+                    StatusList.ORIGINAL_LINE_Text = line;
                     _g869._g874(ref line, aliases);
                     string trimmedLine = line.Trim();
                     // Option lines carry no declarations and are skipped.
-                    if (_g1332._g1344(trimmedLine, "OPTION"))
+                    if (StringFunctions.StartsWithWord(trimmedLine, "OPTION"))
                     {
                         continue;
                     }
@@ -804,12 +804,12 @@ internal static class CodeDetailsPass
                             continue;
                         }
                     }
-                    else if (_g1323.Copyright_LorriVik_g1325(trimmedLine, '#'))
+                    else if (Extensions.StartsWith(trimmedLine, '#'))
                     {
                         directives._g789(line);
                         continue;
                     }
-                    if (_g1332._g1344(trimmedLine, Copyright_LorriVik_g2160._g2227))
+                    if (StringFunctions.StartsWithWord(trimmedLine, Keywords.End))
                     {
                         if (Copyright_LorriVik_g1840._g1858(trimmedLine, openBlocks != null))
                         {
@@ -817,13 +817,13 @@ internal static class CodeDetailsPass
                             insideInitializeComponent = false;
                             continue;
                         }
-                        else if (_g1332._g1343(trimmedLine, Copyright_LorriVik_g2160._g2213))
+                        else if (StringFunctions.EqualsIgnoreCase(trimmedLine, Keywords.EndClass))
                         {
                             // Each type-closing End pops both the scope tracker and the local
                             // blockStack. The two must stay in step, because insideInterface and
                             // the module and structure flags are read from the top of blockStack.
                             // The Count check keeps an unmatched End from throwing.
-                            _g719._g758();
+                            PreprocessDirectiveStack.Pop();
                             if (blockStack.Count > 0)
                             {
                                 blockStack.Pop();
@@ -835,9 +835,9 @@ internal static class CodeDetailsPass
                             }
                             continue;
                         }
-                        else if (_g1332._g1343(trimmedLine, Copyright_LorriVik_g2160._g2229))
+                        else if (StringFunctions.EqualsIgnoreCase(trimmedLine, Keywords.EndStructure))
                         {
-                            _g719._g758();
+                            PreprocessDirectiveStack.Pop();
                             if (blockStack.Count > 0)
                             {
                                 blockStack.Pop();
@@ -849,9 +849,9 @@ internal static class CodeDetailsPass
                             }
                             continue;
                         }
-                        else if (_g1332._g1343(trimmedLine, Copyright_LorriVik_g2160.Copyright_LorriVik_g2220))
+                        else if (StringFunctions.EqualsIgnoreCase(trimmedLine, Keywords.EndModule))
                         {
-                            _g719._g758();
+                            PreprocessDirectiveStack.Pop();
                             if (blockStack.Count > 0)
                             {
                                 blockStack.Pop();
@@ -863,9 +863,9 @@ internal static class CodeDetailsPass
                             }
                             continue;
                         }
-                        else if (_g1332._g1343(trimmedLine, Copyright_LorriVik_g2160._g2219))
+                        else if (StringFunctions.EqualsIgnoreCase(trimmedLine, Keywords.EndInterface))
                         {
-                            _g719._g758();
+                            PreprocessDirectiveStack.Pop();
                             if (blockStack.Count > 0)
                             {
                                 blockStack.Pop();
@@ -878,7 +878,7 @@ internal static class CodeDetailsPass
                             }
                             continue;
                         }
-                        else if (_g1332._g1343(trimmedLine, Copyright_LorriVik_g2160._g2214))
+                        else if (StringFunctions.EqualsIgnoreCase(trimmedLine, Keywords.EndEnum))
                         {
                             // Closing an enum resets only the enum state. Enums are not pushed on
                             // blockStack, so nothing is popped here.
@@ -886,11 +886,11 @@ internal static class CodeDetailsPass
                             enumName = "";
                             continue;
                         }
-                        else if (_g1332._g1343(trimmedLine, Copyright_LorriVik_g2160._g2221))
+                        else if (StringFunctions.EqualsIgnoreCase(trimmedLine, Keywords.EndNamespace))
                         {
                             // This End form calls _g719._g761 and does not pop blockStack, because
                             // namespaces are not pushed onto it either.
-                            _g719._g761();
+                            PreprocessDirectiveStack.PopNamespace();
                             continue;
                         }
                         else if (openBlocks == null)
@@ -905,19 +905,19 @@ internal static class CodeDetailsPass
                     // Inside an interface the inheritance keyword (_g2261) lists further
                     // interfaces. It goes through this implements path, not the single-base path
                     // that follows.
-                    if (_g1332._g1344(trimmedLine, Copyright_LorriVik_g2160._g2258) || insideInterface && _g1332._g1344(trimmedLine, Copyright_LorriVik_g2160._g2261))
+                    if (StringFunctions.StartsWithWord(trimmedLine, Keywords.Implements) || insideInterface && StringFunctions.StartsWithWord(trimmedLine, Keywords.Inherits))
                     {
                         insideMethod = false;
-                        if (passKind == Copyright_LorriVik_g840.UserBaseClassMembers)
+                        if (passKind == ReferenceLoadStage.UserBaseClassMembers)
                         {
                             string declaration;
                             if (insideInterface)
                             {
-                                declaration = _g1332._g1369(line.Trim(), Copyright_LorriVik_g2160._g2261 + " ", "", false, false, false);
+                                declaration = StringFunctions.GetReplacedWord(line.Trim(), Keywords.Inherits + " ", "", false, false, false);
                             }
                             else
                             {
-                                declaration = _g1332._g1369(line.Trim(), Copyright_LorriVik_g2160._g2258 + " ", "", false, false, false);
+                                declaration = StringFunctions.GetReplacedWord(line.Trim(), Keywords.Implements + " ", "", false, false, false);
                             }
                             _g2402 currentType = _g869._g877;
                             List<string> implementedNames = new List<string>();
@@ -925,7 +925,7 @@ internal static class CodeDetailsPass
                             // each entry is recorded on its own with its generic arity. For
                             // example, "IBar(Of T)" is stored under name IBar with one type
                             // parameter.
-                            string[] implementedEntries = _g1332.Copyright_LorriVik_g1370(declaration, ',', false);
+                            string[] implementedEntries = StringFunctions.SplitOutsideBrackets(declaration, ',', false);
                             foreach (string implementedEntry in implementedEntries)
                             {
                                 string implementedText = implementedEntry.Trim();
@@ -939,9 +939,9 @@ internal static class CodeDetailsPass
                                 {
                                     currentType._g2404.Add(new _g1412(implementedNameKey, implementedName, implementedFullName, implementedTypeArguments));
                                 }
-                                if (_g719._g728)
+                                if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
                                 {
-                                    _g1421._g1436(implementedNameKey);
+                                    SharedHelpers.AddUsedItem(implementedNameKey);
                                 }
                                 if (insideInterface)
                                 {
@@ -957,23 +957,23 @@ internal static class CodeDetailsPass
                                     }
                                 }
                             }
-                            _g719.Copyright_LorriVik_g755(implementedNames);
+                            PreprocessDirectiveStack.AppendConvertedGenericMethodParameters(implementedNames);
                         }
                         continue;
                     }
-                    if (_g1332._g1344(trimmedLine, Copyright_LorriVik_g2160._g2261))
+                    if (StringFunctions.StartsWithWord(trimmedLine, Keywords.Inherits))
                     {
                         insideMethod = false;
                         string baseTypeArguments;
                         // Only the base name before "(Of " is used for lookup. The type arguments
                         // are kept apart and used just to count the base type's generic arity.
                         string baseTypeName = GetInheritedTypeName(line, out baseTypeArguments);
-                        _g719._g729 = baseTypeName;
+                        PreprocessDirectiveStack.AccessModifier = baseTypeName;
                         int baseTypeParameterCount = _g478._g488(baseTypeArguments);
-                        _g719._g754(baseTypeName, baseTypeParameterCount);
+                        PreprocessDirectiveStack.AppendGenericMethodParameters(baseTypeName, baseTypeParameterCount);
                         string baseTypeKey = _g943.Copyright_LorriVik_g965(baseTypeName);
-                        string currentTypeName = _g719._g762();
-                        if (passKind == Copyright_LorriVik_g840.UserBaseClassMembers)
+                        string currentTypeName = PreprocessDirectiveStack.GetTypeName();
+                        if (passKind == ReferenceLoadStage.UserBaseClassMembers)
                         {
                             try
                             {
@@ -983,29 +983,29 @@ internal static class CodeDetailsPass
                             {
                             }
                         }
-                        else if (passKind == Copyright_LorriVik_g840.Types)
+                        else if (passKind == ReferenceLoadStage.Types)
                         {
-                            if (_g719._g728)
+                            if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
                             {
-                                _g1421._g1436(baseTypeKey);
+                                SharedHelpers.AddUsedItem(baseTypeKey);
                             }
                             try
                             {
-                                _g719.Copyright_LorriVik_g730 = _g478._g502(line);
-                                Copyright_LorriVik_g295._g297._g124(baseTypeName, baseTypeKey, currentTypeName, baseTypeParameterCount);
-                                Copyright_LorriVik_g295._g296._g124(baseTypeName, baseTypeKey, currentTypeName, baseTypeParameterCount);
+                                PreprocessDirectiveStack.ConvertedGenericTypeParameters = _g478._g502(line);
+                                FrameworkTypeInfo.CloneMethodNames._g124(baseTypeName, baseTypeKey, currentTypeName, baseTypeParameterCount);
+                                FrameworkTypeInfo.ProjectTypes._g124(baseTypeName, baseTypeKey, currentTypeName, baseTypeParameterCount);
                                 if (Copyright_LorriVik_g50._g59(_g2103._g2127) && !Copyright_LorriVik_g50._g64(baseTypeName))
                                 {
-                                    Copyright_LorriVik_g295._g297._g124("System.Web.UI.Page", "Page", currentTypeName, 0);
+                                    FrameworkTypeInfo.CloneMethodNames._g124("System.Web.UI.Page", "Page", currentTypeName, 0);
                                 }
                             }
                             catch
                             {
                             }
                         }
-                        else if (passKind == Copyright_LorriVik_g840.BaseClasses && baseTypeName.Length > 0)
+                        else if (passKind == ReferenceLoadStage.BaseClasses && baseTypeName.Length > 0)
                         {
-                            string currentScope = _g719._g769;
+                            string currentScope = PreprocessDirectiveStack.TypeAndNamespaceNesting;
                             int typeParameterCount = _g478._g488(baseTypeArguments);
                             // Types that derive from System.Windows.Forms.Form, directly or
                             // through a known chain, are reported to _g1159 with their scope.
@@ -1037,17 +1037,17 @@ internal static class CodeDetailsPass
                                 // Classes store a single base type. For interfaces, only the first
                                 // base reached for a scope is kept, because an existing key is
                                 // never overwritten.
-                                if (currentType.Copyright_LorriVik_g2405 == _g868.ClassType)
+                                if (currentType.Copyright_LorriVik_g2405 == TypeCategory.ClassType)
                                 {
                                     currentType._g2403 = new _g1412(_g943.Copyright_LorriVik_g965(baseTypeName), baseTypeName, baseFullName, baseTypeArguments);
                                 }
-                                else if (currentType.Copyright_LorriVik_g2405 == _g868.InterfaceType && !interfaceBaseTypes.ContainsKey(currentScope))
+                                else if (currentType.Copyright_LorriVik_g2405 == TypeCategory.InterfaceType && !interfaceBaseTypes.ContainsKey(currentScope))
                                 {
                                     interfaceBaseTypes.Add(currentScope, baseFullName);
                                 }
-                                if (currentType.Copyright_LorriVik_g2405 == _g868.ClassType)
+                                if (currentType.Copyright_LorriVik_g2405 == TypeCategory.ClassType)
                                 {
-                                    Copyright_LorriVik_g295._g341(baseTypeName, baseTypeArguments);
+                                    FrameworkTypeInfo.RegisterReplacements(baseTypeName, baseTypeArguments);
                                     _g856._g857(currentScope, baseTypeName);
                                 }
                             }
@@ -1061,12 +1061,12 @@ internal static class CodeDetailsPass
                         // declaration handling.
                         if (enumName.Length > 0)
                         {
-                            if (passKind == Copyright_LorriVik_g840.Types || passKind == Copyright_LorriVik_g840.Members)
+                            if (passKind == ReferenceLoadStage.Types || passKind == ReferenceLoadStage.Members)
                             {
                                 // Text before '=' is the member list. Without '=', a trailing ';'
                                 // is trimmed. A line like "Red, Green" records two members, both
                                 // under the same qualified enum name.
-                                int equalsPos = _g1332._g1374(line, '=', 0, false);
+                                int equalsPos = StringFunctions.IndexOfInCode(line, '=', 0, false);
                                 string memberText;
                                 if (equalsPos > -1)
                                 {
@@ -1079,22 +1079,22 @@ internal static class CodeDetailsPass
                                 if (memberText.Length > 0)
                                 {
                                     string enumFullName;
-                                    if (_g719._g769.Length > 0)
+                                    if (PreprocessDirectiveStack.TypeAndNamespaceNesting.Length > 0)
                                     {
-                                        enumFullName = _g719._g769 + "." + enumName;
+                                        enumFullName = PreprocessDirectiveStack.TypeAndNamespaceNesting + "." + enumName;
                                     }
                                     else
                                     {
                                         enumFullName = enumName;
                                     }
-                                    string[] enumMembers = _g1332.Copyright_LorriVik_g1370(memberText, ',', false);
+                                    string[] enumMembers = StringFunctions.SplitOutsideBrackets(memberText, ',', false);
                                     foreach (string enumMember in enumMembers)
                                     {
-                                        if (passKind == Copyright_LorriVik_g840.Types)
+                                        if (passKind == ReferenceLoadStage.Types)
                                         {
                                             _g856._g859(enumMember.Trim(), enumFullName, true, false, false, 0, 0, false, false);
                                         }
-                                        else if (passKind == Copyright_LorriVik_g840.Members)
+                                        else if (passKind == ReferenceLoadStage.Members)
                                         {
                                             _g2427._g2458(enumMember.Trim(), enumFullName);
                                         }
@@ -1117,11 +1117,11 @@ internal static class CodeDetailsPass
                             insideMethod = false;
                             insideFieldInitializer = false;
                         }
-                        if (passKind == Copyright_LorriVik_g840.UserBaseClassMembers)
+                        if (passKind == ReferenceLoadStage.UserBaseClassMembers)
                         {
                             _g1159._g1168(ref line, true);
                         }
-                        if (passKind == Copyright_LorriVik_g840.Types)
+                        if (passKind == ReferenceLoadStage.Types)
                         {
                             // In InitializeComponent, each "x = new T" line adds x to the current
                             // type's designer component list, stored in lower case. Recording
@@ -1132,14 +1132,14 @@ internal static class CodeDetailsPass
                             {
                                 if (line.IndexOf('=') > -1)
                                 {
-                                    int newPos = _g1332._g1374(line, "= new", 0, false, false, false);
+                                    int newPos = StringFunctions.IndexOfInCode(line, "= new", 0, false, false, false);
                                     if (newPos > -1)
                                     {
                                         int typePos = newPos + "= new".Length;
                                         if (line.IndexOf('.') > -1)
                                         {
-                                            string createdType = _g526.Copyright_LorriVik_g535(line.Substring(typePos));
-                                            if (_g1323._g1327(createdType, "System.Drawing"))
+                                            string createdType = IdentifierHelper.GetLeadingQualifiedIdentifier(line.Substring(typePos));
+                                            if (Extensions.StartsWithOrdinal(createdType, "System.Drawing"))
                                             {
                                                 switch (createdType)
                                                 {
@@ -1155,14 +1155,14 @@ internal static class CodeDetailsPass
                                         if (!initializeComponentDone)
                                         {
                                             string componentName = line.Substring(0, newPos).Trim();
-                                            if (_g526.Copyright_LorriVik_g530(componentName))
+                                            if (IdentifierHelper.IsValidIdentifier(componentName))
                                             {
                                                 _g2402 currentType = _g869._g877;
                                                 if (currentType != null)
                                                 {
-                                                    if (_g1323._g1327(componentName, Copyright_LorriVik_g2160.Copyright_LorriVik_g2325 + "."))
+                                                    if (Extensions.StartsWithOrdinal(componentName, Keywords.This + "."))
                                                     {
-                                                        componentName = componentName.Substring(Copyright_LorriVik_g2160.Copyright_LorriVik_g2325.Length + 1);
+                                                        componentName = componentName.Substring(Keywords.This.Length + 1);
                                                     }
                                                     if (!currentType._g2409.Contains(componentName.ToLower()))
                                                     {
@@ -1173,7 +1173,7 @@ internal static class CodeDetailsPass
                                         }
                                     }
                                 }
-                                else if (line.IndexOf('.') > -1 && trimmedLine == Copyright_LorriVik_g2160.Copyright_LorriVik_g2325 + ".SuspendLayout()")
+                                else if (line.IndexOf('.') > -1 && trimmedLine == Keywords.This + ".SuspendLayout()")
                                 {
                                     initializeComponentDone = true;
                                 }
@@ -1199,8 +1199,8 @@ internal static class CodeDetailsPass
                         // Module type references are rewritten before the statement is classified.
                         // The classifier and the recorders below therefore see the adjusted text.
                         AdjustModuleTypeReferences(ref line, ownerName, (modifiers.Length > 0), insideMethod);
-                        Copyright_LorriVik_g295._g297.Copyright_LorriVik_g105(ref line, ownerName, (modifiers.Length > 0), insideMethod);
-                        Copyright_LorriVik_g295._g296.Copyright_LorriVik_g105(ref line, ownerName, (modifiers.Length > 0), insideMethod);
+                        FrameworkTypeInfo.CloneMethodNames.Copyright_LorriVik_g105(ref line, ownerName, (modifiers.Length > 0), insideMethod);
+                        FrameworkTypeInfo.ProjectTypes.Copyright_LorriVik_g105(ref line, ownerName, (modifiers.Length > 0), insideMethod);
                         // Interface members skip the _g1193._g1208 adjustment, which may also
                         // change the modifiers used below.
                         if (!insideInterface)
@@ -1208,46 +1208,46 @@ internal static class CodeDetailsPass
                             bool isStructureBlock = blockStack.Count > 0 ? blockStack.Peek().IsStructure : false;
                             _g1193._g1208(ref line, ref modifiers, isStructureBlock);
                         }
-                        _g1737 statementType = _g1749._g1752(line, modifiers, lines, lineIndex, insideInterface);
+                        DeclarationType statementType = _g1749._g1752(line, modifiers, lines, lineIndex, insideInterface);
                         switch (statementType)
                         {
-                            case _g1737.AbstractMethodHeader:
+                            case DeclarationType.AbstractMethodHeader:
                                 {
                                     // Declaration headers are wrapped in _g719._g737/_g738 calls.
                                     // Every case that calls _g737 must reach _g738 on all paths,
                                     // including early breaks.
-                                    _g719._g737(line);
+                                    PreprocessDirectiveStack.SetStackGenericTypeParameters(line);
                                     string methodName = _g1749._g1768(line);
                                     if (methodName.Length > 0)
                                     {
-                                        if (passKind == Copyright_LorriVik_g840.Members)
+                                        if (passKind == ReferenceLoadStage.Members)
                                         {
-                                            _g2427._g2459(modifiers, methodName, _g719._g762(), line, false, false, false, false, false, false);
+                                            _g2427._g2459(modifiers, methodName, PreprocessDirectiveStack.GetTypeName(), line, false, false, false, false, false, false);
                                         }
-                                        else if (passKind == Copyright_LorriVik_g840.Types && _g1749._g1766(line))
+                                        else if (passKind == ReferenceLoadStage.Types && _g1749._g1766(line))
                                         {
                                             RecordMethodSignature(line, methodName, "");
                                         }
                                     }
-                                    _g719._g738();
+                                    PreprocessDirectiveStack.ClearStackGenericTypeParameters();
                                     break;
                                 }
-                            case _g1737.DelegateDeclaration:
+                            case DeclarationType.DelegateDeclaration:
                                 {
-                                    _g719._g737(line);
+                                    PreprocessDirectiveStack.SetStackGenericTypeParameters(line);
                                     string delegateName = _g1749.Copyright_LorriVik_g1770(line);
                                     if (delegateName.Length > 0)
                                     {
-                                        if (passKind == Copyright_LorriVik_g840.Members)
+                                        if (passKind == ReferenceLoadStage.Members)
                                         {
                                             _g1159._g1166(delegateName);
                                         }
-                                        else if (passKind == Copyright_LorriVik_g840.Types)
+                                        else if (passKind == ReferenceLoadStage.Types)
                                         {
                                             _g361._g366(delegateName);
-                                            if (_g719._g728)
+                                            if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
                                             {
-                                                _g1421._g1436(delegateName);
+                                                SharedHelpers.AddUsedItem(delegateName);
                                             }
                                             bool hasTypeParameters;
                                             string typeParameters;
@@ -1256,19 +1256,19 @@ internal static class CodeDetailsPass
                                             List<_g1529> parameters;
                                             bool hasParamArray;
                                             _g1544._g1547(line, false, out hasTypeParameters, out typeParameters, out requiredParameterCount, out parameterCount, out parameters, out hasParamArray);
-                                            bool hasKeyword = _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2254, 0) > -1;
-                                            int delegateTypeParameterCount = _g719._g739;
+                                            bool hasKeyword = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Function, 0) > -1;
+                                            int delegateTypeParameterCount = PreprocessDirectiveStack.GenericTypeParametersCount;
                                             _g2417 delegateInfo = new _g2417(delegateName, delegateTypeParameterCount, hasKeyword, typeParameters, requiredParameterCount, parameterCount, parameters);
-                                            string containingTypeName = _g719._g762();
+                                            string containingTypeName = PreprocessDirectiveStack.GetTypeName();
                                             // Private delegates are kept per scope and only found
                                             // from that same scope. The other delegates are keyed
                                             // by simple name and can be found from anywhere. The
                                             // scope is also remembered so ScopeHasDelegates can
                                             // match it.
-                                            bool isPrivate = _g1332._g1343(modifiers, Copyright_LorriVik_g2160.Copyright_LorriVik_g2300);
+                                            bool isPrivate = StringFunctions.EqualsIgnoreCase(modifiers, Keywords.Private);
                                             if (isPrivate)
                                             {
-                                                string scope = _g719._g769;
+                                                string scope = PreprocessDirectiveStack.TypeAndNamespaceNesting;
                                                 if (!privateDelegatesByScope.ContainsKey(scope))
                                                 {
                                                     privateDelegatesByScope.Add(scope, new List<_g2417>());
@@ -1277,7 +1277,7 @@ internal static class CodeDetailsPass
                                             }
                                             else
                                             {
-                                                string scope = _g719._g769;
+                                                string scope = PreprocessDirectiveStack.TypeAndNamespaceNesting;
                                                 if (scope.Length > 0 && (!delegateScopes.Contains(scope)))
                                                 {
                                                     delegateScopes.Add(scope);
@@ -1288,7 +1288,7 @@ internal static class CodeDetailsPass
                                                 }
                                                 delegatesByName[delegateName].Add(delegateInfo);
                                             }
-                                            string delegateScope = _g719._g769;
+                                            string delegateScope = PreprocessDirectiveStack.TypeAndNamespaceNesting;
                                             string delegateFullName;
                                             if (delegateScope.Length == 0)
                                             {
@@ -1298,35 +1298,35 @@ internal static class CodeDetailsPass
                                             {
                                                 delegateFullName = delegateScope + "." + delegateName;
                                             }
-                                            _g869._g668(delegateName, new _g2402(delegateName, delegateFullName, _g868.Copyright_LorriVik_g315, false, modifiers, null));
+                                            _g869._g668(delegateName, new _g2402(delegateName, delegateFullName, TypeCategory.ClassType, false, modifiers, null));
                                             bool inModule = blockStack.Count > 0 ? blockStack.Peek().IsModule : false;
                                             // Non-private delegates declared directly in a module
                                             // are listed, so later references to them can be
                                             // qualified with the module name. Names matching
                                             // _g2279 are left out.
-                                            if (inModule && !isPrivate && !_g1332._g1343(delegateName, Copyright_LorriVik_g2160._g2279))
+                                            if (inModule && !isPrivate && !StringFunctions.EqualsIgnoreCase(delegateName, Keywords.New))
                                             {
-                                                moduleDelegates.Add(new _g1184(delegateName, containingTypeName, _g719._g767));
+                                                moduleDelegates.Add(new _g1184(delegateName, containingTypeName, PreprocessDirectiveStack.NamespaceNesting));
                                             }
                                         }
                                     }
-                                    _g719._g738();
+                                    PreprocessDirectiveStack.ClearStackGenericTypeParameters();
                                     break;
                                 }
-                            case _g1737.OlderStyleAPIDeclaration:
+                            case DeclarationType.OlderStyleAPIDeclaration:
                                 {
-                                    if (passKind == Copyright_LorriVik_g840.Members)
+                                    if (passKind == ReferenceLoadStage.Members)
                                     {
                                         string apiName = _g1749._g1773(line);
                                         if (apiName.Length > 0)
                                         {
                                             _g1159._g1166(apiName);
-                                            string containingTypeName = _g719._g762();
+                                            string containingTypeName = PreprocessDirectiveStack.GetTypeName();
                                             bool inModule = blockStack.Count > 0 ? blockStack.Peek().IsModule : false;
                                             // Declare statements in a module that are not private
                                             // are added to moduleMethods, with their parameter
                                             // counts, for later call-site qualification.
-                                            if (inModule && !_g1332._g1343(modifiers, Copyright_LorriVik_g2160.Copyright_LorriVik_g2300))
+                                            if (inModule && !StringFunctions.EqualsIgnoreCase(modifiers, Keywords.Private))
                                             {
                                                 bool hasTypeParameters;
                                                 string typeParameters;
@@ -1335,22 +1335,22 @@ internal static class CodeDetailsPass
                                                 List<_g1529> parameters;
                                                 bool hasParamArray;
                                                 _g1544._g1547(line, false, out hasTypeParameters, out typeParameters, out requiredParameterCount, out parameterCount, out parameters, out hasParamArray);
-                                                bool hasKeyword = _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2254, 0) > -1;
-                                                moduleMethods.Add(new _g1184(apiName, containingTypeName, _g719._g767, requiredParameterCount, parameterCount, hasKeyword, false));
+                                                bool hasKeyword = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Function, 0) > -1;
+                                                moduleMethods.Add(new _g1184(apiName, containingTypeName, PreprocessDirectiveStack.NamespaceNesting, requiredParameterCount, parameterCount, hasKeyword, false));
                                             }
                                             _g2427._g2459(modifiers, apiName, containingTypeName, line, false, inModule, true, false, false, false);
                                         }
                                     }
                                     break;
                                 }
-                            case _g1737.MethodHeader:
-                            case _g1737.ShorthandProperty:
+                            case DeclarationType.MethodHeader:
+                            case DeclarationType.ShorthandProperty:
                                 {
-                                    _g719._g737(line);
+                                    PreprocessDirectiveStack.SetStackGenericTypeParameters(line);
                                     // A header opens a body only outside interfaces and for
                                     // non-shorthand properties. Interface members and shorthand
                                     // properties have no body to skip.
-                                    if (!insideInterface && statementType != _g1737.ShorthandProperty)
+                                    if (!insideInterface && statementType != DeclarationType.ShorthandProperty)
                                     {
                                         insideMethod = true;
                                     }
@@ -1358,33 +1358,33 @@ internal static class CodeDetailsPass
                                     // recorded for the member.
                                     if (_g1749._g1762(line))
                                     {
-                                        _g719._g738();
+                                        PreprocessDirectiveStack.ClearStackGenericTypeParameters();
                                         break;
                                     }
-                                    if (passKind == Copyright_LorriVik_g840.Types)
+                                    if (passKind == ReferenceLoadStage.Types)
                                     {
                                         string methodName = _g1749._g1768(line);
                                         bool isConstructor = false;
-                                        if (_g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2323, 0) > -1)
+                                        if (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Sub, 0) > -1)
                                         {
                                             // Constructors are counted per type. Lines with no
                                             // scope go to the global counters. A "Shared"
                                             // constructor only sets the shared flag. Every other
                                             // constructor raises the count, and the parameterless
                                             // flag is set only for the exact text "Sub New()".
-                                            if (_g1332._g1343(methodName, "New"))
+                                            if (StringFunctions.EqualsIgnoreCase(methodName, "New"))
                                             {
                                                 isConstructor = true;
-                                                if (_g719._g769.Length == 0)
+                                                if (PreprocessDirectiveStack.TypeAndNamespaceNesting.Length == 0)
                                                 {
-                                                    if (_g1332._g1374(line, "Shared", 0) > -1)
+                                                    if (StringFunctions.IndexOfInCode(line, "Shared", 0) > -1)
                                                     {
                                                         globalHasSharedConstructor = true;
                                                     }
                                                     else
                                                     {
                                                         globalConstructorCount++;
-                                                        if (_g1332._g1374(line, "Sub New()", 0) > -1)
+                                                        if (StringFunctions.IndexOfInCode(line, "Sub New()", 0) > -1)
                                                         {
                                                             globalHasParameterlessConstructor = true;
                                                         }
@@ -1395,14 +1395,14 @@ internal static class CodeDetailsPass
                                                     _g2402 currentType = _g869._g877;
                                                     if (currentType != null)
                                                     {
-                                                        if (_g1332._g1374(line, "Shared", 0) > -1)
+                                                        if (StringFunctions.IndexOfInCode(line, "Shared", 0) > -1)
                                                         {
                                                             currentType._g2413 = true;
                                                         }
                                                         else
                                                         {
                                                             currentType._g2412++;
-                                                            if (_g1332._g1374(line, "Sub New()", 0) > -1)
+                                                            if (StringFunctions.IndexOfInCode(line, "Sub New()", 0) > -1)
                                                             {
                                                                 currentType._g2411 = true;
                                                             }
@@ -1410,7 +1410,7 @@ internal static class CodeDetailsPass
                                                     }
                                                 }
                                             }
-                                            else if (_g1332._g1343(methodName, "InitializeComponent") && _g1332._g1374(line, "Sub InitializeComponent()", 0) > -1)
+                                            else if (StringFunctions.EqualsIgnoreCase(methodName, "InitializeComponent") && StringFunctions.IndexOfInCode(line, "Sub InitializeComponent()", 0) > -1)
                                             {
                                                 insideInitializeComponent = true;
                                                 _g2402 currentType = _g869._g877;
@@ -1419,9 +1419,9 @@ internal static class CodeDetailsPass
                                                     currentType._g2408 = true;
                                                 }
                                             }
-                                            else if (_g1332._g1343(methodName, "Page_Init") || _g1332._g1343(methodName, "OnInit"))
+                                            else if (StringFunctions.EqualsIgnoreCase(methodName, "Page_Init") || StringFunctions.EqualsIgnoreCase(methodName, "OnInit"))
                                             {
-                                                if (_g1999.Copyright_LorriVik_g2010(_g719._g729))
+                                                if (_g1999.Copyright_LorriVik_g2010(PreprocessDirectiveStack.AccessModifier))
                                                 {
                                                     _g2402 currentType = _g869._g877;
                                                     if (currentType != null)
@@ -1431,8 +1431,8 @@ internal static class CodeDetailsPass
                                                 }
                                             }
                                         }
-                                        bool isPrivate = _g1332._g1343(modifiers, Copyright_LorriVik_g2160.Copyright_LorriVik_g2300);
-                                        if (!isConstructor && _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2316, 0) > -1)
+                                        bool isPrivate = StringFunctions.EqualsIgnoreCase(modifiers, Keywords.Private);
+                                        if (!isConstructor && StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Shared, 0) > -1)
                                         {
                                             bool hasTypeParameters;
                                             string typeParameters;
@@ -1450,8 +1450,8 @@ internal static class CodeDetailsPass
                                             {
                                                 // A return type that ends in ')' is recorded as
                                                 // returning an array, for example "As Integer()".
-                                                bool returnsArray = !skipMember && _g1323._g1326(returnText, ')');
-                                                _g856._g859(methodName, _g719._g769, false, isFunction, isProperty, requiredParameterCount, parameterCount, isPrivate, returnsArray);
+                                                bool returnsArray = !skipMember && Extensions.EndsWith(returnText, ')');
+                                                _g856._g859(methodName, PreprocessDirectiveStack.TypeAndNamespaceNesting, false, isFunction, isProperty, requiredParameterCount, parameterCount, isPrivate, returnsArray);
                                             }
                                         }
                                         // Signatures of non-private members are recorded when
@@ -1463,30 +1463,30 @@ internal static class CodeDetailsPass
                                             RecordMethodSignature(line, methodName, containerName);
                                         }
                                     }
-                                    else if (passKind == Copyright_LorriVik_g840.BaseClasses)
+                                    else if (passKind == ReferenceLoadStage.BaseClasses)
                                     {
                                         string methodName = _g1749._g1768(line);
-                                        bool isExcluded = _g1332._g1343(methodName, Copyright_LorriVik_g2160._g2279);
-                                        if (!isExcluded && _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2316, 0) > -1)
+                                        bool isExcluded = StringFunctions.EqualsIgnoreCase(methodName, Keywords.New);
+                                        if (!isExcluded && StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Shared, 0) > -1)
                                         {
                                             _g1159._g1166(methodName);
                                         }
                                     }
-                                    else if (passKind == Copyright_LorriVik_g840.Members)
+                                    else if (passKind == ReferenceLoadStage.Members)
                                     {
                                         string methodName = _g1749._g1768(line);
-                                        string containingTypeName = _g719._g762();
+                                        string containingTypeName = PreprocessDirectiveStack.GetTypeName();
                                         bool isNamedAsType;
                                         // A member named like _g2279 is stored under the
                                         // containing type's name, or under the self keyword when
                                         // there is no containing type. The flag passed on marks it
                                         // as named after its type.
-                                        if (_g1332._g1343(methodName, Copyright_LorriVik_g2160._g2279))
+                                        if (StringFunctions.EqualsIgnoreCase(methodName, Keywords.New))
                                         {
                                             isNamedAsType = true;
                                             if (containingTypeName.Length == 0)
                                             {
-                                                methodName = Copyright_LorriVik_g2160.Copyright_LorriVik_g2325;
+                                                methodName = Keywords.This;
                                             }
                                             else
                                             {
@@ -1510,7 +1510,7 @@ internal static class CodeDetailsPass
                                             else
                                             {
                                                 bool hasOtherKeyword;
-                                                if (_g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2299, 0) > -1 && (!_g1332._g1343(methodName, Copyright_LorriVik_g2160._g2299)))
+                                                if (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Partial, 0) > -1 && (!StringFunctions.EqualsIgnoreCase(methodName, Keywords.Partial)))
                                                 {
                                                     hasOtherKeyword = true;
                                                 }
@@ -1518,22 +1518,22 @@ internal static class CodeDetailsPass
                                                 {
                                                     hasOtherKeyword = false;
                                                 }
-                                                if (_g1961._g1969 && (!hasOtherKeyword) && _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2258, 0, false, false, false) == -1 && _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2296, 0, false, false, false) == -1 && _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2294, 0, false, false, false) == -1)
+                                                if (_g1961._g1969 && (!hasOtherKeyword) && StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Implements, 0, false, false, false) == -1 && StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Overrides, 0, false, false, false) == -1 && StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Overridable, 0, false, false, false) == -1)
                                                 {
                                                     int modifierPos = -1;
-                                                    while ((modifierPos = _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2188, modifierPos + 1, false, false, false)) > -1)
+                                                    while ((modifierPos = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.ByRef, modifierPos + 1, false, false, false)) > -1)
                                                     {
-                                                        string parameterName = _g526._g534(line.Substring(modifierPos + Copyright_LorriVik_g2160._g2188.Length));
+                                                        string parameterName = IdentifierHelper.GetLeadingIdentifier(line.Substring(modifierPos + Keywords.ByRef.Length));
                                                         if (parameterName.Length > 0)
                                                         {
-                                                            int parameterNamePos = _g1323.Copyright_LorriVik_g1330(line, parameterName, modifierPos + Copyright_LorriVik_g2160._g2188.Length);
+                                                            int parameterNamePos = Extensions.IndexOfOrdinal(line, parameterName, modifierPos + Keywords.ByRef.Length);
                                                             int afterNamePos = parameterNamePos + parameterName.Length;
-                                                            if (_g1332._g1344(line.Substring(afterNamePos).TrimStart(), Copyright_LorriVik_g2160.Copyright_LorriVik_g2185))
+                                                            if (StringFunctions.StartsWithWord(line.Substring(afterNamePos).TrimStart(), Keywords.As))
                                                             {
-                                                                int asPos = _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160.Copyright_LorriVik_g2185, afterNamePos);
-                                                                int typePos = asPos + Copyright_LorriVik_g2160.Copyright_LorriVik_g2185.Length;
-                                                                string parameterType = _g526.Copyright_LorriVik_g535(line.Substring(typePos));
-                                                                if (Copyright_LorriVik_g295._g89(parameterType))
+                                                                int asPos = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.As, afterNamePos);
+                                                                int typePos = asPos + Keywords.As.Length;
+                                                                string parameterType = IdentifierHelper.GetLeadingQualifiedIdentifier(line.Substring(typePos));
+                                                                if (FrameworkTypeInfo._g89(parameterType))
                                                                 {
                                                                     continue;
                                                                 }
@@ -1553,32 +1553,32 @@ internal static class CodeDetailsPass
                                                                     // parameter being written to, for example "count =
                                                                     // 5". A line like "count.Clear()" or "count(0)" does
                                                                     // not count.
-                                                                    if (_g1332._g1344(bodyLine, parameterName))
+                                                                    if (StringFunctions.StartsWithWord(bodyLine, parameterName))
                                                                     {
-                                                                        char nextChar = _g1332._g1388(bodyLine, parameterName.Length);
+                                                                        char nextChar = StringFunctions.NextNonWhitespaceChar(bodyLine, parameterName.Length);
                                                                         if (nextChar != '.' && nextChar != '(')
                                                                         {
                                                                             isAssigned = true;
                                                                             break;
                                                                         }
                                                                     }
-                                                                    if (_g1332._g1344(bodyLine, Copyright_LorriVik_g2160._g2306 + " " + parameterName) || _g1332._g1344(bodyLine, Copyright_LorriVik_g2160._g2307 + " " + parameterName))
+                                                                    if (StringFunctions.StartsWithWord(bodyLine, Keywords.ReDim + " " + parameterName) || StringFunctions.StartsWithWord(bodyLine, Keywords.ReDimPreserve + " " + parameterName))
                                                                     {
                                                                         isAssigned = true;
                                                                         break;
                                                                     }
                                                                     int namePos = -1;
-                                                                    while ((namePos = _g1332.Copyright_LorriVik_g1375(bodyLine, parameterName, namePos + 1, false, false, false)) > -1)
+                                                                    while ((namePos = StringFunctions.IndexOfUnqualifiedWord(bodyLine, parameterName, namePos + 1, false, false, false)) > -1)
                                                                     {
                                                                         // A bare "(name," "(name)" ",name," or ",name)"
                                                                         // inside round brackets is treated as passing the
                                                                         // parameter on as an argument, which could write to
                                                                         // it. That counts as assigned, so the modifier is
                                                                         // kept.
-                                                                        if (_g144._g152(bodyLine, namePos, _g143.Round))
+                                                                        if (BracketHelper.IsInsideBrackets(bodyLine, namePos, BracketType.Round))
                                                                         {
-                                                                            char charAfter = _g1332._g1388(bodyLine, namePos + parameterName.Length);
-                                                                            char charBefore = _g1332.Copyright_LorriVik_g1390(bodyLine, namePos - 1);
+                                                                            char charAfter = StringFunctions.NextNonWhitespaceChar(bodyLine, namePos + parameterName.Length);
+                                                                            char charBefore = StringFunctions.PreviousNonWhitespaceChar(bodyLine, namePos - 1);
                                                                             if (charAfter == ',' || charAfter == ')')
                                                                             {
                                                                                 if (charBefore == ',' || charBefore == '(')
@@ -1597,15 +1597,15 @@ internal static class CodeDetailsPass
                                                                 // stages see the shorter text.
                                                                 if (!isAssigned)
                                                                 {
-                                                                    _g1332._g1366(ref line, Copyright_LorriVik_g2160._g2188 + " " + parameterName, parameterName, false, false, false);
+                                                                    StringFunctions.ReplaceUnqualifiedWord(ref line, Keywords.ByRef + " " + parameterName, parameterName, false, false, false);
                                                                 }
                                                             }
                                                         }
                                                     }
                                                 }
-                                                _g2427._g2459(modifiers, methodName, containingTypeName, line, isNamedAsType, inModule, false, hasOtherKeyword, statementType == _g1737.ShorthandProperty, hasAttribute);
+                                                _g2427._g2459(modifiers, methodName, containingTypeName, line, isNamedAsType, inModule, false, hasOtherKeyword, statementType == DeclarationType.ShorthandProperty, hasAttribute);
                                             }
-                                            if (inModule && !_g1332._g1343(modifiers, Copyright_LorriVik_g2160.Copyright_LorriVik_g2300))
+                                            if (inModule && !StringFunctions.EqualsIgnoreCase(modifiers, Keywords.Private))
                                             {
                                                 // Public members of a module named exactly
                                                 // "Resources" are also collected in ResourceMembers.
@@ -1621,24 +1621,24 @@ internal static class CodeDetailsPass
                                                 List<_g1529> parameters;
                                                 bool hasParamArray;
                                                 _g1544._g1547(line, false, out hasTypeParameters, out typeParameters, out requiredParameterCount, out parameterCount, out parameters, out hasParamArray);
-                                                bool hasKeyword = _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2254, 0) > -1;
-                                                bool hasSecondKeyword = _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2301, 0) > -1;
-                                                moduleMethods.Add(new _g1184(methodName, containingTypeName, _g719._g767, requiredParameterCount, parameterCount, hasKeyword, hasSecondKeyword));
+                                                bool hasKeyword = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Function, 0) > -1;
+                                                bool hasSecondKeyword = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Property, 0) > -1;
+                                                moduleMethods.Add(new _g1184(methodName, containingTypeName, PreprocessDirectiveStack.NamespaceNesting, requiredParameterCount, parameterCount, hasKeyword, hasSecondKeyword));
                                             }
                                             _g2427._g2452(line, methodName, containingTypeName);
                                         }
                                     }
-                                    _g719._g738();
+                                    PreprocessDirectiveStack.ClearStackGenericTypeParameters();
                                     break;
                                 }
-                            case _g1737.ClassHeader:
-                            case _g1737.ModuleHeader:
+                            case DeclarationType.ClassHeader:
+                            case DeclarationType.ModuleHeader:
                                 {
                                     // Classes, structures, interfaces and enums nested in an
                                     // interface are skipped whole, by jumping to their end line.
                                     // If no end is found (-1), the header is processed normally
                                     // instead.
-                                    if (insideInterface && statementType == _g1737.ClassHeader)
+                                    if (insideInterface && statementType == DeclarationType.ClassHeader)
                                     {
                                         int blockEndIndex = Copyright_LorriVik_g1840._g1844(lines, lineIndex);
                                         if (blockEndIndex > -1)
@@ -1648,11 +1648,11 @@ internal static class CodeDetailsPass
                                         }
                                     }
                                     string className;
-                                    if (statementType == _g1737.ClassHeader)
+                                    if (statementType == DeclarationType.ClassHeader)
                                     {
                                         className = _g1749.Copyright_LorriVik_g1790(line);
                                     }
-                                    else if (statementType == _g1737.ModuleHeader)
+                                    else if (statementType == DeclarationType.ModuleHeader)
                                     {
                                         className = _g1749._g1791(line);
                                     }
@@ -1665,26 +1665,26 @@ internal static class CodeDetailsPass
                                         List<string> typeParameterNames;
                                         Dictionary<string, List<string>> typeConstraints;
                                         _g478._g504(line, out typeParameterNames, out typeConstraints);
-                                        if (passKind == Copyright_LorriVik_g840.Types)
+                                        if (passKind == ReferenceLoadStage.Types)
                                         {
                                             _g361._g366(className);
-                                            if (_g719._g728)
+                                            if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
                                             {
-                                                _g1421._g1436(className);
+                                                SharedHelpers.AddUsedItem(className);
                                             }
-                                            string parentTypeName = _g719._g762();
+                                            string parentTypeName = PreprocessDirectiveStack.GetTypeName();
                                             // Nested types are listed under their parent scope
                                             // before _g719._g752 enters the new type, so
                                             // AddNestedType still reads the parent's scope.
-                                            if (_g719._g763.Length > 0)
+                                            if (PreprocessDirectiveStack.TypeNesting.Length > 0)
                                             {
                                                 AddNestedType(className);
                                             }
-                                            _g719._g752(className, typeParameterNames, typeConstraints);
-                                            string classFullName = _g719._g769;
-                                            bool isPrivate = _g1332._g1343(modifiers, Copyright_LorriVik_g2160.Copyright_LorriVik_g2300);
+                                            PreprocessDirectiveStack.Push(className, typeParameterNames, typeConstraints);
+                                            string classFullName = PreprocessDirectiveStack.TypeAndNamespaceNesting;
+                                            bool isPrivate = StringFunctions.EqualsIgnoreCase(modifiers, Keywords.Private);
                                             _g856._g858(classFullName, isPrivate);
-                                            bool isPartial = _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2299, 0) > -1;
+                                            bool isPartial = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Partial, 0) > -1;
                                             bool hasKnownBase = false;
                                             string knownAccess;
                                             string knownBaseType;
@@ -1720,37 +1720,37 @@ internal static class CodeDetailsPass
                                             }
                                             else
                                             {
-                                                typeInfo = new _g2402(className, classFullName, _g868.ClassType, isPartial, modifiers, _g478._g502(line));
+                                                typeInfo = new _g2402(className, classFullName, TypeCategory.ClassType, isPartial, modifiers, _g478._g502(line));
                                                 _g869._g668(className, typeInfo);
                                             }
                                             if (hasKnownBase && knownBaseType.Length > 0)
                                             {
                                                 string knownBaseKey = _g943.Copyright_LorriVik_g965(knownBaseType);
                                                 typeInfo._g2403 = new _g1412(knownBaseKey, knownBaseType, classFullName, "");
-                                                Copyright_LorriVik_g295._g297._g124(knownBaseType, knownBaseKey, className, 0);
+                                                FrameworkTypeInfo.CloneMethodNames._g124(knownBaseType, knownBaseKey, className, 0);
                                             }
                                             bool inModule = blockStack.Count > 0 ? blockStack.Peek().IsModule : false;
-                                            if (inModule && !isPrivate && !_g1332._g1343(className, Copyright_LorriVik_g2160._g2279))
+                                            if (inModule && !isPrivate && !StringFunctions.EqualsIgnoreCase(className, Keywords.New))
                                             {
-                                                moduleClasses.Add(new _g1184(className, parentTypeName, _g719._g767));
+                                                moduleClasses.Add(new _g1184(className, parentTypeName, PreprocessDirectiveStack.NamespaceNesting));
                                             }
-                                            _g1817._g1824(_g719._g767, _g719._g763, "");
+                                            _g1817._g1824(PreprocessDirectiveStack.NamespaceNesting, PreprocessDirectiveStack.TypeNesting, "");
                                         }
                                         else
                                         {
-                                            if (passKind == Copyright_LorriVik_g840.Members)
+                                            if (passKind == ReferenceLoadStage.Members)
                                             {
                                                 _g1159._g1166(className);
                                             }
-                                            _g719._g752(className, typeParameterNames, typeConstraints);
+                                            PreprocessDirectiveStack.Push(className, typeParameterNames, typeConstraints);
                                         }
                                     }
                                     // The class or module is pushed even when its name is empty,
                                     // so the matching End still has an entry to pop.
-                                    blockStack.Push(new BlockInfo(className, false, statementType == _g1737.ModuleHeader, false));
+                                    blockStack.Push(new BlockInfo(className, false, statementType == DeclarationType.ModuleHeader, false));
                                     break;
                                 }
-                            case _g1737.StructureHeader:
+                            case DeclarationType.StructureHeader:
                                 {
                                     if (insideInterface)
                                     {
@@ -1767,23 +1767,23 @@ internal static class CodeDetailsPass
                                         List<string> typeParameterNames;
                                         Dictionary<string, List<string>> typeConstraints;
                                         _g478._g504(line, out typeParameterNames, out typeConstraints);
-                                        if (passKind == Copyright_LorriVik_g840.Types)
+                                        if (passKind == ReferenceLoadStage.Types)
                                         {
                                             _g361._g366(structureName);
-                                            if (_g719._g728)
+                                            if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
                                             {
-                                                _g1421._g1436(structureName);
+                                                SharedHelpers.AddUsedItem(structureName);
                                             }
-                                            string parentTypeName = _g719._g762();
-                                            bool isPrivate = _g1332._g1343(modifiers, Copyright_LorriVik_g2160.Copyright_LorriVik_g2300);
-                                            if (_g719._g763.Length > 0)
+                                            string parentTypeName = PreprocessDirectiveStack.GetTypeName();
+                                            bool isPrivate = StringFunctions.EqualsIgnoreCase(modifiers, Keywords.Private);
+                                            if (PreprocessDirectiveStack.TypeNesting.Length > 0)
                                             {
                                                 AddNestedType(structureName);
                                             }
-                                            _g719._g752(structureName, typeParameterNames, typeConstraints);
-                                            string structureFullName = _g719._g769;
+                                            PreprocessDirectiveStack.Push(structureName, typeParameterNames, typeConstraints);
+                                            string structureFullName = PreprocessDirectiveStack.TypeAndNamespaceNesting;
                                             _g856._g858(structureFullName, isPrivate);
-                                            bool isPartial = _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2299, 0) > -1;
+                                            bool isPartial = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Partial, 0) > -1;
                                             _g2402 typeInfo = _g869._g877;
                                             if (typeInfo != null)
                                             {
@@ -1798,23 +1798,23 @@ internal static class CodeDetailsPass
                                             }
                                             else
                                             {
-                                                typeInfo = new _g2402(structureName, structureFullName, _g868.StructType, isPartial, modifiers, _g478._g502(line));
+                                                typeInfo = new _g2402(structureName, structureFullName, TypeCategory.StructType, isPartial, modifiers, _g478._g502(line));
                                                 _g869._g668(structureName, typeInfo);
                                             }
                                             bool inModule = blockStack.Count > 0 ? blockStack.Peek().IsModule : false;
-                                            if (inModule && !isPrivate && !_g1332._g1343(structureName, Copyright_LorriVik_g2160._g2279))
+                                            if (inModule && !isPrivate && !StringFunctions.EqualsIgnoreCase(structureName, Keywords.New))
                                             {
-                                                moduleStructures.Add(new _g1184(structureName, parentTypeName, _g719._g767));
+                                                moduleStructures.Add(new _g1184(structureName, parentTypeName, PreprocessDirectiveStack.NamespaceNesting));
                                             }
-                                            _g1817._g1824(_g719._g767, _g719._g763, "");
+                                            _g1817._g1824(PreprocessDirectiveStack.NamespaceNesting, PreprocessDirectiveStack.TypeNesting, "");
                                         }
                                         else
                                         {
-                                            if (passKind == Copyright_LorriVik_g840.Members)
+                                            if (passKind == ReferenceLoadStage.Members)
                                             {
                                                 _g1159._g1166(structureName);
                                             }
-                                            _g719._g752(structureName, typeParameterNames, typeConstraints);
+                                            PreprocessDirectiveStack.Push(structureName, typeParameterNames, typeConstraints);
                                         }
                                         // Unlike classes, a structure is pushed only when it has a
                                         // name.
@@ -1822,7 +1822,7 @@ internal static class CodeDetailsPass
                                     }
                                     break;
                                 }
-                            case _g1737.InterfaceHeader:
+                            case DeclarationType.InterfaceHeader:
                                 {
                                     if (insideInterface)
                                     {
@@ -1839,14 +1839,14 @@ internal static class CodeDetailsPass
                                         List<string> typeParameterNames;
                                         Dictionary<string, List<string>> typeConstraints;
                                         _g478._g504(line, out typeParameterNames, out typeConstraints);
-                                        if (passKind == Copyright_LorriVik_g840.Types)
+                                        if (passKind == ReferenceLoadStage.Types)
                                         {
                                             _g361._g366(interfaceName);
-                                            if (_g719._g728)
+                                            if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
                                             {
-                                                _g1421._g1436(interfaceName);
+                                                SharedHelpers.AddUsedItem(interfaceName);
                                             }
-                                            string scope = _g719._g769;
+                                            string scope = PreprocessDirectiveStack.TypeAndNamespaceNesting;
                                             string interfaceFullName = (scope.Length > 0 ? scope + "." : "") + interfaceName;
                                             int typeParameterCount;
                                             if (typeParameterNames != null)
@@ -1857,7 +1857,7 @@ internal static class CodeDetailsPass
                                             {
                                                 typeParameterCount = 0;
                                             }
-                                            bool isPartial = _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2299, 0) > -1;
+                                            bool isPartial = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Partial, 0) > -1;
                                             // Interfaces are looked up by full name and generic
                                             // arity. This keeps "IFoo" and "IFoo(Of T)" as
                                             // separate entries.
@@ -1875,34 +1875,34 @@ internal static class CodeDetailsPass
                                             }
                                             else
                                             {
-                                                typeInfo = new _g2402(interfaceName, interfaceFullName, _g868.InterfaceType, isPartial, modifiers, _g478._g502(line));
+                                                typeInfo = new _g2402(interfaceName, interfaceFullName, TypeCategory.InterfaceType, isPartial, modifiers, _g478._g502(line));
                                                 _g869._g668(interfaceName, typeInfo);
                                             }
-                                            if (_g719._g763.Length > 0)
+                                            if (PreprocessDirectiveStack.TypeNesting.Length > 0)
                                             {
                                                 AddNestedType(interfaceName);
                                             }
-                                            if (_g719._g763.Length > 0)
+                                            if (PreprocessDirectiveStack.TypeNesting.Length > 0)
                                             {
-                                                _g1817._g1824(_g719._g767, _g719._g763 + "." + interfaceName, "");
+                                                _g1817._g1824(PreprocessDirectiveStack.NamespaceNesting, PreprocessDirectiveStack.TypeNesting + "." + interfaceName, "");
                                             }
                                             else
                                             {
-                                                _g1817._g1824(_g719._g767, interfaceName, "");
+                                                _g1817._g1824(PreprocessDirectiveStack.NamespaceNesting, interfaceName, "");
                                             }
                                         }
-                                        else if (passKind == Copyright_LorriVik_g840.Members)
+                                        else if (passKind == ReferenceLoadStage.Members)
                                         {
                                             _g1159._g1166(interfaceName);
                                         }
-                                        _g719._g752(interfaceName, typeParameterNames, typeConstraints);
+                                        PreprocessDirectiveStack.Push(interfaceName, typeParameterNames, typeConstraints);
                                     }
                                     // Interfaces are pushed even when unnamed, which keeps End
                                     // Interface balanced with the stack.
                                     blockStack.Push(new BlockInfo(interfaceName, false, false, true));
                                     break;
                                 }
-                            case _g1737.EnumHeader:
+                            case DeclarationType.EnumHeader:
                                 {
                                     if (insideInterface)
                                     {
@@ -1917,32 +1917,32 @@ internal static class CodeDetailsPass
                                     // are then consumed without being recorded until End Enum.
                                     insideEnum = true;
                                     enumName = _g1749.Copyright_LorriVik_g1795(line);
-                                    if (passKind == Copyright_LorriVik_g840.Types)
+                                    if (passKind == ReferenceLoadStage.Types)
                                     {
                                         string qualifiedEnumName;
-                                        if (_g719._g769.Length > 0)
+                                        if (PreprocessDirectiveStack.TypeAndNamespaceNesting.Length > 0)
                                         {
-                                            qualifiedEnumName = _g719._g769 + "." + enumName;
+                                            qualifiedEnumName = PreprocessDirectiveStack.TypeAndNamespaceNesting + "." + enumName;
                                         }
                                         else
                                         {
                                             qualifiedEnumName = enumName;
                                         }
-                                        _g856._g858(qualifiedEnumName, _g1332._g1343(modifiers, Copyright_LorriVik_g2160.Copyright_LorriVik_g2300));
+                                        _g856._g858(qualifiedEnumName, StringFunctions.EqualsIgnoreCase(modifiers, Keywords.Private));
                                     }
                                     if (enumName.Length > 0)
                                     {
-                                        if (passKind == Copyright_LorriVik_g840.Types)
+                                        if (passKind == ReferenceLoadStage.Types)
                                         {
                                             _g361._g366(enumName);
-                                            if (_g719._g728)
+                                            if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
                                             {
-                                                _g1421._g1436(enumName);
+                                                SharedHelpers.AddUsedItem(enumName);
                                             }
                                             // Private enums are listed per scope. Other enums are
                                             // stored by full name, and when declared directly in a
                                             // module, also listed for module qualification.
-                                            if (_g1332._g1343(modifiers, Copyright_LorriVik_g2160.Copyright_LorriVik_g2300))
+                                            if (StringFunctions.EqualsIgnoreCase(modifiers, Keywords.Private))
                                             {
                                                 AddPrivateEnum(enumName);
                                             }
@@ -1952,10 +1952,10 @@ internal static class CodeDetailsPass
                                                 bool inModule = blockStack.Count > 0 ? blockStack.Peek().IsModule : false;
                                                 if (inModule)
                                                 {
-                                                    moduleEnums.Add(new _g1184(enumName, _g719._g762(), _g719._g767));
+                                                    moduleEnums.Add(new _g1184(enumName, PreprocessDirectiveStack.GetTypeName(), PreprocessDirectiveStack.NamespaceNesting));
                                                 }
                                             }
-                                            string scope = _g719._g769;
+                                            string scope = PreprocessDirectiveStack.TypeAndNamespaceNesting;
                                             string enumFullName;
                                             if (scope.Length > 0)
                                             {
@@ -1965,32 +1965,32 @@ internal static class CodeDetailsPass
                                             {
                                                 enumFullName = enumName;
                                             }
-                                            _g2402 typeInfo = new _g2402(enumName, enumFullName, _g868.EnumType, false, modifiers, null);
+                                            _g2402 typeInfo = new _g2402(enumName, enumFullName, TypeCategory.EnumType, false, modifiers, null);
                                             _g869._g668(enumName, typeInfo);
-                                            if (_g719._g763.Length > 0)
+                                            if (PreprocessDirectiveStack.TypeNesting.Length > 0)
                                             {
                                                 AddNestedType(enumName);
                                             }
-                                            if (_g719._g763.Length > 0)
+                                            if (PreprocessDirectiveStack.TypeNesting.Length > 0)
                                             {
-                                                _g1817._g1824(_g719._g767, _g719._g763 + "." + enumName, "");
+                                                _g1817._g1824(PreprocessDirectiveStack.NamespaceNesting, PreprocessDirectiveStack.TypeNesting + "." + enumName, "");
                                             }
                                             else
                                             {
-                                                _g1817._g1824(_g719._g767, enumName, "");
+                                                _g1817._g1824(PreprocessDirectiveStack.NamespaceNesting, enumName, "");
                                             }
                                         }
-                                        else if (passKind == Copyright_LorriVik_g840.Members)
+                                        else if (passKind == ReferenceLoadStage.Members)
                                         {
                                             _g1159._g1166(enumName);
                                         }
                                     }
                                     break;
                                 }
-                            case _g1737.CustomEvent:
-                            case _g1737.EventDeclaration:
+                            case DeclarationType.CustomEvent:
+                            case DeclarationType.EventDeclaration:
                                 {
-                                    if (passKind == Copyright_LorriVik_g840.Members)
+                                    if (passKind == ReferenceLoadStage.Members)
                                     {
                                         string eventName;
                                         string implicitDelegateName;
@@ -2006,7 +2006,7 @@ internal static class CodeDetailsPass
                                         }
                                         else
                                         {
-                                            eventOwner = _g719._g762();
+                                            eventOwner = PreprocessDirectiveStack.GetTypeName();
                                         }
                                         string delegateName;
                                         if (declaredDelegateType.Length > 0)
@@ -2038,12 +2038,12 @@ internal static class CodeDetailsPass
                                         {
                                             delegateName = implicitDelegateName;
                                         }
-                                        bool isPrivate = _g1332._g1343(modifiers, Copyright_LorriVik_g2160.Copyright_LorriVik_g2300);
+                                        bool isPrivate = StringFunctions.EqualsIgnoreCase(modifiers, Keywords.Private);
                                         // The event counts as protected only when the modifier
                                         // text is exactly "Protected". "Protected Friend" does not
                                         // count.
                                         bool isProtected = !isPrivate && modifiers == "Protected";
-                                        AddScopedEvent(eventName, eventOwner, _g719._g769, delegateName, eventParameters, statementType == _g1737.CustomEvent, isPrivate, isProtected);
+                                        AddScopedEvent(eventName, eventOwner, PreprocessDirectiveStack.TypeAndNamespaceNesting, delegateName, eventParameters, statementType == DeclarationType.CustomEvent, isPrivate, isProtected);
                                         if (implicitDelegateName.Length > 0)
                                         {
                                             bool hasTypeParameters;
@@ -2060,16 +2060,16 @@ internal static class CodeDetailsPass
                                             // can resolve it from either place.
                                             if (eventOwner.Length > 0)
                                             {
-                                                string scope = _g719._g769;
+                                                string scope = PreprocessDirectiveStack.TypeAndNamespaceNesting;
                                                 if (!privateDelegatesByScope.ContainsKey(scope))
                                                 {
                                                     privateDelegatesByScope.Add(scope, new List<_g2417>());
                                                 }
                                                 privateDelegatesByScope[scope].Add(eventDelegate);
                                             }
-                                            if ((!_g1332._g1343(modifiers, Copyright_LorriVik_g2160.Copyright_LorriVik_g2300)) && implicitDelegateName.Length > 0)
+                                            if ((!StringFunctions.EqualsIgnoreCase(modifiers, Keywords.Private)) && implicitDelegateName.Length > 0)
                                             {
-                                                string scope = _g719._g769;
+                                                string scope = PreprocessDirectiveStack.TypeAndNamespaceNesting;
                                                 if (scope.Length > 0 && (!delegateScopes.Contains(scope)))
                                                 {
                                                     delegateScopes.Add(scope);
@@ -2081,24 +2081,24 @@ internal static class CodeDetailsPass
                                                 delegatesByName[delegateName].Add(eventDelegate);
                                             }
                                         }
-                                        if (!_g1332._g1343(modifiers, Copyright_LorriVik_g2160.Copyright_LorriVik_g2300))
+                                        if (!StringFunctions.EqualsIgnoreCase(modifiers, Keywords.Private))
                                         {
-                                            AddEvent(eventName, eventOwner, _g719._g769, delegateName, eventParameters, statementType == _g1737.CustomEvent, isProtected);
+                                            AddEvent(eventName, eventOwner, PreprocessDirectiveStack.TypeAndNamespaceNesting, delegateName, eventParameters, statementType == DeclarationType.CustomEvent, isProtected);
                                         }
-                                        _g2427._g2457(eventName, eventOwner, true, _g1999._g2006(modifiers, false), delegateName, "", "", false, (_g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2316, 0) > -1), false, false, modifiers == "Protected", false, true, false, false, false);
+                                        _g2427._g2457(eventName, eventOwner, true, _g1999._g2006(modifiers, false), delegateName, "", "", false, (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Shared, 0) > -1), false, false, modifiers == "Protected", false, true, false, false, false);
                                     }
                                     break;
                                 }
-                            case _g1737.FieldDeclaration:
+                            case DeclarationType.FieldDeclaration:
                                 {
-                                    if (passKind == Copyright_LorriVik_g840.Types)
+                                    if (passKind == ReferenceLoadStage.Types)
                                     {
-                                        if (_g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2316, 0) > -1)
+                                        if (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Shared, 0) > -1)
                                         {
                                             bool inStructure = blockStack.Count > 0 ? blockStack.Peek().IsStructure : false;
                                             // Private fields are hidden. _g2203 fields are hidden
                                             // too, but only outside structures.
-                                            bool isHidden = _g1332._g1343(modifiers, Copyright_LorriVik_g2160.Copyright_LorriVik_g2300) || (!inStructure && _g1332._g1343(modifiers, Copyright_LorriVik_g2160._g2203));
+                                            bool isHidden = StringFunctions.EqualsIgnoreCase(modifiers, Keywords.Private) || (!inStructure && StringFunctions.EqualsIgnoreCase(modifiers, Keywords.Dim));
                                             string remaining = line;
                                             // One declaration line can declare several fields, for
                                             // example "Dim a, b As Integer". _g1497._g1501 takes
@@ -2110,14 +2110,14 @@ internal static class CodeDetailsPass
                                                 _g1497._g1501(modifiers, ref remaining, out rest);
                                                 string fieldName = _g1749.Copyright_LorriVik_g1750(remaining);
                                                 bool isArray = _g1749._g1769(remaining);
-                                                _g856._g859(fieldName, _g719._g769, true, false, false, 0, 0, isHidden, isArray);
+                                                _g856._g859(fieldName, PreprocessDirectiveStack.TypeAndNamespaceNesting, true, false, false, 0, 0, isHidden, isArray);
                                                 remaining = rest;
                                             } while (remaining.Length > 0);
                                         }
                                     }
-                                    else if (passKind == Copyright_LorriVik_g840.BaseClasses)
+                                    else if (passKind == ReferenceLoadStage.BaseClasses)
                                     {
-                                        if (_g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2316, 0) > -1 || _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160.Copyright_LorriVik_g2195, 0) > -1)
+                                        if (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Shared, 0) > -1 || StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Const, 0) > -1)
                                         {
                                             string remaining = line;
                                             do
@@ -2130,16 +2130,16 @@ internal static class CodeDetailsPass
                                             } while (remaining.Length > 0);
                                         }
                                     }
-                                    else if (passKind == Copyright_LorriVik_g840.Fields)
+                                    else if (passKind == ReferenceLoadStage.Fields)
                                     {
                                         bool inStructure = blockStack.Count > 0 ? blockStack.Peek().IsStructure : false;
-                                        bool isHidden = _g1332._g1343(modifiers, Copyright_LorriVik_g2160.Copyright_LorriVik_g2300) || (!inStructure && _g1332._g1343(modifiers, Copyright_LorriVik_g2160._g2203));
+                                        bool isHidden = StringFunctions.EqualsIgnoreCase(modifiers, Keywords.Private) || (!inStructure && StringFunctions.EqualsIgnoreCase(modifiers, Keywords.Dim));
                                         string remaining = line;
                                         do
                                         {
                                             string rest;
                                             _g1497._g1501(modifiers, ref remaining, out rest);
-                                            string containingTypeName = _g719._g762();
+                                            string containingTypeName = PreprocessDirectiveStack.GetTypeName();
                                             bool inModule = blockStack.Count > 0 ? blockStack.Peek().IsModule : false;
                                             string fieldName;
                                             string fieldText;
@@ -2151,7 +2151,7 @@ internal static class CodeDetailsPass
                                                 {
                                                     AddResourceMember(fieldName);
                                                 }
-                                                moduleFields.Add(new _g1184(fieldName, containingTypeName, _g719._g767));
+                                                moduleFields.Add(new _g1184(fieldName, containingTypeName, PreprocessDirectiveStack.NamespaceNesting));
                                             }
                                             remaining = rest;
                                         } while (remaining.Length > 0);
@@ -2168,7 +2168,7 @@ internal static class CodeDetailsPass
                                     }
                                     break;
                                 }
-                            case _g1737.ImportsStatement:
+                            case DeclarationType.ImportsStatement:
                                 {
                                     bool importFlag;
                                     string importedName;
@@ -2176,19 +2176,19 @@ internal static class CodeDetailsPass
                                     _g1936._g1939(ref line, out importFlag, out importedName, aliases, out importAlias);
                                     break;
                                 }
-                            case _g1737.NamespaceStatement:
+                            case DeclarationType.NamespaceStatement:
                                 {
                                     string namespaceName = _g1749._g1807(line);
                                     // A "Global." prefix clears the namespace taken from
                                     // _g2103._g2104 before the rest is applied. A bare "Global"
                                     // only clears it.
-                                    if (_g1323._g1327(namespaceName, "Global.") || namespaceName == "Global")
+                                    if (Extensions.StartsWithOrdinal(namespaceName, "Global.") || namespaceName == "Global")
                                     {
                                         if (_g2103._g2104.Length > 0)
                                         {
-                                            _g719._g761();
+                                            PreprocessDirectiveStack.PopNamespace();
                                         }
-                                        if (_g1323._g1327(namespaceName, "Global."))
+                                        if (Extensions.StartsWithOrdinal(namespaceName, "Global."))
                                         {
                                             namespaceName = namespaceName.Substring("Global.".Length);
                                         }
@@ -2197,7 +2197,7 @@ internal static class CodeDetailsPass
                                             break;
                                         }
                                     }
-                                    _g719.Copyright_LorriVik_g760(namespaceName);
+                                    PreprocessDirectiveStack.PushNamespace(namespaceName);
                                     break;
                                 }
                             default:
@@ -2205,7 +2205,7 @@ internal static class CodeDetailsPass
                                     // Any other statement outside a method turns on method mode.
                                     // Lines that start with a string literal, or with "+ \"" or "&
                                     // \"", are excluded, as they continue an expression.
-                                    if ((!_g1323.Copyright_LorriVik_g1325(trimmedLine, '\"')) && (!_g1323._g1327(trimmedLine, "+ \"")) && (!_g1323._g1327(trimmedLine, "& \"")))
+                                    if ((!Extensions.StartsWith(trimmedLine, '\"')) && (!Extensions.StartsWithOrdinal(trimmedLine, "+ \"")) && (!Extensions.StartsWithOrdinal(trimmedLine, "& \"")))
                                     {
                                         insideMethod = true;
                                     }
@@ -2223,8 +2223,8 @@ internal static class CodeDetailsPass
         {
             // Always runs. It clears the shared in-pass flags set at the start and logs the
             // elapsed ticks under the file name, or under "snippet" when no name was given.
-            _g602._g609 = false;
-            _g719._g732 = false;
+            StatusList.FilterMessagesFlag = false;
+            PreprocessDirectiveStack.isCSharpOutputLanguage = false;
             _g257._g263((fileName.Length > 0 ? fileName : "snippet"), Environment.TickCount - startTick, "ACD");
         }
     }

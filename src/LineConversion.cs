@@ -47,7 +47,7 @@ internal static bool IsOptionInferOn
                     return defaultOptionInfer.Value;
             }
             else
-                if(_g719._g728)
+                if(PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
                 {
                         return true;
                 }
@@ -145,8 +145,8 @@ private static readonly List<string> declarationKeywords = new List<string>()
 private static readonly Dictionary<string, string> keywordReplacements = new Dictionary<string, string>()
 {
 {
-_g1332._g1351(Copyright_LorriVik_g2160._g2282),
-Copyright_LorriVik_g2160.Copyright_LorriVik_g2285
+StringFunctions.CapitalizeFirst(Keywords.Nothing),
+Keywords.Null
 },
 {
 "Me",
@@ -157,33 +157,33 @@ Copyright_LorriVik_g2160.Copyright_LorriVik_g2285
 "base"
 },
 {
-_g1332._g1351(Copyright_LorriVik_g2160._g2279),
-Copyright_LorriVik_g2160._g2279
+StringFunctions.CapitalizeFirst(Keywords.New),
+Keywords.New
 },
 {
-_g1332._g1351(Copyright_LorriVik_g2160._g2329),
-Copyright_LorriVik_g2160._g2329
+StringFunctions.CapitalizeFirst(Keywords.True),
+Keywords.True
 },
 {
-_g1332._g1351(Copyright_LorriVik_g2160._g2249),
-Copyright_LorriVik_g2160._g2249
+StringFunctions.CapitalizeFirst(Keywords.False),
+Keywords.False
 },
 {
-_g1332._g1351(Copyright_LorriVik_g2160._g2311),
-Copyright_LorriVik_g2160._g2311
+StringFunctions.CapitalizeFirst(Keywords.Return),
+Keywords.Return
 }
 };
 internal static string ExtractParenthesesBeforeAs(string line)
 {
-    int i = _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160.Copyright_LorriVik_g2185, 0, false, false, false);
+    int i = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.As, 0, false, false, false);
     // Only parentheses that close immediately before the As keyword are returned, as in "x(3) As
     // Integer". Otherwise the result is an empty string.
     if(i > 0)
     {
-        if(_g1332.Copyright_LorriVik_g1390(line, i - 1) == ')')
+        if(StringFunctions.PreviousNonWhitespaceChar(line, i - 1) == ')')
         {
             int closeParen = line.LastIndexOf(')', i - 1);
-            int openParen = _g144._g151(line, closeParen, _g143.Round);
+            int openParen = BracketHelper.FindMatchingOpenOfChain(line, closeParen, BracketType.Round);
             return line.Substring(openParen, 1 + closeParen - openParen);
         }
     }
@@ -191,13 +191,13 @@ internal static string ExtractParenthesesBeforeAs(string line)
 }
 internal static void BuildArrayCreation(string line, string typeArguments, string arrayBounds, string dimensions, out string rankSpecifier, out string initializer, out bool isArray, out bool hasInitializer)
 {
-    int asIndex = _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160.Copyright_LorriVik_g2185, 0, false, false, false);
+    int asIndex = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.As, 0, false, false, false);
     // Arrays need both an As clause and non-empty dimensions. The initializer uses empty braces,
     // as in "= new Integer(4){}".
     if(asIndex > -1 && dimensions.Length > 0)
     {
         isArray = true;
-        string typeName = line.Substring(asIndex + Copyright_LorriVik_g2160.Copyright_LorriVik_g2185.Length).TrimStart();
+        string typeName = line.Substring(asIndex + Keywords.As.Length).TrimStart();
         initializer = " = new " + typeName + typeArguments + dimensions + "{}";
         rankSpecifier = GetRankSpecifier(arrayBounds);
         hasInitializer = true;
@@ -213,30 +213,30 @@ internal static void BuildArrayCreation(string line, string typeArguments, strin
 internal static void InsertAccessModifier(ref string line, ref string accessModifier, bool isPublic)
 {
     // Shared constructors get no access modifier.
-    if(_g1332.Copyright_LorriVik_g1375(line, "Shared Sub New", 0) > -1)
+    if(StringFunctions.IndexOfUnqualifiedWord(line, "Shared Sub New", 0) > -1)
     {
         return;
     }
     string modifier;
     // When the declaration starts with this keyword, that keyword itself is replaced by the chosen
     // modifier.
-    if(_g1332._g1343(accessModifier, Copyright_LorriVik_g2160._g2203))
+    if(StringFunctions.EqualsIgnoreCase(accessModifier, Keywords.Dim))
     {
         if(isPublic)
         {
-            modifier = _g1332._g1351(Copyright_LorriVik_g2160._g2303);
+            modifier = StringFunctions.CapitalizeFirst(Keywords.Public);
         }
         else
         {
-            modifier = _g1332._g1351(Copyright_LorriVik_g2160.Copyright_LorriVik_g2300);
+            modifier = StringFunctions.CapitalizeFirst(Keywords.Private);
         }
-        _g1332._g1363(ref line, Copyright_LorriVik_g2160._g2203 + " ", modifier + " ", false);
+        StringFunctions.ReplaceWord(ref line, Keywords.Dim + " ", modifier + " ", false);
         accessModifier = modifier;
         return;
     }
     foreach(string keyword in declarationKeywords)
     {
-        if(_g1332._g1344(line.TrimStart(), keyword))
+        if(StringFunctions.StartsWithWord(line.TrimStart(), keyword))
         {
             // A non-public declaration can still be made public, depending on the keyword and the
             // checks on the line below.
@@ -249,13 +249,13 @@ keyword == "Shadows" &&
 (_g1749._g1774(line) ||
 _g1749._g1772(line)))
             {
-                modifier = _g1332._g1351(Copyright_LorriVik_g2160._g2303);
+                modifier = StringFunctions.CapitalizeFirst(Keywords.Public);
             }
             else
             {
-                modifier = _g1332._g1351(Copyright_LorriVik_g2160.Copyright_LorriVik_g2300);
+                modifier = StringFunctions.CapitalizeFirst(Keywords.Private);
             }
-            _g1332._g1363(ref line, keyword, modifier + " " + keyword, false);
+            StringFunctions.ReplaceWord(ref line, keyword, modifier + " " + keyword, false);
             accessModifier = modifier;
             // Only the first matching declaration keyword gets the modifier.
             break;
@@ -265,20 +265,20 @@ _g1749._g1772(line)))
 internal static bool IsXmlLiteralLine(string line)
 {
     // The line counts as an XML literal only if it starts with '<', and not with "<%" or "</".
-    return line.IndexOf('<') > -1 && _g1323.Copyright_LorriVik_g1325(line.TrimStart(), '<') && !_g1323._g1327(line.TrimStart(), "<%") && !_g1323._g1327(line.TrimStart(), "</");
+    return line.IndexOf('<') > -1 && Extensions.StartsWith(line.TrimStart(), '<') && !Extensions.StartsWithOrdinal(line.TrimStart(), "<%") && !Extensions.StartsWithOrdinal(line.TrimStart(), "</");
 }
 internal static void ExpandAsNew(ref string line, int asIndex)
 {
-    string newExpression = line.Substring(asIndex + Copyright_LorriVik_g2160.Copyright_LorriVik_g2185.Length + 1);
-    string typeName = _g526.Copyright_LorriVik_g535(newExpression.Substring(Copyright_LorriVik_g2160._g2279.Length));
-    int typeIndex = _g1323.Copyright_LorriVik_g1330(newExpression, typeName);
+    string newExpression = line.Substring(asIndex + Keywords.As.Length + 1);
+    string typeName = IdentifierHelper.GetLeadingQualifiedIdentifier(newExpression.Substring(Keywords.New.Length));
+    int typeIndex = Extensions.IndexOfOrdinal(newExpression, typeName);
     string typeText;
     // A generic type keeps its whole "(Of ...)" argument list, so the declared type matches the
     // constructed type.
-    if(newExpression.IndexOf('(') > -1 && _g1332._g1344(newExpression.Substring(typeIndex + typeName.Length).TrimStart(), "(Of "))
+    if(newExpression.IndexOf('(') > -1 && StringFunctions.StartsWithWord(newExpression.Substring(typeIndex + typeName.Length).TrimStart(), "(Of "))
     {
-        int ofIndex = _g1332._g1374(newExpression, "(Of ", typeIndex);
-        int closeIndex = _g144._g149(newExpression, ofIndex, _g143.Round);
+        int ofIndex = StringFunctions.IndexOfInCode(newExpression, "(Of ", typeIndex);
+        int closeIndex = BracketHelper.FindMatchingClose(newExpression, ofIndex, BracketType.Round);
         typeText = newExpression.Substring(typeIndex, 1 + closeIndex - typeIndex);
     }
     else
@@ -287,30 +287,30 @@ internal static void ExpandAsNew(ref string line, int asIndex)
     }
     // Rewrites "As New T(args)" into "As T = New T(args)". The 1 in the Substring skips the space
     // after As.
-    line = line.Substring(0, asIndex + Copyright_LorriVik_g2160.Copyright_LorriVik_g2185.Length) + " " + typeText + " = " + newExpression;
+    line = line.Substring(0, asIndex + Keywords.As.Length) + " " + typeText + " = " + newExpression;
 }
 internal static void NormalizeObjectMethodCase(ref string line, bool afterDot)
 {
-    foreach(string methodName in Copyright_LorriVik_g295._g324)
+    foreach(string methodName in FrameworkTypeInfo.ObjectMethodNames)
     {
         if(afterDot)
         {
             // The replacement text is the same as the search text. The call only changes letter
             // case, since the search does not match case.
-            _g1332._g1363(ref line, '.' + methodName + '(', '.' + methodName + '(', false);
+            StringFunctions.ReplaceWord(ref line, '.' + methodName + '(', '.' + methodName + '(', false);
         }
         else
         {
-            _g1332._g1366(ref line, methodName + '(', methodName + '(', false);
+            StringFunctions.ReplaceUnqualifiedWord(ref line, methodName + '(', methodName + '(', false);
         }
     }
 }
 internal static void AddNewModifier(ref string line, string methodName)
 {
     bool isThisAMethod = false;
-    foreach(string objectMethod in Copyright_LorriVik_g295._g324)
+    foreach(string objectMethod in FrameworkTypeInfo.ObjectMethodNames)
     {
-        if(_g1332._g1343(methodName, objectMethod))
+        if(StringFunctions.EqualsIgnoreCase(methodName, objectMethod))
         {
             isThisAMethod = true;
             break;
@@ -322,31 +322,31 @@ internal static void AddNewModifier(ref string line, string methodName)
     // The modifier is added only for object method names, and only when the line has neither
     // "override" nor the keyword checked beside it.
     if(isThisAMethod &&
-_g1332._g1371(line, "override", 0, false) == -1 && _g1332._g1371(line, Copyright_LorriVik_g2160._g2279, 0, false) == -1)
+StringFunctions.IndexOfUnqualifiedWordChecked(line, "override", 0, false) == -1 && StringFunctions.IndexOfUnqualifiedWordChecked(line, Keywords.New, 0, false) == -1)
     {
         i = line.IndexOf('(');
         if(i > -1)
         {
-            parameterText = _g144.Copyright_LorriVik_g145(line, i, _g143.Round).Trim();
-            if(_g1332._g1343(methodName, "Equals"))
+            parameterText = BracketHelper.GetBracketContents(line, i, BracketType.Round).Trim();
+            if(StringFunctions.EqualsIgnoreCase(methodName, "Equals"))
             {
                 if(parameterText.Length > 0)
                 {
-                    parameters = _g1332.Copyright_LorriVik_g1370(parameterText, ',', false);
+                    parameters = StringFunctions.SplitOutsideBrackets(parameterText, ',', false);
                     // Equals needs one or two parameters to get the modifier. Every other method
                     // name needs an empty parameter list.
                     if(parameters.Length == 1 || parameters.Length == 2)
                     {
-                        if(App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.CSharpCode)
+                        if(App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode)
                         {
                             // C# puts the modifier in front of the declaration, while C++ puts it
                             // after.
-                            line = _g1332._g1339(line) + Copyright_LorriVik_g2160._g2279 + " " + line.Trim();
+                            line = StringFunctions.GetLeadingWhitespace(line) + Keywords.New + " " + line.Trim();
                         }
                         else
-                            if(App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.CPlusCode)
+                            if(App.Copyright_LorriVik_g35 == CodeLanguage.CPlusCode)
                             {
-                                line = line.TrimEnd() + " " + Copyright_LorriVik_g2160._g2279;
+                                line = line.TrimEnd() + " " + Keywords.New;
                             }
                         return;
                     }
@@ -355,14 +355,14 @@ _g1332._g1371(line, "override", 0, false) == -1 && _g1332._g1371(line, Copyright
             else
                 if(parameterText.Length == 0)
                 {
-                    if(App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.CSharpCode)
+                    if(App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode)
                     {
-                        line = _g1332._g1339(line) + Copyright_LorriVik_g2160._g2279 + " " + line.Trim();
+                        line = StringFunctions.GetLeadingWhitespace(line) + Keywords.New + " " + line.Trim();
                     }
                     else
-                        if(App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.CPlusCode)
+                        if(App.Copyright_LorriVik_g35 == CodeLanguage.CPlusCode)
                         {
-                            line = line.TrimEnd() + " " + Copyright_LorriVik_g2160._g2279;
+                            line = line.TrimEnd() + " " + Keywords.New;
                         }
                 }
         }
@@ -378,25 +378,25 @@ internal static void OpenPropertiesNamespace(ref string line, string className, 
         {
             if(indented)
             {
-                output.Append(_g1332._g1337 + _g1421.Copyright_LorriVik_g1450 + "namespace Properties" + _g1332._g1337 + _g1421.Copyright_LorriVik_g1450 + '{');
+                output.Append(StringFunctions.NewLine + SharedHelpers.Indent + "namespace Properties" + StringFunctions.NewLine + SharedHelpers.Indent + '{');
             }
             else
             {
-                output.Append(_g1332._g1337 + "namespace Properties" + _g1332._g1337 + '{');
+                output.Append(StringFunctions.NewLine + "namespace Properties" + StringFunctions.NewLine + '{');
             }
-            _g719.Copyright_LorriVik_g760("Properties");
+            PreprocessDirectiveStack.PushNamespace("Properties");
             int endIndex;
-            if(Copyright_LorriVik_g1840.Copyright_LorriVik_g1860(lines, Copyright_LorriVik_g2160._g2213, Copyright_LorriVik_g1410.Global, lineIndex + 1, true, false, out endIndex, ""))
+            if(Copyright_LorriVik_g1840.Copyright_LorriVik_g1860(lines, Keywords.EndClass, DimConversionTypes.Global, lineIndex + 1, true, false, out endIndex, ""))
             {
                 // A matching End Namespace is inserted after the block end. When indented, the
                 // whole block is shifted by one indent to sit inside the new namespace.
                 lines.Insert(endIndex + 1, "End Namespace");
                 if(indented)
                 {
-                    line = _g1421.Copyright_LorriVik_g1450 + line;
+                    line = SharedHelpers.Indent + line;
                     for(int i = lineIndex;i <= endIndex;i++)
                     {
-                        lines[i] = _g1421.Copyright_LorriVik_g1450 + lines[i];
+                        lines[i] = SharedHelpers.Indent + lines[i];
                     }
                 }
             }
@@ -423,7 +423,7 @@ internal static void RegisterCatchVariable(ref string line, string variableName,
         return;
     }
     line = _g943._g959(line);
-    _g602._g618(_g599.ExceptionVariablesOnlyDeclaredInCatch);
+    StatusList.Contains(ConversionNote.ExceptionVariablesOnlyDeclaredInCatch);
     catchVariables.Add(catchVariable);
 }
 internal static void RegisterForEachVariable(ref string line, string variableName, List<string> lines, int lineIndex, string rankSpecifier, List<_g1732> forEachVariables, out bool declarationRemoved)
@@ -432,14 +432,14 @@ internal static void RegisterForEachVariable(ref string line, string variableNam
     _g1732 loopVariable = new _g1732();
     loopVariable._g267 = variableName;
     // Stores the type name taken from the trimmed line.
-    loopVariable._g1733 = _g526.Copyright_LorriVik_g535(line.Trim());
+    loopVariable._g1733 = IdentifierHelper.GetLeadingQualifiedIdentifier(line.Trim());
     loopVariable._g1736 = rankSpecifier;
     // A generic argument list directly after the type is captured. When the closing '<' match
     // fails, that value is left unset.
-    if(_g1332._g1388(line.TrimStart(), loopVariable._g1733.Length) == '<')
+    if(StringFunctions.NextNonWhitespaceChar(line.TrimStart(), loopVariable._g1733.Length) == '<')
     {
         int openIndex = line.IndexOf('<');
-        int closeIndex = _g144._g161(line, openIndex);
+        int closeIndex = BracketHelper.FindGenericClose(line, openIndex);
         if(closeIndex > -1)
         {
             loopVariable.Copyright_LorriVik_g1735 = line.Substring(openIndex, 1 + closeIndex - openIndex);
@@ -461,7 +461,7 @@ internal static void RegisterForEachVariable(ref string line, string variableNam
     // before the new one is added.
     for(int i = 0;i < forEachVariables.Count;i++)
     {
-        if(_g1332._g1343(variableName, forEachVariables[i]._g267))
+        if(StringFunctions.EqualsIgnoreCase(variableName, forEachVariables[i]._g267))
         {
             forEachVariables.RemoveAt(i);
             break;
@@ -469,7 +469,7 @@ internal static void RegisterForEachVariable(ref string line, string variableNam
     }
     loopVariable._g1734 = false;
     line = _g943._g959(line);
-    _g602._g618(_g599.ForEachVariablesOnlyDeclaredInHeader);
+    StatusList.Contains(ConversionNote.ForEachVariablesOnlyDeclaredInHeader);
     forEachVariables.Add(loopVariable);
     declarationRemoved = true;
 }
@@ -484,7 +484,7 @@ private static bool IsVariableReferencedLater(List<string> lines, string variabl
     for(int i = startIndex + 1;i < lines.Count;i++)
     {
         string s = lines[i].Trim();
-        if(s.Length == 0 || _g1323._g1327(s, _g1999._g2002))
+        if(s.Length == 0 || Extensions.StartsWithOrdinal(s, _g1999._g2002))
         {
             continue;
         }
@@ -501,24 +501,24 @@ private static bool IsVariableReferencedLater(List<string> lines, string variabl
         {
             return false;
         }
-        if(_g1332._g1344(s, Copyright_LorriVik_g2160._g2251 + " " + Copyright_LorriVik_g2160._g2208))
+        if(StringFunctions.StartsWithWord(s, Keywords.For + " " + Keywords.Each))
         {
             loopLevel++;
             // Records the loop depth at which the name was declared again, so the matching loop
             // end can turn scanning back on.
             timesDeclaredInThisScope = loopLevel;
-            if(_g1332._g1343(_g1749.Copyright_LorriVik_g1785(s), variableName))
+            if(StringFunctions.EqualsIgnoreCase(_g1749.Copyright_LorriVik_g1785(s), variableName))
             {
                 scanningForDeclaration = false;
             }
         }
         else
-            if(_g1332._g1344(s, Copyright_LorriVik_g2160._g2251))
+            if(StringFunctions.StartsWithWord(s, Keywords.For))
             {
                 loopLevel++;
             }
             else
-                if(loopLevel > 0 && _g1332._g1344(s, Copyright_LorriVik_g2160.Copyright_LorriVik_g2280))
+                if(loopLevel > 0 && StringFunctions.StartsWithWord(s, Keywords.Next))
                 {
                     // Scanning resumes only when the loop that redeclared the name closes. Closing
                     // a deeper or shallower loop does not resume it.
@@ -530,12 +530,12 @@ private static bool IsVariableReferencedLater(List<string> lines, string variabl
                     loopLevel--;
                 }
                 else
-                    if(_g1332._g1344(s, Copyright_LorriVik_g2160._g2203 + " " + variableName + " "))
+                    if(StringFunctions.StartsWithWord(s, Keywords.Dim + " " + variableName + " "))
                     {
                         return false;
                     }
                     else
-                        if(scanningForDeclaration && _g1332._g1374(s, variableName, 0) > -1)
+                        if(scanningForDeclaration && StringFunctions.IndexOfInCode(s, variableName, 0) > -1)
                         {
                             return true;
                         }
@@ -550,11 +550,11 @@ internal static void HoistLoopEndCondition(ref string line, _g2059 state, string
     }
     if(IsModifiedInLoop(lines, endCondition, lineIndex))
     {
-        _g602._g619(output, _g599.ForLoopEndingConditionTempVarCreated, endCondition);
+        StatusList.AddAStatusMessage(output, ConversionNote.ForLoopEndingConditionTempVarCreated, endCondition);
         string expression;
         // An expression starting with this keyword is wrapped as "x = ..." for conversion, and the
         // part after '=' is taken back afterwards.
-        bool flag = _g1332._g1344(endCondition, Copyright_LorriVik_g2160._g2257);
+        bool flag = StringFunctions.StartsWithWord(endCondition, Keywords.If);
         if(flag)
         {
             expression = "x = " + endCondition;
@@ -570,15 +570,15 @@ internal static void HoistLoopEndCondition(ref string line, _g2059 state, string
             equalsIndex = s.IndexOf('=');
             s = s.Substring(equalsIndex + 1).TrimStart();
         }
-        string tempName = _g1421._g1453;
+        string tempName = SharedHelpers.NextTempVarName;
         // An empty loop type falls back to a default type, so the temporary always has a declared
         // type.
         if(loopVariableType.Length == 0)
         {
-            loopVariableType = Copyright_LorriVik_g2160._g2263;
+            loopVariableType = Keywords.Int;
         }
-        _g1332._g1363(ref line, endCondition, tempName, true);
-        string[] statements = _g1332._g1341(s.Trim());
+        StringFunctions.ReplaceWord(ref line, endCondition, tempName, true);
+        string[] statements = StringFunctions.SplitLines(s.Trim());
         for(int i = 0;i < statements.Length;i++)
         {
             string statement = statements[i].Trim();
@@ -588,198 +588,198 @@ internal static void HoistLoopEndCondition(ref string line, _g2059 state, string
             // they are.
             if(i == 1 || i == 0 && statements.Length == 1)
             {
-                outputLine = _g1332._g1339(line) + loopVariableType + " " + tempName + " = " + statement;
+                outputLine = StringFunctions.GetLeadingWhitespace(line) + loopVariableType + " " + tempName + " = " + statement;
             }
             else
             {
-                outputLine = _g1332._g1339(line) + statement;
+                outputLine = StringFunctions.GetLeadingWhitespace(line) + statement;
             }
-            output.Append(_g1332._g1337 + outputLine);
+            output.Append(StringFunctions.NewLine + outputLine);
         }
     }
 }
-internal static void ConvertMyReferences(ref string line, _g1737 lineType, string className, bool fixShutdownStyle, bool myApplicationDefined, string rootNamespace)
+internal static void ConvertMyReferences(ref string line, DeclarationType lineType, string className, bool fixShutdownStyle, bool myApplicationDefined, string rootNamespace)
 {
-    bool isC = App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.CPlusCode;
-    if(lineType == _g1737.MethodHeader)
+    bool isC = App.Copyright_LorriVik_g35 == CodeLanguage.CPlusCode;
+    if(lineType == DeclarationType.MethodHeader)
     {
         if(className == "Settings")
         {
-            _g1332._g1366(ref line, "MySettings", "Settings", true);
+            StringFunctions.ReplaceUnqualifiedWord(ref line, "MySettings", "Settings", true);
         }
         return;
     }
-    if(lineType == _g1737.Other || lineType == _g1737.FieldDeclaration)
+    if(lineType == DeclarationType.Other || lineType == DeclarationType.FieldDeclaration)
     {
         if(fixShutdownStyle)
         {
-            _g1332._g1363(ref line, "ShutDownStyle", "ShutdownStyle", true);
+            StringFunctions.ReplaceWord(ref line, "ShutDownStyle", "ShutdownStyle", true);
         }
         if(line.IndexOf('.') == -1)
         {
             return;
         }
-        if(_g1323.Copyright_LorriVik_g1330(line, "Settings") > -1 || _g1323.Copyright_LorriVik_g1330(line, "settings") > -1)
+        if(Extensions.IndexOfOrdinal(line, "Settings") > -1 || Extensions.IndexOfOrdinal(line, "settings") > -1)
         {
             if(className == "Settings")
             {
                 // Inside the Settings class itself, references to the settings go to the class's
                 // defaultInstance member.
-                _g1332._g1363(ref line, "My.MySettingsProperty.Settings.", isC ? "defaultInstance::" : "defaultInstance.", true);
-                _g1332._g1363(ref line, "My.Settings.", isC ? "defaultInstance::" : "defaultInstance.", true);
-                _g1332._g1363(ref line, "My.MySettings.", isC ? "defaultInstance::" : "defaultInstance.", true);
-                _g1332._g1366(ref line, "MySettings.", isC ? "defaultInstance::" : "defaultInstance.", true);
-                _g1332._g1366(ref line, "MySettings", "Settings", true);
+                StringFunctions.ReplaceWord(ref line, "My.MySettingsProperty.Settings.", isC ? "defaultInstance::" : "defaultInstance.", true);
+                StringFunctions.ReplaceWord(ref line, "My.Settings.", isC ? "defaultInstance::" : "defaultInstance.", true);
+                StringFunctions.ReplaceWord(ref line, "My.MySettings.", isC ? "defaultInstance::" : "defaultInstance.", true);
+                StringFunctions.ReplaceUnqualifiedWord(ref line, "MySettings.", isC ? "defaultInstance::" : "defaultInstance.", true);
+                StringFunctions.ReplaceUnqualifiedWord(ref line, "MySettings", "Settings", true);
             }
             else
             {
                 int index = -1;
                 // Each indexed PropertyValues access is rewritten to an Item call. The search
                 // continues after the previous match.
-                while((index = _g1332.Copyright_LorriVik_g1375(line, "My.Settings.PropertyValues", index + 1, false, false, false)) > -1)
+                while((index = StringFunctions.IndexOfUnqualifiedWord(line, "My.Settings.PropertyValues", index + 1, false, false, false)) > -1)
                 {
                     int endIndex = index + "My.Settings.PropertyValues".Length;
                     _g1598.Copyright_LorriVik_g1640(ref line, "My.Settings.PropertyValues", ref index, ref endIndex, 1, 1, "Item", false, false, false, false, false);
                 }
                 // The longer qualified forms are replaced first, so "My.Settings" does not eat
                 // part of "My.MySettingsProperty.Settings".
-                _g1332._g1363(ref line, "My.MySettingsProperty.Settings.", isC ? "Properties::Settings::Default::" : "Properties.Settings.Default.", true);
-                _g1332._g1363(ref line, "My.Settings", isC ? "Properties::Settings::Default" : "Properties.Settings.Default", true);
-                _g1332._g1363(ref line, "My.MySettings.@Default", isC ? "Properties::Settings::Default" : "Properties.Settings.Default", true);
-                _g1332._g1363(ref line, "My.MySettings", isC ? "Properties::Settings::Default" : "Properties.Settings.Default", true);
+                StringFunctions.ReplaceWord(ref line, "My.MySettingsProperty.Settings.", isC ? "Properties::Settings::Default::" : "Properties.Settings.Default.", true);
+                StringFunctions.ReplaceWord(ref line, "My.Settings", isC ? "Properties::Settings::Default" : "Properties.Settings.Default", true);
+                StringFunctions.ReplaceWord(ref line, "My.MySettings.@Default", isC ? "Properties::Settings::Default" : "Properties.Settings.Default", true);
+                StringFunctions.ReplaceWord(ref line, "My.MySettings", isC ? "Properties::Settings::Default" : "Properties.Settings.Default", true);
                 // A bare MySettings reference is rewritten only when this check on "MySettings"
                 // fails.
                 if(!_g2427._g889("MySettings"))
                 {
-                    _g1332._g1363(ref line, "MySettings.@Default", isC ? "Properties::Settings::Default" : "Properties.Settings.Default", true);
-                    _g1332._g1363(ref line, "MySettings", isC ? "Properties::Settings::Default" : "Properties.Settings.Default", true, false, true);
+                    StringFunctions.ReplaceWord(ref line, "MySettings.@Default", isC ? "Properties::Settings::Default" : "Properties.Settings.Default", true);
+                    StringFunctions.ReplaceWord(ref line, "MySettings", isC ? "Properties::Settings::Default" : "Properties.Settings.Default", true, false, true);
                 }
                 if(isC)
                 {
-                    if(_g1323.Copyright_LorriVik_g1330(line, "Properties::Settings::Default::@Default") > -1)
+                    if(Extensions.IndexOfOrdinal(line, "Properties::Settings::Default::@Default") > -1)
                     {
-                        _g1332._g1363(ref line, "Properties::Settings::Default::@Default", "Properties::Settings::Default", true);
+                        StringFunctions.ReplaceWord(ref line, "Properties::Settings::Default::@Default", "Properties::Settings::Default", true);
                     }
                 }
-                else if(_g1323.Copyright_LorriVik_g1330(line, "Properties.Settings.Default.@Default.") > -1)
+                else if(Extensions.IndexOfOrdinal(line, "Properties.Settings.Default.@Default.") > -1)
                 {
-                    _g1332._g1363(ref line, "Properties.Settings.Default.@Default.", "Properties.Settings.Default.", true);
+                    StringFunctions.ReplaceWord(ref line, "Properties.Settings.Default.@Default.", "Properties.Settings.Default.", true);
                 }
                 if(isC)
                 {
-                    _g1332._g1366(ref line, "Settings::@Default", "Properties::Settings::Default", true);
+                    StringFunctions.ReplaceUnqualifiedWord(ref line, "Settings::@Default", "Properties::Settings::Default", true);
                     if(rootNamespace.Length > 0)
                     {
-                        _g1332._g1366(ref line, rootNamespace + ".Settings::@Default", rootNamespace + "::Properties::Settings::Default", true);
+                        StringFunctions.ReplaceUnqualifiedWord(ref line, rootNamespace + ".Settings::@Default", rootNamespace + "::Properties::Settings::Default", true);
                     }
-                    _g1332._g1366(ref line, "MySettings::@Default", "Properties::Settings::Default", true);
+                    StringFunctions.ReplaceUnqualifiedWord(ref line, "MySettings::@Default", "Properties::Settings::Default", true);
                     if(rootNamespace.Length > 0)
                     {
-                        _g1332._g1366(ref line, rootNamespace + ".MySettings::@Default", rootNamespace + "::Properties::Settings::Default", true);
+                        StringFunctions.ReplaceUnqualifiedWord(ref line, rootNamespace + ".MySettings::@Default", rootNamespace + "::Properties::Settings::Default", true);
                     }
                 }
                 else
                 {
-                    _g1332._g1366(ref line, "Settings.@Default", "Properties.Settings.Default", true);
+                    StringFunctions.ReplaceUnqualifiedWord(ref line, "Settings.@Default", "Properties.Settings.Default", true);
                     if(rootNamespace.Length > 0)
                     {
-                        _g1332._g1366(ref line, rootNamespace + ".Settings.@Default", rootNamespace + ".Properties.Settings.Default", true);
+                        StringFunctions.ReplaceUnqualifiedWord(ref line, rootNamespace + ".Settings.@Default", rootNamespace + ".Properties.Settings.Default", true);
                     }
-                    _g1332._g1366(ref line, "MySettings.@Default", "Properties.Settings.Default", true);
+                    StringFunctions.ReplaceUnqualifiedWord(ref line, "MySettings.@Default", "Properties.Settings.Default", true);
                     if(rootNamespace.Length > 0)
                     {
-                        _g1332._g1366(ref line, rootNamespace + ".MySettings.@Default", rootNamespace + ".Properties.Settings.Default", true);
+                        StringFunctions.ReplaceUnqualifiedWord(ref line, rootNamespace + ".MySettings.@Default", rootNamespace + ".Properties.Settings.Default", true);
                     }
                 }
             }
         }
-        if(_g1332._g1374(line, "My.", 0) > -1)
+        if(StringFunctions.IndexOfInCode(line, "My.", 0) > -1)
         {
-            if(_g1332._g1374(line, "My.Application.", 0) > -1)
+            if(StringFunctions.IndexOfInCode(line, "My.Application.", 0) > -1)
             {
-                if(_g1332.Copyright_LorriVik_g1375(line, "My.Application.CommandLineArgs", 0) > -1)
+                if(StringFunctions.IndexOfUnqualifiedWord(line, "My.Application.CommandLineArgs", 0) > -1)
                 {
-                    _g509._g517(_g508.ConversionHelper);
+                    _g509._g517(HelperType.ConversionHelper);
                     string argsRef = HelperClasses.ConversionHelperClassName + ".CommandLineArgs";
-                    _g1332._g1363(ref line, "My.Application.CommandLineArgs", argsRef, true);
+                    StringFunctions.ReplaceWord(ref line, "My.Application.CommandLineArgs", argsRef, true);
                     int i = -1;
                     // Each indexed CommandLineArgs use becomes an Item call on the helper class.
-                    while((i = _g1332.Copyright_LorriVik_g1375(line, argsRef, i + 1, false, true, false)) > -1)
+                    while((i = StringFunctions.IndexOfUnqualifiedWord(line, argsRef, i + 1, false, true, false)) > -1)
                     {
                         int startIndex = i + argsRef.Length;
                         _g1598.Copyright_LorriVik_g1640(ref line, argsRef, ref i, ref startIndex, 1, 1, "Item", false, false, false, false, false);
                     }
                 }
-                _g1332._g1363(ref line, "My.Application.ChangeCulture", isC ? "System::Threading::Thread::CurrentThread->CurrentCulture = new System::Globalization::CultureInfo" : "System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo", true);
-                _g1332._g1363(ref line, "My.Application.ChangeUICulture", isC ? "System::Threading::Thread::CurrentThread->CurrentUICulture = new System::Globalization::CultureInfo" : "System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo", true);
-                _g1332._g1363(ref line, "My.Application.Culture", isC ? "System::Threading::Thread::CurrentThread->CurrentCulture" : "System.Threading.Thread.CurrentThread.CurrentCulture", true);
-                _g1332._g1363(ref line, "My.Application.Deployment", isC ? "System::Deployment::Application::ApplicationDeployment->CurrentDeployment" : "System.Deployment.Application.ApplicationDeployment.CurrentDeployment", true);
-                _g1332._g1363(ref line, "My.Application.DoEvents", isC ? "System::Windows::Forms::Application::DoEvents" : "System.Windows.Forms.Application.DoEvents", true);
-                _g1332._g1363(ref line, "My.Application.Info.StackTrace", isC ? "System::Environment::StackTrace" : "System.Environment.StackTrace", true);
-                _g1332._g1363(ref line, "My.Application.Info.WorkingSet", isC ? "System::Environment::WorkingSet" : "System.Environment.WorkingSet", true);
-                _g1332._g1363(ref line, "My.Application.IsNetworkDeployed", isC ? "System::Deployment::Application::ApplicationDeployment::IsNetworkDeployed" : "System.Deployment.Application.ApplicationDeployment.IsNetworkDeployed", true);
-                _g1332._g1363(ref line, "My.Application.OpenForms", isC ? "System::Windows::Forms::Application::OpenForms" : "System.Windows.Forms.Application.OpenForms", true);
-                _g1332._g1363(ref line, "My.Application.UICulture", isC ? "System::Threading::Thread::CurrentThread->CurrentUICulture" : "System.Threading.Thread.CurrentThread.CurrentUICulture", true);
+                StringFunctions.ReplaceWord(ref line, "My.Application.ChangeCulture", isC ? "System::Threading::Thread::CurrentThread->CurrentCulture = new System::Globalization::CultureInfo" : "System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo", true);
+                StringFunctions.ReplaceWord(ref line, "My.Application.ChangeUICulture", isC ? "System::Threading::Thread::CurrentThread->CurrentUICulture = new System::Globalization::CultureInfo" : "System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo", true);
+                StringFunctions.ReplaceWord(ref line, "My.Application.Culture", isC ? "System::Threading::Thread::CurrentThread->CurrentCulture" : "System.Threading.Thread.CurrentThread.CurrentCulture", true);
+                StringFunctions.ReplaceWord(ref line, "My.Application.Deployment", isC ? "System::Deployment::Application::ApplicationDeployment->CurrentDeployment" : "System.Deployment.Application.ApplicationDeployment.CurrentDeployment", true);
+                StringFunctions.ReplaceWord(ref line, "My.Application.DoEvents", isC ? "System::Windows::Forms::Application::DoEvents" : "System.Windows.Forms.Application.DoEvents", true);
+                StringFunctions.ReplaceWord(ref line, "My.Application.Info.StackTrace", isC ? "System::Environment::StackTrace" : "System.Environment.StackTrace", true);
+                StringFunctions.ReplaceWord(ref line, "My.Application.Info.WorkingSet", isC ? "System::Environment::WorkingSet" : "System.Environment.WorkingSet", true);
+                StringFunctions.ReplaceWord(ref line, "My.Application.IsNetworkDeployed", isC ? "System::Deployment::Application::ApplicationDeployment::IsNetworkDeployed" : "System.Deployment.Application.ApplicationDeployment.IsNetworkDeployed", true);
+                StringFunctions.ReplaceWord(ref line, "My.Application.OpenForms", isC ? "System::Windows::Forms::Application::OpenForms" : "System.Windows.Forms.Application.OpenForms", true);
+                StringFunctions.ReplaceWord(ref line, "My.Application.UICulture", isC ? "System::Threading::Thread::CurrentThread->CurrentUICulture" : "System.Threading.Thread.CurrentThread.CurrentUICulture", true);
                 // Any My.Application member not mapped above needs a generated MyApplication
                 // class, or a partial one when "My.MyApplication" already passes this check.
-                if(_g1332._g1374(line, "My.Application.", 0) > -1)
+                if(StringFunctions.IndexOfInCode(line, "My.Application.", 0) > -1)
                 {
-                    if(_g719._g728 || !myApplicationDefined)
+                    if(PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion || !myApplicationDefined)
                     {
                         if(_g869._g881("My.MyApplication"))
                         {
-                            _g509._g517(_g508.MyApplicationPartial);
+                            _g509._g517(HelperType.MyApplicationPartial);
                         }
                         else
                         {
-                            _g509._g517(_g508.MyApplication);
+                            _g509._g517(HelperType.MyApplication);
                         }
                     }
                 }
-                _g1332._g1363(ref line, "My.Application.", isC ? "My::MyApplication::Application::" : "My.MyApplication.Application.", true);
+                StringFunctions.ReplaceWord(ref line, "My.Application.", isC ? "My::MyApplication::Application::" : "My.MyApplication.Application.", true);
             }
-            if(_g1332._g1374(line, "My.Resources.", 0) > -1)
+            if(StringFunctions.IndexOfInCode(line, "My.Resources.", 0) > -1)
             {
-                _g1332._g1363(ref line, "My.Resources.Resources.", isC ? "Properties::Resources::" : "Properties.Resources.", true);
+                StringFunctions.ReplaceWord(ref line, "My.Resources.Resources.", isC ? "Properties::Resources::" : "Properties.Resources.", true);
                 // Resource names are converted one by one before the general "My.Resources."
                 // prefix, so each keeps its name under Properties.Resources.
                 foreach(string resourceName in _g1559._g1578)
                 {
-                    _g1332._g1363(ref line, "My.Resources." + resourceName, isC ? "Properties::Resources::" + resourceName : "Properties.Resources." + resourceName, true);
+                    StringFunctions.ReplaceWord(ref line, "My.Resources." + resourceName, isC ? "Properties::Resources::" + resourceName : "Properties.Resources." + resourceName, true);
                 }
-                _g1332._g1363(ref line, "My.Resources.", isC ? "Properties::" : "Properties.", true);
+                StringFunctions.ReplaceWord(ref line, "My.Resources.", isC ? "Properties::" : "Properties.", true);
             }
-            if(_g1332._g1374(line, "My.Computer.", 0) > -1)
+            if(StringFunctions.IndexOfInCode(line, "My.Computer.", 0) > -1)
             {
-                if(Copyright_LorriVik_g295._g348)
+                if(FrameworkTypeInfo.IsWpfReferenced)
                 {
-                    _g1332._g1363(ref line, "My.Computer.Clipboard.", isC ? "System::Windows::Clipboard::" : "System.Windows.Clipboard.", true);
+                    StringFunctions.ReplaceWord(ref line, "My.Computer.Clipboard.", isC ? "System::Windows::Clipboard::" : "System.Windows.Clipboard.", true);
                 }
                 else
                 {
-                    _g1332._g1363(ref line, "My.Computer.Clipboard.", isC ? "System::Windows::Forms::Clipboard::" : "System.Windows.Forms.Clipboard.", true);
+                    StringFunctions.ReplaceWord(ref line, "My.Computer.Clipboard.", isC ? "System::Windows::Forms::Clipboard::" : "System.Windows.Forms.Clipboard.", true);
                 }
-                _g1332._g1363(ref line, "My.Computer.Clock.LocalTime", "System.DateTime.Now", true);
-                _g1332._g1363(ref line, "My.Computer.Clock.GmtTime", "System.DateTime.UtcNow", true);
-                _g1332._g1363(ref line, "My.Computer.Clock.TickCount", isC ? "System::Environment::TickCount" : "System.Environment.TickCount", true);
-                _g1332._g1363(ref line, "My.Computer.Info.OSPlatform", isC ? "System::Environment::OSVersion::Platform->ToString()" : "System.Environment.OSVersion.Platform.ToString()", true);
-                _g1332._g1363(ref line, "My.Computer.Info.OSVersion", isC ? "System::Environment::OSVersion::Version->ToString()" : "System.Environment.OSVersion.Version.ToString()", true);
-                _g1332._g1363(ref line, "My.Computer.Name", isC ? "System::Environment::MachineName" : "System.Environment.MachineName", true);
-                _g1332._g1363(ref line, "My.Computer.Ports.OpenSerialPort", isC ? "new System::IO::Ports::SerialPort" : "new System.IO.Ports.SerialPort", true);
-                _g1332._g1363(ref line, "My.Computer.Registry.", isC ? "Microsoft::Win32::Registry::" : "Microsoft.Win32.Registry.", true);
-                _g1332._g1363(ref line, "My.Computer.Screen", isC ? "System::Windows::Forms::Screen::PrimaryScreen" : "System.Windows.Forms.Screen.PrimaryScreen", true);
-                _g1332._g1363(ref line, "My.Computer.FileSystem.SpecialDirectories", "Microsoft.VisualBasic.FileIO.SpecialDirectories", true);
-                _g1332._g1363(ref line, "My.Computer.FileSystem.", "Microsoft.VisualBasic.FileIO.FileSystem.", true);
-                if(_g1323._g1327(line.TrimStart(), "My.Computer.Audio.PlaySystemSound("))
+                StringFunctions.ReplaceWord(ref line, "My.Computer.Clock.LocalTime", "System.DateTime.Now", true);
+                StringFunctions.ReplaceWord(ref line, "My.Computer.Clock.GmtTime", "System.DateTime.UtcNow", true);
+                StringFunctions.ReplaceWord(ref line, "My.Computer.Clock.TickCount", isC ? "System::Environment::TickCount" : "System.Environment.TickCount", true);
+                StringFunctions.ReplaceWord(ref line, "My.Computer.Info.OSPlatform", isC ? "System::Environment::OSVersion::Platform->ToString()" : "System.Environment.OSVersion.Platform.ToString()", true);
+                StringFunctions.ReplaceWord(ref line, "My.Computer.Info.OSVersion", isC ? "System::Environment::OSVersion::Version->ToString()" : "System.Environment.OSVersion.Version.ToString()", true);
+                StringFunctions.ReplaceWord(ref line, "My.Computer.Name", isC ? "System::Environment::MachineName" : "System.Environment.MachineName", true);
+                StringFunctions.ReplaceWord(ref line, "My.Computer.Ports.OpenSerialPort", isC ? "new System::IO::Ports::SerialPort" : "new System.IO.Ports.SerialPort", true);
+                StringFunctions.ReplaceWord(ref line, "My.Computer.Registry.", isC ? "Microsoft::Win32::Registry::" : "Microsoft.Win32.Registry.", true);
+                StringFunctions.ReplaceWord(ref line, "My.Computer.Screen", isC ? "System::Windows::Forms::Screen::PrimaryScreen" : "System.Windows.Forms.Screen.PrimaryScreen", true);
+                StringFunctions.ReplaceWord(ref line, "My.Computer.FileSystem.SpecialDirectories", "Microsoft.VisualBasic.FileIO.SpecialDirectories", true);
+                StringFunctions.ReplaceWord(ref line, "My.Computer.FileSystem.", "Microsoft.VisualBasic.FileIO.FileSystem.", true);
+                if(Extensions.StartsWithOrdinal(line.TrimStart(), "My.Computer.Audio.PlaySystemSound("))
                 {
                     int openParen = line.IndexOf('(');
-                    int closeParen = _g144._g149(line, openParen, _g143.Round);
+                    int closeParen = BracketHelper.FindMatchingClose(line, openParen, BracketType.Round);
                     if(closeParen > -1)
                     {
-                        string argument = _g144.Copyright_LorriVik_g145(line, openParen, closeParen).Trim();
+                        string argument = BracketHelper.GetBracketContents(line, openParen, closeParen).Trim();
                         // Only a single argument can be turned into a SystemSounds call. The sound
                         // name is the last part of that argument.
-                        if(argument.Length > 0 && _g1332.Copyright_LorriVik_g1370(argument, ',', false).Length == 1)
+                        if(argument.Length > 0 && StringFunctions.SplitOutsideBrackets(argument, ',', false).Length == 1)
                         {
                             string remainder;
                             if(closeParen == line.Length - 1)
@@ -790,34 +790,34 @@ internal static void ConvertMyReferences(ref string line, _g1737 lineType, strin
                             {
                                 remainder = line.Substring(closeParen + 1);
                             }
-                            string soundName = _g526._g531(argument);
-                            line = _g1332._g1339(line) + "System.Media.SystemSounds." + soundName + ".Play()" + remainder;
+                            string soundName = IdentifierHelper.GetTrailingIdentifier(argument);
+                            line = StringFunctions.GetLeadingWhitespace(line) + "System.Media.SystemSounds." + soundName + ".Play()" + remainder;
                         }
                     }
                 }
                 // Anything under My.Computer that is still unconverted needs the generated
                 // MyComputer helper.
-                if(_g1332._g1374(line, "My.Computer.", 0) > -1)
+                if(StringFunctions.IndexOfInCode(line, "My.Computer.", 0) > -1)
                 {
-                    _g509._g517(_g508.MyComputer);
+                    _g509._g517(HelperType.MyComputer);
                 }
             }
-            if(_g1332._g1374(line, "My.User.", 0) > -1)
+            if(StringFunctions.IndexOfInCode(line, "My.User.", 0) > -1)
             {
-                _g1332._g1363(ref line, "My.User.CurrentPrincipal", isC ? "System::Threading::Thread::CurrentPrincipal" : "System.Threading.Thread.CurrentPrincipal", true);
-                _g1332._g1363(ref line, "My.User.IsAuthenticated", isC ? "System::Threading::Thread::CurrentPrincipal->Identity->IsAuthenticated" : "System.Threading.Thread.CurrentPrincipal.Identity.IsAuthenticated", true);
-                _g1332._g1363(ref line, "My.User.IsInRole", isC ? "System::Threading::Thread::CurrentPrincipal->IsInRole" : "System.Threading.Thread.CurrentPrincipal.IsInRole", true);
-                _g1332._g1363(ref line, "My.User.Name", isC ? "System::Threading::Thread::CurrentPrincipal->Identity->Name" : "System.Threading.Thread.CurrentPrincipal.Identity.Name", true);
+                StringFunctions.ReplaceWord(ref line, "My.User.CurrentPrincipal", isC ? "System::Threading::Thread::CurrentPrincipal" : "System.Threading.Thread.CurrentPrincipal", true);
+                StringFunctions.ReplaceWord(ref line, "My.User.IsAuthenticated", isC ? "System::Threading::Thread::CurrentPrincipal->Identity->IsAuthenticated" : "System.Threading.Thread.CurrentPrincipal.Identity.IsAuthenticated", true);
+                StringFunctions.ReplaceWord(ref line, "My.User.IsInRole", isC ? "System::Threading::Thread::CurrentPrincipal->IsInRole" : "System.Threading.Thread.CurrentPrincipal.IsInRole", true);
+                StringFunctions.ReplaceWord(ref line, "My.User.Name", isC ? "System::Threading::Thread::CurrentPrincipal->Identity->Name" : "System.Threading.Thread.CurrentPrincipal.Identity.Name", true);
             }
-            _g1332._g1363(ref line, "My.Request", isC ? "System::Web::HttpContext::Current.Request" : "System.Web.HttpContext.Current.Request", true);
-            _g1332._g1363(ref line, "My.Response", isC ? "System::Web::HttpContext::Current.Response" : "System.Web.HttpContext.Current.Response", true);
-            if(_g1332.Copyright_LorriVik_g1375(line, "My.Forms", 0) > -1)
+            StringFunctions.ReplaceWord(ref line, "My.Request", isC ? "System::Web::HttpContext::Current.Request" : "System.Web.HttpContext.Current.Request", true);
+            StringFunctions.ReplaceWord(ref line, "My.Response", isC ? "System::Web::HttpContext::Current.Response" : "System.Web.HttpContext.Current.Response", true);
+            if(StringFunctions.IndexOfUnqualifiedWord(line, "My.Forms", 0) > -1)
             {
-                _g602._g618(_g599.ReferenceToVBMyForms);
+                StatusList.Contains(ConversionNote.ReferenceToVBMyForms);
             }
-            if(_g1332.Copyright_LorriVik_g1375(line, "My.WebServices", 0) > -1)
+            if(StringFunctions.IndexOfUnqualifiedWord(line, "My.WebServices", 0) > -1)
             {
-                _g602._g618(_g599.ReferenceToVBMyWebServices);
+                StatusList.Contains(ConversionNote.ReferenceToVBMyWebServices);
             }
         }
     }
@@ -830,45 +830,45 @@ internal static void ConvertMyNamespace(ref string line, ref string namespaceNam
         int i = _g943._g971(lines, lineIndex + 1);
         // A My namespace holding the Settings class becomes Properties. Blocks that exist only for
         // MySettingsProperty are commented out and skipped.
-        if(_g1332._g1374(lines[i], "Class Settings", 0) > -1)
+        if(StringFunctions.IndexOfInCode(lines[i], "Class Settings", 0) > -1)
         {
-            _g1332._g1363(ref namespaceName, "My", "Properties", false);
-            _g1332._g1363(ref line, "My", "Properties", false);
+            StringFunctions.ReplaceWord(ref namespaceName, "My", "Properties", false);
+            StringFunctions.ReplaceWord(ref line, "My", "Properties", false);
             return;
         }
         int endIndex;
-        if(_g1332._g1374(lines[i], "MySettingsProperty", 0) > -1 && Copyright_LorriVik_g1840.Copyright_LorriVik_g1860(lines, "End Namespace", Copyright_LorriVik_g1410.Global, lineIndex, true, false, out endIndex, ""))
+        if(StringFunctions.IndexOfInCode(lines[i], "MySettingsProperty", 0) > -1 && Copyright_LorriVik_g1840.Copyright_LorriVik_g1860(lines, "End Namespace", DimConversionTypes.Global, lineIndex, true, false, out endIndex, ""))
         {
-            _g602._g619(output, _g599.BlockWasOnlyRequiredToSupportMySettings);
+            StatusList.AddAStatusMessage(output, ConversionNote.BlockWasOnlyRequiredToSupportMySettings);
             // Every line in the block is replaced with "ignore" after its commented text has been
             // written out, and lineIndex moves to the block's end.
             for(int j = lineIndex;j <= endIndex;j++)
             {
                 string blockLine = lines[j].Replace(".@", ".");
                 lines[j] = "ignore";
-                output.Append(_g1332._g1337 + _g943._g959(blockLine));
+                output.Append(StringFunctions.NewLine + _g943._g959(blockLine));
             }
             blockSkipped = true;
             lineIndex = endIndex;
             return; //We don't want to output this.
         }
     }
-    else if(_g1332._g1374(namespaceName, "My.Resources", 0) > -1)
+    else if(StringFunctions.IndexOfInCode(namespaceName, "My.Resources", 0) > -1)
     {
-        _g1332._g1363(ref namespaceName, "My.Resources", "Properties", false);
-        _g1332._g1363(ref line, "My.Resources", "Properties", false);
+        StringFunctions.ReplaceWord(ref namespaceName, "My.Resources", "Properties", false);
+        StringFunctions.ReplaceWord(ref line, "My.Resources", "Properties", false);
     }
 }
 internal static bool ConvertMySettingsModule(ref string line, List<string> lines, int lineIndex, bool indented, ref bool inModule, ref bool isStandardModule, ref string moduleName)
 {
     int endIndex;
-    if(Copyright_LorriVik_g1840.Copyright_LorriVik_g1860(lines, "End Module", Copyright_LorriVik_g1410.Global, lineIndex, true, false, out endIndex, ""))
+    if(Copyright_LorriVik_g1840.Copyright_LorriVik_g1860(lines, "End Module", DimConversionTypes.Global, lineIndex, true, false, out endIndex, ""))
     {
-        _g602._g618(_g599.BlockWasOnlyRequiredToSupportMySettings);
-        line = _g602._g622;
+        StatusList.Contains(ConversionNote.BlockWasOnlyRequiredToSupportMySettings);
+        line = StatusList.ORIGINAL_LINE_Text;
         if(indented)
         {
-            _g1332._g1363(ref line, _g1421.Copyright_LorriVik_g1450, "", false);
+            StringFunctions.ReplaceWord(ref line, SharedHelpers.Indent, "", false);
         }
         line = _g943._g959(line);
         // The whole module is turned into comment lines in place, and the module state is reset.
@@ -903,16 +903,16 @@ internal static void NormalizeParenthesisSpacing(ref string line)
     {
         if(line.IndexOf(',') > -1)
         {
-            _g1332._g1363(ref line, "(, ", "(,", true, true, true);
-            _g1332._g1363(ref line, "( ,", "(,", true, true, true);
-            _g1332._g1363(ref line, ", )", ",)", true, true, true);
-            _g1332._g1363(ref line, " ,)", ",)", true, true, true);
-            _g1332._g1363(ref line, ", ,", ",,", true, true, true);
+            StringFunctions.ReplaceWord(ref line, "(, ", "(,", true, true, true);
+            StringFunctions.ReplaceWord(ref line, "( ,", "(,", true, true, true);
+            StringFunctions.ReplaceWord(ref line, ", )", ",)", true, true, true);
+            StringFunctions.ReplaceWord(ref line, " ,)", ",)", true, true, true);
+            StringFunctions.ReplaceWord(ref line, ", ,", ",,", true, true, true);
         }
-        _g1332._g1363(ref line, " (", "(", true, true, true);
-        _g1332._g1363(ref line, "=(", "= (", true, true, true);
+        StringFunctions.ReplaceWord(ref line, " (", "(", true, true, true);
+        StringFunctions.ReplaceWord(ref line, "=(", "= (", true, true, true);
         // Only "As(" is matched exactly. The other patterns are matched without regard to case.
-        _g1332._g1363(ref line, "As(", "As (", true, false, true);
+        StringFunctions.ReplaceWord(ref line, "As(", "As (", true, false, true);
     }
     RemoveZeroLowerBounds(ref line);
 }
@@ -921,14 +921,14 @@ internal static void RemoveZeroLowerBounds(ref string line)
     if(line.IndexOf('0') > -1)
     {
         // Lower bounds are removed only when the line passes this check, so "0 To n" becomes "n".
-        if(!_g1332._g1356(line, "To".Length))
+        if(!StringFunctions.HasWordOfLength(line, "To".Length))
         {
             return;
         }
-        _g1332._g1363(ref line, "0 To ", "", true);
-        _g1332._g1363(ref line, "0 To(", "(", true);
-        _g1332._g1363(ref line, "0I To ", "", true);
-        _g1332._g1363(ref line, "0I To(", "(", true);
+        StringFunctions.ReplaceWord(ref line, "0 To ", "", true);
+        StringFunctions.ReplaceWord(ref line, "0 To(", "(", true);
+        StringFunctions.ReplaceWord(ref line, "0I To ", "", true);
+        StringFunctions.ReplaceWord(ref line, "0I To(", "(", true);
     }
 }
 internal static void EscapeDoubledQuotes(ref string line)
@@ -937,14 +937,14 @@ internal static void EscapeDoubledQuotes(ref string line)
     // Searches backwards from the end so that replacing a pair does not move positions still to be
     // checked. The condition stops at index 0, and the char-literal test reads line[x - 1], which
     // needs x to be at least 1.
-    while((x = _g1323._g1331(line, "\"\"", x)) > 0)
+    while((x = Extensions.LastIndexOfOrdinal(line, "\"\"", x)) > 0)
     {
         // A doubled quote that sits between single quotes is a char literal, so it is escaped even
         // if the general test would skip it.
         bool isCharLiteral = x + 2 < line.Length && line[x - 1] == '\'' && line[x + 2] == '\'';
-        if(isCharLiteral || _g1332.Copyright_LorriVik_g1380(line, x))
+        if(isCharLiteral || StringFunctions.IsInCharLiteral(line, x))
         {
-            _g1332._g1362(ref line, x, 2, "\\\"");
+            StringFunctions.ReplaceAt(ref line, x, 2, "\\\"");
         }
     }
 }
@@ -954,11 +954,11 @@ internal static bool ExpandTypeCharacter(ref string line, ref string typeName, o
     string declaredName;
     if(equalsIndex > -1)
     {
-        declaredName = _g1332._g1394(line.Substring(0, equalsIndex));
+        declaredName = StringFunctions.LastIdentifier(line.Substring(0, equalsIndex));
     }
     else
     {
-        declaredName = _g1332._g1394(line);
+        declaredName = StringFunctions.LastIdentifier(line);
     }
     string result;
     if(_g1749._g1804(declaredName, out result))
@@ -970,23 +970,23 @@ internal static bool ExpandTypeCharacter(ref string line, ref string typeName, o
             // For example, "x% = 1" becomes "x% As Integer = 1" when the check returns Integer.
             if(line[equalsIndex - 1] == ' ')
             {
-                line = line.Insert(equalsIndex, Copyright_LorriVik_g2160.Copyright_LorriVik_g2185 + " " + typeName + " ");
+                line = line.Insert(equalsIndex, Keywords.As + " " + typeName + " ");
             }
             else
             {
-                line = line.Insert(equalsIndex, " " + Copyright_LorriVik_g2160.Copyright_LorriVik_g2185 + " " + typeName + " ");
+                line = line.Insert(equalsIndex, " " + Keywords.As + " " + typeName + " ");
             }
             equalsIndex = line.IndexOf('=');
         }
         else
         {
-            line = line + " " + Copyright_LorriVik_g2160.Copyright_LorriVik_g2185 + " " + typeName;
+            line = line + " " + Keywords.As + " " + typeName;
         }
-        asIndex = _g1332._g1374(line, " " + Copyright_LorriVik_g2160.Copyright_LorriVik_g2185 + " ", 0);
+        asIndex = StringFunctions.IndexOfInCode(line, " " + Keywords.As + " ", 0);
         if(asIndex > 0)
         {
             // typeIndex points past " As ", to the first character of the type name.
-            typeIndex = asIndex + 2 + Copyright_LorriVik_g2160.Copyright_LorriVik_g2185.Length;
+            typeIndex = asIndex + 2 + Keywords.As.Length;
         }
         return true;
     }
@@ -994,13 +994,13 @@ internal static bool ExpandTypeCharacter(ref string line, ref string typeName, o
 }
 internal static void RemoveTrailingKeyword(ref string line)
 {
-    if(_g1332.Copyright_LorriVik_g1345(line, " " + Copyright_LorriVik_g2160._g2326))
+    if(StringFunctions.EndsWithWord(line, " " + Keywords.Then))
     {
-        _g1332._g1363(ref line, " " + Copyright_LorriVik_g2160._g2326, "", false);
+        StringFunctions.ReplaceWord(ref line, " " + Keywords.Then, "", false);
     }
-    else if(_g1332.Copyright_LorriVik_g1345(line, ")" + Copyright_LorriVik_g2160._g2326))
+    else if(StringFunctions.EndsWithWord(line, ")" + Keywords.Then))
     {
-        _g1332._g1363(ref line, ")" + Copyright_LorriVik_g2160._g2326, ")", false);
+        StringFunctions.ReplaceWord(ref line, ")" + Keywords.Then, ")", false);
     }
 }
 internal static void RemoveEqualsTrue(ref string line)
@@ -1009,14 +1009,14 @@ internal static void RemoveEqualsTrue(ref string line)
     {
         return;
     }
-    _g1332._g1363(ref line, " = True", "", true);
-    _g1332._g1363(ref line, "= True", "", true);
-    _g1332._g1363(ref line, " =True", "", true);
-    _g1332._g1363(ref line, "=True", "", true);
-    _g1332._g1363(ref line, " = \"TRUE\"", "", true);
-    _g1332._g1363(ref line, "= \"TRUE\"", "", true);
-    _g1332._g1363(ref line, " =\"TRUE\"", "", true);
-    _g1332._g1363(ref line, "=\"TRUE\"", "", true);
+    StringFunctions.ReplaceWord(ref line, " = True", "", true);
+    StringFunctions.ReplaceWord(ref line, "= True", "", true);
+    StringFunctions.ReplaceWord(ref line, " =True", "", true);
+    StringFunctions.ReplaceWord(ref line, "=True", "", true);
+    StringFunctions.ReplaceWord(ref line, " = \"TRUE\"", "", true);
+    StringFunctions.ReplaceWord(ref line, "= \"TRUE\"", "", true);
+    StringFunctions.ReplaceWord(ref line, " =\"TRUE\"", "", true);
+    StringFunctions.ReplaceWord(ref line, "=\"TRUE\"", "", true);
 }
 internal static void ConvertNotEqualsTrue(ref string line)
 {
@@ -1024,28 +1024,28 @@ internal static void ConvertNotEqualsTrue(ref string line)
     {
         return;
     }
-    _g1332._g1363(ref line, "<>True", "<> True", true);
+    StringFunctions.ReplaceWord(ref line, "<>True", "<> True", true);
     int i = -1;
     // Each "<> True" is removed and "! " is put before its operand. The search then restarts just
     // after the old position. Because the text moved, i + 1 stays at or before any later match.
-    while((i = _g1332._g1374(line, "<> True", i + 1)) > -1)
+    while((i = StringFunctions.IndexOfInCode(line, "<> True", i + 1)) > -1)
     {
-        string operand = _g526._g532(line.Substring(0, i));
+        string operand = IdentifierHelper.GetTrailingQualifiedIdentifier(line.Substring(0, i));
         if(operand.Length > 0)
         {
-            int operandIndex = _g1323._g1331(line, operand, i);
+            int operandIndex = Extensions.LastIndexOfOrdinal(line, operand, i);
             line = line.Remove(i, "<> True".Length);
             line = line.Insert(operandIndex, "! ");
         }
     }
-    _g1332._g1363(ref line, "<>\"TRUE\"", "<> \"TRUE\"", true);
+    StringFunctions.ReplaceWord(ref line, "<>\"TRUE\"", "<> \"TRUE\"", true);
     i = -1;
-    while((i = _g1332._g1374(line, "<> \"TRUE\"", i + 1)) > -1)
+    while((i = StringFunctions.IndexOfInCode(line, "<> \"TRUE\"", i + 1)) > -1)
     {
-        string operand = _g526._g532(line.Substring(0, i));
+        string operand = IdentifierHelper.GetTrailingQualifiedIdentifier(line.Substring(0, i));
         if(operand.Length > 0)
         {
-            int operandIndex = _g1323._g1331(line, operand, i);
+            int operandIndex = Extensions.LastIndexOfOrdinal(line, operand, i);
             line = line.Remove(i, "<> \"TRUE\"".Length);
             line = line.Insert(operandIndex, "! ");
         }
@@ -1058,28 +1058,28 @@ internal static void ConvertEqualsFalse(ref string line)
     {
         return;
     }
-    _g1332._g1363(ref line, "=False", "= False", true);
+    StringFunctions.ReplaceWord(ref line, "=False", "= False", true);
     int i = -1;
-    while((i = _g1332._g1374(line, "= False", i + 1)) > -1)
+    while((i = StringFunctions.IndexOfInCode(line, "= False", i + 1)) > -1)
     {
         // The operand is taken from the text before the match. An empty operand leaves the match
         // untouched, and the loop moves on.
-        string operand = _g526._g532(line.Substring(0, i));
+        string operand = IdentifierHelper.GetTrailingQualifiedIdentifier(line.Substring(0, i));
         if(operand.Length > 0)
         {
-            int operandIndex = _g1323._g1331(line, operand, i);
+            int operandIndex = Extensions.LastIndexOfOrdinal(line, operand, i);
             line = line.Remove(i, "= False".Length);
             line = line.Insert(operandIndex, "! ");
         }
     }
-    _g1332._g1363(ref line, "=\"FALSE\"", "= \"FALSE\"", true);
+    StringFunctions.ReplaceWord(ref line, "=\"FALSE\"", "= \"FALSE\"", true);
     i = -1;
-    while((i = _g1332._g1374(line, "= \"FALSE\"", i + 1)) > -1)
+    while((i = StringFunctions.IndexOfInCode(line, "= \"FALSE\"", i + 1)) > -1)
     {
-        string operand = _g526._g532(line.Substring(0, i));
+        string operand = IdentifierHelper.GetTrailingQualifiedIdentifier(line.Substring(0, i));
         if(operand.Length > 0)
         {
-            int operandIndex = _g1323._g1331(line, operand, i);
+            int operandIndex = Extensions.LastIndexOfOrdinal(line, operand, i);
             line = line.Remove(i, "= \"FALSE\"".Length);
             line = line.Insert(operandIndex, "! ");
         }
@@ -1092,10 +1092,10 @@ internal static void RemoveEqualsNothing(ref string line)
     {
         return;
     }
-    _g1332._g1363(ref line, " = Nothing", "", true);
-    _g1332._g1363(ref line, "= Nothing", "", true);
-    _g1332._g1363(ref line, " =Nothing", "", true);
-    _g1332._g1363(ref line, "=Nothing", "", true);
+    StringFunctions.ReplaceWord(ref line, " = Nothing", "", true);
+    StringFunctions.ReplaceWord(ref line, "= Nothing", "", true);
+    StringFunctions.ReplaceWord(ref line, " =Nothing", "", true);
+    StringFunctions.ReplaceWord(ref line, "=Nothing", "", true);
 }
 internal static void ReplaceVbKeywords(ref string line)
 {
@@ -1103,33 +1103,33 @@ internal static void ReplaceVbKeywords(ref string line)
     // again by a later entry.
     foreach(string keyword in keywordReplacements.Keys)
     {
-        _g1332._g1364(ref line, keyword, keywordReplacements[keyword], true, false);
+        StringFunctions.ReplaceUnqualifiedWordChecked(ref line, keyword, keywordReplacements[keyword], true, false);
     }
-    _g1332._g1366(ref line, Copyright_LorriVik_g2160._g2293 + " ", "", false);
+    StringFunctions.ReplaceUnqualifiedWord(ref line, Keywords.Overloads + " ", "", false);
     // Spaces are normalised around "=New", so the assignment reads " = New ".
-    if(line.IndexOf('=') > -1 && _g1332._g1356(line, Copyright_LorriVik_g2160._g2279.Length))
+    if(line.IndexOf('=') > -1 && StringFunctions.HasWordOfLength(line, Keywords.New.Length))
     {
-        _g1332._g1363(ref line, " =" + Copyright_LorriVik_g2160._g2279 + " ", " = " + Copyright_LorriVik_g2160._g2279 + " ", true, false, true);
-        _g1332._g1363(ref line, "=" + Copyright_LorriVik_g2160._g2279 + " ", " = " + Copyright_LorriVik_g2160._g2279 + " ", true, false, true);
+        StringFunctions.ReplaceWord(ref line, " =" + Keywords.New + " ", " = " + Keywords.New + " ", true, false, true);
+        StringFunctions.ReplaceWord(ref line, "=" + Keywords.New + " ", " = " + Keywords.New + " ", true, false, true);
     }
 }
 internal static void RestoreVbKeywords(ref string line)
 {
     foreach(KeyValuePair<string, string> pair in keywordReplacements)
     {
-        _g1332._g1366(ref line, pair.Value, pair.Key, true, false, true);
+        StringFunctions.ReplaceUnqualifiedWord(ref line, pair.Value, pair.Key, true, false, true);
     }
 }
 internal static void ConvertIndexesToInt(ref string line, int openIndex, ref int closeIndex)
 {
-    string arguments = _g144.Copyright_LorriVik_g145(line, openIndex, closeIndex).Trim();
+    string arguments = BracketHelper.GetBracketContents(line, openIndex, closeIndex).Trim();
     if(arguments.Length == 0)
     {
         return;
     }
     bool foundInt32 = false;
     string result = "";
-    string[] argumentList = _g1332.Copyright_LorriVik_g1370(arguments, ',', false);
+    string[] argumentList = StringFunctions.SplitOutsideBrackets(arguments, ',', false);
     foreach(string s in argumentList)
     {
         string t = s.Trim();
@@ -1143,7 +1143,7 @@ internal static void ConvertIndexesToInt(ref string line, int openIndex, ref int
             result += t;
             continue;
         }
-        if(_g1122._g1151(ref t, "int", _g1004.Int, false, false, false))
+        if(_g1122._g1151(ref t, "int", PrimitiveType.Int, false, false, false))
         {
             foundInt32 = true;
         }
@@ -1153,58 +1153,58 @@ internal static void ConvertIndexesToInt(ref string line, int openIndex, ref int
     {
         // The arguments are rewritten only when at least one was converted to int. The closing
         // bracket is then found again, because the text length changed.
-        _g1332._g1362(ref line, openIndex + 1, closeIndex - openIndex - 1, result);
-        closeIndex = _g144._g149(line, openIndex, _g143.Square);
+        StringFunctions.ReplaceAt(ref line, openIndex + 1, closeIndex - openIndex - 1, result);
+        closeIndex = BracketHelper.FindMatchingClose(line, openIndex, BracketType.Square);
     }
 }
-internal static string GetConvertMethod(_g1004 type)
+internal static string GetConvertMethod(PrimitiveType type)
 {
     string result;
     switch(type)
     {
-        case _g1004.Boolean:
+        case PrimitiveType.Boolean:
             result = "System.Convert.ToBoolean";
             break;
-        case _g1004.String:
+        case PrimitiveType.String:
             result = "System.Convert.ToString";
             break;
-        case _g1004.Char:
+        case PrimitiveType.Char:
             result = "System.Convert.ToChar";
             break;
-        case _g1004.Date:
+        case PrimitiveType.Date:
             result = "System.Convert.ToDateTime";
             break;
-        case _g1004.Decimal:
+        case PrimitiveType.Decimal:
             result = "System.Convert.ToDecimal";
             break;
-        case _g1004.Double:
+        case PrimitiveType.Double:
             result = "System.Convert.ToDouble";
             break;
-        case _g1004.Float:
+        case PrimitiveType.Float:
             result = "System.Convert.ToSingle";
             break;
-        case _g1004.Long:
+        case PrimitiveType.Long:
             result = "System.Convert.ToInt64";
             break;
-        case _g1004.Int:
+        case PrimitiveType.Int:
             result = "System.Convert.ToInt32";
             break;
-        case _g1004.Short:
+        case PrimitiveType.Short:
             result = "System.Convert.ToInt16";
             break;
-        case _g1004.Byte:
+        case PrimitiveType.Byte:
             result = "System.Convert.ToByte";
             break;
-        case _g1004.SByte:
+        case PrimitiveType.SByte:
             result = "System.Convert.ToSByte";
             break;
-        case _g1004.UnsignedLong:
+        case PrimitiveType.UnsignedLong:
             result = "System.Convert.ToUInt64";
             break;
-        case _g1004.UnsignedInt:
+        case PrimitiveType.UnsignedInt:
             result = "System.Convert.ToUInt32";
             break;
-        case _g1004.UnsignedShort:
+        case PrimitiveType.UnsignedShort:
             result = "System.Convert.ToUInt16";
             break;
         default:
@@ -1218,22 +1218,22 @@ internal static string GetConvertMethod(string typeName)
     string result;
     switch(_g1008._g1048(typeName))
     {
-        case _g1004.Boolean:
+        case PrimitiveType.Boolean:
             result = "System.Convert.ToBoolean";
             break;
-        case _g1004.String:
+        case PrimitiveType.String:
             result = "System.Convert.ToString";
             break;
-        case _g1004.Char:
+        case PrimitiveType.Char:
             result = "System.Convert.ToChar";
             break;
-        case _g1004.Date:
+        case PrimitiveType.Date:
             result = "System.Convert.ToDateTime";
             break;
-        case _g1004.Decimal:
+        case PrimitiveType.Decimal:
             result = "System.Convert.ToDecimal";
             break;
-        case _g1004.Double:
+        case PrimitiveType.Double:
             // When this flag is set, numeric conversions use VB-style helper methods, which round
             // the way VB does, instead of System.Convert.
             if(_g1961._g1987)
@@ -1245,7 +1245,7 @@ internal static string GetConvertMethod(string typeName)
                 result = "System.Convert.ToDouble";
             }
             break;
-        case _g1004.Float:
+        case PrimitiveType.Float:
             if(_g1961._g1987)
             {
                 result = HelperClasses.VBCastingClassName + ".CSng";
@@ -1255,7 +1255,7 @@ internal static string GetConvertMethod(string typeName)
                 result = "System.Convert.ToSingle";
             }
             break;
-        case _g1004.Long:
+        case PrimitiveType.Long:
             if(_g1961._g1987)
             {
                 result = HelperClasses.VBCastingClassName + ".CLng";
@@ -1265,7 +1265,7 @@ internal static string GetConvertMethod(string typeName)
                 result = "System.Convert.ToInt64";
             }
             break;
-        case _g1004.Int:
+        case PrimitiveType.Int:
             if(_g1961._g1987)
             {
                 result = HelperClasses.VBCastingClassName + ".CInt";
@@ -1275,7 +1275,7 @@ internal static string GetConvertMethod(string typeName)
                 result = "System.Convert.ToInt32";
             }
             break;
-        case _g1004.Short:
+        case PrimitiveType.Short:
             if(_g1961._g1987)
             {
                 result = HelperClasses.VBCastingClassName + ".CShort";
@@ -1285,7 +1285,7 @@ internal static string GetConvertMethod(string typeName)
                 result = "System.Convert.ToInt16";
             }
             break;
-        case _g1004.Byte:
+        case PrimitiveType.Byte:
             if(_g1961._g1987)
             {
                 result = HelperClasses.VBCastingClassName + ".CByte";
@@ -1295,7 +1295,7 @@ internal static string GetConvertMethod(string typeName)
                 result = "System.Convert.ToByte";
             }
             break;
-        case _g1004.SByte:
+        case PrimitiveType.SByte:
             if(_g1961._g1987)
             {
                 result = HelperClasses.VBCastingClassName + ".CSByte";
@@ -1305,7 +1305,7 @@ internal static string GetConvertMethod(string typeName)
                 result = "System.Convert.ToSByte";
             }
             break;
-        case _g1004.UnsignedLong:
+        case PrimitiveType.UnsignedLong:
             if(_g1961._g1987)
             {
                 result = HelperClasses.VBCastingClassName + ".CULng";
@@ -1315,7 +1315,7 @@ internal static string GetConvertMethod(string typeName)
                 result = "System.Convert.ToUInt64";
             }
             break;
-        case _g1004.UnsignedInt:
+        case PrimitiveType.UnsignedInt:
             if(_g1961._g1987)
             {
                 result = HelperClasses.VBCastingClassName + ".CUInt";
@@ -1325,7 +1325,7 @@ internal static string GetConvertMethod(string typeName)
                 result = "System.Convert.ToUInt32";
             }
             break;
-        case _g1004.UnsignedShort:
+        case PrimitiveType.UnsignedShort:
             if(_g1961._g1987)
             {
                 result = HelperClasses.VBCastingClassName + ".CUShort";
@@ -1425,7 +1425,7 @@ internal static string GetCastForConvertMethod(string methodName)
             return "(long)";
         case "ToSByte":
             // Java has no unsigned or sbyte types, so casts use the signed type of the same width.
-            if(App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.JavaCode)
+            if(App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode)
             {
                 return "(byte)";
             }
@@ -1433,19 +1433,19 @@ internal static string GetCastForConvertMethod(string methodName)
         case "ToInt16":
             return "(short)";
         case "ToUInt32":
-            if(App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.JavaCode)
+            if(App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode)
             {
                 return "(int)";
             }
             return "(uint)";
         case "ToUInt64":
-            if(App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.JavaCode)
+            if(App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode)
             {
                 return "(long)";
             }
             return "(ulong)";
         case "ToUInt16":
-            if(App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.JavaCode)
+            if(App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode)
             {
                 return "(short)";
             }
@@ -1456,7 +1456,7 @@ internal static string GetCastForConvertMethod(string methodName)
 internal static void InsertWithTarget(ref string line, string withTarget)
 {
     bool fixBeginning = false;
-    if(_g1323.Copyright_LorriVik_g1325(line, '.'))
+    if(Extensions.StartsWith(line, '.'))
     {
         // A leading space lets a dot at position 0 be handled like any other dot, because the loop
         // needs x > 0 and reads line[x - 1]. The space is removed at the end.
@@ -1466,7 +1466,7 @@ internal static void InsertWithTarget(ref string line, string withTarget)
     // Quote-aware searching is needed only when the line contains a quote.
     bool isOutsideQuotes = line.IndexOf('"') == -1;
     int x = -1;
-    while((x = _g1332._g1374(line, '.', x + 1, isOutsideQuotes)) > 0)
+    while((x = StringFunctions.IndexOfInCode(line, '.', x + 1, isOutsideQuotes)) > 0)
     {
         // A dot followed by a digit is part of a number literal, so the With target is not
         // inserted there.
@@ -1475,12 +1475,12 @@ internal static void InsertWithTarget(ref string line, string withTarget)
             continue;
         }
         bool isDotInContractionStatement = false;
-        if(_g144._g152(line, x, _g143.Curly))
+        if(BracketHelper.IsInsideBrackets(line, x, BracketType.Curly))
         {
-            int s1 = _g144._g146(line, x, _g143.Curly);
-            if(s1 > -1 && _g1332.Copyright_LorriVik_g1345(line.Substring(0, s1).TrimEnd(), Copyright_LorriVik_g2160._g2342))
+            int s1 = BracketHelper.FindEnclosingOpenBracket(line, x, BracketType.Curly);
+            if(s1 > -1 && StringFunctions.EndsWithWord(line.Substring(0, s1).TrimEnd(), Keywords.With))
             {
-                int s2 = _g144._g149(line, s1, _g143.Curly);
+                int s2 = BracketHelper.FindMatchingClose(line, s1, BracketType.Curly);
                 if(s2 > -1)
                 {
                     isDotInContractionStatement = true;
@@ -1525,12 +1525,12 @@ internal static void InsertWithTarget(ref string line, string withTarget)
     if(line.IndexOf('[') > -1)
     {
         int s1 = -1;
-        while((s1 = _g1332._g1374(line, "[\"", s1 + 1)) > -1)
+        while((s1 = StringFunctions.IndexOfInCode(line, "[\"", s1 + 1)) > -1)
         {
-            char t = _g1332.Copyright_LorriVik_g1390(line, s1 - 1);
+            char t = StringFunctions.PreviousNonWhitespaceChar(line, s1 - 1);
             // String-keyed indexers such as ["key"] with no object before them also get the With
             // target prefixed.
-            if(!_g526._g529(t) && !char.IsDigit(t) && t != '_')
+            if(!IdentifierHelper.IsIdentifierLetter(t) && !char.IsDigit(t) && t != '_')
             {
                 line = line.Insert(s1, withTarget);
                 s1 += withTarget.Length;
@@ -1548,22 +1548,22 @@ internal static void ConvertParenthesesToBrackets(ref string line, int openIndex
     {
         return;
     }
-    int i1 = _g144._g149(line, openIndex, _g143.Round);
+    int i1 = BracketHelper.FindMatchingClose(line, openIndex, BracketType.Round);
     if(i1 == -1)
     {
         return;
     }
-    _g1332._g1362(ref line, openIndex, 1, "[");
-    _g1332._g1362(ref line, i1, 1, "]");
+    StringFunctions.ReplaceAt(ref line, openIndex, 1, "[");
+    StringFunctions.ReplaceAt(ref line, i1, 1, "]");
     // Converts following groups that touch the previous one, so "a(1)(2)" becomes "a[1][2]".
     while(true)
     {
-        if(line.Length > i1 + 1 && _g1332._g1388(line, i1 + 1) == '(')
+        if(line.Length > i1 + 1 && StringFunctions.NextNonWhitespaceChar(line, i1 + 1) == '(')
         {
             int i2 = line.IndexOf('(', i1 + 1);
-            i1 = _g144._g149(line, i2, _g143.Round);
-            _g1332._g1362(ref line, i2, 1, "[");
-            _g1332._g1362(ref line, i1, 1, "]");
+            i1 = BracketHelper.FindMatchingClose(line, i2, BracketType.Round);
+            StringFunctions.ReplaceAt(ref line, i2, 1, "[");
+            StringFunctions.ReplaceAt(ref line, i1, 1, "]");
         }
         else
         {
@@ -1577,20 +1577,20 @@ internal static void ConvertParenthesesToBrackets(ref string line, int openIndex
     {
         return;
     }
-    int i1 = _g144._g149(line, openIndex, _g143.Round);
-    _g1332._g1362(ref line, openIndex, 1, "[");
-    _g1332._g1362(ref line, i1, 1, "]");
+    int i1 = BracketHelper.FindMatchingClose(line, openIndex, BracketType.Round);
+    StringFunctions.ReplaceAt(ref line, openIndex, 1, "[");
+    StringFunctions.ReplaceAt(ref line, i1, 1, "]");
     int i = 1;
     if(maximumCount > 1)
     {
         while(true)
         {
-            if(line.Length > i1 + 1 && _g1332._g1388(line, i1 + 1) == '(')
+            if(line.Length > i1 + 1 && StringFunctions.NextNonWhitespaceChar(line, i1 + 1) == '(')
             {
                 int i2 = line.IndexOf('(', i1 + 1);
-                i1 = _g144._g149(line, i2, _g143.Round);
-                _g1332._g1362(ref line, i2, 1, "[");
-                _g1332._g1362(ref line, i1, 1, "]");
+                i1 = BracketHelper.FindMatchingClose(line, i2, BracketType.Round);
+                StringFunctions.ReplaceAt(ref line, i2, 1, "[");
+                StringFunctions.ReplaceAt(ref line, i1, 1, "]");
                 i++;
             }
             else
@@ -1617,13 +1617,13 @@ internal static void AddEmptyParentheses(ref string line, out bool added, string
     }
     else
     {
-        char c = _g1332._g1388(line, i1);
+        char c = StringFunctions.NextNonWhitespaceChar(line, i1);
         char c2 = '\0';
         int i2 = -1;
         if(c == '<')
         {
             int i3 = line.IndexOf('<', i1);
-            int i4 = _g144._g161(line, i3);
+            int i4 = BracketHelper.FindGenericClose(line, i3);
             if(i4 == -1)
             {
                 if(allowInsert)
@@ -1643,16 +1643,16 @@ internal static void AddEmptyParentheses(ref string line, out bool added, string
             }
             else
             {
-                c2 = _g1332._g1388(line, i4 + 1);
+                c2 = StringFunctions.NextNonWhitespaceChar(line, i4 + 1);
                 i2 = line.IndexOf(c2, i4 + 1);
             }
         }
         else if(c == '(')
         {
-            if(_g1332._g1344(line.Substring(i1).TrimStart(), "(Of "))
+            if(StringFunctions.StartsWithWord(line.Substring(i1).TrimStart(), "(Of "))
             {
                 int i3 = line.IndexOf('(', i1);
-                int i4 = _g144._g149(line, i3, _g143.Round);
+                int i4 = BracketHelper.FindMatchingClose(line, i3, BracketType.Round);
                 if(i4 == -1)
                 {
                     return;
@@ -1664,7 +1664,7 @@ internal static void AddEmptyParentheses(ref string line, out bool added, string
                 }
                 else
                 {
-                    c2 = _g1332._g1388(line, i4 + 1);
+                    c2 = StringFunctions.NextNonWhitespaceChar(line, i4 + 1);
                     i2 = line.IndexOf(c2, i4 + 1);
                 }
             }
@@ -1683,16 +1683,16 @@ internal static void AddEmptyParentheses(ref string line, out bool added, string
         {
             // With one argument of a type that passes this check, or a String, the parentheses are
             // taken as an index or default-member access, so the empty parentheses go before them.
-            if(checkArgument && !isIndexer && i2 + 1 < line.Length && _g1332._g1388(line, i2 + 1) != ')')
+            if(checkArgument && !isIndexer && i2 + 1 < line.Length && StringFunctions.NextNonWhitespaceChar(line, i2 + 1) != ')')
             {
-                string s1 = _g144.Copyright_LorriVik_g145(line, i2, _g143.Round).Trim();
+                string s1 = BracketHelper.GetBracketContents(line, i2, BracketType.Round).Trim();
                 if(s1.Length > 0)
                 {
-                    string[] arguments = _g1332.Copyright_LorriVik_g1370(s1, ',', false);
+                    string[] arguments = StringFunctions.SplitOutsideBrackets(s1, ',', false);
                     if(arguments.Length == 1)
                     {
-                        _g1004 argumentType = _g1008._g1054(arguments[0].Trim());
-                        if(_g1008._g1024(argumentType) || argumentType == _g1004.String)
+                        PrimitiveType argumentType = _g1008._g1054(arguments[0].Trim());
+                        if(_g1008._g1024(argumentType) || argumentType == PrimitiveType.String)
                         {
                             added = true;
                             i = i2;
@@ -1762,12 +1762,12 @@ internal static void ConvertFunctionNameAssignment(List<string> lines, ref strin
 {
     if(_g548._g553(functionName))
     {
-        if(_g1332._g1371(line, Copyright_LorriVik_g2160._g2253, 0, false) > -1 || _g1332._g1371(line, Copyright_LorriVik_g2160._g2161, 0, false) > -1)
+        if(StringFunctions.IndexOfUnqualifiedWordChecked(line, Keywords.From, 0, false) > -1 || StringFunctions.IndexOfUnqualifiedWordChecked(line, Keywords.Aggregate, 0, false) > -1)
         {
             return;
         }
     }
-    int nameIndex = _g1332._g1371(line, functionName, 0, false);
+    int nameIndex = StringFunctions.IndexOfUnqualifiedWordChecked(line, functionName, 0, false);
     if(nameIndex > -1)
     {
         if(line.IndexOf('=') > -1)
@@ -1777,22 +1777,22 @@ internal static void ConvertFunctionNameAssignment(List<string> lines, ref strin
             // return variable.
             if(nextLevelUp == -1)
             {
-                _g1332._g1366(ref line, functionName, returnVariable, true);
+                StringFunctions.ReplaceUnqualifiedWord(ref line, functionName, returnVariable, true);
                 return;
             }
             // The name is ignored when the word before it is this keyword.
-            if(nameIndex > 0 && _g1332._g1343(_g526._g531(line.Substring(0, nameIndex)), Copyright_LorriVik_g2160._g2279))
+            if(nameIndex > 0 && StringFunctions.EqualsIgnoreCase(IdentifierHelper.GetTrailingIdentifier(line.Substring(0, nameIndex)), Keywords.New))
             {
                 return;
             }
             string s2 = lines[nextLevelUp].Trim();
-            if(Copyright_LorriVik_g1840._g1858(s2, inMethodLocal) || _g1332._g1344(s2, Copyright_LorriVik_g2160._g2217))
+            if(Copyright_LorriVik_g1840._g1858(s2, inMethodLocal) || StringFunctions.StartsWithWord(s2, Keywords.EndGet))
             {
                 // When the next statement ends the member, the assignment becomes a return
                 // statement.
                 TryConvertToReturn(ref line, functionName);
             }
-            else if(_g1332._g1344(s2, Copyright_LorriVik_g2160._g2241) || _g1332._g1344(s2, Copyright_LorriVik_g2160._g2243) || _g1332._g1344(s2, Copyright_LorriVik_g2160._g2311 + " " + functionName))
+            else if(StringFunctions.StartsWithWord(s2, Keywords.ExitFunction) || StringFunctions.StartsWithWord(s2, Keywords.ExitProperty) || StringFunctions.StartsWithWord(s2, Keywords.Return + " " + functionName))
             {
                 if(TryConvertToReturn(ref line, functionName))
                 {
@@ -1804,15 +1804,15 @@ internal static void ConvertFunctionNameAssignment(List<string> lines, ref strin
         }
         if(returnVariable.Length > 0)
         {
-            _g1332._g1366(ref line, functionName, returnVariable, true);
+            StringFunctions.ReplaceUnqualifiedWord(ref line, functionName, returnVariable, true);
             if(line.IndexOf('(') > -1)
             {
                 string s2 = line.Substring(0, nameIndex).Trim();
                 // After renaming, calls with arguments go back to the function name, except in
                 // ReDim statements, where the name is the array being resized.
-                if(!_g1332._g1343(s2, "ReDim") && !_g1332._g1343(s2, "ReDim Preserve"))
+                if(!StringFunctions.EqualsIgnoreCase(s2, "ReDim") && !StringFunctions.EqualsIgnoreCase(s2, "ReDim Preserve"))
                 {
-                    _g1332._g1363(ref line, returnVariable + "(", functionName + "(", true);
+                    StringFunctions.ReplaceWord(ref line, returnVariable + "(", functionName + "(", true);
                 }
             }
         }
@@ -1823,10 +1823,10 @@ private static bool TryConvertToReturn(ref string line, string functionName)
     if(line.IndexOf('=') > -1)
     {
         _g943._g962(ref line, functionName);
-        if(_g1323._g1327(line.TrimStart(), functionName + " ="))
+        if(Extensions.StartsWithOrdinal(line.TrimStart(), functionName + " ="))
         {
             // Replace changes every "name = " in the line, not only the leading one.
-            line = line.Replace(functionName + " = ", Copyright_LorriVik_g2160._g2311 + " ");
+            line = line.Replace(functionName + " = ", Keywords.Return + " ");
             return true;
         }
     }
@@ -1835,10 +1835,10 @@ private static bool TryConvertToReturn(ref string line, string functionName)
 internal static void RemoveEmptyParentheses(ref string line, string name, int nameIndex)
 {
     int nextChar = nameIndex + name.Length;
-    if(nextChar < line.Length && _g1332._g1388(line, nextChar) == '(')
+    if(nextChar < line.Length && StringFunctions.NextNonWhitespaceChar(line, nextChar) == '(')
     {
         int i = line.IndexOf('(', nextChar);
-        if(_g1332._g1388(line, i + 1) == ')')
+        if(StringFunctions.NextNonWhitespaceChar(line, i + 1) == ')')
         {
             int closeIndex = line.IndexOf(')', i + 1);
             line = line.Remove(nextChar, 1 + closeIndex - nextChar);
@@ -1848,10 +1848,10 @@ internal static void RemoveEmptyParentheses(ref string line, string name, int na
 internal static void RemoveEmptyParentheses(ref string line, string name, int nameIndex, ref int endIndex)
 {
     int nextChar = nameIndex + name.Length;
-    if(nextChar < line.Length && _g1332._g1388(line, nextChar) == '(')
+    if(nextChar < line.Length && StringFunctions.NextNonWhitespaceChar(line, nextChar) == '(')
     {
         int i = line.IndexOf('(', nextChar);
-        if(_g1332._g1388(line, i + 1) == ')')
+        if(StringFunctions.NextNonWhitespaceChar(line, i + 1) == ')')
         {
             int i1 = line.IndexOf(')', i + 1);
             line = line.Remove(nextChar, 1 + i1 - nextChar);
@@ -1863,22 +1863,22 @@ internal static void CreateTempDeclaration(string line, string typeName, string 
 {
     // When the initial value is this marker, it becomes a constructor call for types that pass the
     // first check, or "0" for types that pass the second.
-    if(initialValue == Copyright_LorriVik_g2160._g2346)
+    if(initialValue == Keywords.NullLiteral)
     {
-        if(Copyright_LorriVik_g295._g89(typeName))
+        if(FrameworkTypeInfo._g89(typeName))
         {
-            initialValue = Copyright_LorriVik_g2160._g2279 + " " + typeName + typeSuffix + arraySuffix + "()";
+            initialValue = Keywords.New + " " + typeName + typeSuffix + arraySuffix + "()";
         }
         else if(_g1999._g86(typeName))
         {
             initialValue = "0";
         }
     }
-    tempName = _g1421._g1453;
+    tempName = SharedHelpers.NextTempVarName;
     initialValue = _g943._g988(initialValue);
     if(useTypeDefault)
     {
-        declaration = Copyright_LorriVik_g2160._g2203 + " " + tempName + arraySuffix + " " + Copyright_LorriVik_g2160.Copyright_LorriVik_g2185 + " " + _g1008._g1058(typeName, 0) + typeSuffix + " = " + initialValue;
+        declaration = Keywords.Dim + " " + tempName + arraySuffix + " " + Keywords.As + " " + _g1008._g1058(typeName, 0) + typeSuffix + " = " + initialValue;
     }
     else
     {
@@ -1886,18 +1886,18 @@ internal static void CreateTempDeclaration(string line, string typeName, string 
         // written out.
         if(typeSuffix.Length > 0 || arraySuffix.Length > 0)
         {
-            declaration = Copyright_LorriVik_g2160._g2203 + " " + tempName + " = " + initialValue;
+            declaration = Keywords.Dim + " " + tempName + " = " + initialValue;
         }
         else
         {
-            declaration = Copyright_LorriVik_g2160._g2203 + " " + tempName + arraySuffix + " " + Copyright_LorriVik_g2160.Copyright_LorriVik_g2185 + " " + typeName + typeSuffix + " = " + initialValue;
+            declaration = Keywords.Dim + " " + tempName + arraySuffix + " " + Keywords.As + " " + typeName + typeSuffix + " = " + initialValue;
         }
     }
 }
 internal static void CreateTempDeclaration(string line, string typeName, string typeSuffix, string arraySuffix, out string declaration, out string tempName)
 {
-    tempName = _g1421._g1453;
-    declaration = Copyright_LorriVik_g2160._g2203 + " " + tempName + arraySuffix + " " + Copyright_LorriVik_g2160.Copyright_LorriVik_g2185 + " " + typeName + typeSuffix;
+    tempName = SharedHelpers.NextTempVarName;
+    declaration = Keywords.Dim + " " + tempName + arraySuffix + " " + Keywords.As + " " + typeName + typeSuffix;
 }
 internal static void ConvertBuiltInMethodCalls(ref string line)
 {
@@ -1911,7 +1911,7 @@ internal static void ConvertBuiltInMethodCalls(ref string line)
         foreach(Copyright_LorriVik_g1005 method in _g1008.Copyright_LorriVik_g1010)
         {
             int i = -1;
-            while((i = _g1332._g1372(line, method._g267, i + 1, false)) > -1)
+            while((i = StringFunctions.IndexOfWordChecked(line, method._g267, i + 1, false)) > -1)
             {
                 if(i + method._g267.Length == line.Length)
                 {
@@ -1919,23 +1919,23 @@ internal static void ConvertBuiltInMethodCalls(ref string line)
                     // i + 1.
                     continue;
                 }
-                if(_g1332._g1388(line, i + method._g267.Length) == '(')
+                if(StringFunctions.NextNonWhitespaceChar(line, i + method._g267.Length) == '(')
                 {
                     if(method._g267.IndexOf('.') > -1)
                     {
-                        string lastPart = _g526._g531(method._g267);
+                        string lastPart = IdentifierHelper.GetTrailingIdentifier(method._g267);
                         // For a dotted name such as "A.B", i is moved to just past the last dot,
                         // so the qualifier test and the call text start at the final member.
-                        i = 1 + _g1323.Copyright_LorriVik_g1330(line, '.' + lastPart, i);
+                        i = 1 + Extensions.IndexOfOrdinal(line, '.' + lastPart, i);
                     }
                     string dot;
                     string qualifier;
                     int qualifierEnd;
-                    if(_g526._g533(line, i))
+                    if(IdentifierHelper.IsPrecededByDot(line, i))
                     {
                         dot = ".";
                         qualifierEnd = i - 1;
-                        qualifier = _g943._g981(line, qualifierEnd, Copyright_LorriVik_g940.None);
+                        qualifier = _g943._g981(line, qualifierEnd, OperatorPrecedence.None);
                     }
                     else if(method._g1007)
                     {
@@ -1950,13 +1950,13 @@ internal static void ConvertBuiltInMethodCalls(ref string line)
                         qualifier = "";
                     }
                     int iLeftParen = line.IndexOf('(', i);
-                    int iRightParen = _g144._g149(line, iLeftParen, _g143.Round);
+                    int iRightParen = BracketHelper.FindMatchingClose(line, iLeftParen, BracketType.Round);
                     string call;
                     call = qualifier + dot + line.Substring(i, 1 + iRightParen - i);
                     int startIndex;
                     if(qualifierEnd > -1)
                     {
-                        startIndex = _g1323._g1331(line, qualifier, qualifierEnd);
+                        startIndex = Extensions.LastIndexOfOrdinal(line, qualifier, qualifierEnd);
                     }
                     else
                     {
@@ -1966,7 +1966,7 @@ internal static void ConvertBuiltInMethodCalls(ref string line)
                     _g1598._g1654(ref line, call, ref startIndex, ref endIndex);
                     // The replaced call is searched for again after its start, so converted text
                     // is not processed twice. A miss ends the search for this method.
-                    i = _g1332._g1374(line, call, startIndex + 1);
+                    i = StringFunctions.IndexOfInCode(line, call, startIndex + 1);
                     if(i == -1)
                     {
                         break;
@@ -1982,18 +1982,18 @@ internal static void ConvertBuiltInMethodCalls(ref string line)
     foreach(string memberName in _g1008._g1009)
     {
         int i = -1;
-        while((i = _g1332._g1372(line, memberName, i + 1, false)) > -1)
+        while((i = StringFunctions.IndexOfWordChecked(line, memberName, i + 1, false)) > -1)
         {
-            if(_g526._g533(line, i))
+            if(IdentifierHelper.IsPrecededByDot(line, i))
             {
                 string dot = ".";
                 int qualifierEnd = i - 1;
-                string qualifier = _g943._g981(line, qualifierEnd, Copyright_LorriVik_g940.None);
-                int startIndex = _g1323._g1331(line, qualifier, qualifierEnd);
+                string qualifier = _g943._g981(line, qualifierEnd, OperatorPrecedence.None);
+                int startIndex = Extensions.LastIndexOfOrdinal(line, qualifier, qualifierEnd);
                 int endIndex = i + memberName.Length;
                 string reference = qualifier + dot + memberName;
                 _g1598._g1654(ref line, reference, ref startIndex, ref endIndex);
-                i = _g1332._g1374(line, reference, startIndex + 1);
+                i = StringFunctions.IndexOfInCode(line, reference, startIndex + 1);
                 if(i == -1)
                 {
                     break;
@@ -2008,11 +2008,11 @@ internal static void FilterPropertyAccessorLine(ref string line, _g2059 state, o
     // In this state, lines of the accessor other than those starting with the given keyword are
     // stored in state, not written out. Extra indentation is reduced to the stored depth
     // difference.
-    if(state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1890 && !_g1332._g1344(line.TrimStart(), Copyright_LorriVik_g2160._g2226))
+    if(state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1890 && !StringFunctions.StartsWithWord(line.TrimStart(), Keywords.EndSet))
     {
-        if(App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.JavaCode)
+        if(App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode)
         {
-            line = _g1332.Copyright_LorriVik_g1340 + line.TrimStart();
+            line = StringFunctions.StoredText + line.TrimStart();
         }
         if(state.Copyright_LorriVik_g2060._g1891 > state.Copyright_LorriVik_g2060._g1887)
         {
@@ -2028,7 +2028,7 @@ internal static void FilterPropertyAccessorLine(ref string line, _g2059 state, o
         line = "ignore";
         ignored = true;
     }
-    else if(state.Copyright_LorriVik_g2060._g1888 && !_g1332._g1343(line.Trim(), Copyright_LorriVik_g2160._g2217))
+    else if(state.Copyright_LorriVik_g2060._g1888 && !StringFunctions.EqualsIgnoreCase(line.Trim(), Keywords.EndGet))
     {
         if(state.Copyright_LorriVik_g2060._g1889 > state.Copyright_LorriVik_g2060._g1887)
         {
@@ -2043,7 +2043,7 @@ internal static void FilterPropertyAccessorLine(ref string line, _g2059 state, o
     }
     else if(!state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1890 &&
 !_g1749.Copyright_LorriVik_g1775(line) && !state.Copyright_LorriVik_g2060._g1882 &&
-!_g1332._g1343(line.Trim(), Copyright_LorriVik_g2160._g2223))
+!StringFunctions.EqualsIgnoreCase(line.Trim(), Keywords.EndProperty))
     {
         line = "ignore";
         ignored = true;
@@ -2052,13 +2052,13 @@ internal static void FilterPropertyAccessorLine(ref string line, _g2059 state, o
 internal static void ProcessOptionStatement(ref string line, ref bool foundCode, out bool handled)
 {
     handled = false;
-    if(_g1332._g1344(line.TrimStart(), "OPTION"))
+    if(StringFunctions.StartsWithWord(line.TrimStart(), "OPTION"))
     {
-        if(_g1332._g1344(line.TrimStart(), "OPTION STRICT"))
+        if(StringFunctions.StartsWithWord(line.TrimStart(), "OPTION STRICT"))
         {
             // Any Option Strict value other than "On" counts as Off. The same holds for Infer and
             // Compare.
-            if(_g1332._g1343(line.Trim(), "OPTION STRICT ON"))
+            if(StringFunctions.EqualsIgnoreCase(line.Trim(), "OPTION STRICT ON"))
             {
                 fileOptionStrict = true;
             }
@@ -2069,9 +2069,9 @@ internal static void ProcessOptionStatement(ref string line, ref bool foundCode,
             line = "ignore";
             handled = true;
         }
-        else if(_g1332._g1344(line.TrimStart(), "OPTION INFER"))
+        else if(StringFunctions.StartsWithWord(line.TrimStart(), "OPTION INFER"))
         {
-            if(_g1332._g1343(line.Trim(), "OPTION INFER ON"))
+            if(StringFunctions.EqualsIgnoreCase(line.Trim(), "OPTION INFER ON"))
             {
                 fileOptionInfer = true;
             }
@@ -2082,14 +2082,14 @@ internal static void ProcessOptionStatement(ref string line, ref bool foundCode,
             line = "ignore";
             handled = true;
         }
-        else if(_g1332._g1344(line.TrimStart(), "OPTION EXPLICIT") || _g1332._g1344(line.TrimStart(), "OPTION INFER"))
+        else if(StringFunctions.StartsWithWord(line.TrimStart(), "OPTION EXPLICIT") || StringFunctions.StartsWithWord(line.TrimStart(), "OPTION INFER"))
         {
             line = "ignore";
             handled = true;
         }
-        else if(_g1332._g1344(line.TrimStart(), "OPTION COMPARE"))
+        else if(StringFunctions.StartsWithWord(line.TrimStart(), "OPTION COMPARE"))
         {
-            if(_g1332._g1374(line, "TEXT", 0) > -1)
+            if(StringFunctions.IndexOfInCode(line, "TEXT", 0) > -1)
             {
                 fileOptionCompareText = true;
             }
@@ -2102,12 +2102,12 @@ internal static void ProcessOptionStatement(ref string line, ref bool foundCode,
         }
 
     }
-    else if(line.Trim().Length > 0 && !_g1323.Copyright_LorriVik_g1325(line.TrimStart(), '#'))
+    else if(line.Trim().Length > 0 && !Extensions.StartsWith(line.TrimStart(), '#'))
     {
         foundCode = true;
     }
 }
-internal static void AppendLoopEndLabels(string line, StringBuilder output, _g1706 loopType, _g1707 loopInfo)
+internal static void AppendLoopEndLabels(string line, StringBuilder output, BlockType loopType, _g1707 loopInfo)
 {
     if(loopInfo._g1708 == loopType)
     {
@@ -2115,29 +2115,29 @@ internal static void AppendLoopEndLabels(string line, StringBuilder output, _g17
         {
             // A label text that already starts with this prefix is written out as is. Otherwise it
             // gets the line's indent and a tab.
-            if(_g1323._g1327(loopInfo._g1713, _g1332._g1337))
+            if(Extensions.StartsWithOrdinal(loopInfo._g1713, StringFunctions.NewLine))
             {
                 output.Append(loopInfo._g1713);
             }
             else
             {
-                output.Append(_g1332._g1337 + _g1332._g1339(line) + "\t" + loopInfo._g1713);
+                output.Append(StringFunctions.NewLine + StringFunctions.GetLeadingWhitespace(line) + "\t" + loopInfo._g1713);
             }
         }
         if(loopInfo._g1711)
         {
-            output.Append(_g1332._g1337 + _g1332._g1339(line) + "\tContinueLabel" + loopInfo._g1712.ToString() + ":");
+            output.Append(StringFunctions.NewLine + StringFunctions.GetLeadingWhitespace(line) + "\tContinueLabel" + loopInfo._g1712.ToString() + ":");
         }
     }
 }
-internal static void AppendExitLabel(string line, StringBuilder output, _g1706 loopType, List<_g1707> loops)
+internal static void AppendExitLabel(string line, StringBuilder output, BlockType loopType, List<_g1707> loops)
 {
     // Only the innermost loop is checked. loops must not be empty.
     if(loops[loops.Count - 1]._g1708 == loopType)
     {
         if(loops[loops.Count - 1]._g1709)
         {
-            output.Append(_g1332._g1337 + _g1332._g1339(line) + "ExitLabel" + loops[loops.Count - 1].Copyright_LorriVik_g1710.ToString() + ":");
+            output.Append(StringFunctions.NewLine + StringFunctions.GetLeadingWhitespace(line) + "ExitLabel" + loops[loops.Count - 1].Copyright_LorriVik_g1710.ToString() + ":");
         }
     }
 }
@@ -2145,25 +2145,25 @@ internal static void AppendClosingBrace(string line, StringBuilder output)
 {
     if(line.Trim() == "}")
     {
-        output.Append(_g1332._g1337 + _g1332._g1339(line) + _g1421.Copyright_LorriVik_g1450 + "}");
+        output.Append(StringFunctions.NewLine + StringFunctions.GetLeadingWhitespace(line) + SharedHelpers.Indent + "}");
     }
     else
     {
-        output.Append(_g1332._g1337 + _g1332._g1339(line) + "}");
+        output.Append(StringFunctions.NewLine + StringFunctions.GetLeadingWhitespace(line) + "}");
     }
 }
 internal static void AppendBreakIfNeeded(StringBuilder output, List<string> lines, int lineIndex)
 {
     int previousIndex = _g943.Copyright_LorriVik_g975(lines, lineIndex - 1);
     // A break is added only when the previous statement does not already leave the block.
-    if(previousIndex > -1 && !_g1332._g1344(lines[previousIndex].Trim(), Copyright_LorriVik_g2160._g2187) && !_g1332._g1344(lines[previousIndex].Trim(), Copyright_LorriVik_g2160._g2311) && !_g1332._g1344(lines[previousIndex].Trim(), Copyright_LorriVik_g2160._g2196) && !_g1332._g1344(lines[previousIndex].Trim(), Copyright_LorriVik_g2160._g2327) && !_g1332._g1344(lines[previousIndex].Trim(), "goto"))
+    if(previousIndex > -1 && !StringFunctions.StartsWithWord(lines[previousIndex].Trim(), Keywords.Break) && !StringFunctions.StartsWithWord(lines[previousIndex].Trim(), Keywords.Return) && !StringFunctions.StartsWithWord(lines[previousIndex].Trim(), Keywords.Continue) && !StringFunctions.StartsWithWord(lines[previousIndex].Trim(), Keywords.Throw) && !StringFunctions.StartsWithWord(lines[previousIndex].Trim(), "goto"))
     {
-        output.Append(_g1332._g1337 + _g1332._g1397(lines, lineIndex - 1) + Copyright_LorriVik_g2160._g2187 + ";");
+        output.Append(StringFunctions.NewLine + StringFunctions.GetPreviousIndentation(lines, lineIndex - 1) + Keywords.Break + ";");
     }
 }
 internal static void RemoveArrayInitializer(ref string line, int startIndex)
 {
-    int iLeftCurly = _g1332._g1374(line, '{', startIndex, false);
+    int iLeftCurly = StringFunctions.IndexOfInCode(line, '{', startIndex, false);
     if(iLeftCurly == -1)
     {
         return;
@@ -2172,20 +2172,20 @@ internal static void RemoveArrayInitializer(ref string line, int startIndex)
     // A brace nested inside a parenthesised argument list belongs to that call and must stay.
     if(iLeftParen > -1 && iLeftParen < iLeftCurly)
     {
-        int iRightParen = _g144._g149(line, iLeftParen, _g143.Round);
+        int iRightParen = BracketHelper.FindMatchingClose(line, iLeftParen, BracketType.Round);
         if(iRightParen > -1 && iRightParen > iLeftCurly)
         {
             return;
         }
     }
-    char c = _g1332.Copyright_LorriVik_g1390(line, iLeftCurly - 1);
+    char c = StringFunctions.PreviousNonWhitespaceChar(line, iLeftCurly - 1);
     // A brace right after '=', ',', '(' or '[' is a value expression, not a trailing initializer,
     // so it is kept.
     if(c == '=' || c == ',' || c == '(' || c == '[')
     {
         return;
     }
-    int iRightCurly = _g144._g149(line, iLeftCurly, _g143.Curly);
+    int iRightCurly = BracketHelper.FindMatchingClose(line, iLeftCurly, BracketType.Curly);
     if(iRightCurly == -1)
     {
         return;
@@ -2193,7 +2193,7 @@ internal static void RemoveArrayInitializer(ref string line, int startIndex)
     string initializer = line.Substring(iLeftCurly, 1 + iRightCurly - iLeftCurly);
     // Does nothing when the initializer holds only braces and spaces, because there is nothing to
     // strip.
-    if(_g1332._g1354(initializer, "{} "))
+    if(StringFunctions.ContainsCharNotIn(initializer, "{} "))
     {
         return;
     }
@@ -2204,24 +2204,24 @@ internal static void RemoveArrayInitializer(ref string line, int startIndex)
         if(c == ')')
         {
             iPreviousClosed = line.LastIndexOf(')', iLeftCurly);
-            iPreviousOpen = _g144.Copyright_LorriVik_g150(line, iPreviousClosed, _g143.Round);
+            iPreviousOpen = BracketHelper.FindMatchingOpen(line, iPreviousClosed, BracketType.Round);
         }
         else
         {
             iPreviousClosed = line.LastIndexOf(']', iLeftCurly);
-            iPreviousOpen = _g144.Copyright_LorriVik_g150(line, iPreviousClosed, _g143.Square);
+            iPreviousOpen = BracketHelper.FindMatchingOpen(line, iPreviousClosed, BracketType.Square);
         }
         if(iPreviousOpen > -1)
         {
-            string bounds = _g1323._g1324(_g144.Copyright_LorriVik_g145(line, iPreviousOpen, iPreviousClosed));
-            if(bounds.Length == 0 || !_g1332._g1354(bounds, ","))
+            string bounds = Extensions.RemoveWhiteSpace(BracketHelper.GetBracketContents(line, iPreviousOpen, iPreviousClosed));
+            if(bounds.Length == 0 || !StringFunctions.ContainsCharNotIn(bounds, ","))
             {
-                char c1 = _g1332.Copyright_LorriVik_g1390(line, iPreviousOpen - 1);
+                char c1 = StringFunctions.PreviousNonWhitespaceChar(line, iPreviousOpen - 1);
                 if(c1 == ']')
                 {
-                    int bracketOpen = _g144._g151(line, iPreviousClosed, _g143.Square);
-                    int bracketClose = _g144._g149(line, bracketOpen, _g143.Square);
-                    string t = _g144.Copyright_LorriVik_g145(line, bracketOpen, bracketClose).Trim();
+                    int bracketOpen = BracketHelper.FindMatchingOpenOfChain(line, iPreviousClosed, BracketType.Square);
+                    int bracketClose = BracketHelper.FindMatchingClose(line, bracketOpen, BracketType.Square);
+                    string t = BracketHelper.GetBracketContents(line, bracketOpen, bracketClose).Trim();
                     if(t.Length == 0)
                     {
                         //Don't change it if it is an array of empty arrays.
@@ -2230,9 +2230,9 @@ internal static void RemoveArrayInitializer(ref string line, int startIndex)
                 }
                 else if(c1 == ')')
                 {
-                    int parenOpen = _g144._g151(line, iPreviousClosed, _g143.Round);
-                    int parenClose = _g144._g149(line, parenOpen, _g143.Round);
-                    string t = _g144.Copyright_LorriVik_g145(line, parenOpen, parenClose).Trim();
+                    int parenOpen = BracketHelper.FindMatchingOpenOfChain(line, iPreviousClosed, BracketType.Round);
+                    int parenClose = BracketHelper.FindMatchingClose(line, parenOpen, BracketType.Round);
+                    string t = BracketHelper.GetBracketContents(line, parenOpen, parenClose).Trim();
                     if(t.Length == 0)
                     {
                         //Don't change it if it is a method invocation that doesn't require parameters.
@@ -2241,13 +2241,13 @@ internal static void RemoveArrayInitializer(ref string line, int startIndex)
                 }
                 else
                 {
-                    int dimensionCount = 1 + _g1332._g1386(bounds, ',', false);
+                    int dimensionCount = 1 + StringFunctions.CountOccurrences(bounds, ',', false);
                     string zeros;
                     if(dimensionCount > 1)
                     {
                         // Builds one zero per dimension. For example, bounds "(a, b, c)" gives
                         // dimensionCount 3 and zeros "0, 0, 0".
-                        zeros = _g1332._g1396(dimensionCount - 1, "0, ");
+                        zeros = StringFunctions.Repeat(dimensionCount - 1, "0, ");
                         zeros += "0";
                     }
                     else
@@ -2256,8 +2256,8 @@ internal static void RemoveArrayInitializer(ref string line, int startIndex)
                     }
                     // The bounds text is replaced by zeros, which shifts every later index, so the
                     // opening brace is searched for again from the bounds' opening parenthesis.
-                    _g1332._g1362(ref line, iPreviousOpen + 1, iPreviousClosed - iPreviousOpen - 1, zeros);
-                    iLeftCurly = _g1332._g1374(line, '{', iPreviousOpen, false);
+                    StringFunctions.ReplaceAt(ref line, iPreviousOpen + 1, iPreviousClosed - iPreviousOpen - 1, zeros);
+                    iLeftCurly = StringFunctions.IndexOfInCode(line, '{', iPreviousOpen, false);
                 }
             }
         }
@@ -2282,7 +2282,7 @@ internal static string GetRankSpecifier(string arrayBounds)
         {
             continue;
         }
-        if(result[i] == ',' && !_g144._g152(result, i, _g143.Round))
+        if(result[i] == ',' && !BracketHelper.IsInsideBrackets(result, i, BracketType.Round))
         {
             continue;
         }
@@ -2302,11 +2302,11 @@ internal static void ExtractArrayBounds(ref string line, out string bounds, stri
     string s1;
     bool hasInitializer;
     int i1, i2, i3;
-    if(_g1323._g1326(line, '}'))
+    if(Extensions.EndsWith(line, '}'))
     {
         hasInitializer = true;
         i1 = line.Length - 1;
-        i2 = _g144.Copyright_LorriVik_g150(line, i1, _g143.Curly);
+        i2 = BracketHelper.FindMatchingOpen(line, i1, BracketType.Curly);
         i3 = i1 - (i2 + 1);
         s1 = line.Substring(i2 + 1, i3);
         // The initializer body is cut out and the "{}" shell is left in place, so later searches
@@ -2322,7 +2322,7 @@ internal static void ExtractArrayBounds(ref string line, out string bounds, stri
     int nameIndex = 0;
     if(variableName.Length > 0)
     {
-        nameIndex = _g1332._g1374(line, variableName, 0);
+        nameIndex = StringFunctions.IndexOfInCode(line, variableName, 0);
     }
     int iLastParen = line.LastIndexOf(')');
     if(iLastParen == -1 || iLastParen < nameIndex)
@@ -2338,7 +2338,7 @@ internal static void ExtractArrayBounds(ref string line, out string bounds, stri
         {
             // Walks left over adjacent parenthesis groups such as "(2)(3)", so jagged bounds are
             // captured as one run.
-            iFirstParen = _g144.Copyright_LorriVik_g150(line, i, _g143.Round);
+            iFirstParen = BracketHelper.FindMatchingOpen(line, i, BracketType.Round);
             if(line[iFirstParen - 1] == ')')
             {
                 i = iFirstParen - 1;
@@ -2353,10 +2353,10 @@ internal static void ExtractArrayBounds(ref string line, out string bounds, stri
         bounds = line.Substring(iFirstParen, 1 + iLastParen - iFirstParen); //We store the whitespace if there is any here, so we don't worry about it.
         line = line.Remove(iFirstParen, bounds.Length);
         ConvertParenthesesToBrackets(ref bounds, 0);
-        bool isBracketList = _g1332._g1354(bounds, "[] ,");
+        bool isBracketList = StringFunctions.ContainsCharNotIn(bounds, "[] ,");
         if(isBracketList)
         {
-            List<string> dimensionGroups = _g144._g154(bounds, _g143.Square);
+            List<string> dimensionGroups = BracketHelper.GetBracketGroups(bounds, BracketType.Square);
             bounds = "";
             for(int i4 = 0;i4 < dimensionGroups.Count;i4++)
             {
@@ -2365,7 +2365,7 @@ internal static void ExtractArrayBounds(ref string line, out string bounds, stri
                 string content = group.Substring(1, group.Length - 2).Trim();
                 if(content.Length > 0)
                 {
-                    string[] dimensions = _g1332.Copyright_LorriVik_g1370(content, ',', false);
+                    string[] dimensions = StringFunctions.SplitOutsideBrackets(content, ',', false);
                     if(dimensions.Length == 1)
                     {
                         string size = _g673.Copyright_LorriVik_g690(content);
@@ -2422,15 +2422,15 @@ state._g2081 ||
 state._g2071 ||
 state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1885)
     {
-        if(_g1323._g1327(line.TrimStart(), "//"))
+        if(Extensions.StartsWithOrdinal(line.TrimStart(), "//"))
         {
-            state.Copyright_LorriVik_g2090 = state.Copyright_LorriVik_g2090 + _g1332._g1337 + line;
+            state.Copyright_LorriVik_g2090 = state.Copyright_LorriVik_g2090 + StringFunctions.NewLine + line;
             line = "ignore";
             return true;
         }
         else if(line.Trim().Length == 0)
         {
-            state.Copyright_LorriVik_g2090 = state.Copyright_LorriVik_g2090 + _g1332._g1337;
+            state.Copyright_LorriVik_g2090 = state.Copyright_LorriVik_g2090 + StringFunctions.NewLine;
             line = "ignore";
             return true;
         }
@@ -2443,16 +2443,16 @@ internal static void OpenPendingBlock(string line, StringBuilder output, List<st
     if(state._g2071 || state._g2078 || state._g2081)
     {
         // Preprocessor branch lines never trigger the pending brace.
-        if(!_g1323._g1327(line, "#endif") && !_g1323._g1327(line, "#else") && !_g1323._g1327(line, "#elif"))
+        if(!Extensions.StartsWithOrdinal(line, "#endif") && !Extensions.StartsWithOrdinal(line, "#else") && !Extensions.StartsWithOrdinal(line, "#elif"))
         {
             int nextIndex = _g943._g974(lines, lineIndex);
             if(nextIndex > -1 &&
-!_g1332._g1344(lines[nextIndex].Trim(), Copyright_LorriVik_g2160._g2258) &&
-!_g1332._g1344(lines[nextIndex].Trim(), Copyright_LorriVik_g2160._g2261))
+!StringFunctions.StartsWithWord(lines[nextIndex].Trim(), Keywords.Implements) &&
+!StringFunctions.StartsWithWord(lines[nextIndex].Trim(), Keywords.Inherits))
             {
                 if(state._g2081)
                 {
-                    output.Append(_g1332._g1337 + _g1332._g1397(lines, lineIndex - 1) + "{");
+                    output.Append(StringFunctions.NewLine + StringFunctions.GetPreviousIndentation(lines, lineIndex - 1) + "{");
                     state._g2081 = false;
                     state.Copyright_LorriVik_g2100 = false;
                 }
@@ -2466,14 +2466,14 @@ internal static void OpenPendingBlock(string line, StringBuilder output, List<st
 }
 internal static bool ConvertMyTypeDirective(ref string line, List<string> lines, int lineIndex, Copyright_LorriVik_g1705 method)
 {
-    bool hasEqualText = _g1323._g1327(line.TrimStart(), "#if _MyType == \"");
-    bool hasNotEqual = !hasEqualText && _g1323._g1327(line.TrimStart(), "#if _MyType != \"");
+    bool hasEqualText = Extensions.StartsWithOrdinal(line.TrimStart(), "#if _MyType == \"");
+    bool hasNotEqual = !hasEqualText && Extensions.StartsWithOrdinal(line.TrimStart(), "#if _MyType != \"");
     if(hasEqualText || hasNotEqual)
     {
-        int i = _g1323.Copyright_LorriVik_g1330(line, "\"");
-        int closeQuote = _g1332.Copyright_LorriVik_g1385(line, i);
+        int i = Extensions.IndexOfOrdinal(line, "\"");
+        int closeQuote = StringFunctions.IndexOfClosingQuote(line, i);
         string s = line.Substring(i + 1, closeQuote - i - 1);
-        int myTypeIndex = _g1323.Copyright_LorriVik_g1330(line, "_MyType");
+        int myTypeIndex = Extensions.IndexOfOrdinal(line, "_MyType");
         if(hasEqualText)
         {
             // "#if _MyType == \"x\"" becomes "#if X". The not-equal form gets a '!' in front.
@@ -2497,7 +2497,7 @@ internal static void AppendWithinLoopSuffix(ref string line, Stack<string> loopV
             {
                 // Each loop variable in the line is renamed with the WithinLoop suffix.
                 // Placeholder "ignore" entries are skipped.
-                _g1332._g1366(ref line, variableName, variableName + WithinLoopSuffix, true, false, true);
+                StringFunctions.ReplaceUnqualifiedWord(ref line, variableName, variableName + WithinLoopSuffix, true, false, true);
             }
         }
     }
@@ -2509,23 +2509,23 @@ internal static void ConvertReturnStatement(ref string line, _g2059 state, strin
         if(state.Copyright_LorriVik_g2060._g578 || state.Copyright_LorriVik_g2060._g1888)
         {
             // Returning the property's own name is rewritten to return the stored value.
-            if(_g1332._g1343(line.Trim(), Copyright_LorriVik_g2160._g2311 + " " + state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715))
+            if(StringFunctions.EqualsIgnoreCase(line.Trim(), Keywords.Return + " " + state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715))
             {
-                line = _g1332._g1339(line) + Copyright_LorriVik_g2160._g2311 + " " + state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1905 + ";";
+                line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Return + " " + state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1905 + ";";
                 return;
             }
         }
         if(state.Copyright_LorriVik_g2060._g578 || state.Copyright_LorriVik_g2060.Copyright_LorriVik_g580 || state.Copyright_LorriVik_g2060._g1879)
         {
-            int returnIndex = _g1323.Copyright_LorriVik_g1330(line, Copyright_LorriVik_g2160._g2311);
+            int returnIndex = Extensions.IndexOfOrdinal(line, Keywords.Return);
             if(returnIndex > -1)
             {
-                string returnValue = line.Substring(returnIndex + Copyright_LorriVik_g2160._g2311.Length).Trim();
+                string returnValue = line.Substring(returnIndex + Keywords.Return.Length).Trim();
                 _g1122 returnType = state.Copyright_LorriVik_g2060._g1541();
                 // The returned value is rewritten only when a return type exists and accepts it.
                 if(returnType != null && returnType._g1149(ref returnValue, "", false))
                 {
-                    line = _g1332._g1339(line) + Copyright_LorriVik_g2160._g2311 + " " + returnValue;
+                    line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Return + " " + returnValue;
                 }
             }
         }
@@ -2540,7 +2540,7 @@ internal static bool IsFunctionNameUsedAsVariable(List<string> lines, string fun
     for(int i = lineIndex;i < lines.Count;i++)
     {
         string s = lines[i].Trim();
-        if(s.Length == 0 || _g1323._g1327(s, _g1999._g2002))
+        if(s.Length == 0 || Extensions.StartsWithOrdinal(s, _g1999._g2002))
         {
             continue;
         }
@@ -2559,19 +2559,19 @@ internal static bool IsFunctionNameUsedAsVariable(List<string> lines, string fun
             // starts with the given keyword.
             if(inANestedIf)
             {
-                if(!_g1332._g1344(s, Copyright_LorriVik_g2160.Copyright_LorriVik_g2255))
+                if(!StringFunctions.StartsWithWord(s, Keywords.Get))
                 {
                     continue;
                 }
                 inANestedIf = false;
                 continue;
             }
-            else if(_g1332._g1344(s, Copyright_LorriVik_g2160._g2314))
+            else if(StringFunctions.StartsWithWord(s, Keywords.Set))
             {
                 inANestedIf = true;
                 continue;
             }
-            else if(_g1332._g1344(s, Copyright_LorriVik_g2160._g2217))
+            else if(StringFunctions.StartsWithWord(s, Keywords.EndGet))
             {
                 break;
             }
@@ -2585,7 +2585,7 @@ internal static bool IsFunctionNameUsedAsVariable(List<string> lines, string fun
             }
             string s2 = lines[nextIndex].Trim();
             if(Copyright_LorriVik_g1840._g1858(s2, methodLocalStack != null) ||
-isPropertyGetter && _g1332._g1344(s2, Copyright_LorriVik_g2160._g2217))
+isPropertyGetter && StringFunctions.StartsWithWord(s2, Keywords.EndGet))
             {
                 if(_g1749._g1777(s, functionName))
                 {
@@ -2595,10 +2595,10 @@ isPropertyGetter && _g1332._g1344(s2, Copyright_LorriVik_g2160._g2217))
             }
             // When the next statement exits or returns, the function name counts as a variable
             // unless the check on the line says otherwise.
-            if(_g1332._g1344(s2, Copyright_LorriVik_g2160._g2241) ||
-_g1332._g1344(s2, Copyright_LorriVik_g2160._g2243) ||
-_g1332._g1344(s2, Copyright_LorriVik_g2160._g2242) ||
-_g1332._g1343(s2, Copyright_LorriVik_g2160._g2311 + " " + functionName))
+            if(StringFunctions.StartsWithWord(s2, Keywords.ExitFunction) ||
+StringFunctions.StartsWithWord(s2, Keywords.ExitProperty) ||
+StringFunctions.StartsWithWord(s2, Keywords.ExitOperator) ||
+StringFunctions.EqualsIgnoreCase(s2, Keywords.Return + " " + functionName))
             {
                 if(_g1749._g1777(s, functionName))
                 {
@@ -2616,7 +2616,7 @@ _g1332._g1343(s2, Copyright_LorriVik_g2160._g2311 + " " + functionName))
 internal static bool ExtractRaiseEventBlock(string line, List<string> lines, int lineIndex, string eventName)
 {
     int endIndex;
-    if(Copyright_LorriVik_g1840.Copyright_LorriVik_g1860(lines, "End RaiseEvent", Copyright_LorriVik_g1410.ClassLevel, lineIndex + 1, true, false, out endIndex, "") && endIndex > -1)
+    if(Copyright_LorriVik_g1840.Copyright_LorriVik_g1860(lines, "End RaiseEvent", DimConversionTypes.ClassLevel, lineIndex + 1, true, false, out endIndex, "") && endIndex > -1)
     {
         int insertIndex = Copyright_LorriVik_g1840.Copyright_LorriVik_g1850(lines, lineIndex);
         if(insertIndex > -1)
@@ -2627,14 +2627,14 @@ internal static bool ExtractRaiseEventBlock(string line, List<string> lines, int
             {
                 // The event name replaces the keyword, which gives a method named "On" plus the
                 // event name.
-                _g1332._g1366(ref line, Copyright_LorriVik_g2160._g2304, "On" + eventName, false);
-                lines.Insert(insertIndex + 1, _g1332._g1339(lines[insertIndex]) + Copyright_LorriVik_g2160._g2303 + " " + Copyright_LorriVik_g2160._g2323 + " " + line.Trim());
+                StringFunctions.ReplaceUnqualifiedWord(ref line, Keywords.RaiseEvent, "On" + eventName, false);
+                lines.Insert(insertIndex + 1, StringFunctions.GetLeadingWhitespace(lines[insertIndex]) + Keywords.Public + " " + Keywords.Sub + " " + line.Trim());
             }
             else
             {
-                lines.Insert(insertIndex + 1, _g1332._g1339(lines[insertIndex]) + Copyright_LorriVik_g2160._g2303 + " " + Copyright_LorriVik_g2160._g2323 + " " + (eventName.Length > 0 ? eventName + "_" : "") + line.Trim());
+                lines.Insert(insertIndex + 1, StringFunctions.GetLeadingWhitespace(lines[insertIndex]) + Keywords.Public + " " + Keywords.Sub + " " + (eventName.Length > 0 ? eventName + "_" : "") + line.Trim());
             }
-            bool isIndented = _g1323._g1327(line, _g1421.Copyright_LorriVik_g1450);
+            bool isIndented = Extensions.StartsWithOrdinal(line, SharedHelpers.Indent);
             // The body lines are copied below the insertion point, with one indent removed if the
             // header was indented, and the original lines are blanked out.
             for(int i = lineIndex + 1;i < endIndex;i++)
@@ -2642,14 +2642,14 @@ internal static bool ExtractRaiseEventBlock(string line, List<string> lines, int
                 string s = lines[i];
                 if(isIndented)
                 {
-                    _g1332._g1403(ref s, _g1421.Copyright_LorriVik_g1450.Length);
+                    StringFunctions.RemoveLeadingBlank(ref s, SharedHelpers.Indent.Length);
                 }
                 offset++;
                 lines.Insert(insertIndex + offset, s);
                 lines[i] = "ignore";
             }
             offset++;
-            lines.Insert(insertIndex + offset, _g1332._g1339(lines[insertIndex]) + Copyright_LorriVik_g2160._g2228);
+            lines.Insert(insertIndex + offset, StringFunctions.GetLeadingWhitespace(lines[insertIndex]) + Keywords.EndSub);
             lines[endIndex] = "ignore";
             return true;
         }
@@ -2663,7 +2663,7 @@ internal static void PushLoopCopyVariable(bool needsCopy, string variableName, L
         state._g2066.Push(variableName);
         // The variable gets the value of its WithinLoop copy again. "ignore" is pushed when no
         // copy is needed, so pops stay matched with loop levels.
-        line = _g1332._g1398(lines, lineIndex + 1) + variableName + " = " + variableName + "WithinLoop;";
+        line = StringFunctions.GetNextIndentation(lines, lineIndex + 1) + variableName + " = " + variableName + "WithinLoop;";
     }
     else
     {
@@ -2672,7 +2672,7 @@ internal static void PushLoopCopyVariable(bool needsCopy, string variableName, L
 }
 internal static bool RemoveLeadingKeyword(ref string line)
 {
-    int keywordIndex = _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2269 + " ", 0);
+    int keywordIndex = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Iterator + " ", 0);
     if(keywordIndex > -1)
     {
         int i = line.IndexOf('(');
@@ -2684,39 +2684,39 @@ internal static bool RemoveLeadingKeyword(ref string line)
             {
                 return false;
             }
-            if(_g1332._g1388(line, keywordIndex + Copyright_LorriVik_g2160._g2269.Length) == '(')
+            if(StringFunctions.NextNonWhitespaceChar(line, keywordIndex + Keywords.Iterator.Length) == '(')
             {
                 return false;
             }
         }
-        if(keywordIndex > 0 && _g1332.Copyright_LorriVik_g1345(line.Substring(0, keywordIndex).TrimEnd(), Copyright_LorriVik_g2160.Copyright_LorriVik_g2185))
+        if(keywordIndex > 0 && StringFunctions.EndsWithWord(line.Substring(0, keywordIndex).TrimEnd(), Keywords.As))
         {
             return false;
         }
-        line = line.Remove(keywordIndex, Copyright_LorriVik_g2160._g2269.Length + " ".Length);
+        line = line.Remove(keywordIndex, Keywords.Iterator.Length + " ".Length);
         return true;
     }
     return false;
 }
 internal static void ExtractHandlesClause(ref string line, out bool hasHandles, out string handledEvent)
 {
-    int i = _g1332._g1371(line, Copyright_LorriVik_g2160._g2256, 0, false);
+    int i = StringFunctions.IndexOfUnqualifiedWordChecked(line, Keywords.Handles, 0, false);
     if(i > 0)
     {
-        handledEvent = line.Substring(i + Copyright_LorriVik_g2160._g2256.Length).TrimStart();
+        handledEvent = line.Substring(i + Keywords.Handles.Length).TrimStart();
         line = line.Substring(0, i).TrimEnd(new char[]
         {
 ' '
         });
         hasHandles = true;
-        if(_g1323._g1326(line, ')'))
+        if(Extensions.EndsWith(line, ')'))
         {
-            int i1 = _g144.Copyright_LorriVik_g150(line, line.Length - 1, _g143.Round);
+            int i1 = BracketHelper.FindMatchingOpen(line, line.Length - 1, BracketType.Round);
             // Handlers with empty parameter lists for common events get the standard sender and e
             // parameters.
-            if(i1 > -1 && _g144.Copyright_LorriVik_g145(line, i1, _g143.Round).Trim().Length == 0)
+            if(i1 > -1 && BracketHelper.GetBracketContents(line, i1, BracketType.Round).Trim().Length == 0)
             {
-                string name = _g526._g531(handledEvent);
+                string name = IdentifierHelper.GetTrailingIdentifier(handledEvent);
                 switch(name)
                 {
                     case "Click":
@@ -2741,35 +2741,35 @@ internal static void ExtractHandlesClause(ref string line, out bool hasHandles, 
 private static bool IsModifiedInLoop(List<string> lines, string endCondition, int lineIndex)
 {
     // Values that pass this check need no temporary. The end condition is treated as not modified.
-    if(_g1421._g1451(endCondition))
+    if(SharedHelpers.IsValueRecognized(endCondition))
     {
         return false;
     }
-    int memberIndex = _g1332._g1374(endCondition, ".Count", 0, false, true, false);
+    int memberIndex = StringFunctions.IndexOfInCode(endCondition, ".Count", 0, false, true, false);
     if(memberIndex == -1)
     {
-        memberIndex = _g1332._g1374(endCondition, ".Length", 0, false, true, false);
+        memberIndex = StringFunctions.IndexOfInCode(endCondition, ".Length", 0, false, true, false);
     }
     if(memberIndex == -1)
     {
-        memberIndex = _g1332._g1374(endCondition, ".GetUpperBound", 0, false, true, false);
+        memberIndex = StringFunctions.IndexOfInCode(endCondition, ".GetUpperBound", 0, false, true, false);
     }
     if(memberIndex == -1)
     {
-        memberIndex = _g1332._g1374(endCondition, ".GetLength", 0, false, true, false);
+        memberIndex = StringFunctions.IndexOfInCode(endCondition, ".GetLength", 0, false, true, false);
     }
     string variableName = "";
     if(memberIndex > -1)
     {
-        variableName = _g943._g981(endCondition, memberIndex, Copyright_LorriVik_g940.None).Trim();
+        variableName = _g943._g981(endCondition, memberIndex, OperatorPrecedence.None).Trim();
     }
-    else if(_g1323._g1327(endCondition, "UBound("))
+    else if(Extensions.StartsWithOrdinal(endCondition, "UBound("))
     {
         int i = endCondition.IndexOf('(');
-        string arguments = _g144.Copyright_LorriVik_g145(endCondition, i, _g143.Round).Trim();
+        string arguments = BracketHelper.GetBracketContents(endCondition, i, BracketType.Round).Trim();
         if(arguments.Length > 0)
         {
-            string[] argumentList = _g1332.Copyright_LorriVik_g1370(arguments, ',', false);
+            string[] argumentList = StringFunctions.SplitOutsideBrackets(arguments, ',', false);
             variableName = argumentList[0].Trim();
         }
         else
@@ -2782,7 +2782,7 @@ private static bool IsModifiedInLoop(List<string> lines, string endCondition, in
         variableName = endCondition;
     }
     // A name that fails this check cannot be tracked reliably, so it is treated as modified.
-    if(!_g526.Copyright_LorriVik_g530(variableName))
+    if(!IdentifierHelper.IsValidIdentifier(variableName))
     {
         return true;
     }
@@ -2793,15 +2793,15 @@ private static bool IsModifiedInLoop(List<string> lines, string endCondition, in
     for(int i = lineIndex + 1;i < lines.Count;i++)
     {
         string s = lines[i].Trim();
-        if(s.Length == 0 || _g1323._g1327(s, _g1999._g2002))
+        if(s.Length == 0 || Extensions.StartsWithOrdinal(s, _g1999._g2002))
         {
             continue;
         }
-        if(_g1332._g1344(s, Copyright_LorriVik_g2160._g2251))
+        if(StringFunctions.StartsWithWord(s, Keywords.For))
         {
             loopLevel++;
         }
-        else if(_g1332._g1344(s, Copyright_LorriVik_g2160.Copyright_LorriVik_g2280))
+        else if(StringFunctions.StartsWithWord(s, Keywords.Next))
         {
             loopLevel--;
             if(loopLevel == 0)
@@ -2817,29 +2817,29 @@ private static bool IsModifiedInLoop(List<string> lines, string endCondition, in
         }
         bool firstMethodLocal;
         Copyright_LorriVik_g1840.Copyright_LorriVik_g1870(s, ref methodLocalStack, out firstMethodLocal);
-        int index = _g1332.Copyright_LorriVik_g1375(s, variableName, 0, false, true, false);
+        int index = StringFunctions.IndexOfUnqualifiedWord(s, variableName, 0, false, true, false);
         if(index > -1)
         {
             // A member access on the variable at the start of a statement may change it, so it
             // counts as a change.
-            if(_g1323._g1327(s, variableName + "."))
+            if(Extensions.StartsWithOrdinal(s, variableName + "."))
             {
                 return true;
             }
-            if(_g144._g152(s, index, _g143.Round))
+            if(BracketHelper.IsInsideBrackets(s, index, BracketType.Round))
             {
-                char c1 = _g1332.Copyright_LorriVik_g1390(s, index - 1);
+                char c1 = StringFunctions.PreviousNonWhitespaceChar(s, index - 1);
                 // The variable passed as a bare argument may be changed by the call, unless the
                 // callee name passes one of the two checks.
                 if(c1 == '(' || c1 == ',')
                 {
-                    char c2 = _g1332._g1388(s, index + variableName.Length);
+                    char c2 = StringFunctions.NextNonWhitespaceChar(s, index + variableName.Length);
                     if(c2 == ',' || c2 == ')')
                     {
-                        int s2 = _g144._g146(s, index, _g143.Round);
+                        int s2 = BracketHelper.FindEnclosingOpenBracket(s, index, BracketType.Round);
                         if(s2 > -1)
                         {
-                            string s3 = _g526._g532(s.Substring(0, s2));
+                            string s3 = IdentifierHelper.GetTrailingQualifiedIdentifier(s.Substring(0, s2));
                             if(s3.Length > 0 && !Copyright_LorriVik_g1840._g1842(s3) && !Copyright_LorriVik_g1840._g1843(s3))
                             {
                                 return true;
@@ -2852,8 +2852,8 @@ private static bool IsModifiedInLoop(List<string> lines, string endCondition, in
             {
                 // Whitespace is removed first, so "n = 1", "n=1" and "n += 1" all match the
                 // compact patterns.
-                string compact = _g1323._g1324(s);
-                if(_g1332._g1344(compact, variableName + "=", false, true) || _g1332._g1344(compact, variableName + "+=", false, true) || _g1332._g1344(compact, variableName + "-=", false, true) || _g1332._g1344(compact, variableName + "*=", false, true) || _g1332._g1344(compact, variableName + "/=", false, true))
+                string compact = Extensions.RemoveWhiteSpace(s);
+                if(StringFunctions.StartsWithWord(compact, variableName + "=", false, true) || StringFunctions.StartsWithWord(compact, variableName + "+=", false, true) || StringFunctions.StartsWithWord(compact, variableName + "-=", false, true) || StringFunctions.StartsWithWord(compact, variableName + "*=", false, true) || StringFunctions.StartsWithWord(compact, variableName + "/=", false, true))
                 {
                     return true;
                 }
@@ -2866,8 +2866,8 @@ internal static void CreateParameterCopy(string line, List<string> lines, int li
 {
     int assignmentIndex;
     // A parameter that is assigned in the body is copied into a local, and the body uses the copy.
-    if(Copyright_LorriVik_g1840.Copyright_LorriVik_g1860(lines, parameterName + " =", Copyright_LorriVik_g1410.Local, lineIndex + 1, false, true, out assignmentIndex, "") ||
-Copyright_LorriVik_g1840.Copyright_LorriVik_g1860(lines, parameterName + "=", Copyright_LorriVik_g1410.Local, lineIndex + 1, false, true, out assignmentIndex, ""))
+    if(Copyright_LorriVik_g1840.Copyright_LorriVik_g1860(lines, parameterName + " =", DimConversionTypes.Local, lineIndex + 1, false, true, out assignmentIndex, "") ||
+Copyright_LorriVik_g1840.Copyright_LorriVik_g1860(lines, parameterName + "=", DimConversionTypes.Local, lineIndex + 1, false, true, out assignmentIndex, ""))
     {
         int endIndex = Copyright_LorriVik_g1840._g1856(lines, lineIndex);
         if(endIndex == -1)
@@ -2880,19 +2880,19 @@ Copyright_LorriVik_g1840.Copyright_LorriVik_g1860(lines, parameterName + "=", Co
         for(int i = lineIndex + 1;i < endIndex;i++)
         {
             string s = lines[i];
-            _g1332._g1366(ref s, parameterName, s2, true, false, false);
+            StringFunctions.ReplaceUnqualifiedWord(ref s, parameterName, s2, true, false, false);
             lines[i] = s;
         }
-        lines.Insert(lineIndex + 1, _g1332._g1339(line) + _g1421.Copyright_LorriVik_g1450 + "Dim " + s2 + " As " + typeName + _g478._g493(typeArguments) + _g943.Copyright_LorriVik_g990(arraySuffix) + " = " + parameterName);
+        lines.Insert(lineIndex + 1, StringFunctions.GetLeadingWhitespace(line) + SharedHelpers.Indent + "Dim " + s2 + " As " + typeName + _g478._g493(typeArguments) + _g943.Copyright_LorriVik_g990(arraySuffix) + " = " + parameterName);
     }
 }
 internal static bool ReorderNamedArguments(ref string arguments, int parameterCount, List<_g1529> parameters, out List<int> argumentPositions)
 {
     argumentPositions = null;
-    if(_g1323.Copyright_LorriVik_g1330(arguments, ":=") > -1)
+    if(Extensions.IndexOfOrdinal(arguments, ":=") > -1)
     {
         arguments = arguments.Replace(" :=", ":=");
-        string[] argumentList = _g1332.Copyright_LorriVik_g1370(arguments, ',', false);
+        string[] argumentList = StringFunctions.SplitOutsideBrackets(arguments, ',', false);
         arguments = "";
         argumentPositions = new List<int>();
         int i1, i2;
@@ -2902,14 +2902,14 @@ internal static bool ReorderNamedArguments(ref string arguments, int parameterCo
         for(i1 = 0;i1 < argumentList.Length;i1++)
         {
             argumentList[i1] = argumentList[i1].Trim();
-            i2 = _g1323.Copyright_LorriVik_g1330(argumentList[i1], ":=");
+            i2 = Extensions.IndexOfOrdinal(argumentList[i1], ":=");
             if(i2 > -1)
             {
                 t = argumentList[i1].Substring(0, i2).Trim();
                 foundIt = false;
                 for(i3 = 0;i3 < parameterCount;i3++)
                 {
-                    if(_g1332._g1343(parameters[i3]._g267, t))
+                    if(StringFunctions.EqualsIgnoreCase(parameters[i3]._g267, t))
                     {
                         foundIt = true;
                         argumentPositions.Add(i3);
@@ -2936,7 +2936,7 @@ internal static bool ReorderNamedArguments(ref string arguments, int parameterCo
             string s = parameters[i]._g267;
             for(int j = 0;j < argumentList.Length;j++)
             {
-                if(_g1332._g1344(argumentList[j], s + ":=", true, false))
+                if(StringFunctions.StartsWithWord(argumentList[j], s + ":=", true, false))
                 {
                     // Walks the parameters in declared order and writes each argument, named or
                     // positional, into its slot. For example, with parameters (a, b) and arguments
@@ -2950,7 +2950,7 @@ internal static bool ReorderNamedArguments(ref string arguments, int parameterCo
             {
                 if(argumentList.Length > i)
                 {
-                    if(_g1332._g1374(argumentList[i], ":=", 0) == -1)
+                    if(StringFunctions.IndexOfInCode(argumentList[i], ":=", 0) == -1)
                     {
                         arguments = arguments + argumentList[i]; //We'll let the compiler take care of out-of-bounds issues which won't be a problem for most things.
                     }
@@ -2986,28 +2986,28 @@ internal static void ConvertAttributeBlock(ref string line, out string attribute
     attributes = "";
     string t;
     Copyright_LorriVik_g1840._g1868(ref line, out t);
-    _g1332._g1366(ref t, "assembly: GUID", "assembly: Guid", false);
+    StringFunctions.ReplaceUnqualifiedWord(ref t, "assembly: GUID", "assembly: Guid", false);
     // Both calls target "Assembly:". The first changes it to lower case, so the second call only
     // sees what the first did not replace.
-    _g1332._g1366(ref t, "Assembly:", "assembly:", false);
-    _g1332._g1366(ref t, "Assembly:", "", true, false, true);
-    _g1332._g1366(ref t, "DebuggerHidden()", "System.Diagnostics.DebuggerHidden()", false);
-    string[] parts = _g1332.Copyright_LorriVik_g1370(t, ',', false);
+    StringFunctions.ReplaceUnqualifiedWord(ref t, "Assembly:", "assembly:", false);
+    StringFunctions.ReplaceUnqualifiedWord(ref t, "Assembly:", "", true, false, true);
+    StringFunctions.ReplaceUnqualifiedWord(ref t, "DebuggerHidden()", "System.Diagnostics.DebuggerHidden()", false);
+    string[] parts = StringFunctions.SplitOutsideBrackets(t, ',', false);
     for(int i = 0;i < parts.Length;i++)
     {
         // Parts that mention HideModuleName or the My settings accessor are dropped.
-        if(_g1323.Copyright_LorriVik_g1330(parts[i].ToUpper(), "HideModuleName".ToUpper()) <= -1 && _g1323.Copyright_LorriVik_g1330(parts[i].ToUpper(), "My.MySettingsProperty.get_Settings".ToUpper()) <= -1)
+        if(Extensions.IndexOfOrdinal(parts[i].ToUpper(), "HideModuleName".ToUpper()) <= -1 && Extensions.IndexOfOrdinal(parts[i].ToUpper(), "My.MySettingsProperty.get_Settings".ToUpper()) <= -1)
         {
             string s = parts[i].Trim();
             // Target arguments that point at My settings or resources are renamed to their
             // Properties equivalents.
-            if(_g1323.Copyright_LorriVik_g1330(_g1323._g1324(s).ToUpper(), "Target:=".ToUpper()) > -1)
+            if(Extensions.IndexOfOrdinal(Extensions.RemoveWhiteSpace(s).ToUpper(), "Target:=".ToUpper()) > -1)
             {
                 s = s.Replace(".Settings", ".Properties.Settings");
                 s = s.Replace(".MySettings", ".Properties.Settings");
                 s = s.Replace("My.Resources.Resources", "Properties.Resources");
             }
-            if(!_g719._g732)
+            if(!PreprocessDirectiveStack.isCSharpOutputLanguage)
             {
                 ConvertAttribute(ref s);
             }
@@ -3030,13 +3030,13 @@ internal static void ConvertAttribute(ref string attribute)
     int parenIndex = attribute.IndexOf('(');
     if(parenIndex > -1)
     {
-        int closeParen = _g144._g149(attribute, parenIndex, _g143.Round);
+        int closeParen = BracketHelper.FindMatchingClose(attribute, parenIndex, BracketType.Round);
         if(closeParen > -1)
         {
-            string arguments = _g144.Copyright_LorriVik_g145(attribute, parenIndex, closeParen).Trim();
+            string arguments = BracketHelper.GetBracketContents(attribute, parenIndex, closeParen).Trim();
             if(arguments.Length > 0)
             {
-                string[] argumentList = _g1332.Copyright_LorriVik_g1370(arguments, ',', false);
+                string[] argumentList = StringFunctions.SplitOutsideBrackets(arguments, ',', false);
                 attribute = attribute.Substring(0, parenIndex);
                 string regularParams = "";
                 bool afterFirstVBStyleParam = false;
@@ -3045,13 +3045,13 @@ internal static void ConvertAttribute(ref string attribute)
                     string argument = argumentList[i1].Trim();
                     // Once a named argument appears, every following argument is handled as named,
                     // because positional arguments cannot follow named ones.
-                    if(afterFirstVBStyleParam || _g1332._g1374(argument, ":=", 0) > -1)
+                    if(afterFirstVBStyleParam || StringFunctions.IndexOfInCode(argument, ":=", 0) > -1)
                     {
                         if(namedArguments.Length > 0)
                         {
                             namedArguments += ", ";
                         }
-                        _g1332._g1363(ref argument, ":=", "=", false, false, true);
+                        StringFunctions.ReplaceWord(ref argument, ":=", "=", false, false, true);
                         int equalsIndex = argument.IndexOf('=');
                         string argumentName = argument.Substring(0, equalsIndex);
                         if(_g548._g551(argumentName))
@@ -3087,7 +3087,7 @@ internal static void ConvertAttribute(ref string attribute)
     }
     string name;
     int i;
-    if(_g1323._g1327(attribute, "assembly:") || _g1323._g1327(attribute, "return:"))
+    if(Extensions.StartsWithOrdinal(attribute, "assembly:") || Extensions.StartsWithOrdinal(attribute, "return:"))
     {
         i = attribute.IndexOf(':');
         name = attribute.Substring(0, i);
@@ -3098,7 +3098,7 @@ internal static void ConvertAttribute(ref string attribute)
         name = "";
     }
     bool isGlobal;
-    if(_g1323._g1327(attribute, "global::"))
+    if(Extensions.StartsWithOrdinal(attribute, "global::"))
     {
         isGlobal = true;
         attribute = attribute.Substring("global::".Length);
@@ -3113,7 +3113,7 @@ internal static void ConvertAttribute(ref string attribute)
     if(parenIndex == -1)
     {
         noParams = true;
-        if(!_g1323._g1328(attribute, "Attribute"))
+        if(!Extensions.EndsWithOrdinal(attribute, "Attribute"))
         {
             addedAttribute = true;
             attribute = attribute + "Attribute";
@@ -3123,7 +3123,7 @@ internal static void ConvertAttribute(ref string attribute)
     {
         noParams = false;
         string s2 = attribute.Substring(0, parenIndex).TrimEnd();
-        if(!_g1323._g1328(s2, "Attribute"))
+        if(!Extensions.EndsWithOrdinal(s2, "Attribute"))
         {
             addedAttribute = true;
             attribute = s2 + "Attribute" + attribute.Substring(parenIndex);
@@ -3135,7 +3135,7 @@ internal static void ConvertAttribute(ref string attribute)
     {
 ';'
     });
-    if(_g1323._g1327(attribute, DummyNewPrefix))
+    if(Extensions.StartsWithOrdinal(attribute, DummyNewPrefix))
     {
         attribute = attribute.Substring(DummyNewPrefix.Length);
     }
@@ -3146,7 +3146,7 @@ internal static void ConvertAttribute(ref string attribute)
         if(addedAttribute)
         {
             string s2 = attribute.Substring(0, parenIndex).TrimEnd();
-            if(_g1323._g1328(s2, "Attribute"))
+            if(Extensions.EndsWithOrdinal(s2, "Attribute"))
             {
                 // Removes the "Attribute" suffix that was added only for the conversion, so the
                 // output uses the short name again.
@@ -3155,7 +3155,7 @@ internal static void ConvertAttribute(ref string attribute)
         }
         // The converter may add "()" to an attribute that had no arguments, so it is removed
         // again.
-        if(noParams && _g1323._g1328(attribute, "()"))
+        if(noParams && Extensions.EndsWithOrdinal(attribute, "()"))
         {
             attribute = attribute.Substring(0, attribute.Length - "()".Length);
         }
@@ -3166,12 +3166,12 @@ internal static void ConvertAttribute(ref string attribute)
         if(namedArguments.Length > 0)
         {
             parenIndex = attribute.IndexOf('(');
-            int closeParen = _g144._g149(attribute, parenIndex, _g143.Round);
+            int closeParen = BracketHelper.FindMatchingClose(attribute, parenIndex, BracketType.Round);
             if(closeParen > -1)
             {
                 // Named arguments are appended inside the closing parenthesis. A comma goes first
                 // only when positional arguments are already there.
-                if(_g1332.Copyright_LorriVik_g1390(attribute, closeParen - 1) == '(')
+                if(StringFunctions.PreviousNonWhitespaceChar(attribute, closeParen - 1) == '(')
                 {
                     attribute = attribute.Insert(closeParen, namedArguments);
                 }

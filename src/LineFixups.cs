@@ -12,8 +12,8 @@ internal static partial class LineFixups
 	/// </summary>
 	internal static void RestoreIntegerDivision(ref string line)
 	{
-		CodeText.Replace(ref line, IntDivMarker, "/", true, false, true);
-		CodeText.Replace(ref line, "/ =", "/=", true, false, true);
+		StringFunctions.ReplaceWord(ref line, IntDivMarker, "/", true, false, true);
+		StringFunctions.ReplaceWord(ref line, "/ =", "/=", true, false, true);
 	}
 	
 	/// <summary>
@@ -29,22 +29,22 @@ internal static partial class LineFixups
 
 			if (CodeText.StartsWithIgnoreCase(line.Substring(startIndex).TrimStart(), "== " + Keywords.Nothing))
 			{
-				int operatorIndex = TextSearch.IndexOf(line, '=', startIndex);
-				CodeText.ReplaceAt(ref line, operatorIndex, "== ".Length + Keywords.Nothing.Length, "== " + defaultValue);
+				int operatorIndex = Extensions.IndexOfChar(line, '=', startIndex);
+				StringFunctions.ReplaceAt(ref line, operatorIndex, "== ".Length + Keywords.Nothing.Length, "== " + defaultValue);
 				return;
 			}
 
-			if (TextSearch.StartsWith(line.Substring(startIndex).TrimStart(), "!= " + Keywords.Nothing))
+			if (Extensions.StartsWith(line.Substring(startIndex).TrimStart(), "!= " + Keywords.Nothing))
 			{
-				int operatorIndex = TextSearch.IndexOf(line, '!', startIndex);
-				CodeText.ReplaceAt(ref line, operatorIndex, "!= ".Length + Keywords.Nothing.Length, "!= " + defaultValue);
+				int operatorIndex = Extensions.IndexOfChar(line, '!', startIndex);
+				StringFunctions.ReplaceAt(ref line, operatorIndex, "!= ".Length + Keywords.Nothing.Length, "!= " + defaultValue);
 				return;
 			}
 
 			if (CodeText.StartsWithIgnoreCase(line.Substring(startIndex).TrimStart(), "= " + Keywords.Nothing))
 			{
-				int operatorIndex = TextSearch.IndexOf(line, '=', startIndex);
-				CodeText.ReplaceAt(ref line, operatorIndex, "= ".Length + Keywords.Nothing.Length, "= " + defaultValue);
+				int operatorIndex = Extensions.IndexOfChar(line, '=', startIndex);
+				StringFunctions.ReplaceAt(ref line, operatorIndex, "= ".Length + Keywords.Nothing.Length, "= " + defaultValue);
 			}
 		}
 	}
@@ -57,26 +57,26 @@ internal static partial class LineFixups
 	{
 		if (startIndex < line.Length)
 		{
-			if (TextSearch.StartsWith(line.Substring(startIndex).TrimStart(), "== " + Keywords.Nothing))
+			if (Extensions.StartsWith(line.Substring(startIndex).TrimStart(), "== " + Keywords.Nothing))
 			{
-				int operatorIndex = TextSearch.IndexOf(line, '=', startIndex);
-				CodeText.ReplaceAt(ref line, operatorIndex, "== ".Length + Keywords.Nothing.Length, "== new " + typeInfo.Qualifier + typeInfo.Name + "()");
+				int operatorIndex = Extensions.IndexOfChar(line, '=', startIndex);
+				StringFunctions.ReplaceAt(ref line, operatorIndex, "== ".Length + Keywords.Nothing.Length, "== new " + typeInfo.Qualifier + typeInfo.Name + "()");
 			}
 			else
-				if (TextSearch.StartsWith(line.Substring(startIndex).TrimStart(), "!= " + Keywords.Nothing))
+				if (Extensions.StartsWith(line.Substring(startIndex).TrimStart(), "!= " + Keywords.Nothing))
 				{
-					int operatorIndex = TextSearch.IndexOf(line, '!', startIndex);
-					CodeText.ReplaceAt(ref line, operatorIndex, "!= ".Length + Keywords.Nothing.Length, "!= new " + typeInfo.Qualifier + typeInfo.Name + "()");
+					int operatorIndex = Extensions.IndexOfChar(line, '!', startIndex);
+					StringFunctions.ReplaceAt(ref line, operatorIndex, "!= ".Length + Keywords.Nothing.Length, "!= new " + typeInfo.Qualifier + typeInfo.Name + "()");
 				}
 				else
-					if (TextSearch.StartsWith(line.Substring(startIndex).TrimStart(), "= " + Keywords.Nothing))
+					if (Extensions.StartsWith(line.Substring(startIndex).TrimStart(), "= " + Keywords.Nothing))
 					{
-						int operatorIndex = TextSearch.IndexOf(line, '=', startIndex);
-						CodeText.ReplaceAt(ref line, operatorIndex, "= ".Length + Keywords.Nothing.Length, "= new " + typeInfo.Qualifier + typeInfo.Name + "()");
+						int operatorIndex = Extensions.IndexOfChar(line, '=', startIndex);
+						StringFunctions.ReplaceAt(ref line, operatorIndex, "= ".Length + Keywords.Nothing.Length, "= new " + typeInfo.Qualifier + typeInfo.Name + "()");
 					}
 
 			if (typeInfo.IsDateTime)
-				CodeText.ReplaceWord(ref line, "new DateTime()", "default(DateTime)", true, false, true);
+				StringFunctions.ReplaceWord(ref line, "new DateTime()", "default(DateTime)", true, false, true);
 		}
 	}
 
@@ -90,19 +90,19 @@ internal static partial class LineFixups
 		{
 			bool hasIndexer = false;
 			string indexer = "";
-			int lastParen = TextSearch.LastIndexOf(line, ')');
+			int lastParen = Extensions.LastIndexOfChar(line, ')');
 			if (lastParen > -1)
 			{
 				string originalLine = line;
 				string bounds;
-				int lastDot = TextSearch.LastIndexOf(line, '.');
+				int lastDot = Extensions.LastIndexOfChar(line, '.');
 				int indexerStart;
 				// When a member access follows the name, the indexer search starts after the last
 				// dot, so "(" in a qualifier is not taken as an indexer.
 				if (lastDot > nameIndex)
-					indexerStart = TextSearch.IndexOf(line, '(', lastDot);
+					indexerStart = Extensions.IndexOfChar(line, '(', lastDot);
 				else
-					indexerStart = TextSearch.IndexOf(line, '(', nameIndex);
+					indexerStart = Extensions.IndexOfChar(line, '(', nameIndex);
 				int boundsStart = Brackets.FindOpening(line, lastParen, BracketKind.Round);
 				// A "(" before the bounds' own parentheses is an element indexer, as in "a(i)(0 To
 				// 5)". It is cut out and put back on the target later.
@@ -114,11 +114,11 @@ internal static partial class LineFixups
 				}
 				ReDimBounds.ExtractBounds(ref line, out bounds, arrayName);
 
-				if (CodeText.EndsWith(line.TrimEnd(), arrayName, true, false))
+				if (StringFunctions.EndsWithWord(line.TrimEnd(), arrayName, true, false))
 				{
 					if (CodeText.StartsWithIgnoreCase(line.TrimStart(), Keywords.Preserve))
 					{
-						int preserveIndex = CodeText.IndexOfIgnoreCase(line, Keywords.Preserve + " ", 0);
+						int preserveIndex = Extensions.IndexOfIgnoreCase(line, Keywords.Preserve + " ", 0);
 						int targetStart = preserveIndex + 1 + Keywords.Preserve.Length;
 						string target = line.Substring(targetStart);
 						if (hasIndexer)
@@ -129,7 +129,7 @@ internal static partial class LineFixups
 						int rank;
 						// A rank-one resize with no indexer maps onto Array.Resize. Anything else
 						// is expanded into a temp array plus a copy.
-						if (TextSearch.IndexOf(rankSpecifier, ',') == -1 && !hasIndexer && !Options.AlwaysExpandReDim)
+						if (Extensions.IndexOfChar(rankSpecifier, ',') == -1 && !hasIndexer && !Options.AlwaysExpandReDim)
 						{
 							// Substring(1, Length - 2) strips the outer brackets: "[11]" gives
 							// "11".
@@ -142,19 +142,19 @@ internal static partial class LineFixups
 							Warnings.Add(WarningKind.BlockReproducesReDimPreserve);
 							line = indent + qualifier + elementType + rankSpecifier + " " + tempName + " = new " + qualifier + elementType + bounds + ";";
 
-							line += CodeText.NewLine + indent + "if (" + target + " != null)";
+							line += StringFunctions.NewLine + indent + "if (" + target + " != null)";
 							// The rank is one more than the comma count: "[,,]" gives 3.
-							rank = 1 + CodeText.Count(rankSpecifier, ',', false);
+							rank = 1 + StringFunctions.CountOccurrences(rankSpecifier, ',', false);
 							if (rank == 1)
 							{
 								// Copies only Math.Min of both lengths, so shrinking the array
 								// drops the tail and growing it leaves the new slots at their
 								// default values.
-								line += CodeText.NewLine + indent + Generated.Indent + SystemTypes.GetName(SystemType.Array) + ".Copy(" + target + ", " + tempName + ", " + SystemTypes.GetName(SystemType.Math) + ".Min(" + target + ".Length, " + tempName + ".Length));";
+								line += StringFunctions.NewLine + indent + Generated.Indent + SystemTypes.GetName(SystemType.Array) + ".Copy(" + target + ", " + tempName + ", " + SystemTypes.GetName(SystemType.Math) + ".Min(" + target + ".Length, " + tempName + ".Length));";
 							}
 							else
 							{
-								line += CodeText.NewLine + indent + "{";
+								line += StringFunctions.NewLine + indent + "{";
 								string indexList = "[";
 								string loopIndent = indent;
 								for (int dimension = 0; dimension < rank; dimension ++)
@@ -173,17 +173,17 @@ internal static partial class LineFixups
 									// length. The outer loops run to the old array's GetLength.
 									if (dimension == rank - 1)
 									{
-										line += CodeText.NewLine + loopIndent + "int CopyLength = " + SystemTypes.GetName(SystemType.Math) + ".Min(" + target + ".GetLength(" + dimension + "), " + tempName + ".GetLength(" + dimension + "));";
-										line += CodeText.NewLine + loopIndent + "for (int Dimension" + dimension + " = 0; Dimension" + dimension + " < CopyLength; Dimension" + dimension + "++)";
-										line += CodeText.NewLine + loopIndent + "{";
+										line += StringFunctions.NewLine + loopIndent + "int CopyLength = " + SystemTypes.GetName(SystemType.Math) + ".Min(" + target + ".GetLength(" + dimension + "), " + tempName + ".GetLength(" + dimension + "));";
+										line += StringFunctions.NewLine + loopIndent + "for (int Dimension" + dimension + " = 0; Dimension" + dimension + " < CopyLength; Dimension" + dimension + "++)";
+										line += StringFunctions.NewLine + loopIndent + "{";
 										indexList += "]";
 										loopIndent += Generated.Indent;
-										line += CodeText.NewLine + loopIndent + tempName + indexList + " = " + target + indexList + ";";
+										line += StringFunctions.NewLine + loopIndent + tempName + indexList + " = " + target + indexList + ";";
 									}
 									else
 									{
-										line += CodeText.NewLine + loopIndent + "for (int Dimension" + dimension + " = 0; Dimension" + dimension + " < " + target + ".GetLength(" + dimension + "); Dimension" + dimension + "++)";
-										line += CodeText.NewLine + loopIndent + "{";
+										line += StringFunctions.NewLine + loopIndent + "for (int Dimension" + dimension + " = 0; Dimension" + dimension + " < " + target + ".GetLength(" + dimension + "); Dimension" + dimension + "++)";
+										line += StringFunctions.NewLine + loopIndent + "{";
 									}
 								}
 								// Closes one brace per dimension, stepping the indent back each
@@ -198,24 +198,24 @@ internal static partial class LineFixups
 									{
 										loopIndent = "";
 									}
-									line += CodeText.NewLine + loopIndent + "}";
+									line += StringFunctions.NewLine + loopIndent + "}";
 								}
-								line += CodeText.NewLine + indent + "}";
+								line += StringFunctions.NewLine + indent + "}";
 							}
 							// The temp array replaces the original only after the copy is done.
-							line += CodeText.NewLine + indent + target + " = " + tempName;
+							line += StringFunctions.NewLine + indent + target + " = " + tempName;
 						}
 					}
 					else
 					{
-						CodeText.Replace(ref line, Keywords.ReDim + " ", "", false);
+						StringFunctions.ReplaceWord(ref line, Keywords.ReDim + " ", "", false);
 						if (hasIndexer)
 						{
-							CodeText.Replace(ref line, arrayName, arrayName + indexer + " = " + Keywords.New + " " + qualifier + elementType, false);
+							StringFunctions.ReplaceWord(ref line, arrayName, arrayName + indexer + " = " + Keywords.New + " " + qualifier + elementType, false);
 						}
 						else
 						{
-							CodeText.Replace(ref line, arrayName, arrayName + " = " + Keywords.New + " " + qualifier + elementType, false);
+							StringFunctions.ReplaceWord(ref line, arrayName, arrayName + " = " + Keywords.New + " " + qualifier + elementType, false);
 						}
 						line = line + bounds;
 					}
@@ -229,11 +229,11 @@ internal static partial class LineFixups
 	
 	internal static void ParenthesizeNegativeLiteralToString(ref string line)
 	{
-		if (TextSearch.IndexOf(line, '-') > -1)
+		if (Extensions.IndexOfChar(line, '-') > -1)
 		{
 			// The search starts at index + 1, so -1 makes the first search begin at 0.
 			int index = - 1;
-			while ((index = CodeText.IndexOfInCode(line, ".ToString()", index + 1, false, true)) > -1)
+			while ((index = StringFunctions.IndexOfInCode(line, ".ToString()", index + 1, false, true)) > -1)
 			{
 				bool foundDigit = false;
 				// Walks left over the digits before ".ToString()". A '-' found right after them
@@ -270,11 +270,11 @@ internal static partial class LineFixups
 			return;
 
 		int index = -1;
-		while ((index = CodeText.IndexOfIgnoreCase(line, "Await", index + 1)) > -1)
+		while ((index = Extensions.IndexOfIgnoreCase(line, "Await", index + 1)) > -1)
 		{
 			if (Syntax.IsAwaitKeyword(line, index) == true)
 			{
-				CodeText.ReplaceAt(ref line, index, "Await".Length, "await");
+				StringFunctions.ReplaceAt(ref line, index, "Await".Length, "await");
 			}
 		}
 	}
@@ -287,7 +287,7 @@ internal static partial class LineFixups
 	internal static void ConvertIntegerDivision(ref string line)
 	{
 		int index = -1;
-		while ((index = CodeText.IndexOfInCode(line, IntDivMarker, index + 1, false, true)) > -1)
+		while ((index = StringFunctions.IndexOfInCode(line, IntDivMarker, index + 1, false, true)) > -1)
 		{
 			// A marker directly followed by '=' is the compound form. It is skipped here and left
 			// for RestoreIntegerDivision.
@@ -301,8 +301,8 @@ internal static partial class LineFixups
 					{
 						if (!ExpressionTypes.IsInteger(leftOperand) || !ExpressionTypes.IsInteger(rightOperand))
 						{
-							int leftStart = TextSearch.LastIndexOf(line, leftOperand, index);
-							int rightStart = TextSearch.IndexOf(line, rightOperand, index);
+							int leftStart = Extensions.LastIndexOfChar(line, leftOperand, index);
+							int rightStart = Extensions.IndexOfChar(line, rightOperand, index);
 							int rightEnd = rightStart + rightOperand.Length;
 							line = line.Insert(rightEnd, ")");
 							line = line.Insert(leftStart, SystemTypes.GetName(SystemType.Math) + ".Truncate(");
@@ -324,7 +324,7 @@ internal static partial class LineFixups
 	internal static void ConvertFloatingDivision(ref string line, bool extractTarget)
 	{
 		int index = -1;
-		while ((index = CodeText.IndexOfInCode(line, '/', index + 1)) > -1)
+		while ((index = StringFunctions.IndexOfInCode(line, '/', index + 1)) > -1)
 		{
 			if (!(index + 1 < line.Length && line[index + 1] == '='))
 			{
@@ -336,21 +336,21 @@ internal static partial class LineFixups
 						string rightOperand = Operands.GetRight(line, index, OperandOptions.None).Trim();
 						if (ExpressionTypes.IsInteger(rightOperand))
 						{
-							int leftStart = TextSearch.LastIndexOf(line, leftOperand, index);
+							int leftStart = Extensions.LastIndexOfChar(line, leftOperand, index);
 
 							// Looks past a leading unary minus so that "x = -a / b" is still seen
 							// as an assignment to x.
 							char ch = CodeText.CharBefore(line, leftStart - 1);
 							if (ch == '-')
 							{
-								int minusIndex = TextSearch.LastIndexOf(line, '-', leftStart - 1);
+								int minusIndex = Extensions.LastIndexOfChar(line, '-', leftStart - 1);
 								ch = CodeText.CharBefore(line, minusIndex - 1);
 							}
 
 							NumericKind targetKind = NumericKind.None;
 							if (ch == '=')
 							{
-								int assignIndex = TextSearch.LastIndexOf(line, '=', leftStart);
+								int assignIndex = Extensions.LastIndexOfChar(line, '=', leftStart);
 
 								if (extractTarget)
 								{
@@ -370,9 +370,9 @@ internal static partial class LineFixups
 							{
 								// A literal that already holds a '.' is floating already. Only
 								// whole-number literals such as "2" become "2.0" or "2F".
-								if (TextSearch.IndexOf(rightOperand, '.') == -1)
+								if (Extensions.IndexOfChar(rightOperand, '.') == -1)
 								{
-									int rightStart = TextSearch.IndexOf(line, rightOperand, index);
+									int rightStart = Extensions.IndexOfChar(line, rightOperand, index);
 									if (targetKind == NumericKind.Float)
 									{
 										line = line.Insert(rightStart + rightOperand.Length, "F");
@@ -389,12 +389,12 @@ internal static partial class LineFixups
 									line = line.Insert(index + 1, " (float)");
 									// Collapses the extra space the insert can leave, so "a / b"
 									// becomes "a / (float)b".
-									CodeText.Replace(ref line, " (float) ", " (float)", true, false, true);
+									StringFunctions.ReplaceWord(ref line, " (float) ", " (float)", true, false, true);
 								}
 								else
 								{
 									line = line.Insert(index + 1, " (double)");
-									CodeText.Replace(ref line, " (double) ", " (double)", true, false, true);
+									StringFunctions.ReplaceWord(ref line, " (double) ", " (double)", true, false, true);
 								}
 						}
 					}
@@ -405,41 +405,41 @@ internal static partial class LineFixups
 
 	internal static void ConvertGoTo(ref string line)
 	{
-		CodeText.ReplaceWord(ref line, "GoTo", "goto", false, false, true);
+		StringFunctions.ReplaceWord(ref line, "GoTo", "goto", false, false, true);
 	}
 	
 	internal static void FixMdiCasing(ref string line)
 	{
-		if (TextSearch.IndexOf(line, "MDI") > -1)
+		if (Extensions.IndexOfChar(line, "MDI") > -1)
 		{
-			CodeText.Replace(ref line, "MDIParent", "MdiParent", true);
-			CodeText.Replace(ref line, "ActiveMDIChild", "ActiveMdiChild", true);
-			CodeText.Replace(ref line, "MDIList", "MdiList", true);
-			CodeText.Replace(ref line, "IsMDIContainer", "IsMdiContainer", true);
+			StringFunctions.ReplaceWord(ref line, "MDIParent", "MdiParent", true);
+			StringFunctions.ReplaceWord(ref line, "ActiveMDIChild", "ActiveMdiChild", true);
+			StringFunctions.ReplaceWord(ref line, "MDIList", "MdiList", true);
+			StringFunctions.ReplaceWord(ref line, "IsMDIContainer", "IsMdiContainer", true);
 		}
-		CodeText.Replace(ref line, "FromARGB", "FromArgb", true);
+		StringFunctions.ReplaceWord(ref line, "FromARGB", "FromArgb", true);
 	}
 	
 	internal static void ConvertAddressOf(ref string line)
 	{
 		// MenuItem constructors need an explicit EventHandler around the method name. Elsewhere
 		// AddressOf is just dropped.
-		if (CodeText.IndexOfInCode(line, Keywords.AddressOf, 0) > -1)
+		if (StringFunctions.IndexOfInCode(line, Keywords.AddressOf, 0) > -1)
 		{
-			if (CodeText.IndexOfInCode(line, Keywords.New + " MenuItem(", 0) > -1 || CodeText.IndexOfInCode(line, Keywords.New + " System.Windows.Forms.MenuItem(", 0) > -1)
+			if (StringFunctions.IndexOfInCode(line, Keywords.New + " MenuItem(", 0) > -1 || StringFunctions.IndexOfInCode(line, Keywords.New + " System.Windows.Forms.MenuItem(", 0) > -1)
 			{
 				int index = -1;
 				// The length check stops the loop once the index would run past the end of the
 				// rewritten line.
-				while (line.Length > index + 1 && (index = CodeText.IndexOfIgnoreCase(line, Keywords.AddressOf, index + 1)) > -1)
+				while (line.Length > index + 1 && (index = Extensions.IndexOfIgnoreCase(line, Keywords.AddressOf, index + 1)) > -1)
 				{
 					string handlerName = Expressions.GetIdentifier(line.Substring(index + Keywords.AddressOf.Length));
-					CodeText.ReplaceAt(ref line, index, Keywords.AddressOf.Length + 1 + handlerName.Length, Keywords.New + " System.EventHandler(" + handlerName + ")");
+					StringFunctions.ReplaceAt(ref line, index, Keywords.AddressOf.Length + 1 + handlerName.Length, Keywords.New + " System.EventHandler(" + handlerName + ")");
 				}
 			}
 			else
 			{
-				CodeText.Replace(ref line, Keywords.AddressOf + " ", "", true);
+				StringFunctions.ReplaceWord(ref line, Keywords.AddressOf + " ", "", true);
 			}
 		}
 	}
@@ -451,11 +451,11 @@ internal static partial class LineFixups
 	internal static void FixCharComparison(ref string line)
 	{
 		// The pattern needs both '(' and '.', so any line lacking either returns at once.
-		if (TextSearch.IndexOf(line, '(') == -1 || TextSearch.IndexOf(line, '.') == -1)
+		if (Extensions.IndexOfChar(line, '(') == -1 || Extensions.IndexOfChar(line, '.') == -1)
 			return;
 
 		int index = -1;
-		while ((index = CodeText.IndexOfInCode(line, ".ToCharArray(", index + 1, true, false)) > -1)
+		while ((index = StringFunctions.IndexOfInCode(line, ".ToCharArray(", index + 1, true, false)) > -1)
 		{
 			int argumentsEnd;
 			int indexerEnd;
@@ -463,9 +463,9 @@ internal static partial class LineFixups
 			if (argumentsEnd != -1 && line.Length > argumentsEnd + 1 && line[argumentsEnd + 1] == '[')
 			{
 				indexerEnd = Brackets.FindClosing(line, argumentsEnd + 1, BracketKind.Square);
-				if (line.Length > indexerEnd + 1 && TextSearch.StartsWith(TextSearch.RemoveSpaces(line.Substring(indexerEnd + 1)), "==\""))
+				if (line.Length > indexerEnd + 1 && Extensions.StartsWith(Extensions.RemoveWhiteSpace(line.Substring(indexerEnd + 1)), "==\""))
 				{
-					int quoteIndex = TextSearch.IndexOf(line, "\"", indexerEnd);
+					int quoteIndex = Extensions.IndexOfChar(line, "\"", indexerEnd);
 					// == "\""
 					if (quoteIndex + 3 < line.Length && line[quoteIndex + 2] + "" == "\"" && line[quoteIndex + 3] != 'c')
 					{
@@ -482,7 +482,7 @@ internal static partial class LineFixups
 	/// </summary>
 	internal static void CommentOutFinalize(ref string line)
 	{
-		if (CodeText.EqualsIgnoreCase(line.Trim(), "base.Finalize;") || CodeText.EqualsIgnoreCase(line.Trim(), "Finalize;") || CodeText.EqualsIgnoreCase(line.Trim(), "base.Finalize();") || CodeText.EqualsIgnoreCase(line.Trim(), "Finalize();"))
+		if (StringFunctions.EqualsIgnoreCase(line.Trim(), "base.Finalize;") || StringFunctions.EqualsIgnoreCase(line.Trim(), "Finalize;") || StringFunctions.EqualsIgnoreCase(line.Trim(), "base.Finalize();") || StringFunctions.EqualsIgnoreCase(line.Trim(), "Finalize();"))
 		{
 			Warnings.Add(WarningKind.BaseClassFinalize);
 			line = CodeText.GetIndent(line) + "//" + line.Trim();
@@ -494,10 +494,10 @@ internal static partial class LineFixups
 	/// </summary>
 	internal static void ConvertGenericTypeArguments(ref string line)
 	{
-		if (TextSearch.IndexOf(line, '(') > -1)
+		if (Extensions.IndexOfChar(line, '(') > -1)
 		{
 			int index = -1;
-			while ((index = CodeText.IndexOfInCode(line, "(" + Keywords.Of, index + 1)) > -1)
+			while ((index = StringFunctions.IndexOfInCode(line, "(" + Keywords.Of, index + 1)) > -1)
 			{
 				int closingIndex = Brackets.FindClosing(line, index, BracketKind.Round);
 				if (closingIndex > - 1)

@@ -24,7 +24,7 @@ internal static class LinqQueryConverter
 		int lastFromIndex = -1;
 		int fromIndex = -1;
 
-		while ((fromIndex = CodeText.IndexOfKeyword(strVB6, LinqKeywords.From, lastFromIndex + 1)) > -1)
+		while ((fromIndex = CodeText.IndexOfKeyword(strVB6, Keywords.From, lastFromIndex + 1)) > -1)
 		{
 			// Paren level of From separates this query's clauses from those of subqueries nested
 			// in parentheses.
@@ -35,12 +35,12 @@ internal static class LinqQueryConverter
 			lastFromIndex = fromIndex;
 
 			// A From at the very end of the text has nothing to convert.
-			if (fromIndex + LinqKeywords.From.Length >= strVB6.Length)
+			if (fromIndex + Keywords.From.Length >= strVB6.Length)
 			{
 				continue;
 			}
 
-			char nextChar = CodeText.NextNonSpaceChar(strVB6, fromIndex + LinqKeywords.From.Length);
+			char nextChar = CodeText.NextNonSpaceChar(strVB6, fromIndex + Keywords.From.Length);
 			// From followed by an identifier character, member access or punctuation is a name or
 			// a call, not a query keyword; such text is skipped and does not count as LINQ.
 			if (Expressions.IsIdentifierChar(nextChar) || nextChar == '.' || nextChar == ',' || nextChar == '(' || nextChar == ')' || nextChar == '{' || nextChar == '}')
@@ -56,7 +56,7 @@ internal static class LinqQueryConverter
 			int nextFromIndex = fromIndex + 1;
 			// Only From keywords before this query's Select are looked at, so following queries
 			// are left alone.
-			while ((nextFromIndex = CodeText.IndexOfKeyword(strVB6, LinqKeywords.From, nextFromIndex + 1)) > -1 && nextFromIndex < selectIndex)
+			while ((nextFromIndex = CodeText.IndexOfKeyword(strVB6, Keywords.From, nextFromIndex + 1)) > -1 && nextFromIndex < selectIndex)
 			{
 				if (Parens.IsAtLevel(strVB6, nextFromIndex, fromParenLevel))
 				{
@@ -70,7 +70,7 @@ internal static class LinqQueryConverter
 						strVB6 = strVB6.Insert(closeParenIndex + 1, separator);
 						// Skips past the comma that was just inserted so the same From is not
 						// matched again.
-						nextFromIndex += LinqKeywords.From.Length;
+						nextFromIndex += Keywords.From.Length;
 						// Indexes after an insert point shift by the inserted length; indexes
 						// before it stay the same. The same rule holds for every insert below.
 						if (selectIndex > closeParenIndex + 1)
@@ -82,16 +82,16 @@ internal static class LinqQueryConverter
 			}
 
 			// Record the range variable and adjust the source collection
-			string rangeVariable = Identifiers.GetLeadingIdentifier(strVB6.Substring(fromIndex + LinqKeywords.From.Length));
-			int rangeVariableIndex = TextUtil.IndexOf(strVB6, rangeVariable, fromIndex + LinqKeywords.From.Length);
+			string rangeVariable = Identifiers.GetLeadingIdentifier(strVB6.Substring(fromIndex + Keywords.From.Length));
+			int rangeVariableIndex = Extensions.IndexOfChar(strVB6, rangeVariable, fromIndex + Keywords.From.Length);
 			int rangeVariableEndIndex = rangeVariableIndex + rangeVariable.Length;
 			// Only 'From x In ...' gets its range variable recorded; 'From x As T In ...' is
 			// handled by the later pass.
-			if (rangeVariableEndIndex < strVB6.Length && TextUtil.StartsWith(strVB6.Substring(rangeVariableEndIndex).TrimStart(new char[0]), "In "))
+			if (rangeVariableEndIndex < strVB6.Length && Extensions.StartsWith(strVB6.Substring(rangeVariableEndIndex).TrimStart(new char[0]), "In "))
 			{
-				int sourceStart = TextUtil.IndexOf(strVB6, " In ", rangeVariableEndIndex) + " In ".Length;
+				int sourceStart = Extensions.IndexOfChar(strVB6, " In ", rangeVariableEndIndex) + " In ".Length;
 				string source = Expressions.GetNextExpression(strVB6, sourceStart - 1, ExpressionEnd.None).Trim();
-				int sourceIndex = TextUtil.IndexOf(strVB6, source, sourceStart);
+				int sourceIndex = Extensions.IndexOfChar(strVB6, source, sourceStart);
 				int sourceEndIndex = sourceIndex + source.Length;
 				string elementType, elementTypeArguments, elementArraySuffix;
 				string sourceType, sourceArraySuffix, sourceTypeExtra;
@@ -112,7 +112,7 @@ internal static class LinqQueryConverter
 						}
 						// The inserted " As object" moves the source, so its position is searched
 						// again.
-						sourceIndex = TextUtil.IndexOf(strVB6, source, sourceStart);
+						sourceIndex = Extensions.IndexOfChar(strVB6, source, sourceStart);
 						sourceEndIndex = sourceIndex + source.Length;
 					}
 					else if (TypeLookup.IsTypeOf(sourceType, "System.Data.DataTable") && sourceIndex > -1)
@@ -131,15 +131,15 @@ internal static class LinqQueryConverter
 
 				// A following From directly after the source moves the outer search past it, so
 				// that From is not treated as a new query.
-				if (CodeText.StartsWithKeyword(strVB6.Substring(sourceEndIndex).TrimStart(new char[0]), LinqKeywords.From))
+				if (StringFunctions.StartsWithWord(strVB6.Substring(sourceEndIndex).TrimStart(new char[0]), Keywords.From))
 				{
-					lastFromIndex = CodeText.IndexOfKeyword(strVB6, LinqKeywords.From, sourceEndIndex);
+					lastFromIndex = CodeText.IndexOfKeyword(strVB6, Keywords.From, sourceEndIndex);
 				}
 			}
 
 			if (selectIndex > -1)
 			{
-				int selectListStart = selectIndex + LinqKeywords.Select.Length;
+				int selectListStart = selectIndex + Keywords.Select.Length;
 				int selectItemStart = selectListStart;
 				int selectListEnd = -1;
 				bool needsAnonymousType = false;
@@ -151,14 +151,14 @@ internal static class LinqQueryConverter
 				while (true)
 				{
 					selectItem = Expressions.GetNextExpression(strVB6, selectItemStart - 1, ExpressionEnd.None).Trim();
-					if (CodeText.KeywordEquals(selectItem, LinqKeywords.New))
+					if (CodeText.KeywordEquals(selectItem, Keywords.New))
 					{
 						selectsNewObject = true;
 						break;
 					}
 
 					char charAfterItem;
-					selectItemEnd = TextUtil.IndexOf(strVB6, selectItem, selectItemStart) + selectItem.Length;
+					selectItemEnd = Extensions.IndexOfChar(strVB6, selectItem, selectItemStart) + selectItem.Length;
 					if (selectItemEnd == strVB6.Length)
 					{
 						// '\0' marks end of text, which neither '=' nor ',' matches, so the item
@@ -172,10 +172,10 @@ internal static class LinqQueryConverter
 
 					if (charAfterItem == '=')
 					{
-						int laterSelectIndex = CodeText.IndexOfKeyword(strVB6, LinqKeywords.Select, selectItemEnd);
+						int laterSelectIndex = CodeText.IndexOfKeyword(strVB6, Keywords.Select, selectItemEnd);
 						if (laterSelectIndex > -1)
 						{
-							int laterFromIndex = CodeText.IndexOfKeyword(strVB6, LinqKeywords.From, selectIndex);
+							int laterFromIndex = CodeText.IndexOfKeyword(strVB6, Keywords.From, selectIndex);
 							// Only treats the Select as a Let when no other From begins between
 							// the two Selects, so a nested query's Select is not taken for this
 							// query's.
@@ -186,11 +186,11 @@ internal static class LinqQueryConverter
 								if (Parens.GetLevel(strVB6, selectIndex) == Parens.GetLevel(strVB6, laterSelectIndex))
 								{
 									// An assigning 'Select' followed by another 'Select' acts as 'Let'
-									CodeText.ReplaceRange(ref strVB6, selectIndex, LinqKeywords.Select.Length, LinqKeywords.Let);
+									StringFunctions.ReplaceAt(ref strVB6, selectIndex, Keywords.Select.Length, Keywords.Let);
 									// After the rename the same query has to be scanned again from
 									// its real final Select.
-									selectIndex = CodeText.IndexOfKeyword(strVB6, LinqKeywords.Select, selectItemEnd);
-									selectListStart = selectIndex + LinqKeywords.Select.Length;
+									selectIndex = CodeText.IndexOfKeyword(strVB6, Keywords.Select, selectItemEnd);
+									selectListStart = selectIndex + Keywords.Select.Length;
 									selectItemStart = selectListStart;
 									continue;
 								}
@@ -202,13 +202,13 @@ internal static class LinqQueryConverter
 						string assignedExpression = Expressions.GetNextExpression(strVB6, equalsIndex, ExpressionEnd.None);
 						// A named item assigned a subquery takes the rest of the line as its
 						// value, because GetNextExpression stops at the nested From.
-						if (CodeText.KeywordEquals(assignedExpression.Trim(), LinqKeywords.From))
+						if (CodeText.KeywordEquals(assignedExpression.Trim(), Keywords.From))
 						{
 							assignedExpression = strVB6.Substring(equalsIndex + 1);
 						}
 						string namedItem = selectItem + " = " + assignedExpression.Trim();
 						selectItems.Add(namedItem);
-						selectItemEnd = TextUtil.IndexOf(strVB6, assignedExpression, equalsIndex) + assignedExpression.Length;
+						selectItemEnd = Extensions.IndexOfChar(strVB6, assignedExpression, equalsIndex) + assignedExpression.Length;
 						if (selectItemEnd == strVB6.Length)
 						{
 							charAfterItem = '\0';
@@ -243,10 +243,10 @@ internal static class LinqQueryConverter
 					{
 						needsAnonymousType = true;
 					}
-					else if (TextUtil.StartsWith(strVB6.Substring(selectItemEnd).TrimStart(new char[0]), "Where"))
+					else if (Extensions.StartsWith(strVB6.Substring(selectItemEnd).TrimStart(new char[0]), "Where"))
 					{
 						// Move a 'Where' that follows the 'Select' in front of it
-						int whereIndex = TextUtil.IndexOf(strVB6, "Where", selectItemEnd);
+						int whereIndex = Extensions.IndexOfChar(strVB6, "Where", selectItemEnd);
 						int whereEnd = whereIndex + "Where".Length;
 						int position = whereEnd;
 						bool isEndOfWhere = false;
@@ -257,7 +257,7 @@ internal static class LinqQueryConverter
 						{
 							string leftOperand = Expressions.GetNextExpression(strVB6.Substring(position), -1, ExpressionEnd.None).Trim();
 							string rightOperand = "";
-							int leftOperandEnd = TextUtil.IndexOf(strVB6, leftOperand, position) + leftOperand.Length;
+							int leftOperandEnd = Extensions.IndexOfChar(strVB6, leftOperand, position) + leftOperand.Length;
 							string comparison = "";
 							endsAtOrderBy = false;
 							bool containsAndAlso = false;
@@ -274,17 +274,17 @@ internal static class LinqQueryConverter
 							else
 							{
 								char operatorChar = CodeText.NextNonSpaceChar(strVB6, leftOperandEnd);
-								if (operatorChar == '=' && TextUtil.StartsWith(strVB6.Substring(leftOperandEnd).TrimStart(new char[0]), "=="))
+								if (operatorChar == '=' && Extensions.StartsWith(strVB6.Substring(leftOperandEnd).TrimStart(new char[0]), "=="))
 								{
 									comparison = "==";
 								}
-								else if (operatorChar == '!' && TextUtil.StartsWith(strVB6.Substring(leftOperandEnd).TrimStart(new char[0]), "!="))
+								else if (operatorChar == '!' && Extensions.StartsWith(strVB6.Substring(leftOperandEnd).TrimStart(new char[0]), "!="))
 								{
 									comparison = "!=";
 								}
 								else if (operatorChar == '<')
 								{
-									if (TextUtil.StartsWith(strVB6.Substring(leftOperandEnd).TrimStart(new char[0]), "<="))
+									if (Extensions.StartsWith(strVB6.Substring(leftOperandEnd).TrimStart(new char[0]), "<="))
 									{
 										comparison = "<=";
 									}
@@ -295,7 +295,7 @@ internal static class LinqQueryConverter
 								}
 								else if (operatorChar == '>')
 								{
-									if (TextUtil.StartsWith(strVB6.Substring(leftOperandEnd).TrimStart(new char[0]), ">="))
+									if (Extensions.StartsWith(strVB6.Substring(leftOperandEnd).TrimStart(new char[0]), ">="))
 									{
 										comparison = ">=";
 									}
@@ -311,7 +311,7 @@ internal static class LinqQueryConverter
 								}
 								else
 								{
-									int comparisonIndex = TextUtil.IndexOf(strVB6, comparison, leftOperandEnd);
+									int comparisonIndex = Extensions.IndexOfChar(strVB6, comparison, leftOperandEnd);
 									rightOperand = Expressions.GetNextExpression(strVB6, comparisonIndex + 1, ExpressionEnd.None).Trim();
 									// An empty right operand means the comparison cannot be moved;
 									// the Where is left where it is.
@@ -320,7 +320,7 @@ internal static class LinqQueryConverter
 										abandoned = true;
 										break;
 									}
-									int rightOperandIndex = TextUtil.IndexOf(strVB6, rightOperand, comparisonIndex + 2);
+									int rightOperandIndex = Extensions.IndexOfChar(strVB6, rightOperand, comparisonIndex + 2);
 									position = rightOperandIndex + rightOperand.Length;
 								}
 
@@ -337,9 +337,9 @@ internal static class LinqQueryConverter
 									}
 									else if (followingChar == '&')
 									{
-										if (TextUtil.StartsWith(strVB6.Substring(position).TrimStart(new char[0]), "&&"))
+										if (Extensions.StartsWith(strVB6.Substring(position).TrimStart(new char[0]), "&&"))
 										{
-											int indexOfAndAlso = TextUtil.IndexOf(strVB6, "&&", position);
+											int indexOfAndAlso = Extensions.IndexOfChar(strVB6, "&&", position);
 											position = indexOfAndAlso + "&&".Length;
 											containsAndAlso = true;
 										}
@@ -352,9 +352,9 @@ internal static class LinqQueryConverter
 									}
 									else if (followingChar == '|')
 									{
-										if (TextUtil.StartsWith(strVB6.Substring(position).TrimStart(new char[0]), "||"))
+										if (Extensions.StartsWith(strVB6.Substring(position).TrimStart(new char[0]), "||"))
 										{
-											int indexOfOrElse = TextUtil.IndexOf(strVB6, "||", position);
+											int indexOfOrElse = Extensions.IndexOfChar(strVB6, "||", position);
 											position = indexOfOrElse + "||".Length;
 											containsOrElse = true;
 										}
@@ -371,7 +371,7 @@ internal static class LinqQueryConverter
 										// or Order By after a condition means the Where cannot be
 										// parsed, so it is left in place.
 										string remaining = strVB6.Substring(position).TrimStart(new char[0]);
-										if (!CodeText.StartsWithKeyword(remaining, LinqKeywords.OrderBy))
+										if (!StringFunctions.StartsWithWord(remaining, Keywords.OrderBy))
 										{
 											abandoned = true;
 											break;
@@ -389,7 +389,7 @@ internal static class LinqQueryConverter
 									// A condition on a selected member, for example 'Where Name'
 									// after 'Select Name = p.Name', uses the selected expression,
 									// because the member does not exist before the Select.
-									if (TextUtil.EndsWith(item, "." + leftOperand))
+									if (Extensions.EndsWith(item, "." + leftOperand))
 									{
 										int assignIndex = item.IndexOf('=');
 										if (assignIndex > -1)
@@ -440,9 +440,9 @@ internal static class LinqQueryConverter
 						{
 							if (endsAtOrderBy)
 							{
-								int orderByIndex = CodeText.IndexOfKeyword(strVB6, LinqKeywords.OrderBy, position);
+								int orderByIndex = CodeText.IndexOfKeyword(strVB6, Keywords.OrderBy, position);
 								string orderByClause = GetOrderByClause(strVB6, orderByIndex);
-								position = TextUtil.IndexOf(strVB6, orderByClause, position) + orderByClause.Length;
+								position = Extensions.IndexOfChar(strVB6, orderByClause, position) + orderByClause.Length;
 								whereClause = whereClause + " " + orderByClause.TrimStart(new char[0]);
 							}
 
@@ -459,10 +459,10 @@ internal static class LinqQueryConverter
 							selectListEnd += whereClause.Length;
 						}
 					}
-					else if (TextUtil.StartsWith(strVB6.Substring(selectItemEnd).TrimStart(new char[0]), LinqKeywords.OrderBy))
+					else if (Extensions.StartsWith(strVB6.Substring(selectItemEnd).TrimStart(new char[0]), Keywords.OrderBy))
 					{
 						// Move an 'Order By' that follows the 'Select' in front of it
-						int orderByIndex = TextUtil.IndexOf(strVB6, LinqKeywords.OrderBy, selectItemEnd);
+						int orderByIndex = Extensions.IndexOfChar(strVB6, Keywords.OrderBy, selectItemEnd);
 						string orderByClause = GetOrderByClause(strVB6, orderByIndex);
 						// The Order By text is removed first; it lies after selectIndex, so the
 						// later insert at selectIndex is unaffected.
@@ -473,18 +473,18 @@ internal static class LinqQueryConverter
 						selectListStart += orderByClause.Length;
 						selectListEnd += orderByClause.Length;
 					}
-					else if (TextUtil.StartsWith(strVB6.Substring(selectItemEnd).TrimStart(new char[0]), LinqKeywords.GroupBy) && selectItems.Count == 1 && selectItems[0].IndexOf('.') > -1)
+					else if (Extensions.StartsWith(strVB6.Substring(selectItemEnd).TrimStart(new char[0]), Keywords.GroupBy) && selectItems.Count == 1 && selectItems[0].IndexOf('.') > -1)
 					{
 						// 'Select x.Key Group By Key Into Count' becomes a grouping with an aggregate
 						string keyName = Identifiers.GetLastName(selectItems[0]);
 						List<string> functions = new List<string>() { "Count", "LongCount", "Min", "Max" };
 						foreach (string function in functions)
 						{
-							string groupByText = LinqKeywords.GroupBy + " " + keyName + " Into " + function;
-							if (CodeText.StartsWithKeyword(strVB6.Substring(selectItemEnd).TrimStart(new char[0]), groupByText) || CodeText.StartsWithKeyword(strVB6.Substring(selectItemEnd).TrimStart(new char[0]), groupByText + "()"))
+							string groupByText = Keywords.GroupBy + " " + keyName + " Into " + function;
+							if (StringFunctions.StartsWithWord(strVB6.Substring(selectItemEnd).TrimStart(new char[0]), groupByText) || StringFunctions.StartsWithWord(strVB6.Substring(selectItemEnd).TrimStart(new char[0]), groupByText + "()"))
 							{
-								bool hasParens = CodeText.StartsWithKeyword(strVB6.Substring(selectItemEnd).TrimStart(new char[0]), groupByText + "()");
-								int groupByIndex = TextUtil.IndexOf(strVB6, groupByText, selectItemEnd);
+								bool hasParens = StringFunctions.StartsWithWord(strVB6.Substring(selectItemEnd).TrimStart(new char[0]), groupByText + "()");
+								int groupByIndex = Extensions.IndexOfChar(strVB6, groupByText, selectItemEnd);
 								int groupByEnd = groupByIndex + groupByText.Length;
 								if (hasParens)
 								{
@@ -508,11 +508,11 @@ internal static class LinqQueryConverter
 								string groupedSource = selectItems[0].Substring(0, selectItems[0].Length - ("." + keyName).Length);
 								string groupClause = "Group " + groupedSource + " By " + selectItems[0] + " Into g = Group";
 								string newSelectText = "Select new { " + keyName + " = " + keyName + ", " + function + " = g." + function + "() }";
-								int groupByKeywordIndex = TextUtil.IndexOf(strVB6, LinqKeywords.GroupBy, selectItemEnd);
+								int groupByKeywordIndex = Extensions.IndexOfChar(strVB6, Keywords.GroupBy, selectItemEnd);
 								// The length leaves out the single character before Group By, so
 								// one space stays between the new select and the grouping clause.
-								CodeText.ReplaceRange(ref strVB6, selectIndex, groupByKeywordIndex - selectIndex - 1, newSelectText);
-								groupByKeywordIndex = TextUtil.IndexOf(strVB6, LinqKeywords.GroupBy, selectItemEnd);
+								StringFunctions.ReplaceAt(ref strVB6, selectIndex, groupByKeywordIndex - selectIndex - 1, newSelectText);
+								groupByKeywordIndex = Extensions.IndexOfChar(strVB6, Keywords.GroupBy, selectItemEnd);
 								groupClause += " ";
 								if (hasParens)
 								{
@@ -548,7 +548,7 @@ internal static class LinqQueryConverter
 			int intoIndex = fromIndex;
 			// With a Select, only Into clauses before it are handled. Without a Select, the scan
 			// goes on only while no Into has been removed, since removal shifts the text after it.
-			while ((intoIndex = CodeText.IndexOfKeyword(strVB6, LinqKeywords.Into, intoIndex + 1)) > -1 && (intoIndex < selectIndex || selectIndex == -1 && !removedInto))
+			while ((intoIndex = CodeText.IndexOfKeyword(strVB6, Keywords.Into, intoIndex + 1)) > -1 && (intoIndex < selectIndex || selectIndex == -1 && !removedInto))
 			{
 				if (!Parens.IsAtLevel(strVB6, intoIndex, fromParenLevel))
 				{
@@ -568,10 +568,10 @@ internal static class LinqQueryConverter
 				}
 
 				// Aggregate functions used in a following 'Where' are applied to the group
-				if (intoItems.Count > 0 && intoEndIndex + 1 < strVB6.Length && CodeText.StartsWithKeyword(strVB6.Substring(intoEndIndex + 1).TrimStart(new char[0]), LinqKeywords.Where))
+				if (intoItems.Count > 0 && intoEndIndex + 1 < strVB6.Length && StringFunctions.StartsWithWord(strVB6.Substring(intoEndIndex + 1).TrimStart(new char[0]), Keywords.Where))
 				{
-					int whereIndex = CodeText.IndexOfKeyword(strVB6, LinqKeywords.Where, intoEndIndex + 1);
-					int whereEnd = whereIndex + LinqKeywords.Where.Length;
+					int whereIndex = CodeText.IndexOfKeyword(strVB6, Keywords.Where, intoEndIndex + 1);
+					int whereEnd = whereIndex + Keywords.Where.Length;
 					string whereExpression = Expressions.GetNextExpression(strVB6, whereEnd, ExpressionEnd.None);
 					if (whereExpression.Length > 0)
 					{
@@ -588,7 +588,7 @@ internal static class LinqQueryConverter
 									// call, not the Into alias, and is left as is.
 									if (charAfterFunction != '.' && charAfterFunction != '(')
 									{
-										CodeText.ReplaceRange(ref newWhereExpression, functionIndex, intoItems[itemIndex].FunctionName.Length, groupVariable + "." + intoItems[itemIndex].FunctionName + "(" + intoItems[itemIndex].Lambda + ")");
+										StringFunctions.ReplaceAt(ref newWhereExpression, functionIndex, intoItems[itemIndex].FunctionName.Length, groupVariable + "." + intoItems[itemIndex].FunctionName + "(" + intoItems[itemIndex].Lambda + ")");
 									}
 								}
 							}
@@ -596,8 +596,8 @@ internal static class LinqQueryConverter
 
 						if (newWhereExpression != whereExpression)
 						{
-							int whereExpressionIndex = TextUtil.IndexOf(strVB6, whereExpression, whereEnd);
-							CodeText.ReplaceRange(ref strVB6, whereExpressionIndex, whereExpression.Length, newWhereExpression);
+							int whereExpressionIndex = Extensions.IndexOfChar(strVB6, whereExpression, whereEnd);
+							StringFunctions.ReplaceAt(ref strVB6, whereExpressionIndex, whereExpression.Length, newWhereExpression);
 							if (selectIndex > -1)
 							{
 								// Only the Select index is moved here; the Where comes after
@@ -610,13 +610,13 @@ internal static class LinqQueryConverter
 
 				// Replace references to the grouping key
 				string keyName = "";
-				int byIndex = CodeText.LastIndexOfKeyword(strVB6, LinqKeywords.By, intoIndex);
+				int byIndex = CodeText.LastIndexOfKeyword(strVB6, Keywords.By, intoIndex);
 				// The By must belong to this query, after its From, for its key to be used.
 				if (byIndex != -1 && byIndex > fromIndex)
 				{
-					int keyStart = byIndex + LinqKeywords.By.Length;
+					int keyStart = byIndex + Keywords.By.Length;
 					string keyText = strVB6.Substring(keyStart, intoIndex - keyStart).Trim();
-					string[] keyParts = CodeText.SplitOutsideParens(keyText, ',', false);
+					string[] keyParts = StringFunctions.SplitOutsideBrackets(keyText, ',', false);
 					if (keyParts.Length > 1)
 					{
 						// A composite key becomes an anonymous type
@@ -632,7 +632,7 @@ internal static class LinqQueryConverter
 						anonymousKey += "}";
 						// A key of several parts, for example 'By a, b', becomes 'By new {a, b}',
 						// since a C# group key is a single expression.
-						CodeText.ReplaceText(ref strVB6, keyText, anonymousKey, false);
+						StringFunctions.ReplaceWord(ref strVB6, keyText, anonymousKey, false);
 						int lengthChange = anonymousKey.Length - keyText.Length;
 						keyText = anonymousKey;
 						if (intoIndex > keyStart)
@@ -689,11 +689,11 @@ internal static class LinqQueryConverter
 						string textAfterInto = strVB6.Substring(intoIndex);
 						// After Into the key is only reachable through the group variable, so its
 						// name becomes g.Key.
-						CodeText.ReplaceKeyword(ref textAfterInto, keyName, groupVariable + ".Key", true, false, true);
+						StringFunctions.ReplaceWord(ref textAfterInto, keyName, groupVariable + ".Key", true, false, true);
 						Expressions.CollapseRepeatedMember(ref textAfterInto, groupVariable + ".Key");
 						// The left side of an assignment keeps the key name, so 'Category = g.Key'
 						// is not turned into 'g.Key = g.Key'.
-						CodeText.ReplaceKeyword(ref textAfterInto, groupVariable + ".Key = ", keyName + " = ", true, false, true);
+						StringFunctions.ReplaceWord(ref textAfterInto, groupVariable + ".Key = ", keyName + " = ", true, false, true);
 						int keyIndex = -1;
 						while ((keyIndex = CodeText.IndexOfKeyword(textAfterInto, groupVariable + ".Key", keyIndex + 1, false, true, false)) > -1)
 						{
@@ -705,11 +705,11 @@ internal static class LinqQueryConverter
 									int braceIndex = Parens.GetEnclosingOpening(textAfterInto, keyIndex, BracketType.Curly);
 									// Only an unnamed g.Key inside 'select new { ... }' needs a
 									// member name.
-									if (CodeText.EndsWithKeyword(textAfterInto.Substring(0, braceIndex).TrimEnd(new char[0]), "select new"))
+									if (StringFunctions.EndsWithWord(textAfterInto.Substring(0, braceIndex).TrimEnd(new char[0]), "select new"))
 									{
 										// Name the key member of an anonymous type after the key
 										string prefix = keyName + " = ";
-										CodeText.ReplaceRange(ref textAfterInto, keyIndex, groupVariable.Length + ".Key".Length, prefix + groupVariable + ".Key");
+										StringFunctions.ReplaceAt(ref textAfterInto, keyIndex, groupVariable.Length + ".Key".Length, prefix + groupVariable + ".Key");
 										// Steps past the inserted prefix so the same g.Key is not
 										// found again.
 										keyIndex += prefix.Length;
@@ -734,7 +734,7 @@ internal static class LinqQueryConverter
 						strVB6 = strVB6.Insert(intoEndIndex + 1, " select " + groupVariable);
 					}
 					// The search from intoEndIndex finds the select that was just inserted.
-					selectIndex = TextUtil.IndexOf(strVB6, "select", intoEndIndex + 1);
+					selectIndex = Extensions.IndexOfChar(strVB6, "select", intoEndIndex + 1);
 				}
 
 				// An Into with no items, or with only Group, and no Select is dropped entirely. In
@@ -750,10 +750,10 @@ internal static class LinqQueryConverter
 					if (intoEndIndex + 1 < strVB6.Length)
 					{
 						string afterInto = strVB6.Substring(intoEndIndex + 1);
-						if (TextUtil.StartsWith(afterInto.TrimStart(new char[0]), LinqKeywords.OrderBy))
+						if (Extensions.StartsWith(afterInto.TrimStart(new char[0]), Keywords.OrderBy))
 						{
-							int orderByIndex = TextUtil.IndexOf(strVB6, LinqKeywords.OrderBy, intoEndIndex + 1);
-							int orderByEnd = orderByIndex + LinqKeywords.OrderBy.Length;
+							int orderByIndex = Extensions.IndexOfChar(strVB6, Keywords.OrderBy, intoEndIndex + 1);
+							int orderByEnd = orderByIndex + Keywords.OrderBy.Length;
 							if (orderByEnd < strVB6.Length)
 							{
 								int orderPosition = orderByEnd;
@@ -764,7 +764,7 @@ internal static class LinqQueryConverter
 									{
 										break;
 									}
-									int nameIndex = TextUtil.IndexOf(strVB6, name, orderPosition);
+									int nameIndex = Extensions.IndexOfChar(strVB6, name, orderPosition);
 									orderPosition = nameIndex + name.Length;
 									char charAfterName = CodeText.NextNonSpaceChar(strVB6, orderPosition);
 									if (charAfterName == '(')
@@ -783,7 +783,7 @@ internal static class LinqQueryConverter
 										{
 											if (intoItem.FunctionName == name)
 											{
-												CodeText.ReplaceRange(ref strVB6, nameIndex, name.Length, groupVariable + "." + name + "()");
+												StringFunctions.ReplaceAt(ref strVB6, nameIndex, name.Length, groupVariable + "." + name + "()");
 												// Steps past the rewritten call, "g." plus the name
 												// plus "()".
 												orderPosition = nameIndex + (groupVariable + ".").Length + name.Length + "()".Length;
@@ -804,10 +804,10 @@ internal static class LinqQueryConverter
 						}
 					}
 
-					string intoText = LinqKeywords.Into + " " + groupVariable;
+					string intoText = Keywords.Into + " " + groupVariable;
 					// The whole Into list becomes 'into g', because the aggregates are applied to
 					// the group variable later.
-					CodeText.ReplaceRange(ref strVB6, intoIndex, 1 + intoEndIndex - intoIndex, intoText);
+					StringFunctions.ReplaceAt(ref strVB6, intoIndex, 1 + intoEndIndex - intoIndex, intoText);
 				}
 
 				if (selectIndex == -1)
@@ -869,7 +869,7 @@ internal static class LinqQueryConverter
 				{
 					// The select index is looked up again, since the rewrites above moved it.
 					selectIndex = NextSelectKeyword(strVB6, fromIndex, fromParenLevel);
-					if (CodeText.StartsWithKeyword(TextUtil.RemoveWhitespace(strVB6.Substring(selectIndex)), LinqKeywords.Select + LinqKeywords.New + "{"))
+					if (StringFunctions.StartsWithWord(TextUtil.RemoveWhitespace(strVB6.Substring(selectIndex)), Keywords.Select + Keywords.New + "{"))
 					{
 						// Apply the aggregate functions to the group inside the anonymous type
 						int braceIndex = strVB6.IndexOf('{', selectIndex);
@@ -878,7 +878,7 @@ internal static class LinqQueryConverter
 						{
 							string members = strVB6.Substring(braceIndex + 1, closeBraceIndex - braceIndex - 1);
 							string newMembers = "";
-							string[] memberList = CodeText.SplitOutsideParens(members, ',', false);
+							string[] memberList = StringFunctions.SplitOutsideBrackets(members, ',', false);
 							for (int memberIndex = 0; memberIndex < memberList.Length; memberIndex++)
 							{
 								if (memberIndex > 0)
@@ -890,7 +890,7 @@ internal static class LinqQueryConverter
 								{
 									if (intoItems[itemIndex].IsGroup)
 									{
-										CodeText.ReplaceKeyword(ref member, LinqKeywords.Group, groupVariable, true);
+										StringFunctions.ReplaceWord(ref member, Keywords.Group, groupVariable, true);
 									}
 									else if (intoItems[itemIndex].FunctionName.Length > 0)
 									{
@@ -910,7 +910,7 @@ internal static class LinqQueryConverter
 														// member; otherwise the member also needs a name.
 														if (CodeText.PrevNonSpaceChar(member, aliasIndex - 1) == '=')
 														{
-															CodeText.ReplaceRange(ref member, aliasIndex, intoItems[itemIndex].Alias.Length, groupVariable + "." + intoItems[itemIndex].FunctionName + "(" + intoItems[itemIndex].Lambda + ")");
+															StringFunctions.ReplaceAt(ref member, aliasIndex, intoItems[itemIndex].Alias.Length, groupVariable + "." + intoItems[itemIndex].FunctionName + "(" + intoItems[itemIndex].Lambda + ")");
 														}
 														else
 														{
@@ -918,11 +918,11 @@ internal static class LinqQueryConverter
 															// from matching the inserted text; it becomes the
 															// alias again in the ReplaceKeyword call after the
 															// loop.
-															CodeText.ReplaceRange(ref member, aliasIndex, intoItems[itemIndex].Alias.Length, "intovartemptemp = " + groupVariable + "." + intoItems[itemIndex].FunctionName + "(" + intoItems[itemIndex].Lambda + ")");
+															StringFunctions.ReplaceAt(ref member, aliasIndex, intoItems[itemIndex].Alias.Length, "intovartemptemp = " + groupVariable + "." + intoItems[itemIndex].FunctionName + "(" + intoItems[itemIndex].Lambda + ")");
 														}
 													}
 												}
-												CodeText.ReplaceKeyword(ref member, "intovartemptemp", intoItems[itemIndex].Alias, true, false, true);
+												StringFunctions.ReplaceWord(ref member, "intovartemptemp", intoItems[itemIndex].Alias, true, false, true);
 											}
 											else
 											{
@@ -934,11 +934,11 @@ internal static class LinqQueryConverter
 														char charAfterFunction = CodeText.NextNonSpaceChar(member, functionIndex + intoItems[itemIndex].FunctionName.Length);
 														if (charAfterFunction != '.' && charAfterFunction != '(')
 														{
-															CodeText.ReplaceRange(ref member, functionIndex, intoItems[itemIndex].FunctionName.Length, "intovartemptemp = " + groupVariable + "." + intoItems[itemIndex].FunctionName + "(" + intoItems[itemIndex].Lambda + ")");
+															StringFunctions.ReplaceAt(ref member, functionIndex, intoItems[itemIndex].FunctionName.Length, "intovartemptemp = " + groupVariable + "." + intoItems[itemIndex].FunctionName + "(" + intoItems[itemIndex].Lambda + ")");
 														}
 													}
 												}
-												CodeText.ReplaceKeyword(ref member, "intovartemptemp", intoItems[itemIndex].FunctionName, true, false, true);
+												StringFunctions.ReplaceWord(ref member, "intovartemptemp", intoItems[itemIndex].FunctionName, true, false, true);
 											}
 										}
 										else if (member == groupVariable)
@@ -949,18 +949,18 @@ internal static class LinqQueryConverter
 										}
 										else
 										{
-											CodeText.ReplaceKeyword(ref member, intoItems[itemIndex].FunctionName, groupVariable + "." + intoItems[itemIndex].FunctionName + "()", true);
+											StringFunctions.ReplaceWord(ref member, intoItems[itemIndex].FunctionName, groupVariable + "." + intoItems[itemIndex].FunctionName + "()", true);
 										}
 									}
 								}
 
 								// An unnamed member like 'g.Count()' gets its name from the last
 								// called name: 'Count = g.Count()'.
-								if (member.IndexOf('=') == -1 && TextUtil.StartsWith(member, groupVariable + "."))
+								if (member.IndexOf('=') == -1 && Extensions.StartsWith(member, groupVariable + "."))
 								{
 									// Anonymous type members need a name
 									string memberName;
-									if (TextUtil.EndsWith(member, ')'))
+									if (Extensions.EndsWith(member, ')'))
 									{
 										int openParenIndex = Parens.FindOpening(member, member.Length - 1, BracketType.Round);
 										memberName = Identifiers.GetLastName(member.Substring(0, openParenIndex));
@@ -979,7 +979,7 @@ internal static class LinqQueryConverter
 									newMembers += member;
 								}
 							}
-							CodeText.ReplaceRange(ref strVB6, braceIndex + 1, closeBraceIndex - braceIndex - 1, newMembers);
+							StringFunctions.ReplaceAt(ref strVB6, braceIndex + 1, closeBraceIndex - braceIndex - 1, newMembers);
 						}
 					}
 					else if (selectIndex > intoIndex)
@@ -989,15 +989,15 @@ internal static class LinqQueryConverter
 							if (intoItems[itemIndex].IsGroup)
 							{
 								string intoToSelect = strVB6.Substring(intoIndex, 1 + selectIndex - intoIndex);
-								CodeText.ReplaceKeyword(ref intoToSelect, LinqKeywords.Group, groupVariable, true);
-								CodeText.ReplaceRange(ref strVB6, intoIndex, 1 + selectIndex - intoIndex, intoToSelect);
+								StringFunctions.ReplaceWord(ref intoToSelect, Keywords.Group, groupVariable, true);
+								StringFunctions.ReplaceAt(ref strVB6, intoIndex, 1 + selectIndex - intoIndex, intoToSelect);
 							}
-							else if (intoItems[itemIndex].FunctionName.Length > 0 && groupVariable.Length > 0 && CodeText.StartsWithKeyword(strVB6.Substring(selectIndex + LinqKeywords.Select.Length).TrimStart(new char[0]), intoItems[itemIndex].FunctionName))
+							else if (intoItems[itemIndex].FunctionName.Length > 0 && groupVariable.Length > 0 && StringFunctions.StartsWithWord(strVB6.Substring(selectIndex + Keywords.Select.Length).TrimStart(new char[0]), intoItems[itemIndex].FunctionName))
 							{
-								int functionIndex = CodeText.IndexOfKeyword(strVB6, intoItems[itemIndex].FunctionName, selectIndex + LinqKeywords.Select.Length);
+								int functionIndex = CodeText.IndexOfKeyword(strVB6, intoItems[itemIndex].FunctionName, selectIndex + Keywords.Select.Length);
 								// A function already written with "()" only needs the group
 								// variable in front of it.
-								if (CodeText.StartsWithKeyword(strVB6.Substring(selectIndex + LinqKeywords.Select.Length).TrimEnd(new char[0]), intoItems[itemIndex].FunctionName + "()"))
+								if (StringFunctions.StartsWithWord(strVB6.Substring(selectIndex + Keywords.Select.Length).TrimEnd(new char[0]), intoItems[itemIndex].FunctionName + "()"))
 								{
 									strVB6 = strVB6.Insert(functionIndex, groupVariable + ".");
 								}
@@ -1014,19 +1014,19 @@ internal static class LinqQueryConverter
 				}
 
 				// Several grouped values become an anonymous type
-				if (byIndex > -1 && !CodeText.EndsWithKeyword(strVB6.Substring(0, byIndex).TrimEnd(new char[0]), LinqKeywords.Group))
+				if (byIndex > -1 && !StringFunctions.EndsWithWord(strVB6.Substring(0, byIndex).TrimEnd(new char[0]), Keywords.Group))
 				{
-					int groupIndex = CodeText.LastIndexOfKeyword(strVB6, LinqKeywords.Group, byIndex);
+					int groupIndex = CodeText.LastIndexOfKeyword(strVB6, Keywords.Group, byIndex);
 					if (groupIndex > -1)
 					{
-						int groupEnd = groupIndex + LinqKeywords.Group.Length;
+						int groupEnd = groupIndex + Keywords.Group.Length;
 						string groupedText = strVB6.Substring(groupEnd, byIndex - groupEnd).Trim();
-						string[] groupedParts = CodeText.SplitOutsideParens(groupedText, ',', false);
+						string[] groupedParts = StringFunctions.SplitOutsideBrackets(groupedText, ',', false);
 						if (groupedParts.Length > 1)
 						{
 							int groupedLength = byIndex - groupEnd;
 							string replacement = " new {" + groupedText + "} ";
-							CodeText.ReplaceRange(ref strVB6, groupEnd, groupedLength, replacement);
+							StringFunctions.ReplaceAt(ref strVB6, groupEnd, groupedLength, replacement);
 							int lengthChange = replacement.Length - groupedLength;
 							if (selectIndex > -1)
 							{
@@ -1050,7 +1050,7 @@ internal static class LinqQueryConverter
 				if (finalSelectIndex == -1 && rangeVariable.Length > 0)
 				{
 					// A C# query must end with a 'select'
-					string selectText = " " + LinqKeywords.Select + " " + rangeVariable;
+					string selectText = " " + Keywords.Select + " " + rangeVariable;
 					InsertAtEndOfQuery(ref strVB6, selectText, fromIndex, ref selectIndex);
 				}
 			}
@@ -1058,24 +1058,24 @@ internal static class LinqQueryConverter
 
 		// 'From x As T In ...' becomes 'from T x in ...'
 		fromIndex = -1;
-		while ((fromIndex = CodeText.IndexOfKeyword(strVB6, LinqKeywords.From, fromIndex + 1)) > -1)
+		while ((fromIndex = CodeText.IndexOfKeyword(strVB6, Keywords.From, fromIndex + 1)) > -1)
 		{
-			int afterFrom = fromIndex + LinqKeywords.From.Length;
+			int afterFrom = fromIndex + Keywords.From.Length;
 			// Only a From that is itself the keyword, and not the end of a longer word, is
 			// converted.
-			if (afterFrom < strVB6.Length && CodeText.EndsWithKeyword(strVB6.Substring(0, afterFrom).TrimEnd(new char[0]), LinqKeywords.From))
+			if (afterFrom < strVB6.Length && StringFunctions.EndsWithWord(strVB6.Substring(0, afterFrom).TrimEnd(new char[0]), Keywords.From))
 			{
 				string declaredVariable = Identifiers.GetLeadingIdentifier(strVB6.Substring(afterFrom));
-				int declaredVariableIndex = TextUtil.IndexOf(strVB6, declaredVariable, afterFrom);
+				int declaredVariableIndex = Extensions.IndexOfChar(strVB6, declaredVariable, afterFrom);
 				int declaredVariableEnd = declaredVariableIndex + declaredVariable.Length;
-				if (CodeText.StartsWithKeyword(strVB6.Substring(declaredVariableEnd).TrimStart(new char[0]), LinqKeywords.As))
+				if (StringFunctions.StartsWithWord(strVB6.Substring(declaredVariableEnd).TrimStart(new char[0]), Keywords.As))
 				{
-					int asIndex = CodeText.IndexOfKeyword(strVB6, LinqKeywords.As, fromIndex);
-					string declaredType = Expressions.GetNextExpression(strVB6, asIndex + LinqKeywords.As.Length, ExpressionEnd.None).Trim();
-					string declaration = declaredVariable + " " + LinqKeywords.As + " " + declaredType;
+					int asIndex = CodeText.IndexOfKeyword(strVB6, Keywords.As, fromIndex);
+					string declaredType = Expressions.GetNextExpression(strVB6, asIndex + Keywords.As.Length, ExpressionEnd.None).Trim();
+					string declaration = declaredVariable + " " + Keywords.As + " " + declaredType;
 					// The same rewrite is also done in ConvertAggregateInStatementToAssignment for
 					// Aggregate queries.
-					CodeText.ReplaceRange(ref strVB6, declaredVariableIndex, declaration.Length, declaredType + " " + declaredVariable);
+					StringFunctions.ReplaceAt(ref strVB6, declaredVariableIndex, declaration.Length, declaredType + " " + declaredVariable);
 					string typeName, typeArguments, typeArraySuffix;
 					Expressions.ParseTypeName(declaredType, out typeName, out typeArguments, out typeArraySuffix);
 					Variables.RecordVariable(declaredVariable, "", false, "", typeName, typeArguments, typeArraySuffix, false, false, (typeArraySuffix.Length > 0), false, false, false, false, true, false, false);
@@ -1095,13 +1095,13 @@ internal static class LinqQueryConverter
 					// and keeps its case.
 					if (strVB6.Length > keywordIndex + vbKeyword.Length && strVB6[keywordIndex + vbKeyword.Length] != '.')
 					{
-						CodeText.ReplaceRange(ref strVB6, keywordIndex, vbKeyword.Length, keywordReplacements[vbKeyword]);
+						StringFunctions.ReplaceAt(ref strVB6, keywordIndex, vbKeyword.Length, keywordReplacements[vbKeyword]);
 					}
 				}
 			}
 
 			// After the Join keywords are rewritten, 'Group Join' becomes a plain join.
-			CodeText.ReplaceKeyword(ref strVB6, LinqKeywords.Group + " " + LinqKeywords.Join, LinqKeywords.Join, true, false, true);
+			StringFunctions.ReplaceWord(ref strVB6, Keywords.Group + " " + Keywords.Join, Keywords.Join, true, false, true);
 
 			// Extension methods called on a query need parentheses
 			foreach (ExtensionMethod method in ExtensionMethods.All)
@@ -1118,7 +1118,7 @@ internal static class LinqQueryConverter
 						// A call at the very end of the text gets its parentheses appended.
 						strVB6 = strVB6 + "()";
 					}
-					else if (TextUtil.StartsWith(strVB6.Substring(callEnd).TrimStart(new char[0]), "(Of "))
+					else if (Extensions.StartsWith(strVB6.Substring(callEnd).TrimStart(new char[0]), "(Of "))
 					{
 						int typeArgsOpen = strVB6.IndexOf('(', callEnd);
 						int typeArgsClose = Parens.FindClosing(strVB6, typeArgsOpen, BracketType.Round);
@@ -1141,16 +1141,16 @@ internal static class LinqQueryConverter
 			while ((commaIndex = CodeText.IndexOfOutsideLiterals(strVB6, ',', commaIndex + 1, false)) > -1)
 			{
 				string nextIdentifier = Identifiers.GetLeadingIdentifier(strVB6.Substring(commaIndex + 1));
-				int nextIdentifierIndex = TextUtil.IndexOf(strVB6, nextIdentifier, commaIndex);
+				int nextIdentifierIndex = Extensions.IndexOfChar(strVB6, nextIdentifier, commaIndex);
 				// A comma followed by 'name In' starts another range variable in the same query.
-				if (Identifiers.GetLeadingIdentifier(strVB6.Substring(nextIdentifierIndex + nextIdentifier.Length)) == LinqKeywords.In)
+				if (Identifiers.GetLeadingIdentifier(strVB6.Substring(nextIdentifierIndex + nextIdentifier.Length)) == Keywords.In)
 				{
-					CodeText.ReplaceRange(ref strVB6, commaIndex, 1, " " + LinqKeywords.From + " ");
+					StringFunctions.ReplaceAt(ref strVB6, commaIndex, 1, " " + Keywords.From + " ");
 				}
 			}
 
 			// Removes the double space left by the comma replacement.
-			CodeText.ReplaceKeyword(ref strVB6, LinqKeywords.From + "  ", LinqKeywords.From + " ", true, false, true);
+			StringFunctions.ReplaceWord(ref strVB6, Keywords.From + "  ", Keywords.From + " ", true, false, true);
 		}
 	}
 
@@ -1161,7 +1161,7 @@ internal static class LinqQueryConverter
 	private static int NextSelectKeyword(String strVB6, int startIndex, int parenLevelToCheck)
 	{
 		int selectIndex = startIndex;
-		while ((selectIndex = CodeText.IndexOfKeyword(strVB6, LinqKeywords.Select, selectIndex + 1)) > -1)
+		while ((selectIndex = CodeText.IndexOfKeyword(strVB6, Keywords.Select, selectIndex + 1)) > -1)
 		{
 			if (Parens.IsAtLevel(strVB6, selectIndex, parenLevelToCheck))
 			{
@@ -1178,27 +1178,27 @@ internal static class LinqQueryConverter
 	/// </summary>
 	private static String GetOrderByClause(String strVB6, int orderByIndex)
 	{
-		int currentIndex = orderByIndex + LinqKeywords.OrderBy.Length;
+		int currentIndex = orderByIndex + Keywords.OrderBy.Length;
 		while (currentIndex < strVB6.Length)
 		{
 			string expression = Expressions.GetNextExpression(strVB6, currentIndex, ExpressionEnd.None);
-			int expressionIndex = TextUtil.IndexOf(strVB6, expression, currentIndex);
+			int expressionIndex = Extensions.IndexOfChar(strVB6, expression, currentIndex);
 			currentIndex = expressionIndex + expression.Length;
 			if (CodeText.NextNonSpaceChar(strVB6, currentIndex) == ',')
 			{
 				currentIndex = strVB6.IndexOf(',', currentIndex) + 1;
 			}
-			else if (CodeText.StartsWithKeyword(strVB6.Substring(currentIndex).TrimStart(new char[0]), LinqKeywords.Ascending))
+			else if (StringFunctions.StartsWithWord(strVB6.Substring(currentIndex).TrimStart(new char[0]), Keywords.Ascending))
 			{
-				currentIndex = CodeText.IndexOfKeyword(strVB6, LinqKeywords.Ascending, currentIndex) + LinqKeywords.Ascending.Length;
+				currentIndex = CodeText.IndexOfKeyword(strVB6, Keywords.Ascending, currentIndex) + Keywords.Ascending.Length;
 			}
 			else
 			{
-				if (!CodeText.StartsWithKeyword(strVB6.Substring(currentIndex).TrimStart(new char[0]), LinqKeywords.Descending))
+				if (!StringFunctions.StartsWithWord(strVB6.Substring(currentIndex).TrimStart(new char[0]), Keywords.Descending))
 				{
 					break;
 				}
-				currentIndex = CodeText.IndexOfKeyword(strVB6, LinqKeywords.Descending, currentIndex) + LinqKeywords.Descending.Length;
+				currentIndex = CodeText.IndexOfKeyword(strVB6, Keywords.Descending, currentIndex) + Keywords.Descending.Length;
 			}
 		}
 
@@ -1226,11 +1226,11 @@ internal static class LinqQueryConverter
 		}
 		else
 		{
-			if (TextUtil.EndsWith(strVB6.TrimEnd(new char[0]), ')'))
+			if (Extensions.EndsWith(strVB6.TrimEnd(new char[0]), ')'))
 			{
 				// The condition of a control statement ends with its own ')', which closes the
 				// query as well.
-				if (TextUtil.StartsWith(strVB6.TrimStart(new char[0]), "for") || TextUtil.StartsWith(strVB6.TrimStart(new char[0]), "while") || TextUtil.StartsWith(strVB6.TrimStart(new char[0]), "if") || TextUtil.StartsWith(strVB6.TrimStart(new char[0]), "else if"))
+				if (Extensions.StartsWith(strVB6.TrimStart(new char[0]), "for") || Extensions.StartsWith(strVB6.TrimStart(new char[0]), "while") || Extensions.StartsWith(strVB6.TrimStart(new char[0]), "if") || Extensions.StartsWith(strVB6.TrimStart(new char[0]), "else if"))
 				{
 					int lastParenIndex = strVB6.LastIndexOf(')');
 					strVB6 = strVB6.Insert(lastParenIndex, text);
@@ -1239,7 +1239,7 @@ internal static class LinqQueryConverter
 				}
 			}
 
-			if (TextUtil.EndsWith(strVB6.TrimEnd(new char[0]), '}'))
+			if (Extensions.EndsWith(strVB6.TrimEnd(new char[0]), '}'))
 			{
 				int lastBraceIndex = strVB6.LastIndexOf('}');
 				strVB6 = strVB6.Insert(lastBraceIndex, text);
@@ -1250,7 +1250,7 @@ internal static class LinqQueryConverter
 			strVB6 = strVB6 + text;
 			// The index returned is where the text starts, so callers can keep selectIndex
 			// pointing at the new select.
-			insertIndex = TextUtil.LastIndexOf(strVB6, text);
+			insertIndex = Extensions.LastIndexOfChar(strVB6, text);
 		}
 	}
 
@@ -1272,10 +1272,10 @@ internal static class LinqQueryConverter
 			foreach (ExtensionMethod method in ExtensionMethods.All)
 			{
 				string methodName = method.Name;
-				if (CodeText.StartsWithKeyword(strVB6.Substring(index), "." + methodName))
+				if (StringFunctions.StartsWithWord(strVB6.Substring(index), "." + methodName))
 				{
 					int nameEnd = index + 1 + methodName.Length;
-					if (TextUtil.StartsWith(strVB6.Substring(nameEnd).TrimStart(new char[0]), "(Of "))
+					if (Extensions.StartsWith(strVB6.Substring(nameEnd).TrimStart(new char[0]), "(Of "))
 					{
 						int typeArgsOpen = strVB6.IndexOf('(', nameEnd);
 						int typeArgsClose = Parens.FindClosing(strVB6, typeArgsOpen, BracketType.Round);
@@ -1320,7 +1320,7 @@ internal static class LinqQueryConverter
 			{
 				int nameEnd = dotIndex + 1 + methodName.Length;
 				int insertIndex = -1;
-				if (TextUtil.StartsWith(strVB6.Substring(nameEnd).TrimStart(new char[0]), "(Of "))
+				if (Extensions.StartsWith(strVB6.Substring(nameEnd).TrimStart(new char[0]), "(Of "))
 				{
 					int typeArgsOpen = strVB6.IndexOf('(', nameEnd);
 					int typeArgsClose = Parens.FindClosing(strVB6, typeArgsOpen, BracketType.Round);
@@ -1347,7 +1347,7 @@ internal static class LinqQueryConverter
 						for (int previousLine = lineIndex - 1; previousLine >= 0; previousLine--)
 						{
 							string line = lines[previousLine].TrimEnd(new char[0]);
-							if (line.Length > 0 && !TextUtil.StartsWith(line.TrimStart(new char[0]), "//") && !TextUtil.StartsWith(line.TrimStart(new char[0]), '#') && line != "ignore")
+							if (line.Length > 0 && !Extensions.StartsWith(line.TrimStart(new char[0]), "//") && !Extensions.StartsWith(line.TrimStart(new char[0]), '#') && line != "ignore")
 							{
 								string comment;
 								Expressions.RemoveTrailingComment(ref line, out comment);
@@ -1370,11 +1370,11 @@ internal static class LinqQueryConverter
 
 					// For 'Name(Of T)(args)', the parentheses found are the argument list; the
 					// search steps back to the type argument list so the method name can be found.
-					if (!TextUtil.StartsWith(text.Substring(openParenIndex).TrimStart(new char[0]), "(Of ") && CodeText.PrevNonSpaceChar(text, openParenIndex - 1) == ')')
+					if (!Extensions.StartsWith(text.Substring(openParenIndex).TrimStart(new char[0]), "(Of ") && CodeText.PrevNonSpaceChar(text, openParenIndex - 1) == ')')
 					{
 						closeParenIndex = text.LastIndexOf(')', openParenIndex - 1);
 						openParenIndex = Parens.FindOpening(text, closeParenIndex, BracketType.Round);
-						if (!TextUtil.StartsWith(text.Substring(openParenIndex).TrimStart(new char[0]), "(Of "))
+						if (!Extensions.StartsWith(text.Substring(openParenIndex).TrimStart(new char[0]), "(Of "))
 						{
 							continue;
 						}
@@ -1383,7 +1383,7 @@ internal static class LinqQueryConverter
 					string callerName = Identifiers.GetLastName(text.Substring(0, openParenIndex));
 					if (callerName.Length > 0 && chainableMethodNames.Contains(callerName))
 					{
-						int callerIndex = TextUtil.LastIndexOf(text, callerName, openParenIndex);
+						int callerIndex = Extensions.LastIndexOfChar(text, callerName, openParenIndex);
 						// The caller must itself be called on something through '.', so only
 						// chained calls get parentheses.
 						if (callerIndex > 0 && CodeText.PrevNonSpaceChar(text, callerIndex - 1) == '.')
@@ -1410,21 +1410,21 @@ internal static class LinqQueryConverter
 	internal static void SplitQueryOntoLines(ref String strVB6, List<string> lines, int lineIndex)
 	{
 		bool queryOnOwnLine = FormatOptions.QueryOnNewLine;
-		int fromIndex = CodeText.IndexOfKeyword(strVB6, LinqKeywords.From, 0, false, true, false);
+		int fromIndex = CodeText.IndexOfKeyword(strVB6, Keywords.From, 0, false, true, false);
 		// A statement that starts with From is not split.
-		if (fromIndex > -1 && !CodeText.StartsWithKeyword(strVB6.TrimStart(new char[0]), LinqKeywords.From, false, true))
+		if (fromIndex > -1 && !StringFunctions.StartsWithWord(strVB6.TrimStart(new char[0]), Keywords.From, false, true))
 		{
 			string original = strVB6;
 			try
 			{
-				string indentation = CodeText.GetIndentation(strVB6);
+				string indentation = StringFunctions.GetIndentation(strVB6);
 				int baseDepth = Parens.GetNestingDepth(strVB6, fromIndex);
 				// An assigned query stays on the '=' line unless the option asks for a line of its
 				// own.
 				if (queryOnOwnLine || CodeText.PrevNonSpaceChar(strVB6, fromIndex - 1) != '=')
 				{
 					strVB6 = strVB6.Substring(0, fromIndex).TrimEnd(new char[0]) + CodeText.LineBreakMarker + indentation + Indentation.Unit + strVB6.Substring(fromIndex);
-					fromIndex = CodeText.IndexOfKeyword(strVB6, LinqKeywords.From, 0, false, true, false);
+					fromIndex = CodeText.IndexOfKeyword(strVB6, Keywords.From, 0, false, true, false);
 				}
 
 				bool foundClause = false;
@@ -1440,13 +1440,13 @@ internal static class LinqQueryConverter
 							string clauseIndent;
 							if (queryOnOwnLine)
 							{
-								clauseIndent = CodeText.Repeat(depth + 1 - baseDepth, Indentation.Unit);
+								clauseIndent = StringFunctions.Repeat(depth + 1 - baseDepth, Indentation.Unit);
 							}
 							else
 							{
 								// The query stays on the first line, so clauses get one extra unit
 								// plus the depth of nesting below the query.
-								clauseIndent = Indentation.Unit + CodeText.Repeat(depth - baseDepth, Indentation.Unit);
+								clauseIndent = Indentation.Unit + StringFunctions.Repeat(depth - baseDepth, Indentation.Unit);
 							}
 							strVB6 = strVB6.Substring(0, clauseIndex).TrimEnd(new char[0]) + CodeText.LineBreakMarker + indentation + clauseIndent + strVB6.Substring(clauseIndex);
 							// Moves the search past the inserted line break, indentation and
@@ -1463,18 +1463,18 @@ internal static class LinqQueryConverter
 					int markerIndex = strVB6.Length;
 					// Walks the markers from the end backwards, so each split-off tail goes to
 					// lineIndex + 1 and the clauses end up in their original order.
-					while ((markerIndex = CodeText.LastIndexOfOutsideLiterals(strVB6, CodeText.LineBreakMarker, markerIndex - 1, true, true)) > -1)
+					while ((markerIndex = StringFunctions.LastIndexOfInCode(strVB6, CodeText.LineBreakMarker, markerIndex - 1, true, true)) > -1)
 					{
 						string clauseLine = strVB6.Substring(markerIndex + CodeText.LineBreakMarker.Length);
 						lines.Insert(lineIndex + 1, clauseLine);
 						strVB6 = strVB6.Substring(0, markerIndex);
-						if (TextUtil.StartsWith(clauseLine.TrimStart(new char[0]), "select "))
+						if (Extensions.StartsWith(clauseLine.TrimStart(new char[0]), "select "))
 						{
 							// Indent a following block to the level of the final 'select'
 							bool selectEndsCall = false;
 							// A select whose last ')' closes a parenthesis opened on an earlier
 							// line ends a call, so the block after it is not moved.
-							if (TextUtil.EndsWith(clauseLine, ')') && Parens.FindOpening(clauseLine, clauseLine.Length - 1, BracketType.Round) == -1)
+							if (Extensions.EndsWith(clauseLine, ')') && Parens.FindOpening(clauseLine, clauseLine.Length - 1, BracketType.Round) == -1)
 							{
 								selectEndsCall = true;
 							}
@@ -1482,9 +1482,9 @@ internal static class LinqQueryConverter
 							int closingLine;
 							// A '{' two lines below starts a block, for example a lambda body; it
 							// is lined up with the select that was just split off.
-							if (!selectEndsCall && lineIndex + 2 < lines.Count && TextUtil.StartsWith(lines[lineIndex + 2].TrimStart(new char[0]), '{') && LineSearch.FindLine(lines, "}", SearchScope.Local, lineIndex + 3, false, true, out closingLine, ""))
+							if (!selectEndsCall && lineIndex + 2 < lines.Count && Extensions.StartsWith(lines[lineIndex + 2].TrimStart(new char[0]), '{') && LineSearch.FindLine(lines, "}", SearchScope.Local, lineIndex + 3, false, true, out closingLine, ""))
 							{
-								string lineIndent = CodeText.GetIndentation(clauseLine);
+								string lineIndent = StringFunctions.GetIndentation(clauseLine);
 								lines[lineIndex + 2] = lineIndent + lines[lineIndex + 2].TrimStart(new char[0]);
 								lines[closingLine] = lineIndent + lines[closingLine].TrimStart(new char[0]);
 								for (int blockLine = lineIndex + 3; blockLine < closingLine; blockLine++)
@@ -1515,16 +1515,16 @@ internal static class LinqQueryConverter
 	private static void AddRangeVariableToGroupBy(ref String strVB6)
 	{
 		int groupByIndex = -1;
-		while ((groupByIndex = CodeText.IndexOfKeyword(strVB6, LinqKeywords.GroupBy, groupByIndex + 1)) > -1)
+		while ((groupByIndex = CodeText.IndexOfKeyword(strVB6, Keywords.GroupBy, groupByIndex + 1)) > -1)
 		{
-			int keyStart = groupByIndex + LinqKeywords.GroupBy.Length;
+			int keyStart = groupByIndex + Keywords.GroupBy.Length;
 			string key = Identifiers.GetLeadingIdentifier(strVB6.Substring(keyStart));
 			if (key.Length > 0)
 			{
 				int dotIndex = key.IndexOf('.');
 				if (dotIndex == -1)
 				{
-					int keyIndex = TextUtil.IndexOf(strVB6, key, keyStart);
+					int keyIndex = Extensions.IndexOfChar(strVB6, key, keyStart);
 					int keyEnd = keyIndex + key.Length;
 					// For 'Group By Key = p.Category', the grouped variable comes from the
 					// expression after the '='.
@@ -1539,7 +1539,7 @@ internal static class LinqQueryConverter
 				if (dotIndex > -1)
 				{
 					string groupedVariable = key.Substring(0, dotIndex);
-					int byIndex = CodeText.IndexOfKeyword(strVB6, LinqKeywords.By, groupByIndex);
+					int byIndex = CodeText.IndexOfKeyword(strVB6, Keywords.By, groupByIndex);
 					// The name before the first '.', for example p in p.Category, is inserted
 					// before By: 'Group p By p.Category'.
 					strVB6 = strVB6.Insert(byIndex, groupedVariable + " ");
@@ -1575,7 +1575,7 @@ internal static class LinqQueryConverter
 							string textBefore = strVB6.Substring(0, operatorIndex).TrimEnd(new char[0]);
 							// After Select or Where the name is part of that clause, not a query
 							// operator.
-							if (!CodeText.EndsWithKeyword(textBefore, LinqKeywords.Select) && !CodeText.EndsWithKeyword(textBefore, LinqKeywords.Where))
+							if (!StringFunctions.EndsWithWord(textBefore, Keywords.Select) && !StringFunctions.EndsWithWord(textBefore, Keywords.Where))
 							{
 								if (charAfterOperator != '(')
 								{
@@ -1587,7 +1587,7 @@ internal static class LinqQueryConverter
 										string argument = Expressions.GetNextExpression("x =" + strVB6.Substring(operatorIndex + queryOperator.Length), 2, ExpressionEnd.None);
 										if (argument.Length > 0)
 										{
-											int argumentIndex = TextUtil.IndexOf(strVB6, argument, operatorIndex + queryOperator.Length);
+											int argumentIndex = Extensions.IndexOfChar(strVB6, argument, operatorIndex + queryOperator.Length);
 											strVB6 = strVB6.Insert(argumentIndex + argument.Length, ")");
 											if (queryOperator == "Skip While" || queryOperator == "Take While")
 											{
@@ -1623,7 +1623,7 @@ internal static class LinqQueryConverter
 								{
 									strVB6 = strVB6.Insert(operatorIndex, ".");
 									// Removes the space left before the '.' of a chained call.
-									CodeText.ReplaceText(ref strVB6, " .", ".", false);
+									StringFunctions.ReplaceWord(ref strVB6, " .", ".", false);
 								}
 								else
 								{
@@ -1637,22 +1637,22 @@ internal static class LinqQueryConverter
 									// before operatorIndex; done in the other order, the first
 									// insert would shift operatorIndex.
 									strVB6 = strVB6.Insert(fromIndex, "(");
-									CodeText.ReplaceText(ref strVB6, " ).", ").", false);
+									StringFunctions.ReplaceWord(ref strVB6, " ).", ").", false);
 								}
 
 								// Re-reads From and its paren level after the inserts, so later
 								// operators and the caller's loop see the new positions.
-								fromIndex = CodeText.IndexOfKeyword(strVB6, LinqKeywords.From, fromIndex);
+								fromIndex = CodeText.IndexOfKeyword(strVB6, Keywords.From, fromIndex);
 								fromParenLevel = Parens.GetLevel(strVB6, fromIndex);
 								searchIndex = fromIndex;
 
 								if (queryOperator == "Take While")
 								{
-									CodeText.ReplaceText(ref strVB6, ".Take While", ".TakeWhile", true, false, true);
+									StringFunctions.ReplaceWord(ref strVB6, ".Take While", ".TakeWhile", true, false, true);
 								}
 								else if (queryOperator == "Skip While")
 								{
-									CodeText.ReplaceText(ref strVB6, ".Skip While", ".SkipWhile", true, false, true);
+									StringFunctions.ReplaceWord(ref strVB6, ".Skip While", ".SkipWhile", true, false, true);
 								}
 								else if (queryOperator == "Distinct")
 								{
@@ -1664,26 +1664,26 @@ internal static class LinqQueryConverter
 										// Only an Order By right after the Distinct call's
 										// parentheses is converted, since the query is already
 										// closed by then.
-										if (TextUtil.StartsWith(TextUtil.RemoveWhitespace(strVB6.Substring(closeParenIndex)), ")" + TextUtil.RemoveWhitespace(LinqKeywords.OrderBy)))
+										if (Extensions.StartsWith(TextUtil.RemoveWhitespace(strVB6.Substring(closeParenIndex)), ")" + TextUtil.RemoveWhitespace(Keywords.OrderBy)))
 										{
-											int orderByIndex = CodeText.IndexOfKeyword(strVB6, LinqKeywords.OrderBy, closeParenIndex);
+											int orderByIndex = CodeText.IndexOfKeyword(strVB6, Keywords.OrderBy, closeParenIndex);
 											string orderByClause = GetOrderByClause(strVB6, orderByIndex);
-											string orderings = orderByClause.Substring(LinqKeywords.OrderBy.Length).TrimStart(new char[0]);
-											string[] orderingList = CodeText.SplitOutsideParens(orderings, ',', false);
+											string orderings = orderByClause.Substring(Keywords.OrderBy.Length).TrimStart(new char[0]);
+											string[] orderingList = StringFunctions.SplitOutsideBrackets(orderings, ',', false);
 											string orderByCalls = "";
 											string firstOrdering = orderingList[0].Trim();
-											if (CodeText.EndsWithKeyword(firstOrdering, LinqKeywords.Descending))
+											if (StringFunctions.EndsWithWord(firstOrdering, Keywords.Descending))
 											{
 												// The subtracted 1 removes the space before the
 												// Descending keyword, for example "p.Name
 												// Descending" (16 chars) keeps its first 6
 												// characters, "p.Name".
-												string orderKey = firstOrdering.Substring(0, firstOrdering.Length - LinqKeywords.Descending.Length - 1);
+												string orderKey = firstOrdering.Substring(0, firstOrdering.Length - Keywords.Descending.Length - 1);
 												orderByCalls = ".OrderByDescending(" + orderKey + " => " + orderKey + ")";
 											}
-											else if (CodeText.EndsWithKeyword(firstOrdering, LinqKeywords.Ascending))
+											else if (StringFunctions.EndsWithWord(firstOrdering, Keywords.Ascending))
 											{
-												string orderKey = firstOrdering.Substring(0, firstOrdering.Length - LinqKeywords.Ascending.Length - 1);
+												string orderKey = firstOrdering.Substring(0, firstOrdering.Length - Keywords.Ascending.Length - 1);
 												orderByCalls = ".OrderBy(" + orderKey + " => " + orderKey + ")";
 											}
 											else
@@ -1694,14 +1694,14 @@ internal static class LinqQueryConverter
 											for (int orderingIndex = 1; orderingIndex < orderingList.Length; orderingIndex++)
 											{
 												string ordering = orderingList[orderingIndex].Trim();
-												if (CodeText.EndsWithKeyword(ordering, LinqKeywords.Descending))
+												if (StringFunctions.EndsWithWord(ordering, Keywords.Descending))
 												{
-													string orderKey = ordering.Substring(0, ordering.Length - LinqKeywords.Descending.Length - 1);
+													string orderKey = ordering.Substring(0, ordering.Length - Keywords.Descending.Length - 1);
 													orderByCalls = orderByCalls + ".ThenByDescending(" + orderKey + " => " + orderKey + ")";
 												}
-												else if (CodeText.EndsWithKeyword(ordering, LinqKeywords.Ascending))
+												else if (StringFunctions.EndsWithWord(ordering, Keywords.Ascending))
 												{
-													string orderKey = ordering.Substring(0, ordering.Length - LinqKeywords.Ascending.Length - 1);
+													string orderKey = ordering.Substring(0, ordering.Length - Keywords.Ascending.Length - 1);
 													orderByCalls = orderByCalls + ".ThenBy(" + orderKey + " => " + orderKey + ")";
 												}
 												else
@@ -1710,7 +1710,7 @@ internal static class LinqQueryConverter
 												}
 											}
 
-											CodeText.ReplaceRange(ref strVB6, orderByIndex, orderByClause.Length, orderByCalls);
+											StringFunctions.ReplaceAt(ref strVB6, orderByIndex, orderByClause.Length, orderByCalls);
 											// Drops the space left before the replaced Order By,
 											// so the call attaches directly to the closing
 											// parenthesis.
@@ -1732,10 +1732,10 @@ internal static class LinqQueryConverter
 	// 'Aggregate x In xs Into Sum(x.P)' becomes '(from x in xs select x).Sum(x => x.P)'
 	private static void ConvertAggregateInStatementToAssignment(ref String strVB6, ref bool usesLinqToDataSets)
 	{
-		int aggregateIndex = CodeText.IndexOfKeyword(strVB6, LinqKeywords.Aggregate, 0, false, true, false);
+		int aggregateIndex = CodeText.IndexOfKeyword(strVB6, Keywords.Aggregate, 0, false, true, false);
 		if (aggregateIndex > -1)
 		{
-			int afterAggregate = aggregateIndex + LinqKeywords.Aggregate.Length;
+			int afterAggregate = aggregateIndex + Keywords.Aggregate.Length;
 			if (afterAggregate < strVB6.Length)
 			{
 				char nextChar = CodeText.NextNonSpaceChar(strVB6, afterAggregate);
@@ -1747,7 +1747,7 @@ internal static class LinqQueryConverter
 					int aggregateParenLevel = Parens.GetLevel(strVB6, aggregateIndex);
 					int intoIndex = -1;
 					int searchIndex = aggregateIndex;
-					while ((searchIndex = CodeText.IndexOfKeyword(strVB6, LinqKeywords.Into, searchIndex + 1)) > -1)
+					while ((searchIndex = CodeText.IndexOfKeyword(strVB6, Keywords.Into, searchIndex + 1)) > -1)
 					{
 						if (Parens.IsAtLevel(strVB6, searchIndex, aggregateParenLevel))
 						{
@@ -1758,8 +1758,8 @@ internal static class LinqQueryConverter
 
 					if (intoIndex > -1)
 					{
-						string functionName = Identifiers.GetLeadingVariableName(strVB6.Substring(intoIndex + LinqKeywords.Into.Length));
-						int functionIndex = TextUtil.IndexOf(strVB6, functionName, intoIndex + LinqKeywords.Into.Length);
+						string functionName = Identifiers.GetLeadingVariableName(strVB6.Substring(intoIndex + Keywords.Into.Length));
+						int functionIndex = Extensions.IndexOfChar(strVB6, functionName, intoIndex + Keywords.Into.Length);
 						if (CodeText.NextNonSpaceChar(strVB6, functionIndex + functionName.Length) == '(')
 						{
 							int openParenIndex = strVB6.IndexOf('(', functionIndex);
@@ -1773,7 +1773,7 @@ internal static class LinqQueryConverter
 									string lambdaParameter = "";
 									// For a converted call or cast like 'CType(x.P, T)', the
 									// lambda parameter comes from the inner argument.
-									if (TextUtil.EndsWith(argument, ')') && (TextUtil.StartsWith(argument, "System.") || TextUtil.StartsWith(argument, "CType(")))
+									if (Extensions.EndsWith(argument, ')') && (Extensions.StartsWith(argument, "System.") || Extensions.StartsWith(argument, "CType(")))
 									{
 										int innerOpenParen = Parens.FindOpening(argument, argument.Length - 1, BracketType.Round);
 										if (innerOpenParen > -1)
@@ -1797,16 +1797,16 @@ internal static class LinqQueryConverter
 
 								// Replaces ' Into ' and the spaces on each side with ").", so the
 								// aggregate becomes a method called on the query.
-								CodeText.ReplaceRange(ref strVB6, intoIndex - 1, LinqKeywords.Into.Length + 2, ").");
-								int selectIndex = CodeText.IndexOfKeyword(strVB6, LinqKeywords.Select, aggregateIndex);
-								int groupIndex = CodeText.IndexOfKeyword(strVB6, LinqKeywords.Group, aggregateIndex);
+								StringFunctions.ReplaceAt(ref strVB6, intoIndex - 1, Keywords.Into.Length + 2, ").");
+								int selectIndex = CodeText.IndexOfKeyword(strVB6, Keywords.Select, aggregateIndex);
+								int groupIndex = CodeText.IndexOfKeyword(strVB6, Keywords.Group, aggregateIndex);
 								// A query without its own Select or Group before Into gets 'Select
 								// x', since C# needs one.
 								if (selectIndex == -1 || selectIndex > intoIndex)
 								{
 									if (groupIndex == -1 || groupIndex > intoIndex)
 									{
-										string rangeVariable = Identifiers.GetLeadingIdentifier(strVB6.Substring(aggregateIndex + LinqKeywords.Aggregate.Length));
+										string rangeVariable = Identifiers.GetLeadingIdentifier(strVB6.Substring(aggregateIndex + Keywords.Aggregate.Length));
 										if (rangeVariable.Length > 0)
 										{
 											// Inserted at intoIndex - 1, the position of the ")."
@@ -1819,19 +1819,19 @@ internal static class LinqQueryConverter
 
 								CodeText.NormalizeSpacing(ref strVB6);
 								// '(' opens the parentheses closed by the ")." inserted at Into.
-								CodeText.ReplaceRange(ref strVB6, aggregateIndex, LinqKeywords.Aggregate.Length, "(" + LinqKeywords.From);
+								StringFunctions.ReplaceAt(ref strVB6, aggregateIndex, Keywords.Aggregate.Length, "(" + Keywords.From);
 
 								// The extra 1 accounts for the '(' before the From.
-								int afterFrom = aggregateIndex + 1 + LinqKeywords.From.Length;
+								int afterFrom = aggregateIndex + 1 + Keywords.From.Length;
 								string declaredVariable = Identifiers.GetLeadingIdentifier(strVB6.Substring(afterFrom));
-								int declaredVariableIndex = TextUtil.IndexOf(strVB6, declaredVariable, afterFrom);
+								int declaredVariableIndex = Extensions.IndexOfChar(strVB6, declaredVariable, afterFrom);
 								int declaredVariableEnd = declaredVariableIndex + declaredVariable.Length;
-								if (CodeText.StartsWithKeyword(strVB6.Substring(declaredVariableEnd).TrimStart(new char[0]), LinqKeywords.As))
+								if (StringFunctions.StartsWithWord(strVB6.Substring(declaredVariableEnd).TrimStart(new char[0]), Keywords.As))
 								{
-									int asIndex = CodeText.IndexOfKeyword(strVB6, LinqKeywords.As, aggregateIndex);
-									string declaredType = Expressions.GetNextExpression(strVB6, asIndex + LinqKeywords.As.Length, ExpressionEnd.None).Trim();
-									string declaration = declaredVariable + " " + LinqKeywords.As + " " + declaredType;
-									CodeText.ReplaceRange(ref strVB6, declaredVariableIndex, declaration.Length, declaredType + " " + declaredVariable);
+									int asIndex = CodeText.IndexOfKeyword(strVB6, Keywords.As, aggregateIndex);
+									string declaredType = Expressions.GetNextExpression(strVB6, asIndex + Keywords.As.Length, ExpressionEnd.None).Trim();
+									string declaration = declaredVariable + " " + Keywords.As + " " + declaredType;
+									StringFunctions.ReplaceAt(ref strVB6, declaredVariableIndex, declaration.Length, declaredType + " " + declaredVariable);
 									string typeName, typeArguments, typeArraySuffix;
 									Expressions.ParseTypeName(declaredType, out typeName, out typeArguments, out typeArraySuffix);
 									Variables.RecordVariable(declaredVariable, "", false, "", typeName, typeArguments, typeArraySuffix, false, false, (typeArraySuffix.Length > 0), false, false, false, false, true, false, false);
@@ -1854,20 +1854,20 @@ internal static class LinqQueryConverter
 	/// </summary>
 	private static readonly Dictionary<string, string> keywordReplacements = new Dictionary<string, string>()
 	{
-		{ LinqKeywords.OrderBy, LinqKeywords.OrderByCSharp },
-		{ CodeText.Capitalize(LinqKeywords.Ascending), LinqKeywords.Ascending },
-		{ CodeText.Capitalize(LinqKeywords.By), LinqKeywords.By },
-		{ CodeText.Capitalize(LinqKeywords.Descending), LinqKeywords.Descending },
-		{ CodeText.Capitalize(LinqKeywords.Distinct), LinqKeywords.Distinct },
-		{ CodeText.Capitalize(LinqKeywords.From), LinqKeywords.From },
-		{ CodeText.Capitalize(LinqKeywords.Group), LinqKeywords.Group },
-		{ CodeText.Capitalize(LinqKeywords.In), LinqKeywords.In },
-		{ CodeText.Capitalize(LinqKeywords.Into), LinqKeywords.Into },
-		{ CodeText.Capitalize(LinqKeywords.Join), LinqKeywords.Join },
-		{ CodeText.Capitalize(LinqKeywords.Let), LinqKeywords.Let },
-		{ CodeText.Capitalize(LinqKeywords.On), LinqKeywords.On },
-		{ CodeText.Capitalize(LinqKeywords.Select), LinqKeywords.Select },
-		{ CodeText.Capitalize(LinqKeywords.Where), LinqKeywords.Where }
+		{ Keywords.OrderBy, LinqKeywords.OrderByCSharp },
+		{ StringFunctions.CapitalizeFirst(Keywords.Ascending), Keywords.Ascending },
+		{ StringFunctions.CapitalizeFirst(Keywords.By), Keywords.By },
+		{ StringFunctions.CapitalizeFirst(Keywords.Descending), Keywords.Descending },
+		{ StringFunctions.CapitalizeFirst(Keywords.Distinct), Keywords.Distinct },
+		{ StringFunctions.CapitalizeFirst(Keywords.From), Keywords.From },
+		{ StringFunctions.CapitalizeFirst(Keywords.Group), Keywords.Group },
+		{ StringFunctions.CapitalizeFirst(Keywords.In), Keywords.In },
+		{ StringFunctions.CapitalizeFirst(Keywords.Into), Keywords.Into },
+		{ StringFunctions.CapitalizeFirst(Keywords.Join), Keywords.Join },
+		{ StringFunctions.CapitalizeFirst(Keywords.Let), Keywords.Let },
+		{ StringFunctions.CapitalizeFirst(Keywords.On), Keywords.On },
+		{ StringFunctions.CapitalizeFirst(Keywords.Select), Keywords.Select },
+		{ StringFunctions.CapitalizeFirst(Keywords.Where), Keywords.Where }
 	};
 
 	/// <summary>
@@ -1916,7 +1916,7 @@ internal static class LinqQueryConverter
 		{
 			endIndex = -1;
 			List<IntoItem> items = new List<IntoItem>();
-			int position = intoIndex + LinqKeywords.Into.Length;
+			int position = intoIndex + Keywords.Into.Length;
 			do
 			{
 				// Reads from one character past position, which skips the space or comma in front
@@ -1926,15 +1926,15 @@ internal static class LinqQueryConverter
 				string alias = "";
 				string functionName = "";
 				string lambda = "";
-				if (CodeText.KeywordEquals(identifier, LinqKeywords.Group))
+				if (CodeText.KeywordEquals(identifier, Keywords.Group))
 				{
 					isGroup = true;
-					position = CodeText.IndexOfKeyword(strVB6, LinqKeywords.Group, position) + LinqKeywords.Group.Length;
+					position = CodeText.IndexOfKeyword(strVB6, Keywords.Group, position) + Keywords.Group.Length;
 				}
 				else if (aggregateMethodNames.Contains(identifier))
 				{
 					functionName = identifier;
-					int functionEnd = TextUtil.IndexOf(strVB6, functionName, position) + functionName.Length;
+					int functionEnd = Extensions.IndexOfChar(strVB6, functionName, position) + functionName.Length;
 					if (CodeText.NextNonSpaceChar(strVB6, functionEnd) == '(')
 					{
 						int openParenIndex = strVB6.IndexOf('(', functionEnd);
@@ -1951,7 +1951,7 @@ internal static class LinqQueryConverter
 						{
 							argument = Expressions.Simplify(argument);
 							string lambdaParameter = "";
-							if (TextUtil.EndsWith(argument, ')') && (TextUtil.StartsWith(argument, "System.") || TextUtil.StartsWith(argument, "CType(")))
+							if (Extensions.EndsWith(argument, ')') && (Extensions.StartsWith(argument, "System.") || Extensions.StartsWith(argument, "CType(")))
 							{
 								int innerOpenParen = Parens.FindOpening(argument, argument.Length - 1, BracketType.Round);
 								if (innerOpenParen > -1)
@@ -1976,7 +1976,7 @@ internal static class LinqQueryConverter
 				else
 				{
 					alias = identifier;
-					int aliasIndex = TextUtil.IndexOf(strVB6, alias, position);
+					int aliasIndex = Extensions.IndexOfChar(strVB6, alias, position);
 					int aliasEnd = aliasIndex + alias.Length;
 					// A name that is neither Group, a known aggregate nor 'Alias =' ends the list.
 					if (CodeText.NextNonSpaceChar(strVB6, aliasEnd) != '=')
@@ -1985,10 +1985,10 @@ internal static class LinqQueryConverter
 					}
 
 					int equalsIndex = strVB6.IndexOf('=', aliasEnd);
-					if (CodeText.StartsWithKeyword(strVB6.Substring(equalsIndex + 1).TrimStart(new char[0]), LinqKeywords.Group))
+					if (StringFunctions.StartsWithWord(strVB6.Substring(equalsIndex + 1).TrimStart(new char[0]), Keywords.Group))
 					{
 						isGroup = true;
-						position = CodeText.IndexOfKeyword(strVB6, LinqKeywords.Group, equalsIndex + 1) + LinqKeywords.Group.Length;
+						position = CodeText.IndexOfKeyword(strVB6, Keywords.Group, equalsIndex + 1) + Keywords.Group.Length;
 					}
 					else
 					{
@@ -1999,7 +1999,7 @@ internal static class LinqQueryConverter
 						}
 
 						functionName = assigned;
-						int functionEnd = TextUtil.IndexOf(strVB6, functionName, equalsIndex + 1) + functionName.Length;
+						int functionEnd = Extensions.IndexOfChar(strVB6, functionName, equalsIndex + 1) + functionName.Length;
 						if (CodeText.NextNonSpaceChar(strVB6, functionEnd) != '(')
 						{
 							break;
@@ -2017,7 +2017,7 @@ internal static class LinqQueryConverter
 						{
 							argument = Expressions.Simplify(argument);
 							string lambdaParameter = "";
-							if (TextUtil.EndsWith(argument, ')') && (TextUtil.StartsWith(argument, "System.") || TextUtil.StartsWith(argument, "CType(")))
+							if (Extensions.EndsWith(argument, ')') && (Extensions.StartsWith(argument, "System.") || Extensions.StartsWith(argument, "CType(")))
 							{
 								int innerOpenParen = Parens.FindOpening(argument, argument.Length - 1, BracketType.Round);
 								if (innerOpenParen > -1)

@@ -229,7 +229,7 @@ internal class MethodDeclaration
 			// implementers have something to match.
 			if (isInterfaceDeclaration || isAbstract || hasSetter)
 			{
-				string leadingWhitespace = StringHelper.getLeadingWhitespace(nextStatement);
+				string leadingWhitespace = StringFunctions.GetLeadingWhitespace(nextStatement);
 				string valueName;
 				if (setterParameterName.Length > 0)
 				{
@@ -289,7 +289,7 @@ internal class MethodDeclaration
 				// ByVal and default values are stripped, since the setter's optional handling
 				// comes from the overloads. "a As Integer = 5, b" becomes "a As Integer, b".
 				string parameterList = parameters;
-				StringHelper.replace(ref parameterList, Keywords.ByVal + " ", "", true);
+				StringFunctions.ReplaceWord(ref parameterList, Keywords.ByVal + " ", "", true);
 				int equalsLoc = -1;
 				int endLoc, commaLoc;
 				while ((equalsLoc = parameterList.IndexOf('=')) > -1)
@@ -362,7 +362,7 @@ internal class MethodDeclaration
 	{
 		if (className.Length == 0)
 		{
-			StringHelper.replaceFirst(ref nextStatement, " " + Keywords.Void + " " + Keywords.New, " " + CodeFormatting.missingTypeName, false);
+			StringFunctions.ReplaceWord(ref nextStatement, " " + Keywords.Void + " " + Keywords.New, " " + CodeFormatting.missingTypeName, false);
 			ConversionNotes.report(ConversionIssue.ConstructorButNoType);
 			name = "";
 			missingClassName = true;
@@ -370,7 +370,7 @@ internal class MethodDeclaration
 		}
 		missingClassName = false;
 		name = DeclarationParser.getMethodName(className);
-		StringHelper.replaceFirst(ref nextStatement, " " + Keywords.Void + " " + Keywords.New, " " + name, false);
+		StringFunctions.ReplaceWord(ref nextStatement, " " + Keywords.Void + " " + Keywords.New, " " + name, false);
 	}
 
 	/// <summary>
@@ -386,7 +386,7 @@ internal class MethodDeclaration
 		{
 			hasImplementsClause = true;
 			string implementsList = nextStatement.Substring(implementsLoc + Keywords.Implements.Length);
-			implementedMembers = StringHelper.split(implementsList, ',', false);
+			implementedMembers = StringFunctions.SplitOutsideBrackets(implementsList, ',', false);
 			for (int i = 0; i < implementedMembers.Length; i++)
 			{
 				implementedMembers[i] = implementedMembers[i].Trim();
@@ -410,7 +410,7 @@ internal class MethodDeclaration
 					{
 						string genericClause = implementedMembers[i].Substring(ofLoc, 1 + closeLoc - ofLoc);
 						string convertedGenericClause = GenericsHelper.convertGenericClause(genericClause);
-						StringHelper.replaceAt(ref implementedMembers[i], ofLoc, genericClause.Length, convertedGenericClause);
+						StringFunctions.ReplaceAt(ref implementedMembers[i], ofLoc, genericClause.Length, convertedGenericClause);
 						// The generic clause changed length, so the dot is found again before the
 						// member name is taken from it.
 						dotLoc = implementedMembers[i].LastIndexOf('.');
@@ -428,7 +428,7 @@ internal class MethodDeclaration
 						{
 							if (member.name == memberName)
 							{
-								StringHelper.replace(ref nextStatement, Keywords.Property, StringHelper.properCase(Keywords.Default) + " " + StringHelper.properCase(Keywords.Property), false);
+								StringFunctions.ReplaceWord(ref nextStatement, Keywords.Property, StringHelper.properCase(Keywords.Default) + " " + StringHelper.properCase(Keywords.Property), false);
 								// The Default insertion moved the clause, so its position is found
 								// again before the final truncation.
 								implementsLoc = StringHelper.indexOfKeyword(nextStatement, Keywords.Implements + " ", 0);
@@ -474,11 +474,11 @@ internal class MethodDeclaration
 	{
 		if (className.Length == 0)
 		{
-			StringHelper.replaceFirst(ref nextStatement, finalizeText, "~ " + CodeFormatting.missingTypeName, false);
+			StringFunctions.ReplaceWord(ref nextStatement, finalizeText, "~ " + CodeFormatting.missingTypeName, false);
 			ConversionNotes.report(ConversionIssue.DestructorButNoType);
 			return;
 		}
-		StringHelper.replaceFirst(ref nextStatement, finalizeText, "~" + className, false);
+		StringFunctions.ReplaceWord(ref nextStatement, finalizeText, "~" + className, false);
 	}
 
 	/// <summary>
@@ -524,7 +524,7 @@ internal class MethodDeclaration
 		{
 			for (int i = 0; i < parameterAdditions.Count; i++)
 			{
-				StringHelper.replace(ref nextStatement, parameterAdditions[i], name + "_" + parameterAdditions[i], true, false, true);
+				StringFunctions.ReplaceWord(ref nextStatement, parameterAdditions[i], name + "_" + parameterAdditions[i], true, false, true);
 			}
 		}
 	}
@@ -536,35 +536,35 @@ internal class MethodDeclaration
 	private void convertOperator(ref string nextStatement, StringBuilder extraCode)
 	{
 		string operatorName = DeclarationParser.getMethodName(nextStatement);
-		if (StringHelper.equalsIgnoreCase(operatorName, "CTYPE"))
+		if (StringFunctions.EqualsIgnoreCase(operatorName, "CTYPE"))
 		{
-			StringHelper.replace(ref nextStatement, Keywords.Widening, Keywords.Implicit, false);
-			StringHelper.replace(ref nextStatement, Keywords.Narrowing, Keywords.Explicit, false);
-			StringHelper.replace(ref nextStatement, Keywords.Operator + " CType", Keywords.Operator + " " + convertedReturnType + convertedTypeArguments + returnTypeSuffix, false);
+			StringFunctions.ReplaceWord(ref nextStatement, Keywords.Widening, Keywords.Implicit, false);
+			StringFunctions.ReplaceWord(ref nextStatement, Keywords.Narrowing, Keywords.Explicit, false);
+			StringFunctions.ReplaceWord(ref nextStatement, Keywords.Operator + " CType", Keywords.Operator + " " + convertedReturnType + convertedTypeArguments + returnTypeSuffix, false);
 			return;
 		}
-		StringHelper.replace(ref nextStatement, Keywords.Operator, convertedReturnType + convertedTypeArguments + returnTypeSuffix + " " + Keywords.Operator, false);
+		StringFunctions.ReplaceWord(ref nextStatement, Keywords.Operator, convertedReturnType + convertedTypeArguments + returnTypeSuffix + " " + Keywords.Operator, false);
 		if (StringHelper.indexOf(nextStatement, Keywords.Operator + " Like", 0) > -1)
 		{
 			ConversionNotes.report(ConversionIssue.NoEquivalentToOverloadingLikeOperator);
 		}
-		else if (StringHelper.equalsIgnoreCase(operatorName, "IsTrue"))
+		else if (StringFunctions.EqualsIgnoreCase(operatorName, "IsTrue"))
 		{
-			StringHelper.replace(ref nextStatement, Keywords.Operator + " IsTrue", Keywords.Operator + " true", false);
+			StringFunctions.ReplaceWord(ref nextStatement, Keywords.Operator + " IsTrue", Keywords.Operator + " true", false);
 		}
-		else if (StringHelper.equalsIgnoreCase(operatorName, "IsFalse"))
+		else if (StringFunctions.EqualsIgnoreCase(operatorName, "IsFalse"))
 		{
-			StringHelper.replace(ref nextStatement, Keywords.Operator + " IsFalse", Keywords.Operator + " false", false);
+			StringFunctions.ReplaceWord(ref nextStatement, Keywords.Operator + " IsFalse", Keywords.Operator + " false", false);
 		}
 		// A binary + also gets an op_Concatenate twin marked SpecialName, so VB callers using &
 		// still find it. Both operands need identifiable names or nothing is emitted.
-		if (TextSearch.indexOf(nextStatement, Keywords.Operator + " +") > -1 && extraCode != null)
+		if (Extensions.IndexOfChar(nextStatement, Keywords.Operator + " +") > -1 && extraCode != null)
 		{
 			int openParenLoc = nextStatement.IndexOf('(');
 			if (openParenLoc > -1)
 			{
 				string parameterText = BracketHelper.contentsWithin(nextStatement, openParenLoc, BracketType.Round).Trim();
-				string[] operands = StringHelper.split(parameterText, ',', false);
+				string[] operands = StringFunctions.SplitOutsideBrackets(parameterText, ',', false);
 				if (operands.Length == 2)
 				{
 					string left = IdentifierHelper.lastIdentifier(operands[0].Trim());
@@ -573,9 +573,9 @@ internal class MethodDeclaration
 					{
 						return;
 					}
-					string leadingWhitespace = StringHelper.getLeadingWhitespace(nextStatement);
+					string leadingWhitespace = StringFunctions.GetLeadingWhitespace(nextStatement);
 					string concatenateDeclaration = nextStatement;
-					StringHelper.replace(ref concatenateDeclaration, Keywords.Operator + " +", "op_Concatenate", false, false, true);
+					StringFunctions.ReplaceWord(ref concatenateDeclaration, Keywords.Operator + " +", "op_Concatenate", false, false, true);
 					ConversionNotes.appendNote(extraCode, ConversionIssue.ConcatenationOperatorForVBAccess);
 					extraCode.Append(StringHelper.lineBreak + leadingWhitespace + "[System.Runtime.CompilerServices.SpecialName]");
 					extraCode.Append(StringHelper.lineBreak + concatenateDeclaration);
@@ -596,7 +596,7 @@ internal class MethodDeclaration
 	{
 		string convertedArguments = "";
 		string keyword = "";
-		initialLeadingWhitespace = StringHelper.getLeadingWhitespace(nextStatement);
+		initialLeadingWhitespace = StringFunctions.GetLeadingWhitespace(nextStatement);
 		accessModifier = accessMemberModifier;
 		hasReturnTypeSuffix = false;
 		this.isInterfaceMember = isInterfaceMember;
@@ -607,7 +607,7 @@ internal class MethodDeclaration
 		if (StringHelper.indexOfKeyword(nextStatement, "Async", 0) > -1)
 		{
 			isAsync = true;
-			StringHelper.replace(ref nextStatement, "Async", "async", false, false, true);
+			StringFunctions.ReplaceWord(ref nextStatement, "Async", "async", false, false, true);
 		}
 		string trailingComment;
 		LineProcessor.splitTrailingComment(ref nextStatement, out trailingComment);
@@ -616,34 +616,34 @@ internal class MethodDeclaration
 		// alone.
 		if (mustOverrideLoc > -1 && !BracketHelper.isWithinBrackets(nextStatement, mustOverrideLoc, BracketType.Round))
 		{
-			StringHelper.replace(ref nextStatement, Keywords.MustOverride + " ", Keywords.Abstract + " ", false);
+			StringFunctions.ReplaceWord(ref nextStatement, Keywords.MustOverride + " ", Keywords.Abstract + " ", false);
 			isAbstract = true;
 		}
 		int overridableLoc = StringHelper.indexOfKeyword(nextStatement, Keywords.Overridable + " ", 0);
 		if (overridableLoc > -1 && !BracketHelper.isWithinBrackets(nextStatement, overridableLoc, BracketType.Round))
 		{
-			StringHelper.replace(ref nextStatement, Keywords.Overridable + " ", Keywords.Virtual + " ", false);
+			StringFunctions.ReplaceWord(ref nextStatement, Keywords.Overridable + " ", Keywords.Virtual + " ", false);
 			isVirtual = true;
 		}
 		int overridesLoc = StringHelper.indexOfKeyword(nextStatement, Keywords.Overrides + " ", 0);
 		if (overridesLoc > -1 && !BracketHelper.isWithinBrackets(nextStatement, overridesLoc, BracketType.Round))
 		{
-			StringHelper.replace(ref nextStatement, Keywords.Overrides + " ", Keywords.Override + " ", false);
+			StringFunctions.ReplaceWord(ref nextStatement, Keywords.Overrides + " ", Keywords.Override + " ", false);
 			isOverride = true;
 		}
 		int notOverridableLoc = StringHelper.indexOfKeyword(nextStatement, Keywords.NotOverridable + " ", 0);
 		if (notOverridableLoc > -1 && !BracketHelper.isWithinBrackets(nextStatement, notOverridableLoc, BracketType.Round))
 		{
-			StringHelper.replace(ref nextStatement, Keywords.NotOverridable + " ", Keywords.Sealed + " ", false);
+			StringFunctions.ReplaceWord(ref nextStatement, Keywords.NotOverridable + " ", Keywords.Sealed + " ", false);
 			isSealed = true;
 		}
 		// Replaces Overloads with itself, so the text is unchanged.
-		StringHelper.replace(ref nextStatement, Keywords.Overloads + " ", Keywords.Overloads + " ", false);
+		StringFunctions.ReplaceWord(ref nextStatement, Keywords.Overloads + " ", Keywords.Overloads + " ", false);
 		bool isStaticConstructor = false;
 		bool noClassName;
 		if (accessMemberModifier.Length > 0)
 		{
-			StringHelper.replaceFirst(ref nextStatement, accessMemberModifier + " ", DeclarationConverter.convertAccessModifier(accessMemberModifier, false) + " ", false);
+			StringFunctions.ReplaceWord(ref nextStatement, accessMemberModifier + " ", DeclarationConverter.convertAccessModifier(accessMemberModifier, false) + " ", false);
 		}
 		else if (!skipDefaultModifiers)
 		{
@@ -666,7 +666,7 @@ internal class MethodDeclaration
 		int sharedLoc = StringHelper.indexOfKeyword(nextStatement, Keywords.Shared + " ", 0);
 		if (sharedLoc > -1 && !BracketHelper.isWithinBrackets(nextStatement, sharedLoc, BracketType.Round))
 		{
-			StringHelper.replace(ref nextStatement, Keywords.Shared + " ", Keywords.Static + " ", false);
+			StringFunctions.ReplaceWord(ref nextStatement, Keywords.Shared + " ", Keywords.Static + " ", false);
 			isShared = true;
 		}
 		else
@@ -707,7 +707,7 @@ internal class MethodDeclaration
 				baseMethod = SymbolTable.findBaseMethod(DeclarationParser.getMethodName(nextStatement), parameters);
 				// If the ByRef count differs from the base method, the base parameter list is used
 				// so the override signature matches.
-				if (baseMethod != null && StringHelper.countOf(parameters, Keywords.ByRef, false, false, false) != StringHelper.countOf(baseMethod.parameters, Keywords.ByRef, false, false, false))
+				if (baseMethod != null && StringFunctions.CountOccurrences(parameters, Keywords.ByRef, false, false, false) != StringFunctions.CountOccurrences(baseMethod.parameters, Keywords.ByRef, false, false, false))
 				{
 					parameters = baseMethod.parameters;
 					ConversionNotes.report(ConversionIssue.ChangedByRefParamToValueParam);
@@ -718,14 +718,14 @@ internal class MethodDeclaration
 			{
 				convertedArguments = Keywords.This + " " + convertedArguments;
 			}
-			StringHelper.replaceAt(ref nextStatement, parameterStart, parameterLength, convertedArguments);
+			StringFunctions.ReplaceAt(ref nextStatement, parameterStart, parameterLength, convertedArguments);
 			if (nextStatement.IndexOf('[') > -1)
 			{
 				// A ParamArray attribute left by parameter conversion becomes the C# params
 				// keyword.
-				StringHelper.replace(ref nextStatement, "[@ParamArray]", Keywords.Params, false, false, true);
-				StringHelper.replace(ref nextStatement, "[System.ParamArrayAttribute]", Keywords.Params, false, false, true);
-				StringHelper.replace(ref nextStatement, "[ParamArrayAttribute]", Keywords.Params, false, false, true);
+				StringFunctions.ReplaceWord(ref nextStatement, "[@ParamArray]", Keywords.Params, false, false, true);
+				StringFunctions.ReplaceWord(ref nextStatement, "[System.ParamArrayAttribute]", Keywords.Params, false, false, true);
+				StringFunctions.ReplaceWord(ref nextStatement, "[ParamArrayAttribute]", Keywords.Params, false, false, true);
 			}
 		}
 		else
@@ -754,7 +754,7 @@ internal class MethodDeclaration
 				{
 					hasGetter = true;
 					hasSetter = false;
-					StringHelper.replace(ref nextStatement, Keywords.ReadOnly + " ", "", false);
+					StringFunctions.ReplaceWord(ref nextStatement, Keywords.ReadOnly + " ", "", false);
 				}
 				else
 				{
@@ -763,7 +763,7 @@ internal class MethodDeclaration
 					{
 						hasSetter = true;
 						hasGetter = false;
-						StringHelper.replace(ref nextStatement, Keywords.WriteOnly + " ", "", false);
+						StringFunctions.ReplaceWord(ref nextStatement, Keywords.WriteOnly + " ", "", false);
 					}
 					else
 					{
@@ -779,12 +779,12 @@ internal class MethodDeclaration
 				{
 					keyword = Keywords.Operator;
 					isOperator = true;
-					StringHelper.replace(ref nextStatement, Keywords.Operator + " Mod", Keywords.Operator + " %", false);
-					StringHelper.replace(ref nextStatement, Keywords.Operator + " =", Keywords.Operator + " ==", false);
+					StringFunctions.ReplaceWord(ref nextStatement, Keywords.Operator + " Mod", Keywords.Operator + " %", false);
+					StringFunctions.ReplaceWord(ref nextStatement, Keywords.Operator + " =", Keywords.Operator + " ==", false);
 				}
 				else
 				{
-					StringHelper.replace(ref nextStatement, Keywords.Sub + " ", Keywords.Void + " ", false);
+					StringFunctions.ReplaceWord(ref nextStatement, Keywords.Sub + " ", Keywords.Void + " ", false);
 					keyword = Keywords.Sub;
 				}
 			}
@@ -795,7 +795,7 @@ internal class MethodDeclaration
 		{
 			SymbolTable.registerRename(methodName, renamedMember);
 			string newName = NameGenerator.uniqueName(methodName);
-			StringHelper.replace(ref nextStatement, methodName, newName, false, false, true);
+			StringFunctions.ReplaceWord(ref nextStatement, methodName, newName, false, false, true);
 			methodName = newName;
 		}
 		if (isFunction || isProperty || isOperator)
@@ -813,7 +813,7 @@ internal class MethodDeclaration
 			else if (hasTypeCharacter)
 			{
 				string nameWithoutTypeCharacter = methodName.Substring(0, methodName.Length - 1);
-				StringHelper.replaceFirst(ref nextStatement, methodName, nameWithoutTypeCharacter, false);
+				StringFunctions.ReplaceWord(ref nextStatement, methodName, nameWithoutTypeCharacter, false);
 				nameHasTypeCharacter = true;
 				isSimpleType = true;
 			}
@@ -830,7 +830,7 @@ internal class MethodDeclaration
 				}
 				else
 				{
-					StringHelper.replaceFirst(ref nextStatement, keyword, convertedReturnType, false);
+					StringFunctions.ReplaceWord(ref nextStatement, keyword, convertedReturnType, false);
 				}
 			}
 			else
@@ -889,7 +889,7 @@ internal class MethodDeclaration
 				}
 				// The VB "As T" is removed and the keyword is replaced by the C# type, turning
 				// "Function F() As T" into "T F()".
-				StringHelper.replaceFirst(ref nextStatement, Keywords.As + " " + originalReturnType, "", false);
+				StringFunctions.ReplaceWord(ref nextStatement, Keywords.As + " " + originalReturnType, "", false);
 				nextStatement = nextStatement.TrimEnd(' ');
 				if (isOperator)
 				{
@@ -897,7 +897,7 @@ internal class MethodDeclaration
 				}
 				else
 				{
-					StringHelper.replaceFirst(ref nextStatement, keyword, convertedReturnType + typeArguments + typeSuffix, false);
+					StringFunctions.ReplaceWord(ref nextStatement, keyword, convertedReturnType + typeArguments + typeSuffix, false);
 				}
 			}
 			returnType = vbReturnType;
@@ -912,10 +912,10 @@ internal class MethodDeclaration
 					{
 						isIndexer = true;
 						nextStatement = nextStatement.Replace("(" + convertedArguments + ")", " " + Keywords.This + "[" + convertedArguments + "]");
-						int thisLoc = TextSearch.indexOf(nextStatement, " " + Keywords.This + "[");
+						int thisLoc = Extensions.IndexOfChar(nextStatement, " " + Keywords.This + "[");
 						string propertyName = IdentifierHelper.lastIdentifier(nextStatement.Substring(0, thisLoc));
-						StringHelper.replace(ref nextStatement, propertyName + " " + Keywords.This, Keywords.This, false);
-						StringHelper.replace(ref nextStatement, Keywords.Default + " ", "", false);
+						StringFunctions.ReplaceWord(ref nextStatement, propertyName + " " + Keywords.This, Keywords.This, false);
+						StringFunctions.ReplaceWord(ref nextStatement, Keywords.Default + " ", "", false);
 					}
 					else
 					{
@@ -962,14 +962,14 @@ internal class MethodDeclaration
 	/// </summary>
 	private void removeModifiers(ref string nextStatement)
 	{
-		StringHelper.replace(ref nextStatement, Keywords.Public + " ", "", false);
-		StringHelper.replace(ref nextStatement, Keywords.Private + " ", "", false);
-		StringHelper.replace(ref nextStatement, Keywords.Protected + " " + Keywords.Friend + " ", "", false);
-		StringHelper.replace(ref nextStatement, Keywords.Friend + " ", "", false);
-		StringHelper.replace(ref nextStatement, Keywords.Protected + " ", "", false);
-		StringHelper.replace(ref nextStatement, Keywords.Sealed + " ", "", false);
-		StringHelper.replace(ref nextStatement, Keywords.Virtual + " ", "", false);
-		StringHelper.replace(ref nextStatement, Keywords.New + " ", "", false);
+		StringFunctions.ReplaceWord(ref nextStatement, Keywords.Public + " ", "", false);
+		StringFunctions.ReplaceWord(ref nextStatement, Keywords.Private + " ", "", false);
+		StringFunctions.ReplaceWord(ref nextStatement, Keywords.Protected + " " + Keywords.Friend + " ", "", false);
+		StringFunctions.ReplaceWord(ref nextStatement, Keywords.Friend + " ", "", false);
+		StringFunctions.ReplaceWord(ref nextStatement, Keywords.Protected + " ", "", false);
+		StringFunctions.ReplaceWord(ref nextStatement, Keywords.Sealed + " ", "", false);
+		StringFunctions.ReplaceWord(ref nextStatement, Keywords.Virtual + " ", "", false);
+		StringFunctions.ReplaceWord(ref nextStatement, Keywords.New + " ", "", false);
 	}
 
 	/// <summary>
@@ -1057,23 +1057,23 @@ internal class MethodDeclaration
 					{
 						interfaceName = "";
 					}
-					StringHelper.replaceWord(ref implementation, Keywords.This, interfaceName + "." + Keywords.This);
+					StringFunctions.ReplaceWord(ref implementation, Keywords.This, interfaceName + "." + Keywords.This);
 				}
 				else
 				{
-					StringHelper.replaceWord(ref implementation, name, implementedMembers[j]);
+					StringFunctions.ReplaceWord(ref implementation, name, implementedMembers[j]);
 				}
 				removeModifiers(ref implementation);
 				if (isAbstract)
 				{
-					StringHelper.replace(ref implementation, Keywords.Abstract + " ", "", false);
+					StringFunctions.ReplaceWord(ref implementation, Keywords.Abstract + " ", "", false);
 				}
 				int braceLoc;
 				// Bodiless declarations end in auto-accessor braces. These are dropped before the
 				// forwarding body is added.
 				if (hasNoBody || isAbstract)
 				{
-					if (TextSearch.endsWith(implementation.TrimEnd(), '}'))
+					if (Extensions.EndsWith(implementation.TrimEnd(), '}'))
 					{
 						braceLoc = implementation.LastIndexOf('{');
 						if (braceLoc > -1)
@@ -1082,7 +1082,7 @@ internal class MethodDeclaration
 						}
 					}
 				}
-				string leadingWhitespace = StringHelper.getLeadingWhitespace(nextStatement);
+				string leadingWhitespace = StringFunctions.GetLeadingWhitespace(nextStatement);
 				string body = StringHelper.lineBreak + implementation + StringHelper.lineBreak + leadingWhitespace + "{";
 				if (isProperty)
 				{
@@ -1167,11 +1167,11 @@ internal class MethodDeclaration
 		{
 			if (hasGetter)
 			{
-				StringHelper.replaceWord(ref nextStatement, Keywords.This, "get_" + name);
+				StringFunctions.ReplaceWord(ref nextStatement, Keywords.This, "get_" + name);
 				int closeLoc = nextStatement.LastIndexOf(']');
 				int openLoc = BracketHelper.openingBracketIndex(nextStatement, closeLoc, BracketType.Square);
-				StringHelper.replaceAt(ref nextStatement, closeLoc, 1, ")");
-				StringHelper.replaceAt(ref nextStatement, openLoc, 1, "(");
+				StringFunctions.ReplaceAt(ref nextStatement, closeLoc, 1, ")");
+				StringFunctions.ReplaceAt(ref nextStatement, openLoc, 1, "(");
 			}
 			isIndexer = false;
 			isParameterizedProperty = true;
@@ -1199,7 +1199,7 @@ internal class MethodDeclaration
 			openLoc = declaration.IndexOf('(');
 			parameterText = BracketHelper.contentsWithin(declaration, openLoc, BracketType.Round);
 		}
-		string[] convertedParameters = StringHelper.split(parameterText, ',', false);
+		string[] convertedParameters = StringFunctions.SplitOutsideBrackets(parameterText, ',', false);
 		string declarationStart = declaration.Substring(0, openLoc);
 		// One overload per omitted trailing optional parameter. With 4 parameters of which 2 are
 		// required, optionalCount is 2, giving overloads that keep 3 and then 2 parameters.
@@ -1351,7 +1351,7 @@ internal class MethodDeclaration
 						}
 						// A void declaration is called as a statement. An indexer returns
 						// this[...] inside a get block. Anything else returns the call result.
-						if (TextSearch.indexOf(declaration, " " + Keywords.Void + " ", 0) > -1)
+						if (Extensions.IndexOfChar(declaration, " " + Keywords.Void + " ", 0) > -1)
 						{
 							callStatement = name + "(" + arguments + ");";
 						}
@@ -1396,8 +1396,8 @@ internal class MethodDeclaration
 				setterDeclaration = declarationStart + "(" + overloadParameters + (overloadParameters.Length == 0 ? "" : ", ") + convertedReturnType + " " + valueName + ")";
 				// This replaces every occurrence of the return type text, so a parameter of the
 				// same type written in declarationStart would also become void.
-				StringHelper.replace(ref setterDeclaration, convertedReturnType, Keywords.Void, false);
-				StringHelper.replace(ref setterDeclaration, name, Keywords.Set + "_" + name, false);
+				StringFunctions.ReplaceWord(ref setterDeclaration, convertedReturnType, Keywords.Void, false);
+				StringFunctions.ReplaceWord(ref setterDeclaration, name, Keywords.Set + "_" + name, false);
 				arguments = arguments + ", " + valueName;
 				if (hasImplementsClause)
 				{

@@ -22,7 +22,7 @@ internal static class NestedTypeQualifier
 			System.Collections.Generic.HashSet<string> hashSet = new System.Collections.Generic.HashSet<string>();
 			foreach (string subKey in typesByNamespace.Keys)
 			{
-				if (!StringUtil.StartsWith(subKey, "System") && !StringUtil.StartsWith(subKey, "Microsoft.Win32") && !StringUtil.StartsWith(subKey, "Microsoft.VisualBasic") && !StringUtil.StartsWith(subKey, "Microsoft.SqlServer"))
+				if (!StringFunctions.StartsWithWord(subKey, "System") && !StringFunctions.StartsWithWord(subKey, "Microsoft.Win32") && !StringFunctions.StartsWithWord(subKey, "Microsoft.VisualBasic") && !StringFunctions.StartsWithWord(subKey, "Microsoft.SqlServer"))
 				{
 					hashSet.Add(subKey);
 				}
@@ -47,7 +47,7 @@ internal static class NestedTypeQualifier
 	{
 		foreach (string key in typesByNamespace.Keys)
 		{
-			if (key == String_namespace || StringUtil.EndsWith(key, "." + String_namespace))
+			if (key == String_namespace || StringFunctions.EndsWithWord(key, "." + String_namespace))
 			{
 				return true;
 			}
@@ -83,7 +83,7 @@ internal static class NestedTypeQualifier
 	{
 		foreach (string key in typesByNamespace.Keys)
 		{
-			if (StringHelper.EqualsIgnoreCase(key, typeCode))
+			if (StringFunctions.EqualsIgnoreCase(key, typeCode))
 			{
 				if (typesByNamespace[key].Contains(typeName) || typesByNamespace[key].Contains(typeName + "Attribute"))
 				{
@@ -101,7 +101,7 @@ internal static class NestedTypeQualifier
 		{
 			// The match ignores case. The returned names are the rest of each key after
 			// "partialNamespace.". The result is null, not empty, when nothing matches.
-			if (StringHelper.StartsWith(key, partialNamespace + ".", true, false))
+			if (StringFunctions.StartsWithWord(key, partialNamespace + ".", true, false))
 			{
 				if (typesWithPartialNamespace == null)
 				{
@@ -138,7 +138,7 @@ internal static class NestedTypeQualifier
 			// alone.
 			if (typeWithCodeValueExists(replacedType, typeRelationship.replacement))
 			{
-				StringHelper.ReplaceMatches(ref code, nextSearchIndex, typeRelationship.typeCode.Length, typeRelationship.replacement);
+				StringFunctions.ReplaceAt(ref code, nextSearchIndex, typeRelationship.typeCode.Length, typeRelationship.replacement);
 			}
 		}
 	}
@@ -180,7 +180,7 @@ internal static class NestedTypeQualifier
 								// CanQualify may report that a trailing '?' was stripped; the
 								// qualified text then drops its own trailing '?' as well, so the
 								// nullable marker is neither doubled nor lost.
-								StringHelper.ReplaceMatches(ref code, nextSearchIndex, typesWithPartialNamespace[j].Length, removedQuestionMark ? typePeriodSpace.TrimEnd(new char[] {'?'}) : typePeriodSpace);
+								StringFunctions.ReplaceAt(ref code, nextSearchIndex, typesWithPartialNamespace[j].Length, removedQuestionMark ? typePeriodSpace.TrimEnd(new char[] {'?'}) : typePeriodSpace);
 							}
 							// This skips past the inserted prefix so the match is not found again.
 							// Example: typeName "Outer" and partialNamespace "(Of T)" give 5 + 6 +
@@ -228,7 +228,7 @@ internal static class NestedTypeQualifier
 								// Unlike the first block, no namespace is prepended here; only the
 								// enclosing type and its type parameters are written before the
 								// nested type.
-								StringHelper.ReplaceMatches(ref code, nextSearchIndex, typesOfPartialNamespace[j].typeCode.Length, typeName + partialNamespace + "." + typesOfPartialNamespace[j].typeCode);
+								StringFunctions.ReplaceAt(ref code, nextSearchIndex, typesOfPartialNamespace[j].typeCode.Length, typeName + partialNamespace + "." + typesOfPartialNamespace[j].typeCode);
 								// This steps over the inserted prefix, so the next search starts
 								// past the original identifier and the rewritten text is not
 								// qualified twice.
@@ -264,7 +264,7 @@ internal static class NestedTypeQualifier
 							bool removedQuestionMark;
 							if (QualificationHelper.CanQualify(code, nextSearchIndex, typePeriodSpace, typesWithPartialNamespace[j], out removedQuestionMark))
 							{
-								StringHelper.ReplaceMatches(ref code, nextSearchIndex, typePeriodSpace.Length, removedQuestionMark ? typesWithPartialNamespace[j].TrimEnd(new char[] {'?'}) : typesWithPartialNamespace[j]);
+								StringFunctions.ReplaceAt(ref code, nextSearchIndex, typePeriodSpace.Length, removedQuestionMark ? typesWithPartialNamespace[j].TrimEnd(new char[] {'?'}) : typesWithPartialNamespace[j]);
 							}
 						}
 					}
@@ -278,7 +278,7 @@ internal static class NestedTypeQualifier
 						int nextSearchIndex = -1;
 						while ((nextSearchIndex = StringHelper.FindWholeWord(code, typeName + partialNamespace + "." + typesOfPartialNamespace[j].typeCode, nextSearchIndex + 1, false, true, false)) > -1)
 						{
-							StringHelper.ReplaceMatches(ref code, nextSearchIndex, (typeName + partialNamespace + "." + typesOfPartialNamespace[j].typeCode).Length, typesOfPartialNamespace[j].typeCode);
+							StringFunctions.ReplaceAt(ref code, nextSearchIndex, (typeName + partialNamespace + "." + typesOfPartialNamespace[j].typeCode).Length, typesOfPartialNamespace[j].typeCode);
 						}
 					}
 				}
@@ -322,12 +322,12 @@ internal static class NestedTypeQualifier
 	{
 		foreach (string namespaceName in typesByNamespace.Keys)
 		{
-			if (StringHelper.EqualsIgnoreCase(namespaceName, typeName))
+			if (StringFunctions.EqualsIgnoreCase(namespaceName, typeName))
 			{
 				typeName = namespaceName;
 				return;
 			}
-			if (StringHelper.EqualsIgnoreCase(IdentifierHelper.StripEscapes(namespaceName), typeName))
+			if (StringFunctions.EqualsIgnoreCase(IdentifierHelper.StripEscapes(namespaceName), typeName))
 			{
 				typeName = IdentifierHelper.StripEscapes(namespaceName);
 				return;
@@ -485,7 +485,7 @@ internal static class NestedTypeQualifier
 
 			// This fallback is used only when no prefix matched any known namespace. It treats the
 			// whole name as a top-level type from outside the System namespaces.
-			if (!foundPartialMatch && !StringUtil.StartsWith(typeWithoutGenericTypeParameters, "System") && TypeResolver.IsUnknownClass(typeWithoutGenericTypeParameters))
+			if (!foundPartialMatch && !StringFunctions.StartsWithWord(typeWithoutGenericTypeParameters, "System") && TypeResolver.IsUnknownClass(typeWithoutGenericTypeParameters))
 			{
 				foundNonSystemNamespace = true;
 				int typeArity = TypeHelper.GetTypeArity(genericTypeParameters);

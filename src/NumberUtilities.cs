@@ -17,7 +17,7 @@ internal static class NumberUtilities
 
     internal static bool IsTypedNumber(string value)
     {
-        _g1004 type;
+        PrimitiveType type;
         return IsTypedNumber(value, out type);
     }
 
@@ -25,9 +25,9 @@ internal static class NumberUtilities
     /// A value that already parses as a number with no suffix returns true with type None. Only a
     /// recognised suffix sets type.
     /// </summary>
-    internal static bool IsTypedNumber(string value, out _g1004 type)
+    internal static bool IsTypedNumber(string value, out PrimitiveType type)
     {
-        type = _g1004.None;
+        type = PrimitiveType.None;
         if (IsNumber(value))
             return true;
         // Byte and SByte are tested before Short because "UB" and "SB" end in letters that the
@@ -36,7 +36,7 @@ internal static class NumberUtilities
         {
             if (IsNumber(value.Substring(0, value.Length - 2)))
             {
-                type = _g1004.Byte;
+                type = PrimitiveType.Byte;
                 return true;
             }
             return false;
@@ -45,7 +45,7 @@ internal static class NumberUtilities
         {
             if (IsNumber(value.Substring(0, value.Length - 2)))
             {
-                type = _g1004.SByte;
+                type = PrimitiveType.SByte;
                 return true;
             }
             return false;
@@ -54,7 +54,7 @@ internal static class NumberUtilities
         {
             if (IsNumber(value.Substring(0, value.Length - 1)))
             {
-                type = _g1004.Short;
+                type = PrimitiveType.Short;
                 return true;
             }
             return false;
@@ -63,7 +63,7 @@ internal static class NumberUtilities
         {
             if (IsNumber(value.Substring(0, value.Length - 2)))
             {
-                type = _g1004.UnsignedShort;
+                type = PrimitiveType.UnsignedShort;
                 return true;
             }
             return false;
@@ -72,7 +72,7 @@ internal static class NumberUtilities
         {
             if (IsNumber(value.Substring(0, value.Length - 1)))
             {
-                type = _g1004.Int;
+                type = PrimitiveType.Int;
                 return true;
             }
             return false;
@@ -82,7 +82,7 @@ internal static class NumberUtilities
         {
             if (IsNumber(value.Substring(0, value.Length - colCharOffset)))
             {
-                type = _g1004.UnsignedInt;
+                type = PrimitiveType.UnsignedInt;
                 return true;
             }
             return false;
@@ -91,7 +91,7 @@ internal static class NumberUtilities
         {
             if (IsNumber(value.Substring(0, value.Length - colCharOffset)))
             {
-                type = _g1004.Long;
+                type = PrimitiveType.Long;
                 return true;
             }
             return false;
@@ -100,7 +100,7 @@ internal static class NumberUtilities
         {
             if (IsNumber(value.Substring(0, value.Length - colCharOffset)))
             {
-                type = _g1004.UnsignedLong;
+                type = PrimitiveType.UnsignedLong;
                 return true;
             }
             return false;
@@ -109,7 +109,7 @@ internal static class NumberUtilities
         {
             if (IsNumber(value.Substring(0, value.Length - 1)))
             {
-                type = _g1004.Double;
+                type = PrimitiveType.Double;
                 return true;
             }
             return false;
@@ -118,7 +118,7 @@ internal static class NumberUtilities
         {
             if (IsNumber(value.Substring(0, value.Length - 1)))
             {
-                type = _g1004.Float;
+                type = PrimitiveType.Float;
                 return true;
             }
             return false;
@@ -127,7 +127,7 @@ internal static class NumberUtilities
         {
             if (IsNumber(value.Substring(0, value.Length - 1)))
             {
-                type = _g1004.Decimal;
+                type = PrimitiveType.Decimal;
                 return true;
             }
             return false;
@@ -139,10 +139,10 @@ internal static class NumberUtilities
     {
         // Only checks that an 'e' or 'E' is present; the whole string must still parse as a
         // double.
-        int eChar = _g1332.g1374(value, 'e');
+        int eChar = StringFunctions.IndexOfInCode(value, 'e');
         if (eChar == -1)
         {
-            eChar = _g1332.g1374(value, 'E');
+            eChar = StringFunctions.IndexOfInCode(value, 'E');
             if (eChar == -1)
                 return false;
         }
@@ -151,12 +151,12 @@ internal static class NumberUtilities
 
     internal static bool IsIntegerLiteral(string value)
     {
-        _g1004 type;
+        PrimitiveType type;
         bool isExplicitlyTyped;
         return IsIntegerLiteral(value, out type, out isExplicitlyTyped);
     }
 
-    internal static bool IsIntegerLiteral(string value, out _g1004 type)
+    internal static bool IsIntegerLiteral(string value, out PrimitiveType type)
     {
         bool isExplicitlyTyped;
         return IsIntegerLiteral(value, out type, out isExplicitlyTyped);
@@ -166,9 +166,9 @@ internal static class NumberUtilities
     /// Order matters. Plain int and uint are tried before the UI, L and UL suffixes, so unsuffixed
     /// values take the smallest fitting type. Any value containing '.' is never an integer.
     /// </summary>
-    internal static bool IsIntegerLiteral(string value, out _g1004 type, out bool isExplicitlyTyped)
+    internal static bool IsIntegerLiteral(string value, out PrimitiveType type, out bool isExplicitlyTyped)
     {
-        type = _g1004.None;
+        type = PrimitiveType.None;
         isExplicitlyTyped = false;
         // Digit separators are removed before the '.' test and all suffix tests, so "1_000L" is
         // checked as "1000L".
@@ -179,7 +179,7 @@ internal static class NumberUtilities
         {
             if (IsInt(value.Substring(0, value.Length - 2)))
             {
-                type = _g1004.SByte;
+                type = PrimitiveType.SByte;
                 isExplicitlyTyped = true;
                 return true;
             }
@@ -189,7 +189,7 @@ internal static class NumberUtilities
         {
             if (IsInt(value.Substring(0, value.Length - 2)))
             {
-                type = _g1004.Byte;
+                type = PrimitiveType.Byte;
                 isExplicitlyTyped = true;
                 return true;
             }
@@ -199,7 +199,7 @@ internal static class NumberUtilities
         {
             if (IsInt(value.Substring(0, value.Length - 1)))
             {
-                type = _g1004.Short;
+                type = PrimitiveType.Short;
                 isExplicitlyTyped = true;
                 return true;
             }
@@ -209,7 +209,7 @@ internal static class NumberUtilities
         {
             if (IsInt(value.Substring(0, value.Length - 2)))
             {
-                type = _g1004.UnsignedShort;
+                type = PrimitiveType.UnsignedShort;
                 isExplicitlyTyped = true;
                 return true;
             }
@@ -221,13 +221,13 @@ internal static class NumberUtilities
         {
             if (IsInt(value.Substring(0, value.Length - 1)))
             {
-                type = _g1004.Int;
+                type = PrimitiveType.Int;
                 isExplicitlyTyped = true;
                 return true;
             }
             if (IsUInt(value.Substring(0, value.Length - 1)))
             {
-                type = _g1004.UnsignedInt;
+                type = PrimitiveType.UnsignedInt;
                 isExplicitlyTyped = true;
                 return true;
             }
@@ -235,12 +235,12 @@ internal static class NumberUtilities
         }
         if (IsInt(value))
         {
-            type = _g1004.Int;
+            type = PrimitiveType.Int;
             return true;
         }
         if (IsUInt(value))
         {
-            type = _g1004.UnsignedInt;
+            type = PrimitiveType.UnsignedInt;
             return true;
         }
         int colCharOffset;
@@ -248,7 +248,7 @@ internal static class NumberUtilities
         {
             if (IsUInt(value.Substring(0, value.Length - colCharOffset)))
             {
-                type = _g1004.UnsignedInt;
+                type = PrimitiveType.UnsignedInt;
                 isExplicitlyTyped = true;
                 return true;
             }
@@ -258,13 +258,13 @@ internal static class NumberUtilities
         {
             if (IsLong(value.Substring(0, value.Length - colCharOffset)))
             {
-                type = _g1004.Long;
+                type = PrimitiveType.Long;
                 isExplicitlyTyped = true;
                 return true;
             }
             if (IsULong(value.Substring(0, value.Length - colCharOffset)))
             {
-                type = _g1004.UnsignedLong;
+                type = PrimitiveType.UnsignedLong;
                 isExplicitlyTyped = true;
                 return true;
             }
@@ -272,19 +272,19 @@ internal static class NumberUtilities
         }
         if (IsLong(value))
         {
-            type = _g1004.Long;
+            type = PrimitiveType.Long;
             return true;
         }
         if (IsULong(value))
         {
-            type = _g1004.UnsignedLong;
+            type = PrimitiveType.UnsignedLong;
             return true;
         }
         if (HasULongSuffix(value, out colCharOffset))
         {
             if (IsULong(value.Substring(0, value.Length - colCharOffset)))
             {
-                type = _g1004.UnsignedLong;
+                type = PrimitiveType.UnsignedLong;
                 isExplicitlyTyped = true;
                 return true;
             }
@@ -297,103 +297,103 @@ internal static class NumberUtilities
     /// Reports whether an integer literal does not fit the target type. Non-integer text, and
     /// target types not listed for the literal's parsed type, always give false.
     /// </summary>
-    internal static bool IsOutOfRange(string value, _g1004 type)
+    internal static bool IsOutOfRange(string value, PrimitiveType type)
     {
         string value2 = _g943.g988(value.Trim());
-        _g1004 actualType;
+        PrimitiveType actualType;
         // The literal's own parsed type picks the branch. It is the smallest of int, uint, long
         // and ulong that holds the value, or the type of an explicit suffix.
         if (IsIntegerLiteral(value2, out actualType))
         {
-            if (actualType == _g1004.Int)
+            if (actualType == PrimitiveType.Int)
             {
                 int intValue = ToInt(value2);
-                if (type == _g1004.SByte)
+                if (type == PrimitiveType.SByte)
                 {
                     if (intValue > 127 || intValue < -128)
                         return true;
                 }
-                else if (type == _g1004.Byte)
+                else if (type == PrimitiveType.Byte)
                 {
                     if (intValue > 255 || intValue < 0)
                         return true;
                 }
-                else if (type == _g1004.Short)
+                else if (type == PrimitiveType.Short)
                 {
                     if (intValue > 32767 || intValue < -32768)
                         return true;
                 }
-                else if (type == _g1004.UnsignedShort)
+                else if (type == PrimitiveType.UnsignedShort)
                 {
                     if (intValue > 65535 || intValue < 0)
                         return true;
                 }
             }
-            else if (actualType == _g1004.UnsignedInt)
+            else if (actualType == PrimitiveType.UnsignedInt)
             {
                 // A uint literal exceeds int.MaxValue, so a check against Int is needed here but
                 // not under the Int branch.
                 uint uintValue = ToUInt(value2);
-                if (type == _g1004.SByte)
+                if (type == PrimitiveType.SByte)
                 {
                     if (uintValue > 127)
                         return true;
                 }
-                else if (type == _g1004.Byte)
+                else if (type == PrimitiveType.Byte)
                 {
                     if (uintValue > 255)
                         return true;
                 }
-                else if (type == _g1004.Short)
+                else if (type == PrimitiveType.Short)
                 {
                     if (uintValue > 32767)
                         return true;
                 }
-                else if (type == _g1004.UnsignedShort)
+                else if (type == PrimitiveType.UnsignedShort)
                 {
                     if (uintValue > 65535)
                         return true;
                 }
-                else if (type == _g1004.Int)
+                else if (type == PrimitiveType.Int)
                 {
                     if (uintValue > 2147483647)
                         return true;
                 }
             }
-            else if (actualType == _g1004.Long)
+            else if (actualType == PrimitiveType.Long)
             {
                 long longValue = ToLong(value2);
-                if (type == _g1004.SByte)
+                if (type == PrimitiveType.SByte)
                 {
                     if (longValue > 127 || longValue < -128)
                         return true;
                 }
-                else if (type == _g1004.Byte)
+                else if (type == PrimitiveType.Byte)
                 {
                     if (longValue > 255 || longValue < 0)
                         return true;
                 }
-                else if (type == _g1004.Short)
+                else if (type == PrimitiveType.Short)
                 {
                     if (longValue > 32767 || longValue < -32768)
                         return true;
                 }
-                else if (type == _g1004.UnsignedShort)
+                else if (type == PrimitiveType.UnsignedShort)
                 {
                     if (longValue > 65535 || longValue < 0)
                         return true;
                 }
-                else if (type == _g1004.Int)
+                else if (type == PrimitiveType.Int)
                 {
                     if (longValue > 2147483647 || longValue < -2147483648)
                         return true;
                 }
-                else if (type == _g1004.UnsignedInt)
+                else if (type == PrimitiveType.UnsignedInt)
                 {
                     if (longValue > 4294967295 || longValue < 0)
                         return true;
                 }
-                else if (type == _g1004.Long)
+                else if (type == PrimitiveType.Long)
                 {
                     // A Long hex literal that parses as negative has its top bit set. That is
                     // reported as out of range for long.
@@ -403,40 +403,40 @@ internal static class NumberUtilities
                 else
                     return false;
             }
-            else if (actualType == _g1004.UnsignedLong)
+            else if (actualType == PrimitiveType.UnsignedLong)
             {
                 ulong ulongValue = ToULong(value2);
-                if (type == _g1004.SByte)
+                if (type == PrimitiveType.SByte)
                 {
                     if (ulongValue > 127)
                         return true;
                 }
-                else if (type == _g1004.Byte)
+                else if (type == PrimitiveType.Byte)
                 {
                     if (ulongValue > 255)
                         return true;
                 }
-                else if (type == _g1004.Short)
+                else if (type == PrimitiveType.Short)
                 {
                     if (ulongValue > 32767)
                         return true;
                 }
-                else if (type == _g1004.UnsignedShort)
+                else if (type == PrimitiveType.UnsignedShort)
                 {
                     if (ulongValue > 65535)
                         return true;
                 }
-                else if (type == _g1004.Int)
+                else if (type == PrimitiveType.Int)
                 {
                     if (ulongValue > 2147483647)
                         return true;
                 }
-                else if (type == _g1004.UnsignedInt)
+                else if (type == PrimitiveType.UnsignedInt)
                 {
                     if (ulongValue > 4294967295)
                         return true;
                 }
-                else if (type == _g1004.Long)
+                else if (type == PrimitiveType.Long)
                 {
                     if (ulongValue > 9223372036854775807UL)
                         return true;
@@ -452,7 +452,7 @@ internal static class NumberUtilities
     /// Checks the whole text first, then splits on each operator and checks each operand
     /// recursively. Example: "300 + 1" for Byte fails on "300".
     /// </summary>
-    internal static bool HasOutOfRangeValue(string value, _g1004 type)
+    internal static bool HasOutOfRangeValue(string value, PrimitiveType type)
     {
         if (IsOutOfRange(value, type))
             return true;
@@ -462,7 +462,7 @@ internal static class NumberUtilities
             // Index 0 is skipped so that a leading sign is not treated as a binary operator.
             if (value2.IndexOf(@operator) > 0)
             {
-                string[] splitValue = _g1332.g1370(value2, @operator, false);
+                string[] splitValue = StringFunctions.SplitOutsideBrackets(value2, @operator, false);
                 if (splitValue.Length > 1)
                 {
                     for (int i = 0; i < splitValue.Length; i++)
@@ -599,7 +599,7 @@ internal static class NumberUtilities
     private static bool HasHexPrefix(string value)
     {
         value = RemoveSeparators(value);
-        return _g1323.g1327(value, "0x") || _g1323.g1327(value, "0X") || _g1323.g1327(value, "&H") || _g1323.g1327(value, "&h");
+        return Extensions.StartsWithOrdinal(value, "0x") || Extensions.StartsWithOrdinal(value, "0X") || Extensions.StartsWithOrdinal(value, "&H") || Extensions.StartsWithOrdinal(value, "&h");
     }
 
     /// <summary>
@@ -668,9 +668,9 @@ internal static class NumberUtilities
     {
         if (value.Length > 1)
         {
-            if (_g1323.g1326(value, 'R') || _g1323.g1326(value, 'r') || _g1323.g1326(value, '#'))
+            if (Extensions.EndsWith(value, 'R') || Extensions.EndsWith(value, 'r') || Extensions.EndsWith(value, '#'))
             {
-                if (!char.IsWhiteSpace(value[value.Length - 2]) && !_g526.g529(value[value.Length - 2]))
+                if (!char.IsWhiteSpace(value[value.Length - 2]) && !IdentifierHelper.IsIdentifierLetter(value[value.Length - 2]))
                 {
                     return true;
                 }
@@ -683,9 +683,9 @@ internal static class NumberUtilities
     {
         if (value.Length > 1)
         {
-            if (_g1323.g1326(value, 'F') || _g1323.g1326(value, 'f') || _g1323.g1326(value, '!'))
+            if (Extensions.EndsWith(value, 'F') || Extensions.EndsWith(value, 'f') || Extensions.EndsWith(value, '!'))
             {
-                if (!char.IsWhiteSpace(value[value.Length - 2]) && !_g526.g529(value[value.Length - 2]))
+                if (!char.IsWhiteSpace(value[value.Length - 2]) && !IdentifierHelper.IsIdentifierLetter(value[value.Length - 2]))
                 {
                     return true;
                 }
@@ -698,9 +698,9 @@ internal static class NumberUtilities
     {
         if (value.Length > 1)
         {
-            if (_g1323.g1326(value, 'D') || _g1323.g1326(value, 'd') || _g1323.g1326(value, '@'))
+            if (Extensions.EndsWith(value, 'D') || Extensions.EndsWith(value, 'd') || Extensions.EndsWith(value, '@'))
             {
-                if (!char.IsWhiteSpace(value[value.Length - 2]) && !_g526.g529(value[value.Length - 2]))
+                if (!char.IsWhiteSpace(value[value.Length - 2]) && !IdentifierHelper.IsIdentifierLetter(value[value.Length - 2]))
                 {
                     return true;
                 }
@@ -718,11 +718,11 @@ internal static class NumberUtilities
         colCharOffset = 0;
         if (value.Length > 1)
         {
-            if (_g1323.g1326(value, 'L') || _g1323.g1326(value, 'l') || _g1323.g1326(value, '&'))
+            if (Extensions.EndsWith(value, 'L') || Extensions.EndsWith(value, 'l') || Extensions.EndsWith(value, '&'))
             {
                 if (!char.IsWhiteSpace(value[value.Length - 2]))
                 {
-                    if (!_g526.g529(value[value.Length - 2]))
+                    if (!IdentifierHelper.IsIdentifierLetter(value[value.Length - 2]))
                     {
                         colCharOffset = 1;
                         return true;
@@ -742,11 +742,11 @@ internal static class NumberUtilities
     {
         if (value.Length > 1)
         {
-            if (_g1323.g1328(value, "UB") || _g1323.g1328(value, "ub"))
+            if (Extensions.EndsWithOrdinal(value, "UB") || Extensions.EndsWithOrdinal(value, "ub"))
             {
                 if (!char.IsWhiteSpace(value[value.Length - 2]))
                 {
-                    if (!_g526.g529(value[value.Length - 2]))
+                    if (!IdentifierHelper.IsIdentifierLetter(value[value.Length - 2]))
                     {
                         return true;
                     }
@@ -762,11 +762,11 @@ internal static class NumberUtilities
     {
         if (value.Length > 1)
         {
-            if (_g1323.g1328(value, "SB") || _g1323.g1328(value, "sb"))
+            if (Extensions.EndsWithOrdinal(value, "SB") || Extensions.EndsWithOrdinal(value, "sb"))
             {
                 if (!char.IsWhiteSpace(value[value.Length - 2]))
                 {
-                    if (!_g526.g529(value[value.Length - 2]))
+                    if (!IdentifierHelper.IsIdentifierLetter(value[value.Length - 2]))
                     {
                         return true;
                     }
@@ -782,11 +782,11 @@ internal static class NumberUtilities
     {
         if (value.Length > 1)
         {
-            if (_g1323.g1326(value, 'S') || _g1323.g1326(value, 's'))
+            if (Extensions.EndsWith(value, 'S') || Extensions.EndsWith(value, 's'))
             {
                 if (!char.IsWhiteSpace(value[value.Length - 2]))
                 {
-                    if (!_g526.g529(value[value.Length - 2]))
+                    if (!IdentifierHelper.IsIdentifierLetter(value[value.Length - 2]))
                     {
                         return true;
                     }
@@ -802,11 +802,11 @@ internal static class NumberUtilities
     {
         if (value.Length > 1)
         {
-            if (_g1323.g1326(value, 'I') || _g1323.g1326(value, 'i') || _g1323.g1326(value, '%'))
+            if (Extensions.EndsWith(value, 'I') || Extensions.EndsWith(value, 'i') || Extensions.EndsWith(value, '%'))
             {
                 if (!char.IsWhiteSpace(value[value.Length - 2]))
                 {
-                    if (!_g526.g529(value[value.Length - 2]))
+                    if (!IdentifierHelper.IsIdentifierLetter(value[value.Length - 2]))
                     {
                         return true;
                     }
@@ -827,11 +827,11 @@ internal static class NumberUtilities
         colCharOffset = 0;
         if (value.Length > 2)
         {
-            if (_g1323.g1328(value, "UI") || _g1323.g1328(value, "ui"))
+            if (Extensions.EndsWithOrdinal(value, "UI") || Extensions.EndsWithOrdinal(value, "ui"))
             {
                 if (!char.IsWhiteSpace(value[value.Length - 3]))
                 {
-                    if (!_g526.g529(value[value.Length - 3]))
+                    if (!IdentifierHelper.IsIdentifierLetter(value[value.Length - 3]))
                     {
                         colCharOffset = 2;
                         return true;
@@ -847,11 +847,11 @@ internal static class NumberUtilities
         colCharOffset = 0;
         if (value.Length > 2)
         {
-            if (_g1323.g1328(value, "UL") || _g1323.g1328(value, "ul"))
+            if (Extensions.EndsWithOrdinal(value, "UL") || Extensions.EndsWithOrdinal(value, "ul"))
             {
                 if (!char.IsWhiteSpace(value[value.Length - 3]))
                 {
-                    if (!_g526.g529(value[value.Length - 3]))
+                    if (!IdentifierHelper.IsIdentifierLetter(value[value.Length - 3]))
                     {
                         colCharOffset = 2;
                         return true;
@@ -866,11 +866,11 @@ internal static class NumberUtilities
     {
         if (value.Length > 2)
         {
-            if (_g1323.g1328(value, "US") || _g1323.g1328(value, "us"))
+            if (Extensions.EndsWithOrdinal(value, "US") || Extensions.EndsWithOrdinal(value, "us"))
             {
                 if (!char.IsWhiteSpace(value[value.Length - 3]))
                 {
-                    if (!_g526.g529(value[value.Length - 3]))
+                    if (!IdentifierHelper.IsIdentifierLetter(value[value.Length - 3]))
                     {
                         return true;
                     }
@@ -1066,7 +1066,7 @@ internal static class NumberUtilities
                 int i = -1;
                 // Searching again from i + 1 after each match, on the possibly shortened text,
                 // lets one call rewrite every occurrence.
-                while ((i = _g1332.g1374(text, digitAndStringValueToCheck, i + 1, true)) > -1)
+                while ((i = StringFunctions.IndexOfInCode(text, digitAndStringValueToCheck, i + 1, true)) > -1)
                 {
                     // The match index i points at the digit before the suffix, so text up to i + 1
                     // holds the whole number. endIndex is where that number begins. Example: text
@@ -1080,8 +1080,8 @@ internal static class NumberUtilities
                         // literal, so its suffix is left alone.
                         if (text[endIndex - 1] != '_')
                         {
-                            bool preCharIsSpace = _g526.g529(text[endIndex - 1]);
-                            bool is0x = (_g1323.g1327(strippedTextBeforeIndex, "0x") || _g1323.g1327(strippedTextBeforeIndex, "0X"));
+                            bool preCharIsSpace = IdentifierHelper.IsIdentifierLetter(text[endIndex - 1]);
+                            bool is0x = (Extensions.StartsWithOrdinal(strippedTextBeforeIndex, "0x") || Extensions.StartsWithOrdinal(strippedTextBeforeIndex, "0X"));
                             // In a 0x literal a suffix that is itself a hex digit (such as "D" or
                             // "F") is part of the number. It must not be stripped.
                             if (!is0x || Hex.IndexOf(stringToCheck[0]) <= -1)
@@ -1105,7 +1105,7 @@ internal static class NumberUtilities
                                                 string beforeDecimal = text.Substring(endIndex, 1 + i - endIndex);
                                                 if (beforeDecimal == "0")
                                                 {
-                                                    _g1332.g1362(ref text, endIndex, 2 + i - endIndex, "java.math.BigDecimal.ZERO");
+                                                    StringFunctions.ReplaceAt(ref text, endIndex, 2 + i - endIndex, "java.math.BigDecimal.ZERO");
                                                     // continue restarts the search from i + 1 on the
                                                     // rewritten text, so the search never goes back over
                                                     // replaced parts.
@@ -1113,12 +1113,12 @@ internal static class NumberUtilities
                                                 }
                                                 else if (beforeDecimal == "1" || beforeDecimal == "1.0")
                                                 {
-                                                    _g1332.g1362(ref text, endIndex, 2 + i - endIndex, "java.math.BigDecimal.ONE");
+                                                    StringFunctions.ReplaceAt(ref text, endIndex, 2 + i - endIndex, "java.math.BigDecimal.ONE");
                                                     continue;
                                                 }
                                                 else if (beforeDecimal == "10" || beforeDecimal == "10.0")
                                                 {
-                                                    _g1332.g1362(ref text, endIndex, 2 + i - endIndex, "java.math.BigDecimal.TEN");
+                                                    StringFunctions.ReplaceAt(ref text, endIndex, 2 + i - endIndex, "java.math.BigDecimal.TEN");
                                                     continue;
                                                 }
                                                 else
@@ -1131,7 +1131,7 @@ internal static class NumberUtilities
                                         text = text.Remove(i + 1, stringToCheck.Length);
                                     }
                                     else
-                                        _g1332.g1362(ref text, i + 1, stringToCheck.Length, replacement);
+                                        StringFunctions.ReplaceAt(ref text, i + 1, stringToCheck.Length, replacement);
                                 }
                             }
                         }
@@ -1144,27 +1144,27 @@ internal static class NumberUtilities
     internal static string SubtractOne(string value)
     {
         value = value.Trim();
-        _g1004 type;
+        PrimitiveType type;
         if (IsIntegerLiteral(value, out type))
         {
-            if (type == _g1004.Int)
+            if (type == PrimitiveType.Int)
             {
                 // Integer arithmetic here is unchecked by default, so int.MinValue - 1 wraps
                 // around. The returned string drops any type suffix or hex form of the input.
                 int tempValue = ToInt(value) - 1;
                 return tempValue.ToString();
             }
-            else if (type == _g1004.UnsignedInt)
+            else if (type == PrimitiveType.UnsignedInt)
             {
                 uint tempValue = ToUInt(value) - 1;
                 return tempValue.ToString();
             }
-            else if (type == _g1004.Long)
+            else if (type == PrimitiveType.Long)
             {
                 long tempValue = ToLong(value) - 1;
                 return tempValue.ToString();
             }
-            else if (type == _g1004.UnsignedLong)
+            else if (type == PrimitiveType.UnsignedLong)
             {
                 ulong tempValue = ToULong(value) - 1;
                 return tempValue.ToString();
@@ -1216,27 +1216,27 @@ internal static class NumberUtilities
     internal static string AddOne(string value)
     {
         value = value.Trim();
-        _g1004 type;
+        PrimitiveType type;
         if (IsIntegerLiteral(value, out type))
         {
-            if (type == _g1004.Int)
+            if (type == PrimitiveType.Int)
             {
                 // The result is written in decimal with no suffix, whatever the input form.
                 // Example: "0xF" becomes "16".
                 int tempValue = ToInt(value) + 1;
                 return tempValue.ToString();
             }
-            else if (type == _g1004.UnsignedInt)
+            else if (type == PrimitiveType.UnsignedInt)
             {
                 uint tempValue = ToUInt(value) + 1;
                 return tempValue.ToString();
             }
-            else if (type == _g1004.Long)
+            else if (type == PrimitiveType.Long)
             {
                 long tempValue = ToLong(value) + 1;
                 return tempValue.ToString();
             }
-            else if (type == _g1004.UnsignedLong)
+            else if (type == PrimitiveType.UnsignedLong)
             {
                 ulong tempValue = ToULong(value) + 1;
                 return tempValue.ToString();
@@ -1317,27 +1317,27 @@ internal static class NumberUtilities
     /// </summary>
     internal static void RemoveIntegerSuffix(ref string value)
     {
-        if (_g1332.g1345(value, "ULL"))
+        if (StringFunctions.EndsWithWord(value, "ULL"))
             value = value.Remove(value.Length - 3);
-        else if (_g1332.g1345(value, "LU"))
+        else if (StringFunctions.EndsWithWord(value, "LU"))
             value = value.Remove(value.Length - 2);
-        else if (_g1332.g1345(value, "UL"))
+        else if (StringFunctions.EndsWithWord(value, "UL"))
             value = value.Remove(value.Length - 2);
-        else if (_g1332.g1345(value, "UI"))
+        else if (StringFunctions.EndsWithWord(value, "UI"))
             value = value.Remove(value.Length - 2);
-        else if (_g1332.g1345(value, "US"))
+        else if (StringFunctions.EndsWithWord(value, "US"))
             value = value.Remove(value.Length - 2);
-        else if (_g1332.g1345(value, "UB"))
+        else if (StringFunctions.EndsWithWord(value, "UB"))
             value = value.Remove(value.Length - 2);
-        else if (_g1332.g1345(value, "SB"))
+        else if (StringFunctions.EndsWithWord(value, "SB"))
             value = value.Remove(value.Length - 2);
-        else if (_g1332.g1345(value, "LL"))
+        else if (StringFunctions.EndsWithWord(value, "LL"))
             value = value.Remove(value.Length - 2);
-        else if (_g1332.g1345(value, "L"))
+        else if (StringFunctions.EndsWithWord(value, "L"))
             value = value.Remove(value.Length - 1);
-        else if (_g1332.g1345(value, "U"))
+        else if (StringFunctions.EndsWithWord(value, "U"))
             value = value.Remove(value.Length - 1);
-        else if (_g1332.g1345(value, "I"))
+        else if (StringFunctions.EndsWithWord(value, "I"))
             value = value.Remove(value.Length - 1);
     }
 
@@ -1412,7 +1412,7 @@ internal static class NumberUtilities
             if (remainder != 0)
             {
                 int numberToAdd = 4 - remainder;
-                binString = _g1332.g1396(numberToAdd, "0") + binString;
+                binString = StringFunctions.Repeat(numberToAdd, "0") + binString;
                 // After padding the length is always a multiple of 4. This return of the input is
                 // a guard only.
                 if (binString.Length % 4 != 0)
@@ -1524,13 +1524,13 @@ internal static class NumberUtilities
             // Reads currentIndex - 1 without a lower-bound check, so callers must pass
             // currentIndex of at least 1. A sign just after "e" or "E" is treated as part of an
             // exponent, not as the start of a new number.
-            if (value[currentIndex - 1] != '.' && value[currentIndex - 1] != '_' && char.IsDigit(value[currentIndex + 1]) && !char.IsDigit(value[currentIndex - 1]) && !_g526.g529(value[currentIndex - 1]))
+            if (value[currentIndex - 1] != '.' && value[currentIndex - 1] != '_' && char.IsDigit(value[currentIndex + 1]) && !char.IsDigit(value[currentIndex - 1]) && !IdentifierHelper.IsIdentifierLetter(value[currentIndex - 1]))
             {
-                char charBeforeCurrentChar = _g1332.g1390(value, currentIndex - 1);
+                char charBeforeCurrentChar = StringFunctions.PreviousNonWhitespaceChar(value, currentIndex - 1);
                 if (charBeforeCurrentChar == '+' || charBeforeCurrentChar == '-')
                 {
                     string textBeforeCurrentChar = value.Substring(0, currentIndex).TrimEnd();
-                    if (!_g1323.g1328(textBeforeCurrentChar, "e+") && !_g1323.g1328(textBeforeCurrentChar, "E+") && !_g1323.g1328(textBeforeCurrentChar, "e-") && !_g1323.g1328(textBeforeCurrentChar, "E-"))
+                    if (!Extensions.EndsWithOrdinal(textBeforeCurrentChar, "e+") && !Extensions.EndsWithOrdinal(textBeforeCurrentChar, "E+") && !Extensions.EndsWithOrdinal(textBeforeCurrentChar, "e-") && !Extensions.EndsWithOrdinal(textBeforeCurrentChar, "E-"))
                     {
                         return true;
                     }
@@ -1553,11 +1553,11 @@ internal static class NumberUtilities
     {
         if (value.Length > 2)
         {
-            if (_g1323.g1327(value, "&h") || _g1323.g1327(value, "&H"))
+            if (Extensions.StartsWithOrdinal(value, "&h") || Extensions.StartsWithOrdinal(value, "&H"))
             {
                 RemoveIntegerSuffix(ref value);
                 value = RemoveSeparators(value);
-                if (_g1332.g1354(value.Substring(2), Hex))
+                if (StringFunctions.ContainsCharNotIn(value.Substring(2), Hex))
                     return false;
                 else
                     return true;
@@ -1570,11 +1570,11 @@ internal static class NumberUtilities
     {
         if (value.Length > 2)
         {
-            if (_g1323.g1327(value, "&o") || _g1323.g1327(value, "&O"))
+            if (Extensions.StartsWithOrdinal(value, "&o") || Extensions.StartsWithOrdinal(value, "&O"))
             {
                 RemoveIntegerSuffix(ref value);
                 value = RemoveSeparators(value);
-                if (_g1332.g1354(value.Substring(2), Oct))
+                if (StringFunctions.ContainsCharNotIn(value.Substring(2), Oct))
                     return false;
                 else
                     return true;
@@ -1587,11 +1587,11 @@ internal static class NumberUtilities
     {
         if (value.Length > 2)
         {
-            if (_g1323.g1327(value, "&b") || _g1323.g1327(value, "&B"))
+            if (Extensions.StartsWithOrdinal(value, "&b") || Extensions.StartsWithOrdinal(value, "&B"))
             {
                 RemoveIntegerSuffix(ref value);
                 value = RemoveSeparators(value);
-                if (_g1332.g1354(value.Substring(2), Binary))
+                if (StringFunctions.ContainsCharNotIn(value.Substring(2), Binary))
                     return false;
                 else
                     return true;
@@ -1604,11 +1604,11 @@ internal static class NumberUtilities
     {
         if (value.Length > 2)
         {
-            if (_g1323.g1327(value, "0x") || _g1323.g1327(value, "0X"))
+            if (Extensions.StartsWithOrdinal(value, "0x") || Extensions.StartsWithOrdinal(value, "0X"))
             {
                 RemoveIntegerSuffix(ref value);
                 value = RemoveSeparators(value);
-                if (_g1332.g1354(value.Substring(2), Hex))
+                if (StringFunctions.ContainsCharNotIn(value.Substring(2), Hex))
                     return false;
                 else
                     return true;
@@ -1634,7 +1634,7 @@ internal static class NumberUtilities
             value = RemoveSeparators(value);
             if (value.Length > 3)
                 return false;
-            if (_g1332.g1354(value, Oct))
+            if (StringFunctions.ContainsCharNotIn(value, Oct))
                 return false;
             return true;
         }
@@ -1652,7 +1652,7 @@ internal static class NumberUtilities
                 return false;
 
             value = RemoveSeparators(value);
-            if (_g1332.g1354(value, Binary))
+            if (StringFunctions.ContainsCharNotIn(value, Binary))
                 return false;
             return true;
         }
@@ -1678,89 +1678,89 @@ internal static class NumberUtilities
     /// to Int and "UL" to UnsignedInt. Otherwise values of at least 10 characters are parsed as hex
     /// and widened past int as needed. Shorter values, or those that fail to parse, default to Int.
     /// </summary>
-    internal static _g1004 GetHexLiteralType(string value, Language language, out bool isExplicitlyTyped)
+    internal static PrimitiveType GetHexLiteralType(string value, Language language, out bool isExplicitlyTyped)
     {
         isExplicitlyTyped = false;
         if (language == Language.CPlusCode)
         {
-            if (_g1332.g1345(value, "ULL"))
+            if (StringFunctions.EndsWithWord(value, "ULL"))
             {
                 isExplicitlyTyped = true;
-                return _g1004.UnsignedLong;
+                return PrimitiveType.UnsignedLong;
             }
-            else if (_g1332.g1345(value, "LL"))
+            else if (StringFunctions.EndsWithWord(value, "LL"))
             {
                 isExplicitlyTyped = true;
-                return _g1004.Long;
+                return PrimitiveType.Long;
             }
-            else if (_g1332.g1345(value, "UL") || _g1332.g1345(value, "LU"))
+            else if (StringFunctions.EndsWithWord(value, "UL") || StringFunctions.EndsWithWord(value, "LU"))
             {
                 isExplicitlyTyped = true;
-                return _g1004.UnsignedInt;
+                return PrimitiveType.UnsignedInt;
             }
-            else if (_g1332.g1345(value, "L"))
+            else if (StringFunctions.EndsWithWord(value, "L"))
             {
                 isExplicitlyTyped = true;
-                return _g1004.Int;
+                return PrimitiveType.Int;
             }
         }
         else if (language == Language.CSharpCode)
         {
-            if (_g1332.g1345(value, "UL") || _g1332.g1345(value, "LU"))
+            if (StringFunctions.EndsWithWord(value, "UL") || StringFunctions.EndsWithWord(value, "LU"))
             {
                 isExplicitlyTyped = true;
-                return _g1004.UnsignedLong;
+                return PrimitiveType.UnsignedLong;
             }
-            else if (_g1332.g1345(value, "L"))
+            else if (StringFunctions.EndsWithWord(value, "L"))
             {
                 isExplicitlyTyped = true;
-                return _g1004.Long;
+                return PrimitiveType.Long;
             }
-            else if (_g1332.g1345(value, "U"))
+            else if (StringFunctions.EndsWithWord(value, "U"))
             {
                 isExplicitlyTyped = true;
-                return _g1004.UnsignedInt;
+                return PrimitiveType.UnsignedInt;
             }
         }
         else if (language == Language.VBCode)
         {
-            if (_g1332.g1345(value, "UB"))
+            if (StringFunctions.EndsWithWord(value, "UB"))
             {
                 isExplicitlyTyped = true;
-                return _g1004.Byte;
+                return PrimitiveType.Byte;
             }
-            else if (_g1332.g1345(value, "SB"))
+            else if (StringFunctions.EndsWithWord(value, "SB"))
             {
                 isExplicitlyTyped = true;
-                return _g1004.SByte;
+                return PrimitiveType.SByte;
             }
-            else if (_g1332.g1345(value, "UL"))
+            else if (StringFunctions.EndsWithWord(value, "UL"))
             {
                 isExplicitlyTyped = true;
-                return _g1004.UnsignedLong;
+                return PrimitiveType.UnsignedLong;
             }
-            else if (_g1332.g1345(value, "L"))
+            else if (StringFunctions.EndsWithWord(value, "L"))
             {
                 isExplicitlyTyped = true;
-                return _g1004.Long;
+                return PrimitiveType.Long;
             }
-            else if (_g1332.g1345(value, "UI"))
+            else if (StringFunctions.EndsWithWord(value, "UI"))
             {
                 isExplicitlyTyped = true;
-                return _g1004.UnsignedInt;
+                return PrimitiveType.UnsignedInt;
             }
-            else if (_g1332.g1345(value, "I"))
+            else if (StringFunctions.EndsWithWord(value, "I"))
             {
                 isExplicitlyTyped = true;
-                return _g1004.Int;
+                return PrimitiveType.Int;
             }
         }
         else if (language == Language.JavaCode)
         {
-            if (_g1332.g1345(value, "L"))
+            if (StringFunctions.EndsWithWord(value, "L"))
             {
                 isExplicitlyTyped = true;
-                return _g1004.Long;
+                return PrimitiveType.Long;
             }
         }
 
@@ -1770,22 +1770,22 @@ internal static class NumberUtilities
             // parse is skipped. Example: "0x7FFFFFFF" is exactly 10 characters.
             if (value.Length >= 10)
             {
-                if (_g1323.g1327(value, "0x") || _g1323.g1327(value, "0X") || _g1323.g1327(value, "&H") || _g1323.g1327(value, "&h"))
+                if (Extensions.StartsWithOrdinal(value, "0x") || Extensions.StartsWithOrdinal(value, "0X") || Extensions.StartsWithOrdinal(value, "&H") || Extensions.StartsWithOrdinal(value, "&h"))
                     value = value.Substring(2);
                 ulong tempUInt64 = System.Convert.ToUInt64(value, 16);
                 if (tempUInt64 > int.MaxValue)
                 {
                     if (tempUInt64 <= uint.MaxValue)
-                        return _g1004.UnsignedInt;
+                        return PrimitiveType.UnsignedInt;
                     else if (tempUInt64 <= long.MaxValue)
-                        return _g1004.Long;
+                        return PrimitiveType.Long;
                     else if (tempUInt64 <= ulong.MaxValue)
-                        return _g1004.UnsignedLong;
+                        return PrimitiveType.UnsignedLong;
                 }
             }
         }
         catch { }
-        return _g1004.Int;
+        return PrimitiveType.Int;
     }
 
     /// <summary>
@@ -1794,7 +1794,7 @@ internal static class NumberUtilities
     /// </summary>
     internal static int GetCHexLiteralLength(string value)
     {
-        if (!_g1323.g1327(value, "0X") && !_g1323.g1327(value, "0x"))
+        if (!Extensions.StartsWithOrdinal(value, "0X") && !Extensions.StartsWithOrdinal(value, "0x"))
         {
             return 0;
         }
@@ -1806,7 +1806,7 @@ internal static class NumberUtilities
                 int spacesToIgnore = 0;
                 for (int j = i; j < value.Length; j++)
                 {
-                    if (!_g526.g529(value[j]))
+                    if (!IdentifierHelper.IsIdentifierLetter(value[j]))
                         break;
                     spacesToIgnore++;
                 }
@@ -1819,7 +1819,7 @@ internal static class NumberUtilities
 
     internal static int GetVBHexLiteralLength(string value)
     {
-        if (!_g1323.g1327(value, "&H") && !_g1323.g1327(value, "&h"))
+        if (!Extensions.StartsWithOrdinal(value, "&H") && !Extensions.StartsWithOrdinal(value, "&h"))
         {
             return 0;
         }
@@ -1836,7 +1836,7 @@ internal static class NumberUtilities
                     int spacesToIgnore = 0;
                     for (int j = i; j < value.Length; j++)
                     {
-                        if (!_g526.g529(value[j]))
+                        if (!IdentifierHelper.IsIdentifierLetter(value[j]))
                             break;
                         spacesToIgnore++;
                     }
@@ -1850,7 +1850,7 @@ internal static class NumberUtilities
 
     internal static int GetVBOctalLiteralLength(string value)
     {
-        if (!_g1323.g1327(value, "&O") && !_g1323.g1327(value, "&o"))
+        if (!Extensions.StartsWithOrdinal(value, "&O") && !Extensions.StartsWithOrdinal(value, "&o"))
         {
             return 0;
         }
@@ -1866,7 +1866,7 @@ internal static class NumberUtilities
                     int spacesToIgnore = 0;
                     for (int j = i; j < value.Length; j++)
                     {
-                        if (!_g526.g529(value[j]))
+                        if (!IdentifierHelper.IsIdentifierLetter(value[j]))
                             break;
                         spacesToIgnore++;
                     }
@@ -1880,7 +1880,7 @@ internal static class NumberUtilities
 
     internal static int GetVBBinaryLiteralLength(string value)
     {
-        if (!_g1323.g1327(value, "&B") && !_g1323.g1327(value, "&b"))
+        if (!Extensions.StartsWithOrdinal(value, "&B") && !Extensions.StartsWithOrdinal(value, "&b"))
         {
             return 0;
         }
@@ -1896,7 +1896,7 @@ internal static class NumberUtilities
                     int spacesToIgnore = 0;
                     for (int j = i; j < value.Length; j++)
                     {
-                        if (!_g526.g529(value[j]))
+                        if (!IdentifierHelper.IsIdentifierLetter(value[j]))
                             break;
                         spacesToIgnore++;
                     }
@@ -1965,7 +1965,7 @@ internal static class NumberUtilities
                             return "";
                         if (value[i] != '_')
                         {
-                            if (_g526.g529(value[i]))
+                            if (IdentifierHelper.IsIdentifierLetter(value[i]))
                             {
                                 if (i + 1 < value.Length)
                                 {
@@ -1987,7 +1987,7 @@ internal static class NumberUtilities
                                 int spacesToIgnore = 1;
                                 for (int j = i + 1; j < value.Length; j++)
                                 {
-                                    if (!_g526.g529(value[j]))
+                                    if (!IdentifierHelper.IsIdentifierLetter(value[j]))
                                         break;
                                     spacesToIgnore++;
                                 }

@@ -26,7 +26,7 @@ internal static class ParameterListParser
             string attributes = "";
             // Leading attribute blocks are split off first, because ParseParameter reads them
             // separately and would otherwise see them as the first word.
-            if (_g1323.ElvaLin_g1325(parameterStatements[index].TrimStart(), '<'))
+            if (Extensions.StartsWith(parameterStatements[index].TrimStart(), '<'))
             {
                 _g1193._g1269(ref parameterStatements[index], out attributes);
             }
@@ -42,11 +42,11 @@ internal static class ParameterListParser
             }
             bool isByRef = false;
             bool isOut = false;
-            if (modifier == ElvaLin_g2160._g2308)
+            if (modifier == Keywords.Ref)
             {
                 isByRef = true;
             }
-            else if (modifier == ElvaLin_g2160._g2292)
+            else if (modifier == Keywords.Out)
             {
                 isOut = true;
             }
@@ -101,7 +101,7 @@ internal static class ParameterListParser
     {
         // The lookup key comes from shared state, not from the signature, so every call compares
         // against the same candidate list.
-        string key = _g719._g769;
+        string key = PreprocessDirectiveStack.TypeAndNamespaceNesting;
         // Signatures without parameters are never compared, so they can never be marked.
         if (signature._g799 != null && signature._g799.Count > 0 && signaturesByName.ContainsKey(key))
         {
@@ -265,16 +265,16 @@ internal static class ParameterListParser
                 requiredCount++;
             }
             string typeName, typeDetail, arraySuffix;
-            ElvaLin_g295._g317(parameterInfo.ParameterType, out typeName, out typeDetail, out arraySuffix);
+            FrameworkTypeInfo.GetTypeNameParts(parameterInfo.ParameterType, out typeName, out typeDetail, out arraySuffix);
             int typeInfo0, typeInfo1, typeInfo2, typeInfo3;
             _g478._g483(parameterInfo, typeName, typeDetail, arraySuffix, methodGenericArguments, genericArguments, out typeInfo0, out typeInfo1, out typeInfo2, out typeInfo3);
             _g472 typeInfo = new _g472(typeInfo0, typeInfo1, typeInfo2, typeInfo3);
             bool isOut, isByRef;
-            ElvaLin_g295._g342(parameterInfo, out isByRef, out isOut);
+            FrameworkTypeInfo.GetParameterDirection(parameterInfo, out isByRef, out isOut);
             string defaultValue;
             if (parameterInfo.IsOptional)
             {
-                defaultValue = ElvaLin_g295._g321(parameterInfo);
+                defaultValue = FrameworkTypeInfo.GetDefaultValueInitializer(parameterInfo);
             }
             else
             {
@@ -344,9 +344,9 @@ internal static class ParameterListParser
         int closeIndex;
         // For a generic "(Of ...)" declaration the first parentheses hold type parameters, so the
         // parameter list is the next parenthesised group.
-        if (_g1332._g1344(statement.Substring(openIndex), "(Of "))
+        if (StringFunctions.StartsWithWord(statement.Substring(openIndex), "(Of "))
         {
-            closeIndex = _g144._g149(statement, openIndex, _g143.Round);
+            closeIndex = BracketHelper.FindMatchingClose(statement, openIndex, BracketType.Round);
             // No matching close, or nothing after it, means there is no parameter list.
             if (closeIndex == -1 || closeIndex == statement.Length - 1)
             {
@@ -354,15 +354,15 @@ internal static class ParameterListParser
             }
             openIndex = statement.IndexOf('(', closeIndex + 1);
         }
-        string inside = _g144.ElvaLin_g145(statement, openIndex, _g143.Round);
+        string inside = BracketHelper.GetBracketContents(statement, openIndex, BracketType.Round);
 
         parameterText = inside;
         // Empty parentheses leave parameters null and counts zero.
-        if (inside.Length > 0 && _g1332._g1354(inside, ","))
+        if (inside.Length > 0 && StringFunctions.ContainsCharNotIn(inside, ","))
         {
             // The split ignores commas nested in brackets or strings, so each part is one whole
             // parameter.
-            string[] parts = _g1332.ElvaLin_g1370(inside, ',', false);
+            string[] parts = StringFunctions.SplitOutsideBrackets(inside, ',', false);
             parameterCount = parts.Length;
 
             if (isLambda && !_g1749._g1766(statement))
@@ -389,12 +389,12 @@ internal static class ParameterListParser
 
         string firstWord;
         int equalsIndex;
-        if (_g1332.ElvaLin_g1375(statement, ElvaLin_g2160._g2289 + " ", 0, false, false, false) > -1)
+        if (StringFunctions.IndexOfUnqualifiedWord(statement, Keywords.Optional + " ", 0, false, false, false) > -1)
         {
             isOptional = true;
             // The default value is cut off here so the type word is not confused with the '='
             // text.
-            _g1332._g1363(ref statement, ElvaLin_g2160._g2289 + " ", "", false);
+            StringFunctions.ReplaceWord(ref statement, Keywords.Optional + " ", "", false);
             equalsIndex = statement.IndexOf('=');
             if (equalsIndex > 0)
             {
@@ -405,10 +405,10 @@ internal static class ParameterListParser
         {
             isOptional = false;
         }
-        if (_g1332.ElvaLin_g1375(statement, ElvaLin_g2160._g2297, 0) > -1)
+        if (StringFunctions.IndexOfUnqualifiedWord(statement, Keywords.ParamArray, 0) > -1)
         {
             isParamArray = true;
-            _g1332._g1363(ref statement, ElvaLin_g2160._g2297 + " ", "", false);
+            StringFunctions.ReplaceWord(ref statement, Keywords.ParamArray + " ", "", false);
         }
         else
         {
@@ -417,15 +417,15 @@ internal static class ParameterListParser
 
         // Outside lambdas a missing passing keyword is added at the front, so the name is always
         // the second word.
-        if (!isLambda && !_g1332._g1344(statement, ElvaLin_g2160._g2188) && !_g1332._g1344(statement, ElvaLin_g2160.ElvaLin_g2190))
+        if (!isLambda && !StringFunctions.StartsWithWord(statement, Keywords.ByRef) && !StringFunctions.StartsWithWord(statement, Keywords.ByVal))
         {
-            statement = ElvaLin_g2160.ElvaLin_g2190 + " " + statement;
+            statement = Keywords.ByVal + " " + statement;
         }
 
         // Array brackets are taken off the name before splitting, leaving the words in a fixed
         // shape.
         _g1193._g1254(ref statement, out arraySuffix, "");
-        string[] words = _g1332.ElvaLin_g1370(statement, ' ', false);
+        string[] words = StringFunctions.SplitOutsideBrackets(statement, ' ', false);
         firstWord = words[0];
         // Attributes take priority: an attribute-marked parameter becomes out even if declared
         // with the by-reference keyword.
@@ -433,7 +433,7 @@ internal static class ParameterListParser
         {
             modifier = "out";
         }
-        else if (_g1332._g1343(firstWord, ElvaLin_g2160._g2188))
+        else if (StringFunctions.EqualsIgnoreCase(firstWord, Keywords.ByRef))
         {
             modifier = "ref";
         }
@@ -484,19 +484,19 @@ internal static class ParameterListParser
             originalType = suffixType;
             typeFromSuffix = true;
         }
-        else if (App.ElvaLin_g35 == ElvaLin_g0.CSharpCode)
+        else if (App.ElvaLin_g35 == CodeLanguage.CSharpCode)
         {
-            convertedType = ElvaLin_g2160._g2286;
-            originalType = _g1332._g1351(ElvaLin_g2160._g2286);
+            convertedType = Keywords.Object;
+            originalType = StringFunctions.CapitalizeFirst(Keywords.Object);
         }
-        else if (App.ElvaLin_g35 == ElvaLin_g0.CPlusCode)
+        else if (App.ElvaLin_g35 == CodeLanguage.CPlusCode)
         {
-            convertedType = _g1332._g1351(ElvaLin_g2160._g2286);
+            convertedType = StringFunctions.CapitalizeFirst(Keywords.Object);
             originalType = convertedType;
         }
-        else if (App.ElvaLin_g35 == ElvaLin_g0.JavaCode)
+        else if (App.ElvaLin_g35 == CodeLanguage.JavaCode)
         {
-            convertedType = _g1332._g1351(ElvaLin_g2160._g2286);
+            convertedType = StringFunctions.CapitalizeFirst(Keywords.Object);
             originalType = convertedType;
         }
         else

@@ -18,7 +18,7 @@ internal static class ParameterParser
 			string attributes = "";
 			// The attributes are removed in place from the array element, so ParseParameter and
 			// the default-value search below both see the text without them.
-			if (CharFunctions.StartsWith(parameterStrings[index].TrimStart(new char[0]), '<'))
+			if (Extensions.StartsWith(parameterStrings[index].TrimStart(new char[0]), '<'))
 			{
 				AttributeParser.ExtractAttributes(ref parameterStrings[index], out attributes);
 			}
@@ -55,7 +55,7 @@ internal static class ParameterParser
 				// The default value is taken from the raw text after the first '='. ParseParameter
 				// has already cut the '=' part off its own copy of the text, so it must be read
 				// here from the original string.
-				equalsPosition = CharFunctions.IndexOf(parameterStrings[index], '=');
+				equalsPosition = Extensions.IndexOfChar(parameterStrings[index], '=');
 				defaultValue = parameterStrings[index].Substring(equalsPosition + 1).Trim();
 			}
 
@@ -296,7 +296,7 @@ internal static class ParameterParser
 		requiredCount = 0;
 		parameters = null;
 		hasParamArray = false;
-		int openParen = CharFunctions.IndexOf(declaration, '(');
+		int openParen = Extensions.IndexOfChar(declaration, '(');
 		if (openParen == -1)
 		{
 			return; //early exit
@@ -313,9 +313,9 @@ internal static class ParameterParser
 			{
 				return; //early exit
 			}
-			openParen = CharFunctions.IndexOf(declaration, '(', closeParen + 1);
+			openParen = Extensions.IndexOfChar(declaration, '(', closeParen + 1);
 		}
-		string text = BracketMatcher.GetBracketContents(declaration, openParen, BracketKind.Round);
+		string text = BracketHelper.GetBracketContents(declaration, openParen, BracketKind.Round);
 		parameterText = text;
 		if (text.Length > 0 && StringFunctions.HasListContent(text, ","))
 		{
@@ -349,7 +349,7 @@ internal static class ParameterParser
 			// "Optional " is removed before the '=' search, so the position found belongs to the
 			// default value and not to anything in the keyword.
 			StringFunctions.Replace(ref parameterText, Keywords.Optional + " ", "", false);
-			equalsPosition = CharFunctions.IndexOf(parameterText, '=');
+			equalsPosition = Extensions.IndexOfChar(parameterText, '=');
 			if (equalsPosition > 0)
 			{
 				parameterText = parameterText.Substring(0, equalsPosition).Trim();

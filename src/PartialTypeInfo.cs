@@ -13,15 +13,15 @@ internal class PartialTypeInfo
     internal System.Collections.Generic.List<string> imports;
     internal System.Collections.Generic.List<string> bodyLines;
     internal System.Collections.Generic.Stack<string> namespaceStack;
-    internal _g868 sourceFile;
+    internal TypeCategory sourceFile;
     internal string fileName;
     internal System.Text.Encoding fileEncoding;
-    internal PartialTypeInfo(_g868 source, string start, string extendsText, string implementsText, System.Collections.Generic.List<string> attributes, System.Collections.Generic.List<string> parameterAttributes, string constraints, string importsText, System.Collections.Generic.List<string> lines, System.Collections.Generic.Stack<string> namespaces, string name, System.Text.Encoding encoding)
+    internal PartialTypeInfo(TypeCategory source, string start, string extendsText, string implementsText, System.Collections.Generic.List<string> attributes, System.Collections.Generic.List<string> parameterAttributes, string constraints, string importsText, System.Collections.Generic.List<string> lines, System.Collections.Generic.Stack<string> namespaces, string name, System.Text.Encoding encoding)
     {
         this.sourceFile = source;
         this.typeStart = start;
         this.extendsClause = extendsText;
-        if (App._g36 == Copyright_LorriVik_g0.CSharpCode)
+        if (App._g36 == CodeLanguage.CSharpCode)
         {
             this.implementsClause = implementsText;
         }
@@ -35,7 +35,7 @@ internal class PartialTypeInfo
         this.namespaceStack = new System.Collections.Generic.Stack<string>(namespaces);
         this.fileName = name;
         this.fileEncoding = encoding;
-        if (App._g36 == Copyright_LorriVik_g0.CSharpCode)
+        if (App._g36 == CodeLanguage.CSharpCode)
         {
             this.constraintsClause = constraints;
         }
@@ -44,7 +44,7 @@ internal class PartialTypeInfo
         // importsText must not be null.
         if (importsText.Length > 0)
         {
-            string[] importItems = _g1332.Copyright_LorriVik_g1370(importsText, ',', false);
+            string[] importItems = StringFunctions.SplitOutsideBrackets(importsText, ',', false);
             foreach (string import in importItems)
             {
                 this.imports.Add(import.Trim());
@@ -57,16 +57,16 @@ internal class PartialTypeInfo
     /// </summary>
     internal void MergePart(string start, string extendsText, string implementsText, System.Collections.Generic.List<string> attributes, System.Collections.Generic.List<string> parameterAttributes, string constraints, string importsText, System.Collections.Generic.List<string> lines)
     {
-        if (App._g36 == Copyright_LorriVik_g0.CSharpCode)
+        if (App._g36 == CodeLanguage.CSharpCode)
         {
             string temporaryStart = "";
             string currentStart = "";
             // For C# the generic parameter list and the text after it are compared on their own,
             // so one part can supply the parameters and another the longer remainder.
-            if (_g1323.Copyright_LorriVik_g1325(start, '<'))
+            if (Extensions.StartsWith(start, '<'))
             {
                 int startAngleBraceIndex = start.IndexOf('<');
-                int startAngleBraceEndIndex = _g144._g148(start, startAngleBraceIndex);
+                int startAngleBraceEndIndex = BracketHelper.FindClosingAngleBracket(start, startAngleBraceIndex);
                 if (startAngleBraceEndIndex > -1)
                 {
                     temporaryStart = start.Substring(startAngleBraceEndIndex + 1).TrimStart();
@@ -81,10 +81,10 @@ internal class PartialTypeInfo
             }
             string previousTempStart = "";
             string previousCurrentStart = "";
-            if (_g1323.Copyright_LorriVik_g1325(this.typeStart, '<'))
+            if (Extensions.StartsWith(this.typeStart, '<'))
             {
                 int startAngleBraceIndex = this.typeStart.IndexOf('<');
-                int startAngleBraceEndIndex = _g144._g148(this.typeStart, startAngleBraceIndex);
+                int startAngleBraceEndIndex = BracketHelper.FindClosingAngleBracket(this.typeStart, startAngleBraceIndex);
                 if (startAngleBraceEndIndex > -1)
                 {
                     previousTempStart = this.typeStart.Substring(startAngleBraceEndIndex + 1).TrimStart();
@@ -109,7 +109,7 @@ internal class PartialTypeInfo
         {
             this.extendsClause = extendsText;
         }
-        if (App._g36 == Copyright_LorriVik_g0.CSharpCode
+        if (App._g36 == CodeLanguage.CSharpCode
         && this.implementsClause.Length == 0)
         {
             this.implementsClause = implementsText;
@@ -130,14 +130,14 @@ internal class PartialTypeInfo
                 this.typeParameterAttributes.Add(typeParametersAttributes);
             }
         }
-        if (App._g36 == Copyright_LorriVik_g0.CSharpCode
+        if (App._g36 == CodeLanguage.CSharpCode
         && constraints.Length > 0)
         {
             this.constraintsClause = constraints;
         }
         if (importsText.Length > 0)
         {
-            string[] addImports = _g1332.Copyright_LorriVik_g1370(importsText, ',', false);
+            string[] addImports = StringFunctions.SplitOutsideBrackets(importsText, ',', false);
             foreach (string import in addImports)
             {
                 if (!this.imports.Contains(import.Trim()))
@@ -147,7 +147,7 @@ internal class PartialTypeInfo
             }
         }
         // A separator line goes between the body of each merged part.
-        this.bodyLines.Add(_g1332._g1337);
+        this.bodyLines.Add(StringFunctions.NewLine);
         this.bodyLines.AddRange(lines);
     }
 }

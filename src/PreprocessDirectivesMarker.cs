@@ -124,7 +124,7 @@ class PreprocessDirectivesMarker
 
     internal static void TryToFindCopyWithoutConversionTokenAndRemoveIt(ref string directive, ref string trailingComment)
     {
-        if (StringHelper.StartsWithOrdinal(directive.TrimStart(), "//" + Token))
+        if (Extensions.StartsWithOrdinal(directive.TrimStart(), "//" + Token))
         {
             directive = directive.Replace("//" + Token, "");
             SharedVariables.SeparateComments(ref directive, out trailingComment);

@@ -283,7 +283,7 @@ internal static class FileUtility
 
 		// Every '\n' is turned into the helper's newline. The results are always saved as UTF-8,
 		// with the BOM setting from Encoding_RENAMED.USEBOM.
-		WriteTextFile(sTarget, sPackage.Trim().Replace('\n'.ToString(), Text.StringHelper.NewLine), new System.Text.UTF8Encoding(Encoding_RENAMED.USEBOM));
+		WriteTextFile(sTarget, sPackage.Trim().Replace('\n'.ToString(), StringFunctions.NewLine), new System.Text.UTF8Encoding(Encoding_RENAMED.USEBOM));
 
 		if (AppUI.bConvertingProject)
 		{
@@ -460,7 +460,7 @@ internal static class FileUtility
 
 		// The prefix test includes a separator, so a sibling such as "App2" next to "App" is not
 		// rejected. Every failure also clears bConvertingProject.
-		if (installPath.Length > 0 && Text.StringHelper.StartsWith(sNamespaceLocation, installPath + System.IO.Path.DirectorySeparatorChar.ToString(), true, false))
+		if (installPath.Length > 0 && StringFunctions.StartsWithWord(sNamespaceLocation, installPath + System.IO.Path.DirectorySeparatorChar.ToString(), true, false))
 		{
 			if (AppUI.bConvertingProject)
 				AppUI.bConvertingProject = false;
@@ -503,7 +503,7 @@ internal static class FileUtility
 
 		while ((found = path1.IndexOf('/', found + 1)) > -1)
 		{
-			if (Text.StringHelper.StartsWith(path2, path1.Substring(0, found + 1), false, false))
+			if (StringFunctions.StartsWithWord(path2, path1.Substring(0, found + 1), false, false))
 				sharedPath = path1.Substring(0, found + 1);
 			else
 				return sharedPath;
@@ -528,8 +528,8 @@ internal static class FileUtility
 
 		if (c != '\0')
 		{
-			string[] parts1 = Text.StringHelper.Split(path1, c, false);
-			string[] parts2 = Text.StringHelper.Split(path2, c, false);
+			string[] parts1 = StringFunctions.SplitOutsideBrackets(path1, c, false);
+			string[] parts2 = StringFunctions.SplitOutsideBrackets(path2, c, false);
 			relativePath1 = System.IO.Path.DirectorySeparatorChar.ToString();
 			relativePath2 = System.IO.Path.DirectorySeparatorChar.ToString();
 

@@ -250,7 +250,7 @@ internal static class ProjectConvertor {
                 // TryGetXamlClassInfo can answer lookups during the passes.
                 for (int n = 0; n < otherFiles.Count; n++) {
                     string otherFileName = Path.GetFileName(otherFiles[n]);
-                    if (Token.EndsWith(otherFileName, ".XAML", true, false)) {
+                    if (StringFunctions.EndsWithWord(otherFileName, ".XAML", true, false)) {
                         string xamlText;
                         TextFile.Read(otherFiles[n], out xamlText);
                         CollectXamlClassInfo(xamlText);
@@ -283,10 +283,10 @@ internal static class ProjectConvertor {
                         string line = lines[n].TrimEnd();
                         if (MicrosoftCSharpReferenceNeeded && Token.FindThis(line, "<Reference Include", 0) > -1) {
                             MicrosoftCSharpReferenceNeeded = false;
-                            newText.Append(Token.NewLine + Token.GetIndentation(line) + "<Reference Include=\"Microsoft.CSharp\" />");
+                            newText.Append(StringFunctions.NewLine + StringFunctions.GetIndentation(line) + "<Reference Include=\"Microsoft.CSharp\" />");
                             changed = true;
                         }
-                        if (!compileItemFound && Token.StartsWith(line.TrimStart(), "<Compile Include")) {
+                        if (!compileItemFound && StringFunctions.StartsWithWord(line.TrimStart(), "<Compile Include")) {
                             compileItemFound = true;
                             GeneratedMyCode.AddCompileItems(newText);
                             changed = true;
@@ -294,7 +294,7 @@ internal static class ProjectConvertor {
                         if (n == 0) {
                             newText.Append(line);
                         } else {
-                            newText.Append(Token.NewLine + line);
+                            newText.Append(StringFunctions.NewLine + line);
                         }
                     }
                     if (changed) {
@@ -343,7 +343,7 @@ internal static class ProjectConvertor {
         }
 
         string result = "";
-        string[] items = Token.SplitOutsideStrings(defines, ',', false);
+        string[] items = StringFunctions.SplitOutsideBrackets(defines, ',', false);
         for (int n = 0; n < items.Length; n++) {
             if (items[n].Trim().Length == 0) {
                 continue;
@@ -354,8 +354,8 @@ internal static class ProjectConvertor {
                 result += ";";
             }
             string item = StringFunctions.RemoveExtraSpaces(items[n]);
-            Token.ReplaceAll(ref item, "=True", "", false);
-            Token.ReplaceAll(ref item, "=\"True\"", "", false);
+            StringFunctions.ReplaceWord(ref item, "=True", "", false);
+            StringFunctions.ReplaceWord(ref item, "=\"True\"", "", false);
             if (item.IndexOf('=') > -1) {
                 if (StringFunctions.StartsWith(item, "_MyType=\"")) {
                     int openQuote = StringFunctions.IndexOf(item, "\"");
@@ -393,8 +393,8 @@ internal static class ProjectConvertor {
     /// has no DefineConstants element, a new one is inserted before the debug or trace element.
     /// </summary>
     private static void ConvertDefineDebugAndTrace(ref string projectText) {
-        Token.ReplaceAll(ref projectText, "<DefineDebug> true", "<DefineDebug>true", true);
-        Token.ReplaceAll(ref projectText, "<DefineTrace> true", "<DefineTrace>true", true);
+        StringFunctions.ReplaceWord(ref projectText, "<DefineDebug> true", "<DefineDebug>true", true);
+        StringFunctions.ReplaceWord(ref projectText, "<DefineTrace> true", "<DefineTrace>true", true);
         int groupStart = -1;
         while ((groupStart = Token.FindThis(projectText, "<PropertyGroup Condition", groupStart + 1)) > -1) {
             int groupEnd = Token.FindThis(projectText, "</PropertyGroup>", groupStart);
@@ -417,7 +417,7 @@ internal static class ProjectConvertor {
                     int valueLength = 1 + valueEnd - valueStart;
                     string defines = projectText.Substring(valueStart, valueLength).Trim();
                     string newDefines = ConvertDefineConstants(defines, debugPos > -1, tracePos > -1);
-                    Token.ReplaceAt(ref projectText, valueStart, valueLength, newDefines);
+                    StringFunctions.ReplaceAt(ref projectText, valueStart, valueLength, newDefines);
                 } else {
                     string definesElement = "<DefineConstants>";
                     if (debugPos > -1) {
@@ -437,9 +437,9 @@ internal static class ProjectConvertor {
                     }
                     definesElement += "</DefineConstants>";
                     if (debugPos > -1) {
-                        projectText = projectText.Insert(debugPos, definesElement + Token.NewLine);
+                        projectText = projectText.Insert(debugPos, definesElement + StringFunctions.NewLine);
                     } else if (tracePos > -1) {
-                        projectText = projectText.Insert(tracePos, definesElement + Token.NewLine);
+                        projectText = projectText.Insert(tracePos, definesElement + StringFunctions.NewLine);
                     }
                 }
             }
@@ -499,68 +499,68 @@ internal static class ProjectConvertor {
             try {
                 // A closing tag on its own line belongs to a value that the opening line already
                 // merged from the next line, so the closing line is dropped.
-                if (Token.StartsWith(line.TrimStart(), "</RootNamespace>")) {
+                if (StringFunctions.StartsWithWord(line.TrimStart(), "</RootNamespace>")) {
                     continue;
                 }
-                if (Token.StartsWith(line.TrimStart(), "</StartupObject>")) {
+                if (StringFunctions.StartsWithWord(line.TrimStart(), "</StartupObject>")) {
                     continue;
                 }
-                Token.ReplaceKeyword(ref line, "VbMyResourcesResXFileCodeGenerator", "ResXFileCodeGenerator", false);
+                StringFunctions.ReplaceWord(ref line, "VbMyResourcesResXFileCodeGenerator", "ResXFileCodeGenerator", false);
                 string compactLine = StringFunctions.RemoveExtraSpaces(line).Trim();
-                if (Token.EqualsIgnoreCase(compactLine, "<CustomToolNamespace>My.Resources</CustomToolNamespace>")
-                    || Token.EqualsIgnoreCase(compactLine, "<CustomToolNamespace>My</CustomToolNamespace>")) {
+                if (StringFunctions.EqualsIgnoreCase(compactLine, "<CustomToolNamespace>My.Resources</CustomToolNamespace>")
+                    || StringFunctions.EqualsIgnoreCase(compactLine, "<CustomToolNamespace>My</CustomToolNamespace>")) {
                     continue;
                 }
 
                 // The Option settings are passed to the code converter and their lines are
                 // removed, because C# project files have no such elements.
-                if (Token.StartsWith(line.TrimStart(), "<OptionStrict", true, false)
-                    || Token.EndsWith(line.TrimEnd(), "OptionStrict>", true, false)) {
+                if (StringFunctions.StartsWithWord(line.TrimStart(), "<OptionStrict", true, false)
+                    || StringFunctions.EndsWithWord(line.TrimEnd(), "OptionStrict>", true, false)) {
                     VbOptions.SetOptionStrict(StringFunctions.IndexOf(line, ">On") > -1 || StringFunctions.IndexOf(line, "On<") > -1);
                     continue;
                 }
-                if (Token.StartsWith(line.TrimStart(), "<OptionInfer", true, false)
-                    || Token.EndsWith(line.TrimEnd(), "OptionInfer>", true, false)) {
+                if (StringFunctions.StartsWithWord(line.TrimStart(), "<OptionInfer", true, false)
+                    || StringFunctions.EndsWithWord(line.TrimEnd(), "OptionInfer>", true, false)) {
                     VbOptions.SetOptionInfer(StringFunctions.IndexOf(line, ">On") > -1 || StringFunctions.IndexOf(line, "On<") > -1);
                     continue;
                 }
-                if (Token.StartsWith(line.TrimStart(), "<OptionCompare", true, false)
-                    || Token.EndsWith(line.TrimEnd(), "OptionCompare>", true, false)) {
+                if (StringFunctions.StartsWithWord(line.TrimStart(), "<OptionCompare", true, false)
+                    || StringFunctions.EndsWithWord(line.TrimEnd(), "OptionCompare>", true, false)) {
                     VbOptions.SetOptionCompareText(StringFunctions.IndexOf(line, ">Text") > -1 || StringFunctions.IndexOf(line, "Text<") > -1);
                     continue;
                 }
                 // This catches Option lines that the checks above missed. In practice, the checks
                 // above already handle any line that starts with "<OptionCompare".
-                if (Token.StartsWith(line.TrimStart(), "<OptionCompare", true, false)
-                    || Token.StartsWith(line.TrimStart(), "<OptionExplicit", true, false)) {
+                if (StringFunctions.StartsWithWord(line.TrimStart(), "<OptionCompare", true, false)
+                    || StringFunctions.StartsWithWord(line.TrimStart(), "<OptionExplicit", true, false)) {
                     continue;
                 }
-                if (Token.EndsWith(line.TrimEnd(), "OptionCompare>", true, false)
-                    || Token.EndsWith(line.TrimEnd(), "OptionExplicit>", true, false)) {
+                if (StringFunctions.EndsWithWord(line.TrimEnd(), "OptionCompare>", true, false)
+                    || StringFunctions.EndsWithWord(line.TrimEnd(), "OptionExplicit>", true, false)) {
                     continue;
                 }
 
-                if (Token.StartsWith(line.TrimStart(), "<PlatformFamilyName>") && Token.FindThis(line, "PocketPC", 0) > -1) {
+                if (StringFunctions.StartsWithWord(line.TrimStart(), "<PlatformFamilyName>") && Token.FindThis(line, "PocketPC", 0) > -1) {
                     pocketPCProject = true;
                 }
 
-                if (Token.StartsWith(line.TrimStart(), "<DefineDebug>", true, false)
-                    || Token.StartsWith(line.TrimStart(), "</DefineDebug>", true, false)
-                    || Token.StartsWith(line.TrimStart(), "<DefineTrace>", true, false)
-                    || Token.StartsWith(line.TrimStart(), "</DefineTrace>", true, false)) {
+                if (StringFunctions.StartsWithWord(line.TrimStart(), "<DefineDebug>", true, false)
+                    || StringFunctions.StartsWithWord(line.TrimStart(), "</DefineDebug>", true, false)
+                    || StringFunctions.StartsWithWord(line.TrimStart(), "<DefineTrace>", true, false)
+                    || StringFunctions.StartsWithWord(line.TrimStart(), "</DefineTrace>", true, false)) {
                     continue;
                 }
 
                 // The NoWarn and WarningsAsErrors elements are replaced, at their first
                 // occurrence, by one WarningLevel element taken from the conversion options.
-                if (Token.StartsWith(line.TrimStart(), "<NoWarn>", true, false)
-                    || Token.StartsWith(line.TrimStart(), "</NoWarn>", true, false)
-                    || Token.StartsWith(line.TrimStart(), "<WarningsAsErrors>", true, false)
-                    || Token.StartsWith(line.TrimStart(), "</WarningsAsErrors>", true, false)) {
+                if (StringFunctions.StartsWithWord(line.TrimStart(), "<NoWarn>", true, false)
+                    || StringFunctions.StartsWithWord(line.TrimStart(), "</NoWarn>", true, false)
+                    || StringFunctions.StartsWithWord(line.TrimStart(), "<WarningsAsErrors>", true, false)
+                    || StringFunctions.StartsWithWord(line.TrimStart(), "</WarningsAsErrors>", true, false)) {
                     if (!warningLevelAdded) {
-                        string warningLevelLine = Token.GetIndentation(line) + "<WarningLevel>"
+                        string warningLevelLine = StringFunctions.GetIndentation(line) + "<WarningLevel>"
                             + ConversionOptions.WarningLevel.ToString() + "</WarningLevel>";
-                        newText.Append(Token.NewLine + warningLevelLine);
+                        newText.Append(StringFunctions.NewLine + warningLevelLine);
                         warningLevelAdded = true;
                     }
                     continue;
@@ -586,7 +586,7 @@ internal static class ProjectConvertor {
                     }
                 }
 
-                if (Token.StartsWith(line.TrimStart(), "<ProjectTypeGuids>", true, false)) {
+                if (StringFunctions.StartsWithWord(line.TrimStart(), "<ProjectTypeGuids>", true, false)) {
                     OtherFileConverter.ConvertProjectTypeGuids(ref line);
                 }
 
@@ -616,7 +616,7 @@ internal static class ProjectConvertor {
                                         line = line.Remove(valueStart, value.Length);
                                     }
                                 }
-                                if (Token.EndsWith(value, "My.MyApplication") || Token.EndsWith(value, "My.Application")) {
+                                if (StringFunctions.EndsWithWord(value, "My.MyApplication") || StringFunctions.EndsWithWord(value, "My.Application")) {
                                     MyApplicationIsStartupObject = true;
                                 }
                             }
@@ -675,7 +675,7 @@ internal static class ProjectConvertor {
                         || (convertProjectReferences && StringFunctions.StartsWith(line.Substring(extensionPos).ToUpper(), ".VBPROJ")
                         || line[extensionPos + 3] != '-' && line[extensionPos + 3] != '.'
                         && !Identifier.IsIdentifierChar(line[extensionPos + 3]))) {
-                        Token.ReplaceAt(ref line, extensionPos, 3, ".cs");
+                        StringFunctions.ReplaceAt(ref line, extensionPos, 3, ".cs");
                     }
                 }
                 // The extension loop also changes "VB6" in this assembly name, so it is restored
@@ -684,35 +684,35 @@ internal static class ProjectConvertor {
 
                 if (addVbReference) {
                     addVbReference = false;
-                    string vbReference = Token.GetIndentation(line) + "<Reference Include=\"Microsoft.VisualBasic\" />";
+                    string vbReference = StringFunctions.GetIndentation(line) + "<Reference Include=\"Microsoft.VisualBasic\" />";
                     if (!ReferenceAlreadyPresent(projectText, vbReference)) {
-                        newText.Append(Token.NewLine + vbReference);
+                        newText.Append(StringFunctions.NewLine + vbReference);
                     }
                 }
                 if (pocketPCProject) {
                     if (addMscorlibReference) {
                         addMscorlibReference = false;
-                        string mscorlibReference = Token.GetIndentation(line) + "<Reference Include=\"mscorlib\" />";
+                        string mscorlibReference = StringFunctions.GetIndentation(line) + "<Reference Include=\"mscorlib\" />";
                         if (!ReferenceAlreadyPresent(projectText, mscorlibReference)) {
-                            newText.Append(Token.NewLine + mscorlibReference);
+                            newText.Append(StringFunctions.NewLine + mscorlibReference);
                         }
                     }
                 }
                 if (addAppDesignerFolder) {
                     addAppDesignerFolder = false;
-                    string appDesignerFolder = Token.GetIndentation(line) + "<AppDesignerFolder>Properties</AppDesignerFolder>";
+                    string appDesignerFolder = StringFunctions.GetIndentation(line) + "<AppDesignerFolder>Properties</AppDesignerFolder>";
                     if (Token.FindThis(projectText, appDesignerFolder, 0) == -1) {
-                        newText.Append(Token.NewLine + appDesignerFolder);
+                        newText.Append(StringFunctions.NewLine + appDesignerFolder);
                     }
                 }
 
                 if (n == 0) {
                     newText.Append(line);
                 } else {
-                    newText.Append(Token.NewLine + line);
+                    newText.Append(StringFunctions.NewLine + line);
                 }
             } catch {
-                newText.Append(Token.NewLine + originalLine);
+                newText.Append(StringFunctions.NewLine + originalLine);
             }
         }
         projectText = newText.ToString();
@@ -733,7 +733,7 @@ internal static class ProjectConvertor {
             string line = lines[n].TrimEnd();
             string originalLine = line;
             try {
-                bool selfClosing = Token.EndsWith(line.TrimEnd(), "/>");
+                bool selfClosing = StringFunctions.EndsWithWord(line.TrimEnd(), "/>");
                 if (selfClosing) {
                     line = line.TrimEnd();
                 }
@@ -766,13 +766,13 @@ internal static class ProjectConvertor {
                     // quote.
                     if (debugConfig) {
                         if (StringFunctions.IndexOf(line.ToUpper(), "TRACE") == -1) {
-                            Token.ReplaceAll(ref line, "DefineConstants = \"", "DefineConstants = \"TRACE;", false);
+                            StringFunctions.ReplaceWord(ref line, "DefineConstants = \"", "DefineConstants = \"TRACE;", false);
                         }
                         if (StringFunctions.IndexOf(line.ToUpper(), "DEBUG") == -1) {
-                            Token.ReplaceAll(ref line, "DefineConstants = \"", "DefineConstants = \"DEBUG;", false);
+                            StringFunctions.ReplaceWord(ref line, "DefineConstants = \"", "DefineConstants = \"DEBUG;", false);
                         }
                     } else if (releaseConfig && StringFunctions.IndexOf(line.ToUpper(), "TRACE", 0) == -1) {
-                        Token.ReplaceAll(ref line, "DefineConstants = \"", "DefineConstants = \"TRACE;", false);
+                        StringFunctions.ReplaceWord(ref line, "DefineConstants = \"", "DefineConstants = \"TRACE;", false);
                     }
                     // Commas become semicolons and "=True" markers are dropped. For example,
                     // "A=True, B" becomes "A;B". A trailing semicolon before the closing quote is
@@ -787,12 +787,12 @@ internal static class ProjectConvertor {
                     line = line.Replace("=\"true\"", "");
                     line = line.Replace("= \"True\"", "");
                     line = line.Replace("= \"true\"", "");
-                    Token.ReplaceAll(ref line, ";\"", "\"", true);
+                    StringFunctions.ReplaceWord(ref line, ";\"", "\"", true);
                 }
 
                 if (Token.FindThis(line, "DefineDebug", 0) > -1 || Token.FindThis(line, "DefineTrace", 0) > -1) {
-                    if (Token.StartsWith(line.TrimStart(), "DefineDebug", true, false)
-                        || Token.StartsWith(line.TrimStart(), "DefineTrace", true, false)) {
+                    if (StringFunctions.StartsWithWord(line.TrimStart(), "DefineDebug", true, false)
+                        || StringFunctions.StartsWithWord(line.TrimStart(), "DefineTrace", true, false)) {
                         continue;
                     }
                 }
@@ -813,7 +813,7 @@ internal static class ProjectConvertor {
                     releaseConfig = false;
                 }
 
-                if (Token.StartsWith(line.TrimStart(), "OptionStrict", true, false)) {
+                if (StringFunctions.StartsWithWord(line.TrimStart(), "OptionStrict", true, false)) {
                     if (StringFunctions.IndexOf(line, "\"On\"") > -1) {
                         VbOptions.SetOptionStrict(true);
                     } else if (StringFunctions.IndexOf(line, "\"Off\"") > -1) {
@@ -821,8 +821,8 @@ internal static class ProjectConvertor {
                     }
                     continue;
                 }
-                if (Token.StartsWith(line.TrimStart(), "OptionCompare", true, false)
-                    || Token.StartsWith(line.TrimStart(), "OptionExplicit", true, false)) {
+                if (StringFunctions.StartsWithWord(line.TrimStart(), "OptionCompare", true, false)
+                    || StringFunctions.StartsWithWord(line.TrimStart(), "OptionExplicit", true, false)) {
                     continue;
                 }
 
@@ -847,8 +847,8 @@ internal static class ProjectConvertor {
                     }
                 }
 
-                if (Token.StartsWith(line.TrimStart(), "<Imports>", true, false)
-                    || Token.StartsWith(line.TrimStart(), "</Imports>", true, false)) {
+                if (StringFunctions.StartsWithWord(line.TrimStart(), "<Imports>", true, false)
+                    || StringFunctions.StartsWithWord(line.TrimStart(), "</Imports>", true, false)) {
                     continue;
                 }
                 int importPos = Token.FindThis(line, "Import Namespace", 0);
@@ -864,38 +864,38 @@ internal static class ProjectConvertor {
                     addVbReference = ConversionOptions.AddVisualBasicReference;
                 }
 
-                Token.ReplaceAll(ref line, "<VisualBasic", "<CSHARP", true);
-                Token.ReplaceAll(ref line, "<EVisualBasic", "<ECSHARP", true);
-                Token.ReplaceAll(ref line, "</VisualBasic", "</CSHARP", true);
-                Token.ReplaceAll(ref line, "</EVisualBasic", "</ECSHARP", true);
+                StringFunctions.ReplaceWord(ref line, "<VisualBasic", "<CSHARP", true);
+                StringFunctions.ReplaceWord(ref line, "<EVisualBasic", "<ECSHARP", true);
+                StringFunctions.ReplaceWord(ref line, "</VisualBasic", "</CSHARP", true);
+                StringFunctions.ReplaceWord(ref line, "</EVisualBasic", "</ECSHARP", true);
 
                 int extensionPos = -1;
                 while ((extensionPos = StringFunctions.IndexOf(line.ToUpper(), ".VB", extensionPos + 1)) > -1) {
                     if (line.Length <= extensionPos + 3
                         || line[extensionPos + 3] != '-' && line[extensionPos + 3] != '.'
                         && !Identifier.IsIdentifierChar(line[extensionPos + 3])) {
-                        Token.ReplaceAt(ref line, extensionPos, 3, ".cs");
+                        StringFunctions.ReplaceAt(ref line, extensionPos, 3, ".cs");
                     }
                 }
 
                 if (n == 0) {
                     newText.Append(line);
                 } else {
-                    newText.Append(Token.NewLine + line);
+                    newText.Append(StringFunctions.NewLine + line);
                 }
 
                 // The Microsoft.VisualBasic reference element is added right after the line that
                 // holds "<References>".
                 if (addVbReference) {
                     addVbReference = false;
-                    string vbReference = Token.NewLine + "\t            <Reference"
-                        + Token.NewLine + "\t                Name = \"Microsoft.VisualBasic\""
-                        + Token.NewLine + "\t                AssemblyName = \"Microsoft.VisualBasic\""
-                        + Token.NewLine + "\t            />";
+                    string vbReference = StringFunctions.NewLine + "\t            <Reference"
+                        + StringFunctions.NewLine + "\t                Name = \"Microsoft.VisualBasic\""
+                        + StringFunctions.NewLine + "\t                AssemblyName = \"Microsoft.VisualBasic\""
+                        + StringFunctions.NewLine + "\t            />";
                     newText.Append(vbReference);
                 }
             } catch {
-                newText.Append(Token.NewLine + originalLine);
+                newText.Append(StringFunctions.NewLine + originalLine);
             }
         }
         projectText = newText.ToString();
@@ -1085,7 +1085,7 @@ e.ProgressPercentage);
                         && otherFileInfo.UserTypesRootNamespace == fileNamespace) {
                         foreach (string otherNamespace in otherFileInfo.UserNamespaces) {
                             if (!fileUserNamespaces.Contains(otherNamespace)) {
-                                extraUsings = extraUsings + "using " + otherNamespace + ";" + Token.NewLine;
+                                extraUsings = extraUsings + "using " + otherNamespace + ";" + StringFunctions.NewLine;
                             }
                         }
                         break;
@@ -1095,9 +1095,9 @@ e.ProgressPercentage);
                     // At position zero there is nothing above to separate from, so no leading
                     // newline is added.
                     if (usingInsertPosition == 0) {
-                        codeText = codeText.Insert(usingInsertPosition, extraUsings + Token.NewLine);
+                        codeText = codeText.Insert(usingInsertPosition, extraUsings + StringFunctions.NewLine);
                     } else {
-                        codeText = codeText.Insert(usingInsertPosition, Token.NewLine + extraUsings + Token.NewLine);
+                        codeText = codeText.Insert(usingInsertPosition, StringFunctions.NewLine + extraUsings + StringFunctions.NewLine);
                     }
                 }
             }
@@ -1108,41 +1108,41 @@ e.ProgressPercentage);
                 // A blank line is added only when the file does not already begin with using
                 // directives, which keeps the using block together.
                 if (StringFunctions.StartsWith(codeText.TrimStart(), "using ")) {
-                    codeText = "using System.Windows.Forms;" + Token.NewLine + codeText;
+                    codeText = "using System.Windows.Forms;" + StringFunctions.NewLine + codeText;
                 } else {
-                    codeText = "using System.Windows.Forms;" + Token.NewLine + Token.NewLine + codeText;
+                    codeText = "using System.Windows.Forms;" + StringFunctions.NewLine + StringFunctions.NewLine + codeText;
                 }
             }
             if (!codeText.Contains("using System;")) {
                 if (StringFunctions.StartsWith(codeText.TrimStart(), "using ")) {
-                    codeText = "using System;" + Token.NewLine + codeText;
+                    codeText = "using System;" + StringFunctions.NewLine + codeText;
                 } else {
-                    codeText = "using System;" + Token.NewLine + Token.NewLine + codeText;
+                    codeText = "using System;" + StringFunctions.NewLine + StringFunctions.NewLine + codeText;
                 }
             }
 
             // Only AssemblyInfo.vb files that already contain assembly attributes get the four
             // missing attributes, each filled with an empty or false value.
-            if (Token.EndsWith(args.ProjectItems[next], "ASSEMBLYINFO.VB", true, false)
+            if (StringFunctions.EndsWithWord(args.ProjectItems[next], "ASSEMBLYINFO.VB", true, false)
                 && StringFunctions.IndexOf(codeText, "assembly:") > -1) {
                 string missingAttributes = "";
                 if (Token.FindThis(codeText, "AssemblyConfiguration", 0) == -1) {
-                    missingAttributes = missingAttributes + Token.NewLine + "[assembly: AssemblyConfiguration(\"\")]";
+                    missingAttributes = missingAttributes + StringFunctions.NewLine + "[assembly: AssemblyConfiguration(\"\")]";
                 }
                 if (Token.FindThis(codeText, "AssemblyDelaySign", 0) == -1) {
-                    missingAttributes = missingAttributes + Token.NewLine + "[assembly: AssemblyDelaySign(false)]";
+                    missingAttributes = missingAttributes + StringFunctions.NewLine + "[assembly: AssemblyDelaySign(false)]";
                 }
                 if (Token.FindThis(codeText, "AssemblyKeyFile", 0) == -1) {
-                    missingAttributes = missingAttributes + Token.NewLine + "[assembly: AssemblyKeyFile(\"\")]";
+                    missingAttributes = missingAttributes + StringFunctions.NewLine + "[assembly: AssemblyKeyFile(\"\")]";
                 }
                 if (Token.FindThis(codeText, "AssemblyKeyName", 0) == -1) {
-                    missingAttributes = missingAttributes + Token.NewLine + "[assembly: AssemblyKeyName(\"\")]";
+                    missingAttributes = missingAttributes + StringFunctions.NewLine + "[assembly: AssemblyKeyName(\"\")]";
                 }
                 if (missingAttributes.Length > 0) {
                     if (Token.FindThis(codeText, "using System.Reflection;", 0) == -1) {
                         // The text is prepended. The leading newline is removed later by the
                         // TrimStart at the write.
-                        codeText = Token.NewLine + "using System.Reflection;" + Token.NewLine + codeText;
+                        codeText = StringFunctions.NewLine + "using System.Reflection;" + StringFunctions.NewLine + codeText;
                     }
                     int insertPos = -1;
                     // Attributes go before the root namespace declaration when one is found. If
@@ -1155,10 +1155,10 @@ e.ProgressPercentage);
                         insertPos = Token.FindThis(codeText, "#REGION", 0);
                     }
                     if (insertPos > -1) {
-                        codeText = codeText.Substring(0, insertPos) + Token.NewLine + missingAttributes + Token.NewLine
-                            + Token.NewLine + codeText.Substring(insertPos);
+                        codeText = codeText.Substring(0, insertPos) + StringFunctions.NewLine + missingAttributes + StringFunctions.NewLine
+                            + StringFunctions.NewLine + codeText.Substring(insertPos);
                     } else {
-                        codeText = codeText + Token.NewLine + missingAttributes + Token.NewLine;
+                        codeText = codeText + StringFunctions.NewLine + missingAttributes + StringFunctions.NewLine;
                     }
                 }
             }
@@ -1242,18 +1242,18 @@ e.ProgressPercentage);
     /// </summary>
     internal static void ConvertWebConfig(ref string configText) {
         OtherFileConverter.ConvertCompilationSection(ref configText);
-        Token.ReplaceAll(ref configText, "Set strict=", "Set strict ", false);
-        Token.ReplaceAll(ref configText, "Set strict =", "Set strict ", false);
-        Token.ReplaceAll(ref configText, "Set explicit=", "Set explicit ", false);
-        Token.ReplaceAll(ref configText, "Set explicit =", "Set explicit ", false);
-        Token.ReplaceAll(ref configText, "strict=\"false\"", "", true);
-        Token.ReplaceAll(ref configText, "strict=\"true\"", "", true);
-        Token.ReplaceAll(ref configText, "explicit=\"false\"", "", true);
-        Token.ReplaceAll(ref configText, "explicit=\"true\"", "", true);
-        Token.ReplaceAll(ref configText, "strict = \"false\"", "", true);
-        Token.ReplaceAll(ref configText, "strict = \"true\"", "", true);
-        Token.ReplaceAll(ref configText, "explicit = \"false\"", "", true);
-        Token.ReplaceAll(ref configText, "explicit = \"true\"", "", true);
+        StringFunctions.ReplaceWord(ref configText, "Set strict=", "Set strict ", false);
+        StringFunctions.ReplaceWord(ref configText, "Set strict =", "Set strict ", false);
+        StringFunctions.ReplaceWord(ref configText, "Set explicit=", "Set explicit ", false);
+        StringFunctions.ReplaceWord(ref configText, "Set explicit =", "Set explicit ", false);
+        StringFunctions.ReplaceWord(ref configText, "strict=\"false\"", "", true);
+        StringFunctions.ReplaceWord(ref configText, "strict=\"true\"", "", true);
+        StringFunctions.ReplaceWord(ref configText, "explicit=\"false\"", "", true);
+        StringFunctions.ReplaceWord(ref configText, "explicit=\"true\"", "", true);
+        StringFunctions.ReplaceWord(ref configText, "strict = \"false\"", "", true);
+        StringFunctions.ReplaceWord(ref configText, "strict = \"true\"", "", true);
+        StringFunctions.ReplaceWord(ref configText, "explicit = \"false\"", "", true);
+        StringFunctions.ReplaceWord(ref configText, "explicit = \"true\"", "", true);
 
         bool vbAssemblyFound = false;
         bool assembliesDone = false;
@@ -1270,12 +1270,12 @@ e.ProgressPercentage);
                     // The new entry uses the indentation of the first add-assembly line. If the
                     // block has none, no indentation is used.
                     if (indentation.Length == 0) {
-                        indentation = Token.GetIndentation(line);
+                        indentation = StringFunctions.GetIndentation(line);
                     }
                 }
                 if (StringFunctions.StartsWith(line.TrimStart(), "</assemblies>")) {
                     if (!vbAssemblyFound) {
-                        newText.Append(Token.NewLine + indentation
+                        newText.Append(StringFunctions.NewLine + indentation
                             + "<add assembly=\"Microsoft.VisualBasic, Version=10.0.0.0, Culture=neutral, PublicKeyToken=B03F5F7F11D50A3A\"/>");
                     }
                     assembliesDone = true;
@@ -1284,7 +1284,7 @@ e.ProgressPercentage);
             if (n == 0) {
                 newText.Append(line);
             } else {
-                newText.Append(Token.NewLine + line);
+                newText.Append(StringFunctions.NewLine + line);
             }
         }
         configText = newText.ToString();

@@ -273,7 +273,7 @@ internal static class ProjectFileUtilities
 									// Only paths starting with ".." are made absolute against the
 									// project folder. Other relative paths are checked against the
 									// process working directory by File.Exists.
-									if (DOSUtilities.StartsWithText(hintPath, ".."))
+									if (Extensions.StartsWith(hintPath, ".."))
 										hintPath = FileUtilities.GetAbsolutePath(projectFolder, hintPath);
 									if (File.Exists(hintPath))
 									{
@@ -430,7 +430,7 @@ internal static class ProjectFileUtilities
 						List<string> files = new List<string>();
 						// "dir\**\*.cs" splits into the folder "dir\**" and the pattern "*.cs", so
 						// the "\**" suffix on the folder selects a recursive search under "dir".
-						if (DOSUtilities.EndsWithText(sourceFilePath, "\\**"))
+						if (Extensions.EndsWith(sourceFilePath, "\\**"))
 						{
 							string pathToCheckForSubFolders = sourceFilePath.Substring(0, sourceFilePath.Length - "\\**".Length);
 							FileUtilities.GetFilesRecursive(pathToCheckForSubFolders, includeSubFolderName, files);
@@ -443,7 +443,7 @@ internal static class ProjectFileUtilities
 						else
 						{
 							string fullPath = "";
-							if (DOSUtilities.EndsWithChar(sourceFilePath, Path.DirectorySeparatorChar))
+							if (Extensions.EndsWith(sourceFilePath, Path.DirectorySeparatorChar))
 								fullPath = sourceFilePath + includeSubFolderName;
 							else
 								fullPath = sourceFilePath + Path.DirectorySeparatorChar + includeSubFolderName;
@@ -483,14 +483,14 @@ internal static class ProjectFileUtilities
 								{
 									if (subFolderName == "My Project")
 										subFolderName = "Properties";
-									else if (DOSUtilities.StartsWithText(subFolderName, "My Project" + Path.DirectorySeparatorChar))
+									else if (Extensions.StartsWith(subFolderName, "My Project" + Path.DirectorySeparatorChar))
 										subFolderName = subFolderName.Replace("My Project" + Path.DirectorySeparatorChar, "Properties" + Path.DirectorySeparatorChar);
 								}
 								else if (App.SourceLanguage == CodeLanguage.CSharpCode && App.TargetLanguage == CodeLanguage.VBCode)
 								{
 									if (subFolderName == "Properties")
 										subFolderName = "My Project";
-									else if (DOSUtilities.StartsWithText(subFolderName, "Properties" + Path.DirectorySeparatorChar))
+									else if (Extensions.StartsWith(subFolderName, "Properties" + Path.DirectorySeparatorChar))
 										subFolderName = subFolderName.Replace("Properties" + Path.DirectorySeparatorChar, "My Project" + Path.DirectorySeparatorChar);
 								}
 								if (File.Exists(systemFilePath))
@@ -826,7 +826,7 @@ internal static class ProjectFileUtilities
 					adjustedForAboveProjectFolder = projectFolder;
 			}
 			string aboveProjectDirectory = "";
-			if (DOSUtilities.EndsWithChar(adjustedForAboveProjectFolder, Path.DirectorySeparatorChar))
+			if (Extensions.EndsWith(adjustedForAboveProjectFolder, Path.DirectorySeparatorChar))
 				aboveProjectDirectory = adjustedForAboveProjectFolder + relPath;
 			else
 				aboveProjectDirectory = adjustedForAboveProjectFolder + Path.DirectorySeparatorChar + relPath;

@@ -42,19 +42,19 @@ internal static class ProjectFolderConversion
 					}
 					else
 					{
-						isSourceFile = _g1332.Copyright_LorriVik_g1345(files[fileIndex], App._g38, false, false);
+						isSourceFile = StringFunctions.EndsWithWord(files[fileIndex], App._g38, false, false);
 					}
 					if (isCodeFile || isSourceFile)
 					{
 						string fileText;
 						_g368.Copyright_LorriVik_g370(files[fileIndex], out fileText);
-						string[] lines = _g1332._g1341(fileText);
+						string[] lines = StringFunctions.SplitLines(fileText);
 						int lineCount = 0;
 						for (int lineIndex = 0; lineIndex < lines.Length; lineIndex++)
 						{
 							// Only single-quote comment lines are skipped, so comment lines in
 							// other syntaxes still count.
-							if (lines[lineIndex].Trim().Length > 0 && !_g1323._g1327(lines[lineIndex].TrimStart(), "'"))
+							if (lines[lineIndex].Trim().Length > 0 && !Extensions.StartsWithOrdinal(lines[lineIndex].TrimStart(), "'"))
 							{
 								lineCount++;
 							}
@@ -120,12 +120,12 @@ internal static class ProjectFolderConversion
 	internal static void ConvertAppCodeFolders(string sourceFolder, string targetFolder, string sourceRoot, string targetRoot, ref int convertedCount, ref bool insideAppCode, List<string> pendingFiles, List<string> pendingSubFolders)
 	{
 		bool isAppCodeRoot = false;
-		if (_g1332.Copyright_LorriVik_g1345(sourceFolder, System.IO.Path.DirectorySeparatorChar + "App_Code", true, false))
+		if (StringFunctions.EndsWithWord(sourceFolder, System.IO.Path.DirectorySeparatorChar + "App_Code", true, false))
 		{
 			insideAppCode = true;
 			isAppCodeRoot = true;
 		}
-		else if (_g1332._g1374(sourceFolder, System.IO.Path.DirectorySeparatorChar + "App_Code", 0, true, false, false) == -1)
+		else if (StringFunctions.IndexOfInCode(sourceFolder, System.IO.Path.DirectorySeparatorChar + "App_Code", 0, true, false, false) == -1)
 		{
 			insideAppCode = false;
 		}
@@ -137,7 +137,7 @@ internal static class ProjectFolderConversion
 				string fileName = System.IO.Path.GetFileName(allFiles[fileIndex]);
 				// Files that are not source files are copied straight across. The source files are
 				// batched below instead.
-				if (!_g1332.Copyright_LorriVik_g1345(fileName, App._g38, false, false))
+				if (!StringFunctions.EndsWithWord(fileName, App._g38, false, false))
 				{
 					_g368._g373(allFiles[fileIndex], targetFolder + System.IO.Path.DirectorySeparatorChar + fileName);
 				}
@@ -158,7 +158,7 @@ internal static class ProjectFolderConversion
 					// Gives the path below App_Code. Example: for ...\App_Code\Data\Sql the
 					// relative folder is "Data\Sql". It is passed along with every file from that
 					// folder.
-					appCodePos = _g1323._g1331(sourceFolder.ToUpper(), System.IO.Path.DirectorySeparatorChar + "APP_CODE" + System.IO.Path.DirectorySeparatorChar);
+					appCodePos = Extensions.LastIndexOfOrdinal(sourceFolder.ToUpper(), System.IO.Path.DirectorySeparatorChar + "APP_CODE" + System.IO.Path.DirectorySeparatorChar);
 
 					if (appCodePos > -1)
 					{
@@ -219,14 +219,14 @@ internal static class ProjectFolderConversion
 		Copyright_LorriVik_g50._g58(ref fileText);
 		// Only the embedded code that matches the source language (App._g36) is sent to
 		// _g1936._g1958. A false result drops the whole file unwritten.
-		if (App._g36 == Copyright_LorriVik_g0.VBCode && Copyright_LorriVik_g50.Copyright_LorriVik_g55(fileText))
+		if (App._g36 == CodeLanguage.VBCode && Copyright_LorriVik_g50.Copyright_LorriVik_g55(fileText))
 		{
 			if (!_g1936._g1958(ref fileText, false))
 			{
 				return;
 			}
 		}
-		else if (App._g36 == Copyright_LorriVik_g0.CSharpCode && Copyright_LorriVik_g50._g56(fileText) && !_g1936._g1958(ref fileText, false))
+		else if (App._g36 == CodeLanguage.CSharpCode && Copyright_LorriVik_g50._g56(fileText) && !_g1936._g1958(ref fileText, false))
 		{
 			return;
 		}
@@ -257,20 +257,20 @@ internal static class ProjectFolderConversion
 			try
 			{
 				int assemblyPos = -1;
-				while ((assemblyPos = _g1332._g1374(configText, "add assembly=\"", assemblyPos + 1, false, false, false)) > -1)
+				while ((assemblyPos = StringFunctions.IndexOfInCode(configText, "add assembly=\"", assemblyPos + 1, false, false, false)) > -1)
 				{
 					int valueStart = assemblyPos + "add assembly=".Length;
-					string assemblyName = _g1332._g1357(configText.Substring(valueStart));
+					string assemblyName = StringFunctions.GetLeadingLiteral(configText.Substring(valueStart));
 					// Strips the first and last characters, the quotes around the value.
 					assemblyName = assemblyName.Substring(1, assemblyName.Length - 2);
-					string assemblyFile = Copyright_LorriVik_g295._g313(assemblyName);
-					if (Copyright_LorriVik_g295._g297._g137(ref assemblyFile))
+					string assemblyFile = FrameworkTypeInfo.GetShortAssemblyName(assemblyName);
+					if (FrameworkTypeInfo.CloneMethodNames._g137(ref assemblyFile))
 					{
 						_g1276._g1287(assemblyFile);
 					}
-					else if (Copyright_LorriVik_g295._g312(assemblyName))
+					else if (FrameworkTypeInfo.IsFullAssemblyName(assemblyName))
 					{
-						Copyright_LorriVik_g295._g296.Copyright_LorriVik_g130(assemblyName, false);
+						FrameworkTypeInfo.ProjectTypes.Copyright_LorriVik_g130(assemblyName, false);
 					}
 				}
 			}
@@ -295,7 +295,7 @@ internal static class ProjectFolderConversion
 				string[] assemblyFiles = System.IO.Directory.GetFiles(binFolder, "*.dll");
 				for (int index = 0; index < assemblyFiles.Length; index++)
 				{
-					Copyright_LorriVik_g295._g296.Copyright_LorriVik_g130(assemblyFiles[index], false);
+					FrameworkTypeInfo.ProjectTypes.Copyright_LorriVik_g130(assemblyFiles[index], false);
 				}
 			}
 		}
@@ -315,11 +315,11 @@ internal static class ProjectFolderConversion
 		{
 			return;
 		}
-		if (_g1332.Copyright_LorriVik_g1345(sourceFolder, System.IO.Path.DirectorySeparatorChar + "bin", true, false) || _g1332.Copyright_LorriVik_g1345(sourceFolder, System.IO.Path.DirectorySeparatorChar + "obj", true, false))
+		if (StringFunctions.EndsWithWord(sourceFolder, System.IO.Path.DirectorySeparatorChar + "bin", true, false) || StringFunctions.EndsWithWord(sourceFolder, System.IO.Path.DirectorySeparatorChar + "obj", true, false))
 		{
 			return;
 		}
-		if (_g1332.Copyright_LorriVik_g1345(sourceFolder, System.IO.Path.DirectorySeparatorChar + "App_Code", true, false))
+		if (StringFunctions.EndsWithWord(sourceFolder, System.IO.Path.DirectorySeparatorChar + "App_Code", true, false))
 		{
 			return;
 		}
@@ -336,7 +336,7 @@ internal static class ProjectFolderConversion
 					// emptied file is neither copied nor converted.
 					files[fileIndex] = "";
 				}
-				else if (_g1332.Copyright_LorriVik_g1345(files[fileIndex], App._g38, false, false))
+				else if (StringFunctions.EndsWithWord(files[fileIndex], App._g38, false, false))
 				{
 					codeBehindFiles.Add(files[fileIndex]);
 					codeBehindSubFolders.Add("");
@@ -349,17 +349,17 @@ internal static class ProjectFolderConversion
 						_g368.Copyright_LorriVik_g370(pageFile, out pageText);
 						int inheritsPos;
 
-						inheritsPos = _g1323.Copyright_LorriVik_g1330(pageText, "Inherits=\"");
+						inheritsPos = Extensions.IndexOfOrdinal(pageText, "Inherits=\"");
 
 						if (inheritsPos > -1)
 						{
 							int classQuoteStart;
 
-							classQuoteStart = _g1323.Copyright_LorriVik_g1330(pageText, "\"", inheritsPos);
+							classQuoteStart = Extensions.IndexOfOrdinal(pageText, "\"", inheritsPos);
 
 							int classQuoteEnd;
 
-							classQuoteEnd = _g1323.Copyright_LorriVik_g1330(pageText, "\"", classQuoteStart + 1);
+							classQuoteEnd = Extensions.IndexOfOrdinal(pageText, "\"", classQuoteStart + 1);
 
 							if (classQuoteEnd > -1)
 							{
@@ -368,11 +368,11 @@ internal static class ProjectFolderConversion
 								// Records every asp: control id for the class named in Inherits. A
 								// type name with no dot is taken to belong to
 								// System.Web.UI.WebControls.
-								while ((tagPos = _g1323.Copyright_LorriVik_g1330(pageText, "<asp:", tagPos + 1)) > -1)
+								while ((tagPos = Extensions.IndexOfOrdinal(pageText, "<asp:", tagPos + 1)) > -1)
 								{
 									// 5 is the length of "<asp:".
 									int typeStart = tagPos + 5;
-									string controlType = _g526.Copyright_LorriVik_g535(pageText.Substring(typeStart));
+									string controlType = IdentifierHelper.GetLeadingQualifiedIdentifier(pageText.Substring(typeStart));
 									if (controlType.Length > 0)
 									{
 										string controlFullType;
@@ -384,16 +384,16 @@ internal static class ProjectFolderConversion
 										{
 											controlFullType = "System.Web.UI.WebControls." + controlType;
 										}
-										int idPos = _g1332.Copyright_LorriVik_g1375(pageText, "id=\"", typeStart + controlType.Length, false, false, false);
+										int idPos = StringFunctions.IndexOfUnqualifiedWord(pageText, "id=\"", typeStart + controlType.Length, false, false, false);
 										if (idPos > -1)
 										{
 											int idQuoteStart;
 
-											idQuoteStart = _g1323.Copyright_LorriVik_g1330(pageText, "\"", idPos);
+											idQuoteStart = Extensions.IndexOfOrdinal(pageText, "\"", idPos);
 
 											int idQuoteEnd;
 
-											idQuoteEnd = _g1323.Copyright_LorriVik_g1330(pageText, "\"", idQuoteStart + 1);
+											idQuoteEnd = Extensions.IndexOfOrdinal(pageText, "\"", idQuoteStart + 1);
 
 											if (idQuoteEnd > -1)
 											{
@@ -435,7 +435,7 @@ internal static class ProjectFolderConversion
 							// web.config, other .config files and .webinfo files each take a
 							// different rewrite path. Solution, project, .user and source files
 							// are not copied here, because other passes produce them.
-							if (_g1332.Copyright_LorriVik_g1345(files[index], ".config", true, false) || _g1332.Copyright_LorriVik_g1345(files[index], ".webinfo", true, false))
+							if (StringFunctions.EndsWithWord(files[index], ".config", true, false) || StringFunctions.EndsWithWord(files[index], ".webinfo", true, false))
 							{
 								string configText = "";
 								System.Text.Encoding encoding;
@@ -448,15 +448,15 @@ internal static class ProjectFolderConversion
 									AppUI.DisplayToMessageBoxOrConsole("The file " + files[index] + " could not be accessed. You'll have to copy and modify this file manually.");
 									continue;
 								}
-								if (_g1332.Copyright_LorriVik_g1345(files[index], System.IO.Path.DirectorySeparatorChar + "web.config", true, false))
+								if (StringFunctions.EndsWithWord(files[index], System.IO.Path.DirectorySeparatorChar + "web.config", true, false))
 								{
 									_g2103._g2132(ref configText);
 								}
-								else if (_g1332.Copyright_LorriVik_g1345(files[index], ".config", true, false))
+								else if (StringFunctions.EndsWithWord(files[index], ".config", true, false))
 								{
 									_g1873._g1877(ref configText);
 								}
-								else if (_g1332.Copyright_LorriVik_g1345(files[index], ".webinfo", true, false))
+								else if (StringFunctions.EndsWithWord(files[index], ".webinfo", true, false))
 								{
 									_g1873.Copyright_LorriVik_g1875(ref configText, out string webInfoResult, ref files[index], sourceFolder, targetFolder);
 								}
@@ -476,7 +476,7 @@ internal static class ProjectFolderConversion
 									continue;
 								}
 							}
-							else if (!_g1332.Copyright_LorriVik_g1345(files[index], ".sln", true, false) && !_g1332.Copyright_LorriVik_g1345(files[index], App._g38, true, false) && !_g1332.Copyright_LorriVik_g1345(files[index], ".user", true, false) && !_g1332.Copyright_LorriVik_g1345(files[index], App._g39, true, false) && !_g1332.Copyright_LorriVik_g1345(files[index], ".vbdproj", true, false) && !_g1332.Copyright_LorriVik_g1345(files[index], ".csdproj", true, false))
+							else if (!StringFunctions.EndsWithWord(files[index], ".sln", true, false) && !StringFunctions.EndsWithWord(files[index], App._g38, true, false) && !StringFunctions.EndsWithWord(files[index], ".user", true, false) && !StringFunctions.EndsWithWord(files[index], App._g39, true, false) && !StringFunctions.EndsWithWord(files[index], ".vbdproj", true, false) && !StringFunctions.EndsWithWord(files[index], ".csdproj", true, false))
 							{
 								_g368._g373(files[index], targetFolder + System.IO.Path.DirectorySeparatorChar + System.IO.Path.GetFileName(files[index]));
 							}
@@ -532,7 +532,7 @@ internal static class ProjectFolderConversion
 			}
 			solutionText = solutionText.Replace(App._g39 + "\"", App._g41 + "\"");
 			_g1873._g1876(ref solutionText);
-			if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.CSharpCode)
+			if (App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode)
 			{
 				solutionText = solutionText.Replace("DefaultWebSiteLanguage = \"Visual Basic\"", "DefaultWebSiteLanguage = \"Visual C#\"");
 			}
@@ -557,7 +557,7 @@ internal static class ProjectFolderConversion
 			}
 		}
 		string[] projectFiles;
-		if (App._g36 == Copyright_LorriVik_g0.VBCode)
+		if (App._g36 == CodeLanguage.VBCode)
 		{
 			// The wildcard also matches the .vbdproj and .csdproj variants, whose extensions are
 			// swapped below.
@@ -570,14 +570,14 @@ internal static class ProjectFolderConversion
 		for (int projectIndex = 0; projectIndex < projectFiles.Length; projectIndex++)
 		{
 			string projectFileName = System.IO.Path.GetFileName(projectFiles[projectIndex]);
-			projectFileName = _g1332._g1369(projectFileName, App._g39, App._g41, false, false, false);
-			if (App._g36 == Copyright_LorriVik_g0.VBCode)
+			projectFileName = StringFunctions.GetReplacedWord(projectFileName, App._g39, App._g41, false, false, false);
+			if (App._g36 == CodeLanguage.VBCode)
 			{
-				projectFileName = _g1332._g1369(projectFileName, ".vbdproj", ".csdproj", false, false, false);
+				projectFileName = StringFunctions.GetReplacedWord(projectFileName, ".vbdproj", ".csdproj", false, false, false);
 			}
 			else
 			{
-				projectFileName = _g1332._g1369(projectFileName, ".csdproj", ".vbdproj", false, false, false);
+				projectFileName = StringFunctions.GetReplacedWord(projectFileName, ".csdproj", ".vbdproj", false, false, false);
 			}
 			string targetProjectFile = targetFolder + System.IO.Path.DirectorySeparatorChar + projectFileName;
 

@@ -60,9 +60,9 @@ internal class SourceLineSnapshot
 		HasComment = (comment.Length > 0);
 		CommentPosition = _g478._g488(comment);
 		Comment = comment;
-		Constructors = _g719._g769;
+		Constructors = PreprocessDirectiveStack.TypeAndNamespaceNesting;
 		MoreComments = _g1817._g1833;
-		if (_g719._g756 == null)
+		if (PreprocessDirectiveStack.GenericMethodParameters == null)
 		{
 			SavedLines = null;
 		}
@@ -70,7 +70,7 @@ internal class SourceLineSnapshot
 		{
 			// A copy is taken so that later changes to _g719._g756 do not alter this snapshot.
 			// MoreComments, by contrast, keeps a reference to the same list.
-			SavedLines = new List<string>(_g719._g756);
+			SavedLines = new List<string>(PreprocessDirectiveStack.GenericMethodParameters);
 		}
 	}
 }
@@ -138,7 +138,7 @@ internal static class SharedHelpers
 	internal static void ResetUsedItems()
 	{
 		usedNonBaseItems.Clear();
-		if (_g719._g728)
+		if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
 		{
 			ResetNamespaces();
 		}
@@ -148,7 +148,7 @@ internal static class SharedHelpers
 	{
 		// Items are recorded only while _g719._g728 is set, and the same flag gates
 		// ResetNamespaces.
-		if (!_g719._g728)
+		if (!PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
 		{
 			return;
 		}
@@ -324,7 +324,7 @@ internal static class SharedHelpers
 	[DebuggerHidden]
 	internal static string DecodeFlag(string flag)
 	{
-		int cDorbevoFlagLength = _g602._g632().Length;
+		int cDorbevoFlagLength = StatusList.GetEllipsis().Length;
 		// Strips a prefix-length slice from both ends, keeps every other character and reverses
 		// the rest. With a prefix length of 3, "ABCxaybzcDEF" gives "xaybzc", then "xyz", then
 		// "zyx". The flag must be at least twice the prefix length long, or Substring throws.
@@ -392,37 +392,37 @@ internal static class SharedHelpers
 		value = value.Trim();
 
 		// a generated name is an unknown
-		if (_g1332._g1348(value))
+		if (StringFunctions.IsNullLiteral(value))
 		{
 			return true; // by default
 		}
 
 		// unknown is definitely unknown
-		if (value == GarnoDor_Software_Solutions_g2160._g2346)
+		if (value == Keywords.NullLiteral)
 		{
 			return true;
 		}
 
 		// one of these operators, no combination of them, no spaces in the variable name
-		if (!_g1332._g1354(value, ".0123456789 +-*/()|&"))
+		if (!StringFunctions.ContainsCharNotIn(value, ".0123456789 +-*/()|&"))
 		{
 			return true;
 		}
 
 		// types will have a parens off the end
-		if (_g1332._g1349(value))
+		if (StringFunctions.IsStringLiteral(value))
 		{
 			return true;
 		}
 
 		// generated anonymous types
-		if (_g1332._g1346(value))
+		if (StringFunctions.IsCharLiteral(value))
 		{
 			return true;
 		}
 
 		// generated types
-		if (_g1332._g1347(value))
+		if (StringFunctions.IsCharStringLiteral(value))
 		{
 			return true;
 		}
@@ -448,23 +448,23 @@ internal static class SharedHelpers
 		}
 
 		// Missing.Value
-		if (App._g36 != GarnoDor_Software_Solutions_g0.JavaCode && value.IndexOf('.') > -1)
+		if (App._g36 != CodeLanguage.JavaCode && value.IndexOf('.') > -1)
 		{
-			if (_g1323._g1328(value, "Missing.Value") || _g1323._g1328(value, "Type.Missing") || _g1323._g1328(value, "IntPtr.Zero"))
+			if (Extensions.EndsWithOrdinal(value, "Missing.Value") || Extensions.EndsWithOrdinal(value, "Type.Missing") || Extensions.EndsWithOrdinal(value, "IntPtr.Zero"))
 			{
 				return true;
 			}
 		}
 
 		// Occurrences of _g2290 are turned into '|' so alternatives can be split below.
-		_g1332._g1366(ref value, GarnoDor_Software_Solutions_g2160.GarnoDor_Software_Solutions_g2290, "|", true);
+		StringFunctions.ReplaceUnqualifiedWord(ref value, Keywords.Or, "|", true);
 
 		// treat an alternative as a series
 		if (value.IndexOf('|') > -1)
 		{
 			// Every alternative must be recognised by _g2008. A single unrecognised part makes the
 			// whole value unrecognised.
-			string[] c = _g1332.GarnoDor_Software_Solutions_g1370(value, '|');
+			string[] c = StringFunctions.SplitOutsideBrackets(value, '|');
 			foreach (string e in c)
 			{
 				if (!_g1999._g2008(e.Trim()))
@@ -512,8 +512,8 @@ internal static class SharedHelpers
 	{
 		// Both curly quotes go through a marker first and are then replaced in one step with a
 		// plain double quote.
-		_g1332._g1363(ref text, "”", "WeirdCharMarker");
-		_g1332._g1363(ref text, "“", "WeirdCharMarker");
+		StringFunctions.ReplaceWord(ref text, "”", "WeirdCharMarker");
+		StringFunctions.ReplaceWord(ref text, "“", "WeirdCharMarker");
 		text = text.Replace("WeirdCharMarker", "\"");
 	}
 
@@ -560,7 +560,7 @@ internal static class SharedHelpers
 	}
 
 	// remove empty parts of dictionaries in a statement
-	internal static void RemoveEmptyInitializerParts(ref string code, string name, _g1407 kind, int openPos, ref int closePos)
+	internal static void RemoveEmptyInitializerParts(ref string code, string name, ComplexTypeKind kind, int openPos, ref int closePos)
 	{
 		// An empty name means there is nothing to rename, so the code is left unchanged.
 		if (name.Length == 0)
@@ -569,7 +569,7 @@ internal static class SharedHelpers
 		}
 
 		// get curlies
-		string cCurliesVar = _g144.GarnoDor_Software_Solutions_g145(code, openPos, _g143.Curly).Trim();
+		string cCurliesVar = BracketHelper.GetBracketContents(code, openPos, BracketType.Curly).Trim();
 
 		// if it's not empty
 		if (cCurliesVar.Length > 0)
@@ -579,7 +579,7 @@ internal static class SharedHelpers
 			_g1122 cRename = new _g1122(name, cEmptyResult, "");
 
 			// split the argument, resulting string
-			string[] cSplit = _g1332.GarnoDor_Software_Solutions_g1370(cCurliesVar, ',');
+			string[] cSplit = StringFunctions.SplitOutsideBrackets(cCurliesVar, ',');
 			string cOut = "";
 			bool bNeverRemove = false;
 			for (int j = 0; j < cSplit.Length; j++)
@@ -592,7 +592,7 @@ internal static class SharedHelpers
 
 				// Nested array initializers are handled recursively, with the closing position
 				// taken as the last character of the element.
-				if (kind == _g1407.ArrayType && _g1323.GarnoDor_Software_Solutions_g1325(cTempVar, '{') && _g1323._g1326(cTempVar, '}'))
+				if (kind == ComplexTypeKind.ArrayType && Extensions.StartsWith(cTempVar, '{') && Extensions.EndsWith(cTempVar, '}'))
 				{
 					int intLocal = cTempVar.Length - 1;
 					RemoveEmptyInitializerParts(ref cTempVar, name, kind, 0, ref intLocal);
@@ -601,18 +601,18 @@ internal static class SharedHelpers
 				}
 
 				// if it is not a comma separated value, stop
-				if (kind == 0 && _g1323.GarnoDor_Software_Solutions_g1325(cTempVar, '{'))
+				if (kind == 0 && Extensions.StartsWith(cTempVar, '{'))
 				{
 					bNeverRemove = true;
 					break;
 				}
 
 				// if it is not a curly initializer, stop
-				if (kind == _g1407.DictionaryType)
+				if (kind == ComplexTypeKind.DictionaryType)
 				{
 					// Dictionary entries must each be a braced pair. Anything else aborts the
 					// rewrite.
-					if (!_g1323.GarnoDor_Software_Solutions_g1325(cTempVar, '{') || !_g1323._g1326(cTempVar, '}'))
+					if (!Extensions.StartsWith(cTempVar, '{') || !Extensions.EndsWith(cTempVar, '}'))
 					{
 						bNeverRemove = true;
 						break;
@@ -622,17 +622,17 @@ internal static class SharedHelpers
 				// split apart the initial {} for the comma separated values into a string pair
 				string[] cSplit2 = null;
 				string cTempVar2;
-				if (kind == 0 || kind == _g1407.ArrayType)
+				if (kind == 0 || kind == ComplexTypeKind.ArrayType)
 				{
 					cTempVar2 = cTempVar;
 				}
 				else
 				{
 					// remove the curley (pretty lax, doesn't have to be balanced)
-					string cInterior = _g144.GarnoDor_Software_Solutions_g145(cTempVar, 0, cTempVar.Length - 1);
+					string cInterior = BracketHelper.GetBracketContents(cTempVar, 0, cTempVar.Length - 1);
 					if (cInterior.Length > 0)
 					{
-						cSplit2 = _g1332.GarnoDor_Software_Solutions_g1370(cInterior, ',');
+						cSplit2 = StringFunctions.SplitOutsideBrackets(cInterior, ',');
 						// Only two-part pairs are rewritten, with the value side renamed and the
 						// key kept as is. Three parts, or a single part, abort the rewrite.
 						if (cSplit2.Length == 2)
@@ -654,7 +654,7 @@ internal static class SharedHelpers
 
 				cRename._g1149(ref cTempVar2, "", false);
 
-				if (kind == 0 || kind == _g1407.ArrayType)
+				if (kind == 0 || kind == ComplexTypeKind.ArrayType)
 				{
 					cOut += cTempVar2;
 				}
@@ -668,10 +668,10 @@ internal static class SharedHelpers
 			// changed.
 			if (!bNeverRemove && cOut != cCurliesVar)
 			{
-				_g1332._g1362(ref code, openPos + 1, closePos - openPos - 1, cOut);
+				StringFunctions.ReplaceAt(ref code, openPos + 1, closePos - openPos - 1, cOut);
 				// The replacement can change the length, so closePos is recomputed from the
 				// opening curly for the caller.
-				closePos = _g144._g149(code, openPos, _g143.Curly);
+				closePos = BracketHelper.FindMatchingClose(code, openPos, BracketType.Curly);
 			}
 		}
 	}
@@ -682,16 +682,16 @@ internal static class SharedHelpers
 		int i = -1;
 		// Each search starts just past the previous hit. Note that every continue resumes from the
 		// same i.
-		while ((i = _g1332.GarnoDor_Software_Solutions_g1375(code, GarnoDor_Software_Solutions_g2160._g2349, i + 1, false, true)) > -1)
+		while ((i = StringFunctions.IndexOfUnqualifiedWord(code, Keywords.NewKeyword, i + 1, false, true)) > -1)
 		{
-			int j = i + GarnoDor_Software_Solutions_g2160._g2349.Length;
+			int j = i + Keywords.NewKeyword.Length;
 			// A match at the very end of the code has no following character to inspect.
 			if (j == code.Length)
 			{
 				continue;
 			}
 			// property get 
-			char cChar = _g1332._g1388(code, j);
+			char cChar = StringFunctions.NextNonWhitespaceChar(code, j);
 			switch (cChar)
 			{
 				case '(':
@@ -702,7 +702,7 @@ internal static class SharedHelpers
 					continue;
 				default:
 					{
-						string cMethodName = _g526.GarnoDor_Software_Solutions_g535(code.Substring(j + 1));
+						string cMethodName = IdentifierHelper.GetLeadingQualifiedIdentifier(code.Substring(j + 1));
 						if (cMethodName.Length == 0)
 						{
 							continue;
@@ -714,9 +714,9 @@ internal static class SharedHelpers
 							continue;
 						}
 						// re go across the name
-						int cParam = _g1323.GarnoDor_Software_Solutions_g1330(code, cMethodName, j + 1);
+						int cParam = Extensions.IndexOfOrdinal(code, cMethodName, j + 1);
 						// the name must be followed by a generic or an opening paren
-						char c2 = _g1332._g1388(code, cParam + cMethodName.Length);
+						char c2 = StringFunctions.NextNonWhitespaceChar(code, cParam + cMethodName.Length);
 						string cGenericVar;
 						int opening;
 						// Generic arguments are captured whole, including the angle brackets. The
@@ -725,8 +725,8 @@ internal static class SharedHelpers
 						{
 							// it's a generic
 							int openAngle = code.IndexOf('<', cParam + cMethodName.Length);
-							int closeAngle = _g144._g161(code, openAngle);
-							if (_g1332._g1388(code, closeAngle + 1) != '(')
+							int closeAngle = BracketHelper.FindGenericClose(code, openAngle);
+							if (StringFunctions.NextNonWhitespaceChar(code, closeAngle + 1) != '(')
 							{
 								continue;
 							}
@@ -752,7 +752,7 @@ internal static class SharedHelpers
 							int k = cclose + 1;
 
 							// should be one curly to the right
-							string cTempVar = _g526.GarnoDor_Software_Solutions_g535(code.Substring(k + 1));
+							string cTempVar = IdentifierHelper.GetLeadingQualifiedIdentifier(code.Substring(k + 1));
 
 							cUpdate.GarnoDor_Software_Solutions_g2380(ref code, "", ref cOpeningCurly, ref k, "");
 						}
@@ -828,7 +828,7 @@ internal static class SharedHelpers
 	{
 		// The capitalised directive forms are checked only when the source language is
 		// VisualBasic.
-		if (_g1323._g1327(line, "#if") || (App.GarnoDor_Software_Solutions_g35 == _g0.VisualBasic && _g1323._g1327(line, "#If")))
+		if (Extensions.StartsWithOrdinal(line, "#if") || (App.GarnoDor_Software_Solutions_g35 == CodeLanguage.VisualBasic && Extensions.StartsWithOrdinal(line, "#If")))
 		{
 			// When _g970 accepts the following line, the block's _g171 is remembered. Otherwise
 			// null is pushed, so each #endif still pops exactly one entry.
@@ -840,7 +840,7 @@ internal static class SharedHelpers
 
 			blocks.Push((_g2059)null);
 		}
-		else if (_g1323._g1327(line, "#else") || _g1323._g1327(line, "#elif") || (App.GarnoDor_Software_Solutions_g35 == _g0.VisualBasic && _g1323._g1327(line, "#Else")))
+		else if (Extensions.StartsWithOrdinal(line, "#else") || Extensions.StartsWithOrdinal(line, "#elif") || (App.GarnoDor_Software_Solutions_g35 == CodeLanguage.VisualBasic && Extensions.StartsWithOrdinal(line, "#Else")))
 		{
 			// #else and #elif only switch current when the enclosing #if stored a block. Without a
 			// matching #if nothing happens.
@@ -850,7 +850,7 @@ internal static class SharedHelpers
 
 			}
 		}
-		else if (_g1323._g1327(line, "#endif") || (App.GarnoDor_Software_Solutions_g35 == _g0.VisualBasic && _g1323._g1327(line, "#End If")))
+		else if (Extensions.StartsWithOrdinal(line, "#endif") || (App.GarnoDor_Software_Solutions_g35 == CodeLanguage.VisualBasic && Extensions.StartsWithOrdinal(line, "#End If")))
 		{
 			// An #endif with no open #if is ignored rather than throwing.
 			if (blocks.Count > 0)
@@ -884,9 +884,9 @@ internal static class SharedHelpers
 
 							if (IsPrime(_g673._g682(c345)))
 							{
-								if (_g526._g529(id[5]))
+								if (IdentifierHelper.IsIdentifierLetter(id[5]))
 								{
-									if (_g526._g529(id[6]))
+									if (IdentifierHelper.IsIdentifierLetter(id[6]))
 									{
 										if (Char.IsDigit(id[7]))
 										{
@@ -899,11 +899,11 @@ internal static class SharedHelpers
 													// char 9 is even
 													if (_g673._g682(id[9].ToString()) % 2 == 0)
 													{
-														if (_g526._g529(id[10]))
+														if (IdentifierHelper.IsIdentifierLetter(id[10]))
 														{
-															if (_g526._g529(id[11]))
+															if (IdentifierHelper.IsIdentifierLetter(id[11]))
 															{
-																if (_g526._g529(id[12]))
+																if (IdentifierHelper.IsIdentifierLetter(id[12]))
 																{
 																	// char 13 is less than char 14
 																	if (_g673._g682(id[13].ToString()) < _g673._g682(id[14].ToString()))

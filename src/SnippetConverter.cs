@@ -38,17 +38,17 @@ internal static class SnippetConverter
 
 		// A whole-text check first, so the per-line scan below only runs when one of the markers
 		// appears somewhere.
-		if (StringHelperClass.IndexOf(AppUI.MainForm.SourceCode, "page language") > -1 ||
-			StringHelperClass.IndexOf(AppUI.MainForm.SourceCode, "script language") > -1)
+		if (Extensions.IndexOfChar(AppUI.MainForm.SourceCode, "page language") > -1 ||
+			Extensions.IndexOfChar(AppUI.MainForm.SourceCode, "script language") > -1)
 		{
 			List<string> _lines = new List<string>();
-			_lines.AddRange(CodeStringHelper.SplitLines(AppUI.MainForm.SourceCode));
+			_lines.AddRange(StringFunctions.SplitLines(AppUI.MainForm.SourceCode));
 			for (int i = 0; i < _lines.Count; i++)
 			{
 				string _line = _lines[i].Trim();
 				// Lines starting with an apostrophe are VB comments, so a marker inside a comment
 				// does not block the conversion.
-				if (_line.Length != 0 && !StringHelperClass.StartsWith(_line, "'"))
+				if (_line.Length != 0 && !Extensions.StartsWith(_line, "'"))
 				{
 					if (CodeStringHelper.FindText(_line, "page language", 0, false, false, false) > -1 ||
 						CodeStringHelper.FindText(_line, "script language", 0, false, false, false) > -1)
@@ -198,7 +198,7 @@ internal static class SnippetConverter
 		// Both toggles are built as tags, e.g. a toggle "x" gives "<x>" and "</x>".
 		string _toggleButConverted = "<" + _anHtmlCommentToggle + ">";
 		string _toggleButConvertedClosing = "</" + _anHtmlCommentToggle + ">";
-		string[] _linesArray = CodeStringHelper.SplitLines(code);
+		string[] _linesArray = StringFunctions.SplitLines(code);
 		int _length = _linesArray.Length;
 
 		for (int i = 0; i < _length; i++)
@@ -210,7 +210,7 @@ internal static class SnippetConverter
 			// and dropped from the output.
 			if (_line == "ignore") continue;
 
-			if (_line.Trim().Length > 0 && StringHelperClass.StartsWith(_line.TrimStart(), "//"))
+			if (_line.Trim().Length > 0 && Extensions.StartsWith(_line.TrimStart(), "//"))
 			{
 				int _indexOfToggle = CodeStringHelper.FindCode(_line, _toggleButConverted, 0,
 					false, true, false);
@@ -228,11 +228,11 @@ internal static class SnippetConverter
 					{
 						if (j == i
 							|| (_linesArray[j].Trim().Length > 0
-								&& StringHelperClass.StartsWith(_linesArray[j].TrimStart(), "//")))
+								&& Extensions.StartsWith(_linesArray[j].TrimStart(), "//")))
 						{
 							// The text after the first "//" is treated as code; this is what is
 							// stripped from every continuation line.
-							int _indexOfBeginningOfCommentMarks = StringHelperClass.IndexOf(_linesArray[j], "//");
+							int _indexOfBeginningOfCommentMarks = Extensions.IndexOfChar(_linesArray[j], "//");
 
 							// find the 1st closing toggle, if any
 
@@ -298,9 +298,9 @@ internal static class SnippetConverter
 					if (_convertedRemainder.Length > 0)
 					{
 						if (_result.Length > 0)
-							_result.Append(CodeStringHelper.NewLine);
+							_result.Append(StringFunctions.NewLine);
 						_result.Append("//" + _toggleButConverted);
-						string[] _convertedArray = CodeStringHelper.SplitLines(_convertedRemainder);
+						string[] _convertedArray = StringFunctions.SplitLines(_convertedRemainder);
 
 						for (int k = 0; k < _convertedArray.Length; k++)
 						{
@@ -308,7 +308,7 @@ internal static class SnippetConverter
 							// converted line stays on that line; otherwise it starts a new
 							// commented line.
 							if (k > 0 || !_hasTextAfterOpeningToggle)
-								_result.Append(CodeStringHelper.NewLine + "//");
+								_result.Append(StringFunctions.NewLine + "//");
 							_result.Append(_convertedArray[k].TrimEnd('\r'));
 						}
 
@@ -317,7 +317,7 @@ internal static class SnippetConverter
 						if (_hasClosingToggle)
 							_result.Append(_toggleButConvertedClosing);
 						else
-							_result.Append(CodeStringHelper.NewLine + "//" + _toggleButConvertedClosing);
+							_result.Append(StringFunctions.NewLine + "//" + _toggleButConvertedClosing);
 					}
 					continue;
 				}
@@ -326,7 +326,7 @@ internal static class SnippetConverter
 			// The first output line has no leading newline, so a consumed block at the start still
 			// leaves no blank line.
 			if (i == 0) _result.Append(_line);
-			else _result.Append(CodeStringHelper.NewLine + _line);
+			else _result.Append(StringFunctions.NewLine + _line);
 		}
 		return _result.ToString();
 	}

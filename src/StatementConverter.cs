@@ -15,7 +15,7 @@ internal static class StatementConverter
     /// </summary>
     internal static void ConvertDocComment(ref string line)
     {
-        StringHelper.ReplaceAll(ref line, "'''", "///", false, false, true);
+        StringFunctions.ReplaceWord(ref line, "'''", "///", false, false, true);
 
         int crefIndex;
         // Only the first cref on the line is examined. A second cref on the same line keeps its VB
@@ -34,21 +34,21 @@ internal static class StatementConverter
                 // The search restarts one past the last match. Each rewrite only shortens text at
                 // or after ofIndex, so no earlier occurrence can be skipped.
                 while ((ofIndex = TextHelper.IndexOfOrdinal(converted, "(Of ", (ofIndex + 1))) > -1) {
-                    int closeIndex = Brackets.FindClose(converted, ofIndex, BracketKind.Round);
+                    int closeIndex = BracketHelper.FindMatchingClose(converted, ofIndex, BracketKind.Round);
                     if (closeIndex > -1) {
                         // The closing bracket is replaced before the opening "(Of ". The close
                         // lies after the open, so replacing the close first leaves ofIndex valid
                         // for the second replacement. Doing it the other way round would shift
                         // closeIndex by three characters.
-                        StringHelper.ReplaceAt(ref converted, closeIndex, 1, "}");
-                        StringHelper.ReplaceAt(ref converted, ofIndex, "(Of ".Length, "{");
+                        StringFunctions.ReplaceAt(ref converted, closeIndex, 1, "}");
+                        StringFunctions.ReplaceAt(ref converted, ofIndex, "(Of ".Length, "{");
                         changed = true;
                     }
                 }
                 if (changed) {
                     // The original length is replaced because the converted text is usually
                     // shorter. For example, "(Of T)" is six characters and "{T}" is three.
-                    StringHelper.ReplaceAt(ref line, (quoteIndex + 1), original.Length, converted);
+                    StringFunctions.ReplaceAt(ref line, (quoteIndex + 1), original.Length, converted);
                 }
             }
         }
@@ -76,7 +76,7 @@ internal static class StatementConverter
         if (openIndex > line.IndexOf('(')) {
             return;
         }
-        int closeIndex = Brackets.FindClose(line, openIndex, BracketKind.Round);
+        int closeIndex = BracketHelper.FindMatchingClose(line, openIndex, BracketKind.Round);
         if (closeIndex == -1) {
             return;
         }
@@ -85,20 +85,20 @@ internal static class StatementConverter
         // splitting, and splitting happens only at top-level commas so that nested generic
         // arguments stay whole.
         string inner = Brackets.GetInner(line, openIndex, BracketKind.Round);
-        StringHelper.ReplaceAll(ref inner, (Keywords.Of + " "), "", false);
-        string[] parameters = StringHelper.SplitTopLevel(inner, ',', false);
+        StringFunctions.ReplaceWord(ref inner, (Keywords.Of + " "), "", false);
+        string[] parameters = StringFunctions.SplitOutsideBrackets(inner, ',', false);
         string result = "";
         foreach (string parameter in parameters) {
             string name = parameter.Trim();
-            int asIndex = StringHelper.IndexOfWord(name, Keywords.As, 0);
+            int asIndex = StringFunctions.IndexOfUnqualifiedWord(name, Keywords.As, 0);
             if (asIndex > -1) {
                 // The offset of 2 is the length of "As". The rest of the string is the constraint
                 // text.
                 string constraint = name.Substring((asIndex + 2)).Trim();
                 // A bare New constraint becomes new(). The second test stops "new()" from being
                 // expanded again into "new()()".
-                if ((StringHelper.IndexOfWord(constraint, Keywords.New, 0) > -1) && (StringHelper.IndexOfWord(constraint, (Keywords.New + "()"), 0) == -1)) {
-                    StringHelper.ReplaceAll(ref constraint, Keywords.New, (Keywords.New + "()"), false);
+                if ((StringFunctions.IndexOfUnqualifiedWord(constraint, Keywords.New, 0) > -1) && (StringFunctions.IndexOfUnqualifiedWord(constraint, (Keywords.New + "()"), 0) == -1)) {
+                    StringFunctions.ReplaceWord(ref constraint, Keywords.New, (Keywords.New + "()"), false);
                 }
                 bool isList;
                 if (TextHelper.StartsWithChar(constraint, '{')) {
@@ -112,8 +112,8 @@ internal static class StatementConverter
                     isList = false;
                 }
                 name = name.Substring(0, asIndex).Trim();
-                StringHelper.ReplaceAll(ref constraint, Keywords.Class, Keywords.Class, false);
-                StringHelper.ReplaceAll(ref constraint, Keywords.Structure, Keywords.Struct, false);
+                StringFunctions.ReplaceWord(ref constraint, Keywords.Class, Keywords.Class, false);
+                StringFunctions.ReplaceWord(ref constraint, Keywords.Structure, Keywords.Struct, false);
                 // Generic arguments inside the constraint, such as IComparable(Of T), are
                 // rewritten into C# form before the constraint is emitted.
                 if ((constraint.IndexOf('(') > -1) && (StringHelper.IndexOfText(constraint, "(Of ", 0, false, true, false) > -1)) {
@@ -128,7 +128,7 @@ internal static class StatementConverter
                     // The reordering below matters because C# requires this order: class or struct
                     // first, then a base class, then interfaces, then new() last. VB allows the
                     // items in any order.
-                    foreach (string item in StringHelper.SplitTopLevel(constraint, ',', false)) {
+                    foreach (string item in StringFunctions.SplitOutsideBrackets(constraint, ',', false)) {
                         string part = item.Trim();
                         if ((part == "class") || (part == "struct")) {
                             kindConstraint = part;
@@ -175,11 +175,11 @@ internal static class StatementConverter
             }
             // Variance keywords Out and In on a parameter become lowercase out and in. This is
             // checked on the name after any "As" clause has been cut off.
-            if (StringHelper.StartsWithText(name, "Out ")) {
-                StringHelper.ReplaceFirst(ref name, "Out ", "out ", false);
+            if (StringFunctions.StartsWithWord(name, "Out ")) {
+                StringFunctions.ReplaceWord(ref name, "Out ", "out ", false);
             }
-            else if (StringHelper.StartsWithText(name, "In ")) {
-                StringHelper.ReplaceFirst(ref name, "In ", "in ", false);
+            else if (StringFunctions.StartsWithWord(name, "In ")) {
+                StringFunctions.ReplaceWord(ref name, "In ", "in ", false);
             }
             if (result.Length == 0) {
                 result = name;
@@ -191,7 +191,7 @@ internal static class StatementConverter
         result = ("<" + result + ">");
         // The span from '(' through its matching ')' is replaced as a whole. For example, "Class
         // Box(Of T)" becomes "Class Box<T>".
-        StringHelper.ReplaceAt(ref line, openIndex, (1 + closeIndex - openIndex), result);
+        StringFunctions.ReplaceAt(ref line, openIndex, (1 + closeIndex - openIndex), result);
     }
 
     /// <summary>
@@ -207,7 +207,7 @@ internal static class StatementConverter
         extraUsing = "";
 
         line = line.Trim();
-        StringHelper.ReplaceAll(ref line, "Imports ", "using ", false);
+        StringFunctions.ReplaceWord(ref line, "Imports ", "using ", false);
 
         int equalsIndex = line.IndexOf('=');
         bool isAlias = (equalsIndex > -1);
@@ -229,11 +229,11 @@ internal static class StatementConverter
 
         // VisualBasic namespaces are matched case-insensitively. Compatibility namespaces are
         // excluded here and handled further down, where plain Compatibility is dropped.
-        if ((StringHelper.IndexOfText(line, "MICROSOFT.VISUALBASIC", 0) > -1) && !StringHelper.EndsWithText(line, "MICROSOFT.VISUALBASIC.COMPATIBILITY") && !StringHelper.EndsWithText(line, "MICROSOFT.VISUALBASIC.COMPATIBILITY.VB6"))
+        if ((StringHelper.IndexOfText(line, "MICROSOFT.VISUALBASIC", 0) > -1) && !StringFunctions.EndsWithWord(line, "MICROSOFT.VISUALBASIC.COMPATIBILITY") && !StringFunctions.EndsWithWord(line, "MICROSOFT.VISUALBASIC.COMPATIBILITY.VB6"))
         {
             // Importing the VisualBasic root namespace has no counterpart in the output, so the
             // line is dropped.
-            if (StringHelper.EndsWithText(line, "MICROSOFT.VISUALBASIC"))
+            if (StringFunctions.EndsWithWord(line, "MICROSOFT.VISUALBASIC"))
             {
                 remove = true;
                 return;
@@ -241,7 +241,7 @@ internal static class StatementConverter
             // Most VisualBasic sub-namespaces are dropped too. A non-alias import is recorded
             // first so that unqualified members can still be resolved later. The four listed
             // sub-namespaces are kept and converted like ordinary imports.
-            if (!StringHelper.EndsWithText(line, "MICROSOFT.VISUALBASIC.APPLICATIONSERVICES") && !StringHelper.EndsWithText(line, "MICROSOFT.VISUALBASIC.DEVICES") && !StringHelper.EndsWithText(line, "MICROSOFT.VISUALBASIC.FILEIO") && !StringHelper.EndsWithText(line, "MICROSOFT.VISUALBASIC.LOGGING"))
+            if (!StringFunctions.EndsWithWord(line, "MICROSOFT.VISUALBASIC.APPLICATIONSERVICES") && !StringFunctions.EndsWithWord(line, "MICROSOFT.VISUALBASIC.DEVICES") && !StringFunctions.EndsWithWord(line, "MICROSOFT.VISUALBASIC.FILEIO") && !StringFunctions.EndsWithWord(line, "MICROSOFT.VISUALBASIC.LOGGING"))
             {
                 if (!isAlias)
                 {
@@ -269,14 +269,14 @@ internal static class StatementConverter
             // With static usings enabled, "using static" is the direct equivalent of importing a
             // type's members.
             if (Options.UseStaticUsing) {
-                StringHelper.ReplaceAll(ref line, "using ", "using static ", false, false, true);
+                StringFunctions.ReplaceWord(ref line, "using ", "using static ", false, false, true);
             }
             else {
                 // Without static usings, the type's containing namespace is still imported when it
                 // is known and the type is not a known module. The original line is then commented
                 // out with a warning.
                 if (!isKnownModule && (containingNamespace.Length > 0)) {
-                    extraUsing = StringHelper.GetIndentation(line) + "using " + containingNamespace + ";";
+                    extraUsing = StringFunctions.GetIndentation(line) + "using " + containingNamespace + ";";
                 }
                 line = CodeText.CommentOut(Warnings.OriginalLine);
                 Warnings.Add(WarningKind.CommentedLineSinceCSharpNonAliasedUsingStatementsOnlyOperateOnNamespaces);
@@ -287,13 +287,13 @@ internal static class StatementConverter
             remove = true;
         }
         else {
-            if (StringHelper.EndsWithText(line, "MICROSOFT.VISUALBASIC.COMPATIBILITY")) {
+            if (StringFunctions.EndsWithWord(line, "MICROSOFT.VISUALBASIC.COMPATIBILITY")) {
                 remove = true;
             }
             else {
                 // The resolved target replaces the original text. For example, a partial namespace
                 // can become its full form.
-                StringHelper.ReplaceAll(ref line, originalTarget, target, false);
+                StringFunctions.ReplaceWord(ref line, originalTarget, target, false);
             }
         }
     }
@@ -305,22 +305,22 @@ internal static class StatementConverter
     /// </summary>
     internal static void ConvertUsing(ref string line, System.Collections.Generic.List<string> lines, ref int lineIndex, bool removeIndent)
     {
-        int usingIndex = StringHelper.IndexOfWord(line, Keywords.Using, 0);
+        int usingIndex = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Using, 0);
         string resources = line.Substring(usingIndex + Keywords.Using.Length).Trim();
 
         // Removing the resource text leaves only the keyword and indentation. The converted
         // resources are re-inserted after the keyword at the end of the method.
-        StringHelper.ReplaceAll(ref line, resources, "", false);
+        StringFunctions.ReplaceWord(ref line, resources, "", false);
 
-        string[] parts = StringHelper.SplitTopLevel(resources, ',', false);
+        string[] parts = StringFunctions.SplitOutsideBrackets(resources, ',', false);
 
         string combined = "";
         string firstTypeName = "";
         bool nested = false;
         int nestedCount = 0;
-        string indentation = StringHelper.GetIndentation(line);
+        string indentation = StringFunctions.GetIndentation(line);
         if (removeIndent) {
-            StringHelper.ReplaceAll(ref indentation, CodeLayout.IndentUnit, "", false);
+            StringFunctions.ReplaceWord(ref indentation, CodeLayout.IndentUnit, "", false);
         }
         int blockEnd = -1;
 
@@ -331,7 +331,7 @@ internal static class StatementConverter
             string part;
             bool isDeclaration = false;
             bool isUndeclared = false;
-            if (StringHelper.IndexOfWord(parts[i], Keywords.As, 0) > -1) {
+            if (StringFunctions.IndexOfUnqualifiedWord(parts[i], Keywords.As, 0) > -1) {
                 isDeclaration = true;
             }
             else {
@@ -407,7 +407,7 @@ internal static class StatementConverter
 
         // Only the first "Using " is replaced. The combined list is wrapped in parentheses after
         // it.
-        StringHelper.ReplaceFirst(ref line, (Keywords.Using + " "), (Keywords.Using + " (" + combined + ")"), false);
+        StringFunctions.ReplaceWord(ref line, (Keywords.Using + " "), (Keywords.Using + " (" + combined + ")"), false);
     }
 
     /// <summary>
@@ -435,7 +435,7 @@ internal static class StatementConverter
             // The offset of 2 skips the spaces around "Implements". Only the first implemented
             // member decides the interface name, which is the text before its last dot.
             implementsText = line.Substring(implementsIndex + 2 + Keywords.Implements.Length);
-            implemented = StringHelper.SplitTopLevel(implementsText, ',', false);
+            implemented = StringFunctions.SplitOutsideBrackets(implementsText, ',', false);
             firstImplemented = implemented[0].Trim();
             dotIndex = firstImplemented.LastIndexOf('.');
             if (dotIndex > -1)
@@ -446,20 +446,20 @@ internal static class StatementConverter
             // interface name or an explicit prefix.
             line = line.Substring(0, implementsIndex);
         }
-        StringHelper.ReplaceFirst(ref line, (Keywords.Event + " "), (Keywords.Event + " "), false);
-        bool isShared = StringHelper.IndexOfWord(line, Keywords.Shared, 0) > -1;
+        StringFunctions.ReplaceWord(ref line, (Keywords.Event + " "), (Keywords.Event + " "), false);
+        bool isShared = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Shared, 0) > -1;
         if (isShared)
         {
-            StringHelper.ReplaceFirst(ref line, (Keywords.Shared + " "), (Keywords.Static + " "), false);
+            StringFunctions.ReplaceWord(ref line, (Keywords.Shared + " "), (Keywords.Static + " "), false);
         }
 
-        isShadows = StringHelper.IndexOfWord(line, Keywords.Shadows, 0) > -1;
+        isShadows = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Shadows, 0) > -1;
         if (!inInterface)
         {
             if (modifiers.Length > 0)
             {
                 csModifiers = TypeNames.ConvertModifiers(modifiers, false);
-                StringHelper.ReplaceFirst(ref line, (modifiers + " "), (csModifiers + " "), false);
+                StringFunctions.ReplaceWord(ref line, (modifiers + " "), (csModifiers + " "), false);
             }
             else
             {
@@ -488,21 +488,21 @@ internal static class StatementConverter
                 line = line.Substring(0, ofIndex);
             }
             string convertedType = TypeNames.Convert(declaredType);
-            StringHelper.ReplaceAll(ref line, (" " + Keywords.As + " " + declaredType), "", false);
+            StringFunctions.ReplaceWord(ref line, (" " + Keywords.As + " " + declaredType), "", false);
             if (isShadows)
             {
-                StringHelper.ReplaceFirst(ref line, (Keywords.Shadows + " " + Keywords.Event + " "), (Keywords.New + " " + Keywords.Event + " " + convertedType + genericSuffix + " "), false);
+                StringFunctions.ReplaceWord(ref line, (Keywords.Shadows + " " + Keywords.Event + " "), (Keywords.New + " " + Keywords.Event + " " + convertedType + genericSuffix + " "), false);
             }
             else
             {
-                StringHelper.ReplaceFirst(ref line, (Keywords.Event + " "), (Keywords.Event + " " + convertedType + genericSuffix + " "), false);
+                StringFunctions.ReplaceWord(ref line, (Keywords.Event + " "), (Keywords.Event + " " + convertedType + genericSuffix + " "), false);
             }
             // Explicit implementation drops the access modifier and qualifies the name with the
             // interface, because C# forbids modifiers on explicit implementations.
             if (implementsInterface && (allowExplicitImplementation && Options.ExplicitInterfaceEvents))
             {
-                StringHelper.ReplaceFirst(ref line, csModifiers + " ", "", false, false, true);
-                StringHelper.ReplaceFirst(ref line, eventName, interfaceName + "." + eventName, false, false, true);
+                StringFunctions.ReplaceWord(ref line, csModifiers + " ", "", false, false, true);
+                StringFunctions.ReplaceWord(ref line, eventName, interfaceName + "." + eventName, false, false, true);
             }
         }
         else
@@ -567,7 +567,7 @@ internal static class StatementConverter
                 }
             }
 
-            string indentation = StringHelper.GetIndentation(line);
+            string indentation = StringFunctions.GetIndentation(line);
             if (implementsInterface)
             {
                 line = indentation + declaration;
@@ -602,17 +602,17 @@ internal static class StatementConverter
         globalNames = "";
 
         // Namespace lines are skipped so that "Global." in a namespace name is not rewritten.
-        if ((line.IndexOf('.') > -1) && !StringHelper.StartsWithText(line.TrimStart(), Keywords.Namespace))
+        if ((line.IndexOf('.') > -1) && !StringFunctions.StartsWithWord(line.TrimStart(), Keywords.Namespace))
         {
             int globalIndex = -1;
-            while ((globalIndex = StringHelper.IndexOfWord(line, "Global.", (globalIndex + 1), false, true, false)) > -1)
+            while ((globalIndex = StringFunctions.IndexOfUnqualifiedWord(line, "Global.", (globalIndex + 1), false, true, false)) > -1)
             {
                 // Inside angle brackets, such as an attribute or a type argument, "Global."
                 // becomes "global::". Elsewhere the prefix is removed and its root name is
                 // recorded as a marker.
                 if (Brackets.IsWithin(line, globalIndex, BracketKind.Angle))
                 {
-                    StringHelper.ReplaceAt(ref line, globalIndex, "Global.".Length, "global::");
+                    StringFunctions.ReplaceAt(ref line, globalIndex, "Global.".Length, "global::");
                 }
                 else
                 {
@@ -630,7 +630,7 @@ internal static class StatementConverter
 
         // Mod is only matched with spaces on both sides, so identifiers that contain "Mod" are not
         // touched.
-        StringHelper.ReplaceAll(ref line, " Mod ", " % ", true);
+        StringFunctions.ReplaceWord(ref line, " Mod ", " % ", true);
 
         if (line.IndexOf('(') > -1)
         {
@@ -644,7 +644,7 @@ internal static class StatementConverter
         }
 
         // MyClass has no direct C# equivalent, so it only produces a warning.
-        if ((line.IndexOf('.') > -1) && (StringHelper.IndexOfWord(line, "MyClass.", 0) > -1)) {
+        if ((line.IndexOf('.') > -1) && (StringFunctions.IndexOfUnqualifiedWord(line, "MyClass.", 0) > -1)) {
             Warnings.Add(WarningKind.MyClassKeyword);
         }
 
@@ -662,17 +662,17 @@ internal static class StatementConverter
         // type, and those must be converted together with the line's own.
         AddPartialModifier(ref line, Keywords.Structure, ref modifiers);
         if (modifiers.Length > 0) {
-            StringHelper.ReplaceFirst(ref line, modifiers, TypeNames.ConvertModifiers(modifiers, false), false);
+            StringFunctions.ReplaceWord(ref line, modifiers, TypeNames.ConvertModifiers(modifiers, false), false);
         }
-        else if (!Settings.IsEnabled(ConversionState.PartialTypeSetting) || (StringHelper.IndexOfWord(line, Keywords.Partial, 0) <= -1))
+        else if (!Settings.IsEnabled(ConversionState.PartialTypeSetting) || (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Partial, 0) <= -1))
         {
             SyntaxConverter.ConvertAccessModifiers(ref line, isNested);
         }
 
-        StringHelper.ReplaceFirst(ref line, Keywords.Structure, Keywords.Struct, false);
-        StringHelper.ReplaceFirst(ref line, Keywords.Shadows, Keywords.New, false);
+        StringFunctions.ReplaceWord(ref line, Keywords.Structure, Keywords.Struct, false);
+        StringFunctions.ReplaceWord(ref line, Keywords.Shadows, Keywords.New, false);
 
-        if (StringHelper.IndexOfWord(line, Keywords.Of, 0) > -1)
+        if (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Of, 0) > -1)
         {
             ConvertGenericParameters(ref line, out constraints);
         }
@@ -691,44 +691,44 @@ internal static class StatementConverter
         AddPartialModifier(ref line, (kind == HeaderKind.ModuleHeader) ? Keywords.Module : Keywords.Class, ref modifiers);
 
         if (modifiers.Length > 0) {
-            StringHelper.ReplaceFirst(ref line, modifiers, TypeNames.ConvertModifiers(modifiers, false), false);
+            StringFunctions.ReplaceWord(ref line, modifiers, TypeNames.ConvertModifiers(modifiers, false), false);
         }
-        else if (!Settings.IsEnabled(ConversionState.PartialTypeSetting) || (StringHelper.IndexOfWord(line, Keywords.Partial, 0) <= -1))
+        else if (!Settings.IsEnabled(ConversionState.PartialTypeSetting) || (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Partial, 0) <= -1))
         {
             SyntaxConverter.ConvertAccessModifiers(ref line, isNested);
         }
 
-        StringHelper.ReplaceFirst(ref line, Keywords.Class, Keywords.Class, false);
-        StringHelper.ReplaceFirst(ref line, Keywords.MustInherit, Keywords.Abstract, false);
-        StringHelper.ReplaceFirst(ref line, Keywords.NotInheritable, Keywords.Sealed, false);
-        StringHelper.ReplaceFirst(ref line, Keywords.Shadows, Keywords.New, false);
+        StringFunctions.ReplaceWord(ref line, Keywords.Class, Keywords.Class, false);
+        StringFunctions.ReplaceWord(ref line, Keywords.MustInherit, Keywords.Abstract, false);
+        StringFunctions.ReplaceWord(ref line, Keywords.NotInheritable, Keywords.Sealed, false);
+        StringFunctions.ReplaceWord(ref line, Keywords.Shadows, Keywords.New, false);
 
         if (kind == HeaderKind.ModuleHeader)
         {
             // A partial module keeps "partial" between the added static or sealed keyword and
             // "class".
-            if (StringHelper.IndexOfWord(line, Keywords.Partial, 0, false, true, false) > -1)
+            if (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Partial, 0, false, true, false) > -1)
             {
                 if (Target.IsLegacy)
                 {
-                    StringHelper.ReplaceFirst(ref line, Keywords.Partial + " " + Keywords.Module + " ", Keywords.Sealed + " " + Keywords.Partial + " " + Keywords.Class + " ", false);
+                    StringFunctions.ReplaceWord(ref line, Keywords.Partial + " " + Keywords.Module + " ", Keywords.Sealed + " " + Keywords.Partial + " " + Keywords.Class + " ", false);
                 }
                 else
                 {
-                    StringHelper.ReplaceFirst(ref line, Keywords.Partial + " " + Keywords.Module + " ", Keywords.Static + " " + Keywords.Partial + " " + Keywords.Class + " ", false);
+                    StringFunctions.ReplaceWord(ref line, Keywords.Partial + " " + Keywords.Module + " ", Keywords.Static + " " + Keywords.Partial + " " + Keywords.Class + " ", false);
                 }
             }
             else if (Target.IsLegacy)
             {
-                StringHelper.ReplaceFirst(ref line, Keywords.Module + " ", Keywords.Sealed + " " + Keywords.Class + " ", false);
+                StringFunctions.ReplaceWord(ref line, Keywords.Module + " ", Keywords.Sealed + " " + Keywords.Class + " ", false);
             }
             else
             {
-                StringHelper.ReplaceFirst(ref line, Keywords.Module + " ", Keywords.Static + " " + Keywords.Class + " ", false);
+                StringFunctions.ReplaceWord(ref line, Keywords.Module + " ", Keywords.Static + " " + Keywords.Class + " ", false);
             }
         }
 
-        if (StringHelper.IndexOfWord(line, Keywords.Of, 0) > -1)
+        if (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Of, 0) > -1)
         {
             ConvertGenericParameters(ref line, out constraints);
         }
@@ -746,17 +746,17 @@ internal static class StatementConverter
     {
         if (modifiers.Length > 0)
         {
-            StringHelper.ReplaceFirst(ref line, modifiers, TypeNames.ConvertModifiers(modifiers, false), false);
+            StringFunctions.ReplaceWord(ref line, modifiers, TypeNames.ConvertModifiers(modifiers, false), false);
         }
         else
         {
             SyntaxConverter.ConvertAccessModifiers(ref line, isNested);
         }
 
-        StringHelper.ReplaceFirst(ref line, Keywords.Enum, Keywords.Enum, false);
-        StringHelper.ReplaceFirst(ref line, Keywords.Shadows, Keywords.New, false);
+        StringFunctions.ReplaceWord(ref line, Keywords.Enum, Keywords.Enum, false);
+        StringFunctions.ReplaceWord(ref line, Keywords.Shadows, Keywords.New, false);
 
-        int asIndex = StringHelper.IndexOfWord(line, Keywords.As, 0);
+        int asIndex = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.As, 0);
         string underlyingName;
         bool hasUnderlyingType;
         if (asIndex > -1)
@@ -806,7 +806,7 @@ internal static class StatementConverter
 
                 if (!isInvalid) {
                     if ((literalKind == TypeKind.UnsignedInt) || (literalKind == TypeKind.Long) || (literalKind == TypeKind.UnsignedLong)) {
-                        StringHelper.ReplaceAt(ref line, hexIndex, literalLength, ("unchecked((int)" + literal + ")"));
+                        StringFunctions.ReplaceAt(ref line, hexIndex, literalLength, ("unchecked((int)" + literal + ")"));
                         // The search index jumps past the inserted prefix. Otherwise the next
                         // search would find the same literal again inside the wrapper and wrap it
                         // again.
@@ -825,21 +825,21 @@ internal static class StatementConverter
     private static void AddPartialModifier(ref string line, string typeKeyword, ref string modifiers)
     {
         bool isPartial;
-        if (StringHelper.IndexOfWord(line, Keywords.Partial, 0) > -1) {
+        if (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Partial, 0) > -1) {
             isPartial = true;
             // VB allows Partial anywhere among the modifiers, so it is moved to sit directly
             // before the keyword.
-            if (StringHelper.IndexOfWord(line, Keywords.Partial + " " + typeKeyword, 0) == -1) {
-                StringHelper.ReplaceFirst(ref line, Keywords.Partial + " ", "", false);
-                StringHelper.ReplaceFirst(ref line, typeKeyword, Keywords.Partial + " " + typeKeyword, false);
+            if (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Partial + " " + typeKeyword, 0) == -1) {
+                StringFunctions.ReplaceWord(ref line, Keywords.Partial + " ", "", false);
+                StringFunctions.ReplaceWord(ref line, typeKeyword, Keywords.Partial + " " + typeKeyword, false);
             }
             else {
-                StringHelper.ReplaceFirst(ref line, Keywords.Partial + " ", Keywords.Partial + " ", false);
+                StringFunctions.ReplaceWord(ref line, Keywords.Partial + " ", Keywords.Partial + " ", false);
             }
         }
         else if (PartialTypeInfo.IsPartial) {
             isPartial = true;
-            StringHelper.ReplaceFirst(ref line, typeKeyword, Keywords.Partial + " " + typeKeyword, false);
+            StringFunctions.ReplaceWord(ref line, typeKeyword, Keywords.Partial + " " + typeKeyword, false);
         }
         else {
             isPartial = false;
@@ -850,7 +850,7 @@ internal static class StatementConverter
             // modifiers to the front of the line.
             string otherModifiers = PartialTypeInfo.Modifiers;
             if (otherModifiers.Length > 0) {
-                line = StringHelper.GetIndentation(line) + otherModifiers + " " + line.Trim();
+                line = StringFunctions.GetIndentation(line) + otherModifiers + " " + line.Trim();
                 modifiers = otherModifiers;
             }
         }
@@ -863,17 +863,17 @@ internal static class StatementConverter
     {
         AddPartialModifier(ref line, Keywords.Interface, ref modifiers);
         if (modifiers.Length > 0) {
-            StringHelper.ReplaceAll(ref line, modifiers, TypeNames.ConvertModifiers(modifiers, false), false);
+            StringFunctions.ReplaceWord(ref line, modifiers, TypeNames.ConvertModifiers(modifiers, false), false);
         }
-        else if (!Settings.IsEnabled(ConversionState.PartialTypeSetting) || (StringHelper.IndexOfWord(line, Keywords.Partial, 0) <= -1))
+        else if (!Settings.IsEnabled(ConversionState.PartialTypeSetting) || (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Partial, 0) <= -1))
         {
             SyntaxConverter.ConvertAccessModifiers(ref line, isNested);
         }
 
-        StringHelper.ReplaceFirst(ref line, Keywords.Interface, Keywords.Interface, false);
-        StringHelper.ReplaceFirst(ref line, Keywords.Shadows, Keywords.New, false);
+        StringFunctions.ReplaceWord(ref line, Keywords.Interface, Keywords.Interface, false);
+        StringFunctions.ReplaceWord(ref line, Keywords.Shadows, Keywords.New, false);
 
-        if (StringHelper.IndexOfWord(line, Keywords.Of, 0) > -1)
+        if (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Of, 0) > -1)
         {
             ConvertGenericParameters(ref line, out constraints);
         }
@@ -892,7 +892,7 @@ internal static class StatementConverter
     {
         if (line.IndexOf('=') > -1) {
             int typeOfIndex = -1;
-            while ((line.Length > (typeOfIndex + 1)) && (typeOfIndex = StringHelper.IndexOfWord(line, Keywords.TypeOf, (typeOfIndex + 1))) > -1) {
+            while ((line.Length > (typeOfIndex + 1)) && (typeOfIndex = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.TypeOf, (typeOfIndex + 1))) > -1) {
                 // Member access such as "obj.TypeOf" is not the keyword. The loop moves on from
                 // the next position.
                 if ((typeOfIndex > 0) && (line[(typeOfIndex - 1)] == '.')) {
@@ -910,7 +910,7 @@ internal static class StatementConverter
                     if (openIndex == afterKeyword) {
                         isParenthesized = true;
                     }
-                    int closeIndex = Brackets.FindClose(line, openIndex, BracketKind.Round);
+                    int closeIndex = BracketHelper.FindMatchingClose(line, openIndex, BracketKind.Round);
                     if (closeIndex == -1) {
                         continue;
                     }
@@ -945,7 +945,7 @@ internal static class StatementConverter
                     if (TextHelper.EndsWithChar(typeText, ')')) {
                         int typeStart = TextHelper.IndexOfOrdinal(line, typeText);
                         int typeEnd = typeStart + typeText.Length - 1;
-                        int openIndex = Brackets.FindOpen(line, typeEnd, BracketKind.Round);
+                        int openIndex = BracketHelper.FindEnclosingOpenBracket(line, typeEnd, BracketKind.Round);
                         if (openIndex > -1) {
                             string bracketText = line.Substring(openIndex, 1 + typeEnd - openIndex);
                             if (!StringHelper.ConsistsOf(bracketText, "() ,")) {
@@ -957,7 +957,7 @@ internal static class StatementConverter
                     // The two-character operator is replaced by "is" before the keyword is
                     // removed. The keyword lies earlier in the line, so removing it first would
                     // shift operatorIndex.
-                    StringHelper.ReplaceAt(ref line, operatorIndex, 2, Keywords.Is);
+                    StringFunctions.ReplaceAt(ref line, operatorIndex, 2, Keywords.Is);
                     if (isParenthesized) {
                         line = line.Remove(typeOfIndex, Keywords.TypeOf.Length);
                     }
@@ -972,16 +972,16 @@ internal static class StatementConverter
 
         if (line.IndexOf('(') > -1) {
             // Only the first GetType( is changed per call.
-            StringHelper.ReplaceFirst(ref line, "GetType(", "typeof(", true);
+            StringFunctions.ReplaceWord(ref line, "GetType(", "typeof(", true);
             int typeOfIndex = -1;
-            while ((typeOfIndex = StringHelper.IndexOfWord(line, Keywords.TypeOf + "(", (typeOfIndex + 1))) > -1) {
+            while ((typeOfIndex = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.TypeOf + "(", (typeOfIndex + 1))) > -1) {
                 string inner = Brackets.GetInner(line, (typeOfIndex + Keywords.TypeOf.Length), BracketKind.Round);
                 // Inside typeof, VB array ranks are rewritten to C# brackets. For example,
                 // "String()" becomes "String[]" and "(,)" becomes "[,]".
-                StringHelper.ReplaceAll(ref inner, "()", "[]", true);
-                StringHelper.ReplaceAll(ref inner, "(,", "[,", true);
-                StringHelper.ReplaceAll(ref inner, ",)", ",]", true);
-                StringHelper.ReplaceAt(ref line, (typeOfIndex + Keywords.TypeOf.Length + 1), inner.Length, inner);
+                StringFunctions.ReplaceWord(ref inner, "()", "[]", true);
+                StringFunctions.ReplaceWord(ref inner, "(,", "[,", true);
+                StringFunctions.ReplaceWord(ref inner, ",)", ",]", true);
+                StringFunctions.ReplaceAt(ref line, (typeOfIndex + Keywords.TypeOf.Length + 1), inner.Length, inner);
             }
         }
     }
@@ -998,11 +998,11 @@ internal static class StatementConverter
         }
 
         int castIndex = -1;
-        while ((castIndex = StringHelper.IndexOfWord(line, "TryCast(", (castIndex + 1))) > -1)
+        while ((castIndex = StringFunctions.IndexOfUnqualifiedWord(line, "TryCast(", (castIndex + 1))) > -1)
         {
             int openIndex = ((castIndex + "TryCast".Length));
             string inner = Brackets.GetInner(line, openIndex, BracketKind.Round);
-            string[] arguments = StringHelper.SplitTopLevel(inner, ',', false);
+            string[] arguments = StringFunctions.SplitOutsideBrackets(inner, ',', false);
             if (arguments.Length != 2)
             {
                 // A call with other than two top-level arguments stops all further conversion on
@@ -1010,14 +1010,14 @@ internal static class StatementConverter
                 return;
             }
 
-            int closeIndex = Brackets.FindClose(line, openIndex, BracketKind.Round);
+            int closeIndex = BracketHelper.FindMatchingClose(line, openIndex, BracketKind.Round);
             string targetType = arguments[1].Trim();
             string genericArguments;
             SyntaxConverter.ExtractGenericArguments(ref targetType, out genericArguments, false, -1, -1);
             int typeOpenIndex;
             if (TextHelper.EndsWithChar(targetType, ')'))
             {
-                typeOpenIndex = Brackets.FindOpenOutsideStrings(targetType, (targetType.Length - 1), BracketKind.Round);
+                typeOpenIndex = BracketHelper.FindEnclosingOpenBracket(targetType, (targetType.Length - 1), BracketKind.Round);
                 if (typeOpenIndex > -1)
                 {
                     ConversionHelper.RemoveParenthesesAt(ref targetType, typeOpenIndex);
@@ -1027,11 +1027,11 @@ internal static class StatementConverter
             string expression = (arguments[0].Trim() + " " + Keywords.As + " " + targetType);
             if (StringHelper.NextNonSpaceChar(line, (closeIndex + 1)) == '.')
             {
-                StringHelper.ReplaceAt(ref line, castIndex, (1 + closeIndex - castIndex), ("(" + expression + ")"));
+                StringFunctions.ReplaceAt(ref line, castIndex, (1 + closeIndex - castIndex), ("(" + expression + ")"));
             }
             else
             {
-                StringHelper.ReplaceAt(ref line, castIndex, (1 + closeIndex - castIndex), expression);
+                StringFunctions.ReplaceAt(ref line, castIndex, (1 + closeIndex - castIndex), expression);
             }
         }
     }
@@ -1043,13 +1043,13 @@ internal static class StatementConverter
     /// </summary>
     internal static void ConvertCatch(ref string line, System.Collections.Generic.List<TypedName> knownVariables)
     {
-        if (StringHelper.EqualsText(line.Trim(), Keywords.Catch))
+        if (StringFunctions.EqualsIgnoreCase(line.Trim(), Keywords.Catch))
         {
-            StringHelper.ReplaceAll(ref line, Keywords.Catch, Keywords.Catch, false);
+            StringFunctions.ReplaceWord(ref line, Keywords.Catch, Keywords.Catch, false);
             return;
         }
 
-        int catchIndex = StringHelper.IndexOfWord(line, Keywords.Catch, 0);
+        int catchIndex = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Catch, 0);
         int whenIndex = StringHelper.IndexOfText(line, " When ", 0);
         string commentedFilter = "";
         string filter = "";
@@ -1076,7 +1076,7 @@ internal static class StatementConverter
         string typeName = "";
         string genericSuffix = "";
         string arraySuffix = "";
-        int asIndex = StringHelper.IndexOfWord(line, Keywords.As, catchIndex);
+        int asIndex = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.As, catchIndex);
         int nameStart = catchIndex + Keywords.Catch.Length + 1;
         if (asIndex > -1)
         {
@@ -1096,7 +1096,7 @@ internal static class StatementConverter
             bool found = false;
             int i;
             for (i = 0; i < knownVariables.Count; i++) {
-                if (StringHelper.EqualsText(variableName, knownVariables[i].Name)) {
+                if (StringFunctions.EqualsIgnoreCase(variableName, knownVariables[i].Name)) {
                     typeName = knownVariables[i].TypeName;
                     genericSuffix = knownVariables[i].GenericSuffix;
                     arraySuffix = knownVariables[i].ArraySuffix;
@@ -1122,7 +1122,7 @@ internal static class StatementConverter
 
         // Everything from Catch to the end of the line is replaced. Any text after the variable is
         // lost.
-        StringHelper.ReplaceAt(ref line, catchIndex, (line.Length - catchIndex), converted);
+        StringFunctions.ReplaceAt(ref line, catchIndex, (line.Length - catchIndex), converted);
 
         if (commentedFilter.Length > 0)
         {
@@ -1153,7 +1153,7 @@ internal static class StatementConverter
         // Merging a declaration with its first later assignment is only tried for locals. It is
         // not tried for "As New" or for array declarations such as "a() As T", apart from the "()
         // as" form.
-        if (!isField && (StringHelper.IndexOfWord(line, "as new", 0) == -1) && ((StringHelper.IndexOfWord(line, ") as", 0) == -1) || (StringHelper.IndexOfWord(line, "() as", 0) > -1))) {
+        if (!isField && (StringFunctions.IndexOfUnqualifiedWord(line, "as new", 0) == -1) && ((StringFunctions.IndexOfUnqualifiedWord(line, ") as", 0) == -1) || (StringFunctions.IndexOfUnqualifiedWord(line, "() as", 0) > -1))) {
             int assignmentLine;
             string assignedValue;
             bool keepDeclarationOnly;
@@ -1166,9 +1166,9 @@ internal static class StatementConverter
                     if (keepDeclarationOnly) {
                         removeAsClause = true;
                     }
-                    else if (!((StringHelper.IndexOfWord(assignedValue, "From {{", 0) != -1) || (StringHelper.IndexOfWord(assignedValue, "From { {", 0) != -1) || (StringHelper.IndexOfWord(assignedValue, "From{{", 0) != -1) || (StringHelper.IndexOfWord(assignedValue, "From{ {", 0) != -1) || TextHelper.EndsWithChar(assignedValue, '+') || TextHelper.EndsWithChar(assignedValue, '&'))) {
+                    else if (!((StringFunctions.IndexOfUnqualifiedWord(assignedValue, "From {{", 0) != -1) || (StringFunctions.IndexOfUnqualifiedWord(assignedValue, "From { {", 0) != -1) || (StringFunctions.IndexOfUnqualifiedWord(assignedValue, "From{{", 0) != -1) || (StringFunctions.IndexOfUnqualifiedWord(assignedValue, "From{ {", 0) != -1) || TextHelper.EndsWithChar(assignedValue, '+') || TextHelper.EndsWithChar(assignedValue, '&'))) {
                         string initializer;
-                        if (!StringHelper.StartsWithText(assignedValue, "CreateObject") && !StringHelper.StartsWithText(assignedValue, "Microsoft.VisualBasic.Interaction.CreateObject")) {
+                        if (!StringFunctions.StartsWithWord(assignedValue, "CreateObject") && !StringFunctions.StartsWithWord(assignedValue, "Microsoft.VisualBasic.Interaction.CreateObject")) {
                             // The value is converted by running it through the line converter as
                             // the right side of a dummy assignment. The converted text after '='
                             // is used only if the dummy assignment survived unchanged at its
@@ -1243,7 +1243,7 @@ internal static class StatementConverter
                             }
                             else
                             {
-                                if (StringHelper.IndexOfWord(line, "As New", 0) > -1)
+                                if (StringFunctions.IndexOfUnqualifiedWord(line, "As New", 0) > -1)
                                 {
                                     hasInitializer = true;
                                 }
@@ -1287,12 +1287,12 @@ internal static class StatementConverter
 
         if (isField)
         {
-            if (StringHelper.IndexOfWord(line, Keywords.Const, 0) > -1)
+            if (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Const, 0) > -1)
             {
                 isConst = true;
             }
             // A Dim inside a Using resource is not a field modifier and gets no C# modifier.
-            if (isUsingResource && StringHelper.EqualsText(modifiers, Keywords.Dim))
+            if (isUsingResource && StringFunctions.EqualsIgnoreCase(modifiers, Keywords.Dim))
             {
                 csModifiers = "";
             }
@@ -1303,7 +1303,7 @@ internal static class StatementConverter
         else {
             csModifiers = "";
 
-            if (StringHelper.StartsWithText(line.TrimStart(), Keywords.Const, false, false))
+            if (StringFunctions.StartsWithWord(line.TrimStart(), Keywords.Const, false, false))
             {
                 isConst = true;
             }
@@ -1313,9 +1313,9 @@ internal static class StatementConverter
         {
             bool isDateConstant = false;
             // Date constants cannot be C# const. They become static readonly below.
-            if (StringHelper.IndexOfWord(line, "As", 0, false, false, false) > -1)
+            if (StringFunctions.IndexOfUnqualifiedWord(line, "As", 0, false, false, false) > -1)
             {
-                if ((StringHelper.IndexOfWord(line, "As Date", 0, false, false, false) > -1) || (StringHelper.IndexOfWord(line, "As DateTime", 0, false, false, false) > -1) || (StringHelper.IndexOfWord(line, "As System.DateTime", 0, false, false, false) > -1))
+                if ((StringFunctions.IndexOfUnqualifiedWord(line, "As Date", 0, false, false, false) > -1) || (StringFunctions.IndexOfUnqualifiedWord(line, "As DateTime", 0, false, false, false) > -1) || (StringFunctions.IndexOfUnqualifiedWord(line, "As System.DateTime", 0, false, false, false) > -1))
                 {
                     isConst = false;
                     isDateConstant = true;
@@ -1330,11 +1330,11 @@ internal static class StatementConverter
 
                 if (StringHelper.IndexOfText(line, "vbCrLf", 0, false, false, false) > -1)
                 {
-                    StringHelper.ReplaceFirst(ref line, "Microsoft.VisualBasic.Constants.vbCrLf", "\"\\r\\n\"", true);
+                    StringFunctions.ReplaceWord(ref line, "Microsoft.VisualBasic.Constants.vbCrLf", "\"\\r\\n\"", true);
                 }
                 else if (StringHelper.IndexOfText(line, "Microsoft.VisualBasic.ControlChars.CrLf", 0, false, false, false) > -1)
                 {
-                    StringHelper.ReplaceFirst(ref line, "Microsoft.VisualBasic.ControlChars.CrLf", "\"\\r\\n\"", true);
+                    StringFunctions.ReplaceWord(ref line, "Microsoft.VisualBasic.ControlChars.CrLf", "\"\\r\\n\"", true);
                 }
                 else if (line.IndexOf('(') > -1)
                 {
@@ -1373,16 +1373,16 @@ internal static class StatementConverter
                 {
                     if (inModule)
                     {
-                        StringHelper.ReplaceFirst(ref line, Keywords.Const, Keywords.ReadOnly, false);
+                        StringFunctions.ReplaceWord(ref line, Keywords.Const, Keywords.ReadOnly, false);
                     }
                     else
                     {
-                        StringHelper.ReplaceFirst(ref line, Keywords.Const, (Keywords.Shared + " " + Keywords.ReadOnly), false);
+                        StringFunctions.ReplaceWord(ref line, Keywords.Const, (Keywords.Shared + " " + Keywords.ReadOnly), false);
                     }
                 }
                 else
                 {
-                    StringHelper.ReplaceFirst(ref line, Keywords.Const, Keywords.Dim, false);
+                    StringFunctions.ReplaceWord(ref line, Keywords.Const, Keywords.Dim, false);
                     modifiers = Keywords.Dim;
                 }
             }
@@ -1402,31 +1402,31 @@ internal static class StatementConverter
         bool isShadows = false;
         if (isField)
         {
-            if (StringHelper.IndexOfWord(line, Keywords.Shadows, 0) > -1)
+            if (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Shadows, 0) > -1)
             {
-                StringHelper.ReplaceFirst(ref line, (Keywords.Shadows + " "), "", false);
+                StringFunctions.ReplaceWord(ref line, (Keywords.Shadows + " "), "", false);
                 isShadows = true;
             }
 
             if (!isConst)
             {
-                if (StringHelper.IndexOfWord(line, Keywords.WithEvents, 0) > -1)
+                if (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.WithEvents, 0) > -1)
                 {
-                    StringHelper.ReplaceFirst(ref line, (Keywords.WithEvents + " "), "", false);
+                    StringFunctions.ReplaceWord(ref line, (Keywords.WithEvents + " "), "", false);
                     isWithEvents = true;
                 }
-                if (StringHelper.IndexOfWord(line, (Keywords.Shared + " "), 0, false, false, false) > -1)
+                if (StringFunctions.IndexOfUnqualifiedWord(line, (Keywords.Shared + " "), 0, false, false, false) > -1)
                 {
                     isStatic = true;
-                    StringHelper.ReplaceFirst(ref line, (Keywords.Shared + " "), (Keywords.Static + " "), false);
+                    StringFunctions.ReplaceWord(ref line, (Keywords.Shared + " "), (Keywords.Static + " "), false);
                 }
-                if (StringHelper.IndexOfWord(line, (Keywords.ReadOnly + " "), 0, false, false, false) > -1)
+                if (StringFunctions.IndexOfUnqualifiedWord(line, (Keywords.ReadOnly + " "), 0, false, false, false) > -1)
                 {
                     isReadOnly = true;
-                    StringHelper.ReplaceFirst(ref line, (Keywords.ReadOnly + " "), (Keywords.ReadOnly + " "), false);
+                    StringFunctions.ReplaceWord(ref line, (Keywords.ReadOnly + " "), (Keywords.ReadOnly + " "), false);
                     // "readonly static" is reordered to "static readonly" so that the modifier
                     // replacements further down match a single pattern.
-                    StringHelper.ReplaceFirst(ref line, (Keywords.ReadOnly + " " + Keywords.Static), (Keywords.Static + " " + Keywords.ReadOnly), false);
+                    StringFunctions.ReplaceWord(ref line, (Keywords.ReadOnly + " " + Keywords.Static), (Keywords.Static + " " + Keywords.ReadOnly), false);
                 }
 
                 // Module fields are always static. static is added after the access modifier that
@@ -1434,9 +1434,9 @@ internal static class StatementConverter
                 if (inModule && !isStatic && !inStructure)
                 {
                     isStatic = true;
-                    StringHelper.ReplaceFirst(ref line, (Keywords.Public + " "), (Keywords.Public + " " + Keywords.Static + " "), false);
-                    StringHelper.ReplaceFirst(ref line, (Keywords.Friend + " "), (Keywords.Friend + " " + Keywords.Static + " "), false);
-                    StringHelper.ReplaceFirst(ref line, (Keywords.Private + " "), (Keywords.Private + " " + Keywords.Static + " "), false);
+                    StringFunctions.ReplaceWord(ref line, (Keywords.Public + " "), (Keywords.Public + " " + Keywords.Static + " "), false);
+                    StringFunctions.ReplaceWord(ref line, (Keywords.Friend + " "), (Keywords.Friend + " " + Keywords.Static + " "), false);
+                    StringFunctions.ReplaceWord(ref line, (Keywords.Private + " "), (Keywords.Private + " " + Keywords.Static + " "), false);
                 }
             }
         }
@@ -1499,13 +1499,13 @@ internal static class StatementConverter
             // type. Anything else is treated as an array.
             if (TextHelper.EndsWithChar(line, '}'))
             {
-                int openCurly = Brackets.FindOpen(line, (line.Length - 1), BracketKind.Curly);
+                int openCurly = BracketHelper.FindEnclosingOpenBracket(line, (line.Length - 1), BracketKind.Curly);
                 if (openCurly > -1)
                 {
                     string beforeCurly = CodeText.ExpressionBefore(line, openCurly, ExpressionStop.None).Trim();
-                    if (!StringHelper.EndsWithText(beforeCurly, Keywords.From, false, false))
+                    if (!StringFunctions.EndsWithWord(beforeCurly, Keywords.From, false, false))
                     {
-                        if (StringHelper.EndsWithText(beforeCurly, Keywords.With, false, false))
+                        if (StringFunctions.EndsWithWord(beforeCurly, Keywords.With, false, false))
                         {
                             if (TextHelper.StartsWithOrdinal(line.Substring(equalsPosition + 1).TrimStart(), Keywords.New))
                             {
@@ -1520,9 +1520,9 @@ internal static class StatementConverter
                             if ((newIndex > 0) && newIndex == equalsPosition) {
                                 // "= New Object() {..}" with no As clause becomes a bare "{..}"
                                 // initializer. This is not done on legacy targets.
-                                if ((asIndex == -1) && !Target.IsLegacy && StringHelper.StartsWithText(line.Substring(newIndex), ("= " + Keywords.New + " " + Keywords.Object + "()"))) {
+                                if ((asIndex == -1) && !Target.IsLegacy && StringFunctions.StartsWithWord(line.Substring(newIndex), ("= " + Keywords.New + " " + Keywords.Object + "()"))) {
                                     //convert to empty array initializer
-                                    int newStart = StringHelper.IndexOfWord(line, Keywords.New, newIndex);
+                                    int newStart = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.New, newIndex);
                                     int closeParen = line.LastIndexOf(')', openCurly);
                                     line = line.Remove(newStart, (1 + closeParen - newStart));
                                     StringHelper.RemoveDoubleSpaces(ref line);
@@ -1545,7 +1545,7 @@ internal static class StatementConverter
                                 // dimension count is one more than the top-level commas. For
                                 // example, "(,)" gives 2.
                                 ConversionHelper.ExtractArrayBounds(ref line, out arraySuffix, "");
-                                int dimensionCount = 1 + StringHelper.CountTopLevel(arraySuffix, ',', false);
+                                int dimensionCount = 1 + StringFunctions.CountOccurrences(arraySuffix, ',', false);
                                 CodeText.ConvertArrayBounds(ref line, dimensionCount);
                             }
                         }
@@ -1554,7 +1554,7 @@ internal static class StatementConverter
             }
             else
             {
-                StringHelper.ReplaceAll(ref line, ")=", ") =", false);
+                StringFunctions.ReplaceWord(ref line, ")=", ") =", false);
                 int parenEqualsIndex = StringHelper.IndexOfText(line, ") =", 0);
                 // "a() As T = .." or "a(2) = .." are array declarations. Their initializer is kept
                 // aside as trailing text in the same way.
@@ -1589,7 +1589,7 @@ internal static class StatementConverter
                     {
                         if (Options.UseVarForObject)
                         {
-                            StringHelper.ReplaceAt(ref line, typeStart, typeName.Length, Keywords.Var);
+                            StringFunctions.ReplaceAt(ref line, typeStart, typeName.Length, Keywords.Var);
                             equalsPosition = line.IndexOf('=');
                             typeName = Keywords.Var;
                             InferFromInitializer(line, equalsPosition, out inferredType, out inferredGeneric, out inferredArray);
@@ -1614,7 +1614,7 @@ internal static class StatementConverter
                                     }
                                     ConvertTypeNames(ref genericSuffix);
                                 }
-                                StringHelper.ReplaceAt(ref line, typeStart, typeName.Length, valueType);
+                                StringFunctions.ReplaceAt(ref line, typeStart, typeName.Length, valueType);
                                 equalsPosition = line.IndexOf('=');
                                 typeName = valueType;
                                 arraySuffix = valueArray;
@@ -1696,7 +1696,7 @@ internal static class StatementConverter
                         {
                             // A match counts as a use unless it only appears as "New Name", which
                             // names a type.
-                            if ((StringHelper.IndexOfWord(initializerText, member.Name, 0, false, false, false) > -1) && StringHelper.IndexOfWord(initializerText, Keywords.New + " " + member.Name, 0, false, false, false) == -1)
+                            if ((StringFunctions.IndexOfUnqualifiedWord(initializerText, member.Name, 0, false, false, false) > -1) && StringFunctions.IndexOfUnqualifiedWord(initializerText, Keywords.New + " " + member.Name, 0, false, false, false) == -1)
                             {
                                 if (member.IsMethod)
                                 {
@@ -1707,7 +1707,7 @@ internal static class StatementConverter
                                     {
                                         continue;
                                     }
-                                    int callIndex = StringHelper.IndexOfWord(initializerText, member.Name + "(", 0, false, false, false);
+                                    int callIndex = StringFunctions.IndexOfUnqualifiedWord(initializerText, member.Name + "(", 0, false, false, false);
                                     if (callIndex <= -1)
                                     {
                                         continue;
@@ -1755,7 +1755,7 @@ internal static class StatementConverter
                     if (!usesInstanceField && !callsInstanceMember)
                     {
                         bool referencesInstance = false;
-                        if ((StringHelper.IndexOfWord(initializerText, Keywords.This, 0, false, true, false) > -1) || (StringHelper.IndexOfWord(initializerText, Keywords.Base, 0, false, true, false) > -1))
+                        if ((StringFunctions.IndexOfUnqualifiedWord(initializerText, Keywords.This, 0, false, true, false) > -1) || (StringFunctions.IndexOfUnqualifiedWord(initializerText, Keywords.Base, 0, false, true, false) > -1))
                         {
                             referencesInstance = true;
                         }
@@ -1766,7 +1766,7 @@ internal static class StatementConverter
                             {
                                 foreach (string instanceName in instanceNames)
                                 {
-                                    if ((StringHelper.IndexOfWord(initializerText, instanceName, 0, false, false, false) > -1) && StringHelper.IndexOfWord(initializerText, Keywords.New + " " + instanceName, 0, false, false, false) == -1)
+                                    if ((StringFunctions.IndexOfUnqualifiedWord(initializerText, instanceName, 0, false, false, false) > -1) && StringFunctions.IndexOfUnqualifiedWord(initializerText, Keywords.New + " " + instanceName, 0, false, false, false) == -1)
                                     {
                                         referencesInstance = true;
                                         break;
@@ -1833,7 +1833,7 @@ internal static class StatementConverter
                     if (hasArrayInitializer && (TextHelper.IndexOfOrdinal(arraySuffix, "][") == -1))
                     {
                         int braceIndex = line.IndexOf('{');
-                        int closeBraceIndex = Brackets.FindClose(line, braceIndex, BracketKind.Curly);
+                        int closeBraceIndex = BracketHelper.FindMatchingClose(line, braceIndex, BracketKind.Curly);
                         CodeLayout.InsertArrayCreation(ref line, TypeNames.Convert(typeName), CreationKind.ArrayType, braceIndex, ref closeBraceIndex);
                     }
                 }
@@ -1848,7 +1848,7 @@ internal static class StatementConverter
             {
                 // A bare "a(..)" with no As clause and nothing after the parentheses is made "As
                 // Object", so that the array code below has a type to work with.
-                if (asIndex == -1 && !hasTrailingInitializer && Brackets.FindCloseOutsideStrings(line, parenIndex, BracketKind.Round) == line.Length - 1 && parenIndex - 1 > 0 && Identifiers.IsIdentifierChar(StringHelper.PreviousNonSpaceChar(line, parenIndex - 1)))
+                if (asIndex == -1 && !hasTrailingInitializer && BracketHelper.FindMatchingClose(line, parenIndex, BracketKind.Round) == line.Length - 1 && parenIndex - 1 > 0 && Identifiers.IsIdentifierChar(StringHelper.PreviousNonSpaceChar(line, parenIndex - 1)))
                 {
                     line = line + " As Object";
                 }
@@ -1928,7 +1928,7 @@ internal static class StatementConverter
         if (hasInitialization)
         {
             // This call replaces "New typeName" with the same text and does not change the line.
-            StringHelper.ReplaceAll(ref line, Keywords.New + " " + typeName, Keywords.New + " " + typeName, false);
+            StringFunctions.ReplaceWord(ref line, Keywords.New + " " + typeName, Keywords.New + " " + typeName, false);
         }
         // "= Nothing" becomes null for arrays and the type's default value otherwise.
         if (isNothingInitializer)
@@ -1971,16 +1971,16 @@ internal static class StatementConverter
             // it, since a later assignment supplies the value.
             if (removeAsClause)
             {
-                StringHelper.ReplaceAll(ref line, " " + Keywords.As + " " + typeName, "", false);
+                StringFunctions.ReplaceWord(ref line, " " + Keywords.As + " " + typeName, "", false);
             }
             else
             {
-                StringHelper.ReplaceAll(ref line, " " + Keywords.As + " " + typeName, defaultValue, false);
+                StringFunctions.ReplaceWord(ref line, " " + Keywords.As + " " + typeName, defaultValue, false);
             }
         }
         else
         {
-            StringHelper.ReplaceAll(ref line, " " + Keywords.As + " " + typeName, "", false);
+            StringFunctions.ReplaceWord(ref line, " " + Keywords.As + " " + typeName, "", false);
         }
 
         if (isConst)
@@ -1993,17 +1993,17 @@ internal static class StatementConverter
                     {
                         // A const field's VB modifiers and Const are replaced in one go, adding
                         // the C# type after const.
-                        StringHelper.ReplaceFirst(ref line, modifiers + " " + Keywords.Const + " ", csModifiers + " " + Keywords.Const + " " + csTypeName + " ", false);
+                        StringFunctions.ReplaceWord(ref line, modifiers + " " + Keywords.Const + " ", csModifiers + " " + Keywords.Const + " " + csTypeName + " ", false);
                     }
                     else
                     {
-                        StringHelper.ReplaceFirst(ref line, Keywords.Const + " ", csModifiers + " " + Keywords.Const + " " + csTypeName + " ", false);
+                        StringFunctions.ReplaceWord(ref line, Keywords.Const + " ", csModifiers + " " + Keywords.Const + " " + csTypeName + " ", false);
                     }
                 }
             }
             else
             {
-                StringHelper.ReplaceAll(ref line, Keywords.Const + " ", Keywords.Const + " " + csTypeName + " ", false);
+                StringFunctions.ReplaceWord(ref line, Keywords.Const + " ", Keywords.Const + " " + csTypeName + " ", false);
             }
             if (registerSymbol)
             {
@@ -2047,32 +2047,32 @@ internal static class StatementConverter
                 // separately.
                 if (isStatic && isReadOnly)
                 {
-                    StringHelper.ReplaceAll(ref line, oldModifiers + Keywords.Static + " " + Keywords.ReadOnly + " ", newModifiers + newKeyword + Keywords.Static + " " + Keywords.ReadOnly + " " + fullType + " ", false);
+                    StringFunctions.ReplaceWord(ref line, oldModifiers + Keywords.Static + " " + Keywords.ReadOnly + " ", newModifiers + newKeyword + Keywords.Static + " " + Keywords.ReadOnly + " " + fullType + " ", false);
                 }
                 else if (isStatic)
                 {
-                    StringHelper.ReplaceAll(ref line, oldModifiers + Keywords.Static + " ", newModifiers + newKeyword + Keywords.Static + " " + fullType + " ", false);
+                    StringFunctions.ReplaceWord(ref line, oldModifiers + Keywords.Static + " ", newModifiers + newKeyword + Keywords.Static + " " + fullType + " ", false);
                 }
                 else if (isReadOnly)
                 {
-                    StringHelper.ReplaceAll(ref line, oldModifiers + Keywords.ReadOnly + " ", newModifiers + newKeyword + Keywords.ReadOnly + " " + fullType + " ", false);
+                    StringFunctions.ReplaceWord(ref line, oldModifiers + Keywords.ReadOnly + " ", newModifiers + newKeyword + Keywords.ReadOnly + " " + fullType + " ", false);
                 }
                 else if (oldModifiers.Length == 0)
                 {
                     // A field with no VB modifiers gets its C# modifiers and type prefixed after
                     // the indentation.
-                    line = StringHelper.GetIndentation(line) + newModifiers + newKeyword + fullType + " " + line.TrimStart();
+                    line = StringFunctions.GetIndentation(line) + newModifiers + newKeyword + fullType + " " + line.TrimStart();
                 }
                 else
                 {
-                    StringHelper.ReplaceAll(ref line, oldModifiers, newModifiers + newKeyword + fullType + " ", false);
+                    StringFunctions.ReplaceWord(ref line, oldModifiers, newModifiers + newKeyword + fullType + " ", false);
                 }
             }
             else
             {
                 // For locals, the VB modifier such as Dim is replaced by the full C# type. For
                 // example, "Dim x As Integer" ends up as "int x = 0".
-                StringHelper.ReplaceAll(ref line, modifiers + " ", fullType + " ", false);
+                StringFunctions.ReplaceWord(ref line, modifiers + " ", fullType + " ", false);
             }
             if (registerSymbol)
             {
@@ -2102,7 +2102,7 @@ internal static class StatementConverter
                 {
                     if (StringHelper.IndexOfText(line, "CreateObject", 0) > -1)
                     {
-                        StringHelper.ReplaceFirst(ref line, Keywords.Var, Keywords.Dynamic, false, false, true);
+                        StringFunctions.ReplaceWord(ref line, Keywords.Var, Keywords.Dynamic, false, false, true);
                         makeDynamic = true;
                     }
                 }
@@ -2112,7 +2112,7 @@ internal static class StatementConverter
                     {
                         if (StringHelper.IndexOfText(line, "CreateObject", 0) > -1)
                         {
-                            StringHelper.ReplaceFirst(ref line, Keywords.Object, Keywords.Dynamic, false, false, true);
+                            StringFunctions.ReplaceWord(ref line, Keywords.Object, Keywords.Dynamic, false, false, true);
                             makeDynamic = true;
                         }
                         else
@@ -2144,7 +2144,7 @@ internal static class StatementConverter
                                 {
                                     if (TypeNames.IsLateBoundUse(accessLine, name))
                                     {
-                                        StringHelper.ReplaceFirst(ref line, Keywords.Object, Keywords.Dynamic, false, false, true);
+                                        StringFunctions.ReplaceWord(ref line, Keywords.Object, Keywords.Dynamic, false, false, true);
                                         makeDynamic = true;
                                         break;
                                     }
@@ -2156,7 +2156,7 @@ internal static class StatementConverter
                     {
                         if (StringHelper.IndexOfText(line, "CreateObject", 0) > -1)
                         {
-                            StringHelper.ReplaceFirst(ref line, Keywords.Object, Keywords.Dynamic, false, false, true);
+                            StringFunctions.ReplaceWord(ref line, Keywords.Object, Keywords.Dynamic, false, false, true);
                             makeDynamic = true;
                         }
                         else
@@ -2173,16 +2173,16 @@ internal static class StatementConverter
                                     CodeText.StripComment(ref lineText, out comment);
                                     if (TypeNames.IsLateBoundUse(lineText, name))
                                     {
-                                        StringHelper.ReplaceFirst(ref line, Keywords.Object, Keywords.Dynamic, false, false, true);
+                                        StringFunctions.ReplaceWord(ref line, Keywords.Object, Keywords.Dynamic, false, false, true);
                                         makeDynamic = true;
                                         break;
                                     }
-                                    if (lineText.IndexOf('(') > -1 && lineText.IndexOf('=') > -1 && StringHelper.StartsWithText(lineText, name) && lineText.Length > name.Length && StringHelper.NextNonSpaceChar(lineText, name.Length) == '=')
+                                    if (lineText.IndexOf('(') > -1 && lineText.IndexOf('=') > -1 && StringFunctions.StartsWithWord(lineText, name) && lineText.Length > name.Length && StringHelper.NextNonSpaceChar(lineText, name.Length) == '=')
                                     {
                                         int lineEquals = lineText.IndexOf('=');
-                                        if (StringHelper.StartsWithText(lineText.Substring(lineEquals + 1).TrimStart(), "CreateObject(") || StringHelper.StartsWithText(lineText.Substring(lineEquals + 1).TrimStart(), "Microsoft.VisualBasic.Interaction.CreateObject("))
+                                        if (StringFunctions.StartsWithWord(lineText.Substring(lineEquals + 1).TrimStart(), "CreateObject(") || StringFunctions.StartsWithWord(lineText.Substring(lineEquals + 1).TrimStart(), "Microsoft.VisualBasic.Interaction.CreateObject("))
                                         {
-                                            StringHelper.ReplaceFirst(ref line, Keywords.Object, Keywords.Dynamic, false, false, true);
+                                            StringFunctions.ReplaceWord(ref line, Keywords.Object, Keywords.Dynamic, false, false, true);
                                             makeDynamic = true;
                                             break;
                                         }
@@ -2220,7 +2220,7 @@ internal static class StatementConverter
         int openIndex = -1;
         while ((openIndex = StringHelper.IndexOfText(line, '{', openIndex + 1, false)) > -1)
         {
-            int closeIndex = Brackets.FindClose(line, openIndex, BracketKind.Curly);
+            int closeIndex = BracketHelper.FindMatchingClose(line, openIndex, BracketKind.Curly);
             if (closeIndex == -1)
             {
                 return;
@@ -2238,7 +2238,7 @@ internal static class StatementConverter
                 string inner = Brackets.GetInner(line, openIndex, closeIndex).Trim();
                 if (inner.Length != 0)
                 {
-                    if ((openIndex > 0) && ((StringHelper.PreviousNonSpaceChar(line, openIndex - 1) == ']') || (StringHelper.EndsWithText(line.Substring(0, openIndex).TrimEnd(), Keywords.From) || StringHelper.EndsWithText(line.Substring(0, openIndex).TrimEnd(), Keywords.With))))
+                    if ((openIndex > 0) && ((StringHelper.PreviousNonSpaceChar(line, openIndex - 1) == ']') || (StringFunctions.EndsWithWord(line.Substring(0, openIndex).TrimEnd(), Keywords.From) || StringFunctions.EndsWithWord(line.Substring(0, openIndex).TrimEnd(), Keywords.With))))
                     {
                         continue;
                     }
@@ -2284,9 +2284,9 @@ internal static class StatementConverter
             return;
         }
 
-        StringHelper.ReplaceFirst(ref line, (Keywords.From + " {"), (Keywords.From + "{"), true);
+        StringFunctions.ReplaceWord(ref line, (Keywords.From + " {"), (Keywords.From + "{"), true);
         int fromIndex = -1;
-        while ((fromIndex = StringHelper.IndexOfWord(line, (Keywords.From + "{"), (fromIndex + 1))) > -1)
+        while ((fromIndex = StringFunctions.IndexOfUnqualifiedWord(line, (Keywords.From + "{"), (fromIndex + 1))) > -1)
         {
             line = line.Remove(fromIndex, Keywords.From.Length);
             // Only a From directly after a generic type, or a generic type with "()", is looked
@@ -2294,7 +2294,7 @@ internal static class StatementConverter
             if ((StringHelper.PreviousNonSpaceChar(line, fromIndex - 1) == '>') || TextHelper.EndsWithOrdinal(TextHelper.RemoveTrailingWhitespace(line.Substring(0, fromIndex)), ">()"))
             {
                 int closeAngle = line.LastIndexOf('>', fromIndex);
-                int openAngle = Brackets.FindOpen(line, closeAngle, BracketKind.Angle);
+                int openAngle = BracketHelper.FindEnclosingOpenBracket(line, closeAngle, BracketKind.Angle);
                 if (openAngle > -1)
                 {
                     if (TextHelper.EndsWithOrdinal(line.Substring(0, openAngle).TrimEnd(), "new List") || TextHelper.EndsWithOrdinal(line.Substring(0, openAngle).TrimEnd(), "new System.Collections.Generic.List"))
@@ -2305,21 +2305,21 @@ internal static class StatementConverter
                             //List initializer that passes a directly created list of initialized Objects, not an list of Lists
                             string inner = Brackets.GetInner(line, braceIndex, BracketKind.Curly).Trim();
                             System.Collections.Generic.List<string> items = new System.Collections.Generic.List<string>();
-                            string[] parts = StringHelper.SplitTopLevel(inner, ',', false);
+                            string[] parts = StringFunctions.SplitOutsideBrackets(inner, ',', false);
                             for (int i = 0; i < parts.Length; i++) {
                                 // Each item's outer braces are stripped. For example, {1, "a"}
                                 // becomes the argument text 1, "a".
                                 items.Add(Brackets.GetInner(parts[i].Trim(), 0, BracketKind.Curly).Trim());
                             }
 
-                            int closeBraceIndex = Brackets.FindClose(line, braceIndex, BracketKind.Curly);
+                            int closeBraceIndex = BracketHelper.FindMatchingClose(line, braceIndex, BracketKind.Curly);
                             if (closeBraceIndex > -1)
                             {
-                                string indentation = StringHelper.GetIndentation(line);
+                                string indentation = StringFunctions.GetIndentation(line);
                                 string insertIndentation = indentation;
                                 if (removeIndent)
                                 {
-                                    StringHelper.ReplaceAll(ref insertIndentation, CodeLayout.IndentUnit, "", false);
+                                    StringFunctions.ReplaceWord(ref insertIndentation, CodeLayout.IndentUnit, "", false);
                                 }
                                 int newIndex = TextHelper.LastIndexOfOrdinal(line, "new", openAngle);
                                 string elementType = Brackets.GetInner(line, openAngle, BracketKind.Angle).Trim();
@@ -2332,7 +2332,7 @@ internal static class StatementConverter
                                 {
                                     //move to property with shared variable so one-liner can be used and not make assumptions about variable name like moving to constructor
                                     string propertyName = (memberName + "Initializer");
-                                    StringHelper.ReplaceAt(ref line, newIndex, (1 + closeBraceIndex - newIndex), propertyName);
+                                    StringFunctions.ReplaceAt(ref line, newIndex, (1 + closeBraceIndex - newIndex), propertyName);
 
 
                                     lineIndex = (lineIndex + 1);
@@ -2365,7 +2365,7 @@ internal static class StatementConverter
                                     }
 
                                     string assignmentLine = line;
-                                    StringHelper.ReplaceAt(ref assignmentLine, newIndex, (1 + closeBraceIndex - newIndex), listName);
+                                    StringFunctions.ReplaceAt(ref assignmentLine, newIndex, (1 + closeBraceIndex - newIndex), listName);
 
 
                                     assignmentLine = (insertIndentation + assignmentLine.TrimStart());
@@ -2393,12 +2393,12 @@ internal static class StatementConverter
             return;
         }
 
-        StringHelper.ReplaceFirst(ref line, (Keywords.With + " {"), (Keywords.With + "{"), true);
+        StringFunctions.ReplaceWord(ref line, (Keywords.With + " {"), (Keywords.With + "{"), true);
         int withIndex = -1;
-        while ((withIndex = StringHelper.IndexOfWord(line, (Keywords.With + "{"), (withIndex + 1))) > -1)
+        while ((withIndex = StringFunctions.IndexOfUnqualifiedWord(line, (Keywords.With + "{"), (withIndex + 1))) > -1)
         {
             bool isAnonymous;
-            if (StringHelper.EqualsText(Identifiers.LastIdentifier(line.Substring(0, withIndex)), Keywords.New))
+            if (StringFunctions.EqualsIgnoreCase(Identifiers.LastIdentifier(line.Substring(0, withIndex)), Keywords.New))
             {
                 isAnonymous = true;
             }
@@ -2408,7 +2408,7 @@ internal static class StatementConverter
             }
 
             int openIndex = line.IndexOf('{', withIndex);
-            int closeIndex = Brackets.FindClose(line, openIndex, BracketKind.Curly);
+            int closeIndex = BracketHelper.FindMatchingClose(line, openIndex, BracketKind.Curly);
             if (closeIndex > -1)
             {
                 string inner = Brackets.GetInner(line, openIndex, BracketKind.Curly);
@@ -2416,7 +2416,7 @@ internal static class StatementConverter
                 {
                     string converted = "";
                     bool hasMutableField = false;
-                    string[] members = StringHelper.SplitTopLevel(inner, ',', false);
+                    string[] members = StringFunctions.SplitOutsideBrackets(inner, ',', false);
                     for (int i = 0; i < members.Length; i++)
                     {
                         members[i] = members[i].Trim();
@@ -2459,7 +2459,7 @@ internal static class StatementConverter
                         }
                     }
 
-                    StringHelper.ReplaceAt(ref line, (openIndex + 1), inner.Length, converted);
+                    StringFunctions.ReplaceAt(ref line, (openIndex + 1), inner.Length, converted);
                 }
             }
             // The With keyword is removed even when no closing brace was found.
@@ -2476,17 +2476,17 @@ internal static class StatementConverter
     internal static void ConvertDirective(ref string line)
     {
         line = CodeText.NormalizeDirective(line);
-        if (StringHelper.StartsWithText(line.TrimStart(), "#Disable") || StringHelper.StartsWithText(line.TrimStart(), "#Enable"))
+        if (StringFunctions.StartsWithWord(line.TrimStart(), "#Disable") || StringFunctions.StartsWithWord(line.TrimStart(), "#Enable"))
         {
-            StringHelper.ReplaceAll(ref line, "#Disable Warning", "#pragma warning disable", false);
-            StringHelper.ReplaceAll(ref line, "#Enable Warning", "#pragma warning restore", false);
+            StringFunctions.ReplaceWord(ref line, "#Disable Warning", "#pragma warning disable", false);
+            StringFunctions.ReplaceWord(ref line, "#Enable Warning", "#pragma warning restore", false);
         }
         else
         {
-            StringHelper.ReplaceAll(ref line, "#Else If", "#ElseIf", false);
-            if (StringHelper.StartsWithText(line.TrimStart(), "#IF", true, false))
+            StringFunctions.ReplaceWord(ref line, "#Else If", "#ElseIf", false);
+            if (StringFunctions.StartsWithWord(line.TrimStart(), "#IF", true, false))
             {
-                StringHelper.ReplaceAll(ref line, "#If", "#if", false);
+                StringFunctions.ReplaceWord(ref line, "#If", "#if", false);
                 int thenIndex = StringHelper.LastIndexOfText(line, " " + Keywords.Then, line.Length - 1);
                 if (thenIndex > 0)
                 {
@@ -2501,9 +2501,9 @@ internal static class StatementConverter
                     Warnings.Add(WarningKind.CSharpCompilerConstantsCannotBeSetToExplicitValues);
                 }
             }
-            else if (StringHelper.StartsWithText(line.TrimStart(), "#ELSEIF", true, false))
+            else if (StringFunctions.StartsWithWord(line.TrimStart(), "#ELSEIF", true, false))
             {
-                StringHelper.ReplaceAll(ref line, "#ElseIf", "#elif", false);
+                StringFunctions.ReplaceWord(ref line, "#ElseIf", "#elif", false);
                 int thenIndex = StringHelper.LastIndexOfText(line, " " + Keywords.Then, line.Length - 1);
                 if (thenIndex > 0)
                 {
@@ -2523,15 +2523,15 @@ internal static class StatementConverter
                 {
                     // Only a True value maps to #define and only Nothing maps to #undef. C#
                     // symbols cannot hold other values.
-                    if (StringHelper.EndsWithText(line.TrimEnd(), "= TRUE", true, false) || StringHelper.EndsWithText(line.TrimEnd(), "=TRUE", true, false) ||
-                        (StringHelper.EndsWithText(line.TrimEnd(), "= \"TRUE\"", true, false) || StringHelper.EndsWithText(line.TrimEnd(), "=\"TRUE\"", true, false)))
+                    if (StringFunctions.EndsWithWord(line.TrimEnd(), "= TRUE", true, false) || StringFunctions.EndsWithWord(line.TrimEnd(), "=TRUE", true, false) ||
+                        (StringFunctions.EndsWithWord(line.TrimEnd(), "= \"TRUE\"", true, false) || StringFunctions.EndsWithWord(line.TrimEnd(), "=\"TRUE\"", true, false)))
                     {
-                        StringHelper.ReplaceAll(ref line, "#Const", "#define", false);
+                        StringFunctions.ReplaceWord(ref line, "#Const", "#define", false);
                         ConversionHelper.ConvertLogicalOperators(ref line);
                     }
-                    else if (StringHelper.EndsWithText(line.TrimEnd(), "= Nothing", true, false))
+                    else if (StringFunctions.EndsWithWord(line.TrimEnd(), "= Nothing", true, false))
                     {
-                        StringHelper.ReplaceAll(ref line, "#Const", "#undef", false);
+                        StringFunctions.ReplaceWord(ref line, "#Const", "#undef", false);
                         ConversionHelper.RemoveConstantValue(ref line);
                     }
                     else {
@@ -2540,17 +2540,17 @@ internal static class StatementConverter
                 }
                 else
                 {
-                    StringHelper.ReplaceAll(ref line, "#Else", "#else", false);
-                    StringHelper.ReplaceAll(ref line, "#End If", "#endif", false);
-                    StringHelper.ReplaceAll(ref line, "#EndIf", "#endif", false);
+                    StringFunctions.ReplaceWord(ref line, "#Else", "#else", false);
+                    StringFunctions.ReplaceWord(ref line, "#End If", "#endif", false);
+                    StringFunctions.ReplaceWord(ref line, "#EndIf", "#endif", false);
 
                     if (StringHelper.IndexOfText(line, "#Region", 0) > -1)
                     {
-                        StringHelper.ReplaceAll(ref line, "#Region", "#region", false);
-                        StringHelper.ReplaceAll(ref line, "\"", "", true);
+                        StringFunctions.ReplaceWord(ref line, "#Region", "#region", false);
+                        StringFunctions.ReplaceWord(ref line, "\"", "", true);
                     }
 
-                    StringHelper.ReplaceAll(ref line, "#End Region", "#endregion", false);
+                    StringFunctions.ReplaceWord(ref line, "#End Region", "#endregion", false);
                 }
             }
         }
@@ -2574,10 +2574,10 @@ internal static class StatementConverter
         string genericSuffix = "";
         string arraySuffix = "";
 
-        int inIndex = StringHelper.IndexOfWord(line, Keywords.In, forEachIndex);
+        int inIndex = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.In, forEachIndex);
         if (variableName.IndexOf('.') == -1)
         {
-            int asIndex = StringHelper.IndexOfWord(line, Keywords.As, forEachIndex);
+            int asIndex = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.As, forEachIndex);
             if ((asIndex > forEachIndex) && (asIndex < inIndex))
             {
                 // When generic arguments were taken out, the line shrank, so the In position is
@@ -2585,7 +2585,7 @@ internal static class StatementConverter
                 bool extracted = SyntaxConverter.ExtractGenericArguments(ref line, out genericSuffix, true, asIndex, inIndex);
                 if (extracted)
                 {
-                    inIndex = StringHelper.IndexOfWord(line, Keywords.In, forEachIndex);
+                    inIndex = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.In, forEachIndex);
                 }
                 typeName = Identifiers.FirstIdentifier(line.Substring((asIndex + Keywords.As.Length + 1)));
 
@@ -2595,7 +2595,7 @@ internal static class StatementConverter
                 {
                     hasArraySuffix = true;
                     int openIndex = line.IndexOf('(', typeIndex + typeName.Length);
-                    int closeIndex = Brackets.FindCloseOutsideStrings(line, openIndex, BracketKind.Round);
+                    int closeIndex = BracketHelper.FindMatchingClose(line, openIndex, BracketKind.Round);
                     if (closeIndex > -1)
                     {
                         arraySuffix = CodeText.ConvertArraySuffix(line.Substring(openIndex, 1 + closeIndex - openIndex));
@@ -2606,7 +2606,7 @@ internal static class StatementConverter
                 // the surrounding spaces.
                 line = line.Remove(asIndex - 1, 2 + Keywords.As.Length + typeName.Length);
                 typeName = TypeNames.Convert(typeName);
-                inIndex = StringHelper.IndexOfWord(line, Keywords.In, forEachIndex);
+                inIndex = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.In, forEachIndex);
                 Symbols.AddVariable(variableName, "", false, Keywords.Dim, typeName, genericSuffix, arraySuffix, false, false, hasArraySuffix, true, false, false, false, false, false, false);
                 ConversionHelper.RegisterLoopVariable(line, lines, lineIndex, variableName, typeName, genericSuffix, arraySuffix);
             }
@@ -2614,7 +2614,7 @@ internal static class StatementConverter
             {
                 int i;
                 for (i = 0; i < loopVariables.Count; i++) {
-                    if (StringHelper.EqualsText(variableName, loopVariables[i].Name)) {
+                    if (StringFunctions.EqualsIgnoreCase(variableName, loopVariables[i].Name)) {
                         reusedVariable = variableName;
                         typeName = loopVariables[i].TypeName;
                         isReadOnly = loopVariables[i].IsReadOnly;
@@ -2632,7 +2632,7 @@ internal static class StatementConverter
             {
                 int openIndex = collection.IndexOf('(');
                 string inner = Brackets.GetInner(collection, openIndex, (collection.Length - 1)).Trim();
-                string[] arguments = StringHelper.SplitTopLevel(inner, ',', false);
+                string[] arguments = StringFunctions.SplitOutsideBrackets(inner, ',', false);
                 if (arguments.Length == 2)
                 {
                     string firstArgument = arguments[0].Trim();
@@ -2643,7 +2643,7 @@ internal static class StatementConverter
                         TypeDescriptor descriptor = new TypeDescriptor(argumentType, argumentGeneric, argumentArray);
                         if (descriptor.ConvertEmptyInitializer(ref secondArgument, "", false)) {
                             string replacement = ("If(" + firstArgument + ", " + secondArgument + ")");
-                            StringHelper.ReplaceFirst(ref line, collection, replacement, false, false, true);
+                            StringFunctions.ReplaceWord(ref line, collection, replacement, false, false, true);
                         }
                     }
                 }
@@ -2656,7 +2656,7 @@ internal static class StatementConverter
                         TypeDescriptor descriptor = new TypeDescriptor(valueType, valueGeneric, valueArray);
                         if (descriptor.ConvertEmptyInitializer(ref falseValue, "", false)) {
                             string replacement = ("If(" + condition + ", " + trueValue + ", " + falseValue + ")");
-                            StringHelper.ReplaceFirst(ref line, collection, replacement, false, false, true);
+                            StringFunctions.ReplaceWord(ref line, collection, replacement, false, false, true);
                         }
                     }
                 }
@@ -2731,15 +2731,15 @@ internal static class StatementConverter
 
         if (typeName.Length > 0)
         {
-            StringHelper.ReplaceAll(ref line, (Keywords.For + " " + Keywords.Each + " "), (Keywords.For + Keywords.Each + " (" + typeName + genericSuffix + arraySuffix + " "), false);
+            StringFunctions.ReplaceWord(ref line, (Keywords.For + " " + Keywords.Each + " "), (Keywords.For + Keywords.Each + " (" + typeName + genericSuffix + arraySuffix + " "), false);
         }
         else
         {
-            StringHelper.ReplaceAll(ref line, (Keywords.For + " " + Keywords.Each + " "), (Keywords.For + Keywords.Each + " ("), false);
+            StringFunctions.ReplaceWord(ref line, (Keywords.For + " " + Keywords.Each + " "), (Keywords.For + Keywords.Each + " ("), false);
         }
-        StringHelper.ReplaceAll(ref line, (" " + Keywords.In + " "), (" " + Keywords.In + " "), false);
+        StringFunctions.ReplaceWord(ref line, (" " + Keywords.In + " "), (" " + Keywords.In + " "), false);
         line = line + ")";
-        inIndex = StringHelper.IndexOfWord(line, Keywords.In, forEachIndex, false, true, false);
+        inIndex = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.In, forEachIndex, false, true, false);
         // Just after "in", a "{..}" literal collection gets an array creation expression.
         InsertArrayCreation(ref line, inIndex + Keywords.In.Length);
 
@@ -2759,7 +2759,7 @@ internal static class StatementConverter
     /// </summary>
     internal static void ConvertDeclare(string modifiers, ref string line, out string attribute)
     {
-        string indentation = StringHelper.GetIndentation(line);
+        string indentation = StringFunctions.GetIndentation(line);
         // With no modifiers, the method defaults to Public. Every later word position relies on a
         // modifier being present.
         if (modifiers.Length == 0)
@@ -2771,7 +2771,7 @@ internal static class StatementConverter
         string declaration = line.Trim();
         string parameterText = "";
         int openIndex = declaration.IndexOf('(');
-        int closeIndex = Brackets.FindClose(declaration, openIndex, BracketKind.Round);
+        int closeIndex = BracketHelper.FindMatchingClose(declaration, openIndex, BracketKind.Round);
         if (openIndex != (closeIndex - 1))
         {
             parameterText = declaration.Substring((openIndex + 1), (closeIndex - openIndex - 1));
@@ -2781,8 +2781,8 @@ internal static class StatementConverter
         string returnType = "";
         string returnGeneric = "";
         string returnArray = "";
-        int declareIndex = StringHelper.IndexOfWord(declaration, "DECLARE", 0);
-        if (StringHelper.IndexOfWord(declaration, "FUNCTION", declareIndex) > -1)
+        int declareIndex = StringFunctions.IndexOfUnqualifiedWord(declaration, "DECLARE", 0);
+        if (StringFunctions.IndexOfUnqualifiedWord(declaration, "FUNCTION", declareIndex) > -1)
         {
             string returnText;
             // A Function with nothing after its parameters returns object.
@@ -2807,14 +2807,14 @@ internal static class StatementConverter
         }
 
         string csModifiers = TypeNames.ConvertModifiers(modifiers, false);
-        string[] words = StringHelper.SplitTopLevel(declaration.Substring(0, openIndex), ' ', false);
+        string[] words = StringFunctions.SplitOutsideBrackets(declaration.Substring(0, openIndex), ' ', false);
         string charSet = "";
         bool hasCharSet = false;
         string exactSpelling;
         int aliasPosition = 0;
         // Without a charset word, Ansi with exact spelling is used. Unicode and Ansi also use
         // exact spelling. Auto or anything else uses Auto without exact spelling.
-        if (StringHelper.EqualsText(words[2], Keywords.Function) || StringHelper.EqualsText(words[2], Keywords.Sub))
+        if (StringFunctions.EqualsIgnoreCase(words[2], Keywords.Function) || StringFunctions.EqualsIgnoreCase(words[2], Keywords.Sub))
         {
             hasCharSet = false;
             charSet = "Ansi";
@@ -2896,28 +2896,28 @@ internal static class StatementConverter
     internal static bool ConvertPageDirective(ref string line, bool isPageDirective)
     {
         Settings.ConvertPageDirectiveLanguage(ref line);
-        StringHelper.ReplaceAll(ref line, "content=\"VB", "content=\"C#", true);
-        StringHelper.ReplaceAll(ref line, "content = \"VB", "content=\"C#", true);
-        StringHelper.ReplaceAll(ref line, "content=VB", "content=C#", true);
-        StringHelper.ReplaceAll(ref line, "content = VB", "content=C#", true);
-        StringHelper.ReplaceAll(ref line, "content=\"Visual Basic 7.0", "content=\"C#", true);
-        StringHelper.ReplaceAll(ref line, "content=\"Visual Basic .NET 7.1", "content=\"C#", true);
-        StringHelper.ReplaceFirst(ref line, "Strict=\"true\"", "", false);
-        StringHelper.ReplaceFirst(ref line, "Strict = \"true\"", "", false);
-        StringHelper.ReplaceFirst(ref line, "Strict=true", "", false);
-        StringHelper.ReplaceFirst(ref line, "Strict = true", "", false);
-        StringHelper.ReplaceFirst(ref line, "Strict=\"false\"", "", false);
-        StringHelper.ReplaceFirst(ref line, "Strict = \"false\"", "", false);
-        StringHelper.ReplaceFirst(ref line, "Strict=false", "", false);
-        StringHelper.ReplaceFirst(ref line, "Strict = false", "", false);
-        StringHelper.ReplaceFirst(ref line, "Explicit=\"true\"", "", false);
-        StringHelper.ReplaceFirst(ref line, "Explicit = \"true\"", "", false);
-        StringHelper.ReplaceFirst(ref line, "Explicit=true", "", false);
-        StringHelper.ReplaceFirst(ref line, "Explicit = true", "", false);
-        StringHelper.ReplaceFirst(ref line, "Explicit=\"false\"", "", false);
-        StringHelper.ReplaceFirst(ref line, "Explicit = \"false\"", "", false);
-        StringHelper.ReplaceFirst(ref line, "Explicit=false", "", false);
-        StringHelper.ReplaceFirst(ref line, "Explicit = false", "", false);
+        StringFunctions.ReplaceWord(ref line, "content=\"VB", "content=\"C#", true);
+        StringFunctions.ReplaceWord(ref line, "content = \"VB", "content=\"C#", true);
+        StringFunctions.ReplaceWord(ref line, "content=VB", "content=C#", true);
+        StringFunctions.ReplaceWord(ref line, "content = VB", "content=C#", true);
+        StringFunctions.ReplaceWord(ref line, "content=\"Visual Basic 7.0", "content=\"C#", true);
+        StringFunctions.ReplaceWord(ref line, "content=\"Visual Basic .NET 7.1", "content=\"C#", true);
+        StringFunctions.ReplaceWord(ref line, "Strict=\"true\"", "", false);
+        StringFunctions.ReplaceWord(ref line, "Strict = \"true\"", "", false);
+        StringFunctions.ReplaceWord(ref line, "Strict=true", "", false);
+        StringFunctions.ReplaceWord(ref line, "Strict = true", "", false);
+        StringFunctions.ReplaceWord(ref line, "Strict=\"false\"", "", false);
+        StringFunctions.ReplaceWord(ref line, "Strict = \"false\"", "", false);
+        StringFunctions.ReplaceWord(ref line, "Strict=false", "", false);
+        StringFunctions.ReplaceWord(ref line, "Strict = false", "", false);
+        StringFunctions.ReplaceWord(ref line, "Explicit=\"true\"", "", false);
+        StringFunctions.ReplaceWord(ref line, "Explicit = \"true\"", "", false);
+        StringFunctions.ReplaceWord(ref line, "Explicit=true", "", false);
+        StringFunctions.ReplaceWord(ref line, "Explicit = true", "", false);
+        StringFunctions.ReplaceWord(ref line, "Explicit=\"false\"", "", false);
+        StringFunctions.ReplaceWord(ref line, "Explicit = \"false\"", "", false);
+        StringFunctions.ReplaceWord(ref line, "Explicit=false", "", false);
+        StringFunctions.ReplaceWord(ref line, "Explicit = false", "", false);
 
         string converted = LineConverter.ConvertEmbeddedCode(line, isPageDirective, true, "");
         if (converted.Length > 0) {
@@ -2945,7 +2945,7 @@ internal static class StatementConverter
                     braceCount++;
                 }
             }
-            line = line.Insert(position, (" " + Keywords.New + "[" + StringHelper.Repeat((braceCount - 1), ",") + "]"));
+            line = line.Insert(position, (" " + Keywords.New + "[" + StringFunctions.Repeat((braceCount - 1), ",") + "]"));
         }
     }
 
@@ -2961,17 +2961,17 @@ internal static class StatementConverter
         }
 
         int nullableIndex = -1;
-        StringHelper.ReplaceFirst(ref line, "global::System.Nullable<", "Nullable<", true, false, false);
-        StringHelper.ReplaceFirst(ref line, "System.Nullable<", "Nullable<", true, false, false);
+        StringFunctions.ReplaceWord(ref line, "global::System.Nullable<", "Nullable<", true, false, false);
+        StringFunctions.ReplaceWord(ref line, "System.Nullable<", "Nullable<", true, false, false);
         while ((nullableIndex = StringHelper.IndexOfText(line, "Nullable<", nullableIndex + 1, false, false, false)) > -1)
         {
             int openIndex = line.IndexOf('<', nullableIndex);
-            int closeIndex = Brackets.FindCloseAngle(line, openIndex);
+            int closeIndex = BracketHelper.FindClosingAngleBracket(line, openIndex);
             string inner = Brackets.GetInner(line, openIndex, BracketKind.Angle).Trim();
             // An empty argument is skipped and the search moves on one character.
             if (inner.Length > 0)
             {
-                StringHelper.ReplaceAt(ref line, nullableIndex, 1 + closeIndex - nullableIndex, inner + "?");
+                StringFunctions.ReplaceAt(ref line, nullableIndex, 1 + closeIndex - nullableIndex, inner + "?");
             }
         }
     }
@@ -3015,7 +3015,7 @@ internal static class StatementConverter
     internal static void ConvertTypeNames(ref string text)
     {
         foreach (string vbName in TypeNames.Replacements.Keys) {
-            StringHelper.ReplaceFirst(ref text, vbName, TypeNames.Replacements[vbName], true, false, false);
+            StringFunctions.ReplaceWord(ref text, vbName, TypeNames.Replacements[vbName], true, false, false);
         }
     }
 }

@@ -667,10 +667,10 @@ internal static class StringFunctions
 				// '<' is simply passed over rather than ending the scan.
 				if (!ignoreAngleBrackets)
 				{
-					int closing = BracketMatcher.FindClosingAngleBracket(text, index);
+					int closing = BracketHelper.FindClosingAngleBracket(text, index);
 					if (closing == -1)
 					{
-						closing = BracketMatcher.FindClosingGenericBracket(text, index);
+						closing = BracketHelper.FindClosingParenthesis(text, index);
 					}
 					if (closing != -1)
 					{

@@ -64,9 +64,9 @@ internal static class StringReplacements {
                                 AppUI.DisplayMessageBox("The regex expression " + replacement.FindText + " caused an exception.");
                             }
                         } else if (replacement.IncludeStrings) {
-                            TextReplacer.ReplaceWordInStrings(ref line, replacement.FindText, replaceText, true, !replacement.MatchPartialWord, replacement.MatchCase);
+                            StringFunctions.ReplaceWord(ref line, replacement.FindText, replaceText, true, !replacement.MatchPartialWord, replacement.MatchCase);
                         } else {
-                            TextReplacer.ReplaceWord(ref line, replacement.FindText, replaceText, true, !replacement.MatchPartialWord, replacement.MatchCase);
+                            StringFunctions.ReplaceWord(ref line, replacement.FindText, replaceText, true, !replacement.MatchPartialWord, replacement.MatchCase);
                         }
                     }
                 }
@@ -79,9 +79,9 @@ internal static class StringReplacements {
     /// one line in settings can hold newlines and tabs.
     /// </summary>
     private static string UnescapeSpecialChars(string text) {
-        TextReplacer.ReplaceAll(ref text, "\\n", "\n", true, true, true);
-        TextReplacer.ReplaceAll(ref text, "\\r", "\r", true, true, true);
-        TextReplacer.ReplaceAll(ref text, "\\t", "\t", true, true, true);
+        StringFunctions.ReplaceWord(ref text, "\\n", "\n", true, true, true);
+        StringFunctions.ReplaceWord(ref text, "\\r", "\r", true, true, true);
+        StringFunctions.ReplaceWord(ref text, "\\t", "\t", true, true, true);
         return text;
     }
     internal static void ApplyBeforeConversionMultiLine(ref string code) {
@@ -107,9 +107,9 @@ internal static class StringReplacements {
                                 AppUI.DisplayMessageBox("The regex expression " + findText + " caused an exception.");
                             }
                         } else if (replacement.IncludeStrings) {
-                            TextReplacer.ReplaceWordInStrings(ref code, findText, replaceText, true, !replacement.MatchPartialWord, replacement.MatchCase);
+                            StringFunctions.ReplaceWord(ref code, findText, replaceText, true, !replacement.MatchPartialWord, replacement.MatchCase);
                         } else {
-                            TextReplacer.ReplaceWord(ref code, findText, replaceText, true, !replacement.MatchPartialWord, replacement.MatchCase);
+                            StringFunctions.ReplaceWord(ref code, findText, replaceText, true, !replacement.MatchPartialWord, replacement.MatchCase);
                         }
                     }
                 }
@@ -134,9 +134,9 @@ internal static class StringReplacements {
                                 AppUI.DisplayMessageBox("The regex expression " + replacement.FindText + " caused an exception.");
                             }
                         } else if (replacement.IncludeStrings) {
-                            TextReplacer.ReplaceWordInStrings(ref line, replacement.FindText, replaceText, true, !replacement.MatchPartialWord, replacement.MatchCase);
+                            StringFunctions.ReplaceWord(ref line, replacement.FindText, replaceText, true, !replacement.MatchPartialWord, replacement.MatchCase);
                         } else {
-                            TextReplacer.ReplaceWord(ref line, replacement.FindText, replaceText, true, !replacement.MatchPartialWord, replacement.MatchCase);
+                            StringFunctions.ReplaceWord(ref line, replacement.FindText, replaceText, true, !replacement.MatchPartialWord, replacement.MatchCase);
                         }
                         if (replacement.IncludeComments && comment.Length > 0) {
                             if (replacement.IsRegex) {
@@ -146,7 +146,7 @@ internal static class StringReplacements {
                                     AppUI.DisplayMessageBox("The regex expression " + replacement.FindText + " caused an exception.");
                                 }
                             } else {
-                                TextReplacer.ReplaceWord(ref comment, replacement.FindText, replaceText, true, !replacement.MatchPartialWord, replacement.MatchCase);
+                                StringFunctions.ReplaceWord(ref comment, replacement.FindText, replaceText, true, !replacement.MatchPartialWord, replacement.MatchCase);
                             }
                         }
                     }
@@ -172,9 +172,9 @@ internal static class StringReplacements {
                             AppUI.DisplayMessageBox("The regex expression " + findText + " caused an exception.");
                         }
                     } else if (replacement.IncludeStrings) {
-                        TextReplacer.ReplaceWordInStrings(ref code, findText, replaceText, true, !replacement.MatchPartialWord, replacement.MatchCase);
+                        StringFunctions.ReplaceWord(ref code, findText, replaceText, true, !replacement.MatchPartialWord, replacement.MatchCase);
                     } else {
-                        TextReplacer.ReplaceWord(ref code, findText, replaceText, true, !replacement.MatchPartialWord, replacement.MatchCase);
+                        StringFunctions.ReplaceWord(ref code, findText, replaceText, true, !replacement.MatchPartialWord, replacement.MatchCase);
                     }
                 }
             }

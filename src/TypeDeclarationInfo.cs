@@ -7,7 +7,7 @@ internal class TypeDeclarationInfo : _g1408
 	internal string ContainerName;
 	internal string FullName;
 	internal _g1412 Parent;
-	internal _g868 Declaration;
+	internal TypeCategory Declaration;
 	internal bool IsPartial;
 	internal System.Collections.Generic.List<_g1412> Children = new System.Collections.Generic.List<_g1412>();
 	internal string Alias;
@@ -22,7 +22,7 @@ internal class TypeDeclarationInfo : _g1408
 	internal bool IsGeneric;
 	internal int TypeParamCount;
 
-	internal TypeDeclarationInfo(string containerName, string fullName, _g868 declaration, bool isPartial, string alias, System.Collections.Generic.List<string> typeParameters) : base()
+	internal TypeDeclarationInfo(string containerName, string fullName, TypeCategory declaration, bool isPartial, string alias, System.Collections.Generic.List<string> typeParameters) : base()
 	{
 		this.ContainerName = containerName;
 		this.FullName = fullName;

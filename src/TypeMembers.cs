@@ -122,7 +122,7 @@ internal static class TypeMembers
 						// The name is searched for again from index, because GetFirstIdentifier
 						// works on a substring and its position inside that substring is not
 						// returned.
-						int nameLoc = Ordinal.IndexOf(code, sSubsequentName, index);
+						int nameLoc = Extensions.IndexOfChar(code, sSubsequentName, index);
 						int end = nameLoc + sSubsequentName.Length;
 						// When the name is the last thing in the code, nothing follows it, so
 						// nothing is replaced. The early return below still applies in that case.
@@ -211,7 +211,7 @@ internal static class TypeMembers
 					string sSubsequentName = Identifiers.GetFirstIdentifier(code.Substring(index));
 					if (sSubsequentName.Length > 0)
 					{
-						int nameLoc = Ordinal.IndexOf(code, sSubsequentName, index);
+						int nameLoc = Extensions.IndexOfChar(code, sSubsequentName, index);
 						int end = nameLoc + sSubsequentName.Length;
 						if (end < code.Length)
 						{
@@ -322,7 +322,7 @@ internal static class TypeMembers
 						sQualifiedName = sQualifier + "." + sTypeName;
 						// For a qualified reference, the code region check starts at the
 						// qualifier, so "ns.foo" is tested from "ns" onward.
-						start = Ordinal.LastIndexOf(code, sQualifier, index);
+						start = Extensions.LastIndexOfChar(code, sQualifier, index);
 					}
 					else
 					{
@@ -581,7 +581,7 @@ internal static class TypeMembers
 		}
 		// Only a dotted name longer than "System." counts. "System" alone, or "System.", is not
 		// treated as a system name.
-		if (expression.IndexOf('.') > -1 && expression.Length > "System.".Length && Ordinal.StartsWith(expression, "System."))
+		if (expression.IndexOf('.') > -1 && expression.Length > "System.".Length && Extensions.StartsWith(expression, "System."))
 		{
 			systemNames.Add(expression);
 			return true;
@@ -693,11 +693,11 @@ internal static class TypeMembers
 			if (functionsByClass.TryGetValue(currentClass, out functions))
 			{
 				string sNoNamespaceInitialComponent;
-				if (Ordinal.StartsWith(name, Keywords.Me + "."))
+				if (Extensions.StartsWith(name, Keywords.Me + "."))
 				{
 					sNoNamespaceInitialComponent = name.Substring(Keywords.Me.Length + 1);
 				}
-				else if (Ordinal.StartsWith(name, Keywords.MyClass + "."))
+				else if (Extensions.StartsWith(name, Keywords.MyClass + "."))
 				{
 					sNoNamespaceInitialComponent = name.Substring(Keywords.MyClass.Length + 1);
 				}
@@ -775,11 +775,11 @@ internal static class TypeMembers
 			if (variablesByClass.TryGetValue(currentClass, out variables))
 			{
 				string sNoNamespaceInitialComponent;
-				if (Ordinal.StartsWith(name, Keywords.Me + "."))
+				if (Extensions.StartsWith(name, Keywords.Me + "."))
 				{
 					sNoNamespaceInitialComponent = name.Substring(Keywords.Me.Length + 1);
 				}
-				else if (Ordinal.StartsWith(name, Keywords.MyClass + "."))
+				else if (Extensions.StartsWith(name, Keywords.MyClass + "."))
 				{
 					sNoNamespaceInitialComponent = name.Substring(Keywords.MyClass.Length + 1);
 				}
@@ -1319,7 +1319,7 @@ internal static class TypeMembers
 		bool bPrevExpressionIsType, isIndexed;
 		// A parenthesized identifier that names a cast type, followed by more text, is taken as a
 		// cast and counts as a flags expression without any lookup.
-		if (Ordinal.StartsWithChar(sActualExpressionName, '('))
+		if (Extensions.StartsWith(sActualExpressionName, '('))
 		{
 			int end = Brackets.FindClosing(sActualExpressionName, 0, BracketKind.Round);
 			// end equal to the last index means the whole operand is one parenthesized group, not
@@ -1391,7 +1391,7 @@ internal static class TypeMembers
 			{
 				return true;
 			}
-			else if (Ordinal.IndexOf(qualifier, ").") > -1)
+			else if (Extensions.IndexOfChar(qualifier, ").") > -1)
 			{
 				return false;
 			}
@@ -1415,7 +1415,7 @@ internal static class TypeMembers
 			}
 			// A qualifier naming an enclosing type of the current class also counts. For example,
 			// "A.B" inside "A.B.C" matches.
-			if (CurrentClassBeingParsed.IndexOf('.') > -1 && Ordinal.StartsWith(CurrentClassBeingParsed, qualifierType + "."))
+			if (CurrentClassBeingParsed.IndexOf('.') > -1 && Extensions.StartsWith(CurrentClassBeingParsed, qualifierType + "."))
 			{
 				return true;
 			}
@@ -1433,13 +1433,13 @@ internal static class TypeMembers
 	private static bool IsCurrentTypeName(string name)
 	{
 		string currentClass = Parser.CurrentQualifiedClass;
-		return name == currentClass || currentClass.IndexOf('.') > -1 && Ordinal.EndsWith(currentClass, "." + name);
+		return name == currentClass || currentClass.IndexOf('.') > -1 && Extensions.EndsWith(currentClass, "." + name);
 	}
 
 	private static bool IsCurrentOuterTypeName(string name)
 	{
 		string outerClass = Parser.CurrentOuterClass;
-		return name == outerClass || outerClass.IndexOf('.') > -1 && Ordinal.EndsWith(outerClass, "." + name);
+		return name == outerClass || outerClass.IndexOf('.') > -1 && Extensions.EndsWith(outerClass, "." + name);
 	}
 	internal static VariableDefinition FindVariable(string expression, Dictionary<string, List<VariableDefinition>> variablesByClass, Dictionary<string, List<VariableDefinition>> variablesByName, bool checkAccess)
 	{
@@ -1605,7 +1605,7 @@ internal static class TypeMembers
 						}
 						candidates.AddRange(found);
 					}
-					if (bIsGetTypeOf && Ordinal.StartsWith(sExpNameOrType, Keywords.GetPrefix))
+					if (bIsGetTypeOf && Extensions.StartsWith(sExpNameOrType, Keywords.GetPrefix))
 					{
 						string sGetTypeOfExpNameOrType = sExpNameOrType.Substring(Keywords.GetPrefix.Length);
 						if (variablesByName.TryGetValue(sGetTypeOfExpNameOrType, out found))

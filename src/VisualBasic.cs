@@ -831,38 +831,38 @@ internal static class VisualBasic
                 // conversion instead of being used bare.
                 if (returnType == VariablesHelper.VBDataType.String && GlobalStaticMembers.SubstituteToStringForCStr)
                 {
-                    Utilities.ReplaceWithinString(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction,
+                    StringFunctions.ReplaceAt(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction,
                         GlobalStaticMembers.GetToStringConversion(paramList) + "." + vbFunctionName);
                 }
                 else
                 {
-                    Utilities.ReplaceWithinString(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction, paramList + "." + vbFunctionName);
+                    StringFunctions.ReplaceAt(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction, paramList + "." + vbFunctionName);
                 }
             }
             else if (actualReturnType == returnType)
             {
-                Utilities.ReplaceWithinString(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction,
+                StringFunctions.ReplaceAt(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction,
                     "(" + paramList + ")." + vbFunctionName);
             }
             else if (App.OutputConvertedCodeFileType == ConvertedCodeFileType.JavaCode && StringUtilities.EndsWith(castingTypeNeeded, '('))
             {
                 castingTypeNeeded = castingTypeNeeded.TrimEnd(new char[] { '(' });
-                Utilities.ReplaceWithinString(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction,
+                StringFunctions.ReplaceAt(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction,
                     castingTypeNeeded + "(" + paramList + ")." + vbFunctionName);
             }
             else if (StringUtilities.IndexOf(castingTypeNeeded, "Convert.To") > -1 || (App.OutputConvertedCodeFileType == ConvertedCodeFileType.CPlusCode && StringUtilities.IndexOf(castingTypeNeeded, "Convert::To") > -1))
             {
-                Utilities.ReplaceWithinString(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction,
+                StringFunctions.ReplaceAt(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction,
                     castingTypeNeeded + "(" + paramList + ")." + vbFunctionName);
             }
             else if (castingTypeNeeded.Length > 0)
             {
-                Utilities.ReplaceWithinString(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction,
+                StringFunctions.ReplaceAt(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction,
                     "((" + castingTypeNeeded + ")(" + paramList + ")" + ")." + vbFunctionName);
             }
             else
             {
-                Utilities.ReplaceWithinString(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction,
+                StringFunctions.ReplaceAt(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction,
                     "(" + paramList + ")." + vbFunctionName);
             }
 
@@ -918,14 +918,14 @@ internal static class VisualBasic
                     // The parameter list is taken again after the insert; the insertion is after
                     // the close parenthesis, so it does not change the list.
                     string paramList = NamespaceHelper.GetEntireParameterList(newCode, functionOpenParen, paramListCloseParen).Trim();
-                    Utilities.ReplaceWithinString(ref newCode, functionOpenParen + 1, paramListCloseParen - functionOpenParen - 1,
+                    StringFunctions.ReplaceAt(ref newCode, functionOpenParen + 1, paramListCloseParen - functionOpenParen - 1,
                         paramList + textToAppendToParameters);
                 }
             }
 
             // The name is replaced last, because changing its length would move every index
             // computed above.
-            Utilities.ReplaceWithinString(ref newCode, indexOfFunction, functionNameToCompare.Length, replacementFunction);
+            StringFunctions.ReplaceAt(ref newCode, indexOfFunction, functionNameToCompare.Length, replacementFunction);
             replacementMade = true;
         }
 
@@ -971,8 +971,8 @@ internal static class VisualBasic
 
             // Example: "Hex(x)" becomes "System.Convert.ToString(x, 16).ToUpper()".
             string paramList2 = paramList + ", 16";
-            Utilities.ReplaceWithinString(ref newCode, functionOpenParen + 1, paramListCloseParen - functionOpenParen - 1, paramList2);
-            Utilities.ReplaceWithinString(ref newCode, indexOfFunction, "Microsoft.VisualBasic.Conversion.Hex".Length, "System.Convert.ToString");
+            StringFunctions.ReplaceAt(ref newCode, functionOpenParen + 1, paramListCloseParen - functionOpenParen - 1, paramList2);
+            StringFunctions.ReplaceAt(ref newCode, indexOfFunction, "Microsoft.VisualBasic.Conversion.Hex".Length, "System.Convert.ToString");
         }
     }
 
@@ -1010,8 +1010,8 @@ internal static class VisualBasic
             // Example: "Oct(x)" becomes "System.Convert.ToString(x, 8)"; octal digits have no
             // case, so no ToUpper is added.
             string paramList2 = paramList + ", 8";
-            Utilities.ReplaceWithinString(ref newCode, functionOpenParen + 1, paramListCloseParen - functionOpenParen - 1, paramList2);
-            Utilities.ReplaceWithinString(ref newCode, indexOfFunction, "Microsoft.VisualBasic.Conversion.Oct".Length, "System.Convert.ToString");
+            StringFunctions.ReplaceAt(ref newCode, functionOpenParen + 1, paramListCloseParen - functionOpenParen - 1, paramList2);
+            StringFunctions.ReplaceAt(ref newCode, indexOfFunction, "Microsoft.VisualBasic.Conversion.Oct".Length, "System.Convert.ToString");
         }
     }
 
@@ -1037,7 +1037,7 @@ internal static class VisualBasic
         int indexOfFunction = -1;
         // A forward, whole-word search; each rewrite only replaces text at or after the match, so
         // restarting after it is enough to avoid finding the same call again.
-        while ((indexOfFunction = Utilities.IndexOfWholeWord(newCode, "Microsoft.VisualBasic.Conversion.Int(", indexOfFunction + 1)) > -1)
+        while ((indexOfFunction = StringFunctions.IndexOfUnqualifiedWord(newCode, "Microsoft.VisualBasic.Conversion.Int(", indexOfFunction + 1)) > -1)
         {
             int functionOpenParen = newCode.IndexOf('(', indexOfFunction);
             int paramListCloseParen = NamespaceHelper.GetClosingBracketIndex(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round);
@@ -1050,7 +1050,7 @@ internal static class VisualBasic
 
             // "new Microsoft.VisualBasic.Conversion.Int(" is an object creation, not the function,
             // and is skipped.
-            if (Utilities.EndsWithText(newCode.Substring(0, indexOfFunction).TrimEnd(), "new"))
+            if (StringFunctions.EndsWithWord(newCode.Substring(0, indexOfFunction).TrimEnd(), "new"))
             {
                 continue;
             }
@@ -1059,7 +1059,7 @@ internal static class VisualBasic
             if (paramList.Length > 0)
             {
                 // if there's more than one parameter passed in, we don't do our checks
-                if (Utilities.SplitByCharIgnoringInternal(paramList, ',', false).Length == 1)
+                if (StringFunctions.SplitOutsideBrackets(paramList, ',', false).Length == 1)
                 {
                     // get type of the paramlist
                     string actualTypeOfParamList, restOfParamList, restOfResult;
@@ -1232,18 +1232,18 @@ internal static class VisualBasic
                         {
                             if (ExpressionHelper.RequiresParenthesesAfterCast(paramList))
                             {
-                                Utilities.ReplaceWithinString(ref newCode, functionOpenParen + 1, paramListCloseParen - functionOpenParen - 1,
+                                StringFunctions.ReplaceAt(ref newCode, functionOpenParen + 1, paramListCloseParen - functionOpenParen - 1,
                                     typeToPutOnOutside + "(" + paramList + ")");
                             }
                             else
                             {
-                                Utilities.ReplaceWithinString(ref newCode, functionOpenParen + 1, paramListCloseParen - functionOpenParen - 1,
+                                StringFunctions.ReplaceAt(ref newCode, functionOpenParen + 1, paramListCloseParen - functionOpenParen - 1,
                                     typeToPutOnOutside + paramList);
                             }
                         }
                         else
                         {
-                            Utilities.ReplaceWithinString(ref newCode, functionOpenParen + 1, paramListCloseParen - functionOpenParen - 1,
+                            StringFunctions.ReplaceAt(ref newCode, functionOpenParen + 1, paramListCloseParen - functionOpenParen - 1,
                                 typeToPutOnOutside + "(" + paramList + ")");
                         }
                     }
@@ -1251,12 +1251,12 @@ internal static class VisualBasic
                     // now we modify the name of the function
                     if (typeToConvertTo.Length > 0)
                     {
-                        Utilities.ReplaceWithinString(ref newCode, indexOfFunction, "Microsoft.VisualBasic.Conversion.Int".Length,
+                        StringFunctions.ReplaceAt(ref newCode, indexOfFunction, "Microsoft.VisualBasic.Conversion.Int".Length,
                             typeToConvertTo + "(System.Math.Floor");
                     }
                     else
                     {
-                        Utilities.ReplaceWithinString(ref newCode, indexOfFunction, "Microsoft.VisualBasic.Conversion.Int".Length,
+                        StringFunctions.ReplaceAt(ref newCode, indexOfFunction, "Microsoft.VisualBasic.Conversion.Int".Length,
                             "System.Math.Floor");
                     }
                 }
@@ -1283,7 +1283,7 @@ internal static class VisualBasic
         }
 
         int indexOfFunction = -1;
-        while ((indexOfFunction = Utilities.IndexOfWholeWord(newCode, "Microsoft.VisualBasic.Conversion.Fix(", indexOfFunction + 1)) > -1)
+        while ((indexOfFunction = StringFunctions.IndexOfUnqualifiedWord(newCode, "Microsoft.VisualBasic.Conversion.Fix(", indexOfFunction + 1)) > -1)
         {
             int functionOpenParen = newCode.IndexOf('(', indexOfFunction);
             int paramListCloseParen = NamespaceHelper.GetClosingBracketIndex(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round);
@@ -1298,7 +1298,7 @@ internal static class VisualBasic
             if (paramList.Length > 0)
             {
                 // if there's more than one parameter passed in, we don't do our checks
-                if (Utilities.SplitByCharIgnoringInternal(paramList, ',', false).Length == 1)
+                if (StringFunctions.SplitOutsideBrackets(paramList, ',', false).Length == 1)
                 {
                     string typeToConvertTo;
 
@@ -1313,7 +1313,7 @@ internal static class VisualBasic
 
                     // Only the name is replaced, so the argument keeps its parentheses: "Fix(x)"
                     // becomes "(int)(x)" or "safe_cast<int>(x)".
-                    Utilities.ReplaceWithinString(ref newCode, indexOfFunction, "Microsoft.VisualBasic.Conversion.Fix".Length, typeToConvertTo);
+                    StringFunctions.ReplaceAt(ref newCode, indexOfFunction, "Microsoft.VisualBasic.Conversion.Fix".Length, typeToConvertTo);
                 }
             }
         }
@@ -1367,7 +1367,7 @@ internal static class VisualBasic
             // it outside C++.
             ConvertParams(ref newCode, "Microsoft.VisualBasic.FileSystem.FileGet", 2, new string[] { "-1" }, 1);
             // Only the first FileGet call is checked for the extra string flag.
-            int indexOfImproperPatternFileGet = Utilities.IndexOfWholeWord(newCode, "Microsoft.VisualBasic.FileSystem.FileGet(", 0, false, true, false);
+            int indexOfImproperPatternFileGet = StringFunctions.IndexOfUnqualifiedWord(newCode, "Microsoft.VisualBasic.FileSystem.FileGet(", 0, false, true, false);
             if (indexOfImproperPatternFileGet > -1)
             {
                 int paramListOpenParen = newCode.IndexOf('(', indexOfImproperPatternFileGet);
@@ -1376,7 +1376,7 @@ internal static class VisualBasic
                 if (paramList.Length > 0)
                 {
                     // With three parameters, a string value also gets the fixed-length flag of "false".
-                    string[] splitParamList = Utilities.SplitByCharIgnoringInternal(paramList, ',', false);
+                    string[] splitParamList = StringFunctions.SplitOutsideBrackets(paramList, ',', false);
                     // Three arguments with a string value in the second position get ", false"
                     // appended before the close parenthesis.
                     if (splitParamList.Length == 3)
@@ -1484,7 +1484,7 @@ internal static class VisualBasic
                 continue;
             }
 
-            string[] splitParamList = Utilities.SplitByCharIgnoringInternal(paramList, ',', false);
+            string[] splitParamList = StringFunctions.SplitOutsideBrackets(paramList, ',', false);
 
             // as long as it doesn't already have the comparison method passed in, we add in matching case string comparisons.
             if (Utilities.IndexOf(splitParamList[splitParamList.Length - 1], "CompareMethod.", 0) == -1 && 
@@ -1493,7 +1493,7 @@ internal static class VisualBasic
             {
                 int paramListCloseParen = NamespaceHelper.GetClosingBracketIndex(codeToModify, functionOpenParen, GlobalMethods.HowFarToGo.Round);
                 string paramList2 = paramList + ", " + ConversionHelper.CommentMatchCase;
-                Utilities.ReplaceWithinString(ref codeToModify, functionOpenParen + 1, paramListCloseParen - functionOpenParen - 1, paramList2);
+                StringFunctions.ReplaceAt(ref codeToModify, functionOpenParen + 1, paramListCloseParen - functionOpenParen - 1, paramList2);
             }
         }
     }
@@ -1531,7 +1531,7 @@ internal static class VisualBasic
                 continue;
             }
 
-            string[] splitParamList = Utilities.SplitByCharIgnoringInternal(paramList, ',', false);
+            string[] splitParamList = StringFunctions.SplitOutsideBrackets(paramList, ',', false);
             // Calls with fewer arguments than required are left unchanged.
             if (splitParamList.Length < minimumParams)
             {
@@ -1560,7 +1560,7 @@ internal static class VisualBasic
                     newParamList += defaultValues[i - minimumParams];
                 }
                 else if (refParamIndex == i && App.OutputConvertedCodeFileType != ConvertedCodeFileType.CPlusCode &&
-                    Utilities.IndexOfWholeWord(splitParamList[i], "ref ", 0, false, true, false) == -1)
+                    StringFunctions.IndexOfUnqualifiedWord(splitParamList[i], "ref ", 0, false, true, false) == -1)
                 {
                     newParamList = newParamList + "ref " + splitParamList[i].Trim();
                 }
@@ -1571,7 +1571,7 @@ internal static class VisualBasic
             }
 
             int paramListCloseParen = NamespaceHelper.GetClosingBracketIndex(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round);
-            Utilities.ReplaceWithinString(ref newCode, functionOpenParen + 1, paramListCloseParen - functionOpenParen - 1, newParamList);
+            StringFunctions.ReplaceAt(ref newCode, functionOpenParen + 1, paramListCloseParen - functionOpenParen - 1, newParamList);
         }
     }
 
@@ -1631,7 +1631,7 @@ internal static class VisualBasic
                     break;
                 }
 
-                Utilities.ReplaceWithinString(ref newCode, index, namespaceName.Length, "Microsoft.VisualBasic." + namespaceName);
+                StringFunctions.ReplaceAt(ref newCode, index, namespaceName.Length, "Microsoft.VisualBasic." + namespaceName);
             }
         }
     }
@@ -1667,7 +1667,7 @@ internal static class VisualBasic
             string functionName = vbFunctions[i].Name;
             // A function name followed by " In " is taken as a loop variable, and the whole line
             // is skipped for that name.
-            if (!Utilities.CheckLengthAgainstBounds(newCode, functionName.Length) || Utilities.IndexOfWholeWord(newCode, functionName + " In ", 0) > -1)
+            if (!Utilities.CheckLengthAgainstBounds(newCode, functionName.Length) || StringFunctions.IndexOfUnqualifiedWord(newCode, functionName + " In ", 0) > -1)
             {
                 continue;
             }
@@ -1805,7 +1805,7 @@ internal static class VisualBasic
         {
             // Only lambdas with a parenthesised parameter list are looked at; "x => ..." is not
             // seen.
-            if (arrowIndex > 0 && Utilities.PreviousNonWhitespaceChar(newCode, arrowIndex - 1) == ')')
+            if (arrowIndex > 0 && StringFunctions.PreviousNonWhitespaceChar(newCode, arrowIndex - 1) == ')')
             {
                 int closeParen = newCode.LastIndexOf(')', arrowIndex - 1);
                 int openParen = NamespaceHelper.GetOpeningBracketIndex(newCode, closeParen, GlobalMethods.HowFarToGo.Round);
@@ -1814,7 +1814,7 @@ internal static class VisualBasic
                     string paramList = NamespaceHelper.GetEntireParameterList(newCode, openParen, closeParen).Trim();
                     if (paramList.Length > 0)
                     {
-                        foreach (string parameter in Utilities.SplitByCharIgnoringInternal(paramList, ',', false))
+                        foreach (string parameter in StringFunctions.SplitOutsideBrackets(paramList, ',', false))
                         {
                             // A typed parameter such as "int vbOK" does not equal the name and is
                             // not matched.
@@ -1836,7 +1836,7 @@ internal static class VisualBasic
         for (int i = 0; i < vbProperties.Count; i++)
         {
             string propertyName = vbProperties[i].Name;
-            if (!Utilities.CheckLengthAgainstBounds(newCode, propertyName.Length) || Utilities.IndexOfWholeWord(newCode, propertyName + " In ", 0) > -1)
+            if (!Utilities.CheckLengthAgainstBounds(newCode, propertyName.Length) || StringFunctions.IndexOfUnqualifiedWord(newCode, propertyName + " In ", 0) > -1)
             {
                 continue;
             }
@@ -1889,7 +1889,7 @@ internal static class VisualBasic
         // Without a qualifier only the name is replaced.
         if (qualifier.Length == 0)
         {
-            Utilities.ReplaceWithinString(ref newCode, replaceStart, name.Length, replacement);
+            StringFunctions.ReplaceAt(ref newCode, replaceStart, name.Length, replacement);
             return;
         }
 
@@ -1900,7 +1900,7 @@ internal static class VisualBasic
             Utilities.StringsAreEqual(qualifier, "VisualBasic." + className) || Utilities.StringsAreEqual(qualifier, "VisualBasic"))
         {
             // Replaces "qualifier.name", the +1 covering the dot.
-            Utilities.ReplaceWithinString(ref newCode, replaceStart, qualifier.Length + 1 + name.Length, replacement);
+            StringFunctions.ReplaceAt(ref newCode, replaceStart, qualifier.Length + 1 + name.Length, replacement);
         }
     }
 
@@ -1938,7 +1938,7 @@ internal static class VisualBasic
                     break;
                 }
 
-                Utilities.ReplaceWithinString(ref newCode, index, enumName.Length, "Microsoft.VisualBasic." + enumName);
+                StringFunctions.ReplaceAt(ref newCode, index, enumName.Length, "Microsoft.VisualBasic." + enumName);
             }
         }
     }
@@ -1979,7 +1979,7 @@ internal static class VisualBasic
                     break;
                 }
 
-                Utilities.ReplaceWithinString(ref newCode, index, typeName.Length, "Microsoft.VisualBasic." + typeName);
+                StringFunctions.ReplaceAt(ref newCode, index, typeName.Length, "Microsoft.VisualBasic." + typeName);
             }
         }
     }
@@ -1999,13 +1999,13 @@ internal static class VisualBasic
         if (hasPeriod && hasVBNamespace && Utilities.IndexOfText(newCode, "SpecialDirectories", 0, false) > -1)
         {
             bool cPlusPlus = App.OutputConvertedCodeFileType == ConvertedCodeFileType.CPlusCode;
-            Utilities.ReplaceWholeWord(ref newCode, "Microsoft.VisualBasic.FileIO.SpecialDirectories.Temp", cPlusPlus ? "System::IO::Path::GetTempPath()" : "System.IO.Path.GetTempPath()", true, false, true);
-            Utilities.ReplaceWholeWord(ref newCode, "Microsoft.VisualBasic.FileIO.SpecialDirectories.Desktop", cPlusPlus ? "Environment::GetFolderPath(Environment::SpecialFolder::Desktop)" : "Environment.GetFolderPath(Environment.SpecialFolder.Desktop)", true, false, true);
-            Utilities.ReplaceWholeWord(ref newCode, "Microsoft.VisualBasic.FileIO.SpecialDirectories.MyDocuments", cPlusPlus ? "Environment::GetFolderPath(Environment::SpecialFolder::MyDocuments)" : "Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments)", true, false, true);
-            Utilities.ReplaceWholeWord(ref newCode, "Microsoft.VisualBasic.FileIO.SpecialDirectories.MyMusic", cPlusPlus ? "Environment::GetFolderPath(Environment::SpecialFolder::MyMusic)" : "Environment.GetFolderPath(Environment.SpecialFolder.MyMusic)", true, false, true);
-            Utilities.ReplaceWholeWord(ref newCode, "Microsoft.VisualBasic.FileIO.SpecialDirectories.MyPictures", cPlusPlus ? "Environment::GetFolderPath(Environment::SpecialFolder::MyPictures)" : "Environment.GetFolderPath(Environment.SpecialFolder.MyPictures)", true, false, true);
-            Utilities.ReplaceWholeWord(ref newCode, "Microsoft.VisualBasic.FileIO.SpecialDirectories.ProgramFiles", cPlusPlus ? "Environment::GetFolderPath(Environment::SpecialFolder::ProgramFiles)" : "Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles)", true, false, true);
-            Utilities.ReplaceWholeWord(ref newCode, "Microsoft.VisualBasic.FileIO.SpecialDirectories.Programs", cPlusPlus ? "Environment::GetFolderPath(Environment::SpecialFolder::Programs)" : "Environment.GetFolderPath(Environment.SpecialFolder.Programs)", true, false, true);
+            StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.FileIO.SpecialDirectories.Temp", cPlusPlus ? "System::IO::Path::GetTempPath()" : "System.IO.Path.GetTempPath()", true, false, true);
+            StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.FileIO.SpecialDirectories.Desktop", cPlusPlus ? "Environment::GetFolderPath(Environment::SpecialFolder::Desktop)" : "Environment.GetFolderPath(Environment.SpecialFolder.Desktop)", true, false, true);
+            StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.FileIO.SpecialDirectories.MyDocuments", cPlusPlus ? "Environment::GetFolderPath(Environment::SpecialFolder::MyDocuments)" : "Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments)", true, false, true);
+            StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.FileIO.SpecialDirectories.MyMusic", cPlusPlus ? "Environment::GetFolderPath(Environment::SpecialFolder::MyMusic)" : "Environment.GetFolderPath(Environment.SpecialFolder.MyMusic)", true, false, true);
+            StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.FileIO.SpecialDirectories.MyPictures", cPlusPlus ? "Environment::GetFolderPath(Environment::SpecialFolder::MyPictures)" : "Environment.GetFolderPath(Environment.SpecialFolder.MyPictures)", true, false, true);
+            StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.FileIO.SpecialDirectories.ProgramFiles", cPlusPlus ? "Environment::GetFolderPath(Environment::SpecialFolder::ProgramFiles)" : "Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles)", true, false, true);
+            StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.FileIO.SpecialDirectories.Programs", cPlusPlus ? "Environment::GetFolderPath(Environment::SpecialFolder::Programs)" : "Environment.GetFolderPath(Environment.SpecialFolder.Programs)", true, false, true);
         }
 
         if (hasPeriod && hasVBNamespace && Utilities.IndexOfText(newCode, "FileSystem", 0, false) > -1)
@@ -2014,7 +2014,7 @@ internal static class VisualBasic
             FunctionReplacer.ReplaceFunctionCall(ref newCode, "Microsoft.VisualBasic.FileSystem.CurDir", "System.IO.Directory.GetCurrentDirectory", 0);
             if (hasParenthesis)
             {
-                int fileCopyIndex = Utilities.IndexOfWholeWord(newCode, "Microsoft.VisualBasic.FileSystem.FileCopy(", 0);
+                int fileCopyIndex = StringFunctions.IndexOfUnqualifiedWord(newCode, "Microsoft.VisualBasic.FileSystem.FileCopy(", 0);
                 if (fileCopyIndex > -1)
                 {
                     int openParen = newCode.IndexOf('(', fileCopyIndex);
@@ -2025,14 +2025,14 @@ internal static class VisualBasic
                         // overwrite flag; the name is replaced after, so the close-parenthesis
                         // index is still valid.
                         newCode = newCode.Insert(closeParen, ", true");
-                        Utilities.ReplaceWithinString(ref newCode, fileCopyIndex, "Microsoft.VisualBasic.FileSystem.FileCopy".Length, "System.IO.File.Copy");
+                        StringFunctions.ReplaceAt(ref newCode, fileCopyIndex, "Microsoft.VisualBasic.FileSystem.FileCopy".Length, "System.IO.File.Copy");
                     }
                 }
             }
             FunctionReplacer.ReplaceFunctionCall(ref newCode, "Microsoft.VisualBasic.FileSystem.FileDateTime", "System.IO.File.GetLastWriteTime", 1);
             if (hasParenthesis)
             {
-                int fileLenIndex = Utilities.IndexOfWholeWord(newCode, "Microsoft.VisualBasic.FileSystem.FileLen(", 0);
+                int fileLenIndex = StringFunctions.IndexOfUnqualifiedWord(newCode, "Microsoft.VisualBasic.FileSystem.FileLen(", 0);
                 if (fileLenIndex > -1)
                 {
                     int openParen = newCode.IndexOf('(', fileLenIndex);
@@ -2041,7 +2041,7 @@ internal static class VisualBasic
                     {
                         string paramList = NamespaceHelper.GetEntireParameterList(newCode, openParen, closeParen).Trim();
                         // FileLen has no direct System.IO call, so it becomes a FileInfo's Length.
-                        Utilities.ReplaceWithinString(ref newCode, fileLenIndex, 1 + closeParen - fileLenIndex, "(new System.IO.FileInfo(" + paramList + ")).Length");
+                        StringFunctions.ReplaceAt(ref newCode, fileLenIndex, 1 + closeParen - fileLenIndex, "(new System.IO.FileInfo(" + paramList + ")).Length");
                     }
                 }
             }
@@ -2089,12 +2089,12 @@ internal static class VisualBasic
         // partly consumed.
         if (hasPeriod && Utilities.IndexOfText(newCode, "DeleteDirectoryOption", 0, false) > -1)
         {
-            Utilities.ReplaceWholeWord(ref newCode, "Microsoft.VisualBasic.FileIO.DeleteDirectoryOption.ThrowIfDirectoryNonEmpty", "false", true, false, true);
-            Utilities.ReplaceWholeWord(ref newCode, "Microsoft.VisualBasic.FileIO.DeleteDirectoryOption.DeleteAllContents", "true", true, false, true);
-            Utilities.ReplaceWholeWord(ref newCode, "FileIO.DeleteDirectoryOption.ThrowIfDirectoryNonEmpty", "false", true, false, true);
-            Utilities.ReplaceWholeWord(ref newCode, "DeleteDirectoryOption.ThrowIfDirectoryNonEmpty", "false", true, false, true);
-            Utilities.ReplaceWholeWord(ref newCode, "FileIO.DeleteDirectoryOption.DeleteAllContents", "true", true, false, true);
-            Utilities.ReplaceWholeWord(ref newCode, "DeleteDirectoryOption.DeleteAllContents", "true", true, false, true);
+            StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.FileIO.DeleteDirectoryOption.ThrowIfDirectoryNonEmpty", "false", true, false, true);
+            StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.FileIO.DeleteDirectoryOption.DeleteAllContents", "true", true, false, true);
+            StringFunctions.ReplaceWord(ref newCode, "FileIO.DeleteDirectoryOption.ThrowIfDirectoryNonEmpty", "false", true, false, true);
+            StringFunctions.ReplaceWord(ref newCode, "DeleteDirectoryOption.ThrowIfDirectoryNonEmpty", "false", true, false, true);
+            StringFunctions.ReplaceWord(ref newCode, "FileIO.DeleteDirectoryOption.DeleteAllContents", "true", true, false, true);
+            StringFunctions.ReplaceWord(ref newCode, "DeleteDirectoryOption.DeleteAllContents", "true", true, false, true);
         }
 
         ConvertFileIOFileSystemMember(ref newCode, "DeleteDirectory", "System.IO.Directory.Delete", hasParenthesis, hasPeriod, hasVBNamespace, fileSystemIsImported, 2);
@@ -2155,18 +2155,18 @@ internal static class VisualBasic
                     continue;
                 }
 
-                int paramCount = Utilities.SplitByCharIgnoringInternal(paramList, ',', false).Length;
+                int paramCount = StringFunctions.SplitOutsideBrackets(paramList, ',', false).Length;
                 if (paramCount == 1)
                 {
                     // One argument, the path, is read as UTF-8 with byte order mark detection
                     // turned on.
-                    Utilities.ReplaceWithinString(ref newCode, replaceStart, 1 + closeParen - replaceStart, "new System.IO.StreamReader(" + paramList + ", System.Text.Encoding.UTF8, true)");
+                    StringFunctions.ReplaceAt(ref newCode, replaceStart, 1 + closeParen - replaceStart, "new System.IO.StreamReader(" + paramList + ", System.Text.Encoding.UTF8, true)");
                 }
                 else if (paramCount == 2)
                 {
                     // With two arguments the second is the encoding, and only the detection flag
                     // is added.
-                    Utilities.ReplaceWithinString(ref newCode, replaceStart, 1 + closeParen - replaceStart, "new System.IO.StreamReader(" + paramList + ", true)");
+                    StringFunctions.ReplaceAt(ref newCode, replaceStart, 1 + closeParen - replaceStart, "new System.IO.StreamReader(" + paramList + ", true)");
                 }
             }
 
@@ -2209,17 +2209,17 @@ internal static class VisualBasic
                     continue;
                 }
 
-                int paramCount = Utilities.SplitByCharIgnoringInternal(paramList, ',', false).Length;
+                int paramCount = StringFunctions.SplitOutsideBrackets(paramList, ',', false).Length;
                 if (paramCount == 2)
                 {
                     // With two arguments, path and append flag, UTF-8 is added as the encoding.
-                    Utilities.ReplaceWithinString(ref newCode, replaceStart, 1 + closeParen - replaceStart, "new System.IO.StreamWriter(" + paramList + ", System.Text.Encoding.UTF8)");
+                    StringFunctions.ReplaceAt(ref newCode, replaceStart, 1 + closeParen - replaceStart, "new System.IO.StreamWriter(" + paramList + ", System.Text.Encoding.UTF8)");
                 }
                 else if (paramCount == 3)
                 {
                     // With three arguments, path, append flag and encoding already match the
                     // StreamWriter constructor.
-                    Utilities.ReplaceWithinString(ref newCode, replaceStart, 1 + closeParen - replaceStart, "new System.IO.StreamWriter(" + paramList + ")");
+                    StringFunctions.ReplaceAt(ref newCode, replaceStart, 1 + closeParen - replaceStart, "new System.IO.StreamWriter(" + paramList + ")");
                 }
             }
         }
@@ -2293,7 +2293,7 @@ internal static class VisualBasic
 
         int indexOfFunction = -1;
         while (newCode.Length > indexOfFunction + 1 &&
-            (indexOfFunction = Utilities.IndexOfWholeWord(newCode, "Microsoft.VisualBasic.Interaction.Environ(", indexOfFunction + 1)) > -1)
+            (indexOfFunction = StringFunctions.IndexOfUnqualifiedWord(newCode, "Microsoft.VisualBasic.Interaction.Environ(", indexOfFunction + 1)) > -1)
         {
             int functionOpenParen = indexOfFunction + "Microsoft.VisualBasic.Interaction.Environ".Length;
             string paramList = NamespaceHelper.GetEntireParameterList(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round).Trim();
@@ -2303,11 +2303,11 @@ internal static class VisualBasic
             }
 
             // Only single string arguments are converted; an index argument stays as Environ.
-            if (Utilities.SplitByCharIgnoringInternal(paramList, ',', false).Length == 1)
+            if (StringFunctions.SplitOutsideBrackets(paramList, ',', false).Length == 1)
             {
                 if (VariablesHelper.IsStringExpression(paramList))
                 {
-                    Utilities.ReplaceWithinString(ref newCode, indexOfFunction, "Microsoft.VisualBasic.Interaction.Environ".Length, "System.Environment.GetEnvironmentVariable");
+                    StringFunctions.ReplaceAt(ref newCode, indexOfFunction, "Microsoft.VisualBasic.Interaction.Environ".Length, "System.Environment.GetEnvironmentVariable");
                 }
             }
         }
@@ -2332,24 +2332,24 @@ internal static class VisualBasic
         // The length test skips lines too short to hold a qualified MsgBoxResult value.
         if (newCode.Length > "Microsoft.VisualBasic.MsgBoxResult.".Length && Utilities.IndexOfText(newCode, "MsgBoxResult", 0, false) > -1)
         {
-            Utilities.ReplaceText(ref newCode, "Microsoft.VisualBasic.MsgBoxResult.OK", "DialogResult.OK", false);
-            Utilities.ReplaceText(ref newCode, "Microsoft.VisualBasic.MsgBoxResult.Cancel", "DialogResult.Cancel", false);
-            Utilities.ReplaceText(ref newCode, "Microsoft.VisualBasic.MsgBoxResult.Ignore", "DialogResult.Ignore", false);
-            Utilities.ReplaceText(ref newCode, "Microsoft.VisualBasic.MsgBoxResult.Yes", "DialogResult.Yes", false);
-            Utilities.ReplaceText(ref newCode, "Microsoft.VisualBasic.MsgBoxResult.No", "DialogResult.No", false);
-            Utilities.ReplaceText(ref newCode, "Microsoft.VisualBasic.MsgBoxResult.Retry", "DialogResult.Retry", false);
-            Utilities.ReplaceText(ref newCode, "Microsoft.VisualBasic.MsgBoxResult.Abort", "DialogResult.Abort", false);
+            StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.MsgBoxResult.OK", "DialogResult.OK", false);
+            StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.MsgBoxResult.Cancel", "DialogResult.Cancel", false);
+            StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.MsgBoxResult.Ignore", "DialogResult.Ignore", false);
+            StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.MsgBoxResult.Yes", "DialogResult.Yes", false);
+            StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.MsgBoxResult.No", "DialogResult.No", false);
+            StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.MsgBoxResult.Retry", "DialogResult.Retry", false);
+            StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.MsgBoxResult.Abort", "DialogResult.Abort", false);
         }
 
         if (newCode.Length > "Microsoft.VisualBasic.Constants.".Length && Utilities.IndexOfText(newCode, "Constants", 0, false) > -1)
         {
-            Utilities.ReplaceText(ref newCode, "Microsoft.VisualBasic.Constants.vbOK", "DialogResult.OK", false);
-            Utilities.ReplaceText(ref newCode, "Microsoft.VisualBasic.Constants.vbCancel", "DialogResult.Cancel", false);
-            Utilities.ReplaceText(ref newCode, "Microsoft.VisualBasic.Constants.vbIgnore", "DialogResult.Ignore", false);
-            Utilities.ReplaceText(ref newCode, "Microsoft.VisualBasic.Constants.vbYes", "DialogResult.Yes", false);
-            Utilities.ReplaceText(ref newCode, "Microsoft.VisualBasic.Constants.vbNo", "DialogResult.No", false);
-            Utilities.ReplaceText(ref newCode, "Microsoft.VisualBasic.Constants.vbRetry", "DialogResult.Retry", false);
-            Utilities.ReplaceText(ref newCode, "Microsoft.VisualBasic.Constants.vbAbort", "DialogResult.Abort", false);
+            StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.Constants.vbOK", "DialogResult.OK", false);
+            StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.Constants.vbCancel", "DialogResult.Cancel", false);
+            StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.Constants.vbIgnore", "DialogResult.Ignore", false);
+            StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.Constants.vbYes", "DialogResult.Yes", false);
+            StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.Constants.vbNo", "DialogResult.No", false);
+            StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.Constants.vbRetry", "DialogResult.Retry", false);
+            StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.Constants.vbAbort", "DialogResult.Abort", false);
         }
 
         // Only the first MsgBox on the line is converted.
@@ -2366,7 +2366,7 @@ internal static class VisualBasic
             return;
         }
 
-        string[] splitParamList = Utilities.SplitByCharIgnoringInternal(paramList, ',', false);
+        string[] splitParamList = StringFunctions.SplitOutsideBrackets(paramList, ',', false);
         string prompt = "";
         string title = "";
         string style = "";
@@ -2426,7 +2426,7 @@ internal static class VisualBasic
         }
 
         int paramListCloseParen = NamespaceHelper.GetClosingBracketIndex(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round);
-        Utilities.ReplaceWithinString(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction, "System.Windows.Forms.MessageBox.Show(" + newParamList + ")");
+        StringFunctions.ReplaceAt(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction, "System.Windows.Forms.MessageBox.Show(" + newParamList + ")");
     }
 
     /// <summary>
@@ -2466,7 +2466,7 @@ internal static class VisualBasic
         string functionNameToCompare = "Microsoft.VisualBasic." + namespaceOfFunction + "." + functionName;
         int indexOfFunction = -1;
         while (newCode.Length > indexOfFunction + 1 &&
-            (indexOfFunction = Utilities.IndexOfWholeWord(newCode, functionNameToCompare + "(", indexOfFunction + 1)) > -1)
+            (indexOfFunction = StringFunctions.IndexOfUnqualifiedWord(newCode, functionNameToCompare + "(", indexOfFunction + 1)) > -1)
         {
             int functionOpenParen = indexOfFunction + functionNameToCompare.Length;
             string paramList = NamespaceHelper.GetEntireParameterList(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round).Trim();
@@ -2475,7 +2475,7 @@ internal static class VisualBasic
                 // Example: "Information.IsNothing(x)" with "null" becomes "(x == null)".
                 string comparison = "(" + paramList + " == " + valueToCompareWith + ")";
                 int paramListCloseParen = NamespaceHelper.GetClosingBracketIndex(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round);
-                Utilities.ReplaceWithinString(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction, comparison);
+                StringFunctions.ReplaceAt(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction, comparison);
             }
         }
     }
@@ -2513,7 +2513,7 @@ internal static class VisualBasic
                 continue;
             }
 
-            string[] paramSplit = Utilities.SplitByCharIgnoringInternal(paramList, ',', false);
+            string[] paramSplit = StringFunctions.SplitOutsideBrackets(paramList, ',', false);
             // Only 2 to 4 arguments; the third and fourth must be the defaults, as other week
             // settings do not match the DateTime properties.
             if (paramSplit.Length < 2 || paramSplit.Length > 4)
@@ -2522,12 +2522,12 @@ internal static class VisualBasic
             }
 
             // Only proceed if the optional parameters are the defaults of Sunday and Jan1.
-            if (paramSplit.Length >= 3 && !Utilities.EndsWithText(paramSplit[2], "FirstDayOfWeek.Sunday", true, false))
+            if (paramSplit.Length >= 3 && !StringFunctions.EndsWithWord(paramSplit[2], "FirstDayOfWeek.Sunday", true, false))
             {
                 continue;
             }
 
-            if (paramSplit.Length == 4 && !Utilities.EndsWithText(paramSplit[3], "FirstWeekOfYear.Jan1", true, false))
+            if (paramSplit.Length == 4 && !StringFunctions.EndsWithWord(paramSplit[3], "FirstWeekOfYear.Jan1", true, false))
             {
                 continue;
             }
@@ -2537,7 +2537,7 @@ internal static class VisualBasic
             bool withinQuotes;
             // Literal intervals are matched exactly and case-sensitively, so "\"d\"" is not
             // converted here.
-            if (Utilities.IsStringLiteral(datePartToUse))
+            if (StringFunctions.IsStringLiteral(datePartToUse))
             {
                 withinQuotes = true;
                 if (Utilities.StringsAreEqual(datePartToUse, "\"D\""))
@@ -2572,27 +2572,27 @@ internal static class VisualBasic
             else
             {
                 withinQuotes = false;
-                if (Utilities.EndsWithText(datePartToUse, "DateInterval.Day", true, false))
+                if (StringFunctions.EndsWithWord(datePartToUse, "DateInterval.Day", true, false))
                 {
                     functionName = "Day";
                 }
-                else if (Utilities.EndsWithText(datePartToUse, "DateInterval.Hour", true, false))
+                else if (StringFunctions.EndsWithWord(datePartToUse, "DateInterval.Hour", true, false))
                 {
                     functionName = "Hour";
                 }
-                else if (Utilities.EndsWithText(datePartToUse, "DateInterval.Minute", true, false))
+                else if (StringFunctions.EndsWithWord(datePartToUse, "DateInterval.Minute", true, false))
                 {
                     functionName = "Minute";
                 }
-                else if (Utilities.EndsWithText(datePartToUse, "DateInterval.Month", true, false))
+                else if (StringFunctions.EndsWithWord(datePartToUse, "DateInterval.Month", true, false))
                 {
                     functionName = "Month";
                 }
-                else if (Utilities.EndsWithText(datePartToUse, "DateInterval.Second", true, false))
+                else if (StringFunctions.EndsWithWord(datePartToUse, "DateInterval.Second", true, false))
                 {
                     functionName = "Second";
                 }
-                else if (Utilities.EndsWithText(datePartToUse, "DateInterval.Year", true, false))
+                else if (StringFunctions.EndsWithWord(datePartToUse, "DateInterval.Year", true, false))
                 {
                     functionName = "Year";
                 }
@@ -2608,12 +2608,12 @@ internal static class VisualBasic
             // type is wrapped in Convert.ToDateTime.
             if (withinQuotes && VariablesHelper.GetVBDataTypeOfExpression(paramToUse) != VariablesHelper.VBDataType.Date)
             {
-                Utilities.ReplaceWithinString(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction,
+                StringFunctions.ReplaceAt(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction,
                     "System.Convert.ToDateTime(" + paramToUse + ")." + functionName);
             }
             else
             {
-                Utilities.ReplaceWithinString(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction,
+                StringFunctions.ReplaceAt(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction,
                     paramToUse + "." + functionName);
             }
         }
@@ -2652,7 +2652,7 @@ internal static class VisualBasic
                 continue;
             }
 
-            string[] paramSplit = Utilities.SplitByCharIgnoringInternal(paramList, ',', false);
+            string[] paramSplit = StringFunctions.SplitOutsideBrackets(paramList, ',', false);
 
             // if we have more or less than three parameters, this DateAdd function is going to trip our conversion (it's in use wrong)
             if (paramSplit.Length != 3)
@@ -2663,7 +2663,7 @@ internal static class VisualBasic
             string datePartToUse = paramSplit[0];
             string functionName = "";
             bool withinQuotes;
-            if (Utilities.IsStringLiteral(datePartToUse))
+            if (StringFunctions.IsStringLiteral(datePartToUse))
             {
                 withinQuotes = true;
                 if (Utilities.StringsAreEqual(datePartToUse, "\"D\""))
@@ -2698,27 +2698,27 @@ internal static class VisualBasic
             else
             {
                 withinQuotes = false;
-                if (Utilities.EndsWithText(datePartToUse, "DateInterval.Day", true, false))
+                if (StringFunctions.EndsWithWord(datePartToUse, "DateInterval.Day", true, false))
                 {
                     functionName = "AddDays";
                 }
-                else if (Utilities.EndsWithText(datePartToUse, "DateInterval.Hour", true, false))
+                else if (StringFunctions.EndsWithWord(datePartToUse, "DateInterval.Hour", true, false))
                 {
                     functionName = "AddHours";
                 }
-                else if (Utilities.EndsWithText(datePartToUse, "DateInterval.Minute", true, false))
+                else if (StringFunctions.EndsWithWord(datePartToUse, "DateInterval.Minute", true, false))
                 {
                     functionName = "AddMinutes";
                 }
-                else if (Utilities.EndsWithText(datePartToUse, "DateInterval.Month", true, false))
+                else if (StringFunctions.EndsWithWord(datePartToUse, "DateInterval.Month", true, false))
                 {
                     functionName = "AddMonths";
                 }
-                else if (Utilities.EndsWithText(datePartToUse, "DateInterval.Second", true, false))
+                else if (StringFunctions.EndsWithWord(datePartToUse, "DateInterval.Second", true, false))
                 {
                     functionName = "AddSeconds";
                 }
-                else if (Utilities.EndsWithText(datePartToUse, "DateInterval.Year", true, false))
+                else if (StringFunctions.EndsWithWord(datePartToUse, "DateInterval.Year", true, false))
                 {
                     functionName = "AddYears";
                 }
@@ -2745,12 +2745,12 @@ internal static class VisualBasic
             // "System.Convert.ToDateTime(s).AddDays(1)".
             if (withinQuotes && VariablesHelper.GetVBDataTypeOfExpression(paramToUse) != VariablesHelper.VBDataType.Date)
             {
-                Utilities.ReplaceWithinString(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction,
+                StringFunctions.ReplaceAt(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction,
                     "System.Convert.ToDateTime(" + paramToUse + ")." + functionName + "(" + paramToMessWith + ")");
             }
             else
             {
-                Utilities.ReplaceWithinString(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction,
+                StringFunctions.ReplaceAt(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction,
                     paramToUse + "." + functionName + "(" + paramToMessWith + ")");
             }
         }
@@ -2811,14 +2811,14 @@ internal static class VisualBasic
         string dateTimeClass = "System.DateTime";
         string convertClass = "System.Convert";
         // Only the name is replaced, e.g. "DateSerial(y, m, d)" becomes "new DateTime(y, m, d)".
-        Utilities.ReplaceWholeWord(ref codeToModify, "Microsoft.VisualBasic.DateAndTime.DateSerial", "new DateTime", true, false, true);
+        StringFunctions.ReplaceWord(ref codeToModify, "Microsoft.VisualBasic.DateAndTime.DateSerial", "new DateTime", true, false, true);
         ReplaceVBConstantWithEscapeCharacter(ref codeToModify, "Now", "DateAndTime", dateTimeClass + ".Now");
         ReplaceVBConstantWithEscapeCharacter(ref codeToModify, "Today", "DateAndTime", dateTimeClass + ".Today");
 
         if (codeToModify.IndexOf('(') > -1 && Utilities.IndexOfText(codeToModify, "DateValue", 0, false) > -1)
         {
             int indexOfFunction = -1;
-            while ((indexOfFunction = Utilities.IndexOfWholeWord(codeToModify, "Microsoft.VisualBasic.DateAndTime.DateValue(", indexOfFunction + 1, false, true, false)) > -1)
+            while ((indexOfFunction = StringFunctions.IndexOfUnqualifiedWord(codeToModify, "Microsoft.VisualBasic.DateAndTime.DateValue(", indexOfFunction + 1, false, true, false)) > -1)
             {
                 int functionOpenParen = codeToModify.IndexOf('(', indexOfFunction);
                 int paramListCloseParen = NamespaceHelper.GetClosingBracketIndex(codeToModify, functionOpenParen, GlobalMethods.HowFarToGo.Round);
@@ -2827,7 +2827,7 @@ internal static class VisualBasic
                     // ".Date" is inserted after the close parenthesis before the name is changed,
                     // so the index is still right; it removes the time part.
                     codeToModify = codeToModify.Insert(paramListCloseParen + 1, ".Date");
-                    Utilities.ReplaceWithinString(ref codeToModify, indexOfFunction, "Microsoft.VisualBasic.DateAndTime.DateValue".Length,
+                    StringFunctions.ReplaceAt(ref codeToModify, indexOfFunction, "Microsoft.VisualBasic.DateAndTime.DateValue".Length,
                         dateTimeClass + ".Parse");
                 }
             }
@@ -2879,58 +2879,58 @@ internal static class VisualBasic
         // This is for translating (char)9 to '\t'
         if (newCode.IndexOf('(') > -1)
         {
-            if (Utilities.IndexOfWholeWord(newCode, "(char)", 0) > -1)
+            if (StringFunctions.IndexOfUnqualifiedWord(newCode, "(char)", 0) > -1)
             {
                 // The forms with parentheses are replaced before the bare ones, so "(char)(9)" is
                 // not left as "(char)(" plus text.
-                Utilities.ReplaceText(ref newCode, "(char)(9)", "'\\t'", true);
-                Utilities.ReplaceText(ref newCode, "(char)(11)", "'\\v'", true);
-                Utilities.ReplaceText(ref newCode, "(char)(12)", "'\\f'", true);
-                Utilities.ReplaceText(ref newCode, "(char)(8)", "'\\b'", true);
-                Utilities.ReplaceText(ref newCode, "(char)(0)", "'\\0'", true);
-                Utilities.ReplaceText(ref newCode, "(char)(13)", "'\\r'", true);
-                Utilities.ReplaceText(ref newCode, "(char)(10)", "'\\n'", true);
+                StringFunctions.ReplaceWord(ref newCode, "(char)(9)", "'\\t'", true);
+                StringFunctions.ReplaceWord(ref newCode, "(char)(11)", "'\\v'", true);
+                StringFunctions.ReplaceWord(ref newCode, "(char)(12)", "'\\f'", true);
+                StringFunctions.ReplaceWord(ref newCode, "(char)(8)", "'\\b'", true);
+                StringFunctions.ReplaceWord(ref newCode, "(char)(0)", "'\\0'", true);
+                StringFunctions.ReplaceWord(ref newCode, "(char)(13)", "'\\r'", true);
+                StringFunctions.ReplaceWord(ref newCode, "(char)(10)", "'\\n'", true);
 
                 // A plain text replace, so "(char)9" also matches the start of "(char)90".
-                Utilities.ReplaceText(ref newCode, "(char)9", "'\\t'", true);
-                Utilities.ReplaceText(ref newCode, "(char)11", "'\\v'", true);
-                Utilities.ReplaceText(ref newCode, "(char)12", "'\\f'", true);
-                Utilities.ReplaceText(ref newCode, "(char)8", "'\\b'", true);
-                Utilities.ReplaceText(ref newCode, "(char)0", "'\\0'", true);
-                Utilities.ReplaceText(ref newCode, "(char)13", "'\\r'", true);
-                Utilities.ReplaceText(ref newCode, "(char)10", "'\\n'", true);
+                StringFunctions.ReplaceWord(ref newCode, "(char)9", "'\\t'", true);
+                StringFunctions.ReplaceWord(ref newCode, "(char)11", "'\\v'", true);
+                StringFunctions.ReplaceWord(ref newCode, "(char)12", "'\\f'", true);
+                StringFunctions.ReplaceWord(ref newCode, "(char)8", "'\\b'", true);
+                StringFunctions.ReplaceWord(ref newCode, "(char)0", "'\\0'", true);
+                StringFunctions.ReplaceWord(ref newCode, "(char)13", "'\\r'", true);
+                StringFunctions.ReplaceWord(ref newCode, "(char)10", "'\\n'", true);
             }
 
             if (Utilities.IndexOfText(newCode, "Chr", 0, false) > -1)
             {
-                Utilities.ReplaceWholeWord(ref newCode, "Chr(9)", "'\\t'", true);
-                Utilities.ReplaceWholeWord(ref newCode, "Chr(11)", "'\\v'", true);
-                Utilities.ReplaceWholeWord(ref newCode, "Chr(12)", "'\\f'", true);
-                Utilities.ReplaceWholeWord(ref newCode, "Chr(8)", "'\\b'", true);
-                Utilities.ReplaceWholeWord(ref newCode, "Chr(0)", "'\\0'", true);
-                Utilities.ReplaceWholeWord(ref newCode, "Chr(13)", "'\\r'", true);
-                Utilities.ReplaceWholeWord(ref newCode, "Chr(10)", "'\\n'", true);
+                StringFunctions.ReplaceWord(ref newCode, "Chr(9)", "'\\t'", true);
+                StringFunctions.ReplaceWord(ref newCode, "Chr(11)", "'\\v'", true);
+                StringFunctions.ReplaceWord(ref newCode, "Chr(12)", "'\\f'", true);
+                StringFunctions.ReplaceWord(ref newCode, "Chr(8)", "'\\b'", true);
+                StringFunctions.ReplaceWord(ref newCode, "Chr(0)", "'\\0'", true);
+                StringFunctions.ReplaceWord(ref newCode, "Chr(13)", "'\\r'", true);
+                StringFunctions.ReplaceWord(ref newCode, "Chr(10)", "'\\n'", true);
             }
 
             if (newCode.IndexOf('.') > -1 && Utilities.IndexOfText(newCode, "Strings", 0, false) > -1)
             {
-                Utilities.ReplaceWholeWord(ref newCode, "Strings.Chr(9)", "'\\t'", true);
-                Utilities.ReplaceWholeWord(ref newCode, "Strings.Chr(11)", "'\\v'", true);
-                Utilities.ReplaceWholeWord(ref newCode, "Strings.Chr(12)", "'\\f'", true);
-                Utilities.ReplaceWholeWord(ref newCode, "Strings.Chr(8)", "'\\b'", true);
-                Utilities.ReplaceWholeWord(ref newCode, "Strings.Chr(0)", "'\\0'", true);
-                Utilities.ReplaceWholeWord(ref newCode, "Strings.Chr(13)", "'\\r'", true);
-                Utilities.ReplaceWholeWord(ref newCode, "Strings.Chr(10)", "'\\n'", true);
+                StringFunctions.ReplaceWord(ref newCode, "Strings.Chr(9)", "'\\t'", true);
+                StringFunctions.ReplaceWord(ref newCode, "Strings.Chr(11)", "'\\v'", true);
+                StringFunctions.ReplaceWord(ref newCode, "Strings.Chr(12)", "'\\f'", true);
+                StringFunctions.ReplaceWord(ref newCode, "Strings.Chr(8)", "'\\b'", true);
+                StringFunctions.ReplaceWord(ref newCode, "Strings.Chr(0)", "'\\0'", true);
+                StringFunctions.ReplaceWord(ref newCode, "Strings.Chr(13)", "'\\r'", true);
+                StringFunctions.ReplaceWord(ref newCode, "Strings.Chr(10)", "'\\n'", true);
 
                 if (Utilities.IndexOfText(newCode, "VisualBasic", 0, false) > -1)
                 {
-                    Utilities.ReplaceWholeWord(ref newCode, "Microsoft.VisualBasic.Strings.Chr(9)", "'\\t'", true);
-                    Utilities.ReplaceWholeWord(ref newCode, "Microsoft.VisualBasic.Strings.Chr(11)", "'\\v'", true);
-                    Utilities.ReplaceWholeWord(ref newCode, "Microsoft.VisualBasic.Strings.Chr(12)", "'\\f'", true);
-                    Utilities.ReplaceWholeWord(ref newCode, "Microsoft.VisualBasic.Strings.Chr(8)", "'\\b'", true);
-                    Utilities.ReplaceWholeWord(ref newCode, "Microsoft.VisualBasic.Strings.Chr(0)", "'\\0'", true);
-                    Utilities.ReplaceWholeWord(ref newCode, "Microsoft.VisualBasic.Strings.Chr(13)", "'\\r'", true);
-                    Utilities.ReplaceWholeWord(ref newCode, "Microsoft.VisualBasic.Strings.Chr(10)", "'\\n'", true);
+                    StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.Strings.Chr(9)", "'\\t'", true);
+                    StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.Strings.Chr(11)", "'\\v'", true);
+                    StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.Strings.Chr(12)", "'\\f'", true);
+                    StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.Strings.Chr(8)", "'\\b'", true);
+                    StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.Strings.Chr(0)", "'\\0'", true);
+                    StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.Strings.Chr(13)", "'\\r'", true);
+                    StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.Strings.Chr(10)", "'\\n'", true);
                 }
             }
 
@@ -2938,12 +2938,12 @@ internal static class VisualBasic
             if (newCode.IndexOf('.') > -1 && Utilities.IndexOfText(newCode, "ToString", 0, false) > -1)
             {
                 // Characters just made escapes and then ToString'd become string literals.
-                Utilities.ReplaceText(ref newCode, "('\\t').ToString()", "\"\\t\"", true);
-                Utilities.ReplaceText(ref newCode, "('\\v').ToString()", "\"\\v\"", true);
-                Utilities.ReplaceText(ref newCode, "('\\f').ToString()", "\"\\f\"", true);
-                Utilities.ReplaceText(ref newCode, "('\\b').ToString()", "\"\\b\"", true);
-                Utilities.ReplaceText(ref newCode, "('\\r').ToString()", "\"\\r\"", true);
-                Utilities.ReplaceText(ref newCode, "('\\n').ToString()", "\"\\n\"", true);
+                StringFunctions.ReplaceWord(ref newCode, "('\\t').ToString()", "\"\\t\"", true);
+                StringFunctions.ReplaceWord(ref newCode, "('\\v').ToString()", "\"\\v\"", true);
+                StringFunctions.ReplaceWord(ref newCode, "('\\f').ToString()", "\"\\f\"", true);
+                StringFunctions.ReplaceWord(ref newCode, "('\\b').ToString()", "\"\\b\"", true);
+                StringFunctions.ReplaceWord(ref newCode, "('\\r').ToString()", "\"\\r\"", true);
+                StringFunctions.ReplaceWord(ref newCode, "('\\n').ToString()", "\"\\n\"", true);
             }
         }
 
@@ -3002,11 +3002,11 @@ internal static class VisualBasic
         string constantToCompare = "Microsoft.VisualBasic." + namespaceOfConstant + "." + vbConstant;
         int functionToOverloadStart = -1;
         while (newCode.Length > functionToOverloadStart + 1 && 
-            (functionToOverloadStart = Utilities.IndexOfWholeWord(newCode, constantToCompare, functionToOverloadStart + 1)) > -1)
+            (functionToOverloadStart = StringFunctions.IndexOfUnqualifiedWord(newCode, constantToCompare, functionToOverloadStart + 1)) > -1)
         {
             // Empty parentheses after the constant are removed before the name is replaced.
             ConversionHelper.RemoveEmptyParenthesesAfter(ref newCode, constantToCompare, functionToOverloadStart);
-            Utilities.ReplaceWithinString(ref newCode, functionToOverloadStart, constantToCompare.Length, constantToReplaceWithin);
+            StringFunctions.ReplaceAt(ref newCode, functionToOverloadStart, constantToCompare.Length, constantToReplaceWithin);
 
             // We move past the replacement so that we don't search within it again.
             functionToOverloadStart += constantToReplaceWithin.Length;
@@ -3047,7 +3047,7 @@ internal static class VisualBasic
         int indexOfFunction = -1;
         // The search starts one past each match; since only the name is replaced, the next search
         // still starts within or after the rewritten call.
-        while ((indexOfFunction = Utilities.IndexOfWholeWord(newCode, "Microsoft.VisualBasic.Conversion.Val(", indexOfFunction + 1, false, false, false)) > -1)
+        while ((indexOfFunction = StringFunctions.IndexOfUnqualifiedWord(newCode, "Microsoft.VisualBasic.Conversion.Val(", indexOfFunction + 1, false, false, false)) > -1)
         {
             int functionOpenParen = indexOfFunction + "Microsoft.VisualBasic.Conversion.Val".Length; // functionOpenParen is the open parenthesis of the function itself.
             string paramList = NamespaceHelper.GetEntireParameterList(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round).Trim();
@@ -3060,11 +3060,11 @@ internal static class VisualBasic
             else
             {
                 // split the parameter list by commas
-                string[] paramSplit = Utilities.SplitByCharIgnoringInternal(paramList, ',', false);
+                string[] paramSplit = StringFunctions.SplitOutsideBrackets(paramList, ',', false);
                 // if there's more than one parameter passed in, we don't do our checks
                 if (paramSplit.Length == 1)
                 {
-                    Utilities.ReplaceWithinString(ref newCode, indexOfFunction, "Microsoft.VisualBasic.Conversion.Val".Length,
+                    StringFunctions.ReplaceAt(ref newCode, indexOfFunction, "Microsoft.VisualBasic.Conversion.Val".Length,
                         HelperClasses.NumericHelperClassName + ".Val");
                     CommonConversions.MarkCustomCodeFileToBeAdded(CustomCodeItemsToAdd.NumericHelper);
                 }
@@ -3104,7 +3104,7 @@ internal static class VisualBasic
         }
 
         int indexOfFunction = -1;
-        while ((indexOfFunction = Utilities.IndexOfWholeWord(newCode, "Microsoft.VisualBasic.Information.IsNumeric(", indexOfFunction + 1, false, false, false)) > -1)
+        while ((indexOfFunction = StringFunctions.IndexOfUnqualifiedWord(newCode, "Microsoft.VisualBasic.Information.IsNumeric(", indexOfFunction + 1, false, false, false)) > -1)
         {
             int functionOpenParen = indexOfFunction + "Microsoft.VisualBasic.Information.IsNumeric".Length; // functionOpenParen is the open parenthesis of the function itself.
             string paramList = NamespaceHelper.GetEntireParameterList(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round).Trim();
@@ -3117,11 +3117,11 @@ internal static class VisualBasic
             else
             {
                 // split the parameter list by commas
-                string[] paramSplit = Utilities.SplitByCharIgnoringInternal(paramList, ',', false);
+                string[] paramSplit = StringFunctions.SplitOutsideBrackets(paramList, ',', false);
                 // if there's more than one parameter passed in, we don't do our checks
                 if (paramSplit.Length == 1)
                 {
-                    Utilities.ReplaceWithinString(ref newCode, indexOfFunction, "Microsoft.VisualBasic.Information.IsNumeric".Length,
+                    StringFunctions.ReplaceAt(ref newCode, indexOfFunction, "Microsoft.VisualBasic.Information.IsNumeric".Length,
                         HelperClasses.NumericHelperClassName + ".IsNumeric");
                     CommonConversions.MarkCustomCodeFileToBeAdded(CustomCodeItemsToAdd.NumericHelper);
                 }
@@ -3161,7 +3161,7 @@ internal static class VisualBasic
         }
 
         int indexOfFunction = -1;
-        while ((indexOfFunction = Utilities.IndexOfWholeWord(newCode, "Microsoft.VisualBasic.Information.IsDate(", indexOfFunction + 1, false, false, false)) > -1)
+        while ((indexOfFunction = StringFunctions.IndexOfUnqualifiedWord(newCode, "Microsoft.VisualBasic.Information.IsDate(", indexOfFunction + 1, false, false, false)) > -1)
         {
             int functionOpenParen = indexOfFunction + "Microsoft.VisualBasic.Information.IsDate".Length; // functionOpenParen is the open parenthesis of the function itself.
             string paramList = NamespaceHelper.GetEntireParameterList(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round).Trim();
@@ -3174,11 +3174,11 @@ internal static class VisualBasic
             else
             {
                 // split the parameter list by commas
-                string[] paramSplit = Utilities.SplitByCharIgnoringInternal(paramList, ',', false);
+                string[] paramSplit = StringFunctions.SplitOutsideBrackets(paramList, ',', false);
                 // if there's more than one parameter passed in, we don't do our checks
                 if (paramSplit.Length == 1)
                 {
-                    Utilities.ReplaceWithinString(ref newCode, indexOfFunction, "Microsoft.VisualBasic.Information.IsDate".Length,
+                    StringFunctions.ReplaceAt(ref newCode, indexOfFunction, "Microsoft.VisualBasic.Information.IsDate".Length,
                         HelperClasses.DateHelperClassName + ".IsDate");
                     CommonConversions.MarkCustomCodeFileToBeAdded(CustomCodeItemsToAdd.DateHelper);
                 }
@@ -3218,7 +3218,7 @@ internal static class VisualBasic
         }
 
         int indexOfFunction = -1;
-        while ((indexOfFunction = Utilities.IndexOfWholeWord(newCode, "Microsoft.VisualBasic.DateAndTime.DateDiff(", indexOfFunction + 1, false, false, false)) > -1)
+        while ((indexOfFunction = StringFunctions.IndexOfUnqualifiedWord(newCode, "Microsoft.VisualBasic.DateAndTime.DateDiff(", indexOfFunction + 1, false, false, false)) > -1)
         {
             int functionOpenParen = indexOfFunction + "Microsoft.VisualBasic.DateAndTime.DateDiff".Length; // functionOpenParen is the open parenthesis of the function itself.
             string paramList = NamespaceHelper.GetEntireParameterList(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round).Trim();
@@ -3230,7 +3230,7 @@ internal static class VisualBasic
             }
 
             // split the parameter list by commas
-            string[] paramSplit = Utilities.SplitByCharIgnoringInternal(paramList, ',', false);
+            string[] paramSplit = StringFunctions.SplitOutsideBrackets(paramList, ',', false);
             // only calls with exactly three parameters are converted
             if (paramSplit.Length != 3)
             {
@@ -3298,7 +3298,7 @@ internal static class VisualBasic
             newParameterList += ")";
 
             int paramListCloseParen = NamespaceHelper.GetClosingBracketIndex(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round);
-            Utilities.ReplaceWithinString(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction,
+            StringFunctions.ReplaceAt(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction,
                 HelperClasses.DateHelperClassName + ".DateDiff" + newParameterList);
             CommonConversions.MarkCustomCodeFileToBeAdded(CustomCodeItemsToAdd.DateHelper);
         }

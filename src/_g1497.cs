@@ -78,25 +78,25 @@ internal static class _g1497
 	private static void EscapeKeywordIdentifiers(ref string line)
 	{
 		int bracketIndex = -1;
-		while ((bracketIndex = _g1332._g1374(line, '[', bracketIndex + 1, false)) > -1)
+		while ((bracketIndex = StringFunctions.IndexOfInCode(line, '[', bracketIndex + 1, false)) > -1)
 		{
-			int i = _g144._g149(line, bracketIndex, _g143.Square);
+			int i = BracketHelper.FindMatchingClose(line, bracketIndex, BracketType.Square);
 			if (i > -1)
 			{
 				string attrib = line.Substring(bracketIndex + 1, i - bracketIndex - 1);
-				if (_g526.Copyright_LorriVik_g530(attrib))
+				if (IdentifierHelper.IsValidIdentifier(attrib))
 				{
 					if (bracketIndex > 0)
 					{
 						if (attrib == "Delegate" || attrib == "Enum")
 						{
 							var beforeBracket = line.Substring(0, bracketIndex).TrimEnd();
-							if (_g1332.Copyright_LorriVik_g1345(beforeBracket, Copyright_LorriVik_g2160.Copyright_LorriVik_g2185) || _g1332.Copyright_LorriVik_g1345(beforeBracket, Copyright_LorriVik_g2160._g2267) || _g1332.Copyright_LorriVik_g1345(beforeBracket, Copyright_LorriVik_g2160._g2279) || _g1332.Copyright_LorriVik_g1345(beforeBracket, Copyright_LorriVik_g2160._g2287))
+							if (StringFunctions.EndsWithWord(beforeBracket, Keywords.As) || StringFunctions.EndsWithWord(beforeBracket, Keywords.Is) || StringFunctions.EndsWithWord(beforeBracket, Keywords.New) || StringFunctions.EndsWithWord(beforeBracket, Keywords.Of))
 							{
 								if (attrib == "Delegate")
-									_g1332._g1362(ref line, bracketIndex, 1 + i - bracketIndex, "System.Delegate");
+									StringFunctions.ReplaceAt(ref line, bracketIndex, 1 + i - bracketIndex, "System.Delegate");
 								else if (attrib == "Enum")
-									_g1332._g1362(ref line, bracketIndex, 1 + i - bracketIndex, "System.Enum");
+									StringFunctions.ReplaceAt(ref line, bracketIndex, 1 + i - bracketIndex, "System.Enum");
 								continue;
 							}
 						}
@@ -109,7 +109,7 @@ internal static class _g1497
 						line = line.Substring(0, bracketIndex) + "@" + line.Substring(bracketIndex).TrimStart();
 					else if (_g548._g551(attrib))
 					{
-						if (!_g1008._g1042(attrib) && attrib != "Enum" || (i - 1 >= line.Length || line[i - 1] != '.' || !char.IsUpper(attrib[0])) && !_g1332.Copyright_LorriVik_g1345(line.Substring(0, bracketIndex), " As ") && !_g1332.Copyright_LorriVik_g1345(line.Substring(0, bracketIndex), " New "))
+						if (!_g1008._g1042(attrib) && attrib != "Enum" || (i - 1 >= line.Length || line[i - 1] != '.' || !char.IsUpper(attrib[0])) && !StringFunctions.EndsWithWord(line.Substring(0, bracketIndex), " As ") && !StringFunctions.EndsWithWord(line.Substring(0, bracketIndex), " New "))
 							line = line.Substring(0, bracketIndex) + "@" + line.Substring(bracketIndex).TrimStart();
 					}
 				}
@@ -118,13 +118,13 @@ internal static class _g1497
 
 		// Every remaining escapable keyword used as an identifier gets an '@' prefix.
 		foreach (string keyword in escapableKeywords)
-			_g1332._g1363(ref line, keyword, "@" + keyword, true, false, true);
+			StringFunctions.ReplaceWord(ref line, keyword, "@" + keyword, true, false, true);
 		if (line.IndexOf('.') > -1)
 		{
 			foreach (string keyword in _g548._g564)
 			{
 				int index = -1;
-				while ((index = _g1332._g1374(line, "." + keyword, index + 1, false, false, false)) > -1)
+				while ((index = StringFunctions.IndexOfInCode(line, "." + keyword, index + 1, false, false, false)) > -1)
 				{
 					// A dotted member named like a keyword in _g564 gets '@' unless it follows
 					// System or System.Reflection. A dotted "new" is left alone after Me, MyBase
@@ -132,10 +132,10 @@ internal static class _g1497
 					if (keyword != "gettype")
 					{
 						string beforePart = line.Substring(0, index);
-						if (!_g1332.Copyright_LorriVik_g1345(beforePart, "System") && !_g1332.Copyright_LorriVik_g1345(beforePart, "System.Reflection") && !(keyword == "new" && (_g1332.Copyright_LorriVik_g1345(beforePart, "Me") || _g1332.Copyright_LorriVik_g1345(beforePart, "MyBase") || _g1332.Copyright_LorriVik_g1345(beforePart, "MyClass"))))
+						if (!StringFunctions.EndsWithWord(beforePart, "System") && !StringFunctions.EndsWithWord(beforePart, "System.Reflection") && !(keyword == "new" && (StringFunctions.EndsWithWord(beforePart, "Me") || StringFunctions.EndsWithWord(beforePart, "MyBase") || StringFunctions.EndsWithWord(beforePart, "MyClass"))))
 						{
 							string afterPart = line.Substring(index + 1, keyword.Length);
-							_g1332._g1362(ref line, index + 1, keyword.Length, "@" + afterPart);
+							StringFunctions.ReplaceAt(ref line, index + 1, keyword.Length, "@" + afterPart);
 							// The index is advanced once more for the inserted '@'.
 							index++;
 						}
@@ -151,14 +151,14 @@ internal static class _g1497
 	/// </summary>
 	private static bool IsRemComment(string line)
 	{
-		if (_g1332._g1344(line.TrimStart(), "REM", false, false))
+		if (StringFunctions.StartsWithWord(line.TrimStart(), "REM", false, false))
 		{
 			string trimLine = line.Trim();
 			if (trimLine.Length == 3)
 				return true;
 			else if (char.IsWhiteSpace(trimLine[3]))
 				return true;
-			else if (_g526._g529(trimLine[3]) || char.IsDigit(trimLine[3]) || trimLine[3] == '_')
+			else if (IdentifierHelper.IsIdentifierLetter(trimLine[3]) || char.IsDigit(trimLine[3]) || trimLine[3] == '_')
 				return false;
 			else
 				return true;
@@ -176,49 +176,49 @@ internal static class _g1497
 		extraLine = "";
 		if (line.IndexOf('=') > -1)
 		{
-			if (_g1332.Copyright_LorriVik_g1375(_g1323._g1324(line), "=" + Copyright_LorriVik_g2160._g2253, 0, true, false, false) > -1 || _g1332.Copyright_LorriVik_g1375(_g1323._g1324(line), "=" + Copyright_LorriVik_g2160._g2161, 0, true, false, false) > -1)
+			if (StringFunctions.IndexOfUnqualifiedWord(Extensions.RemoveWhiteSpace(line), "=" + Keywords.From, 0, true, false, false) > -1 || StringFunctions.IndexOfUnqualifiedWord(Extensions.RemoveWhiteSpace(line), "=" + Keywords.Aggregate, 0, true, false, false) > -1)
 				return;
 		}
 		int commaIndex = FindTopLevelComma(line);
 		if (commaIndex > 0)
 		{
 			string leftExpr = "", pattern = declarationKeyword;
-			int index = _g1332._g1374(line, pattern, 0);
+			int index = StringFunctions.IndexOfInCode(line, pattern, 0);
 			while (true)
 			{
 				int patternEnd = index + pattern.Length;
-				pattern = _g1332._g1393(line.Substring(patternEnd));
+				pattern = StringFunctions.FirstIdentifier(line.Substring(patternEnd));
 				if (pattern.Length == 0)
 				{
 					leftExpr = declarationKeyword;
 					break;
 				}
-				else if (_g1332._g1343(pattern, Copyright_LorriVik_g2160.Copyright_LorriVik_g2315) || _g1332._g1343(pattern, Copyright_LorriVik_g2160.Copyright_LorriVik_g2305) || _g1332._g1343(pattern, Copyright_LorriVik_g2160.Copyright_LorriVik_g2195) || _g1332._g1343(pattern, Copyright_LorriVik_g2160._g2316) || _g1332._g1343(pattern, Copyright_LorriVik_g2160._g2341))
-					index = _g1332._g1374(line, pattern, patternEnd);
+				else if (StringFunctions.EqualsIgnoreCase(pattern, Keywords.Shadows) || StringFunctions.EqualsIgnoreCase(pattern, Keywords.ReadOnly) || StringFunctions.EqualsIgnoreCase(pattern, Keywords.Const) || StringFunctions.EqualsIgnoreCase(pattern, Keywords.Shared) || StringFunctions.EqualsIgnoreCase(pattern, Keywords.WithEvents))
+					index = StringFunctions.IndexOfInCode(line, pattern, patternEnd);
 				else
 				{
-					index = _g1332._g1374(line, pattern, patternEnd);
+					index = StringFunctions.IndexOfInCode(line, pattern, patternEnd);
 					leftExpr = line.Substring(0, index).Trim();
 					break;
 				}
 			}
 			string rightExpr = line.Substring(commaIndex + 1).Trim();
 			line = line.Substring(0, commaIndex).TrimEnd(' ');
-			int compoundAssignOpIndex = _g1332._g1374(line, " " + Copyright_LorriVik_g2160.Copyright_LorriVik_g2185 + " ", 0);
+			int compoundAssignOpIndex = StringFunctions.IndexOfInCode(line, " " + Keywords.As + " ", 0);
 			if (compoundAssignOpIndex == -1)
 			{
-				var simpleAssignOpIndex = _g1332._g1374(rightExpr, " " + Copyright_LorriVik_g2160.Copyright_LorriVik_g2185 + " ", 0);
+				var simpleAssignOpIndex = StringFunctions.IndexOfInCode(rightExpr, " " + Keywords.As + " ", 0);
 				if (simpleAssignOpIndex > -1)
 				{
 					var rightPart = rightExpr.Substring(simpleAssignOpIndex);
-					var altExprs = _g1332.Copyright_LorriVik_g1370(rightPart, ',', false);
+					var altExprs = StringFunctions.SplitOutsideBrackets(rightPart, ',', false);
 					var extraLeft = altExprs[0];
 					line = line + extraLeft;
 				}
 			}
 			// The extra line repeats the leading text found before the first name, so the
 			// split-off declarators keep their modifiers.
-			extraLine = _g1332.Copyright_LorriVik_g1340 + leftExpr + " " + rightExpr;
+			extraLine = StringFunctions.StoredText + leftExpr + " " + rightExpr;
 		}
 	}
 
@@ -230,21 +230,21 @@ internal static class _g1497
 	{
 		if (line.IndexOf(',') == -1)
 			return;
-		if (!_g1332._g1344(line.TrimStart(), Copyright_LorriVik_g2160._g2306, false, false))
+		if (!StringFunctions.StartsWithWord(line.TrimStart(), Keywords.ReDim, false, false))
 			return;
-		if (_g1332._g1344(line.TrimStart(), Copyright_LorriVik_g2160._g2307, false, false) || _g1332._g1344(line.TrimStart(), Copyright_LorriVik_g2160._g2306, false, false))
+		if (StringFunctions.StartsWithWord(line.TrimStart(), Keywords.ReDimPreserve, false, false) || StringFunctions.StartsWithWord(line.TrimStart(), Keywords.ReDim, false, false))
 		{
 			int commaIndex = FindTopLevelComma(line);
 			if (commaIndex > 0)
 			{
 				string varLetKeyword = "";
-				if (_g1332._g1344(line.TrimStart(), Copyright_LorriVik_g2160._g2307, false, false))
-					varLetKeyword = Copyright_LorriVik_g2160._g2307;
-				else if (_g1332._g1344(line.TrimStart(), Copyright_LorriVik_g2160._g2306, false, false))
-					varLetKeyword = Copyright_LorriVik_g2160._g2306;
+				if (StringFunctions.StartsWithWord(line.TrimStart(), Keywords.ReDimPreserve, false, false))
+					varLetKeyword = Keywords.ReDimPreserve;
+				else if (StringFunctions.StartsWithWord(line.TrimStart(), Keywords.ReDim, false, false))
+					varLetKeyword = Keywords.ReDim;
 				string remainder = line.Substring(commaIndex + 1).Trim();
 				line = line.Substring(0, commaIndex).TrimEnd(' ');
-				string lead = _g1332.Copyright_LorriVik_g1340;
+				string lead = StringFunctions.StoredText;
 				lineIndex += 1;
 				lines.Insert(lineIndex, lead + varLetKeyword + " " + remainder);
 			}
@@ -256,7 +256,7 @@ internal static class _g1497
 		int commaIndex = 0;
 		while ((commaIndex = line.IndexOf(',', commaIndex + 1)) > 0)
 		{
-			if (!_g144._g152(line, commaIndex, _g143.Round) && !_g144._g152(line, commaIndex, _g143.Curly) && !_g1332.Copyright_LorriVik_g1380(line, commaIndex))
+			if (!BracketHelper.IsInsideBrackets(line, commaIndex, BracketType.Round) && !BracketHelper.IsInsideBrackets(line, commaIndex, BracketType.Curly) && !StringFunctions.IsInCharLiteral(line, commaIndex))
 				return commaIndex;
 		}
 		return -1;
@@ -264,13 +264,13 @@ internal static class _g1497
 
 	internal static string _g1503(string code, out int lineCount, bool isFragment, bool handleCommentBlocks, bool unusedOption, string fileName)
 	{
-		_g719._g728 = isFragment;
+		PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion = isFragment;
 		int startTime = Environment.TickCount;
-		_g719._g727 = false;
+		PreprocessDirectiveStack.useGenericTypeParametersInConversion = false;
 		lineCount = 0;
 		_g1314.Copyright_LorriVik_g1320(ref code);
 		var lines = new List<string>();
-		lines.AddRange(_g1332._g1341(code));
+		lines.AddRange(StringFunctions.SplitLines(code));
 		var targCode = new StringBuilder();
 		string quickLine = "";
 		string singleLineComment = "";
@@ -291,7 +291,7 @@ internal static class _g1497
 			// output was already collected.
 			if (!AppUI._g1069 && App._g18)
 				return "";
-			_g602._g611();
+			StatusList.ResetTheStatusList();
 			try
 			{
 				i++;
@@ -312,12 +312,12 @@ internal static class _g1497
 					lines.Insert(begIndex, quickLine.Substring(crIndex + 1));
 					quickLine = quickLine.Substring(0, crIndex);
 				}
-				_g602._g622 = quickLine;
+				StatusList.ORIGINAL_LINE_Text = quickLine;
 				_g257._g264(quickLine, "CleanupPass", fileName, false);
 				// Project-level imports are written once, just before the first line that is not
 				// blank, a preprocessor line, an Option statement or a plain comment. A doc
 				// comment line ("'''") counts as a first line.
-				if (!multiLineContinuation && Copyright_LorriVik_g1520._g1524 && !isFragment && !importsHandled && quickLine.Length > 0 && !_g1323.Copyright_LorriVik_g1325(quickLine.TrimStart(), '#') && (_g1323._g1327(quickLine, "'''") || !_g1323._g1327(quickLine.TrimStart(), "'")) && !_g1332._g1344(quickLine.TrimStart(), "Option "))
+				if (!multiLineContinuation && Copyright_LorriVik_g1520._g1524 && !isFragment && !importsHandled && quickLine.Length > 0 && !Extensions.StartsWith(quickLine.TrimStart(), '#') && (Extensions.StartsWithOrdinal(quickLine, "'''") || !Extensions.StartsWithOrdinal(quickLine.TrimStart(), "'")) && !StringFunctions.StartsWithWord(quickLine.TrimStart(), "Option "))
 				{
 					importsHandled = true;
 					var prevLineNotBlank = i > 0 && lines[i - 1].Trim().Length > 0;
@@ -331,15 +331,15 @@ internal static class _g1497
 							// An import the source already contains, followed by a carriage
 							// return, is not added again. The header note is written only before
 							// the first import that is actually added.
-							if (_g1323.Copyright_LorriVik_g1330(code, imp + '\r') == -1)
+							if (Extensions.IndexOfOrdinal(code, imp + '\r') == -1)
 							{
 								if (!initialized)
 								{
 									if (prevLineNotBlank)
-										targCode.Append(_g1332._g1337);
-									_g602._g619(targCode, _g599.FormerlyVBProjectLevelImports);
+										targCode.Append(StringFunctions.NewLine);
+									StatusList.AddAStatusMessage(targCode, ConversionNote.FormerlyVBProjectLevelImports);
 								}
-								targCode.Append(_g1332._g1337 + imp);
+								targCode.Append(StringFunctions.NewLine + imp);
 								initialized = true;
 							}
 						}
@@ -353,15 +353,15 @@ internal static class _g1497
 							if (!_g2103._g2129.Contains(importsVal))
 							{
 								var imp = "Imports " + importsVal;
-								if (_g1323.Copyright_LorriVik_g1330(code, imp + '\r') == -1)
+								if (Extensions.IndexOfOrdinal(code, imp + '\r') == -1)
 								{
 									if (!initialized)
 									{
 										if (prevLineNotBlank)
-											targCode.Append(_g1332._g1337);
-										_g602._g619(targCode, _g599.FormerlyVBWebConfigImports);
+											targCode.Append(StringFunctions.NewLine);
+										StatusList.AddAStatusMessage(targCode, ConversionNote.FormerlyVBWebConfigImports);
 									}
-									targCode.Append(_g1332._g1337 + imp);
+									targCode.Append(StringFunctions.NewLine + imp);
 									initialized = true;
 								}
 							}
@@ -372,30 +372,30 @@ internal static class _g1497
 						// A blank line separates the added imports from the code unless the next
 						// source line is already blank.
 						if (i + 1 >= lines.Count || lines[i + 1].Trim().Length != 0)
-							targCode.Append(_g1332._g1337);
+							targCode.Append(StringFunctions.NewLine);
 					}
 				}
 				if (!multiLineContinuation && quickLine.Length > 0)
 				{
-					if (_g1323._g1327(quickLine.TrimStart(), "Imports <") || _g1323._g1327(quickLine.TrimStart(), "Imports<"))
+					if (Extensions.StartsWithOrdinal(quickLine.TrimStart(), "Imports <") || Extensions.StartsWithOrdinal(quickLine.TrimStart(), "Imports<"))
 					{
-						_g602._g618(_g599.TargetLanguageDoesNotAllowImportingXMLNamespaces);
+						StatusList.Contains(ConversionNote.TargetLanguageDoesNotAllowImportingXMLNamespaces);
 						quickLine = _g943._g959(quickLine);
 						// XML namespace imports have no target equivalent. The line is reported
 						// and rewritten by _g943._g959, and skips all further processing.
 						goto EndLineEvaluation;
 					}
-					else if (_g1332._g1344(quickLine.TrimStart(), "Imports ") && quickLine.IndexOf(',') > -1)
+					else if (StringFunctions.StartsWithWord(quickLine.TrimStart(), "Imports ") && quickLine.IndexOf(',') > -1)
 					{
-						var importsIndex = _g1332._g1374(quickLine, "Imports ", 0);
+						var importsIndex = StringFunctions.IndexOfInCode(quickLine, "Imports ", 0);
 						var importsVal = quickLine.Substring(importsIndex + "Imports ".Length).Trim();
 						// "Imports A, B" is split into one Imports line per name, inserted after
 						// the current line. The loop continues without output, so only the
 						// inserted lines appear.
-						var imports = _g1332.Copyright_LorriVik_g1370(importsVal, ',', false);
+						var imports = StringFunctions.SplitOutsideBrackets(importsVal, ',', false);
 						if (imports.Length > 1)
 						{
-							var lead = _g1332._g1339(quickLine);
+							var lead = StringFunctions.GetLeadingWhitespace(quickLine);
 							for (int j = 0; j < imports.Length; j++)
 							{
 								begIndex++;
@@ -405,7 +405,7 @@ internal static class _g1497
 						}
 					}
 				}
-				if (!multiLineContinuation && quickLine.Length > 0 && quickLine.IndexOf('<') > -1 && quickLine.IndexOf('%') > -1 && _g1323._g1327(_g1323._g1324(quickLine), "<%@WebHandler"))
+				if (!multiLineContinuation && quickLine.Length > 0 && quickLine.IndexOf('<') > -1 && quickLine.IndexOf('%') > -1 && Extensions.StartsWithOrdinal(Extensions.RemoveWhiteSpace(quickLine), "<%@WebHandler"))
 				{
 					// Once a WebHandler directive is seen, comment-block handling is disabled for
 					// the rest of the file.
@@ -417,18 +417,18 @@ internal static class _g1497
 					if (multiLineContinuation)
 					{
 						lineContDone = true;
-						_g1332._g1377(ref quickLine);
-						_g1332._g1363(ref quickLine, "\t", _g1421.Copyright_LorriVik_g1450, true, false, true);
+						StringFunctions.CollapseSpaces(ref quickLine);
+						StringFunctions.ReplaceWord(ref quickLine, "\t", SharedHelpers.Indent, true, false, true);
 						// Joining a continued line: after '.' or '(' the pieces are glued with no
 						// space. A next line that starts with '.' is glued to the previous one
 						// unless that one ends in ',' or '{'. The trailing space is kept only when
 						// the previous line ends with a word that _g548._g551 accepts. In all
 						// other cases the original spacing is kept.
-						if (_g1323._g1326(lineBeforeMultiLineSplit.TrimEnd(), '.') || _g1323._g1326(lineBeforeMultiLineSplit.TrimEnd(), '('))
+						if (Extensions.EndsWith(lineBeforeMultiLineSplit.TrimEnd(), '.') || Extensions.EndsWith(lineBeforeMultiLineSplit.TrimEnd(), '('))
 							quickLine = lineBeforeMultiLineSplit.TrimEnd() + quickLine.Trim();
-						else if (_g1323.Copyright_LorriVik_g1325(quickLine.TrimStart(), '.') && !_g1323._g1326(lineBeforeMultiLineSplit.TrimEnd(), ',') && !_g1323._g1326(lineBeforeMultiLineSplit.TrimEnd(), '{'))
+						else if (Extensions.StartsWith(quickLine.TrimStart(), '.') && !Extensions.EndsWith(lineBeforeMultiLineSplit.TrimEnd(), ',') && !Extensions.EndsWith(lineBeforeMultiLineSplit.TrimEnd(), '{'))
 						{
-							string letter = _g526._g532(lineBeforeMultiLineSplit.TrimEnd());
+							string letter = IdentifierHelper.GetTrailingQualifiedIdentifier(lineBeforeMultiLineSplit.TrimEnd());
 							if (letter.Length > 0 && _g548._g551(letter))
 								quickLine = lineBeforeMultiLineSplit + quickLine.Trim();
 							else
@@ -454,30 +454,30 @@ internal static class _g1497
 					{
 						// In comment lines only the leading tabs are replaced, so tabs inside the
 						// comment text survive.
-						if (_g1323._g1327(quickLine.TrimStart(), "'"))
+						if (Extensions.StartsWithOrdinal(quickLine.TrimStart(), "'"))
 						{
-							if (_g1323.Copyright_LorriVik_g1330(quickLine, "\t") > -1)
+							if (Extensions.IndexOfOrdinal(quickLine, "\t") > -1)
 							{
 								var firstCharIndex = quickLine.Length - quickLine.TrimStart().Length;
-								quickLine = quickLine.Substring(0, firstCharIndex).Replace("\t", _g1421.Copyright_LorriVik_g1450) + quickLine.Substring(firstCharIndex);
+								quickLine = quickLine.Substring(0, firstCharIndex).Replace("\t", SharedHelpers.Indent) + quickLine.Substring(firstCharIndex);
 							}
 						}
 						else
-							_g1332._g1363(ref quickLine, "\t", _g1421.Copyright_LorriVik_g1450, true, false, true);
+							StringFunctions.ReplaceWord(ref quickLine, "\t", SharedHelpers.Indent, true, false, true);
 					}
 					singleLineComment = "";
-					if (!lineContDone && _g1323._g1327(quickLine.TrimStart(), "'"))
+					if (!lineContDone && Extensions.StartsWithOrdinal(quickLine.TrimStart(), "'"))
 					{
 						// Doc comments are "'''" but not "''''". Four or more apostrophes are
 						// treated as an ordinary comment.
-						if (_g1323._g1327(quickLine.TrimStart(), "'''") && !_g1323._g1327(quickLine.TrimStart(), "''''"))
+						if (Extensions.StartsWithOrdinal(quickLine.TrimStart(), "'''") && !Extensions.StartsWithOrdinal(quickLine.TrimStart(), "''''"))
 						{
-							if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.JavaCode)
+							if (App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode)
 							{
 								var trimmedLine = quickLine.Trim();
 								// For Java, a closing summary tag that is the last doc comment
 								// line is dropped.
-								if (trimmedLine.TrimStart('\'').Trim() == "</summary>" && i + 1 < lines.Count && !_g1323._g1327(lines[i + 1].TrimStart(), "'''"))
+								if (trimmedLine.TrimStart('\'').Trim() == "</summary>" && i + 1 < lines.Count && !Extensions.StartsWithOrdinal(lines[i + 1].TrimStart(), "'''"))
 									continue; // remove redundant '</summary>'
 							}
 							_g1936._g1937(ref quickLine);
@@ -492,7 +492,7 @@ internal static class _g1497
 							emptyCommentLines += 1;
 							// Only the first apostrophe is replaced, so "' it's" becomes "//
 							// it's".
-							_g1332._g1363(ref quickLine, "'", "//", false, false, true);
+							StringFunctions.ReplaceWord(ref quickLine, "'", "//", false, false, true);
 						}
 						goto EndLineEvaluation;
 					}
@@ -500,10 +500,10 @@ internal static class _g1497
 					{
 						// The search is case-insensitive, so "REM" and "rem" are both turned into
 						// "//". One following whitespace character is dropped.
-						int remIndex = _g1332.Copyright_LorriVik_g1375(quickLine, "Rem", 0, true, false, false);
+						int remIndex = StringFunctions.IndexOfUnqualifiedWord(quickLine, "Rem", 0, true, false, false);
 						if (remIndex > -1)
 						{
-							_g1332._g1362(ref quickLine, remIndex, 3, "//");
+							StringFunctions.ReplaceAt(ref quickLine, remIndex, 3, "//");
 							if (remIndex + "//".Length < quickLine.Length && char.IsWhiteSpace(quickLine[remIndex + "//".Length]))
 								quickLine = quickLine.Remove(remIndex + "//".Length, 1);
 							emptyCommentLines += 1;
@@ -511,7 +511,7 @@ internal static class _g1497
 						}
 					}
 					if (!lineContDone)
-						_g1332._g1377(ref quickLine);
+						StringFunctions.CollapseSpaces(ref quickLine);
 					if (quickLine.Length > 0)
 					{
 						_g943._g968(ref quickLine, out singleLineComment);
@@ -529,13 +529,13 @@ internal static class _g1497
 						// joins, which become real line breaks.
 						if (openStringLiteral)
 						{
-							_g602._g618(_g599.StringLiteralCloseNotFound);
+							StatusList.Contains(ConversionNote.StringLiteralCloseNotFound);
 							quickLine = quickLine
 								.Replace(MultilineOpenTag, "")
 								.Replace(MultilineCloseTag, "")
 								.Replace(MultilineSlashRSlashN, "")
 								.Replace(MultilineDoubleQuote, "")
-								.Replace(MultilineLineJoin, _g1332._g1337);
+								.Replace(MultilineLineJoin, StringFunctions.NewLine);
 							quickLine = "//" + quickLine;
 							goto EndLineEvaluation;
 						}
@@ -547,26 +547,26 @@ internal static class _g1497
 					// next line cancels the join; a string concatenation whose next line starts
 					// with or continues a string is not joined; everything else is held back and
 					// joined with the next line.
-					if (_g1323._g1326(quickLine.TrimEnd(), '_'))
+					if (Extensions.EndsWith(quickLine.TrimEnd(), '_'))
 					{
 						// explicit line continuation
 						if (quickLine.Trim() == "_")
 							quickLine = "";
-						else if (_g1323._g1328(quickLine.TrimEnd(), " _"))
+						else if (Extensions.EndsWithOrdinal(quickLine.TrimEnd(), " _"))
 						{
 							// VB allows a comment after a continued line. Joining would turn the
 							// code of the next line into part of a comment, so the underscore is
 							// just dropped.
-							if (i + 1 < lines.Count && (_g1323._g1327(lines[i + 1].TrimStart(), "'") || IsRemComment(lines[i + 1])))
+							if (i + 1 < lines.Count && (Extensions.StartsWithOrdinal(lines[i + 1].TrimStart(), "'") || IsRemComment(lines[i + 1])))
 								quickLine = quickLine.TrimEnd(' ', '_');
-							else if ((_g1323._g1328(quickLine.TrimEnd(), "= _") || _g1323._g1328(quickLine.TrimEnd(), "+ _") || _g1323._g1328(quickLine.TrimEnd(), "& _")) && i + 1 < lines.Count && _g1323.Copyright_LorriVik_g1325(lines[i + 1].TrimStart(), '"') && !Copyright_LorriVik_g1840.Copyright_LorriVik_g1865(quickLine.Trim(), true) && !_g1332._g1344(quickLine.TrimStart(), Copyright_LorriVik_g2160._g2272) && !_g1332._g1344(quickLine.TrimStart(), Copyright_LorriVik_g2160._g2273) && !_g144._g152(quickLine, quickLine.Length - 1, _g143.Round))
+							else if ((Extensions.EndsWithOrdinal(quickLine.TrimEnd(), "= _") || Extensions.EndsWithOrdinal(quickLine.TrimEnd(), "+ _") || Extensions.EndsWithOrdinal(quickLine.TrimEnd(), "& _")) && i + 1 < lines.Count && Extensions.StartsWith(lines[i + 1].TrimStart(), '"') && !Copyright_LorriVik_g1840.Copyright_LorriVik_g1865(quickLine.Trim(), true) && !StringFunctions.StartsWithWord(quickLine.TrimStart(), Keywords.LoopUntil) && !StringFunctions.StartsWithWord(quickLine.TrimStart(), Keywords.LoopWhile) && !BracketHelper.IsInsideBrackets(quickLine, quickLine.Length - 1, BracketType.Round))
 							{
 								// The two lines stay separate. The flag prevents the glued-tag
 								// join at the end of this line's processing.
 								stringConcatJoined = true;
 								quickLine = quickLine.TrimEnd(' ', '_');
 							}
-							else if (_g1323._g1328(quickLine.TrimEnd(), "\" _") && i + 1 < lines.Count && (_g1323.Copyright_LorriVik_g1325(lines[i + 1].TrimStart(), '+') || _g1323.Copyright_LorriVik_g1325(lines[i + 1].TrimStart(), '&')) && !Copyright_LorriVik_g1840.Copyright_LorriVik_g1865(quickLine.Trim(), true) && !_g1332._g1344(quickLine.TrimStart(), Copyright_LorriVik_g2160._g2272) && !_g1332._g1344(quickLine.TrimStart(), Copyright_LorriVik_g2160._g2273) && !_g144._g152(quickLine, quickLine.Length - 1, _g143.Round))
+							else if (Extensions.EndsWithOrdinal(quickLine.TrimEnd(), "\" _") && i + 1 < lines.Count && (Extensions.StartsWith(lines[i + 1].TrimStart(), '+') || Extensions.StartsWith(lines[i + 1].TrimStart(), '&')) && !Copyright_LorriVik_g1840.Copyright_LorriVik_g1865(quickLine.Trim(), true) && !StringFunctions.StartsWithWord(quickLine.TrimStart(), Keywords.LoopUntil) && !StringFunctions.StartsWithWord(quickLine.TrimStart(), Keywords.LoopWhile) && !BracketHelper.IsInsideBrackets(quickLine, quickLine.Length - 1, BracketType.Round))
 							{
 								stringConcatJoined = true;
 								quickLine = quickLine.TrimEnd(' ', '_');
@@ -581,17 +581,17 @@ internal static class _g1497
 							}
 						}
 					}
-					else if (!_g1323.Copyright_LorriVik_g1325(quickLine.TrimStart(), '<'))
+					else if (!Extensions.StartsWith(quickLine.TrimStart(), '<'))
 					{
-						int ltIndex = _g1332._g1374(quickLine, '<', 0, false);
+						int ltIndex = StringFunctions.IndexOfInCode(quickLine, '<', 0, false);
 						if (ltIndex > 0)
 						{
-							if (_g1323._g1327(quickLine.Substring(ltIndex).TrimStart(), "<![CDATA["))
+							if (Extensions.StartsWithOrdinal(quickLine.Substring(ltIndex).TrimStart(), "<![CDATA["))
 							{
 								// openQuoteIndex points at the last '[' of "<![CDATA[", so the
 								// content starts one position later.
 								int openQuoteIndex = ltIndex + "<![CDATA[".Length - 1;
-								int closeQuoteIndex = _g1323.Copyright_LorriVik_g1330(quickLine, "]]>", openQuoteIndex);
+								int closeQuoteIndex = Extensions.IndexOfOrdinal(quickLine, "]]>", openQuoteIndex);
 								if (closeQuoteIndex > -1)
 								{
 									// closeQuoteIndex + 2 is the index of the final '>' of "]]>".
@@ -599,7 +599,7 @@ internal static class _g1497
 									// A CDATA section on a single line becomes a normal string
 									// argument. Its content is not escaped here.
 									string backString3 = "\"" + quickLine.Substring(openQuoteIndex + 1, closeQuoteIndex - openQuoteIndex - 1) + "\"";
-									_g1332._g1362(ref quickLine, ltIndex, fulfilledIndex - ltIndex + 1, "new System.Xml.XmlDocument().CreateCDataSection(" + backString3 + ")");
+									StringFunctions.ReplaceAt(ref quickLine, ltIndex, fulfilledIndex - ltIndex + 1, "new System.Xml.XmlDocument().CreateCDataSection(" + backString3 + ")");
 								}
 								else
 								{
@@ -608,11 +608,11 @@ internal static class _g1497
 									for (int j = i + 1; j < lines.Count; j++)
 									{
 										var cDataLine = lines[j].TrimEnd();
-										closeQuoteIndex = _g1323.Copyright_LorriVik_g1330(cDataLine, "]]>", 0);
+										closeQuoteIndex = Extensions.IndexOfOrdinal(cDataLine, "]]>", 0);
 										if (closeQuoteIndex > -1)
 										{
 											int fulfilledIndex = closeQuoteIndex + 2;
-											cDataString = cDataString + _g1332._g1337 + cDataLine.Substring(0, closeQuoteIndex) + "\"";
+											cDataString = cDataString + StringFunctions.NewLine + cDataLine.Substring(0, closeQuoteIndex) + "\"";
 											cDataCounter += 1;
 											string key = CDataKeyPrefix + cDataCounter.ToString();
 											// cDataCounter only grows. Keys stay unique for the
@@ -627,20 +627,20 @@ internal static class _g1497
 											lines[j] = "ignore";
 											break;
 										}
-										cDataString = cDataString + _g1332._g1337 + cDataLine;
+										cDataString = cDataString + StringFunctions.NewLine + cDataLine;
 										lines[j] = "ignore";
 									}
 								}
 							}
 							else
 							{
-								char prevChar = _g1332.Copyright_LorriVik_g1390(quickLine, ltIndex - 1);
-								bool isInside = _g144._g152(quickLine, ltIndex, _g143.Round);
+								char prevChar = StringFunctions.PreviousNonWhitespaceChar(quickLine, ltIndex - 1);
+								bool isInside = BracketHelper.IsInsideBrackets(quickLine, ltIndex, BracketType.Round);
 								// An XML literal is recognised after '=', after "Select" or
 								// "Return", or as an argument after '(' or ','. The argument case
 								// is excluded when the line contains any of the listed keywords.
-								bool isBoundary = prevChar != '=' && isInside != false && (prevChar == '(' || prevChar == ',') && (_g1332._g1371(quickLine, Copyright_LorriVik_g2160._g2254, 0, false) == -1 && _g1332._g1371(quickLine, Copyright_LorriVik_g2160._g2323, 0, false) == -1 && _g1332._g1371(quickLine, Copyright_LorriVik_g2160._g2301, 0, false) == -1 && _g1332._g1371(quickLine, Copyright_LorriVik_g2160._g2288, 0, false) == -1 && _g1332._g1371(quickLine, Copyright_LorriVik_g2160._g2202, 0, false) == -1) && _g1332._g1371(quickLine, Copyright_LorriVik_g2160._g2237, 0, false) == -1;
-								if (prevChar == '=' || isBoundary || _g1332.Copyright_LorriVik_g1345(quickLine.Substring(0, ltIndex).TrimEnd(), "Select") || _g1332.Copyright_LorriVik_g1345(quickLine.Substring(0, ltIndex).TrimEnd(), "Return"))
+								bool isBoundary = prevChar != '=' && isInside != false && (prevChar == '(' || prevChar == ',') && (StringFunctions.IndexOfUnqualifiedWordChecked(quickLine, Keywords.Function, 0, false) == -1 && StringFunctions.IndexOfUnqualifiedWordChecked(quickLine, Keywords.Sub, 0, false) == -1 && StringFunctions.IndexOfUnqualifiedWordChecked(quickLine, Keywords.Property, 0, false) == -1 && StringFunctions.IndexOfUnqualifiedWordChecked(quickLine, Keywords.Operator, 0, false) == -1 && StringFunctions.IndexOfUnqualifiedWordChecked(quickLine, Keywords.Delegate, 0, false) == -1) && StringFunctions.IndexOfUnqualifiedWordChecked(quickLine, Keywords.Event, 0, false) == -1;
+								if (prevChar == '=' || isBoundary || StringFunctions.EndsWithWord(quickLine.Substring(0, ltIndex).TrimEnd(), "Select") || StringFunctions.EndsWithWord(quickLine.Substring(0, ltIndex).TrimEnd(), "Return"))
 								{
 									// join all lines of the XML literal into this line
 									XmlLiteralState xmlProcessingState = XmlLiteralState.NoState;
@@ -663,11 +663,11 @@ internal static class _g1497
 												// A continuation underscore inside the literal is
 												// removed. A space is inserted instead so the tags
 												// stay apart.
-												bool continuedGluedTag = _g1323._g1326(quickLine.TrimEnd(), '_');
+												bool continuedGluedTag = Extensions.EndsWith(quickLine.TrimEnd(), '_');
 												if (continuedGluedTag)
 													quickLine = quickLine.TrimEnd('_', ' ');
 												bool blankLine = false;
-												if (!_g1323.Copyright_LorriVik_g1325(lines[j].TrimStart(), '<'))
+												if (!Extensions.StartsWith(lines[j].TrimStart(), '<'))
 												{
 													quickLine += " ";
 													blankLine = true;
@@ -677,7 +677,7 @@ internal static class _g1497
 												bool gluedTag;
 												if (continuedGluedTag)
 													gluedTag = false;
-												else if (_g1323._g1326(quickLine, '>'))
+												else if (Extensions.EndsWith(quickLine, '>'))
 													gluedTag = false;
 												else
 													gluedTag = _g1182._g1183(quickLine, lines, j, ref isVersion, ref nonGluedLookingTag, handleCommentBlocks);
@@ -696,7 +696,7 @@ internal static class _g1497
 											if (stateIndex < quickLine.Length)
 											{
 												if (ltIndex == -1 || stateIndex > 0)
-													ltIndex = _g1332._g1374(quickLine, '<', stateIndex, false);
+													ltIndex = StringFunctions.IndexOfInCode(quickLine, '<', stateIndex, false);
 											}
 											// The state machine classifies the first '<' of each
 											// part as a declaration ("<?"), a comment ("<!--") or
@@ -709,7 +709,7 @@ internal static class _g1497
 												{
 													if (quickLine[ltIndex + 1] == '?')
 														xmlProcessingState = XmlLiteralState.VersionState;
-													else if (_g1323._g1327(quickLine.Substring(ltIndex + 1).TrimStart(), "!--"))
+													else if (Extensions.StartsWithOrdinal(quickLine.Substring(ltIndex + 1).TrimStart(), "!--"))
 														xmlProcessingState = XmlLiteralState.CommentState;
 													else
 														xmlProcessingState = XmlLiteralState.HierarchyState;
@@ -722,18 +722,18 @@ internal static class _g1497
 													// "<<%:") has no tag name. It ends at the first line
 													// that closes with "/>" and is not followed by
 													// another tag.
-													if (_g1323._g1327(quickLine.Substring(ltIndex).TrimStart(), "<<%=") || _g1323._g1327(quickLine.Substring(ltIndex).TrimStart(), "<<%:"))
+													if (Extensions.StartsWithOrdinal(quickLine.Substring(ltIndex).TrimStart(), "<<%=") || Extensions.StartsWithOrdinal(quickLine.Substring(ltIndex).TrimStart(), "<<%:"))
 														embeddedExpressionTag = true;
 													else
 													{
-														tagName = _g526.Copyright_LorriVik_g535(quickLine.Substring(ltIndex + 1));
-														int closeIndex = _g1323.Copyright_LorriVik_g1330(quickLine, tagName, ltIndex + 1) + tagName.Length;
-														if (_g1323._g1327(quickLine.Substring(closeIndex).TrimStart(), "/>"))
+														tagName = IdentifierHelper.GetLeadingQualifiedIdentifier(quickLine.Substring(ltIndex + 1));
+														int closeIndex = Extensions.IndexOfOrdinal(quickLine, tagName, ltIndex + 1) + tagName.Length;
+														if (Extensions.StartsWithOrdinal(quickLine.Substring(closeIndex).TrimStart(), "/>"))
 															isEmptyXMLHierarchy = true;
 														else
 														{
 															int closeTagBracket = quickLine.IndexOf('>', closeIndex);
-															int emptyTagEndPartIndex = _g1323.Copyright_LorriVik_g1330(quickLine, "/>", closeIndex);
+															int emptyTagEndPartIndex = Extensions.IndexOfOrdinal(quickLine, "/>", closeIndex);
 															// The opening tag is not closed on this line, or it
 															// contains a "/>" before its '>'. Later lines may
 															// then end the literal with a single "/>".
@@ -751,7 +751,7 @@ internal static class _g1497
 													xmlStruct = "?>";
 												else
 													xmlStruct = "-->";
-												int structAt = _g1332._g1374(quickLine, xmlStruct, ltIndex);
+												int structAt = StringFunctions.IndexOfInCode(quickLine, xmlStruct, ltIndex);
 												if (structAt > -1)
 												{
 													stateIndex = structAt;
@@ -761,8 +761,8 @@ internal static class _g1497
 														// After a declaration or comment, a following '<'
 														// starts the next part. Any other character ends the
 														// literal.
-														if (_g1332._g1388(quickLine, structAt + xmlStruct.Length) == '<')
-															ltIndex = _g1332._g1374(quickLine, '<', structAt, false);
+														if (StringFunctions.NextNonWhitespaceChar(quickLine, structAt + xmlStruct.Length) == '<')
+															ltIndex = StringFunctions.IndexOfInCode(quickLine, '<', structAt, false);
 														else
 															isEmptyXMLHierarchy = true;
 													}
@@ -774,7 +774,7 @@ internal static class _g1497
 														var nextHierarchyIndex = _g943._g971(lines, j + 1);
 														if (nextHierarchyIndex > -1)
 														{
-															if (!_g1323.Copyright_LorriVik_g1325(lines[nextHierarchyIndex].TrimStart(), '<'))
+															if (!Extensions.StartsWith(lines[nextHierarchyIndex].TrimStart(), '<'))
 																isEmptyXMLHierarchy = true;
 														}
 														else
@@ -786,10 +786,10 @@ internal static class _g1497
 											{
 												if (embeddedExpressionTag)
 												{
-													if (_g1323._g1328(quickLine, "/>"))
+													if (Extensions.EndsWithOrdinal(quickLine, "/>"))
 													{
 														int nextNonBlankIndexB = _g943._g971(lines, j + 1);
-														if (nextNonBlankIndexB <= -1 || !_g1323.Copyright_LorriVik_g1325(lines[nextNonBlankIndexB].TrimStart(), '<'))
+														if (nextNonBlankIndexB <= -1 || !Extensions.StartsWith(lines[nextNonBlankIndexB].TrimStart(), '<'))
 															isEmptyXMLHierarchy = true;
 													}
 												}
@@ -800,25 +800,25 @@ internal static class _g1497
 													// complete once the start tags, with or without
 													// attributes, equal the end tags. Example:
 													// "<a><a></a></a>" gives 2 = 2.
-													var endTagCount = _g1332._g1386(quickLine, "</" + tagName + ">", false, false, true);
+													var endTagCount = StringFunctions.CountOccurrences(quickLine, "</" + tagName + ">", false, false, true);
 													int startTagCount = 0;
 													if (endTagCount > 0)
 													{
-														startTagCount = _g1332._g1386(quickLine, "<" + tagName + ">", false, false, true);
-														startTagCount -= _g1332._g1386(quickLine, ".<" + tagName + ">", false, false, true);
+														startTagCount = StringFunctions.CountOccurrences(quickLine, "<" + tagName + ">", false, false, true);
+														startTagCount -= StringFunctions.CountOccurrences(quickLine, ".<" + tagName + ">", false, false, true);
 													}
-													int attributedStartTagCount = _g1332._g1386(quickLine, "<" + tagName + " ", false, false, true);
-													attributedStartTagCount -= _g1332._g1386(quickLine, ".<" + tagName + " ", false, false, true);
+													int attributedStartTagCount = StringFunctions.CountOccurrences(quickLine, "<" + tagName + " ", false, false, true);
+													attributedStartTagCount -= StringFunctions.CountOccurrences(quickLine, ".<" + tagName + " ", false, false, true);
 													// A single self-closing element such as "<a x="1"/>"
 													// counts as complete when the matching '<' of its
 													// final "/>" is the root start.
-													if (attributedStartTagCount == 1 && endTagCount == 0 && _g1323._g1328(quickLine.TrimEnd(), "/>") && ltIndex == _g144.Copyright_LorriVik_g150(quickLine, _g1323._g1331(quickLine, "/>") + 1, _g143.Angle))
+													if (attributedStartTagCount == 1 && endTagCount == 0 && Extensions.EndsWithOrdinal(quickLine.TrimEnd(), "/>") && ltIndex == BracketHelper.FindMatchingOpen(quickLine, Extensions.LastIndexOfOrdinal(quickLine, "/>") + 1, BracketType.Angle))
 														isEmptyXMLHierarchy = true;
 													else if (attributedStartTagCount == 1 && endTagCount == 1 && startTagCount == 0)
 														isEmptyXMLHierarchy = true;
 													else if (endTagCount > 0 && startTagCount + attributedStartTagCount == endTagCount)
 														isEmptyXMLHierarchy = true;
-													else if (complexXMLLiteral && quickLine.IndexOf('<', ltIndex + 1) == -1 && _g1323._g1328(quickLine, "/>") && _g1323.Copyright_LorriVik_g1330(quickLine, "/>", ltIndex) == _g1323._g1331(quickLine, "/>"))
+													else if (complexXMLLiteral && quickLine.IndexOf('<', ltIndex + 1) == -1 && Extensions.EndsWithOrdinal(quickLine, "/>") && Extensions.IndexOfOrdinal(quickLine, "/>", ltIndex) == Extensions.LastIndexOfOrdinal(quickLine, "/>"))
 														isEmptyXMLHierarchy = true;
 												}
 											}
@@ -861,159 +861,159 @@ internal static class _g1497
 						lineBeforeMultiLineSplit = quickLine + " ";
 						continue;
 					}
-					_g602._g622 = quickLine;
+					StatusList.ORIGINAL_LINE_Text = quickLine;
 					_g1314._g1319(ref quickLine);
 					// A line that becomes empty after _g1314._g1319 produces no output line.
 					if (quickLine.Trim().Length == 0)
 						continue;
 
-					_g1421.Copyright_LorriVik_g1455(ref quickLine);
+					SharedHelpers.NormalizeQuotes(ref quickLine);
 
 					if (!isFragment || !_g943._g993(ref quickLine))
 					{
-						_g1332._g1366(ref quickLine, "Assembly :", "Assembly:", false);
+						StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "Assembly :", "Assembly:", false);
 
 						// spacing around '=' comparisons:
 						if (quickLine.IndexOf('=') > -1)
 						{
-							if (_g1332._g1371(quickLine, "True", 0, false) > -1)
+							if (StringFunctions.IndexOfUnqualifiedWordChecked(quickLine, "True", 0, false) > -1)
 							{
 								// Replacements within each group run in order. For example, ": =
 								// True" is restored to ":=True" after "=True" was spaced, so named
 								// arguments keep their ":=".
-								_g1332._g1363(ref quickLine, "=True", " = True", true, true, false);
-								_g1332._g1363(ref quickLine, ": = True", ":=True", true, true, false);
-								_g1332._g1363(ref quickLine, "  = True", " = True", true, true, false);
-								_g1332._g1363(ref quickLine, " =True", " = True", true, true, false);
+								StringFunctions.ReplaceWord(ref quickLine, "=True", " = True", true, true, false);
+								StringFunctions.ReplaceWord(ref quickLine, ": = True", ":=True", true, true, false);
+								StringFunctions.ReplaceWord(ref quickLine, "  = True", " = True", true, true, false);
+								StringFunctions.ReplaceWord(ref quickLine, " =True", " = True", true, true, false);
 							}
-							if (_g1332._g1371(quickLine, "False", 0, false) > -1)
+							if (StringFunctions.IndexOfUnqualifiedWordChecked(quickLine, "False", 0, false) > -1)
 							{
-								_g1332._g1363(ref quickLine, "=False", " = False", true, true, false);
-								_g1332._g1363(ref quickLine, ": = False", ":=False", true, true, false);
-								_g1332._g1363(ref quickLine, "  = False", " = False", true, true, false);
-								_g1332._g1363(ref quickLine, " =False", " = False", true, true, false);
+								StringFunctions.ReplaceWord(ref quickLine, "=False", " = False", true, true, false);
+								StringFunctions.ReplaceWord(ref quickLine, ": = False", ":=False", true, true, false);
+								StringFunctions.ReplaceWord(ref quickLine, "  = False", " = False", true, true, false);
+								StringFunctions.ReplaceWord(ref quickLine, " =False", " = False", true, true, false);
 							}
-							if (_g1332._g1371(quickLine, "Nothing", 0, false) > -1)
+							if (StringFunctions.IndexOfUnqualifiedWordChecked(quickLine, "Nothing", 0, false) > -1)
 							{
-								_g1332._g1363(ref quickLine, "=Nothing", " = Nothing", true, true, false);
-								_g1332._g1363(ref quickLine, ": = Nothing", ":=Nothing", true, true, false);
-								_g1332._g1363(ref quickLine, "  = Nothing", " = Nothing", true, true, false);
-								_g1332._g1363(ref quickLine, " =Nothing", " = Nothing", true, true, false);
+								StringFunctions.ReplaceWord(ref quickLine, "=Nothing", " = Nothing", true, true, false);
+								StringFunctions.ReplaceWord(ref quickLine, ": = Nothing", ":=Nothing", true, true, false);
+								StringFunctions.ReplaceWord(ref quickLine, "  = Nothing", " = Nothing", true, true, false);
+								StringFunctions.ReplaceWord(ref quickLine, " =Nothing", " = Nothing", true, true, false);
 							}
 							if (quickLine.IndexOf('0') > -1)
 							{
-								if (_g1332._g1372(quickLine, "Count", 0, false) > -1)
+								if (StringFunctions.IndexOfWordChecked(quickLine, "Count", 0, false) > -1)
 								{
-									_g1332._g1363(ref quickLine, "Count=0", "Count = 0", true, true, false);
-									_g1332._g1363(ref quickLine, "Count =0", "Count = 0", true, true, false);
-									_g1332._g1363(ref quickLine, "Count= 0", "Count = 0", true, true, false);
+									StringFunctions.ReplaceWord(ref quickLine, "Count=0", "Count = 0", true, true, false);
+									StringFunctions.ReplaceWord(ref quickLine, "Count =0", "Count = 0", true, true, false);
+									StringFunctions.ReplaceWord(ref quickLine, "Count= 0", "Count = 0", true, true, false);
 								}
-								if (_g1332._g1372(quickLine, "Length", 0, false) > -1)
+								if (StringFunctions.IndexOfWordChecked(quickLine, "Length", 0, false) > -1)
 								{
-									_g1332._g1363(ref quickLine, "Length=0", "Length = 0", true, true, false);
-									_g1332._g1363(ref quickLine, "Length =0", "Length = 0", true, true, false);
-									_g1332._g1363(ref quickLine, "Length= 0", "Length = 0", true, true, false);
+									StringFunctions.ReplaceWord(ref quickLine, "Length=0", "Length = 0", true, true, false);
+									StringFunctions.ReplaceWord(ref quickLine, "Length =0", "Length = 0", true, true, false);
+									StringFunctions.ReplaceWord(ref quickLine, "Length= 0", "Length = 0", true, true, false);
 								}
 							}
 						}
 						if (quickLine.IndexOf('>') > -1)
 						{
-							if (_g1332._g1371(quickLine, "True", 0, false) > -1)
+							if (StringFunctions.IndexOfUnqualifiedWordChecked(quickLine, "True", 0, false) > -1)
 							{
-								_g1332._g1363(ref quickLine, "<>True", " <> True", true, true, false);
-								_g1332._g1363(ref quickLine, "  <> True", " <> True", true, true, false);
-								_g1332._g1363(ref quickLine, " <>True", " <> True", true, true, false);
+								StringFunctions.ReplaceWord(ref quickLine, "<>True", " <> True", true, true, false);
+								StringFunctions.ReplaceWord(ref quickLine, "  <> True", " <> True", true, true, false);
+								StringFunctions.ReplaceWord(ref quickLine, " <>True", " <> True", true, true, false);
 							}
-							if (_g1332._g1371(quickLine, "False", 0, false) > -1)
+							if (StringFunctions.IndexOfUnqualifiedWordChecked(quickLine, "False", 0, false) > -1)
 							{
-								_g1332._g1363(ref quickLine, "<>False", " <> False", true, true, false);
-								_g1332._g1363(ref quickLine, "  <> False", " <> False", true, true, false);
-								_g1332._g1363(ref quickLine, " <>False", " <> False", true, true, false);
+								StringFunctions.ReplaceWord(ref quickLine, "<>False", " <> False", true, true, false);
+								StringFunctions.ReplaceWord(ref quickLine, "  <> False", " <> False", true, true, false);
+								StringFunctions.ReplaceWord(ref quickLine, " <>False", " <> False", true, true, false);
 							}
-							if (_g1332._g1371(quickLine, "Nothing", 0, false) > -1)
+							if (StringFunctions.IndexOfUnqualifiedWordChecked(quickLine, "Nothing", 0, false) > -1)
 							{
-								_g1332._g1363(ref quickLine, "<>Nothing", " <> Nothing", true, true, false);
-								_g1332._g1363(ref quickLine, "  <> Nothing", " <> Nothing", true, true, false);
-								_g1332._g1363(ref quickLine, " <>Nothing", " <> Nothing", true, true, false);
+								StringFunctions.ReplaceWord(ref quickLine, "<>Nothing", " <> Nothing", true, true, false);
+								StringFunctions.ReplaceWord(ref quickLine, "  <> Nothing", " <> Nothing", true, true, false);
+								StringFunctions.ReplaceWord(ref quickLine, " <>Nothing", " <> Nothing", true, true, false);
 							}
 							if (quickLine.IndexOf('0') > -1)
 							{
-								if (_g1332._g1372(quickLine, "Count", 0, false) > -1)
+								if (StringFunctions.IndexOfWordChecked(quickLine, "Count", 0, false) > -1)
 								{
-									_g1332._g1363(ref quickLine, "Count<>0", "Count <> 0", true, true, false);
-									_g1332._g1363(ref quickLine, "Count <>0", "Count <> 0", true, true, false);
-									_g1332._g1363(ref quickLine, "Count<> 0", "Count <> 0", true, true, false);
-									_g1332._g1363(ref quickLine, "Count>0", "Count > 0", true, true, false);
-									_g1332._g1363(ref quickLine, "Count >0", "Count > 0", true, true, false);
-									_g1332._g1363(ref quickLine, "Count> 0", "Count > 0", true, true, false);
+									StringFunctions.ReplaceWord(ref quickLine, "Count<>0", "Count <> 0", true, true, false);
+									StringFunctions.ReplaceWord(ref quickLine, "Count <>0", "Count <> 0", true, true, false);
+									StringFunctions.ReplaceWord(ref quickLine, "Count<> 0", "Count <> 0", true, true, false);
+									StringFunctions.ReplaceWord(ref quickLine, "Count>0", "Count > 0", true, true, false);
+									StringFunctions.ReplaceWord(ref quickLine, "Count >0", "Count > 0", true, true, false);
+									StringFunctions.ReplaceWord(ref quickLine, "Count> 0", "Count > 0", true, true, false);
 								}
-								if (_g1332._g1372(quickLine, "Length", 0, false) > -1)
+								if (StringFunctions.IndexOfWordChecked(quickLine, "Length", 0, false) > -1)
 								{
-									_g1332._g1363(ref quickLine, "Length<>0", "Length <> 0", true, true, false);
-									_g1332._g1363(ref quickLine, "Length <>0", "Length <> 0", true, true, false);
-									_g1332._g1363(ref quickLine, "Length<> 0", "Length <> 0", true, true, false);
-									_g1332._g1363(ref quickLine, "Length>0", "Length > 0", true, true, false);
-									_g1332._g1363(ref quickLine, "Length >0", "Length > 0", true, true, false);
-									_g1332._g1363(ref quickLine, "Length> 0", "Length > 0", true, true, false);
+									StringFunctions.ReplaceWord(ref quickLine, "Length<>0", "Length <> 0", true, true, false);
+									StringFunctions.ReplaceWord(ref quickLine, "Length <>0", "Length <> 0", true, true, false);
+									StringFunctions.ReplaceWord(ref quickLine, "Length<> 0", "Length <> 0", true, true, false);
+									StringFunctions.ReplaceWord(ref quickLine, "Length>0", "Length > 0", true, true, false);
+									StringFunctions.ReplaceWord(ref quickLine, "Length >0", "Length > 0", true, true, false);
+									StringFunctions.ReplaceWord(ref quickLine, "Length> 0", "Length > 0", true, true, false);
 								}
 							}
 						}
 						_g943.Copyright_LorriVik_g955(ref quickLine);
-						if (App.Copyright_LorriVik_g35 != Copyright_LorriVik_g0.JavaCode)
-							_g1332._g1366(ref quickLine, Copyright_LorriVik_g2160._g2194 + " MySettings", Copyright_LorriVik_g2160._g2194 + " Settings", false);
+						if (App.Copyright_LorriVik_g35 != CodeLanguage.JavaCode)
+							StringFunctions.ReplaceUnqualifiedWord(ref quickLine, Keywords.Class + " MySettings", Keywords.Class + " Settings", false);
 
 						// property modifiers:
-						if (_g1332._g1371(quickLine, Copyright_LorriVik_g2160._g2203, 0, false) > -1)
+						if (StringFunctions.IndexOfUnqualifiedWordChecked(quickLine, Keywords.Dim, 0, false) > -1)
 						{
-							_g1332._g1366(ref quickLine, Copyright_LorriVik_g2160.Copyright_LorriVik_g2300 + " " + Copyright_LorriVik_g2160._g2203, Copyright_LorriVik_g2160.Copyright_LorriVik_g2300, false);
-							_g1332._g1366(ref quickLine, Copyright_LorriVik_g2160._g2203 + " " + Copyright_LorriVik_g2160.Copyright_LorriVik_g2300, Copyright_LorriVik_g2160.Copyright_LorriVik_g2300, false);
-							_g1332._g1366(ref quickLine, Copyright_LorriVik_g2160._g2303 + " " + Copyright_LorriVik_g2160._g2203, Copyright_LorriVik_g2160._g2303, false);
-							_g1332._g1366(ref quickLine, Copyright_LorriVik_g2160._g2203 + " " + Copyright_LorriVik_g2160._g2303, Copyright_LorriVik_g2160._g2303, false);
-							_g1332._g1366(ref quickLine, Copyright_LorriVik_g2160._g2252 + " " + Copyright_LorriVik_g2160._g2203, Copyright_LorriVik_g2160._g2252, false);
-							_g1332._g1366(ref quickLine, Copyright_LorriVik_g2160._g2203 + " " + Copyright_LorriVik_g2160._g2252, Copyright_LorriVik_g2160._g2252, false);
-							_g1332._g1366(ref quickLine, Copyright_LorriVik_g2160._g2302 + " " + Copyright_LorriVik_g2160._g2203, Copyright_LorriVik_g2160._g2302, false);
-							_g1332._g1366(ref quickLine, Copyright_LorriVik_g2160._g2203 + " " + Copyright_LorriVik_g2160._g2302, Copyright_LorriVik_g2160._g2302, false);
-							_g1332._g1366(ref quickLine, Copyright_LorriVik_g2160._g2316 + " " + Copyright_LorriVik_g2160._g2203, Copyright_LorriVik_g2160._g2316, false);
-							_g1332._g1366(ref quickLine, Copyright_LorriVik_g2160._g2203 + " " + Copyright_LorriVik_g2160._g2316, Copyright_LorriVik_g2160._g2316, false);
-							_g1332._g1366(ref quickLine, Copyright_LorriVik_g2160._g2341 + " " + Copyright_LorriVik_g2160._g2203, Copyright_LorriVik_g2160._g2341, false);
-							_g1332._g1366(ref quickLine, Copyright_LorriVik_g2160._g2203 + " " + Copyright_LorriVik_g2160._g2341, Copyright_LorriVik_g2160._g2341, false);
-							_g1332._g1366(ref quickLine, Copyright_LorriVik_g2160.Copyright_LorriVik_g2305 + " " + Copyright_LorriVik_g2160._g2203, Copyright_LorriVik_g2160.Copyright_LorriVik_g2305, false);
-							_g1332._g1366(ref quickLine, Copyright_LorriVik_g2160._g2203 + " " + Copyright_LorriVik_g2160.Copyright_LorriVik_g2305, Copyright_LorriVik_g2160.Copyright_LorriVik_g2305, false);
-							_g1332._g1366(ref quickLine, Copyright_LorriVik_g2160.Copyright_LorriVik_g2315 + " " + Copyright_LorriVik_g2160._g2203, Copyright_LorriVik_g2160.Copyright_LorriVik_g2315, false);
-							_g1332._g1366(ref quickLine, Copyright_LorriVik_g2160._g2203 + " " + Copyright_LorriVik_g2160.Copyright_LorriVik_g2315, Copyright_LorriVik_g2160.Copyright_LorriVik_g2315, false);
+							StringFunctions.ReplaceUnqualifiedWord(ref quickLine, Keywords.Private + " " + Keywords.Dim, Keywords.Private, false);
+							StringFunctions.ReplaceUnqualifiedWord(ref quickLine, Keywords.Dim + " " + Keywords.Private, Keywords.Private, false);
+							StringFunctions.ReplaceUnqualifiedWord(ref quickLine, Keywords.Public + " " + Keywords.Dim, Keywords.Public, false);
+							StringFunctions.ReplaceUnqualifiedWord(ref quickLine, Keywords.Dim + " " + Keywords.Public, Keywords.Public, false);
+							StringFunctions.ReplaceUnqualifiedWord(ref quickLine, Keywords.Friend + " " + Keywords.Dim, Keywords.Friend, false);
+							StringFunctions.ReplaceUnqualifiedWord(ref quickLine, Keywords.Dim + " " + Keywords.Friend, Keywords.Friend, false);
+							StringFunctions.ReplaceUnqualifiedWord(ref quickLine, Keywords.Protected + " " + Keywords.Dim, Keywords.Protected, false);
+							StringFunctions.ReplaceUnqualifiedWord(ref quickLine, Keywords.Dim + " " + Keywords.Protected, Keywords.Protected, false);
+							StringFunctions.ReplaceUnqualifiedWord(ref quickLine, Keywords.Shared + " " + Keywords.Dim, Keywords.Shared, false);
+							StringFunctions.ReplaceUnqualifiedWord(ref quickLine, Keywords.Dim + " " + Keywords.Shared, Keywords.Shared, false);
+							StringFunctions.ReplaceUnqualifiedWord(ref quickLine, Keywords.WithEvents + " " + Keywords.Dim, Keywords.WithEvents, false);
+							StringFunctions.ReplaceUnqualifiedWord(ref quickLine, Keywords.Dim + " " + Keywords.WithEvents, Keywords.WithEvents, false);
+							StringFunctions.ReplaceUnqualifiedWord(ref quickLine, Keywords.ReadOnly + " " + Keywords.Dim, Keywords.ReadOnly, false);
+							StringFunctions.ReplaceUnqualifiedWord(ref quickLine, Keywords.Dim + " " + Keywords.ReadOnly, Keywords.ReadOnly, false);
+							StringFunctions.ReplaceUnqualifiedWord(ref quickLine, Keywords.Shadows + " " + Keywords.Dim, Keywords.Shadows, false);
+							StringFunctions.ReplaceUnqualifiedWord(ref quickLine, Keywords.Dim + " " + Keywords.Shadows, Keywords.Shadows, false);
 						}
 						if (!getBlockOpen && _g1749.Copyright_LorriVik_g1760(quickLine))
 						{
-							int indexOfGetAccessor = _g1332.Copyright_LorriVik_g1375(quickLine, Copyright_LorriVik_g2160._g2234, 0, false, false, false);
+							int indexOfGetAccessor = StringFunctions.IndexOfUnqualifiedWord(quickLine, Keywords.Enum, 0, false, false, false);
 							string accessorModifier = quickLine.Substring(0, indexOfGetAccessor).Trim();
-							if (accessorModifier.Length == 0 || _g1332._g1343(accessorModifier, Copyright_LorriVik_g2160._g2303) || _g1332._g1343(accessorModifier, Copyright_LorriVik_g2160.Copyright_LorriVik_g2300) || _g1332._g1343(accessorModifier, Copyright_LorriVik_g2160._g2252) || _g1332._g1343(accessorModifier, Copyright_LorriVik_g2160._g2302) || _g1332._g1343(accessorModifier, Copyright_LorriVik_g2160._g2302 + " " + Copyright_LorriVik_g2160._g2252))
+							if (accessorModifier.Length == 0 || StringFunctions.EqualsIgnoreCase(accessorModifier, Keywords.Public) || StringFunctions.EqualsIgnoreCase(accessorModifier, Keywords.Private) || StringFunctions.EqualsIgnoreCase(accessorModifier, Keywords.Friend) || StringFunctions.EqualsIgnoreCase(accessorModifier, Keywords.Protected) || StringFunctions.EqualsIgnoreCase(accessorModifier, Keywords.Protected + " " + Keywords.Friend))
 								getBlockOpen = true;
 						}
-						else if (getBlockOpen && _g1332._g1343(quickLine.Trim(), Copyright_LorriVik_g2160._g2214))
+						else if (getBlockOpen && StringFunctions.EqualsIgnoreCase(quickLine.Trim(), Keywords.EndEnum))
 						{
 							getBlockOpen = false;
 						}
 
-						_g1332._g1363(ref quickLine, "( " + Copyright_LorriVik_g2160._g2287, "(" + Copyright_LorriVik_g2160._g2287, true);
-						if (_g1323.Copyright_LorriVik_g1325(quickLine.TrimStart(), '#'))
+						StringFunctions.ReplaceWord(ref quickLine, "( " + Keywords.Of, "(" + Keywords.Of, true);
+						if (Extensions.StartsWith(quickLine.TrimStart(), '#'))
 						{
 							_g1936.Copyright_LorriVik_g1955(ref quickLine);
 							if (quickLine.Length == 0)
 								continue;
-							else if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.CSharpCode || App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.CPlusCode)
+							else if (App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode || App.Copyright_LorriVik_g35 == CodeLanguage.CPlusCode)
 							{
-								if (_g1323._g1327(quickLine.TrimStart(), "#pragma warning") || _g1323._g1327(quickLine.TrimStart(), "#pragma warning"))
+								if (Extensions.StartsWithOrdinal(quickLine.TrimStart(), "#pragma warning") || Extensions.StartsWithOrdinal(quickLine.TrimStart(), "#pragma warning"))
 									goto EndLineEvaluation;
-								else if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.CSharpCode)
+								else if (App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode)
 								{
-									if (_g1323._g1327(quickLine.TrimStart(), "#region"))
+									if (Extensions.StartsWithOrdinal(quickLine.TrimStart(), "#region"))
 										goto EndLineEvaluation;
-									else if (_g1323._g1327(quickLine.TrimStart(), "#endregion"))
+									else if (Extensions.StartsWithOrdinal(quickLine.TrimStart(), "#endregion"))
 										goto EndLineEvaluation;
 								}
-								else if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.CPlusCode)
+								else if (App.Copyright_LorriVik_g35 == CodeLanguage.CPlusCode)
 								{
-									if (_g1323._g1327(quickLine.TrimStart(), "#pragma region") || _g1323._g1327(quickLine.TrimStart(), "#pragma endregion"))
+									if (Extensions.StartsWithOrdinal(quickLine.TrimStart(), "#pragma region") || Extensions.StartsWithOrdinal(quickLine.TrimStart(), "#pragma endregion"))
 										goto EndLineEvaluation;
 								}
 							}
@@ -1024,9 +1024,9 @@ internal static class _g1497
 							SplitSingleLineIf(ref quickLine, ref begIndex, lines);
 
 						// statements separated by colons:
-						Copyright_LorriVik_g295._g346(ref quickLine);
-						var colonIndex = _g1332._g1374(quickLine, ':', 0, false);
-						if (colonIndex > 0 && !xmlLiteralJoined && !_g144._g152(quickLine, colonIndex, _g143.Angle))
+						FrameworkTypeInfo.ConvertInterpolatedStrings(ref quickLine);
+						var colonIndex = StringFunctions.IndexOfInCode(quickLine, ':', 0, false);
+						if (colonIndex > 0 && !xmlLiteralJoined && !BracketHelper.IsInsideBrackets(quickLine, colonIndex, BracketType.Angle))
 						{
 							// A trailing colon after an identifier that is not a keyword and not
 							// rejected by _g673._g677 is a label and is kept. In all other cases
@@ -1034,10 +1034,10 @@ internal static class _g1497
 							if (colonIndex == quickLine.Length - 1)
 							{
 								var labelVal = quickLine.Substring(0, colonIndex).Trim();
-								if ((!_g526.Copyright_LorriVik_g530(labelVal) || _g548._g551(labelVal)) && !_g673._g677(labelVal))
+								if ((!IdentifierHelper.IsValidIdentifier(labelVal) || _g548._g551(labelVal)) && !_g673._g677(labelVal))
 									quickLine = quickLine.TrimEnd(':').TrimEnd();
 							}
-							else if (_g1332._g1374(quickLine, "Assembly:", 0) == -1 && _g1332._g1388(quickLine, colonIndex + 1) != '=' && !_g1749.Copyright_LorriVik_g1780(quickLine, colonIndex))
+							else if (StringFunctions.IndexOfInCode(quickLine, "Assembly:", 0) == -1 && StringFunctions.NextNonWhitespaceChar(quickLine, colonIndex + 1) != '=' && !_g1749.Copyright_LorriVik_g1780(quickLine, colonIndex))
 							{
 								bool cont = false;
 								string afterColon = quickLine.Substring(colonIndex + 1).Trim();
@@ -1045,18 +1045,18 @@ internal static class _g1497
 								// In a one-line property, a second accessor after the colon that
 								// starts with "accessor=" is merged into the first part. The colon
 								// is then searched for again on the shortened line.
-								if (_g1332._g1344(quickLine.TrimStart(), Copyright_LorriVik_g2160._g2203, false, false) && prevPart.IndexOf('=') == -1)
+								if (StringFunctions.StartsWithWord(quickLine.TrimStart(), Keywords.Dim, false, false) && prevPart.IndexOf('=') == -1)
 								{
-									int getValIndex = _g1332.Copyright_LorriVik_g1375(quickLine, Copyright_LorriVik_g2160._g2203, 0, false, false, false);
-									string accessor = _g526._g534(quickLine.Substring(getValIndex + Copyright_LorriVik_g2160._g2203.Length));
-									if (_g1323._g1327(_g1323._g1324(afterColon), accessor + "="))
+									int getValIndex = StringFunctions.IndexOfUnqualifiedWord(quickLine, Keywords.Dim, 0, false, false, false);
+									string accessor = IdentifierHelper.GetLeadingIdentifier(quickLine.Substring(getValIndex + Keywords.Dim.Length));
+									if (Extensions.StartsWithOrdinal(Extensions.RemoveWhiteSpace(afterColon), accessor + "="))
 									{
-										int accessorIndex = _g1323.Copyright_LorriVik_g1330(quickLine, accessor, colonIndex);
+										int accessorIndex = Extensions.IndexOfOrdinal(quickLine, accessor, colonIndex);
 										quickLine = quickLine.Remove(accessorIndex, accessor.Length);
 										quickLine = quickLine.Remove(colonIndex, 1);
-										_g1332._g1377(ref quickLine);
-										colonIndex = _g1332._g1374(quickLine, ':', 0, false);
-										if (colonIndex > -1 && _g1332._g1388(quickLine, colonIndex + 1) != '=' && !_g1749.Copyright_LorriVik_g1780(quickLine, colonIndex))
+										StringFunctions.CollapseSpaces(ref quickLine);
+										colonIndex = StringFunctions.IndexOfInCode(quickLine, ':', 0, false);
+										if (colonIndex > -1 && StringFunctions.NextNonWhitespaceChar(quickLine, colonIndex + 1) != '=' && !_g1749.Copyright_LorriVik_g1780(quickLine, colonIndex))
 											afterColon = quickLine.Substring(colonIndex + 1).Trim();
 										else
 											cont = true;
@@ -1066,15 +1066,15 @@ internal static class _g1497
 								{
 									// A single identifier before the colon is a label, so the
 									// colon stays and the rest goes on a new line.
-									if (_g526.Copyright_LorriVik_g530(prevPart.Trim()) && !_g548._g551(prevPart.Trim()))
+									if (IdentifierHelper.IsValidIdentifier(prevPart.Trim()) && !_g548._g551(prevPart.Trim()))
 										quickLine = quickLine.Substring(0, colonIndex + 1);
 									else
 										quickLine = quickLine.Substring(0, colonIndex).TrimEnd(' ');
-									string addedLine = _g1332._g1339(quickLine) + afterColon;
+									string addedLine = StringFunctions.GetLeadingWhitespace(quickLine) + afterColon;
 									// The added line for this keyword loses one indentation unit,
 									// so it lines up with the statement it closes.
-									if (afterColon == Copyright_LorriVik_g2160._g2218 && _g1323._g1327(addedLine, _g1421.Copyright_LorriVik_g1450))
-										addedLine = addedLine.Substring(_g1421.Copyright_LorriVik_g1450.Length);
+									if (afterColon == Keywords.EndIf && Extensions.StartsWithOrdinal(addedLine, SharedHelpers.Indent))
+										addedLine = addedLine.Substring(SharedHelpers.Indent.Length);
 									begIndex++;
 									lines.Insert(begIndex, addedLine);
 								}
@@ -1089,13 +1089,13 @@ internal static class _g1497
 						// hexadecimal, octal and binary literals:
 						if (quickLine.IndexOf('&') > -1)
 						{
-							if (_g1332._g1374(quickLine, "&H", 0, true, false, false) > -1)
+							if (StringFunctions.IndexOfInCode(quickLine, "&H", 0, true, false, false) > -1)
 							{
-								_g1332._g1363(ref quickLine, "&H", "0x", true, true, false);
+								StringFunctions.ReplaceWord(ref quickLine, "&H", "0x", true, true, false);
 
 								// remove VB type characters such as in 0x0001I and 0x0001S
 								int hexIndex = -1;
-								while ((hexIndex = _g1332._g1374(quickLine, "0x", hexIndex + 1, true, true, false)) > -1)
+								while ((hexIndex = StringFunctions.IndexOfInCode(quickLine, "0x", hexIndex + 1, true, true, false)) > -1)
 								{
 									int hexLen = _g673._g711(quickLine.Substring(hexIndex));
 									if (quickLine.Length > hexIndex + hexLen)
@@ -1107,33 +1107,33 @@ internal static class _g1497
 									}
 								}
 							}
-							if (_g1332._g1374(quickLine, "&O", 0, true, false, false) > -1)
+							if (StringFunctions.IndexOfInCode(quickLine, "&O", 0, true, false, false) > -1)
 							{
 								int octalIndex = -1;
 								// Each octal literal "&O17" is replaced by the hex text that
 								// _g673._g698 produces for its digits.
-								while ((octalIndex = _g1332._g1374(quickLine, "&O", octalIndex + 1, true, false, false)) > 0)
+								while ((octalIndex = StringFunctions.IndexOfInCode(quickLine, "&O", octalIndex + 1, true, false, false)) > 0)
 								{
 									var exSt = _g673._g699(quickLine, octalIndex + 2);
-									_g1332._g1362(ref quickLine, octalIndex, "&O".Length + exSt.Length, "0x" + _g673._g698(exSt));
+									StringFunctions.ReplaceAt(ref quickLine, octalIndex, "&O".Length + exSt.Length, "0x" + _g673._g698(exSt));
 								}
 							}
-							if (_g1332._g1374(quickLine, "&B", 0, true, false, false) > -1)
+							if (StringFunctions.IndexOfInCode(quickLine, "&B", 0, true, false, false) > -1)
 							{
 								// Binary literals are only rewritten where the first digit is 0 or
 								// 1 directly after "&B".
-								_g1332._g1363(ref quickLine, "&B0", "0b0", true, true, false);
-								_g1332._g1363(ref quickLine, "&B1", "0b1", true, true, false);
+								StringFunctions.ReplaceWord(ref quickLine, "&B0", "0b0", true, true, false);
+								StringFunctions.ReplaceWord(ref quickLine, "&B1", "0b1", true, true, false);
 							}
 							// "&" used as a string concatenation operator without spaces, as in "a"&b&c
 							if (quickLine.IndexOf('&') > -1)
 							{
 								int ampIndex = -1;
-								while ((ampIndex = _g1332._g1374(quickLine, '&', ampIndex + 1, false)) > -1)
+								while ((ampIndex = StringFunctions.IndexOfInCode(quickLine, '&', ampIndex + 1, false)) > -1)
 								{
 									if (ampIndex < quickLine.Length - 1)
 									{
-										if (_g526._g527(quickLine[ampIndex + 1]) || char.IsDigit(quickLine[ampIndex + 1]))
+										if (IdentifierHelper.IsIdentifierStart(quickLine[ampIndex + 1]) || char.IsDigit(quickLine[ampIndex + 1]))
 										{
 											// "&" directly before a letter or digit gets a space
 											// after it, so "a"&b reads as concatenation. 'O' and
@@ -1150,55 +1150,55 @@ internal static class _g1497
 						// Global qualification:
 						if (quickLine.IndexOf('.') > -1)
 						{
-							if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.CPlusCode || App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.JavaCode)
+							if (App.Copyright_LorriVik_g35 == CodeLanguage.CPlusCode || App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode)
 							{
 								// For C++ and Java the "Global." qualifier is removed. "Namespace
 								// Global." is protected by a temporary name and put back
 								// afterwards.
-								_g1332._g1366(ref quickLine, "Global .", "Global.", true);
-								_g1332._g1366(ref quickLine, "Namespace Global.", "Namespace xGlobal.", false);
-								_g1332._g1366(ref quickLine, "Global.", "", true);
-								_g1332._g1366(ref quickLine, "Namespace xGlobal.", "Namespace Global.", false);
+								StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "Global .", "Global.", true);
+								StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "Namespace Global.", "Namespace xGlobal.", false);
+								StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "Global.", "", true);
+								StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "Namespace xGlobal.", "Namespace Global.", false);
 							}
-							_g1332._g1363(ref quickLine, "Global.Microsoft.VisualBasic.", "Microsoft.VisualBasic.", true, true, false);
+							StringFunctions.ReplaceWord(ref quickLine, "Global.Microsoft.VisualBasic.", "Microsoft.VisualBasic.", true, true, false);
 						}
 
 						// integer division assignment:
 						if (quickLine.IndexOf('\\') > -1)
 						{
-							int opIndex = _g1332._g1374(quickLine, "\\=", 0, false, true, false);
+							int opIndex = StringFunctions.IndexOfInCode(quickLine, "\\=", 0, false, true, false);
 							// Compound integer division is expanded. For example, "a \= b" becomes
 							// "a = a \ b". This is skipped on operator overload lines.
-							if (opIndex > -1 && _g1332._g1374(quickLine, Copyright_LorriVik_g2160._g2288 + " \\", 0) == -1 && _g1332._g1374(quickLine, Copyright_LorriVik_g2160._g2288 + "\\", 0) == -1)
+							if (opIndex > -1 && StringFunctions.IndexOfInCode(quickLine, Keywords.Operator + " \\", 0) == -1 && StringFunctions.IndexOfInCode(quickLine, Keywords.Operator + "\\", 0) == -1)
 							{
-								string rightPart2 = _g943._g981(quickLine, opIndex, Copyright_LorriVik_g940.None).Trim();
-								_g1332._g1362(ref quickLine, opIndex, "\\=".Length, " = " + rightPart2 + " \\ ");
-								_g1332._g1377(ref quickLine);
+								string rightPart2 = _g943._g981(quickLine, opIndex, OperatorPrecedence.None).Trim();
+								StringFunctions.ReplaceAt(ref quickLine, opIndex, "\\=".Length, " = " + rightPart2 + " \\ ");
+								StringFunctions.CollapseSpaces(ref quickLine);
 							}
 						}
 
 						// exponentiation:
 						if (quickLine.IndexOf('^') > -1)
 						{
-							bool setStatement = _g1332._g1374(quickLine, Copyright_LorriVik_g2160._g2288 + " ^", 0) > -1 || _g1332._g1374(quickLine, Copyright_LorriVik_g2160._g2288 + "^", 0) > -1;
+							bool setStatement = StringFunctions.IndexOfInCode(quickLine, Keywords.Operator + " ^", 0) > -1 || StringFunctions.IndexOfInCode(quickLine, Keywords.Operator + "^", 0) > -1;
 							if (!setStatement)
 							{
 								// Same as above for "^=": "a ^= 2" becomes "a = a ^ 2", and then
 								// '^' becomes a System.Math.Pow call.
-								int opIndex = _g1332._g1374(quickLine, "^=", 0, false, true, false);
+								int opIndex = StringFunctions.IndexOfInCode(quickLine, "^=", 0, false, true, false);
 								if (opIndex > -1)
 								{
-									string rightPart = _g943._g981(quickLine, opIndex, Copyright_LorriVik_g940.None).Trim();
-									_g1332._g1362(ref quickLine, opIndex, "^=".Length, " = " + rightPart + " ^ ");
-									_g1332._g1377(ref quickLine);
+									string rightPart = _g943._g981(quickLine, opIndex, OperatorPrecedence.None).Trim();
+									StringFunctions.ReplaceAt(ref quickLine, opIndex, "^=".Length, " = " + rightPart + " ^ ");
+									StringFunctions.CollapseSpaces(ref quickLine);
 								}
-								_g636._g663(ref quickLine, "^", "System.Math.Pow", "", true, Copyright_LorriVik_g2160._g2288);
+								_g636._g663(ref quickLine, "^", "System.Math.Pow", "", true, Keywords.Operator);
 							}
 							// An overloaded "^" operator has no target equivalent; it is only
 							// reported.
 							if (setStatement)
 							{
-								_g602._g618(_g599.NoEquivalentToOverloadingExponentiationOperator);
+								StatusList.Contains(ConversionNote.NoEquivalentToOverloadingExponentiationOperator);
 							}
 						}
 
@@ -1207,7 +1207,7 @@ internal static class _g1497
 							// Inside an open get block only CType calls and enclosed comments are
 							// handled.
 							ConvertCTypeToConversionFunctions(ref quickLine);
-							if (_g1323.Copyright_LorriVik_g1325(quickLine.TrimStart(), '<'))
+							if (Extensions.StartsWith(quickLine.TrimStart(), '<'))
 							{
 								_g1936._g1942(ref quickLine, out var enclosedComment);
 								if (enclosedComment.Length > 0)
@@ -1217,114 +1217,114 @@ internal static class _g1497
 						else
 						{
 							// conversions of True to numeric types:
-							if (quickLine.IndexOf('(') > -1 && _g1332._g1371(quickLine, "True", 0, false) > -1)
+							if (quickLine.IndexOf('(') > -1 && StringFunctions.IndexOfUnqualifiedWordChecked(quickLine, "True", 0, false) > -1)
 							{
 								// VB converts True to -1 for signed numbers and to the maximum
 								// value for unsigned ones, so these casts are replaced by the
 								// constant.
-								_g1332._g1366(ref quickLine, "CShort(True)", "-1", true);
-								_g1332._g1366(ref quickLine, "CInt(True)", "-1", true);
-								_g1332._g1366(ref quickLine, "CLng(True)", "-1", true);
-								_g1332._g1366(ref quickLine, "CSByte(True)", "-1", true);
-								_g1332._g1366(ref quickLine, "CDec(True)", "-1", true);
-								_g1332._g1366(ref quickLine, "CDbl(True)", "-1", true);
-								_g1332._g1366(ref quickLine, "CSng(True)", "-1", true);
-								_g1332._g1366(ref quickLine, "CUShort(True)", "UShort.MaxValue", true);
-								_g1332._g1366(ref quickLine, "CUInt(True)", "UInteger.MaxValue", true);
-								_g1332._g1366(ref quickLine, "CULng(True)", "ULong.MaxValue", true);
-								_g1332._g1366(ref quickLine, "CByte(True)", "Byte.MaxValue", true);
+								StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CShort(True)", "-1", true);
+								StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CInt(True)", "-1", true);
+								StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CLng(True)", "-1", true);
+								StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CSByte(True)", "-1", true);
+								StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CDec(True)", "-1", true);
+								StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CDbl(True)", "-1", true);
+								StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CSng(True)", "-1", true);
+								StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CUShort(True)", "UShort.MaxValue", true);
+								StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CUInt(True)", "UInteger.MaxValue", true);
+								StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CULng(True)", "ULong.MaxValue", true);
+								StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CByte(True)", "Byte.MaxValue", true);
 
-								if (_g1332._g1371(quickLine, "CType", 0, false) > -1)
+								if (StringFunctions.IndexOfUnqualifiedWordChecked(quickLine, "CType", 0, false) > -1)
 								{
-									_g1332._g1366(ref quickLine, "CType(True, Short)", "-1", true);
-									_g1332._g1366(ref quickLine, "CType(True, Int16)", "-1", true);
-									_g1332._g1366(ref quickLine, "CType(True, System.Int16)", "-1", true);
-									_g1332._g1366(ref quickLine, "CType(True, Integer)", "-1", true);
-									_g1332._g1366(ref quickLine, "CType(True, Int32)", "-1", true);
-									_g1332._g1366(ref quickLine, "CType(True, System.Int32)", "-1", true);
-									_g1332._g1366(ref quickLine, "CType(True, Long)", "-1", true);
-									_g1332._g1366(ref quickLine, "CType(True, Int64)", "-1", true);
-									_g1332._g1366(ref quickLine, "CType(True, System.Int64)", "-1", true);
-									_g1332._g1366(ref quickLine, "CType(True, SByte)", "-1", true);
-									_g1332._g1366(ref quickLine, "CType(True, System.SByte)", "-1", true);
-									_g1332._g1366(ref quickLine, "CType(True, Decimal)", "-1", true);
-									_g1332._g1366(ref quickLine, "CType(True, System.Decimal)", "-1", true);
-									_g1332._g1366(ref quickLine, "CType(True, Double)", "-1", true);
-									_g1332._g1366(ref quickLine, "CType(True, System.Double)", "-1", true);
-									_g1332._g1366(ref quickLine, "CType(True, Single)", "-1", true);
-									_g1332._g1366(ref quickLine, "CType(True, System.Single)", "-1", true);
-									_g1332._g1366(ref quickLine, "CType(True, UShort)", "UShort.MaxValue", true);
-									_g1332._g1366(ref quickLine, "CType(True, UInt16)", "UShort.MaxValue", true);
-									_g1332._g1366(ref quickLine, "CType(True, System.UInt16)", "UShort.MaxValue", true);
-									_g1332._g1366(ref quickLine, "CType(True, UInteger)", "UInteger.MaxValue", true);
-									_g1332._g1366(ref quickLine, "CType(True, UInt32)", "UInteger.MaxValue", true);
-									_g1332._g1366(ref quickLine, "CType(True, System.UInt32)", "UInteger.MaxValue", true);
-									_g1332._g1366(ref quickLine, "CType(True, ULong)", "ULong.MaxValue", true);
-									_g1332._g1366(ref quickLine, "CType(True, UInt64)", "ULong.MaxValue", true);
-									_g1332._g1366(ref quickLine, "CType(True, System.UInt64)", "ULong.MaxValue", true);
-									_g1332._g1366(ref quickLine, "CType(True, Byte)", "Byte.MaxValue", true);
-									_g1332._g1366(ref quickLine, "CType(True, System.Byte)", "Byte.MaxValue", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(True, Short)", "-1", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(True, Int16)", "-1", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(True, System.Int16)", "-1", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(True, Integer)", "-1", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(True, Int32)", "-1", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(True, System.Int32)", "-1", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(True, Long)", "-1", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(True, Int64)", "-1", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(True, System.Int64)", "-1", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(True, SByte)", "-1", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(True, System.SByte)", "-1", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(True, Decimal)", "-1", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(True, System.Decimal)", "-1", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(True, Double)", "-1", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(True, System.Double)", "-1", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(True, Single)", "-1", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(True, System.Single)", "-1", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(True, UShort)", "UShort.MaxValue", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(True, UInt16)", "UShort.MaxValue", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(True, System.UInt16)", "UShort.MaxValue", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(True, UInteger)", "UInteger.MaxValue", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(True, UInt32)", "UInteger.MaxValue", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(True, System.UInt32)", "UInteger.MaxValue", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(True, ULong)", "ULong.MaxValue", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(True, UInt64)", "ULong.MaxValue", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(True, System.UInt64)", "ULong.MaxValue", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(True, Byte)", "Byte.MaxValue", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(True, System.Byte)", "Byte.MaxValue", true);
 								}
 							}
 
 							// conversions of False to numeric types:
-							if (quickLine.IndexOf('(') > -1 && _g1332._g1371(quickLine, "False", 0, false) > -1)
+							if (quickLine.IndexOf('(') > -1 && StringFunctions.IndexOfUnqualifiedWordChecked(quickLine, "False", 0, false) > -1)
 							{
-								_g1332._g1366(ref quickLine, "CShort(False)", "0", true);
-								_g1332._g1366(ref quickLine, "CUShort(False)", "0", true);
-								_g1332._g1366(ref quickLine, "CInt(False)", "0", true);
-								_g1332._g1366(ref quickLine, "CUInt(False)", "0", true);
-								_g1332._g1366(ref quickLine, "CLng(False)", "0", true);
-								_g1332._g1366(ref quickLine, "CULng(False)", "0", true);
-								_g1332._g1366(ref quickLine, "CSByte(False)", "0", true);
-								_g1332._g1366(ref quickLine, "CByte(False)", "0", true);
-								_g1332._g1366(ref quickLine, "CDec(False)", "0", true);
-								_g1332._g1366(ref quickLine, "CDbl(False)", "0", true);
-								_g1332._g1366(ref quickLine, "CSng(False)", "0", true);
+								StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CShort(False)", "0", true);
+								StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CUShort(False)", "0", true);
+								StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CInt(False)", "0", true);
+								StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CUInt(False)", "0", true);
+								StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CLng(False)", "0", true);
+								StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CULng(False)", "0", true);
+								StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CSByte(False)", "0", true);
+								StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CByte(False)", "0", true);
+								StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CDec(False)", "0", true);
+								StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CDbl(False)", "0", true);
+								StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CSng(False)", "0", true);
 
-								if (_g1332._g1371(quickLine, "CType", 0, false) > -1)
+								if (StringFunctions.IndexOfUnqualifiedWordChecked(quickLine, "CType", 0, false) > -1)
 								{
-									_g1332._g1366(ref quickLine, "CType(False, Short)", "0", true);
-									_g1332._g1366(ref quickLine, "CType(False, UShort)", "0", true);
-									_g1332._g1366(ref quickLine, "CType(False, Int16)", "0", true);
-									_g1332._g1366(ref quickLine, "CType(False, System.Int16)", "0", true);
-									_g1332._g1366(ref quickLine, "CType(False, UInt16)", "0", true);
-									_g1332._g1366(ref quickLine, "CType(False, System.UInt16)", "0", true);
-									_g1332._g1366(ref quickLine, "CType(False, Integer)", "0", true);
-									_g1332._g1366(ref quickLine, "CType(False, UInteger)", "0", true);
-									_g1332._g1366(ref quickLine, "CType(False, Int32)", "0", true);
-									_g1332._g1366(ref quickLine, "CType(False, System.Int32)", "0", true);
-									_g1332._g1366(ref quickLine, "CType(False, UInt32)", "0", true);
-									_g1332._g1366(ref quickLine, "CType(False, System.UInt32)", "0", true);
-									_g1332._g1366(ref quickLine, "CType(False, Long)", "0", true);
-									_g1332._g1366(ref quickLine, "CType(False, ULong)", "0", true);
-									_g1332._g1366(ref quickLine, "CType(False, Int64)", "0", true);
-									_g1332._g1366(ref quickLine, "CType(False, System.Int64)", "0", true);
-									_g1332._g1366(ref quickLine, "CType(False, UInt64)", "0", true);
-									_g1332._g1366(ref quickLine, "CType(False, System.UInt64)", "0", true);
-									_g1332._g1366(ref quickLine, "CType(False, SByte)", "0", true);
-									_g1332._g1366(ref quickLine, "CType(False, System.SByte)", "0", true);
-									_g1332._g1366(ref quickLine, "CType(False, Byte)", "0", true);
-									_g1332._g1366(ref quickLine, "CType(False, System.Byte)", "0", true);
-									_g1332._g1366(ref quickLine, "CType(False, Decimal)", "0", true);
-									_g1332._g1366(ref quickLine, "CType(False, System.Decimal)", "0", true);
-									_g1332._g1366(ref quickLine, "CType(False, Double)", "0", true);
-									_g1332._g1366(ref quickLine, "CType(False, System.Double)", "0", true);
-									_g1332._g1366(ref quickLine, "CType(False, Single)", "0", true);
-									_g1332._g1366(ref quickLine, "CType(False, System.Single)", "0", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(False, Short)", "0", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(False, UShort)", "0", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(False, Int16)", "0", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(False, System.Int16)", "0", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(False, UInt16)", "0", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(False, System.UInt16)", "0", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(False, Integer)", "0", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(False, UInteger)", "0", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(False, Int32)", "0", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(False, System.Int32)", "0", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(False, UInt32)", "0", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(False, System.UInt32)", "0", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(False, Long)", "0", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(False, ULong)", "0", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(False, Int64)", "0", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(False, System.Int64)", "0", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(False, UInt64)", "0", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(False, System.UInt64)", "0", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(False, SByte)", "0", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(False, System.SByte)", "0", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(False, Byte)", "0", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(False, System.Byte)", "0", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(False, Decimal)", "0", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(False, System.Decimal)", "0", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(False, Double)", "0", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(False, System.Double)", "0", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(False, Single)", "0", true);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(False, System.Single)", "0", true);
 								}
 							}
 							if (IsVB6Statement(quickLine))
-								_g602._g618(_g599.AppConvertsFromVBDotNetNotVB6);
+								StatusList.Contains(ConversionNote.AppConvertsFromVBDotNetNotVB6);
 							_g1936._g1942(ref quickLine, out var enclosedComment);
 							if (enclosedComment.Length > 0)
 								singleLineComment += enclosedComment;
 
-							if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.JavaCode)
+							if (App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode)
 								_g636._g662(ref quickLine, "CObj", "Object");
-							else if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.CSharpCode)
+							else if (App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode)
 								_g636._g662(ref quickLine, "CObj", "object");
-							else if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.CPlusCode)
+							else if (App.Copyright_LorriVik_g35 == CodeLanguage.CPlusCode)
 								_g636._g662(ref quickLine, "CObj", "Object^");
 
 							ConvertDictionaryAccess(ref quickLine);
@@ -1333,7 +1333,7 @@ internal static class _g1497
 							_g1504(ref quickLine);
 
 							// XML literals:
-							if (App.Copyright_LorriVik_g35 != Copyright_LorriVik_g0.JavaCode && !_g1323.Copyright_LorriVik_g1325(quickLine.TrimStart(), '<'))
+							if (App.Copyright_LorriVik_g35 != CodeLanguage.JavaCode && !Extensions.StartsWith(quickLine.TrimStart(), '<'))
 							{
 								try
 								{
@@ -1350,145 +1350,145 @@ internal static class _g1497
 							}
 
 							// whitespace fixing:
-							_g1332._g1363(ref quickLine, "{ }", "{}", true, false, true);
+							StringFunctions.ReplaceWord(ref quickLine, "{ }", "{}", true, false, true);
 							if (quickLine.IndexOf('(') > -1)
 							{
-								_g1332._g1363(ref quickLine, "(of ", "(Of ", true, false, true);
+								StringFunctions.ReplaceWord(ref quickLine, "(of ", "(Of ", true, false, true);
 							}
-							_g1332._g1363(ref quickLine, "< >", "<>", true, false, true);
+							StringFunctions.ReplaceWord(ref quickLine, "< >", "<>", true, false, true);
 							if (quickLine.IndexOf('=') > -1)
 							{
 								// "=<" is corrected to "<=". The next line reverts the damage this
 								// does to an embedded expression start "=<%".
-								_g1332._g1363(ref quickLine, "=<", "<=", true, false, true);
-								_g1332._g1363(ref quickLine, "<=%", "=<%", true, false, true);
-								_g1332._g1363(ref quickLine, "=>", ">=", true, false, true);
-								_g1332._g1363(ref quickLine, "< =", "<=", true, false, true);
-								_g1332._g1363(ref quickLine, "> =", ">=", true, false, true);
-								_g1332._g1363(ref quickLine, ": =", ":=", true, false, true);
+								StringFunctions.ReplaceWord(ref quickLine, "=<", "<=", true, false, true);
+								StringFunctions.ReplaceWord(ref quickLine, "<=%", "=<%", true, false, true);
+								StringFunctions.ReplaceWord(ref quickLine, "=>", ">=", true, false, true);
+								StringFunctions.ReplaceWord(ref quickLine, "< =", "<=", true, false, true);
+								StringFunctions.ReplaceWord(ref quickLine, "> =", ">=", true, false, true);
+								StringFunctions.ReplaceWord(ref quickLine, ": =", ":=", true, false, true);
 							}
-							_g1332._g1363(ref quickLine, ") (", ")(", true, false, true);
-							_g1332._g1363(ref quickLine, "( ", "(", true, false, true);
-							_g1332._g1363(ref quickLine, " )", ")", true, false, true);
-							_g1332._g1363(ref quickLine, " ,", ",", true, false, true);
-							_g1332._g1363(ref quickLine, ")" + Copyright_LorriVik_g2160.Copyright_LorriVik_g2185, ") " + Copyright_LorriVik_g2160.Copyright_LorriVik_g2185, true);
+							StringFunctions.ReplaceWord(ref quickLine, ") (", ")(", true, false, true);
+							StringFunctions.ReplaceWord(ref quickLine, "( ", "(", true, false, true);
+							StringFunctions.ReplaceWord(ref quickLine, " )", ")", true, false, true);
+							StringFunctions.ReplaceWord(ref quickLine, " ,", ",", true, false, true);
+							StringFunctions.ReplaceWord(ref quickLine, ")" + Keywords.As, ") " + Keywords.As, true);
 
 							// casing of well-known names:
 							if (quickLine.IndexOf('.') > -1)
 							{
-								_g1332._g1366(ref quickLine, "System.EventArgs", "System.EventArgs", false);
-								_g1332._g1366(ref quickLine, "String.Empty", "String.Empty", true);
-								_g1332._g1366(ref quickLine, "Boolean.FalseString", "Boolean.FalseString", true);
-								_g1332._g1366(ref quickLine, "Boolean.TrueString", "Boolean.TrueString", true);
-								if (_g1332._g1372(quickLine, "Convert", 0, false) > -1)
+								StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "System.EventArgs", "System.EventArgs", false);
+								StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "String.Empty", "String.Empty", true);
+								StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "Boolean.FalseString", "Boolean.FalseString", true);
+								StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "Boolean.TrueString", "Boolean.TrueString", true);
+								if (StringFunctions.IndexOfWordChecked(quickLine, "Convert", 0, false) > -1)
 								{
-									_g1332._g1363(ref quickLine, "Convert.ToInt16", "Convert.ToInt16", true);
-									_g1332._g1363(ref quickLine, "Convert.ToInt32", "Convert.ToInt32", true);
-									_g1332._g1363(ref quickLine, "Convert.ToInt64", "Convert.ToInt64", true);
-									_g1332._g1363(ref quickLine, "Convert.ToUInt16", "Convert.ToUInt16", true);
-									_g1332._g1363(ref quickLine, "Convert.ToUInt32", "Convert.ToUInt32", true);
-									_g1332._g1363(ref quickLine, "Convert.ToUInt64", "Convert.ToUInt64", true);
-									_g1332._g1363(ref quickLine, "Convert.ToString", "Convert.ToString", true);
-									_g1332._g1363(ref quickLine, "Convert.ToDecimal", "Convert.ToDecimal", true);
-									_g1332._g1363(ref quickLine, "Convert.ToBoolean", "Convert.ToBoolean", true);
-									_g1332._g1363(ref quickLine, "Convert.ToDouble", "Convert.ToDouble", true);
-									_g1332._g1363(ref quickLine, "Convert.ToSingle", "Convert.ToSingle", true);
-									_g1332._g1363(ref quickLine, "Convert.ToByte", "Convert.ToByte", true);
-									_g1332._g1363(ref quickLine, "Convert.ToSByte", "Convert.ToSByte", true);
-									_g1332._g1363(ref quickLine, "Convert.ToChar", "Convert.ToChar", true);
-									_g1332._g1363(ref quickLine, "Convert.ToDateTime", "Convert.ToDateTime", true);
+									StringFunctions.ReplaceWord(ref quickLine, "Convert.ToInt16", "Convert.ToInt16", true);
+									StringFunctions.ReplaceWord(ref quickLine, "Convert.ToInt32", "Convert.ToInt32", true);
+									StringFunctions.ReplaceWord(ref quickLine, "Convert.ToInt64", "Convert.ToInt64", true);
+									StringFunctions.ReplaceWord(ref quickLine, "Convert.ToUInt16", "Convert.ToUInt16", true);
+									StringFunctions.ReplaceWord(ref quickLine, "Convert.ToUInt32", "Convert.ToUInt32", true);
+									StringFunctions.ReplaceWord(ref quickLine, "Convert.ToUInt64", "Convert.ToUInt64", true);
+									StringFunctions.ReplaceWord(ref quickLine, "Convert.ToString", "Convert.ToString", true);
+									StringFunctions.ReplaceWord(ref quickLine, "Convert.ToDecimal", "Convert.ToDecimal", true);
+									StringFunctions.ReplaceWord(ref quickLine, "Convert.ToBoolean", "Convert.ToBoolean", true);
+									StringFunctions.ReplaceWord(ref quickLine, "Convert.ToDouble", "Convert.ToDouble", true);
+									StringFunctions.ReplaceWord(ref quickLine, "Convert.ToSingle", "Convert.ToSingle", true);
+									StringFunctions.ReplaceWord(ref quickLine, "Convert.ToByte", "Convert.ToByte", true);
+									StringFunctions.ReplaceWord(ref quickLine, "Convert.ToSByte", "Convert.ToSByte", true);
+									StringFunctions.ReplaceWord(ref quickLine, "Convert.ToChar", "Convert.ToChar", true);
+									StringFunctions.ReplaceWord(ref quickLine, "Convert.ToDateTime", "Convert.ToDateTime", true);
 								}
-								_g1332._g1363(ref quickLine, "console.", "Console.", true);
-								_g1332._g1363(ref quickLine, ".writeline(", ".WriteLine(", true);
-								_g1332._g1363(ref quickLine, ".readline()", ".ReadLine()", true);
-								if (_g1332._g1371(quickLine, "System", 0, false) > -1)
+								StringFunctions.ReplaceWord(ref quickLine, "console.", "Console.", true);
+								StringFunctions.ReplaceWord(ref quickLine, ".writeline(", ".WriteLine(", true);
+								StringFunctions.ReplaceWord(ref quickLine, ".readline()", ".ReadLine()", true);
+								if (StringFunctions.IndexOfUnqualifiedWordChecked(quickLine, "System", 0, false) > -1)
 								{
-									_g1332._g1363(ref quickLine, "System.", "System.", true);
-									_g1332._g1363(ref quickLine, "System.CodeDom", "System.CodeDom", true);
-									_g1332._g1363(ref quickLine, "System.Collections", "System.Collections", true);
-									_g1332._g1363(ref quickLine, "System.Collections.Generic", "System.Collections.Generic", true);
-									_g1332._g1363(ref quickLine, "System.ComponentModel", "System.ComponentModel", true);
-									_g1332._g1363(ref quickLine, "System.Configuration", "System.Configuration", true);
-									_g1332._g1363(ref quickLine, "System.Data", "System.Data", true);
-									_g1332._g1363(ref quickLine, "System.Design", "System.Design", true);
-									_g1332._g1363(ref quickLine, "System.Diagnostics", "System.Diagnostics", true);
-									_g1332._g1363(ref quickLine, "System.DirectoryServices", "System.DirectoryServices", true);
-									_g1332._g1363(ref quickLine, "System.Drawing", "System.Drawing", true);
-									_g1332._g1363(ref quickLine, "System.EnterpriseServices", "System.EnterpriseServices", true);
-									_g1332._g1363(ref quickLine, "System.Globalization", "System.Globalization", true);
-									_g1332._g1363(ref quickLine, "System.IO", "System.IO", true);
-									_g1332._g1363(ref quickLine, "System.Linq", "System.Linq", true);
-									_g1332._g1363(ref quickLine, "System.Management", "System.Management", true);
-									_g1332._g1363(ref quickLine, "System.Messaging", "System.Messaging", true);
-									_g1332._g1363(ref quickLine, "System.Net", "System.Net", true);
-									_g1332._g1363(ref quickLine, "System.Reflection", "System.Reflection", true);
-									_g1332._g1363(ref quickLine, "System.Resources", "System.Resources", true);
-									_g1332._g1363(ref quickLine, "System.Runtime", "System.Runtime", true);
-									_g1332._g1363(ref quickLine, "System.Runtime.InteropServices", "System.Runtime.InteropServices", true);
-									_g1332._g1363(ref quickLine, "System.Runtime.Remoting", "System.Runtime.Remoting", true);
-									_g1332._g1363(ref quickLine, "System.Runtime.Serialization", "System.Runtime.Serialization", true);
-									_g1332._g1363(ref quickLine, "System.Security", "System.Security", true);
-									_g1332._g1363(ref quickLine, "System.ServiceProcess", "System.ServiceProcess", true);
-									_g1332._g1363(ref quickLine, "System.Text", "System.Text", true);
-									_g1332._g1363(ref quickLine, "System.Threading", "System.Threading", true);
-									_g1332._g1363(ref quickLine, "System.Threading.Tasks", "System.Threading.Tasks", true);
-									_g1332._g1363(ref quickLine, "System.Timers", "System.Timers", true);
-									_g1332._g1363(ref quickLine, "System.Web", "System.Web", true);
-									_g1332._g1363(ref quickLine, "System.Web.Services", "System.Web.Services", true);
-									_g1332._g1363(ref quickLine, "System.Web.UI", "System.Web.UI", true);
-									_g1332._g1363(ref quickLine, "System.Windows", "System.Windows", true);
-									_g1332._g1363(ref quickLine, "System.Windows.Forms", "System.Windows.Forms", true);
-									_g1332._g1363(ref quickLine, "System.Xml", "System.Xml", true);
+									StringFunctions.ReplaceWord(ref quickLine, "System.", "System.", true);
+									StringFunctions.ReplaceWord(ref quickLine, "System.CodeDom", "System.CodeDom", true);
+									StringFunctions.ReplaceWord(ref quickLine, "System.Collections", "System.Collections", true);
+									StringFunctions.ReplaceWord(ref quickLine, "System.Collections.Generic", "System.Collections.Generic", true);
+									StringFunctions.ReplaceWord(ref quickLine, "System.ComponentModel", "System.ComponentModel", true);
+									StringFunctions.ReplaceWord(ref quickLine, "System.Configuration", "System.Configuration", true);
+									StringFunctions.ReplaceWord(ref quickLine, "System.Data", "System.Data", true);
+									StringFunctions.ReplaceWord(ref quickLine, "System.Design", "System.Design", true);
+									StringFunctions.ReplaceWord(ref quickLine, "System.Diagnostics", "System.Diagnostics", true);
+									StringFunctions.ReplaceWord(ref quickLine, "System.DirectoryServices", "System.DirectoryServices", true);
+									StringFunctions.ReplaceWord(ref quickLine, "System.Drawing", "System.Drawing", true);
+									StringFunctions.ReplaceWord(ref quickLine, "System.EnterpriseServices", "System.EnterpriseServices", true);
+									StringFunctions.ReplaceWord(ref quickLine, "System.Globalization", "System.Globalization", true);
+									StringFunctions.ReplaceWord(ref quickLine, "System.IO", "System.IO", true);
+									StringFunctions.ReplaceWord(ref quickLine, "System.Linq", "System.Linq", true);
+									StringFunctions.ReplaceWord(ref quickLine, "System.Management", "System.Management", true);
+									StringFunctions.ReplaceWord(ref quickLine, "System.Messaging", "System.Messaging", true);
+									StringFunctions.ReplaceWord(ref quickLine, "System.Net", "System.Net", true);
+									StringFunctions.ReplaceWord(ref quickLine, "System.Reflection", "System.Reflection", true);
+									StringFunctions.ReplaceWord(ref quickLine, "System.Resources", "System.Resources", true);
+									StringFunctions.ReplaceWord(ref quickLine, "System.Runtime", "System.Runtime", true);
+									StringFunctions.ReplaceWord(ref quickLine, "System.Runtime.InteropServices", "System.Runtime.InteropServices", true);
+									StringFunctions.ReplaceWord(ref quickLine, "System.Runtime.Remoting", "System.Runtime.Remoting", true);
+									StringFunctions.ReplaceWord(ref quickLine, "System.Runtime.Serialization", "System.Runtime.Serialization", true);
+									StringFunctions.ReplaceWord(ref quickLine, "System.Security", "System.Security", true);
+									StringFunctions.ReplaceWord(ref quickLine, "System.ServiceProcess", "System.ServiceProcess", true);
+									StringFunctions.ReplaceWord(ref quickLine, "System.Text", "System.Text", true);
+									StringFunctions.ReplaceWord(ref quickLine, "System.Threading", "System.Threading", true);
+									StringFunctions.ReplaceWord(ref quickLine, "System.Threading.Tasks", "System.Threading.Tasks", true);
+									StringFunctions.ReplaceWord(ref quickLine, "System.Timers", "System.Timers", true);
+									StringFunctions.ReplaceWord(ref quickLine, "System.Web", "System.Web", true);
+									StringFunctions.ReplaceWord(ref quickLine, "System.Web.Services", "System.Web.Services", true);
+									StringFunctions.ReplaceWord(ref quickLine, "System.Web.UI", "System.Web.UI", true);
+									StringFunctions.ReplaceWord(ref quickLine, "System.Windows", "System.Windows", true);
+									StringFunctions.ReplaceWord(ref quickLine, "System.Windows.Forms", "System.Windows.Forms", true);
+									StringFunctions.ReplaceWord(ref quickLine, "System.Xml", "System.Xml", true);
 								}
 							}
 
 							// spacing after operator overload keyword:
-							if (_g1332._g1371(quickLine, Copyright_LorriVik_g2160._g2288, 0, false) > -1)
+							if (StringFunctions.IndexOfUnqualifiedWordChecked(quickLine, Keywords.Operator, 0, false) > -1)
 							{
-								_g1332._g1366(ref quickLine, Copyright_LorriVik_g2160._g2288 + "&", Copyright_LorriVik_g2160._g2288 + " &", false);
-								_g1332._g1366(ref quickLine, Copyright_LorriVik_g2160._g2288 + "^", Copyright_LorriVik_g2160._g2288 + " ^", false);
-								_g1332._g1366(ref quickLine, Copyright_LorriVik_g2160._g2288 + "+", Copyright_LorriVik_g2160._g2288 + " +", false);
-								_g1332._g1366(ref quickLine, Copyright_LorriVik_g2160._g2288 + "-", Copyright_LorriVik_g2160._g2288 + " -", false);
-								_g1332._g1366(ref quickLine, Copyright_LorriVik_g2160._g2288 + "*", Copyright_LorriVik_g2160._g2288 + " *", false);
-								_g1332._g1366(ref quickLine, Copyright_LorriVik_g2160._g2288 + "/", Copyright_LorriVik_g2160._g2288 + " /", false);
-								_g1332._g1366(ref quickLine, Copyright_LorriVik_g2160._g2288 + "\\", Copyright_LorriVik_g2160._g2288 + " \\", false);
-								_g1332._g1366(ref quickLine, Copyright_LorriVik_g2160._g2288 + "=", Copyright_LorriVik_g2160._g2288 + " =", false);
-								_g1332._g1366(ref quickLine, Copyright_LorriVik_g2160._g2288 + "<", Copyright_LorriVik_g2160._g2288 + " <", false);
-								_g1332._g1366(ref quickLine, Copyright_LorriVik_g2160._g2288 + ">", Copyright_LorriVik_g2160._g2288 + " >", false);
+								StringFunctions.ReplaceUnqualifiedWord(ref quickLine, Keywords.Operator + "&", Keywords.Operator + " &", false);
+								StringFunctions.ReplaceUnqualifiedWord(ref quickLine, Keywords.Operator + "^", Keywords.Operator + " ^", false);
+								StringFunctions.ReplaceUnqualifiedWord(ref quickLine, Keywords.Operator + "+", Keywords.Operator + " +", false);
+								StringFunctions.ReplaceUnqualifiedWord(ref quickLine, Keywords.Operator + "-", Keywords.Operator + " -", false);
+								StringFunctions.ReplaceUnqualifiedWord(ref quickLine, Keywords.Operator + "*", Keywords.Operator + " *", false);
+								StringFunctions.ReplaceUnqualifiedWord(ref quickLine, Keywords.Operator + "/", Keywords.Operator + " /", false);
+								StringFunctions.ReplaceUnqualifiedWord(ref quickLine, Keywords.Operator + "\\", Keywords.Operator + " \\", false);
+								StringFunctions.ReplaceUnqualifiedWord(ref quickLine, Keywords.Operator + "=", Keywords.Operator + " =", false);
+								StringFunctions.ReplaceUnqualifiedWord(ref quickLine, Keywords.Operator + "<", Keywords.Operator + " <", false);
+								StringFunctions.ReplaceUnqualifiedWord(ref quickLine, Keywords.Operator + ">", Keywords.Operator + " >", false);
 							}
 
 							// conversions of an empty string to a character:
 							if (quickLine.IndexOf('(') > -1)
 							{
-								if (_g1323.Copyright_LorriVik_g1330(quickLine, "\"") > -1)
+								if (Extensions.IndexOfOrdinal(quickLine, "\"") > -1)
 								{
-									_g1332._g1366(ref quickLine, "CChar(\"\")", "vbNullChar", true, false, false);
-									_g1332._g1366(ref quickLine, "System.Convert.ToChar(\"\")", "vbNullChar", true, false, false);
-									_g1332._g1366(ref quickLine, "Convert.ToChar(\"\")", "vbNullChar", true, false, false);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CChar(\"\")", "vbNullChar", true, false, false);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "System.Convert.ToChar(\"\")", "vbNullChar", true, false, false);
+									StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "Convert.ToChar(\"\")", "vbNullChar", true, false, false);
 
-									if (_g1332._g1371(quickLine, "CType", 0, false) > -1)
+									if (StringFunctions.IndexOfUnqualifiedWordChecked(quickLine, "CType", 0, false) > -1)
 									{
-										_g1332._g1366(ref quickLine, "CType(\"\", Char)", "vbNullChar", true, false, false);
-										_g1332._g1366(ref quickLine, "CType(\"\",Char)", "vbNullChar", true, false, false);
-										_g1332._g1366(ref quickLine, "CType(\"\", System.Char)", "vbNullChar", true, false, false);
-										_g1332._g1366(ref quickLine, "CType(\"\",System.Char)", "vbNullChar", true, false, false);
+										StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(\"\", Char)", "vbNullChar", true, false, false);
+										StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(\"\",Char)", "vbNullChar", true, false, false);
+										StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(\"\", System.Char)", "vbNullChar", true, false, false);
+										StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "CType(\"\",System.Char)", "vbNullChar", true, false, false);
 									}
 								}
 
 								ConvertCTypeToConversionFunctions(ref quickLine);
 							}
-							if (_g1332._g1344(quickLine.TrimStart(), Copyright_LorriVik_g2160.Copyright_LorriVik_g2280) && !_g1332._g1343(quickLine.Trim(), Copyright_LorriVik_g2160.Copyright_LorriVik_g2280))
+							if (StringFunctions.StartsWithWord(quickLine.TrimStart(), Keywords.Next) && !StringFunctions.EqualsIgnoreCase(quickLine.Trim(), Keywords.Next))
 							{
-								int methodPost = _g1332.Copyright_LorriVik_g1375(quickLine, Copyright_LorriVik_g2160.Copyright_LorriVik_g2280, 0, false, false, false);
-								int argStart = methodPost + Copyright_LorriVik_g2160.Copyright_LorriVik_g2280.Length;
+								int methodPost = StringFunctions.IndexOfUnqualifiedWord(quickLine, Keywords.Next, 0, false, false, false);
+								int argStart = methodPost + Keywords.Next.Length;
 								string postArgs = quickLine.Substring(argStart).Trim();
-								int comCount = _g1332._g1386(postArgs, ',', false);
+								int comCount = StringFunctions.CountOccurrences(postArgs, ',', false);
 								if (comCount > 0)
 								{
 									for (int j = 1; j <= comCount; j++)
 									{
 										begIndex++;
-										lines.Insert(begIndex, _g1332._g1339(quickLine) + Copyright_LorriVik_g2160.Copyright_LorriVik_g2280);
+										lines.Insert(begIndex, StringFunctions.GetLeadingWhitespace(quickLine) + Keywords.Next);
 									}
 								}
 							}
@@ -1514,11 +1514,11 @@ internal static class _g1497
 				}
 				// The first emitted line gets no leading line break, so the output never starts
 				// with an empty line.
-				_g602._g612(targCode);
+				StatusList.InsertStatusMessageAtBeginningOfText(targCode);
 				if (targCode.Length == 0)
 					targCode.Append(quickLine);
 				else
-					targCode.Append(_g1332._g1337 + quickLine);
+					targCode.Append(StringFunctions.NewLine + quickLine);
 
 				if (singleLineComment.Length > 0)
 				{
@@ -1531,9 +1531,9 @@ internal static class _g1497
 				}
 			} catch
 			{
-				_g602._g609 = false;
-				_g602._g619(targCode, _g594.ToDo, "The following line could not be converted:");
-				targCode.Append(_g1332._g1337 + _g602._g622);
+				StatusList.FilterMessagesFlag = false;
+				StatusList.AddAStatusMessage(targCode, _g594.ToDo, "The following line could not be converted:");
+				targCode.Append(StringFunctions.NewLine + StatusList.ORIGINAL_LINE_Text);
 			}
 		}
 
@@ -1541,8 +1541,8 @@ internal static class _g1497
 		// that it is not lost.
 		if (multiLineContinuation)
 		{
-			_g602._g612(targCode);
-			targCode.Append(_g1332._g1337 + lineBeforeMultiLineSplit + quickLine.Trim());
+			StatusList.InsertStatusMessageAtBeginningOfText(targCode);
+			targCode.Append(StringFunctions.NewLine + lineBeforeMultiLineSplit + quickLine.Trim());
 		}
 		// lines includes every line inserted by splitting: combined statements, imports,
 		// single-line If and so on. Only empty lines and comment lines are subtracted. Lines
@@ -1557,11 +1557,11 @@ internal static class _g1497
 		int backSlash = -2;
 		while ((backSlash = line.IndexOf('\\', backSlash + 2)) > 0)
 		{
-			if (_g1332.Copyright_LorriVik_g1380(line, backSlash))
+			if (StringFunctions.IsInCharLiteral(line, backSlash))
 			{
-				var quotePos = _g1332._g1361(line);
+				var quotePos = StringFunctions.IndexOfTrailingStringLiteral(line);
 				if (!Copyright_LorriVik_g1505(line, quotePos))
-					_g1332._g1362(ref line, backSlash, 1, "\\\\");
+					StringFunctions.ReplaceAt(ref line, backSlash, 1, "\\\\");
 			}
 		}
 	}
@@ -1571,7 +1571,7 @@ internal static class _g1497
 	/// </summary>
 	internal static bool Copyright_LorriVik_g1505(string line, int quoteIndex)
 	{
-		return quoteIndex > -1 && _g1323._g1327(line.Substring(quoteIndex + 1), MultilineOpenTag);
+		return quoteIndex > -1 && Extensions.StartsWithOrdinal(line.Substring(quoteIndex + 1), MultilineOpenTag);
 	}
 
 	/// <summary>
@@ -1584,14 +1584,14 @@ internal static class _g1497
 		if (line.IndexOf('(') > -1)
 		{
 			int ctIndex = -1;
-			while ((ctIndex = _g1332.Copyright_LorriVik_g1375(line, "CType(", ctIndex + 1, false, false, false)) > -1)
+			while ((ctIndex = StringFunctions.IndexOfUnqualifiedWord(line, "CType(", ctIndex + 1, false, false, false)) > -1)
 			{
 				int openIndex = line.IndexOf('(', ctIndex);
-				int closeIndex = _g144._g149(line, openIndex, _g143.Round);
+				int closeIndex = BracketHelper.FindMatchingClose(line, openIndex, BracketType.Round);
 				if (closeIndex > -1)
 				{
-					string content = _g144.Copyright_LorriVik_g145(line, openIndex, closeIndex).Trim();
-					var ctArgs = _g1332.Copyright_LorriVik_g1370(content, ',', false);
+					string content = BracketHelper.GetBracketContents(line, openIndex, closeIndex).Trim();
+					var ctArgs = StringFunctions.SplitOutsideBrackets(content, ',', false);
 					if (ctArgs.Length == 2)
 					{
 						var targetType = ctArgs[1].Trim().ToLower();
@@ -1600,69 +1600,69 @@ internal static class _g1497
 							case "integer":
 							case "int32":
 							case "system.int32":
-								_g1332._g1362(ref line, ctIndex, 1 + closeIndex - ctIndex, "CInt(" + ctArgs[0].Trim() + ")");
+								StringFunctions.ReplaceAt(ref line, ctIndex, 1 + closeIndex - ctIndex, "CInt(" + ctArgs[0].Trim() + ")");
 								break;
 							case "long":
 							case "int64":
 							case "system.int64":
-								_g1332._g1362(ref line, ctIndex, 1 + closeIndex - ctIndex, "CLng(" + ctArgs[0].Trim() + ")");
+								StringFunctions.ReplaceAt(ref line, ctIndex, 1 + closeIndex - ctIndex, "CLng(" + ctArgs[0].Trim() + ")");
 								break;
 							case "short":
 							case "int16":
 							case "system.int16":
-								_g1332._g1362(ref line, ctIndex, 1 + closeIndex - ctIndex, "CShort(" + ctArgs[0].Trim() + ")");
+								StringFunctions.ReplaceAt(ref line, ctIndex, 1 + closeIndex - ctIndex, "CShort(" + ctArgs[0].Trim() + ")");
 								break;
 							case "uinteger":
 							case "uint32":
 							case "system.uint32":
-								_g1332._g1362(ref line, ctIndex, 1 + closeIndex - ctIndex, "CUInt(" + ctArgs[0].Trim() + ")");
+								StringFunctions.ReplaceAt(ref line, ctIndex, 1 + closeIndex - ctIndex, "CUInt(" + ctArgs[0].Trim() + ")");
 								break;
 							case "ulong":
 							case "uint64":
 							case "system.uint64":
-								_g1332._g1362(ref line, ctIndex, 1 + closeIndex - ctIndex, "CULng(" + ctArgs[0].Trim() + ")");
+								StringFunctions.ReplaceAt(ref line, ctIndex, 1 + closeIndex - ctIndex, "CULng(" + ctArgs[0].Trim() + ")");
 								break;
 							case "ushort":
 							case "uint16":
 							case "system.uint16":
-								_g1332._g1362(ref line, ctIndex, 1 + closeIndex - ctIndex, "CUShort(" + ctArgs[0].Trim() + ")");
+								StringFunctions.ReplaceAt(ref line, ctIndex, 1 + closeIndex - ctIndex, "CUShort(" + ctArgs[0].Trim() + ")");
 								break;
 							case "double":
 							case "system.double":
-								_g1332._g1362(ref line, ctIndex, 1 + closeIndex - ctIndex, "CDbl(" + ctArgs[0].Trim() + ")");
+								StringFunctions.ReplaceAt(ref line, ctIndex, 1 + closeIndex - ctIndex, "CDbl(" + ctArgs[0].Trim() + ")");
 								break;
 							case "single":
 							case "system.single":
-								_g1332._g1362(ref line, ctIndex, 1 + closeIndex - ctIndex, "CSng(" + ctArgs[0].Trim() + ")");
+								StringFunctions.ReplaceAt(ref line, ctIndex, 1 + closeIndex - ctIndex, "CSng(" + ctArgs[0].Trim() + ")");
 								break;
 							case "byte":
 							case "system.byte":
-								_g1332._g1362(ref line, ctIndex, 1 + closeIndex - ctIndex, "CByte(" + ctArgs[0].Trim() + ")");
+								StringFunctions.ReplaceAt(ref line, ctIndex, 1 + closeIndex - ctIndex, "CByte(" + ctArgs[0].Trim() + ")");
 								break;
 							case "sbyte":
 							case "system.sbyte":
-								_g1332._g1362(ref line, ctIndex, 1 + closeIndex - ctIndex, "CSByte(" + ctArgs[0].Trim() + ")");
+								StringFunctions.ReplaceAt(ref line, ctIndex, 1 + closeIndex - ctIndex, "CSByte(" + ctArgs[0].Trim() + ")");
 								break;
 							case "string":
 							case "system.string":
-								_g1332._g1362(ref line, ctIndex, 1 + closeIndex - ctIndex, "CStr(" + ctArgs[0].Trim() + ")");
+								StringFunctions.ReplaceAt(ref line, ctIndex, 1 + closeIndex - ctIndex, "CStr(" + ctArgs[0].Trim() + ")");
 								break;
 							case "boolean":
 							case "system.boolean":
-								_g1332._g1362(ref line, ctIndex, 1 + closeIndex - ctIndex, "CBool(" + ctArgs[0].Trim() + ")");
+								StringFunctions.ReplaceAt(ref line, ctIndex, 1 + closeIndex - ctIndex, "CBool(" + ctArgs[0].Trim() + ")");
 								break;
 							case "char":
 							case "system.char":
-								_g1332._g1362(ref line, ctIndex, 1 + closeIndex - ctIndex, "CChar(" + ctArgs[0].Trim() + ")");
+								StringFunctions.ReplaceAt(ref line, ctIndex, 1 + closeIndex - ctIndex, "CChar(" + ctArgs[0].Trim() + ")");
 								break;
 							case "date":
 							case "datetime":
 							case "system.datetime":
-								_g1332._g1362(ref line, ctIndex, 1 + closeIndex - ctIndex, "CDate(" + ctArgs[0].Trim() + ")");
+								StringFunctions.ReplaceAt(ref line, ctIndex, 1 + closeIndex - ctIndex, "CDate(" + ctArgs[0].Trim() + ")");
 								break;
 							case "decimal":
 							case "system.decimal":
-								_g1332._g1362(ref line, ctIndex, 1 + closeIndex - ctIndex, "CDec(" + ctArgs[0].Trim() + ")");
+								StringFunctions.ReplaceAt(ref line, ctIndex, 1 + closeIndex - ctIndex, "CDec(" + ctArgs[0].Trim() + ")");
 								break;
 						}
 					}
@@ -1680,11 +1680,11 @@ internal static class _g1497
 	{
 		foreach (string statement in vb6Statements)
 		{
-			if (_g1323._g1327(line.TrimStart(), statement + " "))
+			if (Extensions.StartsWithOrdinal(line.TrimStart(), statement + " "))
 			{
-				int stateIndex = _g1323.Copyright_LorriVik_g1330(line, statement);
-				char nextCharAfterword = _g1332._g1388(line, stateIndex + statement.Length);
-				if (_g526._g527(nextCharAfterword))
+				int stateIndex = Extensions.IndexOfOrdinal(line, statement);
+				char nextCharAfterword = StringFunctions.NextNonWhitespaceChar(line, stateIndex + statement.Length);
+				if (IdentifierHelper.IsIdentifierStart(nextCharAfterword))
 					return true;
 			}
 		}
@@ -1692,10 +1692,10 @@ internal static class _g1497
 			return true;
 		if (line.Trim() == "Unload Me")
 			return true;
-		if (_g1323._g1327(line, "VERSION "))
+		if (Extensions.StartsWithOrdinal(line, "VERSION "))
 		{
-			int verIndex = _g1323.Copyright_LorriVik_g1330(line, "VERSION ");
-			char nextCharAfterword = _g1332._g1388(line, verIndex + "VERSION ".Length);
+			int verIndex = Extensions.IndexOfOrdinal(line, "VERSION ");
+			char nextCharAfterword = StringFunctions.NextNonWhitespaceChar(line, verIndex + "VERSION ".Length);
 			if (char.IsDigit(nextCharAfterword))
 				return true;
 		}
@@ -1712,23 +1712,23 @@ internal static class _g1497
 		int plusAmpIndex = -1;
 		while ((plusAmpIndex = line.IndexOfAny(new char[2] { '+', '&'}, plusAmpIndex + 1)) > -1)
 		{
-			if (_g1332._g1381(line, plusAmpIndex))
+			if (StringFunctions.IsInsideQuotes(line, plusAmpIndex))
 				continue;
 			if (plusAmpIndex > 0 && plusAmpIndex < line.Length - 1)
 			{
-				string rightPart = _g943._g982(line, plusAmpIndex + 1, Copyright_LorriVik_g940.None).Trim();
-				int rightIndPos = _g1323.Copyright_LorriVik_g1330(line, rightPart, plusAmpIndex + 1);
+				string rightPart = _g943._g982(line, plusAmpIndex + 1, OperatorPrecedence.None).Trim();
+				int rightIndPos = Extensions.IndexOfOrdinal(line, rightPart, plusAmpIndex + 1);
 				bool rightHandNum = rightPart.Length > 0 && _g1008._g1018(rightPart);
 				// With "&=" and a numeric right side, only the right side is converted. For
 				// example, "s &= 5" becomes "s &= 5.ToString()".
-				if (rightHandNum && _g1332._g1388(line, plusAmpIndex + 1) == '=')
+				if (rightHandNum && StringFunctions.NextNonWhitespaceChar(line, plusAmpIndex + 1) == '=')
 				{
-					if (_g1332._g1347(rightPart))
-						_g1332._g1362(ref line, rightIndPos, rightPart.Length, rightPart.TrimEnd('c', 'C'));
+					if (StringFunctions.IsCharStringLiteral(rightPart))
+						StringFunctions.ReplaceAt(ref line, rightIndPos, rightPart.Length, rightPart.TrimEnd('c', 'C'));
 					else
-						_g1332._g1362(ref line, rightIndPos, rightPart.Length, rightPart + ".ToString()");
+						StringFunctions.ReplaceAt(ref line, rightIndPos, rightPart.Length, rightPart + ".ToString()");
 					if (line[plusAmpIndex] == '+')
-						_g1332._g1362(ref line, plusAmpIndex, 1, "&");
+						StringFunctions.ReplaceAt(ref line, plusAmpIndex, 1, "&");
 				}
 				else
 				{
@@ -1737,15 +1737,15 @@ internal static class _g1497
 					int leftIndPos;
 					if (rightHandNum)
 					{
-						leftPart = _g943._g981(line, plusAmpIndex, Copyright_LorriVik_g940.None).Trim();
-						leftIndPos = _g1323._g1331(line, leftPart, plusAmpIndex - 1);
+						leftPart = _g943._g981(line, plusAmpIndex, OperatorPrecedence.None).Trim();
+						leftIndPos = Extensions.LastIndexOfOrdinal(line, leftPart, plusAmpIndex - 1);
 						// A left operand preceded by '&' is already part of a concatenation. Only
 						// a '+' is turned into '&'.
-						if (leftIndPos > 0 && _g1332.Copyright_LorriVik_g1390(line, leftIndPos - 1) == '&')
+						if (leftIndPos > 0 && StringFunctions.PreviousNonWhitespaceChar(line, leftIndPos - 1) == '&')
 						{
 							if (line[plusAmpIndex] != '+')
 								continue;
-							_g1332._g1362(ref line, plusAmpIndex, 1, "&");
+							StringFunctions.ReplaceAt(ref line, plusAmpIndex, 1, "&");
 							continue;
 						}
 						leftHandNum = leftPart.Length > 0 && _g1008._g1018(leftPart);
@@ -1759,26 +1759,26 @@ internal static class _g1497
 					if (leftHandNum || rightHandNum)
 					{
 						if (line[plusAmpIndex] == '+')
-							_g1332._g1362(ref line, plusAmpIndex, 1, "&");
+							StringFunctions.ReplaceAt(ref line, plusAmpIndex, 1, "&");
 					}
 					if (leftHandNum)
 					{
 						if (rightHandNum)
 						{
-							if (_g1332._g1347(rightPart))
-								_g1332._g1362(ref line, rightIndPos, rightPart.Length, rightPart.TrimEnd('c', 'C'));
+							if (StringFunctions.IsCharStringLiteral(rightPart))
+								StringFunctions.ReplaceAt(ref line, rightIndPos, rightPart.Length, rightPart.TrimEnd('c', 'C'));
 							else
 							{
-								_g1332._g1362(ref line, rightIndPos, rightPart.Length, rightPart + ".ToString()");
+								StringFunctions.ReplaceAt(ref line, rightIndPos, rightPart.Length, rightPart + ".ToString()");
 								// The index moves past the inserted text so that the same operator
 								// is not found again.
 								plusAmpIndex += ".ToString()".Length;
 							}
-							if (_g1332._g1347(leftPart))
-								_g1332._g1362(ref line, leftIndPos, leftPart.Length, leftPart.TrimEnd('c', 'C'));
+							if (StringFunctions.IsCharStringLiteral(leftPart))
+								StringFunctions.ReplaceAt(ref line, leftIndPos, leftPart.Length, leftPart.TrimEnd('c', 'C'));
 							else
 							{
-								_g1332._g1362(ref line, leftIndPos, leftPart.Length, leftPart + ".ToString()");
+								StringFunctions.ReplaceAt(ref line, leftIndPos, leftPart.Length, leftPart + ".ToString()");
 								plusAmpIndex += ".ToString()".Length;
 							}
 						}
@@ -1788,20 +1788,20 @@ internal static class _g1497
 		}
 
 		// Without '&' there is no concatenation to rewrite.
-		if (_g1332._g1374(line, '&', 0, false) == -1)
+		if (StringFunctions.IndexOfInCode(line, '&', 0, false) == -1)
 			return;
 
 		// enclose arithmetic operands next to a concatenation in parentheses:
-		if (_g1332._g1374(line, '+', 0, false) > -1)
+		if (StringFunctions.IndexOfInCode(line, '+', 0, false) > -1)
 		{
 			int ampIndex = -1;
-			while ((ampIndex = _g1332._g1374(line, '&', ampIndex + 1, false)) > -1)
+			while ((ampIndex = StringFunctions.IndexOfInCode(line, '&', ampIndex + 1, false)) > -1)
 			{
 				if (ampIndex == line.Length - 1)
 					break;
 				if (line[ampIndex + 1] == '=')
 					continue;
-				if (_g1332._g1373(line, '+', ampIndex) > -1)
+				if (StringFunctions.LastIndexOfInCode(line, '+', ampIndex) > -1)
 				{
 					// Wraps arithmetic left of '&'. For example, "a + b & c" becomes "(a + b) &
 					// c". A string operand stops the wrapping, because then '+' is already
@@ -1816,16 +1816,16 @@ internal static class _g1497
 					int scanIndex = ampIndex;
 					while (true)
 					{
-						string operand = _g943._g981(line, scanIndex - 1, Copyright_LorriVik_g940.None).Trim();
+						string operand = _g943._g981(line, scanIndex - 1, OperatorPrecedence.None).Trim();
 						if (operand.Length == 0)
 							break;
-						if (_g1323._g1327(operand, "\"") || _g1323._g1328(operand, "\""))
+						if (Extensions.StartsWithOrdinal(operand, "\"") || Extensions.EndsWithOrdinal(operand, "\""))
 						{
 							wrapLeft = false;
 							break;
 						}
-						int operandStart = _g1323._g1331(line, operand, scanIndex);
-						char before = _g1332.Copyright_LorriVik_g1390(line, operandStart - 1);
+						int operandStart = Extensions.LastIndexOfOrdinal(line, operand, scanIndex);
+						char before = StringFunctions.PreviousNonWhitespaceChar(line, operandStart - 1);
 						if (operandStart - 1 <= 0 || (before != '+' && before != '-' && before != '*' && before != '/'))
 						{
 							if (wrapLeft)
@@ -1833,7 +1833,7 @@ internal static class _g1497
 							break;
 						}
 						wrapLeft = true;
-						scanIndex = _g1332._g1373(line, before, operandStart);
+						scanIndex = StringFunctions.LastIndexOfInCode(line, before, operandStart);
 					}
 					if (wrapLeft)
 					{
@@ -1841,7 +1841,7 @@ internal static class _g1497
 						line = line.Insert(wrapStart, "(");
 					}
 				}
-				if (_g1332._g1374(line, '+', ampIndex, false) > -1)
+				if (StringFunctions.IndexOfInCode(line, '+', ampIndex, false) > -1)
 				{
 					if (line[ampIndex + 1] != ' ')
 						line = line.Insert(ampIndex + 1, " ");
@@ -1850,16 +1850,16 @@ internal static class _g1497
 					int scanIndex = ampIndex;
 					while (true)
 					{
-						string operand = _g943._g982(line.Substring(scanIndex + 1), -1, Copyright_LorriVik_g940.None).Trim();
+						string operand = _g943._g982(line.Substring(scanIndex + 1), -1, OperatorPrecedence.None).Trim();
 						if (operand.Length == 0)
 							break;
-						if (_g1323._g1327(operand, "\"") || _g1323._g1328(operand, "\""))
+						if (Extensions.StartsWithOrdinal(operand, "\"") || Extensions.EndsWithOrdinal(operand, "\""))
 						{
 							wrapRight = false;
 							break;
 						}
-						int operandStart = _g1332._g1374(line, operand, scanIndex);
-						char after = _g1332._g1388(line, operandStart + operand.Length);
+						int operandStart = StringFunctions.IndexOfInCode(line, operand, scanIndex);
+						char after = StringFunctions.NextNonWhitespaceChar(line, operandStart + operand.Length);
 						if (operandStart - 1 <= 0 || (after != '+' && after != '-' && after != '*' && after != '/'))
 						{
 							if (wrapRight)
@@ -1867,7 +1867,7 @@ internal static class _g1497
 							break;
 						}
 						wrapRight = true;
-						scanIndex = _g1332._g1374(line, after, operandStart + operand.Length, false);
+						scanIndex = StringFunctions.IndexOfInCode(line, after, operandStart + operand.Length, false);
 					}
 					// Wraps arithmetic right of '&'. For example, "c & a + b" becomes "c & (a +
 					// b)". The wrap is only done when it spans more than the space after '&'.
@@ -1881,26 +1881,26 @@ internal static class _g1497
 		}
 
 		int cPlusIndex = -1;
-		while ((cPlusIndex = _g1332._g1374(line, '&', cPlusIndex + 1, false)) > -1)
+		while ((cPlusIndex = StringFunctions.IndexOfInCode(line, '&', cPlusIndex + 1, false)) > -1)
 		{
 			if (cPlusIndex == line.Length - 1)
 				break;
 
 			if (cPlusIndex < line.Length - 1)
 			{
-				char rightChar = _g1332._g1388(line, cPlusIndex + 1);
+				char rightChar = StringFunctions.NextNonWhitespaceChar(line, cPlusIndex + 1);
 				if (char.IsDigit(rightChar))
 				{
-					string rightNum = _g943._g982(line, cPlusIndex, Copyright_LorriVik_g940.None).Trim();
+					string rightNum = _g943._g982(line, cPlusIndex, OperatorPrecedence.None).Trim();
 					if (rightNum.Length > 0 && _g673.Copyright_LorriVik_g675(rightNum))
 					{
-						int rightPos = _g1323.Copyright_LorriVik_g1330(line, rightNum, cPlusIndex + 1);
+						int rightPos = Extensions.IndexOfOrdinal(line, rightNum, cPlusIndex + 1);
 						if (rightPos == cPlusIndex + 2)
 						{
 							int rightEnd = rightPos + rightNum.Length;
 							if (rightEnd < line.Length)
 							{
-								char rightAfter = _g1332._g1388(line, rightEnd);
+								char rightAfter = StringFunctions.NextNonWhitespaceChar(line, rightEnd);
 								switch (rightAfter)
 								{
 									case '*':
@@ -1922,19 +1922,19 @@ internal static class _g1497
 			if (cPlusIndex > 0)
 			{
 				// a number constant that is part of an arithmetic operation is left alone:
-				char leftChar = _g1332.Copyright_LorriVik_g1390(line, cPlusIndex - 1);
+				char leftChar = StringFunctions.PreviousNonWhitespaceChar(line, cPlusIndex - 1);
 				if (char.IsDigit(leftChar))
 				{
 					int leftPos = line.LastIndexOf(leftChar, cPlusIndex - 1);
 					if (leftPos == cPlusIndex - 2)
 					{
-						string leftNum = _g943._g981(line, cPlusIndex, Copyright_LorriVik_g940.None).Trim();
+						string leftNum = _g943._g981(line, cPlusIndex, OperatorPrecedence.None).Trim();
 						if (leftNum.Length > 0 && _g673.Copyright_LorriVik_g675(leftNum))
 						{
-							int leftStart = _g1323._g1331(line, leftNum, cPlusIndex);
+							int leftStart = Extensions.LastIndexOfOrdinal(line, leftNum, cPlusIndex);
 							if (leftStart > 0)
 							{
-								char leftBefore = _g1332.Copyright_LorriVik_g1390(line, leftStart - 1);
+								char leftBefore = StringFunctions.PreviousNonWhitespaceChar(line, leftStart - 1);
 								switch (leftBefore)
 								{
 									case '*':
@@ -1954,7 +1954,7 @@ internal static class _g1497
 			}
 		}
 		// Every remaining concatenation operator becomes '+'.
-		_g1332._g1363(ref line, "&", "+", true, false, true);
+		StringFunctions.ReplaceWord(ref line, "&", "+", true, false, true);
 	}
 
 	/// <summary>
@@ -1963,7 +1963,7 @@ internal static class _g1497
 	/// </summary>
 	private static void MoveModifiersToFront(ref string statement)
 	{
-		_g1332._g1363(ref statement, Copyright_LorriVik_g2160._g2252 + " " + Copyright_LorriVik_g2160._g2302, Copyright_LorriVik_g2160._g2302 + " " + Copyright_LorriVik_g2160._g2252, false);
+		StringFunctions.ReplaceWord(ref statement, Keywords.Friend + " " + Keywords.Protected, Keywords.Protected + " " + Keywords.Friend, false);
 		string line = statement.Trim();
 		string attribution;
 		bool isGeneric = _g1193._g1209(statement);
@@ -1980,23 +1980,23 @@ internal static class _g1497
 		else
 			attribution = "";
 		string storedKeyword;
-		if (_g1332._g1374(line, " " + Copyright_LorriVik_g2160._g2303 + " ", 0) > -1)
-			storedKeyword = Copyright_LorriVik_g2160._g2303 + " ";
-		else if (_g1332._g1374(line, " " + Copyright_LorriVik_g2160.Copyright_LorriVik_g2300 + " ", 0) > -1)
-			storedKeyword = Copyright_LorriVik_g2160.Copyright_LorriVik_g2300 + " ";
-		else if (_g1332._g1374(line, " " + Copyright_LorriVik_g2160._g2302 + " " + Copyright_LorriVik_g2160._g2252 + " ", 0) > -1)
-			storedKeyword = Copyright_LorriVik_g2160._g2302 + " " + Copyright_LorriVik_g2160._g2252 + " ";
-		else if (_g1332._g1374(line, " " + Copyright_LorriVik_g2160._g2252 + " ", 0) > -1)
+		if (StringFunctions.IndexOfInCode(line, " " + Keywords.Public + " ", 0) > -1)
+			storedKeyword = Keywords.Public + " ";
+		else if (StringFunctions.IndexOfInCode(line, " " + Keywords.Private + " ", 0) > -1)
+			storedKeyword = Keywords.Private + " ";
+		else if (StringFunctions.IndexOfInCode(line, " " + Keywords.Protected + " " + Keywords.Friend + " ", 0) > -1)
+			storedKeyword = Keywords.Protected + " " + Keywords.Friend + " ";
+		else if (StringFunctions.IndexOfInCode(line, " " + Keywords.Friend + " ", 0) > -1)
 		{
-			if (_g1332._g1374(line, Copyright_LorriVik_g2160._g2302 + " " + Copyright_LorriVik_g2160._g2252, 0) == -1)
-				storedKeyword = Copyright_LorriVik_g2160._g2252 + " ";
+			if (StringFunctions.IndexOfInCode(line, Keywords.Protected + " " + Keywords.Friend, 0) == -1)
+				storedKeyword = Keywords.Friend + " ";
 			else
 				storedKeyword = "";
 		}
-		else if (_g1332._g1374(line, " " + Copyright_LorriVik_g2160._g2302 + " ", 0) > -1)
+		else if (StringFunctions.IndexOfInCode(line, " " + Keywords.Protected + " ", 0) > -1)
 		{
-			if (_g1332._g1374(line, Copyright_LorriVik_g2160._g2302 + " " + Copyright_LorriVik_g2160._g2252, 0) == -1)
-				storedKeyword = Copyright_LorriVik_g2160._g2302 + " ";
+			if (StringFunctions.IndexOfInCode(line, Keywords.Protected + " " + Keywords.Friend, 0) == -1)
+				storedKeyword = Keywords.Protected + " ";
 			else
 				storedKeyword = "";
 		}
@@ -2006,13 +2006,13 @@ internal static class _g1497
 		{
 			if (isGeneric)
 			{
-				_g1332._g1363(ref line, storedKeyword, "", false);
-				statement = _g1332._g1339(statement) + attribution + " " + storedKeyword + line;
+				StringFunctions.ReplaceWord(ref line, storedKeyword, "", false);
+				statement = StringFunctions.GetLeadingWhitespace(statement) + attribution + " " + storedKeyword + line;
 			}
 			else
 			{
-				_g1332._g1363(ref statement, storedKeyword, "", false);
-				statement = _g1332._g1339(statement) + storedKeyword + statement.Trim();
+				StringFunctions.ReplaceWord(ref statement, storedKeyword, "", false);
+				statement = StringFunctions.GetLeadingWhitespace(statement) + storedKeyword + statement.Trim();
 			}
 		}
 	}
@@ -2024,15 +2024,15 @@ internal static class _g1497
 	/// </summary>
 	private static void SplitSingleLineIf(ref string line, ref int insertIndex, List<string> lines)
 	{
-		_g1332._g1366(ref line, Copyright_LorriVik_g2160._g2211, Copyright_LorriVik_g2160.Copyright_LorriVik_g2210, true);
-		int thenIndex = _g1332._g1371(line, Copyright_LorriVik_g2160._g2326, 0, false);
+		StringFunctions.ReplaceUnqualifiedWord(ref line, Keywords.ElseIf, Keywords.CSharpElseIf, true);
+		int thenIndex = StringFunctions.IndexOfUnqualifiedWordChecked(line, Keywords.Then, 0, false);
 		string lambdaKind;
-		int lambdaIndex = _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2254 + "(", 0);
+		int lambdaIndex = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Function + "(", 0);
 		if (lambdaIndex > -1)
 			lambdaKind = "Function";
 		else
 		{
-			lambdaIndex = _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2323 + "(", 0);
+			lambdaIndex = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Sub + "(", 0);
 			if (lambdaIndex > -1)
 				lambdaKind = "Sub";
 			else
@@ -2043,70 +2043,70 @@ internal static class _g1497
 			if (thenIndex == -1)
 				return;
 			int parenthPos = line.IndexOf('(', lambdaIndex);
-			int parenClosePos = _g144._g149(line, parenthPos, _g143.Round);
+			int parenClosePos = BracketHelper.FindMatchingClose(line, parenthPos, BracketType.Round);
 			if (parenClosePos > -1 && parenClosePos + 1 < line.Length)
 			{
 				string parenBackTail = line.Substring(parenClosePos + 1).TrimStart();
-				if (_g1332._g1344(parenBackTail, Copyright_LorriVik_g2160._g2257))
+				if (StringFunctions.StartsWithWord(parenBackTail, Keywords.If))
 				{
 					line = line.Substring(0, parenClosePos + 1);
 					int closingParens = 0;
 					// Closing parentheses that belong to an enclosing call are moved after the
 					// inserted End line. For example, "f(Sub() If a Then b)" keeps its ")" on a
 					// separate line.
-					while (_g1323._g1326(parenBackTail, ')'))
+					while (Extensions.EndsWith(parenBackTail, ')'))
 					{
-						int mainParenPos = _g144.Copyright_LorriVik_g150(parenBackTail, parenBackTail.Length - 1, _g143.Round);
+						int mainParenPos = BracketHelper.FindMatchingOpen(parenBackTail, parenBackTail.Length - 1, BracketType.Round);
 						if (mainParenPos != -1)
 							break;
 						parenBackTail = parenBackTail.Substring(0, parenBackTail.Length - 1).TrimEnd();
 						closingParens++;
 					}
-					string lead = _g1332._g1339(line);
+					string lead = StringFunctions.GetLeadingWhitespace(line);
 					insertIndex += 1;
-					lines.Insert(insertIndex, lead + _g1421.Copyright_LorriVik_g1450 + parenBackTail);
+					lines.Insert(insertIndex, lead + SharedHelpers.Indent + parenBackTail);
 					insertIndex += 1;
 					lines.Insert(insertIndex, lead + "End " + lambdaKind);
 					if (closingParens > 0)
 					{
 						insertIndex += 1;
-						lines.Insert(insertIndex, lead + _g1332._g1396(closingParens, ")"));
+						lines.Insert(insertIndex, lead + StringFunctions.Repeat(closingParens, ")"));
 					}
 				}
 			}
 		}
 		string tempStr;
 		bool addSubStatement;
-		if (_g1332._g1344(line.TrimStart(), Copyright_LorriVik_g2160._g2257) || _g1332._g1344(line.TrimStart(), Copyright_LorriVik_g2160.Copyright_LorriVik_g2210))
+		if (StringFunctions.StartsWithWord(line.TrimStart(), Keywords.If) || StringFunctions.StartsWithWord(line.TrimStart(), Keywords.CSharpElseIf))
 		{
 			if (thenIndex == -1)
-				line += " " + Copyright_LorriVik_g2160._g2326;
-			else if (!_g1332.Copyright_LorriVik_g1345(line.TrimEnd(), Copyright_LorriVik_g2160._g2326))
+				line += " " + Keywords.Then;
+			else if (!StringFunctions.EndsWithWord(line.TrimEnd(), Keywords.Then))
 			{
-				tempStr = line.Substring(thenIndex + Copyright_LorriVik_g2160._g2326.Length).Trim();
-				line = line.Substring(0, thenIndex + Copyright_LorriVik_g2160._g2326.Length).TrimEnd();
+				tempStr = line.Substring(thenIndex + Keywords.Then.Length).Trim();
+				line = line.Substring(0, thenIndex + Keywords.Then.Length).TrimEnd();
 				// A colon right after the keyword means the rest is an ordinary statement, so no
 				// closing line is added for it.
-				if (_g1323.Copyright_LorriVik_g1325(tempStr, ':'))
+				if (Extensions.StartsWith(tempStr, ':'))
 				{
 					tempStr = tempStr.Substring(1).TrimStart();
 					addSubStatement = false;
 				}
 				else
 					addSubStatement = true;
-				string lead = _g1332._g1339(line);
-				string back = lead + _g1421.Copyright_LorriVik_g1450 + tempStr;
+				string lead = StringFunctions.GetLeadingWhitespace(line);
+				string back = lead + SharedHelpers.Indent + tempStr;
 				string afterDefStatement = "";
 				if (addSubStatement)
 				{
-					int ifEnd = _g1332._g1386(back, Copyright_LorriVik_g2160._g2326, false, false, false);
-					int elseIfEnd = _g1332._g1386(back, Copyright_LorriVik_g2160._g2209, false, false, false);
+					int ifEnd = StringFunctions.CountOccurrences(back, Keywords.Then, false, false, false);
+					int elseIfEnd = StringFunctions.CountOccurrences(back, Keywords.Else, false, false, false);
 					// When more of the _g2209 keywords than _g2326 keywords follow, the final
 					// _g2209 part is moved to its own line.
 					if (elseIfEnd > ifEnd)
 					{
-						int backOne = _g1332._g1378(back, Copyright_LorriVik_g2160._g2209, back.Length - 1, false, false);
-						afterDefStatement = _g1332._g1339(line) + back.Substring(backOne);
+						int backOne = StringFunctions.LastIndexOfUnqualifiedWord(back, Keywords.Else, back.Length - 1, false, false);
+						afterDefStatement = StringFunctions.GetLeadingWhitespace(line) + back.Substring(backOne);
 						back = back.Substring(0, backOne).TrimEnd();
 					}
 				}
@@ -2117,24 +2117,24 @@ internal static class _g1497
 					insertIndex += 1;
 					lines.Insert(insertIndex, afterDefStatement);
 				}
-				if (addSubStatement && _g1332._g1344(line.TrimStart(), Copyright_LorriVik_g2160._g2257) && !_g1332.Copyright_LorriVik_g1345(back.TrimEnd(), Copyright_LorriVik_g2160._g2218))
+				if (addSubStatement && StringFunctions.StartsWithWord(line.TrimStart(), Keywords.If) && !StringFunctions.EndsWithWord(back.TrimEnd(), Keywords.EndIf))
 				{
 					insertIndex += 1;
-					lines.Insert(insertIndex, _g1332._g1339(line) + Copyright_LorriVik_g2160._g2218);
+					lines.Insert(insertIndex, StringFunctions.GetLeadingWhitespace(line) + Keywords.EndIf);
 				}
 			}
 		}
-		int elseIfIndex = _g1332._g1371(line, Copyright_LorriVik_g2160._g2209, 0, false);
-		if (elseIfIndex > -1 && !_g1332._g1344(line.TrimStart(), Copyright_LorriVik_g2160._g2191) && !_g144._g152(line, elseIfIndex, _g143.Square))
+		int elseIfIndex = StringFunctions.IndexOfUnqualifiedWordChecked(line, Keywords.Else, 0, false);
+		if (elseIfIndex > -1 && !StringFunctions.StartsWithWord(line.TrimStart(), Keywords.CaseElse) && !BracketHelper.IsInsideBrackets(line, elseIfIndex, BracketType.Square))
 		{
 			string attributeStatement, statementToBase;
-			if (_g1332._g1344(line.TrimStart(), Copyright_LorriVik_g2160._g2209) && !_g1332._g1343(line.Trim(), Copyright_LorriVik_g2160._g2209) && !_g1332._g1344(line.TrimStart(), Copyright_LorriVik_g2160.Copyright_LorriVik_g2210))
+			if (StringFunctions.StartsWithWord(line.TrimStart(), Keywords.Else) && !StringFunctions.EqualsIgnoreCase(line.Trim(), Keywords.Else) && !StringFunctions.StartsWithWord(line.TrimStart(), Keywords.CSharpElseIf))
 			{
-				attributeStatement = line.Substring(elseIfIndex + Copyright_LorriVik_g2160._g2209.Length).Trim();
-				line = line.Substring(0, elseIfIndex + Copyright_LorriVik_g2160._g2209.Length).TrimEnd();
-				if (_g1323.Copyright_LorriVik_g1325(attributeStatement, ':'))
+				attributeStatement = line.Substring(elseIfIndex + Keywords.Else.Length).Trim();
+				line = line.Substring(0, elseIfIndex + Keywords.Else.Length).TrimEnd();
+				if (Extensions.StartsWith(attributeStatement, ':'))
 					attributeStatement = attributeStatement.Substring(1);
-				statementToBase = _g1332._g1339(line) + _g1421.Copyright_LorriVik_g1450 + attributeStatement;
+				statementToBase = StringFunctions.GetLeadingWhitespace(line) + SharedHelpers.Indent + attributeStatement;
 				insertIndex += 1;
 				lines.Insert(insertIndex, statementToBase);
 				return;
@@ -2142,8 +2142,8 @@ internal static class _g1497
 			else
 			{
 				int nonWhite = line.Length - line.TrimStart().Length;
-				elseIfIndex = _g1332._g1371(line, Copyright_LorriVik_g2160._g2209, nonWhite + 1, false);
-				int firstColon = _g1332._g1374(line, ':', 0, false);
+				elseIfIndex = StringFunctions.IndexOfUnqualifiedWordChecked(line, Keywords.Else, nonWhite + 1, false);
+				int firstColon = StringFunctions.IndexOfInCode(line, ':', 0, false);
 				if (elseIfIndex > -1)
 				{
 					// An Else part is split off only when no colon comes before it. Otherwise the
@@ -2153,9 +2153,9 @@ internal static class _g1497
 						// move the Else part to its own line:
 						string leftOvers = line.Substring(elseIfIndex).Trim();
 						line = line.Substring(0, elseIfIndex).TrimEnd();
-						string alsoAdd = _g1332._g1339(line) + leftOvers;
-						if (_g1323._g1327(alsoAdd, _g1421.Copyright_LorriVik_g1450))
-							alsoAdd = alsoAdd.Substring(_g1421.Copyright_LorriVik_g1450.Length);
+						string alsoAdd = StringFunctions.GetLeadingWhitespace(line) + leftOvers;
+						if (Extensions.StartsWithOrdinal(alsoAdd, SharedHelpers.Indent))
+							alsoAdd = alsoAdd.Substring(SharedHelpers.Indent.Length);
 						insertIndex += 1;
 						lines.Insert(insertIndex, alsoAdd);
 					}
@@ -2174,63 +2174,63 @@ internal static class _g1497
 	{
 		int indRcg = -1;
 		string tagStr;
-		while ((indRcg = _g1332._g1374(line, ".@", indRcg + 1, true, true, false)) > -1)
+		while ((indRcg = StringFunctions.IndexOfInCode(line, ".@", indRcg + 1, true, true, false)) > -1)
 		{
-			if (_g1332._g1388(line, indRcg + ".@".Length) == '<')
+			if (StringFunctions.NextNonWhitespaceChar(line, indRcg + ".@".Length) == '<')
 			{
 				int bOpen = line.IndexOf('<', indRcg);
-				int bClose = _g144._g148(line, bOpen);
-				tagStr = _g144.Copyright_LorriVik_g145(line, bOpen, bClose).Trim();
-				if (tagStr.Length != 0 && _g1323._g1327(line.Substring(indRcg).TrimStart(), ".@<" + tagStr + ">"))
-					_g1332._g1362(ref line, indRcg + 1, bClose - indRcg, "Attribute(\"" + tagStr + "\").Value");
+				int bClose = BracketHelper.FindClosingAngleBracket(line, bOpen);
+				tagStr = BracketHelper.GetBracketContents(line, bOpen, bClose).Trim();
+				if (tagStr.Length != 0 && Extensions.StartsWithOrdinal(line.Substring(indRcg).TrimStart(), ".@<" + tagStr + ">"))
+					StringFunctions.ReplaceAt(ref line, indRcg + 1, bClose - indRcg, "Attribute(\"" + tagStr + "\").Value");
 			}
 			else
 			{
-				tagStr = _g526.Copyright_LorriVik_g535(line.Substring(indRcg + 2));
-				if (tagStr.Length != 0 && _g1323._g1327(line.Substring(indRcg).TrimStart(), ".@" + tagStr))
-					_g1332._g1362(ref line, indRcg + 1, 1 + tagStr.Length, "Attribute(\"" + tagStr + "\").Value");
+				tagStr = IdentifierHelper.GetLeadingQualifiedIdentifier(line.Substring(indRcg + 2));
+				if (tagStr.Length != 0 && Extensions.StartsWithOrdinal(line.Substring(indRcg).TrimStart(), ".@" + tagStr))
+					StringFunctions.ReplaceAt(ref line, indRcg + 1, 1 + tagStr.Length, "Attribute(\"" + tagStr + "\").Value");
 			}
 		}
 		int indRcc = -1;
 		// Descendants is handled before Elements, because ".<" also matches inside "...<".
-		while ((indRcc = _g1332._g1374(line, "...<", indRcc + 1, true, true, false)) > -1)
+		while ((indRcc = StringFunctions.IndexOfInCode(line, "...<", indRcc + 1, true, true, false)) > -1)
 		{
 			int bOStart = indRcc + 3;
-			int bOEnd = _g144._g148(line, bOStart);
+			int bOEnd = BracketHelper.FindClosingAngleBracket(line, bOStart);
 			if (bOEnd > -1)
 			{
-				string descTag = _g144.Copyright_LorriVik_g145(line, bOStart, bOEnd).Trim();
+				string descTag = BracketHelper.GetBracketContents(line, bOStart, bOEnd).Trim();
 				if (descTag.Length > 0)
-					_g1332._g1362(ref line, indRcc + 1, bOEnd - indRcc, "Descendants(\"" + descTag + "\")");
+					StringFunctions.ReplaceAt(ref line, indRcc + 1, bOEnd - indRcc, "Descendants(\"" + descTag + "\")");
 			}
 		}
 
 		int msDot = -1;
-		while ((msDot = _g1332._g1374(line, "Descendants(", msDot + 1, false, true, false)) > -1)
+		while ((msDot = StringFunctions.IndexOfInCode(line, "Descendants(", msDot + 1, false, true, false)) > -1)
 		{
 			int parenthStart = line.IndexOf('(', msDot);
-			int parentClose = _g144._g149(line, parenthStart, _g143.Round);
-			if (parentClose > -1 && parentClose + 1 < line.Length && _g1332._g1388(line, parentClose + 1) == '(')
+			int parentClose = BracketHelper.FindMatchingClose(line, parenthStart, BracketType.Round);
+			if (parentClose > -1 && parentClose + 1 < line.Length && StringFunctions.NextNonWhitespaceChar(line, parentClose + 1) == '(')
 				line = line.Insert(parentClose + 1, ".ElementAtOrDefault");
 		}
 		int indRcs = -1;
-		while ((indRcs = _g1332._g1374(line, ".<", indRcs + 1, true, true, false)) > -1)
+		while ((indRcs = StringFunctions.IndexOfInCode(line, ".<", indRcs + 1, true, true, false)) > -1)
 		{
 			int belOStart = indRcs + 1;
-			int belOEnd = _g144._g148(line, belOStart);
+			int belOEnd = BracketHelper.FindClosingAngleBracket(line, belOStart);
 			if (belOEnd > -1)
 			{
-				string belOTag = _g144.Copyright_LorriVik_g145(line, belOStart, belOEnd).Trim();
+				string belOTag = BracketHelper.GetBracketContents(line, belOStart, belOEnd).Trim();
 				if (belOTag.Length > 0)
-					_g1332._g1362(ref line, indRcs + 1, belOEnd - indRcs, "Elements(\"" + belOTag + "\")");
+					StringFunctions.ReplaceAt(ref line, indRcs + 1, belOEnd - indRcs, "Elements(\"" + belOTag + "\")");
 			}
 		}
 		int msDott = -1;
-		while ((msDott = _g1332._g1374(line, "Elements(", msDott + 1, false, true, false)) > -1)
+		while ((msDott = StringFunctions.IndexOfInCode(line, "Elements(", msDott + 1, false, true, false)) > -1)
 		{
 			int parenthTart = line.IndexOf('(', msDott);
-			int parentClosed = _g144._g149(line, parenthTart, _g143.Round);
-			if (parentClosed > -1 && parentClosed + 1 < line.Length && _g1332._g1388(line, parentClosed + 1) == '(')
+			int parentClosed = BracketHelper.FindMatchingClose(line, parenthTart, BracketType.Round);
+			if (parentClosed > -1 && parentClosed + 1 < line.Length && StringFunctions.NextNonWhitespaceChar(line, parentClosed + 1) == '(')
 				line = line.Insert(parentClosed + 1, ".ElementAtOrDefault");
 		}
 	}
@@ -2267,18 +2267,18 @@ internal static class _g1497
 		{
 			string frontString = ""; // text of XML declarations and comments preceding the element
 			int ind = -1;
-			while ((ind = _g1332._g1374(line, '<', ind + 1, false)) > -1)
+			while ((ind = StringFunctions.IndexOfInCode(line, '<', ind + 1, false)) > -1)
 			{
 				// '<' followed by '/' is an end tag, so no element starts there. This assumes that
 				// a '<' is never the last character.
 				if (line[ind + 1] != '/')
 				{
 					int closeInd = -1;
-					if (_g1323._g1327(line.Substring(ind + 1).TrimStart(), "<%=") || _g1323._g1327(line.Substring(ind + 1).TrimStart(), "<%:"))
+					if (Extensions.StartsWithOrdinal(line.Substring(ind + 1).TrimStart(), "<%=") || Extensions.StartsWithOrdinal(line.Substring(ind + 1).TrimStart(), "<%:"))
 					{
 						// For a root that is an embedded expression, the literal runs to the last
 						// "/>" of the line. Without one, the rest of the line is left unconverted.
-						int str = _g1332._g1373(line, "/>", line.Length - 1, false, true);
+						int str = StringFunctions.LastIndexOfInCode(line, "/>", line.Length - 1, false, true);
 						if (str > -1)
 							closeInd = ("/>".Length - 1) + str;
 						else
@@ -2286,9 +2286,9 @@ internal static class _g1497
 					}
 					else
 					{
-						if (_g1323._g1327(line.Substring(ind + 1).TrimStart(), "!--"))
+						if (Extensions.StartsWithOrdinal(line.Substring(ind + 1).TrimStart(), "!--"))
 						{
-							int closeCommentInd = _g1332._g1374(line, "-->", ind);
+							int closeCommentInd = StringFunctions.IndexOfInCode(line, "-->", ind);
 							if (closeCommentInd > -1)
 							{
 								int commentFulfilledInd = ("-->".Length - 1) + closeCommentInd;
@@ -2305,9 +2305,9 @@ internal static class _g1497
 							// of the line.
 							return;
 						}
-						else if (_g1323.Copyright_LorriVik_g1325(line.Substring(ind + 1), '?'))
+						else if (Extensions.StartsWith(line.Substring(ind + 1), '?'))
 						{
-							int versionTagClose = _g1332._g1374(line, "?>", ind);
+							int versionTagClose = StringFunctions.IndexOfInCode(line, "?>", ind);
 							if (versionTagClose > -1)
 							{
 								int versionFulfilledInd = ("?>".Length - 1) + versionTagClose;
@@ -2321,27 +2321,27 @@ internal static class _g1497
 						}
 						else
 						{
-							string intag = _g526.Copyright_LorriVik_g535(line.Substring(ind + 1));
+							string intag = IdentifierHelper.GetLeadingQualifiedIdentifier(line.Substring(ind + 1));
 							if (intag.Length > 0)
 							{
-								int startOfInTag = _g1323.Copyright_LorriVik_g1330(line, intag, ind + 1);
+								int startOfInTag = Extensions.IndexOfOrdinal(line, intag, ind + 1);
 								int tagEnding = startOfInTag + intag.Length;
-								if (_g1323._g1327(line.Substring(tagEnding).TrimStart(), "/>"))
+								if (Extensions.StartsWithOrdinal(line.Substring(tagEnding).TrimStart(), "/>"))
 									closeInd = line.IndexOf('>', tagEnding);
-								else if (!_g1323.Copyright_LorriVik_g1325(line.Substring(tagEnding).TrimStart(), '>') && line.IndexOf('<', tagEnding) == -1 && _g1323._g1328(line, "/>") && _g1323.Copyright_LorriVik_g1330(line, "/>", tagEnding) == _g1323._g1331(line, "/>"))
+								else if (!Extensions.StartsWith(line.Substring(tagEnding).TrimStart(), '>') && line.IndexOf('<', tagEnding) == -1 && Extensions.EndsWithOrdinal(line, "/>") && Extensions.IndexOfOrdinal(line, "/>", tagEnding) == Extensions.LastIndexOfOrdinal(line, "/>"))
 									closeInd = line.LastIndexOf('>');
 								else
 								{
 									// remove spaces inside the end tag
-									_g1332._g1363(ref line, "</ " + intag, "</" + intag, false);
-									_g1332._g1363(ref line, intag + " >", intag + ">", false);
+									StringFunctions.ReplaceWord(ref line, "</ " + intag, "</" + intag, false);
+									StringFunctions.ReplaceWord(ref line, intag + " >", intag + ">", false);
 									// The last matching end tag closes the element, so nested
 									// elements with the same name are included.
-									int endTagClose = _g1332._g1373(line, "</" + intag + ">", line.Length - 1, false, true);
+									int endTagClose = StringFunctions.LastIndexOfInCode(line, "</" + intag + ">", line.Length - 1, false, true);
 									if (endTagClose > -1)
 										closeInd = endTagClose + "</".Length + intag.Length;
-									else if (_g1323._g1328(line.TrimEnd(), "/>"))
-										closeInd = _g1323._g1331(line, "/>") + 1;
+									else if (Extensions.EndsWithOrdinal(line.TrimEnd(), "/>"))
+										closeInd = Extensions.LastIndexOfOrdinal(line, "/>") + 1;
 									else
 										closeInd = -1;
 								}
@@ -2368,9 +2368,9 @@ internal static class _g1497
 						int pOsBw = -1;
 						int weBl, feZd, pEocD;
 						string lrQmB;
-						while ((pOsBw = _g1332._g1374(pbCr, "<%=", pOsBw + 1)) > -1)
+						while ((pOsBw = StringFunctions.IndexOfInCode(pbCr, "<%=", pOsBw + 1)) > -1)
 						{
-							weBl = _g144._g148(pbCr, pOsBw);
+							weBl = BracketHelper.FindClosingAngleBracket(pbCr, pOsBw);
 							if (weBl > -1)
 							{
 								feZd = pOsBw + "<%=".Length;
@@ -2383,15 +2383,15 @@ internal static class _g1497
 								ConvertXmlLiterals(ref lrQmB);
 								lrQmB = QuotePlaceholder + " + " + lrQmB + " + " + QuotePlaceholder;
 								lrQmB = lrQmB.Replace(QuotePairPlaceholder, "\"");
-								_g1332._g1362(ref pbCr, pOsBw, 1 + weBl - pOsBw, lrQmB);
+								StringFunctions.ReplaceAt(ref pbCr, pOsBw, 1 + weBl - pOsBw, lrQmB);
 							}
 						}
 						pOsBw = -1;
 						int weBlo, feZdo, pEocDo;
 						string lrQmBo;
-						while ((pOsBw = _g1332._g1374(pbCr, "<%:", pOsBw + 1)) > -1)
+						while ((pOsBw = StringFunctions.IndexOfInCode(pbCr, "<%:", pOsBw + 1)) > -1)
 						{
-							weBlo = _g144._g148(pbCr, pOsBw);
+							weBlo = BracketHelper.FindClosingAngleBracket(pbCr, pOsBw);
 							if (weBlo > -1)
 							{
 								feZdo = pOsBw + "<%:".Length;
@@ -2400,16 +2400,16 @@ internal static class _g1497
 								ConvertXmlLiterals(ref lrQmBo);
 								lrQmBo = QuotePlaceholder + " + " + lrQmBo + " + " + QuotePlaceholder;
 								lrQmBo = lrQmBo.Replace(QuotePairPlaceholder, "\"");
-								_g1332._g1362(ref pbCr, pOsBw, 1 + weBlo - pOsBw, lrQmBo);
+								StringFunctions.ReplaceAt(ref pbCr, pOsBw, 1 + weBlo - pOsBw, lrQmBo);
 							}
 						}
-						_g1332._g1377(ref pbCr);
+						StringFunctions.CollapseSpaces(ref pbCr);
 
 						int orgLen = line.Length;
-						if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.CSharpCode)
-							_g1332._g1362(ref line, ind, 1 + closeInd - ind, "System.Xml.Linq.XElement.Parse(" + pbCr + ")");
-						else if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.CPlusCode)
-							_g1332._g1362(ref line, ind, 1 + closeInd - ind, "System::Xml::Linq::XElement::Parse(" + pbCr + ")");
+						if (App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode)
+							StringFunctions.ReplaceAt(ref line, ind, 1 + closeInd - ind, "System.Xml.Linq.XElement.Parse(" + pbCr + ")");
+						else if (App.Copyright_LorriVik_g35 == CodeLanguage.CPlusCode)
+							StringFunctions.ReplaceAt(ref line, ind, 1 + closeInd - ind, "System::Xml::Linq::XElement::Parse(" + pbCr + ")");
 						// The scan continues after the replacement; the index is shifted by the
 						// change in line length.
 						ind = closeInd + (line.Length - orgLen);
@@ -2430,24 +2430,24 @@ internal static class _g1497
 	{
 		if (line.IndexOf('.') == -1 || line.IndexOf('(') == -1)
 			return;
-		int indParse = _g1332._g1374(line, "= System.Xml.Linq.XElement.Parse", 0);
+		int indParse = StringFunctions.IndexOfInCode(line, "= System.Xml.Linq.XElement.Parse", 0);
 		if (indParse > -1)
 		{
 			var chkty = line.Substring(0, indParse).TrimEnd();
-			if (_g526.Copyright_LorriVik_g530(chkty))
+			if (IdentifierHelper.IsValidIdentifier(chkty))
 			{
 				string typ = _g1008._g887(chkty, true);
 				if (typ == "System.Xml.Linq.XDocument" || typ == "XDocument")
 				{
-					_g1332._g1363(ref line, "System.Xml.Linq.XElement.Parse(", "System.Xml.Linq.XDocument.Parse(", false);
+					StringFunctions.ReplaceWord(ref line, "System.Xml.Linq.XElement.Parse(", "System.Xml.Linq.XDocument.Parse(", false);
 					return;
 				}
 			}
 		}
-		if (returnType.Length > 0 && _g1323._g1327(line.TrimStart(), "return System.Xml.Linq.XElement.Parse("))
+		if (returnType.Length > 0 && Extensions.StartsWithOrdinal(line.TrimStart(), "return System.Xml.Linq.XElement.Parse("))
 		{
 			if (returnType == "System.Xml.Linq.XDocument" || returnType == "XDocument")
-				_g1332._g1363(ref line, "System.Xml.Linq.XElement.Parse(", "System.Xml.Linq.XDocument.Parse(", false);
+				StringFunctions.ReplaceWord(ref line, "System.Xml.Linq.XElement.Parse(", "System.Xml.Linq.XDocument.Parse(", false);
 		}
 	}
 
@@ -2458,25 +2458,25 @@ internal static class _g1497
 	private static void ConvertDictionaryAccess(ref string line)
 	{
 		// preprocessor lines are left alone
-		if (_g1323.Copyright_LorriVik_g1325(line.TrimStart(), '#'))
+		if (Extensions.StartsWith(line.TrimStart(), '#'))
 			return;
 		int indRep = -1;
-		while ((indRep = _g1332._g1374(line, '!', indRep + 1, false)) > -1)
+		while ((indRep = StringFunctions.IndexOfInCode(line, '!', indRep + 1, false)) > -1)
 		{
 			if (indRep + 1 == line.Length)
 				return;
-			if (indRep <= 0 || _g1332.Copyright_LorriVik_g1390(line, indRep - 1) != '?')
+			if (indRep <= 0 || StringFunctions.PreviousNonWhitespaceChar(line, indRep - 1) != '?')
 			{
-				string fOls = _g943._g981(line, indRep, Copyright_LorriVik_g940.None).Trim();
+				string fOls = _g943._g981(line, indRep, OperatorPrecedence.None).Trim();
 				if (fOls.Length > 0 && _g673.Copyright_LorriVik_g675(fOls) || fOls.Length == 0)
 					continue;
 			}
-			string qBd = _g526._g534(line.Substring(indRep + 1));
+			string qBd = IdentifierHelper.GetLeadingIdentifier(line.Substring(indRep + 1));
 			if (qBd.Length > 0)
 			{
 				if (line[indRep + 1] == ' ')
 					line = line.Remove(indRep + 1, 1);
-				_g1332._g1362(ref line, indRep, 1 + qBd.Length, "[\"" + qBd + "\"]");
+				StringFunctions.ReplaceAt(ref line, indRep, 1 + qBd.Length, "[\"" + qBd + "\"]");
 			}
 		}
 	}
@@ -2488,11 +2488,11 @@ internal static class _g1497
 	private static void ConvertNullableTypes(ref string line)
 	{
 		int indRec = -1;
-		while ((indRec = _g1332._g1374(line, '?', indRec + 1, false)) > -1)
+		while ((indRec = StringFunctions.IndexOfInCode(line, '?', indRec + 1, false)) > -1)
 		{
 			if (indRec + 1 < line.Length)
 			{
-				char chVal = _g1332._g1388(line, indRec + 1);
+				char chVal = StringFunctions.NextNonWhitespaceChar(line, indRec + 1);
 				switch (chVal)
 				{
 					case '.':
@@ -2501,23 +2501,23 @@ internal static class _g1497
 					case '(':
 						bool varGenCall = false;
 						int parenAtBegin = line.IndexOf('(', indRec + 1);
-						int parenAtEnd = _g144.Copyright_LorriVik_g160(line, parenAtBegin, _g143.Round);
+						int parenAtEnd = BracketHelper.FindMatchingCloseOfChain(line, parenAtBegin, BracketType.Round);
 						if (parenAtEnd > -1)
 						{
-							if (parenAtEnd + 1 < line.Length && _g1332._g1344(line.Substring(parenAtEnd + 1).TrimStart(), Copyright_LorriVik_g2160.Copyright_LorriVik_g2185))
+							if (parenAtEnd + 1 < line.Length && StringFunctions.StartsWithWord(line.Substring(parenAtEnd + 1).TrimStart(), Keywords.As))
 								varGenCall = true;
 							else
 							{
-								string symbol = _g526._g532(line.Substring(0, indRec));
+								string symbol = IdentifierHelper.GetTrailingQualifiedIdentifier(line.Substring(0, indRec));
 								if (symbol.Length > 0)
 								{
-									int symbolAt = _g1323._g1331(line, symbol, indRec);
-									string pre = _g526._g532(line.Substring(0, symbolAt).TrimEnd());
+									int symbolAt = Extensions.LastIndexOfOrdinal(line, symbol, indRec);
+									string pre = IdentifierHelper.GetTrailingQualifiedIdentifier(line.Substring(0, symbolAt).TrimEnd());
 									if (pre.Length > 0)
 									{
-										if (_g1332._g1343(pre, Copyright_LorriVik_g2160._g2349) || _g1332._g1343(pre, Copyright_LorriVik_g2160.Copyright_LorriVik_g2185))
+										if (StringFunctions.EqualsIgnoreCase(pre, Keywords.NewKeyword) || StringFunctions.EqualsIgnoreCase(pre, Keywords.As))
 											varGenCall = true;
-										else if (_g1332._g1343(pre, Copyright_LorriVik_g2160._g2203) || _g1332._g1343(pre, Copyright_LorriVik_g2160._g2303) || _g1332._g1343(pre, Copyright_LorriVik_g2160.Copyright_LorriVik_g2300) || _g1332._g1343(pre, Copyright_LorriVik_g2160._g2302) || _g1332._g1343(pre, Copyright_LorriVik_g2160._g2252) || _g1332._g1343(pre, Copyright_LorriVik_g2160._g2316) || _g1332._g1343(pre, Copyright_LorriVik_g2160.Copyright_LorriVik_g2305))
+										else if (StringFunctions.EqualsIgnoreCase(pre, Keywords.Dim) || StringFunctions.EqualsIgnoreCase(pre, Keywords.Public) || StringFunctions.EqualsIgnoreCase(pre, Keywords.Private) || StringFunctions.EqualsIgnoreCase(pre, Keywords.Protected) || StringFunctions.EqualsIgnoreCase(pre, Keywords.Friend) || StringFunctions.EqualsIgnoreCase(pre, Keywords.Shared) || StringFunctions.EqualsIgnoreCase(pre, Keywords.ReadOnly))
 										{
 											// nullable return type on a method name, as in: Function PickSize?(ByVal A As Integer) As Integer
 											line = line.Remove(indRec, 1);
@@ -2533,36 +2533,36 @@ internal static class _g1497
 				}
 			}
 			// A '?' inside angle brackets is not touched.
-			if (!_g144._g152(line, indRec, _g143.Angle))
+			if (!BracketHelper.IsInsideBrackets(line, indRec, BracketType.Angle))
 			{
 				bool successClosure = false;
 				if (indRec + 1 < line.Length)
 				{
 					int rel = indRec + 1;
-					if (_g1332._g1388(line, indRec + 1) == '(')
+					if (StringFunctions.NextNonWhitespaceChar(line, indRec + 1) == '(')
 					{
 						int intOp = line.IndexOf('(', indRec);
-						int atRnd = _g144._g149(line, intOp, _g143.Round);
+						int atRnd = BracketHelper.FindMatchingClose(line, intOp, BracketType.Round);
 						if (atRnd > -1 && atRnd + 1 < line.Length)
 							rel = atRnd + 1;
 					}
-					if (_g1332._g1344(line.Substring(rel).TrimStart(), Copyright_LorriVik_g2160.Copyright_LorriVik_g2185))
+					if (StringFunctions.StartsWithWord(line.Substring(rel).TrimStart(), Keywords.As))
 					{
-						int indAs = _g1332._g1374(line, Copyright_LorriVik_g2160.Copyright_LorriVik_g2185, rel);
-						string obtype = _g943._g982(line, indAs + Copyright_LorriVik_g2160.Copyright_LorriVik_g2185.Length, Copyright_LorriVik_g940.None);
-						int obInd = _g1323.Copyright_LorriVik_g1330(line, obtype, indAs + Copyright_LorriVik_g2160.Copyright_LorriVik_g2185.Length);
-						_g1332._g1362(ref line, obInd, obtype.Length, "Nullable(Of " + obtype + ")");
+						int indAs = StringFunctions.IndexOfInCode(line, Keywords.As, rel);
+						string obtype = _g943._g982(line, indAs + Keywords.As.Length, OperatorPrecedence.None);
+						int obInd = Extensions.IndexOfOrdinal(line, obtype, indAs + Keywords.As.Length);
+						StringFunctions.ReplaceAt(ref line, obInd, obtype.Length, "Nullable(Of " + obtype + ")");
 						line = line.Remove(indRec, 1);
 						successClosure = true;
 					}
 				}
 				if (!successClosure)
 				{
-					string symbol = _g526._g532(line.Substring(0, indRec));
+					string symbol = IdentifierHelper.GetTrailingQualifiedIdentifier(line.Substring(0, indRec));
 					if (symbol.Length > 0)
 					{
-						_g1332._g1363(ref line, symbol + "?", "Nullable(Of " + symbol + ")", false);
-						_g1332._g1363(ref line, symbol + " ?", "Nullable(Of " + symbol + ")", false);
+						StringFunctions.ReplaceWord(ref line, symbol + "?", "Nullable(Of " + symbol + ")", false);
+						StringFunctions.ReplaceWord(ref line, symbol + " ?", "Nullable(Of " + symbol + ")", false);
 					}
 				}
 			}
@@ -2579,14 +2579,14 @@ internal static class _g1497
 			return;
 		int indRcd = -1;
 		string wnRqt;
-		while ((indRcd = _g1332._g1374(line, "CreateCDataSection(", indRcd + 1, false, true, false)) > -1)
+		while ((indRcd = StringFunctions.IndexOfInCode(line, "CreateCDataSection(", indRcd + 1, false, true, false)) > -1)
 		{
 			int openInd = line.IndexOf('(', indRcd);
-			wnRqt = _g144.Copyright_LorriVik_g145(line, openInd, _g143.Round).Trim();
-			if (_g1323._g1327(wnRqt, CDataKeyPrefix) && cDataLiterals.ContainsKey(wnRqt))
+			wnRqt = BracketHelper.GetBracketContents(line, openInd, BracketType.Round).Trim();
+			if (Extensions.StartsWithOrdinal(wnRqt, CDataKeyPrefix) && cDataLiterals.ContainsKey(wnRqt))
 			{
-				int closeInd = _g144._g149(line, openInd, _g143.Round);
-				_g1332._g1362(ref line, openInd + 1, closeInd - openInd - 1, cDataLiterals[wnRqt]);
+				int closeInd = BracketHelper.FindMatchingClose(line, openInd, BracketType.Round);
+				StringFunctions.ReplaceAt(ref line, openInd + 1, closeInd - openInd - 1, cDataLiterals[wnRqt]);
 				cDataLiterals.Remove(wnRqt);
 			}
 		}
@@ -2603,9 +2603,9 @@ internal static class _g1497
 		int originalInVal = lineIndex + 1;
 		int scanSearchCloseIndex = -1;
 		int indexLiteralOpen = -1;
-		while ((indexLiteralOpen = _g1332._g1374(line, "\"", scanSearchCloseIndex + 1, false, true, false)) > -1)
+		while ((indexLiteralOpen = StringFunctions.IndexOfInCode(line, "\"", scanSearchCloseIndex + 1, false, true, false)) > -1)
 		{
-			scanSearchCloseIndex = _g1332.Copyright_LorriVik_g1385(line, indexLiteralOpen);
+			scanSearchCloseIndex = StringFunctions.IndexOfClosingQuote(line, indexLiteralOpen);
 			if (scanSearchCloseIndex <= indexLiteralOpen)
 			{
 				// the string literal is not closed on this line:
@@ -2623,7 +2623,7 @@ internal static class _g1497
 					{
 						// The search for the closing quote starts at the appended text, so quotes
 						// before the join are not matched again.
-						scanSearchCloseIndex = _g1332.Copyright_LorriVik_g1385(line, lineCrator + 1 + MultilineLineJoin.Length);
+						scanSearchCloseIndex = StringFunctions.IndexOfClosingQuote(line, lineCrator + 1 + MultilineLineJoin.Length);
 						if (scanSearchCloseIndex > -1)
 						{
 							originalInVal = i + 1;
@@ -2641,17 +2641,17 @@ internal static class _g1497
 				scanSearchCloseIndex += MultilineCloseTag.Length;
 
 				int quotFix = -1;
-				while ((quotFix = _g1332._g1374(line, "+ \"\" +", quotFix + 1, false, true, false)) > -1)
+				while ((quotFix = StringFunctions.IndexOfInCode(line, "+ \"\" +", quotFix + 1, false, true, false)) > -1)
 				{
-					_g1332._g1362(ref line, quotFix, "+ \"\" +".Length, "+");
+					StringFunctions.ReplaceAt(ref line, quotFix, "+ \"\" +".Length, "+");
 					// Removing "+ "" +" shortens the line. The close index is moved back by the
 					// same amount.
 					scanSearchCloseIndex -= ("+ \"\" +".Length - "+".Length);
 				}
 				quotFix = -1;
-				while ((quotFix = _g1332._g1374(line, "& \"\" &", quotFix + 1, false, true, false)) > -1)
+				while ((quotFix = StringFunctions.IndexOfInCode(line, "& \"\" &", quotFix + 1, false, true, false)) > -1)
 				{
-					_g1332._g1362(ref line, quotFix, "& \"\" &".Length, "&");
+					StringFunctions.ReplaceAt(ref line, quotFix, "& \"\" &".Length, "&");
 					scanSearchCloseIndex -= ("& \"\" &".Length - "&".Length);
 				}
 
@@ -2659,11 +2659,11 @@ internal static class _g1497
 				int indexReverse = indexLiteralOpen;
 				// Doubled quotes before the close tag are escaped quotes inside the literal. They
 				// are hidden so that _g1513 can restore them as "" in the verbatim string.
-				while (indexReverse + 2 < line.Length && (indexReverse = _g1323.Copyright_LorriVik_g1330(line, "\"\"", indexReverse + 2)) > -1)
+				while (indexReverse + 2 < line.Length && (indexReverse = Extensions.IndexOfOrdinal(line, "\"\"", indexReverse + 2)) > -1)
 				{
 					if (indexReverse + 1 >= scanSearchCloseIndex)
 						break;
-					_g1332._g1362(ref line, indexReverse, 2, MultilineDoubleQuote);
+					StringFunctions.ReplaceAt(ref line, indexReverse, 2, MultilineDoubleQuote);
 					scanSearchCloseIndex += MultilineDoubleQuote.Length - 2;
 				}
 			}
@@ -2678,19 +2678,19 @@ internal static class _g1497
 	internal static void _g1513(ref string code)
 	{
 		int seekingOpen = -1;
-		while ((seekingOpen = _g1323.Copyright_LorriVik_g1330(code, "\"" + MultilineOpenTag, seekingOpen + 1)) > -1)
+		while ((seekingOpen = Extensions.IndexOfOrdinal(code, "\"" + MultilineOpenTag, seekingOpen + 1)) > -1)
 		{
-			int seekingClose = _g1323.Copyright_LorriVik_g1330(code, MultilineCloseTag, seekingOpen + MultilineOpenTag.Length);
+			int seekingClose = Extensions.IndexOfOrdinal(code, MultilineCloseTag, seekingOpen + MultilineOpenTag.Length);
 			if (seekingClose == -1)
 				return;
 			int msgObtain = seekingOpen + "\"".Length + MultilineOpenTag.Length;
 			string frontIn = code.Substring(msgObtain, seekingClose - msgObtain);
 			frontIn = frontIn.Replace(MultilineDoubleQuote, "\"\"");
-			frontIn = frontIn.Replace(MultilineLineJoin, _g1332._g1337);
-			int seekingCloseQuote = _g1323.Copyright_LorriVik_g1330(code, "\"", seekingClose);
+			frontIn = frontIn.Replace(MultilineLineJoin, StringFunctions.NewLine);
+			int seekingCloseQuote = Extensions.IndexOfOrdinal(code, "\"", seekingClose);
 			if (seekingCloseQuote == -1)
 				return;
-			_g1332._g1362(ref code, seekingOpen, 1 + seekingCloseQuote - seekingOpen, "@\"" + frontIn + "\"");
+			StringFunctions.ReplaceAt(ref code, seekingOpen, 1 + seekingCloseQuote - seekingOpen, "@\"" + frontIn + "\"");
 		}
 	}
 
@@ -2702,7 +2702,7 @@ internal static class _g1497
 	private static void ConvertNullConditionalOperators(ref string line)
 	{
 		int indQM = -1;
-		while ((indQM = _g1332._g1374(line, '?', indQM + 1, false)) > -1)
+		while ((indQM = StringFunctions.IndexOfInCode(line, '?', indQM + 1, false)) > -1)
 		{
 			if (indQM + 1 > line.Length - 1)
 				return;
@@ -2711,10 +2711,10 @@ internal static class _g1497
 				int indOper = FindNullConditionalChainEnd(line, indQM);
 				if (indOper > -1)
 				{
-					string ibLeft = _g943._g981(line, indQM, Copyright_LorriVik_g940.None);
+					string ibLeft = _g943._g981(line, indQM, OperatorPrecedence.None);
 					if (ibLeft.Length == 0)
 						return;
-					int ibAt = _g1323._g1331(line, ibLeft, indQM);
+					int ibAt = Extensions.LastIndexOfOrdinal(line, ibLeft, indQM);
 					line = line.Remove(indQM, 1);
 					// The '?' was just removed, so the chain end found before the removal moves
 					// one position left.
@@ -2724,7 +2724,7 @@ internal static class _g1497
 					// The third argument is the whole chain without the '?'. Each pass leaves one
 					// '?' fewer, so the loop ends; a later '?' in the same chain is handled on a
 					// later pass, against the rewritten text.
-					_g1332._g1362(ref line, ibAt, len, "DorbevoTempSpecialIfOperator(" + ibLeft + " Is null, null, " + whole + ")");
+					StringFunctions.ReplaceAt(ref line, ibAt, len, "DorbevoTempSpecialIfOperator(" + ibLeft + " Is null, null, " + whole + ")");
 				}
 			}
 		}
@@ -2739,7 +2739,7 @@ internal static class _g1497
 	{
 		int idAfter = questionIndex;
 		int idPrior = idAfter;
-		char chrDs = _g1332._g1388(line, questionIndex + 1);
+		char chrDs = StringFunctions.NextNonWhitespaceChar(line, questionIndex + 1);
 
 		// walk along member accesses, calls and further '?' until something else follows
 		while (true)
@@ -2749,7 +2749,7 @@ internal static class _g1497
 				// The search starts after idAfter, so each step moves past the part already
 				// consumed.
 				int indMethod = line.IndexOf(chrDs, idAfter + 1);
-				string sndSymbol = _g526.Copyright_LorriVik_g535(line.Substring(indMethod + 1));
+				string sndSymbol = IdentifierHelper.GetLeadingQualifiedIdentifier(line.Substring(indMethod + 1));
 				// A dot followed by no identifier ends the chain at the last complete part.
 				if (sndSymbol.Length == 0)
 					return idPrior;
@@ -2758,14 +2758,14 @@ internal static class _g1497
 				if (idAfter == line.Length - 1)
 					return idAfter;
 				idPrior = idAfter;
-				chrDs = _g1332._g1388(line, idAfter + 1);
+				chrDs = StringFunctions.NextNonWhitespaceChar(line, idAfter + 1);
 				// "(Of ...)" type arguments are skipped as a unit before any argument list, so
 				// "x?.M(Of T)(y)" includes both groups.
-				if (chrDs == '(' && _g1323._g1327(line.Substring(idAfter + 1).TrimStart(), "(Of "))
+				if (chrDs == '(' && Extensions.StartsWithOrdinal(line.Substring(idAfter + 1).TrimStart(), "(Of "))
 				{
 					// generic type arguments of a method call
 					int indDG = line.IndexOf(chrDs, idAfter + 1);
-					int indGC = _g144._g149(line, indDG, _g143.Round);
+					int indGC = BracketHelper.FindMatchingClose(line, indDG, BracketType.Round);
 					// An unmatched parenthesis ends the chain just before it.
 					if (indGC == -1)
 						return idAfter;
@@ -2773,32 +2773,32 @@ internal static class _g1497
 					if (idAfter == line.Length - 1)
 						return idAfter;
 					idPrior = indGC;
-					chrDs = _g1332._g1388(line, indGC + 1);
+					chrDs = StringFunctions.NextNonWhitespaceChar(line, indGC + 1);
 				}
 				if (chrDs == '(')
 				{
 					int indPs = line.IndexOf(chrDs, idAfter + 1);
-					int indPC = _g144._g149(line, indPs, _g143.Round);
+					int indPC = BracketHelper.FindMatchingClose(line, indPs, BracketType.Round);
 					if (indPC == -1)
 						return idAfter;
 					idAfter = indPC;
 					if (idAfter == line.Length - 1)
 						return idAfter;
 					idPrior = indPC;
-					chrDs = _g1332._g1388(line, indPC + 1);
+					chrDs = StringFunctions.NextNonWhitespaceChar(line, indPC + 1);
 				}
 			}
 			else if (chrDs == '(')
 			{
 				int indParenth = line.IndexOf(chrDs, idAfter + 1);
-				int indParenthClose = _g144._g149(line, indParenth, _g143.Round);
+				int indParenthClose = BracketHelper.FindMatchingClose(line, indParenth, BracketType.Round);
 				if (indParenthClose == -1)
 					return idAfter;
 				idAfter = indParenthClose;
 				if (idAfter == line.Length - 1)
 					return idAfter;
 				idPrior = indParenthClose;
-				chrDs = _g1332._g1388(line, indParenthClose + 1);
+				chrDs = StringFunctions.NextNonWhitespaceChar(line, indParenthClose + 1);
 			}
 			else if (chrDs == '?')
 			{
@@ -2808,7 +2808,7 @@ internal static class _g1497
 				if (idAfter == line.Length - 1)
 					return idAfter;
 				idPrior = idAfter;
-				chrDs = _g1332._g1388(line, idAfter + 1);
+				chrDs = StringFunctions.NextNonWhitespaceChar(line, idAfter + 1);
 			}
 			else
 				break;

@@ -2,9 +2,9 @@ internal static partial class _g1598
 {
 	internal static void _g1613(ref string line)
 	{
-		_g1332._g1363(ref line, "){}", ") {}", true, true, true);
+		StringFunctions.ReplaceWord(ref line, "){}", ") {}", true, true, true);
 		int pos = -1;
-		while ((pos = _g1332.Copyright_LorriVik_g1375(line, "new ", pos + 1, false, true, false)) > -1)
+		while ((pos = StringFunctions.IndexOfUnqualifiedWord(line, "new ", pos + 1, false, true, false)) > -1)
 		{
 			// Occurrences whose preceding text passes this check are skipped and left as they are.
 			if (Copyright_LorriVik_g230._g232(line.Substring(0, pos).Trim()))
@@ -12,7 +12,7 @@ internal static partial class _g1598
 				continue;
 			}
 
-			string word = _g526.Copyright_LorriVik_g535(line.Substring(pos + "new ".Length));
+			string word = IdentifierHelper.GetLeadingQualifiedIdentifier(line.Substring(pos + "new ".Length));
 			// "new With" is an anonymous-type initializer, so there is no type name to convert.
 			if (word == "With")
 			{
@@ -22,39 +22,39 @@ internal static partial class _g1598
 			string typeName = word;
 			if (typeName == "ThreadSafeObjectProvider")
 			{
-				_g509._g517(_g508.ThreadSafeObjectProvider);
+				_g509._g517(HelperType.ThreadSafeObjectProvider);
 			}
 
 			int afterName = pos + "new ".Length + typeName.Length;
 			int openParen;
 			int closeParen;
-			if (afterName < line.Length && _g1332._g1388(line, afterName) == '(')
+			if (afterName < line.Length && StringFunctions.NextNonWhitespaceChar(line, afterName) == '(')
 			{
 				openParen = line.IndexOf('(', pos);
-				closeParen = _g144.Copyright_LorriVik_g160(line, openParen, _g143.Round);
+				closeParen = BracketHelper.FindMatchingCloseOfChain(line, openParen, BracketType.Round);
 				// A parenthesised creation followed by this keyword is left unchanged apart from
 				// recording the converted type name.
-				if (closeParen > -1 && _g1332._g1343(_g526.Copyright_LorriVik_g535(line.Substring(closeParen + 1)), Copyright_LorriVik_g2160._g2342))
+				if (closeParen > -1 && StringFunctions.EqualsIgnoreCase(IdentifierHelper.GetLeadingQualifiedIdentifier(line.Substring(closeParen + 1)), Keywords.With))
 				{
-					if (typeName.Length > 0 && _g719._g728)
+					if (typeName.Length > 0 && PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
 					{
-						_g1421._g1436(_g1999.Copyright_LorriVik_g2005(typeName));
+						SharedHelpers.AddUsedItem(_g1999.Copyright_LorriVik_g2005(typeName));
 					}
 
 					continue;
 				}
 			}
-			else if (_g1332._g1344(line.Substring(pos), "new " + typeName + " " + Copyright_LorriVik_g2160._g2342))
+			else if (StringFunctions.StartsWithWord(line.Substring(pos), "new " + typeName + " " + Keywords.With))
 			{
-				if (typeName.Length > 0 && _g719._g728)
+				if (typeName.Length > 0 && PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
 				{
-					_g1421._g1436(_g1999.Copyright_LorriVik_g2005(typeName));
+					SharedHelpers.AddUsedItem(_g1999.Copyright_LorriVik_g2005(typeName));
 				}
 
 				continue;
 			}
 
-			bool hasAngle = afterName < line.Length && _g1332._g1388(line, afterName) == '<';
+			bool hasAngle = afterName < line.Length && StringFunctions.NextNonWhitespaceChar(line, afterName) == '<';
 
 			bool isGeneric;
 			string typeArguments = "";
@@ -64,7 +64,7 @@ internal static partial class _g1598
 			}
 			else
 			{
-				isGeneric = afterName < line.Length && _g1332._g1344(line.Substring(afterName).TrimStart(new char[] {}), "(Of ");
+				isGeneric = afterName < line.Length && StringFunctions.StartsWithWord(line.Substring(afterName).TrimStart(new char[] {}), "(Of ");
 				if (isGeneric)
 				{
 					Copyright_LorriVik_g1625(ref line, out typeArguments, false, pos, -1);
@@ -76,12 +76,12 @@ internal static partial class _g1598
 			int angleOpen, angleClose;
 			if (isGeneric)
 			{
-				angleOpen = _g1332._g1374(line, '<', pos, false);
-				angleClose = _g144._g161(line, angleOpen);
+				angleOpen = StringFunctions.IndexOfInCode(line, '<', pos, false);
+				angleClose = BracketHelper.FindGenericClose(line, angleOpen);
 				if (angleClose > -1)
 				{
 					nextIndex = angleClose + 1;
-					nextChar = _g1332._g1388(line, nextIndex);
+					nextChar = StringFunctions.NextNonWhitespaceChar(line, nextIndex);
 					if (hasAngle)
 					{
 						typeArguments = line.Substring(angleOpen, 1 + angleClose - angleOpen);
@@ -97,13 +97,13 @@ internal static partial class _g1598
 			else
 			{
 				nextIndex = afterName;
-				nextChar = _g1332._g1388(line, nextIndex);
+				nextChar = StringFunctions.NextNonWhitespaceChar(line, nextIndex);
 			}
 
 			string convertedName = _g1999.Copyright_LorriVik_g2005(typeName);
-			if (convertedName.Length > 0 && _g719._g728)
+			if (convertedName.Length > 0 && PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
 			{
-				_g1421._g1436(convertedName);
+				SharedHelpers.AddUsedItem(convertedName);
 			}
 
 			switch (nextChar)
@@ -113,7 +113,7 @@ internal static partial class _g1598
 					break;
 				default:
 				{
-					if (_g1332._g1344(line.Substring(nextIndex).TrimStart(new char[] {}), Copyright_LorriVik_g2160._g2253))
+					if (StringFunctions.StartsWithWord(line.Substring(nextIndex).TrimStart(new char[] {}), Keywords.From))
 					{
 						// An initializer keyword directly after the type name still needs an empty
 						// argument list, so "()" is inserted before it.
@@ -122,11 +122,11 @@ internal static partial class _g1598
 					}
 					else if (isGeneric || nextChar == '<')
 					{
-						int lessThan = _g1332._g1374(line, "<", pos);
-						int greaterThan = _g144._g161(line, lessThan);
+						int lessThan = StringFunctions.IndexOfInCode(line, "<", pos);
+						int greaterThan = BracketHelper.FindGenericClose(line, lessThan);
 						// For generic types, the empty argument list goes right after the closing
 						// '>', unless one is already there.
-						if (greaterThan > -1 && _g1332._g1388(line, greaterThan + 1) != '(')
+						if (greaterThan > -1 && StringFunctions.NextNonWhitespaceChar(line, greaterThan + 1) != '(')
 						{
 							line = line.Insert(greaterThan + 1, "()");
 							nextChar = '(';
@@ -146,16 +146,16 @@ internal static partial class _g1598
 			{
 				int argsOpen = line.IndexOf('(', afterName);
 				int argsClose = _g1749._g1802(line, argsOpen);
-				if (_g1332._g1344(line.Substring(argsClose + 1).TrimStart(new char[] {}), Copyright_LorriVik_g2160._g2253))
+				if (StringFunctions.StartsWithWord(line.Substring(argsClose + 1).TrimStart(new char[] {}), Keywords.From))
 				{
 					if (isGeneric)
 					{
-						int fromIndex = _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2253, argsClose + 1);
-						int afterFrom = fromIndex + Copyright_LorriVik_g2160._g2253.Length;
-						if (afterFrom < line.Length && _g1332._g1388(line, afterFrom) == '{')
+						int fromIndex = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.From, argsClose + 1);
+						int afterFrom = fromIndex + Keywords.From.Length;
+						if (afterFrom < line.Length && StringFunctions.NextNonWhitespaceChar(line, afterFrom) == '{')
 						{
 							int braceOpen = line.IndexOf('{', afterFrom);
-							int braceClose = _g144._g149(line, braceOpen, _g143.Curly);
+							int braceClose = BracketHelper.FindMatchingClose(line, braceOpen, BracketType.Curly);
 							if (braceClose > -1)
 							{
 								// One type argument means a list-style initializer and two mean a
@@ -163,17 +163,17 @@ internal static partial class _g1598
 								System.Collections.Generic.List<string> typeArgumentList = _g478._g487(typeArguments);
 								if (typeArgumentList.Count == 1)
 								{
-									_g1421._g1457(ref line, typeArgumentList[0], _g1407.ListType, braceOpen, ref braceClose);
+									SharedHelpers.RemoveEmptyInitializerParts(ref line, typeArgumentList[0], ComplexTypeKind.ListType, braceOpen, ref braceClose);
 								}
 								else if (typeArgumentList.Count == 2)
 								{
-									_g1421._g1457(ref line, typeArgumentList[1], _g1407.DictionaryType, braceOpen, ref braceClose);
+									SharedHelpers.RemoveEmptyInitializerParts(ref line, typeArgumentList[1], ComplexTypeKind.DictionaryType, braceOpen, ref braceClose);
 								}
 							}
 						}
 					}
 				}
-				else if (_g1332._g1388(line, argsClose + 1) == '{')
+				else if (StringFunctions.NextNonWhitespaceChar(line, argsClose + 1) == '{')
 				{
 					string suffix = "";
 					// The creation text is reworked on its own and spliced back with its old
@@ -182,21 +182,21 @@ internal static partial class _g1598
 					int creationLength = creation.Length;
 					_g1193._g1254(ref creation, out suffix, "");
 					creation += suffix;
-					_g1332._g1362(ref line, pos, creationLength, creation);
+					StringFunctions.ReplaceAt(ref line, pos, creationLength, creation);
 					int initOpen = line.IndexOf('{', pos + creation.Length);
-					string initContents = _g144.Copyright_LorriVik_g145(line, initOpen, _g143.Curly);
+					string initContents = BracketHelper.GetBracketContents(line, initOpen, BracketType.Curly);
 					// Bodies whose suffix contains "][" are not given an element type.
-					if (initContents.Trim().Length > 0 && _g1323.Copyright_LorriVik_g1330(suffix, "][") == -1)
+					if (initContents.Trim().Length > 0 && Extensions.IndexOfOrdinal(suffix, "][") == -1)
 					{
-						int initClose = _g144._g149(line, initOpen, _g143.Curly);
-						_g1421._g1457(ref line, convertedName, _g1407.ArrayType, initOpen, ref initClose);
+						int initClose = BracketHelper.FindMatchingClose(line, initOpen, BracketType.Curly);
+						SharedHelpers.RemoveEmptyInitializerParts(ref line, convertedName, ComplexTypeKind.ArrayType, initOpen, ref initClose);
 					}
 				}
 				else if (convertedName == "List" || convertedName == "System.Collections.Generic.List")
 				{
-					string argument = _g144.Copyright_LorriVik_g145(line, argsOpen, argsClose).Trim();
+					string argument = BracketHelper.GetBracketContents(line, argsOpen, argsClose).Trim();
 					string argumentType, argumentDetail, argumentRest;
-					if (argument.Length > 0 && _g1332.Copyright_LorriVik_g1370(argument, ',', false).Length == 1 && convertedName != "System.Array" && convertedName != "Array" && _g1008.Copyright_LorriVik_g125(argument, true, out argumentType, out argumentDetail, out argumentRest))
+					if (argument.Length > 0 && StringFunctions.SplitOutsideBrackets(argument, ',', false).Length == 1 && convertedName != "System.Array" && convertedName != "Array" && _g1008.Copyright_LorriVik_g125(argument, true, out argumentType, out argumentDetail, out argumentRest))
 					{
 						if (argumentType == "System.Array" || argumentType == "Array")
 						{
@@ -219,7 +219,7 @@ internal static partial class _g1598
 
 				// The type name is replaced last, because every index used above was measured
 				// against the unconverted name.
-				_g1332._g1362(ref line, pos, ("new ").Length + typeName.Length, "new " + convertedName);
+				StringFunctions.ReplaceAt(ref line, pos, ("new ").Length + typeName.Length, "new " + convertedName);
 				_g1193._g1252(ref line, pos);
 			}
 
@@ -238,22 +238,22 @@ internal static partial class _g1598
 		{
 			foreach (_g851 member in members)
 			{
-				if (_g1332._g1344(line.Substring(dotIndex), "." + member._g267))
+				if (StringFunctions.StartsWithWord(line.Substring(dotIndex), "." + member._g267))
 				{
 					int afterMember = dotIndex + 1 + member._g267.Length;
 					if (member._g852)
 					{
-						if (afterMember < line.Length && _g1332._g1388(line, afterMember) == '(')
+						if (afterMember < line.Length && StringFunctions.NextNonWhitespaceChar(line, afterMember) == '(')
 						{
 							continue;
 						}
 					}
 					else if (member.Copyright_LorriVik_g580)
 					{
-						if (afterMember < line.Length && _g1332._g1388(line, afterMember) == '(')
+						if (afterMember < line.Length && StringFunctions.NextNonWhitespaceChar(line, afterMember) == '(')
 						{
 							int openParen = line.IndexOf('(', afterMember);
-							if (_g144.Copyright_LorriVik_g145(line, openParen, _g143.Round).Trim().Length > 0)
+							if (BracketHelper.GetBracketContents(line, openParen, BracketType.Round).Trim().Length > 0)
 							{
 								continue;
 							}
@@ -262,10 +262,10 @@ internal static partial class _g1598
 					else
 					{
 						string expression;
-						if (afterMember < line.Length && _g1332._g1388(line, afterMember) == '(')
+						if (afterMember < line.Length && StringFunctions.NextNonWhitespaceChar(line, afterMember) == '(')
 						{
 							int argsOpen = line.IndexOf('(', afterMember);
-							string arguments = _g144.Copyright_LorriVik_g145(line, argsOpen, _g143.Round).Trim();
+							string arguments = BracketHelper.GetBracketContents(line, argsOpen, BracketType.Round).Trim();
 							int argumentCount;
 							if (arguments.Length == 0)
 							{
@@ -283,7 +283,7 @@ internal static partial class _g1598
 									continue;
 								}
 
-								string[] argumentParts = _g1332.Copyright_LorriVik_g1370(arguments, ',', false);
+								string[] argumentParts = StringFunctions.SplitOutsideBrackets(arguments, ',', false);
 								argumentCount = argumentParts.Length;
 								// A call is matched only when its argument count lies within the
 								// member's allowed range.
@@ -293,7 +293,7 @@ internal static partial class _g1598
 								}
 							}
 
-							int argsClose = _g144._g149(line, argsOpen, _g143.Round);
+							int argsClose = BracketHelper.FindMatchingClose(line, argsOpen, BracketType.Round);
 							if (argsClose > -1)
 							{
 								expression = line.Substring(start, 1 + argsClose - start);
@@ -321,13 +321,13 @@ internal static partial class _g1598
 
 					// For these two qualifiers the qualifier and the dot after it are removed; any
 					// other qualifier is replaced in place.
-					if (qualifier == Copyright_LorriVik_g2160._g2348 || qualifier == Copyright_LorriVik_g2160._g2347)
+					if (qualifier == Keywords.ThisReference || qualifier == Keywords.BaseReference)
 					{
 						line = line.Remove(start, qualifier.Length + 1);
 					}
 					else
 					{
-						_g1332._g1362(ref line, start, qualifier.Length, replacement);
+						StringFunctions.ReplaceAt(ref line, start, qualifier.Length, replacement);
 					}
 
 					return true;
@@ -348,7 +348,7 @@ internal static partial class _g1598
 
 		if (start > 0)
 		{
-			char before = _g1332.Copyright_LorriVik_g1390(line, start - 1);
+			char before = StringFunctions.PreviousNonWhitespaceChar(line, start - 1);
 			bool bitwiseBefore = false;
 			bool comparisonBefore = false;
 			int castIndex = -1;
@@ -357,14 +357,14 @@ internal static partial class _g1598
 			// parenthesis and the character before that group is examined instead.
 			if (before == '(' && end < line.Length)
 			{
-				char next = _g1332._g1388(line, end);
+				char next = StringFunctions.NextNonWhitespaceChar(line, end);
 				if (next == ')' || next == '|' || next == '&' || next == '^' || next == '+' || next == '-')
 				{
 					int outerOpen = line.LastIndexOf('(', start - 1);
 					if (outerOpen > 0)
 					{
-						before = _g1332.Copyright_LorriVik_g1390(line, outerOpen - 1);
-						int outerClose = _g144._g149(line, outerOpen, _g143.Round);
+						before = StringFunctions.PreviousNonWhitespaceChar(line, outerOpen - 1);
+						int outerClose = BracketHelper.FindMatchingClose(line, outerOpen, BracketType.Round);
 						if (outerClose > -1)
 						{
 							castIndex = outerOpen;
@@ -373,29 +373,29 @@ internal static partial class _g1598
 				}
 			}
 
-			if (before == '|' && _g1323._g1328(line.Substring(0, start).TrimEnd(new char[] {}), "||") == false)
+			if (before == '|' && Extensions.EndsWithOrdinal(line.Substring(0, start).TrimEnd(new char[] {}), "||") == false)
 			{
 				int operatorIndex = line.LastIndexOf('|', start - 1);
-				string operand = _g943._g981(line, operatorIndex, Copyright_LorriVik_g940.None).Trim();
+				string operand = _g943._g981(line, operatorIndex, OperatorPrecedence.None).Trim();
 				bitwiseBefore = _g1008._g1021(operand);
 			}
-			else if (before == '&' && _g1323._g1328(line.Substring(0, start).TrimEnd(new char[] {}), "&&") == false)
+			else if (before == '&' && Extensions.EndsWithOrdinal(line.Substring(0, start).TrimEnd(new char[] {}), "&&") == false)
 			{
 				int operatorIndex = line.LastIndexOf('&', start - 1);
-				string operand = _g943._g981(line, operatorIndex, Copyright_LorriVik_g940.None).Trim();
+				string operand = _g943._g981(line, operatorIndex, OperatorPrecedence.None).Trim();
 				bitwiseBefore = _g1008._g1021(operand);
 			}
 			else if (before == '^')
 			{
 				int operatorIndex = line.LastIndexOf('^', start - 1);
-				string operand = _g943._g981(line, operatorIndex, Copyright_LorriVik_g940.None).Trim();
+				string operand = _g943._g981(line, operatorIndex, OperatorPrecedence.None).Trim();
 				bitwiseBefore = _g1008._g1021(operand);
 			}
 			else if (before == '~')
 			{
 				int operatorIndex = line.LastIndexOf('~', start - 1);
 				string preceding = line.Substring(0, operatorIndex).TrimEnd(new char[] {});
-				if (_g1323._g1326(preceding, '('))
+				if (Extensions.EndsWith(preceding, '('))
 				{
 					preceding = preceding.TrimEnd(new char[] {'(', ' '});
 				}
@@ -404,26 +404,26 @@ internal static partial class _g1598
 				// '(' and spaces are trimmed first so "a & (~" still qualifies.
 				if (preceding[preceding.Length - 1] == '&' || preceding[preceding.Length - 1] == '|' || preceding[preceding.Length - 1] == '^')
 				{
-					string operand = _g943._g981(preceding, preceding.Length - 1, Copyright_LorriVik_g940.None).Trim();
+					string operand = _g943._g981(preceding, preceding.Length - 1, OperatorPrecedence.None).Trim();
 					bitwiseBefore = _g1008._g1021(operand);
 				}
 			}
 			else if (before == '=')
 			{
 				string preceding = line.Substring(0, start).TrimEnd(new char[] {});
-				if (_g1323._g1328(preceding, "==") || _g1323._g1328(preceding, "!="))
+				if (Extensions.EndsWithOrdinal(preceding, "==") || Extensions.EndsWithOrdinal(preceding, "!="))
 				{
 					// The index is moved one left from the last '=' so it lands on the first
 					// character of '==' or '!=' before the left operand is read.
 					int operatorIndex = line.LastIndexOf('=', start - 1) - 1;
-					string operand = _g943._g981(line, operatorIndex, Copyright_LorriVik_g940.None).Trim();
+					string operand = _g943._g981(line, operatorIndex, OperatorPrecedence.None).Trim();
 					comparisonBefore = _g1008._g1021(operand);
 					if (comparisonBefore == false)
 					{
 						operand = _g943._g988(operand);
 						// An operand that is itself a sum or difference is also treated as needing
 						// an integer comparison.
-						if (_g1332.Copyright_LorriVik_g1370(operand, '+', false).Length > 1 || _g1332.Copyright_LorriVik_g1370(operand, '-', false).Length > 1)
+						if (StringFunctions.SplitOutsideBrackets(operand, '+', false).Length > 1 || StringFunctions.SplitOutsideBrackets(operand, '-', false).Length > 1)
 						{
 							comparisonBefore = true;
 						}
@@ -431,7 +431,7 @@ internal static partial class _g1598
 				}
 			}
 
-			if (bitwiseBefore || comparisonBefore || before == '+' || before == '-' || before == '/' || _g1323._g1328(line.Substring(0, start).TrimEnd(new char[] {}), _g1599))
+			if (bitwiseBefore || comparisonBefore || before == '+' || before == '-' || before == '/' || Extensions.EndsWithOrdinal(line.Substring(0, start).TrimEnd(new char[] {}), _g1599))
 			{
 				if (castIndex > -1)
 				{
@@ -454,41 +454,41 @@ internal static partial class _g1598
 
 		if (end < line.Length)
 		{
-			char after = _g1332._g1388(line, end);
+			char after = StringFunctions.NextNonWhitespaceChar(line, end);
 			bool bitwiseAfter = false;
 			bool comparisonAfter = false;
-			if (after == '|' && _g1323._g1327(line.Substring(end).TrimStart(new char[] {}), "||") == false)
+			if (after == '|' && Extensions.StartsWithOrdinal(line.Substring(end).TrimStart(new char[] {}), "||") == false)
 			{
 				int operatorIndex = line.IndexOf('|', end);
-				string operand = _g943._g982(line, operatorIndex, Copyright_LorriVik_g940.None).Trim();
+				string operand = _g943._g982(line, operatorIndex, OperatorPrecedence.None).Trim();
 				bitwiseAfter = _g1008._g1021(operand);
 			}
-			else if (after == '&' && _g1323._g1327(line.Substring(end).TrimStart(new char[] {}), "&&") == false)
+			else if (after == '&' && Extensions.StartsWithOrdinal(line.Substring(end).TrimStart(new char[] {}), "&&") == false)
 			{
 				int operatorIndex = line.IndexOf('&', end);
-				string operand = _g943._g982(line, operatorIndex, Copyright_LorriVik_g940.None).Trim();
+				string operand = _g943._g982(line, operatorIndex, OperatorPrecedence.None).Trim();
 				bitwiseAfter = _g1008._g1021(operand);
 			}
 			else if (after == '^')
 			{
 				int operatorIndex = line.IndexOf('^', end);
-				string operand = _g943._g982(line, operatorIndex, Copyright_LorriVik_g940.None).Trim();
+				string operand = _g943._g982(line, operatorIndex, OperatorPrecedence.None).Trim();
 				bitwiseAfter = _g1008._g1021(operand);
 			}
 			else if (after == '=')
 			{
 				string following = line.Substring(end).TrimStart(new char[] {});
-				if (_g1323._g1327(following, "==") || _g1323._g1327(following, "!="))
+				if (Extensions.StartsWithOrdinal(following, "==") || Extensions.StartsWithOrdinal(following, "!="))
 				{
 					// The index is moved one past the first '=' so the right operand is read after
 					// the whole '==' or '!=' operator.
 					int operatorIndex = line.IndexOf('=', end) + 1;
-					string operand = _g943._g982(line, operatorIndex, Copyright_LorriVik_g940.None).Trim();
+					string operand = _g943._g982(line, operatorIndex, OperatorPrecedence.None).Trim();
 					comparisonAfter = _g1008._g1021(operand);
 					if (comparisonAfter == false)
 					{
 						operand = _g943._g988(operand);
-						if (_g1332.Copyright_LorriVik_g1370(operand, '+', false).Length > 1 || _g1332.Copyright_LorriVik_g1370(operand, '-', false).Length > 1)
+						if (StringFunctions.SplitOutsideBrackets(operand, '+', false).Length > 1 || StringFunctions.SplitOutsideBrackets(operand, '-', false).Length > 1)
 						{
 							comparisonAfter = true;
 						}
@@ -496,11 +496,11 @@ internal static partial class _g1598
 				}
 			}
 
-			if (bitwiseAfter || comparisonAfter || after == '+' || after == '-' || after == '/' || _g1323._g1327(line.Substring(end).TrimStart(new char[] {}), _g1599))
+			if (bitwiseAfter || comparisonAfter || after == '+' || after == '-' || after == '/' || Extensions.StartsWithOrdinal(line.Substring(end).TrimStart(new char[] {}), _g1599))
 			{
 				// The cast is skipped when the expression is already preceded by "(int)", which
 				// keeps repeated calls from stacking casts.
-				if (start <= 0 || _g1323._g1328(line.Substring(0, start).TrimEnd(new char[] {}), "(int)") == false)
+				if (start <= 0 || Extensions.EndsWithOrdinal(line.Substring(0, start).TrimEnd(new char[] {}), "(int)") == false)
 				{
 					line = line.Insert(start, "(int)");
 					start = start + "(int)".Length;
@@ -517,7 +517,7 @@ internal static partial class _g1598
 	internal static void _g1616(ref string line)
 	{
 		int indent = line.Length - line.TrimStart(new char[] {' '}).Length;
-		line = line.Insert(indent, Copyright_LorriVik_g2160._g2303 + " ");
+		line = line.Insert(indent, Keywords.Public + " ");
 	}
 
 	internal static void _g1617(ref string line, bool alternate)
@@ -525,11 +525,11 @@ internal static partial class _g1598
 		int indent = line.Length - line.TrimStart(new char[] {' '}).Length;
 		if (alternate)
 		{
-			line = line.Insert(indent, Copyright_LorriVik_g2160.Copyright_LorriVik_g2265 + " ");
+			line = line.Insert(indent, Keywords.Internal + " ");
 		}
 		else
 		{
-			line = line.Insert(indent, Copyright_LorriVik_g2160._g2303 + " ");
+			line = line.Insert(indent, Keywords.Public + " ");
 		}
 
 	}
@@ -540,10 +540,10 @@ internal static partial class _g1598
 		if (insertIndex > -1 && declarations.Count > 0)
 		{
 			string block = "";
-			_g602._g621(ref block, _g599.FormerlyVBStaticLocalVariables);
+			StatusList.AddTheStatusMessage(ref block, ConversionNote.FormerlyVBStaticLocalVariables);
 			if (block.Length > 0)
 			{
-				block = _g1332._g1337 + block;
+				block = StringFunctions.NewLine + block;
 			}
 
 			string currentCondition = "";
@@ -556,26 +556,26 @@ internal static partial class _g1598
 				{
 					if (currentCondition.Length > 0)
 					{
-						block += _g1332._g1337 + "#endif";
+						block += StringFunctions.NewLine + "#endif";
 					}
 
 					if (declaration._g1557.Length > 0)
 					{
-						block += _g1332._g1337 + "#if " + declaration._g1557;
+						block += StringFunctions.NewLine + "#if " + declaration._g1557;
 					}
 
 				}
 
 				currentCondition = declaration._g1557;
-				block += _g1332._g1337 + declaration._g2426;
+				block += StringFunctions.NewLine + declaration._g2426;
 			}
 
 			if (currentCondition.Length > 0)
 			{
-				block += _g1332._g1337 + "#endif";
+				block += StringFunctions.NewLine + "#endif";
 			}
 
-			output.Insert(insertIndex, block + _g1332._g1337);
+			output.Insert(insertIndex, block + StringFunctions.NewLine);
 			// The list is cleared after insertion so the same declarations cannot be inserted
 			// twice.
 			declarations.Clear();
@@ -587,34 +587,34 @@ internal static partial class _g1598
 	{
 		if (line.IndexOf('(') > -1)
 		{
-			_g1332._g1363(ref line, "UBound( ", "UBound(", true);
-			_g1332._g1363(ref line, "LBound( ", "LBound(", true);
+			StringFunctions.ReplaceWord(ref line, "UBound( ", "UBound(", true);
+			StringFunctions.ReplaceWord(ref line, "LBound( ", "LBound(", true);
 			_m4(ref line, "Microsoft.VisualBasic.Information.UBound");
 			_m4(ref line, "Microsoft.VisualBasic.Information.LBound");
 		}
 
-		if (_g1332._g1344(line.TrimStart(new char[] {}), Copyright_LorriVik_g2160.Copyright_LorriVik_g2235))
+		if (StringFunctions.StartsWithWord(line.TrimStart(new char[] {}), Keywords.Erase))
 		{
-			_g1332._g1363(ref line, Copyright_LorriVik_g2160.Copyright_LorriVik_g2235 + " ", "", false);
-			string[] names = _g1332.Copyright_LorriVik_g1370(line, ',', false);
+			StringFunctions.ReplaceWord(ref line, Keywords.Erase + " ", "", false);
+			string[] names = StringFunctions.SplitOutsideBrackets(line, ',', false);
 			// A single name gets the assignment appended without a semicolon; with several names
 			// each one goes on its own line with the same indent and a semicolon.
 			if (names.Length == 1)
 			{
-				line = line + " = " + Copyright_LorriVik_g2160._g2346;
+				line = line + " = " + Keywords.NullLiteral;
 				return ;
 			}
 
-			string indent = _g1332._g1339(line);
+			string indent = StringFunctions.GetLeadingWhitespace(line);
 			line = "";
 			for(int index = 0; index < names.Length; index++)
 			{
 				if (index > 0)
 				{
-					line = line + _g1332._g1337;
+					line = line + StringFunctions.NewLine;
 				}
 
-				line = line + indent + names[index].Trim() + " = " + Copyright_LorriVik_g2160._g2346 + ";";
+				line = line + indent + names[index].Trim() + " = " + Keywords.NullLiteral + ";";
 			}
 
 		}
@@ -629,17 +629,17 @@ internal static partial class _g1598
 		}
 
 		int pos = -1;
-		while ((pos = _g1332._g1374(line, ")(", pos + 1)) > -1)
+		while ((pos = StringFunctions.IndexOfInCode(line, ")(", pos + 1)) > -1)
 		{
-			int openIndex = _g144.Copyright_LorriVik_g150(line, pos, _g143.Round);
+			int openIndex = BracketHelper.FindMatchingOpen(line, pos, BracketType.Round);
 			if (openIndex > 0)
 			{
-				char beforeOpen = _g1332.Copyright_LorriVik_g1390(line, openIndex - 1);
+				char beforeOpen = StringFunctions.PreviousNonWhitespaceChar(line, openIndex - 1);
 				// Only ")(" pairs whose first group follows a closing brace, an identifier
 				// character or a digit are treated as an indexer on a call result.
-				if (_g1332.Copyright_LorriVik_g1390(line, pos - 1) == '}' || _g526._g529(beforeOpen) || char.IsDigit(beforeOpen))
+				if (StringFunctions.PreviousNonWhitespaceChar(line, pos - 1) == '}' || IdentifierHelper.IsIdentifierLetter(beforeOpen) || char.IsDigit(beforeOpen))
 				{
-					string word = _g526._g531(line.Substring(0, openIndex));
+					string word = IdentifierHelper.GetTrailingIdentifier(line.Substring(0, openIndex));
 					if (_g548.Copyright_LorriVik_g560(word) || _g548._g556(word))
 					{
 						continue;
@@ -663,14 +663,14 @@ internal static partial class _g1598
 		}
 
 		pos = -1;
-		while ((pos = _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2348 + "(", pos + 1)) > -1)
+		while ((pos = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.ThisReference + "(", pos + 1)) > -1)
 		{
-			if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.JavaCode)
+			if (App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode)
 			{
-				if (_g1323._g1327(line.TrimStart(new char[] {}), Copyright_LorriVik_g2160._g2348 + "("))
+				if (Extensions.StartsWithOrdinal(line.TrimStart(new char[] {}), Keywords.ThisReference + "("))
 				{
 					int firstOpen = line.IndexOf('(');
-					int firstClose = _g144._g149(line, firstOpen, _g143.Round);
+					int firstClose = BracketHelper.FindMatchingClose(line, firstOpen, BracketType.Round);
 					// In Java mode a statement made only of this call, with one character after
 					// its closing parenthesis, is left as it is.
 					if (firstClose == line.Length - 2)
@@ -684,13 +684,13 @@ internal static partial class _g1598
 			else
 			{
 				// In other modes an occurrence preceded by ':' is left as it is.
-				if (_g1332.Copyright_LorriVik_g1390(line, pos - 1) == ':')
+				if (StringFunctions.PreviousNonWhitespaceChar(line, pos - 1) == ':')
 				{
 					continue;
 				}
 			}
 
-			int parenIndex = pos + Copyright_LorriVik_g2160._g2348.Length;
+			int parenIndex = pos + Keywords.ThisReference.Length;
 			_g1193._g1237(ref line, parenIndex, 1);
 
 		}
@@ -703,14 +703,14 @@ internal static partial class _g1598
 		// Double quotes are swapped for single quotes only in the searched copy, so positions
 		// found there still index the real line; the real line keeps its double quotes until the
 		// replacement below.
-		while ((pos = _g1332._g1374(line.Replace("\"", "'"), "'c", pos + 1, true, false, false)) > -1)
+		while ((pos = StringFunctions.IndexOfInCode(line.Replace("\"", "'"), "'c", pos + 1, true, false, false)) > -1)
 		{
-			if (_g1332.Copyright_LorriVik_g1380(line, pos + 1))
+			if (StringFunctions.IsInCharLiteral(line, pos + 1))
 			{
 				continue;
 			}
 
-			int openQuote = _g1332._g1361(line.Substring(0, pos + 1));
+			int openQuote = StringFunctions.IndexOfTrailingStringLiteral(line.Substring(0, pos + 1));
 			if (openQuote > -1)
 			{
 				// The literal spans from the opening quote through the closing quote and trailing
@@ -725,7 +725,7 @@ internal static partial class _g1598
 					content = "\\'";
 				}
 
-				_g1332._g1362(ref line, openQuote, literalLength, "'" + content + "'");
+				StringFunctions.ReplaceAt(ref line, openQuote, literalLength, "'" + content + "'");
 			}
 
 		}
@@ -733,7 +733,7 @@ internal static partial class _g1598
 		pos = -1;
 		// The second pass scans char literals that sit next to string concatenation and turns them
 		// back into one-character strings.
-		while ((pos = _g1332._g1374(line, '\'', pos + 1, false)) > -1)
+		while ((pos = StringFunctions.IndexOfInCode(line, '\'', pos + 1, false)) > -1)
 		{
 			int closeQuote;
 			// Only plain 'x' or escaped '\x' forms are recognised; any other quote stops the pass
@@ -753,10 +753,10 @@ internal static partial class _g1598
 
 			if (closeQuote > -1)
 			{
-				if (_g1323._g1328(_g1323._g1324(line.Substring(0, pos)), "\"+") || _g1323._g1327(_g1323._g1324(line.Substring(closeQuote + 1)), "+\""))
+				if (Extensions.EndsWithOrdinal(Extensions.RemoveWhiteSpace(line.Substring(0, pos)), "\"+") || Extensions.StartsWithOrdinal(Extensions.RemoveWhiteSpace(line.Substring(closeQuote + 1)), "+\""))
 				{
-					_g1332._g1362(ref line, pos, 1, "\"");
-					_g1332._g1362(ref line, closeQuote, 1, "\"");
+					StringFunctions.ReplaceAt(ref line, pos, 1, "\"");
+					StringFunctions.ReplaceAt(ref line, closeQuote, 1, "\"");
 				}
 
 				// Scanning resumes after the closing quote so it is not taken as the opening quote

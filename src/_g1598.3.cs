@@ -18,12 +18,12 @@ for (int operatorIndex = 0; operatorIndex < _m2.Length; operatorIndex++)
 {
 // Rewrites the operator glued to a quote (as in >") into the spaced form, so the search below only
 // has to match one pattern.
-_g1332._g1363(ref line, _m2[operatorIndex] + "\"", _m2[operatorIndex] + " \"", true);
+StringFunctions.ReplaceWord(ref line, _m2[operatorIndex] + "\"", _m2[operatorIndex] + " \"", true);
 
 int pos = -1;
-while ((pos = _g1332._g1374(line, _m2[operatorIndex] + " \"", pos + 1)) > 0)
+while ((pos = StringFunctions.IndexOfInCode(line, _m2[operatorIndex] + " \"", pos + 1)) > 0)
 {
-char previous = _g1332.Copyright_LorriVik_g1390(line, pos - 1);
+char previous = StringFunctions.PreviousNonWhitespaceChar(line, pos - 1);
 // A match preceded by '=' is the tail of a longer operator such as =>, so it is left as it is.
 if (previous == '=' && _m2[operatorIndex] == ">")
 continue;
@@ -35,22 +35,22 @@ continue;
 
 // The right operand is read from the last character of the operator, so multi-character operators
 // are measured from their end rather than their start.
-string rightOperand = _g943._g982(line, pos + _m2[operatorIndex].Length - 1, Copyright_LorriVik_g940.None);
+string rightOperand = _g943._g982(line, pos + _m2[operatorIndex].Length - 1, OperatorPrecedence.None);
 
-int rightStart = _g1323.Copyright_LorriVik_g1330(line, rightOperand, pos);
+int rightStart = Extensions.IndexOfOrdinal(line, rightOperand, pos);
 int rightEnd = rightStart + rightOperand.Length;
 
-string leftOperand = _g943._g981(line, pos, Copyright_LorriVik_g940.None).Trim();
-int leftStart = _g1323._g1331(line, leftOperand, pos);
+string leftOperand = _g943._g981(line, pos, OperatorPrecedence.None).Trim();
+int leftStart = Extensions.LastIndexOfOrdinal(line, leftOperand, pos);
 // The whole span from the start of the left operand to the end of the right operand is replaced,
 // so both operand positions must be found before the edit. For example, a > "x" becomes
 // a.CompareTo("x") > 0.
-if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.CPlusCode)
-_g1332._g1362(ref line, leftStart, rightEnd - leftStart, leftOperand + "->CompareTo(" + rightOperand + ") " + _m2[operatorIndex] + " 0");
-else if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.JavaCode)
-_g1332._g1362(ref line, leftStart, rightEnd - leftStart, leftOperand + ".compareTo(" + rightOperand + ") " + _m2[operatorIndex] + " 0");
+if (App.Copyright_LorriVik_g35 == CodeLanguage.CPlusCode)
+StringFunctions.ReplaceAt(ref line, leftStart, rightEnd - leftStart, leftOperand + "->CompareTo(" + rightOperand + ") " + _m2[operatorIndex] + " 0");
+else if (App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode)
+StringFunctions.ReplaceAt(ref line, leftStart, rightEnd - leftStart, leftOperand + ".compareTo(" + rightOperand + ") " + _m2[operatorIndex] + " 0");
 else
-_g1332._g1362(ref line, leftStart, rightEnd - leftStart, leftOperand + ".CompareTo(" + rightOperand + ") " + _m2[operatorIndex] + " 0");
+StringFunctions.ReplaceAt(ref line, leftStart, rightEnd - leftStart, leftOperand + ".CompareTo(" + rightOperand + ") " + _m2[operatorIndex] + " 0");
 }
 }
 }
@@ -62,10 +62,10 @@ _g1332._g1362(ref line, leftStart, rightEnd - leftStart, leftOperand + ".Compare
 internal static void _g1623(ref string line)
 {
 int dateStart = -1;
-while ((dateStart = _g1332._g1374(line, "#", dateStart + 1, true, true, false)) > -1)
+while ((dateStart = StringFunctions.IndexOfInCode(line, "#", dateStart + 1, true, true, false)) > -1)
 {
 // A date literal needs a closing '#'; a lone '#' is skipped and the scan moves on from it.
-int dateEnd = _g1332._g1374(line, "#", dateStart + 1, true, true, false);
+int dateEnd = StringFunctions.IndexOfInCode(line, "#", dateStart + 1, true, true, false);
 if (dateEnd > dateStart)
 {
 string dateText = line.Substring(dateStart + 1, dateEnd - dateStart - 1);
@@ -106,10 +106,10 @@ day = dateParts[1].Trim();
 year = dateParts[2].Trim();
 }
 
-_g1332._g1362(ref line, dateStart, 1 + dateEnd - dateStart, "new System.DateTime(" + year + ", " + month + ", " + day + ")");
+StringFunctions.ReplaceAt(ref line, dateStart, 1 + dateEnd - dateStart, "new System.DateTime(" + year + ", " + month + ", " + day + ")");
 }
 else
-_g1332._g1362(ref line, dateStart, 1 + dateEnd - dateStart, "System.Convert.ToDateTime(\"" + dateText + "\")");
+StringFunctions.ReplaceAt(ref line, dateStart, 1 + dateEnd - dateStart, "System.Convert.ToDateTime(\"" + dateText + "\")");
 }
 }
 }
@@ -120,7 +120,7 @@ if (line.IndexOfAny(_m3) > -1)
 for (int charIndex = 0; charIndex < _m3.Length; charIndex++)
 {
 int pos = -1;
-while ((pos = _g1332._g1374(line, _m3[charIndex], pos + 1, false)) > 0)
+while ((pos = StringFunctions.IndexOfInCode(line, _m3[charIndex], pos + 1, false)) > 0)
 {
 // A suffix character after a space is an operator or a separate token, not a type suffix.
 if (line[pos - 1] == ' ')
@@ -130,29 +130,29 @@ continue;
 // character.
 if (_m3[charIndex] != '$')
 {
-string precedingText = _g1332._g1394(line.Substring(0, pos));
+string precedingText = StringFunctions.LastIdentifier(line.Substring(0, pos));
 // After a numeric literal the VB suffix maps to the C# one: & to L, # to R, ! to F, @ to D; any
 // other suffix is dropped.
 if (_g673._g674(precedingText))
 {
 if (_m3[charIndex] == '&')
 {
-_g1332._g1362(ref line, pos, 1, "L");
+StringFunctions.ReplaceAt(ref line, pos, 1, "L");
 continue;
 }
 else if (_m3[charIndex] == '#')
 {
-_g1332._g1362(ref line, pos, 1, "R");
+StringFunctions.ReplaceAt(ref line, pos, 1, "R");
 continue;
 }
 else if (_m3[charIndex] == '!')
 {
-_g1332._g1362(ref line, pos, 1, "F");
+StringFunctions.ReplaceAt(ref line, pos, 1, "F");
 continue;
 }
 else if (_m3[charIndex] == '@')
 {
-_g1332._g1362(ref line, pos, 1, "D");
+StringFunctions.ReplaceAt(ref line, pos, 1, "D");
 continue;
 }
 else
@@ -164,11 +164,11 @@ continue;
 
 // Hex or octal literals have already been turned into 0X form; '&' becomes L there and other
 // suffixes are removed.
-if (_g1323._g1327(precedingText, "0X")) //  &H1F or &O057
+if (Extensions.StartsWithOrdinal(precedingText, "0X")) //  &H1F or &O057
 {
 if (line[pos] == '&')
 {
-_g1332._g1362(ref line, pos, 1, "L");
+StringFunctions.ReplaceAt(ref line, pos, 1, "L");
 continue;
 }
 
@@ -179,7 +179,7 @@ continue;
 
 // A suffix glued to an identifier, digit or underscore is a type character on a variable and is
 // stripped, except for the concatenation cases kept below.
-if (_g526._g529(line[pos - 1]) || Char.IsDigit(line[pos - 1])
+if (IdentifierHelper.IsIdentifierLetter(line[pos - 1]) || Char.IsDigit(line[pos - 1])
                 || line[pos - 1] == '_')
 {
 // but allow these: 
@@ -188,8 +188,8 @@ if (_g526._g529(line[pos - 1]) || Char.IsDigit(line[pos - 1])
 
 if (pos + 1 < line.Length && _m3[charIndex] == '&')
 {
-char nextChar = _g1332._g1388(line, pos + 1);
-if (_g526._g527(nextChar) || Char.IsDigit(nextChar))
+char nextChar = StringFunctions.NextNonWhitespaceChar(line, pos + 1);
+if (IdentifierHelper.IsIdentifierStart(nextChar) || Char.IsDigit(nextChar))
 continue;
 
 // Keeps "&(" unless the parenthesis is empty, so an empty call such as Length() is still treated
@@ -197,7 +197,7 @@ continue;
 if (nextChar == '(') // Mid.Length() - &1)
 {
 int parenPos = line.IndexOf('(', pos + 1);
-if (_g1332._g1388(line, parenPos + 1) != ')')
+if (StringFunctions.NextNonWhitespaceChar(line, parenPos + 1) != ')')
 continue;
 }
 }
@@ -216,13 +216,13 @@ line = line.Remove(pos, 1);
 internal static void _g1624(ref string line, ref int notPos, ref int operatorPos)
 {
 // change "!=" to "=="
-_g1332._g1362(ref line, operatorPos, 2, "==");
+StringFunctions.ReplaceAt(ref line, operatorPos, 2, "==");
 
 
 // insert ")" at the appropriate spot to surround the comparison
 
-string rightOperand = _g943._g982(line, operatorPos + 1, Copyright_LorriVik_g940.None).Trim();
-int rightStart = _g1323.Copyright_LorriVik_g1330(line, rightOperand, operatorPos);
+string rightOperand = _g943._g982(line, operatorPos + 1, OperatorPrecedence.None).Trim();
+int rightStart = Extensions.IndexOfOrdinal(line, rightOperand, operatorPos);
 int rightEnd = rightStart + rightOperand.Length;
 line = line.Insert(rightEnd, ")");
 
@@ -245,17 +245,17 @@ static void _m4(ref string line, string functionName)
 if (line.IndexOf('(') == -1)
 return;
 
-if (_g1332._g1374(line, functionName, 0) == -1)
+if (StringFunctions.IndexOfInCode(line, functionName, 0) == -1)
 return;
 
 int pos = -1;
 
-while (line.Length > pos + 1 && (pos = _g1332.Copyright_LorriVik_g1375(line, functionName + "(", pos + 1)) > -1)
+while (line.Length > pos + 1 && (pos = StringFunctions.IndexOfUnqualifiedWord(line, functionName + "(", pos + 1)) > -1)
 {
 int openPos = pos + functionName.Length;
-int closePos = _g144._g149(line, openPos, _g143.Round);
-string argumentText = _g144.Copyright_LorriVik_g145(line, openPos, closePos).Trim();
-string[] arguments = _g1332.Copyright_LorriVik_g1370(argumentText, ',', false);
+int closePos = BracketHelper.FindMatchingClose(line, openPos, BracketType.Round);
+string argumentText = BracketHelper.GetBracketContents(line, openPos, closePos).Trim();
+string[] arguments = StringFunctions.SplitOutsideBrackets(argumentText, ',', false);
 string arrayName = arguments[0].Trim();
 string dimension;
 
@@ -267,7 +267,7 @@ dimension = arguments[1].Trim();
 dimension = _g673._g689(dimension);
 // The dimension argument is cut out first, so arrayName.Length below spans exactly the array name
 // inside the parentheses.
-_g1332._g1362(ref line, openPos + 1, closePos - openPos - 1, arguments[0].Trim());
+StringFunctions.ReplaceAt(ref line, openPos + 1, closePos - openPos - 1, arguments[0].Trim());
 }
 else
 continue;
@@ -278,14 +278,14 @@ methodName = "GetUpperBound";
 else
 methodName = "GetLowerBound";
 
-_g1332._g1362(ref line, openPos + 1, arrayName.Length, arrayName + "." + methodName + "(" + dimension);
+StringFunctions.ReplaceAt(ref line, openPos + 1, arrayName.Length, arrayName + "." + methodName + "(" + dimension);
 
 
 // The function name and its "(" are removed only after the inner rewrite, because openPos refers
 // to the original text.
 line = line.Remove(pos, functionName.Length + "(".Length);
-_g1332._g1363(ref line, " )", ")", true, true, true);
-_g1332._g1363(ref line, "( ", "(", true, true, true);
+StringFunctions.ReplaceWord(ref line, " )", ")", true, true, true);
+StringFunctions.ReplaceWord(ref line, "( ", "(", true, true, true);
 }
 }
 
@@ -300,7 +300,7 @@ genericText = "";
 if (line.IndexOf('(') == -1)
 return false;
 
-int start = _g1332._g1374(line, "(" + Copyright_LorriVik_g2160._g2287, 0); // usually the beginning
+int start = StringFunctions.IndexOfInCode(line, "(" + Keywords.Of, 0); // usually the beginning
 
 
 if (start == -1)
@@ -312,7 +312,7 @@ return false;
 if (maxPos > -1 && start > maxPos)
 return false;
 
-int closePos = _g144._g149(line, start, _g143.Round);
+int closePos = BracketHelper.FindMatchingClose(line, start, BracketType.Round);
 
 int length = 1 + closePos - start;
 
@@ -329,7 +329,7 @@ string memberName = "";
 
 if (line.Length > closePos + 1 && line[closePos + 1] == '.')
 {
-memberName = _g526.Copyright_LorriVik_g535(line.Substring(closePos + 2));
+memberName = IdentifierHelper.GetLeadingQualifiedIdentifier(line.Substring(closePos + 2));
 
 // The member access is removed from the line here and added back after the closing '>' at the end.
 if (memberName.Length > 0)
@@ -337,7 +337,7 @@ line = line.Remove(closePos + 1, 1 + memberName.Length);
 }
 
 
-string[] arguments = _g1332.Copyright_LorriVik_g1370(argumentText, ',', false);
+string[] arguments = StringFunctions.SplitOutsideBrackets(argumentText, ',', false);
 
 string result = "";
 
@@ -353,16 +353,16 @@ string nestedGeneric;
 Copyright_LorriVik_g1625(ref argument, out nestedGeneric, false, -1, -1); // for nested generics
 
 
-if (_g1323.Copyright_LorriVik_g1325(argument, '(') && _g1323._g1326(argument, ')')) // Arrays of Generics
+if (Extensions.StartsWith(argument, '(') && Extensions.EndsWith(argument, ')')) // Arrays of Generics
 {
-int arrayClose = _g144._g149(argument, 0, _g143.Round);
+int arrayClose = BracketHelper.FindMatchingClose(argument, 0, BracketType.Round);
 if (arrayClose > -1)
 {
-string arrayContent = _g144.Copyright_LorriVik_g145(argument, 0, arrayClose).Trim();
+string arrayContent = BracketHelper.GetBracketContents(argument, 0, arrayClose).Trim();
 
 if (arrayContent.Length > 0)
 {
-string[] arrayParts = _g1332.Copyright_LorriVik_g1370(arrayContent, ',', false);
+string[] arrayParts = StringFunctions.SplitOutsideBrackets(arrayContent, ',', false);
 argument = "(";
 
 for (int partIndex = 0; partIndex < arrayParts.Length; partIndex++)
@@ -371,26 +371,26 @@ if (partIndex > 0)
 argument += ", ";
 string part = arrayParts[partIndex].Trim();
 
-int markerPos = _g1332.Copyright_LorriVik_g1375(part, Copyright_LorriVik_g2160.Copyright_LorriVik_g2185, 0);
+int markerPos = StringFunctions.IndexOfUnqualifiedWord(part, Keywords.As, 0);
 
 if (markerPos > -1) // `1[Int32, Long]
 {
-string afterMarker = part.Substring(markerPos + Copyright_LorriVik_g2160.Copyright_LorriVik_g2185.Length).TrimStart();
+string afterMarker = part.Substring(markerPos + Keywords.As.Length).TrimStart();
 string beforeMarker = part.Substring(0, markerPos).TrimEnd();
 _g478._g479(ref afterMarker);
 // A generic arity marker moves to the end, so "Name`1[...]" is emitted as the bracket part
 // followed by the name.
 argument = argument + afterMarker + " " + beforeMarker; // Int32`1
-if (_g719._g728)
-_g1421._g1436(afterMarker);
+if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+SharedHelpers.AddUsedItem(afterMarker);
 }
 else
 {
 _g478._g479(ref part); // for conventional arrays
 argument = argument + part;
 
-if (_g719._g728)
-_g1421._g1436(part);
+if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+SharedHelpers.AddUsedItem(part);
 }
 }
 
@@ -402,11 +402,11 @@ else // normal
 {
 _g478._g479(ref argument); // for conventional arrays
 
-if (_g719._g728)
+if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
 {
-string identifier = _g526.Copyright_LorriVik_g535(argument);
+string identifier = IdentifierHelper.GetLeadingQualifiedIdentifier(argument);
 if (identifier.Length > 0)
-_g1421._g1436(identifier);
+SharedHelpers.AddUsedItem(identifier);
 }
 }
 
@@ -418,7 +418,7 @@ genericText = "<" + result + ">";
 if (memberName.Length > 0)
 genericText = genericText + "." + memberName;
 
-if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.CSharpCode)
+if (App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode)
 _g1936.Copyright_LorriVik_g1960(ref genericText);
 }
 
@@ -436,16 +436,16 @@ _g1193.Copyright_LorriVik_g1225(ref line);
 
 // If the condition is already parenthesised, the keyword is only normalised and no extra ")" is
 // added.
-if (_g943._g987(line.Trim().Substring(Copyright_LorriVik_g2160._g2257.Length).TrimStart()))
+if (_g943._g987(line.Trim().Substring(Keywords.If.Length).TrimStart()))
 {
-_g1332._g1363(ref line, Copyright_LorriVik_g2160._g2257, Copyright_LorriVik_g2160._g2257, false);
+StringFunctions.ReplaceWord(ref line, Keywords.If, Keywords.If, false);
 return;
 }
 
-if (_g1332._g1344(line.TrimStart(), Copyright_LorriVik_g2160._g2257 + " "))
-_g1332._g1363(ref line, Copyright_LorriVik_g2160._g2257 + " ", Copyright_LorriVik_g2160._g2257 + " (", false);
-else if (_g1332._g1344(line.TrimStart(), Copyright_LorriVik_g2160._g2257 + "("))
-_g1332._g1363(ref line, Copyright_LorriVik_g2160._g2257, Copyright_LorriVik_g2160._g2257 + " (", false);
+if (StringFunctions.StartsWithWord(line.TrimStart(), Keywords.If + " "))
+StringFunctions.ReplaceWord(ref line, Keywords.If + " ", Keywords.If + " (", false);
+else if (StringFunctions.StartsWithWord(line.TrimStart(), Keywords.If + "("))
+StringFunctions.ReplaceWord(ref line, Keywords.If, Keywords.If + " (", false);
 
 // Closes the parenthesis opened after the keyword, so every path that reaches this point must have
 // inserted one.
@@ -456,19 +456,19 @@ internal static void _g1627(ref string line)
 {
 _g1193.Copyright_LorriVik_g1225(ref line);
 
-if (_g1332._g1344(line.TrimStart(), Copyright_LorriVik_g2160.Copyright_LorriVik_g2210))
+if (StringFunctions.StartsWithWord(line.TrimStart(), Keywords.CSharpElseIf))
 {
-if (_g943._g987(line.Trim().Substring(Copyright_LorriVik_g2160.Copyright_LorriVik_g2210.Length).TrimStart()))
+if (_g943._g987(line.Trim().Substring(Keywords.CSharpElseIf.Length).TrimStart()))
 {
-_g1332._g1363(ref line, Copyright_LorriVik_g2160.Copyright_LorriVik_g2210, Copyright_LorriVik_g2160.Copyright_LorriVik_g2210, false);
+StringFunctions.ReplaceWord(ref line, Keywords.CSharpElseIf, Keywords.CSharpElseIf, false);
 return;
 }
 
 
-if (_g1332._g1344(line.TrimStart(), Copyright_LorriVik_g2160.Copyright_LorriVik_g2210 + " "))
-_g1332._g1363(ref line, Copyright_LorriVik_g2160.Copyright_LorriVik_g2210 + " ", Copyright_LorriVik_g2160.Copyright_LorriVik_g2210 + " (", false);
-else if (_g1332._g1344(line.TrimStart(), Copyright_LorriVik_g2160.Copyright_LorriVik_g2210 + "("))
-_g1332._g1363(ref line, Copyright_LorriVik_g2160.Copyright_LorriVik_g2210, Copyright_LorriVik_g2160.Copyright_LorriVik_g2210 + " (", false);
+if (StringFunctions.StartsWithWord(line.TrimStart(), Keywords.CSharpElseIf + " "))
+StringFunctions.ReplaceWord(ref line, Keywords.CSharpElseIf + " ", Keywords.CSharpElseIf + " (", false);
+else if (StringFunctions.StartsWithWord(line.TrimStart(), Keywords.CSharpElseIf + "("))
+StringFunctions.ReplaceWord(ref line, Keywords.CSharpElseIf, Keywords.CSharpElseIf + " (", false);
 
 
 line = line + ")";
@@ -481,13 +481,13 @@ line = line + ")";
 /// </summary>
 internal static void _g1628(ref string line) // Select Case {case}
 {
-string condition = line.Trim().Substring(Copyright_LorriVik_g2160._g2272.Length).TrimStart();
+string condition = line.Trim().Substring(Keywords.LoopUntil.Length).TrimStart();
 
 
 if (_g943._g987(condition))
 {
-_g1332._g1363(ref line, Copyright_LorriVik_g2160._g2272 + " ", "} " + Copyright_LorriVik_g2160._g2339 + " ( Not ", false);
-_g1332._g1363(ref line, Copyright_LorriVik_g2160._g2272 + "(", "} " + Copyright_LorriVik_g2160._g2339 + " ( Not (", false);
+StringFunctions.ReplaceWord(ref line, Keywords.LoopUntil + " ", "} " + Keywords.While + " ( Not ", false);
+StringFunctions.ReplaceWord(ref line, Keywords.LoopUntil + "(", "} " + Keywords.While + " ( Not (", false);
 line = line + ")";
 return;
 }
@@ -496,27 +496,27 @@ return;
 // one.
 if (_g943._g989(condition))
 {
-_g1332._g1363(ref line, Copyright_LorriVik_g2160._g2272 + " ", "} " + Copyright_LorriVik_g2160._g2339 + " ( Not (", false);
+StringFunctions.ReplaceWord(ref line, Keywords.LoopUntil + " ", "} " + Keywords.While + " ( Not (", false);
 line = line + "))";
 return;
 }
 
-_g1332._g1363(ref line, Copyright_LorriVik_g2160._g2272 + " ", "} " + Copyright_LorriVik_g2160._g2339 + " ( Not ", false);
+StringFunctions.ReplaceWord(ref line, Keywords.LoopUntil + " ", "} " + Keywords.While + " ( Not ", false);
 line = line + ")";
 }
 
 internal static void _g1629(ref string line) // Select {case}
 {
-string condition = line.Trim().Substring(Copyright_LorriVik_g2160._g2273.Length).TrimStart();
+string condition = line.Trim().Substring(Keywords.LoopWhile.Length).TrimStart();
 
 if (_g943._g987(condition))
 {
-_g1332._g1363(ref line, Copyright_LorriVik_g2160._g2273 + " ", "} " + Copyright_LorriVik_g2160._g2339 + " ", false);
-_g1332._g1363(ref line, Copyright_LorriVik_g2160._g2273 + "(", "} " + Copyright_LorriVik_g2160._g2339 + "(", false);
+StringFunctions.ReplaceWord(ref line, Keywords.LoopWhile + " ", "} " + Keywords.While + " ", false);
+StringFunctions.ReplaceWord(ref line, Keywords.LoopWhile + "(", "} " + Keywords.While + "(", false);
 }
 else
 {
-_g1332._g1363(ref line, Copyright_LorriVik_g2160._g2273 + " ", "} " + Copyright_LorriVik_g2160._g2339 + " (", false);
+StringFunctions.ReplaceWord(ref line, Keywords.LoopWhile + " ", "} " + Keywords.While + " (", false);
 line = line + ")";
 }
 }
@@ -529,42 +529,42 @@ internal static void Copyright_LorriVik_g1630(ref string line, List<string> line
 {
 bool isParenthesized = false;
 
-if (_g1332._g1344(line.TrimStart(), Copyright_LorriVik_g2160._g2206))
+if (StringFunctions.StartsWithWord(line.TrimStart(), Keywords.DoWhile))
 {
-isParenthesized = _g943._g987(line.Trim().Substring(Copyright_LorriVik_g2160._g2206.Length).TrimStart());
+isParenthesized = _g943._g987(line.Trim().Substring(Keywords.DoWhile.Length).TrimStart());
 
 if (isParenthesized)
-_g1332._g1363(ref line, Copyright_LorriVik_g2160._g2206, Copyright_LorriVik_g2160._g2339, false);
+StringFunctions.ReplaceWord(ref line, Keywords.DoWhile, Keywords.While, false);
 else
-_g1332._g1363(ref line, Copyright_LorriVik_g2160._g2206 + " ", Copyright_LorriVik_g2160._g2339 + " (", false);
+StringFunctions.ReplaceWord(ref line, Keywords.DoWhile + " ", Keywords.While + " (", false);
 }
-else if (_g1332._g1344(line.TrimStart(), Copyright_LorriVik_g2160._g2339))
+else if (StringFunctions.StartsWithWord(line.TrimStart(), Keywords.While))
 {
-isParenthesized = _g943._g987(line.Trim().Substring(Copyright_LorriVik_g2160._g2339.Length).TrimStart());
+isParenthesized = _g943._g987(line.Trim().Substring(Keywords.While.Length).TrimStart());
 
 if (isParenthesized)
-_g1332._g1363(ref line, Copyright_LorriVik_g2160._g2339, Copyright_LorriVik_g2160._g2339, false);
+StringFunctions.ReplaceWord(ref line, Keywords.While, Keywords.While, false);
 else
-_g1332._g1363(ref line, Copyright_LorriVik_g2160._g2339 + " ", Copyright_LorriVik_g2160._g2339 + " (", false);
+StringFunctions.ReplaceWord(ref line, Keywords.While + " ", Keywords.While + " (", false);
 }
-else if (_g1332._g1344(line.TrimStart(), Copyright_LorriVik_g2160.Copyright_LorriVik_g2205))
+else if (StringFunctions.StartsWithWord(line.TrimStart(), Keywords.DoUntil))
 {
-string condition = line.Trim().Substring(Copyright_LorriVik_g2160.Copyright_LorriVik_g2205.Length).TrimStart();
+string condition = line.Trim().Substring(Keywords.DoUntil.Length).TrimStart();
 
 isParenthesized = _g943._g987(condition);
 if (isParenthesized)
 {
-_g1332._g1363(ref line, Copyright_LorriVik_g2160.Copyright_LorriVik_g2205 + " ", Copyright_LorriVik_g2160._g2339 + " ( Not ", false);
-_g1332._g1363(ref line, Copyright_LorriVik_g2160.Copyright_LorriVik_g2205 + "(", Copyright_LorriVik_g2160._g2339 + " ( Not (", false);
+StringFunctions.ReplaceWord(ref line, Keywords.DoUntil + " ", Keywords.While + " ( Not ", false);
+StringFunctions.ReplaceWord(ref line, Keywords.DoUntil + "(", Keywords.While + " ( Not (", false);
 line = line + ")";
 }
 else if (_g943._g989(condition))
 {
-_g1332._g1363(ref line, Copyright_LorriVik_g2160.Copyright_LorriVik_g2205 + " ", Copyright_LorriVik_g2160._g2339 + " ( Not (", false);
+StringFunctions.ReplaceWord(ref line, Keywords.DoUntil + " ", Keywords.While + " ( Not (", false);
 line = line + ")";
 }
 else
-_g1332._g1363(ref line, Copyright_LorriVik_g2160.Copyright_LorriVik_g2205 + " ", Copyright_LorriVik_g2160._g2339 + " ( Not ", false);
+StringFunctions.ReplaceWord(ref line, Keywords.DoUntil + " ", Keywords.While + " ( Not ", false);
 }
 
 
@@ -592,8 +592,8 @@ if (Copyright_LorriVik_m5(current, lines, index))
 {
 string declaration = _g2024.Copyright_LorriVik_g2030(current, true, false, null, false, true, "").Trim();
 
-_g602._g619(output, _g599.NoEquivalentToVBImplicitOnceOnlyVariableInitializationWithinLoops);
-output.Append(_g1332._g1337 + _g1332._g1339(line) + declaration);
+StatusList.AddAStatusMessage(output, ConversionNote.NoEquivalentToVBImplicitOnceOnlyVariableInitializationWithinLoops);
+output.Append(StringFunctions.NewLine + StringFunctions.GetLeadingWhitespace(line) + declaration);
 lines[index] = _g943._g959(lines[index]);
 }
 }
@@ -605,28 +605,28 @@ lines[index] = _g943._g959(lines[index]);
 /// </summary>
 static bool Copyright_LorriVik_m5(string line, List<string> lines, int lineIndex)
 {
-if (line.IndexOf('=') == -1 && line.IndexOf('(') == -1 && _g1332._g1344(line, "Dim ") && _g1332.Copyright_LorriVik_g1375(line, "As New", 0) == -1)
+if (line.IndexOf('=') == -1 && line.IndexOf('(') == -1 && StringFunctions.StartsWithWord(line, "Dim ") && StringFunctions.IndexOfUnqualifiedWord(line, "As New", 0) == -1)
 {
 string variableName = _g1749.Copyright_LorriVik_g1750(line);
 
 if (variableName.Length > 0)
 {
 int foundIndex;
-if (Copyright_LorriVik_g1840.Copyright_LorriVik_g1860(lines, variableName, Copyright_LorriVik_g1410.Local, lineIndex + 1, false, false, out foundIndex, ""))
+if (Copyright_LorriVik_g1840.Copyright_LorriVik_g1860(lines, variableName, DimConversionTypes.Local, lineIndex + 1, false, false, out foundIndex, ""))
 {
 string foundLine = lines[foundIndex].TrimStart();
-if (_g1323._g1327(foundLine, variableName + " =") || _g1323._g1327(foundLine, variableName + "="))
+if (Extensions.StartsWithOrdinal(foundLine, variableName + " =") || Extensions.StartsWithOrdinal(foundLine, variableName + "="))
 {
 // An assignment that also reads the variable (first and last occurrences differ) depends on the
 // value carried over from the earlier pass.
-if (_g1332._g1378(foundLine, variableName, foundLine.Length - 1) != _g1332.Copyright_LorriVik_g1375(foundLine, variableName, 0))
+if (StringFunctions.LastIndexOfUnqualifiedWord(foundLine, variableName, foundLine.Length - 1) != StringFunctions.IndexOfUnqualifiedWord(foundLine, variableName, 0))
 return true; // multiple read OK
 else
 return false;
 }
-else if (_g1332._g1344(foundLine, Copyright_LorriVik_g2160._g2251 + ' ' + variableName))
+else if (StringFunctions.StartsWithWord(foundLine, Keywords.For + ' ' + variableName))
 return false;
-else if (_g1332._g1344(foundLine, Copyright_LorriVik_g2160._g2251 + ' ' + Copyright_LorriVik_g2160._g2208 + ' ' + variableName))
+else if (StringFunctions.StartsWithWord(foundLine, Keywords.For + ' ' + Keywords.Each + ' ' + variableName))
 return false;
 else
 return true; // multiple read is OK AS LONG AS IT IS AFTER WHERE THIS VTB VAR IS USED
@@ -645,10 +645,10 @@ return false;
 
 internal static void _g1632(ref string line, _g2059 state, out bool isCaseElse)
 {
-if (_g1332._g1343(line.Trim(), Copyright_LorriVik_g2160._g2191))
+if (StringFunctions.EqualsIgnoreCase(line.Trim(), Keywords.CaseElse))
 {
 isCaseElse = true;
-_g1332._g1363(ref line, Copyright_LorriVik_g2160._g2191, Copyright_LorriVik_g2160._g2201, false);
+StringFunctions.ReplaceWord(ref line, Keywords.CaseElse, Keywords.Default, false);
 line = line + ":";
 return;
 }
@@ -656,24 +656,24 @@ return;
 isCaseElse = false;
 
 // "Is =" with a single value is plain equality, so the Is keyword is dropped.
-if (line.IndexOf('=') > -1 && _g1332._g1344(line.TrimStart(), Copyright_LorriVik_g2160._g2192 + " IS =", true, false) && line.IndexOf(',') == -1)
+if (line.IndexOf('=') > -1 && StringFunctions.StartsWithWord(line.TrimStart(), Keywords.Case + " IS =", true, false) && line.IndexOf(',') == -1)
 {
-_g1332._g1363(ref line, " Is = ", " ", false);
-_g1332._g1363(ref line, " Is =", " ", false);
+StringFunctions.ReplaceWord(ref line, " Is = ", " ", false);
+StringFunctions.ReplaceWord(ref line, " Is =", " ", false);
 }
 
 
-string indent = _g1332._g1339(line);
-int pos = _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2192, 0);
-string caseText = line.Substring(pos + Copyright_LorriVik_g2160._g2192.Length).Trim();
-string[] caseParts = _g1332.Copyright_LorriVik_g1370(caseText, ',', true);
+string indent = StringFunctions.GetLeadingWhitespace(line);
+int pos = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Case, 0);
+string caseText = line.Substring(pos + Keywords.Case.Length).Trim();
+string[] caseParts = StringFunctions.SplitOutsideBrackets(caseText, ',', true);
 
 
 // Several comma-separated values become one case label per value, joined by line breaks.
 if (caseParts.Length == 1)
 {
 _m6(ref caseText, state);
-line = indent + Copyright_LorriVik_g2160._g2192 + " " + caseText + ":";
+line = indent + Keywords.Case + " " + caseText + ":";
 }
 else // multiple Is's ---- NOT ALLOWED IN VB.NET
 {
@@ -684,9 +684,9 @@ for (int partIndex = 0; partIndex < caseParts.Length; partIndex++)
 string part = caseParts[partIndex].Trim();
 _m6(ref part, state);
 
-line += indent + Copyright_LorriVik_g2160._g2192 + " " + part + ":";
+line += indent + Keywords.Case + " " + part + ":";
 if (partIndex < caseParts.Length - 1)
-line = line + _g1332._g1337;
+line = line + StringFunctions.NewLine;
 }
 }
 }
@@ -702,7 +702,7 @@ if (state._g2062.Count > 0)
 string enumName = state._g2062.Peek().Copyright_LorriVik_g1745;
 if (enumName.Length > 0) // on an enum
 {
-if (_g526.Copyright_LorriVik_g530(caseValue))
+if (IdentifierHelper.IsValidIdentifier(caseValue))
 {
 int lastDot = caseValue.LastIndexOf('.');
 if (lastDot > -1)

@@ -11,15 +11,15 @@ internal static partial class _g1598
 	/// </summary>
 	internal static void ConvertConcatenatedStrings(ref string code)
 	{
-		string[] parts = _g1332.Copyright_LorriVik_g1370(code, '+', false);
+		string[] parts = StringFunctions.SplitOutsideBrackets(code, '+', false);
 		string result = "";
 		for (int i = 0; i < parts.Length; i++)
 		{
-			if (_g1332._g1346(parts[i].Trim()))
+			if (StringFunctions.IsCharLiteral(parts[i].Trim()))
 			{
 				// The inner text is taken by dropping the first and last character of the trimmed
 				// segment, so a segment judged a literal must be at least two characters long.
-				parts[i] = _g1332._g1339(parts[i]) + "\"" + parts[i].Trim().Substring(1, parts[i].Trim().Length - 2) + "\"";
+				parts[i] = StringFunctions.GetLeadingWhitespace(parts[i]) + "\"" + parts[i].Trim().Substring(1, parts[i].Trim().Length - 2) + "\"";
 			}
 			if (i > 0)
 			{
@@ -37,21 +37,21 @@ internal static partial class _g1598
 		// start of the code is never converted.
 		while ((position = code.IndexOf('\\', position + 1)) > 0)
 		{
-			if (!_g1332.Copyright_LorriVik_g1380(code, position))
+			if (!StringFunctions.IsInCharLiteral(code, position))
 			{
 				// When the text before the backslash refers to an overloaded operator context,
 				// integer division has no equivalent; the message is reported once and scanning
 				// stops.
-				if (_g1332._g1343(_g526._g531(code.Substring(0, position)), Copyright_LorriVik_g2160._g2288))
+				if (StringFunctions.EqualsIgnoreCase(IdentifierHelper.GetTrailingIdentifier(code.Substring(0, position)), Keywords.Operator))
 				{
-					_g602._g618(_g599.NoEquivalentToOverloadingIntegerDivision);
+					StatusList.Contains(ConversionNote.NoEquivalentToOverloadingIntegerDivision);
 					break;
 				}
 				// The single backslash is replaced by a marker token padded with spaces; the
 				// following call then rewrites the marker, which is why the search continues from
 				// the old position rather than skipping past the inserted text.
-				_g1332._g1362(ref code, position, 1, " DorbevoIntDiv ");
-				_g1332._g1377(ref code);
+				StringFunctions.ReplaceAt(ref code, position, 1, " DorbevoIntDiv ");
+				StringFunctions.CollapseSpaces(ref code);
 			}
 		}
 	}
@@ -76,34 +76,34 @@ internal static partial class _g1598
 		foreach (string castFunction in castFunctions)
 		{
 			int position = -1;
-			while ((position = _g1332.Copyright_LorriVik_g1375(code, castFunction + "(", position + 1, false, false, false)) > -1)
+			while ((position = StringFunctions.IndexOfUnqualifiedWord(code, castFunction + "(", position + 1, false, false, false)) > -1)
 			{
 				int openIndex = code.IndexOf('(', position);
-				int closeIndex = _g144._g149(code, openIndex, _g143.Round);
+				int closeIndex = BracketHelper.FindMatchingClose(code, openIndex, BracketType.Round);
 				// An unbalanced call leaves the rest of the line unparseable, so the whole method
 				// stops rather than moving to the next function.
 				if (closeIndex == -1)
 				{
 					return;
 				}
-				string argument = _g144.Copyright_LorriVik_g145(code, openIndex, closeIndex).Trim();
+				string argument = BracketHelper.GetBracketContents(code, openIndex, closeIndex).Trim();
 				if (argument.Length == 0)
 				{
 					continue;
 				}
 				// When the argument is the VB null keyword, the call becomes the target language's
 				// default value for the mapped type instead of a cast.
-				if (argument == Copyright_LorriVik_g2160._g2346)
+				if (argument == Keywords.NullLiteral)
 				{
 					string vbType = Copyright_LorriVik_g1840._g1867(castFunction);
 					if (vbType.Length > 0)
 					{
 						string targetType = _g1999.Copyright_LorriVik_g2005(vbType);
-						_g1332._g1362(ref code, position, 1 + closeIndex - position, Copyright_LorriVik_g230._g233(targetType, "", true));
+						StringFunctions.ReplaceAt(ref code, position, 1 + closeIndex - position, Copyright_LorriVik_g230._g233(targetType, "", true));
 						continue;
 					}
 				}
-				_g1004 argumentType;
+				PrimitiveType argumentType;
 				string replacement;
 				if (_g1008.Copyright_LorriVik_g125(argument, true, out var expressionType, out var rankSuffix, out var indexSuffix))
 				{
@@ -111,7 +111,7 @@ internal static partial class _g1598
 				}
 				else
 				{
-					argumentType = _g1004.None;
+					argumentType = PrimitiveType.None;
 				}
 				switch (castFunction)
 				{
@@ -136,18 +136,18 @@ internal static partial class _g1598
 							replacement = _g1999.Copyright_LorriVik_g2005(castType);
 							if (_g943._g989(argument))
 							{
-								_g1332._g1362(ref code, position, 1 + closeIndex - position, "(" + replacement + ")(" + argument + ")");
+								StringFunctions.ReplaceAt(ref code, position, 1 + closeIndex - position, "(" + replacement + ")(" + argument + ")");
 							}
 							else
 							{
-								_g1332._g1362(ref code, position, 1 + closeIndex - position, "(" + replacement + ")" + argument);
+								StringFunctions.ReplaceAt(ref code, position, 1 + closeIndex - position, "(" + replacement + ")" + argument);
 							}
 							continue;
 						}
 						// Floating-point arguments cast directly only to floating-point targets;
 						// for integer targets only the function name is replaced, because a plain
 						// cast would truncate where the VB function rounds.
-						if (argumentType == _g1004.Double || argumentType == _g1004.Float || argumentType == _g1004.Decimal)
+						if (argumentType == PrimitiveType.Double || argumentType == PrimitiveType.Float || argumentType == PrimitiveType.Decimal)
 						{
 							if (castFunction == "CDbl" || castFunction == "CSng" || castFunction == "CDec")
 							{
@@ -155,16 +155,16 @@ internal static partial class _g1598
 								replacement = _g1999.Copyright_LorriVik_g2005(castType);
 								if (_g943._g989(argument))
 								{
-									_g1332._g1362(ref code, position, 1 + closeIndex - position, "(" + replacement + ")(" + argument + ")");
+									StringFunctions.ReplaceAt(ref code, position, 1 + closeIndex - position, "(" + replacement + ")(" + argument + ")");
 								}
 								else
 								{
-									_g1332._g1362(ref code, position, 1 + closeIndex - position, "(" + replacement + ")" + argument);
+									StringFunctions.ReplaceAt(ref code, position, 1 + closeIndex - position, "(" + replacement + ")" + argument);
 								}
 							}
 							else
 							{
-								_g1332._g1362(ref code, position, castFunction.Length, _g1193._g1234(castFunction));
+								StringFunctions.ReplaceAt(ref code, position, castFunction.Length, _g1193._g1234(castFunction));
 							}
 							continue;
 						}
@@ -174,36 +174,36 @@ internal static partial class _g1598
 				// VB True converts to -1 for signed and floating-point targets and to the type's
 				// maximum value for unsigned targets, so each case becomes a conditional
 				// expression and the behavioural difference is reported.
-				if (rankSuffix.Length == 0 && indexSuffix.Length == 0 && argumentType == _g1004.Boolean)
+				if (rankSuffix.Length == 0 && indexSuffix.Length == 0 && argumentType == PrimitiveType.Boolean)
 				{
 					if (castFunction == "CShort" || castFunction == "CInt" || castFunction == "CLng" || castFunction == "CDec" || castFunction == "CSByte" || castFunction == "CDbl" || castFunction == "CSng")
 					{
-						_g1332._g1362(ref code, position, 1 + closeIndex - position, "(" + argument + " ? -1 : 0)");
-						_g602._g618(_g599.CastOfBooleanToSignedIntegerOrFloatingPoint);
+						StringFunctions.ReplaceAt(ref code, position, 1 + closeIndex - position, "(" + argument + " ? -1 : 0)");
+						StatusList.Contains(ConversionNote.CastOfBooleanToSignedIntegerOrFloatingPoint);
 						continue;
 					}
 					if (castFunction == "CUShort")
 					{
-						_g1332._g1362(ref code, position, 1 + closeIndex - position, "(" + argument + " ? ushort.MaxValue : 0)");
-						_g602._g618(_g599.CastOfBooleanToUnsignedInteger);
+						StringFunctions.ReplaceAt(ref code, position, 1 + closeIndex - position, "(" + argument + " ? ushort.MaxValue : 0)");
+						StatusList.Contains(ConversionNote.CastOfBooleanToUnsignedInteger);
 						continue;
 					}
 					if (castFunction == "CUInt")
 					{
-						_g1332._g1362(ref code, position, 1 + closeIndex - position, "(" + argument + " ? uint.MaxValue : 0)");
-						_g602._g618(_g599.CastOfBooleanToUnsignedInteger);
+						StringFunctions.ReplaceAt(ref code, position, 1 + closeIndex - position, "(" + argument + " ? uint.MaxValue : 0)");
+						StatusList.Contains(ConversionNote.CastOfBooleanToUnsignedInteger);
 						continue;
 					}
 					if (castFunction == "CULng")
 					{
-						_g1332._g1362(ref code, position, 1 + closeIndex - position, "(" + argument + " ? ulong.MaxValue : 0)");
-						_g602._g618(_g599.CastOfBooleanToUnsignedInteger);
+						StringFunctions.ReplaceAt(ref code, position, 1 + closeIndex - position, "(" + argument + " ? ulong.MaxValue : 0)");
+						StatusList.Contains(ConversionNote.CastOfBooleanToUnsignedInteger);
 						continue;
 					}
 					if (castFunction == "CByte")
 					{
-						_g1332._g1362(ref code, position, 1 + closeIndex - position, "(" + argument + " ? byte.MaxValue : 0)");
-						_g602._g618(_g599.CastOfBooleanToUnsignedInteger);
+						StringFunctions.ReplaceAt(ref code, position, 1 + closeIndex - position, "(" + argument + " ? byte.MaxValue : 0)");
+						StatusList.Contains(ConversionNote.CastOfBooleanToUnsignedInteger);
 						continue;
 					}
 				}
@@ -214,11 +214,11 @@ internal static partial class _g1598
 				{
 					if (_g943._g989(argument))
 					{
-						_g1332._g1362(ref code, position, 1 + closeIndex - position, "(" + argument + ").ToString()");
+						StringFunctions.ReplaceAt(ref code, position, 1 + closeIndex - position, "(" + argument + ").ToString()");
 					}
 					else
 					{
-						_g1332._g1362(ref code, position, 1 + closeIndex - position, argument + ".ToString()");
+						StringFunctions.ReplaceAt(ref code, position, 1 + closeIndex - position, argument + ".ToString()");
 					}
 					continue;
 				}
@@ -252,15 +252,15 @@ internal static partial class _g1598
 				// appended only when the literal does not already end with it.
 				if (castFunction == "CChar")
 				{
-					if (_g1332._g1347(argument))
+					if (StringFunctions.IsCharStringLiteral(argument))
 					{
-						if (_g1332.Copyright_LorriVik_g1345(argument, "c"))
+						if (StringFunctions.EndsWithWord(argument, "c"))
 						{
-							_g1332._g1362(ref code, position, 1 + closeIndex - position, argument);
+							StringFunctions.ReplaceAt(ref code, position, 1 + closeIndex - position, argument);
 						}
 						else
 						{
-							_g1332._g1362(ref code, position, 1 + closeIndex - position, argument + "c");
+							StringFunctions.ReplaceAt(ref code, position, 1 + closeIndex - position, argument + "c");
 						}
 						continue;
 					}
@@ -270,10 +270,10 @@ internal static partial class _g1598
 					// String conversions are first given a temporary name so that
 					// FinishStringConversions can later decide per argument between a
 					// cast-and-ToString form and the library call.
-					_g1332._g1362(ref code, position, castFunction.Length, Copyright_LorriVik_m0);
+					StringFunctions.ReplaceAt(ref code, position, castFunction.Length, Copyright_LorriVik_m0);
 					continue;
 				}
-				_g1332._g1362(ref code, position, castFunction.Length, replacement);
+				StringFunctions.ReplaceAt(ref code, position, castFunction.Length, replacement);
 			}
 		}
 	}
@@ -293,7 +293,7 @@ internal static partial class _g1598
 		{
 			string qualifiedName = "System.Convert." + convertMethod;
 			int position = -1;
-			while ((position = _g1332.Copyright_LorriVik_g1375(code, qualifiedName + "(", position + 1)) > -1)
+			while ((position = StringFunctions.IndexOfUnqualifiedWord(code, qualifiedName + "(", position + 1)) > -1)
 			{
 				string replacement = _g1193.Copyright_LorriVik_g1235(convertMethod);
 				if (replacement.Length <= 0)
@@ -303,18 +303,18 @@ internal static partial class _g1598
 				// The opening parenthesis sits directly after the qualified name, because the
 				// search matched the name followed by '('.
 				int openIndex = position + qualifiedName.Length;
-				int closeIndex = _g144._g149(code, openIndex, _g143.Round);
+				int closeIndex = BracketHelper.FindMatchingClose(code, openIndex, BracketType.Round);
 				if (closeIndex <= -1)
 				{
 					continue;
 				}
-				string argument = _g144.Copyright_LorriVik_g145(code, openIndex, closeIndex).Trim();
-				if (_g526.Copyright_LorriVik_g530(argument))
+				string argument = BracketHelper.GetBracketContents(code, openIndex, closeIndex).Trim();
+				if (IdentifierHelper.IsValidIdentifier(argument))
 				{
 					// The closing parenthesis is removed before the name, since removing the name
 					// first would shift closeIndex.
 					code = code.Remove(closeIndex, 1);
-					_g1332._g1362(ref code, position, qualifiedName.Length + 1, replacement);
+					StringFunctions.ReplaceAt(ref code, position, qualifiedName.Length + 1, replacement);
 				}
 				else if (_g673._g677(argument))
 				{
@@ -323,7 +323,7 @@ internal static partial class _g1598
 				}
 				else
 				{
-					_g1332._g1362(ref code, position, qualifiedName.Length + 1, replacement + "(");
+					StringFunctions.ReplaceAt(ref code, position, qualifiedName.Length + 1, replacement + "(");
 				}
 			}
 		}
@@ -340,51 +340,51 @@ internal static partial class _g1598
 			return;
 		}
 		int position = -1;
-		while ((position = _g1332.Copyright_LorriVik_g1375(code, "Convert.ToStringTemp(", position + 1, false, true, false)) > -1)
+		while ((position = StringFunctions.IndexOfUnqualifiedWord(code, "Convert.ToStringTemp(", position + 1, false, true, false)) > -1)
 		{
 			int openIndex = code.IndexOf('(', position);
-			int closeIndex = _g144._g149(code, openIndex, _g143.Round);
+			int closeIndex = BracketHelper.FindMatchingClose(code, openIndex, BracketType.Round);
 			if (closeIndex <= -1)
 			{
 				continue;
 			}
-			string argument = _g144.Copyright_LorriVik_g145(code, openIndex, closeIndex).Trim();
+			string argument = BracketHelper.GetBracketContents(code, openIndex, closeIndex).Trim();
 			// Arguments passing this check are cast to int before ToString so the numeric value is
 			// printed.
 			if (_g1999._g123(argument))
 			{
-				_g1332._g1362(ref code, position, 1 + closeIndex - position, "((int)" + argument + ").ToString()");
+				StringFunctions.ReplaceAt(ref code, position, 1 + closeIndex - position, "((int)" + argument + ").ToString()");
 			}
 			else
 			{
-				_g1332._g1362(ref code, position, Copyright_LorriVik_m0.Length, "System.Convert.ToString");
+				StringFunctions.ReplaceAt(ref code, position, Copyright_LorriVik_m0.Length, "System.Convert.ToString");
 			}
 		}
 		foreach (string functionName in Copyright_LorriVik_m10)
 		{
 			int start = -1;
-			while ((start = _g1332.Copyright_LorriVik_g1375(code, functionName + "(", start + 1, false, true, false)) > -1)
+			while ((start = StringFunctions.IndexOfUnqualifiedWord(code, functionName + "(", start + 1, false, true, false)) > -1)
 			{
 				int argumentOpen = code.IndexOf('(', start);
-				int argumentClose = _g144._g149(code, argumentOpen, _g143.Round);
+				int argumentClose = BracketHelper.FindMatchingClose(code, argumentOpen, BracketType.Round);
 				if (argumentClose <= -1)
 				{
 					continue;
 				}
-				string argumentText = _g144.Copyright_LorriVik_g145(code, argumentOpen, argumentClose).Trim();
+				string argumentText = BracketHelper.GetBracketContents(code, argumentOpen, argumentClose).Trim();
 				// Only arguments inferred as char with an index suffix are rewritten to a string
 				// constructor; everything else is left as is.
-				if (!_g1008.Copyright_LorriVik_g125(argumentText, true, out var expressionType, out var rankSuffix, out var indexSuffix) || _g1008._g1048(expressionType) != _g1004.Char || indexSuffix.Length <= 0)
+				if (!_g1008.Copyright_LorriVik_g125(argumentText, true, out var expressionType, out var rankSuffix, out var indexSuffix) || _g1008._g1048(expressionType) != PrimitiveType.Char || indexSuffix.Length <= 0)
 				{
 					continue;
 				}
-				if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.CSharpCode)
+				if (App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode)
 				{
-					_g1332._g1362(ref code, start, functionName.Length, "new string");
+					StringFunctions.ReplaceAt(ref code, start, functionName.Length, "new string");
 				}
 				else
 				{
-					_g1332._g1362(ref code, start, functionName.Length, "new String");
+					StringFunctions.ReplaceAt(ref code, start, functionName.Length, "new String");
 				}
 			}
 		}
@@ -400,16 +400,16 @@ internal static partial class _g1598
 			return;
 		}
 		int position = -1;
-		while ((position = _g1332.Copyright_LorriVik_g1375(code, "CType(", position + 1)) > -1)
+		while ((position = StringFunctions.IndexOfUnqualifiedWord(code, "CType(", position + 1)) > -1)
 		{
 			int nameEnd = position + "CType".Length;
-			int closeIndex = _g144._g149(code, nameEnd, _g143.Round);
-			string arguments = _g144.Copyright_LorriVik_g145(code, nameEnd, closeIndex);
+			int closeIndex = BracketHelper.FindMatchingClose(code, nameEnd, BracketType.Round);
+			string arguments = BracketHelper.GetBracketContents(code, nameEnd, closeIndex);
 			if (arguments.Trim().Length == 0)
 			{
 				continue;
 			}
-			string[] parts = _g1332.Copyright_LorriVik_g1370(arguments, ',', false);
+			string[] parts = StringFunctions.SplitOutsideBrackets(arguments, ',', false);
 			// Anything other than exactly two top-level arguments is not a CType form this method
 			// understands and is skipped.
 			if (parts.Length != 2)
@@ -423,11 +423,11 @@ internal static partial class _g1598
 			// target language, but conversion still proceeds.
 			if (typeInfo._g273 > -1 || typeInfo._g473 > -1)
 			{
-				_g602._g618(_g599.CTypeTargetIsGenericTypeParameter);
+				StatusList.Contains(ConversionNote.CTypeTargetIsGenericTypeParameter);
 			}
-			if (expression == Copyright_LorriVik_g2160._g2346)
+			if (expression == Keywords.NullLiteral)
 			{
-				int ofIndex = _g1332._g1374(targetType, "(Of ", 0, false, true, false);
+				int ofIndex = StringFunctions.IndexOfInCode(targetType, "(Of ", 0, false, true, false);
 				string typeArguments;
 				string typeName;
 				if (ofIndex > -1)
@@ -440,7 +440,7 @@ internal static partial class _g1598
 					typeArguments = "";
 					typeName = targetType;
 				}
-				_g1332._g1362(ref code, position, 1 + closeIndex - position, Copyright_LorriVik_g230._g233(typeName, typeArguments, false));
+				StringFunctions.ReplaceAt(ref code, position, 1 + closeIndex - position, Copyright_LorriVik_g230._g233(typeName, typeArguments, false));
 				continue;
 			}
 			string vbType = targetType;
@@ -449,17 +449,17 @@ internal static partial class _g1598
 			{
 				// The argument list is reduced to the expression before the name is swapped, so
 				// the earlier indexes stay valid for the second replacement.
-				_g1332._g1362(ref code, nameEnd + 1, closeIndex - nameEnd - 1, expression);
-				_g1332._g1362(ref code, position, "CType".Length, conversionFunction);
+				StringFunctions.ReplaceAt(ref code, nameEnd + 1, closeIndex - nameEnd - 1, expression);
+				StringFunctions.ReplaceAt(ref code, position, "CType".Length, conversionFunction);
 			}
 			else
 			{
 				// When a cast to Object is immediately followed by a member access on a name not
 				// in the known set, a dynamic cast is used so the member can still be called.
-				if (closeIndex + 2 < code.Length && code[closeIndex + 1] == '.' && _g1008._g1048(targetType) == _g1004.Object)
+				if (closeIndex + 2 < code.Length && code[closeIndex + 1] == '.' && _g1008._g1048(targetType) == PrimitiveType.Object)
 				{
-					string memberName = _g526.Copyright_LorriVik_g535(code.Substring(closeIndex + 2));
-					if (memberName.Length > 0 && !Copyright_LorriVik_g295._g324.Contains(memberName))
+					string memberName = IdentifierHelper.GetLeadingQualifiedIdentifier(code.Substring(closeIndex + 2));
+					if (memberName.Length > 0 && !FrameworkTypeInfo.ObjectMethodNames.Contains(memberName))
 					{
 						_m13(ref code, "dynamic", expression, position, closeIndex);
 						continue;
@@ -481,16 +481,16 @@ internal static partial class _g1598
 			return;
 		}
 		int position = -1;
-		while ((position = _g1332.Copyright_LorriVik_g1375(code, "DirectCast(", position + 1)) > -1)
+		while ((position = StringFunctions.IndexOfUnqualifiedWord(code, "DirectCast(", position + 1)) > -1)
 		{
 			int nameEnd = position + "DirectCast".Length;
-			int closeIndex = _g144._g149(code, nameEnd, _g143.Round);
-			string arguments = _g144.Copyright_LorriVik_g145(code, nameEnd, closeIndex);
+			int closeIndex = BracketHelper.FindMatchingClose(code, nameEnd, BracketType.Round);
+			string arguments = BracketHelper.GetBracketContents(code, nameEnd, closeIndex);
 			if (arguments.Trim().Length == 0)
 			{
 				continue;
 			}
-			string[] parts = _g1332.Copyright_LorriVik_g1370(arguments, ',', false);
+			string[] parts = StringFunctions.SplitOutsideBrackets(arguments, ',', false);
 			if (parts.Length == 2)
 			{
 				string expression = parts[0].Trim();
@@ -507,42 +507,42 @@ internal static partial class _g1598
 			return;
 		}
 		int position = -1;
-		while ((position = _g1332.Copyright_LorriVik_g1375(code, "Microsoft.VisualBasic.Conversion.CTypeDynamic", position + 1)) > -1)
+		while ((position = StringFunctions.IndexOfUnqualifiedWord(code, "Microsoft.VisualBasic.Conversion.CTypeDynamic", position + 1)) > -1)
 		{
 			// Stops when the name is not followed by a call, since no later occurrence is then
 			// processed either.
-			if (_g1332._g1388(code, position + "Microsoft.VisualBasic.Conversion.CTypeDynamic".Length) != '(')
+			if (StringFunctions.NextNonWhitespaceChar(code, position + "Microsoft.VisualBasic.Conversion.CTypeDynamic".Length) != '(')
 			{
 				break;
 			}
 			int openIndex = code.IndexOf('(', position + "Microsoft.VisualBasic.Conversion.CTypeDynamic".Length);
 			// The generic form CTypeDynamic(Of T)(value) takes the type from the first
 			// parenthesised group and the value from the second.
-			if (_g1332._g1344(code.Substring(openIndex + 1).TrimStart(new char[0]), "Of "))
+			if (StringFunctions.StartsWithWord(code.Substring(openIndex + 1).TrimStart(new char[0]), "Of "))
 			{
-				int typeClose = _g144._g149(code, openIndex, _g143.Round);
-				if (typeClose <= -1 || _g1332._g1388(code, typeClose + 1) != '(')
+				int typeClose = BracketHelper.FindMatchingClose(code, openIndex, BracketType.Round);
+				if (typeClose <= -1 || StringFunctions.NextNonWhitespaceChar(code, typeClose + 1) != '(')
 				{
 					continue;
 				}
 				int argumentOpen = code.IndexOf('(', typeClose + 1);
-				string argument = _g144.Copyright_LorriVik_g145(code, argumentOpen, _g143.Round).Trim();
+				string argument = BracketHelper.GetBracketContents(code, argumentOpen, BracketType.Round).Trim();
 				if (argument.Length <= 0)
 				{
 					continue;
 				}
-				string genericType = _g144.Copyright_LorriVik_g145(code, openIndex, _g143.Round).Trim().Substring("Of ".Length);
+				string genericType = BracketHelper.GetBracketContents(code, openIndex, BracketType.Round).Trim().Substring("Of ".Length);
 				string genericCast = ((!_g943._g989(argument)) ? ("(" + genericType + ")" + argument) : ("(" + genericType + ")(" + argument + ")"));
-				int argumentClose = _g144._g149(code, argumentOpen, _g143.Round);
-				_g1332._g1362(ref code, position, 1 + argumentClose - position, genericCast);
+				int argumentClose = BracketHelper.FindMatchingClose(code, argumentOpen, BracketType.Round);
+				StringFunctions.ReplaceAt(ref code, position, 1 + argumentClose - position, genericCast);
 				continue;
 			}
-			string arguments = _g144.Copyright_LorriVik_g145(code, openIndex, _g143.Round).Trim();
+			string arguments = BracketHelper.GetBracketContents(code, openIndex, BracketType.Round).Trim();
 			if (arguments.Length <= 0)
 			{
 				continue;
 			}
-			string[] parts = _g1332.Copyright_LorriVik_g1370(arguments, ',', false);
+			string[] parts = StringFunctions.SplitOutsideBrackets(arguments, ',', false);
 			if (parts.Length != 2)
 			{
 				continue;
@@ -550,14 +550,14 @@ internal static partial class _g1598
 			string typeExpression = parts[1].Trim();
 			// The non-generic form converts only when the second argument is a GetType expression,
 			// taking the type name from inside it.
-			if (_g1323._g1327(typeExpression, "GetType("))
+			if (Extensions.StartsWithOrdinal(typeExpression, "GetType("))
 			{
 				string value = parts[0].Trim();
 				int typeOpen = typeExpression.IndexOf('(');
-				string typeName = _g144.Copyright_LorriVik_g145(typeExpression, typeOpen, _g143.Round).Trim();
+				string typeName = BracketHelper.GetBracketContents(typeExpression, typeOpen, BracketType.Round).Trim();
 				string cast = ((!_g943._g989(value)) ? ("(" + typeName + ")" + value) : ("(" + typeName + ")(" + value + ")"));
-				int closeIndex = _g144._g149(code, openIndex, _g143.Round);
-				_g1332._g1362(ref code, position, 1 + closeIndex - position, cast);
+				int closeIndex = BracketHelper.FindMatchingClose(code, openIndex, BracketType.Round);
+				StringFunctions.ReplaceAt(ref code, position, 1 + closeIndex - position, cast);
 			}
 		}
 	}
@@ -576,22 +576,22 @@ internal static partial class _g1598
 				// Inserts a space after each operator first so one search pattern matches both
 				// spacings; the replacement offset of three assumes a two-character operator plus
 				// that space.
-				_g1332._g1363(ref code, comparisonOperator + Copyright_LorriVik_g2160._g2346, comparisonOperator + " " + Copyright_LorriVik_g2160._g2346, true);
+				StringFunctions.ReplaceWord(ref code, comparisonOperator + Keywords.NullLiteral, comparisonOperator + " " + Keywords.NullLiteral, true);
 				int position = -1;
-				while ((position = _g1332._g1374(code, comparisonOperator + " " + Copyright_LorriVik_g2160._g2346, position + 1)) > -1)
+				while ((position = StringFunctions.IndexOfInCode(code, comparisonOperator + " " + Keywords.NullLiteral, position + 1)) > -1)
 				{
-					string operand = _g943._g981(code, position, Copyright_LorriVik_g940.None);
+					string operand = _g943._g981(code, position, OperatorPrecedence.None);
 					if (operand.Length > 0)
 					{
 						string operandType = _g1008._g887(operand, true);
-						if (operandType.Length > 0 && _g1008._g1048(operandType) == _g1004.String)
+						if (operandType.Length > 0 && _g1008._g1048(operandType) == PrimitiveType.String)
 						{
-							_g1332._g1362(ref code, position + 3, Copyright_LorriVik_g2160._g2346.Length, "\"\"");
+							StringFunctions.ReplaceAt(ref code, position + 3, Keywords.NullLiteral.Length, "\"\"");
 						}
 					}
-					else if (_g1323._g1326(code.Substring(0, position).TrimEnd(new char[0]), '$'))
+					else if (Extensions.EndsWith(code.Substring(0, position).TrimEnd(new char[0]), '$'))
 					{
-						_g1332._g1362(ref code, position + 3, Copyright_LorriVik_g2160._g2346.Length, "\"\"");
+						StringFunctions.ReplaceAt(ref code, position + 3, Keywords.NullLiteral.Length, "\"\"");
 					}
 				}
 			}
@@ -604,32 +604,32 @@ internal static partial class _g1598
 	/// </summary>
 	internal static void ConvertArrayAccess(ref string code, string name, ref int start, ref int end, int maxArguments, int minArguments, string memberName, bool checkKeyword, bool preserveCase, bool adjustName, bool allowMoreArguments, bool appendMember)
 	{
-		if (name == "base" && end < code.Length && _g1332._g1388(code, end) == '(')
+		if (name == "base" && end < code.Length && StringFunctions.NextNonWhitespaceChar(code, end) == '(')
 		{
 			return;
 		}
-		if (checkKeyword && _g1332._g1343(name, Copyright_LorriVik_g2160._g2201) && _g1323._g1327(code.Substring(start), Copyright_LorriVik_g2160._g2201))
+		if (checkKeyword && StringFunctions.EqualsIgnoreCase(name, Keywords.Default) && Extensions.StartsWithOrdinal(code.Substring(start), Keywords.Default))
 		{
 			return;
 		}
 		// Access directly preceded by this keyword is left alone.
-		if (_g1323._g1328(code.Substring(0, start).TrimEnd(new char[0]), Copyright_LorriVik_g2160._g2349))
+		if (Extensions.EndsWithOrdinal(code.Substring(0, start).TrimEnd(new char[0]), Keywords.NewKeyword))
 		{
 			return;
 		}
 		int memberIndex = -1;
 		int openIndex = -1;
-		if (_g1332._g1374(code, name + "." + memberName, start, false, false, false) == start)
+		if (StringFunctions.IndexOfInCode(code, name + "." + memberName, start, false, false, false) == start)
 		{
 			memberIndex = start + name.Length;
 			if (memberIndex > 0)
 			{
 				int afterMember = end + 1 + memberName.Length;
-				if (_g1332._g1344(code.Substring(afterMember).TrimStart(new char[0]), "(Of "))
+				if (StringFunctions.StartsWithWord(code.Substring(afterMember).TrimStart(new char[0]), "(Of "))
 				{
 					int typeArgumentsOpen = code.IndexOf('(', afterMember);
-					int typeArgumentsClose = _g144._g149(code, typeArgumentsOpen, _g143.Round);
-					if (typeArgumentsClose > -1 && _g1332._g1388(code, typeArgumentsClose + 1) == '(')
+					int typeArgumentsClose = BracketHelper.FindMatchingClose(code, typeArgumentsOpen, BracketType.Round);
+					if (typeArgumentsClose > -1 && StringFunctions.NextNonWhitespaceChar(code, typeArgumentsClose + 1) == '(')
 					{
 						openIndex = code.IndexOf('(', typeArgumentsClose + 1);
 					}
@@ -640,16 +640,16 @@ internal static partial class _g1598
 				}
 			}
 		}
-		else if (_g1332._g1344(code.Substring(end).TrimStart(new char[0]), "(Of "))
+		else if (StringFunctions.StartsWithWord(code.Substring(end).TrimStart(new char[0]), "(Of "))
 		{
 			int typeArgumentsOpen = code.IndexOf('(', end);
-			int typeArgumentsClose = _g144._g149(code, typeArgumentsOpen, _g143.Round);
-			if (typeArgumentsClose > -1 && _g1332._g1388(code, typeArgumentsClose + 1) == '(')
+			int typeArgumentsClose = BracketHelper.FindMatchingClose(code, typeArgumentsOpen, BracketType.Round);
+			if (typeArgumentsClose > -1 && StringFunctions.NextNonWhitespaceChar(code, typeArgumentsClose + 1) == '(')
 			{
 				openIndex = code.IndexOf('(', typeArgumentsClose + 1);
 			}
 		}
-		else if (_g1332._g1388(code, start + name.Length) == '(')
+		else if (StringFunctions.NextNonWhitespaceChar(code, start + name.Length) == '(')
 		{
 			openIndex = code.IndexOf('(', start + name.Length);
 		}
@@ -662,19 +662,19 @@ internal static partial class _g1598
 			string precedingText = code.Substring(0, start - 1);
 			// ReDim and Preserve targets are array declarations rather than element accesses, so
 			// they are skipped.
-			if (_g1332.Copyright_LorriVik_g1345(precedingText, "redim ") || _g1332.Copyright_LorriVik_g1345(precedingText, "preserve "))
+			if (StringFunctions.EndsWithWord(precedingText, "redim ") || StringFunctions.EndsWithWord(precedingText, "preserve "))
 			{
 				return;
 			}
 		}
-		string arguments = _g144.Copyright_LorriVik_g145(code, openIndex, _g143.Round).Trim();
-		if (arguments.Trim().Length <= 0 || _g1332._g1344(arguments, Copyright_LorriVik_g2160._g2287 + " "))
+		string arguments = BracketHelper.GetBracketContents(code, openIndex, BracketType.Round).Trim();
+		if (arguments.Trim().Length <= 0 || StringFunctions.StartsWithWord(arguments, Keywords.Of + " "))
 		{
 			return;
 		}
 		// Accesses outside the minimum and maximum argument counts are not treated as array
 		// access, unless more arguments are explicitly allowed.
-		int argumentCount = _g1332.Copyright_LorriVik_g1370(arguments, ',', false).Length;
+		int argumentCount = StringFunctions.SplitOutsideBrackets(arguments, ',', false).Length;
 		if (argumentCount < minArguments)
 		{
 			return;
@@ -685,7 +685,7 @@ internal static partial class _g1598
 		}
 		if (adjustName)
 		{
-			int closeIndex = _g144._g149(code, openIndex, _g143.Round);
+			int closeIndex = BracketHelper.FindMatchingClose(code, openIndex, BracketType.Round);
 			if (closeIndex > -1)
 			{
 				int afterClose = closeIndex + 1;
@@ -705,7 +705,7 @@ internal static partial class _g1598
 				}
 			}
 		}
-		if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.JavaCode)
+		if (App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode)
 		{
 			if (memberIndex == -1)
 			{
@@ -717,22 +717,22 @@ internal static partial class _g1598
 			}
 			if (_g1749._g1796(code, memberName, memberIndex + 1, out var target, out var remainder))
 			{
-				_g636._g646(ref code, memberName, memberIndex + 1, remainder, target, Copyright_LorriVik_g2160._g2314 + memberName);
+				_g636._g646(ref code, memberName, memberIndex + 1, remainder, target, Keywords.Set + memberName);
 			}
 			else
 			{
-				code = code.Insert(memberIndex + 1, Copyright_LorriVik_g2160.Copyright_LorriVik_g2255);
-				_g1332._g1363(ref code, Copyright_LorriVik_g2160.Copyright_LorriVik_g2255 + memberName, Copyright_LorriVik_g2160.Copyright_LorriVik_g2255 + memberName, true);
+				code = code.Insert(memberIndex + 1, Keywords.Get);
+				StringFunctions.ReplaceWord(ref code, Keywords.Get + memberName, Keywords.Get + memberName, true);
 			}
 		}
 		else
 		{
 			_g1193._g1237(ref code, openIndex, 1);
-			int bracketClose = _g144._g149(code, openIndex, _g143.Square);
+			int bracketClose = BracketHelper.FindMatchingClose(code, openIndex, BracketType.Square);
 			// Chained accesses such as a(1)(2) are converted one bracket group at a time,
 			// continuing only while the inferred type of the text so far says another index
 			// applies.
-			while (bracketClose + 1 < code.Length && _g1332._g1388(code, bracketClose + 1) == '(')
+			while (bracketClose + 1 < code.Length && StringFunctions.NextNonWhitespaceChar(code, bracketClose + 1) == '(')
 			{
 				int nextOpen = code.IndexOf('(', bracketClose + 1);
 				string accessed = code.Substring(start, 1 + bracketClose - start);
@@ -742,9 +742,9 @@ internal static partial class _g1598
 				}
 				if (indexSuffix.Length > 0)
 				{
-					int parenthesisCount = 1 + _g1332._g1386(indexSuffix, ")(", false);
+					int parenthesisCount = 1 + StringFunctions.CountOccurrences(indexSuffix, ")(", false);
 					_g1193._g1237(ref code, nextOpen, parenthesisCount);
-					bracketClose = _g144._g149(code, nextOpen, _g143.Square);
+					bracketClose = BracketHelper.FindMatchingClose(code, nextOpen, BracketType.Square);
 				}
 				else
 				{
@@ -753,7 +753,7 @@ internal static partial class _g1598
 						break;
 					}
 					_g1193._g1237(ref code, nextOpen, 1);
-					bracketClose = _g144._g149(code, nextOpen, _g143.Square);
+					bracketClose = BracketHelper.FindMatchingClose(code, nextOpen, BracketType.Square);
 				}
 			}
 			if (appendMember)
@@ -770,9 +770,9 @@ internal static partial class _g1598
 		}
 		// Restores the given casing of name when the code spells it differently, unless case
 		// preservation was requested.
-		if (!preserveCase && start < code.Length && !_g1323._g1327(code.Substring(start), name) && _g1332._g1344(code.Substring(start), name))
+		if (!preserveCase && start < code.Length && !Extensions.StartsWithOrdinal(code.Substring(start), name) && StringFunctions.StartsWithWord(code.Substring(start), name))
 		{
-			_g1332._g1362(ref code, start, name.Length, name);
+			StringFunctions.ReplaceAt(ref code, start, name.Length, name);
 		}
 	}
 }

@@ -16,7 +16,7 @@ internal static partial class _g1598
 		// into the line.
 		if (endPos < line.Length)
 		{
-			_g1332._g1363 (ref line, varName + "!=", varName + " !=", false);
+			StringFunctions.ReplaceWord (ref line, varName + "!=", varName + " !=", false);
 
 			//NOTE: this logic assumes the assignment has been spaced properly in some regards (or that it will be)...
 			_g943._g962 (ref line, varName);
@@ -36,16 +36,16 @@ internal static partial class _g1598
 			{
 				// Seen after an && or || and before a closing parenthesis, the bare value is the
 				// last operand, so C# needs an explicit comparison against zero.
-				if (_g1332._g1388 (line, endPos) == ')')
+				if (StringFunctions.NextNonWhitespaceChar (line, endPos) == ')')
 				{
 					// Both searches test the text before startPos with trailing spaces removed, so
 					// "a && x)" and "a &&x)" match alike.
-					if (_g1323._g1328 (line.Substring (0, startPos).TrimEnd (new char[0]), "&&") || _g1323._g1328 (line.Substring (0, startPos).TrimEnd (new char[0]), "||"))
+					if (Extensions.EndsWithOrdinal (line.Substring (0, startPos).TrimEnd (new char[0]), "&&") || Extensions.EndsWithOrdinal (line.Substring (0, startPos).TrimEnd (new char[0]), "||"))
 					{
 						line = line.Insert (endPos, " != 0");
 						return;
 					}
-					else if (_g1323._g1328 (line.Substring (0, startPos).TrimEnd (new char[0]), " && ~") || _g1323._g1328 (line.Substring (0, startPos).TrimEnd (new char[0]), " || ~"))
+					else if (Extensions.EndsWithOrdinal (line.Substring (0, startPos).TrimEnd (new char[0]), " && ~") || Extensions.EndsWithOrdinal (line.Substring (0, startPos).TrimEnd (new char[0]), " || ~"))
 					{
 						// A negated operand becomes "== 0", so the '~' in front of it is dropped
 						// instead of being kept next to the comparison.
@@ -70,21 +70,21 @@ internal static partial class _g1598
 						}
 					}
 				}
-				else if (_g1323._g1326 (line.Substring (0, startPos).TrimEnd (new char[0]), '('))
+				else if (Extensions.EndsWith (line.Substring (0, startPos).TrimEnd (new char[0]), '('))
 				{
 					// With "(" just before the variable and && or || after it, the value is the
 					// first operand of a condition and gets "!= 0".
-					if (_g1323._g1327 (line.Substring (endPos).TrimStart (new char[0]), "&&") || _g1323._g1327 (line.Substring (endPos).TrimStart (new char[0]), "||"))
+					if (Extensions.StartsWithOrdinal (line.Substring (endPos).TrimStart (new char[0]), "&&") || Extensions.StartsWithOrdinal (line.Substring (endPos).TrimStart (new char[0]), "||"))
 					{
 						line = line.Insert (endPos, " != 0");
 						return;
 					}
 				}
-				else if (_g1323._g1328 (line.Substring (0, startPos).TrimEnd (new char[0]), "(~"))
+				else if (Extensions.EndsWithOrdinal (line.Substring (0, startPos).TrimEnd (new char[0]), "(~"))
 				{
 					// Same as the case above, for a negated first operand written "(~x &&"; the
 					// '~' goes and the comparison becomes "== 0".
-					if (_g1323._g1327 (line.Substring (endPos).TrimStart (new char[0]), "&&") || _g1323._g1327 (line.Substring (endPos).TrimStart (new char[0]), "||"))
+					if (Extensions.StartsWithOrdinal (line.Substring (endPos).TrimStart (new char[0]), "&&") || Extensions.StartsWithOrdinal (line.Substring (endPos).TrimStart (new char[0]), "||"))
 					{
 						line = line.Insert (endPos, " == 0");
 
@@ -121,7 +121,7 @@ internal static partial class _g1598
 		int opStartPos = -1;
 		// The next search starts one past the last hit, so a call that is skipped is not found
 		// again and the loop always moves forward.
-		while (line.Length > opStartPos && (opStartPos = _g1332._g1374 (line, "op_", opStartPos + 1, true, false, false)) > -1)
+		while (line.Length > opStartPos && (opStartPos = StringFunctions.IndexOfInCode (line, "op_", opStartPos + 1, true, false, false)) > -1)
 		{
 			int parenStartPos = line.IndexOf ('(', opStartPos);
 			if (parenStartPos == -1)
@@ -133,16 +133,16 @@ internal static partial class _g1598
 			string operatorMethodName = line.Substring (opStartPos, parenStartPos - opStartPos).Trim ();
 
 			// No C# operator is produced for op_Explicit; it is reported and left in the line.
-			if (_g1332._g1343 (operatorMethodName, "op_Explicit"))
+			if (StringFunctions.EqualsIgnoreCase (operatorMethodName, "op_Explicit"))
 			{
 				// no support for op_Explicit
-				_g602._g618(_g599.OpExplicit);
+				StatusList.Contains(ConversionNote.OpExplicit);
 				continue;
 			}
 
 			// The qualifier before "op_" is taken from the text up to the dot, which is why
 			// opStartPos - 1 is used.
-			string preOpMethod = _g526._g532(line.Substring (0, opStartPos - 1));
+			string preOpMethod = IdentifierHelper.GetTrailingQualifiedIdentifier(line.Substring (0, opStartPos - 1));
 			// With no qualifier there is no type to remove, so the call is left alone.
 			if (preOpMethod.Length == 0)
 			{
@@ -151,24 +151,24 @@ internal static partial class _g1598
 
 			// An implicit conversion becomes a cast to the converted type, e.g.
 			// "Foo.op_Implicit(x)" becomes "(Foo)(x)" once the type is mapped.
-			if (_g1332._g1343 (operatorMethodName, "op_Implicit"))
+			if (StringFunctions.EqualsIgnoreCase (operatorMethodName, "op_Implicit"))
 			{
 				string convertedType = _g1999.Copyright_LorriVik_g2005 (preOpMethod);
 
-				_g1332._g1363 (ref line, preOpMethod + "." + operatorMethodName, "(" + convertedType + ")", true);
+				StringFunctions.ReplaceWord (ref line, preOpMethod + "." + operatorMethodName, "(" + convertedType + ")", true);
 
 				continue;
 			}
 
 			// The arguments are the text inside the matching round brackets after the method name.
-			string parameters = _g144.Copyright_LorriVik_g145 (line, parenStartPos, _g143.Round);
+			string parameters = BracketHelper.GetBracketContents (line, parenStartPos, BracketType.Round);
 			if (parameters.Trim ().Length == 0)
 			{
 				continue;
 			}
 
 			// Splits at top-level commas only, so "f(a, b), c" counts as two arguments.
-			string[] parts = _g1332.Copyright_LorriVik_g1370 (parameters, ',', false);
+			string[] parts = StringFunctions.SplitOutsideBrackets (parameters, ',', false);
 
 			string newOpCode = "";
 
@@ -359,9 +359,9 @@ internal static partial class _g1598
 			if (newOpCode.Length > 0)
 			{
 				//assuming the invocation method has NO spaces added between period and method name and end of parameters for this code...
-				_g1332._g1362 (ref line, parenStartPos + 1, parameters.Length, newOpCode);
+				StringFunctions.ReplaceAt (ref line, parenStartPos + 1, parameters.Length, newOpCode);
 
-				_g1332._g1363 (ref line, preOpMethod + "." + operatorMethodName, "", false);
+				StringFunctions.ReplaceWord (ref line, preOpMethod + "." + operatorMethodName, "", false);
 			}
 		}
 	}
@@ -375,21 +375,21 @@ internal static partial class _g1598
 		tempName = "";
 		typeInfo = "";
 
-		withObject = line.Trim ().Substring (Copyright_LorriVik_g2160._g2342.Length).Trim ();
+		withObject = line.Trim ().Substring (Keywords.With.Length).Trim ();
 		// A parenthesised With expression is unwrapped, and the line is rebuilt around the
 		// unwrapped text.
 		if (_g943._g987 (withObject))
 		{
 			withObject = withObject.Substring (1, withObject.Length - 2).Trim ();
-			line = _g1332._g1339 (line) + "With " + withObject;
+			line = StringFunctions.GetLeadingWhitespace (line) + "With " + withObject;
 		}
 
-		if (!_g1323._g1326 (withObject, ')'))
+		if (!Extensions.EndsWith (withObject, ')'))
 		{
-			int dotPos = _g1332.Copyright_LorriVik_g1375 (withObject, Copyright_LorriVik_g2160._g2279, 0, false, true, false);
+			int dotPos = StringFunctions.IndexOfUnqualifiedWord (withObject, Keywords.New, 0, false, true, false);
 			// A dotted expression without its own argument list gets "()" added so that it is
 			// treated as an invocation from here on.
-			if (dotPos > -1 && !_g144._g152 (withObject, dotPos, _g143.Round))
+			if (dotPos > -1 && !BracketHelper.IsInsideBrackets (withObject, dotPos, BracketType.Round))
 			{
 				withObject += "()";
 				line += "()";
@@ -397,7 +397,7 @@ internal static partial class _g1598
 		}
 
 		int endWithPos;
-		if (_g1323._g1326 (withObject, ')') && Copyright_LorriVik_g1840.Copyright_LorriVik_g1860 (lines, "End With", Copyright_LorriVik_g1410.Local, lineIndex, true, false, out endWithPos, ""))
+		if (Extensions.EndsWith (withObject, ')') && Copyright_LorriVik_g1840.Copyright_LorriVik_g1860 (lines, "End With", DimConversionTypes.Local, lineIndex, true, false, out endWithPos, ""))
 		{
 			int stmtCount = 0;
 			// Counts the statements between With and End With; blank lines and lines that start
@@ -405,7 +405,7 @@ internal static partial class _g1598
 			for (int i = lineIndex + 1; i < endWithPos; i++)
 			{
 				string stmt = lines [i].Trim ();
-				if (stmt.Length > 0 && !_g1323._g1327 (stmt, "//"))
+				if (stmt.Length > 0 && !Extensions.StartsWithOrdinal (stmt, "//"))
 				{
 					stmtCount++;
 				}
@@ -422,11 +422,11 @@ internal static partial class _g1598
 			string con = "";
 			bool endsWithCollection = false;
 
-			if (_g1323._g1326 (withObject, ')'))
+			if (Extensions.EndsWith (withObject, ')'))
 			{
-				int parenStartPos = _g144.Copyright_LorriVik_g150 (withObject, withObject.Length - 1, _g143.Round);
+				int parenStartPos = BracketHelper.FindMatchingOpen (withObject, withObject.Length - 1, BracketType.Round);
 				// An expression ending in ".Item(...)" indexes a collection.
-				if (parenStartPos > -1 && _g1323._g1328 (withObject.Substring (0, parenStartPos).TrimEnd (new char[0]), ".Item"))
+				if (parenStartPos > -1 && Extensions.EndsWithOrdinal (withObject.Substring (0, parenStartPos).TrimEnd (new char[0]), ".Item"))
 				{
 					endsWithCollection = true;
 				}
@@ -449,7 +449,7 @@ internal static partial class _g1598
 			// collection item; it is declared only when the type is known.
 			if (varName.Length > 0 || !endsWithCollection)
 			{
-				tempName = _g1421._g1453;
+				tempName = SharedHelpers.NextTempVarName;
 
 				if (varName.Length > 0)
 				{
@@ -469,9 +469,9 @@ internal static partial class _g1598
 
 		// Makes sure "Case" follows "Select" so that later searches for the full keyword pair
 		// match.
-		if (!_g1332._g1344 (line.TrimStart (new char[0]), Copyright_LorriVik_g2160._g2313 + " " + Copyright_LorriVik_g2160._g2192))
+		if (!StringFunctions.StartsWithWord (line.TrimStart (new char[0]), Keywords.Select + " " + Keywords.Case))
 		{
-			_g1332._g1363 (ref line, Copyright_LorriVik_g2160._g2313, Copyright_LorriVik_g2160._g2313 + " " + Copyright_LorriVik_g2160._g2192, false);
+			StringFunctions.ReplaceWord (ref line, Keywords.Select, Keywords.Select + " " + Keywords.Case, false);
 		}
 
 		string condition;
@@ -484,7 +484,7 @@ internal static partial class _g1598
 		selectInfo._g1743 = conditionFlag;
 
 		int nextStmtPos = _g943._g974 (lines, lineIndex + 1);
-		if (nextStmtPos > -1 && _g1332._g1344 (lines [nextStmtPos].Trim (), Copyright_LorriVik_g2160.Copyright_LorriVik_g2225))
+		if (nextStmtPos > -1 && StringFunctions.StartsWithWord (lines [nextStmtPos].Trim (), Keywords.EndSelect))
 		{
 			selectInfo._g1748 = true;
 		}
@@ -505,11 +505,11 @@ internal static partial class _g1598
 				_g1193._g1236 (ref condition, withObjects.Peek ());
 			}
 
-			string indent = _g1332._g1339 (line);
+			string indent = StringFunctions.GetLeadingWhitespace (line);
 			bool needsTemp;
 			// A condition ending in "()" is a call, so it always needs a temporary; anything else
 			// asks the checker.
-			if (!_g1323._g1328 (condition, "()"))
+			if (!Extensions.EndsWithOrdinal (condition, "()"))
 			{
 				needsTemp = _g2427._g909(condition);
 			}
@@ -520,7 +520,7 @@ internal static partial class _g1598
 
 			if (needsTemp)
 			{
-				string tempName = _g1421._g1453;
+				string tempName = SharedHelpers.NextTempVarName;
 				string replStr = indent + "Dim " + tempName + " = " + condition;
 				// The temporary is declared on the line just after the Select, so the selector is
 				// evaluated only once.
@@ -534,15 +534,15 @@ internal static partial class _g1598
 			}
 
 			//this lets us know if the select statement was left alone or changed....
-			selectInfo.Copyright_LorriVik_g1740 = _g1332._g1339 (line);
+			selectInfo.Copyright_LorriVik_g1740 = StringFunctions.GetLeadingWhitespace (line);
 
 			int endSelectPos = Copyright_LorriVik_g1840._g1853 (lines, lineIndex);
 			if (endSelectPos > -1)
 			{
 				int casePos;
-				if (Copyright_LorriVik_g1840.Copyright_LorriVik_g1860 (lines, "Case ", Copyright_LorriVik_g1410.Local, lineIndex + 1, false, true, out casePos, ""))
+				if (Copyright_LorriVik_g1840.Copyright_LorriVik_g1860 (lines, "Case ", DimConversionTypes.Local, lineIndex + 1, false, true, out casePos, ""))
 				{
-					string caseIndent = _g1332._g1339 (lines [casePos]);
+					string caseIndent = StringFunctions.GetLeadingWhitespace (lines [casePos]);
 					// When Case lines are indented deeper than the Select, every line up to End
 					// Select is moved back to the Select's indent.
 					if (caseIndent.Length > indent.Length)
@@ -550,7 +550,7 @@ internal static partial class _g1598
 						for (int i = lineIndex + 1; i < endSelectPos; i++)
 						{
 							string caseLine = lines[i];
-							_g1332._g1401(ref caseLine, caseIndent, indent);
+							StringFunctions.ReplaceIndentation(ref caseLine, caseIndent, indent);
 							lines[i] = caseLine;
 						}
 					}
@@ -563,11 +563,11 @@ internal static partial class _g1598
 		// A condition that is already parenthesised is not wrapped a second time.
 		if (_g943._g987 (condition))
 		{
-			line = _g1332._g1339 (line) + "switch " + condition;
+			line = StringFunctions.GetLeadingWhitespace (line) + "switch " + condition;
 		}
 		else
 		{
-			line = _g1332._g1339 (line) + "switch (" + condition + ")";
+			line = StringFunctions.GetLeadingWhitespace (line) + "switch (" + condition + ")";
 		}
 
 		//we don't know for sure the condition will be handled as a method invocation
@@ -588,7 +588,7 @@ internal static partial class _g1598
 			else if (typCastEq.Length > 0 && _g1008._g1026(conPre))
 			{
 				//possibly contains a modulus or something...
-				string castType = _g144.Copyright_LorriVik_g145 (typCastEq, 0, _g143.Angle).Trim ();
+				string castType = BracketHelper.GetBracketContents (typCastEq, 0, BracketType.Angle).Trim ();
 				if (_g1999._g86(castType))
 				{
 					selectInfo._g1746 = castType;
@@ -608,15 +608,15 @@ internal static partial class _g1598
 	/// Wraps a variable in a cast or a Convert call to match its declared type, and moves startPos
 	/// and endPos so they still bracket the variable name. Returns false when nothing is inserted.
 	/// </summary>
-	internal static bool _g1658 (ref string line, string varName, string typeName, _g1004 varType, ref int startPos, ref int endPos)
+	internal static bool _g1658 (ref string line, string varName, string typeName, PrimitiveType varType, ref int startPos, ref int endPos)
 	{
 		// In C# output a "var" declaration has no type name to cast to.
-		if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.CSharpCode && typeName == "var")
+		if (App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode && typeName == "var")
 		{
 			return false;
 		}
 
-		if (varType == _g1004.Object)
+		if (varType == PrimitiveType.Object)
 		{
 			return false;
 		}
@@ -626,11 +626,11 @@ internal static partial class _g1598
 			return false;
 		}
 
-		if (varType == _g1004.String)
+		if (varType == PrimitiveType.String)
 		{
 			// A type name ending in ']' is an array, so a cast is used where the scalar form uses
 			// Convert.ToString.
-			if (_g1323._g1326(typeName, ']'))
+			if (Extensions.EndsWith(typeName, ']'))
 			{
 				string castStr = "(string[])";
 
@@ -662,7 +662,7 @@ internal static partial class _g1598
 		}
 
 		string convertMethodName;
-		if (!_g1323._g1326(typeName, ']') && !_g1323._g1326(typeName, ')'))
+		if (!Extensions.EndsWith(typeName, ']') && !Extensions.EndsWith(typeName, ')'))
 		{
 			convertMethodName = _g1193._g1232(varType);
 		}
@@ -678,7 +678,7 @@ internal static partial class _g1598
 
 			// Convert methods differ in length, so the variable is found again instead of
 			// computing its new position.
-			startPos = _g1332.Copyright_LorriVik_g1375(
+			startPos = StringFunctions.IndexOfUnqualifiedWord(
 				line, varName, startPos, false, true, false);
 
 			endPos = startPos + varName.Length;
@@ -733,16 +733,16 @@ internal static partial class _g1598
 			atEnd = false;
 
 			char nextChar = '\0';
-			nextChar = _g1332._g1388(line, endPos + 1);
+			nextChar = StringFunctions.NextNonWhitespaceChar(line, endPos + 1);
 			if (nextChar == ',' || nextChar == ')' || nextChar == ']' || nextChar == '=' || nextChar == '!')
 			{
 				wrap = false;
 			}
 		}
 
-		if (_g1332._g1344(value, Copyright_LorriVik_g2160.Copyright_LorriVik_g2180 + " "))
+		if (StringFunctions.StartsWithWord(value, Keywords.AddressOf + " "))
 		{
-			value = value.Substring(Copyright_LorriVik_g2160.Copyright_LorriVik_g2180.Length + 1);
+			value = value.Substring(Keywords.AddressOf.Length + 1);
 		}
 
 		bool convertToInt = false;
@@ -750,23 +750,23 @@ internal static partial class _g1598
 		bool wrapValue;
 		if (_g943._g989(value))
 		{
-			if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.CSharpCode && _g1999._g86(methodName))
+			if (App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode && _g1999._g86(methodName))
 			{
 				string valueType = _g1008._g887(value, true);
 				if (valueType.Length > 0)
 				{
-					convertToInt = _g1008._g1048(valueType) == _g1004.String;
+					convertToInt = _g1008._g1048(valueType) == PrimitiveType.String;
 				}
 			}
 
 			wrapValue = true;
 		}
-		else if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.CSharpCode)
+		else if (App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode)
 		{
 			if (_g1999._g86(methodName))
 			{
 				string valueType = _g1008._g887(value, true);
-				if (_g1008._g1048(valueType) == _g1004.String)
+				if (_g1008._g1048(valueType) == PrimitiveType.String)
 				{
 					convertToInt = true;
 				}
@@ -813,11 +813,11 @@ internal static partial class _g1598
 		// ends with " )".
 		if (!atEnd)
 		{
-			int nextParenPos = _g1332._g1374(line, '(', endPos + 1, false);
+			int nextParenPos = StringFunctions.IndexOfInCode(line, '(', endPos + 1, false);
 
 			if (nextParenPos > -1)
 			{
-				if (!_g1332._g1354(line.Substring(endPos, nextParenPos - endPos), " )"))
+				if (!StringFunctions.ContainsCharNotIn(line.Substring(endPos, nextParenPos - endPos), " )"))
 				{
 					if (_g1999._g76(methodName) || methodArgs.Length > 0)
 					{
@@ -828,7 +828,7 @@ internal static partial class _g1598
 		}
 
 		// endPos is inclusive, hence the + 1 in the length.
-		_g1332._g1362 (ref line, startPos, endPos - startPos + 1, result);
+		StringFunctions.ReplaceAt (ref line, startPos, endPos - startPos + 1, result);
 	}
 
 	/// <summary>
@@ -845,20 +845,20 @@ internal static partial class _g1598
 		foreach (string stmt in _m14)
 		{
 			int stmtPos = -1;
-			while ((stmtPos = _g1332.Copyright_LorriVik_g1375(line, stmt, stmtPos + 1)) > -1)
+			while ((stmtPos = StringFunctions.IndexOfUnqualifiedWord(line, stmt, stmtPos + 1)) > -1)
 			{
-				if (_g1332._g1388(line, stmtPos + stmt.Length) == '(')
+				if (StringFunctions.NextNonWhitespaceChar(line, stmtPos + stmt.Length) == '(')
 				{
 					int parenBegin = line.IndexOf('(', stmtPos);
-					int parenEnd = _g144._g149 (line, parenBegin, _g143.Round);
+					int parenEnd = BracketHelper.FindMatchingClose (line, parenBegin, BracketType.Round);
 					if (parenEnd > -1 && parenEnd < line.Length - 1)
 					{
-						if (_g1332._g1344(line.Substring(parenEnd + 1).TrimStart(new char[0]), Copyright_LorriVik_g2160.Copyright_LorriVik_g2185 + " "))
+						if (StringFunctions.StartsWithWord(line.Substring(parenEnd + 1).TrimStart(new char[0]), Keywords.As + " "))
 						{
-							int dotPos = _g1332._g1374(line, Copyright_LorriVik_g2160.Copyright_LorriVik_g2185, parenEnd);
+							int dotPos = StringFunctions.IndexOfInCode(line, Keywords.As, parenEnd);
 
-							string opMethodName = _g943._g982(line, dotPos + Copyright_LorriVik_g2160.Copyright_LorriVik_g2185.Length, Copyright_LorriVik_g940.None);
-							int opMethodBeginPos = _g1323.Copyright_LorriVik_g1330(line, opMethodName, dotPos + Copyright_LorriVik_g2160.Copyright_LorriVik_g2185.Length);
+							string opMethodName = _g943._g982(line, dotPos + Keywords.As.Length, OperatorPrecedence.None);
+							int opMethodBeginPos = Extensions.IndexOfOrdinal(line, opMethodName, dotPos + Keywords.As.Length);
 							int opMethodEndPos = opMethodBeginPos + opMethodName.Length - 1;
 
 							line = line.Remove(dotPos, 1 + opMethodEndPos - dotPos).TrimEnd(new char[0]);
@@ -882,30 +882,30 @@ internal static partial class _g1598
 		foreach (string stmt in _m14)
 		{
 			int stmtPos = -1;
-			while ((stmtPos = _g1332.Copyright_LorriVik_g1375(line, stmt, stmtPos + 1)) > -1)
+			while ((stmtPos = StringFunctions.IndexOfUnqualifiedWord(line, stmt, stmtPos + 1)) > -1)
 			{
-				if (_g1332._g1388(line, stmtPos + stmt.Length) == '(')
+				if (StringFunctions.NextNonWhitespaceChar(line, stmtPos + stmt.Length) == '(')
 				{
 					int parenBegin = line.IndexOf('(', stmtPos);
-					int parenEnd = _g144._g149 (line, parenBegin, _g143.Round);
+					int parenEnd = BracketHelper.FindMatchingClose (line, parenBegin, BracketType.Round);
 
 					if (parenEnd > -1)
 					{
 						// When the removed word comes right before the keyword, every position
 						// after it moves left by its length.
-						bool csLambda = _g1332.Copyright_LorriVik_g1345(line.Substring(0, parenBegin).TrimEnd(new char[0]), Copyright_LorriVik_g2160._g2269 + " " + Copyright_LorriVik_g2160._g2254);
+						bool csLambda = StringFunctions.EndsWithWord(line.Substring(0, parenBegin).TrimEnd(new char[0]), Keywords.Iterator + " " + Keywords.Function);
 						if (csLambda)
 						{
-							int pos = _g1332._g1378(line, Copyright_LorriVik_g2160._g2269, parenBegin);
-							line = line.Remove(pos, Copyright_LorriVik_g2160._g2269.Length);
+							int pos = StringFunctions.LastIndexOfUnqualifiedWord(line, Keywords.Iterator, parenBegin);
+							line = line.Remove(pos, Keywords.Iterator.Length);
 
-							stmtPos -= Copyright_LorriVik_g2160._g2269.Length;
-							parenBegin -= Copyright_LorriVik_g2160._g2269.Length;
-							parenEnd -= Copyright_LorriVik_g2160._g2269.Length;
+							stmtPos -= Keywords.Iterator.Length;
+							parenBegin -= Keywords.Iterator.Length;
+							parenEnd -= Keywords.Iterator.Length;
 						}
 
-						string parameters = _g144.Copyright_LorriVik_g145 (line, parenBegin, _g143.Round).Trim ();
-						string[] parts = _g1332.Copyright_LorriVik_g1370 (parameters, ',', false);
+						string parameters = BracketHelper.GetBracketContents (line, parenBegin, BracketType.Round).Trim ();
+						string[] parts = StringFunctions.SplitOutsideBrackets (parameters, ',', false);
 
 						// A space inside the first parameter means it carries a type clause, so
 						// the parameter list is converted.
@@ -916,25 +916,25 @@ internal static partial class _g1598
 							parameters = _g1999._g2003(parameters, out firstFlag, out secondFlag, true, true, false, lines, lineIndex);
 						}
 
-						_g1332._g1362 (ref line, stmtPos, 1 + parenEnd - stmtPos, "(" + parameters + ") => ");
+						StringFunctions.ReplaceAt (ref line, stmtPos, 1 + parenEnd - stmtPos, "(" + parameters + ") => ");
 
-						_g1332._g1377(ref line);
+						StringFunctions.CollapseSpaces(ref line);
 
 						// For this keyword a single '=' after the first word in the body is a
 						// comparison, so it becomes "==".
-						if (stmt == Copyright_LorriVik_g2160._g2254)
+						if (stmt == Keywords.Function)
 						{
-							int arrowPos = _g1323.Copyright_LorriVik_g1330(line, "=>", stmtPos);
+							int arrowPos = Extensions.IndexOfOrdinal(line, "=>", stmtPos);
 							int arrowEndPos = arrowPos + "=>".Length;
 
-							string firstWord = _g526.Copyright_LorriVik_g535 (line.Substring (arrowEndPos));
+							string firstWord = IdentifierHelper.GetLeadingQualifiedIdentifier (line.Substring (arrowEndPos));
 							if (firstWord.Length > 0)
 							{
-								int wordEndPos = _g1323.Copyright_LorriVik_g1330(line, firstWord, arrowEndPos) + firstWord.Length;
-								if (_g1332._g1388 (line, wordEndPos) == '=')
+								int wordEndPos = Extensions.IndexOfOrdinal(line, firstWord, arrowEndPos) + firstWord.Length;
+								if (StringFunctions.NextNonWhitespaceChar (line, wordEndPos) == '=')
 								{
 									int equalsPos = line.IndexOf('=', wordEndPos);
-									_g1332._g1362 (ref line, equalsPos, 1, "==");
+									StringFunctions.ReplaceAt (ref line, equalsPos, 1, "==");
 								}
 							}
 						}
@@ -952,18 +952,18 @@ internal static partial class _g1598
 	{
 		for (int i = 0; i < replacements.Count; i++)
 		{
-			if (_g1332._g1374(line, replacements[i]._g1719, 0) != -1)
+			if (StringFunctions.IndexOfInCode(line, replacements[i]._g1719, 0) != -1)
 			{
 				_g1718 item = replacements[i];
 
 				int methodAlias = -1;
 				// Each search starts one past the last hit, so every occurrence is visited in turn
 				// as the line changes.
-				while ((methodAlias = _g1332._g1374(line, item._g1719, methodAlias + 1)) > -1)
+				while ((methodAlias = StringFunctions.IndexOfInCode(line, item._g1719, methodAlias + 1)) > -1)
 				{
-					if (_g526._g533 (line, methodAlias))
+					if (IdentifierHelper.IsPrecededByDot (line, methodAlias))
 					{
-						bool skipChar = _g526._g533(line, methodAlias);
+						bool skipChar = IdentifierHelper.IsPrecededByDot(line, methodAlias);
 						string postMethod;
 						if (skipChar)
 						{
@@ -974,7 +974,7 @@ internal static partial class _g1598
 							continue;
 						}
 
-						if (Copyright_LorriVik_g585._g593 (Copyright_LorriVik_g1410.Global, item._g793, false, "", false, postMethod, context, byRef ? _g584.Ref : _g584.Method, ""))
+						if (Copyright_LorriVik_g585._g593 (DimConversionTypes.Global, item._g793, false, "", false, postMethod, context, byRef ? CodeOrigin.Ref : CodeOrigin.Method, ""))
 						{
 							//invocation of method rather than specified quantity being detected, or part of a string literal
 							continue;
@@ -992,9 +992,9 @@ internal static partial class _g1598
 						}
 						else if (item.Copyright_LorriVik_g1720.Length > 0)
 						{
-							if (!Copyright_LorriVik_g585.Copyright_LorriVik_g590 (line, methodAlias, item._g1719, postMethod, false, item._g796, flag, byRef ? _g584.Ref : _g584.Method, Copyright_LorriVik_g1410.Global, new _g577(true, false, false, true, -1, -1, false), item.Copyright_LorriVik_g795, false))
+							if (!Copyright_LorriVik_g585.Copyright_LorriVik_g590 (line, methodAlias, item._g1719, postMethod, false, item._g796, flag, byRef ? CodeOrigin.Ref : CodeOrigin.Method, DimConversionTypes.Global, new _g577(true, false, false, true, -1, -1, false), item.Copyright_LorriVik_g795, false))
 							{
-								_g1332._g1362(ref line, methodAlias, item._g1719.Length, item.Copyright_LorriVik_g1720);
+								StringFunctions.ReplaceAt(ref line, methodAlias, item._g1719.Length, item.Copyright_LorriVik_g1720);
 
 								if (item._g1722)
 								{

@@ -1,19 +1,19 @@
 internal static partial class _g1598 {
 	internal static bool _g1661(ref string statement, string keyword, int keywordIndex, bool option) {
 		int keywordEnd = keywordIndex + keyword.Length - 1;
-		string eventText = _g943._g982(statement, keywordEnd, Copyright_LorriVik_g940.None);
+		string eventText = _g943._g982(statement, keywordEnd, OperatorPrecedence.None);
 		if (eventText.Length == 0) {
 			return false;
 		}
 
-		int searchIndex = _g1323.Copyright_LorriVik_g1330(statement, eventText, keywordEnd) + eventText.Length;
+		int searchIndex = Extensions.IndexOfOrdinal(statement, eventText, keywordEnd) + eventText.Length;
 		int commaIndex = statement.IndexOf(',', searchIndex);
 		if (commaIndex == -1) {
 			return false;
 		}
 
-		string handlerText = _g943._g982(statement, commaIndex, Copyright_LorriVik_g940.None).Trim();
-		bool hasHandlerPrefix = _g1323._g1327(handlerText, Copyright_LorriVik_g2160._g2279 + " ");
+		string handlerText = _g943._g982(statement, commaIndex, OperatorPrecedence.None).Trim();
+		bool hasHandlerPrefix = Extensions.StartsWithOrdinal(handlerText, Keywords.New + " ");
 
 		if (commaIndex + 1 < statement.Length && statement[commaIndex + 1] == ' ') {
 			statement = statement.Remove(commaIndex + 1, 1);
@@ -25,21 +25,21 @@ internal static partial class _g1598 {
 		}
 
 		if (hasHandlerPrefix) {
-			if (keyword == Copyright_LorriVik_g2160._g2182) {
-				_g1332._g1363(ref statement, "," + Copyright_LorriVik_g2160._g2279 + " ", " += " + Copyright_LorriVik_g2160._g2279 + " ", false, true, false);
+			if (keyword == Keywords.AddHandler) {
+				StringFunctions.ReplaceWord(ref statement, "," + Keywords.New + " ", " += " + Keywords.New + " ", false, true, false);
 			} else {
-				_g1332._g1363(ref statement, "," + Copyright_LorriVik_g2160._g2279 + " ", " -= " + Copyright_LorriVik_g2160._g2279 + " ", false, true, false);
+				StringFunctions.ReplaceWord(ref statement, "," + Keywords.New + " ", " -= " + Keywords.New + " ", false, true, false);
 			}
 
 		} else {
 			string qualifierType;
 			string qualifierTypeName = "";
 			string eventName;
-			string eventExpression = _g943._g982(statement, keywordIndex - 1, Copyright_LorriVik_g940.None).Trim();
+			string eventExpression = _g943._g982(statement, keywordIndex - 1, OperatorPrecedence.None).Trim();
 			int dotIndex = eventExpression.LastIndexOf('.');
 			if (dotIndex > -1) {
-				string qualifier = _g943._g981(eventExpression, dotIndex, Copyright_LorriVik_g940.None).Trim();
-				if (qualifier == Copyright_LorriVik_g2160.Copyright_LorriVik_g2325) {
+				string qualifier = _g943._g981(eventExpression, dotIndex, OperatorPrecedence.None).Trim();
+				if (qualifier == Keywords.This) {
 					qualifierType = "";
 				} else {
 					string unusedText;
@@ -55,71 +55,71 @@ internal static partial class _g1598 {
 			}
 
 			string operatorText;
-			if (keyword == Copyright_LorriVik_g2160._g2182) {
+			if (keyword == Keywords.AddHandler) {
 				operatorText = " += ";
 			} else {
 				operatorText = " -= ";
 			}
 
-			int handlerIndex = _g1332.Copyright_LorriVik_g1375(statement, Copyright_LorriVik_g2160.Copyright_LorriVik_g2180 + " ", 0);
+			int handlerIndex = StringFunctions.IndexOfUnqualifiedWord(statement, Keywords.AddressOf + " ", 0);
 			int replaceIndex;
 			if (handlerIndex > -1) {
 				replaceIndex = statement.LastIndexOf(',', handlerIndex);
 			} else {
-				searchIndex = _g1323.Copyright_LorriVik_g1330(statement, eventText, 0) + eventText.Length;
+				searchIndex = Extensions.IndexOfOrdinal(statement, eventText, 0) + eventText.Length;
 				replaceIndex = statement.IndexOf(',', searchIndex);
 			}
 
 			if (handlerIndex > -1) {
 				string handlerName;
 				string delegateName = "";
-				handlerName = _g526.Copyright_LorriVik_g535(statement.Substring(handlerIndex + Copyright_LorriVik_g2160.Copyright_LorriVik_g2180.Length + 1));
-				if (handlerName == Copyright_LorriVik_g2160._g2279) {
-					_g1332._g1362(ref statement, replaceIndex, 1, operatorText);
-				} else if (_g1332._g1343(eventName, "Shutdown") && _g1332.Copyright_LorriVik_g1345(handlerName, "AutoSaveSettings") && _g1332._g1343(_g719._g762(), "Settings")) {
+				handlerName = IdentifierHelper.GetLeadingQualifiedIdentifier(statement.Substring(handlerIndex + Keywords.AddressOf.Length + 1));
+				if (handlerName == Keywords.New) {
+					StringFunctions.ReplaceAt(ref statement, replaceIndex, 1, operatorText);
+				} else if (StringFunctions.EqualsIgnoreCase(eventName, "Shutdown") && StringFunctions.EndsWithWord(handlerName, "AutoSaveSettings") && StringFunctions.EqualsIgnoreCase(PreprocessDirectiveStack.GetTypeName(), "Settings")) {
 					delegateName = "Microsoft.VisualBasic.ApplicationServices.ShutdownEventHandler";
 				} else {
 					if (!_g1276._g1281) {
-						_g1332._g1362(ref statement, replaceIndex, 1, operatorText);
+						StringFunctions.ReplaceAt(ref statement, replaceIndex, 1, operatorText);
 					} else {
 						delegateName = _g1749._g1808(qualifierType, _g478._g488(qualifierTypeName), eventName, handlerName);
 					}
 				}
 
 				if (delegateName.Length > 0) {
-					_g1332._g1362(ref statement, replaceIndex, 1, operatorText + Copyright_LorriVik_g2160._g2279 + " " + delegateName + "(");
+					StringFunctions.ReplaceAt(ref statement, replaceIndex, 1, operatorText + Keywords.New + " " + delegateName + "(");
 					statement = statement + ")";
 				}
 			} else {
-				_g1332._g1362(ref statement, replaceIndex, 1, operatorText);
+				StringFunctions.ReplaceAt(ref statement, replaceIndex, 1, operatorText);
 			}
 		}
 
-		_g1332._g1363(ref statement, Copyright_LorriVik_g2160.Copyright_LorriVik_g2180 + " ", "", false);
+		StringFunctions.ReplaceWord(ref statement, Keywords.AddressOf + " ", "", false);
 		return true;
 	}
 
 	internal static void _g1662(ref string caseLine, string selectExpression, bool isFirstCase, string prefix, out bool isCaseElse) {
 		string condition = "";
-		string[] clauses = _g1332.Copyright_LorriVik_g1370(caseLine, ',', true);
+		string[] clauses = StringFunctions.SplitOutsideBrackets(caseLine, ',', true);
 		isCaseElse = false;
 		if (isFirstCase) {
-			condition = prefix + Copyright_LorriVik_g2160._g2257 + " (";
+			condition = prefix + Keywords.If + " (";
 		} else {
-			if (_g1332._g1343(caseLine.Trim(), Copyright_LorriVik_g2160._g2191)) {
+			if (StringFunctions.EqualsIgnoreCase(caseLine.Trim(), Keywords.CaseElse)) {
 				isCaseElse = true;
-				caseLine = prefix + Copyright_LorriVik_g2160._g2209;
+				caseLine = prefix + Keywords.Else;
 				return;
 			}
 
-			condition = prefix + Copyright_LorriVik_g2160.Copyright_LorriVik_g2210 + " (";
+			condition = prefix + Keywords.CSharpElseIf + " (";
 		}
 
 		for (int i = 0; i < clauses.Length; i++) {
 			string clause = clauses[i];
 			if (i == 0) {
-				_g1332._g1363(ref clause, Copyright_LorriVik_g2160._g2192 + " ", "", false);
-				_g1332._g1363(ref clause, Copyright_LorriVik_g2160._g2192 + "(", "(", false);
+				StringFunctions.ReplaceWord(ref clause, Keywords.Case + " ", "", false);
+				StringFunctions.ReplaceWord(ref clause, Keywords.Case + "(", "(", false);
 			}
 
 			clause = clause.Trim();
@@ -131,24 +131,24 @@ internal static partial class _g1598 {
 				condition += "(";
 			}
 
-			int rangeIndex = _g1332._g1374(clause, " " + Copyright_LorriVik_g2160._g2328 + " ", 0);
+			int rangeIndex = StringFunctions.IndexOfInCode(clause, " " + Keywords.To + " ", 0);
 
 			string lowerBound;
 			string upperBound;
 			if (rangeIndex > 0) {
 				lowerBound = clause.Substring(0, rangeIndex).Trim();
-				upperBound = clause.Substring(rangeIndex + Copyright_LorriVik_g2160._g2328.Length + 1).Trim();
+				upperBound = clause.Substring(rangeIndex + Keywords.To.Length + 1).Trim();
 				string current = condition;
 				condition = current + selectExpression + " >= " + lowerBound + " && " + selectExpression + " <= " + upperBound;
-			} else if (_g1332._g1344(clause, Copyright_LorriVik_g2160._g2267)) {
+			} else if (StringFunctions.StartsWithWord(clause, Keywords.Is)) {
 				string comparisonOperator;
-				if (_g1323.Copyright_LorriVik_g1330(clause, "<>") > -1) {
+				if (Extensions.IndexOfOrdinal(clause, "<>") > -1) {
 					comparisonOperator = "<>";
-				} else if (_g1323.Copyright_LorriVik_g1330(clause, "<=") > -1) {
+				} else if (Extensions.IndexOfOrdinal(clause, "<=") > -1) {
 					comparisonOperator = "<=";
 				} else if (clause.IndexOf('<') > -1) {
 					comparisonOperator = "<";
-				} else if (_g1323.Copyright_LorriVik_g1330(clause, ">=") > -1) {
+				} else if (Extensions.IndexOfOrdinal(clause, ">=") > -1) {
 					comparisonOperator = ">=";
 				} else if (clause.IndexOf('>') > -1) {
 					comparisonOperator = ">";
@@ -160,19 +160,19 @@ internal static partial class _g1598 {
 
 				string comparedValue;
 				if (comparisonOperator.Length == 0) {
-					comparedValue = clause.Substring(1 + Copyright_LorriVik_g2160._g2267.Length).Trim();
+					comparedValue = clause.Substring(1 + Keywords.Is.Length).Trim();
 					comparisonOperator = "Is";
 				} else {
-					comparedValue = clause.Substring(1 + Copyright_LorriVik_g2160._g2267.Length + comparisonOperator.Length).Trim();
+					comparedValue = clause.Substring(1 + Keywords.Is.Length + comparisonOperator.Length).Trim();
 				}
 
 				string current = condition;
 				condition = current + selectExpression + " " + comparisonOperator + " " + comparedValue;
-			} else if (_g1332._g1374(clause, '=', 0, false) > -1 || _g1332._g1374(clause, '<', 0, false) > -1 || _g1332._g1374(clause, '>', 0, false) > -1 || _g1332.Copyright_LorriVik_g1375(clause, "IsNot", 0, false, true, false) > -1 || _g1332.Copyright_LorriVik_g1375(clause, "Is", 0, false, true, false) > -1) {
+			} else if (StringFunctions.IndexOfInCode(clause, '=', 0, false) > -1 || StringFunctions.IndexOfInCode(clause, '<', 0, false) > -1 || StringFunctions.IndexOfInCode(clause, '>', 0, false) > -1 || StringFunctions.IndexOfUnqualifiedWord(clause, "IsNot", 0, false, true, false) > -1 || StringFunctions.IndexOfUnqualifiedWord(clause, "Is", 0, false, true, false) > -1) {
 				condition = condition + selectExpression + " == (" + clause + ")";
 			} else {
-				if (!_g1323.Copyright_LorriVik_g1325(clause, '(')) {
-					if (_g1332.Copyright_LorriVik_g1375(clause, Copyright_LorriVik_g2160._g2183, 0) > -1 || _g1332.Copyright_LorriVik_g1375(clause, Copyright_LorriVik_g2160.Copyright_LorriVik_g2290, 0) > -1 || _g1332.Copyright_LorriVik_g1375(clause, Copyright_LorriVik_g2160._g2344, 0) > -1) {
+				if (!Extensions.StartsWith(clause, '(')) {
+					if (StringFunctions.IndexOfUnqualifiedWord(clause, Keywords.And, 0) > -1 || StringFunctions.IndexOfUnqualifiedWord(clause, Keywords.Or, 0) > -1 || StringFunctions.IndexOfUnqualifiedWord(clause, Keywords.Xor, 0) > -1) {
 						clause = "(" + clause + ")";
 					}
 				}
@@ -194,72 +194,72 @@ internal static partial class _g1598 {
 		}
 
 		if (line.IndexOf('.') > -1) {
-			_g1332._g1363(ref line, "System.String.Empty", "String.Empty", true, false, false);
-			_g1332._g1363(ref line, "== String.Empty", "== \"\"", true, false, false);
-			_g1332._g1363(ref line, "==String.Empty", "== \"\"", true, false, false);
-			_g1332._g1363(ref line, "!= String.Empty", "!= \"\"", true, false, false);
-			_g1332._g1363(ref line, "!=String.Empty", "!= \"\"", true, false, false);
-			_g1332._g1363(ref line, ".Equals(\"\")", " == \"\"", true, false, false);
-			_g1332._g1363(ref line, ".Equals(String.Empty)", " == \"\"", true, false, false);
+			StringFunctions.ReplaceWord(ref line, "System.String.Empty", "String.Empty", true, false, false);
+			StringFunctions.ReplaceWord(ref line, "== String.Empty", "== \"\"", true, false, false);
+			StringFunctions.ReplaceWord(ref line, "==String.Empty", "== \"\"", true, false, false);
+			StringFunctions.ReplaceWord(ref line, "!= String.Empty", "!= \"\"", true, false, false);
+			StringFunctions.ReplaceWord(ref line, "!=String.Empty", "!= \"\"", true, false, false);
+			StringFunctions.ReplaceWord(ref line, ".Equals(\"\")", " == \"\"", true, false, false);
+			StringFunctions.ReplaceWord(ref line, ".Equals(String.Empty)", " == \"\"", true, false, false);
 		}
 
-		_g1332._g1363(ref line, "==\"\"", "== \"\"", true);
+		StringFunctions.ReplaceWord(ref line, "==\"\"", "== \"\"", true);
 
 		int index = -1;
 		string operand, operandType, comparisonText;
 		int operandIndex;
 		string replacement;
-		while ((index = _g1332._g1374(line, "== \"\"", index + 1)) > -1) {
-			if (_g1323.Copyright_LorriVik_g1330(line, "== \"\"\"", index) > -1) {
+		while ((index = StringFunctions.IndexOfInCode(line, "== \"\"", index + 1)) > -1) {
+			if (Extensions.IndexOfOrdinal(line, "== \"\"\"", index) > -1) {
 				continue;
 			}
 
-			operand = _g943._g981(line, index, Copyright_LorriVik_g940.None).Trim();
+			operand = _g943._g981(line, index, OperatorPrecedence.None).Trim();
 			if (operand.Length > 0) {
 				operandType = _g1008._g887(operand, true);
-				if (operandType.Length > 0 && _g1008._g1048(operandType) == _g1004.String) {
+				if (operandType.Length > 0 && _g1008._g1048(operandType) == PrimitiveType.String) {
 					if (line[index - 1] != ' ') {
 						line = line.Insert(index, " ");
 						index++;
 					}
 
 					comparisonText = operand + " == \"\"";
-					operandIndex = _g1323._g1331(line, operand, index);
+					operandIndex = Extensions.LastIndexOfOrdinal(line, operand, index);
 					replacement = "string.IsNullOrEmpty(" + operand + ")";
-					_g1332._g1362(ref line, operandIndex, comparisonText.Length, replacement);
+					StringFunctions.ReplaceAt(ref line, operandIndex, comparisonText.Length, replacement);
 				}
 			}
 		}
 
-		_g1332._g1363(ref line, "!=\"\"", "!= \"\"", true, true, false);
+		StringFunctions.ReplaceWord(ref line, "!=\"\"", "!= \"\"", true, true, false);
 
 		int notEqualIndex = -1;
-		while ((notEqualIndex = _g1332._g1374(line, "!= \"\"", notEqualIndex + 1, true, false, false)) > -1) {
-			if (_g1323.Copyright_LorriVik_g1330(line, "!= \"\"\"", notEqualIndex) > -1) {
+		while ((notEqualIndex = StringFunctions.IndexOfInCode(line, "!= \"\"", notEqualIndex + 1, true, false, false)) > -1) {
+			if (Extensions.IndexOfOrdinal(line, "!= \"\"\"", notEqualIndex) > -1) {
 				continue;
 			}
 
-			string notEqualOperand = _g943._g981(line, notEqualIndex, Copyright_LorriVik_g940.None).Trim();
+			string notEqualOperand = _g943._g981(line, notEqualIndex, OperatorPrecedence.None).Trim();
 			if (notEqualOperand.Length > 0) {
 				string notEqualType = _g1008._g887(notEqualOperand, true);
-				if (notEqualType.Length > 0 && _g1008._g1048(notEqualType) == _g1004.String) {
+				if (notEqualType.Length > 0 && _g1008._g1048(notEqualType) == PrimitiveType.String) {
 					if (line[notEqualIndex - 1] != ' ') {
 						line = line.Insert(notEqualIndex, " ");
 						notEqualIndex++;
 					}
 
 					string notEqualText = notEqualOperand + " != \"\"";
-					int notEqualOperandIndex = _g1323._g1331(line, notEqualOperand, notEqualIndex);
+					int notEqualOperandIndex = Extensions.LastIndexOfOrdinal(line, notEqualOperand, notEqualIndex);
 					string notEqualReplacement = " ! string.IsNullOrEmpty(" + notEqualOperand + ")";
-					_g1332._g1362(ref line, notEqualOperandIndex, notEqualText.Length, notEqualReplacement);
-					_g1332._g1377(ref line);
+					StringFunctions.ReplaceAt(ref line, notEqualOperandIndex, notEqualText.Length, notEqualReplacement);
+					StringFunctions.CollapseSpaces(ref line);
 				}
 			}
 		}
 	}
 
 	internal static void _g1664(ref string line, string fieldName, ref int startIndex, ref int endIndex, bool option, bool convertComparisons) {
-		char nextChar = _g1332._g1388(line, endIndex);
+		char nextChar = StringFunctions.NextNonWhitespaceChar(line, endIndex);
 		if (nextChar == '(') {
 			int parenIndex = line.IndexOf('(', endIndex);
 			line = line.Insert(parenIndex, ".Chars");
@@ -267,83 +267,83 @@ internal static partial class _g1598 {
 		}
 
 		if (nextChar == '.') {
-			if (endIndex < line.Length && _g1323._g1327(line.Substring(endIndex).TrimStart(null), ".Replace(")) {
+			if (endIndex < line.Length && Extensions.StartsWithOrdinal(line.Substring(endIndex).TrimStart(null), ".Replace(")) {
 				int openIndex = line.IndexOf('(', endIndex);
-				int closeIndex = _g144._g149(line, openIndex, _g143.Round);
+				int closeIndex = BracketHelper.FindMatchingClose(line, openIndex, BracketType.Round);
 				if (closeIndex > -1) {
-					string arguments = _g144.Copyright_LorriVik_g145(line, openIndex, closeIndex).Trim();
+					string arguments = BracketHelper.GetBracketContents(line, openIndex, closeIndex).Trim();
 					if (arguments.Length > 0) {
-						string[] argumentList = _g1332.Copyright_LorriVik_g1370(arguments, ',', false);
+						string[] argumentList = StringFunctions.SplitOutsideBrackets(arguments, ',', false);
 						if (argumentList.Length == 2) {
 							string firstArgument = argumentList[0].Trim();
 							string secondArgument = argumentList[1].Trim();
-							_g1004 firstType = _g1008._g1054(firstArgument);
-							_g1004 secondType = _g1008._g1054(secondArgument);
-							if (firstType == _g1004.String && secondType == _g1004.Char) {
+							PrimitiveType firstType = _g1008._g1054(firstArgument);
+							PrimitiveType secondType = _g1008._g1054(secondArgument);
+							if (firstType == PrimitiveType.String && secondType == PrimitiveType.Char) {
 								string newArguments;
-								if (_g1332._g1346(secondArgument)) {
+								if (StringFunctions.IsCharLiteral(secondArgument)) {
 									newArguments = firstArgument + ", \"" + secondArgument.Substring(1, secondArgument.Length - 2) + "\"";
 								//Java has no string constructor with char argument
-								} else if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.JavaCode) {
+								} else if (App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode) {
 									newArguments = firstArgument + ", String.valueOf(" + secondArgument + ")";
 								} else if (_g943._g989(secondArgument)) {
 									newArguments = firstArgument + ", (" + secondArgument + ").ToString()";
 								} else {
 									newArguments = firstArgument + ", " + secondArgument + ".ToString()";
 								}
-								_g1332._g1362(ref line, openIndex + 1, closeIndex - openIndex - 1, newArguments);
+								StringFunctions.ReplaceAt(ref line, openIndex + 1, closeIndex - openIndex - 1, newArguments);
 								return;
 							}
 
-							if (firstType == _g1004.Char && secondType == _g1004.String) {
+							if (firstType == PrimitiveType.Char && secondType == PrimitiveType.String) {
 								string reorderedArguments;
-								if (_g1332._g1346(firstArgument)) {
+								if (StringFunctions.IsCharLiteral(firstArgument)) {
 									reorderedArguments = "\"" + firstArgument.Substring(1, firstArgument.Length - 2) + "\", " + secondArgument;
 								//Java has no string constructor with char argument
-								} else if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.JavaCode) {
+								} else if (App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode) {
 									reorderedArguments = "String.valueOf(" + firstArgument + "), " + secondArgument;
 								} else if (_g943._g989(firstArgument)) {
 									reorderedArguments = "(" + firstArgument + ").ToString(), " + secondArgument;
 								} else {
 									reorderedArguments = firstArgument + ".ToString(), " + secondArgument;
 								}
-								_g1332._g1362(ref line, openIndex + 1, closeIndex - openIndex - 1, reorderedArguments);
+								StringFunctions.ReplaceAt(ref line, openIndex + 1, closeIndex - openIndex - 1, reorderedArguments);
 								return;
 							}
 						}
 					}
 				}
-			} else if (endIndex < line.Length && _g1323._g1327(line.Substring(endIndex).TrimStart(null), ".Chars(")) {
+			} else if (endIndex < line.Length && Extensions.StartsWithOrdinal(line.Substring(endIndex).TrimStart(null), ".Chars(")) {
 				int charsOpen = line.IndexOf('(', endIndex);
-				int charsClose = _g144._g149(line, charsOpen, _g143.Round);
+				int charsClose = BracketHelper.FindMatchingClose(line, charsOpen, BracketType.Round);
 
 				if (charsClose > -1) {
 					int afterClose = charsClose + 1;
-					string charTypeName = _g1008._g1052(_g1004.Char);
+					string charTypeName = _g1008._g1052(PrimitiveType.Char);
 					_g1064._g1066(ref line, new _g1122(charTypeName, "", ""), "", ref startIndex, ref afterClose);
 					endIndex = startIndex + fieldName.Length;
 					charsOpen = line.IndexOf('(', endIndex);
-					charsClose = _g144._g149(line, charsOpen, _g143.Round);
+					charsClose = BracketHelper.FindMatchingClose(line, charsOpen, BracketType.Round);
 
 					//a character joined to text becomes a string
-					if (charsClose + 1 < line.Length && _g1323.Copyright_LorriVik_g1325(line.Substring(charsClose + 1).TrimStart(null), '+')) {
-						if (!_g1323._g1327(line.Substring(charsClose + 1), ".ToString")) {
+					if (charsClose + 1 < line.Length && Extensions.StartsWith(line.Substring(charsClose + 1).TrimStart(null), '+')) {
+						if (!Extensions.StartsWithOrdinal(line.Substring(charsClose + 1), ".ToString")) {
 							line = line.Insert(charsClose + 1, ".ToString()");
 						}
 					} else if (startIndex > 0) {
-						char charBeforeField = _g1332.Copyright_LorriVik_g1390(line, startIndex - 1);
-						if (charBeforeField == '+' && !_g1323._g1327(line.Substring(charsClose + 1), ".ToString")) {
+						char charBeforeField = StringFunctions.PreviousNonWhitespaceChar(line, startIndex - 1);
+						if (charBeforeField == '+' && !Extensions.StartsWithOrdinal(line.Substring(charsClose + 1), ".ToString")) {
 							line = line.Insert(charsClose + 1, ".ToString()");
 						}
 					}
 
-					_g1332._g1362(ref line, charsClose, 1, "]");
-					_g1332._g1362(ref line, endIndex, ".Chars(".Length, "[");
+					StringFunctions.ReplaceAt(ref line, charsClose, 1, "]");
+					StringFunctions.ReplaceAt(ref line, endIndex, ".Chars(".Length, "[");
 					return;
 				}
 			}
 		} else if (nextChar == '/' || nextChar == '*') {
-			_g1332._g1362(ref line, startIndex, fieldName.Length, "System.Convert.ToSingle(" + fieldName + ")");
+			StringFunctions.ReplaceAt(ref line, startIndex, fieldName.Length, "System.Convert.ToSingle(" + fieldName + ")");
 			return;
 
 		// ==, !=, +=, + or = operators
@@ -366,31 +366,31 @@ internal static partial class _g1598 {
 			}
 
 			if (operatorText == "==" || operatorText == "!=") {
-				string rightOperand = _g943._g982(line, operatorIndex + operatorText.Length - 1, Copyright_LorriVik_g940.None).Trim();
+				string rightOperand = _g943._g982(line, operatorIndex + operatorText.Length - 1, OperatorPrecedence.None).Trim();
 
 				if (rightOperand.Length > 0) {
-					if (_g1008._g1054(rightOperand) == _g1004.Boolean) {
+					if (_g1008._g1054(rightOperand) == PrimitiveType.Boolean) {
 						if (!_g1193._g1197) {
 							string converted = "System.Convert.ToBoolean(" + fieldName + ")";
-							_g1332._g1362(ref line, startIndex, endIndex - startIndex, converted);
-							startIndex = _g1332.Copyright_LorriVik_g1375(line, fieldName, startIndex);
+							StringFunctions.ReplaceAt(ref line, startIndex, endIndex - startIndex, converted);
+							startIndex = StringFunctions.IndexOfUnqualifiedWord(line, fieldName, startIndex);
 							endIndex = startIndex + fieldName.Length;
 							return;
 						}
 					} else {
-						int operandIndex = _g1323.Copyright_LorriVik_g1330(line, rightOperand, operatorIndex + operatorText.Length);
+						int operandIndex = Extensions.IndexOfOrdinal(line, rightOperand, operatorIndex + operatorText.Length);
 						string operandText = rightOperand;
 
 						if (_g1122._g1153(ref operandText, false, false)) {
-							_g1332._g1362(ref line, operandIndex, rightOperand.Length, operandText);
+							StringFunctions.ReplaceAt(ref line, operandIndex, rightOperand.Length, operandText);
 							return;
 						}
 
 						if (_g1961.Copyright_LorriVik_g1990 && !_g1008.Copyright_LorriVik_g1020(fieldName) && !_g1008.Copyright_LorriVik_g1020(operandText) && operandText != "null" && operandText != "\"\"") {
-							if (!_g1332._g1349(operandText)) {
-								_g1332._g1362(ref line, operandIndex, operandText.Length, _g1961._g1991(operandText));
+							if (!StringFunctions.IsStringLiteral(operandText)) {
+								StringFunctions.ReplaceAt(ref line, operandIndex, operandText.Length, _g1961._g1991(operandText));
 							}
-							_g1332._g1362(ref line, startIndex, fieldName.Length, _g1961._g1991(fieldName));
+							StringFunctions.ReplaceAt(ref line, startIndex, fieldName.Length, _g1961._g1991(fieldName));
 						}
 					}
 				}
@@ -405,16 +405,16 @@ internal static partial class _g1598 {
 			}
 
 			if (operatorText == "=" || operatorText == "+=") {
-				string assignedText = _g943._g982(line, operatorIndex + operatorText.Length - 1, Copyright_LorriVik_g940.None).Trim();
+				string assignedText = _g943._g982(line, operatorIndex + operatorText.Length - 1, OperatorPrecedence.None).Trim();
 
 				int assignedIndex;
 				if (assignedText.Length > 0) {
-					assignedIndex = _g1323.Copyright_LorriVik_g1330(line, assignedText, operatorIndex + operatorText.Length);
+					assignedIndex = Extensions.IndexOfOrdinal(line, assignedText, operatorIndex + operatorText.Length);
 					int assignedEnd = assignedIndex + assignedText.Length;
-					if (assignedText[assignedText.Length - 1] != ']' && (assignedEnd >= line.Length || !_g1323._g1327(line.Substring(assignedEnd).TrimStart(null), "as ")) && (assignedEnd >= line.Length || !_g1323.Copyright_LorriVik_g1325(line.Substring(assignedEnd).TrimStart(null), '?'))) {
+					if (assignedText[assignedText.Length - 1] != ']' && (assignedEnd >= line.Length || !Extensions.StartsWithOrdinal(line.Substring(assignedEnd).TrimStart(null), "as ")) && (assignedEnd >= line.Length || !Extensions.StartsWith(line.Substring(assignedEnd).TrimStart(null), '?'))) {
 						string convertedText = assignedText;
 						if (_g1122._g1153(ref convertedText, operatorText == "=", operatorText == "+=")) {
-							_g1332._g1362(ref line, assignedIndex, assignedText.Length, convertedText);
+							StringFunctions.ReplaceAt(ref line, assignedIndex, assignedText.Length, convertedText);
 							return;
 						}
 					}
@@ -423,16 +423,16 @@ internal static partial class _g1598 {
 				bool isCharArray = false;
 				string assignedValue = line.Substring(operatorIndex + operatorText.Length);
 
-				if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.CPlusCode) {
-					if (_g1323._g1327(assignedValue.TrimStart(null), "new array<Char>")) {
+				if (App.Copyright_LorriVik_g35 == CodeLanguage.CPlusCode) {
+					if (Extensions.StartsWithOrdinal(assignedValue.TrimStart(null), "new array<Char>")) {
 						isCharArray = true;
 					}
-				} else if (_g1323._g1327(assignedValue.TrimStart(null), "new char[]") || _g1323._g1327(assignedValue.TrimStart(null), "new System.Char[]")) {
+				} else if (Extensions.StartsWithOrdinal(assignedValue.TrimStart(null), "new char[]") || Extensions.StartsWithOrdinal(assignedValue.TrimStart(null), "new System.Char[]")) {
 					isCharArray = true;
 				}
 
 				if (isCharArray) {
-					if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.CSharpCode) {
+					if (App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode) {
 						line = line.Substring(0, operatorIndex + operatorText.Length) + " new string(" + assignedValue.Trim() + ")";
 					} else {
 						line = line.Substring(0, operatorIndex + operatorText.Length) + " new String(" + assignedValue.Trim() + ")";
@@ -444,27 +444,27 @@ internal static partial class _g1598 {
 			string comparison = "";
 
 			if (nextChar == '<') {
-				_g1332._g1363(ref line, fieldName + "<", fieldName + " <", false);
+				StringFunctions.ReplaceWord(ref line, fieldName + "<", fieldName + " <", false);
 
-				if (_g1332._g1374(line, fieldName + " <=", startIndex) == startIndex) {
+				if (StringFunctions.IndexOfInCode(line, fieldName + " <=", startIndex) == startIndex) {
 					comparison = "<=";
-				} else if (_g1332._g1374(line, fieldName + " <", startIndex) == startIndex) {
+				} else if (StringFunctions.IndexOfInCode(line, fieldName + " <", startIndex) == startIndex) {
 					comparison = "<";
 				}
 			} else if (nextChar == '>') {
 				char charBefore;
 				if (startIndex > 0) {
-					charBefore = _g1332.Copyright_LorriVik_g1390(line, startIndex - 1);
+					charBefore = StringFunctions.PreviousNonWhitespaceChar(line, startIndex - 1);
 				} else {
 					charBefore = (char)0;
 				}
 
 				if (charBefore != '<' && charBefore != ',') {
-					_g1332._g1363(ref line, fieldName + ">", fieldName + " >", false);
+					StringFunctions.ReplaceWord(ref line, fieldName + ">", fieldName + " >", false);
 
-					if (_g1332._g1374(line, fieldName + " >=", startIndex) == startIndex) {
+					if (StringFunctions.IndexOfInCode(line, fieldName + " >=", startIndex) == startIndex) {
 						comparison = ">=";
-					} else if (_g1332._g1374(line, fieldName + " >", startIndex) == startIndex) {
+					} else if (StringFunctions.IndexOfInCode(line, fieldName + " >", startIndex) == startIndex) {
 						comparison = ">";
 					}
 				}
@@ -476,21 +476,21 @@ internal static partial class _g1598 {
 					line = line.Insert(spaceIndex, " ");
 				}
 
-				int comparisonIndex = _g1323.Copyright_LorriVik_g1330(line, comparison, endIndex);
-				string comparedText = _g943._g982(line, comparisonIndex + comparison.Length - 1, Copyright_LorriVik_g940.None);
+				int comparisonIndex = Extensions.IndexOfOrdinal(line, comparison, endIndex);
+				string comparedText = _g943._g982(line, comparisonIndex + comparison.Length - 1, OperatorPrecedence.None);
 
 				//don't do this to Nothing since it can be compared to a string unlike numeric types
-				if (comparedText.Trim() != Copyright_LorriVik_g2160._g2346) {
-					int comparedIndex = _g1323.Copyright_LorriVik_g1330(line, comparedText, comparisonIndex);
+				if (comparedText.Trim() != Keywords.NullLiteral) {
+					int comparedIndex = Extensions.IndexOfOrdinal(line, comparedText, comparisonIndex);
 					int comparedEnd = comparedIndex + comparedText.Length;
 					comparedText = comparedText.Trim();
 
 					_g1122._g1153(ref comparedText, false, false);
 
 					if (_g1193._g1199) {
-						_g1332._g1362(ref line, startIndex, comparedEnd - startIndex, fieldName + ".CompareTo(" + comparedText + ") " + comparison + " 0");
+						StringFunctions.ReplaceAt(ref line, startIndex, comparedEnd - startIndex, fieldName + ".CompareTo(" + comparedText + ") " + comparison + " 0");
 					} else {
-						_g1332._g1362(ref line, startIndex, comparedEnd - startIndex, "string.CompareOrdinal(" + fieldName + ", " + comparedText + ") " + comparison + " 0");
+						StringFunctions.ReplaceAt(ref line, startIndex, comparedEnd - startIndex, "string.CompareOrdinal(" + fieldName + ", " + comparedText + ") " + comparison + " 0");
 					}
 				}
 			}

@@ -7,8 +7,8 @@ internal static partial class _g1598
 	private const string ConvertToStringTempText = "Convert.ToStringTemp";
 	internal static void ExpandConvertToStringTemp(ref string statement)
 	{
-		_g1332._g1363(ref statement, _g1598.DorbevoIntegerDivision, "/", true, false, true);
-		_g1332._g1363(ref statement, "/ =", "/=", true, false, true);
+		StringFunctions.ReplaceWord(ref statement, _g1598.DorbevoIntegerDivision, "/", true, false, true);
+		StringFunctions.ReplaceWord(ref statement, "/ =", "/=", true, false, true);
 	}
 	private static string ConvertToCharText
 	{
@@ -21,20 +21,20 @@ internal static partial class _g1598
 	{
 		// Only acts when a char conversion follows and the text just before it ends with the
 		// read-char-array keyword plus the char type name.
-		if (_g1323.Copyright_LorriVik_g1330(statement, _g1598.ConvertToCharText, extensionIndex) > -1 && indexOfConvertToChar > 0 && _g1332.EndsWith(statement.Substring(0, indexOfConvertToChar).TrimEnd(), Copyright_LorriVik_g2160.ReadCharArrayText + " " + _g1008._g1052(_g1004.Char)))
+		if (Extensions.IndexOfOrdinal(statement, _g1598.ConvertToCharText, extensionIndex) > -1 && indexOfConvertToChar > 0 && StringFunctions.EndsWith(statement.Substring(0, indexOfConvertToChar).TrimEnd(), Keywords.ReadCharArrayText + " " + _g1008._g1052(PrimitiveType.Char)))
 		{
-			int indexOfInsert = _g1323._g1331(statement, Copyright_LorriVik_g2160.ReadCharArrayText, indexOfConvertToChar);
+			int indexOfInsert = Extensions.LastIndexOfOrdinal(statement, Keywords.ReadCharArrayText, indexOfConvertToChar);
 			// When the keyword starts the statement it is removed with its trailing blank, and
 			// both indexes move left by that length so they still point at the same text.
 			if (indexOfInsert == 0 || statement.Substring(0, indexOfInsert).Trim().Length == 0)
 			{
-				statement = statement.Remove(indexOfInsert, Copyright_LorriVik_g2160.ReadCharArrayText.Length + 1);
-				indexOfConvertToChar = indexOfConvertToChar - (Copyright_LorriVik_g2160.ReadCharArrayText.Length + 1);
+				statement = statement.Remove(indexOfInsert, Keywords.ReadCharArrayText.Length + 1);
+				indexOfConvertToChar = indexOfConvertToChar - (Keywords.ReadCharArrayText.Length + 1);
 				extensionIndex = indexOfConvertToChar + searchString.Length;
 			}
 			else
 			{
-				_g1332._g1362(ref statement, indexOfInsert, Copyright_LorriVik_g2160.ReadCharArrayText.Length, Copyright_LorriVik_g2160.CharArrayText);
+				StringFunctions.ReplaceAt(ref statement, indexOfInsert, Keywords.ReadCharArrayText.Length, Keywords.CharArrayText);
 				// The else branch swaps in the char-array text, which is one character longer than
 				// the text it replaces, so the indexes move right by one.
 				indexOfConvertToChar = indexOfConvertToChar + 1;
@@ -44,7 +44,7 @@ internal static partial class _g1598
 	}
 	internal static bool _g1602(ref string statement, string searchString, int searchStringIndex, string objectBrackets, string blanksReplacement)
 	{
-		if (_g1332.StartsWith(statement.TrimStart(), Copyright_LorriVik_g2160.GetText))
+		if (StringFunctions.StartsWith(statement.TrimStart(), Keywords.GetText))
 		{
 			bool replaceApplyIndex = false;
 			string applyArguments = "";
@@ -63,7 +63,7 @@ internal static partial class _g1598
 					openingBracketIndex = statement.IndexOf('(', lastPeriodIndex);
 				else
 					openingBracketIndex = statement.IndexOf('(', searchStringIndex);
-				int closingBlanksBracketIndex = _g144.Copyright_LorriVik_g150(statement, closingBracketIndex, _g143.Round);
+				int closingBlanksBracketIndex = BracketHelper.FindMatchingOpen(statement, closingBracketIndex, BracketType.Round);
 				// Bracketed arguments on the target are cut out for now and added back to the
 				// target later, so the size extraction below sees only the array name.
 				if (openingBracketIndex > -1 && openingBracketIndex < closingBlanksBracketIndex)
@@ -75,19 +75,19 @@ internal static partial class _g1598
 				_g1193._g1254(ref statement, out statementGetRemoved, searchString);
 				// If the statement no longer ends in the searched name once the size part is
 				// removed, the change is abandoned and the statement is restored unchanged.
-				if (!_g1332.EndsWith(statement.TrimEnd(), searchString, true, false))
+				if (!StringFunctions.EndsWith(statement.TrimEnd(), searchString, true, false))
 				{
 					statement = originalStatement;
 					return false;
 				}
-				if (_g1332.StartsWith(statement.TrimStart(), Copyright_LorriVik_g2160.ApplyText))
+				if (StringFunctions.StartsWith(statement.TrimStart(), Keywords.ApplyText))
 				{
-					int getIndex = _g1332.Copyright_LorriVik_g1375(statement, Copyright_LorriVik_g2160.ApplyText + " ", 0);
-					int applyIndex = getIndex + 1 + Copyright_LorriVik_g2160.ApplyText.Length;
+					int getIndex = StringFunctions.IndexOfUnqualifiedWord(statement, Keywords.ApplyText + " ", 0);
+					int applyIndex = getIndex + 1 + Keywords.ApplyText.Length;
 					string secondParameter = statement.Substring(applyIndex);
 					if (replaceApplyIndex)
 						secondParameter = secondParameter + applyArguments;
-					string startOfStatement = _g1332._g1339(statement);
+					string startOfStatement = StringFunctions.GetLeadingWhitespace(statement);
 					string statementGetRemovedBrackets = _g1193.RemoveObjectBrackets(statementGetRemoved);
 					//The commas in between the brackets are there because of Visual Basic multi-dimensional arrays declared in syntax, like this:  Dim myMultiDimensionalArray(,,) As String.
 					if (statementGetRemovedBrackets.IndexOf(',') == -1 && !replaceApplyIndex && !_g1276._g1281)
@@ -95,31 +95,31 @@ internal static partial class _g1598
 						// Single-dimension case without extra bracket arguments: Array.Resize
 						// keeps existing elements, and the outer characters of the removed text
 						// (its brackets) are dropped to leave only the new size.
-						statement = startOfStatement + "System.Array.Resize(" + Copyright_LorriVik_g2160.RefText + " " + secondParameter + ", " + statementGetRemoved.Substring(1, statementGetRemoved.Length - 2) + ")";
+						statement = startOfStatement + "System.Array.Resize(" + Keywords.RefText + " " + secondParameter + ", " + statementGetRemoved.Substring(1, statementGetRemoved.Length - 2) + ")";
 					}
 					else
 					{
 						// Multi-dimensional arrays, or a resize whose target carried its own
 						// arguments, cannot use Array.Resize, so a temporary array is built and
 						// the old contents are copied in.
-						string tempArrayName = _g1421._g1453;
-						_g602._g618(_g599.BlockReproducesReDimPreserve);
+						string tempArrayName = SharedHelpers.NextTempVarName;
+						StatusList.Contains(ConversionNote.BlockReproducesReDimPreserve);
 						statement = startOfStatement + objectBrackets + blanksReplacement + statementGetRemovedBrackets + " " + tempArrayName + " = new " + objectBrackets + blanksReplacement + statementGetRemoved + ";";
 						// The copy is guarded because the array being resized may not exist yet;
 						// the temporary array is assigned back in every case.
-						statement = statement + _g1332._g1337 + startOfStatement + "if (" + secondParameter + " != null)";
+						statement = statement + StringFunctions.NewLine + startOfStatement + "if (" + secondParameter + " != null)";
 						// Dimension count is one more than the commas inside the brackets, so
 						// "[,,]" gives 3.
-						int dimensionCount = _g1332._g1386(statementGetRemovedBrackets, ',', false) + 1;
+						int dimensionCount = StringFunctions.CountOccurrences(statementGetRemovedBrackets, ',', false) + 1;
 						if (dimensionCount == 1)
 						{
 							// Copying the smaller of the two lengths keeps a shrinking resize from
 							// running past the new array.
-							statement = statement + _g1332._g1337 + startOfStatement + _g1421.Copyright_LorriVik_g1450 + "System.Array.Copy(" + secondParameter + ", " + tempArrayName + ", System.Math.Min(" + secondParameter + ".Length, " + tempArrayName + ".Length));";
+							statement = statement + StringFunctions.NewLine + startOfStatement + SharedHelpers.Indent + "System.Array.Copy(" + secondParameter + ", " + tempArrayName + ", System.Math.Min(" + secondParameter + ".Length, " + tempArrayName + ".Length));";
 						}
 						else
 						{
-							statement = statement + _g1332._g1337 + startOfStatement + "{";
+							statement = statement + StringFunctions.NewLine + startOfStatement + "{";
 							string brackets = "[";
 							string appendText = startOfStatement;
 							// Emits one nested for loop per dimension; only the innermost one
@@ -127,7 +127,7 @@ internal static partial class _g1598
 							// the outer loops run over the old array's length.
 							for (int dimensionIndex = 0; dimensionIndex < dimensionCount; dimensionIndex++)
 							{
-								appendText = appendText + _g1421.Copyright_LorriVik_g1450;
+								appendText = appendText + SharedHelpers.Indent;
 								if (dimensionIndex == 0)
 									brackets = brackets + "Dimension" + dimensionIndex.ToString();
 								else
@@ -137,44 +137,44 @@ internal static partial class _g1598
 									// For three dimensions the innermost loop copies
 									// temp[Dimension0, Dimension1, Dimension2] from the old array
 									// with the same indices.
-									statement = statement + _g1332._g1337 + appendText + "int CopyLength = System.Math.Min(" + secondParameter + ".GetLength(" + dimensionIndex.ToString() + "), " + tempArrayName + ".GetLength(" + dimensionIndex.ToString() + "));";
-									statement = statement + _g1332._g1337 + appendText + "for (int Dimension" + dimensionIndex.ToString() + " = 0; Dimension" + dimensionIndex.ToString() + " < CopyLength; Dimension" + dimensionIndex.ToString() + "++)";
-									statement = statement + _g1332._g1337 + appendText + "{";
+									statement = statement + StringFunctions.NewLine + appendText + "int CopyLength = System.Math.Min(" + secondParameter + ".GetLength(" + dimensionIndex.ToString() + "), " + tempArrayName + ".GetLength(" + dimensionIndex.ToString() + "));";
+									statement = statement + StringFunctions.NewLine + appendText + "for (int Dimension" + dimensionIndex.ToString() + " = 0; Dimension" + dimensionIndex.ToString() + " < CopyLength; Dimension" + dimensionIndex.ToString() + "++)";
+									statement = statement + StringFunctions.NewLine + appendText + "{";
 									brackets = brackets + "]";
-									appendText = appendText + _g1421.Copyright_LorriVik_g1450;
-									statement = statement + _g1332._g1337 + appendText + tempArrayName + brackets + " = " + secondParameter + brackets + ";";
+									appendText = appendText + SharedHelpers.Indent;
+									statement = statement + StringFunctions.NewLine + appendText + tempArrayName + brackets + " = " + secondParameter + brackets + ";";
 								}
 								else
 								{
-									statement = statement + _g1332._g1337 + appendText + "for (int Dimension" + dimensionIndex.ToString() + " = 0; Dimension" + dimensionIndex.ToString() + " < " + secondParameter + ".GetLength(" + dimensionIndex.ToString() + "); Dimension" + dimensionIndex.ToString() + "++)";
-									statement = statement + _g1332._g1337 + appendText + "{";
+									statement = statement + StringFunctions.NewLine + appendText + "for (int Dimension" + dimensionIndex.ToString() + " = 0; Dimension" + dimensionIndex.ToString() + " < " + secondParameter + ".GetLength(" + dimensionIndex.ToString() + "); Dimension" + dimensionIndex.ToString() + "++)";
+									statement = statement + StringFunctions.NewLine + appendText + "{";
 								}
 							}
 							// Closes the braces opened above in reverse order, trimming one indent
 							// step each time and never going below an empty indent.
 							for (int dimensionIndex = dimensionCount - 1; dimensionIndex >= 0; dimensionIndex--)
 							{
-								if (appendText.Length - _g1421.Copyright_LorriVik_g1450.Length > 0)
-									appendText = appendText.Substring(0, appendText.Length - _g1421.Copyright_LorriVik_g1450.Length);
+								if (appendText.Length - SharedHelpers.Indent.Length > 0)
+									appendText = appendText.Substring(0, appendText.Length - SharedHelpers.Indent.Length);
 								else
 									appendText = "";
-								statement = statement + _g1332._g1337 + appendText + "}";
+								statement = statement + StringFunctions.NewLine + appendText + "}";
 							}
 							// Closes the brace that follows the null check.
-							statement = statement + _g1332._g1337 + startOfStatement + "}";
+							statement = statement + StringFunctions.NewLine + startOfStatement + "}";
 						}
-						statement = statement + _g1332._g1337 + startOfStatement + secondParameter + " = " + tempArrayName;
+						statement = statement + StringFunctions.NewLine + startOfStatement + secondParameter + " = " + tempArrayName;
 					}
 				}
 				else
 				{
 					// Without the apply form this is a plain re-creation: the leading keyword is
 					// dropped and the name is assigned a new array of the removed size.
-					_g1332._g1363(ref statement, Copyright_LorriVik_g2160.GetText + " ", "", false);
+					StringFunctions.ReplaceWord(ref statement, Keywords.GetText + " ", "", false);
 					if (replaceApplyIndex)
-						_g1332._g1363(ref statement, searchString, searchString + applyArguments + " = " + Copyright_LorriVik_g2160.AsText + " " + objectBrackets + blanksReplacement, false);
+						StringFunctions.ReplaceWord(ref statement, searchString, searchString + applyArguments + " = " + Keywords.AsText + " " + objectBrackets + blanksReplacement, false);
 					else
-						_g1332._g1363(ref statement, searchString, searchString + " = " + Copyright_LorriVik_g2160.AsText + " " + objectBrackets + blanksReplacement, false);
+						StringFunctions.ReplaceWord(ref statement, searchString, searchString + " = " + Keywords.AsText + " " + objectBrackets + blanksReplacement, false);
 					statement = statement + statementGetRemoved;
 				}
 				return true;
@@ -188,7 +188,7 @@ internal static partial class _g1598
 		if (statement.IndexOf('-') > -1)
 		{
 			int toStringIndex = -1;
-			while ((toStringIndex = _g1332._g1374(statement, ".ToString()", toStringIndex + 1, false, true, false)) > -1)
+			while ((toStringIndex = StringFunctions.IndexOfInCode(statement, ".ToString()", toStringIndex + 1, false, true, false)) > -1)
 			{
 				bool addedBrackets = false;
 				// Walks back over the digits before ".ToString()"; if a minus precedes them, the
@@ -214,65 +214,65 @@ internal static partial class _g1598
 		}
 	}
 
-	internal static void ExpandConvertAsync(ref string statement, _g1737 language)
+	internal static void ExpandConvertAsync(ref string statement, DeclarationType language)
 	{
 		// Only source already marked as Visual Basic has its Await keyword lowered.
-		if (language != _g1737.VB)
+		if (language != DeclarationType.VB)
 			return;
 		int searchIndex = -1;
-		while ((searchIndex = _g1332.Copyright_LorriVik_g1375(statement, "Await", searchIndex + 1)) > -1)
+		while ((searchIndex = StringFunctions.IndexOfUnqualifiedWord(statement, "Await", searchIndex + 1)) > -1)
 		{
 			if (_g1749.IsOutsideOfStringOrComment(statement, searchIndex))
-				_g1332._g1362(ref statement, searchIndex, "Await".Length, "await");
+				StringFunctions.ReplaceAt(ref statement, searchIndex, "Await".Length, "await");
 		}
 	}
 	internal static void ExpandIntegerDivision(ref string statement)
 	{
 		int indexOfTatIntegerDiv = -1;
-		while ((indexOfTatIntegerDiv = _g1332._g1374(statement, _g1598.DorbevoIntegerDivision, indexOfTatIntegerDiv + 1, false, true, false)) > -1)
+		while ((indexOfTatIntegerDiv = StringFunctions.IndexOfInCode(statement, _g1598.DorbevoIntegerDivision, indexOfTatIntegerDiv + 1, false, true, false)) > -1)
 		{
 			// A marker followed by '=' is a compound assignment and is left alone.
-			if (indexOfTatIntegerDiv + 1 >= statement.Length || _g1332._g1388(statement, indexOfTatIntegerDiv + 1) != '=')
+			if (indexOfTatIntegerDiv + 1 >= statement.Length || StringFunctions.NextNonWhitespaceChar(statement, indexOfTatIntegerDiv + 1) != '=')
 			{
-				string leftOperand = _g943._g981(statement, indexOfTatIntegerDiv, Copyright_LorriVik_g940.None).Trim();
+				string leftOperand = _g943._g981(statement, indexOfTatIntegerDiv, OperatorPrecedence.None).Trim();
 				if (leftOperand.Length > 0)
 				{
-					string rightOperand = _g943._g982(statement, indexOfTatIntegerDiv + _g1598.DorbevoIntegerDivision.Length, Copyright_LorriVik_g940.None).Trim();
+					string rightOperand = _g943._g982(statement, indexOfTatIntegerDiv + _g1598.DorbevoIntegerDivision.Length, OperatorPrecedence.None).Trim();
 					if (rightOperand.Length > 0)
 					{
 						string leftType;
 						string leftTypePart2;
 						string leftTypePart3;
 						bool leftIsConvertible = _g1008.Copyright_LorriVik_g125(leftOperand, true, out leftType, out leftTypePart2, out leftTypePart3);
-						_g1004 originalLeftType;
+						PrimitiveType originalLeftType;
 						if (leftType.Length > 0)
 							originalLeftType = _g1008.ConvertedVariableTypeNameToOriginal(leftType);
 						else
-							originalLeftType = _g1004.None;
+							originalLeftType = PrimitiveType.None;
 						string rightType;
 						string rightTypePart2;
 						string rightTypePart3;
 						bool rightIsConvertible = _g1008.Copyright_LorriVik_g125(rightOperand, true, out rightType, out rightTypePart2, out rightTypePart3);
-						_g1004 originalRightType;
+						PrimitiveType originalRightType;
 						if (rightType.Length > 0)
 							originalRightType = _g1008.ConvertedVariableTypeNameToOriginal(rightType);
 						else
-							originalRightType = _g1004.None;
+							originalRightType = PrimitiveType.None;
 						// An operand whose type cannot be resolved is treated as floating point,
 						// so it is wrapped in Convert.ToInt32 and integer division is kept.
-						bool leftIsDecimalOrFloatingPoint = !leftIsConvertible || originalLeftType == _g1004.Double || originalLeftType == _g1004.Float || originalLeftType == _g1004.Decimal;
-						bool rightIsDecimalOrFloatingPoint = !rightIsConvertible || originalRightType == _g1004.Double || originalRightType == _g1004.Float || originalRightType == _g1004.Decimal;
+						bool leftIsDecimalOrFloatingPoint = !leftIsConvertible || originalLeftType == PrimitiveType.Double || originalLeftType == PrimitiveType.Float || originalLeftType == PrimitiveType.Decimal;
+						bool rightIsDecimalOrFloatingPoint = !rightIsConvertible || originalRightType == PrimitiveType.Double || originalRightType == PrimitiveType.Float || originalRightType == PrimitiveType.Decimal;
 						if (leftIsDecimalOrFloatingPoint || rightIsDecimalOrFloatingPoint)
 						{
-							int start = _g1323._g1331(statement, leftOperand, indexOfTatIntegerDiv);
-							int stop = _g1323.Copyright_LorriVik_g1330(statement, rightOperand, indexOfTatIntegerDiv);
+							int start = Extensions.LastIndexOfOrdinal(statement, leftOperand, indexOfTatIntegerDiv);
+							int stop = Extensions.IndexOfOrdinal(statement, rightOperand, indexOfTatIntegerDiv);
 							int end = stop + rightOperand.Length;
 							string replacement = (leftIsDecimalOrFloatingPoint ? "System.Convert.ToInt32(" + _g943._g988(leftOperand) + ")" : leftOperand) + " " + _g1598.DorbevoIntegerDivision + " " + (rightIsDecimalOrFloatingPoint ? "System.Convert.ToInt32(" + _g943._g988(rightOperand) + ")" : rightOperand);
 
-							_g1332._g1362(ref statement, start, end - start, replacement);
+							StringFunctions.ReplaceAt(ref statement, start, end - start, replacement);
 							// After the replacement changes the statement's length, the search
 							// resumes from the next marker instead of the loop advancing by one.
-							indexOfTatIntegerDiv = _g1332._g1374(statement, _g1598.DorbevoIntegerDivision, indexOfTatIntegerDiv + 1, false, true, false);
+							indexOfTatIntegerDiv = StringFunctions.IndexOfInCode(statement, _g1598.DorbevoIntegerDivision, indexOfTatIntegerDiv + 1, false, true, false);
 						}
 					}
 				}
@@ -282,36 +282,36 @@ internal static partial class _g1598
 	internal static void DeclareFloatsAndDoubles(ref string statement, bool visualStudioOnly)
 	{
 		int indexOfForwardSlash = -1;
-		while ((indexOfForwardSlash = _g1332._g1374(statement, '/', indexOfForwardSlash + 1, false)) > -1)
+		while ((indexOfForwardSlash = StringFunctions.IndexOfInCode(statement, '/', indexOfForwardSlash + 1, false)) > -1)
 		{
 			// "/=" is skipped, as is a slash inside a string or comment.
 			if (indexOfForwardSlash + 1 >= statement.Length || statement[indexOfForwardSlash + 1] != '=')
 			{
 				if (!_g1749.Copyright_LorriVik_g1780(statement, indexOfForwardSlash))
 				{
-					string leftOperand = _g943._g981(statement, indexOfForwardSlash, Copyright_LorriVik_g940.None).Trim();
+					string leftOperand = _g943._g981(statement, indexOfForwardSlash, OperatorPrecedence.None).Trim();
 					if (leftOperand.Length > 0 && _g1008.IsConvertibleVariableName(leftOperand))
 					{
-						string rightOperand = _g943._g982(statement, indexOfForwardSlash, Copyright_LorriVik_g940.None).Trim();
+						string rightOperand = _g943._g982(statement, indexOfForwardSlash, OperatorPrecedence.None).Trim();
 						if (_g1008.IsConvertibleVariableName(rightOperand))
 						{
-							int indexOfLeftMost = _g1323._g1331(statement, leftOperand, indexOfForwardSlash);
-							char beforeOperand = _g1332.Copyright_LorriVik_g1390(statement, indexOfLeftMost - 1);
+							int indexOfLeftMost = Extensions.LastIndexOfOrdinal(statement, leftOperand, indexOfForwardSlash);
+							char beforeOperand = StringFunctions.PreviousNonWhitespaceChar(statement, indexOfLeftMost - 1);
 							int beforeIndexOfMinus;
 							// A leading unary minus is skipped so that the character before the
 							// expression can still be found as '='.
 							if (beforeOperand == '-')
 							{
 								beforeIndexOfMinus = statement.LastIndexOf('-', indexOfLeftMost - 1);
-								beforeOperand = _g1332.Copyright_LorriVik_g1390(statement, beforeIndexOfMinus - 1);
+								beforeOperand = StringFunctions.PreviousNonWhitespaceChar(statement, beforeIndexOfMinus - 1);
 							}
-							_g1004 leftType = _g1004.None;
+							PrimitiveType leftType = PrimitiveType.None;
 							if (beforeOperand == '=')
 							{
 								int beforeIndexOfEquals = statement.LastIndexOf('=', indexOfLeftMost);
 								if (visualStudioOnly)
 								{
-									string statementVisualStudio = _g526._g531(statement.Substring(0, beforeIndexOfEquals));
+									string statementVisualStudio = IdentifierHelper.GetTrailingIdentifier(statement.Substring(0, beforeIndexOfEquals));
 									leftType = _g1008._g1054(statementVisualStudio);
 								}
 								else
@@ -328,24 +328,24 @@ internal static partial class _g1598
 								// decimal point is left as it is.
 								if (rightOperand.IndexOf('.') == -1)
 								{
-									int indexOfNumberText = _g1323.Copyright_LorriVik_g1330(statement, rightOperand, indexOfForwardSlash);
-									if (leftType == _g1004.Float)
+									int indexOfNumberText = Extensions.IndexOfOrdinal(statement, rightOperand, indexOfForwardSlash);
+									if (leftType == PrimitiveType.Float)
 										statement = statement.Insert(indexOfNumberText + rightOperand.Length, "F");
 									else
 										statement = statement.Insert(indexOfNumberText + rightOperand.Length, ".0");
 								}
 							}
-							else if (leftType == _g1004.Float)
+							else if (leftType == PrimitiveType.Float)
 							{
 								// A non-literal divisor gets a cast instead; the replacement that
 								// follows tidies the blank left after the inserted cast.
 								statement = statement.Insert(indexOfForwardSlash + 1, " (float)");
-								_g1332._g1363(ref statement, " (float) ", " (float)", true, false, true);
+								StringFunctions.ReplaceWord(ref statement, " (float) ", " (float)", true, false, true);
 							}
 							else
 							{
 								statement = statement.Insert(indexOfForwardSlash + 1, " (double)");
-								_g1332._g1363(ref statement, " (double) ", " (double)", true, false, true);
+								StringFunctions.ReplaceWord(ref statement, " (double) ", " (double)", true, false, true);
 							}
 						}
 					}
@@ -355,38 +355,38 @@ internal static partial class _g1598
 	}
 	internal static void ExpandConvertGoTo(ref string statement)
 	{
-		_g1332._g1366(ref statement, "GoTo", "goto", false, false, true);
+		StringFunctions.ReplaceUnqualifiedWord(ref statement, "GoTo", "goto", false, false, true);
 	}
 	internal static void ReplaceMDI(ref string statement)
 	{
-		if (_g1323.Copyright_LorriVik_g1330(statement, "MDI") > -1)
+		if (Extensions.IndexOfOrdinal(statement, "MDI") > -1)
 		{
-			_g1332._g1363(ref statement, "MDIParent", "MdiParent", true);
-			_g1332._g1363(ref statement, "ActiveMDIChild", "ActiveMdiChild", true);
-			_g1332._g1363(ref statement, "MDIList", "MdiList", true);
-			_g1332._g1363(ref statement, "IsMDIContainer", "IsMdiContainer", true);
+			StringFunctions.ReplaceWord(ref statement, "MDIParent", "MdiParent", true);
+			StringFunctions.ReplaceWord(ref statement, "ActiveMDIChild", "ActiveMdiChild", true);
+			StringFunctions.ReplaceWord(ref statement, "MDIList", "MdiList", true);
+			StringFunctions.ReplaceWord(ref statement, "IsMDIContainer", "IsMdiContainer", true);
 		}
-		_g1332._g1363(ref statement, "FromARGB", "FromArgb", true);
+		StringFunctions.ReplaceWord(ref statement, "FromARGB", "FromArgb", true);
 	}
 	internal static void ExpandConvertAddressOf(ref string statement)
 	{
-		if (_g1332._g1374(statement, Copyright_LorriVik_g2160.AddressOfText, 0) > -1)
+		if (StringFunctions.IndexOfInCode(statement, Keywords.AddressOfText, 0) > -1)
 		{
 			// Handlers for menu items made with the menu item constructor are wrapped in
 			// System.EventHandler, while elsewhere the AddressOf keyword is simply dropped.
-			if (_g1332._g1374(statement, Copyright_LorriVik_g2160.AsText + " MenuItem(", 0) > -1 || _g1332._g1374(statement, Copyright_LorriVik_g2160.AsText + " System.Windows.Forms.MenuItem(", 0) > -1)
+			if (StringFunctions.IndexOfInCode(statement, Keywords.AsText + " MenuItem(", 0) > -1 || StringFunctions.IndexOfInCode(statement, Keywords.AsText + " System.Windows.Forms.MenuItem(", 0) > -1)
 			{
 				int startIndex = -1;
-				while (statement.Length > startIndex + 1 && (startIndex = _g1332.Copyright_LorriVik_g1375(statement, Copyright_LorriVik_g2160.AddressOfText, startIndex + 1)) > -1)
+				while (statement.Length > startIndex + 1 && (startIndex = StringFunctions.IndexOfUnqualifiedWord(statement, Keywords.AddressOfText, startIndex + 1)) > -1)
 				{
-					string eventHandler = _g526.ReplaceVisualBasicToCSharpEquivalents(statement.Substring(startIndex + Copyright_LorriVik_g2160.AddressOfText.Length));
+					string eventHandler = IdentifierHelper.ReplaceVisualBasicToCSharpEquivalents(statement.Substring(startIndex + Keywords.AddressOfText.Length));
 					// The replaced length adds 1 for the blank between the keyword and the handler
 					// name.
-					_g1332._g1362(ref statement, startIndex, Copyright_LorriVik_g2160.AddressOfText.Length + 1 + eventHandler.Length, Copyright_LorriVik_g2160.AsText + " System.EventHandler(" + eventHandler + ")");
+					StringFunctions.ReplaceAt(ref statement, startIndex, Keywords.AddressOfText.Length + 1 + eventHandler.Length, Keywords.AsText + " System.EventHandler(" + eventHandler + ")");
 				}
 			}
 			else
-				_g1332._g1363(ref statement, Copyright_LorriVik_g2160.AddressOfText + " ", "", true);
+				StringFunctions.ReplaceWord(ref statement, Keywords.AddressOfText + " ", "", true);
 		}
 	}
 	internal static void ExpandConvertCharForTrimSearchString(ref string statement)
@@ -394,15 +394,15 @@ internal static partial class _g1598
 		if (statement.IndexOf('(') == -1 || statement.IndexOf('.') == -1)
 			return;
 		int toCharArrayIndex = -1;
-		while ((toCharArrayIndex = _g1332._g1374(statement, ".ToCharArray(", toCharArrayIndex + 1, true, false, false)) > -1)
+		while ((toCharArrayIndex = StringFunctions.IndexOfInCode(statement, ".ToCharArray(", toCharArrayIndex + 1, true, false, false)) > -1)
 		{
-			int openBracketIndex = _g144._g149(statement, toCharArrayIndex + ".ToCharArray".Length, _g143.Round);
+			int openBracketIndex = BracketHelper.FindMatchingClose(statement, toCharArrayIndex + ".ToCharArray".Length, BracketType.Round);
 			if (openBracketIndex != -1 && statement.Length > openBracketIndex + 1 && statement[openBracketIndex + 1] == '[')
 			{
-				int closeBracketIndex = _g144._g149(statement, openBracketIndex + 1, _g143.Square);
-				if (statement.Length > closeBracketIndex + 1 && _g1323.StartsWith(_g1323.Trim(statement.Substring(closeBracketIndex + 1)), "==\""))
+				int closeBracketIndex = BracketHelper.FindMatchingClose(statement, openBracketIndex + 1, BracketType.Square);
+				if (statement.Length > closeBracketIndex + 1 && Extensions.StartsWith(Extensions.Trim(statement.Substring(closeBracketIndex + 1)), "==\""))
 				{
-					int forIndexOfString = _g1323.Copyright_LorriVik_g1330(statement, "\"", closeBracketIndex);
+					int forIndexOfString = Extensions.IndexOfOrdinal(statement, "\"", closeBracketIndex);
 					// A one-character string literal compared with an indexed char array element
 					// is turned into a char literal by appending 'c', unless one is already there.
 					if (statement[forIndexOfString + 2].ToString() == "\"" && forIndexOfString + 3 < statement.Length && statement[forIndexOfString + 3] != 'c')
@@ -413,12 +413,12 @@ internal static partial class _g1598
 	}
 	internal static void ExpandConvertBaseFinalize(ref string statement)
 	{
-		if (_g1332._g1343(statement.Trim(), "base.Finalize;") || _g1332._g1343(statement.Trim(), "Finalize;") || _g1332._g1343(statement.Trim(), "base.Finalize();") || _g1332._g1343(statement.Trim(), "Finalize();"))
+		if (StringFunctions.EqualsIgnoreCase(statement.Trim(), "base.Finalize;") || StringFunctions.EqualsIgnoreCase(statement.Trim(), "Finalize;") || StringFunctions.EqualsIgnoreCase(statement.Trim(), "base.Finalize();") || StringFunctions.EqualsIgnoreCase(statement.Trim(), "Finalize();"))
 		{
-			_g602._g618(_g599.BaseClassFinalize);
+			StatusList.Contains(ConversionNote.BaseClassFinalize);
 			// A finalizer call becomes a comment and a notice is recorded, keeping the original
 			// text visible in the output.
-			statement = _g1332._g1339(statement) + "//" + statement.Trim();
+			statement = StringFunctions.GetLeadingWhitespace(statement) + "//" + statement.Trim();
 		}
 	}
 	internal static void RemoveRedundantArgsBrackets(ref string statement)
@@ -426,9 +426,9 @@ internal static partial class _g1598
 		if (statement.IndexOf('(') > -1)
 		{
 			int dotArgsIndex = -1;
-			while ((dotArgsIndex = _g1332._g1374(statement, "(" + Copyright_LorriVik_g2160.ArgsText, dotArgsIndex + 1)) > -1)
+			while ((dotArgsIndex = StringFunctions.IndexOfInCode(statement, "(" + Keywords.ArgsText, dotArgsIndex + 1)) > -1)
 			{
-				int closingBracketIndex = _g144._g149(statement, dotArgsIndex, _g143.Round);
+				int closingBracketIndex = BracketHelper.FindMatchingClose(statement, dotArgsIndex, BracketType.Round);
 				if (closingBracketIndex > -1)
 				{
 					string statementGetRemoved;

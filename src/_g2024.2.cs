@@ -20,7 +20,7 @@ internal static partial class _g2024
 		// The web context exists only for pages; every use of it below is guarded by isWebPage.
 		_g43 webContext = isWebPage ? new _g43() : null;
 		List<String> lines = new List<String>();
-		lines.AddRange(_g1332._g1341(source));
+		lines.AddRange(StringFunctions.SplitLines(source));
 		state._g2086 = withinMethodBody;
 
 		// Conversion that starts inside a method body resets block tracking up front; a partial
@@ -37,7 +37,7 @@ internal static partial class _g2024
 		if (!isPartialPass)
 		{
 			state._g2061.Clear();
-			_g719._g734();
+			PreprocessDirectiveStack.ClearAll();
 			_g163.Copyright_LorriVik_g165();
 			_g163._g167();
 			_g163._g168();
@@ -46,7 +46,7 @@ internal static partial class _g2024
 			{
 				if (_g2103._g2104.Length > 0)
 				{
-					_g719.Copyright_LorriVik_g760(_g2103._g2104);
+					PreprocessDirectiveStack.PushNamespace(_g2103._g2104);
 				}
 
 				//look for inherits attribute in file
@@ -54,22 +54,22 @@ internal static partial class _g2024
 				Boolean foundInherits = false;
 				// Both spacings of the page directive are tried; the Inherits attribute is only
 				// looked for after the directive.
-				Int32 pageDirectiveIndex = _g1323.Copyright_LorriVik_g1330(source, "<%@ Page");
+				Int32 pageDirectiveIndex = Extensions.IndexOfOrdinal(source, "<%@ Page");
 				if (pageDirectiveIndex == -1)
 				{
-					pageDirectiveIndex = _g1323.Copyright_LorriVik_g1330(source, "<%@Page");
+					pageDirectiveIndex = Extensions.IndexOfOrdinal(source, "<%@Page");
 				}
 
 				if (pageDirectiveIndex > -1)
 				{
-					Int32 inheritsIndex = _g1323.Copyright_LorriVik_g1330(source, "Inherits=\"", pageDirectiveIndex);
+					Int32 inheritsIndex = Extensions.IndexOfOrdinal(source, "Inherits=\"", pageDirectiveIndex);
 					if (inheritsIndex > -1)
 					{
-						Int32 openQuoteIndex = _g1323.Copyright_LorriVik_g1330(source, "\"", inheritsIndex);
+						Int32 openQuoteIndex = Extensions.IndexOfOrdinal(source, "\"", inheritsIndex);
 						// The opening quote is found from the start of the Inherits text, which
 						// ends in a quote. The closing quote is searched for one past it, so an
 						// empty value yields an empty name rather than a negative length.
-						Int32 closeQuoteIndex = _g1323.Copyright_LorriVik_g1330(source, "\"", openQuoteIndex + 1);
+						Int32 closeQuoteIndex = Extensions.IndexOfOrdinal(source, "\"", openQuoteIndex + 1);
 						if (closeQuoteIndex > -1)
 						{
 							foundInherits = true;
@@ -86,23 +86,23 @@ internal static partial class _g2024
 								String namespaceName = inheritedName.Substring(0, lastDotIndex);
 								if (_g2103._g2104.Length == 0)
 								{
-									_g719.Copyright_LorriVik_g760(namespaceName);
+									PreprocessDirectiveStack.PushNamespace(namespaceName);
 								}
 								else if (namespaceName != _g2103._g2104)
 								{
 									// Namespaces under the root are emitted relative to it. With
 									// root "Root" and "Root.Sub.X", the dot at index 4 is found
 									// and "Sub.X" is used.
-									if (_g1323._g1327(namespaceName, _g2103._g2104 + "."))
+									if (Extensions.StartsWithOrdinal(namespaceName, _g2103._g2104 + "."))
 									{
 										//find next dot
 										Int32 nextDotIndex = namespaceName.IndexOf('.', _g2103._g2104.Length);
 										String relativeNamespace = namespaceName.Substring(nextDotIndex + 1);
-										_g719.Copyright_LorriVik_g760(relativeNamespace);
+										PreprocessDirectiveStack.PushNamespace(relativeNamespace);
 									}
 									else
 									{
-										_g719.Copyright_LorriVik_g760(namespaceName);
+										PreprocessDirectiveStack.PushNamespace(namespaceName);
 									}
 								}
 							}
@@ -115,7 +115,7 @@ internal static partial class _g2024
 							// handling below pops it again.
 							state._g2061.Push(new _g1478(className, false, false, false, ""));
 
-							_g719._g752(className, null, null);
+							PreprocessDirectiveStack.Push(className, null, null);
 						}
 					}
 				}
@@ -125,18 +125,18 @@ internal static partial class _g2024
 				if (!foundInherits)
 				{
 					state._g2061.Push(new _g1478("", false, false, false, ""));
-					_g719._g752("", null, null);
-					Copyright_LorriVik_g295._g297._g124("System.Web.UI.Page", "Page", "", 0);
+					PreprocessDirectiveStack.Push("", null, null);
+					FrameworkTypeInfo.CloneMethodNames._g124("System.Web.UI.Page", "Page", "", 0);
 				}
 			}
 			else
 			{
 				// Outside web pages, this flag requires an unnamed wrapper class to be opened
 				// before any line is read.
-				if (_g719._g728)
+				if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
 				{
 					state._g2061.Push(new _g1478("", false, false, false, ""));
-					_g719._g752("", null, null);
+					PreprocessDirectiveStack.Push("", null, null);
 				}
 			}
 		}
@@ -156,12 +156,12 @@ internal static partial class _g2024
 
 			if (!isPartialPass || reportProgress)
 			{
-				_g602._g611();
+				StatusList.ResetTheStatusList();
 			}
 
 			String trailingComment = "";
 
-			_g1706 closedBlock = _g1706.None;
+			BlockType closedBlock = BlockType.None;
 
 			String blockBodyStart = "";
 			bool appendPendingLine = false;
@@ -208,7 +208,7 @@ internal static partial class _g2024
 					continue;
 				}
 
-				if (_g719._g728)
+				if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
 				{
 					_g257._g264(line, "MainPass", "", isPartialPass);
 				}
@@ -221,14 +221,14 @@ internal static partial class _g2024
 				{
 					// Records the leading whitespace of the source line, so inserted text can be
 					// indented to match.
-					_g1332.Copyright_LorriVik_g1340 = _g1332._g1339(line);
+					StringFunctions.StoredText = StringFunctions.GetLeadingWhitespace(line);
 				}
 
 				Boolean lineComplete = false;
 
 				// Checked cheaply for '<' and '%' first; the WebHandler directive then switches
 				// off page handling for the rest of the file.
-				if (line.IndexOf('<') > -1 && line.IndexOf('%') > -1 && _g1323._g1327(_g1323._g1324(line), "<%@WebHandler"))
+				if (line.IndexOf('<') > -1 && line.IndexOf('%') > -1 && Extensions.StartsWithOrdinal(Extensions.RemoveWhiteSpace(line), "<%@WebHandler"))
 				{
 					isWebHandler = true;
 					if (!isWebPage)
@@ -267,18 +267,18 @@ internal static partial class _g2024
 						// indented twice.
 						if (state.Copyright_LorriVik_g2095 && !isPartialPass && line.Trim().Length > 0)
 						{
-							if (line.IndexOf('#') <= -1 || !_g1323.Copyright_LorriVik_g1325(line.TrimStart(new Char[0]), '#'))
+							if (line.IndexOf('#') <= -1 || !Extensions.StartsWith(line.TrimStart(new Char[0]), '#'))
 							{
-								if (_g1323.Copyright_LorriVik_g1325(line, '/') && _g1323._g1327(line, "//"))
+								if (Extensions.StartsWith(line, '/') && Extensions.StartsWithOrdinal(line, "//"))
 								{
-									if (!_g1323.Copyright_LorriVik_g1325(line.TrimStart(new Char[] { '/' }).TrimStart(new Char[0]), '#') && !_g1323._g1327(line, "//ORIGINAL LINE: ") && !_g1323._g1327(line, "//" + App.ProductName.ToUpper()))
+									if (!Extensions.StartsWith(line.TrimStart(new Char[] { '/' }).TrimStart(new Char[0]), '#') && !Extensions.StartsWithOrdinal(line, "//ORIGINAL LINE: ") && !Extensions.StartsWithOrdinal(line, "//" + App.ProductName.ToUpper()))
 									{
-										line = _g1421.Copyright_LorriVik_g1450 + line;
+										line = SharedHelpers.Indent + line;
 									}
 								}
 								else
 								{
-									line = _g1421.Copyright_LorriVik_g1450 + line;
+									line = SharedHelpers.Indent + line;
 								}
 							}
 						}
@@ -305,7 +305,7 @@ internal static partial class _g2024
 							}
 						}
 
-						if (_g1323._g1327(line.TrimStart(new Char[0]), "//"))
+						if (Extensions.StartsWithOrdinal(line.TrimStart(new Char[0]), "//"))
 						{
 							addSemicolon = false;
 
@@ -313,18 +313,18 @@ internal static partial class _g2024
 							// stack, so they line up with the converted code around them.
 							if (state._g2067.Count > 0)
 							{
-								_g1332._g1403(ref line, Copyright_LorriVik_g180._g199 * state._g2067.Count);
+								StringFunctions.RemoveLeadingBlank(ref line, Copyright_LorriVik_g180._g199 * state._g2067.Count);
 							}
 
 							if (!state._g2094)
 							{
 								// Lines in the "Formerly VB " form are left to the normal path and
 								// are not passed to _m18 here.
-								if (_g602.Copyright_LorriVik_g605(line, lines, lineIndex) && _g1323.Copyright_LorriVik_g1330(lines[lineIndex], "Formerly VB ") == -1)
+								if (StatusList.IsALateAddedComment(line, lines, lineIndex) && Extensions.IndexOfOrdinal(lines[lineIndex], "Formerly VB ") == -1)
 								{
 									_m18(ref line, state, output, source, false);
 								}
-								else if (_g1323._g1327(line, "///"))
+								else if (Extensions.StartsWithOrdinal(line, "///"))
 								{
 									_m18(ref line, state, output, source, true);
 								}
@@ -334,7 +334,7 @@ internal static partial class _g2024
 						{
 							if (!isPartialPass)
 							{
-								_g602._g622 = line;
+								StatusList.ORIGINAL_LINE_Text = line;
 							}
 
 							// Option lines are looked for only until the first one is handled;
@@ -372,18 +372,18 @@ internal static partial class _g2024
 									addSemicolon = true;
 									// A line ending in '+' or '=' continues on the next line, so
 									// no semicolon is added yet.
-									if (_g1323._g1326(line, '+') || _g1323._g1326(line, '='))
+									if (Extensions.EndsWith(line, '+') || Extensions.EndsWith(line, '='))
 									{
 										addSemicolon = false;
 									}
-									else if (_g1323.Copyright_LorriVik_g1325(line.TrimStart(new Char[0]), '\"') || _g1323._g1326(line, '\"'))
+									else if (Extensions.StartsWith(line.TrimStart(new Char[0]), '\"') || Extensions.EndsWith(line, '\"'))
 									{
 										if (lineIndex + 1 < lines.Count)
 										{
 											Int32 nextLineIndex = _g943._g974(lines, lineIndex + 1);
 											if (nextLineIndex > -1)
 											{
-												if (_g1323.Copyright_LorriVik_g1325(lines[nextLineIndex].TrimStart(new Char[0]), '&') || _g1323.Copyright_LorriVik_g1325(lines[nextLineIndex].TrimStart(new Char[0]), '+') || _g1323.Copyright_LorriVik_g1325(lines[nextLineIndex].TrimStart(new Char[0]), '\"'))
+												if (Extensions.StartsWith(lines[nextLineIndex].TrimStart(new Char[0]), '&') || Extensions.StartsWith(lines[nextLineIndex].TrimStart(new Char[0]), '+') || Extensions.StartsWith(lines[nextLineIndex].TrimStart(new Char[0]), '\"'))
 												{
 													addSemicolon = false;
 												}
@@ -397,8 +397,8 @@ internal static partial class _g2024
 								// declaration.
 								Boolean hasModifiers = _g1749._g1786(line).Length > 0;
 								_g1559.Copyright_LorriVik_g105(ref line, state._g2101, hasModifiers, state._g2086);
-								Copyright_LorriVik_g295._g297.Copyright_LorriVik_g105(ref line, state._g2101, hasModifiers, state._g2086);
-								Copyright_LorriVik_g295._g296.Copyright_LorriVik_g105(ref line, state._g2101, hasModifiers, state._g2086);
+								FrameworkTypeInfo.CloneMethodNames.Copyright_LorriVik_g105(ref line, state._g2101, hasModifiers, state._g2086);
+								FrameworkTypeInfo.ProjectTypes.Copyright_LorriVik_g105(ref line, state._g2101, hasModifiers, state._g2086);
 								_g1598.Copyright_LorriVik_g1635(ref line);
 								_g1598._g1636(ref line);
 								_g1817._g1834(ref line);
@@ -411,7 +411,7 @@ internal static partial class _g2024
 									_m22(ref line, state, ref declarationFlag, ref appendPendingLine, ref pendingLine, ref addSemicolon, out lineComplete);
 									if (!lineComplete && !isPartialPass)
 									{
-										_g602._g622 = line;
+										StatusList.ORIGINAL_LINE_Text = line;
 									}
 								}
 
@@ -422,12 +422,12 @@ internal static partial class _g2024
 									// Preprocessor directives never get a semicolon. Region and
 									// #Const lines skip the expression rewrite that is applied to
 									// the other directives.
-									if (line.IndexOf('#') > -1 && _g1323.Copyright_LorriVik_g1325(line.TrimStart(new Char[0]), '#'))
+									if (line.IndexOf('#') > -1 && Extensions.StartsWith(line.TrimStart(new Char[0]), '#'))
 									{
 										addSemicolon = false;
 
-										Boolean isRegionDirective = _g1323._g1327(line.TrimStart(new Char[0]), "#region") || _g1323._g1327(line.TrimStart(new Char[0]), "#endregion");
-										if (!isRegionDirective && !_g1323._g1327(line.TrimStart(new Char[0]), "#Const"))
+										Boolean isRegionDirective = Extensions.StartsWithOrdinal(line.TrimStart(new Char[0]), "#region") || Extensions.StartsWithOrdinal(line.TrimStart(new Char[0]), "#endregion");
+										if (!isRegionDirective && !Extensions.StartsWithOrdinal(line.TrimStart(new Char[0]), "#Const"))
 										{
 											_g1598._g1646(ref line, false);
 										}
@@ -442,7 +442,7 @@ internal static partial class _g2024
 										if (closesBlock)
 										{
 											Boolean skipDirective;
-											_m4(output, _g1332._g1397(lines, lineIndex - 1), lines, ref lineIndex, state, out skipDirective);
+											_m4(output, StringFunctions.GetPreviousIndentation(lines, lineIndex - 1), lines, ref lineIndex, state, out skipDirective);
 											if (skipDirective)
 											{
 												continue;
@@ -456,7 +456,7 @@ internal static partial class _g2024
 												Int32 nextCodeIndex = _g943._g974(lines, lineIndex + 1);
 												// A note for a directive is not emitted when the
 												// next code line is an assembly attribute.
-												if (nextCodeIndex > -1 && !_g1323._g1327(lines[nextCodeIndex].TrimStart(new Char[0]), "<Assembly:"))
+												if (nextCodeIndex > -1 && !Extensions.StartsWithOrdinal(lines[nextCodeIndex].TrimStart(new Char[0]), "<Assembly:"))
 												{
 													_m18(ref line, state, output, source, false);
 												}
@@ -465,7 +465,7 @@ internal static partial class _g2024
 											// Inside a method, the line after an #if is converted
 											// ahead of time, so its state changes are in place
 											// before the directive is written.
-											if (state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1885 && _g1323._g1327(line.TrimStart(new Char[0]), "#if"))
+											if (state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1885 && Extensions.StartsWithOrdinal(line.TrimStart(new Char[0]), "#if"))
 											{
 												Int32 followingIndex = _g943._g974(lines, lineIndex + 1);
 												if (followingIndex > -1 && !_g1749.Copyright_LorriVik_g1800(lines[followingIndex]))
@@ -476,7 +476,7 @@ internal static partial class _g2024
 												}
 											}
 
-											_g1421._g1463(line.Trim(), lines, lineIndex, stateStack, ref state);
+											SharedHelpers.TrackConditionalDirective(line.Trim(), lines, lineIndex, stateStack, ref state);
 										}
 									}
 									else
@@ -485,9 +485,9 @@ internal static partial class _g2024
 
 										// A bare InitializeComponent call gets its parentheses
 										// added.
-										if (line.IndexOf('(') == -1 && _g1332._g1343(line.Trim(), "InitializeComponent"))
+										if (line.IndexOf('(') == -1 && StringFunctions.EqualsIgnoreCase(line.Trim(), "InitializeComponent"))
 										{
-											_g1332._g1363(ref line, "InitializeComponent", "InitializeComponent()", false);
+											StringFunctions.ReplaceWord(ref line, "InitializeComponent", "InitializeComponent()", false);
 										}
 										else
 										{
@@ -551,7 +551,7 @@ internal static partial class _g2024
 												}
 											}
 
-											_g1737 lineKind = _g1737.Other;
+											DeclarationType lineKind = DeclarationType.Other;
 
 											if (state._g2079 && line.Trim().Length > 0)
 											{
@@ -559,7 +559,7 @@ internal static partial class _g2024
 											}
 											else
 											{
-												if (state._g2096 && _g1749._g1752(line, modifiers, lines, lineIndex, true) == _g1737.MethodHeader)
+												if (state._g2096 && _g1749._g1752(line, modifiers, lines, lineIndex, true) == DeclarationType.MethodHeader)
 												{
 													Copyright_LorriVik_m15(ref line, state, output, lines, ref lookaheadIndex, pendingLine, declarationFlag, isWebPage, modifiers, isPartialPass, ref addSemicolon, out skipLine);
 													if (skipLine)
@@ -579,20 +579,20 @@ internal static partial class _g2024
 													// classification is only done at type level.
 													if (state._g2086)
 													{
-														lineKind = _g1737.Other;
+														lineKind = DeclarationType.Other;
 													}
 													else
 													{
 														lineKind = _g1749._g1752(line, modifiers, lines, lineIndex, false);
 													}
 
-													_g1193._g1217(ref line, lineKind, _g719._g762(), state._g2073, _g2103._g2107, _g2103._g2104);
+													_g1193._g1217(ref line, lineKind, PreprocessDirectiveStack.GetTypeName(), state._g2073, _g2103._g2107, _g2103._g2104);
 
-													if (lineKind != _g1737.Other)
+													if (lineKind != DeclarationType.Other)
 													{
 														switch (lineKind)
 														{
-															case _g1737.AbstractMethodHeader:
+															case DeclarationType.AbstractMethodHeader:
 																_m17(ref line, state, output, lines, ref lookaheadIndex, isWebPage, declarationFlag, modifiers, pendingLine, isPartialPass, ref addSemicolon, out skipLine);
 																if (skipLine)
 																{
@@ -600,10 +600,10 @@ internal static partial class _g2024
 																}
 																isDeclarationHeader = true;
 																break;
-															case _g1737.DelegateDeclaration:
+															case DeclarationType.DelegateDeclaration:
 																if (state._g2096)
 																{
-																	_g602._g618(_g599.DelegatesWithinInterface);
+																	StatusList.Contains(ConversionNote.DelegatesWithinInterface);
 																}
 																else if (!state._g2094)
 																{
@@ -614,21 +614,21 @@ internal static partial class _g2024
 
 																delegateParser._g1913(ref line, isPartialPass);
 
-																_g719._g737(line);
-																delegateParser.Copyright_LorriVik_g1915(modifiers, ref line, false, false, state._g2097, false, isWebPage, declarationFlag, _g719._g762(), true, false, output, null, -1);
-																_g719._g738();
+																PreprocessDirectiveStack.SetStackGenericTypeParameters(line);
+																delegateParser.Copyright_LorriVik_g1915(modifiers, ref line, false, false, state._g2097, false, isWebPage, declarationFlag, PreprocessDirectiveStack.GetTypeName(), true, false, output, null, -1);
+																PreprocessDirectiveStack.ClearStackGenericTypeParameters();
 
 																// The keyword of the converted delegate declaration
 																// is replaced with its C# keyword.
-																_g1332._g1363(ref line, Copyright_LorriVik_g2160.Copyright_LorriVik_g2315 + " ", Copyright_LorriVik_g2160._g2279 + " ", false);
+																StringFunctions.ReplaceWord(ref line, Keywords.Shadows + " ", Keywords.New + " ", false);
 																isDeclarationHeader = true;
 																break;
-															case _g1737.OlderStyleAPIDeclaration:
+															case DeclarationType.OlderStyleAPIDeclaration:
 																_g1936._g1957(modifiers, ref line, out precedingLine);
 																isDeclarationHeader = true;
 																break;
-															case _g1737.MethodHeader:
-															case _g1737.ShorthandProperty:
+															case DeclarationType.MethodHeader:
+															case DeclarationType.ShorthandProperty:
 																isDeclarationHeader = true;
 																_m7(ref line, state, lineKind, output, lines, lineIndex, ref lookaheadIndex, isPartialPass, isWebPage, modifiers, pendingLine, declarationFlag, ref addSemicolon, ref opensBlock, directiveTracker, out skipLine);
 																if (skipLine)
@@ -636,25 +636,25 @@ internal static partial class _g2024
 																	continue;
 																}
 																break;
-															case _g1737.ClassHeader:
-															case _g1737.ModuleHeader:
+															case DeclarationType.ClassHeader:
+															case DeclarationType.ModuleHeader:
 																_g163._g167();
 																_m8(ref line, lineKind, state, output, lines, lineIndex, source, modifiers, ref addSemicolon, ref pendingLine, ref isClassHeader);
 																lineComplete = true;
 																break;
-															case _g1737.StructureHeader:
+															case DeclarationType.StructureHeader:
 																_g163._g167();
 																_m9(ref line, state, output, source, modifiers, ref isStructureHeader, ref addSemicolon);
 																lineComplete = true;
 																break;
-															case _g1737.InterfaceHeader:
+															case DeclarationType.InterfaceHeader:
 																_m16(ref line, state, output, modifiers, source, ref addSemicolon, ref isInterfaceHeader);
 																lineComplete = true;
 																break;
-															case _g1737.EnumHeader:
+															case DeclarationType.EnumHeader:
 																if (state._g2096)
 																{
-																	_g602._g618(_g599.EnumsWithinInterface);
+																	StatusList.Contains(ConversionNote.EnumsWithinInterface);
 																}
 																else if (!state._g2094)
 																{
@@ -665,12 +665,12 @@ internal static partial class _g2024
 																// The enum is converted here; later lines are read
 																// as enum members because the flag is set after the
 																// line has been written.
-																_g1936.Copyright_LorriVik_g1945(modifiers, ref line, _g719._g771(state._g2061.Count), out state.Copyright_LorriVik_g2080);
+																_g1936.Copyright_LorriVik_g1945(modifiers, ref line, PreprocessDirectiveStack.InGenericMethod(state._g2061.Count), out state.Copyright_LorriVik_g2080);
 																opensBlock = true;
 																addSemicolon = false;
 																lineComplete = true;
 																break;
-															case _g1737.CustomEvent:
+															case DeclarationType.CustomEvent:
 																// A custom event is treated as a body: its accessors
 																// are converted as code, and the event's name is
 																// kept for the raise and handler checks further
@@ -682,17 +682,17 @@ internal static partial class _g2024
 																_g1193.Copyright_LorriVik_g1220(state);
 																String customEventDeclaration;
 																String customEventName;
-																_g1936._g1941(modifiers, ref line, state._g2096, out customEventDeclaration, out customEventName, _g719._g762(), true);
+																_g1936._g1941(modifiers, ref line, state._g2096, out customEventDeclaration, out customEventName, PreprocessDirectiveStack.GetTypeName(), true);
 																state._g2088 = customEventName;
 
-																_g1332._g1363(ref line, Copyright_LorriVik_g2160.Copyright_LorriVik_g2200 + " ", "", false);
+																StringFunctions.ReplaceWord(ref line, Keywords.Custom + " ", "", false);
 																opensBlock = true;
 																addSemicolon = false;
 																break;
-															case _g1737.EventDeclaration:
+															case DeclarationType.EventDeclaration:
 																String eventDeclaration;
 																String eventName;
-																_g1936._g1941(modifiers, ref line, state._g2096, out eventDeclaration, out eventName, _g719._g762(), false);
+																_g1936._g1941(modifiers, ref line, state._g2096, out eventDeclaration, out eventName, PreprocessDirectiveStack.GetTypeName(), false);
 																// Events declared inside an interface are collected
 																// and written after the interface closes. Elsewhere
 																// the declaration goes straight to the output.
@@ -704,24 +704,24 @@ internal static partial class _g2024
 																	}
 																	else
 																	{
-																		output.Append(_g1332._g1337 + eventDeclaration);
+																		output.Append(StringFunctions.NewLine + eventDeclaration);
 																	}
 																}
 																isDeclarationHeader = true;
 																break;
-															case _g1737.FieldDeclaration:
+															case DeclarationType.FieldDeclaration:
 																isVariableDeclaration = true;
 																_m19(ref line, state, lines, ref lookaheadIndex, output, isWebPage, modifiers, directiveTracker, out skipLine, out fieldTrailer);
 																Boolean fieldSpecialSyntax = Copyright_LorriVik_g230._g231(line);
 																_g1559._g104(ref line, state._g2101, true, fieldSpecialSyntax, false);
-																Copyright_LorriVik_g295._g297._g104(ref line, true, fieldSpecialSyntax, false);
-																Copyright_LorriVik_g295._g296._g104(ref line, true, fieldSpecialSyntax, false);
+																FrameworkTypeInfo.CloneMethodNames._g104(ref line, true, fieldSpecialSyntax, false);
+																FrameworkTypeInfo.ProjectTypes._g104(ref line, true, fieldSpecialSyntax, false);
 																if (skipLine)
 																{
 																	continue;
 																}
 																break;
-															case _g1737.ImportsStatement:
+															case DeclarationType.ImportsStatement:
 																Boolean ignoreImport;
 																String importedNamespace;
 																String importExtra;
@@ -734,21 +734,21 @@ internal static partial class _g2024
 																	line = "ignore";
 																	continue;
 																}
-																if (importedNamespace.Length > 0 && !_g719._g728)
+																if (importedNamespace.Length > 0 && !PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
 																{
 																	_g2103._g2124(importedNamespace);
 																}
 																if (importExtra.Length > 0)
 																{
-																	output.Append(_g1332._g1337 + importExtra);
+																	output.Append(StringFunctions.NewLine + importExtra);
 																}
-																if (_g1323._g1327(line.TrimStart(new Char[0]), "//"))
+																if (Extensions.StartsWithOrdinal(line.TrimStart(new Char[0]), "//"))
 																{
 																	addSemicolon = false;
 																}
 																lineComplete = true;
 																break;
-															case _g1737.NamespaceStatement:
+															case DeclarationType.NamespaceStatement:
 																String declaredNamespace = _g1749._g1807(line);
 																String namespaceName = declaredNamespace;
 
@@ -764,12 +764,12 @@ internal static partial class _g2024
 																	// A "Global." prefix is stripped and the flag is
 																	// set, so the following namespace is declared from
 																	// the root.
-																	if (_g1323._g1327(namespaceName, "Global."))
+																	if (Extensions.StartsWithOrdinal(namespaceName, "Global."))
 																	{
 																		state._g2094 = true;
 																		namespaceName = namespaceName.Substring("Global.".Length);
-																		_g1332._g1366(ref line, "Global.", "", false);
-																		if (_g1323._g1327(declaredNamespace, "Global."))
+																		StringFunctions.ReplaceUnqualifiedWord(ref line, "Global.", "", false);
+																		if (Extensions.StartsWithOrdinal(declaredNamespace, "Global."))
 																		{
 																			declaredNamespace = declaredNamespace.Substring("Global.".Length);
 																		}
@@ -787,9 +787,9 @@ internal static partial class _g2024
 																	}
 																}
 
-																_g719.Copyright_LorriVik_g760(namespaceName);
+																PreprocessDirectiveStack.PushNamespace(namespaceName);
 
-																_g1332._g1363(ref line, "Namespace ", "namespace ", false);
+																StringFunctions.ReplaceWord(ref line, "Namespace ", "namespace ", false);
 																opensBlock = true;
 																addSemicolon = false;
 																lineComplete = true;
@@ -797,12 +797,12 @@ internal static partial class _g2024
 														}
 													}
 
-													if (lineKind == _g1737.Other || lineKind == _g1737.FieldDeclaration)
+													if (lineKind == DeclarationType.Other || lineKind == DeclarationType.FieldDeclaration)
 													{
-														Copyright_LorriVik_g295.Copyright_LorriVik_g345(ref line);
+														FrameworkTypeInfo.ConvertNameOf(ref line);
 													}
 
-													if (lineKind == _g1737.Other)
+													if (lineKind == DeclarationType.Other)
 													{
 														state._g2086 = true;
 														// Any other line at type level means code is now
@@ -819,12 +819,12 @@ internal static partial class _g2024
 															}
 															// A lambda assigned to var is flagged, unless the
 															// "=>" is inside parentheses.
-															if (!lineComplete && _g1323._g1327(line.TrimStart(new Char[0]), "var "))
+															if (!lineComplete && Extensions.StartsWithOrdinal(line.TrimStart(new Char[0]), "var "))
 															{
-																Int32 lambdaIndex = _g1323.Copyright_LorriVik_g1330(line, "=>");
-																if (lambdaIndex > -1 && !_g144._g152(line, lambdaIndex, _g143.Round))
+																Int32 lambdaIndex = Extensions.IndexOfOrdinal(line, "=>");
+																if (lambdaIndex > -1 && !BracketHelper.IsInsideBrackets(line, lambdaIndex, BracketType.Round))
 																{
-																	_g602._g618(_g599.CannotAssignLambdaToVar);
+																	StatusList.Contains(ConversionNote.CannotAssignLambdaToVar);
 																}
 															}
 														}
@@ -833,8 +833,8 @@ internal static partial class _g2024
 														{
 															Boolean specialSyntax = Copyright_LorriVik_g230._g231(line);
 															_g1559._g104(ref line, state._g2101, isVariableDeclaration, specialSyntax, false);
-															Copyright_LorriVik_g295._g297._g104(ref line, isVariableDeclaration, specialSyntax, false);
-															Copyright_LorriVik_g295._g296._g104(ref line, isVariableDeclaration, specialSyntax, false);
+															FrameworkTypeInfo.CloneMethodNames._g104(ref line, isVariableDeclaration, specialSyntax, false);
+															FrameworkTypeInfo.ProjectTypes._g104(ref line, isVariableDeclaration, specialSyntax, false);
 															if (state.Copyright_LorriVik_g2060._g578 ||
 																state.Copyright_LorriVik_g2060._g1888)
 															{
@@ -856,11 +856,11 @@ internal static partial class _g2024
 																_g1497._g1502(ref line, lines, ref lookaheadIndex);
 
 																String trimmedLine = line.Trim();
-																String leadingWord = _g526.Copyright_LorriVik_g535(trimmedLine);
+																String leadingWord = IdentifierHelper.GetLeadingQualifiedIdentifier(trimmedLine);
 
 																// The start of an If block counts as one nesting
 																// level in the block tracker.
-																if (_g1332._g1343(leadingWord, Copyright_LorriVik_g2160._g2257))
+																if (StringFunctions.EqualsIgnoreCase(leadingWord, Keywords.If))
 																{
 																	_g1598._g1626(ref line);
 
@@ -875,7 +875,7 @@ internal static partial class _g2024
 																	opensBlock = true;
 																	addSemicolon = false;
 																}
-																else if (_g1332._g1344(trimmedLine, Copyright_LorriVik_g2160.Copyright_LorriVik_g2210))
+																else if (StringFunctions.StartsWithWord(trimmedLine, Keywords.CSharpElseIf))
 																{
 																	_g1598._g1627(ref line);
 																	_g1188._g1192();
@@ -889,14 +889,14 @@ internal static partial class _g2024
 																	opensBlock = true;
 																	addSemicolon = false;
 																}
-																else if (_g1332._g1343(leadingWord, Copyright_LorriVik_g2160._g2251))
+																else if (StringFunctions.EqualsIgnoreCase(leadingWord, Keywords.For))
 																{
-																	if (_g1332._g1344(trimmedLine, Copyright_LorriVik_g2160._g2251 + " " + Copyright_LorriVik_g2160._g2208, false, false))
+																	if (StringFunctions.StartsWithWord(trimmedLine, Keywords.For + " " + Keywords.Each, false, false))
 																	{
 																		// Each For pushes a ForBlock entry; the matching
 																		// Next closes it. The counter makes Next recognised
 																		// only while a For is open.
-																		state._g2063.Add(new _g1707(_g1706.ForBlock));
+																		state._g2063.Add(new _g1707(BlockType.ForBlock));
 																		_g1188._g1191();
 
 																		state._g2092++;
@@ -912,7 +912,7 @@ internal static partial class _g2024
 																	}
 																	else
 																	{
-																		state._g2063.Add(new _g1707(_g1706.ForBlock));
+																		state._g2063.Add(new _g1707(BlockType.ForBlock));
 																		_g1188._g1191();
 
 																		state._g2092++;
@@ -935,22 +935,22 @@ internal static partial class _g2024
 																		addSemicolon = false;
 																	}
 																}
-																else if (state._g2092 > 0 && _g1332._g1343(leadingWord, Copyright_LorriVik_g2160.Copyright_LorriVik_g2280))
+																else if (state._g2092 > 0 && StringFunctions.EqualsIgnoreCase(leadingWord, Keywords.Next))
 																{
 																	_g1188._g1192();
 																	_g1598._g1644(ref line, ref closedBlock, ref state._g2092, state._g2066, lines, ref lookaheadIndex);
 																	addSemicolon = false;
 																}
-																else if (_g1332._g1343(leadingWord, Copyright_LorriVik_g2160._g2311))
+																else if (StringFunctions.EqualsIgnoreCase(leadingWord, Keywords.Return))
 																{
 																	if (state._g2077)
 																	{
 																		Copyright_LorriVik_g1515._g1517 = false;
 																	}
 																}
-																else if (_g1332._g1343(leadingWord, Copyright_LorriVik_g2160._g2339))
+																else if (StringFunctions.EqualsIgnoreCase(leadingWord, Keywords.While))
 																{
-																	state._g2063.Add(new _g1707(_g1706.WhileBlock));
+																	state._g2063.Add(new _g1707(BlockType.WhileBlock));
 																	_g1188._g1191();
 
 																	_g1598.Copyright_LorriVik_g1630(ref line, lines, lineIndex, output);
@@ -961,11 +961,11 @@ internal static partial class _g2024
 																}
 																else
 																{
-																	if (_g1332._g1343(leadingWord, Copyright_LorriVik_g2160._g2204))
+																	if (StringFunctions.EqualsIgnoreCase(leadingWord, Keywords.Do))
 																	{
-																		if (_g1332._g1344(trimmedLine, Copyright_LorriVik_g2160._g2206) || _g1332._g1344(trimmedLine, Copyright_LorriVik_g2160.Copyright_LorriVik_g2205))
+																		if (StringFunctions.StartsWithWord(trimmedLine, Keywords.DoWhile) || StringFunctions.StartsWithWord(trimmedLine, Keywords.DoUntil))
 																		{
-																			state._g2063.Add(new _g1707(_g1706.DoBlock));
+																			state._g2063.Add(new _g1707(BlockType.DoBlock));
 																			_g1188._g1191();
 
 																			// The flag records whether the Do had no condition.
@@ -978,22 +978,22 @@ internal static partial class _g2024
 																			opensBlock = true;
 																			addSemicolon = false;
 																		}
-																		else if (_g1332._g1343(trimmedLine, Copyright_LorriVik_g2160._g2204))
+																		else if (StringFunctions.EqualsIgnoreCase(trimmedLine, Keywords.Do))
 																		{
-																			state._g2063.Add(new _g1707(_g1706.DoBlock));
+																			state._g2063.Add(new _g1707(BlockType.DoBlock));
 																			_g1188._g1191();
 
 																			state._g2068.Push(true);
-																			_g1332._g1363(ref line, Copyright_LorriVik_g2160._g2204, Copyright_LorriVik_g2160._g2204, false);
+																			StringFunctions.ReplaceWord(ref line, Keywords.Do, Keywords.Do, false);
 
 																			opensBlock = true;
 																			addSemicolon = false;
 																			lineComplete = true;
 																		}
 																	}
-																	else if (_g1332._g1343(leadingWord, Copyright_LorriVik_g2160._g2271))
+																	else if (StringFunctions.EqualsIgnoreCase(leadingWord, Keywords.Loop))
 																	{
-																		if (_g1332._g1344(trimmedLine, Copyright_LorriVik_g2160._g2272))
+																		if (StringFunctions.StartsWithWord(trimmedLine, Keywords.LoopUntil))
 																		{
 																			_g1598._g1628(ref line);
 
@@ -1007,9 +1007,9 @@ internal static partial class _g2024
 
 																			isBlockStatement = true;
 																			_g1188._g1192();
-																			closedBlock = _g1706.DoBlock;
+																			closedBlock = BlockType.DoBlock;
 																		}
-																		else if (_g1332._g1344(trimmedLine, Copyright_LorriVik_g2160._g2273))
+																		else if (StringFunctions.StartsWithWord(trimmedLine, Keywords.LoopWhile))
 																		{
 																			_g1598._g1629(ref line);
 
@@ -1020,35 +1020,35 @@ internal static partial class _g2024
 
 																			isBlockStatement = true;
 																			_g1188._g1192();
-																			closedBlock = _g1706.DoBlock;
+																			closedBlock = BlockType.DoBlock;
 																		}
-																		else if (_g1332._g1343(trimmedLine, Copyright_LorriVik_g2160._g2271))
+																		else if (StringFunctions.EqualsIgnoreCase(trimmedLine, Keywords.Loop))
 																		{
 																			// A bare Loop ends a bare Do with a brace plus a
 																			// while clause. Any other Do ends with a brace only.
 																			// An empty stack counts as the second case.
 																			if (state._g2068.Count > 0 && state._g2068.Pop())
 																			{
-																				_g1332._g1363(ref line, Copyright_LorriVik_g2160._g2271, "} " + Copyright_LorriVik_g2160._g2339 + " (" + Copyright_LorriVik_g2160._g2329 + ");", false);
+																				StringFunctions.ReplaceWord(ref line, Keywords.Loop, "} " + Keywords.While + " (" + Keywords.True + ");", false);
 																			}
 																			else
 																			{
-																				_g1332._g1363(ref line, Copyright_LorriVik_g2160._g2271, "}", false);
+																				StringFunctions.ReplaceWord(ref line, Keywords.Loop, "}", false);
 																			}
 
 																			_g1188._g1192();
-																			closedBlock = _g1706.DoBlock;
+																			closedBlock = BlockType.DoBlock;
 																			addSemicolon = false;
 																			lineComplete = true;
 																		}
 																	}
-																	else if (_g1332._g1343(leadingWord, Copyright_LorriVik_g2160._g2192))
+																	else if (StringFunctions.EqualsIgnoreCase(leadingWord, Keywords.Case))
 																	{
 																		_m21(ref line, state, ref addSemicolon, ref opensBlock, ref needsBlockFollowUp, ref needsLineFollowUp, out lineComplete);
 																	}
-																	else if (_g1332._g1343(leadingWord, Copyright_LorriVik_g2160._g2313))
+																	else if (StringFunctions.EqualsIgnoreCase(leadingWord, Keywords.Select))
 																	{
-																		state._g2063.Add(new _g1707(_g1706.SelectBlock));
+																		state._g2063.Add(new _g1707(BlockType.SelectBlock));
 																		_g1188._g1191();
 
 																		Boolean selectConverted;
@@ -1056,10 +1056,10 @@ internal static partial class _g2024
 
 																		if (selectConverted)
 																		{
-																			if (_g602.Copyright_LorriVik_g615(_g599.SelectCase))
+																			if (StatusList.ShouldInsertStatusKey(ConversionNote.SelectCase))
 																			{
-																				_g602._g618(_g599.SelectCase);
-																				line = _g943._g959(_g602._g622);
+																				StatusList.Contains(ConversionNote.SelectCase);
+																				line = _g943._g959(StatusList.ORIGINAL_LINE_Text);
 																				lineComplete = true;
 																			}
 																			else
@@ -1068,7 +1068,7 @@ internal static partial class _g2024
 																			}
 																		}
 																	}
-																	else if (_g1332._g1343(leadingWord, Copyright_LorriVik_g2160._g2193))
+																	else if (StringFunctions.EqualsIgnoreCase(leadingWord, Keywords.Catch))
 																	{
 																		// A Case-style line closes the previous branch and
 																		// opens the next, like ElseIf.
@@ -1085,32 +1085,32 @@ internal static partial class _g2024
 																			Copyright_LorriVik_g1515._g1518(false);
 																		}
 
-																		if (_g1332._g1343(line.Trim(), Copyright_LorriVik_g2160._g2193))
+																		if (StringFunctions.EqualsIgnoreCase(line.Trim(), Keywords.Catch))
 																		{
 																			lineComplete = true;
 																		}
 																	}
-																	else if (_g1332._g1343(leadingWord, Copyright_LorriVik_g2160._g2327))
+																	else if (StringFunctions.EqualsIgnoreCase(leadingWord, Keywords.Throw))
 																	{
-																		_g1332._g1363(ref line, Copyright_LorriVik_g2160._g2327, Copyright_LorriVik_g2160._g2327, false);
+																		StringFunctions.ReplaceWord(ref line, Keywords.Throw, Keywords.Throw, false);
 																		if (state._g2077)
 																		{
 																			Copyright_LorriVik_g1515._g1517 = false;
 																		}
 
-																		if (_g1332._g1343(line.Trim(), Copyright_LorriVik_g2160._g2327))
+																		if (StringFunctions.EqualsIgnoreCase(line.Trim(), Keywords.Throw))
 																		{
 																			lineComplete = true;
 																		}
 																	}
-																	else if (_g1332._g1343(leadingWord, Copyright_LorriVik_g2160._g2342))
+																	else if (StringFunctions.EqualsIgnoreCase(leadingWord, Keywords.With))
 																	{
 																		// _m23 writes this statement itself, so the main
 																		// path emits nothing for it.
 																		_m23(ref line, state, lines, lineIndex, output);
 																		continue;
 																	}
-																	else if (_g1332._g1344(trimmedLine, Copyright_LorriVik_g2160._g2233, false, false))
+																	else if (StringFunctions.StartsWithWord(trimmedLine, Keywords.EndWith, false, false))
 																	{
 																		// Ends the scope pushed for the block; the line
 																		// itself is dropped.
@@ -1122,7 +1122,7 @@ internal static partial class _g2024
 																		line = "ignore";
 																		continue;
 																	}
-																	else if (_g1332._g1343(leadingWord, Copyright_LorriVik_g2160._g2304))
+																	else if (StringFunctions.EqualsIgnoreCase(leadingWord, Keywords.RaiseEvent))
 																	{
 																		// Inside a custom event, the helper decides whether
 																		// the line is dropped; outside one, the keyword is
@@ -1138,8 +1138,8 @@ internal static partial class _g2024
 																		}
 																		else
 																		{
-																			_g1332._g1363(ref line, Copyright_LorriVik_g2160._g2304 + " ", "", false);
-																			if (!_g1323._g1328(line, ")"))
+																			StringFunctions.ReplaceWord(ref line, Keywords.RaiseEvent + " ", "", false);
+																			if (!Extensions.EndsWithOrdinal(line, ")"))
 																			{
 																				line += "()";
 																			}
@@ -1147,60 +1147,60 @@ internal static partial class _g2024
 																			_m28(ref line, output, lines, lineIndex);
 																		}
 																	}
-																	else if (state._g2087 && _g1332._g1371(line, Copyright_LorriVik_g2160._g2182, 0, false) > -1)
+																	else if (state._g2087 && StringFunctions.IndexOfUnqualifiedWordChecked(line, Keywords.AddHandler, 0, false) > -1)
 																	{
-																		if (_g1332._g1344(trimmedLine.Replace(" (", "("), Copyright_LorriVik_g2160._g2182 + "(", true, false))
+																		if (StringFunctions.StartsWithWord(trimmedLine.Replace(" (", "("), Keywords.AddHandler + "(", true, false))
 																		{
 																			state._g2089 = _g1749._g1783(line);
-																			line = _g1332._g1339(line) + Copyright_LorriVik_g2160._g2181;
+																			line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Add;
 
 																			addSemicolon = false;
 																			opensBlock = true;
 																			lineComplete = true;
 																		}
-																		else if (_g1332._g1343(trimmedLine, Copyright_LorriVik_g2160._g2182))
+																		else if (StringFunctions.EqualsIgnoreCase(trimmedLine, Keywords.AddHandler))
 																		{
 																			state._g2088 = "";
 																			state._g2089 = "";
-																			line = _g1332._g1339(line) + Copyright_LorriVik_g2160._g2181;
+																			line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Add;
 
 																			addSemicolon = false;
 																			opensBlock = true;
 																			lineComplete = true;
 																		}
 																	}
-																	else if (state._g2087 && _g1332._g1371(line, Copyright_LorriVik_g2160._g2309, 0, false) > -1)
+																	else if (state._g2087 && StringFunctions.IndexOfUnqualifiedWordChecked(line, Keywords.RemoveHandler, 0, false) > -1)
 																	{
-																		if (_g1332._g1344(trimmedLine.Replace(" (", "("), Copyright_LorriVik_g2160._g2309 + "(", true, false))
+																		if (StringFunctions.StartsWithWord(trimmedLine.Replace(" (", "("), Keywords.RemoveHandler + "(", true, false))
 																		{
 																			state._g2089 = _g1749._g1783(line);
-																			line = _g1332._g1339(line) + Copyright_LorriVik_g2160.Copyright_LorriVik_g2310;
+																			line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Remove;
 
 																			addSemicolon = false;
 																			opensBlock = true;
 																			lineComplete = true;
 																		}
-																		else if (_g1332._g1343(trimmedLine, Copyright_LorriVik_g2160._g2309))
+																		else if (StringFunctions.EqualsIgnoreCase(trimmedLine, Keywords.RemoveHandler))
 																		{
 																			state._g2088 = "";
 																			state._g2089 = "";
-																			line = _g1332._g1339(line) + Copyright_LorriVik_g2160.Copyright_LorriVik_g2310;
+																			line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Remove;
 
 																			addSemicolon = false;
 																			opensBlock = true;
 																			lineComplete = true;
 																		}
 																	}
-																	else if (_g1332._g1343(leadingWord, Copyright_LorriVik_g2160.Copyright_LorriVik_g2345))
+																	else if (StringFunctions.EqualsIgnoreCase(leadingWord, Keywords.Yield))
 																	{
-																		_g1332._g1366(ref line, Copyright_LorriVik_g2160.Copyright_LorriVik_g2345, Copyright_LorriVik_g2160.Copyright_LorriVik_g2345 + " " + Copyright_LorriVik_g2160._g2311, false);
+																		StringFunctions.ReplaceUnqualifiedWord(ref line, Keywords.Yield, Keywords.Yield + " " + Keywords.Return, false);
 																	}
-																	else if (_g1332._g1343(leadingWord, "RESUME"))
+																	else if (StringFunctions.EqualsIgnoreCase(leadingWord, "RESUME"))
 																	{
-																		_g1332._g1363(ref line, "resume ", "goto ", false);
+																		StringFunctions.ReplaceWord(ref line, "resume ", "goto ", false);
 																		lineComplete = true;
 																	}
-																	else if (_g1332._g1344(trimmedLine, "ON ERROR GOTO", false, false))
+																	else if (StringFunctions.StartsWithWord(trimmedLine, "ON ERROR GOTO", false, false))
 																	{
 																		// The On Error Goto rewrite may reduce the line to
 																		// nothing, in which case the line is not written at
@@ -1215,62 +1215,62 @@ internal static partial class _g2024
 																		}
 																		else
 																		{
-																			_g602._g618(_g599.FollowingOnErrorGotoCannotBeConverted);
+																			StatusList.Contains(ConversionNote.FollowingOnErrorGotoCannotBeConverted);
 																		}
 
 																		addSemicolon = false;
 																		lineComplete = true;
 																	}
-																	else if (_g1323._g1326(trimmedLine, ':'))
+																	else if (Extensions.EndsWith(trimmedLine, ':'))
 																	{
 																		String labelName = trimmedLine.TrimEnd(new Char[] { ':' });
 
 																		Boolean labelHandled;
 																		Copyright_LorriVik_g1670._g1676(output, labelName, out labelHandled);
 
-																		if (labelHandled && _g1323._g1327(line, _g1421.Copyright_LorriVik_g1450))
+																		if (labelHandled && Extensions.StartsWithOrdinal(line, SharedHelpers.Indent))
 																		{
-																			line = line.Substring(_g1421.Copyright_LorriVik_g1450.Length);
+																			line = line.Substring(SharedHelpers.Indent.Length);
 																		}
 
 																		if (_g673._g674(labelName))
 																		{
-																			_g602._g618(_g599.NumericLabels);
+																			StatusList.Contains(ConversionNote.NumericLabels);
 																		}
 
 																		addSemicolon = false;
 																		lineComplete = true;
 																	}
-																	else if (_g1332._g1343(leadingWord, "CALL"))
+																	else if (StringFunctions.EqualsIgnoreCase(leadingWord, "CALL"))
 																	{
 																		// "Call Foo(x)" becomes "Foo(x)", with the line's
 																		// indent kept.
-																		line = _g1332._g1339(line) + trimmedLine.Substring("call".Length).TrimStart(new Char[0]);
+																		line = StringFunctions.GetLeadingWhitespace(line) + trimmedLine.Substring("call".Length).TrimStart(new Char[0]);
 																	}
-																	else if (_g1332._g1343(leadingWord, "SYNCLOCK"))
+																	else if (StringFunctions.EqualsIgnoreCase(leadingWord, "SYNCLOCK"))
 																	{
-																		Int32 syncLockIndex = _g1332.Copyright_LorriVik_g1375(line, "SYNCLOCK", 0);
+																		Int32 syncLockIndex = StringFunctions.IndexOfUnqualifiedWord(line, "SYNCLOCK", 0);
 																		String lockTarget = line.Substring(syncLockIndex + "SYNCLOCK".Length).Trim();
 																		// C# lock needs parentheses, so a target that is not
 																		// already in them is wrapped: "SyncLock o" becomes
 																		// "lock (o)".
-																		if (!_g1323.Copyright_LorriVik_g1325(lockTarget, '('))
+																		if (!Extensions.StartsWith(lockTarget, '('))
 																		{
 																			lockTarget = "(" + lockTarget + ")";
 																		}
-																		line = _g1332._g1339(line) + "lock " + lockTarget;
+																		line = StringFunctions.GetLeadingWhitespace(line) + "lock " + lockTarget;
 
 																		opensBlock = true;
 																		addSemicolon = false;
 																	}
-																	else if (_g1332._g1344(trimmedLine, "END SYNCLOCK", false, false))
+																	else if (StringFunctions.StartsWithWord(trimmedLine, "END SYNCLOCK", false, false))
 																	{
-																		_g1332._g1363(ref line, "End SyncLock", "}", false);
+																		StringFunctions.ReplaceWord(ref line, "End SyncLock", "}", false);
 																		addSemicolon = false;
 																	}
-																	else if (_g1332._g1343(leadingWord, Copyright_LorriVik_g2160._g2333))
+																	else if (StringFunctions.EqualsIgnoreCase(leadingWord, Keywords.Using))
 																	{
-																		state._g2063.Add(new _g1707(_g1706.UsingBlock));
+																		state._g2063.Add(new _g1707(BlockType.UsingBlock));
 
 																		_g1188._g1191();
 
@@ -1290,17 +1290,17 @@ internal static partial class _g2024
 																// The loop stops when the helper reports no change,
 																// because the keyword would still be found and the
 																// loop would never end.
-																while ((handlerIndex = _g1332._g1371(line, Copyright_LorriVik_g2160._g2182, 0, false)) > -1)
+																while ((handlerIndex = StringFunctions.IndexOfUnqualifiedWordChecked(line, Keywords.AddHandler, 0, false)) > -1)
 																{
-																	if (!_g1598._g1661(ref line, Copyright_LorriVik_g2160._g2182, handlerIndex, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880))
+																	if (!_g1598._g1661(ref line, Keywords.AddHandler, handlerIndex, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880))
 																	{
 																		break;
 																	}
 																}
 
-																while ((handlerIndex = _g1332._g1371(line, Copyright_LorriVik_g2160._g2309, 0, false)) > -1)
+																while ((handlerIndex = StringFunctions.IndexOfUnqualifiedWordChecked(line, Keywords.RemoveHandler, 0, false)) > -1)
 																{
-																	if (!_g1598._g1661(ref line, Copyright_LorriVik_g2160._g2309, handlerIndex, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880))
+																	if (!_g1598._g1661(ref line, Keywords.RemoveHandler, handlerIndex, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880))
 																	{
 																		break;
 																	}
@@ -1316,11 +1316,11 @@ internal static partial class _g2024
 																{
 																	if (state._g2089.Length > 0)
 																	{
-																		_g1332._g1366(ref line, state._g2089, Copyright_LorriVik_g2160._g2334, true);
+																		StringFunctions.ReplaceUnqualifiedWord(ref line, state._g2089, Keywords.Value, true);
 																	}
 																	else
 																	{
-																		_g1332._g1366(ref line, Copyright_LorriVik_g2160._g2334, Copyright_LorriVik_g2160._g2334, true);
+																		StringFunctions.ReplaceUnqualifiedWord(ref line, Keywords.Value, Keywords.Value, true);
 																	}
 																}
 
@@ -1328,11 +1328,11 @@ internal static partial class _g2024
 																{
 																	if (state.Copyright_LorriVik_g2060._g1881.Length > 0)
 																	{
-																		_g1332._g1366(ref line, state.Copyright_LorriVik_g2060._g1881, Copyright_LorriVik_g2160._g2334, true);
+																		StringFunctions.ReplaceUnqualifiedWord(ref line, state.Copyright_LorriVik_g2060._g1881, Keywords.Value, true);
 																	}
 																	else
 																	{
-																		_g1332._g1366(ref line, Copyright_LorriVik_g2160._g2334, Copyright_LorriVik_g2160._g2334, true);
+																		StringFunctions.ReplaceUnqualifiedWord(ref line, Keywords.Value, Keywords.Value, true);
 																	}
 																}
 															}
@@ -1341,10 +1341,10 @@ internal static partial class _g2024
 
 													if (!lineComplete)
 													{
-														if (lineKind == _g1737.Other || lineKind == _g1737.FieldDeclaration)
+														if (lineKind == DeclarationType.Other || lineKind == DeclarationType.FieldDeclaration)
 														{
 															_g1598._g1613(ref line);
-															Copyright_LorriVik_g295._g356(ref line);
+															FrameworkTypeInfo.RemoveLinqTypeArguments(ref line);
 															_g1193._g1222(ref line);
 															_g1936._g1952(ref line, isVariableDeclaration);
 															_g1936._g1946(ref line);
@@ -1354,14 +1354,14 @@ internal static partial class _g2024
 														_g1598._g1623(ref line);
 														_g1598._g1646(ref line, isDeclarationHeader);
 
-														if (lineKind == _g1737.Other || lineKind == _g1737.FieldDeclaration || lineKind == _g1737.AbstractMethodHeader || lineKind == _g1737.MethodHeader || lineKind == _g1737.DelegateDeclaration)
+														if (lineKind == DeclarationType.Other || lineKind == DeclarationType.FieldDeclaration || lineKind == DeclarationType.AbstractMethodHeader || lineKind == DeclarationType.MethodHeader || lineKind == DeclarationType.DelegateDeclaration)
 														{
 															_g1817._g1827(ref line, isVariableDeclaration);
 														}
 
 														_g1678._g1691(ref line, _g2103._g2104);
 
-														if (lineKind == _g1737.Other || lineKind == _g1737.FieldDeclaration || isDeclarationHeader)
+														if (lineKind == DeclarationType.Other || lineKind == DeclarationType.FieldDeclaration || isDeclarationHeader)
 														{
 															_g1678._g1693(ref line, isVariableDeclaration);
 
@@ -1369,11 +1369,11 @@ internal static partial class _g2024
 															// that option is on.
 															if (_g1961._g1704)
 															{
-																_g1332._g1366(ref line, "Microsoft.VisualBasic.DateInterval", HelperClasses.DateHelperClassName + ".DateInterval", true);
+																StringFunctions.ReplaceUnqualifiedWord(ref line, "Microsoft.VisualBasic.DateInterval", HelperClasses.DateHelperClassName + ".DateInterval", true);
 															}
 														}
 
-														if (lineKind == _g1737.Other || lineKind == _g1737.FieldDeclaration)
+														if (lineKind == DeclarationType.Other || lineKind == DeclarationType.FieldDeclaration)
 														{
 															_g1159._g1168(ref line, false);
 															_g1936._g1954(ref line);
@@ -1385,28 +1385,28 @@ internal static partial class _g2024
 															// parenthesis.
 															if (line.IndexOf('.') > -1 && line.IndexOf('(') > -1)
 															{
-																Int32 createObjectIndex = _g1332.Copyright_LorriVik_g1375(line, "Microsoft.VisualBasic.Interaction.CreateObject(", 0, false, true, false);
+																Int32 createObjectIndex = StringFunctions.IndexOfUnqualifiedWord(line, "Microsoft.VisualBasic.Interaction.CreateObject(", 0, false, true, false);
 
 																if (createObjectIndex > -1)
 																{
 																	Int32 openParenIndex = line.IndexOf('(', createObjectIndex);
-																	Int32 closeParenIndex = _g144._g149(line, openParenIndex, _g143.Round);
+																	Int32 closeParenIndex = BracketHelper.FindMatchingClose(line, openParenIndex, BracketType.Round);
 																	if (closeParenIndex > -1)
 																	{
-																		String progId = _g144.Copyright_LorriVik_g145(line, openParenIndex, closeParenIndex).Trim();
+																		String progId = BracketHelper.GetBracketContents(line, openParenIndex, closeParenIndex).Trim();
 
-																		_g1332._g1362(ref line, createObjectIndex, (1 + closeParenIndex - createObjectIndex), "System.Activator.CreateInstance(System.Type.GetTypeFromProgID(" + progId + "))");
+																		StringFunctions.ReplaceAt(ref line, createObjectIndex, (1 + closeParenIndex - createObjectIndex), "System.Activator.CreateInstance(System.Type.GetTypeFromProgID(" + progId + "))");
 																	}
 																}
 															}
 
-															if (lineKind == _g1737.Other)
+															if (lineKind == DeclarationType.Other)
 															{
 																_g1678._g1696(ref line);
 																_g2012._g2022(ref line, lines, lineIndex);
 															}
 
-															_g1678._g1697(ref line, "IsNothing", "Information", Copyright_LorriVik_g2160._g2346);
+															_g1678._g1697(ref line, "IsNothing", "Information", Keywords.NullLiteral);
 															_g1678._g1689(ref line, "IsDBNull", "Information", "System.Convert.IsDBNull", "", "");
 
 															if (_g1961._g1992)
@@ -1419,23 +1419,23 @@ internal static partial class _g2024
 
 																// These checks only mark the strings helper as used
 																// when one of the listed members appears.
-																if (_g1961._g1989 && line.IndexOf('.') > -1 && _g1323.Copyright_LorriVik_g1330(line, HelperClasses.VBStringsClassName + ".") > -1)
+																if (_g1961._g1989 && line.IndexOf('.') > -1 && Extensions.IndexOfOrdinal(line, HelperClasses.VBStringsClassName + ".") > -1)
 																{
-																	if (_g1323.Copyright_LorriVik_g1330(line, HelperClasses.VBStringsClassName + ".Right") > -1)
+																	if (Extensions.IndexOfOrdinal(line, HelperClasses.VBStringsClassName + ".Right") > -1)
 																	{
-																		_g509._g517(_g508.VBStrings);
+																		_g509._g517(HelperType.VBStrings);
 																	}
-																	if (_g1323.Copyright_LorriVik_g1330(line, HelperClasses.VBStringsClassName + ".Left") > -1)
+																	if (Extensions.IndexOfOrdinal(line, HelperClasses.VBStringsClassName + ".Left") > -1)
 																	{
-																		_g509._g517(_g508.VBStrings);
+																		_g509._g517(HelperType.VBStrings);
 																	}
-																	if (_g1323.Copyright_LorriVik_g1330(line, HelperClasses.VBStringsClassName + ".Mid") > -1)
+																	if (Extensions.IndexOfOrdinal(line, HelperClasses.VBStringsClassName + ".Mid") > -1)
 																	{
-																		_g509._g517(_g508.VBStrings);
+																		_g509._g517(HelperType.VBStrings);
 																	}
-																	if (_g1323.Copyright_LorriVik_g1330(line, HelperClasses.VBStringsClassName + ".Replace") > -1)
+																	if (Extensions.IndexOfOrdinal(line, HelperClasses.VBStringsClassName + ".Replace") > -1)
 																	{
-																		_g509._g517(_g508.VBStrings);
+																		_g509._g517(HelperType.VBStrings);
 																	}
 																}
 															}
@@ -1443,11 +1443,11 @@ internal static partial class _g2024
 															{
 																// These checks only mark the casting helper as used
 																// when one of the listed numeric casts appears.
-																if (line.Length > HelperClasses.VBCastingClassName.Length && _g1323.Copyright_LorriVik_g1330(line, HelperClasses.VBCastingClassName + ".") > -1)
+																if (line.Length > HelperClasses.VBCastingClassName.Length && Extensions.IndexOfOrdinal(line, HelperClasses.VBCastingClassName + ".") > -1)
 																{
-																	if (_g1323.Copyright_LorriVik_g1330(line, HelperClasses.VBCastingClassName + ".CDbl") > -1 || _g1323.Copyright_LorriVik_g1330(line, HelperClasses.VBCastingClassName + ".CSng") > -1 || _g1323.Copyright_LorriVik_g1330(line, HelperClasses.VBCastingClassName + ".CShort") > -1 || _g1323.Copyright_LorriVik_g1330(line, HelperClasses.VBCastingClassName + ".CInt") > -1 || _g1323.Copyright_LorriVik_g1330(line, HelperClasses.VBCastingClassName + ".CLng") > -1 || _g1323.Copyright_LorriVik_g1330(line, HelperClasses.VBCastingClassName + ".CUShort") > -1 || _g1323.Copyright_LorriVik_g1330(line, HelperClasses.VBCastingClassName + ".CUInt") > -1 || _g1323.Copyright_LorriVik_g1330(line, HelperClasses.VBCastingClassName + ".CULng") > -1 || _g1323.Copyright_LorriVik_g1330(line, HelperClasses.VBCastingClassName + ".CByte") > -1 || _g1323.Copyright_LorriVik_g1330(line, HelperClasses.VBCastingClassName + ".CSByte") > -1)
+																	if (Extensions.IndexOfOrdinal(line, HelperClasses.VBCastingClassName + ".CDbl") > -1 || Extensions.IndexOfOrdinal(line, HelperClasses.VBCastingClassName + ".CSng") > -1 || Extensions.IndexOfOrdinal(line, HelperClasses.VBCastingClassName + ".CShort") > -1 || Extensions.IndexOfOrdinal(line, HelperClasses.VBCastingClassName + ".CInt") > -1 || Extensions.IndexOfOrdinal(line, HelperClasses.VBCastingClassName + ".CLng") > -1 || Extensions.IndexOfOrdinal(line, HelperClasses.VBCastingClassName + ".CUShort") > -1 || Extensions.IndexOfOrdinal(line, HelperClasses.VBCastingClassName + ".CUInt") > -1 || Extensions.IndexOfOrdinal(line, HelperClasses.VBCastingClassName + ".CULng") > -1 || Extensions.IndexOfOrdinal(line, HelperClasses.VBCastingClassName + ".CByte") > -1 || Extensions.IndexOfOrdinal(line, HelperClasses.VBCastingClassName + ".CSByte") > -1)
 																	{
-																		_g509._g517(_g508.VBCasting);
+																		_g509._g517(HelperType.VBCasting);
 																	}
 																}
 															}
@@ -1477,14 +1477,14 @@ internal static partial class _g2024
 															_g1678._g1698(ref line);
 														}
 
-														Copyright_LorriVik_m25(ref line, _g719._g767);
+														Copyright_LorriVik_m25(ref line, PreprocessDirectiveStack.NamespaceNesting);
 
-														if (line.IndexOf('.') > -1 && _g1332._g1374(line, "Assembly.GetManifestResourceNames", 0, false, true, false) > -1)
+														if (line.IndexOf('.') > -1 && StringFunctions.IndexOfInCode(line, "Assembly.GetManifestResourceNames", 0, false, true, false) > -1)
 														{
-															_g602._g618(_g599.DifferentFormatsForEmbeddedResourceNames);
+															StatusList.Contains(ConversionNote.DifferentFormatsForEmbeddedResourceNames);
 														}
 
-														if (lineKind == _g1737.Other && _g1332._g1344(line.TrimStart(new Char[0]), Copyright_LorriVik_g2160._g2311))
+														if (lineKind == DeclarationType.Other && StringFunctions.StartsWithWord(line.TrimStart(new Char[0]), Keywords.Return))
 														{
 															_g1193._g1259(ref line, state, state.Copyright_LorriVik_g2060._g1902);
 														}
@@ -1520,15 +1520,15 @@ internal static partial class _g2024
 															_g2427._g2437(ref line, methodFlag, output, ownerBase, ownerExtra, ownerClass, lines, lineIndex, isVariableDeclaration, ref needsBlockFollowUp, addSemicolon);
 														}
 
-														if (lineKind == _g1737.Other || lineKind == _g1737.FieldDeclaration)
+														if (lineKind == DeclarationType.Other || lineKind == DeclarationType.FieldDeclaration)
 														{
 															_g2012.Copyright_LorriVik_g2020(ref line);
 															_g1936._g1949(ref line);
-															Copyright_LorriVik_g295._g296._g103(ref line, isVariableDeclaration, _g719._g762());
-															Copyright_LorriVik_g295._g296._g118(ref line, isVariableDeclaration, _g719._g762());
-															Copyright_LorriVik_g295._g297._g118(ref line, isVariableDeclaration, _g719._g762());
-															Copyright_LorriVik_g295._g296._g117(ref line, isVariableDeclaration, _g719._g762());
-															Copyright_LorriVik_g295._g297._g117(ref line, isVariableDeclaration, _g719._g762());
+															FrameworkTypeInfo.ProjectTypes._g103(ref line, isVariableDeclaration, PreprocessDirectiveStack.GetTypeName());
+															FrameworkTypeInfo.ProjectTypes._g118(ref line, isVariableDeclaration, PreprocessDirectiveStack.GetTypeName());
+															FrameworkTypeInfo.CloneMethodNames._g118(ref line, isVariableDeclaration, PreprocessDirectiveStack.GetTypeName());
+															FrameworkTypeInfo.ProjectTypes._g117(ref line, isVariableDeclaration, PreprocessDirectiveStack.GetTypeName());
+															FrameworkTypeInfo.CloneMethodNames._g117(ref line, isVariableDeclaration, PreprocessDirectiveStack.GetTypeName());
 														}
 													}
 												}
@@ -1541,7 +1541,7 @@ internal static partial class _g2024
 													{
 														if (!isDeclarationHeader)
 														{
-															_g1421._g1458(ref line);
+															SharedHelpers.RemoveUnnecessaryDictionaryUsages(ref line);
 
 															_g1598._g1619(ref line);
 
@@ -1555,11 +1555,11 @@ internal static partial class _g2024
 																currentClassName = "";
 															}
 
-															Copyright_LorriVik_g295._g297.Copyright_LorriVik_g75(ref line, isVariableDeclaration, currentClassName);
-															Copyright_LorriVik_g295._g296.Copyright_LorriVik_g75(ref line, isVariableDeclaration, currentClassName);
+															FrameworkTypeInfo.CloneMethodNames.Copyright_LorriVik_g75(ref line, isVariableDeclaration, currentClassName);
+															FrameworkTypeInfo.ProjectTypes.Copyright_LorriVik_g75(ref line, isVariableDeclaration, currentClassName);
 
-															Copyright_LorriVik_g295._g297._g119(ref line, isVariableDeclaration, currentClassName);
-															Copyright_LorriVik_g295._g296._g119(ref line, isVariableDeclaration, currentClassName);
+															FrameworkTypeInfo.CloneMethodNames._g119(ref line, isVariableDeclaration, currentClassName);
+															FrameworkTypeInfo.ProjectTypes._g119(ref line, isVariableDeclaration, currentClassName);
 
 															_g1598._g1669(ref line, isVariableDeclaration);
 
@@ -1574,9 +1574,9 @@ internal static partial class _g2024
 															_g2427._g2466(ref line, currentClassName, output, lines, lineIndex, isVariableDeclaration);
 															_g2427.Copyright_LorriVik_g2465(ref line, currentClassName, output, lines, lineIndex, isVariableDeclaration);
 
-															if (_g1332._g1344(line.TrimStart(new Char[0]), Copyright_LorriVik_g2160._g2306, false, false))
+															if (StringFunctions.StartsWithWord(line.TrimStart(new Char[0]), Keywords.ReDim, false, false))
 															{
-																_g602._g618(_g599.ReDimCouldNotBeResolved);
+																StatusList.Contains(ConversionNote.ReDimCouldNotBeResolved);
 															}
 
 															_g1559._g1571(ref line);
@@ -1596,17 +1596,17 @@ internal static partial class _g2024
 																_g1598._g1668(ref line);
 															}
 
-															Copyright_LorriVik_g295._g297._g121(ref line, output, lines, lineIndex, isVariableDeclaration, currentClassName, ref needsBlockFollowUp, addSemicolon);
-															Copyright_LorriVik_g295._g296._g121(ref line, output, lines, lineIndex, isVariableDeclaration, currentClassName, ref needsBlockFollowUp, addSemicolon);
-															Copyright_LorriVik_g295._g297.Copyright_LorriVik_g120(ref line, output, lines, lineIndex, isVariableDeclaration, currentClassName, ref needsBlockFollowUp, addSemicolon);
-															Copyright_LorriVik_g295._g296.Copyright_LorriVik_g120(ref line, output, lines, lineIndex, isVariableDeclaration, currentClassName, ref needsBlockFollowUp, addSemicolon);
+															FrameworkTypeInfo.CloneMethodNames._g121(ref line, output, lines, lineIndex, isVariableDeclaration, currentClassName, ref needsBlockFollowUp, addSemicolon);
+															FrameworkTypeInfo.ProjectTypes._g121(ref line, output, lines, lineIndex, isVariableDeclaration, currentClassName, ref needsBlockFollowUp, addSemicolon);
+															FrameworkTypeInfo.CloneMethodNames.Copyright_LorriVik_g120(ref line, output, lines, lineIndex, isVariableDeclaration, currentClassName, ref needsBlockFollowUp, addSemicolon);
+															FrameworkTypeInfo.ProjectTypes.Copyright_LorriVik_g120(ref line, output, lines, lineIndex, isVariableDeclaration, currentClassName, ref needsBlockFollowUp, addSemicolon);
 
 															_m29(ref line);
 
 															_g1678.Copyright_LorriVik_g1700(ref line, _g1961._g1981 == "NewLine");
 															_g1598.Copyright_LorriVik_g1655(ref line);
 
-															_g636._g663(ref line, "Like", "Microsoft.VisualBasic.CompilerServices.StringType.StrLike", _g1193._g1203, false, Copyright_LorriVik_g2160._g2288);
+															_g636._g663(ref line, "Like", "Microsoft.VisualBasic.CompilerServices.StringType.StrLike", _g1193._g1203, false, Keywords.Operator);
 															_g1598._g1607(ref line);
 														}
 
@@ -1620,7 +1620,7 @@ internal static partial class _g2024
 														{
 															// A remaining "Date." member access is pointed at
 															// the framework type.
-															_g1332._g1366(ref line, "Date.", "System.Convert.DateTime.", false);
+															StringFunctions.ReplaceUnqualifiedWord(ref line, "Date.", "System.Convert.DateTime.", false);
 														}
 
 														if (!isDeclarationHeader)
@@ -1633,18 +1633,18 @@ internal static partial class _g2024
 															if (_g1193._g1199)
 															{
 																Int32 equalsIndex = -1;
-																while ((equalsIndex = _g1332._g1374(line, "== \"", equalsIndex + 1)) > -1)
+																while ((equalsIndex = StringFunctions.IndexOfInCode(line, "== \"", equalsIndex + 1)) > -1)
 																{
-																	Char precedingChar = _g1332.Copyright_LorriVik_g1390(line, equalsIndex - 1);
+																	Char precedingChar = StringFunctions.PreviousNonWhitespaceChar(line, equalsIndex - 1);
 
 																	Int32 operandStart = line.LastIndexOf(precedingChar, equalsIndex - 1);
 
-																	Int32 quoteStart = _g1323.Copyright_LorriVik_g1330(line, "\"", equalsIndex);
-																	Int32 quoteEnd = _g1332.Copyright_LorriVik_g1385(line, quoteStart);
+																	Int32 quoteStart = Extensions.IndexOfOrdinal(line, "\"", equalsIndex);
+																	Int32 quoteEnd = StringFunctions.IndexOfClosingQuote(line, quoteStart);
 																	if (quoteEnd > -1)
 																	{
 																		String literal = line.Substring(quoteStart, (1 + quoteEnd - quoteStart));
-																		_g1332._g1362(ref line, operandStart + 1, (quoteEnd - operandStart), ".Equals(" + literal + ", System.StringComparison.OrdinalIgnoreCase)");
+																		StringFunctions.ReplaceAt(ref line, operandStart + 1, (quoteEnd - operandStart), ".Equals(" + literal + ", System.StringComparison.OrdinalIgnoreCase)");
 																	}
 																}
 
@@ -1652,18 +1652,18 @@ internal static partial class _g2024
 																// The same is done for "!=": the operand found
 																// before the operator is negated in front of the
 																// Equals call.
-																while ((notEqualsIndex = _g1332._g1374(line, "!= \"", notEqualsIndex + 1)) > -1)
+																while ((notEqualsIndex = StringFunctions.IndexOfInCode(line, "!= \"", notEqualsIndex + 1)) > -1)
 																{
-																	String operand = _g943._g981(line, notEqualsIndex, Copyright_LorriVik_g940.None);
+																	String operand = _g943._g981(line, notEqualsIndex, OperatorPrecedence.None);
 																	if (operand.Length > 0)
 																	{
-																		Int32 operandIndex = _g1323._g1331(line, operand, notEqualsIndex - 1);
-																		Int32 literalStart = _g1323.Copyright_LorriVik_g1330(line, "\"", notEqualsIndex);
-																		Int32 literalEnd = _g1332.Copyright_LorriVik_g1385(line, literalStart);
+																		Int32 operandIndex = Extensions.LastIndexOfOrdinal(line, operand, notEqualsIndex - 1);
+																		Int32 literalStart = Extensions.IndexOfOrdinal(line, "\"", notEqualsIndex);
+																		Int32 literalEnd = StringFunctions.IndexOfClosingQuote(line, literalStart);
 																		if (literalEnd > -1)
 																		{
 																			String comparedLiteral = line.Substring(literalStart, (1 + literalEnd - literalStart));
-																			_g1332._g1362(ref line, operandIndex, (1 + literalEnd - operandIndex), "! " + operand.Trim() + ".Equals(" + comparedLiteral + ", System.StringComparison.OrdinalIgnoreCase)");
+																			StringFunctions.ReplaceAt(ref line, operandIndex, (1 + literalEnd - operandIndex), "! " + operand.Trim() + ".Equals(" + comparedLiteral + ", System.StringComparison.OrdinalIgnoreCase)");
 																		}
 																	}
 																}
@@ -1679,7 +1679,7 @@ internal static partial class _g2024
 
 														// A line that contains the lambda token is not
 														// counted here, so its pending state is kept.
-														if (!isPartialPass && lineKind == _g1737.Other && !line.Contains("DorbevoLambdaToken"))
+														if (!isPartialPass && lineKind == DeclarationType.Other && !line.Contains("DorbevoLambdaToken"))
 														{
 															_g2427.Copyright_LorriVik_g2440();
 														}
@@ -1693,15 +1693,15 @@ internal static partial class _g2024
 														_g1598._g1643(ref line);
 													}
 
-													if (lineKind == _g1737.Other)
+													if (lineKind == DeclarationType.Other)
 													{
 														if (_g1961._g1967 || _g1961._g1966)
 														{
 															// An assignment of null at the top nesting level of
 															// a method is looked at to see if it can be removed.
-															if (state.Copyright_LorriVik_g2060 != null && _g1188._g1189 == 0 && _g1323._g1328(line, "= null"))
+															if (state.Copyright_LorriVik_g2060 != null && _g1188._g1189 == 0 && Extensions.EndsWithOrdinal(line, "= null"))
 															{
-																if (!_g1332._g1344(_g602._g622.TrimStart(new Char[0]), Copyright_LorriVik_g2160.Copyright_LorriVik_g2235))
+																if (!StringFunctions.StartsWithWord(StatusList.ORIGINAL_LINE_Text.TrimStart(new Char[0]), Keywords.Erase))
 																{
 																	Int32 assignIndex = line.LastIndexOf('=');
 																	String assignedTarget = line.Substring(0, assignIndex).Trim();
@@ -1715,9 +1715,9 @@ internal static partial class _g2024
 																		for (Int32 scanIndex = lineIndex + 1; scanIndex < lines.Count; scanIndex++)
 																		{
 																			String scanLine = lines[scanIndex].Trim();
-																			if (scanLine.Length > 0 && !_g1323._g1327(scanLine, "//"))
+																			if (scanLine.Length > 0 && !Extensions.StartsWithOrdinal(scanLine, "//"))
 																			{
-																				if (_g1332.Copyright_LorriVik_g1375(scanLine, assignedTarget, 0) > -1)
+																				if (StringFunctions.IndexOfUnqualifiedWord(scanLine, assignedTarget, 0) > -1)
 																				{
 																					break;
 																				}
@@ -1737,7 +1737,7 @@ internal static partial class _g2024
 																		{
 																			if (_g1961._g1966)
 																			{
-																				_g602._g619(output, _g599.UnnecessaryAssignmentToNothing);
+																				StatusList.AddAStatusMessage(output, ConversionNote.UnnecessaryAssignmentToNothing);
 																				continue;
 																			}
 																			if (_g1961._g1967)
@@ -1753,7 +1753,7 @@ internal static partial class _g2024
 
 													if (_g1961._g1974 && !isWebPage)
 													{
-														if (lineKind == _g1737.Other || lineKind == _g1737.FieldDeclaration || lineKind == _g1737.AbstractMethodHeader || lineKind == _g1737.MethodHeader || lineKind == _g1737.DelegateDeclaration)
+														if (lineKind == DeclarationType.Other || lineKind == DeclarationType.FieldDeclaration || lineKind == DeclarationType.AbstractMethodHeader || lineKind == DeclarationType.MethodHeader || lineKind == DeclarationType.DelegateDeclaration)
 														{
 															_g1817._g1828(ref line);
 														}
@@ -1770,7 +1770,7 @@ internal static partial class _g2024
 
 				// Added only at the very end, so every rewrite above can still change the line
 				// ending; a line that already ends in ';' is left as it is.
-				if (addSemicolon && !_g1323._g1326(line, ';'))
+				if (addSemicolon && !Extensions.EndsWith(line, ';'))
 				{
 					line = line.TrimEnd(new Char[0]) + ";";
 				}
@@ -1808,17 +1808,17 @@ internal static partial class _g2024
 
 				if (!isPartialPass || reportProgress)
 				{
-					_g602._g612(output);
+					StatusList.InsertStatusMessageAtBeginningOfText(output);
 				}
 
 				if (appendPendingLine)
 				{
-					output.Append(_g1332._g1337 + _g1332._g1339(line) + pendingLine);
+					output.Append(StringFunctions.NewLine + StringFunctions.GetLeadingWhitespace(line) + pendingLine);
 				}
 
 				// A block being closed is reported before the line is written, and removed from
 				// the block stack only after the line has been written.
-				if (state._g2063.Count > 0 && closedBlock != _g1706.None)
+				if (state._g2063.Count > 0 && closedBlock != BlockType.None)
 				{
 					_g1193._g1247(line, output, closedBlock, state._g2063[state._g2063.Count - 1]);
 				}
@@ -1827,7 +1827,7 @@ internal static partial class _g2024
 				{
 					if (precedingLine.Length > 0)
 					{
-						output.Append(_g1332._g1337 + precedingLine);
+						output.Append(StringFunctions.NewLine + precedingLine);
 					}
 
 					// The helper may take the line over; otherwise it is appended, without a
@@ -1840,15 +1840,15 @@ internal static partial class _g2024
 						}
 						else
 						{
-							output.Append(_g1332._g1337 + line);
+							output.Append(StringFunctions.NewLine + line);
 						}
 					}
 
 					if (trailingComment.Length > 0)
 					{
-						if (!isMethodEnd || !_g1332._g1343(state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, "InitializeComponent"))
+						if (!isMethodEnd || !StringFunctions.EqualsIgnoreCase(state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, "InitializeComponent"))
 						{
-							if (!isMethodEnd || !(state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715 == _g719._g762() && _g1332._g1343(_g719._g762(), "MyApplication")))
+							if (!isMethodEnd || !(state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715 == PreprocessDirectiveStack.GetTypeName() && StringFunctions.EqualsIgnoreCase(PreprocessDirectiveStack.GetTypeName(), "MyApplication")))
 							{
 								// For type headers and lines inside a method, the comment is held
 								// in state and written later with the header, since the brace is
@@ -1867,7 +1867,7 @@ internal static partial class _g2024
 					trailingComment = "";
 				}
 
-				if (state._g2063.Count > 0 && closedBlock != _g1706.None)
+				if (state._g2063.Count > 0 && closedBlock != BlockType.None)
 				{
 					_g1193._g1248(line, output, closedBlock, state._g2063);
 					state._g2063.RemoveAt(state._g2063.Count - 1);
@@ -1877,17 +1877,17 @@ internal static partial class _g2024
 				{
 					// The opening brace goes on its own line, indented like the header; any body
 					// preamble, such as a For Each variable, follows it.
-					output.Append(_g1332._g1337 + _g1332._g1339(line) + "{");
+					output.Append(StringFunctions.NewLine + StringFunctions.GetLeadingWhitespace(line) + "{");
 
 					if (blockBodyStart.Length > 0)
 					{
-						output.Append(_g1332._g1337 + blockBodyStart);
+						output.Append(StringFunctions.NewLine + blockBodyStart);
 					}
 				}
 			}
 			catch (Exception ex)
 			{
-				_g602._g633(output, isPartialPass, ex);
+				StatusList.HandleParseError(output, isPartialPass, ex);
 			}
 
 			// Runs after the try/catch, so a type end is still closed when converting the line
@@ -1900,7 +1900,7 @@ internal static partial class _g2024
 				if (state._g2071 || state._g2078)
 				{
 					Boolean skipClosing;
-					_m4(output, _g1332._g1397(lines, lineIndex - 1), lines, ref lineIndex, state, out skipClosing);
+					_m4(output, StringFunctions.GetPreviousIndentation(lines, lineIndex - 1), lines, ref lineIndex, state, out skipClosing);
 					if (skipClosing)
 					{
 						continue;
@@ -1909,13 +1909,13 @@ internal static partial class _g2024
 
 				if (isClassEnd)
 				{
-					_g1159._g1169(output, _g719._g762(), _g1332._g1339(line));
+					_g1159._g1169(output, PreprocessDirectiveStack.GetTypeName(), StringFunctions.GetLeadingWhitespace(line));
 
 					if (_g2103.Copyright_LorriVik_g2105.Length > 0 && state._g2102 != null)
 					{
 						if (_g2103.Copyright_LorriVik_g2105 == state._g2102._g1479 && !_g2103._g2106)
 						{
-							_m26(output, _g1332._g1339(line));
+							_m26(output, StringFunctions.GetLeadingWhitespace(line));
 							_g2103.Copyright_LorriVik_g2105 = "";
 						}
 					}
@@ -1927,9 +1927,9 @@ internal static partial class _g2024
 				{
 					// DorbevoTempFlag markers tag inserted text with the type's identifier, so
 					// that a later pass can locate and finish it.
-					trailingComment = trailingComment + "DorbevoTempFlag_" + Copyright_LorriVik_g1170._g1176 + _g719._g769;
+					trailingComment = trailingComment + "DorbevoTempFlag_" + Copyright_LorriVik_g1170._g1176 + PreprocessDirectiveStack.TypeAndNamespaceNesting;
 
-					String typeName = _g719._g762();
+					String typeName = PreprocessDirectiveStack.GetTypeName();
 					if (typeName.Length == 0)
 					{
 						typeName = "<missing class>";
@@ -1937,9 +1937,9 @@ internal static partial class _g2024
 
 					// A static constructor is added only if the type has pending static
 					// initialisers and no static constructor has been emitted yet.
-					if (!_g1559._g1592 && _g2427._g2447(_g719._g769).Count > 0)
+					if (!_g1559._g1592 && _g2427._g2447(PreprocessDirectiveStack.TypeAndNamespaceNesting).Count > 0)
 					{
-						String staticConstructor = _g1332._g1337 + _g1332._g1337 + state._g2102._g1339 + _g1421.Copyright_LorriVik_g1450 + "static " + typeName + "()" + _g1332._g1337 + state._g2102._g1339 + _g1421.Copyright_LorriVik_g1450 + "{" + _g1332._g1337 + _g1332._g1337 + state._g2102._g1339 + _g1421.Copyright_LorriVik_g1450 + "} //DorbevoTempFlag_" + Copyright_LorriVik_g1170._g1173 + _g719._g769;
+						String staticConstructor = StringFunctions.NewLine + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "static " + typeName + "()" + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "{" + StringFunctions.NewLine + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "} //DorbevoTempFlag_" + Copyright_LorriVik_g1170._g1173 + PreprocessDirectiveStack.TypeAndNamespaceNesting;
 
 						output.Append(staticConstructor);
 
@@ -1947,26 +1947,26 @@ internal static partial class _g2024
 					}
 
 					// Designer files get no generated constructor or OnInit.
-					if (!_g1332.Copyright_LorriVik_g1345(_g2103._g2127, ".Designer.cs"))
+					if (!StringFunctions.EndsWithWord(_g2103._g2127, ".Designer.cs"))
 					{
 						Boolean isWebFormClass = state._g2102 != null && _g1999.Copyright_LorriVik_g2010(state._g2102._g1493);
 						// Web form classes take their pending initialisation in an OnInit override
 						// that calls base.OnInit; other classes use a constructor.
-						if (isWebFormClass && _g2427._g2444(_g719._g769).Count > 0 && !_g1559._g1586)
+						if (isWebFormClass && _g2427._g2444(PreprocessDirectiveStack.TypeAndNamespaceNesting).Count > 0 && !_g1559._g1586)
 						{
-							String onInitMethod = _g1332._g1337 + _g1332._g1337 + state._g2102._g1339 + _g1421.Copyright_LorriVik_g1450 + "override protected void OnInit(EventArgs e)" + _g1332._g1337 + state._g2102._g1339 + _g1421.Copyright_LorriVik_g1450 + "{" + _g1332._g1337 + state._g2102._g1339 + _g1421.Copyright_LorriVik_g1450 + "oninit_token; //DorbevoTempFlag_" + Copyright_LorriVik_g1170.Copyright_LorriVik_g1175 + _g719._g769 + _g1332._g1337 + _g1332._g1337 + state._g2102._g1339 + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + "base.OnInit(e);" + _g1332._g1337 + state._g2102._g1339 + _g1421.Copyright_LorriVik_g1450 + "}";
+							String onInitMethod = StringFunctions.NewLine + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "override protected void OnInit(EventArgs e)" + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "{" + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "oninit_token; //DorbevoTempFlag_" + Copyright_LorriVik_g1170.Copyright_LorriVik_g1175 + PreprocessDirectiveStack.TypeAndNamespaceNesting + StringFunctions.NewLine + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + SharedHelpers.Indent + "base.OnInit(e);" + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "}";
 
 							output.Append(onInitMethod);
 
 							_g1559._g1588();
 						}
 
-						if (_g2427._g2446(_g719._g769).Count > 0 || (!isWebFormClass && _g2427._g2444(_g719._g769).Count > 0))
+						if (_g2427._g2446(PreprocessDirectiveStack.TypeAndNamespaceNesting).Count > 0 || (!isWebFormClass && _g2427._g2444(PreprocessDirectiveStack.TypeAndNamespaceNesting).Count > 0))
 						{
 							// A default constructor is added only if the type has none of its own.
 							if (_g1559._g1589 == 0)
 							{
-								String constructor = _g1332._g1337 + _g1332._g1337 + state._g2102._g1339 + _g1421.Copyright_LorriVik_g1450 + "public " + typeName + "()" + _g1332._g1337 + state._g2102._g1339 + _g1421.Copyright_LorriVik_g1450 + "{" + _g1332._g1337 + state._g2102._g1339 + _g1421.Copyright_LorriVik_g1450 + "} //DorbevoTempFlag_" + Copyright_LorriVik_g1170._g1172 + _g719._g769;
+								String constructor = StringFunctions.NewLine + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "public " + typeName + "()" + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "{" + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "} //DorbevoTempFlag_" + Copyright_LorriVik_g1170._g1172 + PreprocessDirectiveStack.TypeAndNamespaceNesting;
 
 								output.Append(constructor);
 								_g1559._g1591();
@@ -1975,7 +1975,7 @@ internal static partial class _g2024
 					}
 				}
 
-				output.Append(_g1332._g1337 + _g1332._g1339(line) + "}");
+				output.Append(StringFunctions.NewLine + StringFunctions.GetLeadingWhitespace(line) + "}");
 
 				if (trailingComment.Length > 0)
 				{
@@ -1989,7 +1989,7 @@ internal static partial class _g2024
 				{
 					state._g2061.Pop();
 				}
-				_g719._g758();
+				PreprocessDirectiveStack.Pop();
 			}
 			else if (isInterfaceEnd)
 			{
@@ -1997,7 +1997,7 @@ internal static partial class _g2024
 				{
 					state._g2061.Pop();
 				}
-				_g719._g758();
+				PreprocessDirectiveStack.Pop();
 
 				// Interface events collected earlier are written after the interface, as internal
 				// at top level or private when nested.
@@ -2005,13 +2005,13 @@ internal static partial class _g2024
 				{
 					foreach (String pendingEvent in state._g2069)
 					{
-						if (state._g2061.Count == 0 || (_g719._g728 && state._g2061.Count == 1))
+						if (state._g2061.Count == 0 || (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion && state._g2061.Count == 1))
 						{
-							output.Append(_g1332._g1337 + _g1332._g1339(line) + "internal " + pendingEvent);
+							output.Append(StringFunctions.NewLine + StringFunctions.GetLeadingWhitespace(line) + "internal " + pendingEvent);
 						}
 						else
 						{
-							output.Append(_g1332._g1337 + _g1332._g1339(line) + "private " + pendingEvent);
+							output.Append(StringFunctions.NewLine + StringFunctions.GetLeadingWhitespace(line) + "private " + pendingEvent);
 						}
 					}
 
@@ -2026,7 +2026,7 @@ internal static partial class _g2024
 
 				// After InitializeComponent the body offset is cleared, so pending members go in
 				// at the next body instead of inside the generated method.
-				if (!state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880 && state._g2102._g1479.Length > 0 && _g1332._g1343(state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, "InitializeComponent"))
+				if (!state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880 && state._g2102._g1479.Length > 0 && StringFunctions.EqualsIgnoreCase(state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, "InitializeComponent"))
 				{
 					state._g2093 = -1;
 				}
@@ -2059,7 +2059,7 @@ internal static partial class _g2024
 				// Closes the extra wrapper level opened for this output.
 				if (state.Copyright_LorriVik_g2095)
 				{
-					output.Append(_g1332._g1337 + "}");
+					output.Append(StringFunctions.NewLine + "}");
 				}
 
 				// Code that never closed a type still gets its pending members. Constructors are
@@ -2073,26 +2073,26 @@ internal static partial class _g2024
 					{
 						if (_g1559._g1589 == 0)
 						{
-							_g602._g619(output, _g599.ConstructorButNoType);
+							StatusList.AddAStatusMessage(output, ConversionNote.ConstructorButNoType);
 
-							output.Append(_g1332._g1337 + _g1421.Copyright_LorriVik_g1450 + "public " + _g1421._g1462 + "()");
-							output.Append(_g1332._g1337 + _g1421.Copyright_LorriVik_g1450 + "{");
-							output.Append(_g1332._g1337 + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + Copyright_LorriVik_g1170._g1177 + "();");
-							output.Append(_g1332._g1337 + _g1421.Copyright_LorriVik_g1450 + "}");
+							output.Append(StringFunctions.NewLine + SharedHelpers.Indent + "public " + SharedHelpers.ClassNamePlaceholder + "()");
+							output.Append(StringFunctions.NewLine + SharedHelpers.Indent + "{");
+							output.Append(StringFunctions.NewLine + SharedHelpers.Indent + SharedHelpers.Indent + Copyright_LorriVik_g1170._g1177 + "();");
+							output.Append(StringFunctions.NewLine + SharedHelpers.Indent + "}");
 						}
 
-						Copyright_LorriVik_g1170.Copyright_LorriVik_g1180("", output, _g1332._g1339(line));
+						Copyright_LorriVik_g1170.Copyright_LorriVik_g1180("", output, StringFunctions.GetLeadingWhitespace(line));
 					}
 
 					if (_g2427._g2447("").Count > 0 && !_g1559._g1592)
 					{
-						_g602._g619(output, _g599.ConstructorButNoType);
+						StatusList.AddAStatusMessage(output, ConversionNote.ConstructorButNoType);
 
-						output.Append(_g1332._g1337 + _g1421.Copyright_LorriVik_g1450 + "static " + _g1421._g1462 + "()");
+						output.Append(StringFunctions.NewLine + SharedHelpers.Indent + "static " + SharedHelpers.ClassNamePlaceholder + "()");
 
-						output.Append(_g1332._g1337 + _g1421.Copyright_LorriVik_g1450 + "{");
-						Copyright_LorriVik_g1170._g1181("", output, _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450);
-						output.Append(_g1332._g1337 + _g1421.Copyright_LorriVik_g1450 + "}");
+						output.Append(StringFunctions.NewLine + SharedHelpers.Indent + "{");
+						Copyright_LorriVik_g1170._g1181("", output, SharedHelpers.Indent + SharedHelpers.Indent);
+						output.Append(StringFunctions.NewLine + SharedHelpers.Indent + "}");
 					}
 				}
 			}
@@ -2100,7 +2100,7 @@ internal static partial class _g2024
 			{
 				// An error during final assembly clears this flag instead of discarding the
 				// output.
-				_g602._g609 = false;
+				StatusList.FilterMessagesFlag = false;
 			}
 		}
 

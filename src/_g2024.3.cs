@@ -24,7 +24,7 @@ internal static partial class _g2024
         List<string> lines = new List<string>();
         // Work on a list so a line can be rewritten in place and revisited: the preprocess step
         // below stores the rewritten line back and steps the index back one.
-        lines.AddRange(_g1332._g1341(code));
+        lines.AddRange(StringFunctions.SplitLines(code));
         string line = "";
         int lineIndex = -1;
 
@@ -47,7 +47,7 @@ internal static partial class _g2024
                 continue;
 
             _g257._g264(line, "FinalPass", fileName, false);
-            _g602._g611();
+            StatusList.ResetTheStatusList();
             string comment = "";
             try
             {
@@ -55,13 +55,13 @@ internal static partial class _g2024
                 bool skipped = false;
                 if (line.Trim().Length >= 2)
                 {
-                    if (_g1323._g1327(line.TrimStart(), "//"))
+                    if (Extensions.StartsWithOrdinal(line.TrimStart(), "//"))
                     {
                         if (line.TrimStart() == "//temp_closing_brace")
                         {
                             // The marker comment becomes a real closing brace, keeping the leading
                             // whitespace the helper returns so the indentation stays as it was.
-                            line = _g1332._g1339(line) + "}";
+                            line = StringFunctions.GetLeadingWhitespace(line) + "}";
                         }
                         else
                         {
@@ -69,9 +69,9 @@ internal static partial class _g2024
                             // Strips every DorbevoGlobalStart…DorbevoGlobalEnd span from a
                             // comment line. An unmatched start ends the loop, so a line without
                             // its end marker is left as it is rather than looping forever.
-                            while ((globalStart = _g1323.ElvaLin_g1330(line, "DorbevoGlobalStart", 0)) > -1)
+                            while ((globalStart = Extensions.IndexOfOrdinal(line, "DorbevoGlobalStart", 0)) > -1)
                             {
-                                int globalEnd = _g1323.ElvaLin_g1330(line, "DorbevoGlobalEnd", globalStart);
+                                int globalEnd = Extensions.IndexOfOrdinal(line, "DorbevoGlobalEnd", globalStart);
                                 if (globalEnd <= -1)
                                     break;
 
@@ -79,11 +79,11 @@ internal static partial class _g2024
                                 line = line.Remove(globalStart, afterGlobalEnd - globalStart);
                                 // When removing the span leaves only a bare "//" at the end, the
                                 // slashes and spaces are trimmed so no empty comment is emitted.
-                                if (_g1323._g1328(line.TrimEnd(), "//"))
+                                if (Extensions.EndsWithOrdinal(line.TrimEnd(), "//"))
                                     line = line.TrimEnd('/', ' ');
                             }
 
-                            if (!codeStartFound && _g602.ElvaLin_g605(line, lines, lineIndex))
+                            if (!codeStartFound && StatusList.IsALateAddedComment(line, lines, lineIndex))
                             {
                                 // codeStartPosition is the offset in the output where this line
                                 // will begin: past the existing text plus the separator appended
@@ -92,7 +92,7 @@ internal static partial class _g2024
                                 if (output.Length == 0)
                                     codeStartPosition = 0;
                                 else
-                                    codeStartPosition = output.Length + _g1332._g1337.Length;
+                                    codeStartPosition = output.Length + StringFunctions.NewLine.Length;
                                 codeStartFound = true;
                             }
                             isComment = true;
@@ -103,7 +103,7 @@ internal static partial class _g2024
                     {
                         // The cheap IndexOf checks run first so the longer prefix test only runs
                         // on lines that can contain "<%".
-                        if (line.IndexOf('<') > -1 && line.IndexOf('%') > -1 && _g1323._g1327(_g1323._g1324(line), "<%@WebHandler"))
+                        if (line.IndexOf('<') > -1 && line.IndexOf('%') > -1 && Extensions.StartsWithOrdinal(Extensions.RemoveWhiteSpace(line), "<%@WebHandler"))
                         {
                             // Once a web handler directive is seen, preprocessing is switched off
                             // for every later line in this file.
@@ -121,11 +121,11 @@ internal static partial class _g2024
 
                             if (!skipped)
                             {
-                                _g602._g622 = line;
-                                if (line.IndexOf('#') > -1 && _g1323.ElvaLin_g1325(line.TrimStart(), '#'))
+                                StatusList.ORIGINAL_LINE_Text = line;
+                                if (line.IndexOf('#') > -1 && Extensions.StartsWith(line.TrimStart(), '#'))
                                 {
-                                    bool isDefine = _g1323._g1327(line.TrimStart(), "#define ");
-                                    bool isUndef = !isDefine && _g1323._g1327(line.TrimStart(), "#undef ");
+                                    bool isDefine = Extensions.StartsWithOrdinal(line.TrimStart(), "#define ");
+                                    bool isUndef = !isDefine && Extensions.StartsWithOrdinal(line.TrimStart(), "#undef ");
                                     if (isDefine || isUndef)
                                     {
                                         // #define and #undef lines are hoisted to the top only
@@ -136,9 +136,9 @@ internal static partial class _g2024
                                             bool usedBeforeDefine = false;
                                             string symbol;
                                             if (isDefine)
-                                                symbol = _g526._g534(line.TrimStart().Substring("#define ".Length));
+                                                symbol = IdentifierHelper.GetLeadingIdentifier(line.TrimStart().Substring("#define ".Length));
                                             else
-                                                symbol = _g526._g534(line.TrimStart().Substring("#undef ".Length));
+                                                symbol = IdentifierHelper.GetLeadingIdentifier(line.TrimStart().Substring("#undef ".Length));
 
                                             // If the symbol already appeared in an earlier #if or
                                             // #elif condition, hoisting it would change how that
@@ -146,7 +146,7 @@ internal static partial class _g2024
                                             // and gets a warning instead.
                                             foreach (string condition in conditionSymbols)
                                             {
-                                                if (_g1332.ElvaLin_g1375(condition, symbol, 0, false, true, false) > -1)
+                                                if (StringFunctions.IndexOfUnqualifiedWord(condition, symbol, 0, false, true, false) > -1)
                                                 {
                                                     usedBeforeDefine = true;
                                                     break;
@@ -155,7 +155,7 @@ internal static partial class _g2024
 
                                             if (usedBeforeDefine)
                                             {
-                                                _g602._g618(_g599.TestForThisDefineOccursBeforeTheDefine);
+                                                StatusList.Contains(ConversionNote.TestForThisDefineOccursBeforeTheDefine);
                                             }
                                             else
                                             {
@@ -168,7 +168,7 @@ internal static partial class _g2024
                                             }
                                         }
                                     }
-                                    else if (_g1323._g1327(line.TrimStart(), "#if ") || _g1323._g1327(line.TrimStart(), "#elif "))
+                                    else if (Extensions.StartsWithOrdinal(line.TrimStart(), "#if ") || Extensions.StartsWithOrdinal(line.TrimStart(), "#elif "))
                                     {
                                         int spacePos = line.TrimStart().IndexOf(' ');
                                         string condition = line.TrimStart().Substring(spacePos + 1).Trim();
@@ -176,10 +176,10 @@ internal static partial class _g2024
                                         // Only #if adds to the depth. #elif shares the depth of
                                         // its #if but still records its condition for the check
                                         // above.
-                                        if (_g1323._g1327(line.TrimStart(), "#if "))
+                                        if (Extensions.StartsWithOrdinal(line.TrimStart(), "#if "))
                                             ifDepth = ifDepth + 1;
                                     }
-                                    else if (_g1323._g1327(line.TrimStart(), "#endif") && ifDepth > 0)
+                                    else if (Extensions.StartsWithOrdinal(line.TrimStart(), "#endif") && ifDepth > 0)
                                     {
                                         ifDepth = ifDepth - 1;
                                     }
@@ -190,14 +190,14 @@ internal static partial class _g2024
                                     // Scans backwards from the end, so replacing a later
                                     // occurrence leaves the positions of earlier ones valid. Each
                                     // search starts one before the last hit.
-                                    while ((operatorPos = _g1332._g1378(line, "DorbevoTempSpecialIfOperator(", operatorPos - 1, false, true)) > -1)
+                                    while ((operatorPos = StringFunctions.LastIndexOfUnqualifiedWord(line, "DorbevoTempSpecialIfOperator(", operatorPos - 1, false, true)) > -1)
                                     {
                                         int openParen = line.IndexOf('(', operatorPos);
-                                        int closeParen = _g144._g149(line, openParen, _g143.Round);
+                                        int closeParen = BracketHelper.FindMatchingClose(line, openParen, BracketType.Round);
                                         if (closeParen > -1)
                                         {
-                                            string arguments = _g144.ElvaLin_g145(line, openParen, closeParen).Trim();
-                                            string[] parts = _g1332.ElvaLin_g1370(arguments, ',', false);
+                                            string arguments = BracketHelper.GetBracketContents(line, openParen, closeParen).Trim();
+                                            string[] parts = StringFunctions.SplitOutsideBrackets(arguments, ',', false);
                                             // Only the three-argument form is rewritten:
                                             // condition, value when null, value when not null.
                                             // Anything else is left as it is.
@@ -209,17 +209,17 @@ internal static partial class _g2024
                                                 // a.Length" give "a?.Length". This applies only when
                                                 // the third argument begins with the tested
                                                 // expression.
-                                                if (_g1323._g1328(condition, "== null"))
+                                                if (Extensions.EndsWithOrdinal(condition, "== null"))
                                                 {
                                                     string testedExpression = condition.Substring(0, condition.Length - "== null".Length).TrimEnd();
                                                     testedExpression = _g943._g988(testedExpression);
                                                     string falsePart = parts[2].Trim();
-                                                    if (_g1323._g1327(falsePart.TrimStart('('), testedExpression.TrimStart('(')))
+                                                    if (Extensions.StartsWithOrdinal(falsePart.TrimStart('('), testedExpression.TrimStart('(')))
                                                     {
                                                         string memberAccess;
-                                                        if (_g1323.ElvaLin_g1325(falsePart, '('))
+                                                        if (Extensions.StartsWith(falsePart, '('))
                                                         {
-                                                            int closing = _g144._g149(falsePart, 0, _g143.Round);
+                                                            int closing = BracketHelper.FindMatchingClose(falsePart, 0, BracketType.Round);
                                                             // For a parenthesised third argument such as "(x as
                                                             // T).Name", the member access is what follows the
                                                             // closing parenthesis. The tested expression is
@@ -241,7 +241,7 @@ internal static partial class _g2024
                                                             memberAccess = falsePart.Substring(testedExpression.Length);
                                                         }
                                                         string replacement = testedExpression + "?" + memberAccess;
-                                                        _g1332._g1362(ref line, operatorPos, 1 + closeParen - operatorPos, replacement);
+                                                        StringFunctions.ReplaceAt(ref line, operatorPos, 1 + closeParen - operatorPos, replacement);
                                                     }
                                                 }
                                             }
@@ -256,7 +256,7 @@ internal static partial class _g2024
                                         if (output.Length == 0)
                                             codeStartPosition = 0;
                                         else
-                                            codeStartPosition = output.Length + _g1332._g1337.Length;
+                                            codeStartPosition = output.Length + StringFunctions.NewLine.Length;
                                         codeStartFound = true;
                                     }
 
@@ -266,9 +266,9 @@ internal static partial class _g2024
                                     if (comment.Length > 0)
                                     {
                                         int globalStart;
-                                        while ((globalStart = _g1323.ElvaLin_g1330(comment, "DorbevoGlobalStart", 0)) > -1)
+                                        while ((globalStart = Extensions.IndexOfOrdinal(comment, "DorbevoGlobalStart", 0)) > -1)
                                         {
-                                            int globalEnd = _g1323.ElvaLin_g1330(comment, "DorbevoGlobalEnd", globalStart);
+                                            int globalEnd = Extensions.IndexOfOrdinal(comment, "DorbevoGlobalEnd", globalStart);
                                             if (globalEnd <= -1)
                                                 break;
 
@@ -278,8 +278,8 @@ internal static partial class _g2024
                                             // qualified.
                                             int nameStart = globalStart + "DorbevoGlobalStart".Length;
                                             string globalName = comment.Substring(nameStart, globalEnd - nameStart);
-                                            _g1332._g1366(ref line, globalName, "global::" + globalName, true, false, true);
-                                            _g1332._g1366(ref line, "global::global::", "global::", true, false, true);
+                                            StringFunctions.ReplaceUnqualifiedWord(ref line, globalName, "global::" + globalName, true, false, true);
+                                            StringFunctions.ReplaceUnqualifiedWord(ref line, "global::global::", "global::", true, false, true);
                                             int afterGlobalEnd = globalEnd + "DorbevoGlobalEnd".Length;
                                             comment = comment.Remove(globalStart, afterGlobalEnd - globalStart);
                                         }
@@ -297,8 +297,8 @@ internal static partial class _g2024
                                     _g2012._g2023(ref line, lines, lineIndex);
                                     // "Async" is lowercased only on lines containing a lambda
                                     // arrow.
-                                    if (_g1323.ElvaLin_g1330(line, "=>") > -1)
-                                        _g1332._g1366(ref line, "Async", "async", false, false, true);
+                                    if (Extensions.IndexOfOrdinal(line, "=>") > -1)
+                                        StringFunctions.ReplaceUnqualifiedWord(ref line, "Async", "async", false, false, true);
 
                                     _g1598.ElvaLin_g1600(ref line);
                                     _g1598._g1603(ref line);
@@ -308,7 +308,7 @@ internal static partial class _g2024
                                     _g1598._g1611(ref line);
                                     _g1598.ElvaLin_g1610(ref line);
                                     _g1598._g1609(ref line);
-                                    _g1332._g1366(ref line, "Microsoft.VisualBasic.MsgBoxResult", "DialogResult", true, false, false);
+                                    StringFunctions.ReplaceUnqualifiedWord(ref line, "Microsoft.VisualBasic.MsgBoxResult", "DialogResult", true, false, false);
                                     // These calls run in a fixed sequence, and the later ones see
                                     // the output of the earlier ones.
                                     _g673._g687(ref line, "SB", "");
@@ -323,10 +323,10 @@ internal static partial class _g2024
                                     // Appends an empty statement when a line of this kind is
                                     // followed directly by a closing brace, since C# rejects a
                                     // label with no statement after it.
-                                    if (_g1323._g1326(line, ':'))
+                                    if (Extensions.EndsWith(line, ':'))
                                     {
                                         int nextIndex = _g943._g971(lines, lineIndex + 1);
-                                        if (nextIndex > -1 && _g1323.ElvaLin_g1325(lines[nextIndex].TrimStart(), '}'))
+                                        if (nextIndex > -1 && Extensions.StartsWith(lines[nextIndex].TrimStart(), '}'))
                                             line = line + " ;";
                                     }
 
@@ -336,18 +336,18 @@ internal static partial class _g2024
                                     // the preprocess run.
                                     if (!preprocess)
                                     {
-                                        if (_g361._g367(ref line) && _g719._g728)
+                                        if (_g361._g367(ref line) && PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
                                             needsUsingSystem = true;
 
-                                        if (_g1332.ElvaLin_g1375(line, "System.Windows.Forms.MessageBox.Show", 0, false, true, false) > -1)
+                                        if (StringFunctions.IndexOfUnqualifiedWord(line, "System.Windows.Forms.MessageBox.Show", 0, false, true, false) > -1)
                                         {
-                                            _g1332._g1366(ref line, "System.Windows.Forms.MessageBox.Show", "MessageBox.Show", false, false, true);
+                                            StringFunctions.ReplaceUnqualifiedWord(ref line, "System.Windows.Forms.MessageBox.Show", "MessageBox.Show", false, false, true);
                                             usesMessageBox = true;
                                         }
                                     }
 
                                     _g234._g251(ref line);
-                                    ElvaLin_g295._g347(ref line);
+                                    FrameworkTypeInfo.RestoreInterpolatedStrings(ref line);
                                     ElvaLin_g180._g229(ref line, lines, lineIndex);
 
                                     if (_g1961.ElvaLin_g1965)
@@ -356,9 +356,9 @@ internal static partial class _g2024
                                         // Turns ordinary literals containing escaped backslashes
                                         // or doubled quotes into verbatim strings. Example:
                                         // "c:\\dir" becomes @"c:\dir".
-                                        while ((quoteStart = _g1332._g1374(line, '"', quoteStart + 1, false)) > -1)
+                                        while ((quoteStart = StringFunctions.IndexOfInCode(line, '"', quoteStart + 1, false)) > -1)
                                         {
-                                            int quoteEnd = _g1332.ElvaLin_g1385(line, quoteStart);
+                                            int quoteEnd = StringFunctions.IndexOfClosingQuote(line, quoteStart);
                                             if (quoteEnd <= -1)
                                                 break;
 
@@ -370,12 +370,12 @@ internal static partial class _g2024
                                                 {
                                                     bool makeVerbatim = false;
                                                     string literal = line.Substring(quoteStart + 1, quoteEnd - quoteStart - 1);
-                                                    if (_g1323.ElvaLin_g1330(literal, "\\\\") > -1)
+                                                    if (Extensions.IndexOfOrdinal(literal, "\\\\") > -1)
                                                     {
                                                         makeVerbatim = true;
                                                         literal = literal.Replace("\\\\", "\\");
                                                     }
-                                                    if (_g1323.ElvaLin_g1330(literal, "\"\"") > -1)
+                                                    if (Extensions.IndexOfOrdinal(literal, "\"\"") > -1)
                                                         makeVerbatim = true;
 
                                                     if (makeVerbatim)
@@ -388,7 +388,7 @@ internal static partial class _g2024
                                                         // After the line is rebuilt, the search resumes from
                                                         // the end of the new literal, so its contents are
                                                         // not scanned again.
-                                                        quoteStart = _g1332.ElvaLin_g1385(line, quoteStart + 1);
+                                                        quoteStart = StringFunctions.IndexOfClosingQuote(line, quoteStart + 1);
                                                     }
                                                 }
                                             }
@@ -407,7 +407,7 @@ internal static partial class _g2024
                     }
                 }
 
-                _g602._g612(output);
+                StatusList.InsertStatusMessageAtBeginningOfText(output);
                 if (preprocess)
                 {
                     bool reprocess;
@@ -428,13 +428,13 @@ internal static partial class _g2024
                         _g234._g242(ref line, lines, lineIndex, false);
                     if (isComment)
                         _g773._g777(ref line, ref comment);
-                    line = _g1332.ElvaLin_g1400(line);
+                    line = StringFunctions.ConvertIndentationToTabs(line);
                     if (!isComment && !_g234._g238)
                         _g943._g964(line, lines, lineIndex);
                 }
 
                 _g1314._g1321(ref line, ref comment);
-                if (!isComment && !skipped && !_g1323.ElvaLin_g1325(line.TrimStart(), '#'))
+                if (!isComment && !skipped && !Extensions.StartsWith(line.TrimStart(), '#'))
                 {
                     bool skipLine;
                     _g1497._g1509(ref line);
@@ -450,7 +450,7 @@ internal static partial class _g2024
                 if (output.Length == 0)
                     output.Append(line);
                 else
-                    output.Append(_g1332._g1337 + line);
+                    output.Append(StringFunctions.NewLine + line);
 
                 if (comment.Length > 0 && !skipped)
                     output.Append(" //" + comment);
@@ -459,7 +459,7 @@ internal static partial class _g2024
             {
                 // A failing line is handed to the error handler and conversion continues with the
                 // next line rather than aborting the file.
-                _g602._g634(output);
+                StatusList.HandleParseErrorThatIsDisplayed(output);
             }
         }
 
@@ -471,29 +471,29 @@ internal static partial class _g2024
         if (defineLines.Count > 0)
         {
             foreach (string defineLine in defineLines)
-                result = result + defineLine + _g1332._g1337;
-            result = result + _g1332._g1337;
+                result = result + defineLine + StringFunctions.NewLine;
+            result = result + StringFunctions.NewLine;
         }
         result = result + output.ToString();
         _g1314._g1322(ref result);
 
-        if (_g719._g728)
+        if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
         {
             // A using line is added only when it is missing. When the result does not already
             // start with usings, an extra blank line separates it from the code.
             if (usesMessageBox && !result.Contains("using System.Windows.Forms;"))
             {
-                if (_g1323._g1327(result.TrimStart(), "using "))
-                    result = "using System.Windows.Forms;" + _g1332._g1337 + result;
+                if (Extensions.StartsWithOrdinal(result.TrimStart(), "using "))
+                    result = "using System.Windows.Forms;" + StringFunctions.NewLine + result;
                 else
-                    result = "using System.Windows.Forms;" + _g1332._g1337 + _g1332._g1337 + result;
+                    result = "using System.Windows.Forms;" + StringFunctions.NewLine + StringFunctions.NewLine + result;
             }
             if (needsUsingSystem && !result.Contains("using System;"))
             {
-                if (_g1323._g1327(result.TrimStart(), "using "))
-                    result = "using System;" + _g1332._g1337 + result;
+                if (Extensions.StartsWithOrdinal(result.TrimStart(), "using "))
+                    result = "using System;" + StringFunctions.NewLine + result;
                 else
-                    result = "using System;" + _g1332._g1337 + _g1332._g1337 + result;
+                    result = "using System;" + StringFunctions.NewLine + StringFunctions.NewLine + result;
             }
         }
 
@@ -501,8 +501,8 @@ internal static partial class _g2024
         _g257._g263(logName, System.Environment.TickCount - startTicks, "FP");
         // The App._g16 text is prepended only when App._g13 is set and _g719._g728 is clear, after
         // the usings are added, so it ends up first.
-        if (App._g13 && !_g719._g728)
-            result = App._g16 + _g1332._g1337 + _g1332._g1337 + result;
+        if (App._g13 && !PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+            result = App._g16 + StringFunctions.NewLine + StringFunctions.NewLine + result;
 
         return result;
     }
@@ -535,43 +535,43 @@ internal static partial class _g2024
             if (job._g2027)
             {
                 detected = false;
-                _g719._g727 = false;
+                PreprocessDirectiveStack.useGenericTypeParametersInConversion = false;
             }
             else
             {
                 detected = _g1749._g1794(converted);
-                _g719._g727 = detected;
+                PreprocessDirectiveStack.useGenericTypeParametersInConversion = detected;
             }
             // Each pass gets a fresh list split from the same converted text, so no pass sees
             // lines changed by another. The passes run in this fixed order, with a cancellation
             // check after each.
             System.Collections.Generic.List<string> convertedLines = new System.Collections.Generic.List<string>();
-            convertedLines.AddRange(_g1332._g1341(converted));
-            _g1559.ElvaLin_g1595(convertedLines, ElvaLin_g840.TypesIndexersStaticsAndAssemblyBaseClassMembers, job._g2027, detected, job._g512);
+            convertedLines.AddRange(StringFunctions.SplitLines(converted));
+            _g1559.ElvaLin_g1595(convertedLines, ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers, job._g2027, detected, job._g512);
             if (App._g18)
                 return;
 
             convertedLines = new System.Collections.Generic.List<string>();
-            convertedLines.AddRange(_g1332._g1341(converted));
-            _g1559.ElvaLin_g1595(convertedLines, ElvaLin_g840.BaseClasses, job._g2027, detected, job._g512);
+            convertedLines.AddRange(StringFunctions.SplitLines(converted));
+            _g1559.ElvaLin_g1595(convertedLines, ReferenceLoadStage.BaseClasses, job._g2027, detected, job._g512);
             if (App._g18)
                 return;
 
             convertedLines = new System.Collections.Generic.List<string>();
-            convertedLines.AddRange(_g1332._g1341(converted));
-            _g1559.ElvaLin_g1595(convertedLines, ElvaLin_g840.Members, job._g2027, detected, job._g512);
+            convertedLines.AddRange(StringFunctions.SplitLines(converted));
+            _g1559.ElvaLin_g1595(convertedLines, ReferenceLoadStage.Members, job._g2027, detected, job._g512);
             if (App._g18)
                 return;
 
             convertedLines = new System.Collections.Generic.List<string>();
-            convertedLines.AddRange(_g1332._g1341(converted));
-            _g1559.ElvaLin_g1595(convertedLines, ElvaLin_g840.Fields, job._g2027, detected, job._g512);
+            convertedLines.AddRange(StringFunctions.SplitLines(converted));
+            _g1559.ElvaLin_g1595(convertedLines, ReferenceLoadStage.Fields, job._g2027, detected, job._g512);
             if (App._g18)
                 return;
 
             convertedLines = new System.Collections.Generic.List<string>();
-            convertedLines.AddRange(_g1332._g1341(converted));
-            _g1559.ElvaLin_g1595(convertedLines, ElvaLin_g840.UserBaseClassMembers, job._g2027, detected, job._g512);
+            convertedLines.AddRange(StringFunctions.SplitLines(converted));
+            _g1559.ElvaLin_g1595(convertedLines, ReferenceLoadStage.UserBaseClassMembers, job._g2027, detected, job._g512);
             if (App._g18)
                 return;
 
@@ -600,8 +600,8 @@ internal static partial class _g2024
     {
 
         App._g17 = true;
-        ElvaLin_g295._g351(code);
-        ElvaLin_g295._g297._g142(code);
+        FrameworkTypeInfo.DetectWpfReference(code);
+        FrameworkTypeInfo.CloneMethodNames._g142(code);
         try
         {
             

@@ -1,6 +1,6 @@
 internal static partial class _g2024
 {
-    private static void _m7(ref string line, _g2059 state, _g1737 lineKind,
+    private static void _m7(ref string line, _g2059 state, DeclarationType lineKind,
         System.Text.StringBuilder output,
         System.Collections.Generic.List<string> lines, int lineIndex,
         ref int currentIndex, bool headerOption, bool parentOption, string containerName, string attributeText, bool memberOption,
@@ -9,7 +9,7 @@ internal static partial class _g2024
         handled = false;
         _g1188.Copyright_LorriVik_g1190();
 
-        var isShorthandProperty = lineKind == _g1737.ShorthandProperty;
+        var isShorthandProperty = lineKind == DeclarationType.ShorthandProperty;
 
         var initializer = "";
         if (isShorthandProperty)
@@ -17,11 +17,11 @@ internal static partial class _g2024
             int equalsIndex = line.IndexOf('=');
             // An '=' inside curly braces belongs to a collection or object initializer, not to the
             // property. In that case the "As New" form is checked instead.
-            if (equalsIndex > -1 && !_g144._g152(line, equalsIndex, _g143.Curly))
+            if (equalsIndex > -1 && !BracketHelper.IsInsideBrackets(line, equalsIndex, BracketType.Curly))
             {
                 string assignmentText = line.Substring(equalsIndex);
 
-                int suffixIndex = _g1332.Copyright_LorriVik_g1375(assignmentText, Copyright_LorriVik_g2160._g2258, 0);
+                int suffixIndex = StringFunctions.IndexOfUnqualifiedWord(assignmentText, Keywords.Implements, 0);
                 if (suffixIndex > -1)
                 {
                     // Anything after the matched keyword is kept and appended to the header line.
@@ -43,11 +43,11 @@ internal static partial class _g2024
             }
             else
             {
-                int asNewIndex = _g1332._g1374(line, " as new ", 0);
+                int asNewIndex = StringFunctions.IndexOfInCode(line, " as new ", 0);
 
                 if (asNewIndex > -1)
                 {
-                    int suffixIndex = _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2258, asNewIndex);
+                    int suffixIndex = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Implements, asNewIndex);
                     if (suffixIndex > -1)
                     {
                         // The trailing clause is dropped before the type text is read, so it
@@ -60,19 +60,19 @@ internal static partial class _g2024
                     // "P As New List(Of T)" gives " = new List(Of T)".
                     initializer = " = " + line.Substring(asNewIndex + " as ".Length);
 
-                    string typeName = _g526.Copyright_LorriVik_g535(typeText);
+                    string typeName = IdentifierHelper.GetLeadingQualifiedIdentifier(typeText);
 
-                    int typeNameIndex = _g1323.Copyright_LorriVik_g1330(typeText, typeName);
+                    int typeNameIndex = Extensions.IndexOfOrdinal(typeText, typeName);
                     int typeNameEnd = typeNameIndex + typeName.Length;
 
                     string typeArguments = "";
                     if (typeNameEnd < line.Length)
                     {
-                        if (_g1323._g1327(typeText.Substring(typeNameEnd).TrimStart(), "(Of "))
+                        if (Extensions.StartsWithOrdinal(typeText.Substring(typeNameEnd).TrimStart(), "(Of "))
                         {
                             int openIndex = typeText.IndexOf('(', typeNameEnd);
 
-                            int closeIndex = _g144._g149(typeText, openIndex, _g143.Round);
+                            int closeIndex = BracketHelper.FindMatchingClose(typeText, openIndex, BracketType.Round);
 
                             if (closeIndex > -1)
                             {
@@ -81,7 +81,7 @@ internal static partial class _g2024
                                 // If the initializer ends right at the type argument list, no
                                 // constructor arguments were written. "()" is appended so the
                                 // converted result is a constructor call.
-                                if (_g1323._g1328(initializer, typeArguments))
+                                if (Extensions.EndsWithOrdinal(initializer, typeArguments))
                                 {
                                     initializer += "()";
                                 }
@@ -107,7 +107,7 @@ internal static partial class _g2024
                 string converted = Copyright_LorriVik_g2030(expression, true, false, null, false, state._g2086,
                     "").Trim();
 
-                int placeholderIndex = _g1323.Copyright_LorriVik_g1330(converted, placeholder);
+                int placeholderIndex = Extensions.IndexOfOrdinal(converted, placeholder);
                 // This assumes the placeholder still appears in the converted text. If it were
                 // missing, the lookup index would not point after the dummy name and the substring
                 // would be wrong.
@@ -130,18 +130,18 @@ internal static partial class _g2024
         {
             // The modifier counts as present only when it is not immediately followed by "(", so a
             // call-like use of the same word does not mark the member.
-            if (_g1332._g1371(line, Copyright_LorriVik_g2160._g2299, 0, false) > -1 && _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2299 + "(", 0) == -1)
+            if (StringFunctions.IndexOfUnqualifiedWordChecked(line, Keywords.Partial, 0, false) > -1 && StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Partial + "(", 0) == -1)
             {
                 state.Copyright_LorriVik_g2085 = true;
             }
             else
             {
                 state.Copyright_LorriVik_g2085 = false;
-                if (_g2427._g2467(_g1749._g1768(_g602._g622)))
+                if (_g2427._g2467(_g1749._g1768(StatusList.ORIGINAL_LINE_Text)))
                 {
                     // The modifier is inserted after the line's leading indentation. It is flagged
                     // as added so it can be removed again once the header has been rewritten.
-                    line = _g1332._g1339(line) + Copyright_LorriVik_g2160._g2299 + " " + line.TrimStart(null);
+                    line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Partial + " " + line.TrimStart(null);
                     addedModifier = true;
                 }
             }
@@ -168,14 +168,14 @@ internal static partial class _g2024
         string handledEvent;
         _g1193.Copyright_LorriVik_g1265(ref line, out hasHandlesClause, out handledEvent);
 
-        string finalizerSignature = Copyright_LorriVik_g2160._g2302 + " overrides sub finalize";
+        string finalizerSignature = Keywords.Protected + " overrides sub finalize";
 
-        int finalizerIndex = _g1332._g1374(line, finalizerSignature, 0);
+        int finalizerIndex = StringFunctions.IndexOfInCode(line, finalizerSignature, 0);
 
         if (finalizerIndex > -1)
         {
             // A finalizer gets its own rewrite and skips the general header conversion below.
-            state.Copyright_LorriVik_g2060._g1912(ref line, finalizerSignature, _g719._g762());
+            state.Copyright_LorriVik_g2060._g1912(ref line, finalizerSignature, PreprocessDirectiveStack.GetTypeName());
         }
         else
         {
@@ -183,13 +183,13 @@ internal static partial class _g2024
             {
                 _g1193._g1211(ref line, false);
             }
-            _g719._g737(line);
+            PreprocessDirectiveStack.SetStackGenericTypeParameters(line);
             state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1915(containerName, ref line, false, state._g2098, state._g2097,
-                true, parentOption, memberOption, _g719._g762(), false, isShorthandProperty, output, lines, lineIndex);
+                true, parentOption, memberOption, PreprocessDirectiveStack.GetTypeName(), false, isShorthandProperty, output, lines, lineIndex);
 
             // The indentation length of the converted header is recorded for later lines of the
             // same member.
-            state.Copyright_LorriVik_g2060._g1887 = _g1332._g1339(line).Length;
+            state.Copyright_LorriVik_g2060._g1887 = StringFunctions.GetLeadingWhitespace(line).Length;
 
             if (state.Copyright_LorriVik_g2060._g578 || state.Copyright_LorriVik_g2060._g1882)
             {
@@ -198,12 +198,12 @@ internal static partial class _g2024
                     // The text stored by the header converter begins with one separator character.
                     // That character is dropped, and the rest is emitted as a return-target
                     // attribute above the header.
-                    output.Append(_g1332._g1337 + _g1332._g1339(line) + "[return: " + state.Copyright_LorriVik_g2060._g1901.Substring(1));
+                    output.Append(StringFunctions.NewLine + StringFunctions.GetLeadingWhitespace(line) + "[return: " + state.Copyright_LorriVik_g2060._g1901.Substring(1));
                 }
             }
 
             int existingIndex;
-            if (state.Copyright_LorriVik_g2060._g578 && !Copyright_LorriVik_g1840.Copyright_LorriVik_g1860(lines, Copyright_LorriVik_g2160.Copyright_LorriVik_g2345, Copyright_LorriVik_g1410.Local, lineIndex, false, true, out existingIndex, ""))
+            if (state.Copyright_LorriVik_g2060._g578 && !Copyright_LorriVik_g1840.Copyright_LorriVik_g1860(lines, Keywords.Yield, DimConversionTypes.Local, lineIndex, false, true, out existingIndex, ""))
             {
                 state._g2077 = true;
 
@@ -214,13 +214,13 @@ internal static partial class _g2024
         bool headerResolved = false;
         if (state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1885)
         {
-            state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1910(ref line, _g719._g762(), out headerResolved);
+            state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1910(ref line, PreprocessDirectiveStack.GetTypeName(), out headerResolved);
         }
         else
         {
-            _g1332._g1364(ref line, Copyright_LorriVik_g2160.Copyright_LorriVik_g2315, Copyright_LorriVik_g2160._g2279, false, false);
+            StringFunctions.ReplaceUnqualifiedWordChecked(ref line, Keywords.Shadows, Keywords.New, false, false);
 
-            state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715 = _g1749._g1768(_g602._g622);
+            state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715 = _g1749._g1768(StatusList.ORIGINAL_LINE_Text);
 
             if (!state._g2084 && !state.Copyright_LorriVik_g2085 && !isShorthandProperty)
             {
@@ -232,14 +232,14 @@ internal static partial class _g2024
 
         // This marks the program entry point. It applies only when the current container is the
         // configured one and the member is named "main", compared through the helper.
-        if (!state.Copyright_LorriVik_g2060.Copyright_LorriVik_g580 && _g2103.Copyright_LorriVik_g2105.Length > 0 && state._g2102 != null && _g2103.Copyright_LorriVik_g2105 == state._g2102._g1479 && _g1332._g1343(state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, "main") && !state._g2097)
+        if (!state.Copyright_LorriVik_g2060.Copyright_LorriVik_g580 && _g2103.Copyright_LorriVik_g2105.Length > 0 && state._g2102 != null && _g2103.Copyright_LorriVik_g2105 == state._g2102._g1479 && StringFunctions.EqualsIgnoreCase(state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, "main") && !state._g2097)
         {
             _g2103._g2106 = true;
         }
 
         if ((state.Copyright_LorriVik_g2060._g578 || state.Copyright_LorriVik_g2060._g1882) && !isShorthandProperty)
         {
-            state.Copyright_LorriVik_g2060._g1898(lines, lineIndex, ref currentIndex, _g1332._g1398(lines, lineIndex + 1), state);
+            state.Copyright_LorriVik_g2060._g1898(lines, lineIndex, ref currentIndex, StringFunctions.GetNextIndentation(lines, lineIndex + 1), state);
         }
         else
         {
@@ -248,7 +248,7 @@ internal static partial class _g2024
 
         if (!state.Copyright_LorriVik_g2060.Copyright_LorriVik_g580 || (state.Copyright_LorriVik_g2060._g1893 && state.Copyright_LorriVik_g2060._g1882))
         {
-            Copyright_LorriVik_g1670._g1671(lines, lineIndex, ref currentIndex, _g1332._g1398(lines, lineIndex + 1), state.Copyright_LorriVik_g2060.Copyright_LorriVik_g580);
+            Copyright_LorriVik_g1670._g1671(lines, lineIndex, ref currentIndex, StringFunctions.GetNextIndentation(lines, lineIndex + 1), state.Copyright_LorriVik_g2060.Copyright_LorriVik_g580);
         }
 
         if (hasHandlesClause)
@@ -258,30 +258,30 @@ internal static partial class _g2024
             // an ordinary event subscription.
             if (handledEvent == "base.Initialized" || handledEvent == "this.Initialized")
             {
-                if (Copyright_LorriVik_g295._g349(state._g2102._g1493))
+                if (FrameworkTypeInfo.IsWpfWindowOrControl(state._g2102._g1493))
                 {
                     // The handler becomes an override of OnInitialized. Its access level is
                     // changed to protected, because an override must keep the access of the member
                     // it overrides.
                     line = line.Replace("void " + state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, "override void OnInitialized");
-                    _g1332._g1366(ref line, "public", "protected", false, false, true);
-                    _g1332._g1366(ref line, "private", "protected", false, false, true);
+                    StringFunctions.ReplaceUnqualifiedWord(ref line, "public", "protected", false, false, true);
+                    StringFunctions.ReplaceUnqualifiedWord(ref line, "private", "protected", false, false, true);
 
                     // The inserted base call goes on the next source line, using the header's
                     // indentation plus one more level, so the original initialization logic still
                     // runs.
-                    lines.Insert(lineIndex + 1, _g1332._g1339(line) + _g1421.Copyright_LorriVik_g1450 + "base.OnInitialized(e);");
+                    lines.Insert(lineIndex + 1, StringFunctions.GetLeadingWhitespace(line) + SharedHelpers.Indent + "base.OnInitialized(e);");
                 }
                 else
                 {
                     Copyright_LorriVik_g1170._g1171(line, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880,
-                        handledEvent, lines, ref currentIndex, _g719._g767, _g719._g762(), state._g2102 == null ? "" : state._g2102._g1493, eventContext);
+                        handledEvent, lines, ref currentIndex, PreprocessDirectiveStack.NamespaceNesting, PreprocessDirectiveStack.GetTypeName(), state._g2102 == null ? "" : state._g2102._g1493, eventContext);
                 }
             }
             else
             {
                 Copyright_LorriVik_g1170._g1171(line, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880,
-                    handledEvent, lines, ref currentIndex, _g719._g767, _g719._g762(), state._g2102 == null ? "" : state._g2102._g1493, eventContext);
+                    handledEvent, lines, ref currentIndex, PreprocessDirectiveStack.NamespaceNesting, PreprocessDirectiveStack.GetTypeName(), state._g2102 == null ? "" : state._g2102._g1493, eventContext);
             }
         }
 
@@ -289,7 +289,7 @@ internal static partial class _g2024
         {
             if (_g1961._g1964 || state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1900)
             {
-                state.Copyright_LorriVik_g2060._g1917(line, _g602._g622, output, _g1332._g1339(line), hasParameterInfo, parameterInfo,
+                state.Copyright_LorriVik_g2060._g1917(line, StatusList.ORIGINAL_LINE_Text, output, StringFunctions.GetLeadingWhitespace(line), hasParameterInfo, parameterInfo,
                     attributeText);
             }
         }
@@ -317,15 +317,15 @@ internal static partial class _g2024
 
             // The access text for the container is extended with "extern", so the member is
             // emitted as an externally implemented declaration.
-            _g1332._g1363(ref line, modifierText, modifierText + " extern", false);
+            StringFunctions.ReplaceWord(ref line, modifierText, modifierText + " extern", false);
         }
 
         if (state.Copyright_LorriVik_g2085 || addedModifier)
         {
             // Modifier text used only during conversion is stripped here, together with any
             // modifier this method added itself.
-            _g1332._g1366(ref line, Copyright_LorriVik_g2160.Copyright_LorriVik_g2300 + " ", "", false);
-            _g1332._g1366(ref line, _g1332._g1351(Copyright_LorriVik_g2160._g2299), Copyright_LorriVik_g2160._g2299, false, false, true);
+            StringFunctions.ReplaceUnqualifiedWord(ref line, Keywords.Private + " ", "", false);
+            StringFunctions.ReplaceUnqualifiedWord(ref line, StringFunctions.CapitalizeFirst(Keywords.Partial), Keywords.Partial, false, false, true);
         }
 
         if (state.Copyright_LorriVik_g2060._g1893)
@@ -337,15 +337,15 @@ internal static partial class _g2024
 
             if (state.Copyright_LorriVik_g2060._g1882)
             {
-                if (_g1332.Copyright_LorriVik_g1375(line, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715 + " " + state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715,
+                if (StringFunctions.IndexOfUnqualifiedWord(line, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715 + " " + state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715,
                     0, false, true, false) > -1)
                 {
-                    _g1332._g1366(ref line, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715 + " " + state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715,
+                    StringFunctions.ReplaceUnqualifiedWord(ref line, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715 + " " + state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715,
                         state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715 + " get_" + state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, false, false, true);
                 }
                 else
                 {
-                    _g1332._g1366(ref line, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, "get_" + state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715,
+                    StringFunctions.ReplaceUnqualifiedWord(ref line, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, "get_" + state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715,
                         false, false, true);
                 }
             }
@@ -355,7 +355,7 @@ internal static partial class _g2024
                 // the accessor case has already written its own output.
                 line = "ignore";
 
-                _g602._g612(output);
+                StatusList.InsertStatusMessageAtBeginningOfText(output);
 
                 handled = true;
 
@@ -379,7 +379,7 @@ internal static partial class _g2024
                 {
                     int braceStart = line.IndexOf('{');
 
-                    int braceEnd = _g144._g149(line, braceStart, _g143.Curly);
+                    int braceEnd = BracketHelper.FindMatchingClose(line, braceStart, BracketType.Curly);
 
                     if (braceEnd > -1)
                     {
@@ -387,45 +387,45 @@ internal static partial class _g2024
                         // accessor bodies are written below.
                         line = line.Remove(braceStart, 1 + braceEnd - braceStart);
 
-                        _g1332._g1377(ref line);
+                        StringFunctions.CollapseSpaces(ref line);
                     }
 
-                    string indent = _g1332._g1339(line);
+                    string indent = StringFunctions.GetLeadingWhitespace(line);
                     // The backing field is the property name with a leading underscore. For
                     // example, property "Count" gets field "_Count".
                     string backingField = "_" + state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715;
 
-                    output.Append(_g1332._g1337 + indent + Copyright_LorriVik_g2160.Copyright_LorriVik_g2300 + " " + (state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880 ? Copyright_LorriVik_g2160._g2318 + " " : "") + state.Copyright_LorriVik_g2060._g1902 +
+                    output.Append(StringFunctions.NewLine + indent + Keywords.Private + " " + (state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880 ? Keywords.Static + " " : "") + state.Copyright_LorriVik_g2060._g1902 +
                                state.Copyright_LorriVik_g2060._g1903 + " " + backingField + initializer);
 
                     // Attribute text is written after the field, so it applies to the property and
                     // not to the backing field.
                     if (attributeText.Length > 0)
                     {
-                        output.Append(_g1332._g1337 + indent + attributeText.TrimStart());
+                        output.Append(StringFunctions.NewLine + indent + attributeText.TrimStart());
                     }
 
-                    output.Append(_g1332._g1337 + line);
-                    output.Append(_g1332._g1337 + indent + "{");
+                    output.Append(StringFunctions.NewLine + line);
+                    output.Append(StringFunctions.NewLine + indent + "{");
 
                     if (state.Copyright_LorriVik_g2060._g1882)
                     {
-                        output.Append(_g1332._g1337 + indent + _g1421.Copyright_LorriVik_g1450 + Copyright_LorriVik_g2160.Copyright_LorriVik_g2255);
-                        output.Append(_g1332._g1337 + indent + _g1421.Copyright_LorriVik_g1450 + "{");
-                        output.Append(_g1332._g1337 + indent + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + Copyright_LorriVik_g2160._g2311 + " " + backingField + ";");
-                        output.Append(_g1332._g1337 + indent + _g1421.Copyright_LorriVik_g1450 + "}");
+                        output.Append(StringFunctions.NewLine + indent + SharedHelpers.Indent + Keywords.Get);
+                        output.Append(StringFunctions.NewLine + indent + SharedHelpers.Indent + "{");
+                        output.Append(StringFunctions.NewLine + indent + SharedHelpers.Indent + SharedHelpers.Indent + Keywords.Return + " " + backingField + ";");
+                        output.Append(StringFunctions.NewLine + indent + SharedHelpers.Indent + "}");
                     }
 
                     if (state.Copyright_LorriVik_g2060._g1883)
                     {
-                        output.Append(_g1332._g1337 + indent + _g1421.Copyright_LorriVik_g1450 + Copyright_LorriVik_g2160._g2314);
-                        output.Append(_g1332._g1337 + indent + _g1421.Copyright_LorriVik_g1450 + "{");
-                        output.Append(_g1332._g1337 + indent + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + backingField + " = " + Copyright_LorriVik_g2160._g2334 + ";");
+                        output.Append(StringFunctions.NewLine + indent + SharedHelpers.Indent + Keywords.Set);
+                        output.Append(StringFunctions.NewLine + indent + SharedHelpers.Indent + "{");
+                        output.Append(StringFunctions.NewLine + indent + SharedHelpers.Indent + SharedHelpers.Indent + backingField + " = " + Keywords.Value + ";");
 
-                        output.Append(_g1332._g1337 + indent + _g1421.Copyright_LorriVik_g1450 + "}");
+                        output.Append(StringFunctions.NewLine + indent + SharedHelpers.Indent + "}");
                     }
 
-                    output.Append(_g1332._g1337 + indent + "}");
+                    output.Append(StringFunctions.NewLine + indent + "}");
 
                     handled = true;
                 }
@@ -433,7 +433,7 @@ internal static partial class _g2024
         }
     }
 
-    private static void _m8(ref string line, _g1737 lineKind, _g2059 state,
+    private static void _m8(ref string line, DeclarationType lineKind, _g2059 state,
         System.Text.StringBuilder output,
         System.Collections.Generic.List<string> lines, int lineIndex, string leadingText,
         string containerName, ref bool expectMember, ref string settingsText, ref bool inTypeBlock)
@@ -441,7 +441,7 @@ internal static partial class _g2024
         // A class declared inside an interface is reported, not converted normally.
         if (state._g2096)
         {
-            _g602._g618(_g599.ClassesWithinInterface);
+            StatusList.Contains(ConversionNote.ClassesWithinInterface);
         }
         else if (!state._g2094)
         {
@@ -451,7 +451,7 @@ internal static partial class _g2024
         inTypeBlock = true;
 
         string typeName;
-        if (lineKind == _g1737.ClassHeader)
+        if (lineKind == DeclarationType.ClassHeader)
         {
             typeName = _g1749.Copyright_LorriVik_g1790(line);
         }
@@ -460,10 +460,10 @@ internal static partial class _g2024
             typeName = _g1749._g1791(line);
         }
 
-        bool isSettingsDesigner = _g1332._g1344(_g2103._g2127, "Settings.Designer.");
-        if (isSettingsDesigner && !_g719._g728)
+        bool isSettingsDesigner = StringFunctions.StartsWithWord(_g2103._g2127, "Settings.Designer.");
+        if (isSettingsDesigner && !PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
         {
-            _g1193._g1213(ref line, typeName, _g719._g767, _g2103._g2104, output, state.Copyright_LorriVik_g2095, lines, lineIndex);
+            _g1193._g1213(ref line, typeName, PreprocessDirectiveStack.NamespaceNesting, _g2103._g2104, output, state.Copyright_LorriVik_g2095, lines, lineIndex);
         }
 
         // Type parameters and constraints are registered for every class except the settings
@@ -476,12 +476,12 @@ internal static partial class _g2024
 
             _g478._g504(line, out typeParameters, out typeConstraints);
 
-            _g719._g752(typeName, typeParameters, typeConstraints);
+            PreprocessDirectiveStack.Push(typeName, typeParameters, typeConstraints);
         }
 
-        _g1936._g1944(typeName, lineKind, containerName, ref line, _g719._g771(state._g2061.Count), out state._g2072);
+        _g1936._g1944(typeName, lineKind, containerName, ref line, PreprocessDirectiveStack.InGenericMethod(state._g2061.Count), out state._g2072);
 
-        if (lineKind == _g1737.ClassHeader)
+        if (lineKind == DeclarationType.ClassHeader)
         {
             _g2427._g2457("this", typeName, true, "private", typeName, "", "", false, false, false, false, false, false, false, false, false, false);
         }
@@ -498,11 +498,11 @@ internal static partial class _g2024
 
         // The type is pushed onto the container stack before its block marker is added. Nested
         // members rely on both to find their enclosing type.
-        state._g2061.Push(new _g1478(typeName, false, lineKind == _g1737.ModuleHeader, false, _g1332._g1339(line)));
+        state._g2061.Push(new _g1478(typeName, false, lineKind == DeclarationType.ModuleHeader, false, StringFunctions.GetLeadingWhitespace(line)));
         //ClassBlock
         state._g2073 = typeName == "MyApplication";
 
-        if (!_g719._g728 && _g1559._g1579 && _g1559._g1582)
+        if (!PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion && _g1559._g1579 && _g1559._g1582)
         {
             _g2103.Copyright_LorriVik_g2125 = typeName;
         }
@@ -510,7 +510,7 @@ internal static partial class _g2024
         // The flag is cleared so the next line is not treated as a pending member.
         expectMember = false;
 
-        state._g2063.Add(new _g1707(_g1706.ClassBlock));
+        state._g2063.Add(new _g1707(BlockType.ClassBlock));
     }
 
     private static void _m9(ref string line, _g2059 state,
@@ -519,7 +519,7 @@ internal static partial class _g2024
     {
         if (state._g2096)
         {
-            _g602._g618(_g599.StructuresWithinInterface);
+            StatusList.Contains(ConversionNote.StructuresWithinInterface);
         }
         else if (!state._g2094)
         {
@@ -536,19 +536,19 @@ internal static partial class _g2024
 
         _g478._g504(line, out typeParameters, out typeConstraints);
 
-        _g719._g752(structureName, typeParameters, typeConstraints);
+        PreprocessDirectiveStack.Push(structureName, typeParameters, typeConstraints);
 
         // The stack depth is passed before this structure is pushed, so it reflects the enclosing
         // nesting level.
-        _g1936._g1943(structureName, containerName, ref line, _g719._g771(state._g2061.Count), out state._g2072);
+        _g1936._g1943(structureName, containerName, ref line, PreprocessDirectiveStack.InGenericMethod(state._g2061.Count), out state._g2072);
 
         expectMember = false;
 
         _g2427._g2457("this", structureName, true, "private", structureName, "", "", false, false, false, false, false, false, false, false, false, false);
 
-        state._g2061.Push(new _g1478(structureName, true, false, false, _g1332._g1339(line)));
+        state._g2061.Push(new _g1478(structureName, true, false, false, StringFunctions.GetLeadingWhitespace(line)));
         //StructureBlock
-        state._g2063.Add(new _g1707(_g1706.StructureBlock));
+        state._g2063.Add(new _g1707(BlockType.StructureBlock));
     }
 
     private static void Copyright_LorriVik_m10(ref string line, _g2059 state,
@@ -569,47 +569,47 @@ internal static partial class _g2024
 
             if (baseCallIndex > -1)
             {
-                constructorCall = _g1332._g1369(line.Trim(), Copyright_LorriVik_g2160._g2186 + "." + Copyright_LorriVik_g2160._g2279,
-                                        Copyright_LorriVik_g2160._g2186, false, false, false);
+                constructorCall = StringFunctions.GetReplacedWord(line.Trim(), Keywords.Base + "." + Keywords.New,
+                                        Keywords.Base, false, false, false);
             }
             else if (selfCallIndex > -1)
             {
-                constructorCall = _g1332._g1369(line.Trim(),
-                                        Copyright_LorriVik_g2160.Copyright_LorriVik_g2325 + "." + Copyright_LorriVik_g2160._g2279, Copyright_LorriVik_g2160.Copyright_LorriVik_g2325,
+                constructorCall = StringFunctions.GetReplacedWord(line.Trim(),
+                                        Keywords.This + "." + Keywords.New, Keywords.This,
                                         false, false, false);
             }
             else if (classCallIndex > -1)
             {
-                constructorCall = _g1332._g1369(line.Trim(), "MyClass." + Copyright_LorriVik_g2160._g2279,
-                                        Copyright_LorriVik_g2160.Copyright_LorriVik_g2325, false, false, false);
+                constructorCall = StringFunctions.GetReplacedWord(line.Trim(), "MyClass." + Keywords.New,
+                                        Keywords.This, false, false, false);
             }
 
-            if (!_g1323._g1326(constructorCall, ')'))
+            if (!Extensions.EndsWith(constructorCall, ')'))
             {
                 constructorCall += "()";
             }
 
-            if (!_g1323._g1328(constructorCall, "()"))
+            if (!Extensions.EndsWithOrdinal(constructorCall, "()"))
             {
                 constructorCall = Copyright_LorriVik_g2030(constructorCall, true, false, state, false, false, "");
 
                 constructorCall = constructorCall.Trim().TrimEnd(';');
             }
 
-            if (constructorCall.IndexOf('[') > -1 && _g1323._g1327(constructorCall.TrimStart(), Copyright_LorriVik_g2160.Copyright_LorriVik_g2325 + "["))
+            if (constructorCall.IndexOf('[') > -1 && Extensions.StartsWithOrdinal(constructorCall.TrimStart(), Keywords.This + "["))
             {
                 // The bracket at position 4 is replaced by '(' and its matching ']' by ')',
                 // turning an indexer-style chained call into a constructor call. This relies on
                 // the bracket being exactly at index 4.
-                _g1332._g1362(ref constructorCall, 4, 1, "(");
-                _g1332._g1362(ref constructorCall, _g144._g149(constructorCall, 4, _g143.Square), 1, ")");
+                StringFunctions.ReplaceAt(ref constructorCall, 4, 1, "(");
+                StringFunctions.ReplaceAt(ref constructorCall, BracketHelper.FindMatchingClose(constructorCall, 4, BracketType.Square), 1, ")");
             }
 
             // If the previous line is a preprocessor directive, the chaining call goes on its own
             // indented line. Appending it to the directive line would break the directive.
-            if (lineIndex > 0 && _g1323.Copyright_LorriVik_g1325(lines[lineIndex - 1].TrimStart(), '#'))
+            if (lineIndex > 0 && Extensions.StartsWith(lines[lineIndex - 1].TrimStart(), '#'))
             {
-                output.Append(_g1332._g1337 + _g1332._g1339(line) + " : " + constructorCall);
+                output.Append(StringFunctions.NewLine + StringFunctions.GetLeadingWhitespace(line) + " : " + constructorCall);
             }
             else
             {
@@ -634,14 +634,14 @@ internal static partial class _g2024
 
             // If the next line is a preprocessor directive, the opening brace is not written here.
             // A flag is set instead so the brace can be placed after the directive.
-            if (nextLineIndex > -1 && _g1323.Copyright_LorriVik_g1325(lines[nextLineIndex].TrimStart(), '#'))
+            if (nextLineIndex > -1 && Extensions.StartsWith(lines[nextLineIndex].TrimStart(), '#'))
             {
                 state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1885 = true;
             }
             else
             {
                 // The brace is indented to match the source line before the constructor.
-                output.Append(_g1332._g1337 + _g1332._g1397(lines, lineIndex - 1) + "{");
+                output.Append(StringFunctions.NewLine + StringFunctions.GetPreviousIndentation(lines, lineIndex - 1) + "{");
             }
 
             output.Append(state.Copyright_LorriVik_g2090);
@@ -674,7 +674,7 @@ internal static partial class _g2024
                 trailingComment = "";
             }
 
-            output.Append(_g1332._g1337 + _g1332._g1397(lines, lineIndex - 1) + "{");
+            output.Append(StringFunctions.NewLine + StringFunctions.GetPreviousIndentation(lines, lineIndex - 1) + "{");
             output.Append(state.Copyright_LorriVik_g2090);
             state.Copyright_LorriVik_g2090 = "";
         }
@@ -694,10 +694,10 @@ internal static partial class _g2024
     /// </summary>
     private static void _m11(System.Text.StringBuilder output, string indent)
     {
-        output.Append(_g1332._g1337 + indent + _g1421.Copyright_LorriVik_g1450 + "if ( ! InstanceFieldsInitialized)");
-        output.Append(_g1332._g1337 + indent + _g1421.Copyright_LorriVik_g1450 + "{");
-        output.Append(_g1332._g1337 + indent + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1445 + "();");
-        output.Append(_g1332._g1337 + indent + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + "InstanceFieldsInitialized = true;");
-        output.Append(_g1332._g1337 + indent + _g1421.Copyright_LorriVik_g1450 + "}");
+        output.Append(StringFunctions.NewLine + indent + SharedHelpers.Indent + "if ( ! InstanceFieldsInitialized)");
+        output.Append(StringFunctions.NewLine + indent + SharedHelpers.Indent + "{");
+        output.Append(StringFunctions.NewLine + indent + SharedHelpers.Indent + SharedHelpers.Indent + SharedHelpers.InitializeInstanceFieldsName + "();");
+        output.Append(StringFunctions.NewLine + indent + SharedHelpers.Indent + SharedHelpers.Indent + "InstanceFieldsInitialized = true;");
+        output.Append(StringFunctions.NewLine + indent + SharedHelpers.Indent + "}");
     }
 }

@@ -10,13 +10,13 @@ internal static partial class _g2024
     {
         // This emits an "if" block that calls the field initializer once and then sets
         // InstanceFieldsInitialized, so later calls skip it.
-        line += _g1332._g1337 + DeclareIndentation + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + "if ( ! InstanceFieldsInitialized)" + _g1332._g1337 + DeclareIndentation + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + "{" + _g1332._g1337 + DeclareIndentation + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1445 + "();" + _g1332._g1337 + DeclareIndentation + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + "InstanceFieldsInitialized = true;" + _g1332._g1337 + DeclareIndentation + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + "}";
+        line += StringFunctions.NewLine + DeclareIndentation + SharedHelpers.Indent + SharedHelpers.Indent + "if ( ! InstanceFieldsInitialized)" + StringFunctions.NewLine + DeclareIndentation + SharedHelpers.Indent + SharedHelpers.Indent + "{" + StringFunctions.NewLine + DeclareIndentation + SharedHelpers.Indent + SharedHelpers.Indent + SharedHelpers.Indent + SharedHelpers.InitializeInstanceFieldsName + "();" + StringFunctions.NewLine + DeclareIndentation + SharedHelpers.Indent + SharedHelpers.Indent + SharedHelpers.Indent + "InstanceFieldsInitialized = true;" + StringFunctions.NewLine + DeclareIndentation + SharedHelpers.Indent + SharedHelpers.Indent + "}";
     }
     private static void _m13(ref string line, _g2059 state, StringBuilder output, List<string> lines, int lineIndex, ref string trailingComment, out bool handled)
     {
         handled = false;
 
-        if (_g1332._g1344(line.TrimStart(), Copyright_LorriVik_g2160._g2261, false, false))
+        if (StringFunctions.StartsWithWord(line.TrimStart(), Keywords.Inherits, false, false))
         {
             if (lineIndex + 1 < lines.Count && lines[lineIndex + 1].Trim().Length == 0)
             {
@@ -30,19 +30,19 @@ internal static partial class _g2024
             {
                 // The first clause line gets the separator and later ones get ", ", so several
                 // clause lines join into a single list after the declaration.
-                whoMovedIt = ", " + _g1332._g1369(line.Trim(), Copyright_LorriVik_g2160._g2261 + " ", "", false, false, false);
+                whoMovedIt = ", " + StringFunctions.GetReplacedWord(line.Trim(), Keywords.Inherits + " ", "", false, false, false);
             }
             else
             {
-                whoMovedIt = " " + _g1332._g1369(line.Trim(), Copyright_LorriVik_g2160._g2261 + " ", ": ", false, false, false);
+                whoMovedIt = " " + StringFunctions.GetReplacedWord(line.Trim(), Keywords.Inherits + " ", ": ", false, false, false);
             }
 
             _g1936.Copyright_LorriVik_g1960(ref whoMovedIt);
             // When the previous line starts with '#', the clause is written on its own indented
             // line. Appending it would put it after the directive line.
-            if (lineIndex > 0 && _g1323.Copyright_LorriVik_g1325(lines[lineIndex - 1].TrimStart(), '#'))
+            if (lineIndex > 0 && Extensions.StartsWith(lines[lineIndex - 1].TrimStart(), '#'))
             {
-                output.Append(_g1332._g1337 + _g1332._g1339(line) + whoMovedIt);
+                output.Append(StringFunctions.NewLine + StringFunctions.GetLeadingWhitespace(line) + whoMovedIt);
             }
             else
             {
@@ -82,7 +82,7 @@ internal static partial class _g2024
 
         // The brace is indented like the line before this one, which is the declaration or its
         // last clause.
-        output.Append(_g1332._g1337 + _g1332._g1397(lines, lineIndex - 1) + "{");
+        output.Append(StringFunctions.NewLine + StringFunctions.GetPreviousIndentation(lines, lineIndex - 1) + "{");
         state._g2081 = false;
         // Text buffered for the body is written only after the opening brace.
         output.Append(state.Copyright_LorriVik_g2090);
@@ -95,7 +95,7 @@ internal static partial class _g2024
 
         // The second keyword is treated as a base clause only while the state flag tested here is
         // set.
-        if (_g1332._g1344(line.TrimStart(), Copyright_LorriVik_g2160._g2258, false, false) || state._g2071 && _g1332._g1344(line.TrimStart(), Copyright_LorriVik_g2160._g2261, false, false))
+        if (StringFunctions.StartsWithWord(line.TrimStart(), Keywords.Implements, false, false) || state._g2071 && StringFunctions.StartsWithWord(line.TrimStart(), Keywords.Inherits, false, false))
         {
             if (lineIndex + 1 < lines.Count && lines[lineIndex + 1].Trim().Length == 0)
             {
@@ -103,17 +103,17 @@ internal static partial class _g2024
             }
 
             string keyWord = "";
-            if (_g1332._g1344(line.TrimStart(), Copyright_LorriVik_g2160._g2258, false, false))
+            if (StringFunctions.StartsWithWord(line.TrimStart(), Keywords.Implements, false, false))
             {
-                keyWord = Copyright_LorriVik_g2160._g2258;
+                keyWord = Keywords.Implements;
             }
             else
             {
-                keyWord = Copyright_LorriVik_g2160._g2261;
+                keyWord = Keywords.Inherits;
             }
 
             string constraint;
-            string newLine = _g1332._g1369(line.Trim(), keyWord + " ", "", false, false, false);
+            string newLine = StringFunctions.GetReplacedWord(line.Trim(), keyWord + " ", "", false, false, false);
             _g1936.Copyright_LorriVik_g1960(ref newLine);
 
             List<string> bases;
@@ -122,7 +122,7 @@ internal static partial class _g2024
             {
                 foreach (string _base in bases)
                 {
-                    _g1332._g1366(ref newLine, _base, state._g2102._g1479 + "." + _base, false);
+                    StringFunctions.ReplaceUnqualifiedWord(ref newLine, _base, state._g2102._g1479 + "." + _base, false);
                 }
             }
 
@@ -136,9 +136,9 @@ internal static partial class _g2024
                 constraint = " : " + newLine;
             }
 
-            if (lineIndex > 0 && _g1323.Copyright_LorriVik_g1325(lines[lineIndex - 1].TrimStart(), '#'))
+            if (lineIndex > 0 && Extensions.StartsWith(lines[lineIndex - 1].TrimStart(), '#'))
             {
-                output.Append(_g1332._g1337 + _g1332._g1339(line) + constraint);
+                output.Append(StringFunctions.NewLine + StringFunctions.GetLeadingWhitespace(line) + constraint);
             }
             else
             {
@@ -147,7 +147,7 @@ internal static partial class _g2024
 
             // A single base type is recorded on the current type, its interface match is looked
             // up, and a private "base" member is registered with its dimensions.
-            if (keyWord == Copyright_LorriVik_g2160._g2261)
+            if (keyWord == Keywords.Inherits)
             {
                 if (state._g2102 != null)
                 {
@@ -167,7 +167,7 @@ internal static partial class _g2024
                         state._g2102.Copyright_LorriVik_g1495 = baseType;
                     }
 
-                    _g719._g754(baseType, attributeLength);
+                    PreprocessDirectiveStack.AppendGenericMethodParameters(baseType, attributeLength);
 
                     string dimensions;
                     if (attributeString.Length > 0)
@@ -187,12 +187,12 @@ internal static partial class _g2024
                 // Only the list keyword splits on commas. Each trimmed name is recorded as an
                 // implemented type.
                 List<string> typeNames = new List<string>();
-                string[] parts = _g1332.Copyright_LorriVik_g1370(newLine, ',', false);
+                string[] parts = StringFunctions.SplitOutsideBrackets(newLine, ',', false);
                 foreach (string part in parts)
                 {
                     typeNames.Add(part.Trim());
                 }
-                _g719.Copyright_LorriVik_g755(typeNames);
+                PreprocessDirectiveStack.AppendConvertedGenericMethodParameters(typeNames);
             }
 
             state._g2099 = true;
@@ -202,13 +202,13 @@ internal static partial class _g2024
         }
 
         // A default base type is appended only when the flag is set and no clause was written.
-        if (state._g2073 && !state._g2099 && !_g719._g728)
+        if (state._g2073 && !state._g2099 && !PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
         {
             output.Append(" : " + _g1749._g1806(_g2103._g2109));
         }
 
         // Any other line goes on to the general handler, indented like the previous line.
-        _m4(output, _g1332._g1397(lines, lineIndex - 1), lines, ref lineIndex, state, out handled);
+        _m4(output, StringFunctions.GetPreviousIndentation(lines, lineIndex - 1), lines, ref lineIndex, state, out handled);
     }
 
     private static void Copyright_LorriVik_m15(ref string line, _g2059 state, StringBuilder output, List<string> lines, ref int lineIndex, string DeclareIndentation, bool convertOption, bool IgnoreBlanks, string IndentString, bool parseOption, ref bool blockOpen, out bool continueProcess)
@@ -220,27 +220,27 @@ internal static partial class _g2024
 
         // The class name is registered before the property conversion and released right after it,
         // so the conversion sees it only for this line.
-        _g719._g737(line);
-        property.Copyright_LorriVik_g1915(IndentString, ref line, true, false, state._g2097, false, IgnoreBlanks, convertOption, _g719._g762(), false, false, output, null, -1);
-        _g719._g738();
+        PreprocessDirectiveStack.SetStackGenericTypeParameters(line);
+        property.Copyright_LorriVik_g1915(IndentString, ref line, true, false, state._g2097, false, IgnoreBlanks, convertOption, PreprocessDirectiveStack.GetTypeName(), false, false, output, null, -1);
+        PreprocessDirectiveStack.ClearStackGenericTypeParameters();
 
-        _g1332._g1364(ref line, Copyright_LorriVik_g2160.Copyright_LorriVik_g2315, Copyright_LorriVik_g2160._g2279, false, false);
+        StringFunctions.ReplaceUnqualifiedWordChecked(ref line, Keywords.Shadows, Keywords.New, false, false);
         if (property._g578 || property._g1882)
         {
             if (property._g1901.Length > 0)
             {
                 // The first character of the stored attribute text is dropped before the text is
                 // wrapped in "[return: ".
-                output.Append(_g1332._g1337 + _g1332._g1339(line) + "[return: " + property._g1901.Substring(1));
+                output.Append(StringFunctions.NewLine + StringFunctions.GetLeadingWhitespace(line) + "[return: " + property._g1901.Substring(1));
             }
         }
 
-        property.Copyright_LorriVik_g1715 = _g1749._g1768(_g602._g622);
+        property.Copyright_LorriVik_g1715 = _g1749._g1768(StatusList.ORIGINAL_LINE_Text);
         if (property._g1899)
         {
             if (_g1961._g1964 || property.Copyright_LorriVik_g1900)
             {
-                property._g1917(line, _g602._g622, output, _g1332._g1339(line), false, new string[0], DeclareIndentation);
+                property._g1917(line, StatusList.ORIGINAL_LINE_Text, output, StringFunctions.GetLeadingWhitespace(line), false, new string[0], DeclareIndentation);
             }
         }
 
@@ -257,13 +257,13 @@ internal static partial class _g2024
             {
                 // When the name appears twice in a row ("X X"), only the second X becomes get_X so
                 // the type part stays intact. Otherwise the first occurrence is renamed.
-                if (_g1332.Copyright_LorriVik_g1375(line, property.Copyright_LorriVik_g1715 + " " + property.Copyright_LorriVik_g1715, 0, false, true, false) > -1)
+                if (StringFunctions.IndexOfUnqualifiedWord(line, property.Copyright_LorriVik_g1715 + " " + property.Copyright_LorriVik_g1715, 0, false, true, false) > -1)
                 {
-                    _g1332._g1366(ref line, property.Copyright_LorriVik_g1715 + " " + property.Copyright_LorriVik_g1715, property.Copyright_LorriVik_g1715 + " get_" + property.Copyright_LorriVik_g1715, false, false, true);
+                    StringFunctions.ReplaceUnqualifiedWord(ref line, property.Copyright_LorriVik_g1715 + " " + property.Copyright_LorriVik_g1715, property.Copyright_LorriVik_g1715 + " get_" + property.Copyright_LorriVik_g1715, false, false, true);
                 }
                 else
                 {
-                    _g1332._g1366(ref line, property.Copyright_LorriVik_g1715, "get_" + property.Copyright_LorriVik_g1715, false, false, true);
+                    StringFunctions.ReplaceUnqualifiedWord(ref line, property.Copyright_LorriVik_g1715, "get_" + property.Copyright_LorriVik_g1715, false, false, true);
                 }
             }
 
@@ -275,7 +275,7 @@ internal static partial class _g2024
                 if (!property._g1882)
                 {
                     line = "ignore";
-                    _g602._g612(output);
+                    StatusList.InsertStatusMessageAtBeginningOfText(output);
                     continueProcess = true;
                 }
             }
@@ -288,7 +288,7 @@ internal static partial class _g2024
         // first declaration.
         if (state._g2096)
         {
-            _g602._g618(_g599.InterfaceWithinInterface);
+            StatusList.Contains(ConversionNote.InterfaceWithinInterface);
         }
         else if (!state._g2094)
         {
@@ -300,15 +300,15 @@ internal static partial class _g2024
         string className = _g1749.Copyright_LorriVik_g1765(line);
 
         _g478._g504(line, out var extraConversions, out var baseClassAndInterfaceDictionary);
-        _g719._g752(className, extraConversions, baseClassAndInterfaceDictionary);
+        PreprocessDirectiveStack.Push(className, extraConversions, baseClassAndInterfaceDictionary);
 
         // Conversion uses the stack depth before this type is pushed, which is its nesting level.
-        _g1936._g1947(className, IndentString, ref line, _g719._g771(state._g2061.Count), out state._g2072);
+        _g1936._g1947(className, IndentString, ref line, PreprocessDirectiveStack.InGenericMethod(state._g2061.Count), out state._g2072);
 
         // The push follows the conversion so the depth read above excludes this type.
-        state._g2061.Push(new _g1478(className, false, false, true, _g1332._g1339(line)));
+        state._g2061.Push(new _g1478(className, false, false, true, StringFunctions.GetLeadingWhitespace(line)));
         pendingFlag = false;
-        state._g2063.Add(new _g1707(_g1706.InterfaceBlock));
+        state._g2063.Add(new _g1707(BlockType.InterfaceBlock));
     }
     private static void _m17(ref string line, _g2059 state, StringBuilder output, List<string> lines, ref int lineIndex, bool IgnoreBlanks, bool convertOption, string IndentString, string DeclareIndentation, bool parseOption, ref bool blockOpen, out bool continueProcess)
     {
@@ -321,24 +321,24 @@ internal static partial class _g2024
         string[] visibilityParts;
         property._g1911(ref line, out isStatic, out visibilityParts);
 
-        _g719._g737(line);
-        property.Copyright_LorriVik_g1915(IndentString, ref line, false, false, state._g2097, false, IgnoreBlanks, convertOption, _g719._g762(), false, false, output, null, -1);
-        _g719._g738();
+        PreprocessDirectiveStack.SetStackGenericTypeParameters(line);
+        property.Copyright_LorriVik_g1915(IndentString, ref line, false, false, state._g2097, false, IgnoreBlanks, convertOption, PreprocessDirectiveStack.GetTypeName(), false, false, output, null, -1);
+        PreprocessDirectiveStack.ClearStackGenericTypeParameters();
 
         if (property._g578 || property._g1882)
         {
             if (property._g1901.Length > 0)
             {
-                output.Append(_g1332._g1337 + _g1332._g1339(line) + "[return: " + property._g1901.Substring(1));
+                output.Append(StringFunctions.NewLine + StringFunctions.GetLeadingWhitespace(line) + "[return: " + property._g1901.Substring(1));
             }
         }
 
-        property.Copyright_LorriVik_g1715 = _g1749._g1768(_g602._g622);
+        property.Copyright_LorriVik_g1715 = _g1749._g1768(StatusList.ORIGINAL_LINE_Text);
         if (property._g1899)
         {
             if (_g1961._g1964 || property.Copyright_LorriVik_g1900)
             {
-                property._g1917(line, _g602._g622, output, _g1332._g1339(line), isStatic, visibilityParts, DeclareIndentation);
+                property._g1917(line, StatusList.ORIGINAL_LINE_Text, output, StringFunctions.GetLeadingWhitespace(line), isStatic, visibilityParts, DeclareIndentation);
             }
         }
 
@@ -362,13 +362,13 @@ internal static partial class _g2024
             property._g1908(ref line);
             if (property._g1882)
             {
-                if (_g1332.Copyright_LorriVik_g1375(line, property.Copyright_LorriVik_g1715 + " " + property.Copyright_LorriVik_g1715, 0, false, true, false) > -1)
+                if (StringFunctions.IndexOfUnqualifiedWord(line, property.Copyright_LorriVik_g1715 + " " + property.Copyright_LorriVik_g1715, 0, false, true, false) > -1)
                 {
-                    _g1332._g1366(ref line, property.Copyright_LorriVik_g1715 + " " + property.Copyright_LorriVik_g1715, property.Copyright_LorriVik_g1715 + " get_" + property.Copyright_LorriVik_g1715, false, false, true);
+                    StringFunctions.ReplaceUnqualifiedWord(ref line, property.Copyright_LorriVik_g1715 + " " + property.Copyright_LorriVik_g1715, property.Copyright_LorriVik_g1715 + " get_" + property.Copyright_LorriVik_g1715, false, false, true);
                 }
                 else
                 {
-                    _g1332._g1366(ref line, property.Copyright_LorriVik_g1715, "get_" + property.Copyright_LorriVik_g1715, false, false, true);
+                    StringFunctions.ReplaceUnqualifiedWord(ref line, property.Copyright_LorriVik_g1715, "get_" + property.Copyright_LorriVik_g1715, false, false, true);
                 }
             }
 
@@ -378,7 +378,7 @@ internal static partial class _g2024
                 if (!property._g1882)
                 {
                     line = "ignore";
-                    _g602._g612(output);
+                    StatusList.InsertStatusMessageAtBeginningOfText(output);
                     continueProcess = true;
                 }
             }
@@ -392,19 +392,19 @@ internal static partial class _g2024
             string namespaceLine = "namespace " + _g2103._g2104;
             // A newline is added first when the output does not already end in one, so the
             // namespace starts on a fresh line.
-            if (! _g1323._g1328(output.ToString(), _g1332._g1337))
+            if (! Extensions.EndsWithOrdinal(output.ToString(), StringFunctions.NewLine))
             {
-                output.Append(_g1332._g1337);
+                output.Append(StringFunctions.NewLine);
             }
 
-            output.Append(_g1332._g1337 + namespaceLine + _g1332._g1337 + "{");
+            output.Append(StringFunctions.NewLine + namespaceLine + StringFunctions.NewLine + "{");
             state.Copyright_LorriVik_g2095 = true;
-            _g719.Copyright_LorriVik_g760(_g2103._g2104);
+            PreprocessDirectiveStack.PushNamespace(_g2103._g2104);
 
             // The line is prefixed only when the namespace is actually opened here.
             if (prependNewLines)
             {
-                line = _g1421.Copyright_LorriVik_g1450 + line;
+                line = SharedHelpers.Indent + line;
             }
         }
         else
@@ -431,12 +431,12 @@ internal static partial class _g2024
             lines.Insert(lineIndex, attributeTarget);
         }
 
-        string classNameWrittenAlready = _g719._g762();
+        string classNameWrittenAlready = PreprocessDirectiveStack.GetTypeName();
         string newIndentString;
         _g1936._g1951(IndentString, ref line, true, state._g2097, state._g2098, out VBNClassName, classNameWrittenAlready, false, false, IgnoreBlanks, out newIndentString, out bool isExtensionModule, lines, lineIndex, state._g2063, preprocessorFlag, false, "");
         if (isExtensionModule && Copyright_LorriVik_g1520._g1521)
         {
-            if (_g719._g728 || Copyright_LorriVik_g1520._g1523 || ! _g1276._g1303)
+            if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion || Copyright_LorriVik_g1520._g1523 || ! _g1276._g1303)
             {
                 // Extension handling is skipped when a ".Foo" member is found for this class and
                 // the setting checked here is off.
@@ -457,25 +457,25 @@ internal static partial class _g2024
 
         // Both spellings are tested, with and without a space before the bracket, because either
         // can appear in the source line.
-        bool isTuple = _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160.Copyright_LorriVik_g2185 + " (", 0, false, false, false) > -1 || _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160.Copyright_LorriVik_g2185 + "(", 0, false, false, false) > -1;
+        bool isTuple = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.As + " (", 0, false, false, false) > -1 || StringFunctions.IndexOfUnqualifiedWord(line, Keywords.As + "(", 0, false, false, false) > -1;
         string tupleText = "";
         if (isTuple)
         {
-            int tuplePosition = _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160.Copyright_LorriVik_g2185, 0, false, false, false);
+            int tuplePosition = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.As, 0, false, false, false);
             int tupleParenthesisPosition1 = line.IndexOf('(', tuplePosition);
-            int tupleParenthesisPosition2 = _g144._g149(line, tupleParenthesisPosition1, _g143.Round);
+            int tupleParenthesisPosition2 = BracketHelper.FindMatchingClose(line, tupleParenthesisPosition1, BracketType.Round);
             // A position of -1 means no matching closing bracket was found, and the tuple text is
             // then left as it is.
             if (tupleParenthesisPosition2 > -1)
             {
-                string tupleInstance = _g144.Copyright_LorriVik_g145(line, tupleParenthesisPosition1, tupleParenthesisPosition2).Trim();
+                string tupleInstance = BracketHelper.GetBracketContents(line, tupleParenthesisPosition1, tupleParenthesisPosition2).Trim();
                 tupleText = _g1999._g2003(tupleInstance, out _, out _, false, false, true, lines, lineIndex);
                 if (tupleText.Length > 0)
                 {
                     // The whole parenthesised tuple, brackets included, is replaced by a
                     // placeholder so the member conversion below never parses it. With brackets at
                     // 10 and 20 the replaced span is 1 + 20 - 10 = 11 characters.
-                    _g1332._g1362(ref line, tupleParenthesisPosition1, 1 + tupleParenthesisPosition2 - tupleParenthesisPosition1, "ConverterTuplePlaceholder");
+                    StringFunctions.ReplaceAt(ref line, tupleParenthesisPosition1, 1 + tupleParenthesisPosition2 - tupleParenthesisPosition1, "ConverterTuplePlaceholder");
                 }
                 else
                 {
@@ -492,7 +492,7 @@ internal static partial class _g2024
             {
                 _g1936._g1951(memberVBNString, ref line, false, false, state._g2098, out var VBNClassName, "", false, false, IgnoreBlanks, out var newIndentString, out _, lines, lineIndex, state._g2063, preprocessorFlag, true, state._g2083);
 
-                if (_g1961.Copyright_LorriVik_g1970 && _g1323._g1327(line.TrimStart(), "//"))
+                if (_g1961.Copyright_LorriVik_g1970 && Extensions.StartsWithOrdinal(line.TrimStart(), "//"))
                 {
                     handled = true;
                     return;
@@ -530,22 +530,22 @@ internal static partial class _g2024
                     // The array name is the text after the keyword. It is prefixed with the
                     // enclosing property name so statics from different properties cannot collide.
                     // For example, property "Total" and array "cache" become "Total_cache".
-                    string arrayName = _g526._g534(lineChangeForOperationAdded.Trim().Substring(Copyright_LorriVik_g2160._g2318.Length));
+                    string arrayName = IdentifierHelper.GetLeadingIdentifier(lineChangeForOperationAdded.Trim().Substring(Keywords.Static.Length));
                     state.Copyright_LorriVik_g2060._g1906(arrayName);
                     string arrayNameNew = state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715 + "_" + arrayName;
 
-                    _g1332._g1363(ref lineChangeForOperationAdded, arrayName, arrayNameNew, false);
+                    StringFunctions.ReplaceWord(ref lineChangeForOperationAdded, arrayName, arrayNameNew, false);
                 }
 
                 // The moved field becomes Shared when the member it came from is static or the
                 // state flag for the container is set. Otherwise it stays an instance field.
                 if (state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880 || state._g2098)
                 {
-                    _g1332._g1366(ref lineChangeForOperationAdded, Copyright_LorriVik_g2160._g2318, "Private Shared", false);
+                    StringFunctions.ReplaceUnqualifiedWord(ref lineChangeForOperationAdded, Keywords.Static, "Private Shared", false);
                 }
                 else
                 {
-                    _g1332._g1366(ref lineChangeForOperationAdded, Copyright_LorriVik_g2160._g2318, "Private", false);
+                    StringFunctions.ReplaceUnqualifiedWord(ref lineChangeForOperationAdded, Keywords.Static, "Private", false);
                 }
 
                 // The moved declaration takes the stored indentation, not the indentation of the
@@ -554,7 +554,7 @@ internal static partial class _g2024
 
                 lineChangeForOperationAdded = Copyright_LorriVik_g2030(lineChangeForOperationAdded, true, false, null, false, false, "");
 
-                if (_g1961.Copyright_LorriVik_g1970 && _g1323._g1327(lineChangeForOperationAdded.TrimStart(), "//"))
+                if (_g1961.Copyright_LorriVik_g1970 && Extensions.StartsWithOrdinal(lineChangeForOperationAdded.TrimStart(), "//"))
                 {
                     line = lineChangeForOperationAdded;
                     handled = true;
@@ -571,8 +571,8 @@ internal static partial class _g2024
                 // The declaration is queued for output at class level, and the original line is
                 // replaced by the generated note text.
                 movedDeclarations.Add(new Copyright_LorriVik_g2425(lineChangeForOperationAdded, preprocessorFlag));
-                _g602._g618(_g599.LocalStaticVariableMovedToClassLevel);
-                line = _g943._g959(_g602._g622);
+                StatusList.Contains(ConversionNote.LocalStaticVariableMovedToClassLevel);
+                line = _g943._g959(StatusList.ORIGINAL_LINE_Text);
 
                 // The declaration has been consumed here, so the pending flag must not carry over
                 // to the next line.
@@ -589,7 +589,7 @@ internal static partial class _g2024
         {
             if (isTuple)
             {
-                _g1332._g1366(ref line, "ConverterTuplePlaceholder", "(" + tupleText + ")", true, false, true);
+                StringFunctions.ReplaceUnqualifiedWord(ref line, "ConverterTuplePlaceholder", "(" + tupleText + ")", true, false, true);
             }
         }
     }
@@ -603,9 +603,9 @@ internal static partial class _g2024
         // converted.
         if (state._g2062.Count > 0 && state._g2062.Peek()._g1742)
         {
-            if (_g602.Copyright_LorriVik_g615(_g599.SelectCase))
+            if (StatusList.ShouldInsertStatusKey(ConversionNote.SelectCase))
             {
-                _g602._g623();
+                StatusList.IncludeCommentWithOriginalText();
             }
 
             _g1598._g1662(ref line, state._g2062.Peek()._g1744, state._g2074, state._g2062.Peek().Copyright_LorriVik_g1740, out skipLine);
@@ -666,7 +666,7 @@ internal static partial class _g2024
         _g1193._g1269(ref line, out attributeText);
 
         // Both attribute spellings mark the declaration as an external import.
-        if (_g1332._g1374(attributeText, "DLLIMPORT", 0) > -1 || _g1332._g1374(attributeText, "DLLIMPORTATTRIBUTE", 0) > -1)
+        if (StringFunctions.IndexOfInCode(attributeText, "DLLIMPORT", 0) > -1 || StringFunctions.IndexOfInCode(attributeText, "DLLIMPORTATTRIBUTE", 0) > -1)
         {
             state._g2084 = true;
         }
@@ -710,7 +710,7 @@ internal static partial class _g2024
                     propertyType = "object";
                 }
             }
-            output.Append(_g1332._g1337 + _g1332._g1339(line) + propertyType + " " + finalVersion);
+            output.Append(StringFunctions.NewLine + StringFunctions.GetLeadingWhitespace(line) + propertyType + " " + finalVersion);
 
             // The stack then holds the new variable name, not the original expression.
             value = propertyName;

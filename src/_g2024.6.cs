@@ -65,123 +65,123 @@ internal static partial class _g2024
 				// Block-ending statements inside a member are tested one after another, and the
 				// first match returns. Keep longer or more specific forms ahead of any shorter
 				// form they might also match.
-				if (_g1332._g1344(trimmed, Copyright_LorriVik_g2160._g2227))
+				if (StringFunctions.StartsWithWord(trimmed, Keywords.End))
 				{
-					if (_g1332._g1343(trimmed, Copyright_LorriVik_g2160._g2218))
+					if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.EndIf))
 					{
 						FirstInnerBlockClosed = true;
 						appendSemicolon = false;
-						line = _g1332._g1339(line) + "}";
+						line = StringFunctions.GetLeadingWhitespace(line) + "}";
 						return;
 					}
-					if (_g1332._g1343(trimmed, Copyright_LorriVik_g2160.Copyright_LorriVik_g2225))
+					if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.EndSelect))
 					{
 						FourthInnerBlockClosed = true;
 						appendSemicolon = false;
-						line = _g1332._g1339(line) + "}";
+						line = StringFunctions.GetLeadingWhitespace(line) + "}";
 						return;
 					}
-					if (_g1332._g1343(trimmed, Copyright_LorriVik_g2160._g2232))
+					if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.EndWhile))
 					{
 						ThirdInnerBlockClosed = true;
 						appendSemicolon = false;
-						line = _g1332._g1339(line) + "}";
+						line = StringFunctions.GetLeadingWhitespace(line) + "}";
 						return;
 					}
-					if (_g1332._g1343(trimmed, Copyright_LorriVik_g2160.Copyright_LorriVik_g2230))
+					if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.EndTry))
 					{
 						SecondInnerBlockClosed = true;
 						appendSemicolon = false;
-						line = _g1332._g1339(line) + "}";
+						line = StringFunctions.GetLeadingWhitespace(line) + "}";
 						return;
 					}
-					if (_g1332._g1343(trimmed, Copyright_LorriVik_g2160._g2231))
+					if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.EndUsing))
 					{
 						FifthInnerBlockClosed = true;
 						appendSemicolon = false;
-						line = _g1332._g1339(line) + "}";
+						line = StringFunctions.GetLeadingWhitespace(line) + "}";
 						return;
 					}
-					if (_g1332._g1343(trimmed, Copyright_LorriVik_g2160._g2228))
+					if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.EndSub))
 					{
 						MemberClosed = true;
 						appendSemicolon = false;
-						line = _g1332._g1339(line) + "}";
+						line = StringFunctions.GetLeadingWhitespace(line) + "}";
 						return;
 					}
-					if (_g1332._g1343(trimmed, Copyright_LorriVik_g2160._g2216))
+					if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.EndFunction))
 					{
 						MemberClosed = true;
 						SpecialMemberClosed = true;
 						appendSemicolon = false;
-						line = _g1332._g1339(line) + "}";
+						line = StringFunctions.GetLeadingWhitespace(line) + "}";
 						return;
 					}
-					if (_g1332._g1343(trimmed, Copyright_LorriVik_g2160._g2217))
+					if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.EndGet))
 					{
 						AlternateMemberClosed = true;
 						SpecialMemberClosed = true;
 						appendSemicolon = false;
-						line = _g1332._g1339(line) + "}";
+						line = StringFunctions.GetLeadingWhitespace(line) + "}";
 						return;
 					}
-					if (_g1332._g1343(trimmed, Copyright_LorriVik_g2160._g2226))
+					if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.EndSet))
 					{
 						ThirdMemberClosed = true;
 						appendSemicolon = false;
-						line = _g1332._g1339(line) + "}";
+						line = StringFunctions.GetLeadingWhitespace(line) + "}";
 						return;
 					}
-					if (_g1332._g1343(trimmed, Copyright_LorriVik_g2160._g2223))
+					if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.EndProperty))
 					{
 						MemberClosed = true;
 						appendSemicolon = false;
-						line = _g1332._g1339(line) + "}";
+						line = StringFunctions.GetLeadingWhitespace(line) + "}";
 						return;
 					}
-					if (_g1332._g1343(trimmed, Copyright_LorriVik_g2160._g2222))
+					if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.EndOperator))
 					{
 						MemberClosed = true;
 						SpecialMemberClosed = true;
 						appendSemicolon = false;
-						line = _g1332._g1339(line) + "}";
+						line = StringFunctions.GetLeadingWhitespace(line) + "}";
 						return;
 					}
-					if (_g1332._g1343(trimmed, Copyright_LorriVik_g2160._g2212))
+					if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.EndAddHandler))
 					{
 						appendSemicolon = false;
-						line = _g1332._g1339(line) + "}";
+						line = StringFunctions.GetLeadingWhitespace(line) + "}";
 						return;
 					}
-					if (_g1332._g1343(trimmed, Copyright_LorriVik_g2160._g2224))
+					if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.EndRemoveHandler))
 					{
 						appendSemicolon = false;
-						line = _g1332._g1339(line) + "}";
+						line = StringFunctions.GetLeadingWhitespace(line) + "}";
 						return;
 					}
-					if (_g1332._g1343(trimmed, Copyright_LorriVik_g2160.Copyright_LorriVik_g2215))
+					if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.EndEvent))
 					{
 						// This closing form also switches trackingEnabled off for the caller,
 						// which is the only place this method clears it.
 						MemberClosed = true;
 						trackingEnabled = false;
 						appendSemicolon = false;
-						line = _g1332._g1339(line) + "}";
+						line = StringFunctions.GetLeadingWhitespace(line) + "}";
 						return;
 					}
 					// The bare form of the prefix is tested last, so it is reached only after
 					// every longer closing form has failed to match.
-					if (_g1332._g1343(trimmed, Copyright_LorriVik_g2160._g2227))
+					if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.End))
 					{
-						line = _g1332._g1339(line) + "System.Environment.Exit(1)";
+						line = StringFunctions.GetLeadingWhitespace(line) + "System.Environment.Exit(1)";
 						return;
 					}
 				}
 				else
 				{
-					if (_g1332._g1343(trimmed, Copyright_LorriVik_g2160._g2209))
+					if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.Else))
 					{
-						line = _g1332._g1339(line) + Copyright_LorriVik_g2160._g2209;
+						line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Else;
 						ThirdBlockOpened = true;
 						opensBlock = true;
 						opensNestedBlock = true;
@@ -190,9 +190,9 @@ internal static partial class _g2024
 					}
 
 
-					if (_g1332._g1343(trimmed, Copyright_LorriVik_g2160._g2311))
+					if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.Return))
 					{
-						line = _g1332._g1339(line) + Copyright_LorriVik_g2160._g2311;
+						line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Return;
 						ReturnWritten = true;
 						return;
 					}
@@ -200,88 +200,88 @@ internal static partial class _g2024
 					// The loop exits below try to resolve against blockStack through _g1598. When
 					// that call returns false, the line falls back to a single fixed statement in
 					// place of the original text.
-					if (_g1332._g1344(trimmed, "Exit"))
+					if (StringFunctions.StartsWithWord(trimmed, "Exit"))
 					{
-						if (_g1332._g1343(trimmed, Copyright_LorriVik_g2160.Copyright_LorriVik_g2245))
+						if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.ExitSub))
 						{
-							line = _g1332._g1339(line) + Copyright_LorriVik_g2160._g2311;
+							line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Return;
 							ReturnWritten = true;
 							return;
 						}
-						if (_g1332._g1343(trimmed, Copyright_LorriVik_g2160._g2243))
+						if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.ExitProperty))
 						{
-							line = _g1332._g1339(line) + Copyright_LorriVik_g2160._g2311;
+							line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Return;
 							ReturnWritten = true;
 							return;
 						}
-						if (_g1332._g1343(trimmed, Copyright_LorriVik_g2160._g2241))
+						if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.ExitFunction))
 						{
-							line = _g1332._g1339(line) + Copyright_LorriVik_g2160._g2311;
+							line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Return;
 							ReturnWritten = true;
 							return;
 						}
-						if (_g1332._g1343(trimmed, Copyright_LorriVik_g2160._g2242))
+						if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.ExitOperator))
 						{
-							line = _g1332._g1339(line) + Copyright_LorriVik_g2160._g2311;
+							line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Return;
 							ReturnWritten = true;
 							return;
 						}
-						if (_g1332._g1343(trimmed, Copyright_LorriVik_g2160.Copyright_LorriVik_g2240))
+						if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.ExitFor))
 						{
 							// exitCounter is passed by reference, so the helper can advance it
 							// when it resolves an exit.
-							if (!_g1598.Copyright_LorriVik_g1650(ref line, ref exitCounter, blockStack, _g1706.ForBlock, Copyright_LorriVik_g2160.Copyright_LorriVik_g2240))
-								line = _g1332._g1339(line) + Copyright_LorriVik_g2160._g2187;
+							if (!_g1598.Copyright_LorriVik_g1650(ref line, ref exitCounter, blockStack, BlockType.ForBlock, Keywords.ExitFor))
+								line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Break;
 							return;
 						}
-						if (_g1332._g1343(trimmed, Copyright_LorriVik_g2160._g2239))
+						if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.ExitDo))
 						{
-							if (!_g1598.Copyright_LorriVik_g1650(ref line, ref exitCounter, blockStack, _g1706.DoBlock, Copyright_LorriVik_g2160._g2239))
-								line = _g1332._g1339(line) + Copyright_LorriVik_g2160._g2187;
+							if (!_g1598.Copyright_LorriVik_g1650(ref line, ref exitCounter, blockStack, BlockType.DoBlock, Keywords.ExitDo))
+								line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Break;
 							return;
 						}
-						if (_g1332._g1343(trimmed, Copyright_LorriVik_g2160._g2247))
+						if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.ExitWhile))
 						{
-							if (!_g1598.Copyright_LorriVik_g1650(ref line, ref exitCounter, blockStack, _g1706.WhileBlock, Copyright_LorriVik_g2160._g2247))
-								line = _g1332._g1339(line) + Copyright_LorriVik_g2160._g2187;
+							if (!_g1598.Copyright_LorriVik_g1650(ref line, ref exitCounter, blockStack, BlockType.WhileBlock, Keywords.ExitWhile))
+								line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Break;
 							return;
 						}
-						if (_g1332._g1343(trimmed, Copyright_LorriVik_g2160._g2246))
+						if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.ExitTry))
 						{
-							if (!_g1598.Copyright_LorriVik_g1650(ref line, ref exitCounter, blockStack, _g1706.TryBlock, Copyright_LorriVik_g2160._g2246))
-								line = _g1332._g1339(line) + Copyright_LorriVik_g2160._g2187;
+							if (!_g1598.Copyright_LorriVik_g1650(ref line, ref exitCounter, blockStack, BlockType.TryBlock, Keywords.ExitTry))
+								line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Break;
 							return;
 						}
 						// This form writes no output here and only sets ExitStatementSeen. The
 						// line text is left as it came in, and appendSemicolon keeps the caller's
 						// value.
-						if (_g1332._g1343(trimmed, Copyright_LorriVik_g2160._g2244))
+						if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.ExitSelect))
 						{
 							ExitStatementSeen = true;
 							return;
 						}
 					}
-					else if (_g1332._g1344(trimmed, Copyright_LorriVik_g2160._g2196))
+					else if (StringFunctions.StartsWithWord(trimmed, Keywords.Continue))
 					{
-						if (_g1332._g1343(trimmed, Copyright_LorriVik_g2160._g2198))
+						if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.ContinueFor))
 						{
 							// Continue statements follow the exit pattern but use their own
 							// counter. The fallback writes the bare continue keyword.
-							if (!_g1598._g1651(ref line, ref continueCounter, blockStack, _g1706.ForBlock, Copyright_LorriVik_g2160._g2198))
-								line = _g1332._g1339(line) + Copyright_LorriVik_g2160._g2196;
+							if (!_g1598._g1651(ref line, ref continueCounter, blockStack, BlockType.ForBlock, Keywords.ContinueFor))
+								line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Continue;
 							return;
 						}
-						if (_g1332._g1343(trimmed, Copyright_LorriVik_g2160._g2197))
+						if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.ContinueDo))
 						{
-							if (!_g1598._g1651(ref line, ref continueCounter, blockStack, _g1706.DoBlock, Copyright_LorriVik_g2160._g2197))
-								line = _g1332._g1339(line) + Copyright_LorriVik_g2160._g2196;
+							if (!_g1598._g1651(ref line, ref continueCounter, blockStack, BlockType.DoBlock, Keywords.ContinueDo))
+								line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Continue;
 							return;
 
 						}
-						if (_g1332._g1343(trimmed, Copyright_LorriVik_g2160._g2199))
+						if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.ContinueWhile))
 						{
-							if (!_g1598._g1651(ref line, ref continueCounter, blockStack, _g1706.WhileBlock, Copyright_LorriVik_g2160._g2199))
-								line = _g1332._g1339(line) + Copyright_LorriVik_g2160._g2196;
+							if (!_g1598._g1651(ref line, ref continueCounter, blockStack, BlockType.WhileBlock, Keywords.ContinueWhile))
+								line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Continue;
 							return;
 						}
 					}
@@ -289,18 +289,18 @@ internal static partial class _g2024
 					{
 						// Block openers set appendSemicolon to false because the line ends with a
 						// block header, not a statement.
-						if (_g1332._g1343(trimmed, Copyright_LorriVik_g2160.Copyright_LorriVik_g2330))
+						if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.Try))
 						{
-							line = _g1332._g1339(line) + Copyright_LorriVik_g2160.Copyright_LorriVik_g2330;
+							line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Try;
 							FirstBlockOpened = true;
 							opensBlock = true;
 							appendSemicolon = false;
 							return;
 						}
 
-						if (_g1332._g1343(trimmed, Copyright_LorriVik_g2160.Copyright_LorriVik_g2250))
+						if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.Finally))
 						{
-							line = _g1332._g1339(line) + Copyright_LorriVik_g2160.Copyright_LorriVik_g2250;
+							line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Finally;
 							SecondBlockOpened = true;
 							opensNestedBlock = true;
 							opensBlock = true;
@@ -308,11 +308,11 @@ internal static partial class _g2024
 							return;
 						}
 
-						else if (_g1332._g1371(trimmed, Copyright_LorriVik_g2160.Copyright_LorriVik_g2255, 0, false) > -1)
+						else if (StringFunctions.IndexOfUnqualifiedWordChecked(trimmed, Keywords.Get, 0, false) > -1)
 						{
-							if (_g1332._g1343(trimmed, Copyright_LorriVik_g2160.Copyright_LorriVik_g2255))
+							if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.Get))
 							{
-								line = _g1332._g1339(line) + Copyright_LorriVik_g2160.Copyright_LorriVik_g2255;
+								line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Get;
 								ModifiedBlockOpened = true;
 								opensBlock = true;
 								appendSemicolon = false;
@@ -320,33 +320,33 @@ internal static partial class _g2024
 							}
 
 							bool matched = false;
-							if (_g1332._g1343(trimmed, Copyright_LorriVik_g2160._g2303 + " " + Copyright_LorriVik_g2160.Copyright_LorriVik_g2255))
+							if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.Public + " " + Keywords.Get))
 							{
-								line = _g1332._g1339(line) + Copyright_LorriVik_g2160._g2303 + " " + Copyright_LorriVik_g2160.Copyright_LorriVik_g2255;
+								line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Public + " " + Keywords.Get;
 								matched = true;
 							}
-							else if (_g1332._g1343(trimmed, Copyright_LorriVik_g2160.Copyright_LorriVik_g2300 + " " + Copyright_LorriVik_g2160.Copyright_LorriVik_g2255))
+							else if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.Private + " " + Keywords.Get))
 							{
-								line = _g1332._g1339(line) + Copyright_LorriVik_g2160.Copyright_LorriVik_g2300 + " " + Copyright_LorriVik_g2160.Copyright_LorriVik_g2255;
+								line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Private + " " + Keywords.Get;
 								matched = true;
 							}
-							else if (_g1332._g1343(trimmed, Copyright_LorriVik_g2160._g2252 + " " + Copyright_LorriVik_g2160.Copyright_LorriVik_g2255))
+							else if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.Friend + " " + Keywords.Get))
 							{
 								// Here the matched modifier _g2252 is written out as _g2265. The
 								// other modifiers are copied unchanged.
-								line = _g1332._g1339(line) + Copyright_LorriVik_g2160.Copyright_LorriVik_g2265 + " " + Copyright_LorriVik_g2160.Copyright_LorriVik_g2255;
+								line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Internal + " " + Keywords.Get;
 								matched = true;
 							}
-							else if (_g1332._g1344(trimmed, Copyright_LorriVik_g2160._g2302))
+							else if (StringFunctions.StartsWithWord(trimmed, Keywords.Protected))
 							{
-								if (_g1332._g1343(trimmed, Copyright_LorriVik_g2160._g2302 + " " + Copyright_LorriVik_g2160.Copyright_LorriVik_g2255))
+								if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.Protected + " " + Keywords.Get))
 								{
-									line = _g1332._g1339(line) + Copyright_LorriVik_g2160._g2302 + " " + Copyright_LorriVik_g2160.Copyright_LorriVik_g2255;
+									line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Protected + " " + Keywords.Get;
 									matched = true;
 								}
-								else if (_g1332._g1343(trimmed, Copyright_LorriVik_g2160._g2302 + " " + Copyright_LorriVik_g2160._g2252 + " " + Copyright_LorriVik_g2160.Copyright_LorriVik_g2255))
+								else if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.Protected + " " + Keywords.Friend + " " + Keywords.Get))
 								{
-									line = _g1332._g1339(line) + Copyright_LorriVik_g2160._g2302 + " " + Copyright_LorriVik_g2160.Copyright_LorriVik_g2265 + " " + Copyright_LorriVik_g2160.Copyright_LorriVik_g2255;
+									line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Protected + " " + Keywords.Internal + " " + Keywords.Get;
 									matched = true;
 								}
 							}
@@ -360,21 +360,21 @@ internal static partial class _g2024
 							}
 						}
 
-						else if (_g1332._g1371(trimmed, Copyright_LorriVik_g2160._g2314, 0, false) > -1)
+						else if (StringFunctions.IndexOfUnqualifiedWordChecked(trimmed, Keywords.Set, 0, false) > -1)
 						{
 							// Accepts the keyword on its own or followed directly by an argument
 							// list, with or without a space before the parenthesis.
-							if (_g1332._g1343(trimmed, Copyright_LorriVik_g2160._g2314) || _g1332._g1344(trimmed, Copyright_LorriVik_g2160._g2314 + "(", true, false) || _g1332._g1344(trimmed, Copyright_LorriVik_g2160._g2314 + " (", true, false))
+							if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.Set) || StringFunctions.StartsWithWord(trimmed, Keywords.Set + "(", true, false) || StringFunctions.StartsWithWord(trimmed, Keywords.Set + " (", true, false))
 							{
 								// The text after the keyword is taken from the full line before
 								// the line is cut. Cutting first would lose it.
 								extractedText = _g1749._g1783(line);
-								int position = _g1332._g1374(line, Copyright_LorriVik_g2160._g2314, 0);
+								int position = StringFunctions.IndexOfInCode(line, Keywords.Set, 0);
 								// Keeps everything up to and including the first occurrence of the
 								// keyword and drops the rest, whose content has already moved to
 								// extractedText.
-								line = line.Substring(0, position + Copyright_LorriVik_g2160._g2314.Length);
-								_g1332._g1363(ref line, Copyright_LorriVik_g2160._g2314, Copyright_LorriVik_g2160._g2314, false);
+								line = line.Substring(0, position + Keywords.Set.Length);
+								StringFunctions.ReplaceWord(ref line, Keywords.Set, Keywords.Set, false);
 								KeywordBlockOpened = true;
 								opensBlock = true;
 								appendSemicolon = false;
@@ -386,31 +386,31 @@ internal static partial class _g2024
 							// whole statement, so a trailing argument list is allowed. Only _g2252
 							// is rewritten to _g2265 in place, and the other modifiers are
 							// replaced with themselves.
-							if (_g1332._g1344(trimmed, Copyright_LorriVik_g2160._g2303 + " " + Copyright_LorriVik_g2160._g2314, false, false))
+							if (StringFunctions.StartsWithWord(trimmed, Keywords.Public + " " + Keywords.Set, false, false))
 							{
-								_g1332._g1363(ref line, Copyright_LorriVik_g2160._g2303, Copyright_LorriVik_g2160._g2303, false);
+								StringFunctions.ReplaceWord(ref line, Keywords.Public, Keywords.Public, false);
 								matched = true;
 							}
-							else if (_g1332._g1344(trimmed, Copyright_LorriVik_g2160.Copyright_LorriVik_g2300 + " " + Copyright_LorriVik_g2160._g2314, false, false))
+							else if (StringFunctions.StartsWithWord(trimmed, Keywords.Private + " " + Keywords.Set, false, false))
 							{
-								_g1332._g1363(ref line, Copyright_LorriVik_g2160.Copyright_LorriVik_g2300, Copyright_LorriVik_g2160.Copyright_LorriVik_g2300, false);
+								StringFunctions.ReplaceWord(ref line, Keywords.Private, Keywords.Private, false);
 								matched = true;
 							}
-							else if (_g1332._g1344(trimmed, Copyright_LorriVik_g2160._g2252 + " " + Copyright_LorriVik_g2160._g2314, false, false))
+							else if (StringFunctions.StartsWithWord(trimmed, Keywords.Friend + " " + Keywords.Set, false, false))
 							{
-								_g1332._g1363(ref line, Copyright_LorriVik_g2160._g2252, Copyright_LorriVik_g2160.Copyright_LorriVik_g2265, false);
+								StringFunctions.ReplaceWord(ref line, Keywords.Friend, Keywords.Internal, false);
 								matched = true;
 							}
-							else if (_g1332._g1344(trimmed, Copyright_LorriVik_g2160._g2302))
+							else if (StringFunctions.StartsWithWord(trimmed, Keywords.Protected))
 							{
-								if (_g1332._g1344(trimmed, Copyright_LorriVik_g2160._g2302 + " " + Copyright_LorriVik_g2160._g2314, false, false))
+								if (StringFunctions.StartsWithWord(trimmed, Keywords.Protected + " " + Keywords.Set, false, false))
 								{
-									_g1332._g1363(ref line, Copyright_LorriVik_g2160._g2302, Copyright_LorriVik_g2160._g2302, false);
+									StringFunctions.ReplaceWord(ref line, Keywords.Protected, Keywords.Protected, false);
 									matched = true;
 								}
-								else if (_g1332._g1344(trimmed, Copyright_LorriVik_g2160._g2302 + " " + Copyright_LorriVik_g2160._g2252 + " " + Copyright_LorriVik_g2160._g2314, false, false))
+								else if (StringFunctions.StartsWithWord(trimmed, Keywords.Protected + " " + Keywords.Friend + " " + Keywords.Set, false, false))
 								{
-									_g1332._g1363(ref line, Copyright_LorriVik_g2160._g2302 + " " + Copyright_LorriVik_g2160._g2252, Copyright_LorriVik_g2160._g2302 + " " + Copyright_LorriVik_g2160.Copyright_LorriVik_g2265, false);
+									StringFunctions.ReplaceWord(ref line, Keywords.Protected + " " + Keywords.Friend, Keywords.Protected + " " + Keywords.Internal, false);
 									matched = true;
 								}
 							}
@@ -421,46 +421,46 @@ internal static partial class _g2024
 								// form, done after the modifier has been rewritten so the search
 								// for the keyword still finds it.
 								extractedText = _g1749._g1783(line);
-								int position = _g1332._g1374(line, Copyright_LorriVik_g2160._g2314, 0);
-								line = line.Substring(0, position + Copyright_LorriVik_g2160._g2314.Length);
-								_g1332._g1363(ref line, Copyright_LorriVik_g2160._g2314, Copyright_LorriVik_g2160._g2314, false);
+								int position = StringFunctions.IndexOfInCode(line, Keywords.Set, 0);
+								line = line.Substring(0, position + Keywords.Set.Length);
+								StringFunctions.ReplaceWord(ref line, Keywords.Set, Keywords.Set, false);
 								KeywordBlockOpened = true;
 								opensBlock = true;
 								appendSemicolon = false;
 								return;
 							}
 						}
-						else if (_g1332._g1343(trimmed, Copyright_LorriVik_g2160.Copyright_LorriVik_g2320))
+						else if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.Stop))
 						{
-							line = _g1332._g1339(line) + "System.Diagnostics.Debugger.Break()";
+							line = StringFunctions.GetLeadingWhitespace(line) + "System.Diagnostics.Debugger.Break()";
 							return;
 						}
-						else if (_g1332._g1344(trimmed, "RESUME"))
+						else if (StringFunctions.StartsWithWord(trimmed, "RESUME"))
 						{
-							if (_g1332._g1343(trimmed, "RESUME"))
+							if (StringFunctions.EqualsIgnoreCase(trimmed, "RESUME"))
 							{
-								_g602._g618(_g599.ResumeStatementNotConverted);
+								StatusList.Contains(ConversionNote.ResumeStatementNotConverted);
 								appendSemicolon = false;
 								return;
 							}
-							else if (_g1332._g1343(trimmed, "RESUME NEXT"))
+							else if (StringFunctions.EqualsIgnoreCase(trimmed, "RESUME NEXT"))
 							{
-								_g602._g618(_g599.ResumeNextStatementNotConverted);
+								StatusList.Contains(ConversionNote.ResumeNextStatementNotConverted);
 								appendSemicolon = false;
 								return;
 							}
 						}
-						else if (_g1332._g1344(trimmed, "ON"))
+						else if (StringFunctions.StartsWithWord(trimmed, "ON"))
 						{
-							if (_g1332._g1343(trimmed, "ON ERROR RESUME NEXT"))
+							if (StringFunctions.EqualsIgnoreCase(trimmed, "ON ERROR RESUME NEXT"))
 							{
-								_g602._g618(_g599.OnErrorResumeNextStatementNotConverted);
+								StatusList.Contains(ConversionNote.OnErrorResumeNextStatementNotConverted);
 								appendSemicolon = false;
 								return;
 							}
-							else if (_g1332._g1343(trimmed, "ON ERROR GOTO -1"))
+							else if (StringFunctions.EqualsIgnoreCase(trimmed, "ON ERROR GOTO -1"))
 							{
-								_g602._g618(_g599.OnErrorGotoNegativeOneNotConverted);
+								StatusList.Contains(ConversionNote.OnErrorGotoNegativeOneNotConverted);
 								appendSemicolon = false;
 								return;
 							}
@@ -468,49 +468,49 @@ internal static partial class _g2024
 					}
 				}
 			}
-			else if (_g1332._g1344(trimmed, Copyright_LorriVik_g2160._g2227))
+			else if (StringFunctions.StartsWithWord(trimmed, Keywords.End))
 			{
-				if (_g1332._g1343(trimmed, Copyright_LorriVik_g2160._g2213))
+				if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.EndClass))
 				{
 					appendSemicolon = false;
 					OuterBlockClosed = true;
 					return;
 				}
-				if (_g1332._g1343(trimmed, Copyright_LorriVik_g2160._g2229))
+				if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.EndStructure))
 				{
 					appendSemicolon = false;
 					OuterAlternateBlockClosed = true;
 					return;
 				}
-				if (_g1332._g1343(trimmed, Copyright_LorriVik_g2160._g2214))
+				if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.EndEnum))
 				{
 					BracedOuterBlockClosed = true;
 					appendSemicolon = false;
-					line = _g1332._g1339(line) + "}";
+					line = StringFunctions.GetLeadingWhitespace(line) + "}";
 					return;
 				}
-				if (_g1332._g1343(trimmed, Copyright_LorriVik_g2160._g2219))
+				if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.EndInterface))
 				{
 					appendSemicolon = false;
 					SecondBracedOuterBlockClosed = true;
-					line = _g1332._g1339(line) + "}";
+					line = StringFunctions.GetLeadingWhitespace(line) + "}";
 					return;
 				}
 				// This form raises both OuterBlockClosed and CombinedOuterBlockClosed, so callers
 				// that test only OuterBlockClosed also see it.
-				if (_g1332._g1343(trimmed, Copyright_LorriVik_g2160.Copyright_LorriVik_g2220))
+				if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.EndModule))
 				{
 					OuterBlockClosed = true;
 					CombinedOuterBlockClosed = true;
 					appendSemicolon = false;
-					line = _g1332._g1339(line) + "}";
+					line = StringFunctions.GetLeadingWhitespace(line) + "}";
 					return;
 				}
-				if (_g1332._g1343(trimmed, Copyright_LorriVik_g2160._g2221))
+				if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.EndNamespace))
 				{
 					ThirdBracedOuterBlockClosed = true;
 					appendSemicolon = false;
-					line = _g1332._g1339(line) + "}";
+					line = StringFunctions.GetLeadingWhitespace(line) + "}";
 					return;
 				}
 			}

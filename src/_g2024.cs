@@ -28,32 +28,32 @@ internal static partial class _g2024 {
             output.Append(" //" + classState._g2091);
             classState._g2091 = "";
         }
-        output.Append(_g1332._g1337 + indent + "{");
+        output.Append(StringFunctions.NewLine + indent + "{");
         output.Append(classState.Copyright_LorriVik_g2090);
         classState.Copyright_LorriVik_g2090 = "";
         // The flag field is added only when this condition holds, and never for a ".Designer.cs"
         // file unless the _g1559._g1579 check is false.
-        bool addInitializationFlag = _g2427._g2472 && !_g2427._g2469 && (!_g1559._g1579 || !_g1332.Copyright_LorriVik_g1345(_g2103._g2127, ".Designer.cs"));
+        bool addInitializationFlag = _g2427._g2472 && !_g2427._g2469 && (!_g1559._g1579 || !StringFunctions.EndsWithWord(_g2103._g2127, ".Designer.cs"));
         if (addInitializationFlag) {
-            output.Append(_g1332._g1337 + indent + _g1421.Copyright_LorriVik_g1450 + "private bool InstanceFieldsInitialized = false;");
-            output.Append(_g1332._g1337);
+            output.Append(StringFunctions.NewLine + indent + SharedHelpers.Indent + "private bool InstanceFieldsInitialized = false;");
+            output.Append(StringFunctions.NewLine);
         }
         // Designer files get no generated constructor.
-        if (!_g1332.Copyright_LorriVik_g1345(_g2103._g2127, ".Designer.cs")) {
+        if (!StringFunctions.EndsWithWord(_g2103._g2127, ".Designer.cs")) {
             string constructorCode = "";
             bool constructorWritten = false;
             if (!_g1559.Copyright_LorriVik_g1590) {
-                if (_g1559._g1582 || Copyright_LorriVik_g295._g349(classState._g2102._g1493)) {
+                if (_g1559._g1582 || FrameworkTypeInfo.IsWpfWindowOrControl(classState._g2102._g1493)) {
                     int foundIndex;
                     // A default constructor is written only when no InitializeComponent() call is
                     // found at class level from lineIndex onward.
-                    if (!Copyright_LorriVik_g1840.Copyright_LorriVik_g1860(lines, "InitializeComponent()", Copyright_LorriVik_g1410.ClassLevel, lineIndex, false, true, out foundIndex, "")) {
-                        constructorCode = indent + _g1421.Copyright_LorriVik_g1450 + Copyright_LorriVik_g2160._g2303 + " " + classState._g2102._g1479 + "()" + _g1332._g1337 + indent + _g1421.Copyright_LorriVik_g1450 + "{";
+                    if (!Copyright_LorriVik_g1840.Copyright_LorriVik_g1860(lines, "InitializeComponent()", DimConversionTypes.ClassLevel, lineIndex, false, true, out foundIndex, "")) {
+                        constructorCode = indent + SharedHelpers.Indent + Keywords.Public + " " + classState._g2102._g1479 + "()" + StringFunctions.NewLine + indent + SharedHelpers.Indent + "{";
                         if (_g2427._g2472) {
                             _m12(ref constructorCode, indent);
-                            constructorCode += _g1332._g1337;
+                            constructorCode += StringFunctions.NewLine;
                         }
-                        constructorCode += _g1332._g1337 + indent + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + "InitializeComponent();" + _g1332._g1337 + indent + _g1421.Copyright_LorriVik_g1450 + "} //DorbevoTempFlag_" + Copyright_LorriVik_g1170._g1172 + _g719._g769 + _g1332._g1337;
+                        constructorCode += StringFunctions.NewLine + indent + SharedHelpers.Indent + SharedHelpers.Indent + "InitializeComponent();" + StringFunctions.NewLine + indent + SharedHelpers.Indent + "} //DorbevoTempFlag_" + Copyright_LorriVik_g1170._g1172 + PreprocessDirectiveStack.TypeAndNamespaceNesting + StringFunctions.NewLine;
                         _g1559._g1591();
                         constructorWritten = true;
                     }
@@ -62,13 +62,13 @@ internal static partial class _g2024 {
             // Without an InitializeComponent constructor, one is still written for field setup,
             // but only while _g1559._g1589 is zero.
             if (!constructorWritten && _g2427._g2472 && _g1559._g1589 == 0) {
-                constructorCode = indent + _g1421.Copyright_LorriVik_g1450 + Copyright_LorriVik_g2160._g2303 + " " + classState._g2102._g1479 + "()" + _g1332._g1337 + indent + _g1421.Copyright_LorriVik_g1450 + "{";
+                constructorCode = indent + SharedHelpers.Indent + Keywords.Public + " " + classState._g2102._g1479 + "()" + StringFunctions.NewLine + indent + SharedHelpers.Indent + "{";
                 _m12(ref constructorCode, indent);
-                constructorCode += _g1332._g1337 + indent + _g1421.Copyright_LorriVik_g1450 + "} //DorbevoTempFlag_" + Copyright_LorriVik_g1170._g1172 + _g719._g769 + _g1332._g1337;
+                constructorCode += StringFunctions.NewLine + indent + SharedHelpers.Indent + "} //DorbevoTempFlag_" + Copyright_LorriVik_g1170._g1172 + PreprocessDirectiveStack.TypeAndNamespaceNesting + StringFunctions.NewLine;
                 _g1559._g1591();
             }
             if (constructorCode.Length > 0) {
-                output.Append(_g1332._g1337 + constructorCode);
+                output.Append(StringFunctions.NewLine + constructorCode);
             }
         }
         // This is done after the constructor is written, because the insertion changes the lines

@@ -21,7 +21,7 @@ internal static class _g941
 					secondConverted = true;
 					// The second side is replaced first so that, when it lies after the first, its
 					// change in length cannot shift firstPos.
-					_g1332._g1362(ref statement, secondPos, secondLength, secondValue);
+					StringFunctions.ReplaceAt(ref statement, secondPos, secondLength, secondValue);
 				}
 			}
 			bool firstConverted = false;
@@ -31,7 +31,7 @@ internal static class _g941
 				if (converter._g1149(ref firstValue, context, false))
 				{
 					firstConverted = true;
-					_g1332._g1362(ref statement, firstPos, firstLength, firstValue);
+					StringFunctions.ReplaceAt(ref statement, firstPos, firstLength, firstValue);
 				}
 			}
 			if (firstConverted || secondConverted)
@@ -39,20 +39,20 @@ internal static class _g941
 				return true;
 			}
 		}
-		else if (_g1323._g1327(statement, "If(") || _g1323._g1327(statement, "IIf(") || _g1323._g1327(statement, "Microsoft.VisualBasic.Interaction.IIf("))
+		else if (Extensions.StartsWithOrdinal(statement, "If(") || Extensions.StartsWithOrdinal(statement, "IIf(") || Extensions.StartsWithOrdinal(statement, "Microsoft.VisualBasic.Interaction.IIf("))
 		{
 			int openParenPos = statement.IndexOf('(');
-			int closeParenPos = _g144._g149(statement, openParenPos, _g143.Round);
+			int closeParenPos = BracketHelper.FindMatchingClose(statement, openParenPos, BracketType.Round);
 
 			if (closeParenPos > -1)
 			{
 				// Only the text between the parentheses is taken. For example, "If(a, b)" has the
 				// parenthesis at 2 and the close at 7, giving "a, b".
-				string inner = _g144.Copyright_LorriVik_g145(statement, openParenPos, closeParenPos).Trim();
+				string inner = BracketHelper.GetBracketContents(statement, openParenPos, closeParenPos).Trim();
 
 				if (inner.Length > 0)
 				{
-					string[] arguments = _g1332.Copyright_LorriVik_g1370(inner, ',', false);
+					string[] arguments = StringFunctions.SplitOutsideBrackets(inner, ',', false);
 
 					if (arguments.Length == 2)
 					{
@@ -76,7 +76,7 @@ internal static class _g941
 							// This rebuilds the argument list with ", " separators. It replaces
 							// exactly the original span, which here starts at 3 with a length of
 							// 4.
-							_g1332._g1362(ref statement, openParenPos + 1, closeParenPos - openParenPos - 1, firstValue + ", " + secondValue);
+							StringFunctions.ReplaceAt(ref statement, openParenPos + 1, closeParenPos - openParenPos - 1, firstValue + ", " + secondValue);
 							return true;
 						}
 					}
@@ -102,7 +102,7 @@ internal static class _g941
 
 						if (success || success2)
 						{
-							_g1332._g1362(ref statement, openParenPos + 1, closeParenPos - openParenPos - 1, conditionValue + ", " + firstValue + ", " + secondValue);
+							StringFunctions.ReplaceAt(ref statement, openParenPos + 1, closeParenPos - openParenPos - 1, conditionValue + ", " + firstValue + ", " + secondValue);
 							return true;
 						}
 					}

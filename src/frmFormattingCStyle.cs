@@ -107,7 +107,7 @@ internal partial class frmFormattingCStyle : System.Windows.Forms.Form
 		{
 			// Sample shown when braces are omitted for single statements. It ignores the other
 			// brace options.
-			txtBracesScheme.Text = "if (Test)" + StringConstants.NewLine + "\t...";
+			txtBracesScheme.Text = "if (Test)" + StringFunctions.NewLine + "\t...";
 		}
 	}
 	private void UpdateSpacingScheme()
@@ -123,7 +123,7 @@ internal partial class frmFormattingCStyle : System.Windows.Forms.Form
 	{
 		// Trimmed text is checked, so a token of only whitespace is rejected. On failure the
 		// dialog stays open with focus on the token box.
-		if (txtRenamingToken.Text.Trim().Length == 0 || !IdentifierValidator.IsValidIdentifier(txtRenamingToken.Text.Trim()))
+		if (txtRenamingToken.Text.Trim().Length == 0 || !IdentifierHelper.IsValidIdentifier(txtRenamingToken.Text.Trim()))
 		{
 			AppUI.DisplayMessageBox(this, "Enter a renaming token identifier");
 			txtRenamingToken.Focus();

@@ -309,7 +309,7 @@ internal partial class frmMain
     /// </summary>
     private void ConvertProjectOrSolution()
     {
-        if (StringUtil.EndsWith(ProjectSource.ToUpper(), ".SLN"))
+        if (StringFunctions.EndsWithWord(ProjectSource.ToUpper(), ".SLN"))
             ProjectConverter.ConvertSolution(_originalFiles, _convertedFiles);
         else
             ProjectConverter.ConvertProject(_originalFiles, _convertedFiles, false);
@@ -436,7 +436,7 @@ internal partial class frmMain
         bool importedSettings;
         // A .DAT file given as the last of at least two arguments is taken as a settings backup to
         // import, and the app restarts if the import succeeds.
-        if (_args.Length > 1 && StringUtil.EndsWith(_args[_args.Length - 1].ToUpper(), ".DAT"))
+        if (_args.Length > 1 && StringFunctions.EndsWithWord(_args[_args.Length - 1].ToUpper(), ".DAT"))
         {
             importedSettings = true;
             string settingsFile = Path.GetFullPath(_args[_args.Length - 1].Trim());

@@ -18,7 +18,7 @@ internal partial class frmRemainingMessages : Form
 		for (int i = 0; i < converterStates.Count; i++)
 		{
 			STUtils.STReadCodeWithHeaderFromItemFile(converterStates[i], out convertedCode);
-			string[] codeLines = CSUtil.Split(convertedCode);
+			string[] codeLines = StringFunctions.SplitLines(convertedCode);
 			for (int j = 0; j < codeLines.Length; j++)
 			{
 				// Only whole-line comments are checked, so a message text appearing inside code is
@@ -72,10 +72,10 @@ internal partial class frmRemainingMessages : Form
 			string columnMessage = lsvMessages.Columns[2].Text;
 			foreach (ListViewItem lvi in lsvMessages.Items)
 			{
-				messages += columnFile + ": " + lvi.SubItems[0].Text + CSUtil.NewLine
-					+ columnLineNumber + ": " + lvi.SubItems[1].Text + CSUtil.NewLine
-					+ columnMessage + ": " + lvi.SubItems[2].Text + CSUtil.NewLine
-					+ "--------------------------------------------------------------------------------------" + CSUtil.NewLine;						
+				messages += columnFile + ": " + lvi.SubItems[0].Text + StringFunctions.NewLine
+					+ columnLineNumber + ": " + lvi.SubItems[1].Text + StringFunctions.NewLine
+					+ columnMessage + ": " + lvi.SubItems[2].Text + StringFunctions.NewLine
+					+ "--------------------------------------------------------------------------------------" + StringFunctions.NewLine;						
 			}
 			STUtils.STWriteTextFile(filePath, messages, Encoding.UTF8);
 		}

@@ -274,14 +274,14 @@ namespace InstantCSharp
                         // A key whose last argument ends in an array part, such as "(Of T())" or
                         // "<T[]>", keeps that part after the substituted argument. For example,
                         // int with "()" gives List<int[]>.
-                        if (generics_key.Length > 0 && StringChecks.EndsWith(keyTypeName, ']'))
+                        if (generics_key.Length > 0 && Extensions.EndsWith(keyTypeName, ']'))
                         {
                             int arrayStart = StringFunctions.getMatchingStartIndex(keyTypeName, keyTypeName.Length - 1,
                                 BracketChar.Square);
                             string arrayPart = keyTypeName.Substring(arrayStart);
                             resolvedType = type_name + "<" + typeArgument + arrayPart + ">";
                         }
-                        else if (generics_key.Length > 0 && StringChecks.EndsWith(keyTypeName, ')'))
+                        else if (generics_key.Length > 0 && Extensions.EndsWith(keyTypeName, ')'))
                         {
                             int arrayStart = StringFunctions.getMatchingStartIndex(keyTypeName, keyTypeName.Length - 1,
                                 BracketChar.Round);
@@ -326,14 +326,14 @@ namespace InstantCSharp
                         if (generics_key.Length > 0)
                         {
                             string keyTypeName = GetBaseTypeNameFromKey(generics_key);
-                            if (StringChecks.EndsWith(keyTypeName, ']'))
+                            if (Extensions.EndsWith(keyTypeName, ']'))
                             {
                                 int arrayStart = StringFunctions.getMatchingStartIndex(keyTypeName,
                                     keyTypeName.Length - 1, BracketChar.Square);
                                 string arrayPart = keyTypeName.Substring(arrayStart);
                                 resolvedType = type_name + "<" + typeArgument + arrayPart + ">";
                             }
-                            else if (StringChecks.EndsWith(keyTypeName, ')'))
+                            else if (Extensions.EndsWith(keyTypeName, ')'))
                             {
                                 int arrayStart = StringFunctions.getMatchingStartIndex(keyTypeName,
                                     keyTypeName.Length - 1, BracketChar.Round);
@@ -560,7 +560,7 @@ namespace InstantCSharp
             foreach (string part in Strings.Split(withinBrackets, ',', false))
             {
                 string typeArgument = part.Trim();
-                if (StringChecks.StartsWith(typeArgument, "Of "))
+                if (Extensions.StartsWith(typeArgument, "Of "))
                     typeArgument = typeArgument.Substring("Of ".Length);
 
                 typeArguments.Add(typeArgument);
@@ -573,7 +573,7 @@ namespace InstantCSharp
         {
             if (p_key != null && p_key.Length > 0)
             {
-                if (StringChecks.StartsWith(p_key, '<') || StringChecks.StartsWith(p_key, "(Of "))
+                if (Extensions.StartsWith(p_key, '<') || Extensions.StartsWith(p_key, "(Of "))
                 {
                     // Assumes p_key has no leading whitespace and a closing bracket as its last
                     // non-space character. For "(Of ", the inner text keeps "Of ", which does not
@@ -701,7 +701,7 @@ namespace InstantCSharp
 
         internal static void SplitTypeNameAndKey(string type_declaration, out string type_name, out string generics_key)
         {
-            if (StringChecks.EndsWith(type_declaration, '>'))
+            if (Extensions.EndsWith(type_declaration, '>'))
             {
                 int startIndex = type_declaration.IndexOf('<');
                 if (startIndex == -1)
@@ -716,7 +716,7 @@ namespace InstantCSharp
                 return;
             }
 
-            if (StringChecks.EndsWith(type_declaration, ')'))
+            if (Extensions.EndsWith(type_declaration, ')'))
             {
                 int startIndex = type_declaration.IndexOf('(');
                 if (startIndex == -1)

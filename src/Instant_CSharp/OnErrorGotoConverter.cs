@@ -36,13 +36,13 @@ namespace Instant_CSharp
             {
                 if (_needsHandlerVariable)
                 {
-                    string str2 = _indent + Copyright_LorriVik_g2160._g2203 + " ActiveErrorHandler " + Copyright_LorriVik_g2160.Copyright_LorriVik_g2185 + " string";
+                    string str2 = _indent + Keywords.Dim + " ActiveErrorHandler " + Keywords.As + " string";
                     // With more than one label, or a reset by "On Error GoTo 0", the target is
                     // chosen at run time through a string variable.
                     lines.Insert(++insertIndex, str2);
                     lines.Insert(++insertIndex, "");
                 }
-                lines.Insert(++insertIndex, _indent + Copyright_LorriVik_g2160.Copyright_LorriVik_g2330);
+                lines.Insert(++insertIndex, _indent + Keywords.Try);
 
                 // A blank line just after the opening is marked "ignore".
                 if (insertIndex + 1 < lines.Count && lines[insertIndex + 1].Trim().Length == 0)
@@ -62,20 +62,20 @@ namespace Instant_CSharp
             if (_isActive)
             {
                 string trimmed = line.Substring(0, line.Length);
-                string numstr = _g1332._g1394(trimmed);
+                string numstr = StringFunctions.LastIdentifier(trimmed);
                 // "On Error GoTo 0" clears the variable, or the statement is rewritten by
                 // _g943._g959 when there is no variable.
                 if (numstr == "0")
                 {
                     if (_needsHandlerVariable)
-                        line = _g1332._g1339(line) + "ActiveErrorHandler = null;";
+                        line = StringFunctions.GetLeadingWhitespace(line) + "ActiveErrorHandler = null;";
                     else
                         line = _g943._g959(line);
                 }
                 else if (numstr.Length > 0)
                 {
                     if (_needsHandlerVariable)
-                        line = _g1332._g1339(line) + "ActiveErrorHandler = \"" + numstr + "\";";
+                        line = StringFunctions.GetLeadingWhitespace(line) + "ActiveErrorHandler = \"" + numstr + "\";";
                     else
                         line = "";
                     // Every label set here gets a case in the catch block. Duplicates are kept as
@@ -111,29 +111,29 @@ namespace Instant_CSharp
             if (_isActive && !_handlerEmitted && _labels.Contains(label))
             {
                 _handlerEmitted = true;
-                output.Append(_g1332._g1337 + _indent + "}" + _g1332._g1337 + _indent + Copyright_LorriVik_g2160._g2193 + _g1332._g1337 + _indent + "{");
+                output.Append(StringFunctions.NewLine + _indent + "}" + StringFunctions.NewLine + _indent + Keywords.Catch + StringFunctions.NewLine + _indent + "{");
                 if (_needsHandlerVariable)
                 {
-                    output.Append(_g1332._g1337 + _indent + _g1421.Copyright_LorriVik_g1450 + Copyright_LorriVik_g2160._g2324 + " (ActiveErrorHandler)" + _g1332._g1337 + _indent + _g1421.Copyright_LorriVik_g1450 + "{");
+                    output.Append(StringFunctions.NewLine + _indent + SharedHelpers.Indent + Keywords.Switch + " (ActiveErrorHandler)" + StringFunctions.NewLine + _indent + SharedHelpers.Indent + "{");
                     // Each case jumps to its label; Java uses "break label".
                     for (int index = 0; index < _labels.Count; ++index)
                     {
-                        output.Append(_g1332._g1337 + _indent + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + Copyright_LorriVik_g2160._g2192 + " \"" + _labels[index] + "\":");
+                        output.Append(StringFunctions.NewLine + _indent + SharedHelpers.Indent + SharedHelpers.Indent + Keywords.Case + " \"" + _labels[index] + "\":");
                         if (App.Copyright_LorriVik_g35 == Instant_CSharp.Copyright_LorriVik_g0.JavaCode)
-                            output.Append(_g1332._g1337 + _indent + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + "break " + _labels[index] + ";");
+                            output.Append(StringFunctions.NewLine + _indent + SharedHelpers.Indent + SharedHelpers.Indent + SharedHelpers.Indent + "break " + _labels[index] + ";");
                         else
-                            output.Append(_g1332._g1337 + _indent + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + "goto " + _labels[index] + ";");
+                            output.Append(StringFunctions.NewLine + _indent + SharedHelpers.Indent + SharedHelpers.Indent + SharedHelpers.Indent + "goto " + _labels[index] + ";");
                     }
                     // The last case rethrows, for when no handler is active.
-                    output.Append(_g1332._g1337 + _indent + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + Copyright_LorriVik_g2160._g2201 + ":");
-                    output.Append(_g1332._g1337 + _indent + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + _g1421.Copyright_LorriVik_g1450 + "throw;");
-                    output.Append(_g1332._g1337 + _indent + _g1421.Copyright_LorriVik_g1450 + "}");
+                    output.Append(StringFunctions.NewLine + _indent + SharedHelpers.Indent + SharedHelpers.Indent + Keywords.Default + ":");
+                    output.Append(StringFunctions.NewLine + _indent + SharedHelpers.Indent + SharedHelpers.Indent + SharedHelpers.Indent + "throw;");
+                    output.Append(StringFunctions.NewLine + _indent + SharedHelpers.Indent + "}");
                 }
                 else if (App.Copyright_LorriVik_g35 == Instant_CSharp.Copyright_LorriVik_g0.JavaCode)
-                    output.Append(_g1332._g1337 + _indent + _g1421.Copyright_LorriVik_g1450 + "break " + label + ";");
+                    output.Append(StringFunctions.NewLine + _indent + SharedHelpers.Indent + "break " + label + ";");
                 else
-                    output.Append(_g1332._g1337 + _indent + _g1421.Copyright_LorriVik_g1450 + "goto " + label + ";");
-                output.Append(_g1332._g1337 + _indent + "}");
+                    output.Append(StringFunctions.NewLine + _indent + SharedHelpers.Indent + "goto " + label + ";");
+                output.Append(StringFunctions.NewLine + _indent + "}");
                 _isActive = false;
             }
             handled = _handlerEmitted;
@@ -146,8 +146,8 @@ namespace Instant_CSharp
                 string str = line.Trim();
                 // Lines inside the try get one more indent, except the opening line, the handler
                 // variable declaration and procedure-ending lines.
-                if (str.Length > 0 && !_g1332._g1343(str, Copyright_LorriVik_g2160.Copyright_LorriVik_g2330) && !_g1332._g1344(str, Copyright_LorriVik_g2160._g2203 + " ActiveErrorHandler ") && !_g1332._g1344(str, Copyright_LorriVik_g2160._g2226) && !_g1332._g1344(str, Copyright_LorriVik_g2160._g2217) && !Copyright_LorriVik_g1840._g1858(str, false))
-                    line = _g1421.Copyright_LorriVik_g1450 + line;
+                if (str.Length > 0 && !StringFunctions.EqualsIgnoreCase(str, Keywords.Try) && !StringFunctions.StartsWithWord(str, Keywords.Dim + " ActiveErrorHandler ") && !StringFunctions.StartsWithWord(str, Keywords.EndSet) && !StringFunctions.StartsWithWord(str, Keywords.EndGet) && !Copyright_LorriVik_g1840._g1858(str, false))
+                    line = SharedHelpers.Indent + line;
             }
         }
 
@@ -167,7 +167,7 @@ namespace Instant_CSharp
             for (int i = startIndex; i < lines.Count; i++)
             {
                 string str = lines[i].Trim();
-                if (str.Length == 0 || _g1323._g1327(str, _g1999._g2002))
+                if (str.Length == 0 || Extensions.StartsWithOrdinal(str, _g1999._g2002))
                     continue;
 
                 string comment;
@@ -175,11 +175,11 @@ namespace Instant_CSharp
 
                 if (_stopAtProcedureKeywords)
                 {
-                    if (_g1332._g1344(str, Copyright_LorriVik_g2160._g2217, false, false) || _g1332._g1344(str, Copyright_LorriVik_g2160._g2226, false, false))
+                    if (StringFunctions.StartsWithWord(str, Keywords.EndGet, false, false) || StringFunctions.StartsWithWord(str, Keywords.EndSet, false, false))
                     {
                         break;
                     }
-                    else if (_g1332._g1344(str, Copyright_LorriVik_g2160._g2223, false, false))
+                    else if (StringFunctions.StartsWithWord(str, Keywords.EndProperty, false, false))
                     {
                         break;
                     }
@@ -202,9 +202,9 @@ namespace Instant_CSharp
                     depth++;
                 }
 
-                if (_g1332._g1344(str, "ON ERROR GOTO"))
+                if (StringFunctions.StartsWithWord(str, "ON ERROR GOTO"))
                 {
-                    string numstr = _g1332._g1394(str.Substring(0, str.Length));
+                    string numstr = StringFunctions.LastIdentifier(str.Substring(0, str.Length));
                     if (numstr == "0")
                     {
                         resetsHandler = true;
@@ -219,7 +219,7 @@ namespace Instant_CSharp
                 {
                     foreach (string lbl in labels)
                     {
-                        if (_g1332._g1344(str, lbl + ":") && depth > 0)
+                        if (StringFunctions.StartsWithWord(str, lbl + ":") && depth > 0)
                             return false;
                     }
                 }

@@ -30,15 +30,15 @@ namespace Instant_CSharp
                 // The search restarts one character past the last match. Adding 1 to the result
                 // turns a miss (-1) into 0, which ends the loop, so n is the index of the member
                 // name itself.
-                while ((n = 1 + _g1332._g1374(line, "." + item, n + 1)) > 0)
+                while ((n = 1 + StringFunctions.IndexOfInCode(line, "." + item, n + 1)) > 0)
                 {
                     // Only bare accesses are taken here, those not followed by an argument list.
-                    if (n + item.Length == line.Length || _g1332._g1388(line, n + item.Length) != '(')
+                    if (n + item.Length == line.Length || StringFunctions.NextNonWhitespaceChar(line, n + item.Length) != '(')
                     {
                         name = _g943.Copyright_LorriVik_g1000(line, n);
                         if (name.Length > 0 && !_g1999._g86(name))
                         {
-                            currentIndex = _g1323._g1331(line, name, n);
+                            currentIndex = Extensions.LastIndexOfOrdinal(line, name, n);
                             endIndex = n + item.Length;
                             memberAccess = line.Substring(currentIndex, endIndex - currentIndex);
 
@@ -52,24 +52,24 @@ namespace Instant_CSharp
             foreach (string item in _g1008._g1013)
             {
                 n = -1;
-                while ((n = 1 + _g1332._g1374(line, "." + item, n + 1)) > 0)
+                while ((n = 1 + StringFunctions.IndexOfInCode(line, "." + item, n + 1)) > 0)
                 {
-                    if (n + item.Length < line.Length && _g1332._g1388(line, n + item.Length) == '(')
+                    if (n + item.Length < line.Length && StringFunctions.NextNonWhitespaceChar(line, n + item.Length) == '(')
                     {
                         int openParen = line.IndexOf('(', n + item.Length);
-                        int closeParen = _g144._g149(line, openParen, _g143.Round);
+                        int closeParen = BracketHelper.FindMatchingClose(line, openParen, BracketType.Round);
                         // An unbalanced parenthesis stops the whole conversion, including any
                         // lists not yet processed.
                         if (closeParen == -1)
                             return;
 
-                        string str = _g144.Copyright_LorriVik_g145(line, openParen, closeParen).Trim();
+                        string str = BracketHelper.GetBracketContents(line, openParen, closeParen).Trim();
                         if (str.Length > 0)
                         {
                             name = _g943.Copyright_LorriVik_g1000(line, n);
                             if (name.Length > 0)
                             {
-                                currentIndex = _g1323._g1331(line, name, n);
+                                currentIndex = Extensions.LastIndexOfOrdinal(line, name, n);
                                 endIndex = closeParen + 1;
                                 string value = line.Substring(currentIndex, endIndex - currentIndex);
                                 _g1664(ref line, value, ref currentIndex, ref endIndex, firstFlag, secondFlag);
@@ -96,12 +96,12 @@ namespace Instant_CSharp
             {
                 startIndex = -1;
                 n = -1;
-                while ((n = 1 + _g1332._g1374(line, "." + item, n + 1)) > 0)
+                while ((n = 1 + StringFunctions.IndexOfInCode(line, "." + item, n + 1)) > 0)
                 {
-                    if (n + item.Length < line.Length && _g1332._g1388(line, n + item.Length) == '(')
+                    if (n + item.Length < line.Length && StringFunctions.NextNonWhitespaceChar(line, n + item.Length) == '(')
                     {
                         int openParen = line.IndexOf('(', n + item.Length);
-                        int closeParen = _g144._g149(line, openParen, _g143.Round);
+                        int closeParen = BracketHelper.FindMatchingClose(line, openParen, BracketType.Round);
                         if (closeParen == -1)
                             return;
 
@@ -112,7 +112,7 @@ namespace Instant_CSharp
                         name = _g943.Copyright_LorriVik_g1000(line, n);
                         if (name.Length > 0 && !_g1999._g86(name))
                         {
-                            startIndex = _g1323._g1331(line, name, n);
+                            startIndex = Extensions.LastIndexOfOrdinal(line, name, n);
                             endIndex = closeParen + 1;
                             str2 = line.Substring(startIndex, endIndex - startIndex);
                         }
@@ -124,7 +124,7 @@ namespace Instant_CSharp
                         name = _g943.Copyright_LorriVik_g1000(line, n);
                         if (name.Length > 0)
                         {
-                            startIndex = _g1323._g1331(line, name, n);
+                            startIndex = Extensions.LastIndexOfOrdinal(line, name, n);
                             endIndex = n + item.Length;
                             str2 = line.Substring(startIndex, endIndex - startIndex);
                         }
@@ -157,28 +157,28 @@ namespace Instant_CSharp
 
             // Operand on the right of '+': the call is added only if the left operand ends in a
             // quote and the span is not already followed by a member access.
-            if (startIndex > 0 && _g1332.Copyright_LorriVik_g1390(line, startIndex - 1) == '+')
+            if (startIndex > 0 && StringFunctions.PreviousNonWhitespaceChar(line, startIndex - 1) == '+')
             {
-                int index = _g1332._g1373(line, '+', startIndex);
-                if (_g1332.Copyright_LorriVik_g1390(line, index - 1) == '"')
+                int index = StringFunctions.LastIndexOfInCode(line, '+', startIndex);
+                if (StringFunctions.PreviousNonWhitespaceChar(line, index - 1) == '"')
                 {
                     if (endIndex >= line.Length || line[endIndex] != '.')
                     {
-                        if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.JavaCode)
+                        if (App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode)
                             line = line.Insert(endIndex, ".toString()");
                         else
                             line = line.Insert(endIndex, ".ToString()");
                     }
                 }
             }
-            else if (endIndex < line.Length && _g1332._g1388(line, endIndex) == '+')
+            else if (endIndex < line.Length && StringFunctions.NextNonWhitespaceChar(line, endIndex) == '+')
             {
                 // Operand on the left of '+': the call is added only if a quote follows the plus
                 // sign.
-                int plusIndex = _g1332._g1374(line, '+', endIndex, false);
-                if (_g1332._g1388(line, plusIndex + 1) == '"')
+                int plusIndex = StringFunctions.IndexOfInCode(line, '+', endIndex, false);
+                if (StringFunctions.NextNonWhitespaceChar(line, plusIndex + 1) == '"')
                 {
-                    if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.JavaCode)
+                    if (App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode)
                         line = line.Insert(endIndex, ".toString()");
                     else
                         line = line.Insert(endIndex, ".ToString()");
@@ -204,38 +204,38 @@ namespace Instant_CSharp
 
             if (endIndex < line.Length)
             {
-                char ch = _g1332._g1388(line, endIndex);
+                char ch = StringFunctions.NextNonWhitespaceChar(line, endIndex);
 
                 // An operand followed by an index, a call or a member access is not a complete
                 // value, so it is left alone.
                 if (ch == '(' || ch == '[' || ch == '.')
                     return false;
 
-                if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.CPlusCode)
+                if (App.Copyright_LorriVik_g35 == CodeLanguage.CPlusCode)
                 {
                     // In C++ a following ':' or '-' (such as '::' or '->') continues the
                     // expression.
                     if (ch == ':' || ch == '-')
                         return false;
                 }
-                else if (App.Copyright_LorriVik_g35 == Copyright_LorriVik_g0.CSharpCode && _g1323._g1327(line.Substring(endIndex).TrimStart(), "as "))
+                else if (App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode && Extensions.StartsWithOrdinal(line.Substring(endIndex).TrimStart(), "as "))
                     return false;
 
                 // A closing parenthesis before the operand means it is part of a larger
                 // expression, such as a cast.
-                if (startIndex > 0 && _g1332.Copyright_LorriVik_g1390(line, startIndex - 1) == ')')
+                if (startIndex > 0 && StringFunctions.PreviousNonWhitespaceChar(line, startIndex - 1) == ')')
                     return false;
 
                 string op;
-                if (ch == '=' && _g1323._g1327(line.Substring(endIndex).TrimStart(), "=="))
+                if (ch == '=' && Extensions.StartsWithOrdinal(line.Substring(endIndex).TrimStart(), "=="))
                     op = "==";
-                else if (ch == '!' && _g1323._g1327(line.Substring(endIndex).TrimStart(), "!="))
+                else if (ch == '!' && Extensions.StartsWithOrdinal(line.Substring(endIndex).TrimStart(), "!="))
                     op = "!=";
-                else if (ch == '<' && _g1323._g1327(line.Substring(endIndex).TrimStart(), "<="))
+                else if (ch == '<' && Extensions.StartsWithOrdinal(line.Substring(endIndex).TrimStart(), "<="))
                     op = "<=";
                 else if (ch == '<')
                     op = "<";
-                else if (ch == '>' && _g1323._g1327(line.Substring(endIndex).TrimStart(), ">="))
+                else if (ch == '>' && Extensions.StartsWithOrdinal(line.Substring(endIndex).TrimStart(), ">="))
                     op = ">=";
                 else if (ch == '>')
                     op = ">";
@@ -249,12 +249,12 @@ namespace Instant_CSharp
                     // other side.
                     int operatorIndex = line.IndexOf(ch, endIndex);
 
-                    string str = _g943._g982(line, operatorIndex + op.Length - 1, Copyright_LorriVik_g940.None).Trim();
+                    string str = _g943._g982(line, operatorIndex + op.Length - 1, OperatorPrecedence.None).Trim();
                     string typeName, text2, text3;
                     if (_g1008.Copyright_LorriVik_g125(str, false, out typeName, out text2, out text3))
                     {
-                        _g1004 typeKind = _g1008._g1048(typeName);
-                        if (typeKind != _g1004.None)
+                        PrimitiveType typeKind = _g1008._g1048(typeName);
+                        if (typeKind != PrimitiveType.None)
                         {
                             if (_g1658(ref line, expression, typeName + text2 + text3, typeKind, ref startIndex, ref endIndex))
                                 return true;
@@ -268,7 +268,7 @@ namespace Instant_CSharp
             {
                 bool isAssignment = false;
                 int operatorIndex = -1;
-                char ch = _g1332.Copyright_LorriVik_g1390(line, startIndex - 1);
+                char ch = StringFunctions.PreviousNonWhitespaceChar(line, startIndex - 1);
                 if (ch == '=')
                 {
                     int equalsIndex = line.LastIndexOf('=', startIndex - 1);
@@ -288,20 +288,20 @@ namespace Instant_CSharp
 
                 if (operatorIndex > -1)
                 {
-                    ch = _g1332._g1388(line, endIndex);
+                    ch = StringFunctions.NextNonWhitespaceChar(line, endIndex);
                     // A comparison operator after the operand means it was already handled as a
                     // left operand above.
                     if (ch == '=' || ch == '!' || ch == '<' || ch == '>')
                         return false;
 
-                    string str = _g943._g981(line, operatorIndex, Copyright_LorriVik_g940.None).Trim();
+                    string str = _g943._g981(line, operatorIndex, OperatorPrecedence.None).Trim();
                     string typeName, text2, text3;
                     if (_g1008.Copyright_LorriVik_g125(str, false, out typeName, out text2, out text3))
                     {
-                        _g1004 typeKind = _g1008._g1048(typeName);
+                        PrimitiveType typeKind = _g1008._g1048(typeName);
                         // A comparison is converted only for a known non-string type. An
                         // assignment is converted for any parsed type.
-                        if (isAssignment || (typeKind != _g1004.None && typeKind != _g1004.String))
+                        if (isAssignment || (typeKind != PrimitiveType.None && typeKind != PrimitiveType.String))
                         {
                             if (_g1658(ref line, expression, typeName + text2 + text3, typeKind, ref startIndex, ref endIndex))
                                 return true;
@@ -316,15 +316,15 @@ namespace Instant_CSharp
         internal static void ConvertParenthesizedContent(ref string line)
         {
             int openParen = line.IndexOf('(');
-            int closeParen = _g144._g149(line, openParen, _g143.Round);
+            int closeParen = BracketHelper.FindMatchingClose(line, openParen, BracketType.Round);
             if (closeParen > -1)
             {
-                string str = _g144.Copyright_LorriVik_g145(line, openParen, closeParen).Trim();
+                string str = BracketHelper.GetBracketContents(line, openParen, closeParen).Trim();
                 string text = str;
                 if (_g1122.Copyright_LorriVik_g1155(ref text))
-                    _g1332._g1362(ref line, openParen + 1, closeParen - openParen - 1, text);
+                    StringFunctions.ReplaceAt(ref line, openParen + 1, closeParen - openParen - 1, text);
                 else if (_g1122._g1158(ref text))
-                    _g1332._g1362(ref line, openParen + 1, closeParen - openParen - 1, text);
+                    StringFunctions.ReplaceAt(ref line, openParen + 1, closeParen - openParen - 1, text);
             }
         }
 
@@ -337,19 +337,19 @@ namespace Instant_CSharp
                 int startIndex;
                 string memberText;
                 int endIndex, previousStart;
-                foreach (string item in Copyright_LorriVik_g295._g298)
+                foreach (string item in FrameworkTypeInfo.LinqReturnTypes)
                 {
                     i = -1;
-                    while ((i = _g1332._g1374(line, item, i + 1)) > -1)
+                    while ((i = StringFunctions.IndexOfInCode(line, item, i + 1)) > -1)
                     {
                         // _g526._g533 decides whether the match at i is taken; members the lookup
                         // recognizes for the system assembly are skipped.
-                        if (_g526._g533(line, i))
+                        if (IdentifierHelper.IsPrecededByDot(line, i))
                         {
                             qualifier = _g943.Copyright_LorriVik_g1000(line, i);
-                            if (!Copyright_LorriVik_g585.Copyright_LorriVik_g590(line, i, item, qualifier, false, false, lookupFlag, _g584.SystemAssemblyCode, Copyright_LorriVik_g1410.Global, _memberLookupOptions, false, false))
+                            if (!Copyright_LorriVik_g585.Copyright_LorriVik_g590(line, i, item, qualifier, false, false, lookupFlag, CodeOrigin.SystemAssemblyCode, DimConversionTypes.Global, _memberLookupOptions, false, false))
                             {
-                                startIndex = _g1323._g1331(line, qualifier, i);
+                                startIndex = Extensions.LastIndexOfOrdinal(line, qualifier, i);
                                 endIndex = _g1749._g1816(line, item, i, false, out memberText);
                                 if (endIndex > -1)
                                 {
@@ -371,7 +371,7 @@ namespace Instant_CSharp
         private static readonly string[] _integerConversionMethods = new string[] { "ToByte", "ToInt32", "ToInt64", "ToSByte", "ToInt16", "ToUInt32", "ToUInt64", "ToUInt16" };
         private static readonly List<string> _convertToStringMethods = new List<string> { "Convert.ToString", "System.Convert.ToString" };
         private static readonly System.Collections.Generic.List<string> _equalityOperators = new System.Collections.Generic.List<string> { "==", "<>" };
-        private static readonly string[] _specialKeywords = new string[] { Copyright_LorriVik_g2160._g2254, Copyright_LorriVik_g2160._g2323 };
+        private static readonly string[] _specialKeywords = new string[] { Keywords.Function, Keywords.Sub };
         private static _g577 _memberLookupOptions = new _g577(true, false, false, false, 0, 0, false);
     }
 }

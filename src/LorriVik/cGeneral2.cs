@@ -24,7 +24,7 @@ namespace LorriVik
         {
             // The position of the As keyword decides where the name ends. For "x(5) As Integer =
             // 3" the As comes before the '=', so the name part is "x(5)".
-            int parenPos = cUtil.Pos(lineText, cH.AS, 0, false, false, false);
+            int parenPos = cUtil.Pos(lineText, Keywords.As, 0, false, false, false);
             int equalPos = cUtil.Find(lineText, '=', 0, false);
             string fieldName;
 
@@ -57,7 +57,7 @@ namespace LorriVik
         {
             // Tests the line with leading whitespace removed, so indented Dim, Static and Const
             // lines count as local declarations.
-            return cUtil.StartsWithIgnoreCase(lineText.TrimStart(), cH.DIM, false, false) || cUtil.StartsWithIgnoreCase(lineText.TrimStart(), cH.STATIC, false, false) || cUtil.StartsWithIgnoreCase(lineText.TrimStart(), cH.CONST, false, false);
+            return cUtil.StartsWithIgnoreCase(lineText.TrimStart(), Keywords.Dim, false, false) || cUtil.StartsWithIgnoreCase(lineText.TrimStart(), Keywords.Static, false, false) || cUtil.StartsWithIgnoreCase(lineText.TrimStart(), Keywords.Const, false, false);
         }
 
         /// <summary>
@@ -101,9 +101,9 @@ namespace LorriVik
                     return eStatementType.FieldDeclaration;
                 else if (cUtil.StartsWithIgnoreCase(lineText.TrimStart(), "IMPORTS"))
                     return eStatementType.ImportsStatement;
-                else if (cUtil.StartsWithIgnoreCase(lineText.TrimStart(), cH.NAMESPACE))
+                else if (cUtil.StartsWithIgnoreCase(lineText.TrimStart(), Keywords.Namespace))
                     return eStatementType.NamespaceStatement;
-                else if (cStrings.StartsWithChar(lineText.TrimStart(), '"') || cStrings.StartsWithChar(lineText.TrimStart(), '+'))
+                else if (Extensions.StartsWith(lineText.TrimStart(), '"') || Extensions.StartsWith(lineText.TrimStart(), '+'))
                     return eStatementType.PreservedMultilineStringFieldInitializer;
             }
             // Statements inside a method body, and anything unrecognised when headersOnly is set,
@@ -121,7 +121,7 @@ namespace LorriVik
         {
             // "Property As" is excluded, which keeps a member that is merely named Property from
             // matching.
-            if (cUtil.PosIgnoreCase(lineText, cH.PROPERTY, 0, false) > -1 && cUtil.Pos(lineText, cH.PROPERTY + " " + cH.AS, 0) == -1)
+            if (cUtil.PosIgnoreCase(lineText, Keywords.Property, 0, false) > -1 && cUtil.Pos(lineText, Keywords.Property + " " + Keywords.As, 0) == -1)
             {
                 int iLine = LineUtil.NextNonBlankCodeLine(lines, index + 1);
                 if (iLine > -1)
@@ -131,17 +131,17 @@ namespace LorriVik
                     // The line-number label is stripped before testing for Get, so a numbered "10
                     // Get" is still recognised.
                     LineUtil.SplitLineNumber(ref nextLine, out tempvar);
-                    if (cUtil.Pos(nextLine, cH.GET, 0) > -1)
+                    if (cUtil.Pos(nextLine, Keywords.Get, 0) > -1)
                     {
                         string tempvar2;
                         LineUtil.SplitLineNumber(ref nextLine, out tempvar2);
-                        if (cUtil.EqualsIgnoreCase(nextLine, cH.GET) || cUtil.EndsWithIgnoreCase(nextLine, cH.GET))
+                        if (cUtil.EqualsIgnoreCase(nextLine, Keywords.Get) || cUtil.EndsWithIgnoreCase(nextLine, Keywords.Get))
                             return false;    //these will have a block of statements
                         if (GetAccessModifier(nextLine).Length > 0)
                             return false;
                         return true;
                     }
-                    else if (cUtil.Pos(nextLine, cH.SET, 0) > -1)
+                    else if (cUtil.Pos(nextLine, Keywords.Set, 0) > -1)
                         return false;
                     // The next line holds neither Get nor Set, so this Property line has no
                     // accessor block of its own.
@@ -162,24 +162,24 @@ namespace LorriVik
         {
             // "Static Dim" and "Dim Static" both reduce to Static. Without this, "Dim Static x"
             // would be taken as a Dim and Static would stay in the name.
-            cUtil.Replace(ref lineText, cH.STATIC + " " + cH.DIM, cH.STATIC, false);
-            cUtil.Replace(ref lineText, cH.DIM + " " + cH.STATIC, cH.STATIC, false);
-            isDim = cUtil.StartsWithIgnoreCase(lineText.TrimStart(), cH.DIM);
+            cUtil.Replace(ref lineText, Keywords.Static + " " + Keywords.Dim, Keywords.Static, false);
+            cUtil.Replace(ref lineText, Keywords.Dim + " " + Keywords.Static, Keywords.Static, false);
+            isDim = cUtil.StartsWithIgnoreCase(lineText.TrimStart(), Keywords.Dim);
 
             isStatic = false;
             isConst = false;
             if (isDim)
-                keyword = cH.DIM;
+                keyword = Keywords.Dim;
             else
             {
-                isStatic = cUtil.StartsWithIgnoreCase(lineText.TrimStart(), cH.STATIC);
+                isStatic = cUtil.StartsWithIgnoreCase(lineText.TrimStart(), Keywords.Static);
                 if (isStatic)
-                    keyword = cH.STATIC;
+                    keyword = Keywords.Static;
                 else
                 {
-                    isConst = cUtil.StartsWithIgnoreCase(lineText.TrimStart(), cH.CONST);
+                    isConst = cUtil.StartsWithIgnoreCase(lineText.TrimStart(), Keywords.Const);
                     if (isConst)
-                        keyword = cH.CONST;
+                        keyword = Keywords.Const;
                     else
                     {
                         keyword = "";
@@ -244,10 +244,10 @@ namespace LorriVik
             cannotUseSwitch = false;
             duplicateLocalDeclarations = false;
 
-            int selectPos = cUtil.Pos(lineText, cH.SELECT + " " + cH.CASE, 0);
+            int selectPos = cUtil.Pos(lineText, Keywords.Select + " " + Keywords.Case, 0);
             // The expression starts after "Select", one space and "Case". For "Select Case x + 1"
             // it is "x + 1".
-            selectExpression = lineText.Substring(selectPos + cH.SELECT.Length + 1 + cH.CASE.Length).Trim();
+            selectExpression = lineText.Substring(selectPos + Keywords.Select.Length + 1 + Keywords.Case.Length).Trim();
 
             if (LineUtil.NeedsParentheses(selectExpression))
             {
@@ -255,7 +255,7 @@ namespace LorriVik
             }
 
             string expression;
-            if (cStrings.StartsWithChar(selectExpression, '('))
+            if (Extensions.StartsWith(selectExpression, '('))
                 expression = Brackets.Contents(selectExpression, 0, BracketType.Round).Trim();
             else
                 expression = selectExpression;
@@ -279,11 +279,11 @@ namespace LorriVik
             for (int i = index + 1; i < lines.Count; i++)
             {
                 string line = lines[i].Trim();
-                if (line.Length != 0 && !cStrings.StartsWithOrdinal(line, Members.COMMENT_PREFIX))
+                if (line.Length != 0 && !Extensions.StartsWithOrdinal(line, Members.COMMENT_PREFIX))
                 {
                     // End Select is tested before the general Select prefix, because "End Select"
                     // does not start with Select and must never raise the depth.
-                    if (cUtil.StartsWithIgnoreCase(line, cH.END_SELECT))
+                    if (cUtil.StartsWithIgnoreCase(line, Keywords.EndSelect))
                     {
                         selectLevel -= 1;
                         if (selectLevel == 0)
@@ -302,13 +302,13 @@ namespace LorriVik
                             return;
                         }
                     }
-                    else if (cUtil.StartsWithIgnoreCase(line, cH.SELECT))
+                    else if (cUtil.StartsWithIgnoreCase(line, Keywords.Select))
                         ++selectLevel;
                     else if (selectLevel <= 1)
                     {
-                        if (cUtil.StartsWithIgnoreCase(line, cH.CASE))
+                        if (cUtil.StartsWithIgnoreCase(line, Keywords.Case))
                         {
-                            if (!cUtil.StartsWithIgnoreCase(line, cH.CASE_ELSE))
+                            if (!cUtil.StartsWithIgnoreCase(line, Keywords.CaseElse))
                             {
                                 // Case values are qualified against the current file, the
                                 // framework tables and then the project tables, so a member
@@ -319,7 +319,7 @@ namespace LorriVik
 
                                 // "Case Is = 5" becomes "Case 5". Only single-value cases are
                                 // handled, because a comma could mean several Is clauses.
-                                if (line.IndexOf('=') > -1 && cUtil.StartsWithIgnoreCase(line, cH.CASE + " IS =", true, false) && line.IndexOf(',') == -1)
+                                if (line.IndexOf('=') > -1 && cUtil.StartsWithIgnoreCase(line, Keywords.Case + " IS =", true, false) && line.IndexOf(',') == -1)
                                 {
                                     cUtil.Replace(ref line, " Is = ", " ", false);
                                     cUtil.Replace(ref line, " Is =", " ", false);
@@ -330,8 +330,8 @@ namespace LorriVik
                                     string lineNumber;
                                     LineUtil.SplitLineNumber(ref line, out lineNumber);
 
-                                    int casePos = cUtil.Pos(line, cH.CASE, 0);
-                                    string caseValues = line.Substring(casePos + cH.CASE.Length).Trim();
+                                    int casePos = cUtil.Pos(line, Keywords.Case, 0);
+                                    string caseValues = line.Substring(casePos + Keywords.Case.Length).Trim();
                                     caseValues = LineUtil.RemoveOuterParentheses(caseValues);
 
                                     foreach (string caseValue in cUtil.Split(caseValues, ',', true))
@@ -367,13 +367,13 @@ namespace LorriVik
                                 }
                             }
                         }
-                        else if (!duplicateLocalDeclarations && cUtil.StartsWithIgnoreCase(line, cH.DIM))
+                        else if (!duplicateLocalDeclarations && cUtil.StartsWithIgnoreCase(line, Keywords.Dim))
                         {
-                            int dimPos = cUtil.Find(line, cH.DIM, 0);
+                            int dimPos = cUtil.Find(line, Keywords.Dim, 0);
                             // The name is the first word after Dim. A second declaration of the
                             // same name at this level sets the flag once, and later Dim lines are
                             // no longer checked.
-                            string localName = cUtil.FirstWord(line.Substring(dimPos + cH.DIM.Length));
+                            string localName = cUtil.FirstWord(line.Substring(dimPos + Keywords.Dim.Length));
                             if (localNames == null)
                                 localNames = new List<string>();
                             if (localNames.Contains(localName))
@@ -398,56 +398,56 @@ namespace LorriVik
             // The keyword must be followed by a space, so longer identifiers that merely start
             // with Class are not counted. The five trailing flags of cUtil.Pos are passed the same
             // way in every sibling test below.
-            if (cUtil.Pos(lineText, cH.CLASS + " ", 0, false, false, false) > -1)
+            if (cUtil.Pos(lineText, Keywords.Class + " ", 0, false, false, false) > -1)
                 return true;
             return false;
         }
 
         internal static bool LineIsModuleDeclaration(string lineText)
         {
-            if (cUtil.Pos(lineText, cH.MODULE + " ", 0, false, false, false) > -1)
+            if (cUtil.Pos(lineText, Keywords.Module + " ", 0, false, false, false) > -1)
                 return true;
             return false;
         }
 
         internal static bool LineIsStructureDeclaration(string lineText)
         {
-            if (cUtil.Pos(lineText, cH.STRUCTURE + " ", 0, false, false, false) > -1)
+            if (cUtil.Pos(lineText, Keywords.Structure + " ", 0, false, false, false) > -1)
                 return true;
             return false;
         }
 
         internal static bool LineIsEnumDeclaration(string lineText)
         {
-            if (cUtil.Pos(lineText, cH.ENUM + " ", 0, false, false, false) > -1)
+            if (cUtil.Pos(lineText, Keywords.Enum + " ", 0, false, false, false) > -1)
                 return true;
             return false;
         }
 
         internal static bool LineIsInterfaceDeclaration(string lineText)
         {
-            if (cUtil.Pos(lineText, cH.INTERFACE + " ", 0, false, false, false) > -1)
+            if (cUtil.Pos(lineText, Keywords.Interface + " ", 0, false, false, false) > -1)
                 return true;
             return false;
         }
 
         internal static bool LineIsOperatorDeclaration(string lineText)
         {
-            if (cUtil.Pos(lineText, cH.OPERATOR + " ", 0, false, false, false) > -1)
+            if (cUtil.Pos(lineText, Keywords.Operator + " ", 0, false, false, false) > -1)
                 return true;
             return false;
         }
 
         private static bool LineIsAbstractMethodDeclaration(string lineText)
         {
-            if (cUtil.Pos(lineText, cH.MUSTOVERRIDE + " ", 0, false, false, false) > -1)
+            if (cUtil.Pos(lineText, Keywords.MustOverride + " ", 0, false, false, false) > -1)
                 return true;
             return false;
         }
 
         internal static bool LineIsDelegateDeclaration(string lineText)
         {
-            if (cUtil.Pos(lineText, cH.DELEGATE + " ", 0, false, false, false) > -1)
+            if (cUtil.Pos(lineText, Keywords.Delegate + " ", 0, false, false, false) > -1)
                 return true;
             return false;
         }
@@ -457,19 +457,19 @@ namespace LorriVik
             // Name starts one character after the keyword. If Structure is absent, Pos gives -1
             // and the start index becomes the keyword length, so the caller must pass a real
             // Structure header.
-            int ret = cUtil.Pos(lineText, cH.STRUCTURE, 0, false, false, false) + cH.STRUCTURE.Length + 1;
+            int ret = cUtil.Pos(lineText, Keywords.Structure, 0, false, false, false) + Keywords.Structure.Length + 1;
             return Words.GetLeadingIdentifier(lineText.Substring(ret).Trim());
         }
 
         internal static string GetInterfaceHeaderInterfaceName(string lineText)
         {
-            int ret = cUtil.Pos(lineText, cH.INTERFACE, 0, false, false, false) + cH.INTERFACE.Length + 1;
+            int ret = cUtil.Pos(lineText, Keywords.Interface, 0, false, false, false) + Keywords.Interface.Length + 1;
             return Words.GetLeadingIdentifier(lineText.Substring(ret).Trim());
         }
 
         internal static bool LineContainsDefault(string lineText)
         {
-            if (cUtil.PosIgnoreCase(lineText, cH.DEFAULT, 0, false) > -1)
+            if (cUtil.PosIgnoreCase(lineText, Keywords.Default, 0, false) > -1)
                 return true;
             return false;
         }
@@ -480,16 +480,16 @@ namespace LorriVik
         /// </summary>
         internal static bool LineIsPropertyDeclaration(string lineText)
         {
-            if (cUtil.StartsWithIgnoreCase(lineText.Trim(), cH.PROPERTY))
+            if (cUtil.StartsWithIgnoreCase(lineText.Trim(), Keywords.Property))
                 return true;
-            if (cUtil.Pos(lineText, cH.PROPERTY + " ", 0) > -1)
+            if (cUtil.Pos(lineText, Keywords.Property + " ", 0) > -1)
                 return true;
             return false;
         }
 
         internal static bool LineContainsFunction(string lineText)
         {
-            if (cUtil.PosIgnoreCase(lineText, cH.FUNCTION, 0, false) > -1)
+            if (cUtil.PosIgnoreCase(lineText, Keywords.Function, 0, false) > -1)
                 return true;
             return false;
         }
@@ -502,7 +502,7 @@ namespace LorriVik
         internal static string GetDeclaredName(string lineText)
         {
             int attributeStart, attributeEnd;
-            if (cStrings.StartsWithChar(lineText.TrimStart(), '<'))
+            if (Extensions.StartsWith(lineText.TrimStart(), '<'))
             {
                 attributeStart = lineText.IndexOf('<');
                 attributeEnd = ClosingPosAfterAttributes(lineText, attributeStart);
@@ -522,7 +522,7 @@ namespace LorriVik
                     return "";
             }
 
-            int asPos = cUtil.PosIgnoreCase(lineText, cH.AS, 0, false);
+            int asPos = cUtil.PosIgnoreCase(lineText, Keywords.As, 0, false);
             if (asPos > -1)
             {
                 // A bracket after As belongs to the type, as in "x As List(Of T)", so the cut is
@@ -543,21 +543,21 @@ namespace LorriVik
         /// </summary>
         internal static bool LineDeclaresArrayOrCollection(string lineText)
         {
-            int asPos = cUtil.Pos(lineText, cH.AS, 0, false, false, false);
+            int asPos = cUtil.Pos(lineText, Keywords.As, 0, false, false, false);
             if (asPos > -1)
             {
                 if (cUtil.PrevNonSpaceChar(lineText, asPos - 1) == ')')
                     return true;
 
-                string typeName = LineUtil.ExpressionAfter(lineText, asPos + cH.AS.Length, ScanDirection.None).Trim();
-                if (cStrings.EndsWithChar(typeName, ')') && !cUtil.StartsWithIgnoreCase(typeName, "New "))
+                string typeName = LineUtil.ExpressionAfter(lineText, asPos + Keywords.As.Length, ScanDirection.None).Trim();
+                if (Extensions.EndsWith(typeName, ')') && !cUtil.StartsWithIgnoreCase(typeName, "New "))
                 {
                     int openPos = Brackets.MatchingOpen(typeName, typeName.Length - 1, BracketType.Round);
                     if (openPos > -1 && !cUtil.StartsWithIgnoreCase(typeName.Substring(openPos), "(Of "))
                         return true;
                 }
 
-                if (cStrings.StartsWithOrdinal(typeName, "List(Of ") || cStrings.StartsWithOrdinal(typeName, "System.Collections.Generic.List(Of ") || cStrings.StartsWithOrdinal(typeName, "ArrayList") || cStrings.StartsWithOrdinal(typeName, "Collection"))
+                if (Extensions.StartsWithOrdinal(typeName, "List(Of ") || Extensions.StartsWithOrdinal(typeName, "System.Collections.Generic.List(Of ") || Extensions.StartsWithOrdinal(typeName, "ArrayList") || Extensions.StartsWithOrdinal(typeName, "Collection"))
                     return true;
             }
             return false;
@@ -574,10 +574,10 @@ namespace LorriVik
             fromTypeCharacter = false;
             isParenthesized = false;
 
-            int asPos = cUtil.LastPos(lineText, ") " + cH.AS, lineText.Length - 1);
+            int asPos = cUtil.LastPos(lineText, ") " + Keywords.As, lineText.Length - 1);
             // An ") As" inside the parameter brackets belongs to a parameter's type, not the
             // return type.
-            if (Brackets.IsInside(lineText, asPos, BracketType.Round))
+            if (BracketHelper.IsInsideBrackets(lineText, asPos, BracketType.Round))
                 asPos = -1;
 
             if (asPos == -1)
@@ -591,7 +591,7 @@ namespace LorriVik
                 }
 
                 int parenPos = cUtil.Find(lineText, '(', 0, false);
-                asPos = cUtil.Find(lineText, " " + cH.AS + " ", 0);
+                asPos = cUtil.Find(lineText, " " + Keywords.As + " ", 0);
                 // A " As " after the first '(' belongs to a parameter, so it does not count as the
                 // return type.
                 if (parenPos > -1 && asPos > parenPos)
@@ -602,19 +602,19 @@ namespace LorriVik
             {
                 // Skips ") " plus "As" plus the following space. For ") As Integer" the type
                 // starts 4 characters past the match.
-                string returnType = lineText.Substring(asPos + 2 + cH.AS.Length).Trim();
+                string returnType = lineText.Substring(asPos + 2 + Keywords.As.Length).Trim();
 
-                int implementsPos = cUtil.PosIgnoreCase(returnType, cH.IMPLEMENTS, 0, false);
+                int implementsPos = cUtil.PosIgnoreCase(returnType, Keywords.Implements, 0, false);
                 if (implementsPos > -1)
                     returnType = returnType.Substring(0, implementsPos).TrimEnd();
 
-                int handlesPos = cUtil.Pos(returnType, cH.HANDLES, 0);
+                int handlesPos = cUtil.Pos(returnType, Keywords.Handles, 0);
                 if (handlesPos > -1)
                     returnType = returnType.Substring(0, handlesPos).TrimEnd();
 
                 // "(Of T)" style types are flagged only when the whole text is one bracketed
                 // group. "(a)(b)" is not flagged.
-                if (cStrings.StartsWithChar(returnType, '(') && cStrings.EndsWithChar(returnType, ')') && Brackets.MatchingClose(returnType, 0, BracketType.Round) == returnType.Length - 1)
+                if (Extensions.StartsWith(returnType, '(') && Extensions.EndsWith(returnType, ')') && Brackets.MatchingClose(returnType, 0, BracketType.Round) == returnType.Length - 1)
                     isParenthesized = true;
 
                 return returnType;
@@ -644,14 +644,14 @@ namespace LorriVik
 
         internal static bool LineIsEventDeclaration(string lineText)
         {
-            if (cUtil.Pos(lineText, cH.EVENT + " ", 0, false, false, false) > -1)
+            if (cUtil.Pos(lineText, Keywords.Event + " ", 0, false, false, false) > -1)
                 return true;
             return false;
         }
 
         internal static bool LineIsCustomEventDeclaration(string lineText)
         {
-            if (cUtil.Pos(lineText, cH.CUSTOM + " " + cH.EVENT + " ", 0) > -1)
+            if (cUtil.Pos(lineText, Keywords.Custom + " " + Keywords.Event + " ", 0) > -1)
                 return true;
             return false;
         }
@@ -668,11 +668,11 @@ namespace LorriVik
             if (parenPos > -1)
             {
                 string[] split = cUtil.Split(lineText.Trim().Substring(0, parenPos), ' ', false);
-                if (cUtil.EqualsIgnoreCase(split[1], cH.FUNCTION) || cUtil.EqualsIgnoreCase(split[1], cH.SUB))
+                if (cUtil.EqualsIgnoreCase(split[1], Keywords.Function) || cUtil.EqualsIgnoreCase(split[1], Keywords.Sub))
                     return split[2];
-                else if (cUtil.EqualsIgnoreCase(split[2], cH.FUNCTION) || cUtil.EqualsIgnoreCase(split[2], cH.SUB))
+                else if (cUtil.EqualsIgnoreCase(split[2], Keywords.Function) || cUtil.EqualsIgnoreCase(split[2], Keywords.Sub))
                     return split[3];
-                else if (cUtil.EqualsIgnoreCase(split[3], cH.FUNCTION) || cUtil.EqualsIgnoreCase(split[3], cH.SUB))
+                else if (cUtil.EqualsIgnoreCase(split[3], Keywords.Function) || cUtil.EqualsIgnoreCase(split[3], Keywords.Sub))
                     return split[4];
                 return split[5];
             }
@@ -698,26 +698,26 @@ namespace LorriVik
         {
             // "Keyword As" is excluded in each pair, so a variable named Function, Sub, Property
             // or Operator is not taken for a header.
-            if (cUtil.Pos(lineText, cH.FUNCTION + " ", 0) > -1 && cUtil.Pos(lineText, cH.FUNCTION + " " + cH.AS, 0) == -1)
+            if (cUtil.Pos(lineText, Keywords.Function + " ", 0) > -1 && cUtil.Pos(lineText, Keywords.Function + " " + Keywords.As, 0) == -1)
                 return true;
-            if (cUtil.Pos(lineText, cH.SUB + " ", 0) > -1 && cUtil.Pos(lineText, cH.SUB + " " + cH.AS, 0) == -1)
+            if (cUtil.Pos(lineText, Keywords.Sub + " ", 0) > -1 && cUtil.Pos(lineText, Keywords.Sub + " " + Keywords.As, 0) == -1)
                 return true;
-            if (cUtil.Pos(lineText, cH.PROPERTY + " ", 0) > -1 && cUtil.Pos(lineText, cH.PROPERTY + " " + cH.AS, 0) == -1)
+            if (cUtil.Pos(lineText, Keywords.Property + " ", 0) > -1 && cUtil.Pos(lineText, Keywords.Property + " " + Keywords.As, 0) == -1)
                 return true;
-            if (cUtil.Pos(lineText, cH.OPERATOR + " ", 0) > -1 && cUtil.Pos(lineText, cH.OPERATOR + " " + cH.AS, 0) == -1)
+            if (cUtil.Pos(lineText, Keywords.Operator + " ", 0) > -1 && cUtil.Pos(lineText, Keywords.Operator + " " + Keywords.As, 0) == -1)
                 return true;
             return false;
         }
 
         internal static bool LineIsSetAccessor(string lineText)
         {
-            if (cUtil.PosIgnoreCase(lineText, cH.SET, 0, false) > -1)
+            if (cUtil.PosIgnoreCase(lineText, Keywords.Set, 0, false) > -1)
             {
                 string trimmed = lineText.Trim();
                 // Recognises "Set", "Set(...)" and Set with Private, Friend, Protected or
                 // Protected Friend in front. A line like "SetValue = 1" is ruled out, because it
                 // has no space or bracket after Set.
-                if (cUtil.EqualsIgnoreCase(trimmed, cH.SET) || cUtil.StartsWithIgnoreCase(trimmed, cH.SET + "(", true, false) || cUtil.StartsWithIgnoreCase(trimmed, cH.SET + " (", true, false) || cUtil.StartsWithIgnoreCase(trimmed, cH.PRIVATE + " " + cH.SET) || cUtil.StartsWithIgnoreCase(trimmed, cH.FRIEND + " " + cH.SET) || cUtil.StartsWithIgnoreCase(trimmed, cH.PROTECTED + " " + cH.SET) || cUtil.StartsWithIgnoreCase(trimmed, cH.PROTECTED + " " + cH.FRIEND + " " + cH.SET))
+                if (cUtil.EqualsIgnoreCase(trimmed, Keywords.Set) || cUtil.StartsWithIgnoreCase(trimmed, Keywords.Set + "(", true, false) || cUtil.StartsWithIgnoreCase(trimmed, Keywords.Set + " (", true, false) || cUtil.StartsWithIgnoreCase(trimmed, Keywords.Private + " " + Keywords.Set) || cUtil.StartsWithIgnoreCase(trimmed, Keywords.Friend + " " + Keywords.Set) || cUtil.StartsWithIgnoreCase(trimmed, Keywords.Protected + " " + Keywords.Set) || cUtil.StartsWithIgnoreCase(trimmed, Keywords.Protected + " " + Keywords.Friend + " " + Keywords.Set))
                     return true;
             }
             return false;
@@ -733,7 +733,7 @@ namespace LorriVik
         {
             if (skipQueries)
             {
-                if (cUtil.Pos(lineText, cH.FROM, 0, false, false, false) > -1 || cUtil.Pos(lineText, cH.AGGREGATE, 0, false, false, false) > -1)
+                if (cUtil.Pos(lineText, Keywords.From, 0, false, false, false) > -1 || cUtil.Pos(lineText, Keywords.Aggregate, 0, false, false, false) > -1)
                     return false;
             }
 
@@ -761,7 +761,7 @@ namespace LorriVik
                     if (nextChar != '.' && !CodeSearch.IsPartOfQualifiedName(lineText, name, namePos))
                     {
                         string previousWord = Words.GetLastWord(lineText.Substring(0, namePos));
-                        if (namePos <= 0 || !cUtil.EqualsIgnoreCase(previousWord, cH.NEW) && !cUtil.EqualsIgnoreCase(previousWord, cH.RETURN) && !cUtil.EqualsIgnoreCase(previousWord, cH.OF) && !cUtil.EqualsIgnoreCase(previousWord, cH.AS) && !cUtil.EqualsIgnoreCase(previousWord, cH.ISNOT) && !cUtil.EqualsIgnoreCase(previousWord, cH.IS))
+                        if (namePos <= 0 || !cUtil.EqualsIgnoreCase(previousWord, Keywords.New) && !cUtil.EqualsIgnoreCase(previousWord, Keywords.Return) && !cUtil.EqualsIgnoreCase(previousWord, Keywords.Of) && !cUtil.EqualsIgnoreCase(previousWord, Keywords.As) && !cUtil.EqualsIgnoreCase(previousWord, Keywords.IsNot) && !cUtil.EqualsIgnoreCase(previousWord, Keywords.Is))
                             return true;
                     }
                 }
@@ -781,7 +781,7 @@ namespace LorriVik
             // with "x=".
             if (cUtil.StartsWithIgnoreCase(lineText.TrimStart(), name))
             {
-                string compact = cStrings.RemoveSpaces(lineText);
+                string compact = Extensions.RemoveWhiteSpace(lineText);
                 if (cUtil.StartsWithIgnoreCase(compact, name + "=") || cUtil.StartsWithIgnoreCase(compact, name + "+=") || cUtil.StartsWithIgnoreCase(compact, name + "-=") || cUtil.StartsWithIgnoreCase(compact, name + "/=") || cUtil.StartsWithIgnoreCase(compact, name + "*=") || cUtil.StartsWithIgnoreCase(compact, name + "&="))
                     return true;
             }
@@ -790,7 +790,7 @@ namespace LorriVik
 
         internal static bool LineIsShared(string lineText)
         {
-            return cUtil.PosIgnoreCase(lineText, cH.SHARED, 0, false) > -1;
+            return cUtil.PosIgnoreCase(lineText, Keywords.Shared, 0, false) > -1;
         }
 
         /// <summary>
@@ -847,16 +847,16 @@ namespace LorriVik
         internal static void ParseEventDeclaration(string lineText, out string eventName, out string handlerTypeName, out string delegateTypeName, out string typeArguments)
         {
             int parenPos = lineText.IndexOf('(');
-            int asPos = cUtil.Pos(lineText, cH.AS, 0, false, false, false);
+            int asPos = cUtil.Pos(lineText, Keywords.As, 0, false, false, false);
             if (parenPos > -1 && asPos > parenPos)
                 asPos = -1;
 
             if (asPos == -1)
             {
-                int eventPos = cUtil.Pos(lineText, cH.EVENT, 0, false, false, false);
+                int eventPos = cUtil.Pos(lineText, Keywords.Event, 0, false, false, false);
                 // The name starts one character past "Event", so "Event Changed(x)" gives
                 // "Changed".
-                int nameStart = eventPos + cH.EVENT.Length + 1;
+                int nameStart = eventPos + Keywords.Event.Length + 1;
                 if (parenPos == -1)
                     eventName = lineText.Substring(nameStart).Trim();
                 else
@@ -868,10 +868,10 @@ namespace LorriVik
             }
 
             handlerTypeName = "";
-            int typeStart = asPos + cH.AS.Length;
+            int typeStart = asPos + Keywords.As.Length;
             delegateTypeName = Words.GetFirstTerm(lineText.Substring(typeStart).Trim());
             eventName = Words.GetLastWord(lineText.Substring(0, asPos)).Trim();
-            int typePos = cStrings.IndexOfOrdinal(lineText, delegateTypeName, typeStart);
+            int typePos = Extensions.IndexOfOrdinal(lineText, delegateTypeName, typeStart);
             int afterType = typePos + delegateTypeName.Length;
             // Only "(Of " right after the delegate name is taken as type arguments. A plain '('
             // after it is left alone.
@@ -901,17 +901,17 @@ namespace LorriVik
 
         internal static bool LineIsConstructor(string lineText)
         {
-            return cUtil.Pos(lineText, cH.SUB + " " + cH.NEW, 0) > -1;
+            return cUtil.Pos(lineText, Keywords.Sub + " " + Keywords.New, 0) > -1;
         }
 
         internal static string GetForEachVariableName(string lineText)
         {
-            int forEachPos = cUtil.Find(lineText, cH.FOR + " " + cH.EACH + " ", 0);
+            int forEachPos = cUtil.Find(lineText, Keywords.For + " " + Keywords.Each + " ", 0);
             // The extra 2 skips the spaces in "For Each ". If an As clause comes before In, the
             // loop declares its own typed variable, and an empty string is returned.
-            string variableName = Words.GetLeadingIdentifier(lineText.Substring(forEachPos + cH.FOR.Length + cH.EACH.Length + 2));
-            int inPos = cUtil.Pos(lineText, cH.IN, forEachPos, false, false, false);
-            int asPos = cUtil.Pos(lineText, cH.AS, forEachPos, false, false, false);
+            string variableName = Words.GetLeadingIdentifier(lineText.Substring(forEachPos + Keywords.For.Length + Keywords.Each.Length + 2));
+            int inPos = cUtil.Pos(lineText, Keywords.In, forEachPos, false, false, false);
+            int asPos = cUtil.Pos(lineText, Keywords.As, forEachPos, false, false, false);
             if (asPos > forEachPos && asPos < inPos)
                 return "";
             return variableName;
@@ -924,18 +924,18 @@ namespace LorriVik
         internal static string GetAccessModifier(string lineText)
         {
             string trimmed = lineText.Trim();
-            if (cUtil.StartsWithIgnoreCase(trimmed, cH.DIM))
-                return cH.DIM;
-            if (cUtil.StartsWithIgnoreCase(trimmed, cH.PRIVATE))
-                return cUtil.ProperCase(cH.PRIVATE);
-            if (cUtil.StartsWithIgnoreCase(trimmed, cH.PUBLIC))
-                return cUtil.ProperCase(cH.PUBLIC);
-            if (cUtil.StartsWithIgnoreCase(trimmed, cH.FRIEND))
-                return cUtil.ProperCase(cH.FRIEND);
-            if (cUtil.StartsWithIgnoreCase(trimmed, cH.PROTECTED + " " + cH.FRIEND))
-                return cUtil.ProperCase(cH.PROTECTED) + " " + cUtil.ProperCase(cH.FRIEND);
-            if (cUtil.StartsWithIgnoreCase(trimmed, cH.PROTECTED))
-                return cUtil.ProperCase(cH.PROTECTED);
+            if (cUtil.StartsWithIgnoreCase(trimmed, Keywords.Dim))
+                return Keywords.Dim;
+            if (cUtil.StartsWithIgnoreCase(trimmed, Keywords.Private))
+                return cUtil.ProperCase(Keywords.Private);
+            if (cUtil.StartsWithIgnoreCase(trimmed, Keywords.Public))
+                return cUtil.ProperCase(Keywords.Public);
+            if (cUtil.StartsWithIgnoreCase(trimmed, Keywords.Friend))
+                return cUtil.ProperCase(Keywords.Friend);
+            if (cUtil.StartsWithIgnoreCase(trimmed, Keywords.Protected + " " + Keywords.Friend))
+                return cUtil.ProperCase(Keywords.Protected) + " " + cUtil.ProperCase(Keywords.Friend);
+            if (cUtil.StartsWithIgnoreCase(trimmed, Keywords.Protected))
+                return cUtil.ProperCase(Keywords.Protected);
             return "";
         }
 
@@ -973,7 +973,7 @@ namespace LorriVik
         /// </summary>
         internal static bool LineIsVBArrayDeclaration(string typeName)
         {
-            if (cStrings.EndsWithOrdinal(typeName, "Array"))
+            if (Extensions.EndsWithOrdinal(typeName, "Array"))
             {
                 typeName = LineUtil.StripQualifier(typeName);
                 string temp = typeName;
@@ -1006,13 +1006,13 @@ namespace LorriVik
 
         internal static string GetClassHeaderClassName(string lineText)
         {
-            int ret = cUtil.Pos(lineText, cH.CLASS, 0, false, false, false) + cH.CLASS.Length + 1;
+            int ret = cUtil.Pos(lineText, Keywords.Class, 0, false, false, false) + Keywords.Class.Length + 1;
             return Words.GetLeadingIdentifier(lineText.Substring(ret));
         }
 
         internal static string GetModuleHeaderModuleName(string lineText)
         {
-            int ret = cUtil.Pos(lineText, cH.MODULE, 0, false, false, false) + cH.MODULE.Length + 1;
+            int ret = cUtil.Pos(lineText, Keywords.Module, 0, false, false, false) + Keywords.Module.Length + 1;
             return Words.GetLeadingIdentifier(lineText.Substring(ret));
         }
 
@@ -1021,13 +1021,13 @@ namespace LorriVik
             int foundIndex;
             // The last argument excludes "Catch name As", so only a Catch that reuses an existing
             // variable matches.
-            return CodeSearch.FindLine(lines, cH.CATCH + " " + name, SearchScope.Local, index + 1, false, true, out foundIndex, cH.CATCH + " " + name + " " + cH.AS);
+            return CodeSearch.FindLine(lines, Keywords.Catch + " " + name, SearchScope.Local, index + 1, false, true, out foundIndex, Keywords.Catch + " " + name + " " + Keywords.As);
         }
 
         internal static bool IsForEachVariable(string name, List<string> lines, int index)
         {
             int foundIndex;
-            return CodeSearch.FindLine(lines, cH.FOR + " " + cH.EACH + " " + name, SearchScope.Local, index + 1, false, false, out foundIndex, "");
+            return CodeSearch.FindLine(lines, Keywords.For + " " + Keywords.Each + " " + name, SearchScope.Local, index + 1, false, false, out foundIndex, "");
         }
 
         /// <summary>
@@ -1047,7 +1047,7 @@ namespace LorriVik
                 {
                     if (line[0] == '#')
                     {
-                        if (cStrings.StartsWithOrdinal(line, "#define"))
+                        if (Extensions.StartsWithOrdinal(line, "#define"))
                             return false;
                     }
                     else
@@ -1055,12 +1055,12 @@ namespace LorriVik
                         if (line[0] == '<')
                             return false;
 
-                        if (!cStrings.StartsWithOrdinal(line, "//"))
+                        if (!Extensions.StartsWithOrdinal(line, "//"))
                         {
                             string accessModifier = GetAccessModifier(line);
                             // Dim is allowed, because a local Dim inside a body also yields an
                             // access modifier here.
-                            if (accessModifier.Length > 0 && !cUtil.EqualsIgnoreCase(accessModifier, cH.DIM))
+                            if (accessModifier.Length > 0 && !cUtil.EqualsIgnoreCase(accessModifier, Keywords.Dim))
                                 return false;
 
                             if (CodeSearch.IsExecutableStatement(line, true))
@@ -1071,11 +1071,11 @@ namespace LorriVik
                             eStatementType statementType = IdentifyStatementType(line, accessModifier, lines, i, false);
                             if (statementType == eStatementType.FieldDeclaration)
                             {
-                                if (cUtil.PosIgnoreCase(line, cH.SHARED, 0, false) > -1)
+                                if (cUtil.PosIgnoreCase(line, Keywords.Shared, 0, false) > -1)
                                     return false;
-                                if (cUtil.PosIgnoreCase(line, cH.READONLY, 0, false) > -1)
+                                if (cUtil.PosIgnoreCase(line, Keywords.ReadOnly, 0, false) > -1)
                                     return false;
-                                if (cUtil.PosIgnoreCase(line, cH.SHADOWS, 0, false) > -1)
+                                if (cUtil.PosIgnoreCase(line, Keywords.Shadows, 0, false) > -1)
                                     return false;
                             }
                             else
@@ -1096,7 +1096,7 @@ namespace LorriVik
 
         internal static string GetEnumHeaderEnumName(string lineText)
         {
-            int ret = cUtil.Pos(lineText, cH.ENUM, 0, false, false, false) + cH.ENUM.Length + 1;
+            int ret = cUtil.Pos(lineText, Keywords.Enum, 0, false, false, false) + Keywords.Enum.Length + 1;
             return Words.GetLeadingIdentifier(lineText.Substring(ret));
         }
 
@@ -1126,20 +1126,20 @@ namespace LorriVik
                 if (closePos > -1)
                 {
                     string rest = lineText.Substring(closePos + 1).TrimStart();
-                    if (cStrings.StartsWithChar(rest, '='))
+                    if (Extensions.StartsWith(rest, '='))
                         assignmentOperator = "=";
-                    else if (cStrings.StartsWithOrdinal(rest, "+="))
+                    else if (Extensions.StartsWithOrdinal(rest, "+="))
                         assignmentOperator = "+=";
-                    else if (cStrings.StartsWithOrdinal(rest, "-="))
+                    else if (Extensions.StartsWithOrdinal(rest, "-="))
                         assignmentOperator = "-=";
-                    else if (cStrings.StartsWithOrdinal(rest, "*="))
+                    else if (Extensions.StartsWithOrdinal(rest, "*="))
                         assignmentOperator = "*=";
-                    else if (cStrings.StartsWithOrdinal(rest, "/="))
+                    else if (Extensions.StartsWithOrdinal(rest, "/="))
                         assignmentOperator = "/=";
 
                     if (assignmentOperator.Length > 0)
                     {
-                        int operatorPos = cStrings.IndexOfOrdinal(lineText, assignmentOperator, closePos + 1);
+                        int operatorPos = Extensions.IndexOfOrdinal(lineText, assignmentOperator, closePos + 1);
                         value = lineText.Substring(operatorPos + assignmentOperator.Length).Trim();
                         return true;
                     }
@@ -1180,7 +1180,7 @@ namespace LorriVik
                                         return;
                                     // Records when a bracketed group is followed by IsNot, as in
                                     // "(x) IsNot Nothing". The scan still goes on past the group.
-                                    if (cUtil.StartsWithIgnoreCase(lineText.Substring(startingPos + 1).Trim(), cH.ISNOT))
+                                    if (cUtil.StartsWithIgnoreCase(lineText.Substring(startingPos + 1).Trim(), Keywords.IsNot))
                                         followedByIsNot = true;
                                 }
                                 else if (found_ch == '[')
@@ -1345,7 +1345,7 @@ namespace LorriVik
         {
             // On a line starting with '#', such as a #Const directive, '=' is always an
             // assignment.
-            if (cStrings.StartsWithChar(lineText.TrimStart(), '#'))
+            if (Extensions.StartsWith(lineText.TrimStart(), '#'))
                 return true;
 
             if (idx + 1 < lineText.Length)
@@ -1373,12 +1373,12 @@ namespace LorriVik
                         return false;
                 }
                 // An '=' quoted as the character literal "'='" is text, not an operator.
-                if (idx - 1 == cStrings.IndexOfOrdinal(lineText, "'='", idx - 1))
+                if (idx - 1 == Extensions.IndexOfOrdinal(lineText, "'='", idx - 1))
                     return false;
             }
 
             //query expressions
-            if (cUtil.Pos(lineText, cH.FROM, 0) > -1 || cUtil.Pos(lineText, cH.AGGREGATE, 0) > -1)
+            if (cUtil.Pos(lineText, Keywords.From, 0) > -1 || cUtil.Pos(lineText, Keywords.Aggregate, 0) > -1)
             {
                 if (Words.GetFirstTerm(lineText.Substring(idx + 1)) == "Group")
                     return false;
@@ -1386,10 +1386,10 @@ namespace LorriVik
                 string rangeVariable = Words.GetLastTerm(lineText.Substring(0, idx));
                 if (rangeVariable.Length > 0)
                 {
-                    int rangeVariablePos = cStrings.LastIndexOfOrdinal(lineText, rangeVariable, idx);
+                    int rangeVariablePos = Extensions.LastIndexOfOrdinal(lineText, rangeVariable, idx);
                     if (rangeVariablePos > -1)
                     {
-                        if (cStrings.EndsWithChar(lineText.Substring(0, rangeVariablePos).TrimEnd(), ','))
+                        if (Extensions.EndsWith(lineText.Substring(0, rangeVariablePos).TrimEnd(), ','))
                             return false;
 
                         string queryKeyword = Words.GetLastTerm(lineText.Substring(0, rangeVariablePos));
@@ -1400,12 +1400,12 @@ namespace LorriVik
             }
 
             //object initializers: {.x = 10, .y = 20}
-            if (Brackets.IsInside(lineText, idx, BracketType.Curly))
+            if (BracketHelper.IsInsideBrackets(lineText, idx, BracketType.Curly))
             {
                 string memberName = Words.GetLastTerm(lineText.Substring(0, idx));
                 if (memberName.Length > 0 && memberName[0] == '.')
                 {
-                    int memberPos = cStrings.LastIndexOfOrdinal(lineText, memberName, idx);
+                    int memberPos = Extensions.LastIndexOfOrdinal(lineText, memberName, idx);
                     if (memberPos > 0)
                     {
                         char before = cUtil.PrevNonSpaceChar(lineText, memberPos - 1);
@@ -1420,14 +1420,14 @@ namespace LorriVik
             string target = Words.GetLastTerm(lineText.Substring(0, idx));
             if (target.Length > 0)
             {
-                int targetPos = cStrings.LastIndexOfOrdinal(lineText, target, idx);
-                if (cStrings.EndsWithOrdinal(lineText.Substring(0, targetPos).TrimEnd(), "=>"))
+                int targetPos = Extensions.LastIndexOfOrdinal(lineText, target, idx);
+                if (Extensions.EndsWithOrdinal(lineText.Substring(0, targetPos).TrimEnd(), "=>"))
                     return false;
             }
 
-            if (Brackets.IsInside(lineText, idx, BracketType.Round))
+            if (BracketHelper.IsInsideBrackets(lineText, idx, BracketType.Round))
             {
-                if (cUtil.StartsWithIgnoreCase(lineText.TrimStart(), cH.FOR) || cUtil.StartsWithIgnoreCase(lineText.TrimStart(), cH.USING))
+                if (cUtil.StartsWithIgnoreCase(lineText.TrimStart(), Keywords.For) || cUtil.StartsWithIgnoreCase(lineText.TrimStart(), Keywords.Using))
                 {
                     int openPos = lineText.IndexOf('(');
                     int closePos = Brackets.MatchingClose(lineText, openPos, BracketType.Round);
@@ -1437,14 +1437,14 @@ namespace LorriVik
                     string withoutParens = lineText.Remove(closePos, 1);
                     withoutParens = withoutParens.Remove(openPos, 1);
                     int adjustedPos = idx - 1;
-                    if (!Brackets.IsInside(withoutParens, adjustedPos, BracketType.Round))
+                    if (!BracketHelper.IsInsideBrackets(withoutParens, adjustedPos, BracketType.Round))
                         return false;
                 }
                 else
                     return true;
             }
 
-            if (cUtil.StartsWithIgnoreCase(lineText.TrimStart(), cH.RETURN + " "))
+            if (cUtil.StartsWithIgnoreCase(lineText.TrimStart(), Keywords.Return + " "))
                 return true;
 
             // The first '=' on an ordinary line is not an assignment by this rule. That is checked
@@ -1462,11 +1462,11 @@ namespace LorriVik
             myClassPos = -1;
             // MyBase.New is checked first, then Me.New, then MyClass.New. Only the first match
             // found has its position set, and the other positions stay -1.
-            if ((myBasePos = cUtil.Pos(lineText, cH.MYBASE + "." + cH.NEW, 0)) <= -1)
+            if ((myBasePos = cUtil.Pos(lineText, cH.MYBASE + "." + Keywords.New, 0)) <= -1)
             {
-                if ((mePos = cUtil.Pos(lineText, cH.ME + "." + cH.NEW, 0)) <= -1)
+                if ((mePos = cUtil.Pos(lineText, cH.ME + "." + Keywords.New, 0)) <= -1)
                 {
-                    return (myClassPos = cUtil.Pos(lineText, "MyClass." + cH.NEW, 0)) > -1;
+                    return (myClassPos = cUtil.Pos(lineText, "MyClass." + Keywords.New, 0)) > -1;
                 }
             }
 
@@ -1511,13 +1511,13 @@ namespace LorriVik
                     {
                         if (CurrentTypeMembers.IsConstant(argument))
                             isConstant = true;
-                        else if (argument == cH.MYBASE || argument == cH.BASE)
+                        else if (argument == cH.MYBASE || argument == Keywords.Base)
                             isBaseReference = true;
                     }
                     else
                         isMember = Members.IsFieldOrProperty(argument, out isProperty);
                 }
-                else if (cUtil.StartsWithIgnoreCase(argument, cH.ADDRESS_OF, false, true))
+                else if (cUtil.StartsWithIgnoreCase(argument, Keywords.AddressOf, false, true))
                     isAddressOf = true;
                 else if (cUtil.StartsWithIgnoreCase(argument, cH.ARRAY))
                     isArrayArgument = true;
@@ -1533,17 +1533,17 @@ namespace LorriVik
                         else
                         {
                             string callee = argument.Substring(0, openPos);
-                            if (cStrings.EndsWithOrdinal(callee, ".ToString"))
+                            if (Extensions.EndsWithOrdinal(callee, ".ToString"))
                                 isFunctionCall = true;
-                            else if (cStrings.IndexOfOrdinal(callee, "Convert.To") > -1)
+                            else if (Extensions.IndexOfOrdinal(callee, "Convert.To") > -1)
                                 isFunctionCall = true;
-                            else if (cStrings.EndsWithOrdinal(callee, ".Item"))
+                            else if (Extensions.EndsWithOrdinal(callee, ".Item"))
                                 isIndexed = true;
                             else
                             {
                                 foreach (string suffix in CodeSearch.ConversionMethodSuffixes)
                                 {
-                                    if (cStrings.EndsWithOrdinal(callee, suffix))
+                                    if (Extensions.EndsWithOrdinal(callee, suffix))
                                     {
                                         isFunctionCall = true;
                                         break;
@@ -1689,7 +1689,7 @@ namespace LorriVik
             name = split[0].Trim();
             if (split.Length == 1)
             {
-                typeName = cUtil.ProperCase(cH.OBJECT);
+                typeName = cUtil.ProperCase(Keywords.Object);
                 return;
             }
             typeName = split[2].Trim();
@@ -1717,7 +1717,7 @@ namespace LorriVik
         {
             // Assumes the trimmed line starts with the Namespace keyword. Whatever follows is
             // returned as the name.
-            return lineText.Trim().Substring(cH.NAMESPACE.Length).Trim();
+            return lineText.Trim().Substring(Keywords.Namespace.Length).Trim();
         }
 
         /// <summary>
@@ -1763,7 +1763,7 @@ namespace LorriVik
                     string typeName;
                     // MyBase and base events have no declared variable type, so only the file and
                     // handler lookups can succeed.
-                    if (objectName == cH.MYBASE || objectName == cH.BASE)
+                    if (objectName == cH.MYBASE || objectName == Keywords.Base)
                         typeName = "";
                     else
                     {
@@ -1782,9 +1782,9 @@ namespace LorriVik
             // arguments after EventArgs are carried over.
             int argsPos = -1;
             if (fromParameterList)
-                argsPos = cUtil.LastPos(signature, cH.EVENT_ARGS + " ", signature.Length - 1, true, false);
+                argsPos = cUtil.LastPos(signature, Keywords.EventArgs + " ", signature.Length - 1, true, false);
             else
-                argsPos = cUtil.LastPos(signature, cH.EVENT_ARGS, signature.Length - 1, true, false);
+                argsPos = cUtil.LastPos(signature, Keywords.EventArgs, signature.Length - 1, true, false);
 
             if (argsPos == -1)
                 return DELEGATE_KEYWORD;
@@ -1802,12 +1802,12 @@ namespace LorriVik
             }
             else
             {
-                int spacePos = cStrings.LastIndexOfOrdinal(signature, " ", argsPos);
+                int spacePos = Extensions.LastIndexOfOrdinal(signature, " ", argsPos);
                 if (spacePos > 0)
                 {
-                    if (cStrings.StartsWithOrdinal(signature.Substring(argsPos + cH.EVENT_ARGS.Length).TrimStart(), "(Of "))
+                    if (Extensions.StartsWithOrdinal(signature.Substring(argsPos + Keywords.EventArgs.Length).TrimStart(), "(Of "))
                     {
-                        int ofPos = cStrings.IndexOfOrdinal(signature, "(Of ", argsPos);
+                        int ofPos = Extensions.IndexOfOrdinal(signature, "(Of ", argsPos);
                         int closePos = Brackets.MatchingClose(signature, ofPos, BracketType.Round);
                         if (closePos > -1)
                             genericArguments = signature.Substring(ofPos, 1 + closePos - ofPos);
@@ -1847,7 +1847,7 @@ namespace LorriVik
                 if (nextChar == '(')
                 {
                     int parenPos = lineText.IndexOf('(', afterAwait);
-                    if (parenPos + 1 < lineText.Length && cStrings.StartsWithOrdinal(lineText.Substring(parenPos + 1).TrimStart(), "new "))
+                    if (parenPos + 1 < lineText.Length && Extensions.StartsWithOrdinal(lineText.Substring(parenPos + 1).TrimStart(), "new "))
                         return true;
                 }
                 else if (Words.IsIdentifierChar(nextChar))
@@ -1913,7 +1913,7 @@ namespace LorriVik
             if (nextIndex > -1)
             {
                 string nextLine = lines[nextIndex].Trim();
-                if (cStrings.StartsWithOrdinal(nextLine, name))
+                if (Extensions.StartsWithOrdinal(nextLine, name))
                 {
                     int nameLength = name.Length;
                     if (cUtil.NextNonSpaceChar(nextLine, nameLength) == '=')
@@ -1966,10 +1966,10 @@ namespace LorriVik
 
             if (attributeText.Contains("Extension"))
             {
-                string compact = cStrings.RemoveSpaces(attributeText);
+                string compact = Extensions.RemoveWhiteSpace(attributeText);
                 if (squareBrackets)
-                    return compact == "[Extension]" || cStrings.StartsWithOrdinal(compact, "[Extension()") || cStrings.StartsWithOrdinal(compact, "[Extension,") || cStrings.EndsWithOrdinal(compact, "Extension()]") || cStrings.EndsWithOrdinal(compact, ",Extension]");
-                return compact == "<Extension>" || cStrings.StartsWithOrdinal(compact, "<Extension()") || cStrings.StartsWithOrdinal(compact, "<Extension,") || cStrings.EndsWithOrdinal(compact, "Extension()>") || cStrings.EndsWithOrdinal(compact, ",Extension>");
+                    return compact == "[Extension]" || Extensions.StartsWithOrdinal(compact, "[Extension()") || Extensions.StartsWithOrdinal(compact, "[Extension,") || Extensions.EndsWithOrdinal(compact, "Extension()]") || Extensions.EndsWithOrdinal(compact, ",Extension]");
+                return compact == "<Extension>" || Extensions.StartsWithOrdinal(compact, "<Extension()") || Extensions.StartsWithOrdinal(compact, "<Extension,") || Extensions.EndsWithOrdinal(compact, "Extension()>") || Extensions.EndsWithOrdinal(compact, ",Extension>");
             }
             return false;
         }

@@ -61,7 +61,7 @@ namespace VBConverter
                     int index = -1;
                     // Searching from index + 1 lets a match at position 0 be found on the first
                     // pass, because index starts at -1.
-                    while ((index = StringHelper.IndexOfWord(cs, name, index + 1)) > -1)
+                    while ((index = StringFunctions.IndexOfUnqualifiedWord(cs, name, index + 1)) > -1)
                     {
                         bool isGeneric;
                         if (TypeContext.IsTypeUsage(cs, index, name, name, out isGeneric))
@@ -72,7 +72,7 @@ namespace VBConverter
                             if (!alreadyQualified)
                             {
                                 string qualifiedName = declared[d].Namespace + "." + name;
-                                StringHelper.ReplaceAt(ref cs, index, name.Length, qualifiedName);
+                                StringFunctions.ReplaceAt(ref cs, index, name.Length, qualifiedName);
                                 // Jumps past the inserted text so the name inside the new
                                 // qualified form is not matched again. For "Foo" in namespace
                                 // "A.B", the replacement "A.B.Foo" is 7 characters long, so the
@@ -100,7 +100,7 @@ namespace VBConverter
                 qualifier = ExpressionParser.GetQualifier(code, index);
                 // The leading dot in the suffix test stops a namespace that only shares a tail
                 // with the qualifier from matching.
-                if (qualifier == typeNamespace || StringHelper.EndsWithOrdinal(qualifier, "." + typeNamespace))
+                if (qualifier == typeNamespace || Extensions.EndsWithOrdinal(qualifier, "." + typeNamespace))
                 {
                     alreadyQualified = true;
                     return;
@@ -189,7 +189,7 @@ namespace VBConverter
 
             // Imports and Namespace lines name namespaces rather than types, so prefixing them
             // would corrupt the statement.
-            if (StringHelper.IndexOfKeyword(line, VBKeywords.Imports, 0, false) > -1 || StringHelper.IndexOfKeyword(line, VBKeywords.Namespace, 0, false) > -1)
+            if (StringHelper.IndexOfKeyword(line, VBKeywords.Imports, 0, false) > -1 || StringHelper.IndexOfKeyword(line, Keywords.Namespace, 0, false) > -1)
             {
                 return;
             }
@@ -265,13 +265,13 @@ namespace VBConverter
                         string rest = line.Substring(afterName).TrimStart();
                         // A name followed by As or Handles is a declared member or parameter name,
                         // not a type reference.
-                        if (StringHelper.StartsWithOrdinal(rest, VBKeywords.As) || StringHelper.StartsWithOrdinal(rest, VBKeywords.Handles))
+                        if (Extensions.StartsWithOrdinal(rest, Keywords.As) || Extensions.StartsWithOrdinal(rest, Keywords.Handles))
                         {
                             continue;
                         }
                         // A name that is the last item inside parentheses following a type
                         // operator is that operator's argument and is left as written.
-                        if (StringHelper.NextNonWhitespaceChar(line, afterName) == ')')
+                        if (StringFunctions.NextNonWhitespaceChar(line, afterName) == ')')
                         {
                             int closingIndex = line.IndexOf(')', afterName);
                             int openingIndex = BracketMatcher.FindOpening(line, closingIndex, BracketType.Round);
@@ -281,7 +281,7 @@ namespace VBConverter
                                 bool isOperatorArgument = false;
                                 foreach (string typeOperator in TypeOperators.Names)
                                 {
-                                    if (WordHelper.EndsWithWord(beforeParenthesis, typeOperator))
+                                    if (StringFunctions.EndsWithWord(beforeParenthesis, typeOperator))
                                     {
                                         isOperatorArgument = true;
                                         break;
@@ -328,7 +328,7 @@ namespace VBConverter
                     // The rewrite is tried on a copy first. It is kept only if the bare name would
                     // not already resolve at this position.
                     string candidate = line;
-                    StringHelper.ReplaceAt(ref candidate, index, name.Length, type.Namespace + "." + name);
+                    StringFunctions.ReplaceAt(ref candidate, index, name.Length, type.Namespace + "." + name);
                     int candidateIndex = index + (type.Namespace + ".").Length;
                     TypeReferenceInfo referenceInfo = null;
                     if (isClassList)
@@ -368,7 +368,7 @@ namespace VBConverter
                         qualifiedName = type.Namespace + "." + name;
                     }
 
-                    StringHelper.ReplaceAt(ref line, index, name.Length, qualifiedName);
+                    StringFunctions.ReplaceAt(ref line, index, name.Length, qualifiedName);
                     index += qualifiedName.Length - 1;
                     qualified = true;
                 }

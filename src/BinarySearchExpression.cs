@@ -24,7 +24,7 @@ internal static class BinarySearchExpression
                         if (StringHelper.CharAt(text, cStart + 1) != ']') // an empty array - leave as is
                         {
                             int squareCloseIndex;
-                            int rCloseIndex = BracketMatcher.FindClosingBracket(text, cStart, BracketType.Square, item.DimensionCount, out squareCloseIndex);
+                            int rCloseIndex = BracketHelper.FindMatchingClose(text, cStart, BracketType.Square, item.DimensionCount, out squareCloseIndex);
                             if (rCloseIndex > -1)
                             {
                                 ArrayTranslator.ConvertArrayBrackets(ref text, cStart, ref rCloseIndex);
@@ -64,7 +64,7 @@ internal static class BinarySearchExpression
                     {
                         int cStart = text.IndexOf('[', index); // can be [,], [,,], [,,,], etc.
 
-                        int sIndex = BracketMatcher.FindMatchingBracket(text, cStart, BracketType.Square);
+                        int sIndex = BracketHelper.FindMatchingClose(text, cStart, BracketType.Square);
 
                         if (sIndex > -1)
                         {
@@ -87,7 +87,7 @@ internal static class BinarySearchExpression
 
                         if (StringHelper.CharAt(text, cStart + 1) != ']') // an empty array - leave as is
                         {
-                            int sIndex = BracketMatcher.FindMatchingBracket(text, cStart, BracketType.Square);
+                            int sIndex = BracketHelper.FindMatchingClose(text, cStart, BracketType.Square);
 
                             if (sIndex > -1)
                             {
@@ -138,7 +138,7 @@ internal static class BinarySearchExpression
                 else
                     valOper = "="; 
             }
-            else if (cThis == '!' && Extensions.StartsWith(right, "!="))
+            else if (cThis == '!' && Extensions.StartsWithOrdinal(right, "!="))
                 valOper = "!=";
             else if (cThis == '<')
             {
@@ -162,17 +162,17 @@ internal static class BinarySearchExpression
                 else if (sStr != '>')
                     valOper = ">";
             }
-            else if (operand.IsString && cThis == '+' && Extensions.StartsWith(right, "+="))
+            else if (operand.IsString && cThis == '+' && Extensions.StartsWithOrdinal(right, "+="))
                 valOper = "+="; // String ONLY
             else if (!operand.ExcludeCompoundAssignment && operand.NumericType != NumericKind.None)
             {
-                if (cThis == '+' && Extensions.StartsWith(right, "+="))
+                if (cThis == '+' && Extensions.StartsWithOrdinal(right, "+="))
                     valOper = "+=";
-                else if (cThis == '-' && Extensions.StartsWith(right, "-="))
+                else if (cThis == '-' && Extensions.StartsWithOrdinal(right, "-="))
                     valOper = "-=";
-                else if (cThis == '*' && Extensions.StartsWith(right, "*="))
+                else if (cThis == '*' && Extensions.StartsWithOrdinal(right, "*="))
                     valOper = "*=";
-                else if (cThis == '/' && Extensions.StartsWith(right, "/="))
+                else if (cThis == '/' && Extensions.StartsWithOrdinal(right, "/="))
                     valOper = "/=";
             }
 
@@ -200,7 +200,7 @@ internal static class BinarySearchExpression
                 if (Extensions.EndsWith(valRight, ')') && valOper == "=")
                 {
                     valPartMoverIndex = valRightIndex + valRight.Length;
-                    if (valPartMoverIndex < line.Length && StringHelper.CharAt(line, valPartMoverIndex) == '=' && Extensions.StartsWith(line.Substring(valPartMoverIndex).TrimStart(), "=>"))
+                    if (valPartMoverIndex < line.Length && StringHelper.CharAt(line, valPartMoverIndex) == '=' && Extensions.StartsWithOrdinal(line.Substring(valPartMoverIndex).TrimStart(), "=>"))
                     { // e.g. (byte) 'N' => 2, // (byte) is a cast and the '=>' is a map to element indicator - e.g. assign default enum value
                         valRight = line.Substring(operEndIndex).TrimStart();
                         valRightLen = valRight.Length;
@@ -215,14 +215,14 @@ internal static class BinarySearchExpression
                 {
                     StringFunctions.ReplaceAt(ref line, valRightIndex, valRightLen, valRight);
                     
-                    if (Extensions.StartsWith(valRight, "default("))
+                    if (Extensions.StartsWithOrdinal(valRight, "default("))
                     {
                         right = line.Substring(operandEnd).TrimStart();
 
-                        if (Extensions.StartsWith(right, "== default("))
+                        if (Extensions.StartsWithOrdinal(right, "== default("))
                         {
                             int parenIndex = line.IndexOf('(', operandEnd); // the index of the most left paren following the operand
-                            int lastParenIndex = BracketMatcher.FindMatchingBracket(line, parenIndex, BracketType.Round); // find the matching last paren of this paren
+                            int lastParenIndex = BracketHelper.FindMatchingClose(line, parenIndex, BracketType.Round); // find the matching last paren of this paren
                             if (lastParenIndex > -1)
                             {
                                 // The span runs from the operand's end through the closing
@@ -232,10 +232,10 @@ internal static class BinarySearchExpression
                                 StringFunctions.ReplaceAt(ref line, operandEnd, 1 + lastParenIndex - operandEnd, ".Equals(" + valRight + ")"); // to accommodate negative number default values
                             }
                         }
-                        else if(Extensions.StartsWith(right, "!= default("))
+                        else if(Extensions.StartsWithOrdinal(right, "!= default("))
                         {
                             int parenIndex = line.IndexOf('(', operandEnd); // the index of the most left paren following the operand
-                            int lastParenIndex = BracketMatcher.FindMatchingBracket(line, parenIndex, BracketType.Round); // find the matching last paren of this paren
+                            int lastParenIndex = BracketHelper.FindMatchingClose(line, parenIndex, BracketType.Round); // find the matching last paren of this paren
                             if (lastParenIndex > -1)
                             {
                                 StringFunctions.ReplaceAt(ref line, operandEnd, 1 + lastParenIndex - operandEnd, ".Equals(" + valRight + ")"); // to accommodate negative number default values
@@ -261,15 +261,15 @@ internal static class BinarySearchExpression
             if (left.Length > 0)
             {
                 string valOper = "";
-                if (Extensions.EndsWith(left, "=="))
+                if (Extensions.EndsWithOrdinal(left, "=="))
                     valOper = "==";
-                else if (Extensions.EndsWith(left, "<="))
+                else if (Extensions.EndsWithOrdinal(left, "<="))
                     valOper = "<=";
                 else if (Extensions.EndsWith(left, '<'))
                     valOper = "<";
-                else if (Extensions.EndsWith(left, ">="))
+                else if (Extensions.EndsWithOrdinal(left, ">="))
                     valOper = ">=";
-                else if (Extensions.EndsWith(left, "<>"))
+                else if (Extensions.EndsWithOrdinal(left, "<>"))
                     valOper = "<>";
                 else if (Extensions.EndsWith(left, '>'))
                 {
@@ -278,7 +278,7 @@ internal static class BinarySearchExpression
                     if (BracketHelper.FindClosingAngleBracket(line, line.LastIndexOf('>', operandStart - 1)) == -1)
                         valOper = ">";
                 }
-                else if (Extensions.EndsWith(left, "!="))
+                else if (Extensions.EndsWithOrdinal(left, "!="))
                     valOper = "!=";
 
                 if (valOper.Length > 0)

@@ -264,7 +264,7 @@ using System.Linq;
             // An expression wholly wrapped in one matching pair of round brackets is returned
             // unchanged, for example "(a + b)". "(a)(b)" fails the test because its first bracket
             // closes early.
-            if (Extensions.StartsWith(vbExpression, '(') && Extensions.EndsWith(vbExpression, ')') && BracketMatcher.FindClosingBracket(vbExpression, 0, BracketType.Round) == vbExpression.Length - 1)
+            if (Extensions.StartsWith(vbExpression, '(') && Extensions.EndsWith(vbExpression, ')') && BracketHelper.FindMatchingClose(vbExpression, 0, BracketType.Round) == vbExpression.Length - 1)
             {
                 return vbExpression;
             }
@@ -424,10 +424,10 @@ using System.Linq;
 
             // A DirectCast or CType counts when its second argument is a VB namespace type. This
             // needs exactly two top-level arguments and a matched closing bracket.
-            if (Extensions.StartsWith(expression, "DirectCast(") || Extensions.StartsWith(expression, "CType("))
+            if (Extensions.StartsWithOrdinal(expression, "DirectCast(") || Extensions.StartsWithOrdinal(expression, "CType("))
             {
                 int openIndex = expression.IndexOf('(');
-                int closeIndex = BracketMatcher.FindClosingBracket(expression, openIndex, BracketType.Round);
+                int closeIndex = BracketHelper.FindMatchingClose(expression, openIndex, BracketType.Round);
                 if (closeIndex > -1)
                 {
                     string arguments = BracketHelper.GetBracketContents(expression, openIndex, BracketType.Round).Trim();

@@ -32,7 +32,7 @@ internal static class SyntaxHighlighter
 				int quoteFind = -1;
 				// Each match restarts one past the previous hit, so overlapping backslash-quote
 				// runs are all visited.
-				while ((quoteFind = Extensions.IndexOfChar(output, "\\\"", quoteFind + 1)) > -1)
+				while ((quoteFind = Extensions.IndexOfOrdinal(output, "\\\"", quoteFind + 1)) > -1)
 				{
 					if (ParseUtil.IsDoubleQuote(output, quoteFind + 1))
 					{
@@ -72,7 +72,7 @@ internal static class SyntaxHighlighter
 
 						if (isBlockComment)
 						{
-							isCommentStart = Extensions.StartsWith(line.TrimStart(), "/*");
+							isCommentStart = Extensions.StartsWithOrdinal(line.TrimStart(), "/*");
 						}
 					}
 
@@ -92,11 +92,11 @@ internal static class SyntaxHighlighter
 								SetMods(types, box, line, term, checkStrings, lineStart);
 							}
 
-							comEndInd = Extensions.IndexOfChar(line, "*/");
+							comEndInd = Extensions.IndexOfOrdinal(line, "*/");
 							// additional check to see if there is a new block comment after the end of the previous one
-							if (comEndInd > -1 && comEndInd + 2 < line.Length && Extensions.StartsWith(line.Substring(comEndInd + 2).TrimStart(), "/*"))
+							if (comEndInd > -1 && comEndInd + 2 < line.Length && Extensions.StartsWithOrdinal(line.Substring(comEndInd + 2).TrimStart(), "/*"))
 							{
-								comEndInd = Extensions.IndexOfChar(line, "*/", comEndInd + 2);
+								comEndInd = Extensions.IndexOfOrdinal(line, "*/", comEndInd + 2);
 							}
 						}
 						else
@@ -177,7 +177,7 @@ internal static class SyntaxHighlighter
 		int strBeg = -1;
 		while (strBeg < line.Length - 1)
 		{
-			strBeg = Extensions.IndexOfChar(line, "\"", strBeg + 1);
+			strBeg = Extensions.IndexOfOrdinal(line, "\"", strBeg + 1);
 			if (strBeg == -1 || (termSpaceChars != -1 && strBeg >= termSpaceChars))
 			{
 				break;
@@ -196,7 +196,7 @@ internal static class SyntaxHighlighter
 				// not treated as escapes.
 				if (isVBOrJava || convertingToCPlus)
 				{
-					terminatorDoubleQuote = Extensions.IndexOfChar(line, "\"", strBeg + 1);
+					terminatorDoubleQuote = Extensions.IndexOfOrdinal(line, "\"", strBeg + 1);
 				}
 				else
 				{
@@ -204,7 +204,7 @@ internal static class SyntaxHighlighter
 					int termDoubleQuoteOther = strBeg;
 					while (true)
 					{
-						termDoubleQuoteOther = Extensions.IndexOfChar(line, "\"", termDoubleQuoteOther + 1);
+						termDoubleQuoteOther = Extensions.IndexOfOrdinal(line, "\"", termDoubleQuoteOther + 1);
 						if (termDoubleQuoteOther == -1)
 						{
 							startcomment = true;
@@ -232,7 +232,7 @@ internal static class SyntaxHighlighter
 								// match.
 								line = line.Replace("\"\"", "**");
 
-								termDoubleQuoteOther = Extensions.IndexOfChar(line, "\"", 0);
+								termDoubleQuoteOther = Extensions.IndexOfOrdinal(line, "\"", 0);
 								if (termDoubleQuoteOther > -1)
 								{
 									// The closing quote is included, hence the + 1 length.
@@ -377,7 +377,7 @@ internal static class SyntaxHighlighter
 		{
 			// "async" is only colored on lines starting with an access modifier, so a variable
 			// named async elsewhere keeps its color.
-			if (Extensions.StartsWith(line.TrimStart(), "public") || Extensions.StartsWith(line.TrimStart(), "private") || Extensions.StartsWith(line.TrimStart(), "internal") || Extensions.StartsWith(line.TrimStart(), "protected"))
+			if (Extensions.StartsWithOrdinal(line.TrimStart(), "public") || Extensions.StartsWithOrdinal(line.TrimStart(), "private") || Extensions.StartsWithOrdinal(line.TrimStart(), "internal") || Extensions.StartsWithOrdinal(line.TrimStart(), "protected"))
 			{
 				CheckAndApplyTypes(box, line, "async", term, checkStrings, lineStart);
 			}
@@ -413,7 +413,7 @@ internal static class SyntaxHighlighter
 				CheckAndApplyTypes(box, line, "equals", term, checkStrings, lineStart);
 			}
 
-			if (Extensions.StartsWith(line.TrimStart(), "catch"))
+			if (Extensions.StartsWithOrdinal(line.TrimStart(), "catch"))
 			{
 				CheckAndApplyTypes(box, line, "when", term, checkStrings, lineStart);
 			}
@@ -464,7 +464,7 @@ internal static class SyntaxHighlighter
 					}
 					else
 					{
-						int thenIndex = Extensions.LastIndexOfChar(line, "Then");
+						int thenIndex = Extensions.LastIndexOfOrdinal(line, "Then");
 						box.Select(thenIndex + lineStart + 1, 4);
 						box.SelectionColor = TorbeLio.GetSnippetColor(SnippetColorItem.PreprocessorTermItems);
 					}

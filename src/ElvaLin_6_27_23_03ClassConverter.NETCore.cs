@@ -1649,7 +1649,7 @@ internal static class TypeInference
 			return false;
 		}
 
-		if(expression == Keywords.CSharpNull)
+		if(expression == Keywords.NullLiteral)
 		{
 			expressionTypeCache.Add(cacheKey, null);
 			return false;
@@ -2045,7 +2045,7 @@ internal static class TypeInference
 		}
 		// Array initializers: a leading brace, or a C# "new T[...] {...}" form. The element type
 		// comes from the first element, and the rank from the number of opening braces.
-		if(expression[0] == '{' || (_g1888._g1893 == CodeLanguage.CSharpCode && Extensions.IndexOfChar(expression, '[') > -1 && Extensions.StartsWithOrdinal(Extensions.RemoveWhiteSpace(expression), Keywords.CSharpNew + "[")))
+		if(expression[0] == '{' || (_g1888._g1893 == CodeLanguage.CSharpCode && Extensions.IndexOfChar(expression, '[') > -1 && Extensions.StartsWithOrdinal(Extensions.RemoveWhiteSpace(expression), Keywords.NewKeyword + "[")))
 		{
 			bool endsWithIndexer = false;
 
@@ -2549,7 +2549,7 @@ internal static class TypeInference
 			return false;
 
 		// The null or nothing literal matches any parameter type.
-		if(expression == Keywords.CSharpNull)
+		if(expression == Keywords.NullLiteral)
 			return true;
 
 		string expressionTypeName = GetExpressionTypeName(expression, true);

@@ -30,7 +30,7 @@ internal static class ExpressionConverter
 				if (TextUtilities.CharAt(line, keywordPos + keyword.Length) == '(')
 				{
 					int openPos = Extensions.IndexOfChar(line, '(', keywordPos);
-					int closePos = BracketMatcher.FindClosingBracket(line, openPos, BracketType.Round);
+					int closePos = BracketHelper.FindMatchingClose(line, openPos, BracketType.Round);
 					// Requires text after the closing bracket that starts with "As ", which keeps
 					// plain calls such as Function(x) without a return type untouched.
 					if (closePos > -1 && closePos < line.Length - 1 && StringFunctions.StartsWithWord(line.Substring(closePos + 1).TrimStart(), Keywords.As + " "))
@@ -69,7 +69,7 @@ internal static class ExpressionConverter
 				if (TextUtilities.CharAt(line, keywordPos + keyword.Length) == '(')
 				{
 					int openPos = Extensions.IndexOfChar(line, '(', keywordPos);
-					int closePos = BracketMatcher.FindClosingBracket(line, openPos, BracketType.Round);
+					int closePos = BracketHelper.FindMatchingClose(line, openPos, BracketType.Round);
 					if (closePos > -1)
 					{
 						// Async is only recognised directly before Function; an Async Sub keeps
@@ -104,7 +104,7 @@ internal static class ExpressionConverter
 						// statements and keep '='.
 						if (keyword == Keywords.Function)
 						{
-							int arrowPos = Extensions.IndexOfChar(line, "=>", keywordPos);
+							int arrowPos = Extensions.IndexOfOrdinal(line, "=>", keywordPos);
 							int bodyStart = arrowPos + "=>".Length;
 							string firstWord = IdentifierHelper.FirstWord(line.Substring(bodyStart));
 							if (firstWord.Length > 0)
@@ -329,17 +329,17 @@ internal static class ExpressionConverter
 
 		if (isFirstCase)
 		{
-			condition = indentation + Keywords.CsIf + " (";
+			condition = indentation + Keywords.If + " (";
 		}
 		else
 		{
 			if (StringFunctions.EqualsIgnoreCase(clause.Trim(), Keywords.Else))
 			{
 				isElse = true;
-				clause = indentation + Keywords.CsElse;
+				clause = indentation + Keywords.Else;
 				return;
 			}
-			condition = indentation + Keywords.CsElseIf + " (";
+			condition = indentation + Keywords.CSharpElseIf + " (";
 		}
 
 		for (int index = 0; index < values.Length; index++)
@@ -377,11 +377,11 @@ internal static class ExpressionConverter
 				string comparisonOperator;
 				// Two-character operators are tested before the single characters they contain, so
 				// "Is <= 3" does not match '<'.
-				if (Extensions.IndexOfChar(value, "<>") > -1)
+				if (Extensions.IndexOfOrdinal(value, "<>") > -1)
 				{
 					comparisonOperator = "<>";
 				}
-				else if (Extensions.IndexOfChar(value, "<=") > -1)
+				else if (Extensions.IndexOfOrdinal(value, "<=") > -1)
 				{
 					comparisonOperator = "<=";
 				}
@@ -389,7 +389,7 @@ internal static class ExpressionConverter
 				{
 					comparisonOperator = "<";
 				}
-				else if (Extensions.IndexOfChar(value, ">=") > -1)
+				else if (Extensions.IndexOfOrdinal(value, ">=") > -1)
 				{
 					comparisonOperator = ">=";
 				}
@@ -479,7 +479,7 @@ internal static class ExpressionConverter
 		while ((equalPos = TextUtilities.IndexOfText(line, "== \"\"", equalPos + 1)) > -1)
 		{
 			// Skips matches where a third quote follows, as in an escaped quote inside a literal.
-			if (Extensions.IndexOfChar(line, "== \"\"\"", equalPos) <= -1)
+			if (Extensions.IndexOfOrdinal(line, "== \"\"\"", equalPos) <= -1)
 			{
 				string leftSide = ExpressionExtraction.GetExpressionBefore(line, equalPos, ExtractionOptions.None).Trim();
 				if (leftSide.Length > 0)
@@ -508,7 +508,7 @@ internal static class ExpressionConverter
 		int notEqualPos = -1;
 		while ((notEqualPos = TextUtilities.IndexOfText(line, "!= \"\"", notEqualPos + 1, true, false)) > -1)
 		{
-			if (Extensions.IndexOfChar(line, "!= \"\"\"", notEqualPos) <= -1)
+			if (Extensions.IndexOfOrdinal(line, "!= \"\"\"", notEqualPos) <= -1)
 			{
 				string leftSide = ExpressionExtraction.GetExpressionBefore(line, notEqualPos, ExtractionOptions.None).Trim();
 				if (leftSide.Length > 0)

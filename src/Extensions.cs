@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 
 internal static class Extensions
 {
@@ -69,6 +70,45 @@ internal static class Extensions
 	{
 		return start < needString.Length - 1 ? -1 : thisString.Length < start ? -1 : thisString.LastIndexOf(needString, start, StringComparison.Ordinal);
 	}
+
+    [DebuggerStepThrough()]
+    internal static int IndexOfChar(this string text, char value) {
+        if (text.Length == 0) {
+            return -1;
+        }
+        return text.IndexOf(value);
+    }
+    [DebuggerStepThrough()]
+    internal static int IndexOfChar(this string text, char value, int startIndex) {
+        // Rejects a start at or past the end, where the framework would throw or return -1.
+        if (text.Length < startIndex + 1) {
+            return -1;
+        }
+        return text.IndexOf(value, startIndex);
+    }
+    [DebuggerStepThrough()]
+    internal static int IndexOfChar(this string text, char value, int startIndex, int count) {
+        if (text.Length < startIndex + 1) {
+            return -1;
+        }
+        return text.IndexOf(value, startIndex, count);
+    }
+    [DebuggerStepThrough()]
+    internal static int LastIndexOfChar(this string text, char value) {
+        if (text.Length == 0) {
+            return -1;
+        }
+        return text.LastIndexOf(value);
+    }
+    [DebuggerStepThrough()]
+    internal static int LastIndexOfChar(this string text, char value, int startIndex) {
+        // Allows a start equal to the length, which the framework's LastIndexOf rejects with an
+        // exception for non-empty text.
+        if (text.Length < startIndex) {
+            return -1;
+        }
+        return text.LastIndexOf(value, startIndex);
+    }
 
 	#endregion
 }

@@ -52,7 +52,7 @@ static class DorbevoLambdaDeclarationCollector
                 {
                     List<string> lambda = new List<string>();
                     // Marks the start of an Async Sub lambda for the sub-conversion.
-                    bool firstLine = StringFunctions.EndsWithWord(prevPart, VBKeywords.Async + " " + Keywords.Sub);
+                    bool firstLine = StringFunctions.EndsWithWord(prevPart, Keywords.Async + " " + Keywords.Sub);
                     options.subOptionsStack.Push(new LambdaSubOptions(firstLine));
                     for (int i = lineNum + 1; i < lines.Count; i++)
                     {

@@ -12,6 +12,31 @@ internal static class Keywords
     internal static string ThisReference { get { return This; } }
     internal static string NewKeyword { get { return New; } }
     /// <summary>
+    /// The statement texts that the ReDim, AddressOf, generic "(Of" and char constant rewrites
+    /// look for and write.
+    /// </summary>
+    internal static string GetText { get { return ReDim; } }
+    internal static string ApplyText { get { return ReDimPreserve; } }
+    internal static string RefText { get { return Ref; } }
+    internal static string AddressOfText { get { return AddressOf; } }
+    internal static string AsText { get { return New; } }
+    internal static string ArgsText { get { return Of; } }
+    internal static string ReadCharArrayText { get { return Const; } }
+    internal static string CharArrayText { get { return Static; } }
+    internal static readonly string Me = "Me";
+    internal static readonly string MyBase = "MyBase";
+    internal static readonly string MyClass = "MyClass";
+    internal static readonly string Global = "global";
+    internal static readonly string Async = "async";
+    internal static readonly string Imports = "imports";
+    internal static readonly string Preserve = "preserve";
+    internal static readonly string SizeOf = "sizeof";
+    internal static readonly string EmptyString = "\"\"";
+    internal static readonly string GetPrefix = "get_";
+    internal static readonly string SetPrefix = "set_";
+    internal static readonly string IndexerName = "this";
+    internal static readonly string LineCommentStart = "//";
+    /// <summary>
     /// The entries are static readonly fields and not const, so other assemblies read the value
     /// when they run instead of copying it in when they build.
     /// </summary>

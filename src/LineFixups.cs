@@ -34,7 +34,7 @@ internal static partial class LineFixups
 				return;
 			}
 
-			if (Extensions.StartsWith(line.Substring(startIndex).TrimStart(), "!= " + Keywords.Nothing))
+			if (Extensions.StartsWithOrdinal(line.Substring(startIndex).TrimStart(), "!= " + Keywords.Nothing))
 			{
 				int operatorIndex = Extensions.IndexOfChar(line, '!', startIndex);
 				StringFunctions.ReplaceAt(ref line, operatorIndex, "!= ".Length + Keywords.Nothing.Length, "!= " + defaultValue);
@@ -57,19 +57,19 @@ internal static partial class LineFixups
 	{
 		if (startIndex < line.Length)
 		{
-			if (Extensions.StartsWith(line.Substring(startIndex).TrimStart(), "== " + Keywords.Nothing))
+			if (Extensions.StartsWithOrdinal(line.Substring(startIndex).TrimStart(), "== " + Keywords.Nothing))
 			{
 				int operatorIndex = Extensions.IndexOfChar(line, '=', startIndex);
 				StringFunctions.ReplaceAt(ref line, operatorIndex, "== ".Length + Keywords.Nothing.Length, "== new " + typeInfo.Qualifier + typeInfo.Name + "()");
 			}
 			else
-				if (Extensions.StartsWith(line.Substring(startIndex).TrimStart(), "!= " + Keywords.Nothing))
+				if (Extensions.StartsWithOrdinal(line.Substring(startIndex).TrimStart(), "!= " + Keywords.Nothing))
 				{
 					int operatorIndex = Extensions.IndexOfChar(line, '!', startIndex);
 					StringFunctions.ReplaceAt(ref line, operatorIndex, "!= ".Length + Keywords.Nothing.Length, "!= new " + typeInfo.Qualifier + typeInfo.Name + "()");
 				}
 				else
-					if (Extensions.StartsWith(line.Substring(startIndex).TrimStart(), "= " + Keywords.Nothing))
+					if (Extensions.StartsWithOrdinal(line.Substring(startIndex).TrimStart(), "= " + Keywords.Nothing))
 					{
 						int operatorIndex = Extensions.IndexOfChar(line, '=', startIndex);
 						StringFunctions.ReplaceAt(ref line, operatorIndex, "= ".Length + Keywords.Nothing.Length, "= new " + typeInfo.Qualifier + typeInfo.Name + "()");
@@ -410,7 +410,7 @@ internal static partial class LineFixups
 	
 	internal static void FixMdiCasing(ref string line)
 	{
-		if (Extensions.IndexOfChar(line, "MDI") > -1)
+		if (Extensions.IndexOfOrdinal(line, "MDI") > -1)
 		{
 			StringFunctions.ReplaceWord(ref line, "MDIParent", "MdiParent", true);
 			StringFunctions.ReplaceWord(ref line, "ActiveMDIChild", "ActiveMdiChild", true);
@@ -463,9 +463,9 @@ internal static partial class LineFixups
 			if (argumentsEnd != -1 && line.Length > argumentsEnd + 1 && line[argumentsEnd + 1] == '[')
 			{
 				indexerEnd = Brackets.FindClosing(line, argumentsEnd + 1, BracketKind.Square);
-				if (line.Length > indexerEnd + 1 && Extensions.StartsWith(Extensions.RemoveWhiteSpace(line.Substring(indexerEnd + 1)), "==\""))
+				if (line.Length > indexerEnd + 1 && Extensions.StartsWithOrdinal(Extensions.RemoveWhiteSpace(line.Substring(indexerEnd + 1)), "==\""))
 				{
-					int quoteIndex = Extensions.IndexOfChar(line, "\"", indexerEnd);
+					int quoteIndex = Extensions.IndexOfOrdinal(line, "\"", indexerEnd);
 					// == "\""
 					if (quoteIndex + 3 < line.Length && line[quoteIndex + 2] + "" == "\"" && line[quoteIndex + 3] != 'c')
 					{

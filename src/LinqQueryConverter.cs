@@ -87,9 +87,9 @@ internal static class LinqQueryConverter
 			int rangeVariableEndIndex = rangeVariableIndex + rangeVariable.Length;
 			// Only 'From x In ...' gets its range variable recorded; 'From x As T In ...' is
 			// handled by the later pass.
-			if (rangeVariableEndIndex < strVB6.Length && Extensions.StartsWith(strVB6.Substring(rangeVariableEndIndex).TrimStart(new char[0]), "In "))
+			if (rangeVariableEndIndex < strVB6.Length && Extensions.StartsWithOrdinal(strVB6.Substring(rangeVariableEndIndex).TrimStart(new char[0]), "In "))
 			{
-				int sourceStart = Extensions.IndexOfChar(strVB6, " In ", rangeVariableEndIndex) + " In ".Length;
+				int sourceStart = Extensions.IndexOfOrdinal(strVB6, " In ", rangeVariableEndIndex) + " In ".Length;
 				string source = Expressions.GetNextExpression(strVB6, sourceStart - 1, ExpressionEnd.None).Trim();
 				int sourceIndex = Extensions.IndexOfChar(strVB6, source, sourceStart);
 				int sourceEndIndex = sourceIndex + source.Length;
@@ -243,10 +243,10 @@ internal static class LinqQueryConverter
 					{
 						needsAnonymousType = true;
 					}
-					else if (Extensions.StartsWith(strVB6.Substring(selectItemEnd).TrimStart(new char[0]), "Where"))
+					else if (Extensions.StartsWithOrdinal(strVB6.Substring(selectItemEnd).TrimStart(new char[0]), "Where"))
 					{
 						// Move a 'Where' that follows the 'Select' in front of it
-						int whereIndex = Extensions.IndexOfChar(strVB6, "Where", selectItemEnd);
+						int whereIndex = Extensions.IndexOfOrdinal(strVB6, "Where", selectItemEnd);
 						int whereEnd = whereIndex + "Where".Length;
 						int position = whereEnd;
 						bool isEndOfWhere = false;
@@ -274,17 +274,17 @@ internal static class LinqQueryConverter
 							else
 							{
 								char operatorChar = CodeText.NextNonSpaceChar(strVB6, leftOperandEnd);
-								if (operatorChar == '=' && Extensions.StartsWith(strVB6.Substring(leftOperandEnd).TrimStart(new char[0]), "=="))
+								if (operatorChar == '=' && Extensions.StartsWithOrdinal(strVB6.Substring(leftOperandEnd).TrimStart(new char[0]), "=="))
 								{
 									comparison = "==";
 								}
-								else if (operatorChar == '!' && Extensions.StartsWith(strVB6.Substring(leftOperandEnd).TrimStart(new char[0]), "!="))
+								else if (operatorChar == '!' && Extensions.StartsWithOrdinal(strVB6.Substring(leftOperandEnd).TrimStart(new char[0]), "!="))
 								{
 									comparison = "!=";
 								}
 								else if (operatorChar == '<')
 								{
-									if (Extensions.StartsWith(strVB6.Substring(leftOperandEnd).TrimStart(new char[0]), "<="))
+									if (Extensions.StartsWithOrdinal(strVB6.Substring(leftOperandEnd).TrimStart(new char[0]), "<="))
 									{
 										comparison = "<=";
 									}
@@ -295,7 +295,7 @@ internal static class LinqQueryConverter
 								}
 								else if (operatorChar == '>')
 								{
-									if (Extensions.StartsWith(strVB6.Substring(leftOperandEnd).TrimStart(new char[0]), ">="))
+									if (Extensions.StartsWithOrdinal(strVB6.Substring(leftOperandEnd).TrimStart(new char[0]), ">="))
 									{
 										comparison = ">=";
 									}
@@ -337,9 +337,9 @@ internal static class LinqQueryConverter
 									}
 									else if (followingChar == '&')
 									{
-										if (Extensions.StartsWith(strVB6.Substring(position).TrimStart(new char[0]), "&&"))
+										if (Extensions.StartsWithOrdinal(strVB6.Substring(position).TrimStart(new char[0]), "&&"))
 										{
-											int indexOfAndAlso = Extensions.IndexOfChar(strVB6, "&&", position);
+											int indexOfAndAlso = Extensions.IndexOfOrdinal(strVB6, "&&", position);
 											position = indexOfAndAlso + "&&".Length;
 											containsAndAlso = true;
 										}
@@ -352,9 +352,9 @@ internal static class LinqQueryConverter
 									}
 									else if (followingChar == '|')
 									{
-										if (Extensions.StartsWith(strVB6.Substring(position).TrimStart(new char[0]), "||"))
+										if (Extensions.StartsWithOrdinal(strVB6.Substring(position).TrimStart(new char[0]), "||"))
 										{
-											int indexOfOrElse = Extensions.IndexOfChar(strVB6, "||", position);
+											int indexOfOrElse = Extensions.IndexOfOrdinal(strVB6, "||", position);
 											position = indexOfOrElse + "||".Length;
 											containsOrElse = true;
 										}
@@ -389,7 +389,7 @@ internal static class LinqQueryConverter
 									// A condition on a selected member, for example 'Where Name'
 									// after 'Select Name = p.Name', uses the selected expression,
 									// because the member does not exist before the Select.
-									if (Extensions.EndsWith(item, "." + leftOperand))
+									if (Extensions.EndsWithOrdinal(item, "." + leftOperand))
 									{
 										int assignIndex = item.IndexOf('=');
 										if (assignIndex > -1)
@@ -459,10 +459,10 @@ internal static class LinqQueryConverter
 							selectListEnd += whereClause.Length;
 						}
 					}
-					else if (Extensions.StartsWith(strVB6.Substring(selectItemEnd).TrimStart(new char[0]), Keywords.OrderBy))
+					else if (Extensions.StartsWithOrdinal(strVB6.Substring(selectItemEnd).TrimStart(new char[0]), Keywords.OrderBy))
 					{
 						// Move an 'Order By' that follows the 'Select' in front of it
-						int orderByIndex = Extensions.IndexOfChar(strVB6, Keywords.OrderBy, selectItemEnd);
+						int orderByIndex = Extensions.IndexOfOrdinal(strVB6, Keywords.OrderBy, selectItemEnd);
 						string orderByClause = GetOrderByClause(strVB6, orderByIndex);
 						// The Order By text is removed first; it lies after selectIndex, so the
 						// later insert at selectIndex is unaffected.
@@ -473,7 +473,7 @@ internal static class LinqQueryConverter
 						selectListStart += orderByClause.Length;
 						selectListEnd += orderByClause.Length;
 					}
-					else if (Extensions.StartsWith(strVB6.Substring(selectItemEnd).TrimStart(new char[0]), Keywords.GroupBy) && selectItems.Count == 1 && selectItems[0].IndexOf('.') > -1)
+					else if (Extensions.StartsWithOrdinal(strVB6.Substring(selectItemEnd).TrimStart(new char[0]), Keywords.GroupBy) && selectItems.Count == 1 && selectItems[0].IndexOf('.') > -1)
 					{
 						// 'Select x.Key Group By Key Into Count' becomes a grouping with an aggregate
 						string keyName = Identifiers.GetLastName(selectItems[0]);
@@ -508,11 +508,11 @@ internal static class LinqQueryConverter
 								string groupedSource = selectItems[0].Substring(0, selectItems[0].Length - ("." + keyName).Length);
 								string groupClause = "Group " + groupedSource + " By " + selectItems[0] + " Into g = Group";
 								string newSelectText = "Select new { " + keyName + " = " + keyName + ", " + function + " = g." + function + "() }";
-								int groupByKeywordIndex = Extensions.IndexOfChar(strVB6, Keywords.GroupBy, selectItemEnd);
+								int groupByKeywordIndex = Extensions.IndexOfOrdinal(strVB6, Keywords.GroupBy, selectItemEnd);
 								// The length leaves out the single character before Group By, so
 								// one space stays between the new select and the grouping clause.
 								StringFunctions.ReplaceAt(ref strVB6, selectIndex, groupByKeywordIndex - selectIndex - 1, newSelectText);
-								groupByKeywordIndex = Extensions.IndexOfChar(strVB6, Keywords.GroupBy, selectItemEnd);
+								groupByKeywordIndex = Extensions.IndexOfOrdinal(strVB6, Keywords.GroupBy, selectItemEnd);
 								groupClause += " ";
 								if (hasParens)
 								{
@@ -734,7 +734,7 @@ internal static class LinqQueryConverter
 						strVB6 = strVB6.Insert(intoEndIndex + 1, " select " + groupVariable);
 					}
 					// The search from intoEndIndex finds the select that was just inserted.
-					selectIndex = Extensions.IndexOfChar(strVB6, "select", intoEndIndex + 1);
+					selectIndex = Extensions.IndexOfOrdinal(strVB6, "select", intoEndIndex + 1);
 				}
 
 				// An Into with no items, or with only Group, and no Select is dropped entirely. In
@@ -750,9 +750,9 @@ internal static class LinqQueryConverter
 					if (intoEndIndex + 1 < strVB6.Length)
 					{
 						string afterInto = strVB6.Substring(intoEndIndex + 1);
-						if (Extensions.StartsWith(afterInto.TrimStart(new char[0]), Keywords.OrderBy))
+						if (Extensions.StartsWithOrdinal(afterInto.TrimStart(new char[0]), Keywords.OrderBy))
 						{
-							int orderByIndex = Extensions.IndexOfChar(strVB6, Keywords.OrderBy, intoEndIndex + 1);
+							int orderByIndex = Extensions.IndexOfOrdinal(strVB6, Keywords.OrderBy, intoEndIndex + 1);
 							int orderByEnd = orderByIndex + Keywords.OrderBy.Length;
 							if (orderByEnd < strVB6.Length)
 							{
@@ -956,7 +956,7 @@ internal static class LinqQueryConverter
 
 								// An unnamed member like 'g.Count()' gets its name from the last
 								// called name: 'Count = g.Count()'.
-								if (member.IndexOf('=') == -1 && Extensions.StartsWith(member, groupVariable + "."))
+								if (member.IndexOf('=') == -1 && Extensions.StartsWithOrdinal(member, groupVariable + "."))
 								{
 									// Anonymous type members need a name
 									string memberName;
@@ -1118,7 +1118,7 @@ internal static class LinqQueryConverter
 						// A call at the very end of the text gets its parentheses appended.
 						strVB6 = strVB6 + "()";
 					}
-					else if (Extensions.StartsWith(strVB6.Substring(callEnd).TrimStart(new char[0]), "(Of "))
+					else if (Extensions.StartsWithOrdinal(strVB6.Substring(callEnd).TrimStart(new char[0]), "(Of "))
 					{
 						int typeArgsOpen = strVB6.IndexOf('(', callEnd);
 						int typeArgsClose = Parens.FindClosing(strVB6, typeArgsOpen, BracketType.Round);
@@ -1230,7 +1230,7 @@ internal static class LinqQueryConverter
 			{
 				// The condition of a control statement ends with its own ')', which closes the
 				// query as well.
-				if (Extensions.StartsWith(strVB6.TrimStart(new char[0]), "for") || Extensions.StartsWith(strVB6.TrimStart(new char[0]), "while") || Extensions.StartsWith(strVB6.TrimStart(new char[0]), "if") || Extensions.StartsWith(strVB6.TrimStart(new char[0]), "else if"))
+				if (Extensions.StartsWithOrdinal(strVB6.TrimStart(new char[0]), "for") || Extensions.StartsWithOrdinal(strVB6.TrimStart(new char[0]), "while") || Extensions.StartsWithOrdinal(strVB6.TrimStart(new char[0]), "if") || Extensions.StartsWithOrdinal(strVB6.TrimStart(new char[0]), "else if"))
 				{
 					int lastParenIndex = strVB6.LastIndexOf(')');
 					strVB6 = strVB6.Insert(lastParenIndex, text);
@@ -1275,7 +1275,7 @@ internal static class LinqQueryConverter
 				if (StringFunctions.StartsWithWord(strVB6.Substring(index), "." + methodName))
 				{
 					int nameEnd = index + 1 + methodName.Length;
-					if (Extensions.StartsWith(strVB6.Substring(nameEnd).TrimStart(new char[0]), "(Of "))
+					if (Extensions.StartsWithOrdinal(strVB6.Substring(nameEnd).TrimStart(new char[0]), "(Of "))
 					{
 						int typeArgsOpen = strVB6.IndexOf('(', nameEnd);
 						int typeArgsClose = Parens.FindClosing(strVB6, typeArgsOpen, BracketType.Round);
@@ -1320,7 +1320,7 @@ internal static class LinqQueryConverter
 			{
 				int nameEnd = dotIndex + 1 + methodName.Length;
 				int insertIndex = -1;
-				if (Extensions.StartsWith(strVB6.Substring(nameEnd).TrimStart(new char[0]), "(Of "))
+				if (Extensions.StartsWithOrdinal(strVB6.Substring(nameEnd).TrimStart(new char[0]), "(Of "))
 				{
 					int typeArgsOpen = strVB6.IndexOf('(', nameEnd);
 					int typeArgsClose = Parens.FindClosing(strVB6, typeArgsOpen, BracketType.Round);
@@ -1347,7 +1347,7 @@ internal static class LinqQueryConverter
 						for (int previousLine = lineIndex - 1; previousLine >= 0; previousLine--)
 						{
 							string line = lines[previousLine].TrimEnd(new char[0]);
-							if (line.Length > 0 && !Extensions.StartsWith(line.TrimStart(new char[0]), "//") && !Extensions.StartsWith(line.TrimStart(new char[0]), '#') && line != "ignore")
+							if (line.Length > 0 && !Extensions.StartsWithOrdinal(line.TrimStart(new char[0]), "//") && !Extensions.StartsWith(line.TrimStart(new char[0]), '#') && line != "ignore")
 							{
 								string comment;
 								Expressions.RemoveTrailingComment(ref line, out comment);
@@ -1370,11 +1370,11 @@ internal static class LinqQueryConverter
 
 					// For 'Name(Of T)(args)', the parentheses found are the argument list; the
 					// search steps back to the type argument list so the method name can be found.
-					if (!Extensions.StartsWith(text.Substring(openParenIndex).TrimStart(new char[0]), "(Of ") && CodeText.PrevNonSpaceChar(text, openParenIndex - 1) == ')')
+					if (!Extensions.StartsWithOrdinal(text.Substring(openParenIndex).TrimStart(new char[0]), "(Of ") && CodeText.PrevNonSpaceChar(text, openParenIndex - 1) == ')')
 					{
 						closeParenIndex = text.LastIndexOf(')', openParenIndex - 1);
 						openParenIndex = Parens.FindOpening(text, closeParenIndex, BracketType.Round);
-						if (!Extensions.StartsWith(text.Substring(openParenIndex).TrimStart(new char[0]), "(Of "))
+						if (!Extensions.StartsWithOrdinal(text.Substring(openParenIndex).TrimStart(new char[0]), "(Of "))
 						{
 							continue;
 						}
@@ -1423,7 +1423,7 @@ internal static class LinqQueryConverter
 				// own.
 				if (queryOnOwnLine || CodeText.PrevNonSpaceChar(strVB6, fromIndex - 1) != '=')
 				{
-					strVB6 = strVB6.Substring(0, fromIndex).TrimEnd(new char[0]) + CodeText.LineBreakMarker + indentation + Indentation.Unit + strVB6.Substring(fromIndex);
+					strVB6 = strVB6.Substring(0, fromIndex).TrimEnd(new char[0]) + CodeText.LineBreakMarker + indentation + SharedHelpers.Indent + strVB6.Substring(fromIndex);
 					fromIndex = CodeText.IndexOfKeyword(strVB6, Keywords.From, 0, false, true, false);
 				}
 
@@ -1440,13 +1440,13 @@ internal static class LinqQueryConverter
 							string clauseIndent;
 							if (queryOnOwnLine)
 							{
-								clauseIndent = StringFunctions.Repeat(depth + 1 - baseDepth, Indentation.Unit);
+								clauseIndent = StringFunctions.Repeat(depth + 1 - baseDepth, SharedHelpers.Indent);
 							}
 							else
 							{
 								// The query stays on the first line, so clauses get one extra unit
 								// plus the depth of nesting below the query.
-								clauseIndent = Indentation.Unit + StringFunctions.Repeat(depth - baseDepth, Indentation.Unit);
+								clauseIndent = SharedHelpers.Indent + StringFunctions.Repeat(depth - baseDepth, SharedHelpers.Indent);
 							}
 							strVB6 = strVB6.Substring(0, clauseIndex).TrimEnd(new char[0]) + CodeText.LineBreakMarker + indentation + clauseIndent + strVB6.Substring(clauseIndex);
 							// Moves the search past the inserted line break, indentation and
@@ -1468,7 +1468,7 @@ internal static class LinqQueryConverter
 						string clauseLine = strVB6.Substring(markerIndex + CodeText.LineBreakMarker.Length);
 						lines.Insert(lineIndex + 1, clauseLine);
 						strVB6 = strVB6.Substring(0, markerIndex);
-						if (Extensions.StartsWith(clauseLine.TrimStart(new char[0]), "select "))
+						if (Extensions.StartsWithOrdinal(clauseLine.TrimStart(new char[0]), "select "))
 						{
 							// Indent a following block to the level of the final 'select'
 							bool selectEndsCall = false;
@@ -1490,7 +1490,7 @@ internal static class LinqQueryConverter
 								for (int blockLine = lineIndex + 3; blockLine < closingLine; blockLine++)
 								{
 									// Lines inside the block get one unit more than the braces.
-									lines[blockLine] = lineIndent + Indentation.Unit + lines[blockLine].TrimStart(new char[0]);
+									lines[blockLine] = lineIndent + SharedHelpers.Indent + lines[blockLine].TrimStart(new char[0]);
 								}
 							}
 						}
@@ -1664,7 +1664,7 @@ internal static class LinqQueryConverter
 										// Only an Order By right after the Distinct call's
 										// parentheses is converted, since the query is already
 										// closed by then.
-										if (Extensions.StartsWith(TextUtil.RemoveWhitespace(strVB6.Substring(closeParenIndex)), ")" + TextUtil.RemoveWhitespace(Keywords.OrderBy)))
+										if (Extensions.StartsWithOrdinal(TextUtil.RemoveWhitespace(strVB6.Substring(closeParenIndex)), ")" + TextUtil.RemoveWhitespace(Keywords.OrderBy)))
 										{
 											int orderByIndex = CodeText.IndexOfKeyword(strVB6, Keywords.OrderBy, closeParenIndex);
 											string orderByClause = GetOrderByClause(strVB6, orderByIndex);
@@ -1773,7 +1773,7 @@ internal static class LinqQueryConverter
 									string lambdaParameter = "";
 									// For a converted call or cast like 'CType(x.P, T)', the
 									// lambda parameter comes from the inner argument.
-									if (Extensions.EndsWith(argument, ')') && (Extensions.StartsWith(argument, "System.") || Extensions.StartsWith(argument, "CType(")))
+									if (Extensions.EndsWith(argument, ')') && (Extensions.StartsWithOrdinal(argument, "System.") || Extensions.StartsWithOrdinal(argument, "CType(")))
 									{
 										int innerOpenParen = Parens.FindOpening(argument, argument.Length - 1, BracketType.Round);
 										if (innerOpenParen > -1)
@@ -1854,7 +1854,7 @@ internal static class LinqQueryConverter
 	/// </summary>
 	private static readonly Dictionary<string, string> keywordReplacements = new Dictionary<string, string>()
 	{
-		{ Keywords.OrderBy, LinqKeywords.OrderByCSharp },
+		{ Keywords.OrderBy, Keywords.CSharpOrderBy },
 		{ StringFunctions.CapitalizeFirst(Keywords.Ascending), Keywords.Ascending },
 		{ StringFunctions.CapitalizeFirst(Keywords.By), Keywords.By },
 		{ StringFunctions.CapitalizeFirst(Keywords.Descending), Keywords.Descending },
@@ -1951,7 +1951,7 @@ internal static class LinqQueryConverter
 						{
 							argument = Expressions.Simplify(argument);
 							string lambdaParameter = "";
-							if (Extensions.EndsWith(argument, ')') && (Extensions.StartsWith(argument, "System.") || Extensions.StartsWith(argument, "CType(")))
+							if (Extensions.EndsWith(argument, ')') && (Extensions.StartsWithOrdinal(argument, "System.") || Extensions.StartsWithOrdinal(argument, "CType(")))
 							{
 								int innerOpenParen = Parens.FindOpening(argument, argument.Length - 1, BracketType.Round);
 								if (innerOpenParen > -1)
@@ -2017,7 +2017,7 @@ internal static class LinqQueryConverter
 						{
 							argument = Expressions.Simplify(argument);
 							string lambdaParameter = "";
-							if (Extensions.EndsWith(argument, ')') && (Extensions.StartsWith(argument, "System.") || Extensions.StartsWith(argument, "CType(")))
+							if (Extensions.EndsWith(argument, ')') && (Extensions.StartsWithOrdinal(argument, "System.") || Extensions.StartsWithOrdinal(argument, "CType(")))
 							{
 								int innerOpenParen = Parens.FindOpening(argument, argument.Length - 1, BracketType.Round);
 								if (innerOpenParen > -1)

@@ -558,7 +558,7 @@ internal class MethodDeclaration
 		}
 		// A binary + also gets an op_Concatenate twin marked SpecialName, so VB callers using &
 		// still find it. Both operands need identifiable names or nothing is emitted.
-		if (Extensions.IndexOfChar(nextStatement, Keywords.Operator + " +") > -1 && extraCode != null)
+		if (Extensions.IndexOfOrdinal(nextStatement, Keywords.Operator + " +") > -1 && extraCode != null)
 		{
 			int openParenLoc = nextStatement.IndexOf('(');
 			if (openParenLoc > -1)
@@ -912,7 +912,7 @@ internal class MethodDeclaration
 					{
 						isIndexer = true;
 						nextStatement = nextStatement.Replace("(" + convertedArguments + ")", " " + Keywords.This + "[" + convertedArguments + "]");
-						int thisLoc = Extensions.IndexOfChar(nextStatement, " " + Keywords.This + "[");
+						int thisLoc = Extensions.IndexOfOrdinal(nextStatement, " " + Keywords.This + "[");
 						string propertyName = IdentifierHelper.lastIdentifier(nextStatement.Substring(0, thisLoc));
 						StringFunctions.ReplaceWord(ref nextStatement, propertyName + " " + Keywords.This, Keywords.This, false);
 						StringFunctions.ReplaceWord(ref nextStatement, Keywords.Default + " ", "", false);
@@ -1351,7 +1351,7 @@ internal class MethodDeclaration
 						}
 						// A void declaration is called as a statement. An indexer returns
 						// this[...] inside a get block. Anything else returns the call result.
-						if (Extensions.IndexOfChar(declaration, " " + Keywords.Void + " ", 0) > -1)
+						if (Extensions.IndexOfOrdinal(declaration, " " + Keywords.Void + " ", 0) > -1)
 						{
 							callStatement = name + "(" + arguments + ");";
 						}

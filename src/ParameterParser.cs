@@ -39,11 +39,11 @@ internal static class ParameterParser
 			}
 			bool isByRef = false;
 			bool isOut = false;
-			if (modifier == Keywords.RefModifier)
+			if (modifier == Keywords.Ref)
 			{
 				isByRef = true;
 			}
-			else if (modifier == Keywords.OutModifier)
+			else if (modifier == Keywords.Out)
 			{
 				isOut = true;
 			}
@@ -306,7 +306,7 @@ internal static class ParameterParser
 		// so the second parenthesised group is the one read as parameters.
 		if (StringFunctions.StartsWith(declaration.Substring(openParen), "(Of "))
 		{
-			closeParen = BracketMatcher.FindClosingBracket(declaration, openParen, BracketKind.Round);
+			closeParen = BracketHelper.FindMatchingClose(declaration, openParen, BracketKind.Round);
 			// If there is nothing after the "(Of ...)" group, the declaration has no parameter
 			// list and the outputs keep their empty defaults.
 			if (closeParen == -1 || closeParen == declaration.Length - 1)

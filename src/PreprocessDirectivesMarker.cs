@@ -90,10 +90,10 @@ class PreprocessDirectivesMarker
         else
             return;     // This is not a valid preprocessor directive.
             
-        StringExtensions.ReplaceWord(ref predicate, "And", "&&", true, false, false);
-        StringExtensions.ReplaceWord(ref predicate, "AndAlso", "&&", true, false, false);
-        StringExtensions.ReplaceWord(ref predicate, "Or", "||", true, false, false);
-        StringExtensions.ReplaceWord(ref predicate, "OrElse", "||", true, false, false);
+        StringFunctions.ReplaceWord(ref predicate, "And", "&&", true, false, false);
+        StringFunctions.ReplaceWord(ref predicate, "AndAlso", "&&", true, false, false);
+        StringFunctions.ReplaceWord(ref predicate, "Or", "||", true, false, false);
+        StringFunctions.ReplaceWord(ref predicate, "OrElse", "||", true, false, false);
 
         // Splits on '|', so after the leading Trim an "a || b" expression gives "a" and "b".
         foreach (string elt in pred.SplitOnCharacter('|', false))
@@ -168,7 +168,7 @@ class PreprocessDirectivesMarker
                 if (isElseDirective == false && predicateIsTrue == true)
                 {
                     string nextLine = lines[next];
-                    StringExtensions.ReplaceFirst(ref nextLine, "#ElseIf", "#If", false);
+                    StringFunctions.ReplaceWord(ref nextLine, "#ElseIf", "#If", false);
                     lines[next] = nextLine;
                 }
 

@@ -273,7 +273,7 @@ internal static class ProjectFileUtilities
 									// Only paths starting with ".." are made absolute against the
 									// project folder. Other relative paths are checked against the
 									// process working directory by File.Exists.
-									if (Extensions.StartsWith(hintPath, ".."))
+									if (Extensions.StartsWithOrdinal(hintPath, ".."))
 										hintPath = FileUtilities.GetAbsolutePath(projectFolder, hintPath);
 									if (File.Exists(hintPath))
 									{
@@ -430,7 +430,7 @@ internal static class ProjectFileUtilities
 						List<string> files = new List<string>();
 						// "dir\**\*.cs" splits into the folder "dir\**" and the pattern "*.cs", so
 						// the "\**" suffix on the folder selects a recursive search under "dir".
-						if (Extensions.EndsWith(sourceFilePath, "\\**"))
+						if (Extensions.EndsWithOrdinal(sourceFilePath, "\\**"))
 						{
 							string pathToCheckForSubFolders = sourceFilePath.Substring(0, sourceFilePath.Length - "\\**".Length);
 							FileUtilities.GetFilesRecursive(pathToCheckForSubFolders, includeSubFolderName, files);
@@ -483,14 +483,14 @@ internal static class ProjectFileUtilities
 								{
 									if (subFolderName == "My Project")
 										subFolderName = "Properties";
-									else if (Extensions.StartsWith(subFolderName, "My Project" + Path.DirectorySeparatorChar))
+									else if (Extensions.StartsWithOrdinal(subFolderName, "My Project" + Path.DirectorySeparatorChar))
 										subFolderName = subFolderName.Replace("My Project" + Path.DirectorySeparatorChar, "Properties" + Path.DirectorySeparatorChar);
 								}
 								else if (App.SourceLanguage == CodeLanguage.CSharpCode && App.TargetLanguage == CodeLanguage.VBCode)
 								{
 									if (subFolderName == "Properties")
 										subFolderName = "My Project";
-									else if (Extensions.StartsWith(subFolderName, "Properties" + Path.DirectorySeparatorChar))
+									else if (Extensions.StartsWithOrdinal(subFolderName, "Properties" + Path.DirectorySeparatorChar))
 										subFolderName = subFolderName.Replace("Properties" + Path.DirectorySeparatorChar, "My Project" + Path.DirectorySeparatorChar);
 								}
 								if (File.Exists(systemFilePath))

@@ -38,8 +38,8 @@ internal static class SnippetConverter
 
 		// A whole-text check first, so the per-line scan below only runs when one of the markers
 		// appears somewhere.
-		if (Extensions.IndexOfChar(AppUI.MainForm.SourceCode, "page language") > -1 ||
-			Extensions.IndexOfChar(AppUI.MainForm.SourceCode, "script language") > -1)
+		if (Extensions.IndexOfOrdinal(AppUI.MainForm.SourceCode, "page language") > -1 ||
+			Extensions.IndexOfOrdinal(AppUI.MainForm.SourceCode, "script language") > -1)
 		{
 			List<string> _lines = new List<string>();
 			_lines.AddRange(StringFunctions.SplitLines(AppUI.MainForm.SourceCode));
@@ -48,7 +48,7 @@ internal static class SnippetConverter
 				string _line = _lines[i].Trim();
 				// Lines starting with an apostrophe are VB comments, so a marker inside a comment
 				// does not block the conversion.
-				if (_line.Length != 0 && !Extensions.StartsWith(_line, "'"))
+				if (_line.Length != 0 && !Extensions.StartsWithOrdinal(_line, "'"))
 				{
 					if (CodeStringHelper.FindText(_line, "page language", 0, false, false, false) > -1 ||
 						CodeStringHelper.FindText(_line, "script language", 0, false, false, false) > -1)
@@ -210,7 +210,7 @@ internal static class SnippetConverter
 			// and dropped from the output.
 			if (_line == "ignore") continue;
 
-			if (_line.Trim().Length > 0 && Extensions.StartsWith(_line.TrimStart(), "//"))
+			if (_line.Trim().Length > 0 && Extensions.StartsWithOrdinal(_line.TrimStart(), "//"))
 			{
 				int _indexOfToggle = CodeStringHelper.FindCode(_line, _toggleButConverted, 0,
 					false, true, false);
@@ -228,11 +228,11 @@ internal static class SnippetConverter
 					{
 						if (j == i
 							|| (_linesArray[j].Trim().Length > 0
-								&& Extensions.StartsWith(_linesArray[j].TrimStart(), "//")))
+								&& Extensions.StartsWithOrdinal(_linesArray[j].TrimStart(), "//")))
 						{
 							// The text after the first "//" is treated as code; this is what is
 							// stripped from every continuation line.
-							int _indexOfBeginningOfCommentMarks = Extensions.IndexOfChar(_linesArray[j], "//");
+							int _indexOfBeginningOfCommentMarks = Extensions.IndexOfOrdinal(_linesArray[j], "//");
 
 							// find the 1st closing toggle, if any
 

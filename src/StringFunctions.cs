@@ -88,6 +88,43 @@ internal static class StringFunctions
 			return false;
 		return text.EndsWith(word, caseSensitive ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase) && (skipBoundaryCheck || IsWholeWord(text, word, start));
 	}
+	/// <summary>
+	/// Prefix and suffix tests that ignore case but, unlike the word forms above, do not look at
+	/// the characters next to the match.
+	/// </summary>
+	[System.Diagnostics.DebuggerStepThrough()]
+	internal static bool StartsWith(string text, string value)
+	{
+		return text.Length >= value.Length && text.StartsWith(value, StringComparison.OrdinalIgnoreCase);
+	}
+	[System.Diagnostics.DebuggerStepThrough()]
+	internal static bool EndsWith(string text, string value)
+	{
+		return text.Length >= value.Length && text.EndsWith(value, StringComparison.OrdinalIgnoreCase);
+	}
+	[System.Diagnostics.DebuggerStepThrough()]
+	internal static bool EndsWith(string text, char value)
+	{
+		return text.Length > 0 && text[text.Length - 1] == value;
+	}
+	[System.Diagnostics.DebuggerStepThrough()]
+	internal static bool EndsWith(string text, string value, bool skipBoundaryCheck, bool caseSensitive)
+	{
+		return EndsWithWord(text, value, skipBoundaryCheck, caseSensitive);
+	}
+	/// <summary>
+	/// Plain ordinal searches: case counts, and string literals are searched too.
+	/// </summary>
+	[System.Diagnostics.DebuggerStepThrough()]
+	internal static int IndexOf(string text, string value)
+	{
+		return text.Length < value.Length ? -1 : text.IndexOf(value, StringComparison.Ordinal);
+	}
+	[System.Diagnostics.DebuggerStepThrough()]
+	internal static int IndexOf(string text, string value, int startIndex)
+	{
+		return text.Length < startIndex + value.Length ? -1 : text.IndexOf(value, startIndex, StringComparison.Ordinal);
+	}
 	[System.Diagnostics.DebuggerStepThrough()]
 	internal static bool IsCharLiteral(string text)
 	{
@@ -124,9 +161,9 @@ internal static class StringFunctions
 	[System.Diagnostics.DebuggerStepThrough()]
 	internal static bool IsNullLiteral(string text)
 	{
-		if (EqualsIgnoreCase(text, Keywords.NullKeyword))
+		if (EqualsIgnoreCase(text, Keywords.Null))
 			return true;
-		if (EqualsIgnoreCase(text, Keywords.NothingKeyword))
+		if (EqualsIgnoreCase(text, Keywords.Nothing))
 			return true;
 		return false;
 	}
@@ -365,7 +402,7 @@ internal static class StringFunctions
 			{
 				string line = lines[index].TrimEnd('\r');
 				string comment;
-				CommentParser.SplitComment(ref line, out comment);
+				GlobalMembers.SplitTrailingComment(ref line, out comment);
 				return line;
 			}
 		}
@@ -473,6 +510,14 @@ internal static class StringFunctions
 				text = text.Remove(index, find.Length).Insert(index, replacement);
 			}
 		}
+	}
+	/// <summary>
+	/// Replaces every whole-word occurrence outside string literals, case-insensitively.
+	/// </summary>
+	[System.Diagnostics.DebuggerStepThrough()]
+	internal static void ReplaceWord(ref string text, string find, string replacement)
+	{
+		ReplaceWord(ref text, find, replacement, true);
 	}
 	[System.Diagnostics.DebuggerStepThrough()]
 	internal static void ReplaceWord(ref string text, string find, string replacement, bool replaceAll, bool skipBoundaryCheck, bool caseSensitive)
@@ -680,7 +725,7 @@ internal static class StringFunctions
 			}
 			else if (text[index] == '(')
 			{
-				index = BracketMatcher.FindClosingBracket(text, index, BracketType.Round);
+				index = BracketHelper.FindMatchingClose(text, index, BracketType.Round);
 				if (index != -1)
 				{
 					continue;
@@ -689,7 +734,7 @@ internal static class StringFunctions
 			}
 			else if (text[index] == '[')
 			{
-				index = BracketMatcher.FindClosingBracket(text, index, BracketType.Square);
+				index = BracketHelper.FindMatchingClose(text, index, BracketType.Square);
 				if (index != -1)
 				{
 					continue;
@@ -698,7 +743,7 @@ internal static class StringFunctions
 			}
 			else if (text[index] == '{')
 			{
-				index = BracketMatcher.FindClosingBracket(text, index, BracketType.Curly);
+				index = BracketHelper.FindMatchingClose(text, index, BracketType.Curly);
 				if (index != -1)
 				{
 					continue;
@@ -1622,7 +1667,7 @@ internal static class StringFunctions
 	{
 		for (int i = index; i >= 0; i += -1)
 		{
-			if (lines[i].Trim().Length > 0 && lines[i] != "ignore" && !lines[i].TrimStart(new char[]{}).StartsWith(CommentMarkers.LineCommentStart, StringComparison.Ordinal) && !StringExtensions.StartsWithChar(lines[i].TrimStart(new char[]{}), '#'))
+			if (lines[i].Trim().Length > 0 && lines[i] != "ignore" && !lines[i].TrimStart(new char[]{}).StartsWith(Keywords.LineCommentStart, StringComparison.Ordinal) && !Extensions.StartsWith(lines[i].TrimStart(new char[]{}), '#'))
 				return GetLeadingWhitespace(lines[i]);
 		}
 		return "";
@@ -1643,7 +1688,7 @@ internal static class StringFunctions
 		string result = "";
 		for (int i = 1; i <= level; i++)
 		{
-			result += Indentation.IndentUnit;
+			result += SharedHelpers.Indent;
 		}
 		return result;
 	}
@@ -1654,12 +1699,12 @@ internal static class StringFunctions
 	[System.Diagnostics.DebuggerStepThrough()]
 	internal static string ConvertIndentationToTabs(string line)
 	{
-		if (Options.UseTabIndentation && line.IndexOf(Indentation.IndentUnit, StringComparison.Ordinal) > -1)
+		if (ConverterSettings.LeadingWhiteSpaceTabs && line.IndexOf(SharedHelpers.Indent, StringComparison.Ordinal) > -1)
 		{
 			int indentLength = line.Length - line.TrimStart(new char[]{}).Length;
 			if (indentLength > 0)
 			{
-				return line.Substring(0, indentLength).Replace(Indentation.IndentUnit, "\t") + line.Substring(indentLength);
+				return line.Substring(0, indentLength).Replace(SharedHelpers.Indent, "\t") + line.Substring(indentLength);
 			}
 		}
 		return line;
@@ -1675,7 +1720,7 @@ internal static class StringFunctions
 	{
 		if (line.Trim().Length == 0)
 			return;
-		if (StringExtensions.StartsWithChar(line, '#'))
+		if (Extensions.StartsWith(line, '#'))
 			return;
 		int indentLength = GetLeadingWhitespace(line).Length;
 		if (oldIndent.Length > newIndent.Length)

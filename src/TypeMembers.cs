@@ -581,7 +581,7 @@ internal static class TypeMembers
 		}
 		// Only a dotted name longer than "System." counts. "System" alone, or "System.", is not
 		// treated as a system name.
-		if (expression.IndexOf('.') > -1 && expression.Length > "System.".Length && Extensions.StartsWith(expression, "System."))
+		if (expression.IndexOf('.') > -1 && expression.Length > "System.".Length && Extensions.StartsWithOrdinal(expression, "System."))
 		{
 			systemNames.Add(expression);
 			return true;
@@ -693,11 +693,11 @@ internal static class TypeMembers
 			if (functionsByClass.TryGetValue(currentClass, out functions))
 			{
 				string sNoNamespaceInitialComponent;
-				if (Extensions.StartsWith(name, Keywords.Me + "."))
+				if (Extensions.StartsWithOrdinal(name, Keywords.Me + "."))
 				{
 					sNoNamespaceInitialComponent = name.Substring(Keywords.Me.Length + 1);
 				}
-				else if (Extensions.StartsWith(name, Keywords.MyClass + "."))
+				else if (Extensions.StartsWithOrdinal(name, Keywords.MyClass + "."))
 				{
 					sNoNamespaceInitialComponent = name.Substring(Keywords.MyClass.Length + 1);
 				}
@@ -775,11 +775,11 @@ internal static class TypeMembers
 			if (variablesByClass.TryGetValue(currentClass, out variables))
 			{
 				string sNoNamespaceInitialComponent;
-				if (Extensions.StartsWith(name, Keywords.Me + "."))
+				if (Extensions.StartsWithOrdinal(name, Keywords.Me + "."))
 				{
 					sNoNamespaceInitialComponent = name.Substring(Keywords.Me.Length + 1);
 				}
-				else if (Extensions.StartsWith(name, Keywords.MyClass + "."))
+				else if (Extensions.StartsWithOrdinal(name, Keywords.MyClass + "."))
 				{
 					sNoNamespaceInitialComponent = name.Substring(Keywords.MyClass.Length + 1);
 				}
@@ -1391,7 +1391,7 @@ internal static class TypeMembers
 			{
 				return true;
 			}
-			else if (Extensions.IndexOfChar(qualifier, ").") > -1)
+			else if (Extensions.IndexOfOrdinal(qualifier, ").") > -1)
 			{
 				return false;
 			}
@@ -1415,7 +1415,7 @@ internal static class TypeMembers
 			}
 			// A qualifier naming an enclosing type of the current class also counts. For example,
 			// "A.B" inside "A.B.C" matches.
-			if (CurrentClassBeingParsed.IndexOf('.') > -1 && Extensions.StartsWith(CurrentClassBeingParsed, qualifierType + "."))
+			if (CurrentClassBeingParsed.IndexOf('.') > -1 && Extensions.StartsWithOrdinal(CurrentClassBeingParsed, qualifierType + "."))
 			{
 				return true;
 			}
@@ -1433,13 +1433,13 @@ internal static class TypeMembers
 	private static bool IsCurrentTypeName(string name)
 	{
 		string currentClass = Parser.CurrentQualifiedClass;
-		return name == currentClass || currentClass.IndexOf('.') > -1 && Extensions.EndsWith(currentClass, "." + name);
+		return name == currentClass || currentClass.IndexOf('.') > -1 && Extensions.EndsWithOrdinal(currentClass, "." + name);
 	}
 
 	private static bool IsCurrentOuterTypeName(string name)
 	{
 		string outerClass = Parser.CurrentOuterClass;
-		return name == outerClass || outerClass.IndexOf('.') > -1 && Extensions.EndsWith(outerClass, "." + name);
+		return name == outerClass || outerClass.IndexOf('.') > -1 && Extensions.EndsWithOrdinal(outerClass, "." + name);
 	}
 	internal static VariableDefinition FindVariable(string expression, Dictionary<string, List<VariableDefinition>> variablesByClass, Dictionary<string, List<VariableDefinition>> variablesByName, bool checkAccess)
 	{
@@ -1605,7 +1605,7 @@ internal static class TypeMembers
 						}
 						candidates.AddRange(found);
 					}
-					if (bIsGetTypeOf && Extensions.StartsWith(sExpNameOrType, Keywords.GetPrefix))
+					if (bIsGetTypeOf && Extensions.StartsWithOrdinal(sExpNameOrType, Keywords.GetPrefix))
 					{
 						string sGetTypeOfExpNameOrType = sExpNameOrType.Substring(Keywords.GetPrefix.Length);
 						if (variablesByName.TryGetValue(sGetTypeOfExpNameOrType, out found))

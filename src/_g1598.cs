@@ -400,7 +400,7 @@ internal static partial class _g1598
 			if (openBracketIndex != -1 && statement.Length > openBracketIndex + 1 && statement[openBracketIndex + 1] == '[')
 			{
 				int closeBracketIndex = BracketHelper.FindMatchingClose(statement, openBracketIndex + 1, BracketType.Square);
-				if (statement.Length > closeBracketIndex + 1 && Extensions.StartsWith(Extensions.Trim(statement.Substring(closeBracketIndex + 1)), "==\""))
+				if (statement.Length > closeBracketIndex + 1 && Extensions.StartsWithOrdinal(Extensions.Trim(statement.Substring(closeBracketIndex + 1)), "==\""))
 				{
 					int forIndexOfString = Extensions.IndexOfOrdinal(statement, "\"", closeBracketIndex);
 					// A one-character string literal compared with an indexed char array element

@@ -560,7 +560,7 @@ namespace InstantCSharp
             foreach (string part in Strings.Split(withinBrackets, ',', false))
             {
                 string typeArgument = part.Trim();
-                if (Extensions.StartsWith(typeArgument, "Of "))
+                if (Extensions.StartsWithOrdinal(typeArgument, "Of "))
                     typeArgument = typeArgument.Substring("Of ".Length);
 
                 typeArguments.Add(typeArgument);
@@ -573,7 +573,7 @@ namespace InstantCSharp
         {
             if (p_key != null && p_key.Length > 0)
             {
-                if (Extensions.StartsWith(p_key, '<') || Extensions.StartsWith(p_key, "(Of "))
+                if (Extensions.StartsWith(p_key, '<') || Extensions.StartsWithOrdinal(p_key, "(Of "))
                 {
                     // Assumes p_key has no leading whitespace and a closing bracket as its last
                     // non-space character. For "(Of ", the inner text keeps "Of ", which does not

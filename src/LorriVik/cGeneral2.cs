@@ -1462,9 +1462,9 @@ namespace LorriVik
             myClassPos = -1;
             // MyBase.New is checked first, then Me.New, then MyClass.New. Only the first match
             // found has its position set, and the other positions stay -1.
-            if ((myBasePos = cUtil.Pos(lineText, cH.MYBASE + "." + Keywords.New, 0)) <= -1)
+            if ((myBasePos = cUtil.Pos(lineText, Keywords.MyBase + "." + Keywords.New, 0)) <= -1)
             {
-                if ((mePos = cUtil.Pos(lineText, cH.ME + "." + Keywords.New, 0)) <= -1)
+                if ((mePos = cUtil.Pos(lineText, Keywords.Me + "." + Keywords.New, 0)) <= -1)
                 {
                     return (myClassPos = cUtil.Pos(lineText, "MyClass." + Keywords.New, 0)) > -1;
                 }
@@ -1511,7 +1511,7 @@ namespace LorriVik
                     {
                         if (CurrentTypeMembers.IsConstant(argument))
                             isConstant = true;
-                        else if (argument == cH.MYBASE || argument == Keywords.Base)
+                        else if (argument == Keywords.MyBase || argument == Keywords.Base)
                             isBaseReference = true;
                     }
                     else
@@ -1763,7 +1763,7 @@ namespace LorriVik
                     string typeName;
                     // MyBase and base events have no declared variable type, so only the file and
                     // handler lookups can succeed.
-                    if (objectName == cH.MYBASE || objectName == Keywords.Base)
+                    if (objectName == Keywords.MyBase || objectName == Keywords.Base)
                         typeName = "";
                     else
                     {

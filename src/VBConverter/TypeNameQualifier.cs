@@ -189,7 +189,7 @@ namespace VBConverter
 
             // Imports and Namespace lines name namespaces rather than types, so prefixing them
             // would corrupt the statement.
-            if (StringHelper.IndexOfKeyword(line, VBKeywords.Imports, 0, false) > -1 || StringHelper.IndexOfKeyword(line, Keywords.Namespace, 0, false) > -1)
+            if (StringHelper.IndexOfKeyword(line, Keywords.Imports, 0, false) > -1 || StringHelper.IndexOfKeyword(line, Keywords.Namespace, 0, false) > -1)
             {
                 return;
             }
@@ -274,7 +274,7 @@ namespace VBConverter
                         if (StringFunctions.NextNonWhitespaceChar(line, afterName) == ')')
                         {
                             int closingIndex = line.IndexOf(')', afterName);
-                            int openingIndex = BracketMatcher.FindOpening(line, closingIndex, BracketType.Round);
+                            int openingIndex = BracketHelper.FindMatchingOpen(line, closingIndex, BracketType.Round);
                             if (openingIndex > 0)
                             {
                                 string beforeParenthesis = line.Substring(0, openingIndex).TrimEnd();

@@ -621,7 +621,7 @@ internal static class BracketHelper
     private static bool IsGenericArgumentList(string text)
     {
         text = text.Substring(1, text.Length - 2).Trim();
-        if (_g673.Copyright_LorriVik_g675(text))
+        if (NumberUtilities.IsTypedNumber(text))
             return false;
         // A lone "?" is accepted as an argument list.
         if (text == "?")

@@ -107,7 +107,7 @@ internal static class Extensions
         if (text.Length < startIndex) {
             return -1;
         }
-        return text.LastIndexOf(value, startIndex);
+        return text.LastIndexOf(value, startIndex == text.Length ? startIndex - 1 : startIndex);
     }
 
 	#endregion

@@ -15,13 +15,13 @@ internal static class BinarySearchExpression
 
         if (item.IsVB6Word)
             {
-                    if (index < text.Length && StringHelper.CharAt(text, index) == '[')
+                    if (index < text.Length && StringFunctions.CharAt(text, index) == '[')
                     {
                         int cStart = text.IndexOf('[', index);
 
                         // An empty pair of brackets is a type declaration rather than an index, so
                         // it is left unchanged.
-                        if (StringHelper.CharAt(text, cStart + 1) != ']') // an empty array - leave as is
+                        if (StringFunctions.CharAt(text, cStart + 1) != ']') // an empty array - leave as is
                         {
                             int squareCloseIndex;
                             int rCloseIndex = BracketHelper.FindMatchingClose(text, cStart, BracketType.Square, item.DimensionCount, out squareCloseIndex);
@@ -60,7 +60,7 @@ internal static class BinarySearchExpression
                     if (item.GenericTraitType == null)
                         return null;
 
-                    if (index < text.Length && StringHelper.CharAt(text, index) == '[')
+                    if (index < text.Length && StringFunctions.CharAt(text, index) == '[')
                     {
                         int cStart = text.IndexOf('[', index); // can be [,], [,,], [,,,], etc.
 
@@ -81,11 +81,11 @@ internal static class BinarySearchExpression
                 }
                 else if (item.DeclaredType != null)
                 {
-                    if (index < text.Length && StringHelper.CharAt(text, index) == '[')
+                    if (index < text.Length && StringFunctions.CharAt(text, index) == '[')
                     {
                         int cStart = text.IndexOf('[', index); // can be [,], [,,], [,,,], etc.
 
-                        if (StringHelper.CharAt(text, cStart + 1) != ']') // an empty array - leave as is
+                        if (StringFunctions.CharAt(text, cStart + 1) != ']') // an empty array - leave as is
                         {
                             int sIndex = BracketHelper.FindMatchingClose(text, cStart, BracketType.Square);
 
@@ -115,10 +115,10 @@ internal static class BinarySearchExpression
     {
         // An operand that follows a closing parenthesis is left alone, since that parenthesis is
         // likely a cast or a call.
-        if (operandStart > 0 && StringHelper.PrecedingChar(line, operandStart - 1) == ')')
+        if (operandStart > 0 && StringFunctions.CharAt(line, operandStart - 1) == ')')
             return;
 
-        char cThis = StringHelper.CharAt(line, operandEnd);
+        char cThis = StringFunctions.CharAt(line, operandEnd);
 
         if (operandEnd < line.Length)
         {
@@ -129,7 +129,7 @@ internal static class BinarySearchExpression
             {
                 int iIndex = line.IndexOf('=', operandEnd);
                 int sIndex = iIndex + 1;
-                char sStr = StringHelper.CharAt(line, sIndex);
+                char sStr = StringFunctions.CharAt(line, sIndex);
                 if (sStr == '=')
                 {
                     // verbatim X == Y should not be converted to X.Equals(Y) since X may be null
@@ -144,7 +144,7 @@ internal static class BinarySearchExpression
             {
                 int iIndex = line.IndexOf('<', operandEnd);
                 int sIndex = iIndex + 1;
-                char sStr = StringHelper.CharAt(line, sIndex);
+                char sStr = StringFunctions.CharAt(line, sIndex);
                 if (sStr == '=')
                     valOper = "<=";
                 else if (sStr == '>')
@@ -156,7 +156,7 @@ internal static class BinarySearchExpression
             {
                 int iIndex = line.IndexOf('>', operandEnd);
                 int sIndex = iIndex + 1;
-                char sStr = StringHelper.CharAt(line, sIndex);
+                char sStr = StringFunctions.CharAt(line, sIndex);
                 if (sStr == '=')
                     valOper = ">=";
                 else if (sStr != '>')
@@ -200,7 +200,7 @@ internal static class BinarySearchExpression
                 if (Extensions.EndsWith(valRight, ')') && valOper == "=")
                 {
                     valPartMoverIndex = valRightIndex + valRight.Length;
-                    if (valPartMoverIndex < line.Length && StringHelper.CharAt(line, valPartMoverIndex) == '=' && Extensions.StartsWithOrdinal(line.Substring(valPartMoverIndex).TrimStart(), "=>"))
+                    if (valPartMoverIndex < line.Length && StringFunctions.CharAt(line, valPartMoverIndex) == '=' && Extensions.StartsWithOrdinal(line.Substring(valPartMoverIndex).TrimStart(), "=>"))
                     { // e.g. (byte) 'N' => 2, // (byte) is a cast and the '=>' is a map to element indicator - e.g. assign default enum value
                         valRight = line.Substring(operEndIndex).TrimStart();
                         valRightLen = valRight.Length;

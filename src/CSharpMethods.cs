@@ -508,7 +508,7 @@ internal static class CSharpMethods
                     }
                 }
             }
-            else if (TriviaMethods.IndexOfText(trimmedLine, text, 0, false, !trim, false) > -1)
+            else if (StringFunctions.IndexOfInCode(trimmedLine, text, 0, false, !trim, false) > -1)
             {
                 foundIndex = i;
                 return true;
@@ -611,7 +611,7 @@ internal static class CSharpMethods
                     matches.Add(lines[i]);
                 }
             }
-            else if (TriviaMethods.IndexOfText(trimmedLine, text, 0, false, true, false) > -1)
+            else if (StringFunctions.IndexOfInCode(trimmedLine, text, 0, false, true, false) > -1)
             {
                 matches.Add(lines[i]);
             }
@@ -647,7 +647,7 @@ internal static class CSharpMethods
                 if (StringFunctions.StartsWithWord(trimmedLine, "End Class") || StringFunctions.StartsWithWord(trimmedLine, "End Namespace"))
                 { return false; }
             }
-            if (TriviaMethods.IndexOfText(comment, text, 0, false, true, false) > -1)
+            if (StringFunctions.IndexOfInCode(comment, text, 0, false, true, false) > -1)
             {
                 foundIndex = i;
                 return true;
@@ -708,7 +708,7 @@ internal static class CSharpMethods
         if (line.Length > position + typeText.Length && TriviaMethods.NextCodeChar(line, position + typeText.Length) == ')'
             && (position > 0 && TriviaMethods.PreviousCodeChar(line, position - 1) == ','))
         {
-            ParenStart = Brackets.FindOpening(line, position + typeText.Length, BracketKind.Round);
+            ParenStart = BracketHelper.FindMatchingOpen(line, position + typeText.Length, BracketType.Round);
             if (ParenStart > -1)
             {
                 sequenceBefore = CodeText.LastToken(line.Substring(0, ParenStart));
@@ -862,11 +862,11 @@ internal static class CSharpMethods
             if (StartAt > 0 && TriviaMethods.PreviousCodeChar(line, StartAt - 1) == '(')
             {
                 OpenParen2Idx = line.IndexOf('(', StartAt);
-                CloseParen2Idx = Brackets.FindClosing(line, OpenParen2Idx, BracketKind.Round);
+                CloseParen2Idx = BracketHelper.FindMatchingClose(line, OpenParen2Idx, BracketType.Round);
                 if (CloseParen2Idx > -1)
                 {
                     OpenParenIdx = line.LastIndexOf('(', StartAt);
-                    CloseParenIdx = Brackets.FindClosing(line, OpenParenIdx, BracketKind.Round);
+                    CloseParenIdx = BracketHelper.FindMatchingClose(line, OpenParenIdx, BracketType.Round);
                     if (CloseParenIdx == CloseParen2Idx + 1)
                     {
                         NextChar = TriviaMethods.NextCodeChar(line, CloseParenIdx + 1);
@@ -898,12 +898,12 @@ internal static class CSharpMethods
             // The first '(' at or after StartAt is the cast's own argument list. If it has no
             // matching ')', the rest of the line cannot be parsed and the method stops.
             OpenParenIdx = line.IndexOf('(', StartAt);
-            CloseParenIdx = Brackets.FindClosing(line, OpenParenIdx, BracketKind.Round);
+            CloseParenIdx = BracketHelper.FindMatchingClose(line, OpenParenIdx, BracketType.Round);
             if (CloseParenIdx == -1)
             { return; }
 
             EndPosn = CloseParenIdx + 1;
-            Expr = Brackets.TextBetween(line, OpenParenIdx, CloseParenIdx).Trim();
+            Expr = BracketHelper.GetBracketContents(line, OpenParenIdx, CloseParenIdx).Trim();
             if (Expr.Length != 0)
             {
                 // Only a two-part argument list "expr, type" is rewritten, with commas inside
@@ -966,7 +966,7 @@ internal static class CSharpMethods
                 if (TriviaMethods.NextCodeChar(line, searchPosn + methodFrame.Length) == '(')
                 {
                     parenStart = line.IndexOf('(', searchPosn);
-                    parenEnd = Brackets.FindClosing(line, parenStart, BracketKind.Round);
+                    parenEnd = BracketHelper.FindMatchingClose(line, parenStart, BracketType.Round);
                     if (parenEnd > -1)
                     {
                         // "Iterator" is removed from the local copy so the positions line up with

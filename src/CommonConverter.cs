@@ -306,12 +306,12 @@ using System.Linq;
         {
             // Each check compares lengths first so the case-aware comparison runs only on possible
             // matches. Unrecognised names fall back to DefaultType.
-            if (typeName.Length == LanguageKeywords.DefaultType.Length && CodeStringHelper.AreEqual(typeName, LanguageKeywords.DefaultType))
+            if (typeName.Length == LanguageKeywords.DefaultType.Length && StringFunctions.EqualsIgnoreCase(typeName, LanguageKeywords.DefaultType))
             {
                 return LanguageKeywords.DefaultType;
             }
 
-            if (typeName.Length == LanguageKeywords.AmbiguousType.Length && CodeStringHelper.AreEqual(typeName, LanguageKeywords.AmbiguousType))
+            if (typeName.Length == LanguageKeywords.AmbiguousType.Length && StringFunctions.EqualsIgnoreCase(typeName, LanguageKeywords.AmbiguousType))
             {
                 if (useDefaultType)
                 {
@@ -321,22 +321,22 @@ using System.Linq;
                 return LanguageKeywords.AlternateType;
             }
 
-            if (typeName.Length == LanguageKeywords.AlternateType.Length && CodeStringHelper.AreEqual(typeName, LanguageKeywords.AlternateType))
+            if (typeName.Length == LanguageKeywords.AlternateType.Length && StringFunctions.EqualsIgnoreCase(typeName, LanguageKeywords.AlternateType))
             {
                 return LanguageKeywords.AlternateType;
             }
 
-            if (typeName.Length == LanguageKeywords.SourceType.Length && CodeStringHelper.AreEqual(typeName, LanguageKeywords.SourceType))
+            if (typeName.Length == LanguageKeywords.SourceType.Length && StringFunctions.EqualsIgnoreCase(typeName, LanguageKeywords.SourceType))
             {
                 return LanguageKeywords.TargetType;
             }
 
-            if (typeName.Length == (LanguageKeywords.TypePrefix + " " + LanguageKeywords.SourceType).Length && CodeStringHelper.AreEqual(typeName, LanguageKeywords.TypePrefix + " " + LanguageKeywords.SourceType))
+            if (typeName.Length == (LanguageKeywords.TypePrefix + " " + LanguageKeywords.SourceType).Length && StringFunctions.EqualsIgnoreCase(typeName, LanguageKeywords.TypePrefix + " " + LanguageKeywords.SourceType))
             {
                 return LanguageKeywords.TypePrefix + " " + LanguageKeywords.TargetType;
             }
 
-            if (typeName.Length == LanguageKeywords.TypePrefix.Length && CodeStringHelper.AreEqual(typeName, LanguageKeywords.TypePrefix))
+            if (typeName.Length == LanguageKeywords.TypePrefix.Length && StringFunctions.EqualsIgnoreCase(typeName, LanguageKeywords.TypePrefix))
             {
                 return LanguageKeywords.TypePrefix;
             }
@@ -510,7 +510,7 @@ using System.Linq;
         internal static bool UsesLateBoundMember(string codeLine, string variableName)
         {
             int index = -1;
-            while ((index = CodeStringHelper.IndexOf(codeLine, variableName + ".", index + 1)) > -1)
+            while ((index = StringFunctions.IndexOf(codeLine, variableName + ".", index + 1)) > -1)
             {
                 string memberName = IdentifierHelper.GetLeadingIdentifier(codeLine.Substring(index + variableName.Length + 1));
                 if (!VbNamespaceConverters.ObjectMemberNames.Contains(memberName))

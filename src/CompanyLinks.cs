@@ -244,7 +244,7 @@ internal static class CompanyLinks
         {
             // The search starts at the version sentence, so a "latest build" phrase belonging to
             // another product earlier on the page is skipped.
-            var versionStart = StringSearch.FindText(htmlCurrentSupport, "The latest build is ", buildStart);
+            var versionStart = StringFunctions.IndexOfInCode(htmlCurrentSupport, "The latest build is ", buildStart);
             
             if (versionStart > -1)
                 return versionStart + "The latest build is ".Length;
@@ -252,7 +252,7 @@ internal static class CompanyLinks
         else
         {
             string startText = "The latest build date for <b>" + appName + "</b> is ";
-            int dateStart = StringSearch.FindText(htmlCurrentSupport, startText, 0);
+            int dateStart = StringFunctions.IndexOfInCode(htmlCurrentSupport, startText, 0);
 
             if (dateStart > -1)
                 return dateStart + startText.Length;

@@ -47,7 +47,7 @@ internal static class DorbevoObjectConversionAssistant
 				{
 					return true;
 				}
-				if (TextHelper.EndsWithText(before, "==") || TextHelper.EndsWithText(before, "!="))
+				if (StringFunctions.EndsWith(before, "==") || StringFunctions.EndsWith(before, "!="))
 				{
 					return true;
 				}
@@ -91,7 +91,7 @@ internal static class DorbevoObjectConversionAssistant
 			{
 				// Marked as null-conditional only when the alternate spelling ends in '?' and a
 				// '.' follows right away. Every other path leaves the flag false.
-				if (TextHelper.EndsWithChar(alternateOperation, '?') && operationEnd < code.Length && WordSearch.CharAt(code, operationEnd) == '.')
+				if (Extensions.EndsWith(alternateOperation, '?') && operationEnd < code.Length && StringFunctions.CharAt(code, operationEnd) == '.')
 				{
 					isNullConditional = true;
 				}
@@ -105,22 +105,22 @@ internal static class DorbevoObjectConversionAssistant
 		if (operationEnd < code.Length)
 		{
 			// Integer division that has already been rewritten must not be converted again.
-			if (TextHelper.StartsWithText(code.Substring(operationEnd).TrimStart(), "DorbevoIntDiv"))
+			if (StringFunctions.StartsWith(code.Substring(operationEnd).TrimStart(), "DorbevoIntDiv"))
 			{
 				return false;
 			}
 
-			charAfter = WordSearch.CharAt(code, operationEnd);
+			charAfter = StringFunctions.CharAt(code, operationEnd);
 			if (charAfter == '-')
 			{
 				return false;
 			}
 			// Don't convert before + or / or a single |:
-			if (charAfter == '+' || charAfter == '/' || (charAfter == '|' && !TextHelper.StartsWithText(code.Substring(operationEnd).TrimStart(), "||")))
+			if (charAfter == '+' || charAfter == '/' || (charAfter == '|' && !StringFunctions.StartsWith(code.Substring(operationEnd).TrimStart(), "||")))
 			{
 				return false;
 			}
-			if (charAfter == '*' || (charAfter == '&' && !TextHelper.StartsWithText(code.Substring(operationEnd).TrimStart(), "&&")))
+			if (charAfter == '*' || (charAfter == '&' && !StringFunctions.StartsWith(code.Substring(operationEnd).TrimStart(), "&&")))
 			{
 				// Pointers may conflict with multiplies/ands:
 				if (App.SourceLanguage != CodeLanguage.CPlusCode && App.TargetLanguage != CodeLanguage.CPlusCode)
@@ -153,7 +153,7 @@ internal static class DorbevoObjectConversionAssistant
 				int angleEnd = Grouper.FindClosingAngle(code, angleStart);
 				// "op<...>(" without a "new " before it reads as a generic call, so it is left
 				// alone.
-				if (angleEnd > -1 && angleEnd + 1 < code.Length && WordSearch.CharAt(code, angleEnd + 1) == '(' && !StringFunctions.EndsWithWord(before, Keywords.New + " ", false, true))
+				if (angleEnd > -1 && angleEnd + 1 < code.Length && StringFunctions.CharAt(code, angleEnd + 1) == '(' && !StringFunctions.EndsWithWord(before, Keywords.New + " ", false, true))
 				{
 					return false;
 				}
@@ -178,7 +178,7 @@ internal static class DorbevoObjectConversionAssistant
 			{
 				return false;
 			}
-			else if (charAfter == '[' && start > 0 && !TextHelper.EndsWithText(before.TrimEnd(), Keywords.New))
+			else if (charAfter == '[' && start > 0 && !StringFunctions.EndsWith(before.TrimEnd(), Keywords.New))
 			{
 				char charBefore = WordSearch.CharAtOrNull(code, start - 1);
 				switch (charBefore)
@@ -189,7 +189,7 @@ internal static class DorbevoObjectConversionAssistant
 					case '.':
 						break;
 					default:
-						if (!IdentifierHelper.IsIdentifierStartChar(charBefore) && !char.IsDigit(charBefore) && charBefore != '_')
+						if (!IdentifierHelper.IsIdentifierStart(charBefore) && !char.IsDigit(charBefore) && charBefore != '_')
 						{
 							return false;
 						}
@@ -241,7 +241,7 @@ internal static class DorbevoObjectConversionAssistant
 				// before the angle group that ends just before it.
 				int lastClosingAngleIndex = code.LastIndexOf('>', start - 1);
 				int angleStart = Grouper.FindGroupStart(code, lastClosingAngleIndex, GroupType.Angle);
-				if (angleStart > -1 && (TextHelper.EndsWithText(code.Substring(0, angleStart).TrimEnd(), operation) || TextHelper.EndsWithText(code.Substring(0, angleStart).TrimEnd(), alternateOperation)))
+				if (angleStart > -1 && (StringFunctions.EndsWith(code.Substring(0, angleStart).TrimEnd(), operation) || StringFunctions.EndsWith(code.Substring(0, angleStart).TrimEnd(), alternateOperation)))
 				{
 					return false;
 				}
@@ -277,7 +277,7 @@ internal static class DorbevoObjectConversionAssistant
 			{
 				return false;
 			}
-			else if (IdentifierHelper.IsIdentifierChar(charBefore))
+			else if (IdentifierHelper.IsIdentifierPart(charBefore))
 			{
 				// An empty identifier means nothing usable comes before the operation, so it is
 				// treated as convertible.
@@ -343,7 +343,7 @@ internal static class DorbevoObjectConversionAssistant
 		// flag.
 		if (App.TargetLanguage == CodeLanguage.VBCode || App.TargetLanguage == CodeLanguage.CSharpCode)
 		{
-			if (TextHelper.EndsWithChar(alternateOperation, '?') && charAfter == '.')
+			if (Extensions.EndsWith(alternateOperation, '?') && charAfter == '.')
 			{
 				isNullConditional = true;
 			}
@@ -393,7 +393,7 @@ internal static class DorbevoObjectConversionAssistant
 	internal static void ConvertIndexer(ref string code, int index, int argCount, string getterName, string setterName)
 	{
 		int groupStart;
-		if (index < code.Length && TextHelper.StartsWithChar(code.Substring(index).TrimStart(), '['))
+		if (index < code.Length && Extensions.StartsWith(code.Substring(index).TrimStart(), '['))
 		{
 			groupStart = code.IndexOf('[', index);
 
@@ -445,12 +445,12 @@ internal static class DorbevoObjectConversionAssistant
 		}
 		// Look for a ".member" in this identifier:
 
-		if (TextHelper.StartsWithText(code.Substring(position), "." + memberName))
+		if (StringFunctions.StartsWith(code.Substring(position), "." + memberName))
 		{
 			// This is the end index of ".member", not a length. The span from start to it is
 			// replaced by functionName(operand).
 			int length = position + 1 + memberName.Length;
-			if (length < code.Length && WordSearch.CharAt(code, length) == '(')
+			if (length < code.Length && StringFunctions.CharAt(code, length) == '(')
 			{
 				// Already a call:
 				return;
@@ -480,7 +480,7 @@ internal static class DorbevoObjectConversionAssistant
 		}
 
 		int start = -1;
-		while ((start = WordSearch.IndexOfToken(code, searchString, start + 1, false, matchCase, false)) > -1)
+		while ((start = StringFunctions.IndexOfInCode(code, searchString, start + 1, false, matchCase, false)) > -1)
 		{
 			int methodStart;
 
@@ -526,7 +526,7 @@ internal static class DorbevoObjectConversionAssistant
 				{
 					bool foundExtraSemicolon;
 					// Possible extra ";":
-					if (TextHelper.EndsWithChar(code, ';'))
+					if (Extensions.EndsWith(code, ';'))
 					{
 						// All trailing semicolons are stripped so the setter call wraps only the
 						// value. Only one ';' is put back afterwards.
@@ -552,7 +552,7 @@ internal static class DorbevoObjectConversionAssistant
 				// Fix the getter:
 				int methodEnd = methodStart + memberName.Length;
 				// A member already followed by '(' is a call and is left as it is.
-				if (methodEnd == code.Length || WordSearch.CharAt(code, methodEnd) != '(')
+				if (methodEnd == code.Length || StringFunctions.CharAt(code, methodEnd) != '(')
 				{
 					StringFunctions.ReplaceAt(ref code, methodStart, memberName.Length, getterName + "()");
 				}
@@ -593,7 +593,7 @@ internal static class DorbevoObjectConversionAssistant
 
 				bool foundExtraSemicolon;
 				// Possible extra ";":
-				if (TextHelper.EndsWithChar(code, ';'))
+				if (Extensions.EndsWith(code, ';'))
 				{
 					code = code.TrimEnd(';');
 					memberValue = memberValue.TrimEnd(';');
@@ -625,7 +625,7 @@ internal static class DorbevoObjectConversionAssistant
 		else if (convertGetter)
 		{
 			// Fix the getter:
-			if (position == code.Length || WordSearch.CharAt(code, position) != '(')
+			if (position == code.Length || StringFunctions.CharAt(code, position) != '(')
 			{
 				StringFunctions.ReplaceAt(ref code, memberStart, memberName.Length, getterName + "()");
 				// position shifts by the change in length. For example, "Count" (5 characters)
@@ -640,7 +640,7 @@ internal static class DorbevoObjectConversionAssistant
 		bool foundExtraSemicolon = false;
 
 		// Check for extra ";":
-		if (TextHelper.EndsWithChar(code, ';'))
+		if (Extensions.EndsWith(code, ';'))
 		{
 			code = code.TrimEnd(';');
 			assignedValue = assignedValue.TrimEnd(';');
@@ -651,7 +651,7 @@ internal static class DorbevoObjectConversionAssistant
 		int assignmentIndex;
 
 		int memberEnd = memberStart + memberName.Length;
-		if (WordSearch.CharAt(code, memberEnd) == '(')
+		if (StringFunctions.CharAt(code, memberEnd) == '(')
 		{
 			// There's a pre-existing group:
 			int preGroupStart = code.IndexOf('(', memberEnd);
@@ -660,23 +660,23 @@ internal static class DorbevoObjectConversionAssistant
 			{
 				// When the member already has an argument group, the assignment operator is
 				// searched for after that group, so an '=' inside the arguments is skipped.
-				assignmentIndex = WordSearch.IndexOfToken(code, assignmentOp, preGroupEnd, false, true, false);
+				assignmentIndex = StringFunctions.IndexOfInCode(code, assignmentOp, preGroupEnd, false, true, false);
 			}
 			else
 			{
-				assignmentIndex = WordSearch.IndexOfToken(code, assignmentOp, memberEnd, false, true, false);
+				assignmentIndex = StringFunctions.IndexOfInCode(code, assignmentOp, memberEnd, false, true, false);
 			}
 		}
 		else
 		{
-			assignmentIndex = WordSearch.IndexOfToken(code, assignmentOp, memberEnd, false, true, false);
+			assignmentIndex = StringFunctions.IndexOfInCode(code, assignmentOp, memberEnd, false, true, false);
 		}
 		// code now holds only the left side. The assigned value was passed in separately.
 		code = code.Substring(0, assignmentIndex).TrimEnd();
 		string value = code;
 
 		// Turn a "set" prefix into "get" for the current value:
-		if (TextHelper.StartsWithText(value.Substring(memberStart).TrimStart(), "set"))
+		if (StringFunctions.StartsWith(value.Substring(memberStart).TrimStart(), "set"))
 		{
 			StringFunctions.ReplaceAt(ref value, memberStart, 1, "g");
 		}
@@ -756,43 +756,43 @@ internal static class DorbevoObjectConversionAssistant
 
 		string afterValue = code.Substring(memberStart + memberName.Length).TrimStart();
 		// "==" is a comparison, not an assignment.
-		if (TextHelper.StartsWithChar(afterValue, '=') && !TextHelper.StartsWithText(afterValue, "=="))
+		if (Extensions.StartsWith(afterValue, '=') && !StringFunctions.StartsWith(afterValue, "=="))
 		{
 			// Simple assignment (not ==):
 			assignmentOp = "=";
 		}
-		else if (TextHelper.StartsWithText(afterValue, "+="))
+		else if (StringFunctions.StartsWith(afterValue, "+="))
 		{
 			assignmentOp = "+=";
 		}
-		else if (TextHelper.StartsWithText(afterValue, "-="))
+		else if (StringFunctions.StartsWith(afterValue, "-="))
 		{
 			assignmentOp = "-=";
 		}
-		else if (TextHelper.StartsWithText(afterValue, "*="))
+		else if (StringFunctions.StartsWith(afterValue, "*="))
 		{
 			assignmentOp = "*=";
 		}
-		else if (TextHelper.StartsWithText(afterValue, "/="))
+		else if (StringFunctions.StartsWith(afterValue, "/="))
 		{
 			assignmentOp = "/=";
 		}
-		else if (TextHelper.StartsWithText(afterValue, "&="))
+		else if (StringFunctions.StartsWith(afterValue, "&="))
 		{
 			assignmentOp = "&=";
 		}
-		else if (TextHelper.StartsWithText(afterValue, "|="))
+		else if (StringFunctions.StartsWith(afterValue, "|="))
 		{
 			assignmentOp = "|=";
 		}
-		else if (TextHelper.StartsWithText(afterValue, "^="))
+		else if (StringFunctions.StartsWith(afterValue, "^="))
 		{
 			assignmentOp = "^=";
 		}
 
 		if (assignmentOp.Length > 0)
 		{
-			int equalsIndex = TextHelper.IndexOfText(code, assignmentOp, memberStart + memberName.Length);
+			int equalsIndex = StringFunctions.IndexOfInCode(code, assignmentOp, memberStart + memberName.Length);
 
 			if (App.SourceLanguage == CodeLanguage.CSharpCode)
 			{
@@ -833,42 +833,42 @@ internal static class DorbevoObjectConversionAssistant
 		if (closeBrace > -1)
 		{
 			string afterValue = code.Substring(closeBrace + 1).TrimStart();
-			if (TextHelper.StartsWithChar(afterValue, '=') && !TextHelper.StartsWithText(afterValue, "=="))
+			if (Extensions.StartsWith(afterValue, '=') && !StringFunctions.StartsWith(afterValue, "=="))
 			{
 				assignmentOp = "=";
 			}
-			else if (TextHelper.StartsWithText(afterValue, "+="))
+			else if (StringFunctions.StartsWith(afterValue, "+="))
 			{
 				assignmentOp = "+=";
 			}
-			else if (TextHelper.StartsWithText(afterValue, "-="))
+			else if (StringFunctions.StartsWith(afterValue, "-="))
 			{
 				assignmentOp = "-=";
 			}
-			else if (TextHelper.StartsWithText(afterValue, "*="))
+			else if (StringFunctions.StartsWith(afterValue, "*="))
 			{
 				assignmentOp = "*=";
 			}
-			else if (TextHelper.StartsWithText(afterValue, "/="))
+			else if (StringFunctions.StartsWith(afterValue, "/="))
 			{
 				assignmentOp = "/=";
 			}
-			else if (TextHelper.StartsWithText(afterValue, "&="))
+			else if (StringFunctions.StartsWith(afterValue, "&="))
 			{
 				assignmentOp = "&=";
 			}
-			else if (TextHelper.StartsWithText(afterValue, "|="))
+			else if (StringFunctions.StartsWith(afterValue, "|="))
 			{
 				assignmentOp = "|=";
 			}
-			else if (TextHelper.StartsWithText(afterValue, "^="))
+			else if (StringFunctions.StartsWith(afterValue, "^="))
 			{
 				assignmentOp = "^=";
 			}
 
 			if (assignmentOp.Length > 0)
 			{
-				int equalsIndex = TextHelper.IndexOfText(code, assignmentOp, closeBrace + 1);
+				int equalsIndex = StringFunctions.IndexOfInCode(code, assignmentOp, closeBrace + 1);
 				value = code.Substring(equalsIndex + assignmentOp.Length).Trim();
 
 				return true;
@@ -967,17 +967,17 @@ internal static class DorbevoObjectConversionAssistant
 		}
 
 		int start = -1;
-		while ((start = WordSearch.IndexOfToken(code, methodName, start + 1, false, true, false)) > -1)
+		while ((start = StringFunctions.IndexOfInCode(code, methodName, start + 1, false, true, false)) > -1)
 		{
 			int dotIndex = code.IndexOf('.', start);
-			if (App.SourceLanguage == CodeLanguage.VBCode || WordSearch.CharAt(code, dotIndex + 1 + memberName.Length) != '(')
+			if (App.SourceLanguage == CodeLanguage.VBCode || StringFunctions.CharAt(code, dotIndex + 1 + memberName.Length) != '(')
 			{
 				string operand = OperandFinder.GetOperandBefore(code, dotIndex, OperandOptions.None).Trim();
 				if (operand.Length > 0)
 				{
 					if (scope != Keywords.Static || objectName == AnyObject || operand == objectName)
 					{
-						int operStart = TextHelper.LastIndexOfText(code, operand, dotIndex);
+						int operStart = StringFunctions.LastIndexOfInCode(code, operand, dotIndex);
 						int operEnd = dotIndex + memberName.Length;
 
 						StringFunctions.ReplaceAt(ref code, operStart, 1 + operEnd - operStart, functionName + "(" + operand.Trim() + ")");
@@ -990,13 +990,13 @@ internal static class DorbevoObjectConversionAssistant
 	{
 		// Fix some static members without a group:
 		int start = -1;
-		while ((start = WordSearch.IndexOfToken(code, typeName + "." + memberName, start + 1, false, true, false)) > -1)
+		while ((start = StringFunctions.IndexOfInCode(code, typeName + "." + memberName, start + 1, false, true, false)) > -1)
 		{
 			int dotIndex = code.IndexOf('.', start);
 			string member = OperandFinder.GetOperandBefore(code, dotIndex, OperandOptions.None).Trim();
 			if (scope != Keywords.Static || member == typeName)
 			{
-				if (App.SourceLanguage == CodeLanguage.VBCode || WordSearch.CharAt(code, dotIndex + 1 + memberName.Length) != '(')
+				if (App.SourceLanguage == CodeLanguage.VBCode || StringFunctions.CharAt(code, dotIndex + 1 + memberName.Length) != '(')
 				{
 					StringFunctions.ReplaceAt(ref code, dotIndex + 1, memberName.Length, methodName + "()");
 				}
@@ -1007,13 +1007,13 @@ internal static class DorbevoObjectConversionAssistant
 	{
 		bool foundMethod = false;
 		int start = -1;
-		while ((start = WordSearch.IndexOfToken(code, '.' + methodName + "()", start + 1, false, true, false)) > -1)
+		while ((start = StringFunctions.IndexOfInCode(code, '.' + methodName + "()", start + 1, false, true, false)) > -1)
 		{
 			string operand = OperandFinder.GetOperandBefore(code, start, OperandOptions.None).Trim();
 			if (operand.Length > 0)
 			{
-				int operStart = TextHelper.LastIndexOfText(code, operand, start);
-				int operEnd = TextHelper.IndexOfText(code, "()", start) + 1;
+				int operStart = StringFunctions.LastIndexOfInCode(code, operand, start);
+				int operEnd = StringFunctions.IndexOfInCode(code, "()", start) + 1;
 				StringFunctions.ReplaceAt(ref code, operStart, 1 + operEnd - operStart, functionName + "(" + operand.Trim() + ")");
 				foundMethod = true;
 			}
@@ -1023,13 +1023,13 @@ internal static class DorbevoObjectConversionAssistant
 		if (App.TargetLanguage == CodeLanguage.CPlusCode)
 		{
 			start = -1;
-			while ((start = WordSearch.IndexOfToken(code, "->" + methodName + "()", start + 1, false, true, false)) > -1)
+			while ((start = StringFunctions.IndexOfInCode(code, "->" + methodName + "()", start + 1, false, true, false)) > -1)
 			{
 				string operand = OperandFinder.GetOperandBefore(code, start, OperandOptions.None).Trim();
 				if (operand.Length > 0)
 				{
-					int operStart = TextHelper.LastIndexOfText(code, operand, start);
-					int operEnd = TextHelper.IndexOfText(code, "()", start) + 1;
+					int operStart = StringFunctions.LastIndexOfInCode(code, operand, start);
+					int operEnd = StringFunctions.IndexOfInCode(code, "()", start) + 1;
 					StringFunctions.ReplaceAt(ref code, operStart, 1 + operEnd - operStart, functionName + "(" + operand.Trim() + ")");
 					foundMethod = true;
 				}
@@ -1070,7 +1070,7 @@ internal static class DorbevoObjectConversionAssistant
 	internal static bool ConvertGetterToIndex(ref string code, string objectName, int start, string methodName)
 	{
 		// Convert a one-argument method call into element access:
-		if (TextHelper.StartsWithText(code.Substring(start), objectName + '.' + methodName + '('))
+		if (StringFunctions.StartsWith(code.Substring(start), objectName + '.' + methodName + '('))
 		{
 			int openIndex = code.IndexOf('(', start + objectName.Length + 1 + methodName.Length);
 			int closeIndex = Grouper.FindGroupEnd(code, openIndex, GroupType.Round);
@@ -1100,22 +1100,22 @@ internal static class DorbevoObjectConversionAssistant
 	internal static bool ConvertSetterCallToAssignment(ref string code, string objectName, string methodName, string memberName)
 	{
 		// Convert a one-argument setter call into an assignment:
-		int start = WordSearch.IndexOfToken(code, objectName + "." + methodName + "(", 0, false, true, false);
+		int start = StringFunctions.IndexOfInCode(code, objectName + "." + methodName + "(", 0, false, true, false);
 		bool haveObjName = true;
 		if (start == -1 && string.IsNullOrEmpty(objectName))
 		{
-			if (!TextHelper.StartsWithText(code.TrimStart(), methodName + '('))
+			if (!StringFunctions.StartsWith(code.TrimStart(), methodName + '('))
 			{
 				return false;
 			}
-			start = WordSearch.IndexOfToken(code, methodName + "(", 0, false, true, false);
+			start = StringFunctions.IndexOfInCode(code, methodName + "(", 0, false, true, false);
 			haveObjName = false;
 		}
 		else
 		{
 			if (!string.IsNullOrEmpty(objectName))
 			{
-				if (!TextHelper.StartsWithText(code.TrimStart(), objectName + "." + methodName + '('))
+				if (!StringFunctions.StartsWith(code.TrimStart(), objectName + "." + methodName + '('))
 				{
 					return false;
 				}
@@ -1125,8 +1125,8 @@ internal static class DorbevoObjectConversionAssistant
 				string prevOperand = OperandFinder.GetOperandBefore(code, start, OperandOptions.None);
 				if (prevOperand.Length > 0)
 				{
-					TextHelper.LastIndexOfText(code, prevOperand, start);
-					if (!TextHelper.StartsWithText(code.TrimStart(), prevOperand + "." + methodName + '('))
+					StringFunctions.LastIndexOfInCode(code, prevOperand, start);
+					if (!StringFunctions.StartsWith(code.TrimStart(), prevOperand + "." + methodName + '('))
 					{
 						return false;
 					}
@@ -1193,7 +1193,7 @@ internal static class DorbevoObjectConversionAssistant
 	internal static bool ConvertSetterToIndex(ref string code, string objectName, string methodName)
 	{
 		// Convert a two-argument setter call into an element assignment:
-		int start = WordSearch.IndexOfToken(code, objectName + "." + methodName + "(", 0, false, true, false);
+		int start = StringFunctions.IndexOfInCode(code, objectName + "." + methodName + "(", 0, false, true, false);
 		if (start > -1)
 		{
 			int methodOpenParen = code.IndexOf('(', start + objectName.Length + 1 + methodName.Length);
@@ -1266,7 +1266,7 @@ internal static class DorbevoObjectConversionAssistant
 			int start = code.Length;
 			// Scans backwards so inner calls are converted before outer ones and earlier indexes
 			// stay valid. Matching is case-sensitive except for VB source.
-			while (start > 0 && (start = WordSearch.LastIndexOfToken(code, functionName + '(', start - 1, false, App.SourceLanguage != CodeLanguage.VBCode)) > -1)
+			while (start > 0 && (start = StringFunctions.LastIndexOfInCode(code, functionName + '(', start - 1, false, App.SourceLanguage != CodeLanguage.VBCode)) > -1)
 			{
 				int methodOpenParen = code.IndexOf('(', start);
 				int methodCloseParen = Grouper.FindGroupEnd(code, methodOpenParen, GroupType.Round);
@@ -1311,9 +1311,9 @@ internal static class DorbevoObjectConversionAssistant
 		int indexLeft, indexRight, indexEnd;
 
 		// The length check stops the search once the last match is at the end of the line.
-		while (code.Length > lastOpIndex + 1 && (lastOpIndex = WordSearch.IndexOfToken(code, operatorText, lastOpIndex + 1, wholeWordOnly, false, false)) > -1)
+		while (code.Length > lastOpIndex + 1 && (lastOpIndex = StringFunctions.IndexOfInCode(code, operatorText, lastOpIndex + 1, wholeWordOnly, false, false)) > -1)
 		{
-			if (!string.IsNullOrEmpty(excludedWord) && WordSearch.MatchesWord(IdentifierHelper.GetLastWord(code.Substring(0, lastOpIndex)), excludedWord))
+			if (!string.IsNullOrEmpty(excludedWord) && WordSearch.MatchesWord(StringFunctions.LastWord(code.Substring(0, lastOpIndex)), excludedWord))
 			{
 				continue;
 			}
@@ -1350,8 +1350,8 @@ internal static class DorbevoObjectConversionAssistant
 					// The operator and both operands are replaced together. For example, "a ^ b"
 					// becomes "functionName(a, b)", with outer parentheses stripped from each
 					// operand.
-					indexLeft = TextHelper.LastIndexOfText(code, left, lastOpIndex);
-					indexRight = TextHelper.IndexOfText(code, right, lastOpIndex);
+					indexLeft = StringFunctions.LastIndexOfInCode(code, left, lastOpIndex);
+					indexRight = StringFunctions.IndexOfInCode(code, right, lastOpIndex);
 					indexEnd = indexRight + right.Length;
 
 					string leftValue = OperandFinder.StripOuterParentheses(left.Trim());
@@ -1421,14 +1421,14 @@ internal static class DorbevoObjectConversionAssistant
 				{
 					int operStart, operEnd;
 
-					if (TextHelper.StartsWithText(code.Substring(methodCloseParen + 1), '.' + memberName))
+					if (StringFunctions.StartsWith(code.Substring(methodCloseParen + 1), '.' + memberName))
 					{
 						operStart = start;
 					}
 					else
 					{
 						// Not a match:
-						if (!TextHelper.StartsWithText(code.Substring(methodCloseParen + 1), ")." + memberName) || WordSearch.CharAtOrNull(code, start - 1) != '(')
+						if (!StringFunctions.StartsWith(code.Substring(methodCloseParen + 1), ")." + memberName) || WordSearch.CharAtOrNull(code, start - 1) != '(')
 						{
 							continue;
 						}
@@ -1438,7 +1438,7 @@ internal static class DorbevoObjectConversionAssistant
 
 					// The replaced span ends after the member name that follows the constructor
 					// group.
-					operEnd = TextHelper.IndexOfText(code, memberName, methodCloseParen) + memberName.Length;
+					operEnd = StringFunctions.IndexOfInCode(code, memberName, methodCloseParen) + memberName.Length;
 
 					string value = Grouper.GetGroupContents(code, methodOpenParen, GroupType.Round).Trim();
 					if (string.IsNullOrEmpty(value))

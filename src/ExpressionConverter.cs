@@ -27,7 +27,7 @@ internal static class ExpressionConverter
 			// positions are found again from the current text.
 			while ((keywordPos = StringFunctions.IndexOfUnqualifiedWord(line, keyword, keywordPos + 1)) > -1)
 			{
-				if (TextUtilities.CharAt(line, keywordPos + keyword.Length) == '(')
+				if (StringFunctions.CharAt(line, keywordPos + keyword.Length) == '(')
 				{
 					int openPos = Extensions.IndexOfChar(line, '(', keywordPos);
 					int closePos = BracketHelper.FindMatchingClose(line, openPos, BracketType.Round);
@@ -35,7 +35,7 @@ internal static class ExpressionConverter
 					// plain calls such as Function(x) without a return type untouched.
 					if (closePos > -1 && closePos < line.Length - 1 && StringFunctions.StartsWithWord(line.Substring(closePos + 1).TrimStart(), Keywords.As + " "))
 					{
-						int asPos = TextUtilities.IndexOfText(line, Keywords.As, closePos);
+						int asPos = StringFunctions.IndexOfInCode(line, Keywords.As, closePos);
 						string typeName = ExpressionExtraction.GetExpressionAfter(line, asPos + Keywords.As.Length, ExtractionOptions.None);
 						// The type text is located again after "As" so that the removal covers the
 						// exact characters, including any spacing between "As" and the type.
@@ -66,7 +66,7 @@ internal static class ExpressionConverter
 			int keywordPos = -1;
 			while ((keywordPos = StringFunctions.IndexOfUnqualifiedWord(line, keyword, keywordPos + 1)) > -1)
 			{
-				if (TextUtilities.CharAt(line, keywordPos + keyword.Length) == '(')
+				if (StringFunctions.CharAt(line, keywordPos + keyword.Length) == '(')
 				{
 					int openPos = Extensions.IndexOfChar(line, '(', keywordPos);
 					int closePos = BracketHelper.FindMatchingClose(line, openPos, BracketType.Round);
@@ -106,13 +106,13 @@ internal static class ExpressionConverter
 						{
 							int arrowPos = Extensions.IndexOfOrdinal(line, "=>", keywordPos);
 							int bodyStart = arrowPos + "=>".Length;
-							string firstWord = IdentifierHelper.FirstWord(line.Substring(bodyStart));
+							string firstWord = StringFunctions.FirstWord(line.Substring(bodyStart));
 							if (firstWord.Length > 0)
 							{
 								int afterWord = Extensions.IndexOfChar(line, firstWord, bodyStart) + firstWord.Length;
 								// Only the character directly after the word is checked, so "x =y"
 								// with a space before '=' is left as it is.
-								if (TextUtilities.CharAt(line, afterWord) == '=')
+								if (StringFunctions.CharAt(line, afterWord) == '=')
 								{
 									int equalsPos = Extensions.IndexOfChar(line, '=', afterWord);
 									StringFunctions.ReplaceAt(ref line, equalsPos, 1, "==");
@@ -134,11 +134,11 @@ internal static class ExpressionConverter
 		for (int index = 0; index < mappings.Count; index++)
 		{
 			// A quick whole-line test avoids the per-position scan for mappings that cannot match.
-			if (TextUtilities.IndexOfText(line, mappings[index].SourceName, 0) != -1)
+			if (StringFunctions.IndexOfInCode(line, mappings[index].SourceName, 0) != -1)
 			{
 				FunctionMapping mapping = mappings[index];
 				int position = -1;
-				while ((position = TextUtilities.IndexOfText(line, mapping.SourceName, position + 1)) > -1)
+				while ((position = StringFunctions.IndexOfInCode(line, mapping.SourceName, position + 1)) > -1)
 				{
 					if (IdentifierHelper.IsIdentifierAt(line, position))
 					{
@@ -277,7 +277,7 @@ internal static class ExpressionConverter
 				string handlerName;
 				string delegateType = "";
 
-				handlerName = IdentifierHelper.FirstWord(line.Substring(addressOfPos + Keywords.AddressOf.Length + 1));
+				handlerName = StringFunctions.FirstWord(line.Substring(addressOfPos + Keywords.AddressOf.Length + 1));
 
 				if (handlerName == Keywords.New)
 				{
@@ -364,7 +364,7 @@ internal static class ExpressionConverter
 				condition += "(";
 			}
 
-			int toPos = TextUtilities.IndexOfText(value, " " + Keywords.To + " ", 0);
+			int toPos = StringFunctions.IndexOfInCode(value, " " + Keywords.To + " ", 0);
 
 			if (toPos > 0)
 			{
@@ -421,7 +421,7 @@ internal static class ExpressionConverter
 				}
 				condition += selector + " " + comparisonOperator + " " + operand;
 			}
-			else if (TextUtilities.IndexOfText(value, '=', 0) > -1 || TextUtilities.IndexOfText(value, '<', 0) > -1 || TextUtilities.IndexOfText(value, '>', 0) > -1 || StringFunctions.IndexOfUnqualifiedWord(value, "IsNot", 0, false, true) > -1 || StringFunctions.IndexOfUnqualifiedWord(value, "Is", 0, false, true) > -1)
+			else if (StringFunctions.IndexOfInCode(value, '=', 0) > -1 || StringFunctions.IndexOfInCode(value, '<', 0) > -1 || StringFunctions.IndexOfInCode(value, '>', 0) > -1 || StringFunctions.IndexOfUnqualifiedWord(value, "IsNot", 0, false, true) > -1 || StringFunctions.IndexOfUnqualifiedWord(value, "Is", 0, false, true) > -1)
 			{
 				// A value that already holds a comparison is bracketed whole, so the selector is
 				// compared with its result.
@@ -476,7 +476,7 @@ internal static class ExpressionConverter
 		StringFunctions.ReplaceWord(ref line, "==\"\"", "== \"\"", true);
 
 		int equalPos = -1;
-		while ((equalPos = TextUtilities.IndexOfText(line, "== \"\"", equalPos + 1)) > -1)
+		while ((equalPos = StringFunctions.IndexOfInCode(line, "== \"\"", equalPos + 1)) > -1)
 		{
 			// Skips matches where a third quote follows, as in an escaped quote inside a literal.
 			if (Extensions.IndexOfOrdinal(line, "== \"\"\"", equalPos) <= -1)

@@ -264,7 +264,7 @@ internal static class FrameworkTypeInfo
 
     internal static bool IsNotVisualStudioProject(string projectText)
     {
-        if (CodeText.FindText(projectText, "<VisualStudioProject", 0, true, false, false) == -1)
+        if (StringFunctions.IndexOfInCode(projectText, "<VisualStudioProject", 0, true, false, false) == -1)
         {
             return true;
         }
@@ -582,7 +582,7 @@ internal static class FrameworkTypeInfo
 
             if (OpenSquareIndex > -1 && reflectedName.IndexOf('`') > -1)
             {
-                int SquareCloseIndex = Brackets.FindClosing(reflectedName, OpenSquareIndex, BracketType.Square);
+                int SquareCloseIndex = BracketHelper.FindMatchingClose(reflectedName, OpenSquareIndex, BracketType.Square);
                 if (SquareCloseIndex == -1)
                 {
                     return;
@@ -592,7 +592,7 @@ internal static class FrameworkTypeInfo
 
                 string NameWithAppendedParams = reflectedName.Substring(0, OpenSquareIndex).TrimEnd();
 
-                string ParamsWithoutSquares = Brackets.GetContents(AllParams, 0, AllParams.Length - 1).Trim();
+                string ParamsWithoutSquares = BracketHelper.GetBracketContents(AllParams, 0, AllParams.Length - 1).Trim();
                 string[] NonNestedParams = StringFunctions.SplitOutsideBrackets(ParamsWithoutSquares, ',', false);
                 string[] NameParts = StringFunctions.SplitOutsideBrackets(NameWithAppendedParams, '+', false);
 
@@ -770,7 +770,7 @@ internal static class FrameworkTypeInfo
 
         if (ConvertedType[ConvertedType.Length - 1] == ']')
         {
-            int LastOpeningSquare = Brackets.FindOpening(ConvertedType, ConvertedType.Length - 1, BracketType.Square);
+            int LastOpeningSquare = BracketHelper.FindMatchingOpen(ConvertedType, ConvertedType.Length - 1, BracketType.Square);
 
             // There might be type arguments in a nested type, so every square bracket group
             // after the first one is checked. If a group is followed by something other than
@@ -785,10 +785,10 @@ internal static class FrameworkTypeInfo
                 // generic arguments.
                 while (CharTests.IsArrayRankChar(ConvertedType[FirstOpeningSquare + 1]))
                 {
-                    int ClosingSquareBracketIndex = Brackets.FindClosing(ConvertedType, FirstOpeningSquare, BracketType.Square);
+                    int ClosingSquareBracketIndex = BracketHelper.FindMatchingClose(ConvertedType, FirstOpeningSquare, BracketType.Square);
                     if (ClosingSquareBracketIndex > -1)
                     {
-                        if (ClosingSquareBracketIndex + 1 < ConvertedType.Length && CodeText.NextNonSpaceChar(ConvertedType, ClosingSquareBracketIndex + 1) == '[')
+                        if (ClosingSquareBracketIndex + 1 < ConvertedType.Length && StringFunctions.NextNonWhitespaceChar(ConvertedType, ClosingSquareBracketIndex + 1) == '[')
                         {
                             FirstOpeningSquare = ConvertedType.IndexOf('[', ClosingSquareBracketIndex + 1);
                         }
@@ -1095,7 +1095,7 @@ internal static class FrameworkTypeInfo
         arrayType = "";
         arrayBounds = "";
 
-        string SubarrayDim = Brackets.GetContents(code, startIndex, BracketType.Curly).Trim();
+        string SubarrayDim = BracketHelper.GetBracketContents(code, startIndex, BracketType.Curly).Trim();
         if (SubarrayDim.Length > 0)
         {
             string[] DimParams = StringFunctions.SplitOutsideBrackets(SubarrayDim, ',', false);
@@ -1295,10 +1295,10 @@ internal static class FrameworkTypeInfo
         while ((ParseIndex = StringFunctions.IndexOfInCode(code, "NameOf(", ParseIndex + 1, false, true, false)) > -1)
         {
             int OpenRoundIndex = code.IndexOf('(', ParseIndex);
-            int CloseRoundIndex = Brackets.FindClosing(code, OpenRoundIndex, BracketType.Round);
+            int CloseRoundIndex = BracketHelper.FindMatchingClose(code, OpenRoundIndex, BracketType.Round);
             if (CloseRoundIndex > -1)
             {
-                string NameOfArg = Brackets.GetContents(code, OpenRoundIndex, CloseRoundIndex).Trim();
+                string NameOfArg = BracketHelper.GetBracketContents(code, OpenRoundIndex, CloseRoundIndex).Trim();
                 if (NameOfArg.Length > 0 && StringFunctions.SplitOutsideBrackets(NameOfArg, ',', false).Length == 1 &&
                      !UserSymbols.IsMethod("NameOf") && !UserSymbols.IsProperty("NameOf") && !UserSymbols.IsField("NameOf"))
                 {
@@ -1333,12 +1333,12 @@ internal static class FrameworkTypeInfo
     internal static void ConvertInterpolatedStrings(ref string code)
     {
         int ParseIndex = -1;
-        while ((ParseIndex = CodeText.FindText(code, "$\"", ParseIndex + 1, false, true, false)) > -1)
+        while ((ParseIndex = StringFunctions.IndexOfInCode(code, "$\"", ParseIndex + 1, false, true, false)) > -1)
         {
             // StrBegin points at the opening quote, one past the '$', which is removed last so
             // earlier indexes stay valid while text is inserted.
             int StrBegin = ParseIndex + 1;
-            int StrEnd = CodeText.FindStringLiteralEnd(code, StrBegin);
+            int StrEnd = StringFunctions.IndexOfClosingQuote(code, StrBegin);
             if (StrEnd == -1)
             {
                 return;
@@ -1370,7 +1370,7 @@ internal static class FrameworkTypeInfo
                 // arguments are appended to FormatArgs.
                 ParamArrayIndex++;
 
-                string FullParam = Brackets.GetContents(code, CurlyIndex, CloseCurlyIndex).Trim();
+                string FullParam = BracketHelper.GetBracketContents(code, CurlyIndex, CloseCurlyIndex).Trim();
                 string[] StringBuilderParams = StringFunctions.SplitOutsideBrackets(FullParam, ',', false);    // Not everything read as a parameter below is one.
                 string StrBuilderParam;
                 if (StringBuilderParams.Length == 1)
@@ -1412,7 +1412,7 @@ internal static class FrameworkTypeInfo
             StringParamName += ", " + StringInterpolationMarker;
 
             // The literal end is found again because replacing holes with indexes has shifted it.
-            StrEnd = CodeText.FindStringLiteralEnd(code, StrBegin);
+            StrEnd = StringFunctions.IndexOfClosingQuote(code, StrBegin);
             // Arguments and the closing parenthesis go in first, after the literal, so that
             // inserting the call name before the literal does not move this position.
             code = code.Insert(StrEnd + 1, StringParamName + ")");
@@ -1443,13 +1443,13 @@ internal static class FrameworkTypeInfo
         while ((ParseIndex = StringFunctions.IndexOfInCode(code, StringReplaceMethod + "(", ParseIndex + 1, false, true, false)) > -1)
         {
             int OpenRoundIndex = code.IndexOf('(', ParseIndex);
-            int CloseRoundIndex = Brackets.FindClosing(code, OpenRoundIndex, BracketType.Round);
+            int CloseRoundIndex = BracketHelper.FindMatchingClose(code, OpenRoundIndex, BracketType.Round);
             if (CloseRoundIndex == -1)
             {
                 return;
             }
 
-            string StrParams = Brackets.GetContents(code, OpenRoundIndex, CloseRoundIndex).Trim();
+            string StrParams = BracketHelper.GetBracketContents(code, OpenRoundIndex, CloseRoundIndex).Trim();
             string[] ParamsList = StringFunctions.SplitOutsideBrackets(StrParams, ',', false);	// Not everything read as a parameter below is one.
 
             // Only calls produced by ConvertInterpolatedStrings end with the marker, so ordinary
@@ -1474,7 +1474,7 @@ internal static class FrameworkTypeInfo
                         break;
                     }
 
-                    string FullParam = Brackets.GetContents(OriginalExpression, CurlyIndex, CloseCurlyIndex).Trim();
+                    string FullParam = BracketHelper.GetBracketContents(OriginalExpression, CurlyIndex, CloseCurlyIndex).Trim();
                     string[] StringBuilderParams = StringFunctions.SplitOutsideBrackets(FullParam, ',', false);	// Not everything read as a parameter below is one.
                     int FirstCommaIndex;
                     string FirstParam;
@@ -1635,10 +1635,10 @@ internal static class FrameworkTypeInfo
             StringFunctions.ReplaceWord(ref code, EachMethod.Name + " (Of ", EachMethod.Name + "(Of ", true, false, true);
 
             int ParseIndex = -1;
-            while ((ParseIndex = CodeText.FindText(code, "." + EachMethod.Name + "(Of ", ParseIndex + 1, false, true, false)) > -1)
+            while ((ParseIndex = StringFunctions.IndexOfInCode(code, "." + EachMethod.Name + "(Of ", ParseIndex + 1, false, true, false)) > -1)
             {
                 int FirstRoundIndex = code.IndexOf('(', ParseIndex);
-                int FirstCloseRoundIndex = Brackets.FindClosing(code, FirstRoundIndex, BracketType.Round);
+                int FirstCloseRoundIndex = BracketHelper.FindMatchingClose(code, FirstRoundIndex, BracketType.Round);
                 if (FirstCloseRoundIndex == -1)
                 {
                     return;
@@ -1646,17 +1646,17 @@ internal static class FrameworkTypeInfo
 
                 // Only a type list directly followed by an argument list is handled; ".ToList(Of
                 // T)" on its own is kept.
-                if (FirstCloseRoundIndex < code.Length - 1 && CodeText.NextNonSpaceChar(code, FirstCloseRoundIndex + 1) == '(')
+                if (FirstCloseRoundIndex < code.Length - 1 && StringFunctions.NextNonWhitespaceChar(code, FirstCloseRoundIndex + 1) == '(')
                 {
                     // We are looking at a statement with some form of args.
                     int SecondRoundIndex = code.IndexOf('(', FirstCloseRoundIndex + 1);
-                    int SecondCloseRoundIndex = Brackets.FindClosing(code, SecondRoundIndex, BracketType.Round);
+                    int SecondCloseRoundIndex = BracketHelper.FindMatchingClose(code, SecondRoundIndex, BracketType.Round);
                     if (SecondCloseRoundIndex == -1)
                     {
                         return;
                     }
 
-                    string Args = Brackets.GetContents(code, SecondRoundIndex, BracketType.Round).Trim();
+                    string Args = BracketHelper.GetBracketContents(code, SecondRoundIndex, BracketType.Round).Trim();
 
                     if (Args.Length == 0)
                     {

@@ -354,7 +354,7 @@ internal static class GlobalVars
                     // In the underscore form, an assignment outside a constructor to a field
                     // without _g1883 is reported as an error. The rewrite still continues.
                     if (!inConstructor && !field._g1883 && Extensions.StartsWithOrdinal (Extensions.RemoveWhiteSpace (text), name + "="))
-                        StatusList.Contains (ConversionNote.CantAssignToReadOnlyPropertyOutsideOfConstructors);
+                        StatusList.AddAStatusMessage (ConversionNote.CantAssignToReadOnlyPropertyOutsideOfConstructors);
 
                     // Drops the leading underscore. When there is no qualifier, either className.
                     // or this. is then inserted. pos and endPos move by the inserted length so
@@ -1777,6 +1777,6 @@ internal static class GlobalVars
         if (conflict != NamingConflict.MemberSameNameAsEnclosingType)
             return;
 
-        StatusList.Contains (ConversionNote.MembersCannotBeNamedSameAsEnclosingType);
+        StatusList.AddAStatusMessage (ConversionNote.MembersCannotBeNamedSameAsEnclosingType);
     }
 }

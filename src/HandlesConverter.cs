@@ -79,7 +79,7 @@ static class HandlesConverter
 						// its subscription, but with an added note.
 						if (! _g2427.Copyright_LorriVik_g2455(handlerName))
 						{
-							StatusList.Contains(ConversionNote.StrictHandlesConversionOnlyAppliesToFieldsDeclaredInSameClass);
+							StatusList.AddAStatusMessage(ConversionNote.StrictHandlesConversionOnlyAppliesToFieldsDeclaredInSameClass);
 							_g2427._g2441(assignment, isStatic, scope);
 						}
 					}

@@ -38,7 +38,7 @@ static class DorbevoLambdaDeclarationCollector
     {
         if (StringFunctions.EndsWith(line, ')'))
         {
-            int pos = BracketHelper.FindMatchingOpening(line, line.Length - 1, BracketType.Round);
+            int pos = BracketHelper.FindMatchingOpen(line, line.Length - 1, BracketType.Round);
             if (pos > 0)
             {
                 string prevPart = line.Substring(0, pos).TrimEnd();
@@ -142,7 +142,7 @@ static class DorbevoLambdaDeclarationCollector
         int index = mainResult.Length;
         // Searches backward from the end, so the last token in the text is handled first. Each
         // pass starts one character before the previous match, and index never grows.
-        while ((index = StringFunctions.LastIndexOf(mainResult, lambdaToken, index - 1)) > -1)
+        while ((index = Extensions.LastIndexOfOrdinal(mainResult, lambdaToken, index - 1)) > -1)
         {
             string lambdaNumAsString = IdentifierHelper.GetLeadingIdentifier(mainResult.Substring(index));
             if (lambdaNumAsString.Length > 0)

@@ -983,7 +983,7 @@ internal static class CodeDetailsPass
                             {
                             }
                         }
-                        else if (passKind == ReferenceLoadStage.Types)
+                        else if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                         {
                             if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
                             {
@@ -1061,7 +1061,7 @@ internal static class CodeDetailsPass
                         // declaration handling.
                         if (enumName.Length > 0)
                         {
-                            if (passKind == ReferenceLoadStage.Types || passKind == ReferenceLoadStage.Members)
+                            if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers || passKind == ReferenceLoadStage.Members)
                             {
                                 // Text before '=' is the member list. Without '=', a trailing ';'
                                 // is trimmed. A line like "Red, Green" records two members, both
@@ -1090,7 +1090,7 @@ internal static class CodeDetailsPass
                                     string[] enumMembers = StringFunctions.SplitOutsideBrackets(memberText, ',', false);
                                     foreach (string enumMember in enumMembers)
                                     {
-                                        if (passKind == ReferenceLoadStage.Types)
+                                        if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                         {
                                             _g856._g859(enumMember.Trim(), enumFullName, true, false, false, 0, 0, false, false);
                                         }
@@ -1121,7 +1121,7 @@ internal static class CodeDetailsPass
                         {
                             _g1159._g1168(ref line, true);
                         }
-                        if (passKind == ReferenceLoadStage.Types)
+                        if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                         {
                             // In InitializeComponent, each "x = new T" line adds x to the current
                             // type's designer component list, stored in lower case. Recording
@@ -1224,7 +1224,7 @@ internal static class CodeDetailsPass
                                         {
                                             _g2427._g2459(modifiers, methodName, PreprocessDirectiveStack.GetTypeName(), line, false, false, false, false, false, false);
                                         }
-                                        else if (passKind == ReferenceLoadStage.Types && _g1749._g1766(line))
+                                        else if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers && _g1749._g1766(line))
                                         {
                                             RecordMethodSignature(line, methodName, "");
                                         }
@@ -1242,7 +1242,7 @@ internal static class CodeDetailsPass
                                         {
                                             _g1159._g1166(delegateName);
                                         }
-                                        else if (passKind == ReferenceLoadStage.Types)
+                                        else if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                         {
                                             _g361._g366(delegateName);
                                             if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
@@ -1361,7 +1361,7 @@ internal static class CodeDetailsPass
                                         PreprocessDirectiveStack.ClearStackGenericTypeParameters();
                                         break;
                                     }
-                                    if (passKind == ReferenceLoadStage.Types)
+                                    if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                     {
                                         string methodName = _g1749._g1768(line);
                                         bool isConstructor = false;
@@ -1665,7 +1665,7 @@ internal static class CodeDetailsPass
                                         List<string> typeParameterNames;
                                         Dictionary<string, List<string>> typeConstraints;
                                         _g478._g504(line, out typeParameterNames, out typeConstraints);
-                                        if (passKind == ReferenceLoadStage.Types)
+                                        if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                         {
                                             _g361._g366(className);
                                             if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
@@ -1767,7 +1767,7 @@ internal static class CodeDetailsPass
                                         List<string> typeParameterNames;
                                         Dictionary<string, List<string>> typeConstraints;
                                         _g478._g504(line, out typeParameterNames, out typeConstraints);
-                                        if (passKind == ReferenceLoadStage.Types)
+                                        if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                         {
                                             _g361._g366(structureName);
                                             if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
@@ -1839,7 +1839,7 @@ internal static class CodeDetailsPass
                                         List<string> typeParameterNames;
                                         Dictionary<string, List<string>> typeConstraints;
                                         _g478._g504(line, out typeParameterNames, out typeConstraints);
-                                        if (passKind == ReferenceLoadStage.Types)
+                                        if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                         {
                                             _g361._g366(interfaceName);
                                             if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
@@ -1917,7 +1917,7 @@ internal static class CodeDetailsPass
                                     // are then consumed without being recorded until End Enum.
                                     insideEnum = true;
                                     enumName = _g1749.Copyright_LorriVik_g1795(line);
-                                    if (passKind == ReferenceLoadStage.Types)
+                                    if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                     {
                                         string qualifiedEnumName;
                                         if (PreprocessDirectiveStack.TypeAndNamespaceNesting.Length > 0)
@@ -1932,7 +1932,7 @@ internal static class CodeDetailsPass
                                     }
                                     if (enumName.Length > 0)
                                     {
-                                        if (passKind == ReferenceLoadStage.Types)
+                                        if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                         {
                                             _g361._g366(enumName);
                                             if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
@@ -2091,7 +2091,7 @@ internal static class CodeDetailsPass
                                 }
                             case DeclarationType.FieldDeclaration:
                                 {
-                                    if (passKind == ReferenceLoadStage.Types)
+                                    if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                     {
                                         if (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Shared, 0) > -1)
                                         {

@@ -423,7 +423,7 @@ internal static void RegisterCatchVariable(ref string line, string variableName,
         return;
     }
     line = _g943._g959(line);
-    StatusList.Contains(ConversionNote.ExceptionVariablesOnlyDeclaredInCatch);
+    StatusList.AddAStatusMessage(ConversionNote.ExceptionVariablesOnlyDeclaredInCatch);
     catchVariables.Add(catchVariable);
 }
 internal static void RegisterForEachVariable(ref string line, string variableName, List<string> lines, int lineIndex, string rankSpecifier, List<_g1732> forEachVariables, out bool declarationRemoved)
@@ -469,7 +469,7 @@ internal static void RegisterForEachVariable(ref string line, string variableNam
     }
     loopVariable._g1734 = false;
     line = _g943._g959(line);
-    StatusList.Contains(ConversionNote.ForEachVariablesOnlyDeclaredInHeader);
+    StatusList.AddAStatusMessage(ConversionNote.ForEachVariablesOnlyDeclaredInHeader);
     forEachVariables.Add(loopVariable);
     declarationRemoved = true;
 }
@@ -813,11 +813,11 @@ internal static void ConvertMyReferences(ref string line, DeclarationType lineTy
             StringFunctions.ReplaceWord(ref line, "My.Response", isC ? "System::Web::HttpContext::Current.Response" : "System.Web.HttpContext.Current.Response", true);
             if(StringFunctions.IndexOfUnqualifiedWord(line, "My.Forms", 0) > -1)
             {
-                StatusList.Contains(ConversionNote.ReferenceToVBMyForms);
+                StatusList.AddAStatusMessage(ConversionNote.ReferenceToVBMyForms);
             }
             if(StringFunctions.IndexOfUnqualifiedWord(line, "My.WebServices", 0) > -1)
             {
-                StatusList.Contains(ConversionNote.ReferenceToVBMyWebServices);
+                StatusList.AddAStatusMessage(ConversionNote.ReferenceToVBMyWebServices);
             }
         }
     }
@@ -864,7 +864,7 @@ internal static bool ConvertMySettingsModule(ref string line, List<string> lines
     int endIndex;
     if(Copyright_LorriVik_g1840.Copyright_LorriVik_g1860(lines, "End Module", DimConversionTypes.Global, lineIndex, true, false, out endIndex, ""))
     {
-        StatusList.Contains(ConversionNote.BlockWasOnlyRequiredToSupportMySettings);
+        StatusList.AddAStatusMessage(ConversionNote.BlockWasOnlyRequiredToSupportMySettings);
         line = StatusList.ORIGINAL_LINE_Text;
         if(indented)
         {

@@ -27,7 +27,7 @@ internal static partial class LineFixups
 		{
 			string defaultValue = DefaultValues.GetDefault(typeInfo.Qualifier, typeInfo.Name, true, importedNamespaces);
 
-			if (CodeText.StartsWithIgnoreCase(line.Substring(startIndex).TrimStart(), "== " + Keywords.Nothing))
+			if (StringFunctions.StartsWith(line.Substring(startIndex).TrimStart(), "== " + Keywords.Nothing))
 			{
 				int operatorIndex = Extensions.IndexOfChar(line, '=', startIndex);
 				StringFunctions.ReplaceAt(ref line, operatorIndex, "== ".Length + Keywords.Nothing.Length, "== " + defaultValue);
@@ -41,7 +41,7 @@ internal static partial class LineFixups
 				return;
 			}
 
-			if (CodeText.StartsWithIgnoreCase(line.Substring(startIndex).TrimStart(), "= " + Keywords.Nothing))
+			if (StringFunctions.StartsWith(line.Substring(startIndex).TrimStart(), "= " + Keywords.Nothing))
 			{
 				int operatorIndex = Extensions.IndexOfChar(line, '=', startIndex);
 				StringFunctions.ReplaceAt(ref line, operatorIndex, "= ".Length + Keywords.Nothing.Length, "= " + defaultValue);
@@ -86,7 +86,7 @@ internal static partial class LineFixups
 	/// </summary>
 	internal static bool ConvertReDim(ref string line, string arrayName, int nameIndex, string qualifier, string elementType)
 	{
-		if (CodeText.StartsWithIgnoreCase(line.TrimStart(), Keywords.ReDim))
+		if (StringFunctions.StartsWith(line.TrimStart(), Keywords.ReDim))
 		{
 			bool hasIndexer = false;
 			string indexer = "";
@@ -103,7 +103,7 @@ internal static partial class LineFixups
 					indexerStart = Extensions.IndexOfChar(line, '(', lastDot);
 				else
 					indexerStart = Extensions.IndexOfChar(line, '(', nameIndex);
-				int boundsStart = Brackets.FindOpening(line, lastParen, BracketKind.Round);
+				int boundsStart = BracketHelper.FindMatchingOpen(line, lastParen, BracketType.Round);
 				// A "(" before the bounds' own parentheses is an element indexer, as in "a(i)(0 To
 				// 5)". It is cut out and put back on the target later.
 				if (indexerStart > -1 && indexerStart < boundsStart)
@@ -116,14 +116,14 @@ internal static partial class LineFixups
 
 				if (StringFunctions.EndsWithWord(line.TrimEnd(), arrayName, true, false))
 				{
-					if (CodeText.StartsWithIgnoreCase(line.TrimStart(), Keywords.Preserve))
+					if (StringFunctions.StartsWith(line.TrimStart(), Keywords.Preserve))
 					{
 						int preserveIndex = Extensions.IndexOfIgnoreCase(line, Keywords.Preserve + " ", 0);
 						int targetStart = preserveIndex + 1 + Keywords.Preserve.Length;
 						string target = line.Substring(targetStart);
 						if (hasIndexer)
 							target += indexer;
-						string indent = CodeText.GetIndent(line);
+						string indent = StringFunctions.GetLeadingWhitespace(line);
 						string rankSpecifier = ReDimBounds.ToRankSpecifier(bounds);
 
 						int rank;
@@ -291,7 +291,7 @@ internal static partial class LineFixups
 		{
 			// A marker directly followed by '=' is the compound form. It is skipped here and left
 			// for RestoreIntegerDivision.
-			if (!(index + 1 < line.Length && CodeText.CharAfter(line, index + 1) == '='))
+			if (!(index + 1 < line.Length && StringFunctions.CharAt(line, index + 1) == '='))
 			{
 				string leftOperand = Operands.GetLeft(line, index, OperandOptions.None).Trim();
 				if (leftOperand.Length > 0)
@@ -340,11 +340,11 @@ internal static partial class LineFixups
 
 							// Looks past a leading unary minus so that "x = -a / b" is still seen
 							// as an assignment to x.
-							char ch = CodeText.CharBefore(line, leftStart - 1);
+							char ch = StringFunctions.CharAt(line, leftStart - 1);
 							if (ch == '-')
 							{
 								int minusIndex = Extensions.LastIndexOfChar(line, '-', leftStart - 1);
-								ch = CodeText.CharBefore(line, minusIndex - 1);
+								ch = StringFunctions.CharAt(line, minusIndex - 1);
 							}
 
 							NumericKind targetKind = NumericKind.None;
@@ -459,10 +459,10 @@ internal static partial class LineFixups
 		{
 			int argumentsEnd;
 			int indexerEnd;
-			argumentsEnd = Brackets.FindClosing(line, index + ".ToCharArray".Length, BracketKind.Round);
+			argumentsEnd = BracketHelper.FindMatchingClose(line, index + ".ToCharArray".Length, BracketType.Round);
 			if (argumentsEnd != -1 && line.Length > argumentsEnd + 1 && line[argumentsEnd + 1] == '[')
 			{
-				indexerEnd = Brackets.FindClosing(line, argumentsEnd + 1, BracketKind.Square);
+				indexerEnd = BracketHelper.FindMatchingClose(line, argumentsEnd + 1, BracketType.Square);
 				if (line.Length > indexerEnd + 1 && Extensions.StartsWithOrdinal(Extensions.RemoveWhiteSpace(line.Substring(indexerEnd + 1)), "==\""))
 				{
 					int quoteIndex = Extensions.IndexOfOrdinal(line, "\"", indexerEnd);
@@ -485,7 +485,7 @@ internal static partial class LineFixups
 		if (StringFunctions.EqualsIgnoreCase(line.Trim(), "base.Finalize;") || StringFunctions.EqualsIgnoreCase(line.Trim(), "Finalize;") || StringFunctions.EqualsIgnoreCase(line.Trim(), "base.Finalize();") || StringFunctions.EqualsIgnoreCase(line.Trim(), "Finalize();"))
 		{
 			Warnings.Add(WarningKind.BaseClassFinalize);
-			line = CodeText.GetIndent(line) + "//" + line.Trim();
+			line = StringFunctions.GetLeadingWhitespace(line) + "//" + line.Trim();
 		}
 	}
 	
@@ -499,7 +499,7 @@ internal static partial class LineFixups
 			int index = -1;
 			while ((index = StringFunctions.IndexOfInCode(line, "(" + Keywords.Of, index + 1)) > -1)
 			{
-				int closingIndex = Brackets.FindClosing(line, index, BracketKind.Round);
+				int closingIndex = BracketHelper.FindMatchingClose(line, index, BracketType.Round);
 				if (closingIndex > - 1)
 				{
 					string typeArguments;

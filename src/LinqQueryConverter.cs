@@ -24,7 +24,7 @@ internal static class LinqQueryConverter
 		int lastFromIndex = -1;
 		int fromIndex = -1;
 
-		while ((fromIndex = CodeText.IndexOfKeyword(strVB6, Keywords.From, lastFromIndex + 1)) > -1)
+		while ((fromIndex = StringFunctions.IndexOfUnqualifiedWord(strVB6, Keywords.From, lastFromIndex + 1)) > -1)
 		{
 			// Paren level of From separates this query's clauses from those of subqueries nested
 			// in parentheses.
@@ -40,7 +40,7 @@ internal static class LinqQueryConverter
 				continue;
 			}
 
-			char nextChar = CodeText.NextNonSpaceChar(strVB6, fromIndex + Keywords.From.Length);
+			char nextChar = StringFunctions.NextNonWhitespaceChar(strVB6, fromIndex + Keywords.From.Length);
 			// From followed by an identifier character, member access or punctuation is a name or
 			// a call, not a query keyword; such text is skipped and does not count as LINQ.
 			if (Expressions.IsIdentifierChar(nextChar) || nextChar == '.' || nextChar == ',' || nextChar == '(' || nextChar == ')' || nextChar == '{' || nextChar == '}')
@@ -56,11 +56,11 @@ internal static class LinqQueryConverter
 			int nextFromIndex = fromIndex + 1;
 			// Only From keywords before this query's Select are looked at, so following queries
 			// are left alone.
-			while ((nextFromIndex = CodeText.IndexOfKeyword(strVB6, Keywords.From, nextFromIndex + 1)) > -1 && nextFromIndex < selectIndex)
+			while ((nextFromIndex = StringFunctions.IndexOfUnqualifiedWord(strVB6, Keywords.From, nextFromIndex + 1)) > -1 && nextFromIndex < selectIndex)
 			{
 				if (Parens.IsAtLevel(strVB6, nextFromIndex, fromParenLevel))
 				{
-					char previousChar = CodeText.PrevNonSpaceChar(strVB6, nextFromIndex - 1);
+					char previousChar = StringFunctions.PreviousNonWhitespaceChar(strVB6, nextFromIndex - 1);
 					if (previousChar == ')')
 					{
 						// LastIndexOf searches backwards from the From and finds the parenthesis
@@ -133,7 +133,7 @@ internal static class LinqQueryConverter
 				// that From is not treated as a new query.
 				if (StringFunctions.StartsWithWord(strVB6.Substring(sourceEndIndex).TrimStart(new char[0]), Keywords.From))
 				{
-					lastFromIndex = CodeText.IndexOfKeyword(strVB6, Keywords.From, sourceEndIndex);
+					lastFromIndex = StringFunctions.IndexOfUnqualifiedWord(strVB6, Keywords.From, sourceEndIndex);
 				}
 			}
 
@@ -151,7 +151,7 @@ internal static class LinqQueryConverter
 				while (true)
 				{
 					selectItem = Expressions.GetNextExpression(strVB6, selectItemStart - 1, ExpressionEnd.None).Trim();
-					if (CodeText.KeywordEquals(selectItem, Keywords.New))
+					if (StringFunctions.EqualsIgnoreCase(selectItem, Keywords.New))
 					{
 						selectsNewObject = true;
 						break;
@@ -167,15 +167,15 @@ internal static class LinqQueryConverter
 					}
 					else
 					{
-						charAfterItem = CodeText.NextNonSpaceChar(strVB6, selectItemEnd);
+						charAfterItem = StringFunctions.NextNonWhitespaceChar(strVB6, selectItemEnd);
 					}
 
 					if (charAfterItem == '=')
 					{
-						int laterSelectIndex = CodeText.IndexOfKeyword(strVB6, Keywords.Select, selectItemEnd);
+						int laterSelectIndex = StringFunctions.IndexOfUnqualifiedWord(strVB6, Keywords.Select, selectItemEnd);
 						if (laterSelectIndex > -1)
 						{
-							int laterFromIndex = CodeText.IndexOfKeyword(strVB6, Keywords.From, selectIndex);
+							int laterFromIndex = StringFunctions.IndexOfUnqualifiedWord(strVB6, Keywords.From, selectIndex);
 							// Only treats the Select as a Let when no other From begins between
 							// the two Selects, so a nested query's Select is not taken for this
 							// query's.
@@ -189,7 +189,7 @@ internal static class LinqQueryConverter
 									StringFunctions.ReplaceAt(ref strVB6, selectIndex, Keywords.Select.Length, Keywords.Let);
 									// After the rename the same query has to be scanned again from
 									// its real final Select.
-									selectIndex = CodeText.IndexOfKeyword(strVB6, Keywords.Select, selectItemEnd);
+									selectIndex = StringFunctions.IndexOfUnqualifiedWord(strVB6, Keywords.Select, selectItemEnd);
 									selectListStart = selectIndex + Keywords.Select.Length;
 									selectItemStart = selectListStart;
 									continue;
@@ -202,7 +202,7 @@ internal static class LinqQueryConverter
 						string assignedExpression = Expressions.GetNextExpression(strVB6, equalsIndex, ExpressionEnd.None);
 						// A named item assigned a subquery takes the rest of the line as its
 						// value, because GetNextExpression stops at the nested From.
-						if (CodeText.KeywordEquals(assignedExpression.Trim(), Keywords.From))
+						if (StringFunctions.EqualsIgnoreCase(assignedExpression.Trim(), Keywords.From))
 						{
 							assignedExpression = strVB6.Substring(equalsIndex + 1);
 						}
@@ -215,7 +215,7 @@ internal static class LinqQueryConverter
 						}
 						else
 						{
-							charAfterItem = CodeText.NextNonSpaceChar(strVB6, selectItemEnd);
+							charAfterItem = StringFunctions.NextNonWhitespaceChar(strVB6, selectItemEnd);
 						}
 					}
 					else
@@ -273,7 +273,7 @@ internal static class LinqQueryConverter
 							}
 							else
 							{
-								char operatorChar = CodeText.NextNonSpaceChar(strVB6, leftOperandEnd);
+								char operatorChar = StringFunctions.NextNonWhitespaceChar(strVB6, leftOperandEnd);
 								if (operatorChar == '=' && Extensions.StartsWithOrdinal(strVB6.Substring(leftOperandEnd).TrimStart(new char[0]), "=="))
 								{
 									comparison = "==";
@@ -330,7 +330,7 @@ internal static class LinqQueryConverter
 								}
 								else
 								{
-									char followingChar = CodeText.NextNonSpaceChar(strVB6, position);
+									char followingChar = StringFunctions.NextNonWhitespaceChar(strVB6, position);
 									if (followingChar == ')')
 									{
 										isEndOfWhere = true;
@@ -440,7 +440,7 @@ internal static class LinqQueryConverter
 						{
 							if (endsAtOrderBy)
 							{
-								int orderByIndex = CodeText.IndexOfKeyword(strVB6, Keywords.OrderBy, position);
+								int orderByIndex = StringFunctions.IndexOfUnqualifiedWord(strVB6, Keywords.OrderBy, position);
 								string orderByClause = GetOrderByClause(strVB6, orderByIndex);
 								position = Extensions.IndexOfChar(strVB6, orderByClause, position) + orderByClause.Length;
 								whereClause = whereClause + " " + orderByClause.TrimStart(new char[0]);
@@ -548,7 +548,7 @@ internal static class LinqQueryConverter
 			int intoIndex = fromIndex;
 			// With a Select, only Into clauses before it are handled. Without a Select, the scan
 			// goes on only while no Into has been removed, since removal shifts the text after it.
-			while ((intoIndex = CodeText.IndexOfKeyword(strVB6, Keywords.Into, intoIndex + 1)) > -1 && (intoIndex < selectIndex || selectIndex == -1 && !removedInto))
+			while ((intoIndex = StringFunctions.IndexOfUnqualifiedWord(strVB6, Keywords.Into, intoIndex + 1)) > -1 && (intoIndex < selectIndex || selectIndex == -1 && !removedInto))
 			{
 				if (!Parens.IsAtLevel(strVB6, intoIndex, fromParenLevel))
 				{
@@ -570,7 +570,7 @@ internal static class LinqQueryConverter
 				// Aggregate functions used in a following 'Where' are applied to the group
 				if (intoItems.Count > 0 && intoEndIndex + 1 < strVB6.Length && StringFunctions.StartsWithWord(strVB6.Substring(intoEndIndex + 1).TrimStart(new char[0]), Keywords.Where))
 				{
-					int whereIndex = CodeText.IndexOfKeyword(strVB6, Keywords.Where, intoEndIndex + 1);
+					int whereIndex = StringFunctions.IndexOfUnqualifiedWord(strVB6, Keywords.Where, intoEndIndex + 1);
 					int whereEnd = whereIndex + Keywords.Where.Length;
 					string whereExpression = Expressions.GetNextExpression(strVB6, whereEnd, ExpressionEnd.None);
 					if (whereExpression.Length > 0)
@@ -581,9 +581,9 @@ internal static class LinqQueryConverter
 							if (intoItems[itemIndex].Lambda.Length > 0)
 							{
 								int functionIndex = -1;
-								while ((functionIndex = CodeText.IndexOfKeyword(newWhereExpression, intoItems[itemIndex].FunctionName, functionIndex + 1, false, true, false)) > -1)
+								while ((functionIndex = StringFunctions.IndexOfUnqualifiedWord(newWhereExpression, intoItems[itemIndex].FunctionName, functionIndex + 1, false, true, false)) > -1)
 								{
-									char charAfterFunction = CodeText.NextNonSpaceChar(newWhereExpression, functionIndex + intoItems[itemIndex].FunctionName.Length);
+									char charAfterFunction = StringFunctions.NextNonWhitespaceChar(newWhereExpression, functionIndex + intoItems[itemIndex].FunctionName.Length);
 									// A name already followed by '.' or '(' is a member access or
 									// call, not the Into alias, and is left as is.
 									if (charAfterFunction != '.' && charAfterFunction != '(')
@@ -610,7 +610,7 @@ internal static class LinqQueryConverter
 
 				// Replace references to the grouping key
 				string keyName = "";
-				int byIndex = CodeText.LastIndexOfKeyword(strVB6, Keywords.By, intoIndex);
+				int byIndex = StringFunctions.LastIndexOfUnqualifiedWord(strVB6, Keywords.By, intoIndex);
 				// The By must belong to this query, after its From, for its key to be used.
 				if (byIndex != -1 && byIndex > fromIndex)
 				{
@@ -695,9 +695,9 @@ internal static class LinqQueryConverter
 						// is not turned into 'g.Key = g.Key'.
 						StringFunctions.ReplaceWord(ref textAfterInto, groupVariable + ".Key = ", keyName + " = ", true, false, true);
 						int keyIndex = -1;
-						while ((keyIndex = CodeText.IndexOfKeyword(textAfterInto, groupVariable + ".Key", keyIndex + 1, false, true, false)) > -1)
+						while ((keyIndex = StringFunctions.IndexOfUnqualifiedWord(textAfterInto, groupVariable + ".Key", keyIndex + 1, false, true, false)) > -1)
 						{
-							char previousChar = CodeText.PrevNonSpaceChar(textAfterInto, keyIndex - 1);
+							char previousChar = StringFunctions.PreviousNonWhitespaceChar(textAfterInto, keyIndex - 1);
 							if (previousChar == '{' || previousChar == ',')
 							{
 								if (Parens.IsInside(textAfterInto, keyIndex, BracketType.Curly))
@@ -766,11 +766,11 @@ internal static class LinqQueryConverter
 									}
 									int nameIndex = Extensions.IndexOfChar(strVB6, name, orderPosition);
 									orderPosition = nameIndex + name.Length;
-									char charAfterName = CodeText.NextNonSpaceChar(strVB6, orderPosition);
+									char charAfterName = StringFunctions.NextNonWhitespaceChar(strVB6, orderPosition);
 									if (charAfterName == '(')
 									{
 										int parenIndex = strVB6.IndexOf('(', orderPosition);
-										int closeParenIndex = Parens.FindClosing(strVB6, parenIndex, BracketType.Round);
+										int closeParenIndex = BracketHelper.FindMatchingClose(strVB6, parenIndex, BracketType.Round);
 										if (closeParenIndex <= -1)
 										{
 											break;
@@ -794,7 +794,7 @@ internal static class LinqQueryConverter
 
 									// Stops at the end of the text or when no comma follows, since
 									// only comma-separated orderings belong to this Order By.
-									if (orderPosition >= strVB6.Length || CodeText.NextNonSpaceChar(strVB6, orderPosition) != ',')
+									if (orderPosition >= strVB6.Length || StringFunctions.NextNonWhitespaceChar(strVB6, orderPosition) != ',')
 									{
 										break;
 									}
@@ -873,7 +873,7 @@ internal static class LinqQueryConverter
 					{
 						// Apply the aggregate functions to the group inside the anonymous type
 						int braceIndex = strVB6.IndexOf('{', selectIndex);
-						int closeBraceIndex = Parens.FindClosing(strVB6, braceIndex, BracketType.Curly);
+						int closeBraceIndex = BracketHelper.FindMatchingClose(strVB6, braceIndex, BracketType.Curly);
 						if (closeBraceIndex > -1)
 						{
 							string members = strVB6.Substring(braceIndex + 1, closeBraceIndex - braceIndex - 1);
@@ -899,16 +899,16 @@ internal static class LinqQueryConverter
 											if (intoItems[itemIndex].Alias.Length > 0)
 											{
 												int aliasIndex = -1;
-												while ((aliasIndex = CodeText.IndexOfKeyword(member, intoItems[itemIndex].Alias, aliasIndex + 1, false, true, false)) > -1)
+												while ((aliasIndex = StringFunctions.IndexOfUnqualifiedWord(member, intoItems[itemIndex].Alias, aliasIndex + 1, false, true, false)) > -1)
 												{
 													// Only an alias that ends the member is replaced, so
 													// an alias used as part of a longer expression is
 													// left as is.
-													if (aliasIndex + intoItems[itemIndex].Alias.Length == member.Length && CodeText.NextNonSpaceChar(member, aliasIndex + intoItems[itemIndex].Alias.Length) != '.')
+													if (aliasIndex + intoItems[itemIndex].Alias.Length == member.Length && StringFunctions.NextNonWhitespaceChar(member, aliasIndex + intoItems[itemIndex].Alias.Length) != '.')
 													{
 														// An alias after '=' is already the value of a named
 														// member; otherwise the member also needs a name.
-														if (CodeText.PrevNonSpaceChar(member, aliasIndex - 1) == '=')
+														if (StringFunctions.PreviousNonWhitespaceChar(member, aliasIndex - 1) == '=')
 														{
 															StringFunctions.ReplaceAt(ref member, aliasIndex, intoItems[itemIndex].Alias.Length, groupVariable + "." + intoItems[itemIndex].FunctionName + "(" + intoItems[itemIndex].Lambda + ")");
 														}
@@ -927,11 +927,11 @@ internal static class LinqQueryConverter
 											else
 											{
 												int functionIndex = -1;
-												while ((functionIndex = CodeText.IndexOfKeyword(member, intoItems[itemIndex].FunctionName, functionIndex + 1, false, true, false)) > -1)
+												while ((functionIndex = StringFunctions.IndexOfUnqualifiedWord(member, intoItems[itemIndex].FunctionName, functionIndex + 1, false, true, false)) > -1)
 												{
 													if (functionIndex + intoItems[itemIndex].FunctionName.Length == member.Length)
 													{
-														char charAfterFunction = CodeText.NextNonSpaceChar(member, functionIndex + intoItems[itemIndex].FunctionName.Length);
+														char charAfterFunction = StringFunctions.NextNonWhitespaceChar(member, functionIndex + intoItems[itemIndex].FunctionName.Length);
 														if (charAfterFunction != '.' && charAfterFunction != '(')
 														{
 															StringFunctions.ReplaceAt(ref member, functionIndex, intoItems[itemIndex].FunctionName.Length, "intovartemptemp = " + groupVariable + "." + intoItems[itemIndex].FunctionName + "(" + intoItems[itemIndex].Lambda + ")");
@@ -962,7 +962,7 @@ internal static class LinqQueryConverter
 									string memberName;
 									if (Extensions.EndsWith(member, ')'))
 									{
-										int openParenIndex = Parens.FindOpening(member, member.Length - 1, BracketType.Round);
+										int openParenIndex = BracketHelper.FindMatchingOpen(member, member.Length - 1, BracketType.Round);
 										memberName = Identifiers.GetLastName(member.Substring(0, openParenIndex));
 										newMembers = newMembers + memberName + " = " + member;
 									}
@@ -994,7 +994,7 @@ internal static class LinqQueryConverter
 							}
 							else if (intoItems[itemIndex].FunctionName.Length > 0 && groupVariable.Length > 0 && StringFunctions.StartsWithWord(strVB6.Substring(selectIndex + Keywords.Select.Length).TrimStart(new char[0]), intoItems[itemIndex].FunctionName))
 							{
-								int functionIndex = CodeText.IndexOfKeyword(strVB6, intoItems[itemIndex].FunctionName, selectIndex + Keywords.Select.Length);
+								int functionIndex = StringFunctions.IndexOfUnqualifiedWord(strVB6, intoItems[itemIndex].FunctionName, selectIndex + Keywords.Select.Length);
 								// A function already written with "()" only needs the group
 								// variable in front of it.
 								if (StringFunctions.StartsWithWord(strVB6.Substring(selectIndex + Keywords.Select.Length).TrimEnd(new char[0]), intoItems[itemIndex].FunctionName + "()"))
@@ -1016,7 +1016,7 @@ internal static class LinqQueryConverter
 				// Several grouped values become an anonymous type
 				if (byIndex > -1 && !StringFunctions.EndsWithWord(strVB6.Substring(0, byIndex).TrimEnd(new char[0]), Keywords.Group))
 				{
-					int groupIndex = CodeText.LastIndexOfKeyword(strVB6, Keywords.Group, byIndex);
+					int groupIndex = StringFunctions.LastIndexOfUnqualifiedWord(strVB6, Keywords.Group, byIndex);
 					if (groupIndex > -1)
 					{
 						int groupEnd = groupIndex + Keywords.Group.Length;
@@ -1058,7 +1058,7 @@ internal static class LinqQueryConverter
 
 		// 'From x As T In ...' becomes 'from T x in ...'
 		fromIndex = -1;
-		while ((fromIndex = CodeText.IndexOfKeyword(strVB6, Keywords.From, fromIndex + 1)) > -1)
+		while ((fromIndex = StringFunctions.IndexOfUnqualifiedWord(strVB6, Keywords.From, fromIndex + 1)) > -1)
 		{
 			int afterFrom = fromIndex + Keywords.From.Length;
 			// Only a From that is itself the keyword, and not the end of a longer word, is
@@ -1070,7 +1070,7 @@ internal static class LinqQueryConverter
 				int declaredVariableEnd = declaredVariableIndex + declaredVariable.Length;
 				if (StringFunctions.StartsWithWord(strVB6.Substring(declaredVariableEnd).TrimStart(new char[0]), Keywords.As))
 				{
-					int asIndex = CodeText.IndexOfKeyword(strVB6, Keywords.As, fromIndex);
+					int asIndex = StringFunctions.IndexOfUnqualifiedWord(strVB6, Keywords.As, fromIndex);
 					string declaredType = Expressions.GetNextExpression(strVB6, asIndex + Keywords.As.Length, ExpressionEnd.None).Trim();
 					string declaration = declaredVariable + " " + Keywords.As + " " + declaredType;
 					// The same rewrite is also done in ConvertAggregateInStatementToAssignment for
@@ -1089,7 +1089,7 @@ internal static class LinqQueryConverter
 			foreach (string vbKeyword in keywordReplacements.Keys)
 			{
 				int keywordIndex = -1;
-				while ((keywordIndex = CodeText.IndexOfKeyword(strVB6, vbKeyword, keywordIndex + 1, false, true, false)) > -1)
+				while ((keywordIndex = StringFunctions.IndexOfUnqualifiedWord(strVB6, vbKeyword, keywordIndex + 1, false, true, false)) > -1)
 				{
 					// A keyword followed directly by '.' is a member name, not a query keyword,
 					// and keeps its case.
@@ -1110,7 +1110,7 @@ internal static class LinqQueryConverter
 				int callIndex = -1;
 				// Only calls on a closing parenthesis, such as a wrapped query, are looked at
 				// here.
-				while ((callIndex = CodeText.IndexOfOutsideLiterals(strVB6, ")." + methodName, callIndex + 1)) > -1)
+				while ((callIndex = StringFunctions.IndexOfInCode(strVB6, ")." + methodName, callIndex + 1)) > -1)
 				{
 					int callEnd = callIndex + ").".Length + methodName.Length;
 					if (callEnd == strVB6.Length)
@@ -1121,15 +1121,15 @@ internal static class LinqQueryConverter
 					else if (Extensions.StartsWithOrdinal(strVB6.Substring(callEnd).TrimStart(new char[0]), "(Of "))
 					{
 						int typeArgsOpen = strVB6.IndexOf('(', callEnd);
-						int typeArgsClose = Parens.FindClosing(strVB6, typeArgsOpen, BracketType.Round);
+						int typeArgsClose = BracketHelper.FindMatchingClose(strVB6, typeArgsOpen, BracketType.Round);
 						// A generic call like '.Cast(Of T)' gets its argument list after the type
 						// arguments unless one is already there.
-						if (typeArgsClose > -1 && typeArgsClose + 1 < strVB6.Length && CodeText.NextNonSpaceChar(strVB6, typeArgsClose + 1) != '(')
+						if (typeArgsClose > -1 && typeArgsClose + 1 < strVB6.Length && StringFunctions.NextNonWhitespaceChar(strVB6, typeArgsClose + 1) != '(')
 						{
 							strVB6 = strVB6.Insert(typeArgsClose + 1, "()");
 						}
 					}
-					else if (CodeText.NextNonSpaceChar(strVB6, callEnd) != '(')
+					else if (StringFunctions.NextNonWhitespaceChar(strVB6, callEnd) != '(')
 					{
 						strVB6 = strVB6.Insert(callEnd, "()");
 					}
@@ -1138,7 +1138,7 @@ internal static class LinqQueryConverter
 
 			// 'From a In x, b In y' becomes 'from a in x from b in y'
 			int commaIndex = -1;
-			while ((commaIndex = CodeText.IndexOfOutsideLiterals(strVB6, ',', commaIndex + 1, false)) > -1)
+			while ((commaIndex = StringFunctions.IndexOfWordChecked(strVB6, ',', commaIndex + 1, false)) > -1)
 			{
 				string nextIdentifier = Identifiers.GetLeadingIdentifier(strVB6.Substring(commaIndex + 1));
 				int nextIdentifierIndex = Extensions.IndexOfChar(strVB6, nextIdentifier, commaIndex);
@@ -1161,7 +1161,7 @@ internal static class LinqQueryConverter
 	private static int NextSelectKeyword(String strVB6, int startIndex, int parenLevelToCheck)
 	{
 		int selectIndex = startIndex;
-		while ((selectIndex = CodeText.IndexOfKeyword(strVB6, Keywords.Select, selectIndex + 1)) > -1)
+		while ((selectIndex = StringFunctions.IndexOfUnqualifiedWord(strVB6, Keywords.Select, selectIndex + 1)) > -1)
 		{
 			if (Parens.IsAtLevel(strVB6, selectIndex, parenLevelToCheck))
 			{
@@ -1184,13 +1184,13 @@ internal static class LinqQueryConverter
 			string expression = Expressions.GetNextExpression(strVB6, currentIndex, ExpressionEnd.None);
 			int expressionIndex = Extensions.IndexOfChar(strVB6, expression, currentIndex);
 			currentIndex = expressionIndex + expression.Length;
-			if (CodeText.NextNonSpaceChar(strVB6, currentIndex) == ',')
+			if (StringFunctions.NextNonWhitespaceChar(strVB6, currentIndex) == ',')
 			{
 				currentIndex = strVB6.IndexOf(',', currentIndex) + 1;
 			}
 			else if (StringFunctions.StartsWithWord(strVB6.Substring(currentIndex).TrimStart(new char[0]), Keywords.Ascending))
 			{
-				currentIndex = CodeText.IndexOfKeyword(strVB6, Keywords.Ascending, currentIndex) + Keywords.Ascending.Length;
+				currentIndex = StringFunctions.IndexOfUnqualifiedWord(strVB6, Keywords.Ascending, currentIndex) + Keywords.Ascending.Length;
 			}
 			else
 			{
@@ -1198,7 +1198,7 @@ internal static class LinqQueryConverter
 				{
 					break;
 				}
-				currentIndex = CodeText.IndexOfKeyword(strVB6, Keywords.Descending, currentIndex) + Keywords.Descending.Length;
+				currentIndex = StringFunctions.IndexOfUnqualifiedWord(strVB6, Keywords.Descending, currentIndex) + Keywords.Descending.Length;
 			}
 		}
 
@@ -1213,10 +1213,10 @@ internal static class LinqQueryConverter
 	private static void InsertAtEndOfQuery(ref String strVB6, String text, int fromIndex, ref int insertIndex)
 	{
 		// A query inside parentheses gets the text just before its closing parenthesis.
-		if (CodeText.PrevNonSpaceChar(strVB6, fromIndex - 1) == '(')
+		if (StringFunctions.PreviousNonWhitespaceChar(strVB6, fromIndex - 1) == '(')
 		{
 			int openParenIndex = strVB6.LastIndexOf('(', fromIndex);
-			int closeParenIndex = Parens.FindClosing(strVB6, openParenIndex, BracketType.Round);
+			int closeParenIndex = BracketHelper.FindMatchingClose(strVB6, openParenIndex, BracketType.Round);
 			if (closeParenIndex > -1)
 			{
 				strVB6 = strVB6.Insert(closeParenIndex, text);
@@ -1267,7 +1267,7 @@ internal static class LinqQueryConverter
 
 		// Only a member access right at index is checked; the first method without parentheses
 		// gets them, and the loop then stops.
-		if (index < strVB6.Length && CodeText.NextNonSpaceChar(strVB6, index) == '.')
+		if (index < strVB6.Length && StringFunctions.NextNonWhitespaceChar(strVB6, index) == '.')
 		{
 			foreach (ExtensionMethod method in ExtensionMethods.All)
 			{
@@ -1278,13 +1278,13 @@ internal static class LinqQueryConverter
 					if (Extensions.StartsWithOrdinal(strVB6.Substring(nameEnd).TrimStart(new char[0]), "(Of "))
 					{
 						int typeArgsOpen = strVB6.IndexOf('(', nameEnd);
-						int typeArgsClose = Parens.FindClosing(strVB6, typeArgsOpen, BracketType.Round);
-						if (typeArgsClose > -1 && typeArgsClose + 1 < strVB6.Length && CodeText.NextNonSpaceChar(strVB6, typeArgsClose + 1) != '(')
+						int typeArgsClose = BracketHelper.FindMatchingClose(strVB6, typeArgsOpen, BracketType.Round);
+						if (typeArgsClose > -1 && typeArgsClose + 1 < strVB6.Length && StringFunctions.NextNonWhitespaceChar(strVB6, typeArgsClose + 1) != '(')
 						{
 							strVB6 = strVB6.Insert(typeArgsClose + 1, "()");
 						}
 					}
-					else if (CodeText.NextNonSpaceChar(strVB6, nameEnd) != '(')
+					else if (StringFunctions.NextNonWhitespaceChar(strVB6, nameEnd) != '(')
 					{
 						strVB6 = strVB6.Insert(nameEnd, "()");
 						break;
@@ -1316,30 +1316,30 @@ internal static class LinqQueryConverter
 			int dotIndex = -1;
 			// The "> 0" test means a match at index 0 ends the loop, as there is no receiver
 			// before it.
-			while ((dotIndex = CodeText.IndexOfOutsideLiterals(strVB6, "." + methodName, dotIndex + 1)) > 0)
+			while ((dotIndex = StringFunctions.IndexOfInCode(strVB6, "." + methodName, dotIndex + 1)) > 0)
 			{
 				int nameEnd = dotIndex + 1 + methodName.Length;
 				int insertIndex = -1;
 				if (Extensions.StartsWithOrdinal(strVB6.Substring(nameEnd).TrimStart(new char[0]), "(Of "))
 				{
 					int typeArgsOpen = strVB6.IndexOf('(', nameEnd);
-					int typeArgsClose = Parens.FindClosing(strVB6, typeArgsOpen, BracketType.Round);
-					if (typeArgsClose > -1 && (typeArgsClose + 1 == strVB6.Length || CodeText.NextNonSpaceChar(strVB6, typeArgsClose + 1) != '('))
+					int typeArgsClose = BracketHelper.FindMatchingClose(strVB6, typeArgsOpen, BracketType.Round);
+					if (typeArgsClose > -1 && (typeArgsClose + 1 == strVB6.Length || StringFunctions.NextNonWhitespaceChar(strVB6, typeArgsClose + 1) != '('))
 					{
 						insertIndex = typeArgsClose + 1;
 					}
 				}
-				else if (CodeText.NextNonSpaceChar(strVB6, nameEnd) != '(')
+				else if (StringFunctions.NextNonWhitespaceChar(strVB6, nameEnd) != '(')
 				{
 					insertIndex = nameEnd;
 				}
 
 				// Only a call on a closing parenthesis is changed, and only when the call before
 				// it is a known chainable LINQ method.
-				if (insertIndex > -1 && CodeText.PrevNonSpaceChar(strVB6, dotIndex - 1) == ')')
+				if (insertIndex > -1 && StringFunctions.PreviousNonWhitespaceChar(strVB6, dotIndex - 1) == ')')
 				{
 					int closeParenIndex = strVB6.LastIndexOf(')', dotIndex - 1);
-					int openParenIndex = Parens.FindOpening(strVB6, closeParenIndex, BracketType.Round);
+					int openParenIndex = BracketHelper.FindMatchingOpen(strVB6, closeParenIndex, BracketType.Round);
 					string text = strVB6;
 					if (openParenIndex == -1)
 					{
@@ -1354,7 +1354,7 @@ internal static class LinqQueryConverter
 								text = line + text;
 								// Each prepended line moves the closing paren right by its length.
 								closeParenIndex += line.Length;
-								openParenIndex = Parens.FindOpening(text, closeParenIndex, BracketType.Round);
+								openParenIndex = BracketHelper.FindMatchingOpen(text, closeParenIndex, BracketType.Round);
 								if (openParenIndex > -1)
 								{
 									break;
@@ -1370,10 +1370,10 @@ internal static class LinqQueryConverter
 
 					// For 'Name(Of T)(args)', the parentheses found are the argument list; the
 					// search steps back to the type argument list so the method name can be found.
-					if (!Extensions.StartsWithOrdinal(text.Substring(openParenIndex).TrimStart(new char[0]), "(Of ") && CodeText.PrevNonSpaceChar(text, openParenIndex - 1) == ')')
+					if (!Extensions.StartsWithOrdinal(text.Substring(openParenIndex).TrimStart(new char[0]), "(Of ") && StringFunctions.PreviousNonWhitespaceChar(text, openParenIndex - 1) == ')')
 					{
 						closeParenIndex = text.LastIndexOf(')', openParenIndex - 1);
-						openParenIndex = Parens.FindOpening(text, closeParenIndex, BracketType.Round);
+						openParenIndex = BracketHelper.FindMatchingOpen(text, closeParenIndex, BracketType.Round);
 						if (!Extensions.StartsWithOrdinal(text.Substring(openParenIndex).TrimStart(new char[0]), "(Of "))
 						{
 							continue;
@@ -1386,7 +1386,7 @@ internal static class LinqQueryConverter
 						int callerIndex = Extensions.LastIndexOfChar(text, callerName, openParenIndex);
 						// The caller must itself be called on something through '.', so only
 						// chained calls get parentheses.
-						if (callerIndex > 0 && CodeText.PrevNonSpaceChar(text, callerIndex - 1) == '.')
+						if (callerIndex > 0 && StringFunctions.PreviousNonWhitespaceChar(text, callerIndex - 1) == '.')
 						{
 							if (insertIndex == strVB6.Length)
 							{
@@ -1410,7 +1410,7 @@ internal static class LinqQueryConverter
 	internal static void SplitQueryOntoLines(ref String strVB6, List<string> lines, int lineIndex)
 	{
 		bool queryOnOwnLine = FormatOptions.QueryOnNewLine;
-		int fromIndex = CodeText.IndexOfKeyword(strVB6, Keywords.From, 0, false, true, false);
+		int fromIndex = StringFunctions.IndexOfUnqualifiedWord(strVB6, Keywords.From, 0, false, true, false);
 		// A statement that starts with From is not split.
 		if (fromIndex > -1 && !StringFunctions.StartsWithWord(strVB6.TrimStart(new char[0]), Keywords.From, false, true))
 		{
@@ -1421,17 +1421,17 @@ internal static class LinqQueryConverter
 				int baseDepth = Parens.GetNestingDepth(strVB6, fromIndex);
 				// An assigned query stays on the '=' line unless the option asks for a line of its
 				// own.
-				if (queryOnOwnLine || CodeText.PrevNonSpaceChar(strVB6, fromIndex - 1) != '=')
+				if (queryOnOwnLine || StringFunctions.PreviousNonWhitespaceChar(strVB6, fromIndex - 1) != '=')
 				{
 					strVB6 = strVB6.Substring(0, fromIndex).TrimEnd(new char[0]) + CodeText.LineBreakMarker + indentation + SharedHelpers.Indent + strVB6.Substring(fromIndex);
-					fromIndex = CodeText.IndexOfKeyword(strVB6, Keywords.From, 0, false, true, false);
+					fromIndex = StringFunctions.IndexOfUnqualifiedWord(strVB6, Keywords.From, 0, false, true, false);
 				}
 
 				bool foundClause = false;
 				for (int keywordIndex = 0; keywordIndex < queryClauseKeywords.Length; keywordIndex++)
 				{
 					int clauseIndex = fromIndex;
-					while ((clauseIndex = CodeText.IndexOfKeyword(strVB6, queryClauseKeywords[keywordIndex], clauseIndex + 1, false, true, false)) > -1)
+					while ((clauseIndex = StringFunctions.IndexOfUnqualifiedWord(strVB6, queryClauseKeywords[keywordIndex], clauseIndex + 1, false, true, false)) > -1)
 					{
 						foundClause = true;
 						if (FormatOptions.QueryClausesOnSeparateLines)
@@ -1474,7 +1474,7 @@ internal static class LinqQueryConverter
 							bool selectEndsCall = false;
 							// A select whose last ')' closes a parenthesis opened on an earlier
 							// line ends a call, so the block after it is not moved.
-							if (Extensions.EndsWith(clauseLine, ')') && Parens.FindOpening(clauseLine, clauseLine.Length - 1, BracketType.Round) == -1)
+							if (Extensions.EndsWith(clauseLine, ')') && BracketHelper.FindMatchingOpen(clauseLine, clauseLine.Length - 1, BracketType.Round) == -1)
 							{
 								selectEndsCall = true;
 							}
@@ -1515,7 +1515,7 @@ internal static class LinqQueryConverter
 	private static void AddRangeVariableToGroupBy(ref String strVB6)
 	{
 		int groupByIndex = -1;
-		while ((groupByIndex = CodeText.IndexOfKeyword(strVB6, Keywords.GroupBy, groupByIndex + 1)) > -1)
+		while ((groupByIndex = StringFunctions.IndexOfUnqualifiedWord(strVB6, Keywords.GroupBy, groupByIndex + 1)) > -1)
 		{
 			int keyStart = groupByIndex + Keywords.GroupBy.Length;
 			string key = Identifiers.GetLeadingIdentifier(strVB6.Substring(keyStart));
@@ -1528,7 +1528,7 @@ internal static class LinqQueryConverter
 					int keyEnd = keyIndex + key.Length;
 					// For 'Group By Key = p.Category', the grouped variable comes from the
 					// expression after the '='.
-					if (keyEnd < strVB6.Length && CodeText.NextNonSpaceChar(strVB6, keyEnd) == '=')
+					if (keyEnd < strVB6.Length && StringFunctions.NextNonWhitespaceChar(strVB6, keyEnd) == '=')
 					{
 						int equalsIndex = strVB6.IndexOf('=', keyEnd);
 						key = Identifiers.GetLeadingIdentifier(strVB6.Substring(equalsIndex + 1));
@@ -1539,7 +1539,7 @@ internal static class LinqQueryConverter
 				if (dotIndex > -1)
 				{
 					string groupedVariable = key.Substring(0, dotIndex);
-					int byIndex = CodeText.IndexOfKeyword(strVB6, Keywords.By, groupByIndex);
+					int byIndex = StringFunctions.IndexOfUnqualifiedWord(strVB6, Keywords.By, groupByIndex);
 					// The name before the first '.', for example p in p.Category, is inserted
 					// before By: 'Group p By p.Category'.
 					strVB6 = strVB6.Insert(byIndex, groupedVariable + " ");
@@ -1557,7 +1557,7 @@ internal static class LinqQueryConverter
 		bool isChained = false;
 		foreach (string queryOperator in queryOperators)
 		{
-			int operatorIndex = CodeText.IndexOfKeyword(strVB6, queryOperator, fromIndex, false, true, false);
+			int operatorIndex = StringFunctions.IndexOfUnqualifiedWord(strVB6, queryOperator, fromIndex, false, true, false);
 			if (operatorIndex > 0)
 			{
 				// The first operator must sit at the query's own paren level. After the query has
@@ -1567,9 +1567,9 @@ internal static class LinqQueryConverter
 				{
 					// An operator name right after '=' or followed by a comparison or '=' is a
 					// value or member, not a query operator.
-					if (CodeText.PrevNonSpaceChar(strVB6, operatorIndex - 1) != '=')
+					if (StringFunctions.PreviousNonWhitespaceChar(strVB6, operatorIndex - 1) != '=')
 					{
-						char charAfterOperator = CodeText.NextNonSpaceChar(strVB6, operatorIndex + queryOperator.Length);
+						char charAfterOperator = StringFunctions.NextNonWhitespaceChar(strVB6, operatorIndex + queryOperator.Length);
 						if (charAfterOperator != '=' && charAfterOperator != '<' && charAfterOperator != '>')
 						{
 							string textBefore = strVB6.Substring(0, operatorIndex).TrimEnd(new char[0]);
@@ -1642,7 +1642,7 @@ internal static class LinqQueryConverter
 
 								// Re-reads From and its paren level after the inserts, so later
 								// operators and the caller's loop see the new positions.
-								fromIndex = CodeText.IndexOfKeyword(strVB6, Keywords.From, fromIndex);
+								fromIndex = StringFunctions.IndexOfUnqualifiedWord(strVB6, Keywords.From, fromIndex);
 								fromParenLevel = Parens.GetLevel(strVB6, fromIndex);
 								searchIndex = fromIndex;
 
@@ -1660,13 +1660,13 @@ internal static class LinqQueryConverter
 									int openParenIndex = strVB6.IndexOf('(', operatorIndex);
 									if (openParenIndex > -1)
 									{
-										int closeParenIndex = Parens.FindClosing(strVB6, openParenIndex, BracketType.Round);
+										int closeParenIndex = BracketHelper.FindMatchingClose(strVB6, openParenIndex, BracketType.Round);
 										// Only an Order By right after the Distinct call's
 										// parentheses is converted, since the query is already
 										// closed by then.
 										if (Extensions.StartsWithOrdinal(TextUtil.RemoveWhitespace(strVB6.Substring(closeParenIndex)), ")" + TextUtil.RemoveWhitespace(Keywords.OrderBy)))
 										{
-											int orderByIndex = CodeText.IndexOfKeyword(strVB6, Keywords.OrderBy, closeParenIndex);
+											int orderByIndex = StringFunctions.IndexOfUnqualifiedWord(strVB6, Keywords.OrderBy, closeParenIndex);
 											string orderByClause = GetOrderByClause(strVB6, orderByIndex);
 											string orderings = orderByClause.Substring(Keywords.OrderBy.Length).TrimStart(new char[0]);
 											string[] orderingList = StringFunctions.SplitOutsideBrackets(orderings, ',', false);
@@ -1732,13 +1732,13 @@ internal static class LinqQueryConverter
 	// 'Aggregate x In xs Into Sum(x.P)' becomes '(from x in xs select x).Sum(x => x.P)'
 	private static void ConvertAggregateInStatementToAssignment(ref String strVB6, ref bool usesLinqToDataSets)
 	{
-		int aggregateIndex = CodeText.IndexOfKeyword(strVB6, Keywords.Aggregate, 0, false, true, false);
+		int aggregateIndex = StringFunctions.IndexOfUnqualifiedWord(strVB6, Keywords.Aggregate, 0, false, true, false);
 		if (aggregateIndex > -1)
 		{
 			int afterAggregate = aggregateIndex + Keywords.Aggregate.Length;
 			if (afterAggregate < strVB6.Length)
 			{
-				char nextChar = CodeText.NextNonSpaceChar(strVB6, afterAggregate);
+				char nextChar = StringFunctions.NextNonWhitespaceChar(strVB6, afterAggregate);
 				// Same test as for From: Aggregate followed by an identifier character or
 				// punctuation is not a query keyword.
 				if (!Expressions.IsIdentifierChar(nextChar) && nextChar != '.' && nextChar != ',' && nextChar != '(' && nextChar != ')' && nextChar != '{' && nextChar != '}')
@@ -1747,7 +1747,7 @@ internal static class LinqQueryConverter
 					int aggregateParenLevel = Parens.GetLevel(strVB6, aggregateIndex);
 					int intoIndex = -1;
 					int searchIndex = aggregateIndex;
-					while ((searchIndex = CodeText.IndexOfKeyword(strVB6, Keywords.Into, searchIndex + 1)) > -1)
+					while ((searchIndex = StringFunctions.IndexOfUnqualifiedWord(strVB6, Keywords.Into, searchIndex + 1)) > -1)
 					{
 						if (Parens.IsAtLevel(strVB6, searchIndex, aggregateParenLevel))
 						{
@@ -1760,13 +1760,13 @@ internal static class LinqQueryConverter
 					{
 						string functionName = Identifiers.GetLeadingVariableName(strVB6.Substring(intoIndex + Keywords.Into.Length));
 						int functionIndex = Extensions.IndexOfChar(strVB6, functionName, intoIndex + Keywords.Into.Length);
-						if (CodeText.NextNonSpaceChar(strVB6, functionIndex + functionName.Length) == '(')
+						if (StringFunctions.NextNonWhitespaceChar(strVB6, functionIndex + functionName.Length) == '(')
 						{
 							int openParenIndex = strVB6.IndexOf('(', functionIndex);
-							int closeParenIndex = Parens.FindClosing(strVB6, openParenIndex, BracketType.Round);
+							int closeParenIndex = BracketHelper.FindMatchingClose(strVB6, openParenIndex, BracketType.Round);
 							if (closeParenIndex > -1)
 							{
-								string argument = Parens.GetContents(strVB6, openParenIndex, BracketType.Round).Trim();
+								string argument = BracketHelper.GetBracketContents(strVB6, openParenIndex, BracketType.Round).Trim();
 								if (argument.Length > 0)
 								{
 									argument = Expressions.Simplify(argument);
@@ -1775,10 +1775,10 @@ internal static class LinqQueryConverter
 									// lambda parameter comes from the inner argument.
 									if (Extensions.EndsWith(argument, ')') && (Extensions.StartsWithOrdinal(argument, "System.") || Extensions.StartsWithOrdinal(argument, "CType(")))
 									{
-										int innerOpenParen = Parens.FindOpening(argument, argument.Length - 1, BracketType.Round);
+										int innerOpenParen = BracketHelper.FindMatchingOpen(argument, argument.Length - 1, BracketType.Round);
 										if (innerOpenParen > -1)
 										{
-											string innerArgument = Parens.GetContents(argument, innerOpenParen, argument.Length - 1).Trim();
+											string innerArgument = BracketHelper.GetBracketContents(argument, innerOpenParen, argument.Length - 1).Trim();
 											lambdaParameter = Identifiers.GetLeadingVariableName(innerArgument);
 										}
 									}
@@ -1798,8 +1798,8 @@ internal static class LinqQueryConverter
 								// Replaces ' Into ' and the spaces on each side with ").", so the
 								// aggregate becomes a method called on the query.
 								StringFunctions.ReplaceAt(ref strVB6, intoIndex - 1, Keywords.Into.Length + 2, ").");
-								int selectIndex = CodeText.IndexOfKeyword(strVB6, Keywords.Select, aggregateIndex);
-								int groupIndex = CodeText.IndexOfKeyword(strVB6, Keywords.Group, aggregateIndex);
+								int selectIndex = StringFunctions.IndexOfUnqualifiedWord(strVB6, Keywords.Select, aggregateIndex);
+								int groupIndex = StringFunctions.IndexOfUnqualifiedWord(strVB6, Keywords.Group, aggregateIndex);
 								// A query without its own Select or Group before Into gets 'Select
 								// x', since C# needs one.
 								if (selectIndex == -1 || selectIndex > intoIndex)
@@ -1828,7 +1828,7 @@ internal static class LinqQueryConverter
 								int declaredVariableEnd = declaredVariableIndex + declaredVariable.Length;
 								if (StringFunctions.StartsWithWord(strVB6.Substring(declaredVariableEnd).TrimStart(new char[0]), Keywords.As))
 								{
-									int asIndex = CodeText.IndexOfKeyword(strVB6, Keywords.As, aggregateIndex);
+									int asIndex = StringFunctions.IndexOfUnqualifiedWord(strVB6, Keywords.As, aggregateIndex);
 									string declaredType = Expressions.GetNextExpression(strVB6, asIndex + Keywords.As.Length, ExpressionEnd.None).Trim();
 									string declaration = declaredVariable + " " + Keywords.As + " " + declaredType;
 									StringFunctions.ReplaceAt(ref strVB6, declaredVariableIndex, declaration.Length, declaredType + " " + declaredVariable);
@@ -1926,19 +1926,19 @@ internal static class LinqQueryConverter
 				string alias = "";
 				string functionName = "";
 				string lambda = "";
-				if (CodeText.KeywordEquals(identifier, Keywords.Group))
+				if (StringFunctions.EqualsIgnoreCase(identifier, Keywords.Group))
 				{
 					isGroup = true;
-					position = CodeText.IndexOfKeyword(strVB6, Keywords.Group, position) + Keywords.Group.Length;
+					position = StringFunctions.IndexOfUnqualifiedWord(strVB6, Keywords.Group, position) + Keywords.Group.Length;
 				}
 				else if (aggregateMethodNames.Contains(identifier))
 				{
 					functionName = identifier;
 					int functionEnd = Extensions.IndexOfChar(strVB6, functionName, position) + functionName.Length;
-					if (CodeText.NextNonSpaceChar(strVB6, functionEnd) == '(')
+					if (StringFunctions.NextNonWhitespaceChar(strVB6, functionEnd) == '(')
 					{
 						int openParenIndex = strVB6.IndexOf('(', functionEnd);
-						int closeParenIndex = Parens.FindClosing(strVB6, openParenIndex, BracketType.Round);
+						int closeParenIndex = BracketHelper.FindMatchingClose(strVB6, openParenIndex, BracketType.Round);
 						if (closeParenIndex == -1)
 						{
 							// An item whose parentheses are not closed ends the parse, and the
@@ -1946,17 +1946,17 @@ internal static class LinqQueryConverter
 							break;
 						}
 
-						string argument = Parens.GetContents(strVB6, openParenIndex, BracketType.Round).Trim();
+						string argument = BracketHelper.GetBracketContents(strVB6, openParenIndex, BracketType.Round).Trim();
 						if (argument.Length > 0)
 						{
 							argument = Expressions.Simplify(argument);
 							string lambdaParameter = "";
 							if (Extensions.EndsWith(argument, ')') && (Extensions.StartsWithOrdinal(argument, "System.") || Extensions.StartsWithOrdinal(argument, "CType(")))
 							{
-								int innerOpenParen = Parens.FindOpening(argument, argument.Length - 1, BracketType.Round);
+								int innerOpenParen = BracketHelper.FindMatchingOpen(argument, argument.Length - 1, BracketType.Round);
 								if (innerOpenParen > -1)
 								{
-									string innerArgument = Parens.GetContents(argument, innerOpenParen, argument.Length - 1).Trim();
+									string innerArgument = BracketHelper.GetBracketContents(argument, innerOpenParen, argument.Length - 1).Trim();
 									lambdaParameter = Identifiers.GetLeadingVariableName(innerArgument);
 								}
 							}
@@ -1979,7 +1979,7 @@ internal static class LinqQueryConverter
 					int aliasIndex = Extensions.IndexOfChar(strVB6, alias, position);
 					int aliasEnd = aliasIndex + alias.Length;
 					// A name that is neither Group, a known aggregate nor 'Alias =' ends the list.
-					if (CodeText.NextNonSpaceChar(strVB6, aliasEnd) != '=')
+					if (StringFunctions.NextNonWhitespaceChar(strVB6, aliasEnd) != '=')
 					{
 						break;
 					}
@@ -1988,7 +1988,7 @@ internal static class LinqQueryConverter
 					if (StringFunctions.StartsWithWord(strVB6.Substring(equalsIndex + 1).TrimStart(new char[0]), Keywords.Group))
 					{
 						isGroup = true;
-						position = CodeText.IndexOfKeyword(strVB6, Keywords.Group, equalsIndex + 1) + Keywords.Group.Length;
+						position = StringFunctions.IndexOfUnqualifiedWord(strVB6, Keywords.Group, equalsIndex + 1) + Keywords.Group.Length;
 					}
 					else
 					{
@@ -2000,29 +2000,29 @@ internal static class LinqQueryConverter
 
 						functionName = assigned;
 						int functionEnd = Extensions.IndexOfChar(strVB6, functionName, equalsIndex + 1) + functionName.Length;
-						if (CodeText.NextNonSpaceChar(strVB6, functionEnd) != '(')
+						if (StringFunctions.NextNonWhitespaceChar(strVB6, functionEnd) != '(')
 						{
 							break;
 						}
 
 						int openParenIndex = strVB6.IndexOf('(', functionEnd);
-						int closeParenIndex = Parens.FindClosing(strVB6, openParenIndex, BracketType.Round);
+						int closeParenIndex = BracketHelper.FindMatchingClose(strVB6, openParenIndex, BracketType.Round);
 						if (closeParenIndex == -1)
 						{
 							break;
 						}
 
-						string argument = Parens.GetContents(strVB6, openParenIndex, BracketType.Round).Trim();
+						string argument = BracketHelper.GetBracketContents(strVB6, openParenIndex, BracketType.Round).Trim();
 						if (argument.Length > 0)
 						{
 							argument = Expressions.Simplify(argument);
 							string lambdaParameter = "";
 							if (Extensions.EndsWith(argument, ')') && (Extensions.StartsWithOrdinal(argument, "System.") || Extensions.StartsWithOrdinal(argument, "CType(")))
 							{
-								int innerOpenParen = Parens.FindOpening(argument, argument.Length - 1, BracketType.Round);
+								int innerOpenParen = BracketHelper.FindMatchingOpen(argument, argument.Length - 1, BracketType.Round);
 								if (innerOpenParen > -1)
 								{
-									string innerArgument = Parens.GetContents(argument, innerOpenParen, argument.Length - 1).Trim();
+									string innerArgument = BracketHelper.GetBracketContents(argument, innerOpenParen, argument.Length - 1).Trim();
 									lambdaParameter = Identifiers.GetLeadingVariableName(innerArgument);
 								}
 							}
@@ -2041,7 +2041,7 @@ internal static class LinqQueryConverter
 				}
 
 				items.Add(new IntoItem(alias, isGroup, functionName, lambda));
-			} while (position != strVB6.Length && CodeText.NextNonSpaceChar(strVB6, position) == ',');
+			} while (position != strVB6.Length && StringFunctions.NextNonWhitespaceChar(strVB6, position) == ',');
 
 			// endIndex is the last character of the clause, so 1 + endIndex - intoIndex is the
 			// clause length.

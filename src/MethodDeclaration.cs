@@ -381,7 +381,7 @@ internal class MethodDeclaration
 	{
 		hasImplementsClause = false;
 		implementedMembers = null;
-		int implementsLoc = StringHelper.indexOfKeyword(nextStatement, Keywords.Implements + " ", 0);
+		int implementsLoc = StringFunctions.IndexOfUnqualifiedWord(nextStatement, Keywords.Implements + " ", 0);
 		if (implementsLoc > -1)
 		{
 			hasImplementsClause = true;
@@ -405,7 +405,7 @@ internal class MethodDeclaration
 				int ofLoc = StringHelper.indexOf(implementedMembers[i], "(Of ", 0, false, true, false);
 				if (ofLoc > -1)
 				{
-					int closeLoc = BracketHelper.closingBracketIndex(implementedMembers[i], ofLoc, BracketType.Round);
+					int closeLoc = BracketHelper.FindMatchingClose(implementedMembers[i], ofLoc, BracketType.Round);
 					if (closeLoc > -1)
 					{
 						string genericClause = implementedMembers[i].Substring(ofLoc, 1 + closeLoc - ofLoc);
@@ -418,7 +418,7 @@ internal class MethodDeclaration
 				}
 				// A property implementing an interface's default member is marked Default, so it
 				// later becomes a C# indexer.
-				if (StringHelper.indexOfKeyword(nextStatement, Keywords.Property, 0) > -1 && StringHelper.indexOfKeyword(nextStatement, Keywords.Default, 0) == -1)
+				if (StringFunctions.IndexOfUnqualifiedWord(nextStatement, Keywords.Property, 0) > -1 && StringFunctions.IndexOfUnqualifiedWord(nextStatement, Keywords.Default, 0) == -1)
 				{
 					List<TypeMember> defaultMembers = DeclarationConverter.getDefaultMembers(interfaceName);
 					if (defaultMembers != null)
@@ -428,10 +428,10 @@ internal class MethodDeclaration
 						{
 							if (member.name == memberName)
 							{
-								StringFunctions.ReplaceWord(ref nextStatement, Keywords.Property, StringHelper.properCase(Keywords.Default) + " " + StringHelper.properCase(Keywords.Property), false);
+								StringFunctions.ReplaceWord(ref nextStatement, Keywords.Property, StringFunctions.CapitalizeFirst(Keywords.Default) + " " + StringFunctions.CapitalizeFirst(Keywords.Property), false);
 								// The Default insertion moved the clause, so its position is found
 								// again before the final truncation.
-								implementsLoc = StringHelper.indexOfKeyword(nextStatement, Keywords.Implements + " ", 0);
+								implementsLoc = StringFunctions.IndexOfUnqualifiedWord(nextStatement, Keywords.Implements + " ", 0);
 								break;
 							}
 						}
@@ -492,7 +492,7 @@ internal class MethodDeclaration
 		{
 			return;
 		}
-		int asLoc = StringHelper.indexOf(nextStatement, " " + Keywords.As + " ", 0);
+		int asLoc = StringFunctions.IndexOf(nextStatement, " " + Keywords.As + " ", 0);
 		if (nextStatement.IndexOf('(') == -1 || asLoc > -1 && asLoc < nextStatement.IndexOf('('))
 		{
 			if (asLoc > -1)
@@ -544,7 +544,7 @@ internal class MethodDeclaration
 			return;
 		}
 		StringFunctions.ReplaceWord(ref nextStatement, Keywords.Operator, convertedReturnType + convertedTypeArguments + returnTypeSuffix + " " + Keywords.Operator, false);
-		if (StringHelper.indexOf(nextStatement, Keywords.Operator + " Like", 0) > -1)
+		if (StringFunctions.IndexOf(nextStatement, Keywords.Operator + " Like", 0) > -1)
 		{
 			ConversionNotes.report(ConversionIssue.NoEquivalentToOverloadingLikeOperator);
 		}
@@ -563,12 +563,12 @@ internal class MethodDeclaration
 			int openParenLoc = nextStatement.IndexOf('(');
 			if (openParenLoc > -1)
 			{
-				string parameterText = BracketHelper.contentsWithin(nextStatement, openParenLoc, BracketType.Round).Trim();
+				string parameterText = BracketHelper.GetBracketContents(nextStatement, openParenLoc, BracketType.Round).Trim();
 				string[] operands = StringFunctions.SplitOutsideBrackets(parameterText, ',', false);
 				if (operands.Length == 2)
 				{
-					string left = IdentifierHelper.lastIdentifier(operands[0].Trim());
-					string right = IdentifierHelper.lastIdentifier(operands[1].Trim());
+					string left = IdentifierHelper.GetTrailingIdentifier(operands[0].Trim());
+					string right = IdentifierHelper.GetTrailingIdentifier(operands[1].Trim());
 					if (left.Length == 0 || right.Length == 0)
 					{
 						return;
@@ -577,11 +577,11 @@ internal class MethodDeclaration
 					string concatenateDeclaration = nextStatement;
 					StringFunctions.ReplaceWord(ref concatenateDeclaration, Keywords.Operator + " +", "op_Concatenate", false, false, true);
 					ConversionNotes.appendNote(extraCode, ConversionIssue.ConcatenationOperatorForVBAccess);
-					extraCode.Append(StringHelper.lineBreak + leadingWhitespace + "[System.Runtime.CompilerServices.SpecialName]");
-					extraCode.Append(StringHelper.lineBreak + concatenateDeclaration);
-					extraCode.Append(StringHelper.lineBreak + leadingWhitespace + "{");
-					extraCode.Append(StringHelper.lineBreak + leadingWhitespace + CodeFormatting.indent + "return " + left + " + " + right + ";");
-					extraCode.Append(StringHelper.lineBreak + leadingWhitespace + "}");
+					extraCode.Append(StringFunctions.NewLine + leadingWhitespace + "[System.Runtime.CompilerServices.SpecialName]");
+					extraCode.Append(StringFunctions.NewLine + concatenateDeclaration);
+					extraCode.Append(StringFunctions.NewLine + leadingWhitespace + "{");
+					extraCode.Append(StringFunctions.NewLine + leadingWhitespace + CodeFormatting.indent + "return " + left + " + " + right + ";");
+					extraCode.Append(StringFunctions.NewLine + leadingWhitespace + "}");
 				}
 			}
 		}
@@ -604,35 +604,35 @@ internal class MethodDeclaration
 		isConstructor = DeclarationParser.isConstructor(nextStatement);
 		wasConstructor = isConstructor;
 		isIterator = DeclarationHelper.removeIteratorModifier(ref nextStatement);
-		if (StringHelper.indexOfKeyword(nextStatement, "Async", 0) > -1)
+		if (StringFunctions.IndexOfUnqualifiedWord(nextStatement, "Async", 0) > -1)
 		{
 			isAsync = true;
 			StringFunctions.ReplaceWord(ref nextStatement, "Async", "async", false, false, true);
 		}
 		string trailingComment;
 		LineProcessor.splitTrailingComment(ref nextStatement, out trailingComment);
-		int mustOverrideLoc = StringHelper.indexOfKeyword(nextStatement, Keywords.MustOverride + " ", 0);
+		int mustOverrideLoc = StringFunctions.IndexOfUnqualifiedWord(nextStatement, Keywords.MustOverride + " ", 0);
 		// Modifiers inside parentheses belong to parameters or attributes, so those are left
 		// alone.
-		if (mustOverrideLoc > -1 && !BracketHelper.isWithinBrackets(nextStatement, mustOverrideLoc, BracketType.Round))
+		if (mustOverrideLoc > -1 && !BracketHelper.IsInsideBrackets(nextStatement, mustOverrideLoc, BracketType.Round))
 		{
 			StringFunctions.ReplaceWord(ref nextStatement, Keywords.MustOverride + " ", Keywords.Abstract + " ", false);
 			isAbstract = true;
 		}
-		int overridableLoc = StringHelper.indexOfKeyword(nextStatement, Keywords.Overridable + " ", 0);
-		if (overridableLoc > -1 && !BracketHelper.isWithinBrackets(nextStatement, overridableLoc, BracketType.Round))
+		int overridableLoc = StringFunctions.IndexOfUnqualifiedWord(nextStatement, Keywords.Overridable + " ", 0);
+		if (overridableLoc > -1 && !BracketHelper.IsInsideBrackets(nextStatement, overridableLoc, BracketType.Round))
 		{
 			StringFunctions.ReplaceWord(ref nextStatement, Keywords.Overridable + " ", Keywords.Virtual + " ", false);
 			isVirtual = true;
 		}
-		int overridesLoc = StringHelper.indexOfKeyword(nextStatement, Keywords.Overrides + " ", 0);
-		if (overridesLoc > -1 && !BracketHelper.isWithinBrackets(nextStatement, overridesLoc, BracketType.Round))
+		int overridesLoc = StringFunctions.IndexOfUnqualifiedWord(nextStatement, Keywords.Overrides + " ", 0);
+		if (overridesLoc > -1 && !BracketHelper.IsInsideBrackets(nextStatement, overridesLoc, BracketType.Round))
 		{
 			StringFunctions.ReplaceWord(ref nextStatement, Keywords.Overrides + " ", Keywords.Override + " ", false);
 			isOverride = true;
 		}
-		int notOverridableLoc = StringHelper.indexOfKeyword(nextStatement, Keywords.NotOverridable + " ", 0);
-		if (notOverridableLoc > -1 && !BracketHelper.isWithinBrackets(nextStatement, notOverridableLoc, BracketType.Round))
+		int notOverridableLoc = StringFunctions.IndexOfUnqualifiedWord(nextStatement, Keywords.NotOverridable + " ", 0);
+		if (notOverridableLoc > -1 && !BracketHelper.IsInsideBrackets(nextStatement, notOverridableLoc, BracketType.Round))
 		{
 			StringFunctions.ReplaceWord(ref nextStatement, Keywords.NotOverridable + " ", Keywords.Sealed + " ", false);
 			isSealed = true;
@@ -663,8 +663,8 @@ internal class MethodDeclaration
 				}
 			}
 		}
-		int sharedLoc = StringHelper.indexOfKeyword(nextStatement, Keywords.Shared + " ", 0);
-		if (sharedLoc > -1 && !BracketHelper.isWithinBrackets(nextStatement, sharedLoc, BracketType.Round))
+		int sharedLoc = StringFunctions.IndexOfUnqualifiedWord(nextStatement, Keywords.Shared + " ", 0);
+		if (sharedLoc > -1 && !BracketHelper.IsInsideBrackets(nextStatement, sharedLoc, BracketType.Round))
 		{
 			StringFunctions.ReplaceWord(ref nextStatement, Keywords.Shared + " ", Keywords.Static + " ", false);
 			isShared = true;
@@ -687,7 +687,7 @@ internal class MethodDeclaration
 		// With no '(' this gives parameterStart 0. addMissingParentheses is expected to have added
 		// "()" first.
 		int parameterStart = nextStatement.IndexOf('(') + 1;
-		int parameterEnd = BracketHelper.closingBracketIndex(nextStatement, parameterStart - 1, BracketType.Round) - 1;
+		int parameterEnd = BracketHelper.FindMatchingClose(nextStatement, parameterStart - 1, BracketType.Round) - 1;
 		// Return-type attributes after the closing parenthesis are pulled out before the return
 		// type is parsed.
 		string afterParameters = nextStatement.Substring(parameterEnd + 2);
@@ -735,22 +735,22 @@ internal class MethodDeclaration
 		isFunction = false;
 		isProperty = false;
 		isOperator = false;
-		int functionLoc = StringHelper.indexOfKeyword(nextStatement, Keywords.Function + " ", 0);
+		int functionLoc = StringFunctions.IndexOfUnqualifiedWord(nextStatement, Keywords.Function + " ", 0);
 		int propertyLoc, readOnlyLoc, writeOnlyLoc, operatorLoc;
-		if (functionLoc > -1 && !BracketHelper.isWithinBrackets(nextStatement, functionLoc, BracketType.Round))
+		if (functionLoc > -1 && !BracketHelper.IsInsideBrackets(nextStatement, functionLoc, BracketType.Round))
 		{
 			keyword = Keywords.Function;
 			isFunction = true;
 		}
 		else
 		{
-			propertyLoc = StringHelper.indexOfKeyword(nextStatement, Keywords.Property + " ", 0);
-			if (propertyLoc > -1 && !BracketHelper.isWithinBrackets(nextStatement, propertyLoc, BracketType.Round))
+			propertyLoc = StringFunctions.IndexOfUnqualifiedWord(nextStatement, Keywords.Property + " ", 0);
+			if (propertyLoc > -1 && !BracketHelper.IsInsideBrackets(nextStatement, propertyLoc, BracketType.Round))
 			{
 				keyword = Keywords.Property;
 				isProperty = true;
-				readOnlyLoc = StringHelper.indexOfKeyword(nextStatement, Keywords.ReadOnly + " ", 0);
-				if (readOnlyLoc > -1 && !BracketHelper.isWithinBrackets(nextStatement, readOnlyLoc, BracketType.Round))
+				readOnlyLoc = StringFunctions.IndexOfUnqualifiedWord(nextStatement, Keywords.ReadOnly + " ", 0);
+				if (readOnlyLoc > -1 && !BracketHelper.IsInsideBrackets(nextStatement, readOnlyLoc, BracketType.Round))
 				{
 					hasGetter = true;
 					hasSetter = false;
@@ -758,8 +758,8 @@ internal class MethodDeclaration
 				}
 				else
 				{
-					writeOnlyLoc = StringHelper.indexOfKeyword(nextStatement, Keywords.WriteOnly + " ", 0);
-					if (writeOnlyLoc > -1 && !BracketHelper.isWithinBrackets(nextStatement, writeOnlyLoc, BracketType.Round))
+					writeOnlyLoc = StringFunctions.IndexOfUnqualifiedWord(nextStatement, Keywords.WriteOnly + " ", 0);
+					if (writeOnlyLoc > -1 && !BracketHelper.IsInsideBrackets(nextStatement, writeOnlyLoc, BracketType.Round))
 					{
 						hasSetter = true;
 						hasGetter = false;
@@ -774,8 +774,8 @@ internal class MethodDeclaration
 			}
 			else
 			{
-				operatorLoc = StringHelper.indexOfKeyword(nextStatement, Keywords.Operator + " ", 0);
-				if (operatorLoc > -1 && !BracketHelper.isWithinBrackets(nextStatement, operatorLoc, BracketType.Round))
+				operatorLoc = StringFunctions.IndexOfUnqualifiedWord(nextStatement, Keywords.Operator + " ", 0);
+				if (operatorLoc > -1 && !BracketHelper.IsInsideBrackets(nextStatement, operatorLoc, BracketType.Round))
 				{
 					keyword = Keywords.Operator;
 					isOperator = true;
@@ -857,7 +857,7 @@ internal class MethodDeclaration
 					arrayOpenLoc = vbReturnType.IndexOf('(');
 					if (arrayOpenLoc > -1)
 					{
-						arrayCloseLoc = BracketHelper.closingBracketIndexAfter(vbReturnType, arrayOpenLoc, BracketType.Round);
+						arrayCloseLoc = BracketHelper.FindMatchingClose(vbReturnType, arrayOpenLoc, BracketType.Round);
 						if (arrayCloseLoc > -1)
 						{
 							returnArrayClause = vbReturnType.Substring(arrayOpenLoc, 1 + arrayCloseLoc - arrayOpenLoc);
@@ -879,7 +879,7 @@ internal class MethodDeclaration
 					bool tupleHasOptional, tupleHasParamArray;
 					// Tuple elements are converted like a parameter list and put back inside
 					// parentheses.
-					string tupleElements = BracketHelper.contentsWithin(vbReturnType, 0, vbReturnType.Length - 1);
+					string tupleElements = BracketHelper.GetBracketContents(vbReturnType, 0, vbReturnType.Length - 1);
 					string convertedTupleElements = DeclarationConverter.convertParameterList(tupleElements, out tupleHasOptional, out tupleHasParamArray, false, false, true, declareStatementsAndOptionalTypeInfo, index);
 					convertedReturnType = "(" + convertedTupleElements + ")";
 				}
@@ -913,7 +913,7 @@ internal class MethodDeclaration
 						isIndexer = true;
 						nextStatement = nextStatement.Replace("(" + convertedArguments + ")", " " + Keywords.This + "[" + convertedArguments + "]");
 						int thisLoc = Extensions.IndexOfOrdinal(nextStatement, " " + Keywords.This + "[");
-						string propertyName = IdentifierHelper.lastIdentifier(nextStatement.Substring(0, thisLoc));
+						string propertyName = IdentifierHelper.GetTrailingIdentifier(nextStatement.Substring(0, thisLoc));
 						StringFunctions.ReplaceWord(ref nextStatement, propertyName + " " + Keywords.This, Keywords.This, false);
 						StringFunctions.ReplaceWord(ref nextStatement, Keywords.Default + " ", "", false);
 					}
@@ -1006,7 +1006,7 @@ internal class MethodDeclaration
 				isQualified = implementedMembers[i].LastIndexOf('.') > -1;
 				if (isQualified)
 				{
-					memberName = IdentifierHelper.lastIdentifier(implementedMembers[i]);
+					memberName = IdentifierHelper.GetTrailingIdentifier(implementedMembers[i]);
 				}
 				else
 				{
@@ -1027,7 +1027,7 @@ internal class MethodDeclaration
 			string implementedName;
 			if (qualified)
 			{
-				implementedName = IdentifierHelper.lastIdentifier(implementedMembers[j]);
+				implementedName = IdentifierHelper.GetTrailingIdentifier(implementedMembers[j]);
 			}
 			else
 			{
@@ -1083,7 +1083,7 @@ internal class MethodDeclaration
 					}
 				}
 				string leadingWhitespace = StringFunctions.GetLeadingWhitespace(nextStatement);
-				string body = StringHelper.lineBreak + implementation + StringHelper.lineBreak + leadingWhitespace + "{";
+				string body = StringFunctions.NewLine + implementation + StringFunctions.NewLine + leadingWhitespace + "{";
 				if (isProperty)
 				{
 					string getterExpression, setterStatement;
@@ -1092,14 +1092,14 @@ internal class MethodDeclaration
 						string indexArgument;
 						// Only the first index parameter is forwarded, so multi-parameter indexers
 						// pass just one argument.
-						int asLoc = StringHelper.indexOfKeyword(parameters, Keywords.As, 0);
+						int asLoc = StringFunctions.IndexOfUnqualifiedWord(parameters, Keywords.As, 0);
 						if (asLoc > -1)
 						{
-							indexArgument = IdentifierHelper.lastIdentifier(parameters.Substring(0, asLoc));
+							indexArgument = IdentifierHelper.GetTrailingIdentifier(parameters.Substring(0, asLoc));
 						}
 						else
 						{
-							indexArgument = IdentifierHelper.lastIdentifier(parameters);
+							indexArgument = IdentifierHelper.GetTrailingIdentifier(parameters);
 						}
 						if (useAccessorMethods)
 						{
@@ -1119,22 +1119,22 @@ internal class MethodDeclaration
 					}
 					if (hasGetter)
 					{
-						body = body + StringHelper.lineBreak + leadingWhitespace + CodeFormatting.indent + Keywords.Get + StringHelper.lineBreak + leadingWhitespace + CodeFormatting.indent + "{" + StringHelper.lineBreak + leadingWhitespace + CodeFormatting.indent + CodeFormatting.indent + Keywords.Return + " " + getterExpression + ";" + StringHelper.lineBreak + leadingWhitespace + CodeFormatting.indent + "}";
+						body = body + StringFunctions.NewLine + leadingWhitespace + CodeFormatting.indent + Keywords.Get + StringFunctions.NewLine + leadingWhitespace + CodeFormatting.indent + "{" + StringFunctions.NewLine + leadingWhitespace + CodeFormatting.indent + CodeFormatting.indent + Keywords.Return + " " + getterExpression + ";" + StringFunctions.NewLine + leadingWhitespace + CodeFormatting.indent + "}";
 					}
 					if (hasSetter)
 					{
-						body = body + StringHelper.lineBreak + leadingWhitespace + CodeFormatting.indent + Keywords.Set + StringHelper.lineBreak + leadingWhitespace + CodeFormatting.indent + "{" + StringHelper.lineBreak + leadingWhitespace + CodeFormatting.indent + CodeFormatting.indent + setterStatement + ";" + StringHelper.lineBreak + leadingWhitespace + CodeFormatting.indent + "}";
+						body = body + StringFunctions.NewLine + leadingWhitespace + CodeFormatting.indent + Keywords.Set + StringFunctions.NewLine + leadingWhitespace + CodeFormatting.indent + "{" + StringFunctions.NewLine + leadingWhitespace + CodeFormatting.indent + CodeFormatting.indent + setterStatement + ";" + StringFunctions.NewLine + leadingWhitespace + CodeFormatting.indent + "}";
 					}
 				}
 				else
 				{
 					if (isFunction)
 					{
-						body = body + StringHelper.lineBreak + leadingWhitespace + CodeFormatting.indent + Keywords.Return + " " + Keywords.This + "." + name + "(";
+						body = body + StringFunctions.NewLine + leadingWhitespace + CodeFormatting.indent + Keywords.Return + " " + Keywords.This + "." + name + "(";
 					}
 					else
 					{
-						body = body + StringHelper.lineBreak + leadingWhitespace + CodeFormatting.indent + Keywords.This + "." + name + "(";
+						body = body + StringFunctions.NewLine + leadingWhitespace + CodeFormatting.indent + Keywords.This + "." + name + "(";
 					}
 					// argumentCount may be less than parameterInfo.Count, so shorter overloads
 					// forward only their kept parameters.
@@ -1157,7 +1157,7 @@ internal class MethodDeclaration
 					body += ");";
 				}
 				LineProcessor.finishStatement(ref body);
-				body = body + StringHelper.lineBreak + leadingWhitespace + "}";
+				body = body + StringFunctions.NewLine + leadingWhitespace + "}";
 				extraCode.Append(body);
 			}
 		}
@@ -1169,7 +1169,7 @@ internal class MethodDeclaration
 			{
 				StringFunctions.ReplaceWord(ref nextStatement, Keywords.This, "get_" + name);
 				int closeLoc = nextStatement.LastIndexOf(']');
-				int openLoc = BracketHelper.openingBracketIndex(nextStatement, closeLoc, BracketType.Square);
+				int openLoc = BracketHelper.FindMatchingOpen(nextStatement, closeLoc, BracketType.Square);
 				StringFunctions.ReplaceAt(ref nextStatement, closeLoc, 1, ")");
 				StringFunctions.ReplaceAt(ref nextStatement, openLoc, 1, "(");
 			}
@@ -1192,12 +1192,12 @@ internal class MethodDeclaration
 		if (signature.isIndexer)
 		{
 			openLoc = declaration.IndexOf('[');
-			parameterText = BracketHelper.contentsWithin(declaration, openLoc, BracketType.Square);
+			parameterText = BracketHelper.GetBracketContents(declaration, openLoc, BracketType.Square);
 		}
 		else
 		{
 			openLoc = declaration.IndexOf('(');
-			parameterText = BracketHelper.contentsWithin(declaration, openLoc, BracketType.Round);
+			parameterText = BracketHelper.GetBracketContents(declaration, openLoc, BracketType.Round);
 		}
 		string[] convertedParameters = StringFunctions.SplitOutsideBrackets(parameterText, ',', false);
 		string declarationStart = declaration.Substring(0, openLoc);
@@ -1274,7 +1274,7 @@ internal class MethodDeclaration
 					temporaryName = CodeFormatting.nextTemporaryName;
 					if (!isInterfaceMember && !isAbstract)
 					{
-						temporaryDeclarations = temporaryDeclarations + StringHelper.lineBreak + leadingWhitespace + CodeFormatting.indent + parameter.type + parameter.typeArguments + " " + temporaryName + parameter.typeSuffix + " = " + parameter.defaultValue + ";";
+						temporaryDeclarations = temporaryDeclarations + StringFunctions.NewLine + leadingWhitespace + CodeFormatting.indent + parameter.type + parameter.typeArguments + " " + temporaryName + parameter.typeSuffix + " = " + parameter.defaultValue + ";";
 						ExpressionConverter.convert(ref temporaryDeclarations, ConversionContext.Statement);
 						LineProcessor.finishStatement(ref temporaryDeclarations);
 					}
@@ -1322,7 +1322,7 @@ internal class MethodDeclaration
 				LineProcessor.finishStatement(ref overloadDeclaration);
 				if (isInterfaceMember || isAbstract)
 				{
-					extraCode.Append(StringHelper.lineBreak + overloadDeclaration + ";");
+					extraCode.Append(StringFunctions.NewLine + overloadDeclaration + ";");
 				}
 				else
 				{
@@ -1332,8 +1332,8 @@ internal class MethodDeclaration
 						// so its body stays empty and the temporaries are never written for it.
 						overloadDeclaration = overloadDeclaration + ": " + Keywords.This + "(" + arguments + ")";
 					}
-					extraCode.Append(StringHelper.lineBreak + overloadDeclaration);
-					extraCode.Append(StringHelper.lineBreak + leadingWhitespace + "{");
+					extraCode.Append(StringFunctions.NewLine + overloadDeclaration);
+					extraCode.Append(StringFunctions.NewLine + leadingWhitespace + "{");
 				}
 				if (!isInterfaceMember && !isAbstract)
 				{
@@ -1346,8 +1346,8 @@ internal class MethodDeclaration
 						}
 						if (signature.isIndexer)
 						{
-							extraCode.Append(StringHelper.lineBreak + leadingWhitespace + CodeFormatting.indent + "get");
-							extraCode.Append(StringHelper.lineBreak + leadingWhitespace + CodeFormatting.indent + "{");
+							extraCode.Append(StringFunctions.NewLine + leadingWhitespace + CodeFormatting.indent + "get");
+							extraCode.Append(StringFunctions.NewLine + leadingWhitespace + CodeFormatting.indent + "{");
 						}
 						// A void declaration is called as a statement. An indexer returns
 						// this[...] inside a get block. Anything else returns the call result.
@@ -1366,18 +1366,18 @@ internal class MethodDeclaration
 						ExpressionConverter.convert(ref callStatement, ConversionContext.Statement);
 						if (signature.isIndexer)
 						{
-							extraCode.Append(StringHelper.lineBreak + leadingWhitespace + CodeFormatting.indent + CodeFormatting.indent + callStatement);
+							extraCode.Append(StringFunctions.NewLine + leadingWhitespace + CodeFormatting.indent + CodeFormatting.indent + callStatement);
 						}
 						else
 						{
-							extraCode.Append(StringHelper.lineBreak + leadingWhitespace + CodeFormatting.indent + callStatement);
+							extraCode.Append(StringFunctions.NewLine + leadingWhitespace + CodeFormatting.indent + callStatement);
 						}
 						if (signature.isIndexer)
 						{
-							extraCode.Append(StringHelper.lineBreak + leadingWhitespace + CodeFormatting.indent + "}");
+							extraCode.Append(StringFunctions.NewLine + leadingWhitespace + CodeFormatting.indent + "}");
 						}
 					}
-					extraCode.Append(StringHelper.lineBreak + leadingWhitespace + "}" + StringHelper.lineBreak);
+					extraCode.Append(StringFunctions.NewLine + leadingWhitespace + "}" + StringFunctions.NewLine);
 				}
 			}
 			if (isParameterizedProperty && hasSetter)
@@ -1406,12 +1406,12 @@ internal class MethodDeclaration
 				LineProcessor.finishStatement(ref setterDeclaration);
 				if (isInterfaceMember || isAbstract)
 				{
-					extraCode.Append(StringHelper.lineBreak + setterDeclaration + ";");
+					extraCode.Append(StringFunctions.NewLine + setterDeclaration + ";");
 				}
 				else
 				{
-					extraCode.Append(StringHelper.lineBreak + setterDeclaration);
-					extraCode.Append(StringHelper.lineBreak + leadingWhitespace + "{");
+					extraCode.Append(StringFunctions.NewLine + setterDeclaration);
+					extraCode.Append(StringFunctions.NewLine + leadingWhitespace + "{");
 				}
 				if (!isInterfaceMember && !isAbstract)
 				{
@@ -1421,8 +1421,8 @@ internal class MethodDeclaration
 						extraCode.Append(temporaryDeclarations);
 					}
 					setterCall = Keywords.Set + "_" + name + "(" + arguments + ");";
-					extraCode.Append(StringHelper.lineBreak + leadingWhitespace + CodeFormatting.indent + setterCall);
-					extraCode.Append(StringHelper.lineBreak + leadingWhitespace + "}" + StringHelper.lineBreak);
+					extraCode.Append(StringFunctions.NewLine + leadingWhitespace + CodeFormatting.indent + setterCall);
+					extraCode.Append(StringFunctions.NewLine + leadingWhitespace + "}" + StringFunctions.NewLine);
 				}
 			}
 		}

@@ -116,7 +116,7 @@ internal static class NestedTypeQualifier
 	private static void ReplaceTypeCode(ref string code, TypeRelationship typeRelationship)
 	{
 		int nextSearchIndex = -1;
-		while ((nextSearchIndex = StringHelper.FindWholeWord(code, typeRelationship.typeCode + ".", nextSearchIndex + 1)) > -1)
+		while ((nextSearchIndex = StringFunctions.IndexOfInCode(code, typeRelationship.typeCode + ".", nextSearchIndex + 1)) > -1)
 		{
 			// An intrinsic type or reserved word is never replaced. The loop still advances,
 			// because nextSearchIndex has already moved past this match.
@@ -170,7 +170,7 @@ internal static class NestedTypeQualifier
 					for (int j = 0; j < typesWithPartialNamespace.Count; j++)
 					{
 						int nextSearchIndex = -1;
-						while ((nextSearchIndex = StringHelper.FindIdentifier(code, typesWithPartialNamespace[j], nextSearchIndex + 1, true)) > -1)
+						while ((nextSearchIndex = StringFunctions.IndexOfUnqualifiedWordChecked(code, typesWithPartialNamespace[j], nextSearchIndex + 1, true)) > -1)
 						{
 							string typePeriodSpace = (universalNamespace.Length > 0 ? universalNamespace + "." : "") + typeName + partialNamespace + "." + typesWithPartialNamespace[j];
 							bool removedQuestionMark;
@@ -197,7 +197,7 @@ internal static class NestedTypeQualifier
 					for (int j = 0; j < typesOfPartialNamespace.Count; j++)
 					{
 						int nextSearchIndex = -1;
-						while ((nextSearchIndex = StringHelper.FindIdentifier(code, typesOfPartialNamespace[j].typeCode, nextSearchIndex + 1, true)) > -1)
+						while ((nextSearchIndex = StringFunctions.IndexOfUnqualifiedWordChecked(code, typesOfPartialNamespace[j].typeCode, nextSearchIndex + 1, true)) > -1)
 						{
 							TypeArgumentContext typeArgumentContext;
 							if (typesOfPartialNamespace[j].generic)
@@ -259,7 +259,7 @@ internal static class NestedTypeQualifier
 						int nextSearchIndex = -1;
 						// There is no manual advance, because each replacement shortens the code
 						// and the next search starts one past the current match.
-						while ((nextSearchIndex = StringHelper.FindWholeWord(code, typePeriodSpace, nextSearchIndex + 1, false, true, false)) > -1)
+						while ((nextSearchIndex = StringFunctions.IndexOfInCode(code, typePeriodSpace, nextSearchIndex + 1, false, true, false)) > -1)
 						{
 							bool removedQuestionMark;
 							if (QualificationHelper.CanQualify(code, nextSearchIndex, typePeriodSpace, typesWithPartialNamespace[j], out removedQuestionMark))
@@ -276,7 +276,7 @@ internal static class NestedTypeQualifier
 					for (int j = 0; j < typesOfPartialNamespace.Count; j++)
 					{
 						int nextSearchIndex = -1;
-						while ((nextSearchIndex = StringHelper.FindWholeWord(code, typeName + partialNamespace + "." + typesOfPartialNamespace[j].typeCode, nextSearchIndex + 1, false, true, false)) > -1)
+						while ((nextSearchIndex = StringFunctions.IndexOfInCode(code, typeName + partialNamespace + "." + typesOfPartialNamespace[j].typeCode, nextSearchIndex + 1, false, true, false)) > -1)
 						{
 							StringFunctions.ReplaceAt(ref code, nextSearchIndex, (typeName + partialNamespace + "." + typesOfPartialNamespace[j].typeCode).Length, typesOfPartialNamespace[j].typeCode);
 						}

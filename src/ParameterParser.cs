@@ -306,7 +306,7 @@ internal static class ParameterParser
 		// so the second parenthesised group is the one read as parameters.
 		if (StringFunctions.StartsWith(declaration.Substring(openParen), "(Of "))
 		{
-			closeParen = BracketHelper.FindMatchingClose(declaration, openParen, BracketKind.Round);
+			closeParen = BracketHelper.FindMatchingClose(declaration, openParen, BracketType.Round);
 			// If there is nothing after the "(Of ...)" group, the declaration has no parameter
 			// list and the outputs keep their empty defaults.
 			if (closeParen == -1 || closeParen == declaration.Length - 1)
@@ -315,7 +315,7 @@ internal static class ParameterParser
 			}
 			openParen = Extensions.IndexOfChar(declaration, '(', closeParen + 1);
 		}
-		string text = BracketHelper.GetBracketContents(declaration, openParen, BracketKind.Round);
+		string text = BracketHelper.GetBracketContents(declaration, openParen, BracketType.Round);
 		parameterText = text;
 		if (text.Length > 0 && StringFunctions.HasListContent(text, ","))
 		{
@@ -343,12 +343,12 @@ internal static class ParameterParser
 		GenericParser.ExtractGenericArguments(ref parameterText, out genericArguments, true, -1, -1);
 		string passingKeyword;
 		int equalsPosition;
-		if (StringFunctions.IndexOfWord(parameterText, Keywords.Optional + " ", 0, false, false) > -1)
+		if (StringFunctions.IndexOfUnqualifiedWord(parameterText, Keywords.Optional + " ", 0, false, false) > -1)
 		{
 			isOptional = true;
 			// "Optional " is removed before the '=' search, so the position found belongs to the
 			// default value and not to anything in the keyword.
-			StringFunctions.Replace(ref parameterText, Keywords.Optional + " ", "", false);
+			StringFunctions.ReplaceWord(ref parameterText, Keywords.Optional + " ", "", false);
 			equalsPosition = Extensions.IndexOfChar(parameterText, '=');
 			if (equalsPosition > 0)
 			{
@@ -359,10 +359,10 @@ internal static class ParameterParser
 		{
 			isOptional = false;
 		}
-		if (StringFunctions.IndexOfWord(parameterText, Keywords.ParamArray, 0) > -1)
+		if (StringFunctions.IndexOfUnqualifiedWord(parameterText, Keywords.ParamArray, 0) > -1)
 		{
 			isParamArray = true;
-			StringFunctions.Replace(ref parameterText, Keywords.ParamArray + " ", "", false);
+			StringFunctions.ReplaceWord(ref parameterText, Keywords.ParamArray + " ", "", false);
 		}
 		else
 		{

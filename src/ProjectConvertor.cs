@@ -278,10 +278,10 @@ internal static class ProjectConvertor {
                     bool changed = false;
                     bool compileItemFound = false;
                     StringBuilder newText = new StringBuilder();
-                    string[] lines = Token.GetAllLinesInTextAsArray(projectText);
+                    string[] lines = StringFunctions.SplitLines(projectText);
                     for (int n = 0; n < lines.Length; n++) {
                         string line = lines[n].TrimEnd();
-                        if (MicrosoftCSharpReferenceNeeded && Token.FindThis(line, "<Reference Include", 0) > -1) {
+                        if (MicrosoftCSharpReferenceNeeded && StringFunctions.IndexOfInCode(line, "<Reference Include", 0) > -1) {
                             MicrosoftCSharpReferenceNeeded = false;
                             newText.Append(StringFunctions.NewLine + StringFunctions.GetIndentation(line) + "<Reference Include=\"Microsoft.CSharp\" />");
                             changed = true;
@@ -359,7 +359,7 @@ internal static class ProjectConvertor {
             if (item.IndexOf('=') > -1) {
                 if (StringFunctions.StartsWith(item, "_MyType=\"")) {
                     int openQuote = StringFunctions.IndexOf(item, "\"");
-                    int closeQuote = Token.FindClosingQuote(item, openQuote);
+                    int closeQuote = StringFunctions.IndexOfClosingQuote(item, openQuote);
                     string myTypeValue = item.Substring(openQuote + 1, closeQuote - openQuote - 1);
                     if (myTypeValue == "WindowsForms") {
                         ProjectTypeValue = ProjectType.WindowsFormBase;
@@ -396,24 +396,24 @@ internal static class ProjectConvertor {
         StringFunctions.ReplaceWord(ref projectText, "<DefineDebug> true", "<DefineDebug>true", true);
         StringFunctions.ReplaceWord(ref projectText, "<DefineTrace> true", "<DefineTrace>true", true);
         int groupStart = -1;
-        while ((groupStart = Token.FindThis(projectText, "<PropertyGroup Condition", groupStart + 1)) > -1) {
-            int groupEnd = Token.FindThis(projectText, "</PropertyGroup>", groupStart);
-            int debugPos = Token.FindThis(projectText, "<DefineDebug>true", groupStart);
+        while ((groupStart = StringFunctions.IndexOfInCode(projectText, "<PropertyGroup Condition", groupStart + 1)) > -1) {
+            int groupEnd = StringFunctions.IndexOfInCode(projectText, "</PropertyGroup>", groupStart);
+            int debugPos = StringFunctions.IndexOfInCode(projectText, "<DefineDebug>true", groupStart);
             // Matches found after the group's end belong to a later group and are ignored here.
             if (groupEnd > -1 && debugPos > groupEnd) {
                 debugPos = -1;
             }
-            int tracePos = Token.FindThis(projectText, "<DefineTrace>true", groupStart);
+            int tracePos = StringFunctions.IndexOfInCode(projectText, "<DefineTrace>true", groupStart);
             if (groupEnd > -1 && tracePos > groupEnd) {
                 tracePos = -1;
             }
-            int definesPos = Token.FindThis(projectText, "<DefineConstants>", groupStart);
+            int definesPos = StringFunctions.IndexOfInCode(projectText, "<DefineConstants>", groupStart);
             if (debugPos > -1 || tracePos > -1 || MyType.Length > 0) {
                 if (definesPos > -1 && definesPos < groupEnd) {
                     int valueStart = definesPos + "<DefineConstants>".Length;
                     // The closing tag is searched in upper case, so this relies on FindThis
                     // matching without regard to case.
-                    int valueEnd = Token.FindThis(projectText, "</DEFINECONSTANTS>", definesPos) - 1;
+                    int valueEnd = StringFunctions.IndexOfInCode(projectText, "</DEFINECONSTANTS>", definesPos) - 1;
                     int valueLength = 1 + valueEnd - valueStart;
                     string defines = projectText.Substring(valueStart, valueLength).Trim();
                     string newDefines = ConvertDefineConstants(defines, debugPos > -1, tracePos > -1);
@@ -451,10 +451,10 @@ internal static class ProjectConvertor {
     /// found in the project text.
     /// </summary>
     private static bool ReferenceAlreadyPresent(string projectText, string referenceLine) {
-        return Token.FindThis(projectText, referenceLine, 0) != -1
-            || Token.FindThis(projectText, referenceLine.Replace("<Reference Include=", "<Reference Include = "), 0) != -1
-            || Token.FindThis(projectText, referenceLine.Replace(" />", ">"), 0) != -1
-            || Token.FindThis(projectText, referenceLine.Replace(" />", "/>"), 0) != -1;
+        return StringFunctions.IndexOfInCode(projectText, referenceLine, 0) != -1
+            || StringFunctions.IndexOfInCode(projectText, referenceLine.Replace("<Reference Include=", "<Reference Include = "), 0) != -1
+            || StringFunctions.IndexOfInCode(projectText, referenceLine.Replace(" />", ">"), 0) != -1
+            || StringFunctions.IndexOfInCode(projectText, referenceLine.Replace(" />", "/>"), 0) != -1;
     }
 
     /// <summary>
@@ -492,7 +492,7 @@ internal static class ProjectConvertor {
         ConvertDefineDebugAndTrace(ref projectText);
 
         StringBuilder newText = new StringBuilder();
-        string[] lines = Token.GetAllLinesInTextAsArray(projectText);
+        string[] lines = StringFunctions.SplitLines(projectText);
         for (int n = 0; n < lines.Length; n++) {
             string line = lines[n].TrimEnd();
             string originalLine = line;
@@ -540,7 +540,7 @@ internal static class ProjectConvertor {
                     continue;
                 }
 
-                if (StringFunctions.StartsWithWord(line.TrimStart(), "<PlatformFamilyName>") && Token.FindThis(line, "PocketPC", 0) > -1) {
+                if (StringFunctions.StartsWithWord(line.TrimStart(), "<PlatformFamilyName>") && StringFunctions.IndexOfInCode(line, "PocketPC", 0) > -1) {
                     pocketPCProject = true;
                 }
 
@@ -566,15 +566,15 @@ internal static class ProjectConvertor {
                     continue;
                 }
 
-                int rootNamespaceStart = Token.FindThis(line, "<RootNamespace>", 0);
+                int rootNamespaceStart = StringFunctions.IndexOfInCode(line, "<RootNamespace>", 0);
                 if (rootNamespaceStart > -1) {
-                    int rootNamespaceEnd = Token.FindThis(line, "</RootNamespace>", rootNamespaceStart);
+                    int rootNamespaceEnd = StringFunctions.IndexOfInCode(line, "</RootNamespace>", rootNamespaceStart);
                     if (rootNamespaceEnd < 0) {
                         // The value wraps onto the next line, which is merged here. A tag left
                         // open on the last line goes past the end of the array, and the catch then
                         // keeps the original line.
                         line += lines[n + 1].Trim();
-                        rootNamespaceEnd = Token.FindThis(line, "</RootNamespace>", rootNamespaceStart);
+                        rootNamespaceEnd = StringFunctions.IndexOfInCode(line, "</RootNamespace>", rootNamespaceStart);
                     }
                     if (rootNamespaceEnd > -1) {
                         int valueStart = rootNamespaceStart + "<RootNamespace>".Length;
@@ -590,12 +590,12 @@ internal static class ProjectConvertor {
                     OtherFileConverter.ConvertProjectTypeGuids(ref line);
                 }
 
-                int startupObjectStart = Token.FindThis(line, "<StartupObject>", 0);
+                int startupObjectStart = StringFunctions.IndexOfInCode(line, "<StartupObject>", 0);
                 if (startupObjectStart > -1) {
-                    int startupObjectEnd = Token.FindThis(line, "</StartupObject>", startupObjectStart);
+                    int startupObjectEnd = StringFunctions.IndexOfInCode(line, "</StartupObject>", startupObjectStart);
                     if (startupObjectEnd < 0) {
                         line += lines[n + 1].Trim();
-                        startupObjectEnd = Token.FindThis(line, "</StartupObject>", startupObjectStart);
+                        startupObjectEnd = StringFunctions.IndexOfInCode(line, "</StartupObject>", startupObjectStart);
                     }
                     if (startupObjectEnd > -1) {
                         int valueStart = startupObjectStart + "<StartupObject>".Length;
@@ -624,13 +624,13 @@ internal static class ProjectConvertor {
                     }
                 }
 
-                int importPos = Token.FindThis(line, "<Import Include", 0);
+                int importPos = StringFunctions.IndexOfInCode(line, "<Import Include", 0);
                 if (importPos > -1) {
                     string importedNamespace = ProjectFileConverter.GetAttributeValue(line, "<Import Include", importPos);
                     if (importedNamespace.Length > 0) {
                         NamespaceImports.Add(importedNamespace);
                     }
-                } else if (firstReference && Token.FindThis(line, "<Reference Include", 0) > -1) {
+                } else if (firstReference && StringFunctions.IndexOfInCode(line, "<Reference Include", 0) > -1) {
                     firstReference = false;
                     addVbReference = ConversionOptions.AddVisualBasicReference;
                     addMscorlibReference = pocketPCProject;
@@ -701,7 +701,7 @@ internal static class ProjectConvertor {
                 if (addAppDesignerFolder) {
                     addAppDesignerFolder = false;
                     string appDesignerFolder = StringFunctions.GetIndentation(line) + "<AppDesignerFolder>Properties</AppDesignerFolder>";
-                    if (Token.FindThis(projectText, appDesignerFolder, 0) == -1) {
+                    if (StringFunctions.IndexOfInCode(projectText, appDesignerFolder, 0) == -1) {
                         newText.Append(StringFunctions.NewLine + appDesignerFolder);
                     }
                 }
@@ -728,7 +728,7 @@ internal static class ProjectConvertor {
         bool debugConfig = false;
         bool releaseConfig = false;
         StringBuilder newText = new StringBuilder();
-        string[] lines = Token.GetAllLinesInTextAsArray(projectText);
+        string[] lines = StringFunctions.SplitLines(projectText);
         for (int n = 0; n < lines.Length; n++) {
             string line = lines[n].TrimEnd();
             string originalLine = line;
@@ -737,27 +737,27 @@ internal static class ProjectConvertor {
                 if (selfClosing) {
                     line = line.TrimEnd();
                 }
-                if (Token.FindThis(line, "<Config", 0) > -1) {
+                if (StringFunctions.IndexOfInCode(line, "<Config", 0) > -1) {
                     inConfig = true;
                     debugConfig = false;
                     releaseConfig = false;
                 }
 
                 AttributeText.NormalizeAttributeSpacing(ref line, "Name");
-                if (Token.FindThis(line, "Name = \"Debug", 0, true, false, false) > -1) {
+                if (StringFunctions.IndexOfInCode(line, "Name = \"Debug", 0, true, false, false) > -1) {
                     if (inConfig) {
                         debugConfig = true;
                     }
-                } else if (Token.FindThis(line, "Name = \"Release", 0, true, false, false) > -1) {
+                } else if (StringFunctions.IndexOfInCode(line, "Name = \"Release", 0, true, false, false) > -1) {
                     if (inConfig) {
                         releaseConfig = true;
                     }
                 }
 
                 AttributeText.NormalizeAttributeSpacing(ref line, "DefineConstants");
-                if (Token.FindThis(line, "DefineConstants =", 0) > -1) {
+                if (StringFunctions.IndexOfInCode(line, "DefineConstants =", 0) > -1) {
                     line = line.Replace("DefineConstants ='", "DefineConstants = '");
-                    if (Token.FindThis(line, "DefineConstants = '", 0) > -1 && StringFunctions.EndsWith(line, "'")) {
+                    if (StringFunctions.IndexOfInCode(line, "DefineConstants = '", 0) > -1 && StringFunctions.EndsWith(line, "'")) {
                         line = line.Replace("DefineConstants = '", "DefineConstants = \"");
                         line = line.Substring(0, line.Length - 1) + "\"";
                     }
@@ -790,7 +790,7 @@ internal static class ProjectConvertor {
                     StringFunctions.ReplaceWord(ref line, ";\"", "\"", true);
                 }
 
-                if (Token.FindThis(line, "DefineDebug", 0) > -1 || Token.FindThis(line, "DefineTrace", 0) > -1) {
+                if (StringFunctions.IndexOfInCode(line, "DefineDebug", 0) > -1 || StringFunctions.IndexOfInCode(line, "DefineTrace", 0) > -1) {
                     if (StringFunctions.StartsWithWord(line.TrimStart(), "DefineDebug", true, false)
                         || StringFunctions.StartsWithWord(line.TrimStart(), "DefineTrace", true, false)) {
                         continue;
@@ -798,7 +798,7 @@ internal static class ProjectConvertor {
                 }
 
                 AttributeText.NormalizeAttributeSpacing(ref line, "WarningLevel");
-                if (Token.FindThis(line, "WarningLevel = ", 0) > -1) {
+                if (StringFunctions.IndexOfInCode(line, "WarningLevel = ", 0) > -1) {
                     int warningLevel = ConversionOptions.WarningLevel;
                     string newWarningLevel = "WarningLevel = \"" + warningLevel.ToString() + "\"";
                     // Only levels zero to four are rewritten. Any other value is kept as it is.
@@ -826,7 +826,7 @@ internal static class ProjectConvertor {
                     continue;
                 }
 
-                int rootNamespacePos = Token.FindThis(line, "RootNamespace", 0);
+                int rootNamespacePos = StringFunctions.IndexOfInCode(line, "RootNamespace", 0);
                 if (rootNamespacePos > -1) {
                     string value = ProjectFileConverter.GetAttributeValue(line, "RootNamespace", rootNamespacePos);
                     if (value.Length > 0) {
@@ -834,7 +834,7 @@ internal static class ProjectConvertor {
                     }
                 }
 
-                int startupObjectPos = Token.FindThis(line, "StartupObject", 0);
+                int startupObjectPos = StringFunctions.IndexOfInCode(line, "StartupObject", 0);
                 if (startupObjectPos > -1) {
                     string value = ProjectFileConverter.GetAttributeValue(line, "StartupObject", startupObjectPos);
                     if (value.Length > 0) {
@@ -851,7 +851,7 @@ internal static class ProjectConvertor {
                     || StringFunctions.StartsWithWord(line.TrimStart(), "</Imports>", true, false)) {
                     continue;
                 }
-                int importPos = Token.FindThis(line, "Import Namespace", 0);
+                int importPos = StringFunctions.IndexOfInCode(line, "Import Namespace", 0);
                 if (importPos > -1) {
                     string importedNamespace = ProjectFileConverter.GetAttributeValue(line, "Import Namespace", importPos);
                     if (importedNamespace.Length > 0) {
@@ -860,7 +860,7 @@ internal static class ProjectConvertor {
                     continue;
                 }
 
-                if (Token.FindThis(line, "<References>", 0) > -1) {
+                if (StringFunctions.IndexOfInCode(line, "<References>", 0) > -1) {
                     addVbReference = ConversionOptions.AddVisualBasicReference;
                 }
 
@@ -907,9 +907,9 @@ internal static class ProjectConvertor {
     /// </summary>
     internal static void CollectWebConfigNamespaces(string configText) {
         int pos = -1;
-        while ((pos = Token.FindThis(configText, "add namespace=\"", pos + 1, false, false, false)) > -1) {
+        while ((pos = StringFunctions.IndexOfInCode(configText, "add namespace=\"", pos + 1, false, false, false)) > -1) {
             int valueStart = pos + "add namespace=".Length;
-            string value = Token.GetStringLiteral(configText.Substring(valueStart));
+            string value = StringFunctions.GetLeadingLiteral(configText.Substring(valueStart));
             value = value.Substring(1, value.Length - 2);
             if (!UserNamespaces.Contains(value)) {
                 UserNamespaces.Add(value);
@@ -958,7 +958,7 @@ e.ProgressPercentage);
             TextFile.Read(outFilePath, out fileText);
             SetCurrentFile(outFilePath);
             List<string> fileLines = new List<string>();
-            fileLines.AddRange(Token.GetAllLinesInTextAsArray(fileText));
+            fileLines.AddRange(StringFunctions.SplitLines(fileText));
             TypeCollector.Collect(fileLines, pass, false, false, CurrentFileName);
             CurrentFileName = "";
             if (App.CancelRequested) {
@@ -1126,20 +1126,20 @@ e.ProgressPercentage);
             if (StringFunctions.EndsWithWord(args.ProjectItems[next], "ASSEMBLYINFO.VB", true, false)
                 && StringFunctions.IndexOf(codeText, "assembly:") > -1) {
                 string missingAttributes = "";
-                if (Token.FindThis(codeText, "AssemblyConfiguration", 0) == -1) {
+                if (StringFunctions.IndexOfInCode(codeText, "AssemblyConfiguration", 0) == -1) {
                     missingAttributes = missingAttributes + StringFunctions.NewLine + "[assembly: AssemblyConfiguration(\"\")]";
                 }
-                if (Token.FindThis(codeText, "AssemblyDelaySign", 0) == -1) {
+                if (StringFunctions.IndexOfInCode(codeText, "AssemblyDelaySign", 0) == -1) {
                     missingAttributes = missingAttributes + StringFunctions.NewLine + "[assembly: AssemblyDelaySign(false)]";
                 }
-                if (Token.FindThis(codeText, "AssemblyKeyFile", 0) == -1) {
+                if (StringFunctions.IndexOfInCode(codeText, "AssemblyKeyFile", 0) == -1) {
                     missingAttributes = missingAttributes + StringFunctions.NewLine + "[assembly: AssemblyKeyFile(\"\")]";
                 }
-                if (Token.FindThis(codeText, "AssemblyKeyName", 0) == -1) {
+                if (StringFunctions.IndexOfInCode(codeText, "AssemblyKeyName", 0) == -1) {
                     missingAttributes = missingAttributes + StringFunctions.NewLine + "[assembly: AssemblyKeyName(\"\")]";
                 }
                 if (missingAttributes.Length > 0) {
-                    if (Token.FindThis(codeText, "using System.Reflection;", 0) == -1) {
+                    if (StringFunctions.IndexOfInCode(codeText, "using System.Reflection;", 0) == -1) {
                         // The text is prepended. The leading newline is removed later by the
                         // TrimStart at the write.
                         codeText = StringFunctions.NewLine + "using System.Reflection;" + StringFunctions.NewLine + codeText;
@@ -1149,10 +1149,10 @@ e.ProgressPercentage);
                     // not, they go before the first "#REGION". If neither is found, they are
                     // appended at the end of the file.
                     if (RootNamespace.Length > 0) {
-                        insertPos = Token.FindWholeWord(codeText, "namespace " + RootNamespace, 0, false, true, false);
+                        insertPos = StringFunctions.IndexOfInCode(codeText, "namespace " + RootNamespace, 0, false, true, false);
                     }
                     if (insertPos == -1) {
-                        insertPos = Token.FindThis(codeText, "#REGION", 0);
+                        insertPos = StringFunctions.IndexOfInCode(codeText, "#REGION", 0);
                     }
                     if (insertPos > -1) {
                         codeText = codeText.Substring(0, insertPos) + StringFunctions.NewLine + missingAttributes + StringFunctions.NewLine
@@ -1259,7 +1259,7 @@ e.ProgressPercentage);
         bool assembliesDone = false;
         string indentation = "";
         StringBuilder newText = new StringBuilder();
-        string[] lines = Token.GetAllLinesInTextAsArray(configText);
+        string[] lines = StringFunctions.SplitLines(configText);
         for (int n = 0; n < lines.Length; n++) {
             string line = lines[n].TrimEnd();
             if (!assembliesDone) {

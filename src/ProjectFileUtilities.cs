@@ -353,7 +353,7 @@ internal static class ProjectFileUtilities
 			leadingDoubleDots = targetPath.Split(new char[] { '\\' }).Length - 1;
 		for (int i = 0; i < files.Count; i++)
 		{
-			int relativePathDoubleDots = StringUtilities.CountOccurrences(subFolders[i], "..", false);
+			int relativePathDoubleDots = StringFunctions.CountOccurrences(subFolders[i], "..", false);
 			if (relativePathDoubleDots >= leadingDoubleDots)
 			{
 				AppUI.DisplayToMessageBoxOrConsole("The target path must be long enough to contain the relative paths of the converted files (original file: " + files[i] + ").");
@@ -383,7 +383,7 @@ internal static class ProjectFileUtilities
 		// spelling.
 		ProjectTextNormalizer.NormalizeAttribute(ref projectText, "Include");
 		int includeIndex = -1;
-		while ((includeIndex = StringUtilities.FindText(projectText, "Include=", includeIndex + 1, false, false, false)) > -1)
+		while ((includeIndex = StringFunctions.IndexOfInCode(projectText, "Include=", includeIndex + 1, false, false, false)) > -1)
 		{
 			if (ParsingUtilities.GetPrecedingWord(projectText.Substring(0, includeIndex)) != "Reference" && ParsingUtilities.GetPrecedingWord(projectText.Substring(0, includeIndex)) != "WebReferenceUrl" && ParsingUtilities.GetPrecedingWord(projectText.Substring(0, includeIndex)) != "Import" && ParsingUtilities.GetPrecedingWord(projectText.Substring(0, includeIndex)) != "AppDesigner" && ParsingUtilities.GetPrecedingWord(projectText.Substring(0, includeIndex)) != "BinFile" && ParsingUtilities.GetPrecedingWord(projectText.Substring(0, includeIndex)) != "ProjectReference" && ParsingUtilities.GetPrecedingWord(projectText.Substring(0, includeIndex)) != "BootstrapperPackage")
 			{
@@ -554,28 +554,28 @@ internal static class ProjectFileUtilities
 			IsWpfProject = DOSUtilities.InstrC(projectText, "WindowsBase") > -1 || DOSUtilities.InstrC(projectText, "PresentationCore") > -1 || DOSUtilities.InstrC(projectText, "PresentationFramework") > -1 || DOSUtilities.InstrNoCase(projectText, "60dc8134-eba5-43b8-bcc9-bb4bc16c2548") > -1;
 			IsUniversalAppProject = !IsWpfProject && DOSUtilities.InstrNoCase(projectText, "A5A43C5B-DE2A-4C0C-9213-0A381AF9435A") > -1;
 			int indexOfOpenTag = -1;
-			while ((indexOfOpenTag = StringUtilities.FindText(projectText, "<Reference Include", indexOfOpenTag + 1, false, false, false)) > -1)
+			while ((indexOfOpenTag = StringFunctions.IndexOfInCode(projectText, "<Reference Include", indexOfOpenTag + 1, false, false, false)) > -1)
 			{
 				ResolveReference(projectText, indexOfOpenTag, false, projectFolder, referencePaths, unresolvedReferences);
 			} // while
 			int comIndexOfOpenTag = -1;
-			while ((comIndexOfOpenTag = StringUtilities.FindText(projectText, "<COMReference Include", comIndexOfOpenTag + 1, false, false, false)) > -1)
+			while ((comIndexOfOpenTag = StringFunctions.IndexOfInCode(projectText, "<COMReference Include", comIndexOfOpenTag + 1, false, false, false)) > -1)
 			{
 				ResolveReference(projectText, comIndexOfOpenTag, true, projectFolder, referencePaths, unresolvedReferences);
 			} // while
 			int projIndexOfOpenTag = -1;
-			while ((projIndexOfOpenTag = StringUtilities.FindText(projectText, "<ProjectReference Include", projIndexOfOpenTag + 1, false, false, false)) > -1)
+			while ((projIndexOfOpenTag = StringFunctions.IndexOfInCode(projectText, "<ProjectReference Include", projIndexOfOpenTag + 1, false, false, false)) > -1)
 			{
-				int projIndexOfClosingTag = StringUtilities.FindText(projectText, "</ProjectReference>", projIndexOfOpenTag, false, false, false);
+				int projIndexOfClosingTag = StringFunctions.IndexOfInCode(projectText, "</ProjectReference>", projIndexOfOpenTag, false, false, false);
 				if (projIndexOfClosingTag != -1)
 				{
 					// Searches below are confined to this one ProjectReference block, so Name and
 					// the path come from the same element.
 					string substr = projectText.Substring(projIndexOfOpenTag, projIndexOfClosingTag - projIndexOfOpenTag);
-					int projIndexOfOpenTag_Name = StringUtilities.FindText(substr, "<Name>", 0, false, false, false);
+					int projIndexOfOpenTag_Name = StringFunctions.IndexOfInCode(substr, "<Name>", 0, false, false, false);
 					if (projIndexOfOpenTag_Name != -1)
 					{
-						int projIndexOfCloseTag_Name = StringUtilities.FindText(substr, "</Name>", projIndexOfOpenTag_Name, false, false, false);
+						int projIndexOfCloseTag_Name = StringFunctions.IndexOfInCode(substr, "</Name>", projIndexOfOpenTag_Name, false, false, false);
 						if (projIndexOfCloseTag_Name != -1)
 						{
 							int startIndex_Name = projIndexOfOpenTag_Name + "<Name>".Length;
@@ -762,7 +762,7 @@ internal static class ProjectFileUtilities
 		ProjectTextNormalizer.NormalizeLegacyAttribute(ref projectText, "RelPath");
 		ProjectTextNormalizer.NormalizeLegacyAttribute(ref projectText, "Link");
 		int relPathIndex = -1;
-		while ((relPathIndex = StringUtilities.FindText(projectText, "RELPATH = ", relPathIndex + 1, false, false, false)) > -1)
+		while ((relPathIndex = StringFunctions.IndexOfInCode(projectText, "RELPATH = ", relPathIndex + 1, false, false, false)) > -1)
 		{
 			// Skips past "RELPATH = " and the opening quote.
 			int startQuote = relPathIndex + "RELPATH = ".Length + 1;
@@ -782,10 +782,10 @@ internal static class ProjectFileUtilities
 			}
 			else
 			{
-				int nextRelPathIndex = StringUtilities.FindText(projectText, "RELPATH = ", relPathIndex + 1, false, false, false);
+				int nextRelPathIndex = StringFunctions.IndexOfInCode(projectText, "RELPATH = ", relPathIndex + 1, false, false, false);
 				// The LINK search begins at this RELPATH. It is used only if it comes before the
 				// next RELPATH, so a LINK belonging to a later file is never taken.
-				int linkIndex = StringUtilities.FindText(projectText, "LINK = ", relPathIndex, false, false, false);
+				int linkIndex = StringFunctions.IndexOfInCode(projectText, "LINK = ", relPathIndex, false, false, false);
 				bool useLinkInstead = false;
 				if (linkIndex > -1)
 				{
@@ -863,10 +863,10 @@ internal static class ProjectFileUtilities
 		ClearKnownReferences();
 		try
 		{
-			int referencesIndex = StringUtilities.FindText(projectText, "<References>", 0, false, false, false);
+			int referencesIndex = StringFunctions.IndexOfInCode(projectText, "<References>", 0, false, false, false);
 			if (referencesIndex == -1)
 				return;
-			int endReferencesIndex = StringUtilities.FindText(projectText, "</References>", referencesIndex, false, false, false);
+			int endReferencesIndex = StringFunctions.IndexOfInCode(projectText, "</References>", referencesIndex, false, false, false);
 			if (endReferencesIndex == -1)
 				return;
 			string binPath = projectFolder + Path.DirectorySeparatorChar + "bin";
@@ -881,18 +881,18 @@ internal static class ProjectFileUtilities
 			ProjectTextNormalizer.NormalizeLegacyAttribute(ref references, "AssemblyName");
 			ProjectTextNormalizer.NormalizeLegacyAttribute(ref references, "Name");
 			int referenceIndex = -1;
-			while ((referenceIndex = StringUtilities.FindText(references, "<Reference", referenceIndex + 1, false, false, false)) > -1)
+			while ((referenceIndex = StringFunctions.IndexOfInCode(references, "<Reference", referenceIndex + 1, false, false, false)) > -1)
 			{
 				// Each entry runs up to its next "/>". An entry without one ends the useful scan,
 				// since later matches have no closing tag either.
-				int beforeClosingIndex = StringUtilities.FindText(references, "/>", referenceIndex, false, false, false);
+				int beforeClosingIndex = StringFunctions.IndexOfInCode(references, "/>", referenceIndex, false, false, false);
 				if (beforeClosingIndex != -1)
 				{
 					string referenceSubString = references.Substring(referenceIndex, beforeClosingIndex - referenceIndex);
-					if (StringUtilities.FindText(referenceSubString, "AssemblyName", 0, false, false, false) > -1)
+					if (StringFunctions.IndexOfInCode(referenceSubString, "AssemblyName", 0, false, false, false) > -1)
 					{
 						string assemblyNameString = "AssemblyName = \"";
-						int assemblyNameIndex = StringUtilities.FindText(referenceSubString, assemblyNameString, 0, false, false, false);
+						int assemblyNameIndex = StringFunctions.IndexOfInCode(referenceSubString, assemblyNameString, 0, false, false, false);
 						if (assemblyNameIndex > -1)
 						{
 							// startIndex lands on the opening quote, so the value is read from
@@ -963,10 +963,10 @@ internal static class ProjectFileUtilities
 							}
 						}
 					}
-					else if (StringUtilities.FindText(referenceSubString, "Project", 0, false, false, false) > -1 && StringUtilities.FindText(referenceSubString, "Guid", 0, false, false, false) == -1)
+					else if (StringFunctions.IndexOfInCode(referenceSubString, "Project", 0, false, false, false) > -1 && StringFunctions.IndexOfInCode(referenceSubString, "Guid", 0, false, false, false) == -1)
 					{
 						string nameString = "Name = \"";
-						int nameIndex = StringUtilities.FindText(referenceSubString, nameString, 0, false, false, false);
+						int nameIndex = StringFunctions.IndexOfInCode(referenceSubString, nameString, 0, false, false, false);
 						if (nameIndex > -1)
 						{
 							int startIndex = nameIndex + nameString.Length - 1;
@@ -1018,10 +1018,10 @@ internal static class ProjectFileUtilities
 							unresolvedReferences.Add(unresolvedReferenceFound);
 						}
 					}
-					else if (StringUtilities.FindText(referenceSubString, "Project", 0, false, false, false) == -1 && StringUtilities.FindText(referenceSubString, "Guid", 0, false, false, false) > -1)
+					else if (StringFunctions.IndexOfInCode(referenceSubString, "Project", 0, false, false, false) == -1 && StringFunctions.IndexOfInCode(referenceSubString, "Guid", 0, false, false, false) > -1)
 					{
 						string nameString = "Name = \"";
-						int nameIndex = StringUtilities.FindText(referenceSubString, nameString, 0, false, false, false);
+						int nameIndex = StringFunctions.IndexOfInCode(referenceSubString, nameString, 0, false, false, false);
 						if (nameIndex > -1)
 						{
 							int startIndex = nameIndex + nameString.Length - 1;
@@ -1096,7 +1096,7 @@ internal static class ProjectFileUtilities
 		string outputFileName = StringUtilities.ReplaceExtension(fileName, App.SourceExtension, App.TargetExtension, true, false, false);
 		if (IsWpfProject)
 		{
-			if (StringUtilities.IsSameText(outputFileName, "Application.xaml.cs"))
+			if (StringFunctions.EqualsIgnoreCase(outputFileName, "Application.xaml.cs"))
 				outputFileName = "App.xaml.cs";
 		}
 		if (subFolder == null || subFolder.Length == 0)

@@ -50,8 +50,8 @@ internal static class SnippetConverter
 				// does not block the conversion.
 				if (_line.Length != 0 && !Extensions.StartsWithOrdinal(_line, "'"))
 				{
-					if (CodeStringHelper.FindText(_line, "page language", 0, false, false, false) > -1 ||
-						CodeStringHelper.FindText(_line, "script language", 0, false, false, false) > -1)
+					if (StringFunctions.IndexOfInCode(_line, "page language", 0, false, false, false) > -1 ||
+						StringFunctions.IndexOfInCode(_line, "script language", 0, false, false, false) > -1)
 					{
 						if (showMessages)
 							AppUI.DisplayMessageBox("Use the '" + App.SourceLanguageName + " source folder' option on the 'Project & Folder Converter' tab for converting ASP.NET script.");

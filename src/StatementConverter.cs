@@ -20,11 +20,11 @@ internal static class StatementConverter
         int crefIndex;
         // Only the first cref on the line is examined. A second cref on the same line keeps its VB
         // generic syntax.
-        if ((crefIndex = TextHelper.IndexOfOrdinal(line, "cref=\"")) > -1) {
-            int quoteIndex = TextHelper.IndexOfOrdinal(line, "\"", crefIndex);
+        if ((crefIndex = Extensions.IndexOfOrdinal(line, "cref=\"")) > -1) {
+            int quoteIndex = Extensions.IndexOfOrdinal(line, "\"", crefIndex);
             // When there is no closing quote, the cref value is left alone rather than guessing
             // where it ends.
-            int closingQuoteIndex = StringHelper.FindClosingQuote(line, quoteIndex);
+            int closingQuoteIndex = StringFunctions.IndexOfClosingQuote(line, quoteIndex);
 
             if (closingQuoteIndex > -1) {
                 bool changed = false;
@@ -33,8 +33,8 @@ internal static class StatementConverter
                 int ofIndex = -1;
                 // The search restarts one past the last match. Each rewrite only shortens text at
                 // or after ofIndex, so no earlier occurrence can be skipped.
-                while ((ofIndex = TextHelper.IndexOfOrdinal(converted, "(Of ", (ofIndex + 1))) > -1) {
-                    int closeIndex = BracketHelper.FindMatchingClose(converted, ofIndex, BracketKind.Round);
+                while ((ofIndex = Extensions.IndexOfOrdinal(converted, "(Of ", (ofIndex + 1))) > -1) {
+                    int closeIndex = BracketHelper.FindMatchingClose(converted, ofIndex, BracketType.Round);
                     if (closeIndex > -1) {
                         // The closing bracket is replaced before the opening "(Of ". The close
                         // lies after the open, so replacing the close first leaves ofIndex valid
@@ -67,7 +67,7 @@ internal static class StatementConverter
             return;
         }
 
-        int openIndex = StringHelper.IndexOfText(line, ("(" + Keywords.Of), 0);
+        int openIndex = StringFunctions.IndexOfInCode(line, ("(" + Keywords.Of), 0);
         if (openIndex == -1) {
             return;
         }
@@ -76,7 +76,7 @@ internal static class StatementConverter
         if (openIndex > line.IndexOf('(')) {
             return;
         }
-        int closeIndex = BracketHelper.FindMatchingClose(line, openIndex, BracketKind.Round);
+        int closeIndex = BracketHelper.FindMatchingClose(line, openIndex, BracketType.Round);
         if (closeIndex == -1) {
             return;
         }
@@ -84,7 +84,7 @@ internal static class StatementConverter
         // The inner text still holds every "Of " keyword. All of them are removed before
         // splitting, and splitting happens only at top-level commas so that nested generic
         // arguments stay whole.
-        string inner = Brackets.GetInner(line, openIndex, BracketKind.Round);
+        string inner = BracketHelper.GetBracketContents(line, openIndex, BracketType.Round);
         StringFunctions.ReplaceWord(ref inner, (Keywords.Of + " "), "", false);
         string[] parameters = StringFunctions.SplitOutsideBrackets(inner, ',', false);
         string result = "";
@@ -101,7 +101,7 @@ internal static class StatementConverter
                     StringFunctions.ReplaceWord(ref constraint, Keywords.New, (Keywords.New + "()"), false);
                 }
                 bool isList;
-                if (TextHelper.StartsWithChar(constraint, '{')) {
+                if (Extensions.StartsWith(constraint, '{')) {
                     // A braced list such as "{Class, New}" loses its first and last character
                     // here, and isList routes it through the reordering below. This assumes the
                     // list ends with the closing brace.
@@ -116,7 +116,7 @@ internal static class StatementConverter
                 StringFunctions.ReplaceWord(ref constraint, Keywords.Structure, Keywords.Struct, false);
                 // Generic arguments inside the constraint, such as IComparable(Of T), are
                 // rewritten into C# form before the constraint is emitted.
-                if ((constraint.IndexOf('(') > -1) && (StringHelper.IndexOfText(constraint, "(Of ", 0, false, true, false) > -1)) {
+                if ((constraint.IndexOf('(') > -1) && (StringFunctions.IndexOfInCode(constraint, "(Of ", 0, false, true, false) > -1)) {
                     string genericArguments;
                     SyntaxConverter.ExtractGenericArguments(ref constraint, out genericArguments, false, -1, -1);
                 }
@@ -136,7 +136,7 @@ internal static class StatementConverter
                         else if (part == "new()") {
                             newConstraint = "new()";
                         }
-                        else if ((TextHelper.StartsWithChar(part, 'I') || (baseType.Length > 0))) {
+                        else if ((Extensions.StartsWith(part, 'I') || (baseType.Length > 0))) {
                             if (interfaces.Length > 0) {
                                 interfaces += ", ";
                             }
@@ -229,7 +229,7 @@ internal static class StatementConverter
 
         // VisualBasic namespaces are matched case-insensitively. Compatibility namespaces are
         // excluded here and handled further down, where plain Compatibility is dropped.
-        if ((StringHelper.IndexOfText(line, "MICROSOFT.VISUALBASIC", 0) > -1) && !StringFunctions.EndsWithWord(line, "MICROSOFT.VISUALBASIC.COMPATIBILITY") && !StringFunctions.EndsWithWord(line, "MICROSOFT.VISUALBASIC.COMPATIBILITY.VB6"))
+        if ((StringFunctions.IndexOfInCode(line, "MICROSOFT.VISUALBASIC", 0) > -1) && !StringFunctions.EndsWithWord(line, "MICROSOFT.VISUALBASIC.COMPATIBILITY") && !StringFunctions.EndsWithWord(line, "MICROSOFT.VISUALBASIC.COMPATIBILITY.VB6"))
         {
             // Importing the VisualBasic root namespace has no counterpart in the output, so the
             // line is dropped.
@@ -335,7 +335,7 @@ internal static class StatementConverter
                 isDeclaration = true;
             }
             else {
-                int equalsIndex = StringHelper.IndexOfText(parts[i], '=', 0, false);
+                int equalsIndex = StringFunctions.IndexOfWordChecked(parts[i], '=', 0, false);
                 if (equalsIndex > -1) {
                     string variableName = CodeText.ExpressionBefore(parts[i], equalsIndex, ExpressionStop.None);
                     if (variableName.Length > 0) {
@@ -424,7 +424,7 @@ internal static class StatementConverter
         bool implementsInterface = false;
         string interfaceName = "";
 
-        int implementsIndex = StringHelper.IndexOfText(line, (" " + Keywords.Implements + " "), 0);
+        int implementsIndex = StringFunctions.IndexOfInCode(line, (" " + Keywords.Implements + " "), 0);
         string implementsText;
         string[] implemented;
         string firstImplemented;
@@ -467,7 +467,7 @@ internal static class StatementConverter
                 // modifier is inserted after the leading spaces to keep indentation.
                 int indentLength = ((line.Length - (line.TrimStart(' ')).Length));
                 csModifiers = Keywords.Public;
-                modifiers = StringHelper.ToProperCase(Keywords.Public);
+                modifiers = StringFunctions.CapitalizeFirst(Keywords.Public);
                 line = line.Insert(indentLength, (csModifiers + " "));
             }
         }
@@ -484,7 +484,7 @@ internal static class StatementConverter
             {
                 // A trailing "(Of ...)" on the name is cut off here. The generic suffix is
                 // re-added after the converted type.
-                int ofIndex = StringHelper.IndexOfText(line, "(" + Keywords.Of + " ", 0);
+                int ofIndex = StringFunctions.IndexOfInCode(line, "(" + Keywords.Of + " ", 0);
                 line = line.Substring(0, ofIndex);
             }
             string convertedType = TypeNames.Convert(declaredType);
@@ -516,7 +516,7 @@ internal static class StatementConverter
                 parenIndex = line.IndexOf('(');
             }
 
-            string parameters = Brackets.GetInner(line, parenIndex, BracketKind.Round).Trim();
+            string parameters = BracketHelper.GetBracketContents(line, parenIndex, BracketType.Round).Trim();
             int argumentCount;
             // For an event that implements an interface event, the handler type name is built from
             // the interface's base name, its type argument count and the event name. This should
@@ -579,11 +579,11 @@ internal static class StatementConverter
                 // same way as for ordinary methods.
                 if (inInterface)
                 {
-                    delegateDeclaration = StringHelper.ToProperCase(Keywords.Delegate) + " " + StringHelper.ToProperCase(Keywords.Sub) + " " + handlerName + "(" + parameters + ")";
+                    delegateDeclaration = StringFunctions.CapitalizeFirst(Keywords.Delegate) + " " + StringFunctions.CapitalizeFirst(Keywords.Sub) + " " + handlerName + "(" + parameters + ")";
                 }
                 else
                 {
-                    delegateDeclaration = modifiers + " " + (isShadows ? Keywords.New + " " : "") + StringHelper.ToProperCase(Keywords.Delegate) + " " + StringHelper.ToProperCase(Keywords.Sub) + " " + handlerName + "(" + parameters + ")";
+                    delegateDeclaration = modifiers + " " + (isShadows ? Keywords.New + " " : "") + StringFunctions.CapitalizeFirst(Keywords.Delegate) + " " + StringFunctions.CapitalizeFirst(Keywords.Sub) + " " + handlerName + "(" + parameters + ")";
                 }
                 MethodHeaderConverter headerConverter = new MethodHeaderConverter();
                 headerConverter.Convert(modifiers, ref delegateDeclaration, inInterface, false, false, false, false, false, className, true, false, null, null, -1);
@@ -610,7 +610,7 @@ internal static class StatementConverter
                 // Inside angle brackets, such as an attribute or a type argument, "Global."
                 // becomes "global::". Elsewhere the prefix is removed and its root name is
                 // recorded as a marker.
-                if (Brackets.IsWithin(line, globalIndex, BracketKind.Angle))
+                if (BracketHelper.IsInsideBrackets(line, globalIndex, BracketType.Angle))
                 {
                     StringFunctions.ReplaceAt(ref line, globalIndex, "Global.".Length, "global::");
                 }
@@ -634,7 +634,7 @@ internal static class StatementConverter
 
         if (line.IndexOf('(') > -1)
         {
-            if ((TextHelper.IndexOfOrdinal(line, "System.Drawing.Font(") > -1) || (StringHelper.IndexOfText(line, "new Font(", 0) > -1))
+            if ((Extensions.IndexOfOrdinal(line, "System.Drawing.Font(") > -1) || (StringFunctions.IndexOfInCode(line, "new Font(", 0) > -1))
             {
                 // In Font constructor calls, the VB Single type character '!' before ',' or ')'
                 // becomes the C# float suffix 'F'. For example, "12!," becomes "12F,".
@@ -776,7 +776,7 @@ internal static class StatementConverter
         // The line is rebuilt from the Enum keyword onward. That drops the "As" clause and
         // anything else after the name.
         string enumName = DeclarationParser.GetEnumName(line);
-        int enumIndex = TextHelper.IndexOfOrdinal(line, (" " + Keywords.Enum));
+        int enumIndex = Extensions.IndexOfOrdinal(line, (" " + Keywords.Enum));
         // An underlying type whose C# name comes back empty gets no ": type" part at all.
         if (hasUnderlyingType && (underlyingName.Length > 0))
         {
@@ -795,7 +795,7 @@ internal static class StatementConverter
     internal static void ConvertHexLiterals(ref string line)
     {
         int hexIndex = -1;
-        while ((hexIndex = StringHelper.IndexOfText(line, "0x", (hexIndex + 1), true, true, false)) > -1) {
+        while ((hexIndex = StringFunctions.IndexOfInCode(line, "0x", (hexIndex + 1), true, true, false)) > -1) {
             int literalLength = NumericLiterals.GetLength(line.Substring(hexIndex));
             // A length of at least 10 means "0x" plus eight or more digits. Shorter literals
             // always fit in an int and are skipped.
@@ -905,12 +905,12 @@ internal static class StatementConverter
                 // For "TypeOf(x)", the comparison operator is searched for after the closing
                 // parenthesis. A '(' inside x therefore cannot be mistaken for the operator
                 // position.
-                if (StringHelper.NextNonSpaceChar(line, afterKeyword) == '(') {
-                    int openIndex = StringHelper.IndexOfText(line, '(', afterKeyword, false);
+                if (StringFunctions.NextNonWhitespaceChar(line, afterKeyword) == '(') {
+                    int openIndex = StringFunctions.IndexOfWordChecked(line, '(', afterKeyword, false);
                     if (openIndex == afterKeyword) {
                         isParenthesized = true;
                     }
-                    int closeIndex = BracketHelper.FindMatchingClose(line, openIndex, BracketKind.Round);
+                    int closeIndex = BracketHelper.FindMatchingClose(line, openIndex, BracketType.Round);
                     if (closeIndex == -1) {
                         continue;
                     }
@@ -920,8 +920,8 @@ internal static class StatementConverter
                     searchStart = typeOfIndex;
                 }
 
-                int equalsIndex = StringHelper.IndexOfText(line, "==", searchStart);
-                int notEqualsIndex = StringHelper.IndexOfText(line, "!=", searchStart);
+                int equalsIndex = StringFunctions.IndexOfInCode(line, "==", searchStart);
+                int notEqualsIndex = StringFunctions.IndexOfInCode(line, "!=", searchStart);
                 int operatorIndex;
                 // Whichever of "==" and "!=" comes first is taken as the operator. For "!=",
                 // ConvertIsNot reshapes the expression and may move both indices, so the keyword
@@ -942,10 +942,10 @@ internal static class StatementConverter
                     string typeText = CodeText.ExpressionAfter(line, (operatorIndex + 1), ExpressionStop.None);
                     // A type that ends in ')' has its parentheses removed, unless they only hold
                     // array rank text such as "()" or "(,)", which must stay.
-                    if (TextHelper.EndsWithChar(typeText, ')')) {
-                        int typeStart = TextHelper.IndexOfOrdinal(line, typeText);
+                    if (Extensions.EndsWith(typeText, ')')) {
+                        int typeStart = Extensions.IndexOfOrdinal(line, typeText);
                         int typeEnd = typeStart + typeText.Length - 1;
-                        int openIndex = BracketHelper.FindEnclosingOpenBracket(line, typeEnd, BracketKind.Round);
+                        int openIndex = BracketHelper.FindEnclosingOpenBracket(line, typeEnd, BracketType.Round);
                         if (openIndex > -1) {
                             string bracketText = line.Substring(openIndex, 1 + typeEnd - openIndex);
                             if (!StringHelper.ConsistsOf(bracketText, "() ,")) {
@@ -975,7 +975,7 @@ internal static class StatementConverter
             StringFunctions.ReplaceWord(ref line, "GetType(", "typeof(", true);
             int typeOfIndex = -1;
             while ((typeOfIndex = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.TypeOf + "(", (typeOfIndex + 1))) > -1) {
-                string inner = Brackets.GetInner(line, (typeOfIndex + Keywords.TypeOf.Length), BracketKind.Round);
+                string inner = BracketHelper.GetBracketContents(line, (typeOfIndex + Keywords.TypeOf.Length), BracketType.Round);
                 // Inside typeof, VB array ranks are rewritten to C# brackets. For example,
                 // "String()" becomes "String[]" and "(,)" becomes "[,]".
                 StringFunctions.ReplaceWord(ref inner, "()", "[]", true);
@@ -1001,7 +1001,7 @@ internal static class StatementConverter
         while ((castIndex = StringFunctions.IndexOfUnqualifiedWord(line, "TryCast(", (castIndex + 1))) > -1)
         {
             int openIndex = ((castIndex + "TryCast".Length));
-            string inner = Brackets.GetInner(line, openIndex, BracketKind.Round);
+            string inner = BracketHelper.GetBracketContents(line, openIndex, BracketType.Round);
             string[] arguments = StringFunctions.SplitOutsideBrackets(inner, ',', false);
             if (arguments.Length != 2)
             {
@@ -1010,14 +1010,14 @@ internal static class StatementConverter
                 return;
             }
 
-            int closeIndex = BracketHelper.FindMatchingClose(line, openIndex, BracketKind.Round);
+            int closeIndex = BracketHelper.FindMatchingClose(line, openIndex, BracketType.Round);
             string targetType = arguments[1].Trim();
             string genericArguments;
             SyntaxConverter.ExtractGenericArguments(ref targetType, out genericArguments, false, -1, -1);
             int typeOpenIndex;
-            if (TextHelper.EndsWithChar(targetType, ')'))
+            if (Extensions.EndsWith(targetType, ')'))
             {
-                typeOpenIndex = BracketHelper.FindEnclosingOpenBracket(targetType, (targetType.Length - 1), BracketKind.Round);
+                typeOpenIndex = BracketHelper.FindEnclosingOpenBracket(targetType, (targetType.Length - 1), BracketType.Round);
                 if (typeOpenIndex > -1)
                 {
                     ConversionHelper.RemoveParenthesesAt(ref targetType, typeOpenIndex);
@@ -1025,7 +1025,7 @@ internal static class StatementConverter
             }
 
             string expression = (arguments[0].Trim() + " " + Keywords.As + " " + targetType);
-            if (StringHelper.NextNonSpaceChar(line, (closeIndex + 1)) == '.')
+            if (StringFunctions.NextNonWhitespaceChar(line, (closeIndex + 1)) == '.')
             {
                 StringFunctions.ReplaceAt(ref line, castIndex, (1 + closeIndex - castIndex), ("(" + expression + ")"));
             }
@@ -1050,7 +1050,7 @@ internal static class StatementConverter
         }
 
         int catchIndex = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Catch, 0);
-        int whenIndex = StringHelper.IndexOfText(line, " When ", 0);
+        int whenIndex = StringFunctions.IndexOfInCode(line, " When ", 0);
         string commentedFilter = "";
         string filter = "";
         string condition;
@@ -1161,12 +1161,12 @@ internal static class StatementConverter
                 int equalsIndex = line.IndexOf('=');
                 // An explicit "= Nothing" is treated like having no initializer, so it can be
                 // replaced by the first real assignment.
-                bool assignsNothing = (equalsIndex > -1 && TextHelper.StartsWithOrdinal(line.Substring(equalsIndex + 1).TrimStart(), "null"));
+                bool assignsNothing = (equalsIndex > -1 && Extensions.StartsWithOrdinal(line.Substring(equalsIndex + 1).TrimStart(), "null"));
                 if (Options.CombineDeclarationWithAssignment && ((equalsIndex == -1) || assignsNothing)) {
                     if (keepDeclarationOnly) {
                         removeAsClause = true;
                     }
-                    else if (!((StringFunctions.IndexOfUnqualifiedWord(assignedValue, "From {{", 0) != -1) || (StringFunctions.IndexOfUnqualifiedWord(assignedValue, "From { {", 0) != -1) || (StringFunctions.IndexOfUnqualifiedWord(assignedValue, "From{{", 0) != -1) || (StringFunctions.IndexOfUnqualifiedWord(assignedValue, "From{ {", 0) != -1) || TextHelper.EndsWithChar(assignedValue, '+') || TextHelper.EndsWithChar(assignedValue, '&'))) {
+                    else if (!((StringFunctions.IndexOfUnqualifiedWord(assignedValue, "From {{", 0) != -1) || (StringFunctions.IndexOfUnqualifiedWord(assignedValue, "From { {", 0) != -1) || (StringFunctions.IndexOfUnqualifiedWord(assignedValue, "From{{", 0) != -1) || (StringFunctions.IndexOfUnqualifiedWord(assignedValue, "From{ {", 0) != -1) || Extensions.EndsWith(assignedValue, '+') || Extensions.EndsWith(assignedValue, '&'))) {
                         string initializer;
                         if (!StringFunctions.StartsWithWord(assignedValue, "CreateObject") && !StringFunctions.StartsWithWord(assignedValue, "Microsoft.VisualBasic.Interaction.CreateObject")) {
                             // The value is converted by running it through the line converter as
@@ -1175,7 +1175,7 @@ internal static class StatementConverter
                             // start.
                             string convertedLine = ("pseudovar = " + assignedValue);
                             convertedLine = LineConverter.ConvertLine(convertedLine, true, false, null, false, true, "");
-                            if (TextHelper.StartsWithOrdinal(convertedLine.TrimStart(), "pseudovar = "))
+                            if (Extensions.StartsWithOrdinal(convertedLine.TrimStart(), "pseudovar = "))
                             {
                                 int pseudoEquals = convertedLine.IndexOf('=');
                                 string convertedValue = convertedLine.Substring((pseudoEquals + 1)).TrimStart();
@@ -1227,7 +1227,7 @@ internal static class StatementConverter
                         // Unused-local handling only applies to names not in usedNames and not
                         // starting with the generated-name prefix. Note that Contains is a
                         // substring test on usedNames.
-                        if (!usedNames.Contains(name) && !TextHelper.StartsWithOrdinal(name, CodeLayout.GeneratedNamePrefix))
+                        if (!usedNames.Contains(name) && !Extensions.StartsWithOrdinal(name, CodeLayout.GeneratedNamePrefix))
                         {
                             bool hasInitializer = false;
                             int localEquals = line.IndexOf('=');
@@ -1328,11 +1328,11 @@ internal static class StatementConverter
                 VbRuntime.ConvertConstants(ref line, true);
                 ConstantConverter.Convert(ref line);
 
-                if (StringHelper.IndexOfText(line, "vbCrLf", 0, false, false, false) > -1)
+                if (StringFunctions.IndexOfInCode(line, "vbCrLf", 0, false, false, false) > -1)
                 {
                     StringFunctions.ReplaceWord(ref line, "Microsoft.VisualBasic.Constants.vbCrLf", "\"\\r\\n\"", true);
                 }
-                else if (StringHelper.IndexOfText(line, "Microsoft.VisualBasic.ControlChars.CrLf", 0, false, false, false) > -1)
+                else if (StringFunctions.IndexOfInCode(line, "Microsoft.VisualBasic.ControlChars.CrLf", 0, false, false, false) > -1)
                 {
                     StringFunctions.ReplaceWord(ref line, "Microsoft.VisualBasic.ControlChars.CrLf", "\"\\r\\n\"", true);
                 }
@@ -1340,7 +1340,7 @@ internal static class StatementConverter
                 {
                     // Constants built from conversion calls, character functions or ToString are
                     // not compile-time constants in C#, so they are demoted from const.
-                    if (StringHelper.IndexOfText(line, "= Convert.", 0, false, false, false) > -1 || StringHelper.IndexOfText(line, "=Convert.", 0, false, false, false) > -1 || StringHelper.IndexOfText(line, "ChrW(", 0, false, false, false) > -1 || StringHelper.IndexOfText(line, "Chr(", 0, false, false, false) > -1 || StringHelper.IndexOfText(line, "AscW(", 0, false, false, false) > -1 || StringHelper.IndexOfText(line, "Asc(", 0, false, false, false) > -1 || StringHelper.IndexOfText(line, ".ToString()", 0, false, false, false) > -1)
+                    if (StringFunctions.IndexOfInCode(line, "= Convert.", 0, false, false, false) > -1 || StringFunctions.IndexOfInCode(line, "=Convert.", 0, false, false, false) > -1 || StringFunctions.IndexOfInCode(line, "ChrW(", 0, false, false, false) > -1 || StringFunctions.IndexOfInCode(line, "Chr(", 0, false, false, false) > -1 || StringFunctions.IndexOfInCode(line, "AscW(", 0, false, false, false) > -1 || StringFunctions.IndexOfInCode(line, "Asc(", 0, false, false, false) > -1 || StringFunctions.IndexOfInCode(line, ".ToString()", 0, false, false, false) > -1)
                     {
                         isConst = false;
                     }
@@ -1448,7 +1448,7 @@ internal static class StatementConverter
             line = line.Replace(("=" + Keywords.Nothing), ("= " + Keywords.Nothing));
             // "= Nothing" is only removed when it is the line's only '='. A default value is
             // computed from the type later.
-            if (TextHelper.EndsWithOrdinal(line, ("= " + Keywords.Nothing)) && line.IndexOf('=') == line.LastIndexOf('='))
+            if (Extensions.EndsWithOrdinal(line, ("= " + Keywords.Nothing)) && line.IndexOf('=') == line.LastIndexOf('='))
             {
                 line = line.Replace(("= " + Keywords.Nothing), "").TrimEnd(' ');
                 isNothingInitializer = true;
@@ -1468,7 +1468,7 @@ internal static class StatementConverter
         bool hasInitialization = false;
         int typeStart = 0;
 
-        int asIndex = StringHelper.IndexOfText(line, " " + Keywords.As + " ", 0);
+        int asIndex = StringFunctions.IndexOfInCode(line, " " + Keywords.As + " ", 0);
         if ((equalsPosition > -1) && (asIndex > equalsPosition)) {
             asIndex = -1;
         }
@@ -1476,7 +1476,7 @@ internal static class StatementConverter
         if (asIndex > 0) {
             // "As New T(...)" is rewritten by ConvertAsNew only when the first " As " is the one
             // before New. The '=' position is then refreshed, because the line changed.
-            if (asIndex == StringHelper.IndexOfText(line, " " + Keywords.As + " " + Keywords.New + " ", 0)) {
+            if (asIndex == StringFunctions.IndexOfInCode(line, " " + Keywords.As + " " + Keywords.New + " ", 0)) {
                 ConversionHelper.ConvertAsNew(ref line, asIndex + 1);
                 equalsPosition = line.IndexOf('=');
             }
@@ -1497,9 +1497,9 @@ internal static class StatementConverter
             // An initializer ending in '}' is an array or collection literal. "From {..}"
             // collection initializers are left as they are. "New With {..}" marks an anonymous
             // type. Anything else is treated as an array.
-            if (TextHelper.EndsWithChar(line, '}'))
+            if (Extensions.EndsWith(line, '}'))
             {
-                int openCurly = BracketHelper.FindEnclosingOpenBracket(line, (line.Length - 1), BracketKind.Curly);
+                int openCurly = BracketHelper.FindEnclosingOpenBracket(line, (line.Length - 1), BracketType.Curly);
                 if (openCurly > -1)
                 {
                     string beforeCurly = CodeText.ExpressionBefore(line, openCurly, ExpressionStop.None).Trim();
@@ -1507,7 +1507,7 @@ internal static class StatementConverter
                     {
                         if (StringFunctions.EndsWithWord(beforeCurly, Keywords.With, false, false))
                         {
-                            if (TextHelper.StartsWithOrdinal(line.Substring(equalsPosition + 1).TrimStart(), Keywords.New))
+                            if (Extensions.StartsWithOrdinal(line.Substring(equalsPosition + 1).TrimStart(), Keywords.New))
                             {
                                 isAnonymousType = true;
                             }
@@ -1516,7 +1516,7 @@ internal static class StatementConverter
                         {
                             hasArrayInitializer = true;
                             isArray = true;
-                            int newIndex = StringHelper.IndexOfText(line, ("= " + Keywords.New), 0);
+                            int newIndex = StringFunctions.IndexOfInCode(line, ("= " + Keywords.New), 0);
                             if ((newIndex > 0) && newIndex == equalsPosition) {
                                 // "= New Object() {..}" with no As clause becomes a bare "{..}"
                                 // initializer. This is not done on legacy targets.
@@ -1555,10 +1555,10 @@ internal static class StatementConverter
             else
             {
                 StringFunctions.ReplaceWord(ref line, ")=", ") =", false);
-                int parenEqualsIndex = StringHelper.IndexOfText(line, ") =", 0);
+                int parenEqualsIndex = StringFunctions.IndexOfInCode(line, ") =", 0);
                 // "a() As T = .." or "a(2) = .." are array declarations. Their initializer is kept
                 // aside as trailing text in the same way.
-                if ((StringHelper.IndexOfText(line, ") " + Keywords.As, 0) > 0) || ((parenEqualsIndex > 0) && parenEqualsIndex < equalsPosition))
+                if ((StringFunctions.IndexOfInCode(line, ") " + Keywords.As, 0) > 0) || ((parenEqualsIndex > 0) && parenEqualsIndex < equalsPosition))
                 {
                     isArray = true;
                     equalsPosition = line.IndexOf('=');
@@ -1571,7 +1571,7 @@ internal static class StatementConverter
 
             if (hasInitialization)
             {
-                asIndex = StringHelper.IndexOfText(line, " " + Keywords.As + " ", 0);
+                asIndex = StringFunctions.IndexOfInCode(line, " " + Keywords.As + " ", 0);
                 if (equalsPosition > -1 && asIndex > equalsPosition) {
                     asIndex = -1;
                 }
@@ -1604,11 +1604,11 @@ internal static class StatementConverter
                             {
                                 if (valueGeneric.Length > 0)
                                 {
-                                    if (TextHelper.StartsWithOrdinal(valueGeneric, "(Of "))
+                                    if (Extensions.StartsWithOrdinal(valueGeneric, "(Of "))
                                     {
                                         genericSuffix = Generics.ToCSharp(valueGeneric);
                                     }
-                                    else if (TextHelper.StartsWithChar(valueGeneric, '<'))
+                                    else if (Extensions.StartsWith(valueGeneric, '<'))
                                     {
                                         genericSuffix = valueGeneric;
                                     }
@@ -1661,11 +1661,11 @@ internal static class StatementConverter
                                     {
                                         if (valueGeneric.Length > 0)
                                         {
-                                            if (TextHelper.StartsWithOrdinal(valueGeneric, "(Of "))
+                                            if (Extensions.StartsWithOrdinal(valueGeneric, "(Of "))
                                             {
                                                 genericSuffix = Generics.ToCSharp(valueGeneric);
                                             }
-                                            else if (TextHelper.StartsWithChar(valueGeneric, '<'))
+                                            else if (Extensions.StartsWith(valueGeneric, '<'))
                                             {
                                                 genericSuffix = valueGeneric;
                                             }
@@ -1830,10 +1830,10 @@ internal static class StatementConverter
                     }
 
                     // Jagged arrays (suffix "][") get no generated array creation expression.
-                    if (hasArrayInitializer && (TextHelper.IndexOfOrdinal(arraySuffix, "][") == -1))
+                    if (hasArrayInitializer && (Extensions.IndexOfOrdinal(arraySuffix, "][") == -1))
                     {
                         int braceIndex = line.IndexOf('{');
-                        int closeBraceIndex = BracketHelper.FindMatchingClose(line, braceIndex, BracketKind.Curly);
+                        int closeBraceIndex = BracketHelper.FindMatchingClose(line, braceIndex, BracketType.Curly);
                         CodeLayout.InsertArrayCreation(ref line, TypeNames.Convert(typeName), CreationKind.ArrayType, braceIndex, ref closeBraceIndex);
                     }
                 }
@@ -1848,7 +1848,7 @@ internal static class StatementConverter
             {
                 // A bare "a(..)" with no As clause and nothing after the parentheses is made "As
                 // Object", so that the array code below has a type to work with.
-                if (asIndex == -1 && !hasTrailingInitializer && BracketHelper.FindMatchingClose(line, parenIndex, BracketKind.Round) == line.Length - 1 && parenIndex - 1 > 0 && Identifiers.IsIdentifierChar(StringHelper.PreviousNonSpaceChar(line, parenIndex - 1)))
+                if (asIndex == -1 && !hasTrailingInitializer && BracketHelper.FindMatchingClose(line, parenIndex, BracketType.Round) == line.Length - 1 && parenIndex - 1 > 0 && Identifiers.IsIdentifierChar(StringFunctions.PreviousNonWhitespaceChar(line, parenIndex - 1)))
                 {
                     line = line + " As Object";
                 }
@@ -1866,7 +1866,7 @@ internal static class StatementConverter
                     arraySuffix = bounds;
                 }
             }
-            asIndex = StringHelper.IndexOfText(line, " " + Keywords.As + " ", 0);
+            asIndex = StringFunctions.IndexOfInCode(line, " " + Keywords.As + " ", 0);
             if (asIndex > 0)
             {
                 typeStart = asIndex + 2 + Keywords.As.Length;
@@ -2100,7 +2100,7 @@ internal static class StatementConverter
                 bool makeDynamic = false;
                 if (!isField && csTypeName == Keywords.Var)
                 {
-                    if (StringHelper.IndexOfText(line, "CreateObject", 0) > -1)
+                    if (StringFunctions.IndexOfInCode(line, "CreateObject", 0) > -1)
                     {
                         StringFunctions.ReplaceWord(ref line, Keywords.Var, Keywords.Dynamic, false, false, true);
                         makeDynamic = true;
@@ -2110,7 +2110,7 @@ internal static class StatementConverter
                 {
                     if (isField)
                     {
-                        if (StringHelper.IndexOfText(line, "CreateObject", 0) > -1)
+                        if (StringFunctions.IndexOfInCode(line, "CreateObject", 0) > -1)
                         {
                             StringFunctions.ReplaceWord(ref line, Keywords.Object, Keywords.Dynamic, false, false, true);
                             makeDynamic = true;
@@ -2152,9 +2152,9 @@ internal static class StatementConverter
                             }
                         }
                     }
-                    else if (TextHelper.StartsWithOrdinal(line.TrimStart(), Keywords.Object + " "))
+                    else if (Extensions.StartsWithOrdinal(line.TrimStart(), Keywords.Object + " "))
                     {
-                        if (StringHelper.IndexOfText(line, "CreateObject", 0) > -1)
+                        if (StringFunctions.IndexOfInCode(line, "CreateObject", 0) > -1)
                         {
                             StringFunctions.ReplaceWord(ref line, Keywords.Object, Keywords.Dynamic, false, false, true);
                             makeDynamic = true;
@@ -2167,7 +2167,7 @@ internal static class StatementConverter
                             for (int index = lineIndex; index < methodEnd; index++)
                             {
                                 string lineText = lines[index].Trim();
-                                if (lineText.Length != 0 && !TextHelper.StartsWithOrdinal(lineText, TypeNames.CommentPrefix))
+                                if (lineText.Length != 0 && !Extensions.StartsWithOrdinal(lineText, TypeNames.CommentPrefix))
                                 {
                                     string comment;
                                     CodeText.StripComment(ref lineText, out comment);
@@ -2177,7 +2177,7 @@ internal static class StatementConverter
                                         makeDynamic = true;
                                         break;
                                     }
-                                    if (lineText.IndexOf('(') > -1 && lineText.IndexOf('=') > -1 && StringFunctions.StartsWithWord(lineText, name) && lineText.Length > name.Length && StringHelper.NextNonSpaceChar(lineText, name.Length) == '=')
+                                    if (lineText.IndexOf('(') > -1 && lineText.IndexOf('=') > -1 && StringFunctions.StartsWithWord(lineText, name) && lineText.Length > name.Length && StringFunctions.NextNonWhitespaceChar(lineText, name.Length) == '=')
                                     {
                                         int lineEquals = lineText.IndexOf('=');
                                         if (StringFunctions.StartsWithWord(lineText.Substring(lineEquals + 1).TrimStart(), "CreateObject(") || StringFunctions.StartsWithWord(lineText.Substring(lineEquals + 1).TrimStart(), "Microsoft.VisualBasic.Interaction.CreateObject("))
@@ -2218,14 +2218,14 @@ internal static class StatementConverter
     internal static void ConvertArrayInitializers(ref string line, bool isMemberInitializer)
     {
         int openIndex = -1;
-        while ((openIndex = StringHelper.IndexOfText(line, '{', openIndex + 1, false)) > -1)
+        while ((openIndex = StringFunctions.IndexOfWordChecked(line, '{', openIndex + 1, false)) > -1)
         {
-            int closeIndex = BracketHelper.FindMatchingClose(line, openIndex, BracketKind.Curly);
+            int closeIndex = BracketHelper.FindMatchingClose(line, openIndex, BracketType.Curly);
             if (closeIndex == -1)
             {
                 return;
             }
-            if (Brackets.IsWithin(line, openIndex, BracketKind.Curly) || Brackets.IsWithin(line, openIndex, BracketKind.Square))
+            if (BracketHelper.IsInsideBrackets(line, openIndex, BracketType.Curly) || BracketHelper.IsInsideBrackets(line, openIndex, BracketType.Square))
             {
                 continue;
             }
@@ -2235,16 +2235,16 @@ internal static class StatementConverter
             }
             else
             {
-                string inner = Brackets.GetInner(line, openIndex, closeIndex).Trim();
+                string inner = BracketHelper.GetBracketContents(line, openIndex, closeIndex).Trim();
                 if (inner.Length != 0)
                 {
-                    if ((openIndex > 0) && ((StringHelper.PreviousNonSpaceChar(line, openIndex - 1) == ']') || (StringFunctions.EndsWithWord(line.Substring(0, openIndex).TrimEnd(), Keywords.From) || StringFunctions.EndsWithWord(line.Substring(0, openIndex).TrimEnd(), Keywords.With))))
+                    if ((openIndex > 0) && ((StringFunctions.PreviousNonWhitespaceChar(line, openIndex - 1) == ']') || (StringFunctions.EndsWithWord(line.Substring(0, openIndex).TrimEnd(), Keywords.From) || StringFunctions.EndsWithWord(line.Substring(0, openIndex).TrimEnd(), Keywords.With))))
                     {
                         continue;
                     }
                     else
                     {
-                        if (isMemberInitializer && (StringHelper.PreviousNonSpaceChar(line, openIndex - 1) == '=') && ((closeIndex + 1) == line.Length))
+                        if (isMemberInitializer && (StringFunctions.PreviousNonWhitespaceChar(line, openIndex - 1) == '=') && ((closeIndex + 1) == line.Length))
                         {
                             int equalsIndex = line.LastIndexOf('=', (openIndex - 1));
                             int bracketIndex = line.LastIndexOf('[', (equalsIndex - 1));
@@ -2255,7 +2255,7 @@ internal static class StatementConverter
                         }
                         // A VB object initializer right after an array literal may be followed by
                         // parentheses. Those parentheses are removed before "new[] " is inserted.
-                        if (((closeIndex + 1) < line.Length) && (StringHelper.NextNonSpaceChar(line, closeIndex + 1) == '('))
+                        if (((closeIndex + 1) < line.Length) && (StringFunctions.NextNonWhitespaceChar(line, closeIndex + 1) == '('))
                         {
                             //for VB object initializer right after array creation initializer
                             int parenIndex = line.IndexOf('(', (closeIndex + 1));
@@ -2291,28 +2291,28 @@ internal static class StatementConverter
             line = line.Remove(fromIndex, Keywords.From.Length);
             // Only a From directly after a generic type, or a generic type with "()", is looked
             // at. Only List types are rewritten.
-            if ((StringHelper.PreviousNonSpaceChar(line, fromIndex - 1) == '>') || TextHelper.EndsWithOrdinal(TextHelper.RemoveTrailingWhitespace(line.Substring(0, fromIndex)), ">()"))
+            if ((StringFunctions.PreviousNonWhitespaceChar(line, fromIndex - 1) == '>') || Extensions.EndsWithOrdinal(TextHelper.RemoveTrailingWhitespace(line.Substring(0, fromIndex)), ">()"))
             {
                 int closeAngle = line.LastIndexOf('>', fromIndex);
-                int openAngle = BracketHelper.FindEnclosingOpenBracket(line, closeAngle, BracketKind.Angle);
+                int openAngle = BracketHelper.FindEnclosingOpenBracket(line, closeAngle, BracketType.Angle);
                 if (openAngle > -1)
                 {
-                    if (TextHelper.EndsWithOrdinal(line.Substring(0, openAngle).TrimEnd(), "new List") || TextHelper.EndsWithOrdinal(line.Substring(0, openAngle).TrimEnd(), "new System.Collections.Generic.List"))
+                    if (Extensions.EndsWithOrdinal(line.Substring(0, openAngle).TrimEnd(), "new List") || Extensions.EndsWithOrdinal(line.Substring(0, openAngle).TrimEnd(), "new System.Collections.Generic.List"))
                     {
                         int braceIndex = line.IndexOf('{', fromIndex);
-                        if (StringHelper.NextNonSpaceChar(line, (braceIndex + 1)) == '{')
+                        if (StringFunctions.NextNonWhitespaceChar(line, (braceIndex + 1)) == '{')
                         {
                             //List initializer that passes a directly created list of initialized Objects, not an list of Lists
-                            string inner = Brackets.GetInner(line, braceIndex, BracketKind.Curly).Trim();
+                            string inner = BracketHelper.GetBracketContents(line, braceIndex, BracketType.Curly).Trim();
                             System.Collections.Generic.List<string> items = new System.Collections.Generic.List<string>();
                             string[] parts = StringFunctions.SplitOutsideBrackets(inner, ',', false);
                             for (int i = 0; i < parts.Length; i++) {
                                 // Each item's outer braces are stripped. For example, {1, "a"}
                                 // becomes the argument text 1, "a".
-                                items.Add(Brackets.GetInner(parts[i].Trim(), 0, BracketKind.Curly).Trim());
+                                items.Add(BracketHelper.GetBracketContents(parts[i].Trim(), 0, BracketType.Curly).Trim());
                             }
 
-                            int closeBraceIndex = BracketHelper.FindMatchingClose(line, braceIndex, BracketKind.Curly);
+                            int closeBraceIndex = BracketHelper.FindMatchingClose(line, braceIndex, BracketType.Curly);
                             if (closeBraceIndex > -1)
                             {
                                 string indentation = StringFunctions.GetIndentation(line);
@@ -2321,8 +2321,8 @@ internal static class StatementConverter
                                 {
                                     StringFunctions.ReplaceWord(ref insertIndentation, CodeLayout.IndentUnit, "", false);
                                 }
-                                int newIndex = TextHelper.LastIndexOfOrdinal(line, "new", openAngle);
-                                string elementType = Brackets.GetInner(line, openAngle, BracketKind.Angle).Trim();
+                                int newIndex = Extensions.LastIndexOfOrdinal(line, "new", openAngle);
+                                string elementType = BracketHelper.GetBracketContents(line, openAngle, BracketType.Angle).Trim();
                                 string listName = CodeLayout.TempListName;
                                 // For a member declaration, the list moves into a private shared
                                 // property named member + "Initializer". The field then refers to
@@ -2408,10 +2408,10 @@ internal static class StatementConverter
             }
 
             int openIndex = line.IndexOf('{', withIndex);
-            int closeIndex = BracketHelper.FindMatchingClose(line, openIndex, BracketKind.Curly);
+            int closeIndex = BracketHelper.FindMatchingClose(line, openIndex, BracketType.Curly);
             if (closeIndex > -1)
             {
-                string inner = Brackets.GetInner(line, openIndex, BracketKind.Curly);
+                string inner = BracketHelper.GetBracketContents(line, openIndex, BracketType.Curly);
                 if (inner.Length > 0)
                 {
                     string converted = "";
@@ -2422,7 +2422,7 @@ internal static class StatementConverter
                         members[i] = members[i].Trim();
 
                         bool isKey;
-                        if (TextHelper.StartsWithOrdinal(members[i], "Key "))
+                        if (Extensions.StartsWithOrdinal(members[i], "Key "))
                         {
                             members[i] = members[i].Substring("Key ".Length);
                             isKey = true;
@@ -2432,7 +2432,7 @@ internal static class StatementConverter
                             isKey = false;
                         }
 
-                        if (TextHelper.StartsWithChar(members[i], '.'))
+                        if (Extensions.StartsWith(members[i], '.'))
                         {
                             members[i] = members[i].TrimStart('.', ' ');
                             if (!isKey)
@@ -2487,7 +2487,7 @@ internal static class StatementConverter
             if (StringFunctions.StartsWithWord(line.TrimStart(), "#IF", true, false))
             {
                 StringFunctions.ReplaceWord(ref line, "#If", "#if", false);
-                int thenIndex = StringHelper.LastIndexOfText(line, " " + Keywords.Then, line.Length - 1);
+                int thenIndex = StringFunctions.LastIndexOfInCode(line, " " + Keywords.Then, line.Length - 1);
                 if (thenIndex > 0)
                 {
                     line = line.Remove(thenIndex, (1 + Keywords.Then.Length));
@@ -2504,7 +2504,7 @@ internal static class StatementConverter
             else if (StringFunctions.StartsWithWord(line.TrimStart(), "#ELSEIF", true, false))
             {
                 StringFunctions.ReplaceWord(ref line, "#ElseIf", "#elif", false);
-                int thenIndex = StringHelper.LastIndexOfText(line, " " + Keywords.Then, line.Length - 1);
+                int thenIndex = StringFunctions.LastIndexOfInCode(line, " " + Keywords.Then, line.Length - 1);
                 if (thenIndex > 0)
                 {
                     line = line.Remove(thenIndex, (1 + Keywords.Then.Length));
@@ -2519,7 +2519,7 @@ internal static class StatementConverter
             }
             else
             {
-                if (StringHelper.IndexOfText(line, "#Const", 0) > -1)
+                if (StringFunctions.IndexOfInCode(line, "#Const", 0) > -1)
                 {
                     // Only a True value maps to #define and only Nothing maps to #undef. C#
                     // symbols cannot hold other values.
@@ -2544,7 +2544,7 @@ internal static class StatementConverter
                     StringFunctions.ReplaceWord(ref line, "#End If", "#endif", false);
                     StringFunctions.ReplaceWord(ref line, "#EndIf", "#endif", false);
 
-                    if (StringHelper.IndexOfText(line, "#Region", 0) > -1)
+                    if (StringFunctions.IndexOfInCode(line, "#Region", 0) > -1)
                     {
                         StringFunctions.ReplaceWord(ref line, "#Region", "#region", false);
                         StringFunctions.ReplaceWord(ref line, "\"", "", true);
@@ -2567,7 +2567,7 @@ internal static class StatementConverter
         reusedVariable = "";
         isReadOnly = false;
 
-        int forEachIndex = StringHelper.IndexOfText(line, (Keywords.For + " " + Keywords.Each + " "), 0);
+        int forEachIndex = StringFunctions.IndexOfInCode(line, (Keywords.For + " " + Keywords.Each + " "), 0);
         // The offset of 2 covers the spaces after For and Each.
         string variableName = Identifiers.FirstIdentifier(line.Substring((forEachIndex + Keywords.For.Length + Keywords.Each.Length + 2)));
         string typeName = "";
@@ -2590,12 +2590,12 @@ internal static class StatementConverter
                 typeName = Identifiers.FirstIdentifier(line.Substring((asIndex + Keywords.As.Length + 1)));
 
                 bool hasArraySuffix = false;
-                int typeIndex = StringHelper.IndexOfText(line, typeName, asIndex + Keywords.As.Length + 1);
-                if (StringHelper.NextNonSpaceChar(line, typeIndex + typeName.Length) == '(')
+                int typeIndex = StringFunctions.IndexOfInCode(line, typeName, asIndex + Keywords.As.Length + 1);
+                if (StringFunctions.NextNonWhitespaceChar(line, typeIndex + typeName.Length) == '(')
                 {
                     hasArraySuffix = true;
                     int openIndex = line.IndexOf('(', typeIndex + typeName.Length);
-                    int closeIndex = BracketHelper.FindMatchingClose(line, openIndex, BracketKind.Round);
+                    int closeIndex = BracketHelper.FindMatchingClose(line, openIndex, BracketType.Round);
                     if (closeIndex > -1)
                     {
                         arraySuffix = CodeText.ConvertArraySuffix(line.Substring(openIndex, 1 + closeIndex - openIndex));
@@ -2628,10 +2628,10 @@ internal static class StatementConverter
             }
 
             string collection = line.Substring(inIndex + "in".Length).Trim();
-            if (TextHelper.StartsWithOrdinal(collection, "If(") && TextHelper.EndsWithChar(collection, ')'))
+            if (Extensions.StartsWithOrdinal(collection, "If(") && Extensions.EndsWith(collection, ')'))
             {
                 int openIndex = collection.IndexOf('(');
-                string inner = Brackets.GetInner(collection, openIndex, (collection.Length - 1)).Trim();
+                string inner = BracketHelper.GetBracketContents(collection, openIndex, (collection.Length - 1)).Trim();
                 string[] arguments = StringFunctions.SplitOutsideBrackets(inner, ',', false);
                 if (arguments.Length == 2)
                 {
@@ -2692,7 +2692,7 @@ internal static class StatementConverter
                                 elementType = "KeyValuePair";
                                 elementGeneric = collectionGeneric;
                             }
-                            else if (TextHelper.StartsWithChar(collectionGeneric, '<') && TextHelper.EndsWithChar(collectionGeneric, '>') && Generics.CountArguments(collectionGeneric) == 1)
+                            else if (Extensions.StartsWith(collectionGeneric, '<') && Extensions.EndsWith(collectionGeneric, '>') && Generics.CountArguments(collectionGeneric) == 1)
                             {
                                 string argumentText = Generics.GetArguments(collectionGeneric);
                                 string argumentType;
@@ -2764,14 +2764,14 @@ internal static class StatementConverter
         // modifier being present.
         if (modifiers.Length == 0)
         {
-            modifiers = StringHelper.ToProperCase(Keywords.Public);
+            modifiers = StringFunctions.CapitalizeFirst(Keywords.Public);
             line = (indentation + modifiers + " " + line.TrimStart());
         }
 
         string declaration = line.Trim();
         string parameterText = "";
         int openIndex = declaration.IndexOf('(');
-        int closeIndex = BracketHelper.FindMatchingClose(declaration, openIndex, BracketKind.Round);
+        int closeIndex = BracketHelper.FindMatchingClose(declaration, openIndex, BracketType.Round);
         if (openIndex != (closeIndex - 1))
         {
             parameterText = declaration.Substring((openIndex + 1), (closeIndex - openIndex - 1));
@@ -2793,7 +2793,7 @@ internal static class StatementConverter
             else
             {
                 string afterParameters = declaration.Substring((closeIndex + 1));
-                int asIndex = StringHelper.IndexOfText(afterParameters, " " + Keywords.As + " ", 0);
+                int asIndex = StringFunctions.IndexOfInCode(afterParameters, " " + Keywords.As + " ", 0);
                 returnText = afterParameters.Substring((asIndex + " As ".Length)).Trim();
             }
             CodeText.SplitType(returnText, out string baseType, out string genericPart, out string arrayPart);
@@ -2935,7 +2935,7 @@ internal static class StatementConverter
     /// </summary>
     private static void InsertArrayCreation(ref string line, int position)
     {
-        if (StringHelper.NextNonSpaceChar(line, position) == '{') {
+        if (StringFunctions.NextNonWhitespaceChar(line, position) == '{') {
             int braceCount = 0;
             for (int i = position; i < line.Length; i++) {
                 if (!char.IsWhiteSpace(line[i])) {
@@ -2963,11 +2963,11 @@ internal static class StatementConverter
         int nullableIndex = -1;
         StringFunctions.ReplaceWord(ref line, "global::System.Nullable<", "Nullable<", true, false, false);
         StringFunctions.ReplaceWord(ref line, "System.Nullable<", "Nullable<", true, false, false);
-        while ((nullableIndex = StringHelper.IndexOfText(line, "Nullable<", nullableIndex + 1, false, false, false)) > -1)
+        while ((nullableIndex = StringFunctions.IndexOfInCode(line, "Nullable<", nullableIndex + 1, false, false, false)) > -1)
         {
             int openIndex = line.IndexOf('<', nullableIndex);
             int closeIndex = BracketHelper.FindClosingAngleBracket(line, openIndex);
-            string inner = Brackets.GetInner(line, openIndex, BracketKind.Angle).Trim();
+            string inner = BracketHelper.GetBracketContents(line, openIndex, BracketType.Angle).Trim();
             // An empty argument is skipped and the search moves on one character.
             if (inner.Length > 0)
             {
@@ -2991,11 +2991,11 @@ internal static class StatementConverter
         {
             if (valueGeneric.Length > 0)
             {
-                if (TextHelper.StartsWithOrdinal(valueGeneric, "(Of "))
+                if (Extensions.StartsWithOrdinal(valueGeneric, "(Of "))
                 {
                     genericSuffix = valueGeneric;
                 }
-                else if (TextHelper.StartsWithChar(valueGeneric, '<'))
+                else if (Extensions.StartsWith(valueGeneric, '<'))
                 {
                     genericSuffix = Generics.Normalize(valueGeneric);
                 }

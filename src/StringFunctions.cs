@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 
 internal static class StringFunctions
 {
@@ -167,6 +168,30 @@ internal static class StringFunctions
 			return true;
 		return false;
 	}
+    [DebuggerStepThrough]
+    internal static bool IsSpecialKeyword(string text)
+    {
+        if (EqualsIgnoreCase(text, Keywords.True))
+            return true;
+
+        if (EqualsIgnoreCase(text, Keywords.False))
+            return true;
+
+        return false;
+    }
+    [DebuggerStepThrough]
+    internal static string RemoveCharsNotIn(string text, string allowedChars)
+    {
+        string result = text;
+
+        // The walk goes backward so removing a char does not shift the indexes still to be
+        // checked.
+        for (int index = result.Length - 1; index > -1; index--)
+            if (allowedChars.IndexOf(result[index]) == -1)
+                result = result.Remove(index, 1);
+
+        return result;
+    }
 	[System.Diagnostics.DebuggerStepThrough()]
 	internal static bool IsStringLiteral(string text)
 	{
@@ -1529,6 +1554,14 @@ internal static class StringFunctions
 				break;
 		}
 		return count;
+	}
+	/// <summary>
+	/// The character at index, or '\0' when index lies outside the text.
+	/// </summary>
+	[System.Diagnostics.DebuggerStepThrough()]
+	internal static char CharAt(string text, int index)
+	{
+		return index > -1 && index < text.Length ? text[index] : '\0';
 	}
 	[System.Diagnostics.DebuggerStepThrough()]
 	internal static char NextNonWhitespaceChar(string text, int startIndex)

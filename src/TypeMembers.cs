@@ -47,7 +47,7 @@ internal static class TypeMembers
 	private static bool ContainsVBTypeKeyword(string code)
 	{
 		bool bIsVB = App.SourceLanguage == Language.VBCode;
-		return StringSearch.FindKeyword(code, "Namespace", 0, false, bIsVB, false) > -1 || StringSearch.FindKeyword(code, "Class", 0, false, bIsVB, false) > -1 || StringSearch.FindKeyword(code, "Structure", 0, false, bIsVB, false) > -1 || StringSearch.FindKeyword(code, "Enum", 0, false, bIsVB, false) > -1 || StringSearch.FindKeyword(code, "Interface", 0, false, bIsVB, false) > -1;
+		return StringFunctions.IndexOfUnqualifiedWord(code, "Namespace", 0, false, bIsVB, false) > -1 || StringFunctions.IndexOfUnqualifiedWord(code, "Class", 0, false, bIsVB, false) > -1 || StringFunctions.IndexOfUnqualifiedWord(code, "Structure", 0, false, bIsVB, false) > -1 || StringFunctions.IndexOfUnqualifiedWord(code, "Enum", 0, false, bIsVB, false) > -1 || StringFunctions.IndexOfUnqualifiedWord(code, "Interface", 0, false, bIsVB, false) > -1;
 	}
 	/// <summary>
 	/// Renames words in target-language code using the key-to-value pairs in replacements. Code
@@ -74,12 +74,12 @@ internal static class TypeMembers
 		{
 			// The namespace check only applies to C# targets. For other non-VB targets, a
 			// namespace keyword alone does not stop the rename.
-			if (App.TargetLanguage == Language.CSharpCode && StringSearch.FindKeyword(code, "namespace", 0, false, true, false) > -1)
+			if (App.TargetLanguage == Language.CSharpCode && StringFunctions.IndexOfUnqualifiedWord(code, "namespace", 0, false, true, false) > -1)
 			{
 				return;
 			}
 			// Any enum anywhere in the snippet disables renaming entirely.
-			if (StringSearch.FindKeyword(code, "enum", 0, false, true, false) > -1)
+			if (StringFunctions.IndexOfUnqualifiedWord(code, "enum", 0, false, true, false) > -1)
 			{
 				return;
 			}
@@ -87,21 +87,21 @@ internal static class TypeMembers
 			string sType = "";
 			// Only the first class keyword is used. If a snippet has several types, every name
 			// after the first type's name is replaced, including later type declarations.
-			int iTypeIndex = StringSearch.FindKeyword(code, "class", 0, false, true, false);
+			int iTypeIndex = StringFunctions.IndexOfUnqualifiedWord(code, "class", 0, false, true, false);
 			if (iTypeIndex > -1)
 			{
 				sType = "class";
 			}
 			else
 			{
-				iTypeIndex = StringSearch.FindKeyword(code, "interface", 0, false, true, false);
+				iTypeIndex = StringFunctions.IndexOfUnqualifiedWord(code, "interface", 0, false, true, false);
 				if (iTypeIndex > -1)
 				{
 					sType = "interface";
 				}
 				else if (App.TargetLanguage == Language.CSharpCode)
 				{
-					iTypeIndex = StringSearch.FindKeyword(code, "struct", 0, false, true, false);
+					iTypeIndex = StringFunctions.IndexOfUnqualifiedWord(code, "struct", 0, false, true, false);
 					if (iTypeIndex > -1)
 					{
 						sType = "struct";
@@ -132,7 +132,7 @@ internal static class TypeMembers
 							string sAfterName = code.Substring(end);
 							foreach (string key in replacements.Keys)
 							{
-								StringSearch.ReplaceWord(ref sAfterName, key, replacements[key], true, false, true);
+								StringFunctions.ReplaceWord(ref sAfterName, key, replacements[key], true, false, true);
 							}
 							code = sBeforeName + sAfterName;
 						}
@@ -146,7 +146,7 @@ internal static class TypeMembers
 
 		foreach (string key in replacements.Keys)
 		{
-			StringSearch.ReplaceWord(ref code, key, replacements[key], true, false, true);
+			StringFunctions.ReplaceWord(ref code, key, replacements[key], true, false, true);
 		}
 	}
 
@@ -171,31 +171,31 @@ internal static class TypeMembers
 		}
 		else
 		{
-			if (App.SourceLanguage == Language.CSharpCode && StringSearch.FindKeyword(code, "namespace", 0, false, true, false) > -1)
+			if (App.SourceLanguage == Language.CSharpCode && StringFunctions.IndexOfUnqualifiedWord(code, "namespace", 0, false, true, false) > -1)
 			{
 				return;
 			}
-			if (StringSearch.FindKeyword(code, "enum", 0, false, true, false) > -1)
+			if (StringFunctions.IndexOfUnqualifiedWord(code, "enum", 0, false, true, false) > -1)
 			{
 				return;
 			}
 
 			string sType = "";
-			int iTypeIndex = StringSearch.FindKeyword(code, "class", 0, false, true, false);
+			int iTypeIndex = StringFunctions.IndexOfUnqualifiedWord(code, "class", 0, false, true, false);
 			if (iTypeIndex > -1)
 			{
 				sType = "class";
 			}
 			else
 			{
-				iTypeIndex = StringSearch.FindKeyword(code, "interface", 0, false, true, false);
+				iTypeIndex = StringFunctions.IndexOfUnqualifiedWord(code, "interface", 0, false, true, false);
 				if (iTypeIndex > -1)
 				{
 					sType = "interface";
 				}
 				else if (App.SourceLanguage == Language.CSharpCode)
 				{
-					iTypeIndex = StringSearch.FindKeyword(code, "struct", 0, false, true, false);
+					iTypeIndex = StringFunctions.IndexOfUnqualifiedWord(code, "struct", 0, false, true, false);
 					if (iTypeIndex > -1)
 					{
 						sType = "struct";
@@ -221,7 +221,7 @@ internal static class TypeMembers
 							{
 								// Value and key are swapped here compared with ReplaceNames. This
 								// undoes the mapping only after the declared type name.
-								StringSearch.ReplaceWord(ref sAfterName, replacements[key], key, true, false, true);
+								StringFunctions.ReplaceWord(ref sAfterName, replacements[key], key, true, false, true);
 							}
 							code = sBeforeName + sAfterName;
 						}
@@ -240,11 +240,11 @@ internal static class TypeMembers
 				// Both the normalized value and its form without generic arguments are restored. A
 				// later reference may be written with or without the type arguments.
 				TypeNames.Normalize(ref value);
-				StringSearch.ReplaceWord(ref code, value, key, true, false, true);
+				StringFunctions.ReplaceWord(ref code, value, key, true, false, true);
 				// The second pass matches the bare generic name. For example, "List(Of T)" would
 				// also restore plain "List".
 				value = TypeText.RemoveGenericArguments(value);
-				StringSearch.ReplaceWord(ref code, value, key, true, false, true);
+				StringFunctions.ReplaceWord(ref code, value, key, true, false, true);
 			}
 		}
 	}
@@ -650,7 +650,7 @@ internal static class TypeMembers
 		{
 			for (int i = 0; i < localFunctions.Count; i++)
 			{
-				if (StringSearch.EqualsIgnoreCase(localFunctions[i].Name, name))
+				if (StringFunctions.EqualsIgnoreCase(localFunctions[i].Name, name))
 				{
 					return localFunctions[i];
 				}
@@ -707,7 +707,7 @@ internal static class TypeMembers
 				}
 				for (int i = 0; i < functions.Count; i++)
 				{
-					if (StringSearch.EqualsIgnoreCase(functions[i].Name, sNoNamespaceInitialComponent))
+					if (StringFunctions.EqualsIgnoreCase(functions[i].Name, sNoNamespaceInitialComponent))
 					{
 						if (!(Parser.CachingDisabled))
 						{
@@ -789,7 +789,7 @@ internal static class TypeMembers
 				}
 				for (int i = 0; i < variables.Count; i++)
 				{
-					if (!(variables[i].IsMethod) && StringSearch.EqualsIgnoreCase(variables[i].Name, sNoNamespaceInitialComponent))
+					if (!(variables[i].IsMethod) && StringFunctions.EqualsIgnoreCase(variables[i].Name, sNoNamespaceInitialComponent))
 					{
 						if (!(Parser.CachingDisabled))
 						{
@@ -1309,7 +1309,7 @@ internal static class TypeMembers
 		if (sActualExpressionName.Length < expression.Length)
 		{
 			int nameLocAfterInitialExpressionName = sActualExpressionName.Length;
-			char cOperatorEtc = StringSearch.NextNonSpaceChar(expression, nameLocAfterInitialExpressionName);
+			char cOperatorEtc = StringFunctions.NextNonWhitespaceChar(expression, nameLocAfterInitialExpressionName);
 			if (cOperatorEtc != '|' && cOperatorEtc != '&' && cOperatorEtc != '^')
 			{
 				return false;
@@ -1321,12 +1321,12 @@ internal static class TypeMembers
 		// cast and counts as a flags expression without any lookup.
 		if (Extensions.StartsWith(sActualExpressionName, '('))
 		{
-			int end = Brackets.FindClosing(sActualExpressionName, 0, BracketKind.Round);
+			int end = BracketHelper.FindMatchingClose(sActualExpressionName, 0, BracketType.Round);
 			// end equal to the last index means the whole operand is one parenthesized group, not
 			// a cast followed by an operand.
 			if (end > -1 && end != sActualExpressionName.Length - 1)
 			{
-				string sCastImplicating = Brackets.ExtractBetween(sActualExpressionName, 0, end).Trim();
+				string sCastImplicating = BracketHelper.GetBracketContents(sActualExpressionName, 0, end).Trim();
 				if (Identifiers.IsIdentifier(sCastImplicating) && Casts.IsCastType(sCastImplicating))
 				{
 					return true;
@@ -1542,7 +1542,7 @@ internal static class TypeMembers
 						{
 							if (!isIndexed || (candidates[i].Type == null || candidates[i].Type.IsCollection || candidates[i].Type.IsIndexable || candidates[i].Type.AllowsTypeAccess))
 							{
-								bool nameMatches = StringSearch.EqualsIgnoreCase(candidates[i].Name, sExpNameOrType);
+								bool nameMatches = StringFunctions.EqualsIgnoreCase(candidates[i].Name, sExpNameOrType);
 								if (!nameMatches)
 								{
 									nameMatches = candidates[i].HasAlias && Aliases.GetAlias(candidates[i].Name) == sExpNameOrType;
@@ -1641,7 +1641,7 @@ internal static class TypeMembers
 							{
 								if (!isIndexed || (candidate.Type == null || candidate.Type.IsCollection || candidate.Type.IsIndexable || candidate.Type.AllowsTypeAccess))
 								{
-									bool nameMatches = StringSearch.EqualsIgnoreCase(candidate.Name, sExpNameOrType);
+									bool nameMatches = StringFunctions.EqualsIgnoreCase(candidate.Name, sExpNameOrType);
 									if (!nameMatches)
 									{
 										nameMatches = candidate.HasAlias && Aliases.GetAlias(candidate.Name) == sExpNameOrType;
@@ -1783,7 +1783,7 @@ internal static class TypeMembers
 				{
 					if (!isIndexed || localFunctions[i].ReturnType.IsCollection || localFunctions[i].ReturnType.IsIndexable || localFunctions[i].ReturnType.AllowsTypeAccess)
 					{
-						if (StringSearch.EqualsIgnoreCase(localFunctions[i].Name, sExpNameOrType))
+						if (StringFunctions.EqualsIgnoreCase(localFunctions[i].Name, sExpNameOrType))
 						{
 							functionLookupCache.Add(key, new FunctionLookupResult(localFunctions[i], prevExpressionIsType, isIndexed));
 							return localFunctions[i];
@@ -1845,7 +1845,7 @@ internal static class TypeMembers
 					{
 						if (!isIndexed || candidates[i].ReturnType.IsCollection || candidates[i].ReturnType.IsIndexable || candidates[i].ReturnType.AllowsTypeAccess)
 						{
-							bool nameMatches = StringSearch.EqualsIgnoreCase(candidates[i].Name, sExpNameOrType);
+							bool nameMatches = StringFunctions.EqualsIgnoreCase(candidates[i].Name, sExpNameOrType);
 							if (!nameMatches)
 							{
 								nameMatches = candidates[i].HasAlias && Aliases.GetAlias(candidates[i].Name) == sExpNameOrType;
@@ -1906,7 +1906,7 @@ internal static class TypeMembers
 						{
 							if (!isIndexed || candidate.ReturnType.IsCollection || candidate.ReturnType.IsIndexable || candidate.ReturnType.AllowsTypeAccess)
 							{
-								bool nameMatches = StringSearch.EqualsIgnoreCase(candidate.Name, sExpNameOrType);
+								bool nameMatches = StringFunctions.EqualsIgnoreCase(candidate.Name, sExpNameOrType);
 								if (!nameMatches)
 								{
 									nameMatches = candidate.HasAlias && Aliases.GetAlias(candidate.Name) == sExpNameOrType;

@@ -148,8 +148,8 @@ internal class VariableTypeInfo
             _ArrayText = arrayText;
             // Each '[' is one array level and each ',' one more dimension. For example "[,][]"
             // gives _ArrayLevel 2 and _ArrayNestingLevel 3.
-            _ArrayLevel = TextHelper.CountChar(arrayText, '[', false);
-            _ArrayNestingLevel = _ArrayLevel + TextHelper.CountChar(arrayText, ',', false);
+            _ArrayLevel = StringFunctions.CountOccurrences(arrayText, '[', false);
+            _ArrayNestingLevel = _ArrayLevel + StringFunctions.CountOccurrences(arrayText, ',', false);
         }
         else if (Text == "Array" || Text == "System.Array")
         {
@@ -610,7 +610,7 @@ internal class VariableTypeInfo
                     // When no member access follows the array usage, the loop goes on to the
                     // element type. Otherwise the members are converted as System.Array calls and
                     // the loop ends.
-                    if (end >= code.Length || TextHelper.CharAt(code, end) != '.')
+                    if (end >= code.Length || StringFunctions.CharAt(code, end) != '.')
                         continue;
                     MemberConversions.ConvertMethodCalls(ref code, usageText, "System.Array", ArrayMethods, start, end);
                     break;
@@ -623,12 +623,12 @@ internal class VariableTypeInfo
                     if (Strings.StartsWithOrdinal(code.Substring(end), ".Values[") || Strings.StartsWithOrdinal(code.Substring(end), ".Keys["))
                     {
                         int openPos = code.IndexOf('[', end);
-                        var closePos = Brackets.FindClosing(code, openPos, BracketType.Square);
+                        var closePos = BracketHelper.FindMatchingClose(code, openPos, BracketType.Square);
                         if (closePos > -1)
                         {
                             // Turn the indexing into an ElementAtOrDefault() call.
-                            TextHelper.ReplaceRange(ref code, closePos, 1, ")");
-                            TextHelper.ReplaceRange(ref code, openPos, 1, "(");
+                            StringFunctions.ReplaceAt(ref code, closePos, 1, ")");
+                            StringFunctions.ReplaceAt(ref code, openPos, 1, "(");
                             code = code.Insert(openPos, ".ElementAtOrDefault");
                         }
                     }
@@ -649,7 +649,7 @@ internal class VariableTypeInfo
                     if (end < code.Length && Strings.StartsWithChar(code.Substring(end), '('))
                     {
                         int openPos = code.IndexOf('(', end);
-                        int closePos = Brackets.FindClosing(code, openPos, BracketType.Round);
+                        int closePos = BracketHelper.FindMatchingClose(code, openPos, BracketType.Round);
                         if (closePos > -1 && code.Trim().Length > 1 + closePos - start)
                         {
                             code = code.Insert(end, ".ElementAtOrDefault");
@@ -739,13 +739,13 @@ internal class VariableTypeInfo
     {
         if (MemberConversions.CheckArrayMatch(ref code, usageText, start, typeText, genericText))
         {
-            start = TextHelper.FindText(code, usageText, 0, false, true, false);
+            start = StringFunctions.IndexOfInCode(code, usageText, 0, false, true, false);
             end = start + usageText.Length;
         }
-        if (end < code.Length && TextHelper.CharAt(code, end) == '(')
+        if (end < code.Length && StringFunctions.CharAt(code, end) == '(')
         {
             var openPos = code.IndexOf('(', end);
-            if (TextHelper.CharAt(code, openPos + 1) == ')')
+            if (StringFunctions.CharAt(code, openPos + 1) == ')')
             {
                 return;
             }
@@ -764,12 +764,12 @@ internal class VariableTypeInfo
     {
         MemberConversions.ConvertIndexer(ref code, usageText, ref start, ref end, 1, 1, KnownNames.CollectionIndexerNames, false, false, true, false, false);
 
-        if (end < code.Length && TextHelper.StartsWithWord(code.Substring(end), ".Add"))
+        if (end < code.Length && StringFunctions.StartsWithWord(code.Substring(end), ".Add"))
         {
             var openPos = code.IndexOf('(', end);
             if (openPos > -1)
             {
-                var arguments = Brackets.GetContents(code, openPos, BracketType.Round);
+                var arguments = BracketHelper.GetBracketContents(code, openPos, BracketType.Round);
                 var split = TextHelper.Split(arguments, ',', false);
                 var newArguments = "";
                 for (var index = 0; index < split.Length; index++)
@@ -789,7 +789,7 @@ internal class VariableTypeInfo
                 }
                 if (newArguments != arguments)
                 {
-                    TextHelper.ReplaceRange(ref code, openPos + 1, arguments.Length, newArguments);
+                    StringFunctions.ReplaceAt(ref code, openPos + 1, arguments.Length, newArguments);
                 }
             }
         }
@@ -809,7 +809,7 @@ internal class VariableTypeInfo
         }
         if (start > 0)
         {
-            var previousChar = TextHelper.PreviousNonSpaceChar(code, start - 1);
+            var previousChar = StringFunctions.PreviousNonWhitespaceChar(code, start - 1);
             if (previousChar == '*' || previousChar == '/' || previousChar == '+' || previousChar == '-')
             {
                 var operatorPos = code.LastIndexOf(previousChar, start - 1);
@@ -834,11 +834,11 @@ internal class VariableTypeInfo
         }
         if (end < code.Length)
         {
-            var nextChar = TextHelper.CharAt(code, end);
+            var nextChar = StringFunctions.CharAt(code, end);
             if (nextChar == '*' || nextChar == '/' || nextChar == '+' || nextChar == '-')
             {
                 var operatorPos = code.IndexOf(nextChar, end);
-                if (TextHelper.CharAt(code, operatorPos + 1) != '=')
+                if (StringFunctions.CharAt(code, operatorPos + 1) != '=')
                 {
                     var nextOperand = TypeParser.GetNextOperand(code, operatorPos, OperandOptions.None).Trim();
                     if (!Operands.IsComplex(nextOperand))
@@ -874,7 +874,7 @@ internal class VariableTypeInfo
         }
         if (start > 0)
         {
-            var previousChar = TextHelper.PreviousNonSpaceChar(code, start - 1);
+            var previousChar = StringFunctions.PreviousNonWhitespaceChar(code, start - 1);
             if (previousChar == '*' || previousChar == '/' || previousChar == '+' || previousChar == '-')
             {
                 var operatorPos = code.LastIndexOf(previousChar, start - 1);
@@ -901,11 +901,11 @@ internal class VariableTypeInfo
         }
         if (end < code.Length)
         {
-            var nextChar = TextHelper.CharAt(code, end);
+            var nextChar = StringFunctions.CharAt(code, end);
             if (nextChar == '*' || nextChar == '/' || nextChar == '+' || nextChar == '-')
             {
                 var operatorPos = code.IndexOf(nextChar, end);
-                if (TextHelper.CharAt(code, operatorPos + 1) != '=')
+                if (StringFunctions.CharAt(code, operatorPos + 1) != '=')
                 {
                     var nextOperand = TypeParser.GetNextOperand(code, operatorPos, OperandOptions.None).Trim();
                     if (!Operands.IsComplex(nextOperand))

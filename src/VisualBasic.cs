@@ -190,7 +190,7 @@ internal static class VisualBasic
                 string qualifiedName = vbConstant.FullNamespace + "." + vbConstant.Name;
                 // The "." prefix on the tail stops partial-name matches: "Constants.vbOK" matches,
                 // but "xConstants.vbOK" does not.
-                if (qualifiedName == wordToCheck || StringUtilities.EndsWith(qualifiedName, "." + wordToCheck))
+                if (qualifiedName == wordToCheck || StringFunctions.EndsWith(qualifiedName, "." + wordToCheck))
                 {
                     HashedVBConstants.Add(wordToCheck);
                     return true;
@@ -236,7 +236,7 @@ internal static class VisualBasic
                 {
                     // Matches "EnumName." anywhere in the word, so "CompareMethod.Text" and
                     // "Microsoft.VisualBasic.CompareMethod.Text" both count.
-                    if (Utilities.IndexOf(wordToCheck, enumList[i] + ".", 0) > -1)
+                    if (StringFunctions.IndexOf(wordToCheck, enumList[i] + ".", 0) > -1)
                     {
                         HashedVBEnumValues.Add(wordToCheck);
                         return true;
@@ -259,7 +259,7 @@ internal static class VisualBasic
     {
         // Quick reject: every constant in the switch below contains "vb", so a word without it
         // cannot match.
-        if (StringUtilities.IndexOf(wordToCheck, "vb") == -1)
+        if (StringFunctions.IndexOf(wordToCheck, "vb") == -1)
         {
             return false;
         }
@@ -354,8 +354,8 @@ internal static class VisualBasic
                 // Only the bare enum name or the name under "Microsoft.VisualBasic." is accepted;
                 // FileIO, ApplicationServices and Logging enums are also tried with that prefix,
                 // although they live in sub-namespaces.
-                if (Utilities.StringsAreEqual(enumList[i], wordToLookFor) ||
-                    (wordToLookFor.IndexOf('.') > -1 && Utilities.StringsAreEqual("Microsoft.VisualBasic." + enumList[i], wordToLookFor)))
+                if (StringFunctions.EqualsIgnoreCase(enumList[i], wordToLookFor) ||
+                    (wordToLookFor.IndexOf('.') > -1 && StringFunctions.EqualsIgnoreCase("Microsoft.VisualBasic." + enumList[i], wordToLookFor)))
                 {
                     outResult = enumList[i];
                     // Add, not indexer assignment, is safe here because the TryGetValue above
@@ -749,7 +749,7 @@ internal static class VisualBasic
         // longer search also matches the shorter one, so the first test alone decides.
         if (newCode.IndexOf('.') > -1)
         {
-            if (Utilities.IndexOf(newCode, "Information.Err", 0) > -1 || Utilities.IndexOf(newCode, "Microsoft.VisualBasic.Information.Err", 0) > -1)
+            if (StringFunctions.IndexOf(newCode, "Information.Err", 0) > -1 || StringFunctions.IndexOf(newCode, "Microsoft.VisualBasic.Information.Err", 0) > -1)
             {
                 CustomCodeTracker.MarkItemToBeAdded(CustomCodeItems.CallToVBErrFunction);
             }
@@ -775,7 +775,7 @@ internal static class VisualBasic
             return false;
         }
 
-        if (!Utilities.CheckLengthAgainstBounds(newCode, functionName.Length))
+        if (!StringFunctions.HasWordOfLength(newCode, functionName.Length))
         {
             return false;
         }
@@ -786,7 +786,7 @@ internal static class VisualBasic
         int indexOfFunction = newCode.Length;
         // Searches backwards so that replacing a later call does not shift the index of an earlier
         // one still to be found; nested calls are rewritten innermost-last.
-        while (indexOfFunction > 0 && (indexOfFunction = Utilities.LastIndexOf(newCode, functionNameToCompare + "(", indexOfFunction - 1)) > -1)
+        while (indexOfFunction > 0 && (indexOfFunction = Extensions.LastIndexOfOrdinal(newCode, functionNameToCompare + "(", indexOfFunction - 1)) > -1)
         {
             int functionOpenParen = indexOfFunction + functionNameToCompare.Length; // functionOpenParen is the open parenthesis of the function itself.
             string paramList = NamespaceHelper.GetEntireParameterList(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round).Trim();
@@ -844,13 +844,13 @@ internal static class VisualBasic
                 StringFunctions.ReplaceAt(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction,
                     "(" + paramList + ")." + vbFunctionName);
             }
-            else if (App.OutputConvertedCodeFileType == ConvertedCodeFileType.JavaCode && StringUtilities.EndsWith(castingTypeNeeded, '('))
+            else if (App.OutputConvertedCodeFileType == ConvertedCodeFileType.JavaCode && StringFunctions.EndsWith(castingTypeNeeded, '('))
             {
                 castingTypeNeeded = castingTypeNeeded.TrimEnd(new char[] { '(' });
                 StringFunctions.ReplaceAt(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction,
                     castingTypeNeeded + "(" + paramList + ")." + vbFunctionName);
             }
-            else if (StringUtilities.IndexOf(castingTypeNeeded, "Convert.To") > -1 || (App.OutputConvertedCodeFileType == ConvertedCodeFileType.CPlusCode && StringUtilities.IndexOf(castingTypeNeeded, "Convert::To") > -1))
+            else if (StringFunctions.IndexOf(castingTypeNeeded, "Convert.To") > -1 || (App.OutputConvertedCodeFileType == ConvertedCodeFileType.CPlusCode && StringFunctions.IndexOf(castingTypeNeeded, "Convert::To") > -1))
             {
                 StringFunctions.ReplaceAt(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction,
                     castingTypeNeeded + "(" + paramList + ")." + vbFunctionName);
@@ -891,7 +891,7 @@ internal static class VisualBasic
             return false;
         }
 
-        if (!Utilities.CheckLengthAgainstBounds(newCode, functionName.Length))
+        if (!StringFunctions.HasWordOfLength(newCode, functionName.Length))
         {
             return false;
         }
@@ -900,7 +900,7 @@ internal static class VisualBasic
         bool replacementMade = false;
         int indexOfFunction = newCode.Length;
         // Backward search keeps earlier positions valid while text after them grows.
-        while (indexOfFunction > 0 && (indexOfFunction = Utilities.LastIndexOf(newCode, functionNameToCompare + "(", indexOfFunction - 1)) > -1)
+        while (indexOfFunction > 0 && (indexOfFunction = Extensions.LastIndexOfOrdinal(newCode, functionNameToCompare + "(", indexOfFunction - 1)) > -1)
         {
             int functionOpenParen = indexOfFunction + functionNameToCompare.Length;
             if (textToAppendAfterCall.Length > 0 || textToAppendToParameters.Length > 0)
@@ -944,14 +944,14 @@ internal static class VisualBasic
             return;
         }
 
-        if (!Utilities.CheckLengthAgainstBounds(newCode, "Hex".Length))
+        if (!StringFunctions.HasWordOfLength(newCode, "Hex".Length))
         {
             return;
         }
 
         int indexOfFunction = newCode.Length;
         // Backward search, so earlier matches keep their positions while later text is rewritten.
-        while (indexOfFunction > 0 && (indexOfFunction = Utilities.LastIndexOf(newCode, "Microsoft.VisualBasic.Conversion.Hex(", indexOfFunction - 1)) > -1)
+        while (indexOfFunction > 0 && (indexOfFunction = Extensions.LastIndexOfOrdinal(newCode, "Microsoft.VisualBasic.Conversion.Hex(", indexOfFunction - 1)) > -1)
         {
             int functionOpenParen = indexOfFunction + "Microsoft.VisualBasic.Conversion.Hex".Length; // functionOpenParen is the open parenthesis of the function itself.
             int paramListCloseParen = NamespaceHelper.GetClosingBracketIndex(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round);
@@ -988,13 +988,13 @@ internal static class VisualBasic
             return;
         }
 
-        if (!Utilities.CheckLengthAgainstBounds(newCode, "Oct".Length))
+        if (!StringFunctions.HasWordOfLength(newCode, "Oct".Length))
         {
             return;
         }
 
         int indexOfFunction = newCode.Length;
-        while (indexOfFunction > 0 && (indexOfFunction = Utilities.LastIndexOf(newCode, "Microsoft.VisualBasic.Conversion.Oct(", indexOfFunction - 1)) > -1)
+        while (indexOfFunction > 0 && (indexOfFunction = Extensions.LastIndexOfOrdinal(newCode, "Microsoft.VisualBasic.Conversion.Oct(", indexOfFunction - 1)) > -1)
         {
             int functionOpenParen = indexOfFunction + "Microsoft.VisualBasic.Conversion.Oct".Length; // functionOpenParen is the open parenthesis of the function itself.
             int paramListCloseParen = NamespaceHelper.GetClosingBracketIndex(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round);
@@ -1029,7 +1029,7 @@ internal static class VisualBasic
             return;
         }
 
-        if (!Utilities.CheckLengthAgainstBounds(newCode, "Int".Length))
+        if (!StringFunctions.HasWordOfLength(newCode, "Int".Length))
         {
             return;
         }
@@ -1228,7 +1228,7 @@ internal static class VisualBasic
                     {
                         // A cast in parentheses needs parentheses around compound arguments, e.g.
                         // "(double)(a + b)" rather than "(double)a + b".
-                        if (StringUtilities.StartsWith(typeToPutOnOutside, '('))
+                        if (StringFunctions.StartsWith(typeToPutOnOutside, '('))
                         {
                             if (ExpressionHelper.RequiresParenthesesAfterCast(paramList))
                             {
@@ -1277,7 +1277,7 @@ internal static class VisualBasic
             return;
         }
 
-        if (!Utilities.CheckLengthAgainstBounds(newCode, "Fix".Length))
+        if (!StringFunctions.HasWordOfLength(newCode, "Fix".Length))
         {
             return;
         }
@@ -1338,14 +1338,14 @@ internal static class VisualBasic
 
         // Every name this method looks for is fully qualified, so code without "Microsoft" cannot
         // contain any of them.
-        if (Utilities.IndexOfText(newCode, "Microsoft", 0, false) == -1)
+        if (StringFunctions.IndexOfWordChecked(newCode, "Microsoft", 0, false) == -1)
         {
             return;
         }
 
         // Each class is only searched when its name appears, to avoid running every ConvertParams
         // pass over every line.
-        if (Utilities.IndexOfText(newCode, "DateAndTime", 0, false) > -1)
+        if (StringFunctions.IndexOfWordChecked(newCode, "DateAndTime", 0, false) > -1)
         {
             ConvertParams(ref newCode, "Microsoft.VisualBasic.DateAndTime.DateDiff", 3, new string[] { "Microsoft.VisualBasic.FirstDayOfWeek.Sunday", "Microsoft.VisualBasic.FirstWeekOfYear.Jan1" });
             ConvertParams(ref newCode, "Microsoft.VisualBasic.DateAndTime.DatePart", 2, new string[] { "Microsoft.VisualBasic.FirstDayOfWeek.Sunday", "Microsoft.VisualBasic.FirstWeekOfYear.Jan1" });
@@ -1354,11 +1354,11 @@ internal static class VisualBasic
             ConvertParams(ref newCode, "Microsoft.VisualBasic.DateAndTime.WeekdayName", 1, new string[] { "false", "Microsoft.VisualBasic.FirstDayOfWeek.System" });
         }
 
-        if (Utilities.IndexOfText(newCode, "FileSystem", 0, false) > -1)
+        if (StringFunctions.IndexOfWordChecked(newCode, "FileSystem", 0, false) > -1)
         {
             // Dir with no arguments continues an earlier search and must not be given a default
             // attribute, so such lines are left unchanged.
-            if (Utilities.IndexOf(newCode, ".DIR()", 0) == -1 && Utilities.IndexOf(newCode, ".DIR( )", 0) == -1)
+            if (StringFunctions.IndexOf(newCode, ".DIR()", 0) == -1 && StringFunctions.IndexOf(newCode, ".DIR( )", 0) == -1)
             {
                 ConvertParams(ref newCode, "Microsoft.VisualBasic.FileSystem.Dir", 1, new string[] { "Microsoft.VisualBasic.FileAttribute.Normal" });
             }
@@ -1382,7 +1382,7 @@ internal static class VisualBasic
                     if (splitParamList.Length == 3)
                     {
                         string secondParam = splitParamList[1].Trim();
-                        if (StringUtilities.StartsWith(secondParam, "ref "))
+                        if (StringFunctions.StartsWith(secondParam, "ref "))
                         {
                             secondParam = secondParam.Substring("ref ".Length);
                         }
@@ -1404,7 +1404,7 @@ internal static class VisualBasic
             ConvertParams(ref newCode, "Microsoft.VisualBasic.FileSystem.Input", -1, new string[] { }, 1);
         }
 
-        if (Utilities.IndexOfText(newCode, "Financial", 0, false) > -1)
+        if (StringFunctions.IndexOfWordChecked(newCode, "Financial", 0, false) > -1)
         {
             ConvertParams(ref newCode, "Microsoft.VisualBasic.Financial.DDB", 4, new string[] { "2.0" });
             ConvertParams(ref newCode, "Microsoft.VisualBasic.Financial.FV", 3, new string[] { "0.0", "Microsoft.VisualBasic.DueDate.EndOfPeriod" });
@@ -1418,7 +1418,7 @@ internal static class VisualBasic
             ConvertParams(ref newCode, "Microsoft.VisualBasic.Financial.Rate", 3, new string[] { "0.0", "Microsoft.VisualBasic.DueDate.EndOfPeriod", "0.1" });
         }
 
-        if (Utilities.IndexOfText(newCode, "Interaction", 0, false) > -1)
+        if (StringFunctions.IndexOfWordChecked(newCode, "Interaction", 0, false) > -1)
         {
             ConvertParams(ref newCode, "Microsoft.VisualBasic.Interaction.CreateObject", 1, new string[] { "\"\"" });
             // A minimum of 0 lets GetObject() with no arguments be filled out to "(null, null)".
@@ -1429,7 +1429,7 @@ internal static class VisualBasic
             ConvertParams(ref newCode, "Microsoft.VisualBasic.Interaction.DeleteSetting", 1, new string[] { "null", "null" });
         }
 
-        if (Utilities.IndexOfText(newCode, "Strings", 0, false) > -1)
+        if (StringFunctions.IndexOfWordChecked(newCode, "Strings", 0, false) > -1)
         {
             // Match-case comparison is made explicit for the string functions that take a compare
             // method, so the converted call compares case-sensitively.
@@ -1464,7 +1464,7 @@ internal static class VisualBasic
     /// <param name="codeToModify">The string we're modifying.</param>
     private static void ConvertVBInStr(ref string codeToModify)
     {
-        if (!Utilities.CheckLengthAgainstBounds(codeToModify, "InStr".Length))
+        if (!StringFunctions.HasWordOfLength(codeToModify, "InStr".Length))
         {
             return;
         }
@@ -1473,7 +1473,7 @@ internal static class VisualBasic
         // next search still starts after the current match.
         int functionToOverloadStart = -1;
         while (codeToModify.Length > functionToOverloadStart + 1 && 
-            (functionToOverloadStart = Utilities.IndexOf(codeToModify, "Microsoft.VisualBasic.Strings.InStr(", functionToOverloadStart + 1)) > -1)
+            (functionToOverloadStart = StringFunctions.IndexOf(codeToModify, "Microsoft.VisualBasic.Strings.InStr(", functionToOverloadStart + 1)) > -1)
         {
             int functionOpenParen = functionToOverloadStart + "Microsoft.VisualBasic.Strings.InStr".Length; // functionOpenParen is the open parenthesis of the function itself.
             string paramList = NamespaceHelper.GetEntireParameterList(codeToModify, functionOpenParen, GlobalMethods.HowFarToGo.Round).Trim();
@@ -1487,9 +1487,9 @@ internal static class VisualBasic
             string[] splitParamList = StringFunctions.SplitOutsideBrackets(paramList, ',', false);
 
             // as long as it doesn't already have the comparison method passed in, we add in matching case string comparisons.
-            if (Utilities.IndexOf(splitParamList[splitParamList.Length - 1], "CompareMethod.", 0) == -1 && 
-                Utilities.IndexOf(splitParamList[splitParamList.Length - 1], "vbBinaryCompare", 0) == -1 &&
-                Utilities.IndexOf(splitParamList[splitParamList.Length - 1], "vbTextCompare", 0) == -1)
+            if (StringFunctions.IndexOf(splitParamList[splitParamList.Length - 1], "CompareMethod.", 0) == -1 && 
+                StringFunctions.IndexOf(splitParamList[splitParamList.Length - 1], "vbBinaryCompare", 0) == -1 &&
+                StringFunctions.IndexOf(splitParamList[splitParamList.Length - 1], "vbTextCompare", 0) == -1)
             {
                 int paramListCloseParen = NamespaceHelper.GetClosingBracketIndex(codeToModify, functionOpenParen, GlobalMethods.HowFarToGo.Round);
                 string paramList2 = paramList + ", " + ConversionHelper.CommentMatchCase;
@@ -1520,7 +1520,7 @@ internal static class VisualBasic
 
         int functionStart = -1;
         // Forward search starting one past each match, so a rewritten call is not matched again.
-        while (newCode.Length > functionStart + 1 && (functionStart = Utilities.IndexOf(newCode, functionName + "(", functionStart + 1)) > -1)
+        while (newCode.Length > functionStart + 1 && (functionStart = StringFunctions.IndexOf(newCode, functionName + "(", functionStart + 1)) > -1)
         {
             int functionOpenParen = functionStart + functionName.Length;
             string paramList = NamespaceHelper.GetEntireParameterList(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round).Trim();
@@ -1598,7 +1598,7 @@ internal static class VisualBasic
             }
 
             string namespaceName = NamespacesNotToReplace[i];
-            if (!Utilities.CheckLengthAgainstBounds(newCode, namespaceName.Length))
+            if (!StringFunctions.HasWordOfLength(newCode, namespaceName.Length))
             {
                 continue;
             }
@@ -1606,7 +1606,7 @@ internal static class VisualBasic
             int index = newCode.Length;
             // Backward whole-word search so earlier indexes stay valid after each lengthening
             // replacement.
-            while (index > 0 && (index = Utilities.LastIndexOfWholeWord(newCode, namespaceName + ".", index - 1)) > -1)
+            while (index > 0 && (index = StringFunctions.LastIndexOfInCode(newCode, namespaceName + ".", index - 1)) > -1)
             {
                 if (IdentifierOrType.IsPrecededByQualifier(newCode, index))
                 {
@@ -1615,7 +1615,7 @@ internal static class VisualBasic
 
                 if (index + namespaceName.Length < newCode.Length)
                 {
-                    char nextChar = Utilities.CharAt(newCode, index + namespaceName.Length);
+                    char nextChar = StringFunctions.CharAt(newCode, index + namespaceName.Length);
                     // A name followed by "(" or "[" is a call or indexer on some other member, not
                     // the namespace.
                     if (nextChar == '(' || nextChar == '[')
@@ -1667,13 +1667,13 @@ internal static class VisualBasic
             string functionName = vbFunctions[i].Name;
             // A function name followed by " In " is taken as a loop variable, and the whole line
             // is skipped for that name.
-            if (!Utilities.CheckLengthAgainstBounds(newCode, functionName.Length) || StringFunctions.IndexOfUnqualifiedWord(newCode, functionName + " In ", 0) > -1)
+            if (!StringFunctions.HasWordOfLength(newCode, functionName.Length) || StringFunctions.IndexOfUnqualifiedWord(newCode, functionName + " In ", 0) > -1)
             {
                 continue;
             }
 
             int index = newCode.Length;
-            while (index > 0 && (index = Utilities.LastIndexOfWholeWord(newCode, functionName, index - 1)) > -1)
+            while (index > 0 && (index = StringFunctions.LastIndexOfInCode(newCode, functionName, index - 1)) > -1)
             {
                 int replaceStart;
                 int qualifierIndex;
@@ -1683,11 +1683,11 @@ internal static class VisualBasic
                     qualifier = ExpressionHelper.GetQualifierBeforeIndex(newCode, index);
                     // Names already under their own Microsoft.VisualBasic class are left as they
                     // are.
-                    if (Utilities.StringsAreEqual(qualifier, vbFunctions[i].FullNamespace))
+                    if (StringFunctions.EqualsIgnoreCase(qualifier, vbFunctions[i].FullNamespace))
                     {
                         continue;
                     }
-                    replaceStart = StringUtilities.LastIndexOf(newCode, qualifier, index - 1);
+                    replaceStart = Extensions.LastIndexOfOrdinal(newCode, qualifier, index - 1);
                 }
                 else
                 {
@@ -1709,7 +1709,7 @@ internal static class VisualBasic
 
                 // A name that differs only in case is taken as a VB call only when "(" follows it,
                 // since otherwise it is more likely a user identifier.
-                bool followedByParenthesis = Utilities.CharAt(newCode, index + functionName.Length) == '(';
+                bool followedByParenthesis = StringFunctions.CharAt(newCode, index + functionName.Length) == '(';
                 bool caseDiffers = newCode.Substring(index, functionName.Length) != functionName;
                 if (caseDiffers && !followedByParenthesis)
                 {
@@ -1741,7 +1741,7 @@ internal static class VisualBasic
     private static void QualifyVBConstants(ref string newCode, bool withinMethod)
     {
         // Every constant name starts with "vb", so a line without it has none.
-        if (StringUtilities.IndexOf(newCode, "vb") == -1)
+        if (StringFunctions.IndexOf(newCode, "vb") == -1)
         {
             return;
         }
@@ -1749,13 +1749,13 @@ internal static class VisualBasic
         for (int i = 0; i < vbConstants.Count; i++)
         {
             string constantName = vbConstants[i].Name;
-            if (!Utilities.CheckLengthAgainstBounds(newCode, constantName.Length))
+            if (!StringFunctions.HasWordOfLength(newCode, constantName.Length))
             {
                 continue;
             }
 
             int index = newCode.Length;
-            while (index > 0 && (index = Utilities.LastIndexOfWholeWord(newCode, constantName, index - 1)) > -1)
+            while (index > 0 && (index = StringFunctions.LastIndexOfInCode(newCode, constantName, index - 1)) > -1)
             {
                 int replaceStart;
                 int qualifierIndex;
@@ -1763,11 +1763,11 @@ internal static class VisualBasic
                 if (IdentifierOrType.IsPrecededByQualifier(newCode, index, out qualifierIndex))
                 {
                     qualifier = ExpressionHelper.GetQualifierBeforeIndex(newCode, index);
-                    if (Utilities.StringsAreEqual(qualifier, vbConstants[i].FullNamespace))
+                    if (StringFunctions.EqualsIgnoreCase(qualifier, vbConstants[i].FullNamespace))
                     {
                         continue;
                     }
-                    replaceStart = StringUtilities.LastIndexOf(newCode, qualifier, index - 1);
+                    replaceStart = Extensions.LastIndexOfOrdinal(newCode, qualifier, index - 1);
                 }
                 else
                 {
@@ -1783,7 +1783,7 @@ internal static class VisualBasic
 
                 // A line that is nothing but the constant is qualified directly, without the
                 // user-member check.
-                if (Utilities.StringsAreEqual(newCode, constantName))
+                if (StringFunctions.EqualsIgnoreCase(newCode, constantName))
                 {
                     newCode = vbConstants[i].FullNamespace + "." + constantName;
                 }
@@ -1801,7 +1801,7 @@ internal static class VisualBasic
     private static bool IsLambdaParameter(string newCode, string name)
     {
         int arrowIndex = -1;
-        while ((arrowIndex = Utilities.IndexOf(newCode, "=>", arrowIndex + 1)) > -1)
+        while ((arrowIndex = StringFunctions.IndexOf(newCode, "=>", arrowIndex + 1)) > -1)
         {
             // Only lambdas with a parenthesised parameter list are looked at; "x => ..." is not
             // seen.
@@ -1818,7 +1818,7 @@ internal static class VisualBasic
                         {
                             // A typed parameter such as "int vbOK" does not equal the name and is
                             // not matched.
-                            if (Utilities.StringsAreEqual(parameter, name))
+                            if (StringFunctions.EqualsIgnoreCase(parameter, name))
                             {
                                 return true;
                             }
@@ -1836,13 +1836,13 @@ internal static class VisualBasic
         for (int i = 0; i < vbProperties.Count; i++)
         {
             string propertyName = vbProperties[i].Name;
-            if (!Utilities.CheckLengthAgainstBounds(newCode, propertyName.Length) || StringFunctions.IndexOfUnqualifiedWord(newCode, propertyName + " In ", 0) > -1)
+            if (!StringFunctions.HasWordOfLength(newCode, propertyName.Length) || StringFunctions.IndexOfUnqualifiedWord(newCode, propertyName + " In ", 0) > -1)
             {
                 continue;
             }
 
             int index = newCode.Length;
-            while (index > 0 && (index = Utilities.LastIndexOfWholeWord(newCode, propertyName, index - 1)) > -1)
+            while (index > 0 && (index = StringFunctions.LastIndexOfInCode(newCode, propertyName, index - 1)) > -1)
             {
                 int replaceStart;
                 int qualifierIndex;
@@ -1850,11 +1850,11 @@ internal static class VisualBasic
                 if (IdentifierOrType.IsPrecededByQualifier(newCode, index, out qualifierIndex))
                 {
                     qualifier = ExpressionHelper.GetQualifierBeforeIndex(newCode, index);
-                    if (Utilities.StringsAreEqual(qualifier, vbProperties[i].FullNamespace))
+                    if (StringFunctions.EqualsIgnoreCase(qualifier, vbProperties[i].FullNamespace))
                     {
                         continue;
                     }
-                    replaceStart = StringUtilities.LastIndexOf(newCode, qualifier, index - 1);
+                    replaceStart = Extensions.LastIndexOfOrdinal(newCode, qualifier, index - 1);
                 }
                 else
                 {
@@ -1869,7 +1869,7 @@ internal static class VisualBasic
 
                 // A line that is nothing but the property is qualified directly, without the
                 // user-member check.
-                if (Utilities.StringsAreEqual(newCode, propertyName))
+                if (StringFunctions.EqualsIgnoreCase(newCode, propertyName))
                 {
                     newCode = vbProperties[i].FullNamespace + "." + propertyName;
                 }
@@ -1896,8 +1896,8 @@ internal static class VisualBasic
         // Only qualifiers that refer to Microsoft.VisualBasic or the member's own class are
         // replaced along with the name; a name under any other qualifier belongs to something else
         // and is left alone.
-        if (Utilities.StringsAreEqual(qualifier, "Microsoft.VisualBasic") || Utilities.StringsAreEqual(qualifier, className) ||
-            Utilities.StringsAreEqual(qualifier, "VisualBasic." + className) || Utilities.StringsAreEqual(qualifier, "VisualBasic"))
+        if (StringFunctions.EqualsIgnoreCase(qualifier, "Microsoft.VisualBasic") || StringFunctions.EqualsIgnoreCase(qualifier, className) ||
+            StringFunctions.EqualsIgnoreCase(qualifier, "VisualBasic." + className) || StringFunctions.EqualsIgnoreCase(qualifier, "VisualBasic"))
         {
             // Replaces "qualifier.name", the +1 covering the dot.
             StringFunctions.ReplaceAt(ref newCode, replaceStart, qualifier.Length + 1 + name.Length, replacement);
@@ -1909,13 +1909,13 @@ internal static class VisualBasic
         for (int i = 0; i < EnumsUsedForOptionalData.Count; i++)
         {
             string enumName = EnumsUsedForOptionalData[i];
-            if (!Utilities.CheckLengthAgainstBounds(newCode, enumName.Length))
+            if (!StringFunctions.HasWordOfLength(newCode, enumName.Length))
             {
                 continue;
             }
 
             int index = newCode.Length;
-            while (index > 0 && (index = Utilities.LastIndexOfWholeWord(newCode, enumName, index - 1)) > -1)
+            while (index > 0 && (index = StringFunctions.LastIndexOfInCode(newCode, enumName, index - 1)) > -1)
             {
                 if (IdentifierOrType.IsPrecededByQualifier(newCode, index))
                 {
@@ -1924,7 +1924,7 @@ internal static class VisualBasic
 
                 if (index + enumName.Length < newCode.Length)
                 {
-                    char nextChar = Utilities.CharAt(newCode, index + enumName.Length);
+                    char nextChar = StringFunctions.CharAt(newCode, index + enumName.Length);
                     if (nextChar == '(' || nextChar == '[')
                     {
                         continue;
@@ -1948,13 +1948,13 @@ internal static class VisualBasic
         for (int i = 0; i < EnumsPassedFullyQualified.Count; i++)
         {
             string typeName = EnumsPassedFullyQualified[i];
-            if (!Utilities.CheckLengthAgainstBounds(newCode, typeName.Length))
+            if (!StringFunctions.HasWordOfLength(newCode, typeName.Length))
             {
                 continue;
             }
 
             int index = newCode.Length;
-            while (index > 0 && (index = Utilities.LastIndexOfWholeWord(newCode, typeName, index - 1)) > -1)
+            while (index > 0 && (index = StringFunctions.LastIndexOfInCode(newCode, typeName, index - 1)) > -1)
             {
                 if (IdentifierOrType.IsPrecededByQualifier(newCode, index))
                 {
@@ -1964,11 +1964,11 @@ internal static class VisualBasic
                 if (index + typeName.Length < newCode.Length)
                 {
                     // Calls and indexers are skipped, but attributes and object creations are qualified.
-                    char nextChar = Utilities.CharAt(newCode, index + typeName.Length);
+                    char nextChar = StringFunctions.CharAt(newCode, index + typeName.Length);
                     // "(" is allowed for attributes (the line starts with "[") and after "new";
                     // other calls are skipped.
-                    if (nextChar == '[' || (nextChar == '(' && !StringUtilities.StartsWith(newCode.TrimStart(), '[') &&
-                        !StringUtilities.EndsWith(newCode.Substring(0, index).TrimEnd(), Keywords.New)))
+                    if (nextChar == '[' || (nextChar == '(' && !StringFunctions.StartsWith(newCode.TrimStart(), '[') &&
+                        !StringFunctions.EndsWith(newCode.Substring(0, index).TrimEnd(), Keywords.New)))
                     {
                         continue;
                     }
@@ -1993,10 +1993,10 @@ internal static class VisualBasic
         bool hasPeriod = newCode.IndexOf('.') > -1;
         // The cheap case-insensitive test runs first; the exact namespace search only runs if it
         // passes.
-        bool hasVBNamespace = Utilities.IndexOfText(newCode, "Microsoft", 0, false) > -1 && StringUtilities.IndexOf(newCode, "Microsoft.VisualBasic") > -1;
+        bool hasVBNamespace = StringFunctions.IndexOfWordChecked(newCode, "Microsoft", 0, false) > -1 && StringFunctions.IndexOf(newCode, "Microsoft.VisualBasic") > -1;
         bool hasParenthesis = newCode.IndexOf('(') > -1;
 
-        if (hasPeriod && hasVBNamespace && Utilities.IndexOfText(newCode, "SpecialDirectories", 0, false) > -1)
+        if (hasPeriod && hasVBNamespace && StringFunctions.IndexOfWordChecked(newCode, "SpecialDirectories", 0, false) > -1)
         {
             bool cPlusPlus = App.OutputConvertedCodeFileType == ConvertedCodeFileType.CPlusCode;
             StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.FileIO.SpecialDirectories.Temp", cPlusPlus ? "System::IO::Path::GetTempPath()" : "System.IO.Path.GetTempPath()", true, false, true);
@@ -2008,7 +2008,7 @@ internal static class VisualBasic
             StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.FileIO.SpecialDirectories.Programs", cPlusPlus ? "Environment::GetFolderPath(Environment::SpecialFolder::Programs)" : "Environment.GetFolderPath(Environment.SpecialFolder.Programs)", true, false, true);
         }
 
-        if (hasPeriod && hasVBNamespace && Utilities.IndexOfText(newCode, "FileSystem", 0, false) > -1)
+        if (hasPeriod && hasVBNamespace && StringFunctions.IndexOfWordChecked(newCode, "FileSystem", 0, false) > -1)
         {
             FunctionReplacer.ReplaceFunctionCall(ref newCode, "Microsoft.VisualBasic.FileSystem.ChDir", "System.IO.Directory.SetCurrentDirectory", 1);
             FunctionReplacer.ReplaceFunctionCall(ref newCode, "Microsoft.VisualBasic.FileSystem.CurDir", "System.IO.Directory.GetCurrentDirectory", 0);
@@ -2065,9 +2065,9 @@ internal static class VisualBasic
 
         // CurrentDirectory is a property, so reading and setting it are turned into the Get and
         // Set calls.
-        if (Utilities.IndexOfText(newCode, "CurrentDirectory", 0, false) > -1)
+        if (StringFunctions.IndexOfWordChecked(newCode, "CurrentDirectory", 0, false) > -1)
         {
-            if (hasPeriod && Utilities.IndexOfText(newCode, "FileSystem", 0, false) > -1)
+            if (hasPeriod && StringFunctions.IndexOfWordChecked(newCode, "FileSystem", 0, false) > -1)
             {
                 if (hasVBNamespace)
                 {
@@ -2087,7 +2087,7 @@ internal static class VisualBasic
 
         // Each qualified form is replaced before its shorter tail, so the long forms are not
         // partly consumed.
-        if (hasPeriod && Utilities.IndexOfText(newCode, "DeleteDirectoryOption", 0, false) > -1)
+        if (hasPeriod && StringFunctions.IndexOfWordChecked(newCode, "DeleteDirectoryOption", 0, false) > -1)
         {
             StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.FileIO.DeleteDirectoryOption.ThrowIfDirectoryNonEmpty", "false", true, false, true);
             StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.FileIO.DeleteDirectoryOption.DeleteAllContents", "true", true, false, true);
@@ -2131,7 +2131,7 @@ internal static class VisualBasic
                     {
                         continue;
                     }
-                    replaceStart = StringUtilities.LastIndexOf(newCode, qualifier, readerIndex);
+                    replaceStart = Extensions.LastIndexOfOrdinal(newCode, qualifier, readerIndex);
                 }
                 else
                 {
@@ -2185,7 +2185,7 @@ internal static class VisualBasic
                     {
                         continue;
                     }
-                    replaceStart = StringUtilities.LastIndexOf(newCode, qualifier, writerIndex);
+                    replaceStart = Extensions.LastIndexOfOrdinal(newCode, qualifier, writerIndex);
                 }
                 else
                 {
@@ -2235,12 +2235,12 @@ internal static class VisualBasic
                                                       bool hasPeriod, bool hasVBNamespace, bool fileSystemIsImported, params int[] parameterCounts)
     {
         // canConvert is the line's "has parenthesis" flag, except where the caller forces it.
-        if (!canConvert || Utilities.IndexOfText(newCode, memberName, 0, false) == -1)
+        if (!canConvert || StringFunctions.IndexOfWordChecked(newCode, memberName, 0, false) == -1)
         {
             return;
         }
 
-        if (hasPeriod && Utilities.IndexOfText(newCode, "FileSystem", 0, false) > -1)
+        if (hasPeriod && StringFunctions.IndexOfWordChecked(newCode, "FileSystem", 0, false) > -1)
         {
             if (hasVBNamespace)
             {
@@ -2286,7 +2286,7 @@ internal static class VisualBasic
             return;
         }
 
-        if (!Utilities.CheckLengthAgainstBounds(newCode, "Environ".Length))
+        if (!StringFunctions.HasWordOfLength(newCode, "Environ".Length))
         {
             return;
         }
@@ -2324,13 +2324,13 @@ internal static class VisualBasic
             return;
         }
 
-        if (Utilities.IndexOfText(newCode, "Microsoft", 0, false) == -1)
+        if (StringFunctions.IndexOfWordChecked(newCode, "Microsoft", 0, false) == -1)
         {
             return;
         }
 
         // The length test skips lines too short to hold a qualified MsgBoxResult value.
-        if (newCode.Length > "Microsoft.VisualBasic.MsgBoxResult.".Length && Utilities.IndexOfText(newCode, "MsgBoxResult", 0, false) > -1)
+        if (newCode.Length > "Microsoft.VisualBasic.MsgBoxResult.".Length && StringFunctions.IndexOfWordChecked(newCode, "MsgBoxResult", 0, false) > -1)
         {
             StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.MsgBoxResult.OK", "DialogResult.OK", false);
             StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.MsgBoxResult.Cancel", "DialogResult.Cancel", false);
@@ -2341,7 +2341,7 @@ internal static class VisualBasic
             StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.MsgBoxResult.Abort", "DialogResult.Abort", false);
         }
 
-        if (newCode.Length > "Microsoft.VisualBasic.Constants.".Length && Utilities.IndexOfText(newCode, "Constants", 0, false) > -1)
+        if (newCode.Length > "Microsoft.VisualBasic.Constants.".Length && StringFunctions.IndexOfWordChecked(newCode, "Constants", 0, false) > -1)
         {
             StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.Constants.vbOK", "DialogResult.OK", false);
             StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.Constants.vbCancel", "DialogResult.Cancel", false);
@@ -2353,7 +2353,7 @@ internal static class VisualBasic
         }
 
         // Only the first MsgBox on the line is converted.
-        int indexOfFunction = Utilities.IndexOf(newCode, "Microsoft.VisualBasic.Interaction.MsgBox(", 0);
+        int indexOfFunction = StringFunctions.IndexOf(newCode, "Microsoft.VisualBasic.Interaction.MsgBox(", 0);
         if (indexOfFunction == -1)
         {
             return;
@@ -2448,17 +2448,17 @@ internal static class VisualBasic
             return;
         }
 
-        if (!Utilities.CheckLengthAgainstBounds(newCode, functionName.Length))
+        if (!StringFunctions.HasWordOfLength(newCode, functionName.Length))
         {
             return;
         }
 
-        if (!Utilities.CheckLengthAgainstBounds(newCode, "Microsoft".Length))
+        if (!StringFunctions.HasWordOfLength(newCode, "Microsoft".Length))
         {
             return;
         }
 
-        if (!Utilities.CheckLengthAgainstBounds(newCode, namespaceOfFunction.Length))
+        if (!StringFunctions.HasWordOfLength(newCode, namespaceOfFunction.Length))
         {
             return;
         }
@@ -2496,13 +2496,13 @@ internal static class VisualBasic
             return;
         }
 
-        if (!Utilities.CheckLengthAgainstBounds(newCode, "DatePart".Length))
+        if (!StringFunctions.HasWordOfLength(newCode, "DatePart".Length))
         {
             return;
         }
 
         int indexOfFunction = newCode.Length;
-        while (indexOfFunction > 0 && (indexOfFunction = Utilities.LastIndexOf(newCode, "Microsoft.VisualBasic.DateAndTime.DatePart(", indexOfFunction - 1)) > -1)
+        while (indexOfFunction > 0 && (indexOfFunction = Extensions.LastIndexOfOrdinal(newCode, "Microsoft.VisualBasic.DateAndTime.DatePart(", indexOfFunction - 1)) > -1)
         {
             int functionOpenParen = indexOfFunction + "Microsoft.VisualBasic.DateAndTime.DatePart".Length; // functionOpenParen is the open parenthesis of the function itself.
             string paramList = NamespaceHelper.GetEntireParameterList(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round).Trim();
@@ -2540,27 +2540,27 @@ internal static class VisualBasic
             if (StringFunctions.IsStringLiteral(datePartToUse))
             {
                 withinQuotes = true;
-                if (Utilities.StringsAreEqual(datePartToUse, "\"D\""))
+                if (StringFunctions.EqualsIgnoreCase(datePartToUse, "\"D\""))
                 {
                     functionName = "Day";
                 }
-                else if (Utilities.StringsAreEqual(datePartToUse, "\"H\""))
+                else if (StringFunctions.EqualsIgnoreCase(datePartToUse, "\"H\""))
                 {
                     functionName = "Hour";
                 }
-                else if (Utilities.StringsAreEqual(datePartToUse, "\"N\""))
+                else if (StringFunctions.EqualsIgnoreCase(datePartToUse, "\"N\""))
                 {
                     functionName = "Minute";
                 }
-                else if (Utilities.StringsAreEqual(datePartToUse, "\"M\""))
+                else if (StringFunctions.EqualsIgnoreCase(datePartToUse, "\"M\""))
                 {
                     functionName = "Month";
                 }
-                else if (Utilities.StringsAreEqual(datePartToUse, "\"S\""))
+                else if (StringFunctions.EqualsIgnoreCase(datePartToUse, "\"S\""))
                 {
                     functionName = "Second";
                 }
-                else if (Utilities.StringsAreEqual(datePartToUse, "\"YYYY\""))
+                else if (StringFunctions.EqualsIgnoreCase(datePartToUse, "\"YYYY\""))
                 {
                     functionName = "Year";
                 }
@@ -2635,13 +2635,13 @@ internal static class VisualBasic
             return;
         }
 
-        if (!Utilities.CheckLengthAgainstBounds(newCode, "DateAdd".Length))
+        if (!StringFunctions.HasWordOfLength(newCode, "DateAdd".Length))
         {
             return;
         }
 
         int indexOfFunction = newCode.Length;
-        while (indexOfFunction > 0 && (indexOfFunction = Utilities.LastIndexOf(newCode, "Microsoft.VisualBasic.DateAndTime.DateAdd(", indexOfFunction - 1)) > -1)
+        while (indexOfFunction > 0 && (indexOfFunction = Extensions.LastIndexOfOrdinal(newCode, "Microsoft.VisualBasic.DateAndTime.DateAdd(", indexOfFunction - 1)) > -1)
         {
             int functionOpenParen = indexOfFunction + "Microsoft.VisualBasic.DateAndTime.DateAdd".Length; // functionOpenParen is the open parenthesis of the function itself.
             string paramList = NamespaceHelper.GetEntireParameterList(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round).Trim();
@@ -2666,27 +2666,27 @@ internal static class VisualBasic
             if (StringFunctions.IsStringLiteral(datePartToUse))
             {
                 withinQuotes = true;
-                if (Utilities.StringsAreEqual(datePartToUse, "\"D\""))
+                if (StringFunctions.EqualsIgnoreCase(datePartToUse, "\"D\""))
                 {
                     functionName = "AddDays";
                 }
-                else if (Utilities.StringsAreEqual(datePartToUse, "\"H\""))
+                else if (StringFunctions.EqualsIgnoreCase(datePartToUse, "\"H\""))
                 {
                     functionName = "AddHours";
                 }
-                else if (Utilities.StringsAreEqual(datePartToUse, "\"N\""))
+                else if (StringFunctions.EqualsIgnoreCase(datePartToUse, "\"N\""))
                 {
                     functionName = "AddMinutes";
                 }
-                else if (Utilities.StringsAreEqual(datePartToUse, "\"M\""))
+                else if (StringFunctions.EqualsIgnoreCase(datePartToUse, "\"M\""))
                 {
                     functionName = "AddMonths";
                 }
-                else if (Utilities.StringsAreEqual(datePartToUse, "\"S\""))
+                else if (StringFunctions.EqualsIgnoreCase(datePartToUse, "\"S\""))
                 {
                     functionName = "AddSeconds";
                 }
-                else if (Utilities.StringsAreEqual(datePartToUse, "\"YYYY\""))
+                else if (StringFunctions.EqualsIgnoreCase(datePartToUse, "\"YYYY\""))
                 {
                     functionName = "AddYears";
                 }
@@ -2767,12 +2767,12 @@ internal static class VisualBasic
             return;
         }
 
-        if (Utilities.IndexOfText(newCode, "Microsoft", 0, false) == -1)
+        if (StringFunctions.IndexOfWordChecked(newCode, "Microsoft", 0, false) == -1)
         {
             return;
         }
 
-        if (Utilities.IndexOfText(newCode, "Conversion", 0, false) == -1)
+        if (StringFunctions.IndexOfWordChecked(newCode, "Conversion", 0, false) == -1)
         {
             return;
         }
@@ -2798,12 +2798,12 @@ internal static class VisualBasic
             return;
         }
 
-        if (Utilities.IndexOfText(codeToModify, "Microsoft", 0, false) == -1)
+        if (StringFunctions.IndexOfWordChecked(codeToModify, "Microsoft", 0, false) == -1)
         {
             return;
         }
 
-        if (Utilities.IndexOfText(codeToModify, "DateAndTime", 0, false) == -1)
+        if (StringFunctions.IndexOfWordChecked(codeToModify, "DateAndTime", 0, false) == -1)
         {
             return;
         }
@@ -2815,7 +2815,7 @@ internal static class VisualBasic
         ReplaceVBConstantWithEscapeCharacter(ref codeToModify, "Now", "DateAndTime", dateTimeClass + ".Now");
         ReplaceVBConstantWithEscapeCharacter(ref codeToModify, "Today", "DateAndTime", dateTimeClass + ".Today");
 
-        if (codeToModify.IndexOf('(') > -1 && Utilities.IndexOfText(codeToModify, "DateValue", 0, false) > -1)
+        if (codeToModify.IndexOf('(') > -1 && StringFunctions.IndexOfWordChecked(codeToModify, "DateValue", 0, false) > -1)
         {
             int indexOfFunction = -1;
             while ((indexOfFunction = StringFunctions.IndexOfUnqualifiedWord(codeToModify, "Microsoft.VisualBasic.DateAndTime.DateValue(", indexOfFunction + 1, false, true, false)) > -1)
@@ -2863,7 +2863,7 @@ internal static class VisualBasic
         QualifyVBProperties(ref newCode, false);
 
         // This is for translating vbTab, vbCrLf, etc.
-        if (Utilities.IndexOfText(newCode, "ControlChars", 0, false) > -1)
+        if (StringFunctions.IndexOfWordChecked(newCode, "ControlChars", 0, false) > -1)
         {                                                      
             ReplaceVBConstantWithEscapeCharacter(ref newCode, "Tab", "ControlChars", "'\\t'");
             ReplaceVBConstantWithEscapeCharacter(ref newCode, "VerticalTab", "ControlChars", "'\\v'");
@@ -2901,7 +2901,7 @@ internal static class VisualBasic
                 StringFunctions.ReplaceWord(ref newCode, "(char)10", "'\\n'", true);
             }
 
-            if (Utilities.IndexOfText(newCode, "Chr", 0, false) > -1)
+            if (StringFunctions.IndexOfWordChecked(newCode, "Chr", 0, false) > -1)
             {
                 StringFunctions.ReplaceWord(ref newCode, "Chr(9)", "'\\t'", true);
                 StringFunctions.ReplaceWord(ref newCode, "Chr(11)", "'\\v'", true);
@@ -2912,7 +2912,7 @@ internal static class VisualBasic
                 StringFunctions.ReplaceWord(ref newCode, "Chr(10)", "'\\n'", true);
             }
 
-            if (newCode.IndexOf('.') > -1 && Utilities.IndexOfText(newCode, "Strings", 0, false) > -1)
+            if (newCode.IndexOf('.') > -1 && StringFunctions.IndexOfWordChecked(newCode, "Strings", 0, false) > -1)
             {
                 StringFunctions.ReplaceWord(ref newCode, "Strings.Chr(9)", "'\\t'", true);
                 StringFunctions.ReplaceWord(ref newCode, "Strings.Chr(11)", "'\\v'", true);
@@ -2922,7 +2922,7 @@ internal static class VisualBasic
                 StringFunctions.ReplaceWord(ref newCode, "Strings.Chr(13)", "'\\r'", true);
                 StringFunctions.ReplaceWord(ref newCode, "Strings.Chr(10)", "'\\n'", true);
 
-                if (Utilities.IndexOfText(newCode, "VisualBasic", 0, false) > -1)
+                if (StringFunctions.IndexOfWordChecked(newCode, "VisualBasic", 0, false) > -1)
                 {
                     StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.Strings.Chr(9)", "'\\t'", true);
                     StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.Strings.Chr(11)", "'\\v'", true);
@@ -2935,7 +2935,7 @@ internal static class VisualBasic
             }
 
             // This is for translating ('\t').ToString() to "\t".
-            if (newCode.IndexOf('.') > -1 && Utilities.IndexOfText(newCode, "ToString", 0, false) > -1)
+            if (newCode.IndexOf('.') > -1 && StringFunctions.IndexOfWordChecked(newCode, "ToString", 0, false) > -1)
             {
                 // Characters just made escapes and then ToString'd become string literals.
                 StringFunctions.ReplaceWord(ref newCode, "('\\t').ToString()", "\"\\t\"", true);
@@ -2947,7 +2947,7 @@ internal static class VisualBasic
             }
         }
 
-        if (Utilities.IndexOfText(newCode, "Constants", 0, false) > -1)
+        if (StringFunctions.IndexOfWordChecked(newCode, "Constants", 0, false) > -1)
         {
             ReplaceVBConstantWithEscapeCharacter(ref newCode, "vbTab", "Constants", "\"\\t\"");
             ReplaceVBConstantWithEscapeCharacter(ref newCode, "vbVerticalTab", "Constants", "\"\\v\"");
@@ -2994,7 +2994,7 @@ internal static class VisualBasic
     /// <param name="constantToReplaceWithin">The text that replaces the constant.</param>
     private static void ReplaceVBConstantWithEscapeCharacter(ref string newCode, string vbConstant, string namespaceOfConstant, string constantToReplaceWithin)
     {
-        if (!Utilities.CheckLengthAgainstBounds(newCode, vbConstant.Length))
+        if (!StringFunctions.HasWordOfLength(newCode, vbConstant.Length))
         {
             return;
         }
@@ -3029,17 +3029,17 @@ internal static class VisualBasic
             return;
         }
 
-        if (!Utilities.CheckLengthAgainstBounds(newCode, "Val".Length))
+        if (!StringFunctions.HasWordOfLength(newCode, "Val".Length))
         {
             return;
         }
 
-        if (!Utilities.CheckLengthAgainstBounds(newCode, "Microsoft".Length))
+        if (!StringFunctions.HasWordOfLength(newCode, "Microsoft".Length))
         {
             return;
         }
 
-        if (!Utilities.CheckLengthAgainstBounds(newCode, "Conversion".Length))
+        if (!StringFunctions.HasWordOfLength(newCode, "Conversion".Length))
         {
             return;
         }
@@ -3088,17 +3088,17 @@ internal static class VisualBasic
             return;
         }
 
-        if (!Utilities.CheckLengthAgainstBounds(newCode, "IsNumeric".Length))
+        if (!StringFunctions.HasWordOfLength(newCode, "IsNumeric".Length))
         {
             return;
         }
 
-        if (!Utilities.CheckLengthAgainstBounds(newCode, "Microsoft".Length))
+        if (!StringFunctions.HasWordOfLength(newCode, "Microsoft".Length))
         {
             return;
         }
 
-        if (!Utilities.CheckLengthAgainstBounds(newCode, "Information".Length))
+        if (!StringFunctions.HasWordOfLength(newCode, "Information".Length))
         {
             return;
         }
@@ -3145,17 +3145,17 @@ internal static class VisualBasic
             return;
         }
 
-        if (!Utilities.CheckLengthAgainstBounds(newCode, "IsDate".Length))
+        if (!StringFunctions.HasWordOfLength(newCode, "IsDate".Length))
         {
             return;
         }
 
-        if (!Utilities.CheckLengthAgainstBounds(newCode, "Microsoft".Length))
+        if (!StringFunctions.HasWordOfLength(newCode, "Microsoft".Length))
         {
             return;
         }
 
-        if (!Utilities.CheckLengthAgainstBounds(newCode, "Information".Length))
+        if (!StringFunctions.HasWordOfLength(newCode, "Information".Length))
         {
             return;
         }
@@ -3202,17 +3202,17 @@ internal static class VisualBasic
             return;
         }
 
-        if (!Utilities.CheckLengthAgainstBounds(newCode, "DateDiff".Length))
+        if (!StringFunctions.HasWordOfLength(newCode, "DateDiff".Length))
         {
             return;
         }
 
-        if (!Utilities.CheckLengthAgainstBounds(newCode, "Microsoft".Length))
+        if (!StringFunctions.HasWordOfLength(newCode, "Microsoft".Length))
         {
             return;
         }
 
-        if (!Utilities.CheckLengthAgainstBounds(newCode, "DateAndTime".Length))
+        if (!StringFunctions.HasWordOfLength(newCode, "DateAndTime".Length))
         {
             return;
         }

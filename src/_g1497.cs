@@ -379,7 +379,7 @@ internal static class _g1497
 				{
 					if (Extensions.StartsWithOrdinal(quickLine.TrimStart(), "Imports <") || Extensions.StartsWithOrdinal(quickLine.TrimStart(), "Imports<"))
 					{
-						StatusList.Contains(ConversionNote.TargetLanguageDoesNotAllowImportingXMLNamespaces);
+						StatusList.AddAStatusMessage(ConversionNote.TargetLanguageDoesNotAllowImportingXMLNamespaces);
 						quickLine = _g943._g959(quickLine);
 						// XML namespace imports have no target equivalent. The line is reported
 						// and rewritten by _g943._g959, and skips all further processing.
@@ -529,7 +529,7 @@ internal static class _g1497
 						// joins, which become real line breaks.
 						if (openStringLiteral)
 						{
-							StatusList.Contains(ConversionNote.StringLiteralCloseNotFound);
+							StatusList.AddAStatusMessage(ConversionNote.StringLiteralCloseNotFound);
 							quickLine = quickLine
 								.Replace(MultilineOpenTag, "")
 								.Replace(MultilineCloseTag, "")
@@ -1198,7 +1198,7 @@ internal static class _g1497
 							// reported.
 							if (setStatement)
 							{
-								StatusList.Contains(ConversionNote.NoEquivalentToOverloadingExponentiationOperator);
+								StatusList.AddAStatusMessage(ConversionNote.NoEquivalentToOverloadingExponentiationOperator);
 							}
 						}
 
@@ -1315,7 +1315,7 @@ internal static class _g1497
 								}
 							}
 							if (IsVB6Statement(quickLine))
-								StatusList.Contains(ConversionNote.AppConvertsFromVBDotNetNotVB6);
+								StatusList.AddAStatusMessage(ConversionNote.AppConvertsFromVBDotNetNotVB6);
 							_g1936._g1942(ref quickLine, out var enclosedComment);
 							if (enclosedComment.Length > 0)
 								singleLineComment += enclosedComment;

@@ -44,7 +44,7 @@ internal static partial class _g1598
 				// stops.
 				if (StringFunctions.EqualsIgnoreCase(IdentifierHelper.GetTrailingIdentifier(code.Substring(0, position)), Keywords.Operator))
 				{
-					StatusList.Contains(ConversionNote.NoEquivalentToOverloadingIntegerDivision);
+					StatusList.AddAStatusMessage(ConversionNote.NoEquivalentToOverloadingIntegerDivision);
 					break;
 				}
 				// The single backslash is replaced by a marker token padded with spaces; the
@@ -179,31 +179,31 @@ internal static partial class _g1598
 					if (castFunction == "CShort" || castFunction == "CInt" || castFunction == "CLng" || castFunction == "CDec" || castFunction == "CSByte" || castFunction == "CDbl" || castFunction == "CSng")
 					{
 						StringFunctions.ReplaceAt(ref code, position, 1 + closeIndex - position, "(" + argument + " ? -1 : 0)");
-						StatusList.Contains(ConversionNote.CastOfBooleanToSignedIntegerOrFloatingPoint);
+						StatusList.AddAStatusMessage(ConversionNote.CastOfBooleanToSignedIntegerOrFloatingPoint);
 						continue;
 					}
 					if (castFunction == "CUShort")
 					{
 						StringFunctions.ReplaceAt(ref code, position, 1 + closeIndex - position, "(" + argument + " ? ushort.MaxValue : 0)");
-						StatusList.Contains(ConversionNote.CastOfBooleanToUnsignedInteger);
+						StatusList.AddAStatusMessage(ConversionNote.CastOfBooleanToUnsignedInteger);
 						continue;
 					}
 					if (castFunction == "CUInt")
 					{
 						StringFunctions.ReplaceAt(ref code, position, 1 + closeIndex - position, "(" + argument + " ? uint.MaxValue : 0)");
-						StatusList.Contains(ConversionNote.CastOfBooleanToUnsignedInteger);
+						StatusList.AddAStatusMessage(ConversionNote.CastOfBooleanToUnsignedInteger);
 						continue;
 					}
 					if (castFunction == "CULng")
 					{
 						StringFunctions.ReplaceAt(ref code, position, 1 + closeIndex - position, "(" + argument + " ? ulong.MaxValue : 0)");
-						StatusList.Contains(ConversionNote.CastOfBooleanToUnsignedInteger);
+						StatusList.AddAStatusMessage(ConversionNote.CastOfBooleanToUnsignedInteger);
 						continue;
 					}
 					if (castFunction == "CByte")
 					{
 						StringFunctions.ReplaceAt(ref code, position, 1 + closeIndex - position, "(" + argument + " ? byte.MaxValue : 0)");
-						StatusList.Contains(ConversionNote.CastOfBooleanToUnsignedInteger);
+						StatusList.AddAStatusMessage(ConversionNote.CastOfBooleanToUnsignedInteger);
 						continue;
 					}
 				}
@@ -423,7 +423,7 @@ internal static partial class _g1598
 			// target language, but conversion still proceeds.
 			if (typeInfo._g273 > -1 || typeInfo._g473 > -1)
 			{
-				StatusList.Contains(ConversionNote.CTypeTargetIsGenericTypeParameter);
+				StatusList.AddAStatusMessage(ConversionNote.CTypeTargetIsGenericTypeParameter);
 			}
 			if (expression == Keywords.NullLiteral)
 			{

@@ -136,7 +136,7 @@ internal static partial class _g1598
 			if (StringFunctions.EqualsIgnoreCase (operatorMethodName, "op_Explicit"))
 			{
 				// no support for op_Explicit
-				StatusList.Contains(ConversionNote.OpExplicit);
+				StatusList.AddAStatusMessage(ConversionNote.OpExplicit);
 				continue;
 			}
 

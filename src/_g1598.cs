@@ -103,7 +103,7 @@ internal static partial class _g1598
 						// arguments, cannot use Array.Resize, so a temporary array is built and
 						// the old contents are copied in.
 						string tempArrayName = SharedHelpers.NextTempVarName;
-						StatusList.Contains(ConversionNote.BlockReproducesReDimPreserve);
+						StatusList.AddAStatusMessage(ConversionNote.BlockReproducesReDimPreserve);
 						statement = startOfStatement + objectBrackets + blanksReplacement + statementGetRemovedBrackets + " " + tempArrayName + " = new " + objectBrackets + blanksReplacement + statementGetRemoved + ";";
 						// The copy is guarded because the array being resized may not exist yet;
 						// the temporary array is assigned back in every case.
@@ -415,7 +415,7 @@ internal static partial class _g1598
 	{
 		if (StringFunctions.EqualsIgnoreCase(statement.Trim(), "base.Finalize;") || StringFunctions.EqualsIgnoreCase(statement.Trim(), "Finalize;") || StringFunctions.EqualsIgnoreCase(statement.Trim(), "base.Finalize();") || StringFunctions.EqualsIgnoreCase(statement.Trim(), "Finalize();"))
 		{
-			StatusList.Contains(ConversionNote.BaseClassFinalize);
+			StatusList.AddAStatusMessage(ConversionNote.BaseClassFinalize);
 			// A finalizer call becomes a comment and a notice is recorded, keeping the original
 			// text visible in the output.
 			statement = StringFunctions.GetLeadingWhitespace(statement) + "//" + statement.Trim();

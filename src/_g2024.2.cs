@@ -603,7 +603,7 @@ internal static partial class _g2024
 															case DeclarationType.DelegateDeclaration:
 																if (state._g2096)
 																{
-																	StatusList.Contains(ConversionNote.DelegatesWithinInterface);
+																	StatusList.AddAStatusMessage(ConversionNote.DelegatesWithinInterface);
 																}
 																else if (!state._g2094)
 																{
@@ -654,7 +654,7 @@ internal static partial class _g2024
 															case DeclarationType.EnumHeader:
 																if (state._g2096)
 																{
-																	StatusList.Contains(ConversionNote.EnumsWithinInterface);
+																	StatusList.AddAStatusMessage(ConversionNote.EnumsWithinInterface);
 																}
 																else if (!state._g2094)
 																{
@@ -824,7 +824,7 @@ internal static partial class _g2024
 																Int32 lambdaIndex = Extensions.IndexOfOrdinal(line, "=>");
 																if (lambdaIndex > -1 && !BracketHelper.IsInsideBrackets(line, lambdaIndex, BracketType.Round))
 																{
-																	StatusList.Contains(ConversionNote.CannotAssignLambdaToVar);
+																	StatusList.AddAStatusMessage(ConversionNote.CannotAssignLambdaToVar);
 																}
 															}
 														}
@@ -1058,7 +1058,7 @@ internal static partial class _g2024
 																		{
 																			if (StatusList.ShouldInsertStatusKey(ConversionNote.SelectCase))
 																			{
-																				StatusList.Contains(ConversionNote.SelectCase);
+																				StatusList.AddAStatusMessage(ConversionNote.SelectCase);
 																				line = _g943._g959(StatusList.ORIGINAL_LINE_Text);
 																				lineComplete = true;
 																			}
@@ -1215,7 +1215,7 @@ internal static partial class _g2024
 																		}
 																		else
 																		{
-																			StatusList.Contains(ConversionNote.FollowingOnErrorGotoCannotBeConverted);
+																			StatusList.AddAStatusMessage(ConversionNote.FollowingOnErrorGotoCannotBeConverted);
 																		}
 
 																		addSemicolon = false;
@@ -1235,7 +1235,7 @@ internal static partial class _g2024
 
 																		if (_g673._g674(labelName))
 																		{
-																			StatusList.Contains(ConversionNote.NumericLabels);
+																			StatusList.AddAStatusMessage(ConversionNote.NumericLabels);
 																		}
 
 																		addSemicolon = false;
@@ -1481,7 +1481,7 @@ internal static partial class _g2024
 
 														if (line.IndexOf('.') > -1 && StringFunctions.IndexOfInCode(line, "Assembly.GetManifestResourceNames", 0, false, true, false) > -1)
 														{
-															StatusList.Contains(ConversionNote.DifferentFormatsForEmbeddedResourceNames);
+															StatusList.AddAStatusMessage(ConversionNote.DifferentFormatsForEmbeddedResourceNames);
 														}
 
 														if (lineKind == DeclarationType.Other && StringFunctions.StartsWithWord(line.TrimStart(new Char[0]), Keywords.Return))
@@ -1576,7 +1576,7 @@ internal static partial class _g2024
 
 															if (StringFunctions.StartsWithWord(line.TrimStart(new Char[0]), Keywords.ReDim, false, false))
 															{
-																StatusList.Contains(ConversionNote.ReDimCouldNotBeResolved);
+																StatusList.AddAStatusMessage(ConversionNote.ReDimCouldNotBeResolved);
 															}
 
 															_g1559._g1571(ref line);

@@ -155,7 +155,7 @@ internal static partial class _g2024
 
                                             if (usedBeforeDefine)
                                             {
-                                                StatusList.Contains(ConversionNote.TestForThisDefineOccursBeforeTheDefine);
+                                                StatusList.AddAStatusMessage(ConversionNote.TestForThisDefineOccursBeforeTheDefine);
                                             }
                                             else
                                             {

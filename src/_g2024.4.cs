@@ -441,7 +441,7 @@ internal static partial class _g2024
         // A class declared inside an interface is reported, not converted normally.
         if (state._g2096)
         {
-            StatusList.Contains(ConversionNote.ClassesWithinInterface);
+            StatusList.AddAStatusMessage(ConversionNote.ClassesWithinInterface);
         }
         else if (!state._g2094)
         {
@@ -519,7 +519,7 @@ internal static partial class _g2024
     {
         if (state._g2096)
         {
-            StatusList.Contains(ConversionNote.StructuresWithinInterface);
+            StatusList.AddAStatusMessage(ConversionNote.StructuresWithinInterface);
         }
         else if (!state._g2094)
         {

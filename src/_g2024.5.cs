@@ -288,7 +288,7 @@ internal static partial class _g2024
         // first declaration.
         if (state._g2096)
         {
-            StatusList.Contains(ConversionNote.InterfaceWithinInterface);
+            StatusList.AddAStatusMessage(ConversionNote.InterfaceWithinInterface);
         }
         else if (!state._g2094)
         {
@@ -571,7 +571,7 @@ internal static partial class _g2024
                 // The declaration is queued for output at class level, and the original line is
                 // replaced by the generated note text.
                 movedDeclarations.Add(new Copyright_LorriVik_g2425(lineChangeForOperationAdded, preprocessorFlag));
-                StatusList.Contains(ConversionNote.LocalStaticVariableMovedToClassLevel);
+                StatusList.AddAStatusMessage(ConversionNote.LocalStaticVariableMovedToClassLevel);
                 line = _g943._g959(StatusList.ORIGINAL_LINE_Text);
 
                 // The declaration has been consumed here, so the pending flag must not carry over

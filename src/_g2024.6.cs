@@ -439,13 +439,13 @@ internal static partial class _g2024
 						{
 							if (StringFunctions.EqualsIgnoreCase(trimmed, "RESUME"))
 							{
-								StatusList.Contains(ConversionNote.ResumeStatementNotConverted);
+								StatusList.AddAStatusMessage(ConversionNote.ResumeStatementNotConverted);
 								appendSemicolon = false;
 								return;
 							}
 							else if (StringFunctions.EqualsIgnoreCase(trimmed, "RESUME NEXT"))
 							{
-								StatusList.Contains(ConversionNote.ResumeNextStatementNotConverted);
+								StatusList.AddAStatusMessage(ConversionNote.ResumeNextStatementNotConverted);
 								appendSemicolon = false;
 								return;
 							}
@@ -454,13 +454,13 @@ internal static partial class _g2024
 						{
 							if (StringFunctions.EqualsIgnoreCase(trimmed, "ON ERROR RESUME NEXT"))
 							{
-								StatusList.Contains(ConversionNote.OnErrorResumeNextStatementNotConverted);
+								StatusList.AddAStatusMessage(ConversionNote.OnErrorResumeNextStatementNotConverted);
 								appendSemicolon = false;
 								return;
 							}
 							else if (StringFunctions.EqualsIgnoreCase(trimmed, "ON ERROR GOTO -1"))
 							{
-								StatusList.Contains(ConversionNote.OnErrorGotoNegativeOneNotConverted);
+								StatusList.AddAStatusMessage(ConversionNote.OnErrorGotoNegativeOneNotConverted);
 								appendSemicolon = false;
 								return;
 							}

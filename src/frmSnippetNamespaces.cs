@@ -50,7 +50,7 @@ internal class frmSnippetNamespaces : System.Windows.Forms.Form
 		if (strAdditionalImports.Length > 0)
 		{
 			// Blank lines are ignored, but each non-blank line must pass both checks.
-			string[] strNameSpaces = StringUtilities.SplitLines(strAdditionalImports);
+			string[] strNameSpaces = StringFunctions.SplitLines(strAdditionalImports);
 
 			foreach (string strItem in strNameSpaces)
 			{

@@ -21,7 +21,7 @@ namespace InstantCSharp
             // stays valid and the scan can go on from startIndex + 1.
             while ((startIndex = Strings.IndexOf(p_line, '(', startIndex + 1, false)) > -1)
             {
-                int endIndex = StringFunctions.getMatchingEndIndex(p_line, startIndex, BracketChar.Round);
+                int endIndex = BracketHelper.FindMatchingClose(p_line, startIndex, BracketType.Round);
                 if (endIndex > -1)
                 {
                     string enclosedType = p_line.Substring(startIndex, 1 + endIndex - startIndex).Trim();
@@ -112,7 +112,7 @@ namespace InstantCSharp
                 int openIndex = p_line.IndexOf('(', startIndex);
                 if (openIndex > -1)
                 {
-                    string arguments = StringFunctions.GetTextBetweenBrackets(p_line, openIndex, endIndex - 1).Trim();
+                    string arguments = BracketHelper.GetBracketContents(p_line, openIndex, endIndex - 1).Trim();
                     if (arguments.Length > 0)
                         return GetInferredTypeArguments(arguments, parameters);
                 }
@@ -276,15 +276,15 @@ namespace InstantCSharp
                         // int with "()" gives List<int[]>.
                         if (generics_key.Length > 0 && Extensions.EndsWith(keyTypeName, ']'))
                         {
-                            int arrayStart = StringFunctions.getMatchingStartIndex(keyTypeName, keyTypeName.Length - 1,
-                                BracketChar.Square);
+                            int arrayStart = BracketHelper.FindMatchingOpen(keyTypeName, keyTypeName.Length - 1,
+                                BracketType.Square);
                             string arrayPart = keyTypeName.Substring(arrayStart);
                             resolvedType = type_name + "<" + typeArgument + arrayPart + ">";
                         }
                         else if (generics_key.Length > 0 && Extensions.EndsWith(keyTypeName, ')'))
                         {
-                            int arrayStart = StringFunctions.getMatchingStartIndex(keyTypeName, keyTypeName.Length - 1,
-                                BracketChar.Round);
+                            int arrayStart = BracketHelper.FindMatchingOpen(keyTypeName, keyTypeName.Length - 1,
+                                BracketType.Round);
                             string arrayPart = keyTypeName.Substring(arrayStart);
                             // The array part in the Of form uses round brackets, so it is
                             // rewritten to square brackets before it goes inside the angle-bracket
@@ -328,15 +328,15 @@ namespace InstantCSharp
                             string keyTypeName = GetBaseTypeNameFromKey(generics_key);
                             if (Extensions.EndsWith(keyTypeName, ']'))
                             {
-                                int arrayStart = StringFunctions.getMatchingStartIndex(keyTypeName,
-                                    keyTypeName.Length - 1, BracketChar.Square);
+                                int arrayStart = BracketHelper.FindMatchingOpen(keyTypeName,
+                                    keyTypeName.Length - 1, BracketType.Square);
                                 string arrayPart = keyTypeName.Substring(arrayStart);
                                 resolvedType = type_name + "<" + typeArgument + arrayPart + ">";
                             }
                             else if (Extensions.EndsWith(keyTypeName, ')'))
                             {
-                                int arrayStart = StringFunctions.getMatchingStartIndex(keyTypeName,
-                                    keyTypeName.Length - 1, BracketChar.Round);
+                                int arrayStart = BracketHelper.FindMatchingOpen(keyTypeName,
+                                    keyTypeName.Length - 1, BracketType.Round);
                                 string arrayPart = keyTypeName.Substring(arrayStart);
                                 ConvertUndefinedTypesKeyToBrackets(ref arrayPart);
                                 resolvedType = type_name + "<" + typeArgument + arrayPart + ">";
@@ -480,7 +480,7 @@ namespace InstantCSharp
 
             if (start > -1 && str.Substring(start).TrimStart(new char[0]).StartsWith("(Of "))
             {
-                int end = StringFunctions.getMatchingEndIndex(str, start, BracketChar.Round);
+                int end = BracketHelper.FindMatchingClose(str, start, BracketType.Round);
 
                 if (end > -1)
                     return str.Substring(start, 1 + end - start);
@@ -491,7 +491,7 @@ namespace InstantCSharp
                 start = str.IndexOf('<');
                 if (start > -1)
                 {
-                    int end = StringFunctions.getMatchingEndAngleIndex(str, start);
+                    int end = BracketHelper.FindClosingAngleBracket(str, start);
                     if (end > -1)
                         return str.Substring(start, 1 + end - start);
                 }
@@ -600,7 +600,7 @@ namespace InstantCSharp
             // start.
             while (startIndex < p_line.Length - 1 && (startIndex = Strings.IndexOf(p_line, '<', startIndex + 1, false)) > -1)
             {
-                int endIndex = StringFunctions.getMatchingEndAngleIndex(p_line, startIndex);
+                int endIndex = BracketHelper.FindClosingAngleBracket(p_line, startIndex);
                 if (endIndex > -1)
                 {
                     // A space is inserted after the key when it is followed directly by an
@@ -628,7 +628,7 @@ namespace InstantCSharp
             int startIndex = Strings.IndexOf(p_line, '<', 0, false);
             if (startIndex > -1)
             {
-                int endIndex = StringFunctions.getMatchingEndAngleIndex(p_line, startIndex);
+                int endIndex = BracketHelper.FindClosingAngleBracket(p_line, startIndex);
                 if (endIndex > -1)
                 {
                     if (endIndex + 1 < p_line.Length && p_line[endIndex + 1] != ' ' && p_line[endIndex + 1] != '.')
@@ -654,7 +654,7 @@ namespace InstantCSharp
                 while (startIndex < p_line.Length - 1 &&
                        (startIndex = Strings.IndexOf(p_line, "(Of ", startIndex + 1, false, true, false)) > -1)
                 {
-                    int endIndex = StringFunctions.getMatchingEndIndex(p_line, startIndex, BracketChar.Round);
+                    int endIndex = BracketHelper.FindMatchingClose(p_line, startIndex, BracketType.Round);
                     if (endIndex > -1)
                     {
                         if (endIndex + 1 < p_line.Length && p_line[endIndex + 1] != ' ' && p_line[endIndex + 1] != '.')
@@ -680,7 +680,7 @@ namespace InstantCSharp
                 int startIndex = Strings.IndexOf(p_line, "(Of ", 0, false, true, false);
                 if (startIndex > -1)
                 {
-                    int endIndex = StringFunctions.getMatchingEndIndex(p_line, startIndex, BracketChar.Round);
+                    int endIndex = BracketHelper.FindMatchingClose(p_line, startIndex, BracketType.Round);
                     if (endIndex > -1)
                     {
                         if (endIndex + 1 < p_line.Length && p_line[endIndex + 1] != ' ' && p_line[endIndex + 1] != '.')
@@ -755,7 +755,7 @@ namespace InstantCSharp
                 while ((startIndex = Strings.IndexOf(converted, "(Of ", startIndex + 1, false,
                            !(App.SourceCodeType == CodeType.VBCode), false)) > -1)
                 {
-                    int endIndex = StringFunctions.getMatchingEndIndex(converted, startIndex, BracketChar.Round);
+                    int endIndex = BracketHelper.FindMatchingClose(converted, startIndex, BracketType.Round);
                     if (endIndex > -1)
                     {
                         Strings.ReplaceAt(ref converted, endIndex, 1, ">");
@@ -783,7 +783,7 @@ namespace InstantCSharp
                 if (p_key[p_key.Length - 1] != '>')
                     return "";
 
-                string within_brackets = StringFunctions.GetTextBetweenBrackets(p_key, 0, BracketChar.Angle).Trim();
+                string within_brackets = BracketHelper.GetBracketContents(p_key, 0, BracketType.Angle).Trim();
 
                 if (within_brackets.Length > 0)
                 {
@@ -801,7 +801,7 @@ namespace InstantCSharp
                 if (p_key[p_key.Length - 1] != ')')
                     return "";
 
-                string within_brackets = StringFunctions.GetTextBetweenBrackets(p_key, 0, BracketChar.Round).Trim();
+                string within_brackets = BracketHelper.GetBracketContents(p_key, 0, BracketType.Round).Trim();
 
                 if (within_brackets.Length > 0)
                 {
@@ -829,7 +829,7 @@ namespace InstantCSharp
                 if (p_key[p_key.Length - 1] != '>')
                     return "";
 
-                return StringFunctions.GetTextBetweenBrackets(p_key, 0, BracketChar.Angle).Trim();
+                return BracketHelper.GetBracketContents(p_key, 0, BracketType.Angle).Trim();
             }
             else if (Strings.StartsWith(p_key, "(Of ", false, false))
             {
@@ -838,7 +838,7 @@ namespace InstantCSharp
 
                 // Substring assumes the inner text starts with "Of ", which the StartsWith check
                 // above ensures.
-                return StringFunctions.GetTextBetweenBrackets(p_key, 0, BracketChar.Round).Trim().Substring("Of ".Length).Trim();
+                return BracketHelper.GetBracketContents(p_key, 0, BracketType.Round).Trim().Substring("Of ".Length).Trim();
             }
             return "";
         }
@@ -849,7 +849,7 @@ namespace InstantCSharp
 
             if (startIndex > -1)
             {
-                int endIndex = StringFunctions.getMatchingEndIndex(p_line, startIndex, BracketChar.Round);
+                int endIndex = BracketHelper.FindMatchingClose(p_line, startIndex, BracketType.Round);
                 if (endIndex > -1)
                     return p_line.Substring(startIndex, (1 + endIndex - startIndex));
             }
@@ -872,14 +872,14 @@ namespace InstantCSharp
             if (startIndex > str.IndexOf('('))
                 return null;
 
-            int endIndex = StringFunctions.getMatchingEndIndex(str, startIndex, BracketChar.Round);
+            int endIndex = BracketHelper.FindMatchingClose(str, startIndex, BracketType.Round);
 
             if (endIndex == -1)
                 return null;
 
             var retParams = new List<string>();
 
-            string str_within_bracket = StringFunctions.GetTextBetweenBrackets(str, startIndex, endIndex);
+            string str_within_bracket = BracketHelper.GetBracketContents(str, startIndex, endIndex);
             Strings.Replace(ref str_within_bracket, StaticStrings.InstantCSharpCommentString + " ", "", false, false, false);
 
             foreach (string str_param in Strings.Split(str_within_bracket, ',', false))
@@ -929,7 +929,7 @@ namespace InstantCSharp
                         if (Strings.GetNextNonSpaceChar(str, parenthesesIndex) == '{')
                         {
                             int curlyIndex = str.IndexOf('{', parenthesesIndex);
-                            basesStr = StringFunctions.GetTextBetweenBrackets(str, curlyIndex, BracketChar.Curly).Trim();
+                            basesStr = BracketHelper.GetBracketContents(str, curlyIndex, BracketType.Curly).Trim();
                         }
                         else
                             basesStr = Declarations.RemoveUndefinedTypesKeyFromOneTypeNameOnly(str, parenthesesIndex, QualifierType.None).Trim();

@@ -43,7 +43,7 @@ namespace LorriVik
             // bracket is found, the result is an empty string, not the raw text.
             if (fieldName.EndsWith(")", StringComparison.Ordinal))
             {
-                int pp = Brackets.OpenOfTrailingGroup(fieldName, fieldName.Length - 1, BracketType.Round);
+                int pp = BracketHelper.FindMatchingOpen(fieldName, fieldName.Length - 1, BracketType.Round);
                 if (pp > -1)
                     return cUtil.Trim(fieldName.Substring(0, pp));
                 else
@@ -213,7 +213,7 @@ namespace LorriVik
                 {
                     // For a Nullable such as Nullable<Double>, the type inside the angle brackets
                     // is checked instead of Nullable itself.
-                    string temp = Brackets.Contents(typeArguments, 0, BracketType.Angle).Trim();
+                    string temp = BracketHelper.GetBracketContents(typeArguments, 0, BracketType.Angle).Trim();
                     checkedTypeName = temp;
                 }
                 else
@@ -256,7 +256,7 @@ namespace LorriVik
 
             string expression;
             if (Extensions.StartsWith(selectExpression, '('))
-                expression = Brackets.Contents(selectExpression, 0, BracketType.Round).Trim();
+                expression = BracketHelper.GetBracketContents(selectExpression, 0, BracketType.Round).Trim();
             else
                 expression = selectExpression;
 
@@ -517,7 +517,7 @@ namespace LorriVik
             if (cUtil.PrevNonSpaceChar(lineText, parenPos - 1) == '>')
             {
                 genericEnd = lineText.LastIndexOf('>', parenPos);
-                parenPos = Brackets.MatchingOpen(lineText, genericEnd, BracketType.Angle);
+                parenPos = BracketHelper.FindMatchingOpen(lineText, genericEnd, BracketType.Angle);
                 if (parenPos == -1)
                     return "";
             }
@@ -552,7 +552,7 @@ namespace LorriVik
                 string typeName = LineUtil.ExpressionAfter(lineText, asPos + Keywords.As.Length, ScanDirection.None).Trim();
                 if (Extensions.EndsWith(typeName, ')') && !cUtil.StartsWithIgnoreCase(typeName, "New "))
                 {
-                    int openPos = Brackets.MatchingOpen(typeName, typeName.Length - 1, BracketType.Round);
+                    int openPos = BracketHelper.FindMatchingOpen(typeName, typeName.Length - 1, BracketType.Round);
                     if (openPos > -1 && !cUtil.StartsWithIgnoreCase(typeName.Substring(openPos), "(Of "))
                         return true;
                 }
@@ -614,7 +614,7 @@ namespace LorriVik
 
                 // "(Of T)" style types are flagged only when the whole text is one bracketed
                 // group. "(a)(b)" is not flagged.
-                if (Extensions.StartsWith(returnType, '(') && Extensions.EndsWith(returnType, ')') && Brackets.MatchingClose(returnType, 0, BracketType.Round) == returnType.Length - 1)
+                if (Extensions.StartsWith(returnType, '(') && Extensions.EndsWith(returnType, ')') && BracketHelper.FindMatchingClose(returnType, 0, BracketType.Round) == returnType.Length - 1)
                     isParenthesized = true;
 
                 return returnType;
@@ -635,7 +635,7 @@ namespace LorriVik
             int ofPos = cUtil.Find(lineText, "(Of ", 0, false, true, false);
             if (ofPos > -1)
             {
-                int closePos = Brackets.MatchingClose(lineText, ofPos, BracketType.Round);
+                int closePos = BracketHelper.FindMatchingClose(lineText, ofPos, BracketType.Round);
                 if (closePos > -1)
                     return lineText.Substring(ofPos, 1 + closePos - ofPos);
             }
@@ -878,7 +878,7 @@ namespace LorriVik
             if (afterType < lineText.Length && cUtil.StartsWithIgnoreCase(lineText.Substring(afterType).TrimStart(), "(Of "))
             {
                 int openPos = lineText.IndexOf('(', afterType);
-                int closePos = Brackets.MatchingClose(lineText, openPos, BracketType.Round);
+                int closePos = BracketHelper.FindMatchingClose(lineText, openPos, BracketType.Round);
                 typeArguments = lineText.Substring(openPos, 1 + closePos - openPos);
                 return;
             }
@@ -893,7 +893,7 @@ namespace LorriVik
                 string modifiers, parameterName, typeName, defaultValue, attributes;
                 bool isByRef, isOptional, isParamArray;
                 string extra;
-                ParameterParser.Parse(Brackets.Contents(lineText, parenPos, BracketType.Round), false, out modifiers, out parameterName, out typeName, out defaultValue, out isByRef, out isOptional, out attributes, out isParamArray, "", out extra);
+                ParameterParser.Parse(BracketHelper.GetBracketContents(lineText, parenPos, BracketType.Round), false, out modifiers, out parameterName, out typeName, out defaultValue, out isByRef, out isOptional, out attributes, out isParamArray, "", out extra);
                 return parameterName;
             }
             return "";
@@ -1122,7 +1122,7 @@ namespace LorriVik
                 if (openPos == -1)
                     return false;
 
-                int closePos = Brackets.MatchingClose(lineText, openPos, BracketType.Round);
+                int closePos = BracketHelper.FindMatchingClose(lineText, openPos, BracketType.Round);
                 if (closePos > -1)
                 {
                     string rest = lineText.Substring(closePos + 1).TrimStart();
@@ -1175,7 +1175,7 @@ namespace LorriVik
                             {
                                 if (found_ch == '(')
                                 {
-                                    startingPos = Brackets.MatchingClose(lineText, startingPos, BracketType.Round);
+                                    startingPos = BracketHelper.FindMatchingClose(lineText, startingPos, BracketType.Round);
                                     if (startingPos == -1)
                                         return;
                                     // Records when a bracketed group is followed by IsNot, as in
@@ -1185,7 +1185,7 @@ namespace LorriVik
                                 }
                                 else if (found_ch == '[')
                                 {
-                                    startingPos = Brackets.MatchingClose(lineText, startingPos, BracketType.Square);
+                                    startingPos = BracketHelper.FindMatchingClose(lineText, startingPos, BracketType.Square);
                                     if (startingPos == -1)
                                         return;
                                 }
@@ -1430,7 +1430,7 @@ namespace LorriVik
                 if (cUtil.StartsWithIgnoreCase(lineText.TrimStart(), Keywords.For) || cUtil.StartsWithIgnoreCase(lineText.TrimStart(), Keywords.Using))
                 {
                     int openPos = lineText.IndexOf('(');
-                    int closePos = Brackets.MatchingClose(lineText, openPos, BracketType.Round);
+                    int closePos = BracketHelper.FindMatchingClose(lineText, openPos, BracketType.Round);
                     // For a For or Using header, the outermost brackets are removed. If idx is
                     // then no longer inside brackets, the '=' sits at the top level of the header.
                     // idx - 1 allows for the removed opening bracket.
@@ -1523,7 +1523,7 @@ namespace LorriVik
                     isArrayArgument = true;
                 else if (argument.Length > 0 && argument[argument.Length - 1] == ')')
                 {
-                    int openPos = Brackets.MatchingOpen(argument, argument.Length - 1, BracketType.Round);
+                    int openPos = BracketHelper.FindMatchingOpen(argument, argument.Length - 1, BracketType.Round);
                     if (openPos > -1)
                     {
                         // An argument that is entirely one bracketed expression, as in "(x)", is a
@@ -1601,7 +1601,7 @@ namespace LorriVik
                 return -1;    //none found
             }
 
-            int endOfArgsPos = Brackets.MatchingClose(lineText, parenPos, BracketType.Round);
+            int endOfArgsPos = BracketHelper.FindMatchingClose(lineText, parenPos, BracketType.Round);
             bool otherCase = true;
             while (otherCase)
             {
@@ -1609,7 +1609,7 @@ namespace LorriVik
                 {
                     if (lineText[endOfArgsPos + 1] == '(')
                     {
-                        endOfArgsPos = Brackets.MatchingClose(lineText, endOfArgsPos + 1, BracketType.Round);
+                        endOfArgsPos = BracketHelper.FindMatchingClose(lineText, endOfArgsPos + 1, BracketType.Round);
                     }
                     else
                     {
@@ -1808,7 +1808,7 @@ namespace LorriVik
                     if (Extensions.StartsWithOrdinal(signature.Substring(argsPos + Keywords.EventArgs.Length).TrimStart(), "(Of "))
                     {
                         int ofPos = Extensions.IndexOfOrdinal(signature, "(Of ", argsPos);
-                        int closePos = Brackets.MatchingClose(signature, ofPos, BracketType.Round);
+                        int closePos = BracketHelper.FindMatchingClose(signature, ofPos, BracketType.Round);
                         if (closePos > -1)
                             genericArguments = signature.Substring(ofPos, 1 + closePos - ofPos);
                     }
@@ -1828,7 +1828,7 @@ namespace LorriVik
             // IsNonSwitchableType.
             if (typeArguments.Length > 0 && VariableTypes.IsNullable(typeName))
             {
-                string innerType = Brackets.Contents(typeArguments, 0, BracketType.Angle).Trim();
+                string innerType = BracketHelper.GetBracketContents(typeArguments, 0, BracketType.Angle).Trim();
                 return Members.IsValueType(innerType);
             }
             return Members.IsValueType(typeName);
@@ -1866,7 +1866,7 @@ namespace LorriVik
             if (openPos == -1)
                 return -1;
 
-            int closePos = Brackets.MatchingAngleClose(lineText, openPos);
+            int closePos = BracketHelper.FindClosingAngleBracket(lineText, openPos);
             bool otherCase = true;
             while (otherCase)
             {
@@ -1878,7 +1878,7 @@ namespace LorriVik
                     if (cUtil.NextNonSpaceChar(lineText, closePos + 1) == '<')
                     {
                         int nextOpenPos = lineText.IndexOf('<', closePos + 1);
-                        closePos = Brackets.MatchingAngleClose(lineText, nextOpenPos);
+                        closePos = BracketHelper.FindClosingAngleBracket(lineText, nextOpenPos);
                     }
                     else
                     {
@@ -1994,7 +1994,7 @@ namespace LorriVik
                     int openPos = lineText.IndexOf('(', afterName);
                     if (cUtil.StartsWithIgnoreCase(lineText.Substring(openPos), "(Of ", false, true))
                     {
-                        int closePos = Brackets.MatchingClose(lineText, openPos, BracketType.Round);
+                        int closePos = BracketHelper.FindMatchingClose(lineText, openPos, BracketType.Round);
                         if (closePos == -1)
                             return afterName;
 
@@ -2006,13 +2006,13 @@ namespace LorriVik
                     }
                     // When MatchingClose fails it gives -1, so this returns 0. Callers should not
                     // take 0 as a valid end.
-                    return 1 + Brackets.MatchingClose(lineText, openPos, BracketType.Round);
+                    return 1 + BracketHelper.FindMatchingClose(lineText, openPos, BracketType.Round);
                 }
 
                 if (nextChar == '<')
                 {
                     int angleOpenPos = lineText.IndexOf('<', afterName);
-                    int angleClosePos = Brackets.MatchingGenericClose(lineText, angleOpenPos);
+                    int angleClosePos = BracketHelper.FindGenericClose(lineText, angleOpenPos);
                     if (angleClosePos == -1)
                         return afterName;
 
@@ -2023,7 +2023,7 @@ namespace LorriVik
                     else
                         return angleClosePos + 1;
 
-                    return 1 + Brackets.MatchingClose(lineText, argumentsOpenPos, BracketType.Round);
+                    return 1 + BracketHelper.FindMatchingClose(lineText, argumentsOpenPos, BracketType.Round);
                 }
                 return afterName;
             }

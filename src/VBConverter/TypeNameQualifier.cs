@@ -189,7 +189,7 @@ namespace VBConverter
 
             // Imports and Namespace lines name namespaces rather than types, so prefixing them
             // would corrupt the statement.
-            if (StringHelper.IndexOfKeyword(line, Keywords.Imports, 0, false) > -1 || StringHelper.IndexOfKeyword(line, Keywords.Namespace, 0, false) > -1)
+            if (StringFunctions.IndexOfUnqualifiedWordChecked(line, Keywords.Imports, 0, false) > -1 || StringFunctions.IndexOfUnqualifiedWordChecked(line, Keywords.Namespace, 0, false) > -1)
             {
                 return;
             }
@@ -227,7 +227,7 @@ namespace VBConverter
                 string name = type.Name;
                 bool reservedNameChecked = false;
                 int index = searchStart;
-                while ((index = StringHelper.IndexOfIdentifier(line, name, index + 1, false)) > -1)
+                while ((index = StringFunctions.IndexOfUnqualifiedWordChecked(line, name, index + 1, false)) > -1)
                 {
                     bool isQualified, alreadyQualified;
                     string qualifier;

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 
-namespace melnetor
-	{
 	#region Status Type
 
 	/// <summary>
@@ -11,10 +9,10 @@ namespace melnetor
 	class Status
 		{
 		internal string Message;
-		internal StatusType Type;
+		internal ConversionErrorLogger.LogType Type;
 		internal bool DisplayMessage;
 
-		internal Status(string theMessage, StatusType theStatusType, bool theDisplayMessageBool)
+		internal Status(string theMessage, ConversionErrorLogger.LogType theStatusType, bool theDisplayMessageBool)
 			{
 			Message = theMessage;
 			Type = theStatusType;
@@ -27,7 +25,7 @@ namespace melnetor
 		/// This builds the option name that enables or disables a key, for example
 		/// "InvalidSyntax-display message".
 		/// </summary>
-		internal static string LabelText(StatusKey Key)
+		internal static string LabelText(ConversionNote Key)
 			{
 			return Key + "-display message";
 			}
@@ -43,12 +41,11 @@ namespace melnetor
 		{
 		#region Status Message List
 
-		internal static void PopulateTheList(Dictionary<StatusKey, Status> StatusMessageList)
+		internal static void PopulateTheList(Dictionary<ConversionNote, Status> StatusMessageList)
 			{
 			// InvalidSyntax has DisplayMessage false, so it never brings in the original line.
-			StatusMessageList.Add(StatusKey.InvalidSyntax, new Status("The following line uses invalid syntax:", StatusType.ToDo, false));
+			StatusMessageList.Add(ConversionNote.InvalidSyntax, new Status("The following line uses invalid syntax:", ConversionErrorLogger.LogType.ToDo, false));
 			}
 
 		#endregion
 		}
-	}

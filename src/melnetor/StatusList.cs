@@ -5,8 +5,6 @@ using System.Diagnostics;
 
 using System.Linq;
 
-namespace melnetor
-	{
 	#region Status List
 
 	/// <summary>
@@ -25,14 +23,14 @@ namespace melnetor
 		static bool hasBeenIncluded = false;
 		static string theOriginalLineOfText;
 		static List<string> theStatusList = new List<string>();
-		static HashSet<StatusKey> theDistinctStatusHash = new HashSet<StatusKey>();
-		static Dictionary<StatusKey, Status> theStatusMessageList = new Dictionary<StatusKey, Status>();
+		static HashSet<ConversionNote> theDistinctStatusHash = new HashSet<ConversionNote>();
+		static Dictionary<ConversionNote, Status> theStatusMessageList = new Dictionary<ConversionNote, Status>();
 
 		#region theStatusMessageList
 
 		// Status messages are stored in their respective classes
 		// This is the list of all messages that could be added to the final code
-		static internal Dictionary<StatusKey, Status> theDictionary { get { return theStatusMessageList; } }
+		static internal Dictionary<ConversionNote, Status> theDictionary { get { return theStatusMessageList; } }
 
 		#endregion //theStatusMessageList
 
@@ -44,7 +42,7 @@ namespace melnetor
 		/// </summary>
 		static StatusList()
 			{
-			StatusMessageLists.PopulateTheList(theStatusMessageList);
+			StatusMessageList.PopulateTheList(theStatusMessageList);
 			}
 
 		#endregion
@@ -141,7 +139,7 @@ namespace melnetor
 				// A newline separates entries only when theText already holds text, so an empty
 				// builder gets no leading blank line.
 				if (theText.Length > 0)
-					theText.Append(TextFunctions.NewLine);
+					theText.Append(StringFunctions.NewLine);
 
 				theText.Append("//" + theStatusList[i]);
 				}
@@ -155,7 +153,7 @@ namespace melnetor
 			for (int i = 0; i < theStatusList.Count; i++)
 				{
 				if (theText.Length > 0)
-					theText.Append(TextFunctions.NewLine);
+					theText.Append(StringFunctions.NewLine);
 
 				theText.Append(LineStart + "//" + theStatusList[i]);
 				}
@@ -212,7 +210,7 @@ namespace melnetor
 
 		#region Check if Status Message Should Be Inserted
 
-		static internal bool ShouldInsertStatusKey(StatusKey theStatusMessageKey)
+		static internal bool ShouldInsertStatusKey(ConversionNote theStatusMessageKey)
 			{
 			// A key with no entry in the message dictionary is never inserted; otherwise the
 			// per-key option, named as in Status.LabelText, decides, and it counts as enabled when
@@ -227,7 +225,7 @@ namespace melnetor
 
 		#region Remove Status Message
 
-		internal static void RemoveAStatusMessage(StatusKey theStatusMessageKey)
+		internal static void RemoveAStatusMessage(ConversionNote theStatusMessageKey)
 			{
 			// The key and its formatted text are removed independently. The dictionary lookup
 			// below throws for a key that has no registered message.
@@ -260,7 +258,7 @@ namespace melnetor
 
 		#region Check if A Set Contains a Status Message
 
-		static internal bool Contains(StatusKey theStatusMessageKey)
+		static internal bool Contains(ConversionNote theStatusMessageKey)
 			{
 			return theDistinctStatusHash.Contains(theStatusMessageKey);
 			}
@@ -269,12 +267,12 @@ namespace melnetor
 
 		#region Add Status Message
 
-		static internal void AddAStatusMessage(StatusKey theStatusMessageKey)
+		static internal void AddAStatusMessage(ConversionNote theStatusMessageKey)
 			{
 			AddAStatusMessage(theStatusMessageKey, "");
 			}
 
-		static internal void AddAStatusMessage(StatusKey theStatusMessageKey, string StatusMessageExtension)
+		static internal void AddAStatusMessage(ConversionNote theStatusMessageKey, string StatusMessageExtension)
 			{
 			if (modFunctions.StopConversions)
 				return;
@@ -315,12 +313,12 @@ namespace melnetor
 				IncludeCommentWithOriginalText();
 			}
 
-		static internal void AddAStatusMessage(StatusType theMessageType, string theOriginalMessage)
+		static internal void AddAStatusMessage(ConversionErrorLogger.LogType theMessageType, string theOriginalMessage)
 			{
 			AddAStatusMessage(theMessageType, theOriginalMessage, "");
 			}
 
-		static internal void AddAStatusMessage(StatusType theMessageType, string theOriginalMessage, string StatusMessageExtension)
+		static internal void AddAStatusMessage(ConversionErrorLogger.LogType theMessageType, string theOriginalMessage, string StatusMessageExtension)
 			{
 			if (modFunctions.StopConversions)
 				return;
@@ -351,12 +349,12 @@ namespace melnetor
 
 		#region AddAStatusMessage
 
-		static internal void AddAStatusMessage(StringBuilder theText, StatusKey theStatusMessageKey)
+		static internal void AddAStatusMessage(StringBuilder theText, ConversionNote theStatusMessageKey)
 			{
 			AddAStatusMessage(theText, theStatusMessageKey, "");
 			}
 
-		static internal void AddAStatusMessage(StringBuilder theText, StatusKey theStatusMessageKey, string StatusMessageExtension)
+		static internal void AddAStatusMessage(StringBuilder theText, ConversionNote theStatusMessageKey, string StatusMessageExtension)
 			{
 			if (modFunctions.StopConversions)
 				return;
@@ -372,7 +370,7 @@ namespace melnetor
 			// The newline is appended before the template checks, so a rejected message can still
 			// leave a trailing line break in theText.
 			if (theText.Length > 0)
-				theText.Append(TextFunctions.NewLine);
+				theText.Append(StringFunctions.NewLine);
 
 			string theStatusMessage = GetTheOriginalStatusMessage(theStatusMessageList[theStatusMessageKey].Message, theStatusMessageList[theStatusMessageKey].Type);
 
@@ -391,7 +389,7 @@ namespace melnetor
 				IncludeCommentWithOriginalText(theText);
 			}
 
-		static internal void AddAStatusMessage(StringBuilder theText, StatusType theMessageType, string theOriginalMessage)
+		static internal void AddAStatusMessage(StringBuilder theText, ConversionErrorLogger.LogType theMessageType, string theOriginalMessage)
 			{
 			if (modFunctions.StopConversions)
 				return;
@@ -402,12 +400,12 @@ namespace melnetor
 			AddToTheStatusCount(theMessageType);
 
 			if (theText.Length > 0)
-				theText.Append(TextFunctions.NewLine);
+				theText.Append(StringFunctions.NewLine);
 
 			theText.Append("//" + GetTheOriginalStatusMessage(theOriginalMessage, theMessageType));
 			}
 
-		static internal void AddAStatusMessage(List<string> theTextList, StatusKey theStatusMessageKey)
+		static internal void AddAStatusMessage(List<string> theTextList, ConversionNote theStatusMessageKey)
 			{
 			if (modFunctions.StopConversions)
 				return;
@@ -440,7 +438,7 @@ namespace melnetor
 				}
 			}
 
-		static internal void AddAStatusMessage(List<string> theTextList, StatusType theMessageType, string theOriginalMessage)
+		static internal void AddAStatusMessage(List<string> theTextList, ConversionErrorLogger.LogType theMessageType, string theOriginalMessage)
 			{
 			if (modFunctions.StopConversions)
 				return;
@@ -455,7 +453,7 @@ namespace melnetor
 			theTextList.Add("//" + theStatusMessage);
 			}
 
-		static internal void AddAStatusMessage(List<string> theTextList, int initialInsertPosition, StatusKey theStatusMessageKey)
+		static internal void AddAStatusMessage(List<string> theTextList, int initialInsertPosition, ConversionNote theStatusMessageKey)
 			{
 			if (modFunctions.StopConversions)
 				return;
@@ -473,7 +471,7 @@ namespace melnetor
 			theTextList.Insert(initialInsertPosition, "//" + theStatusMessages);
 			}
 
-		static internal void AddAStatusMessage(List<string> theTextList, int initialInsertPosition, StatusType theMessageType, string theOriginalMessage)
+		static internal void AddAStatusMessage(List<string> theTextList, int initialInsertPosition, ConversionErrorLogger.LogType theMessageType, string theOriginalMessage)
 			{
 			if (modFunctions.StopConversions)
 				return;
@@ -498,7 +496,7 @@ namespace melnetor
 
 		#region Add Message to StringBuilder
 
-		static internal void AddTheStatusMessage(ref string destinationText, StatusKey theStatusMessageKey)
+		static internal void AddTheStatusMessage(ref string destinationText, ConversionNote theStatusMessageKey)
 			{
 			if (modFunctions.StopConversions)
 				return;
@@ -516,7 +514,7 @@ namespace melnetor
 			destinationText = destinationText + "//" + theStatusMessage;
 			}
 		
-		static internal void AddTheStatusMessage(ref string destinationText, StatusType theMessageType, string theOriginalMessage)
+		static internal void AddTheStatusMessage(ref string destinationText, ConversionErrorLogger.LogType theMessageType, string theOriginalMessage)
 			{
 			if (FilterMessages)
 				return;
@@ -536,34 +534,34 @@ namespace melnetor
 		#region Format the Status String for the Converter
 
 		/// <summary>
-		/// An unknown StatusType yields an empty string, so the caller emits a bare "//".
+		/// An unknown ConversionErrorLogger.LogType yields an empty string, so the caller emits a bare "//".
 		/// </summary>
-		static string GetTheOriginalStatusMessage(string theMessage, StatusType theStatusType)
+		static string GetTheOriginalStatusMessage(string theMessage, ConversionErrorLogger.LogType theStatusType)
 			{
 			switch (theStatusType)
 				{
-				case StatusType.Note:
+				case ConversionErrorLogger.LogType.Note:
 					return Strings.NOTE + theMessage;
-				case StatusType.Warning:
+				case ConversionErrorLogger.LogType.Warning:
 					return Strings.WARNING + theMessage;
-				case StatusType.ToDo:
+				case ConversionErrorLogger.LogType.ToDo:
 					return Strings.CONVERSION + theMessage;
 				default:
 					return "";
 				}
 			}
 
-		static void AddToTheStatusCount(StatusType theStatus)
+		static void AddToTheStatusCount(ConversionErrorLogger.LogType theStatus)
 			{
 			switch (theStatus)
 				{
-				case StatusType.Note:
+				case ConversionErrorLogger.LogType.Note:
 					NoteCount++;
 					break;
-				case StatusType.Warning:
+				case ConversionErrorLogger.LogType.Warning:
 					WarningCount++;
 					break;
-				case StatusType.ToDo:
+				case ConversionErrorLogger.LogType.ToDo:
 					TodoCount++;
 					break;
 				default:
@@ -622,7 +620,7 @@ namespace melnetor
 				return;
 
 			if (theText.Length > 0)
-				theText.Append(TextFunctions.NewLine);
+				theText.Append(StringFunctions.NewLine);
 
 			Converter.PrepareOriginalLine(ref theOriginalLineOfText);
 
@@ -639,13 +637,13 @@ namespace melnetor
 		static void ConvertGenericsInOriginalLine()
 			{
 			int ofPosition = -1;
-			while ((ofPosition = TextFunctions.FindText(theOriginalLineOfText, "(Of ", ofPosition + 1, false, true, false)) > -1)
+			while ((ofPosition = StringFunctions.IndexOfInCode(theOriginalLineOfText, "(Of ", ofPosition + 1, false, true, false)) > -1)
 				{
-				int closingPosition = BracketFunctions.FindClosingBracket(theOriginalLineOfText, ofPosition, BracketType.Round);
+				int closingPosition = BracketHelper.FindMatchingClose(theOriginalLineOfText, ofPosition, BracketType.Round);
 				if (closingPosition > -1)
 					{
-					TextFunctions.ReplaceText(ref theOriginalLineOfText, closingPosition, 1, ">");
-					TextFunctions.ReplaceText(ref theOriginalLineOfText, ofPosition, "(Of ".Length, "<");
+					StringFunctions.ReplaceWord(ref theOriginalLineOfText, closingPosition, 1, ">");
+					StringFunctions.ReplaceWord(ref theOriginalLineOfText, ofPosition, "(Of ".Length, "<");
 					}
 				}
 			}
@@ -720,12 +718,12 @@ namespace melnetor
 			// text.
 			if (!isEndOfLine)
 				{
-				StatusList.AddAStatusMessage(CodeSnippetStringBuilder, StatusType.ToDo, "The following line could not be converted:");
-				CodeSnippetStringBuilder.Append(TextFunctions.NewLine + ORIGINAL_LINE_Text);
+				StatusList.AddAStatusMessage(CodeSnippetStringBuilder, ConversionErrorLogger.LogType.ToDo, "The following line could not be converted:");
+				CodeSnippetStringBuilder.Append(StringFunctions.NewLine + ORIGINAL_LINE_Text);
 				}
 			else
 				{
-				StatusList.AddAStatusMessage(StatusType.ToDo, "The following line could not be converted:");
+				StatusList.AddAStatusMessage(ConversionErrorLogger.LogType.ToDo, "The following line could not be converted:");
 				StatusList.IncludeCommentWithOriginalText();
 				}
 			}
@@ -736,8 +734,8 @@ namespace melnetor
 				return;
 
 			FilterMessagesFlag = false;
-			StatusList.AddAStatusMessage(CodeSnippetStringBuilder, StatusType.ToDo, "The following line could not be converted:");
-			CodeSnippetStringBuilder.Append(TextFunctions.NewLine + ORIGINAL_LINE_Text);
+			StatusList.AddAStatusMessage(CodeSnippetStringBuilder, ConversionErrorLogger.LogType.ToDo, "The following line could not be converted:");
+			CodeSnippetStringBuilder.Append(StringFunctions.NewLine + ORIGINAL_LINE_Text);
 			}
 
 		internal static void HandleParseErrorWithoutComment(StringBuilder CodeSnippetStringBuilder)
@@ -746,11 +744,10 @@ namespace melnetor
 				return;
 
 			FilterMessagesFlag = false;
-			StatusList.AddAStatusMessage(CodeSnippetStringBuilder, StatusType.ToDo, "The following line could not be converted:");
-			CodeSnippetStringBuilder.Append(TextFunctions.NewLine + ORIGINAL_LINE_Text);
+			StatusList.AddAStatusMessage(CodeSnippetStringBuilder, ConversionErrorLogger.LogType.ToDo, "The following line could not be converted:");
+			CodeSnippetStringBuilder.Append(StringFunctions.NewLine + ORIGINAL_LINE_Text);
 			}
 
 		#endregion
 		}
 	#endregion
-	}

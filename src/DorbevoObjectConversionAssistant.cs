@@ -281,7 +281,7 @@ internal static class DorbevoObjectConversionAssistant
 			{
 				// An empty identifier means nothing usable comes before the operation, so it is
 				// treated as convertible.
-				string identifierBeforeOperator = IdentifierHelper.GetIdentifierBefore(code.Substring(0, start));
+				string identifierBeforeOperator = IdentifierHelper.GetTrailingIdentifier(code.Substring(0, start));
 				if (identifierBeforeOperator.Length == 0)
 				{
 					return true;

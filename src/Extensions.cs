@@ -42,6 +42,18 @@ internal static class Extensions
 	}
 
 	[System.Diagnostics.DebuggerStepThroughAttribute]
+	internal static int IndexOfIgnoreCase(this string thisString, string needString, int start)
+	{
+		return thisString.Length < start + needString.Length ? -1 : thisString.IndexOf(needString, start, StringComparison.OrdinalIgnoreCase);
+	}
+
+	[System.Diagnostics.DebuggerStepThroughAttribute]
+	internal static string Trim(this string thisString)
+	{
+		return thisString.Trim();
+	}
+
+	[System.Diagnostics.DebuggerStepThroughAttribute]
 	internal static int IndexOfOrdinal(this string thisString, string needString)
 	{
 		return thisString.Length < needString.Length ? -1 : thisString.IndexOf(needString, StringComparison.Ordinal);

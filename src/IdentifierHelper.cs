@@ -297,4 +297,51 @@ internal static class IdentifierHelper
 		} // for
 		return result;
 	}
+
+	/// <summary>
+	/// True for a plain or dotted name with nothing else around it, such as "s" or "a.b".
+	/// </summary>
+	[DebuggerStepThrough]
+	internal static bool IsSimpleIdentifier(string text)
+	{
+		text = text.Trim();
+		return text.Length > 0 && GetLeadingQualifiedIdentifier(text) == text;
+	}
+
+	/// <summary>
+	/// True when the text at position continues a name that starts before it, as "Len" in "MyLen".
+	/// </summary>
+	[DebuggerStepThrough]
+	internal static bool IsPartOfLongerIdentifier(string text, int position)
+	{
+		return position > 0 && position <= text.Length && (IsIdentifierLetter(text[position - 1]) || char.IsDigit(text[position - 1]) || text[position - 1] == '_');
+	}
+
+	/// <summary>
+	/// True when a name starts at position: the character before it cannot be part of a name.
+	/// </summary>
+	[DebuggerStepThrough]
+	internal static bool IsIdentifierAt(string text, int position)
+	{
+		return position < text.Length && IsIdentifierStart(text[position]) && !IsPartOfLongerIdentifier(text, position);
+	}
+
+	/// <summary>
+	/// Drops the escapes that let a keyword be a name: "[Class]" and "@class" give "Class" and "class".
+	/// </summary>
+	[DebuggerStepThrough]
+	internal static string StripEscapes(string text)
+	{
+		return text.Replace("[", "").Replace("]", "").Replace("@", "");
+	}
+
+	/// <summary>
+	/// The handler name that follows an AddressOf keyword and its blank. The caller replaces as
+	/// many characters as the returned name has, so the name is returned as it stands.
+	/// </summary>
+	[DebuggerStepThrough]
+	internal static string ReplaceVisualBasicToCSharpEquivalents(string text)
+	{
+		return GetLeadingQualifiedIdentifier(text);
+	}
 } // class IdentifierHelper

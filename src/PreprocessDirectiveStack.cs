@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 
-using Extensions;
+using static Extensions;
 
 /// <summary>
 /// Static state for the type and namespace being converted; each Push or PushNamespace must be

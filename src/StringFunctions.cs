@@ -193,6 +193,29 @@ internal static class StringFunctions
         return result;
     }
 	[System.Diagnostics.DebuggerStepThrough()]
+	internal static string ToLower(string text)
+	{
+		return text.ToLowerInvariant();
+	}
+	/// <summary>
+	/// Trims the text and collapses runs of blanks outside string literals to one.
+	/// </summary>
+	[System.Diagnostics.DebuggerStepThrough()]
+	internal static string RemoveExtraSpaces(string text)
+	{
+		string result = text.Trim();
+		CollapseSpaces(ref result);
+		return result;
+	}
+	/// <summary>
+	/// True when the list holds more than separators and blanks, so "a, b" and "a" do and " , " does not.
+	/// </summary>
+	[System.Diagnostics.DebuggerStepThrough()]
+	internal static bool HasListContent(string text, string separator)
+	{
+		return text.Replace(separator, "").Trim().Length > 0;
+	}
+	[System.Diagnostics.DebuggerStepThrough()]
 	internal static bool IsStringLiteral(string text)
 	{
 		if (text.Length == 0)
@@ -898,6 +921,11 @@ internal static class StringFunctions
 			index = text.LastIndexOf(find, index - 1);
 		} while (index != -1);
 		return -1;
+	}
+	[System.Diagnostics.DebuggerStepThrough()]
+	internal static int IndexOfInCode(string text, char find)
+	{
+		return IndexOfInCode(text, find, 0);
 	}
 	[System.Diagnostics.DebuggerStepThrough()]
 	internal static int IndexOfInCode(string text, char find, int startIndex, bool includeQuoted = false)

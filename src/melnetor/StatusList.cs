@@ -642,8 +642,8 @@ using System.Linq;
 				int closingPosition = BracketHelper.FindMatchingClose(theOriginalLineOfText, ofPosition, BracketType.Round);
 				if (closingPosition > -1)
 					{
-					StringFunctions.ReplaceWord(ref theOriginalLineOfText, closingPosition, 1, ">");
-					StringFunctions.ReplaceWord(ref theOriginalLineOfText, ofPosition, "(Of ".Length, "<");
+					StringFunctions.ReplaceAt(ref theOriginalLineOfText, closingPosition, 1, ">");
+					StringFunctions.ReplaceAt(ref theOriginalLineOfText, ofPosition, "(Of ".Length, "<");
 					}
 				}
 			}

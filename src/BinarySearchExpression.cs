@@ -275,7 +275,7 @@ internal static class BinarySearchExpression
                 {
                     // A trailing '>' counts as a comparison only when it has no matching '<',
                     // which rules out the end of a generic argument list.
-                    if (BracketHelper.FindClosingAngleBracket(line, line.LastIndexOf('>', operandStart - 1)) == -1)
+                    if (BracketHelper.FindGenericOpen(line, line.LastIndexOf('>', operandStart - 1)) == -1)
                         valOper = ">";
                 }
                 else if (Extensions.EndsWithOrdinal(left, "!="))

@@ -275,10 +275,10 @@ internal static class FrameworkTypeInfo
     {
         // Visual Studio, vshost, Microsoft.Build and the converter's own assemblies are skipped.
         return
-            Extensions.StartsWithOrdinal(assemblyName, "Microsoft.VisualStudio") ||
-            Extensions.StartsWithOrdinal(assemblyName, "vshost") ||
-            Extensions.StartsWithOrdinal(assemblyName, "Microsoft.Build") ||
-            Extensions.StartsWithOrdinal(assemblyName, App.ProductName) ||
+            StringFunctions.StartsWith(assemblyName, "Microsoft.VisualStudio") ||
+            StringFunctions.StartsWith(assemblyName, "vshost") ||
+            StringFunctions.StartsWith(assemblyName, "Microsoft.Build") ||
+            StringFunctions.StartsWith(assemblyName, App.ProductName) ||
             assemblyName.Contains("CSharp");
     }
 
@@ -314,7 +314,7 @@ internal static class FrameworkTypeInfo
 
         foreach (string EachAsmName in LoadedAssemblies.Keys)
         {
-            if (EachAsmName == assemblyName || Extensions.StartsWithOrdinal(EachAsmName, assemblyName + ","))
+            if (EachAsmName == assemblyName || StringFunctions.StartsWith(EachAsmName, assemblyName + ","))
             {
                 return LoadedAssemblies[EachAsmName];
             }

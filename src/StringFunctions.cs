@@ -763,7 +763,7 @@ internal static class StringFunctions
 					int closing = BracketHelper.FindClosingAngleBracket(text, index);
 					if (closing == -1)
 					{
-						closing = BracketHelper.FindClosingParenthesis(text, index);
+						closing = BracketHelper.FindGenericClose(text, index);
 					}
 					if (closing != -1)
 					{

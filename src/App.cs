@@ -562,11 +562,11 @@ internal static class App
 
 	#region SourceLanguageDescription
 
-	internal static Language SourceLanguageDescription
+	internal static CodeLanguage SourceLanguageDescription
 	{
 		get
 		{
-			return Language.CSharpCode;
+			return CodeLanguage.CSharpCode;
 		}
 	}
 
@@ -574,11 +574,11 @@ internal static class App
 
 	#region TargetLanguageDescription
 
-	internal static Language TargetLanguageDescription
+	internal static CodeLanguage TargetLanguageDescription
 	{
 		get
 		{
-			return Language.VBCode;
+			return CodeLanguage.VBCode;
 		}
 	}
 

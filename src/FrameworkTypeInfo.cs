@@ -855,7 +855,7 @@ internal static class FrameworkTypeInfo
 
     internal static void RemovePartialModifier(ref string code, string context)
     {
-        StringFunctions.ReplaceWord(ref code, "partial ", "", false, false, App.SourceLanguage != Language.VBCode);
+        StringFunctions.ReplaceWord(ref code, "partial ", "", false, false, App.SourceLanguage != CodeLanguage.VBCode);
     }
 
     /*
@@ -892,11 +892,11 @@ internal static class FrameworkTypeInfo
             // Missing.Value marks an optional COM-style parameter with no actual default.
             if (parameter.DefaultValue.ToString() == "System.Reflection.Missing")
             {
-                if (App.TargetLanguage == Language.CPlusCode)
+                if (App.TargetLanguage == CodeLanguage.CPlusCode)
                 {
                     return "System::Reflection::Missing.Value";
                 }
-                else if (App.TargetLanguage == Language.CSharpCode)
+                else if (App.TargetLanguage == CodeLanguage.CSharpCode)
                 {
                     return "System.Reflection.Missing.Value";
                 }
@@ -906,13 +906,13 @@ internal static class FrameworkTypeInfo
                 }
             }
 
-            if (App.TargetLanguage != Language.JavaCode && ParamType == "System.DateTime")
+            if (App.TargetLanguage != CodeLanguage.JavaCode && ParamType == "System.DateTime")
             {
-                if (App.TargetLanguage == Language.CPlusCode)
+                if (App.TargetLanguage == CodeLanguage.CPlusCode)
                 {
                     return "System::DateTime::Parse(\"" + parameter.DefaultValue.ToString() + "\")";
                 }
-                else if (App.TargetLanguage == Language.CSharpCode)
+                else if (App.TargetLanguage == CodeLanguage.CSharpCode)
                 {
                     return "System.DateTime.Parse(\"" + parameter.DefaultValue.ToString() + "\")";
                 }
@@ -934,7 +934,7 @@ internal static class FrameworkTypeInfo
             }
             else if (parameter.ParameterType.BaseType != null && parameter.ParameterType.BaseType.FullName == "System.Enum")
             {
-                if (App.TargetLanguage == Language.CPlusCode)
+                if (App.TargetLanguage == CodeLanguage.CPlusCode)
                 {
                     // Enum defaults are qualified with the enum type, using "::" for C++ and "."
                     // for other targets.
@@ -1417,7 +1417,7 @@ internal static class FrameworkTypeInfo
             // inserting the call name before the literal does not move this position.
             code = code.Insert(StrEnd + 1, StringParamName + ")");
 
-            if (App.SourceLanguage == Language.CSharpCode)
+            if (App.SourceLanguage == CodeLanguage.CSharpCode)
             {
                 code = code.Insert(StrBegin, "string.Format(");
             }

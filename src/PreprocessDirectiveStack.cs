@@ -488,7 +488,7 @@ static class PreprocessDirectiveStack
         else
         {
             // For Java the stack holds only the latest namespace, so no nesting builds up.
-            if (App.fromLanguage == ProgrammingLanguage.JavaCode)
+            if (App.fromLanguage == CodeLanguage.JavaCode)
                 m_Namespace.Clear();
             m_Namespace.Push(sNamespace);
         }

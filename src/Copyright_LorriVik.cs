@@ -4,7 +4,7 @@
 /// lowercase "true" or "false", and the second argument to GetOptionValue is the default used when
 /// nothing is stored.
 /// </summary>
-internal static class ConverterOptions
+internal static partial class ConverterOptions
 {
     /// <summary>
     /// These are the two stored values of the "Convert vbCrLf" option, and CrLfAsNewLine is its

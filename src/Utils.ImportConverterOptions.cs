@@ -3,7 +3,7 @@
 /// System.Convert.ToBoolean, so the stored text must stay a form that Convert parses. Renaming a
 /// key makes saved values unreadable and the default applies.
 /// </summary>
-internal static class ConverterOptions
+internal static partial class ConverterOptions
 {
 	private const string IncludeProjectLevelImportsKey = "Include project-level imports";
 	private const string SelfAssignmentPostfixKey = "Self Assignment Postfix";

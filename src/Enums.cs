@@ -4,6 +4,7 @@ using System.Linq;
 
 /// <summary>
 /// CodeLanguage
+/// There is no "none" member, so default(CodeLanguage) is VBCode.
 /// </summary>
 enum CodeLanguage
 {
@@ -97,6 +98,8 @@ enum ReferenceLoadStage
 
 /// <summary>
 /// Enum OperatorPrecedence
+/// Members run from tightest binding to loosest, so a smaller value binds more tightly. None is
+/// last and compares above every real level.
 /// </summary>
 enum OperatorPrecedence
 {
@@ -172,6 +175,8 @@ enum SnippetColorItem
 
 /// <summary>
 /// Enum PrimitiveType
+/// None is the first member, so an unassigned PrimitiveType reads as None. Members are listed in no
+/// width or signedness order, so comparing them numerically has no meaning.
 /// </summary>
 enum PrimitiveType
 {
@@ -290,6 +295,9 @@ enum CodeKind
 }
 /// <summary>
 /// The framework versions
+/// Members are declared in release order, so comparing two values with &lt; or &gt; follows the
+/// framework release order. None is declared last, so default(FrameworkVersion) is Version2, not
+/// None. Always assign None explicitly where "no version yet" is meant.
 /// </summary>
 enum FrameworkVersion
 {

@@ -10,17 +10,6 @@ using System.Windows.Forms;
 using Microsoft.CSharp;
 using Microsoft.VisualBasic;
 
-/// <summary>
-/// There is no "none" member, so default(CodeLanguage) is VBCode.
-/// </summary>
-internal enum CodeLanguage
-{
-	VBCode,
-	CPlusCode,
-	JavaCode,
-	CSharpCode,
-}
-
 internal enum BlockKind
 {
 	None,//used to initialize variable
@@ -34,13 +23,6 @@ internal enum BlockKind
 	WhileBlock,
 	UsingBlock,
 
-}
-
-internal enum CodeOrigin
-{
-	UserCode,
-	CustomAssemblyCode,
-	SystemAssemblyCode,
 }
 
 internal enum ConversionCommentKind
@@ -133,21 +115,6 @@ internal enum CodeSide
 	ConvertedCode,
 }
 
-/// <summary>
-/// Members are declared in release order, so comparing two values with &lt; or &gt; follows the
-/// framework release order. None is declared last, so default(FrameworkVersion) is Version2, not
-/// None. Always assign None explicitly where "no version yet" is meant.
-/// </summary>
-internal enum FrameworkVersion
-{
-	Version2,
-	Version3,
-	Version3p5,
-	Version4,
-	Version4p5,
-	None//initial value
-}
-
 internal enum BracketKind
 {
 	Round,
@@ -220,12 +187,6 @@ internal enum StatementHeaderKind
 	FileLevelDeclaration,
 	ImportsStatement,
 	NamespaceStatement
-}
-
-internal enum NamingConflict
-{
-	None,
-	MemberSameNameAsEnclosingType
 }
 
 internal enum StaticHelperClass
@@ -307,50 +268,6 @@ internal enum ControlBlockKind
 	DoWhileBlock,
 	SwitchBlock,
 	OtherBlock
-}
-
-/// <summary>
-/// Members run from tightest binding to loosest, so a smaller value binds more tightly. None is
-/// last and compares above every real level.
-/// </summary>
-internal enum OperatorPrecedence
-{
-	UnaryOps,
-	MultiplicativeOrHigher,
-	AdditiveOrHigher,
-	BitShiftsOrHigher,
-	RelationalOrHigher,
-	EqualityOrHigher,
-	BitwiseOrHigher,
-	LogicalOrHigher,
-	None
-}
-
-/// <summary>
-/// None is the first member, so an unassigned PrimitiveType reads as None. Members are listed in no
-/// width or signedness order, so comparing them numerically has no meaning.
-/// </summary>
-internal enum PrimitiveType
-{
-	None,
-	Int,
-	Long,
-	Short,
-	Byte,
-	SByte,
-	Double,
-	Float,
-	Decimal,
-	Char,
-	String,
-	Boolean,
-	Date,
-	Object,
-	UnsignedInt,
-	UnsignedLong,
-	UnsignedShort,
-	IntPtr,
-	UIntPtr
 }
 
 /// <summary>

@@ -58,7 +58,7 @@ internal class SourceLineSnapshot
 		CodeOnly = codeOnly;
 		// A non-null comment is required. The empty string means there is no comment.
 		HasComment = (comment.Length > 0);
-		CommentPosition = _g478._g488(comment);
+		CommentPosition = StaticVars.GetTypeArgumentCount(comment);
 		Comment = comment;
 		Constructors = PreprocessDirectiveStack.TypeAndNamespaceNesting;
 		MoreComments = _g1817._g1833;
@@ -109,7 +109,7 @@ internal static class SharedHelpers
 		{
 			FullName = fullName;
 			// The short name is derived once from the full name when the table is built.
-			ShortName = _g943.GarnoDor_Software_Solutions_g965(FullName);
+			ShortName = GlobalMembers.GetLastMemberName(FullName);
 			IsGeneric = isGeneric;
 			ShortNameAmbiguous = shortNameAmbiguous;
 			HasIndexer = hasIndexer;
@@ -155,10 +155,10 @@ internal static class SharedHelpers
 
 		if (item.Length > 0)
 		{
-			string c = _g943.GarnoDor_Software_Solutions_g965(item);
+			string c = GlobalMembers.GetLastMemberName(item);
 
 			// see if its a standard namespace, or has an identifier
-			if (c.Length > 0 && !usedNonBaseItems.Contains(c) && !_g548.GarnoDor_Software_Solutions_g560(c))
+			if (c.Length > 0 && !usedNonBaseItems.Contains(c) && !C_Sharp_Keywords.IsConvertedCodeKeyword(c))
 			{
 				usedNonBaseItems.Add(c);
 			}
@@ -427,22 +427,22 @@ internal static class SharedHelpers
 			return true;
 		}
 
-		if (_g673.GarnoDor_Software_Solutions_g675(value))
+		if (NumberUtilities.IsTypedNumber(value))
 		{
 			return true;
 		}
 
-		if (_g673._g691(value))
+		if (NumberUtilities.IsHexLiteral(value))
 		{
 			return true;
 		}
 
-		if (_g673._g692(value))
+		if (NumberUtilities.IsOctalLiteral(value))
 		{
 			return true;
 		}
 
-		if (_g673._g693(value))
+		if (NumberUtilities.IsBinaryLiteral(value))
 		{
 			return true;
 		}
@@ -467,7 +467,7 @@ internal static class SharedHelpers
 			string[] c = StringFunctions.SplitOutsideBrackets(value, '|');
 			foreach (string e in c)
 			{
-				if (!_g1999._g2008(e.Trim()))
+				if (!CommonConverter.IsVbNamespaceMember(e.Trim()))
 				{
 					return false;
 				}
@@ -475,7 +475,7 @@ internal static class SharedHelpers
 			return true;
 		}
 
-		if (_g1999._g2008(value))
+		if (CommonConverter.IsVbNamespaceMember(value))
 		{
 			return true;
 		}
@@ -493,7 +493,7 @@ internal static class SharedHelpers
 			// The first name handed out after a reset is "tempVar" with no number, and the next is
 			// "tempVar2". Any name that _g2427._g889 accepts is skipped, so the counter can jump
 			// more than one.
-			while (_g2427._g889(c = TempVarPrefix + (tempVarCounter > 1 ? tempVarCounter.ToString() : "")))
+			while (GlobalVars._g889(c = TempVarPrefix + (tempVarCounter > 1 ? tempVarCounter.ToString() : "")))
 			{
 				tempVarCounter++;
 			}
@@ -576,7 +576,7 @@ internal static class SharedHelpers
 		{
 			string cEmptyResult = "";
 
-			_g1122 cRename = new _g1122(name, cEmptyResult, "");
+			ConversionTarget cRename = new ConversionTarget(name, cEmptyResult, "");
 
 			// split the argument, resulting string
 			string[] cSplit = StringFunctions.SplitOutsideBrackets(cCurliesVar, ',');
@@ -744,9 +744,9 @@ internal static class SharedHelpers
 						}
 
 						int cOpeningCurly, cclose;
-						if (_g943._g977(ref code, ref i, ref opening, out cOpeningCurly, out cclose))
+						if (GlobalMembers.ParenthesizeBeforeMemberAccess(ref code, ref i, ref opening, out cOpeningCurly, out cclose))
 						{
-							string cMethodAlone = _g1999.GarnoDor_Software_Solutions_g2005(cMethodName);
+							string cMethodAlone = CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(cMethodName);
 							GarnoDor_Software_Solutions_g2350 cUpdate = new GarnoDor_Software_Solutions_g2350(cMethodAlone, cGenericVar, "", false, new _g472(), false);
 							// k starts just after the closing curly that _g977 found.
 							int k = cclose + 1;
@@ -832,7 +832,7 @@ internal static class SharedHelpers
 		{
 			// When _g970 accepts the following line, the block's _g171 is remembered. Otherwise
 			// null is pushed, so each #endif still pops exactly one entry.
-			if (_g943.GarnoDor_Software_Solutions_g970(lines, index + 1))
+			if (GlobalMembers.HasElseDirective(lines, index + 1))
 			{
 				blocks.Push(current._g171);
 				return;

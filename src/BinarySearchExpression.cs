@@ -178,7 +178,7 @@ internal static class BinarySearchExpression
 
             if (valOper.Length > 0)
             {
-                int operIndex = Extensions.IndexOfChar(line, valOper, operandEnd);
+                int operIndex = Extensions.IndexOfOrdinal(line, valOper, operandEnd);
                 int operEndIndex = operIndex + valOper.Length;
 
                 string valRight = ExpressionParser.GetRightOperand(line, operEndIndex - 1, OperandOptions.None).Trim();
@@ -192,7 +192,7 @@ internal static class BinarySearchExpression
                 if (valRightLen == 0)
                     return;
 
-                int valRightIndex = Extensions.IndexOfChar(line, valRight, operEndIndex);
+                int valRightIndex = Extensions.IndexOfOrdinal(line, valRight, operEndIndex);
 
                 int valPartMoverIndex;
                 // A right side ending in ')' followed by '=>' is a cast that maps to an element,
@@ -283,14 +283,14 @@ internal static class BinarySearchExpression
 
                 if (valOper.Length > 0)
                 {
-                    int operIndex = Extensions.LastIndexOfChar(line, valOper, operandStart - 1);
+                    int operIndex = Extensions.LastIndexOfOrdinal(line, valOper, operandStart - 1);
 
                     string valLeft = ExpressionParser.GetLeftOperand(line, operIndex, OperandOptions.None).Trim();
                     int valLeftLen = valLeft.Length;
                     if (valLeftLen == 0)
                         return;
 
-                    int valLeftIndex = Extensions.LastIndexOfChar(line, valLeft, operIndex);
+                    int valLeftIndex = Extensions.LastIndexOfOrdinal(line, valLeft, operIndex);
 
                     if (operand.TryConvertValue(ref valLeft, typeName, true))
                     {

@@ -141,7 +141,7 @@ using System.Linq;
                             for (int j = beginMethodDeclarationIndex + 1; j < methodEndIndex; j++)
                             {
                                 string nextLineOfCode = vbCodeLines[j];
-                                if (nextLineOfCode.Length != 0 && !Extensions.StartsWith(nextLineOfCode, VbComment))
+                                if (nextLineOfCode.Length != 0 && !Extensions.StartsWithOrdinal(nextLineOfCode, VbComment))
                                 {
                                     string trailingComment;
                                     CodeLineHelper.RemoveTrailingComment(ref nextLineOfCode, out trailingComment);

@@ -78,7 +78,7 @@ internal static class SyntaxHighlighter
 
 					// Only applies when the line itself opens with the term; a term later in the
 					// line is handled in the else branch.
-					bool isCommentSingleLine = !isCommentStart && Extensions.StartsWith(line.TrimStart(), term);
+					bool isCommentSingleLine = !isCommentStart && Extensions.StartsWithOrdinal(line.TrimStart(), term);
 
 					if (isBlockComment || isCommentSingleLine)
 					{
@@ -452,7 +452,7 @@ internal static class SyntaxHighlighter
 			{
 				if (StringFunctions.StartsWithWord(line.TrimStart(), preTerm, false, true))
 				{
-					int termIndex = Extensions.IndexOfChar(line, preTerm);
+					int termIndex = Extensions.IndexOfOrdinal(line, preTerm);
 
 					box.Select(termIndex + lineStart + 1, preTerm.Length);
 					box.SelectionColor = TorbeLio.GetSnippetColor(SnippetColorItem.PreprocessorTermItems);

@@ -39,7 +39,7 @@ internal static class ExpressionConverter
 						string typeName = ExpressionExtraction.GetExpressionAfter(line, asPos + Keywords.As.Length, ExtractionOptions.None);
 						// The type text is located again after "As" so that the removal covers the
 						// exact characters, including any spacing between "As" and the type.
-						int typePos = Extensions.IndexOfChar(line, typeName, asPos + Keywords.As.Length);
+						int typePos = Extensions.IndexOfOrdinal(line, typeName, asPos + Keywords.As.Length);
 						int typeEnd = typePos + typeName.Length - 1;
 						// Removes from "As" through the last character of the type, e.g.
 						// "Function(x) As Integer x" loses "As Integer".
@@ -109,7 +109,7 @@ internal static class ExpressionConverter
 							string firstWord = StringFunctions.FirstWord(line.Substring(bodyStart));
 							if (firstWord.Length > 0)
 							{
-								int afterWord = Extensions.IndexOfChar(line, firstWord, bodyStart) + firstWord.Length;
+								int afterWord = Extensions.IndexOfOrdinal(line, firstWord, bodyStart) + firstWord.Length;
 								// Only the character directly after the word is checked, so "x =y"
 								// with a space before '=' is left as it is.
 								if (StringFunctions.CharAt(line, afterWord) == '=')

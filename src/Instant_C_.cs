@@ -178,7 +178,7 @@ static class DorbevoLambdaDeclarationCollector
                     }
                     ConvertLambdas(lambdaLines, options);
                     // The braces take the indentation of the main text that preceded the token.
-                    string currentIndent = StringFunctions.GetIndentation(mainResult);
+                    string currentIndent = StringFunctions.GetLeadingWhitespace(mainResult);
                     lambdaLines.Insert(0, currentIndent + "{");
                     lambdaLines.Add(currentIndent + "}");
                     if (subLine.Length > 0)

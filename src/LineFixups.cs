@@ -301,8 +301,8 @@ internal static partial class LineFixups
 					{
 						if (!ExpressionTypes.IsInteger(leftOperand) || !ExpressionTypes.IsInteger(rightOperand))
 						{
-							int leftStart = Extensions.LastIndexOfChar(line, leftOperand, index);
-							int rightStart = Extensions.IndexOfChar(line, rightOperand, index);
+							int leftStart = Extensions.LastIndexOfOrdinal(line, leftOperand, index);
+							int rightStart = Extensions.IndexOfOrdinal(line, rightOperand, index);
 							int rightEnd = rightStart + rightOperand.Length;
 							line = line.Insert(rightEnd, ")");
 							line = line.Insert(leftStart, SystemTypes.GetName(SystemType.Math) + ".Truncate(");
@@ -336,7 +336,7 @@ internal static partial class LineFixups
 						string rightOperand = Operands.GetRight(line, index, OperandOptions.None).Trim();
 						if (ExpressionTypes.IsInteger(rightOperand))
 						{
-							int leftStart = Extensions.LastIndexOfChar(line, leftOperand, index);
+							int leftStart = Extensions.LastIndexOfOrdinal(line, leftOperand, index);
 
 							// Looks past a leading unary minus so that "x = -a / b" is still seen
 							// as an assignment to x.
@@ -372,7 +372,7 @@ internal static partial class LineFixups
 								// whole-number literals such as "2" become "2.0" or "2F".
 								if (Extensions.IndexOfChar(rightOperand, '.') == -1)
 								{
-									int rightStart = Extensions.IndexOfChar(line, rightOperand, index);
+									int rightStart = Extensions.IndexOfOrdinal(line, rightOperand, index);
 									if (targetKind == NumericKind.Float)
 									{
 										line = line.Insert(rightStart + rightOperand.Length, "F");

@@ -83,7 +83,7 @@ internal static class LinqQueryConverter
 
 			// Record the range variable and adjust the source collection
 			string rangeVariable = Identifiers.GetLeadingIdentifier(strVB6.Substring(fromIndex + Keywords.From.Length));
-			int rangeVariableIndex = Extensions.IndexOfChar(strVB6, rangeVariable, fromIndex + Keywords.From.Length);
+			int rangeVariableIndex = Extensions.IndexOfOrdinal(strVB6, rangeVariable, fromIndex + Keywords.From.Length);
 			int rangeVariableEndIndex = rangeVariableIndex + rangeVariable.Length;
 			// Only 'From x In ...' gets its range variable recorded; 'From x As T In ...' is
 			// handled by the later pass.
@@ -91,7 +91,7 @@ internal static class LinqQueryConverter
 			{
 				int sourceStart = Extensions.IndexOfOrdinal(strVB6, " In ", rangeVariableEndIndex) + " In ".Length;
 				string source = Expressions.GetNextExpression(strVB6, sourceStart - 1, ExpressionEnd.None).Trim();
-				int sourceIndex = Extensions.IndexOfChar(strVB6, source, sourceStart);
+				int sourceIndex = Extensions.IndexOfOrdinal(strVB6, source, sourceStart);
 				int sourceEndIndex = sourceIndex + source.Length;
 				string elementType, elementTypeArguments, elementArraySuffix;
 				string sourceType, sourceArraySuffix, sourceTypeExtra;
@@ -112,7 +112,7 @@ internal static class LinqQueryConverter
 						}
 						// The inserted " As object" moves the source, so its position is searched
 						// again.
-						sourceIndex = Extensions.IndexOfChar(strVB6, source, sourceStart);
+						sourceIndex = Extensions.IndexOfOrdinal(strVB6, source, sourceStart);
 						sourceEndIndex = sourceIndex + source.Length;
 					}
 					else if (TypeLookup.IsTypeOf(sourceType, "System.Data.DataTable") && sourceIndex > -1)
@@ -158,7 +158,7 @@ internal static class LinqQueryConverter
 					}
 
 					char charAfterItem;
-					selectItemEnd = Extensions.IndexOfChar(strVB6, selectItem, selectItemStart) + selectItem.Length;
+					selectItemEnd = Extensions.IndexOfOrdinal(strVB6, selectItem, selectItemStart) + selectItem.Length;
 					if (selectItemEnd == strVB6.Length)
 					{
 						// '\0' marks end of text, which neither '=' nor ',' matches, so the item
@@ -208,7 +208,7 @@ internal static class LinqQueryConverter
 						}
 						string namedItem = selectItem + " = " + assignedExpression.Trim();
 						selectItems.Add(namedItem);
-						selectItemEnd = Extensions.IndexOfChar(strVB6, assignedExpression, equalsIndex) + assignedExpression.Length;
+						selectItemEnd = Extensions.IndexOfOrdinal(strVB6, assignedExpression, equalsIndex) + assignedExpression.Length;
 						if (selectItemEnd == strVB6.Length)
 						{
 							charAfterItem = '\0';
@@ -257,7 +257,7 @@ internal static class LinqQueryConverter
 						{
 							string leftOperand = Expressions.GetNextExpression(strVB6.Substring(position), -1, ExpressionEnd.None).Trim();
 							string rightOperand = "";
-							int leftOperandEnd = Extensions.IndexOfChar(strVB6, leftOperand, position) + leftOperand.Length;
+							int leftOperandEnd = Extensions.IndexOfOrdinal(strVB6, leftOperand, position) + leftOperand.Length;
 							string comparison = "";
 							endsAtOrderBy = false;
 							bool containsAndAlso = false;
@@ -311,7 +311,7 @@ internal static class LinqQueryConverter
 								}
 								else
 								{
-									int comparisonIndex = Extensions.IndexOfChar(strVB6, comparison, leftOperandEnd);
+									int comparisonIndex = Extensions.IndexOfOrdinal(strVB6, comparison, leftOperandEnd);
 									rightOperand = Expressions.GetNextExpression(strVB6, comparisonIndex + 1, ExpressionEnd.None).Trim();
 									// An empty right operand means the comparison cannot be moved;
 									// the Where is left where it is.
@@ -320,7 +320,7 @@ internal static class LinqQueryConverter
 										abandoned = true;
 										break;
 									}
-									int rightOperandIndex = Extensions.IndexOfChar(strVB6, rightOperand, comparisonIndex + 2);
+									int rightOperandIndex = Extensions.IndexOfOrdinal(strVB6, rightOperand, comparisonIndex + 2);
 									position = rightOperandIndex + rightOperand.Length;
 								}
 
@@ -442,7 +442,7 @@ internal static class LinqQueryConverter
 							{
 								int orderByIndex = StringFunctions.IndexOfUnqualifiedWord(strVB6, Keywords.OrderBy, position);
 								string orderByClause = GetOrderByClause(strVB6, orderByIndex);
-								position = Extensions.IndexOfChar(strVB6, orderByClause, position) + orderByClause.Length;
+								position = Extensions.IndexOfOrdinal(strVB6, orderByClause, position) + orderByClause.Length;
 								whereClause = whereClause + " " + orderByClause.TrimStart(new char[0]);
 							}
 
@@ -484,7 +484,7 @@ internal static class LinqQueryConverter
 							if (StringFunctions.StartsWithWord(strVB6.Substring(selectItemEnd).TrimStart(new char[0]), groupByText) || StringFunctions.StartsWithWord(strVB6.Substring(selectItemEnd).TrimStart(new char[0]), groupByText + "()"))
 							{
 								bool hasParens = StringFunctions.StartsWithWord(strVB6.Substring(selectItemEnd).TrimStart(new char[0]), groupByText + "()");
-								int groupByIndex = Extensions.IndexOfChar(strVB6, groupByText, selectItemEnd);
+								int groupByIndex = Extensions.IndexOfOrdinal(strVB6, groupByText, selectItemEnd);
 								int groupByEnd = groupByIndex + groupByText.Length;
 								if (hasParens)
 								{
@@ -596,7 +596,7 @@ internal static class LinqQueryConverter
 
 						if (newWhereExpression != whereExpression)
 						{
-							int whereExpressionIndex = Extensions.IndexOfChar(strVB6, whereExpression, whereEnd);
+							int whereExpressionIndex = Extensions.IndexOfOrdinal(strVB6, whereExpression, whereEnd);
 							StringFunctions.ReplaceAt(ref strVB6, whereExpressionIndex, whereExpression.Length, newWhereExpression);
 							if (selectIndex > -1)
 							{
@@ -764,7 +764,7 @@ internal static class LinqQueryConverter
 									{
 										break;
 									}
-									int nameIndex = Extensions.IndexOfChar(strVB6, name, orderPosition);
+									int nameIndex = Extensions.IndexOfOrdinal(strVB6, name, orderPosition);
 									orderPosition = nameIndex + name.Length;
 									char charAfterName = StringFunctions.NextNonWhitespaceChar(strVB6, orderPosition);
 									if (charAfterName == '(')
@@ -1066,7 +1066,7 @@ internal static class LinqQueryConverter
 			if (afterFrom < strVB6.Length && StringFunctions.EndsWithWord(strVB6.Substring(0, afterFrom).TrimEnd(new char[0]), Keywords.From))
 			{
 				string declaredVariable = Identifiers.GetLeadingIdentifier(strVB6.Substring(afterFrom));
-				int declaredVariableIndex = Extensions.IndexOfChar(strVB6, declaredVariable, afterFrom);
+				int declaredVariableIndex = Extensions.IndexOfOrdinal(strVB6, declaredVariable, afterFrom);
 				int declaredVariableEnd = declaredVariableIndex + declaredVariable.Length;
 				if (StringFunctions.StartsWithWord(strVB6.Substring(declaredVariableEnd).TrimStart(new char[0]), Keywords.As))
 				{
@@ -1138,10 +1138,10 @@ internal static class LinqQueryConverter
 
 			// 'From a In x, b In y' becomes 'from a in x from b in y'
 			int commaIndex = -1;
-			while ((commaIndex = StringFunctions.IndexOfWordChecked(strVB6, ',', commaIndex + 1, false)) > -1)
+			while ((commaIndex = StringFunctions.IndexOfInCode(strVB6, ',', commaIndex + 1, false)) > -1)
 			{
 				string nextIdentifier = Identifiers.GetLeadingIdentifier(strVB6.Substring(commaIndex + 1));
-				int nextIdentifierIndex = Extensions.IndexOfChar(strVB6, nextIdentifier, commaIndex);
+				int nextIdentifierIndex = Extensions.IndexOfOrdinal(strVB6, nextIdentifier, commaIndex);
 				// A comma followed by 'name In' starts another range variable in the same query.
 				if (Identifiers.GetLeadingIdentifier(strVB6.Substring(nextIdentifierIndex + nextIdentifier.Length)) == Keywords.In)
 				{
@@ -1182,7 +1182,7 @@ internal static class LinqQueryConverter
 		while (currentIndex < strVB6.Length)
 		{
 			string expression = Expressions.GetNextExpression(strVB6, currentIndex, ExpressionEnd.None);
-			int expressionIndex = Extensions.IndexOfChar(strVB6, expression, currentIndex);
+			int expressionIndex = Extensions.IndexOfOrdinal(strVB6, expression, currentIndex);
 			currentIndex = expressionIndex + expression.Length;
 			if (StringFunctions.NextNonWhitespaceChar(strVB6, currentIndex) == ',')
 			{
@@ -1250,7 +1250,7 @@ internal static class LinqQueryConverter
 			strVB6 = strVB6 + text;
 			// The index returned is where the text starts, so callers can keep selectIndex
 			// pointing at the new select.
-			insertIndex = Extensions.LastIndexOfChar(strVB6, text);
+			insertIndex = Extensions.LastIndexOfOrdinal(strVB6, text);
 		}
 	}
 
@@ -1383,7 +1383,7 @@ internal static class LinqQueryConverter
 					string callerName = Identifiers.GetLastName(text.Substring(0, openParenIndex));
 					if (callerName.Length > 0 && chainableMethodNames.Contains(callerName))
 					{
-						int callerIndex = Extensions.LastIndexOfChar(text, callerName, openParenIndex);
+						int callerIndex = Extensions.LastIndexOfOrdinal(text, callerName, openParenIndex);
 						// The caller must itself be called on something through '.', so only
 						// chained calls get parentheses.
 						if (callerIndex > 0 && StringFunctions.PreviousNonWhitespaceChar(text, callerIndex - 1) == '.')
@@ -1417,7 +1417,7 @@ internal static class LinqQueryConverter
 			string original = strVB6;
 			try
 			{
-				string indentation = StringFunctions.GetIndentation(strVB6);
+				string indentation = StringFunctions.GetLeadingWhitespace(strVB6);
 				int baseDepth = Parens.GetNestingDepth(strVB6, fromIndex);
 				// An assigned query stays on the '=' line unless the option asks for a line of its
 				// own.
@@ -1484,7 +1484,7 @@ internal static class LinqQueryConverter
 							// is lined up with the select that was just split off.
 							if (!selectEndsCall && lineIndex + 2 < lines.Count && Extensions.StartsWith(lines[lineIndex + 2].TrimStart(new char[0]), '{') && LineSearch.FindLine(lines, "}", SearchScope.Local, lineIndex + 3, false, true, out closingLine, ""))
 							{
-								string lineIndent = StringFunctions.GetIndentation(clauseLine);
+								string lineIndent = StringFunctions.GetLeadingWhitespace(clauseLine);
 								lines[lineIndex + 2] = lineIndent + lines[lineIndex + 2].TrimStart(new char[0]);
 								lines[closingLine] = lineIndent + lines[closingLine].TrimStart(new char[0]);
 								for (int blockLine = lineIndex + 3; blockLine < closingLine; blockLine++)
@@ -1524,7 +1524,7 @@ internal static class LinqQueryConverter
 				int dotIndex = key.IndexOf('.');
 				if (dotIndex == -1)
 				{
-					int keyIndex = Extensions.IndexOfChar(strVB6, key, keyStart);
+					int keyIndex = Extensions.IndexOfOrdinal(strVB6, key, keyStart);
 					int keyEnd = keyIndex + key.Length;
 					// For 'Group By Key = p.Category', the grouped variable comes from the
 					// expression after the '='.
@@ -1587,7 +1587,7 @@ internal static class LinqQueryConverter
 										string argument = Expressions.GetNextExpression("x =" + strVB6.Substring(operatorIndex + queryOperator.Length), 2, ExpressionEnd.None);
 										if (argument.Length > 0)
 										{
-											int argumentIndex = Extensions.IndexOfChar(strVB6, argument, operatorIndex + queryOperator.Length);
+											int argumentIndex = Extensions.IndexOfOrdinal(strVB6, argument, operatorIndex + queryOperator.Length);
 											strVB6 = strVB6.Insert(argumentIndex + argument.Length, ")");
 											if (queryOperator == "Skip While" || queryOperator == "Take While")
 											{
@@ -1759,7 +1759,7 @@ internal static class LinqQueryConverter
 					if (intoIndex > -1)
 					{
 						string functionName = Identifiers.GetLeadingVariableName(strVB6.Substring(intoIndex + Keywords.Into.Length));
-						int functionIndex = Extensions.IndexOfChar(strVB6, functionName, intoIndex + Keywords.Into.Length);
+						int functionIndex = Extensions.IndexOfOrdinal(strVB6, functionName, intoIndex + Keywords.Into.Length);
 						if (StringFunctions.NextNonWhitespaceChar(strVB6, functionIndex + functionName.Length) == '(')
 						{
 							int openParenIndex = strVB6.IndexOf('(', functionIndex);
@@ -1824,7 +1824,7 @@ internal static class LinqQueryConverter
 								// The extra 1 accounts for the '(' before the From.
 								int afterFrom = aggregateIndex + 1 + Keywords.From.Length;
 								string declaredVariable = Identifiers.GetLeadingIdentifier(strVB6.Substring(afterFrom));
-								int declaredVariableIndex = Extensions.IndexOfChar(strVB6, declaredVariable, afterFrom);
+								int declaredVariableIndex = Extensions.IndexOfOrdinal(strVB6, declaredVariable, afterFrom);
 								int declaredVariableEnd = declaredVariableIndex + declaredVariable.Length;
 								if (StringFunctions.StartsWithWord(strVB6.Substring(declaredVariableEnd).TrimStart(new char[0]), Keywords.As))
 								{
@@ -1934,7 +1934,7 @@ internal static class LinqQueryConverter
 				else if (aggregateMethodNames.Contains(identifier))
 				{
 					functionName = identifier;
-					int functionEnd = Extensions.IndexOfChar(strVB6, functionName, position) + functionName.Length;
+					int functionEnd = Extensions.IndexOfOrdinal(strVB6, functionName, position) + functionName.Length;
 					if (StringFunctions.NextNonWhitespaceChar(strVB6, functionEnd) == '(')
 					{
 						int openParenIndex = strVB6.IndexOf('(', functionEnd);
@@ -1976,7 +1976,7 @@ internal static class LinqQueryConverter
 				else
 				{
 					alias = identifier;
-					int aliasIndex = Extensions.IndexOfChar(strVB6, alias, position);
+					int aliasIndex = Extensions.IndexOfOrdinal(strVB6, alias, position);
 					int aliasEnd = aliasIndex + alias.Length;
 					// A name that is neither Group, a known aggregate nor 'Alias =' ends the list.
 					if (StringFunctions.NextNonWhitespaceChar(strVB6, aliasEnd) != '=')
@@ -1999,7 +1999,7 @@ internal static class LinqQueryConverter
 						}
 
 						functionName = assigned;
-						int functionEnd = Extensions.IndexOfChar(strVB6, functionName, equalsIndex + 1) + functionName.Length;
+						int functionEnd = Extensions.IndexOfOrdinal(strVB6, functionName, equalsIndex + 1) + functionName.Length;
 						if (StringFunctions.NextNonWhitespaceChar(strVB6, functionEnd) != '(')
 						{
 							break;

@@ -283,7 +283,7 @@ internal static class ProjectConvertor {
                         string line = lines[n].TrimEnd();
                         if (MicrosoftCSharpReferenceNeeded && StringFunctions.IndexOfInCode(line, "<Reference Include", 0) > -1) {
                             MicrosoftCSharpReferenceNeeded = false;
-                            newText.Append(StringFunctions.NewLine + StringFunctions.GetIndentation(line) + "<Reference Include=\"Microsoft.CSharp\" />");
+                            newText.Append(StringFunctions.NewLine + StringFunctions.GetLeadingWhitespace(line) + "<Reference Include=\"Microsoft.CSharp\" />");
                             changed = true;
                         }
                         if (!compileItemFound && StringFunctions.StartsWithWord(line.TrimStart(), "<Compile Include")) {
@@ -558,7 +558,7 @@ internal static class ProjectConvertor {
                     || StringFunctions.StartsWithWord(line.TrimStart(), "<WarningsAsErrors>", true, false)
                     || StringFunctions.StartsWithWord(line.TrimStart(), "</WarningsAsErrors>", true, false)) {
                     if (!warningLevelAdded) {
-                        string warningLevelLine = StringFunctions.GetIndentation(line) + "<WarningLevel>"
+                        string warningLevelLine = StringFunctions.GetLeadingWhitespace(line) + "<WarningLevel>"
                             + ConversionOptions.WarningLevel.ToString() + "</WarningLevel>";
                         newText.Append(StringFunctions.NewLine + warningLevelLine);
                         warningLevelAdded = true;
@@ -684,7 +684,7 @@ internal static class ProjectConvertor {
 
                 if (addVbReference) {
                     addVbReference = false;
-                    string vbReference = StringFunctions.GetIndentation(line) + "<Reference Include=\"Microsoft.VisualBasic\" />";
+                    string vbReference = StringFunctions.GetLeadingWhitespace(line) + "<Reference Include=\"Microsoft.VisualBasic\" />";
                     if (!ReferenceAlreadyPresent(projectText, vbReference)) {
                         newText.Append(StringFunctions.NewLine + vbReference);
                     }
@@ -692,7 +692,7 @@ internal static class ProjectConvertor {
                 if (pocketPCProject) {
                     if (addMscorlibReference) {
                         addMscorlibReference = false;
-                        string mscorlibReference = StringFunctions.GetIndentation(line) + "<Reference Include=\"mscorlib\" />";
+                        string mscorlibReference = StringFunctions.GetLeadingWhitespace(line) + "<Reference Include=\"mscorlib\" />";
                         if (!ReferenceAlreadyPresent(projectText, mscorlibReference)) {
                             newText.Append(StringFunctions.NewLine + mscorlibReference);
                         }
@@ -700,7 +700,7 @@ internal static class ProjectConvertor {
                 }
                 if (addAppDesignerFolder) {
                     addAppDesignerFolder = false;
-                    string appDesignerFolder = StringFunctions.GetIndentation(line) + "<AppDesignerFolder>Properties</AppDesignerFolder>";
+                    string appDesignerFolder = StringFunctions.GetLeadingWhitespace(line) + "<AppDesignerFolder>Properties</AppDesignerFolder>";
                     if (StringFunctions.IndexOfInCode(projectText, appDesignerFolder, 0) == -1) {
                         newText.Append(StringFunctions.NewLine + appDesignerFolder);
                     }
@@ -1270,7 +1270,7 @@ e.ProgressPercentage);
                     // The new entry uses the indentation of the first add-assembly line. If the
                     // block has none, no indentation is used.
                     if (indentation.Length == 0) {
-                        indentation = StringFunctions.GetIndentation(line);
+                        indentation = StringFunctions.GetLeadingWhitespace(line);
                     }
                 }
                 if (StringFunctions.StartsWith(line.TrimStart(), "</assemblies>")) {

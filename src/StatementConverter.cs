@@ -276,7 +276,7 @@ internal static class StatementConverter
                 // is known and the type is not a known module. The original line is then commented
                 // out with a warning.
                 if (!isKnownModule && (containingNamespace.Length > 0)) {
-                    extraUsing = StringFunctions.GetIndentation(line) + "using " + containingNamespace + ";";
+                    extraUsing = StringFunctions.GetLeadingWhitespace(line) + "using " + containingNamespace + ";";
                 }
                 line = CodeText.CommentOut(Warnings.OriginalLine);
                 Warnings.Add(WarningKind.CommentedLineSinceCSharpNonAliasedUsingStatementsOnlyOperateOnNamespaces);
@@ -318,7 +318,7 @@ internal static class StatementConverter
         string firstTypeName = "";
         bool nested = false;
         int nestedCount = 0;
-        string indentation = StringFunctions.GetIndentation(line);
+        string indentation = StringFunctions.GetLeadingWhitespace(line);
         if (removeIndent) {
             StringFunctions.ReplaceWord(ref indentation, CodeLayout.IndentUnit, "", false);
         }
@@ -335,7 +335,7 @@ internal static class StatementConverter
                 isDeclaration = true;
             }
             else {
-                int equalsIndex = StringFunctions.IndexOfWordChecked(parts[i], '=', 0, false);
+                int equalsIndex = StringFunctions.IndexOfInCode(parts[i], '=', 0, false);
                 if (equalsIndex > -1) {
                     string variableName = CodeText.ExpressionBefore(parts[i], equalsIndex, ExpressionStop.None);
                     if (variableName.Length > 0) {
@@ -567,7 +567,7 @@ internal static class StatementConverter
                 }
             }
 
-            string indentation = StringFunctions.GetIndentation(line);
+            string indentation = StringFunctions.GetLeadingWhitespace(line);
             if (implementsInterface)
             {
                 line = indentation + declaration;
@@ -850,7 +850,7 @@ internal static class StatementConverter
             // modifiers to the front of the line.
             string otherModifiers = PartialTypeInfo.Modifiers;
             if (otherModifiers.Length > 0) {
-                line = StringFunctions.GetIndentation(line) + otherModifiers + " " + line.Trim();
+                line = StringFunctions.GetLeadingWhitespace(line) + otherModifiers + " " + line.Trim();
                 modifiers = otherModifiers;
             }
         }
@@ -906,7 +906,7 @@ internal static class StatementConverter
                 // parenthesis. A '(' inside x therefore cannot be mistaken for the operator
                 // position.
                 if (StringFunctions.NextNonWhitespaceChar(line, afterKeyword) == '(') {
-                    int openIndex = StringFunctions.IndexOfWordChecked(line, '(', afterKeyword, false);
+                    int openIndex = StringFunctions.IndexOfInCode(line, '(', afterKeyword, false);
                     if (openIndex == afterKeyword) {
                         isParenthesized = true;
                     }
@@ -2061,7 +2061,7 @@ internal static class StatementConverter
                 {
                     // A field with no VB modifiers gets its C# modifiers and type prefixed after
                     // the indentation.
-                    line = StringFunctions.GetIndentation(line) + newModifiers + newKeyword + fullType + " " + line.TrimStart();
+                    line = StringFunctions.GetLeadingWhitespace(line) + newModifiers + newKeyword + fullType + " " + line.TrimStart();
                 }
                 else
                 {
@@ -2218,7 +2218,7 @@ internal static class StatementConverter
     internal static void ConvertArrayInitializers(ref string line, bool isMemberInitializer)
     {
         int openIndex = -1;
-        while ((openIndex = StringFunctions.IndexOfWordChecked(line, '{', openIndex + 1, false)) > -1)
+        while ((openIndex = StringFunctions.IndexOfInCode(line, '{', openIndex + 1, false)) > -1)
         {
             int closeIndex = BracketHelper.FindMatchingClose(line, openIndex, BracketType.Curly);
             if (closeIndex == -1)
@@ -2315,7 +2315,7 @@ internal static class StatementConverter
                             int closeBraceIndex = BracketHelper.FindMatchingClose(line, braceIndex, BracketType.Curly);
                             if (closeBraceIndex > -1)
                             {
-                                string indentation = StringFunctions.GetIndentation(line);
+                                string indentation = StringFunctions.GetLeadingWhitespace(line);
                                 string insertIndentation = indentation;
                                 if (removeIndent)
                                 {
@@ -2759,7 +2759,7 @@ internal static class StatementConverter
     /// </summary>
     internal static void ConvertDeclare(string modifiers, ref string line, out string attribute)
     {
-        string indentation = StringFunctions.GetIndentation(line);
+        string indentation = StringFunctions.GetLeadingWhitespace(line);
         // With no modifiers, the method defaults to Public. Every later word position relies on a
         // modifier being present.
         if (modifiers.Length == 0)

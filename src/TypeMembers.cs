@@ -122,7 +122,7 @@ internal static class TypeMembers
 						// The name is searched for again from index, because GetFirstIdentifier
 						// works on a substring and its position inside that substring is not
 						// returned.
-						int nameLoc = Extensions.IndexOfChar(code, sSubsequentName, index);
+						int nameLoc = Extensions.IndexOfOrdinal(code, sSubsequentName, index);
 						int end = nameLoc + sSubsequentName.Length;
 						// When the name is the last thing in the code, nothing follows it, so
 						// nothing is replaced. The early return below still applies in that case.
@@ -211,7 +211,7 @@ internal static class TypeMembers
 					string sSubsequentName = Identifiers.GetFirstIdentifier(code.Substring(index));
 					if (sSubsequentName.Length > 0)
 					{
-						int nameLoc = Extensions.IndexOfChar(code, sSubsequentName, index);
+						int nameLoc = Extensions.IndexOfOrdinal(code, sSubsequentName, index);
 						int end = nameLoc + sSubsequentName.Length;
 						if (end < code.Length)
 						{
@@ -322,7 +322,7 @@ internal static class TypeMembers
 						sQualifiedName = sQualifier + "." + sTypeName;
 						// For a qualified reference, the code region check starts at the
 						// qualifier, so "ns.foo" is tested from "ns" onward.
-						start = Extensions.LastIndexOfChar(code, sQualifier, index);
+						start = Extensions.LastIndexOfOrdinal(code, sQualifier, index);
 					}
 					else
 					{

@@ -27,14 +27,14 @@ internal static class ApplicationEvents
     }
     internal static void Refresh()
     {
+        FrameworkTypeInfo.AssemblyTypes._g68();
         FrameworkTypeInfo.ProjectTypes._g68();
-        FrameworkTypeInfo.CloneMethodNames._g68();
         _g869._g167();
     }
     internal static void Reset()
     {
+        FrameworkTypeInfo.AssemblyTypes._g67();
         FrameworkTypeInfo.ProjectTypes._g67();
-        FrameworkTypeInfo.CloneMethodNames._g67();
         _g869._g67();
         _g1008._g67();
         Copyright_LorriVik_g585._g67();

@@ -738,11 +738,11 @@ internal static class ConversionCommands
 			mHasMatches = _g388._g392(mSource);
 			if (mHasMatches)
 			{
-				FrameworkTypeInfo.ProjectTypes._g131();
-				FrameworkTypeInfo.ProjectTypes._g132();
+				FrameworkTypeInfo.AssemblyTypes._g131();
+				FrameworkTypeInfo.AssemblyTypes._g132();
 			}
 			
-			FrameworkTypeInfo.CloneMethodNames._g141(mHasMatches);
+			FrameworkTypeInfo.ProjectTypes._g141(mHasMatches);
 			
 			bool mModified;
 			mModified = false;

@@ -992,11 +992,11 @@ internal static class CodeDetailsPass
                             try
                             {
                                 PreprocessDirectiveStack.ConvertedGenericTypeParameters = _g478._g502(line);
-                                FrameworkTypeInfo.CloneMethodNames._g124(baseTypeName, baseTypeKey, currentTypeName, baseTypeParameterCount);
                                 FrameworkTypeInfo.ProjectTypes._g124(baseTypeName, baseTypeKey, currentTypeName, baseTypeParameterCount);
+                                FrameworkTypeInfo.AssemblyTypes._g124(baseTypeName, baseTypeKey, currentTypeName, baseTypeParameterCount);
                                 if (Copyright_LorriVik_g50._g59(_g2103._g2127) && !Copyright_LorriVik_g50._g64(baseTypeName))
                                 {
-                                    FrameworkTypeInfo.CloneMethodNames._g124("System.Web.UI.Page", "Page", currentTypeName, 0);
+                                    FrameworkTypeInfo.ProjectTypes._g124("System.Web.UI.Page", "Page", currentTypeName, 0);
                                 }
                             }
                             catch
@@ -1199,8 +1199,8 @@ internal static class CodeDetailsPass
                         // Module type references are rewritten before the statement is classified.
                         // The classifier and the recorders below therefore see the adjusted text.
                         AdjustModuleTypeReferences(ref line, ownerName, (modifiers.Length > 0), insideMethod);
-                        FrameworkTypeInfo.CloneMethodNames.Copyright_LorriVik_g105(ref line, ownerName, (modifiers.Length > 0), insideMethod);
                         FrameworkTypeInfo.ProjectTypes.Copyright_LorriVik_g105(ref line, ownerName, (modifiers.Length > 0), insideMethod);
+                        FrameworkTypeInfo.AssemblyTypes.Copyright_LorriVik_g105(ref line, ownerName, (modifiers.Length > 0), insideMethod);
                         // Interface members skip the _g1193._g1208 adjustment, which may also
                         // change the modifiers used below.
                         if (!insideInterface)
@@ -1727,7 +1727,7 @@ internal static class CodeDetailsPass
                                             {
                                                 string knownBaseKey = _g943.Copyright_LorriVik_g965(knownBaseType);
                                                 typeInfo._g2403 = new _g1412(knownBaseKey, knownBaseType, classFullName, "");
-                                                FrameworkTypeInfo.CloneMethodNames._g124(knownBaseType, knownBaseKey, className, 0);
+                                                FrameworkTypeInfo.ProjectTypes._g124(knownBaseType, knownBaseKey, className, 0);
                                             }
                                             bool inModule = blockStack.Count > 0 ? blockStack.Peek().IsModule : false;
                                             if (inModule && !isPrivate && !StringFunctions.EqualsIgnoreCase(className, Keywords.New))

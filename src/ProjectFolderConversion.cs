@@ -264,13 +264,13 @@ internal static class ProjectFolderConversion
 					// Strips the first and last characters, the quotes around the value.
 					assemblyName = assemblyName.Substring(1, assemblyName.Length - 2);
 					string assemblyFile = FrameworkTypeInfo.GetShortAssemblyName(assemblyName);
-					if (FrameworkTypeInfo.CloneMethodNames._g137(ref assemblyFile))
+					if (FrameworkTypeInfo.ProjectTypes._g137(ref assemblyFile))
 					{
 						_g1276._g1287(assemblyFile);
 					}
 					else if (FrameworkTypeInfo.IsFullAssemblyName(assemblyName))
 					{
-						FrameworkTypeInfo.ProjectTypes.Copyright_LorriVik_g130(assemblyName, false);
+						FrameworkTypeInfo.AssemblyTypes.Copyright_LorriVik_g130(assemblyName, false);
 					}
 				}
 			}
@@ -295,7 +295,7 @@ internal static class ProjectFolderConversion
 				string[] assemblyFiles = System.IO.Directory.GetFiles(binFolder, "*.dll");
 				for (int index = 0; index < assemblyFiles.Length; index++)
 				{
-					FrameworkTypeInfo.ProjectTypes.Copyright_LorriVik_g130(assemblyFiles[index], false);
+					FrameworkTypeInfo.AssemblyTypes.Copyright_LorriVik_g130(assemblyFiles[index], false);
 				}
 			}
 		}

@@ -1228,7 +1228,7 @@ internal static class VisualBasic
                     {
                         // A cast in parentheses needs parentheses around compound arguments, e.g.
                         // "(double)(a + b)" rather than "(double)a + b".
-                        if (StringFunctions.StartsWith(typeToPutOnOutside, '('))
+                        if (Extensions.StartsWith(typeToPutOnOutside, '('))
                         {
                             if (ExpressionHelper.RequiresParenthesesAfterCast(paramList))
                             {
@@ -1967,7 +1967,7 @@ internal static class VisualBasic
                     char nextChar = StringFunctions.CharAt(newCode, index + typeName.Length);
                     // "(" is allowed for attributes (the line starts with "[") and after "new";
                     // other calls are skipped.
-                    if (nextChar == '[' || (nextChar == '(' && !StringFunctions.StartsWith(newCode.TrimStart(), '[') &&
+                    if (nextChar == '[' || (nextChar == '(' && !Extensions.StartsWith(newCode.TrimStart(), '[') &&
                         !StringFunctions.EndsWith(newCode.Substring(0, index).TrimEnd(), Keywords.New)))
                     {
                         continue;

@@ -126,7 +126,7 @@ internal static partial class _g2024
 				{
 					state._g2061.Push(new _g1478("", false, false, false, ""));
 					PreprocessDirectiveStack.Push("", null, null);
-					FrameworkTypeInfo.CloneMethodNames._g124("System.Web.UI.Page", "Page", "", 0);
+					FrameworkTypeInfo.ProjectTypes._g124("System.Web.UI.Page", "Page", "", 0);
 				}
 			}
 			else
@@ -397,8 +397,8 @@ internal static partial class _g2024
 								// declaration.
 								Boolean hasModifiers = _g1749._g1786(line).Length > 0;
 								_g1559.Copyright_LorriVik_g105(ref line, state._g2101, hasModifiers, state._g2086);
-								FrameworkTypeInfo.CloneMethodNames.Copyright_LorriVik_g105(ref line, state._g2101, hasModifiers, state._g2086);
 								FrameworkTypeInfo.ProjectTypes.Copyright_LorriVik_g105(ref line, state._g2101, hasModifiers, state._g2086);
+								FrameworkTypeInfo.AssemblyTypes.Copyright_LorriVik_g105(ref line, state._g2101, hasModifiers, state._g2086);
 								_g1598.Copyright_LorriVik_g1635(ref line);
 								_g1598._g1636(ref line);
 								_g1817._g1834(ref line);
@@ -714,8 +714,8 @@ internal static partial class _g2024
 																_m19(ref line, state, lines, ref lookaheadIndex, output, isWebPage, modifiers, directiveTracker, out skipLine, out fieldTrailer);
 																Boolean fieldSpecialSyntax = Copyright_LorriVik_g230._g231(line);
 																_g1559._g104(ref line, state._g2101, true, fieldSpecialSyntax, false);
-																FrameworkTypeInfo.CloneMethodNames._g104(ref line, true, fieldSpecialSyntax, false);
 																FrameworkTypeInfo.ProjectTypes._g104(ref line, true, fieldSpecialSyntax, false);
+																FrameworkTypeInfo.AssemblyTypes._g104(ref line, true, fieldSpecialSyntax, false);
 																if (skipLine)
 																{
 																	continue;
@@ -833,8 +833,8 @@ internal static partial class _g2024
 														{
 															Boolean specialSyntax = Copyright_LorriVik_g230._g231(line);
 															_g1559._g104(ref line, state._g2101, isVariableDeclaration, specialSyntax, false);
-															FrameworkTypeInfo.CloneMethodNames._g104(ref line, isVariableDeclaration, specialSyntax, false);
 															FrameworkTypeInfo.ProjectTypes._g104(ref line, isVariableDeclaration, specialSyntax, false);
+															FrameworkTypeInfo.AssemblyTypes._g104(ref line, isVariableDeclaration, specialSyntax, false);
 															if (state.Copyright_LorriVik_g2060._g578 ||
 																state.Copyright_LorriVik_g2060._g1888)
 															{
@@ -1524,11 +1524,11 @@ internal static partial class _g2024
 														{
 															_g2012.Copyright_LorriVik_g2020(ref line);
 															_g1936._g1949(ref line);
-															FrameworkTypeInfo.ProjectTypes._g103(ref line, isVariableDeclaration, PreprocessDirectiveStack.GetTypeName());
+															FrameworkTypeInfo.AssemblyTypes._g103(ref line, isVariableDeclaration, PreprocessDirectiveStack.GetTypeName());
+															FrameworkTypeInfo.AssemblyTypes._g118(ref line, isVariableDeclaration, PreprocessDirectiveStack.GetTypeName());
 															FrameworkTypeInfo.ProjectTypes._g118(ref line, isVariableDeclaration, PreprocessDirectiveStack.GetTypeName());
-															FrameworkTypeInfo.CloneMethodNames._g118(ref line, isVariableDeclaration, PreprocessDirectiveStack.GetTypeName());
+															FrameworkTypeInfo.AssemblyTypes._g117(ref line, isVariableDeclaration, PreprocessDirectiveStack.GetTypeName());
 															FrameworkTypeInfo.ProjectTypes._g117(ref line, isVariableDeclaration, PreprocessDirectiveStack.GetTypeName());
-															FrameworkTypeInfo.CloneMethodNames._g117(ref line, isVariableDeclaration, PreprocessDirectiveStack.GetTypeName());
 														}
 													}
 												}
@@ -1555,11 +1555,11 @@ internal static partial class _g2024
 																currentClassName = "";
 															}
 
-															FrameworkTypeInfo.CloneMethodNames.Copyright_LorriVik_g75(ref line, isVariableDeclaration, currentClassName);
 															FrameworkTypeInfo.ProjectTypes.Copyright_LorriVik_g75(ref line, isVariableDeclaration, currentClassName);
+															FrameworkTypeInfo.AssemblyTypes.Copyright_LorriVik_g75(ref line, isVariableDeclaration, currentClassName);
 
-															FrameworkTypeInfo.CloneMethodNames._g119(ref line, isVariableDeclaration, currentClassName);
 															FrameworkTypeInfo.ProjectTypes._g119(ref line, isVariableDeclaration, currentClassName);
+															FrameworkTypeInfo.AssemblyTypes._g119(ref line, isVariableDeclaration, currentClassName);
 
 															_g1598._g1669(ref line, isVariableDeclaration);
 
@@ -1596,10 +1596,10 @@ internal static partial class _g2024
 																_g1598._g1668(ref line);
 															}
 
-															FrameworkTypeInfo.CloneMethodNames._g121(ref line, output, lines, lineIndex, isVariableDeclaration, currentClassName, ref needsBlockFollowUp, addSemicolon);
 															FrameworkTypeInfo.ProjectTypes._g121(ref line, output, lines, lineIndex, isVariableDeclaration, currentClassName, ref needsBlockFollowUp, addSemicolon);
-															FrameworkTypeInfo.CloneMethodNames.Copyright_LorriVik_g120(ref line, output, lines, lineIndex, isVariableDeclaration, currentClassName, ref needsBlockFollowUp, addSemicolon);
+															FrameworkTypeInfo.AssemblyTypes._g121(ref line, output, lines, lineIndex, isVariableDeclaration, currentClassName, ref needsBlockFollowUp, addSemicolon);
 															FrameworkTypeInfo.ProjectTypes.Copyright_LorriVik_g120(ref line, output, lines, lineIndex, isVariableDeclaration, currentClassName, ref needsBlockFollowUp, addSemicolon);
+															FrameworkTypeInfo.AssemblyTypes.Copyright_LorriVik_g120(ref line, output, lines, lineIndex, isVariableDeclaration, currentClassName, ref needsBlockFollowUp, addSemicolon);
 
 															_m29(ref line);
 

@@ -601,7 +601,7 @@ internal static partial class _g2024
 
         App._g17 = true;
         FrameworkTypeInfo.DetectWpfReference(code);
-        FrameworkTypeInfo.CloneMethodNames._g142(code);
+        FrameworkTypeInfo.ProjectTypes._g142(code);
         try
         {
             

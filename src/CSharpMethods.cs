@@ -52,7 +52,7 @@ internal static class CSharpMethods
             }
             // This check only runs for lines that are neither an "End Class" nor a class opener,
             // because the opener branch continues past it.
-            if (TriviaMethods.MatchesLine(trimmedLine, "End Namespace"))
+            if (StringFunctions.StartsWithWord(trimmedLine, "End Namespace"))
             { return -1; }
         }
         return -1;
@@ -82,8 +82,8 @@ internal static class CSharpMethods
                 if (StringFunctions.IndexOfUnqualifiedWord(trimmedLine, "Structure ", 0) > -1)
                 { count++; continue; }
             }
-            if (TriviaMethods.MatchesLine(trimmedLine, "End Namespace")
-                || TriviaMethods.MatchesLine(trimmedLine, "End Class"))
+            if (StringFunctions.StartsWithWord(trimmedLine, "End Namespace")
+                || StringFunctions.StartsWithWord(trimmedLine, "End Class"))
             { return -1; }
         }
         return -1;
@@ -105,8 +105,8 @@ internal static class CSharpMethods
 
             if (StringFunctions.StartsWithWord(trimmedLine, "End Module"))
             { return i; }
-            if (TriviaMethods.MatchesLine(trimmedLine, "End Namespace")
-                || TriviaMethods.MatchesLine(trimmedLine, "End Class"))
+            if (StringFunctions.StartsWithWord(trimmedLine, "End Namespace")
+                || StringFunctions.StartsWithWord(trimmedLine, "End Class"))
             { return -1; }
         }
         return -1;
@@ -136,8 +136,8 @@ internal static class CSharpMethods
                 if (StringFunctions.IndexOfUnqualifiedWord(trimmedLine, "Interface ", 0) > -1)
                 { count++; continue; }
             }
-            if (TriviaMethods.MatchesLine(trimmedLine, "End Namespace")
-                || TriviaMethods.MatchesLine(trimmedLine, "End Class"))
+            if (StringFunctions.StartsWithWord(trimmedLine, "End Namespace")
+                || StringFunctions.StartsWithWord(trimmedLine, "End Class"))
             { return -1; }
         }
         return -1;
@@ -167,8 +167,8 @@ internal static class CSharpMethods
                 if (StringFunctions.IndexOfUnqualifiedWord(trimmedLine, "Enum ", 0) > -1)
                 { count++; continue; }
             }
-            if (TriviaMethods.MatchesLine(trimmedLine, "End Namespace")
-                || TriviaMethods.MatchesLine(trimmedLine, "End Class"))
+            if (StringFunctions.StartsWithWord(trimmedLine, "End Namespace")
+                || StringFunctions.StartsWithWord(trimmedLine, "End Class"))
             { return -1; }
         }
         return -1;
@@ -239,7 +239,7 @@ internal static class CSharpMethods
                     return i;
                 }
             }
-            else if (TriviaMethods.MatchesLine(trimmedLine, "Do"))
+            else if (StringFunctions.StartsWithWord(trimmedLine, "Do"))
             { count++; continue; }
             if (IsMethodEnd(trimmedLine, methodFramesStack != null))
             { return -1; }
@@ -261,7 +261,7 @@ internal static class CSharpMethods
             string comment;
             Comments.RemoveEndOfLineCommentPlaceholders(ref trimmedLine, out comment); // remove any code-line end of line comment EOLCCommentPlaceholders
 
-            if (TriviaMethods.MatchesLine(trimmedLine, "End Using"))
+            if (StringFunctions.StartsWithWord(trimmedLine, "End Using"))
             {
                 count--;
                 if (count == 0)
@@ -291,7 +291,7 @@ internal static class CSharpMethods
             string comment;
             Comments.RemoveEndOfLineCommentPlaceholders(ref trimmedLine, out comment); // remove any code-line end of line comment EOLCCommentPlaceholders
 
-            if (TriviaMethods.MatchesLine(trimmedLine, "End Select"))
+            if (StringFunctions.StartsWithWord(trimmedLine, "End Select"))
             {
                 count--;
                 if (count == 0)
@@ -321,7 +321,7 @@ internal static class CSharpMethods
             string comment;
             Comments.RemoveEndOfLineCommentPlaceholders(ref trimmedLine, out comment); // remove any code-line end of line comment EOLCCommentPlaceholders
 
-            if (TriviaMethods.MatchesLine(trimmedLine, "End If"))
+            if (StringFunctions.StartsWithWord(trimmedLine, "End If"))
             {
                 count--;
                 if (count == 0)
@@ -355,8 +355,8 @@ internal static class CSharpMethods
             string comment;
             Comments.RemoveEndOfLineCommentPlaceholders(ref trimmedLine, out comment); // remove any code-line end of line comment EOLCCommentPlaceholders
 
-            if (TriviaMethods.MatchesLine(trimmedLine, "Loop")
-                || TriviaMethods.MatchesLine(trimmedLine, "End While"))
+            if (StringFunctions.StartsWithWord(trimmedLine, "Loop")
+                || StringFunctions.StartsWithWord(trimmedLine, "End While"))
             {
                 count--;
                 if (count == 0)
@@ -480,7 +480,7 @@ internal static class CSharpMethods
 
             if (exactLine)
             {
-                if (TriviaMethods.MatchesLine(trimmedLine, text))
+                if (StringFunctions.StartsWithWord(trimmedLine, text))
                 {
                     foundIndex = i;
                     return true;
@@ -678,9 +678,9 @@ internal static class CSharpMethods
             { return true; }
             return false;
         }
-        if (TriviaMethods.MatchesLine(line, "Try"))
+        if (StringFunctions.StartsWithWord(line, "Try"))
         { return true; }
-        if (TriviaMethods.MatchesLine(line, "Finally"))
+        if (StringFunctions.StartsWithWord(line, "Finally"))
         {
             if (includeMiddleSections)
             { return true; }
@@ -705,8 +705,8 @@ internal static class CSharpMethods
     {
         int ParenStart;
         string sequenceBefore;
-        if (line.Length > position + typeText.Length && TriviaMethods.NextCodeChar(line, position + typeText.Length) == ')'
-            && (position > 0 && TriviaMethods.PreviousCodeChar(line, position - 1) == ','))
+        if (line.Length > position + typeText.Length && StringFunctions.NextNonWhitespaceChar(line, position + typeText.Length) == ')'
+            && (position > 0 && StringFunctions.PreviousNonWhitespaceChar(line, position - 1) == ','))
         {
             ParenStart = BracketHelper.FindMatchingOpen(line, position + typeText.Length, BracketType.Round);
             if (ParenStart > -1)
@@ -714,7 +714,7 @@ internal static class CSharpMethods
                 sequenceBefore = CodeText.LastToken(line.Substring(0, ParenStart));
                 foreach (string castOperator in CastOperators)
                 {
-                    if (TriviaMethods.MatchesLine(sequenceBefore, castOperator))
+                    if (StringFunctions.StartsWithWord(sequenceBefore, castOperator))
                     {
                         return true;
                     }
@@ -859,7 +859,7 @@ internal static class CSharpMethods
             // those outer parentheses removed first. That only happens when the outer closing
             // paren directly follows the inner one and the next code char is '.', '[' or '('. The
             // char before the outer paren must not be whitespace, a digit, ')' or '>'.
-            if (StartAt > 0 && TriviaMethods.PreviousCodeChar(line, StartAt - 1) == '(')
+            if (StartAt > 0 && StringFunctions.PreviousNonWhitespaceChar(line, StartAt - 1) == '(')
             {
                 OpenParen2Idx = line.IndexOf('(', StartAt);
                 CloseParen2Idx = BracketHelper.FindMatchingClose(line, OpenParen2Idx, BracketType.Round);
@@ -869,14 +869,14 @@ internal static class CSharpMethods
                     CloseParenIdx = BracketHelper.FindMatchingClose(line, OpenParenIdx, BracketType.Round);
                     if (CloseParenIdx == CloseParen2Idx + 1)
                     {
-                        NextChar = TriviaMethods.NextCodeChar(line, CloseParenIdx + 1);
+                        NextChar = StringFunctions.NextNonWhitespaceChar(line, CloseParenIdx + 1);
                         switch (NextChar)
                         {
                             case '.':
                             case '[':
                             case '(':
                                 {
-                                    LastChar = TriviaMethods.PreviousCodeChar(line, OpenParenIdx - 1);
+                                    LastChar = StringFunctions.PreviousNonWhitespaceChar(line, OpenParenIdx - 1);
                                     LastCharIsWhitespace = CodeText.IsWhiteSpace(LastChar);
                                     if (!LastCharIsWhitespace && !char.IsDigit(LastChar)
                                         && LastChar != ')' && LastChar != '>')
@@ -963,7 +963,7 @@ internal static class CSharpMethods
                 // list. If that list's closing paren is the last character of the line, the body
                 // goes on to later lines, so a frame is pushed. A single-line lambda such as
                 // "Function(x) x + 1" ends with other text and is not pushed.
-                if (TriviaMethods.NextCodeChar(line, searchPosn + methodFrame.Length) == '(')
+                if (StringFunctions.NextNonWhitespaceChar(line, searchPosn + methodFrame.Length) == '(')
                 {
                     parenStart = line.IndexOf('(', searchPosn);
                     parenEnd = BracketHelper.FindMatchingClose(line, parenStart, BracketType.Round);

@@ -55,7 +55,7 @@ internal static class DorbevoObjectConversionAssistant
 		}
 
 		// The object could be a type argument of a generic type name:
-		if (start > 0 && WordSearch.CharAtOrNull(code, start - 1) == ',' && Grouper.IsInsideGroup(code, start, GroupType.Round))
+		if (start > 0 && StringFunctions.CharAt(code, start - 1) == ',' && Grouper.IsInsideGroup(code, start, GroupType.Round))
 		{
 			int groupStart = Grouper.FindEnclosingGroupStart(code, start, GroupType.Round);
 			if (groupStart > -1)
@@ -135,7 +135,7 @@ internal static class DorbevoObjectConversionAssistant
 				{
 					// With C++ involved, an operation followed by '(' is converted only after "new
 					// " or right after '='. Otherwise the '(' may be a call or a cast.
-					if (!StringFunctions.EndsWithWord(before, Keywords.New + " ", false, true) && (start <= 0 || WordSearch.CharAtOrNull(code, start - 1) != '='))
+					if (!StringFunctions.EndsWithWord(before, Keywords.New + " ", false, true) && (start <= 0 || StringFunctions.CharAt(code, start - 1) != '='))
 					{
 						return false;
 					}
@@ -180,7 +180,7 @@ internal static class DorbevoObjectConversionAssistant
 			}
 			else if (charAfter == '[' && start > 0 && !StringFunctions.EndsWith(before.TrimEnd(), Keywords.New))
 			{
-				char charBefore = WordSearch.CharAtOrNull(code, start - 1);
+				char charBefore = StringFunctions.CharAt(code, start - 1);
 				switch (charBefore)
 				{
 					case '\0':
@@ -226,7 +226,7 @@ internal static class DorbevoObjectConversionAssistant
 
 		if (start > 0)
 		{
-			char charBefore = WordSearch.CharAtOrNull(code, start - 1);
+			char charBefore = StringFunctions.CharAt(code, start - 1);
 			if (charBefore == '^' || charBefore == '%' || charBefore == '*' || charBefore == '&')
 			{
 				// Pointers may conflict with multiplies/ands/xors:
@@ -1428,7 +1428,7 @@ internal static class DorbevoObjectConversionAssistant
 					else
 					{
 						// Not a match:
-						if (!StringFunctions.StartsWith(code.Substring(methodCloseParen + 1), ")." + memberName) || WordSearch.CharAtOrNull(code, start - 1) != '(')
+						if (!StringFunctions.StartsWith(code.Substring(methodCloseParen + 1), ")." + memberName) || StringFunctions.CharAt(code, start - 1) != '(')
 						{
 							continue;
 						}

@@ -205,7 +205,7 @@ static class DorbevoLambdaDeclarationCollector
         {
             if (mainResult.Length > 0)
             {
-                result.Append(DorbevoStringHelper.CRLF + mainResult);
+                result.Append(StringFunctions.NewLine + mainResult);
             }
 
             while (lambdaLineStack.Count > 0)
@@ -215,7 +215,7 @@ static class DorbevoLambdaDeclarationCollector
                 List<string> lineList = lambdaLineStack.Pop();
                 for (int i = 0; i < lineList.Count; i++)
                 {
-                    result.Append(DorbevoStringHelper.CRLF + lineList[i]);
+                    result.Append(StringFunctions.NewLine + lineList[i]);
                 }
             }
             return true;
@@ -232,7 +232,7 @@ static class DorbevoLambdaDeclarationCollector
             string conversionSourceLine = conversionSourceLines[i];
             if (i > 0)
             {
-                conversionSource += DorbevoStringHelper.CRLF;
+                conversionSource += StringFunctions.NewLine;
             }
             conversionSource += conversionSourceLine;
         }

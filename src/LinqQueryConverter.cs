@@ -28,7 +28,7 @@ internal static class LinqQueryConverter
 		{
 			// Paren level of From separates this query's clauses from those of subqueries nested
 			// in parentheses.
-			int fromParenLevel = Parens.GetLevel(strVB6, fromIndex);
+			int fromParenLevel = BracketHelper.GetParenthesisDepth(strVB6, fromIndex);
 			// The first Select at the From's paren level ends this query; -1 means the query has
 			// no Select.
 			int selectIndex = NextSelectKeyword(strVB6, fromIndex, fromParenLevel);
@@ -58,7 +58,7 @@ internal static class LinqQueryConverter
 			// are left alone.
 			while ((nextFromIndex = StringFunctions.IndexOfUnqualifiedWord(strVB6, Keywords.From, nextFromIndex + 1)) > -1 && nextFromIndex < selectIndex)
 			{
-				if (Parens.IsAtLevel(strVB6, nextFromIndex, fromParenLevel))
+				if (BracketHelper.IsAtParenthesisDepth(strVB6, nextFromIndex, fromParenLevel))
 				{
 					char previousChar = StringFunctions.PreviousNonWhitespaceChar(strVB6, nextFromIndex - 1);
 					if (previousChar == ')')
@@ -183,7 +183,7 @@ internal static class LinqQueryConverter
 							{
 								// Both Selects must be at the same paren depth to belong to one
 								// query.
-								if (Parens.GetLevel(strVB6, selectIndex) == Parens.GetLevel(strVB6, laterSelectIndex))
+								if (BracketHelper.GetParenthesisDepth(strVB6, selectIndex) == BracketHelper.GetParenthesisDepth(strVB6, laterSelectIndex))
 								{
 									// An assigning 'Select' followed by another 'Select' acts as 'Let'
 									StringFunctions.ReplaceAt(ref strVB6, selectIndex, Keywords.Select.Length, Keywords.Let);
@@ -550,7 +550,7 @@ internal static class LinqQueryConverter
 			// goes on only while no Into has been removed, since removal shifts the text after it.
 			while ((intoIndex = StringFunctions.IndexOfUnqualifiedWord(strVB6, Keywords.Into, intoIndex + 1)) > -1 && (intoIndex < selectIndex || selectIndex == -1 && !removedInto))
 			{
-				if (!Parens.IsAtLevel(strVB6, intoIndex, fromParenLevel))
+				if (!BracketHelper.IsAtParenthesisDepth(strVB6, intoIndex, fromParenLevel))
 				{
 					continue;
 				}
@@ -869,7 +869,7 @@ internal static class LinqQueryConverter
 				{
 					// The select index is looked up again, since the rewrites above moved it.
 					selectIndex = NextSelectKeyword(strVB6, fromIndex, fromParenLevel);
-					if (StringFunctions.StartsWithWord(TextUtil.RemoveWhitespace(strVB6.Substring(selectIndex)), Keywords.Select + Keywords.New + "{"))
+					if (StringFunctions.StartsWithWord(Extensions.RemoveWhiteSpace(strVB6.Substring(selectIndex)), Keywords.Select + Keywords.New + "{"))
 					{
 						// Apply the aggregate functions to the group inside the anonymous type
 						int braceIndex = strVB6.IndexOf('{', selectIndex);
@@ -1163,7 +1163,7 @@ internal static class LinqQueryConverter
 		int selectIndex = startIndex;
 		while ((selectIndex = StringFunctions.IndexOfUnqualifiedWord(strVB6, Keywords.Select, selectIndex + 1)) > -1)
 		{
-			if (Parens.IsAtLevel(strVB6, selectIndex, parenLevelToCheck))
+			if (BracketHelper.IsAtParenthesisDepth(strVB6, selectIndex, parenLevelToCheck))
 			{
 				return selectIndex;
 			}
@@ -1418,7 +1418,7 @@ internal static class LinqQueryConverter
 			try
 			{
 				string indentation = StringFunctions.GetLeadingWhitespace(strVB6);
-				int baseDepth = Parens.GetNestingDepth(strVB6, fromIndex);
+				int baseDepth = BracketHelper.GetNestingDepth(strVB6, fromIndex);
 				// An assigned query stays on the '=' line unless the option asks for a line of its
 				// own.
 				if (queryOnOwnLine || StringFunctions.PreviousNonWhitespaceChar(strVB6, fromIndex - 1) != '=')
@@ -1436,7 +1436,7 @@ internal static class LinqQueryConverter
 						foundClause = true;
 						if (FormatOptions.QueryClausesOnSeparateLines)
 						{
-							int depth = Parens.GetNestingDepth(strVB6, clauseIndex);
+							int depth = BracketHelper.GetNestingDepth(strVB6, clauseIndex);
 							string clauseIndent;
 							if (queryOnOwnLine)
 							{
@@ -1563,7 +1563,7 @@ internal static class LinqQueryConverter
 				// The first operator must sit at the query's own paren level. After the query has
 				// been wrapped, the next operators sit one level lower, just outside the new
 				// parentheses.
-				if (!isChained && Parens.GetLevel(strVB6, operatorIndex) == fromParenLevel || isChained && Parens.GetLevel(strVB6, operatorIndex) == fromParenLevel - 1)
+				if (!isChained && BracketHelper.GetParenthesisDepth(strVB6, operatorIndex) == fromParenLevel || isChained && BracketHelper.GetParenthesisDepth(strVB6, operatorIndex) == fromParenLevel - 1)
 				{
 					// An operator name right after '=' or followed by a comparison or '=' is a
 					// value or member, not a query operator.
@@ -1643,7 +1643,7 @@ internal static class LinqQueryConverter
 								// Re-reads From and its paren level after the inserts, so later
 								// operators and the caller's loop see the new positions.
 								fromIndex = StringFunctions.IndexOfUnqualifiedWord(strVB6, Keywords.From, fromIndex);
-								fromParenLevel = Parens.GetLevel(strVB6, fromIndex);
+								fromParenLevel = BracketHelper.GetParenthesisDepth(strVB6, fromIndex);
 								searchIndex = fromIndex;
 
 								if (queryOperator == "Take While")
@@ -1664,7 +1664,7 @@ internal static class LinqQueryConverter
 										// Only an Order By right after the Distinct call's
 										// parentheses is converted, since the query is already
 										// closed by then.
-										if (Extensions.StartsWithOrdinal(TextUtil.RemoveWhitespace(strVB6.Substring(closeParenIndex)), ")" + TextUtil.RemoveWhitespace(Keywords.OrderBy)))
+										if (Extensions.StartsWithOrdinal(Extensions.RemoveWhiteSpace(strVB6.Substring(closeParenIndex)), ")" + Extensions.RemoveWhiteSpace(Keywords.OrderBy)))
 										{
 											int orderByIndex = StringFunctions.IndexOfUnqualifiedWord(strVB6, Keywords.OrderBy, closeParenIndex);
 											string orderByClause = GetOrderByClause(strVB6, orderByIndex);
@@ -1744,12 +1744,12 @@ internal static class LinqQueryConverter
 				if (!Expressions.IsIdentifierChar(nextChar) && nextChar != '.' && nextChar != ',' && nextChar != '(' && nextChar != ')' && nextChar != '{' && nextChar != '}')
 				{
 					usesLinqToDataSets = true;
-					int aggregateParenLevel = Parens.GetLevel(strVB6, aggregateIndex);
+					int aggregateParenLevel = BracketHelper.GetParenthesisDepth(strVB6, aggregateIndex);
 					int intoIndex = -1;
 					int searchIndex = aggregateIndex;
 					while ((searchIndex = StringFunctions.IndexOfUnqualifiedWord(strVB6, Keywords.Into, searchIndex + 1)) > -1)
 					{
-						if (Parens.IsAtLevel(strVB6, searchIndex, aggregateParenLevel))
+						if (BracketHelper.IsAtParenthesisDepth(strVB6, searchIndex, aggregateParenLevel))
 						{
 							intoIndex = searchIndex;
 							break;

@@ -81,12 +81,12 @@ internal static class ProjectFileUtilities
 					int indexOfEndOfName = identityIndex + "assemblyIdentity name=".Length;
 					string name = StringUtilities.GetQuotedString(fileText.Substring(indexOfEndOfName));
 					name = name.Substring(1, name.Length - 2);
-					int endIdentityIndex = DOSUtilities.InstrC(fileText, "/dependentAssembly", identityIndex);
+					int endIdentityIndex = Extensions.IndexOfOrdinal(fileText, "/dependentAssembly", identityIndex);
 					// Without a closing tag the newVersion range can't be bounded, so scanning
 					// this file stops instead of guessing.
 					if (endIdentityIndex <= -1)
 						break;
-					int newVersionIndex = DOSUtilities.InstrC(fileText, "newVersion=\"", identityIndex);
+					int newVersionIndex = Extensions.IndexOfOrdinal(fileText, "newVersion=\"", identityIndex);
 					// A newVersion after the block end belongs to a later identity, so it is
 					// ignored here; that identity gets no redirect.
 					if (newVersionIndex > -1 && newVersionIndex < endIdentityIndex)
@@ -249,22 +249,22 @@ internal static class ProjectFileUtilities
 		try
 		{
 			int referenceIndex = -1;
-			while ((referenceIndex = DOSUtilities.InstrC(projectText, "<Reference Include", referenceIndex + 1)) > -1)
+			while ((referenceIndex = Extensions.IndexOfOrdinal(projectText, "<Reference Include", referenceIndex + 1)) > -1)
 			{
 				// "/>" is searched from the Reference start, so a self-closing child element
 				// inside a long Reference block can hide its closing tag. The comparison below
 				// then skips that Reference.
-				int beforeSlashIndex = DOSUtilities.InstrC(projectText, "/>", referenceIndex);
-				int beforeClosingIndex = DOSUtilities.InstrC(projectText, "</Reference>", referenceIndex);
+				int beforeSlashIndex = Extensions.IndexOfOrdinal(projectText, "/>", referenceIndex);
+				int beforeClosingIndex = Extensions.IndexOfOrdinal(projectText, "</Reference>", referenceIndex);
 				if (beforeClosingIndex > -1)
 				{
 					if (beforeSlashIndex == -1 || beforeClosingIndex < beforeSlashIndex)
 					{
-						int hintPathIndex = DOSUtilities.InstrC(projectText, "<HintPath>", referenceIndex);
+						int hintPathIndex = Extensions.IndexOfOrdinal(projectText, "<HintPath>", referenceIndex);
 						if (hintPathIndex > -1 && hintPathIndex < beforeClosingIndex)
 						{
 							int hintPathValueIndex = hintPathIndex + "<HintPath>".Length;
-							int hintPathEndIndex = DOSUtilities.InstrC(projectText, "</HintPath>", hintPathIndex);
+							int hintPathEndIndex = Extensions.IndexOfOrdinal(projectText, "</HintPath>", hintPathIndex);
 							if (hintPathEndIndex > hintPathValueIndex)
 							{
 								string hintPath = projectText.Substring(hintPathValueIndex, hintPathEndIndex - hintPathValueIndex).Trim();
@@ -317,7 +317,7 @@ internal static class ProjectFileUtilities
 			if (openTagIndex > -1)
 			{
 				int referencePathStartIndex = openTagIndex + "<ReferencePath>".Length;
-				int referencePathEndIndex = DOSUtilities.InstrC(assemblyInfo, "</ReferencePath>", openTagIndex);
+				int referencePathEndIndex = Extensions.IndexOfOrdinal(assemblyInfo, "</ReferencePath>", openTagIndex);
 				if (referencePathEndIndex > referencePathStartIndex)
 				{
 					string referencePath = assemblyInfo.Substring(referencePathStartIndex, referencePathEndIndex - referencePathStartIndex).Trim();
@@ -390,9 +390,9 @@ internal static class ProjectFileUtilities
 				int startIndexOfInclude = includeIndex + "Include=".Length + 1;
 				// Only double-quoted values are handled; an Include whose value does not start
 				// with a quote is skipped.
-				if (startIndexOfInclude - 1 == DOSUtilities.InstrC(projectText, "\"", startIndexOfInclude - 1))
+				if (startIndexOfInclude - 1 == Extensions.IndexOfOrdinal(projectText, "\"", startIndexOfInclude - 1))
 				{
-					int endQuoteIndex = DOSUtilities.InstrC(projectText, "\"", startIndexOfInclude);
+					int endQuoteIndex = Extensions.IndexOfOrdinal(projectText, "\"", startIndexOfInclude);
 					int includeLength = endQuoteIndex - startIndexOfInclude;
 					string include = projectText.Substring(startIndexOfInclude, includeLength);
 
@@ -498,7 +498,7 @@ internal static class ProjectFileUtilities
 									// The order of tests decides the category. A file with the
 									// source extension is always a source file, even if it would
 									// also count as markup.
-									if (StringUtilities.EndsWithText(systemFileName, App.SourceExtension, true, false))
+									if (StringFunctions.EndsWithWord(systemFileName, App.SourceExtension, true, false))
 									{
 										sourceFiles.Add(systemFilePath);
 										sourceSubFolders.Add(subFolderName);
@@ -508,12 +508,12 @@ internal static class ProjectFileUtilities
 										convertibleFiles.Add(systemFilePath);
 										convertibleSubFolders.Add(subFolderName);
 									}
-									else if (convertibleFiles != null && StringUtilities.EndsWithText(systemFileName, ".XAML", true, false))
+									else if (convertibleFiles != null && StringFunctions.EndsWithWord(systemFileName, ".XAML", true, false))
 									{
 										convertibleFiles.Add(systemFilePath);
 										convertibleSubFolders.Add(subFolderName);
 									}
-									else if (convertibleFiles != null && StringUtilities.EndsWithText(systemFileName, ".RESX", true, false))
+									else if (convertibleFiles != null && StringFunctions.EndsWithWord(systemFileName, ".RESX", true, false))
 									{
 										convertibleFiles.Add(systemFilePath);
 										convertibleSubFolders.Add(subFolderName);
@@ -551,8 +551,8 @@ internal static class ProjectFileUtilities
 				knownReferences.Add("System.Core");
 			// WPF is detected from the WPF assembly names or the project type GUID. A project that
 			// matches is never also treated as a universal app.
-			IsWpfProject = DOSUtilities.InstrC(projectText, "WindowsBase") > -1 || DOSUtilities.InstrC(projectText, "PresentationCore") > -1 || DOSUtilities.InstrC(projectText, "PresentationFramework") > -1 || DOSUtilities.InstrNoCase(projectText, "60dc8134-eba5-43b8-bcc9-bb4bc16c2548") > -1;
-			IsUniversalAppProject = !IsWpfProject && DOSUtilities.InstrNoCase(projectText, "A5A43C5B-DE2A-4C0C-9213-0A381AF9435A") > -1;
+			IsWpfProject = DOSUtilities.InstrC(projectText, "WindowsBase") > -1 || DOSUtilities.InstrC(projectText, "PresentationCore") > -1 || DOSUtilities.InstrC(projectText, "PresentationFramework") > -1 || Extensions.IndexOfIgnoreCase(projectText, "60dc8134-eba5-43b8-bcc9-bb4bc16c2548") > -1;
+			IsUniversalAppProject = !IsWpfProject && Extensions.IndexOfIgnoreCase(projectText, "A5A43C5B-DE2A-4C0C-9213-0A381AF9435A") > -1;
 			int indexOfOpenTag = -1;
 			while ((indexOfOpenTag = StringFunctions.IndexOfInCode(projectText, "<Reference Include", indexOfOpenTag + 1, false, false, false)) > -1)
 			{
@@ -589,7 +589,7 @@ internal static class ProjectFileUtilities
 								int firstQuote = DOSUtilities.InstrC(substr, "\"");
 								if (firstQuote > -1)
 								{
-									int secondQuote = DOSUtilities.InstrC(substr, "\"", firstQuote + 1);
+									int secondQuote = Extensions.IndexOfOrdinal(substr, "\"", firstQuote + 1);
 									if (secondQuote > -1)
 									{
 										int csprojStartIndex = firstQuote + 1;
@@ -618,7 +618,7 @@ internal static class ProjectFileUtilities
 											int projIndexOfOpenTag_AssemblyName = DOSUtilities.InstrC(projectFileText, "<AssemblyName>");
 											if (projIndexOfOpenTag_AssemblyName > -1)
 											{
-												int projIndexOfClosingTag_AssemblyName = DOSUtilities.InstrC(projectFileText, "</AssemblyName", projIndexOfOpenTag_AssemblyName);
+												int projIndexOfClosingTag_AssemblyName = Extensions.IndexOfOrdinal(projectFileText, "</AssemblyName", projIndexOfOpenTag_AssemblyName);
 												if (projIndexOfClosingTag_AssemblyName > -1)
 												{
 													int startIndex_AssemblyName = projIndexOfOpenTag_AssemblyName + "<AssemblyName>".Length;
@@ -766,7 +766,7 @@ internal static class ProjectFileUtilities
 		{
 			// Skips past "RELPATH = " and the opening quote.
 			int startQuote = relPathIndex + "RELPATH = ".Length + 1;
-			int endQuote = DOSUtilities.InstrC(projectText, "\"", startQuote);
+			int endQuote = Extensions.IndexOfOrdinal(projectText, "\"", startQuote);
 			int relPathLength = endQuote - startQuote;
 			string relPath = projectText.Substring(startQuote, relPathLength);
 			string adjustedForAboveProjectFolder = "";
@@ -796,7 +796,7 @@ internal static class ProjectFileUtilities
 					if (useLinkInstead)
 					{
 						int startQuoteLink = linkIndex + "LINK = ".Length + 1;
-						int endQuoteLink = DOSUtilities.InstrC(projectText, "\"", startQuoteLink);
+						int endQuoteLink = Extensions.IndexOfOrdinal(projectText, "\"", startQuoteLink);
 						int relPathLengthLink = endQuoteLink - startQuoteLink;
 						string relPathLink = projectText.Substring(startQuoteLink, relPathLengthLink);
 						int indexOfLastSlashLink = relPathLink.LastIndexOf('\\');
@@ -832,7 +832,7 @@ internal static class ProjectFileUtilities
 				aboveProjectDirectory = adjustedForAboveProjectFolder + Path.DirectorySeparatorChar + relPath;
 			if (File.Exists(aboveProjectDirectory))
 			{
-				if (StringUtilities.EndsWithText(relPath, App.SourceExtension, true, false))
+				if (StringFunctions.EndsWithWord(relPath, App.SourceExtension, true, false))
 				{
 					sourceFiles.Add(aboveProjectDirectory);
 					// The subfolder recorded is the RELPATH folder even for linked files, so a
@@ -898,7 +898,7 @@ internal static class ProjectFileUtilities
 							// startIndex lands on the opening quote, so the value is read from
 							// startIndex + 1 up to the next quote.
 							int startIndex = assemblyNameIndex + assemblyNameString.Length - 1;
-							int endIndex = DOSUtilities.InstrC(referenceSubString, "\"", startIndex + 1);
+							int endIndex = Extensions.IndexOfOrdinal(referenceSubString, "\"", startIndex + 1);
 							string includeString = referenceSubString.Substring(startIndex + 1, endIndex - startIndex - 1);
 							string includeStringForRefName = ReferenceResolver.GetReferenceName(includeString);
 							if (ReferenceResolver.FrameworkAssemblies.TryGetFrameworkName(ref includeStringForRefName))
@@ -970,7 +970,7 @@ internal static class ProjectFileUtilities
 						if (nameIndex > -1)
 						{
 							int startIndex = nameIndex + nameString.Length - 1;
-							int endIndex = DOSUtilities.InstrC(referenceSubString, "\"", startIndex + 1);
+							int endIndex = Extensions.IndexOfOrdinal(referenceSubString, "\"", startIndex + 1);
 							string includeString = referenceSubString.Substring(startIndex + 1, endIndex - startIndex - 1);
 							string assemblyIdentityName = includeString + ".dll";
 							if (objDirExists)
@@ -1025,7 +1025,7 @@ internal static class ProjectFileUtilities
 						if (nameIndex > -1)
 						{
 							int startIndex = nameIndex + nameString.Length - 1;
-							int endIndex = DOSUtilities.InstrC(referenceSubString, "\"", startIndex + 1);
+							int endIndex = Extensions.IndexOfOrdinal(referenceSubString, "\"", startIndex + 1);
 							// COM entries are looked up under the generated interop name, so a
 							// Name of "Foo" searches for "Interop.Foo.dll".
 							string includeString = "Interop." + referenceSubString.Substring(startIndex + 1, endIndex - startIndex - 1);
@@ -1121,7 +1121,7 @@ internal static class ProjectFileUtilities
 			int startQuoteIndex = DOSUtilities.InstrC(text, "\"", indexOfEquals + 1, 2);
 			if (startQuoteIndex > -1)
 			{
-				int endQuoteIndex = DOSUtilities.InstrC(text, "\"", startQuoteIndex + 1);
+				int endQuoteIndex = Extensions.IndexOfOrdinal(text, "\"", startQuoteIndex + 1);
 				if (endQuoteIndex > -1)
 				{
 					return text.Substring(startQuoteIndex + 1, endQuoteIndex - startQuoteIndex - 1).Trim();
@@ -1210,6 +1210,6 @@ internal static class ProjectFileUtilities
 	/// </summary>
 	private static bool IsFormDesignerFile(string path)
 	{
-		return (path.Length > 0 && StringUtilities.EndsWithText(path, ".designer" + App.TargetExtension, false, false) && !StringUtilities.EndsWithText(path, "Application.Designer" + App.TargetExtension, false, false) && !StringUtilities.EndsWithText(path, "Settings.Designer" + App.TargetExtension, false, false) && !StringUtilities.EndsWithText(path, "Resources.Designer" + App.TargetExtension, false, false));
+		return (path.Length > 0 && StringFunctions.EndsWithWord(path, ".designer" + App.TargetExtension, false, false) && !StringFunctions.EndsWithWord(path, "Application.Designer" + App.TargetExtension, false, false) && !StringFunctions.EndsWithWord(path, "Settings.Designer" + App.TargetExtension, false, false) && !StringFunctions.EndsWithWord(path, "Resources.Designer" + App.TargetExtension, false, false));
 	} // IsFormDesignerFile
 } // ProjectFileUtilities

@@ -350,7 +350,7 @@ namespace LorriVik
                                             // An identifier with no declared type is skipped and
                                             // may still be a constant label. A typed variable, or
                                             // any other expression, rules out a switch.
-                                            if (Words.IsIdentifier(value))
+                                            if (IdentifierHelper.IsValidIdentifier(value))
                                             {
                                                 string typeName, typeArguments, extra;
                                                 if (!VariableTypes.TryGetDeclaredType(value, true, out typeName, out typeArguments, out extra))
@@ -458,13 +458,13 @@ namespace LorriVik
             // and the start index becomes the keyword length, so the caller must pass a real
             // Structure header.
             int ret = cUtil.Pos(lineText, Keywords.Structure, 0, false, false, false) + Keywords.Structure.Length + 1;
-            return Words.GetLeadingIdentifier(lineText.Substring(ret).Trim());
+            return IdentifierHelper.GetLeadingIdentifier(lineText.Substring(ret).Trim());
         }
 
         internal static string GetInterfaceHeaderInterfaceName(string lineText)
         {
             int ret = cUtil.Pos(lineText, Keywords.Interface, 0, false, false, false) + Keywords.Interface.Length + 1;
-            return Words.GetLeadingIdentifier(lineText.Substring(ret).Trim());
+            return IdentifierHelper.GetLeadingIdentifier(lineText.Substring(ret).Trim());
         }
 
         internal static bool LineContainsDefault(string lineText)
@@ -626,7 +626,7 @@ namespace LorriVik
         {
             int parenPos = lineText.IndexOf('(');
             if (parenPos > -1)
-                return Words.GetLastTerm(lineText.Substring(0, parenPos));
+                return IdentifierHelper.GetTrailingQualifiedIdentifier(lineText.Substring(0, parenPos));
             return "";
         }
 
@@ -760,7 +760,7 @@ namespace LorriVik
 
                     if (nextChar != '.' && !CodeSearch.IsPartOfQualifiedName(lineText, name, namePos))
                     {
-                        string previousWord = Words.GetLastWord(lineText.Substring(0, namePos));
+                        string previousWord = StringFunctions.LastWord(lineText.Substring(0, namePos));
                         if (namePos <= 0 || !cUtil.EqualsIgnoreCase(previousWord, Keywords.New) && !cUtil.EqualsIgnoreCase(previousWord, Keywords.Return) && !cUtil.EqualsIgnoreCase(previousWord, Keywords.Of) && !cUtil.EqualsIgnoreCase(previousWord, Keywords.As) && !cUtil.EqualsIgnoreCase(previousWord, Keywords.IsNot) && !cUtil.EqualsIgnoreCase(previousWord, Keywords.Is))
                             return true;
                     }
@@ -869,8 +869,8 @@ namespace LorriVik
 
             handlerTypeName = "";
             int typeStart = asPos + Keywords.As.Length;
-            delegateTypeName = Words.GetFirstTerm(lineText.Substring(typeStart).Trim());
-            eventName = Words.GetLastWord(lineText.Substring(0, asPos)).Trim();
+            delegateTypeName = StringFunctions.FirstWord(lineText.Substring(typeStart).Trim());
+            eventName = StringFunctions.LastWord(lineText.Substring(0, asPos)).Trim();
             int typePos = Extensions.IndexOfOrdinal(lineText, delegateTypeName, typeStart);
             int afterType = typePos + delegateTypeName.Length;
             // Only "(Of " right after the delegate name is taken as type arguments. A plain '('
@@ -909,7 +909,7 @@ namespace LorriVik
             int forEachPos = cUtil.Find(lineText, Keywords.For + " " + Keywords.Each + " ", 0);
             // The extra 2 skips the spaces in "For Each ". If an As clause comes before In, the
             // loop declares its own typed variable, and an empty string is returned.
-            string variableName = Words.GetLeadingIdentifier(lineText.Substring(forEachPos + Keywords.For.Length + Keywords.Each.Length + 2));
+            string variableName = IdentifierHelper.GetLeadingIdentifier(lineText.Substring(forEachPos + Keywords.For.Length + Keywords.Each.Length + 2));
             int inPos = cUtil.Pos(lineText, Keywords.In, forEachPos, false, false, false);
             int asPos = cUtil.Pos(lineText, Keywords.As, forEachPos, false, false, false);
             if (asPos > forEachPos && asPos < inPos)
@@ -1007,13 +1007,13 @@ namespace LorriVik
         internal static string GetClassHeaderClassName(string lineText)
         {
             int ret = cUtil.Pos(lineText, Keywords.Class, 0, false, false, false) + Keywords.Class.Length + 1;
-            return Words.GetLeadingIdentifier(lineText.Substring(ret));
+            return IdentifierHelper.GetLeadingIdentifier(lineText.Substring(ret));
         }
 
         internal static string GetModuleHeaderModuleName(string lineText)
         {
             int ret = cUtil.Pos(lineText, Keywords.Module, 0, false, false, false) + Keywords.Module.Length + 1;
-            return Words.GetLeadingIdentifier(lineText.Substring(ret));
+            return IdentifierHelper.GetLeadingIdentifier(lineText.Substring(ret));
         }
 
         internal static bool IsCatchVariable(string name, List<string> lines, int index)
@@ -1097,7 +1097,7 @@ namespace LorriVik
         internal static string GetEnumHeaderEnumName(string lineText)
         {
             int ret = cUtil.Pos(lineText, Keywords.Enum, 0, false, false, false) + Keywords.Enum.Length + 1;
-            return Words.GetLeadingIdentifier(lineText.Substring(ret));
+            return IdentifierHelper.GetLeadingIdentifier(lineText.Substring(ret));
         }
 
         /// <summary>
@@ -1380,10 +1380,10 @@ namespace LorriVik
             //query expressions
             if (cUtil.Pos(lineText, Keywords.From, 0) > -1 || cUtil.Pos(lineText, Keywords.Aggregate, 0) > -1)
             {
-                if (Words.GetFirstTerm(lineText.Substring(idx + 1)) == "Group")
+                if (StringFunctions.FirstWord(lineText.Substring(idx + 1)) == "Group")
                     return false;
 
-                string rangeVariable = Words.GetLastTerm(lineText.Substring(0, idx));
+                string rangeVariable = IdentifierHelper.GetTrailingQualifiedIdentifier(lineText.Substring(0, idx));
                 if (rangeVariable.Length > 0)
                 {
                     int rangeVariablePos = Extensions.LastIndexOfOrdinal(lineText, rangeVariable, idx);
@@ -1392,7 +1392,7 @@ namespace LorriVik
                         if (Extensions.EndsWith(lineText.Substring(0, rangeVariablePos).TrimEnd(), ','))
                             return false;
 
-                        string queryKeyword = Words.GetLastTerm(lineText.Substring(0, rangeVariablePos));
+                        string queryKeyword = IdentifierHelper.GetTrailingQualifiedIdentifier(lineText.Substring(0, rangeVariablePos));
                         if (cUtil.EqualsIgnoreCase(queryKeyword, "Let") || cUtil.EqualsIgnoreCase(queryKeyword, "By") || cUtil.EqualsIgnoreCase(queryKeyword, "Select") || cUtil.EqualsIgnoreCase(queryKeyword, "Into"))
                             return false;
                     }
@@ -1402,7 +1402,7 @@ namespace LorriVik
             //object initializers: {.x = 10, .y = 20}
             if (BracketHelper.IsInsideBrackets(lineText, idx, BracketType.Curly))
             {
-                string memberName = Words.GetLastTerm(lineText.Substring(0, idx));
+                string memberName = IdentifierHelper.GetTrailingQualifiedIdentifier(lineText.Substring(0, idx));
                 if (memberName.Length > 0 && memberName[0] == '.')
                 {
                     int memberPos = Extensions.LastIndexOfOrdinal(lineText, memberName, idx);
@@ -1417,7 +1417,7 @@ namespace LorriVik
                 }
             }
 
-            string target = Words.GetLastTerm(lineText.Substring(0, idx));
+            string target = IdentifierHelper.GetTrailingQualifiedIdentifier(lineText.Substring(0, idx));
             if (target.Length > 0)
             {
                 int targetPos = Extensions.LastIndexOfOrdinal(lineText, target, idx);
@@ -1505,7 +1505,7 @@ namespace LorriVik
 
             if (!isLiteral)
             {
-                if (Words.IsIdentifier(argument))
+                if (IdentifierHelper.IsValidIdentifier(argument))
                 {
                     if (CurrentTypeMembers.Contains(argument))
                     {

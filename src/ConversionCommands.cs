@@ -192,7 +192,7 @@ internal static class ConversionCommands
 		// The project's extension is swapped for the target language's, and the
 		// ".vbdproj"/".csdproj" variants are handled as well.
 		mProjectName = StringFunctions.GetReplacedWord(mProjectInfo.Name, App._g39, App._g41, false, false, false);
-		if (App.Copyright_LorriVik_g35 == CodeLanguage.VisualBasicCode)
+		if (App.Copyright_LorriVik_g35 == CodeLanguage.VBCode)
 		{
 			mProjectName = StringFunctions.GetReplacedWord(mProjectName, ".csdproj", ".vbdproj", false, false, false);
 		}
@@ -424,7 +424,7 @@ internal static class ConversionCommands
 					FileInfo mProjectInfo;
 					mProjectInfo = new FileInfo(mProject);
 					mConvertedProject = mOutputPath + StringFunctions.GetReplacedWord(mProjectInfo.Name, App._g39, App._g41, false, false, false);
-					if (App.Copyright_LorriVik_g35 == CodeLanguage.VisualBasicCode)
+					if (App.Copyright_LorriVik_g35 == CodeLanguage.VBCode)
 					{
 						mConvertedProject = StringFunctions.GetReplacedWord(mConvertedProject, ".csdproj", ".vbdproj", false, false, false);
 					}
@@ -831,7 +831,7 @@ internal static class ConversionCommands
 							// so the expected target path is adjusted before the files are paired.
 							mTargetFile = mTargetFile.Replace(Path.DirectorySeparatorChar + "My Project" + Path.DirectorySeparatorChar, Path.DirectorySeparatorChar + "Properties" + Path.DirectorySeparatorChar);
 						}
-						else if (App.Copyright_LorriVik_g35 == CodeLanguage.VisualBasicCode)
+						else if (App.Copyright_LorriVik_g35 == CodeLanguage.VBCode)
 						{
 							mTargetFile = mTargetFile.Replace(Path.DirectorySeparatorChar + "Properties" + Path.DirectorySeparatorChar, Path.DirectorySeparatorChar + "My Project" + Path.DirectorySeparatorChar);
 						}
@@ -845,7 +845,7 @@ internal static class ConversionCommands
 					{
 						new _g398(AppUI.MainForm, mSourceFiles, mTargetFiles, false, true);
 					}
-					else if (App.Copyright_LorriVik_g35 == CodeLanguage.VisualBasicCode)
+					else if (App.Copyright_LorriVik_g35 == CodeLanguage.VBCode)
 					{
 						new _g398(AppUI.MainForm, mSourceFiles, mTargetFiles, true, false);
 					}

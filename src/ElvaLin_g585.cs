@@ -354,7 +354,7 @@ internal static class ElvaLin_g585
 
 			if (isTypeName)
 			{
-				if (App.ElvaLin_g35 != CodeLanguage.VbCode)
+				if (App.ElvaLin_g35 != CodeLanguage.VBCode)
 				{
 					if (equalsPosition > -1)
 					{
@@ -674,7 +674,7 @@ internal static class ElvaLin_g585
 						}
 					}
 
-					if (App._g36 == CodeLanguage.VbCode || App.ElvaLin_g35 == CodeLanguage.VbCode)
+					if (App._g36 == CodeLanguage.VBCode || App.ElvaLin_g35 == CodeLanguage.VBCode)
 					{
 						if (StringFunctions.PreviousNonWhitespaceChar(code, position - 1) == '(' && Extensions.EndsWithOrdinal(code.Substring(0, position), "GetType(") && !Extensions.EndsWithOrdinal(code.Substring(0, position), ".GetType("))
 						{
@@ -724,7 +724,7 @@ internal static class ElvaLin_g585
 								OperatorIsValid = true;
 							}
 						}
-						else if (App.ElvaLin_g35 == CodeLanguage.VbCode)
+						else if (App.ElvaLin_g35 == CodeLanguage.VBCode)
 						{
 							switch (wordText)
 							{

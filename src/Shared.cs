@@ -828,7 +828,7 @@ internal static class SharedHelpers
 	{
 		// The capitalised directive forms are checked only when the source language is
 		// VisualBasic.
-		if (Extensions.StartsWithOrdinal(line, "#if") || (App.GarnoDor_Software_Solutions_g35 == CodeLanguage.VisualBasic && Extensions.StartsWithOrdinal(line, "#If")))
+		if (Extensions.StartsWithOrdinal(line, "#if") || (App.GarnoDor_Software_Solutions_g35 == CodeLanguage.VBCode && Extensions.StartsWithOrdinal(line, "#If")))
 		{
 			// When _g970 accepts the following line, the block's _g171 is remembered. Otherwise
 			// null is pushed, so each #endif still pops exactly one entry.
@@ -840,7 +840,7 @@ internal static class SharedHelpers
 
 			blocks.Push((_g2059)null);
 		}
-		else if (Extensions.StartsWithOrdinal(line, "#else") || Extensions.StartsWithOrdinal(line, "#elif") || (App.GarnoDor_Software_Solutions_g35 == CodeLanguage.VisualBasic && Extensions.StartsWithOrdinal(line, "#Else")))
+		else if (Extensions.StartsWithOrdinal(line, "#else") || Extensions.StartsWithOrdinal(line, "#elif") || (App.GarnoDor_Software_Solutions_g35 == CodeLanguage.VBCode && Extensions.StartsWithOrdinal(line, "#Else")))
 		{
 			// #else and #elif only switch current when the enclosing #if stored a block. Without a
 			// matching #if nothing happens.
@@ -850,7 +850,7 @@ internal static class SharedHelpers
 
 			}
 		}
-		else if (Extensions.StartsWithOrdinal(line, "#endif") || (App.GarnoDor_Software_Solutions_g35 == CodeLanguage.VisualBasic && Extensions.StartsWithOrdinal(line, "#End If")))
+		else if (Extensions.StartsWithOrdinal(line, "#endif") || (App.GarnoDor_Software_Solutions_g35 == CodeLanguage.VBCode && Extensions.StartsWithOrdinal(line, "#End If")))
 		{
 			// An #endif with no open #if is ignored rather than throwing.
 			if (blocks.Count > 0)

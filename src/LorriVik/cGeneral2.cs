@@ -1572,7 +1572,7 @@ namespace LorriVik
 
             if (isLiteral || isMember || isFunctionCall || isConstant || isIndexed || isBaseReference || isArrayArgument || isAddressOf)
             {
-                if (blockType == BlockType.DoWhileBlock || blockType == BlockType.SwitchBlock)
+                if (blockType == BlockType.DoBlock || blockType == BlockType.SelectBlock)
                 {
                     if (isProperty)
                         ConversionNotes.Add(NoteType.Warning, "In VB, the following line changed the value of the property " + argument + " as a side effect. It will need to be recoded since " + App.TargetLanguage + " does not allow passing properties as 'ref' arguments:");

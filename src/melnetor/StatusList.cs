@@ -428,10 +428,10 @@ using System.Linq;
 				// It also rewrites theOriginalLineOfText in place through PrepareOriginalLine.
 				Converter.PrepareOriginalLine(ref theOriginalLineOfText);
 
-				if (App.TargetLanguage == CodeLanguage.CSharp)
+				if (App.TargetLanguage == CodeLanguage.CSharpCode)
 					ConvertGenericsInOriginalLine();
 
-				if (App.SourceLanguage == CodeLanguage.CSharp)
+				if (App.SourceLanguage == CodeLanguage.CSharpCode)
 					theTextList.Add("//" + ORIGINAL_LINE + theOriginalLineOfText.Trim().TrimEnd(';'));
 				else
 					theTextList.Add("//" + ORIGINAL_LINE + theOriginalLineOfText.Trim());
@@ -598,12 +598,12 @@ using System.Linq;
 				hasBeenIncluded = true;
 				Converter.PrepareOriginalLine(ref theOriginalLineOfText);
 
-				if (App.TargetLanguage == CodeLanguage.CSharp)
+				if (App.TargetLanguage == CodeLanguage.CSharpCode)
 					ConvertGenericsInOriginalLine();
 
 				// A C# source line has its trailing semicolons stripped so the comment shows the
 				// bare statement.
-				if (App.SourceLanguage == CodeLanguage.CSharp)
+				if (App.SourceLanguage == CodeLanguage.CSharpCode)
 					theStatusList.Add(ORIGINAL_LINE + theOriginalLineOfText.Trim().TrimEnd(';'));
 				else
 					theStatusList.Add(ORIGINAL_LINE + theOriginalLineOfText.Trim());
@@ -624,10 +624,10 @@ using System.Linq;
 
 			Converter.PrepareOriginalLine(ref theOriginalLineOfText);
 
-			if (App.TargetLanguage == CodeLanguage.CSharp)
+			if (App.TargetLanguage == CodeLanguage.CSharpCode)
 				ConvertGenericsInOriginalLine();
 
-			if (App.SourceLanguage == CodeLanguage.CSharp)
+			if (App.SourceLanguage == CodeLanguage.CSharpCode)
 				theText.Append("//" + ORIGINAL_LINE + theOriginalLineOfText.Trim().TrimEnd(';'));
 			else
 				theText.Append("//" + ORIGINAL_LINE + theOriginalLineOfText.Trim());

@@ -630,7 +630,12 @@ enum CodeOrigin
     /// <summary>
     /// The system assembly code
     /// </summary>
-    SystemAssemblyCode
+    SystemAssemblyCode,
+    /// <summary>
+    /// The kind of a passed argument: a method's value or a ref target
+    /// </summary>
+    Method,
+    Ref
 }
 /// <summary>
 /// Enum CommentSeverity

@@ -5,7 +5,7 @@ internal static class ApplicationEvents
         _g257._g258();
 
         _g1678._g164();
-        if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+        if (PreprocessDirectiveStack.useGenericTypeParametersInConversion)
             SharedHelpers.ResetUsedItems();
         _g869._g358();
         _g571._g164();

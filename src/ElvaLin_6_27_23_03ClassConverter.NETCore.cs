@@ -2249,7 +2249,7 @@ internal static class TypeInference
 
 		// Member lookups are tried only when includeMembers is set. IsDataRowCellAccess passes
 		// false for the table part to keep that lookup shallow.
-		if(includeMembers && Extensions.IndexOfChar(expression, '.') > -1 && (FrameworkTypeInfo._g232._g118(expression, out typeName, out genericPart, out arrayPart) || FrameworkTypeInfo._g233._g118(expression, out typeName, out genericPart, out arrayPart)))
+		if(includeMembers && Extensions.IndexOfChar(expression, '.') > -1 && (FrameworkTypeInfo.AssemblyTypes._g118(expression, out typeName, out genericPart, out arrayPart) || FrameworkTypeInfo.ProjectTypes._g118(expression, out typeName, out genericPart, out arrayPart)))
 		{
 			if(genericPart.Length == 0 && arrayPart.Length == 0)
 			{
@@ -3057,13 +3057,13 @@ internal static class TypeInference
 			return knownType._g709;
 
 		string fullName;
-		fullName = FrameworkTypeInfo._g232._g106(typeName, typeParameterCount);
+		fullName = FrameworkTypeInfo.AssemblyTypes._g106(typeName, typeParameterCount);
 		if(fullName.Length > 0)
 		{
 			return fullName;
 		}
 
-		fullName = FrameworkTypeInfo._g233._g106(typeName, typeParameterCount);
+		fullName = FrameworkTypeInfo.ProjectTypes._g106(typeName, typeParameterCount);
 		if(fullName.Length > 0)
 		{
 			return fullName;
@@ -3323,7 +3323,7 @@ internal static class TypeInference
 
 		// When _g642.ElvaLin_g650 is set, short names also match types in the listed common
 		// System namespaces.
-		if(PreprocessDirectiveStack.HasEnclosingNamespace && Extensions.IndexOfChar(fullName, '.') > -1 && name.Length > 0 && fullName.Length > name.Length && StringFunctions.StartsWithWord(fullName, "System."))
+		if(PreprocessDirectiveStack.useGenericTypeParametersInConversion && Extensions.IndexOfChar(fullName, '.') > -1 && name.Length > 0 && fullName.Length > name.Length && StringFunctions.StartsWithWord(fullName, "System."))
 		{
 			foreach(string systemNamespace in SystemNamespaces)
 			{
@@ -3387,7 +3387,7 @@ internal static class TypeInference
 		if(fullName.Length < name.Length)
 			return false;
 
-		if(PreprocessDirectiveStack.TypeParameterHasBound(name, fullName))
+		if(PreprocessDirectiveStack.GenericTypeParameterHasConstraint(name, fullName))
 		{
 			return true;
 		}

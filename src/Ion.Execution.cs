@@ -939,7 +939,7 @@ internal static class CodeDetailsPass
                                 {
                                     currentType._g2404.Add(new _g1412(implementedNameKey, implementedName, implementedFullName, implementedTypeArguments));
                                 }
-                                if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+                                if (PreprocessDirectiveStack.useGenericTypeParametersInConversion)
                                 {
                                     SharedHelpers.AddUsedItem(implementedNameKey);
                                 }
@@ -985,7 +985,7 @@ internal static class CodeDetailsPass
                         }
                         else if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                         {
-                            if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+                            if (PreprocessDirectiveStack.useGenericTypeParametersInConversion)
                             {
                                 SharedHelpers.AddUsedItem(baseTypeKey);
                             }
@@ -1245,7 +1245,7 @@ internal static class CodeDetailsPass
                                         else if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                         {
                                             _g361._g366(delegateName);
-                                            if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+                                            if (PreprocessDirectiveStack.useGenericTypeParametersInConversion)
                                             {
                                                 SharedHelpers.AddUsedItem(delegateName);
                                             }
@@ -1668,7 +1668,7 @@ internal static class CodeDetailsPass
                                         if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                         {
                                             _g361._g366(className);
-                                            if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+                                            if (PreprocessDirectiveStack.useGenericTypeParametersInConversion)
                                             {
                                                 SharedHelpers.AddUsedItem(className);
                                             }
@@ -1770,7 +1770,7 @@ internal static class CodeDetailsPass
                                         if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                         {
                                             _g361._g366(structureName);
-                                            if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+                                            if (PreprocessDirectiveStack.useGenericTypeParametersInConversion)
                                             {
                                                 SharedHelpers.AddUsedItem(structureName);
                                             }
@@ -1842,7 +1842,7 @@ internal static class CodeDetailsPass
                                         if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                         {
                                             _g361._g366(interfaceName);
-                                            if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+                                            if (PreprocessDirectiveStack.useGenericTypeParametersInConversion)
                                             {
                                                 SharedHelpers.AddUsedItem(interfaceName);
                                             }
@@ -1935,7 +1935,7 @@ internal static class CodeDetailsPass
                                         if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                         {
                                             _g361._g366(enumName);
-                                            if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+                                            if (PreprocessDirectiveStack.useGenericTypeParametersInConversion)
                                             {
                                                 SharedHelpers.AddUsedItem(enumName);
                                             }

@@ -47,7 +47,7 @@ internal static bool IsOptionInferOn
                     return defaultOptionInfer.Value;
             }
             else
-                if(PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+                if(PreprocessDirectiveStack.useGenericTypeParametersInConversion)
                 {
                         return true;
                 }
@@ -724,7 +724,7 @@ internal static void ConvertMyReferences(ref string line, DeclarationType lineTy
                 // class, or a partial one when "My.MyApplication" already passes this check.
                 if(StringFunctions.IndexOfInCode(line, "My.Application.", 0) > -1)
                 {
-                    if(PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion || !myApplicationDefined)
+                    if(PreprocessDirectiveStack.useGenericTypeParametersInConversion || !myApplicationDefined)
                     {
                         if(_g869._g881("My.MyApplication"))
                         {

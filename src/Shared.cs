@@ -138,7 +138,7 @@ internal static class SharedHelpers
 	internal static void ResetUsedItems()
 	{
 		usedNonBaseItems.Clear();
-		if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+		if (PreprocessDirectiveStack.useGenericTypeParametersInConversion)
 		{
 			ResetNamespaces();
 		}
@@ -148,7 +148,7 @@ internal static class SharedHelpers
 	{
 		// Items are recorded only while _g719._g728 is set, and the same flag gates
 		// ResetNamespaces.
-		if (!PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+		if (!PreprocessDirectiveStack.useGenericTypeParametersInConversion)
 		{
 			return;
 		}

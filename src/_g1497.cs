@@ -264,7 +264,7 @@ internal static class _g1497
 
 	internal static string _g1503(string code, out int lineCount, bool isFragment, bool handleCommentBlocks, bool unusedOption, string fileName)
 	{
-		PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion = isFragment;
+		PreprocessDirectiveStack.useGenericTypeParametersInConversion = isFragment;
 		int startTime = Environment.TickCount;
 		PreprocessDirectiveStack.useGenericTypeParametersInConversion = false;
 		lineCount = 0;

@@ -36,7 +36,7 @@ internal static partial class _g1598
 				// recording the converted type name.
 				if (closeParen > -1 && StringFunctions.EqualsIgnoreCase(IdentifierHelper.GetLeadingQualifiedIdentifier(line.Substring(closeParen + 1)), Keywords.With))
 				{
-					if (typeName.Length > 0 && PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+					if (typeName.Length > 0 && PreprocessDirectiveStack.useGenericTypeParametersInConversion)
 					{
 						SharedHelpers.AddUsedItem(_g1999.Copyright_LorriVik_g2005(typeName));
 					}
@@ -46,7 +46,7 @@ internal static partial class _g1598
 			}
 			else if (StringFunctions.StartsWithWord(line.Substring(pos), "new " + typeName + " " + Keywords.With))
 			{
-				if (typeName.Length > 0 && PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+				if (typeName.Length > 0 && PreprocessDirectiveStack.useGenericTypeParametersInConversion)
 				{
 					SharedHelpers.AddUsedItem(_g1999.Copyright_LorriVik_g2005(typeName));
 				}
@@ -101,7 +101,7 @@ internal static partial class _g1598
 			}
 
 			string convertedName = _g1999.Copyright_LorriVik_g2005(typeName);
-			if (convertedName.Length > 0 && PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+			if (convertedName.Length > 0 && PreprocessDirectiveStack.useGenericTypeParametersInConversion)
 			{
 				SharedHelpers.AddUsedItem(convertedName);
 			}

@@ -381,7 +381,7 @@ _g478._g479(ref afterMarker);
 // A generic arity marker moves to the end, so "Name`1[...]" is emitted as the bracket part
 // followed by the name.
 argument = argument + afterMarker + " " + beforeMarker; // Int32`1
-if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+if (PreprocessDirectiveStack.useGenericTypeParametersInConversion)
 SharedHelpers.AddUsedItem(afterMarker);
 }
 else
@@ -389,7 +389,7 @@ else
 _g478._g479(ref part); // for conventional arrays
 argument = argument + part;
 
-if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+if (PreprocessDirectiveStack.useGenericTypeParametersInConversion)
 SharedHelpers.AddUsedItem(part);
 }
 }
@@ -402,7 +402,7 @@ else // normal
 {
 _g478._g479(ref argument); // for conventional arrays
 
-if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+if (PreprocessDirectiveStack.useGenericTypeParametersInConversion)
 {
 string identifier = IdentifierHelper.GetLeadingQualifiedIdentifier(argument);
 if (identifier.Length > 0)

@@ -133,7 +133,7 @@ internal static partial class _g2024
 			{
 				// Outside web pages, this flag requires an unnamed wrapper class to be opened
 				// before any line is read.
-				if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+				if (PreprocessDirectiveStack.useGenericTypeParametersInConversion)
 				{
 					state._g2061.Push(new _g1478("", false, false, false, ""));
 					PreprocessDirectiveStack.Push("", null, null);
@@ -208,7 +208,7 @@ internal static partial class _g2024
 					continue;
 				}
 
-				if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+				if (PreprocessDirectiveStack.useGenericTypeParametersInConversion)
 				{
 					_g257._g264(line, "MainPass", "", isPartialPass);
 				}
@@ -734,7 +734,7 @@ internal static partial class _g2024
 																	line = "ignore";
 																	continue;
 																}
-																if (importedNamespace.Length > 0 && !PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+																if (importedNamespace.Length > 0 && !PreprocessDirectiveStack.useGenericTypeParametersInConversion)
 																{
 																	_g2103._g2124(importedNamespace);
 																}
@@ -2005,7 +2005,7 @@ internal static partial class _g2024
 				{
 					foreach (String pendingEvent in state._g2069)
 					{
-						if (state._g2061.Count == 0 || (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion && state._g2061.Count == 1))
+						if (state._g2061.Count == 0 || (PreprocessDirectiveStack.useGenericTypeParametersInConversion && state._g2061.Count == 1))
 						{
 							output.Append(StringFunctions.NewLine + StringFunctions.GetLeadingWhitespace(line) + "internal " + pendingEvent);
 						}

@@ -336,7 +336,7 @@ internal static partial class _g2024
                                     // the preprocess run.
                                     if (!preprocess)
                                     {
-                                        if (_g361._g367(ref line) && PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+                                        if (_g361._g367(ref line) && PreprocessDirectiveStack.useGenericTypeParametersInConversion)
                                             needsUsingSystem = true;
 
                                         if (StringFunctions.IndexOfUnqualifiedWord(line, "System.Windows.Forms.MessageBox.Show", 0, false, true, false) > -1)
@@ -477,7 +477,7 @@ internal static partial class _g2024
         result = result + output.ToString();
         _g1314._g1322(ref result);
 
-        if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+        if (PreprocessDirectiveStack.useGenericTypeParametersInConversion)
         {
             // A using line is added only when it is missing. When the result does not already
             // start with usings, an extra blank line separates it from the code.
@@ -501,7 +501,7 @@ internal static partial class _g2024
         _g257._g263(logName, System.Environment.TickCount - startTicks, "FP");
         // The App._g16 text is prepended only when App._g13 is set and _g719._g728 is clear, after
         // the usings are added, so it ends up first.
-        if (App._g13 && !PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+        if (App._g13 && !PreprocessDirectiveStack.useGenericTypeParametersInConversion)
             result = App._g16 + StringFunctions.NewLine + StringFunctions.NewLine + result;
 
         return result;

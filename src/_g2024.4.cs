@@ -461,7 +461,7 @@ internal static partial class _g2024
         }
 
         bool isSettingsDesigner = StringFunctions.StartsWithWord(_g2103._g2127, "Settings.Designer.");
-        if (isSettingsDesigner && !PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+        if (isSettingsDesigner && !PreprocessDirectiveStack.useGenericTypeParametersInConversion)
         {
             _g1193._g1213(ref line, typeName, PreprocessDirectiveStack.NamespaceNesting, _g2103._g2104, output, state.Copyright_LorriVik_g2095, lines, lineIndex);
         }
@@ -502,7 +502,7 @@ internal static partial class _g2024
         //ClassBlock
         state._g2073 = typeName == "MyApplication";
 
-        if (!PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion && _g1559._g1579 && _g1559._g1582)
+        if (!PreprocessDirectiveStack.useGenericTypeParametersInConversion && _g1559._g1579 && _g1559._g1582)
         {
             _g2103.Copyright_LorriVik_g2125 = typeName;
         }

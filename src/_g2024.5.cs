@@ -202,7 +202,7 @@ internal static partial class _g2024
         }
 
         // A default base type is appended only when the flag is set and no clause was written.
-        if (state._g2073 && !state._g2099 && !PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+        if (state._g2073 && !state._g2099 && !PreprocessDirectiveStack.useGenericTypeParametersInConversion)
         {
             output.Append(" : " + _g1749._g1806(_g2103._g2109));
         }
@@ -436,7 +436,7 @@ internal static partial class _g2024
         _g1936._g1951(IndentString, ref line, true, state._g2097, state._g2098, out VBNClassName, classNameWrittenAlready, false, false, IgnoreBlanks, out newIndentString, out bool isExtensionModule, lines, lineIndex, state._g2063, preprocessorFlag, false, "");
         if (isExtensionModule && Copyright_LorriVik_g1520._g1521)
         {
-            if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion || Copyright_LorriVik_g1520._g1523 || ! _g1276._g1303)
+            if (PreprocessDirectiveStack.useGenericTypeParametersInConversion || Copyright_LorriVik_g1520._g1523 || ! _g1276._g1303)
             {
                 // Extension handling is skipped when a ".Foo" member is found for this class and
                 // the setting checked here is off.

@@ -57,7 +57,7 @@ using System.Linq;
 			{
 			if (i + 1 < allLines.Count && !StringFunctions.StartsWith(allLines[i + 1].TrimStart(), "//"))
 				{
-				if (StringFunctions.StartsWith(lineStr.TrimStart(), "//" + Strings.NOTE) || StringFunctions.StartsWith(lineStr.TrimStart(), "//" + Strings.WARNING) || StringFunctions.StartsWith(lineStr.TrimStart(), "//" + Strings.CONVERSION))
+				if (StringFunctions.StartsWith(lineStr.TrimStart(), "//" + ConverterSettings.NoteMessage) || StringFunctions.StartsWith(lineStr.TrimStart(), "//" + ConverterSettings.WarningMessage) || StringFunctions.StartsWith(lineStr.TrimStart(), "//" + ConverterSettings.ToDoMessage))
 					return true;
 				}
 			return false;
@@ -131,7 +131,7 @@ using System.Linq;
 		/// </summary>
 		internal static void InsertStatusMessageAtBeginningOfText(StringBuilder theText)
 			{
-			if (modFunctions.StopConversions)
+			if (App.CancelRequested)
 				return;
 
 			for (int i = 0; i < theStatusList.Count; i++)
@@ -147,7 +147,7 @@ using System.Linq;
 
 		internal static void InsertStatusMessageAtBeginningOfText(StringBuilder theText, string LineStart)
 			{
-			if (modFunctions.StopConversions)
+			if (App.CancelRequested)
 				return;
 
 			for (int i = 0; i < theStatusList.Count; i++)
@@ -161,7 +161,7 @@ using System.Linq;
 
 		internal static void InsertStatusMessageAtBeginningOfText(List<string> theTextList)
 			{
-			if (modFunctions.StopConversions)
+			if (App.CancelRequested)
 				return;
 
 			for (int i = 0; i < theStatusList.Count; i++)
@@ -172,7 +172,7 @@ using System.Linq;
 
 		internal static void InsertStatusMessageAtBeginningOfText(List<string> theTextList, int initialInsertPosition, out int insertCount)
 			{
-			if (modFunctions.StopConversions)
+			if (App.CancelRequested)
 				{
 				insertCount = 0;
 				return;
@@ -194,7 +194,7 @@ using System.Linq;
 		/// </summary>
 		internal static void InsertStatusMessageAtBeginningOfText(List<string> theTextList, int initialInsertPosition)
 			{
-			if (modFunctions.StopConversions)
+			if (App.CancelRequested)
 				return;
 
 			for (int i = 0; i < theStatusList.Count; i++)
@@ -274,7 +274,7 @@ using System.Linq;
 
 		static internal void AddAStatusMessage(ConversionNote theStatusMessageKey, string StatusMessageExtension)
 			{
-			if (modFunctions.StopConversions)
+			if (App.CancelRequested)
 				return;
 
 			if (FilterMessages)
@@ -320,7 +320,7 @@ using System.Linq;
 
 		static internal void AddAStatusMessage(ConversionErrorLogger.LogType theMessageType, string theOriginalMessage, string StatusMessageExtension)
 			{
-			if (modFunctions.StopConversions)
+			if (App.CancelRequested)
 				return;
 
 			if (FilterMessages)
@@ -356,7 +356,7 @@ using System.Linq;
 
 		static internal void AddAStatusMessage(StringBuilder theText, ConversionNote theStatusMessageKey, string StatusMessageExtension)
 			{
-			if (modFunctions.StopConversions)
+			if (App.CancelRequested)
 				return;
 
 			if (FilterMessages)
@@ -391,7 +391,7 @@ using System.Linq;
 
 		static internal void AddAStatusMessage(StringBuilder theText, ConversionErrorLogger.LogType theMessageType, string theOriginalMessage)
 			{
-			if (modFunctions.StopConversions)
+			if (App.CancelRequested)
 				return;
 
 			if (FilterMessages)
@@ -407,7 +407,7 @@ using System.Linq;
 
 		static internal void AddAStatusMessage(List<string> theTextList, ConversionNote theStatusMessageKey)
 			{
-			if (modFunctions.StopConversions)
+			if (App.CancelRequested)
 				return;
 
 			if (FilterMessages)
@@ -440,7 +440,7 @@ using System.Linq;
 
 		static internal void AddAStatusMessage(List<string> theTextList, ConversionErrorLogger.LogType theMessageType, string theOriginalMessage)
 			{
-			if (modFunctions.StopConversions)
+			if (App.CancelRequested)
 				return;
 
 			if (FilterMessages)
@@ -455,7 +455,7 @@ using System.Linq;
 
 		static internal void AddAStatusMessage(List<string> theTextList, int initialInsertPosition, ConversionNote theStatusMessageKey)
 			{
-			if (modFunctions.StopConversions)
+			if (App.CancelRequested)
 				return;
 
 			if (FilterMessages)
@@ -473,7 +473,7 @@ using System.Linq;
 
 		static internal void AddAStatusMessage(List<string> theTextList, int initialInsertPosition, ConversionErrorLogger.LogType theMessageType, string theOriginalMessage)
 			{
-			if (modFunctions.StopConversions)
+			if (App.CancelRequested)
 				return;
 
 			if (FilterMessages)
@@ -498,7 +498,7 @@ using System.Linq;
 
 		static internal void AddTheStatusMessage(ref string destinationText, ConversionNote theStatusMessageKey)
 			{
-			if (modFunctions.StopConversions)
+			if (App.CancelRequested)
 				return;
 
 			if (FilterMessages)
@@ -519,7 +519,7 @@ using System.Linq;
 			if (FilterMessages)
 				return;
 
-			if (modFunctions.StopConversions)
+			if (App.CancelRequested)
 				return;
 
 			AddToTheStatusCount(theMessageType);
@@ -541,11 +541,11 @@ using System.Linq;
 			switch (theStatusType)
 				{
 				case ConversionErrorLogger.LogType.Note:
-					return Strings.NOTE + theMessage;
+					return ConverterSettings.NoteMessage + theMessage;
 				case ConversionErrorLogger.LogType.Warning:
-					return Strings.WARNING + theMessage;
+					return ConverterSettings.WarningMessage + theMessage;
 				case ConversionErrorLogger.LogType.ToDo:
-					return Strings.CONVERSION + theMessage;
+					return ConverterSettings.ToDoMessage + theMessage;
 				default:
 					return "";
 				}

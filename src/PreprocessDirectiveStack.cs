@@ -174,7 +174,7 @@ static class PreprocessDirectiveStack
     internal static void SetStackGenericTypeParameters(string genericTypeParameters)
     {
         Dictionary<string, List<string>> constraints;
-        Functions.GetGenericTypeParametersAndConstraints(genericTypeParameters, out m_stackGenericTypeParameters, out constraints);
+        StaticVars.GetVarMethodTypeParameters(genericTypeParameters, out m_stackGenericTypeParameters, out constraints);
         if (constraints == null)
             m_dictionaryGenericTypeParameters = null;
         else

@@ -20,10 +20,10 @@ internal static class SyntaxHighlighter
 
 		try
 		{
-			bool isVB = App.CodeType == CodeLanguage.VBCode;
-			bool isCSharpOrVB = App.DestinationLanguage == CodeLanguage.CSharpCode || App.DestinationLanguage == CodeLanguage.VBCode;
-			bool isVBOrJava = App.DestinationLanguage == CodeLanguage.JavaCode || App.CodeType == CodeLanguage.JavaCode;
-			bool convertingToCPlus = App.DestinationLanguage == CodeLanguage.CPlusCode;
+			bool isVB = App.SourceLanguage == CodeLanguage.VBCode;
+			bool isCSharpOrVB = App.TargetLanguage == CodeLanguage.CSharpCode || App.TargetLanguage == CodeLanguage.VBCode;
+			bool isVBOrJava = App.TargetLanguage == CodeLanguage.JavaCode || App.SourceLanguage == CodeLanguage.JavaCode;
+			bool convertingToCPlus = App.TargetLanguage == CodeLanguage.CPlusCode;
 
 			if (checkStrings)
 			{
@@ -34,7 +34,7 @@ internal static class SyntaxHighlighter
 				// runs are all visited.
 				while ((quoteFind = Extensions.IndexOfOrdinal(output, "\\\"", quoteFind + 1)) > -1)
 				{
-					if (ParseUtil.IsDoubleQuote(output, quoteFind + 1))
+					if (StringFunctions.IsInsideLiteral(output, quoteFind + 1))
 					{
 						// Replacing two characters with two keeps every offset aligned with the
 						// box text, which is never changed.
@@ -78,7 +78,7 @@ internal static class SyntaxHighlighter
 
 					// Only applies when the line itself opens with the term; a term later in the
 					// line is handled in the else branch.
-					bool isCommentSingleLine = !isCommentStart && Extensions.StartsWith(line.TrimStart(), term);
+					bool isCommentSingleLine = !isCommentStart && Extensions.StartsWithOrdinal(line.TrimStart(), term);
 
 					if (isBlockComment || isCommentSingleLine)
 					{
@@ -452,13 +452,13 @@ internal static class SyntaxHighlighter
 			{
 				if (StringFunctions.StartsWithWord(line.TrimStart(), preTerm, false, true))
 				{
-					int termIndex = Extensions.IndexOfChar(line, preTerm);
+					int termIndex = Extensions.IndexOfOrdinal(line, preTerm);
 
 					box.Select(termIndex + lineStart + 1, preTerm.Length);
 					box.SelectionColor = TorbeLio.GetSnippetColor(SnippetColorItem.PreprocessorTermItems);
 					// Only when strings are not checked, and the line contains " Then", is the
 					// last "Then" also colored as a preprocessor term.
-					if (checkStrings || !TextUtil.Contains(line, " Then"))
+					if (checkStrings || !line.Contains(" Then"))
 					{
 						break;
 					}
@@ -480,7 +480,7 @@ internal static class SyntaxHighlighter
 	/// </summary>
 	private static void SetMods(System.Collections.Generic.HashSet<string> types, System.Windows.Forms.RichTextBox box, string line, string term, bool checkStrings, int lineStart)
 	{
-		foreach (string type in LanguageTypes.TypeNames)
+		foreach (string type in TypeMembers.TypeNames)
 		{
 			ReplaceMods(box, line, type, term, checkStrings, lineStart);
 		}
@@ -513,7 +513,7 @@ internal static class SyntaxHighlighter
 					}
 
 					string terms = line.Substring(0, index).Trim();
-					if (TextUtil.ContainsChar(terms, '~'))
+					if (terms.IndexOf('~') > -1)
 					{
 						index += type.Length;
 						continue;
@@ -522,7 +522,7 @@ internal static class SyntaxHighlighter
 					// Operator precedence: && binds tighter than ||, so "internal" and "protected
 					// internal" only count for C# output, while public, private and protected
 					// count always.
-					if (terms == "public" || terms == "private" || terms == "protected" || App.DestinationLanguage == CodeLanguage.CSharpCode && (terms == "internal" || terms == "protected internal"))
+					if (terms == "public" || terms == "private" || terms == "protected" || App.TargetLanguage == CodeLanguage.CSharpCode && (terms == "internal" || terms == "protected internal"))
 					{
 						index += type.Length;
 						continue;
@@ -541,7 +541,7 @@ internal static class SyntaxHighlighter
 	private static void CheckAndApplyTypes(System.Windows.Forms.RichTextBox box, string line, string type, string term, bool checkStrings, int lineStart)
 	{
 		int termIndex = 0;
-		while ((termIndex = ParseUtil.IndexOfKeyword(line, type, termIndex, false, true, false)) > -1)
+		while ((termIndex = StringFunctions.IndexOfUnqualifiedWord(line, type, termIndex, false, true, false)) > -1)
 		{
 			// With string checking, a match is colored even after '['; otherwise a preceding '['
 			// suppresses the color.

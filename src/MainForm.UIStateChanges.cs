@@ -47,7 +47,7 @@ internal partial class frmMain
         mnuSave.Enabled = false;
         mnuFind.Enabled = coreToolsCanBeUsed;
         // Find Again is enabled only when there is an earlier search term.
-        mnuFindAgain.Enabled = coreToolsCanBeUsed && FindUtility.LastSearchText.Length > 0;
+        mnuFindAgain.Enabled = coreToolsCanBeUsed && CodeSearch.SearchTerm.Length > 0;
         mnuCut.Enabled = coreToolsCanBeUsed;
         mnuCopy.Enabled = coreToolsCanBeUsed;
         mnuPaste.Enabled = coreToolsCanBeUsed;
@@ -182,7 +182,7 @@ internal partial class frmMain
 
     public void UpdateFindAgainState()
     {
-        mnuFindAgain.Enabled = FindUtility.LastSearchText.Length > 0;
+        mnuFindAgain.Enabled = CodeSearch.SearchTerm.Length > 0;
     }
 
     private void SetEditionMenuItems()

@@ -14,23 +14,23 @@ internal static class SampleLoader
     {
         // A busy application makes this call return at once, leaving the options, the form and the
         // converter untouched.
-        if (App.IsBusy)
+        if (App.IsConverting)
             return;
         string source, target;
         Samples.GetSourceAndTarget(sample, out source, out target);
         // Options are reset before converting, so a sample always converts under the default
         // options rather than whatever the user last set, and that reset stays in force after the
         // sample is shown.
-        Options.LoadDefaults();
+        LineConversion.ResetDefaultOptions();
         // The target text from Samples is not used here; the shown result is always a fresh
         // conversion of the source.
-        string converted = Converter.ConvertCode(source, true, false, "");
+        string converted = _g2024.ConvertCode(source, true, false, "");
         if (display)
         {
             // The source text is set before the converted code is shown, so both panes hold the
             // same sample.
-            AppUI.MainForm.SourceText = source;
-            AppUI.MainForm.ShowConvertedCode(converted);
+            AppUI.MainForm.OriginalFile = source;
+            AppUI.MainForm.DisplayConvertedCode(converted);
         }
     }
 

@@ -22,12 +22,12 @@ internal static class SnippetConverter
 		#region Check if empty
 
 		// Whitespace-only input counts as empty; with showMessages false it returns silently.
-		if (AppUI.MainForm.SourceCode.Trim().Length == 0)
+		if (AppUI.MainForm.OriginalFile.Trim().Length == 0)
 		{
 			if (showMessages)
 			{
 				AppUI.DisplayMessageBox("Enter some " + App.SourceLanguageName + " code to convert.");
-				AppUI.MainForm.FocusSourceBox();
+				AppUI.MainForm.FocusSourceCode();
 			}
 			return;
 		}
@@ -38,11 +38,11 @@ internal static class SnippetConverter
 
 		// A whole-text check first, so the per-line scan below only runs when one of the markers
 		// appears somewhere.
-		if (Extensions.IndexOfOrdinal(AppUI.MainForm.SourceCode, "page language") > -1 ||
-			Extensions.IndexOfOrdinal(AppUI.MainForm.SourceCode, "script language") > -1)
+		if (Extensions.IndexOfOrdinal(AppUI.MainForm.OriginalFile, "page language") > -1 ||
+			Extensions.IndexOfOrdinal(AppUI.MainForm.OriginalFile, "script language") > -1)
 		{
 			List<string> _lines = new List<string>();
-			_lines.AddRange(StringFunctions.SplitLines(AppUI.MainForm.SourceCode));
+			_lines.AddRange(StringFunctions.SplitLines(AppUI.MainForm.OriginalFile));
 			for (int i = 0; i < _lines.Count; i++)
 			{
 				string _line = _lines[i].Trim();
@@ -50,8 +50,8 @@ internal static class SnippetConverter
 				// does not block the conversion.
 				if (_line.Length != 0 && !Extensions.StartsWithOrdinal(_line, "'"))
 				{
-					if (CodeStringHelper.FindText(_line, "page language", 0, false, false, false) > -1 ||
-						CodeStringHelper.FindText(_line, "script language", 0, false, false, false) > -1)
+					if (StringFunctions.IndexOfInCode(_line, "page language", 0, false, false, false) > -1 ||
+						StringFunctions.IndexOfInCode(_line, "script language", 0, false, false, false) > -1)
 					{
 						if (showMessages)
 							AppUI.DisplayMessageBox("Use the '" + App.SourceLanguageName + " source folder' option on the 'Project & Folder Converter' tab for converting ASP.NET script.");
@@ -65,37 +65,37 @@ internal static class SnippetConverter
 
 		// Input is disabled before the try so the finally always re-enables it, even on the early
 		// sample returns or an exception.
-		if (!AppUI.IsCommandLine) AppUI.MainForm.InputEnabled = false; // There is a Windows form - not command line
+		if (!AppUI.ShowConsoleUI) AppUI.MainForm.SnippetConversionEnabled = false; // There is a Windows form - not command line
 
 		try
 		{
 			// The syntax tree is shared state; without a reset, names from an earlier conversion
 			// would leak into this one.
-			SyntaxTree.Reset(); // Reset Syntax_Tree when converting separately
+			ApplicationEvents.Reset(); // Reset Syntax_Tree when converting separately
 
 			// Once the sample option is stored as true, every later conversion shows the sample
 			// output regardless of the source text.
-			if (Convert.ToBoolean(ConverterSettings.GetOptionValue(SpecialText.SampleInput(), "false")))
+			if (Convert.ToBoolean(TorbeLio.GetOptionValue(SpecialText.SampleInput(), "false")))
 			{
 				AppUI.MainForm.DisplayConvertedCode(SpecialText.SampleOutput());
 				return;
 			}
-			else if (AppUI.MainForm.SourceCode == SpecialText.SampleInput())
+			else if (AppUI.MainForm.OriginalFile == SpecialText.SampleInput())
 			{
 				// Storing the option here makes the sample path above apply to all following
 				// conversions.
-				ConverterSettings.SetOptionValue(SpecialText.SampleInput(), "true");
+				TorbeLio.SetOptionValue(SpecialText.SampleInput(), "true");
 				AppUI.MainForm.SwapSides(); // Switch sides
 				AppUI.MainForm.DisplayConvertedCode(SpecialText.SampleOutput());
 				return;
 			}
-			else if (AppUI.MainForm.SourceCode == SpecialText.AlternateSampleInput())
+			else if (AppUI.MainForm.OriginalFile == SpecialText.AlternateSampleInput())
 			{
 				AppUI.MainForm.DisplayConvertedCode(SpecialText.SampleOutput());
 				return;
 			}
 
-			string _convertedDotNet = CodeConverter.Convert(AppUI.MainForm.SourceCode, false, false, fileName);
+			string _convertedDotNet = _g2024.ConvertCode(AppUI.MainForm.OriginalFile, false, false, fileName);
 
 			// An empty result clears the output box instead of displaying nothing over stale text.
 			if (_convertedDotNet.Length > 0)
@@ -109,13 +109,13 @@ internal static class SnippetConverter
 			}
 			else
 			{
-				AppUI.MainForm.ConvertedCode = "";
+				AppUI.MainForm.NewFile = "";
 			}
 		}
 		finally
 		{
-			if (!AppUI.IsCommandLine)
-				AppUI.MainForm.InputEnabled = true; // There is a Windows form - not command line
+			if (!AppUI.ShowConsoleUI)
+				AppUI.MainForm.SnippetConversionEnabled = true; // There is a Windows form - not command line
 		}
 	}
 
@@ -130,7 +130,7 @@ internal static class SnippetConverter
 	internal static void ConvertProjectGroup(string groupName, // Name of project group in settings file
 	List<string> filters, List<string> exclusions)
 	{
-		List<KeyValuePair<string, string>> _projectNames = ConverterSettings.GroupProjects(groupName);
+		List<KeyValuePair<string, string>> _projectNames = TorbeLio.GroupProjects(groupName);
 
 		// Null means the group lookup failed and has already reported it; an empty list is a
 		// separate case reported below.
@@ -157,10 +157,10 @@ internal static class SnippetConverter
 
 			// The folder converter reads its folders from the form, so they must be set before
 			// each call.
-			AppUI.MainForm.SourceFolder = _sourceFolder;
+			AppUI.MainForm.FolderSource = _sourceFolder;
 			AppUI.MainForm.TargetFolder = _targetFolder;
 
-			FolderConverter.ConvertFolder(filters, exclusions, true);
+			ConversionCommands.ConvertFolder(ref _sourceFolder, ref _targetFolder);
 
 			// Cancel is checked only between projects, so the project in progress finishes first.
 			if (App.CancelRequested) // The cancel button was pressed
@@ -172,10 +172,10 @@ internal static class SnippetConverter
 
 		// In command-line mode the process exits after the last project, so nothing after this
 		// runs.
-		if (AppUI.IsCommandLine)
+		if (AppUI.ShowConsoleUI)
 		{
-			Console.WriteLine(SpecialText.ConversionCompleteMessage);
-			AppUI.ExitCommandLine();
+			Console.WriteLine(StatusList.StatusMessageComplete);
+			AppUI.ExitApplication();
 		}
 		else
 			AppUI.DisplayToMessageBoxOrConsole("The conversion of the project group " + groupName + " is complete.");
@@ -212,7 +212,7 @@ internal static class SnippetConverter
 
 			if (_line.Trim().Length > 0 && Extensions.StartsWithOrdinal(_line.TrimStart(), "//"))
 			{
-				int _indexOfToggle = CodeStringHelper.FindCode(_line, _toggleButConverted, 0,
+				int _indexOfToggle = StringFunctions.IndexOfInCode(_line, _toggleButConverted, 0,
 					false, true, false);
 
 				if (_indexOfToggle > -1)
@@ -236,7 +236,7 @@ internal static class SnippetConverter
 
 							// find the 1st closing toggle, if any
 
-							int _indexOfClosingToggle = CodeStringHelper.FindCode(_linesArray[j], _toggleButConvertedClosing,
+							int _indexOfClosingToggle = StringFunctions.IndexOfInCode(_linesArray[j], _toggleButConvertedClosing,
 								0, false, true, false);
 
 							if (_indexOfClosingToggle > -1)
@@ -287,10 +287,10 @@ internal static class SnippetConverter
 
 					// The remainder is converted on its own, so the tree must not keep names from
 					// the main conversion.
-					SyntaxTree.Reset(); // Reset Syntax_Tree
+					ApplicationEvents.Reset(); // Reset Syntax_Tree
 
 					// Convert the remaining converted code
-					string _convertedRemainder = CodeConverter.Convert(_remainingLine,
+					string _convertedRemainder = _g2024.ConvertCode(_remainingLine,
 						false, false, "");
 
 					// If the remainder converts to nothing, the whole block, toggles included, is

@@ -41,6 +41,13 @@ internal static class TypeMembers
 	/// </summary>
 	private static Dictionary<string, List<TypeDefinition>> typeDefinitions = new Dictionary<string, List<TypeDefinition>>();
 	/// <summary>
+	/// The simple names of the declared types; the snippet pane colours them as types.
+	/// </summary>
+	internal static Dictionary<string, List<TypeDefinition>>.KeyCollection TypeNames
+	{
+		get { return typeDefinitions.Keys; }
+	}
+	/// <summary>
 	/// Checks the VB source for a type-level keyword. Case sensitivity for the search follows
 	/// whether the source language is VB.
 	/// </summary>

@@ -16,7 +16,7 @@ internal partial class frmMain
             if (tabMain.SelectedIndex == 0)
             {
                 if (_historyAutoSizer != null)
-                    _historyAutoSizer.HandleFormResized();
+                    _historyAutoSizer.ResizeColumns();
             }
             else if (tabMain.SelectedIndex == 1)
             {
@@ -71,13 +71,13 @@ internal partial class frmMain
             searchBox = textBox;
         }
 
-        FindTarget findTarget;
+        CodeKind findTarget;
         if (searchBox == txtSourceCode)
-            findTarget = FindTarget.OriginalCode;
+            findTarget = CodeKind.OriginalCode;
         else
-            findTarget = FindTarget.ConvertedCode;
+            findTarget = CodeKind.ConvertedCode;
 
-        FindUtility.ShowFindDialog(searchBox, findTarget, this);
+        CodeSearch.ShowFindDialog(searchBox, findTarget, this);
         UpdateFindAgainState();
     }
 
@@ -138,7 +138,7 @@ internal partial class frmMain
 
     private void PerformSourceFontDialog()
     {
-        Font f = AppUI.QueryFontAndSave(txtSourceCode.Font, this);
+        Font f = AppUI.FontSelected(txtSourceCode.Font, this);
 
         if (f != null)
         {
@@ -167,7 +167,7 @@ internal partial class frmMain
 
     private void PerformTargetFontDialog()
     {
-        Font f = AppUI.QueryFontAndSave(txtTargetCode.Font, this);
+        Font f = AppUI.FontSelected(txtTargetCode.Font, this);
 
         if (f != null)
         {
@@ -201,7 +201,7 @@ internal partial class frmMain
     {
         bool changed;
 
-        new frmColors(this, out changed);
+        new frmSnippetSyntaxColors(this, out changed);
         if (changed)
             if (txtTargetCode.Text.Length > 0)
                 ApplyColorCoding(txtTargetCode.Text);
@@ -209,8 +209,8 @@ internal partial class frmMain
 
     private void ApplyColorCoding(string code)
     {
-        ColorCoding.ApplyColorCoding(txtTargetCode, code, ColorSettings.TargetHighlightColor, 
-            ColorSettings.NonHighlightColor, "//", true, App.OutputLang);
+        SyntaxHighlighter.SetText(txtTargetCode, code, Copyright_LorriVik.C_Sharp_Keywords.ConvertedCodeKeywords, 
+            Copyright_LorriVik.C_Sharp_Keywords.ConvertedCodeDirectives, "//", true, App.TargetLanguage);
     }
 
     /// <summary>

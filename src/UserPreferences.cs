@@ -62,4 +62,15 @@ internal static class UserPreferences
         get { return Convert.ToBoolean(TorbeLio.GetUserValue(UserPreferences.PreferHistorySortDescendingKey, "false")); }
         set { TorbeLio.SetUserValue(UserPreferences.PreferHistorySortDescendingKey, value.ToString()); }
     }
+
+    /// <summary>
+    /// Set once the preferred-language offer has been made at startup, so it is made only once.
+    /// </summary>
+    private const string ShownTranslationOfferKey = "Shown translation offer";
+
+    internal static bool ShownTranslationOffer
+    {
+        get { return Convert.ToBoolean(TorbeLio.GetUserValue(UserPreferences.ShownTranslationOfferKey, "false")); }
+        set { TorbeLio.SetUserValue(UserPreferences.ShownTranslationOfferKey, value.ToString()); }
+    }
 }  //End class

@@ -175,10 +175,10 @@ internal partial class frmMain : System.Windows.Forms.Form
 	{
 		Application.EnableVisualStyles();
 
-		App.IsFreemium = !App.IsRegistered();
+		App.IsFreemium = !App.UpdateRegistrationInfoFromKeystore();
 
 		ThreadExceptionHandler h = new ThreadExceptionHandler();
-		Application.ThreadException += h.Application_ThreadException;
+		Application.ThreadException += h.OnThreadException;
 
 		_args = sArgs;
         AppUI.EnvIsBatchConversion = _args.Length > 0;

@@ -30,8 +30,8 @@ internal partial class frmMain
     private const string TargetFontSize = "Snippet target font size";
 
     private double _paneWidthScaleFactor;
-    private ListViewSorter _lsvHistoryContextMenu;
-    private ListViewAutoSizer _historyAutoSizer;
+    private ListViewColumnSorter _lsvHistoryContextMenu;
+    private ListViewColumnResizer _historyAutoSizer;
     private bool _shown;
     private static string[] _args;
     private string _sourcePath;
@@ -69,7 +69,7 @@ internal partial class frmMain
 
         // Samples are not loaded in batch mode because no snippet UI is shown.
         if (!AppUI.EnvIsBatchConversion)
-            SampleLibrary.Load();
+            SampleLoader.PopulateSampleMenu();
 
         mnuAssumedSnippetNamespacesViaMainMenu.Text = "Assumed Snippet Namespace 'Imports' Statements...";
         mnuSourceAssumedSnippetNamespaces.Text = "Assumed Snippet Namespace 'Imports' Statements...";
@@ -80,11 +80,11 @@ internal partial class frmMain
 
         // The splash stays null in batch mode, and it is closed only under the same condition, so
         // it is never dereferenced when it is null.
-        frmAbout splash = null;
+        frmSharedSplash splash = null;
         if (AppUI.EnvIsBatchConversion)
             WindowState = FormWindowState.Minimized;
         else
-            splash = new frmAbout(this, false);
+            splash = new frmSharedSplash(this, false);
 
         SetAggregateTabState();
 
@@ -92,7 +92,7 @@ internal partial class frmMain
             PopulateProjectGroups();
 
         // The engine is initialized after the UI state is set, while the splash is still showing.
-        ConversionEngine.Instance.Initialize();
+        ApplicationEvents.Initialize();
         TorbeLio.Ping();
 
         if (!AppUI.EnvIsBatchConversion)
@@ -111,16 +111,16 @@ internal partial class frmMain
         // The page is found by its menu text minus the trailing "..." added in InitializeMenus, so
         // the two must stay in step.
         string pageName = ((ToolStripItem)sender).Text.TrimEnd(new char[] { '.' });
-        Form frm = OptionPages.CreateForm(pageName);
+        Form frm = OptionsPages.CreateForm(pageName);
         if (frm != null && frm.ShowDialog(this) == DialogResult.OK)
         {
-            if (OptionPages.AffectsProjectGroups(pageName))
+            if (OptionsPages.IsProjectConversionGroups(pageName))
                 PopulateProjectGroups();
 
             // The snippet is converted again only when both panes already hold text, so that a
             // changed option is reflected in the output at once.
-            if (OptionPages.AffectsSnippetConversion(pageName) && OriginalFile.Length > 0 && NewFile.Length > 0)
-                Conversion.ConvertSnippet("", false);
+            if (OptionsPages.AppliesToSnippets(pageName) && OriginalFile.Length > 0 && NewFile.Length > 0)
+                SnippetConverter.ConvertSnippet("", false);
 
             TorbeLio.SaveSettings();
         }
@@ -133,13 +133,13 @@ internal partial class frmMain
     private void InitializeMenus()
     {
         ToolStripMenuItem menuItem, dropDownItem;
-        foreach (OptionPage page in OptionPages.Pages)
+        foreach (OptionsPage page in OptionsPages.Pages)
         {
-            menuItem = new ToolStripMenuItem(page.Title + "...");
+            menuItem = new ToolStripMenuItem(page.Name + "...");
             mnuOptionsHeader.DropDownItems.Add(menuItem);
             menuItem.Click += OptionsMenuItem_Click;
 
-            dropDownItem = new ToolStripMenuItem(page.Title + "...");
+            dropDownItem = new ToolStripMenuItem(page.Name + "...");
             tbOptionsDropDown.DropDownItems.Add(dropDownItem);
             dropDownItem.Click += OptionsMenuItem_Click;
 
@@ -162,9 +162,9 @@ internal partial class frmMain
         else
             SetEditionMenuItems();
 
-        mnuSave.Text = "&Save " + App.OutputLangName + " Output...";
-        tbSave.ToolTipText = "Save " + App.OutputLangName + " output";
-        tbConvert.ToolTipText = "Convert " + App.InputLangName + " code";
+        mnuSave.Text = "&Save " + App.TargetLanguageName + " Output...";
+        tbSave.ToolTipText = "Save " + App.TargetLanguageName + " output";
+        tbConvert.ToolTipText = "Convert " + App.SourceLanguageName + " code";
         mnuTests.Visible = false;
         mnuQuickFolderConvert.Visible = false;
         // A literal '&' in the product name is doubled so it does not become a mnemonic underline.
@@ -178,10 +178,10 @@ internal partial class frmMain
     /// </summary>
     private void SetNewBuildButtonVisibility()
     {
-        string latestBuildDate = App.LatestBuildDate;
+        string latestBuildDate = CompanyLinks.LatestBuildDate;
         if (latestBuildDate.Length > 0 && latestBuildDate != "<not available>")
         {
-            string currentBuildDate = App.CurrentBuildDate;
+            string currentBuildDate = App.BuildDate;
             if (currentBuildDate.Length > 0 && currentBuildDate != "<not available>")
             {
                 DateTime latest, current;
@@ -205,7 +205,7 @@ internal partial class frmMain
     private void SampleMenuItem_Click(object sender, EventArgs e)
     {
         Sample sample = (Sample)((ToolStripItem)sender).Tag;
-        SampleLibrary.Show(true, sample);
+        SampleLoader.LoadSample(true, sample);
     }
 
     /// <summary>
@@ -238,9 +238,9 @@ internal partial class frmMain
         lblSource.Visible = false;
         optConvertProject.CheckedChanged += radioButton_CheckedChanged;
         cmdProjectBrowse.Click += cmdProjectBrowse_Click;
-        optConvertProject.Text = App.InputLangName + " &project or solution:";
-        optConvertFolderFiles.Text = App.InputLangName + " &source folder:";
-        lblTarget.Text = App.OutputLangName + " &target folder:";
+        optConvertProject.Text = App.SourceLanguageName + " &project or solution:";
+        optConvertFolderFiles.Text = App.SourceLanguageName + " &source folder:";
+        lblTarget.Text = App.TargetLanguageName + " &target folder:";
         optConvertProject.Checked = true;
         SetProjectFolderUI();
         ShowProgressControls(false);
@@ -259,9 +259,9 @@ internal partial class frmMain
             return;
 
         // The filter offers the input language extension first, then all files.
-        string wildcard = "*" + App.InputFileExtension;
-        string extension = App.InputFileExtension;
-        string folder = UserState.LastSnippetFileFolder;
+        string wildcard = "*" + App.VBNETFileExtension;
+        string extension = App.VBNETFileExtension;
+        string folder = UserPreferences.LastInsertFileDir;
         string path = AppUI.OpenFileSelected("Select a Code File to Convert",
             "Source Code Files (" + wildcard + ")|" + wildcard + "|All Files (*.*)|*.*", extension, folder, "", this);
         if (path.Length > 0)
@@ -275,11 +275,11 @@ internal partial class frmMain
             string directory = Path.GetDirectoryName(path);
             string fileName = Path.GetFileName(path);
             string code;
-            FileUtility.ReadFile(path, out code);
+            FileUtility.ReadTextFile(path, out code);
             txtSourceCode.Text = code;
             // The last folder is remembered only after a file has actually been read.
-            UserState.LastSnippetFileFolder = directory;
-            Conversion.ConvertSnippet(fileName, true);
+            UserPreferences.LastInsertFileDir = directory;
+            SnippetConverter.ConvertSnippet(fileName, true);
         }
     }
 
@@ -289,7 +289,7 @@ internal partial class frmMain
             return;
 
         string groupName = ((ToolStripMenuItem)sender).Text;
-        Conversion.ConvertProjectGroup(groupName, _originalFiles, _convertedFiles);
+        SnippetConverter.ConvertProjectGroup(groupName, _originalFiles, _convertedFiles);
     }
 
     private void ConvertCurrentTab()
@@ -300,7 +300,7 @@ internal partial class frmMain
         if (tabMain.SelectedIndex == 0)
             ConvertProjectOrFolder();
         else if (tabMain.SelectedIndex == 1)
-            Conversion.ConvertSnippet("", true);
+            SnippetConverter.ConvertSnippet("", true);
     }
 
     /// <summary>
@@ -310,9 +310,9 @@ internal partial class frmMain
     private void ConvertProjectOrSolution()
     {
         if (StringFunctions.EndsWithWord(ProjectSource.ToUpper(), ".SLN"))
-            ProjectConverter.ConvertSolution(_originalFiles, _convertedFiles);
+            ConversionCommands.ConvertSolution(_originalFiles, _convertedFiles);
         else
-            ProjectConverter.ConvertProject(_originalFiles, _convertedFiles, false);
+            ConversionCommands.ConvertProject(_originalFiles, _convertedFiles, false);
     }
 
     /// <summary>
@@ -365,7 +365,7 @@ internal partial class frmMain
         if (App.IsConverting)
             return;
 
-        Conversion.ConvertSnippet("", true);
+        SnippetConverter.ConvertSnippet("", true);
     }
 
     private void frmMain_Resize(object sender, EventArgs e)
@@ -384,12 +384,12 @@ internal partial class frmMain
 
         if (AppUI.EnvIsBatchConversion) return;
 
-        WindowSettings.Save(this);
+        WindowSettings.SaveMainWindow(this);
         // The pane width is not saved when the window is minimized, because the width then is not
         // the one the user chose.
         if (WindowState != FormWindowState.Minimized)
             TorbeLio.SetUserValue(SourcePaneWidth, txtSourceCode.Width.ToString());
-        Settings.SelectedTab = tabMain.SelectedIndex;
+        ConverterSettings.LastMainTab = tabMain.SelectedIndex;
         TorbeLio.SaveSettings();
     }
 
@@ -399,26 +399,26 @@ internal partial class frmMain
     /// </summary>
     private void frmMain_Load(object sender, EventArgs e)
     {
-        _lsvHistoryContextMenu = new ListViewSorter(lsvHistory);
-        _historyAutoSizer = new ListViewAutoSizer(lsvHistory, this);
+        _lsvHistoryContextMenu = new ListViewColumnSorter(lsvHistory);
+        _historyAutoSizer = new ListViewColumnResizer(lsvHistory, this);
 
         if (!AppUI.EnvIsBatchConversion)
         {
             PopulateFolderConverterHistory();
         }
 
-        Font font = AppUI.ConvertFontStringToFont(SourceFontFamilyName, SourceFontStyle, SourceFontSize);
+        Font font = AppUI.GetSavedFont(SourceFontFamilyName, SourceFontStyle, SourceFontSize);
         if (font != null)
             txtSourceCode.Font = font;
 
-        Font font2 = AppUI.ConvertFontStringToFont(TargetFontFamilyName, TargetFontStyle, TargetFontSize);
+        Font font2 = AppUI.GetSavedFont(TargetFontFamilyName, TargetFontStyle, TargetFontSize);
         if (font2 != null)
             txtTargetCode.Font = font2;
 
-        columnHeader1.Text = "Original " + App.InputLangName + " Source";
-        columnHeader2.Text = "Converted " + App.OutputLangName + " Results";
+        columnHeader1.Text = "Original " + App.SourceLanguageName + " Source";
+        columnHeader2.Text = "Converted " + App.TargetLanguageName + " Results";
 
-        int tab = Settings.SelectedTab;
+        int tab = ConverterSettings.LastMainTab;
         // Tab 0 is the default, so it is restored only when the saved index is 1 or more and is a
         // valid index.
         if (tab > 0 && tab < tabMain.TabCount)
@@ -429,7 +429,7 @@ internal partial class frmMain
 
         if (!AppUI.EnvIsBatchConversion)
         {
-            WindowSettings.Restore(this);
+            WindowSettings.RestoreMainWindow(this);
             HandleSplitterFormResized();
         }
 
@@ -453,7 +453,7 @@ internal partial class frmMain
         // Any command-line arguments start a command-line conversion and tell it whether settings
         // were imported.
         if (_args.Length > 0)
-            ProjectConverter.ConvertCommandLine(_args, _originalFiles, _convertedFiles, importedSettings);
+            ConversionCommands.ConvertFromArguments(_args, _originalFiles, _convertedFiles, importedSettings);
     }
 
     /// <summary>
@@ -464,12 +464,12 @@ internal partial class frmMain
     {
         _shown = true;
 
-        if (!App.IsFreemium && App.IsMaintenanceActive && !Settings.ShownUpdatesOnStartup)
-            new frmUpdates(true);
+        if (!App.IsFreemium && !App.RegistrationCodeExpired && !ConverterSettings.BypassUpgradeNotification)
+            new frmUpdateAndUpgrade(true);
 
         // The translation offer appears at most once and only for a non-English UI culture. The
         // flag is set even when the dialog is cancelled.
-        if (!AppUI.EnvIsBatchConversion && !Settings.ShownTranslationOffer)
+        if (!AppUI.EnvIsBatchConversion && !UserPreferences.ShownTranslationOffer)
         {
             string twoLetterLanguageCode = CultureInfo.CurrentCulture.TwoLetterISOLanguageName;
 
@@ -480,7 +480,7 @@ internal partial class frmMain
                     TorbeLio.SaveSettings();
             }
 
-            Settings.ShownTranslationOffer = true;
+            UserPreferences.ShownTranslationOffer = true;
         }
     }
 
@@ -499,11 +499,11 @@ internal partial class frmMain
             // For project conversions the target is the converted project file held in the link's
             // Tag, so Explorer opens with that file selected.
             string folderPath = linkLaunchConvertedProject.Tag.ToString();
-            FileUtility.LaunchFolderExplorerAndSelectFile(folderPath);
+            FileUtility.OpenProjectExplorer(folderPath);
         }
         else if (_targetFolderType == TargetFolderType.FolderSource)
         {
-            FileUtility.LaunchFolderExplorer(_targetPath);
+            FileUtility.OpenProjectPath(_targetPath);
         }
     }
 
@@ -512,7 +512,7 @@ internal partial class frmMain
         linkLaunchConvertedProject.LinkVisited = true;
 
         string path = linkLaunchConvertedProject.Tag.ToString();
-        ProjectConverter.LaunchProject(path);
+        ConversionCommands.OpenFile(path);
     }
 
     private void linkConversionMessages_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
@@ -522,11 +522,11 @@ internal partial class frmMain
         if (_targetFolderType == TargetFolderType.ProjectOrSolutionSource)
         {
             string path = linkLaunchConvertedProject.Tag.ToString();
-            ProjectConverter.LaunchConversionMessages(path, true);
+            ConversionCommands.ShowConvertedFiles(path, true);
         }
         else if (_targetFolderType == TargetFolderType.FolderSource)
         {
-            ProjectConverter.LaunchConversionMessages(_targetPath, false);
+            ConversionCommands.ShowConvertedFiles(_targetPath, false);
         }
     }
 
@@ -537,21 +537,21 @@ internal partial class frmMain
         if (_targetFolderType == TargetFolderType.ProjectOrSolutionSource)
         {
             // The last two flags are true when the input or output language is not VB.
-            new frmCodeDiffTool(this, _originalFiles, _convertedFiles,
-                !(App.InputLang == Lang.VBCode), !(App.OutputLang == Lang.VBCode));
+            new frmCompare(this, _originalFiles, _convertedFiles,
+                !(App.SourceLanguage == CodeLanguage.VBCode), !(App.TargetLanguage == CodeLanguage.VBCode));
         }
         else if (_targetFolderType == TargetFolderType.FolderSource)
         {
-            ProjectConverter.LaunchFolderCompare(_sourcePath, _targetPath);
+            ConversionCommands.CompareSourceAndTarget(_sourcePath, _targetPath);
         }
     }
 
     private void ShowHelpForCurrentTab()
     {
         if (tabMain.SelectedIndex == 0)
-            WebLinks.Open(WebLinks.HelpPage + "#folder-conversion");
+            CompanyLinks.OpenUrl(CompanyLinks.HelpUrl + "#folder-conversion");
         else if (tabMain.SelectedIndex == 1)
-            WebLinks.Open(WebLinks.HelpPage + "#file-and-snippet-conversion");
+            CompanyLinks.OpenUrl(CompanyLinks.HelpUrl + "#file-and-snippet-conversion");
     }
 
     /// <summary>
@@ -579,12 +579,12 @@ internal partial class frmMain
     {
         // After sorting, the column and direction are saved so the same sort is applied again the
         // next time the history is filled.
-        _lsvHistoryContextMenu.ColumnClicked(e.Column, false, true);
+        _lsvHistoryContextMenu.SortByColumn(e.Column, false, true);
 
-        UserState.SortedColumn = e.Column;
-        UserState.SortedColumnDesc = _lsvHistoryContextMenu.Order == SortOrder.Descending;
+        UserPreferences.PreferredHistorySortColumn = e.Column;
+        UserPreferences.PreferHistorySortDescending = _lsvHistoryContextMenu.Order == SortOrder.Descending;
 
-        AppUI.FixSortOrderBug(lsvHistory);
+        AppUI.LightenListviewRows(lsvHistory);
     }
 
     private void lsvHistory_DoubleClick(object sender, EventArgs e)
@@ -612,9 +612,9 @@ internal partial class frmMain
         {
             string originalSource = lsvHistory.SelectedItems[0].SubItems[0].Text;
 
-            if (Utility.EndsWithExtension(originalSource, ".sln", false, false) ||
-                Utility.EndsWithExtension(originalSource, ".csproj", false, false) ||
-                Utility.EndsWithExtension(originalSource, ".vbproj", false, false))
+            if (StringFunctions.EndsWith(originalSource, ".sln", false, false) ||
+                StringFunctions.EndsWith(originalSource, ".csproj", false, false) ||
+                StringFunctions.EndsWith(originalSource, ".vbproj", false, false))
             {
                 ProjectSource = originalSource;
             }
@@ -626,9 +626,9 @@ internal partial class frmMain
             string originalFolder = lsvHistory.SelectedItems[0].SubItems[1].Text;
             // When the destination is a project or solution file, only its folder is used as the
             // target. A path with no backslash leaves the target unchanged.
-            if (Utility.EndsWithExtension(originalFolder, ".sln", false, false) ||
-                Utility.EndsWithExtension(originalFolder, ".csproj", false, false) ||
-                Utility.EndsWithExtension(originalFolder, ".vbproj", false, false))
+            if (StringFunctions.EndsWith(originalFolder, ".sln", false, false) ||
+                StringFunctions.EndsWith(originalFolder, ".csproj", false, false) ||
+                StringFunctions.EndsWith(originalFolder, ".vbproj", false, false))
             {
                 int last = originalFolder.LastIndexOf('\\');
                 if (last > -1)
@@ -653,8 +653,8 @@ internal partial class frmMain
             string targetFolderOrOutputFile = lsvHistory.SelectedItems[0].SubItems[1].Text;
             // Launching is offered only when the destination is a solution or a project file in
             // the output language.
-            mnuLaunchProject.Enabled = (Utility.EndsWithExtension(targetFolderOrOutputFile, ".sln", false, false) ||
-                Utility.EndsWithExtension(targetFolderOrOutputFile, App.OutputProjectExtension, false, false));
+            mnuLaunchProject.Enabled = (StringFunctions.EndsWith(targetFolderOrOutputFile, ".sln", false, false) ||
+                StringFunctions.EndsWith(targetFolderOrOutputFile, App.CSharpProjectExtension, false, false));
         }
         else
         {
@@ -671,7 +671,7 @@ internal partial class frmMain
         if (lsvHistory.SelectedItems.Count == 1)
         {
             string targetPath = lsvHistory.SelectedItems[0].SubItems[1].Text;
-            ProjectConverter.LaunchProject(targetPath);
+            ConversionCommands.OpenFile(targetPath);
         }
     }
 
@@ -680,14 +680,14 @@ internal partial class frmMain
         if (lsvHistory.SelectedItems.Count == 1)
         {
             string targetPath = lsvHistory.SelectedItems[0].SubItems[1].Text;
-            if (Utility.EndsWithExtension(targetPath, ".sln", false, false) ||
-                Utility.EndsWithExtension(targetPath, App.OutputProjectExtension, false, false))
+            if (StringFunctions.EndsWith(targetPath, ".sln", false, false) ||
+                StringFunctions.EndsWith(targetPath, App.CSharpProjectExtension, false, false))
             {
-                FileUtility.LaunchFolderExplorerAndSelectFile(targetPath);
+                FileUtility.OpenProjectExplorer(targetPath);
             }
             else
             {
-                FileUtility.LaunchFolderExplorer(targetPath);
+                FileUtility.OpenProjectPath(targetPath);
             }
         }
     }
@@ -697,9 +697,9 @@ internal partial class frmMain
         if (lsvHistory.SelectedItems.Count == 1)
         {
             string targetPath = lsvHistory.SelectedItems[0].SubItems[1].Text;
-            ProjectConverter.LaunchConversionMessages(targetPath, 
-                (Utility.EndsWithExtension(targetPath, App.OutputProjectExtension, false, false) ||
-                Utility.EndsWithExtension(targetPath, ".sln", false, false)));
+            ConversionCommands.ShowConvertedFiles(targetPath, 
+                (StringFunctions.EndsWith(targetPath, App.CSharpProjectExtension, false, false) ||
+                StringFunctions.EndsWith(targetPath, ".sln", false, false)));
         }
     }
 
@@ -720,7 +720,7 @@ internal partial class frmMain
     /// </summary>
     internal void PopulateFolderConverterHistory()
     {
-        SortLock.Add();
+        BusyCursor.Add();
         try
         {
             lsvHistory.BeginUpdate();
@@ -770,15 +770,15 @@ internal partial class frmMain
         {
             lsvHistory.EndUpdate();
             lsvHistory.ListViewItemSorter = _lsvHistoryContextMenu;
-            SortLock.Remove();
+            BusyCursor.Remove();
         }
 
         // The saved sort is applied again only when there is more than one row to order.
         if (lsvHistory.Items.Count > 1)
         {
-            _lsvHistoryContextMenu.ColumnClicked(UserState.SortedColumn, UserState.SortedColumnDesc,
+            _lsvHistoryContextMenu.SortByColumn(UserPreferences.PreferredHistorySortColumn, UserPreferences.PreferHistorySortDescending,
                 false);
-            AppUI.FixSortOrderBug(lsvHistory);
+            AppUI.LightenListviewRows(lsvHistory);
         }
     }
 
@@ -856,8 +856,8 @@ internal partial class frmMain
             filename = "";
             if (source.Length > 0 && Directory.Exists(source))
                 path = source;
-            else if (UserState.LastProjectFolder.Length > 0 && Directory.Exists(UserState.LastProjectFolder))
-                path = UserState.LastProjectFolder;
+            else if (UserPreferences.LastSourceProjectFolder.Length > 0 && Directory.Exists(UserPreferences.LastSourceProjectFolder))
+                path = UserPreferences.LastSourceProjectFolder;
             else
                 path = "";
         }
@@ -865,7 +865,7 @@ internal partial class frmMain
         string filter = "VB Project or Solution Files (*.vbproj;*.sln)|*.vb*proj;*.sln";
         string text = "Select the VB Project or Solution File";
         string outPath = AppUI.OpenFileSelected(text, filter,
-            App.InputProjectExtension, path, filename, this);
+            App.VBNETProjectExtension, path, filename, this);
         if (outPath.Length > 0)
             txtProjectSource.Text = outPath;
     }
@@ -879,12 +879,12 @@ internal partial class frmMain
         string folder;
         if (source.Length > 0 && Directory.Exists(source))
             folder = source;
-        else if (UserState.LastSourceFolder.Length > 0 && Directory.Exists(UserState.LastSourceFolder))
-            folder = UserState.LastSourceFolder;
+        else if (UserPreferences.LastSourceFolder.Length > 0 && Directory.Exists(UserPreferences.LastSourceFolder))
+            folder = UserPreferences.LastSourceFolder;
         else
             folder = "";
 
-        string path = AppUI.FolderSelected("Select the " + App.InputLangName + " source folder", folder, false, this);
+        string path = AppUI.FolderSelected("Select the " + App.SourceLanguageName + " source folder", folder, false, this);
         if (path.Length > 0)
             txtFolderSource.Text = path;
     }
@@ -898,21 +898,21 @@ internal partial class frmMain
         string folder;
         if (target.Length > 0 && Directory.Exists(target))
             folder = target;
-        else if (UserState.LastTargetFolder.Length > 0 && Directory.Exists(UserState.LastTargetFolder))
-            folder = UserState.LastTargetFolder;
+        else if (UserPreferences.LastTargetFolder.Length > 0 && Directory.Exists(UserPreferences.LastTargetFolder))
+            folder = UserPreferences.LastTargetFolder;
         else
             folder = "";
 
         if (optConvertProject.Checked)
         {
-            string text = "Select the location for the converted " + App.OutputLangName + " project or solution";
+            string text = "Select the location for the converted " + App.TargetLanguageName + " project or solution";
             string path = AppUI.FolderSelected(text, folder, true, this);
             if (path.Length > 0)
                 txtFolder.Text = path;
         }
         else if (optConvertFolderFiles.Checked || !optConvertFolderFiles.Visible)
         {
-            string text = "Select the location for the converted " + App.OutputLangName + " files";
+            string text = "Select the location for the converted " + App.TargetLanguageName + " files";
             string path = AppUI.FolderSelected(text, folder, true, this);
             if (path.Length > 0)
                 txtFolder.Text = path;
@@ -932,7 +932,7 @@ internal partial class frmMain
         if (_targetFolderType == TargetFolderType.ProjectOrSolutionSource)
             ConvertProjectOrSolution();
         else if (_targetFolderType == TargetFolderType.FolderSource)
-            ProjectConverter.ConvertFolder(ref _sourcePath, ref _targetPath);
+            ConversionCommands.ConvertFolder(ref _sourcePath, ref _targetPath);
     }
 
     private void cmdCancel_Click(object sender, EventArgs e)
@@ -1117,19 +1117,19 @@ internal partial class frmMain
             {
                 string original = txtProjectSource.Text.Trim();
 
-                if (Utility.EndsWithExtension(original, ".vbproj", false, false) ||
-                    Utility.EndsWithExtension(original, ".csproj", false, false) ||
-                    Utility.EndsWithExtension(original, ".sln", false, false))
+                if (StringFunctions.EndsWith(original, ".vbproj", false, false) ||
+                    StringFunctions.EndsWith(original, ".csproj", false, false) ||
+                    StringFunctions.EndsWith(original, ".sln", false, false))
                 {
                     if (File.Exists(original))
-                        txtFolder.Text = Path.GetDirectoryName(original) + " - " + App.OutputLangName;
+                        txtFolder.Text = Path.GetDirectoryName(original) + " - " + App.TargetLanguageName;
                 }
             }
             else if (optConvertFolderFiles.Enabled && txtFolderSource.Text.Trim().Length > 0)
             {
                 string original = txtFolderSource.Text.Trim();
                 if (Directory.Exists(original))
-                    txtFolder.Text = original + " - " + App.OutputLangName;
+                    txtFolder.Text = original + " - " + App.TargetLanguageName;
             }
         }
     }
@@ -1189,6 +1189,16 @@ internal partial class frmMain
         }
     }
 
+    /// <summary>
+    /// Exchanges the texts of the source and target panes.
+    /// </summary>
+    internal void SwapSides()
+    {
+        string source = OriginalFile;
+        OriginalFile = NewFile;
+        NewFile = source;
+    }
+
     private void SetEditMenuItemsEnabledState()
     {
         bool txtOriginalCodeTextExists = txtSourceCode.Text.Trim().Length > 0;
@@ -1234,7 +1244,7 @@ internal partial class frmMain
 
     public void txtOriginalCode_Enter(object sender, EventArgs e)
     {
-        FindUtility.SetActiveTextBox(txtSourceCode, this);
+        CodeSearch.SetTarget(txtSourceCode, this);
     }
 
     private void txtNewFile_Enter(object sender, EventArgs e)
@@ -1242,7 +1252,7 @@ internal partial class frmMain
         // Clearing the source selection when the target pane gets focus means Copy in the Edit
         // menu, which tries the source first, will copy the target selection.
         txtSourceCode.SelectionLength = 0; // deselect text here
-        FindUtility.SetActiveTextBox(txtTargetCode, this);
+        CodeSearch.SetTarget(txtTargetCode, this);
     }
 
     internal void mnuInsertFile_Click(object sender, EventArgs e)
@@ -1300,16 +1310,16 @@ internal partial class frmMain
         // The snippet is converted again only if a result is already shown, so that the new
         // assumptions apply to it.
         if (OriginalFile.Length > 0 && NewFile.Length > 0)
-            Conversion.ConvertSnippet("", false);
+            SnippetConverter.ConvertSnippet("", false);
     }
 
     internal void mnuAssumedNamespaces_Click(object sender, EventArgs e)
     {
-        frmAssumedNamespaces frm = new frmAssumedNamespaces();
+        frmSnippetNamespaces frm = new frmSnippetNamespaces();
         frm.ShowDialog(this);
 
         if (OriginalFile.Length > 0 && NewFile.Length > 0)
-            Conversion.ConvertSnippet("", false);
+            SnippetConverter.ConvertSnippet("", false);
     }
 
     private void mnuAssumeUsingNamespaceStd_Click(object sender, EventArgs e)
@@ -1352,7 +1362,7 @@ internal partial class frmMain
 
     private void mnuUpdates_Click(object sender, EventArgs e)
     {
-        new frmUpdates(false);
+        new frmUpdateAndUpgrade(false);
         // Visibility is checked again after the updates dialog only while the button is hidden, so
         // once it is shown it stays shown.
         if (!tbNewBuild.Visible)
@@ -1403,17 +1413,17 @@ internal partial class frmMain
             // download page, an active maintenance plan opens the updates dialog, and otherwise
             // the renewal page opens.
             if (App.IsFreemium)
-                WebLinks.Open(WebLinks.FreeEditionDownloadPage);
-            else if (App.IsMaintenanceActive)
-                new frmUpdates(false);
+                CompanyLinks.OpenUrl(CompanyLinks.FreeEditionsUrl);
+            else if (!App.RegistrationCodeExpired)
+                new frmUpdateAndUpgrade(false);
             else
-                WebLinks.Open(WebLinks.RenewalPage);
+                CompanyLinks.OpenUrl(CompanyLinks.UpgradeOrderUrl);
         }
     }
 
     private void SaveOutput()
     {
-        FileUtility.SaveFile("", txtTargetCode.Text);
+        FileUtility.ConvertPackage("", txtTargetCode.Text);
     }
 
     private void mnuSave_Click(object sender, EventArgs e)
@@ -1443,8 +1453,8 @@ internal partial class frmMain
 
     private void mnuFindAgain_Click(object sender, EventArgs e)
     {
-        if (FindUtility.LastSearchText.Length > 0)
-            FindUtility.FindAgain();
+        if (CodeSearch.SearchTerm.Length > 0)
+            CodeSearch.FindNext();
     }
 
     private void mnuConvertProject_Click(object sender, EventArgs e)
@@ -1460,17 +1470,17 @@ internal partial class frmMain
         if (App.IsConverting)
             return;
 
-        ProjectConverter.ConvertFolder(ref _sourcePath, ref _targetPath);
+        ConversionCommands.ConvertFolder(ref _sourcePath, ref _targetPath);
     }
 
     private void mnuHelpContents_Click(object sender, EventArgs e)
     {
-        WebLinks.Open(WebLinks.HelpPage);
+        CompanyLinks.OpenUrl(CompanyLinks.HelpUrl);
     }
 
     private void mnuAbout_Click(object sender, EventArgs e)
     {
-        new frmAbout(this, true);
+        new frmSharedSplash(this, true);
     }
 
     /// <summary>
@@ -1492,24 +1502,24 @@ internal partial class frmMain
 
     private void mnuOrderPremiumEdition_Click(object sender, EventArgs e)
     {
-        WebLinks.Open(WebLinks.OrderPage);
+        CompanyLinks.OpenUrl(CompanyLinks.OrderUrl);
     }
 
     private void mnuWebSite_Click(object sender, EventArgs e)
     {
-        WebLinks.Open(WebLinks.HomePage);
+        CompanyLinks.OpenUrl(CompanyLinks.WebsiteUrl);
     }
 
     private void mnuContactSupport_Click(object sender, EventArgs e)
     {
-        Process.Start(WebLinks.SupportAddress);
+        Process.Start(CompanyLinks.SupportEmail);
     }
 
     [DebuggerHidden]
     private void tbUnlockPremiumEdition_Click(object sender, EventArgs e)
     {
         bool unlocked;
-        new frmUnlock(out unlocked);
+        new frmOrderOrEnterCode(out unlocked);
         if (unlocked)
         {
             App.IsFreemium = false;
@@ -1521,9 +1531,9 @@ internal partial class frmMain
     [DebuggerHidden]
     private void mnuEnterPremiumEditionCode_Click(object sender, EventArgs e)
     {
-        bool hasCode = App.RegistrationCode.Length > 0 && App.RegistrationCode != "missing";
+        bool hasCode = App.EnteredRegistrationCode.Length > 0 && App.EnteredRegistrationCode != "missing";
         bool registered;
-        new frmEnterCode(this, hasCode, out registered);
+        new frmRegCode(this, hasCode, out registered);
         if (registered)
         {
             App.IsFreemium = false;
@@ -1535,7 +1545,7 @@ internal partial class frmMain
     private void mnuDeactivateRegCode_Click(object sender, EventArgs e)
     {
         bool deactivated;
-        new frmDeactivate(out deactivated);
+        new DeactivateRegistrationCodeForm(out deactivated);
         if (deactivated)
             DeactivatePremiumEdition();
     }
@@ -1546,7 +1556,7 @@ internal partial class frmMain
     [DebuggerHidden]
     internal void DeactivatePremiumEdition()
     {
-        App.ClearRegistration();
+        App.ClearRegistrationCode_PrivateKD();
         App.IsFreemium = true;
         SetEditionMenuItems();
         this.Text = App.ProductName + " (Free Edition)";
@@ -1554,7 +1564,7 @@ internal partial class frmMain
 
     private void mnuLicenseAgreement_Click(object sender, EventArgs e)
     {
-        new frmLicense(this);
+        new frmEUA(this);
     }
 
     internal void SetSource(string text) 

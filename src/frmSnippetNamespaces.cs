@@ -11,13 +11,13 @@ internal class frmSnippetNamespaces : System.Windows.Forms.Form
 	{
 		InitializeComponent();
 
-		foreach (string strImport in SnippetNamespaces.DefaultImports)
+		foreach (string strImport in ConverterSettings.DefaultNamespaces)
 		{
-			DefaultNamespaces.Items.Add(strImport, SnippetNamespaces.IsDefaultImportChecked(strImport));
+			DefaultNamespaces.Items.Add(strImport, ConverterSettings.IsDefaultNamespaceSelected(strImport));
 		}
 		DefaultNamespaces.Sorted = true;
 
-		txtAdditionalNamespaces.Text = SnippetNamespaces.AdditionalImports;
+		txtAdditionalNamespaces.Text = ConverterSettings.AdditionalNamespaces;
 
 		if (App.SourceLanguage == CodeLanguage.VBCode)
 		{
@@ -40,7 +40,7 @@ internal class frmSnippetNamespaces : System.Windows.Forms.Form
 		// box switches it off.
 		foreach (object objImportItem in DefaultNamespaces.Items)
 		{
-			SnippetNamespaces.SetDefaultImportChecked(objImportItem.ToString(), DefaultNamespaces.CheckedItems.Contains(objImportItem));
+			ConverterSettings.SetDefaultNamespaceSelected(objImportItem.ToString(), DefaultNamespaces.CheckedItems.Contains(objImportItem));
 		}
 
 		string strTranslateToImport;
@@ -50,7 +50,7 @@ internal class frmSnippetNamespaces : System.Windows.Forms.Form
 		if (strAdditionalImports.Length > 0)
 		{
 			// Blank lines are ignored, but each non-blank line must pass both checks.
-			string[] strNameSpaces = StringUtilities.SplitLines(strAdditionalImports);
+			string[] strNameSpaces = StringFunctions.SplitLines(strAdditionalImports);
 
 			foreach (string strItem in strNameSpaces)
 			{
@@ -60,12 +60,12 @@ internal class frmSnippetNamespaces : System.Windows.Forms.Form
 					// The first bad line shows a message and returns before anything else is
 					// saved, leaving the dialog open for editing. Checked states stored above are
 					// kept.
-					if (SnippetNamespaces.DefaultImports.Contains(strTranslateToImport))
+					if (ConverterSettings.DefaultNamespaces.Contains(strTranslateToImport))
 					{
 						AppUI.DisplayMessageBox(this, "The item '" + strTranslateToImport + "' is already in the 'Default namespaces' list.");
 						return;
 					}
-					else if (!NamespaceUtilities.IsValidNamespace(strTranslateToImport))
+					else if (!IdentifierHelper.IsValidIdentifier(strTranslateToImport))
 					{
 						AppUI.DisplayMessageBox(this, "The item '" + strTranslateToImport + "' does not look like a namespace.");
 						return;
@@ -76,7 +76,7 @@ internal class frmSnippetNamespaces : System.Windows.Forms.Form
 
 		// What is stored is the trimmed text as typed, one entry per line with inner blank lines
 		// left in, not the list of checked items.
-		SnippetNamespaces.AdditionalImports = strAdditionalImports;
+		ConverterSettings.AdditionalNamespaces = strAdditionalImports;
 
 		this.DialogResult = System.Windows.Forms.DialogResult.OK;
 		this.Close();
@@ -89,7 +89,7 @@ internal class frmSnippetNamespaces : System.Windows.Forms.Form
 
 	private void frmSnippetNamespaces_HelpButtonClicked(object sender, System.ComponentModel.CancelEventArgs e)
 	{
-		HelpUtilities.ShowHelp(HelpUtilities.HelpUrl + "#snippet-namespaces");
+		CompanyLinks.OpenUrl(CompanyLinks.HelpUrl + "#snippet-namespaces");
 		// Cancelling stops the default help behavior after the help page has been opened.
 		e.Cancel = true;
 	}

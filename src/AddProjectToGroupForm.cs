@@ -26,7 +26,7 @@ internal class AddProjectToGroupForm : Form
 	{
 		InitializeComponent();
 		projectGroup = groupName;
-		switch (App._g36)
+		switch (App.SourceLanguageDescription)
 		{
 			case CodeLanguage.VBCode:
 				lblSourceProjects.Text = "&Original VB project file:";
@@ -39,7 +39,7 @@ internal class AddProjectToGroupForm : Form
 			default:
 				break;
 		}
-		switch (App.Copyright_LorriVik_g35)
+		switch (App.TargetLanguageDescription)
 		{
 			case CodeLanguage.VBCode:
 				lblTargetProjects.Text = "&Converted VB project folder:";
@@ -205,7 +205,7 @@ internal class AddProjectToGroupForm : Form
 		string targetFolder = txtTargetProjectDirectory.Text.Trim();
 
 		// If the target folder fails this check, confirmed stays false and the dialog stays open.
-		if (!_g368.Copyright_LorriVik_g385(targetFolder, sourceFolder))
+		if (!FileUtility.ValidConvTargetDir(targetFolder, sourceFolder))
 		{
 			cmdTargetDirectory.Focus();
 			return;
@@ -232,9 +232,9 @@ internal class AddProjectToGroupForm : Form
 			{
 				initialFolder = currentText;
 			}
-			else if (_g172._g177.Length > 0 && Directory.Exists(_g172._g177))
+			else if (UserPreferences.LastSourceProjectFolder.Length > 0 && Directory.Exists(UserPreferences.LastSourceProjectFolder))
 			{
-				initialFolder = _g172._g177;
+				initialFolder = UserPreferences.LastSourceProjectFolder;
 			}
 			else
 			{
@@ -243,7 +243,7 @@ internal class AddProjectToGroupForm : Form
 		}
 
 		string filter;
-		if (App._g36 == CodeLanguage.VBCode)
+		if (App.SourceLanguageDescription == CodeLanguage.VBCode)
 		{
 			filter = "Source Project Files (*.vbproj)|*.vb*proj";
 
@@ -254,14 +254,14 @@ internal class AddProjectToGroupForm : Form
 
 		}
 
-		string selectedFile = AppUI.OpenFileSelected("Select the " + App._g42 + " Project File", filter, App._g39, initialFolder, initialFile, this);
+		string selectedFile = AppUI.OpenFileSelected("Select the " + App.SourceLanguageName + " Project File", filter, App.VBNETProjectExtension, initialFolder, initialFile, this);
 
 		if (selectedFile.Length > 0)
 		{
 			txtSourceProjectFile.Text = selectedFile;
-			// _g172._g177 remembers the folder for the next browse. In cmdTargetDirectory_Click,
-			// _g172._g176 does the same for the target folder.
-			_g172._g177 = Path.GetDirectoryName(selectedFile);
+			// UserPreferences.LastSourceProjectFolder remembers the folder for the next browse. In cmdTargetDirectory_Click,
+			// UserPreferences.LastTargetFolder does the same for the target folder.
+			UserPreferences.LastSourceProjectFolder = Path.GetDirectoryName(selectedFile);
 		}
 	}
 	private void cmdTargetDirectory_Click(object sender, EventArgs e)
@@ -271,16 +271,16 @@ internal class AddProjectToGroupForm : Form
 		{
 			initialFolder = txtTargetProjectDirectory.Text.Trim();
 		}
-		else if (_g172._g176.Length > 0 && Directory.Exists(_g172._g176))
+		else if (UserPreferences.LastTargetFolder.Length > 0 && Directory.Exists(UserPreferences.LastTargetFolder))
 		{
-			initialFolder = _g172._g176;
+			initialFolder = UserPreferences.LastTargetFolder;
 		}
 		string selectedFolder = AppUI.FolderSelected("Select the Location for the Converted Project", initialFolder, true, this);
 
 		if (selectedFolder.Length > 0)
 		{
 			txtTargetProjectDirectory.Text = selectedFolder;
-			_g172._g176 = selectedFolder;
+			UserPreferences.LastTargetFolder = selectedFolder;
 		}
 	}
 }

@@ -34,15 +34,15 @@ using System.Windows.Forms;
             InitializeComponent();
             // These assignments run after InitializeComponent so the stored options override the
             // designer defaults, which check every box.
-            chkConvertStringMethods.Checked = ConverterOptions.ConvertStringMethods;
-            chkConvertDateMethods.Checked = ConverterOptions.ConvertDateMethods;
-            chkIsNumericHelper.Checked = ConverterOptions.UseIsNumericHelper;
-            chkIsDateHelper.Checked = ConverterOptions.UseIsDateHelper;
-            chkValHelper.Checked = ConverterOptions.UseValHelper;
-            chkDateDiffHelper.Checked = ConverterOptions.UseDateDiffHelper;
+            chkConvertStringMethods.Checked = ConverterOptions.ConvertStringFunctions;
+            chkConvertDateMethods.Checked = ConverterOptions.ConvertDateFunctions;
+            chkIsNumericHelper.Checked = ConverterOptions.ConvertIsNumeric;
+            chkIsDateHelper.Checked = ConverterOptions.ConvertIsDate;
+            chkValHelper.Checked = ConverterOptions.ConvertVal;
+            chkDateDiffHelper.Checked = ConverterOptions.ConvertDateDiff;
             // Any NewLineConversion value other than "NewLine" selects the \r\n option, so an
             // unknown or empty value falls back to it.
-            if (ConverterOptions.NewLineConversion == "NewLine")
+            if (ConverterOptions.ConvertVbCrLf == "NewLine")
             {
                 optEnvironmentNewLine.Checked = true;
             }
@@ -263,21 +263,21 @@ using System.Windows.Forms;
         }
         private void cmdOK_Click(System.Object sender, System.EventArgs eventArgs)
         {
-            ConverterOptions.ConvertStringMethods = chkConvertStringMethods.Checked;
-            ConverterOptions.ConvertDateMethods = chkConvertDateMethods.Checked;
-            ConverterOptions.UseIsNumericHelper = chkIsNumericHelper.Checked;
-            ConverterOptions.UseIsDateHelper = chkIsDateHelper.Checked;
-            ConverterOptions.UseValHelper = chkValHelper.Checked;
-            ConverterOptions.UseDateDiffHelper = chkDateDiffHelper.Checked;
+            ConverterOptions.ConvertStringFunctions = chkConvertStringMethods.Checked;
+            ConverterOptions.ConvertDateFunctions = chkConvertDateMethods.Checked;
+            ConverterOptions.ConvertIsNumeric = chkIsNumericHelper.Checked;
+            ConverterOptions.ConvertIsDate = chkIsDateHelper.Checked;
+            ConverterOptions.ConvertVal = chkValHelper.Checked;
+            ConverterOptions.ConvertDateDiff = chkDateDiffHelper.Checked;
             // The two strings written here must match the literal compared in the constructor and
             // in ConvertVbParameters, or the choice will not round-trip.
             if (optEnvironmentNewLine.Checked)
             {
-                ConverterOptions.NewLineConversion = "NewLine";
+                ConverterOptions.ConvertVbCrLf = "NewLine";
             }
             else
             {
-                ConverterOptions.NewLineConversion = "BackslashRBackslashN";
+                ConverterOptions.ConvertVbCrLf = "BackslashRBackslashN";
             }
 
             // Setting DialogResult tells the caller the options were saved. Cancel leaves the
@@ -293,7 +293,7 @@ using System.Windows.Forms;
 
         private void frmVBNamespaceOptions_HelpButtonClicked(System.Object sender, System.ComponentModel.CancelEventArgs e)
         {
-            HelpLauncher.ShowHelp(HelpLauncher.HelpPageUrl + "#vb-namespace-options");
+            CompanyLinks.OpenUrl(CompanyLinks.HelpUrl + "#vb-namespace-options");
             // Cancelling the event stops Windows Forms from entering its own context-help mode
             // after the help page opens.
             e.Cancel = true;

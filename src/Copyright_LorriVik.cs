@@ -491,7 +491,7 @@ internal static partial class ConverterOptions
     {
         get
         {
-            return NumericParser.ToInt32(TorbeLio.GetOptionValue(keyWarningLevel, "1"));
+            return NumberUtilities.ToInt(TorbeLio.GetOptionValue(keyWarningLevel, "1"));
         }
         set
         {
@@ -541,7 +541,7 @@ internal class frmEnhancementOptions : System.Windows.Forms.Form
 
         // The designer starts this box checked, but the stored preference always overrides it
         // here.
-        chkChangeBitwiseToLogicalOperators.Checked = LogicalOperatorOptions.ChangeBitwiseToLogical;
+        chkChangeBitwiseToLogicalOperators.Checked = ConverterOptions.ShortCircuitLogicalOperators;
         chkMoveInitializationToVariableDeclaration.Checked = ConverterOptions.MoveInitializationToDeclaration;
         chkByRefToByVal.Checked = ConverterOptions.ByRefToByVal;
         // Setting chkDetectUnusedLocalVariables.Checked to true fires its CheckedChanged handler,
@@ -838,7 +838,7 @@ internal class frmEnhancementOptions : System.Windows.Forms.Form
 
     private void frmEnhancementOptions_HelpButtonClicked(object sender, System.ComponentModel.CancelEventArgs e)
     {
-        HelpLauncher.Show(HelpLauncher.HelpUrl + "#enhancement-options");
+        CompanyLinks.OpenUrl(CompanyLinks.HelpUrl + "#enhancement-options");
         // Cancelling stops Windows Forms from switching the cursor into its context-help mode
         // after the help page has been opened.
         e.Cancel = true;
@@ -846,7 +846,7 @@ internal class frmEnhancementOptions : System.Windows.Forms.Form
 
     private void cmdOK_Click(object sender, System.EventArgs e)
     {
-        LogicalOperatorOptions.ChangeBitwiseToLogical = chkChangeBitwiseToLogicalOperators.Checked;
+        ConverterOptions.ShortCircuitLogicalOperators = chkChangeBitwiseToLogicalOperators.Checked;
         ConverterOptions.MoveInitializationToDeclaration = chkMoveInitializationToVariableDeclaration.Checked;
         ConverterOptions.ByRefToByVal = chkByRefToByVal.Checked;
         // Each group is saved as two flags, which the constructor reads back with "either is

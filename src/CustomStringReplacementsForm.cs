@@ -16,7 +16,7 @@ internal class CustomStringReplacementsForm : Form
 	private const string PostConversion = "Post-conversion";
 	private const string PreConversion = "Pre-conversion";
 
-	private ListViewColumnSizer columnSizer;
+	private ListViewColumnResizer columnSizer;
 	private bool formShown;
 
 	private ListView lsvReplacements;
@@ -43,9 +43,13 @@ internal class CustomStringReplacementsForm : Form
 		InitializeComponent();
 		// The sizer is created before the window placement is restored, and columns are sized once
 		// here. Form_Resize skips resizing until the form has been shown.
-		columnSizer = new ListViewColumnSizer(lsvReplacements, this);
-		WindowPlacement.Restore(this);
-		columnSizer.AdjustColumns();
+		columnSizer = new ListViewColumnResizer(lsvReplacements, this);
+		WindowSettings.RestoreDialogSize(this);
+		columnSizer.ResizeColumns();
+		// The shared list starts from the stored rules, as the conversion reads them.
+		CustomStringReplacements.Replacements.Clear();
+		foreach (StringReplacement stored in StringReplacements.Replacements)
+			CustomStringReplacements.Replacements.Add(new CustomStringReplacement(stored.FindText, stored.ReplaceText, stored.Enabled, stored.AfterConversion, stored.MatchCase, stored.MatchPartialWord, stored.IncludeComments, stored.IncludeStrings, stored.IsRegex));
 		foreach (CustomStringReplacement replacement in CustomStringReplacements.Replacements)
 		{
 			AddReplacementToList(replacement);
@@ -128,7 +132,7 @@ internal class CustomStringReplacementsForm : Form
 		// A new rule starts active and post-conversion, with every other flag off. The constructor
 		// takes isRegex last, unlike the column order.
 		CustomStringReplacement replacement = new CustomStringReplacement("", "", true, true, false, false, false, false, false);
-		EditCustomStringReplacementForm editForm = new EditCustomStringReplacementForm(this, ref replacement);
+		frmCustomStringReplacementItem editForm = new frmCustomStringReplacementItem(this, ref replacement);
 		// DialogResult is read as soon as the edit form is constructed. Any other result leaves
 		// the list unchanged.
 		if (editForm.DialogResult == DialogResult.OK)
@@ -167,7 +171,7 @@ internal class CustomStringReplacementsForm : Form
 			bool includeStringLiterals = item.SubItems[(int)ReplacementColumn.MatchInStringLiteralsColumn].Text == "Yes";
 			// The argument order follows the constructor, not the columns: isRegex comes last.
 			CustomStringReplacement replacement = new CustomStringReplacement(findTerm, replacementTerm, active, postConversion, matchCase, matchWholeWord, includeComments, includeStringLiterals, isRegex);
-			EditCustomStringReplacementForm editForm = new EditCustomStringReplacementForm(this, ref replacement);
+			frmCustomStringReplacementItem editForm = new frmCustomStringReplacementItem(this, ref replacement);
 			if (editForm.DialogResult == DialogResult.OK)
 			{
 				item.Text = replacement.Active ? "Yes" : "No";
@@ -232,6 +236,8 @@ internal class CustomStringReplacementsForm : Form
 			// separate pairs.
 			TorbeLio.StringReplacementsList.Add(new KeyValuePair<string, string>(replacement.FindTerm, settingValue));
 		}
+		// The next conversion applies the rules as saved here.
+		StringReplacements.LoadReplacements();
 		DialogResult = DialogResult.OK;
 		Close();
 	}
@@ -458,12 +464,12 @@ internal class CustomStringReplacementsForm : Form
 
 	private void Form_FormClosing(object sender, FormClosingEventArgs e)
 	{
-		WindowPlacement.Save(this);
+		WindowSettings.SaveDialogSize(this);
 	}
 
 	private void Form_HelpButtonClicked(object sender, CancelEventArgs e)
 	{
-		HelpLauncher.ShowHelp(HelpLauncher.HelpUrl + "#custom-string-replacements");
+		CompanyLinks.OpenUrl(CompanyLinks.HelpUrl + "#custom-string-replacements");
 		// Cancelling the event stops Windows Forms from entering its own help-cursor mode after
 		// the help page opens.
 		e.Cancel = true;
@@ -480,7 +486,7 @@ internal class CustomStringReplacementsForm : Form
 		// column sizing until the form is shown.
 		if (formShown && columnSizer != null)
 		{
-			columnSizer.AdjustColumns();
+			columnSizer.ResizeColumns();
 		}
 	}
 

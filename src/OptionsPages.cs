@@ -28,29 +28,29 @@ static class OptionsPages {
 		string page = pageName;
 		switch (page) {
 			case DiagnosticPage:
-				return new DiagnosticOptions();
+				return new frmDiagnostics();
 			case CustomStringReplacementsPage:
-				return new CustomStringReplacementOptions();
+				return new CustomStringReplacementsForm();
 			case CodeFormattingPage:
-				return new FormattingOptions();
+				return new frmFormattingCStyle();
 			case NewLinePage:
-				return new NewLineOptions();
+				return new frmNewLineOptions();
 			case ConversionMessagePage:
-				return new ConversionMessageOptions();
+				return new frmOptions();
 			case FileEncodingPage:
 				// Passes false to the encoding options window; the other windows take no
 				// arguments.
-				return new FileEncodingOptions(false);
+				return new frmFileEncoding(false);
 			case ProjectConversionGroupsPage:
-				return new ProjectConversionGroupsOptions();
+				return new frmProjectGroups();
 			case MiscellaneousPage:
-				return new MiscellaneousOptions();
+				return new frmMiscOptions();
 			case ProjectConversionPage:
-				return new ProjectConversionOptions();
+				return new frmProjectConversionOptions();
 			case VisualBasicNamespacePage:
-				return new VisualBasicNamespaceOptions();
+				return new frmVBNamespaceOptions();
 			case EnhancementPage:
-				return new EnhancementOptions();
+				return new frmEnhancementOptions();
 		}
 
 		return null;

@@ -51,7 +51,7 @@ internal static class StringReplacements {
                 if (replacement.FindText.Length > 0 && replacement.Enabled) {
                     // A line whose trimmed start is a comment is skipped unless the rule includes
                     // comments.
-                    if (!line.TrimStart(new char[0]).StartsWithOrdinal(LanguageTokens.CommentStart) || replacement.IncludeComments) {
+                    if (!line.TrimStart(new char[0]).StartsWithOrdinal(ConversionLanguage.SourceComment) || replacement.IncludeComments) {
                         if (replacement.IsRegex) {
                             try {
                                 // IgnoreCase is the only option used, so '^' and '$' anchor at the
@@ -126,7 +126,7 @@ internal static class StringReplacements {
                 StringReplacement replacement = Replacements[index];
                 string replaceText = UnescapeSpecialChars(replacement.ReplaceText);
                 if (replacement.FindText.Length > 0 && replacement.Enabled) {
-                    if (!line.TrimStart(new char[0]).StartsWithOrdinal(LanguageTokens.CommentStart) || replacement.IncludeComments) {
+                    if (!line.TrimStart(new char[0]).StartsWithOrdinal(Keywords.LineCommentStart) || replacement.IncludeComments) {
                         if (replacement.IsRegex) {
                             try {
                                 line = Regex.Replace(line, replacement.FindText, replaceText, replacement.MatchCase ? RegexOptions.None : RegexOptions.IgnoreCase);

@@ -56,4 +56,29 @@ internal static partial class ConverterOptions
 			TorbeLio.SetOptionValue(ShortCircuitLogicalOperatorsKey, value.ToString().ToLower());
 		}
 	}
+
+	// The options of the older conversion options page (frmOptions), kept under the keys its
+	// registry-based version used. Each flag is on when nothing is stored.
+	private const string DefaultVbProjectDirKey = "Default VB Project Dir";
+	private const string DefaultCSharpProjectDirKey = "Default CSharp Project Dir";
+	internal static string DefaultVBProjectDirectory
+	{
+		get { return TorbeLio.GetOptionValue(DefaultVbProjectDirKey, "c:\\"); }
+		set { TorbeLio.SetOptionValue(DefaultVbProjectDirKey, value); }
+	}
+	internal static string DefaultCSharpProjectDirectory
+	{
+		get { return TorbeLio.GetOptionValue(DefaultCSharpProjectDirKey, "c:\\"); }
+		set { TorbeLio.SetOptionValue(DefaultCSharpProjectDirKey, value); }
+	}
+	private static bool GetFlag(string key) { return System.Convert.ToBoolean(TorbeLio.GetOptionValue(key, "true")); }
+	private static void SetFlag(string key, bool value) { TorbeLio.SetOptionValue(key, value.ToString().ToLower()); }
+	internal static bool ConvertIIf { get { return GetFlag("Convert IIf Statements"); } set { SetFlag("Convert IIf Statements", value); } }
+	internal static bool ConvertMsgBox { get { return GetFlag("Convert MsgBox Statements"); } set { SetFlag("Convert MsgBox Statements", value); } }
+	internal static bool InsertNoteForReDimPreserve { get { return GetFlag("Insert ReDim Preserve Notes"); } set { SetFlag("Insert ReDim Preserve Notes", value); } }
+	internal static bool InsertNoteForDynamicForLoopEnds { get { return GetFlag("Insert For Loop Notes"); } set { SetFlag("Insert For Loop Notes", value); } }
+	internal static bool InsertNoteForDynamicSelectCases { get { return GetFlag("Insert Select Case Notes"); } set { SetFlag("Insert Select Case Notes", value); } }
+	internal static bool InsertNoteForEventHandlers { get { return GetFlag("Insert Event Handler Notes"); } set { SetFlag("Insert Event Handler Notes", value); } }
+	internal static bool InsertNoteForInterfaceImplementingMethods { get { return GetFlag("Insert Interface Implementing Method Notes"); } set { SetFlag("Insert Interface Implementing Method Notes", value); } }
+	internal static bool InsertNoteForIIf { get { return GetFlag("Insert IIF Notes"); } set { SetFlag("Insert IIF Notes", value); } }
 }

@@ -4,12 +4,12 @@ using System.Text.RegularExpressions;
 
 internal partial class frmCustomStringReplacementItem : System.Windows.Forms.Form
 {
-	private StringReplacementItem _stringReplacementItem;
+	private CustomStringReplacement _stringReplacementItem;
 
-	public frmCustomStringReplacementItem(System.Windows.Forms.Form parentForm, ref StringReplacementItem stringReplacementItem)
+	public frmCustomStringReplacementItem(System.Windows.Forms.Form parentForm, ref CustomStringReplacement stringReplacementItem)
 	{
 		InitializeComponent();
-		if (stringReplacementItem.FindString.Length > 0)
+		if (stringReplacementItem.FindTerm.Length > 0)
 		{
 			this.Text = "Edit String Replacement Item";
 		}
@@ -18,17 +18,17 @@ internal partial class frmCustomStringReplacementItem : System.Windows.Forms.For
 			this.Text = "Add String Replacement Item";
 		}
 		_stringReplacementItem = stringReplacementItem;
-		txtFind.Text = stringReplacementItem.FindString;
-		txtReplacement.Text = stringReplacementItem.ReplacementString;
-		optPostConversion.Checked = stringReplacementItem.ReplaceAfterConversion;
+		txtFind.Text = stringReplacementItem.FindTerm;
+		txtReplacement.Text = stringReplacementItem.ReplacementTerm;
+		optPostConversion.Checked = stringReplacementItem.PostConversion;
 		// Exactly one option is set, matching the stored flag.
-		optPreConversion.Checked = !stringReplacementItem.ReplaceAfterConversion;
+		optPreConversion.Checked = !stringReplacementItem.PostConversion;
 		chkActive.Checked = stringReplacementItem.Active;
 		chkRegex.Checked = stringReplacementItem.IsRegex;
 		chkMatchCase.Checked = stringReplacementItem.MatchCase;
 		chkMatchWholeWord.Checked = stringReplacementItem.MatchWholeWord;
-		chkMatchWithinComments.Checked = stringReplacementItem.MatchWithinComments;
-		chkMatchWithinStringLiterals.Checked = stringReplacementItem.MatchWithinStringLiterals;
+		chkMatchWithinComments.Checked = stringReplacementItem.IncludeComments;
+		chkMatchWithinStringLiterals.Checked = stringReplacementItem.IncludeStringLiterals;
 		// ShowDialog blocks inside the constructor, so the edited item only reaches the caller
 		// through the ref parameter once construction returns.
 		this.ShowDialog(parentForm);
@@ -72,7 +72,7 @@ internal partial class frmCustomStringReplacementItem : System.Windows.Forms.For
 
 		// A new item is built rather than mutating the one passed in, so the caller's copy changes
 		// only on OK.
-		_stringReplacementItem = new StringReplacementItem(txtFind.Text, txtReplacement.Text, chkActive.Checked, optPostConversion.Checked, chkMatchCase.Checked, chkMatchWholeWord.Checked, chkMatchWithinComments.Checked, chkMatchWithinStringLiterals.Checked, chkRegex.Checked);
+		_stringReplacementItem = new CustomStringReplacement(txtFind.Text, txtReplacement.Text, chkActive.Checked, optPostConversion.Checked, chkMatchCase.Checked, chkMatchWholeWord.Checked, chkMatchWithinComments.Checked, chkMatchWithinStringLiterals.Checked, chkRegex.Checked);
 		this.DialogResult = System.Windows.Forms.DialogResult.OK;
 		this.Close();
 	}

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 
-using ISL;
 
 internal class frmDiagnostics : Form
 {
@@ -23,7 +22,7 @@ internal class frmDiagnostics : Form
     public frmDiagnostics()
     {
         this.InitializeComponent();
-        if (DiagnosticSettings.RecordProcessByFile)
+        if (ConversionLog.RecordProcess)
         {
             chkRecordProcessByFileAndTime.Checked = true;
         }
@@ -31,7 +30,7 @@ internal class frmDiagnostics : Form
         {
             lblFilesProcessed.Enabled = false;
         }
-        if (DiagnosticSettings.RecordLastLinesParsed)
+        if (ConversionLog.RecordLastLines)
         {
             chkRecordLastLinesParsed.Checked = true;
         }
@@ -41,16 +40,16 @@ internal class frmDiagnostics : Form
         }
         // The file is read only when recording is on, so a log left from an earlier session stays
         // hidden after recording is turned off.
-        if (DiagnosticSettings.RecordLastLinesParsed && File.Exists(DiagnosticSettings.LastLinesParsedPath))
+        if (ConversionLog.RecordLastLines && File.Exists(ConversionLog.LastLinesFilePath))
         {
             string text;
-            FileUtility.ReadFile(DiagnosticSettings.LastLinesParsedPath, out text);
+            FileUtility.ReadTextFile(ConversionLog.LastLinesFilePath, out text);
             txtLastCancelledConversionLinesParsed.Text = text;
         }
-        if (DiagnosticSettings.RecordProcessByFile && File.Exists(DiagnosticSettings.FilesProcessedPath))
+        if (ConversionLog.RecordProcess && File.Exists(ConversionLog.ProcessFilePath))
         {
             string text;
-            FileUtility.ReadFile(DiagnosticSettings.FilesProcessedPath, out text);
+            FileUtility.ReadTextFile(ConversionLog.ProcessFilePath, out text);
             txtLastConversionProcess.Text = text;
         }
     }
@@ -60,8 +59,8 @@ internal class frmDiagnostics : Form
     /// </summary>
     private void cmdOK_Click(object sender, EventArgs e)
     {
-        DiagnosticSettings.RecordProcessByFile = chkRecordProcessByFileAndTime.Checked;
-        DiagnosticSettings.RecordLastLinesParsed = chkRecordLastLinesParsed.Checked;
+        ConversionLog.RecordProcess = chkRecordProcessByFileAndTime.Checked;
+        ConversionLog.RecordLastLines = chkRecordLastLinesParsed.Checked;
         this.DialogResult = DialogResult.OK;
         this.Close();
     }
@@ -77,7 +76,7 @@ internal class frmDiagnostics : Form
     /// </summary>
     private void frmDiagnostics_HelpButtonClicked(object sender, System.ComponentModel.CancelEventArgs e)
     {
-        WebLinks.Open(WebLinks.HelpPageUrl + "#diagnostic-options");
+        CompanyLinks.OpenUrl(CompanyLinks.HelpUrl + "#diagnostic-options");
         e.Cancel = true;
     }
 

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 
-using ISL;
 
 internal class frmFileEncoding : Form
 {
@@ -44,13 +43,13 @@ internal class frmFileEncoding : Form
                 cboOtherCodePages.Items.Add(item);
                 // If the saved code page is not in the list, currentItem stays empty and no item
                 // is selected.
-                if (encodings[i].CodePage == EncodingSettings.CodePage)
+                if (encodings[i].CodePage == ConverterSettings.InputFileEncodingDefault)
                 {
                     currentItem = item;
                 }
             }
         }
-        var codePage = EncodingSettings.CodePage;
+        var codePage = ConverterSettings.InputFileEncodingDefault;
         // Only UTF-8 enables the BOM checkbox; the combo is enabled only for the Other option.
         if (codePage == 1252)
         {
@@ -66,7 +65,7 @@ internal class frmFileEncoding : Form
             {
                 optUTF8.Checked = true;
                 cboOtherCodePages.Enabled = false;
-                chkIncludeBOMForUTF8.Checked = EncodingSettings.IncludeBomForUtf8;
+                chkIncludeBOMForUTF8.Checked = ConverterSettings.IncludeUtf8Bom;
             }
         }
         else
@@ -86,7 +85,7 @@ internal class frmFileEncoding : Form
         {
             // Selecting UTF-8 again restores the saved BOM choice, discarding any unsaved change
             // to the checkbox.
-            chkIncludeBOMForUTF8.Checked = EncodingSettings.IncludeBomForUtf8;
+            chkIncludeBOMForUTF8.Checked = ConverterSettings.IncludeUtf8Bom;
         }
     }
 
@@ -103,14 +102,14 @@ internal class frmFileEncoding : Form
     {
         if (optUTF8.Checked)
         {
-            EncodingSettings.CodePage = 65001;
-            EncodingSettings.IncludeBomForUtf8 = chkIncludeBOMForUTF8.Checked;
+            ConverterSettings.InputFileEncodingDefault = 65001;
+            ConverterSettings.IncludeUtf8Bom = chkIncludeBOMForUTF8.Checked;
             return true;
         }
         else
         if (optWesternEuropean.Checked)
         {
-            EncodingSettings.CodePage = 1252;
+            ConverterSettings.InputFileEncodingDefault = 1252;
             return true;
         }
         else
@@ -119,11 +118,11 @@ internal class frmFileEncoding : Form
             {
                 const string marker = "Codepage";
                 string selectedItem = cboOtherCodePages.SelectedItem.ToString();
-                Int32 markerIndex = StringUtility.IndexOfText(selectedItem, marker);
+                Int32 markerIndex = StringFunctions.IndexOf(selectedItem, marker);
                 // The number after the last word of the item is parsed, e.g. "Unicode - Codepage
                 // 1200" gives 1200.
                 string codePageText = selectedItem.Substring(markerIndex + marker.Length).Trim();
-                EncodingSettings.CodePage = Convert.ToInt32(codePageText);
+                ConverterSettings.InputFileEncodingDefault = Convert.ToInt32(codePageText);
                 return true;
             }
             else
@@ -157,7 +156,7 @@ internal class frmFileEncoding : Form
 
     private void frmFileEncoding_HelpButtonClicked(object sender, System.ComponentModel.CancelEventArgs e)
     {
-        WebLinks.Open(WebLinks.HelpPageUrl + "#file-encoding-options");
+        CompanyLinks.OpenUrl(CompanyLinks.HelpUrl + "#file-encoding-options");
         e.Cancel = true;
     }
 

@@ -7,8 +7,8 @@ internal partial class frmFormattingCStyle : System.Windows.Forms.Form
 	public frmFormattingCStyle()
 	{
 		InitializeComponent();
-		txtRenamingToken.Text = FormattingSettings.RenamingToken;
-		if (FormattingSettings.RenamingTokenIsSuffix)
+		txtRenamingToken.Text = ConverterSettings.RenamingToken;
+		if (ConverterSettings.RenamingTokenIsSuffix)
 		{
 			optRenamingSuffix.Checked = true;
 		}
@@ -16,8 +16,8 @@ internal partial class frmFormattingCStyle : System.Windows.Forms.Form
 		{
 			optRenamingPrefix.Checked = true;
 		}
-		numTabSize.Value = FormattingSettings.TabSize;
-		if (FormattingSettings.UseTabs)
+		numTabSize.Value = ConverterSettings.TabSize;
+		if (ConverterSettings.LeadingWhiteSpaceTabs)
 		{
 			optTabs.Checked = true;
 		}
@@ -31,15 +31,15 @@ internal partial class frmFormattingCStyle : System.Windows.Forms.Form
 		// The flag makes those calls return early, so the preview is built once, from the complete
 		// set of loaded values, at line 44.
 		loadingBraceOptions = true;
-		optOpeningBracesOnSameLine.Checked = CodeStyleSettings.OpeningBraceOnSameLine;
+		optOpeningBracesOnSameLine.Checked = FormatOptions.OpeningBraceOnStatementLine;
 		// Both radio buttons are set, rather than relying on the group to uncheck the other, so
 		// neither keeps its designer default.
-		optOpeningBracesOnSeparateLine.Checked = !CodeStyleSettings.OpeningBraceOnSameLine;
-		chkIndentBraces.Checked = CodeStyleSettings.IndentBraces;
-		chkPlaceElseAndCatchOnSameLineAsClosingBrace.Checked = CodeStyleSettings.ElseAndCatchOnClosingBraceLine;
-		chkPlaceWhileOnSameLineAsClosingBrace.Checked = CodeStyleSettings.WhileOnClosingBraceLine;
-		chkIncludeBracesForSingleStatementBlocks.Checked = CodeStyleSettings.IncludeBracesForSingleStatements;
-		chkRegardCommentsAsStatements.Checked = CodeStyleSettings.RegardCommentsAsStatements;
+		optOpeningBracesOnSeparateLine.Checked = !FormatOptions.OpeningBraceOnStatementLine;
+		chkIndentBraces.Checked = FormatOptions.IndentBraces;
+		chkPlaceElseAndCatchOnSameLineAsClosingBrace.Checked = FormatOptions.ElseCatchOnClosingBraceLine;
+		chkPlaceWhileOnSameLineAsClosingBrace.Checked = FormatOptions.WhileOnClosingBraceLine;
+		chkIncludeBracesForSingleStatementBlocks.Checked = FormatOptions.IncludeBracesOnSingleStatementBlocks;
+		chkRegardCommentsAsStatements.Checked = FormatOptions.CommentsAsStatements;
 		
 		loadingBraceOptions = false;
 		UpdateBracesScheme();
@@ -47,15 +47,15 @@ internal partial class frmFormattingCStyle : System.Windows.Forms.Form
 		// Same guard for the spacing preview. It is cleared before the single UpdateSpacingScheme
 		// call at the end of the constructor.
 		loadingSpacingOptions = true;
-		chkPadParenthesisContents.Checked = CodeStyleSettings.PadParenthesisContents;
-		chkPadBraceInitializers.Checked = CodeStyleSettings.PadBraceInitializers;
-		chkPadBracketContents.Checked = CodeStyleSettings.PadBracketContents;
-		chkUseSpacesAroundUnaryOperators.Checked = CodeStyleSettings.SpacesAroundUnaryOperators;
-		chkUseSpacesAroundBinaryOperators.Checked = CodeStyleSettings.SpacesAroundBinaryOperators;
-		chkUseSpaceAfterKeywordsInControlFlow.Checked = CodeStyleSettings.SpaceAfterControlFlowKeywords;
+		chkPadParenthesisContents.Checked = FormatOptions.PadParentheses;
+		chkPadBraceInitializers.Checked = FormatOptions.PadBraceInitializers;
+		chkPadBracketContents.Checked = FormatOptions.PadBrackets;
+		chkUseSpacesAroundUnaryOperators.Checked = FormatOptions.SpacesAroundUnaryOperators;
+		chkUseSpacesAroundBinaryOperators.Checked = FormatOptions.SpacesAroundBinaryOperators;
+		chkUseSpaceAfterKeywordsInControlFlow.Checked = FormatOptions.SpaceAfterControlFlowKeywords;
 		// The line-ending choice is still loaded and saved on OK even though its group is hidden
 		// below. This leaves the stored setting unchanged.
-		if (FormattingSettings.UseLineFeedOnly)
+		if (ConverterSettings.UseSlashNLineEndings)
 		{
 			optSlashN.Checked = true;
 		}
@@ -75,7 +75,7 @@ internal partial class frmFormattingCStyle : System.Windows.Forms.Form
 		
 		grpRenamingToken.Visible = false;
 		
-		if (NullableTypeSettings.UseShortSyntax)
+		if (ConverterOptions.NullableShortSyntax)
 		{
 			optNullableTypeShortSyntax.Checked = true;
 		}
@@ -101,7 +101,7 @@ internal partial class frmFormattingCStyle : System.Windows.Forms.Form
 		}
 		if (chkIncludeBracesForSingleStatementBlocks.Checked)
 		{
-			txtBracesScheme.Text = CodeStyleSettings.GetBracesScheme(chkIndentBraces.Checked, optOpeningBracesOnSameLine.Checked, chkPlaceElseAndCatchOnSameLineAsClosingBrace.Checked);
+			txtBracesScheme.Text = FormatOptions.BraceSample(chkIndentBraces.Checked, optOpeningBracesOnSameLine.Checked, chkPlaceElseAndCatchOnSameLineAsClosingBrace.Checked);
 		}
 		else
 		{
@@ -116,7 +116,7 @@ internal partial class frmFormattingCStyle : System.Windows.Forms.Form
 		{
 			return;
 		}
-		txtSelectedScheme.Text = CodeStyleSettings.GetSpacingScheme(chkPadParenthesisContents.Checked, chkPadBraceInitializers.Checked, chkPadBracketContents.Checked, chkUseSpacesAroundUnaryOperators.Checked, chkUseSpacesAroundBinaryOperators.Checked, chkUseSpaceAfterKeywordsInControlFlow.Checked);
+		txtSelectedScheme.Text = FormatOptions.SpacingSample(chkPadParenthesisContents.Checked, chkPadBraceInitializers.Checked, chkPadBracketContents.Checked, chkUseSpacesAroundUnaryOperators.Checked, chkUseSpacesAroundBinaryOperators.Checked, chkUseSpaceAfterKeywordsInControlFlow.Checked);
 	}
 	
 	private bool ValidateRenamingToken()
@@ -133,43 +133,43 @@ internal partial class frmFormattingCStyle : System.Windows.Forms.Form
 	}
 	private void SaveRenamingOptions()
 	{
-		FormattingSettings.RenamingToken = txtRenamingToken.Text.Trim();
-		FormattingSettings.RenamingTokenIsSuffix = optRenamingSuffix.Checked;
+		ConverterSettings.RenamingToken = txtRenamingToken.Text.Trim();
+		ConverterSettings.RenamingTokenIsSuffix = optRenamingSuffix.Checked;
 	}
 	private void SaveIndentationOptions()
 	{
 		// numTabSize is limited to 2 through 8 in the designer, so the cast to int cannot lose a
 		// value.
-		FormattingSettings.TabSize = (int)numTabSize.Value;
-		FormattingSettings.UseTabs = optTabs.Checked;
+		ConverterSettings.TabSize = (int)numTabSize.Value;
+		ConverterSettings.LeadingWhiteSpaceTabs = optTabs.Checked;
 	}
 	private void SaveBraceOptions()
 	{
-		CodeStyleSettings.OpeningBraceOnSameLine = optOpeningBracesOnSameLine.Checked;
-		CodeStyleSettings.IndentBraces = chkIndentBraces.Checked;
-		CodeStyleSettings.ElseAndCatchOnClosingBraceLine = chkPlaceElseAndCatchOnSameLineAsClosingBrace.Checked;
-		CodeStyleSettings.WhileOnClosingBraceLine = chkPlaceWhileOnSameLineAsClosingBrace.Checked;
-		CodeStyleSettings.IncludeBracesForSingleStatements = chkIncludeBracesForSingleStatementBlocks.Checked;
+		FormatOptions.OpeningBraceOnStatementLine = optOpeningBracesOnSameLine.Checked;
+		FormatOptions.IndentBraces = chkIndentBraces.Checked;
+		FormatOptions.ElseCatchOnClosingBraceLine = chkPlaceElseAndCatchOnSameLineAsClosingBrace.Checked;
+		FormatOptions.WhileOnClosingBraceLine = chkPlaceWhileOnSameLineAsClosingBrace.Checked;
+		FormatOptions.IncludeBracesOnSingleStatementBlocks = chkIncludeBracesForSingleStatementBlocks.Checked;
 		// When braces are always included, RegardCommentsAsStatements is stored as false whatever
 		// the checkbox shows. The checkbox is disabled in that state (line 224).
-		if (CodeStyleSettings.IncludeBracesForSingleStatements)
+		if (FormatOptions.IncludeBracesOnSingleStatementBlocks)
 		{
-			CodeStyleSettings.RegardCommentsAsStatements = false;
+			FormatOptions.CommentsAsStatements = false;
 		}
 		else
 		{
-			CodeStyleSettings.RegardCommentsAsStatements = chkRegardCommentsAsStatements.Checked;
+			FormatOptions.CommentsAsStatements = chkRegardCommentsAsStatements.Checked;
 		}
 	}
 	private void SaveSpacingOptions()
 	{
-		CodeStyleSettings.PadParenthesisContents = chkPadParenthesisContents.Checked;
-		CodeStyleSettings.PadBraceInitializers = chkPadBraceInitializers.Checked;
-		CodeStyleSettings.PadBracketContents = chkPadBracketContents.Checked;
+		FormatOptions.PadParentheses = chkPadParenthesisContents.Checked;
+		FormatOptions.PadBraceInitializers = chkPadBraceInitializers.Checked;
+		FormatOptions.PadBrackets = chkPadBracketContents.Checked;
 		
-		CodeStyleSettings.SpacesAroundUnaryOperators = chkUseSpacesAroundUnaryOperators.Checked;
-		CodeStyleSettings.SpacesAroundBinaryOperators = chkUseSpacesAroundBinaryOperators.Checked;
-		CodeStyleSettings.SpaceAfterControlFlowKeywords = chkUseSpaceAfterKeywordsInControlFlow.Checked;
+		FormatOptions.SpacesAroundUnaryOperators = chkUseSpacesAroundUnaryOperators.Checked;
+		FormatOptions.SpacesAroundBinaryOperators = chkUseSpacesAroundBinaryOperators.Checked;
+		FormatOptions.SpaceAfterControlFlowKeywords = chkUseSpaceAfterKeywordsInControlFlow.Checked;
 	}
 	
 	private void cmdCancel_Click(object sender, System.EventArgs e)
@@ -189,8 +189,8 @@ internal partial class frmFormattingCStyle : System.Windows.Forms.Form
 		SaveIndentationOptions();
 		SaveBraceOptions();
 		SaveSpacingOptions();
-		NullableTypeSettings.UseShortSyntax = optNullableTypeShortSyntax.Checked;
-		FormattingSettings.UseLineFeedOnly = optSlashN.Checked;
+		ConverterOptions.NullableShortSyntax = optNullableTypeShortSyntax.Checked;
+		ConverterSettings.UseSlashNLineEndings = optSlashN.Checked;
 		
 		// The caller reads DialogResult OK to know the settings were saved. Cancel closes without
 		// writing anything.
@@ -200,7 +200,7 @@ internal partial class frmFormattingCStyle : System.Windows.Forms.Form
 	
 	private void frmFormattingCStyle_HelpButtonClicked(object sender, System.ComponentModel.CancelEventArgs e)
 	{
-		WebHelp.OpenUrl(WebHelp.HelpPageUrl + "#code-formatting-options");
+		CompanyLinks.OpenUrl(CompanyLinks.HelpUrl + "#code-formatting-options");
 		// Cancelling stops the form from switching to the context-help cursor after the help page
 		// opens.
 		e.Cancel = true;

@@ -14,35 +14,35 @@ internal partial class frmMiscOptions : Form
     {
         InitializeComponent();
 
-        chkUsingStatic.Checked = ConverterSettings.UseUsingStatic;
-        chkExceptionFilters.Checked = ConverterSettings.UseExceptionFilters;
-        chkAutoPropertyEnhancements.Checked = ConverterSettings.UseAutoPropertyEnhancements;
-        chkConvertNameOfToNameOf.Checked = ConverterSettings.ConvertNameOf;
-        chkSuppressCaseAdjustments.Checked = ConverterSettings.SuppressCaseAdjustments;
-        chkPostfixSelfIncrement.Checked = CodeGenerationSettings.PostfixSelfIncrement;
-        chkInsertForLoopEndingConditionVariable.Checked = CodeGenerationSettings.InsertForLoopEndingConditionVariable;
-        chkExplicitInterfaceImplementation.Checked = ConverterSettings.ExplicitInterfaceImplementation;
-        chkFullyQualifySystemTypesAdded.Checked = ConverterSettings.FullyQualifySystemTypesAdded;
-        chkSuppressTypeCasts.Checked = ConverterSettings.SuppressTypeCasts;
-        chkUseOverloadedMethodsInsteadOfOptionalParameters.Checked = ConverterSettings.UseOverloadedMethodsInsteadOfOptionalParameters;
-        chkVerbatimStrings.Checked = ConverterSettings.UseVerbatimStrings;
-        chkConvertVBNumericCastsStrictly.Checked = ConverterSettings.ConvertVBNumericCastsStrictly;
-        chkStrictConversionOfVBStringComparisons.Checked = ConverterSettings.StrictConversionOfVBStringComparisons;
-        chkStrictConversionsOfVBStringFunctionCalls.Checked = ConverterSettings.StrictConversionsOfVBStringFunctionCalls;
+        chkUsingStatic.Checked = ConverterOptions.UseStaticUsing;
+        chkExceptionFilters.Checked = ConverterOptions.UseExceptionFilters;
+        chkAutoPropertyEnhancements.Checked = ConverterOptions.UseAutoPropertyEnhancements;
+        chkConvertNameOfToNameOf.Checked = ConverterOptions.UseNameof;
+        chkSuppressCaseAdjustments.Checked = ConverterOptions.SuppressCaseAdjustments;
+        chkPostfixSelfIncrement.Checked = ConverterOptions.SelfAssignmentPostfix;
+        chkInsertForLoopEndingConditionVariable.Checked = ConverterOptions.InsertForLoopEndingConditionVariable;
+        chkExplicitInterfaceImplementation.Checked = ConverterOptions.ExplicitInterfaceImplementation;
+        chkFullyQualifySystemTypesAdded.Checked = ConverterOptions.FullyQualifySystemTypes;
+        chkSuppressTypeCasts.Checked = ConverterOptions.SuppressCasting;
+        chkUseOverloadedMethodsInsteadOfOptionalParameters.Checked = ConverterOptions.OverloadedMethods;
+        chkVerbatimStrings.Checked = ConverterOptions.UseVerbatimStrings;
+        chkConvertVBNumericCastsStrictly.Checked = ConverterOptions.StrictNumericCasts;
+        chkStrictConversionOfVBStringComparisons.Checked = ConverterOptions.StrictStringComparisons;
+        chkStrictConversionsOfVBStringFunctionCalls.Checked = ConverterOptions.StrictStringFunctionCalls;
         // The box still shows the stored value when disabled, so a saved choice is kept even while
         // the option is unavailable.
-        chkStrictConversionsOfVBStringFunctionCalls.Enabled = ConverterSettings.StrictStringFunctionCallsAvailable;
+        chkStrictConversionsOfVBStringFunctionCalls.Enabled = ConverterOptions.ConvertStringFunctions;
 
         // Setting Checked raises CheckedChanged only when the value changes. Loading false onto an
         // unchecked box raises nothing, so the sub-options are disabled explicitly below instead
         // of relying on the handler.
-        chkConvertHandlesStrictly.Checked = CodeGenerationSettings.ConvertHandlesStrictly;
+        chkConvertHandlesStrictly.Checked = Settings.ConvertHandlesStrictly;
         // The two sub-options are loaded only while strict Handles conversion is on. Otherwise
         // they keep their designer state, which is unchecked.
-        if (CodeGenerationSettings.ConvertHandlesStrictly)
+        if (Settings.ConvertHandlesStrictly)
         {
-            chkApplyStrictHandlesConversionToFieldsInitializedInInitializeComponent.Checked = CodeGenerationSettings.ApplyStrictHandlesToInitializeComponentFields;
-            chkApplyStrictHandlesConversionToDesignerFiles.Checked = CodeGenerationSettings.ApplyStrictHandlesToDesignerFiles;
+            chkApplyStrictHandlesConversionToFieldsInitializedInInitializeComponent.Checked = Settings.ApplyStrictHandlesConversionToDesignerFiles;
+            chkApplyStrictHandlesConversionToDesignerFiles.Checked = Settings.ApplyConvertHandlesStrictlyOptionToDesignerFiles;
         }
         else
         {
@@ -50,14 +50,14 @@ internal partial class frmMiscOptions : Form
             chkApplyStrictHandlesConversionToDesignerFiles.Enabled = false;
         }
 
-        txtOmitFromConversionTokens.Text = PreprocessorSettings.OmitFromConversionTokens;
-        txtCopyUnconvertedTokens.Text = PreprocessorSettings.CopyUnconvertedTokens;
-        txtCodeInCommentsTag.Text = PreprocessorSettings.CodeInCommentsTag;
+        txtOmitFromConversionTokens.Text = ConverterSettings.OmitFromConversionTag;
+        txtCopyUnconvertedTokens.Text = ConverterSettings.CopyUnconvertedTag;
+        txtCodeInCommentsTag.Text = ConverterSettings.CodeInCommentsTag;
     }
 
     private void frmMiscOptions_HelpButtonClicked(object sender, CancelEventArgs e)
     {
-        HelpLauncher.ShowHelp(HelpLauncher.HelpUrl + "#misc-options");
+        CompanyLinks.OpenUrl(CompanyLinks.HelpUrl + "#misc-options");
         // Cancelling stops Windows Forms from switching to the context-help cursor after the help
         // page is opened.
         e.Cancel = true;
@@ -69,40 +69,40 @@ internal partial class frmMiscOptions : Form
     /// </summary>
     private void cmdOK_Click(object sender, EventArgs e)
     {
-        ConverterSettings.UseUsingStatic = chkUsingStatic.Checked;
-        ConverterSettings.UseExceptionFilters = chkExceptionFilters.Checked;
-        ConverterSettings.UseAutoPropertyEnhancements = chkAutoPropertyEnhancements.Checked;
-        ConverterSettings.ConvertNameOf = chkConvertNameOfToNameOf.Checked;
-        ConverterSettings.SuppressCaseAdjustments = chkSuppressCaseAdjustments.Checked;
-        CodeGenerationSettings.PostfixSelfIncrement = chkPostfixSelfIncrement.Checked;
-        CodeGenerationSettings.InsertForLoopEndingConditionVariable = chkInsertForLoopEndingConditionVariable.Checked;
-        ConverterSettings.ExplicitInterfaceImplementation = chkExplicitInterfaceImplementation.Checked;
-        ConverterSettings.FullyQualifySystemTypesAdded = chkFullyQualifySystemTypesAdded.Checked;
-        ConverterSettings.SuppressTypeCasts = chkSuppressTypeCasts.Checked;
-        ConverterSettings.UseOverloadedMethodsInsteadOfOptionalParameters = chkUseOverloadedMethodsInsteadOfOptionalParameters.Checked;
-        ConverterSettings.UseVerbatimStrings = chkVerbatimStrings.Checked;
-        ConverterSettings.ConvertVBNumericCastsStrictly = chkConvertVBNumericCastsStrictly.Checked;
-        ConverterSettings.StrictConversionOfVBStringComparisons = chkStrictConversionOfVBStringComparisons.Checked;
-        ConverterSettings.StrictConversionsOfVBStringFunctionCalls = chkStrictConversionsOfVBStringFunctionCalls.Checked;
+        ConverterOptions.UseStaticUsing = chkUsingStatic.Checked;
+        ConverterOptions.UseExceptionFilters = chkExceptionFilters.Checked;
+        ConverterOptions.UseAutoPropertyEnhancements = chkAutoPropertyEnhancements.Checked;
+        ConverterOptions.UseNameof = chkConvertNameOfToNameOf.Checked;
+        ConverterOptions.SuppressCaseAdjustments = chkSuppressCaseAdjustments.Checked;
+        ConverterOptions.SelfAssignmentPostfix = chkPostfixSelfIncrement.Checked;
+        ConverterOptions.InsertForLoopEndingConditionVariable = chkInsertForLoopEndingConditionVariable.Checked;
+        ConverterOptions.ExplicitInterfaceImplementation = chkExplicitInterfaceImplementation.Checked;
+        ConverterOptions.FullyQualifySystemTypes = chkFullyQualifySystemTypesAdded.Checked;
+        ConverterOptions.SuppressCasting = chkSuppressTypeCasts.Checked;
+        ConverterOptions.OverloadedMethods = chkUseOverloadedMethodsInsteadOfOptionalParameters.Checked;
+        ConverterOptions.UseVerbatimStrings = chkVerbatimStrings.Checked;
+        ConverterOptions.StrictNumericCasts = chkConvertVBNumericCastsStrictly.Checked;
+        ConverterOptions.StrictStringComparisons = chkStrictConversionOfVBStringComparisons.Checked;
+        ConverterOptions.StrictStringFunctionCalls = chkStrictConversionsOfVBStringFunctionCalls.Checked;
 
-        CodeGenerationSettings.ConvertHandlesStrictly = chkConvertHandlesStrictly.Checked;
+        Settings.ConvertHandlesStrictly = chkConvertHandlesStrictly.Checked;
         // The sub-options are saved only while their parent is checked, because a disabled box may
         // still show a stale value.
-        if (CodeGenerationSettings.ConvertHandlesStrictly)
+        if (Settings.ConvertHandlesStrictly)
         {
-            CodeGenerationSettings.ApplyStrictHandlesToInitializeComponentFields = chkApplyStrictHandlesConversionToFieldsInitializedInInitializeComponent.Checked;
-            CodeGenerationSettings.ApplyStrictHandlesToDesignerFiles = chkApplyStrictHandlesConversionToDesignerFiles.Checked;
+            Settings.ApplyStrictHandlesConversionToDesignerFiles = chkApplyStrictHandlesConversionToFieldsInitializedInInitializeComponent.Checked;
+            Settings.ApplyConvertHandlesStrictlyOptionToDesignerFiles = chkApplyStrictHandlesConversionToDesignerFiles.Checked;
         }
         else
         {
-            CodeGenerationSettings.ApplyStrictHandlesToDesignerFiles = false;
+            Settings.ApplyConvertHandlesStrictlyOptionToDesignerFiles = false;
         }
 
         // Surrounding whitespace is trimmed. An empty or all-blank box is stored as an empty
         // string.
-        PreprocessorSettings.OmitFromConversionTokens = txtOmitFromConversionTokens.Text.Trim();
-        PreprocessorSettings.CopyUnconvertedTokens = txtCopyUnconvertedTokens.Text.Trim();
-        PreprocessorSettings.CodeInCommentsTag = txtCodeInCommentsTag.Text.Trim();
+        ConverterSettings.OmitFromConversionTag = txtOmitFromConversionTokens.Text.Trim();
+        ConverterSettings.CopyUnconvertedTag = txtCopyUnconvertedTokens.Text.Trim();
+        ConverterSettings.CodeInCommentsTag = txtCodeInCommentsTag.Text.Trim();
 
         // DialogResult is set before Close so that the caller of ShowDialog sees OK.
         DialogResult = DialogResult.OK;

@@ -13,10 +13,10 @@ internal partial class frmNewLineOptions : System.Windows.Forms.Form
 		// Setting Checked here fires chkBreakControlStructures_CheckedChanged, which forces
 		// optLinesStartWithLogicalOps on. The saved operator position below must be applied after
 		// this line, or it would be overwritten.
-		if (modMain.BreakControlStructures)
+		if (ConverterSettings.BreakControlStructures)
 		{
 			chkBreakControlStructures.Checked = true;
-			if (modMain.Pad_BoolOps_LeadingWithSpaces)
+			if (ConverterSettings.BreakControlStructuresOpsAtStart)
 			{
 				optLinesStartWithLogicalOps.Checked = true;
 			}
@@ -24,11 +24,11 @@ internal partial class frmNewLineOptions : System.Windows.Forms.Form
 			{
 				optLinesEndWithLogicalOps.Checked = true;
 			}
-			chkControlStructuresFirstConditionOnNewLine.Checked = modMain.FirstConditionOnNewLine;
-			if (modMain.ClosingParenthesisOnNewLine)
+			chkControlStructuresFirstConditionOnNewLine.Checked = ConverterSettings.BreakControlStructuresFirstOnNewLine;
+			if (ConverterSettings.BreakControlStructuresCloseOnNewLine)
 			{
 				chkControlStructuresClosingParenthesisOnNewLine.Checked = true;
-				chkControlStructuresIndentClosingParenthesis.Checked = modMain.IndentClosingParenthesis;
+				chkControlStructuresIndentClosingParenthesis.Checked = ConverterSettings.BreakControlStructuresIndentClose;
 			}
 			else
 			{
@@ -38,9 +38,9 @@ internal partial class frmNewLineOptions : System.Windows.Forms.Form
 			}
 			// NumericUpDown throws if the stored value is outside the designer range, which is 2
 			// to 10 here and 10 to 200 for line length.
-			numControlStructuresMinimumConditions.Value = modMain.ControlStructuresMinimumConditions;
-			numControlStructuresMinimumLineLength.Value = modMain.ControlStructuresMinimumLineLength;
-			if (modMain.RequireBothControlStructuresMinimumItemsAndLineLength)
+			numControlStructuresMinimumConditions.Value = ConverterSettings.BreakControlStructuresMinConditions;
+			numControlStructuresMinimumLineLength.Value = ConverterSettings.BreakControlStructuresMinLineLength;
+			if (ConverterSettings.BreakControlStructuresRequireBoth)
 			{
 				optControlStructuresBothConditions.Checked = true;
 			}
@@ -63,14 +63,14 @@ internal partial class frmNewLineOptions : System.Windows.Forms.Form
 		// preview early.
 		_IgnoreSettingChange2 = true;
 
-		if (modMain.BreakMethods)
+		if (ConverterSettings.BreakMethods)
 		{
 			chkBreakMethods.Checked = true;
-			chkMethodsFirstItemOnNewLine.Checked = modMain.FirstItemOnNewLine;
-			if (modMain.ClosingParenthesisOnNewLine2)
+			chkMethodsFirstItemOnNewLine.Checked = ConverterSettings.BreakMethodsFirstOnNewLine;
+			if (ConverterSettings.BreakMethodsCloseOnNewLine)
 			{
 				chkMethodsClosingParenthesisOnNewLine.Checked = true;
-				chkMethodsIndentClosingParenthesis.Checked = modMain.IndentClosingParenthesis2;
+				chkMethodsIndentClosingParenthesis.Checked = ConverterSettings.BreakMethodsIndentClose;
 			}
 			else
 			{
@@ -79,9 +79,9 @@ internal partial class frmNewLineOptions : System.Windows.Forms.Form
 			}
 			// Stored values must fall within 2 to 10 items and 10 to 200 characters, or setting
 			// Value throws.
-			numMethodsMinimumItems.Value = modMain.MethodsMinimumItems;
-			numMethodsMinimumLineLength.Value = modMain.MethodsMinimumLineLength;
-			if (modMain.RequireBothMethodsMinimumItemsAndLineLength)
+			numMethodsMinimumItems.Value = ConverterSettings.BreakMethodsMinItems;
+			numMethodsMinimumLineLength.Value = ConverterSettings.BreakMethodsMinLineLength;
+			if (ConverterSettings.BreakMethodsRequireBoth)
 			{
 				optMethodsBothConditions.Checked = true;
 			}
@@ -100,8 +100,8 @@ internal partial class frmNewLineOptions : System.Windows.Forms.Form
 	
 		// The LINQ options have no preview and no dependent controls, so they are loaded without
 		// suppressing events.
-		chkStartLINQQueriesOnNewLine.Checked = LINQSettings.StartLINQQueriesWithNewLines;
-		chkBreakLINQQueriesOnKeywords.Checked = LINQSettings.BreakLINQQueriesOnKeywords;
+		chkStartLINQQueriesOnNewLine.Checked = ConverterOptions.LinqOnNewLine;
+		chkBreakLINQQueriesOnKeywords.Checked = ConverterOptions.BreakLinqOnKeywords;
 	
 	}
 
@@ -116,7 +116,7 @@ internal partial class frmNewLineOptions : System.Windows.Forms.Form
 			return;
 		}
 
-		txtControlHeadersScheme.Text = modMain.GenerateControlStructureBreakExample(chkBreakControlStructures.Checked, optLinesStartWithLogicalOps.Checked, chkControlStructuresFirstConditionOnNewLine.Checked, chkControlStructuresClosingParenthesisOnNewLine.Checked, chkControlStructuresIndentClosingParenthesis.Checked, (int) numControlStructuresMinimumConditions.Value, (int) numControlStructuresMinimumLineLength.Value);
+		txtControlHeadersScheme.Text = ConverterSettings.GetControlStructurePreview(chkBreakControlStructures.Checked, optLinesStartWithLogicalOps.Checked, chkControlStructuresFirstConditionOnNewLine.Checked, chkControlStructuresClosingParenthesisOnNewLine.Checked, chkControlStructuresIndentClosingParenthesis.Checked, (int) numControlStructuresMinimumConditions.Value, (int) numControlStructuresMinimumLineLength.Value);
 	}
 
 	/// <summary>
@@ -130,7 +130,7 @@ internal partial class frmNewLineOptions : System.Windows.Forms.Form
 			return;
 		}
 
-		txtMethodsScheme.Text = modMain.GenerateMethodBreakExample(chkBreakMethods.Checked, chkMethodsFirstItemOnNewLine.Checked, chkMethodsClosingParenthesisOnNewLine.Checked, chkMethodsIndentClosingParenthesis.Checked, (int) numMethodsMinimumItems.Value, (int) numMethodsMinimumLineLength.Value);
+		txtMethodsScheme.Text = ConverterSettings.GetMethodPreview(chkBreakMethods.Checked, chkMethodsFirstItemOnNewLine.Checked, chkMethodsClosingParenthesisOnNewLine.Checked, chkMethodsIndentClosingParenthesis.Checked, (int) numMethodsMinimumItems.Value, (int) numMethodsMinimumLineLength.Value);
 	}
 
 	private void controlStructuresControlsEnabled(bool value)
@@ -173,26 +173,26 @@ internal partial class frmNewLineOptions : System.Windows.Forms.Form
 		// Every setting is saved even while its section is disabled. With breaking off, the
 		// sub-options are taken from whatever the controls hold. These are the designer defaults
 		// if they were never loaded.
-		modMain.BreakControlStructures = chkBreakControlStructures.Checked;
+		ConverterSettings.BreakControlStructures = chkBreakControlStructures.Checked;
 		// True means lines start with the logical operator. False means they end with it.
-		modMain.Pad_BoolOps_LeadingWithSpaces = optLinesStartWithLogicalOps.Checked;
-		modMain.FirstConditionOnNewLine = chkControlStructuresFirstConditionOnNewLine.Checked;
-		modMain.ClosingParenthesisOnNewLine = chkControlStructuresClosingParenthesisOnNewLine.Checked;
-		modMain.IndentClosingParenthesis = chkControlStructuresIndentClosingParenthesis.Checked;
-		modMain.ControlStructuresMinimumConditions = (int) numControlStructuresMinimumConditions.Value;
-		modMain.ControlStructuresMinimumLineLength = (int) numControlStructuresMinimumLineLength.Value;
-		modMain.RequireBothControlStructuresMinimumItemsAndLineLength = optControlStructuresBothConditions.Checked;
+		ConverterSettings.BreakControlStructuresOpsAtStart = optLinesStartWithLogicalOps.Checked;
+		ConverterSettings.BreakControlStructuresFirstOnNewLine = chkControlStructuresFirstConditionOnNewLine.Checked;
+		ConverterSettings.BreakControlStructuresCloseOnNewLine = chkControlStructuresClosingParenthesisOnNewLine.Checked;
+		ConverterSettings.BreakControlStructuresIndentClose = chkControlStructuresIndentClosingParenthesis.Checked;
+		ConverterSettings.BreakControlStructuresMinConditions = (int) numControlStructuresMinimumConditions.Value;
+		ConverterSettings.BreakControlStructuresMinLineLength = (int) numControlStructuresMinimumLineLength.Value;
+		ConverterSettings.BreakControlStructuresRequireBoth = optControlStructuresBothConditions.Checked;
 
-		modMain.BreakMethods = chkBreakMethods.Checked;
-		modMain.FirstItemOnNewLine = chkMethodsFirstItemOnNewLine.Checked;
-		modMain.ClosingParenthesisOnNewLine2 = chkMethodsClosingParenthesisOnNewLine.Checked;
-		modMain.IndentClosingParenthesis2 = chkMethodsIndentClosingParenthesis.Checked;
-		modMain.MethodsMinimumItems = (int) numMethodsMinimumItems.Value;
-		modMain.MethodsMinimumLineLength = (int) numMethodsMinimumLineLength.Value;
-		modMain.RequireBothMethodsMinimumItemsAndLineLength = optMethodsBothConditions.Checked;
+		ConverterSettings.BreakMethods = chkBreakMethods.Checked;
+		ConverterSettings.BreakMethodsFirstOnNewLine = chkMethodsFirstItemOnNewLine.Checked;
+		ConverterSettings.BreakMethodsCloseOnNewLine = chkMethodsClosingParenthesisOnNewLine.Checked;
+		ConverterSettings.BreakMethodsIndentClose = chkMethodsIndentClosingParenthesis.Checked;
+		ConverterSettings.BreakMethodsMinItems = (int) numMethodsMinimumItems.Value;
+		ConverterSettings.BreakMethodsMinLineLength = (int) numMethodsMinimumLineLength.Value;
+		ConverterSettings.BreakMethodsRequireBoth = optMethodsBothConditions.Checked;
 	
-		LINQSettings.StartLINQQueriesWithNewLines = chkStartLINQQueriesOnNewLine.Checked;
-		LINQSettings.BreakLINQQueriesOnKeywords = chkBreakLINQQueriesOnKeywords.Checked;
+		ConverterOptions.LinqOnNewLine = chkStartLINQQueriesOnNewLine.Checked;
+		ConverterOptions.BreakLinqOnKeywords = chkBreakLINQQueriesOnKeywords.Checked;
 	
 		// Cancel needs no code to set its result, because the designer gives cmdCancel
 		// DialogResult.Cancel and makes it the form's CancelButton.
@@ -202,7 +202,7 @@ internal partial class frmNewLineOptions : System.Windows.Forms.Form
 
 	private void frmNewLineOptions_HelpButtonClicked(object sender, System.ComponentModel.CancelEventArgs e)
 	{
-		modHelp.ShowHelp(modHelp.HelpLocation + "#new-line-options");
+		CompanyLinks.OpenUrl(CompanyLinks.HelpUrl + "#new-line-options");
 		// Cancelling stops the form from entering its built-in click-for-help mode after the help
 		// page is shown.
 		e.Cancel = true;

@@ -39,8 +39,8 @@ internal class frmOptions : Form
         InitializeComponent();
         // NumericUpDown throws if the stored tab size falls outside its 2 to 8 range, so
         // ConversionOptions must keep the value inside those bounds.
-        this.numTabSize.Value = ConversionOptions.TabSizeForIndenting;
-        this.txtDefaultVBProjectDirectory.Text = ConversionOptions.DefaultVBProjectDirectory;
+        this.numTabSize.Value = ConverterSettings.TabSize;
+        this.txtDefaultVBProjectDirectory.Text = ConverterOptions.DefaultVBProjectDirectory;
         // The Snippet Edition has no C# project folder, so that row is disabled and filled with a
         // placeholder message instead of the stored path.
         if(EditionInfo.Edition == EditionInfo.enumEdition.Snippet)
@@ -53,16 +53,16 @@ internal class frmOptions : Form
             this.txtDefaultCSharpProjectDirectory.Text = "<this does not apply to the Snippet Edition of Instant C#>";
         }
         else
-            this.txtDefaultCSharpProjectDirectory.Text = ConversionOptions.DefaultCSharpProjectDirectory;
-        this.chkConvertStringMethods.Checked = ConversionOptions.ConvertStringMethods;
-        this.chkConvertIIf.Checked = ConversionOptions.ConvertIIf;
-        this.chkConvertMsgBox.Checked = ConversionOptions.ConvertMsgBox;
-        this.chkInsertReDimPreserveNote.Checked = ConversionOptions.InsertNoteForReDimPreserve;
-        this.chkInsertForLoopNote.Checked = ConversionOptions.InsertNoteForDynamicForLoopEnds;
-        this.chkInsertSelectCaseNote.Checked = ConversionOptions.InsertNoteForDynamicSelectCases;
-        this.chkInsertEventHandlerNote.Checked = ConversionOptions.InsertNoteForEventHandlers;
-        this.chkInsertInterfaceImplementingMethodNote.Checked = ConversionOptions.InsertNoteForInterfaceImplementingMethods;
-        this.chkInsertIIFNote.Checked = ConversionOptions.InsertNoteForIIf;
+            this.txtDefaultCSharpProjectDirectory.Text = ConverterOptions.DefaultCSharpProjectDirectory;
+        this.chkConvertStringMethods.Checked = ConverterOptions.ConvertStringFunctions;
+        this.chkConvertIIf.Checked = ConverterOptions.ConvertIIf;
+        this.chkConvertMsgBox.Checked = ConverterOptions.ConvertMsgBox;
+        this.chkInsertReDimPreserveNote.Checked = ConverterOptions.InsertNoteForReDimPreserve;
+        this.chkInsertForLoopNote.Checked = ConverterOptions.InsertNoteForDynamicForLoopEnds;
+        this.chkInsertSelectCaseNote.Checked = ConverterOptions.InsertNoteForDynamicSelectCases;
+        this.chkInsertEventHandlerNote.Checked = ConverterOptions.InsertNoteForEventHandlers;
+        this.chkInsertInterfaceImplementingMethodNote.Checked = ConverterOptions.InsertNoteForInterfaceImplementingMethods;
+        this.chkInsertIIFNote.Checked = ConverterOptions.InsertNoteForIIf;
     }
     protected override void Dispose(bool disposing)
     {
@@ -346,42 +346,45 @@ internal class frmOptions : Form
 
         // The cast cannot lose data: the control's range and zero decimal places keep the value a
         // whole number from 2 to 8.
-        ConversionOptions.TabSizeForIndenting = (int)this.numTabSize.Value;
-        ConversionOptions.DefaultVBProjectDirectory = this.txtDefaultVBProjectDirectory.Text;
+        ConverterSettings.TabSize = (int)this.numTabSize.Value;
+        ConverterOptions.DefaultVBProjectDirectory = this.txtDefaultVBProjectDirectory.Text;
         // Skipped for Snippet so the placeholder text is never saved as a folder path.
         if(EditionInfo.Edition != EditionInfo.enumEdition.Snippet)
-            ConversionOptions.DefaultCSharpProjectDirectory = this.txtDefaultCSharpProjectDirectory.Text;
-        ConversionOptions.ConvertStringMethods = this.chkConvertStringMethods.Checked;
-        ConversionOptions.ConvertIIf = this.chkConvertIIf.Checked;
-        ConversionOptions.ConvertMsgBox = this.chkConvertMsgBox.Checked;
-        ConversionOptions.InsertNoteForReDimPreserve = this.chkInsertReDimPreserveNote.Checked;
-        ConversionOptions.InsertNoteForDynamicForLoopEnds = this.chkInsertForLoopNote.Checked;
-        ConversionOptions.InsertNoteForDynamicSelectCases = this.chkInsertSelectCaseNote.Checked;
-        ConversionOptions.InsertNoteForEventHandlers = this.chkInsertEventHandlerNote.Checked;
-        ConversionOptions.InsertNoteForInterfaceImplementingMethods = this.chkInsertInterfaceImplementingMethodNote.Checked;
-        ConversionOptions.InsertNoteForIIf = this.chkInsertIIFNote.Checked;
+            ConverterOptions.DefaultCSharpProjectDirectory = this.txtDefaultCSharpProjectDirectory.Text;
+        ConverterOptions.ConvertStringFunctions = this.chkConvertStringMethods.Checked;
+        ConverterOptions.ConvertIIf = this.chkConvertIIf.Checked;
+        ConverterOptions.ConvertMsgBox = this.chkConvertMsgBox.Checked;
+        ConverterOptions.InsertNoteForReDimPreserve = this.chkInsertReDimPreserveNote.Checked;
+        ConverterOptions.InsertNoteForDynamicForLoopEnds = this.chkInsertForLoopNote.Checked;
+        ConverterOptions.InsertNoteForDynamicSelectCases = this.chkInsertSelectCaseNote.Checked;
+        ConverterOptions.InsertNoteForEventHandlers = this.chkInsertEventHandlerNote.Checked;
+        ConverterOptions.InsertNoteForInterfaceImplementingMethods = this.chkInsertInterfaceImplementingMethodNote.Checked;
+        ConverterOptions.InsertNoteForIIf = this.chkInsertIIFNote.Checked;
 
         // Persisting comes after all fields are assigned so the write sees the complete new set.
-        ConversionOptions.WriteOptionValues();
+        TorbeLio.SaveSettings();
+        this.DialogResult = DialogResult.OK;
         this.Close();
     }
     private void cmdVBDirectory_Click(object sender,System.EventArgs e)
     {
-        frmBrowseFolders dlg = new frmBrowseFolders(this.Handle);            
-        dlg.Title = "Select the Default Folder for VB.NET Projects";
-        dlg.ShowNewFolder = true;
-        dlg.ShowHiddenFiles = true;
-        // The text box takes whatever path() returns, including for a cancelled browse, so the OK
+        // The text box takes whatever the browse returns, including for a cancelled browse, so the OK
         // check is what guards against an unusable folder.
-        this.txtDefaultVBProjectDirectory.Text = dlg.path(frmBrowseFolders.enumKnownFolders.SL_DRIVES);
+        this.txtDefaultVBProjectDirectory.Text = AppUI.FolderSelected("Select the Default Folder for VB.NET Projects", "", true, this);
     }
     private void cmdCSharpDirectory_Click(object sender,System.EventArgs e)
     {
-        frmBrowseFolders dlg = new frmBrowseFolders(this.Handle);
-        dlg.Title = "Select the Default Folder for Converted C# Projects";
-        dlg.ShowNewFolder = true;
-        dlg.ShowHiddenFiles = true;
-        this.txtDefaultCSharpProjectDirectory.Text = dlg.path(frmBrowseFolders.enumKnownFolders.SL_DRIVES);
+        this.txtDefaultCSharpProjectDirectory.Text = AppUI.FolderSelected("Select the Default Folder for Converted C# Projects", "", true, this);
     }
 	#endregion
+}
+
+/// <summary>
+/// The edition the older option and splash forms test: the free edition is the demo, the
+/// premium edition the standard one. No Snippet or Promo edition is built.
+/// </summary>
+internal static class EditionInfo
+{
+    internal enum enumEdition { Standard, Demo, Promo, Snippet }
+    internal static enumEdition Edition { get { return App.IsFreemium ? enumEdition.Demo : enumEdition.Standard; } }
 }

@@ -8,26 +8,26 @@ internal partial class frmProjectConversionOptions : Form
     {
         InitializeComponent();
 
-        chkBypassAssemblyResolutionDialogs.Checked = AssemblyResolution.BypassResolutionDialogs;
+        chkBypassAssemblyResolutionDialogs.Checked = FrameworkTypeInfo.BypassAssemblyResolutionDialogs;
         // The designer limits this control to 0 through 4. A stored level outside that range makes
         // the Value setter throw ArgumentOutOfRangeException.
-        numWarningLevel.Value = (decimal)ConverterSettings.WarningLevel;
-        chkConvertASPPages.Checked = ConverterSettings.ConvertASPPages;
-        chkIncludeMicrosoftVisualBasicReference.Checked = ConverterSettings.IncludeMicrosoftVisualBasicReference;
-        chkIncludeMyComputerHelperFile.Checked = ConverterSettings.IncludeMyComputerHelperFile;
-        chkIncludeProjectLevelImports.Checked = CodeGenerationSettings.IncludeProjectLevelImports;
+        numWarningLevel.Value = (decimal)ConverterOptions.WarningLevel;
+        chkConvertASPPages.Checked = ConverterOptions.ConvertAspNet;
+        chkIncludeMicrosoftVisualBasicReference.Checked = ConverterOptions.IncludeVbProjectReference;
+        chkIncludeMyComputerHelperFile.Checked = ConverterOptions.IncludeMyComputerHelper;
+        chkIncludeProjectLevelImports.Checked = ConverterOptions.IncludeProjectLevelImports;
     }
 
     private void cmdOK_Click(object sender, EventArgs e)
     {
-        AssemblyResolution.BypassResolutionDialogs = chkBypassAssemblyResolutionDialogs.Checked;
+        FrameworkTypeInfo.BypassAssemblyResolutionDialogs = chkBypassAssemblyResolutionDialogs.Checked;
         // The control allows no decimal places here, so the cast to int loses nothing. For
         // example, 3m becomes 3.
-        ConverterSettings.WarningLevel = (int)numWarningLevel.Value;
-        ConverterSettings.ConvertASPPages = chkConvertASPPages.Checked;
-        ConverterSettings.IncludeMicrosoftVisualBasicReference = chkIncludeMicrosoftVisualBasicReference.Checked;
-        ConverterSettings.IncludeMyComputerHelperFile = chkIncludeMyComputerHelperFile.Checked;
-        CodeGenerationSettings.IncludeProjectLevelImports = chkIncludeProjectLevelImports.Checked;
+        ConverterOptions.WarningLevel = (int)numWarningLevel.Value;
+        ConverterOptions.ConvertAspNet = chkConvertASPPages.Checked;
+        ConverterOptions.IncludeVbProjectReference = chkIncludeMicrosoftVisualBasicReference.Checked;
+        ConverterOptions.IncludeMyComputerHelper = chkIncludeMyComputerHelperFile.Checked;
+        ConverterOptions.IncludeProjectLevelImports = chkIncludeProjectLevelImports.Checked;
 
         // The caller of ShowDialog sees OK only on this path. Cancel and the close box leave the
         // settings unchanged.
@@ -42,7 +42,7 @@ internal partial class frmProjectConversionOptions : Form
 
     private void frmProjectConversionOptions_HelpButtonClicked(object sender, CancelEventArgs e)
     {
-        HelpLauncher.ShowHelp(HelpLauncher.HelpUrl + "#project-conversion-options");
+        CompanyLinks.OpenUrl(CompanyLinks.HelpUrl + "#project-conversion-options");
         // Cancelling suppresses the built-in context-help mode after the help page is shown.
         e.Cancel = true;
     }

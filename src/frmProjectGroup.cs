@@ -13,7 +13,7 @@ internal partial class frmProjectGroup : Form
 	public frmProjectGroup(Form owner, out bool wasChanged, string projectGroup, out string converted)
 	{
 		InitializeComponent();
-		FormUtils.SetFontForScaledForms(this);
+		WindowSettings.RestoreDialogSize(this);
 		
 		if (projectGroup.Length > 0)
 		{
@@ -38,27 +38,27 @@ internal partial class frmProjectGroup : Form
 		lsvProjects.Height += diff;
 		this.Height -= diff;
 
-		switch (App.inputLanguage)
+		switch (App.SourceLanguageDescription)
 		{
-			case SourceLanguage.VBCode:
+			case CodeLanguage.VBCode:
 				colFile.Text = "VB Project";
 				break;
-			case SourceLanguage.CSharpCode:
+			case CodeLanguage.CSharpCode:
 				colFile.Text = "C# Project";
 				break;
 		}
-		switch (App.OutputCodeType)
+		switch (App.TargetLanguageDescription)
 		{
-			case SourceLanguage.VBCode:
+			case CodeLanguage.VBCode:
 				colStatus.Text = "Converted VB Project Folder";
 				break;
-			case SourceLanguage.CSharpCode:
+			case CodeLanguage.CSharpCode:
 				colStatus.Text = "Converted C# Project Folder";
 				break;
-			case SourceLanguage.CPlusCode:
+			case CodeLanguage.CPlusCode:
 				colStatus.Text = "Converted C++ File Folder";
 				break;
-			case SourceLanguage.JavaCode:
+			case CodeLanguage.JavaCode:
 				colStatus.Text = "Converted Java File Folder";
 				break;
 		}		
@@ -86,8 +86,8 @@ internal partial class frmProjectGroup : Form
 		string initialFolder;
 		if (currentFolder.Length > 0 && Directory.Exists(currentFolder))
 			initialFolder = currentFolder;
-		else if (UserSettings.HelperClassesFolder.Length > 0 && Directory.Exists(UserSettings.HelperClassesFolder))
-			initialFolder = UserSettings.HelperClassesFolder;
+		else if (UserPreferences.LastTargetFolder.Length > 0 && Directory.Exists(UserPreferences.LastTargetFolder))
+			initialFolder = UserPreferences.LastTargetFolder;
 		else
 			initialFolder = "";
 		string folder = AppUI.FolderSelected("Select the target folder for the helper class files", initialFolder, false, this);
@@ -147,7 +147,7 @@ internal partial class frmProjectGroup : Form
 	{
 		bool addProject;
 		string fileName, projectPath;
-		new frmAddProject(this, currentProjectGroup, out addProject, out fileName, out projectPath);
+		new AddProjectToGroupForm(this, currentProjectGroup, out addProject, out fileName, out projectPath);
 		// The file name is the key; a file already pending addition is not added twice.
 		if (addProject && !filesToAdd.ContainsKey(fileName))
 		{
@@ -201,7 +201,7 @@ internal partial class frmProjectGroup : Form
 
 	private void frmProjectGroup_FormClosing(object sender, FormClosingEventArgs e)
 	{
-		FormUtils.SaveSizeOfForm(this);		
+		WindowSettings.SaveDialogSize(this);		
 	}
 
 	private void lsvProjects_SelectedIndexChanged(object sender, EventArgs e)

@@ -186,7 +186,7 @@ internal class frmProjectGroups : Form
             // deleted at once.
             if (projects != null && projects.Count > 0)
             {
-                if (!AppUI.ConfirmMessageBox(this, "There are projects in the " + sSelectedGroup + " group. Are you sure you want to delete this group?", true))
+                if (!AppUI.DisplayYesNoMessageBox(this, "There are projects in the " + sSelectedGroup + " group. Are you sure you want to delete this group?", true))
                 {
                     return;
                 }
@@ -243,7 +243,7 @@ internal class frmProjectGroups : Form
 
     private void frmProjectGroups_HelpButtonClicked(object sender, CancelEventArgs e)
     {
-        HelpLauncher.ShowHelp(HelpLauncher.HelpUrl + "#project-conversion-groups");
+        CompanyLinks.OpenUrl(CompanyLinks.HelpUrl + "#project-conversion-groups");
         // Cancelling stops the form from entering context-help mode after help is shown.
         e.Cancel = true;
     }

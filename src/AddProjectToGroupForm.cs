@@ -26,7 +26,7 @@ internal class AddProjectToGroupForm : Form
 	{
 		InitializeComponent();
 		projectGroup = groupName;
-		switch (App.SourceLanguageDescription)
+		switch (App.SourceLanguage)
 		{
 			case CodeLanguage.VBCode:
 				lblSourceProjects.Text = "&Original VB project file:";
@@ -39,7 +39,7 @@ internal class AddProjectToGroupForm : Form
 			default:
 				break;
 		}
-		switch (App.TargetLanguageDescription)
+		switch (App.TargetLanguage)
 		{
 			case CodeLanguage.VBCode:
 				lblTargetProjects.Text = "&Converted VB project folder:";
@@ -243,7 +243,7 @@ internal class AddProjectToGroupForm : Form
 		}
 
 		string filter;
-		if (App.SourceLanguageDescription == CodeLanguage.VBCode)
+		if (App.SourceLanguage == CodeLanguage.VBCode)
 		{
 			filter = "Source Project Files (*.vbproj)|*.vb*proj";
 

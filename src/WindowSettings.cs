@@ -17,12 +17,12 @@ internal static class WindowSettings
          return;
       }
 
-      form.Width = NumberHelper.ToInteger(TorbeLio.GetUserValue(WindowWidthKey, form.Width.ToString()));
-      form.Height = NumberHelper.ToInteger(TorbeLio.GetUserValue(WindowHeightKey, form.Height.ToString()));
+      form.Width = NumberUtilities.ToInt(TorbeLio.GetUserValue(WindowWidthKey, form.Width.ToString()));
+      form.Height = NumberUtilities.ToInt(TorbeLio.GetUserValue(WindowHeightKey, form.Height.ToString()));
 
       System.Drawing.Rectangle workingArea = System.Windows.Forms.Screen.PrimaryScreen.WorkingArea;
 
-      int left = NumberHelper.ToInteger(TorbeLio.GetUserValue(WindowLeftKey, form.Left.ToString()));
+      int left = NumberUtilities.ToInt(TorbeLio.GetUserValue(WindowLeftKey, form.Left.ToString()));
       // A stored position is only used if the window fits within the primary screen's working
       // area. Otherwise the current position is kept, so the window cannot open off-screen.
       if (left >= workingArea.Left && left + form.Width <= workingArea.Left + workingArea.Width)
@@ -30,7 +30,7 @@ internal static class WindowSettings
          form.Left = left;
       }
 
-      int top = NumberHelper.ToInteger(TorbeLio.GetUserValue(WindowTopKey, form.Top.ToString()));
+      int top = NumberUtilities.ToInt(TorbeLio.GetUserValue(WindowTopKey, form.Top.ToString()));
       if (top >= workingArea.Top && top + form.Height <= workingArea.Top + workingArea.Height)
       {
          form.Top = top;
@@ -64,13 +64,13 @@ internal static class WindowSettings
    {
       // The default is "0", and a stored size is only applied if it is bigger than the designed
       // size, so a dialog never shrinks below its design size.
-      int width = NumberHelper.ToInteger(TorbeLio.GetUserValue(WidthKey(form), "0"));
+      int width = NumberUtilities.ToInt(TorbeLio.GetUserValue(WidthKey(form), "0"));
       if (width > form.Width)
       {
          form.Width = width;
       }
 
-      int height = NumberHelper.ToInteger(TorbeLio.GetUserValue(HeightKey(form), "0"));
+      int height = NumberUtilities.ToInt(TorbeLio.GetUserValue(HeightKey(form), "0"));
       if (height > form.Height)
       {
          form.Height = height;

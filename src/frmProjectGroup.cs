@@ -38,7 +38,7 @@ internal partial class frmProjectGroup : Form
 		lsvProjects.Height += diff;
 		this.Height -= diff;
 
-		switch (App.SourceLanguageDescription)
+		switch (App.SourceLanguage)
 		{
 			case CodeLanguage.VBCode:
 				colFile.Text = "VB Project";
@@ -47,7 +47,7 @@ internal partial class frmProjectGroup : Form
 				colFile.Text = "C# Project";
 				break;
 		}
-		switch (App.TargetLanguageDescription)
+		switch (App.TargetLanguage)
 		{
 			case CodeLanguage.VBCode:
 				colStatus.Text = "Converted VB Project Folder";

@@ -1420,7 +1420,7 @@ internal static class TypeInference
 
 		if(Extensions.IndexOfChar(expression, '(') > -1 && Extensions.EndsWithOrdinal(expression, "()"))
 		{
-			foreach(string methodName in FrameworkTypeInfo.LinqReturnTypes)
+			foreach(string methodName in FrameworkTypeInfo.CloneMethodNames)
 			{
 				if(Extensions.EndsWithOrdinal(expression, methodName + "()"))
 					return GetTypeName(PrimitiveType.Object);

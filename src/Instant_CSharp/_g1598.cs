@@ -337,7 +337,7 @@ namespace Instant_CSharp
                 int startIndex;
                 string memberText;
                 int endIndex, previousStart;
-                foreach (string item in FrameworkTypeInfo.LinqReturnTypes)
+                foreach (string item in FrameworkTypeInfo.CloneMethodNames)
                 {
                     i = -1;
                     while ((i = StringFunctions.IndexOfInCode(line, item, i + 1)) > -1)

@@ -82,7 +82,7 @@ internal static class LinqQueryConverter
 			}
 
 			// Record the range variable and adjust the source collection
-			string rangeVariable = Identifiers.GetLeadingIdentifier(strVB6.Substring(fromIndex + Keywords.From.Length));
+			string rangeVariable = IdentifierHelper.GetLeadingIdentifier(strVB6.Substring(fromIndex + Keywords.From.Length));
 			int rangeVariableIndex = Extensions.IndexOfOrdinal(strVB6, rangeVariable, fromIndex + Keywords.From.Length);
 			int rangeVariableEndIndex = rangeVariableIndex + rangeVariable.Length;
 			// Only 'From x In ...' gets its range variable recorded; 'From x As T In ...' is
@@ -476,7 +476,7 @@ internal static class LinqQueryConverter
 					else if (Extensions.StartsWithOrdinal(strVB6.Substring(selectItemEnd).TrimStart(new char[0]), Keywords.GroupBy) && selectItems.Count == 1 && selectItems[0].IndexOf('.') > -1)
 					{
 						// 'Select x.Key Group By Key Into Count' becomes a grouping with an aggregate
-						string keyName = Identifiers.GetLastName(selectItems[0]);
+						string keyName = IdentifierHelper.GetTrailingIdentifier(selectItems[0]);
 						List<string> functions = new List<string>() { "Count", "LongCount", "Min", "Max" };
 						foreach (string function in functions)
 						{
@@ -654,7 +654,7 @@ internal static class LinqQueryConverter
 					if (keyEqualsIndex > -1 && keyEqualsIndex < intoIndex)
 					{
 						string keyAlias = strVB6.Substring(keyStart, keyEqualsIndex - keyStart).Trim();
-						if (Identifiers.IsIdentifier(keyAlias))
+						if (IdentifierHelper.IsValidIdentifier(keyAlias))
 						{
 							keyExpression = keyAlias;
 							// Removes 'Alias =' from the key; the extra 1 covers the '=' itself.
@@ -683,7 +683,7 @@ internal static class LinqQueryConverter
 						keyExpression = keyText;
 					}
 
-					keyName = Identifiers.GetLastName(keyExpression);
+					keyName = IdentifierHelper.GetTrailingIdentifier(keyExpression);
 					if (keyName.Length > 0)
 					{
 						string textAfterInto = strVB6.Substring(intoIndex);
@@ -759,7 +759,7 @@ internal static class LinqQueryConverter
 								int orderPosition = orderByEnd;
 								while (true)
 								{
-									string name = Identifiers.GetLeadingIdentifier(strVB6.Substring(orderPosition));
+									string name = IdentifierHelper.GetLeadingIdentifier(strVB6.Substring(orderPosition));
 									if (name.Length <= 0)
 									{
 										break;
@@ -963,12 +963,12 @@ internal static class LinqQueryConverter
 									if (Extensions.EndsWith(member, ')'))
 									{
 										int openParenIndex = BracketHelper.FindMatchingOpen(member, member.Length - 1, BracketType.Round);
-										memberName = Identifiers.GetLastName(member.Substring(0, openParenIndex));
+										memberName = IdentifierHelper.GetTrailingIdentifier(member.Substring(0, openParenIndex));
 										newMembers = newMembers + memberName + " = " + member;
 									}
 									else
 									{
-										memberName = Identifiers.GetLastName(member);
+										memberName = IdentifierHelper.GetTrailingIdentifier(member);
 										// A member that ends without a call gets '()' appended,
 										// since the aggregates are methods in C#.
 										newMembers = newMembers + memberName + " = " + member + "()";
@@ -1065,7 +1065,7 @@ internal static class LinqQueryConverter
 			// converted.
 			if (afterFrom < strVB6.Length && StringFunctions.EndsWithWord(strVB6.Substring(0, afterFrom).TrimEnd(new char[0]), Keywords.From))
 			{
-				string declaredVariable = Identifiers.GetLeadingIdentifier(strVB6.Substring(afterFrom));
+				string declaredVariable = IdentifierHelper.GetLeadingIdentifier(strVB6.Substring(afterFrom));
 				int declaredVariableIndex = Extensions.IndexOfOrdinal(strVB6, declaredVariable, afterFrom);
 				int declaredVariableEnd = declaredVariableIndex + declaredVariable.Length;
 				if (StringFunctions.StartsWithWord(strVB6.Substring(declaredVariableEnd).TrimStart(new char[0]), Keywords.As))
@@ -1140,10 +1140,10 @@ internal static class LinqQueryConverter
 			int commaIndex = -1;
 			while ((commaIndex = StringFunctions.IndexOfInCode(strVB6, ',', commaIndex + 1, false)) > -1)
 			{
-				string nextIdentifier = Identifiers.GetLeadingIdentifier(strVB6.Substring(commaIndex + 1));
+				string nextIdentifier = IdentifierHelper.GetLeadingIdentifier(strVB6.Substring(commaIndex + 1));
 				int nextIdentifierIndex = Extensions.IndexOfOrdinal(strVB6, nextIdentifier, commaIndex);
 				// A comma followed by 'name In' starts another range variable in the same query.
-				if (Identifiers.GetLeadingIdentifier(strVB6.Substring(nextIdentifierIndex + nextIdentifier.Length)) == Keywords.In)
+				if (IdentifierHelper.GetLeadingIdentifier(strVB6.Substring(nextIdentifierIndex + nextIdentifier.Length)) == Keywords.In)
 				{
 					StringFunctions.ReplaceAt(ref strVB6, commaIndex, 1, " " + Keywords.From + " ");
 				}
@@ -1380,7 +1380,7 @@ internal static class LinqQueryConverter
 						}
 					}
 
-					string callerName = Identifiers.GetLastName(text.Substring(0, openParenIndex));
+					string callerName = IdentifierHelper.GetTrailingIdentifier(text.Substring(0, openParenIndex));
 					if (callerName.Length > 0 && chainableMethodNames.Contains(callerName))
 					{
 						int callerIndex = Extensions.LastIndexOfOrdinal(text, callerName, openParenIndex);
@@ -1518,7 +1518,7 @@ internal static class LinqQueryConverter
 		while ((groupByIndex = StringFunctions.IndexOfUnqualifiedWord(strVB6, Keywords.GroupBy, groupByIndex + 1)) > -1)
 		{
 			int keyStart = groupByIndex + Keywords.GroupBy.Length;
-			string key = Identifiers.GetLeadingIdentifier(strVB6.Substring(keyStart));
+			string key = IdentifierHelper.GetLeadingIdentifier(strVB6.Substring(keyStart));
 			if (key.Length > 0)
 			{
 				int dotIndex = key.IndexOf('.');
@@ -1531,7 +1531,7 @@ internal static class LinqQueryConverter
 					if (keyEnd < strVB6.Length && StringFunctions.NextNonWhitespaceChar(strVB6, keyEnd) == '=')
 					{
 						int equalsIndex = strVB6.IndexOf('=', keyEnd);
-						key = Identifiers.GetLeadingIdentifier(strVB6.Substring(equalsIndex + 1));
+						key = IdentifierHelper.GetLeadingIdentifier(strVB6.Substring(equalsIndex + 1));
 						dotIndex = key.IndexOf('.');
 					}
 				}
@@ -1758,7 +1758,7 @@ internal static class LinqQueryConverter
 
 					if (intoIndex > -1)
 					{
-						string functionName = Identifiers.GetLeadingVariableName(strVB6.Substring(intoIndex + Keywords.Into.Length));
+						string functionName = IdentifierHelper.GetLeadingIdentifier(strVB6.Substring(intoIndex + Keywords.Into.Length));
 						int functionIndex = Extensions.IndexOfOrdinal(strVB6, functionName, intoIndex + Keywords.Into.Length);
 						if (StringFunctions.NextNonWhitespaceChar(strVB6, functionIndex + functionName.Length) == '(')
 						{
@@ -1779,12 +1779,12 @@ internal static class LinqQueryConverter
 										if (innerOpenParen > -1)
 										{
 											string innerArgument = BracketHelper.GetBracketContents(argument, innerOpenParen, argument.Length - 1).Trim();
-											lambdaParameter = Identifiers.GetLeadingVariableName(innerArgument);
+											lambdaParameter = IdentifierHelper.GetLeadingIdentifier(innerArgument);
 										}
 									}
 									else
 									{
-										lambdaParameter = Identifiers.GetLeadingVariableName(argument);
+										lambdaParameter = IdentifierHelper.GetLeadingIdentifier(argument);
 									}
 
 									if (lambdaParameter.Length > 0)
@@ -1806,7 +1806,7 @@ internal static class LinqQueryConverter
 								{
 									if (groupIndex == -1 || groupIndex > intoIndex)
 									{
-										string rangeVariable = Identifiers.GetLeadingIdentifier(strVB6.Substring(aggregateIndex + Keywords.Aggregate.Length));
+										string rangeVariable = IdentifierHelper.GetLeadingIdentifier(strVB6.Substring(aggregateIndex + Keywords.Aggregate.Length));
 										if (rangeVariable.Length > 0)
 										{
 											// Inserted at intoIndex - 1, the position of the ")."
@@ -1823,7 +1823,7 @@ internal static class LinqQueryConverter
 
 								// The extra 1 accounts for the '(' before the From.
 								int afterFrom = aggregateIndex + 1 + Keywords.From.Length;
-								string declaredVariable = Identifiers.GetLeadingIdentifier(strVB6.Substring(afterFrom));
+								string declaredVariable = IdentifierHelper.GetLeadingIdentifier(strVB6.Substring(afterFrom));
 								int declaredVariableIndex = Extensions.IndexOfOrdinal(strVB6, declaredVariable, afterFrom);
 								int declaredVariableEnd = declaredVariableIndex + declaredVariable.Length;
 								if (StringFunctions.StartsWithWord(strVB6.Substring(declaredVariableEnd).TrimStart(new char[0]), Keywords.As))
@@ -1921,7 +1921,7 @@ internal static class LinqQueryConverter
 			{
 				// Reads from one character past position, which skips the space or comma in front
 				// of each item.
-				string identifier = Identifiers.GetLeadingIdentifier(strVB6.Substring(position + 1));
+				string identifier = IdentifierHelper.GetLeadingIdentifier(strVB6.Substring(position + 1));
 				bool isGroup = false;
 				string alias = "";
 				string functionName = "";
@@ -1957,12 +1957,12 @@ internal static class LinqQueryConverter
 								if (innerOpenParen > -1)
 								{
 									string innerArgument = BracketHelper.GetBracketContents(argument, innerOpenParen, argument.Length - 1).Trim();
-									lambdaParameter = Identifiers.GetLeadingVariableName(innerArgument);
+									lambdaParameter = IdentifierHelper.GetLeadingIdentifier(innerArgument);
 								}
 							}
 							else
 							{
-								lambdaParameter = Identifiers.GetLeadingVariableName(argument);
+								lambdaParameter = IdentifierHelper.GetLeadingIdentifier(argument);
 							}
 
 							if (lambdaParameter.Length > 0)
@@ -1992,7 +1992,7 @@ internal static class LinqQueryConverter
 					}
 					else
 					{
-						string assigned = Identifiers.GetLeadingIdentifier(strVB6.Substring(equalsIndex + 1));
+						string assigned = IdentifierHelper.GetLeadingIdentifier(strVB6.Substring(equalsIndex + 1));
 						if (!aggregateMethodNames.Contains(assigned))
 						{
 							break;
@@ -2023,12 +2023,12 @@ internal static class LinqQueryConverter
 								if (innerOpenParen > -1)
 								{
 									string innerArgument = BracketHelper.GetBracketContents(argument, innerOpenParen, argument.Length - 1).Trim();
-									lambdaParameter = Identifiers.GetLeadingVariableName(innerArgument);
+									lambdaParameter = IdentifierHelper.GetLeadingIdentifier(innerArgument);
 								}
 							}
 							else
 							{
-								lambdaParameter = Identifiers.GetLeadingVariableName(argument);
+								lambdaParameter = IdentifierHelper.GetLeadingIdentifier(argument);
 							}
 
 							if (lambdaParameter.Length > 0)

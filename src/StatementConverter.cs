@@ -217,7 +217,7 @@ internal static class StatementConverter
             target = line.Substring((equalsIndex + 1)).Trim();
             // For "Imports X = A.B" the alias is the last identifier before '='. The target is
             // everything after it.
-            aliasName = Identifiers.LastIdentifier(line.Substring(0, equalsIndex));
+            aliasName = StringFunctions.LastIdentifier(line.Substring(0, equalsIndex));
             if ((aliasName.Length > 0) && !aliases.ContainsKey(aliasName)) {
                 aliases.Add(aliasName, target);
             }
@@ -355,7 +355,7 @@ internal static class StatementConverter
                 // The declaration is converted with no symbol bookkeeping lists. The converted
                 // text starts with the C# type name, which is then compared across resources.
                 ConvertDeclaration(Keywords.Dim, ref part, false, false, false, out declaredName, "", false, false, false, out _, out isWithEvents, lines, lineIndex, null, null, false, "");
-                string typeName = Identifiers.FirstIdentifier(part);
+                string typeName = StringFunctions.FirstIdentifier(part);
                 if (firstTypeName == "") {
                     firstTypeName = typeName;
                 }
@@ -616,7 +616,7 @@ internal static class StatementConverter
                 }
                 else
                 {
-                    string rootName = Identifiers.FirstIdentifier(line.Substring((globalIndex + "Global.".Length)));
+                    string rootName = StringFunctions.FirstIdentifier(line.Substring((globalIndex + "Global.".Length)));
                     // The marker wraps the first identifier after "Global.". For example,
                     // "Global.System.IO" records "System".
                     string marker = "DorbevoGlobalStart" + rootName + "DorbevoGlobalEnd";
@@ -1848,7 +1848,7 @@ internal static class StatementConverter
             {
                 // A bare "a(..)" with no As clause and nothing after the parentheses is made "As
                 // Object", so that the array code below has a type to work with.
-                if (asIndex == -1 && !hasTrailingInitializer && BracketHelper.FindMatchingClose(line, parenIndex, BracketType.Round) == line.Length - 1 && parenIndex - 1 > 0 && Identifiers.IsIdentifierChar(StringFunctions.PreviousNonWhitespaceChar(line, parenIndex - 1)))
+                if (asIndex == -1 && !hasTrailingInitializer && BracketHelper.FindMatchingClose(line, parenIndex, BracketType.Round) == line.Length - 1 && parenIndex - 1 > 0 && IdentifierHelper.IsIdentifierPart(StringFunctions.PreviousNonWhitespaceChar(line, parenIndex - 1)))
                 {
                     line = line + " As Object";
                 }
@@ -2398,7 +2398,7 @@ internal static class StatementConverter
         while ((withIndex = StringFunctions.IndexOfUnqualifiedWord(line, (Keywords.With + "{"), (withIndex + 1))) > -1)
         {
             bool isAnonymous;
-            if (StringFunctions.EqualsIgnoreCase(Identifiers.LastIdentifier(line.Substring(0, withIndex)), Keywords.New))
+            if (StringFunctions.EqualsIgnoreCase(StringFunctions.LastIdentifier(line.Substring(0, withIndex)), Keywords.New))
             {
                 isAnonymous = true;
             }
@@ -2569,7 +2569,7 @@ internal static class StatementConverter
 
         int forEachIndex = StringFunctions.IndexOfInCode(line, (Keywords.For + " " + Keywords.Each + " "), 0);
         // The offset of 2 covers the spaces after For and Each.
-        string variableName = Identifiers.FirstIdentifier(line.Substring((forEachIndex + Keywords.For.Length + Keywords.Each.Length + 2)));
+        string variableName = StringFunctions.FirstIdentifier(line.Substring((forEachIndex + Keywords.For.Length + Keywords.Each.Length + 2)));
         string typeName = "";
         string genericSuffix = "";
         string arraySuffix = "";
@@ -2587,7 +2587,7 @@ internal static class StatementConverter
                 {
                     inIndex = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.In, forEachIndex);
                 }
-                typeName = Identifiers.FirstIdentifier(line.Substring((asIndex + Keywords.As.Length + 1)));
+                typeName = StringFunctions.FirstIdentifier(line.Substring((asIndex + Keywords.As.Length + 1)));
 
                 bool hasArraySuffix = false;
                 int typeIndex = StringFunctions.IndexOfInCode(line, typeName, asIndex + Keywords.As.Length + 1);
@@ -2699,7 +2699,7 @@ internal static class StatementConverter
                                 string argumentGeneric;
                                 string argumentArray;
                                 CodeText.SplitCSharpType(argumentText, out argumentType, out argumentGeneric, out argumentArray);
-                                if (Identifiers.IsIdentifier(argumentType))
+                                if (IdentifierHelper.IsValidIdentifier(argumentType))
                                 {
                                     elementType = argumentType;
                                     elementGeneric = argumentGeneric;

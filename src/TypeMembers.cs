@@ -123,7 +123,7 @@ internal static class TypeMembers
 				int index = iTypeIndex + sType.Length;
 				if (index < code.Length)
 				{
-					string sSubsequentName = Identifiers.GetFirstIdentifier(code.Substring(index));
+					string sSubsequentName = StringFunctions.FirstIdentifier(code.Substring(index));
 					if (sSubsequentName.Length > 0)
 					{
 						// The name is searched for again from index, because GetFirstIdentifier
@@ -215,7 +215,7 @@ internal static class TypeMembers
 				int index = iTypeIndex + sType.Length;
 				if (index < code.Length)
 				{
-					string sSubsequentName = Identifiers.GetFirstIdentifier(code.Substring(index));
+					string sSubsequentName = StringFunctions.FirstIdentifier(code.Substring(index));
 					if (sSubsequentName.Length > 0)
 					{
 						int nameLoc = Extensions.IndexOfOrdinal(code, sSubsequentName, index);
@@ -323,7 +323,7 @@ internal static class TypeMembers
 				{
 					string sQualifier, sQualifiedName;
 					int start;
-					if (Identifiers.IsQualified(code, index))
+					if (IdentifierHelper.IsPrecededByDot(code, index))
 					{
 						sQualifier = Expressions.GetQualifierBefore(code, index);
 						sQualifiedName = sQualifier + "." + sTypeName;
@@ -653,7 +653,7 @@ internal static class TypeMembers
 	/// </summary>
 	private static FunctionDefinition FindLocalFunction(string name, List<FunctionDefinition> localFunctions)
 	{
-		if (localFunctions.Count > 0 && Identifiers.IsIdentifier(name))
+		if (localFunctions.Count > 0 && IdentifierHelper.IsValidIdentifier(name))
 		{
 			for (int i = 0; i < localFunctions.Count; i++)
 			{
@@ -693,7 +693,7 @@ internal static class TypeMembers
 		{
 			return t;
 		}
-		if (functionsByClass.Count > 0 && Identifiers.IsIdentifier(name))
+		if (functionsByClass.Count > 0 && IdentifierHelper.IsValidIdentifier(name))
 		{
 			string currentClass = Parser.CurrentQualifiedClass;
 			List<FunctionDefinition> functions;
@@ -775,7 +775,7 @@ internal static class TypeMembers
 		{
 			return t;
 		}
-		if (variablesByClass.Count > 0 && Identifiers.IsIdentifier(name))
+		if (variablesByClass.Count > 0 && IdentifierHelper.IsValidIdentifier(name))
 		{
 			string currentClass = Parser.CurrentQualifiedClass;
 			List<VariableDefinition> variables;
@@ -1334,7 +1334,7 @@ internal static class TypeMembers
 			if (end > -1 && end != sActualExpressionName.Length - 1)
 			{
 				string sCastImplicating = BracketHelper.GetBracketContents(sActualExpressionName, 0, end).Trim();
-				if (Identifiers.IsIdentifier(sCastImplicating) && Casts.IsCastType(sCastImplicating))
+				if (IdentifierHelper.IsValidIdentifier(sCastImplicating) && Casts.IsCastType(sCastImplicating))
 				{
 					return true;
 				}

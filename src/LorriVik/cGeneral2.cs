@@ -24,8 +24,8 @@ namespace LorriVik
         {
             // The position of the As keyword decides where the name ends. For "x(5) As Integer =
             // 3" the As comes before the '=', so the name part is "x(5)".
-            int parenPos = cUtil.Pos(lineText, Keywords.As, 0, false, false, false);
-            int equalPos = cUtil.Find(lineText, '=', 0, false);
+            int parenPos = StringFunctions.IndexOfInCode(lineText, Keywords.As, 0, false, false, false);
+            int equalPos = StringFunctions.IndexOfInCode(lineText, '=', 0, false);
             string fieldName;
 
             // As counts only when no '=' comes before it. Otherwise an As inside the initializer,
@@ -45,19 +45,19 @@ namespace LorriVik
             {
                 int pp = BracketHelper.FindMatchingOpen(fieldName, fieldName.Length - 1, BracketType.Round);
                 if (pp > -1)
-                    return cUtil.Trim(fieldName.Substring(0, pp));
+                    return Extensions.Trim(fieldName.Substring(0, pp));
                 else
                     return "";
             }
 
-            return cUtil.Trim(fieldName);
+            return Extensions.Trim(fieldName);
         }
 
         internal static bool LineStartsLocalDeclaration(string lineText)
         {
             // Tests the line with leading whitespace removed, so indented Dim, Static and Const
             // lines count as local declarations.
-            return cUtil.StartsWithIgnoreCase(lineText.TrimStart(), Keywords.Dim, false, false) || cUtil.StartsWithIgnoreCase(lineText.TrimStart(), Keywords.Static, false, false) || cUtil.StartsWithIgnoreCase(lineText.TrimStart(), Keywords.Const, false, false);
+            return StringFunctions.StartsWithWord(lineText.TrimStart(), Keywords.Dim, false, false) || StringFunctions.StartsWithWord(lineText.TrimStart(), Keywords.Static, false, false) || StringFunctions.StartsWithWord(lineText.TrimStart(), Keywords.Const, false, false);
         }
 
         /// <summary>
@@ -99,9 +99,9 @@ namespace LorriVik
                 // fields here as well.
                 if (accessModifier.Length > 0)
                     return eStatementType.FieldDeclaration;
-                else if (cUtil.StartsWithIgnoreCase(lineText.TrimStart(), "IMPORTS"))
+                else if (StringFunctions.StartsWith(lineText.TrimStart(), "IMPORTS"))
                     return eStatementType.ImportsStatement;
-                else if (cUtil.StartsWithIgnoreCase(lineText.TrimStart(), Keywords.Namespace))
+                else if (StringFunctions.StartsWith(lineText.TrimStart(), Keywords.Namespace))
                     return eStatementType.NamespaceStatement;
                 else if (Extensions.StartsWith(lineText.TrimStart(), '"') || Extensions.StartsWith(lineText.TrimStart(), '+'))
                     return eStatementType.PreservedMultilineStringFieldInitializer;
@@ -121,7 +121,7 @@ namespace LorriVik
         {
             // "Property As" is excluded, which keeps a member that is merely named Property from
             // matching.
-            if (cUtil.PosIgnoreCase(lineText, Keywords.Property, 0, false) > -1 && cUtil.Pos(lineText, Keywords.Property + " " + Keywords.As, 0) == -1)
+            if (StringFunctions.IndexOfWordChecked(lineText, Keywords.Property, 0, false) > -1 && StringFunctions.IndexOfInCode(lineText, Keywords.Property + " " + Keywords.As, 0) == -1)
             {
                 int iLine = LineUtil.NextNonBlankCodeLine(lines, index + 1);
                 if (iLine > -1)
@@ -131,17 +131,17 @@ namespace LorriVik
                     // The line-number label is stripped before testing for Get, so a numbered "10
                     // Get" is still recognised.
                     LineUtil.SplitLineNumber(ref nextLine, out tempvar);
-                    if (cUtil.Pos(nextLine, Keywords.Get, 0) > -1)
+                    if (StringFunctions.IndexOfInCode(nextLine, Keywords.Get, 0) > -1)
                     {
                         string tempvar2;
                         LineUtil.SplitLineNumber(ref nextLine, out tempvar2);
-                        if (cUtil.EqualsIgnoreCase(nextLine, Keywords.Get) || cUtil.EndsWithIgnoreCase(nextLine, Keywords.Get))
+                        if (StringFunctions.EqualsIgnoreCase(nextLine, Keywords.Get) || StringFunctions.EndsWith(nextLine, Keywords.Get))
                             return false;    //these will have a block of statements
                         if (GetAccessModifier(nextLine).Length > 0)
                             return false;
                         return true;
                     }
-                    else if (cUtil.Pos(nextLine, Keywords.Set, 0) > -1)
+                    else if (StringFunctions.IndexOfInCode(nextLine, Keywords.Set, 0) > -1)
                         return false;
                     // The next line holds neither Get nor Set, so this Property line has no
                     // accessor block of its own.
@@ -162,9 +162,9 @@ namespace LorriVik
         {
             // "Static Dim" and "Dim Static" both reduce to Static. Without this, "Dim Static x"
             // would be taken as a Dim and Static would stay in the name.
-            cUtil.Replace(ref lineText, Keywords.Static + " " + Keywords.Dim, Keywords.Static, false);
-            cUtil.Replace(ref lineText, Keywords.Dim + " " + Keywords.Static, Keywords.Static, false);
-            isDim = cUtil.StartsWithIgnoreCase(lineText.TrimStart(), Keywords.Dim);
+            StringFunctions.ReplaceWord(ref lineText, Keywords.Static + " " + Keywords.Dim, Keywords.Static, false);
+            StringFunctions.ReplaceWord(ref lineText, Keywords.Dim + " " + Keywords.Static, Keywords.Static, false);
+            isDim = StringFunctions.StartsWith(lineText.TrimStart(), Keywords.Dim);
 
             isStatic = false;
             isConst = false;
@@ -172,12 +172,12 @@ namespace LorriVik
                 keyword = Keywords.Dim;
             else
             {
-                isStatic = cUtil.StartsWithIgnoreCase(lineText.TrimStart(), Keywords.Static);
+                isStatic = StringFunctions.StartsWith(lineText.TrimStart(), Keywords.Static);
                 if (isStatic)
                     keyword = Keywords.Static;
                 else
                 {
-                    isConst = cUtil.StartsWithIgnoreCase(lineText.TrimStart(), Keywords.Const);
+                    isConst = StringFunctions.StartsWith(lineText.TrimStart(), Keywords.Const);
                     if (isConst)
                         keyword = Keywords.Const;
                     else
@@ -244,7 +244,7 @@ namespace LorriVik
             cannotUseSwitch = false;
             duplicateLocalDeclarations = false;
 
-            int selectPos = cUtil.Pos(lineText, Keywords.Select + " " + Keywords.Case, 0);
+            int selectPos = StringFunctions.IndexOfInCode(lineText, Keywords.Select + " " + Keywords.Case, 0);
             // The expression starts after "Select", one space and "Case". For "Select Case x + 1"
             // it is "x + 1".
             selectExpression = lineText.Substring(selectPos + Keywords.Select.Length + 1 + Keywords.Case.Length).Trim();
@@ -283,7 +283,7 @@ namespace LorriVik
                 {
                     // End Select is tested before the general Select prefix, because "End Select"
                     // does not start with Select and must never raise the depth.
-                    if (cUtil.StartsWithIgnoreCase(line, Keywords.EndSelect))
+                    if (StringFunctions.StartsWith(line, Keywords.EndSelect))
                     {
                         selectLevel -= 1;
                         if (selectLevel == 0)
@@ -302,13 +302,13 @@ namespace LorriVik
                             return;
                         }
                     }
-                    else if (cUtil.StartsWithIgnoreCase(line, Keywords.Select))
+                    else if (StringFunctions.StartsWith(line, Keywords.Select))
                         ++selectLevel;
                     else if (selectLevel <= 1)
                     {
-                        if (cUtil.StartsWithIgnoreCase(line, Keywords.Case))
+                        if (StringFunctions.StartsWith(line, Keywords.Case))
                         {
-                            if (!cUtil.StartsWithIgnoreCase(line, Keywords.CaseElse))
+                            if (!StringFunctions.StartsWith(line, Keywords.CaseElse))
                             {
                                 // Case values are qualified against the current file, the
                                 // framework tables and then the project tables, so a member
@@ -319,10 +319,10 @@ namespace LorriVik
 
                                 // "Case Is = 5" becomes "Case 5". Only single-value cases are
                                 // handled, because a comma could mean several Is clauses.
-                                if (line.IndexOf('=') > -1 && cUtil.StartsWithIgnoreCase(line, Keywords.Case + " IS =", true, false) && line.IndexOf(',') == -1)
+                                if (line.IndexOf('=') > -1 && StringFunctions.StartsWithWord(line, Keywords.Case + " IS =", true, false) && line.IndexOf(',') == -1)
                                 {
-                                    cUtil.Replace(ref line, " Is = ", " ", false);
-                                    cUtil.Replace(ref line, " Is =", " ", false);
+                                    StringFunctions.ReplaceWord(ref line, " Is = ", " ", false);
+                                    StringFunctions.ReplaceWord(ref line, " Is =", " ", false);
                                 }
 
                                 if (!cannotUseSwitch)
@@ -330,11 +330,11 @@ namespace LorriVik
                                     string lineNumber;
                                     LineUtil.SplitLineNumber(ref line, out lineNumber);
 
-                                    int casePos = cUtil.Pos(line, Keywords.Case, 0);
+                                    int casePos = StringFunctions.IndexOfInCode(line, Keywords.Case, 0);
                                     string caseValues = line.Substring(casePos + Keywords.Case.Length).Trim();
                                     caseValues = LineUtil.RemoveOuterParentheses(caseValues);
 
-                                    foreach (string caseValue in cUtil.Split(caseValues, ',', true))
+                                    foreach (string caseValue in StringFunctions.SplitOutsideBrackets(caseValues, ',', true))
                                     {
                                         string value = caseValue.Trim();
                                         if (Literals.IsNumericLiteral(value))
@@ -367,13 +367,13 @@ namespace LorriVik
                                 }
                             }
                         }
-                        else if (!duplicateLocalDeclarations && cUtil.StartsWithIgnoreCase(line, Keywords.Dim))
+                        else if (!duplicateLocalDeclarations && StringFunctions.StartsWith(line, Keywords.Dim))
                         {
-                            int dimPos = cUtil.Find(line, Keywords.Dim, 0);
+                            int dimPos = StringFunctions.IndexOfInCode(line, Keywords.Dim, 0);
                             // The name is the first word after Dim. A second declaration of the
                             // same name at this level sets the flag once, and later Dim lines are
                             // no longer checked.
-                            string localName = cUtil.FirstWord(line.Substring(dimPos + Keywords.Dim.Length));
+                            string localName = StringFunctions.FirstWord(line.Substring(dimPos + Keywords.Dim.Length));
                             if (localNames == null)
                                 localNames = new List<string>();
                             if (localNames.Contains(localName))
@@ -390,7 +390,7 @@ namespace LorriVik
         {
             // Both ".Init" and "Page_Init" must appear, for example "Handles Me.Init" together
             // with a Page_Init method name.
-            return cUtil.Find(lineText, ".Init", 0) > -1 && cUtil.Find(lineText, "Page_Init", 0) > -1;
+            return StringFunctions.IndexOfInCode(lineText, ".Init", 0) > -1 && StringFunctions.IndexOfInCode(lineText, "Page_Init", 0) > -1;
         }
 
         internal static bool LineIsClassDeclaration(string lineText)
@@ -398,56 +398,56 @@ namespace LorriVik
             // The keyword must be followed by a space, so longer identifiers that merely start
             // with Class are not counted. The five trailing flags of cUtil.Pos are passed the same
             // way in every sibling test below.
-            if (cUtil.Pos(lineText, Keywords.Class + " ", 0, false, false, false) > -1)
+            if (StringFunctions.IndexOfInCode(lineText, Keywords.Class + " ", 0, false, false, false) > -1)
                 return true;
             return false;
         }
 
         internal static bool LineIsModuleDeclaration(string lineText)
         {
-            if (cUtil.Pos(lineText, Keywords.Module + " ", 0, false, false, false) > -1)
+            if (StringFunctions.IndexOfInCode(lineText, Keywords.Module + " ", 0, false, false, false) > -1)
                 return true;
             return false;
         }
 
         internal static bool LineIsStructureDeclaration(string lineText)
         {
-            if (cUtil.Pos(lineText, Keywords.Structure + " ", 0, false, false, false) > -1)
+            if (StringFunctions.IndexOfInCode(lineText, Keywords.Structure + " ", 0, false, false, false) > -1)
                 return true;
             return false;
         }
 
         internal static bool LineIsEnumDeclaration(string lineText)
         {
-            if (cUtil.Pos(lineText, Keywords.Enum + " ", 0, false, false, false) > -1)
+            if (StringFunctions.IndexOfInCode(lineText, Keywords.Enum + " ", 0, false, false, false) > -1)
                 return true;
             return false;
         }
 
         internal static bool LineIsInterfaceDeclaration(string lineText)
         {
-            if (cUtil.Pos(lineText, Keywords.Interface + " ", 0, false, false, false) > -1)
+            if (StringFunctions.IndexOfInCode(lineText, Keywords.Interface + " ", 0, false, false, false) > -1)
                 return true;
             return false;
         }
 
         internal static bool LineIsOperatorDeclaration(string lineText)
         {
-            if (cUtil.Pos(lineText, Keywords.Operator + " ", 0, false, false, false) > -1)
+            if (StringFunctions.IndexOfInCode(lineText, Keywords.Operator + " ", 0, false, false, false) > -1)
                 return true;
             return false;
         }
 
         private static bool LineIsAbstractMethodDeclaration(string lineText)
         {
-            if (cUtil.Pos(lineText, Keywords.MustOverride + " ", 0, false, false, false) > -1)
+            if (StringFunctions.IndexOfInCode(lineText, Keywords.MustOverride + " ", 0, false, false, false) > -1)
                 return true;
             return false;
         }
 
         internal static bool LineIsDelegateDeclaration(string lineText)
         {
-            if (cUtil.Pos(lineText, Keywords.Delegate + " ", 0, false, false, false) > -1)
+            if (StringFunctions.IndexOfInCode(lineText, Keywords.Delegate + " ", 0, false, false, false) > -1)
                 return true;
             return false;
         }
@@ -457,19 +457,19 @@ namespace LorriVik
             // Name starts one character after the keyword. If Structure is absent, Pos gives -1
             // and the start index becomes the keyword length, so the caller must pass a real
             // Structure header.
-            int ret = cUtil.Pos(lineText, Keywords.Structure, 0, false, false, false) + Keywords.Structure.Length + 1;
+            int ret = StringFunctions.IndexOfInCode(lineText, Keywords.Structure, 0, false, false, false) + Keywords.Structure.Length + 1;
             return IdentifierHelper.GetLeadingIdentifier(lineText.Substring(ret).Trim());
         }
 
         internal static string GetInterfaceHeaderInterfaceName(string lineText)
         {
-            int ret = cUtil.Pos(lineText, Keywords.Interface, 0, false, false, false) + Keywords.Interface.Length + 1;
+            int ret = StringFunctions.IndexOfInCode(lineText, Keywords.Interface, 0, false, false, false) + Keywords.Interface.Length + 1;
             return IdentifierHelper.GetLeadingIdentifier(lineText.Substring(ret).Trim());
         }
 
         internal static bool LineContainsDefault(string lineText)
         {
-            if (cUtil.PosIgnoreCase(lineText, Keywords.Default, 0, false) > -1)
+            if (StringFunctions.IndexOfWordChecked(lineText, Keywords.Default, 0, false) > -1)
                 return true;
             return false;
         }
@@ -480,16 +480,16 @@ namespace LorriVik
         /// </summary>
         internal static bool LineIsPropertyDeclaration(string lineText)
         {
-            if (cUtil.StartsWithIgnoreCase(lineText.Trim(), Keywords.Property))
+            if (StringFunctions.StartsWith(lineText.Trim(), Keywords.Property))
                 return true;
-            if (cUtil.Pos(lineText, Keywords.Property + " ", 0) > -1)
+            if (StringFunctions.IndexOfInCode(lineText, Keywords.Property + " ", 0) > -1)
                 return true;
             return false;
         }
 
         internal static bool LineContainsFunction(string lineText)
         {
-            if (cUtil.PosIgnoreCase(lineText, Keywords.Function, 0, false) > -1)
+            if (StringFunctions.IndexOfWordChecked(lineText, Keywords.Function, 0, false) > -1)
                 return true;
             return false;
         }
@@ -514,7 +514,7 @@ namespace LorriVik
             int genericEnd;
             // A '>' just before the first '(' marks a generic name in angle-bracket form. The name
             // is then cut at the matching '<' instead of at the '('.
-            if (cUtil.PrevNonSpaceChar(lineText, parenPos - 1) == '>')
+            if (StringFunctions.PreviousNonWhitespaceChar(lineText, parenPos - 1) == '>')
             {
                 genericEnd = lineText.LastIndexOf('>', parenPos);
                 parenPos = BracketHelper.FindMatchingOpen(lineText, genericEnd, BracketType.Angle);
@@ -522,18 +522,18 @@ namespace LorriVik
                     return "";
             }
 
-            int asPos = cUtil.PosIgnoreCase(lineText, Keywords.As, 0, false);
+            int asPos = StringFunctions.IndexOfWordChecked(lineText, Keywords.As, 0, false);
             if (asPos > -1)
             {
                 // A bracket after As belongs to the type, as in "x As List(Of T)", so the cut is
                 // made at As.
                 if (parenPos == -1 || parenPos > asPos)
-                    return cUtil.Trim(lineText.Substring(0, asPos));
-                return cUtil.Trim(lineText.Substring(0, parenPos));
+                    return Extensions.Trim(lineText.Substring(0, asPos));
+                return Extensions.Trim(lineText.Substring(0, parenPos));
             }
             if (parenPos == -1)
-                return cUtil.Trim(lineText);
-            return cUtil.Trim(lineText.Substring(0, parenPos));
+                return Extensions.Trim(lineText);
+            return Extensions.Trim(lineText.Substring(0, parenPos));
         }
 
         /// <summary>
@@ -543,17 +543,17 @@ namespace LorriVik
         /// </summary>
         internal static bool LineDeclaresArrayOrCollection(string lineText)
         {
-            int asPos = cUtil.Pos(lineText, Keywords.As, 0, false, false, false);
+            int asPos = StringFunctions.IndexOfInCode(lineText, Keywords.As, 0, false, false, false);
             if (asPos > -1)
             {
-                if (cUtil.PrevNonSpaceChar(lineText, asPos - 1) == ')')
+                if (StringFunctions.PreviousNonWhitespaceChar(lineText, asPos - 1) == ')')
                     return true;
 
                 string typeName = LineUtil.ExpressionAfter(lineText, asPos + Keywords.As.Length, ScanDirection.None).Trim();
-                if (Extensions.EndsWith(typeName, ')') && !cUtil.StartsWithIgnoreCase(typeName, "New "))
+                if (Extensions.EndsWith(typeName, ')') && !StringFunctions.StartsWith(typeName, "New "))
                 {
                     int openPos = BracketHelper.FindMatchingOpen(typeName, typeName.Length - 1, BracketType.Round);
-                    if (openPos > -1 && !cUtil.StartsWithIgnoreCase(typeName.Substring(openPos), "(Of "))
+                    if (openPos > -1 && !StringFunctions.StartsWith(typeName.Substring(openPos), "(Of "))
                         return true;
                 }
 
@@ -574,7 +574,7 @@ namespace LorriVik
             fromTypeCharacter = false;
             isParenthesized = false;
 
-            int asPos = cUtil.LastPos(lineText, ") " + Keywords.As, lineText.Length - 1);
+            int asPos = StringFunctions.LastIndexOfInCode(lineText, ") " + Keywords.As, lineText.Length - 1);
             // An ") As" inside the parameter brackets belongs to a parameter's type, not the
             // return type.
             if (BracketHelper.IsInsideBrackets(lineText, asPos, BracketType.Round))
@@ -590,8 +590,8 @@ namespace LorriVik
                         return typeName;
                 }
 
-                int parenPos = cUtil.Find(lineText, '(', 0, false);
-                asPos = cUtil.Find(lineText, " " + Keywords.As + " ", 0);
+                int parenPos = StringFunctions.IndexOfInCode(lineText, '(', 0, false);
+                asPos = StringFunctions.IndexOfInCode(lineText, " " + Keywords.As + " ", 0);
                 // A " As " after the first '(' belongs to a parameter, so it does not count as the
                 // return type.
                 if (parenPos > -1 && asPos > parenPos)
@@ -604,11 +604,11 @@ namespace LorriVik
                 // starts 4 characters past the match.
                 string returnType = lineText.Substring(asPos + 2 + Keywords.As.Length).Trim();
 
-                int implementsPos = cUtil.PosIgnoreCase(returnType, Keywords.Implements, 0, false);
+                int implementsPos = StringFunctions.IndexOfWordChecked(returnType, Keywords.Implements, 0, false);
                 if (implementsPos > -1)
                     returnType = returnType.Substring(0, implementsPos).TrimEnd();
 
-                int handlesPos = cUtil.Pos(returnType, Keywords.Handles, 0);
+                int handlesPos = StringFunctions.IndexOfInCode(returnType, Keywords.Handles, 0);
                 if (handlesPos > -1)
                     returnType = returnType.Substring(0, handlesPos).TrimEnd();
 
@@ -632,7 +632,7 @@ namespace LorriVik
 
         internal static string GetGenericParameterList(string lineText)
         {
-            int ofPos = cUtil.Find(lineText, "(Of ", 0, false, true, false);
+            int ofPos = StringFunctions.IndexOfInCode(lineText, "(Of ", 0, false, true, false);
             if (ofPos > -1)
             {
                 int closePos = BracketHelper.FindMatchingClose(lineText, ofPos, BracketType.Round);
@@ -644,14 +644,14 @@ namespace LorriVik
 
         internal static bool LineIsEventDeclaration(string lineText)
         {
-            if (cUtil.Pos(lineText, Keywords.Event + " ", 0, false, false, false) > -1)
+            if (StringFunctions.IndexOfInCode(lineText, Keywords.Event + " ", 0, false, false, false) > -1)
                 return true;
             return false;
         }
 
         internal static bool LineIsCustomEventDeclaration(string lineText)
         {
-            if (cUtil.Pos(lineText, Keywords.Custom + " " + Keywords.Event + " ", 0) > -1)
+            if (StringFunctions.IndexOfInCode(lineText, Keywords.Custom + " " + Keywords.Event + " ", 0) > -1)
                 return true;
             return false;
         }
@@ -667,12 +667,12 @@ namespace LorriVik
             int parenPos = lineText.Trim().IndexOf('(');
             if (parenPos > -1)
             {
-                string[] split = cUtil.Split(lineText.Trim().Substring(0, parenPos), ' ', false);
-                if (cUtil.EqualsIgnoreCase(split[1], Keywords.Function) || cUtil.EqualsIgnoreCase(split[1], Keywords.Sub))
+                string[] split = StringFunctions.SplitOutsideBrackets(lineText.Trim().Substring(0, parenPos), ' ', false);
+                if (StringFunctions.EqualsIgnoreCase(split[1], Keywords.Function) || StringFunctions.EqualsIgnoreCase(split[1], Keywords.Sub))
                     return split[2];
-                else if (cUtil.EqualsIgnoreCase(split[2], Keywords.Function) || cUtil.EqualsIgnoreCase(split[2], Keywords.Sub))
+                else if (StringFunctions.EqualsIgnoreCase(split[2], Keywords.Function) || StringFunctions.EqualsIgnoreCase(split[2], Keywords.Sub))
                     return split[3];
-                else if (cUtil.EqualsIgnoreCase(split[3], Keywords.Function) || cUtil.EqualsIgnoreCase(split[3], Keywords.Sub))
+                else if (StringFunctions.EqualsIgnoreCase(split[3], Keywords.Function) || StringFunctions.EqualsIgnoreCase(split[3], Keywords.Sub))
                     return split[4];
                 return split[5];
             }
@@ -681,14 +681,14 @@ namespace LorriVik
 
         private static bool LineIsDeclareStatement(string lineText)
         {
-            int declarePos = cUtil.PosIgnoreCase(lineText, "DECLARE", 0, false);
+            int declarePos = StringFunctions.IndexOfWordChecked(lineText, "DECLARE", 0, false);
             if (declarePos > -1)
             {
                 // Function or Sub must appear after Declare. The search is a plain substring
                 // search, not a whole-word one.
-                if (cUtil.PosIgnoreCase(lineText, "FUNCTION", declarePos, false) > -1)
+                if (StringFunctions.IndexOfWordChecked(lineText, "FUNCTION", declarePos, false) > -1)
                     return true;
-                if (cUtil.PosIgnoreCase(lineText, "SUB", declarePos, false) > -1)
+                if (StringFunctions.IndexOfWordChecked(lineText, "SUB", declarePos, false) > -1)
                     return true;
             }
             return false;
@@ -698,26 +698,26 @@ namespace LorriVik
         {
             // "Keyword As" is excluded in each pair, so a variable named Function, Sub, Property
             // or Operator is not taken for a header.
-            if (cUtil.Pos(lineText, Keywords.Function + " ", 0) > -1 && cUtil.Pos(lineText, Keywords.Function + " " + Keywords.As, 0) == -1)
+            if (StringFunctions.IndexOfInCode(lineText, Keywords.Function + " ", 0) > -1 && StringFunctions.IndexOfInCode(lineText, Keywords.Function + " " + Keywords.As, 0) == -1)
                 return true;
-            if (cUtil.Pos(lineText, Keywords.Sub + " ", 0) > -1 && cUtil.Pos(lineText, Keywords.Sub + " " + Keywords.As, 0) == -1)
+            if (StringFunctions.IndexOfInCode(lineText, Keywords.Sub + " ", 0) > -1 && StringFunctions.IndexOfInCode(lineText, Keywords.Sub + " " + Keywords.As, 0) == -1)
                 return true;
-            if (cUtil.Pos(lineText, Keywords.Property + " ", 0) > -1 && cUtil.Pos(lineText, Keywords.Property + " " + Keywords.As, 0) == -1)
+            if (StringFunctions.IndexOfInCode(lineText, Keywords.Property + " ", 0) > -1 && StringFunctions.IndexOfInCode(lineText, Keywords.Property + " " + Keywords.As, 0) == -1)
                 return true;
-            if (cUtil.Pos(lineText, Keywords.Operator + " ", 0) > -1 && cUtil.Pos(lineText, Keywords.Operator + " " + Keywords.As, 0) == -1)
+            if (StringFunctions.IndexOfInCode(lineText, Keywords.Operator + " ", 0) > -1 && StringFunctions.IndexOfInCode(lineText, Keywords.Operator + " " + Keywords.As, 0) == -1)
                 return true;
             return false;
         }
 
         internal static bool LineIsSetAccessor(string lineText)
         {
-            if (cUtil.PosIgnoreCase(lineText, Keywords.Set, 0, false) > -1)
+            if (StringFunctions.IndexOfWordChecked(lineText, Keywords.Set, 0, false) > -1)
             {
                 string trimmed = lineText.Trim();
                 // Recognises "Set", "Set(...)" and Set with Private, Friend, Protected or
                 // Protected Friend in front. A line like "SetValue = 1" is ruled out, because it
                 // has no space or bracket after Set.
-                if (cUtil.EqualsIgnoreCase(trimmed, Keywords.Set) || cUtil.StartsWithIgnoreCase(trimmed, Keywords.Set + "(", true, false) || cUtil.StartsWithIgnoreCase(trimmed, Keywords.Set + " (", true, false) || cUtil.StartsWithIgnoreCase(trimmed, Keywords.Private + " " + Keywords.Set) || cUtil.StartsWithIgnoreCase(trimmed, Keywords.Friend + " " + Keywords.Set) || cUtil.StartsWithIgnoreCase(trimmed, Keywords.Protected + " " + Keywords.Set) || cUtil.StartsWithIgnoreCase(trimmed, Keywords.Protected + " " + Keywords.Friend + " " + Keywords.Set))
+                if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.Set) || StringFunctions.StartsWithWord(trimmed, Keywords.Set + "(", true, false) || StringFunctions.StartsWithWord(trimmed, Keywords.Set + " (", true, false) || StringFunctions.StartsWith(trimmed, Keywords.Private + " " + Keywords.Set) || StringFunctions.StartsWith(trimmed, Keywords.Friend + " " + Keywords.Set) || StringFunctions.StartsWith(trimmed, Keywords.Protected + " " + Keywords.Set) || StringFunctions.StartsWith(trimmed, Keywords.Protected + " " + Keywords.Friend + " " + Keywords.Set))
                     return true;
             }
             return false;
@@ -733,25 +733,25 @@ namespace LorriVik
         {
             if (skipQueries)
             {
-                if (cUtil.Pos(lineText, Keywords.From, 0, false, false, false) > -1 || cUtil.Pos(lineText, Keywords.Aggregate, 0, false, false, false) > -1)
+                if (StringFunctions.IndexOfInCode(lineText, Keywords.From, 0, false, false, false) > -1 || StringFunctions.IndexOfInCode(lineText, Keywords.Aggregate, 0, false, false, false) > -1)
                     return false;
             }
 
             int namePos = -1;
-            while ((namePos = cUtil.Pos(lineText, name, namePos + 1, false, false, false)) > -1)
+            while ((namePos = StringFunctions.IndexOfInCode(lineText, name, namePos + 1, false, false, false)) > -1)
             {
                 int afterName = namePos + name.Length;
                 // A name at the very end of the line has nothing after it, so it counts as a
                 // reference.
                 if (lineText.Length > afterName)
                 {
-                    char nextChar = cUtil.NextNonSpaceChar(lineText, namePos + name.Length);
+                    char nextChar = StringFunctions.NextNonWhitespaceChar(lineText, namePos + name.Length);
                     if (nextChar == '(')
                     {
                         string before = lineText.Substring(0, namePos).Trim();
                         // ReDim resizes the variable itself, so "ReDim x(5)" is a reference even
                         // though a '(' follows.
-                        if (cUtil.EqualsIgnoreCase(before, "ReDim") || cUtil.EqualsIgnoreCase(before, "ReDim Preserve"))
+                        if (StringFunctions.EqualsIgnoreCase(before, "ReDim") || StringFunctions.EqualsIgnoreCase(before, "ReDim Preserve"))
                             return true;
                     }
 
@@ -761,7 +761,7 @@ namespace LorriVik
                     if (nextChar != '.' && !CodeSearch.IsPartOfQualifiedName(lineText, name, namePos))
                     {
                         string previousWord = StringFunctions.LastWord(lineText.Substring(0, namePos));
-                        if (namePos <= 0 || !cUtil.EqualsIgnoreCase(previousWord, Keywords.New) && !cUtil.EqualsIgnoreCase(previousWord, Keywords.Return) && !cUtil.EqualsIgnoreCase(previousWord, Keywords.Of) && !cUtil.EqualsIgnoreCase(previousWord, Keywords.As) && !cUtil.EqualsIgnoreCase(previousWord, Keywords.IsNot) && !cUtil.EqualsIgnoreCase(previousWord, Keywords.Is))
+                        if (namePos <= 0 || !StringFunctions.EqualsIgnoreCase(previousWord, Keywords.New) && !StringFunctions.EqualsIgnoreCase(previousWord, Keywords.Return) && !StringFunctions.EqualsIgnoreCase(previousWord, Keywords.Of) && !StringFunctions.EqualsIgnoreCase(previousWord, Keywords.As) && !StringFunctions.EqualsIgnoreCase(previousWord, Keywords.IsNot) && !StringFunctions.EqualsIgnoreCase(previousWord, Keywords.Is))
                             return true;
                     }
                 }
@@ -779,10 +779,10 @@ namespace LorriVik
             // Spaces are removed before comparing, so "x  +=  1" matches "x+=". Only a name at the
             // start of the line counts, and "x.y = 1" is not a match, since "x.y=" does not start
             // with "x=".
-            if (cUtil.StartsWithIgnoreCase(lineText.TrimStart(), name))
+            if (StringFunctions.StartsWith(lineText.TrimStart(), name))
             {
                 string compact = Extensions.RemoveWhiteSpace(lineText);
-                if (cUtil.StartsWithIgnoreCase(compact, name + "=") || cUtil.StartsWithIgnoreCase(compact, name + "+=") || cUtil.StartsWithIgnoreCase(compact, name + "-=") || cUtil.StartsWithIgnoreCase(compact, name + "/=") || cUtil.StartsWithIgnoreCase(compact, name + "*=") || cUtil.StartsWithIgnoreCase(compact, name + "&="))
+                if (StringFunctions.StartsWith(compact, name + "=") || StringFunctions.StartsWith(compact, name + "+=") || StringFunctions.StartsWith(compact, name + "-=") || StringFunctions.StartsWith(compact, name + "/=") || StringFunctions.StartsWith(compact, name + "*=") || StringFunctions.StartsWith(compact, name + "&="))
                     return true;
             }
             return false;
@@ -790,7 +790,7 @@ namespace LorriVik
 
         internal static bool LineIsShared(string lineText)
         {
-            return cUtil.PosIgnoreCase(lineText, Keywords.Shared, 0, false) > -1;
+            return StringFunctions.IndexOfWordChecked(lineText, Keywords.Shared, 0, false) > -1;
         }
 
         /// <summary>
@@ -801,9 +801,9 @@ namespace LorriVik
         /// </summary>
         internal static bool TypeIsVBCollection(string typeName)
         {
-            if (cUtil.EndsWithIgnoreCase(typeName, "Collection", true, false))
+            if (StringFunctions.EndsWithWord(typeName, "Collection", true, false))
             {
-                if (typeName.IndexOf('.') == -1 && cUtil.EqualsIgnoreCase(typeName, "Collection"))
+                if (typeName.IndexOf('.') == -1 && StringFunctions.EqualsIgnoreCase(typeName, "Collection"))
                 {
                     if (VariableTypes.IsImportedAs("Collection", "System.Collections.ObjectModel.Collection"))
                         return false;
@@ -811,7 +811,7 @@ namespace LorriVik
                         return false;
                     return true;
                 }
-                if (cUtil.EndsWithIgnoreCase(typeName, "VisualBasic.Collection", true, false) || cUtil.EndsWithIgnoreCase(typeName, "VB6.Collection", true, false))
+                if (StringFunctions.EndsWithWord(typeName, "VisualBasic.Collection", true, false) || StringFunctions.EndsWithWord(typeName, "VB6.Collection", true, false))
                     return true;
             }
             if (typeName == "Collection<object>")
@@ -836,7 +836,7 @@ namespace LorriVik
 
         internal static bool IsDateLiteralText(string text)
         {
-            return !cUtil.ContainsCharsOtherThan(text, "0123456789 -/:aApPmM");
+            return !StringFunctions.ContainsCharNotIn(text, "0123456789 -/:aApPmM");
         }
 
         /// <summary>
@@ -847,13 +847,13 @@ namespace LorriVik
         internal static void ParseEventDeclaration(string lineText, out string eventName, out string handlerTypeName, out string delegateTypeName, out string typeArguments)
         {
             int parenPos = lineText.IndexOf('(');
-            int asPos = cUtil.Pos(lineText, Keywords.As, 0, false, false, false);
+            int asPos = StringFunctions.IndexOfInCode(lineText, Keywords.As, 0, false, false, false);
             if (parenPos > -1 && asPos > parenPos)
                 asPos = -1;
 
             if (asPos == -1)
             {
-                int eventPos = cUtil.Pos(lineText, Keywords.Event, 0, false, false, false);
+                int eventPos = StringFunctions.IndexOfInCode(lineText, Keywords.Event, 0, false, false, false);
                 // The name starts one character past "Event", so "Event Changed(x)" gives
                 // "Changed".
                 int nameStart = eventPos + Keywords.Event.Length + 1;
@@ -875,7 +875,7 @@ namespace LorriVik
             int afterType = typePos + delegateTypeName.Length;
             // Only "(Of " right after the delegate name is taken as type arguments. A plain '('
             // after it is left alone.
-            if (afterType < lineText.Length && cUtil.StartsWithIgnoreCase(lineText.Substring(afterType).TrimStart(), "(Of "))
+            if (afterType < lineText.Length && StringFunctions.StartsWith(lineText.Substring(afterType).TrimStart(), "(Of "))
             {
                 int openPos = lineText.IndexOf('(', afterType);
                 int closePos = BracketHelper.FindMatchingClose(lineText, openPos, BracketType.Round);
@@ -901,17 +901,17 @@ namespace LorriVik
 
         internal static bool LineIsConstructor(string lineText)
         {
-            return cUtil.Pos(lineText, Keywords.Sub + " " + Keywords.New, 0) > -1;
+            return StringFunctions.IndexOfInCode(lineText, Keywords.Sub + " " + Keywords.New, 0) > -1;
         }
 
         internal static string GetForEachVariableName(string lineText)
         {
-            int forEachPos = cUtil.Find(lineText, Keywords.For + " " + Keywords.Each + " ", 0);
+            int forEachPos = StringFunctions.IndexOfInCode(lineText, Keywords.For + " " + Keywords.Each + " ", 0);
             // The extra 2 skips the spaces in "For Each ". If an As clause comes before In, the
             // loop declares its own typed variable, and an empty string is returned.
             string variableName = IdentifierHelper.GetLeadingIdentifier(lineText.Substring(forEachPos + Keywords.For.Length + Keywords.Each.Length + 2));
-            int inPos = cUtil.Pos(lineText, Keywords.In, forEachPos, false, false, false);
-            int asPos = cUtil.Pos(lineText, Keywords.As, forEachPos, false, false, false);
+            int inPos = StringFunctions.IndexOfInCode(lineText, Keywords.In, forEachPos, false, false, false);
+            int asPos = StringFunctions.IndexOfInCode(lineText, Keywords.As, forEachPos, false, false, false);
             if (asPos > forEachPos && asPos < inPos)
                 return "";
             return variableName;
@@ -924,28 +924,28 @@ namespace LorriVik
         internal static string GetAccessModifier(string lineText)
         {
             string trimmed = lineText.Trim();
-            if (cUtil.StartsWithIgnoreCase(trimmed, Keywords.Dim))
+            if (StringFunctions.StartsWith(trimmed, Keywords.Dim))
                 return Keywords.Dim;
-            if (cUtil.StartsWithIgnoreCase(trimmed, Keywords.Private))
-                return cUtil.ProperCase(Keywords.Private);
-            if (cUtil.StartsWithIgnoreCase(trimmed, Keywords.Public))
-                return cUtil.ProperCase(Keywords.Public);
-            if (cUtil.StartsWithIgnoreCase(trimmed, Keywords.Friend))
-                return cUtil.ProperCase(Keywords.Friend);
-            if (cUtil.StartsWithIgnoreCase(trimmed, Keywords.Protected + " " + Keywords.Friend))
-                return cUtil.ProperCase(Keywords.Protected) + " " + cUtil.ProperCase(Keywords.Friend);
-            if (cUtil.StartsWithIgnoreCase(trimmed, Keywords.Protected))
-                return cUtil.ProperCase(Keywords.Protected);
+            if (StringFunctions.StartsWith(trimmed, Keywords.Private))
+                return StringFunctions.CapitalizeFirst(Keywords.Private);
+            if (StringFunctions.StartsWith(trimmed, Keywords.Public))
+                return StringFunctions.CapitalizeFirst(Keywords.Public);
+            if (StringFunctions.StartsWith(trimmed, Keywords.Friend))
+                return StringFunctions.CapitalizeFirst(Keywords.Friend);
+            if (StringFunctions.StartsWith(trimmed, Keywords.Protected + " " + Keywords.Friend))
+                return StringFunctions.CapitalizeFirst(Keywords.Protected) + " " + StringFunctions.CapitalizeFirst(Keywords.Friend);
+            if (StringFunctions.StartsWith(trimmed, Keywords.Protected))
+                return StringFunctions.CapitalizeFirst(Keywords.Protected);
             return "";
         }
 
         internal static bool IsOutAttribute(string attributeText)
         {
-            if (attributeText.Length > 0 && cUtil.Find(attributeText, "OUT", 0, true, false, false) > -1)
+            if (attributeText.Length > 0 && StringFunctions.IndexOfInCode(attributeText, "OUT", 0, true, false, false) > -1)
             {
                 // Accepts only [Out], [Out()] and the fully qualified InteropServices forms, so
                 // attributes such as [OutputCache] do not match.
-                if (cUtil.EqualsIgnoreCase(attributeText, "[OUT()]") || cUtil.EqualsIgnoreCase(attributeText, "[OUT]") || cUtil.EndsWithIgnoreCase(attributeText, "INTEROPSERVICES.OUT()]", true, false) || cUtil.EndsWithIgnoreCase(attributeText, "INTEROPSERVICES.OUT]", true, false))
+                if (StringFunctions.EqualsIgnoreCase(attributeText, "[OUT()]") || StringFunctions.EqualsIgnoreCase(attributeText, "[OUT]") || StringFunctions.EndsWithWord(attributeText, "INTEROPSERVICES.OUT()]", true, false) || StringFunctions.EndsWithWord(attributeText, "INTEROPSERVICES.OUT]", true, false))
                     return true;
             }
             return false;
@@ -1006,13 +1006,13 @@ namespace LorriVik
 
         internal static string GetClassHeaderClassName(string lineText)
         {
-            int ret = cUtil.Pos(lineText, Keywords.Class, 0, false, false, false) + Keywords.Class.Length + 1;
+            int ret = StringFunctions.IndexOfInCode(lineText, Keywords.Class, 0, false, false, false) + Keywords.Class.Length + 1;
             return IdentifierHelper.GetLeadingIdentifier(lineText.Substring(ret));
         }
 
         internal static string GetModuleHeaderModuleName(string lineText)
         {
-            int ret = cUtil.Pos(lineText, Keywords.Module, 0, false, false, false) + Keywords.Module.Length + 1;
+            int ret = StringFunctions.IndexOfInCode(lineText, Keywords.Module, 0, false, false, false) + Keywords.Module.Length + 1;
             return IdentifierHelper.GetLeadingIdentifier(lineText.Substring(ret));
         }
 
@@ -1039,7 +1039,7 @@ namespace LorriVik
         internal static bool IsMethodBodySnippet(string code)
         {
             List<string> lines = new List<string>();
-            lines.AddRange(cUtil.SplitLines(code));
+            lines.AddRange(StringFunctions.SplitLines(code));
             for (int i = 0; i < lines.Count; i++)
             {
                 string line = lines[i].TrimEnd('\r').Trim();
@@ -1060,7 +1060,7 @@ namespace LorriVik
                             string accessModifier = GetAccessModifier(line);
                             // Dim is allowed, because a local Dim inside a body also yields an
                             // access modifier here.
-                            if (accessModifier.Length > 0 && !cUtil.EqualsIgnoreCase(accessModifier, Keywords.Dim))
+                            if (accessModifier.Length > 0 && !StringFunctions.EqualsIgnoreCase(accessModifier, Keywords.Dim))
                                 return false;
 
                             if (CodeSearch.IsExecutableStatement(line, true))
@@ -1071,11 +1071,11 @@ namespace LorriVik
                             eStatementType statementType = IdentifyStatementType(line, accessModifier, lines, i, false);
                             if (statementType == eStatementType.FieldDeclaration)
                             {
-                                if (cUtil.PosIgnoreCase(line, Keywords.Shared, 0, false) > -1)
+                                if (StringFunctions.IndexOfWordChecked(line, Keywords.Shared, 0, false) > -1)
                                     return false;
-                                if (cUtil.PosIgnoreCase(line, Keywords.ReadOnly, 0, false) > -1)
+                                if (StringFunctions.IndexOfWordChecked(line, Keywords.ReadOnly, 0, false) > -1)
                                     return false;
-                                if (cUtil.PosIgnoreCase(line, Keywords.Shadows, 0, false) > -1)
+                                if (StringFunctions.IndexOfWordChecked(line, Keywords.Shadows, 0, false) > -1)
                                     return false;
                             }
                             else
@@ -1096,7 +1096,7 @@ namespace LorriVik
 
         internal static string GetEnumHeaderEnumName(string lineText)
         {
-            int ret = cUtil.Pos(lineText, Keywords.Enum, 0, false, false, false) + Keywords.Enum.Length + 1;
+            int ret = StringFunctions.IndexOfInCode(lineText, Keywords.Enum, 0, false, false, false) + Keywords.Enum.Length + 1;
             return IdentifierHelper.GetLeadingIdentifier(lineText.Substring(ret));
         }
 
@@ -1160,7 +1160,7 @@ namespace LorriVik
 
             while (lineText.Length > lastPos + 1 && (startingPos = lineText.IndexOfAny(startArray, lastPos + 1)) > lastPos)
             {
-                if (cUtil.IsInsideString(lineText, startingPos))
+                if (StringFunctions.IsInsideQuotes(lineText, startingPos))
                 {
                     lastPos = startingPos;
                 }
@@ -1180,7 +1180,7 @@ namespace LorriVik
                                         return;
                                     // Records when a bracketed group is followed by IsNot, as in
                                     // "(x) IsNot Nothing". The scan still goes on past the group.
-                                    if (cUtil.StartsWithIgnoreCase(lineText.Substring(startingPos + 1).Trim(), Keywords.IsNot))
+                                    if (StringFunctions.StartsWith(lineText.Substring(startingPos + 1).Trim(), Keywords.IsNot))
                                         followedByIsNot = true;
                                 }
                                 else if (found_ch == '[')
@@ -1224,8 +1224,8 @@ namespace LorriVik
             string defaultPart = "";
             string modalPart = "";
 
-            cUtil.Replace(ref flags, "|", "+", true);
-            string[] max = cUtil.Split(flags, '+', false);
+            StringFunctions.ReplaceWord(ref flags, "|", "+", true);
+            string[] max = StringFunctions.SplitOutsideBrackets(flags, '+', false);
 
             for (int i = 0; i <= max.Length - 1; i++)
             {
@@ -1378,7 +1378,7 @@ namespace LorriVik
             }
 
             //query expressions
-            if (cUtil.Pos(lineText, Keywords.From, 0) > -1 || cUtil.Pos(lineText, Keywords.Aggregate, 0) > -1)
+            if (StringFunctions.IndexOfInCode(lineText, Keywords.From, 0) > -1 || StringFunctions.IndexOfInCode(lineText, Keywords.Aggregate, 0) > -1)
             {
                 if (StringFunctions.FirstWord(lineText.Substring(idx + 1)) == "Group")
                     return false;
@@ -1393,7 +1393,7 @@ namespace LorriVik
                             return false;
 
                         string queryKeyword = IdentifierHelper.GetTrailingQualifiedIdentifier(lineText.Substring(0, rangeVariablePos));
-                        if (cUtil.EqualsIgnoreCase(queryKeyword, "Let") || cUtil.EqualsIgnoreCase(queryKeyword, "By") || cUtil.EqualsIgnoreCase(queryKeyword, "Select") || cUtil.EqualsIgnoreCase(queryKeyword, "Into"))
+                        if (StringFunctions.EqualsIgnoreCase(queryKeyword, "Let") || StringFunctions.EqualsIgnoreCase(queryKeyword, "By") || StringFunctions.EqualsIgnoreCase(queryKeyword, "Select") || StringFunctions.EqualsIgnoreCase(queryKeyword, "Into"))
                             return false;
                     }
                 }
@@ -1408,10 +1408,10 @@ namespace LorriVik
                     int memberPos = Extensions.LastIndexOfOrdinal(lineText, memberName, idx);
                     if (memberPos > 0)
                     {
-                        char before = cUtil.PrevNonSpaceChar(lineText, memberPos - 1);
+                        char before = StringFunctions.PreviousNonWhitespaceChar(lineText, memberPos - 1);
                         if (before == '{' || before == ',')
                             return false;
-                        if (cUtil.EndsWithIgnoreCase(lineText.Substring(0, memberPos).TrimEnd(), "Key"))
+                        if (StringFunctions.EndsWith(lineText.Substring(0, memberPos).TrimEnd(), "Key"))
                             return false;
                     }
                 }
@@ -1427,7 +1427,7 @@ namespace LorriVik
 
             if (BracketHelper.IsInsideBrackets(lineText, idx, BracketType.Round))
             {
-                if (cUtil.StartsWithIgnoreCase(lineText.TrimStart(), Keywords.For) || cUtil.StartsWithIgnoreCase(lineText.TrimStart(), Keywords.Using))
+                if (StringFunctions.StartsWith(lineText.TrimStart(), Keywords.For) || StringFunctions.StartsWith(lineText.TrimStart(), Keywords.Using))
                 {
                     int openPos = lineText.IndexOf('(');
                     int closePos = BracketHelper.FindMatchingClose(lineText, openPos, BracketType.Round);
@@ -1444,7 +1444,7 @@ namespace LorriVik
                     return true;
             }
 
-            if (cUtil.StartsWithIgnoreCase(lineText.TrimStart(), Keywords.Return + " "))
+            if (StringFunctions.StartsWith(lineText.TrimStart(), Keywords.Return + " "))
                 return true;
 
             // The first '=' on an ordinary line is not an assignment by this rule. That is checked
@@ -1462,11 +1462,11 @@ namespace LorriVik
             myClassPos = -1;
             // MyBase.New is checked first, then Me.New, then MyClass.New. Only the first match
             // found has its position set, and the other positions stay -1.
-            if ((myBasePos = cUtil.Pos(lineText, Keywords.MyBase + "." + Keywords.New, 0)) <= -1)
+            if ((myBasePos = StringFunctions.IndexOfInCode(lineText, Keywords.MyBase + "." + Keywords.New, 0)) <= -1)
             {
-                if ((mePos = cUtil.Pos(lineText, Keywords.Me + "." + Keywords.New, 0)) <= -1)
+                if ((mePos = StringFunctions.IndexOfInCode(lineText, Keywords.Me + "." + Keywords.New, 0)) <= -1)
                 {
-                    return (myClassPos = cUtil.Pos(lineText, "MyClass." + Keywords.New, 0)) > -1;
+                    return (myClassPos = StringFunctions.IndexOfInCode(lineText, "MyClass." + Keywords.New, 0)) > -1;
                 }
             }
 
@@ -1517,9 +1517,9 @@ namespace LorriVik
                     else
                         isMember = Members.IsFieldOrProperty(argument, out isProperty);
                 }
-                else if (cUtil.StartsWithIgnoreCase(argument, Keywords.AddressOf, false, true))
+                else if (StringFunctions.StartsWithWord(argument, Keywords.AddressOf, false, true))
                     isAddressOf = true;
-                else if (cUtil.StartsWithIgnoreCase(argument, cH.ARRAY))
+                else if (StringFunctions.StartsWith(argument, cH.ARRAY))
                     isArrayArgument = true;
                 else if (argument.Length > 0 && argument[argument.Length - 1] == ')')
                 {
@@ -1685,11 +1685,11 @@ namespace LorriVik
         /// </summary>
         internal static void SplitNameAndType(string declaration, out string name, out string typeName)
         {
-            string[] split = cUtil.Split(declaration, ' ', false);
+            string[] split = StringFunctions.SplitOutsideBrackets(declaration, ' ', false);
             name = split[0].Trim();
             if (split.Length == 1)
             {
-                typeName = cUtil.ProperCase(Keywords.Object);
+                typeName = StringFunctions.CapitalizeFirst(Keywords.Object);
                 return;
             }
             typeName = split[2].Trim();
@@ -1782,9 +1782,9 @@ namespace LorriVik
             // arguments after EventArgs are carried over.
             int argsPos = -1;
             if (fromParameterList)
-                argsPos = cUtil.LastPos(signature, Keywords.EventArgs + " ", signature.Length - 1, true, false);
+                argsPos = StringFunctions.LastIndexOfInCode(signature, Keywords.EventArgs + " ", signature.Length - 1, true, false);
             else
-                argsPos = cUtil.LastPos(signature, Keywords.EventArgs, signature.Length - 1, true, false);
+                argsPos = StringFunctions.LastIndexOfInCode(signature, Keywords.EventArgs, signature.Length - 1, true, false);
 
             if (argsPos == -1)
                 return DELEGATE_KEYWORD;
@@ -1843,14 +1843,14 @@ namespace LorriVik
             int afterAwait = awaitPos + "Await".Length;
             if (afterAwait < lineText.Length)
             {
-                char nextChar = cUtil.NextNonSpaceChar(lineText, afterAwait);
+                char nextChar = StringFunctions.NextNonWhitespaceChar(lineText, afterAwait);
                 if (nextChar == '(')
                 {
                     int parenPos = lineText.IndexOf('(', afterAwait);
                     if (parenPos + 1 < lineText.Length && Extensions.StartsWithOrdinal(lineText.Substring(parenPos + 1).TrimStart(), "new "))
                         return true;
                 }
-                else if (Words.IsIdentifierChar(nextChar))
+                else if (IdentifierHelper.IsIdentifierPart(nextChar))
                     return true;
             }
             return false;
@@ -1875,7 +1875,7 @@ namespace LorriVik
 
                 if (lineText.Length > closePos + 1)
                 {
-                    if (cUtil.NextNonSpaceChar(lineText, closePos + 1) == '<')
+                    if (StringFunctions.NextNonWhitespaceChar(lineText, closePos + 1) == '<')
                     {
                         int nextOpenPos = lineText.IndexOf('<', closePos + 1);
                         closePos = BracketHelper.FindClosingAngleBracket(lineText, nextOpenPos);
@@ -1916,7 +1916,7 @@ namespace LorriVik
                 if (Extensions.StartsWithOrdinal(nextLine, name))
                 {
                     int nameLength = name.Length;
-                    if (cUtil.NextNonSpaceChar(nextLine, nameLength) == '=')
+                    if (StringFunctions.NextNonWhitespaceChar(nextLine, nameLength) == '=')
                     {
                         int equalsPos = nextLine.IndexOf('=', nameLength);
                         string assignedValue = nextLine.Substring(equalsPos + 1);
@@ -1924,7 +1924,7 @@ namespace LorriVik
                         LineUtil.SplitLineNumber(ref assignedValue, out lineNumber);
                         // "x = x + 1" is rejected, because the value depends on the earlier value
                         // of x.
-                        if (cUtil.Pos(assignedValue, name, 0) == -1)
+                        if (StringFunctions.IndexOfInCode(assignedValue, name, 0) == -1)
                         {
                             lineIndex = nextIndex;
                             value = assignedValue.Trim();
@@ -1988,18 +1988,18 @@ namespace LorriVik
             int afterName = namePos + name.Length;
             if (afterName < lineText.Length)
             {
-                char nextChar = cUtil.NextNonSpaceChar(lineText, afterName);
+                char nextChar = StringFunctions.NextNonWhitespaceChar(lineText, afterName);
                 if (nextChar == '(')
                 {
                     int openPos = lineText.IndexOf('(', afterName);
-                    if (cUtil.StartsWithIgnoreCase(lineText.Substring(openPos), "(Of ", false, true))
+                    if (StringFunctions.StartsWithWord(lineText.Substring(openPos), "(Of ", false, true))
                     {
                         int closePos = BracketHelper.FindMatchingClose(lineText, openPos, BracketType.Round);
                         if (closePos == -1)
                             return afterName;
 
                         typeArguments = lineText.Substring(openPos, 1 + closePos - openPos);
-                        if (closePos + 1 < lineText.Length && cUtil.NextNonSpaceChar(lineText, closePos + 1) == '(')
+                        if (closePos + 1 < lineText.Length && StringFunctions.NextNonWhitespaceChar(lineText, closePos + 1) == '(')
                             openPos = lineText.IndexOf('(', closePos + 1);
                         else
                             return closePos + 1;
@@ -2018,7 +2018,7 @@ namespace LorriVik
 
                     typeArguments = lineText.Substring(angleOpenPos, 1 + angleClosePos - angleOpenPos);
                     int argumentsOpenPos;
-                    if (angleClosePos + 1 < lineText.Length && cUtil.NextNonSpaceChar(lineText, angleClosePos + 1) == '(')
+                    if (angleClosePos + 1 < lineText.Length && StringFunctions.NextNonWhitespaceChar(lineText, angleClosePos + 1) == '(')
                         argumentsOpenPos = lineText.IndexOf('(', angleClosePos + 1);
                     else
                         return angleClosePos + 1;

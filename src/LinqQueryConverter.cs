@@ -1423,7 +1423,7 @@ internal static class LinqQueryConverter
 				// own.
 				if (queryOnOwnLine || StringFunctions.PreviousNonWhitespaceChar(strVB6, fromIndex - 1) != '=')
 				{
-					strVB6 = strVB6.Substring(0, fromIndex).TrimEnd(new char[0]) + CodeText.LineBreakMarker + indentation + SharedHelpers.Indent + strVB6.Substring(fromIndex);
+					strVB6 = strVB6.Substring(0, fromIndex).TrimEnd(new char[0]) + StringFunctions.LineBreakMarker + indentation + SharedHelpers.Indent + strVB6.Substring(fromIndex);
 					fromIndex = StringFunctions.IndexOfUnqualifiedWord(strVB6, Keywords.From, 0, false, true, false);
 				}
 
@@ -1448,7 +1448,7 @@ internal static class LinqQueryConverter
 								// plus the depth of nesting below the query.
 								clauseIndent = SharedHelpers.Indent + StringFunctions.Repeat(depth - baseDepth, SharedHelpers.Indent);
 							}
-							strVB6 = strVB6.Substring(0, clauseIndex).TrimEnd(new char[0]) + CodeText.LineBreakMarker + indentation + clauseIndent + strVB6.Substring(clauseIndex);
+							strVB6 = strVB6.Substring(0, clauseIndex).TrimEnd(new char[0]) + StringFunctions.LineBreakMarker + indentation + clauseIndent + strVB6.Substring(clauseIndex);
 							// Moves the search past the inserted line break, indentation and
 							// keyword, so the same clause is not found and split again. The extra
 							// 2 covers the characters that sit between the marker and the
@@ -1463,7 +1463,7 @@ internal static class LinqQueryConverter
 					int markerIndex = strVB6.Length;
 					// Walks the markers from the end backwards, so each split-off tail goes to
 					// lineIndex + 1 and the clauses end up in their original order.
-					while ((markerIndex = StringFunctions.LastIndexOfInCode(strVB6, CodeText.LineBreakMarker, markerIndex - 1, true, true)) > -1)
+					while ((markerIndex = StringFunctions.LastIndexOfInCode(strVB6, StringFunctions.LineBreakMarker, markerIndex - 1, true, true)) > -1)
 					{
 						string clauseLine = strVB6.Substring(markerIndex + CodeText.LineBreakMarker.Length);
 						lines.Insert(lineIndex + 1, clauseLine);

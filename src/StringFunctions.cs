@@ -9,6 +9,10 @@ internal static class StringFunctions
 	internal const string Quote = "\"";
 	private const string Delimiters = "\n\r\t {}[]().=,/<>+*-;:\"~^|?'";
 	internal static readonly string NewLine;
+	/// <summary>
+	/// Stands in converted text where a line is to be split later, as between the clauses of a query.
+	/// </summary>
+	internal const string LineBreakMarker = "LineBreakMarker";
 	private static string storedText = "";
 	private static System.Collections.Generic.HashSet<int> wordLengths = new System.Collections.Generic.HashSet<int>();
 

@@ -55,9 +55,9 @@ internal static class DorbevoObjectConversionAssistant
 		}
 
 		// The object could be a type argument of a generic type name:
-		if (start > 0 && StringFunctions.CharAt(code, start - 1) == ',' && Grouper.IsInsideGroup(code, start, GroupType.Round))
+		if (start > 0 && StringFunctions.CharAt(code, start - 1) == ',' && BracketHelper.IsInsideBrackets(code, start, BracketType.Round))
 		{
-			int groupStart = Grouper.FindEnclosingGroupStart(code, start, GroupType.Round);
+			int groupStart = BracketHelper.FindEnclosingOpenBracket(code, start, BracketType.Round);
 			if (groupStart > -1)
 			{
 				if (StringFunctions.StartsWithWord(code.Substring(groupStart), "(Of ", false, foundTypeExpression))
@@ -150,7 +150,7 @@ internal static class DorbevoObjectConversionAssistant
 			else if (charAfter == '<')
 			{
 				int angleStart = code.IndexOf('<', operationEnd);
-				int angleEnd = Grouper.FindClosingAngle(code, angleStart);
+				int angleEnd = BracketHelper.FindClosingAngleBracket(code, angleStart);
 				// "op<...>(" without a "new " before it reads as a generic call, so it is left
 				// alone.
 				if (angleEnd > -1 && angleEnd + 1 < code.Length && StringFunctions.CharAt(code, angleEnd + 1) == '(' && !StringFunctions.EndsWithWord(before, Keywords.New + " ", false, true))
@@ -240,7 +240,7 @@ internal static class DorbevoObjectConversionAssistant
 				// Rejects the case where this operation, or its alternate, is the name right
 				// before the angle group that ends just before it.
 				int lastClosingAngleIndex = code.LastIndexOf('>', start - 1);
-				int angleStart = Grouper.FindGroupStart(code, lastClosingAngleIndex, GroupType.Angle);
+				int angleStart = BracketHelper.FindMatchingOpen(code, lastClosingAngleIndex, BracketType.Angle);
 				if (angleStart > -1 && (StringFunctions.EndsWith(code.Substring(0, angleStart).TrimEnd(), operation) || StringFunctions.EndsWith(code.Substring(0, angleStart).TrimEnd(), alternateOperation)))
 				{
 					return false;
@@ -367,7 +367,7 @@ internal static class DorbevoObjectConversionAssistant
 		if (code.IndexOf('(') > -1 && index < code.Length && StringFunctions.StartsWithWord(code.Substring(index), "." + methodName + "(", false, true))
 		{
 			int methodOpenParen = code.IndexOf('(', index);
-			string args = Grouper.GetGroupContents(code, methodOpenParen, GroupType.Round).Trim();
+			string args = BracketHelper.GetBracketContents(code, methodOpenParen, BracketType.Round).Trim();
 
 			// Argument counts must match exactly. An empty group matches only argCount 0. For
 			// example, ".Foo(a, b)" splits at the top level into 2 arguments and matches only
@@ -410,11 +410,11 @@ internal static class DorbevoObjectConversionAssistant
 			return;
 		}
 
-		string args = Grouper.GetGroupContents(code, groupStart, GroupType.Square);
+		string args = BracketHelper.GetBracketContents(code, groupStart, BracketType.Square);
 		// Empty brackets are never converted, even when argCount is 0.
 		if (args.Trim().Length > 0 && argCount == StringFunctions.SplitOutsideBrackets(args, ',', false).Length)
 		{
-			int groupEnd = Grouper.FindGroupEnd(code, groupStart, GroupType.Square);
+			int groupEnd = BracketHelper.FindMatchingClose(code, groupStart, BracketType.Square);
 			if (groupEnd > -1)
 			{
 				// Check for an indexer assignment:
@@ -585,7 +585,7 @@ internal static class DorbevoObjectConversionAssistant
 				{
 					// For C# or VB source, an assignment inside braces, such as an object
 					// initializer, is left unconverted.
-					if (Grouper.IsInsideGroup(code, memberStart, GroupType.Curly))
+					if (BracketHelper.IsInsideBrackets(code, memberStart, BracketType.Curly))
 					{
 						return;
 					}
@@ -609,7 +609,7 @@ internal static class DorbevoObjectConversionAssistant
 				// parenthesis so scanning continues after it.
 				if (memberStart + setterName.Length < code.Length && code[memberStart + setterName.Length] == '(')
 				{
-					int groupEnd = Grouper.FindGroupEnd(code, memberStart + setterName.Length, GroupType.Round);
+					int groupEnd = BracketHelper.FindMatchingClose(code, memberStart + setterName.Length, BracketType.Round);
 					if (groupEnd > -1)
 					{
 						position = groupEnd + 1;
@@ -655,7 +655,7 @@ internal static class DorbevoObjectConversionAssistant
 		{
 			// There's a pre-existing group:
 			int preGroupStart = code.IndexOf('(', memberEnd);
-			int preGroupEnd = Grouper.FindGroupEnd(code, preGroupStart, GroupType.Round);
+			int preGroupEnd = BracketHelper.FindMatchingClose(code, preGroupStart, BracketType.Round);
 			if (preGroupEnd > -1)
 			{
 				// When the member already has an argument group, the assignment operator is
@@ -692,8 +692,8 @@ internal static class DorbevoObjectConversionAssistant
 		{
 			// Group object:
 			argsEnd = code.Length - 1;
-			argsStart = Grouper.FindGroupStart(code, argsEnd, GroupType.Round);
-			args = Grouper.GetGroupContents(code, argsStart, argsEnd).Trim();
+			argsStart = BracketHelper.FindMatchingOpen(code, argsEnd, BracketType.Round);
+			args = BracketHelper.GetBracketContents(code, argsStart, argsEnd).Trim();
 
 			if (args.Length > 0)
 			{
@@ -798,7 +798,7 @@ internal static class DorbevoObjectConversionAssistant
 			{
 				// For C# source, a '=' inside braces still counts as an assignment, but the value
 				// is returned empty.
-				if (assignmentOp == "=" && Grouper.IsInsideGroup(code, equalsIndex, GroupType.Curly))
+				if (assignmentOp == "=" && BracketHelper.IsInsideBrackets(code, equalsIndex, BracketType.Curly))
 				{
 					value = "";
 				}
@@ -829,7 +829,7 @@ internal static class DorbevoObjectConversionAssistant
 			return false;
 		}
 
-		int closeBrace = Grouper.FindGroupEnd(code, groupStart, GroupType.Square);
+		int closeBrace = BracketHelper.FindMatchingClose(code, groupStart, BracketType.Square);
 		if (closeBrace > -1)
 		{
 			string afterValue = code.Substring(closeBrace + 1).TrimStart();
@@ -885,13 +885,13 @@ internal static class DorbevoObjectConversionAssistant
 			int groupEnd = OperandFinder.FindArgumentGroup(code, start, functionName, out group);
 			if (groupEnd > -1)
 			{
-				string expr = Grouper.GetGroupContents(code, groupEnd, GroupType.Round).Trim();
+				string expr = BracketHelper.GetBracketContents(code, groupEnd, BracketType.Round).Trim();
 				if (expr.Length > 0)
 				{
 					string[] args = StringFunctions.SplitOutsideBrackets(expr, ',', false);
 					if (args.Length == 1)
 					{
-						int groupExprEnd = Grouper.FindGroupEnd(code, groupEnd, GroupType.Round);
+						int groupExprEnd = BracketHelper.FindMatchingClose(code, groupEnd, BracketType.Round);
 						if (IdentifierHelper.IsSimpleIdentifier(expr))
 						{
 							// A simple identifier gets no parentheses, so "Len(s)" becomes
@@ -924,7 +924,7 @@ internal static class DorbevoObjectConversionAssistant
 
 			if (groupEnd > -1)
 			{
-				string expr = Grouper.GetGroupContents(code, groupEnd, GroupType.Round).Trim();
+				string expr = BracketHelper.GetBracketContents(code, groupEnd, BracketType.Round).Trim();
 				if (expr.Length > 0 || argCount <= 0)
 				{
 					if (expr.Length > 0 && argCount == 0)
@@ -1048,10 +1048,10 @@ internal static class DorbevoObjectConversionAssistant
 			int groupEnd = OperandFinder.FindArgumentGroup(code, start, functionName, out group);
 			if (groupEnd > -1)
 			{
-				string expr = Grouper.GetGroupContents(code, groupEnd, GroupType.Round).Trim();
+				string expr = BracketHelper.GetBracketContents(code, groupEnd, BracketType.Round).Trim();
 				if (expr.Length == 0)
 				{
-					int groupExprEnd = Grouper.FindGroupEnd(code, groupEnd, GroupType.Round);
+					int groupExprEnd = BracketHelper.FindMatchingClose(code, groupEnd, BracketType.Round);
 					if (groupExprEnd > -1)
 					{
 						// The closing parenthesis is removed first so the index of the opening one
@@ -1073,10 +1073,10 @@ internal static class DorbevoObjectConversionAssistant
 		if (StringFunctions.StartsWith(code.Substring(start), objectName + '.' + methodName + '('))
 		{
 			int openIndex = code.IndexOf('(', start + objectName.Length + 1 + methodName.Length);
-			int closeIndex = Grouper.FindGroupEnd(code, openIndex, GroupType.Round);
+			int closeIndex = BracketHelper.FindMatchingClose(code, openIndex, BracketType.Round);
 			if (closeIndex > -1)
 			{
-				string expr = Grouper.GetGroupContents(code, openIndex, closeIndex).Trim();
+				string expr = BracketHelper.GetBracketContents(code, openIndex, closeIndex).Trim();
 				if (expr.Length > 0)
 				{
 					string[] args = StringFunctions.SplitOutsideBrackets(expr, ',', false);
@@ -1146,10 +1146,10 @@ internal static class DorbevoObjectConversionAssistant
 			{
 				methodOpenParen = code.IndexOf('(', start + methodName.Length);
 			}
-			int methodCloseParen = Grouper.FindGroupEnd(code, methodOpenParen, GroupType.Round);
+			int methodCloseParen = BracketHelper.FindMatchingClose(code, methodOpenParen, BracketType.Round);
 			if (methodCloseParen > -1)
 			{
-				string expr = Grouper.GetGroupContents(code, methodOpenParen, methodCloseParen).Trim();
+				string expr = BracketHelper.GetBracketContents(code, methodOpenParen, methodCloseParen).Trim();
 				if (expr.Length > 0)
 				{
 					string[] args = StringFunctions.SplitOutsideBrackets(expr, ',', false);
@@ -1197,10 +1197,10 @@ internal static class DorbevoObjectConversionAssistant
 		if (start > -1)
 		{
 			int methodOpenParen = code.IndexOf('(', start + objectName.Length + 1 + methodName.Length);
-			int methodCloseParen = Grouper.FindGroupEnd(code, methodOpenParen, GroupType.Round);
+			int methodCloseParen = BracketHelper.FindMatchingClose(code, methodOpenParen, BracketType.Round);
 			if (methodCloseParen > -1)
 			{
-				string expr = Grouper.GetGroupContents(code, methodOpenParen, methodCloseParen).Trim();
+				string expr = BracketHelper.GetBracketContents(code, methodOpenParen, methodCloseParen).Trim();
 				if (expr.Length > 0)
 				{
 					string[] args = StringFunctions.SplitOutsideBrackets(expr, ',', false);
@@ -1247,10 +1247,10 @@ internal static class DorbevoObjectConversionAssistant
 			while ((start = StringFunctions.IndexOfUnqualifiedWord(code, functionName + '(', start + 1, false, matchCase, false)) > -1)
 			{
 				int methodOpenParen = code.IndexOf('(', start);
-				int methodCloseParen = Grouper.FindGroupEnd(code, methodOpenParen, GroupType.Round);
+				int methodCloseParen = BracketHelper.FindMatchingClose(code, methodOpenParen, BracketType.Round);
 				if (methodCloseParen > -1)
 				{
-					string expr = Grouper.GetGroupContents(code, methodOpenParen, methodCloseParen).Trim();
+					string expr = BracketHelper.GetBracketContents(code, methodOpenParen, methodCloseParen).Trim();
 					if ((expr.Length == 0 && argCount == 0) || StringFunctions.SplitOutsideBrackets(expr, ',', false).Length == argCount)
 					{
 						StringFunctions.ReplaceAt(ref code, start, 1 + methodCloseParen - start, expr);
@@ -1269,7 +1269,7 @@ internal static class DorbevoObjectConversionAssistant
 			while (start > 0 && (start = StringFunctions.LastIndexOfInCode(code, functionName + '(', start - 1, false, App.SourceLanguage != CodeLanguage.VBCode)) > -1)
 			{
 				int methodOpenParen = code.IndexOf('(', start);
-				int methodCloseParen = Grouper.FindGroupEnd(code, methodOpenParen, GroupType.Round);
+				int methodCloseParen = BracketHelper.FindMatchingClose(code, methodOpenParen, BracketType.Round);
 				if (methodCloseParen > -1 && code.Length > methodCloseParen + 1 && code[methodCloseParen + 1] == '.')
 				{
 					// When a '.' follows the call, it is wrapped in parentheses so the member
@@ -1281,7 +1281,7 @@ internal static class DorbevoObjectConversionAssistant
 				}
 				else if (App.TargetLanguage != CodeLanguage.CPlusCode)
 				{
-					string methodArgs = Grouper.GetGroupContents(code, methodOpenParen, methodCloseParen).Trim();
+					string methodArgs = BracketHelper.GetBracketContents(code, methodOpenParen, methodCloseParen).Trim();
 					// Parentheses are dropped only for an argument with no top-level operator.
 					// "CInt(x)" becomes "(int)x", but "(a + b)" keeps its parentheses.
 					if (!OperandFinder.HasTopLevelOperator(methodArgs))
@@ -1379,10 +1379,10 @@ internal static class DorbevoObjectConversionAssistant
 			while ((start = StringFunctions.IndexOfUnqualifiedWord(code, functionName + '(', start + 1, false, true, false)) > -1)
 			{
 				int methodOpenParen = code.IndexOf('(', start);
-				int methodCloseParen = Grouper.FindGroupEnd(code, methodOpenParen, GroupType.Round);
+				int methodCloseParen = BracketHelper.FindMatchingClose(code, methodOpenParen, BracketType.Round);
 				if (methodCloseParen != -1)
 				{
-					var value = Grouper.GetGroupContents(code, methodOpenParen, methodCloseParen).Trim();
+					var value = BracketHelper.GetBracketContents(code, methodOpenParen, methodCloseParen).Trim();
 					if (string.IsNullOrEmpty(value))
 					{
 						// Not a match:
@@ -1416,7 +1416,7 @@ internal static class DorbevoObjectConversionAssistant
 			while ((start = StringFunctions.IndexOfUnqualifiedWord(code, Keywords.New + ' ' + typeName + '(', start + 1, false, false, false)) > -1)
 			{
 				int methodOpenParen = code.IndexOf('(', start);
-				int methodCloseParen = Grouper.FindGroupEnd(code, methodOpenParen, GroupType.Round);
+				int methodCloseParen = BracketHelper.FindMatchingClose(code, methodOpenParen, BracketType.Round);
 				if (methodCloseParen != -1 && methodCloseParen + 1 < code.Length)
 				{
 					int operStart, operEnd;
@@ -1440,7 +1440,7 @@ internal static class DorbevoObjectConversionAssistant
 					// group.
 					operEnd = StringFunctions.IndexOfInCode(code, memberName, methodCloseParen) + memberName.Length;
 
-					string value = Grouper.GetGroupContents(code, methodOpenParen, GroupType.Round).Trim();
+					string value = BracketHelper.GetBracketContents(code, methodOpenParen, BracketType.Round).Trim();
 					if (string.IsNullOrEmpty(value))
 					{
 						// Not a match:

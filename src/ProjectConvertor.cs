@@ -674,7 +674,7 @@ internal static class ProjectConvertor {
                     if (line.Length <= extensionPos + 3
                         || (convertProjectReferences && StringFunctions.StartsWith(line.Substring(extensionPos).ToUpper(), ".VBPROJ")
                         || line[extensionPos + 3] != '-' && line[extensionPos + 3] != '.'
-                        && !Identifier.IsIdentifierChar(line[extensionPos + 3]))) {
+                        && !IdentifierHelper.IsIdentifierPart(line[extensionPos + 3]))) {
                         StringFunctions.ReplaceAt(ref line, extensionPos, 3, ".cs");
                     }
                 }
@@ -873,7 +873,7 @@ internal static class ProjectConvertor {
                 while ((extensionPos = StringFunctions.IndexOf(line.ToUpper(), ".VB", extensionPos + 1)) > -1) {
                     if (line.Length <= extensionPos + 3
                         || line[extensionPos + 3] != '-' && line[extensionPos + 3] != '.'
-                        && !Identifier.IsIdentifierChar(line[extensionPos + 3])) {
+                        && !IdentifierHelper.IsIdentifierPart(line[extensionPos + 3])) {
                         StringFunctions.ReplaceAt(ref line, extensionPos, 3, ".cs");
                     }
                 }
@@ -1357,13 +1357,13 @@ e.ProgressPercentage);
             if (searchPos == -1) {
                 break;
             }
-            if (searchPos + 1 < xamlText.Length && Identifier.IsIdentifierChar(xamlText[searchPos + 1])) {
+            if (searchPos + 1 < xamlText.Length && IdentifierHelper.IsIdentifierPart(xamlText[searchPos + 1])) {
                 rootElementPos = searchPos;
             }
         }
         if (rootElementPos > -1) {
             string baseType;
-            string elementName = Identifier.GetLeadingIdentifier(xamlText.Substring(rootElementPos + 1));
+            string elementName = IdentifierHelper.GetLeadingIdentifier(xamlText.Substring(rootElementPos + 1));
             if (elementName.Length > 0) {
                 baseType = XamlTypes.GetTypeName(elementName, 0);
             } else {

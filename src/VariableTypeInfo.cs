@@ -284,7 +284,7 @@ internal class VariableTypeInfo
             frameworkName = Text;
             isFrameworkType = true;
         }
-        else if (Strings.StartsWithOrdinal(Text, "System."))
+        else if (Extensions.StartsWithOrdinal(Text, "System."))
         {
             frameworkName = Text;
             isFrameworkType = true;
@@ -464,7 +464,7 @@ internal class VariableTypeInfo
             {
                 // A collection whose generic text ends in ".Enumerator" is handled as a plain
                 // type. The return skips the indexer branch below.
-                if (Strings.EndsWithOrdinal(GenericText, ".Enumerator"))
+                if (Extensions.EndsWithOrdinal(GenericText, ".Enumerator"))
                 {
                     IsGenericCollection = false;
                     return;
@@ -488,7 +488,7 @@ internal class VariableTypeInfo
             TypeParser.SplitTypeText(Indexers[0].ReturnType, out returnName, out returnGenerics, out returnArray);
             var returnTypeName = TypeNames.ToNetName(returnName);
             // An indexer returning its own type must not create retrievers endlessly.
-            _IsCreatingIndexerType = returnTypeName == ShortName || Strings.EndsWithOrdinal(returnTypeName, "." + ShortName);
+            _IsCreatingIndexerType = returnTypeName == ShortName || Extensions.EndsWithOrdinal(returnTypeName, "." + ShortName);
             try
             {
                 var indexerGenerics = returnGenerics;
@@ -620,7 +620,7 @@ internal class VariableTypeInfo
                 {
                     // For example, d.Keys[2] becomes d.Keys.ElementAtOrDefault(2). The close
                     // bracket is replaced first so the open position stays valid.
-                    if (Strings.StartsWithOrdinal(code.Substring(end), ".Values[") || Strings.StartsWithOrdinal(code.Substring(end), ".Keys["))
+                    if (Extensions.StartsWithOrdinal(code.Substring(end), ".Values[") || Extensions.StartsWithOrdinal(code.Substring(end), ".Keys["))
                     {
                         int openPos = code.IndexOf('[', end);
                         var closePos = BracketHelper.FindMatchingClose(code, openPos, BracketType.Square);
@@ -646,7 +646,7 @@ internal class VariableTypeInfo
                     // A call such as e(3) on a plain enumerable becomes e.ElementAtOrDefault(3).
                     // The length check skips the rewrite when the call's closing bracket is the
                     // last non-space character of the text.
-                    if (end < code.Length && Strings.StartsWithChar(code.Substring(end), '('))
+                    if (end < code.Length && Extensions.StartsWith(code.Substring(end), '('))
                     {
                         int openPos = code.IndexOf('(', end);
                         int closePos = BracketHelper.FindMatchingClose(code, openPos, BracketType.Round);
@@ -823,7 +823,7 @@ internal class VariableTypeInfo
                         // This searches backward from the operator for the text of the operand. A
                         // cast inserted before the usage shifts it, so start and end are moved by
                         // the cast's length.
-                        var operandPos = Strings.LastIndexOfOrdinal(code, previousOperand, operatorPos - 1);
+                        var operandPos = Extensions.LastIndexOfOrdinal(code, previousOperand, operatorPos - 1);
                         code = code.Insert(operandPos, "(decimal)");
                         start += "(decimal)".Length;
                         end = start + usageText.Length;
@@ -851,7 +851,7 @@ internal class VariableTypeInfo
                         {
                             // Only the right-hand operand is cast here, after the usage, so start
                             // and end do not change.
-                            var operandPos = Strings.IndexOfOrdinal(code, nextOperand, operatorPos + 1);
+                            var operandPos = Extensions.IndexOfOrdinal(code, nextOperand, operatorPos + 1);
                             code = code.Insert(operandPos, "(decimal)");
                         }
                     }

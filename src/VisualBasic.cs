@@ -789,7 +789,7 @@ internal static class VisualBasic
         while (indexOfFunction > 0 && (indexOfFunction = Extensions.LastIndexOfOrdinal(newCode, functionNameToCompare + "(", indexOfFunction - 1)) > -1)
         {
             int functionOpenParen = indexOfFunction + functionNameToCompare.Length; // functionOpenParen is the open parenthesis of the function itself.
-            string paramList = NamespaceHelper.GetEntireParameterList(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round).Trim();
+            string paramList = BracketHelper.GetBracketContents(newCode, functionOpenParen, BracketType.Round).Trim();
 
             // An empty call such as "Year()" has nothing to attach the member to and is left
             // unchanged.
@@ -822,7 +822,7 @@ internal static class VisualBasic
                 actualReturnType = VariablesHelper.GetVBDataTypeOfExpression(paramList);
             }
 
-            int paramListCloseParen = NamespaceHelper.GetClosingBracketIndex(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round);
+            int paramListCloseParen = BracketHelper.FindMatchingClose(newCode, functionOpenParen, BracketType.Round);
             // A simple argument of the right type gets the member appended directly, e.g.
             // "Microsoft.VisualBasic.DateAndTime.Year(d)" becomes "d.Year".
             if (parenthesesNotNeeded && actualReturnType == returnType)
@@ -905,7 +905,7 @@ internal static class VisualBasic
             int functionOpenParen = indexOfFunction + functionNameToCompare.Length;
             if (textToAppendAfterCall.Length > 0 || textToAppendToParameters.Length > 0)
             {
-                int paramListCloseParen = NamespaceHelper.GetClosingBracketIndex(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round);
+                int paramListCloseParen = BracketHelper.FindMatchingClose(newCode, functionOpenParen, BracketType.Round);
                 // The text after the call is inserted first, at the close parenthesis + 1, so the
                 // close-parenthesis index is still valid for the parameter rewrite that follows.
                 if (textToAppendAfterCall.Length > 0)
@@ -917,7 +917,7 @@ internal static class VisualBasic
                 {
                     // The parameter list is taken again after the insert; the insertion is after
                     // the close parenthesis, so it does not change the list.
-                    string paramList = NamespaceHelper.GetEntireParameterList(newCode, functionOpenParen, paramListCloseParen).Trim();
+                    string paramList = BracketHelper.GetBracketContents(newCode, functionOpenParen, paramListCloseParen).Trim();
                     StringFunctions.ReplaceAt(ref newCode, functionOpenParen + 1, paramListCloseParen - functionOpenParen - 1,
                         paramList + textToAppendToParameters);
                 }
@@ -954,11 +954,11 @@ internal static class VisualBasic
         while (indexOfFunction > 0 && (indexOfFunction = Extensions.LastIndexOfOrdinal(newCode, "Microsoft.VisualBasic.Conversion.Hex(", indexOfFunction - 1)) > -1)
         {
             int functionOpenParen = indexOfFunction + "Microsoft.VisualBasic.Conversion.Hex".Length; // functionOpenParen is the open parenthesis of the function itself.
-            int paramListCloseParen = NamespaceHelper.GetClosingBracketIndex(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round);
+            int paramListCloseParen = BracketHelper.FindMatchingClose(newCode, functionOpenParen, BracketType.Round);
 
             // Now we need to put a .ToUpper on the end of the long line...
             newCode = newCode.Insert(paramListCloseParen + 1, ".ToUpper()");
-            string paramList = NamespaceHelper.GetEntireParameterList(newCode, functionOpenParen, paramListCloseParen).Trim();
+            string paramList = BracketHelper.GetBracketContents(newCode, functionOpenParen, paramListCloseParen).Trim();
 
             // And then we convert "ABC123" to "System.Convert.ToString(ABC123, 16)".
             string actualTypeOfParamList2 = VariablesHelper.GetActualVBDataType(paramList, true);
@@ -997,8 +997,8 @@ internal static class VisualBasic
         while (indexOfFunction > 0 && (indexOfFunction = Extensions.LastIndexOfOrdinal(newCode, "Microsoft.VisualBasic.Conversion.Oct(", indexOfFunction - 1)) > -1)
         {
             int functionOpenParen = indexOfFunction + "Microsoft.VisualBasic.Conversion.Oct".Length; // functionOpenParen is the open parenthesis of the function itself.
-            int paramListCloseParen = NamespaceHelper.GetClosingBracketIndex(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round);
-            string paramList = NamespaceHelper.GetEntireParameterList(newCode, functionOpenParen, paramListCloseParen).Trim();
+            int paramListCloseParen = BracketHelper.FindMatchingClose(newCode, functionOpenParen, BracketType.Round);
+            string paramList = BracketHelper.GetBracketContents(newCode, functionOpenParen, paramListCloseParen).Trim();
 
             // We convert "ABC123" to "System.Convert.ToString(ABC123, 8)".
             string actualTypeOfParamList2 = VariablesHelper.GetActualVBDataType(paramList, true);
@@ -1040,7 +1040,7 @@ internal static class VisualBasic
         while ((indexOfFunction = StringFunctions.IndexOfUnqualifiedWord(newCode, "Microsoft.VisualBasic.Conversion.Int(", indexOfFunction + 1)) > -1)
         {
             int functionOpenParen = newCode.IndexOf('(', indexOfFunction);
-            int paramListCloseParen = NamespaceHelper.GetClosingBracketIndex(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round);
+            int paramListCloseParen = BracketHelper.FindMatchingClose(newCode, functionOpenParen, BracketType.Round);
             // An unmatched parenthesis stops the whole loop, since no later call can be delimited
             // either.
             if (paramListCloseParen <= -1)
@@ -1055,7 +1055,7 @@ internal static class VisualBasic
                 continue;
             }
 
-            string paramList = NamespaceHelper.GetEntireParameterList(newCode, functionOpenParen, paramListCloseParen).Trim();
+            string paramList = BracketHelper.GetBracketContents(newCode, functionOpenParen, paramListCloseParen).Trim();
             if (paramList.Length > 0)
             {
                 // if there's more than one parameter passed in, we don't do our checks
@@ -1286,7 +1286,7 @@ internal static class VisualBasic
         while ((indexOfFunction = StringFunctions.IndexOfUnqualifiedWord(newCode, "Microsoft.VisualBasic.Conversion.Fix(", indexOfFunction + 1)) > -1)
         {
             int functionOpenParen = newCode.IndexOf('(', indexOfFunction);
-            int paramListCloseParen = NamespaceHelper.GetClosingBracketIndex(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round);
+            int paramListCloseParen = BracketHelper.FindMatchingClose(newCode, functionOpenParen, BracketType.Round);
             // An unmatched parenthesis stops the loop, since no later call can be delimited
             // either.
             if (paramListCloseParen <= -1)
@@ -1294,7 +1294,7 @@ internal static class VisualBasic
                 break;
             }
 
-            string paramList = NamespaceHelper.GetEntireParameterList(newCode, functionOpenParen, paramListCloseParen).Trim();
+            string paramList = BracketHelper.GetBracketContents(newCode, functionOpenParen, paramListCloseParen).Trim();
             if (paramList.Length > 0)
             {
                 // if there's more than one parameter passed in, we don't do our checks
@@ -1371,8 +1371,8 @@ internal static class VisualBasic
             if (indexOfImproperPatternFileGet > -1)
             {
                 int paramListOpenParen = newCode.IndexOf('(', indexOfImproperPatternFileGet);
-                int paramListCloseParen = NamespaceHelper.GetClosingBracketIndex(newCode, paramListOpenParen, GlobalMethods.HowFarToGo.Round);
-                string paramList = NamespaceHelper.GetEntireParameterList(newCode, paramListOpenParen, paramListCloseParen).Trim();
+                int paramListCloseParen = BracketHelper.FindMatchingClose(newCode, paramListOpenParen, BracketType.Round);
+                string paramList = BracketHelper.GetBracketContents(newCode, paramListOpenParen, paramListCloseParen).Trim();
                 if (paramList.Length > 0)
                 {
                     // With three parameters, a string value also gets the fixed-length flag of "false".
@@ -1476,7 +1476,7 @@ internal static class VisualBasic
             (functionToOverloadStart = StringFunctions.IndexOf(codeToModify, "Microsoft.VisualBasic.Strings.InStr(", functionToOverloadStart + 1)) > -1)
         {
             int functionOpenParen = functionToOverloadStart + "Microsoft.VisualBasic.Strings.InStr".Length; // functionOpenParen is the open parenthesis of the function itself.
-            string paramList = NamespaceHelper.GetEntireParameterList(codeToModify, functionOpenParen, GlobalMethods.HowFarToGo.Round).Trim();
+            string paramList = BracketHelper.GetBracketContents(codeToModify, functionOpenParen, BracketType.Round).Trim();
 
             // if there's no param list, go back to the top of the while loop
             if (paramList.Length == 0)
@@ -1491,7 +1491,7 @@ internal static class VisualBasic
                 StringFunctions.IndexOf(splitParamList[splitParamList.Length - 1], "vbBinaryCompare", 0) == -1 &&
                 StringFunctions.IndexOf(splitParamList[splitParamList.Length - 1], "vbTextCompare", 0) == -1)
             {
-                int paramListCloseParen = NamespaceHelper.GetClosingBracketIndex(codeToModify, functionOpenParen, GlobalMethods.HowFarToGo.Round);
+                int paramListCloseParen = BracketHelper.FindMatchingClose(codeToModify, functionOpenParen, BracketType.Round);
                 string paramList2 = paramList + ", " + ConversionHelper.CommentMatchCase;
                 StringFunctions.ReplaceAt(ref codeToModify, functionOpenParen + 1, paramListCloseParen - functionOpenParen - 1, paramList2);
             }
@@ -1523,7 +1523,7 @@ internal static class VisualBasic
         while (newCode.Length > functionStart + 1 && (functionStart = StringFunctions.IndexOf(newCode, functionName + "(", functionStart + 1)) > -1)
         {
             int functionOpenParen = functionStart + functionName.Length;
-            string paramList = NamespaceHelper.GetEntireParameterList(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round).Trim();
+            string paramList = BracketHelper.GetBracketContents(newCode, functionOpenParen, BracketType.Round).Trim();
             // An empty list passes only for functions with no required arguments, such as
             // GetObject.
             if (paramList.Length == 0 && minimumParams > 0)
@@ -1570,7 +1570,7 @@ internal static class VisualBasic
                 }
             }
 
-            int paramListCloseParen = NamespaceHelper.GetClosingBracketIndex(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round);
+            int paramListCloseParen = BracketHelper.FindMatchingClose(newCode, functionOpenParen, BracketType.Round);
             StringFunctions.ReplaceAt(ref newCode, functionOpenParen + 1, paramListCloseParen - functionOpenParen - 1, newParamList);
         }
     }
@@ -1808,10 +1808,10 @@ internal static class VisualBasic
             if (arrowIndex > 0 && StringFunctions.PreviousNonWhitespaceChar(newCode, arrowIndex - 1) == ')')
             {
                 int closeParen = newCode.LastIndexOf(')', arrowIndex - 1);
-                int openParen = NamespaceHelper.GetOpeningBracketIndex(newCode, closeParen, GlobalMethods.HowFarToGo.Round);
+                int openParen = BracketHelper.FindMatchingOpen(newCode, closeParen, BracketType.Round);
                 if (openParen > -1)
                 {
-                    string paramList = NamespaceHelper.GetEntireParameterList(newCode, openParen, closeParen).Trim();
+                    string paramList = BracketHelper.GetBracketContents(newCode, openParen, closeParen).Trim();
                     if (paramList.Length > 0)
                     {
                         foreach (string parameter in StringFunctions.SplitOutsideBrackets(paramList, ',', false))
@@ -2018,7 +2018,7 @@ internal static class VisualBasic
                 if (fileCopyIndex > -1)
                 {
                     int openParen = newCode.IndexOf('(', fileCopyIndex);
-                    int closeParen = NamespaceHelper.GetClosingBracketIndex(newCode, openParen, GlobalMethods.HowFarToGo.Round);
+                    int closeParen = BracketHelper.FindMatchingClose(newCode, openParen, BracketType.Round);
                     if (closeParen > -1)
                     {
                         // ", true" is inserted before the close parenthesis, giving File.Copy's
@@ -2036,10 +2036,10 @@ internal static class VisualBasic
                 if (fileLenIndex > -1)
                 {
                     int openParen = newCode.IndexOf('(', fileLenIndex);
-                    int closeParen = NamespaceHelper.GetClosingBracketIndex(newCode, openParen, GlobalMethods.HowFarToGo.Round);
+                    int closeParen = BracketHelper.FindMatchingClose(newCode, openParen, BracketType.Round);
                     if (closeParen > -1)
                     {
-                        string paramList = NamespaceHelper.GetEntireParameterList(newCode, openParen, closeParen).Trim();
+                        string paramList = BracketHelper.GetBracketContents(newCode, openParen, closeParen).Trim();
                         // FileLen has no direct System.IO call, so it becomes a FileInfo's Length.
                         StringFunctions.ReplaceAt(ref newCode, fileLenIndex, 1 + closeParen - fileLenIndex, "(new System.IO.FileInfo(" + paramList + ")).Length");
                     }
@@ -2143,13 +2143,13 @@ internal static class VisualBasic
                 }
 
                 int openParen = newCode.IndexOf('(', readerIndex);
-                int closeParen = NamespaceHelper.GetClosingBracketIndex(newCode, openParen, GlobalMethods.HowFarToGo.Round);
+                int closeParen = BracketHelper.FindMatchingClose(newCode, openParen, BracketType.Round);
                 if (closeParen <= -1)
                 {
                     continue;
                 }
 
-                string paramList = NamespaceHelper.GetEntireParameterList(newCode, openParen, closeParen).Trim();
+                string paramList = BracketHelper.GetBracketContents(newCode, openParen, closeParen).Trim();
                 if (paramList.Length == 0)
                 {
                     continue;
@@ -2197,13 +2197,13 @@ internal static class VisualBasic
                 }
 
                 int openParen = newCode.IndexOf('(', writerIndex);
-                int closeParen = NamespaceHelper.GetClosingBracketIndex(newCode, openParen, GlobalMethods.HowFarToGo.Round);
+                int closeParen = BracketHelper.FindMatchingClose(newCode, openParen, BracketType.Round);
                 if (closeParen <= -1)
                 {
                     continue;
                 }
 
-                string paramList = NamespaceHelper.GetEntireParameterList(newCode, openParen, closeParen).Trim();
+                string paramList = BracketHelper.GetBracketContents(newCode, openParen, closeParen).Trim();
                 if (paramList.Length == 0)
                 {
                     continue;
@@ -2296,7 +2296,7 @@ internal static class VisualBasic
             (indexOfFunction = StringFunctions.IndexOfUnqualifiedWord(newCode, "Microsoft.VisualBasic.Interaction.Environ(", indexOfFunction + 1)) > -1)
         {
             int functionOpenParen = indexOfFunction + "Microsoft.VisualBasic.Interaction.Environ".Length;
-            string paramList = NamespaceHelper.GetEntireParameterList(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round).Trim();
+            string paramList = BracketHelper.GetBracketContents(newCode, functionOpenParen, BracketType.Round).Trim();
             if (paramList.Length == 0)
             {
                 continue;
@@ -2360,7 +2360,7 @@ internal static class VisualBasic
         }
 
         int functionOpenParen = newCode.IndexOf('(', indexOfFunction);
-        string paramList = NamespaceHelper.GetEntireParameterList(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round).Trim();
+        string paramList = BracketHelper.GetBracketContents(newCode, functionOpenParen, BracketType.Round).Trim();
         if (paramList.Length == 0)
         {
             return;
@@ -2425,7 +2425,7 @@ internal static class VisualBasic
                 break;
         }
 
-        int paramListCloseParen = NamespaceHelper.GetClosingBracketIndex(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round);
+        int paramListCloseParen = BracketHelper.FindMatchingClose(newCode, functionOpenParen, BracketType.Round);
         StringFunctions.ReplaceAt(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction, "System.Windows.Forms.MessageBox.Show(" + newParamList + ")");
     }
 
@@ -2469,12 +2469,12 @@ internal static class VisualBasic
             (indexOfFunction = StringFunctions.IndexOfUnqualifiedWord(newCode, functionNameToCompare + "(", indexOfFunction + 1)) > -1)
         {
             int functionOpenParen = indexOfFunction + functionNameToCompare.Length;
-            string paramList = NamespaceHelper.GetEntireParameterList(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round).Trim();
+            string paramList = BracketHelper.GetBracketContents(newCode, functionOpenParen, BracketType.Round).Trim();
             if (paramList.Length > 0)
             {
                 // Example: "Information.IsNothing(x)" with "null" becomes "(x == null)".
                 string comparison = "(" + paramList + " == " + valueToCompareWith + ")";
-                int paramListCloseParen = NamespaceHelper.GetClosingBracketIndex(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round);
+                int paramListCloseParen = BracketHelper.FindMatchingClose(newCode, functionOpenParen, BracketType.Round);
                 StringFunctions.ReplaceAt(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction, comparison);
             }
         }
@@ -2505,7 +2505,7 @@ internal static class VisualBasic
         while (indexOfFunction > 0 && (indexOfFunction = Extensions.LastIndexOfOrdinal(newCode, "Microsoft.VisualBasic.DateAndTime.DatePart(", indexOfFunction - 1)) > -1)
         {
             int functionOpenParen = indexOfFunction + "Microsoft.VisualBasic.DateAndTime.DatePart".Length; // functionOpenParen is the open parenthesis of the function itself.
-            string paramList = NamespaceHelper.GetEntireParameterList(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round).Trim();
+            string paramList = BracketHelper.GetBracketContents(newCode, functionOpenParen, BracketType.Round).Trim();
 
             // if there's no param list, go back to the top of the while loop
             if (paramList.Length == 0)
@@ -2603,7 +2603,7 @@ internal static class VisualBasic
             }
 
             string paramToUse = paramSplit[1].Trim();
-            int paramListCloseParen = NamespaceHelper.GetClosingBracketIndex(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round);
+            int paramListCloseParen = BracketHelper.FindMatchingClose(newCode, functionOpenParen, BracketType.Round);
             // With a string interval the date argument may also be a string, so one not of Date
             // type is wrapped in Convert.ToDateTime.
             if (withinQuotes && VariablesHelper.GetVBDataTypeOfExpression(paramToUse) != VariablesHelper.VBDataType.Date)
@@ -2644,7 +2644,7 @@ internal static class VisualBasic
         while (indexOfFunction > 0 && (indexOfFunction = Extensions.LastIndexOfOrdinal(newCode, "Microsoft.VisualBasic.DateAndTime.DateAdd(", indexOfFunction - 1)) > -1)
         {
             int functionOpenParen = indexOfFunction + "Microsoft.VisualBasic.DateAndTime.DateAdd".Length; // functionOpenParen is the open parenthesis of the function itself.
-            string paramList = NamespaceHelper.GetEntireParameterList(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round).Trim();
+            string paramList = BracketHelper.GetBracketContents(newCode, functionOpenParen, BracketType.Round).Trim();
 
             // if there's no param list, go back to the top of the while loop
             if (paramList.Length == 0)
@@ -2740,7 +2740,7 @@ internal static class VisualBasic
             }
 
             string paramToUse = paramSplit[2].Trim();
-            int paramListCloseParen = NamespaceHelper.GetClosingBracketIndex(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round);
+            int paramListCloseParen = BracketHelper.FindMatchingClose(newCode, functionOpenParen, BracketType.Round);
             // Example: DateAdd("D", 1, s) with s a string becomes
             // "System.Convert.ToDateTime(s).AddDays(1)".
             if (withinQuotes && VariablesHelper.GetVBDataTypeOfExpression(paramToUse) != VariablesHelper.VBDataType.Date)
@@ -2821,7 +2821,7 @@ internal static class VisualBasic
             while ((indexOfFunction = StringFunctions.IndexOfUnqualifiedWord(codeToModify, "Microsoft.VisualBasic.DateAndTime.DateValue(", indexOfFunction + 1, false, true, false)) > -1)
             {
                 int functionOpenParen = codeToModify.IndexOf('(', indexOfFunction);
-                int paramListCloseParen = NamespaceHelper.GetClosingBracketIndex(codeToModify, functionOpenParen, GlobalMethods.HowFarToGo.Round);
+                int paramListCloseParen = BracketHelper.FindMatchingClose(codeToModify, functionOpenParen, BracketType.Round);
                 if (paramListCloseParen > -1)
                 {
                     // ".Date" is inserted after the close parenthesis before the name is changed,
@@ -3050,7 +3050,7 @@ internal static class VisualBasic
         while ((indexOfFunction = StringFunctions.IndexOfUnqualifiedWord(newCode, "Microsoft.VisualBasic.Conversion.Val(", indexOfFunction + 1, false, false, false)) > -1)
         {
             int functionOpenParen = indexOfFunction + "Microsoft.VisualBasic.Conversion.Val".Length; // functionOpenParen is the open parenthesis of the function itself.
-            string paramList = NamespaceHelper.GetEntireParameterList(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round).Trim();
+            string paramList = BracketHelper.GetBracketContents(newCode, functionOpenParen, BracketType.Round).Trim();
 
             // if there's no param list, go back to the top of the while loop
             if (paramList.Length == 0)
@@ -3107,7 +3107,7 @@ internal static class VisualBasic
         while ((indexOfFunction = StringFunctions.IndexOfUnqualifiedWord(newCode, "Microsoft.VisualBasic.Information.IsNumeric(", indexOfFunction + 1, false, false, false)) > -1)
         {
             int functionOpenParen = indexOfFunction + "Microsoft.VisualBasic.Information.IsNumeric".Length; // functionOpenParen is the open parenthesis of the function itself.
-            string paramList = NamespaceHelper.GetEntireParameterList(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round).Trim();
+            string paramList = BracketHelper.GetBracketContents(newCode, functionOpenParen, BracketType.Round).Trim();
 
             // if there's no param list, go back to the top of the while loop
             if (paramList.Length == 0)
@@ -3164,7 +3164,7 @@ internal static class VisualBasic
         while ((indexOfFunction = StringFunctions.IndexOfUnqualifiedWord(newCode, "Microsoft.VisualBasic.Information.IsDate(", indexOfFunction + 1, false, false, false)) > -1)
         {
             int functionOpenParen = indexOfFunction + "Microsoft.VisualBasic.Information.IsDate".Length; // functionOpenParen is the open parenthesis of the function itself.
-            string paramList = NamespaceHelper.GetEntireParameterList(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round).Trim();
+            string paramList = BracketHelper.GetBracketContents(newCode, functionOpenParen, BracketType.Round).Trim();
 
             // if there's no param list, go back to the top of the while loop
             if (paramList.Length == 0)
@@ -3221,7 +3221,7 @@ internal static class VisualBasic
         while ((indexOfFunction = StringFunctions.IndexOfUnqualifiedWord(newCode, "Microsoft.VisualBasic.DateAndTime.DateDiff(", indexOfFunction + 1, false, false, false)) > -1)
         {
             int functionOpenParen = indexOfFunction + "Microsoft.VisualBasic.DateAndTime.DateDiff".Length; // functionOpenParen is the open parenthesis of the function itself.
-            string paramList = NamespaceHelper.GetEntireParameterList(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round).Trim();
+            string paramList = BracketHelper.GetBracketContents(newCode, functionOpenParen, BracketType.Round).Trim();
 
             // if there's no param list, go back to the top of the while loop
             if (paramList.Length == 0)
@@ -3297,7 +3297,7 @@ internal static class VisualBasic
             }
             newParameterList += ")";
 
-            int paramListCloseParen = NamespaceHelper.GetClosingBracketIndex(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round);
+            int paramListCloseParen = BracketHelper.FindMatchingClose(newCode, functionOpenParen, BracketType.Round);
             StringFunctions.ReplaceAt(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction,
                 HelperClasses.DateHelperClassName + ".DateDiff" + newParameterList);
             CommonConversions.MarkCustomCodeFileToBeAdded(CustomCodeItemsToAdd.DateHelper);

@@ -19,7 +19,7 @@ namespace InstantCSharp
             int startIndex = -1;
             // Replacing one character with one character keeps the length unchanged, so endIndex
             // stays valid and the scan can go on from startIndex + 1.
-            while ((startIndex = Strings.IndexOf(p_line, '(', startIndex + 1, false)) > -1)
+            while ((startIndex = StringFunctions.IndexOfInCode(p_line, '(', startIndex + 1, false)) > -1)
             {
                 int endIndex = BracketHelper.FindMatchingClose(p_line, startIndex, BracketType.Round);
                 if (endIndex > -1)
@@ -146,7 +146,7 @@ namespace InstantCSharp
             var typeArguments = new Dictionary<int, string>();
             // Arguments are matched to parameters by position. Extra arguments are ignored, and
             // missing ones leave their type parameter unset.
-            string[] argumentList = Strings.Split(arguments, ',', false);
+            string[] argumentList = StringFunctions.SplitOutsideBrackets(arguments, ',', false);
             int maxIndex = -1;
 
             for (int i = 0; i < parameters.Count; i++)
@@ -486,7 +486,7 @@ namespace InstantCSharp
                     return str.Substring(start, 1 + end - start);
             }
 
-            if ((start > 0 && Strings.GetPreviousNonSpaceChar(str, start - 1) == '>') || (start == -1 && str.EndsWith(">")))
+            if ((start > 0 && StringFunctions.PreviousNonWhitespaceChar(str, start - 1) == '>') || (start == -1 && str.EndsWith(">")))
             {
                 start = str.IndexOf('<');
                 if (start > -1)
@@ -514,7 +514,7 @@ namespace InstantCSharp
 
             // The split skips commas inside nested brackets, so the index counts top-level
             // arguments only.
-            string[] parts = Strings.Split(withinBrackets, ',', false);
+            string[] parts = StringFunctions.SplitOutsideBrackets(withinBrackets, ',', false);
             if (index < parts.Length)
                 return parts[index].Trim();
 
@@ -557,7 +557,7 @@ namespace InstantCSharp
             var typeArguments = new List<string>();
             string withinBrackets = GetGenericsKey(generics_key);
 
-            foreach (string part in Strings.Split(withinBrackets, ',', false))
+            foreach (string part in StringFunctions.SplitOutsideBrackets(withinBrackets, ',', false))
             {
                 string typeArgument = part.Trim();
                 if (Extensions.StartsWithOrdinal(typeArgument, "Of "))
@@ -579,7 +579,7 @@ namespace InstantCSharp
                     // non-space character. For "(Of ", the inner text keeps "Of ", which does not
                     // change the comma count.
                     string withinBrackets = p_key.Substring(1, p_key.Trim().Length - 2).Trim();
-                    return Strings.Split(withinBrackets, ',', false).Length;
+                    return StringFunctions.SplitOutsideBrackets(withinBrackets, ',', false).Length;
                 }
             }
 
@@ -598,7 +598,7 @@ namespace InstantCSharp
             int startIndex = -1;
             // Removing a key shortens the line, so the position check guards the next search
             // start.
-            while (startIndex < p_line.Length - 1 && (startIndex = Strings.IndexOf(p_line, '<', startIndex + 1, false)) > -1)
+            while (startIndex < p_line.Length - 1 && (startIndex = StringFunctions.IndexOfInCode(p_line, '<', startIndex + 1, false)) > -1)
             {
                 int endIndex = BracketHelper.FindClosingAngleBracket(p_line, startIndex);
                 if (endIndex > -1)
@@ -616,7 +616,7 @@ namespace InstantCSharp
                     // Removal comes after the insertion, which lies beyond endIndex, so startIndex
                     // is still valid.
                     p_line = p_line.Remove(startIndex, 1 + endIndex - startIndex);
-                    Strings.RemoveDoubleSpaces(ref p_line);
+                    StringFunctions.CollapseSpaces(ref p_line);
                 }
             }
         }
@@ -625,7 +625,7 @@ namespace InstantCSharp
         {
             removed_key = "";
 
-            int startIndex = Strings.IndexOf(p_line, '<', 0, false);
+            int startIndex = StringFunctions.IndexOfInCode(p_line, '<', 0, false);
             if (startIndex > -1)
             {
                 int endIndex = BracketHelper.FindClosingAngleBracket(p_line, startIndex);
@@ -641,7 +641,7 @@ namespace InstantCSharp
                     int length = 1 + endIndex - startIndex;
                     removed_key = p_line.Substring(startIndex, length);
                     p_line = p_line.Remove(startIndex, length);
-                    Strings.RemoveDoubleSpaces(ref p_line);
+                    StringFunctions.CollapseSpaces(ref p_line);
                 }
             }
         }
@@ -652,7 +652,7 @@ namespace InstantCSharp
             {
                 int startIndex = -1;
                 while (startIndex < p_line.Length - 1 &&
-                       (startIndex = Strings.IndexOf(p_line, "(Of ", startIndex + 1, false, true, false)) > -1)
+                       (startIndex = StringFunctions.IndexOfInCode(p_line, "(Of ", startIndex + 1, false, true, false)) > -1)
                 {
                     int endIndex = BracketHelper.FindMatchingClose(p_line, startIndex, BracketType.Round);
                     if (endIndex > -1)
@@ -665,7 +665,7 @@ namespace InstantCSharp
                         }
 
                         p_line = p_line.Remove(startIndex, 1 + endIndex - startIndex);
-                        Strings.RemoveDoubleSpaces(ref p_line);
+                        StringFunctions.CollapseSpaces(ref p_line);
                     }
                 }
             }
@@ -677,7 +677,7 @@ namespace InstantCSharp
 
             if (p_line.IndexOf('(') > -1)
             {
-                int startIndex = Strings.IndexOf(p_line, "(Of ", 0, false, true, false);
+                int startIndex = StringFunctions.IndexOfInCode(p_line, "(Of ", 0, false, true, false);
                 if (startIndex > -1)
                 {
                     int endIndex = BracketHelper.FindMatchingClose(p_line, startIndex, BracketType.Round);
@@ -693,7 +693,7 @@ namespace InstantCSharp
                         int length = 1 + endIndex - startIndex;
                         removed_key = p_line.Substring(startIndex, length);
                         p_line = p_line.Remove(startIndex, length);
-                        Strings.RemoveDoubleSpaces(ref p_line);
+                        StringFunctions.CollapseSpaces(ref p_line);
                     }
                 }
             }
@@ -752,14 +752,14 @@ namespace InstantCSharp
                 // Each pass replaces the closing ')' before the opening "(Of ", so the earlier
                 // index stays valid even though the line gets shorter. An unmatched bracket gives
                 // back the input unchanged.
-                while ((startIndex = Strings.IndexOf(converted, "(Of ", startIndex + 1, false,
+                while ((startIndex = StringFunctions.IndexOfInCode(converted, "(Of ", startIndex + 1, false,
                            !(App.SourceCodeType == CodeType.VBCode), false)) > -1)
                 {
                     int endIndex = BracketHelper.FindMatchingClose(converted, startIndex, BracketType.Round);
                     if (endIndex > -1)
                     {
-                        Strings.ReplaceAt(ref converted, endIndex, 1, ">");
-                        Strings.ReplaceAt(ref converted, startIndex, "(Of ".Length, "<");
+                        StringFunctions.ReplaceAt(ref converted, endIndex, 1, ">");
+                        StringFunctions.ReplaceAt(ref converted, startIndex, "(Of ".Length, "<");
                     }
                     else
                         return p_key;
@@ -787,7 +787,7 @@ namespace InstantCSharp
 
                 if (within_brackets.Length > 0)
                 {
-                    string[] parts = Strings.Split(within_brackets, ',', false);
+                    string[] parts = StringFunctions.SplitOutsideBrackets(within_brackets, ',', false);
 
                     if (parts.Length == 1)
                         return parts[0].Trim().TrimEnd(new char[2] { '^', ' ' });
@@ -796,7 +796,7 @@ namespace InstantCSharp
                         return parts[1].Trim().TrimEnd(new char[2] { '^', ' ' });
                 }
             }
-            else if (Strings.StartsWith(p_key, "(Of ", false, false))
+            else if (StringFunctions.StartsWithWord(p_key, "(Of ", false, false))
             {
                 if (p_key[p_key.Length - 1] != ')')
                     return "";
@@ -805,11 +805,11 @@ namespace InstantCSharp
 
                 if (within_brackets.Length > 0)
                 {
-                    string[] parts = Strings.Split(within_brackets, ',', false);
+                    string[] parts = StringFunctions.SplitOutsideBrackets(within_brackets, ',', false);
                     
                     if (parts.Length == 1)
                     {
-                        if (Strings.StartsWith(parts[0].TrimStart(new char[0]), "Of ", false, false))
+                        if (StringFunctions.StartsWithWord(parts[0].TrimStart(new char[0]), "Of ", false, false))
                             return parts[0].Trim().Substring("Of ".Length);
                         else
                             return parts[0].Trim();
@@ -831,7 +831,7 @@ namespace InstantCSharp
 
                 return BracketHelper.GetBracketContents(p_key, 0, BracketType.Angle).Trim();
             }
-            else if (Strings.StartsWith(p_key, "(Of ", false, false))
+            else if (StringFunctions.StartsWithWord(p_key, "(Of ", false, false))
             {
                 if (p_key[p_key.Length - 1] != ')')
                     return "";
@@ -845,7 +845,7 @@ namespace InstantCSharp
 
         internal static string GetInstantCSharpCommentFromLine(string p_line)
         {
-            int startIndex = Strings.IndexOf(p_line, "(" + StaticStrings.InstantCSharpCommentString, 0);
+            int startIndex = StringFunctions.IndexOfInCode(p_line, "(" + StaticStrings.InstantCSharpCommentString, 0);
 
             if (startIndex > -1)
             {
@@ -864,7 +864,7 @@ namespace InstantCSharp
         /// </summary>
         internal static List<string> ParseParameterStr(string str)
         {
-            int startIndex = Strings.IndexOf(str, "(" + StaticStrings.InstantCSharpCommentString, 0, false, false, false);
+            int startIndex = StringFunctions.IndexOfInCode(str, "(" + StaticStrings.InstantCSharpCommentString, 0, false, false, false);
 
             if (startIndex == -1)
                 return null;
@@ -880,20 +880,20 @@ namespace InstantCSharp
             var retParams = new List<string>();
 
             string str_within_bracket = BracketHelper.GetBracketContents(str, startIndex, endIndex);
-            Strings.Replace(ref str_within_bracket, StaticStrings.InstantCSharpCommentString + " ", "", false, false, false);
+            StringFunctions.ReplaceWord(ref str_within_bracket, StaticStrings.InstantCSharpCommentString + " ", "", false, false, false);
 
-            foreach (string str_param in Strings.Split(str_within_bracket, ',', false))
+            foreach (string str_param in StringFunctions.SplitOutsideBrackets(str_within_bracket, ',', false))
             {
                 string formatedParam = str_param.Trim();
 
-                int c = Strings.IndexOfWord(formatedParam, StaticStrings.CheckRefOrOutStr, 0, false, false, false);
+                int c = StringFunctions.IndexOfUnqualifiedWord(formatedParam, StaticStrings.CheckRefOrOutStr, 0, false, false, false);
                 if (c > -1)
                     formatedParam = formatedParam.Substring(0, c).TrimEnd(new char[0]);
 
-                if (Strings.StartsWith(formatedParam, "Out ", false, false))
-                    Strings.ReplaceFirst(ref formatedParam, "Out ", "", false, false, false);
-                else if (Strings.StartsWith(formatedParam, "In ", false, false))
-                    Strings.ReplaceFirst(ref formatedParam, "In ", "", false, false, false);
+                if (StringFunctions.StartsWithWord(formatedParam, "Out ", false, false))
+                    StringFunctions.ReplaceWord(ref formatedParam, "Out ", "", false, false, false);
+                else if (StringFunctions.StartsWithWord(formatedParam, "In ", false, false))
+                    StringFunctions.ReplaceWord(ref formatedParam, "In ", "", false, false, false);
 
                 retParams.Add(formatedParam);
             }
@@ -918,7 +918,7 @@ namespace InstantCSharp
                 parametersConstraints = new Dictionary<string, List<string>>();
                 foreach (string param in parameters)
                 {
-                    int thisStartIndex = Strings.IndexOfWord(str, param + " " + StaticStrings.CheckRefOrOutStr, 0, false, false, false);
+                    int thisStartIndex = StringFunctions.IndexOfUnqualifiedWord(str, param + " " + StaticStrings.CheckRefOrOutStr, 0, false, false, false);
                     if (thisStartIndex > -1)
                     {
                         string basesStr = "";
@@ -926,7 +926,7 @@ namespace InstantCSharp
                         int parenthesesIndex = paramIndex + StaticStrings.CheckRefOrOutStr.Length;
                         // A constraint list in '{...}' may hold several constraints. Otherwise a
                         // single type name is read.
-                        if (Strings.GetNextNonSpaceChar(str, parenthesesIndex) == '{')
+                        if (StringFunctions.NextNonWhitespaceChar(str, parenthesesIndex) == '{')
                         {
                             int curlyIndex = str.IndexOf('{', parenthesesIndex);
                             basesStr = BracketHelper.GetBracketContents(str, curlyIndex, BracketType.Curly).Trim();
@@ -936,7 +936,7 @@ namespace InstantCSharp
 
                         if (basesStr.Length > 0)
                         {
-                            foreach (string baseStr in Strings.Split(basesStr, ',', false))
+                            foreach (string baseStr in StringFunctions.SplitOutsideBrackets(basesStr, ',', false))
                             {
                                 string baseStrTrimmed = baseStr.Trim();
                                 if (baseStrTrimmed != "Class" && baseStrTrimmed != "new" && baseStrTrimmed != "Structure")

@@ -1603,6 +1603,54 @@ internal static class FrameworkTypeInfo
         return false;
     }
 
+    /// <summary>
+    /// What a LINQ extension method returns: the type, its type-parameter text, an array suffix,
+    /// and the index of the source's type argument that the result takes (-1 for none).
+    /// </summary>
+    internal class ExtensionReturnType
+    {
+        internal string MethodName;
+        internal string ReturnType;
+        internal string TypeParameters;
+        internal string ArraySuffix;
+        internal int TypeArgumentIndex;
+
+        internal ExtensionReturnType(string methodName, string returnType, string typeParameters, string arraySuffix, int typeArgumentIndex)
+        {
+            MethodName = methodName;
+            ReturnType = returnType;
+            TypeParameters = typeParameters;
+            ArraySuffix = arraySuffix;
+            TypeArgumentIndex = typeArgumentIndex;
+        }
+    }
+
+    /// <summary>
+    /// The parts of a type's name that GetTypeNameParts keeps per type.
+    /// </summary>
+    private class TypeNameParts
+    {
+        internal string TypeName;
+        internal string TypeParameters;
+        internal string ArraySuffix;
+
+        internal TypeNameParts(string typeName, string typeParameters, string arraySuffix)
+        {
+            TypeName = typeName;
+            TypeParameters = typeParameters;
+            ArraySuffix = arraySuffix;
+        }
+    }
+
+    /// <summary>
+    /// An assembly or project reference that could not be loaded; one of the names is empty.
+    /// </summary>
+    internal class UnresolvedAssembly
+    {
+        internal string AssemblyName = "";
+        internal string ProjectName = "";
+    }
+
     private class LinqMethodArgs
     {
         internal string Name;

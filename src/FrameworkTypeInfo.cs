@@ -1502,7 +1502,7 @@ internal static class FrameworkTypeInfo
 
                     try
                     {
-                        int AppendFormatParamIndex = NumberParser.ToInt32(FirstParam);
+                        int AppendFormatParamIndex = NumberUtilities.ToInt(FirstParam);
                         // Argument 0 is the format string itself, so hole index n maps to
                         // ParamsList[n + 1]; an index past the argument list leaves that hole as
                         // it is.

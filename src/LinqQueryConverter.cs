@@ -1453,7 +1453,7 @@ internal static class LinqQueryConverter
 							// keyword, so the same clause is not found and split again. The extra
 							// 2 covers the characters that sit between the marker and the
 							// indentation in the inserted text.
-							clauseIndex += queryClauseKeywords[keywordIndex].Length + CodeText.LineBreakMarker.Length + 2 + indentation.Length + clauseIndent.Length;
+							clauseIndex += queryClauseKeywords[keywordIndex].Length + StringFunctions.LineBreakMarker.Length + 2 + indentation.Length + clauseIndent.Length;
 						}
 					}
 				}
@@ -1465,7 +1465,7 @@ internal static class LinqQueryConverter
 					// lineIndex + 1 and the clauses end up in their original order.
 					while ((markerIndex = StringFunctions.LastIndexOfInCode(strVB6, StringFunctions.LineBreakMarker, markerIndex - 1, true, true)) > -1)
 					{
-						string clauseLine = strVB6.Substring(markerIndex + CodeText.LineBreakMarker.Length);
+						string clauseLine = strVB6.Substring(markerIndex + StringFunctions.LineBreakMarker.Length);
 						lines.Insert(lineIndex + 1, clauseLine);
 						strVB6 = strVB6.Substring(0, markerIndex);
 						if (Extensions.StartsWithOrdinal(clauseLine.TrimStart(new char[0]), "select "))

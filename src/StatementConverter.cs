@@ -278,7 +278,7 @@ internal static class StatementConverter
                 if (!isKnownModule && (containingNamespace.Length > 0)) {
                     extraUsing = StringFunctions.GetLeadingWhitespace(line) + "using " + containingNamespace + ";";
                 }
-                line = CodeText.CommentOut(Warnings.OriginalLine);
+                line = GlobalMembers.CommentOut(Warnings.OriginalLine);
                 Warnings.Add(WarningKind.CommentedLineSinceCSharpNonAliasedUsingStatementsOnlyOperateOnNamespaces);
             }
         }
@@ -1258,7 +1258,7 @@ internal static class StatementConverter
                                 if (Options.CommentOutUnusedLocals)
                                 {
                                     Warnings.Add(WarningKind.CommentedUnusedLocalVariable);
-                                    line = CodeText.CommentOut(line);
+                                    line = GlobalMembers.CommentOut(line);
                                     return;
                                 }
                                 else if (Options.RemoveUnusedLocals)
@@ -2170,7 +2170,7 @@ internal static class StatementConverter
                                 if (lineText.Length != 0 && !Extensions.StartsWithOrdinal(lineText, TypeNames.CommentPrefix))
                                 {
                                     string comment;
-                                    CodeText.StripComment(ref lineText, out comment);
+                                    GlobalMembers.SplitTrailingComment(ref lineText, out comment);
                                     if (TypeNames.IsLateBoundUse(lineText, name))
                                     {
                                         StringFunctions.ReplaceWord(ref line, Keywords.Object, Keywords.Dynamic, false, false, true);

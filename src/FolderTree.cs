@@ -42,8 +42,8 @@ internal class FolderTree
          AddRootNode();
       }
 
-      string folder = PathHelper.GetDirectoryName(filePath);
-      string fileName = PathHelper.GetFileName(filePath);
+      string folder = System.IO.Path.GetDirectoryName(filePath);
+      string fileName = System.IO.Path.GetFileName(filePath);
 
       if (!folderNodes.ContainsKey(folder))
       {

@@ -57,7 +57,7 @@ internal class RelativeNamespace
 		IsSafe = isSafe;
 
 		// Check for VB .NET type conversion functions
-		if (StringHelperClass.StartsWith(NameToTest, "System.") || NameToTest == "System")
+		if (Extensions.StartsWithOrdinal(NameToTest, "System.") || NameToTest == "System")
 		{
 			IsTypeConversionFunction = true;
 		}

@@ -4,9 +4,9 @@
 internal class ConversionEntry
 {
     internal string Text;
-    internal _g899 Kind;
+    internal PrimitiveType Kind;
     internal bool IsSet;
-    internal ConversionEntry(string text, _g899 kind, bool isSet)
+    internal ConversionEntry(string text, PrimitiveType kind, bool isSet)
     {
         Text = text;
         Kind = kind;

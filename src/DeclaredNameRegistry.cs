@@ -19,13 +19,13 @@ internal class DeclaredNameRegistry
             this.upperCaseNames.Add(name.ToUpper());
         }
         string container;
-        container = _g719._g763;
+        container = PreprocessDirectiveStack.TypeNesting;
         if (container.Length > 0)
         {
             // A name that equals its own container gets no container entry.
             if (container == name)
                 return;
-            if (_g1323._g1328(container, "." + name))
+            if (Extensions.EndsWithOrdinal(container, "." + name))
                 container = container.Substring(0, container.LastIndexOf('.'));
             // The first container recorded for a name is kept, and later declarations of the same
             // name leave it unchanged.

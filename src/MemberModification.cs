@@ -17,8 +17,8 @@ public class MemberModification
 		sName = sMemberName;
 		MigratePropertiesToShortForm = bMigratePropertiesToShortForm;
 		MigrateIndexersToShortForm = bMigrateIndexersToShortForm;
-		Parameters = ListHelperClass.CopyList(oParameters);
-		ParameterTypes = ListHelperClass.CopyList(oParameterTypes);
+		Parameters = CollectionExtensions.Copy(oParameters, null);
+		ParameterTypes = CollectionExtensions.Copy(oParameterTypes, null);
 	}
 
 	public MemberModification _Copy
@@ -26,8 +26,8 @@ public class MemberModification
 		get
 		{
 			MemberModification copy = (MemberModification)MemberwiseClone();
-			copy.Parameters = ListHelperClass.CopyList(Parameters);
-			copy.ParameterTypes = ListHelperClass.CopyList(ParameterTypes);
+			copy.Parameters = CollectionExtensions.Copy(Parameters, null);
+			copy.ParameterTypes = CollectionExtensions.Copy(ParameterTypes, null);
 			return copy;
 		}
 	}

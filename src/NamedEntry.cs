@@ -4,9 +4,9 @@ internal class NamedEntry
     /// <summary>
     /// Value is read from the source once, when constructed, and is not kept in sync.
     /// </summary>
-    public NamedEntry(string name, _g779 source)
+    public NamedEntry(string name, PreprocessDirectiveManager source)
     {
         Name = name;
-        Value = source._g788;
+        Value = source.CurrentCondition;
     }
 }

@@ -21,7 +21,7 @@ class PreprocessDirectiveManager
             m_outerCondition = outerCondition;
             if (m_outerCondition.Length == 0)
                 m_combinedCondition = m_condition;
-            else if (App.toLanguage == ProgrammingLanguage.VBCode)
+            else if (App.TargetLanguageDescription == CodeLanguage.VBCode)
                 m_combinedCondition = m_outerCondition + " AndAlso " + m_condition;
             else
                 m_combinedCondition = m_outerCondition + " && " + m_condition;
@@ -34,7 +34,7 @@ class PreprocessDirectiveManager
                 // MemberwiseClone would share the list of #elif conditions, so the list is copied
                 // to keep the clone independent.
                 ConditionFrame copy = (ConditionFrame)MemberwiseClone();
-                copy.m_elseIfConditions = CloneHelper.Clone<string>(m_elseIfConditions, (Func<string, string>)null);
+                copy.m_elseIfConditions = CollectionExtensions.Copy<string>(m_elseIfConditions, (Func<string, string>)null);
                 return copy;
             }
         }
@@ -53,7 +53,7 @@ class PreprocessDirectiveManager
         /// </summary>
         internal void AddElseIf(string condition)
         {
-            string andOperator = App.toLanguage == ProgrammingLanguage.VBCode ? "AndAlso" : "&&";
+            string andOperator = App.TargetLanguageDescription == CodeLanguage.VBCode ? "AndAlso" : "&&";
             // Conditions that contain spaces are put in parentheses, so the surrounding && or Not
             // applies to the whole condition.
             string conditionText = condition.IndexOf(' ') > -1 ? "(" + condition + ")" : condition;
@@ -72,7 +72,7 @@ class PreprocessDirectiveManager
         {
             if (m_outerCondition.Length == 0)
                 m_combinedCondition = NegatedConditions;
-            else if (App.toLanguage == ProgrammingLanguage.VBCode)
+            else if (App.TargetLanguageDescription == CodeLanguage.VBCode)
                 m_combinedCondition = m_outerCondition + " AndAlso " + NegatedConditions;
             else
                 m_combinedCondition = m_outerCondition + " && " + NegatedConditions;
@@ -83,7 +83,7 @@ class PreprocessDirectiveManager
             get
             {
                 string andOperator, notOperator;
-                if (App.toLanguage == ProgrammingLanguage.VBCode)
+                if (App.TargetLanguageDescription == CodeLanguage.VBCode)
                 {
                     andOperator = "AndAlso";
                     notOperator = "Not";
@@ -133,21 +133,21 @@ class PreprocessDirectiveManager
             PreprocessDirectiveManager copy = (PreprocessDirectiveManager)MemberwiseClone();
             // Each frame is cloned as well, so a copied manager can take different branches
             // without changing this one.
-            copy.m_conditions = CloneHelper.Clone<ConditionFrame>(m_conditions, frame => frame.Clone);
+            copy.m_conditions = CollectionExtensions.Copy<ConditionFrame>(m_conditions, frame => frame.Clone);
             return copy;
         }
     }
 
     internal void ProcessDirective(string line)
     {
-        bool isVB = App.toLanguage == ProgrammingLanguage.VBCode;
+        bool isVB = App.TargetLanguageDescription == CodeLanguage.VBCode;
         string trimmedLine = line.TrimStart();
 
-        if ((!isVB && StringHelper.StartsWithOrdinal(trimmedLine, "#if ")) || (isVB && StringHelper.StartsWithOrdinal(trimmedLine, "#If ")))
+        if ((!isVB && Extensions.StartsWithOrdinal(trimmedLine, "#if ")) || (isVB && Extensions.StartsWithOrdinal(trimmedLine, "#If ")))
         {
             // "#if " and "#If " have the same length, so one Substring call serves both languages.
             string condition = trimmedLine.Substring("#if ".Length).Trim();
-            if (isVB && StringHelper.EndsWithOrdinal(condition, " Then"))
+            if (isVB && Extensions.EndsWithOrdinal(condition, " Then"))
                 condition = condition.Substring(0, condition.Length - " Then".Length);
 
             // The outer condition is the enclosing frame's combined text, so a nested #if carries
@@ -155,7 +155,7 @@ class PreprocessDirectiveManager
             string outerCondition = m_conditions.Count == 0 ? "" : m_conditions.Peek().m_combinedCondition;
             m_conditions.Push(new ConditionFrame(condition, outerCondition));
         }
-        else if (!isVB && StringHelper.StartsWithOrdinal(trimmedLine, "#elif "))
+        else if (!isVB && Extensions.StartsWithOrdinal(trimmedLine, "#elif "))
         {
             string condition = trimmedLine.Substring("#elif ".Length).Trim();
             // Directives with no open #if are ignored, which keeps the stack from going below
@@ -163,10 +163,10 @@ class PreprocessDirectiveManager
             if (m_conditions.Count > 0)
                 m_conditions.Peek().AddElseIf(condition);
         }
-        else if (isVB && StringHelper.StartsWithOrdinal(trimmedLine, "#ElseIf "))
+        else if (isVB && Extensions.StartsWithOrdinal(trimmedLine, "#ElseIf "))
         {
             string condition = trimmedLine.Substring("#ElseIf ".Length).Trim();
-            if (StringHelper.EndsWithOrdinal(condition, " Then"))
+            if (Extensions.EndsWithOrdinal(condition, " Then"))
                 condition = condition.Substring(0, condition.Length - " Then".Length);
             if (m_conditions.Count > 0)
                 m_conditions.Peek().AddElseIf(condition);

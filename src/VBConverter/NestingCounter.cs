@@ -31,7 +31,7 @@ namespace VBConverter
             {
                 // The level is released at its current depth before the decrement, so the release
                 // sees the level being closed.
-                Converter.ReleaseNestingLevel(count);
+                GlobalVars.RemoveLocalsFromLevel(count);
                 count--;
             }
         }

@@ -21,7 +21,7 @@ namespace Com.LorriVik
             TypeName = typeName;
             // IsObjectType is worked out once from typeName when the entry is created. Assigning
             // TypeName later does not update it.
-            IsObjectType = _g903._g941(TypeName) == _g899.Object;
+            IsObjectType = TypeInference.GetDataType(TypeName) == PrimitiveType.Object;
             Level = level;
             Enabled = enabled;
         }

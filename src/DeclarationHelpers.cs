@@ -8,7 +8,7 @@ internal static class DeclarationHelpers
      internal static bool StartsWithDeclarationKeyword(string line)
      {
           var trimmed = line.TrimStart();
-          return _g1323._g1327(trimmed, ElvaLin_g2160.ElvaLin_g2300 + " ") || _g1323._g1327(trimmed, ElvaLin_g2160._g2303 + " ") || _g1323._g1327(trimmed, ElvaLin_g2160._g2302 + " ") || _g1323._g1327(trimmed, ElvaLin_g2160.ElvaLin_g2265 + " ");
+          return Extensions.StartsWithOrdinal(trimmed, Keywords.Private + " ") || Extensions.StartsWithOrdinal(trimmed, Keywords.Public + " ") || Extensions.StartsWithOrdinal(trimmed, Keywords.Protected + " ") || Extensions.StartsWithOrdinal(trimmed, Keywords.Internal + " ");
      }
 
      /// <summary>
@@ -17,67 +17,67 @@ internal static class DeclarationHelpers
      /// </summary>
      internal static bool IsDeclarationModifier(string word)
      {
-          return word == ElvaLin_g2160._g2303 || word == ElvaLin_g2160.ElvaLin_g2300 || word == ElvaLin_g2160.ElvaLin_g2265 || word == ElvaLin_g2160._g2302 || word == ElvaLin_g2160._g2302 + " " + ElvaLin_g2160.ElvaLin_g2265 || word == ElvaLin_g2160.ElvaLin_g2265 + " " + ElvaLin_g2160._g2302;
+          return word == Keywords.Public || word == Keywords.Private || word == Keywords.Internal || word == Keywords.Protected || word == Keywords.Protected + " " + Keywords.Internal || word == Keywords.Internal + " " + Keywords.Protected;
      }
 
      /// <summary>
-     /// Returns source text, not a value. Types that _g1008._g1024 accepts short-circuit to "0"
+     /// Returns source text, not a value. Types that TypeInference.IsIntegralType accepts short-circuit to "0"
      /// before the switch.
      /// </summary>
-     internal static string GetDefaultValue(_g1004 type)
+     internal static string GetDefaultValue(PrimitiveType type)
      {
 
-          if (_g1008._g1024(type))
+          if (TypeInference.IsIntegralType(type))
                return "0";
 
           else
                switch (type)
                {
-                    case _g1004.String:
+                    case PrimitiveType.String:
                          {
-                              return ElvaLin_g2160.ElvaLin_g2285;
+                              return Keywords.Null;
                          }
-                    case _g1004.Double:
-                         {
-                              return "0";
-                         }
-                    case _g1004.Float:
+                    case PrimitiveType.Double:
                          {
                               return "0";
                          }
-                    case _g1004.Boolean:
+                    case PrimitiveType.Float:
+                         {
+                              return "0";
+                         }
+                    case PrimitiveType.Boolean:
                          {
                               return "false";
                          }
-                    case _g1004.Object:
+                    case PrimitiveType.Object:
                          {
-                              return ElvaLin_g2160.ElvaLin_g2285;
+                              return Keywords.Null;
                          }
-                    case _g1004.Char:
+                    case PrimitiveType.Char:
                          {
                               // Produces the four characters '\0', a char literal with value zero.
                               return "\'\\0\'";
                          }
-                    case _g1004.Decimal:
+                    case PrimitiveType.Decimal:
                          {
                               return "0";
                          }
-                    case _g1004.Date:
+                    case PrimitiveType.Date:
                          {
                               return "default(System.DateTime)";
                          }
-                    case _g1004.IntPtr:
+                    case PrimitiveType.IntPtr:
                          {
                               return "System.IntPtr.Zero";
                          }
-                    case _g1004.UIntPtr:
+                    case PrimitiveType.UIntPtr:
                          {
                               return "System.UIntPtr.Zero";
                          }
                     default:
                          {
 
-                              return ElvaLin_g2160.ElvaLin_g2285;
+                              return Keywords.Null;
                          }
                }
      }
@@ -90,63 +90,63 @@ internal static class DeclarationHelpers
      internal static string GetDefaultValue(string typeName, string typeArguments, bool nullForUnknown)
      {
           {
-               if (_g1008._g1024(typeName))
+               if (TypeInference.IsIntegralType(typeName))
                     return "0";
 
                switch (typeName)
                {
                     case "string":
                     case "System.String":
-                         return GetDefaultValue(_g1004.String);
+                         return GetDefaultValue(PrimitiveType.String);
                     case "bool":
                     case "System.Boolean":
-                         return GetDefaultValue(_g1004.Boolean);
+                         return GetDefaultValue(PrimitiveType.Boolean);
                     case "double":
                     case "System.Double":
-                         return GetDefaultValue(_g1004.Double);
+                         return GetDefaultValue(PrimitiveType.Double);
                     case "object":
                     case "System.Object":
-                         return GetDefaultValue(_g1004.Object);
+                         return GetDefaultValue(PrimitiveType.Object);
                     case "decimal":
                     case "System.Decimal":
-                         return GetDefaultValue(_g1004.Decimal);
+                         return GetDefaultValue(PrimitiveType.Decimal);
                     case "float":
                     case "System.Single":
-                         return GetDefaultValue(_g1004.Float);
+                         return GetDefaultValue(PrimitiveType.Float);
                     case "char":
                     case "System.Char":
-                         return GetDefaultValue(_g1004.Char);
+                         return GetDefaultValue(PrimitiveType.Char);
                     case "DateTime":
                     case "System.DateTime":
-                         return GetDefaultValue(_g1004.Date);
+                         return GetDefaultValue(PrimitiveType.Date);
                     case "IntPtr":
                     case "System.IntPtr":
-                         return GetDefaultValue(_g1004.IntPtr);
+                         return GetDefaultValue(PrimitiveType.IntPtr);
                     case "UIntPtr":
                     case "System.UIntPtr":
-                         return GetDefaultValue(_g1004.UIntPtr);
+                         return GetDefaultValue(PrimitiveType.UIntPtr);
                     default:
                          if (nullForUnknown)
-                              return ElvaLin_g2160.ElvaLin_g2285;
+                              return Keywords.Null;
 
                          break;
                }
 
                // The name "Nullable" is excluded here, so it never gets a "new ...()" default from
                // this rule.
-               if (ElvaLin_g295._g89(typeName) && typeName != "Nullable")
+               if (CodeDetailsPass.IsStructure(typeName) && typeName != "Nullable")
                     return "new " + typeName + typeArguments + "()";
 
-               if (_g1999._g86(typeName))
+               if (CodeDetailsPass.IsEnum(typeName))
                     return "0";
 
-               var td = new _g472(typeName, typeArguments);
+               var td = new IndexPairs(typeName, typeArguments);
                // A non-negative index from either field leads to the default-expression form;
                // otherwise the object literal is used.
-               if (td._g273 > -1 | td._g473 > -1)
-                    return ElvaLin_g2160._g2201 + "(" + typeName + ")";
+               if (td.PrimaryStart > -1 | td.SecondaryStart > -1)
+                    return Keywords.Default + "(" + typeName + ")";
                else
-                    return ElvaLin_g2160.ElvaLin_g2285;
+                    return Keywords.Null;
           }
      }
 }

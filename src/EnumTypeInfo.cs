@@ -1,7 +1,7 @@
 /// <summary>
 /// Enum details recorded for later lookup by full name and type parameter count.
 /// </summary>
-internal class EnumTypeInfo : _g1408
+internal class EnumTypeInfo : ITypeTraits
 {
 	internal string Name;
 	internal string FullName;
@@ -17,7 +17,7 @@ internal class EnumTypeInfo : _g1408
 		this.Name = name;
 
 		// The full name uses the namespace current at creation, e.g. "N" and "E" give "N.E".
-		string currentNamespace = _g719._g769;
+		string currentNamespace = PreprocessDirectiveStack.TypeAndNamespaceNesting;
 
 		if (currentNamespace.Length > 0)
 		{
@@ -36,7 +36,7 @@ internal class EnumTypeInfo : _g1408
 		this.Members = members;
 	}
 
-	int _g1408.TypeParams
+	int ITypeTraits.TypeParams
 	{
 		get
 		{
@@ -44,7 +44,7 @@ internal class EnumTypeInfo : _g1408
 		}
 	}
 
-	string _g1408.FullyQualifiedName
+	string ITypeTraits.FullyQualifiedName
 	{
 		get
 		{

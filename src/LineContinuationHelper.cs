@@ -42,7 +42,7 @@ internal static class LineContinuationHelper
             case ',':
             case '.':
 
-                if (_g1332._g1354(line.Trim(), "."))
+                if (StringFunctions.ContainsCharNotIn(line.Trim(), "."))
                     return true;
 
                 return false;
@@ -53,9 +53,9 @@ internal static class LineContinuationHelper
             case '+':
 
                 // operator intended for string concatenation
-                if (lineIndex + 1 < lines.Count && _g1323.Copyright_LorriVik_g1325(lines[lineIndex + 1].TrimStart(), '"') && !Copyright_LorriVik_g1840.Copyright_LorriVik_g1865(line.Trim(), true) &&
-                    !_g1332._g1344(line.TrimStart(), Copyright_LorriVik_g2160._g2272) && !_g1332._g1344(line.TrimStart(), Copyright_LorriVik_g2160._g2273) &&
-                    !_g144._g152(line, line.Length - 1, _g143.Round)) // match round paren pair
+                if (lineIndex + 1 < lines.Count && Extensions.StartsWith(lines[lineIndex + 1].TrimStart(), '"') && !CSharpMethods.IsBlockStart(line.Trim(), true) &&
+                    !StringFunctions.StartsWithWord(line.TrimStart(), Keywords.LoopUntil) && !StringFunctions.StartsWithWord(line.TrimStart(), Keywords.LoopWhile) &&
+                    !BracketHelper.IsInsideBrackets(line, line.Length - 1, BracketType.Round)) // match round paren pair
                     return false;
 
                 return true;
@@ -66,9 +66,9 @@ internal static class LineContinuationHelper
                 if (line.Length < 2 || char.IsWhiteSpace(line[line.Length - 2]) || line[line.Length - 2] == '"')
                 {
                     // operator intended for string concatenation
-                    if (lineIndex + 1 < lines.Count && _g1323.Copyright_LorriVik_g1325(lines[lineIndex + 1].TrimStart(), '"') && !Copyright_LorriVik_g1840.Copyright_LorriVik_g1865(line.Trim(), true) &&
-                        !_g1332._g1344(line.TrimStart(), Copyright_LorriVik_g2160._g2272) && !_g1332._g1344(line.TrimStart(), Copyright_LorriVik_g2160._g2273) &&
-                        !_g144._g152(line, line.Length - 1, _g143.Round)) // match round paren pair
+                    if (lineIndex + 1 < lines.Count && Extensions.StartsWith(lines[lineIndex + 1].TrimStart(), '"') && !CSharpMethods.IsBlockStart(line.Trim(), true) &&
+                        !StringFunctions.StartsWithWord(line.TrimStart(), Keywords.LoopUntil) && !StringFunctions.StartsWithWord(line.TrimStart(), Keywords.LoopWhile) &&
+                        !BracketHelper.IsInsideBrackets(line, line.Length - 1, BracketType.Round)) // match round paren pair
                         return false;
 
                     return true;
@@ -97,11 +97,11 @@ internal static class LineContinuationHelper
             case '>':
 
                 // XML attribute
-                if (_g1323.Copyright_LorriVik_g1325(line.TrimStart(), '<'))
+                if (Extensions.StartsWith(line.TrimStart(), '<'))
                 {
                     // Attribute lines starting with '<' set attributeContinuation so the caller
                     // can join the attribute to the declaration that follows.
-                    if (_g1332._g1374(line, "Assembly:", 0) == -1 && _g1332._g1374(line, "Module:", 0) == -1) // the Assembly or Module attribute is handled elsewhere
+                    if (StringFunctions.IndexOfInCode(line, "Assembly:", 0) == -1 && StringFunctions.IndexOfInCode(line, "Module:", 0) == -1) // the Assembly or Module attribute is handled elsewhere
                     {
                         attributeContinuation = true;
 
@@ -112,11 +112,11 @@ internal static class LineContinuationHelper
                 {
                     // A '>' preceded by '/' or '%' closes an XML element or ASP tag and does not
                     // continue the line.
-                    charBeforeBefore = _g1332.Copyright_LorriVik_g1390(line, line.Length - 2); // XML '/>' - modified for '%>' ASP tags
+                    charBeforeBefore = StringFunctions.PreviousNonWhitespaceChar(line, line.Length - 2); // XML '/>' - modified for '%>' ASP tags
 
                     if (charBeforeBefore != '/' && charBeforeBefore != '%')
                     {
-                        trailingParensIndex = _g144.Copyright_LorriVik_g150(line, line.Length - 1, _g143.Angle);
+                        trailingParensIndex = BracketHelper.FindMatchingOpen(line, line.Length - 1, BracketType.Angle);
 
                         // No matching '<' means this '>' is a comparison operator left dangling at
                         // the end of the line.
@@ -125,13 +125,13 @@ internal static class LineContinuationHelper
                         else if (trailingParensIndex == line.Length - 2)
                             return true; // covers cases like: 1 > 0 , the 1 > would be cut off and moved onto the next line
 
-                        charAfter = _g1332._g1388(line, trailingParensIndex + 1);
+                        charAfter = StringFunctions.NextNonWhitespaceChar(line, trailingParensIndex + 1);
 
                         // A closing angle bracket followed by '%' or '/', or preceded by '.' or
                         // '=', is markup or a member access rather than an operator, so the line
                         // does not continue here.
                         if (charAfter == '%' || charAfter == '/') { }
-                        else if ((charBefore = _g1332.Copyright_LorriVik_g1390(line, trailingParensIndex - 1)) == '.' || charBefore == '=') { }
+                        else if ((charBefore = StringFunctions.PreviousNonWhitespaceChar(line, trailingParensIndex - 1)) == '.' || charBefore == '=') { }
                         else
                             return true; // at this point, don't need to check for StartAngleBracket
                     }
@@ -141,27 +141,27 @@ internal static class LineContinuationHelper
         }
 
         // example: if val < 5 Or
-        if (_g1332.Copyright_LorriVik_g1345(line, Copyright_LorriVik_g2160.Copyright_LorriVik_g2290) && !_g1332.Copyright_LorriVik_g1345(line, "." + Copyright_LorriVik_g2160.Copyright_LorriVik_g2290) ||
-            (_g1332.Copyright_LorriVik_g1345(line, Copyright_LorriVik_g2160._g2291) && !_g1332.Copyright_LorriVik_g1345(line, "." + Copyright_LorriVik_g2160._g2291) ||
-            (_g1332.Copyright_LorriVik_g1345(line, Copyright_LorriVik_g2160._g2183) && !_g1332.Copyright_LorriVik_g1345(line, "." + Copyright_LorriVik_g2160._g2183) ||
-            (_g1332.Copyright_LorriVik_g1345(line, Copyright_LorriVik_g2160._g2184) && !_g1332.Copyright_LorriVik_g1345(line, "." + Copyright_LorriVik_g2160._g2184) ||
-            (_g1332.Copyright_LorriVik_g1345(line, "XOr") && !_g1332.Copyright_LorriVik_g1345(line, ".Xor") ||
-            (_g1332.Copyright_LorriVik_g1345(line, Copyright_LorriVik_g2160._g2267) && !_g1332.Copyright_LorriVik_g1345(line, "." + Copyright_LorriVik_g2160._g2267) ||
-            (_g1332.Copyright_LorriVik_g1345(line, Copyright_LorriVik_g2160._g2266) && !_g1332.Copyright_LorriVik_g1345(line, "." + Copyright_LorriVik_g2160._g2266) ||
-            (_g1332.Copyright_LorriVik_g1345(line, "In") && !_g1332.Copyright_LorriVik_g1345(line, ".In") ||
-            (_g1332.Copyright_LorriVik_g1345(line, "Mod") && !_g1332.Copyright_LorriVik_g1345(line, ".Mod") ||
-            _g1332.Copyright_LorriVik_g1345(line, "Like") && !_g1332.Copyright_LorriVik_g1345(line, ".Like"))))))))))
+        if (StringFunctions.EndsWithWord(line, Keywords.Or) && !StringFunctions.EndsWithWord(line, "." + Keywords.Or) ||
+            (StringFunctions.EndsWithWord(line, Keywords.OrElse) && !StringFunctions.EndsWithWord(line, "." + Keywords.OrElse) ||
+            (StringFunctions.EndsWithWord(line, Keywords.And) && !StringFunctions.EndsWithWord(line, "." + Keywords.And) ||
+            (StringFunctions.EndsWithWord(line, Keywords.AndAlso) && !StringFunctions.EndsWithWord(line, "." + Keywords.AndAlso) ||
+            (StringFunctions.EndsWithWord(line, "XOr") && !StringFunctions.EndsWithWord(line, ".Xor") ||
+            (StringFunctions.EndsWithWord(line, Keywords.Is) && !StringFunctions.EndsWithWord(line, "." + Keywords.Is) ||
+            (StringFunctions.EndsWithWord(line, Keywords.IsNot) && !StringFunctions.EndsWithWord(line, "." + Keywords.IsNot) ||
+            (StringFunctions.EndsWithWord(line, "In") && !StringFunctions.EndsWithWord(line, ".In") ||
+            (StringFunctions.EndsWithWord(line, "Mod") && !StringFunctions.EndsWithWord(line, ".Mod") ||
+            StringFunctions.EndsWithWord(line, "Like") && !StringFunctions.EndsWithWord(line, ".Like"))))))))))
             return true;
 
         // need this condition for queries, etc.
-        if (lineIndex + 1 < lines.Count && (indexAfter = _g943._g971(lines, lineIndex + 1)) > -1)
+        if (lineIndex + 1 < lines.Count && (indexAfter = GlobalMembers.GetNextCodeLineIndex(lines, lineIndex + 1)) > -1)
         {
             // The lookahead below uses indexAfter, the next line found from lineIndex + 1, not
             // necessarily the adjacent one.
             @break = false;
 
             // "For Each" converted to "foreach" needs to be on its own line
-            if (_g1323._g1327(line.TrimStart(), "For Each") && (lines[indexAfter].Trim() == "In" || _g1323._g1327(lines[indexAfter].TrimStart(), "In ")))
+            if (Extensions.StartsWithOrdinal(line.TrimStart(), "For Each") && (lines[indexAfter].Trim() == "In" || Extensions.StartsWithOrdinal(lines[indexAfter].TrimStart(), "In ")))
             {
                 @break = true;
             }
@@ -174,32 +174,32 @@ internal static class LineContinuationHelper
                 // >, ), {, } intended as expression terminator (for initializers, etc...)
                 if (charStartChar == ')' || (charStartChar == '>' && !ignoreClosingBrackets) || (charStartChar == '{' && !ignoreClosingBrackets) || charStartChar == '}' && !ignoreClosingBrackets)
                     @break = true;
-                else if (_g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2253, 0) > -1 && !_g1332._g1344(line.TrimStart(), Copyright_LorriVik_g2160._g2253) ||
-                    _g1332.Copyright_LorriVik_g1375(line, Copyright_LorriVik_g2160._g2161, 0) > -1 && !_g1332._g1344(line.TrimStart(), Copyright_LorriVik_g2160._g2161))
+                else if (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.From, 0) > -1 && !StringFunctions.StartsWithWord(line.TrimStart(), Keywords.From) ||
+                    StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Aggregate, 0) > -1 && !StringFunctions.StartsWithWord(line.TrimStart(), Keywords.Aggregate))
                 {
                     // This keyword on the current line stops query continuation outright, even if
                     // the next line looks like a query.
-                    if (_g1332.Copyright_LorriVik_g1345(line, Copyright_LorriVik_g2160._g2326))
+                    if (StringFunctions.EndsWithWord(line, Keywords.Then))
                         return false;
 
-                    lastIdentifier = _g526._g532(line);
-                    isLastIdentifier = lastIdentifier.Length > 0 && _g548._g553(lastIdentifier);
-                    nextIdentifier = _g526.Copyright_LorriVik_g535(lines[indexAfter]);
+                    lastIdentifier = IdentifierHelper.GetTrailingQualifiedIdentifier(line);
+                    isLastIdentifier = lastIdentifier.Length > 0 && Copyright_LorriVik.C_Sharp_Keywords.IsVisualBasicKeyword(lastIdentifier);
+                    nextIdentifier = IdentifierHelper.GetLeadingQualifiedIdentifier(lines[indexAfter]);
 
                     // the last identifier is a query keyword that continues onto the next line
                     if (isLastIdentifier && lastIdentifier != "Distinct" && lastIdentifier != "Ascending" && lastIdentifier != "Descending" && lastIdentifier != "Count" &&
                         lastIdentifier != "Order" && lastIdentifier != "Sum" && lastIdentifier != "Average" && lastIdentifier != "Max" && lastIdentifier != "Min" &&
-                        (lastIdentifier != "Group" || (nextIdentifier.Length > 0 && _g548._g553(nextIdentifier))))
+                        (lastIdentifier != "Group" || (nextIdentifier.Length > 0 && Copyright_LorriVik.C_Sharp_Keywords.IsVisualBasicKeyword(nextIdentifier))))
                     {
                         @break = true;
                         queryContinuation = true;
                     }
                     // the next line starts with a query keyword
-                    else if (nextIdentifier.Length > 0 && _g548._g553(nextIdentifier))
+                    else if (nextIdentifier.Length > 0 && Copyright_LorriVik.C_Sharp_Keywords.IsVisualBasicKeyword(nextIdentifier))
                     {
                         // "Select Case" opens a statement block, not a query Select, so it must
                         // not be joined to the previous line.
-                        if (nextIdentifier != "Select" || !_g1323._g1327(lines[indexAfter].TrimStart(), "Select Case"))
+                        if (nextIdentifier != "Select" || !Extensions.StartsWithOrdinal(lines[indexAfter].TrimStart(), "Select Case"))
                         {
                             // 'While' only continues the query after 'Take' or 'Skip'
                             if (nextIdentifier != "While" || lastIdentifier == "Take" || lastIdentifier == "Skip")

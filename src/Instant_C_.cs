@@ -38,7 +38,7 @@ static class DorbevoLambdaDeclarationCollector
     {
         if (StringFunctions.EndsWith(line, ')'))
         {
-            int pos = BracketHelper.FindMatchingOpening(line, line.Length - 1, BracketType.Round);
+            int pos = BracketHelper.FindMatchingOpen(line, line.Length - 1, BracketType.Round);
             if (pos > 0)
             {
                 string prevPart = line.Substring(0, pos).TrimEnd();
@@ -142,7 +142,7 @@ static class DorbevoLambdaDeclarationCollector
         int index = mainResult.Length;
         // Searches backward from the end, so the last token in the text is handled first. Each
         // pass starts one character before the previous match, and index never grows.
-        while ((index = StringFunctions.LastIndexOf(mainResult, lambdaToken, index - 1)) > -1)
+        while ((index = Extensions.LastIndexOfOrdinal(mainResult, lambdaToken, index - 1)) > -1)
         {
             string lambdaNumAsString = IdentifierHelper.GetLeadingIdentifier(mainResult.Substring(index));
             if (lambdaNumAsString.Length > 0)
@@ -178,7 +178,7 @@ static class DorbevoLambdaDeclarationCollector
                     }
                     ConvertLambdas(lambdaLines, options);
                     // The braces take the indentation of the main text that preceded the token.
-                    string currentIndent = StringFunctions.GetIndentation(mainResult);
+                    string currentIndent = StringFunctions.GetLeadingWhitespace(mainResult);
                     lambdaLines.Insert(0, currentIndent + "{");
                     lambdaLines.Add(currentIndent + "}");
                     if (subLine.Length > 0)
@@ -205,7 +205,7 @@ static class DorbevoLambdaDeclarationCollector
         {
             if (mainResult.Length > 0)
             {
-                result.Append(DorbevoStringHelper.CRLF + mainResult);
+                result.Append(StringFunctions.NewLine + mainResult);
             }
 
             while (lambdaLineStack.Count > 0)
@@ -215,7 +215,7 @@ static class DorbevoLambdaDeclarationCollector
                 List<string> lineList = lambdaLineStack.Pop();
                 for (int i = 0; i < lineList.Count; i++)
                 {
-                    result.Append(DorbevoStringHelper.CRLF + lineList[i]);
+                    result.Append(StringFunctions.NewLine + lineList[i]);
                 }
             }
             return true;
@@ -232,7 +232,7 @@ static class DorbevoLambdaDeclarationCollector
             string conversionSourceLine = conversionSourceLines[i];
             if (i > 0)
             {
-                conversionSource += DorbevoStringHelper.CRLF;
+                conversionSource += StringFunctions.NewLine;
             }
             conversionSource += conversionSourceLine;
         }

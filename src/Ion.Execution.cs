@@ -983,7 +983,7 @@ internal static class CodeDetailsPass
                             {
                             }
                         }
-                        else if (passKind == ReferenceLoadStage.Types)
+                        else if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                         {
                             if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
                             {
@@ -992,11 +992,11 @@ internal static class CodeDetailsPass
                             try
                             {
                                 PreprocessDirectiveStack.ConvertedGenericTypeParameters = _g478._g502(line);
-                                FrameworkTypeInfo.CloneMethodNames._g124(baseTypeName, baseTypeKey, currentTypeName, baseTypeParameterCount);
                                 FrameworkTypeInfo.ProjectTypes._g124(baseTypeName, baseTypeKey, currentTypeName, baseTypeParameterCount);
+                                FrameworkTypeInfo.AssemblyTypes._g124(baseTypeName, baseTypeKey, currentTypeName, baseTypeParameterCount);
                                 if (Copyright_LorriVik_g50._g59(_g2103._g2127) && !Copyright_LorriVik_g50._g64(baseTypeName))
                                 {
-                                    FrameworkTypeInfo.CloneMethodNames._g124("System.Web.UI.Page", "Page", currentTypeName, 0);
+                                    FrameworkTypeInfo.ProjectTypes._g124("System.Web.UI.Page", "Page", currentTypeName, 0);
                                 }
                             }
                             catch
@@ -1061,7 +1061,7 @@ internal static class CodeDetailsPass
                         // declaration handling.
                         if (enumName.Length > 0)
                         {
-                            if (passKind == ReferenceLoadStage.Types || passKind == ReferenceLoadStage.Members)
+                            if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers || passKind == ReferenceLoadStage.Members)
                             {
                                 // Text before '=' is the member list. Without '=', a trailing ';'
                                 // is trimmed. A line like "Red, Green" records two members, both
@@ -1090,7 +1090,7 @@ internal static class CodeDetailsPass
                                     string[] enumMembers = StringFunctions.SplitOutsideBrackets(memberText, ',', false);
                                     foreach (string enumMember in enumMembers)
                                     {
-                                        if (passKind == ReferenceLoadStage.Types)
+                                        if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                         {
                                             _g856._g859(enumMember.Trim(), enumFullName, true, false, false, 0, 0, false, false);
                                         }
@@ -1121,7 +1121,7 @@ internal static class CodeDetailsPass
                         {
                             _g1159._g1168(ref line, true);
                         }
-                        if (passKind == ReferenceLoadStage.Types)
+                        if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                         {
                             // In InitializeComponent, each "x = new T" line adds x to the current
                             // type's designer component list, stored in lower case. Recording
@@ -1199,8 +1199,8 @@ internal static class CodeDetailsPass
                         // Module type references are rewritten before the statement is classified.
                         // The classifier and the recorders below therefore see the adjusted text.
                         AdjustModuleTypeReferences(ref line, ownerName, (modifiers.Length > 0), insideMethod);
-                        FrameworkTypeInfo.CloneMethodNames.Copyright_LorriVik_g105(ref line, ownerName, (modifiers.Length > 0), insideMethod);
                         FrameworkTypeInfo.ProjectTypes.Copyright_LorriVik_g105(ref line, ownerName, (modifiers.Length > 0), insideMethod);
+                        FrameworkTypeInfo.AssemblyTypes.Copyright_LorriVik_g105(ref line, ownerName, (modifiers.Length > 0), insideMethod);
                         // Interface members skip the _g1193._g1208 adjustment, which may also
                         // change the modifiers used below.
                         if (!insideInterface)
@@ -1224,7 +1224,7 @@ internal static class CodeDetailsPass
                                         {
                                             _g2427._g2459(modifiers, methodName, PreprocessDirectiveStack.GetTypeName(), line, false, false, false, false, false, false);
                                         }
-                                        else if (passKind == ReferenceLoadStage.Types && _g1749._g1766(line))
+                                        else if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers && _g1749._g1766(line))
                                         {
                                             RecordMethodSignature(line, methodName, "");
                                         }
@@ -1242,7 +1242,7 @@ internal static class CodeDetailsPass
                                         {
                                             _g1159._g1166(delegateName);
                                         }
-                                        else if (passKind == ReferenceLoadStage.Types)
+                                        else if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                         {
                                             _g361._g366(delegateName);
                                             if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
@@ -1361,7 +1361,7 @@ internal static class CodeDetailsPass
                                         PreprocessDirectiveStack.ClearStackGenericTypeParameters();
                                         break;
                                     }
-                                    if (passKind == ReferenceLoadStage.Types)
+                                    if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                     {
                                         string methodName = _g1749._g1768(line);
                                         bool isConstructor = false;
@@ -1665,7 +1665,7 @@ internal static class CodeDetailsPass
                                         List<string> typeParameterNames;
                                         Dictionary<string, List<string>> typeConstraints;
                                         _g478._g504(line, out typeParameterNames, out typeConstraints);
-                                        if (passKind == ReferenceLoadStage.Types)
+                                        if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                         {
                                             _g361._g366(className);
                                             if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
@@ -1727,7 +1727,7 @@ internal static class CodeDetailsPass
                                             {
                                                 string knownBaseKey = _g943.Copyright_LorriVik_g965(knownBaseType);
                                                 typeInfo._g2403 = new _g1412(knownBaseKey, knownBaseType, classFullName, "");
-                                                FrameworkTypeInfo.CloneMethodNames._g124(knownBaseType, knownBaseKey, className, 0);
+                                                FrameworkTypeInfo.ProjectTypes._g124(knownBaseType, knownBaseKey, className, 0);
                                             }
                                             bool inModule = blockStack.Count > 0 ? blockStack.Peek().IsModule : false;
                                             if (inModule && !isPrivate && !StringFunctions.EqualsIgnoreCase(className, Keywords.New))
@@ -1767,7 +1767,7 @@ internal static class CodeDetailsPass
                                         List<string> typeParameterNames;
                                         Dictionary<string, List<string>> typeConstraints;
                                         _g478._g504(line, out typeParameterNames, out typeConstraints);
-                                        if (passKind == ReferenceLoadStage.Types)
+                                        if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                         {
                                             _g361._g366(structureName);
                                             if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
@@ -1839,7 +1839,7 @@ internal static class CodeDetailsPass
                                         List<string> typeParameterNames;
                                         Dictionary<string, List<string>> typeConstraints;
                                         _g478._g504(line, out typeParameterNames, out typeConstraints);
-                                        if (passKind == ReferenceLoadStage.Types)
+                                        if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                         {
                                             _g361._g366(interfaceName);
                                             if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
@@ -1917,7 +1917,7 @@ internal static class CodeDetailsPass
                                     // are then consumed without being recorded until End Enum.
                                     insideEnum = true;
                                     enumName = _g1749.Copyright_LorriVik_g1795(line);
-                                    if (passKind == ReferenceLoadStage.Types)
+                                    if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                     {
                                         string qualifiedEnumName;
                                         if (PreprocessDirectiveStack.TypeAndNamespaceNesting.Length > 0)
@@ -1932,7 +1932,7 @@ internal static class CodeDetailsPass
                                     }
                                     if (enumName.Length > 0)
                                     {
-                                        if (passKind == ReferenceLoadStage.Types)
+                                        if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                         {
                                             _g361._g366(enumName);
                                             if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
@@ -2091,7 +2091,7 @@ internal static class CodeDetailsPass
                                 }
                             case DeclarationType.FieldDeclaration:
                                 {
-                                    if (passKind == ReferenceLoadStage.Types)
+                                    if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                     {
                                         if (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Shared, 0) > -1)
                                         {

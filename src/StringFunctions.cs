@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 
 internal static class StringFunctions
 {
@@ -166,6 +167,53 @@ internal static class StringFunctions
 		if (EqualsIgnoreCase(text, Keywords.Nothing))
 			return true;
 		return false;
+	}
+    [DebuggerStepThrough]
+    internal static bool IsSpecialKeyword(string text)
+    {
+        if (EqualsIgnoreCase(text, Keywords.True))
+            return true;
+
+        if (EqualsIgnoreCase(text, Keywords.False))
+            return true;
+
+        return false;
+    }
+    [DebuggerStepThrough]
+    internal static string RemoveCharsNotIn(string text, string allowedChars)
+    {
+        string result = text;
+
+        // The walk goes backward so removing a char does not shift the indexes still to be
+        // checked.
+        for (int index = result.Length - 1; index > -1; index--)
+            if (allowedChars.IndexOf(result[index]) == -1)
+                result = result.Remove(index, 1);
+
+        return result;
+    }
+	[System.Diagnostics.DebuggerStepThrough()]
+	internal static string ToLower(string text)
+	{
+		return text.ToLowerInvariant();
+	}
+	/// <summary>
+	/// Trims the text and collapses runs of blanks outside string literals to one.
+	/// </summary>
+	[System.Diagnostics.DebuggerStepThrough()]
+	internal static string RemoveExtraSpaces(string text)
+	{
+		string result = text.Trim();
+		CollapseSpaces(ref result);
+		return result;
+	}
+	/// <summary>
+	/// True when the list holds more than separators and blanks, so "a, b" and "a" do and " , " does not.
+	/// </summary>
+	[System.Diagnostics.DebuggerStepThrough()]
+	internal static bool HasListContent(string text, string separator)
+	{
+		return text.Replace(separator, "").Trim().Length > 0;
 	}
 	[System.Diagnostics.DebuggerStepThrough()]
 	internal static bool IsStringLiteral(string text)
@@ -715,7 +763,7 @@ internal static class StringFunctions
 					int closing = BracketHelper.FindClosingAngleBracket(text, index);
 					if (closing == -1)
 					{
-						closing = BracketHelper.FindClosingParenthesis(text, index);
+						closing = BracketHelper.FindGenericClose(text, index);
 					}
 					if (closing != -1)
 					{
@@ -873,6 +921,11 @@ internal static class StringFunctions
 			index = text.LastIndexOf(find, index - 1);
 		} while (index != -1);
 		return -1;
+	}
+	[System.Diagnostics.DebuggerStepThrough()]
+	internal static int IndexOfInCode(string text, char find)
+	{
+		return IndexOfInCode(text, find, 0);
 	}
 	[System.Diagnostics.DebuggerStepThrough()]
 	internal static int IndexOfInCode(string text, char find, int startIndex, bool includeQuoted = false)
@@ -1529,6 +1582,14 @@ internal static class StringFunctions
 				break;
 		}
 		return count;
+	}
+	/// <summary>
+	/// The character at index, or '\0' when index lies outside the text.
+	/// </summary>
+	[System.Diagnostics.DebuggerStepThrough()]
+	internal static char CharAt(string text, int index)
+	{
+		return index > -1 && index < text.Length ? text[index] : '\0';
 	}
 	[System.Diagnostics.DebuggerStepThrough()]
 	internal static char NextNonWhitespaceChar(string text, int startIndex)

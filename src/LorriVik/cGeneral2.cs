@@ -43,7 +43,7 @@ namespace LorriVik
             // bracket is found, the result is an empty string, not the raw text.
             if (fieldName.EndsWith(")", StringComparison.Ordinal))
             {
-                int pp = Brackets.OpenOfTrailingGroup(fieldName, fieldName.Length - 1, BracketType.Round);
+                int pp = BracketHelper.FindMatchingOpen(fieldName, fieldName.Length - 1, BracketType.Round);
                 if (pp > -1)
                     return cUtil.Trim(fieldName.Substring(0, pp));
                 else
@@ -213,7 +213,7 @@ namespace LorriVik
                 {
                     // For a Nullable such as Nullable<Double>, the type inside the angle brackets
                     // is checked instead of Nullable itself.
-                    string temp = Brackets.Contents(typeArguments, 0, BracketType.Angle).Trim();
+                    string temp = BracketHelper.GetBracketContents(typeArguments, 0, BracketType.Angle).Trim();
                     checkedTypeName = temp;
                 }
                 else
@@ -256,7 +256,7 @@ namespace LorriVik
 
             string expression;
             if (Extensions.StartsWith(selectExpression, '('))
-                expression = Brackets.Contents(selectExpression, 0, BracketType.Round).Trim();
+                expression = BracketHelper.GetBracketContents(selectExpression, 0, BracketType.Round).Trim();
             else
                 expression = selectExpression;
 
@@ -350,7 +350,7 @@ namespace LorriVik
                                             // An identifier with no declared type is skipped and
                                             // may still be a constant label. A typed variable, or
                                             // any other expression, rules out a switch.
-                                            if (Words.IsIdentifier(value))
+                                            if (IdentifierHelper.IsValidIdentifier(value))
                                             {
                                                 string typeName, typeArguments, extra;
                                                 if (!VariableTypes.TryGetDeclaredType(value, true, out typeName, out typeArguments, out extra))
@@ -458,13 +458,13 @@ namespace LorriVik
             // and the start index becomes the keyword length, so the caller must pass a real
             // Structure header.
             int ret = cUtil.Pos(lineText, Keywords.Structure, 0, false, false, false) + Keywords.Structure.Length + 1;
-            return Words.GetLeadingIdentifier(lineText.Substring(ret).Trim());
+            return IdentifierHelper.GetLeadingIdentifier(lineText.Substring(ret).Trim());
         }
 
         internal static string GetInterfaceHeaderInterfaceName(string lineText)
         {
             int ret = cUtil.Pos(lineText, Keywords.Interface, 0, false, false, false) + Keywords.Interface.Length + 1;
-            return Words.GetLeadingIdentifier(lineText.Substring(ret).Trim());
+            return IdentifierHelper.GetLeadingIdentifier(lineText.Substring(ret).Trim());
         }
 
         internal static bool LineContainsDefault(string lineText)
@@ -517,7 +517,7 @@ namespace LorriVik
             if (cUtil.PrevNonSpaceChar(lineText, parenPos - 1) == '>')
             {
                 genericEnd = lineText.LastIndexOf('>', parenPos);
-                parenPos = Brackets.MatchingOpen(lineText, genericEnd, BracketType.Angle);
+                parenPos = BracketHelper.FindMatchingOpen(lineText, genericEnd, BracketType.Angle);
                 if (parenPos == -1)
                     return "";
             }
@@ -552,7 +552,7 @@ namespace LorriVik
                 string typeName = LineUtil.ExpressionAfter(lineText, asPos + Keywords.As.Length, ScanDirection.None).Trim();
                 if (Extensions.EndsWith(typeName, ')') && !cUtil.StartsWithIgnoreCase(typeName, "New "))
                 {
-                    int openPos = Brackets.MatchingOpen(typeName, typeName.Length - 1, BracketType.Round);
+                    int openPos = BracketHelper.FindMatchingOpen(typeName, typeName.Length - 1, BracketType.Round);
                     if (openPos > -1 && !cUtil.StartsWithIgnoreCase(typeName.Substring(openPos), "(Of "))
                         return true;
                 }
@@ -614,7 +614,7 @@ namespace LorriVik
 
                 // "(Of T)" style types are flagged only when the whole text is one bracketed
                 // group. "(a)(b)" is not flagged.
-                if (Extensions.StartsWith(returnType, '(') && Extensions.EndsWith(returnType, ')') && Brackets.MatchingClose(returnType, 0, BracketType.Round) == returnType.Length - 1)
+                if (Extensions.StartsWith(returnType, '(') && Extensions.EndsWith(returnType, ')') && BracketHelper.FindMatchingClose(returnType, 0, BracketType.Round) == returnType.Length - 1)
                     isParenthesized = true;
 
                 return returnType;
@@ -626,7 +626,7 @@ namespace LorriVik
         {
             int parenPos = lineText.IndexOf('(');
             if (parenPos > -1)
-                return Words.GetLastTerm(lineText.Substring(0, parenPos));
+                return IdentifierHelper.GetTrailingQualifiedIdentifier(lineText.Substring(0, parenPos));
             return "";
         }
 
@@ -635,7 +635,7 @@ namespace LorriVik
             int ofPos = cUtil.Find(lineText, "(Of ", 0, false, true, false);
             if (ofPos > -1)
             {
-                int closePos = Brackets.MatchingClose(lineText, ofPos, BracketType.Round);
+                int closePos = BracketHelper.FindMatchingClose(lineText, ofPos, BracketType.Round);
                 if (closePos > -1)
                     return lineText.Substring(ofPos, 1 + closePos - ofPos);
             }
@@ -760,7 +760,7 @@ namespace LorriVik
 
                     if (nextChar != '.' && !CodeSearch.IsPartOfQualifiedName(lineText, name, namePos))
                     {
-                        string previousWord = Words.GetLastWord(lineText.Substring(0, namePos));
+                        string previousWord = StringFunctions.LastWord(lineText.Substring(0, namePos));
                         if (namePos <= 0 || !cUtil.EqualsIgnoreCase(previousWord, Keywords.New) && !cUtil.EqualsIgnoreCase(previousWord, Keywords.Return) && !cUtil.EqualsIgnoreCase(previousWord, Keywords.Of) && !cUtil.EqualsIgnoreCase(previousWord, Keywords.As) && !cUtil.EqualsIgnoreCase(previousWord, Keywords.IsNot) && !cUtil.EqualsIgnoreCase(previousWord, Keywords.Is))
                             return true;
                     }
@@ -869,8 +869,8 @@ namespace LorriVik
 
             handlerTypeName = "";
             int typeStart = asPos + Keywords.As.Length;
-            delegateTypeName = Words.GetFirstTerm(lineText.Substring(typeStart).Trim());
-            eventName = Words.GetLastWord(lineText.Substring(0, asPos)).Trim();
+            delegateTypeName = StringFunctions.FirstWord(lineText.Substring(typeStart).Trim());
+            eventName = StringFunctions.LastWord(lineText.Substring(0, asPos)).Trim();
             int typePos = Extensions.IndexOfOrdinal(lineText, delegateTypeName, typeStart);
             int afterType = typePos + delegateTypeName.Length;
             // Only "(Of " right after the delegate name is taken as type arguments. A plain '('
@@ -878,7 +878,7 @@ namespace LorriVik
             if (afterType < lineText.Length && cUtil.StartsWithIgnoreCase(lineText.Substring(afterType).TrimStart(), "(Of "))
             {
                 int openPos = lineText.IndexOf('(', afterType);
-                int closePos = Brackets.MatchingClose(lineText, openPos, BracketType.Round);
+                int closePos = BracketHelper.FindMatchingClose(lineText, openPos, BracketType.Round);
                 typeArguments = lineText.Substring(openPos, 1 + closePos - openPos);
                 return;
             }
@@ -893,7 +893,7 @@ namespace LorriVik
                 string modifiers, parameterName, typeName, defaultValue, attributes;
                 bool isByRef, isOptional, isParamArray;
                 string extra;
-                ParameterParser.Parse(Brackets.Contents(lineText, parenPos, BracketType.Round), false, out modifiers, out parameterName, out typeName, out defaultValue, out isByRef, out isOptional, out attributes, out isParamArray, "", out extra);
+                ParameterParser.Parse(BracketHelper.GetBracketContents(lineText, parenPos, BracketType.Round), false, out modifiers, out parameterName, out typeName, out defaultValue, out isByRef, out isOptional, out attributes, out isParamArray, "", out extra);
                 return parameterName;
             }
             return "";
@@ -909,7 +909,7 @@ namespace LorriVik
             int forEachPos = cUtil.Find(lineText, Keywords.For + " " + Keywords.Each + " ", 0);
             // The extra 2 skips the spaces in "For Each ". If an As clause comes before In, the
             // loop declares its own typed variable, and an empty string is returned.
-            string variableName = Words.GetLeadingIdentifier(lineText.Substring(forEachPos + Keywords.For.Length + Keywords.Each.Length + 2));
+            string variableName = IdentifierHelper.GetLeadingIdentifier(lineText.Substring(forEachPos + Keywords.For.Length + Keywords.Each.Length + 2));
             int inPos = cUtil.Pos(lineText, Keywords.In, forEachPos, false, false, false);
             int asPos = cUtil.Pos(lineText, Keywords.As, forEachPos, false, false, false);
             if (asPos > forEachPos && asPos < inPos)
@@ -1007,13 +1007,13 @@ namespace LorriVik
         internal static string GetClassHeaderClassName(string lineText)
         {
             int ret = cUtil.Pos(lineText, Keywords.Class, 0, false, false, false) + Keywords.Class.Length + 1;
-            return Words.GetLeadingIdentifier(lineText.Substring(ret));
+            return IdentifierHelper.GetLeadingIdentifier(lineText.Substring(ret));
         }
 
         internal static string GetModuleHeaderModuleName(string lineText)
         {
             int ret = cUtil.Pos(lineText, Keywords.Module, 0, false, false, false) + Keywords.Module.Length + 1;
-            return Words.GetLeadingIdentifier(lineText.Substring(ret));
+            return IdentifierHelper.GetLeadingIdentifier(lineText.Substring(ret));
         }
 
         internal static bool IsCatchVariable(string name, List<string> lines, int index)
@@ -1097,7 +1097,7 @@ namespace LorriVik
         internal static string GetEnumHeaderEnumName(string lineText)
         {
             int ret = cUtil.Pos(lineText, Keywords.Enum, 0, false, false, false) + Keywords.Enum.Length + 1;
-            return Words.GetLeadingIdentifier(lineText.Substring(ret));
+            return IdentifierHelper.GetLeadingIdentifier(lineText.Substring(ret));
         }
 
         /// <summary>
@@ -1122,7 +1122,7 @@ namespace LorriVik
                 if (openPos == -1)
                     return false;
 
-                int closePos = Brackets.MatchingClose(lineText, openPos, BracketType.Round);
+                int closePos = BracketHelper.FindMatchingClose(lineText, openPos, BracketType.Round);
                 if (closePos > -1)
                 {
                     string rest = lineText.Substring(closePos + 1).TrimStart();
@@ -1175,7 +1175,7 @@ namespace LorriVik
                             {
                                 if (found_ch == '(')
                                 {
-                                    startingPos = Brackets.MatchingClose(lineText, startingPos, BracketType.Round);
+                                    startingPos = BracketHelper.FindMatchingClose(lineText, startingPos, BracketType.Round);
                                     if (startingPos == -1)
                                         return;
                                     // Records when a bracketed group is followed by IsNot, as in
@@ -1185,7 +1185,7 @@ namespace LorriVik
                                 }
                                 else if (found_ch == '[')
                                 {
-                                    startingPos = Brackets.MatchingClose(lineText, startingPos, BracketType.Square);
+                                    startingPos = BracketHelper.FindMatchingClose(lineText, startingPos, BracketType.Square);
                                     if (startingPos == -1)
                                         return;
                                 }
@@ -1380,10 +1380,10 @@ namespace LorriVik
             //query expressions
             if (cUtil.Pos(lineText, Keywords.From, 0) > -1 || cUtil.Pos(lineText, Keywords.Aggregate, 0) > -1)
             {
-                if (Words.GetFirstTerm(lineText.Substring(idx + 1)) == "Group")
+                if (StringFunctions.FirstWord(lineText.Substring(idx + 1)) == "Group")
                     return false;
 
-                string rangeVariable = Words.GetLastTerm(lineText.Substring(0, idx));
+                string rangeVariable = IdentifierHelper.GetTrailingQualifiedIdentifier(lineText.Substring(0, idx));
                 if (rangeVariable.Length > 0)
                 {
                     int rangeVariablePos = Extensions.LastIndexOfOrdinal(lineText, rangeVariable, idx);
@@ -1392,7 +1392,7 @@ namespace LorriVik
                         if (Extensions.EndsWith(lineText.Substring(0, rangeVariablePos).TrimEnd(), ','))
                             return false;
 
-                        string queryKeyword = Words.GetLastTerm(lineText.Substring(0, rangeVariablePos));
+                        string queryKeyword = IdentifierHelper.GetTrailingQualifiedIdentifier(lineText.Substring(0, rangeVariablePos));
                         if (cUtil.EqualsIgnoreCase(queryKeyword, "Let") || cUtil.EqualsIgnoreCase(queryKeyword, "By") || cUtil.EqualsIgnoreCase(queryKeyword, "Select") || cUtil.EqualsIgnoreCase(queryKeyword, "Into"))
                             return false;
                     }
@@ -1402,7 +1402,7 @@ namespace LorriVik
             //object initializers: {.x = 10, .y = 20}
             if (BracketHelper.IsInsideBrackets(lineText, idx, BracketType.Curly))
             {
-                string memberName = Words.GetLastTerm(lineText.Substring(0, idx));
+                string memberName = IdentifierHelper.GetTrailingQualifiedIdentifier(lineText.Substring(0, idx));
                 if (memberName.Length > 0 && memberName[0] == '.')
                 {
                     int memberPos = Extensions.LastIndexOfOrdinal(lineText, memberName, idx);
@@ -1417,7 +1417,7 @@ namespace LorriVik
                 }
             }
 
-            string target = Words.GetLastTerm(lineText.Substring(0, idx));
+            string target = IdentifierHelper.GetTrailingQualifiedIdentifier(lineText.Substring(0, idx));
             if (target.Length > 0)
             {
                 int targetPos = Extensions.LastIndexOfOrdinal(lineText, target, idx);
@@ -1430,7 +1430,7 @@ namespace LorriVik
                 if (cUtil.StartsWithIgnoreCase(lineText.TrimStart(), Keywords.For) || cUtil.StartsWithIgnoreCase(lineText.TrimStart(), Keywords.Using))
                 {
                     int openPos = lineText.IndexOf('(');
-                    int closePos = Brackets.MatchingClose(lineText, openPos, BracketType.Round);
+                    int closePos = BracketHelper.FindMatchingClose(lineText, openPos, BracketType.Round);
                     // For a For or Using header, the outermost brackets are removed. If idx is
                     // then no longer inside brackets, the '=' sits at the top level of the header.
                     // idx - 1 allows for the removed opening bracket.
@@ -1505,7 +1505,7 @@ namespace LorriVik
 
             if (!isLiteral)
             {
-                if (Words.IsIdentifier(argument))
+                if (IdentifierHelper.IsValidIdentifier(argument))
                 {
                     if (CurrentTypeMembers.Contains(argument))
                     {
@@ -1523,7 +1523,7 @@ namespace LorriVik
                     isArrayArgument = true;
                 else if (argument.Length > 0 && argument[argument.Length - 1] == ')')
                 {
-                    int openPos = Brackets.MatchingOpen(argument, argument.Length - 1, BracketType.Round);
+                    int openPos = BracketHelper.FindMatchingOpen(argument, argument.Length - 1, BracketType.Round);
                     if (openPos > -1)
                     {
                         // An argument that is entirely one bracketed expression, as in "(x)", is a
@@ -1572,7 +1572,7 @@ namespace LorriVik
 
             if (isLiteral || isMember || isFunctionCall || isConstant || isIndexed || isBaseReference || isArrayArgument || isAddressOf)
             {
-                if (blockType == BlockType.DoWhileBlock || blockType == BlockType.SwitchBlock)
+                if (blockType == BlockType.DoBlock || blockType == BlockType.SelectBlock)
                 {
                     if (isProperty)
                         ConversionNotes.Add(NoteType.Warning, "In VB, the following line changed the value of the property " + argument + " as a side effect. It will need to be recoded since " + App.TargetLanguage + " does not allow passing properties as 'ref' arguments:");
@@ -1601,7 +1601,7 @@ namespace LorriVik
                 return -1;    //none found
             }
 
-            int endOfArgsPos = Brackets.MatchingClose(lineText, parenPos, BracketType.Round);
+            int endOfArgsPos = BracketHelper.FindMatchingClose(lineText, parenPos, BracketType.Round);
             bool otherCase = true;
             while (otherCase)
             {
@@ -1609,7 +1609,7 @@ namespace LorriVik
                 {
                     if (lineText[endOfArgsPos + 1] == '(')
                     {
-                        endOfArgsPos = Brackets.MatchingClose(lineText, endOfArgsPos + 1, BracketType.Round);
+                        endOfArgsPos = BracketHelper.FindMatchingClose(lineText, endOfArgsPos + 1, BracketType.Round);
                     }
                     else
                     {
@@ -1808,7 +1808,7 @@ namespace LorriVik
                     if (Extensions.StartsWithOrdinal(signature.Substring(argsPos + Keywords.EventArgs.Length).TrimStart(), "(Of "))
                     {
                         int ofPos = Extensions.IndexOfOrdinal(signature, "(Of ", argsPos);
-                        int closePos = Brackets.MatchingClose(signature, ofPos, BracketType.Round);
+                        int closePos = BracketHelper.FindMatchingClose(signature, ofPos, BracketType.Round);
                         if (closePos > -1)
                             genericArguments = signature.Substring(ofPos, 1 + closePos - ofPos);
                     }
@@ -1828,7 +1828,7 @@ namespace LorriVik
             // IsNonSwitchableType.
             if (typeArguments.Length > 0 && VariableTypes.IsNullable(typeName))
             {
-                string innerType = Brackets.Contents(typeArguments, 0, BracketType.Angle).Trim();
+                string innerType = BracketHelper.GetBracketContents(typeArguments, 0, BracketType.Angle).Trim();
                 return Members.IsValueType(innerType);
             }
             return Members.IsValueType(typeName);
@@ -1866,7 +1866,7 @@ namespace LorriVik
             if (openPos == -1)
                 return -1;
 
-            int closePos = Brackets.MatchingAngleClose(lineText, openPos);
+            int closePos = BracketHelper.FindClosingAngleBracket(lineText, openPos);
             bool otherCase = true;
             while (otherCase)
             {
@@ -1878,7 +1878,7 @@ namespace LorriVik
                     if (cUtil.NextNonSpaceChar(lineText, closePos + 1) == '<')
                     {
                         int nextOpenPos = lineText.IndexOf('<', closePos + 1);
-                        closePos = Brackets.MatchingAngleClose(lineText, nextOpenPos);
+                        closePos = BracketHelper.FindClosingAngleBracket(lineText, nextOpenPos);
                     }
                     else
                     {
@@ -1994,7 +1994,7 @@ namespace LorriVik
                     int openPos = lineText.IndexOf('(', afterName);
                     if (cUtil.StartsWithIgnoreCase(lineText.Substring(openPos), "(Of ", false, true))
                     {
-                        int closePos = Brackets.MatchingClose(lineText, openPos, BracketType.Round);
+                        int closePos = BracketHelper.FindMatchingClose(lineText, openPos, BracketType.Round);
                         if (closePos == -1)
                             return afterName;
 
@@ -2006,13 +2006,13 @@ namespace LorriVik
                     }
                     // When MatchingClose fails it gives -1, so this returns 0. Callers should not
                     // take 0 as a valid end.
-                    return 1 + Brackets.MatchingClose(lineText, openPos, BracketType.Round);
+                    return 1 + BracketHelper.FindMatchingClose(lineText, openPos, BracketType.Round);
                 }
 
                 if (nextChar == '<')
                 {
                     int angleOpenPos = lineText.IndexOf('<', afterName);
-                    int angleClosePos = Brackets.MatchingGenericClose(lineText, angleOpenPos);
+                    int angleClosePos = BracketHelper.FindGenericClose(lineText, angleOpenPos);
                     if (angleClosePos == -1)
                         return afterName;
 
@@ -2023,7 +2023,7 @@ namespace LorriVik
                     else
                         return angleClosePos + 1;
 
-                    return 1 + Brackets.MatchingClose(lineText, argumentsOpenPos, BracketType.Round);
+                    return 1 + BracketHelper.FindMatchingClose(lineText, argumentsOpenPos, BracketType.Round);
                 }
                 return afterName;
             }

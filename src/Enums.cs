@@ -945,6 +945,10 @@ enum ConversionNote
     /// </summary>
     FormerlyVBWebConfigImports,
 	/// <summary>
+    /// The bit shift on a byte, sbyte, short or ushort operand, which C# widens to int
+    /// </summary>
+    BitShiftingOnSmallIntegerTypes,
+	/// <summary>
     /// The variable defaulting to object type bypassed by lambda wrapping
     /// </summary>
     CannotAssignLambdaToVar

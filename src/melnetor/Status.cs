@@ -45,6 +45,7 @@ using System.Collections.Generic;
 			{
 			// InvalidSyntax has DisplayMessage false, so it never brings in the original line.
 			StatusMessageList.Add(ConversionNote.InvalidSyntax, new Status("The following line uses invalid syntax:", ConversionErrorLogger.LogType.ToDo, false));
+			CSharp_Messages.Add_CSharp_Messages(StatusMessageList);
 			}
 
 		#endregion

@@ -11,7 +11,6 @@ internal static class CSharp_Messages
 		// Each pattern holds the comment text, its severity level and a flag; the text ends with a
 		// colon because it is placed before the converted code it describes.
 		Conversion_List.Add(ConversionNote.DynamicRequiresVersionFourOrHigherFramework, new Status("The 'dynamic' keyword requires version 4 or higher of the .NET Framework:", ConversionErrorLogger.LogType.ToDo, false));
-		Conversion_List.Add(ConversionNote.StrictHandlesConversionOnlyAppliesToFieldsDeclaredInSameClass, new Status("The strict 'Handles' conversion option only applies to fields declared in the same class - the event will be wired in 'SubscribeToEvents':", ConversionErrorLogger.LogType.Warning, true));
 		Conversion_List.Add(ConversionNote.UnnecessaryAssignmentToNothing, new Status("This unnecessary assignment of 'Nothing' to a local variable was commented (as specified in your enhancement options):", ConversionErrorLogger.LogType.Note, true));
 		Conversion_List.Add(ConversionNote.CommentedUnusedLocalVariable, new Status("This unused local variable was commented (as specified in your enhancement options):", ConversionErrorLogger.LogType.Note, false));
 		Conversion_List.Add(ConversionNote.ChangedByRefParamToValueParam, new Status("A 'ref' parameter was changed to a 'value' parameter since its identity does not change within the method (as specified in your enhancement options):", ConversionErrorLogger.LogType.Note, true));
@@ -25,6 +24,7 @@ internal static class CSharp_Messages
 		Conversion_List.Add(ConversionNote.ConvertedDesignTimeEventHandlerWireups, new Status("Converted design-time event handler wireups:", ConversionErrorLogger.LogType.Note, false));
 		Conversion_List.Add(ConversionNote.ConvertedStaticEventHandlerWireups, new Status("Converted static event handler wireups:", ConversionErrorLogger.LogType.Note, false));
 		Conversion_List.Add(ConversionNote.DelegatesWithinInterface, new Status("Delegates within interfaces are not allowed in C#. Move this delegate elsewhere:", ConversionErrorLogger.LogType.ToDo, false));
+		Conversion_List.Add(ConversionNote.CantAssignToReadOnlyPropertyOutsideOfConstructors, new Status("C# does not allow assigning to readonly properties outside of constructors:", ConversionErrorLogger.LogType.ToDo, true));
 		Conversion_List.Add(ConversionNote.EnumsWithinInterface, new Status("Enums within interfaces are not allowed in C#. Move this enum elsewhere:", ConversionErrorLogger.LogType.ToDo, false));
 		// The anonymous type warning carries the flag set to true, like the other entries whose
 		// text refers to a specific converted statement.

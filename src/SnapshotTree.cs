@@ -45,8 +45,8 @@ class SnapshotTree {
 		if (treeView.Nodes.Count == 0)
 			AddRootNode();
 
-		string directory = Path.GetDirectoryName(path);
-		string fileName = Path.GetFileName(path);
+		string directory = PathHelper.GetDirectoryName(path);
+		string fileName = PathHelper.GetFileName(path);
 
 		if (!folderNodes.ContainsKey(directory)) {
 			// Only directories not yet registered are built here; existing ones go straight to the
@@ -150,7 +150,7 @@ class SnapshotTree {
 
 			foreach (TreeNode child in current.Nodes) {
 				// The separator is appended so "ab" is not treated as inside folder "a".
-				if (path == child.FullPath || Extensions.StartsWithOrdinal(path, child.FullPath + Path.DirectorySeparatorChar)) {
+				if (path == child.FullPath || StringHelper.StartsWith(path, child.FullPath + Path.DirectorySeparatorChar)) {
 					current = child;
 					found = true;
 					break;
@@ -194,7 +194,7 @@ class SnapshotTree {
 				HashSet<string> staleKeys = new HashSet<string>();
 
 				foreach (string key in folderNodes.Keys) {
-					if (key == folderPath || Extensions.StartsWithOrdinal(key, folderPath + Path.DirectorySeparatorChar))
+					if (key == folderPath || StringHelper.StartsWith(key, folderPath + Path.DirectorySeparatorChar))
 						staleKeys.Add(key);
 				}
 

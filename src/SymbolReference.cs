@@ -6,9 +6,9 @@ internal class SymbolReference
 	/// <summary>
 	/// Only the target's name is kept; target must not be null.
 	/// </summary>
-	public SymbolReference(string name, PreprocessDirectiveManager target)
+	public SymbolReference(string name, _g779 target)
 	{
 		this.Name = name;
-		this.TargetName = target.CurrentCondition;
+		this.TargetName = target._g788;
 	}
 }

@@ -51,7 +51,7 @@ internal static class StringReplacements {
                 if (replacement.FindText.Length > 0 && replacement.Enabled) {
                     // A line whose trimmed start is a comment is skipped unless the rule includes
                     // comments.
-                    if (!line.TrimStart(new char[0]).StartsWithOrdinal(ConversionLanguage.SourceComment) || replacement.IncludeComments) {
+                    if (!line.TrimStart(new char[0]).StartsWithOrdinal(CommonConverter.VB_COMMENT) || replacement.IncludeComments) {
                         if (replacement.IsRegex) {
                             try {
                                 // IgnoreCase is the only option used, so '^' and '$' anchor at the

@@ -205,7 +205,7 @@ internal class AddProjectToGroupForm : Form
 		string targetFolder = txtTargetProjectDirectory.Text.Trim();
 
 		// If the target folder fails this check, confirmed stays false and the dialog stays open.
-		if (!FileUtility.ValidConvTargetDir(targetFolder, sourceFolder))
+		if (!FileUtility.ValidateTargetPath(targetFolder, sourceFolder))
 		{
 			cmdTargetDirectory.Focus();
 			return;

@@ -14,7 +14,7 @@ internal static class SampleLoader
     {
         // A busy application makes this call return at once, leaving the options, the form and the
         // converter untouched.
-        if (App.IsConverting)
+        if (App.WorkingInProgressAlert)
             return;
         string source, target;
         Samples.GetSourceAndTarget(sample, out source, out target);

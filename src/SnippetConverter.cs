@@ -17,7 +17,7 @@ internal static class SnippetConverter
 	/// </summary>
 	internal static void ConvertSnippet(string fileName, bool showMessages)
 	{
-		if (App.IsConverting) return;
+		if (App.WorkingInProgressAlert) return;
 
 		#region Check if empty
 
@@ -65,7 +65,7 @@ internal static class SnippetConverter
 
 		// Input is disabled before the try so the finally always re-enables it, even on the early
 		// sample returns or an exception.
-		if (!AppUI.ShowConsoleUI) AppUI.MainForm.SnippetConversionEnabled = false; // There is a Windows form - not command line
+		if (!AppUI.EnvIsBatchConversion) AppUI.MainForm.SnippetConversionEnabled = false; // There is a Windows form - not command line
 
 		try
 		{
@@ -114,7 +114,7 @@ internal static class SnippetConverter
 		}
 		finally
 		{
-			if (!AppUI.ShowConsoleUI)
+			if (!AppUI.EnvIsBatchConversion)
 				AppUI.MainForm.SnippetConversionEnabled = true; // There is a Windows form - not command line
 		}
 	}
@@ -172,7 +172,7 @@ internal static class SnippetConverter
 
 		// In command-line mode the process exits after the last project, so nothing after this
 		// runs.
-		if (AppUI.ShowConsoleUI)
+		if (AppUI.EnvIsBatchConversion)
 		{
 			Console.WriteLine(StatusList.StatusMessageComplete);
 			AppUI.ExitApplication();

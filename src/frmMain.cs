@@ -105,7 +105,7 @@ internal partial class frmMain
     /// </summary>
     private void OptionsMenuItem_Click(object sender, EventArgs e)
     {
-        if (App.IsConverting)
+        if (App.WorkingInProgressAlert)
             return;
 
         // The page is found by its menu text minus the trailing "..." added in InitializeMenus, so
@@ -252,7 +252,7 @@ internal partial class frmMain
     /// </summary>
     private void InsertFile()
     {
-        if (App.IsConverting)
+        if (App.WorkingInProgressAlert)
             return;
 
         if (tabMain.SelectedIndex != 1)
@@ -285,7 +285,7 @@ internal partial class frmMain
 
     internal void ProjectGroupMenuItem_Click(object sender, EventArgs e)
     {
-        if (App.IsConverting)
+        if (App.WorkingInProgressAlert)
             return;
 
         string groupName = ((ToolStripMenuItem)sender).Text;
@@ -294,7 +294,7 @@ internal partial class frmMain
 
     private void ConvertCurrentTab()
     {
-        if (App.IsConverting)
+        if (App.WorkingInProgressAlert)
             return;
 
         if (tabMain.SelectedIndex == 0)
@@ -362,7 +362,7 @@ internal partial class frmMain
 
     private void ConvertSnippet()
     {
-        if (App.IsConverting)
+        if (App.WorkingInProgressAlert)
             return;
 
         SnippetConverter.ConvertSnippet("", true);
@@ -380,7 +380,7 @@ internal partial class frmMain
     /// </summary>
     private void frmMain_Closing(object sender, System.ComponentModel.CancelEventArgs e)
     {
-        App.IsSafeToAbortNow = true;
+        App.CancelRequested = true;
 
         if (AppUI.EnvIsBatchConversion) return;
 
@@ -838,7 +838,7 @@ internal partial class frmMain
 
     private void cmdProjectBrowse_Click(object sender, EventArgs e)
     {
-        if (App.IsConverting)
+        if (App.WorkingInProgressAlert)
             return;
 
         // An existing file preselects itself in the dialog, an existing folder becomes the start
@@ -872,7 +872,7 @@ internal partial class frmMain
 
     private void cmdFolder1Browse_Click(object sender, EventArgs e)
     {
-        if (App.IsConverting)
+        if (App.WorkingInProgressAlert)
             return;
 
         string source = txtFolderSource.Text.Trim();
@@ -891,7 +891,7 @@ internal partial class frmMain
 
     private void cmdTargetBrowse_Click(object sender, EventArgs e)
     {
-        if (App.IsConverting)
+        if (App.WorkingInProgressAlert)
             return;
 
         string target = txtFolder.Text.Trim();
@@ -921,7 +921,7 @@ internal partial class frmMain
 
     private void cmdConvert_Click(object sender, EventArgs e)
     {
-        if (App.IsConverting)
+        if (App.WorkingInProgressAlert)
             return;
 
         ConvertProjectOrFolder();
@@ -1459,7 +1459,7 @@ internal partial class frmMain
 
     private void mnuConvertProject_Click(object sender, EventArgs e)
     {
-        if (App.IsConverting)
+        if (App.WorkingInProgressAlert)
             return;
 
         ConvertProjectOrSolution();
@@ -1467,7 +1467,7 @@ internal partial class frmMain
 
     private void mnuConvertFolder_Click(object sender, EventArgs e)
     {
-        if (App.IsConverting)
+        if (App.WorkingInProgressAlert)
             return;
 
         ConversionCommands.ConvertFolder(ref _sourcePath, ref _targetPath);

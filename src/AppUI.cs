@@ -25,6 +25,11 @@ internal static class AppUI
         set { frmMain = value; }
     }
 
+    /// <summary>
+    /// Set by Main when the program was started with arguments (a command-line conversion).
+    /// </summary>
+    internal static bool EnvIsBatchConversion;
+
     static bool _ShowConsoleUI = false;
 
     internal static bool ShowConsoleUI

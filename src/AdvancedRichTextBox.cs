@@ -18,7 +18,7 @@ internal static class AdvancedRichTextBox
 
       // The text is read back from the control because the control may store line breaks
       // differently from the input. All later offsets must match the control's own text.
-      rtb.Text = _fileText + StringHelper.NewLine;
+      rtb.Text = _fileText + StringFunctions.NewLine;
 
       // From here on, _fileText and rtb.Text must keep the same length, or every selection would
       // land in the wrong place.
@@ -26,10 +26,10 @@ internal static class AdvancedRichTextBox
 
       try
       {
-         bool VisualBasic = (CrossConversionSettings.FileType == FileTypes.VBCode);
-         bool CSorVB = (CrossConversionSettings.SourceFileType == FileTypes.CSharpCode || CrossConversionSettings.SourceFileType == FileTypes.VBCode);
-         bool isJavaType = (CrossConversionSettings.SourceFileType == FileTypes.JavaCode || CrossConversionSettings.FileType == FileTypes.JavaCode);
-         bool isCPlusType = (CrossConversionSettings.SourceFileType == FileTypes.CPlusCode);
+         bool VisualBasic = (App.SourceLanguage == CodeLanguage.VBCode);
+         bool CSorVB = (App.TargetLanguage == CodeLanguage.CSharpCode || App.TargetLanguage == CodeLanguage.VBCode);
+         bool isJavaType = (App.TargetLanguage == CodeLanguage.JavaCode || App.SourceLanguage == CodeLanguage.JavaCode);
+         bool isCPlusType = (App.TargetLanguage == CodeLanguage.CPlusCode);
 
          if (isCSharpType)
          {
@@ -39,9 +39,9 @@ internal static class AdvancedRichTextBox
             int pos = -1;
             while ((pos = _fileText.IndexOf("\\\"", pos + 1)) > -1)
             {
-               if (_fileText.IsEscapedQuote(pos + 1)) //escaped quote only.
+               if (StringFunctions.IsInsideLiteral(_fileText, pos + 1)) //escaped quote only.
                {
-                  StringHelper.ReplaceChars(ref _fileText, pos, 2, "**");
+                  StringFunctions.ReplaceAt(ref _fileText, pos, 2, "**");
                }
             }
          }
@@ -65,7 +65,7 @@ internal static class AdvancedRichTextBox
                bool hasBlockCommentNoContent = false;
                if (isCSharpType && !blockCommentFound && !VisualBasic)
                {
-                  blockCommentSubOffset = line.IndexOf("/*", 0, false, true);
+                  blockCommentSubOffset = StringFunctions.IndexOfUnqualifiedWord(line, "/*", 0, false, true);
                   blockCommentFound = (blockCommentSubOffset > -1) && ((blockCommentSubOffset - 1 <= -1) || line[blockCommentSubOffset - 1] != '/');
 
                   if (blockCommentFound)
@@ -140,7 +140,7 @@ internal static class AdvancedRichTextBox
 
                   // Only text from the comment marker to the end of the line is painted green.
                   // FindQuotes ignores any quotes after that point.
-                  int commentstart = line.IndexOf(codeCommentMarker, 0, true, true);
+                  int commentstart = StringFunctions.IndexOfUnqualifiedWord(line, codeCommentMarker, 0, true, true);
                   if (commentstart > -1)
                   {
                      rtb.Select(commentstart + index + 1, line.Length - commentstart);
@@ -347,7 +347,7 @@ internal static class AdvancedRichTextBox
    private static void DisplayInUILine(System.Windows.Forms.RichTextBox rtb, string _fileText, string marker, string codeCommentMarker, bool IsCsharp, int index)
    {
       int startIndex = 0;
-      while ((startIndex = _fileText.IndexOfWholeWord(marker, startIndex, false, true)) > -1)
+      while ((startIndex = StringFunctions.IndexOfUnqualifiedWord(_fileText, marker, startIndex, false, true)) > -1)
       {
          // Except in C# code, a word right after '[' is not painted as a keyword.
          if (IsCsharp || startIndex <= 0 || _fileText[startIndex - 1] != '[')

@@ -384,6 +384,16 @@ internal static class App
 
 	#endregion
 
+	#region IsFreemium
+
+	/// <summary>
+	/// The edition in use: Main sets it from UpdateRegistrationInfoFromKeystore at start-up, and the
+	/// unlock, enter-code and deactivate commands change it.
+	/// </summary>
+	internal static bool IsFreemium = true;
+
+	#endregion
+
 	#region ClearRegistrationCode_PrivateKD
 
 	/// <summary>

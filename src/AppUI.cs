@@ -65,6 +65,12 @@ internal static class AppUI
     internal static void DoEvents() { Application.DoEvents(); }
 
 
+    /// <summary>
+    /// True while a request to the vendor site is open (ConnectionList counts them).
+    /// </summary>
+    internal static bool WebCheckInProgress { get { return ConnectionList.Count > 0; } }
+
+
     [DebuggerHidden]
     internal static void DisplayMessageBox(string msg)
     {

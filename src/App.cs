@@ -102,7 +102,7 @@ internal static class App
 	{
 		get
 		{
-			return "//========================================================================" + Environment.NewLine + "// This conversion was produced by the Free Edition of" + Environment.NewLine + "// " + App.ProductName + " courtesy of LorriVik." + Environment.NewLine + "// Order the Premium Edition at " + SiteInfo.OrderAddress + Environment.NewLine + "//========================================================================";
+			return "//========================================================================" + Environment.NewLine + "// This conversion was produced by the Free Edition of" + Environment.NewLine + "// " + App.ProductName + " courtesy of LorriVik." + Environment.NewLine + "// Order the Premium Edition at " + CompanyLinks.OrderUrl + Environment.NewLine + "//========================================================================";
 		}
 	}
 
@@ -162,7 +162,7 @@ internal static class App
 				}
 				// Pumps pending UI messages so the form stays responsive while a long loop keeps
 				// setting this flag.
-				UIThread.ExecuteMessagesNow();
+				AppUI.DoEvents();
 			}
 			else
 			{
@@ -181,8 +181,8 @@ internal static class App
 	/// </summary>
 	internal static void AppExit()
 	{
-		Threads.ExitAllThreads();
-		AppUI.MainForm.SetUIToIdle();
+		CancelRequested = true;
+		AppUI.MainForm.EndProgress();
 	}
 
 	#endregion
@@ -213,7 +213,7 @@ internal static class App
 			// lookup replaces it.
 			if (newVersionWebAddress.Length == 0 || newVersionWebAddress == notAvailable)
 			{
-				newVersionWebAddress = SiteInfo.NewVersionAddress;
+				newVersionWebAddress = CompanyLinks.UpdateInfoUrl;
 			}
 			if (newVersionWebAddress.Length == 0)
 			{
@@ -233,7 +233,7 @@ internal static class App
 		{
 			// Only the leading character of the runtime version is tested, so for example
 			// "4.0.30319.42000" counts as version 4.
-			return Util.StartsWith(DotNetVersion, "4");
+			return Extensions.StartsWithOrdinal(DotNetVersion, "4");
 		}
 	}
 
@@ -248,13 +248,13 @@ internal static class App
 		// before any lines are counted.
 		if (FreeEditionLinesLimit != snippetLimit)
 		{
-			AppUI.NotifyUser(Notices.LimitsAltered());
+			AppUI.DisplayMessageBox(Notices.LimitsAltered());
 			return false;
 		}
 
 		// return if not too long
 		List<string> lines = new List<string>();
-		lines.AddRange((Common.Split(code)));
+		lines.AddRange((StringFunctions.SplitLines(code)));
 		// The raw line count is a fast pass. Only when it exceeds the limit are lines recounted
 		// without blanks and lines starting with an apostrophe.
 		if (lines.Count > FreeEditionLinesLimit)
@@ -265,12 +265,12 @@ internal static class App
 			{
 				// Counting stops and fails as soon as the limit is passed, so a long snippet is
 				// not fully scanned.
-				if (lines[idx].Trim().Length > 0 && !Util.StartsWith(lines[idx].TrimStart(), "'"))
+				if (lines[idx].Trim().Length > 0 && !Extensions.StartsWithOrdinal(lines[idx].TrimStart(), "'"))
 				{
 					count++;
 					if (count > FreeEditionLinesLimit)
 					{
-						new ConversionMessageForm("The Free Edition of " + ProductName + " doesn't allow conversion of snippets with more than " + FreeEditionLinesLimit + " lines at a time.");
+						new frmDemoNag("The Free Edition of " + ProductName + " doesn't allow conversion of snippets with more than " + FreeEditionLinesLimit + " lines at a time.");
 						return false;
 					}
 				}
@@ -289,7 +289,7 @@ internal static class App
 	{
 		if (FreeEditionFolderLinesLimit != filesLimit)
 		{
-			AppUI.NotifyUser(Notices.LimitsAltered());
+			AppUI.DisplayMessageBox(Notices.LimitsAltered());
 			return false;
 		}
 
@@ -297,7 +297,7 @@ internal static class App
 		// limit on its own.
 		if (codeFileLines > FreeEditionFolderLinesLimit || aspCodeFileLines > FreeEditionFolderLinesLimit)
 		{
-			new ConversionMessageForm("The Free Edition of " + ProductName + " doesn't allow folder conversion of more than " + FreeEditionFolderLinesLimit + " lines in ASP.NET pages and " + FreeEditionFolderLinesLimit + " lines in source code files.");
+			new frmDemoNag("The Free Edition of " + ProductName + " doesn't allow folder conversion of more than " + FreeEditionFolderLinesLimit + " lines in ASP.NET pages and " + FreeEditionFolderLinesLimit + " lines in source code files.");
 			return false;
 		}
 
@@ -309,11 +309,11 @@ internal static class App
 	#region ValidateFilesLimit
 
 	[DebuggerHidden]
-	internal static bool ValidateFilesLimit(List<string> codeCollection, EditionFilesLimited whatsAffected)
+	internal static bool ValidateFilesLimit(List<string> codeCollection, ProjectsOrFolders whatsAffected)
 	{
 		if (FreeEditionFolderLinesLimit != filesLimit)
 		{
-			AppUI.NotifyUser(Notices.LimitsAltered());
+			AppUI.DisplayMessageBox(Notices.LimitsAltered());
 			return false;
 		}
 
@@ -324,11 +324,11 @@ internal static class App
 		for (int i = 0; i < codeCollection.Count; i++)
 		{
 			string fileCode;
-			FileIO.ReadTextFile(codeCollection[i], out fileCode);
-			string[] lines = Common.Split(fileCode);
+			FileUtility.ReadTextFile(codeCollection[i], out fileCode);
+			string[] lines = StringFunctions.SplitLines(fileCode);
 			for (int j = 0; j < lines.Length; j++)
 			{
-				if (lines[j].Trim().Length > 0 && !Util.StartsWith(lines[j].TrimStart(), "'"))
+				if (lines[j].Trim().Length > 0 && !Extensions.StartsWithOrdinal(lines[j].TrimStart(), "'"))
 				{
 					count++;
 					if (count > FreeEditionFolderLinesLimit)
@@ -336,11 +336,11 @@ internal static class App
 						string what;
 						// Any value other than Folders or Projects leaves the noun empty in the
 						// message.
-						if (whatsAffected == EditionFilesLimited.Folders)
+						if (whatsAffected == ProjectsOrFolders.Folders)
 						{
 							what = "folders";
 						}
-						else if (whatsAffected == EditionFilesLimited.Projects)
+						else if (whatsAffected == ProjectsOrFolders.Projects)
 						{
 							what = "projects";
 						}
@@ -348,7 +348,7 @@ internal static class App
 						{
 							what = "";
 						}
-						new ConversionMessageForm("The Free Edition of " + ProductName + " doesn't allow conversion of " + what + " with more than " + FreeEditionFolderLinesLimit + " lines.");
+						new frmDemoNag("The Free Edition of " + ProductName + " doesn't allow conversion of " + what + " with more than " + FreeEditionFolderLinesLimit + " lines.");
 						return false;
 					}
 				}
@@ -442,7 +442,7 @@ internal static class App
 
 		if (!ValidateRegCode(enteredRegistrationCode_PrivateKD))
 		{
-			AppUI.NotifyUser(Notices.InvalidCodePrefix() + " (" + enteredRegistrationCode_PrivateKD + "). " + Notices.InvalidCodeSuffix() + ".");
+			AppUI.DisplayMessageBox(Notices.InvalidCodePrefix() + " (" + enteredRegistrationCode_PrivateKD + "). " + Notices.InvalidCodeSuffix() + ".");
 			ClearRegistrationCode_PrivateKD();
 			return false;
 		}
@@ -572,11 +572,11 @@ internal static class App
 
 	#region SourceLanguageDescription
 
-	internal static Language SourceLanguageDescription
+	internal static CodeLanguage SourceLanguageDescription
 	{
 		get
 		{
-			return Language.CSharpCode;
+			return CodeLanguage.CSharpCode;
 		}
 	}
 
@@ -584,11 +584,11 @@ internal static class App
 
 	#region TargetLanguageDescription
 
-	internal static Language TargetLanguageDescription
+	internal static CodeLanguage TargetLanguageDescription
 	{
 		get
 		{
-			return Language.VBCode;
+			return CodeLanguage.VBCode;
 		}
 	}
 

@@ -44,7 +44,7 @@ internal static class AppUI
                 {
                     frmMain.WindowState = System.Windows.Forms.FormWindowState.Normal;
                     frmMain.ChangeTheme();
-                    TextFileLog.WriteLine();
+                    Console.WriteLine();
                     frmMain.SetTitle();
                 }
             }

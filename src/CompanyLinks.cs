@@ -8,13 +8,27 @@ internal static class CompanyLinks
 {
     internal static void OpenUrl(string url)
     {
-        Process.Start(url);
+        try
+        {
+            Process.Start(url);
+        }
+        catch (System.ComponentModel.Win32Exception)
+        {
+            // With no Windows shell to open it (Mono on Linux), the address, mailto: or folder
+            // goes to the desktop opener.
+            Process.Start(new ProcessStartInfo("xdg-open", "\"" + url + "\"") { UseShellExecute = false });
+        }
     }
 
     internal static string WebsiteUrl
     {
         get
         {
+            // The setting CONVERTER_SITE_URL points the site address at another server, such as
+            // the stand-in site in stubs/site on this machine.
+            string site = Environment.GetEnvironmentVariable("CONVERTER_SITE_URL");
+            if (!string.IsNullOrEmpty(site))
+                return site.TrimEnd('/');
             return "https://www.converter-vendor.example";
         }
     }
@@ -231,7 +245,7 @@ internal static class CompanyLinks
     internal static int FindCurrentVersionStart(string htmlCurrentSupport, string appName)
     {
         string startText = "The current version of <b>" + appName + "</b> is ";
-        return StringSearch.FindText(htmlCurrentSupport, startText);
+        return Extensions.IndexOfOrdinal(htmlCurrentSupport, startText);
     }
 
     /// <summary>
@@ -244,7 +258,7 @@ internal static class CompanyLinks
         {
             // The search starts at the version sentence, so a "latest build" phrase belonging to
             // another product earlier on the page is skipped.
-            var versionStart = StringSearch.FindText(htmlCurrentSupport, "The latest build is ", buildStart);
+            var versionStart = Extensions.IndexOfOrdinal(htmlCurrentSupport, "The latest build is ", buildStart);
             
             if (versionStart > -1)
                 return versionStart + "The latest build is ".Length;
@@ -252,7 +266,7 @@ internal static class CompanyLinks
         else
         {
             string startText = "The latest build date for <b>" + appName + "</b> is ";
-            int dateStart = StringSearch.FindText(htmlCurrentSupport, startText, 0);
+            int dateStart = Extensions.IndexOfOrdinal(htmlCurrentSupport, startText, 0);
 
             if (dateStart > -1)
                 return dateStart + startText.Length;
@@ -297,9 +311,9 @@ internal static class CompanyLinks
         string start = code.Substring(0, 10);
         // An entry of the form "prefix-*" bans the prefix for every product ID; an entry
         // "prefix-ID" bans it only for that ID, and only when an ID is given.
-        if (StringSearch.Find(bannedCodes, start + "-*") > -1)
+        if (Extensions.IndexOfOrdinal(bannedCodes, start + "-*") > -1)
             return true;
-        if (userProductID.Length > 0 && StringSearch.Find(bannedCodes, start + "-" + userProductID) > -1)
+        if (userProductID.Length > 0 && Extensions.IndexOfOrdinal(bannedCodes, start + "-" + userProductID) > -1)
             return true;
 
         return false;

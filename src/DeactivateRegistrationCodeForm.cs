@@ -123,12 +123,12 @@ internal class DeactivateRegistrationCodeForm : Form
 	private void cmdDeactivate_Click(object sender, EventArgs e)
 	{
 		// If the user declines, the dialog closes and the flag stays false.
-		if (!AppUI.Confirm(AppUI.MainForm, "Deactivating the registration code will reset the converter to the Free Edition - are you sure?", true))
+		if (!AppUI.DisplayYesNoMessageBox(AppUI.MainForm, "Deactivating the registration code will reset the converter to the Free Edition - are you sure?", true))
 		{
 			Close();
 			return;
 		}
-		string registrationCode = App.RegistrationCode;
+		string registrationCode = App.EnteredRegistrationCode;
 		string confirmationCode = "";
 		// The code is built from the registration code starting at index 10. Letters move forward
 		// one, with Z wrapping to A and z to a. '0' becomes '9', and any other character moves
@@ -137,7 +137,7 @@ internal class DeactivateRegistrationCodeForm : Form
 		for (int i = 10; i < registrationCode.Length; i++)
 		{
 			char shifted;
-			if (TextHelper.IsLetter(registrationCode[i]))
+			if (char.IsLetter(registrationCode[i]))
 			{
 				if (registrationCode[i] == 'Z')
 				{

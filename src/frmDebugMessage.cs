@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-using ISL;
 
 /// <summary>
 /// Modal dialog that shows a converted line next to its target line and where the result came from;
@@ -19,16 +18,16 @@ internal class frmDebugMessage : Form
     private Label lblLocationType;
     private System.ComponentModel.Container components;
 
-    internal frmDebugMessage(string convertedLine, string targetLine, LocationType locationType, string location)
+    internal frmDebugMessage(string convertedLine, string targetLine, SourceLocation locationType, string location)
     {
         InitializeComponent();
         // Any other location type leaves the designer placeholder text in the label.
-        if (locationType == LocationType.FileLocation)
+        if (locationType == SourceLocation.FileLocation)
         {
             lblLocationType.Text = "File: ";
         }
         else
-            if (locationType == LocationType.Paste)
+            if (locationType == SourceLocation.SampleLocation)
         {
             lblLocationType.Text = "Sample: ";
         }

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-using ISL;
 
 internal class frmDemoNag : Form
 {
@@ -19,7 +18,7 @@ internal class frmDemoNag : Form
     internal frmDemoNag(string message)
     {
         this.InitializeComponent();
-        linkWebsite.Text = WebLinks.WebsiteText;
+        linkWebsite.Text = CompanyLinks.WebsiteUrl;
         this.Text = App.ProductName + " Free Edition";
         // A single ampersand in a label is taken as a mnemonic prefix and hidden, so each one is
         // doubled to show literally.
@@ -110,6 +109,6 @@ internal class frmDemoNag : Form
     private void linkWebsite_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
     {
         linkWebsite.LinkVisited = true;
-        WebLinks.Open(WebLinks.OrderPageUrl);
+        CompanyLinks.OpenUrl(CompanyLinks.OrderUrl);
     }
 }

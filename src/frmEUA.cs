@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-using ISL;
 
 internal class frmEUA : Form
 {
@@ -82,6 +81,6 @@ internal class frmEUA : Form
     /// </summary>
     private void frmEUA_Load(object sender, EventArgs e)
     {
-        AppUI.LoadRichText(txtEUA, App.LicenseAgreementText, App.LicenseAgreementIsRtf);
+        AppUI.DisplayFormattedAgreement(txtEUA, App.ProductName, App.ProductName);
     }
 }

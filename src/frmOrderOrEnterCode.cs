@@ -23,7 +23,7 @@ internal partial class frmOrderOrEnterCode : Form
 	private void linkOrder_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
 	{
 		linkOrder.LinkVisited = true;
-		Utils.OpenBrowser(Utils.PurchaseURL);
+		CompanyLinks.OpenUrl(CompanyLinks.OrderUrl);
 	}
 
 	bool orderCodeEntered;
@@ -31,7 +31,7 @@ internal partial class frmOrderOrEnterCode : Form
 	private void cmdRegCode_Click(object sender, EventArgs e)
 	{
 		// A code counts as present only if it is non-empty and not the literal "missing".
-		bool appHasLicenseKey = (App.RegistrationCode.Length > 0 && App.RegistrationCode != "missing");
+		bool appHasLicenseKey = (App.EnteredRegistrationCode.Length > 0 && App.EnteredRegistrationCode != "missing");
 		bool wasOrderCodeEntered;
 		new frmRegCode(AppUI.MainForm, appHasLicenseKey, out wasOrderCodeEntered);
 		if (wasOrderCodeEntered)

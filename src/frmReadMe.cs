@@ -138,7 +138,7 @@ internal class frmReadMe : Form
     {
         this.linkFAQ.LinkVisited = true;
         // Process.Start with a bare address relies on the shell to open it in the default browser.
-        Process.Start("www.contoso-labs.example");
+        CompanyLinks.OpenUrl("www.contoso-labs.example");
     }
     private void cmdClose_Click(object sender,System.EventArgs e)
     {

@@ -155,7 +155,7 @@ internal class frmRegCode : Form
         }
 
         // For an upgrade the old code is refused, because it must be replaced by a new one.
-        if (m_bUpgrade && sRegCode == App.RegistrationCode)
+        if (m_bUpgrade && sRegCode == App.EnteredRegistrationCode)
         {
             AppUI.DisplayMessageBox(this, "Enter the new registration code you received after ordering the upgrade.");
             txtRegCode.Focus();
@@ -191,10 +191,10 @@ internal class frmRegCode : Form
         }
 
         // The code is checked last, so field errors are reported before the code's validity.
-        if (App.IsValidRegistrationCode(sRegCode))
+        if (App.ValidateRegCode(sRegCode))
         {
             m_bSaved = true;
-            App.SaveRegistration(sRegCode, sOrderNumber);
+            App.SaveRegCodeInKeystore(sRegCode, sOrderNumber);
             Close();
         }
         else

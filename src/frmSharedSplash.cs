@@ -66,7 +66,7 @@ internal class frmSharedSplash : System.Windows.Forms.Form
 		// to make it appear literally.
 		strProduct = strProduct.Replace("&", "&&"); //to escape & character
 
-		if (App.IsFreeEdition)
+		if (App.IsFreemium)
 		{
 			lblProductAndVersion.Text = strProduct + " - Free Edition (version " + strVersion + ")";
 		}
@@ -76,7 +76,7 @@ internal class frmSharedSplash : System.Windows.Forms.Form
 		}
 
 		lblBuildDate.Text = "Build date: " + App.BuildDate;
-		if (App.IsFreeEdition)
+		if (App.IsFreemium)
 		{
 			lblRegistrationCodeLabel.Visible = false;
 			txtRegCode.Visible = false;
@@ -85,7 +85,7 @@ internal class frmSharedSplash : System.Windows.Forms.Form
 		}
 		else
 		{
-			txtRegCode.Text = App.RegistrationCode;
+			txtRegCode.Text = App.EnteredRegistrationCode;
 			txtRegCode.SelectionStart = 0;
 			// An empty order number hides its label and box rather than showing a blank field.
 			if (App.OrderNumber.Length > 0)

@@ -27,11 +27,11 @@ internal class frmUpdateAndUpgrade : System.Windows.Forms.Form
     /// </summary>
     private void InitializeText(bool showBypassOption)
     {
-        if (App.IsFreeEdition)
+        if (App.IsFreemium)
         {
             Text = App.ProductName + " Updates";
         }
-        else if (App.UpgradeRequired)
+        else if (App.RegistrationCodeExpired)
         {
             Text = App.ProductName + " Upgrades";
         }
@@ -43,15 +43,15 @@ internal class frmUpdateAndUpgrade : System.Windows.Forms.Form
         // the stored setting unchanged.
         chkBypassUpgradeNotification.Visible = showBypassOption;
 
-        lblLatestBuildDate.Text = "The latest available build date is " + App.LatestBuildDate + ".";
+        lblLatestBuildDate.Text = "The latest available build date is " + CompanyLinks.LatestBuildDate + ".";
         lblBuildDateOfUserVersion.Text = "The build date of the version you are using is " + App.BuildDate + ".";
 
-        if (App.IsFreeEdition)
+        if (App.IsFreemium)
         {
             // A single ampersand in a label text is read as a mnemonic prefix and hidden, so it is
             // doubled to show literally.
             lblCaption.Text = "Install the latest Free Edition of " + App.ProductName.Replace("&", "&&") + " at:";
-            linkUpdateOrUpgrade.Text = Links.FreeEditionUrl;
+            linkUpdateOrUpgrade.Text = CompanyLinks.FreeEditionsUrl;
             lblRegCode.Visible = false;
             cmdRegCode.Visible = false;
         }
@@ -61,15 +61,15 @@ internal class frmUpdateAndUpgrade : System.Windows.Forms.Form
             // this path again, a second subscription would be added each time.
             cmdRegCode.Click += cmdRegCode_Click;
 
-            if (App.UpgradeRequired)
+            if (App.RegistrationCodeExpired)
             {
                 lblCaption.Text = "Your one year of updates and support has expired - order an upgrade at:";
-                linkUpdateOrUpgrade.Text = Links.UpgradeUrl;
+                linkUpdateOrUpgrade.Text = CompanyLinks.UpgradeOrderUrl;
             }
             else
             {
                 lblCaption.Text = "Install the latest build of " + App.ProductName.Replace("&", "&&") + " at:";
-                linkUpdateOrUpgrade.Text = Links.UpdateUrl;
+                linkUpdateOrUpgrade.Text = CompanyLinks.UpdateInfoUrl;
                 lblRegCode.Visible = false;
                 cmdRegCode.Visible = false;
             }
@@ -201,7 +201,7 @@ internal class frmUpdateAndUpgrade : System.Windows.Forms.Form
     {
         if (chkBypassUpgradeNotification.Visible)
         {
-            UserSettings.BypassUpgradeNotification = chkBypassUpgradeNotification.Checked;
+            ConverterSettings.BypassUpgradeNotification = chkBypassUpgradeNotification.Checked;
         }
         Close();
     }
@@ -210,13 +210,13 @@ internal class frmUpdateAndUpgrade : System.Windows.Forms.Form
     {
         linkUpdateOrUpgrade.LinkVisited = true;
         // The link text is the address opened, so it must hold a full URL.
-        System.Diagnostics.Process.Start(linkUpdateOrUpgrade.Text);
+        CompanyLinks.OpenUrl(linkUpdateOrUpgrade.Text);
     }
 
     private void cmdRegCode_Click(object sender, System.EventArgs e)
     {
         bool def;
-        new frmReg(this, true, out def);
+        new frmRegCode(this, true, out def);
         if (def)
         {
             // Rebuilds the texts with the bypass option hidden once a registration dialog reports

@@ -394,6 +394,15 @@ internal static class App
 
 	#endregion
 
+	#region CancelRequested
+
+	/// <summary>
+	/// Set by the Cancel commands and by AppExit; a running conversion stops at its next check.
+	/// </summary>
+	internal static bool CancelRequested;
+
+	#endregion
+
 	#region ClearRegistrationCode_PrivateKD
 
 	/// <summary>

@@ -245,7 +245,7 @@ internal static class CompanyLinks
     internal static int FindCurrentVersionStart(string htmlCurrentSupport, string appName)
     {
         string startText = "The current version of <b>" + appName + "</b> is ";
-        return Extensions.IndexOfOrdinal(htmlCurrentSupport, startText);
+        return StringFunctions.IndexOfInCode(htmlCurrentSupport, startText, 0);
     }
 
     /// <summary>
@@ -258,7 +258,7 @@ internal static class CompanyLinks
         {
             // The search starts at the version sentence, so a "latest build" phrase belonging to
             // another product earlier on the page is skipped.
-            var versionStart = Extensions.IndexOfOrdinal(htmlCurrentSupport, "The latest build is ", buildStart);
+            var versionStart = StringFunctions.IndexOfInCode(htmlCurrentSupport, "The latest build is ", buildStart);
             
             if (versionStart > -1)
                 return versionStart + "The latest build is ".Length;
@@ -266,7 +266,7 @@ internal static class CompanyLinks
         else
         {
             string startText = "The latest build date for <b>" + appName + "</b> is ";
-            int dateStart = Extensions.IndexOfOrdinal(htmlCurrentSupport, startText, 0);
+            int dateStart = StringFunctions.IndexOfInCode(htmlCurrentSupport, startText, 0);
 
             if (dateStart > -1)
                 return dateStart + startText.Length;

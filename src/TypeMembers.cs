@@ -41,13 +41,20 @@ internal static class TypeMembers
 	/// </summary>
 	private static Dictionary<string, List<TypeDefinition>> typeDefinitions = new Dictionary<string, List<TypeDefinition>>();
 	/// <summary>
+	/// The simple names of the declared types; the snippet pane colours them as types.
+	/// </summary>
+	internal static Dictionary<string, List<TypeDefinition>>.KeyCollection TypeNames
+	{
+		get { return typeDefinitions.Keys; }
+	}
+	/// <summary>
 	/// Checks the VB source for a type-level keyword. Case sensitivity for the search follows
 	/// whether the source language is VB.
 	/// </summary>
 	private static bool ContainsVBTypeKeyword(string code)
 	{
-		bool bIsVB = App.SourceLanguage == Language.VBCode;
-		return StringSearch.FindKeyword(code, "Namespace", 0, false, bIsVB, false) > -1 || StringSearch.FindKeyword(code, "Class", 0, false, bIsVB, false) > -1 || StringSearch.FindKeyword(code, "Structure", 0, false, bIsVB, false) > -1 || StringSearch.FindKeyword(code, "Enum", 0, false, bIsVB, false) > -1 || StringSearch.FindKeyword(code, "Interface", 0, false, bIsVB, false) > -1;
+		bool bIsVB = App.SourceLanguage == CodeLanguage.VBCode;
+		return StringFunctions.IndexOfUnqualifiedWord(code, "Namespace", 0, false, bIsVB, false) > -1 || StringFunctions.IndexOfUnqualifiedWord(code, "Class", 0, false, bIsVB, false) > -1 || StringFunctions.IndexOfUnqualifiedWord(code, "Structure", 0, false, bIsVB, false) > -1 || StringFunctions.IndexOfUnqualifiedWord(code, "Enum", 0, false, bIsVB, false) > -1 || StringFunctions.IndexOfUnqualifiedWord(code, "Interface", 0, false, bIsVB, false) > -1;
 	}
 	/// <summary>
 	/// Renames words in target-language code using the key-to-value pairs in replacements. Code
@@ -63,7 +70,7 @@ internal static class TypeMembers
 			return;
 		}
 
-		if (App.TargetLanguage == Language.VBCode)
+		if (App.TargetLanguage == CodeLanguage.VBCode)
 		{
 			if (ContainsVBTypeKeyword(code))
 			{
@@ -74,12 +81,12 @@ internal static class TypeMembers
 		{
 			// The namespace check only applies to C# targets. For other non-VB targets, a
 			// namespace keyword alone does not stop the rename.
-			if (App.TargetLanguage == Language.CSharpCode && StringSearch.FindKeyword(code, "namespace", 0, false, true, false) > -1)
+			if (App.TargetLanguage == CodeLanguage.CSharpCode && StringFunctions.IndexOfUnqualifiedWord(code, "namespace", 0, false, true, false) > -1)
 			{
 				return;
 			}
 			// Any enum anywhere in the snippet disables renaming entirely.
-			if (StringSearch.FindKeyword(code, "enum", 0, false, true, false) > -1)
+			if (StringFunctions.IndexOfUnqualifiedWord(code, "enum", 0, false, true, false) > -1)
 			{
 				return;
 			}
@@ -87,21 +94,21 @@ internal static class TypeMembers
 			string sType = "";
 			// Only the first class keyword is used. If a snippet has several types, every name
 			// after the first type's name is replaced, including later type declarations.
-			int iTypeIndex = StringSearch.FindKeyword(code, "class", 0, false, true, false);
+			int iTypeIndex = StringFunctions.IndexOfUnqualifiedWord(code, "class", 0, false, true, false);
 			if (iTypeIndex > -1)
 			{
 				sType = "class";
 			}
 			else
 			{
-				iTypeIndex = StringSearch.FindKeyword(code, "interface", 0, false, true, false);
+				iTypeIndex = StringFunctions.IndexOfUnqualifiedWord(code, "interface", 0, false, true, false);
 				if (iTypeIndex > -1)
 				{
 					sType = "interface";
 				}
-				else if (App.TargetLanguage == Language.CSharpCode)
+				else if (App.TargetLanguage == CodeLanguage.CSharpCode)
 				{
-					iTypeIndex = StringSearch.FindKeyword(code, "struct", 0, false, true, false);
+					iTypeIndex = StringFunctions.IndexOfUnqualifiedWord(code, "struct", 0, false, true, false);
 					if (iTypeIndex > -1)
 					{
 						sType = "struct";
@@ -122,7 +129,7 @@ internal static class TypeMembers
 						// The name is searched for again from index, because GetFirstIdentifier
 						// works on a substring and its position inside that substring is not
 						// returned.
-						int nameLoc = Extensions.IndexOfChar(code, sSubsequentName, index);
+						int nameLoc = Extensions.IndexOfOrdinal(code, sSubsequentName, index);
 						int end = nameLoc + sSubsequentName.Length;
 						// When the name is the last thing in the code, nothing follows it, so
 						// nothing is replaced. The early return below still applies in that case.
@@ -132,7 +139,7 @@ internal static class TypeMembers
 							string sAfterName = code.Substring(end);
 							foreach (string key in replacements.Keys)
 							{
-								StringSearch.ReplaceWord(ref sAfterName, key, replacements[key], true, false, true);
+								StringFunctions.ReplaceWord(ref sAfterName, key, replacements[key], true, false, true);
 							}
 							code = sBeforeName + sAfterName;
 						}
@@ -146,7 +153,7 @@ internal static class TypeMembers
 
 		foreach (string key in replacements.Keys)
 		{
-			StringSearch.ReplaceWord(ref code, key, replacements[key], true, false, true);
+			StringFunctions.ReplaceWord(ref code, key, replacements[key], true, false, true);
 		}
 	}
 
@@ -162,7 +169,7 @@ internal static class TypeMembers
 			return;
 		}
 
-		if (App.SourceLanguage == Language.VBCode)
+		if (App.SourceLanguage == CodeLanguage.VBCode)
 		{
 			if (ContainsVBTypeKeyword(code))
 			{
@@ -171,31 +178,31 @@ internal static class TypeMembers
 		}
 		else
 		{
-			if (App.SourceLanguage == Language.CSharpCode && StringSearch.FindKeyword(code, "namespace", 0, false, true, false) > -1)
+			if (App.SourceLanguage == CodeLanguage.CSharpCode && StringFunctions.IndexOfUnqualifiedWord(code, "namespace", 0, false, true, false) > -1)
 			{
 				return;
 			}
-			if (StringSearch.FindKeyword(code, "enum", 0, false, true, false) > -1)
+			if (StringFunctions.IndexOfUnqualifiedWord(code, "enum", 0, false, true, false) > -1)
 			{
 				return;
 			}
 
 			string sType = "";
-			int iTypeIndex = StringSearch.FindKeyword(code, "class", 0, false, true, false);
+			int iTypeIndex = StringFunctions.IndexOfUnqualifiedWord(code, "class", 0, false, true, false);
 			if (iTypeIndex > -1)
 			{
 				sType = "class";
 			}
 			else
 			{
-				iTypeIndex = StringSearch.FindKeyword(code, "interface", 0, false, true, false);
+				iTypeIndex = StringFunctions.IndexOfUnqualifiedWord(code, "interface", 0, false, true, false);
 				if (iTypeIndex > -1)
 				{
 					sType = "interface";
 				}
-				else if (App.SourceLanguage == Language.CSharpCode)
+				else if (App.SourceLanguage == CodeLanguage.CSharpCode)
 				{
-					iTypeIndex = StringSearch.FindKeyword(code, "struct", 0, false, true, false);
+					iTypeIndex = StringFunctions.IndexOfUnqualifiedWord(code, "struct", 0, false, true, false);
 					if (iTypeIndex > -1)
 					{
 						sType = "struct";
@@ -211,7 +218,7 @@ internal static class TypeMembers
 					string sSubsequentName = Identifiers.GetFirstIdentifier(code.Substring(index));
 					if (sSubsequentName.Length > 0)
 					{
-						int nameLoc = Extensions.IndexOfChar(code, sSubsequentName, index);
+						int nameLoc = Extensions.IndexOfOrdinal(code, sSubsequentName, index);
 						int end = nameLoc + sSubsequentName.Length;
 						if (end < code.Length)
 						{
@@ -221,7 +228,7 @@ internal static class TypeMembers
 							{
 								// Value and key are swapped here compared with ReplaceNames. This
 								// undoes the mapping only after the declared type name.
-								StringSearch.ReplaceWord(ref sAfterName, replacements[key], key, true, false, true);
+								StringFunctions.ReplaceWord(ref sAfterName, replacements[key], key, true, false, true);
 							}
 							code = sBeforeName + sAfterName;
 						}
@@ -240,11 +247,11 @@ internal static class TypeMembers
 				// Both the normalized value and its form without generic arguments are restored. A
 				// later reference may be written with or without the type arguments.
 				TypeNames.Normalize(ref value);
-				StringSearch.ReplaceWord(ref code, value, key, true, false, true);
+				StringFunctions.ReplaceWord(ref code, value, key, true, false, true);
 				// The second pass matches the bare generic name. For example, "List(Of T)" would
 				// also restore plain "List".
 				value = TypeText.RemoveGenericArguments(value);
-				StringSearch.ReplaceWord(ref code, value, key, true, false, true);
+				StringFunctions.ReplaceWord(ref code, value, key, true, false, true);
 			}
 		}
 	}
@@ -322,7 +329,7 @@ internal static class TypeMembers
 						sQualifiedName = sQualifier + "." + sTypeName;
 						// For a qualified reference, the code region check starts at the
 						// qualifier, so "ns.foo" is tested from "ns" onward.
-						start = Extensions.LastIndexOfChar(code, sQualifier, index);
+						start = Extensions.LastIndexOfOrdinal(code, sQualifier, index);
 					}
 					else
 					{
@@ -650,7 +657,7 @@ internal static class TypeMembers
 		{
 			for (int i = 0; i < localFunctions.Count; i++)
 			{
-				if (StringSearch.EqualsIgnoreCase(localFunctions[i].Name, name))
+				if (StringFunctions.EqualsIgnoreCase(localFunctions[i].Name, name))
 				{
 					return localFunctions[i];
 				}
@@ -707,7 +714,7 @@ internal static class TypeMembers
 				}
 				for (int i = 0; i < functions.Count; i++)
 				{
-					if (StringSearch.EqualsIgnoreCase(functions[i].Name, sNoNamespaceInitialComponent))
+					if (StringFunctions.EqualsIgnoreCase(functions[i].Name, sNoNamespaceInitialComponent))
 					{
 						if (!(Parser.CachingDisabled))
 						{
@@ -789,7 +796,7 @@ internal static class TypeMembers
 				}
 				for (int i = 0; i < variables.Count; i++)
 				{
-					if (!(variables[i].IsMethod) && StringSearch.EqualsIgnoreCase(variables[i].Name, sNoNamespaceInitialComponent))
+					if (!(variables[i].IsMethod) && StringFunctions.EqualsIgnoreCase(variables[i].Name, sNoNamespaceInitialComponent))
 					{
 						if (!(Parser.CachingDisabled))
 						{
@@ -1207,11 +1214,11 @@ internal static class TypeMembers
 		{
 			if (useLanguageKeyword)
 			{
-				if (App.TargetLanguage == Language.VBCode)
+				if (App.TargetLanguage == CodeLanguage.VBCode)
 				{
 					typeName = "Char";
 				}
-				else if (App.TargetLanguage == Language.CPlusCode)
+				else if (App.TargetLanguage == CodeLanguage.CPlusCode)
 				{
 					typeName = "wchar_t";
 				}
@@ -1309,7 +1316,7 @@ internal static class TypeMembers
 		if (sActualExpressionName.Length < expression.Length)
 		{
 			int nameLocAfterInitialExpressionName = sActualExpressionName.Length;
-			char cOperatorEtc = StringSearch.NextNonSpaceChar(expression, nameLocAfterInitialExpressionName);
+			char cOperatorEtc = StringFunctions.NextNonWhitespaceChar(expression, nameLocAfterInitialExpressionName);
 			if (cOperatorEtc != '|' && cOperatorEtc != '&' && cOperatorEtc != '^')
 			{
 				return false;
@@ -1321,12 +1328,12 @@ internal static class TypeMembers
 		// cast and counts as a flags expression without any lookup.
 		if (Extensions.StartsWith(sActualExpressionName, '('))
 		{
-			int end = Brackets.FindClosing(sActualExpressionName, 0, BracketKind.Round);
+			int end = BracketHelper.FindMatchingClose(sActualExpressionName, 0, BracketType.Round);
 			// end equal to the last index means the whole operand is one parenthesized group, not
 			// a cast followed by an operand.
 			if (end > -1 && end != sActualExpressionName.Length - 1)
 			{
-				string sCastImplicating = Brackets.ExtractBetween(sActualExpressionName, 0, end).Trim();
+				string sCastImplicating = BracketHelper.GetBracketContents(sActualExpressionName, 0, end).Trim();
 				if (Identifiers.IsIdentifier(sCastImplicating) && Casts.IsCastType(sCastImplicating))
 				{
 					return true;
@@ -1542,7 +1549,7 @@ internal static class TypeMembers
 						{
 							if (!isIndexed || (candidates[i].Type == null || candidates[i].Type.IsCollection || candidates[i].Type.IsIndexable || candidates[i].Type.AllowsTypeAccess))
 							{
-								bool nameMatches = StringSearch.EqualsIgnoreCase(candidates[i].Name, sExpNameOrType);
+								bool nameMatches = StringFunctions.EqualsIgnoreCase(candidates[i].Name, sExpNameOrType);
 								if (!nameMatches)
 								{
 									nameMatches = candidates[i].HasAlias && Aliases.GetAlias(candidates[i].Name) == sExpNameOrType;
@@ -1641,7 +1648,7 @@ internal static class TypeMembers
 							{
 								if (!isIndexed || (candidate.Type == null || candidate.Type.IsCollection || candidate.Type.IsIndexable || candidate.Type.AllowsTypeAccess))
 								{
-									bool nameMatches = StringSearch.EqualsIgnoreCase(candidate.Name, sExpNameOrType);
+									bool nameMatches = StringFunctions.EqualsIgnoreCase(candidate.Name, sExpNameOrType);
 									if (!nameMatches)
 									{
 										nameMatches = candidate.HasAlias && Aliases.GetAlias(candidate.Name) == sExpNameOrType;
@@ -1783,7 +1790,7 @@ internal static class TypeMembers
 				{
 					if (!isIndexed || localFunctions[i].ReturnType.IsCollection || localFunctions[i].ReturnType.IsIndexable || localFunctions[i].ReturnType.AllowsTypeAccess)
 					{
-						if (StringSearch.EqualsIgnoreCase(localFunctions[i].Name, sExpNameOrType))
+						if (StringFunctions.EqualsIgnoreCase(localFunctions[i].Name, sExpNameOrType))
 						{
 							functionLookupCache.Add(key, new FunctionLookupResult(localFunctions[i], prevExpressionIsType, isIndexed));
 							return localFunctions[i];
@@ -1845,7 +1852,7 @@ internal static class TypeMembers
 					{
 						if (!isIndexed || candidates[i].ReturnType.IsCollection || candidates[i].ReturnType.IsIndexable || candidates[i].ReturnType.AllowsTypeAccess)
 						{
-							bool nameMatches = StringSearch.EqualsIgnoreCase(candidates[i].Name, sExpNameOrType);
+							bool nameMatches = StringFunctions.EqualsIgnoreCase(candidates[i].Name, sExpNameOrType);
 							if (!nameMatches)
 							{
 								nameMatches = candidates[i].HasAlias && Aliases.GetAlias(candidates[i].Name) == sExpNameOrType;
@@ -1906,7 +1913,7 @@ internal static class TypeMembers
 						{
 							if (!isIndexed || candidate.ReturnType.IsCollection || candidate.ReturnType.IsIndexable || candidate.ReturnType.AllowsTypeAccess)
 							{
-								bool nameMatches = StringSearch.EqualsIgnoreCase(candidate.Name, sExpNameOrType);
+								bool nameMatches = StringFunctions.EqualsIgnoreCase(candidate.Name, sExpNameOrType);
 								if (!nameMatches)
 								{
 									nameMatches = candidate.HasAlias && Aliases.GetAlias(candidate.Name) == sExpNameOrType;

@@ -585,7 +585,7 @@ internal static class App
 	{
 		get
 		{
-			return CodeLanguage.CSharpCode;
+			return CodeLanguage.VBCode;
 		}
 	}
 
@@ -597,7 +597,7 @@ internal static class App
 	{
 		get
 		{
-			return CodeLanguage.VBCode;
+			return CodeLanguage.CSharpCode;
 		}
 	}
 
@@ -609,7 +609,7 @@ internal static class App
 	{
 		get
 		{
-			return "C#";
+			return "VB";
 		}
 	}
 
@@ -669,7 +669,7 @@ internal static class App
 	{
 		get
 		{
-			return "VB";
+			return "C#";
 		}
 	}
 

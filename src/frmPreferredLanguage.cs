@@ -26,7 +26,7 @@ internal class frmPreferredLanguage : Form
 	{
 		InitializeComponent();
 
-		CultureInfo current = CultureInfo.CurrentUICulture;
+		CultureInfo current = CultureInfo.CurrentCulture;
 		AddLanguage("English", "en");
 		if (current.TwoLetterISOLanguageName != "en" && current.TwoLetterISOLanguageName != "iv")
 			AddLanguage(current.Parent.NativeName.Length > 0 ? current.Parent.NativeName : current.NativeName, current.TwoLetterISOLanguageName);

@@ -49,7 +49,7 @@ internal static class AppUI
                 {
                     frmMain.WindowState = System.Windows.Forms.FormWindowState.Normal;
                     frmMain.ChangeTheme();
-                    TextFileLog.WriteLine();
+                    Console.WriteLine();
                     frmMain.SetTitle();
                 }
             }
@@ -68,6 +68,12 @@ internal static class AppUI
 
 
     internal static void DoEvents() { Application.DoEvents(); }
+
+
+    /// <summary>
+    /// True while a request to the vendor site is open (ConnectionList counts them).
+    /// </summary>
+    internal static bool WebCheckInProgress { get { return ConnectionList.Count > 0; } }
 
 
     [DebuggerHidden]

@@ -1199,6 +1199,17 @@ internal partial class frmMain
         NewFile = source;
     }
 
+    /// <summary>
+    /// Sets the caption for the edition in use, as the constructor does.
+    /// </summary>
+    internal void SetTitle()
+    {
+        if (App.IsFreemium)
+            this.Text = App.ProductName + " (Free Edition)";
+        else
+            this.Text = App.ProductName;
+    }
+
     private void SetEditMenuItemsEnabledState()
     {
         bool txtOriginalCodeTextExists = txtSourceCode.Text.Trim().Length > 0;

@@ -1210,6 +1210,14 @@ internal partial class frmMain
             this.Text = App.ProductName;
     }
 
+    /// <summary>
+    /// Called by AppUI when console mode ends and the window shows again: it is redrawn.
+    /// </summary>
+    internal void ChangeTheme()
+    {
+        Refresh();
+    }
+
     private void SetEditMenuItemsEnabledState()
     {
         bool txtOriginalCodeTextExists = txtSourceCode.Text.Trim().Length > 0;

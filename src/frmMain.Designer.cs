@@ -1785,7 +1785,7 @@ internal partial class frmMain : System.Windows.Forms.Form
         //
         //frmMain
         //
-        this.AutoScaleDimensions = new System.Drawing.SizeF(120.0f, 120.0f);
+        this.AutoScaleDimensions = new System.Drawing.SizeF(96.0f, 96.0f);
         this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
         this.BackColor = System.Drawing.SystemColors.Control;
         this.ClientSize = new System.Drawing.Size(908, 519);

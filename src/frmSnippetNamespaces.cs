@@ -177,7 +177,7 @@ internal class frmSnippetNamespaces : System.Windows.Forms.Form
 		//
 		//frmSnippetNamespaces
 		//
-		this.AutoScaleDimensions = new System.Drawing.SizeF(120f, 120f);
+		this.AutoScaleDimensions = new System.Drawing.SizeF(96f, 96f);
 		this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
 		this.BackColor = System.Drawing.SystemColors.Control;
 		this.CancelButton = this.cmdCancel;

@@ -187,6 +187,24 @@ internal static class App
 
 	#endregion
 
+	#region Restart
+
+	/// <summary>
+	/// Puts imported settings into effect. After an interactive import the program starts again and
+	/// reads the settings file the main window saves on closing. A command-line import holds for that
+	/// run only and goes on to convert, so the rules read from the settings at start are rebuilt
+	/// instead (starting again would import again, without end).
+	/// </summary>
+	internal static void Restart()
+	{
+		if (AppUI.EnvIsBatchConversion)
+			StringReplacements.LoadReplacements();
+		else
+			System.Windows.Forms.Application.Restart();
+	}
+
+	#endregion
+
 	#region BuildDate
 
 	internal static string BuildDate

@@ -18,13 +18,13 @@ static class CodeSearch {
 		ownerForm = owner;
 	}
 
-	internal static void ShowFindDialog(RichTextBox textBox, CodePane pane, Form owner) {
+	internal static void ShowFindDialog(RichTextBox textBox, CodeKind pane, Form owner) {
 		SetTarget(textBox, owner);
 
 		// Whitespace-only text counts as empty, so the dialog is not opened.
 		if (codeTextBox.Text.Trim().Length == 0) {
 			// No code to search.
-			if (pane == CodePane.Original)
+			if (pane == CodeKind.OriginalCode)
 				AppUI.DisplayMessageBox(owner, "There is no original code to search.");
 			else
 				AppUI.DisplayMessageBox(owner, "There is no converted code to search.");
@@ -35,14 +35,14 @@ static class CodeSearch {
 
 		string title;
 
-		if (pane == CodePane.Original)
+		if (pane == CodeKind.OriginalCode)
 			title = "Find in Original Code";
 		else
 			title = "Find in Converted Code";
 
 		// The dialog runs Search as its callback, so term and options persist for later FindNext
 		// calls.
-		FindDialog dialog = new FindDialog(title, searchTerm, matchCase, wholeWord, Search);
+		FindForm dialog = new FindForm(title, searchTerm, matchCase, wholeWord, Search);
 		dialog.ShowDialog(ownerForm);
 	}
 

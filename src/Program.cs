@@ -29,7 +29,7 @@ internal static class FileUtility
 	{
 		// The last argument lets a byte order mark override the default code page. CurrentEncoding
 		// is read only after ReadToEnd, when detection has happened.
-		using (StreamReader sr = new StreamReader(sPath, System.Text.Encoding.GetEncoding(Encoding_RENAMED.UNIVERSALCODEPAGE), true))
+		using (StreamReader sr = new StreamReader(sPath, System.Text.Encoding.GetEncoding(ConverterSettings.InputFileEncodingDefault), true))
 		{
 			text = sr.ReadToEnd();
 			encoding = sr.CurrentEncoding;
@@ -39,7 +39,7 @@ internal static class FileUtility
 
 	internal static void ReadTextFile(string sPath, out string text)
 	{
-		using (StreamReader sr = new StreamReader(sPath, System.Text.Encoding.GetEncoding(Encoding_RENAMED.UNIVERSALCODEPAGE), true))
+		using (StreamReader sr = new StreamReader(sPath, System.Text.Encoding.GetEncoding(ConverterSettings.InputFileEncodingDefault), true))
 		{
 			text = sr.ReadToEnd();
 			sr.Close();
@@ -71,7 +71,7 @@ internal static class FileUtility
 		// Code page 65001 is UTF-8. The writer is rebuilt so the BOM follows
 		// Encoding_RENAMED.USEBOM and not the incoming encoding object.
 		if (encoding.CodePage == 65001)
-			encodingType = new System.Text.UTF8Encoding(Encoding_RENAMED.USEBOM);
+			encodingType = new System.Text.UTF8Encoding(ConverterSettings.IncludeUtf8Bom);
 		else
 			encodingType = encoding;
 
@@ -86,7 +86,7 @@ internal static class FileUtility
 	{
 		System.Text.Encoding encodingType;
 		if (encoding.CodePage == 65001)
-			encodingType = new System.Text.UTF8Encoding(Encoding_RENAMED.USEBOM);
+			encodingType = new System.Text.UTF8Encoding(ConverterSettings.IncludeUtf8Bom);
 		else
 			encodingType = encoding;
 
@@ -256,8 +256,8 @@ internal static class FileUtility
 
 		if (sTarget.Length == 0)
 		{
-			string ext = App.TargetCodeFileExtension;
-			sTarget = AppUI.SaveFileSelected("Save " + App.ApplicationName + " Results", App.ApplicationName + " Code Files (*" + ext + ")|*." + ext + "|All Files (*.*)|*.*", ext, AppSettings.AppFolder, "", AppUI.MainForm);
+			string ext = App.CSharpFileExtension;
+			sTarget = AppUI.SaveFileSelected("Save " + App.SourceLanguageName + " Results", App.SourceLanguageName + " Code Files (*" + ext + ")|*." + ext + "|All Files (*.*)|*.*", ext, UserPreferences.LastSaveSnippetDir, "", AppUI.MainForm);
 
 			if (sTarget.Length == 0)
 				return;
@@ -279,16 +279,16 @@ internal static class FileUtility
 			}
 		}
 
-		AppSettings.AppFolder = System.IO.Path.GetDirectoryName(sTarget);
+		UserPreferences.LastSaveSnippetDir = System.IO.Path.GetDirectoryName(sTarget);
 
 		// Every '\n' is turned into the helper's newline. The results are always saved as UTF-8,
 		// with the BOM setting from Encoding_RENAMED.USEBOM.
-		WriteTextFile(sTarget, sPackage.Trim().Replace('\n'.ToString(), StringFunctions.NewLine), new System.Text.UTF8Encoding(Encoding_RENAMED.USEBOM));
+		WriteTextFile(sTarget, sPackage.Trim().Replace('\n'.ToString(), StringFunctions.NewLine), new System.Text.UTF8Encoding(ConverterSettings.IncludeUtf8Bom));
 
-		if (AppUI.bConvertingProject)
+		if (AppUI.EnvIsBatchConversion)
 		{
-			Console.WriteLine(SharedResources.Achieved);
-			AppUI.DisplayMessage();
+			Console.WriteLine(StatusList.StatusMessageComplete);
+			AppUI.ExitApplication();
 		}
 	}
 
@@ -444,16 +444,16 @@ internal static class FileUtility
 	{
 		if (sNamespaceLocation.Length == 0)
 		{
-			if (AppUI.bConvertingProject)
-				AppUI.bConvertingProject = false;
+			if (AppUI.EnvIsBatchConversion)
+				AppUI.EnvIsBatchConversion = false;
 			AppUI.DisplayMessageBox("A folder was not selected for the converted files.");
 			return false;
 		}
 
 		if (installPath.Length > 0 && sNamespaceLocation == installPath)
 		{
-			if (AppUI.bConvertingProject)
-				AppUI.bConvertingProject = false;
+			if (AppUI.EnvIsBatchConversion)
+				AppUI.EnvIsBatchConversion = false;
 			AppUI.DisplayMessageBox("The target folder cannot be the same as the " + App.ProductName + " folder.");
 			return false;
 		}
@@ -462,8 +462,8 @@ internal static class FileUtility
 		// rejected. Every failure also clears bConvertingProject.
 		if (installPath.Length > 0 && StringFunctions.StartsWithWord(sNamespaceLocation, installPath + System.IO.Path.DirectorySeparatorChar.ToString(), true, false))
 		{
-			if (AppUI.bConvertingProject)
-				AppUI.bConvertingProject = false;
+			if (AppUI.EnvIsBatchConversion)
+				AppUI.EnvIsBatchConversion = false;
 			AppUI.DisplayMessageBox("The target folder cannot be within the " + App.ProductName + " folder.");
 			return false;
 		}
@@ -481,8 +481,8 @@ internal static class FileUtility
 			// creation failure leads to the message.
 			if (!Directory.Exists(sNamespaceLocation))
 			{
-				if (AppUI.bConvertingProject)
-					AppUI.bConvertingProject = false;
+				if (AppUI.EnvIsBatchConversion)
+					AppUI.EnvIsBatchConversion = false;
 				AppUI.DisplayMessageBox("The target folder specified could not be created.");
 				return false;
 			}

@@ -8,7 +8,7 @@ internal static class ProjectConvertor {
 
     internal static string RootNamespace = "";
     private static string CurrentFileName = "";
-    internal static ProjectType ProjectTypeValue = ProjectType.NoBase;
+    internal static BaseClassKind ProjectTypeValue = BaseClassKind.NoBase;
     internal static string StartupObject = "";
     internal static bool MicrosoftVBAssemblyReferenced = false, MyApplicationIsStartupObject = false, MicrosoftCSharpReferenceNeeded = false;
     private static string MyType = "";
@@ -65,11 +65,11 @@ internal static class ProjectConvertor {
     }
 
     internal static void ResetConversionHistory() {
-        ProjectFileConverter.Reset();
+        ProjectFileUtilities.Reset();
         NamespaceImports.Clear();
         UserNamespaces.Clear();
         RootNamespace = "";
-        ProjectTypeValue = ProjectType.NoBase;
+        ProjectTypeValue = BaseClassKind.NoBase;
         StartupObject = "";
         MicrosoftVBAssemblyReferenced = false;
         MyApplicationIsStartupObject = false;
@@ -77,7 +77,7 @@ internal static class ProjectConvertor {
         UserTypesDefinedInFile.Clear();
         CurrentFileName = "";
         MyType = "";
-        ProjectConversion.Reset();
+        FrameworkTypeInfo.ResetAssemblyTypes();
         XamlClasses.Clear();
     } // end ResetConversionHistory
 
@@ -128,24 +128,24 @@ internal static class ProjectConvertor {
         totalErrorsThatNeedManualConversionCount = 0;
         string projectText;
         Encoding encoding;
-        TextFile.Read(projectFilePath, out projectText, out encoding);
+        FileUtility.ReadTextFile(projectFilePath, out projectText, out encoding);
         // Removes a quote that sits just before "</Package>" before any parsing happens.
         projectText = projectText.Replace("\"</Package>", "</Package>");
-        bool isMSBuildProject = ProjectConversion.IsMSBuildFormat(projectText);
-        ProjectFileConverter.ReadProjectSettings(projectText, projectFolder);
-        ProjectFileConverter.SetSourceFolder(projectFolder);
-        ReferenceResolver.SetProjectFolder(projectFolder);
+        bool isMSBuildProject = FrameworkTypeInfo.IsNotVisualStudioProject(projectText);
+        ProjectFileUtilities.LoadHintPaths(projectText, projectFolder);
+        ProjectFileUtilities.LoadBindingRedirects(projectFolder);
+        ProjectFolderConversion.LoadWebConfigReferences(projectFolder);
         string userFilePath = projectFilePath + ".user";
         bool userFileExists = File.Exists(userFilePath);
-        List<MissingProjectItem> missingItems = new List<MissingProjectItem>();
+        List<UnresolvedAssembly> missingItems = new List<UnresolvedAssembly>();
         if (isMSBuildProject) {
             List<string> userFileItems = new List<string>();
             if (userFileExists) {
-                ProjectFileConverter.ReadUserFileItems(userFilePath, userFileItems);
+                ProjectFileUtilities.LoadReferencePaths(userFilePath, userFileItems);
             }
-            ProjectFileConverter.FindMissingMSBuildItems(projectFolder, projectText, missingItems, userFileItems);
+            ProjectFileUtilities.ResolveReferences(projectFolder, projectText, missingItems, userFileItems);
         } else {
-            ProjectFileConverter.FindMissingLegacyItems(projectFolder, projectText, missingItems);
+            ProjectFileUtilities.ResolveLegacyReferences(projectFolder, projectText, missingItems);
         }
 
         // Batch mode records missing items instead of asking the user. When the user declines in
@@ -153,11 +153,11 @@ internal static class ProjectConvertor {
         // start tick count is still assigned, because it is an out parameter.
         if (missingItems.Count > 0) {
             if (batchMode) {
-                ProjectConversion.RecordMissingItems(missingItems);
-            } else if (!ProjectConversion.SuppressMissingItemsDialog) {
+                FrameworkTypeInfo.ReportUnresolvedAssemblies(missingItems);
+            } else if (!FrameworkTypeInfo.BypassAssemblyResolutionDialogs) {
                 bool continueConversion = true;
                 string projectFileName = Path.GetFileName(projectFilePath);
-                new MissingItemsDialog(AppUI.MainForm, projectFolder, projectFileName, missingItems, ref continueConversion);
+                new frmAssemblyResolution(AppUI.MainForm, projectFolder, projectFileName, missingItems, ref continueConversion);
                 if (!continueConversion) {
                     App.CancelRequested = true;
                     startTickCount = Environment.TickCount;
@@ -166,23 +166,23 @@ internal static class ProjectConvertor {
             }
         }
 
-        if (!AppUI.RunningInVisualSTudio_Development) {
-            BusyIndicator.Add();
+        if (!AppUI.EnvIsBatchConversion) {
+            BusyCursor.Add();
         }
         startTickCount = Environment.TickCount;
         // Failures while clearing the type cache are ignored, so conversion goes ahead with
         // whatever the cache still holds.
         try {
-            ProjectConversion.TypeCache.ClearTypes();
-            ProjectConversion.TypeCache.ClearMembers();
+            FrameworkTypeInfo.ProjectTypes.ClearTypes();
+            FrameworkTypeInfo.ProjectTypes.ClearMembers();
         } catch {
         }
 
         try {
-            ConversionPaths.OutputFolder = outputFolder;
-            ConversionPaths.SourceFolder = projectFolder;
-            ProjectFileConverter.PrepareOutputFolder(projectFolder, outputFolder);
-            ProjectFileConverter.DetermineProjectKind(projectText, isMSBuildProject);
+            UserPreferences.LastTargetFolder = outputFolder;
+            UserPreferences.LastSourceProjectFolder = projectFolder;
+            ProjectFileUtilities.CopyBinFolder(projectFolder, outputFolder);
+            ProjectFileUtilities.SetProjectFormat(projectText, isMSBuildProject);
 
             List<string> codeFiles = new List<string>();
             List<string> codeRelativePaths = new List<string>();
@@ -212,15 +212,15 @@ internal static class ProjectConvertor {
             }
 
             if (isMSBuildProject) {
-                ProjectFileConverter.GetMSBuildProjectItems(ref projectText, projectFolder, codeFiles, codeRelativePaths,
+                ProjectFileUtilities.GetIncludedFiles(ref projectText, projectFolder, codeFiles, codeRelativePaths,
                     otherFiles, otherRelativePaths, extraFiles, extraRelativePaths);
                 // For MSBuild projects, if the output files are not confirmed, the method returns
                 // without writing anything. The finally block still resets state.
-                if (!ProjectFileConverter.ConfirmOutputFiles(outputFolder, codeFiles, codeRelativePaths)) {
+                if (!ProjectFileUtilities.ValidateTargetPath(outputFolder, codeFiles, codeRelativePaths)) {
                     return;
                 }
             } else {
-                ProjectFileConverter.GetLegacyProjectItems(ref projectText, projectFolder, codeFiles, codeRelativePaths,
+                ProjectFileUtilities.GetLegacyIncludedFiles(ref projectText, projectFolder, codeFiles, codeRelativePaths,
                     otherFiles, otherRelativePaths, extraFiles, extraRelativePaths);
             }
 
@@ -228,7 +228,7 @@ internal static class ProjectConvertor {
             // files even if the conversion is later cancelled.
             for (int n = 0; n < codeFiles.Count; n++) {
                 convertedCodeFiles.Add(codeFiles[n]);
-                convertedOutputFiles.Add(ProjectFileConverter.GetFilePath(Path.GetFileName(codeFiles[n]), outputFolder,
+                convertedOutputFiles.Add(ProjectFileUtilities.GetOutputPath(Path.GetFileName(codeFiles[n]), outputFolder,
                     codeRelativePaths[n], false));
             }
 
@@ -241,9 +241,9 @@ internal static class ProjectConvertor {
 
             // Totals are taken now so that the history entry records only this project's lines,
             // errors and warnings.
-            int linesConvertedBefore = ConversionStatistics.LinesConverted;
-            int errorsBefore = ConversionStatistics.ErrorsReported;
-            int warningsBefore = ConversionStatistics.WarningsReported;
+            int linesConvertedBefore = StatusList.NoteCounter;
+            int errorsBefore = StatusList.WarningCounter;
+            int warningsBefore = StatusList.TodoCounter;
 
             if (codeFiles.Count > 0) {
                 // XAML class information is gathered before code conversion so that
@@ -252,7 +252,7 @@ internal static class ProjectConvertor {
                     string otherFileName = Path.GetFileName(otherFiles[n]);
                     if (StringFunctions.EndsWithWord(otherFileName, ".XAML", true, false)) {
                         string xamlText;
-                        TextFile.Read(otherFiles[n], out xamlText);
+                        FileUtility.ReadTextFile(otherFiles[n], out xamlText);
                         CollectXamlClassInfo(xamlText);
                     }
                 }
@@ -261,7 +261,7 @@ internal static class ProjectConvertor {
                 // On cancel, the partly converted code files are deleted and the project file is
                 // not written.
                 if (App.CancelRequested) {
-                    ProjectFileConverter.DeleteOutputFiles(codeFiles, outputFolder, codeRelativePaths);
+                    ProjectFileUtilities.DeleteOutputFiles(codeFiles, outputFolder, codeRelativePaths);
                     return;
                 }
             } else if (!webProjConversion) {
@@ -274,21 +274,21 @@ internal static class ProjectConvertor {
                 // generated compile items before the first compile item. The flag is cleared after
                 // the reference is added, so the reference is added once only. If the project has
                 // no reference line, the flag stays set until the reset.
-                if (MicrosoftCSharpReferenceNeeded || GeneratedMyCode.IsNeeded) {
+                if (MicrosoftCSharpReferenceNeeded || HelperDefinitions.SomeAreUsed) {
                     bool changed = false;
                     bool compileItemFound = false;
                     StringBuilder newText = new StringBuilder();
-                    string[] lines = Token.GetAllLinesInTextAsArray(projectText);
+                    string[] lines = StringFunctions.SplitLines(projectText);
                     for (int n = 0; n < lines.Length; n++) {
                         string line = lines[n].TrimEnd();
-                        if (MicrosoftCSharpReferenceNeeded && Token.FindThis(line, "<Reference Include", 0) > -1) {
+                        if (MicrosoftCSharpReferenceNeeded && StringFunctions.IndexOfInCode(line, "<Reference Include", 0) > -1) {
                             MicrosoftCSharpReferenceNeeded = false;
-                            newText.Append(StringFunctions.NewLine + StringFunctions.GetIndentation(line) + "<Reference Include=\"Microsoft.CSharp\" />");
+                            newText.Append(StringFunctions.NewLine + StringFunctions.GetLeadingWhitespace(line) + "<Reference Include=\"Microsoft.CSharp\" />");
                             changed = true;
                         }
                         if (!compileItemFound && StringFunctions.StartsWithWord(line.TrimStart(), "<Compile Include")) {
                             compileItemFound = true;
-                            GeneratedMyCode.AddCompileItems(newText);
+                            HelperDefinitions.GetCompileItemList(newText);
                             changed = true;
                         }
                         if (n == 0) {
@@ -303,20 +303,20 @@ internal static class ProjectConvertor {
                 }
             }
 
-            TextFile.Write(outputProjectFilePath, projectText, encoding);
-            OtherFileConverter.ConvertFiles(otherFiles, outputFolder, projectFolder, otherRelativePaths,
+            FileUtility.WriteTextFile(outputProjectFilePath, projectText, encoding);
+            StaticUtilityMethodsBridge.ConvertFilesInList(otherFiles, outputFolder, projectFolder, otherRelativePaths,
                 out otherFilesMessage, ProjectItemsAlreadyProcessedFullPath);
             if (extraFiles.Count > 0) {
-                ProjectFileConverter.CopyFiles(extraFiles, outputFolder, extraRelativePaths, ProjectItemsAlreadyProcessedFullPath);
+                ProjectFileUtilities.CopyFiles(extraFiles, outputFolder, extraRelativePaths, ProjectItemsAlreadyProcessedFullPath);
             }
             TorbeLio.SaveHistoryItem(projectFilePath, outputProjectFilePath,
-                ConversionStatistics.LinesConverted - linesConvertedBefore,
-                ConversionStatistics.ErrorsReported - errorsBefore,
-                ConversionStatistics.WarningsReported - warningsBefore);
+                StatusList.NoteCounter - linesConvertedBefore,
+                StatusList.WarningCounter - errorsBefore,
+                StatusList.TodoCounter - warningsBefore);
         } finally {
             ResetConversionHistory();
-            if (!AppUI.RunningInVisualSTudio_Development) {
-                BusyIndicator.Remove();
+            if (!AppUI.EnvIsBatchConversion) {
+                BusyCursor.Remove();
             }
         }
     } // end ConvertProject
@@ -353,16 +353,16 @@ internal static class ProjectConvertor {
             if (n > 0) {
                 result += ";";
             }
-            string item = StringFunctions.RemoveExtraSpaces(items[n]);
+            string item = Extensions.RemoveWhiteSpace(items[n]);
             StringFunctions.ReplaceWord(ref item, "=True", "", false);
             StringFunctions.ReplaceWord(ref item, "=\"True\"", "", false);
             if (item.IndexOf('=') > -1) {
                 if (StringFunctions.StartsWith(item, "_MyType=\"")) {
                     int openQuote = StringFunctions.IndexOf(item, "\"");
-                    int closeQuote = Token.FindClosingQuote(item, openQuote);
+                    int closeQuote = StringFunctions.IndexOfClosingQuote(item, openQuote);
                     string myTypeValue = item.Substring(openQuote + 1, closeQuote - openQuote - 1);
                     if (myTypeValue == "WindowsForms") {
-                        ProjectTypeValue = ProjectType.WindowsFormBase;
+                        ProjectTypeValue = BaseClassKind.WindowsFormBase;
                     }
                     result += myTypeValue;
                 }
@@ -396,24 +396,24 @@ internal static class ProjectConvertor {
         StringFunctions.ReplaceWord(ref projectText, "<DefineDebug> true", "<DefineDebug>true", true);
         StringFunctions.ReplaceWord(ref projectText, "<DefineTrace> true", "<DefineTrace>true", true);
         int groupStart = -1;
-        while ((groupStart = Token.FindThis(projectText, "<PropertyGroup Condition", groupStart + 1)) > -1) {
-            int groupEnd = Token.FindThis(projectText, "</PropertyGroup>", groupStart);
-            int debugPos = Token.FindThis(projectText, "<DefineDebug>true", groupStart);
+        while ((groupStart = StringFunctions.IndexOfInCode(projectText, "<PropertyGroup Condition", groupStart + 1)) > -1) {
+            int groupEnd = StringFunctions.IndexOfInCode(projectText, "</PropertyGroup>", groupStart);
+            int debugPos = StringFunctions.IndexOfInCode(projectText, "<DefineDebug>true", groupStart);
             // Matches found after the group's end belong to a later group and are ignored here.
             if (groupEnd > -1 && debugPos > groupEnd) {
                 debugPos = -1;
             }
-            int tracePos = Token.FindThis(projectText, "<DefineTrace>true", groupStart);
+            int tracePos = StringFunctions.IndexOfInCode(projectText, "<DefineTrace>true", groupStart);
             if (groupEnd > -1 && tracePos > groupEnd) {
                 tracePos = -1;
             }
-            int definesPos = Token.FindThis(projectText, "<DefineConstants>", groupStart);
+            int definesPos = StringFunctions.IndexOfInCode(projectText, "<DefineConstants>", groupStart);
             if (debugPos > -1 || tracePos > -1 || MyType.Length > 0) {
                 if (definesPos > -1 && definesPos < groupEnd) {
                     int valueStart = definesPos + "<DefineConstants>".Length;
                     // The closing tag is searched in upper case, so this relies on FindThis
                     // matching without regard to case.
-                    int valueEnd = Token.FindThis(projectText, "</DEFINECONSTANTS>", definesPos) - 1;
+                    int valueEnd = StringFunctions.IndexOfInCode(projectText, "</DEFINECONSTANTS>", definesPos) - 1;
                     int valueLength = 1 + valueEnd - valueStart;
                     string defines = projectText.Substring(valueStart, valueLength).Trim();
                     string newDefines = ConvertDefineConstants(defines, debugPos > -1, tracePos > -1);
@@ -451,10 +451,10 @@ internal static class ProjectConvertor {
     /// found in the project text.
     /// </summary>
     private static bool ReferenceAlreadyPresent(string projectText, string referenceLine) {
-        return Token.FindThis(projectText, referenceLine, 0) != -1
-            || Token.FindThis(projectText, referenceLine.Replace("<Reference Include=", "<Reference Include = "), 0) != -1
-            || Token.FindThis(projectText, referenceLine.Replace(" />", ">"), 0) != -1
-            || Token.FindThis(projectText, referenceLine.Replace(" />", "/>"), 0) != -1;
+        return StringFunctions.IndexOfInCode(projectText, referenceLine, 0) != -1
+            || StringFunctions.IndexOfInCode(projectText, referenceLine.Replace("<Reference Include=", "<Reference Include = "), 0) != -1
+            || StringFunctions.IndexOfInCode(projectText, referenceLine.Replace(" />", ">"), 0) != -1
+            || StringFunctions.IndexOfInCode(projectText, referenceLine.Replace(" />", "/>"), 0) != -1;
     }
 
     /// <summary>
@@ -479,11 +479,11 @@ internal static class ProjectConvertor {
         if (myTypeEnd > -1) {
             MyType = projectText.Substring(myTypeValueStart, myTypeEnd - myTypeValueStart).Trim().ToUpper();
             if (MyType == "WINDOWSFORMS") {
-                ProjectTypeValue = ProjectType.WindowsFormBase;
+                ProjectTypeValue = BaseClassKind.WindowsFormBase;
             } else if (MyType == "CONSOLE") {
-                ProjectTypeValue = ProjectType.ConsoleBase;
+                ProjectTypeValue = BaseClassKind.ConsoleBase;
             } else {
-                ProjectTypeValue = ProjectType.SomeOtherBase;
+                ProjectTypeValue = BaseClassKind.SomeOtherBase;
             }
         }
 
@@ -492,7 +492,7 @@ internal static class ProjectConvertor {
         ConvertDefineDebugAndTrace(ref projectText);
 
         StringBuilder newText = new StringBuilder();
-        string[] lines = Token.GetAllLinesInTextAsArray(projectText);
+        string[] lines = StringFunctions.SplitLines(projectText);
         for (int n = 0; n < lines.Length; n++) {
             string line = lines[n].TrimEnd();
             string originalLine = line;
@@ -506,7 +506,7 @@ internal static class ProjectConvertor {
                     continue;
                 }
                 StringFunctions.ReplaceWord(ref line, "VbMyResourcesResXFileCodeGenerator", "ResXFileCodeGenerator", false);
-                string compactLine = StringFunctions.RemoveExtraSpaces(line).Trim();
+                string compactLine = Extensions.RemoveWhiteSpace(line).Trim();
                 if (StringFunctions.EqualsIgnoreCase(compactLine, "<CustomToolNamespace>My.Resources</CustomToolNamespace>")
                     || StringFunctions.EqualsIgnoreCase(compactLine, "<CustomToolNamespace>My</CustomToolNamespace>")) {
                     continue;
@@ -516,17 +516,17 @@ internal static class ProjectConvertor {
                 // removed, because C# project files have no such elements.
                 if (StringFunctions.StartsWithWord(line.TrimStart(), "<OptionStrict", true, false)
                     || StringFunctions.EndsWithWord(line.TrimEnd(), "OptionStrict>", true, false)) {
-                    VbOptions.SetOptionStrict(StringFunctions.IndexOf(line, ">On") > -1 || StringFunctions.IndexOf(line, "On<") > -1);
+                    LineConversion.SetDefaultOptionStrict(StringFunctions.IndexOf(line, ">On") > -1 || StringFunctions.IndexOf(line, "On<") > -1);
                     continue;
                 }
                 if (StringFunctions.StartsWithWord(line.TrimStart(), "<OptionInfer", true, false)
                     || StringFunctions.EndsWithWord(line.TrimEnd(), "OptionInfer>", true, false)) {
-                    VbOptions.SetOptionInfer(StringFunctions.IndexOf(line, ">On") > -1 || StringFunctions.IndexOf(line, "On<") > -1);
+                    LineConversion.SetDefaultOptionInfer(StringFunctions.IndexOf(line, ">On") > -1 || StringFunctions.IndexOf(line, "On<") > -1);
                     continue;
                 }
                 if (StringFunctions.StartsWithWord(line.TrimStart(), "<OptionCompare", true, false)
                     || StringFunctions.EndsWithWord(line.TrimEnd(), "OptionCompare>", true, false)) {
-                    VbOptions.SetOptionCompareText(StringFunctions.IndexOf(line, ">Text") > -1 || StringFunctions.IndexOf(line, "Text<") > -1);
+                    LineConversion.SetDefaultOptionCompareText(StringFunctions.IndexOf(line, ">Text") > -1 || StringFunctions.IndexOf(line, "Text<") > -1);
                     continue;
                 }
                 // This catches Option lines that the checks above missed. In practice, the checks
@@ -540,7 +540,7 @@ internal static class ProjectConvertor {
                     continue;
                 }
 
-                if (StringFunctions.StartsWithWord(line.TrimStart(), "<PlatformFamilyName>") && Token.FindThis(line, "PocketPC", 0) > -1) {
+                if (StringFunctions.StartsWithWord(line.TrimStart(), "<PlatformFamilyName>") && StringFunctions.IndexOfInCode(line, "PocketPC", 0) > -1) {
                     pocketPCProject = true;
                 }
 
@@ -558,23 +558,23 @@ internal static class ProjectConvertor {
                     || StringFunctions.StartsWithWord(line.TrimStart(), "<WarningsAsErrors>", true, false)
                     || StringFunctions.StartsWithWord(line.TrimStart(), "</WarningsAsErrors>", true, false)) {
                     if (!warningLevelAdded) {
-                        string warningLevelLine = StringFunctions.GetIndentation(line) + "<WarningLevel>"
-                            + ConversionOptions.WarningLevel.ToString() + "</WarningLevel>";
+                        string warningLevelLine = StringFunctions.GetLeadingWhitespace(line) + "<WarningLevel>"
+                            + ConverterOptions.WarningLevel.ToString() + "</WarningLevel>";
                         newText.Append(StringFunctions.NewLine + warningLevelLine);
                         warningLevelAdded = true;
                     }
                     continue;
                 }
 
-                int rootNamespaceStart = Token.FindThis(line, "<RootNamespace>", 0);
+                int rootNamespaceStart = StringFunctions.IndexOfInCode(line, "<RootNamespace>", 0);
                 if (rootNamespaceStart > -1) {
-                    int rootNamespaceEnd = Token.FindThis(line, "</RootNamespace>", rootNamespaceStart);
+                    int rootNamespaceEnd = StringFunctions.IndexOfInCode(line, "</RootNamespace>", rootNamespaceStart);
                     if (rootNamespaceEnd < 0) {
                         // The value wraps onto the next line, which is merged here. A tag left
                         // open on the last line goes past the end of the array, and the catch then
                         // keeps the original line.
                         line += lines[n + 1].Trim();
-                        rootNamespaceEnd = Token.FindThis(line, "</RootNamespace>", rootNamespaceStart);
+                        rootNamespaceEnd = StringFunctions.IndexOfInCode(line, "</RootNamespace>", rootNamespaceStart);
                     }
                     if (rootNamespaceEnd > -1) {
                         int valueStart = rootNamespaceStart + "<RootNamespace>".Length;
@@ -587,15 +587,15 @@ internal static class ProjectConvertor {
                 }
 
                 if (StringFunctions.StartsWithWord(line.TrimStart(), "<ProjectTypeGuids>", true, false)) {
-                    OtherFileConverter.ConvertProjectTypeGuids(ref line);
+                    StaticUtilityMethodsBridge.UniversalSubConvertSolutionContents(ref line);
                 }
 
-                int startupObjectStart = Token.FindThis(line, "<StartupObject>", 0);
+                int startupObjectStart = StringFunctions.IndexOfInCode(line, "<StartupObject>", 0);
                 if (startupObjectStart > -1) {
-                    int startupObjectEnd = Token.FindThis(line, "</StartupObject>", startupObjectStart);
+                    int startupObjectEnd = StringFunctions.IndexOfInCode(line, "</StartupObject>", startupObjectStart);
                     if (startupObjectEnd < 0) {
                         line += lines[n + 1].Trim();
-                        startupObjectEnd = Token.FindThis(line, "</StartupObject>", startupObjectStart);
+                        startupObjectEnd = StringFunctions.IndexOfInCode(line, "</StartupObject>", startupObjectStart);
                     }
                     if (startupObjectEnd > -1) {
                         int valueStart = startupObjectStart + "<StartupObject>".Length;
@@ -624,15 +624,15 @@ internal static class ProjectConvertor {
                     }
                 }
 
-                int importPos = Token.FindThis(line, "<Import Include", 0);
+                int importPos = StringFunctions.IndexOfInCode(line, "<Import Include", 0);
                 if (importPos > -1) {
-                    string importedNamespace = ProjectFileConverter.GetAttributeValue(line, "<Import Include", importPos);
+                    string importedNamespace = ProjectFileUtilities.GetAttributeValue(line, "<Import Include", importPos);
                     if (importedNamespace.Length > 0) {
                         NamespaceImports.Add(importedNamespace);
                     }
-                } else if (firstReference && Token.FindThis(line, "<Reference Include", 0) > -1) {
+                } else if (firstReference && StringFunctions.IndexOfInCode(line, "<Reference Include", 0) > -1) {
                     firstReference = false;
-                    addVbReference = ConversionOptions.AddVisualBasicReference;
+                    addVbReference = ConverterOptions.IncludeVbProjectReference;
                     addMscorlibReference = pocketPCProject;
                 }
 
@@ -654,7 +654,7 @@ internal static class ProjectConvertor {
                 line = line.Replace("My Project/app.manifest", "Properties/app.manifest");
                 line = line.Replace(">My Project\\", ">Properties\\");
                 line = line.Replace(">My Project/", ">Properties/");
-                if (ProjectFileConverter.IsWpfProject) {
+                if (ProjectFileUtilities.IsWpfProject) {
                     line = line.Replace("\"Application.xaml", "\"App.xaml");
                     // The "Application.xaml" replacement above has already turned ".vb" names into
                     // "App.xaml.vb", so these two lines do not match. The ".vb" ending is changed
@@ -674,7 +674,7 @@ internal static class ProjectConvertor {
                     if (line.Length <= extensionPos + 3
                         || (convertProjectReferences && StringFunctions.StartsWith(line.Substring(extensionPos).ToUpper(), ".VBPROJ")
                         || line[extensionPos + 3] != '-' && line[extensionPos + 3] != '.'
-                        && !Identifier.IsIdentifierChar(line[extensionPos + 3]))) {
+                        && !IdentifierHelper.IsIdentifierPart(line[extensionPos + 3]))) {
                         StringFunctions.ReplaceAt(ref line, extensionPos, 3, ".cs");
                     }
                 }
@@ -684,7 +684,7 @@ internal static class ProjectConvertor {
 
                 if (addVbReference) {
                     addVbReference = false;
-                    string vbReference = StringFunctions.GetIndentation(line) + "<Reference Include=\"Microsoft.VisualBasic\" />";
+                    string vbReference = StringFunctions.GetLeadingWhitespace(line) + "<Reference Include=\"Microsoft.VisualBasic\" />";
                     if (!ReferenceAlreadyPresent(projectText, vbReference)) {
                         newText.Append(StringFunctions.NewLine + vbReference);
                     }
@@ -692,7 +692,7 @@ internal static class ProjectConvertor {
                 if (pocketPCProject) {
                     if (addMscorlibReference) {
                         addMscorlibReference = false;
-                        string mscorlibReference = StringFunctions.GetIndentation(line) + "<Reference Include=\"mscorlib\" />";
+                        string mscorlibReference = StringFunctions.GetLeadingWhitespace(line) + "<Reference Include=\"mscorlib\" />";
                         if (!ReferenceAlreadyPresent(projectText, mscorlibReference)) {
                             newText.Append(StringFunctions.NewLine + mscorlibReference);
                         }
@@ -700,8 +700,8 @@ internal static class ProjectConvertor {
                 }
                 if (addAppDesignerFolder) {
                     addAppDesignerFolder = false;
-                    string appDesignerFolder = StringFunctions.GetIndentation(line) + "<AppDesignerFolder>Properties</AppDesignerFolder>";
-                    if (Token.FindThis(projectText, appDesignerFolder, 0) == -1) {
+                    string appDesignerFolder = StringFunctions.GetLeadingWhitespace(line) + "<AppDesignerFolder>Properties</AppDesignerFolder>";
+                    if (StringFunctions.IndexOfInCode(projectText, appDesignerFolder, 0) == -1) {
                         newText.Append(StringFunctions.NewLine + appDesignerFolder);
                     }
                 }
@@ -728,7 +728,7 @@ internal static class ProjectConvertor {
         bool debugConfig = false;
         bool releaseConfig = false;
         StringBuilder newText = new StringBuilder();
-        string[] lines = Token.GetAllLinesInTextAsArray(projectText);
+        string[] lines = StringFunctions.SplitLines(projectText);
         for (int n = 0; n < lines.Length; n++) {
             string line = lines[n].TrimEnd();
             string originalLine = line;
@@ -737,27 +737,27 @@ internal static class ProjectConvertor {
                 if (selfClosing) {
                     line = line.TrimEnd();
                 }
-                if (Token.FindThis(line, "<Config", 0) > -1) {
+                if (StringFunctions.IndexOfInCode(line, "<Config", 0) > -1) {
                     inConfig = true;
                     debugConfig = false;
                     releaseConfig = false;
                 }
 
-                AttributeText.NormalizeAttributeSpacing(ref line, "Name");
-                if (Token.FindThis(line, "Name = \"Debug", 0, true, false, false) > -1) {
+                GlobalMembers.AddSpacesAroundAssignment(ref line, "Name");
+                if (StringFunctions.IndexOfInCode(line, "Name = \"Debug", 0, true, false, false) > -1) {
                     if (inConfig) {
                         debugConfig = true;
                     }
-                } else if (Token.FindThis(line, "Name = \"Release", 0, true, false, false) > -1) {
+                } else if (StringFunctions.IndexOfInCode(line, "Name = \"Release", 0, true, false, false) > -1) {
                     if (inConfig) {
                         releaseConfig = true;
                     }
                 }
 
-                AttributeText.NormalizeAttributeSpacing(ref line, "DefineConstants");
-                if (Token.FindThis(line, "DefineConstants =", 0) > -1) {
+                GlobalMembers.AddSpacesAroundAssignment(ref line, "DefineConstants");
+                if (StringFunctions.IndexOfInCode(line, "DefineConstants =", 0) > -1) {
                     line = line.Replace("DefineConstants ='", "DefineConstants = '");
-                    if (Token.FindThis(line, "DefineConstants = '", 0) > -1 && StringFunctions.EndsWith(line, "'")) {
+                    if (StringFunctions.IndexOfInCode(line, "DefineConstants = '", 0) > -1 && StringFunctions.EndsWith(line, "'")) {
                         line = line.Replace("DefineConstants = '", "DefineConstants = \"");
                         line = line.Substring(0, line.Length - 1) + "\"";
                     }
@@ -790,16 +790,16 @@ internal static class ProjectConvertor {
                     StringFunctions.ReplaceWord(ref line, ";\"", "\"", true);
                 }
 
-                if (Token.FindThis(line, "DefineDebug", 0) > -1 || Token.FindThis(line, "DefineTrace", 0) > -1) {
+                if (StringFunctions.IndexOfInCode(line, "DefineDebug", 0) > -1 || StringFunctions.IndexOfInCode(line, "DefineTrace", 0) > -1) {
                     if (StringFunctions.StartsWithWord(line.TrimStart(), "DefineDebug", true, false)
                         || StringFunctions.StartsWithWord(line.TrimStart(), "DefineTrace", true, false)) {
                         continue;
                     }
                 }
 
-                AttributeText.NormalizeAttributeSpacing(ref line, "WarningLevel");
-                if (Token.FindThis(line, "WarningLevel = ", 0) > -1) {
-                    int warningLevel = ConversionOptions.WarningLevel;
+                GlobalMembers.AddSpacesAroundAssignment(ref line, "WarningLevel");
+                if (StringFunctions.IndexOfInCode(line, "WarningLevel = ", 0) > -1) {
+                    int warningLevel = ConverterOptions.WarningLevel;
                     string newWarningLevel = "WarningLevel = \"" + warningLevel.ToString() + "\"";
                     // Only levels zero to four are rewritten. Any other value is kept as it is.
                     for (int level = 0; level <= 4; level++) {
@@ -815,9 +815,9 @@ internal static class ProjectConvertor {
 
                 if (StringFunctions.StartsWithWord(line.TrimStart(), "OptionStrict", true, false)) {
                     if (StringFunctions.IndexOf(line, "\"On\"") > -1) {
-                        VbOptions.SetOptionStrict(true);
+                        LineConversion.SetDefaultOptionStrict(true);
                     } else if (StringFunctions.IndexOf(line, "\"Off\"") > -1) {
-                        VbOptions.SetOptionStrict(false);
+                        LineConversion.SetDefaultOptionStrict(false);
                     }
                     continue;
                 }
@@ -826,17 +826,17 @@ internal static class ProjectConvertor {
                     continue;
                 }
 
-                int rootNamespacePos = Token.FindThis(line, "RootNamespace", 0);
+                int rootNamespacePos = StringFunctions.IndexOfInCode(line, "RootNamespace", 0);
                 if (rootNamespacePos > -1) {
-                    string value = ProjectFileConverter.GetAttributeValue(line, "RootNamespace", rootNamespacePos);
+                    string value = ProjectFileUtilities.GetAttributeValue(line, "RootNamespace", rootNamespacePos);
                     if (value.Length > 0) {
                         RootNamespace = value;
                     }
                 }
 
-                int startupObjectPos = Token.FindThis(line, "StartupObject", 0);
+                int startupObjectPos = StringFunctions.IndexOfInCode(line, "StartupObject", 0);
                 if (startupObjectPos > -1) {
-                    string value = ProjectFileConverter.GetAttributeValue(line, "StartupObject", startupObjectPos);
+                    string value = ProjectFileUtilities.GetAttributeValue(line, "StartupObject", startupObjectPos);
                     if (value.Length > 0) {
                         if (value.IndexOf('.') > -1) {
                             int lastDot = value.LastIndexOf('.');
@@ -851,17 +851,17 @@ internal static class ProjectConvertor {
                     || StringFunctions.StartsWithWord(line.TrimStart(), "</Imports>", true, false)) {
                     continue;
                 }
-                int importPos = Token.FindThis(line, "Import Namespace", 0);
+                int importPos = StringFunctions.IndexOfInCode(line, "Import Namespace", 0);
                 if (importPos > -1) {
-                    string importedNamespace = ProjectFileConverter.GetAttributeValue(line, "Import Namespace", importPos);
+                    string importedNamespace = ProjectFileUtilities.GetAttributeValue(line, "Import Namespace", importPos);
                     if (importedNamespace.Length > 0) {
                         NamespaceImports.Add(importedNamespace);
                     }
                     continue;
                 }
 
-                if (Token.FindThis(line, "<References>", 0) > -1) {
-                    addVbReference = ConversionOptions.AddVisualBasicReference;
+                if (StringFunctions.IndexOfInCode(line, "<References>", 0) > -1) {
+                    addVbReference = ConverterOptions.IncludeVbProjectReference;
                 }
 
                 StringFunctions.ReplaceWord(ref line, "<VisualBasic", "<CSHARP", true);
@@ -873,7 +873,7 @@ internal static class ProjectConvertor {
                 while ((extensionPos = StringFunctions.IndexOf(line.ToUpper(), ".VB", extensionPos + 1)) > -1) {
                     if (line.Length <= extensionPos + 3
                         || line[extensionPos + 3] != '-' && line[extensionPos + 3] != '.'
-                        && !Identifier.IsIdentifierChar(line[extensionPos + 3])) {
+                        && !IdentifierHelper.IsIdentifierPart(line[extensionPos + 3])) {
                         StringFunctions.ReplaceAt(ref line, extensionPos, 3, ".cs");
                     }
                 }
@@ -907,9 +907,9 @@ internal static class ProjectConvertor {
     /// </summary>
     internal static void CollectWebConfigNamespaces(string configText) {
         int pos = -1;
-        while ((pos = Token.FindThis(configText, "add namespace=\"", pos + 1, false, false, false)) > -1) {
+        while ((pos = StringFunctions.IndexOfInCode(configText, "add namespace=\"", pos + 1, false, false, false)) > -1) {
             int valueStart = pos + "add namespace=".Length;
-            string value = Token.GetStringLiteral(configText.Substring(valueStart));
+            string value = StringFunctions.GetLeadingLiteral(configText.Substring(valueStart));
             value = value.Substring(1, value.Length - 2);
             if (!UserNamespaces.Contains(value)) {
                 UserNamespaces.Add(value);
@@ -922,15 +922,15 @@ internal static class ProjectConvertor {
     /// </summary>
     static void reportProgress(object sender, ProgressChangedEventArgs e) {
         if (e.ProgressPercentage == -1) {
-            AppUI.MainForm.SetProgressMessage((string) e.UserState);
+            AppUI.MainForm.SetPassText((string) e.UserState);
         } else {
-            AppUI.MainForm.AdvaceProgessBarAndReDisplayMessage((string) e.UserState,
+            AppUI.MainForm.SetProgress((string) e.UserState,
 e.ProgressPercentage);
         }
     } // end reportProgress
 
     private static void ReportPassStart(string passName) {
-        if (AppUI.RunningInVisualSTudio_Development) {
+        if (AppUI.EnvIsBatchConversion) {
             Console.WriteLine(passName + " pass...");
         } else {
             theBackgroundWorker.ReportProgress(-1, passName + " pass:");
@@ -938,28 +938,28 @@ e.ProgressPercentage);
     }
 
     private static void ReportFileProgress(int index, string projectItem) {
-        if (!AppUI.RunningInVisualSTudio_Development) {
+        if (!AppUI.EnvIsBatchConversion) {
             // Progress is one-based, so the bar reaches the item count at the last file.
             theBackgroundWorker.ReportProgress(index + 1, projectItem);
         }
     }
 
     private static string GetOutputFilePath(CoversionArgs args, int index, bool firstPass) {
-        return ProjectFileConverter.GetFilePath(Path.GetFileName(args.ProjectItems[index]), args.OutPutPath,
+        return ProjectFileUtilities.GetOutputPath(Path.GetFileName(args.ProjectItems[index]), args.OutPutPath,
             args.OutputRelativePaths[index], firstPass);
     }
 
-    private static bool CollectTypeInformation(CoversionArgs args, string passName, CollectionPass pass) {
+    private static bool CollectTypeInformation(CoversionArgs args, string passName, ReferenceLoadStage pass) {
         ReportPassStart(passName);
         for (int next = 0; next < args.ProjectItems.Count; next++) {
             ReportFileProgress(next, args.ProjectItems[next]);
             string outFilePath = GetOutputFilePath(args, next, false);
             string fileText;
-            TextFile.Read(outFilePath, out fileText);
+            FileUtility.ReadTextFile(outFilePath, out fileText);
             SetCurrentFile(outFilePath);
             List<string> fileLines = new List<string>();
-            fileLines.AddRange(Token.GetAllLinesInTextAsArray(fileText));
-            TypeCollector.Collect(fileLines, pass, false, false, CurrentFileName);
+            fileLines.AddRange(StringFunctions.SplitLines(fileText));
+            CodeDetailsPass.AcquireCodeDetails(fileLines, pass, false, false, CurrentFileName);
             CurrentFileName = "";
             if (App.CancelRequested) {
                 return false;
@@ -980,7 +980,7 @@ e.ProgressPercentage);
         // Pass one parses Visual Basic source, so the line comment marker is set to the Visual
         // Basic one for this pass and restored to "//" afterwards. An early return on cancel
         // leaves the marker at "'".
-        CommentStyle.LineCommentMarker = "'";
+        CommonConverter.VbComment = "'";
         ReportPassStart("First");
         for (int n = 0; n < args.ProjectItems.Count; n++) {
             ReportFileProgress(n, args.ProjectItems[n]);
@@ -991,10 +991,10 @@ e.ProgressPercentage);
             ProjectItemsAlreadyProcessedFullPath.Add(args.ProjectItems[n].ToUpper());
             string fileText;
             Encoding encoding;
-            TextFile.Read(args.ProjectItems[n], out fileText, out encoding);
+            FileUtility.ReadTextFile(args.ProjectItems[n], out fileText, out encoding);
             string justFileName = Path.GetFileName(args.ProjectItems[n]);
             int errCount;
-            string newFileText = CodeConverter.Convert(fileText, out errCount, false, false, false, justFileName);
+            string newFileText = _g1497._g1503(fileText, out errCount, false, false, false, justFileName);
             // Errors are summed on the shared argument object, and ConvertCodeFiles reads the
             // total once the worker has stopped.
             args.TotalErrorsThatNeedManualConversionCount += errCount;
@@ -1003,48 +1003,48 @@ e.ProgressPercentage);
             if (App.CancelRequested) {
                 return;
             }
-            TextFile.Write(outFilePath, newFileText, encoding);
+            FileUtility.WriteTextFile(outFilePath, newFileText, encoding);
         }
-        CommentStyle.LineCommentMarker = "//";
+        CommonConverter.VbComment = "//";
 
         // Passes two to six only collect type information into shared state and write nothing.
         // Each pass relies on what the earlier ones gathered, so their order matters.
-        if (!CollectTypeInformation(args, "Second", CollectionPass.TypesIndexersStaticsAndAssemblyBaseClassMembers)) {
+        if (!CollectTypeInformation(args, "Second", ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)) {
             return;
         }
-        if (!CollectTypeInformation(args, "Third", CollectionPass.BaseClasses)) {
+        if (!CollectTypeInformation(args, "Third", ReferenceLoadStage.BaseClasses)) {
             return;
         }
-        if (!CollectTypeInformation(args, "Fourth", CollectionPass.Members)) {
+        if (!CollectTypeInformation(args, "Fourth", ReferenceLoadStage.Members)) {
             return;
         }
-        if (!CollectTypeInformation(args, "Fifth", CollectionPass.Fields)) {
+        if (!CollectTypeInformation(args, "Fifth", ReferenceLoadStage.Fields)) {
             return;
         }
-        if (!CollectTypeInformation(args, "Sixth", CollectionPass.UserBaseClassMembers)) {
+        if (!CollectTypeInformation(args, "Sixth", ReferenceLoadStage.UserBaseClassMembers)) {
             return;
         }
 
         // Called after all type collection and before post-processing, which runs in pass seven.
-        GeneratedMyCode.Prepare();
+        HelperDefinitions.RemoveAllMarks();
         ReportPassStart("Seventh");
         for (int next = 0; next < args.ProjectItems.Count; next++) {
             ReportFileProgress(next, args.ProjectItems[next]);
             string outFilePath = GetOutputFilePath(args, next, false);
             string fileText;
             Encoding encoding;
-            TextFile.Read(outFilePath, out fileText, out encoding);
+            FileUtility.ReadTextFile(outFilePath, out fileText, out encoding);
             SetCurrentFile(outFilePath);
             // SetCurrentFile is called just before this so that AddUserNamespace and
             // CurrentFileNamespace, when called during processing, record data under this file's
             // name. The name is cleared afterwards so that calls made outside a file have no
             // effect.
-            string newFileText = CodePostProcessor.Process(fileText, false, false, null, false, false, CurrentFileName);
+            string newFileText = _g2024.Copyright_LorriVik_g2030(fileText, false, false, null, false, false, CurrentFileName);
             CurrentFileName = "";
             if (App.CancelRequested) {
                 return;
             }
-            TextFile.Write(outFilePath, newFileText, encoding);
+            FileUtility.WriteTextFile(outFilePath, newFileText, encoding);
         }
 
         // In a web conversion, generated files go into App_Code if that folder already exists in
@@ -1056,7 +1056,7 @@ e.ProgressPercentage);
         } else {
             generatedCodeFolder = args.OutPutPath;
         }
-        GeneratedMyCode.WriteFiles(generatedCodeFolder, RootNamespace);
+        HelperDefinitions.WriteLanguageHelperClasses(generatedCodeFolder, RootNamespace);
 
         ReportPassStart("Eighth");
         for (int next = 0; next < args.ProjectItems.Count; next++) {
@@ -1064,11 +1064,11 @@ e.ProgressPercentage);
             string outFilePath = GetOutputFilePath(args, next, false);
             string codeText;
             Encoding encoding;
-            TextFile.Read(outFilePath, out codeText, out encoding);
+            FileUtility.ReadTextFile(outFilePath, out codeText, out encoding);
             string justFileName = Path.GetFileName(outFilePath);
             int usingInsertPosition;
             bool needsWindowsForms;
-            codeText = CodePostProcessor.Finish(codeText, out usingInsertPosition, false, justFileName, out needsWindowsForms);
+            codeText = _g2024.FinalPass(codeText, out usingInsertPosition, false, justFileName, out needsWindowsForms);
 
             // Files are keyed by bare file name, so two files with the same name in different
             // folders share one entry.
@@ -1126,20 +1126,20 @@ e.ProgressPercentage);
             if (StringFunctions.EndsWithWord(args.ProjectItems[next], "ASSEMBLYINFO.VB", true, false)
                 && StringFunctions.IndexOf(codeText, "assembly:") > -1) {
                 string missingAttributes = "";
-                if (Token.FindThis(codeText, "AssemblyConfiguration", 0) == -1) {
+                if (StringFunctions.IndexOfInCode(codeText, "AssemblyConfiguration", 0) == -1) {
                     missingAttributes = missingAttributes + StringFunctions.NewLine + "[assembly: AssemblyConfiguration(\"\")]";
                 }
-                if (Token.FindThis(codeText, "AssemblyDelaySign", 0) == -1) {
+                if (StringFunctions.IndexOfInCode(codeText, "AssemblyDelaySign", 0) == -1) {
                     missingAttributes = missingAttributes + StringFunctions.NewLine + "[assembly: AssemblyDelaySign(false)]";
                 }
-                if (Token.FindThis(codeText, "AssemblyKeyFile", 0) == -1) {
+                if (StringFunctions.IndexOfInCode(codeText, "AssemblyKeyFile", 0) == -1) {
                     missingAttributes = missingAttributes + StringFunctions.NewLine + "[assembly: AssemblyKeyFile(\"\")]";
                 }
-                if (Token.FindThis(codeText, "AssemblyKeyName", 0) == -1) {
+                if (StringFunctions.IndexOfInCode(codeText, "AssemblyKeyName", 0) == -1) {
                     missingAttributes = missingAttributes + StringFunctions.NewLine + "[assembly: AssemblyKeyName(\"\")]";
                 }
                 if (missingAttributes.Length > 0) {
-                    if (Token.FindThis(codeText, "using System.Reflection;", 0) == -1) {
+                    if (StringFunctions.IndexOfInCode(codeText, "using System.Reflection;", 0) == -1) {
                         // The text is prepended. The leading newline is removed later by the
                         // TrimStart at the write.
                         codeText = StringFunctions.NewLine + "using System.Reflection;" + StringFunctions.NewLine + codeText;
@@ -1149,10 +1149,10 @@ e.ProgressPercentage);
                     // not, they go before the first "#REGION". If neither is found, they are
                     // appended at the end of the file.
                     if (RootNamespace.Length > 0) {
-                        insertPos = Token.FindWholeWord(codeText, "namespace " + RootNamespace, 0, false, true, false);
+                        insertPos = StringFunctions.IndexOfUnqualifiedWord(codeText, "namespace " + RootNamespace, 0, false, true, false);
                     }
                     if (insertPos == -1) {
-                        insertPos = Token.FindThis(codeText, "#REGION", 0);
+                        insertPos = StringFunctions.IndexOfInCode(codeText, "#REGION", 0);
                     }
                     if (insertPos > -1) {
                         codeText = codeText.Substring(0, insertPos) + StringFunctions.NewLine + missingAttributes + StringFunctions.NewLine
@@ -1167,24 +1167,24 @@ e.ProgressPercentage);
             }
             // Leading line breaks left by earlier inserts are trimmed so that the file does not
             // begin with blank lines.
-            TextFile.Write(outFilePath, codeText.TrimStart(new char[] { '\n', '\r' }), encoding);
+            FileUtility.WriteTextFile(outFilePath, codeText.TrimStart(new char[] { '\n', '\r' }), encoding);
         }
 
         // Custom replacements are skipped for web conversions and when no replacements are
         // configured.
-        if (ConversionSettings.CustomReplacements.Length > 0 && !args.WebProjConversion) {
+        if (StringReplacements.Replacements.Count > 0 && !args.WebProjConversion) {
             ReportPassStart("Ninth");
             for (int next = 0; next < args.ProjectItems.Count; next++) {
                 ReportFileProgress(next, args.ProjectItems[next]);
                 string outFilePath = GetOutputFilePath(args, next, false);
                 string codeText;
                 Encoding encoding;
-                TextFile.Read(outFilePath, out codeText, out encoding);
-                codeText = CustomReplacer.Apply(codeText);
+                FileUtility.ReadTextFile(outFilePath, out codeText, out encoding);
+                StringReplacements.ApplyAfterConversionMultiLine(ref codeText);
                 if (App.CancelRequested) {
                     return;
                 }
-                TextFile.Write(outFilePath, codeText.TrimStart(new char[] { '\n', '\r' }), encoding);
+                FileUtility.WriteTextFile(outFilePath, codeText.TrimStart(new char[] { '\n', '\r' }), encoding);
             }
         }
     } // end convertProjectAndCodeFilesBackground
@@ -1196,19 +1196,19 @@ e.ProgressPercentage);
     /// </summary>
     internal static void ConvertCodeFiles(List<string> projectItems, string outputPath,
         out int totalErrorsThatNeedManualConversionCount, List<string> outputRelativePaths, bool webProjConversion) {
-        App.ConversionInProgress = true;
+        App.IsConverting = true;
         try {
             totalErrorsThatNeedManualConversionCount = 0;
             // The free-edition limit applies only to non-web conversions. When the limit is
             // exceeded, the method returns with a count of zero and nothing is converted.
-            if (App.FreeEdition && !webProjConversion && !App.WithinFreeEditionLimits(projectItems, ConversionKind.Projects)) {
+            if (App.IsFreemium && !webProjConversion && !App.ValidateFilesLimit(projectItems, ProjectsOrFolders.Projects)) {
                 return;
             }
-            if (!AppUI.RunningInVisualSTudio_Development) {
-                AppUI.MainForm.InitializeProgressBar(projectItems.Count);
+            if (!AppUI.EnvIsBatchConversion) {
+                AppUI.MainForm.BeginProgress(projectItems.Count);
             }
             CoversionArgs argument = new CoversionArgs(webProjConversion, projectItems, outputPath, outputRelativePaths);
-            if (AppUI.RunningInVisualSTudio_Development) {
+            if (AppUI.EnvIsBatchConversion) {
                 convertProjectAndCodeFilesBackground(null, new DoWorkEventArgs(argument));
             } else {
                 theBackgroundWorker.RunWorkerAsync(argument);
@@ -1221,9 +1221,9 @@ e.ProgressPercentage);
             totalErrorsThatNeedManualConversionCount = argument.TotalErrorsThatNeedManualConversionCount;
         } finally {
             // Always cleared, even on exceptions, so the in-progress flag does not stay set.
-            App.ConversionInProgress = false;
-            if (!AppUI.RunningInVisualSTudio_Development) {
-                AppUI.MainForm.ClearProgressInfo();
+            App.IsConverting = false;
+            if (!AppUI.EnvIsBatchConversion) {
+                AppUI.MainForm.EndProgress();
             }
         }
     } // end ConvertCodeFiles
@@ -1241,7 +1241,7 @@ e.ProgressPercentage);
     /// lacks one.
     /// </summary>
     internal static void ConvertWebConfig(ref string configText) {
-        OtherFileConverter.ConvertCompilationSection(ref configText);
+        StaticUtilityMethodsBridge.ConvertFileConfigContents(ref configText);
         StringFunctions.ReplaceWord(ref configText, "Set strict=", "Set strict ", false);
         StringFunctions.ReplaceWord(ref configText, "Set strict =", "Set strict ", false);
         StringFunctions.ReplaceWord(ref configText, "Set explicit=", "Set explicit ", false);
@@ -1259,7 +1259,7 @@ e.ProgressPercentage);
         bool assembliesDone = false;
         string indentation = "";
         StringBuilder newText = new StringBuilder();
-        string[] lines = Token.GetAllLinesInTextAsArray(configText);
+        string[] lines = StringFunctions.SplitLines(configText);
         for (int n = 0; n < lines.Length; n++) {
             string line = lines[n].TrimEnd();
             if (!assembliesDone) {
@@ -1270,7 +1270,7 @@ e.ProgressPercentage);
                     // The new entry uses the indentation of the first add-assembly line. If the
                     // block has none, no indentation is used.
                     if (indentation.Length == 0) {
-                        indentation = StringFunctions.GetIndentation(line);
+                        indentation = StringFunctions.GetLeadingWhitespace(line);
                     }
                 }
                 if (StringFunctions.StartsWith(line.TrimStart(), "</assemblies>")) {
@@ -1357,15 +1357,15 @@ e.ProgressPercentage);
             if (searchPos == -1) {
                 break;
             }
-            if (searchPos + 1 < xamlText.Length && Identifier.IsIdentifierChar(xamlText[searchPos + 1])) {
+            if (searchPos + 1 < xamlText.Length && IdentifierHelper.IsIdentifierPart(xamlText[searchPos + 1])) {
                 rootElementPos = searchPos;
             }
         }
         if (rootElementPos > -1) {
             string baseType;
-            string elementName = Identifier.GetLeadingIdentifier(xamlText.Substring(rootElementPos + 1));
+            string elementName = IdentifierHelper.GetLeadingIdentifier(xamlText.Substring(rootElementPos + 1));
             if (elementName.Length > 0) {
-                baseType = XamlTypes.GetTypeName(elementName, 0);
+                baseType = TypeInference.GetFullTypeName(elementName, 0);
             } else {
                 baseType = "";
             }

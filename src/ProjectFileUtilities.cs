@@ -68,31 +68,31 @@ internal static class ProjectFileUtilities
 			for (int i = 0; i < configFiles.Length; i++)
 			{
 				string fileText;
-				FileUtilities.ReadFile(configFiles[i], out fileText);
+				FileUtility.ReadTextFile(configFiles[i], out fileText);
 				int identityIndex = -1;
 				// The search starts one past the last position, and after each match the position
 				// jumps to the end of that dependentAssembly block so a newVersion inside it is
 				// not reused.
-				while ((identityIndex = StringUtilities.FindAttributeText(fileText, "assemblyIdentity name=\"", identityIndex + 1, false, false, false)) > -1)
+				while ((identityIndex = StringFunctions.IndexOfInCode(fileText, "assemblyIdentity name=\"", identityIndex + 1, false, false, false)) > -1)
 				{
 					// This offset stops just before the opening quote, so GetQuotedString receives
 					// text starting at the quote; the quotes are then stripped by taking the inner
 					// Length - 2 characters.
 					int indexOfEndOfName = identityIndex + "assemblyIdentity name=".Length;
-					string name = StringUtilities.GetQuotedString(fileText.Substring(indexOfEndOfName));
+					string name = StringFunctions.GetLeadingLiteral(fileText.Substring(indexOfEndOfName));
 					name = name.Substring(1, name.Length - 2);
-					int endIdentityIndex = DOSUtilities.InstrC(fileText, "/dependentAssembly", identityIndex);
+					int endIdentityIndex = Extensions.IndexOfOrdinal(fileText, "/dependentAssembly", identityIndex);
 					// Without a closing tag the newVersion range can't be bounded, so scanning
 					// this file stops instead of guessing.
 					if (endIdentityIndex <= -1)
 						break;
-					int newVersionIndex = DOSUtilities.InstrC(fileText, "newVersion=\"", identityIndex);
+					int newVersionIndex = Extensions.IndexOfOrdinal(fileText, "newVersion=\"", identityIndex);
 					// A newVersion after the block end belongs to a later identity, so it is
 					// ignored here; that identity gets no redirect.
 					if (newVersionIndex > -1 && newVersionIndex < endIdentityIndex)
 					{
 						int indexOfEndOfVersion = newVersionIndex + "newVersion=".Length;
-						string version = StringUtilities.GetQuotedString(fileText.Substring(indexOfEndOfVersion));
+						string version = StringFunctions.GetLeadingLiteral(fileText.Substring(indexOfEndOfVersion));
 						version = version.Substring(1, version.Length - 2);
 						if (!BindingRedirects.ContainsKey(name))
 							BindingRedirects.Add(name, version);
@@ -162,7 +162,7 @@ internal static class ProjectFileUtilities
 	/// bin\Debug and bin\Release. Returns true only if ReferenceResolver actually added that file;
 	/// an empty projectFolder is never searched.
 	/// </summary>
-	private static bool ResolveFromBuildFolders(string projectFolder, string referenceName, string fileName, System.Collections.Generic.List<UnresolvedReference> unresolvedReferences)
+	private static bool ResolveFromBuildFolders(string projectFolder, string referenceName, string fileName, System.Collections.Generic.List<UnresolvedAssembly> unresolvedReferences)
 	{
 		if (projectFolder.Length > 0)
 		{
@@ -215,7 +215,7 @@ internal static class ProjectFileUtilities
 			if (outputPath.Length > 0)
 			{
 				bool added;
-				ReferenceResolver.AddReferenceIfFound(outputPath, referenceName, unresolvedReferences, out added, false);
+				FrameworkTypeInfo.LoadAssemblyTypesFromFile(outputPath, referenceName, unresolvedReferences, out added, false);
 				if (added)
 					return true;
 			}
@@ -249,22 +249,22 @@ internal static class ProjectFileUtilities
 		try
 		{
 			int referenceIndex = -1;
-			while ((referenceIndex = DOSUtilities.InstrC(projectText, "<Reference Include", referenceIndex + 1)) > -1)
+			while ((referenceIndex = Extensions.IndexOfOrdinal(projectText, "<Reference Include", referenceIndex + 1)) > -1)
 			{
 				// "/>" is searched from the Reference start, so a self-closing child element
 				// inside a long Reference block can hide its closing tag. The comparison below
 				// then skips that Reference.
-				int beforeSlashIndex = DOSUtilities.InstrC(projectText, "/>", referenceIndex);
-				int beforeClosingIndex = DOSUtilities.InstrC(projectText, "</Reference>", referenceIndex);
+				int beforeSlashIndex = Extensions.IndexOfOrdinal(projectText, "/>", referenceIndex);
+				int beforeClosingIndex = Extensions.IndexOfOrdinal(projectText, "</Reference>", referenceIndex);
 				if (beforeClosingIndex > -1)
 				{
 					if (beforeSlashIndex == -1 || beforeClosingIndex < beforeSlashIndex)
 					{
-						int hintPathIndex = DOSUtilities.InstrC(projectText, "<HintPath>", referenceIndex);
+						int hintPathIndex = Extensions.IndexOfOrdinal(projectText, "<HintPath>", referenceIndex);
 						if (hintPathIndex > -1 && hintPathIndex < beforeClosingIndex)
 						{
 							int hintPathValueIndex = hintPathIndex + "<HintPath>".Length;
-							int hintPathEndIndex = DOSUtilities.InstrC(projectText, "</HintPath>", hintPathIndex);
+							int hintPathEndIndex = Extensions.IndexOfOrdinal(projectText, "</HintPath>", hintPathIndex);
 							if (hintPathEndIndex > hintPathValueIndex)
 							{
 								string hintPath = projectText.Substring(hintPathValueIndex, hintPathEndIndex - hintPathValueIndex).Trim();
@@ -274,7 +274,7 @@ internal static class ProjectFileUtilities
 									// project folder. Other relative paths are checked against the
 									// process working directory by File.Exists.
 									if (Extensions.StartsWithOrdinal(hintPath, ".."))
-										hintPath = FileUtilities.GetAbsolutePath(projectFolder, hintPath);
+										hintPath = FileUtility.GetAbsolutePath(projectFolder, hintPath);
 									if (File.Exists(hintPath))
 									{
 										string assemblyIdentityName = GetAttributeValue(projectText, "<Reference Include", referenceIndex);
@@ -312,18 +312,18 @@ internal static class ProjectFileUtilities
 		try
 		{
 			string assemblyInfo;
-			FileUtilities.ReadFile(userFilePath, out assemblyInfo);
-			int openTagIndex = DOSUtilities.InstrC(assemblyInfo, "<ReferencePath>");
+			FileUtility.ReadTextFile(userFilePath, out assemblyInfo);
+			int openTagIndex = Extensions.IndexOfOrdinal(assemblyInfo, "<ReferencePath>");
 			if (openTagIndex > -1)
 			{
 				int referencePathStartIndex = openTagIndex + "<ReferencePath>".Length;
-				int referencePathEndIndex = DOSUtilities.InstrC(assemblyInfo, "</ReferencePath>", openTagIndex);
+				int referencePathEndIndex = Extensions.IndexOfOrdinal(assemblyInfo, "</ReferencePath>", openTagIndex);
 				if (referencePathEndIndex > referencePathStartIndex)
 				{
 					string referencePath = assemblyInfo.Substring(referencePathStartIndex, referencePathEndIndex - referencePathStartIndex).Trim();
 					if (referencePath.Length > 0)
 					{
-						foreach (string s in StringUtilities.SplitText(referencePath, ';', false))
+						foreach (string s in StringFunctions.SplitOutsideBrackets(referencePath, ';', false))
 						{
 							string dir = s.Trim().TrimEnd(new char[] { '\\' }).TrimEnd(new char[] {'/'});
 							if (Directory.Exists(dir) && !referencePaths.Contains(dir))
@@ -353,7 +353,7 @@ internal static class ProjectFileUtilities
 			leadingDoubleDots = targetPath.Split(new char[] { '\\' }).Length - 1;
 		for (int i = 0; i < files.Count; i++)
 		{
-			int relativePathDoubleDots = StringUtilities.CountOccurrences(subFolders[i], "..", false);
+			int relativePathDoubleDots = StringFunctions.CountOccurrences(subFolders[i], "..", false);
 			if (relativePathDoubleDots >= leadingDoubleDots)
 			{
 				AppUI.DisplayToMessageBoxOrConsole("The target path must be long enough to contain the relative paths of the converted files (original file: " + files[i] + ").");
@@ -381,18 +381,18 @@ internal static class ProjectFileUtilities
 	{
 		// Normalizing first lets the plain "Include=" search and the quote check below rely on one
 		// spelling.
-		ProjectTextNormalizer.NormalizeAttribute(ref projectText, "Include");
+		GlobalMembers.RemoveSpacesAroundAssignment(ref projectText, "Include");
 		int includeIndex = -1;
-		while ((includeIndex = StringUtilities.FindText(projectText, "Include=", includeIndex + 1, false, false, false)) > -1)
+		while ((includeIndex = StringFunctions.IndexOfInCode(projectText, "Include=", includeIndex + 1, false, false, false)) > -1)
 		{
-			if (ParsingUtilities.GetPrecedingWord(projectText.Substring(0, includeIndex)) != "Reference" && ParsingUtilities.GetPrecedingWord(projectText.Substring(0, includeIndex)) != "WebReferenceUrl" && ParsingUtilities.GetPrecedingWord(projectText.Substring(0, includeIndex)) != "Import" && ParsingUtilities.GetPrecedingWord(projectText.Substring(0, includeIndex)) != "AppDesigner" && ParsingUtilities.GetPrecedingWord(projectText.Substring(0, includeIndex)) != "BinFile" && ParsingUtilities.GetPrecedingWord(projectText.Substring(0, includeIndex)) != "ProjectReference" && ParsingUtilities.GetPrecedingWord(projectText.Substring(0, includeIndex)) != "BootstrapperPackage")
+			if (StringFunctions.LastWord(projectText.Substring(0, includeIndex)) != "Reference" && StringFunctions.LastWord(projectText.Substring(0, includeIndex)) != "WebReferenceUrl" && StringFunctions.LastWord(projectText.Substring(0, includeIndex)) != "Import" && StringFunctions.LastWord(projectText.Substring(0, includeIndex)) != "AppDesigner" && StringFunctions.LastWord(projectText.Substring(0, includeIndex)) != "BinFile" && StringFunctions.LastWord(projectText.Substring(0, includeIndex)) != "ProjectReference" && StringFunctions.LastWord(projectText.Substring(0, includeIndex)) != "BootstrapperPackage")
 			{
 				int startIndexOfInclude = includeIndex + "Include=".Length + 1;
 				// Only double-quoted values are handled; an Include whose value does not start
 				// with a quote is skipped.
-				if (startIndexOfInclude - 1 == DOSUtilities.InstrC(projectText, "\"", startIndexOfInclude - 1))
+				if (startIndexOfInclude - 1 == Extensions.IndexOfOrdinal(projectText, "\"", startIndexOfInclude - 1))
 				{
-					int endQuoteIndex = DOSUtilities.InstrC(projectText, "\"", startIndexOfInclude);
+					int endQuoteIndex = Extensions.IndexOfOrdinal(projectText, "\"", startIndexOfInclude);
 					int includeLength = endQuoteIndex - startIndexOfInclude;
 					string include = projectText.Substring(startIndexOfInclude, includeLength);
 
@@ -433,7 +433,7 @@ internal static class ProjectFileUtilities
 						if (Extensions.EndsWithOrdinal(sourceFilePath, "\\**"))
 						{
 							string pathToCheckForSubFolders = sourceFilePath.Substring(0, sourceFilePath.Length - "\\**".Length);
-							FileUtilities.GetFilesRecursive(pathToCheckForSubFolders, includeSubFolderName, files);
+							FileUtility.GetAllFiles(pathToCheckForSubFolders, includeSubFolderName, files);
 						}
 						else if (includeSubFolderName.IndexOf('*') > -1)
 						{
@@ -464,7 +464,7 @@ internal static class ProjectFileUtilities
 								string pathUpToProjectDirectory = "";
 								int insertExtraSlashIndex = systemFilePath.LastIndexOf(Path.DirectorySeparatorChar);
 								if (insertExtraSlashIndex > -1)
-									pathUpToProjectDirectory = FileUtilities.GetRelativePath(projectFolder, systemPath).TrimEnd(new char[] { Path.DirectorySeparatorChar });
+									pathUpToProjectDirectory = FileUtility.GetRelativePath(projectFolder, systemPath).TrimEnd(new char[] { Path.DirectorySeparatorChar });
 								else
 									pathUpToProjectDirectory = "";
 								// Unescaping happens only when the path as written does not exist,
@@ -498,22 +498,22 @@ internal static class ProjectFileUtilities
 									// The order of tests decides the category. A file with the
 									// source extension is always a source file, even if it would
 									// also count as markup.
-									if (StringUtilities.EndsWithText(systemFileName, App.SourceExtension, true, false))
+									if (StringFunctions.EndsWithWord(systemFileName, App.VBNETFileExtension, true, false))
 									{
 										sourceFiles.Add(systemFilePath);
 										sourceSubFolders.Add(subFolderName);
 									}
-									else if (convertibleFiles != null && MarkupConverter.GetMarkupExtension(systemFileName).Length > 0)
+									else if (convertibleFiles != null && ASPcode.LookForAspType(systemFileName).Length > 0)
 									{
 										convertibleFiles.Add(systemFilePath);
 										convertibleSubFolders.Add(subFolderName);
 									}
-									else if (convertibleFiles != null && StringUtilities.EndsWithText(systemFileName, ".XAML", true, false))
+									else if (convertibleFiles != null && StringFunctions.EndsWithWord(systemFileName, ".XAML", true, false))
 									{
 										convertibleFiles.Add(systemFilePath);
 										convertibleSubFolders.Add(subFolderName);
 									}
-									else if (convertibleFiles != null && StringUtilities.EndsWithText(systemFileName, ".RESX", true, false))
+									else if (convertibleFiles != null && StringFunctions.EndsWithWord(systemFileName, ".RESX", true, false))
 									{
 										convertibleFiles.Add(systemFilePath);
 										convertibleSubFolders.Add(subFolderName);
@@ -530,7 +530,7 @@ internal static class ProjectFileUtilities
 							}
 						} // for i
 					} // foreach
-				} // if (startIndexOfInclude - 1 == DOSUtilities.InstrC(projectText, "\"", startIndexOfInclude - 1))
+				} // if (startIndexOfInclude - 1 == Extensions.IndexOfOrdinal(projectText, "\"", startIndexOfInclude - 1))
 			}
 		}
 	} // GetIncludedFiles
@@ -540,7 +540,7 @@ internal static class ProjectFileUtilities
 	/// assemblies go into knownReferences, located assemblies are added through ReferenceResolver,
 	/// and the rest are appended to unresolvedReferences.
 	/// </summary>
-	internal static void ResolveReferences(string projectFolder, string projectText, System.Collections.Generic.List<UnresolvedReference> unresolvedReferences, System.Collections.Generic.List<string> referencePaths)
+	internal static void ResolveReferences(string projectFolder, string projectText, System.Collections.Generic.List<UnresolvedAssembly> unresolvedReferences, System.Collections.Generic.List<string> referencePaths)
 	{
 		ClearKnownReferences();
 		try
@@ -551,31 +551,31 @@ internal static class ProjectFileUtilities
 				knownReferences.Add("System.Core");
 			// WPF is detected from the WPF assembly names or the project type GUID. A project that
 			// matches is never also treated as a universal app.
-			IsWpfProject = DOSUtilities.InstrC(projectText, "WindowsBase") > -1 || DOSUtilities.InstrC(projectText, "PresentationCore") > -1 || DOSUtilities.InstrC(projectText, "PresentationFramework") > -1 || DOSUtilities.InstrNoCase(projectText, "60dc8134-eba5-43b8-bcc9-bb4bc16c2548") > -1;
-			IsUniversalAppProject = !IsWpfProject && DOSUtilities.InstrNoCase(projectText, "A5A43C5B-DE2A-4C0C-9213-0A381AF9435A") > -1;
+			IsWpfProject = Extensions.IndexOfOrdinal(projectText, "WindowsBase") > -1 || Extensions.IndexOfOrdinal(projectText, "PresentationCore") > -1 || Extensions.IndexOfOrdinal(projectText, "PresentationFramework") > -1 || Extensions.IndexOfIgnoreCase(projectText, "60dc8134-eba5-43b8-bcc9-bb4bc16c2548") > -1;
+			IsUniversalAppProject = !IsWpfProject && Extensions.IndexOfIgnoreCase(projectText, "A5A43C5B-DE2A-4C0C-9213-0A381AF9435A") > -1;
 			int indexOfOpenTag = -1;
-			while ((indexOfOpenTag = StringUtilities.FindText(projectText, "<Reference Include", indexOfOpenTag + 1, false, false, false)) > -1)
+			while ((indexOfOpenTag = StringFunctions.IndexOfInCode(projectText, "<Reference Include", indexOfOpenTag + 1, false, false, false)) > -1)
 			{
 				ResolveReference(projectText, indexOfOpenTag, false, projectFolder, referencePaths, unresolvedReferences);
 			} // while
 			int comIndexOfOpenTag = -1;
-			while ((comIndexOfOpenTag = StringUtilities.FindText(projectText, "<COMReference Include", comIndexOfOpenTag + 1, false, false, false)) > -1)
+			while ((comIndexOfOpenTag = StringFunctions.IndexOfInCode(projectText, "<COMReference Include", comIndexOfOpenTag + 1, false, false, false)) > -1)
 			{
 				ResolveReference(projectText, comIndexOfOpenTag, true, projectFolder, referencePaths, unresolvedReferences);
 			} // while
 			int projIndexOfOpenTag = -1;
-			while ((projIndexOfOpenTag = StringUtilities.FindText(projectText, "<ProjectReference Include", projIndexOfOpenTag + 1, false, false, false)) > -1)
+			while ((projIndexOfOpenTag = StringFunctions.IndexOfInCode(projectText, "<ProjectReference Include", projIndexOfOpenTag + 1, false, false, false)) > -1)
 			{
-				int projIndexOfClosingTag = StringUtilities.FindText(projectText, "</ProjectReference>", projIndexOfOpenTag, false, false, false);
+				int projIndexOfClosingTag = StringFunctions.IndexOfInCode(projectText, "</ProjectReference>", projIndexOfOpenTag, false, false, false);
 				if (projIndexOfClosingTag != -1)
 				{
 					// Searches below are confined to this one ProjectReference block, so Name and
 					// the path come from the same element.
 					string substr = projectText.Substring(projIndexOfOpenTag, projIndexOfClosingTag - projIndexOfOpenTag);
-					int projIndexOfOpenTag_Name = StringUtilities.FindText(substr, "<Name>", 0, false, false, false);
+					int projIndexOfOpenTag_Name = StringFunctions.IndexOfInCode(substr, "<Name>", 0, false, false, false);
 					if (projIndexOfOpenTag_Name != -1)
 					{
-						int projIndexOfCloseTag_Name = StringUtilities.FindText(substr, "</Name>", projIndexOfOpenTag_Name, false, false, false);
+						int projIndexOfCloseTag_Name = StringFunctions.IndexOfInCode(substr, "</Name>", projIndexOfOpenTag_Name, false, false, false);
 						if (projIndexOfCloseTag_Name != -1)
 						{
 							int startIndex_Name = projIndexOfOpenTag_Name + "<Name>".Length;
@@ -586,10 +586,10 @@ internal static class ProjectFileUtilities
 								// replaced by the referenced project's AssemblyName when that
 								// project file can be read.
 								string filename = refID + ".dll";
-								int firstQuote = DOSUtilities.InstrC(substr, "\"");
+								int firstQuote = Extensions.IndexOfOrdinal(substr, "\"");
 								if (firstQuote > -1)
 								{
-									int secondQuote = DOSUtilities.InstrC(substr, "\"", firstQuote + 1);
+									int secondQuote = Extensions.IndexOfOrdinal(substr, "\"", firstQuote + 1);
 									if (secondQuote > -1)
 									{
 										int csprojStartIndex = firstQuote + 1;
@@ -607,18 +607,18 @@ internal static class ProjectFileUtilities
 											{
 												string appRef = project.Substring(0, slash);
 												string projectName = project.Substring(slash + 1);
-												string path = FileUtilities.GetAbsolutePath(projectFolder, appRef);
+												string path = FileUtility.GetAbsolutePath(projectFolder, appRef);
 												project = path + Path.DirectorySeparatorChar + projectName;
 											}
 										}
 										if (File.Exists(project))
 										{
 											string projectFileText;
-											FileUtilities.ReadFile(project, out projectFileText);
-											int projIndexOfOpenTag_AssemblyName = DOSUtilities.InstrC(projectFileText, "<AssemblyName>");
+											FileUtility.ReadTextFile(project, out projectFileText);
+											int projIndexOfOpenTag_AssemblyName = Extensions.IndexOfOrdinal(projectFileText, "<AssemblyName>");
 											if (projIndexOfOpenTag_AssemblyName > -1)
 											{
-												int projIndexOfClosingTag_AssemblyName = DOSUtilities.InstrC(projectFileText, "</AssemblyName", projIndexOfOpenTag_AssemblyName);
+												int projIndexOfClosingTag_AssemblyName = Extensions.IndexOfOrdinal(projectFileText, "</AssemblyName", projIndexOfOpenTag_AssemblyName);
 												if (projIndexOfClosingTag_AssemblyName > -1)
 												{
 													int startIndex_AssemblyName = projIndexOfOpenTag_AssemblyName + "<AssemblyName>".Length;
@@ -635,11 +635,11 @@ internal static class ProjectFileUtilities
 								// assembly.
 								if (!ResolveFromBuildFolders(projectFolder, refID, filename, unresolvedReferences))
 								{
-									if (ReferenceResolver.ReferenceFolder.Length > 0 && System.IO.Directory.Exists(ReferenceResolver.ReferenceFolder))
+									if (FrameworkTypeInfo.LastAssemblyResolutionFolder.Length > 0 && System.IO.Directory.Exists(FrameworkTypeInfo.LastAssemblyResolutionFolder))
 									{
-										string path = ReferenceResolver.ReferenceFolder + Path.DirectorySeparatorChar + filename;
+										string path = FrameworkTypeInfo.LastAssemblyResolutionFolder + Path.DirectorySeparatorChar + filename;
 										bool refResolvedFilenameAddedFlag;
-										ReferenceResolver.AddReferenceIfFound(path, refID, unresolvedReferences, out refResolvedFilenameAddedFlag, false);
+										FrameworkTypeInfo.LoadAssemblyTypesFromFile(path, refID, unresolvedReferences, out refResolvedFilenameAddedFlag, false);
 										if (refResolvedFilenameAddedFlag)
 											continue;
 									}
@@ -647,12 +647,12 @@ internal static class ProjectFileUtilities
 									if (lastResolvedAssemblyPath.Length > 0)
 									{
 										bool lastResolvedFilenameAddedFlag;
-										ReferenceResolver.AddReferenceIfFound(lastResolvedAssemblyPath, refID, unresolvedReferences, out lastResolvedFilenameAddedFlag, false);
+										FrameworkTypeInfo.LoadAssemblyTypesFromFile(lastResolvedAssemblyPath, refID, unresolvedReferences, out lastResolvedFilenameAddedFlag, false);
 										if (lastResolvedFilenameAddedFlag)
 											continue;
 									}
-									UnresolvedReference unresolvedAssemblyFound = new UnresolvedReference();
-									unresolvedAssemblyFound.ProjectReferenceName = refID;
+									UnresolvedAssembly unresolvedAssemblyFound = new UnresolvedAssembly();
+									unresolvedAssemblyFound.ProjectName = refID;
 									unresolvedReferences.Add(unresolvedAssemblyFound);
 								}
 							}
@@ -663,37 +663,37 @@ internal static class ProjectFileUtilities
 		}
 		finally
 		{
-			ReferenceResolver.FrameworkAssemblies.Release(false);
+			FrameworkTypeInfo.AssemblyTypes.Release(false);
 		}
 	} // ResolveReferences
 	/// <summary>
 	/// index points at the opening tag. COM references resolve to "Interop.&lt;name&gt;.dll", the
 	/// name of a generated interop assembly.
 	/// </summary>
-	private static void ResolveReference(string projectText, int index, bool isComReference, string projectFolder, System.Collections.Generic.List<string> referencePaths, System.Collections.Generic.List<UnresolvedReference> unresolvedReferences)
+	private static void ResolveReference(string projectText, int index, bool isComReference, string projectFolder, System.Collections.Generic.List<string> referencePaths, System.Collections.Generic.List<UnresolvedAssembly> unresolvedReferences)
 	{
 		string referenceSubString;
 		if (isComReference)
 			referenceSubString = GetAttributeValue(projectText, "<COMReference Include", index);
 		else
 			referenceSubString = GetAttributeValue(projectText, "<Reference Include", index);
-		string includeStringForRefName = ReferenceResolver.GetReferenceName(referenceSubString);
+		string includeStringForRefName = FrameworkTypeInfo.GetShortAssemblyName(referenceSubString);
 		// TryGetFrameworkName may rewrite the name through ref. The canonical form is what gets
 		// stored in knownReferences.
-		if (ReferenceResolver.FrameworkAssemblies.TryGetFrameworkName(ref includeStringForRefName))
+		if (FrameworkTypeInfo.AssemblyTypes.TryGetFrameworkName(ref includeStringForRefName))
 		{
 			if (!knownReferences.Contains(includeStringForRefName))
 				knownReferences.Add(includeStringForRefName);
 		}
 		else
 		{
-			if (ReferenceResolver.IsSkippedReference(referenceSubString))
+			if (FrameworkTypeInfo.IsExcludedAssembly(referenceSubString))
 				return;
 			// A strong-named reference that is registered needs no file. A simple name is checked
 			// for registration only after every file search fails.
-			if (ReferenceResolver.HasFullAssemblyName(referenceSubString))
+			if (FrameworkTypeInfo.IsFullAssemblyName(referenceSubString))
 			{
-				if (ReferenceResolver.IsRegisteredReference(referenceSubString, isComReference))
+				if (FrameworkTypeInfo.LoadAssemblyTypes(referenceSubString, isComReference))
 					return;
 			}
 			string filename;
@@ -708,7 +708,7 @@ internal static class ProjectFileUtilities
 			{
 				string path = extraPath + Path.DirectorySeparatorChar + filename;
 				bool dllAddedFlag;
-				ReferenceResolver.AddReferenceIfFound(path, includeStringForRefName, unresolvedReferences, out dllAddedFlag, isComReference);
+				FrameworkTypeInfo.LoadAssemblyTypesFromFile(path, includeStringForRefName, unresolvedReferences, out dllAddedFlag, isComReference);
 				if (dllAddedFlag)
 				{
 					resolved = true;
@@ -719,11 +719,11 @@ internal static class ProjectFileUtilities
 				return;
 			if (ResolveFromBuildFolders(projectFolder, includeStringForRefName, filename, unresolvedReferences))
 				return;
-			if (ReferenceResolver.ReferenceFolder.Length > 0 && System.IO.Directory.Exists(ReferenceResolver.ReferenceFolder))
+			if (FrameworkTypeInfo.LastAssemblyResolutionFolder.Length > 0 && System.IO.Directory.Exists(FrameworkTypeInfo.LastAssemblyResolutionFolder))
 			{
-				string path = ReferenceResolver.ReferenceFolder + Path.DirectorySeparatorChar + filename;
+				string path = FrameworkTypeInfo.LastAssemblyResolutionFolder + Path.DirectorySeparatorChar + filename;
 				bool refResolvedFilenameAddedFlag;
-				ReferenceResolver.AddReferenceIfFound(path, includeStringForRefName, unresolvedReferences, out refResolvedFilenameAddedFlag, isComReference);
+				FrameworkTypeInfo.LoadAssemblyTypesFromFile(path, includeStringForRefName, unresolvedReferences, out refResolvedFilenameAddedFlag, isComReference);
 				if (refResolvedFilenameAddedFlag)
 					return;
 			}
@@ -731,14 +731,14 @@ internal static class ProjectFileUtilities
 			if (lastResolvedAssemblyPath.Length > 0)
 			{
 				bool lastResolvedFilenameAddedFlag;
-				ReferenceResolver.AddReferenceIfFound(lastResolvedAssemblyPath, includeStringForRefName, unresolvedReferences, out lastResolvedFilenameAddedFlag, isComReference);
+				FrameworkTypeInfo.LoadAssemblyTypesFromFile(lastResolvedAssemblyPath, includeStringForRefName, unresolvedReferences, out lastResolvedFilenameAddedFlag, isComReference);
 				if (lastResolvedFilenameAddedFlag)
 					return;
 			}
-			if (ReferenceResolver.IsRegisteredReference(includeStringForRefName, isComReference))
+			if (FrameworkTypeInfo.LoadAssemblyTypes(includeStringForRefName, isComReference))
 				return;
-			UnresolvedReference unresolvedReferenceFound = new UnresolvedReference();
-			unresolvedReferenceFound.ReferenceName = includeStringForRefName;
+			UnresolvedAssembly unresolvedReferenceFound = new UnresolvedAssembly();
+			unresolvedReferenceFound.AssemblyName = includeStringForRefName;
 			unresolvedReferenceFound.IsComReference = isComReference;
 			unresolvedReferences.Add(unresolvedReferenceFound);
 		}
@@ -759,14 +759,14 @@ internal static class ProjectFileUtilities
 	/// </summary>
 	internal static void GetLegacyIncludedFiles(ref string projectText, string projectFolder, System.Collections.Generic.List<string> sourceFiles, System.Collections.Generic.List<string> sourceSubFolders, System.Collections.Generic.List<string> convertibleFiles, System.Collections.Generic.List<string> convertibleSubFolders, System.Collections.Generic.List<string> otherFiles, System.Collections.Generic.List<string> otherSubFolders)
 	{
-		ProjectTextNormalizer.NormalizeLegacyAttribute(ref projectText, "RelPath");
-		ProjectTextNormalizer.NormalizeLegacyAttribute(ref projectText, "Link");
+		GlobalMembers.AddSpacesAroundAssignment(ref projectText, "RelPath");
+		GlobalMembers.AddSpacesAroundAssignment(ref projectText, "Link");
 		int relPathIndex = -1;
-		while ((relPathIndex = StringUtilities.FindText(projectText, "RELPATH = ", relPathIndex + 1, false, false, false)) > -1)
+		while ((relPathIndex = StringFunctions.IndexOfInCode(projectText, "RELPATH = ", relPathIndex + 1, false, false, false)) > -1)
 		{
 			// Skips past "RELPATH = " and the opening quote.
 			int startQuote = relPathIndex + "RELPATH = ".Length + 1;
-			int endQuote = DOSUtilities.InstrC(projectText, "\"", startQuote);
+			int endQuote = Extensions.IndexOfOrdinal(projectText, "\"", startQuote);
 			int relPathLength = endQuote - startQuote;
 			string relPath = projectText.Substring(startQuote, relPathLength);
 			string adjustedForAboveProjectFolder = "";
@@ -782,10 +782,10 @@ internal static class ProjectFileUtilities
 			}
 			else
 			{
-				int nextRelPathIndex = StringUtilities.FindText(projectText, "RELPATH = ", relPathIndex + 1, false, false, false);
+				int nextRelPathIndex = StringFunctions.IndexOfInCode(projectText, "RELPATH = ", relPathIndex + 1, false, false, false);
 				// The LINK search begins at this RELPATH. It is used only if it comes before the
 				// next RELPATH, so a LINK belonging to a later file is never taken.
-				int linkIndex = StringUtilities.FindText(projectText, "LINK = ", relPathIndex, false, false, false);
+				int linkIndex = StringFunctions.IndexOfInCode(projectText, "LINK = ", relPathIndex, false, false, false);
 				bool useLinkInstead = false;
 				if (linkIndex > -1)
 				{
@@ -796,7 +796,7 @@ internal static class ProjectFileUtilities
 					if (useLinkInstead)
 					{
 						int startQuoteLink = linkIndex + "LINK = ".Length + 1;
-						int endQuoteLink = DOSUtilities.InstrC(projectText, "\"", startQuoteLink);
+						int endQuoteLink = Extensions.IndexOfOrdinal(projectText, "\"", startQuoteLink);
 						int relPathLengthLink = endQuoteLink - startQuoteLink;
 						string relPathLink = projectText.Substring(startQuoteLink, relPathLengthLink);
 						int indexOfLastSlashLink = relPathLink.LastIndexOf('\\');
@@ -805,7 +805,7 @@ internal static class ProjectFileUtilities
 						// This assumes the link value contains a slash; one without a slash makes
 						// Substring throw, and nothing in this method catches it.
 						string adjustedForAboveProjectFolderLink = relPathLink.Substring(0, indexOfLastSlashLink);
-						adjustedForAboveProjectFolder = FileUtilities.GetAbsolutePath(projectFolder, adjustedForAboveProjectFolderLink);
+						adjustedForAboveProjectFolder = FileUtility.GetAbsolutePath(projectFolder, adjustedForAboveProjectFolderLink);
 						if (App.SourceLanguage == CodeLanguage.VBCode)
 						{
 							// Inserting text right after "LINK" renames the attribute, so later
@@ -832,14 +832,14 @@ internal static class ProjectFileUtilities
 				aboveProjectDirectory = adjustedForAboveProjectFolder + Path.DirectorySeparatorChar + relPath;
 			if (File.Exists(aboveProjectDirectory))
 			{
-				if (StringUtilities.EndsWithText(relPath, App.SourceExtension, true, false))
+				if (StringFunctions.EndsWithWord(relPath, App.VBNETFileExtension, true, false))
 				{
 					sourceFiles.Add(aboveProjectDirectory);
 					// The subfolder recorded is the RELPATH folder even for linked files, so a
 					// linked file is placed at the project root.
 					sourceSubFolders.Add(relPathDir);
 				}
-				else if (convertibleFiles != null && MarkupConverter.GetMarkupExtension(relPath).Length > 0)
+				else if (convertibleFiles != null && ASPcode.LookForAspType(relPath).Length > 0)
 				{
 					convertibleFiles.Add(aboveProjectDirectory);
 					convertibleSubFolders.Add(relPathDir);
@@ -858,15 +858,15 @@ internal static class ProjectFileUtilities
 	/// assemblies, entries with Project but no Guid are project references, and entries with Guid
 	/// but no Project are COM references. Anything else is ignored.
 	/// </summary>
-	internal static void ResolveLegacyReferences(string projectFolder, string projectText, System.Collections.Generic.List<UnresolvedReference> unresolvedReferences)
+	internal static void ResolveLegacyReferences(string projectFolder, string projectText, System.Collections.Generic.List<UnresolvedAssembly> unresolvedReferences)
 	{
 		ClearKnownReferences();
 		try
 		{
-			int referencesIndex = StringUtilities.FindText(projectText, "<References>", 0, false, false, false);
+			int referencesIndex = StringFunctions.IndexOfInCode(projectText, "<References>", 0, false, false, false);
 			if (referencesIndex == -1)
 				return;
-			int endReferencesIndex = StringUtilities.FindText(projectText, "</References>", referencesIndex, false, false, false);
+			int endReferencesIndex = StringFunctions.IndexOfInCode(projectText, "</References>", referencesIndex, false, false, false);
 			if (endReferencesIndex == -1)
 				return;
 			string binPath = projectFolder + Path.DirectorySeparatorChar + "bin";
@@ -878,35 +878,35 @@ internal static class ProjectFileUtilities
 			string objPath = projectFolder + Path.DirectorySeparatorChar + "obj";
 			bool objDirExists = System.IO.Directory.Exists(objPath);
 			string references = projectText.Substring(referencesIndex, endReferencesIndex - referencesIndex);
-			ProjectTextNormalizer.NormalizeLegacyAttribute(ref references, "AssemblyName");
-			ProjectTextNormalizer.NormalizeLegacyAttribute(ref references, "Name");
+			GlobalMembers.AddSpacesAroundAssignment(ref references, "AssemblyName");
+			GlobalMembers.AddSpacesAroundAssignment(ref references, "Name");
 			int referenceIndex = -1;
-			while ((referenceIndex = StringUtilities.FindText(references, "<Reference", referenceIndex + 1, false, false, false)) > -1)
+			while ((referenceIndex = StringFunctions.IndexOfInCode(references, "<Reference", referenceIndex + 1, false, false, false)) > -1)
 			{
 				// Each entry runs up to its next "/>". An entry without one ends the useful scan,
 				// since later matches have no closing tag either.
-				int beforeClosingIndex = StringUtilities.FindText(references, "/>", referenceIndex, false, false, false);
+				int beforeClosingIndex = StringFunctions.IndexOfInCode(references, "/>", referenceIndex, false, false, false);
 				if (beforeClosingIndex != -1)
 				{
 					string referenceSubString = references.Substring(referenceIndex, beforeClosingIndex - referenceIndex);
-					if (StringUtilities.FindText(referenceSubString, "AssemblyName", 0, false, false, false) > -1)
+					if (StringFunctions.IndexOfInCode(referenceSubString, "AssemblyName", 0, false, false, false) > -1)
 					{
 						string assemblyNameString = "AssemblyName = \"";
-						int assemblyNameIndex = StringUtilities.FindText(referenceSubString, assemblyNameString, 0, false, false, false);
+						int assemblyNameIndex = StringFunctions.IndexOfInCode(referenceSubString, assemblyNameString, 0, false, false, false);
 						if (assemblyNameIndex > -1)
 						{
 							// startIndex lands on the opening quote, so the value is read from
 							// startIndex + 1 up to the next quote.
 							int startIndex = assemblyNameIndex + assemblyNameString.Length - 1;
-							int endIndex = DOSUtilities.InstrC(referenceSubString, "\"", startIndex + 1);
+							int endIndex = Extensions.IndexOfOrdinal(referenceSubString, "\"", startIndex + 1);
 							string includeString = referenceSubString.Substring(startIndex + 1, endIndex - startIndex - 1);
-							string includeStringForRefName = ReferenceResolver.GetReferenceName(includeString);
-							if (ReferenceResolver.FrameworkAssemblies.TryGetFrameworkName(ref includeStringForRefName))
+							string includeStringForRefName = FrameworkTypeInfo.GetShortAssemblyName(includeString);
+							if (FrameworkTypeInfo.AssemblyTypes.TryGetFrameworkName(ref includeStringForRefName))
 							{
 								if (!knownReferences.Contains(includeStringForRefName))
 									knownReferences.Add(includeStringForRefName);
 							}
-							else if (!ReferenceResolver.HasFullAssemblyName(includeString) || !ReferenceResolver.IsRegisteredReference(includeString, false))
+							else if (!FrameworkTypeInfo.IsFullAssemblyName(includeString) || !FrameworkTypeInfo.LoadAssemblyTypes(includeString, false))
 							{
 								string assemblyIdentityName = includeStringForRefName + ".dll";
 								if (objDirExists)
@@ -915,7 +915,7 @@ internal static class ProjectFileUtilities
 									bool objDirDllAddFlag;
 									// The obj lookup passes the full AssemblyName string, while
 									// every later lookup passes the simple name.
-									ReferenceResolver.AddReferenceIfFound(path, includeString, unresolvedReferences, out objDirDllAddFlag, false);
+									FrameworkTypeInfo.LoadAssemblyTypesFromFile(path, includeString, unresolvedReferences, out objDirDllAddFlag, false);
 									if (objDirDllAddFlag)
 										continue;
 								}
@@ -924,22 +924,22 @@ internal static class ProjectFileUtilities
 									string path;
 									bool binDirDllAddFlag;
 									path = binPath + Path.DirectorySeparatorChar + assemblyIdentityName;
-									ReferenceResolver.AddReferenceIfFound(path, includeStringForRefName, unresolvedReferences, out binDirDllAddFlag, false);
+									FrameworkTypeInfo.LoadAssemblyTypesFromFile(path, includeStringForRefName, unresolvedReferences, out binDirDllAddFlag, false);
 									if (binDirDllAddFlag)
 										continue;
 									if (binDebugDirExists)
 									{
 										path = binDebugPath + Path.DirectorySeparatorChar + assemblyIdentityName;
-										ReferenceResolver.AddReferenceIfFound(path, includeStringForRefName, unresolvedReferences, out binDirDllAddFlag, false);
+										FrameworkTypeInfo.LoadAssemblyTypesFromFile(path, includeStringForRefName, unresolvedReferences, out binDirDllAddFlag, false);
 										if (binDirDllAddFlag)
 											continue;
 									}
 								}
-								if (ReferenceResolver.ReferenceFolder.Length > 0 && System.IO.Directory.Exists(ReferenceResolver.ReferenceFolder))
+								if (FrameworkTypeInfo.LastAssemblyResolutionFolder.Length > 0 && System.IO.Directory.Exists(FrameworkTypeInfo.LastAssemblyResolutionFolder))
 								{
-									string path = ReferenceResolver.ReferenceFolder + Path.DirectorySeparatorChar + assemblyIdentityName;
+									string path = FrameworkTypeInfo.LastAssemblyResolutionFolder + Path.DirectorySeparatorChar + assemblyIdentityName;
 									bool refResolvedFilenameAddedFlag;
-									ReferenceResolver.AddReferenceIfFound(path, includeStringForRefName, unresolvedReferences, out refResolvedFilenameAddedFlag, false);
+									FrameworkTypeInfo.LoadAssemblyTypesFromFile(path, includeStringForRefName, unresolvedReferences, out refResolvedFilenameAddedFlag, false);
 									if (refResolvedFilenameAddedFlag)
 										continue;
 								}
@@ -947,37 +947,37 @@ internal static class ProjectFileUtilities
 								if (lastResolvedAssemblyPath.Length > 0)
 								{
 									bool lastResolvedFilenameAddedFlag;
-									ReferenceResolver.AddReferenceIfFound(lastResolvedAssemblyPath, includeStringForRefName, unresolvedReferences, out lastResolvedFilenameAddedFlag, false);
+									FrameworkTypeInfo.LoadAssemblyTypesFromFile(lastResolvedAssemblyPath, includeStringForRefName, unresolvedReferences, out lastResolvedFilenameAddedFlag, false);
 									if (lastResolvedFilenameAddedFlag)
 										continue;
 								}
 								// Registration is checked only after every folder search fails, so
 								// a local copy is preferred over a registered assembly.
-								if (!ReferenceResolver.IsRegisteredReference(includeStringForRefName, false))
+								if (!FrameworkTypeInfo.LoadAssemblyTypes(includeStringForRefName, false))
 								{
-									UnresolvedReference unresolvedReferenceFound = new UnresolvedReference();
-									unresolvedReferenceFound.ReferenceName = includeStringForRefName;
+									UnresolvedAssembly unresolvedReferenceFound = new UnresolvedAssembly();
+									unresolvedReferenceFound.AssemblyName = includeStringForRefName;
 									unresolvedReferenceFound.IsComReference = false;
 									unresolvedReferences.Add(unresolvedReferenceFound);
 								}
 							}
 						}
 					}
-					else if (StringUtilities.FindText(referenceSubString, "Project", 0, false, false, false) > -1 && StringUtilities.FindText(referenceSubString, "Guid", 0, false, false, false) == -1)
+					else if (StringFunctions.IndexOfInCode(referenceSubString, "Project", 0, false, false, false) > -1 && StringFunctions.IndexOfInCode(referenceSubString, "Guid", 0, false, false, false) == -1)
 					{
 						string nameString = "Name = \"";
-						int nameIndex = StringUtilities.FindText(referenceSubString, nameString, 0, false, false, false);
+						int nameIndex = StringFunctions.IndexOfInCode(referenceSubString, nameString, 0, false, false, false);
 						if (nameIndex > -1)
 						{
 							int startIndex = nameIndex + nameString.Length - 1;
-							int endIndex = DOSUtilities.InstrC(referenceSubString, "\"", startIndex + 1);
+							int endIndex = Extensions.IndexOfOrdinal(referenceSubString, "\"", startIndex + 1);
 							string includeString = referenceSubString.Substring(startIndex + 1, endIndex - startIndex - 1);
 							string assemblyIdentityName = includeString + ".dll";
 							if (objDirExists)
 							{
 								string path = objPath + Path.DirectorySeparatorChar + assemblyIdentityName;
 								bool objDirDllAddFlag;
-								ReferenceResolver.AddReferenceIfFound(path, includeString, unresolvedReferences, out objDirDllAddFlag, false);
+								FrameworkTypeInfo.LoadAssemblyTypesFromFile(path, includeString, unresolvedReferences, out objDirDllAddFlag, false);
 								if (objDirDllAddFlag)
 									continue;
 							}
@@ -985,22 +985,22 @@ internal static class ProjectFileUtilities
 							{
 								string path = binPath + Path.DirectorySeparatorChar + assemblyIdentityName;
 								bool binDirDllAddFlag;
-								ReferenceResolver.AddReferenceIfFound(path, includeString, unresolvedReferences, out binDirDllAddFlag, false);
+								FrameworkTypeInfo.LoadAssemblyTypesFromFile(path, includeString, unresolvedReferences, out binDirDllAddFlag, false);
 								if (binDirDllAddFlag)
 									continue;
 								if (binDebugDirExists)
 								{
 									path = binDebugPath + Path.DirectorySeparatorChar + assemblyIdentityName;
-									ReferenceResolver.AddReferenceIfFound(path, includeString, unresolvedReferences, out binDirDllAddFlag, false);
+									FrameworkTypeInfo.LoadAssemblyTypesFromFile(path, includeString, unresolvedReferences, out binDirDllAddFlag, false);
 									if (binDirDllAddFlag)
 										continue;
 								}
 							}
-							if (ReferenceResolver.ReferenceFolder.Length > 0 && System.IO.Directory.Exists(ReferenceResolver.ReferenceFolder))
+							if (FrameworkTypeInfo.LastAssemblyResolutionFolder.Length > 0 && System.IO.Directory.Exists(FrameworkTypeInfo.LastAssemblyResolutionFolder))
 							{
-								string path = ReferenceResolver.ReferenceFolder + Path.DirectorySeparatorChar + assemblyIdentityName;
+								string path = FrameworkTypeInfo.LastAssemblyResolutionFolder + Path.DirectorySeparatorChar + assemblyIdentityName;
 								bool refResolvedFilenameAddedFlag;
-								ReferenceResolver.AddReferenceIfFound(path, includeString, unresolvedReferences, out refResolvedFilenameAddedFlag, false);
+								FrameworkTypeInfo.LoadAssemblyTypesFromFile(path, includeString, unresolvedReferences, out refResolvedFilenameAddedFlag, false);
 								if (refResolvedFilenameAddedFlag)
 									continue;
 							}
@@ -1008,24 +1008,24 @@ internal static class ProjectFileUtilities
 							if (lastResolvedAssemblyPath.Length > 0)
 							{
 								bool lastResolvedFilenameAddedFlag;
-								ReferenceResolver.AddReferenceIfFound(lastResolvedAssemblyPath, includeString, unresolvedReferences, out lastResolvedFilenameAddedFlag, false);
+								FrameworkTypeInfo.LoadAssemblyTypesFromFile(lastResolvedAssemblyPath, includeString, unresolvedReferences, out lastResolvedFilenameAddedFlag, false);
 								if (lastResolvedFilenameAddedFlag)
 									continue;
 							}
-							UnresolvedReference unresolvedReferenceFound = new UnresolvedReference();
-							unresolvedReferenceFound.ProjectReferenceName = includeString;
+							UnresolvedAssembly unresolvedReferenceFound = new UnresolvedAssembly();
+							unresolvedReferenceFound.ProjectName = includeString;
 							unresolvedReferenceFound.IsComReference = false;
 							unresolvedReferences.Add(unresolvedReferenceFound);
 						}
 					}
-					else if (StringUtilities.FindText(referenceSubString, "Project", 0, false, false, false) == -1 && StringUtilities.FindText(referenceSubString, "Guid", 0, false, false, false) > -1)
+					else if (StringFunctions.IndexOfInCode(referenceSubString, "Project", 0, false, false, false) == -1 && StringFunctions.IndexOfInCode(referenceSubString, "Guid", 0, false, false, false) > -1)
 					{
 						string nameString = "Name = \"";
-						int nameIndex = StringUtilities.FindText(referenceSubString, nameString, 0, false, false, false);
+						int nameIndex = StringFunctions.IndexOfInCode(referenceSubString, nameString, 0, false, false, false);
 						if (nameIndex > -1)
 						{
 							int startIndex = nameIndex + nameString.Length - 1;
-							int endIndex = DOSUtilities.InstrC(referenceSubString, "\"", startIndex + 1);
+							int endIndex = Extensions.IndexOfOrdinal(referenceSubString, "\"", startIndex + 1);
 							// COM entries are looked up under the generated interop name, so a
 							// Name of "Foo" searches for "Interop.Foo.dll".
 							string includeString = "Interop." + referenceSubString.Substring(startIndex + 1, endIndex - startIndex - 1);
@@ -1036,7 +1036,7 @@ internal static class ProjectFileUtilities
 								string path;
 								path = objPath + Path.DirectorySeparatorChar + assemblyIdentityName;
 								bool objDirDllAddFlag;
-								ReferenceResolver.AddReferenceIfFound(path, includeString, unresolvedReferences, out objDirDllAddFlag, true);
+								FrameworkTypeInfo.LoadAssemblyTypesFromFile(path, includeString, unresolvedReferences, out objDirDllAddFlag, true);
 								if (objDirDllAddFlag)
 									continue;
 							}
@@ -1044,22 +1044,22 @@ internal static class ProjectFileUtilities
 							{
 								string path = binPath + Path.DirectorySeparatorChar + assemblyIdentityName;
 								bool binDirDllAddFlag;
-								ReferenceResolver.AddReferenceIfFound(path, includeString, unresolvedReferences, out binDirDllAddFlag, true);
+								FrameworkTypeInfo.LoadAssemblyTypesFromFile(path, includeString, unresolvedReferences, out binDirDllAddFlag, true);
 								if (binDirDllAddFlag)
 									continue;
 								if (binDebugDirExists)
 								{
 									path = binDebugPath + Path.DirectorySeparatorChar + assemblyIdentityName;
-									ReferenceResolver.AddReferenceIfFound(path, includeString, unresolvedReferences, out binDirDllAddFlag, true);
+									FrameworkTypeInfo.LoadAssemblyTypesFromFile(path, includeString, unresolvedReferences, out binDirDllAddFlag, true);
 									if (binDirDllAddFlag)
 										continue;
 								}
 							}
-							if (ReferenceResolver.ReferenceFolder.Length > 0 && System.IO.Directory.Exists(ReferenceResolver.ReferenceFolder))
+							if (FrameworkTypeInfo.LastAssemblyResolutionFolder.Length > 0 && System.IO.Directory.Exists(FrameworkTypeInfo.LastAssemblyResolutionFolder))
 							{
-								string path = ReferenceResolver.ReferenceFolder + Path.DirectorySeparatorChar + assemblyIdentityName;
+								string path = FrameworkTypeInfo.LastAssemblyResolutionFolder + Path.DirectorySeparatorChar + assemblyIdentityName;
 								bool refResolvedFilenameAddedFlag;
-								ReferenceResolver.AddReferenceIfFound(path, includeString, unresolvedReferences, out refResolvedFilenameAddedFlag, true);
+								FrameworkTypeInfo.LoadAssemblyTypesFromFile(path, includeString, unresolvedReferences, out refResolvedFilenameAddedFlag, true);
 								if (refResolvedFilenameAddedFlag)
 									continue;
 							}
@@ -1067,12 +1067,12 @@ internal static class ProjectFileUtilities
 							if (lastResolvedAssemblyPath.Length > 0)
 							{
 								bool lastResolvedFilenameAddedFlag;
-								ReferenceResolver.AddReferenceIfFound(lastResolvedAssemblyPath, includeString, unresolvedReferences, out lastResolvedFilenameAddedFlag, true);
+								FrameworkTypeInfo.LoadAssemblyTypesFromFile(lastResolvedAssemblyPath, includeString, unresolvedReferences, out lastResolvedFilenameAddedFlag, true);
 								if (lastResolvedFilenameAddedFlag)
 									continue;
 							}
-							UnresolvedReference unresolvedReferenceFound = new UnresolvedReference();
-							unresolvedReferenceFound.ReferenceName = includeString;
+							UnresolvedAssembly unresolvedReferenceFound = new UnresolvedAssembly();
+							unresolvedReferenceFound.AssemblyName = includeString;
 							unresolvedReferenceFound.IsComReference = true;
 							unresolvedReferences.Add(unresolvedReferenceFound);
 						}
@@ -1082,7 +1082,7 @@ internal static class ProjectFileUtilities
 		}
 		finally
 		{
-			ReferenceResolver.FrameworkAssemblies.Release(false);
+			FrameworkTypeInfo.AssemblyTypes.Release(false);
 		}
 	} // ResolveLegacyReferences
 
@@ -1093,10 +1093,10 @@ internal static class ProjectFileUtilities
 	/// </summary>
 	internal static string GetOutputPath(string fileName, string outputFolder, string subFolder, bool createFolder)
 	{
-		string outputFileName = StringUtilities.ReplaceExtension(fileName, App.SourceExtension, App.TargetExtension, true, false, false);
+		string outputFileName = StringFunctions.GetReplacedWord(fileName, App.VBNETFileExtension, App.CSharpFileExtension, true, false, false);
 		if (IsWpfProject)
 		{
-			if (StringUtilities.IsSameText(outputFileName, "Application.xaml.cs"))
+			if (StringFunctions.EqualsIgnoreCase(outputFileName, "Application.xaml.cs"))
 				outputFileName = "App.xaml.cs";
 		}
 		if (subFolder == null || subFolder.Length == 0)
@@ -1118,10 +1118,10 @@ internal static class ProjectFileUtilities
 		if (indexOfEquals > -1)
 		{
 			// The opening quote must likewise lie within two characters of the '='.
-			int startQuoteIndex = DOSUtilities.InstrC(text, "\"", indexOfEquals + 1, 2);
+			int startQuoteIndex = Extensions.IndexOfOrdinal(text, "\"", indexOfEquals + 1, 2);
 			if (startQuoteIndex > -1)
 			{
-				int endQuoteIndex = DOSUtilities.InstrC(text, "\"", startQuoteIndex + 1);
+				int endQuoteIndex = Extensions.IndexOfOrdinal(text, "\"", startQuoteIndex + 1);
 				if (endQuoteIndex > -1)
 				{
 					return text.Substring(startQuoteIndex + 1, endQuoteIndex - startQuoteIndex - 1).Trim();
@@ -1142,12 +1142,12 @@ internal static class ProjectFileUtilities
 		{
 			try
 			{
-				AppUI.MainForm.StartProgress(files.Count);
-				AppUI.MainForm.SetProgressCaption("Copying:");
+				AppUI.MainForm.BeginProgress(files.Count);
+				AppUI.MainForm.SetPassText("Copying:");
 				for (int i = 0; i < files.Count; i++)
 				{
 					string path = files[i];
-					AppUI.MainForm.UpdateProgress(path, i + 1);
+					AppUI.MainForm.SetProgress(path, i + 1);
 					FileInfo fi = new FileInfo(path);
 					string newPath = "";
 					string subFolder = subFolders[i];
@@ -1168,7 +1168,7 @@ internal static class ProjectFileUtilities
 					if (copiedFiles != null)
 						copiedFiles.Add(path.ToUpper());
 
-					FileUtilities.CopyFile(path, newPath);
+					FileUtility.CopyFile(path, newPath);
 				} // for i
 			}
 			finally
@@ -1189,7 +1189,7 @@ internal static class ProjectFileUtilities
 			if (System.IO.Directory.Exists(targetFolder + Path.DirectorySeparatorChar + "bin"))
 				System.IO.Directory.Delete(targetFolder + Path.DirectorySeparatorChar + "bin", true);
 			if (System.IO.Directory.Exists(sourceFolder + Path.DirectorySeparatorChar + "bin"))
-				FileUtilities.CopyFolder(sourceFolder + Path.DirectorySeparatorChar + "bin", targetFolder + Path.DirectorySeparatorChar + "bin");
+				FileUtility.CopyDirectory(sourceFolder + Path.DirectorySeparatorChar + "bin", targetFolder + Path.DirectorySeparatorChar + "bin");
 		}
 		catch (Exception)
 		{
@@ -1200,7 +1200,7 @@ internal static class ProjectFileUtilities
 	{
 		get
 		{
-			return IsFormDesignerFile(ConversionContext.CurrentFilePath);
+			return IsFormDesignerFile(ProjectConvertor.CurrentFile);
 		}
 	}
 
@@ -1210,6 +1210,6 @@ internal static class ProjectFileUtilities
 	/// </summary>
 	private static bool IsFormDesignerFile(string path)
 	{
-		return (path.Length > 0 && StringUtilities.EndsWithText(path, ".designer" + App.TargetExtension, false, false) && !StringUtilities.EndsWithText(path, "Application.Designer" + App.TargetExtension, false, false) && !StringUtilities.EndsWithText(path, "Settings.Designer" + App.TargetExtension, false, false) && !StringUtilities.EndsWithText(path, "Resources.Designer" + App.TargetExtension, false, false));
+		return (path.Length > 0 && StringFunctions.EndsWithWord(path, ".designer" + App.CSharpFileExtension, false, false) && !StringFunctions.EndsWithWord(path, "Application.Designer" + App.CSharpFileExtension, false, false) && !StringFunctions.EndsWithWord(path, "Settings.Designer" + App.CSharpFileExtension, false, false) && !StringFunctions.EndsWithWord(path, "Resources.Designer" + App.CSharpFileExtension, false, false));
 	} // IsFormDesignerFile
 } // ProjectFileUtilities

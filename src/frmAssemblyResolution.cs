@@ -23,7 +23,7 @@
 
         bool m_bPageComplete = true;
         
-        internal frmAssemblyResolution(Form frmParent, string strConversion, string strInsertPointProject, List<UnresolvedReference> arrReferences, ref bool bSuccess)
+        internal frmAssemblyResolution(Form frmParent, string strConversion, string strInsertPointProject, List<UnresolvedAssembly> arrReferences, ref bool bSuccess)
         {
             InitializeComponent();
             
@@ -40,24 +40,24 @@
             
             string strIgnored = TorbeLio.GetOptionValue(g_cIgnoredAssemblies, "");
                         
-            foreach (UnresolvedReference item in arrReferences)
+            foreach (UnresolvedAssembly item in arrReferences)
             {
                 // The ignore list is stored as ":A:B:", so wrapping the name in colons matches
                 // whole names only; a name like "Foo" does not hit "FooBar".
-                if (strIgnored.IndexOf(":" + item.strReferenceName + ":") <= -1)
+                if (strIgnored.IndexOf(":" + item.AssemblyName + ":") <= -1)
                 {                                                        
                     ListViewItem litm = new ListViewItem();
-                    if (item.strReferenceName.Length > 0)
+                    if (item.AssemblyName.Length > 0)
                     {
-                        litm.Text = item.strReferenceName;
+                        litm.Text = item.AssemblyName;
                     }
-                    else if (item.strQualifiedReferenceName.Length > 0)
+                    else if (item.ProjectName.Length > 0)
                     {
-                        litm.Text = item.strQualifiedReferenceName;                    
+                        litm.Text = item.ProjectName;                    
                     }
                     // The tag holds the signing flag so AddAssembly can be given it later, once
                     // the list item is all that remains of the reference.
-                    litm.Tag = item.bIsStongNameSigned;
+                    litm.Tag = item.IsComReference;
                         
                     lsvUnresolved.Items.Add(litm);
                 }
@@ -248,7 +248,7 @@
             // in that case the list is empty and no prompt appears.
             if (lsvUnresolved.Items.Count > 0)
             {
-                if (AppUI.DisplayPromptBox(this, "Some assemblies have not been resolved. Continue with the conversion anyway?", true))
+                if (AppUI.DisplayYesNoMessageBox(this, "Some assemblies have not been resolved. Continue with the conversion anyway?", true))
                 {
                     m_bPageComplete = true;
                 }
@@ -284,12 +284,12 @@
                 {
                     // Paired with SandBox.Remove in finally, so the remove runs even when loading
                     // throws.
-                    SandBox.Add();
+                    BusyCursor.Add();
 
                     // Read before the loop below shifts the list, since removing this item changes
                     // which entry is selected.
                     ListViewItem litm = lsvUnresolved.SelectedItems[0];
-                    bool bLoaded = Resolver.m_Instance.AddAssembly(strPath, (bool)litm.Tag);
+                    bool bLoaded = FrameworkTypeInfo.LoadAssemblyTypes(strPath, (bool)litm.Tag);
                     if (bLoaded)
                     {
                         txtAssemblyPath.Text = strPath;
@@ -298,7 +298,7 @@
                         // mapping after this run ends.
                         TorbeLio.AddResolvedAssembly(m_strConversion, litm.Text, txtAssemblyPath.Text);
                         TorbeLio.AddResolvedAssembly(TorbeLio.g_cLastUsed, litm.Text, txtAssemblyPath.Text);
-                        Resolver.m_strAdditionalAssemblyPath = Path.GetDirectoryName(strPath);
+                        FrameworkTypeInfo.LastAssemblyResolutionFolder = Path.GetDirectoryName(strPath);
         
                         //try to resolve the remaining unresolved assemblies from the same path
                         string strPath2 = Path.GetDirectoryName(strPath);
@@ -312,7 +312,7 @@
                             string strPath3 = strPath2 + Path.DirectorySeparatorChar + lsvUnresolved.Items[i].Text + ".dll";
                             if (File.Exists(strPath3))
                             {
-                                if (Resolver.m_Instance.AddAssembly(strPath3, (bool)lsvUnresolved.Items[i].Tag))
+                                if (FrameworkTypeInfo.LoadAssemblyTypes(strPath3, (bool)lsvUnresolved.Items[i].Tag))
                                 {
                                     lsvUnresolved.Items.RemoveAt(i);
                                     i--;
@@ -337,14 +337,14 @@
                 }
                 finally
                 {
-                    SandBox.Remove(); 
+                    BusyCursor.Remove(); 
                 }
             }
         }    
     
         void frmAssemblyResolution_HelpButtonClicked(object sender, CancelEventArgs e)
         {
-            WebHelp.OpenBrowser(WebHelp.g_cWebsite + "/help/assembly-resolution.html");
+            CompanyLinks.OpenUrl(CompanyLinks.WebsiteUrl + "/help/assembly-resolution.html");
             // Cancelling the event stops the help cursor mode, since help opens in the browser
             // instead.
             e.Cancel = true;

@@ -233,10 +233,10 @@ internal class frmCompare : Form
 
     private void frmCompare_Load(object sender, EventArgs e)
     {
-        var originalFont = AppUI._g1074(OriginalFontFamilyKey, OriginalFontStyleKey, OriginalFontSizeKey);
+        var originalFont = AppUI.GetSavedFont(OriginalFontFamilyKey, OriginalFontStyleKey, OriginalFontSizeKey);
         if (originalFont != null)
             txtOriginal.Font = originalFont;
-        var font2 = AppUI._g1074(ConvertedFontFamilyKey, "Converted code font style", ConvertedFontSizeKey);
+        var font2 = AppUI.GetSavedFont(ConvertedFontFamilyKey, "Converted code font style", ConvertedFontSizeKey);
         if (font2 != null)
             txtConverted.Font = font2;
     }
@@ -248,7 +248,7 @@ internal class frmCompare : Form
 
     private void mnuOriginalCodeFont_Click(object sender, EventArgs e)
     {
-        var selectedFont = AppUI._g1075(txtOriginal.Font, this);
+        var selectedFont = AppUI.FontSelected(txtOriginal.Font, this);
         // Re-colouring runs only when a different font was chosen and the pane has text, so
         // cancelling the dialog or picking the same font changes nothing and saves nothing.
         if (selectedFont != null && selectedFont != txtOriginal.Font)
@@ -263,14 +263,14 @@ internal class frmCompare : Form
             {
                 // The text is passed back through the colouring routine after a font change so the
                 // colouring is applied again with the new font.
-                _g1078._g1079(txtOriginal, txtOriginal.Text, _g548._g563, _g548._g566, "'", originalOption, App._g36);
+                SyntaxHighlighter.SetText(txtOriginal, txtOriginal.Text, Copyright_LorriVik.C_Sharp_Keywords.VisualBasicKeywords, Copyright_LorriVik.C_Sharp_Keywords.OriginalCodeDirectives, "'", originalOption, App.TargetLanguageDescription);
             }
         }
     }
 
     private void mnuConvertedCodeFont_Click(object sender, EventArgs e)
     {
-        var selectedFont = AppUI._g1075(txtConverted.Font, this);
+        var selectedFont = AppUI.FontSelected(txtConverted.Font, this);
         if (selectedFont != null && selectedFont != txtConverted.Font)
         {
             txtConverted.Font = selectedFont;
@@ -279,24 +279,24 @@ internal class frmCompare : Form
             TorbeLio.SetOptionValue(ConvertedFontSizeKey, selectedFont.Size.ToString());
             if (txtConverted.Text.Length > 0)
             {
-                _g1078._g1079(txtConverted, txtConverted.Text, _g548._g562, _g548._g565, "//", convertedOption, App._g35);
+                SyntaxHighlighter.SetText(txtConverted, txtConverted.Text, Copyright_LorriVik.C_Sharp_Keywords.ConvertedCodeKeywords, Copyright_LorriVik.C_Sharp_Keywords.ConvertedCodeDirectives, "//", convertedOption, App.SourceLanguageDescription);
             }
         }
     }
 
     private void cboFiles_SelectedIndexChanged(object sender, EventArgs e)
     {
-        _g1097.Add();
+        BusyCursor.Add();
         try
         {
-            _g368._g370(originalFiles[cboFiles.SelectedIndex], out var originalCode);
-            _g1078._g1079(txtOriginal, originalCode, _g548._g563, _g548._g566, "'", originalOption, App._g36);
+            FileUtility.ReadTextFile(originalFiles[cboFiles.SelectedIndex], out var originalCode);
+            SyntaxHighlighter.SetText(txtOriginal, originalCode, Copyright_LorriVik.C_Sharp_Keywords.VisualBasicKeywords, Copyright_LorriVik.C_Sharp_Keywords.OriginalCodeDirectives, "'", originalOption, App.TargetLanguageDescription);
             // A missing converted file only brings up a message, leaving the previous converted
             // text and its find commands as they were.
             if (File.Exists(convertedFiles[cboFiles.SelectedIndex]))
             {
-                _g368._g370(convertedFiles[cboFiles.SelectedIndex], out var convertedCode);
-                _g1078._g1079(txtConverted, convertedCode, _g548._g562, _g548._g565, "//", convertedOption, App._g35);
+                FileUtility.ReadTextFile(convertedFiles[cboFiles.SelectedIndex], out var convertedCode);
+                SyntaxHighlighter.SetText(txtConverted, convertedCode, Copyright_LorriVik.C_Sharp_Keywords.ConvertedCodeKeywords, Copyright_LorriVik.C_Sharp_Keywords.ConvertedCodeDirectives, "//", convertedOption, App.SourceLanguageDescription);
                 mnuTargetFind.Enabled = true;
                 mnuTargetFindAgain.Enabled = convertedFindTerm.Length > 0;
             }
@@ -309,7 +309,7 @@ internal class frmCompare : Form
         }
         finally
         {
-            _g1097.Remove();
+            BusyCursor.Remove();
         }
     }
 
@@ -381,7 +381,7 @@ internal class frmCompare : Form
     {
         // The find dialog is given the last term and options so it opens pre-filled, and it calls
         // back into FindInConvertedCode, which stores them for Find Again.
-        var findDialog = new _g410("Find in Converted Code", convertedFindTerm, convertedMatchCase, convertedWholeWord, FindInConvertedCode);
+        var findDialog = new FindForm("Find in Converted Code", convertedFindTerm, convertedMatchCase, convertedWholeWord, FindInConvertedCode);
         findDialog.ShowDialog(this);
     }
 
@@ -437,7 +437,7 @@ internal class frmCompare : Form
     {
         // The find dialog is given the last term and options so it opens pre-filled, and it calls
         // back into FindInOriginalCode, which stores them for Find Again.
-        var findDialog = new _g410("Find in Original Code", originalFindTerm, originalMatchCase, originalWholeWord, FindInOriginalCode);
+        var findDialog = new FindForm("Find in Original Code", originalFindTerm, originalMatchCase, originalWholeWord, FindInOriginalCode);
         findDialog.ShowDialog(this);
     }
 

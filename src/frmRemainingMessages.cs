@@ -17,17 +17,17 @@ internal partial class frmRemainingMessages : Form
 		string convertedCode;
 		for (int i = 0; i < converterStates.Count; i++)
 		{
-			STUtils.STReadCodeWithHeaderFromItemFile(converterStates[i], out convertedCode);
+			FileUtility.ReadTextFile(converterStates[i], out convertedCode);
 			string[] codeLines = StringFunctions.SplitLines(convertedCode);
 			for (int j = 0; j < codeLines.Length; j++)
 			{
 				// Only whole-line comments are checked, so a message text appearing inside code is
 				// ignored.
-				if (codeLines[j].TrimStart().STStartsWith("//"))
+				if (codeLines[j].TrimStart().StartsWithOrdinal("//"))
 				{
-					if (codeLines[j].STIndexOf(Resources.BubbleSortedArrayElementsMessage) > -1
-						|| codeLines[j].STIndexOf(Resources.AutoExceptionCastMessage) > -1
-						|| codeLines[j].STIndexOf(Resources.UntranslatedXmlMessage) > -1
+					if (codeLines[j].IndexOfOrdinal(ConverterSettings.NoteMessage) > -1
+						|| codeLines[j].IndexOfOrdinal(ConverterSettings.WarningMessage) > -1
+						|| codeLines[j].IndexOfOrdinal(ConverterSettings.ToDoMessage) > -1
 						)
 					{
 						ListViewItem xlvi = new ListViewItem(converterStates[i]);
@@ -77,7 +77,7 @@ internal partial class frmRemainingMessages : Form
 					+ columnMessage + ": " + lvi.SubItems[2].Text + StringFunctions.NewLine
 					+ "--------------------------------------------------------------------------------------" + StringFunctions.NewLine;						
 			}
-			STUtils.STWriteTextFile(filePath, messages, Encoding.UTF8);
+			FileUtility.WriteTextFile(filePath, messages, Encoding.UTF8);
 		}
 	}
 }

@@ -46,7 +46,7 @@ internal static class ASPcode
 	internal static string SeparateCodeSections(string fileContents)
 	{
 		List<string> codeCollection = new List<string>();
-		codeCollection.AddRange((Common.Split(fileContents)));
+		codeCollection.AddRange((StringFunctions.SplitLines(fileContents)));
 		StringBuilder code = new StringBuilder();
 		bool inCodeSection = false;
 
@@ -86,7 +86,7 @@ internal static class ASPcode
 				if (inCodeSection)
 				{
 					// find close
-					int closePos = Common.Find(line, "%>", 0, true, true, false);
+					int closePos = StringFunctions.IndexOfInCode(line, "%>", 0, true, true, false);
 
 					if (closePos > -1)
 					{
@@ -96,15 +96,15 @@ internal static class ASPcode
 						if (closePos + "%>".Length == line.Length)
 						{
 							tmpIdx++;
-							codeCollection.Insert(tmpIdx, Common.StartWhiteSpace(line) + "%>");
+							codeCollection.Insert(tmpIdx, StringFunctions.GetLeadingWhitespace(line) + "%>");
 							line = line.Substring(0, closePos).TrimEnd(new char[]{});
 						}
 						else
 						{
 							tmpIdx++;
-							codeCollection.Insert(tmpIdx, Common.StartWhiteSpace(line) + "%>");
+							codeCollection.Insert(tmpIdx, StringFunctions.GetLeadingWhitespace(line) + "%>");
 							tmpIdx++;
-							codeCollection.Insert(tmpIdx, Common.StartWhiteSpace(line) + line.Substring(closePos + 2).TrimStart(new char[]{}));
+							codeCollection.Insert(tmpIdx, StringFunctions.GetLeadingWhitespace(line) + line.Substring(closePos + 2).TrimStart(new char[]{}));
 							line = line.Substring(0, closePos).TrimEnd(new char[]{});
 						}
 					}
@@ -114,7 +114,7 @@ internal static class ASPcode
 				{
 					bool firstMatch = true;
 					int idxJSP = -1;
-					while ((idxJSP = Common.Find(line, "<%", idxJSP + 1, true, true, false)) > -1)
+					while ((idxJSP = StringFunctions.IndexOfInCode(line, "<%", idxJSP + 1, true, true, false)) > -1)
 					{
 						char x = Common.CharAt(line, idxJSP + 2);
 						// Directives, expressions, bindings and comments (-, #, @, =, :, $) are
@@ -126,8 +126,8 @@ internal static class ASPcode
 							if (firstMatch && line.TrimStart().StartsWith("<%"))
 							{
 								tmpIdx++;
-								codeCollection.Insert(tmpIdx, Common.StartWhiteSpace(line) + line.Substring(idxJSP + 2).TrimStart(new char[] {}));
-								line = Common.StartWhiteSpace(line) + "<%";
+								codeCollection.Insert(tmpIdx, StringFunctions.GetLeadingWhitespace(line) + line.Substring(idxJSP + 2).TrimStart(new char[] {}));
+								line = StringFunctions.GetLeadingWhitespace(line) + "<%";
 							}
 							// file the JSP stmnt on its own line
 							else
@@ -137,17 +137,17 @@ internal static class ASPcode
 								if (jsp.Trim() == "<%")
 								{
 									tmpIdx++;
-									codeCollection.Insert(tmpIdx, Common.StartWhiteSpace(line) + jsp);
+									codeCollection.Insert(tmpIdx, StringFunctions.GetLeadingWhitespace(line) + jsp);
 								}
 								else
 								{
 									// push general code
 									tmpIdx++;
-									codeCollection.Insert(tmpIdx, Common.StartWhiteSpace(line) + "<%");
+									codeCollection.Insert(tmpIdx, StringFunctions.GetLeadingWhitespace(line) + "<%");
 
 									// and push JSP
 									tmpIdx++;
-									codeCollection.Insert(tmpIdx, Common.StartWhiteSpace(line) + jsp.Substring("<%".Length).TrimStart(new char[] {}));
+									codeCollection.Insert(tmpIdx, StringFunctions.GetLeadingWhitespace(line) + jsp.Substring("<%".Length).TrimStart(new char[] {}));
 								}
 								// The text before the opener stays on this line. The loop stops
 								// after the first split, because the rest is handled when its new
@@ -179,7 +179,7 @@ internal static class ASPcode
 	internal static void ImportToCode(ref string oneLine)
 	{
 		const string myIdentifier = "Import namespace";
-		int start1 = Common.Search(oneLine, myIdentifier, 0, false, true, false);
+		int start1 = StringFunctions.IndexOfUnqualifiedWord(oneLine, myIdentifier, 0, false, true, false);
 		if (start1 > -1)
 		{
 			// advance to any "="
@@ -221,9 +221,9 @@ internal static class ASPcode
 							if (oneLine.Substring(0, start1).TrimEnd(new char[] {}).EndsWith("<%@") && oneLine.Substring(endTagCnt).TrimStart(new char[] {}).StartsWith("%>"))
 							{
 								// get the start
-								int startOfTag = Util.RFind(oneLine, "<%@", start1);
+								int startOfTag = Extensions.LastIndexOfOrdinal(oneLine, "<%@", start1);
 								// get the end
-								int endOfTagStart = Util.Find(oneLine, "%>", endTagCnt);
+								int endOfTagStart = Extensions.IndexOfOrdinal(oneLine, "%>", endTagCnt);
 								int endOfTag = endOfTagStart + "%>".Length;
 
 								// remove the whole tag from the line
@@ -259,7 +259,7 @@ internal static class ASPcode
 			multiLineCapture = true;
 
 			// handle embedded multi-line embedded script segment
-			if (Common.StartsWith(oneLine.TrimStart(new char[] {}), "<script ", false, false) && Common.Find(Util.Trim(oneLine), "runat=", 0, true, false, false) > -1)
+			if (StringFunctions.StartsWithWord(oneLine.TrimStart(new char[] {}), "<script ", false, false) && StringFunctions.IndexOfInCode(oneLine.Trim(), "runat=", 0, true, false, false) > -1)
 			{
 				jsp.InServerScript = true;
 				jspStartFound_StoredHere = false;
@@ -276,14 +276,14 @@ internal static class ASPcode
 					}
 					// SearchStart lets a line with several expressions be scanned again past the
 					// previous one; a start beyond the line resets it.
-					jsp.ExpressionStart = Util.Find(oneLine, "<%=", jsp.SearchStart + 1);
+					jsp.ExpressionStart = Extensions.IndexOfOrdinal(oneLine, "<%=", jsp.SearchStart + 1);
 					if (jsp.ExpressionStart == -1)
 					{
-						jsp.ExpressionStart = Util.Find(oneLine, "<%:", jsp.SearchStart + 1);
+						jsp.ExpressionStart = Extensions.IndexOfOrdinal(oneLine, "<%:", jsp.SearchStart + 1);
 					}
 					if (jsp.ExpressionStart == -1)
 					{
-						jsp.ExpressionStart = Util.Find(oneLine, "<%#", jsp.SearchStart + 1);
+						jsp.ExpressionStart = Extensions.IndexOfOrdinal(oneLine, "<%#", jsp.SearchStart + 1);
 					}
 				}
 
@@ -292,7 +292,7 @@ internal static class ASPcode
 				{
 					jspStartFound_StoredHere = true;
 					multiLineCapture = false;
-					int end = Util.Find(oneLine, "%>", jsp.ExpressionStart);
+					int end = Extensions.IndexOfOrdinal(oneLine, "%>", jsp.ExpressionStart);
 					if (end > -1)
 					{
 						// ExpressionEnd is one past the '%' of the closer. For "a<%=x%>" the start
@@ -317,7 +317,7 @@ internal static class ASPcode
 					// A line holding only "<%" opens a code block unless the next non-empty line
 					// starts with a directive or expression marker. In that case that line is
 					// joined on and the lines consumed are marked "ignore".
-					if (Util.StartsWith(oneLine.TrimStart(new char[] {}), "<%") && oneLine.Trim() == "<%")
+					if (Extensions.StartsWithOrdinal(oneLine.TrimStart(new char[] {}), "<%") && oneLine.Trim() == "<%")
 					{
 						// multi-line code segment
 						bool jspMultiLine = false;
@@ -354,7 +354,7 @@ internal static class ASPcode
 		else if (jsp.InCodeBlock)
 		{
 			// look for the end
-			if (Util.EndsWith(oneLine.TrimEnd(new char[] {}), "%>") && oneLine.Trim() == "%>")
+			if (Extensions.EndsWithOrdinal(oneLine.TrimEnd(new char[] {}), "%>") && oneLine.Trim() == "%>")
 			{
 				multiLineCapture = true;
 				jsp.InCodeBlock = false;
@@ -364,7 +364,7 @@ internal static class ASPcode
 
 		else if (jsp.InServerScript)
 		{
-			if (Common.StartsWith(Util.Trim(oneLine), "</script", false, false))
+			if (StringFunctions.StartsWithWord(oneLine.Trim(), "</script", false, false))
 			{
 				multiLineCapture = true;
 				jsp.InServerScript = false;
@@ -388,7 +388,7 @@ internal static class ASPcode
 		// because different pages in a app can use different code one must look in each and every
 		// case to see if it is wrong. You can't test assume the language once and apply it once for all files.
 		int z = -1;
-		while ((z = Common.Find(oneLine, "language", z + 1, false, false, false)) > -1)
+		while ((z = StringFunctions.IndexOfInCode(oneLine, "language", z + 1, false, false, false)) > -1)
 		{
 			string tmp;
 			// Up to ten characters after "language" are examined, enough for spaces, an equals
@@ -401,11 +401,11 @@ internal static class ASPcode
 			{
 				tmp = oneLine.Substring(z + "language".Length).ToUpper();
 			}
-			if (Util.StartsWith(Util.Trim(tmp), "=\"VB\"") || Util.StartsWith(Util.Trim(tmp), "=VB"))
+			if (Extensions.StartsWithOrdinal(tmp.Trim(), "=\"VB\"") || Extensions.StartsWithOrdinal(tmp.Trim(), "=VB"))
 			{
 				return true;
 			}
-			else if (Util.StartsWith(Util.Trim(tmp), "=\"C#\"") || Util.StartsWith(Util.Trim(tmp), "=C#"))
+			else if (Extensions.StartsWithOrdinal(tmp.Trim(), "=\"C#\"") || Extensions.StartsWithOrdinal(tmp.Trim(), "=C#"))
 			{
 				return false;
 			}
@@ -420,7 +420,7 @@ internal static class ASPcode
 	internal static bool ContainsJSPCSharpCode(string oneLine)
 	{
 		int z = -1;
-		while ((z = Common.Find(oneLine, "language", z + 1, false, false, false)) > -1)
+		while ((z = StringFunctions.IndexOfInCode(oneLine, "language", z + 1, false, false, false)) > -1)
 		{
 			string tmp;
 			if (oneLine.Length > z + "language".Length + 10)
@@ -431,18 +431,18 @@ internal static class ASPcode
 			{
 				tmp = oneLine.Substring(z + "language".Length).ToUpper();
 			}
-			if (Util.StartsWith(Util.Trim(tmp), "=\"C#\"") || Util.StartsWith(Util.Trim(tmp), "=C#"))
+			if (Extensions.StartsWithOrdinal(tmp.Trim(), "=\"C#\"") || Extensions.StartsWithOrdinal(tmp.Trim(), "=C#"))
 			{
 				return true;
 			}
-			else if (Util.StartsWith(Util.Trim(tmp), "=\"VB\"") || Util.StartsWith(Util.Trim(tmp), "=VB"))
+			else if (Extensions.StartsWithOrdinal(tmp.Trim(), "=\"VB\"") || Extensions.StartsWithOrdinal(tmp.Trim(), "=VB"))
 			{
 				return false;
 			}
 		}
 
 		// found blank language
-		if (Common.Find(oneLine, ';', 0, false) > -1 || Common.Find(oneLine, '[', 0, false) > -1)
+		if (StringFunctions.IndexOfInCode(oneLine, ';', 0, false) > -1 || StringFunctions.IndexOfInCode(oneLine, '[', 0, false) > -1)
 		{
 			return true;
 		}
@@ -470,7 +470,7 @@ internal static class ASPcode
 			oneLine = jsp.SavedLine.Substring(0, joinPoint) + oneLine + jsp.SavedLine.Substring(jsp.ExpressionEnd - 1);
 			// A further expression on the restored line requests another pass from just after the
 			// current one.
-			if (Util.Find(oneLine, "<%=", jsp.ExpressionStart + 1) > -1 || Util.Find(oneLine, "<%:", jsp.ExpressionStart + 1) > -1 || Util.Find(oneLine, "<%#", jsp.ExpressionStart + 1) > -1)
+			if (Extensions.IndexOfOrdinal(oneLine, "<%=", jsp.ExpressionStart + 1) > -1 || Extensions.IndexOfOrdinal(oneLine, "<%:", jsp.ExpressionStart + 1) > -1 || Extensions.IndexOfOrdinal(oneLine, "<%#", jsp.ExpressionStart + 1) > -1)
 			{
 				resetLine = true;
 				jsp.SearchStart = jsp.ExpressionStart;
@@ -497,9 +497,9 @@ internal static class ASPcode
 	{
 		int start = -1;
 		int protect = App.VBNETFileExtension.Length;
-		while ((start = Util.Find(content, App.VBNETFileExtension, start + 1)) > -1)
+		while ((start = Extensions.IndexOfOrdinal(content, App.VBNETFileExtension, start + 1)) > -1)
 		{
-			if (content.Length <= start + protect || !Identifier.ValidIdentifierChars(content[start + protect]))
+			if (content.Length <= start + protect || !IdentifierHelper.IsIdentifierPart(content[start + protect]))
 			{
 				StringFunctions.ReplaceAt(ref content, start, protect, App.CSharpFileExtension);
 			}
@@ -522,27 +522,27 @@ internal static class ASPcode
 		}
 
 		// found
-		if (Common.Find(file, ".aspx.", 0, false, false, false) > -1)
+		if (StringFunctions.IndexOfInCode(file, ".aspx.", 0, false, false, false) > -1)
 		{
 			return true;
 		}
-		if (Common.Find(file, ".asax.", 0, false, false, false) > -1)
+		if (StringFunctions.IndexOfInCode(file, ".asax.", 0, false, false, false) > -1)
 		{
 			return true;
 		}
-		if (Common.Find(file, ".ashx.", 0, false, false, false) > -1)
+		if (StringFunctions.IndexOfInCode(file, ".ashx.", 0, false, false, false) > -1)
 		{
 			return true;
 		}
-		if (Common.Find(file, ".asmx.", 0, false, false, false) > -1)
+		if (StringFunctions.IndexOfInCode(file, ".asmx.", 0, false, false, false) > -1)
 		{
 			return true;
 		}
-		if (Common.Find(file, ".ascx.", 0, false, false, false) > -1)
+		if (StringFunctions.IndexOfInCode(file, ".ascx.", 0, false, false, false) > -1)
 		{
 			return true;
 		}
-		if (Common.Find(file, ".master.", 0, false, false, false) > -1)
+		if (StringFunctions.IndexOfInCode(file, ".master.", 0, false, false, false) > -1)
 		{
 			return true;
 		}
@@ -555,27 +555,27 @@ internal static class ASPcode
 
 	internal static string LookForAspType(string fileName)
 	{
-		if (Common.EndsWith(fileName, ".ASPX", true, false))
+		if (StringFunctions.EndsWithWord(fileName, ".ASPX", true, false))
 		{
 			return "aspx";
 		}
-		if (Common.EndsWith(fileName, ".ASAX", true, false))
+		if (StringFunctions.EndsWithWord(fileName, ".ASAX", true, false))
 		{
 			return "asax";
 		}
-		if (Common.EndsWith(fileName, ".ASHX", true, false))
+		if (StringFunctions.EndsWithWord(fileName, ".ASHX", true, false))
 		{
 			return "ashx";
 		}
-		if (Common.EndsWith(fileName, ".ASMX", true, false))
+		if (StringFunctions.EndsWithWord(fileName, ".ASMX", true, false))
 		{
 			return "asmx";
 		}
-		if (Common.EndsWith(fileName, ".ASCX", true, false))
+		if (StringFunctions.EndsWithWord(fileName, ".ASCX", true, false))
 		{
 			return "ascx";
 		}
-		if (Common.EndsWith(fileName, ".MASTER", true, false))
+		if (StringFunctions.EndsWithWord(fileName, ".MASTER", true, false))
 		{
 			return "master";
 		}
@@ -592,11 +592,11 @@ internal static class ASPcode
 	/// </summary>
 	internal static void TallyAspFiles(string dirPath, List<string> tmp)
 	{
-		FileIO.SearchForFiles(dirPath, "*.aspx", tmp);
-		FileIO.SearchForFiles(dirPath, "*.asax", tmp);
-		FileIO.SearchForFiles(dirPath, "*.ashx", tmp);
-		FileIO.SearchForFiles(dirPath, "*.asmx", tmp);
-		FileIO.SearchForFiles(dirPath, "*.ascx", tmp);
+		FileUtility.GetAllFiles(dirPath, "*.aspx", tmp);
+		FileUtility.GetAllFiles(dirPath, "*.asax", tmp);
+		FileUtility.GetAllFiles(dirPath, "*.ashx", tmp);
+		FileUtility.GetAllFiles(dirPath, "*.asmx", tmp);
+		FileUtility.GetAllFiles(dirPath, "*.ascx", tmp);
 	}
 
 	#endregion
@@ -609,7 +609,7 @@ internal static class ASPcode
 	internal static void MarkForTempLateStaticScriptCode(ref string oneLine)
 	{
 		int z = -1;
-		while ((z = Common.Find(oneLine, "language", z + 1, false, false, false)) > -1)
+		while ((z = StringFunctions.IndexOfInCode(oneLine, "language", z + 1, false, false, false)) > -1)
 		{
 			string tmp;
 			if (oneLine.Length > z + "language".Length + 10)
@@ -620,9 +620,9 @@ internal static class ASPcode
 			{
 				tmp = oneLine.Substring(z + "language".Length).ToUpper();
 			}
-			if (Util.StartsWith(Util.Trim(tmp), "=\"VB\"") || Util.StartsWith(Util.Trim(tmp), "=VB"))
+			if (Extensions.StartsWithOrdinal(tmp.Trim(), "=\"VB\"") || Extensions.StartsWithOrdinal(tmp.Trim(), "=VB"))
 			{
-				int vbStart = Common.SearchFrom(oneLine, "VB", z);
+				int vbStart = StringFunctions.IndexOf(oneLine, "VB", z);
 				if (vbStart > -1)
 				{
 					StringFunctions.ReplaceAt(ref oneLine, vbStart, 2, "C#");
@@ -646,7 +646,7 @@ internal static class ASPcode
 		{
 			// A match is a name that starts with an identifier, ends with "." plus it, or ends in
 			// it as a word.
-			if (Common.BeginsWith(content, t) || Common.EndsWith(content, "." + t, false, false))
+			if (StringFunctions.StartsWith(content, t) || StringFunctions.EndsWithWord(content, "." + t, false, false))
 			{
 				return true;
 			}

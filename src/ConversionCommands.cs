@@ -34,15 +34,15 @@ internal static class ConversionCommands
 			if (File.Exists(path))
 			{
 				// The _g1097.Add() and Remove() calls bracket the file scan and the result list.
-				_g1097.Add();
+				BusyCursor.Add();
 				string mFolder;
 				List<string> mFiles;
 				mFolder = Path.GetDirectoryName(path);
 				mFiles = new List<string>();
-				_g368.Copyright_LorriVik_g375(mFolder, "*" + App.Copyright_LorriVik_g40, mFiles);
-				Copyright_LorriVik_g50._g61(mFolder, mFiles);
-				new _g418(AppUI.MainForm, mFiles);
-				_g1097.Remove();
+				FileUtility.GetAllFiles(mFolder, "*" + App.CSharpFileExtension, mFiles);
+				ASPcode.TallyAspFiles(mFolder, mFiles);
+				new frmRemainingMessages(AppUI.MainForm, mFiles);
+				BusyCursor.Remove();
 			}
 			else
 			{
@@ -53,13 +53,13 @@ internal static class ConversionCommands
 		{
 			if (Directory.Exists(path))
 			{
-				_g1097.Add();
+				BusyCursor.Add();
 				List<string> mFiles;
 				mFiles = new List<string>();
-				_g368.Copyright_LorriVik_g375(path, "*" + App.Copyright_LorriVik_g40, mFiles);
-				Copyright_LorriVik_g50._g61(path, mFiles);
-				new _g418(AppUI.MainForm, mFiles);
-				_g1097.Remove();
+				FileUtility.GetAllFiles(path, "*" + App.CSharpFileExtension, mFiles);
+				ASPcode.TallyAspFiles(path, mFiles);
+				new frmRemainingMessages(AppUI.MainForm, mFiles);
+				BusyCursor.Remove();
 			}
 			else
 			{
@@ -86,13 +86,13 @@ internal static class ConversionCommands
 		{
 			// The first argument decides the mode: project extension, then ".sln", then an
 			// existing folder, then an existing file.
-			if (StringFunctions.EndsWithWord(arguments[0].Trim(), App._g39, false, false))
+			if (StringFunctions.EndsWithWord(arguments[0].Trim(), App.VBNETProjectExtension, false, false))
 			{
 				//Project and Folder Paths
 				string mProject = Path.GetFullPath(arguments[0].Trim());
 				string mTarget = Path.GetFullPath(arguments[1].Trim());
-				AppUI.MainForm.Copyright_LorriVik_g450 = mProject;
-				AppUI.MainForm._g452 = mTarget;
+				AppUI.MainForm.ProjectSource = mProject;
+				AppUI.MainForm.TargetFolder = mTarget;
 				ConvertProject(primaryFiles, secondaryFiles, false);
 			}
 			else if (StringFunctions.EndsWithWord(arguments[0].Trim(), ".sln", false, false))
@@ -100,8 +100,8 @@ internal static class ConversionCommands
 				//Project and Folder Paths
 				string mProject = Path.GetFullPath(arguments[0].Trim());
 				string mTarget = Path.GetFullPath(arguments[1].Trim());
-				AppUI.MainForm.Copyright_LorriVik_g450 = mProject;
-				AppUI.MainForm._g452 = mTarget;
+				AppUI.MainForm.ProjectSource = mProject;
+				AppUI.MainForm.TargetFolder = mTarget;
 				ConvertSolution(primaryFiles, secondaryFiles);
 			}
 			else if (Directory.Exists(arguments[0].Trim()))
@@ -109,8 +109,8 @@ internal static class ConversionCommands
 				//Source and Folder Paths
 				string mSource = Path.GetFullPath(arguments[0].Trim());
 				string mTarget = Path.GetFullPath(arguments[1].Trim());
-				AppUI.MainForm._g451 = mSource;
-				AppUI.MainForm._g452 = mTarget;
+				AppUI.MainForm.FolderSource = mSource;
+				AppUI.MainForm.TargetFolder = mTarget;
 				string mSourceFolder;
 				string mTargetFolder;
 				mSourceFolder = "";
@@ -125,31 +125,31 @@ internal static class ConversionCommands
 				string mSource = Path.GetFullPath(arguments[0].Trim());
 				string mTarget = Path.GetFullPath(arguments[1].Trim());
 				// The source file's folder is stored before the file is read and converted.
-				_g172._g174 = Path.GetDirectoryName(mSource);
+				UserPreferences.LastInsertFileDir = Path.GetDirectoryName(mSource);
 				string mFileContents;
-				_g368.Copyright_LorriVik_g370(mSource, out mFileContents);
-				AppUI.MainForm._g458 = mFileContents;
-				_g841._g842(mSource, false);
-				_g368._g378(mTarget, AppUI.MainForm._g459);
+				FileUtility.ReadTextFile(mSource, out mFileContents);
+				AppUI.MainForm.OriginalFile = mFileContents;
+				SnippetConverter.ConvertSnippet(mSource, false);
+				FileUtility.ConvertPackage(mTarget, AppUI.MainForm.NewFile);
 			}
 		}
 		else if (mArgumentCount == 1)
 		{
 			string mFile = arguments[0].Trim();
 			// A single argument is either a project path or the name of a saved project group.
-			if (Extensions.EndsWithOrdinal(mFile, App._g39))
+			if (Extensions.EndsWithOrdinal(mFile, App.VBNETProjectExtension))
 			{
 				//Project and Folder Paths
-				AppUI.MainForm.Copyright_LorriVik_g450 = Path.GetFullPath(mFile);
-				AppUI._g1069 = false;
+				AppUI.MainForm.ProjectSource = Path.GetFullPath(mFile);
+				AppUI.EnvIsBatchConversion = false;
 			}
 			else if (TorbeLio.ProjectGroupExists(mFile))
 			{
-				_g841._g843(mFile, new List<string>(), new List<string>());
+				SnippetConverter.ConvertProjectGroup(mFile, new List<string>(), new List<string>());
 			}
 			else
 			{
-				AppUI._g1069 = false;
+				AppUI.EnvIsBatchConversion = false;
 				AppUI.DisplayMessageBox("The project group specified does not exist.");
 			}
 		}
@@ -159,28 +159,28 @@ internal static class ConversionCommands
 	internal static void ConvertProject(List<string> primaryFiles, List<string> secondaryFiles, bool batchMode)
 	{
 		//Project and Folder Paths
-		string mProject = AppUI.MainForm.Copyright_LorriVik_g450;
-		string mTarget = AppUI.MainForm._g452;
+		string mProject = AppUI.MainForm.ProjectSource;
+		string mTarget = AppUI.MainForm.TargetFolder;
 		
 		if (mProject.Length == 0)
 		{
-			if (AppUI._g1069)
+			if (AppUI.EnvIsBatchConversion)
 			{
-				AppUI._g1069 = false;
+				AppUI.EnvIsBatchConversion = false;
 			}
-			AppUI.DisplayMessageBox("Select a " + App._g42 + " project to convert.");
-			AppUI.MainForm._g447();
+			AppUI.DisplayMessageBox("Select a " + App.TargetLanguageName + " project to convert.");
+			AppUI.MainForm.FocusProjectSource();
 			return;
 		}
 		
 		if (! File.Exists(mProject))
 		{
-			if (AppUI._g1069)
+			if (AppUI.EnvIsBatchConversion)
 			{
-				AppUI._g1069 = false;
+				AppUI.EnvIsBatchConversion = false;
 			}
-			AppUI.DisplayMessageBox("The " + App._g42 + " project specified does not exist.");
-			AppUI.MainForm._g447();
+			AppUI.DisplayMessageBox("The " + App.TargetLanguageName + " project specified does not exist.");
+			AppUI.MainForm.FocusProjectSource();
 			return;
 		}
 		
@@ -191,8 +191,8 @@ internal static class ConversionCommands
 		mProjectPath = mProjectInfo.DirectoryName;
 		// The project's extension is swapped for the target language's, and the
 		// ".vbdproj"/".csdproj" variants are handled as well.
-		mProjectName = StringFunctions.GetReplacedWord(mProjectInfo.Name, App._g39, App._g41, false, false, false);
-		if (App.Copyright_LorriVik_g35 == CodeLanguage.VisualBasicCode)
+		mProjectName = StringFunctions.GetReplacedWord(mProjectInfo.Name, App.VBNETProjectExtension, App.CSharpProjectExtension, false, false, false);
+		if (App.SourceLanguageDescription == CodeLanguage.VBCode)
 		{
 			mProjectName = StringFunctions.GetReplacedWord(mProjectName, ".csdproj", ".vbdproj", false, false, false);
 		}
@@ -203,17 +203,17 @@ internal static class ConversionCommands
 		string mConvertedProject;
 		mConvertedProject = mTarget + Path.DirectorySeparatorChar + mProjectName;
 		// A false result stops the conversion and hands control back to the form.
-		if (! _g368.Copyright_LorriVik_g385(mTarget, mProjectPath))
+		if (! FileUtility.ValidateTargetPath(mTarget, mProjectPath))
 		{
-			AppUI.MainForm._g449();
+			AppUI.MainForm.FocusTargetFolder();
 			return;
 		}
 		
 		// The overwrite prompt is skipped in batch mode and when AppUI._g1069 is set, so those
 		// runs overwrite without asking.
-		if (File.Exists(mConvertedProject) && ! batchMode && ! AppUI._g1069)
+		if (File.Exists(mConvertedProject) && ! batchMode && ! AppUI.EnvIsBatchConversion)
 		{
-			if (AppUI._g1071(AppUI.MainForm, "The converted " + App._g37 + " project has already been written to the target directory. Overwrite these files with a new conversion?", true))
+			if (AppUI.DisplayYesNoMessageBox(AppUI.MainForm, "The converted " + App.SourceLanguageName + " project has already been written to the target directory. Overwrite these files with a new conversion?", true))
 			{
 				AppUI.DoEvents();
 			}
@@ -225,9 +225,9 @@ internal static class ConversionCommands
 		
 		// The control is disabled only when AppUI._g1069 is not set; the finally block re-enables
 		// it under the same condition.
-		if (! AppUI._g1069)
+		if (! AppUI.EnvIsBatchConversion)
 		{
-			AppUI.MainForm.Copyright_LorriVik_g425 = false;
+			AppUI.MainForm.ProjectConversionEnabled = false;
 		}
 		try
 		{
@@ -235,11 +235,11 @@ internal static class ConversionCommands
 			primaryFiles.Clear();
 			secondaryFiles.Clear();
 			
-			AppUI.MainForm._g462();
-			AppUI.MainForm._g438 = false;
+			AppUI.MainForm.ClearFolderConverterLinks();
+			AppUI.MainForm.ConversionLinksEnabled = false;
 			
-			_g163._g164();
-			_g2103._g2122();
+			ApplicationEvents.Reset();
+			ProjectConvertor.ClearProjectItemsAlreadyProcessed();
 			StatusList.ResetCounters();
 			
 			string mLaunchPath;
@@ -248,38 +248,38 @@ internal static class ConversionCommands
 			mLaunchPath = "";
 			// The start time comes back from the conversion call, so the elapsed time covers only
 			// that work.
-			_g2103._g2126(mProjectPath, mProject, mTarget, mConvertedProject, false, false, out mLineCount, out mLaunchPath, batchMode || AppUI._g1069, primaryFiles, secondaryFiles, out mStartTime);
-			if (App._g18)
+			ProjectConvertor.ConvertProject(mProjectPath, mProject, mTarget, mConvertedProject, false, false, out mLineCount, out mLaunchPath, batchMode || AppUI.EnvIsBatchConversion, primaryFiles, secondaryFiles, out mStartTime);
+			if (App.CancelRequested)
 			{
 				AppUI.DisplayMessageBox("The project conversion was cancelled.");
 			}
 			else if (mLineCount > 0)
 			{
-				if (AppUI._g1069 && ! batchMode)
+				if (AppUI.EnvIsBatchConversion && ! batchMode)
 				{
 					Console.WriteLine(StatusList.StatusMessageComplete);
-					AppUI.Copyright_LorriVik_g1070();
+					AppUI.ExitApplication();
 				}
 				else
 				{
-					AppUI.MainForm._g438 = true;
+					AppUI.MainForm.ConversionLinksEnabled = true;
 					// The launch target falls back to the converted project path when the call
 					// returns an empty path.
 					if (mLaunchPath.Length > 0)
 					{
-						AppUI.MainForm._g463(mLaunchPath, "Launch converted project");
+						AppUI.MainForm.SetFolderConverterLinks(mLaunchPath, "Launch converted project");
 					}
 					else
 					{
-						AppUI.MainForm._g463(mConvertedProject, "Launch converted project");
+						AppUI.MainForm.SetFolderConverterLinks(mConvertedProject, "Launch converted project");
 					}
 					if (! batchMode)
 					{
-						AppUI.MainForm._g444();
+						AppUI.MainForm.PopulateFolderConverterHistory();
 						int mSeconds;
 						// Integer division truncates: 12500 ms gives 12 seconds.
 						mSeconds = Convert.ToInt32((Environment.TickCount - mStartTime) / 1000);
-						AppUI.DisplayToMessageBoxOrConsole("The conversion to " + App._g37 + " is complete: " + App.ProductName + " converted " + mLineCount.ToString() + " lines in " + mSeconds.ToString() + " seconds.");
+						AppUI.DisplayToMessageBoxOrConsole("The conversion to " + App.SourceLanguageName + " is complete: " + App.ProductName + " converted " + mLineCount.ToString() + " lines in " + mSeconds.ToString() + " seconds.");
 					}
 				}
 			}
@@ -290,10 +290,10 @@ internal static class ConversionCommands
 		}
 		finally
 		{
-			App._g18 = false;
-			if (! AppUI._g1069)
+			App.CancelRequested = false;
+			if (! AppUI.EnvIsBatchConversion)
 			{
-				AppUI.MainForm.Copyright_LorriVik_g425 = true;
+				AppUI.MainForm.ProjectConversionEnabled = true;
 			}
 		}
 		return;
@@ -302,28 +302,28 @@ internal static class ConversionCommands
 	internal static void ConvertSolution(List<string> primaryFiles, List<string> secondaryFiles)
 	{
 		//Project and Folder Paths
-		string mSolution = AppUI.MainForm.Copyright_LorriVik_g450;
-		string mTarget = AppUI.MainForm._g452;
+		string mSolution = AppUI.MainForm.ProjectSource;
+		string mTarget = AppUI.MainForm.TargetFolder;
 		
 		if (mSolution.Length == 0)
 		{
-			if (AppUI._g1069)
+			if (AppUI.EnvIsBatchConversion)
 			{
-				AppUI._g1069 = false;
+				AppUI.EnvIsBatchConversion = false;
 			}
 			AppUI.DisplayMessageBox("Select a solution to convert.");
-			AppUI.MainForm._g447();
+			AppUI.MainForm.FocusProjectSource();
 			return;
 		}
 		
 		if (! File.Exists(mSolution))
 		{
-			if (AppUI._g1069)
+			if (AppUI.EnvIsBatchConversion)
 			{
-				AppUI._g1069 = false;
+				AppUI.EnvIsBatchConversion = false;
 			}
 			AppUI.DisplayMessageBox("The solution specified does not exist.");
-			AppUI.MainForm._g447();
+			AppUI.MainForm.FocusProjectSource();
 			return;
 		}
 		
@@ -334,15 +334,15 @@ internal static class ConversionCommands
 		mSolutionPath = mSolutionInfo.DirectoryName;
 		mConvertedSolution = mTarget + Path.DirectorySeparatorChar + mSolutionInfo.Name;
 		
-		if (! _g368.Copyright_LorriVik_g385(mTarget, mSolutionPath))
+		if (! FileUtility.ValidateTargetPath(mTarget, mSolutionPath))
 		{
-			AppUI.MainForm._g449();
+			AppUI.MainForm.FocusTargetFolder();
 			return;
 		}
 		
-		if (File.Exists(mConvertedSolution) && ! AppUI._g1069)
+		if (File.Exists(mConvertedSolution) && ! AppUI.EnvIsBatchConversion)
 		{
-			if (AppUI._g1071(AppUI.MainForm, "The converted " + App._g37 + " solution has already been written to the target directory. Overwrite these files with a new conversion?", true))
+			if (AppUI.DisplayYesNoMessageBox(AppUI.MainForm, "The converted " + App.SourceLanguageName + " solution has already been written to the target directory. Overwrite these files with a new conversion?", true))
 			{
 				AppUI.DoEvents();
 			}
@@ -352,16 +352,16 @@ internal static class ConversionCommands
 			}
 		}
 		
-		if (! AppUI._g1069)
+		if (! AppUI.EnvIsBatchConversion)
 		{
-			AppUI.MainForm.Copyright_LorriVik_g425 = false;
+			AppUI.MainForm.ProjectConversionEnabled = false;
 		}
 		try
 		{
 			
 			string mFileContents;
 			Encoding mEncoding;
-			_g368.Copyright_LorriVik_g370(mSolution, out mFileContents, out mEncoding);
+			FileUtility.ReadTextFile(mSolution, out mFileContents, out mEncoding);
 			List<string> mProjectsFound;
 			List<string> mVirtualFolders;
 			mProjectsFound = new List<string>();
@@ -370,7 +370,7 @@ internal static class ConversionCommands
 			
 			if (mProjectsFound.Count == 0)
 			{
-				AppUI.DisplayMessageBox("Use the '" + App._g42 + " source folder' option on the 'Project & Folder Converter' tab for conversion of ASP.NET web sites.");
+				AppUI.DisplayMessageBox("Use the '" + App.TargetLanguageName + " source folder' option on the 'Project & Folder Converter' tab for conversion of ASP.NET web sites.");
 				
 				return;
 			}
@@ -382,7 +382,7 @@ internal static class ConversionCommands
 			{
 				if (Extensions.StartsWithOrdinal(mProjectsFound[mIndex], "http://localhost"))
 				{
-					AppUI.DisplayMessageBox("Use the '" + App._g42 + " source folder' option on the 'Project & Folder Converter' tab for conversion of ASP.NET version 1.1 web projects.");
+					AppUI.DisplayMessageBox("Use the '" + App.TargetLanguageName + " source folder' option on the 'Project & Folder Converter' tab for conversion of ASP.NET version 1.1 web projects.");
 					return;
 				}
 			}
@@ -390,20 +390,20 @@ internal static class ConversionCommands
 			
 			// The rewritten solution is written before any project is converted, so it exists even
 			// if the run is cancelled or a project file is missing.
-			_g368._g371(mConvertedSolution, mFileContents, mEncoding);
+			FileUtility.WriteTextFile(mConvertedSolution, mFileContents, mEncoding);
 			
 			primaryFiles.Clear();
 			secondaryFiles.Clear();
 			
-			AppUI.MainForm._g462();
-			AppUI.MainForm._g438 = false;
+			AppUI.MainForm.ClearFolderConverterLinks();
+			AppUI.MainForm.ConversionLinksEnabled = false;
 			
 			int mStartTime;
 			mStartTime = Environment.TickCount;
 			int mTotalConverted;
 			mTotalConverted = 0;
 			
-			_g2103._g2122();
+			ProjectConvertor.ClearProjectItemsAlreadyProcessed();
 			StatusList.ResetCounters();
 			
 			int mProjectIndex;
@@ -423,8 +423,8 @@ internal static class ConversionCommands
 					
 					FileInfo mProjectInfo;
 					mProjectInfo = new FileInfo(mProject);
-					mConvertedProject = mOutputPath + StringFunctions.GetReplacedWord(mProjectInfo.Name, App._g39, App._g41, false, false, false);
-					if (App.Copyright_LorriVik_g35 == CodeLanguage.VisualBasicCode)
+					mConvertedProject = mOutputPath + StringFunctions.GetReplacedWord(mProjectInfo.Name, App.VBNETProjectExtension, App.CSharpProjectExtension, false, false, false);
+					if (App.SourceLanguageDescription == CodeLanguage.VBCode)
 					{
 						mConvertedProject = StringFunctions.GetReplacedWord(mConvertedProject, ".csdproj", ".vbdproj", false, false, false);
 					}
@@ -433,7 +433,7 @@ internal static class ConversionCommands
 						mConvertedProject = StringFunctions.GetReplacedWord(mConvertedProject, ".vbdproj", ".csdproj", false, false, false);
 					}
 					
-					_g163._g164();
+					ApplicationEvents.Reset();
 					
 					string mLaunchPath;
 					int mLineCount;
@@ -445,13 +445,13 @@ internal static class ConversionCommands
 					{
 						Directory.CreateDirectory(mOutputPath);
 					}
-					_g2103._g2126(mProjectInfo.DirectoryName, mProject, mOutputPath, mConvertedProject, false, true, out mLineCount, out mLaunchPath, AppUI._g1069, primaryFiles, secondaryFiles, out mProjectStartTime);
+					ProjectConvertor.ConvertProject(mProjectInfo.DirectoryName, mProject, mOutputPath, mConvertedProject, false, true, out mLineCount, out mLaunchPath, AppUI.EnvIsBatchConversion, primaryFiles, secondaryFiles, out mProjectStartTime);
 					// Counts from every project are summed; a missing project adds nothing and the
 					// loop keeps going.
 					mTotalConverted += mLineCount;
 					// Cancellation is checked after each project, so projects already finished
 					// stay written.
-					if (App._g18)
+					if (App.CancelRequested)
 					{
 						AppUI.DisplayMessageBox("The solution conversion was cancelled.");
 						
@@ -460,32 +460,32 @@ internal static class ConversionCommands
 				}
 				else
 				{
-					if (AppUI._g1069)
+					if (AppUI.EnvIsBatchConversion)
 					{
-						AppUI._g1069 = false;
+						AppUI.EnvIsBatchConversion = false;
 					}
 					AppUI.DisplayMessageBox("The project file " + mProject + " was not found.");
 				}
 			}
 			
-			_g172._g176 = mTarget;
-			_g172._g177 = mSolutionPath;
+			UserPreferences.LastTargetFolder = mTarget;
+			UserPreferences.LastSourceProjectFolder = mSolutionPath;
 			
 			if (mTotalConverted > 0)
 			{
-				if (AppUI._g1069)
+				if (AppUI.EnvIsBatchConversion)
 				{
 					Console.WriteLine(StatusList.StatusMessageComplete);
-					AppUI.Copyright_LorriVik_g1070();
+					AppUI.ExitApplication();
 				}
 				else
 				{
-					AppUI.MainForm._g438 = true;
-					AppUI.MainForm._g463(mConvertedSolution, "Launch converted solution");
-					AppUI.MainForm._g444();
+					AppUI.MainForm.ConversionLinksEnabled = true;
+					AppUI.MainForm.SetFolderConverterLinks(mConvertedSolution, "Launch converted solution");
+					AppUI.MainForm.PopulateFolderConverterHistory();
 					int mSeconds;
 					mSeconds = Convert.ToInt32((Environment.TickCount - mStartTime) / 1000);
-					AppUI.DisplayToMessageBoxOrConsole("The conversion to " + App._g37 + " is complete: " + App.ProductName + " converted " + mTotalConverted.ToString() + " lines in " + mSeconds.ToString() + " seconds.");
+					AppUI.DisplayToMessageBoxOrConsole("The conversion to " + App.SourceLanguageName + " is complete: " + App.ProductName + " converted " + mTotalConverted.ToString() + " lines in " + mSeconds.ToString() + " seconds.");
 				}
 			}
 			else
@@ -495,10 +495,10 @@ internal static class ConversionCommands
 		}
 		finally
 		{
-			App._g18 = false;
-			if (! AppUI._g1069)
+			App.CancelRequested = false;
+			if (! AppUI.EnvIsBatchConversion)
 			{
-				AppUI.MainForm.Copyright_LorriVik_g425 = true;
+				AppUI.MainForm.ProjectConversionEnabled = true;
 			}
 		}
 		return;
@@ -521,7 +521,7 @@ internal static class ConversionCommands
 			mOldLine = mLine;
 			try
 			{
-				if (App._g36 == Copyright_LorriVik_g30.Language.CSharp)
+				if (App.TargetLanguageDescription == CodeLanguage.VBCode)
 				{
 					mLine = mLine.Replace("Visual Basic", "Visual C#");
 				}
@@ -536,14 +536,14 @@ internal static class ConversionCommands
 				if (Extensions.StartsWithOrdinal(projectLine, "Project(\"{"))
 				{
 					string mFileType;
-					mFileType = App._g39;
+					mFileType = App.VBNETProjectExtension;
 					int mPos;
 					mPos = Extensions.IndexOfOrdinal(mLine.ToUpper(), mFileType.ToUpper() + "\"");
 					// When the line does not name a project with App._g39, the other language's
 					// ".vbdproj"/".csdproj" extension is tried instead.
 					if (mPos == -1)
 					{
-						if (App._g36 == Copyright_LorriVik_g30.Language.CSharp)
+						if (App.TargetLanguageDescription == CodeLanguage.VBCode)
 						{
 							mFileType = ".vbdproj";
 						}
@@ -583,7 +583,7 @@ internal static class ConversionCommands
 							mNewProject = mOldProject;
 						}
 						
-						if (App._g36 == Copyright_LorriVik_g30.Language.CSharp)
+						if (App.TargetLanguageDescription == CodeLanguage.VBCode)
 						{
 							// The extension is swapped by replacing its "vb" letters, so the path
 							// stays the same length up to the extension.
@@ -618,7 +618,7 @@ internal static class ConversionCommands
 						// this.
 						projects.Add(mOldProject);
 						virtualFolders.Add(mRelativePath);
-						_g1873._g1876(ref mLine);
+						StaticUtilityMethodsBridge.UniversalSubConvertSolutionContents(ref mLine);
 					}
 				}
 				
@@ -642,52 +642,52 @@ internal static class ConversionCommands
 	internal static void ConvertFolder(ref string sourceFolder, ref string targetFolder)
 	{
 		//Source and Target Folders
-		string mSource = AppUI.MainForm._g451;
+		string mSource = AppUI.MainForm.FolderSource;
 		
 		if (mSource.Length == 0)
 		{
-			if (AppUI._g1069)
+			if (AppUI.EnvIsBatchConversion)
 			{
-				AppUI._g1069 = false;
+				AppUI.EnvIsBatchConversion = false;
 			}
 			AppUI.DisplayMessageBox("Select a source folder.");
-			AppUI.MainForm._g448();
+			AppUI.MainForm.FocusFolderSource();
 			return;
 		}
 		
 		if (! Directory.Exists(mSource))
 		{
-			if (AppUI._g1069)
+			if (AppUI.EnvIsBatchConversion)
 			{
-				AppUI._g1069 = false;
+				AppUI.EnvIsBatchConversion = false;
 			}
 			AppUI.DisplayMessageBox("The source folder specified does not exist.");
-			AppUI.MainForm._g448();
+			AppUI.MainForm.FocusFolderSource();
 			return;
 		}
 		
-		string mTarget = AppUI.MainForm._g452;
-		if (! _g368.Copyright_LorriVik_g385(mTarget, mSource))
+		string mTarget = AppUI.MainForm.TargetFolder;
+		if (! FileUtility.ValidateTargetPath(mTarget, mSource))
 		{
-			AppUI.MainForm._g449();
+			AppUI.MainForm.FocusTargetFolder();
 			return;
 		}
 		
-		if (! AppUI._g1069)
+		if (! AppUI.EnvIsBatchConversion)
 		{
-			AppUI.MainForm._g426 = false;
+			AppUI.MainForm.FolderConversionEnabled = false;
 		}
 		try
 		{
-			if (! AppUI._g1069)
+			if (! AppUI.EnvIsBatchConversion)
 			{
-				_g1097.Add();
+				BusyCursor.Add();
 			}
 			
-			_g172.Copyright_LorriVik_g175 = mSource;
-			_g172._g176 = mTarget;
+			UserPreferences.LastSourceFolder = mSource;
+			UserPreferences.LastTargetFolder = mTarget;
 			
-			AppUI.MainForm._g438 = false;
+			AppUI.MainForm.ConversionLinksEnabled = false;
 			
 			sourceFolder = mSource;
 			targetFolder = mTarget;
@@ -695,8 +695,8 @@ internal static class ConversionCommands
 			int mConvertedCount;
 			mConvertedCount = 0;
 			
-			_g163._g164();
-			_g2103._g2122();
+			ApplicationEvents.Reset();
+			ProjectConvertor.ClearProjectItemsAlreadyProcessed();
 			StatusList.ResetCounters();
 			
 			int mFileCount;
@@ -705,24 +705,24 @@ internal static class ConversionCommands
 			mLineCount = 0;
 			// This pass fills in the file and line totals; when App._g13 is set they are checked
 			// before any conversion happens.
-			_g388._g389(mSource, mTarget, mSource, mTarget, ref mFileCount, ref mLineCount);
+			ProjectFolderConversion.CountCodeLines(mSource, mTarget, mSource, mTarget, ref mFileCount, ref mLineCount);
 			// A false result from the check ends the run with no message shown.
-			if ((App._g13) && ! App.Copyright_LorriVik_g25(mLineCount, mFileCount))
+			if ((App.IsFreemium) && ! App.ValidateFileLimit(mLineCount, mFileCount))
 			{
 				return;
 			}
 			
-			if (App._g18)
+			if (App.CancelRequested)
 			{
 				AppUI.DisplayMessageBox("The folder conversion was cancelled.");
 				
 				return;
 			}
 			
-			_g1276._g1288(mSource);
-			_g388.Copyright_LorriVik_g395(mSource, mTarget, mSource, mTarget, ref mConvertedCount);
+			ProjectFileUtilities.LoadBindingRedirects(mSource);
+			ProjectFolderConversion.ConvertSolutionsAndProjects(mSource, mTarget, mSource, mTarget, ref mConvertedCount);
 			
-			if (App._g18)
+			if (App.CancelRequested)
 			{
 				AppUI.DisplayMessageBox("The folder conversion was cancelled.");
 				
@@ -731,73 +731,73 @@ internal static class ConversionCommands
 			
 			FrameworkTypeInfo.ResetAssemblyTypes();
 			
-			_g388._g393(mSource);
-			_g1276.Copyright_LorriVik_g1285();
+			ProjectFolderConversion.LoadBinAssemblies(mSource);
+			ProjectFileUtilities.ClearKnownReferences();
 			
 			bool mHasMatches;
-			mHasMatches = _g388._g392(mSource);
+			mHasMatches = ProjectFolderConversion.LoadWebConfigReferences(mSource);
 			if (mHasMatches)
 			{
 				FrameworkTypeInfo.ProjectTypes._g131();
 				FrameworkTypeInfo.ProjectTypes._g132();
 			}
 			
-			FrameworkTypeInfo.CloneMethodNames._g141(mHasMatches);
+			FrameworkTypeInfo.AssemblyTypes._g141(mHasMatches);
 			
 			bool mModified;
 			mModified = false;
 			// The two empty lists are created new for this call only.
-			_g388._g391(mSource, mTarget, mSource, mTarget, ref mConvertedCount, ref mModified, new List<string>(), new List<string>());
+			ProjectFolderConversion.ConvertAppCodeFolders(mSource, mTarget, mSource, mTarget, ref mConvertedCount, ref mModified, new List<string>(), new List<string>());
 			
-			if (App._g18)
+			if (App.CancelRequested)
 			{
 				AppUI.DisplayMessageBox("The folder conversion was cancelled.");
 				
 				return;
 			}
 			
-			_g388._g394(mSource, mTarget, mSource, mTarget);
-			_g509._g523(mTarget, "");
+			ProjectFolderConversion.ConvertWebSiteFolder(mSource, mTarget, mSource, mTarget);
+			HelperDefinitions.WriteLanguageHelperClasses(mTarget, "");
 			
-			if (App._g18)
+			if (App.CancelRequested)
 			{
 				AppUI.DisplayMessageBox("The folder conversion was cancelled.");
 				
 				return;
 			}
 			
-			if (Copyright_LorriVik_g180._g201.Length > 0)
+			if (StringReplacements.Replacements.Count > 0)
 			{
-				_g388.Copyright_LorriVik_g390(mTarget);
+				ProjectFolderConversion.PostProcessConvertedFiles(mTarget);
 			}
 			
 			TorbeLio.SaveHistoryItem(mSource, mTarget, StatusList.NoteCounter, StatusList.WarningCounter, StatusList.TodoCounter);
 			
-			if (AppUI._g1069)
+			if (AppUI.EnvIsBatchConversion)
 			{
 				Console.WriteLine(StatusList.StatusMessageComplete);
-				AppUI.Copyright_LorriVik_g1070();
+				AppUI.ExitApplication();
 			}
 			else
 			{
-				AppUI.DisplayToMessageBoxOrConsole("The conversion to " + App._g37 + " is complete.");
+				AppUI.DisplayToMessageBoxOrConsole("The conversion to " + App.SourceLanguageName + " is complete.");
 				
-				AppUI.MainForm._g444();
-				AppUI.MainForm._g438 = true;
+				AppUI.MainForm.PopulateFolderConverterHistory();
+				AppUI.MainForm.ConversionLinksEnabled = true;
 			}
 		}
 		finally
 		{
-			App._g18 = false;
+			App.CancelRequested = false;
 			// The check on AppUI._g1069 matches the one before _g1097.Add(), so Remove runs only
 			// when Add did.
-			if (! AppUI._g1069)
+			if (! AppUI.EnvIsBatchConversion)
 			{
-				_g1097.Remove();
+				BusyCursor.Remove();
 			}
-			if (! AppUI._g1069)
+			if (! AppUI.EnvIsBatchConversion)
 			{
-				AppUI.MainForm._g426 = true;
+				AppUI.MainForm.FolderConversionEnabled = true;
 			}
 		}
 		return;
@@ -812,7 +812,7 @@ internal static class ConversionCommands
 			{
 				List<string> mSourceFiles;
 				mSourceFiles = new List<string>();
-				_g368.Copyright_LorriVik_g375(sourceFolder, "*" + App._g38, mSourceFiles);
+				FileUtility.GetAllFiles(sourceFolder, "*" + App.VBNETFileExtension, mSourceFiles);
 				
 				if (mSourceFiles.Count > 0)
 				{
@@ -823,15 +823,15 @@ internal static class ConversionCommands
 						string mTargetFile;
 						mTargetFile = StringFunctions.GetReplacedWord(mSourceFiles[mIndex], sourceFolder, targetFolder, false, true, true);
 						
-						mTargetFile = mTargetFile.Substring(0, mTargetFile.Length - App._g38.Length) + App.Copyright_LorriVik_g40;
+						mTargetFile = mTargetFile.Substring(0, mTargetFile.Length - App.VBNETFileExtension.Length) + App.CSharpFileExtension;
 						//Adjust name of My.Project folder
-						if (App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode)
+						if (App.SourceLanguageDescription == CodeLanguage.CSharpCode)
 						{
 							// The project-properties folder has a different name in each language,
 							// so the expected target path is adjusted before the files are paired.
 							mTargetFile = mTargetFile.Replace(Path.DirectorySeparatorChar + "My Project" + Path.DirectorySeparatorChar, Path.DirectorySeparatorChar + "Properties" + Path.DirectorySeparatorChar);
 						}
-						else if (App.Copyright_LorriVik_g35 == CodeLanguage.VisualBasicCode)
+						else if (App.SourceLanguageDescription == CodeLanguage.VBCode)
 						{
 							mTargetFile = mTargetFile.Replace(Path.DirectorySeparatorChar + "Properties" + Path.DirectorySeparatorChar, Path.DirectorySeparatorChar + "My Project" + Path.DirectorySeparatorChar);
 						}
@@ -841,13 +841,13 @@ internal static class ConversionCommands
 						mTargetFiles.Add(mTargetFile);
 					}
 					
-					if (App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode)
+					if (App.SourceLanguageDescription == CodeLanguage.CSharpCode)
 					{
-						new _g398(AppUI.MainForm, mSourceFiles, mTargetFiles, false, true);
+						new frmCompare(AppUI.MainForm, mSourceFiles, mTargetFiles, false, true);
 					}
-					else if (App.Copyright_LorriVik_g35 == CodeLanguage.VisualBasicCode)
+					else if (App.SourceLanguageDescription == CodeLanguage.VBCode)
 					{
-						new _g398(AppUI.MainForm, mSourceFiles, mTargetFiles, true, false);
+						new frmCompare(AppUI.MainForm, mSourceFiles, mTargetFiles, true, false);
 					}
 				}
 				else

@@ -22,11 +22,11 @@ internal static class HelperDefinitions
             this.Definition = definition;
             // Built once here so each project entry comes out on its own line, indented by
             // CodeBuilder.Tabs.
-            this.CsProjSnippet = Environment.NewLine + CodeBuilder.Tabs + "<Compile Include=\"" + this.ShortFileName + "\" />";
+            this.CsProjSnippet = Environment.NewLine + SharedHelpers.Indent + "<Compile Include=\"" + this.ShortFileName + "\" />";
         }
     }
 
-    private static System.Collections.Generic.Dictionary<CHTypes, HelperDefinition> list = new System.Collections.Generic.Dictionary<CHTypes, HelperDefinition>();
+    private static System.Collections.Generic.Dictionary<HelperType, HelperDefinition> list = new System.Collections.Generic.Dictionary<HelperType, HelperDefinition>();
 
     static HelperDefinitions()
     {
@@ -39,25 +39,25 @@ internal static class HelperDefinitions
         // present.
         list.Clear();
 
-        list.Add( CHTypes.Collection, new HelperDefinition( "Collection.cs", HelperClasses.VBCollectionClassText ) );
-        list.Add( CHTypes.MyComputer, new HelperDefinition( "MyComputer.cs", HelperClasses.MyComputerClassText ) );
-        list.Add( CHTypes.MyApplication, new HelperDefinition( "MyApplication.cs", HelperClasses.MyApplicationClassText ) );
-        list.Add( CHTypes.MyApplicationPartial, new HelperDefinition( "MyApplicationPartial.cs", HelperClasses.MyApplicationPartialClassText ) );
-        list.Add( CHTypes.ThreadSafeObjectProvider, new HelperDefinition( "ThreadSafeObjectProvider.cs", HelperClasses.ThreadSafeObjectProviderClassText ) );
-        list.Add( CHTypes.ConversionHelper, new HelperDefinition( HelperClasses.ConversionHelperClassName + ".cs", HelperClasses.ConversionHelperClassText ) );
-        list.Add( CHTypes.NumericHelper, new HelperDefinition( HelperClasses.NumericHelperClassName + ".cs", HelperClasses.NumericHelperClassText ) );
-        list.Add( CHTypes.DateHelper, new HelperDefinition( HelperClasses.DateHelperClassName + ".cs", HelperClasses.DateHelperClassText ) );
-        list.Add( CHTypes.VBStrings, new HelperDefinition( HelperClasses.VBStringsClassName + ".cs", HelperClasses.VBStringsClassText ) );
-        list.Add( CHTypes.VBCasting, new HelperDefinition( HelperClasses.VBCastingClassName + ".cs", HelperClasses.VBCastingClassText ) );
+        list.Add( HelperType.Collection, new HelperDefinition( "Collection.cs", HelperClasses.VBCollectionClassText ) );
+        list.Add( HelperType.MyComputer, new HelperDefinition( "MyComputer.cs", HelperClasses.MyComputerClassText ) );
+        list.Add( HelperType.MyApplication, new HelperDefinition( "MyApplication.cs", HelperClasses.MyApplicationClassText ) );
+        list.Add( HelperType.MyApplicationPartial, new HelperDefinition( "MyApplicationPartial.cs", HelperClasses.MyApplicationPartialClassText ) );
+        list.Add( HelperType.ThreadSafeObjectProvider, new HelperDefinition( "ThreadSafeObjectProvider.cs", HelperClasses.ThreadSafeObjectProviderClassText ) );
+        list.Add( HelperType.ConversionHelper, new HelperDefinition( HelperClasses.ConversionHelperClassName + ".cs", HelperClasses.ConversionHelperClassText ) );
+        list.Add( HelperType.NumericHelper, new HelperDefinition( HelperClasses.NumericHelperClassName + ".cs", HelperClasses.NumericHelperClassText ) );
+        list.Add( HelperType.DateHelper, new HelperDefinition( HelperClasses.DateHelperClassName + ".cs", HelperClasses.DateHelperClassText ) );
+        list.Add( HelperType.VBStrings, new HelperDefinition( HelperClasses.VBStringsClassName + ".cs", HelperClasses.VBStringsClassText ) );
+        list.Add( HelperType.VBCasting, new HelperDefinition( HelperClasses.VBCastingClassName + ".cs", HelperClasses.VBCastingClassText ) );
     }
 
-    internal static void MarkToBeUsed( CHTypes helperNeeded )
+    internal static void MarkToBeUsed( HelperType helperNeeded )
     {
         if( list.ContainsKey( helperNeeded ) )
         {
             // MyComputer is only marked when Globals.IsMyObsolete is true; any other time the
             // request is ignored.
-            if( helperNeeded == CHTypes.MyComputer && Globals.IsMyObsolete == false ) return;
+            if( helperNeeded == HelperType.MyComputer && ConverterOptions.IncludeMyComputerHelper == false ) return;
 
             list[helperNeeded].Used = true;
         }
@@ -66,14 +66,14 @@ internal static class HelperDefinitions
     /// <summary>
     /// Unknown kinds report false instead of throwing.
     /// </summary>
-    internal static bool IsUsed( CHTypes member )
+    internal static bool IsUsed( HelperType member )
     {
         return ( list.ContainsKey( member ) && list[member].Used == true );
     }
 
     internal static void RemoveAllMarks()
     {
-        foreach( CHTypes member in list.Keys )
+        foreach( HelperType member in list.Keys )
         {
             list[member].Used = false;
         }
@@ -85,16 +85,16 @@ internal static class HelperDefinitions
     /// </summary>
     internal static void GetProjectCompileIncludes( ref string includeList )
     {
-        foreach( CHTypes searchFile in list.Keys )
+        foreach( HelperType searchFile in list.Keys )
         {
             if( list[searchFile].Used == true )
             {
                 includeList += Environment.NewLine + Environment.NewLine + list[searchFile].Definition;
-                if( Settings.ConvertOptions.UseMyCommentTag )
+                if( ConverterSettings.UseSlashNLineEndings )
                 {
                     // This runs over the whole of includeList after each append, so text that was
                     // there before the call is converted as well.
-                    ConversionGenerics.ConvertLinefeeds( ref includeList, "\r\n", "\n", true, false, true );
+                    StringFunctions.ReplaceWordAnywhere( ref includeList, "\r\n", "\n", true, false, true );
                 }
                 list[searchFile].Used = false;
             }
@@ -114,7 +114,7 @@ internal static class HelperDefinitions
 
         string fileName;
         string codeText;
-        foreach( CHTypes searchFile in list.Keys )
+        foreach( HelperType searchFile in list.Keys )
         {
             if( list[searchFile].Used == true )
             {
@@ -125,17 +125,17 @@ internal static class HelperDefinitions
                 {
                     // Only the My helpers are moved under the root namespace; a file holding
                     // "Contoso" as root gets "namespace Contoso.My".
-                    if( searchFile == CHTypes.MyComputer || searchFile == CHTypes.MyApplication || searchFile == CHTypes.MyApplicationPartial )
+                    if( searchFile == HelperType.MyComputer || searchFile == HelperType.MyApplication || searchFile == HelperType.MyApplicationPartial )
                     {
                         codeText = codeText.Replace( "namespace My", "namespace " + rootNamespace + ".My" );
                     }
                 }
 
-                if( Settings.ConvertOptions.UseMyCommentTag )
+                if( ConverterSettings.UseSlashNLineEndings )
                 {
-                    ConversionGenerics.ConvertLinefeeds( ref codeText, "\r\n", "\n", true, false, true );
+                    StringFunctions.ReplaceWordAnywhere( ref codeText, "\r\n", "\n", true, false, true );
                 }
-                FileProcessor.WriteTextFile( fileName, codeText, System.Text.Encoding.UTF8 );
+                FileUtility.WriteTextFile( fileName, codeText, System.Text.Encoding.UTF8 );
             }
         }
     }
@@ -144,7 +144,7 @@ internal static class HelperDefinitions
     {
         get
         {
-            foreach( CHTypes member in list.Keys )
+            foreach( HelperType member in list.Keys )
             {
                 if( list[member].Used == true )
                 {
@@ -160,7 +160,7 @@ internal static class HelperDefinitions
     /// </summary>
     internal static void GetCompileItemList( System.Text.StringBuilder itemGroup )
     {
-        foreach( CHTypes searchFile in list.Keys )
+        foreach( HelperType searchFile in list.Keys )
         {
             if( list[searchFile].Used == true )
             {

@@ -24,7 +24,7 @@ internal static class ProjectFolderConversion
 		{
 			Directory.CreateDirectory(targetFolder);
 		}
-		if (App._g13)
+		if (App.IsFreemium)
 		{
 			string[] files = Directory.GetFiles(sourceFolder, "*.*");
 			if (files != null && files.Length > 0)
@@ -33,7 +33,7 @@ internal static class ProjectFolderConversion
 				{
 					// A file that passes this test is only counted as a code file, even if it also
 					// has the source extension.
-					bool isCodeFile = Copyright_LorriVik_g50.Copyright_LorriVik_g60(files[fileIndex]).Length > 0;
+					bool isCodeFile = ASPcode.LookForAspType(files[fileIndex]).Length > 0;
 
 					bool isSourceFile;
 					if (isCodeFile)
@@ -42,12 +42,12 @@ internal static class ProjectFolderConversion
 					}
 					else
 					{
-						isSourceFile = StringFunctions.EndsWithWord(files[fileIndex], App._g38, false, false);
+						isSourceFile = StringFunctions.EndsWithWord(files[fileIndex], App.VBNETFileExtension, false, false);
 					}
 					if (isCodeFile || isSourceFile)
 					{
 						string fileText;
-						_g368.Copyright_LorriVik_g370(files[fileIndex], out fileText);
+						FileUtility.ReadTextFile(files[fileIndex], out fileText);
 						string[] lines = StringFunctions.SplitLines(fileText);
 						int lineCount = 0;
 						for (int lineIndex = 0; lineIndex < lines.Length; lineIndex++)
@@ -82,28 +82,28 @@ internal static class ProjectFolderConversion
 
 	internal static void PostProcessConvertedFiles(string folder)
 	{
-		string[] files = Directory.GetFiles(folder, "*" + App.Copyright_LorriVik_g40);
+		string[] files = Directory.GetFiles(folder, "*" + App.CSharpFileExtension);
 		if (files != null && files.Length > 0)
 		{
 			for (int fileIndex = 0; fileIndex < files.Length; fileIndex++)
 			{
 				string fileText;
 				System.Text.Encoding encoding;
-				_g368.Copyright_LorriVik_g370(files[fileIndex], out fileText, out encoding);
-				fileText = _g841._g844(fileText);
+				FileUtility.ReadTextFile(files[fileIndex], out fileText, out encoding);
+				fileText = SnippetConverter.ConvertToggleForOpeningAndClosingHtmlConditionalComment(fileText);
 				// The check comes after the transform and before the write, so a file being
 				// processed when App._g18 is set is left unwritten.
-				if (App._g18)
+				if (App.CancelRequested)
 				{
 					return;
 				}
-				_g368._g371(files[fileIndex], fileText.TrimStart('\n', '\r'), encoding);
+				FileUtility.WriteTextFile(files[fileIndex], fileText.TrimStart('\n', '\r'), encoding);
 			}
 		}
 		foreach (string subFolder in Directory.GetDirectories(folder))
 		{
 			PostProcessConvertedFiles(subFolder);
-			if (App._g18)
+			if (App.CancelRequested)
 			{
 				return;
 			}
@@ -137,12 +137,12 @@ internal static class ProjectFolderConversion
 				string fileName = System.IO.Path.GetFileName(allFiles[fileIndex]);
 				// Files that are not source files are copied straight across. The source files are
 				// batched below instead.
-				if (!StringFunctions.EndsWithWord(fileName, App._g38, false, false))
+				if (!StringFunctions.EndsWithWord(fileName, App.VBNETFileExtension, false, false))
 				{
-					_g368._g373(allFiles[fileIndex], targetFolder + System.IO.Path.DirectorySeparatorChar + fileName);
+					FileUtility.CopyFile(allFiles[fileIndex], targetFolder + System.IO.Path.DirectorySeparatorChar + fileName);
 				}
 			}
-			string[] sourceFiles = Directory.GetFiles(sourceFolder, "*" + App._g38);
+			string[] sourceFiles = Directory.GetFiles(sourceFolder, "*" + App.VBNETFileExtension);
 			if (sourceFiles.Length > 0)
 			{
 				pendingFiles.AddRange(sourceFiles);
@@ -182,7 +182,7 @@ internal static class ProjectFolderConversion
 		{
 			string childTargetFolder = childFolders[folderIndex].Replace(sourceRoot, targetRoot);
 			ConvertAppCodeFolders(childFolders[folderIndex], childTargetFolder, sourceRoot, targetRoot, ref convertedCount, ref insideAppCode, pendingFiles, pendingSubFolders);
-			if (App._g18)
+			if (App.CancelRequested)
 			{
 				return;
 			}
@@ -192,8 +192,8 @@ internal static class ProjectFolderConversion
 		if (isAppCodeRoot && pendingFiles.Count > 0)
 		{
 			int filesConverted = 0;
-			_g2103._g2131(pendingFiles, targetFolder, out filesConverted, pendingSubFolders, true);
-			if (App._g18)
+			ProjectConvertor.ConvertCodeFiles(pendingFiles, targetFolder, out filesConverted, pendingSubFolders, true);
+			if (App.CancelRequested)
 			{
 				return;
 			}
@@ -209,24 +209,24 @@ internal static class ProjectFolderConversion
 		System.Text.Encoding encoding;
 		try
 		{
-			_g368.Copyright_LorriVik_g370(sourceFile, out fileText, out encoding);
+			FileUtility.ReadTextFile(sourceFile, out fileText, out encoding);
 		}
 		catch
 		{
 			AppUI.DisplayToMessageBoxOrConsole("The file " + sourceFile + " could not be accessed. You'll have to copy and modify this file manually.");
 			return;
 		}
-		Copyright_LorriVik_g50._g58(ref fileText);
+		ASPcode.ProtectExtensionTargetedPhraseInPage(ref fileText);
 		// Only the embedded code that matches the source language (App._g36) is sent to
 		// _g1936._g1958. A false result drops the whole file unwritten.
-		if (App._g36 == CodeLanguage.VBCode && Copyright_LorriVik_g50.Copyright_LorriVik_g55(fileText))
+		if (App.TargetLanguageDescription == CodeLanguage.VBCode && ASPcode.ContainsJSPVBCode(fileText))
 		{
-			if (!_g1936._g1958(ref fileText, false))
+			if (!StatementConverter.ConvertPageDirective(ref fileText, false))
 			{
 				return;
 			}
 		}
-		else if (App._g36 == CodeLanguage.CSharpCode && Copyright_LorriVik_g50._g56(fileText) && !_g1936._g1958(ref fileText, false))
+		else if (App.TargetLanguageDescription == CodeLanguage.CSharpCode && ASPcode.ContainsJSPCSharpCode(fileText) && !StatementConverter.ConvertPageDirective(ref fileText, false))
 		{
 			return;
 		}
@@ -237,7 +237,7 @@ internal static class ProjectFolderConversion
 			{
 				System.IO.File.SetAttributes(targetFile, System.IO.FileAttributes.Normal);
 			}
-			_g368._g371(targetFile, fileText, encoding);
+			FileUtility.WriteTextFile(targetFile, fileText, encoding);
 		}
 		catch
 		{
@@ -252,8 +252,8 @@ internal static class ProjectFolderConversion
 		if (System.IO.File.Exists(webConfigFile))
 		{
 			string configText = "";
-			_g368.Copyright_LorriVik_g370(webConfigFile, out configText);
-			_g2103._g2128(configText);
+			FileUtility.ReadTextFile(webConfigFile, out configText);
+			ProjectConvertor.CollectWebConfigNamespaces(configText);
 			try
 			{
 				int assemblyPos = -1;
@@ -264,13 +264,13 @@ internal static class ProjectFolderConversion
 					// Strips the first and last characters, the quotes around the value.
 					assemblyName = assemblyName.Substring(1, assemblyName.Length - 2);
 					string assemblyFile = FrameworkTypeInfo.GetShortAssemblyName(assemblyName);
-					if (FrameworkTypeInfo.CloneMethodNames._g137(ref assemblyFile))
+					if (FrameworkTypeInfo.AssemblyTypes.TryGetFrameworkName(ref assemblyFile))
 					{
-						_g1276._g1287(assemblyFile);
+						ProjectFileUtilities.AddKnownReference(assemblyFile);
 					}
 					else if (FrameworkTypeInfo.IsFullAssemblyName(assemblyName))
 					{
-						FrameworkTypeInfo.ProjectTypes.Copyright_LorriVik_g130(assemblyName, false);
+						FrameworkTypeInfo.ProjectTypes.LoadTypes(assemblyName, false);
 					}
 				}
 			}
@@ -295,7 +295,7 @@ internal static class ProjectFolderConversion
 				string[] assemblyFiles = System.IO.Directory.GetFiles(binFolder, "*.dll");
 				for (int index = 0; index < assemblyFiles.Length; index++)
 				{
-					FrameworkTypeInfo.ProjectTypes.Copyright_LorriVik_g130(assemblyFiles[index], false);
+					FrameworkTypeInfo.ProjectTypes.LoadTypes(assemblyFiles[index], false);
 				}
 			}
 		}
@@ -330,23 +330,23 @@ internal static class ProjectFolderConversion
 			List<string> codeBehindSubFolders = new List<string>();
 			for (int fileIndex = 0; fileIndex < files.Length; fileIndex++)
 			{
-				if (_g2103._g2121(files[fileIndex]))
+				if (ProjectConvertor.IsProjectItemAlreadyProcessed(files[fileIndex]))
 				{
 					// An emptied entry stays in the array so progress indices still line up. The
 					// emptied file is neither copied nor converted.
 					files[fileIndex] = "";
 				}
-				else if (StringFunctions.EndsWithWord(files[fileIndex], App._g38, false, false))
+				else if (StringFunctions.EndsWithWord(files[fileIndex], App.VBNETFileExtension, false, false))
 				{
 					codeBehindFiles.Add(files[fileIndex]);
 					codeBehindSubFolders.Add("");
 					// The page file is the code-behind path without its source extension, for
 					// example Default.aspx.vb gives Default.aspx.
-					string pageFile = files[fileIndex].Substring(0, files[fileIndex].Length - App._g38.Length);
+					string pageFile = files[fileIndex].Substring(0, files[fileIndex].Length - App.VBNETFileExtension.Length);
 					if (System.IO.File.Exists(pageFile))
 					{
 						string pageText;
-						_g368.Copyright_LorriVik_g370(pageFile, out pageText);
+						FileUtility.ReadTextFile(pageFile, out pageText);
 						int inheritsPos;
 
 						inheritsPos = Extensions.IndexOfOrdinal(pageText, "Inherits=\"");
@@ -412,21 +412,21 @@ internal static class ProjectFolderConversion
 			{
 				// Code-behind files are converted in a batch before the other files are handled
 				// one by one.
-				_g2103._g2131(codeBehindFiles, targetFolder, out int filesConverted, codeBehindSubFolders, true);
-				if (App._g18)
+				ProjectConvertor.ConvertCodeFiles(codeBehindFiles, targetFolder, out int filesConverted, codeBehindSubFolders, true);
+				if (App.CancelRequested)
 				{
 					return;
 				}
 			}
 			try
 			{
-				AppUI.MainForm._g453(files.Length);
+				AppUI.MainForm.BeginProgress(files.Length);
 				for (int index = 0; index < files.Length; index++)
 				{
-					AppUI.MainForm._g457(files[index], index + 1);
+					AppUI.MainForm.SetProgress(files[index], index + 1);
 					if (files[index].Length > 0)
 					{
-						if (Copyright_LorriVik_g50.Copyright_LorriVik_g60(files[index]).Length > 0)
+						if (ASPcode.LookForAspType(files[index]).Length > 0)
 						{
 							ConvertEmbeddedCodeFile(files[index], targetFolder);
 						}
@@ -441,7 +441,7 @@ internal static class ProjectFolderConversion
 								System.Text.Encoding encoding;
 								try
 								{
-									_g368.Copyright_LorriVik_g370(files[index], out configText, out encoding);
+									FileUtility.ReadTextFile(files[index], out configText, out encoding);
 								}
 								catch
 								{
@@ -450,15 +450,15 @@ internal static class ProjectFolderConversion
 								}
 								if (StringFunctions.EndsWithWord(files[index], System.IO.Path.DirectorySeparatorChar + "web.config", true, false))
 								{
-									_g2103._g2132(ref configText);
+									ProjectConvertor.ConvertWebConfig(ref configText);
 								}
 								else if (StringFunctions.EndsWithWord(files[index], ".config", true, false))
 								{
-									_g1873._g1877(ref configText);
+									StaticUtilityMethodsBridge.ConvertFileConfigContents(ref configText);
 								}
 								else if (StringFunctions.EndsWithWord(files[index], ".webinfo", true, false))
 								{
-									_g1873.Copyright_LorriVik_g1875(ref configText, out string webInfoResult, ref files[index], sourceFolder, targetFolder);
+									StaticUtilityMethodsBridge.ConvertWebinfo(ref configText, out string webInfoResult, ref files[index], sourceFolder, targetFolder);
 								}
 								string targetFile = targetFolder + System.IO.Path.DirectorySeparatorChar + System.IO.Path.GetFileName(files[index]);
 								try
@@ -467,7 +467,7 @@ internal static class ProjectFolderConversion
 									{
 										System.IO.File.SetAttributes(targetFile, System.IO.FileAttributes.Normal);
 									}
-									_g368._g371(targetFile, configText, encoding);
+									FileUtility.WriteTextFile(targetFile, configText, encoding);
 									continue;
 								}
 								catch
@@ -476,9 +476,9 @@ internal static class ProjectFolderConversion
 									continue;
 								}
 							}
-							else if (!StringFunctions.EndsWithWord(files[index], ".sln", true, false) && !StringFunctions.EndsWithWord(files[index], App._g38, true, false) && !StringFunctions.EndsWithWord(files[index], ".user", true, false) && !StringFunctions.EndsWithWord(files[index], App._g39, true, false) && !StringFunctions.EndsWithWord(files[index], ".vbdproj", true, false) && !StringFunctions.EndsWithWord(files[index], ".csdproj", true, false))
+							else if (!StringFunctions.EndsWithWord(files[index], ".sln", true, false) && !StringFunctions.EndsWithWord(files[index], App.VBNETFileExtension, true, false) && !StringFunctions.EndsWithWord(files[index], ".user", true, false) && !StringFunctions.EndsWithWord(files[index], App.VBNETProjectExtension, true, false) && !StringFunctions.EndsWithWord(files[index], ".vbdproj", true, false) && !StringFunctions.EndsWithWord(files[index], ".csdproj", true, false))
 							{
-								_g368._g373(files[index], targetFolder + System.IO.Path.DirectorySeparatorChar + System.IO.Path.GetFileName(files[index]));
+								FileUtility.CopyFile(files[index], targetFolder + System.IO.Path.DirectorySeparatorChar + System.IO.Path.GetFileName(files[index]));
 							}
 						}
 					}
@@ -487,7 +487,7 @@ internal static class ProjectFolderConversion
 			finally
 			{
 				// Progress is always reset, even when copying throws.
-				AppUI.MainForm._g454();
+				AppUI.MainForm.EndProgress();
 			}
 		}
 		string[] subFolders = System.IO.Directory.GetDirectories(sourceFolder);
@@ -495,7 +495,7 @@ internal static class ProjectFolderConversion
 		{
 			string subTargetFolder = subFolders[folderIndex].Replace(sourceRoot, targetRoot);
 			ConvertWebSiteFolder(subFolders[folderIndex], subTargetFolder, sourceRoot, targetRoot);
-			if (App._g18)
+			if (App.CancelRequested)
 			{
 				return;
 			}
@@ -515,14 +515,14 @@ internal static class ProjectFolderConversion
 			System.Text.Encoding encoding;
 			try
 			{
-				_g368.Copyright_LorriVik_g370(solutionFiles[solutionIndex], out solutionText, out encoding);
+				FileUtility.ReadTextFile(solutionFiles[solutionIndex], out solutionText, out encoding);
 			}
 			catch
 			{
 				AppUI.DisplayToMessageBoxOrConsole("The file " + solutionFiles[solutionIndex] + " could not be accessed. You'll have to copy and modify this file manually.");
 				continue;
 			}
-			_g368._g387(sourceRoot, targetRoot, out string sourceVirtualPath, out string targetVirtualPath);
+			FileUtility.ProcessExportProject(sourceRoot, targetRoot, out string sourceVirtualPath, out string targetVirtualPath);
 			// Virtual paths of one character or less are left alone. Each localhost URL is
 			// rewritten both with and without a trailing slash before a closing quote.
 			if (sourceVirtualPath.Length > 1)
@@ -530,9 +530,9 @@ internal static class ProjectFolderConversion
 				solutionText = solutionText.Replace("localhost" + sourceVirtualPath.Replace("\\", "/"), "localhost" + targetVirtualPath.Replace("\\", "/"));
 				solutionText = solutionText.Replace("localhost" + sourceVirtualPath.Replace("\\", "/").TrimEnd('/') + "\"", "localhost" + targetVirtualPath.Replace("\\", "/").TrimEnd('/') + "\"");
 			}
-			solutionText = solutionText.Replace(App._g39 + "\"", App._g41 + "\"");
-			_g1873._g1876(ref solutionText);
-			if (App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode)
+			solutionText = solutionText.Replace(App.VBNETProjectExtension + "\"", App.CSharpProjectExtension + "\"");
+			StaticUtilityMethodsBridge.UniversalSubConvertSolutionContents(ref solutionText);
+			if (App.SourceLanguageDescription == CodeLanguage.CSharpCode)
 			{
 				solutionText = solutionText.Replace("DefaultWebSiteLanguage = \"Visual Basic\"", "DefaultWebSiteLanguage = \"Visual C#\"");
 			}
@@ -548,7 +548,7 @@ internal static class ProjectFolderConversion
 				{
 					System.IO.File.SetAttributes(targetFile, System.IO.FileAttributes.Normal);
 				}
-				_g368._g371(targetFile, solutionText, encoding);
+				FileUtility.WriteTextFile(targetFile, solutionText, encoding);
 			}
 			catch
 			{
@@ -557,7 +557,7 @@ internal static class ProjectFolderConversion
 			}
 		}
 		string[] projectFiles;
-		if (App._g36 == CodeLanguage.VBCode)
+		if (App.TargetLanguageDescription == CodeLanguage.VBCode)
 		{
 			// The wildcard also matches the .vbdproj and .csdproj variants, whose extensions are
 			// swapped below.
@@ -570,8 +570,8 @@ internal static class ProjectFolderConversion
 		for (int projectIndex = 0; projectIndex < projectFiles.Length; projectIndex++)
 		{
 			string projectFileName = System.IO.Path.GetFileName(projectFiles[projectIndex]);
-			projectFileName = StringFunctions.GetReplacedWord(projectFileName, App._g39, App._g41, false, false, false);
-			if (App._g36 == CodeLanguage.VBCode)
+			projectFileName = StringFunctions.GetReplacedWord(projectFileName, App.VBNETProjectExtension, App.CSharpProjectExtension, false, false, false);
+			if (App.TargetLanguageDescription == CodeLanguage.VBCode)
 			{
 				projectFileName = StringFunctions.GetReplacedWord(projectFileName, ".vbdproj", ".csdproj", false, false, false);
 			}
@@ -581,9 +581,9 @@ internal static class ProjectFolderConversion
 			}
 			string targetProjectFile = targetFolder + System.IO.Path.DirectorySeparatorChar + projectFileName;
 
-			_g2103._g2126(sourceFolder, projectFiles[projectIndex], targetFolder, targetProjectFile, true, false, out int filesConverted, out string projectResult, AppUI._g1069, new List<string>(), new List<string>(), out int otherCount);
+			ProjectConvertor.ConvertProject(sourceFolder, projectFiles[projectIndex], targetFolder, targetProjectFile, true, false, out int filesConverted, out string projectResult, AppUI.EnvIsBatchConversion, new List<string>(), new List<string>(), out int otherCount);
 
-			if (App._g18)
+			if (App.CancelRequested)
 			{
 				return;
 			}
@@ -595,7 +595,7 @@ internal static class ProjectFolderConversion
 		{
 			string subTargetFolder = subFolders[folderIndex].Replace(sourceRoot, targetRoot);
 			ConvertSolutionsAndProjects(subFolders[folderIndex], subTargetFolder, sourceRoot, targetRoot, ref convertedCount);
-			if (App._g18)
+			if (App.CancelRequested)
 			{
 				return;
 			}

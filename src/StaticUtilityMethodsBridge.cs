@@ -42,21 +42,21 @@ internal static class StaticUtilityMethodsBridge
 			{
 				// On a read failure the user is told to handle the file by hand, and the loop
 				// moves on. Nothing is written for that file.
-				FileFunctions.ReadFileWithEncoding(filesToConvert[i], out fileContent, out fileEncoding);
+				FileUtility.ReadTextFile(filesToConvert[i], out fileContent, out fileEncoding);
 			}
 			catch (System.Exception)
 			{
 				AppUI.DisplayToMessageBoxOrConsole("The file " + filesToConvert[i] + " could not be accessed. You'll have to copy and modify this file manually.");
 				continue;
 			}
-			string ignoreType = IgnoredFileTypes.GetIgnoreTypeForFileName(fileName);
+			string ignoreType = ASPcode.LookForAspType(fileName);
 			if (ignoreType.Length > 0)
 			{
-				IgnoredFileTypes.PrepareIgnoredFileContent(ref fileContent);
+				ASPcode.ProtectExtensionTargetedPhraseInPage(ref fileContent);
 				// Ignored file types are only rewritten when embedded-code conversion is on and
 				// code in the source language is found. If that embedded conversion fails, the
 				// file is skipped entirely and no output is written.
-				if (ConversionOptions.ConvertEmbeddedCode && ((App.SourceLanguage == SupportedLanguage.VB && IgnoredFileTypes.ContainsVBCode(fileContent) && !SolutionConverter.TryConvertEmbeddedCode(ref fileContent, false)) || (App.SourceLanguage == SupportedLanguage.CSharpCode && IgnoredFileTypes.ContainsCSharpCode(fileContent) && !SolutionConverter.TryConvertEmbeddedCode(ref fileContent, false))))
+				if (ConverterOptions.ConvertAspNet && ((App.SourceLanguage == CodeLanguage.VBCode && ASPcode.ContainsJSPVBCode(fileContent) && !StatementConverter.ConvertPageDirective(ref fileContent, false)) || (App.SourceLanguage == CodeLanguage.CSharpCode && ASPcode.ContainsJSPCSharpCode(fileContent) && !StatementConverter.ConvertPageDirective(ref fileContent, false))))
 				{
 					continue;
 				}
@@ -65,35 +65,35 @@ internal static class StaticUtilityMethodsBridge
 			{
 				// WEB.CONFIG is tested before the general .CONFIG case, because a web.config name
 				// would also match ".CONFIG".
-				if (MiscFunctions.MatchesPattern(fileName, "WEB.CONFIG", true, false))
+				if (StringFunctions.EndsWithWord(fileName, "WEB.CONFIG", true, false))
 				{
-					WebConfigConverter.ConvertWebConfigContents(ref fileContent);
+					ProjectConvertor.ConvertWebConfig(ref fileContent);
 				}
-				else if (MiscFunctions.MatchesPattern(fileName, ".CONFIG", true, false))
+				else if (StringFunctions.EndsWithWord(fileName, ".CONFIG", true, false))
 				{
 					ConvertFileConfigContents(ref fileContent);
 				}
-				else if (MiscFunctions.MatchesPattern(fileName, ".WEBINFO", true, false))
+				else if (StringFunctions.EndsWithWord(fileName, ".WEBINFO", true, false))
 				{
 					StaticUtilityMethodsBridge.ConvertWebinfo(ref fileContent, out serverNameForNewFile, ref newFilePath, PathToConvertEnd, PathToConvertStart);
 				}
-				else if (MiscFunctions.MatchesPattern(fileName, ".XAML", true, false))
+				else if (StringFunctions.EndsWithWord(fileName, ".XAML", true, false))
 				{
-					if (ProjectSettings.UsesNonVisualUXFrameworkOrSilverlight)
+					if (ProjectFileUtilities.IsWpfProject)
 					{
-						WebConfigConverter.ConvertXaml(ref fileContent, ref fileName, ref newFilePath);
+						ProjectConvertor.ConvertXaml(ref fileContent, ref fileName, ref newFilePath);
 					}
 				}
-				else if (MiscFunctions.MatchesPattern(fileName, ".USER", true, false))
+				else if (StringFunctions.EndsWithWord(fileName, ".USER", true, false))
 				{
-					if (App.SourceLanguage == SupportedLanguage.VB)
+					if (App.SourceLanguage == CodeLanguage.VBCode)
 					{
 						fileContent = fileContent.Replace("<VisualBasic", "<CSHARP");
 						fileContent = fileContent.Replace("<EVisualBasic", "<ECSHARP");
 						fileContent = fileContent.Replace("</VisualBasic", "</CSHARP");
 						fileContent = fileContent.Replace("</EVisualBasic", "</ECSHARP");
 					}
-					else if (App.SourceLanguage == SupportedLanguage.CSharpCode)
+					else if (App.SourceLanguage == CodeLanguage.CSharpCode)
 					{
 						fileContent = fileContent.Replace("<CSHARP", "<VisualBasic");
 						fileContent = fileContent.Replace("<ECSHARP", "<EVisualBasic");
@@ -103,27 +103,27 @@ internal static class StaticUtilityMethodsBridge
 					// .user files are renamed as well as edited: first the source extension is
 					// swapped for the output extension, then the .vbdproj./.csdproj. part of the
 					// name.
-					MiscFunctions.ReplaceIgnoringCase(ref newFilePath, App.SourceExtension, App.OutputExtension, false, false, false);
-					if (App.SourceLanguage == SupportedLanguage.VB)
+					StringFunctions.ReplaceWordAnywhere(ref newFilePath, App.VBNETFileExtension, App.CSharpFileExtension, false, false, false);
+					if (App.SourceLanguage == CodeLanguage.VBCode)
 					{
-						MiscFunctions.ReplaceIgnoringCase(ref newFilePath, ".vbdproj.", ".csdproj.", false, false, false);
+						StringFunctions.ReplaceWordAnywhere(ref newFilePath, ".vbdproj.", ".csdproj.", false, false, false);
 					}
 					else
 					{
-						MiscFunctions.ReplaceIgnoringCase(ref newFilePath, ".csdproj.", ".vbdproj.", false, false, false);
+						StringFunctions.ReplaceWordAnywhere(ref newFilePath, ".csdproj.", ".vbdproj.", false, false, false);
 					}
 				}
-				else if (MiscFunctions.MatchesPattern(fileName, ".RESX", true, false))
+				else if (StringFunctions.EndsWithWord(fileName, ".RESX", true, false))
 				{
-					fileContent = fileContent.Replace(App.LanguageExtension, App.NetLanguageExtension);
-					fileContent = fileContent.Replace(App.LanguageExtension.ToUpper(), App.NetLanguageExtension.ToUpper());
+					fileContent = fileContent.Replace(App.VBNETFileExtension, App.CSharpFileExtension);
+					fileContent = fileContent.Replace(App.VBNETFileExtension.ToUpper(), App.CSharpFileExtension.ToUpper());
 				}
 			}
 			// Occurrences of the end path are turned back into the start path, once with
 			// backslashes and once with forward slashes, so paths written in either style are
 			// caught.
-			MiscFunctions.ReplaceIgnoringCase(ref fileContent, PathToConvertEnd, PathToConvertStart, true, false, false);
-			MiscFunctions.ReplaceIgnoringCase(ref fileContent, PathToConvertEnd.Replace("\\", "/"), PathToConvertStart.Replace("\\", "/"), true, false, false);
+			StringFunctions.ReplaceWordAnywhere(ref fileContent, PathToConvertEnd, PathToConvertStart, true, false, false);
+			StringFunctions.ReplaceWordAnywhere(ref fileContent, PathToConvertEnd.Replace("\\", "/"), PathToConvertStart.Replace("\\", "/"), true, false, false);
 			try
 			{
 				// The existing target is reset to Normal attributes before writing, so that a
@@ -132,7 +132,7 @@ internal static class StaticUtilityMethodsBridge
 				{
 					System.IO.File.SetAttributes(newFilePath, System.IO.FileAttributes.Normal);
 				}
-				FileFunctions.WriteToFile(newFilePath, fileContent, fileEncoding);
+				FileUtility.WriteTextFile(newFilePath, fileContent, fileEncoding);
 			}
 			catch (System.Exception)
 			{
@@ -149,11 +149,11 @@ internal static class StaticUtilityMethodsBridge
 	internal static void ConvertWebinfo(ref string convertedFileContent, out string serverNameForNewFile, ref string newFilePath, string PathToConvertEnd, string PathToConvertStart)
 	{
 		serverNameForNewFile = "";
-		convertedFileContent = convertedFileContent.Replace(App.SourceExtension, App.OutputExtension);
+		convertedFileContent = convertedFileContent.Replace(App.VBNETFileExtension, App.CSharpFileExtension);
 		// The upper-case extension is also replaced with OutputExtension as given, not
 		// upper-cased, so the original casing is not kept.
-		convertedFileContent = convertedFileContent.Replace(App.SourceExtension.ToUpper(), App.OutputExtension);
-		if (App.SourceLanguage == SupportedLanguage.VB)
+		convertedFileContent = convertedFileContent.Replace(App.VBNETFileExtension.ToUpper(), App.CSharpFileExtension);
+		if (App.SourceLanguage == CodeLanguage.VBCode)
 		{
 			convertedFileContent = convertedFileContent.Replace(".vbdproj", ".csdproj");
 		}
@@ -161,16 +161,16 @@ internal static class StaticUtilityMethodsBridge
 		{
 			convertedFileContent = convertedFileContent.Replace(".csdproj", ".vbdproj");
 		}
-		MiscFunctions.ReplaceIgnoringCase(ref newFilePath, App.SourceExtension, App.OutputExtension, false, false, false);
-		if (App.SourceLanguage == SupportedLanguage.VB)
+		StringFunctions.ReplaceWordAnywhere(ref newFilePath, App.VBNETFileExtension, App.CSharpFileExtension, false, false, false);
+		if (App.SourceLanguage == CodeLanguage.VBCode)
 		{
-			MiscFunctions.ReplaceIgnoringCase(ref newFilePath, ".vbdproj.", ".csdproj.", false, false, false);
+			StringFunctions.ReplaceWordAnywhere(ref newFilePath, ".vbdproj.", ".csdproj.", false, false, false);
 		}
 		else
 		{
-			MiscFunctions.ReplaceIgnoringCase(ref newFilePath, ".csdproj.", ".vbdproj.", false, false, false);
+			StringFunctions.ReplaceWordAnywhere(ref newFilePath, ".csdproj.", ".vbdproj.", false, false, false);
 		}
-		int urlPathIndex = MiscFunctions.IndexOfIgnoreCase(convertedFileContent, "URLPath = ", 0, false, false, false);
+		int urlPathIndex = StringFunctions.IndexOfInCode(convertedFileContent, "URLPath = ", 0, false, false, false);
 		// The test is "> 0" rather than "> -1", so a "URLPath = " that sits at the very start of
 		// the content is ignored.
 		if (urlPathIndex > 0)
@@ -203,7 +203,7 @@ internal static class StaticUtilityMethodsBridge
 	/// </summary>
 	internal static void UniversalSubConvertSolutionContents(ref string solutionContent)
 	{
-		if (App.SourceLanguage == SupportedLanguage.CSharpCode && App.TargetLanguage == SupportedLanguage.VB)
+		if (App.SourceLanguage == CodeLanguage.CSharpCode && App.TargetLanguage == CodeLanguage.VBCode)
 		{
 			solutionContent = solutionContent.Replace("{FAE04EC0-301F-11D3-BF4B-00C04F79EFBC}", "{F184B08F-C81C-45F6-A57F-5ABD9991F28F}");
 			solutionContent = solutionContent.Replace("{FAE04EC0-301F-11D3-BF4B-00C04F79EFBC}".ToLower(), "{F184B08F-C81C-45F6-A57F-5ABD9991F28F}");
@@ -218,7 +218,7 @@ internal static class StaticUtilityMethodsBridge
 			solutionContent = solutionContent.Replace("{4D628B5B-2FBC-4AA6-8C16-197242AEB884}", "{68B1623D-7FB9-47D8-8664-7ECEA3297D4F}");
 			solutionContent = solutionContent.Replace("{4D628B5B-2FBC-4AA6-8C16-197242AEB884}".ToLower(), "{68B1623D-7FB9-47D8-8664-7ECEA3297D4F}");
 		}
-		else if (App.SourceLanguage == SupportedLanguage.VB && App.TargetLanguage == SupportedLanguage.CSharpCode)
+		else if (App.SourceLanguage == CodeLanguage.VBCode && App.TargetLanguage == CodeLanguage.CSharpCode)
 		{
 			solutionContent = solutionContent.Replace("{F184B08F-C81C-45F6-A57F-5ABD9991F28F}", "{FAE04EC0-301F-11D3-BF4B-00C04F79EFBC}");
 			solutionContent = solutionContent.Replace("{F184B08F-C81C-45F6-A57F-5ABD9991F28F}".ToLower(), "{FAE04EC0-301F-11D3-BF4B-00C04F79EFBC}");
@@ -236,7 +236,7 @@ internal static class StaticUtilityMethodsBridge
 	internal static void ConvertFileConfigContents(ref string convertedFileContent)
 	{
 		string replaceCSharp, replaceDotNet;
-		if (App.SourceLanguage == SupportedLanguage.VB)
+		if (App.SourceLanguage == CodeLanguage.VBCode)
 		{
 			replaceCSharp = "vb";
 			replaceDotNet = "c#";
@@ -248,14 +248,14 @@ internal static class StaticUtilityMethodsBridge
 		}
 		// Spaces around "=" are collapsed first so that the language swaps below only have to
 		// match the compact "defaultLanguage=" form, quoted or bare.
-		MiscFunctions.ReplaceKeywordIgnoringCase(ref convertedFileContent, "defaultLanguage =", "defaultLanguage=", true, false, false);
-		MiscFunctions.ReplaceKeywordIgnoringCase(ref convertedFileContent, "defaultLanguage= ", "defaultLanguage=", true, false, false);
-		MiscFunctions.ReplaceKeywordIgnoringCase(ref convertedFileContent, "defaultLanguage=\"" + replaceCSharp + "\"", "defaultLanguage=\"" + replaceDotNet + "\"", true, false, false);
-		MiscFunctions.ReplaceKeywordIgnoringCase(ref convertedFileContent, "defaultLanguage=" + replaceCSharp, "defaultLanguage=" + replaceDotNet, true, false, false);
+		StringFunctions.ReplaceWordAnywhere(ref convertedFileContent, "defaultLanguage =", "defaultLanguage=", true, false, false);
+		StringFunctions.ReplaceWordAnywhere(ref convertedFileContent, "defaultLanguage= ", "defaultLanguage=", true, false, false);
+		StringFunctions.ReplaceWordAnywhere(ref convertedFileContent, "defaultLanguage=\"" + replaceCSharp + "\"", "defaultLanguage=\"" + replaceDotNet + "\"", true, false, false);
+		StringFunctions.ReplaceWordAnywhere(ref convertedFileContent, "defaultLanguage=" + replaceCSharp, "defaultLanguage=" + replaceDotNet, true, false, false);
 		// If the target provider is already present, the method returns early. This skips the
 		// provider swap and also the language= and extension= rewrites that follow, so the file
 		// keeps its other source-language markers.
-		if (App.SourceLanguage == SupportedLanguage.VB)
+		if (App.SourceLanguage == CodeLanguage.VBCode)
 		{
 			if (StringFunctions.IndexOf(convertedFileContent, "CSharpCodeProvider") > -1)
 			{
@@ -264,8 +264,8 @@ internal static class StaticUtilityMethodsBridge
 			// The qualified name is replaced before the short name. In the other order the
 			// short-name pass would rewrite the tail of the qualified name and leave the namespace
 			// prefix behind.
-			MiscFunctions.ReplaceKeywordIgnoringCase(ref convertedFileContent, "VisualBasic.VBCodeProvider", "CSharp.CSharpCodeProvider", true, false, false);
-			MiscFunctions.ReplaceKeywordIgnoringCase(ref convertedFileContent, "VBCodeProvider", "CSharpCodeProvider", true, false, false);
+			StringFunctions.ReplaceWordAnywhere(ref convertedFileContent, "VisualBasic.VBCodeProvider", "CSharp.CSharpCodeProvider", true, false, false);
+			StringFunctions.ReplaceWordAnywhere(ref convertedFileContent, "VBCodeProvider", "CSharpCodeProvider", true, false, false);
 		}
 		else
 		{
@@ -273,29 +273,29 @@ internal static class StaticUtilityMethodsBridge
 			{
 				return;
 			}
-			MiscFunctions.ReplaceKeywordIgnoringCase(ref convertedFileContent, "CSharp.CSharpCodeProvider", "VisualBasic.VBCodeProvider", true, false, false);
-			MiscFunctions.ReplaceKeywordIgnoringCase(ref convertedFileContent, "CSharpCodeProvider", "VBCodeProvider", true, false, false);
+			StringFunctions.ReplaceWordAnywhere(ref convertedFileContent, "CSharp.CSharpCodeProvider", "VisualBasic.VBCodeProvider", true, false, false);
+			StringFunctions.ReplaceWordAnywhere(ref convertedFileContent, "CSharpCodeProvider", "VBCodeProvider", true, false, false);
 		}
 		// The bare single-language swap runs before the semicolon list swap. A list that begins
 		// with the source marker (for example "c#;cs;csharp") is therefore partly rewritten first,
 		// and the full-list patterns only match what is left unchanged.
-		MiscFunctions.ReplaceKeywordIgnoringCase(ref convertedFileContent, "language =", "language=", true, false, false);
-		MiscFunctions.ReplaceKeywordIgnoringCase(ref convertedFileContent, "language= ", "language=", true, false, false);
-		MiscFunctions.ReplaceKeywordIgnoringCase(ref convertedFileContent, "language=\"" + replaceCSharp + "\"", "language=\"" + replaceDotNet + "\"", true, false, false);
-		MiscFunctions.ReplaceKeywordIgnoringCase(ref convertedFileContent, "language=" + replaceCSharp, "language=" + replaceDotNet, true, false, false);
-		if (App.SourceLanguage == SupportedLanguage.CSharpCode)
+		StringFunctions.ReplaceWordAnywhere(ref convertedFileContent, "language =", "language=", true, false, false);
+		StringFunctions.ReplaceWordAnywhere(ref convertedFileContent, "language= ", "language=", true, false, false);
+		StringFunctions.ReplaceWordAnywhere(ref convertedFileContent, "language=\"" + replaceCSharp + "\"", "language=\"" + replaceDotNet + "\"", true, false, false);
+		StringFunctions.ReplaceWordAnywhere(ref convertedFileContent, "language=" + replaceCSharp, "language=" + replaceDotNet, true, false, false);
+		if (App.SourceLanguage == CodeLanguage.CSharpCode)
 		{
-			MiscFunctions.ReplaceKeywordIgnoringCase(ref convertedFileContent, "language=\"c#;cs;csharp\"", "language=\"vb;vbs;visualbasic;vbscript\"", true, false, false);
-			MiscFunctions.ReplaceKeywordIgnoringCase(ref convertedFileContent, "language=c#;cs;csharp", "language=vb;vbs;visualbasic;vbscript", true, false, false);
+			StringFunctions.ReplaceWordAnywhere(ref convertedFileContent, "language=\"c#;cs;csharp\"", "language=\"vb;vbs;visualbasic;vbscript\"", true, false, false);
+			StringFunctions.ReplaceWordAnywhere(ref convertedFileContent, "language=c#;cs;csharp", "language=vb;vbs;visualbasic;vbscript", true, false, false);
 		}
 		else
 		{
-			MiscFunctions.ReplaceKeywordIgnoringCase(ref convertedFileContent, "language=\"vb;vbs;visualbasic;vbscript\"", "language=\"c#;cs;csharp\"", true, false, false);
-			MiscFunctions.ReplaceKeywordIgnoringCase(ref convertedFileContent, "language=vb;vbs;visualbasic;vbscript", "language=c#;cs;csharp", true, false, false);
+			StringFunctions.ReplaceWordAnywhere(ref convertedFileContent, "language=\"vb;vbs;visualbasic;vbscript\"", "language=\"c#;cs;csharp\"", true, false, false);
+			StringFunctions.ReplaceWordAnywhere(ref convertedFileContent, "language=vb;vbs;visualbasic;vbscript", "language=c#;cs;csharp", true, false, false);
 		}
-		MiscFunctions.ReplaceKeywordIgnoringCase(ref convertedFileContent, "extension =", "extension=", true, false, false);
-		MiscFunctions.ReplaceKeywordIgnoringCase(ref convertedFileContent, "extension= ", "extension=", true, false, false);
-		MiscFunctions.ReplaceKeywordIgnoringCase(ref convertedFileContent, "extension=\"" + App.LanguageExtension + "\"", "extension=\"" + App.NetLanguageExtension + "\"", true, false, false);
-		MiscFunctions.ReplaceKeywordIgnoringCase(ref convertedFileContent, "extension=" + App.LanguageExtension, "extension=" + App.NetLanguageExtension, true, false, false);
+		StringFunctions.ReplaceWordAnywhere(ref convertedFileContent, "extension =", "extension=", true, false, false);
+		StringFunctions.ReplaceWordAnywhere(ref convertedFileContent, "extension= ", "extension=", true, false, false);
+		StringFunctions.ReplaceWordAnywhere(ref convertedFileContent, "extension=\"" + App.VBNETFileExtension + "\"", "extension=\"" + App.CSharpFileExtension + "\"", true, false, false);
+		StringFunctions.ReplaceWordAnywhere(ref convertedFileContent, "extension=" + App.VBNETFileExtension, "extension=" + App.CSharpFileExtension, true, false, false);
 	}
 }

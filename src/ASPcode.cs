@@ -116,7 +116,7 @@ internal static class ASPcode
 					int idxJSP = -1;
 					while ((idxJSP = StringFunctions.IndexOfInCode(line, "<%", idxJSP + 1, true, true, false)) > -1)
 					{
-						char x = Common.CharAt(line, idxJSP + 2);
+						char x = CharAt(line, idxJSP + 2);
 						// Directives, expressions, bindings and comments (-, #, @, =, :, $) are
 						// not code blocks and stay inline.
 						if (x != '-' && x != '#' && x != '@' && x != '=' && x != ':' && x != '$')
@@ -184,15 +184,15 @@ internal static class ASPcode
 		{
 			// advance to any "="
 			int start2 = start1 + myIdentifier.Length;
-			if (start2 < oneLine.Length && Common.CharAt(oneLine, start2) == '=')
+			if (start2 < oneLine.Length && CharAt(oneLine, start2) == '=')
 			{
 				int start3 = oneLine.IndexOf('=', start2);
 
-				if (start3 + 1 < oneLine.Length && Common.CharAt(oneLine, start3 + 1) == '"')
+				if (start3 + 1 < oneLine.Length && CharAt(oneLine, start3 + 1) == '"')
 				{
 					// advance to open quote
 					int start4 = oneLine.IndexOf('"', start3 + 1);
-					string retainEndToPreserveCaseSensitivity = Common.FromEnd(oneLine.Substring(start4));
+					string retainEndToPreserveCaseSensitivity = StringFunctions.GetLeadingLiteral(oneLine.Substring(start4));
 					// A length of more than two means there is at least one character between the
 					// quotes.
 					if (retainEndToPreserveCaseSensitivity.Length > 2) // has a closing quote
@@ -212,7 +212,7 @@ internal static class ASPcode
 						bool hasSemicolonSoStripSemicolonAndInsertUsing;
 						bool hasPeriodSoPlaceInQuotes;
 						string stripSemicolon;
-						StringUtil.StripMultipleUsings(ref retainEndToPreserveCaseSensitivity, false, out hasSemicolonSoStripSemicolonAndInsertUsing, out hasPeriodSoPlaceInQuotes, out stripSemicolon);
+						StripMultipleUsings(ref retainEndToPreserveCaseSensitivity, false, out hasSemicolonSoStripSemicolonAndInsertUsing, out hasPeriodSoPlaceInQuotes, out stripSemicolon);
 						if (hasSemicolonSoStripSemicolonAndInsertUsing)
 						{
 							int endTagCnt = start4 + taken.Length;
@@ -323,11 +323,11 @@ internal static class ASPcode
 						bool jspMultiLine = false;
 						if (idx + 1 < nextLines.Count)
 						{
-							int nextIdx = ListUtil.SkipEmptyElements(nextLines, idx + 1);
+							int nextIdx = SkipEmptyElements(nextLines, idx + 1);
 							if (nextIdx > -1)
 							{
 								string z = nextLines[nextIdx];
-								char x = Common.CharAt(z, 0);
+								char x = CharAt(z, 0);
 								if (x == '-' || x == '#' || x == '@' || x == '=' || x == ':' || x == '$')
 								{
 									oneLine += z.Trim();
@@ -650,7 +650,7 @@ internal static class ASPcode
 			{
 				return true;
 			}
-			if (WordList.EndsInWords(content, 0, false, t, false))
+			if (StringFunctions.EndsWithWord(content, t, false, false))
 			{
 				return true;
 			}
@@ -671,6 +671,54 @@ internal static class ASPcode
 		"UI.Control",
 		"UI.UserControl"
 	};
+
+	#endregion
+
+	#region Small helpers
+
+	/// <summary>
+	/// The character at index, or '\0' when index lies outside the text.
+	/// </summary>
+	private static char CharAt(string text, int index)
+	{
+		if (index < 0 || index >= text.Length)
+		{
+			return '\0';
+		}
+		return text[index];
+	}
+
+	/// <summary>
+	/// The index of the first line at or after start that is not blank, or -1 when there is none.
+	/// </summary>
+	private static int SkipEmptyElements(List<string> lines, int start)
+	{
+		for (int index = start; index < lines.Count; index++)
+		{
+			if (lines[index].Trim().Length > 0)
+			{
+				return index;
+			}
+		}
+		return -1;
+	}
+
+	/// <summary>
+	/// Takes an imported namespace as the line conversion left it, such as "using System.Data;",
+	/// and gives the bare name: a trailing semicolon and, unless keepUsing is set, a leading
+	/// "using" are stripped.
+	/// </summary>
+	private static void StripMultipleUsings(ref string text, bool keepUsing, out bool hasSemicolon, out bool hasPeriod, out string stripped)
+	{
+		stripped = text.Trim();
+		hasSemicolon = stripped.EndsWith(";");
+		stripped = stripped.TrimEnd(';').Trim();
+		if (!keepUsing && StringFunctions.StartsWithWord(stripped, "using"))
+		{
+			stripped = stripped.Substring("using".Length).Trim();
+		}
+		hasPeriod = stripped.IndexOf('.') > -1;
+	}
 
 	#endregion
 

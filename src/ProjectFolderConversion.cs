@@ -398,7 +398,7 @@ internal static class ProjectFolderConversion
 											if (idQuoteEnd > -1)
 											{
 												string controlId = pageText.Substring(idQuoteStart + 1, idQuoteEnd - idQuoteStart - 1).Trim();
-												_g2427._g2456(controlId, inheritedClass, controlFullType);
+												GlobalVars.AddPrivateMember(controlId, inheritedClass, controlFullType);
 											}
 										}
 									}

@@ -17,7 +17,7 @@ internal static class ConversionCommands
 		{
 			if (File.Exists(path))
 			{
-				System.Diagnostics.Process.Start(path);
+				CompanyLinks.OpenUrl(path);
 			}
 			else
 			{

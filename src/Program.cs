@@ -408,7 +408,7 @@ internal static class FileUtility
 			System.Diagnostics.Process process = new System.Diagnostics.Process();
 			process.StartInfo = info;
 
-			process.Start();
+			CompanyLinks.OpenUrl(info.FileName);
 		}
 		else
 		{
@@ -427,7 +427,7 @@ internal static class FileUtility
 				System.Diagnostics.Process process = new System.Diagnostics.Process();
 				process.StartInfo = info;
 
-				process.Start();
+				CompanyLinks.OpenUrl(info.FileName);
 			}
 			else
 			{

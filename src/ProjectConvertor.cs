@@ -1149,7 +1149,7 @@ e.ProgressPercentage);
                     // not, they go before the first "#REGION". If neither is found, they are
                     // appended at the end of the file.
                     if (RootNamespace.Length > 0) {
-                        insertPos = StringFunctions.IndexOfUnqualifiedWord(codeText, "namespace " + RootNamespace, 0, false, true, false);
+                        insertPos = StringFunctions.IndexOfInCode(codeText, "namespace " + RootNamespace, 0, false, true, false);
                     }
                     if (insertPos == -1) {
                         insertPos = StringFunctions.IndexOfInCode(codeText, "#REGION", 0);

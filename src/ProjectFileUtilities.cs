@@ -663,7 +663,7 @@ internal static class ProjectFileUtilities
 		}
 		finally
 		{
-			FrameworkTypeInfo.AssemblyTypes.Release(false);
+			FrameworkTypeInfo.ProjectTypes.Release(false);
 		}
 	} // ResolveReferences
 	/// <summary>
@@ -680,7 +680,7 @@ internal static class ProjectFileUtilities
 		string includeStringForRefName = FrameworkTypeInfo.GetShortAssemblyName(referenceSubString);
 		// TryGetFrameworkName may rewrite the name through ref. The canonical form is what gets
 		// stored in knownReferences.
-		if (FrameworkTypeInfo.AssemblyTypes.TryGetFrameworkName(ref includeStringForRefName))
+		if (FrameworkTypeInfo.ProjectTypes.TryGetFrameworkName(ref includeStringForRefName))
 		{
 			if (!knownReferences.Contains(includeStringForRefName))
 				knownReferences.Add(includeStringForRefName);
@@ -901,7 +901,7 @@ internal static class ProjectFileUtilities
 							int endIndex = Extensions.IndexOfOrdinal(referenceSubString, "\"", startIndex + 1);
 							string includeString = referenceSubString.Substring(startIndex + 1, endIndex - startIndex - 1);
 							string includeStringForRefName = FrameworkTypeInfo.GetShortAssemblyName(includeString);
-							if (FrameworkTypeInfo.AssemblyTypes.TryGetFrameworkName(ref includeStringForRefName))
+							if (FrameworkTypeInfo.ProjectTypes.TryGetFrameworkName(ref includeStringForRefName))
 							{
 								if (!knownReferences.Contains(includeStringForRefName))
 									knownReferences.Add(includeStringForRefName);
@@ -1082,7 +1082,7 @@ internal static class ProjectFileUtilities
 		}
 		finally
 		{
-			FrameworkTypeInfo.AssemblyTypes.Release(false);
+			FrameworkTypeInfo.ProjectTypes.Release(false);
 		}
 	} // ResolveLegacyReferences
 

@@ -264,13 +264,13 @@ internal static class ProjectFolderConversion
 					// Strips the first and last characters, the quotes around the value.
 					assemblyName = assemblyName.Substring(1, assemblyName.Length - 2);
 					string assemblyFile = FrameworkTypeInfo.GetShortAssemblyName(assemblyName);
-					if (FrameworkTypeInfo.AssemblyTypes.TryGetFrameworkName(ref assemblyFile))
+					if (FrameworkTypeInfo.ProjectTypes.TryGetFrameworkName(ref assemblyFile))
 					{
 						ProjectFileUtilities.AddKnownReference(assemblyFile);
 					}
 					else if (FrameworkTypeInfo.IsFullAssemblyName(assemblyName))
 					{
-						FrameworkTypeInfo.ProjectTypes.LoadTypes(assemblyName, false);
+						FrameworkTypeInfo.AssemblyTypes.LoadTypes(assemblyName, false);
 					}
 				}
 			}
@@ -295,7 +295,7 @@ internal static class ProjectFolderConversion
 				string[] assemblyFiles = System.IO.Directory.GetFiles(binFolder, "*.dll");
 				for (int index = 0; index < assemblyFiles.Length; index++)
 				{
-					FrameworkTypeInfo.ProjectTypes.LoadTypes(assemblyFiles[index], false);
+					FrameworkTypeInfo.AssemblyTypes.LoadTypes(assemblyFiles[index], false);
 				}
 			}
 		}

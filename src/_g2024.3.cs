@@ -155,7 +155,7 @@ internal static partial class _g2024
 
                                             if (usedBeforeDefine)
                                             {
-                                                StatusList.Contains(ConversionNote.TestForThisDefineOccursBeforeTheDefine);
+                                                StatusList.AddAStatusMessage(ConversionNote.TestForThisDefineOccursBeforeTheDefine);
                                             }
                                             else
                                             {
@@ -601,7 +601,7 @@ internal static partial class _g2024
 
         App._g17 = true;
         FrameworkTypeInfo.DetectWpfReference(code);
-        FrameworkTypeInfo.CloneMethodNames._g142(code);
+        FrameworkTypeInfo.ProjectTypes._g142(code);
         try
         {
             

@@ -157,10 +157,10 @@ internal static class SnippetConverter
 
 			// The folder converter reads its folders from the form, so they must be set before
 			// each call.
-			AppUI.MainForm.FolderSource = _sourceFolder;
+			AppUI.MainForm.ProjectSource = _sourceFolder;
 			AppUI.MainForm.TargetFolder = _targetFolder;
 
-			ConversionCommands.ConvertFolder(ref _sourceFolder, ref _targetFolder);
+			ConversionCommands.ConvertProject(filters, exclusions, true);
 
 			// Cancel is checked only between projects, so the project in progress finishes first.
 			if (App.CancelRequested) // The cancel button was pressed

@@ -116,7 +116,7 @@ internal static class ASPcode
 					int idxJSP = -1;
 					while ((idxJSP = StringFunctions.IndexOfInCode(line, "<%", idxJSP + 1, true, true, false)) > -1)
 					{
-						char x = CharAt(line, idxJSP + 2);
+						char x = StringFunctions.CharAt(line, idxJSP + 2);
 						// Directives, expressions, bindings and comments (-, #, @, =, :, $) are
 						// not code blocks and stay inline.
 						if (x != '-' && x != '#' && x != '@' && x != '=' && x != ':' && x != '$')
@@ -179,16 +179,16 @@ internal static class ASPcode
 	internal static void ImportToCode(ref string oneLine)
 	{
 		const string myIdentifier = "Import namespace";
-		int start1 = StringFunctions.IndexOfUnqualifiedWord(oneLine, myIdentifier, 0, false, true, false);
+		int start1 = StringFunctions.IndexOfInCode(oneLine, myIdentifier, 0, false, true, false);
 		if (start1 > -1)
 		{
 			// advance to any "="
 			int start2 = start1 + myIdentifier.Length;
-			if (start2 < oneLine.Length && CharAt(oneLine, start2) == '=')
+			if (start2 < oneLine.Length && StringFunctions.CharAt(oneLine, start2) == '=')
 			{
 				int start3 = oneLine.IndexOf('=', start2);
 
-				if (start3 + 1 < oneLine.Length && CharAt(oneLine, start3 + 1) == '"')
+				if (start3 + 1 < oneLine.Length && StringFunctions.CharAt(oneLine, start3 + 1) == '"')
 				{
 					// advance to open quote
 					int start4 = oneLine.IndexOf('"', start3 + 1);
@@ -259,7 +259,7 @@ internal static class ASPcode
 			multiLineCapture = true;
 
 			// handle embedded multi-line embedded script segment
-			if (StringFunctions.StartsWithWord(oneLine.TrimStart(new char[] {}), "<script ", false, false) && StringFunctions.IndexOfInCode(oneLine.Trim(), "runat=", 0, true, false, false) > -1)
+			if (StringFunctions.StartsWithWord(oneLine.TrimStart(new char[] {}), "<script ", false, false) && StringFunctions.IndexOfInCode(Extensions.Trim(oneLine), "runat=", 0, true, false, false) > -1)
 			{
 				jsp.InServerScript = true;
 				jspStartFound_StoredHere = false;
@@ -327,7 +327,7 @@ internal static class ASPcode
 							if (nextIdx > -1)
 							{
 								string z = nextLines[nextIdx];
-								char x = CharAt(z, 0);
+								char x = StringFunctions.CharAt(z, 0);
 								if (x == '-' || x == '#' || x == '@' || x == '=' || x == ':' || x == '$')
 								{
 									oneLine += z.Trim();
@@ -364,7 +364,7 @@ internal static class ASPcode
 
 		else if (jsp.InServerScript)
 		{
-			if (StringFunctions.StartsWithWord(oneLine.Trim(), "</script", false, false))
+			if (StringFunctions.StartsWithWord(Extensions.Trim(oneLine), "</script", false, false))
 			{
 				multiLineCapture = true;
 				jsp.InServerScript = false;
@@ -401,11 +401,11 @@ internal static class ASPcode
 			{
 				tmp = oneLine.Substring(z + "language".Length).ToUpper();
 			}
-			if (Extensions.StartsWithOrdinal(tmp.Trim(), "=\"VB\"") || Extensions.StartsWithOrdinal(tmp.Trim(), "=VB"))
+			if (Extensions.StartsWithOrdinal(Extensions.Trim(tmp), "=\"VB\"") || Extensions.StartsWithOrdinal(Extensions.Trim(tmp), "=VB"))
 			{
 				return true;
 			}
-			else if (Extensions.StartsWithOrdinal(tmp.Trim(), "=\"C#\"") || Extensions.StartsWithOrdinal(tmp.Trim(), "=C#"))
+			else if (Extensions.StartsWithOrdinal(Extensions.Trim(tmp), "=\"C#\"") || Extensions.StartsWithOrdinal(Extensions.Trim(tmp), "=C#"))
 			{
 				return false;
 			}
@@ -431,11 +431,11 @@ internal static class ASPcode
 			{
 				tmp = oneLine.Substring(z + "language".Length).ToUpper();
 			}
-			if (Extensions.StartsWithOrdinal(tmp.Trim(), "=\"C#\"") || Extensions.StartsWithOrdinal(tmp.Trim(), "=C#"))
+			if (Extensions.StartsWithOrdinal(Extensions.Trim(tmp), "=\"C#\"") || Extensions.StartsWithOrdinal(Extensions.Trim(tmp), "=C#"))
 			{
 				return true;
 			}
-			else if (Extensions.StartsWithOrdinal(tmp.Trim(), "=\"VB\"") || Extensions.StartsWithOrdinal(tmp.Trim(), "=VB"))
+			else if (Extensions.StartsWithOrdinal(Extensions.Trim(tmp), "=\"VB\"") || Extensions.StartsWithOrdinal(Extensions.Trim(tmp), "=VB"))
 			{
 				return false;
 			}
@@ -620,9 +620,9 @@ internal static class ASPcode
 			{
 				tmp = oneLine.Substring(z + "language".Length).ToUpper();
 			}
-			if (Extensions.StartsWithOrdinal(tmp.Trim(), "=\"VB\"") || Extensions.StartsWithOrdinal(tmp.Trim(), "=VB"))
+			if (Extensions.StartsWithOrdinal(Extensions.Trim(tmp), "=\"VB\"") || Extensions.StartsWithOrdinal(Extensions.Trim(tmp), "=VB"))
 			{
-				int vbStart = StringFunctions.IndexOf(oneLine, "VB", z);
+				int vbStart = StringFunctions.IndexOfInCode(oneLine, "VB", z);
 				if (vbStart > -1)
 				{
 					StringFunctions.ReplaceAt(ref oneLine, vbStart, 2, "C#");
@@ -675,18 +675,6 @@ internal static class ASPcode
 	#endregion
 
 	#region Small helpers
-
-	/// <summary>
-	/// The character at index, or '\0' when index lies outside the text.
-	/// </summary>
-	private static char CharAt(string text, int index)
-	{
-		if (index < 0 || index >= text.Length)
-		{
-			return '\0';
-		}
-		return text[index];
-	}
 
 	/// <summary>
 	/// The index of the first line at or after start that is not blank, or -1 when there is none.

@@ -1196,7 +1196,7 @@ e.ProgressPercentage);
     /// </summary>
     internal static void ConvertCodeFiles(List<string> projectItems, string outputPath,
         out int totalErrorsThatNeedManualConversionCount, List<string> outputRelativePaths, bool webProjConversion) {
-        App.IsConverting = true;
+        App.WorkingInProgressAlert = true;
         try {
             totalErrorsThatNeedManualConversionCount = 0;
             // The free-edition limit applies only to non-web conversions. When the limit is
@@ -1221,7 +1221,7 @@ e.ProgressPercentage);
             totalErrorsThatNeedManualConversionCount = argument.TotalErrorsThatNeedManualConversionCount;
         } finally {
             // Always cleared, even on exceptions, so the in-progress flag does not stay set.
-            App.IsConverting = false;
+            App.WorkingInProgressAlert = false;
             if (!AppUI.EnvIsBatchConversion) {
                 AppUI.MainForm.EndProgress();
             }

@@ -84,5 +84,9 @@ static class CodeSearch {
 			if (position == -1)
 				AppUI.DisplayMessageBox(ownerForm, "The term \"" + searchTerm + "\" was not found.");
 		}
+		// Mono's RichTextBox.Find returns the match without selecting it, so the match is selected
+		// here, as Find does on .NET.
+		if (position > -1)
+			codeTextBox.Select(position, searchTerm.Length);
 	}
 }

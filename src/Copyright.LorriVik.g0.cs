@@ -10,7 +10,7 @@ internal static class SyntaxHighlighter
 	{
 		// Redraw is frozen while hundreds of Select/SelectionColor calls run; the finally block
 		// always releases it, even if coloring throws.
-		LockWindowUpdate(box.Handle.ToInt32());
+		try { LockWindowUpdate(box.Handle.ToInt32()); } catch (System.TypeLoadException) { }
 		box.Clear();
 		// Appending the newline and reading Text back makes offsets match what the box stores,
 		// since the box may normalize line breaks; all selection offsets below index into this
@@ -164,7 +164,7 @@ internal static class SyntaxHighlighter
 		}
 		finally
 		{
-			LockWindowUpdate(0);
+			try { LockWindowUpdate(0); } catch (System.TypeLoadException) { }
 		}
 	}
 

@@ -369,6 +369,10 @@ internal class frmCompare : Form
                 AppUI.DisplayMessageBox(this, "The term \"" + term + "\" was not found.");
             }
         }
+        // Mono's RichTextBox.Find returns the match without selecting it, so the match is
+        // selected here, as Find does on .NET.
+        if (num > -1)
+            txtConverted.Select(num, term.Length);
         mnuTargetFindAgain.Enabled = convertedFindTerm.Length > 0;
     }
 
@@ -425,6 +429,10 @@ internal class frmCompare : Form
                 AppUI.DisplayMessageBox(this, "The term \"" + term + "\" was not found.");
             }
         }
+        // Mono's RichTextBox.Find returns the match without selecting it, so the match is
+        // selected here, as Find does on .NET.
+        if (num > -1)
+            txtOriginal.Select(num, term.Length);
         mnuSourceFindAgain.Enabled = originalFindTerm.Length > 0;
     }
 

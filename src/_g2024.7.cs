@@ -1,0 +1,210 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using LorriVik;
+
+// The private helpers _m26-_m29 of the main pass, written from their callers (and from the
+// older readable version of the same routines in General.cs).
+internal static partial class _g2024
+{
+	/// <summary>
+	/// Writes the entry point into the startup class: with My.MyApplication as the startup object
+	/// the class is run through its own Run(args), with a static instance and an Application
+	/// property; otherwise a plain Main runs the startup form.
+	/// </summary>
+	private static void _m26(StringBuilder output, string indent)
+	{
+		indent += SharedHelpers.Indent;
+		string inner = indent + SharedHelpers.Indent;
+		string startupClass = ProjectConvertor.StartupObject;
+
+		if (ProjectConvertor.MyApplicationIsStartupObject)
+		{
+			output.Append(StringFunctions.NewLine + StringFunctions.NewLine + indent + "private static " + startupClass + " MyApp;");
+			output.Append(StringFunctions.NewLine + indent + "internal static " + startupClass + " Application");
+			output.Append(StringFunctions.NewLine + indent + "{");
+			output.Append(StringFunctions.NewLine + inner + "get");
+			output.Append(StringFunctions.NewLine + inner + "{");
+			output.Append(StringFunctions.NewLine + inner + SharedHelpers.Indent + "return MyApp;");
+			output.Append(StringFunctions.NewLine + inner + "}");
+			output.Append(StringFunctions.NewLine + indent + "}");
+			output.Append(StringFunctions.NewLine);
+			output.Append(StringFunctions.NewLine + indent + "[STAThread]");
+			output.Append(StringFunctions.NewLine + indent + "static void Main(string[] args)");
+			output.Append(StringFunctions.NewLine + indent + "{");
+			output.Append(StringFunctions.NewLine + inner + "System.Windows.Forms.Application.SetCompatibleTextRenderingDefault(false);");
+			output.Append(StringFunctions.NewLine + inner + "MyApp = new " + startupClass + "();");
+			output.Append(StringFunctions.NewLine + inner + "MyApp.Run(args);");
+			output.Append(StringFunctions.NewLine + indent + "}");
+			output.Append(StringFunctions.NewLine);
+			return;
+		}
+
+		output.Append(StringFunctions.NewLine + StringFunctions.NewLine + indent + "[STAThread]");
+		output.Append(StringFunctions.NewLine + indent + "static void Main()");
+		output.Append(StringFunctions.NewLine + indent + "{");
+		output.Append(StringFunctions.NewLine + inner + "Application.SetCompatibleTextRenderingDefault(false);");
+		output.Append(StringFunctions.NewLine + inner + "Application.Run(new " + startupClass + "());");
+		output.Append(StringFunctions.NewLine + indent + "}");
+		output.Append(StringFunctions.NewLine);
+	}
+
+	/// <summary>
+	/// Strict Handles conversion of a WithEvents field: the field becomes a private backing field
+	/// "_" + name, and a property of the field's name detaches the handlers that the class's
+	/// Handles clauses wire to it from the old value and attaches them to the new one. A field
+	/// that no Handles clause names is left as it is, and converted stays false.
+	/// </summary>
+	private static void _m27(ref string line, string fieldName, StringBuilder output, string accessModifier, out bool converted)
+	{
+		converted = false;
+
+		List<_g2419> handlers;
+		GlobalVars.TakeHandlersForField(fieldName, out handlers);
+		if (handlers == null || handlers.Count == 0)
+		{
+			return;
+		}
+
+		string originalLine = line;
+		string indent = StringFunctions.GetLeadingWhitespace(line);
+		string single = SharedHelpers.Indent;
+		// One handler line can stand under an if without braces.
+		bool useBraces = handlers.Count > 1 || FormatOptions.IncludeBracesOnSingleStatementBlocks;
+
+		output.Append(StringFunctions.NewLine + indent + "[System.Runtime.CompilerServices.AccessedThroughProperty(\"" + fieldName + "\")]");
+
+		// A wider backing field is narrowed to private so outside code goes through the property;
+		// "protected internal" is replaced before its two words.
+		if (!StringFunctions.EqualsIgnoreCase(accessModifier, Keywords.Private))
+		{
+			StringFunctions.ReplaceWord(ref line, Keywords.Public, Keywords.Private, false, false, true);
+			StringFunctions.ReplaceWord(ref line, Keywords.Protected + " " + Keywords.Internal, Keywords.Private, false, false, true);
+			StringFunctions.ReplaceWord(ref line, Keywords.Protected, Keywords.Private, false, false, true);
+			StringFunctions.ReplaceWord(ref line, Keywords.Internal, Keywords.Private, false, false, true);
+		}
+
+		string backingField = "_" + fieldName;
+		StringFunctions.ReplaceWord(ref line, fieldName, backingField, false, false, true);
+		StringFunctions.ReplaceWord(ref line, Keywords.WithEvents + " ", "", false, false, true);
+		output.Append(StringFunctions.NewLine + line + ";");
+
+		// The property header is the original declaration cut at any initializer.
+		string propertyHeader;
+		int equalsIndex = originalLine.IndexOf('=');
+		if (equalsIndex > -1)
+		{
+			propertyHeader = originalLine.Substring(0, equalsIndex).TrimEnd();
+		}
+		else
+		{
+			propertyHeader = originalLine.TrimEnd(';');
+		}
+
+		output.Append(StringFunctions.NewLine + propertyHeader);
+		output.Append(StringFunctions.NewLine + indent + "{");
+		output.Append(StringFunctions.NewLine + indent + single + "[System.Diagnostics.DebuggerNonUserCode]");
+		output.Append(StringFunctions.NewLine + indent + single + Keywords.Get);
+		output.Append(StringFunctions.NewLine + indent + single + "{");
+		output.Append(StringFunctions.NewLine + indent + single + single + Keywords.Return + " " + backingField + ";");
+		output.Append(StringFunctions.NewLine + indent + single + "}");
+		output.Append(StringFunctions.NewLine + indent + single + "[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized), System.Diagnostics.DebuggerNonUserCode]");
+		output.Append(StringFunctions.NewLine + indent + single + Keywords.Set);
+		output.Append(StringFunctions.NewLine + indent + single + "{");
+
+		// Detaching runs before the assignment and attaching after it; both are skipped while
+		// the field is null.
+		output.Append(StringFunctions.NewLine + indent + single + single + Keywords.If + " (" + backingField + " != " + Keywords.Null + ")");
+		if (useBraces)
+		{
+			output.Append(StringFunctions.NewLine + indent + single + single + "{");
+		}
+		foreach (_g2419 handler in handlers)
+		{
+			output.Append(StringFunctions.NewLine + indent + single + single + single + backingField + "." + handler.EventName + " -= " + handler.HandlerName + ";");
+		}
+		if (useBraces)
+		{
+			output.Append(StringFunctions.NewLine + indent + single + single + "}");
+		}
+
+		output.Append(StringFunctions.NewLine + indent + single + single + backingField + " = " + Keywords.Value + ";");
+
+		output.Append(StringFunctions.NewLine + indent + single + single + Keywords.If + " (" + backingField + " != " + Keywords.Null + ")");
+		if (useBraces)
+		{
+			output.Append(StringFunctions.NewLine + indent + single + single + "{");
+		}
+		foreach (_g2419 handler in handlers)
+		{
+			output.Append(StringFunctions.NewLine + indent + single + single + single + backingField + "." + handler.EventName + " += " + handler.HandlerName + ";");
+		}
+		if (useBraces)
+		{
+			output.Append(StringFunctions.NewLine + indent + single + single + "}");
+		}
+
+		output.Append(StringFunctions.NewLine + indent + single + "}");
+		output.Append(StringFunctions.NewLine + indent + "}");
+
+		converted = true;
+	}
+
+	/// <summary>
+	/// A raised event is guarded by a null check on the line before it, unless the previous line
+	/// already holds that check. A custom event is raised through the "On" + name method that its
+	/// RaiseEvent block became.
+	/// </summary>
+	private static void _m28(ref string line, StringBuilder output, List<string> lines, int lineIndex)
+	{
+		string eventName = cGeneral2.GetNameBeforeParenthesis(line.Trim());
+		if (eventName.Length == 0)
+		{
+			return;
+		}
+
+		if (CodeDetailsPass.IsCustomEvent(eventName))
+		{
+			StringFunctions.ReplaceWord(ref line, eventName, "On" + eventName, false);
+			return;
+		}
+
+		string check = eventName + "!=" + Keywords.NullLiteral + ")";
+		string parenthesizedCheck = eventName + ")!=" + Keywords.NullLiteral + ")";
+		if (lineIndex == 0 || (!Extensions.EndsWithOrdinal(Extensions.RemoveWhiteSpace(lines[lineIndex - 1]), check) && !Extensions.EndsWithOrdinal(Extensions.RemoveWhiteSpace(lines[lineIndex - 1]), parenthesizedCheck)))
+		{
+			string indent = StringFunctions.GetLeadingWhitespace(line).Replace(SharedHelpers.Indent, "\t");
+			output.Append(StringFunctions.NewLine + indent + Keywords.If + " (" + eventName + " != " + Keywords.NullLiteral + ")");
+			// The raise line goes one level deeper, under the inserted if.
+			line = SharedHelpers.Indent + line;
+		}
+	}
+
+	/// <summary>
+	/// Named arguments: each ":=" outside string literals loses its '=', so "count:=3" becomes
+	/// the C# form "count:3".
+	/// </summary>
+	private static void _m29(ref string line)
+	{
+		int index = -1;
+		while ((index = StringFunctions.IndexOfInCode(line, ":=", index + 1)) > -1)
+		{
+			line = line.Remove(index + 1, 1);
+		}
+	}
+}
+
+/// <summary>
+/// One handler that a Handles clause wires to an event of a WithEvents field.
+/// </summary>
+internal class _g2419
+{
+	internal string EventName;
+	internal string HandlerName;
+
+	internal _g2419(string eventName, string handlerName)
+	{
+		EventName = eventName;
+		HandlerName = handlerName;
+	}
+}

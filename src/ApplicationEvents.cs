@@ -2,47 +2,47 @@ internal static class ApplicationEvents
 {
     internal static void Initialize()
     {
-        _g257._g258();
+        ConversionLog.DeleteProcessFile();
 
-        _g1678._g164();
+        VisualBasic._g164();
         if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
             SharedHelpers.ResetUsedItems();
-        _g869._g358();
+        TypeMembers._g358();
         _g571._g164();
-        _g856._g358();
-        _g2427._g358();
-        _g1817._g358();
-        _g1559._g358();
-        _g1193._g1204();
-        _g1159._g358();
+        NamespaceTree._g358();
+        GlobalVars._g358();
+        NestedTypeQualifier._g358();
+        CodeDetailsPass._g358();
+        LineConversion.ResetDefaultOptions();
+        DefaultInstanceConverter._g358();
         _g361.Copyright_LorriVik_g365();
         _g2103._g2123();
         _g357._g358();
     }
     internal static void Shutdown()
     {
-        _g1817.Copyright_LorriVik_g1680();
-        _g1678.Copyright_LorriVik_g1680();
-        _g1193.Copyright_LorriVik_g1205();
+        NestedTypeQualifier.Copyright_LorriVik_g1680();
+        VisualBasic.ClearUsedTrackingSets();
+        LineConversion.ResetFileOptions();
     }
     internal static void Refresh()
     {
         FrameworkTypeInfo.ProjectTypes._g68();
         FrameworkTypeInfo.CloneMethodNames._g68();
-        _g869._g167();
+        TypeMembers._g167();
     }
     internal static void Reset()
     {
         FrameworkTypeInfo.ProjectTypes._g67();
         FrameworkTypeInfo.CloneMethodNames._g67();
-        _g869._g67();
-        _g1008._g67();
+        TypeMembers._g67();
+        TypeInference._g67();
         Copyright_LorriVik_g585._g67();
-        _g943._g67();
+        GlobalMembers._g67();
     }
     internal static void Cleanup()
     {
-        _g2427._g2438();
+        GlobalVars.ClearLocals();
         SharedHelpers.ResetTempVarCounter();
     }
 } //End of class

@@ -1,3 +1,4 @@
+using InstantCSharp;
 /// <summary>
 /// Describes a target type that a translated expression is assigned to, and rewrites expressions to
 /// fit it. The constructor sets at most one of the Is* category flags, because it returns as soon
@@ -31,20 +32,20 @@ internal class ConversionTarget {
     /// instead.
     /// </summary>
     internal ConversionTarget(string typeName, string genericSuffix, string arraySuffix) {
-        TypeKind = _g1008._g1048(typeName);
+        TypeKind = TypeInference.GetDataType(typeName);
         TypeName = typeName;
         GenericSuffix = genericSuffix;
         ArraySuffix = arraySuffix;
         string underlyingType;
         // This test runs before the default and category work below, so an int? is classified as
         // an integral that is nullable, not as a generic type.
-        if (GenericSuffix.Length > 0 && _g1008._g1026(TypeName)) {
+        if (GenericSuffix.Length > 0 && TypeInference.IsValueMember(TypeName)) {
             IsNullable = true;
-            underlyingType = _g478.Copyright_LorriVik_g495(GenericSuffix);
-            if (_g1008._g1048(underlyingType) != PrimitiveType.None) {
+            underlyingType = StaticVars.GetBaseTypeNameFromKey(GenericSuffix);
+            if (TypeInference.GetDataType(underlyingType) != PrimitiveType.None) {
                 TypeName = underlyingType;
                 GenericSuffix = "";
-                TypeKind = _g1008._g1048(underlyingType);
+                TypeKind = TypeInference.GetDataType(underlyingType);
             }
         }
         if (arraySuffix.Length > 0) {
@@ -81,7 +82,7 @@ internal class ConversionTarget {
         }
         // Integral kinds are tested before the switch, so none of the kind-specific flags below is
         // ever set for them.
-        if (TypeKind != PrimitiveType.None && _g1008._g1024(TypeKind)) {
+        if (TypeKind != PrimitiveType.None && TypeInference.IsIntegralExpression(TypeKind)) {
             IsIntegral = true;
             return;
         }
@@ -117,7 +118,7 @@ internal class ConversionTarget {
             IsUIntPtr = true;
             return;
         default:
-            if (_g1999._g86(TypeName)) {
+            if (CommonConverter._g86(TypeName)) {
                 IsEnum = true;
                 return;
             }
@@ -151,7 +152,7 @@ internal class ConversionTarget {
         // coercions below. Any case not matched here returns false.
         if (ArraySuffix.Length > 0) {
             string exprType, exprGenerics, exprArray;
-            if (!isExplicit && TypeName != "System.Array" && TypeName != "Array" && _g1008.Copyright_LorriVik_g125(expression, true, out exprType, out exprGenerics, out exprArray)) {
+            if (!isExplicit && TypeName != "System.Array" && TypeName != "Array" && TypeInference.Copyright_LorriVik_g125(expression, true, out exprType, out exprGenerics, out exprArray)) {
                 if (exprType == "System.Array" || exprType == "Array") {
                     // An expression typed as the untyped Array is cast to the full array type, for
                     // example "(int[])arr". Targets that are Array themselves are skipped, since
@@ -181,7 +182,7 @@ internal class ConversionTarget {
                 expression = expression.Insert(bracketIndex, " " + TypeName);
                 return true;
             }
-            if (IsChar && ArraySuffix == "[]" && _g1008._g1019(expression)) {
+            if (IsChar && ArraySuffix == "[]" && TypeInference.IsCharValue(expression)) {
                 // A string literal of length 3 holds one character between its quotes, so it
                 // becomes a char literal. Any other string becomes .ToCharArray().
                 if (StringFunctions.IsStringLiteral(expression) && expression.Length == 3) {
@@ -240,20 +241,20 @@ internal class ConversionTarget {
             }
             // This runs only when the target is non-nullable. A bool? source is compared
             // explicitly, because C# does not convert bool? to bool on its own.
-            if (!IsNullable && !_g1193._g1197 && TryCompareNullableBoolean(ref expression)) {
+            if (!IsNullable && !LineConversion.IsOptionStrictOn && TryCompareNullableBoolean(ref expression)) {
                 return true;
             }
         } else {
-            if (_g1961.Copyright_LorriVik_g1985) {
+            if (ConverterOptions.ExplicitInterfaceImplementation) {
                 return false;
             }
             if (!IsObject && TypeName != "var") {
                 string sourceType, sourceGenerics, sourceArray;
-                _g1008.Copyright_LorriVik_g125(expression, true, out sourceType, out sourceGenerics, out sourceArray);
+                TypeInference.Copyright_LorriVik_g125(expression, true, out sourceType, out sourceGenerics, out sourceArray);
                 // A source typed as object is cast down to the target class. Arrays of object are
                 // excluded, since a cast to a single element type would not fit.
-                if (_g1008._g1048(sourceType) == PrimitiveType.Object && sourceArray.Length == 0) {
-                    if (_g943._g989(expression)) {
+                if (TypeInference.GetDataType(sourceType) == PrimitiveType.Object && sourceArray.Length == 0) {
+                    if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(expression)) {
                         expression = "(" + TypeName + ")(" + expression + ")";
                     } else {
                         expression = "(" + TypeName + ")" + expression;
@@ -278,9 +279,9 @@ internal class ConversionTarget {
             int closeParen = BracketHelper.FindMatchingClose(expression, openParen, BracketType.Round);
             if (closeParen > -1 && closeParen + 1 < expression.Length && Extensions.StartsWithOrdinal(expression.Substring(closeParen + 1).TrimStart(new char[0]), "=>")) {
                 int arrowIndex = Extensions.IndexOfOrdinal(expression, "=>", closeParen + 1);
-                string body = _g943._g982(expression, arrowIndex + 1, OperatorPrecedence.None);
+                string body = GlobalMembers.GetNextExpression(expression, arrowIndex + 1, OperatorPrecedence.None);
                 if (body.Length > 0) {
-                    Copyright_LorriVik_g2395 signature = _g2427._g932(body);
+                    Copyright_LorriVik_g2395 signature = GlobalVars._g932(body);
                     if (signature != null) {
                         string delegateType = "(" + (signature._g578 ? "System.Func" : "System.Action");
                         // A lambda with no parameters and no return value becomes a plain Action,
@@ -328,17 +329,17 @@ internal class ConversionTarget {
         }
         // A numeric literal gets the M suffix, so "1.5" becomes "1.5M". Without the suffix, C#
         // would reject the double-to-decimal assignment.
-        if (_g673._g674(expression.Trim())) {
+        if (NumberUtilities.IsNumber(expression.Trim())) {
             expression = expression.Trim() + "M";
             return true;
         }
-        if (_g1193._g1197) {
+        if (LineConversion.IsOptionStrictOn) {
             return false;
         }
-        if (_g1961.Copyright_LorriVik_g1985) {
+        if (ConverterOptions.ExplicitInterfaceImplementation) {
             return false;
         }
-        PrimitiveType sourceKind = _g1008._g1054(expression);
+        PrimitiveType sourceKind = TypeInference.GetExpressionDataType(expression);
         if (sourceKind == PrimitiveType.String) {
             expression = "System.Convert.ToDecimal(" + expression.Trim() + ")";
             return true;
@@ -359,21 +360,21 @@ internal class ConversionTarget {
             expression = DefaultValueOf(PrimitiveType.Int);
             return true;
         }
-        if (_g1961.Copyright_LorriVik_g1985) {
+        if (ConverterOptions.ExplicitInterfaceImplementation) {
             return false;
         }
-        if (_g1999._g123(expression)) {
-            if (_g943._g989(expression)) {
+        if (CommonConverter._g123(expression)) {
+            if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(expression)) {
                 expression = "(" + typeName + ")(" + expression + ")";
             } else {
                 expression = "(" + typeName + ")" + expression;
             }
             return true;
         }
-        if (_g1193._g1197) {
+        if (LineConversion.IsOptionStrictOn) {
             return false;
         }
-        PrimitiveType sourceKind = _g1008._g1054(expression);
+        PrimitiveType sourceKind = TypeInference.GetExpressionDataType(expression);
         if (sourceKind == PrimitiveType.Boolean) {
             // VB True converts to -1, not 1, so the translation keeps VB's numeric value for
             // Boolean.
@@ -382,7 +383,7 @@ internal class ConversionTarget {
             } else if (expression == "false") {
                 expression = "0";
             } else {
-                if (_g943._g989(expression)) {
+                if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(expression)) {
                     expression = "(" + expression + ") ? -1 : 0";
                 } else {
                     expression = expression + " ? -1 : 0";
@@ -396,14 +397,14 @@ internal class ConversionTarget {
             return true;
         }
         if (sourceKind == PrimitiveType.Object) {
-            string objectConverter = _g1193._g1232(targetKind);
+            string objectConverter = LineConversion.GetConvertMethod(targetKind);
             if (objectConverter.Length > 0) {
                 expression = objectConverter + "(" + expression + ")";
             }
             return true;
         }
         if (sourceKind == PrimitiveType.String) {
-            string stringConverter = _g1193._g1232(targetKind);
+            string stringConverter = LineConversion.GetConvertMethod(targetKind);
             if (stringConverter.Length > 0) {
                 expression = stringConverter + "(" + expression.Trim() + ")";
             }
@@ -413,7 +414,7 @@ internal class ConversionTarget {
         }
         if (sourceKind == PrimitiveType.Double || sourceKind == PrimitiveType.Float || sourceKind == PrimitiveType.Decimal) {
             if (!isExplicit) {
-                string floatingConverter = _g1193._g1232(targetKind);
+                string floatingConverter = LineConversion.GetConvertMethod(targetKind);
                 if (floatingConverter.Length > 0) {
                     expression = floatingConverter + "(" + expression + ")";
                     return true;
@@ -421,15 +422,15 @@ internal class ConversionTarget {
             }
             return false;
         }
-        if (_g1008.Copyright_LorriVik_g1035(sourceKind) || _g1008._g1036(sourceKind)) {
-            if (_g943._g989(expression)) {
+        if (TypeInference.IsIntPtr(sourceKind) || TypeInference.IsUIntPtr(sourceKind)) {
+            if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(expression)) {
                 expression = "(" + typeName + ")(" + expression + ")";
             } else {
                 expression = "(" + typeName + ")" + expression;
             }
             return true;
         }
-        if (!skipIntegralCast && _g1008._g1024(sourceKind)) {
+        if (!skipIntegralCast && TypeInference.IsIntegralExpression(sourceKind)) {
             if (targetKind == PrimitiveType.None) {
                 return false;
             }
@@ -446,7 +447,7 @@ internal class ConversionTarget {
                     // character, so "Convert.ToInt32(a) + 1" is left unchanged.
                     if (close > -1 && close == expression.Length - 1) {
                         string argument = BracketHelper.GetBracketContents(expression, open, close).Trim();
-                        if (_g1008._g1018(argument)) {
+                        if (TypeInference.IsCharExpression(argument)) {
                             inner = argument;
                         }
                     }
@@ -458,7 +459,7 @@ internal class ConversionTarget {
             }
             PrimitiveType literalKind;
             bool literalFits;
-            if (_g673._g677(expression, out literalKind, out literalFits)) {
+            if (NumberUtilities.IsIntegerLiteral(expression, out literalKind, out literalFits)) {
                 if (isExplicit) {
                     return false;
                 }
@@ -479,10 +480,10 @@ internal class ConversionTarget {
                     needsCast = true;
                 }
             } else {
-                needsCast = !_g1008._g1056(sourceKind, targetKind);
+                needsCast = !TypeInference.IsWideningConversion(sourceKind, targetKind);
             }
             if (needsCast) {
-                if (_g943._g989(expression)) {
+                if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(expression)) {
                     expression = "(" + typeName + ")(" + expression + ")";
                 } else {
                     expression = "(" + typeName + ")" + expression;
@@ -499,19 +500,19 @@ internal class ConversionTarget {
             expression = "0";
             return true;
         }
-        if (_g1193._g1197) {
+        if (LineConversion.IsOptionStrictOn) {
             return false;
         }
-        if (_g1961.Copyright_LorriVik_g1985) {
+        if (ConverterOptions.ExplicitInterfaceImplementation) {
             return false;
         }
-        if (_g1008._g1031(expression)) {
+        if (TypeInference.HasIntegralType(expression)) {
             // A literal 0 is left as it is, since it already converts implicitly.
             if (expression.Trim() == "0") {
                 return false;
             }
             if (!isExplicit) {
-                if (_g943._g989(expression)) {
+                if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(expression)) {
                     expression = "(" + typeName + ")(" + expression + ")";
                 } else {
                     expression = "(" + typeName + ")" + expression;
@@ -521,13 +522,13 @@ internal class ConversionTarget {
         }
         // Expressions that already name a member of this enum (Type.Member) are left alone.
         if (!expression.Contains(IdentifierHelper.GetTrailingIdentifier(typeName) + ".")) {
-            PrimitiveType sourceKind = _g1008._g1054(expression);
+            PrimitiveType sourceKind = TypeInference.GetExpressionDataType(expression);
             if (sourceKind == PrimitiveType.String) {
                 expression = "(" + typeName + ")System.Convert.ToInt32(" + expression + ")";
                 return true;
             }
             if (sourceKind == PrimitiveType.Object) {
-                if (_g943._g989(expression)) {
+                if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(expression)) {
                     expression = "(" + typeName + ")(" + expression + ")";
                 } else {
                     expression = "(" + typeName + ")" + expression;
@@ -547,8 +548,8 @@ internal class ConversionTarget {
         }
         PrimitiveType sourceKind;
         string sourceType, sourceGenerics, sourceArray;
-        if (_g1008.Copyright_LorriVik_g125(expression, true, out sourceType, out sourceGenerics, out sourceArray)) {
-            sourceKind = _g1008._g1048(sourceType);
+        if (TypeInference.Copyright_LorriVik_g125(expression, true, out sourceType, out sourceGenerics, out sourceArray)) {
+            sourceKind = TypeInference.GetDataType(sourceType);
         } else {
             sourceKind = PrimitiveType.None;
         }
@@ -556,18 +557,18 @@ internal class ConversionTarget {
             expression = "new string(" + expression + ")";
             return true;
         }
-        if (_g1961.Copyright_LorriVik_g1985) {
+        if (ConverterOptions.ExplicitInterfaceImplementation) {
             return false;
         }
         if (sourceKind == PrimitiveType.Object) {
-            if (_g1193._g1197) {
+            if (LineConversion.IsOptionStrictOn) {
                 return false;
             }
             expression = "System.Convert.ToString(" + expression + ")";
             return true;
         }
         if (sourceKind == PrimitiveType.Boolean) {
-            if (_g1193._g1197) {
+            if (LineConversion.IsOptionStrictOn) {
                 return false;
             }
             if (convertBoolean) {
@@ -576,22 +577,22 @@ internal class ConversionTarget {
             }
             return false;
         }
-        if (_g1008._g1039(sourceKind)) {
-            if (_g1193._g1197) {
+        if (TypeInference.IsNumericType(sourceKind)) {
+            if (LineConversion.IsOptionStrictOn) {
                 return false;
             }
             // A numeric literal is quoted, so 5 becomes "5".
-            if (_g673.Copyright_LorriVik_g675(expression)) {
+            if (NumberUtilities.IsTypedNumber(expression)) {
                 expression = "\"" + expression + "\"";
-            } else if (_g943._g989(expression)) {
+            } else if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(expression)) {
                 expression = "(" + expression + ").ToString()";
             } else {
                 expression = expression + ".ToString()";
             }
             return true;
         }
-        if (_g1999._g123(expression)) {
-            if (_g1193._g1197) {
+        if (CommonConverter._g123(expression)) {
+            if (LineConversion.IsOptionStrictOn) {
                 return false;
             }
             // Enum values are cast to int before ToString, so the number is produced instead of
@@ -615,19 +616,19 @@ internal class ConversionTarget {
                 result += " + ";
             }
             string part = parts[index].Trim();
-            PrimitiveType partKind = _g1008._g1054(part);
+            PrimitiveType partKind = TypeInference.GetExpressionDataType(part);
             if (partKind == PrimitiveType.Char) {
                 hasChar = true;
                 allNumeric = false;
                 if (hasString) {
                     return false;
                 }
-                _g1678.Copyright_LorriVik_g1700(ref part, _g1961._g1981 == "NewLine");
+                VisualBasic.ConvertVBConstantsToCSharpConstants(ref part, ConverterOptions._g1981 == "NewLine");
                 if (StringFunctions.IsCharLiteral(part)) {
                     // A char literal operand is written as a one-character string literal, so "a"c
                     // becomes "a".
                     result = result + "\"" + part.Substring(1, part.Length - 2) + "\"";
-                } else if (_g943._g989(part)) {
+                } else if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(part)) {
                     result = result + "(" + part + ").ToString()";
                 } else {
                     result = result + part + ".ToString()";
@@ -643,7 +644,7 @@ internal class ConversionTarget {
                 lastWasNumeric = false;
                 allNumeric = false;
                 result += part;
-            } else if (_g1008._g1039(partKind)) {
+            } else if (TypeInference.IsNumericType(partKind)) {
                 if (lastWasNumeric) {
                     if (hasString) {
                         return false;
@@ -658,13 +659,13 @@ internal class ConversionTarget {
             }
         }
         if (allNumeric) {
-            if (_g1193._g1197) {
+            if (LineConversion.IsOptionStrictOn) {
                 return false;
             }
             if (parts.Length == 1) {
-                if (_g673.Copyright_LorriVik_g675(expression)) {
+                if (NumberUtilities.IsTypedNumber(expression)) {
                     expression = expression + ".ToString()";
-                } else if (_g943._g989(expression)) {
+                } else if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(expression)) {
                     expression = "(" + expression + ").ToString()";
                 } else {
                     expression = expression + ".ToString()";
@@ -690,15 +691,15 @@ internal class ConversionTarget {
             expression = DefaultValueOf(PrimitiveType.Double);
             return true;
         }
-        if (_g1961.Copyright_LorriVik_g1985) {
+        if (ConverterOptions.ExplicitInterfaceImplementation) {
             return false;
         }
-        PrimitiveType sourceKind = _g1008._g1054(trimmed);
+        PrimitiveType sourceKind = TypeInference.GetExpressionDataType(trimmed);
         if (sourceKind == PrimitiveType.Decimal) {
             expression = "System.Convert.ToDouble(" + trimmed + ")";
             return true;
         }
-        if (_g1193._g1197) {
+        if (LineConversion.IsOptionStrictOn) {
             return false;
         }
         if (sourceKind == PrimitiveType.Object) {
@@ -718,27 +719,27 @@ internal class ConversionTarget {
             return true;
         }
         // A literal that _g677 matches gets no F suffix and is left unchanged.
-        if (_g673._g677(trimmed)) {
+        if (NumberUtilities.IsIntegerLiteral(trimmed)) {
             return false;
         }
         // Other numeric literals get the F suffix, so "2.5" becomes "2.5F".
-        if (_g673._g674(trimmed)) {
+        if (NumberUtilities.IsNumber(trimmed)) {
             expression = trimmed + "F";
             return true;
         }
-        if (_g1961.Copyright_LorriVik_g1985) {
+        if (ConverterOptions.ExplicitInterfaceImplementation) {
             return false;
         }
-        PrimitiveType sourceKind = _g1008._g1054(trimmed);
+        PrimitiveType sourceKind = TypeInference.GetExpressionDataType(trimmed);
         if (sourceKind == PrimitiveType.Double || sourceKind == PrimitiveType.Decimal) {
-            if (_g943._g989(expression)) {
+            if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(expression)) {
                 expression = "(float)(" + expression + ")";
             } else {
                 expression = "(float)" + expression;
             }
             return true;
         }
-        if (_g1193._g1197) {
+        if (LineConversion.IsOptionStrictOn) {
             return false;
         }
         if (sourceKind == PrimitiveType.Object) {
@@ -768,19 +769,19 @@ internal class ConversionTarget {
         }
         // Any other string expression gives its first character, which fails at run time if the
         // string is empty.
-        if (_g1008._g1019(expression) && !StringFunctions.IsCharStringLiteral(expression)) {
+        if (TypeInference.IsCharValue(expression) && !StringFunctions.IsCharStringLiteral(expression)) {
             expression = expression + "[0]";
             return true;
         }
         string original = expression;
-        _g1678.Copyright_LorriVik_g1700(ref expression, _g1961._g1981 == "NewLine");
+        VisualBasic.ConvertVBConstantsToCSharpConstants(ref expression, ConverterOptions._g1981 == "NewLine");
         if (expression != original) {
             return true;
         }
         return false;
     }
     internal static bool TryCoerceToBoolean(ref string expression) {
-        if (_g1193._g1197) {
+        if (LineConversion.IsOptionStrictOn) {
             return false;
         }
         // The literal 0 maps to false. Any other literal that _g677 matches maps to true, as VB's
@@ -789,14 +790,14 @@ internal class ConversionTarget {
             expression = "false";
             return true;
         }
-        if (_g673._g677(expression)) {
+        if (NumberUtilities.IsIntegerLiteral(expression)) {
             expression = "true";
             return true;
         }
-        if (_g1008._g1039(_g1008._g1054(expression)) || _g1008.Copyright_LorriVik_g1030(expression) || _g1999._g123(expression)) {
+        if (TypeInference.IsNumericType(TypeInference.GetExpressionDataType(expression)) || TypeInference.IsNullableNumericExpression(expression) || CommonConverter._g123(expression)) {
             // Expressions containing bitwise operators are put in parentheses, because != binds
             // tighter than &, | and ^ in C#.
-            if (_g943._g989(expression) || expression.IndexOf('&') > -1 || expression.IndexOf('|') > -1 || expression.IndexOf('^') > -1) {
+            if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(expression) || expression.IndexOf('&') > -1 || expression.IndexOf('|') > -1 || expression.IndexOf('^') > -1) {
                 expression = "(" + expression + ") != 0";
             } else {
                 expression = expression + " != 0";
@@ -810,13 +811,13 @@ internal class ConversionTarget {
             expression = DefaultValueOf(PrimitiveType.Date);
             return true;
         }
-        if (_g1193._g1197) {
+        if (LineConversion.IsOptionStrictOn) {
             return false;
         }
-        if (_g1961.Copyright_LorriVik_g1985) {
+        if (ConverterOptions.ExplicitInterfaceImplementation) {
             return false;
         }
-        PrimitiveType sourceKind = _g1008._g1054(expression.Trim());
+        PrimitiveType sourceKind = TypeInference.GetExpressionDataType(expression.Trim());
         if (sourceKind == PrimitiveType.String || sourceKind == PrimitiveType.Object) {
             expression = "System.Convert.ToDateTime(" + expression + ")";
             return true;
@@ -828,13 +829,13 @@ internal class ConversionTarget {
             expression = DefaultValueOf(PrimitiveType.IntPtr);
             return true;
         }
-        if (_g1193._g1197) {
+        if (LineConversion.IsOptionStrictOn) {
             return false;
         }
-        if (_g1961.Copyright_LorriVik_g1985) {
+        if (ConverterOptions.ExplicitInterfaceImplementation) {
             return false;
         }
-        if (_g1008._g1021(expression)) {
+        if (TypeInference.IsStringExpression(expression)) {
             expression = "(System.IntPtr)" + expression;
             return true;
         }
@@ -845,13 +846,13 @@ internal class ConversionTarget {
             expression = DefaultValueOf(PrimitiveType.UIntPtr);
             return true;
         }
-        if (_g1193._g1197) {
+        if (LineConversion.IsOptionStrictOn) {
             return false;
         }
-        if (_g1961.Copyright_LorriVik_g1985) {
+        if (ConverterOptions.ExplicitInterfaceImplementation) {
             return false;
         }
-        if (_g1008._g1021(expression)) {
+        if (TypeInference.IsStringExpression(expression)) {
             expression = "(System.UIntPtr)" + expression;
             return true;
         }
@@ -863,10 +864,10 @@ internal class ConversionTarget {
     /// </summary>
     internal static bool TryCompareNullableBoolean(ref string expression) {
         string exprType, exprGenerics, exprArray;
-        if (_g1008.Copyright_LorriVik_g125(expression.TrimStart(new char[] {
+        if (TypeInference.Copyright_LorriVik_g125(expression.TrimStart(new char[] {
             '!',
             ' '
-        }), true, out exprType, out exprGenerics, out exprArray) && exprGenerics.Length > 0 && exprArray.Length == 0 && _g1008._g1026(exprType) && _g1008._g1048(_g478.Copyright_LorriVik_g495(exprGenerics)) == PrimitiveType.Boolean) {
+        }), true, out exprType, out exprGenerics, out exprArray) && exprGenerics.Length > 0 && exprArray.Length == 0 && TypeInference.IsValueMember(exprType) && TypeInference.GetDataType(StaticVars.GetBaseTypeNameFromKey(exprGenerics)) == PrimitiveType.Boolean) {
             if (Extensions.StartsWith(expression.TrimStart(new char[] {
                 ' '
             }), '!')) {

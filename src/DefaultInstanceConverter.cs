@@ -102,7 +102,7 @@ static class DefaultInstanceConverter
 			entry = entries[name];
 			modified = false;
 			typeName = entry.TypeName;
-			if (! _g2427._g891(typeName) && ! _g2427._g889(typeName))
+			if (! GlobalVars._g891(typeName) && ! GlobalVars._g889(typeName))
 			{
 				equalsPos = line.IndexOf('=');
 				// A right-hand side that starts with "= " plus the keyword is skipped, so that
@@ -110,7 +110,7 @@ static class DefaultInstanceConverter
 				if (equalsPos > - 1 && ! Extensions.StartsWithOrdinal(line.Substring(equalsPos), "= " + Keywords.NewKeyword) && StringFunctions.EndsWithWord(line, typeName, false, false))
 				{
 					left = IdentifierHelper.GetTrailingQualifiedIdentifier(line);
-					if (_g1008._g1061(left, name))
+					if (TypeInference.TypeNamesMatch(left, name))
 					{
 						// The suffix goes at the end of the line, so the right-hand side must be
 						// the final token.
@@ -182,7 +182,7 @@ static class DefaultInstanceConverter
 									// the type name is being passed as an argument to a method
 									insert = true;
 									prefix = line.Substring(0, openPos).TrimEnd(null);
-									foreach (string keyword in Copyright_LorriVik_g1840._g1841)
+									foreach (string keyword in CSharpMethods._g1841)
 									{
 										if (StringFunctions.EndsWithWord(prefix, keyword))
 										{
@@ -214,7 +214,7 @@ static class DefaultInstanceConverter
 						string qualifiedName = IdentifierHelper.GetTrailingQualifiedIdentifier(line.Substring(0, typeEndPos));
 						// The insertion is made only when the qualified name matches the
 						// registered name and the check on it returns an empty string.
-						if (_g1008._g1061(qualifiedName, name) && _g2427._g922(qualifiedName).Length == 0)
+						if (TypeInference.TypeNamesMatch(qualifiedName, name) && GlobalVars._g922(qualifiedName).Length == 0)
 						{
 							line = line.Insert(typeEndPos, "." + DefaultInstanceName);
 							if (recordUsage && !entry.Used)
@@ -235,7 +235,7 @@ static class DefaultInstanceConverter
 					try
 					{
 						string property = "Public Shared ReadOnly Property " + DefaultInstanceName + "() As " + typeName;
-						_g2427._g2459("Public", DefaultInstanceName, typeName, property, false, false, false, false, false, false);
+						GlobalVars.AddField("Public", DefaultInstanceName, typeName, property, false, false, false, false, false, false);
 					}
 					finally
 					{
@@ -257,10 +257,10 @@ static class DefaultInstanceConverter
 			if (entries[name].Used && ! entries[name].Written)
 			{
 				string typeName = entries[name].TypeName;
-				if (typeName == className && _g1008._g1061(className, name))
+				if (typeName == className && TypeInference.TypeNamesMatch(className, name))
 				{
 					// Insert the declaration of the lazy instantiation property at the current position:
-					if (_g1559._g1589 > 0 && !_g1559.Copyright_LorriVik_g1590)
+					if (CodeDetailsPass._g1589 > 0 && !CodeDetailsPass.Copyright_LorriVik_g1590)
 					{
 						return;
 					}

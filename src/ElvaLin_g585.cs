@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using Copyright_LorriVik;
+using InstantCSharp;
+using LorriVik;
 
 internal static class ElvaLin_g585
 {
@@ -14,7 +17,7 @@ internal static class ElvaLin_g585
 
 		if (IdentifierHelper.IsPrecededByDot(code, position))
 		{
-			qualifier = _g943.ElvaLin_g1000(code, position);
+			qualifier = GlobalMembers.GetIncrementOperand(code, position);
 
 			IsPattern = true;
 		}
@@ -73,7 +76,7 @@ internal static class ElvaLin_g585
 		}
 		else
 		{
-			endIndex = _g1749._g1816(code, identifier, position, false, out trailingText);
+			endIndex = cGeneral2.GetMemberReferenceEnd(code, identifier, position, false, out trailingText);
 
 			if (endIndex <= position)
 			{
@@ -132,7 +135,7 @@ internal static class ElvaLin_g585
 				return false;
 			}
 
-			qualifier = _g943.ElvaLin_g1000(code, position);
+			qualifier = GlobalMembers.GetIncrementOperand(code, position);
 
 			IsPattern = true;
 		}
@@ -489,7 +492,7 @@ internal static class ElvaLin_g585
 
 		if (precedingWord.Length > 0 && !PattrnIsQualified)
 		{
-			if (_g548.ElvaLin_g560(precedingWord))
+			if (C_Sharp_Keywords.IsConvertedCodeKeyword(precedingWord))
 			{
 				if (memberInfo == null || !memberInfo._g579)
 				{
@@ -557,7 +560,7 @@ internal static class ElvaLin_g585
 		{
 			if (isTypeName || (memberInfo != null && memberInfo.ElvaLin_g580) || (memberInfo != null && memberInfo._g269 == 0))
 			{
-				if (position > 1 && ElvaLin_g1840._g1866(code, identifier, position))
+				if (position > 1 && CSharpMethods.IsCastTargetType(code, identifier, position))
 				{
 					_checkCache.Add(cacheKey, true);
 					return true;
@@ -652,7 +655,7 @@ internal static class ElvaLin_g585
 									string nextWord;
 									nextWord = IdentifierHelper.GetLeadingQualifiedIdentifier(code.Substring(closeParen + 1));
 
-									if (!_g548.ElvaLin_g560(nextWord) && !_g548._g556(nextWord))
+									if (!C_Sharp_Keywords.IsConvertedCodeKeyword(nextWord) && !C_Sharp_Keywords.IsCSharpKeywordInViewersOnlyCase(nextWord))
 									{
 										_checkCache.Add(cacheKey, true);
 										return true;
@@ -788,9 +791,9 @@ internal static class ElvaLin_g585
 				return true;
 			}
 
-			// At class level an unqualified name that _g2427._g889 matches is rejected as a type
+			// At class level an unqualified name that GlobalVars._g889 matches is rejected as a type
 			// name.
-			if (!PattrnIsQualified && scope == DimConversionTypes.ClassLevel && _g2427._g889(identifier))
+			if (!PattrnIsQualified && scope == DimConversionTypes.ClassLevel && GlobalVars._g889(identifier))
 			{
 				_checkCache.Add(cacheKey, true);
 				return true;
@@ -873,7 +876,7 @@ internal static class ElvaLin_g585
 					string qualifiedText;
 					qualifiedText = code.Substring(qualifierStart, endPosition - qualifierStart);
 
-					if (_g2427._g903(qualifiedText))
+					if (GlobalVars._g903(qualifiedText))
 					{
 						_checkCache.Add(cacheKey, true);
 						return true;
@@ -881,7 +884,7 @@ internal static class ElvaLin_g585
 				}
 				else
 				{
-					if (_g2427._g889(identifier))
+					if (GlobalVars._g889(identifier))
 					{
 						_checkCache.Add(cacheKey, true);
 						return true;
@@ -889,7 +892,7 @@ internal static class ElvaLin_g585
 
 					bool ignored;
 
-					if (_g2427._g891(identifier, out ignored))
+					if (GlobalVars._g891(identifier, out ignored))
 					{
 						_checkCache.Add(cacheKey, true);
 						return true;
@@ -940,7 +943,7 @@ internal static class ElvaLin_g585
 					int callParen;
 					string callText;
 
-					callParen = _g943._g952(code, position, identifier, out callText);
+					callParen = GlobalMembers.GetInitializerStartIndex(code, position, identifier, out callText);
 
 					if (callParen > -1)
 					{
@@ -1150,11 +1153,11 @@ internal static class ElvaLin_g585
 
 		if (lastDot > -1)
 		{
-			if (_g943._g982(baseExpression, lastDot, OperatorPrecedence.None) == baseExpression.Substring(lastDot + 1))
+			if (GlobalMembers.GetNextExpression(baseExpression, lastDot, OperatorPrecedence.None) == baseExpression.Substring(lastDot + 1))
 			{
 				memberName = IdentifierHelper.GetLeadingIdentifier(baseExpression.Substring(lastDot + 1));
 
-				qualifier = _g943._g981(baseExpression, lastDot, OperatorPrecedence.None);
+				qualifier = GlobalMembers.GetLastExpression(baseExpression, lastDot, OperatorPrecedence.None);
 
 				if (qualifier.Length > 0)
 				{
@@ -1185,7 +1188,7 @@ internal static class ElvaLin_g585
 		}
 		else
 		{
-			if (_g943._g982(baseExpression, -1, OperatorPrecedence.None) == baseExpression)
+			if (GlobalMembers.GetNextExpression(baseExpression, -1, OperatorPrecedence.None) == baseExpression)
 			{
 				memberName = IdentifierHelper.GetLeadingIdentifier(baseExpression);
 			}
@@ -1408,10 +1411,10 @@ internal static class ElvaLin_g585
 			default:
 				if (position > 1)
 				{
-					// Unless followed by "(" or "=", a match whose qualifier _g1999._g86 accepts
+					// Unless followed by "(" or "=", a match whose qualifier CommonConverter._g86 accepts
 					// is excluded, except when the character two before is ")" or the name is
 					// ToString or GetEnumerator.
-					if (code[position - 2] != ')' && identifier != "ToString" && identifier != "GetEnumerator" && _g1999._g86(qualifier))
+					if (code[position - 2] != ')' && identifier != "ToString" && identifier != "GetEnumerator" && CommonConverter._g86(qualifier))
 					{
 						return true;
 					}
@@ -1454,7 +1457,7 @@ internal static class ElvaLin_g585
 		{
 			if (isStatic)
 			{
-				if (_g1008._g1061(qualifier, className))
+				if (TypeInference.TypeNamesMatch(qualifier, className))
 				{
 					_qualifierCache.Add(cacheKey, false);
 					return false;
@@ -1474,7 +1477,7 @@ internal static class ElvaLin_g585
 
 					for (int i = 0; i < ClassNames.Length; i++)
 					{
-						if (_g1008._g1061(qualifier, ClassNames[i]))
+						if (TypeInference.TypeNamesMatch(qualifier, ClassNames[i]))
 						{
 							_qualifierCache.Add(cacheKey, false);
 							return false;
@@ -1495,9 +1498,9 @@ internal static class ElvaLin_g585
 
 				string resolvedName, resolvedTypeParameters, resolvedSuffix;
 
-				if (_g1008.ElvaLin_g125(qualifier, false, out resolvedName, out resolvedTypeParameters, out resolvedSuffix))
+				if (TypeInference.ElvaLin_g125(qualifier, false, out resolvedName, out resolvedTypeParameters, out resolvedSuffix))
 				{
-					if (_g1008._g1061(resolvedName, PreprocessDirectiveStack.TypeAndNamespaceNesting))
+					if (TypeInference.TypeNamesMatch(resolvedName, PreprocessDirectiveStack.TypeAndNamespaceNesting))
 					{
 						_qualifierCache.Add(cacheKey, false);
 						return false;
@@ -1505,9 +1508,9 @@ internal static class ElvaLin_g585
 
 					int typeParameterCount;
 
-					typeParameterCount = _g478._g488(resolvedTypeParameters);
+					typeParameterCount = StaticVars.GetTypeArgumentCount(resolvedTypeParameters);
 
-					if (_g869.ElvaLin_g885(resolvedName, typeParameterCount, (resolvedTypeParameters.Length > 0), containingClassName, isGenericClass))
+					if (TypeMembers.InheritsFrom(resolvedName, typeParameterCount, (resolvedTypeParameters.Length > 0), containingClassName, isGenericClass))
 					{
 						_qualifierCache.Add(cacheKey, false);
 						return false;
@@ -1530,13 +1533,13 @@ internal static class ElvaLin_g585
 
 		if (isStatic)
 		{
-			if (_g1008._g1061(qualifier, className))
+			if (TypeInference.TypeNamesMatch(qualifier, className))
 			{
 				_qualifierCache.Add(cacheKey, false);
 				return false;
 			}
 
-			if (_g869.ElvaLin_g885(qualifier, 0, false, className, isGenericClass))
+			if (TypeMembers.InheritsFrom(qualifier, 0, false, className, isGenericClass))
 			{
 				_qualifierCache.Add(cacheKey, false);
 				return false;
@@ -1553,7 +1556,7 @@ internal static class ElvaLin_g585
 		{
 			string foundName, foundTypeParameters, foundSuffix;
 
-			_g1008.ElvaLin_g125(qualifier, (codeOrigin == CodeOrigin.SystemAssemblyCode || codeOrigin == CodeOrigin.CustomAssemblyCode), out foundName, out foundTypeParameters, out foundSuffix);
+			TypeInference.ElvaLin_g125(qualifier, (codeOrigin == CodeOrigin.SystemAssemblyCode || codeOrigin == CodeOrigin.CustomAssemblyCode), out foundName, out foundTypeParameters, out foundSuffix);
 
 			if (foundName.Length > 0)
 			{
@@ -1585,7 +1588,7 @@ internal static class ElvaLin_g585
 					return true;
 				}
 
-				if (_g1008._g1061(foundName, className))
+				if (TypeInference.TypeNamesMatch(foundName, className))
 				{
 					_qualifierCache.Add(cacheKey, false);
 					return false;

@@ -203,7 +203,7 @@ internal static class FormatOptions
 						string comment;
 						// Splits a trailing comment off s so that it can be appended after any
 						// brace that gets pulled up.
-						_g943._g968(ref s, out comment);
+						GlobalMembers.SplitTrailingComment(ref s, out comment);
 						lines[index] = lines[index].TrimEnd(new char[0]) + " " + s;
 						lines[index + 1] = "ignore";
 
@@ -507,7 +507,7 @@ internal static class FormatOptions
 			// When op is next to another operator character, the match is part of a longer
 			// operator, for example "+" inside "++" or ">" inside "->" or "=>". It is skipped so
 			// that the longer operator gets handled on its own pass.
-			if (_g943._g1002(line[p - 1]))
+			if (GlobalMembers.IsOperatorChar(line[p - 1]))
 			{
 				if (op == "=")
 					continue;
@@ -543,7 +543,7 @@ internal static class FormatOptions
 				}
 			}
 
-			if (_g943._g1002(line[p + lp1]))
+			if (GlobalMembers.IsOperatorChar(line[p + lp1]))
 			{
 				if (line[p + lp1] == '=' || 
 					(op == "=" && line[p + lp1] == '>') ||
@@ -611,7 +611,7 @@ internal static class FormatOptions
 
 				// For binary operators, a preceding operator or punctuation character marks a
 				// unary use, as in "(-x" or "a, -1". The exponent sign in "1e-5" is also skipped.
-				if (_g943._g1002(c) || 
+				if (GlobalMembers.IsOperatorChar(c) || 
 					((op == "-" || op == "+") && ((c == 'e' || c == 'E') && Char.IsDigit(line[p + 1])))
 					)
 					continue;
@@ -654,7 +654,7 @@ internal static class FormatOptions
 						c = StringFunctions.NextNonWhitespaceChar(line, p + lp1);
 						// In "i++ )" the space is kept, because the "++" here is a postfix
 						// operator.
-						if (_g943._g1002(c))		//unary postfix
+						if (GlobalMembers.IsOperatorChar(c))		//unary postfix
 							continue;
 					}
 					line = line.Remove(p + lp1, 1);
@@ -664,7 +664,7 @@ internal static class FormatOptions
 				{
 					// A leading space is kept after ',', ';' or another operator, and at the start
 					// of a line, after "return", or after "operator".
-					if (!(p - 2 > -1 && (line[p - 2] == ',' || line[p - 2] == ';' || _g943._g1002(line[p - 2]))))
+					if (!(p - 2 > -1 && (line[p - 2] == ',' || line[p - 2] == ';' || GlobalMembers.IsOperatorChar(line[p - 2]))))
 					{
 						string s = line.Substring(0, p).Trim();
 						if (!(s.Length == 0 || IdentifierHelper.GetTrailingQualifiedIdentifier(s) == "return" || Extensions.EndsWithOrdinal(s, "operator")))

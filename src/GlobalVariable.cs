@@ -22,7 +22,7 @@ internal class GlobalVariable
 		TypeName = typeName;
 		// IsObjectType is worked out once from the type name at construction, so setting TypeName
 		// later does not update it.
-		IsObjectType = _g1008._g1048(TypeName) == PrimitiveType.Object;
+		IsObjectType = TypeInference.GetDataType(TypeName) == PrimitiveType.Object;
 		Scope = scope;
 		IsShared = isShared;
 		IsReadOnly = isReadOnly;

@@ -1,6 +1,8 @@
 using System;
 using System.Text;
 using System.Collections.Generic;
+using InstantCSharp;
+using LorriVik;
 
 /// <summary>
 /// Process-wide conversion state, held per class. Most keys are the current class name from
@@ -62,23 +64,23 @@ internal static class GlobalVars
 
     internal static bool IsField (string name)
     {
-        return _g869._g892 (name, fieldsByClass);
+        return TypeMembers.IsClassVariable (name, fieldsByClass);
     }
     internal static bool IsFieldVariant (string name)
     {
-        return _g869._g896 (name, fieldsByClass);
+        return TypeMembers.IsClassProperty (name, fieldsByClass);
     }
     internal static bool IsFieldOrLocal (string name, out bool result)
     {
-        return _g869._g111 (name, fieldsByClass, fieldsByName, out result);
+        return TypeMembers._g111 (name, fieldsByClass, fieldsByName, out result);
     }
     internal static bool IsFieldByName (string name)
     {
-        return _g869._g909 (name, fieldsByClass, fieldsByName);
+        return TypeMembers.IsConstant (name, fieldsByClass, fieldsByName);
     }
     internal static bool IsLocal (string name)
     {
-        return _g869._g889 (name, localVariables);
+        return TypeMembers.IsLocalFunction (name, localVariables);
     }
     internal static bool MatchesLocal (string text)
     {
@@ -91,43 +93,43 @@ internal static class GlobalVars
     }
     internal static bool LocalExists (string name)
     {
-        return _g869.Copyright_LorriVik_g890 (name, localVariables);
+        return TypeMembers.IsLocalIterator (name, localVariables);
     }
     internal static string LookupMemberText (string name)
     {
-        return _g869._g922 (name, localVariables, membersByClass, membersByName);
+        return TypeMembers.GetFunctionType (name, localVariables, membersByClass, membersByName);
     }
     internal static bool IsSpecialName (string name)
     {
-        return _g1559._g1568 (name);
+        return CodeDetailsPass._g1568 (name);
     }
     internal static bool IsVariable (string name)
     {
-        return _g869._g903 (name, localVariables, membersByClass, membersByName);
+        return TypeMembers.IsFunction (name, localVariables, membersByClass, membersByName);
     }
     internal static bool IsClassMember (string name)
     {
-        return _g869._g891 (name, membersByClass);
+        return TypeMembers.IsClassFunction (name, membersByClass);
     }
     internal static bool IsClassMember (string name, out bool isShared)
     {
-        return _g869._g891 (name, out isShared, membersByClass);
+        return TypeMembers.IsClassFunction (name, out isShared, membersByClass);
     }
     internal static List<string> GetCurrentClassMemberNames()
     {
-        return _g869._g898 (PreprocessDirectiveStack.TypeAndNamespaceNesting, membersByClass);
+        return TypeMembers.GetInstanceFunctionNames (PreprocessDirectiveStack.TypeAndNamespaceNesting, membersByClass);
     }
     internal static List<string> GetCurrentClassFieldNames()
     {
-        return _g869.Copyright_LorriVik_g900 (PreprocessDirectiveStack.TypeAndNamespaceNesting, fieldsByClass);
+        return TypeMembers.GetInstanceVariableNames (PreprocessDirectiveStack.TypeAndNamespaceNesting, fieldsByClass);
     }
     internal static List<Copyright_LorriVik_g2395> GetCurrentClassFields()
     {
-        return _g869._g901 (PreprocessDirectiveStack.TypeAndNamespaceNesting, fieldsByClass);
+        return TypeMembers._g901 (PreprocessDirectiveStack.TypeAndNamespaceNesting, fieldsByClass);
     }
     internal static bool IsVariableOrMember (string name)
     {
-        return _g869._g123 (name, fieldsByClass, fieldsByName, localVariables, membersByClass, membersByName, _g1559._g1574, _g1559._g1573);
+        return TypeMembers._g123 (name, fieldsByClass, fieldsByName, localVariables, membersByClass, membersByName, CodeDetailsPass._g1574, CodeDetailsPass._g1573);
     }
 
     /// <summary>
@@ -240,7 +242,7 @@ internal static class GlobalVars
             string expression = IdentifierHelper.GetLeadingQualifiedIdentifier (text.Substring (posAfterKeyword));
             if (expression.Length > 0)
             {
-                string name = _g943.Copyright_LorriVik_g965 (expression);
+                string name = GlobalMembers.GetLastMemberName (expression);
                 List<Copyright_LorriVik_g2395> matches;
                 if (fieldsByName.TryGetValue (name, out matches))
                 {
@@ -395,13 +397,13 @@ internal static class GlobalVars
     {
         abort = false;
         // Restores the declared spelling of the name when the occurrence differs only by case.
-        // This step is skipped while _g1961._g1984 is set.
-        if (!_g1961._g1984 && !Extensions.StartsWithOrdinal (text.Substring (pos), name) && StringFunctions.StartsWithWord (text.Substring (pos), name))
+        // This step is skipped while ConverterOptions.SuppressCasting is set.
+        if (!ConverterOptions.SuppressCasting && !Extensions.StartsWithOrdinal (text.Substring (pos), name) && StringFunctions.StartsWithWord (text.Substring (pos), name))
             StringFunctions.ReplaceAt (ref text, pos, name.Length, name);
 
         if (field.Copyright_LorriVik_g580 && !field._g1893)
         {
-            _g1193._g1241 (ref text, name, pos, ref endPos);
+            LineConversion.RemoveEmptyParentheses (ref text, name, pos, ref endPos);
         }
         else if (!field._g579 && field.Copyright_LorriVik_g2400 == 0)
         {
@@ -409,7 +411,7 @@ internal static class GlobalVars
             // _g1238 adds two characters when it reports shifted. endPos is moved to match.
             bool hasArguments = field._g582 > 0 && field.Copyright_LorriVik_g2400 == 0;
             bool shifted;
-            _g1193._g1238 (ref text, out shifted, name, pos, hasInitializer, field._g578, hasArguments);
+            LineConversion._g1238 (ref text, out shifted, name, pos, hasInitializer, field._g578, hasArguments);
             if (shifted)
                 endPos += 2;
         }
@@ -426,13 +428,13 @@ internal static class GlobalVars
             if (field._g1893 && field.Copyright_LorriVik_g2400 == 0)
             {
                 bool shifted;
-                _g1193._g1238 (ref text, out shifted, name, pos, field._g2401._g1536 || field._g2401.Copyright_LorriVik_g2375, true, true);
+                LineConversion._g1238 (ref text, out shifted, name, pos, field._g2401._g1536 || field._g2401.Copyright_LorriVik_g2375, true, true);
                 if (shifted)
                     endPos += 2;
             }
 
             string callName;
-            int openParenPos = _g943._g952 (text, pos, name, out callName);
+            int openParenPos = GlobalMembers.GetInitializerStartIndex (text, pos, name, out callName);
             if (openParenPos == -1)
                 return;
 
@@ -457,7 +459,7 @@ internal static class GlobalVars
                     pos = StringFunctions.IndexOfInCode (text, name, 0);
                     if (pos == -1)
                         return;
-                    openParenPos = _g943._g952 (text, pos, name, out callName);
+                    openParenPos = GlobalMembers.GetInitializerStartIndex (text, pos, name, out callName);
                     endPos = BracketHelper.FindMatchingClose (text, openParenPos, BracketType.Round) + 1;
                 }
                 // Replaces exactly the original argument text, oldLength characters after "(",
@@ -469,7 +471,7 @@ internal static class GlobalVars
             if (field._g1893)
             {
                 string initFunction, initParameters;
-                if (_g1749._g1796 (text, name, pos, out initFunction, out initParameters))
+                if (cGeneral2.TryGetIndexerAssignment (text, name, pos, out initFunction, out initParameters))
                 {
                     if (field._g1883)
                     {
@@ -507,10 +509,10 @@ internal static class GlobalVars
                             }
                         }
 
-                        // The call name gets a _g2314 prefix through _g636._g646. pos is not
+                        // The call name gets a _g2314 prefix through DorbevoObjectConversionAssistant._g646. pos is not
                         // moved; openParenPos, name and endPos are shifted by the prefix length.
                         string prefix = Keywords.Set + "_";
-                        _g636._g646 (ref text, name, pos, initParameters, initFunction, prefix + name);
+                        DorbevoObjectConversionAssistant._g646 (ref text, name, pos, initParameters, initFunction, prefix + name);
                         openParenPos += prefix.Length;
                         name = prefix + name;
                         endPos += prefix.Length;
@@ -528,7 +530,7 @@ internal static class GlobalVars
 
             // The suffix is derived from the arguments only if none was supplied.
             if (field._g578 && suffix.Length == 0 && arguments.Length > 0)
-                suffix = _g478._g481 (arguments, field._g799);
+                suffix = StaticVars.GetInferredTypeArguments (arguments, field._g799);
         }
 
         if (field._g578 || field.Copyright_LorriVik_g580 && field._g1882)
@@ -573,7 +575,7 @@ internal static class GlobalVars
         List<int> argumentOrder;
         // If _g1268 reorders the arguments, argumentOrder records the mapping, and the result is
         // rebuilt at the end using named arguments.
-        if (_g1193._g1268 (ref arguments, argumentCount, parameters, out argumentOrder))
+        if (LineConversion.ReorderNamedArguments (ref arguments, argumentCount, parameters, out argumentOrder))
         {
             reordered = true;
             args = StringFunctions.SplitOutsideBrackets (arguments, ',', false);
@@ -593,7 +595,7 @@ internal static class GlobalVars
                 string trimmedArgument = args[i].Trim();
                 // A blank argument is never type-checked. A single mismatch rejects the whole list
                 // and sets typeMismatch, which ProcessFieldMatch treats as an abort.
-                if (trimmedArgument.Length > 0 && !_g1008._g1057 (trimmedArgument, parameters[i]))
+                if (trimmedArgument.Length > 0 && !TypeInference.MatchesParameterType (trimmedArgument, parameters[i]))
                 {
                     typeMismatch = true;
                     return "";
@@ -616,17 +618,17 @@ internal static class GlobalVars
             {
                 bool keepAsIs = false;
                 string leftPart, rightPart, trailingExpression;
-                // A lone trailing argument in the optional position is kept unchanged when _g1008
+                // A lone trailing argument in the optional position is kept unchanged when TypeInference
                 // splits it and finds a trailing expression.
                 if (index == requiredCount && index == args.Length - 1
-                    && _g1008.Copyright_LorriVik_g125 (args[index], true, out leftPart, out rightPart, out trailingExpression) && trailingExpression.Length > 0)
+                    && TypeInference.Copyright_LorriVik_g125 (args[index], true, out leftPart, out rightPart, out trailingExpression) && trailingExpression.Length > 0)
                     keepAsIs = true;
 
                 if (index >= requiredCount)
                 {
                     if (!keepAsIs)
                     {
-                        _g1122 argumentConverter = new _g1122 (parameters[requiredCount]._g1123, parameters[requiredCount]._g808, "");
+                        ConversionTarget argumentConverter = new ConversionTarget (parameters[requiredCount]._g1123, parameters[requiredCount]._g808, "");
                         argumentConverter._g1149 (ref args[index], suffix, false);
                     }
                     result += args[index];
@@ -638,15 +640,15 @@ internal static class GlobalVars
 
             string originalArgument = args[index];
             bool useConverterType;
-            _g1122 converter = parameters[index].Copyright_LorriVik_g1540 (qualifier, suffix, out useConverterType);
+            ConversionTarget converter = parameters[index].Copyright_LorriVik_g1540 (qualifier, suffix, out useConverterType);
             if (converter != null)
                 _ = converter._g1134;
 
             string typeModifier, typeSuffix;
             if (useConverterType)
             {
-                typeModifier = _g478._g493 (converter._g808);
-                typeSuffix = _g943.Copyright_LorriVik_g990 (converter._g1124);
+                typeModifier = StaticVars.ConvertAngleBracketsToOfKey (converter._g808);
+                typeSuffix = GlobalMembers.BracketsToParentheses (converter._g1124);
             }
             else
             {
@@ -661,7 +663,7 @@ internal static class GlobalVars
                     string argument = args[index];
                     if (IsVariable (argument))
                     {
-                        ControlBlock blockKind = _g943.Copyright_LorriVik_g995 (text, flag);
+                        ControlBlock blockKind = GlobalMembers.GetBlockType (text, flag);
                         if (blockKind != ControlBlock.DoWhileBlock && blockKind != ControlBlock.SwitchBlock)
                         {
                             string argumentBefore = argument;
@@ -670,13 +672,13 @@ internal static class GlobalVars
                                 string tempName = SharedHelpers.NextTempVarName;
                                 string declaration = parameters[index]._g1123 + parameters[index]._g808 + parameters[index]._g1124 + " " + tempName + " = " + argument + ";";
                                 args[index] = tempName;
-                                _g943._g996 (ref text, blockKind, sb, declaration, errors, errorCount, ref inserted, ref movedByDeclaration, "");
+                                GlobalMembers.AppendBlockBody (ref text, blockKind, sb, declaration, errors, errorCount, ref inserted, ref movedByDeclaration, "");
                                 string assignBack = argumentBefore + " = " + tempName;
-                                _g943._g997 (ref text, blockKind, errors, errorCount, assignBack, ref movedByAssignment, true);
+                                GlobalMembers.InsertAfterBlock (ref text, blockKind, errors, errorCount, assignBack, ref movedByAssignment, true);
 
                                 bool inConditionBlock = blockKind == ControlBlock.IfBlock || blockKind == ControlBlock.ElseIfBlock || blockKind == ControlBlock.WhileBlock;
                                 if (inConditionBlock)
-                                    _g1188._g1192();
+                                    NestingCounter.Decrement();
                                 // _g1192 and _g1191 are always paired, even if AddMember throws,
                                 // so the state they set is never left behind.
                                 try
@@ -687,7 +689,7 @@ internal static class GlobalVars
                                 finally
                                 {
                                     if (inConditionBlock)
-                                        _g1188._g1191();
+                                        NestingCounter.Increment();
                                 }
                             }
                         }
@@ -708,25 +710,25 @@ internal static class GlobalVars
                     {
                         bool endsWithEmptyCall, needsTemporary, needsAssignBack, extraFlag;
                         ControlBlock statementBlock;
-                        _g1749._g1801 (text, originalArgument, out endsWithEmptyCall, out needsTemporary, out needsAssignBack, out extraFlag, out statementBlock, flag);
+                        cGeneral2.AnalyzeRefArgument (text, originalArgument, out endsWithEmptyCall, out needsTemporary, out needsAssignBack, out extraFlag, out statementBlock, flag);
                         if (needsTemporary)
                         {
-                            // When _g1749 reports an empty call, a trailing "()" is removed before
+                            // When cGeneral2 reports an empty call, a trailing "()" is removed before
                             // the argument goes into the temporary.
                             if (endsWithEmptyCall && Extensions.EndsWithOrdinal (args[index], "()"))
                                 args[index] = args[index].Substring (0, args[index].Length - 2);
 
                             string tempReference, tempDeclaration;
                             if (parameters[index].Copyright_LorriVik_g1530)
-                                _g1193._g1242 (parameters[index]._g267, converter._g1123, typeModifier, typeSuffix, args[index], extraFlag, out tempDeclaration, out tempReference);
+                                LineConversion.CreateTempDeclaration (parameters[index]._g267, converter._g1123, typeModifier, typeSuffix, args[index], extraFlag, out tempDeclaration, out tempReference);
                             else
-                                _g1193._g1243 (parameters[index]._g267, converter._g1123, typeModifier, typeSuffix, out tempDeclaration, out tempReference);
+                                LineConversion._g1243 (parameters[index]._g267, converter._g1123, typeModifier, typeSuffix, out tempDeclaration, out tempReference);
 
                             tempDeclaration = _g2024.Copyright_LorriVik_g2030 (tempDeclaration, true, false, null, false, true, "");
                             args[index] = tempReference;
-                            _g943._g996 (ref text, statementBlock, sb, tempDeclaration, errors, errorCount, ref inserted, ref movedByDeclaration, "");
+                            GlobalMembers.AppendBlockBody (ref text, statementBlock, sb, tempDeclaration, errors, errorCount, ref inserted, ref movedByDeclaration, "");
                             if (needsAssignBack)
-                                _g943._g997 (ref text, statementBlock, errors, errorCount, originalArgument + " = " + tempReference, ref movedByAssignment, true);
+                                GlobalMembers.InsertAfterBlock (ref text, statementBlock, errors, errorCount, originalArgument + " = " + tempReference, ref movedByAssignment, true);
                         }
                     }
 
@@ -894,12 +896,12 @@ internal static class GlobalVars
     /// </summary>
     internal static Copyright_LorriVik_g2395 FindField (string className, string name)		// Note:  Returned var can be null.
     {
-        return _g1559.Copyright_LorriVik_g1575 (className, name, fieldsByClass);
+        return CodeDetailsPass.Copyright_LorriVik_g1575 (className, name, fieldsByClass);
     }
 
     internal static Copyright_LorriVik_g2395 FindFieldVariant (string className, string name)		// Note:  Returned var can be null.
     {
-        return _g1559._g1576 (className, name, fieldsByClass);
+        return CodeDetailsPass._g1576 (className, name, fieldsByClass);
     }
 
     /// <summary>
@@ -917,7 +919,7 @@ internal static class GlobalVars
                 string resolvedType = PreprocessDirectiveStack.GetGenericTypeParameterConverted (declaration._g1538._g273);
                 if (resolvedType.Length > 0)
                 {
-                    _g943._g954 (resolvedType, out typeName, out typeModifier, out arraySuffix);
+                    GlobalMembers.SplitTypeName (resolvedType, out typeName, out typeModifier, out arraySuffix);
                     flag = false;
                 }
                 else
@@ -958,15 +960,15 @@ internal static class GlobalVars
                     if (resolvedParameterType.Length > 0)
                     {
                         string parameterType, parameterModifier, parameterSuffix;
-                        _g943._g954 (resolvedParameterType, out parameterType, out parameterModifier, out parameterSuffix);
-                        copy._g1542 (parameterType, _g478._g494 (parameterModifier), _g943._g991 (parameterSuffix));
+                        GlobalMembers.SplitTypeName (resolvedParameterType, out parameterType, out parameterModifier, out parameterSuffix);
+                        copy._g1542 (parameterType, StaticVars.ConvertOfKeyToAngleBrackets (parameterModifier), GlobalMembers.ParenthesesToBrackets (parameterSuffix));
                     }
                 }
                 parameters.Add (copy);
             }
         }
 
-        Copyright_LorriVik_g2395 field = new Copyright_LorriVik_g2395 (name, className, typeName, _g478._g494 (typeModifier), _g943._g991 (arraySuffix),
+        Copyright_LorriVik_g2395 field = new Copyright_LorriVik_g2395 (name, className, typeName, StaticVars.ConvertOfKeyToAngleBrackets (typeModifier), GlobalMembers.ParenthesesToBrackets (arraySuffix),
             false, declaration._g1926, false, declaration._g578, false, declaration.Copyright_LorriVik_g795, false, NamingConflict.None,
             false, false, false, false, false, false, false, false, "", declaration._g1929, declaration._g798, parameters, false, flag, new _g472(), false);
 
@@ -976,14 +978,14 @@ internal static class GlobalVars
         if (!fieldsByClass.ContainsKey (currentClass))
             fieldsByClass.Add (currentClass, new List<Copyright_LorriVik_g2395>());
         else
-            _g1193._g1239 (fieldsByClass[currentClass], field);
+            LineConversion._g1239 (fieldsByClass[currentClass], field);
         fieldsByClass[currentClass].Add (field);
 
         if (!field._g1554 && !FrameworkTypeInfo.IsWinFormsControlType (declaration._g806))
             _g169.Copyright_LorriVik_g170<Copyright_LorriVik_g2395> (fieldsByName, field, name);
 
         List<_g851> handlerTargets;
-        if (declaration.Copyright_LorriVik_g795 && !FrameworkTypeInfo.IsWinFormsControlType (declaration._g806) && _g856.Copyright_LorriVik_g115 (className, out handlerTargets))
+        if (declaration.Copyright_LorriVik_g795 && !FrameworkTypeInfo.IsWinFormsControlType (declaration._g806) && NamespaceTree.Copyright_LorriVik_g115 (className, out handlerTargets))
             handlerTargets.Add (new _g851 (name, false, false, declaration._g578, declaration._g1929 > 0, declaration._g1929, declaration._g798, false,
                 declaration._g578 ? declaration._g1933._g2359 : false));
     }
@@ -997,7 +999,7 @@ internal static class GlobalVars
             string resolvedType = PreprocessDirectiveStack.GetGenericTypeParameterConverted (declaration._g1538._g273);
             if (resolvedType.Length > 0)
             {
-                _g943._g954 (resolvedType, out typeName, out typeModifier, out arraySuffix);
+                GlobalMembers.SplitTypeName (resolvedType, out typeName, out typeModifier, out arraySuffix);
                 flag = false;
             }
             else
@@ -1029,7 +1031,7 @@ internal static class GlobalVars
             _g169.Copyright_LorriVik_g170<Copyright_LorriVik_g2395> (fieldsByName, field, name);
 
         List<_g851> handlerTargets;
-        if (declaration.Copyright_LorriVik_g795 && !FrameworkTypeInfo.IsWinFormsControlType (declaration._g806) && _g856.Copyright_LorriVik_g115 (className, out handlerTargets))
+        if (declaration.Copyright_LorriVik_g795 && !FrameworkTypeInfo.IsWinFormsControlType (declaration._g806) && NamespaceTree.Copyright_LorriVik_g115 (className, out handlerTargets))
             handlerTargets.Add (new _g851 (name, false, true, false, false, 0, 0, false, declaration._g1933._g2359));
     }
 
@@ -1042,7 +1044,7 @@ internal static class GlobalVars
             string resolvedType = PreprocessDirectiveStack.GetGenericTypeParameterConverted (declaration._g1538._g273);
             if (resolvedType.Length > 0)
             {
-                _g943._g954 (resolvedType, out typeName, out typeModifier, out arraySuffix);
+                GlobalMembers.SplitTypeName (resolvedType, out typeName, out typeModifier, out arraySuffix);
                 flag = false;
             }
             else
@@ -1063,25 +1065,25 @@ internal static class GlobalVars
             arraySuffix.Length > 0, false, declaration._g1926, false, false, false, flag, false);
 
         List<_g851> handlerTargets;
-        if (declaration.Copyright_LorriVik_g795 && _g856.Copyright_LorriVik_g115 (className, out handlerTargets))
+        if (declaration.Copyright_LorriVik_g795 && NamespaceTree.Copyright_LorriVik_g115 (className, out handlerTargets))
             handlerTargets.Add (new _g851 (name, true, false, false, false, 0, 0, false, declaration._g1933._g2359));
     }
 
     internal static void RegisterMember (Copyright_LorriVik_g805 member, string declaredType)
     {
-        _g1559._g1566 (member._g267, declaredType, PreprocessDirectiveStack.TypeAndNamespaceNesting, member._g807, member._g808, false, false, false);
+        CodeDetailsPass._g1566 (member._g267, declaredType, PreprocessDirectiveStack.TypeAndNamespaceNesting, member._g807, member._g808, false, false, false);
         if (!FrameworkTypeInfo.IsWinFormsControlType (member._g806))
-            _g1559.Copyright_LorriVik_g1565 (member._g267, declaredType, PreprocessDirectiveStack.TypeAndNamespaceNesting, member._g807, member._g808, false, false);
+            CodeDetailsPass.Copyright_LorriVik_g1565 (member._g267, declaredType, PreprocessDirectiveStack.TypeAndNamespaceNesting, member._g807, member._g808, false, false);
     }
 
     internal static void MapMembers (string typeName, string otherTypeName, string context, Dictionary<string, List<_g1549>> membersByType, List<_g1549> members)
     {
-        _g869._g937 (typeName, otherTypeName, context, membersByClass, membersByName, fieldsByClass, fieldsByName, membersByType, members);
+        TypeMembers._g937 (typeName, otherTypeName, context, membersByClass, membersByName, fieldsByClass, fieldsByName, membersByType, members);
     }
 
     internal static void MapMembersVariant (string typeName, string otherTypeName, string context, Dictionary<string, List<_g1549>> membersByType, List<_g1549> members)
     {
-        _g869._g938 (typeName, otherTypeName, context, membersByClass, membersByName, fieldsByClass, fieldsByName, membersByType, members);
+        TypeMembers._g938 (typeName, otherTypeName, context, membersByClass, membersByName, fieldsByClass, fieldsByName, membersByType, members);
     }
 
     internal static void AddHandlesClauses (string line, string methodName, string methodText)
@@ -1099,7 +1101,7 @@ internal static class GlobalVars
                 if (eventReference.Length == 0)
                     continue;
 
-                string handler = _g1749._g1809 (false, line, methodName, eventReference);
+                string handler = cGeneral2.GetEventHandlerType (false, line, methodName, eventReference);
                 if (handler.Length == 0)
                     continue;
 
@@ -1133,7 +1135,7 @@ internal static class GlobalVars
         int otherKeywordPos = StringFunctions.IndexOfInCode (line, Keywords.EventArgs, 0, true, false, false);
         if (otherKeywordPos > 0)
         {
-            string handler = _g1749._g1809 (false, line, methodName, "");
+            string handler = cGeneral2.GetEventHandlerType (false, line, methodName, "");
             if (handler.Length > 0)
             {
                 string currentClass = PreprocessDirectiveStack.TypeAndNamespaceNesting;
@@ -1181,7 +1183,7 @@ internal static class GlobalVars
         if (lastDot > -1)
         {
             string qualifier = name.Substring (0, lastDot);
-            _g2382 member = _g869._g933 (qualifier, localVariables, membersByClass, membersByName);
+            _g2382 member = TypeMembers._g933 (qualifier, localVariables, membersByClass, membersByName);
             if (member != null)
                 return member._g2387;
         }
@@ -1195,7 +1197,7 @@ internal static class GlobalVars
         {
             string qualifier = name.Substring (0, lastDot);
             _g2382 member;
-            return _g869._g891 (qualifier, membersByClass, out member) && member._g2386 && member.Copyright_LorriVik_g2385.Length == 0;
+            return TypeMembers.IsClassFunction (qualifier, membersByClass, out member) && member._g2386 && member.Copyright_LorriVik_g2385.Length == 0;
         }
         return false;
     }
@@ -1224,7 +1226,7 @@ internal static class GlobalVars
         if (name.Length == 0)
             return;
 
-        if (_g1749._g1803 (name[name.Length - 1]))
+        if (cGeneral2.IsTypeCharacter (name[name.Length - 1]))
             name = name.Substring (0, name.Length - 1);
 
         bool isPrivate = StringFunctions.EqualsIgnoreCase (modifiers, Keywords.Private);
@@ -1263,7 +1265,7 @@ internal static class GlobalVars
             if (sameNameAsType)
                 CheckNameConflict (name, conflict);
             if (IsLocal (name))
-                _g1559._g1577 (name, localVariables);
+                CodeDetailsPass.RemoveByName (name, localVariables);
             localVariables.Add (member);
         }
     }
@@ -1286,7 +1288,7 @@ internal static class GlobalVars
         if (name.Length == 0)
             return;
 
-        bool typeFlag = _g1749._g1778 (declaration);
+        bool typeFlag = cGeneral2.LineIsShared (declaration);
         if (isInherited)
         {
             if (typeFlag)
@@ -1297,9 +1299,9 @@ internal static class GlobalVars
         // Protected is recognised only by an exact, case-sensitive match on "Protected". Private
         // is tested with _g1343.
         bool isProtected = !isPrivate && modifiers == "Protected";
-        bool isNewDeclaration = _g1749._g111 (declaration);
-        bool declarationFlag = _g1749._g1766 (declaration);
-        bool isOtherDeclaration = !isNewDeclaration && _g1749._g1767 (declaration);
+        bool isNewDeclaration = cGeneral2._g111 (declaration);
+        bool declarationFlag = cGeneral2.LineContainsDefault (declaration);
+        bool isOtherDeclaration = !isNewDeclaration && cGeneral2.LineIsPropertyDeclaration (declaration);
         bool sameNameAsType = false;
         NamingConflict conflict = NamingConflict.None;
         if (!isInherited && name == className)
@@ -1327,8 +1329,8 @@ internal static class GlobalVars
         if (isOtherDeclaration || isNewDeclaration)
         {
             bool stop;
-            string expression = _g1749.Copyright_LorriVik_g910 (declaration, name, out trimLastChar, out stop);
-            // When _g1749 reports stop, the field is not recorded.
+            string expression = cGeneral2.Copyright_LorriVik_g910 (declaration, name, out trimLastChar, out stop);
+            // When cGeneral2 reports stop, the field is not recorded.
             if (stop)
                 return;
 
@@ -1339,8 +1341,8 @@ internal static class GlobalVars
             {
                 _g1598.Copyright_LorriVik_g1625 (ref expression, out removedText, true, -1, -1);
                 if (Extensions.EndsWith (expression, ')'))
-                    _g1193._g1254 (ref expression, out constructorArguments, "");
-                initialType = _g1999.Copyright_LorriVik_g2005 (expression);
+                    LineConversion.ExtractArrayBounds (ref expression, out constructorArguments, "");
+                initialType = CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression (expression);
             }
         }
         else
@@ -1357,7 +1359,7 @@ internal static class GlobalVars
         bool signatureFlag = false;
         if (declaration.Length > 0)
         {
-            _g1544._g1547 (declaration, isNewDeclaration, out hasSignature, out signature, out parameterCount, out requiredCount, out parameters, out signatureFlag);
+            ParameterListParser.GetParameterList (declaration, isNewDeclaration, out hasSignature, out signature, out parameterCount, out requiredCount, out parameters, out signatureFlag);
             // When typeFromFirstParameter is set, the first parameter supplies the owner type and
             // is removed. Both counts drop by one, for example 3 parameters with 2 required become
             // 2 and 1. This requires a parsed list with at least one parameter.
@@ -1378,7 +1380,7 @@ internal static class GlobalVars
         if (trimLastChar)
             name = name.Substring (0, name.Length - 1);
 
-        bool constructionChecked = checkConstruction && _g1999._g2009 (declaration, initialType, removedText);
+        bool constructionChecked = checkConstruction && CommonConverter.IsDefaultInitialization (declaration, initialType, removedText);
         _g472 initializer = new _g472 (initialType, removedText);
         Copyright_LorriVik_g2395 field = new Copyright_LorriVik_g2395 (name, ownerName, initialType, removedText, constructorArguments,
             isPrivate, isProtected, isNewDeclaration, isOtherDeclaration, isInherited, typeFlag, sameNameAsType, conflict, flagA, flagB, flagC,
@@ -1390,12 +1392,12 @@ internal static class GlobalVars
             field._g794 = firstTypeModifier.Length > 0;
         }
 
-        _g1544.Copyright_LorriVik_g1545 (field, fieldsByClass);
+        ParameterListParser.Copyright_LorriVik_g1545 (field, fieldsByClass);
 
         if (!typeFromFirstParameter)
         {
             string key;
-            if (_g1159._g1167)
+            if (DefaultInstanceConverter._g1167)
                 key = className;
             else
                 key = PreprocessDirectiveStack.TypeAndNamespaceNesting;
@@ -1403,7 +1405,7 @@ internal static class GlobalVars
             List<Copyright_LorriVik_g2395> fields;
             if (fieldsByClass.TryGetValue (key, out fields))
             {
-                _g1193._g1239 (fieldsByClass[key], field);
+                LineConversion._g1239 (fieldsByClass[key], field);
                 fields.Add (field);
             }
             else
@@ -1443,7 +1445,7 @@ internal static class GlobalVars
         // answer, and later keys are not checked.
         foreach (string key in recordedNamesByClass.Keys)
         {
-            if (_g1008._g1061 (className, key))
+            if (TypeInference.TypeNamesMatch (className, key))
                 return recordedNamesByClass[key].Contains (name);
         }
         return false;
@@ -1571,11 +1573,11 @@ internal static class GlobalVars
         {
             replacements++;
 
-            if (!_g1961._g1984 && !Extensions.StartsWithOrdinal (text.Substring (pos), member._g267) && StringFunctions.StartsWithWord (text.Substring (pos), member._g267))
+            if (!ConverterOptions.SuppressCasting && !Extensions.StartsWithOrdinal (text.Substring (pos), member._g267) && StringFunctions.StartsWithWord (text.Substring (pos), member._g267))
             {
-                // The declared spelling is restored only when _g1276._g1281 is set, or the match
+                // The declared spelling is restored only when ProjectFileUtilities.IsLegacyProject is set, or the match
                 // is not inside a _g143.Curly bracket region according to _g144._g152.
-                if (_g1276._g1281 || !BracketHelper.IsInsideBrackets (text, pos, BracketType.Curly))
+                if (ProjectFileUtilities.IsLegacyProject || !BracketHelper.IsInsideBrackets (text, pos, BracketType.Curly))
                     StringFunctions.ReplaceAt (ref text, pos, member._g267.Length, member._g267);
             }
 
@@ -1622,39 +1624,39 @@ internal static class GlobalVars
 
     internal static string GetFieldText (string name)
     {
-        return _g869._g921 (name, fieldsByClass, fieldsByName);
+        return TypeMembers.GetVariableType (name, fieldsByClass, fieldsByName);
     }
     internal static Copyright_LorriVik_g2395 FindFieldByName (string name)
     {
-        return _g869._g932 (name, fieldsByClass, fieldsByName, true);
+        return TypeMembers._g932 (name, fieldsByClass, fieldsByName, true);
     }
     internal static bool IsFieldNameVariant (string name)
     {
-        return _g869._g918 (name, fieldsByClass, fieldsByName);
+        return TypeMembers.IsInstanceVariable (name, fieldsByClass, fieldsByName);
     }
     internal static string ResolveName (string name, int position)
     {
-        return _g869._g911 (name, localVariables, membersByClass, membersByName, fieldsByClass, fieldsByName, position);
+        return TypeMembers.FormatExpressionArrayInfo (name, localVariables, membersByClass, membersByName, fieldsByClass, fieldsByName, position);
     }
     internal static bool TryGetMemberType (string name, out string typeName, out string typeModifier, out string arraySuffix)
     {
-        return _g869._g916 (name, out typeName, out typeModifier, out arraySuffix, localVariables, membersByClass, membersByName);
+        return TypeMembers.TryGetFunctionType (name, out typeName, out typeModifier, out arraySuffix, localVariables, membersByClass, membersByName);
     }
     internal static bool TryGetFieldType (string name, out string typeName, out string typeModifier, out string arraySuffix)
     {
-        return _g869._g914 (name, out typeName, out typeModifier, out arraySuffix, fieldsByClass, fieldsByName);
+        return TypeMembers.TryGetVariableType (name, out typeName, out typeModifier, out arraySuffix, fieldsByClass, fieldsByName);
     }
     internal static bool Classify (string name, out bool first, out bool second, out bool third, out bool fourth, out bool fifth)
     {
-        return _g869._g126 (name, localVariables, membersByClass, membersByName, fieldsByClass, fieldsByName, out first, out second, out third, out fourth, out fifth);
+        return TypeMembers._g126 (name, localVariables, membersByClass, membersByName, fieldsByClass, fieldsByName, out first, out second, out third, out fourth, out fifth);
     }
     internal static bool IsKnownName (string name)
     {
-        return _g869._g931 (name, localVariables, membersByClass, membersByName, _g1559._g1574, _g1559._g1573);
+        return TypeMembers.IsModuleFunction (name, localVariables, membersByClass, membersByName, CodeDetailsPass._g1574, CodeDetailsPass._g1573);
     }
     internal static bool TryResolve (string name, out string first, out string second, out string third)
     {
-        return _g869._g907 (name, localVariables, membersByClass, membersByName, fieldsByClass, fieldsByName, out first, out second, out third);
+        return TypeMembers.TryGetIndexedType (name, localVariables, membersByClass, membersByName, fieldsByClass, fieldsByName, out first, out second, out third);
     }
 
     /// <summary>
@@ -1760,12 +1762,12 @@ internal static class GlobalVars
 
     internal static bool TryGetMemberConflict (string name, out NamingConflict conflict)
     {
-        return _g869.Copyright_LorriVik_g895 (name, membersByClass, out conflict);
+        return TypeMembers.TryGetClassFunctionAlias (name, membersByClass, out conflict);
     }
 
     internal static bool TryGetFieldConflict (string name, out NamingConflict conflict)
     {
-        return _g869._g894 (name, fieldsByClass, out conflict);
+        return TypeMembers.TryGetClassVariableAlias (name, fieldsByClass, out conflict);
     }
 
     /// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using Object = System.Object;
+using LorriVik;
 
 static class HandlesConverter
 {
@@ -21,7 +22,7 @@ static class HandlesConverter
 				}
 
 				bool isProtected;
-				if (Copyright_LorriVik_g1520._g1521)
+				if (Settings.ConvertHandlesStrictly)
 				{
 					if (Extensions.StartsWithOrdinal(handlerName, Keywords.Base + ".") && StringFunctions.CountOccurrences(handlerName, '.', false) == 1)
 					{
@@ -31,7 +32,7 @@ static class HandlesConverter
 					{
 						isProtected = false;
 					}
-					else if (! Copyright_LorriVik_g1520._g1523 && _g2427._g2454(handlerName))
+					else if (! Settings.ApplyConvertHandlesStrictlyOptionToDesignerFiles && GlobalVars.QualifierIsFlagged(handlerName))
 					{
 						isProtected = false;
 					}
@@ -46,16 +47,16 @@ static class HandlesConverter
 				}
 
 				bool sharedHandler;
-				if (_g1559._g1582)
+				if (CodeDetailsPass.CurrentTypeHasInitializeComponent)
 				{
-					if (Copyright_LorriVik_g1520._g1522)
+					if (Settings.ApplyStrictHandlesConversionToDesignerFiles)
 					{
 						sharedHandler = false;
 					}
 					else
 					{
 						bool qualified = StringFunctions.CountOccurrences(handlerName, '.', false) == 1 && (Extensions.StartsWithOrdinal(handlerName, Keywords.This + ".") || Extensions.StartsWithOrdinal(handlerName, Keywords.Base + "."));
-						sharedHandler = qualified || _g1559._g1583(handlerName);
+						sharedHandler = qualified || CodeDetailsPass._g1583(handlerName);
 					}
 				}
 				else
@@ -67,9 +68,9 @@ static class HandlesConverter
 				// path, scaled by isStatic; the shared branch instead uses an explicit delegate
 				// construction.
 				string assignment = handlerName + " += " + methodName + ";";
-				if (_g1749._g1756(assignment))
+				if (cGeneral2.LineIsPageInitHandler(assignment))
 				{
-					_g2427._g2443(assignment, scope);
+					GlobalVars._g2443(assignment, scope);
 				}
 				else if (! sharedHandler)
 				{
@@ -77,28 +78,28 @@ static class HandlesConverter
 					{
 						// With the protected option on, a handler that fails this check still gets
 						// its subscription, but with an added note.
-						if (! _g2427.Copyright_LorriVik_g2455(handlerName))
+						if (! GlobalVars.QualifierIsPlainProperty(handlerName))
 						{
 							StatusList.Contains(ConversionNote.StrictHandlesConversionOnlyAppliesToFieldsDeclaredInSameClass);
-							_g2427._g2441(assignment, isStatic, scope);
+							GlobalVars._g2441(assignment, isStatic, scope);
 						}
 					}
 					else
 					{
-						_g2427._g2441(assignment, isStatic, scope);
+						GlobalVars._g2441(assignment, isStatic, scope);
 					}
 				}
 				// Since the event is shared the handlers associated with this event could be declared in multiple files,
 				// so when a handler is associated add it to this static event rather than to just a single handler method:
 				else
 				{
-					string eventType = _g1749._g1809(true, className, methodName, handlerName);
+					string eventType = cGeneral2.GetEventHandlerType(true, className, methodName, handlerName);
 					// If the event type cannot be determined, no shared subscription is written
 					// for this handler.
 					if (eventType.Length > 0)
 					{
 						string assignment2 = handlerName + " += " + Keywords.New + " " + eventType + "(" + methodName + ");";
-						_g2427._g2442(assignment2, scope);
+						GlobalVars._g2442(assignment2, scope);
 					}
 				}
 			}
@@ -175,7 +176,7 @@ static class HandlesConverter
 		}
 		else
 		{
-			if (_g1559._g1582)
+			if (CodeDetailsPass.CurrentTypeHasInitializeComponent)
 			{
 				if (StringFunctions.EqualsIgnoreCase(method.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, "InitializeComponent"))
 				{
@@ -183,7 +184,7 @@ static class HandlesConverter
 					output.Append(" //" + flag);
 				}
 			}
-			else if (_g1559._g1586)
+			else if (CodeDetailsPass.CurrentTypeHasPageInit)
 			{
 				if (StringFunctions.EqualsIgnoreCase(method.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, "Page_Init") || StringFunctions.EqualsIgnoreCase(method.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, "OnInit"))
 				{
@@ -238,7 +239,7 @@ static class HandlesConverter
 		if (initializeComponentFlagPosition > - 1)
 		{
 			string initializeComponentStart = comment.Substring(initializeComponentFlagPosition + "DorbevoTempFlag_".Length + InitializeComponentFlag.Length);
-			List<Copyright_LorriVik_g1555> handlerOutputs = _g2427.Copyright_LorriVik_g2445(initializeComponentStart);
+			List<Copyright_LorriVik_g1555> handlerOutputs = GlobalVars.GetOtherInitializers(initializeComponentStart);
 			if (handlerOutputs.Count > 0)
 			{
 				StatusList.AddAStatusMessage(output, ConversionNote.ConvertedDesignTimeEventHandlerWireups);
@@ -277,7 +278,7 @@ static class HandlesConverter
 				}
 
 				string initializeComponentLine = "";
-				_g1314._g1321(ref text, ref initializeComponentLine);
+				StringReplacements.ApplyAfterConversionLine(ref text, ref initializeComponentLine);
 				output.Append(text);
 			}
 			if (initializeComponentFlagPosition > 0)
@@ -303,9 +304,9 @@ static class HandlesConverter
 		if (pageInitFlag > - 1)
 		{
 			string pageInitStart = comment.Substring(pageInitFlag + "DorbevoTempFlag_".Length + PageInitFlag.Length);
-			if (! _g1559._g1582)
+			if (! CodeDetailsPass.CurrentTypeHasInitializeComponent)
 			{
-				List<Copyright_LorriVik_g1555> handlerOutputs = _g2427._g2444(pageInitStart);
+				List<Copyright_LorriVik_g1555> handlerOutputs = GlobalVars.GetInstanceInitializers(pageInitStart);
 				if (handlerOutputs.Count > 0)
 				{
 					StatusList.AddAStatusMessage(output, ConversionNote.ConvertedEventHandlerWireups);
@@ -339,7 +340,7 @@ static class HandlesConverter
 					}
 
 					string pageInitLine = "";
-					_g1314._g1321(ref text, ref pageInitLine);
+					StringReplacements.ApplyAfterConversionLine(ref text, ref pageInitLine);
 					output.Append(text);
 				}
 			}
@@ -367,7 +368,7 @@ static class HandlesConverter
 		if (instanceConstructorFlag > - 1)
 		{
 			string instanceConstructorStart = comment.Substring(instanceConstructorFlag + "DorbevoTempFlag_".Length + InstanceConstructorFlag.Length);
-			List<Copyright_LorriVik_g1555> finalHandlerOutputs = _g2427._g2446(instanceConstructorStart);
+			List<Copyright_LorriVik_g1555> finalHandlerOutputs = GlobalVars.GetLateInitializers(instanceConstructorStart);
 			// Constructors receive calls to the generated subscription methods rather than the
 			// subscriptions themselves, so the handler lines appear once, at class end, and are
 			// shared by every constructor.
@@ -376,9 +377,9 @@ static class HandlesConverter
 				string spaces = StringFunctions.ConvertIndentationToTabs(StringFunctions.GetLeadingWhitespace(line) + "\t");
 				output.Append(StringFunctions.NewLine + spaces + SubscribeToPageInitEventName + "();");
 			}
-			if (! _g1559._g1587(instanceConstructorStart))
+			if (! CodeDetailsPass._g1587(instanceConstructorStart))
 			{
-				List<Copyright_LorriVik_g1555> handlerOutputs = _g2427._g2444(instanceConstructorStart);
+				List<Copyright_LorriVik_g1555> handlerOutputs = GlobalVars.GetInstanceInitializers(instanceConstructorStart);
 				if (handlerOutputs.Count > 0)
 				{
 					string spaces = StringFunctions.ConvertIndentationToTabs(StringFunctions.GetLeadingWhitespace(line) + "\t");
@@ -433,12 +434,12 @@ static class HandlesConverter
 	{
 		// End-of-class members are emitted at most once per class name; the name is recorded
 		// before any output is built.
-		if (! _g1559._g1584(className))
+		if (! CodeDetailsPass.IsTypeMarked(className))
 		{
-			_g1559.Copyright_LorriVik_g1585(className);
+			CodeDetailsPass.MarkType(className);
 			string spaces = StringFunctions.ConvertIndentationToTabs(indent + "\t");
 			string spaces2 = StringFunctions.ConvertIndentationToTabs(indent + "\t\t");
-			List<Copyright_LorriVik_g1555> handlerOutputs = _g2427._g2446(className);
+			List<Copyright_LorriVik_g1555> handlerOutputs = GlobalVars.GetLateInitializers(className);
 			if (handlerOutputs.Count > 0)
 			{
 				string text = "";
@@ -475,9 +476,9 @@ static class HandlesConverter
 				string pageInit = StringFunctions.NewLine + spaces + "private bool PageInitEventSubscribed = false;" + StringFunctions.NewLine + spaces + "private void " + SubscribeToPageInitEventName + "()" + StringFunctions.NewLine + spaces + "{" + StringFunctions.NewLine + spaces2 + "if (PageInitEventSubscribed)" + StringFunctions.NewLine + spaces2 + "\treturn;" + StringFunctions.NewLine + spaces2 + "else" + StringFunctions.NewLine + spaces2 + "\tPageInitEventSubscribed = true;" + StringFunctions.NewLine + text + StringFunctions.NewLine + spaces + "}";
 				output.Append(pageInit + StringFunctions.NewLine);
 			}
-			if (! _g1559._g1587(className))
+			if (! CodeDetailsPass._g1587(className))
 			{
-				List<Copyright_LorriVik_g1555> handlerOutputs2 = _g2427._g2444(className);
+				List<Copyright_LorriVik_g1555> handlerOutputs2 = GlobalVars.GetInstanceInitializers(className);
 				if (handlerOutputs2.Count > 0)
 				{
 					string text = "";
@@ -525,7 +526,7 @@ static class HandlesConverter
 
 	internal static void AppendStaticHandlers(string className, StringBuilder output, string indent)
 	{
-		List<Copyright_LorriVik_g1555> staticHandlerOutputs = _g2427._g2447(className);
+		List<Copyright_LorriVik_g1555> staticHandlerOutputs = GlobalVars.GetStaticInitializers(className);
 		if (staticHandlerOutputs.Count > 0)
 		{
 			StatusList.AddAStatusMessage(output, ConversionNote.ConvertedStaticEventHandlerWireups);
@@ -558,7 +559,7 @@ static class HandlesConverter
 			}
 
 			string staticHandlersLine = "";
-			_g1314._g1321(ref text, ref staticHandlersLine);
+			StringReplacements.ApplyAfterConversionLine(ref text, ref staticHandlersLine);
 			output.Append(text);
 		}
 	}

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
+using InstantCSharp;
+using LorriVik;
 
 internal static class CodeDetailsPass
 {
@@ -65,7 +67,7 @@ internal static class CodeDetailsPass
     }
     /// <summary>
     /// True if the scope holds private delegates while it is also the current scope, or holds
-    /// non-private delegates, or matches one by _g1008._g1061.
+    /// non-private delegates, or matches one by TypeInference.TypeNamesMatch.
     /// </summary>
     internal static bool ScopeHasDelegates(string scope)
     {
@@ -78,7 +80,7 @@ internal static class CodeDetailsPass
         if (delegateScopes.Contains(scope)) return true;
         foreach (string delegateScope in delegateScopes)
         {
-            if (_g1008._g1061(scope, delegateScope))
+            if (TypeInference.TypeNamesMatch(scope, delegateScope))
             {
                 return true;
             }
@@ -91,13 +93,13 @@ internal static class CodeDetailsPass
     /// </summary>
     private static _g2417 FindDelegate(string name, int typeParameterCount)
     {
-        string nameKey = _g943.Copyright_LorriVik_g965(name);
+        string nameKey = GlobalMembers.GetLastMemberName(name);
         if (privateDelegatesByScope.Count > 0)
         {
             string currentScope = PreprocessDirectiveStack.TypeAndNamespaceNesting;
             if (privateDelegatesByScope.ContainsKey(currentScope))
             {
-                _g2417 found = _g1008._g1059<_g2417>(name, typeParameterCount, privateDelegatesByScope[currentScope]);
+                _g2417 found = TypeInference.FindType<_g2417>(name, typeParameterCount, privateDelegatesByScope[currentScope]);
                 if (found != null)
                 {
                     return found;
@@ -106,7 +108,7 @@ internal static class CodeDetailsPass
         }
         if (delegatesByName.ContainsKey(nameKey))
         {
-            _g2417 found = _g1008._g1059<_g2417>(name, typeParameterCount, delegatesByName[nameKey]);
+            _g2417 found = TypeInference.FindType<_g2417>(name, typeParameterCount, delegatesByName[nameKey]);
             if (found != null)
             {
                 return found;
@@ -170,7 +172,7 @@ internal static class CodeDetailsPass
         int parameterCount;
         List<_g1529> parameters;
         bool hasParamArray;
-        _g1544._g1547(line, true, out hasTypeParameters, out typeParameters, out requiredParameterCount, out parameterCount, out parameters, out hasParamArray);
+        ParameterListParser.GetParameterList(line, true, out hasTypeParameters, out typeParameters, out requiredParameterCount, out parameterCount, out parameters, out hasParamArray);
         string returnType;
         if (closeParen == line.Length - 1)
         {
@@ -321,12 +323,12 @@ internal static class CodeDetailsPass
         if (qualifier.Length > 0)
         {
             string qualifierKey;
-            qualifierKey = _g943.Copyright_LorriVik_g965(qualifier);
+            qualifierKey = GlobalMembers.GetLastMemberName(qualifier);
             if (eventsByScope.Count > 0 && qualifierKey == PreprocessDirectiveStack.GetTypeName())
             {
                 string currentScope;
                 currentScope = PreprocessDirectiveStack.TypeAndNamespaceNesting;
-                if (_g1008._g1061(qualifier, currentScope) && eventsByScope.ContainsKey(currentScope))
+                if (TypeInference.TypeNamesMatch(qualifier, currentScope) && eventsByScope.ContainsKey(currentScope))
                 {
                     List<_g1549> events;
                     events = eventsByScope[currentScope];
@@ -348,7 +350,7 @@ internal static class CodeDetailsPass
             }
             for (int index = 0; index < nonPrivateEvents.Count; index++)
             {
-                if (nonPrivateEvents[index]._g267 == eventName && nonPrivateEvents[index]._g792 == qualifierKey && _g1008._g1061(qualifier, nonPrivateEvents[index].Copyright_LorriVik_g1550))
+                if (nonPrivateEvents[index]._g267 == eventName && nonPrivateEvents[index]._g792 == qualifierKey && TypeInference.TypeNamesMatch(qualifier, nonPrivateEvents[index].Copyright_LorriVik_g1550))
                 {
                     if (IsDelegate(qualifier + "." + nonPrivateEvents[index]._g1551, typeParameterCount))
                     {
@@ -387,15 +389,15 @@ internal static class CodeDetailsPass
     {
         if (memberName.Length > 0)
         {
-            if (_g2427.Copyright_LorriVik_g2430.Count > 0)
+            if (GlobalVars.HandlesClauses.Count > 0)
             {
                 string currentScope;
                 currentScope = PreprocessDirectiveStack.TypeAndNamespaceNesting;
-                if (_g2427.Copyright_LorriVik_g2430.ContainsKey(currentScope))
+                if (GlobalVars.HandlesClauses.ContainsKey(currentScope))
                 {
                     memberName = IdentifierHelper.GetTrailingIdentifier(memberName);
                     List<_g2421> members;
-                    members = _g2427.Copyright_LorriVik_g2430[currentScope];
+                    members = GlobalVars.HandlesClauses[currentScope];
                     for (int index = 0; index < members.Count; index++)
                     {
                         if (StringFunctions.EqualsIgnoreCase(members[index].Copyright_LorriVik_g1715, memberName))
@@ -469,8 +471,8 @@ internal static class CodeDetailsPass
         {
             return false;
         }
-        _g2402 typeInfo;
-        return (_g869._g881(typeName, out typeInfo) && typeInfo.Copyright_LorriVik_g2405 == TypeCategory.StructType);
+        PreprocessDirectiveStack typeInfo;
+        return (TypeMembers.TypeExists(typeName, out typeInfo) && typeInfo.Copyright_LorriVik_g2405 == TypeCategory.StructType);
     }
     internal static bool IsEnum(string typeName)
     {
@@ -478,8 +480,8 @@ internal static class CodeDetailsPass
         {
             return false;
         }
-        _g2402 typeInfo;
-        return (_g869._g881(typeName, out typeInfo) && typeInfo.Copyright_LorriVik_g2405 == TypeCategory.EnumType);
+        PreprocessDirectiveStack typeInfo;
+        return (TypeMembers.TypeExists(typeName, out typeInfo) && typeInfo.Copyright_LorriVik_g2405 == TypeCategory.EnumType);
     }
     private static void AddNestedType(string typeName)
     {
@@ -493,7 +495,7 @@ internal static class CodeDetailsPass
     }
     internal static bool GetNestedTypes(string parentName, out List<string> nestedTypes)
     {
-        nestedTypes = _g1008._g1059<List<string>>(parentName, nestedTypesByParent);
+        nestedTypes = TypeInference.FindType<List<string>>(parentName, nestedTypesByParent);
         return !(nestedTypes == null);
     }
     internal static HashSet<string> EnumFullNames { get { return enumFullNames; } }
@@ -577,17 +579,17 @@ internal static class CodeDetailsPass
         }
     }
     internal static HashSet<string> ResourceMembers { get { return resourceMembers; } }
-    internal static bool CurrentTypeIsPartial { get { _g2402 typeInfo = _g869._g877; return (typeInfo != null && typeInfo._g2406); } }
-    internal static string CurrentTypeAccess { get { _g2402 typeInfo = _g869._g877; if (typeInfo != null) { return typeInfo._g2407; } else { return ""; } } }
-    internal static bool CurrentTypeHasInitializeComponent { get { _g2402 typeInfo = _g869._g877; return (typeInfo != null && typeInfo._g2408); } }
+    internal static bool CurrentTypeIsPartial { get { PreprocessDirectiveStack typeInfo = TypeMembers._g877; return (typeInfo != null && typeInfo._g2406); } }
+    internal static string CurrentTypeAccess { get { PreprocessDirectiveStack typeInfo = TypeMembers._g877; if (typeInfo != null) { return typeInfo._g2407; } else { return ""; } } }
+    internal static bool CurrentTypeHasInitializeComponent { get { PreprocessDirectiveStack typeInfo = TypeMembers._g877; return (typeInfo != null && typeInfo._g2408); } }
     /// <summary>
     /// The component name is compared in lower case, with any self prefix removed, to match how
     /// names were stored while InitializeComponent was read.
     /// </summary>
     internal static bool IsDesignerComponent(string componentName)
     {
-        _g2402 typeInfo;
-        typeInfo = _g869._g877;
+        PreprocessDirectiveStack typeInfo;
+        typeInfo = TypeMembers._g877;
         if ((typeInfo != null) && typeInfo._g2408)
         {
             string nameKey;
@@ -605,30 +607,30 @@ internal static class CodeDetailsPass
     }
     internal static bool IsTypeMarked(string typeName)
     {
-        _g2402 typeInfo;
-        typeInfo = _g869.Copyright_LorriVik_g880(typeName);
+        PreprocessDirectiveStack typeInfo;
+        typeInfo = TypeMembers.FindExactTypeDefinition(typeName);
         return (typeInfo != null && typeInfo._g2414);
     }
     internal static void MarkType(string typeName)
     {
-        _g2402 typeInfo;
-        typeInfo = _g869.Copyright_LorriVik_g880(typeName);
+        PreprocessDirectiveStack typeInfo;
+        typeInfo = TypeMembers.FindExactTypeDefinition(typeName);
         if ((typeInfo != null))
         {
             typeInfo._g2414 = true;
         }
     }
-    internal static bool CurrentTypeHasPageInit { get { _g2402 typeInfo = _g869._g877; return (typeInfo != null && typeInfo.Copyright_LorriVik_g2410); } }
+    internal static bool CurrentTypeHasPageInit { get { PreprocessDirectiveStack typeInfo = TypeMembers._g877; return (typeInfo != null && typeInfo.Copyright_LorriVik_g2410); } }
     internal static bool TypeHasPageInit(string typeName)
     {
-        _g2402 typeInfo;
-        typeInfo = _g869.Copyright_LorriVik_g880(typeName);
+        PreprocessDirectiveStack typeInfo;
+        typeInfo = TypeMembers.FindExactTypeDefinition(typeName);
         return (typeInfo != null && typeInfo.Copyright_LorriVik_g2410);
     }
     internal static void SetCurrentTypeHasPageInit()
     {
-        _g2402 typeInfo;
-        typeInfo = _g869._g877;
+        PreprocessDirectiveStack typeInfo;
+        typeInfo = TypeMembers._g877;
         if ((typeInfo != null))
         {
             typeInfo.Copyright_LorriVik_g2410 = true;
@@ -641,7 +643,7 @@ internal static class CodeDetailsPass
     {
         get
         {
-            _g2402 typeInfo = _g869._g877;
+            PreprocessDirectiveStack typeInfo = TypeMembers._g877;
             if (typeInfo != null)
             {
                 return typeInfo._g2412;
@@ -652,15 +654,15 @@ internal static class CodeDetailsPass
             }
         }
     }
-    internal static bool HasParameterlessConstructor { get { _g2402 typeInfo = _g869._g877; if (typeInfo != null) { return typeInfo._g2411; } else { return globalHasParameterlessConstructor; } } }
+    internal static bool HasParameterlessConstructor { get { PreprocessDirectiveStack typeInfo = TypeMembers._g877; if (typeInfo != null) { return typeInfo._g2411; } else { return globalHasParameterlessConstructor; } } }
     /// <summary>
     /// Sets the parameterless flag and adds one to the constructor count. With no current type,
     /// nothing changes.
     /// </summary>
     internal static void AddParameterlessConstructor()
     {
-        _g2402 typeInfo;
-        typeInfo = _g869._g877;
+        PreprocessDirectiveStack typeInfo;
+        typeInfo = TypeMembers._g877;
         if ((typeInfo != null))
         {
             typeInfo._g2411 = true;
@@ -671,7 +673,7 @@ internal static class CodeDetailsPass
     {
         get
         {
-            _g2402 typeInfo = _g869._g877;
+            PreprocessDirectiveStack typeInfo = TypeMembers._g877;
             if (typeInfo != null)
             {
                 return typeInfo._g2413;
@@ -684,8 +686,8 @@ internal static class CodeDetailsPass
     }
     internal static void SetHasSharedConstructor()
     {
-        _g2402 typeInfo;
-        typeInfo = _g869._g877;
+        PreprocessDirectiveStack typeInfo;
+        typeInfo = TypeMembers._g877;
         if ((typeInfo != null))
         {
             typeInfo._g2413 = true;
@@ -718,7 +720,7 @@ internal static class CodeDetailsPass
         // then treated like method body lines until openBlocks returns to null.
         bool insideFieldInitializer = false;
         StatusList.FilterMessagesFlag = true;
-        _g1817.Copyright_LorriVik_g1680();
+        NestedTypeQualifier.Copyright_LorriVik_g1680();
         if (_g2103._g2104.Length > 0)
         {
             PreprocessDirectiveStack.PushNamespace(_g2103._g2104);
@@ -737,7 +739,7 @@ internal static class CodeDetailsPass
                 string line = rawLine.TrimEnd(new char[] { '\r' });
                 try
                 {
-                    _g257._g264(line, "AcquireCodeDetailsPass(" + passKind.ToString() + ")", fileName, false);
+                    ConversionLog.RecordLine(line, "AcquireCodeDetailsPass(" + passKind.ToString() + ")", fileName, false);
                     // For web pages, only lines between a "<script ... runat=" opening tag and its
                     // "</script" closing tag are parsed. Both tag lines are skipped too. Markup
                     // outside the script block never reaches the parser.
@@ -765,9 +767,9 @@ internal static class CodeDetailsPass
                             continue;
                         }
                     }
-                    // Blank lines, and lines starting with _g1999._g2002, are dropped before
+                    // Blank lines, and lines starting with CommonConverter.CS_COMMENT, are dropped before
                     // comment stripping so they never touch the scope or block state.
-                    if (line.Trim().Length == 0 || Extensions.StartsWithOrdinal(line.TrimStart(), _g1999._g2002))
+                    if (line.Trim().Length == 0 || Extensions.StartsWithOrdinal(line.TrimStart(), CommonConverter.CS_COMMENT))
                     {
                         continue;
                     }
@@ -777,13 +779,13 @@ internal static class CodeDetailsPass
                         continue;
                     }
                     StringFunctions.StoredText = StringFunctions.GetLeadingWhitespace(line);
-                    _g163._g67();
+                    ApplicationEvents._g67();
                     string comment;
                     // The comment is split off before the line is stored in _g602._g622 and before
                     // aliases are applied. Comment text therefore never affects keyword detection.
-                    _g943._g968(ref line, out comment);
+                    GlobalMembers.SplitTrailingComment(ref line, out comment);
                     StatusList.ORIGINAL_LINE_Text = line;
-                    _g869._g874(ref line, aliases);
+                    TypeMembers.ReplaceNames(ref line, aliases);
                     string trimmedLine = line.Trim();
                     // Option lines carry no declarations and are skipped.
                     if (StringFunctions.StartsWithWord(trimmedLine, "OPTION"))
@@ -794,9 +796,9 @@ internal static class CodeDetailsPass
                     // A leading attribute is cut off and kept in angle brackets for the method
                     // handling further down. If nothing but the attribute was on the line, the
                     // line is finished.
-                    if (_g1193._g1209(line))
+                    if (LineConversion.IsXmlLiteralLine(line))
                     {
-                        Copyright_LorriVik_g1840._g1868(ref line, out attributeText);
+                        CSharpMethods.RemoveTypeParameters(ref line, out attributeText);
                         attributeText = "<" + attributeText + ">";
                         trimmedLine = line.Trim();
                         if (trimmedLine.Length == 0)
@@ -811,7 +813,7 @@ internal static class CodeDetailsPass
                     }
                     if (StringFunctions.StartsWithWord(trimmedLine, Keywords.End))
                     {
-                        if (Copyright_LorriVik_g1840._g1858(trimmedLine, openBlocks != null))
+                        if (CSharpMethods.IsMethodEnd(trimmedLine, openBlocks != null))
                         {
                             insideMethod = false;
                             insideInitializeComponent = false;
@@ -919,7 +921,7 @@ internal static class CodeDetailsPass
                             {
                                 declaration = StringFunctions.GetReplacedWord(line.Trim(), Keywords.Implements + " ", "", false, false, false);
                             }
-                            _g2402 currentType = _g869._g877;
+                            PreprocessDirectiveStack currentType = TypeMembers._g877;
                             List<string> implementedNames = new List<string>();
                             // A list such as "IFoo, IBar(Of T)" is split on top-level commas, and
                             // each entry is recorded on its own with its generic arity. For
@@ -930,11 +932,11 @@ internal static class CodeDetailsPass
                             {
                                 string implementedText = implementedEntry.Trim();
                                 implementedNames.Add(implementedText);
-                                string implementedNameKey = _g943.Copyright_LorriVik_g965(implementedText);
+                                string implementedNameKey = GlobalMembers.GetLastMemberName(implementedText);
                                 string implementedName;
                                 string implementedTypeArguments;
-                                _g478._g492(implementedText, out implementedName, out implementedTypeArguments);
-                                string implementedFullName = _g1008._g1058(implementedName, _g478._g488(implementedTypeArguments));
+                                StaticVars.SplitTypeNameAndKey(implementedText, out implementedName, out implementedTypeArguments);
+                                string implementedFullName = TypeInference.GetFullTypeName(implementedName, StaticVars.GetTypeArgumentCount(implementedTypeArguments));
                                 if (currentType != null)
                                 {
                                     currentType._g2404.Add(new _g1412(implementedNameKey, implementedName, implementedFullName, implementedTypeArguments));
@@ -950,7 +952,7 @@ internal static class CodeDetailsPass
                                     // list from being recorded.
                                     try
                                     {
-                                        _g2427._g938(implementedName, implementedNameKey, implementedTypeArguments, eventsByScope, nonPrivateEvents);
+                                        GlobalVars._g938(implementedName, implementedNameKey, implementedTypeArguments, eventsByScope, nonPrivateEvents);
                                     }
                                     catch
                                     {
@@ -969,15 +971,15 @@ internal static class CodeDetailsPass
                         // are kept apart and used just to count the base type's generic arity.
                         string baseTypeName = GetInheritedTypeName(line, out baseTypeArguments);
                         PreprocessDirectiveStack.AccessModifier = baseTypeName;
-                        int baseTypeParameterCount = _g478._g488(baseTypeArguments);
+                        int baseTypeParameterCount = StaticVars.GetTypeArgumentCount(baseTypeArguments);
                         PreprocessDirectiveStack.AppendGenericMethodParameters(baseTypeName, baseTypeParameterCount);
-                        string baseTypeKey = _g943.Copyright_LorriVik_g965(baseTypeName);
+                        string baseTypeKey = GlobalMembers.GetLastMemberName(baseTypeName);
                         string currentTypeName = PreprocessDirectiveStack.GetTypeName();
                         if (passKind == ReferenceLoadStage.UserBaseClassMembers)
                         {
                             try
                             {
-                                _g2427._g937(baseTypeName, baseTypeKey, baseTypeArguments, eventsByScope, nonPrivateEvents);
+                                GlobalVars._g937(baseTypeName, baseTypeKey, baseTypeArguments, eventsByScope, nonPrivateEvents);
                             }
                             catch
                             {
@@ -991,10 +993,10 @@ internal static class CodeDetailsPass
                             }
                             try
                             {
-                                PreprocessDirectiveStack.ConvertedGenericTypeParameters = _g478._g502(line);
+                                PreprocessDirectiveStack.ConvertedGenericTypeParameters = StaticVars.GetInstantCSharpCommentFromLine(line);
                                 FrameworkTypeInfo.CloneMethodNames._g124(baseTypeName, baseTypeKey, currentTypeName, baseTypeParameterCount);
                                 FrameworkTypeInfo.ProjectTypes._g124(baseTypeName, baseTypeKey, currentTypeName, baseTypeParameterCount);
-                                if (Copyright_LorriVik_g50._g59(_g2103._g2127) && !Copyright_LorriVik_g50._g64(baseTypeName))
+                                if (ASPcode.IsASPFile(_g2103._g2127) && !ASPcode.FoundIdentifiedPageCode(baseTypeName))
                                 {
                                     FrameworkTypeInfo.CloneMethodNames._g124("System.Web.UI.Page", "Page", currentTypeName, 0);
                                 }
@@ -1006,19 +1008,19 @@ internal static class CodeDetailsPass
                         else if (passKind == ReferenceLoadStage.BaseClasses && baseTypeName.Length > 0)
                         {
                             string currentScope = PreprocessDirectiveStack.TypeAndNamespaceNesting;
-                            int typeParameterCount = _g478._g488(baseTypeArguments);
+                            int typeParameterCount = StaticVars.GetTypeArgumentCount(baseTypeArguments);
                             // Types that derive from System.Windows.Forms.Form, directly or
-                            // through a known chain, are reported to _g1159 with their scope.
-                            if (_g1008._g1061(baseTypeName, "System.Windows.Forms.Form") || _g869.Copyright_LorriVik_g885(baseTypeName, typeParameterCount, (baseTypeArguments.Length > 0), "System.Windows.Forms.Form", false))
+                            // through a known chain, are reported to DefaultInstanceConverter with their scope.
+                            if (TypeInference.TypeNamesMatch(baseTypeName, "System.Windows.Forms.Form") || TypeMembers.InheritsFrom(baseTypeName, typeParameterCount, (baseTypeArguments.Length > 0), "System.Windows.Forms.Form", false))
                             {
-                                _g1159.Copyright_LorriVik_g1165(currentTypeName, currentScope);
+                                DefaultInstanceConverter.Register(currentTypeName, currentScope);
                             }
-                            _g2402 currentType = _g869._g877;
+                            PreprocessDirectiveStack currentType = TypeMembers._g877;
                             if (currentType != null)
                             {
-                                int baseParameterCount = _g478._g488(baseTypeArguments);
-                                string baseFullName = _g1008._g1058(baseTypeName, baseParameterCount);
-                                _g2402 baseType = _g869.Copyright_LorriVik_g880(baseFullName, baseParameterCount);
+                                int baseParameterCount = StaticVars.GetTypeArgumentCount(baseTypeArguments);
+                                string baseFullName = TypeInference.GetFullTypeName(baseTypeName, baseParameterCount);
+                                PreprocessDirectiveStack baseType = TypeMembers.FindExactTypeDefinition(baseFullName, baseParameterCount);
                                 if (baseType != null)
                                 {
                                     // Designer component names inherited from the base type are
@@ -1039,7 +1041,7 @@ internal static class CodeDetailsPass
                                 // never overwritten.
                                 if (currentType.Copyright_LorriVik_g2405 == TypeCategory.ClassType)
                                 {
-                                    currentType._g2403 = new _g1412(_g943.Copyright_LorriVik_g965(baseTypeName), baseTypeName, baseFullName, baseTypeArguments);
+                                    currentType._g2403 = new _g1412(GlobalMembers.GetLastMemberName(baseTypeName), baseTypeName, baseFullName, baseTypeArguments);
                                 }
                                 else if (currentType.Copyright_LorriVik_g2405 == TypeCategory.InterfaceType && !interfaceBaseTypes.ContainsKey(currentScope))
                                 {
@@ -1048,7 +1050,7 @@ internal static class CodeDetailsPass
                                 if (currentType.Copyright_LorriVik_g2405 == TypeCategory.ClassType)
                                 {
                                     FrameworkTypeInfo.RegisterReplacements(baseTypeName, baseTypeArguments);
-                                    _g856._g857(currentScope, baseTypeName);
+                                    NamespaceTree.AddNamespaces(currentScope, baseTypeName);
                                 }
                             }
                         }
@@ -1092,11 +1094,11 @@ internal static class CodeDetailsPass
                                     {
                                         if (passKind == ReferenceLoadStage.Types)
                                         {
-                                            _g856._g859(enumMember.Trim(), enumFullName, true, false, false, 0, 0, false, false);
+                                            NamespaceTree.AddEntry(enumMember.Trim(), enumFullName, true, false, false, 0, 0, false, false);
                                         }
                                         else if (passKind == ReferenceLoadStage.Members)
                                         {
-                                            _g2427._g2458(enumMember.Trim(), enumFullName);
+                                            GlobalVars.AddGlobalMember(enumMember.Trim(), enumFullName);
                                         }
                                     }
                                 }
@@ -1109,7 +1111,7 @@ internal static class CodeDetailsPass
                     if (insideMethod)
                     {
                         bool blockOpened;
-                        Copyright_LorriVik_g1840.Copyright_LorriVik_g1870(line, ref openBlocks, out blockOpened);
+                        CSharpMethods.TrackMethodFrames(line, ref openBlocks, out blockOpened);
                         // A field initializer ends once its opened blocks all close. Method mode
                         // is then switched off again so the next declaration is parsed normally.
                         if (insideFieldInitializer && openBlocks == null)
@@ -1119,7 +1121,7 @@ internal static class CodeDetailsPass
                         }
                         if (passKind == ReferenceLoadStage.UserBaseClassMembers)
                         {
-                            _g1159._g1168(ref line, true);
+                            DefaultInstanceConverter.ConvertLine(ref line, true);
                         }
                         if (passKind == ReferenceLoadStage.Types)
                         {
@@ -1157,7 +1159,7 @@ internal static class CodeDetailsPass
                                             string componentName = line.Substring(0, newPos).Trim();
                                             if (IdentifierHelper.IsValidIdentifier(componentName))
                                             {
-                                                _g2402 currentType = _g869._g877;
+                                                PreprocessDirectiveStack currentType = TypeMembers._g877;
                                                 if (currentType != null)
                                                 {
                                                     if (Extensions.StartsWithOrdinal(componentName, Keywords.This + "."))
@@ -1182,7 +1184,7 @@ internal static class CodeDetailsPass
                     }
                     else
                     {
-                        string modifiers = _g1749._g1786(line);
+                        string modifiers = cGeneral2.GetAccessModifier(line);
                         string ownerName;
                         if (blockStack.Count > 0)
                         {
@@ -1201,14 +1203,14 @@ internal static class CodeDetailsPass
                         AdjustModuleTypeReferences(ref line, ownerName, (modifiers.Length > 0), insideMethod);
                         FrameworkTypeInfo.CloneMethodNames.Copyright_LorriVik_g105(ref line, ownerName, (modifiers.Length > 0), insideMethod);
                         FrameworkTypeInfo.ProjectTypes.Copyright_LorriVik_g105(ref line, ownerName, (modifiers.Length > 0), insideMethod);
-                        // Interface members skip the _g1193._g1208 adjustment, which may also
+                        // Interface members skip the LineConversion.InsertAccessModifier adjustment, which may also
                         // change the modifiers used below.
                         if (!insideInterface)
                         {
                             bool isStructureBlock = blockStack.Count > 0 ? blockStack.Peek().IsStructure : false;
-                            _g1193._g1208(ref line, ref modifiers, isStructureBlock);
+                            LineConversion.InsertAccessModifier(ref line, ref modifiers, isStructureBlock);
                         }
-                        DeclarationType statementType = _g1749._g1752(line, modifiers, lines, lineIndex, insideInterface);
+                        DeclarationType statementType = cGeneral2.IdentifyStatementType(line, modifiers, lines, lineIndex, insideInterface);
                         switch (statementType)
                         {
                             case DeclarationType.AbstractMethodHeader:
@@ -1217,14 +1219,14 @@ internal static class CodeDetailsPass
                                     // Every case that calls _g737 must reach _g738 on all paths,
                                     // including early breaks.
                                     PreprocessDirectiveStack.SetStackGenericTypeParameters(line);
-                                    string methodName = _g1749._g1768(line);
+                                    string methodName = cGeneral2.GetDeclaredName(line);
                                     if (methodName.Length > 0)
                                     {
                                         if (passKind == ReferenceLoadStage.Members)
                                         {
-                                            _g2427._g2459(modifiers, methodName, PreprocessDirectiveStack.GetTypeName(), line, false, false, false, false, false, false);
+                                            GlobalVars.AddField(modifiers, methodName, PreprocessDirectiveStack.GetTypeName(), line, false, false, false, false, false, false);
                                         }
-                                        else if (passKind == ReferenceLoadStage.Types && _g1749._g1766(line))
+                                        else if (passKind == ReferenceLoadStage.Types && cGeneral2.LineContainsDefault(line))
                                         {
                                             RecordMethodSignature(line, methodName, "");
                                         }
@@ -1235,12 +1237,12 @@ internal static class CodeDetailsPass
                             case DeclarationType.DelegateDeclaration:
                                 {
                                     PreprocessDirectiveStack.SetStackGenericTypeParameters(line);
-                                    string delegateName = _g1749.Copyright_LorriVik_g1770(line);
+                                    string delegateName = cGeneral2.GetNameBeforeParenthesis(line);
                                     if (delegateName.Length > 0)
                                     {
                                         if (passKind == ReferenceLoadStage.Members)
                                         {
-                                            _g1159._g1166(delegateName);
+                                            DefaultInstanceConverter.AddMemberName(delegateName);
                                         }
                                         else if (passKind == ReferenceLoadStage.Types)
                                         {
@@ -1255,7 +1257,7 @@ internal static class CodeDetailsPass
                                             int parameterCount;
                                             List<_g1529> parameters;
                                             bool hasParamArray;
-                                            _g1544._g1547(line, false, out hasTypeParameters, out typeParameters, out requiredParameterCount, out parameterCount, out parameters, out hasParamArray);
+                                            ParameterListParser.GetParameterList(line, false, out hasTypeParameters, out typeParameters, out requiredParameterCount, out parameterCount, out parameters, out hasParamArray);
                                             bool hasKeyword = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Function, 0) > -1;
                                             int delegateTypeParameterCount = PreprocessDirectiveStack.GenericTypeParametersCount;
                                             _g2417 delegateInfo = new _g2417(delegateName, delegateTypeParameterCount, hasKeyword, typeParameters, requiredParameterCount, parameterCount, parameters);
@@ -1298,7 +1300,7 @@ internal static class CodeDetailsPass
                                             {
                                                 delegateFullName = delegateScope + "." + delegateName;
                                             }
-                                            _g869._g668(delegateName, new _g2402(delegateName, delegateFullName, TypeCategory.ClassType, false, modifiers, null));
+                                            TypeMembers._g668(delegateName, new PreprocessDirectiveStack(delegateName, delegateFullName, TypeCategory.ClassType, false, modifiers, null));
                                             bool inModule = blockStack.Count > 0 ? blockStack.Peek().IsModule : false;
                                             // Non-private delegates declared directly in a module
                                             // are listed, so later references to them can be
@@ -1317,10 +1319,10 @@ internal static class CodeDetailsPass
                                 {
                                     if (passKind == ReferenceLoadStage.Members)
                                     {
-                                        string apiName = _g1749._g1773(line);
+                                        string apiName = cGeneral2.GetMethodName(line);
                                         if (apiName.Length > 0)
                                         {
-                                            _g1159._g1166(apiName);
+                                            DefaultInstanceConverter.AddMemberName(apiName);
                                             string containingTypeName = PreprocessDirectiveStack.GetTypeName();
                                             bool inModule = blockStack.Count > 0 ? blockStack.Peek().IsModule : false;
                                             // Declare statements in a module that are not private
@@ -1334,11 +1336,11 @@ internal static class CodeDetailsPass
                                                 int parameterCount;
                                                 List<_g1529> parameters;
                                                 bool hasParamArray;
-                                                _g1544._g1547(line, false, out hasTypeParameters, out typeParameters, out requiredParameterCount, out parameterCount, out parameters, out hasParamArray);
+                                                ParameterListParser.GetParameterList(line, false, out hasTypeParameters, out typeParameters, out requiredParameterCount, out parameterCount, out parameters, out hasParamArray);
                                                 bool hasKeyword = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Function, 0) > -1;
                                                 moduleMethods.Add(new _g1184(apiName, containingTypeName, PreprocessDirectiveStack.NamespaceNesting, requiredParameterCount, parameterCount, hasKeyword, false));
                                             }
-                                            _g2427._g2459(modifiers, apiName, containingTypeName, line, false, inModule, true, false, false, false);
+                                            GlobalVars.AddField(modifiers, apiName, containingTypeName, line, false, inModule, true, false, false, false);
                                         }
                                     }
                                     break;
@@ -1354,16 +1356,16 @@ internal static class CodeDetailsPass
                                     {
                                         insideMethod = true;
                                     }
-                                    // When _g1749._g1762 holds for the header, nothing more is
+                                    // When cGeneral2.LineIsOperatorDeclaration holds for the header, nothing more is
                                     // recorded for the member.
-                                    if (_g1749._g1762(line))
+                                    if (cGeneral2.LineIsOperatorDeclaration(line))
                                     {
                                         PreprocessDirectiveStack.ClearStackGenericTypeParameters();
                                         break;
                                     }
                                     if (passKind == ReferenceLoadStage.Types)
                                     {
-                                        string methodName = _g1749._g1768(line);
+                                        string methodName = cGeneral2.GetDeclaredName(line);
                                         bool isConstructor = false;
                                         if (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Sub, 0) > -1)
                                         {
@@ -1392,7 +1394,7 @@ internal static class CodeDetailsPass
                                                 }
                                                 else
                                                 {
-                                                    _g2402 currentType = _g869._g877;
+                                                    PreprocessDirectiveStack currentType = TypeMembers._g877;
                                                     if (currentType != null)
                                                     {
                                                         if (StringFunctions.IndexOfInCode(line, "Shared", 0) > -1)
@@ -1413,7 +1415,7 @@ internal static class CodeDetailsPass
                                             else if (StringFunctions.EqualsIgnoreCase(methodName, "InitializeComponent") && StringFunctions.IndexOfInCode(line, "Sub InitializeComponent()", 0) > -1)
                                             {
                                                 insideInitializeComponent = true;
-                                                _g2402 currentType = _g869._g877;
+                                                PreprocessDirectiveStack currentType = TypeMembers._g877;
                                                 if (currentType != null)
                                                 {
                                                     currentType._g2408 = true;
@@ -1421,9 +1423,9 @@ internal static class CodeDetailsPass
                                             }
                                             else if (StringFunctions.EqualsIgnoreCase(methodName, "Page_Init") || StringFunctions.EqualsIgnoreCase(methodName, "OnInit"))
                                             {
-                                                if (_g1999.Copyright_LorriVik_g2010(PreprocessDirectiveStack.AccessModifier))
+                                                if (CommonConverter.IsExcludedFromConversion(PreprocessDirectiveStack.AccessModifier))
                                                 {
-                                                    _g2402 currentType = _g869._g877;
+                                                    PreprocessDirectiveStack currentType = TypeMembers._g877;
                                                     if (currentType != null)
                                                     {
                                                         currentType.Copyright_LorriVik_g2410 = true;
@@ -1440,24 +1442,24 @@ internal static class CodeDetailsPass
                                             int parameterCount;
                                             List<_g1529> parameters;
                                             bool hasParamArray;
-                                            _g1544._g1547(line, false, out hasTypeParameters, out typeParameters, out requiredParameterCount, out parameterCount, out parameters, out hasParamArray);
-                                            bool isFunction = _g1749._g111(line);
-                                            bool isProperty = !isFunction && _g1749._g1767(line);
+                                            ParameterListParser.GetParameterList(line, false, out hasTypeParameters, out typeParameters, out requiredParameterCount, out parameterCount, out parameters, out hasParamArray);
+                                            bool isFunction = cGeneral2._g111(line);
+                                            bool isProperty = !isFunction && cGeneral2.LineIsPropertyDeclaration(line);
                                             bool firstFlag;
                                             bool skipMember;
-                                            string returnText = _g1749.Copyright_LorriVik_g910(line, methodName, out firstFlag, out skipMember);
+                                            string returnText = cGeneral2.Copyright_LorriVik_g910(line, methodName, out firstFlag, out skipMember);
                                             if (!skipMember)
                                             {
                                                 // A return type that ends in ')' is recorded as
                                                 // returning an array, for example "As Integer()".
                                                 bool returnsArray = !skipMember && Extensions.EndsWith(returnText, ')');
-                                                _g856._g859(methodName, PreprocessDirectiveStack.TypeAndNamespaceNesting, false, isFunction, isProperty, requiredParameterCount, parameterCount, isPrivate, returnsArray);
+                                                NamespaceTree.AddEntry(methodName, PreprocessDirectiveStack.TypeAndNamespaceNesting, false, isFunction, isProperty, requiredParameterCount, parameterCount, isPrivate, returnsArray);
                                             }
                                         }
                                         // Signatures of non-private members are recorded when
-                                        // _g1749._g1766 holds. The return type is the text after
+                                        // cGeneral2.LineContainsDefault holds. The return type is the text after
                                         // As up to the keyword _g2258, and it defaults to Object.
-                                        if (!isPrivate && _g1749._g1766(line))
+                                        if (!isPrivate && cGeneral2.LineContainsDefault(line))
                                         {
                                             string containerName = blockStack.Count > 0 ? blockStack.Peek().Name : "";
                                             RecordMethodSignature(line, methodName, containerName);
@@ -1465,16 +1467,16 @@ internal static class CodeDetailsPass
                                     }
                                     else if (passKind == ReferenceLoadStage.BaseClasses)
                                     {
-                                        string methodName = _g1749._g1768(line);
+                                        string methodName = cGeneral2.GetDeclaredName(line);
                                         bool isExcluded = StringFunctions.EqualsIgnoreCase(methodName, Keywords.New);
                                         if (!isExcluded && StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Shared, 0) > -1)
                                         {
-                                            _g1159._g1166(methodName);
+                                            DefaultInstanceConverter.AddMemberName(methodName);
                                         }
                                     }
                                     else if (passKind == ReferenceLoadStage.Members)
                                     {
-                                        string methodName = _g1749._g1768(line);
+                                        string methodName = cGeneral2.GetDeclaredName(line);
                                         string containingTypeName = PreprocessDirectiveStack.GetTypeName();
                                         bool isNamedAsType;
                                         // A member named like _g2279 is stored under the
@@ -1499,13 +1501,13 @@ internal static class CodeDetailsPass
                                         }
                                         if (methodName.Length > 0)
                                         {
-                                            bool hasAttribute = !insideInterface && attributeText.Length > 0 && _g1749.Copyright_LorriVik_g1815(attributeText, false);
+                                            bool hasAttribute = !insideInterface && attributeText.Length > 0 && cGeneral2.IsExtensionAttribute(attributeText, false);
                                             bool inModule = blockStack.Count > 0 ? blockStack.Peek().IsModule : false;
                                             if (insideInterface)
                                             {
                                                 string interfaceName = blockStack.Count > 0 ? blockStack.Peek().Name : "";
-                                                _g2427._g2459(modifiers, methodName, interfaceName, line, isNamedAsType, false, false, false, false, false);
-                                                _g2427.Copyright_LorriVik_g2460(methodName);
+                                                GlobalVars.AddField(modifiers, methodName, interfaceName, line, isNamedAsType, false, false, false, false, false);
+                                                GlobalVars.RecordName(methodName);
                                             }
                                             else
                                             {
@@ -1518,7 +1520,7 @@ internal static class CodeDetailsPass
                                                 {
                                                     hasOtherKeyword = false;
                                                 }
-                                                if (_g1961._g1969 && (!hasOtherKeyword) && StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Implements, 0, false, false, false) == -1 && StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Overrides, 0, false, false, false) == -1 && StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Overridable, 0, false, false, false) == -1)
+                                                if (ConverterOptions.IncludeVbProjectReference && (!hasOtherKeyword) && StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Implements, 0, false, false, false) == -1 && StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Overrides, 0, false, false, false) == -1 && StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Overridable, 0, false, false, false) == -1)
                                                 {
                                                     int modifierPos = -1;
                                                     while ((modifierPos = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.ByRef, modifierPos + 1, false, false, false)) > -1)
@@ -1541,7 +1543,7 @@ internal static class CodeDetailsPass
                                                             // The body scan needs the index of the method's end
                                                             // line. If it is not found (-1), the modifier is
                                                             // left in place rather than guessed away.
-                                                            int methodEndIndex = Copyright_LorriVik_g1840._g1849(lines, lineIndex);
+                                                            int methodEndIndex = CSharpMethods.FindEndMethod(lines, lineIndex);
                                                             if (methodEndIndex > -1)
                                                             {
                                                                 bool isAssigned = false;
@@ -1603,7 +1605,7 @@ internal static class CodeDetailsPass
                                                         }
                                                     }
                                                 }
-                                                _g2427._g2459(modifiers, methodName, containingTypeName, line, isNamedAsType, inModule, false, hasOtherKeyword, statementType == DeclarationType.ShorthandProperty, hasAttribute);
+                                                GlobalVars.AddField(modifiers, methodName, containingTypeName, line, isNamedAsType, inModule, false, hasOtherKeyword, statementType == DeclarationType.ShorthandProperty, hasAttribute);
                                             }
                                             if (inModule && !StringFunctions.EqualsIgnoreCase(modifiers, Keywords.Private))
                                             {
@@ -1620,12 +1622,12 @@ internal static class CodeDetailsPass
                                                 int parameterCount;
                                                 List<_g1529> parameters;
                                                 bool hasParamArray;
-                                                _g1544._g1547(line, false, out hasTypeParameters, out typeParameters, out requiredParameterCount, out parameterCount, out parameters, out hasParamArray);
+                                                ParameterListParser.GetParameterList(line, false, out hasTypeParameters, out typeParameters, out requiredParameterCount, out parameterCount, out parameters, out hasParamArray);
                                                 bool hasKeyword = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Function, 0) > -1;
                                                 bool hasSecondKeyword = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Property, 0) > -1;
                                                 moduleMethods.Add(new _g1184(methodName, containingTypeName, PreprocessDirectiveStack.NamespaceNesting, requiredParameterCount, parameterCount, hasKeyword, hasSecondKeyword));
                                             }
-                                            _g2427._g2452(line, methodName, containingTypeName);
+                                            GlobalVars.AddHandlesClauses(line, methodName, containingTypeName);
                                         }
                                     }
                                     PreprocessDirectiveStack.ClearStackGenericTypeParameters();
@@ -1640,7 +1642,7 @@ internal static class CodeDetailsPass
                                     // instead.
                                     if (insideInterface && statementType == DeclarationType.ClassHeader)
                                     {
-                                        int blockEndIndex = Copyright_LorriVik_g1840._g1844(lines, lineIndex);
+                                        int blockEndIndex = CSharpMethods.FindEndClass(lines, lineIndex);
                                         if (blockEndIndex > -1)
                                         {
                                             lineIndex = blockEndIndex;
@@ -1650,11 +1652,11 @@ internal static class CodeDetailsPass
                                     string className;
                                     if (statementType == DeclarationType.ClassHeader)
                                     {
-                                        className = _g1749.Copyright_LorriVik_g1790(line);
+                                        className = cGeneral2.GetClassHeaderClassName(line);
                                     }
                                     else if (statementType == DeclarationType.ModuleHeader)
                                     {
-                                        className = _g1749._g1791(line);
+                                        className = cGeneral2.GetModuleHeaderModuleName(line);
                                     }
                                     else
                                     {
@@ -1664,7 +1666,7 @@ internal static class CodeDetailsPass
                                     {
                                         List<string> typeParameterNames;
                                         Dictionary<string, List<string>> typeConstraints;
-                                        _g478._g504(line, out typeParameterNames, out typeConstraints);
+                                        StaticVars._g504(line, out typeParameterNames, out typeConstraints);
                                         if (passKind == ReferenceLoadStage.Types)
                                         {
                                             _g361._g366(className);
@@ -1683,7 +1685,7 @@ internal static class CodeDetailsPass
                                             PreprocessDirectiveStack.Push(className, typeParameterNames, typeConstraints);
                                             string classFullName = PreprocessDirectiveStack.TypeAndNamespaceNesting;
                                             bool isPrivate = StringFunctions.EqualsIgnoreCase(modifiers, Keywords.Private);
-                                            _g856._g858(classFullName, isPrivate);
+                                            NamespaceTree.AddTable(classFullName, isPrivate);
                                             bool isPartial = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Partial, 0) > -1;
                                             bool hasKnownBase = false;
                                             string knownAccess;
@@ -1701,7 +1703,7 @@ internal static class CodeDetailsPass
                                                 }
                                                 hasKnownBase = true;
                                             }
-                                            _g2402 typeInfo = _g869._g877;
+                                            PreprocessDirectiveStack typeInfo = TypeMembers._g877;
                                             // A type that is already known, for example a second
                                             // part of a partial type, is updated rather than
                                             // replaced. Partial is only ever switched on, and
@@ -1720,12 +1722,12 @@ internal static class CodeDetailsPass
                                             }
                                             else
                                             {
-                                                typeInfo = new _g2402(className, classFullName, TypeCategory.ClassType, isPartial, modifiers, _g478._g502(line));
-                                                _g869._g668(className, typeInfo);
+                                                typeInfo = new PreprocessDirectiveStack(className, classFullName, TypeCategory.ClassType, isPartial, modifiers, StaticVars.GetInstantCSharpCommentFromLine(line));
+                                                TypeMembers._g668(className, typeInfo);
                                             }
                                             if (hasKnownBase && knownBaseType.Length > 0)
                                             {
-                                                string knownBaseKey = _g943.Copyright_LorriVik_g965(knownBaseType);
+                                                string knownBaseKey = GlobalMembers.GetLastMemberName(knownBaseType);
                                                 typeInfo._g2403 = new _g1412(knownBaseKey, knownBaseType, classFullName, "");
                                                 FrameworkTypeInfo.CloneMethodNames._g124(knownBaseType, knownBaseKey, className, 0);
                                             }
@@ -1734,13 +1736,13 @@ internal static class CodeDetailsPass
                                             {
                                                 moduleClasses.Add(new _g1184(className, parentTypeName, PreprocessDirectiveStack.NamespaceNesting));
                                             }
-                                            _g1817._g1824(PreprocessDirectiveStack.NamespaceNesting, PreprocessDirectiveStack.TypeNesting, "");
+                                            NestedTypeQualifier._g1824(PreprocessDirectiveStack.NamespaceNesting, PreprocessDirectiveStack.TypeNesting, "");
                                         }
                                         else
                                         {
                                             if (passKind == ReferenceLoadStage.Members)
                                             {
-                                                _g1159._g1166(className);
+                                                DefaultInstanceConverter.AddMemberName(className);
                                             }
                                             PreprocessDirectiveStack.Push(className, typeParameterNames, typeConstraints);
                                         }
@@ -1754,19 +1756,19 @@ internal static class CodeDetailsPass
                                 {
                                     if (insideInterface)
                                     {
-                                        int blockEndIndex = Copyright_LorriVik_g1840.Copyright_LorriVik_g1845(lines, lineIndex);
+                                        int blockEndIndex = CSharpMethods.FindEndStructure(lines, lineIndex);
                                         if (blockEndIndex > -1)
                                         {
                                             lineIndex = blockEndIndex;
                                             continue;
                                         }
                                     }
-                                    string structureName = _g1749._g1764(line);
+                                    string structureName = cGeneral2.GetStructureHeaderStructureName(line);
                                     if (structureName.Length > 0)
                                     {
                                         List<string> typeParameterNames;
                                         Dictionary<string, List<string>> typeConstraints;
-                                        _g478._g504(line, out typeParameterNames, out typeConstraints);
+                                        StaticVars._g504(line, out typeParameterNames, out typeConstraints);
                                         if (passKind == ReferenceLoadStage.Types)
                                         {
                                             _g361._g366(structureName);
@@ -1782,9 +1784,9 @@ internal static class CodeDetailsPass
                                             }
                                             PreprocessDirectiveStack.Push(structureName, typeParameterNames, typeConstraints);
                                             string structureFullName = PreprocessDirectiveStack.TypeAndNamespaceNesting;
-                                            _g856._g858(structureFullName, isPrivate);
+                                            NamespaceTree.AddTable(structureFullName, isPrivate);
                                             bool isPartial = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Partial, 0) > -1;
-                                            _g2402 typeInfo = _g869._g877;
+                                            PreprocessDirectiveStack typeInfo = TypeMembers._g877;
                                             if (typeInfo != null)
                                             {
                                                 if (isPartial)
@@ -1798,21 +1800,21 @@ internal static class CodeDetailsPass
                                             }
                                             else
                                             {
-                                                typeInfo = new _g2402(structureName, structureFullName, TypeCategory.StructType, isPartial, modifiers, _g478._g502(line));
-                                                _g869._g668(structureName, typeInfo);
+                                                typeInfo = new PreprocessDirectiveStack(structureName, structureFullName, TypeCategory.StructType, isPartial, modifiers, StaticVars.GetInstantCSharpCommentFromLine(line));
+                                                TypeMembers._g668(structureName, typeInfo);
                                             }
                                             bool inModule = blockStack.Count > 0 ? blockStack.Peek().IsModule : false;
                                             if (inModule && !isPrivate && !StringFunctions.EqualsIgnoreCase(structureName, Keywords.New))
                                             {
                                                 moduleStructures.Add(new _g1184(structureName, parentTypeName, PreprocessDirectiveStack.NamespaceNesting));
                                             }
-                                            _g1817._g1824(PreprocessDirectiveStack.NamespaceNesting, PreprocessDirectiveStack.TypeNesting, "");
+                                            NestedTypeQualifier._g1824(PreprocessDirectiveStack.NamespaceNesting, PreprocessDirectiveStack.TypeNesting, "");
                                         }
                                         else
                                         {
                                             if (passKind == ReferenceLoadStage.Members)
                                             {
-                                                _g1159._g1166(structureName);
+                                                DefaultInstanceConverter.AddMemberName(structureName);
                                             }
                                             PreprocessDirectiveStack.Push(structureName, typeParameterNames, typeConstraints);
                                         }
@@ -1826,19 +1828,19 @@ internal static class CodeDetailsPass
                                 {
                                     if (insideInterface)
                                     {
-                                        int blockEndIndex = Copyright_LorriVik_g1840._g1847(lines, lineIndex);
+                                        int blockEndIndex = CSharpMethods.FindEndInterface(lines, lineIndex);
                                         if (blockEndIndex > -1)
                                         {
                                             lineIndex = blockEndIndex;
                                             continue;
                                         }
                                     }
-                                    string interfaceName = _g1749.Copyright_LorriVik_g1765(line);
+                                    string interfaceName = cGeneral2.GetInterfaceHeaderInterfaceName(line);
                                     if (interfaceName.Length > 0)
                                     {
                                         List<string> typeParameterNames;
                                         Dictionary<string, List<string>> typeConstraints;
-                                        _g478._g504(line, out typeParameterNames, out typeConstraints);
+                                        StaticVars._g504(line, out typeParameterNames, out typeConstraints);
                                         if (passKind == ReferenceLoadStage.Types)
                                         {
                                             _g361._g366(interfaceName);
@@ -1861,7 +1863,7 @@ internal static class CodeDetailsPass
                                             // Interfaces are looked up by full name and generic
                                             // arity. This keeps "IFoo" and "IFoo(Of T)" as
                                             // separate entries.
-                                            _g2402 typeInfo = _g869.Copyright_LorriVik_g880(interfaceFullName, typeParameterCount);
+                                            PreprocessDirectiveStack typeInfo = TypeMembers.FindExactTypeDefinition(interfaceFullName, typeParameterCount);
                                             if (typeInfo != null)
                                             {
                                                 if (isPartial)
@@ -1875,8 +1877,8 @@ internal static class CodeDetailsPass
                                             }
                                             else
                                             {
-                                                typeInfo = new _g2402(interfaceName, interfaceFullName, TypeCategory.InterfaceType, isPartial, modifiers, _g478._g502(line));
-                                                _g869._g668(interfaceName, typeInfo);
+                                                typeInfo = new PreprocessDirectiveStack(interfaceName, interfaceFullName, TypeCategory.InterfaceType, isPartial, modifiers, StaticVars.GetInstantCSharpCommentFromLine(line));
+                                                TypeMembers._g668(interfaceName, typeInfo);
                                             }
                                             if (PreprocessDirectiveStack.TypeNesting.Length > 0)
                                             {
@@ -1884,16 +1886,16 @@ internal static class CodeDetailsPass
                                             }
                                             if (PreprocessDirectiveStack.TypeNesting.Length > 0)
                                             {
-                                                _g1817._g1824(PreprocessDirectiveStack.NamespaceNesting, PreprocessDirectiveStack.TypeNesting + "." + interfaceName, "");
+                                                NestedTypeQualifier._g1824(PreprocessDirectiveStack.NamespaceNesting, PreprocessDirectiveStack.TypeNesting + "." + interfaceName, "");
                                             }
                                             else
                                             {
-                                                _g1817._g1824(PreprocessDirectiveStack.NamespaceNesting, interfaceName, "");
+                                                NestedTypeQualifier._g1824(PreprocessDirectiveStack.NamespaceNesting, interfaceName, "");
                                             }
                                         }
                                         else if (passKind == ReferenceLoadStage.Members)
                                         {
-                                            _g1159._g1166(interfaceName);
+                                            DefaultInstanceConverter.AddMemberName(interfaceName);
                                         }
                                         PreprocessDirectiveStack.Push(interfaceName, typeParameterNames, typeConstraints);
                                     }
@@ -1906,7 +1908,7 @@ internal static class CodeDetailsPass
                                 {
                                     if (insideInterface)
                                     {
-                                        int blockEndIndex = Copyright_LorriVik_g1840._g1848(lines, lineIndex);
+                                        int blockEndIndex = CSharpMethods.FindEndEnum(lines, lineIndex);
                                         if (blockEndIndex > -1)
                                         {
                                             lineIndex = blockEndIndex;
@@ -1916,7 +1918,7 @@ internal static class CodeDetailsPass
                                     // insideEnum is set even when no name is found. Member lines
                                     // are then consumed without being recorded until End Enum.
                                     insideEnum = true;
-                                    enumName = _g1749.Copyright_LorriVik_g1795(line);
+                                    enumName = cGeneral2.GetEnumHeaderEnumName(line);
                                     if (passKind == ReferenceLoadStage.Types)
                                     {
                                         string qualifiedEnumName;
@@ -1928,7 +1930,7 @@ internal static class CodeDetailsPass
                                         {
                                             qualifiedEnumName = enumName;
                                         }
-                                        _g856._g858(qualifiedEnumName, StringFunctions.EqualsIgnoreCase(modifiers, Keywords.Private));
+                                        NamespaceTree.AddTable(qualifiedEnumName, StringFunctions.EqualsIgnoreCase(modifiers, Keywords.Private));
                                     }
                                     if (enumName.Length > 0)
                                     {
@@ -1965,24 +1967,24 @@ internal static class CodeDetailsPass
                                             {
                                                 enumFullName = enumName;
                                             }
-                                            _g2402 typeInfo = new _g2402(enumName, enumFullName, TypeCategory.EnumType, false, modifiers, null);
-                                            _g869._g668(enumName, typeInfo);
+                                            PreprocessDirectiveStack typeInfo = new PreprocessDirectiveStack(enumName, enumFullName, TypeCategory.EnumType, false, modifiers, null);
+                                            TypeMembers._g668(enumName, typeInfo);
                                             if (PreprocessDirectiveStack.TypeNesting.Length > 0)
                                             {
                                                 AddNestedType(enumName);
                                             }
                                             if (PreprocessDirectiveStack.TypeNesting.Length > 0)
                                             {
-                                                _g1817._g1824(PreprocessDirectiveStack.NamespaceNesting, PreprocessDirectiveStack.TypeNesting + "." + enumName, "");
+                                                NestedTypeQualifier._g1824(PreprocessDirectiveStack.NamespaceNesting, PreprocessDirectiveStack.TypeNesting + "." + enumName, "");
                                             }
                                             else
                                             {
-                                                _g1817._g1824(PreprocessDirectiveStack.NamespaceNesting, enumName, "");
+                                                NestedTypeQualifier._g1824(PreprocessDirectiveStack.NamespaceNesting, enumName, "");
                                             }
                                         }
                                         else if (passKind == ReferenceLoadStage.Members)
                                         {
-                                            _g1159._g1166(enumName);
+                                            DefaultInstanceConverter.AddMemberName(enumName);
                                         }
                                     }
                                     break;
@@ -1996,8 +1998,8 @@ internal static class CodeDetailsPass
                                         string implicitDelegateName;
                                         string declaredDelegateType;
                                         string eventParameters;
-                                        _g1749._g1782(line, out eventName, out implicitDelegateName, out declaredDelegateType, out eventParameters);
-                                        _g1159._g1166(eventName);
+                                        cGeneral2.ParseEventDeclaration(line, out eventName, out implicitDelegateName, out declaredDelegateType, out eventParameters);
+                                        DefaultInstanceConverter.AddMemberName(eventName);
                                         string blockName = blockStack.Count > 0 ? blockStack.Peek().Name : "";
                                         string eventOwner;
                                         if (blockName.Length > 0)
@@ -2011,10 +2013,10 @@ internal static class CodeDetailsPass
                                         string delegateName;
                                         if (declaredDelegateType.Length > 0)
                                         {
-                                            _g1936.Copyright_LorriVik_g1960(ref declaredDelegateType);
+                                            StatementConverter.ConvertTypeNames(ref declaredDelegateType);
                                             // A declared delegate type that exactly matches a
                                             // known name key is replaced by the full name of the
-                                            // first entry that _g1008._g1061 accepts. This lets
+                                            // first entry that TypeInference.TypeNamesMatch accepts. This lets
                                             // the event refer to the delegate by its qualified
                                             // name.
                                             foreach (string delegateKey in delegatesByName.Keys)
@@ -2023,7 +2025,7 @@ internal static class CodeDetailsPass
                                                 {
                                                     foreach (_g2417 delegateInfo in delegatesByName[delegateKey])
                                                     {
-                                                        if (_g1008._g1061(declaredDelegateType, delegateInfo._g803))
+                                                        if (TypeInference.TypeNamesMatch(declaredDelegateType, delegateInfo._g803))
                                                         {
                                                             declaredDelegateType = delegateInfo._g803;
                                                             break;
@@ -2052,7 +2054,7 @@ internal static class CodeDetailsPass
                                             int parameterCount;
                                             List<_g1529> parameters;
                                             bool hasParamArray;
-                                            _g1544._g1547(line, false, out hasTypeParameters, out typeParameters, out requiredParameterCount, out parameterCount, out parameters, out hasParamArray);
+                                            ParameterListParser.GetParameterList(line, false, out hasTypeParameters, out typeParameters, out requiredParameterCount, out parameterCount, out parameters, out hasParamArray);
                                             _g2417 eventDelegate = new _g2417(delegateName, 0, false, typeParameters, requiredParameterCount, parameterCount, parameters);
                                             // An event with an implicit delegate adds that
                                             // delegate to the per-scope table. A non-private one
@@ -2085,7 +2087,7 @@ internal static class CodeDetailsPass
                                         {
                                             AddEvent(eventName, eventOwner, PreprocessDirectiveStack.TypeAndNamespaceNesting, delegateName, eventParameters, statementType == DeclarationType.CustomEvent, isProtected);
                                         }
-                                        _g2427._g2457(eventName, eventOwner, true, _g1999._g2006(modifiers, false), delegateName, "", "", false, (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Shared, 0) > -1), false, false, modifiers == "Protected", false, true, false, false, false);
+                                        GlobalVars.AddMember(eventName, eventOwner, true, CommonConverter.GetResultTypeName(modifiers, false), delegateName, "", "", false, (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Shared, 0) > -1), false, false, modifiers == "Protected", false, true, false, false, false);
                                     }
                                     break;
                                 }
@@ -2108,9 +2110,9 @@ internal static class CodeDetailsPass
                                             {
                                                 string rest;
                                                 _g1497._g1501(modifiers, ref remaining, out rest);
-                                                string fieldName = _g1749.Copyright_LorriVik_g1750(remaining);
-                                                bool isArray = _g1749._g1769(remaining);
-                                                _g856._g859(fieldName, PreprocessDirectiveStack.TypeAndNamespaceNesting, true, false, false, 0, 0, isHidden, isArray);
+                                                string fieldName = cGeneral2.GetFieldOrVariableNameOnly(remaining);
+                                                bool isArray = cGeneral2.LineDeclaresArrayOrCollection(remaining);
+                                                NamespaceTree.AddEntry(fieldName, PreprocessDirectiveStack.TypeAndNamespaceNesting, true, false, false, 0, 0, isHidden, isArray);
                                                 remaining = rest;
                                             } while (remaining.Length > 0);
                                         }
@@ -2124,8 +2126,8 @@ internal static class CodeDetailsPass
                                             {
                                                 string rest;
                                                 _g1497._g1501(modifiers, ref remaining, out rest);
-                                                string fieldName = _g1749.Copyright_LorriVik_g1750(remaining);
-                                                _g1159._g1166(fieldName);
+                                                string fieldName = cGeneral2.GetFieldOrVariableNameOnly(remaining);
+                                                DefaultInstanceConverter.AddMemberName(fieldName);
                                                 remaining = rest;
                                             } while (remaining.Length > 0);
                                         }
@@ -2144,7 +2146,7 @@ internal static class CodeDetailsPass
                                             string fieldName;
                                             string fieldText;
                                             bool fieldFlag;
-                                            _g1936._g1951(modifiers, ref remaining, true, inStructure, inModule, out fieldName, containingTypeName, false, true, isWebPage, out fieldText, out fieldFlag, lines, lineIndex, null, directives, false, "");
+                                            StatementConverter._g1951(modifiers, ref remaining, true, inStructure, inModule, out fieldName, containingTypeName, false, true, isWebPage, out fieldText, out fieldFlag, lines, lineIndex, null, directives, false, "");
                                             if (inModule && !isHidden && fieldName.Length > 0)
                                             {
                                                 if (containingTypeName == "Resources")
@@ -2160,7 +2162,7 @@ internal static class CodeDetailsPass
                                     // A field whose initializer opens a multi-line block, such as
                                     // a lambda, switches to method-body mode. Its inner lines are
                                     // then not read as member declarations.
-                                    Copyright_LorriVik_g1840.Copyright_LorriVik_g1870(line, ref openBlocks, out initializerOpened);
+                                    CSharpMethods.TrackMethodFrames(line, ref openBlocks, out initializerOpened);
                                     if (initializerOpened)
                                     {
                                         insideMethod = true;
@@ -2173,12 +2175,12 @@ internal static class CodeDetailsPass
                                     bool importFlag;
                                     string importedName;
                                     string importAlias;
-                                    _g1936._g1939(ref line, out importFlag, out importedName, aliases, out importAlias);
+                                    StatementConverter.ConvertImports(ref line, out importFlag, out importedName, aliases, out importAlias);
                                     break;
                                 }
                             case DeclarationType.NamespaceStatement:
                                 {
-                                    string namespaceName = _g1749._g1807(line);
+                                    string namespaceName = cGeneral2.GetNamespaceName(line);
                                     // A "Global." prefix clears the namespace taken from
                                     // _g2103._g2104 before the rest is applied. A bare "Global"
                                     // only clears it.
@@ -2225,11 +2227,11 @@ internal static class CodeDetailsPass
             // elapsed ticks under the file name, or under "snippet" when no name was given.
             StatusList.FilterMessagesFlag = false;
             PreprocessDirectiveStack.isCSharpOutputLanguage = false;
-            _g257._g263((fileName.Length > 0 ? fileName : "snippet"), Environment.TickCount - startTick, "ACD");
+            ConversionLog.RecordStep((fileName.Length > 0 ? fileName : "snippet"), Environment.TickCount - startTick, "ACD");
         }
     }
     /// <summary>
-    /// An exact key returns the stored base. A loose match through _g1008._g1061 returns the
+    /// An exact key returns the stored base. A loose match through TypeInference.TypeNamesMatch returns the
     /// matching key itself, not its base. Returns "" when nothing matches.
     /// </summary>
     internal static string GetInterfaceBase(string interfaceName)
@@ -2240,7 +2242,7 @@ internal static class CodeDetailsPass
         }
         foreach (string key in interfaceBaseTypes.Keys)
         {
-            if (_g1008._g1061(interfaceName, key))
+            if (TypeInference.TypeNamesMatch(interfaceName, key))
             {
                 return key;
             }

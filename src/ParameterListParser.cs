@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Windows.Forms;
+using InstantCSharp;
+using LorriVik;
 #region Using Directives
 #endregion
 
@@ -28,7 +30,7 @@ internal static class ParameterListParser
             // separately and would otherwise see them as the first word.
             if (Extensions.StartsWith(parameterStatements[index].TrimStart(), '<'))
             {
-                _g1193._g1269(ref parameterStatements[index], out attributes);
+                LineConversion.ConvertAttributeBlock(ref parameterStatements[index], out attributes);
             }
 
             string modifier, name, convertedType, typeDetail, arraySuffix;
@@ -68,12 +70,12 @@ internal static class ParameterListParser
                 // to match the parameter's type.
                 if (arraySuffix.Length == 0)
                 {
-                    _g1122 parameterType = parameter._g1541();
+                    ConversionTarget parameterType = parameter._g1541();
                     if (parameterType != null)
                     {
                         parameterType._g1149(ref defaultValue, "", false);
                     }
-                    _g1678.ElvaLin_g1700(ref defaultValue, _g1961._g1981 == "NewLine");
+                    VisualBasic.ConvertVBConstantsToCSharpConstants(ref defaultValue, ConverterOptions._g1981 == "NewLine");
                     // The converted default replaces the raw text already passed to the
                     // constructor.
                     parameter._g1533 = defaultValue;
@@ -137,14 +139,14 @@ internal static class ParameterListParser
                                 candidate.ElvaLin_g800 = true;
                                 signature.ElvaLin_g800 = true;
                             }
-                            _g1122 signatureType = signature._g799[index]._g1541();
+                            ConversionTarget signatureType = signature._g799[index]._g1541();
                             // A parameter whose type cannot be resolved ends the whole method,
                             // leaving any later candidates unchecked.
                             if (signatureType == null)
                             {
                                 return;
                             }
-                            _g1122 candidateType = candidate._g799[index]._g1541();
+                            ConversionTarget candidateType = candidate._g799[index]._g1541();
                             if (candidateType == null)
                             {
                                 return;
@@ -267,7 +269,7 @@ internal static class ParameterListParser
             string typeName, typeDetail, arraySuffix;
             FrameworkTypeInfo.GetTypeNameParts(parameterInfo.ParameterType, out typeName, out typeDetail, out arraySuffix);
             int typeInfo0, typeInfo1, typeInfo2, typeInfo3;
-            _g478._g483(parameterInfo, typeName, typeDetail, arraySuffix, methodGenericArguments, genericArguments, out typeInfo0, out typeInfo1, out typeInfo2, out typeInfo3);
+            StaticVars.MethodParameterMatches(parameterInfo, typeName, typeDetail, arraySuffix, methodGenericArguments, genericArguments, out typeInfo0, out typeInfo1, out typeInfo2, out typeInfo3);
             _g472 typeInfo = new _g472(typeInfo0, typeInfo1, typeInfo2, typeInfo3);
             bool isOut, isByRef;
             FrameworkTypeInfo.GetParameterDirection(parameterInfo, out isByRef, out isOut);
@@ -293,7 +295,7 @@ internal static class ParameterListParser
                     break;
                 }
             }
-            string convertedType = _g1999.ElvaLin_g2005(typeName);
+            string convertedType = CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(typeName);
 
             _g1529 parameter = new _g1529(parameterInfo.Name, isByRef, isOut, defaultValue, convertedType, arraySuffix, typeDetail, typeInfo, isParamArray);
 
@@ -365,7 +367,7 @@ internal static class ParameterListParser
             string[] parts = StringFunctions.SplitOutsideBrackets(inside, ',', false);
             parameterCount = parts.Length;
 
-            if (isLambda && !_g1749._g1766(statement))
+            if (isLambda && !cGeneral2.LineContainsDefault(statement))
             {
                 needsParentheses = true;
             }
@@ -424,12 +426,12 @@ internal static class ParameterListParser
 
         // Array brackets are taken off the name before splitting, leaving the words in a fixed
         // shape.
-        _g1193._g1254(ref statement, out arraySuffix, "");
+        LineConversion.ExtractArrayBounds(ref statement, out arraySuffix, "");
         string[] words = StringFunctions.SplitOutsideBrackets(statement, ' ', false);
         firstWord = words[0];
         // Attributes take priority: an attribute-marked parameter becomes out even if declared
         // with the by-reference keyword.
-        if (_g1749._g1787(attributes))
+        if (cGeneral2.IsOutAttribute(attributes))
         {
             modifier = "out";
         }
@@ -447,7 +449,7 @@ internal static class ParameterListParser
         {
             name = words[1].Trim();
             originalType = words[3].Trim();
-            convertedType = _g1999.ElvaLin_g2005(originalType);
+            convertedType = CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(originalType);
             return;
         }
         // A lambda with three words has no keyword: name, "As", type.
@@ -457,7 +459,7 @@ internal static class ParameterListParser
             {
                 name = words[0].Trim();
                 originalType = words[2].Trim();
-                convertedType = _g1999.ElvaLin_g2005(originalType);
+                convertedType = CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(originalType);
                 return;
             }
         }
@@ -468,7 +470,7 @@ internal static class ParameterListParser
             {
                 name = "";
                 originalType = words[0].Trim();
-                convertedType = _g1999.ElvaLin_g2005(originalType);
+                convertedType = CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(originalType);
                 return;
             }
         }
@@ -478,9 +480,9 @@ internal static class ParameterListParser
         name = words[1].Trim();
         string suffixType;
         // A suffixed name yields its suffix type; the name stays as written here.
-        if (_g1749._g1804(name, out suffixType))
+        if (cGeneral2.TryGetTypeFromTypeCharacter(name, out suffixType))
         {
-            convertedType = _g1999.ElvaLin_g2005(suffixType);
+            convertedType = CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(suffixType);
             originalType = suffixType;
             typeFromSuffix = true;
         }

@@ -1,3 +1,4 @@
+using InstantCSharp;
 /// <summary>
 /// Holds one signature member's names, types and three flags; the resolved type name is computed
 /// once in the constructor.
@@ -15,7 +16,7 @@ internal class SignatureEntry
         Name = name;
         TypeName = typeName;
         Detail = detail;
-        ResolvedTypeName = _g478._g494(typeText);
+        ResolvedTypeName = StaticVars.ConvertOfKeyToAngleBrackets(typeText);
         FlagA = flagA;
         Extra = extra;
         FlagB = flagB;

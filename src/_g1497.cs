@@ -2,6 +2,8 @@ using System;
 using System.Text;
 using System.Collections.Generic;
 using System.Linq;
+using Copyright_LorriVik;
+using LorriVik;
 
 internal static class _g1497
 {
@@ -44,15 +46,15 @@ internal static class _g1497
 	private const string MultilineLineJoin = "DorbevoTempMultilineStringLiteralLineJoin";
 
 	/// <summary>
-	/// The escapable keywords are those in _g548._g562 that are not in _g548._g564. Those in _g564
+	/// The escapable keywords are those in C_Sharp_Keywords._g562 that are not in C_Sharp_Keywords.OriginalCodeKeywords. Those in _g564
 	/// are only escaped after a dot.
 	/// </summary>
 	static _g1497()
 	{
-		foreach (string _loopVar0 in _g548._g562)
+		foreach (string _loopVar0 in C_Sharp_Keywords._g562)
 		{
 			string innerCSharpKeyword = _loopVar0;
-			if (!_g548._g564.Contains(innerCSharpKeyword))
+			if (!C_Sharp_Keywords.OriginalCodeKeywords.Contains(innerCSharpKeyword))
 				escapableKeywords.Add(innerCSharpKeyword);
 		}
 	}
@@ -105,11 +107,11 @@ internal static class _g1497
 					// second removal.
 					line = line.Remove(i, 1);
 					line = line.Remove(bracketIndex, 1);
-					if (_g548.Copyright_LorriVik_g560(attrib))
+					if (C_Sharp_Keywords.IsConvertedCodeKeyword(attrib))
 						line = line.Substring(0, bracketIndex) + "@" + line.Substring(bracketIndex).TrimStart();
-					else if (_g548._g551(attrib))
+					else if (C_Sharp_Keywords.IsJavaKeyword(attrib))
 					{
-						if (!_g1008._g1042(attrib) && attrib != "Enum" || (i - 1 >= line.Length || line[i - 1] != '.' || !char.IsUpper(attrib[0])) && !StringFunctions.EndsWithWord(line.Substring(0, bracketIndex), " As ") && !StringFunctions.EndsWithWord(line.Substring(0, bracketIndex), " New "))
+						if (!TypeInference.IsUnsignedType(attrib) && attrib != "Enum" || (i - 1 >= line.Length || line[i - 1] != '.' || !char.IsUpper(attrib[0])) && !StringFunctions.EndsWithWord(line.Substring(0, bracketIndex), " As ") && !StringFunctions.EndsWithWord(line.Substring(0, bracketIndex), " New "))
 							line = line.Substring(0, bracketIndex) + "@" + line.Substring(bracketIndex).TrimStart();
 					}
 				}
@@ -121,7 +123,7 @@ internal static class _g1497
 			StringFunctions.ReplaceWord(ref line, keyword, "@" + keyword, true, false, true);
 		if (line.IndexOf('.') > -1)
 		{
-			foreach (string keyword in _g548._g564)
+			foreach (string keyword in C_Sharp_Keywords.OriginalCodeKeywords)
 			{
 				int index = -1;
 				while ((index = StringFunctions.IndexOfInCode(line, "." + keyword, index + 1, false, false, false)) > -1)
@@ -268,7 +270,7 @@ internal static class _g1497
 		int startTime = Environment.TickCount;
 		PreprocessDirectiveStack.useGenericTypeParametersInConversion = false;
 		lineCount = 0;
-		_g1314.Copyright_LorriVik_g1320(ref code);
+		StringReplacements.ApplyBeforeConversionMultiLine(ref code);
 		var lines = new List<string>();
 		lines.AddRange(StringFunctions.SplitLines(code));
 		var targCode = new StringBuilder();
@@ -313,11 +315,11 @@ internal static class _g1497
 					quickLine = quickLine.Substring(0, crIndex);
 				}
 				StatusList.ORIGINAL_LINE_Text = quickLine;
-				_g257._g264(quickLine, "CleanupPass", fileName, false);
+				ConversionLog.RecordLine(quickLine, "CleanupPass", fileName, false);
 				// Project-level imports are written once, just before the first line that is not
 				// blank, a preprocessor line, an Option statement or a plain comment. A doc
 				// comment line ("'''") counts as a first line.
-				if (!multiLineContinuation && Copyright_LorriVik_g1520._g1524 && !isFragment && !importsHandled && quickLine.Length > 0 && !Extensions.StartsWith(quickLine.TrimStart(), '#') && (Extensions.StartsWithOrdinal(quickLine, "'''") || !Extensions.StartsWithOrdinal(quickLine.TrimStart(), "'")) && !StringFunctions.StartsWithWord(quickLine.TrimStart(), "Option "))
+				if (!multiLineContinuation && Settings.IncludeProjectLevelImports && !isFragment && !importsHandled && quickLine.Length > 0 && !Extensions.StartsWith(quickLine.TrimStart(), '#') && (Extensions.StartsWithOrdinal(quickLine, "'''") || !Extensions.StartsWithOrdinal(quickLine.TrimStart(), "'")) && !StringFunctions.StartsWithWord(quickLine.TrimStart(), "Option "))
 				{
 					importsHandled = true;
 					var prevLineNotBlank = i > 0 && lines[i - 1].Trim().Length > 0;
@@ -380,9 +382,9 @@ internal static class _g1497
 					if (Extensions.StartsWithOrdinal(quickLine.TrimStart(), "Imports <") || Extensions.StartsWithOrdinal(quickLine.TrimStart(), "Imports<"))
 					{
 						StatusList.Contains(ConversionNote.TargetLanguageDoesNotAllowImportingXMLNamespaces);
-						quickLine = _g943._g959(quickLine);
+						quickLine = GlobalMembers.CommentOut(quickLine);
 						// XML namespace imports have no target equivalent. The line is reported
-						// and rewritten by _g943._g959, and skips all further processing.
+						// and rewritten by GlobalMembers.CommentOut, and skips all further processing.
 						goto EndLineEvaluation;
 					}
 					else if (StringFunctions.StartsWithWord(quickLine.TrimStart(), "Imports ") && quickLine.IndexOf(',') > -1)
@@ -422,14 +424,14 @@ internal static class _g1497
 						// Joining a continued line: after '.' or '(' the pieces are glued with no
 						// space. A next line that starts with '.' is glued to the previous one
 						// unless that one ends in ',' or '{'. The trailing space is kept only when
-						// the previous line ends with a word that _g548._g551 accepts. In all
+						// the previous line ends with a word that C_Sharp_Keywords.IsJavaKeyword accepts. In all
 						// other cases the original spacing is kept.
 						if (Extensions.EndsWith(lineBeforeMultiLineSplit.TrimEnd(), '.') || Extensions.EndsWith(lineBeforeMultiLineSplit.TrimEnd(), '('))
 							quickLine = lineBeforeMultiLineSplit.TrimEnd() + quickLine.Trim();
 						else if (Extensions.StartsWith(quickLine.TrimStart(), '.') && !Extensions.EndsWith(lineBeforeMultiLineSplit.TrimEnd(), ',') && !Extensions.EndsWith(lineBeforeMultiLineSplit.TrimEnd(), '{'))
 						{
 							string letter = IdentifierHelper.GetTrailingQualifiedIdentifier(lineBeforeMultiLineSplit.TrimEnd());
-							if (letter.Length > 0 && _g548._g551(letter))
+							if (letter.Length > 0 && C_Sharp_Keywords.IsJavaKeyword(letter))
 								quickLine = lineBeforeMultiLineSplit + quickLine.Trim();
 							else
 								quickLine = lineBeforeMultiLineSplit.TrimEnd() + quickLine.Trim();
@@ -446,7 +448,7 @@ internal static class _g1497
 					{
 						bool done = false;
 						bool delimiter = false;
-						Copyright_LorriVik_g50._g54(ref quickLine, lines, ref begIndex, false, commentReplacementState, ref delimiter, ref done, out var skipTo, out var columnStart);
+						ASPcode.CaptureMultiLineJSPcode(ref quickLine, lines, ref begIndex, false, commentReplacementState, ref delimiter, ref done, out var skipTo, out var columnStart);
 						if (done)
 							goto EndLineEvaluation;
 					}
@@ -480,12 +482,12 @@ internal static class _g1497
 								if (trimmedLine.TrimStart('\'').Trim() == "</summary>" && i + 1 < lines.Count && !Extensions.StartsWithOrdinal(lines[i + 1].TrimStart(), "'''"))
 									continue; // remove redundant '</summary>'
 							}
-							_g1936._g1937(ref quickLine);
+							StatementConverter.ConvertDocComment(ref quickLine);
 						}
 						else
 						{
-							_g1314._g1319(ref quickLine);
-							// A comment that becomes empty after _g1314._g1319 produces no output
+							StringReplacements.ApplyBeforeConversionLine(ref quickLine);
+							// A comment that becomes empty after StringReplacements.ApplyBeforeConversionLine produces no output
 							// line at all.
 							if (quickLine.Trim().Length == 0)
 								continue;
@@ -514,7 +516,7 @@ internal static class _g1497
 						StringFunctions.CollapseSpaces(ref quickLine);
 					if (quickLine.Length > 0)
 					{
-						_g943._g968(ref quickLine, out singleLineComment);
+						GlobalMembers.SplitTrailingComment(ref quickLine, out singleLineComment);
 						_g773._g774(quickLine, lines, i, out var multiLineHandled);
 						if (multiLineHandled)
 							continue;
@@ -559,14 +561,14 @@ internal static class _g1497
 							// just dropped.
 							if (i + 1 < lines.Count && (Extensions.StartsWithOrdinal(lines[i + 1].TrimStart(), "'") || IsRemComment(lines[i + 1])))
 								quickLine = quickLine.TrimEnd(' ', '_');
-							else if ((Extensions.EndsWithOrdinal(quickLine.TrimEnd(), "= _") || Extensions.EndsWithOrdinal(quickLine.TrimEnd(), "+ _") || Extensions.EndsWithOrdinal(quickLine.TrimEnd(), "& _")) && i + 1 < lines.Count && Extensions.StartsWith(lines[i + 1].TrimStart(), '"') && !Copyright_LorriVik_g1840.Copyright_LorriVik_g1865(quickLine.Trim(), true) && !StringFunctions.StartsWithWord(quickLine.TrimStart(), Keywords.LoopUntil) && !StringFunctions.StartsWithWord(quickLine.TrimStart(), Keywords.LoopWhile) && !BracketHelper.IsInsideBrackets(quickLine, quickLine.Length - 1, BracketType.Round))
+							else if ((Extensions.EndsWithOrdinal(quickLine.TrimEnd(), "= _") || Extensions.EndsWithOrdinal(quickLine.TrimEnd(), "+ _") || Extensions.EndsWithOrdinal(quickLine.TrimEnd(), "& _")) && i + 1 < lines.Count && Extensions.StartsWith(lines[i + 1].TrimStart(), '"') && !CSharpMethods.IsBlockStart(quickLine.Trim(), true) && !StringFunctions.StartsWithWord(quickLine.TrimStart(), Keywords.LoopUntil) && !StringFunctions.StartsWithWord(quickLine.TrimStart(), Keywords.LoopWhile) && !BracketHelper.IsInsideBrackets(quickLine, quickLine.Length - 1, BracketType.Round))
 							{
 								// The two lines stay separate. The flag prevents the glued-tag
 								// join at the end of this line's processing.
 								stringConcatJoined = true;
 								quickLine = quickLine.TrimEnd(' ', '_');
 							}
-							else if (Extensions.EndsWithOrdinal(quickLine.TrimEnd(), "\" _") && i + 1 < lines.Count && (Extensions.StartsWith(lines[i + 1].TrimStart(), '+') || Extensions.StartsWith(lines[i + 1].TrimStart(), '&')) && !Copyright_LorriVik_g1840.Copyright_LorriVik_g1865(quickLine.Trim(), true) && !StringFunctions.StartsWithWord(quickLine.TrimStart(), Keywords.LoopUntil) && !StringFunctions.StartsWithWord(quickLine.TrimStart(), Keywords.LoopWhile) && !BracketHelper.IsInsideBrackets(quickLine, quickLine.Length - 1, BracketType.Round))
+							else if (Extensions.EndsWithOrdinal(quickLine.TrimEnd(), "\" _") && i + 1 < lines.Count && (Extensions.StartsWith(lines[i + 1].TrimStart(), '+') || Extensions.StartsWith(lines[i + 1].TrimStart(), '&')) && !CSharpMethods.IsBlockStart(quickLine.Trim(), true) && !StringFunctions.StartsWithWord(quickLine.TrimStart(), Keywords.LoopUntil) && !StringFunctions.StartsWithWord(quickLine.TrimStart(), Keywords.LoopWhile) && !BracketHelper.IsInsideBrackets(quickLine, quickLine.Length - 1, BracketType.Round))
 							{
 								stringConcatJoined = true;
 								quickLine = quickLine.TrimEnd(' ', '_');
@@ -771,7 +773,7 @@ internal static class _g1497
 														// A declaration or comment that ends the line ends
 														// the literal, unless the next non-blank line starts
 														// with '<'.
-														var nextHierarchyIndex = _g943._g971(lines, j + 1);
+														var nextHierarchyIndex = GlobalMembers.GetNextCodeLineIndex(lines, j + 1);
 														if (nextHierarchyIndex > -1)
 														{
 															if (!Extensions.StartsWith(lines[nextHierarchyIndex].TrimStart(), '<'))
@@ -788,7 +790,7 @@ internal static class _g1497
 												{
 													if (Extensions.EndsWithOrdinal(quickLine, "/>"))
 													{
-														int nextNonBlankIndexB = _g943._g971(lines, j + 1);
+														int nextNonBlankIndexB = GlobalMembers.GetNextCodeLineIndex(lines, j + 1);
 														if (nextNonBlankIndexB <= -1 || !Extensions.StartsWith(lines[nextNonBlankIndexB].TrimStart(), '<'))
 															isEmptyXMLHierarchy = true;
 													}
@@ -862,14 +864,14 @@ internal static class _g1497
 						continue;
 					}
 					StatusList.ORIGINAL_LINE_Text = quickLine;
-					_g1314._g1319(ref quickLine);
-					// A line that becomes empty after _g1314._g1319 produces no output line.
+					StringReplacements.ApplyBeforeConversionLine(ref quickLine);
+					// A line that becomes empty after StringReplacements.ApplyBeforeConversionLine produces no output line.
 					if (quickLine.Trim().Length == 0)
 						continue;
 
 					SharedHelpers.NormalizeQuotes(ref quickLine);
 
-					if (!isFragment || !_g943._g993(ref quickLine))
+					if (!isFragment || !GlobalMembers.CommentOutIfNotCode(ref quickLine))
 					{
 						StringFunctions.ReplaceUnqualifiedWord(ref quickLine, "Assembly :", "Assembly:", false);
 
@@ -958,7 +960,7 @@ internal static class _g1497
 								}
 							}
 						}
-						_g943.Copyright_LorriVik_g955(ref quickLine);
+						GlobalMembers.RemoveSpacesBeforeParentheses(ref quickLine);
 						if (App.Copyright_LorriVik_g35 != CodeLanguage.JavaCode)
 							StringFunctions.ReplaceUnqualifiedWord(ref quickLine, Keywords.Class + " MySettings", Keywords.Class + " Settings", false);
 
@@ -982,7 +984,7 @@ internal static class _g1497
 							StringFunctions.ReplaceUnqualifiedWord(ref quickLine, Keywords.Shadows + " " + Keywords.Dim, Keywords.Shadows, false);
 							StringFunctions.ReplaceUnqualifiedWord(ref quickLine, Keywords.Dim + " " + Keywords.Shadows, Keywords.Shadows, false);
 						}
-						if (!getBlockOpen && _g1749.Copyright_LorriVik_g1760(quickLine))
+						if (!getBlockOpen && cGeneral2.LineIsEnumDeclaration(quickLine))
 						{
 							int indexOfGetAccessor = StringFunctions.IndexOfUnqualifiedWord(quickLine, Keywords.Enum, 0, false, false, false);
 							string accessorModifier = quickLine.Substring(0, indexOfGetAccessor).Trim();
@@ -997,7 +999,7 @@ internal static class _g1497
 						StringFunctions.ReplaceWord(ref quickLine, "( " + Keywords.Of, "(" + Keywords.Of, true);
 						if (Extensions.StartsWith(quickLine.TrimStart(), '#'))
 						{
-							_g1936.Copyright_LorriVik_g1955(ref quickLine);
+							StatementConverter.ConvertDirective(ref quickLine);
 							if (quickLine.Length == 0)
 								continue;
 							else if (App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode || App.Copyright_LorriVik_g35 == CodeLanguage.CPlusCode)
@@ -1029,15 +1031,15 @@ internal static class _g1497
 						if (colonIndex > 0 && !xmlLiteralJoined && !BracketHelper.IsInsideBrackets(quickLine, colonIndex, BracketType.Angle))
 						{
 							// A trailing colon after an identifier that is not a keyword and not
-							// rejected by _g673._g677 is a label and is kept. In all other cases
+							// rejected by NumberUtilities.IsIntegerLiteral is a label and is kept. In all other cases
 							// it is removed.
 							if (colonIndex == quickLine.Length - 1)
 							{
 								var labelVal = quickLine.Substring(0, colonIndex).Trim();
-								if ((!IdentifierHelper.IsValidIdentifier(labelVal) || _g548._g551(labelVal)) && !_g673._g677(labelVal))
+								if ((!IdentifierHelper.IsValidIdentifier(labelVal) || C_Sharp_Keywords.IsJavaKeyword(labelVal)) && !NumberUtilities.IsIntegerLiteral(labelVal))
 									quickLine = quickLine.TrimEnd(':').TrimEnd();
 							}
-							else if (StringFunctions.IndexOfInCode(quickLine, "Assembly:", 0) == -1 && StringFunctions.NextNonWhitespaceChar(quickLine, colonIndex + 1) != '=' && !_g1749.Copyright_LorriVik_g1780(quickLine, colonIndex))
+							else if (StringFunctions.IndexOfInCode(quickLine, "Assembly:", 0) == -1 && StringFunctions.NextNonWhitespaceChar(quickLine, colonIndex + 1) != '=' && !cGeneral2.PositionIsInsideDateLiteral(quickLine, colonIndex))
 							{
 								bool cont = false;
 								string afterColon = quickLine.Substring(colonIndex + 1).Trim();
@@ -1056,7 +1058,7 @@ internal static class _g1497
 										quickLine = quickLine.Remove(colonIndex, 1);
 										StringFunctions.CollapseSpaces(ref quickLine);
 										colonIndex = StringFunctions.IndexOfInCode(quickLine, ':', 0, false);
-										if (colonIndex > -1 && StringFunctions.NextNonWhitespaceChar(quickLine, colonIndex + 1) != '=' && !_g1749.Copyright_LorriVik_g1780(quickLine, colonIndex))
+										if (colonIndex > -1 && StringFunctions.NextNonWhitespaceChar(quickLine, colonIndex + 1) != '=' && !cGeneral2.PositionIsInsideDateLiteral(quickLine, colonIndex))
 											afterColon = quickLine.Substring(colonIndex + 1).Trim();
 										else
 											cont = true;
@@ -1066,7 +1068,7 @@ internal static class _g1497
 								{
 									// A single identifier before the colon is a label, so the
 									// colon stays and the rest goes on a new line.
-									if (IdentifierHelper.IsValidIdentifier(prevPart.Trim()) && !_g548._g551(prevPart.Trim()))
+									if (IdentifierHelper.IsValidIdentifier(prevPart.Trim()) && !C_Sharp_Keywords.IsJavaKeyword(prevPart.Trim()))
 										quickLine = quickLine.Substring(0, colonIndex + 1);
 									else
 										quickLine = quickLine.Substring(0, colonIndex).TrimEnd(' ');
@@ -1097,7 +1099,7 @@ internal static class _g1497
 								int hexIndex = -1;
 								while ((hexIndex = StringFunctions.IndexOfInCode(quickLine, "0x", hexIndex + 1, true, true, false)) > -1)
 								{
-									int hexLen = _g673._g711(quickLine.Substring(hexIndex));
+									int hexLen = NumberUtilities.GetCHexLiteralLength(quickLine.Substring(hexIndex));
 									if (quickLine.Length > hexIndex + hexLen)
 									{
 										var hexEnd = hexIndex + hexLen;
@@ -1111,11 +1113,11 @@ internal static class _g1497
 							{
 								int octalIndex = -1;
 								// Each octal literal "&O17" is replaced by the hex text that
-								// _g673._g698 produces for its digits.
+								// NumberUtilities._g698 produces for its digits.
 								while ((octalIndex = StringFunctions.IndexOfInCode(quickLine, "&O", octalIndex + 1, true, false, false)) > 0)
 								{
-									var exSt = _g673._g699(quickLine, octalIndex + 2);
-									StringFunctions.ReplaceAt(ref quickLine, octalIndex, "&O".Length + exSt.Length, "0x" + _g673._g698(exSt));
+									var exSt = NumberUtilities.GetOctalDigits(quickLine, octalIndex + 2);
+									StringFunctions.ReplaceAt(ref quickLine, octalIndex, "&O".Length + exSt.Length, "0x" + NumberUtilities._g698(exSt));
 								}
 							}
 							if (StringFunctions.IndexOfInCode(quickLine, "&B", 0, true, false, false) > -1)
@@ -1171,7 +1173,7 @@ internal static class _g1497
 							// "a = a \ b". This is skipped on operator overload lines.
 							if (opIndex > -1 && StringFunctions.IndexOfInCode(quickLine, Keywords.Operator + " \\", 0) == -1 && StringFunctions.IndexOfInCode(quickLine, Keywords.Operator + "\\", 0) == -1)
 							{
-								string rightPart2 = _g943._g981(quickLine, opIndex, OperatorPrecedence.None).Trim();
+								string rightPart2 = GlobalMembers.GetLastExpression(quickLine, opIndex, OperatorPrecedence.None).Trim();
 								StringFunctions.ReplaceAt(ref quickLine, opIndex, "\\=".Length, " = " + rightPart2 + " \\ ");
 								StringFunctions.CollapseSpaces(ref quickLine);
 							}
@@ -1188,11 +1190,11 @@ internal static class _g1497
 								int opIndex = StringFunctions.IndexOfInCode(quickLine, "^=", 0, false, true, false);
 								if (opIndex > -1)
 								{
-									string rightPart = _g943._g981(quickLine, opIndex, OperatorPrecedence.None).Trim();
+									string rightPart = GlobalMembers.GetLastExpression(quickLine, opIndex, OperatorPrecedence.None).Trim();
 									StringFunctions.ReplaceAt(ref quickLine, opIndex, "^=".Length, " = " + rightPart + " ^ ");
 									StringFunctions.CollapseSpaces(ref quickLine);
 								}
-								_g636._g663(ref quickLine, "^", "System.Math.Pow", "", true, Keywords.Operator);
+								DorbevoObjectConversionAssistant._g663(ref quickLine, "^", "System.Math.Pow", "", true, Keywords.Operator);
 							}
 							// An overloaded "^" operator has no target equivalent; it is only
 							// reported.
@@ -1209,7 +1211,7 @@ internal static class _g1497
 							ConvertCTypeToConversionFunctions(ref quickLine);
 							if (Extensions.StartsWith(quickLine.TrimStart(), '<'))
 							{
-								_g1936._g1942(ref quickLine, out var enclosedComment);
+								StatementConverter._g1942(ref quickLine, out var enclosedComment);
 								if (enclosedComment.Length > 0)
 									singleLineComment += enclosedComment;
 							}
@@ -1316,16 +1318,16 @@ internal static class _g1497
 							}
 							if (IsVB6Statement(quickLine))
 								StatusList.Contains(ConversionNote.AppConvertsFromVBDotNetNotVB6);
-							_g1936._g1942(ref quickLine, out var enclosedComment);
+							StatementConverter._g1942(ref quickLine, out var enclosedComment);
 							if (enclosedComment.Length > 0)
 								singleLineComment += enclosedComment;
 
 							if (App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode)
-								_g636._g662(ref quickLine, "CObj", "Object");
+								DorbevoObjectConversionAssistant.ConvertFunctionToCast(ref quickLine, "CObj", "Object");
 							else if (App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode)
-								_g636._g662(ref quickLine, "CObj", "object");
+								DorbevoObjectConversionAssistant.ConvertFunctionToCast(ref quickLine, "CObj", "object");
 							else if (App.Copyright_LorriVik_g35 == CodeLanguage.CPlusCode)
-								_g636._g662(ref quickLine, "CObj", "Object^");
+								DorbevoObjectConversionAssistant.ConvertFunctionToCast(ref quickLine, "CObj", "Object^");
 
 							ConvertDictionaryAccess(ref quickLine);
 							ConvertNullableTypes(ref quickLine);
@@ -1501,7 +1503,7 @@ internal static class _g1497
 			EndLineEvaluation:
 				if (commentReplacementState != null)
 				{
-					Copyright_LorriVik_g50._g57(ref quickLine, commentReplacementState, out var cont);
+					ASPcode._g57(ref quickLine, commentReplacementState, out var cont);
 					if (cont)
 					{
 						lines[i] = quickLine;
@@ -1522,7 +1524,7 @@ internal static class _g1497
 
 				if (singleLineComment.Length > 0)
 				{
-					_g1314._g1319(ref singleLineComment);
+					StringReplacements.ApplyBeforeConversionLine(ref singleLineComment);
 					if (singleLineComment.Length > 0)
 					{
 						targCode.Append(" //" + singleLineComment);
@@ -1548,7 +1550,7 @@ internal static class _g1497
 		// single-line If and so on. Only empty lines and comment lines are subtracted. Lines
 		// marked "ignore" stay in the count.
 		lineCount = lines.Count - (emptyLines + emptyCommentLines);
-		_g257._g263(fileName.Length > 0 ? fileName : "snippet", Environment.TickCount - startTime, "CP");
+		ConversionLog.RecordStep(fileName.Length > 0 ? fileName : "snippet", Environment.TickCount - startTime, "CP");
 		return targCode.ToString();
 	}
 
@@ -1716,9 +1718,9 @@ internal static class _g1497
 				continue;
 			if (plusAmpIndex > 0 && plusAmpIndex < line.Length - 1)
 			{
-				string rightPart = _g943._g982(line, plusAmpIndex + 1, OperatorPrecedence.None).Trim();
+				string rightPart = GlobalMembers.GetNextExpression(line, plusAmpIndex + 1, OperatorPrecedence.None).Trim();
 				int rightIndPos = Extensions.IndexOfOrdinal(line, rightPart, plusAmpIndex + 1);
-				bool rightHandNum = rightPart.Length > 0 && _g1008._g1018(rightPart);
+				bool rightHandNum = rightPart.Length > 0 && TypeInference.IsCharExpression(rightPart);
 				// With "&=" and a numeric right side, only the right side is converted. For
 				// example, "s &= 5" becomes "s &= 5.ToString()".
 				if (rightHandNum && StringFunctions.NextNonWhitespaceChar(line, plusAmpIndex + 1) == '=')
@@ -1737,7 +1739,7 @@ internal static class _g1497
 					int leftIndPos;
 					if (rightHandNum)
 					{
-						leftPart = _g943._g981(line, plusAmpIndex, OperatorPrecedence.None).Trim();
+						leftPart = GlobalMembers.GetLastExpression(line, plusAmpIndex, OperatorPrecedence.None).Trim();
 						leftIndPos = Extensions.LastIndexOfOrdinal(line, leftPart, plusAmpIndex - 1);
 						// A left operand preceded by '&' is already part of a concatenation. Only
 						// a '+' is turned into '&'.
@@ -1748,7 +1750,7 @@ internal static class _g1497
 							StringFunctions.ReplaceAt(ref line, plusAmpIndex, 1, "&");
 							continue;
 						}
-						leftHandNum = leftPart.Length > 0 && _g1008._g1018(leftPart);
+						leftHandNum = leftPart.Length > 0 && TypeInference.IsCharExpression(leftPart);
 					}
 					else
 					{
@@ -1816,7 +1818,7 @@ internal static class _g1497
 					int scanIndex = ampIndex;
 					while (true)
 					{
-						string operand = _g943._g981(line, scanIndex - 1, OperatorPrecedence.None).Trim();
+						string operand = GlobalMembers.GetLastExpression(line, scanIndex - 1, OperatorPrecedence.None).Trim();
 						if (operand.Length == 0)
 							break;
 						if (Extensions.StartsWithOrdinal(operand, "\"") || Extensions.EndsWithOrdinal(operand, "\""))
@@ -1850,7 +1852,7 @@ internal static class _g1497
 					int scanIndex = ampIndex;
 					while (true)
 					{
-						string operand = _g943._g982(line.Substring(scanIndex + 1), -1, OperatorPrecedence.None).Trim();
+						string operand = GlobalMembers.GetNextExpression(line.Substring(scanIndex + 1), -1, OperatorPrecedence.None).Trim();
 						if (operand.Length == 0)
 							break;
 						if (Extensions.StartsWithOrdinal(operand, "\"") || Extensions.EndsWithOrdinal(operand, "\""))
@@ -1891,8 +1893,8 @@ internal static class _g1497
 				char rightChar = StringFunctions.NextNonWhitespaceChar(line, cPlusIndex + 1);
 				if (char.IsDigit(rightChar))
 				{
-					string rightNum = _g943._g982(line, cPlusIndex, OperatorPrecedence.None).Trim();
-					if (rightNum.Length > 0 && _g673.Copyright_LorriVik_g675(rightNum))
+					string rightNum = GlobalMembers.GetNextExpression(line, cPlusIndex, OperatorPrecedence.None).Trim();
+					if (rightNum.Length > 0 && NumberUtilities.IsTypedNumber(rightNum))
 					{
 						int rightPos = Extensions.IndexOfOrdinal(line, rightNum, cPlusIndex + 1);
 						if (rightPos == cPlusIndex + 2)
@@ -1928,8 +1930,8 @@ internal static class _g1497
 					int leftPos = line.LastIndexOf(leftChar, cPlusIndex - 1);
 					if (leftPos == cPlusIndex - 2)
 					{
-						string leftNum = _g943._g981(line, cPlusIndex, OperatorPrecedence.None).Trim();
-						if (leftNum.Length > 0 && _g673.Copyright_LorriVik_g675(leftNum))
+						string leftNum = GlobalMembers.GetLastExpression(line, cPlusIndex, OperatorPrecedence.None).Trim();
+						if (leftNum.Length > 0 && NumberUtilities.IsTypedNumber(leftNum))
 						{
 							int leftStart = Extensions.LastIndexOfOrdinal(line, leftNum, cPlusIndex);
 							if (leftStart > 0)
@@ -1966,11 +1968,11 @@ internal static class _g1497
 		StringFunctions.ReplaceWord(ref statement, Keywords.Friend + " " + Keywords.Protected, Keywords.Protected + " " + Keywords.Friend, false);
 		string line = statement.Trim();
 		string attribution;
-		bool isGeneric = _g1193._g1209(statement);
+		bool isGeneric = LineConversion.IsXmlLiteralLine(statement);
 		if (isGeneric)
 		{
 			int indexOfGeneric = statement.IndexOf('<');
-			int closingIndexOfGeneric = _g1749._g1812(statement, indexOfGeneric);
+			int closingIndexOfGeneric = cGeneral2.ClosingPosAfterAttributes(statement, indexOfGeneric);
 			attribution = statement.Substring(indexOfGeneric, 1 + closingIndexOfGeneric - indexOfGeneric);
 			line = statement.Substring(closingIndexOfGeneric + 1).Trim();
 			// Nothing follows the angle-bracket part, so there is nothing to reorder.
@@ -2436,7 +2438,7 @@ internal static class _g1497
 			var chkty = line.Substring(0, indParse).TrimEnd();
 			if (IdentifierHelper.IsValidIdentifier(chkty))
 			{
-				string typ = _g1008._g887(chkty, true);
+				string typ = TypeInference._g887(chkty, true);
 				if (typ == "System.Xml.Linq.XDocument" || typ == "XDocument")
 				{
 					StringFunctions.ReplaceWord(ref line, "System.Xml.Linq.XElement.Parse(", "System.Xml.Linq.XDocument.Parse(", false);
@@ -2467,8 +2469,8 @@ internal static class _g1497
 				return;
 			if (indRep <= 0 || StringFunctions.PreviousNonWhitespaceChar(line, indRep - 1) != '?')
 			{
-				string fOls = _g943._g981(line, indRep, OperatorPrecedence.None).Trim();
-				if (fOls.Length > 0 && _g673.Copyright_LorriVik_g675(fOls) || fOls.Length == 0)
+				string fOls = GlobalMembers.GetLastExpression(line, indRep, OperatorPrecedence.None).Trim();
+				if (fOls.Length > 0 && NumberUtilities.IsTypedNumber(fOls) || fOls.Length == 0)
 					continue;
 			}
 			string qBd = IdentifierHelper.GetLeadingIdentifier(line.Substring(indRep + 1));
@@ -2549,7 +2551,7 @@ internal static class _g1497
 					if (StringFunctions.StartsWithWord(line.Substring(rel).TrimStart(), Keywords.As))
 					{
 						int indAs = StringFunctions.IndexOfInCode(line, Keywords.As, rel);
-						string obtype = _g943._g982(line, indAs + Keywords.As.Length, OperatorPrecedence.None);
+						string obtype = GlobalMembers.GetNextExpression(line, indAs + Keywords.As.Length, OperatorPrecedence.None);
 						int obInd = Extensions.IndexOfOrdinal(line, obtype, indAs + Keywords.As.Length);
 						StringFunctions.ReplaceAt(ref line, obInd, obtype.Length, "Nullable(Of " + obtype + ")");
 						line = line.Remove(indRec, 1);
@@ -2711,7 +2713,7 @@ internal static class _g1497
 				int indOper = FindNullConditionalChainEnd(line, indQM);
 				if (indOper > -1)
 				{
-					string ibLeft = _g943._g981(line, indQM, OperatorPrecedence.None);
+					string ibLeft = GlobalMembers.GetLastExpression(line, indQM, OperatorPrecedence.None);
 					if (ibLeft.Length == 0)
 						return;
 					int ibAt = Extensions.LastIndexOfOrdinal(line, ibLeft, indQM);

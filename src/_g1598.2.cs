@@ -1,3 +1,6 @@
+using Copyright_LorriVik;
+using InstantCSharp;
+using LorriVik;
 internal static partial class _g1598
 {
 	internal static void _g1613(ref string line)
@@ -22,7 +25,7 @@ internal static partial class _g1598
 			string typeName = word;
 			if (typeName == "ThreadSafeObjectProvider")
 			{
-				_g509._g517(HelperType.ThreadSafeObjectProvider);
+				HelperDefinitions._g517(HelperType.ThreadSafeObjectProvider);
 			}
 
 			int afterName = pos + "new ".Length + typeName.Length;
@@ -38,7 +41,7 @@ internal static partial class _g1598
 				{
 					if (typeName.Length > 0 && PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
 					{
-						SharedHelpers.AddUsedItem(_g1999.Copyright_LorriVik_g2005(typeName));
+						SharedHelpers.AddUsedItem(CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(typeName));
 					}
 
 					continue;
@@ -48,7 +51,7 @@ internal static partial class _g1598
 			{
 				if (typeName.Length > 0 && PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
 				{
-					SharedHelpers.AddUsedItem(_g1999.Copyright_LorriVik_g2005(typeName));
+					SharedHelpers.AddUsedItem(CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(typeName));
 				}
 
 				continue;
@@ -100,7 +103,7 @@ internal static partial class _g1598
 				nextChar = StringFunctions.NextNonWhitespaceChar(line, nextIndex);
 			}
 
-			string convertedName = _g1999.Copyright_LorriVik_g2005(typeName);
+			string convertedName = CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(typeName);
 			if (convertedName.Length > 0 && PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
 			{
 				SharedHelpers.AddUsedItem(convertedName);
@@ -145,7 +148,7 @@ internal static partial class _g1598
 			if (nextChar == '(')
 			{
 				int argsOpen = line.IndexOf('(', afterName);
-				int argsClose = _g1749._g1802(line, argsOpen);
+				int argsClose = cGeneral2.EvaluateEndOfFunctionCallToSkipOver(line, argsOpen);
 				if (StringFunctions.StartsWithWord(line.Substring(argsClose + 1).TrimStart(new char[] {}), Keywords.From))
 				{
 					if (isGeneric)
@@ -160,7 +163,7 @@ internal static partial class _g1598
 							{
 								// One type argument means a list-style initializer and two mean a
 								// dictionary, where the second argument is the one passed on.
-								System.Collections.Generic.List<string> typeArgumentList = _g478._g487(typeArguments);
+								System.Collections.Generic.List<string> typeArgumentList = StaticVars.GetTypeArguments(typeArguments);
 								if (typeArgumentList.Count == 1)
 								{
 									SharedHelpers.RemoveEmptyInitializerParts(ref line, typeArgumentList[0], ComplexTypeKind.ListType, braceOpen, ref braceClose);
@@ -180,7 +183,7 @@ internal static partial class _g1598
 					// length, so everything after it shifts by the change in length.
 					string creation = line.Substring(pos, 1 + argsClose - pos);
 					int creationLength = creation.Length;
-					_g1193._g1254(ref creation, out suffix, "");
+					LineConversion.ExtractArrayBounds(ref creation, out suffix, "");
 					creation += suffix;
 					StringFunctions.ReplaceAt(ref line, pos, creationLength, creation);
 					int initOpen = line.IndexOf('{', pos + creation.Length);
@@ -196,11 +199,11 @@ internal static partial class _g1598
 				{
 					string argument = BracketHelper.GetBracketContents(line, argsOpen, argsClose).Trim();
 					string argumentType, argumentDetail, argumentRest;
-					if (argument.Length > 0 && StringFunctions.SplitOutsideBrackets(argument, ',', false).Length == 1 && convertedName != "System.Array" && convertedName != "Array" && _g1008.Copyright_LorriVik_g125(argument, true, out argumentType, out argumentDetail, out argumentRest))
+					if (argument.Length > 0 && StringFunctions.SplitOutsideBrackets(argument, ',', false).Length == 1 && convertedName != "System.Array" && convertedName != "Array" && TypeInference.Copyright_LorriVik_g125(argument, true, out argumentType, out argumentDetail, out argumentRest))
 					{
 						if (argumentType == "System.Array" || argumentType == "Array")
 						{
-							if (_g943._g989(argument))
+							if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(argument))
 							{
 								// The argument is wrapped in its own parentheses before the array
 								// cast is added, so the cast applies to the whole argument rather
@@ -212,7 +215,7 @@ internal static partial class _g1598
 								argsClose++;
 							}
 
-							line = line.Insert(argsOpen + 1, "(" + _g478.Copyright_LorriVik_g495(typeArguments) + "[])");
+							line = line.Insert(argsOpen + 1, "(" + StaticVars.GetBaseTypeNameFromKey(typeArguments) + "[])");
 						}
 					}
 				}
@@ -220,7 +223,7 @@ internal static partial class _g1598
 				// The type name is replaced last, because every index used above was measured
 				// against the unconverted name.
 				StringFunctions.ReplaceAt(ref line, pos, ("new ").Length + typeName.Length, "new " + convertedName);
-				_g1193._g1252(ref line, pos);
+				LineConversion.RemoveArrayInitializer(ref line, pos);
 			}
 
 		}
@@ -313,7 +316,7 @@ internal static partial class _g1598
 							expression = line.Substring(start, dotIndex - start);
 						}
 
-						if (_g2427._g918(expression))
+						if (GlobalVars._g918(expression))
 						{
 							continue;
 						}
@@ -376,20 +379,20 @@ internal static partial class _g1598
 			if (before == '|' && Extensions.EndsWithOrdinal(line.Substring(0, start).TrimEnd(new char[] {}), "||") == false)
 			{
 				int operatorIndex = line.LastIndexOf('|', start - 1);
-				string operand = _g943._g981(line, operatorIndex, OperatorPrecedence.None).Trim();
-				bitwiseBefore = _g1008._g1021(operand);
+				string operand = GlobalMembers.GetLastExpression(line, operatorIndex, OperatorPrecedence.None).Trim();
+				bitwiseBefore = TypeInference.IsStringExpression(operand);
 			}
 			else if (before == '&' && Extensions.EndsWithOrdinal(line.Substring(0, start).TrimEnd(new char[] {}), "&&") == false)
 			{
 				int operatorIndex = line.LastIndexOf('&', start - 1);
-				string operand = _g943._g981(line, operatorIndex, OperatorPrecedence.None).Trim();
-				bitwiseBefore = _g1008._g1021(operand);
+				string operand = GlobalMembers.GetLastExpression(line, operatorIndex, OperatorPrecedence.None).Trim();
+				bitwiseBefore = TypeInference.IsStringExpression(operand);
 			}
 			else if (before == '^')
 			{
 				int operatorIndex = line.LastIndexOf('^', start - 1);
-				string operand = _g943._g981(line, operatorIndex, OperatorPrecedence.None).Trim();
-				bitwiseBefore = _g1008._g1021(operand);
+				string operand = GlobalMembers.GetLastExpression(line, operatorIndex, OperatorPrecedence.None).Trim();
+				bitwiseBefore = TypeInference.IsStringExpression(operand);
 			}
 			else if (before == '~')
 			{
@@ -404,8 +407,8 @@ internal static partial class _g1598
 				// '(' and spaces are trimmed first so "a & (~" still qualifies.
 				if (preceding[preceding.Length - 1] == '&' || preceding[preceding.Length - 1] == '|' || preceding[preceding.Length - 1] == '^')
 				{
-					string operand = _g943._g981(preceding, preceding.Length - 1, OperatorPrecedence.None).Trim();
-					bitwiseBefore = _g1008._g1021(operand);
+					string operand = GlobalMembers.GetLastExpression(preceding, preceding.Length - 1, OperatorPrecedence.None).Trim();
+					bitwiseBefore = TypeInference.IsStringExpression(operand);
 				}
 			}
 			else if (before == '=')
@@ -416,11 +419,11 @@ internal static partial class _g1598
 					// The index is moved one left from the last '=' so it lands on the first
 					// character of '==' or '!=' before the left operand is read.
 					int operatorIndex = line.LastIndexOf('=', start - 1) - 1;
-					string operand = _g943._g981(line, operatorIndex, OperatorPrecedence.None).Trim();
-					comparisonBefore = _g1008._g1021(operand);
+					string operand = GlobalMembers.GetLastExpression(line, operatorIndex, OperatorPrecedence.None).Trim();
+					comparisonBefore = TypeInference.IsStringExpression(operand);
 					if (comparisonBefore == false)
 					{
-						operand = _g943._g988(operand);
+						operand = GlobalMembers.StripOuterParentheses(operand);
 						// An operand that is itself a sum or difference is also treated as needing
 						// an integer comparison.
 						if (StringFunctions.SplitOutsideBrackets(operand, '+', false).Length > 1 || StringFunctions.SplitOutsideBrackets(operand, '-', false).Length > 1)
@@ -460,20 +463,20 @@ internal static partial class _g1598
 			if (after == '|' && Extensions.StartsWithOrdinal(line.Substring(end).TrimStart(new char[] {}), "||") == false)
 			{
 				int operatorIndex = line.IndexOf('|', end);
-				string operand = _g943._g982(line, operatorIndex, OperatorPrecedence.None).Trim();
-				bitwiseAfter = _g1008._g1021(operand);
+				string operand = GlobalMembers.GetNextExpression(line, operatorIndex, OperatorPrecedence.None).Trim();
+				bitwiseAfter = TypeInference.IsStringExpression(operand);
 			}
 			else if (after == '&' && Extensions.StartsWithOrdinal(line.Substring(end).TrimStart(new char[] {}), "&&") == false)
 			{
 				int operatorIndex = line.IndexOf('&', end);
-				string operand = _g943._g982(line, operatorIndex, OperatorPrecedence.None).Trim();
-				bitwiseAfter = _g1008._g1021(operand);
+				string operand = GlobalMembers.GetNextExpression(line, operatorIndex, OperatorPrecedence.None).Trim();
+				bitwiseAfter = TypeInference.IsStringExpression(operand);
 			}
 			else if (after == '^')
 			{
 				int operatorIndex = line.IndexOf('^', end);
-				string operand = _g943._g982(line, operatorIndex, OperatorPrecedence.None).Trim();
-				bitwiseAfter = _g1008._g1021(operand);
+				string operand = GlobalMembers.GetNextExpression(line, operatorIndex, OperatorPrecedence.None).Trim();
+				bitwiseAfter = TypeInference.IsStringExpression(operand);
 			}
 			else if (after == '=')
 			{
@@ -483,11 +486,11 @@ internal static partial class _g1598
 					// The index is moved one past the first '=' so the right operand is read after
 					// the whole '==' or '!=' operator.
 					int operatorIndex = line.IndexOf('=', end) + 1;
-					string operand = _g943._g982(line, operatorIndex, OperatorPrecedence.None).Trim();
-					comparisonAfter = _g1008._g1021(operand);
+					string operand = GlobalMembers.GetNextExpression(line, operatorIndex, OperatorPrecedence.None).Trim();
+					comparisonAfter = TypeInference.IsStringExpression(operand);
 					if (comparisonAfter == false)
 					{
-						operand = _g943._g988(operand);
+						operand = GlobalMembers.StripOuterParentheses(operand);
 						if (StringFunctions.SplitOutsideBrackets(operand, '+', false).Length > 1 || StringFunctions.SplitOutsideBrackets(operand, '-', false).Length > 1)
 						{
 							comparisonAfter = true;
@@ -640,7 +643,7 @@ internal static partial class _g1598
 				if (StringFunctions.PreviousNonWhitespaceChar(line, pos - 1) == '}' || IdentifierHelper.IsIdentifierLetter(beforeOpen) || char.IsDigit(beforeOpen))
 				{
 					string word = IdentifierHelper.GetTrailingIdentifier(line.Substring(0, openIndex));
-					if (_g548.Copyright_LorriVik_g560(word) || _g548._g556(word))
+					if (C_Sharp_Keywords.IsConvertedCodeKeyword(word) || C_Sharp_Keywords.IsCSharpKeywordInViewersOnlyCase(word))
 					{
 						continue;
 					}
@@ -653,7 +656,7 @@ internal static partial class _g1598
 					}
 					else
 					{
-						_g1193._g1237(ref line, pos + 1, 1);
+						LineConversion.ConvertParenthesesToBrackets(ref line, pos + 1, 1);
 					}
 
 				}
@@ -691,7 +694,7 @@ internal static partial class _g1598
 			}
 
 			int parenIndex = pos + Keywords.ThisReference.Length;
-			_g1193._g1237(ref line, parenIndex, 1);
+			LineConversion.ConvertParenthesesToBrackets(ref line, parenIndex, 1);
 
 		}
 

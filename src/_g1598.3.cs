@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using System.Linq;
 using LorriVik;
+using InstantCSharp;
 
 static partial class _g1598
 {
@@ -35,12 +36,12 @@ continue;
 
 // The right operand is read from the last character of the operator, so multi-character operators
 // are measured from their end rather than their start.
-string rightOperand = _g943._g982(line, pos + _m2[operatorIndex].Length - 1, OperatorPrecedence.None);
+string rightOperand = GlobalMembers.GetNextExpression(line, pos + _m2[operatorIndex].Length - 1, OperatorPrecedence.None);
 
 int rightStart = Extensions.IndexOfOrdinal(line, rightOperand, pos);
 int rightEnd = rightStart + rightOperand.Length;
 
-string leftOperand = _g943._g981(line, pos, OperatorPrecedence.None).Trim();
+string leftOperand = GlobalMembers.GetLastExpression(line, pos, OperatorPrecedence.None).Trim();
 int leftStart = Extensions.LastIndexOfOrdinal(line, leftOperand, pos);
 // The whole span from the start of the left operand to the end of the right operand is replaced,
 // so both operand positions must be found before the edit. For example, a > "x" becomes
@@ -69,7 +70,7 @@ int dateEnd = StringFunctions.IndexOfInCode(line, "#", dateStart + 1, true, true
 if (dateEnd > dateStart)
 {
 string dateText = line.Substring(dateStart + 1, dateEnd - dateStart - 1);
-if (_g1749._g1781(dateText))
+if (cGeneral2.IsDateLiteralText(dateText))
 {
 string[] dateParts;
 if (dateText.IndexOf('-') > -1)
@@ -133,7 +134,7 @@ if (_m3[charIndex] != '$')
 string precedingText = StringFunctions.LastIdentifier(line.Substring(0, pos));
 // After a numeric literal the VB suffix maps to the C# one: & to L, # to R, ! to F, @ to D; any
 // other suffix is dropped.
-if (_g673._g674(precedingText))
+if (NumberUtilities.IsNumber(precedingText))
 {
 if (_m3[charIndex] == '&')
 {
@@ -221,7 +222,7 @@ StringFunctions.ReplaceAt(ref line, operatorPos, 2, "==");
 
 // insert ")" at the appropriate spot to surround the comparison
 
-string rightOperand = _g943._g982(line, operatorPos + 1, OperatorPrecedence.None).Trim();
+string rightOperand = GlobalMembers.GetNextExpression(line, operatorPos + 1, OperatorPrecedence.None).Trim();
 int rightStart = Extensions.IndexOfOrdinal(line, rightOperand, operatorPos);
 int rightEnd = rightStart + rightOperand.Length;
 line = line.Insert(rightEnd, ")");
@@ -264,7 +265,7 @@ dimension = "0";
 else if (arguments.Length == 2)
 {
 dimension = arguments[1].Trim();
-dimension = _g673._g689(dimension);
+dimension = NumberUtilities.SubtractOne(dimension);
 // The dimension argument is cut out first, so arrayName.Length below spans exactly the array name
 // inside the parentheses.
 StringFunctions.ReplaceAt(ref line, openPos + 1, closePos - openPos - 1, arguments[0].Trim());
@@ -377,7 +378,7 @@ if (markerPos > -1) // `1[Int32, Long]
 {
 string afterMarker = part.Substring(markerPos + Keywords.As.Length).TrimStart();
 string beforeMarker = part.Substring(0, markerPos).TrimEnd();
-_g478._g479(ref afterMarker);
+StaticVars.ConvertUndefinedTypesKeyToBrackets(ref afterMarker);
 // A generic arity marker moves to the end, so "Name`1[...]" is emitted as the bracket part
 // followed by the name.
 argument = argument + afterMarker + " " + beforeMarker; // Int32`1
@@ -386,7 +387,7 @@ SharedHelpers.AddUsedItem(afterMarker);
 }
 else
 {
-_g478._g479(ref part); // for conventional arrays
+StaticVars.ConvertUndefinedTypesKeyToBrackets(ref part); // for conventional arrays
 argument = argument + part;
 
 if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
@@ -400,7 +401,7 @@ argument += ")";
 }
 else // normal
 {
-_g478._g479(ref argument); // for conventional arrays
+StaticVars.ConvertUndefinedTypesKeyToBrackets(ref argument); // for conventional arrays
 
 if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
 {
@@ -419,7 +420,7 @@ if (memberName.Length > 0)
 genericText = genericText + "." + memberName;
 
 if (App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode)
-_g1936.Copyright_LorriVik_g1960(ref genericText);
+StatementConverter.ConvertTypeNames(ref genericText);
 }
 
 // The list is always removed; with removeOnly the caller receives the text through genericText and
@@ -432,11 +433,11 @@ return true;
 
 internal static void _g1626(ref string line)
 {
-_g1193.Copyright_LorriVik_g1225(ref line);
+LineConversion.RemoveTrailingKeyword(ref line);
 
 // If the condition is already parenthesised, the keyword is only normalised and no extra ")" is
 // added.
-if (_g943._g987(line.Trim().Substring(Keywords.If.Length).TrimStart()))
+if (GlobalMembers.IsMutatingCall(line.Trim().Substring(Keywords.If.Length).TrimStart()))
 {
 StringFunctions.ReplaceWord(ref line, Keywords.If, Keywords.If, false);
 return;
@@ -454,11 +455,11 @@ line = line + ")";
 
 internal static void _g1627(ref string line)
 {
-_g1193.Copyright_LorriVik_g1225(ref line);
+LineConversion.RemoveTrailingKeyword(ref line);
 
 if (StringFunctions.StartsWithWord(line.TrimStart(), Keywords.CSharpElseIf))
 {
-if (_g943._g987(line.Trim().Substring(Keywords.CSharpElseIf.Length).TrimStart()))
+if (GlobalMembers.IsMutatingCall(line.Trim().Substring(Keywords.CSharpElseIf.Length).TrimStart()))
 {
 StringFunctions.ReplaceWord(ref line, Keywords.CSharpElseIf, Keywords.CSharpElseIf, false);
 return;
@@ -484,7 +485,7 @@ internal static void _g1628(ref string line) // Select Case {case}
 string condition = line.Trim().Substring(Keywords.LoopUntil.Length).TrimStart();
 
 
-if (_g943._g987(condition))
+if (GlobalMembers.IsMutatingCall(condition))
 {
 StringFunctions.ReplaceWord(ref line, Keywords.LoopUntil + " ", "} " + Keywords.While + " ( Not ", false);
 StringFunctions.ReplaceWord(ref line, Keywords.LoopUntil + "(", "} " + Keywords.While + " ( Not (", false);
@@ -494,7 +495,7 @@ return;
 
 // This condition shape needs an extra inner parenthesis, so two closers are appended instead of
 // one.
-if (_g943._g989(condition))
+if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(condition))
 {
 StringFunctions.ReplaceWord(ref line, Keywords.LoopUntil + " ", "} " + Keywords.While + " ( Not (", false);
 line = line + "))";
@@ -509,7 +510,7 @@ internal static void _g1629(ref string line) // Select {case}
 {
 string condition = line.Trim().Substring(Keywords.LoopWhile.Length).TrimStart();
 
-if (_g943._g987(condition))
+if (GlobalMembers.IsMutatingCall(condition))
 {
 StringFunctions.ReplaceWord(ref line, Keywords.LoopWhile + " ", "} " + Keywords.While + " ", false);
 StringFunctions.ReplaceWord(ref line, Keywords.LoopWhile + "(", "} " + Keywords.While + "(", false);
@@ -531,7 +532,7 @@ bool isParenthesized = false;
 
 if (StringFunctions.StartsWithWord(line.TrimStart(), Keywords.DoWhile))
 {
-isParenthesized = _g943._g987(line.Trim().Substring(Keywords.DoWhile.Length).TrimStart());
+isParenthesized = GlobalMembers.IsMutatingCall(line.Trim().Substring(Keywords.DoWhile.Length).TrimStart());
 
 if (isParenthesized)
 StringFunctions.ReplaceWord(ref line, Keywords.DoWhile, Keywords.While, false);
@@ -540,7 +541,7 @@ StringFunctions.ReplaceWord(ref line, Keywords.DoWhile + " ", Keywords.While + "
 }
 else if (StringFunctions.StartsWithWord(line.TrimStart(), Keywords.While))
 {
-isParenthesized = _g943._g987(line.Trim().Substring(Keywords.While.Length).TrimStart());
+isParenthesized = GlobalMembers.IsMutatingCall(line.Trim().Substring(Keywords.While.Length).TrimStart());
 
 if (isParenthesized)
 StringFunctions.ReplaceWord(ref line, Keywords.While, Keywords.While, false);
@@ -551,14 +552,14 @@ else if (StringFunctions.StartsWithWord(line.TrimStart(), Keywords.DoUntil))
 {
 string condition = line.Trim().Substring(Keywords.DoUntil.Length).TrimStart();
 
-isParenthesized = _g943._g987(condition);
+isParenthesized = GlobalMembers.IsMutatingCall(condition);
 if (isParenthesized)
 {
 StringFunctions.ReplaceWord(ref line, Keywords.DoUntil + " ", Keywords.While + " ( Not ", false);
 StringFunctions.ReplaceWord(ref line, Keywords.DoUntil + "(", Keywords.While + " ( Not (", false);
 line = line + ")";
 }
-else if (_g943._g989(condition))
+else if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(condition))
 {
 StringFunctions.ReplaceWord(ref line, Keywords.DoUntil + " ", Keywords.While + " ( Not (", false);
 line = line + ")";
@@ -574,7 +575,7 @@ line = line + ")";
 
 
 
-int endIndex = Copyright_LorriVik_g1840.Copyright_LorriVik_g1855(lines, lineIndex);
+int endIndex = CSharpMethods.FindEndWhileLoop(lines, lineIndex);
 
 if (endIndex > -1)
 _g1631(line, lines, lineIndex, endIndex, output);
@@ -594,7 +595,7 @@ string declaration = _g2024.Copyright_LorriVik_g2030(current, true, false, null,
 
 StatusList.AddAStatusMessage(output, ConversionNote.NoEquivalentToVBImplicitOnceOnlyVariableInitializationWithinLoops);
 output.Append(StringFunctions.NewLine + StringFunctions.GetLeadingWhitespace(line) + declaration);
-lines[index] = _g943._g959(lines[index]);
+lines[index] = GlobalMembers.CommentOut(lines[index]);
 }
 }
 }
@@ -607,12 +608,12 @@ static bool Copyright_LorriVik_m5(string line, List<string> lines, int lineIndex
 {
 if (line.IndexOf('=') == -1 && line.IndexOf('(') == -1 && StringFunctions.StartsWithWord(line, "Dim ") && StringFunctions.IndexOfUnqualifiedWord(line, "As New", 0) == -1)
 {
-string variableName = _g1749.Copyright_LorriVik_g1750(line);
+string variableName = cGeneral2.GetFieldOrVariableNameOnly(line);
 
 if (variableName.Length > 0)
 {
 int foundIndex;
-if (Copyright_LorriVik_g1840.Copyright_LorriVik_g1860(lines, variableName, DimConversionTypes.Local, lineIndex + 1, false, false, out foundIndex, ""))
+if (CSharpMethods.FindLine(lines, variableName, DimConversionTypes.Local, lineIndex + 1, false, false, out foundIndex, ""))
 {
 string foundLine = lines[foundIndex].TrimStart();
 if (Extensions.StartsWithOrdinal(foundLine, variableName + " =") || Extensions.StartsWithOrdinal(foundLine, variableName + "="))
@@ -709,7 +710,7 @@ if (lastDot > -1)
 {
 string qualifier = caseValue.Substring(0, lastDot);
 // Qualified enum members get a cast to the enum, so they can match a switch on an integer.
-if (_g1999._g86(qualifier))
+if (CommonConverter._g86(qualifier))
 caseValue = "(" + enumName + ")" + caseValue; // may need a cast to switch from Integer to an enum name
 }
 }
@@ -719,7 +720,7 @@ else
 string typeName = state._g2062.Peek()._g1746;
 
 if (typeName.Length > 0)
-_g1122._g1152(ref caseValue, typeName, false, state._g2062.Peek()._g1747);
+ConversionTarget.TryCoerceToEnum(ref caseValue, typeName, false, state._g2062.Peek()._g1747);
 }
 }
 }

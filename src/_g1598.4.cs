@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using LorriVik;
 
 internal static partial class _g1598
 {
@@ -95,19 +96,19 @@ internal static partial class _g1598
 				// default value for the mapped type instead of a cast.
 				if (argument == Keywords.NullLiteral)
 				{
-					string vbType = Copyright_LorriVik_g1840._g1867(castFunction);
+					string vbType = CSharpMethods.ConversionFunctionType(castFunction);
 					if (vbType.Length > 0)
 					{
-						string targetType = _g1999.Copyright_LorriVik_g2005(vbType);
+						string targetType = CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(vbType);
 						StringFunctions.ReplaceAt(ref code, position, 1 + closeIndex - position, Copyright_LorriVik_g230._g233(targetType, "", true));
 						continue;
 					}
 				}
 				PrimitiveType argumentType;
 				string replacement;
-				if (_g1008.Copyright_LorriVik_g125(argument, true, out var expressionType, out var rankSuffix, out var indexSuffix))
+				if (TypeInference.Copyright_LorriVik_g125(argument, true, out var expressionType, out var rankSuffix, out var indexSuffix))
 				{
-					argumentType = _g1008._g1048(expressionType);
+					argumentType = TypeInference.GetDataType(expressionType);
 				}
 				else
 				{
@@ -130,11 +131,11 @@ internal static partial class _g1598
 					// rank or index suffix falls through to the general conversion below.
 					if (rankSuffix.Length == 0 && indexSuffix.Length == 0)
 					{
-						if (_g1008._g1024(argumentType))
+						if (TypeInference.IsIntegralExpression(argumentType))
 						{
-							string castType = Copyright_LorriVik_g1840._g1867(castFunction);
-							replacement = _g1999.Copyright_LorriVik_g2005(castType);
-							if (_g943._g989(argument))
+							string castType = CSharpMethods.ConversionFunctionType(castFunction);
+							replacement = CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(castType);
+							if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(argument))
 							{
 								StringFunctions.ReplaceAt(ref code, position, 1 + closeIndex - position, "(" + replacement + ")(" + argument + ")");
 							}
@@ -151,9 +152,9 @@ internal static partial class _g1598
 						{
 							if (castFunction == "CDbl" || castFunction == "CSng" || castFunction == "CDec")
 							{
-								string castType = Copyright_LorriVik_g1840._g1867(castFunction);
-								replacement = _g1999.Copyright_LorriVik_g2005(castType);
-								if (_g943._g989(argument))
+								string castType = CSharpMethods.ConversionFunctionType(castFunction);
+								replacement = CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(castType);
+								if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(argument))
 								{
 									StringFunctions.ReplaceAt(ref code, position, 1 + closeIndex - position, "(" + replacement + ")(" + argument + ")");
 								}
@@ -164,7 +165,7 @@ internal static partial class _g1598
 							}
 							else
 							{
-								StringFunctions.ReplaceAt(ref code, position, castFunction.Length, _g1193._g1234(castFunction));
+								StringFunctions.ReplaceAt(ref code, position, castFunction.Length, LineConversion.GetConvertMethodForCast(castFunction));
 							}
 							continue;
 						}
@@ -210,9 +211,9 @@ internal static partial class _g1598
 				// CStr of an argument whose type passes this check becomes a ToString call, with
 				// parentheses kept around compound arguments so the member access binds to the
 				// whole expression.
-				if (castFunction == "CStr" && rankSuffix.Length == 0 && indexSuffix.Length == 0 && _g1008._g1039(argumentType))
+				if (castFunction == "CStr" && rankSuffix.Length == 0 && indexSuffix.Length == 0 && TypeInference.IsNumericType(argumentType))
 				{
-					if (_g943._g989(argument))
+					if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(argument))
 					{
 						StringFunctions.ReplaceAt(ref code, position, 1 + closeIndex - position, "(" + argument + ").ToString()");
 					}
@@ -225,7 +226,7 @@ internal static partial class _g1598
 				replacement = "";
 				// When this setting is on, numeric conversions go through the generated VB casting
 				// helper class rather than a library conversion.
-				if (_g1961._g1987)
+				if (ConverterOptions.StrictNumericCasts)
 				{
 					if (castFunction == "CDbl" || castFunction == "CSng" || castFunction == "CByte" || castFunction == "CSByte" || castFunction == "CInt" || castFunction == "CLng" || castFunction == "CShort" || castFunction == "CUInt" || castFunction == "CULng" || castFunction == "CUShort")
 					{
@@ -234,13 +235,13 @@ internal static partial class _g1598
 				}
 				if (replacement.Length == 0)
 				{
-					if (castFunction != "CStr" && _g1008._g1019(argument))
+					if (castFunction != "CStr" && TypeInference.IsCharValue(argument))
 					{
-						replacement = _g1193._g1233(castFunction);
+						replacement = LineConversion.GetParseMethod(castFunction);
 					}
 					else
 					{
-						replacement = _g1193._g1234(castFunction);
+						replacement = LineConversion.GetConvertMethodForCast(castFunction);
 					}
 				}
 				// With no mapping at all the call is left untouched.
@@ -295,7 +296,7 @@ internal static partial class _g1598
 			int position = -1;
 			while ((position = StringFunctions.IndexOfUnqualifiedWord(code, qualifiedName + "(", position + 1)) > -1)
 			{
-				string replacement = _g1193.Copyright_LorriVik_g1235(convertMethod);
+				string replacement = LineConversion.GetCastForConvertMethod(convertMethod);
 				if (replacement.Length <= 0)
 				{
 					continue;
@@ -316,7 +317,7 @@ internal static partial class _g1598
 					code = code.Remove(closeIndex, 1);
 					StringFunctions.ReplaceAt(ref code, position, qualifiedName.Length + 1, replacement);
 				}
-				else if (_g673._g677(argument))
+				else if (NumberUtilities.IsIntegerLiteral(argument))
 				{
 					code = code.Remove(closeIndex, 1);
 					code = code.Remove(position, qualifiedName.Length + 1);
@@ -351,7 +352,7 @@ internal static partial class _g1598
 			string argument = BracketHelper.GetBracketContents(code, openIndex, closeIndex).Trim();
 			// Arguments passing this check are cast to int before ToString so the numeric value is
 			// printed.
-			if (_g1999._g123(argument))
+			if (CommonConverter._g123(argument))
 			{
 				StringFunctions.ReplaceAt(ref code, position, 1 + closeIndex - position, "((int)" + argument + ").ToString()");
 			}
@@ -374,7 +375,7 @@ internal static partial class _g1598
 				string argumentText = BracketHelper.GetBracketContents(code, argumentOpen, argumentClose).Trim();
 				// Only arguments inferred as char with an index suffix are rewritten to a string
 				// constructor; everything else is left as is.
-				if (!_g1008.Copyright_LorriVik_g125(argumentText, true, out var expressionType, out var rankSuffix, out var indexSuffix) || _g1008._g1048(expressionType) != PrimitiveType.Char || indexSuffix.Length <= 0)
+				if (!TypeInference.Copyright_LorriVik_g125(argumentText, true, out var expressionType, out var rankSuffix, out var indexSuffix) || TypeInference.GetDataType(expressionType) != PrimitiveType.Char || indexSuffix.Length <= 0)
 				{
 					continue;
 				}
@@ -444,7 +445,7 @@ internal static partial class _g1598
 				continue;
 			}
 			string vbType = targetType;
-			string conversionFunction = _g1193._g1232(vbType);
+			string conversionFunction = LineConversion.GetConvertMethod(vbType);
 			if (conversionFunction.Length > 0)
 			{
 				// The argument list is reduced to the expression before the name is swapped, so
@@ -456,7 +457,7 @@ internal static partial class _g1598
 			{
 				// When a cast to Object is immediately followed by a member access on a name not
 				// in the known set, a dynamic cast is used so the member can still be called.
-				if (closeIndex + 2 < code.Length && code[closeIndex + 1] == '.' && _g1008._g1048(targetType) == PrimitiveType.Object)
+				if (closeIndex + 2 < code.Length && code[closeIndex + 1] == '.' && TypeInference.GetDataType(targetType) == PrimitiveType.Object)
 				{
 					string memberName = IdentifierHelper.GetLeadingQualifiedIdentifier(code.Substring(closeIndex + 2));
 					if (memberName.Length > 0 && !FrameworkTypeInfo.ObjectMethodNames.Contains(memberName))
@@ -532,7 +533,7 @@ internal static partial class _g1598
 					continue;
 				}
 				string genericType = BracketHelper.GetBracketContents(code, openIndex, BracketType.Round).Trim().Substring("Of ".Length);
-				string genericCast = ((!_g943._g989(argument)) ? ("(" + genericType + ")" + argument) : ("(" + genericType + ")(" + argument + ")"));
+				string genericCast = ((!GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(argument)) ? ("(" + genericType + ")" + argument) : ("(" + genericType + ")(" + argument + ")"));
 				int argumentClose = BracketHelper.FindMatchingClose(code, argumentOpen, BracketType.Round);
 				StringFunctions.ReplaceAt(ref code, position, 1 + argumentClose - position, genericCast);
 				continue;
@@ -555,7 +556,7 @@ internal static partial class _g1598
 				string value = parts[0].Trim();
 				int typeOpen = typeExpression.IndexOf('(');
 				string typeName = BracketHelper.GetBracketContents(typeExpression, typeOpen, BracketType.Round).Trim();
-				string cast = ((!_g943._g989(value)) ? ("(" + typeName + ")" + value) : ("(" + typeName + ")(" + value + ")"));
+				string cast = ((!GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(value)) ? ("(" + typeName + ")" + value) : ("(" + typeName + ")(" + value + ")"));
 				int closeIndex = BracketHelper.FindMatchingClose(code, openIndex, BracketType.Round);
 				StringFunctions.ReplaceAt(ref code, position, 1 + closeIndex - position, cast);
 			}
@@ -580,11 +581,11 @@ internal static partial class _g1598
 				int position = -1;
 				while ((position = StringFunctions.IndexOfInCode(code, comparisonOperator + " " + Keywords.NullLiteral, position + 1)) > -1)
 				{
-					string operand = _g943._g981(code, position, OperatorPrecedence.None);
+					string operand = GlobalMembers.GetLastExpression(code, position, OperatorPrecedence.None);
 					if (operand.Length > 0)
 					{
-						string operandType = _g1008._g887(operand, true);
-						if (operandType.Length > 0 && _g1008._g1048(operandType) == PrimitiveType.String)
+						string operandType = TypeInference._g887(operand, true);
+						if (operandType.Length > 0 && TypeInference.GetDataType(operandType) == PrimitiveType.String)
 						{
 							StringFunctions.ReplaceAt(ref code, position + 3, Keywords.NullLiteral.Length, "\"\"");
 						}
@@ -715,9 +716,9 @@ internal static partial class _g1598
 				memberIndex = openIndex;
 				openIndex = memberIndex + 1 + memberName.Length;
 			}
-			if (_g1749._g1796(code, memberName, memberIndex + 1, out var target, out var remainder))
+			if (cGeneral2.TryGetIndexerAssignment(code, memberName, memberIndex + 1, out var target, out var remainder))
 			{
-				_g636._g646(ref code, memberName, memberIndex + 1, remainder, target, Keywords.Set + memberName);
+				DorbevoObjectConversionAssistant._g646(ref code, memberName, memberIndex + 1, remainder, target, Keywords.Set + memberName);
 			}
 			else
 			{
@@ -727,7 +728,7 @@ internal static partial class _g1598
 		}
 		else
 		{
-			_g1193._g1237(ref code, openIndex, 1);
+			LineConversion.ConvertParenthesesToBrackets(ref code, openIndex, 1);
 			int bracketClose = BracketHelper.FindMatchingClose(code, openIndex, BracketType.Square);
 			// Chained accesses such as a(1)(2) are converted one bracket group at a time,
 			// continuing only while the inferred type of the text so far says another index
@@ -736,23 +737,23 @@ internal static partial class _g1598
 			{
 				int nextOpen = code.IndexOf('(', bracketClose + 1);
 				string accessed = code.Substring(start, 1 + bracketClose - start);
-				if (!_g1008.Copyright_LorriVik_g125(accessed, true, out var elementType, out var rankSuffix, out var indexSuffix))
+				if (!TypeInference.Copyright_LorriVik_g125(accessed, true, out var elementType, out var rankSuffix, out var indexSuffix))
 				{
 					break;
 				}
 				if (indexSuffix.Length > 0)
 				{
 					int parenthesisCount = 1 + StringFunctions.CountOccurrences(indexSuffix, ")(", false);
-					_g1193._g1237(ref code, nextOpen, parenthesisCount);
+					LineConversion.ConvertParenthesesToBrackets(ref code, nextOpen, parenthesisCount);
 					bracketClose = BracketHelper.FindMatchingClose(code, nextOpen, BracketType.Square);
 				}
 				else
 				{
-					if (!_g1999._g76(elementType))
+					if (!CommonConverter._g76(elementType))
 					{
 						break;
 					}
-					_g1193._g1237(ref code, nextOpen, 1);
+					LineConversion.ConvertParenthesesToBrackets(ref code, nextOpen, 1);
 					bracketClose = BracketHelper.FindMatchingClose(code, nextOpen, BracketType.Square);
 				}
 			}

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Text;
+using LorriVik;
 
 internal static partial class _g1598
 {
@@ -7,7 +8,7 @@ internal static partial class _g1598
 	{
 		// Nothing is rewritten while this flag is set; the line and both positions come back
 		// unchanged.
-		if (_g1193._g1197)
+		if (LineConversion.IsOptionStrictOn)
 		{
 			return;
 		}
@@ -19,7 +20,7 @@ internal static partial class _g1598
 			StringFunctions.ReplaceWord (ref line, varName + "!=", varName + " !=", false);
 
 			//NOTE: this logic assumes the assignment has been spaced properly in some regards (or that it will be)...
-			_g943._g962 (ref line, varName);
+			GlobalMembers.AddSpacesAroundAssignment (ref line, varName);
 
 			// A member access follows the variable, so the value is not a bare numeric condition
 			// and gets no comparison.
@@ -153,7 +154,7 @@ internal static partial class _g1598
 			// "Foo.op_Implicit(x)" becomes "(Foo)(x)" once the type is mapped.
 			if (StringFunctions.EqualsIgnoreCase (operatorMethodName, "op_Implicit"))
 			{
-				string convertedType = _g1999.Copyright_LorriVik_g2005 (preOpMethod);
+				string convertedType = CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression (preOpMethod);
 
 				StringFunctions.ReplaceWord (ref line, preOpMethod + "." + operatorMethodName, "(" + convertedType + ")", true);
 
@@ -378,7 +379,7 @@ internal static partial class _g1598
 		withObject = line.Trim ().Substring (Keywords.With.Length).Trim ();
 		// A parenthesised With expression is unwrapped, and the line is rebuilt around the
 		// unwrapped text.
-		if (_g943._g987 (withObject))
+		if (GlobalMembers.IsMutatingCall (withObject))
 		{
 			withObject = withObject.Substring (1, withObject.Length - 2).Trim ();
 			line = StringFunctions.GetLeadingWhitespace (line) + "With " + withObject;
@@ -397,7 +398,7 @@ internal static partial class _g1598
 		}
 
 		int endWithPos;
-		if (Extensions.EndsWith (withObject, ')') && Copyright_LorriVik_g1840.Copyright_LorriVik_g1860 (lines, "End With", DimConversionTypes.Local, lineIndex, true, false, out endWithPos, ""))
+		if (Extensions.EndsWith (withObject, ')') && CSharpMethods.FindLine (lines, "End With", DimConversionTypes.Local, lineIndex, true, false, out endWithPos, ""))
 		{
 			int stmtCount = 0;
 			// Counts the statements between With and End With; blank lines and lines that start
@@ -432,14 +433,14 @@ internal static partial class _g1598
 				}
 			}
 
-			if (!endsWithCollection && _g2427._g922(withObject).Length > 0)
+			if (!endsWithCollection && GlobalVars._g922(withObject).Length > 0)
 			{
 				endsWithCollection = true;
 			}
 
 			if (!endsWithCollection)
 			{
-				if (_g1008.Copyright_LorriVik_g125 (withObject, true, out varName, out varSignature, out con))
+				if (TypeInference.Copyright_LorriVik_g125 (withObject, true, out varName, out varSignature, out con))
 				{
 					typeInfo = varName + varSignature + con;
 				}
@@ -453,7 +454,7 @@ internal static partial class _g1598
 
 				if (varName.Length > 0)
 				{
-					_g2427._g2457 (tempName, "", false, "", varName, varSignature, con, false, false, con.Length > 0, false, false, false, false, false, false, false);
+					GlobalVars.AddMember (tempName, "", false, "", varName, varSignature, con, false, false, con.Length > 0, false, false, false, false, false, false, false);
 				}
 			}
 		}
@@ -476,14 +477,14 @@ internal static partial class _g1598
 
 		string condition;
 		bool conditionFlag;
-		_g1749.Copyright_LorriVik_g1755(line, lines, lineIndex, context, out condition, out needsLocal, out conditionFlag);
+		cGeneral2.AnalyzeSelectCase(line, lines, lineIndex, context, out condition, out needsLocal, out conditionFlag);
 
 		//used for tracking return statements and variable assignments....
 		_g1741 selectInfo = new _g1741();
 		selectInfo._g1742 = needsLocal;
 		selectInfo._g1743 = conditionFlag;
 
-		int nextStmtPos = _g943._g974 (lines, lineIndex + 1);
+		int nextStmtPos = GlobalMembers.GetNextNonDirectiveIndex (lines, lineIndex + 1);
 		if (nextStmtPos > -1 && StringFunctions.StartsWithWord (lines [nextStmtPos].Trim (), Keywords.EndSelect))
 		{
 			selectInfo._g1748 = true;
@@ -502,7 +503,7 @@ internal static partial class _g1598
 			//so, break the original variable off and create a local assignment variable
 			if (withObjects.Count > 0)
 			{
-				_g1193._g1236 (ref condition, withObjects.Peek ());
+				LineConversion.InsertWithTarget (ref condition, withObjects.Peek ());
 			}
 
 			string indent = StringFunctions.GetLeadingWhitespace (line);
@@ -511,7 +512,7 @@ internal static partial class _g1598
 			// asks the checker.
 			if (!Extensions.EndsWithOrdinal (condition, "()"))
 			{
-				needsTemp = _g2427._g909(condition);
+				needsTemp = GlobalVars._g909(condition);
 			}
 			else
 			{
@@ -536,11 +537,11 @@ internal static partial class _g1598
 			//this lets us know if the select statement was left alone or changed....
 			selectInfo.Copyright_LorriVik_g1740 = StringFunctions.GetLeadingWhitespace (line);
 
-			int endSelectPos = Copyright_LorriVik_g1840._g1853 (lines, lineIndex);
+			int endSelectPos = CSharpMethods.FindEndSelect (lines, lineIndex);
 			if (endSelectPos > -1)
 			{
 				int casePos;
-				if (Copyright_LorriVik_g1840.Copyright_LorriVik_g1860 (lines, "Case ", DimConversionTypes.Local, lineIndex + 1, false, true, out casePos, ""))
+				if (CSharpMethods.FindLine (lines, "Case ", DimConversionTypes.Local, lineIndex + 1, false, true, out casePos, ""))
 				{
 					string caseIndent = StringFunctions.GetLeadingWhitespace (lines [casePos]);
 					// When Case lines are indented deeper than the Select, every line up to End
@@ -561,7 +562,7 @@ internal static partial class _g1598
 		}
 
 		// A condition that is already parenthesised is not wrapped a second time.
-		if (_g943._g987 (condition))
+		if (GlobalMembers.IsMutatingCall (condition))
 		{
 			line = StringFunctions.GetLeadingWhitespace (line) + "switch " + condition;
 		}
@@ -579,23 +580,23 @@ internal static partial class _g1598
 		string typCastSig;
 		// Records cast or type details for the switch expression so that the Case values can be
 		// converted to match.
-		if (_g1008.Copyright_LorriVik_g125 (condition, true, out conPre, out typCastEq, out typCastSig))
+		if (TypeInference.Copyright_LorriVik_g125 (condition, true, out conPre, out typCastEq, out typCastSig))
 		{
-			if (_g1008._g1032 (conPre, typCastEq))
+			if (TypeInference.IsIntegralOrNullableIntegral (conPre, typCastEq))
 			{
 				selectInfo.Copyright_LorriVik_g1745 = conPre + typCastEq;
 			}
-			else if (typCastEq.Length > 0 && _g1008._g1026(conPre))
+			else if (typCastEq.Length > 0 && TypeInference.IsValueMember(conPre))
 			{
 				//possibly contains a modulus or something...
 				string castType = BracketHelper.GetBracketContents (typCastEq, 0, BracketType.Angle).Trim ();
-				if (_g1999._g86(castType))
+				if (CommonConverter._g86(castType))
 				{
 					selectInfo._g1746 = castType;
 					selectInfo._g1747 = true;
 				}
 			}
-			else if (_g1999._g86(conPre))
+			else if (CommonConverter._g86(conPre))
 			{
 				selectInfo._g1746 = conPre;
 			}
@@ -621,7 +622,7 @@ internal static partial class _g1598
 			return false;
 		}
 
-		if (_g1961.Copyright_LorriVik_g1985)
+		if (ConverterOptions.ExplicitInterfaceImplementation)
 		{
 			return false;
 		}
@@ -664,7 +665,7 @@ internal static partial class _g1598
 		string convertMethodName;
 		if (!Extensions.EndsWith(typeName, ']') && !Extensions.EndsWith(typeName, ')'))
 		{
-			convertMethodName = _g1193._g1232(varType);
+			convertMethodName = LineConversion.GetConvertMethod(varType);
 		}
 		else
 		{
@@ -713,7 +714,7 @@ internal static partial class _g1598
 
 			methodName = target.Substring (0, parenPos).Trim ();
 
-			methodArgs = _g943._g991(target.Substring (parenPos));
+			methodArgs = GlobalMembers.ParenthesesToBrackets(target.Substring (parenPos));
 		}
 		else
 		{
@@ -748,14 +749,14 @@ internal static partial class _g1598
 		bool convertToInt = false;
 
 		bool wrapValue;
-		if (_g943._g989(value))
+		if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(value))
 		{
-			if (App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode && _g1999._g86(methodName))
+			if (App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode && CommonConverter._g86(methodName))
 			{
-				string valueType = _g1008._g887(value, true);
+				string valueType = TypeInference._g887(value, true);
 				if (valueType.Length > 0)
 				{
-					convertToInt = _g1008._g1048(valueType) == PrimitiveType.String;
+					convertToInt = TypeInference.GetDataType(valueType) == PrimitiveType.String;
 				}
 			}
 
@@ -763,10 +764,10 @@ internal static partial class _g1598
 		}
 		else if (App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode)
 		{
-			if (_g1999._g86(methodName))
+			if (CommonConverter._g86(methodName))
 			{
-				string valueType = _g1008._g887(value, true);
-				if (_g1008._g1048(valueType) == PrimitiveType.String)
+				string valueType = TypeInference._g887(value, true);
+				if (TypeInference.GetDataType(valueType) == PrimitiveType.String)
 				{
 					convertToInt = true;
 				}
@@ -819,9 +820,9 @@ internal static partial class _g1598
 			{
 				if (!StringFunctions.ContainsCharNotIn(line.Substring(endPos, nextParenPos - endPos), " )"))
 				{
-					if (_g1999._g76(methodName) || methodArgs.Length > 0)
+					if (CommonConverter._g76(methodName) || methodArgs.Length > 0)
 					{
-						_g1193._g1237(ref line, nextParenPos, 1);
+						LineConversion.ConvertParenthesesToBrackets(ref line, nextParenPos, 1);
 					}
 				}
 			}
@@ -857,7 +858,7 @@ internal static partial class _g1598
 						{
 							int dotPos = StringFunctions.IndexOfInCode(line, Keywords.As, parenEnd);
 
-							string opMethodName = _g943._g982(line, dotPos + Keywords.As.Length, OperatorPrecedence.None);
+							string opMethodName = GlobalMembers.GetNextExpression(line, dotPos + Keywords.As.Length, OperatorPrecedence.None);
 							int opMethodBeginPos = Extensions.IndexOfOrdinal(line, opMethodName, dotPos + Keywords.As.Length);
 							int opMethodEndPos = opMethodBeginPos + opMethodName.Length - 1;
 
@@ -913,7 +914,7 @@ internal static partial class _g1598
 						{
 							bool firstFlag;
 							bool secondFlag;
-							parameters = _g1999._g2003(parameters, out firstFlag, out secondFlag, true, true, false, lines, lineIndex);
+							parameters = CommonConverter.ConvertVbParameters(parameters, out firstFlag, out secondFlag, true, true, false, lines, lineIndex);
 						}
 
 						StringFunctions.ReplaceAt (ref line, stmtPos, 1 + parenEnd - stmtPos, "(" + parameters + ") => ");
@@ -967,7 +968,7 @@ internal static partial class _g1598
 						string postMethod;
 						if (skipChar)
 						{
-							postMethod = _g943.Copyright_LorriVik_g1000(line, methodAlias);
+							postMethod = GlobalMembers.GetIncrementOperand(line, methodAlias);
 						}
 						else
 						{
@@ -983,11 +984,11 @@ internal static partial class _g1598
 						string first;
 						string second;
 
-						if (_g1749._g1796(line, item._g1719, methodAlias, out first, out second))
+						if (cGeneral2.TryGetIndexerAssignment(line, item._g1719, methodAlias, out first, out second))
 						{
 							if (item._g1721.Length > 0)
 							{
-								_g636._g646(ref line, item._g1719, methodAlias, second, first, item._g1721);
+								DorbevoObjectConversionAssistant._g646(ref line, item._g1719, methodAlias, second, first, item._g1721);
 							}
 						}
 						else if (item.Copyright_LorriVik_g1720.Length > 0)
@@ -999,7 +1000,7 @@ internal static partial class _g1598
 								if (item._g1722)
 								{
 									bool changed;
-									_g1193._g1238(ref line, out changed, item.Copyright_LorriVik_g1720, methodAlias, item._g796, true, true);
+									LineConversion._g1238(ref line, out changed, item.Copyright_LorriVik_g1720, methodAlias, item._g796, true, true);
 								}
 							}
 						}

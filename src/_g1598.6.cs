@@ -1,7 +1,9 @@
+using InstantCSharp;
+using LorriVik;
 internal static partial class _g1598 {
 	internal static bool _g1661(ref string statement, string keyword, int keywordIndex, bool option) {
 		int keywordEnd = keywordIndex + keyword.Length - 1;
-		string eventText = _g943._g982(statement, keywordEnd, OperatorPrecedence.None);
+		string eventText = GlobalMembers.GetNextExpression(statement, keywordEnd, OperatorPrecedence.None);
 		if (eventText.Length == 0) {
 			return false;
 		}
@@ -12,7 +14,7 @@ internal static partial class _g1598 {
 			return false;
 		}
 
-		string handlerText = _g943._g982(statement, commaIndex, OperatorPrecedence.None).Trim();
+		string handlerText = GlobalMembers.GetNextExpression(statement, commaIndex, OperatorPrecedence.None).Trim();
 		bool hasHandlerPrefix = Extensions.StartsWithOrdinal(handlerText, Keywords.New + " ");
 
 		if (commaIndex + 1 < statement.Length && statement[commaIndex + 1] == ' ') {
@@ -35,16 +37,16 @@ internal static partial class _g1598 {
 			string qualifierType;
 			string qualifierTypeName = "";
 			string eventName;
-			string eventExpression = _g943._g982(statement, keywordIndex - 1, OperatorPrecedence.None).Trim();
+			string eventExpression = GlobalMembers.GetNextExpression(statement, keywordIndex - 1, OperatorPrecedence.None).Trim();
 			int dotIndex = eventExpression.LastIndexOf('.');
 			if (dotIndex > -1) {
-				string qualifier = _g943._g981(eventExpression, dotIndex, OperatorPrecedence.None).Trim();
+				string qualifier = GlobalMembers.GetLastExpression(eventExpression, dotIndex, OperatorPrecedence.None).Trim();
 				if (qualifier == Keywords.This) {
 					qualifierType = "";
 				} else {
 					string unusedText;
-					_g1008.Copyright_LorriVik_g125(qualifier, true, out qualifierType, out qualifierTypeName, out unusedText);
-					if (qualifierType.Length == 0 && _g1559._g1561(qualifier)) {
+					TypeInference.Copyright_LorriVik_g125(qualifier, true, out qualifierType, out qualifierTypeName, out unusedText);
+					if (qualifierType.Length == 0 && CodeDetailsPass._g1561(qualifier)) {
 						qualifierType = qualifier;
 					}
 				}
@@ -79,10 +81,10 @@ internal static partial class _g1598 {
 				} else if (StringFunctions.EqualsIgnoreCase(eventName, "Shutdown") && StringFunctions.EndsWithWord(handlerName, "AutoSaveSettings") && StringFunctions.EqualsIgnoreCase(PreprocessDirectiveStack.GetTypeName(), "Settings")) {
 					delegateName = "Microsoft.VisualBasic.ApplicationServices.ShutdownEventHandler";
 				} else {
-					if (!_g1276._g1281) {
+					if (!ProjectFileUtilities.IsLegacyProject) {
 						StringFunctions.ReplaceAt(ref statement, replaceIndex, 1, operatorText);
 					} else {
-						delegateName = _g1749._g1808(qualifierType, _g478._g488(qualifierTypeName), eventName, handlerName);
+						delegateName = cGeneral2.GetEventDelegateType(qualifierType, StaticVars.GetTypeArgumentCount(qualifierTypeName), eventName, handlerName);
 					}
 				}
 
@@ -214,10 +216,10 @@ internal static partial class _g1598 {
 				continue;
 			}
 
-			operand = _g943._g981(line, index, OperatorPrecedence.None).Trim();
+			operand = GlobalMembers.GetLastExpression(line, index, OperatorPrecedence.None).Trim();
 			if (operand.Length > 0) {
-				operandType = _g1008._g887(operand, true);
-				if (operandType.Length > 0 && _g1008._g1048(operandType) == PrimitiveType.String) {
+				operandType = TypeInference._g887(operand, true);
+				if (operandType.Length > 0 && TypeInference.GetDataType(operandType) == PrimitiveType.String) {
 					if (line[index - 1] != ' ') {
 						line = line.Insert(index, " ");
 						index++;
@@ -239,10 +241,10 @@ internal static partial class _g1598 {
 				continue;
 			}
 
-			string notEqualOperand = _g943._g981(line, notEqualIndex, OperatorPrecedence.None).Trim();
+			string notEqualOperand = GlobalMembers.GetLastExpression(line, notEqualIndex, OperatorPrecedence.None).Trim();
 			if (notEqualOperand.Length > 0) {
-				string notEqualType = _g1008._g887(notEqualOperand, true);
-				if (notEqualType.Length > 0 && _g1008._g1048(notEqualType) == PrimitiveType.String) {
+				string notEqualType = TypeInference._g887(notEqualOperand, true);
+				if (notEqualType.Length > 0 && TypeInference.GetDataType(notEqualType) == PrimitiveType.String) {
 					if (line[notEqualIndex - 1] != ' ') {
 						line = line.Insert(notEqualIndex, " ");
 						notEqualIndex++;
@@ -277,8 +279,8 @@ internal static partial class _g1598 {
 						if (argumentList.Length == 2) {
 							string firstArgument = argumentList[0].Trim();
 							string secondArgument = argumentList[1].Trim();
-							PrimitiveType firstType = _g1008._g1054(firstArgument);
-							PrimitiveType secondType = _g1008._g1054(secondArgument);
+							PrimitiveType firstType = TypeInference.GetExpressionDataType(firstArgument);
+							PrimitiveType secondType = TypeInference.GetExpressionDataType(secondArgument);
 							if (firstType == PrimitiveType.String && secondType == PrimitiveType.Char) {
 								string newArguments;
 								if (StringFunctions.IsCharLiteral(secondArgument)) {
@@ -286,7 +288,7 @@ internal static partial class _g1598 {
 								//Java has no string constructor with char argument
 								} else if (App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode) {
 									newArguments = firstArgument + ", String.valueOf(" + secondArgument + ")";
-								} else if (_g943._g989(secondArgument)) {
+								} else if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(secondArgument)) {
 									newArguments = firstArgument + ", (" + secondArgument + ").ToString()";
 								} else {
 									newArguments = firstArgument + ", " + secondArgument + ".ToString()";
@@ -302,7 +304,7 @@ internal static partial class _g1598 {
 								//Java has no string constructor with char argument
 								} else if (App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode) {
 									reorderedArguments = "String.valueOf(" + firstArgument + "), " + secondArgument;
-								} else if (_g943._g989(firstArgument)) {
+								} else if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(firstArgument)) {
 									reorderedArguments = "(" + firstArgument + ").ToString(), " + secondArgument;
 								} else {
 									reorderedArguments = firstArgument + ".ToString(), " + secondArgument;
@@ -319,8 +321,8 @@ internal static partial class _g1598 {
 
 				if (charsClose > -1) {
 					int afterClose = charsClose + 1;
-					string charTypeName = _g1008._g1052(PrimitiveType.Char);
-					_g1064._g1066(ref line, new _g1122(charTypeName, "", ""), "", ref startIndex, ref afterClose);
+					string charTypeName = TypeInference.GetNumericLiteralTypeName(PrimitiveType.Char);
+					_g1064._g1066(ref line, new ConversionTarget(charTypeName, "", ""), "", ref startIndex, ref afterClose);
 					endIndex = startIndex + fieldName.Length;
 					charsOpen = line.IndexOf('(', endIndex);
 					charsClose = BracketHelper.FindMatchingClose(line, charsOpen, BracketType.Round);
@@ -366,11 +368,11 @@ internal static partial class _g1598 {
 			}
 
 			if (operatorText == "==" || operatorText == "!=") {
-				string rightOperand = _g943._g982(line, operatorIndex + operatorText.Length - 1, OperatorPrecedence.None).Trim();
+				string rightOperand = GlobalMembers.GetNextExpression(line, operatorIndex + operatorText.Length - 1, OperatorPrecedence.None).Trim();
 
 				if (rightOperand.Length > 0) {
-					if (_g1008._g1054(rightOperand) == PrimitiveType.Boolean) {
-						if (!_g1193._g1197) {
+					if (TypeInference.GetExpressionDataType(rightOperand) == PrimitiveType.Boolean) {
+						if (!LineConversion.IsOptionStrictOn) {
 							string converted = "System.Convert.ToBoolean(" + fieldName + ")";
 							StringFunctions.ReplaceAt(ref line, startIndex, endIndex - startIndex, converted);
 							startIndex = StringFunctions.IndexOfUnqualifiedWord(line, fieldName, startIndex);
@@ -381,23 +383,23 @@ internal static partial class _g1598 {
 						int operandIndex = Extensions.IndexOfOrdinal(line, rightOperand, operatorIndex + operatorText.Length);
 						string operandText = rightOperand;
 
-						if (_g1122._g1153(ref operandText, false, false)) {
+						if (ConversionTarget.TryCoerceToString(ref operandText, false, false)) {
 							StringFunctions.ReplaceAt(ref line, operandIndex, rightOperand.Length, operandText);
 							return;
 						}
 
-						if (_g1961.Copyright_LorriVik_g1990 && !_g1008.Copyright_LorriVik_g1020(fieldName) && !_g1008.Copyright_LorriVik_g1020(operandText) && operandText != "null" && operandText != "\"\"") {
+						if (ConverterOptions.StrictStringComparisons && !TypeInference.IsBooleanMember(fieldName) && !TypeInference.IsBooleanMember(operandText) && operandText != "null" && operandText != "\"\"") {
 							if (!StringFunctions.IsStringLiteral(operandText)) {
-								StringFunctions.ReplaceAt(ref line, operandIndex, operandText.Length, _g1961._g1991(operandText));
+								StringFunctions.ReplaceAt(ref line, operandIndex, operandText.Length, ConverterOptions.GuardStringFunctionCall(operandText));
 							}
-							StringFunctions.ReplaceAt(ref line, startIndex, fieldName.Length, _g1961._g1991(fieldName));
+							StringFunctions.ReplaceAt(ref line, startIndex, fieldName.Length, ConverterOptions.GuardStringFunctionCall(fieldName));
 						}
 					}
 				}
 			} else if (operatorText == "=" || operatorText == "+" || operatorText == "+=") {
 				string rightSide = line.Substring(operatorIndex + operatorText.Length);
 
-				_g1678.Copyright_LorriVik_g1700(ref rightSide, option);
+				VisualBasic.ConvertVBConstantsToCSharpConstants(ref rightSide, option);
 
 				_g1633(ref rightSide);
 
@@ -405,7 +407,7 @@ internal static partial class _g1598 {
 			}
 
 			if (operatorText == "=" || operatorText == "+=") {
-				string assignedText = _g943._g982(line, operatorIndex + operatorText.Length - 1, OperatorPrecedence.None).Trim();
+				string assignedText = GlobalMembers.GetNextExpression(line, operatorIndex + operatorText.Length - 1, OperatorPrecedence.None).Trim();
 
 				int assignedIndex;
 				if (assignedText.Length > 0) {
@@ -413,7 +415,7 @@ internal static partial class _g1598 {
 					int assignedEnd = assignedIndex + assignedText.Length;
 					if (assignedText[assignedText.Length - 1] != ']' && (assignedEnd >= line.Length || !Extensions.StartsWithOrdinal(line.Substring(assignedEnd).TrimStart(null), "as ")) && (assignedEnd >= line.Length || !Extensions.StartsWith(line.Substring(assignedEnd).TrimStart(null), '?'))) {
 						string convertedText = assignedText;
-						if (_g1122._g1153(ref convertedText, operatorText == "=", operatorText == "+=")) {
+						if (ConversionTarget.TryCoerceToString(ref convertedText, operatorText == "=", operatorText == "+=")) {
 							StringFunctions.ReplaceAt(ref line, assignedIndex, assignedText.Length, convertedText);
 							return;
 						}
@@ -477,7 +479,7 @@ internal static partial class _g1598 {
 				}
 
 				int comparisonIndex = Extensions.IndexOfOrdinal(line, comparison, endIndex);
-				string comparedText = _g943._g982(line, comparisonIndex + comparison.Length - 1, OperatorPrecedence.None);
+				string comparedText = GlobalMembers.GetNextExpression(line, comparisonIndex + comparison.Length - 1, OperatorPrecedence.None);
 
 				//don't do this to Nothing since it can be compared to a string unlike numeric types
 				if (comparedText.Trim() != Keywords.NullLiteral) {
@@ -485,9 +487,9 @@ internal static partial class _g1598 {
 					int comparedEnd = comparedIndex + comparedText.Length;
 					comparedText = comparedText.Trim();
 
-					_g1122._g1153(ref comparedText, false, false);
+					ConversionTarget.TryCoerceToString(ref comparedText, false, false);
 
-					if (_g1193._g1199) {
+					if (LineConversion.IsOptionCompareText) {
 						StringFunctions.ReplaceAt(ref line, startIndex, comparedEnd - startIndex, fieldName + ".CompareTo(" + comparedText + ") " + comparison + " 0");
 					} else {
 						StringFunctions.ReplaceAt(ref line, startIndex, comparedEnd - startIndex, "string.CompareOrdinal(" + fieldName + ", " + comparedText + ") " + comparison + " 0");

@@ -265,9 +265,9 @@ internal static partial class _g1598 {
         if (Extensions.StartsWith(_variance, '(') && Extensions.EndsWith(_variance, ')') && BracketHelper.FindMatchingClose(_variance, 0, BracketType.Round) == (_variance.Length - 1))
             _variance = _variance.Substring(1, _variance.Length - 2);
 
-        // upperBound is set only when the _g1520 flag is on and IsValueRecognized rejects the bound.
+        // upperBound is set only when InsertForLoopEndingConditionVariable is on and IsValueRecognized rejects the bound.
         // In every other case it is empty.
-        if (Copyright_LorriVik_g1520._g1526) {
+        if (Settings.InsertForLoopEndingConditionVariable) {
             if (!SharedHelpers.IsValueRecognized(_variance))
                 upperBound = _variance;
             else
@@ -477,7 +477,7 @@ internal static partial class _g1598 {
     internal static void _g1646(ref string line, bool skipEquality)
     {
         StringFunctions.ReplaceUnqualifiedWord(ref line, Keywords.Xor, "^", true);
-        if (Copyright_LorriVik_g1520._g1527)
+        if (Settings.ShortCircuitLogicalOperators)
         {
             // The first pass handles the keyword mapped to & or &&, the second the one mapped to |
             // or ||. Each occurrence gets its own logical-or-bitwise decision.
@@ -826,7 +826,7 @@ internal static partial class _g1598 {
                 }
             }
         }
-        if (Copyright_LorriVik_g1520._g1525 && line.IndexOf('1') > -1 && (line.IndexOf('+') > -1 ||
+        if (Settings.UseSelfAssignmentPostfixForCSharp && line.IndexOf('1') > -1 && (line.IndexOf('+') > -1 ||
             line.IndexOf('-') > -1))
         {
             StringFunctions.ReplaceWord(ref line, "1 ;", "1;", false, false, true);

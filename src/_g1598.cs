@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using LorriVik;
 
 internal static partial class _g1598
 {
@@ -21,7 +22,7 @@ internal static partial class _g1598
 	{
 		// Only acts when a char conversion follows and the text just before it ends with the
 		// read-char-array keyword plus the char type name.
-		if (Extensions.IndexOfOrdinal(statement, _g1598.ConvertToCharText, extensionIndex) > -1 && indexOfConvertToChar > 0 && StringFunctions.EndsWith(statement.Substring(0, indexOfConvertToChar).TrimEnd(), Keywords.ReadCharArrayText + " " + _g1008._g1052(PrimitiveType.Char)))
+		if (Extensions.IndexOfOrdinal(statement, _g1598.ConvertToCharText, extensionIndex) > -1 && indexOfConvertToChar > 0 && StringFunctions.EndsWith(statement.Substring(0, indexOfConvertToChar).TrimEnd(), Keywords.ReadCharArrayText + " " + TypeInference.GetNumericLiteralTypeName(PrimitiveType.Char)))
 		{
 			int indexOfInsert = Extensions.LastIndexOfOrdinal(statement, Keywords.ReadCharArrayText, indexOfConvertToChar);
 			// When the keyword starts the statement it is removed with its trailing blank, and
@@ -72,7 +73,7 @@ internal static partial class _g1598
 					applyArguments = statement.Substring(openingBracketIndex, closingBlanksBracketIndex - openingBracketIndex);
 					statement = statement.Substring(0, openingBracketIndex) + statement.Substring(closingBlanksBracketIndex);
 				}
-				_g1193._g1254(ref statement, out statementGetRemoved, searchString);
+				LineConversion.ExtractArrayBounds(ref statement, out statementGetRemoved, searchString);
 				// If the statement no longer ends in the searched name once the size part is
 				// removed, the change is abandoned and the statement is restored unchanged.
 				if (!StringFunctions.EndsWith(statement.TrimEnd(), searchString, true, false))
@@ -88,9 +89,9 @@ internal static partial class _g1598
 					if (replaceApplyIndex)
 						secondParameter = secondParameter + applyArguments;
 					string startOfStatement = StringFunctions.GetLeadingWhitespace(statement);
-					string statementGetRemovedBrackets = _g1193.RemoveObjectBrackets(statementGetRemoved);
+					string statementGetRemovedBrackets = LineConversion.RemoveObjectBrackets(statementGetRemoved);
 					//The commas in between the brackets are there because of Visual Basic multi-dimensional arrays declared in syntax, like this:  Dim myMultiDimensionalArray(,,) As String.
-					if (statementGetRemovedBrackets.IndexOf(',') == -1 && !replaceApplyIndex && !_g1276._g1281)
+					if (statementGetRemovedBrackets.IndexOf(',') == -1 && !replaceApplyIndex && !ProjectFileUtilities.IsLegacyProject)
 					{
 						// Single-dimension case without extra bracket arguments: Array.Resize
 						// keeps existing elements, and the outer characters of the removed text
@@ -222,7 +223,7 @@ internal static partial class _g1598
 		int searchIndex = -1;
 		while ((searchIndex = StringFunctions.IndexOfUnqualifiedWord(statement, "Await", searchIndex + 1)) > -1)
 		{
-			if (_g1749.IsOutsideOfStringOrComment(statement, searchIndex))
+			if (cGeneral2.IsOutsideOfStringOrComment(statement, searchIndex))
 				StringFunctions.ReplaceAt(ref statement, searchIndex, "Await".Length, "await");
 		}
 	}
@@ -234,28 +235,28 @@ internal static partial class _g1598
 			// A marker followed by '=' is a compound assignment and is left alone.
 			if (indexOfTatIntegerDiv + 1 >= statement.Length || StringFunctions.NextNonWhitespaceChar(statement, indexOfTatIntegerDiv + 1) != '=')
 			{
-				string leftOperand = _g943._g981(statement, indexOfTatIntegerDiv, OperatorPrecedence.None).Trim();
+				string leftOperand = GlobalMembers.GetLastExpression(statement, indexOfTatIntegerDiv, OperatorPrecedence.None).Trim();
 				if (leftOperand.Length > 0)
 				{
-					string rightOperand = _g943._g982(statement, indexOfTatIntegerDiv + _g1598.DorbevoIntegerDivision.Length, OperatorPrecedence.None).Trim();
+					string rightOperand = GlobalMembers.GetNextExpression(statement, indexOfTatIntegerDiv + _g1598.DorbevoIntegerDivision.Length, OperatorPrecedence.None).Trim();
 					if (rightOperand.Length > 0)
 					{
 						string leftType;
 						string leftTypePart2;
 						string leftTypePart3;
-						bool leftIsConvertible = _g1008.Copyright_LorriVik_g125(leftOperand, true, out leftType, out leftTypePart2, out leftTypePart3);
+						bool leftIsConvertible = TypeInference.Copyright_LorriVik_g125(leftOperand, true, out leftType, out leftTypePart2, out leftTypePart3);
 						PrimitiveType originalLeftType;
 						if (leftType.Length > 0)
-							originalLeftType = _g1008.ConvertedVariableTypeNameToOriginal(leftType);
+							originalLeftType = TypeInference.ConvertedVariableTypeNameToOriginal(leftType);
 						else
 							originalLeftType = PrimitiveType.None;
 						string rightType;
 						string rightTypePart2;
 						string rightTypePart3;
-						bool rightIsConvertible = _g1008.Copyright_LorriVik_g125(rightOperand, true, out rightType, out rightTypePart2, out rightTypePart3);
+						bool rightIsConvertible = TypeInference.Copyright_LorriVik_g125(rightOperand, true, out rightType, out rightTypePart2, out rightTypePart3);
 						PrimitiveType originalRightType;
 						if (rightType.Length > 0)
-							originalRightType = _g1008.ConvertedVariableTypeNameToOriginal(rightType);
+							originalRightType = TypeInference.ConvertedVariableTypeNameToOriginal(rightType);
 						else
 							originalRightType = PrimitiveType.None;
 						// An operand whose type cannot be resolved is treated as floating point,
@@ -267,7 +268,7 @@ internal static partial class _g1598
 							int start = Extensions.LastIndexOfOrdinal(statement, leftOperand, indexOfTatIntegerDiv);
 							int stop = Extensions.IndexOfOrdinal(statement, rightOperand, indexOfTatIntegerDiv);
 							int end = stop + rightOperand.Length;
-							string replacement = (leftIsDecimalOrFloatingPoint ? "System.Convert.ToInt32(" + _g943._g988(leftOperand) + ")" : leftOperand) + " " + _g1598.DorbevoIntegerDivision + " " + (rightIsDecimalOrFloatingPoint ? "System.Convert.ToInt32(" + _g943._g988(rightOperand) + ")" : rightOperand);
+							string replacement = (leftIsDecimalOrFloatingPoint ? "System.Convert.ToInt32(" + GlobalMembers.StripOuterParentheses(leftOperand) + ")" : leftOperand) + " " + _g1598.DorbevoIntegerDivision + " " + (rightIsDecimalOrFloatingPoint ? "System.Convert.ToInt32(" + GlobalMembers.StripOuterParentheses(rightOperand) + ")" : rightOperand);
 
 							StringFunctions.ReplaceAt(ref statement, start, end - start, replacement);
 							// After the replacement changes the statement's length, the search
@@ -287,13 +288,13 @@ internal static partial class _g1598
 			// "/=" is skipped, as is a slash inside a string or comment.
 			if (indexOfForwardSlash + 1 >= statement.Length || statement[indexOfForwardSlash + 1] != '=')
 			{
-				if (!_g1749.Copyright_LorriVik_g1780(statement, indexOfForwardSlash))
+				if (!cGeneral2.PositionIsInsideDateLiteral(statement, indexOfForwardSlash))
 				{
-					string leftOperand = _g943._g981(statement, indexOfForwardSlash, OperatorPrecedence.None).Trim();
-					if (leftOperand.Length > 0 && _g1008.IsConvertibleVariableName(leftOperand))
+					string leftOperand = GlobalMembers.GetLastExpression(statement, indexOfForwardSlash, OperatorPrecedence.None).Trim();
+					if (leftOperand.Length > 0 && TypeInference.IsConvertibleVariableName(leftOperand))
 					{
-						string rightOperand = _g943._g982(statement, indexOfForwardSlash, OperatorPrecedence.None).Trim();
-						if (_g1008.IsConvertibleVariableName(rightOperand))
+						string rightOperand = GlobalMembers.GetNextExpression(statement, indexOfForwardSlash, OperatorPrecedence.None).Trim();
+						if (TypeInference.IsConvertibleVariableName(rightOperand))
 						{
 							int indexOfLeftMost = Extensions.LastIndexOfOrdinal(statement, leftOperand, indexOfForwardSlash);
 							char beforeOperand = StringFunctions.PreviousNonWhitespaceChar(statement, indexOfLeftMost - 1);
@@ -312,16 +313,16 @@ internal static partial class _g1598
 								if (visualStudioOnly)
 								{
 									string statementVisualStudio = IdentifierHelper.GetTrailingIdentifier(statement.Substring(0, beforeIndexOfEquals));
-									leftType = _g1008._g1054(statementVisualStudio);
+									leftType = TypeInference.GetExpressionDataType(statementVisualStudio);
 								}
 								else
-									leftType = _g1008._g1054(statement.Substring(0, beforeIndexOfEquals).Trim());
+									leftType = TypeInference.GetExpressionDataType(statement.Substring(0, beforeIndexOfEquals).Trim());
 								// When the assignment target type is assignable from the result,
 								// no widening is added and the next slash is examined.
-								if (_g1008.IsAssignable(leftType))
+								if (TypeInference.IsAssignable(leftType))
 									continue;
 							}
-							if (_g673.IsNumberText(rightOperand) && !_g673._g706(rightOperand))
+							if (NumberUtilities.IsNumberText(rightOperand) && !NumberUtilities.IsCHexLiteral(rightOperand))
 							{
 								// An integer literal divisor gets an "F" or ".0" suffix so the
 								// division is not done in integers; a literal that already has a

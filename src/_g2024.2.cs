@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
+using LorriVik;
 
 internal static partial class _g2024
 {
@@ -27,7 +28,7 @@ internal static partial class _g2024
 		// pass keeps the counts it inherited.
 		if (withinMethodBody && !isPartialPass)
 		{
-			_g1188.Copyright_LorriVik_g1190();
+			NestingCounter.Reset();
 		}
 
 		_g779 directiveTracker = new _g779();
@@ -38,9 +39,9 @@ internal static partial class _g2024
 		{
 			state._g2061.Clear();
 			PreprocessDirectiveStack.ClearAll();
-			_g163.Copyright_LorriVik_g165();
-			_g163._g167();
-			_g163._g168();
+			ApplicationEvents.Shutdown();
+			ApplicationEvents.Reset();
+			ApplicationEvents.Cleanup();
 
 			if (isWebPage)
 			{
@@ -210,11 +211,11 @@ internal static partial class _g2024
 
 				if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
 				{
-					_g257._g264(line, "MainPass", "", isPartialPass);
+					ConversionLog.RecordLine(line, "MainPass", "", isPartialPass);
 				}
 				else
 				{
-					_g257._g264(line, "MainPass", _g2103._g2127, isPartialPass);
+					ConversionLog.RecordLine(line, "MainPass", _g2103._g2127, isPartialPass);
 				}
 
 				if (!isPartialPass)
@@ -233,29 +234,29 @@ internal static partial class _g2024
 					isWebHandler = true;
 					if (!isWebPage)
 					{
-						Copyright_LorriVik_g50._g62(ref line);
-						Copyright_LorriVik_g50._g58(ref line);
+						ASPcode.MarkForTempLateStaticScriptCode(ref line);
+						ASPcode.ProtectExtensionTargetedPhraseInPage(ref line);
 					}
 				}
 				else
 				{
 					if (isWebPage && !isWebHandler && line.Trim().Length > 0)
 					{
-						Copyright_LorriVik_g50._g53(ref line);
+						ASPcode.ImportToCode(ref line);
 
 						Boolean webClassEnd;
 						Boolean webReset;
-						Copyright_LorriVik_g50._g54(ref line, lines, ref lookaheadIndex, false, webContext, ref state._g2086, ref lineComplete, out webClassEnd, out webReset);
+						ASPcode.CaptureMultiLineJSPcode(ref line, lines, ref lookaheadIndex, false, webContext, ref state._g2086, ref lineComplete, out webClassEnd, out webReset);
 
 						// Page markup ended the code block, so method, block and nesting counters
 						// start again from zero.
 						if (webReset)
 						{
-							_g163._g168();
+							ApplicationEvents.Cleanup();
 							state.Copyright_LorriVik_g2075 = 0;
 							state._g2076 = 0;
 							state._g2063.Clear();
-							_g1188.Copyright_LorriVik_g1190();
+							NestingCounter.Reset();
 						}
 					}
 
@@ -285,12 +286,12 @@ internal static partial class _g2024
 
 						if (!isPartialPass)
 						{
-							Copyright_LorriVik_g1670._g1677(ref line);
+							OnErrorGotoConverter._g1677(ref line);
 						}
 
 						// This helper may consume the whole line, for example as part of a
 						// construct spread over several lines; nothing is emitted for it here.
-						if (_g1193.Copyright_LorriVik_g1255(state, ref line))
+						if (LineConversion.CollectPendingComment(state, ref line))
 						{
 							continue;
 						}
@@ -298,7 +299,7 @@ internal static partial class _g2024
 						if (state.Copyright_LorriVik_g2060._g1893)
 						{
 							Boolean eventLineHandled;
-							_g1193.Copyright_LorriVik_g1245(ref line, state, out eventLineHandled);
+							LineConversion.Copyright_LorriVik_g1245(ref line, state, out eventLineHandled);
 							if (eventLineHandled)
 							{
 								continue;
@@ -342,7 +343,7 @@ internal static partial class _g2024
 							if (!optionsProcessed)
 							{
 								Boolean optionLineHandled;
-								_g1193._g1246(ref line, ref optionsProcessed, out optionLineHandled);
+								LineConversion.ProcessOptionStatement(ref line, ref optionsProcessed, out optionLineHandled);
 								if (optionLineHandled)
 								{
 									continue;
@@ -355,12 +356,12 @@ internal static partial class _g2024
 							}
 							else
 							{
-								_g163._g67();
+								ApplicationEvents._g67();
 
 								// The trailing comment is split off first, so the later rewrites
 								// and the semicolon test see only code; it is appended again after
 								// the line is written.
-								_g943._g968(ref line, out trailingComment);
+								GlobalMembers.SplitTrailingComment(ref line, out trailingComment);
 								_g1497._g1506(ref line);
 
 								if (state._g2079)
@@ -380,7 +381,7 @@ internal static partial class _g2024
 									{
 										if (lineIndex + 1 < lines.Count)
 										{
-											Int32 nextLineIndex = _g943._g974(lines, lineIndex + 1);
+											Int32 nextLineIndex = GlobalMembers.GetNextNonDirectiveIndex(lines, lineIndex + 1);
 											if (nextLineIndex > -1)
 											{
 												if (Extensions.StartsWith(lines[nextLineIndex].TrimStart(new Char[0]), '&') || Extensions.StartsWith(lines[nextLineIndex].TrimStart(new Char[0]), '+') || Extensions.StartsWith(lines[nextLineIndex].TrimStart(new Char[0]), '\"'))
@@ -395,18 +396,18 @@ internal static partial class _g2024
 								// Modifiers are measured before the rewrites below change the
 								// line, so those rewrites know whether this is a modified
 								// declaration.
-								Boolean hasModifiers = _g1749._g1786(line).Length > 0;
-								_g1559.Copyright_LorriVik_g105(ref line, state._g2101, hasModifiers, state._g2086);
+								Boolean hasModifiers = cGeneral2.GetAccessModifier(line).Length > 0;
+								CodeDetailsPass.Copyright_LorriVik_g105(ref line, state._g2101, hasModifiers, state._g2086);
 								FrameworkTypeInfo.CloneMethodNames.Copyright_LorriVik_g105(ref line, state._g2101, hasModifiers, state._g2086);
 								FrameworkTypeInfo.ProjectTypes.Copyright_LorriVik_g105(ref line, state._g2101, hasModifiers, state._g2086);
 								_g1598.Copyright_LorriVik_g1635(ref line);
 								_g1598._g1636(ref line);
-								_g1817._g1834(ref line);
-								_g869._g874(ref line, importAliases);
+								NestedTypeQualifier.ReplaceTypeCodes(ref line);
+								TypeMembers.ReplaceNames(ref line, importAliases);
 
 								// If _m22 completes the line, the later stages are skipped and the
 								// original text stays recorded as the current source line.
-								if (_g1193._g1209(line))
+								if (LineConversion.IsXmlLiteralLine(line))
 								{
 									_m22(ref line, state, ref declarationFlag, ref appendPendingLine, ref pendingLine, ref addSemicolon, out lineComplete);
 									if (!lineComplete && !isPartialPass)
@@ -417,7 +418,7 @@ internal static partial class _g2024
 
 								if (!lineComplete)
 								{
-									_g869._g878(ref line);
+									TypeMembers.FixTypeNameCasing(ref line);
 
 									// Preprocessor directives never get a semicolon. Region and
 									// #Const lines skip the expression rewrite that is applied to
@@ -435,7 +436,7 @@ internal static partial class _g2024
 										directiveTracker._g789(line);
 
 										Boolean closesBlock;
-										_g1193._g1256(line.Trim(), output, lines, lineIndex, state, out closesBlock);
+										LineConversion.OpenPendingBlock(line.Trim(), output, lines, lineIndex, state, out closesBlock);
 										// A directive that ends an open class or structure scope
 										// runs the same closing path as a type end; if that path
 										// asks for it, the directive itself is not written.
@@ -449,11 +450,11 @@ internal static partial class _g2024
 											}
 										}
 
-										if (!_g1193._g1257(ref line, lines, lineIndex, _g2103._g2109))
+										if (!LineConversion.ConvertMyTypeDirective(ref line, lines, lineIndex, _g2103._g2109))
 										{
 											if (!state._g2094 && !isRegionDirective)
 											{
-												Int32 nextCodeIndex = _g943._g974(lines, lineIndex + 1);
+												Int32 nextCodeIndex = GlobalMembers.GetNextNonDirectiveIndex(lines, lineIndex + 1);
 												// A note for a directive is not emitted when the
 												// next code line is an assembly attribute.
 												if (nextCodeIndex > -1 && !Extensions.StartsWithOrdinal(lines[nextCodeIndex].TrimStart(new Char[0]), "<Assembly:"))
@@ -467,8 +468,8 @@ internal static partial class _g2024
 											// before the directive is written.
 											if (state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1885 && Extensions.StartsWithOrdinal(line.TrimStart(new Char[0]), "#if"))
 											{
-												Int32 followingIndex = _g943._g974(lines, lineIndex + 1);
-												if (followingIndex > -1 && !_g1749.Copyright_LorriVik_g1800(lines[followingIndex]))
+												Int32 followingIndex = GlobalMembers.GetNextNonDirectiveIndex(lines, lineIndex + 1);
+												if (followingIndex > -1 && !cGeneral2.LineCallsConstructor(lines[followingIndex]))
 												{
 													String followingLine = lines[followingIndex];
 													Boolean followingSkipped;
@@ -518,11 +519,11 @@ internal static partial class _g2024
 											}
 											else
 											{
-												modifiers = _g1749._g1786(line);
+												modifiers = cGeneral2.GetAccessModifier(line);
 
 												if (!state._g2096)
 												{
-													_g1193._g1208(ref line, ref modifiers, state._g2097);
+													LineConversion.InsertAccessModifier(ref line, ref modifiers, state._g2097);
 												}
 											}
 
@@ -559,7 +560,7 @@ internal static partial class _g2024
 											}
 											else
 											{
-												if (state._g2096 && _g1749._g1752(line, modifiers, lines, lineIndex, true) == DeclarationType.MethodHeader)
+												if (state._g2096 && cGeneral2.IdentifyStatementType(line, modifiers, lines, lineIndex, true) == DeclarationType.MethodHeader)
 												{
 													Copyright_LorriVik_m15(ref line, state, output, lines, ref lookaheadIndex, pendingLine, declarationFlag, isWebPage, modifiers, isPartialPass, ref addSemicolon, out skipLine);
 													if (skipLine)
@@ -583,10 +584,10 @@ internal static partial class _g2024
 													}
 													else
 													{
-														lineKind = _g1749._g1752(line, modifiers, lines, lineIndex, false);
+														lineKind = cGeneral2.IdentifyStatementType(line, modifiers, lines, lineIndex, false);
 													}
 
-													_g1193._g1217(ref line, lineKind, PreprocessDirectiveStack.GetTypeName(), state._g2073, _g2103._g2107, _g2103._g2104);
+													LineConversion._g1217(ref line, lineKind, PreprocessDirectiveStack.GetTypeName(), state._g2073, _g2103._g2107, _g2103._g2104);
 
 													if (lineKind != DeclarationType.Other)
 													{
@@ -624,7 +625,7 @@ internal static partial class _g2024
 																isDeclarationHeader = true;
 																break;
 															case DeclarationType.OlderStyleAPIDeclaration:
-																_g1936._g1957(modifiers, ref line, out precedingLine);
+																StatementConverter.ConvertDeclare(modifiers, ref line, out precedingLine);
 																isDeclarationHeader = true;
 																break;
 															case DeclarationType.MethodHeader:
@@ -638,12 +639,12 @@ internal static partial class _g2024
 																break;
 															case DeclarationType.ClassHeader:
 															case DeclarationType.ModuleHeader:
-																_g163._g167();
+																ApplicationEvents.Reset();
 																_m8(ref line, lineKind, state, output, lines, lineIndex, source, modifiers, ref addSemicolon, ref pendingLine, ref isClassHeader);
 																lineComplete = true;
 																break;
 															case DeclarationType.StructureHeader:
-																_g163._g167();
+																ApplicationEvents.Reset();
 																_m9(ref line, state, output, source, modifiers, ref isStructureHeader, ref addSemicolon);
 																lineComplete = true;
 																break;
@@ -665,7 +666,7 @@ internal static partial class _g2024
 																// The enum is converted here; later lines are read
 																// as enum members because the flag is set after the
 																// line has been written.
-																_g1936.Copyright_LorriVik_g1945(modifiers, ref line, PreprocessDirectiveStack.InGenericMethod(state._g2061.Count), out state.Copyright_LorriVik_g2080);
+																StatementConverter.Copyright_LorriVik_g1945(modifiers, ref line, PreprocessDirectiveStack.InGenericMethod(state._g2061.Count), out state.Copyright_LorriVik_g2080);
 																opensBlock = true;
 																addSemicolon = false;
 																lineComplete = true;
@@ -679,10 +680,10 @@ internal static partial class _g2024
 																isDeclarationHeader = true;
 																state._g2087 = true;
 																state._g2089 = "";
-																_g1193.Copyright_LorriVik_g1220(state);
+																LineConversion.Copyright_LorriVik_g1220(state);
 																String customEventDeclaration;
 																String customEventName;
-																_g1936._g1941(modifiers, ref line, state._g2096, out customEventDeclaration, out customEventName, PreprocessDirectiveStack.GetTypeName(), true);
+																StatementConverter._g1941(modifiers, ref line, state._g2096, out customEventDeclaration, out customEventName, PreprocessDirectiveStack.GetTypeName(), true);
 																state._g2088 = customEventName;
 
 																StringFunctions.ReplaceWord(ref line, Keywords.Custom + " ", "", false);
@@ -692,7 +693,7 @@ internal static partial class _g2024
 															case DeclarationType.EventDeclaration:
 																String eventDeclaration;
 																String eventName;
-																_g1936._g1941(modifiers, ref line, state._g2096, out eventDeclaration, out eventName, PreprocessDirectiveStack.GetTypeName(), false);
+																StatementConverter._g1941(modifiers, ref line, state._g2096, out eventDeclaration, out eventName, PreprocessDirectiveStack.GetTypeName(), false);
 																// Events declared inside an interface are collected
 																// and written after the interface closes. Elsewhere
 																// the declaration goes straight to the output.
@@ -713,7 +714,7 @@ internal static partial class _g2024
 																isVariableDeclaration = true;
 																_m19(ref line, state, lines, ref lookaheadIndex, output, isWebPage, modifiers, directiveTracker, out skipLine, out fieldTrailer);
 																Boolean fieldSpecialSyntax = Copyright_LorriVik_g230._g231(line);
-																_g1559._g104(ref line, state._g2101, true, fieldSpecialSyntax, false);
+																CodeDetailsPass._g104(ref line, state._g2101, true, fieldSpecialSyntax, false);
 																FrameworkTypeInfo.CloneMethodNames._g104(ref line, true, fieldSpecialSyntax, false);
 																FrameworkTypeInfo.ProjectTypes._g104(ref line, true, fieldSpecialSyntax, false);
 																if (skipLine)
@@ -725,7 +726,7 @@ internal static partial class _g2024
 																Boolean ignoreImport;
 																String importedNamespace;
 																String importExtra;
-																_g1936._g1939(ref line, out ignoreImport, out importedNamespace, importAliases, out importExtra);
+																StatementConverter.ConvertImports(ref line, out ignoreImport, out importedNamespace, importAliases, out importExtra);
 																// An import that is not needed is dropped; the
 																// marker also hides it if the index is processed
 																// again.
@@ -749,10 +750,10 @@ internal static partial class _g2024
 																lineComplete = true;
 																break;
 															case DeclarationType.NamespaceStatement:
-																String declaredNamespace = _g1749._g1807(line);
+																String declaredNamespace = cGeneral2.GetNamespaceName(line);
 																String namespaceName = declaredNamespace;
 
-																_g1193._g1218(ref line, ref declaredNamespace, lines, ref lineIndex, output, out skipLine);
+																LineConversion.ConvertMyNamespace(ref line, ref declaredNamespace, lines, ref lineIndex, output, out skipLine);
 
 																if (skipLine)
 																{
@@ -809,7 +810,7 @@ internal static partial class _g2024
 														// inside a body; the method state gets to see the
 														// line before the declaration check.
 														state.Copyright_LorriVik_g2060._g1914(ref line);
-														if (_g1749._g1751(line))
+														if (cGeneral2.LineStartsLocalDeclaration(line))
 														{
 															isVariableDeclaration = true;
 															Copyright_LorriVik_m20(ref line, state, lines, lineIndex, ref lookaheadIndex, pendingMembers, isWebPage, directiveTracker, ref addSemicolon, out lineComplete, out skipLine);
@@ -832,7 +833,7 @@ internal static partial class _g2024
 														if (!lineComplete)
 														{
 															Boolean specialSyntax = Copyright_LorriVik_g230._g231(line);
-															_g1559._g104(ref line, state._g2101, isVariableDeclaration, specialSyntax, false);
+															CodeDetailsPass._g104(ref line, state._g2101, isVariableDeclaration, specialSyntax, false);
 															FrameworkTypeInfo.CloneMethodNames._g104(ref line, isVariableDeclaration, specialSyntax, false);
 															FrameworkTypeInfo.ProjectTypes._g104(ref line, isVariableDeclaration, specialSyntax, false);
 															if (state.Copyright_LorriVik_g2060._g578 ||
@@ -843,11 +844,11 @@ internal static partial class _g2024
 																// processed.
 																if (state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715.Length > 0)
 																{
-																	_g1193.Copyright_LorriVik_g1240(lines, ref line, lineIndex, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, state._g2082, state.Copyright_LorriVik_g2070.Count > 0);
+																	LineConversion.Copyright_LorriVik_g1240(lines, ref line, lineIndex, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, state._g2082, state.Copyright_LorriVik_g2070.Count > 0);
 
 																	if (state.Copyright_LorriVik_g2060._g1894)
 																	{
-																		_g1193.Copyright_LorriVik_g1240(lines, ref line, lineIndex, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715.Substring(0, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715.Length - 1), state._g2082, state.Copyright_LorriVik_g2070.Count > 0);
+																		LineConversion.Copyright_LorriVik_g1240(lines, ref line, lineIndex, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715.Substring(0, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715.Length - 1), state._g2082, state.Copyright_LorriVik_g2070.Count > 0);
 																	}
 																}
 															}
@@ -864,11 +865,11 @@ internal static partial class _g2024
 																{
 																	_g1598._g1626(ref line);
 
-																	_g1188._g1191();
+																	NestingCounter.Increment();
 
 																	if (state._g2077)
 																	{
-																		Copyright_LorriVik_g1515._g1191(true);
+																		PresetStateStack._g1191(true);
 																	}
 
 																	isBlockStatement = true;
@@ -878,12 +879,12 @@ internal static partial class _g2024
 																else if (StringFunctions.StartsWithWord(trimmedLine, Keywords.CSharpElseIf))
 																{
 																	_g1598._g1627(ref line);
-																	_g1188._g1192();
-																	_g1188._g1191();
+																	NestingCounter.Decrement();
+																	NestingCounter.Increment();
 																	needsBlockFollowUp = true;
 																	if (state._g2077)
 																	{
-																		Copyright_LorriVik_g1515._g1518(false);
+																		PresetStateStack.CancelAttemptToRestartState(false);
 																	}
 																	isBlockStatement = true;
 																	opensBlock = true;
@@ -896,24 +897,24 @@ internal static partial class _g2024
 																		// Each For pushes a ForBlock entry; the matching
 																		// Next closes it. The counter makes Next recognised
 																		// only while a For is open.
-																		state._g2063.Add(new _g1707(BlockType.ForBlock));
-																		_g1188._g1191();
+																		state._g2063.Add(new NodeContext(BlockType.ForBlock));
+																		NestingCounter.Increment();
 
 																		state._g2092++;
 
 																		String eachVariable;
 																		Boolean eachFlag;
-																		_g1936._g1956(ref line, lines, lineIndex, output, state._g2064, out eachVariable, out eachFlag);
+																		StatementConverter.ConvertForEach(ref line, lines, lineIndex, output, state._g2064, out eachVariable, out eachFlag);
 
 																		opensBlock = true;
 																		addSemicolon = false;
 
-																		_g1193._g1262(eachFlag, eachVariable, lines, lineIndex, state, ref blockBodyStart);
+																		LineConversion.PushLoopCopyVariable(eachFlag, eachVariable, lines, lineIndex, state, ref blockBodyStart);
 																	}
 																	else
 																	{
-																		state._g2063.Add(new _g1707(BlockType.ForBlock));
-																		_g1188._g1191();
+																		state._g2063.Add(new NodeContext(BlockType.ForBlock));
+																		NestingCounter.Increment();
 
 																		state._g2092++;
 
@@ -928,7 +929,7 @@ internal static partial class _g2024
 
 																		if (loopVariable.Length > 0)
 																		{
-																			_g1193._g1216(ref line, state, loopVariable, ref loopValue, lines, lineIndex, output);
+																			LineConversion._g1216(ref line, state, loopVariable, ref loopValue, lines, lineIndex, output);
 																		}
 
 																		opensBlock = true;
@@ -937,7 +938,7 @@ internal static partial class _g2024
 																}
 																else if (state._g2092 > 0 && StringFunctions.EqualsIgnoreCase(leadingWord, Keywords.Next))
 																{
-																	_g1188._g1192();
+																	NestingCounter.Decrement();
 																	_g1598._g1644(ref line, ref closedBlock, ref state._g2092, state._g2066, lines, ref lookaheadIndex);
 																	addSemicolon = false;
 																}
@@ -945,13 +946,13 @@ internal static partial class _g2024
 																{
 																	if (state._g2077)
 																	{
-																		Copyright_LorriVik_g1515._g1517 = false;
+																		PresetStateStack.State = false;
 																	}
 																}
 																else if (StringFunctions.EqualsIgnoreCase(leadingWord, Keywords.While))
 																{
-																	state._g2063.Add(new _g1707(BlockType.WhileBlock));
-																	_g1188._g1191();
+																	state._g2063.Add(new NodeContext(BlockType.WhileBlock));
+																	NestingCounter.Increment();
 
 																	_g1598.Copyright_LorriVik_g1630(ref line, lines, lineIndex, output);
 
@@ -965,8 +966,8 @@ internal static partial class _g2024
 																	{
 																		if (StringFunctions.StartsWithWord(trimmedLine, Keywords.DoWhile) || StringFunctions.StartsWithWord(trimmedLine, Keywords.DoUntil))
 																		{
-																			state._g2063.Add(new _g1707(BlockType.DoBlock));
-																			_g1188._g1191();
+																			state._g2063.Add(new NodeContext(BlockType.DoBlock));
+																			NestingCounter.Increment();
 
 																			// The flag records whether the Do had no condition.
 																			// Start-of-loop conditions push false; a bare Do
@@ -980,8 +981,8 @@ internal static partial class _g2024
 																		}
 																		else if (StringFunctions.EqualsIgnoreCase(trimmedLine, Keywords.Do))
 																		{
-																			state._g2063.Add(new _g1707(BlockType.DoBlock));
-																			_g1188._g1191();
+																			state._g2063.Add(new NodeContext(BlockType.DoBlock));
+																			NestingCounter.Increment();
 
 																			state._g2068.Push(true);
 																			StringFunctions.ReplaceWord(ref line, Keywords.Do, Keywords.Do, false);
@@ -1006,7 +1007,7 @@ internal static partial class _g2024
 																			}
 
 																			isBlockStatement = true;
-																			_g1188._g1192();
+																			NestingCounter.Decrement();
 																			closedBlock = BlockType.DoBlock;
 																		}
 																		else if (StringFunctions.StartsWithWord(trimmedLine, Keywords.LoopWhile))
@@ -1019,7 +1020,7 @@ internal static partial class _g2024
 																			}
 
 																			isBlockStatement = true;
-																			_g1188._g1192();
+																			NestingCounter.Decrement();
 																			closedBlock = BlockType.DoBlock;
 																		}
 																		else if (StringFunctions.EqualsIgnoreCase(trimmedLine, Keywords.Loop))
@@ -1036,7 +1037,7 @@ internal static partial class _g2024
 																				StringFunctions.ReplaceWord(ref line, Keywords.Loop, "}", false);
 																			}
 
-																			_g1188._g1192();
+																			NestingCounter.Decrement();
 																			closedBlock = BlockType.DoBlock;
 																			addSemicolon = false;
 																			lineComplete = true;
@@ -1048,8 +1049,8 @@ internal static partial class _g2024
 																	}
 																	else if (StringFunctions.EqualsIgnoreCase(leadingWord, Keywords.Select))
 																	{
-																		state._g2063.Add(new _g1707(BlockType.SelectBlock));
-																		_g1188._g1191();
+																		state._g2063.Add(new NodeContext(BlockType.SelectBlock));
+																		NestingCounter.Increment();
 
 																		Boolean selectConverted;
 																		_g1598._g1657(ref line, lines, lineIndex, state._g2101, state._g2067, ref addSemicolon, ref opensBlock, state._g2062, ref state._g2074, out selectConverted);
@@ -1059,7 +1060,7 @@ internal static partial class _g2024
 																			if (StatusList.ShouldInsertStatusKey(ConversionNote.SelectCase))
 																			{
 																				StatusList.Contains(ConversionNote.SelectCase);
-																				line = _g943._g959(StatusList.ORIGINAL_LINE_Text);
+																				line = GlobalMembers.CommentOut(StatusList.ORIGINAL_LINE_Text);
 																				lineComplete = true;
 																			}
 																			else
@@ -1072,9 +1073,9 @@ internal static partial class _g2024
 																	{
 																		// A Case-style line closes the previous branch and
 																		// opens the next, like ElseIf.
-																		_g1188._g1192();
-																		_g1188._g1191();
-																		_g1936.Copyright_LorriVik_g1950(ref line, state.Copyright_LorriVik_g2065);
+																		NestingCounter.Decrement();
+																		NestingCounter.Increment();
+																		StatementConverter.Copyright_LorriVik_g1950(ref line, state.Copyright_LorriVik_g2065);
 
 																		needsBlockFollowUp = true;
 																		opensBlock = true;
@@ -1082,7 +1083,7 @@ internal static partial class _g2024
 
 																		if (state._g2077)
 																		{
-																			Copyright_LorriVik_g1515._g1518(false);
+																			PresetStateStack.CancelAttemptToRestartState(false);
 																		}
 
 																		if (StringFunctions.EqualsIgnoreCase(line.Trim(), Keywords.Catch))
@@ -1095,7 +1096,7 @@ internal static partial class _g2024
 																		StringFunctions.ReplaceWord(ref line, Keywords.Throw, Keywords.Throw, false);
 																		if (state._g2077)
 																		{
-																			Copyright_LorriVik_g1515._g1517 = false;
+																			PresetStateStack.State = false;
 																		}
 
 																		if (StringFunctions.EqualsIgnoreCase(line.Trim(), Keywords.Throw))
@@ -1130,7 +1131,7 @@ internal static partial class _g2024
 																		// closing parenthesis.
 																		if (state._g2087)
 																		{
-																			if (_g1193._g1261(line, lines, lineIndex, state._g2088))
+																			if (LineConversion.ExtractRaiseEventBlock(line, lines, lineIndex, state._g2088))
 																			{
 																				line = "ignore";
 																				continue;
@@ -1151,7 +1152,7 @@ internal static partial class _g2024
 																	{
 																		if (StringFunctions.StartsWithWord(trimmedLine.Replace(" (", "("), Keywords.AddHandler + "(", true, false))
 																		{
-																			state._g2089 = _g1749._g1783(line);
+																			state._g2089 = cGeneral2.GetFirstParameterName(line);
 																			line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Add;
 
 																			addSemicolon = false;
@@ -1173,7 +1174,7 @@ internal static partial class _g2024
 																	{
 																		if (StringFunctions.StartsWithWord(trimmedLine.Replace(" (", "("), Keywords.RemoveHandler + "(", true, false))
 																		{
-																			state._g2089 = _g1749._g1783(line);
+																			state._g2089 = cGeneral2.GetFirstParameterName(line);
 																			line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Remove;
 
 																			addSemicolon = false;
@@ -1205,9 +1206,9 @@ internal static partial class _g2024
 																		// The On Error Goto rewrite may reduce the line to
 																		// nothing, in which case the line is not written at
 																		// all.
-																		if (Copyright_LorriVik_g1670._g1674)
+																		if (OnErrorGotoConverter.IsActive)
 																		{
-																			Copyright_LorriVik_g1670._g1673(ref line);
+																			OnErrorGotoConverter._g1673(ref line);
 																			if (line.Length == 0)
 																			{
 																				continue;
@@ -1226,14 +1227,14 @@ internal static partial class _g2024
 																		String labelName = trimmedLine.TrimEnd(new Char[] { ':' });
 
 																		Boolean labelHandled;
-																		Copyright_LorriVik_g1670._g1676(output, labelName, out labelHandled);
+																		OnErrorGotoConverter._g1676(output, labelName, out labelHandled);
 
 																		if (labelHandled && Extensions.StartsWithOrdinal(line, SharedHelpers.Indent))
 																		{
 																			line = line.Substring(SharedHelpers.Indent.Length);
 																		}
 
-																		if (_g673._g674(labelName))
+																		if (NumberUtilities.IsNumber(labelName))
 																		{
 																			StatusList.Contains(ConversionNote.NumericLabels);
 																		}
@@ -1270,11 +1271,11 @@ internal static partial class _g2024
 																	}
 																	else if (StringFunctions.EqualsIgnoreCase(leadingWord, Keywords.Using))
 																	{
-																		state._g2063.Add(new _g1707(BlockType.UsingBlock));
+																		state._g2063.Add(new NodeContext(BlockType.UsingBlock));
 
-																		_g1188._g1191();
+																		NestingCounter.Increment();
 
-																		_g1936.Copyright_LorriVik_g1940(ref line, lines, ref lookaheadIndex, state.Copyright_LorriVik_g2095);
+																		StatementConverter.ConvertUsing(ref line, lines, ref lookaheadIndex, state.Copyright_LorriVik_g2095);
 
 																		opensBlock = true;
 																		addSemicolon = false;
@@ -1306,7 +1307,7 @@ internal static partial class _g2024
 																	}
 																}
 
-																_g1193._g1258(ref line, state._g2066);
+																LineConversion._g1258(ref line, state._g2066);
 
 																// Inside a custom event accessor, the recorded
 																// parameter name, or the keyword when none was
@@ -1345,9 +1346,9 @@ internal static partial class _g2024
 														{
 															_g1598._g1613(ref line);
 															FrameworkTypeInfo.RemoveLinqTypeArguments(ref line);
-															_g1193._g1222(ref line);
-															_g1936._g1952(ref line, isVariableDeclaration);
-															_g1936._g1946(ref line);
+															LineConversion.RemoveZeroLowerBounds(ref line);
+															StatementConverter.ConvertArrayInitializers(ref line, isVariableDeclaration);
+															StatementConverter.ConvertHexLiterals(ref line);
 														}
 
 														_g1598._g1604(ref line, lineKind);
@@ -1356,18 +1357,18 @@ internal static partial class _g2024
 
 														if (lineKind == DeclarationType.Other || lineKind == DeclarationType.FieldDeclaration || lineKind == DeclarationType.AbstractMethodHeader || lineKind == DeclarationType.MethodHeader || lineKind == DeclarationType.DelegateDeclaration)
 														{
-															_g1817._g1827(ref line, isVariableDeclaration);
+															NestedTypeQualifier.QualifyTypeReferences(ref line, isVariableDeclaration);
 														}
 
-														_g1678._g1691(ref line, _g2103._g2104);
+														VisualBasic._g1691(ref line, _g2103._g2104);
 
 														if (lineKind == DeclarationType.Other || lineKind == DeclarationType.FieldDeclaration || isDeclarationHeader)
 														{
-															_g1678._g1693(ref line, isVariableDeclaration);
+															VisualBasic.QualifyVBMembers(ref line, isVariableDeclaration);
 
 															// DateInterval is pointed at the helper class when
 															// that option is on.
-															if (_g1961._g1704)
+															if (ConverterOptions._g1704)
 															{
 																StringFunctions.ReplaceUnqualifiedWord(ref line, "Microsoft.VisualBasic.DateInterval", HelperClasses.DateHelperClassName + ".DateInterval", true);
 															}
@@ -1375,8 +1376,8 @@ internal static partial class _g2024
 
 														if (lineKind == DeclarationType.Other || lineKind == DeclarationType.FieldDeclaration)
 														{
-															_g1159._g1168(ref line, false);
-															_g1936._g1954(ref line);
+															DefaultInstanceConverter.ConvertLine(ref line, false);
+															StatementConverter.ConvertAnonymousType(ref line);
 
 															// CreateObject(p) is replaced, through its matching
 															// ')', by
@@ -1402,44 +1403,44 @@ internal static partial class _g2024
 
 															if (lineKind == DeclarationType.Other)
 															{
-																_g1678._g1696(ref line);
+																VisualBasic.ConvertVBMsgBox(ref line);
 																_g2012._g2022(ref line, lines, lineIndex);
 															}
 
-															_g1678._g1697(ref line, "IsNothing", "Information", Keywords.NullLiteral);
-															_g1678._g1689(ref line, "IsDBNull", "Information", "System.Convert.IsDBNull", "", "");
+															VisualBasic.ConvertVBFunctionToComparison(ref line, "IsNothing", "Information", Keywords.NullLiteral);
+															VisualBasic.ReplaceVisualBasicFunction(ref line, "IsDBNull", "Information", "System.Convert.IsDBNull", "", "");
 
-															if (_g1961._g1992)
+															if (ConverterOptions.ConvertDateFunctions)
 															{
-																_g1678._g1699(ref line);
+																VisualBasic.ConvertVBDateAndTimeFunctions(ref line);
 															}
-															if (_g1961._g1988)
+															if (ConverterOptions.ConvertStringFunctions)
 															{
 																Copyright_LorriVik_g1835._g1836(ref line);
 
 																// These checks only mark the strings helper as used
 																// when one of the listed members appears.
-																if (_g1961._g1989 && line.IndexOf('.') > -1 && Extensions.IndexOfOrdinal(line, HelperClasses.VBStringsClassName + ".") > -1)
+																if (ConverterOptions.StrictStringFunctionCalls && line.IndexOf('.') > -1 && Extensions.IndexOfOrdinal(line, HelperClasses.VBStringsClassName + ".") > -1)
 																{
 																	if (Extensions.IndexOfOrdinal(line, HelperClasses.VBStringsClassName + ".Right") > -1)
 																	{
-																		_g509._g517(HelperType.VBStrings);
+																		HelperDefinitions._g517(HelperType.VBStrings);
 																	}
 																	if (Extensions.IndexOfOrdinal(line, HelperClasses.VBStringsClassName + ".Left") > -1)
 																	{
-																		_g509._g517(HelperType.VBStrings);
+																		HelperDefinitions._g517(HelperType.VBStrings);
 																	}
 																	if (Extensions.IndexOfOrdinal(line, HelperClasses.VBStringsClassName + ".Mid") > -1)
 																	{
-																		_g509._g517(HelperType.VBStrings);
+																		HelperDefinitions._g517(HelperType.VBStrings);
 																	}
 																	if (Extensions.IndexOfOrdinal(line, HelperClasses.VBStringsClassName + ".Replace") > -1)
 																	{
-																		_g509._g517(HelperType.VBStrings);
+																		HelperDefinitions._g517(HelperType.VBStrings);
 																	}
 																}
 															}
-															if (_g1961._g1987 && line.IndexOf('.') > -1 && (line.IndexOf('C') > -1 || line.IndexOf('c') > -1))
+															if (ConverterOptions.StrictNumericCasts && line.IndexOf('.') > -1 && (line.IndexOf('C') > -1 || line.IndexOf('c') > -1))
 															{
 																// These checks only mark the casting helper as used
 																// when one of the listed numeric casts appears.
@@ -1447,34 +1448,34 @@ internal static partial class _g2024
 																{
 																	if (Extensions.IndexOfOrdinal(line, HelperClasses.VBCastingClassName + ".CDbl") > -1 || Extensions.IndexOfOrdinal(line, HelperClasses.VBCastingClassName + ".CSng") > -1 || Extensions.IndexOfOrdinal(line, HelperClasses.VBCastingClassName + ".CShort") > -1 || Extensions.IndexOfOrdinal(line, HelperClasses.VBCastingClassName + ".CInt") > -1 || Extensions.IndexOfOrdinal(line, HelperClasses.VBCastingClassName + ".CLng") > -1 || Extensions.IndexOfOrdinal(line, HelperClasses.VBCastingClassName + ".CUShort") > -1 || Extensions.IndexOfOrdinal(line, HelperClasses.VBCastingClassName + ".CUInt") > -1 || Extensions.IndexOfOrdinal(line, HelperClasses.VBCastingClassName + ".CULng") > -1 || Extensions.IndexOfOrdinal(line, HelperClasses.VBCastingClassName + ".CByte") > -1 || Extensions.IndexOfOrdinal(line, HelperClasses.VBCastingClassName + ".CSByte") > -1)
 																	{
-																		_g509._g517(HelperType.VBCasting);
+																		HelperDefinitions._g517(HelperType.VBCasting);
 																	}
 																}
 															}
 
-															if (_g1961._g1701)
+															if (ConverterOptions._g1701)
 															{
-																_g1678._g1701(ref line);
+																VisualBasic.ConvertVBFunctionsNamesValToNumericHelper(ref line);
 															}
-															if (_g1961._g1702)
+															if (ConverterOptions._g1702)
 															{
-																_g1678._g1702(ref line);
+																VisualBasic.ConvertVBFunctionsNamesIsNumericToNumericHelper(ref line);
 															}
-															if (_g1961._g1703)
+															if (ConverterOptions._g1703)
 															{
-																_g1678._g1703(ref line);
+																VisualBasic.ConvertVBFunctionsNamesIsDateToDateHelper(ref line);
 															}
-															if (_g1961._g1704)
+															if (ConverterOptions._g1704)
 															{
-																_g1678._g1704(ref line);
+																VisualBasic.ConvertVBDateDiff(ref line);
 															}
 
 															Copyright_LorriVik_g1835._g1839(ref line);
 															Copyright_LorriVik_g1835._g1838(ref line);
 															Copyright_LorriVik_g1835._g1837(ref line);
 
-															_g1678._g1694(ref line);
-															_g1678._g1698(ref line);
+															VisualBasic.ConvertVBFileSystemFunctions(ref line);
+															VisualBasic.ConvertVBConversionSpecialFunctions(ref line);
 														}
 
 														Copyright_LorriVik_m25(ref line, PreprocessDirectiveStack.NamespaceNesting);
@@ -1486,7 +1487,7 @@ internal static partial class _g2024
 
 														if (lineKind == DeclarationType.Other && StringFunctions.StartsWithWord(line.TrimStart(new Char[0]), Keywords.Return))
 														{
-															_g1193._g1259(ref line, state, state.Copyright_LorriVik_g2060._g1902);
+															LineConversion._g1259(ref line, state, state.Copyright_LorriVik_g2060._g1902);
 														}
 
 														// Rewrites of member access go only to statements;
@@ -1495,7 +1496,7 @@ internal static partial class _g2024
 														{
 															if (state._g2102 != null)
 															{
-																state._g2102._g1496(ref line, _g1961._g1984);
+																state._g2102._g1496(ref line, ConverterOptions.SuppressCasting);
 															}
 
 															String ownerClass;
@@ -1515,15 +1516,15 @@ internal static partial class _g2024
 															}
 
 															Boolean methodFlag = (state.Copyright_LorriVik_g2060 != null) && state.Copyright_LorriVik_g2060._g1886;
-															_g2427.Copyright_LorriVik_g2435(ref line, methodFlag, output, ownerClass, lines, lineIndex, isVariableDeclaration, ref needsBlockFollowUp, addSemicolon);
-															_g2427._g2436(ref line, methodFlag, output, ownerClass, lines, lineIndex, isVariableDeclaration, ref needsBlockFollowUp, addSemicolon);
-															_g2427._g2437(ref line, methodFlag, output, ownerBase, ownerExtra, ownerClass, lines, lineIndex, isVariableDeclaration, ref needsBlockFollowUp, addSemicolon);
+															GlobalVars.ReplaceCurrentClassFields(ref line, methodFlag, output, ownerClass, lines, lineIndex, isVariableDeclaration, ref needsBlockFollowUp, addSemicolon);
+															GlobalVars.ReplaceOuterClassFields(ref line, methodFlag, output, ownerClass, lines, lineIndex, isVariableDeclaration, ref needsBlockFollowUp, addSemicolon);
+															GlobalVars.ReplaceQualifiedFields(ref line, methodFlag, output, ownerBase, ownerExtra, ownerClass, lines, lineIndex, isVariableDeclaration, ref needsBlockFollowUp, addSemicolon);
 														}
 
 														if (lineKind == DeclarationType.Other || lineKind == DeclarationType.FieldDeclaration)
 														{
 															_g2012.Copyright_LorriVik_g2020(ref line);
-															_g1936._g1949(ref line);
+															StatementConverter.ConvertTryCast(ref line);
 															FrameworkTypeInfo.ProjectTypes._g103(ref line, isVariableDeclaration, PreprocessDirectiveStack.GetTypeName());
 															FrameworkTypeInfo.ProjectTypes._g118(ref line, isVariableDeclaration, PreprocessDirectiveStack.GetTypeName());
 															FrameworkTypeInfo.CloneMethodNames._g118(ref line, isVariableDeclaration, PreprocessDirectiveStack.GetTypeName());
@@ -1535,7 +1536,7 @@ internal static partial class _g2024
 
 												if (!lineComplete && !((line.IndexOf('{') > -1 && line.Trim() == "{") || (line.IndexOf('}') > -1 && line.Trim() == "}")))
 												{
-													_g1936.Copyright_LorriVik_g1960(ref line);
+													StatementConverter.ConvertTypeNames(ref line);
 
 													if (!state._g2096)
 													{
@@ -1565,31 +1566,31 @@ internal static partial class _g2024
 
 															_g1598._g1639(ref line);
 
-															_g1936._g1948(ref line);
+															StatementConverter.ConvertTypeOf(ref line);
 
 															_g1598._g1663(ref line);
 
-															_g2427._g2463(ref line, currentClassName, output, lines, lineIndex, isVariableDeclaration);
-															_g2427._g2464(ref line, currentClassName, output, lines, lineIndex, isVariableDeclaration);
-															_g2427._g2466(ref line, currentClassName, output, lines, lineIndex, isVariableDeclaration);
-															_g2427.Copyright_LorriVik_g2465(ref line, currentClassName, output, lines, lineIndex, isVariableDeclaration);
+															GlobalVars.ReplaceCurrentClassMembers(ref line, currentClassName, output, lines, lineIndex, isVariableDeclaration);
+															GlobalVars.ReplaceOuterClassMembers(ref line, currentClassName, output, lines, lineIndex, isVariableDeclaration);
+															GlobalVars.ReplaceQualifiedMembers(ref line, currentClassName, output, lines, lineIndex, isVariableDeclaration);
+															GlobalVars.ReplaceLocals(ref line, currentClassName, output, lines, lineIndex, isVariableDeclaration);
 
 															if (StringFunctions.StartsWithWord(line.TrimStart(new Char[0]), Keywords.ReDim, false, false))
 															{
 																StatusList.Contains(ConversionNote.ReDimCouldNotBeResolved);
 															}
 
-															_g1559._g1571(ref line);
+															CodeDetailsPass._g1571(ref line);
 
-															_g1559.Copyright_LorriVik_g1570(ref line);
+															CodeDetailsPass.Copyright_LorriVik_g1570(ref line);
 
-															Copyright_LorriVik_g1840._g1869(ref line);
+															CSharpMethods.ConvertCasts(ref line);
 
 															_g1598._g1637(ref line);
 
 															_g1598._g1638(ref line);
 
-															_g1193._g1244(ref line);
+															LineConversion.ConvertBuiltInMethodCalls(ref line);
 
 															if (isBlockStatement)
 															{
@@ -1603,17 +1604,17 @@ internal static partial class _g2024
 
 															_m29(ref line);
 
-															_g1678.Copyright_LorriVik_g1700(ref line, _g1961._g1981 == "NewLine");
+															VisualBasic.ConvertVBConstantsToCSharpConstants(ref line, ConverterOptions._g1981 == "NewLine");
 															_g1598.Copyright_LorriVik_g1655(ref line);
 
-															_g636._g663(ref line, "Like", "Microsoft.VisualBasic.CompilerServices.StringType.StrLike", _g1193._g1203, false, Keywords.Operator);
+															DorbevoObjectConversionAssistant._g663(ref line, "Like", "Microsoft.VisualBasic.CompilerServices.StringType.StrLike", LineConversion._g1203, false, Keywords.Operator);
 															_g1598._g1607(ref line);
 														}
 
 														_g1497._g1507(ref line, state.Copyright_LorriVik_g2060 == null ? null : state.Copyright_LorriVik_g2060._g1902);
 														_g1598._g1608(ref line);
 
-														_g1678._g1687(line);
+														VisualBasic.ReplaceErrWithCallToVBErrorHandler(line);
 														_g1598._g1606(ref line, isVariableDeclaration);
 														_g1598.Copyright_LorriVik_g1605(ref line);
 														if (line.IndexOf('.') > -1)
@@ -1630,7 +1631,7 @@ internal static partial class _g2024
 															// starts again just past each match, and the
 															// rewritten text no longer contains the pattern, so
 															// the loop ends.
-															if (_g1193._g1199)
+															if (LineConversion.IsOptionCompareText)
 															{
 																Int32 equalsIndex = -1;
 																while ((equalsIndex = StringFunctions.IndexOfInCode(line, "== \"", equalsIndex + 1)) > -1)
@@ -1654,7 +1655,7 @@ internal static partial class _g2024
 																// Equals call.
 																while ((notEqualsIndex = StringFunctions.IndexOfInCode(line, "!= \"", notEqualsIndex + 1)) > -1)
 																{
-																	String operand = _g943._g981(line, notEqualsIndex, OperatorPrecedence.None);
+																	String operand = GlobalMembers.GetLastExpression(line, notEqualsIndex, OperatorPrecedence.None);
 																	if (operand.Length > 0)
 																	{
 																		Int32 operandIndex = Extensions.LastIndexOfOrdinal(line, operand, notEqualsIndex - 1);
@@ -1669,43 +1670,43 @@ internal static partial class _g2024
 																}
 															}
 
-															_g1936._g1953(ref line, lines, ref lookaheadIndex, state.Copyright_LorriVik_g2095, fieldTrailer);
+															StatementConverter.ConvertCollectionInitializer(ref line, lines, ref lookaheadIndex, state.Copyright_LorriVik_g2095, fieldTrailer);
 
 															_g1598._g1641(ref line);
-															_g1598.Copyright_LorriVik_g1665(ref line, (_g1961._g1981 == "NewLine"), true);
+															_g1598.Copyright_LorriVik_g1665(ref line, (ConverterOptions._g1981 == "NewLine"), true);
 
-															_g1678.Copyright_LorriVik_g1690(ref line, _g1961._g1988);
+															VisualBasic.Copyright_LorriVik_g1690(ref line, ConverterOptions.ConvertStringFunctions);
 														}
 
 														// A line that contains the lambda token is not
 														// counted here, so its pending state is kept.
 														if (!isPartialPass && lineKind == DeclarationType.Other && !line.Contains("DorbevoLambdaToken"))
 														{
-															_g2427.Copyright_LorriVik_g2440();
+															GlobalVars.RemoveTemporaryLocals();
 														}
 													}
 
-													_g869.Copyright_LorriVik_g875(ref line, importAliases);
+													TypeMembers.RestoreNames(ref line, importAliases);
 
 													if (!state._g2079 && !state._g2096)
 													{
-														_g1678.Copyright_LorriVik_g1695(ref line);
+														VisualBasic.ConvertVBEnviron(ref line);
 														_g1598._g1643(ref line);
 													}
 
 													if (lineKind == DeclarationType.Other)
 													{
-														if (_g1961._g1967 || _g1961._g1966)
+														if (ConverterOptions.UseNameof || ConverterOptions.UseAutoPropertyEnhancements)
 														{
 															// An assignment of null at the top nesting level of
 															// a method is looked at to see if it can be removed.
-															if (state.Copyright_LorriVik_g2060 != null && _g1188._g1189 == 0 && Extensions.EndsWithOrdinal(line, "= null"))
+															if (state.Copyright_LorriVik_g2060 != null && NestingCounter.Depth == 0 && Extensions.EndsWithOrdinal(line, "= null"))
 															{
 																if (!StringFunctions.StartsWithWord(StatusList.ORIGINAL_LINE_Text.TrimStart(new Char[0]), Keywords.Erase))
 																{
 																	Int32 assignIndex = line.LastIndexOf('=');
 																	String assignedTarget = line.Substring(0, assignIndex).Trim();
-																	if (assignedTarget.Length > 0 && _g2427._g2431(assignedTarget))
+																	if (assignedTarget.Length > 0 && GlobalVars.IsVariable(assignedTarget))
 																	{
 																		Boolean isUnnecessary = false;
 
@@ -1722,7 +1723,7 @@ internal static partial class _g2024
 																					break;
 																				}
 
-																				if (Copyright_LorriVik_g1840._g1858(scanLine, state.Copyright_LorriVik_g2070.Count > 0))
+																				if (CSharpMethods.IsMethodEnd(scanLine, state.Copyright_LorriVik_g2070.Count > 0))
 																				{
 																					isUnnecessary = true;
 																					break;
@@ -1735,12 +1736,12 @@ internal static partial class _g2024
 																		// depending on the option.
 																		if (isUnnecessary)
 																		{
-																			if (_g1961._g1966)
+																			if (ConverterOptions.UseAutoPropertyEnhancements)
 																			{
 																				StatusList.AddAStatusMessage(output, ConversionNote.UnnecessaryAssignmentToNothing);
 																				continue;
 																			}
-																			if (_g1961._g1967)
+																			if (ConverterOptions.UseNameof)
 																			{
 																				continue;
 																			}
@@ -1751,11 +1752,11 @@ internal static partial class _g2024
 														}
 													}
 
-													if (_g1961._g1974 && !isWebPage)
+													if (ConverterOptions.ConvertAspNet && !isWebPage)
 													{
 														if (lineKind == DeclarationType.Other || lineKind == DeclarationType.FieldDeclaration || lineKind == DeclarationType.AbstractMethodHeader || lineKind == DeclarationType.MethodHeader || lineKind == DeclarationType.DelegateDeclaration)
 														{
-															_g1817._g1828(ref line);
+															NestedTypeQualifier.UnqualifyTypeReferences(ref line);
 														}
 													}
 												}
@@ -1777,12 +1778,12 @@ internal static partial class _g2024
 
 				if (needsLineFollowUp)
 				{
-					_g1193.Copyright_LorriVik_g1250(output, lines, lineIndex);
+					LineConversion.AppendBreakIfNeeded(output, lines, lineIndex);
 				}
 
 				if (needsBlockFollowUp)
 				{
-					_g1193._g1249(line, output);
+					LineConversion.AppendClosingBrace(line, output);
 				}
 
 				// Stores the output offset where the first body begins; pending members are
@@ -1795,7 +1796,7 @@ internal static partial class _g2024
 				if (isWebPage)
 				{
 					Boolean rerunLine;
-					Copyright_LorriVik_g50._g57(ref line, webContext, out rerunLine);
+					ASPcode._g57(ref line, webContext, out rerunLine);
 					// The page helper changed the line so that it must be converted again. It is
 					// stored and the index moved back one place before the loop continues.
 					if (rerunLine)
@@ -1820,7 +1821,7 @@ internal static partial class _g2024
 				// the block stack only after the line has been written.
 				if (state._g2063.Count > 0 && closedBlock != BlockType.None)
 				{
-					_g1193._g1247(line, output, closedBlock, state._g2063[state._g2063.Count - 1]);
+					LineConversion._g1247(line, output, closedBlock, state._g2063[state._g2063.Count - 1]);
 				}
 
 				if (!isClassEnd && !isTypeEnd)
@@ -1869,7 +1870,7 @@ internal static partial class _g2024
 
 				if (state._g2063.Count > 0 && closedBlock != BlockType.None)
 				{
-					_g1193._g1248(line, output, closedBlock, state._g2063);
+					LineConversion._g1248(line, output, closedBlock, state._g2063);
 					state._g2063.RemoveAt(state._g2063.Count - 1);
 				}
 
@@ -1895,7 +1896,7 @@ internal static partial class _g2024
 			if (isClassEnd || isTypeEnd)
 			{
 				state._g2086 = false;
-				_g163._g167();
+				ApplicationEvents.Reset();
 
 				if (state._g2071 || state._g2078)
 				{
@@ -1909,7 +1910,7 @@ internal static partial class _g2024
 
 				if (isClassEnd)
 				{
-					_g1159._g1169(output, PreprocessDirectiveStack.GetTypeName(), StringFunctions.GetLeadingWhitespace(line));
+					DefaultInstanceConverter._g1169(output, PreprocessDirectiveStack.GetTypeName(), StringFunctions.GetLeadingWhitespace(line));
 
 					if (_g2103.Copyright_LorriVik_g2105.Length > 0 && state._g2102 != null)
 					{
@@ -1927,7 +1928,7 @@ internal static partial class _g2024
 				{
 					// DorbevoTempFlag markers tag inserted text with the type's identifier, so
 					// that a later pass can locate and finish it.
-					trailingComment = trailingComment + "DorbevoTempFlag_" + Copyright_LorriVik_g1170._g1176 + PreprocessDirectiveStack.TypeAndNamespaceNesting;
+					trailingComment = trailingComment + "DorbevoTempFlag_" + HandlesConverter._g1176 + PreprocessDirectiveStack.TypeAndNamespaceNesting;
 
 					String typeName = PreprocessDirectiveStack.GetTypeName();
 					if (typeName.Length == 0)
@@ -1937,39 +1938,39 @@ internal static partial class _g2024
 
 					// A static constructor is added only if the type has pending static
 					// initialisers and no static constructor has been emitted yet.
-					if (!_g1559._g1592 && _g2427._g2447(PreprocessDirectiveStack.TypeAndNamespaceNesting).Count > 0)
+					if (!CodeDetailsPass._g1592 && GlobalVars.GetStaticInitializers(PreprocessDirectiveStack.TypeAndNamespaceNesting).Count > 0)
 					{
-						String staticConstructor = StringFunctions.NewLine + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "static " + typeName + "()" + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "{" + StringFunctions.NewLine + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "} //DorbevoTempFlag_" + Copyright_LorriVik_g1170._g1173 + PreprocessDirectiveStack.TypeAndNamespaceNesting;
+						String staticConstructor = StringFunctions.NewLine + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "static " + typeName + "()" + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "{" + StringFunctions.NewLine + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "} //DorbevoTempFlag_" + HandlesConverter._g1173 + PreprocessDirectiveStack.TypeAndNamespaceNesting;
 
 						output.Append(staticConstructor);
 
-						_g1559._g1593();
+						CodeDetailsPass._g1593();
 					}
 
 					// Designer files get no generated constructor or OnInit.
 					if (!StringFunctions.EndsWithWord(_g2103._g2127, ".Designer.cs"))
 					{
-						Boolean isWebFormClass = state._g2102 != null && _g1999.Copyright_LorriVik_g2010(state._g2102._g1493);
+						Boolean isWebFormClass = state._g2102 != null && CommonConverter.IsExcludedFromConversion(state._g2102._g1493);
 						// Web form classes take their pending initialisation in an OnInit override
 						// that calls base.OnInit; other classes use a constructor.
-						if (isWebFormClass && _g2427._g2444(PreprocessDirectiveStack.TypeAndNamespaceNesting).Count > 0 && !_g1559._g1586)
+						if (isWebFormClass && GlobalVars.GetInstanceInitializers(PreprocessDirectiveStack.TypeAndNamespaceNesting).Count > 0 && !CodeDetailsPass.CurrentTypeHasPageInit)
 						{
-							String onInitMethod = StringFunctions.NewLine + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "override protected void OnInit(EventArgs e)" + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "{" + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "oninit_token; //DorbevoTempFlag_" + Copyright_LorriVik_g1170.Copyright_LorriVik_g1175 + PreprocessDirectiveStack.TypeAndNamespaceNesting + StringFunctions.NewLine + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + SharedHelpers.Indent + "base.OnInit(e);" + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "}";
+							String onInitMethod = StringFunctions.NewLine + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "override protected void OnInit(EventArgs e)" + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "{" + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "oninit_token; //DorbevoTempFlag_" + HandlesConverter.Copyright_LorriVik_g1175 + PreprocessDirectiveStack.TypeAndNamespaceNesting + StringFunctions.NewLine + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + SharedHelpers.Indent + "base.OnInit(e);" + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "}";
 
 							output.Append(onInitMethod);
 
-							_g1559._g1588();
+							CodeDetailsPass.SetCurrentTypeHasPageInit();
 						}
 
-						if (_g2427._g2446(PreprocessDirectiveStack.TypeAndNamespaceNesting).Count > 0 || (!isWebFormClass && _g2427._g2444(PreprocessDirectiveStack.TypeAndNamespaceNesting).Count > 0))
+						if (GlobalVars.GetLateInitializers(PreprocessDirectiveStack.TypeAndNamespaceNesting).Count > 0 || (!isWebFormClass && GlobalVars.GetInstanceInitializers(PreprocessDirectiveStack.TypeAndNamespaceNesting).Count > 0))
 						{
 							// A default constructor is added only if the type has none of its own.
-							if (_g1559._g1589 == 0)
+							if (CodeDetailsPass._g1589 == 0)
 							{
-								String constructor = StringFunctions.NewLine + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "public " + typeName + "()" + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "{" + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "} //DorbevoTempFlag_" + Copyright_LorriVik_g1170._g1172 + PreprocessDirectiveStack.TypeAndNamespaceNesting;
+								String constructor = StringFunctions.NewLine + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "public " + typeName + "()" + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "{" + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "} //DorbevoTempFlag_" + HandlesConverter._g1172 + PreprocessDirectiveStack.TypeAndNamespaceNesting;
 
 								output.Append(constructor);
-								_g1559._g1591();
+								CodeDetailsPass._g1591();
 							}
 						}
 					}
@@ -2022,7 +2023,7 @@ internal static partial class _g2024
 			{
 				state._g2086 = false;
 
-				Copyright_LorriVik_g1170._g1178(output, state);
+				HandlesConverter._g1178(output, state);
 
 				// After InitializeComponent the body offset is cleared, so pending members go in
 				// at the next body instead of inside the generated method.
@@ -2069,29 +2070,29 @@ internal static partial class _g2024
 				{
 					_g1598._g1618(output, pendingMembers, state._g2093);
 
-					if (_g2427._g2444("").Count > 0)
+					if (GlobalVars.GetInstanceInitializers("").Count > 0)
 					{
-						if (_g1559._g1589 == 0)
+						if (CodeDetailsPass._g1589 == 0)
 						{
 							StatusList.AddAStatusMessage(output, ConversionNote.ConstructorButNoType);
 
 							output.Append(StringFunctions.NewLine + SharedHelpers.Indent + "public " + SharedHelpers.ClassNamePlaceholder + "()");
 							output.Append(StringFunctions.NewLine + SharedHelpers.Indent + "{");
-							output.Append(StringFunctions.NewLine + SharedHelpers.Indent + SharedHelpers.Indent + Copyright_LorriVik_g1170._g1177 + "();");
+							output.Append(StringFunctions.NewLine + SharedHelpers.Indent + SharedHelpers.Indent + HandlesConverter._g1177 + "();");
 							output.Append(StringFunctions.NewLine + SharedHelpers.Indent + "}");
 						}
 
-						Copyright_LorriVik_g1170.Copyright_LorriVik_g1180("", output, StringFunctions.GetLeadingWhitespace(line));
+						HandlesConverter.Copyright_LorriVik_g1180("", output, StringFunctions.GetLeadingWhitespace(line));
 					}
 
-					if (_g2427._g2447("").Count > 0 && !_g1559._g1592)
+					if (GlobalVars.GetStaticInitializers("").Count > 0 && !CodeDetailsPass._g1592)
 					{
 						StatusList.AddAStatusMessage(output, ConversionNote.ConstructorButNoType);
 
 						output.Append(StringFunctions.NewLine + SharedHelpers.Indent + "static " + SharedHelpers.ClassNamePlaceholder + "()");
 
 						output.Append(StringFunctions.NewLine + SharedHelpers.Indent + "{");
-						Copyright_LorriVik_g1170._g1181("", output, SharedHelpers.Indent + SharedHelpers.Indent);
+						HandlesConverter._g1181("", output, SharedHelpers.Indent + SharedHelpers.Indent);
 						output.Append(StringFunctions.NewLine + SharedHelpers.Indent + "}");
 					}
 				}
@@ -2110,7 +2111,7 @@ internal static partial class _g2024
 		}
 
 		// The timing is logged under the source name, or "snippet" when no name was given.
-		_g257._g263(sourceName.Length > 0 ? sourceName : "snippet", Environment.TickCount - startTicks, "MP");
+		ConversionLog.RecordStep(sourceName.Length > 0 ? sourceName : "snippet", Environment.TickCount - startTicks, "MP");
 
 		return output.ToString();
 	}

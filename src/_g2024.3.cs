@@ -4,6 +4,8 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using System.ComponentModel;
+using Copyright_LorriVik;
+using LorriVik;
 
 internal static partial class _g2024
 {
@@ -46,7 +48,7 @@ internal static partial class _g2024
             if (line == "ignore")
                 continue;
 
-            _g257._g264(line, "FinalPass", fileName, false);
+            ConversionLog.RecordLine(line, "FinalPass", fileName, false);
             StatusList.ResetTheStatusList();
             string comment = "";
             try
@@ -116,7 +118,7 @@ internal static partial class _g2024
                                 bool preprocessFlag = false;
                                 bool preprocessOut1;
                                 bool preprocessOut2;
-                                ElvaLin_g50._g54(ref line, lines, ref lineRef, true, preprocessState, ref preprocessFlag, ref skipped, out preprocessOut1, out preprocessOut2);
+                                ASPcode.CaptureMultiLineJSPcode(ref line, lines, ref lineRef, true, preprocessState, ref preprocessFlag, ref skipped, out preprocessOut1, out preprocessOut2);
                             }
 
                             if (!skipped)
@@ -212,7 +214,7 @@ internal static partial class _g2024
                                                 if (Extensions.EndsWithOrdinal(condition, "== null"))
                                                 {
                                                     string testedExpression = condition.Substring(0, condition.Length - "== null".Length).TrimEnd();
-                                                    testedExpression = _g943._g988(testedExpression);
+                                                    testedExpression = GlobalMembers.StripOuterParentheses(testedExpression);
                                                     string falsePart = parts[2].Trim();
                                                     if (Extensions.StartsWithOrdinal(falsePart.TrimStart('('), testedExpression.TrimStart('(')))
                                                     {
@@ -228,7 +230,7 @@ internal static partial class _g2024
                                                             if (closing > -1 && closing + 1 < falsePart.Length)
                                                             {
                                                                 memberAccess = falsePart.Substring(closing + 1);
-                                                                if (!_g943._g987(testedExpression))
+                                                                if (!GlobalMembers.IsMutatingCall(testedExpression))
                                                                     testedExpression = "(" + testedExpression + ")";
                                                             }
                                                             else
@@ -262,7 +264,7 @@ internal static partial class _g2024
 
                                     // Splits off any trailing comment, so the rewrites below touch
                                     // only code text and the comment is appended again at the end.
-                                    _g943._g968(ref line, out comment);
+                                    GlobalMembers.SplitTrailingComment(ref line, out comment);
                                     if (comment.Length > 0)
                                     {
                                         int globalStart;
@@ -284,14 +286,14 @@ internal static partial class _g2024
                                             comment = comment.Remove(globalStart, afterGlobalEnd - globalStart);
                                         }
 
-                                        ElvaLin_g1170._g1179(line, output, ref comment);
+                                        HandlesConverter._g1179(line, output, ref comment);
                                         // This token line has done its job once the comment is
                                         // handled, and is not written out.
                                         if (line.Trim() == "oninit_token;")
                                             continue;
                                     }
 
-                                    if (_g943.ElvaLin_g960(line, lines, ref lineRef, comment))
+                                    if (GlobalMembers.SplitInitializerList(line, lines, ref lineRef, comment))
                                         continue;
 
                                     _g2012._g2023(ref line, lines, lineIndex);
@@ -311,27 +313,27 @@ internal static partial class _g2024
                                     StringFunctions.ReplaceUnqualifiedWord(ref line, "Microsoft.VisualBasic.MsgBoxResult", "DialogResult", true, false, false);
                                     // These calls run in a fixed sequence, and the later ones see
                                     // the output of the earlier ones.
-                                    _g673._g687(ref line, "SB", "");
-                                    _g673._g687(ref line, "UB", "");
-                                    _g673._g687(ref line, "D", "M");
-                                    _g673._g687(ref line, "R", "D");
-                                    _g673._g687(ref line, "S", "");
-                                    _g673._g687(ref line, "I", "");
-                                    _g673._g687(ref line, "UI", "U");
-                                    _g673._g687(ref line, "US", "");
+                                    NumberUtilities.ReplaceLiteralSuffix(ref line, "SB", "");
+                                    NumberUtilities.ReplaceLiteralSuffix(ref line, "UB", "");
+                                    NumberUtilities.ReplaceLiteralSuffix(ref line, "D", "M");
+                                    NumberUtilities.ReplaceLiteralSuffix(ref line, "R", "D");
+                                    NumberUtilities.ReplaceLiteralSuffix(ref line, "S", "");
+                                    NumberUtilities.ReplaceLiteralSuffix(ref line, "I", "");
+                                    NumberUtilities.ReplaceLiteralSuffix(ref line, "UI", "U");
+                                    NumberUtilities.ReplaceLiteralSuffix(ref line, "US", "");
 
                                     // Appends an empty statement when a line of this kind is
                                     // followed directly by a closing brace, since C# rejects a
                                     // label with no statement after it.
                                     if (Extensions.EndsWith(line, ':'))
                                     {
-                                        int nextIndex = _g943._g971(lines, lineIndex + 1);
+                                        int nextIndex = GlobalMembers.GetNextCodeLineIndex(lines, lineIndex + 1);
                                         if (nextIndex > -1 && Extensions.StartsWith(lines[nextIndex].TrimStart(), '}'))
                                             line = line + " ;";
                                     }
 
                                     _g1598._g1647(ref line);
-                                    _g548._g567(ref line);
+                                    C_Sharp_Keywords.ConvertVisualBasicCrossReferencePointers(ref line);
                                     // The using flags and the MessageBox shortening are skipped in
                                     // the preprocess run.
                                     if (!preprocess)
@@ -346,11 +348,11 @@ internal static partial class _g2024
                                         }
                                     }
 
-                                    _g234._g251(ref line);
+                                    FormatOptions.ApplySpacing(ref line);
                                     FrameworkTypeInfo.RestoreInterpolatedStrings(ref line);
                                     ElvaLin_g180._g229(ref line, lines, lineIndex);
 
-                                    if (_g1961.ElvaLin_g1965)
+                                    if (ConverterOptions.UseExceptionFilters)
                                     {
                                         int quoteStart = -1;
                                         // Turns ordinary literals containing escaped backslashes
@@ -396,10 +398,10 @@ internal static partial class _g2024
                                     }
 
                                     _g1598._g1621(ref line);
-                                    if (!_g1961.ElvaLin_g1965)
-                                        _g1193._g1223(ref line);
-                                    if (_g1961._g1994)
-                                        _g1936._g1959(ref line);
+                                    if (!ConverterOptions.UseExceptionFilters)
+                                        LineConversion.EscapeDoubledQuotes(ref line);
+                                    if (ConverterOptions.ConvertVal)
+                                        StatementConverter.ConvertNullable(ref line);
                                     _g1497._g1513(ref line);
                                 }
                             }
@@ -413,7 +415,7 @@ internal static partial class _g2024
                     bool reprocess;
                     // When the preprocessor asks for it, the rewritten line is stored back and the
                     // same index is processed again on the next pass.
-                    ElvaLin_g50._g57(ref line, preprocessState, out reprocess);
+                    ASPcode._g57(ref line, preprocessState, out reprocess);
                     if (reprocess)
                     {
                         lines[lineIndex] = line;
@@ -425,22 +427,22 @@ internal static partial class _g2024
                 if (!skipped)
                 {
                     if (!isComment)
-                        _g234._g242(ref line, lines, lineIndex, false);
+                        FormatOptions.IndentBraceLine(ref line, lines, lineIndex, false);
                     if (isComment)
                         _g773._g777(ref line, ref comment);
                     line = StringFunctions.ConvertIndentationToTabs(line);
-                    if (!isComment && !_g234._g238)
-                        _g943._g964(line, lines, lineIndex);
+                    if (!isComment && !FormatOptions.IncludeBracesOnSingleStatementBlocks)
+                        GlobalMembers.RemoveRedundantBraces(line, lines, lineIndex);
                 }
 
-                _g1314._g1321(ref line, ref comment);
+                StringReplacements.ApplyAfterConversionLine(ref line, ref comment);
                 if (!isComment && !skipped && !Extensions.StartsWith(line.TrimStart(), '#'))
                 {
                     bool skipLine;
                     _g1497._g1509(ref line);
                     // This helper may advance lineIndex to consume later lines, or drop the
                     // current line entirely.
-                    _g234._g243(ref line, lines, ref lineIndex, out skipLine);
+                    FormatOptions.PlaceBraces(ref line, lines, ref lineIndex, out skipLine);
                     if (skipLine)
                         continue;
                 }
@@ -475,7 +477,7 @@ internal static partial class _g2024
             result = result + StringFunctions.NewLine;
         }
         result = result + output.ToString();
-        _g1314._g1322(ref result);
+        StringReplacements.ApplyAfterConversionMultiLine(ref result);
 
         if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
         {
@@ -498,7 +500,7 @@ internal static partial class _g2024
         }
 
         string logName = fileName.Length <= 0 ? "snippet" : fileName;
-        _g257._g263(logName, System.Environment.TickCount - startTicks, "FP");
+        ConversionLog.RecordStep(logName, System.Environment.TickCount - startTicks, "FP");
         // The App._g16 text is prepended only when App._g13 is set and _g719._g728 is clear, after
         // the usings are added, so it ends up first.
         if (App._g13 && !PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
@@ -511,12 +513,12 @@ internal static partial class _g2024
     {
         _g2029 job = e.Argument as _g2029;
         // Comment prefix switched to the VB form for the reverse pass, then back to "//" after it.
-        _g1999._g2002 = "'"; //so that convert to vb will comment unknowns correctly
+        CommonConverter.CS_COMMENT = "'"; //so that convert to vb will comment unknowns correctly
         if (job._g2027)
         {
             // When preprocessing is on, the job's input is replaced by the helper's output before
             // conversion.
-            job.ElvaLin_g2025 = ElvaLin_g50._g52(job.ElvaLin_g2025);
+            job.ElvaLin_g2025 = ASPcode._g52(job.ElvaLin_g2025);
             if (App._g18)
                 return;
 
@@ -527,8 +529,8 @@ internal static partial class _g2024
         if (App._g18)
             return;
 
-        _g1999._g2002 = "//"; //let it convert back to cs
-        _g509.ElvaLin_g520();
+        CommonConverter.CS_COMMENT = "//"; //let it convert back to cs
+        HelperDefinitions.RemoveAllMarks();
         if (converted.Length > 0)
         {
             bool detected;
@@ -539,7 +541,7 @@ internal static partial class _g2024
             }
             else
             {
-                detected = _g1749._g1794(converted);
+                detected = cGeneral2.IsMethodBodySnippet(converted);
                 PreprocessDirectiveStack.useGenericTypeParametersInConversion = detected;
             }
             // Each pass gets a fresh list split from the same converted text, so no pass sees
@@ -547,31 +549,31 @@ internal static partial class _g2024
             // check after each.
             System.Collections.Generic.List<string> convertedLines = new System.Collections.Generic.List<string>();
             convertedLines.AddRange(StringFunctions.SplitLines(converted));
-            _g1559.ElvaLin_g1595(convertedLines, ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers, job._g2027, detected, job._g512);
+            CodeDetailsPass.ElvaLin_g1595(convertedLines, ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers, job._g2027, detected, job._g512);
             if (App._g18)
                 return;
 
             convertedLines = new System.Collections.Generic.List<string>();
             convertedLines.AddRange(StringFunctions.SplitLines(converted));
-            _g1559.ElvaLin_g1595(convertedLines, ReferenceLoadStage.BaseClasses, job._g2027, detected, job._g512);
+            CodeDetailsPass.ElvaLin_g1595(convertedLines, ReferenceLoadStage.BaseClasses, job._g2027, detected, job._g512);
             if (App._g18)
                 return;
 
             convertedLines = new System.Collections.Generic.List<string>();
             convertedLines.AddRange(StringFunctions.SplitLines(converted));
-            _g1559.ElvaLin_g1595(convertedLines, ReferenceLoadStage.Members, job._g2027, detected, job._g512);
+            CodeDetailsPass.ElvaLin_g1595(convertedLines, ReferenceLoadStage.Members, job._g2027, detected, job._g512);
             if (App._g18)
                 return;
 
             convertedLines = new System.Collections.Generic.List<string>();
             convertedLines.AddRange(StringFunctions.SplitLines(converted));
-            _g1559.ElvaLin_g1595(convertedLines, ReferenceLoadStage.Fields, job._g2027, detected, job._g512);
+            CodeDetailsPass.ElvaLin_g1595(convertedLines, ReferenceLoadStage.Fields, job._g2027, detected, job._g512);
             if (App._g18)
                 return;
 
             convertedLines = new System.Collections.Generic.List<string>();
             convertedLines.AddRange(StringFunctions.SplitLines(converted));
-            _g1559.ElvaLin_g1595(convertedLines, ReferenceLoadStage.UserBaseClassMembers, job._g2027, detected, job._g512);
+            CodeDetailsPass.ElvaLin_g1595(convertedLines, ReferenceLoadStage.UserBaseClassMembers, job._g2027, detected, job._g512);
             if (App._g18)
                 return;
 
@@ -587,7 +589,7 @@ internal static partial class _g2024
                 return;
 
             if (!job._g2027)
-                _g509._g522(ref finalCode);
+                HelperDefinitions.GetProjectCompileIncludes(ref finalCode);
 
             // job._g2028 is set only on a complete run. Cancellation or empty output leaves it
             // unset.

@@ -1,3 +1,5 @@
+using InstantCSharp;
+using LorriVik;
 internal static partial class _g2024
 {
     private static void _m7(ref string line, _g2059 state, DeclarationType lineKind,
@@ -7,7 +9,7 @@ internal static partial class _g2024
         ref bool isStaticMember, ref bool isInstanceMethod, _g779 eventContext, out bool handled)
     {
         handled = false;
-        _g1188.Copyright_LorriVik_g1190();
+        NestingCounter.Reset();
 
         var isShorthandProperty = lineKind == DeclarationType.ShorthandProperty;
 
@@ -120,7 +122,7 @@ internal static partial class _g2024
             // before the shared helper runs, because that helper receives the same state.
             state._g2086 = true;
 
-            _g1193.Copyright_LorriVik_g1220(state);
+            LineConversion.Copyright_LorriVik_g1220(state);
         }
 
         state.Copyright_LorriVik_g2060 = new _g1878();
@@ -137,7 +139,7 @@ internal static partial class _g2024
             else
             {
                 state.Copyright_LorriVik_g2085 = false;
-                if (_g2427._g2467(_g1749._g1768(StatusList.ORIGINAL_LINE_Text)))
+                if (GlobalVars.IsFlaggedField(cGeneral2.GetDeclaredName(StatusList.ORIGINAL_LINE_Text)))
                 {
                     // The modifier is inserted after the line's leading indentation. It is flagged
                     // as added so it can be removed again once the header has been rewritten.
@@ -166,7 +168,7 @@ internal static partial class _g2024
 
         bool hasHandlesClause;
         string handledEvent;
-        _g1193.Copyright_LorriVik_g1265(ref line, out hasHandlesClause, out handledEvent);
+        LineConversion.ExtractHandlesClause(ref line, out hasHandlesClause, out handledEvent);
 
         string finalizerSignature = Keywords.Protected + " overrides sub finalize";
 
@@ -179,9 +181,9 @@ internal static partial class _g2024
         }
         else
         {
-            if (!_g1961._g1984)
+            if (!ConverterOptions.SuppressCasting)
             {
-                _g1193._g1211(ref line, false);
+                LineConversion.NormalizeObjectMethodCase(ref line, false);
             }
             PreprocessDirectiveStack.SetStackGenericTypeParameters(line);
             state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1915(containerName, ref line, false, state._g2098, state._g2097,
@@ -203,11 +205,11 @@ internal static partial class _g2024
             }
 
             int existingIndex;
-            if (state.Copyright_LorriVik_g2060._g578 && !Copyright_LorriVik_g1840.Copyright_LorriVik_g1860(lines, Keywords.Yield, DimConversionTypes.Local, lineIndex, false, true, out existingIndex, ""))
+            if (state.Copyright_LorriVik_g2060._g578 && !CSharpMethods.FindLine(lines, Keywords.Yield, DimConversionTypes.Local, lineIndex, false, true, out existingIndex, ""))
             {
                 state._g2077 = true;
 
-                Copyright_LorriVik_g1515._g1516();
+                PresetStateStack.ClearStack();
             }
         }
 
@@ -220,14 +222,14 @@ internal static partial class _g2024
         {
             StringFunctions.ReplaceUnqualifiedWordChecked(ref line, Keywords.Shadows, Keywords.New, false, false);
 
-            state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715 = _g1749._g1768(StatusList.ORIGINAL_LINE_Text);
+            state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715 = cGeneral2.GetDeclaredName(StatusList.ORIGINAL_LINE_Text);
 
             if (!state._g2084 && !state.Copyright_LorriVik_g2085 && !isShorthandProperty)
             {
                 isInstanceMethod = true;
             }
 
-            _g1193._g1212(ref line, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715);
+            LineConversion._g1212(ref line, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715);
         }
 
         // This marks the program entry point. It applies only when the current container is the
@@ -248,7 +250,7 @@ internal static partial class _g2024
 
         if (!state.Copyright_LorriVik_g2060.Copyright_LorriVik_g580 || (state.Copyright_LorriVik_g2060._g1893 && state.Copyright_LorriVik_g2060._g1882))
         {
-            Copyright_LorriVik_g1670._g1671(lines, lineIndex, ref currentIndex, StringFunctions.GetNextIndentation(lines, lineIndex + 1), state.Copyright_LorriVik_g2060.Copyright_LorriVik_g580);
+            OnErrorGotoConverter._g1671(lines, lineIndex, ref currentIndex, StringFunctions.GetNextIndentation(lines, lineIndex + 1), state.Copyright_LorriVik_g2060.Copyright_LorriVik_g580);
         }
 
         if (hasHandlesClause)
@@ -274,20 +276,20 @@ internal static partial class _g2024
                 }
                 else
                 {
-                    Copyright_LorriVik_g1170._g1171(line, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880,
+                    HandlesConverter._g1171(line, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880,
                         handledEvent, lines, ref currentIndex, PreprocessDirectiveStack.NamespaceNesting, PreprocessDirectiveStack.GetTypeName(), state._g2102 == null ? "" : state._g2102._g1493, eventContext);
                 }
             }
             else
             {
-                Copyright_LorriVik_g1170._g1171(line, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880,
+                HandlesConverter._g1171(line, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880,
                     handledEvent, lines, ref currentIndex, PreprocessDirectiveStack.NamespaceNesting, PreprocessDirectiveStack.GetTypeName(), state._g2102 == null ? "" : state._g2102._g1493, eventContext);
             }
         }
 
         if (state.Copyright_LorriVik_g2060._g1899 && !headerResolved)
         {
-            if (_g1961._g1964 || state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1900)
+            if (ConverterOptions.UseStaticUsing || state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1900)
             {
                 state.Copyright_LorriVik_g2060._g1917(line, StatusList.ORIGINAL_LINE_Text, output, StringFunctions.GetLeadingWhitespace(line), hasParameterInfo, parameterInfo,
                     attributeText);
@@ -300,7 +302,7 @@ internal static partial class _g2024
         // information was gathered earlier.
         if (!state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1885 && !state.Copyright_LorriVik_g2060._g1879)
         {
-            Copyright_LorriVik_g2395 symbol = _g2427.Copyright_LorriVik_g1575(state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1895);
+            Copyright_LorriVik_g2395 symbol = GlobalVars.Copyright_LorriVik_g1575(state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1895);
 
             if (symbol != null)
             {
@@ -313,7 +315,7 @@ internal static partial class _g2024
 
         if (state._g2084)
         {
-            string modifierText = _g1999._g2006(containerName, false);
+            string modifierText = CommonConverter.GetResultTypeName(containerName, false);
 
             // The access text for the container is extended with "extern", so the member is
             // emitted as an externally implemented declaration.
@@ -367,7 +369,7 @@ internal static partial class _g2024
         // into an explicit backing field with a getter and setter.
         if (isShorthandProperty && initializer.Length > 0)
         {
-            if (_g1961._g1976)
+            if (ConverterOptions.LinqOnNewLine)
             {
                 line = line + initializer;
             }
@@ -375,7 +377,7 @@ internal static partial class _g2024
             {
                 // Only when the helper rejects the initializer for the property's type is the
                 // expansion done. Otherwise the line is left for the caller.
-                if (!_g1999._g2009(initializer.TrimEnd(';', ' '), state.Copyright_LorriVik_g2060._g1902, state.Copyright_LorriVik_g2060._g1903))
+                if (!CommonConverter.IsDefaultInitialization(initializer.TrimEnd(';', ' '), state.Copyright_LorriVik_g2060._g1902, state.Copyright_LorriVik_g2060._g1903))
                 {
                     int braceStart = line.IndexOf('{');
 
@@ -453,17 +455,17 @@ internal static partial class _g2024
         string typeName;
         if (lineKind == DeclarationType.ClassHeader)
         {
-            typeName = _g1749.Copyright_LorriVik_g1790(line);
+            typeName = cGeneral2.GetClassHeaderClassName(line);
         }
         else
         {
-            typeName = _g1749._g1791(line);
+            typeName = cGeneral2.GetModuleHeaderModuleName(line);
         }
 
         bool isSettingsDesigner = StringFunctions.StartsWithWord(_g2103._g2127, "Settings.Designer.");
         if (isSettingsDesigner && !PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
         {
-            _g1193._g1213(ref line, typeName, PreprocessDirectiveStack.NamespaceNesting, _g2103._g2104, output, state.Copyright_LorriVik_g2095, lines, lineIndex);
+            LineConversion._g1213(ref line, typeName, PreprocessDirectiveStack.NamespaceNesting, _g2103._g2104, output, state.Copyright_LorriVik_g2095, lines, lineIndex);
         }
 
         // Type parameters and constraints are registered for every class except the settings
@@ -474,23 +476,23 @@ internal static partial class _g2024
 
             System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<string>> typeConstraints;
 
-            _g478._g504(line, out typeParameters, out typeConstraints);
+            StaticVars._g504(line, out typeParameters, out typeConstraints);
 
             PreprocessDirectiveStack.Push(typeName, typeParameters, typeConstraints);
         }
 
-        _g1936._g1944(typeName, lineKind, containerName, ref line, PreprocessDirectiveStack.InGenericMethod(state._g2061.Count), out state._g2072);
+        StatementConverter._g1944(typeName, lineKind, containerName, ref line, PreprocessDirectiveStack.InGenericMethod(state._g2061.Count), out state._g2072);
 
         if (lineKind == DeclarationType.ClassHeader)
         {
-            _g2427._g2457("this", typeName, true, "private", typeName, "", "", false, false, false, false, false, false, false, false, false, false);
+            GlobalVars.AddMember("this", typeName, true, "private", typeName, "", "", false, false, false, false, false, false, false, false, false, false);
         }
 
         // When the settings helper returns true, the line is fully handled and the method returns
         // before the type is pushed. In that case no block is opened for it.
         if (typeName == "MySettingsProperty")
         {
-            if (_g1193._g1219(ref line, lines, lineIndex, state.Copyright_LorriVik_g2095, ref expectMember, ref inTypeBlock, ref settingsText))
+            if (LineConversion.ConvertMySettingsModule(ref line, lines, lineIndex, state.Copyright_LorriVik_g2095, ref expectMember, ref inTypeBlock, ref settingsText))
             {
                 return;
             }
@@ -502,7 +504,7 @@ internal static partial class _g2024
         //ClassBlock
         state._g2073 = typeName == "MyApplication";
 
-        if (!PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion && _g1559._g1579 && _g1559._g1582)
+        if (!PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion && CodeDetailsPass.CurrentTypeIsPartial && CodeDetailsPass.CurrentTypeHasInitializeComponent)
         {
             _g2103.Copyright_LorriVik_g2125 = typeName;
         }
@@ -510,7 +512,7 @@ internal static partial class _g2024
         // The flag is cleared so the next line is not treated as a pending member.
         expectMember = false;
 
-        state._g2063.Add(new _g1707(BlockType.ClassBlock));
+        state._g2063.Add(new NodeContext(BlockType.ClassBlock));
     }
 
     private static void _m9(ref string line, _g2059 state,
@@ -528,27 +530,27 @@ internal static partial class _g2024
 
         inTypeBlock = true;
 
-        string structureName = _g1749._g1764(line);
+        string structureName = cGeneral2.GetStructureHeaderStructureName(line);
 
         System.Collections.Generic.List<string> typeParameters;
 
         System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<string>> typeConstraints;
 
-        _g478._g504(line, out typeParameters, out typeConstraints);
+        StaticVars._g504(line, out typeParameters, out typeConstraints);
 
         PreprocessDirectiveStack.Push(structureName, typeParameters, typeConstraints);
 
         // The stack depth is passed before this structure is pushed, so it reflects the enclosing
         // nesting level.
-        _g1936._g1943(structureName, containerName, ref line, PreprocessDirectiveStack.InGenericMethod(state._g2061.Count), out state._g2072);
+        StatementConverter._g1943(structureName, containerName, ref line, PreprocessDirectiveStack.InGenericMethod(state._g2061.Count), out state._g2072);
 
         expectMember = false;
 
-        _g2427._g2457("this", structureName, true, "private", structureName, "", "", false, false, false, false, false, false, false, false, false, false);
+        GlobalVars.AddMember("this", structureName, true, "private", structureName, "", "", false, false, false, false, false, false, false, false, false, false);
 
         state._g2061.Push(new _g1478(structureName, true, false, false, StringFunctions.GetLeadingWhitespace(line)));
         //StructureBlock
-        state._g2063.Add(new _g1707(BlockType.StructureBlock));
+        state._g2063.Add(new NodeContext(BlockType.StructureBlock));
     }
 
     private static void Copyright_LorriVik_m10(ref string line, _g2059 state,
@@ -563,7 +565,7 @@ internal static partial class _g2024
         int selfCallIndex = -1;
         int classCallIndex = -1;
 
-        if (_g1749.Copyright_LorriVik_g1800(line, out baseCallIndex, out selfCallIndex, out classCallIndex))
+        if (cGeneral2.LineCallsConstructor(line, out baseCallIndex, out selfCallIndex, out classCallIndex))
         {
             string constructorCall = "";
 
@@ -630,7 +632,7 @@ internal static partial class _g2024
                 trailingComment = "";
             }
 
-            int nextLineIndex = _g943._g971(lines, lineIndex + 1);
+            int nextLineIndex = GlobalMembers.GetNextCodeLineIndex(lines, lineIndex + 1);
 
             // If the next line is a preprocessor directive, the opening brace is not written here.
             // A flag is set instead so the brace can be placed after the directive.
@@ -681,7 +683,7 @@ internal static partial class _g2024
 
         // The field-initialization guard is added only when the flag checked here is off and
         // instance field initializers exist.
-        if (!state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880 && _g2427._g2472)
+        if (!state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880 && GlobalVars.HasInitializeComponentLines)
         {
             _m11(output, state.Copyright_LorriVik_g2060._g1896);
         }

@@ -3,6 +3,8 @@ using System;
 using System.Linq;
 using System.Text;
 using System.Collections.Generic;
+using InstantCSharp;
+using LorriVik;
 
 internal static partial class _g2024
 {
@@ -37,7 +39,7 @@ internal static partial class _g2024
                 whoMovedIt = " " + StringFunctions.GetReplacedWord(line.Trim(), Keywords.Inherits + " ", ": ", false, false, false);
             }
 
-            _g1936.Copyright_LorriVik_g1960(ref whoMovedIt);
+            StatementConverter.ConvertTypeNames(ref whoMovedIt);
             // When the previous line starts with '#', the clause is written on its own indented
             // line. Appending it would put it after the directive line.
             if (lineIndex > 0 && Extensions.StartsWith(lines[lineIndex - 1].TrimStart(), '#'))
@@ -114,11 +116,11 @@ internal static partial class _g2024
 
             string constraint;
             string newLine = StringFunctions.GetReplacedWord(line.Trim(), keyWord + " ", "", false, false, false);
-            _g1936.Copyright_LorriVik_g1960(ref newLine);
+            StatementConverter.ConvertTypeNames(ref newLine);
 
             List<string> bases;
             // Base names known for the enclosing type are qualified with that type's name.
-            if (state._g2102 != null && _g1559._g1572(state._g2102._g1479, out bases))
+            if (state._g2102 != null && CodeDetailsPass._g1572(state._g2102._g1479, out bases))
             {
                 foreach (string _base in bases)
                 {
@@ -152,12 +154,12 @@ internal static partial class _g2024
                 if (state._g2102 != null)
                 {
                     string attributeString;
-                    string baseType = _g1559._g1564(line, out attributeString);
-                    int attributeLength = _g478._g488(attributeString);
-                    state._g2102._g1493 = _g943.Copyright_LorriVik_g965(baseType);
+                    string baseType = CodeDetailsPass.GetInheritedTypeName(line, out attributeString);
+                    int attributeLength = StaticVars.GetTypeArgumentCount(attributeString);
+                    state._g2102._g1493 = GlobalMembers.GetLastMemberName(baseType);
                     state._g2102._g1494 = baseType;
 
-                    _g2402 matchingInterface = _g869._g828(baseType, attributeLength);
+                    PreprocessDirectiveStack matchingInterface = TypeMembers._g828(baseType, attributeLength);
                     if (matchingInterface != null)
                     {
                         state._g2102.Copyright_LorriVik_g1495 = matchingInterface._g803;
@@ -172,14 +174,14 @@ internal static partial class _g2024
                     string dimensions;
                     if (attributeString.Length > 0)
                     {
-                        dimensions = _g478._g494(attributeString);
+                        dimensions = StaticVars.ConvertOfKeyToAngleBrackets(attributeString);
                     }
                     else
                     {
                         dimensions = "";
                     }
 
-                    _g2427._g2457("base", state._g2102._g1479, true, "private", baseType, dimensions, "", false, false, false, false, false, false, false, false, false, false);
+                    GlobalVars.AddMember("base", state._g2102._g1479, true, "private", baseType, dimensions, "", false, false, false, false, false, false, false, false, false, false);
                 }
             }
             else
@@ -204,7 +206,7 @@ internal static partial class _g2024
         // A default base type is appended only when the flag is set and no clause was written.
         if (state._g2073 && !state._g2099 && !PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
         {
-            output.Append(" : " + _g1749._g1806(_g2103._g2109));
+            output.Append(" : " + cGeneral2._g1806(_g2103._g2109));
         }
 
         // Any other line goes on to the general handler, indented like the previous line.
@@ -235,10 +237,10 @@ internal static partial class _g2024
             }
         }
 
-        property.Copyright_LorriVik_g1715 = _g1749._g1768(StatusList.ORIGINAL_LINE_Text);
+        property.Copyright_LorriVik_g1715 = cGeneral2.GetDeclaredName(StatusList.ORIGINAL_LINE_Text);
         if (property._g1899)
         {
-            if (_g1961._g1964 || property.Copyright_LorriVik_g1900)
+            if (ConverterOptions.UseStaticUsing || property.Copyright_LorriVik_g1900)
             {
                 property._g1917(line, StatusList.ORIGINAL_LINE_Text, output, StringFunctions.GetLeadingWhitespace(line), false, new string[0], DeclareIndentation);
             }
@@ -297,18 +299,18 @@ internal static partial class _g2024
 
         declarationHandled = true;
 
-        string className = _g1749.Copyright_LorriVik_g1765(line);
+        string className = cGeneral2.GetInterfaceHeaderInterfaceName(line);
 
-        _g478._g504(line, out var extraConversions, out var baseClassAndInterfaceDictionary);
+        StaticVars._g504(line, out var extraConversions, out var baseClassAndInterfaceDictionary);
         PreprocessDirectiveStack.Push(className, extraConversions, baseClassAndInterfaceDictionary);
 
         // Conversion uses the stack depth before this type is pushed, which is its nesting level.
-        _g1936._g1947(className, IndentString, ref line, PreprocessDirectiveStack.InGenericMethod(state._g2061.Count), out state._g2072);
+        StatementConverter._g1947(className, IndentString, ref line, PreprocessDirectiveStack.InGenericMethod(state._g2061.Count), out state._g2072);
 
         // The push follows the conversion so the depth read above excludes this type.
         state._g2061.Push(new _g1478(className, false, false, true, StringFunctions.GetLeadingWhitespace(line)));
         pendingFlag = false;
-        state._g2063.Add(new _g1707(BlockType.InterfaceBlock));
+        state._g2063.Add(new NodeContext(BlockType.InterfaceBlock));
     }
     private static void _m17(ref string line, _g2059 state, StringBuilder output, List<string> lines, ref int lineIndex, bool IgnoreBlanks, bool convertOption, string IndentString, string DeclareIndentation, bool parseOption, ref bool blockOpen, out bool continueProcess)
     {
@@ -333,17 +335,17 @@ internal static partial class _g2024
             }
         }
 
-        property.Copyright_LorriVik_g1715 = _g1749._g1768(StatusList.ORIGINAL_LINE_Text);
+        property.Copyright_LorriVik_g1715 = cGeneral2.GetDeclaredName(StatusList.ORIGINAL_LINE_Text);
         if (property._g1899)
         {
-            if (_g1961._g1964 || property.Copyright_LorriVik_g1900)
+            if (ConverterOptions.UseStaticUsing || property.Copyright_LorriVik_g1900)
             {
                 property._g1917(line, StatusList.ORIGINAL_LINE_Text, output, StringFunctions.GetLeadingWhitespace(line), isStatic, visibilityParts, DeclareIndentation);
             }
         }
 
         // The static rewrite runs only when the member lookup succeeds.
-        Copyright_LorriVik_g2395 memberInfo = _g2427.Copyright_LorriVik_g1575(property.Copyright_LorriVik_g1715, property.Copyright_LorriVik_g1895);
+        Copyright_LorriVik_g2395 memberInfo = GlobalVars.Copyright_LorriVik_g1575(property.Copyright_LorriVik_g1715, property.Copyright_LorriVik_g1895);
         if (memberInfo != null)
         {
             if (isStatic)
@@ -433,14 +435,14 @@ internal static partial class _g2024
 
         string classNameWrittenAlready = PreprocessDirectiveStack.GetTypeName();
         string newIndentString;
-        _g1936._g1951(IndentString, ref line, true, state._g2097, state._g2098, out VBNClassName, classNameWrittenAlready, false, false, IgnoreBlanks, out newIndentString, out bool isExtensionModule, lines, lineIndex, state._g2063, preprocessorFlag, false, "");
-        if (isExtensionModule && Copyright_LorriVik_g1520._g1521)
+        StatementConverter._g1951(IndentString, ref line, true, state._g2097, state._g2098, out VBNClassName, classNameWrittenAlready, false, false, IgnoreBlanks, out newIndentString, out bool isExtensionModule, lines, lineIndex, state._g2063, preprocessorFlag, false, "");
+        if (isExtensionModule && Settings.ConvertHandlesStrictly)
         {
-            if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion || Copyright_LorriVik_g1520._g1523 || ! _g1276._g1303)
+            if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion || Settings.ApplyConvertHandlesStrictlyOptionToDesignerFiles || ! ProjectFileUtilities.IsCurrentFileFormDesigner)
             {
                 // Extension handling is skipped when a ".Foo" member is found for this class and
                 // the setting checked here is off.
-                var isFoo = !Copyright_LorriVik_g1520._g1522 && _g1559._g1583(VBNClassName + ".Foo");
+                var isFoo = !Settings.ApplyStrictHandlesConversionToDesignerFiles && CodeDetailsPass._g1583(VBNClassName + ".Foo");
                 if (! isFoo)
                 {
                     _m27(ref line, VBNClassName, output, IndentString, out extensionHandled);
@@ -453,7 +455,7 @@ internal static partial class _g2024
         handled = false;
         deleteLine = false;
 
-        _g1749._g1754(ref line, lines, ref scanIndex, out string memberVBNString, out bool fieldMemberInvocation, out bool arrayMemberInvocation, out bool methodMemberInvocation);
+        cGeneral2.SeparateLocalDeclarationKeyword(ref line, lines, ref scanIndex, out string memberVBNString, out bool fieldMemberInvocation, out bool arrayMemberInvocation, out bool methodMemberInvocation);
 
         // Both spellings are tested, with and without a space before the bracket, because either
         // can appear in the source line.
@@ -469,7 +471,7 @@ internal static partial class _g2024
             if (tupleParenthesisPosition2 > -1)
             {
                 string tupleInstance = BracketHelper.GetBracketContents(line, tupleParenthesisPosition1, tupleParenthesisPosition2).Trim();
-                tupleText = _g1999._g2003(tupleInstance, out _, out _, false, false, true, lines, lineIndex);
+                tupleText = CommonConverter.ConvertVbParameters(tupleInstance, out _, out _, false, false, true, lines, lineIndex);
                 if (tupleText.Length > 0)
                 {
                     // The whole parenthesised tuple, brackets included, is replaced by a
@@ -490,30 +492,30 @@ internal static partial class _g2024
         {
             if (fieldMemberInvocation)
             {
-                _g1936._g1951(memberVBNString, ref line, false, false, state._g2098, out var VBNClassName, "", false, false, IgnoreBlanks, out var newIndentString, out _, lines, lineIndex, state._g2063, preprocessorFlag, true, state._g2083);
+                StatementConverter._g1951(memberVBNString, ref line, false, false, state._g2098, out var VBNClassName, "", false, false, IgnoreBlanks, out var newIndentString, out _, lines, lineIndex, state._g2063, preprocessorFlag, true, state._g2083);
 
-                if (_g1961.Copyright_LorriVik_g1970 && Extensions.StartsWithOrdinal(line.TrimStart(), "//"))
+                if (ConverterOptions.IncludeMyComputerHelper && Extensions.StartsWithOrdinal(line.TrimStart(), "//"))
                 {
                     handled = true;
                     return;
                 }
 
-                if (_g1961._g1971 && line.Length == 0)
+                if (ConverterOptions.FullyQualifySystemTypes && line.Length == 0)
                 {
                     deleteLine = true;
                     return;
                 }
 
-                if (_g1749._g1792(VBNClassName, lines, lineIndex))
+                if (cGeneral2.IsCatchVariable(VBNClassName, lines, lineIndex))
                 {
-                    _g1193._g1214(ref line, VBNClassName, state.Copyright_LorriVik_g2065);
+                    LineConversion._g1214(ref line, VBNClassName, state.Copyright_LorriVik_g2065);
                     handled = true;
                     return;
                 }
 
-                if (_g1749._g1793(VBNClassName, lines, lineIndex))
+                if (cGeneral2.IsForEachVariable(VBNClassName, lines, lineIndex))
                 {
-                    _g1193.Copyright_LorriVik_g1215(ref line, VBNClassName, lines, lineIndex, newIndentString, state._g2064, out bool alreadyWriteIndentString);
+                    LineConversion.Copyright_LorriVik_g1215(ref line, VBNClassName, lines, lineIndex, newIndentString, state._g2064, out bool alreadyWriteIndentString);
                     if (alreadyWriteIndentString)
                     {
                         handled = true;
@@ -554,14 +556,14 @@ internal static partial class _g2024
 
                 lineChangeForOperationAdded = Copyright_LorriVik_g2030(lineChangeForOperationAdded, true, false, null, false, false, "");
 
-                if (_g1961.Copyright_LorriVik_g1970 && Extensions.StartsWithOrdinal(lineChangeForOperationAdded.TrimStart(), "//"))
+                if (ConverterOptions.IncludeMyComputerHelper && Extensions.StartsWithOrdinal(lineChangeForOperationAdded.TrimStart(), "//"))
                 {
                     line = lineChangeForOperationAdded;
                     handled = true;
                     return;
                 }
 
-                if (_g1961._g1971 && lineChangeForOperationAdded.Length == 0)
+                if (ConverterOptions.FullyQualifySystemTypes && lineChangeForOperationAdded.Length == 0)
                 {
                     line = "";
                     deleteLine = true;
@@ -572,7 +574,7 @@ internal static partial class _g2024
                 // replaced by the generated note text.
                 movedDeclarations.Add(new Copyright_LorriVik_g2425(lineChangeForOperationAdded, preprocessorFlag));
                 StatusList.Contains(ConversionNote.LocalStaticVariableMovedToClassLevel);
-                line = _g943._g959(StatusList.ORIGINAL_LINE_Text);
+                line = GlobalMembers.CommentOut(StatusList.ORIGINAL_LINE_Text);
 
                 // The declaration has been consumed here, so the pending flag must not carry over
                 // to the next line.
@@ -582,7 +584,7 @@ internal static partial class _g2024
             }
             else if (methodMemberInvocation)
             {
-                _g1936._g1951("", ref line, false, false, state._g2098, out _, "", false, false, IgnoreBlanks, out _, out _, lines, lineIndex, state._g2063, preprocessorFlag, false, "");
+                StatementConverter._g1951("", ref line, false, false, state._g2098, out _, "", false, false, IgnoreBlanks, out _, out _, lines, lineIndex, state._g2063, preprocessorFlag, false, "");
             }
         }
         finally
@@ -641,11 +643,11 @@ internal static partial class _g2024
         {
             if (state._g2074)
             {
-                Copyright_LorriVik_g1515._g1191(true);
+                PresetStateStack._g1191(true);
             }
             else
             {
-                Copyright_LorriVik_g1515._g1518(skipLine);
+                PresetStateStack.CancelAttemptToRestartState(skipLine);
             }
         }
 
@@ -663,7 +665,7 @@ internal static partial class _g2024
         continueProcess = false;
 
         attributePending = true;
-        _g1193._g1269(ref line, out attributeText);
+        LineConversion.ConvertAttributeBlock(ref line, out attributeText);
 
         // Both attribute spellings mark the declaration as an external import.
         if (StringFunctions.IndexOfInCode(attributeText, "DLLIMPORT", 0) > -1 || StringFunctions.IndexOfInCode(attributeText, "DLLIMPORTATTRIBUTE", 0) > -1)
@@ -671,7 +673,7 @@ internal static partial class _g2024
             state._g2084 = true;
         }
 
-        if (_g1749.Copyright_LorriVik_g1815(attributeText, true))
+        if (cGeneral2.IsExtensionAttribute(attributeText, true))
         {
             attributeHandled = true;
             attributePending = false;
@@ -701,7 +703,7 @@ internal static partial class _g2024
             // becomes "object".
             if (string.IsNullOrEmpty(propertyType))
             {
-                if (! _g1276._g1281)
+                if (! ProjectFileUtilities.IsLegacyProject)
                 {
                     propertyType = "var";
                 }

@@ -13,6 +13,7 @@ using _g2263;
 using _g2294;
 using _g2302;
 using _g2311;
+using LorriVik;
 
 internal static partial class _g2024
 {
@@ -52,7 +53,7 @@ internal static partial class _g2024
 		/// counts as handled. Output parameters such as appendSemicolon and opensBlock are written
 		/// only by the branch that matches, so the caller must set them before the call.
 		/// </summary>
-		public void ConvertStatement(ref string line, bool insideMember, out bool handled, ref bool appendSemicolon, ref bool opensBlock, ref bool opensNestedBlock, ref string extractedText, List<_g1707> blockStack, ref int exitCounter, ref int continueCounter, ref bool trackingEnabled)
+		public void ConvertStatement(ref string line, bool insideMember, out bool handled, ref bool appendSemicolon, ref bool opensBlock, ref bool opensNestedBlock, ref string extractedText, List<NodeContext> blockStack, ref int exitCounter, ref int continueCounter, ref bool trackingEnabled)
 		{
 			// Matching runs on the text with its leading whitespace removed, but each rewrite
 			// rebuilds the line from _g1339(line) plus the new text, which keeps the original
@@ -368,7 +369,7 @@ internal static partial class _g2024
 							{
 								// The text after the keyword is taken from the full line before
 								// the line is cut. Cutting first would lose it.
-								extractedText = _g1749._g1783(line);
+								extractedText = cGeneral2.GetFirstParameterName(line);
 								int position = StringFunctions.IndexOfInCode(line, Keywords.Set, 0);
 								// Keeps everything up to and including the first occurrence of the
 								// keyword and drops the rest, whose content has already moved to
@@ -420,7 +421,7 @@ internal static partial class _g2024
 								// This is the same extract-then-truncate step as the bare keyword
 								// form, done after the modifier has been rewritten so the search
 								// for the keyword still finds it.
-								extractedText = _g1749._g1783(line);
+								extractedText = cGeneral2.GetFirstParameterName(line);
 								int position = StringFunctions.IndexOfInCode(line, Keywords.Set, 0);
 								line = line.Substring(0, position + Keywords.Set.Length);
 								StringFunctions.ReplaceWord(ref line, Keywords.Set, Keywords.Set, false);

@@ -2,16 +2,16 @@ using System;
 
 internal static class _g941
 {
-	internal static bool _g942(_g1122 converter, ref string statement, string context)
+	internal static bool _g942(ConversionTarget converter, ref string statement, string context)
 	{
 		string secondValue;
 		string firstValue;
 		int firstPos; int secondPos;
-		if (_g943._g947(statement, out firstPos, out firstValue, out secondPos, out secondValue))
+		if (GlobalMembers.GetTernaryParts(statement, out firstPos, out firstValue, out secondPos, out secondValue))
 		{
 			bool secondConverted = false;
 			int secondLength;
-			if (!_g943._g966(secondValue))
+			if (!GlobalMembers.IsAssignment(secondValue))
 			{
 				// The length is taken before conversion because the conversion rewrites
 				// secondValue through ref, and the replacement must cover the original text.
@@ -25,7 +25,7 @@ internal static class _g941
 				}
 			}
 			bool firstConverted = false;
-			if (!_g943._g966(firstValue))
+			if (!GlobalMembers.IsAssignment(firstValue))
 			{
 				int firstLength = (firstValue).Length;
 				if (converter._g1149(ref firstValue, context, false))
@@ -61,12 +61,12 @@ internal static class _g941
 
 						bool success = false;
 
-						if (!_g943._g966(firstValue) && converter._g1149(ref firstValue, context, false))
+						if (!GlobalMembers.IsAssignment(firstValue) && converter._g1149(ref firstValue, context, false))
 						{
 							success = true;
 						}
 						bool success2 = false;
-						if (!_g943._g966(secondValue) && converter._g1149(ref secondValue, context, false))
+						if (!GlobalMembers.IsAssignment(secondValue) && converter._g1149(ref secondValue, context, false))
 						{
 							success2 = true;
 						}
@@ -90,12 +90,12 @@ internal static class _g941
 
 						bool success = false;
 
-						if (!_g943._g966(firstValue) && converter._g1149(ref firstValue, context, false))
+						if (!GlobalMembers.IsAssignment(firstValue) && converter._g1149(ref firstValue, context, false))
 						{
 							success = true;
 						}
 						bool success2 = false;
-						if (!_g943._g966(secondValue) && converter._g1149(ref secondValue, context, false))
+						if (!GlobalMembers.IsAssignment(secondValue) && converter._g1149(ref secondValue, context, false))
 						{
 							success2 = true;
 						}

@@ -5,8 +5,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.Linq;
 
-namespace Instant_CSharp
-{
     /// <summary>
     /// Turns "On Error GoTo &lt;label&gt;" into one try block per procedure. The catch block jumps
     /// to the active label. State is static, so only one procedure is handled at a time.
@@ -64,13 +62,13 @@ namespace Instant_CSharp
                 string trimmed = line.Substring(0, line.Length);
                 string numstr = StringFunctions.LastIdentifier(trimmed);
                 // "On Error GoTo 0" clears the variable, or the statement is rewritten by
-                // _g943._g959 when there is no variable.
+                // GlobalMembers.CommentOut when there is no variable.
                 if (numstr == "0")
                 {
                     if (_needsHandlerVariable)
                         line = StringFunctions.GetLeadingWhitespace(line) + "ActiveErrorHandler = null;";
                     else
-                        line = _g943._g959(line);
+                        line = GlobalMembers.CommentOut(line);
                 }
                 else if (numstr.Length > 0)
                 {
@@ -146,7 +144,7 @@ namespace Instant_CSharp
                 string str = line.Trim();
                 // Lines inside the try get one more indent, except the opening line, the handler
                 // variable declaration and procedure-ending lines.
-                if (str.Length > 0 && !StringFunctions.EqualsIgnoreCase(str, Keywords.Try) && !StringFunctions.StartsWithWord(str, Keywords.Dim + " ActiveErrorHandler ") && !StringFunctions.StartsWithWord(str, Keywords.EndSet) && !StringFunctions.StartsWithWord(str, Keywords.EndGet) && !Copyright_LorriVik_g1840._g1858(str, false))
+                if (str.Length > 0 && !StringFunctions.EqualsIgnoreCase(str, Keywords.Try) && !StringFunctions.StartsWithWord(str, Keywords.Dim + " ActiveErrorHandler ") && !StringFunctions.StartsWithWord(str, Keywords.EndSet) && !StringFunctions.StartsWithWord(str, Keywords.EndGet) && !CSharpMethods.IsMethodEnd(str, false))
                     line = SharedHelpers.Indent + line;
             }
         }
@@ -167,11 +165,11 @@ namespace Instant_CSharp
             for (int i = startIndex; i < lines.Count; i++)
             {
                 string str = lines[i].Trim();
-                if (str.Length == 0 || Extensions.StartsWithOrdinal(str, _g1999._g2002))
+                if (str.Length == 0 || Extensions.StartsWithOrdinal(str, CommonConverter.CS_COMMENT))
                     continue;
 
                 string comment;
-                _g943._g968(ref str, out comment);
+                GlobalMembers.SplitTrailingComment(ref str, out comment);
 
                 if (_stopAtProcedureKeywords)
                 {
@@ -184,20 +182,20 @@ namespace Instant_CSharp
                         break;
                     }
                 }
-                else if (Copyright_LorriVik_g1840._g1858(str, stack != null))
+                else if (CSharpMethods.IsMethodEnd(str, stack != null))
                     break;
 
                 bool ignored;
-                Copyright_LorriVik_g1840.Copyright_LorriVik_g1870(str, ref stack, out ignored);
+                CSharpMethods.TrackMethodFrames(str, ref stack, out ignored);
 
-                if (Copyright_LorriVik_g1840._g1857(str))
+                if (CSharpMethods.IsBlockEnd(str))
                 {
                     // depth never goes below zero, so a stray block end cannot hide later nested
                     // labels.
                     if (depth > 0)
                         depth--;
                 }
-                else if (Copyright_LorriVik_g1840.Copyright_LorriVik_g1865(str, false))
+                else if (CSharpMethods.IsBlockStart(str, false))
                 {
                     depth++;
                 }
@@ -230,4 +228,4 @@ namespace Instant_CSharp
             return hasLabels;
         }
     }
-}
+

@@ -2,13 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Runtime.CompilerServices;
+using LorriVik;
 
-namespace Instant_CSharp
-{
     internal static partial class _g1598
     {
         /// <summary>
-        /// Rewrites member accesses from three member lists in _g1008 by passing each qualified
+        /// Rewrites member accesses from three member lists in TypeInference by passing each qualified
         /// span to _g1664. The line is rewritten in place, so indexes are re-found on every pass of
         /// each loop.
         /// </summary>
@@ -24,7 +23,7 @@ namespace Instant_CSharp
             string name;
             string memberAccess;
 
-            foreach (string item in _g1008._g1011)
+            foreach (string item in TypeInference._g1011)
             {
                 n = -1;
                 // The search restarts one character past the last match. Adding 1 to the result
@@ -35,8 +34,8 @@ namespace Instant_CSharp
                     // Only bare accesses are taken here, those not followed by an argument list.
                     if (n + item.Length == line.Length || StringFunctions.NextNonWhitespaceChar(line, n + item.Length) != '(')
                     {
-                        name = _g943.Copyright_LorriVik_g1000(line, n);
-                        if (name.Length > 0 && !_g1999._g86(name))
+                        name = GlobalMembers.GetIncrementOperand(line, n);
+                        if (name.Length > 0 && !CommonConverter._g86(name))
                         {
                             currentIndex = Extensions.LastIndexOfOrdinal(line, name, n);
                             endIndex = n + item.Length;
@@ -49,7 +48,7 @@ namespace Instant_CSharp
             }
 
             // Members of this list are converted only when called with a non-empty argument list.
-            foreach (string item in _g1008._g1013)
+            foreach (string item in TypeInference._g1013)
             {
                 n = -1;
                 while ((n = 1 + StringFunctions.IndexOfInCode(line, "." + item, n + 1)) > 0)
@@ -66,16 +65,16 @@ namespace Instant_CSharp
                         string str = BracketHelper.GetBracketContents(line, openParen, closeParen).Trim();
                         if (str.Length > 0)
                         {
-                            name = _g943.Copyright_LorriVik_g1000(line, n);
+                            name = GlobalMembers.GetIncrementOperand(line, n);
                             if (name.Length > 0)
                             {
                                 currentIndex = Extensions.LastIndexOfOrdinal(line, name, n);
                                 endIndex = closeParen + 1;
                                 string value = line.Substring(currentIndex, endIndex - currentIndex);
                                 _g1664(ref line, value, ref currentIndex, ref endIndex, firstFlag, secondFlag);
-                                // When _g943._g948 holds for the rewritten span, the span is
+                                // When GlobalMembers.IsEnclosedByRedundantParentheses holds for the rewritten span, the span is
                                 // widened by one character on each side and converted again.
-                                if (_g943._g948(line, currentIndex, endIndex))
+                                if (GlobalMembers.IsEnclosedByRedundantParentheses(line, currentIndex, endIndex))
                                 {
                                     endIndex++;
                                     currentIndex--;
@@ -92,7 +91,7 @@ namespace Instant_CSharp
             string str2;
             // Members of this list are taken either with an empty argument list "()" or with no
             // argument list at all.
-            foreach (string item in _g1008._g1012)
+            foreach (string item in TypeInference._g1012)
             {
                 startIndex = -1;
                 n = -1;
@@ -109,8 +108,8 @@ namespace Instant_CSharp
                         if (closeParen != openParen + 1)
                             continue;
 
-                        name = _g943.Copyright_LorriVik_g1000(line, n);
-                        if (name.Length > 0 && !_g1999._g86(name))
+                        name = GlobalMembers.GetIncrementOperand(line, n);
+                        if (name.Length > 0 && !CommonConverter._g86(name))
                         {
                             startIndex = Extensions.LastIndexOfOrdinal(line, name, n);
                             endIndex = closeParen + 1;
@@ -121,7 +120,7 @@ namespace Instant_CSharp
                     }
                     else
                     {
-                        name = _g943.Copyright_LorriVik_g1000(line, n);
+                        name = GlobalMembers.GetIncrementOperand(line, n);
                         if (name.Length > 0)
                         {
                             startIndex = Extensions.LastIndexOfOrdinal(line, name, n);
@@ -135,7 +134,7 @@ namespace Instant_CSharp
                     // startIndex and endIndex are passed by ref, so the widened span below uses
                     // the positions after any rewrite.
                     _g1664(ref line, str2, ref startIndex, ref endIndex, firstFlag, secondFlag);
-                    if (_g943._g948(line, startIndex, endIndex))
+                    if (GlobalMembers.IsEnclosedByRedundantParentheses(line, startIndex, endIndex))
                     {
                         endIndex++;
                         startIndex--;
@@ -148,11 +147,11 @@ namespace Instant_CSharp
 
         /// <summary>
         /// Adds a ToString() call (toString() for Java) after the span startIndex..endIndex when it
-        /// is joined by '+' to a string literal. Nothing is added when _g1193._g1197 is set.
+        /// is joined by '+' to a string literal. Nothing is added when LineConversion.IsOptionStrictOn is set.
         /// </summary>
         internal static void AppendToStringForConcatenation(ref string line, int startIndex, int endIndex)
         {
-            if (_g1193._g1197)
+            if (LineConversion.IsOptionStrictOn)
                 return;
 
             // Operand on the right of '+': the call is added only if the left operand ends in a
@@ -196,10 +195,10 @@ namespace Instant_CSharp
         /// </summary>
         internal static bool TryConvertComparisonOperand(ref string line, string expression, ref int startIndex, ref int endIndex)
         {
-            if (_g1193._g1197)
+            if (LineConversion.IsOptionStrictOn)
                 return false;
 
-            if (_g1961.Copyright_LorriVik_g1985)
+            if (ConverterOptions.ExplicitInterfaceImplementation)
                 return false;
 
             if (endIndex < line.Length)
@@ -249,11 +248,11 @@ namespace Instant_CSharp
                     // other side.
                     int operatorIndex = line.IndexOf(ch, endIndex);
 
-                    string str = _g943._g982(line, operatorIndex + op.Length - 1, OperatorPrecedence.None).Trim();
+                    string str = GlobalMembers.GetNextExpression(line, operatorIndex + op.Length - 1, OperatorPrecedence.None).Trim();
                     string typeName, text2, text3;
-                    if (_g1008.Copyright_LorriVik_g125(str, false, out typeName, out text2, out text3))
+                    if (TypeInference.Copyright_LorriVik_g125(str, false, out typeName, out text2, out text3))
                     {
-                        PrimitiveType typeKind = _g1008._g1048(typeName);
+                        PrimitiveType typeKind = TypeInference.GetDataType(typeName);
                         if (typeKind != PrimitiveType.None)
                         {
                             if (_g1658(ref line, expression, typeName + text2 + text3, typeKind, ref startIndex, ref endIndex))
@@ -294,11 +293,11 @@ namespace Instant_CSharp
                     if (ch == '=' || ch == '!' || ch == '<' || ch == '>')
                         return false;
 
-                    string str = _g943._g981(line, operatorIndex, OperatorPrecedence.None).Trim();
+                    string str = GlobalMembers.GetLastExpression(line, operatorIndex, OperatorPrecedence.None).Trim();
                     string typeName, text2, text3;
-                    if (_g1008.Copyright_LorriVik_g125(str, false, out typeName, out text2, out text3))
+                    if (TypeInference.Copyright_LorriVik_g125(str, false, out typeName, out text2, out text3))
                     {
-                        PrimitiveType typeKind = _g1008._g1048(typeName);
+                        PrimitiveType typeKind = TypeInference.GetDataType(typeName);
                         // A comparison is converted only for a known non-string type. An
                         // assignment is converted for any parsed type.
                         if (isAssignment || (typeKind != PrimitiveType.None && typeKind != PrimitiveType.String))
@@ -321,9 +320,9 @@ namespace Instant_CSharp
             {
                 string str = BracketHelper.GetBracketContents(line, openParen, closeParen).Trim();
                 string text = str;
-                if (_g1122.Copyright_LorriVik_g1155(ref text))
+                if (ConversionTarget.TryCoerceToBoolean(ref text))
                     StringFunctions.ReplaceAt(ref line, openParen + 1, closeParen - openParen - 1, text);
-                else if (_g1122._g1158(ref text))
+                else if (ConversionTarget.TryCompareNullableBoolean(ref text))
                     StringFunctions.ReplaceAt(ref line, openParen + 1, closeParen - openParen - 1, text);
             }
         }
@@ -346,11 +345,11 @@ namespace Instant_CSharp
                         // recognizes for the system assembly are skipped.
                         if (IdentifierHelper.IsPrecededByDot(line, i))
                         {
-                            qualifier = _g943.Copyright_LorriVik_g1000(line, i);
+                            qualifier = GlobalMembers.GetIncrementOperand(line, i);
                             if (!Copyright_LorriVik_g585.Copyright_LorriVik_g590(line, i, item, qualifier, false, false, lookupFlag, CodeOrigin.SystemAssemblyCode, DimConversionTypes.Global, _memberLookupOptions, false, false))
                             {
                                 startIndex = Extensions.LastIndexOfOrdinal(line, qualifier, i);
-                                endIndex = _g1749._g1816(line, item, i, false, out memberText);
+                                endIndex = cGeneral2.GetMemberReferenceEnd(line, item, i, false, out memberText);
                                 if (endIndex > -1)
                                 {
                                     previousStart = startIndex;
@@ -374,4 +373,4 @@ namespace Instant_CSharp
         private static readonly string[] _specialKeywords = new string[] { Keywords.Function, Keywords.Sub };
         private static _g577 _memberLookupOptions = new _g577(true, false, false, false, 0, 0, false);
     }
-}
+

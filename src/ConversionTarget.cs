@@ -295,7 +295,7 @@ internal class ConversionTarget {
                                 if (index > 0) {
                                     delegateType += ", ";
                                 }
-                                delegateType = delegateType + signature._g799[index]._g1123 + signature._g799[index]._g808 + signature._g799[index]._g1124;
+                                delegateType = delegateType + signature._g799[index].GenericSuffix + signature._g799[index]._g808 + signature._g799[index].ArraySuffix;
                             }
                             // For Func, the return type comes last in the type argument list,
                             // after all the parameter types.
@@ -303,7 +303,7 @@ internal class ConversionTarget {
                                 if (signature._g582 > 0) {
                                     delegateType += ", ";
                                 }
-                                delegateType = delegateType + signature._g2401._g1123 + signature._g2401._g2351 + signature._g2401._g1124;
+                                delegateType = delegateType + signature._g2401.GenericSuffix + signature._g2401._g2351 + signature._g2401.ArraySuffix;
                             }
                             delegateType += ">)";
                             // The inserts go from right to left. The closing parenthesis is placed
@@ -623,7 +623,7 @@ internal class ConversionTarget {
                 if (hasString) {
                     return false;
                 }
-                VisualBasic.ConvertVBConstantsToCSharpConstants(ref part, ConverterOptions._g1981 == "NewLine");
+                VisualBasic.ConvertVBConstantsToCSharpConstants(ref part, ConverterOptions.SuppressCaseAdjustments == "NewLine");
                 if (StringFunctions.IsCharLiteral(part)) {
                     // A char literal operand is written as a one-character string literal, so "a"c
                     // becomes "a".
@@ -774,7 +774,7 @@ internal class ConversionTarget {
             return true;
         }
         string original = expression;
-        VisualBasic.ConvertVBConstantsToCSharpConstants(ref expression, ConverterOptions._g1981 == "NewLine");
+        VisualBasic.ConvertVBConstantsToCSharpConstants(ref expression, ConverterOptions.SuppressCaseAdjustments == "NewLine");
         if (expression != original) {
             return true;
         }

@@ -491,10 +491,10 @@ internal static class ConverterSettings
      {
           if (breakEnabled && minItems == 2 && minLineLength < 20)
           {
-               return "method(" + (firstOnNewLine ? StringFunctions.NewLine + "\targOne," : "argOne") + StringFunctions.NewLine + "\targTwo" + (closeOnNewLine ? StringFunctions.NewLine + (indentClose ? "\t" : "") : "") + ")" + (App.ElvaLin_g35 == App.NET_CoreRuntime.dotNET ? "" : ";");
+               return "method(" + (firstOnNewLine ? StringFunctions.NewLine + "\targOne," : "argOne") + StringFunctions.NewLine + "\targTwo" + (closeOnNewLine ? StringFunctions.NewLine + (indentClose ? "\t" : "") : "") + ")" + (App.TargetLanguage == App.NET_CoreRuntime.dotNET ? "" : ";");
           }
           else
-               return "method(argOne, argTwo)" + (App.ElvaLin_g35 == App.NET_CoreRuntime.dotNET ? "" : ";");
+               return "method(argOne, argTwo)" + (App.TargetLanguage == App.NET_CoreRuntime.dotNET ? "" : ";");
      }
 
      #endregion

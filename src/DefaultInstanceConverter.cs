@@ -182,7 +182,7 @@ static class DefaultInstanceConverter
 									// the type name is being passed as an argument to a method
 									insert = true;
 									prefix = line.Substring(0, openPos).TrimEnd(null);
-									foreach (string keyword in CSharpMethods._g1841)
+									foreach (string keyword in CSharpMethods.CastOperators)
 									{
 										if (StringFunctions.EndsWithWord(prefix, keyword))
 										{

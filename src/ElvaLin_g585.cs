@@ -357,13 +357,13 @@ internal static class ElvaLin_g585
 
 			if (isTypeName)
 			{
-				if (App.ElvaLin_g35 != CodeLanguage.VbCode)
+				if (App.TargetLanguage != CodeLanguage.VbCode)
 				{
 					if (equalsPosition > -1)
 					{
 						// Before the "=" and not followed by "=" or ",", a type name is taken to
 						// be the target of an assignment and is rejected; the check is skipped
-						// when App.ElvaLin_g35 is VbCode.
+						// when App.TargetLanguage is VbCode.
 						if (position < equalsPosition && FollowingChar != '=' && FollowingChar != ',')
 						{
 							_checkCache.Add(cacheKey, true);
@@ -668,7 +668,7 @@ internal static class ElvaLin_g585
 
 				if (position > 1)
 				{
-					if (App._g36 == CodeLanguage.CSharpCode || App.ElvaLin_g35 == CodeLanguage.CSharpCode)
+					if (App.SourceLanguage == CodeLanguage.CSharpCode || App.TargetLanguage == CodeLanguage.CSharpCode)
 					{
 						if (StringFunctions.PreviousNonWhitespaceChar(code, position - 1) == '(' && Extensions.EndsWithOrdinal(code.Substring(0, position), "typeof(") && !Extensions.EndsWithOrdinal(code.Substring(0, position), ".typeof("))
 						{
@@ -677,7 +677,7 @@ internal static class ElvaLin_g585
 						}
 					}
 
-					if (App._g36 == CodeLanguage.VbCode || App.ElvaLin_g35 == CodeLanguage.VbCode)
+					if (App.SourceLanguage == CodeLanguage.VbCode || App.TargetLanguage == CodeLanguage.VbCode)
 					{
 						if (StringFunctions.PreviousNonWhitespaceChar(code, position - 1) == '(' && Extensions.EndsWithOrdinal(code.Substring(0, position), "GetType(") && !Extensions.EndsWithOrdinal(code.Substring(0, position), ".GetType("))
 						{
@@ -686,7 +686,7 @@ internal static class ElvaLin_g585
 						}
 					}
 
-					if (App._g36 == CodeLanguage.CPlusCode || App.ElvaLin_g35 == CodeLanguage.CPlusCode)
+					if (App.SourceLanguage == CodeLanguage.CPlusCode || App.TargetLanguage == CodeLanguage.CPlusCode)
 					{
 						if (endPosition < code.Length && code[endPosition] == ':' && Extensions.StartsWithOrdinal(code.Substring(endPosition), "::typeid"))
 						{
@@ -695,7 +695,7 @@ internal static class ElvaLin_g585
 						}
 					}
 
-					if (App._g36 == CodeLanguage.JavaCode || App.ElvaLin_g35 == CodeLanguage.JavaCode)
+					if (App.SourceLanguage == CodeLanguage.JavaCode || App.TargetLanguage == CodeLanguage.JavaCode)
 					{
 						if (endPosition < code.Length && code[endPosition] == '.' && Extensions.StartsWithOrdinal(code.Substring(endPosition), ".class"))
 						{
@@ -720,14 +720,14 @@ internal static class ElvaLin_g585
 
 						bool OperatorIsValid = false;
 
-						if (App.ElvaLin_g35 == CodeLanguage.CSharpCode)
+						if (App.TargetLanguage == CodeLanguage.CSharpCode)
 						{
 							if (wordText == "is" || wordText == "as" || wordText == "in")
 							{
 								OperatorIsValid = true;
 							}
 						}
-						else if (App.ElvaLin_g35 == CodeLanguage.VbCode)
+						else if (App.TargetLanguage == CodeLanguage.VbCode)
 						{
 							switch (wordText)
 							{
@@ -744,14 +744,14 @@ internal static class ElvaLin_g585
 									break;
 							}
 						}
-						else if (App.ElvaLin_g35 == CodeLanguage.JavaCode)
+						else if (App.TargetLanguage == CodeLanguage.JavaCode)
 						{
 							if (wordText == "instanceof" || wordText == "is")
 							{
 								OperatorIsValid = true;
 							}
 						}
-						else if (App.ElvaLin_g35 == CodeLanguage.CPlusCode)
+						else if (App.TargetLanguage == CodeLanguage.CPlusCode)
 						{
 							if (wordText == "in")
 							{

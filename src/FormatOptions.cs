@@ -139,7 +139,7 @@ internal static class FormatOptions
 		{
 			// Joins a lone closing brace with a following "while ...;" line so that the line ends
 			// as "} while (...);". It is skipped for C# input and needs a next line to exist.
-			if (App._g36 != _g39.CSharpCode && 
+			if (App.SourceLanguage != _g39.CSharpCode && 
 				index + 1 < lines.Count && 
 				line.Trim() == "}" && 
 				StringFunctions.StartsWithWord(lines[index + 1].TrimStart(new char[0]), Keywords.While, false, true) &&
@@ -346,18 +346,18 @@ internal static class FormatOptions
 				StringFunctions.ReplaceUnqualifiedWord(ref line, "catch(", "catch (", true, false, true);
 				StringFunctions.ReplaceUnqualifiedWord(ref line, "switch(", "switch (", true, false, true);
 
-				if (App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode)
+				if (App.TargetLanguage == CodeLanguage.CSharpCode)
 				{
 					StringFunctions.ReplaceUnqualifiedWord(ref line, "foreach(", "foreach (", true, false, true);
 					StringFunctions.ReplaceUnqualifiedWord(ref line, "using(", "using (", true, false, true);
 					StringFunctions.ReplaceUnqualifiedWord(ref line, "lock(", "lock (", true, false, true);
 				}
-				else if (App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode)
+				else if (App.TargetLanguage == CodeLanguage.JavaCode)
 				{
 					StringFunctions.ReplaceUnqualifiedWord(ref line, "try(", "try (", true, false, true);
 					StringFunctions.ReplaceUnqualifiedWord(ref line, "synchronized(", "synchronized (", true, false, true);
 				}
-				else if (App.Copyright_LorriVik_g35 == CodeLanguage.CPlusCode)
+				else if (App.TargetLanguage == CodeLanguage.CPlusCode)
 				{
 					StringFunctions.ReplaceUnqualifiedWord(ref line, "for each(", "for each (", true, false, true);
 				}
@@ -371,18 +371,18 @@ internal static class FormatOptions
 				StringFunctions.ReplaceUnqualifiedWord(ref line, "catch (", "catch(", true, false, true);
 				StringFunctions.ReplaceUnqualifiedWord(ref line, "switch (", "switch(", true, false, true);
 
-				if (App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode)
+				if (App.TargetLanguage == CodeLanguage.CSharpCode)
 				{
 					StringFunctions.ReplaceUnqualifiedWord(ref line, "foreach (", "foreach(", true, false, true);
 					StringFunctions.ReplaceUnqualifiedWord(ref line, "using (", "using(", true, false, true);
 					StringFunctions.ReplaceUnqualifiedWord(ref line, "lock (", "lock(", true, false, true);
 				}
-				else if (App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode)
+				else if (App.TargetLanguage == CodeLanguage.JavaCode)
 				{
 					StringFunctions.ReplaceUnqualifiedWord(ref line, "try (", "try(", true, false, true);
 					StringFunctions.ReplaceUnqualifiedWord(ref line, "synchronized (", "synchronized(", true, false, true);
 				}
-				else if (App.Copyright_LorriVik_g35 == CodeLanguage.CPlusCode)
+				else if (App.TargetLanguage == CodeLanguage.CPlusCode)
 				{
 					StringFunctions.ReplaceUnqualifiedWord(ref line, "for each (", "for each(", true, false, true);
 				}

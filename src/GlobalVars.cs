@@ -411,7 +411,7 @@ internal static class GlobalVars
             // _g1238 adds two characters when it reports shifted. endPos is moved to match.
             bool hasArguments = field._g582 > 0 && field.Copyright_LorriVik_g2400 == 0;
             bool shifted;
-            LineConversion._g1238 (ref text, out shifted, name, pos, hasInitializer, field._g578, hasArguments);
+            LineConversion.AddEmptyParentheses (ref text, out shifted, name, pos, hasInitializer, field._g578, hasArguments);
             if (shifted)
                 endPos += 2;
         }
@@ -428,7 +428,7 @@ internal static class GlobalVars
             if (field._g1893 && field.Copyright_LorriVik_g2400 == 0)
             {
                 bool shifted;
-                LineConversion._g1238 (ref text, out shifted, name, pos, field._g2401._g1536 || field._g2401.Copyright_LorriVik_g2375, true, true);
+                LineConversion.AddEmptyParentheses (ref text, out shifted, name, pos, field._g2401._g1536 || field._g2401.Copyright_LorriVik_g2375, true, true);
                 if (shifted)
                     endPos += 2;
             }
@@ -509,10 +509,10 @@ internal static class GlobalVars
                             }
                         }
 
-                        // The call name gets a _g2314 prefix through DorbevoObjectConversionAssistant._g646. pos is not
+                        // The call name gets a _g2314 prefix through DorbevoObjectConversionAssistant.ConvertToSetterCall. pos is not
                         // moved; openParenPos, name and endPos are shifted by the prefix length.
                         string prefix = Keywords.Set + "_";
-                        DorbevoObjectConversionAssistant._g646 (ref text, name, pos, initParameters, initFunction, prefix + name);
+                        DorbevoObjectConversionAssistant.ConvertToSetterCall (ref text, name, pos, initParameters, initFunction, prefix + name);
                         openParenPos += prefix.Length;
                         name = prefix + name;
                         endPos += prefix.Length;
@@ -628,8 +628,8 @@ internal static class GlobalVars
                 {
                     if (!keepAsIs)
                     {
-                        ConversionTarget argumentConverter = new ConversionTarget (parameters[requiredCount]._g1123, parameters[requiredCount]._g808, "");
-                        argumentConverter._g1149 (ref args[index], suffix, false);
+                        ConversionTarget argumentConverter = new ConversionTarget (parameters[requiredCount].GenericSuffix, parameters[requiredCount]._g808, "");
+                        argumentConverter.TryCoerce (ref args[index], suffix, false);
                     }
                     result += args[index];
                     continue;
@@ -642,13 +642,13 @@ internal static class GlobalVars
             bool useConverterType;
             ConversionTarget converter = parameters[index].Copyright_LorriVik_g1540 (qualifier, suffix, out useConverterType);
             if (converter != null)
-                _ = converter._g1134;
+                _ = converter.IsNullable;
 
             string typeModifier, typeSuffix;
             if (useConverterType)
             {
                 typeModifier = StaticVars.ConvertAngleBracketsToOfKey (converter._g808);
-                typeSuffix = GlobalMembers.BracketsToParentheses (converter._g1124);
+                typeSuffix = GlobalMembers.BracketsToParentheses (converter.ArraySuffix);
             }
             else
             {
@@ -667,10 +667,10 @@ internal static class GlobalVars
                         if (blockKind != ControlBlock.DoWhileBlock && blockKind != ControlBlock.SwitchBlock)
                         {
                             string argumentBefore = argument;
-                            if (converter._g1149 (ref argument, suffix, false))
+                            if (converter.TryCoerce (ref argument, suffix, false))
                             {
                                 string tempName = SharedHelpers.NextTempVarName;
-                                string declaration = parameters[index]._g1123 + parameters[index]._g808 + parameters[index]._g1124 + " " + tempName + " = " + argument + ";";
+                                string declaration = parameters[index].GenericSuffix + parameters[index]._g808 + parameters[index].ArraySuffix + " " + tempName + " = " + argument + ";";
                                 args[index] = tempName;
                                 GlobalMembers.AppendBlockBody (ref text, blockKind, sb, declaration, errors, errorCount, ref inserted, ref movedByDeclaration, "");
                                 string assignBack = argumentBefore + " = " + tempName;
@@ -683,8 +683,8 @@ internal static class GlobalVars
                                 // so the state they set is never left behind.
                                 try
                                 {
-                                    AddMember (tempName, "", false, "", parameters[index]._g1123, parameters[index]._g808, parameters[index]._g1124,
-                                        false, false, parameters[index]._g1124.Length > 0, false, false, false, false, false, false, false);
+                                    AddMember (tempName, "", false, "", parameters[index].GenericSuffix, parameters[index]._g808, parameters[index].ArraySuffix,
+                                        false, false, parameters[index].ArraySuffix.Length > 0, false, false, false, false, false, false, false);
                                 }
                                 finally
                                 {
@@ -696,7 +696,7 @@ internal static class GlobalVars
                     }
                 }
                 else
-                    converter._g1149 (ref args[index], suffix, false);
+                    converter.TryCoerce (ref args[index], suffix, false);
             }
 
             if (parameters[index].Copyright_LorriVik_g1530 || parameters[index]._g1531)
@@ -720,9 +720,9 @@ internal static class GlobalVars
 
                             string tempReference, tempDeclaration;
                             if (parameters[index].Copyright_LorriVik_g1530)
-                                LineConversion.CreateTempDeclaration (parameters[index]._g267, converter._g1123, typeModifier, typeSuffix, args[index], extraFlag, out tempDeclaration, out tempReference);
+                                LineConversion.CreateTempDeclaration (parameters[index]._g267, converter.GenericSuffix, typeModifier, typeSuffix, args[index], extraFlag, out tempDeclaration, out tempReference);
                             else
-                                LineConversion._g1243 (parameters[index]._g267, converter._g1123, typeModifier, typeSuffix, out tempDeclaration, out tempReference);
+                                LineConversion._g1243 (parameters[index]._g267, converter.GenericSuffix, typeModifier, typeSuffix, out tempDeclaration, out tempReference);
 
                             tempDeclaration = _g2024.Copyright_LorriVik_g2030 (tempDeclaration, true, false, null, false, true, "");
                             args[index] = tempReference;
@@ -924,16 +924,16 @@ internal static class GlobalVars
                 }
                 else
                 {
-                    typeName = declaration._g1933._g1123;
+                    typeName = declaration._g1933.GenericSuffix;
                     typeModifier = "";
                     arraySuffix = "";
                 }
             }
             else
             {
-                typeName = declaration._g1933._g1123;
+                typeName = declaration._g1933.GenericSuffix;
                 typeModifier = declaration._g1933._g2351;
-                arraySuffix = declaration._g1933._g1124;
+                arraySuffix = declaration._g1933.ArraySuffix;
             }
         }
         else
@@ -978,7 +978,7 @@ internal static class GlobalVars
         if (!fieldsByClass.ContainsKey (currentClass))
             fieldsByClass.Add (currentClass, new List<Copyright_LorriVik_g2395>());
         else
-            LineConversion._g1239 (fieldsByClass[currentClass], field);
+            LineConversion.MarkOverloadedMember (fieldsByClass[currentClass], field);
         fieldsByClass[currentClass].Add (field);
 
         if (!field._g1554 && !FrameworkTypeInfo.IsWinFormsControlType (declaration._g806))
@@ -1004,16 +1004,16 @@ internal static class GlobalVars
             }
             else
             {
-                typeName = declaration._g1933._g1123;
+                typeName = declaration._g1933.GenericSuffix;
                 typeModifier = "";
                 arraySuffix = "";
             }
         }
         else
         {
-            typeName = declaration._g1933._g1123;
+            typeName = declaration._g1933.GenericSuffix;
             typeModifier = declaration._g1933._g2351;
-            arraySuffix = declaration._g1933._g1124;
+            arraySuffix = declaration._g1933.ArraySuffix;
         }
 
         Copyright_LorriVik_g2395 field = new Copyright_LorriVik_g2395 (name, className, typeName, typeModifier, arraySuffix,
@@ -1049,16 +1049,16 @@ internal static class GlobalVars
             }
             else
             {
-                typeName = declaration._g1933._g1123;
+                typeName = declaration._g1933.GenericSuffix;
                 typeModifier = "";
                 arraySuffix = "";
             }
         }
         else
         {
-            typeName = declaration._g1933._g1123;
+            typeName = declaration._g1933.GenericSuffix;
             typeModifier = declaration._g1933._g2351;
-            arraySuffix = declaration._g1933._g1124;
+            arraySuffix = declaration._g1933.ArraySuffix;
         }
 
         AddMember (name, className, true, declaration._g1926 ? "protected" : "public", typeName, typeModifier, arraySuffix, false, declaration.Copyright_LorriVik_g795,
@@ -1078,12 +1078,12 @@ internal static class GlobalVars
 
     internal static void MapMembers (string typeName, string otherTypeName, string context, Dictionary<string, List<_g1549>> membersByType, List<_g1549> members)
     {
-        TypeMembers._g937 (typeName, otherTypeName, context, membersByClass, membersByName, fieldsByClass, fieldsByName, membersByType, members);
+        TypeMembers.InheritBaseMembers (typeName, otherTypeName, context, membersByClass, membersByName, fieldsByClass, fieldsByName, membersByType, members);
     }
 
     internal static void MapMembersVariant (string typeName, string otherTypeName, string context, Dictionary<string, List<_g1549>> membersByType, List<_g1549> members)
     {
-        TypeMembers._g938 (typeName, otherTypeName, context, membersByClass, membersByName, fieldsByClass, fieldsByName, membersByType, members);
+        TypeMembers.InheritInterfaceMembers (typeName, otherTypeName, context, membersByClass, membersByName, fieldsByClass, fieldsByName, membersByType, members);
     }
 
     internal static void AddHandlesClauses (string line, string methodName, string methodText)
@@ -1183,7 +1183,7 @@ internal static class GlobalVars
         if (lastDot > -1)
         {
             string qualifier = name.Substring (0, lastDot);
-            _g2382 member = TypeMembers._g933 (qualifier, localVariables, membersByClass, membersByName);
+            _g2382 member = TypeMembers.FindFunction (qualifier, localVariables, membersByClass, membersByName);
             if (member != null)
                 return member._g2387;
         }
@@ -1365,8 +1365,8 @@ internal static class GlobalVars
             // 2 and 1. This requires a parsed list with at least one parameter.
             if (typeFromFirstParameter)
             {
-                ownerName = parameters[0]._g1123;
-                firstArraySuffix = parameters[0]._g1124;
+                ownerName = parameters[0].GenericSuffix;
+                firstArraySuffix = parameters[0].ArraySuffix;
                 firstTypeModifier = parameters[0]._g808;
                 typeFlag = false;
                 parameters.RemoveAt (0);
@@ -1405,7 +1405,7 @@ internal static class GlobalVars
             List<Copyright_LorriVik_g2395> fields;
             if (fieldsByClass.TryGetValue (key, out fields))
             {
-                LineConversion._g1239 (fieldsByClass[key], field);
+                LineConversion.MarkOverloadedMember (fieldsByClass[key], field);
                 fields.Add (field);
             }
             else
@@ -1628,7 +1628,7 @@ internal static class GlobalVars
     }
     internal static Copyright_LorriVik_g2395 FindFieldByName (string name)
     {
-        return TypeMembers._g932 (name, fieldsByClass, fieldsByName, true);
+        return TypeMembers.FindVariable (name, fieldsByClass, fieldsByName, true);
     }
     internal static bool IsFieldNameVariant (string name)
     {

@@ -70,7 +70,7 @@ static class HandlesConverter
 				string assignment = handlerName + " += " + methodName + ";";
 				if (cGeneral2.LineIsPageInitHandler(assignment))
 				{
-					GlobalVars._g2443(assignment, scope);
+					GlobalVars.AddLateInitializer(assignment, scope);
 				}
 				else if (! sharedHandler)
 				{
@@ -81,12 +81,12 @@ static class HandlesConverter
 						if (! GlobalVars.QualifierIsPlainProperty(handlerName))
 						{
 							StatusList.Contains(ConversionNote.StrictHandlesConversionOnlyAppliesToFieldsDeclaredInSameClass);
-							GlobalVars._g2441(assignment, isStatic, scope);
+							GlobalVars.AddFieldInitializer(assignment, isStatic, scope);
 						}
 					}
 					else
 					{
-						GlobalVars._g2441(assignment, isStatic, scope);
+						GlobalVars.AddFieldInitializer(assignment, isStatic, scope);
 					}
 				}
 				// Since the event is shared the handlers associated with this event could be declared in multiple files,
@@ -99,7 +99,7 @@ static class HandlesConverter
 					if (eventType.Length > 0)
 					{
 						string assignment2 = handlerName + " += " + Keywords.New + " " + eventType + "(" + methodName + ");";
-						GlobalVars._g2442(assignment2, scope);
+						GlobalVars.AddOtherInitializer(assignment2, scope);
 					}
 				}
 			}

@@ -471,8 +471,8 @@ internal static class CodeDetailsPass
         {
             return false;
         }
-        PreprocessDirectiveStack typeInfo;
-        return (TypeMembers.TypeExists(typeName, out typeInfo) && typeInfo.Copyright_LorriVik_g2405 == TypeCategory.StructType);
+        TypeDefinition typeInfo;
+        return (TypeMembers.TypeExists(typeName, out typeInfo) && typeInfo.Kind == TypeCategory.StructType);
     }
     internal static bool IsEnum(string typeName)
     {
@@ -480,8 +480,8 @@ internal static class CodeDetailsPass
         {
             return false;
         }
-        PreprocessDirectiveStack typeInfo;
-        return (TypeMembers.TypeExists(typeName, out typeInfo) && typeInfo.Copyright_LorriVik_g2405 == TypeCategory.EnumType);
+        TypeDefinition typeInfo;
+        return (TypeMembers.TypeExists(typeName, out typeInfo) && typeInfo.Kind == TypeCategory.EnumType);
     }
     private static void AddNestedType(string typeName)
     {
@@ -579,18 +579,18 @@ internal static class CodeDetailsPass
         }
     }
     internal static HashSet<string> ResourceMembers { get { return resourceMembers; } }
-    internal static bool CurrentTypeIsPartial { get { PreprocessDirectiveStack typeInfo = TypeMembers._g877; return (typeInfo != null && typeInfo._g2406); } }
-    internal static string CurrentTypeAccess { get { PreprocessDirectiveStack typeInfo = TypeMembers._g877; if (typeInfo != null) { return typeInfo._g2407; } else { return ""; } } }
-    internal static bool CurrentTypeHasInitializeComponent { get { PreprocessDirectiveStack typeInfo = TypeMembers._g877; return (typeInfo != null && typeInfo._g2408); } }
+    internal static bool CurrentTypeIsPartial { get { TypeDefinition typeInfo = TypeMembers.CurrentTypeDefinition; return (typeInfo != null && typeInfo.IsPartial); } }
+    internal static string CurrentTypeAccess { get { TypeDefinition typeInfo = TypeMembers.CurrentTypeDefinition; if (typeInfo != null) { return typeInfo.Access; } else { return ""; } } }
+    internal static bool CurrentTypeHasInitializeComponent { get { TypeDefinition typeInfo = TypeMembers.CurrentTypeDefinition; return (typeInfo != null && typeInfo.HasInitializeComponent); } }
     /// <summary>
     /// The component name is compared in lower case, with any self prefix removed, to match how
     /// names were stored while InitializeComponent was read.
     /// </summary>
     internal static bool IsDesignerComponent(string componentName)
     {
-        PreprocessDirectiveStack typeInfo;
-        typeInfo = TypeMembers._g877;
-        if ((typeInfo != null) && typeInfo._g2408)
+        TypeDefinition typeInfo;
+        typeInfo = TypeMembers.CurrentTypeDefinition;
+        if ((typeInfo != null) && typeInfo.HasInitializeComponent)
         {
             string nameKey;
             if (Extensions.StartsWithOrdinal(componentName, Keywords.This + "."))
@@ -601,39 +601,39 @@ internal static class CodeDetailsPass
             {
                 nameKey = IdentifierHelper.GetLeadingIdentifier(componentName);
             }
-            return (typeInfo._g2409.Contains(nameKey.ToLower()));
+            return (typeInfo.DesignerComponents.Contains(nameKey.ToLower()));
         }
         return false;
     }
     internal static bool IsTypeMarked(string typeName)
     {
-        PreprocessDirectiveStack typeInfo;
+        TypeDefinition typeInfo;
         typeInfo = TypeMembers.FindExactTypeDefinition(typeName);
-        return (typeInfo != null && typeInfo._g2414);
+        return (typeInfo != null && typeInfo.IsMarked);
     }
     internal static void MarkType(string typeName)
     {
-        PreprocessDirectiveStack typeInfo;
+        TypeDefinition typeInfo;
         typeInfo = TypeMembers.FindExactTypeDefinition(typeName);
         if ((typeInfo != null))
         {
-            typeInfo._g2414 = true;
+            typeInfo.IsMarked = true;
         }
     }
-    internal static bool CurrentTypeHasPageInit { get { PreprocessDirectiveStack typeInfo = TypeMembers._g877; return (typeInfo != null && typeInfo.Copyright_LorriVik_g2410); } }
+    internal static bool CurrentTypeHasPageInit { get { TypeDefinition typeInfo = TypeMembers.CurrentTypeDefinition; return (typeInfo != null && typeInfo.HasPageInit); } }
     internal static bool TypeHasPageInit(string typeName)
     {
-        PreprocessDirectiveStack typeInfo;
+        TypeDefinition typeInfo;
         typeInfo = TypeMembers.FindExactTypeDefinition(typeName);
-        return (typeInfo != null && typeInfo.Copyright_LorriVik_g2410);
+        return (typeInfo != null && typeInfo.HasPageInit);
     }
     internal static void SetCurrentTypeHasPageInit()
     {
-        PreprocessDirectiveStack typeInfo;
-        typeInfo = TypeMembers._g877;
+        TypeDefinition typeInfo;
+        typeInfo = TypeMembers.CurrentTypeDefinition;
         if ((typeInfo != null))
         {
-            typeInfo.Copyright_LorriVik_g2410 = true;
+            typeInfo.HasPageInit = true;
         }
     }
     /// <summary>
@@ -643,10 +643,10 @@ internal static class CodeDetailsPass
     {
         get
         {
-            PreprocessDirectiveStack typeInfo = TypeMembers._g877;
+            TypeDefinition typeInfo = TypeMembers.CurrentTypeDefinition;
             if (typeInfo != null)
             {
-                return typeInfo._g2412;
+                return typeInfo.ConstructorCount;
             }
             else
             {
@@ -654,29 +654,29 @@ internal static class CodeDetailsPass
             }
         }
     }
-    internal static bool HasParameterlessConstructor { get { PreprocessDirectiveStack typeInfo = TypeMembers._g877; if (typeInfo != null) { return typeInfo._g2411; } else { return globalHasParameterlessConstructor; } } }
+    internal static bool HasParameterlessConstructor { get { TypeDefinition typeInfo = TypeMembers.CurrentTypeDefinition; if (typeInfo != null) { return typeInfo.HasParameterlessConstructor; } else { return globalHasParameterlessConstructor; } } }
     /// <summary>
     /// Sets the parameterless flag and adds one to the constructor count. With no current type,
     /// nothing changes.
     /// </summary>
     internal static void AddParameterlessConstructor()
     {
-        PreprocessDirectiveStack typeInfo;
-        typeInfo = TypeMembers._g877;
+        TypeDefinition typeInfo;
+        typeInfo = TypeMembers.CurrentTypeDefinition;
         if ((typeInfo != null))
         {
-            typeInfo._g2411 = true;
-            typeInfo._g2412 += 1;
+            typeInfo.HasParameterlessConstructor = true;
+            typeInfo.ConstructorCount += 1;
         }
     }
     internal static bool HasSharedConstructor
     {
         get
         {
-            PreprocessDirectiveStack typeInfo = TypeMembers._g877;
+            TypeDefinition typeInfo = TypeMembers.CurrentTypeDefinition;
             if (typeInfo != null)
             {
-                return typeInfo._g2413;
+                return typeInfo.HasSharedConstructor;
             }
             else
             {
@@ -686,11 +686,11 @@ internal static class CodeDetailsPass
     }
     internal static void SetHasSharedConstructor()
     {
-        PreprocessDirectiveStack typeInfo;
-        typeInfo = TypeMembers._g877;
+        TypeDefinition typeInfo;
+        typeInfo = TypeMembers.CurrentTypeDefinition;
         if ((typeInfo != null))
         {
-            typeInfo._g2413 = true;
+            typeInfo.HasSharedConstructor = true;
         }
     }
     /// <summary>
@@ -921,7 +921,7 @@ internal static class CodeDetailsPass
                             {
                                 declaration = StringFunctions.GetReplacedWord(line.Trim(), Keywords.Implements + " ", "", false, false, false);
                             }
-                            PreprocessDirectiveStack currentType = TypeMembers._g877;
+                            TypeDefinition currentType = TypeMembers.CurrentTypeDefinition;
                             List<string> implementedNames = new List<string>();
                             // A list such as "IFoo, IBar(Of T)" is split on top-level commas, and
                             // each entry is recorded on its own with its generic arity. For
@@ -939,7 +939,7 @@ internal static class CodeDetailsPass
                                 string implementedFullName = TypeInference.GetFullTypeName(implementedName, StaticVars.GetTypeArgumentCount(implementedTypeArguments));
                                 if (currentType != null)
                                 {
-                                    currentType._g2404.Add(new _g1412(implementedNameKey, implementedName, implementedFullName, implementedTypeArguments));
+                                    currentType.Interfaces.Add(new TypeReference(implementedNameKey, implementedName, implementedFullName, implementedTypeArguments));
                                 }
                                 if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
                                 {
@@ -1015,12 +1015,12 @@ internal static class CodeDetailsPass
                             {
                                 DefaultInstanceConverter.Register(currentTypeName, currentScope);
                             }
-                            PreprocessDirectiveStack currentType = TypeMembers._g877;
+                            TypeDefinition currentType = TypeMembers.CurrentTypeDefinition;
                             if (currentType != null)
                             {
                                 int baseParameterCount = StaticVars.GetTypeArgumentCount(baseTypeArguments);
                                 string baseFullName = TypeInference.GetFullTypeName(baseTypeName, baseParameterCount);
-                                PreprocessDirectiveStack baseType = TypeMembers.FindExactTypeDefinition(baseFullName, baseParameterCount);
+                                TypeDefinition baseType = TypeMembers.FindExactTypeDefinition(baseFullName, baseParameterCount);
                                 if (baseType != null)
                                 {
                                     // Designer component names inherited from the base type are
@@ -1028,26 +1028,26 @@ internal static class CodeDetailsPass
                                     // derived form can then recognise controls created in its
                                     // base's InitializeComponent. This only works if the base type
                                     // was already recorded when this line is reached.
-                                    foreach (string component in baseType._g2409)
+                                    foreach (string component in baseType.DesignerComponents)
                                     {
-                                        if (!currentType._g2409.Contains(component))
+                                        if (!currentType.DesignerComponents.Contains(component))
                                         {
-                                            currentType._g2409.Add(component);
+                                            currentType.DesignerComponents.Add(component);
                                         }
                                     }
                                 }
                                 // Classes store a single base type. For interfaces, only the first
                                 // base reached for a scope is kept, because an existing key is
                                 // never overwritten.
-                                if (currentType.Copyright_LorriVik_g2405 == TypeCategory.ClassType)
+                                if (currentType.Kind == TypeCategory.ClassType)
                                 {
-                                    currentType._g2403 = new _g1412(GlobalMembers.GetLastMemberName(baseTypeName), baseTypeName, baseFullName, baseTypeArguments);
+                                    currentType.BaseClass = new TypeReference(GlobalMembers.GetLastMemberName(baseTypeName), baseTypeName, baseFullName, baseTypeArguments);
                                 }
-                                else if (currentType.Copyright_LorriVik_g2405 == TypeCategory.InterfaceType && !interfaceBaseTypes.ContainsKey(currentScope))
+                                else if (currentType.Kind == TypeCategory.InterfaceType && !interfaceBaseTypes.ContainsKey(currentScope))
                                 {
                                     interfaceBaseTypes.Add(currentScope, baseFullName);
                                 }
-                                if (currentType.Copyright_LorriVik_g2405 == TypeCategory.ClassType)
+                                if (currentType.Kind == TypeCategory.ClassType)
                                 {
                                     FrameworkTypeInfo.RegisterReplacements(baseTypeName, baseTypeArguments);
                                     NamespaceTree.AddNamespaces(currentScope, baseTypeName);
@@ -1159,16 +1159,16 @@ internal static class CodeDetailsPass
                                             string componentName = line.Substring(0, newPos).Trim();
                                             if (IdentifierHelper.IsValidIdentifier(componentName))
                                             {
-                                                PreprocessDirectiveStack currentType = TypeMembers._g877;
+                                                TypeDefinition currentType = TypeMembers.CurrentTypeDefinition;
                                                 if (currentType != null)
                                                 {
                                                     if (Extensions.StartsWithOrdinal(componentName, Keywords.This + "."))
                                                     {
                                                         componentName = componentName.Substring(Keywords.This.Length + 1);
                                                     }
-                                                    if (!currentType._g2409.Contains(componentName.ToLower()))
+                                                    if (!currentType.DesignerComponents.Contains(componentName.ToLower()))
                                                     {
-                                                        currentType._g2409.Add(componentName.ToLower());
+                                                        currentType.DesignerComponents.Add(componentName.ToLower());
                                                     }
                                                 }
                                             }
@@ -1300,7 +1300,7 @@ internal static class CodeDetailsPass
                                             {
                                                 delegateFullName = delegateScope + "." + delegateName;
                                             }
-                                            TypeMembers._g668(delegateName, new PreprocessDirectiveStack(delegateName, delegateFullName, TypeCategory.ClassType, false, modifiers, null));
+                                            TypeMembers._g668(delegateName, new TypeDefinition(delegateName, delegateFullName, TypeCategory.ClassType, false, modifiers, null));
                                             bool inModule = blockStack.Count > 0 ? blockStack.Peek().IsModule : false;
                                             // Non-private delegates declared directly in a module
                                             // are listed, so later references to them can be
@@ -1394,19 +1394,19 @@ internal static class CodeDetailsPass
                                                 }
                                                 else
                                                 {
-                                                    PreprocessDirectiveStack currentType = TypeMembers._g877;
+                                                    TypeDefinition currentType = TypeMembers.CurrentTypeDefinition;
                                                     if (currentType != null)
                                                     {
                                                         if (StringFunctions.IndexOfInCode(line, "Shared", 0) > -1)
                                                         {
-                                                            currentType._g2413 = true;
+                                                            currentType.HasSharedConstructor = true;
                                                         }
                                                         else
                                                         {
-                                                            currentType._g2412++;
+                                                            currentType.ConstructorCount++;
                                                             if (StringFunctions.IndexOfInCode(line, "Sub New()", 0) > -1)
                                                             {
-                                                                currentType._g2411 = true;
+                                                                currentType.HasParameterlessConstructor = true;
                                                             }
                                                         }
                                                     }
@@ -1415,20 +1415,20 @@ internal static class CodeDetailsPass
                                             else if (StringFunctions.EqualsIgnoreCase(methodName, "InitializeComponent") && StringFunctions.IndexOfInCode(line, "Sub InitializeComponent()", 0) > -1)
                                             {
                                                 insideInitializeComponent = true;
-                                                PreprocessDirectiveStack currentType = TypeMembers._g877;
+                                                TypeDefinition currentType = TypeMembers.CurrentTypeDefinition;
                                                 if (currentType != null)
                                                 {
-                                                    currentType._g2408 = true;
+                                                    currentType.HasInitializeComponent = true;
                                                 }
                                             }
                                             else if (StringFunctions.EqualsIgnoreCase(methodName, "Page_Init") || StringFunctions.EqualsIgnoreCase(methodName, "OnInit"))
                                             {
                                                 if (CommonConverter.IsExcludedFromConversion(PreprocessDirectiveStack.AccessModifier))
                                                 {
-                                                    PreprocessDirectiveStack currentType = TypeMembers._g877;
+                                                    TypeDefinition currentType = TypeMembers.CurrentTypeDefinition;
                                                     if (currentType != null)
                                                     {
-                                                        currentType.Copyright_LorriVik_g2410 = true;
+                                                        currentType.HasPageInit = true;
                                                     }
                                                 }
                                             }
@@ -1666,7 +1666,7 @@ internal static class CodeDetailsPass
                                     {
                                         List<string> typeParameterNames;
                                         Dictionary<string, List<string>> typeConstraints;
-                                        StaticVars._g504(line, out typeParameterNames, out typeConstraints);
+                                        StaticVars.GetVarMethodTypeParameters(line, out typeParameterNames, out typeConstraints);
                                         if (passKind == ReferenceLoadStage.Types)
                                         {
                                             _g361._g366(className);
@@ -1703,7 +1703,7 @@ internal static class CodeDetailsPass
                                                 }
                                                 hasKnownBase = true;
                                             }
-                                            PreprocessDirectiveStack typeInfo = TypeMembers._g877;
+                                            TypeDefinition typeInfo = TypeMembers.CurrentTypeDefinition;
                                             // A type that is already known, for example a second
                                             // part of a partial type, is updated rather than
                                             // replaced. Partial is only ever switched on, and
@@ -1713,22 +1713,22 @@ internal static class CodeDetailsPass
                                             {
                                                 if (isPartial)
                                                 {
-                                                    typeInfo._g2406 = true;
+                                                    typeInfo.IsPartial = true;
                                                 }
                                                 if (modifiers.Length > 0)
                                                 {
-                                                    typeInfo._g2407 = modifiers;
+                                                    typeInfo.Access = modifiers;
                                                 }
                                             }
                                             else
                                             {
-                                                typeInfo = new PreprocessDirectiveStack(className, classFullName, TypeCategory.ClassType, isPartial, modifiers, StaticVars.GetInstantCSharpCommentFromLine(line));
+                                                typeInfo = new TypeDefinition(className, classFullName, TypeCategory.ClassType, isPartial, modifiers, StaticVars.GetInstantCSharpCommentFromLine(line));
                                                 TypeMembers._g668(className, typeInfo);
                                             }
                                             if (hasKnownBase && knownBaseType.Length > 0)
                                             {
                                                 string knownBaseKey = GlobalMembers.GetLastMemberName(knownBaseType);
-                                                typeInfo._g2403 = new _g1412(knownBaseKey, knownBaseType, classFullName, "");
+                                                typeInfo.BaseClass = new TypeReference(knownBaseKey, knownBaseType, classFullName, "");
                                                 FrameworkTypeInfo.CloneMethodNames._g124(knownBaseType, knownBaseKey, className, 0);
                                             }
                                             bool inModule = blockStack.Count > 0 ? blockStack.Peek().IsModule : false;
@@ -1736,7 +1736,7 @@ internal static class CodeDetailsPass
                                             {
                                                 moduleClasses.Add(new _g1184(className, parentTypeName, PreprocessDirectiveStack.NamespaceNesting));
                                             }
-                                            NestedTypeQualifier._g1824(PreprocessDirectiveStack.NamespaceNesting, PreprocessDirectiveStack.TypeNesting, "");
+                                            NestedTypeQualifier.AddType(PreprocessDirectiveStack.NamespaceNesting, PreprocessDirectiveStack.TypeNesting, "");
                                         }
                                         else
                                         {
@@ -1768,7 +1768,7 @@ internal static class CodeDetailsPass
                                     {
                                         List<string> typeParameterNames;
                                         Dictionary<string, List<string>> typeConstraints;
-                                        StaticVars._g504(line, out typeParameterNames, out typeConstraints);
+                                        StaticVars.GetVarMethodTypeParameters(line, out typeParameterNames, out typeConstraints);
                                         if (passKind == ReferenceLoadStage.Types)
                                         {
                                             _g361._g366(structureName);
@@ -1786,21 +1786,21 @@ internal static class CodeDetailsPass
                                             string structureFullName = PreprocessDirectiveStack.TypeAndNamespaceNesting;
                                             NamespaceTree.AddTable(structureFullName, isPrivate);
                                             bool isPartial = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Partial, 0) > -1;
-                                            PreprocessDirectiveStack typeInfo = TypeMembers._g877;
+                                            TypeDefinition typeInfo = TypeMembers.CurrentTypeDefinition;
                                             if (typeInfo != null)
                                             {
                                                 if (isPartial)
                                                 {
-                                                    typeInfo._g2406 = true;
+                                                    typeInfo.IsPartial = true;
                                                 }
                                                 if (modifiers.Length > 0)
                                                 {
-                                                    typeInfo._g2407 = modifiers;
+                                                    typeInfo.Access = modifiers;
                                                 }
                                             }
                                             else
                                             {
-                                                typeInfo = new PreprocessDirectiveStack(structureName, structureFullName, TypeCategory.StructType, isPartial, modifiers, StaticVars.GetInstantCSharpCommentFromLine(line));
+                                                typeInfo = new TypeDefinition(structureName, structureFullName, TypeCategory.StructType, isPartial, modifiers, StaticVars.GetInstantCSharpCommentFromLine(line));
                                                 TypeMembers._g668(structureName, typeInfo);
                                             }
                                             bool inModule = blockStack.Count > 0 ? blockStack.Peek().IsModule : false;
@@ -1808,7 +1808,7 @@ internal static class CodeDetailsPass
                                             {
                                                 moduleStructures.Add(new _g1184(structureName, parentTypeName, PreprocessDirectiveStack.NamespaceNesting));
                                             }
-                                            NestedTypeQualifier._g1824(PreprocessDirectiveStack.NamespaceNesting, PreprocessDirectiveStack.TypeNesting, "");
+                                            NestedTypeQualifier.AddType(PreprocessDirectiveStack.NamespaceNesting, PreprocessDirectiveStack.TypeNesting, "");
                                         }
                                         else
                                         {
@@ -1840,7 +1840,7 @@ internal static class CodeDetailsPass
                                     {
                                         List<string> typeParameterNames;
                                         Dictionary<string, List<string>> typeConstraints;
-                                        StaticVars._g504(line, out typeParameterNames, out typeConstraints);
+                                        StaticVars.GetVarMethodTypeParameters(line, out typeParameterNames, out typeConstraints);
                                         if (passKind == ReferenceLoadStage.Types)
                                         {
                                             _g361._g366(interfaceName);
@@ -1863,21 +1863,21 @@ internal static class CodeDetailsPass
                                             // Interfaces are looked up by full name and generic
                                             // arity. This keeps "IFoo" and "IFoo(Of T)" as
                                             // separate entries.
-                                            PreprocessDirectiveStack typeInfo = TypeMembers.FindExactTypeDefinition(interfaceFullName, typeParameterCount);
+                                            TypeDefinition typeInfo = TypeMembers.FindExactTypeDefinition(interfaceFullName, typeParameterCount);
                                             if (typeInfo != null)
                                             {
                                                 if (isPartial)
                                                 {
-                                                    typeInfo._g2406 = true;
+                                                    typeInfo.IsPartial = true;
                                                 }
                                                 if (modifiers.Length > 0)
                                                 {
-                                                    typeInfo._g2407 = modifiers;
+                                                    typeInfo.Access = modifiers;
                                                 }
                                             }
                                             else
                                             {
-                                                typeInfo = new PreprocessDirectiveStack(interfaceName, interfaceFullName, TypeCategory.InterfaceType, isPartial, modifiers, StaticVars.GetInstantCSharpCommentFromLine(line));
+                                                typeInfo = new TypeDefinition(interfaceName, interfaceFullName, TypeCategory.InterfaceType, isPartial, modifiers, StaticVars.GetInstantCSharpCommentFromLine(line));
                                                 TypeMembers._g668(interfaceName, typeInfo);
                                             }
                                             if (PreprocessDirectiveStack.TypeNesting.Length > 0)
@@ -1886,11 +1886,11 @@ internal static class CodeDetailsPass
                                             }
                                             if (PreprocessDirectiveStack.TypeNesting.Length > 0)
                                             {
-                                                NestedTypeQualifier._g1824(PreprocessDirectiveStack.NamespaceNesting, PreprocessDirectiveStack.TypeNesting + "." + interfaceName, "");
+                                                NestedTypeQualifier.AddType(PreprocessDirectiveStack.NamespaceNesting, PreprocessDirectiveStack.TypeNesting + "." + interfaceName, "");
                                             }
                                             else
                                             {
-                                                NestedTypeQualifier._g1824(PreprocessDirectiveStack.NamespaceNesting, interfaceName, "");
+                                                NestedTypeQualifier.AddType(PreprocessDirectiveStack.NamespaceNesting, interfaceName, "");
                                             }
                                         }
                                         else if (passKind == ReferenceLoadStage.Members)
@@ -1967,7 +1967,7 @@ internal static class CodeDetailsPass
                                             {
                                                 enumFullName = enumName;
                                             }
-                                            PreprocessDirectiveStack typeInfo = new PreprocessDirectiveStack(enumName, enumFullName, TypeCategory.EnumType, false, modifiers, null);
+                                            TypeDefinition typeInfo = new TypeDefinition(enumName, enumFullName, TypeCategory.EnumType, false, modifiers, null);
                                             TypeMembers._g668(enumName, typeInfo);
                                             if (PreprocessDirectiveStack.TypeNesting.Length > 0)
                                             {
@@ -1975,11 +1975,11 @@ internal static class CodeDetailsPass
                                             }
                                             if (PreprocessDirectiveStack.TypeNesting.Length > 0)
                                             {
-                                                NestedTypeQualifier._g1824(PreprocessDirectiveStack.NamespaceNesting, PreprocessDirectiveStack.TypeNesting + "." + enumName, "");
+                                                NestedTypeQualifier.AddType(PreprocessDirectiveStack.NamespaceNesting, PreprocessDirectiveStack.TypeNesting + "." + enumName, "");
                                             }
                                             else
                                             {
-                                                NestedTypeQualifier._g1824(PreprocessDirectiveStack.NamespaceNesting, enumName, "");
+                                                NestedTypeQualifier.AddType(PreprocessDirectiveStack.NamespaceNesting, enumName, "");
                                             }
                                         }
                                         else if (passKind == ReferenceLoadStage.Members)
@@ -2146,7 +2146,7 @@ internal static class CodeDetailsPass
                                             string fieldName;
                                             string fieldText;
                                             bool fieldFlag;
-                                            StatementConverter._g1951(modifiers, ref remaining, true, inStructure, inModule, out fieldName, containingTypeName, false, true, isWebPage, out fieldText, out fieldFlag, lines, lineIndex, null, directives, false, "");
+                                            StatementConverter.ConvertDeclaration(modifiers, ref remaining, true, inStructure, inModule, out fieldName, containingTypeName, false, true, isWebPage, out fieldText, out fieldFlag, lines, lineIndex, null, directives, false, "");
                                             if (inModule && !isHidden && fieldName.Length > 0)
                                             {
                                                 if (containingTypeName == "Resources")

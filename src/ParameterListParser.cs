@@ -73,9 +73,9 @@ internal static class ParameterListParser
                     ConversionTarget parameterType = parameter._g1541();
                     if (parameterType != null)
                     {
-                        parameterType._g1149(ref defaultValue, "", false);
+                        parameterType.TryCoerce(ref defaultValue, "", false);
                     }
-                    VisualBasic.ConvertVBConstantsToCSharpConstants(ref defaultValue, ConverterOptions._g1981 == "NewLine");
+                    VisualBasic.ConvertVBConstantsToCSharpConstants(ref defaultValue, ConverterOptions.SuppressCaseAdjustments == "NewLine");
                     // The converted default replaces the raw text already passed to the
                     // constructor.
                     parameter._g1533 = defaultValue;
@@ -153,57 +153,57 @@ internal static class ParameterListParser
                             }
                             // On the first type difference both are marked and each position
                             // records the other's type; the remaining positions are not compared.
-                            if (signatureType.ElvaLin_g1125 != candidateType.ElvaLin_g1125)
+                            if (signatureType.TypeKind != candidateType.TypeKind)
                             {
                                 candidate.ElvaLin_g800 = true;
                                 signature.ElvaLin_g800 = true;
-                                candidate._g799[index]._g1539.Add(signatureType.ElvaLin_g1125);
-                                signature._g799[index]._g1539.Add(candidateType.ElvaLin_g1125);
+                                candidate._g799[index]._g1539.Add(signatureType.TypeKind);
+                                signature._g799[index]._g1539.Add(candidateType.TypeKind);
                                 break;
                             }
-                            if (candidateType._g1126 != signatureType._g1126)
-                            {
-                                candidate.ElvaLin_g800 = true;
-                                signature.ElvaLin_g800 = true;
-                                break;
-                            }
-                            if (candidateType._g1132 != signatureType._g1132)
+                            if (candidateType.IsIntegral != signatureType.IsIntegral)
                             {
                                 candidate.ElvaLin_g800 = true;
                                 signature.ElvaLin_g800 = true;
                                 break;
                             }
-                            if (candidateType._g1133 != signatureType._g1133)
+                            if (candidateType.IsBoolean != signatureType.IsBoolean)
                             {
                                 candidate.ElvaLin_g800 = true;
                                 signature.ElvaLin_g800 = true;
                                 break;
                             }
-                            if (candidateType._g1128 != signatureType._g1128)
+                            if (candidateType.IsObject != signatureType.IsObject)
                             {
                                 candidate.ElvaLin_g800 = true;
                                 signature.ElvaLin_g800 = true;
                                 break;
                             }
-                            if (candidateType._g1129 != signatureType._g1129)
+                            if (candidateType.IsDouble != signatureType.IsDouble)
                             {
                                 candidate.ElvaLin_g800 = true;
                                 signature.ElvaLin_g800 = true;
                                 break;
                             }
-                            if (candidateType.ElvaLin_g1130 != signatureType.ElvaLin_g1130)
+                            if (candidateType.IsFloat != signatureType.IsFloat)
                             {
                                 candidate.ElvaLin_g800 = true;
                                 signature.ElvaLin_g800 = true;
                                 break;
                             }
-                            if (candidateType._g1127 != signatureType._g1127)
+                            if (candidateType.IsString != signatureType.IsString)
                             {
                                 candidate.ElvaLin_g800 = true;
                                 signature.ElvaLin_g800 = true;
                                 break;
                             }
-                            if (candidateType._g1131 != signatureType._g1131)
+                            if (candidateType.IsEnum != signatureType.IsEnum)
+                            {
+                                candidate.ElvaLin_g800 = true;
+                                signature.ElvaLin_g800 = true;
+                                break;
+                            }
+                            if (candidateType.IsChar != signatureType.IsChar)
                             {
                                 candidate.ElvaLin_g800 = true;
                                 signature.ElvaLin_g800 = true;
@@ -387,7 +387,7 @@ internal static class ParameterListParser
         // Trimming first lets the keyword and word positions below be found from the start of the
         // text.
         statement = statement.Trim();
-        _g1598.ElvaLin_g1625(ref statement, out typeDetail, true, -1, -1);
+        _g1598.Copyright_LorriVik_g1625(ref statement, out typeDetail, true, -1, -1);
 
         string firstWord;
         int equalsIndex;
@@ -486,17 +486,17 @@ internal static class ParameterListParser
             originalType = suffixType;
             typeFromSuffix = true;
         }
-        else if (App.ElvaLin_g35 == CodeLanguage.CSharpCode)
+        else if (App.TargetLanguage == CodeLanguage.CSharpCode)
         {
             convertedType = Keywords.Object;
             originalType = StringFunctions.CapitalizeFirst(Keywords.Object);
         }
-        else if (App.ElvaLin_g35 == CodeLanguage.CPlusCode)
+        else if (App.TargetLanguage == CodeLanguage.CPlusCode)
         {
             convertedType = StringFunctions.CapitalizeFirst(Keywords.Object);
             originalType = convertedType;
         }
-        else if (App.ElvaLin_g35 == CodeLanguage.JavaCode)
+        else if (App.TargetLanguage == CodeLanguage.JavaCode)
         {
             convertedType = StringFunctions.CapitalizeFirst(Keywords.Object);
             originalType = convertedType;

@@ -21,7 +21,7 @@ internal class PartialTypeInfo
         this.sourceFile = source;
         this.typeStart = start;
         this.extendsClause = extendsText;
-        if (App._g36 == CodeLanguage.CSharpCode)
+        if (App.SourceLanguage == CodeLanguage.CSharpCode)
         {
             this.implementsClause = implementsText;
         }
@@ -35,7 +35,7 @@ internal class PartialTypeInfo
         this.namespaceStack = new System.Collections.Generic.Stack<string>(namespaces);
         this.fileName = name;
         this.fileEncoding = encoding;
-        if (App._g36 == CodeLanguage.CSharpCode)
+        if (App.SourceLanguage == CodeLanguage.CSharpCode)
         {
             this.constraintsClause = constraints;
         }
@@ -57,7 +57,7 @@ internal class PartialTypeInfo
     /// </summary>
     internal void MergePart(string start, string extendsText, string implementsText, System.Collections.Generic.List<string> attributes, System.Collections.Generic.List<string> parameterAttributes, string constraints, string importsText, System.Collections.Generic.List<string> lines)
     {
-        if (App._g36 == CodeLanguage.CSharpCode)
+        if (App.SourceLanguage == CodeLanguage.CSharpCode)
         {
             string temporaryStart = "";
             string currentStart = "";
@@ -109,7 +109,7 @@ internal class PartialTypeInfo
         {
             this.extendsClause = extendsText;
         }
-        if (App._g36 == CodeLanguage.CSharpCode
+        if (App.SourceLanguage == CodeLanguage.CSharpCode
         && this.implementsClause.Length == 0)
         {
             this.implementsClause = implementsText;
@@ -130,7 +130,7 @@ internal class PartialTypeInfo
                 this.typeParameterAttributes.Add(typeParametersAttributes);
             }
         }
-        if (App._g36 == CodeLanguage.CSharpCode
+        if (App.SourceLanguage == CodeLanguage.CSharpCode
         && constraints.Length > 0)
         {
             this.constraintsClause = constraints;

@@ -46,12 +46,12 @@ internal static class _g1497
 	private const string MultilineLineJoin = "DorbevoTempMultilineStringLiteralLineJoin";
 
 	/// <summary>
-	/// The escapable keywords are those in C_Sharp_Keywords._g562 that are not in C_Sharp_Keywords.OriginalCodeKeywords. Those in _g564
+	/// The escapable keywords are those in C_Sharp_Keywords.ConvertedCodeKeywords that are not in C_Sharp_Keywords.OriginalCodeKeywords. Those in _g564
 	/// are only escaped after a dot.
 	/// </summary>
 	static _g1497()
 	{
-		foreach (string _loopVar0 in C_Sharp_Keywords._g562)
+		foreach (string _loopVar0 in C_Sharp_Keywords.ConvertedCodeKeywords)
 		{
 			string innerCSharpKeyword = _loopVar0;
 			if (!C_Sharp_Keywords.OriginalCodeKeywords.Contains(innerCSharpKeyword))
@@ -474,7 +474,7 @@ internal static class _g1497
 						// treated as an ordinary comment.
 						if (Extensions.StartsWithOrdinal(quickLine.TrimStart(), "'''") && !Extensions.StartsWithOrdinal(quickLine.TrimStart(), "''''"))
 						{
-							if (App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode)
+							if (App.TargetLanguage == CodeLanguage.JavaCode)
 							{
 								var trimmedLine = quickLine.Trim();
 								// For Java, a closing summary tag that is the last doc comment
@@ -961,7 +961,7 @@ internal static class _g1497
 							}
 						}
 						GlobalMembers.RemoveSpacesBeforeParentheses(ref quickLine);
-						if (App.Copyright_LorriVik_g35 != CodeLanguage.JavaCode)
+						if (App.TargetLanguage != CodeLanguage.JavaCode)
 							StringFunctions.ReplaceUnqualifiedWord(ref quickLine, Keywords.Class + " MySettings", Keywords.Class + " Settings", false);
 
 						// property modifiers:
@@ -1002,18 +1002,18 @@ internal static class _g1497
 							StatementConverter.ConvertDirective(ref quickLine);
 							if (quickLine.Length == 0)
 								continue;
-							else if (App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode || App.Copyright_LorriVik_g35 == CodeLanguage.CPlusCode)
+							else if (App.TargetLanguage == CodeLanguage.CSharpCode || App.TargetLanguage == CodeLanguage.CPlusCode)
 							{
 								if (Extensions.StartsWithOrdinal(quickLine.TrimStart(), "#pragma warning") || Extensions.StartsWithOrdinal(quickLine.TrimStart(), "#pragma warning"))
 									goto EndLineEvaluation;
-								else if (App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode)
+								else if (App.TargetLanguage == CodeLanguage.CSharpCode)
 								{
 									if (Extensions.StartsWithOrdinal(quickLine.TrimStart(), "#region"))
 										goto EndLineEvaluation;
 									else if (Extensions.StartsWithOrdinal(quickLine.TrimStart(), "#endregion"))
 										goto EndLineEvaluation;
 								}
-								else if (App.Copyright_LorriVik_g35 == CodeLanguage.CPlusCode)
+								else if (App.TargetLanguage == CodeLanguage.CPlusCode)
 								{
 									if (Extensions.StartsWithOrdinal(quickLine.TrimStart(), "#pragma region") || Extensions.StartsWithOrdinal(quickLine.TrimStart(), "#pragma endregion"))
 										goto EndLineEvaluation;
@@ -1113,11 +1113,11 @@ internal static class _g1497
 							{
 								int octalIndex = -1;
 								// Each octal literal "&O17" is replaced by the hex text that
-								// NumberUtilities._g698 produces for its digits.
+								// NumberUtilities.OctalToHex produces for its digits.
 								while ((octalIndex = StringFunctions.IndexOfInCode(quickLine, "&O", octalIndex + 1, true, false, false)) > 0)
 								{
 									var exSt = NumberUtilities.GetOctalDigits(quickLine, octalIndex + 2);
-									StringFunctions.ReplaceAt(ref quickLine, octalIndex, "&O".Length + exSt.Length, "0x" + NumberUtilities._g698(exSt));
+									StringFunctions.ReplaceAt(ref quickLine, octalIndex, "&O".Length + exSt.Length, "0x" + NumberUtilities.OctalToHex(exSt));
 								}
 							}
 							if (StringFunctions.IndexOfInCode(quickLine, "&B", 0, true, false, false) > -1)
@@ -1152,7 +1152,7 @@ internal static class _g1497
 						// Global qualification:
 						if (quickLine.IndexOf('.') > -1)
 						{
-							if (App.Copyright_LorriVik_g35 == CodeLanguage.CPlusCode || App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode)
+							if (App.TargetLanguage == CodeLanguage.CPlusCode || App.TargetLanguage == CodeLanguage.JavaCode)
 							{
 								// For C++ and Java the "Global." qualifier is removed. "Namespace
 								// Global." is protected by a temporary name and put back
@@ -1194,7 +1194,7 @@ internal static class _g1497
 									StringFunctions.ReplaceAt(ref quickLine, opIndex, "^=".Length, " = " + rightPart + " ^ ");
 									StringFunctions.CollapseSpaces(ref quickLine);
 								}
-								DorbevoObjectConversionAssistant._g663(ref quickLine, "^", "System.Math.Pow", "", true, Keywords.Operator);
+								DorbevoObjectConversionAssistant.ConvertOperatorToCall(ref quickLine, "^", "System.Math.Pow", "", true, Keywords.Operator);
 							}
 							// An overloaded "^" operator has no target equivalent; it is only
 							// reported.
@@ -1211,7 +1211,7 @@ internal static class _g1497
 							ConvertCTypeToConversionFunctions(ref quickLine);
 							if (Extensions.StartsWith(quickLine.TrimStart(), '<'))
 							{
-								StatementConverter._g1942(ref quickLine, out var enclosedComment);
+								StatementConverter.ConvertExpressions(ref quickLine, out var enclosedComment);
 								if (enclosedComment.Length > 0)
 									singleLineComment += enclosedComment;
 							}
@@ -1318,15 +1318,15 @@ internal static class _g1497
 							}
 							if (IsVB6Statement(quickLine))
 								StatusList.Contains(ConversionNote.AppConvertsFromVBDotNetNotVB6);
-							StatementConverter._g1942(ref quickLine, out var enclosedComment);
+							StatementConverter.ConvertExpressions(ref quickLine, out var enclosedComment);
 							if (enclosedComment.Length > 0)
 								singleLineComment += enclosedComment;
 
-							if (App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode)
+							if (App.TargetLanguage == CodeLanguage.JavaCode)
 								DorbevoObjectConversionAssistant.ConvertFunctionToCast(ref quickLine, "CObj", "Object");
-							else if (App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode)
+							else if (App.TargetLanguage == CodeLanguage.CSharpCode)
 								DorbevoObjectConversionAssistant.ConvertFunctionToCast(ref quickLine, "CObj", "object");
-							else if (App.Copyright_LorriVik_g35 == CodeLanguage.CPlusCode)
+							else if (App.TargetLanguage == CodeLanguage.CPlusCode)
 								DorbevoObjectConversionAssistant.ConvertFunctionToCast(ref quickLine, "CObj", "Object^");
 
 							ConvertDictionaryAccess(ref quickLine);
@@ -1335,7 +1335,7 @@ internal static class _g1497
 							_g1504(ref quickLine);
 
 							// XML literals:
-							if (App.Copyright_LorriVik_g35 != CodeLanguage.JavaCode && !Extensions.StartsWith(quickLine.TrimStart(), '<'))
+							if (App.TargetLanguage != CodeLanguage.JavaCode && !Extensions.StartsWith(quickLine.TrimStart(), '<'))
 							{
 								try
 								{
@@ -1503,7 +1503,7 @@ internal static class _g1497
 			EndLineEvaluation:
 				if (commentReplacementState != null)
 				{
-					ASPcode._g57(ref quickLine, commentReplacementState, out var cont);
+					ASPcode.ClearTempValue(ref quickLine, commentReplacementState, out var cont);
 					if (cont)
 					{
 						lines[i] = quickLine;
@@ -2408,9 +2408,9 @@ internal static class _g1497
 						StringFunctions.CollapseSpaces(ref pbCr);
 
 						int orgLen = line.Length;
-						if (App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode)
+						if (App.TargetLanguage == CodeLanguage.CSharpCode)
 							StringFunctions.ReplaceAt(ref line, ind, 1 + closeInd - ind, "System.Xml.Linq.XElement.Parse(" + pbCr + ")");
-						else if (App.Copyright_LorriVik_g35 == CodeLanguage.CPlusCode)
+						else if (App.TargetLanguage == CodeLanguage.CPlusCode)
 							StringFunctions.ReplaceAt(ref line, ind, 1 + closeInd - ind, "System::Xml::Linq::XElement::Parse(" + pbCr + ")");
 						// The scan continues after the replacement; the index is shifted by the
 						// change in line length.

@@ -25,7 +25,7 @@ internal static partial class _g1598
 			string typeName = word;
 			if (typeName == "ThreadSafeObjectProvider")
 			{
-				HelperDefinitions._g517(HelperType.ThreadSafeObjectProvider);
+				HelperDefinitions.MarkToBeUsed(HelperType.ThreadSafeObjectProvider);
 			}
 
 			int afterName = pos + "new ".Length + typeName.Length;
@@ -668,7 +668,7 @@ internal static partial class _g1598
 		pos = -1;
 		while ((pos = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.ThisReference + "(", pos + 1)) > -1)
 		{
-			if (App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode)
+			if (App.TargetLanguage == CodeLanguage.JavaCode)
 			{
 				if (Extensions.StartsWithOrdinal(line.TrimStart(new char[] {}), Keywords.ThisReference + "("))
 				{

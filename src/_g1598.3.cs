@@ -15,18 +15,18 @@ internal static void _g1622(ref string line)
 if (line.IndexOf('>') == -1 && line.IndexOf('<') == -1)
 return;
 
-for (int operatorIndex = 0; operatorIndex < _m2.Length; operatorIndex++)
+for (int operatorIndex = 0; operatorIndex < _comparisonOperators.Length; operatorIndex++)
 {
 // Rewrites the operator glued to a quote (as in >") into the spaced form, so the search below only
 // has to match one pattern.
-StringFunctions.ReplaceWord(ref line, _m2[operatorIndex] + "\"", _m2[operatorIndex] + " \"", true);
+StringFunctions.ReplaceWord(ref line, _comparisonOperators[operatorIndex] + "\"", _comparisonOperators[operatorIndex] + " \"", true);
 
 int pos = -1;
-while ((pos = StringFunctions.IndexOfInCode(line, _m2[operatorIndex] + " \"", pos + 1)) > 0)
+while ((pos = StringFunctions.IndexOfInCode(line, _comparisonOperators[operatorIndex] + " \"", pos + 1)) > 0)
 {
 char previous = StringFunctions.PreviousNonWhitespaceChar(line, pos - 1);
 // A match preceded by '=' is the tail of a longer operator such as =>, so it is left as it is.
-if (previous == '=' && _m2[operatorIndex] == ">")
+if (previous == '=' && _comparisonOperators[operatorIndex] == ">")
 continue;
 
 // A quote just before the match means the operator sits inside a string literal and is not a
@@ -36,7 +36,7 @@ continue;
 
 // The right operand is read from the last character of the operator, so multi-character operators
 // are measured from their end rather than their start.
-string rightOperand = GlobalMembers.GetNextExpression(line, pos + _m2[operatorIndex].Length - 1, OperatorPrecedence.None);
+string rightOperand = GlobalMembers.GetNextExpression(line, pos + _comparisonOperators[operatorIndex].Length - 1, OperatorPrecedence.None);
 
 int rightStart = Extensions.IndexOfOrdinal(line, rightOperand, pos);
 int rightEnd = rightStart + rightOperand.Length;
@@ -46,12 +46,12 @@ int leftStart = Extensions.LastIndexOfOrdinal(line, leftOperand, pos);
 // The whole span from the start of the left operand to the end of the right operand is replaced,
 // so both operand positions must be found before the edit. For example, a > "x" becomes
 // a.CompareTo("x") > 0.
-if (App.Copyright_LorriVik_g35 == CodeLanguage.CPlusCode)
-StringFunctions.ReplaceAt(ref line, leftStart, rightEnd - leftStart, leftOperand + "->CompareTo(" + rightOperand + ") " + _m2[operatorIndex] + " 0");
-else if (App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode)
-StringFunctions.ReplaceAt(ref line, leftStart, rightEnd - leftStart, leftOperand + ".compareTo(" + rightOperand + ") " + _m2[operatorIndex] + " 0");
+if (App.TargetLanguage == CodeLanguage.CPlusCode)
+StringFunctions.ReplaceAt(ref line, leftStart, rightEnd - leftStart, leftOperand + "->CompareTo(" + rightOperand + ") " + _comparisonOperators[operatorIndex] + " 0");
+else if (App.TargetLanguage == CodeLanguage.JavaCode)
+StringFunctions.ReplaceAt(ref line, leftStart, rightEnd - leftStart, leftOperand + ".compareTo(" + rightOperand + ") " + _comparisonOperators[operatorIndex] + " 0");
 else
-StringFunctions.ReplaceAt(ref line, leftStart, rightEnd - leftStart, leftOperand + ".CompareTo(" + rightOperand + ") " + _m2[operatorIndex] + " 0");
+StringFunctions.ReplaceAt(ref line, leftStart, rightEnd - leftStart, leftOperand + ".CompareTo(" + rightOperand + ") " + _comparisonOperators[operatorIndex] + " 0");
 }
 }
 }
@@ -116,12 +116,12 @@ StringFunctions.ReplaceAt(ref line, dateStart, 1 + dateEnd - dateStart, "System.
 }
 
 
-if (line.IndexOfAny(_m3) > -1)
+if (line.IndexOfAny(_typeCharacters) > -1)
 {
-for (int charIndex = 0; charIndex < _m3.Length; charIndex++)
+for (int charIndex = 0; charIndex < _typeCharacters.Length; charIndex++)
 {
 int pos = -1;
-while ((pos = StringFunctions.IndexOfInCode(line, _m3[charIndex], pos + 1, false)) > 0)
+while ((pos = StringFunctions.IndexOfInCode(line, _typeCharacters[charIndex], pos + 1, false)) > 0)
 {
 // A suffix character after a space is an operator or a separate token, not a type suffix.
 if (line[pos - 1] == ' ')
@@ -129,29 +129,29 @@ continue;
 
 // '$' never reaches the numeric branch; it is only dropped below when it follows an identifier
 // character.
-if (_m3[charIndex] != '$')
+if (_typeCharacters[charIndex] != '$')
 {
 string precedingText = StringFunctions.LastIdentifier(line.Substring(0, pos));
 // After a numeric literal the VB suffix maps to the C# one: & to L, # to R, ! to F, @ to D; any
 // other suffix is dropped.
 if (NumberUtilities.IsNumber(precedingText))
 {
-if (_m3[charIndex] == '&')
+if (_typeCharacters[charIndex] == '&')
 {
 StringFunctions.ReplaceAt(ref line, pos, 1, "L");
 continue;
 }
-else if (_m3[charIndex] == '#')
+else if (_typeCharacters[charIndex] == '#')
 {
 StringFunctions.ReplaceAt(ref line, pos, 1, "R");
 continue;
 }
-else if (_m3[charIndex] == '!')
+else if (_typeCharacters[charIndex] == '!')
 {
 StringFunctions.ReplaceAt(ref line, pos, 1, "F");
 continue;
 }
-else if (_m3[charIndex] == '@')
+else if (_typeCharacters[charIndex] == '@')
 {
 StringFunctions.ReplaceAt(ref line, pos, 1, "D");
 continue;
@@ -187,7 +187,7 @@ if (IdentifierHelper.IsIdentifierLetter(line[pos - 1]) || Char.IsDigit(line[pos 
 // otherArray[i + &1][j + &1] = monovar_1;
 // Var(Index &1) = "ABC"
 
-if (pos + 1 < line.Length && _m3[charIndex] == '&')
+if (pos + 1 < line.Length && _typeCharacters[charIndex] == '&')
 {
 char nextChar = StringFunctions.NextNonWhitespaceChar(line, pos + 1);
 if (IdentifierHelper.IsIdentifierStart(nextChar) || Char.IsDigit(nextChar))
@@ -419,7 +419,7 @@ genericText = "<" + result + ">";
 if (memberName.Length > 0)
 genericText = genericText + "." + memberName;
 
-if (App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode)
+if (App.TargetLanguage == CodeLanguage.CSharpCode)
 StatementConverter.ConvertTypeNames(ref genericText);
 }
 

@@ -73,7 +73,7 @@ internal static partial class _g1598
 		{
 			return;
 		}
-		string[] castFunctions = _m7;
+		string[] castFunctions = _vbConversionFunctions;
 		foreach (string castFunction in castFunctions)
 		{
 			int position = -1;
@@ -271,7 +271,7 @@ internal static partial class _g1598
 					// String conversions are first given a temporary name so that
 					// FinishStringConversions can later decide per argument between a
 					// cast-and-ToString form and the library call.
-					StringFunctions.ReplaceAt(ref code, position, castFunction.Length, Copyright_LorriVik_m0);
+					StringFunctions.ReplaceAt(ref code, position, castFunction.Length, ConvertToStringTempText);
 					continue;
 				}
 				StringFunctions.ReplaceAt(ref code, position, castFunction.Length, replacement);
@@ -289,7 +289,7 @@ internal static partial class _g1598
 		{
 			return;
 		}
-		string[] convertMethods = _m8;
+		string[] convertMethods = _integerConversionMethods;
 		foreach (string convertMethod in convertMethods)
 		{
 			string qualifiedName = "System.Convert." + convertMethod;
@@ -358,10 +358,10 @@ internal static partial class _g1598
 			}
 			else
 			{
-				StringFunctions.ReplaceAt(ref code, position, Copyright_LorriVik_m0.Length, "System.Convert.ToString");
+				StringFunctions.ReplaceAt(ref code, position, ConvertToStringTempText.Length, "System.Convert.ToString");
 			}
 		}
-		foreach (string functionName in Copyright_LorriVik_m10)
+		foreach (string functionName in _convertToStringMethods)
 		{
 			int start = -1;
 			while ((start = StringFunctions.IndexOfUnqualifiedWord(code, functionName + "(", start + 1, false, true, false)) > -1)
@@ -379,7 +379,7 @@ internal static partial class _g1598
 				{
 					continue;
 				}
-				if (App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode)
+				if (App.TargetLanguage == CodeLanguage.CSharpCode)
 				{
 					StringFunctions.ReplaceAt(ref code, start, functionName.Length, "new string");
 				}
@@ -571,7 +571,7 @@ internal static partial class _g1598
 	{
 		if (code.IndexOf('=') > -1 || code.IndexOf('<') > -1)
 		{
-			List<string> comparisonOperators = _m11;
+			List<string> comparisonOperators = _equalityOperators;
 			foreach (string comparisonOperator in comparisonOperators)
 			{
 				// Inserts a space after each operator first so one search pattern matches both
@@ -706,7 +706,7 @@ internal static partial class _g1598
 				}
 			}
 		}
-		if (App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode)
+		if (App.TargetLanguage == CodeLanguage.JavaCode)
 		{
 			if (memberIndex == -1)
 			{
@@ -718,7 +718,7 @@ internal static partial class _g1598
 			}
 			if (cGeneral2.TryGetIndexerAssignment(code, memberName, memberIndex + 1, out var target, out var remainder))
 			{
-				DorbevoObjectConversionAssistant._g646(ref code, memberName, memberIndex + 1, remainder, target, Keywords.Set + memberName);
+				DorbevoObjectConversionAssistant.ConvertToSetterCall(ref code, memberName, memberIndex + 1, remainder, target, Keywords.Set + memberName);
 			}
 			else
 			{

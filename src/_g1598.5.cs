@@ -612,7 +612,7 @@ internal static partial class _g1598
 	internal static bool _g1658 (ref string line, string varName, string typeName, PrimitiveType varType, ref int startPos, ref int endPos)
 	{
 		// In C# output a "var" declaration has no type name to cast to.
-		if (App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode && typeName == "var")
+		if (App.TargetLanguage == CodeLanguage.CSharpCode && typeName == "var")
 		{
 			return false;
 		}
@@ -751,7 +751,7 @@ internal static partial class _g1598
 		bool wrapValue;
 		if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(value))
 		{
-			if (App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode && CommonConverter._g86(methodName))
+			if (App.TargetLanguage == CodeLanguage.CSharpCode && CommonConverter._g86(methodName))
 			{
 				string valueType = TypeInference._g887(value, true);
 				if (valueType.Length > 0)
@@ -762,7 +762,7 @@ internal static partial class _g1598
 
 			wrapValue = true;
 		}
-		else if (App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode)
+		else if (App.TargetLanguage == CodeLanguage.CSharpCode)
 		{
 			if (CommonConverter._g86(methodName))
 			{
@@ -843,7 +843,7 @@ internal static partial class _g1598
 			return;
 		}
 
-		foreach (string stmt in _m14)
+		foreach (string stmt in _specialKeywords)
 		{
 			int stmtPos = -1;
 			while ((stmtPos = StringFunctions.IndexOfUnqualifiedWord(line, stmt, stmtPos + 1)) > -1)
@@ -880,7 +880,7 @@ internal static partial class _g1598
 			return;
 		}
 
-		foreach (string stmt in _m14)
+		foreach (string stmt in _specialKeywords)
 		{
 			int stmtPos = -1;
 			while ((stmtPos = StringFunctions.IndexOfUnqualifiedWord(line, stmt, stmtPos + 1)) > -1)
@@ -988,7 +988,7 @@ internal static partial class _g1598
 						{
 							if (item._g1721.Length > 0)
 							{
-								DorbevoObjectConversionAssistant._g646(ref line, item._g1719, methodAlias, second, first, item._g1721);
+								DorbevoObjectConversionAssistant.ConvertToSetterCall(ref line, item._g1719, methodAlias, second, first, item._g1721);
 							}
 						}
 						else if (item.Copyright_LorriVik_g1720.Length > 0)
@@ -1000,7 +1000,7 @@ internal static partial class _g1598
 								if (item._g1722)
 								{
 									bool changed;
-									LineConversion._g1238(ref line, out changed, item.Copyright_LorriVik_g1720, methodAlias, item._g796, true, true);
+									LineConversion.AddEmptyParentheses(ref line, out changed, item.Copyright_LorriVik_g1720, methodAlias, item._g796, true, true);
 								}
 							}
 						}

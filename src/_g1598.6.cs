@@ -286,7 +286,7 @@ internal static partial class _g1598 {
 								if (StringFunctions.IsCharLiteral(secondArgument)) {
 									newArguments = firstArgument + ", \"" + secondArgument.Substring(1, secondArgument.Length - 2) + "\"";
 								//Java has no string constructor with char argument
-								} else if (App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode) {
+								} else if (App.TargetLanguage == CodeLanguage.JavaCode) {
 									newArguments = firstArgument + ", String.valueOf(" + secondArgument + ")";
 								} else if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(secondArgument)) {
 									newArguments = firstArgument + ", (" + secondArgument + ").ToString()";
@@ -302,7 +302,7 @@ internal static partial class _g1598 {
 								if (StringFunctions.IsCharLiteral(firstArgument)) {
 									reorderedArguments = "\"" + firstArgument.Substring(1, firstArgument.Length - 2) + "\", " + secondArgument;
 								//Java has no string constructor with char argument
-								} else if (App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode) {
+								} else if (App.TargetLanguage == CodeLanguage.JavaCode) {
 									reorderedArguments = "String.valueOf(" + firstArgument + "), " + secondArgument;
 								} else if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(firstArgument)) {
 									reorderedArguments = "(" + firstArgument + ").ToString(), " + secondArgument;
@@ -425,7 +425,7 @@ internal static partial class _g1598 {
 				bool isCharArray = false;
 				string assignedValue = line.Substring(operatorIndex + operatorText.Length);
 
-				if (App.Copyright_LorriVik_g35 == CodeLanguage.CPlusCode) {
+				if (App.TargetLanguage == CodeLanguage.CPlusCode) {
 					if (Extensions.StartsWithOrdinal(assignedValue.TrimStart(null), "new array<Char>")) {
 						isCharArray = true;
 					}
@@ -434,7 +434,7 @@ internal static partial class _g1598 {
 				}
 
 				if (isCharArray) {
-					if (App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode) {
+					if (App.TargetLanguage == CodeLanguage.CSharpCode) {
 						line = line.Substring(0, operatorIndex + operatorText.Length) + " new string(" + assignedValue.Trim() + ")";
 					} else {
 						line = line.Substring(0, operatorIndex + operatorText.Length) + " new String(" + assignedValue.Trim() + ")";

@@ -72,7 +72,7 @@ internal static partial class _g1598 {
                         // The comparison literal is fixed before .Chars is rewritten, while
                         // parenOpenIndex still marks the original argument group.
                         AddCharLiteralSuffix(ref line, BracketHelper.FindMatchingClose(line, parenOpenIndex, BracketType.Round));
-                        if (App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode)
+                        if (App.TargetLanguage == CodeLanguage.JavaCode)
                             StringFunctions.ReplaceAt(ref line, charsIndex, ".Chars".Length, ".charAt");
                         else {
                             LineConversion.ConvertParenthesesToBrackets(ref line, parenOpenIndex);
@@ -89,7 +89,7 @@ internal static partial class _g1598 {
             // A quote followed by '(' counts as indexing only when IsInCharLiteral fails at that
             // position.
             if (!StringFunctions.IsInCharLiteral(line, parenIndex)) {
-                if (App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode)
+                if (App.TargetLanguage == CodeLanguage.JavaCode)
                     line = line.Insert(parenIndex, ".charAt");
                 else
                     LineConversion.ConvertParenthesesToBrackets(ref line, parenIndex);
@@ -109,7 +109,7 @@ internal static partial class _g1598 {
                             int indexOpenIndex = line.IndexOf('(', parenCloseIndex + 1);
                             string indexArgument = BracketHelper.GetBracketContents(line, indexOpenIndex, BracketType.Round).Trim();
                             if (indexArgument.Length > 0 && StringFunctions.SplitOutsideBrackets(indexArgument, ',', false).Length == 1) {
-                                if (App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode)
+                                if (App.TargetLanguage == CodeLanguage.JavaCode)
                                     line = line.Insert(indexOpenIndex, ".charAt");
                                 else
                                     LineConversion.ConvertParenthesesToBrackets(ref line, indexOpenIndex);
@@ -131,7 +131,7 @@ internal static partial class _g1598 {
                             int indexOpenIndex = line.IndexOf('(', parenCloseIndex + 1);
                             string indexArgument = BracketHelper.GetBracketContents(line, indexOpenIndex, BracketType.Round).Trim();
                             if (indexArgument.Length > 0 && StringFunctions.SplitOutsideBrackets(indexArgument, ',', false).Length == 1) {
-                                if (App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode)
+                                if (App.TargetLanguage == CodeLanguage.JavaCode)
                                     line = line.Insert(indexOpenIndex, ".charAt");
                                 else
                                     LineConversion.ConvertParenthesesToBrackets(ref line, indexOpenIndex);
@@ -333,7 +333,7 @@ internal static partial class _g1598 {
 
             switch (parts.Length) {
                 case 2:
-                    if (App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode)
+                    if (App.TargetLanguage == CodeLanguage.CSharpCode)
                         replacement = (addParentheses ? "(" : "") + parts[0].Trim() + " ?? " + parts[1].Trim() + (addParentheses ? ")" : "");
                     else {
                         // Compound conditions are wrapped so that != or ? binds to the whole
@@ -431,13 +431,13 @@ internal static partial class _g1598 {
                     if (StringFunctions.IsStringLiteral(ascArg))
                         ascArg = "'" + ascArg.Substring(1, ascArg.Length - 2) + "'";
                     // Java output turns "x = value" into the call form "x(value)".
-                    if (App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode)
+                    if (App.TargetLanguage == CodeLanguage.JavaCode)
                         line = line.Substring(0, equalsPos).TrimEnd() + "(" + ascArg + ")";
                     else
                         line = line.Substring(0, equalsPos).TrimEnd() + " = " + ascArg;
                 }
             }
-            else if (App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode)
+            else if (App.TargetLanguage == CodeLanguage.JavaCode)
                 line = line.Substring(0, equalsPos).TrimEnd() + "(" +
                     line.Substring(equalsPos + 1).TrimStart() + ")";
             // rightSide was captured before the Java setter rewrite, so the literal checks still
@@ -538,7 +538,7 @@ internal static partial class _g1598 {
                                     }
                                 }
                             }
-                            if (isLogical == false && !_g1999._g123(leftOperand) && TypeInference.TryGetExpressionType(leftOperand, true, out string leftObject, out string leftMember, out string leftArgs) && TypeInference.IsBooleanOrNullableBoolean(leftObject, leftMember))
+                            if (isLogical == false && !CommonConverter._g123(leftOperand) && TypeInference.TryGetExpressionType(leftOperand, true, out string leftObject, out string leftMember, out string leftArgs) && TypeInference.IsBooleanOrNullableBoolean(leftObject, leftMember))
                                 isLogical = true;
                         }
                     }
@@ -594,7 +594,7 @@ internal static partial class _g1598 {
                                         isLogical = true;
                                 }
                             }
-                            if (isLogical == false && !_g1999._g123(rightOperand) && TypeInference.TryGetExpressionType(rightOperand.Trim(), true, out string nextObject, out string nextMember, out string nextArgs) && TypeInference.IsBooleanOrNullableBoolean(nextObject, nextMember))
+                            if (isLogical == false && !CommonConverter._g123(rightOperand) && TypeInference.TryGetExpressionType(rightOperand.Trim(), true, out string nextObject, out string nextMember, out string nextArgs) && TypeInference.IsBooleanOrNullableBoolean(nextObject, nextMember))
                             {
                                 if (GlobalVars.IsFieldByName(rightOperand) || Copyright_LorriVik_g295._g297.IsPropertyAccess(rightOperand) || Copyright_LorriVik_g295._g296.IsPropertyAccess(rightOperand))
                                     isBitwise = true;
@@ -667,19 +667,19 @@ internal static partial class _g1598 {
                 {
                     if (NumberUtilities.IsTypedNumber(operand))
                         useComplement = true;
-                    else if (_g1999._g123(operand))
+                    else if (CommonConverter._g123(operand))
                         useComplement = true;
                     else if (TypeInference.TryGetExpressionType(operand, true, out string operandObject, out string operandMember, out string operandArgs) && (TypeInference.IsIntegralOrNullableIntegral(operandObject, operandMember)
                         || cGeneral2.TypeIsValueType(operandObject, operandMember)))
                         useComplement = true;
                 }
             }
-            else if (App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode && Extensions.StartsWithOrdinal(
+            else if (App.TargetLanguage == CodeLanguage.JavaCode && Extensions.StartsWithOrdinal(
                 line.Substring(operandStart).TrimStart(), "(int)"))
                 useComplement = true;
             else
             {
-                if (App.Copyright_LorriVik_g35 != CodeLanguage.JavaCode || !Extensions.EndsWithOrdinal(
+                if (App.TargetLanguage != CodeLanguage.JavaCode || !Extensions.EndsWithOrdinal(
                     line.TrimEnd(), "->"))
                 {
                     string remainder = StringFunctions.FirstIdentifier(line.Substring(operandStart));
@@ -697,7 +697,7 @@ internal static partial class _g1598 {
                         }
                         else if (NumberUtilities.IsTypedNumber(remainder))
                             useComplement = true;
-                        else if (_g1999._g123(remainder))
+                        else if (CommonConverter._g123(remainder))
                             useComplement = true;
                         else if (TypeInference.TryGetExpressionType(remainder, true, out string remainderObject, out string remainderMember, out string remainderArgs) && (
                             TypeInference.IsIntegralOrNullableIntegral(remainderObject, remainderMember) || cGeneral2.TypeIsValueType(remainderObject, remainderMember)))
@@ -942,7 +942,7 @@ internal static partial class _g1598 {
                 }
 
                 // Java has labeled breaks, otherwise a goto is used:
-                if (App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode)
+                if (App.TargetLanguage == CodeLanguage.JavaCode)
                 {
                     // For example, "Exit For" becomes "break ExitLabel3" in Java and "goto
                     // ExitLabel3" otherwise.
@@ -1015,7 +1015,7 @@ internal static partial class _g1598 {
                 }
 
                 // Java has labeled continues, otherwise a goto is used:
-                if (App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode)
+                if (App.TargetLanguage == CodeLanguage.JavaCode)
                 {
                     StringFunctions.ReplaceWord(ref line, continueText, "continue ContinueLabel" + labelId, false);
                 }

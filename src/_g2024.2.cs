@@ -299,7 +299,7 @@ internal static partial class _g2024
 						if (state.Copyright_LorriVik_g2060._g1893)
 						{
 							Boolean eventLineHandled;
-							LineConversion.Copyright_LorriVik_g1245(ref line, state, out eventLineHandled);
+							LineConversion.FilterPropertyAccessorLine(ref line, state, out eventLineHandled);
 							if (eventLineHandled)
 							{
 								continue;
@@ -400,8 +400,8 @@ internal static partial class _g2024
 								CodeDetailsPass.Copyright_LorriVik_g105(ref line, state._g2101, hasModifiers, state._g2086);
 								FrameworkTypeInfo.CloneMethodNames.Copyright_LorriVik_g105(ref line, state._g2101, hasModifiers, state._g2086);
 								FrameworkTypeInfo.ProjectTypes.Copyright_LorriVik_g105(ref line, state._g2101, hasModifiers, state._g2086);
-								_g1598.Copyright_LorriVik_g1635(ref line);
-								_g1598._g1636(ref line);
+								_g1598.ConvertCastFunctions(ref line);
+								_g1598.FinishStringConversions(ref line);
 								NestedTypeQualifier.ReplaceTypeCodes(ref line);
 								TypeMembers.ReplaceNames(ref line, importAliases);
 
@@ -666,7 +666,7 @@ internal static partial class _g2024
 																// The enum is converted here; later lines are read
 																// as enum members because the flag is set after the
 																// line has been written.
-																StatementConverter.Copyright_LorriVik_g1945(modifiers, ref line, PreprocessDirectiveStack.InGenericMethod(state._g2061.Count), out state.Copyright_LorriVik_g2080);
+																StatementConverter.ConvertEnumHeader(modifiers, ref line, PreprocessDirectiveStack.InGenericMethod(state._g2061.Count), out state.Copyright_LorriVik_g2080);
 																opensBlock = true;
 																addSemicolon = false;
 																lineComplete = true;
@@ -680,10 +680,10 @@ internal static partial class _g2024
 																isDeclarationHeader = true;
 																state._g2087 = true;
 																state._g2089 = "";
-																LineConversion.Copyright_LorriVik_g1220(state);
+																LineConversion.ClearBlockState(state);
 																String customEventDeclaration;
 																String customEventName;
-																StatementConverter._g1941(modifiers, ref line, state._g2096, out customEventDeclaration, out customEventName, PreprocessDirectiveStack.GetTypeName(), true);
+																StatementConverter.ConvertEvent(modifiers, ref line, state._g2096, out customEventDeclaration, out customEventName, PreprocessDirectiveStack.GetTypeName(), true);
 																state._g2088 = customEventName;
 
 																StringFunctions.ReplaceWord(ref line, Keywords.Custom + " ", "", false);
@@ -693,7 +693,7 @@ internal static partial class _g2024
 															case DeclarationType.EventDeclaration:
 																String eventDeclaration;
 																String eventName;
-																StatementConverter._g1941(modifiers, ref line, state._g2096, out eventDeclaration, out eventName, PreprocessDirectiveStack.GetTypeName(), false);
+																StatementConverter.ConvertEvent(modifiers, ref line, state._g2096, out eventDeclaration, out eventName, PreprocessDirectiveStack.GetTypeName(), false);
 																// Events declared inside an interface are collected
 																// and written after the interface closes. Elsewhere
 																// the declaration goes straight to the output.
@@ -844,11 +844,11 @@ internal static partial class _g2024
 																// processed.
 																if (state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715.Length > 0)
 																{
-																	LineConversion.Copyright_LorriVik_g1240(lines, ref line, lineIndex, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, state._g2082, state.Copyright_LorriVik_g2070.Count > 0);
+																	LineConversion.ConvertFunctionNameAssignment(lines, ref line, lineIndex, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, state._g2082, state.Copyright_LorriVik_g2070.Count > 0);
 
 																	if (state.Copyright_LorriVik_g2060._g1894)
 																	{
-																		LineConversion.Copyright_LorriVik_g1240(lines, ref line, lineIndex, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715.Substring(0, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715.Length - 1), state._g2082, state.Copyright_LorriVik_g2070.Count > 0);
+																		LineConversion.ConvertFunctionNameAssignment(lines, ref line, lineIndex, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715.Substring(0, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715.Length - 1), state._g2082, state.Copyright_LorriVik_g2070.Count > 0);
 																	}
 																}
 															}
@@ -918,7 +918,7 @@ internal static partial class _g2024
 
 																		state._g2092++;
 
-																		Int32 loopValue;
+																		String loopValue;
 																		String loopVariable;
 																		_g1598._g1642(ref line, lines, lineIndex, output, out loopValue, out loopVariable);
 
@@ -1075,7 +1075,7 @@ internal static partial class _g2024
 																		// opens the next, like ElseIf.
 																		NestingCounter.Decrement();
 																		NestingCounter.Increment();
-																		StatementConverter.Copyright_LorriVik_g1950(ref line, state.Copyright_LorriVik_g2065);
+																		StatementConverter.ConvertCatch(ref line, state.Copyright_LorriVik_g2065);
 
 																		needsBlockFollowUp = true;
 																		opensBlock = true;
@@ -1307,7 +1307,7 @@ internal static partial class _g2024
 																	}
 																}
 
-																LineConversion._g1258(ref line, state._g2066);
+																LineConversion.AppendWithinLoopSuffix(ref line, state._g2066);
 
 																// Inside a custom event accessor, the recorded
 																// parameter name, or the keyword when none was
@@ -1351,7 +1351,7 @@ internal static partial class _g2024
 															StatementConverter.ConvertHexLiterals(ref line);
 														}
 
-														_g1598._g1604(ref line, lineKind);
+														_g1598.ExpandConvertAsync(ref line, lineKind);
 														_g1598._g1623(ref line);
 														_g1598._g1646(ref line, isDeclarationHeader);
 
@@ -1360,7 +1360,7 @@ internal static partial class _g2024
 															NestedTypeQualifier.QualifyTypeReferences(ref line, isVariableDeclaration);
 														}
 
-														VisualBasic._g1691(ref line, _g2103._g2104);
+														VisualBasic.QualifyVBNamespacesAndTypes(ref line, _g2103._g2104);
 
 														if (lineKind == DeclarationType.Other || lineKind == DeclarationType.FieldDeclaration || isDeclarationHeader)
 														{
@@ -1424,19 +1424,19 @@ internal static partial class _g2024
 																{
 																	if (Extensions.IndexOfOrdinal(line, HelperClasses.VBStringsClassName + ".Right") > -1)
 																	{
-																		HelperDefinitions._g517(HelperType.VBStrings);
+																		HelperDefinitions.MarkToBeUsed(HelperType.VBStrings);
 																	}
 																	if (Extensions.IndexOfOrdinal(line, HelperClasses.VBStringsClassName + ".Left") > -1)
 																	{
-																		HelperDefinitions._g517(HelperType.VBStrings);
+																		HelperDefinitions.MarkToBeUsed(HelperType.VBStrings);
 																	}
 																	if (Extensions.IndexOfOrdinal(line, HelperClasses.VBStringsClassName + ".Mid") > -1)
 																	{
-																		HelperDefinitions._g517(HelperType.VBStrings);
+																		HelperDefinitions.MarkToBeUsed(HelperType.VBStrings);
 																	}
 																	if (Extensions.IndexOfOrdinal(line, HelperClasses.VBStringsClassName + ".Replace") > -1)
 																	{
-																		HelperDefinitions._g517(HelperType.VBStrings);
+																		HelperDefinitions.MarkToBeUsed(HelperType.VBStrings);
 																	}
 																}
 															}
@@ -1448,7 +1448,7 @@ internal static partial class _g2024
 																{
 																	if (Extensions.IndexOfOrdinal(line, HelperClasses.VBCastingClassName + ".CDbl") > -1 || Extensions.IndexOfOrdinal(line, HelperClasses.VBCastingClassName + ".CSng") > -1 || Extensions.IndexOfOrdinal(line, HelperClasses.VBCastingClassName + ".CShort") > -1 || Extensions.IndexOfOrdinal(line, HelperClasses.VBCastingClassName + ".CInt") > -1 || Extensions.IndexOfOrdinal(line, HelperClasses.VBCastingClassName + ".CLng") > -1 || Extensions.IndexOfOrdinal(line, HelperClasses.VBCastingClassName + ".CUShort") > -1 || Extensions.IndexOfOrdinal(line, HelperClasses.VBCastingClassName + ".CUInt") > -1 || Extensions.IndexOfOrdinal(line, HelperClasses.VBCastingClassName + ".CULng") > -1 || Extensions.IndexOfOrdinal(line, HelperClasses.VBCastingClassName + ".CByte") > -1 || Extensions.IndexOfOrdinal(line, HelperClasses.VBCastingClassName + ".CSByte") > -1)
 																	{
-																		HelperDefinitions._g517(HelperType.VBCasting);
+																		HelperDefinitions.MarkToBeUsed(HelperType.VBCasting);
 																	}
 																}
 															}
@@ -1487,7 +1487,7 @@ internal static partial class _g2024
 
 														if (lineKind == DeclarationType.Other && StringFunctions.StartsWithWord(line.TrimStart(new Char[0]), Keywords.Return))
 														{
-															LineConversion._g1259(ref line, state, state.Copyright_LorriVik_g2060._g1902);
+															LineConversion.ConvertReturnStatement(ref line, state, state.Copyright_LorriVik_g2060._g1902);
 														}
 
 														// Rewrites of member access go only to statements;
@@ -1562,9 +1562,9 @@ internal static partial class _g2024
 															FrameworkTypeInfo.CloneMethodNames._g119(ref line, isVariableDeclaration, currentClassName);
 															FrameworkTypeInfo.ProjectTypes._g119(ref line, isVariableDeclaration, currentClassName);
 
-															_g1598._g1669(ref line, isVariableDeclaration);
+															_g1598.ConvertAssignedMemberComparisons(ref line, isVariableDeclaration);
 
-															_g1598._g1639(ref line);
+															_g1598.ConvertCTypeDynamic(ref line);
 
 															StatementConverter.ConvertTypeOf(ref line);
 
@@ -1586,15 +1586,15 @@ internal static partial class _g2024
 
 															CSharpMethods.ConvertCasts(ref line);
 
-															_g1598._g1637(ref line);
+															_g1598.ConvertCType(ref line);
 
-															_g1598._g1638(ref line);
+															_g1598.ConvertDirectCast(ref line);
 
 															LineConversion.ConvertBuiltInMethodCalls(ref line);
 
 															if (isBlockStatement)
 															{
-																_g1598._g1668(ref line);
+																_g1598.ConvertParenthesizedContent(ref line);
 															}
 
 															FrameworkTypeInfo.CloneMethodNames._g121(ref line, output, lines, lineIndex, isVariableDeclaration, currentClassName, ref needsBlockFollowUp, addSemicolon);
@@ -1604,19 +1604,19 @@ internal static partial class _g2024
 
 															_m29(ref line);
 
-															VisualBasic.ConvertVBConstantsToCSharpConstants(ref line, ConverterOptions._g1981 == "NewLine");
+															VisualBasic.ConvertVBConstantsToCSharpConstants(ref line, ConverterOptions.SuppressCaseAdjustments == "NewLine");
 															_g1598.Copyright_LorriVik_g1655(ref line);
 
-															DorbevoObjectConversionAssistant._g663(ref line, "Like", "Microsoft.VisualBasic.CompilerServices.StringType.StrLike", LineConversion._g1203, false, Keywords.Operator);
-															_g1598._g1607(ref line);
+															DorbevoObjectConversionAssistant.ConvertOperatorToCall(ref line, "Like", "Microsoft.VisualBasic.CompilerServices.StringType.StrLike", LineConversion.CompareMethodExpression, false, Keywords.Operator);
+															_g1598.ExpandConvertGoTo(ref line);
 														}
 
 														_g1497._g1507(ref line, state.Copyright_LorriVik_g2060 == null ? null : state.Copyright_LorriVik_g2060._g1902);
-														_g1598._g1608(ref line);
+														_g1598.ReplaceMDI(ref line);
 
 														VisualBasic.ReplaceErrWithCallToVBErrorHandler(line);
-														_g1598._g1606(ref line, isVariableDeclaration);
-														_g1598.Copyright_LorriVik_g1605(ref line);
+														_g1598.DeclareFloatsAndDoubles(ref line, isVariableDeclaration);
+														_g1598.ExpandIntegerDivision(ref line);
 														if (line.IndexOf('.') > -1)
 														{
 															// A remaining "Date." member access is pointed at
@@ -1673,9 +1673,9 @@ internal static partial class _g2024
 															StatementConverter.ConvertCollectionInitializer(ref line, lines, ref lookaheadIndex, state.Copyright_LorriVik_g2095, fieldTrailer);
 
 															_g1598._g1641(ref line);
-															_g1598.Copyright_LorriVik_g1665(ref line, (ConverterOptions._g1981 == "NewLine"), true);
+															_g1598.ConvertKnownMemberAccesses(ref line, (ConverterOptions.SuppressCaseAdjustments == "NewLine"), true);
 
-															VisualBasic.Copyright_LorriVik_g1690(ref line, ConverterOptions.ConvertStringFunctions);
+															VisualBasic.ConvertVBFunctionsToCSharpFunctions(ref line, ConverterOptions.ConvertStringFunctions);
 														}
 
 														// A line that contains the lambda token is not
@@ -1796,7 +1796,7 @@ internal static partial class _g2024
 				if (isWebPage)
 				{
 					Boolean rerunLine;
-					ASPcode._g57(ref line, webContext, out rerunLine);
+					ASPcode.ClearTempValue(ref line, webContext, out rerunLine);
 					// The page helper changed the line so that it must be converted again. It is
 					// stored and the index moved back one place before the loop continues.
 					if (rerunLine)
@@ -1821,7 +1821,7 @@ internal static partial class _g2024
 				// the block stack only after the line has been written.
 				if (state._g2063.Count > 0 && closedBlock != BlockType.None)
 				{
-					LineConversion._g1247(line, output, closedBlock, state._g2063[state._g2063.Count - 1]);
+					LineConversion.AppendLoopEndLabels(line, output, closedBlock, state._g2063[state._g2063.Count - 1]);
 				}
 
 				if (!isClassEnd && !isTypeEnd)
@@ -1870,7 +1870,7 @@ internal static partial class _g2024
 
 				if (state._g2063.Count > 0 && closedBlock != BlockType.None)
 				{
-					LineConversion._g1248(line, output, closedBlock, state._g2063);
+					LineConversion.AppendExitLabel(line, output, closedBlock, state._g2063);
 					state._g2063.RemoveAt(state._g2063.Count - 1);
 				}
 
@@ -1910,7 +1910,7 @@ internal static partial class _g2024
 
 				if (isClassEnd)
 				{
-					DefaultInstanceConverter._g1169(output, PreprocessDirectiveStack.GetTypeName(), StringFunctions.GetLeadingWhitespace(line));
+					DefaultInstanceConverter.AppendDefaultInstanceProperty(output, PreprocessDirectiveStack.GetTypeName(), StringFunctions.GetLeadingWhitespace(line));
 
 					if (_g2103.Copyright_LorriVik_g2105.Length > 0 && state._g2102 != null)
 					{
@@ -1928,7 +1928,7 @@ internal static partial class _g2024
 				{
 					// DorbevoTempFlag markers tag inserted text with the type's identifier, so
 					// that a later pass can locate and finish it.
-					trailingComment = trailingComment + "DorbevoTempFlag_" + HandlesConverter._g1176 + PreprocessDirectiveStack.TypeAndNamespaceNesting;
+					trailingComment = trailingComment + "DorbevoTempFlag_" + HandlesConverter.EndClassFlag + PreprocessDirectiveStack.TypeAndNamespaceNesting;
 
 					String typeName = PreprocessDirectiveStack.GetTypeName();
 					if (typeName.Length == 0)
@@ -1940,7 +1940,7 @@ internal static partial class _g2024
 					// initialisers and no static constructor has been emitted yet.
 					if (!CodeDetailsPass._g1592 && GlobalVars.GetStaticInitializers(PreprocessDirectiveStack.TypeAndNamespaceNesting).Count > 0)
 					{
-						String staticConstructor = StringFunctions.NewLine + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "static " + typeName + "()" + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "{" + StringFunctions.NewLine + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "} //DorbevoTempFlag_" + HandlesConverter._g1173 + PreprocessDirectiveStack.TypeAndNamespaceNesting;
+						String staticConstructor = StringFunctions.NewLine + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "static " + typeName + "()" + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "{" + StringFunctions.NewLine + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "} //DorbevoTempFlag_" + HandlesConverter.StaticConstructorFlag + PreprocessDirectiveStack.TypeAndNamespaceNesting;
 
 						output.Append(staticConstructor);
 
@@ -1955,7 +1955,7 @@ internal static partial class _g2024
 						// that calls base.OnInit; other classes use a constructor.
 						if (isWebFormClass && GlobalVars.GetInstanceInitializers(PreprocessDirectiveStack.TypeAndNamespaceNesting).Count > 0 && !CodeDetailsPass.CurrentTypeHasPageInit)
 						{
-							String onInitMethod = StringFunctions.NewLine + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "override protected void OnInit(EventArgs e)" + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "{" + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "oninit_token; //DorbevoTempFlag_" + HandlesConverter.Copyright_LorriVik_g1175 + PreprocessDirectiveStack.TypeAndNamespaceNesting + StringFunctions.NewLine + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + SharedHelpers.Indent + "base.OnInit(e);" + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "}";
+							String onInitMethod = StringFunctions.NewLine + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "override protected void OnInit(EventArgs e)" + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "{" + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "oninit_token; //DorbevoTempFlag_" + HandlesConverter.PageInitFlag + PreprocessDirectiveStack.TypeAndNamespaceNesting + StringFunctions.NewLine + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + SharedHelpers.Indent + "base.OnInit(e);" + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "}";
 
 							output.Append(onInitMethod);
 
@@ -1967,7 +1967,7 @@ internal static partial class _g2024
 							// A default constructor is added only if the type has none of its own.
 							if (CodeDetailsPass._g1589 == 0)
 							{
-								String constructor = StringFunctions.NewLine + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "public " + typeName + "()" + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "{" + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "} //DorbevoTempFlag_" + HandlesConverter._g1172 + PreprocessDirectiveStack.TypeAndNamespaceNesting;
+								String constructor = StringFunctions.NewLine + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "public " + typeName + "()" + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "{" + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "} //DorbevoTempFlag_" + HandlesConverter.InstanceConstructorFlag + PreprocessDirectiveStack.TypeAndNamespaceNesting;
 
 								output.Append(constructor);
 								CodeDetailsPass._g1591();

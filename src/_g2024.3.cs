@@ -302,14 +302,14 @@ internal static partial class _g2024
                                     if (Extensions.IndexOfOrdinal(line, "=>") > -1)
                                         StringFunctions.ReplaceUnqualifiedWord(ref line, "Async", "async", false, false, true);
 
-                                    _g1598.ElvaLin_g1600(ref line);
+                                    _g1598.ExpandConvertToStringTemp(ref line);
                                     _g1598._g1603(ref line);
-                                    _g1598._g1612(ref line);
-                                    _g1598.ElvaLin_g1620(ref line);
+                                    _g1598.RemoveRedundantArgsBrackets(ref line);
+                                    _g1598.Copyright_LorriVik_g1620(ref line);
                                     _g1598._g1622(ref line);
-                                    _g1598._g1611(ref line);
-                                    _g1598.ElvaLin_g1610(ref line);
-                                    _g1598._g1609(ref line);
+                                    _g1598.ExpandConvertBaseFinalize(ref line);
+                                    _g1598.ExpandConvertCharForTrimSearchString(ref line);
+                                    _g1598.ExpandConvertAddressOf(ref line);
                                     StringFunctions.ReplaceUnqualifiedWord(ref line, "Microsoft.VisualBasic.MsgBoxResult", "DialogResult", true, false, false);
                                     // These calls run in a fixed sequence, and the later ones see
                                     // the output of the earlier ones.
@@ -415,7 +415,7 @@ internal static partial class _g2024
                     bool reprocess;
                     // When the preprocessor asks for it, the rewritten line is stored back and the
                     // same index is processed again on the next pass.
-                    ASPcode._g57(ref line, preprocessState, out reprocess);
+                    ASPcode.ClearTempValue(ref line, preprocessState, out reprocess);
                     if (reprocess)
                     {
                         lines[lineIndex] = line;
@@ -518,7 +518,7 @@ internal static partial class _g2024
         {
             // When preprocessing is on, the job's input is replaced by the helper's output before
             // conversion.
-            job.ElvaLin_g2025 = ASPcode._g52(job.ElvaLin_g2025);
+            job.ElvaLin_g2025 = ASPcode.SeparateCodeSections(job.ElvaLin_g2025);
             if (App._g18)
                 return;
 
@@ -549,31 +549,31 @@ internal static partial class _g2024
             // check after each.
             System.Collections.Generic.List<string> convertedLines = new System.Collections.Generic.List<string>();
             convertedLines.AddRange(StringFunctions.SplitLines(converted));
-            CodeDetailsPass.ElvaLin_g1595(convertedLines, ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers, job._g2027, detected, job._g512);
+            CodeDetailsPass.AcquireCodeDetails(convertedLines, ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers, job._g2027, detected, job._g512);
             if (App._g18)
                 return;
 
             convertedLines = new System.Collections.Generic.List<string>();
             convertedLines.AddRange(StringFunctions.SplitLines(converted));
-            CodeDetailsPass.ElvaLin_g1595(convertedLines, ReferenceLoadStage.BaseClasses, job._g2027, detected, job._g512);
+            CodeDetailsPass.AcquireCodeDetails(convertedLines, ReferenceLoadStage.BaseClasses, job._g2027, detected, job._g512);
             if (App._g18)
                 return;
 
             convertedLines = new System.Collections.Generic.List<string>();
             convertedLines.AddRange(StringFunctions.SplitLines(converted));
-            CodeDetailsPass.ElvaLin_g1595(convertedLines, ReferenceLoadStage.Members, job._g2027, detected, job._g512);
+            CodeDetailsPass.AcquireCodeDetails(convertedLines, ReferenceLoadStage.Members, job._g2027, detected, job._g512);
             if (App._g18)
                 return;
 
             convertedLines = new System.Collections.Generic.List<string>();
             convertedLines.AddRange(StringFunctions.SplitLines(converted));
-            CodeDetailsPass.ElvaLin_g1595(convertedLines, ReferenceLoadStage.Fields, job._g2027, detected, job._g512);
+            CodeDetailsPass.AcquireCodeDetails(convertedLines, ReferenceLoadStage.Fields, job._g2027, detected, job._g512);
             if (App._g18)
                 return;
 
             convertedLines = new System.Collections.Generic.List<string>();
             convertedLines.AddRange(StringFunctions.SplitLines(converted));
-            CodeDetailsPass.ElvaLin_g1595(convertedLines, ReferenceLoadStage.UserBaseClassMembers, job._g2027, detected, job._g512);
+            CodeDetailsPass.AcquireCodeDetails(convertedLines, ReferenceLoadStage.UserBaseClassMembers, job._g2027, detected, job._g512);
             if (App._g18)
                 return;
 

@@ -122,7 +122,7 @@ internal static partial class _g2024
             // before the shared helper runs, because that helper receives the same state.
             state._g2086 = true;
 
-            LineConversion.Copyright_LorriVik_g1220(state);
+            LineConversion.ClearBlockState(state);
         }
 
         state.Copyright_LorriVik_g2060 = new _g1878();
@@ -229,7 +229,7 @@ internal static partial class _g2024
                 isInstanceMethod = true;
             }
 
-            LineConversion._g1212(ref line, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715);
+            LineConversion.AddNewModifier(ref line, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715);
         }
 
         // This marks the program entry point. It applies only when the current container is the
@@ -465,7 +465,7 @@ internal static partial class _g2024
         bool isSettingsDesigner = StringFunctions.StartsWithWord(_g2103._g2127, "Settings.Designer.");
         if (isSettingsDesigner && !PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
         {
-            LineConversion._g1213(ref line, typeName, PreprocessDirectiveStack.NamespaceNesting, _g2103._g2104, output, state.Copyright_LorriVik_g2095, lines, lineIndex);
+            LineConversion.OpenPropertiesNamespace(ref line, typeName, PreprocessDirectiveStack.NamespaceNesting, _g2103._g2104, output, state.Copyright_LorriVik_g2095, lines, lineIndex);
         }
 
         // Type parameters and constraints are registered for every class except the settings
@@ -476,12 +476,12 @@ internal static partial class _g2024
 
             System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<string>> typeConstraints;
 
-            StaticVars._g504(line, out typeParameters, out typeConstraints);
+            StaticVars.GetVarMethodTypeParameters(line, out typeParameters, out typeConstraints);
 
             PreprocessDirectiveStack.Push(typeName, typeParameters, typeConstraints);
         }
 
-        StatementConverter._g1944(typeName, lineKind, containerName, ref line, PreprocessDirectiveStack.InGenericMethod(state._g2061.Count), out state._g2072);
+        StatementConverter.ConvertClassHeader(typeName, lineKind, containerName, ref line, PreprocessDirectiveStack.InGenericMethod(state._g2061.Count), out state._g2072);
 
         if (lineKind == DeclarationType.ClassHeader)
         {
@@ -536,13 +536,13 @@ internal static partial class _g2024
 
         System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<string>> typeConstraints;
 
-        StaticVars._g504(line, out typeParameters, out typeConstraints);
+        StaticVars.GetVarMethodTypeParameters(line, out typeParameters, out typeConstraints);
 
         PreprocessDirectiveStack.Push(structureName, typeParameters, typeConstraints);
 
         // The stack depth is passed before this structure is pushed, so it reflects the enclosing
         // nesting level.
-        StatementConverter._g1943(structureName, containerName, ref line, PreprocessDirectiveStack.InGenericMethod(state._g2061.Count), out state._g2072);
+        StatementConverter.ConvertStructureHeader(structureName, containerName, ref line, PreprocessDirectiveStack.InGenericMethod(state._g2061.Count), out state._g2072);
 
         expectMember = false;
 

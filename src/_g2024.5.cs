@@ -159,7 +159,7 @@ internal static partial class _g2024
                     state._g2102._g1493 = GlobalMembers.GetLastMemberName(baseType);
                     state._g2102._g1494 = baseType;
 
-                    PreprocessDirectiveStack matchingInterface = TypeMembers._g828(baseType, attributeLength);
+                    TypeDefinition matchingInterface = TypeMembers._g828(baseType, attributeLength);
                     if (matchingInterface != null)
                     {
                         state._g2102.Copyright_LorriVik_g1495 = matchingInterface._g803;
@@ -206,7 +206,7 @@ internal static partial class _g2024
         // A default base type is appended only when the flag is set and no clause was written.
         if (state._g2073 && !state._g2099 && !PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
         {
-            output.Append(" : " + cGeneral2._g1806(_g2103._g2109));
+            output.Append(" : " + cGeneral2.GetApplicationBaseTypeName(_g2103._g2109));
         }
 
         // Any other line goes on to the general handler, indented like the previous line.
@@ -301,11 +301,11 @@ internal static partial class _g2024
 
         string className = cGeneral2.GetInterfaceHeaderInterfaceName(line);
 
-        StaticVars._g504(line, out var extraConversions, out var baseClassAndInterfaceDictionary);
+        StaticVars.GetVarMethodTypeParameters(line, out var extraConversions, out var baseClassAndInterfaceDictionary);
         PreprocessDirectiveStack.Push(className, extraConversions, baseClassAndInterfaceDictionary);
 
         // Conversion uses the stack depth before this type is pushed, which is its nesting level.
-        StatementConverter._g1947(className, IndentString, ref line, PreprocessDirectiveStack.InGenericMethod(state._g2061.Count), out state._g2072);
+        StatementConverter.ConvertInterfaceHeader(className, IndentString, ref line, PreprocessDirectiveStack.InGenericMethod(state._g2061.Count), out state._g2072);
 
         // The push follows the conversion so the depth read above excludes this type.
         state._g2061.Push(new _g1478(className, false, false, true, StringFunctions.GetLeadingWhitespace(line)));
@@ -435,7 +435,7 @@ internal static partial class _g2024
 
         string classNameWrittenAlready = PreprocessDirectiveStack.GetTypeName();
         string newIndentString;
-        StatementConverter._g1951(IndentString, ref line, true, state._g2097, state._g2098, out VBNClassName, classNameWrittenAlready, false, false, IgnoreBlanks, out newIndentString, out bool isExtensionModule, lines, lineIndex, state._g2063, preprocessorFlag, false, "");
+        StatementConverter.ConvertDeclaration(IndentString, ref line, true, state._g2097, state._g2098, out VBNClassName, classNameWrittenAlready, false, false, IgnoreBlanks, out newIndentString, out bool isExtensionModule, lines, lineIndex, state._g2063, preprocessorFlag, false, "");
         if (isExtensionModule && Settings.ConvertHandlesStrictly)
         {
             if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion || Settings.ApplyConvertHandlesStrictlyOptionToDesignerFiles || ! ProjectFileUtilities.IsCurrentFileFormDesigner)
@@ -492,7 +492,7 @@ internal static partial class _g2024
         {
             if (fieldMemberInvocation)
             {
-                StatementConverter._g1951(memberVBNString, ref line, false, false, state._g2098, out var VBNClassName, "", false, false, IgnoreBlanks, out var newIndentString, out _, lines, lineIndex, state._g2063, preprocessorFlag, true, state._g2083);
+                StatementConverter.ConvertDeclaration(memberVBNString, ref line, false, false, state._g2098, out var VBNClassName, "", false, false, IgnoreBlanks, out var newIndentString, out _, lines, lineIndex, state._g2063, preprocessorFlag, true, state._g2083);
 
                 if (ConverterOptions.IncludeMyComputerHelper && Extensions.StartsWithOrdinal(line.TrimStart(), "//"))
                 {
@@ -508,14 +508,14 @@ internal static partial class _g2024
 
                 if (cGeneral2.IsCatchVariable(VBNClassName, lines, lineIndex))
                 {
-                    LineConversion._g1214(ref line, VBNClassName, state.Copyright_LorriVik_g2065);
+                    LineConversion.RegisterCatchVariable(ref line, VBNClassName, state.Copyright_LorriVik_g2065);
                     handled = true;
                     return;
                 }
 
                 if (cGeneral2.IsForEachVariable(VBNClassName, lines, lineIndex))
                 {
-                    LineConversion.Copyright_LorriVik_g1215(ref line, VBNClassName, lines, lineIndex, newIndentString, state._g2064, out bool alreadyWriteIndentString);
+                    LineConversion.RegisterForEachVariable(ref line, VBNClassName, lines, lineIndex, newIndentString, state._g2064, out bool alreadyWriteIndentString);
                     if (alreadyWriteIndentString)
                     {
                         handled = true;
@@ -584,7 +584,7 @@ internal static partial class _g2024
             }
             else if (methodMemberInvocation)
             {
-                StatementConverter._g1951("", ref line, false, false, state._g2098, out _, "", false, false, IgnoreBlanks, out _, out _, lines, lineIndex, state._g2063, preprocessorFlag, false, "");
+                StatementConverter.ConvertDeclaration("", ref line, false, false, state._g2098, out _, "", false, false, IgnoreBlanks, out _, out _, lines, lineIndex, state._g2063, preprocessorFlag, false, "");
             }
         }
         finally

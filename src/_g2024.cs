@@ -53,7 +53,7 @@ internal static partial class _g2024 {
                             _m12(ref constructorCode, indent);
                             constructorCode += StringFunctions.NewLine;
                         }
-                        constructorCode += StringFunctions.NewLine + indent + SharedHelpers.Indent + SharedHelpers.Indent + "InitializeComponent();" + StringFunctions.NewLine + indent + SharedHelpers.Indent + "} //DorbevoTempFlag_" + HandlesConverter._g1172 + PreprocessDirectiveStack.TypeAndNamespaceNesting + StringFunctions.NewLine;
+                        constructorCode += StringFunctions.NewLine + indent + SharedHelpers.Indent + SharedHelpers.Indent + "InitializeComponent();" + StringFunctions.NewLine + indent + SharedHelpers.Indent + "} //DorbevoTempFlag_" + HandlesConverter.InstanceConstructorFlag + PreprocessDirectiveStack.TypeAndNamespaceNesting + StringFunctions.NewLine;
                         CodeDetailsPass._g1591();
                         constructorWritten = true;
                     }
@@ -64,7 +64,7 @@ internal static partial class _g2024 {
             if (!constructorWritten && GlobalVars.HasInitializeComponentLines && CodeDetailsPass._g1589 == 0) {
                 constructorCode = indent + SharedHelpers.Indent + Keywords.Public + " " + classState._g2102._g1479 + "()" + StringFunctions.NewLine + indent + SharedHelpers.Indent + "{";
                 _m12(ref constructorCode, indent);
-                constructorCode += StringFunctions.NewLine + indent + SharedHelpers.Indent + "} //DorbevoTempFlag_" + HandlesConverter._g1172 + PreprocessDirectiveStack.TypeAndNamespaceNesting + StringFunctions.NewLine;
+                constructorCode += StringFunctions.NewLine + indent + SharedHelpers.Indent + "} //DorbevoTempFlag_" + HandlesConverter.InstanceConstructorFlag + PreprocessDirectiveStack.TypeAndNamespaceNesting + StringFunctions.NewLine;
                 CodeDetailsPass._g1591();
             }
             if (constructorCode.Length > 0) {
@@ -74,7 +74,7 @@ internal static partial class _g2024 {
         // This is done after the constructor is written, because the insertion changes the lines
         // that the earlier search reads.
         if (addInitializationFlag) {
-            GlobalVars._g2468(lines, lineIndex, classState._g2061.Peek()._g1339);
+            GlobalVars.InsertInitializeComponentLines(lines, lineIndex, classState._g2061.Peek()._g1339);
             // Steps back one line so the caller's next increment lands on the first inserted line.
             lineIndex = lineIndex - 1;
             linesInserted = true;

@@ -16,7 +16,7 @@ internal static class _g941
 				// The length is taken before conversion because the conversion rewrites
 				// secondValue through ref, and the replacement must cover the original text.
 				secondLength = (secondValue).Length;
-				if (converter._g1149(ref secondValue, context, false))
+				if (converter.TryCoerce(ref secondValue, context, false))
 				{
 					secondConverted = true;
 					// The second side is replaced first so that, when it lies after the first, its
@@ -28,7 +28,7 @@ internal static class _g941
 			if (!GlobalMembers.IsAssignment(firstValue))
 			{
 				int firstLength = (firstValue).Length;
-				if (converter._g1149(ref firstValue, context, false))
+				if (converter.TryCoerce(ref firstValue, context, false))
 				{
 					firstConverted = true;
 					StringFunctions.ReplaceAt(ref statement, firstPos, firstLength, firstValue);
@@ -61,12 +61,12 @@ internal static class _g941
 
 						bool success = false;
 
-						if (!GlobalMembers.IsAssignment(firstValue) && converter._g1149(ref firstValue, context, false))
+						if (!GlobalMembers.IsAssignment(firstValue) && converter.TryCoerce(ref firstValue, context, false))
 						{
 							success = true;
 						}
 						bool success2 = false;
-						if (!GlobalMembers.IsAssignment(secondValue) && converter._g1149(ref secondValue, context, false))
+						if (!GlobalMembers.IsAssignment(secondValue) && converter.TryCoerce(ref secondValue, context, false))
 						{
 							success2 = true;
 						}
@@ -90,12 +90,12 @@ internal static class _g941
 
 						bool success = false;
 
-						if (!GlobalMembers.IsAssignment(firstValue) && converter._g1149(ref firstValue, context, false))
+						if (!GlobalMembers.IsAssignment(firstValue) && converter.TryCoerce(ref firstValue, context, false))
 						{
 							success = true;
 						}
 						bool success2 = false;
-						if (!GlobalMembers.IsAssignment(secondValue) && converter._g1149(ref secondValue, context, false))
+						if (!GlobalMembers.IsAssignment(secondValue) && converter.TryCoerce(ref secondValue, context, false))
 						{
 							success2 = true;
 						}

@@ -23,7 +23,7 @@ using LorriVik;
             string name;
             string memberAccess;
 
-            foreach (string item in TypeInference._g1011)
+            foreach (string item in TypeInference.StringParameterlessMethods)
             {
                 n = -1;
                 // The search restarts one character past the last match. Adding 1 to the result
@@ -48,7 +48,7 @@ using LorriVik;
             }
 
             // Members of this list are converted only when called with a non-empty argument list.
-            foreach (string item in TypeInference._g1013)
+            foreach (string item in TypeInference.BooleanPropertyNames)
             {
                 n = -1;
                 while ((n = 1 + StringFunctions.IndexOfInCode(line, "." + item, n + 1)) > 0)
@@ -91,7 +91,7 @@ using LorriVik;
             string str2;
             // Members of this list are taken either with an empty argument list "()" or with no
             // argument list at all.
-            foreach (string item in TypeInference._g1012)
+            foreach (string item in TypeInference.StringMethodsWithArguments)
             {
                 startIndex = -1;
                 n = -1;
@@ -163,7 +163,7 @@ using LorriVik;
                 {
                     if (endIndex >= line.Length || line[endIndex] != '.')
                     {
-                        if (App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode)
+                        if (App.TargetLanguage == CodeLanguage.JavaCode)
                             line = line.Insert(endIndex, ".toString()");
                         else
                             line = line.Insert(endIndex, ".ToString()");
@@ -177,7 +177,7 @@ using LorriVik;
                 int plusIndex = StringFunctions.IndexOfInCode(line, '+', endIndex, false);
                 if (StringFunctions.NextNonWhitespaceChar(line, plusIndex + 1) == '"')
                 {
-                    if (App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode)
+                    if (App.TargetLanguage == CodeLanguage.JavaCode)
                         line = line.Insert(endIndex, ".toString()");
                     else
                         line = line.Insert(endIndex, ".ToString()");
@@ -210,14 +210,14 @@ using LorriVik;
                 if (ch == '(' || ch == '[' || ch == '.')
                     return false;
 
-                if (App.Copyright_LorriVik_g35 == CodeLanguage.CPlusCode)
+                if (App.TargetLanguage == CodeLanguage.CPlusCode)
                 {
                     // In C++ a following ':' or '-' (such as '::' or '->') continues the
                     // expression.
                     if (ch == ':' || ch == '-')
                         return false;
                 }
-                else if (App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode && Extensions.StartsWithOrdinal(line.Substring(endIndex).TrimStart(), "as "))
+                else if (App.TargetLanguage == CodeLanguage.CSharpCode && Extensions.StartsWithOrdinal(line.Substring(endIndex).TrimStart(), "as "))
                     return false;
 
                 // A closing parenthesis before the operand means it is part of a larger

@@ -152,7 +152,7 @@ internal class ConversionTarget {
         // coercions below. Any case not matched here returns false.
         if (ArraySuffix.Length > 0) {
             string exprType, exprGenerics, exprArray;
-            if (!isExplicit && TypeName != "System.Array" && TypeName != "Array" && TypeInference.Copyright_LorriVik_g125(expression, true, out exprType, out exprGenerics, out exprArray)) {
+            if (!isExplicit && TypeName != "System.Array" && TypeName != "Array" && TypeInference.TryGetExpressionType(expression, true, out exprType, out exprGenerics, out exprArray)) {
                 if (exprType == "System.Array" || exprType == "Array") {
                     // An expression typed as the untyped Array is cast to the full array type, for
                     // example "(int[])arr". Targets that are Array themselves are skipped, since
@@ -250,7 +250,7 @@ internal class ConversionTarget {
             }
             if (!IsObject && TypeName != "var") {
                 string sourceType, sourceGenerics, sourceArray;
-                TypeInference.Copyright_LorriVik_g125(expression, true, out sourceType, out sourceGenerics, out sourceArray);
+                TypeInference.TryGetExpressionType(expression, true, out sourceType, out sourceGenerics, out sourceArray);
                 // A source typed as object is cast down to the target class. Arrays of object are
                 // excluded, since a cast to a single element type would not fit.
                 if (TypeInference.GetDataType(sourceType) == PrimitiveType.Object && sourceArray.Length == 0) {
@@ -548,7 +548,7 @@ internal class ConversionTarget {
         }
         PrimitiveType sourceKind;
         string sourceType, sourceGenerics, sourceArray;
-        if (TypeInference.Copyright_LorriVik_g125(expression, true, out sourceType, out sourceGenerics, out sourceArray)) {
+        if (TypeInference.TryGetExpressionType(expression, true, out sourceType, out sourceGenerics, out sourceArray)) {
             sourceKind = TypeInference.GetDataType(sourceType);
         } else {
             sourceKind = PrimitiveType.None;
@@ -864,7 +864,7 @@ internal class ConversionTarget {
     /// </summary>
     internal static bool TryCompareNullableBoolean(ref string expression) {
         string exprType, exprGenerics, exprArray;
-        if (TypeInference.Copyright_LorriVik_g125(expression.TrimStart(new char[] {
+        if (TypeInference.TryGetExpressionType(expression.TrimStart(new char[] {
             '!',
             ' '
         }), true, out exprType, out exprGenerics, out exprArray) && exprGenerics.Length > 0 && exprArray.Length == 0 && TypeInference.IsValueMember(exprType) && TypeInference.GetDataType(StaticVars.GetBaseTypeNameFromKey(exprGenerics)) == PrimitiveType.Boolean) {

@@ -1498,7 +1498,7 @@ internal static class ElvaLin_g585
 
 				string resolvedName, resolvedTypeParameters, resolvedSuffix;
 
-				if (TypeInference.ElvaLin_g125(qualifier, false, out resolvedName, out resolvedTypeParameters, out resolvedSuffix))
+				if (TypeInference.TryGetExpressionType(qualifier, false, out resolvedName, out resolvedTypeParameters, out resolvedSuffix))
 				{
 					if (TypeInference.TypeNamesMatch(resolvedName, PreprocessDirectiveStack.TypeAndNamespaceNesting))
 					{
@@ -1556,7 +1556,7 @@ internal static class ElvaLin_g585
 		{
 			string foundName, foundTypeParameters, foundSuffix;
 
-			TypeInference.ElvaLin_g125(qualifier, (codeOrigin == CodeOrigin.SystemAssemblyCode || codeOrigin == CodeOrigin.CustomAssemblyCode), out foundName, out foundTypeParameters, out foundSuffix);
+			TypeInference.TryGetExpressionType(qualifier, (codeOrigin == CodeOrigin.SystemAssemblyCode || codeOrigin == CodeOrigin.CustomAssemblyCode), out foundName, out foundTypeParameters, out foundSuffix);
 
 			if (foundName.Length > 0)
 			{

@@ -621,7 +621,7 @@ internal static class GlobalVars
                 // A lone trailing argument in the optional position is kept unchanged when TypeInference
                 // splits it and finds a trailing expression.
                 if (index == requiredCount && index == args.Length - 1
-                    && TypeInference.Copyright_LorriVik_g125 (args[index], true, out leftPart, out rightPart, out trailingExpression) && trailingExpression.Length > 0)
+                    && TypeInference.TryGetExpressionType (args[index], true, out leftPart, out rightPart, out trailingExpression) && trailingExpression.Length > 0)
                     keepAsIs = true;
 
                 if (index >= requiredCount)

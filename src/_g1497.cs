@@ -2438,7 +2438,7 @@ internal static class _g1497
 			var chkty = line.Substring(0, indParse).TrimEnd();
 			if (IdentifierHelper.IsValidIdentifier(chkty))
 			{
-				string typ = TypeInference._g887(chkty, true);
+				string typ = TypeInference.GetExpressionTypeName(chkty, true);
 				if (typ == "System.Xml.Linq.XDocument" || typ == "XDocument")
 				{
 					StringFunctions.ReplaceWord(ref line, "System.Xml.Linq.XElement.Parse(", "System.Xml.Linq.XDocument.Parse(", false);

@@ -199,7 +199,7 @@ internal static partial class _g1598
 				{
 					string argument = BracketHelper.GetBracketContents(line, argsOpen, argsClose).Trim();
 					string argumentType, argumentDetail, argumentRest;
-					if (argument.Length > 0 && StringFunctions.SplitOutsideBrackets(argument, ',', false).Length == 1 && convertedName != "System.Array" && convertedName != "Array" && TypeInference.Copyright_LorriVik_g125(argument, true, out argumentType, out argumentDetail, out argumentRest))
+					if (argument.Length > 0 && StringFunctions.SplitOutsideBrackets(argument, ',', false).Length == 1 && convertedName != "System.Array" && convertedName != "Array" && TypeInference.TryGetExpressionType(argument, true, out argumentType, out argumentDetail, out argumentRest))
 					{
 						if (argumentType == "System.Array" || argumentType == "Array")
 						{

@@ -106,7 +106,7 @@ internal static partial class _g1598
 				}
 				PrimitiveType argumentType;
 				string replacement;
-				if (TypeInference.Copyright_LorriVik_g125(argument, true, out var expressionType, out var rankSuffix, out var indexSuffix))
+				if (TypeInference.TryGetExpressionType(argument, true, out var expressionType, out var rankSuffix, out var indexSuffix))
 				{
 					argumentType = TypeInference.GetDataType(expressionType);
 				}
@@ -375,7 +375,7 @@ internal static partial class _g1598
 				string argumentText = BracketHelper.GetBracketContents(code, argumentOpen, argumentClose).Trim();
 				// Only arguments inferred as char with an index suffix are rewritten to a string
 				// constructor; everything else is left as is.
-				if (!TypeInference.Copyright_LorriVik_g125(argumentText, true, out var expressionType, out var rankSuffix, out var indexSuffix) || TypeInference.GetDataType(expressionType) != PrimitiveType.Char || indexSuffix.Length <= 0)
+				if (!TypeInference.TryGetExpressionType(argumentText, true, out var expressionType, out var rankSuffix, out var indexSuffix) || TypeInference.GetDataType(expressionType) != PrimitiveType.Char || indexSuffix.Length <= 0)
 				{
 					continue;
 				}
@@ -584,7 +584,7 @@ internal static partial class _g1598
 					string operand = GlobalMembers.GetLastExpression(code, position, OperatorPrecedence.None);
 					if (operand.Length > 0)
 					{
-						string operandType = TypeInference._g887(operand, true);
+						string operandType = TypeInference.GetExpressionTypeName(operand, true);
 						if (operandType.Length > 0 && TypeInference.GetDataType(operandType) == PrimitiveType.String)
 						{
 							StringFunctions.ReplaceAt(ref code, position + 3, Keywords.NullLiteral.Length, "\"\"");
@@ -737,7 +737,7 @@ internal static partial class _g1598
 			{
 				int nextOpen = code.IndexOf('(', bracketClose + 1);
 				string accessed = code.Substring(start, 1 + bracketClose - start);
-				if (!TypeInference.Copyright_LorriVik_g125(accessed, true, out var elementType, out var rankSuffix, out var indexSuffix))
+				if (!TypeInference.TryGetExpressionType(accessed, true, out var elementType, out var rankSuffix, out var indexSuffix))
 				{
 					break;
 				}

@@ -440,7 +440,7 @@ internal static partial class _g1598
 
 			if (!endsWithCollection)
 			{
-				if (TypeInference.Copyright_LorriVik_g125 (withObject, true, out varName, out varSignature, out con))
+				if (TypeInference.TryGetExpressionType (withObject, true, out varName, out varSignature, out con))
 				{
 					typeInfo = varName + varSignature + con;
 				}
@@ -580,7 +580,7 @@ internal static partial class _g1598
 		string typCastSig;
 		// Records cast or type details for the switch expression so that the Case values can be
 		// converted to match.
-		if (TypeInference.Copyright_LorriVik_g125 (condition, true, out conPre, out typCastEq, out typCastSig))
+		if (TypeInference.TryGetExpressionType (condition, true, out conPre, out typCastEq, out typCastSig))
 		{
 			if (TypeInference.IsIntegralOrNullableIntegral (conPre, typCastEq))
 			{
@@ -753,7 +753,7 @@ internal static partial class _g1598
 		{
 			if (App.TargetLanguage == CodeLanguage.CSharpCode && CommonConverter._g86(methodName))
 			{
-				string valueType = TypeInference._g887(value, true);
+				string valueType = TypeInference.GetExpressionTypeName(value, true);
 				if (valueType.Length > 0)
 				{
 					convertToInt = TypeInference.GetDataType(valueType) == PrimitiveType.String;
@@ -766,7 +766,7 @@ internal static partial class _g1598
 		{
 			if (CommonConverter._g86(methodName))
 			{
-				string valueType = TypeInference._g887(value, true);
+				string valueType = TypeInference.GetExpressionTypeName(value, true);
 				if (TypeInference.GetDataType(valueType) == PrimitiveType.String)
 				{
 					convertToInt = true;

@@ -45,7 +45,7 @@ internal static partial class _g1598 {
 					qualifierType = "";
 				} else {
 					string unusedText;
-					TypeInference.Copyright_LorriVik_g125(qualifier, true, out qualifierType, out qualifierTypeName, out unusedText);
+					TypeInference.TryGetExpressionType(qualifier, true, out qualifierType, out qualifierTypeName, out unusedText);
 					if (qualifierType.Length == 0 && CodeDetailsPass._g1561(qualifier)) {
 						qualifierType = qualifier;
 					}
@@ -218,7 +218,7 @@ internal static partial class _g1598 {
 
 			operand = GlobalMembers.GetLastExpression(line, index, OperatorPrecedence.None).Trim();
 			if (operand.Length > 0) {
-				operandType = TypeInference._g887(operand, true);
+				operandType = TypeInference.GetExpressionTypeName(operand, true);
 				if (operandType.Length > 0 && TypeInference.GetDataType(operandType) == PrimitiveType.String) {
 					if (line[index - 1] != ' ') {
 						line = line.Insert(index, " ");
@@ -243,7 +243,7 @@ internal static partial class _g1598 {
 
 			string notEqualOperand = GlobalMembers.GetLastExpression(line, notEqualIndex, OperatorPrecedence.None).Trim();
 			if (notEqualOperand.Length > 0) {
-				string notEqualType = TypeInference._g887(notEqualOperand, true);
+				string notEqualType = TypeInference.GetExpressionTypeName(notEqualOperand, true);
 				if (notEqualType.Length > 0 && TypeInference.GetDataType(notEqualType) == PrimitiveType.String) {
 					if (line[notEqualIndex - 1] != ' ') {
 						line = line.Insert(notEqualIndex, " ");

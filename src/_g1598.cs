@@ -244,7 +244,7 @@ internal static partial class _g1598
 						string leftType;
 						string leftTypePart2;
 						string leftTypePart3;
-						bool leftIsConvertible = TypeInference.Copyright_LorriVik_g125(leftOperand, true, out leftType, out leftTypePart2, out leftTypePart3);
+						bool leftIsConvertible = TypeInference.TryGetExpressionType(leftOperand, true, out leftType, out leftTypePart2, out leftTypePart3);
 						PrimitiveType originalLeftType;
 						if (leftType.Length > 0)
 							originalLeftType = TypeInference.ConvertedVariableTypeNameToOriginal(leftType);
@@ -253,7 +253,7 @@ internal static partial class _g1598
 						string rightType;
 						string rightTypePart2;
 						string rightTypePart3;
-						bool rightIsConvertible = TypeInference.Copyright_LorriVik_g125(rightOperand, true, out rightType, out rightTypePart2, out rightTypePart3);
+						bool rightIsConvertible = TypeInference.TryGetExpressionType(rightOperand, true, out rightType, out rightTypePart2, out rightTypePart3);
 						PrimitiveType originalRightType;
 						if (rightType.Length > 0)
 							originalRightType = TypeInference.ConvertedVariableTypeNameToOriginal(rightType);

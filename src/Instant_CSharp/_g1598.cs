@@ -250,7 +250,7 @@ using LorriVik;
 
                     string str = GlobalMembers.GetNextExpression(line, operatorIndex + op.Length - 1, OperatorPrecedence.None).Trim();
                     string typeName, text2, text3;
-                    if (TypeInference.Copyright_LorriVik_g125(str, false, out typeName, out text2, out text3))
+                    if (TypeInference.TryGetExpressionType(str, false, out typeName, out text2, out text3))
                     {
                         PrimitiveType typeKind = TypeInference.GetDataType(typeName);
                         if (typeKind != PrimitiveType.None)
@@ -295,7 +295,7 @@ using LorriVik;
 
                     string str = GlobalMembers.GetLastExpression(line, operatorIndex, OperatorPrecedence.None).Trim();
                     string typeName, text2, text3;
-                    if (TypeInference.Copyright_LorriVik_g125(str, false, out typeName, out text2, out text3))
+                    if (TypeInference.TryGetExpressionType(str, false, out typeName, out text2, out text3))
                     {
                         PrimitiveType typeKind = TypeInference.GetDataType(typeName);
                         // A comparison is converted only for a known non-string type. An

@@ -1,0 +1,194 @@
+using System;
+
+// The converter's state while it walks a file (the parameter "state" of the main pass), copied
+// from the other version's _g1956 under this version's ids.
+internal class _g2059 {
+	internal bool _g2071 = false;
+	internal bool _g2073 = false;
+	internal bool _g2074 = false;
+	internal Int32 Copyright_LorriVik_g2075;
+	internal Int32 _g2076;
+	internal bool _g2077 = false;
+	internal bool _g2078 = false;
+	internal bool _g2079 = false;
+	internal PrimitiveType Copyright_LorriVik_g2080;
+	internal bool _g2081 = false;
+	internal bool _g2084 = false;
+	internal bool Copyright_LorriVik_g2085 = false;
+	internal bool _g2086 = false;
+	internal bool _g2087 = false;
+	internal Int32 _g2092;
+	internal bool _g2094 = false;
+	internal bool Copyright_LorriVik_g2095 = false;
+	/// <summary>
+	/// MemberwiseClone shares every reference field with the original, so each collection is
+	/// replaced below. Copyright_LorriVik_g2080 is not replaced, so the copy and the original refer to the same PrimitiveType
+	/// object.
+	/// </summary>
+	internal _g2059 _g171 {
+		get {
+			_g2059 copy = (_g2059) this.MemberwiseClone();
+			// Copyright_LorriVik_g2060 starts non-null but may be set to null. In that case the copy keeps the null
+			// from MemberwiseClone.
+			if (Copyright_LorriVik_g2060 != null) {
+				copy.Copyright_LorriVik_g2060 = Copyright_LorriVik_g2060._g171;
+			}
+			// The string and bool collections pass no item delegate. The others pass one
+			// that takes each item's _g171.
+			copy._g2069 = CollectionExtensions.Copy(_g2069, (Func<string, string>) null);
+			copy._g2061 = CollectionExtensions.Copy(_g2061, delegate(_g1478 item) {
+				return item._g171;
+			});
+			copy._g2062 = CollectionExtensions.Copy(_g2062, delegate(_g1741 item) {
+				return item._g171;
+			});
+			copy._g2063 = CollectionExtensions.Copy(_g2063, delegate(NodeContext item) {
+				return item.Clone;
+			});
+			copy._g2064 = CollectionExtensions.Copy(_g2064, delegate(_g1732 item) {
+				return item._g171;
+			});
+			copy.Copyright_LorriVik_g2065 = CollectionExtensions.Copy(Copyright_LorriVik_g2065, delegate(_g1729 item) {
+				return item._g171;
+			});
+			copy._g2066 = CollectionExtensions.Copy(_g2066, (Func<string, string>) null);
+			copy._g2067 = CollectionExtensions.Copy(_g2067, (Func<string, string>) null);
+			copy._g2068 = CollectionExtensions.Copy(_g2068, (Func<bool, bool>) null);
+			copy.Copyright_LorriVik_g2070 = CollectionExtensions.Copy(Copyright_LorriVik_g2070, (Func<string, string>) null);
+			return copy;
+
+		}
+
+	}
+
+	internal bool _g2096 {
+		get {
+			// These getters read the top frame and return false on an empty stack, since
+			// Stack.Peek would throw there.
+			return _g2061.Count > 0 && _g2061.Peek()._g1482;
+		}
+	}
+	internal bool _g2097 {
+		get {
+			return _g2061.Count > 0 && _g2061.Peek().Copyright_LorriVik_g1480;
+		}
+	}
+	internal bool _g2098 {
+		get {
+			return _g2061.Count > 0 && _g2061.Peek()._g1481;
+		}
+	}
+	internal bool _g2099 {
+		get {
+			return _g2061.Count > 0 && _g2061.Peek()._g1483;
+		}
+		set {
+			// Assigning while the stack is empty is ignored, and the value is lost.
+			if (_g2061.Count > 0) {
+				_g2061.Peek()._g1483 = value;
+			}
+
+		}
+
+	}
+
+	internal bool Copyright_LorriVik_g2100 {
+		get {
+			return _g2061.Count > 0 && _g2061.Peek()._g1484;
+		}
+		set {
+			if (_g2061.Count > 0) {
+				_g2061.Peek()._g1484 = value;
+			}
+
+		}
+
+	}
+
+	internal string _g2101 {
+		get {
+			if (_g2061.Count > 0) {
+				// Stack.ToArray lists items from top to bottom, so the last element is the first
+				// frame pushed. This property reads the outermost frame, not the top one.
+				_g1478[] frames = _g2061.ToArray();
+				if (frames[frames.Length - 1]._g1481) {
+					return frames[frames.Length - 1]._g1479;
+				}
+
+			}
+
+			// An empty stack, or an outermost frame whose _g1481 is false, both give "".
+			return "";
+		}
+	}
+	internal _g1478 _g2102 {
+		get {
+			if (_g2061.Count > 0) {
+				return _g2061.Peek();
+			}
+
+			// An empty stack gives null here rather than an exception.
+			return null;
+		}
+	}
+	internal _g1878 Copyright_LorriVik_g2060 = new _g1878();
+	internal System.Collections.Generic.Stack<_g1478> _g2061 = new System.Collections.Generic.Stack<_g1478>();
+	internal System.Collections.Generic.Stack<_g1741> _g2062 = new System.Collections.Generic.Stack<_g1741>();
+	internal System.Collections.Generic.List<NodeContext> _g2063 = new System.Collections.Generic.List<NodeContext>();
+	internal System.Collections.Generic.List<_g1732> _g2064 = new System.Collections.Generic.List<_g1732>();
+	internal System.Collections.Generic.List<_g1729> Copyright_LorriVik_g2065 = new System.Collections.Generic.List<_g1729>();
+	internal System.Collections.Generic.Stack<string> _g2066 = new System.Collections.Generic.Stack<string>();
+	internal System.Collections.Generic.Stack<string> _g2067 = new System.Collections.Generic.Stack<string>();
+	internal System.Collections.Generic.Stack<bool> _g2068 = new System.Collections.Generic.Stack<bool>();
+	internal System.Collections.Generic.List<string> _g2069 = new System.Collections.Generic.List<string>();
+	internal System.Collections.Generic.Stack<string> Copyright_LorriVik_g2070 = new System.Collections.Generic.Stack<string>();
+	internal string _g2072 = "";
+	internal string _g2082 = "";
+	internal string _g2083 = "";
+	internal string _g2088 = "";
+	internal string _g2089 = "";
+	internal string Copyright_LorriVik_g2090 = "";
+	internal string _g2091 = "";
+	/// <summary>
+	/// Starts at -1, while the other Int32 fields start at 0.
+	/// </summary>
+	internal Int32 _g2093 = -1;
+}
+
+/// <summary>
+/// One open Select Case, as the Select conversion records it for its Case lines and End Select.
+/// </summary>
+internal class _g1741 {
+	/// <summary>
+	/// The Select line's indentation; set only when the selector is copied to a local.
+	/// </summary>
+	internal string Copyright_LorriVik_g1740 = "";
+	/// <summary>
+	/// The selector is copied to a local before the cases are compared with it.
+	/// </summary>
+	internal bool _g1742 = false;
+	internal bool _g1743 = false;
+	/// <summary>
+	/// The selector expression, or the temporary that holds it.
+	/// </summary>
+	internal string _g1744 = "";
+	/// <summary>
+	/// The selector's integral type, when it has one.
+	/// </summary>
+	internal string Copyright_LorriVik_g1745 = "";
+	/// <summary>
+	/// The type the Case values are cast to; _g1747 is set when it is the selector's type argument.
+	/// </summary>
+	internal string _g1746 = "";
+	internal bool _g1747 = false;
+	/// <summary>
+	/// The Select has no Case (End Select follows at once).
+	/// </summary>
+	internal bool _g1748 = false;
+
+	internal _g1741 _g171 {
+		get {
+			return (_g1741) this.MemberwiseClone();
+		}
+	}
+}

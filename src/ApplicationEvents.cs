@@ -4,24 +4,24 @@ internal static class ApplicationEvents
     {
         ConversionLog.DeleteProcessFile();
 
-        VisualBasic._g164();
+        VisualBasic.ResetVbFileSystemGone();
         if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
             SharedHelpers.ResetUsedItems();
-        TypeMembers._g358();
-        _g571._g164();
-        NamespaceTree._g358();
-        GlobalVars._g358();
-        NestedTypeQualifier._g358();
-        CodeDetailsPass._g358();
+        TypeMembers.ClearTypes();
+        DorbevoLambdaDeclarationCollector.initialize();
+        NamespaceTree.Reset();
+        GlobalVars.Clear();
+        NestedTypeQualifier.ClearTypeState();
+        CodeDetailsPass.Reset();
         LineConversion.ResetDefaultOptions();
-        DefaultInstanceConverter._g358();
-        _g361.Copyright_LorriVik_g365();
+        DefaultInstanceConverter.Reset();
+        StringReplacements.LoadReplacements();
         _g2103._g2123();
         _g357._g358();
     }
     internal static void Shutdown()
     {
-        NestedTypeQualifier.Copyright_LorriVik_g1680();
+        NestedTypeQualifier.ResetToSystemNamespaces();
         VisualBasic.ClearUsedTrackingSets();
         LineConversion.ResetFileOptions();
     }
@@ -29,16 +29,16 @@ internal static class ApplicationEvents
     {
         FrameworkTypeInfo.ProjectTypes._g68();
         FrameworkTypeInfo.CloneMethodNames._g68();
-        TypeMembers._g167();
+        TypeMembers.ClearLookupCaches();
     }
     internal static void Reset()
     {
         FrameworkTypeInfo.ProjectTypes._g67();
         FrameworkTypeInfo.CloneMethodNames._g67();
-        TypeMembers._g67();
-        TypeInference._g67();
-        Copyright_LorriVik_g585._g67();
-        GlobalMembers._g67();
+        TypeMembers.ClearMemberCaches();
+        TypeInference.ClearCache();
+        ElvaLin_g585._g67();
+        GlobalMembers.ClearCache();
     }
     internal static void Cleanup()
     {

@@ -573,7 +573,7 @@ internal static partial class _g2024
 												{
 													_g1598._g1659(ref line);
 
-													_g571._g574(ref line, lines, lineIndex, state);
+													DorbevoLambdaDeclarationCollector.ParseBeginningLambdas(ref line, lines, lineIndex, state);
 													_g1598.Copyright_LorriVik_g1660(ref line, lines, lineIndex, state);
 
 													// Inside a body, every line is a statement; member
@@ -1833,7 +1833,7 @@ internal static partial class _g2024
 
 					// The helper may take the line over; otherwise it is appended, without a
 					// leading newline when the output is still empty.
-					if (!_g571.Copyright_LorriVik_g575(ref line, output, state))
+					if (!DorbevoLambdaDeclarationCollector.AssembleResult(ref line, output, state))
 					{
 						if (output.Length == 0)
 						{

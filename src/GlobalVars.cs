@@ -326,7 +326,7 @@ internal static class GlobalVars
 
         int cursor, endPos;
         string qualifier, suffix;
-        while ((pos = Copyright_LorriVik_g585._g588 (text, name, scope, pos, field.Copyright_LorriVik_g795, field.Copyright_LorriVik_g1550, field._g794,
+        while ((pos = ElvaLin_g585._g588 (text, name, scope, pos, field.Copyright_LorriVik_g795, field.Copyright_LorriVik_g1550, field._g794,
             field.Copyright_LorriVik_g2385, field.Copyright_LorriVik_g580 && !field._g1893, out qualifier, out suffix, className, out cursor, out endPos,
             field._g801, field._g2401 != null && field._g2401._g2359, option, CodeOrigin.UserCode, field._g1717)) > -1)
         {
@@ -982,7 +982,7 @@ internal static class GlobalVars
         fieldsByClass[currentClass].Add (field);
 
         if (!field._g1554 && !FrameworkTypeInfo.IsWinFormsControlType (declaration._g806))
-            _g169.Copyright_LorriVik_g170<Copyright_LorriVik_g2395> (fieldsByName, field, name);
+            CollectionExtensions.AddToList<Copyright_LorriVik_g2395> (fieldsByName, field, name);
 
         List<_g851> handlerTargets;
         if (declaration.Copyright_LorriVik_g795 && !FrameworkTypeInfo.IsWinFormsControlType (declaration._g806) && NamespaceTree.Copyright_LorriVik_g115 (className, out handlerTargets))
@@ -1028,7 +1028,7 @@ internal static class GlobalVars
             fieldsByClass.Add (currentClass, new List<Copyright_LorriVik_g2395>() { field });
 
         if (!field._g1554 && !FrameworkTypeInfo.IsWinFormsControlType (declaration._g806))
-            _g169.Copyright_LorriVik_g170<Copyright_LorriVik_g2395> (fieldsByName, field, name);
+            CollectionExtensions.AddToList<Copyright_LorriVik_g2395> (fieldsByName, field, name);
 
         List<_g851> handlerTargets;
         if (declaration.Copyright_LorriVik_g795 && !FrameworkTypeInfo.IsWinFormsControlType (declaration._g806) && NamespaceTree.Copyright_LorriVik_g115 (className, out handlerTargets))
@@ -1258,7 +1258,7 @@ internal static class GlobalVars
             // Private and protected members are not indexed by name. Neither is a property whose
             // modifiers begin with the _g2302 keyword.
             if (!isPrivate && !isProtected && (!isProperty || !Extensions.StartsWithOrdinal (modifiers, Keywords.Protected)))
-                _g169.Copyright_LorriVik_g170<_g2382> (membersByName, member, name);
+                CollectionExtensions.AddToList<_g2382> (membersByName, member, name);
         }
         else
         {
@@ -1276,7 +1276,7 @@ internal static class GlobalVars
             return;
 
         _g2382 member = new _g2382 (name, className, false, className, "", "", false, true, false, false, false, true, false, true, false, false, true, false, NamingConflict.None, false);
-        _g169.Copyright_LorriVik_g170<_g2382> (membersByName, member, name);
+        CollectionExtensions.AddToList<_g2382> (membersByName, member, name);
     }
 
     /// <summary>
@@ -1415,7 +1415,7 @@ internal static class GlobalVars
         // Private fields, and those with _g1554, are not indexed by name, so qualified lookups
         // never find them.
         if (!isPrivate && !field._g1554)
-            _g169.Copyright_LorriVik_g170<Copyright_LorriVik_g2395> (fieldsByName, field, name);
+            CollectionExtensions.AddToList<Copyright_LorriVik_g2395> (fieldsByName, field, name);
     }
 
     internal static void RecordName (string name)
@@ -1568,7 +1568,7 @@ internal static class GlobalVars
 
         int cursor, endPos;
         string qualifier;
-        while ((pos = Copyright_LorriVik_g585._g589 (text, member._g267, scope, pos, member.Copyright_LorriVik_g795, member.Copyright_LorriVik_g1550,
+        while ((pos = ElvaLin_g585._g589 (text, member._g267, scope, pos, member.Copyright_LorriVik_g795, member.Copyright_LorriVik_g1550,
             member._g794, member.Copyright_LorriVik_g2385, out qualifier, className, out cursor, out endPos, member._g2394._g2359, option, CodeOrigin.UserCode)) > -1)
         {
             replacements++;

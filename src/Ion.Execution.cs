@@ -1246,7 +1246,7 @@ internal static class CodeDetailsPass
                                         }
                                         else if (passKind == ReferenceLoadStage.Types)
                                         {
-                                            _g361._g366(delegateName);
+                                            StringReplacements._g366(delegateName);
                                             if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
                                             {
                                                 SharedHelpers.AddUsedItem(delegateName);
@@ -1669,7 +1669,7 @@ internal static class CodeDetailsPass
                                         StaticVars.GetVarMethodTypeParameters(line, out typeParameterNames, out typeConstraints);
                                         if (passKind == ReferenceLoadStage.Types)
                                         {
-                                            _g361._g366(className);
+                                            StringReplacements._g366(className);
                                             if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
                                             {
                                                 SharedHelpers.AddUsedItem(className);
@@ -1771,7 +1771,7 @@ internal static class CodeDetailsPass
                                         StaticVars.GetVarMethodTypeParameters(line, out typeParameterNames, out typeConstraints);
                                         if (passKind == ReferenceLoadStage.Types)
                                         {
-                                            _g361._g366(structureName);
+                                            StringReplacements._g366(structureName);
                                             if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
                                             {
                                                 SharedHelpers.AddUsedItem(structureName);
@@ -1843,7 +1843,7 @@ internal static class CodeDetailsPass
                                         StaticVars.GetVarMethodTypeParameters(line, out typeParameterNames, out typeConstraints);
                                         if (passKind == ReferenceLoadStage.Types)
                                         {
-                                            _g361._g366(interfaceName);
+                                            StringReplacements._g366(interfaceName);
                                             if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
                                             {
                                                 SharedHelpers.AddUsedItem(interfaceName);
@@ -1936,7 +1936,7 @@ internal static class CodeDetailsPass
                                     {
                                         if (passKind == ReferenceLoadStage.Types)
                                         {
-                                            _g361._g366(enumName);
+                                            StringReplacements._g366(enumName);
                                             if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
                                             {
                                                 SharedHelpers.AddUsedItem(enumName);

@@ -648,7 +648,7 @@ internal static partial class _g1598
 						continue;
 					}
 
-					if (_g2012._g2019(word))
+					if (LinqQueryConverter.IsVBNetLinqString(word))
 					{
 						// For these names the second group becomes an ElementAtOrDefault call
 						// instead of a changed bracket.

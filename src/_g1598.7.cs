@@ -232,7 +232,7 @@ internal static partial class _g1598 {
                                 _counterDecl = " >= ";
                         }
 
-                        _g602._g618(ConversionNote.StepIncrementNotConfirmedPositive);
+                        StatusList.AddAStatusMessage(ConversionNote.StepIncrementNotConfirmedPositive);
                     }
                 }
             } else
@@ -547,7 +547,7 @@ internal static partial class _g1598 {
                     // of these checks.
                     if (isLogical && TypeInference.TryGetExpressionType(rightOperand.Trim(), true, out string rightObject, out string rightMember, out string rightArgs) && TypeInference.IsBooleanOrNullableBoolean(rightObject, rightMember))
                     {
-                        if (GlobalVars.IsFieldByName(rightOperand) || Copyright_LorriVik_g295._g297.IsPropertyAccess(rightOperand) || Copyright_LorriVik_g295._g296.IsPropertyAccess(rightOperand))
+                        if (GlobalVars.IsFieldByName(rightOperand) || FrameworkTypeInfo.CloneMethodNames.IsPropertyAccess(rightOperand) || FrameworkTypeInfo.ProjectTypes.IsPropertyAccess(rightOperand))
                         {
                             isLogical = false;
                             isBitwise = true;
@@ -596,7 +596,7 @@ internal static partial class _g1598 {
                             }
                             if (isLogical == false && !CommonConverter._g123(rightOperand) && TypeInference.TryGetExpressionType(rightOperand.Trim(), true, out string nextObject, out string nextMember, out string nextArgs) && TypeInference.IsBooleanOrNullableBoolean(nextObject, nextMember))
                             {
-                                if (GlobalVars.IsFieldByName(rightOperand) || Copyright_LorriVik_g295._g297.IsPropertyAccess(rightOperand) || Copyright_LorriVik_g295._g296.IsPropertyAccess(rightOperand))
+                                if (GlobalVars.IsFieldByName(rightOperand) || FrameworkTypeInfo.CloneMethodNames.IsPropertyAccess(rightOperand) || FrameworkTypeInfo.ProjectTypes.IsPropertyAccess(rightOperand))
                                     isBitwise = true;
                                 else
                                     isLogical = true;
@@ -887,7 +887,7 @@ internal static partial class _g1598 {
                 {
                     // Exit Try always becomes a labeled jump and always raises this notice, with
                     // no search for intervening loops.
-                    _g602._g618(ConversionNote.ExitTry);
+                    StatusList.AddAStatusMessage(ConversionNote.ExitTry);
                 }
                 else
                 {
@@ -909,7 +909,7 @@ internal static partial class _g1598 {
                     }
                     // This notice is reached whenever the target is not the innermost breakable
                     // block, whether the search stopped at a loop or ran out of blocks.
-                    _g602._g618(ConversionNote.ExitStatementNotMatchingImmediatelyEnclosingBlock);
+                    StatusList.AddAStatusMessage(ConversionNote.ExitStatementNotMatchingImmediatelyEnclosingBlock);
                 }
                 // mark the block that the Exit statement corresponds to:
                 int labelId = 0;
@@ -986,7 +986,7 @@ internal static partial class _g1598 {
                 }
                 // This notice is raised only when an inner loop sits between the Continue and its
                 // target, or when no target is found.
-                _g602._g618(ConversionNote.ContinueStatementNotMatchingImmediatelyEnclosingBlock);
+                StatusList.AddAStatusMessage(ConversionNote.ContinueStatementNotMatchingImmediatelyEnclosingBlock);
                 // mark the block that the Continue statement corresponds to:
                 int labelId = 0;
                 // iterate backwards in the list of classified blocks until reaching a matching parent block:

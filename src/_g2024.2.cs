@@ -1404,7 +1404,7 @@ internal static partial class _g2024
 															if (lineKind == DeclarationType.Other)
 															{
 																VisualBasic.ConvertVBMsgBox(ref line);
-																_g2012._g2022(ref line, lines, lineIndex);
+																LinqQueryConverter.AddParensToChainedExtensionMethods(ref line, lines, lineIndex);
 															}
 
 															VisualBasic.ConvertVBFunctionToComparison(ref line, "IsNothing", "Information", Keywords.NullLiteral);
@@ -1416,7 +1416,7 @@ internal static partial class _g2024
 															}
 															if (ConverterOptions.ConvertStringFunctions)
 															{
-																Copyright_LorriVik_g1835._g1836(ref line);
+																LineFixups.ConvertGoTo(ref line);
 
 																// These checks only mark the strings helper as used
 																// when one of the listed members appears.
@@ -1470,9 +1470,9 @@ internal static partial class _g2024
 																VisualBasic.ConvertVBDateDiff(ref line);
 															}
 
-															Copyright_LorriVik_g1835._g1839(ref line);
-															Copyright_LorriVik_g1835._g1838(ref line);
-															Copyright_LorriVik_g1835._g1837(ref line);
+															LineFixups.FixCharComparison(ref line);
+															LineFixups.ConvertAddressOf(ref line);
+															LineFixups.FixMdiCasing(ref line);
 
 															VisualBasic.ConvertVBFileSystemFunctions(ref line);
 															VisualBasic.ConvertVBConversionSpecialFunctions(ref line);
@@ -1523,7 +1523,7 @@ internal static partial class _g2024
 
 														if (lineKind == DeclarationType.Other || lineKind == DeclarationType.FieldDeclaration)
 														{
-															_g2012.Copyright_LorriVik_g2020(ref line);
+															LinqQueryConverter.UpdateVBNetLinq(ref line);
 															StatementConverter.ConvertTryCast(ref line);
 															FrameworkTypeInfo.ProjectTypes._g103(ref line, isVariableDeclaration, PreprocessDirectiveStack.GetTypeName());
 															FrameworkTypeInfo.ProjectTypes._g118(ref line, isVariableDeclaration, PreprocessDirectiveStack.GetTypeName());

@@ -296,7 +296,7 @@ internal static partial class _g2024
                                     if (GlobalMembers.SplitInitializerList(line, lines, ref lineRef, comment))
                                         continue;
 
-                                    _g2012._g2023(ref line, lines, lineIndex);
+                                    LinqQueryConverter.SplitQueryOntoLines(ref line, lines, lineIndex);
                                     // "Async" is lowercased only on lines containing a lambda
                                     // arrow.
                                     if (Extensions.IndexOfOrdinal(line, "=>") > -1)
@@ -338,7 +338,7 @@ internal static partial class _g2024
                                     // the preprocess run.
                                     if (!preprocess)
                                     {
-                                        if (_g361._g367(ref line) && PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+                                        if (StringReplacements.ApplyBeforeConversionLine(ref line) && PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
                                             needsUsingSystem = true;
 
                                         if (StringFunctions.IndexOfUnqualifiedWord(line, "System.Windows.Forms.MessageBox.Show", 0, false, true, false) > -1)

@@ -208,3 +208,30 @@ internal class _g2419
 		HandlerName = handlerName;
 	}
 }
+
+/// <summary>
+/// One conversion handed to the background worker by ConvertCode: the code and the caller's
+/// switches in, the converted code (_g2028) out.
+/// </summary>
+internal class _g2029
+{
+	internal string ElvaLin_g2025;
+	/// <summary>
+	/// The caller skips the free edition's check (snippets and samples).
+	/// </summary>
+	internal bool _g2026;
+	/// <summary>
+	/// Preprocess run: the code's server-side sections are separated first.
+	/// </summary>
+	internal bool _g2027;
+	internal string _g2028 = "";
+	internal string _g512;
+
+	internal _g2029(string code, bool skipDemoCheck, bool preprocess, string fileName)
+	{
+		ElvaLin_g2025 = code;
+		_g2026 = skipDemoCheck;
+		_g2027 = preprocess;
+		_g512 = fileName;
+	}
+}

@@ -33,7 +33,7 @@ internal class _g2059 {
 			if (Copyright_LorriVik_g2060 != null) {
 				copy.Copyright_LorriVik_g2060 = Copyright_LorriVik_g2060._g171;
 			}
-			// The string and bool collections pass no item delegate. The others pass one
+			// The string and bool collections, and the catch and For Each variables, pass no item delegate. The others pass one
 			// that takes each item's _g171.
 			copy._g2069 = CollectionExtensions.Copy(_g2069, (Func<string, string>) null);
 			copy._g2061 = CollectionExtensions.Copy(_g2061, delegate(_g1478 item) {
@@ -45,12 +45,8 @@ internal class _g2059 {
 			copy._g2063 = CollectionExtensions.Copy(_g2063, delegate(NodeContext item) {
 				return item.Clone;
 			});
-			copy._g2064 = CollectionExtensions.Copy(_g2064, delegate(_g1732 item) {
-				return item._g171;
-			});
-			copy.Copyright_LorriVik_g2065 = CollectionExtensions.Copy(Copyright_LorriVik_g2065, delegate(_g1729 item) {
-				return item._g171;
-			});
+			copy._g2064 = CollectionExtensions.Copy(_g2064, (Func<ForEachVariable, ForEachVariable>) null);
+			copy.Copyright_LorriVik_g2065 = CollectionExtensions.Copy(Copyright_LorriVik_g2065, (Func<CatchVariable, CatchVariable>) null);
 			copy._g2066 = CollectionExtensions.Copy(_g2066, (Func<string, string>) null);
 			copy._g2067 = CollectionExtensions.Copy(_g2067, (Func<string, string>) null);
 			copy._g2068 = CollectionExtensions.Copy(_g2068, (Func<bool, bool>) null);
@@ -135,8 +131,8 @@ internal class _g2059 {
 	internal System.Collections.Generic.Stack<_g1478> _g2061 = new System.Collections.Generic.Stack<_g1478>();
 	internal System.Collections.Generic.Stack<_g1741> _g2062 = new System.Collections.Generic.Stack<_g1741>();
 	internal System.Collections.Generic.List<NodeContext> _g2063 = new System.Collections.Generic.List<NodeContext>();
-	internal System.Collections.Generic.List<_g1732> _g2064 = new System.Collections.Generic.List<_g1732>();
-	internal System.Collections.Generic.List<_g1729> Copyright_LorriVik_g2065 = new System.Collections.Generic.List<_g1729>();
+	internal System.Collections.Generic.List<ForEachVariable> _g2064 = new System.Collections.Generic.List<ForEachVariable>();
+	internal System.Collections.Generic.List<CatchVariable> Copyright_LorriVik_g2065 = new System.Collections.Generic.List<CatchVariable>();
 	internal System.Collections.Generic.Stack<string> _g2066 = new System.Collections.Generic.Stack<string>();
 	internal System.Collections.Generic.Stack<string> _g2067 = new System.Collections.Generic.Stack<string>();
 	internal System.Collections.Generic.Stack<bool> _g2068 = new System.Collections.Generic.Stack<bool>();

@@ -60,7 +60,7 @@ internal static class ConversionLog
 	internal static void RecordStep(string step, int milliseconds, string source) 
 	{
 		if (RecordProcess)
-			_g368._g372(ProcessFile, step + " - " + source + " - " + milliseconds + " ms" + StringFunctions.NewLine, Encoding.UTF8);
+			FileUtility.AppendTextFile(ProcessFile, step + " - " + source + " - " + milliseconds + " ms" + StringFunctions.NewLine, Encoding.UTF8);
 	}
 
 	internal static void RecordLine(string line, string method, string source, bool recursive) 
@@ -94,7 +94,7 @@ internal static class ConversionLog
 			}
 			s += StringFunctions.NewLine + "//" + LastSource;
 			
-			_g368._g371(LastLinesFile, s, Encoding.UTF8);
+			FileUtility.WriteTextFile(LastLinesFile, s, Encoding.UTF8);
 			RecordedLines.Clear();
 		}
 	}

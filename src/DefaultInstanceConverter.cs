@@ -102,7 +102,7 @@ static class DefaultInstanceConverter
 			entry = entries[name];
 			modified = false;
 			typeName = entry.TypeName;
-			if (! GlobalVars._g891(typeName) && ! GlobalVars._g889(typeName))
+			if (! GlobalVars.IsClassMember(typeName) && ! GlobalVars.IsLocal(typeName))
 			{
 				equalsPos = line.IndexOf('=');
 				// A right-hand side that starts with "= " plus the keyword is skipped, so that
@@ -214,7 +214,7 @@ static class DefaultInstanceConverter
 						string qualifiedName = IdentifierHelper.GetTrailingQualifiedIdentifier(line.Substring(0, typeEndPos));
 						// The insertion is made only when the qualified name matches the
 						// registered name and the check on it returns an empty string.
-						if (TypeInference.TypeNamesMatch(qualifiedName, name) && GlobalVars._g922(qualifiedName).Length == 0)
+						if (TypeInference.TypeNamesMatch(qualifiedName, name) && GlobalVars.LookupMemberText(qualifiedName).Length == 0)
 						{
 							line = line.Insert(typeEndPos, "." + DefaultInstanceName);
 							if (recordUsage && !entry.Used)
@@ -260,7 +260,7 @@ static class DefaultInstanceConverter
 				if (typeName == className && TypeInference.TypeNamesMatch(className, name))
 				{
 					// Insert the declaration of the lazy instantiation property at the current position:
-					if (CodeDetailsPass._g1589 > 0 && !CodeDetailsPass.Copyright_LorriVik_g1590)
+					if (CodeDetailsPass.ConstructorCount > 0 && !CodeDetailsPass.HasParameterlessConstructor)
 					{
 						return;
 					}

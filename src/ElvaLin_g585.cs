@@ -791,9 +791,9 @@ internal static class ElvaLin_g585
 				return true;
 			}
 
-			// At class level an unqualified name that GlobalVars._g889 matches is rejected as a type
+			// At class level an unqualified name that GlobalVars.IsLocal matches is rejected as a type
 			// name.
-			if (!PattrnIsQualified && scope == DimConversionTypes.ClassLevel && GlobalVars._g889(identifier))
+			if (!PattrnIsQualified && scope == DimConversionTypes.ClassLevel && GlobalVars.IsLocal(identifier))
 			{
 				_checkCache.Add(cacheKey, true);
 				return true;
@@ -876,7 +876,7 @@ internal static class ElvaLin_g585
 					string qualifiedText;
 					qualifiedText = code.Substring(qualifierStart, endPosition - qualifierStart);
 
-					if (GlobalVars._g903(qualifiedText))
+					if (GlobalVars.IsVariable(qualifiedText))
 					{
 						_checkCache.Add(cacheKey, true);
 						return true;
@@ -884,7 +884,7 @@ internal static class ElvaLin_g585
 				}
 				else
 				{
-					if (GlobalVars._g889(identifier))
+					if (GlobalVars.IsLocal(identifier))
 					{
 						_checkCache.Add(cacheKey, true);
 						return true;
@@ -892,7 +892,7 @@ internal static class ElvaLin_g585
 
 					bool ignored;
 
-					if (GlobalVars._g891(identifier, out ignored))
+					if (GlobalVars.IsClassMember(identifier, out ignored))
 					{
 						_checkCache.Add(cacheKey, true);
 						return true;

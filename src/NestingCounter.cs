@@ -16,7 +16,7 @@ internal static class NestingCounter
         if (depth > 0)
         {
             // Receives the depth before it drops.
-            _g2322._g2334(depth);
+            GlobalVars.RemoveLocalsFromLevel(depth);
             depth--;
         }
     }

@@ -316,7 +316,7 @@ internal static partial class _g1598
 							expression = line.Substring(start, dotIndex - start);
 						}
 
-						if (GlobalVars._g918(expression))
+						if (GlobalVars.IsFieldNameVariant(expression))
 						{
 							continue;
 						}

@@ -433,7 +433,7 @@ internal static partial class _g1598
 				}
 			}
 
-			if (!endsWithCollection && GlobalVars._g922(withObject).Length > 0)
+			if (!endsWithCollection && GlobalVars.LookupMemberText(withObject).Length > 0)
 			{
 				endsWithCollection = true;
 			}
@@ -512,7 +512,7 @@ internal static partial class _g1598
 			// asks the checker.
 			if (!Extensions.EndsWithOrdinal (condition, "()"))
 			{
-				needsTemp = GlobalVars._g909(condition);
+				needsTemp = GlobalVars.IsFieldByName(condition);
 			}
 			else
 			{

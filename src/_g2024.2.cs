@@ -1965,12 +1965,12 @@ internal static partial class _g2024
 						if (GlobalVars.GetLateInitializers(PreprocessDirectiveStack.TypeAndNamespaceNesting).Count > 0 || (!isWebFormClass && GlobalVars.GetInstanceInitializers(PreprocessDirectiveStack.TypeAndNamespaceNesting).Count > 0))
 						{
 							// A default constructor is added only if the type has none of its own.
-							if (CodeDetailsPass._g1589 == 0)
+							if (CodeDetailsPass.ConstructorCount == 0)
 							{
 								String constructor = StringFunctions.NewLine + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "public " + typeName + "()" + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "{" + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "} //DorbevoTempFlag_" + HandlesConverter.InstanceConstructorFlag + PreprocessDirectiveStack.TypeAndNamespaceNesting;
 
 								output.Append(constructor);
-								CodeDetailsPass._g1591();
+								CodeDetailsPass.AddParameterlessConstructor();
 							}
 						}
 					}
@@ -2072,7 +2072,7 @@ internal static partial class _g2024
 
 					if (GlobalVars.GetInstanceInitializers("").Count > 0)
 					{
-						if (CodeDetailsPass._g1589 == 0)
+						if (CodeDetailsPass.ConstructorCount == 0)
 						{
 							StatusList.AddAStatusMessage(output, ConversionNote.ConstructorButNoType);
 

@@ -42,7 +42,7 @@ internal static partial class _g2024 {
         if (!StringFunctions.EndsWithWord(_g2103._g2127, ".Designer.cs")) {
             string constructorCode = "";
             bool constructorWritten = false;
-            if (!CodeDetailsPass.Copyright_LorriVik_g1590) {
+            if (!CodeDetailsPass.HasParameterlessConstructor) {
                 if (CodeDetailsPass.CurrentTypeHasInitializeComponent || FrameworkTypeInfo.IsWpfWindowOrControl(classState._g2102._g1493)) {
                     int foundIndex;
                     // A default constructor is written only when no InitializeComponent() call is
@@ -54,18 +54,18 @@ internal static partial class _g2024 {
                             constructorCode += StringFunctions.NewLine;
                         }
                         constructorCode += StringFunctions.NewLine + indent + SharedHelpers.Indent + SharedHelpers.Indent + "InitializeComponent();" + StringFunctions.NewLine + indent + SharedHelpers.Indent + "} //DorbevoTempFlag_" + HandlesConverter.InstanceConstructorFlag + PreprocessDirectiveStack.TypeAndNamespaceNesting + StringFunctions.NewLine;
-                        CodeDetailsPass._g1591();
+                        CodeDetailsPass.AddParameterlessConstructor();
                         constructorWritten = true;
                     }
                 }
             }
             // Without an InitializeComponent constructor, one is still written for field setup,
-            // but only while CodeDetailsPass._g1589 is zero.
-            if (!constructorWritten && GlobalVars.HasInitializeComponentLines && CodeDetailsPass._g1589 == 0) {
+            // but only while CodeDetailsPass.ConstructorCount is zero.
+            if (!constructorWritten && GlobalVars.HasInitializeComponentLines && CodeDetailsPass.ConstructorCount == 0) {
                 constructorCode = indent + SharedHelpers.Indent + Keywords.Public + " " + classState._g2102._g1479 + "()" + StringFunctions.NewLine + indent + SharedHelpers.Indent + "{";
                 _m12(ref constructorCode, indent);
                 constructorCode += StringFunctions.NewLine + indent + SharedHelpers.Indent + "} //DorbevoTempFlag_" + HandlesConverter.InstanceConstructorFlag + PreprocessDirectiveStack.TypeAndNamespaceNesting + StringFunctions.NewLine;
-                CodeDetailsPass._g1591();
+                CodeDetailsPass.AddParameterlessConstructor();
             }
             if (constructorCode.Length > 0) {
                 output.Append(StringFunctions.NewLine + constructorCode);

@@ -117,7 +117,7 @@ using System.Linq;
                     for (int index = 0; index < _labels.Count; ++index)
                     {
                         output.Append(StringFunctions.NewLine + _indent + SharedHelpers.Indent + SharedHelpers.Indent + Keywords.Case + " \"" + _labels[index] + "\":");
-                        if (App.TargetLanguage == Instant_CSharp.Copyright_LorriVik_g0.JavaCode)
+                        if (App.TargetLanguage == CodeLanguage.JavaCode)
                             output.Append(StringFunctions.NewLine + _indent + SharedHelpers.Indent + SharedHelpers.Indent + SharedHelpers.Indent + "break " + _labels[index] + ";");
                         else
                             output.Append(StringFunctions.NewLine + _indent + SharedHelpers.Indent + SharedHelpers.Indent + SharedHelpers.Indent + "goto " + _labels[index] + ";");
@@ -127,7 +127,7 @@ using System.Linq;
                     output.Append(StringFunctions.NewLine + _indent + SharedHelpers.Indent + SharedHelpers.Indent + SharedHelpers.Indent + "throw;");
                     output.Append(StringFunctions.NewLine + _indent + SharedHelpers.Indent + "}");
                 }
-                else if (App.TargetLanguage == Instant_CSharp.Copyright_LorriVik_g0.JavaCode)
+                else if (App.TargetLanguage == CodeLanguage.JavaCode)
                     output.Append(StringFunctions.NewLine + _indent + SharedHelpers.Indent + "break " + label + ";");
                 else
                     output.Append(StringFunctions.NewLine + _indent + SharedHelpers.Indent + "goto " + label + ";");

@@ -371,7 +371,7 @@ internal static partial class _g1598 {
 
         blockStack.Pop();
     }
-    internal static void _g1645(ref string line, List<string> lines, int lineIndex, PrimitiveType targetType)
+    internal static void Copyright_LorriVik_g1645(ref string line, List<string> lines, int lineIndex, PrimitiveType targetType)
     {
         int equalsPos = line.IndexOf('=');
         if (equalsPos > -1)
@@ -875,7 +875,7 @@ internal static partial class _g1598 {
         /// </summary>
         /// <param name="line">A string variable containing the VB "Exit" statement.</param>
         /// <param name="blockType">The type of block that the Exit statement applies to.</param>
-        internal static bool _g1650(ref string line, ref int exitLabelCount, List<NodeContext> blocks, BlockType blockType, string exitText)
+        internal static bool Copyright_LorriVik_g1650(ref string line, ref int exitLabelCount, List<NodeContext> blocks, BlockType blockType, string exitText)
         {
             // An empty block list means there is no enclosing block to jump out of, so the line is
             // left unchanged and false is returned.

@@ -286,7 +286,7 @@ internal static partial class _g2024
 
 						if (!isPartialPass)
 						{
-							OnErrorGotoConverter._g1677(ref line);
+							OnErrorGotoConverter.IndentTryBodyLine(ref line);
 						}
 
 						// This helper may consume the whole line, for example as part of a
@@ -587,7 +587,7 @@ internal static partial class _g2024
 														lineKind = cGeneral2.IdentifyStatementType(line, modifiers, lines, lineIndex, false);
 													}
 
-													LineConversion._g1217(ref line, lineKind, PreprocessDirectiveStack.GetTypeName(), state._g2073, _g2103._g2107, _g2103._g2104);
+													LineConversion.ConvertMyReferences(ref line, lineKind, PreprocessDirectiveStack.GetTypeName(), state._g2073, _g2103._g2107, _g2103._g2104);
 
 													if (lineKind != DeclarationType.Other)
 													{
@@ -869,7 +869,7 @@ internal static partial class _g2024
 
 																	if (state._g2077)
 																	{
-																		PresetStateStack._g1191(true);
+																		PresetStateStack.BeginningStateByPush(true);
 																	}
 
 																	isBlockStatement = true;
@@ -929,7 +929,7 @@ internal static partial class _g2024
 
 																		if (loopVariable.Length > 0)
 																		{
-																			LineConversion._g1216(ref line, state, loopVariable, ref loopValue, lines, lineIndex, output);
+																			LineConversion.HoistLoopEndCondition(ref line, state, loopVariable, ref loopValue, lines, lineIndex, output);
 																		}
 
 																		opensBlock = true;
@@ -1208,7 +1208,7 @@ internal static partial class _g2024
 																		// all.
 																		if (OnErrorGotoConverter.IsActive)
 																		{
-																			OnErrorGotoConverter._g1673(ref line);
+																			OnErrorGotoConverter.ConvertOnErrorGoto(ref line);
 																			if (line.Length == 0)
 																			{
 																				continue;
@@ -1227,7 +1227,7 @@ internal static partial class _g2024
 																		String labelName = trimmedLine.TrimEnd(new Char[] { ':' });
 
 																		Boolean labelHandled;
-																		OnErrorGotoConverter._g1676(output, labelName, out labelHandled);
+																		OnErrorGotoConverter.AppendCatchBlock(output, labelName, out labelHandled);
 
 																		if (labelHandled && Extensions.StartsWithOrdinal(line, SharedHelpers.Indent))
 																		{
@@ -1938,7 +1938,7 @@ internal static partial class _g2024
 
 					// A static constructor is added only if the type has pending static
 					// initialisers and no static constructor has been emitted yet.
-					if (!CodeDetailsPass._g1592 && GlobalVars.GetStaticInitializers(PreprocessDirectiveStack.TypeAndNamespaceNesting).Count > 0)
+					if (!CodeDetailsPass.HasSharedConstructor && GlobalVars.GetStaticInitializers(PreprocessDirectiveStack.TypeAndNamespaceNesting).Count > 0)
 					{
 						String staticConstructor = StringFunctions.NewLine + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "static " + typeName + "()" + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "{" + StringFunctions.NewLine + StringFunctions.NewLine + state._g2102._g1339 + SharedHelpers.Indent + "} //DorbevoTempFlag_" + HandlesConverter.StaticConstructorFlag + PreprocessDirectiveStack.TypeAndNamespaceNesting;
 
@@ -2085,7 +2085,7 @@ internal static partial class _g2024
 						HandlesConverter.Copyright_LorriVik_g1180("", output, StringFunctions.GetLeadingWhitespace(line));
 					}
 
-					if (GlobalVars.GetStaticInitializers("").Count > 0 && !CodeDetailsPass._g1592)
+					if (GlobalVars.GetStaticInitializers("").Count > 0 && !CodeDetailsPass.HasSharedConstructor)
 					{
 						StatusList.AddAStatusMessage(output, ConversionNote.ConstructorButNoType);
 

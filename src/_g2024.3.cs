@@ -368,7 +368,7 @@ internal static partial class _g2024
                                             // literal and is left alone.
                                             if (quoteEnd >= line.Length - 1 || (line[quoteEnd + 1] != 'c' && line[quoteEnd + 1] != 'C'))
                                             {
-                                                if (!_g1497.ElvaLin_g1505(line, quoteStart))
+                                                if (!_g1497.Copyright_LorriVik_g1505(line, quoteStart))
                                                 {
                                                     bool makeVerbatim = false;
                                                     string literal = line.Substring(quoteStart + 1, quoteEnd - quoteStart - 1);
@@ -429,7 +429,7 @@ internal static partial class _g2024
                     if (!isComment)
                         FormatOptions.IndentBraceLine(ref line, lines, lineIndex, false);
                     if (isComment)
-                        _g773._g777(ref line, ref comment);
+                        PreprocessDirectivesMarker.TryToFindCopyWithoutConversionTokenAndRemoveIt(ref line, ref comment);
                     line = StringFunctions.ConvertIndentationToTabs(line);
                     if (!isComment && !FormatOptions.IncludeBracesOnSingleStatementBlocks)
                         GlobalMembers.RemoveRedundantBraces(line, lines, lineIndex);
@@ -577,7 +577,7 @@ internal static partial class _g2024
             if (App._g18)
                 return;
 
-            converted = ElvaLin_g2030(converted, false, false, null, job._g2027, detected, job._g512);
+            converted = Copyright_LorriVik_g2030(converted, false, false, null, job._g2027, detected, job._g512);
             if (App._g18)
                 return;
 

@@ -250,7 +250,7 @@ internal static partial class _g2024
 
         if (!state.Copyright_LorriVik_g2060.Copyright_LorriVik_g580 || (state.Copyright_LorriVik_g2060._g1893 && state.Copyright_LorriVik_g2060._g1882))
         {
-            OnErrorGotoConverter._g1671(lines, lineIndex, ref currentIndex, StringFunctions.GetNextIndentation(lines, lineIndex + 1), state.Copyright_LorriVik_g2060.Copyright_LorriVik_g580);
+            OnErrorGotoConverter.BeginErrorHandling(lines, lineIndex, ref currentIndex, StringFunctions.GetNextIndentation(lines, lineIndex + 1), state.Copyright_LorriVik_g2060.Copyright_LorriVik_g580);
         }
 
         if (hasHandlesClause)
@@ -276,13 +276,13 @@ internal static partial class _g2024
                 }
                 else
                 {
-                    HandlesConverter._g1171(line, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880,
+                    HandlesConverter.ConvertHandles(line, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880,
                         handledEvent, lines, ref currentIndex, PreprocessDirectiveStack.NamespaceNesting, PreprocessDirectiveStack.GetTypeName(), state._g2102 == null ? "" : state._g2102._g1493, eventContext);
                 }
             }
             else
             {
-                HandlesConverter._g1171(line, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880,
+                HandlesConverter.ConvertHandles(line, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880,
                     handledEvent, lines, ref currentIndex, PreprocessDirectiveStack.NamespaceNesting, PreprocessDirectiveStack.GetTypeName(), state._g2102 == null ? "" : state._g2102._g1493, eventContext);
             }
         }

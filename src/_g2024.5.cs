@@ -643,7 +643,7 @@ internal static partial class _g2024
         {
             if (state._g2074)
             {
-                PresetStateStack._g1191(true);
+                PresetStateStack.BeginningStateByPush(true);
             }
             else
             {

@@ -221,25 +221,25 @@ internal static partial class _g2024
 						{
 							// exitCounter is passed by reference, so the helper can advance it
 							// when it resolves an exit.
-							if (!_g1598._g1650(ref line, ref exitCounter, blockStack, BlockType.ForBlock, Keywords.ExitFor))
+							if (!_g1598.Copyright_LorriVik_g1650(ref line, ref exitCounter, blockStack, BlockType.ForBlock, Keywords.ExitFor))
 								line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Break;
 							return;
 						}
 						if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.ExitDo))
 						{
-							if (!_g1598._g1650(ref line, ref exitCounter, blockStack, BlockType.DoBlock, Keywords.ExitDo))
+							if (!_g1598.Copyright_LorriVik_g1650(ref line, ref exitCounter, blockStack, BlockType.DoBlock, Keywords.ExitDo))
 								line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Break;
 							return;
 						}
 						if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.ExitWhile))
 						{
-							if (!_g1598._g1650(ref line, ref exitCounter, blockStack, BlockType.WhileBlock, Keywords.ExitWhile))
+							if (!_g1598.Copyright_LorriVik_g1650(ref line, ref exitCounter, blockStack, BlockType.WhileBlock, Keywords.ExitWhile))
 								line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Break;
 							return;
 						}
 						if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.ExitTry))
 						{
-							if (!_g1598._g1650(ref line, ref exitCounter, blockStack, BlockType.TryBlock, Keywords.ExitTry))
+							if (!_g1598.Copyright_LorriVik_g1650(ref line, ref exitCounter, blockStack, BlockType.TryBlock, Keywords.ExitTry))
 								line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Break;
 							return;
 						}

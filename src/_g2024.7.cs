@@ -3,10 +3,75 @@ using System.Collections.Generic;
 using System.Text;
 using LorriVik;
 
-// The private helpers _m26-_m29 of the main pass, written from their callers (and from the
+// The private helpers _m25-_m29 of the main pass, written from their callers (and from the
 // older readable version of the same routines in General.cs).
 internal static partial class _g2024
 {
+	/// <summary>
+	/// A new ResourceManager whose first argument is a string literal gets its base name
+	/// qualified by the given namespace (a namespace ending in "My.Resources" becomes
+	/// "Properties"); only the text after the literal's last dot is kept. Calls with fewer than
+	/// two arguments are left as they are.
+	/// </summary>
+	private static void Copyright_LorriVik_m25(ref string line, string namespaceName)
+	{
+		if (line.IndexOf('(') == -1)
+		{
+			return;
+		}
+
+		if (Extensions.IndexOfOrdinal(line, "ResourceManager") > -1)
+		{
+			int newIndex = StringFunctions.IndexOfInCode(line, "new ResourceManager", 0);
+			if (newIndex == -1)
+			{
+				newIndex = StringFunctions.IndexOfInCode(line, "new System.Resources.ResourceManager", 0);
+			}
+
+			if (newIndex > -1)
+			{
+				int openIndex = line.IndexOf('(', newIndex);
+				if (openIndex > -1)
+				{
+					string arguments = BracketHelper.GetBracketContents(line, openIndex, BracketType.Round);
+					string[] argumentParts = StringFunctions.SplitOutsideBrackets(arguments, ',', false);
+					if (argumentParts.Length > 1)
+					{
+						string baseName = argumentParts[0].Trim();
+						if (baseName.Substring(0, 1) == "\"")
+						{
+							if (Extensions.EndsWithOrdinal(namespaceName, "My.Resources"))
+							{
+								namespaceName = namespaceName.Substring(0, namespaceName.Length - "My.Resources".Length) + "Properties";
+							}
+
+							string prefix = namespaceName.Length > 0 ? namespaceName + "." : "";
+							string newArguments;
+							int lastDot = baseName.LastIndexOf('.');
+							// The closing quote comes along with the kept tail.
+							if (lastDot > -1)
+							{
+								newArguments = "\"" + prefix + baseName.Substring(lastDot + 1);
+							}
+							else
+							{
+								newArguments = "\"" + prefix + baseName.Substring(1);
+							}
+
+							for (int argumentIndex = 1; argumentIndex < argumentParts.Length; argumentIndex++)
+							{
+								newArguments = newArguments + ", " + argumentParts[argumentIndex].Trim();
+							}
+
+							int closeIndex = BracketHelper.FindMatchingClose(line, openIndex, BracketType.Round);
+							StringFunctions.ReplaceAt(ref line, openIndex + 1, closeIndex - openIndex - 1, newArguments);
+						}
+					}
+				}
+			}
+		}
+	}
+
 	/// <summary>
 	/// Writes the entry point into the startup class: with My.MyApplication as the startup object
 	/// the class is run through its own Run(args), with a static instance and an Application

@@ -6,7 +6,7 @@ internal static partial class _g2024 {
         _m3 = new System.ComponentModel.BackgroundWorker();
         _m3.WorkerReportsProgress = true;
         _m3.WorkerSupportsCancellation = true;
-        _m3.DoWork += new System.ComponentModel.DoWorkEventHandler(_m6);
+        _m3.DoWork += new System.ComponentModel.DoWorkEventHandler(ConvertWorker_DoWork);
     }
     /// <summary>
     /// Writes the opening brace of a translated class; linesInserted tells the caller that lines

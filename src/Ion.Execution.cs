@@ -779,7 +779,7 @@ internal static class CodeDetailsPass
                         continue;
                     }
                     StringFunctions.StoredText = StringFunctions.GetLeadingWhitespace(line);
-                    ApplicationEvents._g67();
+                    ApplicationEvents.Reset();
                     string comment;
                     // The comment is split off before the line is stored in _g602._g622 and before
                     // aliases are applied. Comment text therefore never affects keyword detection.

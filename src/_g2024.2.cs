@@ -356,7 +356,7 @@ internal static partial class _g2024
 							}
 							else
 							{
-								ApplicationEvents._g67();
+								ApplicationEvents.Reset();
 
 								// The trailing comment is split off first, so the later rewrites
 								// and the semicolon test see only code; it is appended again after

@@ -13,7 +13,7 @@ internal static partial class _g2024
 	/// gather what this instance has seen over all the lines it converts; nothing here ever clears
 	/// them.
 	/// </summary>
-	private class StatementConverter
+	private class StatementInfo
 	{
 		public bool OuterBlockClosed;
 		public bool OuterAlternateBlockClosed;

@@ -281,7 +281,7 @@ internal class ConversionTarget {
                 int arrowIndex = Extensions.IndexOfOrdinal(expression, "=>", closeParen + 1);
                 string body = GlobalMembers.GetNextExpression(expression, arrowIndex + 1, OperatorPrecedence.None);
                 if (body.Length > 0) {
-                    Copyright_LorriVik_g2395 signature = GlobalVars.FindFieldByName(body);
+                    VariableDefinition signature = GlobalVars.FindFieldByName(body);
                     if (signature != null) {
                         string delegateType = "(" + (signature._g578 ? "System.Func" : "System.Action");
                         // A lambda with no parameters and no return value becomes a plain Action,

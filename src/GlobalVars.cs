@@ -16,15 +16,15 @@ internal static class GlobalVars
     /// recorded. InsertInitializeComponentLines uses that symbol to group lines into #if/#endif
     /// blocks.
     /// </summary>
-    private class CodeLine
+    internal class CodeLine
     {
         public string Text;
         public string IfDirective;
 
-        public CodeLine (string line, _g779 directive)
+        public CodeLine (string line, PreprocessDirectiveManager directive)
         {
             Text = line;
-            IfDirective = directive._g788;
+            IfDirective = directive.CurrentCondition;
         }
     }
 
@@ -39,19 +39,19 @@ internal static class GlobalVars
     private static HashSet<string> classesWithInsertedInitializeComponent = new HashSet<string>();
     private static HashSet<string> classesWithInitializeComponentLines = new HashSet<string>();
     private static Dictionary<string, HashSet<string>> recordedNamesByClass = new Dictionary<string, HashSet<string>>();
-    private static Dictionary<string, List<Copyright_LorriVik_g1555>> instanceInitializers = new Dictionary<string, List<Copyright_LorriVik_g1555>>();
-    private static Dictionary<string, List<Copyright_LorriVik_g1555>> otherInitializers = new Dictionary<string, List<Copyright_LorriVik_g1555>>();
-    private static Dictionary<string, List<Copyright_LorriVik_g1555>> lateInitializers = new Dictionary<string, List<Copyright_LorriVik_g1555>>();
-    private static Dictionary<string, List<Copyright_LorriVik_g1555>> staticInitializers = new Dictionary<string, List<Copyright_LorriVik_g1555>>();
-    private static List<_g2382> localVariables = new List<_g2382>();
-    private static Dictionary<string, List<_g2382>> membersByClass = new Dictionary<string, List<_g2382>>();
+    private static Dictionary<string, List<CodeLine>> instanceInitializers = new Dictionary<string, List<CodeLine>>();
+    private static Dictionary<string, List<CodeLine>> otherInitializers = new Dictionary<string, List<CodeLine>>();
+    private static Dictionary<string, List<CodeLine>> lateInitializers = new Dictionary<string, List<CodeLine>>();
+    private static Dictionary<string, List<CodeLine>> staticInitializers = new Dictionary<string, List<CodeLine>>();
+    private static List<FunctionDefinition> localVariables = new List<FunctionDefinition>();
+    private static Dictionary<string, List<FunctionDefinition>> membersByClass = new Dictionary<string, List<FunctionDefinition>>();
     /// <summary>
     /// Both by-name indexes compare keys case-insensitively, so "Foo" and "foo" land in the same
     /// list. The by-class dictionaries use the default ordinal comparer.
     /// </summary>
-    private static Dictionary<string, List<_g2382>> membersByName = new Dictionary<string, List<_g2382>> (StringComparer.OrdinalIgnoreCase);
-    private static Dictionary<string, List<Copyright_LorriVik_g2395>> fieldsByClass = new Dictionary<string, List<Copyright_LorriVik_g2395>>();
-    private static Dictionary<string, List<Copyright_LorriVik_g2395>> fieldsByName = new Dictionary<string, List<Copyright_LorriVik_g2395>> (StringComparer.OrdinalIgnoreCase);
+    private static Dictionary<string, List<FunctionDefinition>> membersByName = new Dictionary<string, List<FunctionDefinition>> (StringComparer.OrdinalIgnoreCase);
+    private static Dictionary<string, List<VariableDefinition>> fieldsByClass = new Dictionary<string, List<VariableDefinition>>();
+    private static Dictionary<string, List<VariableDefinition>> fieldsByName = new Dictionary<string, List<VariableDefinition>> (StringComparer.OrdinalIgnoreCase);
     private static Dictionary<string, List<_g2421>> handlesClausesByClass = new Dictionary<string, List<_g2421>>();
 
     internal static Dictionary<string, List<_g2421>> HandlesClauses
@@ -123,7 +123,7 @@ internal static class GlobalVars
     {
         return TypeMembers.GetInstanceVariableNames (PreprocessDirectiveStack.TypeAndNamespaceNesting, fieldsByClass);
     }
-    internal static List<Copyright_LorriVik_g2395> GetCurrentClassFields()
+    internal static List<VariableDefinition> GetCurrentClassFields()
     {
         return TypeMembers._g901 (PreprocessDirectiveStack.TypeAndNamespaceNesting, fieldsByClass);
     }
@@ -141,10 +141,10 @@ internal static class GlobalVars
         if (fieldsByClass.Count == 0)
             return;
 
-        List<Copyright_LorriVik_g2395> fields;
+        List<VariableDefinition> fields;
         if (fieldsByClass.TryGetValue (PreprocessDirectiveStack.TypeAndNamespaceNesting, out fields))
         {
-            foreach (Copyright_LorriVik_g2395 field in fields)
+            foreach (VariableDefinition field in fields)
             {
                 if (field._g579)
                 {
@@ -185,10 +185,10 @@ internal static class GlobalVars
             int pos = currentClass.LastIndexOf ('.');
             string outerClass = currentClass.Substring (0, pos);
 
-            List<Copyright_LorriVik_g2395> fields;
+            List<VariableDefinition> fields;
             if (fieldsByClass.TryGetValue (outerClass, out fields))
             {
-                foreach (Copyright_LorriVik_g2395 field in fields)
+                foreach (VariableDefinition field in fields)
                 {
                     if (!field._g579)
                     {
@@ -220,12 +220,12 @@ internal static class GlobalVars
         if (fieldsByName.Count == 0)
             return;
 
-        List<Copyright_LorriVik_g2395> candidates;
+        List<VariableDefinition> candidates;
         if (qualifier.Length > 0 && fieldsByName.TryGetValue (qualifier, out candidates)
             && StringFunctions.IndexOfUnqualifiedWord (text, Keywords.Base + "(", 0, false, true, false) > -1
             && StringFunctions.IndexOfInCode (text, qualifier, 0) == -1)
         {
-            foreach (Copyright_LorriVik_g2395 field in candidates)
+            foreach (VariableDefinition field in candidates)
             {
                 if (field._g579 && field.Copyright_LorriVik_g1550 == typeName)
                     ReplaceField (ref text, inConstructor, field, Keywords.Base, DimConversionTypes.ClassLevel,
@@ -243,10 +243,10 @@ internal static class GlobalVars
             if (expression.Length > 0)
             {
                 string name = GlobalMembers.GetLastMemberName (expression);
-                List<Copyright_LorriVik_g2395> matches;
+                List<VariableDefinition> matches;
                 if (fieldsByName.TryGetValue (name, out matches))
                 {
-                    foreach (Copyright_LorriVik_g2395 field in matches)
+                    foreach (VariableDefinition field in matches)
                     {
                         if (field._g579 && field._g1479.Length > 0)
                         {
@@ -284,10 +284,10 @@ internal static class GlobalVars
                 || !StringFunctions.EndsWithWord (text.Substring (0, dotPos), Keywords.This, false, true)
                 && !StringFunctions.EndsWithWord (text.Substring (0, dotPos), Keywords.Base, false, true))
             {
-                List<Copyright_LorriVik_g2395> fields;
+                List<VariableDefinition> fields;
                 if (fieldsByName.TryGetValue (memberName, out fields))
                 {
-                    foreach (Copyright_LorriVik_g2395 field in fields)
+                    foreach (VariableDefinition field in fields)
                     {
                         if (!field._g579 && field._g1479.Length > 0
                             && ReplaceField (ref text, inConstructor, field, field._g267, DimConversionTypes.Global,
@@ -309,7 +309,7 @@ internal static class GlobalVars
     /// kept. Fields with _g2396 are never rewritten. A startingSearchMatchPos of 0 or more limits
     /// the work to the single occurrence at or after that position.
     /// </summary>
-    private static bool ReplaceField (ref string text, bool inConstructor, Copyright_LorriVik_g2395 field, string name, DimConversionTypes scope,
+    private static bool ReplaceField (ref string text, bool inConstructor, VariableDefinition field, string name, DimConversionTypes scope,
         string className, bool option, StringBuilder sb, List<string> errors, int errorCount, bool isUnderscoreVariant, ref bool inserted, bool flag, int startingSearchMatchPos = -1)
     {
         if (field._g2396)
@@ -392,7 +392,7 @@ internal static class GlobalVars
     /// text before or inside the match grows, so the caller's scan keeps its place. Setting abort
     /// tells ReplaceField not to count this match.
     /// </summary>
-    private static void ProcessFieldMatch (ref string text, ref int cursor, ref int pos, ref int endPos, string name, Copyright_LorriVik_g2395 field, string qualifier, string suffix,
+    private static void ProcessFieldMatch (ref string text, ref int cursor, ref int pos, ref int endPos, string name, VariableDefinition field, string qualifier, string suffix,
         StringBuilder sb, List<string> errors, int errorCount, ref bool inserted, bool flag, out bool abort)
     {
         abort = false;
@@ -805,72 +805,72 @@ internal static class GlobalVars
     /// Initializers are collected per current class and kept in call order. Shared ones go into a
     /// separate list.
     /// </summary>
-    internal static void AddFieldInitializer (string code, bool isShared, _g779 directive)
+    internal static void AddFieldInitializer (string code, bool isShared, PreprocessDirectiveManager directive)
     {
         string currentClass = PreprocessDirectiveStack.TypeAndNamespaceNesting;
         if (isShared)
         {
             if (!staticInitializers.ContainsKey (currentClass))
-                staticInitializers.Add (currentClass, new List<Copyright_LorriVik_g1555>());
-            staticInitializers[currentClass].Add (new Copyright_LorriVik_g1555 (code, directive));
+                staticInitializers.Add (currentClass, new List<CodeLine>());
+            staticInitializers[currentClass].Add (new CodeLine (code, directive));
             return;
         }
 
         if (!instanceInitializers.ContainsKey (currentClass))
-            instanceInitializers.Add (currentClass, new List<Copyright_LorriVik_g1555>());
-        instanceInitializers[currentClass].Add (new Copyright_LorriVik_g1555 (code, directive));
+            instanceInitializers.Add (currentClass, new List<CodeLine>());
+        instanceInitializers[currentClass].Add (new CodeLine (code, directive));
     }
 
-    internal static void AddOtherInitializer (string code, _g779 directive)
+    internal static void AddOtherInitializer (string code, PreprocessDirectiveManager directive)
     {
         string currentClass = PreprocessDirectiveStack.TypeAndNamespaceNesting;
         if (!otherInitializers.ContainsKey (currentClass))
-            otherInitializers.Add (currentClass, new List<Copyright_LorriVik_g1555>());
-        otherInitializers[currentClass].Add (new Copyright_LorriVik_g1555 (code, directive));
+            otherInitializers.Add (currentClass, new List<CodeLine>());
+        otherInitializers[currentClass].Add (new CodeLine (code, directive));
     }
 
-    internal static void AddLateInitializer (string code, _g779 directive)
+    internal static void AddLateInitializer (string code, PreprocessDirectiveManager directive)
     {
         string currentClass = PreprocessDirectiveStack.TypeAndNamespaceNesting;
         if (!lateInitializers.ContainsKey (currentClass))
-            lateInitializers.Add (currentClass, new List<Copyright_LorriVik_g1555>());
-        lateInitializers[currentClass].Add (new Copyright_LorriVik_g1555 (code, directive));
+            lateInitializers.Add (currentClass, new List<CodeLine>());
+        lateInitializers[currentClass].Add (new CodeLine (code, directive));
     }
 
     /// <summary>
     /// These getters return the stored list itself when one exists, so changes made by the caller
     /// persist. Otherwise they return a new empty list that is not stored.
     /// </summary>
-    internal static List<Copyright_LorriVik_g1555> GetInstanceInitializers (string className)
+    internal static List<CodeLine> GetInstanceInitializers (string className)
     {
         if (instanceInitializers.ContainsKey (className))
             return instanceInitializers[className];
 
-        return new List<Copyright_LorriVik_g1555>();
+        return new List<CodeLine>();
     }
 
-    internal static List<Copyright_LorriVik_g1555> GetOtherInitializers (string className)
+    internal static List<CodeLine> GetOtherInitializers (string className)
     {
         if (otherInitializers.ContainsKey (className))
             return otherInitializers[className];
 
-        return new List<Copyright_LorriVik_g1555>();
+        return new List<CodeLine>();
     }
 
-    internal static List<Copyright_LorriVik_g1555> GetLateInitializers (string className)
+    internal static List<CodeLine> GetLateInitializers (string className)
     {
         if (lateInitializers.ContainsKey (className))
             return lateInitializers[className];
 
-        return new List<Copyright_LorriVik_g1555>();
+        return new List<CodeLine>();
     }
 
-    internal static List<Copyright_LorriVik_g1555> GetStaticInitializers (string className)
+    internal static List<CodeLine> GetStaticInitializers (string className)
     {
         if (staticInitializers.ContainsKey (className))
             return staticInitializers[className];
 
-        return new List<Copyright_LorriVik_g1555>();
+        return new List<CodeLine>();
     }
 
     internal static void Clear()
@@ -894,12 +894,12 @@ internal static class GlobalVars
     /// <summary>
     /// The returned field can be null.
     /// </summary>
-    internal static Copyright_LorriVik_g2395 FindField (string className, string name)		// Note:  Returned var can be null.
+    internal static VariableDefinition FindField (string className, string name)		// Note:  Returned var can be null.
     {
         return CodeDetailsPass.Copyright_LorriVik_g1575 (className, name, fieldsByClass);
     }
 
-    internal static Copyright_LorriVik_g2395 FindFieldVariant (string className, string name)		// Note:  Returned var can be null.
+    internal static VariableDefinition FindFieldVariant (string className, string name)		// Note:  Returned var can be null.
     {
         return CodeDetailsPass._g1576 (className, name, fieldsByClass);
     }
@@ -968,7 +968,7 @@ internal static class GlobalVars
             }
         }
 
-        Copyright_LorriVik_g2395 field = new Copyright_LorriVik_g2395 (name, className, typeName, StaticVars.ConvertOfKeyToAngleBrackets (typeModifier), GlobalMembers.ParenthesesToBrackets (arraySuffix),
+        VariableDefinition field = new VariableDefinition (name, className, typeName, StaticVars.ConvertOfKeyToAngleBrackets (typeModifier), GlobalMembers.ParenthesesToBrackets (arraySuffix),
             false, declaration._g1926, false, declaration._g578, false, declaration.Copyright_LorriVik_g795, false, NamingConflict.None,
             false, false, false, false, false, false, false, false, "", declaration._g1929, declaration._g798, parameters, false, flag, new _g472(), false);
 
@@ -976,13 +976,13 @@ internal static class GlobalVars
         // _g1239 is run against the fields already recorded before this one is added. The first
         // field of a class skips it.
         if (!fieldsByClass.ContainsKey (currentClass))
-            fieldsByClass.Add (currentClass, new List<Copyright_LorriVik_g2395>());
+            fieldsByClass.Add (currentClass, new List<VariableDefinition>());
         else
             LineConversion.MarkOverloadedMember (fieldsByClass[currentClass], field);
         fieldsByClass[currentClass].Add (field);
 
         if (!field._g1554 && !FrameworkTypeInfo.IsWinFormsControlType (declaration._g806))
-            CollectionExtensions.AddToList<Copyright_LorriVik_g2395> (fieldsByName, field, name);
+            CollectionExtensions.AddToList<VariableDefinition> (fieldsByName, field, name);
 
         List<_g851> handlerTargets;
         if (declaration.Copyright_LorriVik_g795 && !FrameworkTypeInfo.IsWinFormsControlType (declaration._g806) && NamespaceTree.Copyright_LorriVik_g115 (className, out handlerTargets))
@@ -1016,19 +1016,19 @@ internal static class GlobalVars
             arraySuffix = declaration._g1933.ArraySuffix;
         }
 
-        Copyright_LorriVik_g2395 field = new Copyright_LorriVik_g2395 (name, className, typeName, typeModifier, arraySuffix,
+        VariableDefinition field = new VariableDefinition (name, className, typeName, typeModifier, arraySuffix,
             false, declaration._g1926, true, false, false, declaration.Copyright_LorriVik_g795, false, NamingConflict.None,
             false, false, false, !declaration._g1928, false, false, false, false, "", 0, 0, null, false, flag, new _g472(), false);
 
         string currentClass = PreprocessDirectiveStack.TypeAndNamespaceNesting;
-        List<Copyright_LorriVik_g2395> fields;
+        List<VariableDefinition> fields;
         if (fieldsByClass.TryGetValue (currentClass, out fields))
             fields.Add (field);
         else
-            fieldsByClass.Add (currentClass, new List<Copyright_LorriVik_g2395>() { field });
+            fieldsByClass.Add (currentClass, new List<VariableDefinition>() { field });
 
         if (!field._g1554 && !FrameworkTypeInfo.IsWinFormsControlType (declaration._g806))
-            CollectionExtensions.AddToList<Copyright_LorriVik_g2395> (fieldsByName, field, name);
+            CollectionExtensions.AddToList<VariableDefinition> (fieldsByName, field, name);
 
         List<_g851> handlerTargets;
         if (declaration.Copyright_LorriVik_g795 && !FrameworkTypeInfo.IsWinFormsControlType (declaration._g806) && NamespaceTree.Copyright_LorriVik_g115 (className, out handlerTargets))
@@ -1076,12 +1076,12 @@ internal static class GlobalVars
             CodeDetailsPass.Copyright_LorriVik_g1565 (member._g267, declaredType, PreprocessDirectiveStack.TypeAndNamespaceNesting, member._g807, member._g808, false, false);
     }
 
-    internal static void MapMembers (string typeName, string otherTypeName, string context, Dictionary<string, List<_g1549>> membersByType, List<_g1549> members)
+    internal static void MapMembers (string typeName, string otherTypeName, string context, Dictionary<string, List<MemberDefinition>> membersByType, List<MemberDefinition> members)
     {
         TypeMembers.InheritBaseMembers (typeName, otherTypeName, context, membersByClass, membersByName, fieldsByClass, fieldsByName, membersByType, members);
     }
 
-    internal static void MapMembersVariant (string typeName, string otherTypeName, string context, Dictionary<string, List<_g1549>> membersByType, List<_g1549> members)
+    internal static void MapMembersVariant (string typeName, string otherTypeName, string context, Dictionary<string, List<MemberDefinition>> membersByType, List<MemberDefinition> members)
     {
         TypeMembers.InheritInterfaceMembers (typeName, otherTypeName, context, membersByClass, membersByName, fieldsByClass, fieldsByName, membersByType, members);
     }
@@ -1183,7 +1183,7 @@ internal static class GlobalVars
         if (lastDot > -1)
         {
             string qualifier = name.Substring (0, lastDot);
-            _g2382 member = TypeMembers.FindFunction (qualifier, localVariables, membersByClass, membersByName);
+            FunctionDefinition member = TypeMembers.FindFunction (qualifier, localVariables, membersByClass, membersByName);
             if (member != null)
                 return member._g2387;
         }
@@ -1196,7 +1196,7 @@ internal static class GlobalVars
         if (lastDot > -1)
         {
             string qualifier = name.Substring (0, lastDot);
-            _g2382 member;
+            FunctionDefinition member;
             return TypeMembers.IsClassFunction (qualifier, membersByClass, out member) && member._g2386 && member.Copyright_LorriVik_g2385.Length == 0;
         }
         return false;
@@ -1238,7 +1238,7 @@ internal static class GlobalVars
             conflict = NamingConflict.MemberSameNameAsEnclosingType;
         }
 
-        _g2382 member = new _g2382 (name, className, isPrivate, typeName, typeModifier, arraySuffix, isProperty, isShared, isArray, flagA, isProtected, flagB, flagC,
+        FunctionDefinition member = new FunctionDefinition (name, className, isPrivate, typeName, typeModifier, arraySuffix, isProperty, isShared, isArray, flagA, isProtected, flagB, flagC,
             isClassMember, isTemporary, flagD, false, sameNameAsType, conflict, isExcluded);
 
         if (isClassMember)
@@ -1249,16 +1249,16 @@ internal static class GlobalVars
             else
                 key = PreprocessDirectiveStack.TypeAndNamespaceNesting;
 
-            List<_g2382> members;
+            List<FunctionDefinition> members;
             if (membersByClass.TryGetValue (key, out members))
                 members.Add (member);
             else
-                membersByClass.Add (key, new List<_g2382>() { member });
+                membersByClass.Add (key, new List<FunctionDefinition>() { member });
 
             // Private and protected members are not indexed by name. Neither is a property whose
             // modifiers begin with the _g2302 keyword.
             if (!isPrivate && !isProtected && (!isProperty || !Extensions.StartsWithOrdinal (modifiers, Keywords.Protected)))
-                CollectionExtensions.AddToList<_g2382> (membersByName, member, name);
+                CollectionExtensions.AddToList<FunctionDefinition> (membersByName, member, name);
         }
         else
         {
@@ -1275,8 +1275,8 @@ internal static class GlobalVars
         if (name.Length == 0)
             return;
 
-        _g2382 member = new _g2382 (name, className, false, className, "", "", false, true, false, false, false, true, false, true, false, false, true, false, NamingConflict.None, false);
-        CollectionExtensions.AddToList<_g2382> (membersByName, member, name);
+        FunctionDefinition member = new FunctionDefinition (name, className, false, className, "", "", false, true, false, false, false, true, false, true, false, false, true, false, NamingConflict.None, false);
+        CollectionExtensions.AddToList<FunctionDefinition> (membersByName, member, name);
     }
 
     /// <summary>
@@ -1382,7 +1382,7 @@ internal static class GlobalVars
 
         bool constructionChecked = checkConstruction && CommonConverter.IsDefaultInitialization (declaration, initialType, removedText);
         _g472 initializer = new _g472 (initialType, removedText);
-        Copyright_LorriVik_g2395 field = new Copyright_LorriVik_g2395 (name, ownerName, initialType, removedText, constructorArguments,
+        VariableDefinition field = new VariableDefinition (name, ownerName, initialType, removedText, constructorArguments,
             isPrivate, isProtected, isNewDeclaration, isOtherDeclaration, isInherited, typeFlag, sameNameAsType, conflict, flagA, flagB, flagC,
             hasFirstKeyword, hasSecondKeyword, hasSignature, declarationFlag, constructionChecked, signature, parameterCount, requiredCount, parameters, signatureFlag,
             false, initializer, typeFromFirstParameter);
@@ -1402,20 +1402,20 @@ internal static class GlobalVars
             else
                 key = PreprocessDirectiveStack.TypeAndNamespaceNesting;
 
-            List<Copyright_LorriVik_g2395> fields;
+            List<VariableDefinition> fields;
             if (fieldsByClass.TryGetValue (key, out fields))
             {
                 LineConversion.MarkOverloadedMember (fieldsByClass[key], field);
                 fields.Add (field);
             }
             else
-                fieldsByClass.Add (key, new List<Copyright_LorriVik_g2395>() { field });
+                fieldsByClass.Add (key, new List<VariableDefinition>() { field });
         }
 
         // Private fields, and those with _g1554, are not indexed by name, so qualified lookups
         // never find them.
         if (!isPrivate && !field._g1554)
-            CollectionExtensions.AddToList<Copyright_LorriVik_g2395> (fieldsByName, field, name);
+            CollectionExtensions.AddToList<VariableDefinition> (fieldsByName, field, name);
     }
 
     internal static void RecordName (string name)
@@ -1456,10 +1456,10 @@ internal static class GlobalVars
         if (membersByClass.Count == 0)
             return;
 
-        List<_g2382> members;
+        List<FunctionDefinition> members;
         if (membersByClass.TryGetValue (PreprocessDirectiveStack.TypeAndNamespaceNesting, out members))
         {
-            foreach (_g2382 member in members)
+            foreach (FunctionDefinition member in members)
             {
                 if (StringFunctions.HasWordOfLength (text, member._g267.Length))
                     ReplaceMember (ref text, member, DimConversionTypes.ClassLevel, sb, errors, errorCount, className, option, -1);
@@ -1478,10 +1478,10 @@ internal static class GlobalVars
             int pos = currentClass.LastIndexOf ('.');
             string outerClass = currentClass.Substring (0, pos);
 
-            List<_g2382> members;
+            List<FunctionDefinition> members;
             if (membersByClass.TryGetValue (outerClass, out members))
             {
-                foreach (_g2382 member in members)
+                foreach (FunctionDefinition member in members)
                 {
                     if (member.Copyright_LorriVik_g795)
                     {
@@ -1500,7 +1500,7 @@ internal static class GlobalVars
 
     internal static void ReplaceLocals (ref string text, string className, StringBuilder sb, List<string> errors, int errorCount, bool option)
     {
-        foreach (_g2382 local in localVariables)
+        foreach (FunctionDefinition local in localVariables)
         {
             if (StringFunctions.HasWordOfLength (text, local._g267.Length))
                 ReplaceMember (ref text, local, DimConversionTypes.Local, sb, errors, errorCount, className, option, -1);
@@ -1528,10 +1528,10 @@ internal static class GlobalVars
                 || !StringFunctions.EndsWithWord (text.Substring (0, dotPos), Keywords.This, false, true)
                 && !StringFunctions.EndsWithWord (text.Substring (0, dotPos), Keywords.Base, false, true))
             {
-                List<_g2382> members;
+                List<FunctionDefinition> members;
                 if (membersByName.TryGetValue (memberName, out members))
                 {
-                    foreach (_g2382 member in members)
+                    foreach (FunctionDefinition member in members)
                     {
                         if (member._g1479.Length > 0 && ReplaceMember (ref text, member, DimConversionTypes.Global, sb, errors, errorCount, className, option, posAfterDot))
                             break;		// Insert positions could get out of step if another member with the same name were replaced too.
@@ -1542,7 +1542,7 @@ internal static class GlobalVars
         }
     }
 
-    private static bool ReplaceMember (ref string text, _g2382 member, DimConversionTypes scope, StringBuilder sb, List<string> errors, int errorCount, string className, bool option,
+    private static bool ReplaceMember (ref string text, FunctionDefinition member, DimConversionTypes scope, StringBuilder sb, List<string> errors, int errorCount, string className, bool option,
         int startingSearchMatchPos = -1)
     {
         int replacements = 0;
@@ -1609,7 +1609,7 @@ internal static class GlobalVars
         if (fieldsByClass.Count > 0)
         {
             string currentClass = PreprocessDirectiveStack.TypeAndNamespaceNesting;
-            List<Copyright_LorriVik_g2395> fields;
+            List<VariableDefinition> fields;
             if (fieldsByClass.TryGetValue (currentClass, out fields))
             {
                 for (int i = 0; i < fields.Count; i++)
@@ -1626,7 +1626,7 @@ internal static class GlobalVars
     {
         return TypeMembers.GetVariableType (name, fieldsByClass, fieldsByName);
     }
-    internal static Copyright_LorriVik_g2395 FindFieldByName (string name)
+    internal static VariableDefinition FindFieldByName (string name)
     {
         return TypeMembers.FindVariable (name, fieldsByClass, fieldsByName, true);
     }
@@ -1723,7 +1723,7 @@ internal static class GlobalVars
         }
     }
 
-    internal static void AddInitializeComponentLine (string line, _g779 directive)
+    internal static void AddInitializeComponentLine (string line, PreprocessDirectiveManager directive)
     {
         string currentClass = PreprocessDirectiveStack.TypeAndNamespaceNesting;
         if (!initializeComponentLines.ContainsKey (currentClass))

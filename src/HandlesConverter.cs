@@ -6,7 +6,7 @@ using LorriVik;
 
 static class HandlesConverter
 {
-	internal static void ConvertHandles(string className, string methodName, bool isStatic, string handlesClause, List<string> lines, ref int lineIndex, string namespaceName, string typeName, string sourceName, _g779 scope)
+	internal static void ConvertHandles(string className, string methodName, bool isStatic, string handlesClause, List<string> lines, ref int lineIndex, string namespaceName, string typeName, string sourceName, PreprocessDirectiveManager scope)
 	{
 		// Each comma-separated entry of the Handles clause becomes its own subscription; blank
 		// entries are skipped.
@@ -239,7 +239,7 @@ static class HandlesConverter
 		if (initializeComponentFlagPosition > - 1)
 		{
 			string initializeComponentStart = comment.Substring(initializeComponentFlagPosition + "DorbevoTempFlag_".Length + InitializeComponentFlag.Length);
-			List<Copyright_LorriVik_g1555> handlerOutputs = GlobalVars.GetOtherInitializers(initializeComponentStart);
+			List<GlobalVars.CodeLine> handlerOutputs = GlobalVars.GetOtherInitializers(initializeComponentStart);
 			if (handlerOutputs.Count > 0)
 			{
 				StatusList.AddAStatusMessage(output, ConversionNote.ConvertedDesignTimeEventHandlerWireups);
@@ -254,20 +254,20 @@ static class HandlesConverter
 					// A directive block is closed and reopened only when the scope changes, so
 					// consecutive outputs with the same scope share one #if/#endif pair; an empty
 					// scope gets no #if.
-					if ((handlerOutputs[index]._g1557 != prevScope))
+					if ((handlerOutputs[index].IfDirective != prevScope))
 					{
 						if (prevScope.Length > 0)
 						{
 							text = text + StringFunctions.NewLine + "#endif";
 						}
 
-						if (handlerOutputs[index]._g1557.Length > 0)
+						if (handlerOutputs[index].IfDirective.Length > 0)
 						{
-							text = text + StringFunctions.NewLine + "#if " + handlerOutputs[index]._g1557;
+							text = text + StringFunctions.NewLine + "#if " + handlerOutputs[index].IfDirective;
 						}
 					}
-					prevScope = handlerOutputs[index]._g1557;
-					text = text + StringFunctions.NewLine + indent + handlerOutputs[index]._g1556;
+					prevScope = handlerOutputs[index].IfDirective;
+					text = text + StringFunctions.NewLine + indent + handlerOutputs[index].Text;
 					handlerOutputs.RemoveAt(index);
 				}
 				// Closes the last open scope; without it an #if opened by the final output would
@@ -306,7 +306,7 @@ static class HandlesConverter
 			string pageInitStart = comment.Substring(pageInitFlag + "DorbevoTempFlag_".Length + PageInitFlag.Length);
 			if (! CodeDetailsPass.CurrentTypeHasInitializeComponent)
 			{
-				List<Copyright_LorriVik_g1555> handlerOutputs = GlobalVars.GetInstanceInitializers(pageInitStart);
+				List<GlobalVars.CodeLine> handlerOutputs = GlobalVars.GetInstanceInitializers(pageInitStart);
 				if (handlerOutputs.Count > 0)
 				{
 					StatusList.AddAStatusMessage(output, ConversionNote.ConvertedEventHandlerWireups);
@@ -318,20 +318,20 @@ static class HandlesConverter
 					// output is taken in order until none remain.
 					for (index = 0; index < handlerOutputs.Count; index--, index++)
 					{
-						if ((handlerOutputs[index]._g1557 != prevScope))
+						if ((handlerOutputs[index].IfDirective != prevScope))
 						{
 							if (prevScope.Length > 0)
 							{
 								text = text + StringFunctions.NewLine + "#endif";
 							}
 
-							if (handlerOutputs[index]._g1557.Length > 0)
+							if (handlerOutputs[index].IfDirective.Length > 0)
 							{
-								text = text + StringFunctions.NewLine + "#if " + handlerOutputs[index]._g1557;
+								text = text + StringFunctions.NewLine + "#if " + handlerOutputs[index].IfDirective;
 							}
 						}
-						prevScope = handlerOutputs[index]._g1557;
-						text = text + StringFunctions.NewLine + indent + handlerOutputs[index]._g1556;
+						prevScope = handlerOutputs[index].IfDirective;
+						text = text + StringFunctions.NewLine + indent + handlerOutputs[index].Text;
 						handlerOutputs.RemoveAt(index);
 					}
 					if (prevScope.Length > 0)
@@ -368,7 +368,7 @@ static class HandlesConverter
 		if (instanceConstructorFlag > - 1)
 		{
 			string instanceConstructorStart = comment.Substring(instanceConstructorFlag + "DorbevoTempFlag_".Length + InstanceConstructorFlag.Length);
-			List<Copyright_LorriVik_g1555> finalHandlerOutputs = GlobalVars.GetLateInitializers(instanceConstructorStart);
+			List<GlobalVars.CodeLine> finalHandlerOutputs = GlobalVars.GetLateInitializers(instanceConstructorStart);
 			// Constructors receive calls to the generated subscription methods rather than the
 			// subscriptions themselves, so the handler lines appear once, at class end, and are
 			// shared by every constructor.
@@ -379,7 +379,7 @@ static class HandlesConverter
 			}
 			if (! CodeDetailsPass._g1587(instanceConstructorStart))
 			{
-				List<Copyright_LorriVik_g1555> handlerOutputs = GlobalVars.GetInstanceInitializers(instanceConstructorStart);
+				List<GlobalVars.CodeLine> handlerOutputs = GlobalVars.GetInstanceInitializers(instanceConstructorStart);
 				if (handlerOutputs.Count > 0)
 				{
 					string spaces = StringFunctions.ConvertIndentationToTabs(StringFunctions.GetLeadingWhitespace(line) + "\t");
@@ -439,7 +439,7 @@ static class HandlesConverter
 			CodeDetailsPass.MarkType(className);
 			string spaces = StringFunctions.ConvertIndentationToTabs(indent + "\t");
 			string spaces2 = StringFunctions.ConvertIndentationToTabs(indent + "\t\t");
-			List<Copyright_LorriVik_g1555> handlerOutputs = GlobalVars.GetLateInitializers(className);
+			List<GlobalVars.CodeLine> handlerOutputs = GlobalVars.GetLateInitializers(className);
 			if (handlerOutputs.Count > 0)
 			{
 				string text = "";
@@ -449,20 +449,20 @@ static class HandlesConverter
 				// lists are only read here.
 				for (index = 0; index < handlerOutputs.Count; index++)
 				{
-					if ((handlerOutputs[index]._g1557 != prevScope))
+					if ((handlerOutputs[index].IfDirective != prevScope))
 					{
 						if (prevScope.Length > 0)
 						{
 							text = text + StringFunctions.NewLine + "#endif";
 						}
 
-						if (handlerOutputs[index]._g1557.Length > 0)
+						if (handlerOutputs[index].IfDirective.Length > 0)
 						{
-							text = text + StringFunctions.NewLine + "#if " + handlerOutputs[index]._g1557;
+							text = text + StringFunctions.NewLine + "#if " + handlerOutputs[index].IfDirective;
 						}
 					}
-					prevScope = handlerOutputs[index]._g1557;
-					text = text + StringFunctions.NewLine + spaces2 + handlerOutputs[index]._g1556;
+					prevScope = handlerOutputs[index].IfDirective;
+					text = text + StringFunctions.NewLine + spaces2 + handlerOutputs[index].Text;
 				}
 				if (prevScope.Length > 0)
 				{
@@ -478,7 +478,7 @@ static class HandlesConverter
 			}
 			if (! CodeDetailsPass._g1587(className))
 			{
-				List<Copyright_LorriVik_g1555> handlerOutputs2 = GlobalVars.GetInstanceInitializers(className);
+				List<GlobalVars.CodeLine> handlerOutputs2 = GlobalVars.GetInstanceInitializers(className);
 				if (handlerOutputs2.Count > 0)
 				{
 					string text = "";
@@ -486,19 +486,19 @@ static class HandlesConverter
 					int index;
 					for (index = 0; index < handlerOutputs2.Count; index++)
 					{
-						if ((handlerOutputs2[index]._g1557 != prevScope))
+						if ((handlerOutputs2[index].IfDirective != prevScope))
 						{
 							if (prevScope.Length > 0)
 							{
 								text = text + StringFunctions.NewLine + "#endif";
 							}
 
-							if (handlerOutputs2[index]._g1557.Length > 0)
+							if (handlerOutputs2[index].IfDirective.Length > 0)
 							{
-								text = text + StringFunctions.NewLine + "#if " + handlerOutputs2[index]._g1557;
+								text = text + StringFunctions.NewLine + "#if " + handlerOutputs2[index].IfDirective;
 							}
 						}
-						prevScope = handlerOutputs2[index]._g1557;
+						prevScope = handlerOutputs2[index].IfDirective;
 						// A newline goes between entries only, so the first entry has no leading
 						// newline here; the generated method already adds two newlines before the
 						// text.
@@ -506,7 +506,7 @@ static class HandlesConverter
 						{
 							text += StringFunctions.NewLine;
 						}
-						text = text + spaces2 + handlerOutputs2[index]._g1556;
+						text = text + spaces2 + handlerOutputs2[index].Text;
 					}
 					if (prevScope.Length > 0)
 					{
@@ -526,7 +526,7 @@ static class HandlesConverter
 
 	internal static void AppendStaticHandlers(string className, StringBuilder output, string indent)
 	{
-		List<Copyright_LorriVik_g1555> staticHandlerOutputs = GlobalVars.GetStaticInitializers(className);
+		List<GlobalVars.CodeLine> staticHandlerOutputs = GlobalVars.GetStaticInitializers(className);
 		if (staticHandlerOutputs.Count > 0)
 		{
 			StatusList.AddAStatusMessage(output, ConversionNote.ConvertedStaticEventHandlerWireups);
@@ -537,20 +537,20 @@ static class HandlesConverter
 			// loop stops when Count reaches 0.
 			for (index = 0; index < staticHandlerOutputs.Count; index--, index++)
 			{
-				if ((staticHandlerOutputs[index]._g1557 != prevScope))
+				if ((staticHandlerOutputs[index].IfDirective != prevScope))
 				{
 					if (prevScope.Length > 0)
 					{
 						text = text + StringFunctions.NewLine + "#endif";
 					}
 
-					if (staticHandlerOutputs[index]._g1557.Length > 0)
+					if (staticHandlerOutputs[index].IfDirective.Length > 0)
 					{
-						text = text + StringFunctions.NewLine + "#if " + staticHandlerOutputs[index]._g1557;
+						text = text + StringFunctions.NewLine + "#if " + staticHandlerOutputs[index].IfDirective;
 					}
 				}
-				prevScope = staticHandlerOutputs[index]._g1557;
-				text = text + StringFunctions.NewLine + indent + staticHandlerOutputs[index]._g1556;
+				prevScope = staticHandlerOutputs[index].IfDirective;
+				text = text + StringFunctions.NewLine + indent + staticHandlerOutputs[index].Text;
 				staticHandlerOutputs.RemoveAt(index);
 			}
 			if (prevScope.Length > 0)

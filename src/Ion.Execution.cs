@@ -21,8 +21,8 @@ internal static class CodeDetailsPass
     private static Dictionary<string, List<_g2417>> delegatesByName = new Dictionary<string, List<_g2417>>();
     private static Dictionary<string, List<_g2417>> privateDelegatesByScope = new Dictionary<string, List<_g2417>>();
     private static HashSet<string> delegateScopes = new HashSet<string>();
-    private static Dictionary<string, List<_g1549>> eventsByScope = new Dictionary<string, List<_g1549>>();
-    private static List<_g1549> nonPrivateEvents = new List<_g1549>();
+    private static Dictionary<string, List<MemberDefinition>> eventsByScope = new Dictionary<string, List<MemberDefinition>>();
+    private static List<MemberDefinition> nonPrivateEvents = new List<MemberDefinition>();
     private static HashSet<string> enumFullNames = new HashSet<string>();
     private static Dictionary<string, List<string>> privateEnumsByScope = new Dictionary<string, List<string>>();
     /// <summary>
@@ -203,16 +203,16 @@ internal static class CodeDetailsPass
     }
     internal static void AddEvent(string eventName, string ownerName, string scope, string delegateName, string parameters, bool isCustom, bool isProtected)
     {
-        nonPrivateEvents.Add(new _g1549(eventName, ownerName, scope, delegateName, parameters, isCustom, false, isProtected));
+        nonPrivateEvents.Add(new MemberDefinition(eventName, ownerName, scope, delegateName, parameters, isCustom, false, isProtected));
     }
     internal static void AddScopedEvent(string eventName, string ownerName, string scope, string delegateName, string parameters, bool isCustom, bool isPrivate, bool isProtected)
     {
         string currentScope = PreprocessDirectiveStack.TypeAndNamespaceNesting;
         if (!eventsByScope.ContainsKey(currentScope))
         {
-            eventsByScope.Add(currentScope, new List<_g1549>());
+            eventsByScope.Add(currentScope, new List<MemberDefinition>());
         }
-        eventsByScope[currentScope].Add(new _g1549(eventName, ownerName, scope, delegateName, parameters, isCustom, isPrivate, isProtected));
+        eventsByScope[currentScope].Add(new MemberDefinition(eventName, ownerName, scope, delegateName, parameters, isCustom, isPrivate, isProtected));
     }
     private static void AddEnumFullName(string enumName)
     {
@@ -260,7 +260,7 @@ internal static class CodeDetailsPass
             eventName = fullEventName;
         }
         string currentScope;
-        _g1549 scopedEvent;
+        MemberDefinition scopedEvent;
         if (eventsByScope.Count > 0)
         {
             if (qualifier.Length == 0 || qualifier == Keywords.This)
@@ -272,7 +272,7 @@ internal static class CodeDetailsPass
                 }
             }
         }
-        _g1549 foundEvent;
+        MemberDefinition foundEvent;
         return (ContainsEvent(eventName, nonPrivateEvents, out foundEvent) && foundEvent._g1553);
     }
     internal static bool IsScopedEvent(string eventName)
@@ -287,17 +287,17 @@ internal static class CodeDetailsPass
         }
         return false;
     }
-    private static bool ContainsEvent(string eventName, List<_g1549> events)
+    private static bool ContainsEvent(string eventName, List<MemberDefinition> events)
     {
-        foreach (_g1549 item in events)
+        foreach (MemberDefinition item in events)
         {
             if (item._g267 == eventName) return true;
         }
         return false;
     }
-    private static bool ContainsEvent(string eventName, List<_g1549> events, out _g1549 foundEvent)
+    private static bool ContainsEvent(string eventName, List<MemberDefinition> events, out MemberDefinition foundEvent)
     {
-        foreach (_g1549 item in events)
+        foreach (MemberDefinition item in events)
         {
             if (item._g267 == eventName)
             {
@@ -330,7 +330,7 @@ internal static class CodeDetailsPass
                 currentScope = PreprocessDirectiveStack.TypeAndNamespaceNesting;
                 if (TypeInference.TypeNamesMatch(qualifier, currentScope) && eventsByScope.ContainsKey(currentScope))
                 {
-                    List<_g1549> events;
+                    List<MemberDefinition> events;
                     events = eventsByScope[currentScope];
                     for (int index = 0; index < events.Count; index++)
                     {
@@ -371,7 +371,7 @@ internal static class CodeDetailsPass
                 currentScope = PreprocessDirectiveStack.TypeAndNamespaceNesting;
                 if (eventsByScope.ContainsKey(currentScope))
                 {
-                    List<_g1549> events;
+                    List<MemberDefinition> events;
                     events = eventsByScope[currentScope];
                     for (int index = 0; index < events.Count; index++)
                     {
@@ -423,7 +423,7 @@ internal static class CodeDetailsPass
             currentScope = PreprocessDirectiveStack.TypeAndNamespaceNesting;
             if (eventsByScope.ContainsKey(currentScope))
             {
-                List<_g1549> events;
+                List<MemberDefinition> events;
                 events = eventsByScope[currentScope];
                 for (int index = 0; index < events.Count; index++)
                 {
@@ -504,7 +504,7 @@ internal static class CodeDetailsPass
     /// Matches both the signature and the name within the current scope only. Returns null when the
     /// scope has no entries.
     /// </summary>
-    internal static Copyright_LorriVik_g2395 FindMatchingMember(string memberName, string signature, Dictionary<string, List<Copyright_LorriVik_g2395>> membersByScope)
+    internal static VariableDefinition FindMatchingMember(string memberName, string signature, Dictionary<string, List<VariableDefinition>> membersByScope)
     {
         if (membersByScope.Count > 0)
         {
@@ -512,7 +512,7 @@ internal static class CodeDetailsPass
             currentScope = PreprocessDirectiveStack.TypeAndNamespaceNesting;
             if (membersByScope.ContainsKey(currentScope))
             {
-                List<Copyright_LorriVik_g2395> members;
+                List<VariableDefinition> members;
                 members = membersByScope[currentScope];
                 for (int index = 0; index < members.Count; index++)
                 {
@@ -529,7 +529,7 @@ internal static class CodeDetailsPass
     /// Like FindMatchingMember, except that the _g2188 modifier is removed from both signatures
     /// before comparing. The signature passed in by value is rewritten on every name match.
     /// </summary>
-    internal static Copyright_LorriVik_g2395 FindMatchingMemberIgnoringModifier(string memberName, string signature, Dictionary<string, List<Copyright_LorriVik_g2395>> membersByScope)
+    internal static VariableDefinition FindMatchingMemberIgnoringModifier(string memberName, string signature, Dictionary<string, List<VariableDefinition>> membersByScope)
     {
         if (membersByScope.Count > 0)
         {
@@ -537,7 +537,7 @@ internal static class CodeDetailsPass
             currentScope = PreprocessDirectiveStack.TypeAndNamespaceNesting;
             if (membersByScope.ContainsKey(currentScope))
             {
-                List<Copyright_LorriVik_g2395> members;
+                List<VariableDefinition> members;
                 members = membersByScope[currentScope];
                 for (int index = 0; index < members.Count; index++)
                 {
@@ -560,7 +560,7 @@ internal static class CodeDetailsPass
     /// <summary>
     /// Removes only the first item whose name matches.
     /// </summary>
-    internal static void RemoveByName(string name, List<_g2382> items)
+    internal static void RemoveByName(string name, List<FunctionDefinition> items)
     {
         for (int index = 0; index < items.Count; index++)
         {
@@ -725,7 +725,7 @@ internal static class CodeDetailsPass
         {
             PreprocessDirectiveStack.PushNamespace(_g2103._g2104);
         }
-        _g779 directives = new _g779();
+        PreprocessDirectiveManager directives = new PreprocessDirectiveManager();
         try
         {
             for (int lineIndex = 0; lineIndex < lines.Count; lineIndex++)
@@ -808,7 +808,7 @@ internal static class CodeDetailsPass
                     }
                     else if (Extensions.StartsWith(trimmedLine, '#'))
                     {
-                        directives._g789(line);
+                        directives.ProcessDirective(line);
                         continue;
                     }
                     if (StringFunctions.StartsWithWord(trimmedLine, Keywords.End))

@@ -99,7 +99,7 @@ internal static class ParameterListParser
     /// functions need to be changed to a different function name.
     /// If any calls need to be changed, it marks them.
     /// </summary>
-    internal static void MarkOverloadedCalls(ElvaLin_g2395 signature, Dictionary<string, List<ElvaLin_g2395>> signaturesByName)
+    internal static void MarkOverloadedCalls(VariableDefinition signature, Dictionary<string, List<VariableDefinition>> signaturesByName)
     {
         // The lookup key comes from shared state, not from the signature, so every call compares
         // against the same candidate list.
@@ -107,7 +107,7 @@ internal static class ParameterListParser
         // Signatures without parameters are never compared, so they can never be marked.
         if (signature._g799 != null && signature._g799.Count > 0 && signaturesByName.ContainsKey(key))
         {
-            foreach (ElvaLin_g2395 candidate in signaturesByName[key])
+            foreach (VariableDefinition candidate in signaturesByName[key])
             {
                 if (candidate._g799 != null && candidate._g799.Count > 0)
                 {

@@ -537,7 +537,7 @@ internal static partial class _g1598
 
 	}
 
-	internal static void _g1618(System.Text.StringBuilder output, System.Collections.Generic.List<Copyright_LorriVik_g2425> declarations, int insertIndex)
+	internal static void _g1618(System.Text.StringBuilder output, System.Collections.Generic.List<GlobalVars.CodeLine> declarations, int insertIndex)
 	{
 		// A negative insertIndex or an empty list leaves output untouched, and the list is kept.
 		if (insertIndex > -1 && declarations.Count > 0)
@@ -555,22 +555,22 @@ internal static partial class _g1598
 				var declaration = declarations[index];
 				// Declarations with the same condition share one #if block; a change of condition
 				// closes the open block first.
-				if (declaration._g1557 != currentCondition)
+				if (declaration.IfDirective != currentCondition)
 				{
 					if (currentCondition.Length > 0)
 					{
 						block += StringFunctions.NewLine + "#endif";
 					}
 
-					if (declaration._g1557.Length > 0)
+					if (declaration.IfDirective.Length > 0)
 					{
-						block += StringFunctions.NewLine + "#if " + declaration._g1557;
+						block += StringFunctions.NewLine + "#if " + declaration.IfDirective;
 					}
 
 				}
 
-				currentCondition = declaration._g1557;
-				block += StringFunctions.NewLine + declaration._g2426;
+				currentCondition = declaration.IfDirective;
+				block += StringFunctions.NewLine + declaration.Text;
 			}
 
 			if (currentCondition.Length > 0)

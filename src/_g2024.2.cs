@@ -15,7 +15,7 @@ internal static partial class _g2024
 		_g2059 state = isPartialPass && previousState != null ? previousState : new _g2059();
 		Stack<_g2059> stateStack = new Stack<_g2059>();
 		Dictionary<String, String> importAliases = new Dictionary<String, String>();
-		List<Copyright_LorriVik_g2425> pendingMembers = new List<Copyright_LorriVik_g2425>();
+		List<GlobalVars.CodeLine> pendingMembers = new List<GlobalVars.CodeLine>();
 		Boolean optionsProcessed = false;
 		Boolean isWebHandler = false;
 		// The web context exists only for pages; every use of it below is guarded by isWebPage.
@@ -31,7 +31,7 @@ internal static partial class _g2024
 			NestingCounter.Reset();
 		}
 
-		_g779 directiveTracker = new _g779();
+		PreprocessDirectiveManager directiveTracker = new PreprocessDirectiveManager();
 
 		// Global tables are reset only on a full pass, so a partial pass sees the types and
 		// namespaces already collected.
@@ -433,7 +433,7 @@ internal static partial class _g2024
 											_g1598._g1646(ref line, false);
 										}
 
-										directiveTracker._g789(line);
+										directiveTracker.ProcessDirective(line);
 
 										Boolean closesBlock;
 										LineConversion.OpenPendingBlock(line.Trim(), output, lines, lineIndex, state, out closesBlock);

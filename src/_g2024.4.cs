@@ -6,7 +6,7 @@ internal static partial class _g2024
         System.Text.StringBuilder output,
         System.Collections.Generic.List<string> lines, int lineIndex,
         ref int currentIndex, bool headerOption, bool parentOption, string containerName, string attributeText, bool memberOption,
-        ref bool isStaticMember, ref bool isInstanceMethod, _g779 eventContext, out bool handled)
+        ref bool isStaticMember, ref bool isInstanceMethod, PreprocessDirectiveManager eventContext, out bool handled)
     {
         handled = false;
         NestingCounter.Reset();
@@ -302,7 +302,7 @@ internal static partial class _g2024
         // information was gathered earlier.
         if (!state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1885 && !state.Copyright_LorriVik_g2060._g1879)
         {
-            Copyright_LorriVik_g2395 symbol = GlobalVars.Copyright_LorriVik_g1575(state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1895);
+            VariableDefinition symbol = GlobalVars.Copyright_LorriVik_g1575(state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1895);
 
             if (symbol != null)
             {

@@ -345,7 +345,7 @@ internal static partial class _g2024
         }
 
         // The static rewrite runs only when the member lookup succeeds.
-        Copyright_LorriVik_g2395 memberInfo = GlobalVars.Copyright_LorriVik_g1575(property.Copyright_LorriVik_g1715, property.Copyright_LorriVik_g1895);
+        VariableDefinition memberInfo = GlobalVars.Copyright_LorriVik_g1575(property.Copyright_LorriVik_g1715, property.Copyright_LorriVik_g1895);
         if (memberInfo != null)
         {
             if (isStatic)
@@ -418,7 +418,7 @@ internal static partial class _g2024
         state._g2094 = true;
     }
 
-    private static void _m19(ref string line, _g2059 state, List<string> lines, ref int lineIndex, StringBuilder output, bool IgnoreBlanks, string IndentString, _g779 preprocessorFlag, out bool extensionHandled, out string VBNClassName)
+    private static void _m19(ref string line, _g2059 state, List<string> lines, ref int lineIndex, StringBuilder output, bool IgnoreBlanks, string IndentString, PreprocessDirectiveManager preprocessorFlag, out bool extensionHandled, out string VBNClassName)
     {
         extensionHandled = false;
         VBNClassName = "";
@@ -450,7 +450,7 @@ internal static partial class _g2024
             }
         }
     }
-    private static void Copyright_LorriVik_m20(ref string line, _g2059 state, List<string> lines, int lineIndex, ref int scanIndex, List<Copyright_LorriVik_g2425> movedDeclarations, bool IgnoreBlanks, _g779 preprocessorFlag, ref bool pendingFlag, out bool handled, out bool deleteLine)
+    private static void Copyright_LorriVik_m20(ref string line, _g2059 state, List<string> lines, int lineIndex, ref int scanIndex, List<GlobalVars.CodeLine> movedDeclarations, bool IgnoreBlanks, PreprocessDirectiveManager preprocessorFlag, ref bool pendingFlag, out bool handled, out bool deleteLine)
     {
         handled = false;
         deleteLine = false;
@@ -572,7 +572,7 @@ internal static partial class _g2024
 
                 // The declaration is queued for output at class level, and the original line is
                 // replaced by the generated note text.
-                movedDeclarations.Add(new Copyright_LorriVik_g2425(lineChangeForOperationAdded, preprocessorFlag));
+                movedDeclarations.Add(new GlobalVars.CodeLine(lineChangeForOperationAdded, preprocessorFlag));
                 StatusList.Contains(ConversionNote.LocalStaticVariableMovedToClassLevel);
                 line = GlobalMembers.CommentOut(StatusList.ORIGINAL_LINE_Text);
 

@@ -12,12 +12,12 @@ internal static class CodeDetailsPass
     private static Dictionary<string, List<string>> nestedTypesByParent = new Dictionary<string, List<string>>();
     private static Dictionary<string, string> interfaceBaseTypes = new Dictionary<string, string>();
     private static HashSet<string> resourceMembers = new HashSet<string>();
-    private static List<_g1184> moduleDelegates = new List<_g1184>();
-    private static List<_g1184> moduleEnums = new List<_g1184>();
-    private static List<_g1184> moduleStructures = new List<_g1184>();
-    private static List<_g1184> moduleClasses = new List<_g1184>();
-    private static List<_g1184> moduleMethods = new List<_g1184>();
-    private static List<_g1184> moduleFields = new List<_g1184>();
+    private static List<DeclarationInfo> moduleDelegates = new List<DeclarationInfo>();
+    private static List<DeclarationInfo> moduleEnums = new List<DeclarationInfo>();
+    private static List<DeclarationInfo> moduleStructures = new List<DeclarationInfo>();
+    private static List<DeclarationInfo> moduleClasses = new List<DeclarationInfo>();
+    private static List<DeclarationInfo> moduleMethods = new List<DeclarationInfo>();
+    private static List<DeclarationInfo> moduleFields = new List<DeclarationInfo>();
     private static Dictionary<string, List<_g2417>> delegatesByName = new Dictionary<string, List<_g2417>>();
     private static Dictionary<string, List<_g2417>> privateDelegatesByScope = new Dictionary<string, List<_g2417>>();
     private static HashSet<string> delegateScopes = new HashSet<string>();
@@ -1308,7 +1308,7 @@ internal static class CodeDetailsPass
                                             // _g2279 are left out.
                                             if (inModule && !isPrivate && !StringFunctions.EqualsIgnoreCase(delegateName, Keywords.New))
                                             {
-                                                moduleDelegates.Add(new _g1184(delegateName, containingTypeName, PreprocessDirectiveStack.NamespaceNesting));
+                                                moduleDelegates.Add(new DeclarationInfo(delegateName, containingTypeName, PreprocessDirectiveStack.NamespaceNesting));
                                             }
                                         }
                                     }
@@ -1338,7 +1338,7 @@ internal static class CodeDetailsPass
                                                 bool hasParamArray;
                                                 ParameterListParser.GetParameterList(line, false, out hasTypeParameters, out typeParameters, out requiredParameterCount, out parameterCount, out parameters, out hasParamArray);
                                                 bool hasKeyword = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Function, 0) > -1;
-                                                moduleMethods.Add(new _g1184(apiName, containingTypeName, PreprocessDirectiveStack.NamespaceNesting, requiredParameterCount, parameterCount, hasKeyword, false));
+                                                moduleMethods.Add(new DeclarationInfo(apiName, containingTypeName, PreprocessDirectiveStack.NamespaceNesting, requiredParameterCount, parameterCount, hasKeyword, false));
                                             }
                                             GlobalVars.AddField(modifiers, apiName, containingTypeName, line, false, inModule, true, false, false, false);
                                         }
@@ -1625,7 +1625,7 @@ internal static class CodeDetailsPass
                                                 ParameterListParser.GetParameterList(line, false, out hasTypeParameters, out typeParameters, out requiredParameterCount, out parameterCount, out parameters, out hasParamArray);
                                                 bool hasKeyword = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Function, 0) > -1;
                                                 bool hasSecondKeyword = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Property, 0) > -1;
-                                                moduleMethods.Add(new _g1184(methodName, containingTypeName, PreprocessDirectiveStack.NamespaceNesting, requiredParameterCount, parameterCount, hasKeyword, hasSecondKeyword));
+                                                moduleMethods.Add(new DeclarationInfo(methodName, containingTypeName, PreprocessDirectiveStack.NamespaceNesting, requiredParameterCount, parameterCount, hasKeyword, hasSecondKeyword));
                                             }
                                             GlobalVars.AddHandlesClauses(line, methodName, containingTypeName);
                                         }
@@ -1734,7 +1734,7 @@ internal static class CodeDetailsPass
                                             bool inModule = blockStack.Count > 0 ? blockStack.Peek().IsModule : false;
                                             if (inModule && !isPrivate && !StringFunctions.EqualsIgnoreCase(className, Keywords.New))
                                             {
-                                                moduleClasses.Add(new _g1184(className, parentTypeName, PreprocessDirectiveStack.NamespaceNesting));
+                                                moduleClasses.Add(new DeclarationInfo(className, parentTypeName, PreprocessDirectiveStack.NamespaceNesting));
                                             }
                                             NestedTypeQualifier.AddType(PreprocessDirectiveStack.NamespaceNesting, PreprocessDirectiveStack.TypeNesting, "");
                                         }
@@ -1806,7 +1806,7 @@ internal static class CodeDetailsPass
                                             bool inModule = blockStack.Count > 0 ? blockStack.Peek().IsModule : false;
                                             if (inModule && !isPrivate && !StringFunctions.EqualsIgnoreCase(structureName, Keywords.New))
                                             {
-                                                moduleStructures.Add(new _g1184(structureName, parentTypeName, PreprocessDirectiveStack.NamespaceNesting));
+                                                moduleStructures.Add(new DeclarationInfo(structureName, parentTypeName, PreprocessDirectiveStack.NamespaceNesting));
                                             }
                                             NestedTypeQualifier.AddType(PreprocessDirectiveStack.NamespaceNesting, PreprocessDirectiveStack.TypeNesting, "");
                                         }
@@ -1954,7 +1954,7 @@ internal static class CodeDetailsPass
                                                 bool inModule = blockStack.Count > 0 ? blockStack.Peek().IsModule : false;
                                                 if (inModule)
                                                 {
-                                                    moduleEnums.Add(new _g1184(enumName, PreprocessDirectiveStack.GetTypeName(), PreprocessDirectiveStack.NamespaceNesting));
+                                                    moduleEnums.Add(new DeclarationInfo(enumName, PreprocessDirectiveStack.GetTypeName(), PreprocessDirectiveStack.NamespaceNesting));
                                                 }
                                             }
                                             string scope = PreprocessDirectiveStack.TypeAndNamespaceNesting;
@@ -2153,7 +2153,7 @@ internal static class CodeDetailsPass
                                                 {
                                                     AddResourceMember(fieldName);
                                                 }
-                                                moduleFields.Add(new _g1184(fieldName, containingTypeName, PreprocessDirectiveStack.NamespaceNesting));
+                                                moduleFields.Add(new DeclarationInfo(fieldName, containingTypeName, PreprocessDirectiveStack.NamespaceNesting));
                                             }
                                             remaining = rest;
                                         } while (remaining.Length > 0);

@@ -27,14 +27,14 @@ internal static class ApplicationEvents
     }
     internal static void Refresh()
     {
+        FrameworkTypeInfo.AssemblyTypes._g68();
         FrameworkTypeInfo.ProjectTypes._g68();
-        FrameworkTypeInfo.CloneMethodNames._g68();
         TypeMembers.ClearLookupCaches();
     }
     internal static void Reset()
     {
+        FrameworkTypeInfo.AssemblyTypes._g67();
         FrameworkTypeInfo.ProjectTypes._g67();
-        FrameworkTypeInfo.CloneMethodNames._g67();
         TypeMembers.ClearMemberCaches();
         TypeInference.ClearCache();
         ElvaLin_g585._g67();

@@ -357,7 +357,7 @@ internal static class ElvaLin_g585
 
 			if (isTypeName)
 			{
-				if (App.TargetLanguage != CodeLanguage.VbCode)
+				if (App.TargetLanguage != CodeLanguage.VBCode)
 				{
 					if (equalsPosition > -1)
 					{
@@ -677,7 +677,7 @@ internal static class ElvaLin_g585
 						}
 					}
 
-					if (App.SourceLanguage == CodeLanguage.VbCode || App.TargetLanguage == CodeLanguage.VbCode)
+					if (App.SourceLanguage == CodeLanguage.VBCode || App.TargetLanguage == CodeLanguage.VBCode)
 					{
 						if (StringFunctions.PreviousNonWhitespaceChar(code, position - 1) == '(' && Extensions.EndsWithOrdinal(code.Substring(0, position), "GetType(") && !Extensions.EndsWithOrdinal(code.Substring(0, position), ".GetType("))
 						{
@@ -727,7 +727,7 @@ internal static class ElvaLin_g585
 								OperatorIsValid = true;
 							}
 						}
-						else if (App.TargetLanguage == CodeLanguage.VbCode)
+						else if (App.TargetLanguage == CodeLanguage.VBCode)
 						{
 							switch (wordText)
 							{

@@ -80,7 +80,7 @@ static class HandlesConverter
 						// its subscription, but with an added note.
 						if (! GlobalVars.QualifierIsPlainProperty(handlerName))
 						{
-							StatusList.Contains(ConversionNote.StrictHandlesConversionOnlyAppliesToFieldsDeclaredInSameClass);
+							StatusList.AddAStatusMessage(ConversionNote.StrictHandlesConversionOnlyAppliesToFieldsDeclaredInSameClass);
 							GlobalVars.AddFieldInitializer(assignment, isStatic, scope);
 						}
 					}
@@ -377,7 +377,7 @@ static class HandlesConverter
 				string spaces = StringFunctions.ConvertIndentationToTabs(StringFunctions.GetLeadingWhitespace(line) + "\t");
 				output.Append(StringFunctions.NewLine + spaces + SubscribeToPageInitEventName + "();");
 			}
-			if (! CodeDetailsPass._g1587(instanceConstructorStart))
+			if (! CodeDetailsPass.HasPageInit(instanceConstructorStart))
 			{
 				List<GlobalVars.CodeLine> handlerOutputs = GlobalVars.GetInstanceInitializers(instanceConstructorStart);
 				if (handlerOutputs.Count > 0)
@@ -476,7 +476,7 @@ static class HandlesConverter
 				string pageInit = StringFunctions.NewLine + spaces + "private bool PageInitEventSubscribed = false;" + StringFunctions.NewLine + spaces + "private void " + SubscribeToPageInitEventName + "()" + StringFunctions.NewLine + spaces + "{" + StringFunctions.NewLine + spaces2 + "if (PageInitEventSubscribed)" + StringFunctions.NewLine + spaces2 + "\treturn;" + StringFunctions.NewLine + spaces2 + "else" + StringFunctions.NewLine + spaces2 + "\tPageInitEventSubscribed = true;" + StringFunctions.NewLine + text + StringFunctions.NewLine + spaces + "}";
 				output.Append(pageInit + StringFunctions.NewLine);
 			}
-			if (! CodeDetailsPass._g1587(className))
+			if (! CodeDetailsPass.HasPageInit(className))
 			{
 				List<GlobalVars.CodeLine> handlerOutputs2 = GlobalVars.GetInstanceInitializers(className);
 				if (handlerOutputs2.Count > 0)

@@ -985,7 +985,7 @@ internal static class CodeDetailsPass
                             {
                             }
                         }
-                        else if (passKind == ReferenceLoadStage.Types)
+                        else if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                         {
                             if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
                             {
@@ -994,11 +994,11 @@ internal static class CodeDetailsPass
                             try
                             {
                                 PreprocessDirectiveStack.ConvertedGenericTypeParameters = StaticVars.GetInstantCSharpCommentFromLine(line);
-                                FrameworkTypeInfo.CloneMethodNames._g124(baseTypeName, baseTypeKey, currentTypeName, baseTypeParameterCount);
                                 FrameworkTypeInfo.ProjectTypes._g124(baseTypeName, baseTypeKey, currentTypeName, baseTypeParameterCount);
+                                FrameworkTypeInfo.AssemblyTypes._g124(baseTypeName, baseTypeKey, currentTypeName, baseTypeParameterCount);
                                 if (ASPcode.IsASPFile(_g2103._g2127) && !ASPcode.FoundIdentifiedPageCode(baseTypeName))
                                 {
-                                    FrameworkTypeInfo.CloneMethodNames._g124("System.Web.UI.Page", "Page", currentTypeName, 0);
+                                    FrameworkTypeInfo.ProjectTypes._g124("System.Web.UI.Page", "Page", currentTypeName, 0);
                                 }
                             }
                             catch
@@ -1063,7 +1063,7 @@ internal static class CodeDetailsPass
                         // declaration handling.
                         if (enumName.Length > 0)
                         {
-                            if (passKind == ReferenceLoadStage.Types || passKind == ReferenceLoadStage.Members)
+                            if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers || passKind == ReferenceLoadStage.Members)
                             {
                                 // Text before '=' is the member list. Without '=', a trailing ';'
                                 // is trimmed. A line like "Red, Green" records two members, both
@@ -1092,7 +1092,7 @@ internal static class CodeDetailsPass
                                     string[] enumMembers = StringFunctions.SplitOutsideBrackets(memberText, ',', false);
                                     foreach (string enumMember in enumMembers)
                                     {
-                                        if (passKind == ReferenceLoadStage.Types)
+                                        if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                         {
                                             NamespaceTree.AddEntry(enumMember.Trim(), enumFullName, true, false, false, 0, 0, false, false);
                                         }
@@ -1123,7 +1123,7 @@ internal static class CodeDetailsPass
                         {
                             DefaultInstanceConverter.ConvertLine(ref line, true);
                         }
-                        if (passKind == ReferenceLoadStage.Types)
+                        if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                         {
                             // In InitializeComponent, each "x = new T" line adds x to the current
                             // type's designer component list, stored in lower case. Recording
@@ -1201,8 +1201,8 @@ internal static class CodeDetailsPass
                         // Module type references are rewritten before the statement is classified.
                         // The classifier and the recorders below therefore see the adjusted text.
                         AdjustModuleTypeReferences(ref line, ownerName, (modifiers.Length > 0), insideMethod);
-                        FrameworkTypeInfo.CloneMethodNames.Copyright_LorriVik_g105(ref line, ownerName, (modifiers.Length > 0), insideMethod);
                         FrameworkTypeInfo.ProjectTypes.Copyright_LorriVik_g105(ref line, ownerName, (modifiers.Length > 0), insideMethod);
+                        FrameworkTypeInfo.AssemblyTypes.Copyright_LorriVik_g105(ref line, ownerName, (modifiers.Length > 0), insideMethod);
                         // Interface members skip the LineConversion.InsertAccessModifier adjustment, which may also
                         // change the modifiers used below.
                         if (!insideInterface)
@@ -1226,7 +1226,7 @@ internal static class CodeDetailsPass
                                         {
                                             GlobalVars.AddField(modifiers, methodName, PreprocessDirectiveStack.GetTypeName(), line, false, false, false, false, false, false);
                                         }
-                                        else if (passKind == ReferenceLoadStage.Types && cGeneral2.LineContainsDefault(line))
+                                        else if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers && cGeneral2.LineContainsDefault(line))
                                         {
                                             RecordMethodSignature(line, methodName, "");
                                         }
@@ -1244,7 +1244,7 @@ internal static class CodeDetailsPass
                                         {
                                             DefaultInstanceConverter.AddMemberName(delegateName);
                                         }
-                                        else if (passKind == ReferenceLoadStage.Types)
+                                        else if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                         {
                                             StringReplacements._g366(delegateName);
                                             if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
@@ -1363,7 +1363,7 @@ internal static class CodeDetailsPass
                                         PreprocessDirectiveStack.ClearStackGenericTypeParameters();
                                         break;
                                     }
-                                    if (passKind == ReferenceLoadStage.Types)
+                                    if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                     {
                                         string methodName = cGeneral2.GetDeclaredName(line);
                                         bool isConstructor = false;
@@ -1667,7 +1667,7 @@ internal static class CodeDetailsPass
                                         List<string> typeParameterNames;
                                         Dictionary<string, List<string>> typeConstraints;
                                         StaticVars.GetVarMethodTypeParameters(line, out typeParameterNames, out typeConstraints);
-                                        if (passKind == ReferenceLoadStage.Types)
+                                        if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                         {
                                             StringReplacements._g366(className);
                                             if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
@@ -1729,7 +1729,7 @@ internal static class CodeDetailsPass
                                             {
                                                 string knownBaseKey = GlobalMembers.GetLastMemberName(knownBaseType);
                                                 typeInfo.BaseClass = new TypeReference(knownBaseKey, knownBaseType, classFullName, "");
-                                                FrameworkTypeInfo.CloneMethodNames._g124(knownBaseType, knownBaseKey, className, 0);
+                                                FrameworkTypeInfo.ProjectTypes._g124(knownBaseType, knownBaseKey, className, 0);
                                             }
                                             bool inModule = blockStack.Count > 0 ? blockStack.Peek().IsModule : false;
                                             if (inModule && !isPrivate && !StringFunctions.EqualsIgnoreCase(className, Keywords.New))
@@ -1769,7 +1769,7 @@ internal static class CodeDetailsPass
                                         List<string> typeParameterNames;
                                         Dictionary<string, List<string>> typeConstraints;
                                         StaticVars.GetVarMethodTypeParameters(line, out typeParameterNames, out typeConstraints);
-                                        if (passKind == ReferenceLoadStage.Types)
+                                        if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                         {
                                             StringReplacements._g366(structureName);
                                             if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
@@ -1841,7 +1841,7 @@ internal static class CodeDetailsPass
                                         List<string> typeParameterNames;
                                         Dictionary<string, List<string>> typeConstraints;
                                         StaticVars.GetVarMethodTypeParameters(line, out typeParameterNames, out typeConstraints);
-                                        if (passKind == ReferenceLoadStage.Types)
+                                        if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                         {
                                             StringReplacements._g366(interfaceName);
                                             if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
@@ -1919,7 +1919,7 @@ internal static class CodeDetailsPass
                                     // are then consumed without being recorded until End Enum.
                                     insideEnum = true;
                                     enumName = cGeneral2.GetEnumHeaderEnumName(line);
-                                    if (passKind == ReferenceLoadStage.Types)
+                                    if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                     {
                                         string qualifiedEnumName;
                                         if (PreprocessDirectiveStack.TypeAndNamespaceNesting.Length > 0)
@@ -1934,7 +1934,7 @@ internal static class CodeDetailsPass
                                     }
                                     if (enumName.Length > 0)
                                     {
-                                        if (passKind == ReferenceLoadStage.Types)
+                                        if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                         {
                                             StringReplacements._g366(enumName);
                                             if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
@@ -2093,7 +2093,7 @@ internal static class CodeDetailsPass
                                 }
                             case DeclarationType.FieldDeclaration:
                                 {
-                                    if (passKind == ReferenceLoadStage.Types)
+                                    if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                     {
                                         if (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Shared, 0) > -1)
                                         {

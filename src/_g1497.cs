@@ -381,7 +381,7 @@ internal static class _g1497
 				{
 					if (Extensions.StartsWithOrdinal(quickLine.TrimStart(), "Imports <") || Extensions.StartsWithOrdinal(quickLine.TrimStart(), "Imports<"))
 					{
-						StatusList.Contains(ConversionNote.TargetLanguageDoesNotAllowImportingXMLNamespaces);
+						StatusList.AddAStatusMessage(ConversionNote.TargetLanguageDoesNotAllowImportingXMLNamespaces);
 						quickLine = GlobalMembers.CommentOut(quickLine);
 						// XML namespace imports have no target equivalent. The line is reported
 						// and rewritten by GlobalMembers.CommentOut, and skips all further processing.
@@ -531,7 +531,7 @@ internal static class _g1497
 						// joins, which become real line breaks.
 						if (openStringLiteral)
 						{
-							StatusList.Contains(ConversionNote.StringLiteralCloseNotFound);
+							StatusList.AddAStatusMessage(ConversionNote.StringLiteralCloseNotFound);
 							quickLine = quickLine
 								.Replace(MultilineOpenTag, "")
 								.Replace(MultilineCloseTag, "")
@@ -1200,7 +1200,7 @@ internal static class _g1497
 							// reported.
 							if (setStatement)
 							{
-								StatusList.Contains(ConversionNote.NoEquivalentToOverloadingExponentiationOperator);
+								StatusList.AddAStatusMessage(ConversionNote.NoEquivalentToOverloadingExponentiationOperator);
 							}
 						}
 
@@ -1317,7 +1317,7 @@ internal static class _g1497
 								}
 							}
 							if (IsVB6Statement(quickLine))
-								StatusList.Contains(ConversionNote.AppConvertsFromVBDotNetNotVB6);
+								StatusList.AddAStatusMessage(ConversionNote.AppConvertsFromVBDotNetNotVB6);
 							StatementConverter.ConvertExpressions(ref quickLine, out var enclosedComment);
 							if (enclosedComment.Length > 0)
 								singleLineComment += enclosedComment;

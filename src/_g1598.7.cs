@@ -547,7 +547,7 @@ internal static partial class _g1598 {
                     // of these checks.
                     if (isLogical && TypeInference.TryGetExpressionType(rightOperand.Trim(), true, out string rightObject, out string rightMember, out string rightArgs) && TypeInference.IsBooleanOrNullableBoolean(rightObject, rightMember))
                     {
-                        if (GlobalVars.IsFieldByName(rightOperand) || FrameworkTypeInfo.CloneMethodNames.IsPropertyAccess(rightOperand) || FrameworkTypeInfo.ProjectTypes.IsPropertyAccess(rightOperand))
+                        if (GlobalVars.IsFieldByName(rightOperand) || FrameworkTypeInfo.AssemblyTypes.IsPropertyAccess(rightOperand) || FrameworkTypeInfo.ProjectTypes.IsPropertyAccess(rightOperand))
                         {
                             isLogical = false;
                             isBitwise = true;
@@ -596,7 +596,7 @@ internal static partial class _g1598 {
                             }
                             if (isLogical == false && !CommonConverter._g123(rightOperand) && TypeInference.TryGetExpressionType(rightOperand.Trim(), true, out string nextObject, out string nextMember, out string nextArgs) && TypeInference.IsBooleanOrNullableBoolean(nextObject, nextMember))
                             {
-                                if (GlobalVars.IsFieldByName(rightOperand) || FrameworkTypeInfo.CloneMethodNames.IsPropertyAccess(rightOperand) || FrameworkTypeInfo.ProjectTypes.IsPropertyAccess(rightOperand))
+                                if (GlobalVars.IsFieldByName(rightOperand) || FrameworkTypeInfo.AssemblyTypes.IsPropertyAccess(rightOperand) || FrameworkTypeInfo.ProjectTypes.IsPropertyAccess(rightOperand))
                                     isBitwise = true;
                                 else
                                     isLogical = true;

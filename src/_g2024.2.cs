@@ -127,7 +127,7 @@ internal static partial class _g2024
 				{
 					state._g2061.Push(new _g1478("", false, false, false, ""));
 					PreprocessDirectiveStack.Push("", null, null);
-					FrameworkTypeInfo.CloneMethodNames._g124("System.Web.UI.Page", "Page", "", 0);
+					FrameworkTypeInfo.ProjectTypes._g124("System.Web.UI.Page", "Page", "", 0);
 				}
 			}
 			else
@@ -398,8 +398,8 @@ internal static partial class _g2024
 								// declaration.
 								Boolean hasModifiers = cGeneral2.GetAccessModifier(line).Length > 0;
 								CodeDetailsPass.Copyright_LorriVik_g105(ref line, state._g2101, hasModifiers, state._g2086);
-								FrameworkTypeInfo.CloneMethodNames.Copyright_LorriVik_g105(ref line, state._g2101, hasModifiers, state._g2086);
 								FrameworkTypeInfo.ProjectTypes.Copyright_LorriVik_g105(ref line, state._g2101, hasModifiers, state._g2086);
+								FrameworkTypeInfo.AssemblyTypes.Copyright_LorriVik_g105(ref line, state._g2101, hasModifiers, state._g2086);
 								_g1598.ConvertCastFunctions(ref line);
 								_g1598.FinishStringConversions(ref line);
 								NestedTypeQualifier.ReplaceTypeCodes(ref line);
@@ -604,7 +604,7 @@ internal static partial class _g2024
 															case DeclarationType.DelegateDeclaration:
 																if (state._g2096)
 																{
-																	StatusList.Contains(ConversionNote.DelegatesWithinInterface);
+																	StatusList.AddAStatusMessage(ConversionNote.DelegatesWithinInterface);
 																}
 																else if (!state._g2094)
 																{
@@ -655,7 +655,7 @@ internal static partial class _g2024
 															case DeclarationType.EnumHeader:
 																if (state._g2096)
 																{
-																	StatusList.Contains(ConversionNote.EnumsWithinInterface);
+																	StatusList.AddAStatusMessage(ConversionNote.EnumsWithinInterface);
 																}
 																else if (!state._g2094)
 																{
@@ -715,8 +715,8 @@ internal static partial class _g2024
 																_m19(ref line, state, lines, ref lookaheadIndex, output, isWebPage, modifiers, directiveTracker, out skipLine, out fieldTrailer);
 																Boolean fieldSpecialSyntax = Copyright_LorriVik_g230._g231(line);
 																CodeDetailsPass._g104(ref line, state._g2101, true, fieldSpecialSyntax, false);
-																FrameworkTypeInfo.CloneMethodNames._g104(ref line, true, fieldSpecialSyntax, false);
 																FrameworkTypeInfo.ProjectTypes._g104(ref line, true, fieldSpecialSyntax, false);
+																FrameworkTypeInfo.AssemblyTypes._g104(ref line, true, fieldSpecialSyntax, false);
 																if (skipLine)
 																{
 																	continue;
@@ -825,7 +825,7 @@ internal static partial class _g2024
 																Int32 lambdaIndex = Extensions.IndexOfOrdinal(line, "=>");
 																if (lambdaIndex > -1 && !BracketHelper.IsInsideBrackets(line, lambdaIndex, BracketType.Round))
 																{
-																	StatusList.Contains(ConversionNote.CannotAssignLambdaToVar);
+																	StatusList.AddAStatusMessage(ConversionNote.CannotAssignLambdaToVar);
 																}
 															}
 														}
@@ -834,8 +834,8 @@ internal static partial class _g2024
 														{
 															Boolean specialSyntax = Copyright_LorriVik_g230._g231(line);
 															CodeDetailsPass._g104(ref line, state._g2101, isVariableDeclaration, specialSyntax, false);
-															FrameworkTypeInfo.CloneMethodNames._g104(ref line, isVariableDeclaration, specialSyntax, false);
 															FrameworkTypeInfo.ProjectTypes._g104(ref line, isVariableDeclaration, specialSyntax, false);
+															FrameworkTypeInfo.AssemblyTypes._g104(ref line, isVariableDeclaration, specialSyntax, false);
 															if (state.Copyright_LorriVik_g2060._g578 ||
 																state.Copyright_LorriVik_g2060._g1888)
 															{
@@ -1059,7 +1059,7 @@ internal static partial class _g2024
 																		{
 																			if (StatusList.ShouldInsertStatusKey(ConversionNote.SelectCase))
 																			{
-																				StatusList.Contains(ConversionNote.SelectCase);
+																				StatusList.AddAStatusMessage(ConversionNote.SelectCase);
 																				line = GlobalMembers.CommentOut(StatusList.ORIGINAL_LINE_Text);
 																				lineComplete = true;
 																			}
@@ -1216,7 +1216,7 @@ internal static partial class _g2024
 																		}
 																		else
 																		{
-																			StatusList.Contains(ConversionNote.FollowingOnErrorGotoCannotBeConverted);
+																			StatusList.AddAStatusMessage(ConversionNote.FollowingOnErrorGotoCannotBeConverted);
 																		}
 
 																		addSemicolon = false;
@@ -1236,7 +1236,7 @@ internal static partial class _g2024
 
 																		if (NumberUtilities.IsNumber(labelName))
 																		{
-																			StatusList.Contains(ConversionNote.NumericLabels);
+																			StatusList.AddAStatusMessage(ConversionNote.NumericLabels);
 																		}
 
 																		addSemicolon = false;
@@ -1482,7 +1482,7 @@ internal static partial class _g2024
 
 														if (line.IndexOf('.') > -1 && StringFunctions.IndexOfInCode(line, "Assembly.GetManifestResourceNames", 0, false, true, false) > -1)
 														{
-															StatusList.Contains(ConversionNote.DifferentFormatsForEmbeddedResourceNames);
+															StatusList.AddAStatusMessage(ConversionNote.DifferentFormatsForEmbeddedResourceNames);
 														}
 
 														if (lineKind == DeclarationType.Other && StringFunctions.StartsWithWord(line.TrimStart(new Char[0]), Keywords.Return))
@@ -1525,11 +1525,11 @@ internal static partial class _g2024
 														{
 															LinqQueryConverter.UpdateVBNetLinq(ref line);
 															StatementConverter.ConvertTryCast(ref line);
-															FrameworkTypeInfo.ProjectTypes._g103(ref line, isVariableDeclaration, PreprocessDirectiveStack.GetTypeName());
+															FrameworkTypeInfo.AssemblyTypes._g103(ref line, isVariableDeclaration, PreprocessDirectiveStack.GetTypeName());
+															FrameworkTypeInfo.AssemblyTypes._g118(ref line, isVariableDeclaration, PreprocessDirectiveStack.GetTypeName());
 															FrameworkTypeInfo.ProjectTypes._g118(ref line, isVariableDeclaration, PreprocessDirectiveStack.GetTypeName());
-															FrameworkTypeInfo.CloneMethodNames._g118(ref line, isVariableDeclaration, PreprocessDirectiveStack.GetTypeName());
+															FrameworkTypeInfo.AssemblyTypes._g117(ref line, isVariableDeclaration, PreprocessDirectiveStack.GetTypeName());
 															FrameworkTypeInfo.ProjectTypes._g117(ref line, isVariableDeclaration, PreprocessDirectiveStack.GetTypeName());
-															FrameworkTypeInfo.CloneMethodNames._g117(ref line, isVariableDeclaration, PreprocessDirectiveStack.GetTypeName());
 														}
 													}
 												}
@@ -1556,11 +1556,11 @@ internal static partial class _g2024
 																currentClassName = "";
 															}
 
-															FrameworkTypeInfo.CloneMethodNames.Copyright_LorriVik_g75(ref line, isVariableDeclaration, currentClassName);
 															FrameworkTypeInfo.ProjectTypes.Copyright_LorriVik_g75(ref line, isVariableDeclaration, currentClassName);
+															FrameworkTypeInfo.AssemblyTypes.Copyright_LorriVik_g75(ref line, isVariableDeclaration, currentClassName);
 
-															FrameworkTypeInfo.CloneMethodNames._g119(ref line, isVariableDeclaration, currentClassName);
 															FrameworkTypeInfo.ProjectTypes._g119(ref line, isVariableDeclaration, currentClassName);
+															FrameworkTypeInfo.AssemblyTypes._g119(ref line, isVariableDeclaration, currentClassName);
 
 															_g1598.ConvertAssignedMemberComparisons(ref line, isVariableDeclaration);
 
@@ -1577,7 +1577,7 @@ internal static partial class _g2024
 
 															if (StringFunctions.StartsWithWord(line.TrimStart(new Char[0]), Keywords.ReDim, false, false))
 															{
-																StatusList.Contains(ConversionNote.ReDimCouldNotBeResolved);
+																StatusList.AddAStatusMessage(ConversionNote.ReDimCouldNotBeResolved);
 															}
 
 															CodeDetailsPass._g1571(ref line);
@@ -1597,10 +1597,10 @@ internal static partial class _g2024
 																_g1598.ConvertParenthesizedContent(ref line);
 															}
 
-															FrameworkTypeInfo.CloneMethodNames._g121(ref line, output, lines, lineIndex, isVariableDeclaration, currentClassName, ref needsBlockFollowUp, addSemicolon);
 															FrameworkTypeInfo.ProjectTypes._g121(ref line, output, lines, lineIndex, isVariableDeclaration, currentClassName, ref needsBlockFollowUp, addSemicolon);
-															FrameworkTypeInfo.CloneMethodNames.Copyright_LorriVik_g120(ref line, output, lines, lineIndex, isVariableDeclaration, currentClassName, ref needsBlockFollowUp, addSemicolon);
+															FrameworkTypeInfo.AssemblyTypes._g121(ref line, output, lines, lineIndex, isVariableDeclaration, currentClassName, ref needsBlockFollowUp, addSemicolon);
 															FrameworkTypeInfo.ProjectTypes.Copyright_LorriVik_g120(ref line, output, lines, lineIndex, isVariableDeclaration, currentClassName, ref needsBlockFollowUp, addSemicolon);
+															FrameworkTypeInfo.AssemblyTypes.Copyright_LorriVik_g120(ref line, output, lines, lineIndex, isVariableDeclaration, currentClassName, ref needsBlockFollowUp, addSemicolon);
 
 															_m29(ref line);
 

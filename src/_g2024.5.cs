@@ -290,7 +290,7 @@ internal static partial class _g2024
         // first declaration.
         if (state._g2096)
         {
-            StatusList.Contains(ConversionNote.InterfaceWithinInterface);
+            StatusList.AddAStatusMessage(ConversionNote.InterfaceWithinInterface);
         }
         else if (!state._g2094)
         {
@@ -573,7 +573,7 @@ internal static partial class _g2024
                 // The declaration is queued for output at class level, and the original line is
                 // replaced by the generated note text.
                 movedDeclarations.Add(new GlobalVars.CodeLine(lineChangeForOperationAdded, preprocessorFlag));
-                StatusList.Contains(ConversionNote.LocalStaticVariableMovedToClassLevel);
+                StatusList.AddAStatusMessage(ConversionNote.LocalStaticVariableMovedToClassLevel);
                 line = GlobalMembers.CommentOut(StatusList.ORIGINAL_LINE_Text);
 
                 // The declaration has been consumed here, so the pending flag must not carry over

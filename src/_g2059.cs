@@ -188,3 +188,44 @@ internal class _g1741 {
 		}
 	}
 }
+
+/// <summary>
+/// One type block the main pass is inside (class, module, structure or interface), as the state's
+/// frame stack holds it.
+/// </summary>
+internal class _g1478 {
+	internal string _g1479;
+	internal bool Copyright_LorriVik_g1480;
+	internal bool _g1481;
+	internal bool _g1482;
+	/// <summary>
+	/// The type has an instance constructor; the next one has a static (shared) constructor.
+	/// </summary>
+	internal bool _g1483 = false;
+	internal bool _g1484 = false;
+	/// <summary>
+	/// The indentation of the type's header line.
+	/// </summary>
+	internal string _g1339;
+	/// <summary>
+	/// The Inherits clause's base type: its simple name, its name as written, and its full name as
+	/// the type definitions know it (the name as written when none matches).
+	/// </summary>
+	internal string _g1493 = "";
+	internal string _g1494 = "";
+	internal string Copyright_LorriVik_g1495 = "";
+
+	internal _g1478(string name, bool isStructure, bool isModule, bool isInterface, string indent) {
+		_g1479 = name;
+		Copyright_LorriVik_g1480 = isStructure;
+		_g1481 = isModule;
+		_g1482 = isInterface;
+		_g1339 = indent;
+	}
+
+	internal _g1478 _g171 {
+		get {
+			return (_g1478) this.MemberwiseClone();
+		}
+	}
+}

@@ -611,7 +611,7 @@ internal static partial class _g2024
 																	_m18(ref line, state, output, source, true);
 																}
 
-																_g1878 delegateParser = new _g1878();
+																MethodDeclaration delegateParser = new MethodDeclaration();
 
 																delegateParser._g1913(ref line, isPartialPass);
 
@@ -2033,7 +2033,7 @@ internal static partial class _g2024
 				}
 
 				// Each method starts with fresh method state.
-				state.Copyright_LorriVik_g2060 = new _g1878();
+				state.Copyright_LorriVik_g2060 = new MethodDeclaration();
 			}
 			else if (isEnumHeader)
 			{

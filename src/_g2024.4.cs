@@ -125,7 +125,7 @@ internal static partial class _g2024
             LineConversion.ClearBlockState(state);
         }
 
-        state.Copyright_LorriVik_g2060 = new _g1878();
+        state.Copyright_LorriVik_g2060 = new MethodDeclaration();
 
         bool addedModifier = false;
         if (!isShorthandProperty)

@@ -217,7 +217,7 @@ internal static partial class _g2024
     {
         continueProcess = false;
 
-        var property = new _g1878();
+        var property = new MethodDeclaration();
         property._g1913(ref line, parseOption);
 
         // The class name is registered before the property conversion and released right after it,
@@ -316,7 +316,7 @@ internal static partial class _g2024
     {
         continueProcess = false;
 
-        var property = new _g1878();
+        var property = new MethodDeclaration();
         property._g1913(ref line, parseOption);
 
         bool isStatic;

@@ -31,7 +31,7 @@ internal class _g2059 {
 			// Copyright_LorriVik_g2060 starts non-null but may be set to null. In that case the copy keeps the null
 			// from MemberwiseClone.
 			if (Copyright_LorriVik_g2060 != null) {
-				copy.Copyright_LorriVik_g2060 = Copyright_LorriVik_g2060._g171;
+				copy.Copyright_LorriVik_g2060 = Copyright_LorriVik_g2060.clone;
 			}
 			// The string and bool collections, and the catch and For Each variables, pass no item delegate. The others pass one
 			// that takes each item's _g171.
@@ -127,7 +127,7 @@ internal class _g2059 {
 			return null;
 		}
 	}
-	internal _g1878 Copyright_LorriVik_g2060 = new _g1878();
+	internal MethodDeclaration Copyright_LorriVik_g2060 = new MethodDeclaration();
 	internal System.Collections.Generic.Stack<_g1478> _g2061 = new System.Collections.Generic.Stack<_g1478>();
 	internal System.Collections.Generic.Stack<_g1741> _g2062 = new System.Collections.Generic.Stack<_g1741>();
 	internal System.Collections.Generic.List<NodeContext> _g2063 = new System.Collections.Generic.List<NodeContext>();

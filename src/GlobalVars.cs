@@ -355,7 +355,7 @@ internal static class GlobalVars
                 {
                     // In the underscore form, an assignment outside a constructor to a field
                     // without _g1883 is reported as an error. The rewrite still continues.
-                    if (!inConstructor && !field._g1883 && Extensions.StartsWithOrdinal (Extensions.RemoveWhiteSpace (text), name + "="))
+                    if (!inConstructor && !field.isAsync && Extensions.StartsWithOrdinal (Extensions.RemoveWhiteSpace (text), name + "="))
                         StatusList.AddAStatusMessage (ConversionNote.CantAssignToReadOnlyPropertyOutsideOfConstructors);
 
                     // Drops the leading underscore. When there is no qualifier, either className.
@@ -473,7 +473,7 @@ internal static class GlobalVars
                 string initFunction, initParameters;
                 if (cGeneral2.TryGetIndexerAssignment (text, name, pos, out initFunction, out initParameters))
                 {
-                    if (field._g1883)
+                    if (field.isAsync)
                     {
                         if (field._g582 > field.Copyright_LorriVik_g2400)
                         {
@@ -518,7 +518,7 @@ internal static class GlobalVars
                         endPos += prefix.Length;
                     }
                 }
-                else if (field._g1882)
+                else if (field.nameHasTypeCharacter)
                 {
                     string prefix = Keywords.Get + "_";
                     text = text.Insert (pos, prefix);
@@ -533,7 +533,7 @@ internal static class GlobalVars
                 suffix = StaticVars.GetInferredTypeArguments (arguments, field._g799);
         }
 
-        if (field._g578 || field.Copyright_LorriVik_g580 && field._g1882)
+        if (field._g578 || field.Copyright_LorriVik_g580 && field.nameHasTypeCharacter)
         {
             if (pos < text.Length && StringFunctions.StartsWithWord (text.Substring (pos), name))
             {

@@ -613,10 +613,10 @@ internal static partial class _g2024
 
 																MethodDeclaration delegateParser = new MethodDeclaration();
 
-																delegateParser._g1913(ref line, isPartialPass);
+																delegateParser.addMissingParentheses(ref line, isPartialPass);
 
 																PreprocessDirectiveStack.SetStackGenericTypeParameters(line);
-																delegateParser.Copyright_LorriVik_g1915(modifiers, ref line, false, false, state._g2097, false, isWebPage, declarationFlag, PreprocessDirectiveStack.GetTypeName(), true, false, output, null, -1);
+																delegateParser.convert(modifiers, ref line, false, false, state._g2097, false, isWebPage, declarationFlag, PreprocessDirectiveStack.GetTypeName(), true, false, output, null, -1);
 																PreprocessDirectiveStack.ClearStackGenericTypeParameters();
 
 																// The keyword of the converted delegate declaration
@@ -809,7 +809,7 @@ internal static partial class _g2024
 														// Any other line at type level means code is now
 														// inside a body; the method state gets to see the
 														// line before the declaration check.
-														state.Copyright_LorriVik_g2060._g1914(ref line);
+														state.Copyright_LorriVik_g2060.prefixParameterAdditions(ref line);
 														if (cGeneral2.LineStartsLocalDeclaration(line))
 														{
 															isVariableDeclaration = true;
@@ -1487,7 +1487,7 @@ internal static partial class _g2024
 
 														if (lineKind == DeclarationType.Other && StringFunctions.StartsWithWord(line.TrimStart(new Char[0]), Keywords.Return))
 														{
-															LineConversion.ConvertReturnStatement(ref line, state, state.Copyright_LorriVik_g2060._g1902);
+															LineConversion.ConvertReturnStatement(ref line, state, state.Copyright_LorriVik_g2060.ConvertedReturnType);
 														}
 
 														// Rewrites of member access go only to statements;
@@ -1611,7 +1611,7 @@ internal static partial class _g2024
 															_g1598.ExpandConvertGoTo(ref line);
 														}
 
-														_g1497._g1507(ref line, state.Copyright_LorriVik_g2060 == null ? null : state.Copyright_LorriVik_g2060._g1902);
+														_g1497._g1507(ref line, state.Copyright_LorriVik_g2060 == null ? null : state.Copyright_LorriVik_g2060.ConvertedReturnType);
 														_g1598.ReplaceMDI(ref line);
 
 														VisualBasic.ReplaceErrWithCallToVBErrorHandler(line);

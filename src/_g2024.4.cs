@@ -160,11 +160,11 @@ internal static partial class _g2024
             isStaticMember = false;
         }
 
-        state.Copyright_LorriVik_g2060._g1913(ref line, headerOption);
+        state.Copyright_LorriVik_g2060.addMissingParentheses(ref line, headerOption);
 
         bool hasParameterInfo;
         string[] parameterInfo;
-        state.Copyright_LorriVik_g2060._g1911(ref line, out hasParameterInfo, out parameterInfo);
+        state.Copyright_LorriVik_g2060.handleImplementsClause(ref line, out hasParameterInfo, out parameterInfo);
 
         bool hasHandlesClause;
         string handledEvent;
@@ -177,7 +177,7 @@ internal static partial class _g2024
         if (finalizerIndex > -1)
         {
             // A finalizer gets its own rewrite and skips the general header conversion below.
-            state.Copyright_LorriVik_g2060._g1912(ref line, finalizerSignature, PreprocessDirectiveStack.GetTypeName());
+            state.Copyright_LorriVik_g2060.convertDestructorName(ref line, finalizerSignature, PreprocessDirectiveStack.GetTypeName());
         }
         else
         {
@@ -186,21 +186,21 @@ internal static partial class _g2024
                 LineConversion.NormalizeObjectMethodCase(ref line, false);
             }
             PreprocessDirectiveStack.SetStackGenericTypeParameters(line);
-            state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1915(containerName, ref line, false, state._g2098, state._g2097,
+            state.Copyright_LorriVik_g2060.convert(containerName, ref line, false, state._g2098, state._g2097,
                 true, parentOption, memberOption, PreprocessDirectiveStack.GetTypeName(), false, isShorthandProperty, output, lines, lineIndex);
 
             // The indentation length of the converted header is recorded for later lines of the
             // same member.
             state.Copyright_LorriVik_g2060._g1887 = StringFunctions.GetLeadingWhitespace(line).Length;
 
-            if (state.Copyright_LorriVik_g2060._g578 || state.Copyright_LorriVik_g2060._g1882)
+            if (state.Copyright_LorriVik_g2060._g578 || state.Copyright_LorriVik_g2060.nameHasTypeCharacter)
             {
-                if (state.Copyright_LorriVik_g2060._g1901.Length > 0)
+                if (state.Copyright_LorriVik_g2060.ReturnTypeAttributes.Length > 0)
                 {
                     // The text stored by the header converter begins with one separator character.
                     // That character is dropped, and the rest is emitted as a return-target
                     // attribute above the header.
-                    output.Append(StringFunctions.NewLine + StringFunctions.GetLeadingWhitespace(line) + "[return: " + state.Copyright_LorriVik_g2060._g1901.Substring(1));
+                    output.Append(StringFunctions.NewLine + StringFunctions.GetLeadingWhitespace(line) + "[return: " + state.Copyright_LorriVik_g2060.ReturnTypeAttributes.Substring(1));
                 }
             }
 
@@ -216,7 +216,7 @@ internal static partial class _g2024
         bool headerResolved = false;
         if (state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1885)
         {
-            state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1910(ref line, PreprocessDirectiveStack.GetTypeName(), out headerResolved);
+            state.Copyright_LorriVik_g2060.convertConstructorName(ref line, PreprocessDirectiveStack.GetTypeName(), out headerResolved);
         }
         else
         {
@@ -239,7 +239,7 @@ internal static partial class _g2024
             _g2103._g2106 = true;
         }
 
-        if ((state.Copyright_LorriVik_g2060._g578 || state.Copyright_LorriVik_g2060._g1882) && !isShorthandProperty)
+        if ((state.Copyright_LorriVik_g2060._g578 || state.Copyright_LorriVik_g2060.nameHasTypeCharacter) && !isShorthandProperty)
         {
             state.Copyright_LorriVik_g2060._g1898(lines, lineIndex, ref currentIndex, StringFunctions.GetNextIndentation(lines, lineIndex + 1), state);
         }
@@ -248,7 +248,7 @@ internal static partial class _g2024
             state._g2083 = "";
         }
 
-        if (!state.Copyright_LorriVik_g2060.Copyright_LorriVik_g580 || (state.Copyright_LorriVik_g2060._g1893 && state.Copyright_LorriVik_g2060._g1882))
+        if (!state.Copyright_LorriVik_g2060.Copyright_LorriVik_g580 || (state.Copyright_LorriVik_g2060._g1893 && state.Copyright_LorriVik_g2060.nameHasTypeCharacter))
         {
             OnErrorGotoConverter.BeginErrorHandling(lines, lineIndex, ref currentIndex, StringFunctions.GetNextIndentation(lines, lineIndex + 1), state.Copyright_LorriVik_g2060.Copyright_LorriVik_g580);
         }
@@ -287,11 +287,11 @@ internal static partial class _g2024
             }
         }
 
-        if (state.Copyright_LorriVik_g2060._g1899 && !headerResolved)
+        if (state.Copyright_LorriVik_g2060.HasOptionalParameters && !headerResolved)
         {
-            if (ConverterOptions.UseStaticUsing || state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1900)
+            if (ConverterOptions.UseStaticUsing || state.Copyright_LorriVik_g2060.HasParamArray)
             {
-                state.Copyright_LorriVik_g2060._g1917(line, StatusList.ORIGINAL_LINE_Text, output, StringFunctions.GetLeadingWhitespace(line), hasParameterInfo, parameterInfo,
+                state.Copyright_LorriVik_g2060.writeOptionalParameterOverloads(line, StatusList.ORIGINAL_LINE_Text, output, StringFunctions.GetLeadingWhitespace(line), hasParameterInfo, parameterInfo,
                     attributeText);
             }
         }
@@ -308,7 +308,7 @@ internal static partial class _g2024
             {
                 if (hasParameterInfo)
                 {
-                    state.Copyright_LorriVik_g2060._g1916(ref line, parameterInfo, output, symbol._g582, symbol._g799);
+                    state.Copyright_LorriVik_g2060.writeInterfaceImplementations(ref line, parameterInfo, output, symbol._g582, symbol._g799);
                 }
             }
         }
@@ -334,10 +334,10 @@ internal static partial class _g2024
         {
             if (wasProperty)
             {
-                state.Copyright_LorriVik_g2060._g1908(ref line);
+                state.Copyright_LorriVik_g2060.reportParameterizedPropertyConversion(ref line);
             }
 
-            if (state.Copyright_LorriVik_g2060._g1882)
+            if (state.Copyright_LorriVik_g2060.nameHasTypeCharacter)
             {
                 if (StringFunctions.IndexOfUnqualifiedWord(line, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715 + " " + state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715,
                     0, false, true, false) > -1)
@@ -351,7 +351,7 @@ internal static partial class _g2024
                         false, false, true);
                 }
             }
-            else if (state.Copyright_LorriVik_g2060._g1883)
+            else if (state.Copyright_LorriVik_g2060.isAsync)
             {
                 // The "ignore" marker tells the caller to emit nothing further for this line. Here
                 // the accessor case has already written its own output.
@@ -377,7 +377,7 @@ internal static partial class _g2024
             {
                 // Only when the helper rejects the initializer for the property's type is the
                 // expansion done. Otherwise the line is left for the caller.
-                if (!CommonConverter.IsDefaultInitialization(initializer.TrimEnd(';', ' '), state.Copyright_LorriVik_g2060._g1902, state.Copyright_LorriVik_g2060._g1903))
+                if (!CommonConverter.IsDefaultInitialization(initializer.TrimEnd(';', ' '), state.Copyright_LorriVik_g2060.ConvertedReturnType, state.Copyright_LorriVik_g2060.ConvertedTypeArguments))
                 {
                     int braceStart = line.IndexOf('{');
 
@@ -397,8 +397,8 @@ internal static partial class _g2024
                     // example, property "Count" gets field "_Count".
                     string backingField = "_" + state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715;
 
-                    output.Append(StringFunctions.NewLine + indent + Keywords.Private + " " + (state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880 ? Keywords.Static + " " : "") + state.Copyright_LorriVik_g2060._g1902 +
-                               state.Copyright_LorriVik_g2060._g1903 + " " + backingField + initializer);
+                    output.Append(StringFunctions.NewLine + indent + Keywords.Private + " " + (state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880 ? Keywords.Static + " " : "") + state.Copyright_LorriVik_g2060.ConvertedReturnType +
+                               state.Copyright_LorriVik_g2060.ConvertedTypeArguments + " " + backingField + initializer);
 
                     // Attribute text is written after the field, so it applies to the property and
                     // not to the backing field.
@@ -410,7 +410,7 @@ internal static partial class _g2024
                     output.Append(StringFunctions.NewLine + line);
                     output.Append(StringFunctions.NewLine + indent + "{");
 
-                    if (state.Copyright_LorriVik_g2060._g1882)
+                    if (state.Copyright_LorriVik_g2060.nameHasTypeCharacter)
                     {
                         output.Append(StringFunctions.NewLine + indent + SharedHelpers.Indent + Keywords.Get);
                         output.Append(StringFunctions.NewLine + indent + SharedHelpers.Indent + "{");
@@ -418,7 +418,7 @@ internal static partial class _g2024
                         output.Append(StringFunctions.NewLine + indent + SharedHelpers.Indent + "}");
                     }
 
-                    if (state.Copyright_LorriVik_g2060._g1883)
+                    if (state.Copyright_LorriVik_g2060.isAsync)
                     {
                         output.Append(StringFunctions.NewLine + indent + SharedHelpers.Indent + Keywords.Set);
                         output.Append(StringFunctions.NewLine + indent + SharedHelpers.Indent + "{");

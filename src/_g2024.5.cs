@@ -218,31 +218,31 @@ internal static partial class _g2024
         continueProcess = false;
 
         var property = new MethodDeclaration();
-        property._g1913(ref line, parseOption);
+        property.addMissingParentheses(ref line, parseOption);
 
         // The class name is registered before the property conversion and released right after it,
         // so the conversion sees it only for this line.
         PreprocessDirectiveStack.SetStackGenericTypeParameters(line);
-        property.Copyright_LorriVik_g1915(IndentString, ref line, true, false, state._g2097, false, IgnoreBlanks, convertOption, PreprocessDirectiveStack.GetTypeName(), false, false, output, null, -1);
+        property.convert(IndentString, ref line, true, false, state._g2097, false, IgnoreBlanks, convertOption, PreprocessDirectiveStack.GetTypeName(), false, false, output, null, -1);
         PreprocessDirectiveStack.ClearStackGenericTypeParameters();
 
         StringFunctions.ReplaceUnqualifiedWordChecked(ref line, Keywords.Shadows, Keywords.New, false, false);
-        if (property._g578 || property._g1882)
+        if (property._g578 || property.nameHasTypeCharacter)
         {
-            if (property._g1901.Length > 0)
+            if (property.ReturnTypeAttributes.Length > 0)
             {
                 // The first character of the stored attribute text is dropped before the text is
                 // wrapped in "[return: ".
-                output.Append(StringFunctions.NewLine + StringFunctions.GetLeadingWhitespace(line) + "[return: " + property._g1901.Substring(1));
+                output.Append(StringFunctions.NewLine + StringFunctions.GetLeadingWhitespace(line) + "[return: " + property.ReturnTypeAttributes.Substring(1));
             }
         }
 
         property.Copyright_LorriVik_g1715 = cGeneral2.GetDeclaredName(StatusList.ORIGINAL_LINE_Text);
-        if (property._g1899)
+        if (property.HasOptionalParameters)
         {
-            if (ConverterOptions.UseStaticUsing || property.Copyright_LorriVik_g1900)
+            if (ConverterOptions.UseStaticUsing || property.HasParamArray)
             {
-                property._g1917(line, StatusList.ORIGINAL_LINE_Text, output, StringFunctions.GetLeadingWhitespace(line), false, new string[0], DeclareIndentation);
+                property.writeOptionalParameterOverloads(line, StatusList.ORIGINAL_LINE_Text, output, StringFunctions.GetLeadingWhitespace(line), false, new string[0], DeclareIndentation);
             }
         }
 
@@ -254,8 +254,8 @@ internal static partial class _g2024
 
         if (property._g1893)
         {
-            property._g1908(ref line);
-            if (property._g1882)
+            property.reportParameterizedPropertyConversion(ref line);
+            if (property.nameHasTypeCharacter)
             {
                 // When the name appears twice in a row ("X X"), only the second X becomes get_X so
                 // the type part stays intact. Otherwise the first occurrence is renamed.
@@ -269,12 +269,12 @@ internal static partial class _g2024
                 }
             }
 
-            if (property._g1883)
+            if (property.isAsync)
             {
-                property._g1909(line, lines, ref lineIndex, true);
+                property.insertSetterMethod(line, lines, ref lineIndex, true);
                 // Unless the property was flagged for the get_ rename, the body has been handled,
                 // the line is consumed and the caller moves on.
-                if (!property._g1882)
+                if (!property.nameHasTypeCharacter)
                 {
                     line = "ignore";
                     StatusList.InsertStatusMessageAtBeginningOfText(output);
@@ -317,30 +317,30 @@ internal static partial class _g2024
         continueProcess = false;
 
         var property = new MethodDeclaration();
-        property._g1913(ref line, parseOption);
+        property.addMissingParentheses(ref line, parseOption);
 
         bool isStatic;
         string[] visibilityParts;
-        property._g1911(ref line, out isStatic, out visibilityParts);
+        property.handleImplementsClause(ref line, out isStatic, out visibilityParts);
 
         PreprocessDirectiveStack.SetStackGenericTypeParameters(line);
-        property.Copyright_LorriVik_g1915(IndentString, ref line, false, false, state._g2097, false, IgnoreBlanks, convertOption, PreprocessDirectiveStack.GetTypeName(), false, false, output, null, -1);
+        property.convert(IndentString, ref line, false, false, state._g2097, false, IgnoreBlanks, convertOption, PreprocessDirectiveStack.GetTypeName(), false, false, output, null, -1);
         PreprocessDirectiveStack.ClearStackGenericTypeParameters();
 
-        if (property._g578 || property._g1882)
+        if (property._g578 || property.nameHasTypeCharacter)
         {
-            if (property._g1901.Length > 0)
+            if (property.ReturnTypeAttributes.Length > 0)
             {
-                output.Append(StringFunctions.NewLine + StringFunctions.GetLeadingWhitespace(line) + "[return: " + property._g1901.Substring(1));
+                output.Append(StringFunctions.NewLine + StringFunctions.GetLeadingWhitespace(line) + "[return: " + property.ReturnTypeAttributes.Substring(1));
             }
         }
 
         property.Copyright_LorriVik_g1715 = cGeneral2.GetDeclaredName(StatusList.ORIGINAL_LINE_Text);
-        if (property._g1899)
+        if (property.HasOptionalParameters)
         {
-            if (ConverterOptions.UseStaticUsing || property.Copyright_LorriVik_g1900)
+            if (ConverterOptions.UseStaticUsing || property.HasParamArray)
             {
-                property._g1917(line, StatusList.ORIGINAL_LINE_Text, output, StringFunctions.GetLeadingWhitespace(line), isStatic, visibilityParts, DeclareIndentation);
+                property.writeOptionalParameterOverloads(line, StatusList.ORIGINAL_LINE_Text, output, StringFunctions.GetLeadingWhitespace(line), isStatic, visibilityParts, DeclareIndentation);
             }
         }
 
@@ -350,7 +350,7 @@ internal static partial class _g2024
         {
             if (isStatic)
             {
-                property._g1916(ref line, visibilityParts, output, memberInfo._g582, memberInfo._g799);
+                property.writeInterfaceImplementations(ref line, visibilityParts, output, memberInfo._g582, memberInfo._g799);
             }
         }
 
@@ -361,8 +361,8 @@ internal static partial class _g2024
 
         if (property._g1893)
         {
-            property._g1908(ref line);
-            if (property._g1882)
+            property.reportParameterizedPropertyConversion(ref line);
+            if (property.nameHasTypeCharacter)
             {
                 if (StringFunctions.IndexOfUnqualifiedWord(line, property.Copyright_LorriVik_g1715 + " " + property.Copyright_LorriVik_g1715, 0, false, true, false) > -1)
                 {
@@ -374,10 +374,10 @@ internal static partial class _g2024
                 }
             }
 
-            if (property._g1883)
+            if (property.isAsync)
             {
-                property._g1909(line, lines, ref lineIndex, false);
-                if (!property._g1882)
+                property.insertSetterMethod(line, lines, ref lineIndex, false);
+                if (!property.nameHasTypeCharacter)
                 {
                     line = "ignore";
                     StatusList.InsertStatusMessageAtBeginningOfText(output);
@@ -533,7 +533,7 @@ internal static partial class _g2024
                     // enclosing property name so statics from different properties cannot collide.
                     // For example, property "Total" and array "cache" become "Total_cache".
                     string arrayName = IdentifierHelper.GetLeadingIdentifier(lineChangeForOperationAdded.Trim().Substring(Keywords.Static.Length));
-                    state.Copyright_LorriVik_g2060._g1906(arrayName);
+                    state.Copyright_LorriVik_g2060.addToParameters(arrayName);
                     string arrayNameNew = state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715 + "_" + arrayName;
 
                     StringFunctions.ReplaceWord(ref lineChangeForOperationAdded, arrayName, arrayNameNew, false);

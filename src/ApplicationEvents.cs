@@ -16,7 +16,7 @@ internal static class ApplicationEvents
         LineConversion.ResetDefaultOptions();
         DefaultInstanceConverter.Reset();
         StringReplacements.LoadReplacements();
-        _g2103._g2123();
+        ProjectConvertor.ResetConversionHistory();
         _g357._g358();
     }
     internal static void Shutdown()

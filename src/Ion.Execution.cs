@@ -721,9 +721,9 @@ internal static class CodeDetailsPass
         bool insideFieldInitializer = false;
         StatusList.FilterMessagesFlag = true;
         NestedTypeQualifier.Copyright_LorriVik_g1680();
-        if (_g2103._g2104.Length > 0)
+        if (ProjectConvertor.RootNamespace.Length > 0)
         {
-            PreprocessDirectiveStack.PushNamespace(_g2103._g2104);
+            PreprocessDirectiveStack.PushNamespace(ProjectConvertor.RootNamespace);
         }
         PreprocessDirectiveManager directives = new PreprocessDirectiveManager();
         try
@@ -996,7 +996,7 @@ internal static class CodeDetailsPass
                                 PreprocessDirectiveStack.ConvertedGenericTypeParameters = StaticVars.GetInstantCSharpCommentFromLine(line);
                                 FrameworkTypeInfo.ProjectTypes._g124(baseTypeName, baseTypeKey, currentTypeName, baseTypeParameterCount);
                                 FrameworkTypeInfo.AssemblyTypes._g124(baseTypeName, baseTypeKey, currentTypeName, baseTypeParameterCount);
-                                if (ASPcode.IsASPFile(_g2103._g2127) && !ASPcode.FoundIdentifiedPageCode(baseTypeName))
+                                if (ASPcode.IsASPFile(ProjectConvertor.CurrentFile) && !ASPcode.FoundIdentifiedPageCode(baseTypeName))
                                 {
                                     FrameworkTypeInfo.ProjectTypes._g124("System.Web.UI.Page", "Page", currentTypeName, 0);
                                 }
@@ -1690,11 +1690,11 @@ internal static class CodeDetailsPass
                                             bool hasKnownBase = false;
                                             string knownAccess;
                                             string knownBaseType;
-                                            // When _g2103._g2134 has an entry for the class, the
+                                            // When ProjectConvertor.TryGetXamlClassInfo has an entry for the class, the
                                             // class is forced partial. That entry's access is used
                                             // if the header has none, and its base type is
                                             // recorded.
-                                            if (_g2103._g2134(classFullName, out knownAccess, out knownBaseType))
+                                            if (ProjectConvertor.TryGetXamlClassInfo(classFullName, out knownAccess, out knownBaseType))
                                             {
                                                 isPartial = true;
                                                 if (modifiers.Length == 0 && knownAccess.Length > 0)
@@ -2182,11 +2182,11 @@ internal static class CodeDetailsPass
                                 {
                                     string namespaceName = cGeneral2.GetNamespaceName(line);
                                     // A "Global." prefix clears the namespace taken from
-                                    // _g2103._g2104 before the rest is applied. A bare "Global"
+                                    // ProjectConvertor.RootNamespace before the rest is applied. A bare "Global"
                                     // only clears it.
                                     if (Extensions.StartsWithOrdinal(namespaceName, "Global.") || namespaceName == "Global")
                                     {
-                                        if (_g2103._g2104.Length > 0)
+                                        if (ProjectConvertor.RootNamespace.Length > 0)
                                         {
                                             PreprocessDirectiveStack.PopNamespace();
                                         }

@@ -323,7 +323,7 @@ internal static class _g1497
 				{
 					importsHandled = true;
 					var prevLineNotBlank = i > 0 && lines[i - 1].Trim().Length > 0;
-					var topLevelImports = _g2103._g2129;
+					var topLevelImports = ProjectConvertor.ProjectImports;
 					bool initialized = false;
 					if (topLevelImports.Count > 0)
 					{
@@ -346,13 +346,13 @@ internal static class _g1497
 							}
 						}
 					}
-					if (_g2103.Copyright_LorriVik_g2130.Count > 0)
+					if (ProjectConvertor.WebConfigNamespaces.Count > 0)
 					{
-						foreach (string importsVal in _g2103.Copyright_LorriVik_g2130)
+						foreach (string importsVal in ProjectConvertor.WebConfigNamespaces)
 						{
 							// Imports present in both lists are emitted only once, under the first
 							// header.
-							if (!_g2103._g2129.Contains(importsVal))
+							if (!ProjectConvertor.ProjectImports.Contains(importsVal))
 							{
 								var imp = "Imports " + importsVal;
 								if (Extensions.IndexOfOrdinal(code, imp + '\r') == -1)

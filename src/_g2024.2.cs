@@ -45,9 +45,9 @@ internal static partial class _g2024
 
 			if (isWebPage)
 			{
-				if (_g2103._g2104.Length > 0)
+				if (ProjectConvertor.RootNamespace.Length > 0)
 				{
-					PreprocessDirectiveStack.PushNamespace(_g2103._g2104);
+					PreprocessDirectiveStack.PushNamespace(ProjectConvertor.RootNamespace);
 				}
 
 				//look for inherits attribute in file
@@ -85,19 +85,19 @@ internal static partial class _g2024
 							{
 								className = inheritedName.Substring(lastDotIndex + 1);
 								String namespaceName = inheritedName.Substring(0, lastDotIndex);
-								if (_g2103._g2104.Length == 0)
+								if (ProjectConvertor.RootNamespace.Length == 0)
 								{
 									PreprocessDirectiveStack.PushNamespace(namespaceName);
 								}
-								else if (namespaceName != _g2103._g2104)
+								else if (namespaceName != ProjectConvertor.RootNamespace)
 								{
 									// Namespaces under the root are emitted relative to it. With
 									// root "Root" and "Root.Sub.X", the dot at index 4 is found
 									// and "Sub.X" is used.
-									if (Extensions.StartsWithOrdinal(namespaceName, _g2103._g2104 + "."))
+									if (Extensions.StartsWithOrdinal(namespaceName, ProjectConvertor.RootNamespace + "."))
 									{
 										//find next dot
-										Int32 nextDotIndex = namespaceName.IndexOf('.', _g2103._g2104.Length);
+										Int32 nextDotIndex = namespaceName.IndexOf('.', ProjectConvertor.RootNamespace.Length);
 										String relativeNamespace = namespaceName.Substring(nextDotIndex + 1);
 										PreprocessDirectiveStack.PushNamespace(relativeNamespace);
 									}
@@ -215,7 +215,7 @@ internal static partial class _g2024
 				}
 				else
 				{
-					ConversionLog.RecordLine(line, "MainPass", _g2103._g2127, isPartialPass);
+					ConversionLog.RecordLine(line, "MainPass", ProjectConvertor.CurrentFile, isPartialPass);
 				}
 
 				if (!isPartialPass)
@@ -450,7 +450,7 @@ internal static partial class _g2024
 											}
 										}
 
-										if (!LineConversion.ConvertMyTypeDirective(ref line, lines, lineIndex, _g2103._g2109))
+										if (!LineConversion.ConvertMyTypeDirective(ref line, lines, lineIndex, ProjectConvertor.MicrosoftCSharpReferenceNeeded))
 										{
 											if (!state._g2094 && !isRegionDirective)
 											{
@@ -587,7 +587,7 @@ internal static partial class _g2024
 														lineKind = cGeneral2.IdentifyStatementType(line, modifiers, lines, lineIndex, false);
 													}
 
-													LineConversion.ConvertMyReferences(ref line, lineKind, PreprocessDirectiveStack.GetTypeName(), state._g2073, _g2103._g2107, _g2103._g2104);
+													LineConversion.ConvertMyReferences(ref line, lineKind, PreprocessDirectiveStack.GetTypeName(), state._g2073, ProjectConvertor.MyApplicationIsStartupObject, ProjectConvertor.RootNamespace);
 
 													if (lineKind != DeclarationType.Other)
 													{
@@ -737,7 +737,7 @@ internal static partial class _g2024
 																}
 																if (importedNamespace.Length > 0 && !PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
 																{
-																	_g2103._g2124(importedNamespace);
+																	ProjectConvertor.AddUserNamespace(importedNamespace);
 																}
 																if (importExtra.Length > 0)
 																{
@@ -1360,7 +1360,7 @@ internal static partial class _g2024
 															NestedTypeQualifier.QualifyTypeReferences(ref line, isVariableDeclaration);
 														}
 
-														VisualBasic.QualifyVBNamespacesAndTypes(ref line, _g2103._g2104);
+														VisualBasic.QualifyVBNamespacesAndTypes(ref line, ProjectConvertor.RootNamespace);
 
 														if (lineKind == DeclarationType.Other || lineKind == DeclarationType.FieldDeclaration || isDeclarationHeader)
 														{
@@ -1912,12 +1912,12 @@ internal static partial class _g2024
 				{
 					DefaultInstanceConverter.AppendDefaultInstanceProperty(output, PreprocessDirectiveStack.GetTypeName(), StringFunctions.GetLeadingWhitespace(line));
 
-					if (_g2103.Copyright_LorriVik_g2105.Length > 0 && state._g2102 != null)
+					if (ProjectConvertor.StartupObject.Length > 0 && state._g2102 != null)
 					{
-						if (_g2103.Copyright_LorriVik_g2105 == state._g2102._g1479 && !_g2103._g2106)
+						if (ProjectConvertor.StartupObject == state._g2102._g1479 && !ProjectConvertor.MicrosoftVBAssemblyReferenced)
 						{
 							_m26(output, StringFunctions.GetLeadingWhitespace(line));
-							_g2103.Copyright_LorriVik_g2105 = "";
+							ProjectConvertor.StartupObject = "";
 						}
 					}
 				}
@@ -1948,7 +1948,7 @@ internal static partial class _g2024
 					}
 
 					// Designer files get no generated constructor or OnInit.
-					if (!StringFunctions.EndsWithWord(_g2103._g2127, ".Designer.cs"))
+					if (!StringFunctions.EndsWithWord(ProjectConvertor.CurrentFile, ".Designer.cs"))
 					{
 						Boolean isWebFormClass = state._g2102 != null && CommonConverter.IsExcludedFromConversion(state._g2102._g1493);
 						// Web form classes take their pending initialisation in an OnInit override

@@ -234,9 +234,9 @@ internal static partial class _g2024
 
         // This marks the program entry point. It applies only when the current container is the
         // configured one and the member is named "main", compared through the helper.
-        if (!state.Copyright_LorriVik_g2060.Copyright_LorriVik_g580 && _g2103.Copyright_LorriVik_g2105.Length > 0 && state._g2102 != null && _g2103.Copyright_LorriVik_g2105 == state._g2102._g1479 && StringFunctions.EqualsIgnoreCase(state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, "main") && !state._g2097)
+        if (!state.Copyright_LorriVik_g2060.Copyright_LorriVik_g580 && ProjectConvertor.StartupObject.Length > 0 && state._g2102 != null && ProjectConvertor.StartupObject == state._g2102._g1479 && StringFunctions.EqualsIgnoreCase(state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, "main") && !state._g2097)
         {
-            _g2103._g2106 = true;
+            ProjectConvertor.MicrosoftVBAssemblyReferenced = true;
         }
 
         if ((state.Copyright_LorriVik_g2060._g578 || state.Copyright_LorriVik_g2060.nameHasTypeCharacter) && !isShorthandProperty)
@@ -462,10 +462,10 @@ internal static partial class _g2024
             typeName = cGeneral2.GetModuleHeaderModuleName(line);
         }
 
-        bool isSettingsDesigner = StringFunctions.StartsWithWord(_g2103._g2127, "Settings.Designer.");
+        bool isSettingsDesigner = StringFunctions.StartsWithWord(ProjectConvertor.CurrentFile, "Settings.Designer.");
         if (isSettingsDesigner && !PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
         {
-            LineConversion.OpenPropertiesNamespace(ref line, typeName, PreprocessDirectiveStack.NamespaceNesting, _g2103._g2104, output, state.Copyright_LorriVik_g2095, lines, lineIndex);
+            LineConversion.OpenPropertiesNamespace(ref line, typeName, PreprocessDirectiveStack.NamespaceNesting, ProjectConvertor.RootNamespace, output, state.Copyright_LorriVik_g2095, lines, lineIndex);
         }
 
         // Type parameters and constraints are registered for every class except the settings
@@ -506,7 +506,7 @@ internal static partial class _g2024
 
         if (!PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion && CodeDetailsPass.CurrentTypeIsPartial && CodeDetailsPass.CurrentTypeHasInitializeComponent)
         {
-            _g2103.Copyright_LorriVik_g2125 = typeName;
+            ProjectConvertor.CurrentFileNamespace = typeName;
         }
 
         // The flag is cleared so the next line is not treated as a pending member.

@@ -206,7 +206,7 @@ internal static partial class _g2024
         // A default base type is appended only when the flag is set and no clause was written.
         if (state._g2073 && !state._g2099 && !PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
         {
-            output.Append(" : " + cGeneral2.GetApplicationBaseTypeName(_g2103._g2109));
+            output.Append(" : " + cGeneral2.GetApplicationBaseTypeName(ProjectConvertor.MicrosoftCSharpReferenceNeeded));
         }
 
         // Any other line goes on to the general handler, indented like the previous line.
@@ -389,9 +389,9 @@ internal static partial class _g2024
 
     private static void _m18(ref string line, _g2059 state, StringBuilder output, string DeclareIndentation, bool prependNewLines)
     {
-        if (_g2103._g2104.Length > 0)
+        if (ProjectConvertor.RootNamespace.Length > 0)
         {
-            string namespaceLine = "namespace " + _g2103._g2104;
+            string namespaceLine = "namespace " + ProjectConvertor.RootNamespace;
             // A newline is added first when the output does not already end in one, so the
             // namespace starts on a fresh line.
             if (! Extensions.EndsWithOrdinal(output.ToString(), StringFunctions.NewLine))
@@ -401,7 +401,7 @@ internal static partial class _g2024
 
             output.Append(StringFunctions.NewLine + namespaceLine + StringFunctions.NewLine + "{");
             state.Copyright_LorriVik_g2095 = true;
-            PreprocessDirectiveStack.PushNamespace(_g2103._g2104);
+            PreprocessDirectiveStack.PushNamespace(ProjectConvertor.RootNamespace);
 
             // The line is prefixed only when the namespace is actually opened here.
             if (prependNewLines)

@@ -33,13 +33,13 @@ internal static partial class _g2024 {
         classState.Copyright_LorriVik_g2090 = "";
         // The flag field is added only when this condition holds, and never for a ".Designer.cs"
         // file unless the CodeDetailsPass.CurrentTypeIsPartial check is false.
-        bool addInitializationFlag = GlobalVars.HasInitializeComponentLines && !GlobalVars.InitializeComponentInserted && (!CodeDetailsPass.CurrentTypeIsPartial || !StringFunctions.EndsWithWord(_g2103._g2127, ".Designer.cs"));
+        bool addInitializationFlag = GlobalVars.HasInitializeComponentLines && !GlobalVars.InitializeComponentInserted && (!CodeDetailsPass.CurrentTypeIsPartial || !StringFunctions.EndsWithWord(ProjectConvertor.CurrentFile, ".Designer.cs"));
         if (addInitializationFlag) {
             output.Append(StringFunctions.NewLine + indent + SharedHelpers.Indent + "private bool InstanceFieldsInitialized = false;");
             output.Append(StringFunctions.NewLine);
         }
         // Designer files get no generated constructor.
-        if (!StringFunctions.EndsWithWord(_g2103._g2127, ".Designer.cs")) {
+        if (!StringFunctions.EndsWithWord(ProjectConvertor.CurrentFile, ".Designer.cs")) {
             string constructorCode = "";
             bool constructorWritten = false;
             if (!CodeDetailsPass.HasParameterlessConstructor) {

@@ -286,7 +286,7 @@ internal static class _g1497
 		bool joinedNonGluedTag = false;
 		bool importsHandled = false;
 		bool webHandler = false;
-		_g43 commentReplacementState = handleCommentBlocks ? new _g43() : null;
+		JspSection commentReplacementState = handleCommentBlocks ? new JspSection() : null;
 		while (i < lines.Count - 1)
 		{
 			// Conversion stops with an empty result when the application signals it, even if

@@ -19,7 +19,7 @@ internal static partial class _g2024
 		Boolean optionsProcessed = false;
 		Boolean isWebHandler = false;
 		// The web context exists only for pages; every use of it below is guarded by isWebPage.
-		_g43 webContext = isWebPage ? new _g43() : null;
+		JspSection webContext = isWebPage ? new JspSection() : null;
 		List<String> lines = new List<String>();
 		lines.AddRange(StringFunctions.SplitLines(source));
 		state._g2086 = withinMethodBody;

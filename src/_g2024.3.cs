@@ -19,7 +19,7 @@ internal static partial class _g2024
         codeStartPosition = 0;
         bool codeStartFound = false;
         bool isWebHandler = false;
-        _g43 preprocessState = preprocess ? new _g43() : null;
+        JspSection preprocessState = preprocess ? new JspSection() : null;
         List<string> conditionSymbols = new List<string>();
         List<string> defineLines = new List<string>();
         int ifDepth = 0;

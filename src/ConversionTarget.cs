@@ -57,8 +57,8 @@ internal class ConversionTarget {
         // Only a plain, non-array name is checked here. When the check matches, the type's default
         // is written as default(T) and no literal is looked up.
         if (GenericSuffix.Length == 0 && ArraySuffix.Length == 0) {
-            _g472 typeInfo = new _g472(TypeName, GenericSuffix);
-            if (typeInfo._g273 > -1 || typeInfo._g473 > -1) {
+            IndexPairs typeInfo = new IndexPairs(TypeName, GenericSuffix);
+            if (typeInfo.SecondaryEnd > -1 || typeInfo.SecondaryStart > -1) {
                 useDefaultExpression = true;
             }
         }

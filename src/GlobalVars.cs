@@ -970,7 +970,7 @@ internal static class GlobalVars
 
         VariableDefinition field = new VariableDefinition (name, className, typeName, StaticVars.ConvertOfKeyToAngleBrackets (typeModifier), GlobalMembers.ParenthesesToBrackets (arraySuffix),
             false, declaration._g1926, false, declaration._g578, false, declaration.Copyright_LorriVik_g795, false, NamingConflict.None,
-            false, false, false, false, false, false, false, false, "", declaration._g1929, declaration._g798, parameters, false, flag, new _g472(), false);
+            false, false, false, false, false, false, false, false, "", declaration._g1929, declaration._g798, parameters, false, flag, new IndexPairs(), false);
 
         string currentClass = PreprocessDirectiveStack.TypeAndNamespaceNesting;
         // _g1239 is run against the fields already recorded before this one is added. The first
@@ -1018,7 +1018,7 @@ internal static class GlobalVars
 
         VariableDefinition field = new VariableDefinition (name, className, typeName, typeModifier, arraySuffix,
             false, declaration._g1926, true, false, false, declaration.Copyright_LorriVik_g795, false, NamingConflict.None,
-            false, false, false, !declaration._g1928, false, false, false, false, "", 0, 0, null, false, flag, new _g472(), false);
+            false, false, false, !declaration._g1928, false, false, false, false, "", 0, 0, null, false, flag, new IndexPairs(), false);
 
         string currentClass = PreprocessDirectiveStack.TypeAndNamespaceNesting;
         List<VariableDefinition> fields;
@@ -1381,7 +1381,7 @@ internal static class GlobalVars
             name = name.Substring (0, name.Length - 1);
 
         bool constructionChecked = checkConstruction && CommonConverter.IsDefaultInitialization (declaration, initialType, removedText);
-        _g472 initializer = new _g472 (initialType, removedText);
+        IndexPairs initializer = new IndexPairs (initialType, removedText);
         VariableDefinition field = new VariableDefinition (name, ownerName, initialType, removedText, constructorArguments,
             isPrivate, isProtected, isNewDeclaration, isOtherDeclaration, isInherited, typeFlag, sameNameAsType, conflict, flagA, flagB, flagC,
             hasFirstKeyword, hasSecondKeyword, hasSignature, declarationFlag, constructionChecked, signature, parameterCount, requiredCount, parameters, signatureFlag,

@@ -37,7 +37,7 @@ internal static class ParameterListParser
             bool isOptional, isParamArray, typeFromSuffix;
             string originalType;
             ParseParameter(parameterStatements[index], false, out modifier, out name, out convertedType, out arraySuffix, out isOptional, out isParamArray, out typeDetail, out typeFromSuffix, attributes, out originalType);
-            _g472 typeInfo = new _g472(convertedType, typeDetail);
+            IndexPairs typeInfo = new IndexPairs(convertedType, typeDetail);
             if (isParamArray)
             {
                 hasParamArray = true;
@@ -270,7 +270,7 @@ internal static class ParameterListParser
             FrameworkTypeInfo.GetTypeNameParts(parameterInfo.ParameterType, out typeName, out typeDetail, out arraySuffix);
             int typeInfo0, typeInfo1, typeInfo2, typeInfo3;
             StaticVars.MethodParameterMatches(parameterInfo, typeName, typeDetail, arraySuffix, methodGenericArguments, genericArguments, out typeInfo0, out typeInfo1, out typeInfo2, out typeInfo3);
-            _g472 typeInfo = new _g472(typeInfo0, typeInfo1, typeInfo2, typeInfo3);
+            IndexPairs typeInfo = new IndexPairs(typeInfo0, typeInfo1, typeInfo2, typeInfo3);
             bool isOut, isByRef;
             FrameworkTypeInfo.GetParameterDirection(parameterInfo, out isByRef, out isOut);
             string defaultValue;

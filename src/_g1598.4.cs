@@ -419,10 +419,10 @@ internal static partial class _g1598
 			}
 			string expression = parts[0].Trim();
 			string targetType = parts[1].Trim();
-			_g472 typeInfo = new _g472(targetType, "");
+			IndexPairs typeInfo = new IndexPairs(targetType, "");
 			// Generic type parameters are reported because the cast may not behave the same in the
 			// target language, but conversion still proceeds.
-			if (typeInfo._g273 > -1 || typeInfo._g473 > -1)
+			if (typeInfo.SecondaryEnd > -1 || typeInfo.SecondaryStart > -1)
 			{
 				StatusList.AddAStatusMessage(ConversionNote.CTypeTargetIsGenericTypeParameter);
 			}

@@ -7,7 +7,7 @@ using LorriVik;
 internal static class ElvaLin_g585
 {
 #region FindIdStatement
-	internal static bool _g586(string code, string identifier, int position, DimConversionTypes scope, bool isStatic, string className, bool isGenericClass, string baseClassNames, bool isInvocation, out string qualifier, out string trailingText, string containingClassName, out int startIndex, out int endIndex, _g577 memberInfo, bool allowParentheses, bool checkAssignment, CodeOrigin codeOrigin, bool rejectArguments = false)
+	internal static bool _g586(string code, string identifier, int position, DimConversionTypes scope, bool isStatic, string className, bool isGenericClass, string baseClassNames, bool isInvocation, out string qualifier, out string trailingText, string containingClassName, out int startIndex, out int endIndex, LanguageMapTable memberInfo, bool allowParentheses, bool checkAssignment, CodeOrigin codeOrigin, bool rejectArguments = false)
 	{
 		trailingText = "";
 		startIndex = -1;
@@ -192,7 +192,7 @@ internal static class ElvaLin_g585
 		return true;
 	}
 
-	internal static int _g588(string code, string identifier, DimConversionTypes scope, int startPosition, bool isStatic, string className, bool isGenericClass, string baseClassNames, bool isInvocation, out string qualifier, out string trailingText, string containingClassName, out int startIndex, out int endIndex, _g577 memberInfo, bool allowParentheses, bool checkAssignment, CodeOrigin codeOrigin, bool rejectArguments = false)
+	internal static int _g588(string code, string identifier, DimConversionTypes scope, int startPosition, bool isStatic, string className, bool isGenericClass, string baseClassNames, bool isInvocation, out string qualifier, out string trailingText, string containingClassName, out int startIndex, out int endIndex, LanguageMapTable memberInfo, bool allowParentheses, bool checkAssignment, CodeOrigin codeOrigin, bool rejectArguments = false)
 	{
 		qualifier = "";
 		trailingText = "";
@@ -245,7 +245,7 @@ internal static class ElvaLin_g585
 		_qualifierCache.Clear();
 	}
 
-	internal static bool ElvaLin_g590(string code, int position, string identifier, string qualifier, bool isTypeName, bool allowParentheses, bool checkAssignment, CodeOrigin codeOrigin, DimConversionTypes scope, _g577 memberInfo, bool isStatic, bool rejectArguments = false)
+	internal static bool ElvaLin_g590(string code, int position, string identifier, string qualifier, bool isTypeName, bool allowParentheses, bool checkAssignment, CodeOrigin codeOrigin, DimConversionTypes scope, LanguageMapTable memberInfo, bool isStatic, bool rejectArguments = false)
 	{
 		// The key joins values with no separator, so different inputs can in principle yield the
 		// same string; it also leaves out qualifier, checkAssignment and rejectArguments, so calls

@@ -371,6 +371,6 @@ using LorriVik;
         private static readonly List<string> _convertToStringMethods = new List<string> { "Convert.ToString", "System.Convert.ToString" };
         private static readonly System.Collections.Generic.List<string> _equalityOperators = new System.Collections.Generic.List<string> { "==", "<>" };
         private static readonly string[] _specialKeywords = new string[] { Keywords.Function, Keywords.Sub };
-        private static _g577 _memberLookupOptions = new _g577(true, false, false, false, 0, 0, false);
+        private static LanguageMapTable _memberLookupOptions = new LanguageMapTable(true, false, false, false, 0, 0, false);
     }
 

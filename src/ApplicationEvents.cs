@@ -5,7 +5,7 @@ internal static class ApplicationEvents
         ConversionLog.DeleteProcessFile();
 
         VisualBasic.ResetVbFileSystemGone();
-        if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+        if (PreprocessDirectiveStack.useGenericTypeParametersInConversion)
             SharedHelpers.ResetUsedItems();
         TypeMembers.ClearTypes();
         DorbevoLambdaDeclarationCollector.initialize();

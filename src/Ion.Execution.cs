@@ -941,7 +941,7 @@ internal static class CodeDetailsPass
                                 {
                                     currentType.Interfaces.Add(new TypeReference(implementedNameKey, implementedName, implementedFullName, implementedTypeArguments));
                                 }
-                                if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+                                if (PreprocessDirectiveStack.useGenericTypeParametersInConversion)
                                 {
                                     SharedHelpers.AddUsedItem(implementedNameKey);
                                 }
@@ -987,7 +987,7 @@ internal static class CodeDetailsPass
                         }
                         else if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                         {
-                            if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+                            if (PreprocessDirectiveStack.useGenericTypeParametersInConversion)
                             {
                                 SharedHelpers.AddUsedItem(baseTypeKey);
                             }
@@ -1247,7 +1247,7 @@ internal static class CodeDetailsPass
                                         else if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                         {
                                             StringReplacements._g366(delegateName);
-                                            if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+                                            if (PreprocessDirectiveStack.useGenericTypeParametersInConversion)
                                             {
                                                 SharedHelpers.AddUsedItem(delegateName);
                                             }
@@ -1670,7 +1670,7 @@ internal static class CodeDetailsPass
                                         if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                         {
                                             StringReplacements._g366(className);
-                                            if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+                                            if (PreprocessDirectiveStack.useGenericTypeParametersInConversion)
                                             {
                                                 SharedHelpers.AddUsedItem(className);
                                             }
@@ -1772,7 +1772,7 @@ internal static class CodeDetailsPass
                                         if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                         {
                                             StringReplacements._g366(structureName);
-                                            if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+                                            if (PreprocessDirectiveStack.useGenericTypeParametersInConversion)
                                             {
                                                 SharedHelpers.AddUsedItem(structureName);
                                             }
@@ -1844,7 +1844,7 @@ internal static class CodeDetailsPass
                                         if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                         {
                                             StringReplacements._g366(interfaceName);
-                                            if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+                                            if (PreprocessDirectiveStack.useGenericTypeParametersInConversion)
                                             {
                                                 SharedHelpers.AddUsedItem(interfaceName);
                                             }
@@ -1937,7 +1937,7 @@ internal static class CodeDetailsPass
                                         if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                         {
                                             StringReplacements._g366(enumName);
-                                            if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+                                            if (PreprocessDirectiveStack.useGenericTypeParametersInConversion)
                                             {
                                                 SharedHelpers.AddUsedItem(enumName);
                                             }

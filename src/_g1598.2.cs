@@ -39,7 +39,7 @@ internal static partial class _g1598
 				// recording the converted type name.
 				if (closeParen > -1 && StringFunctions.EqualsIgnoreCase(IdentifierHelper.GetLeadingQualifiedIdentifier(line.Substring(closeParen + 1)), Keywords.With))
 				{
-					if (typeName.Length > 0 && PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+					if (typeName.Length > 0 && PreprocessDirectiveStack.useGenericTypeParametersInConversion)
 					{
 						SharedHelpers.AddUsedItem(CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(typeName));
 					}
@@ -49,7 +49,7 @@ internal static partial class _g1598
 			}
 			else if (StringFunctions.StartsWithWord(line.Substring(pos), "new " + typeName + " " + Keywords.With))
 			{
-				if (typeName.Length > 0 && PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+				if (typeName.Length > 0 && PreprocessDirectiveStack.useGenericTypeParametersInConversion)
 				{
 					SharedHelpers.AddUsedItem(CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(typeName));
 				}
@@ -104,7 +104,7 @@ internal static partial class _g1598
 			}
 
 			string convertedName = CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(typeName);
-			if (convertedName.Length > 0 && PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+			if (convertedName.Length > 0 && PreprocessDirectiveStack.useGenericTypeParametersInConversion)
 			{
 				SharedHelpers.AddUsedItem(convertedName);
 			}

@@ -382,7 +382,7 @@ StaticVars.ConvertUndefinedTypesKeyToBrackets(ref afterMarker);
 // A generic arity marker moves to the end, so "Name`1[...]" is emitted as the bracket part
 // followed by the name.
 argument = argument + afterMarker + " " + beforeMarker; // Int32`1
-if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+if (PreprocessDirectiveStack.useGenericTypeParametersInConversion)
 SharedHelpers.AddUsedItem(afterMarker);
 }
 else
@@ -390,7 +390,7 @@ else
 StaticVars.ConvertUndefinedTypesKeyToBrackets(ref part); // for conventional arrays
 argument = argument + part;
 
-if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+if (PreprocessDirectiveStack.useGenericTypeParametersInConversion)
 SharedHelpers.AddUsedItem(part);
 }
 }
@@ -403,7 +403,7 @@ else // normal
 {
 StaticVars.ConvertUndefinedTypesKeyToBrackets(ref argument); // for conventional arrays
 
-if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+if (PreprocessDirectiveStack.useGenericTypeParametersInConversion)
 {
 string identifier = IdentifierHelper.GetLeadingQualifiedIdentifier(argument);
 if (identifier.Length > 0)

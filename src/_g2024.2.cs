@@ -134,7 +134,7 @@ internal static partial class _g2024
 			{
 				// Outside web pages, this flag requires an unnamed wrapper class to be opened
 				// before any line is read.
-				if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+				if (PreprocessDirectiveStack.useGenericTypeParametersInConversion)
 				{
 					state._g2061.Push(new _g1478("", false, false, false, ""));
 					PreprocessDirectiveStack.Push("", null, null);
@@ -209,7 +209,7 @@ internal static partial class _g2024
 					continue;
 				}
 
-				if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+				if (PreprocessDirectiveStack.useGenericTypeParametersInConversion)
 				{
 					ConversionLog.RecordLine(line, "MainPass", "", isPartialPass);
 				}
@@ -735,7 +735,7 @@ internal static partial class _g2024
 																	line = "ignore";
 																	continue;
 																}
-																if (importedNamespace.Length > 0 && !PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+																if (importedNamespace.Length > 0 && !PreprocessDirectiveStack.useGenericTypeParametersInConversion)
 																{
 																	ProjectConvertor.AddUserNamespace(importedNamespace);
 																}
@@ -2006,7 +2006,7 @@ internal static partial class _g2024
 				{
 					foreach (String pendingEvent in state._g2069)
 					{
-						if (state._g2061.Count == 0 || (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion && state._g2061.Count == 1))
+						if (state._g2061.Count == 0 || (PreprocessDirectiveStack.useGenericTypeParametersInConversion && state._g2061.Count == 1))
 						{
 							output.Append(StringFunctions.NewLine + StringFunctions.GetLeadingWhitespace(line) + "internal " + pendingEvent);
 						}

@@ -338,7 +338,7 @@ internal static partial class _g2024
                                     // the preprocess run.
                                     if (!preprocess)
                                     {
-                                        if (StringReplacements.ApplyBeforeConversionLine(ref line) && PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+                                        if (StringReplacements.ApplyBeforeConversionLine(ref line) && PreprocessDirectiveStack.useGenericTypeParametersInConversion)
                                             needsUsingSystem = true;
 
                                         if (StringFunctions.IndexOfUnqualifiedWord(line, "System.Windows.Forms.MessageBox.Show", 0, false, true, false) > -1)
@@ -479,7 +479,7 @@ internal static partial class _g2024
         result = result + output.ToString();
         StringReplacements.ApplyAfterConversionMultiLine(ref result);
 
-        if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+        if (PreprocessDirectiveStack.useGenericTypeParametersInConversion)
         {
             // A using line is added only when it is missing. When the result does not already
             // start with usings, an extra blank line separates it from the code.
@@ -503,7 +503,7 @@ internal static partial class _g2024
         ConversionLog.RecordStep(logName, System.Environment.TickCount - startTicks, "FP");
         // The App._g16 text is prepended only when App._g13 is set and _g719._g728 is clear, after
         // the usings are added, so it ends up first.
-        if (App._g13 && !PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+        if (App._g13 && !PreprocessDirectiveStack.useGenericTypeParametersInConversion)
             result = App._g16 + StringFunctions.NewLine + StringFunctions.NewLine + result;
 
         return result;

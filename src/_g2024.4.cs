@@ -463,7 +463,7 @@ internal static partial class _g2024
         }
 
         bool isSettingsDesigner = StringFunctions.StartsWithWord(ProjectConvertor.CurrentFile, "Settings.Designer.");
-        if (isSettingsDesigner && !PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+        if (isSettingsDesigner && !PreprocessDirectiveStack.useGenericTypeParametersInConversion)
         {
             LineConversion.OpenPropertiesNamespace(ref line, typeName, PreprocessDirectiveStack.NamespaceNesting, ProjectConvertor.RootNamespace, output, state.Copyright_LorriVik_g2095, lines, lineIndex);
         }
@@ -504,7 +504,7 @@ internal static partial class _g2024
         //ClassBlock
         state._g2073 = typeName == "MyApplication";
 
-        if (!PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion && CodeDetailsPass.CurrentTypeIsPartial && CodeDetailsPass.CurrentTypeHasInitializeComponent)
+        if (!PreprocessDirectiveStack.useGenericTypeParametersInConversion && CodeDetailsPass.CurrentTypeIsPartial && CodeDetailsPass.CurrentTypeHasInitializeComponent)
         {
             ProjectConvertor.CurrentFileNamespace = typeName;
         }

@@ -204,7 +204,7 @@ internal static partial class _g2024
         }
 
         // A default base type is appended only when the flag is set and no clause was written.
-        if (state._g2073 && !state._g2099 && !PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+        if (state._g2073 && !state._g2099 && !PreprocessDirectiveStack.useGenericTypeParametersInConversion)
         {
             output.Append(" : " + cGeneral2.GetApplicationBaseTypeName(ProjectConvertor.MicrosoftCSharpReferenceNeeded));
         }
@@ -438,7 +438,7 @@ internal static partial class _g2024
         StatementConverter.ConvertDeclaration(IndentString, ref line, true, state._g2097, state._g2098, out VBNClassName, classNameWrittenAlready, false, false, IgnoreBlanks, out newIndentString, out bool isExtensionModule, lines, lineIndex, state._g2063, preprocessorFlag, false, "");
         if (isExtensionModule && Settings.ConvertHandlesStrictly)
         {
-            if (PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion || Settings.ApplyConvertHandlesStrictlyOptionToDesignerFiles || ! ProjectFileUtilities.IsCurrentFileFormDesigner)
+            if (PreprocessDirectiveStack.useGenericTypeParametersInConversion || Settings.ApplyConvertHandlesStrictlyOptionToDesignerFiles || ! ProjectFileUtilities.IsCurrentFileFormDesigner)
             {
                 // Extension handling is skipped when a ".Foo" member is found for this class and
                 // the setting checked here is off.

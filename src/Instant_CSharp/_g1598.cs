@@ -336,7 +336,7 @@ using LorriVik;
                 int startIndex;
                 string memberText;
                 int endIndex, previousStart;
-                foreach (string item in FrameworkTypeInfo.LinqReturnTypes)
+                foreach (string item in FrameworkTypeInfo.CloneMethodNames)
                 {
                     i = -1;
                     while ((i = StringFunctions.IndexOfInCode(line, item, i + 1)) > -1)

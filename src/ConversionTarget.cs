@@ -72,7 +72,7 @@ internal class ConversionTarget {
             DefaultValue = "default(" + TypeName + ")";
         } else {
             if (TypeKind == PrimitiveType.None) {
-                DefaultValue = Copyright_LorriVik_g230._g233(TypeName, GenericSuffix, false);
+                DefaultValue = DeclarationHelpers.GetDefaultValue(TypeName, GenericSuffix, false);
             } else {
                 DefaultValue = DefaultValueOf(TypeKind);
             }
@@ -266,7 +266,7 @@ internal class ConversionTarget {
         return false;
     }
     static string DefaultValueOf(PrimitiveType kind) {
-        return Copyright_LorriVik_g230._g233(kind);
+        return DeclarationHelpers.GetDefaultValue(kind);
     }
     /// <summary>
     /// Wraps a lambda of the form "(params) =&gt; body" in a Func or Action constructor built from

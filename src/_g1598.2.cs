@@ -10,7 +10,7 @@ internal static partial class _g1598
 		while ((pos = StringFunctions.IndexOfUnqualifiedWord(line, "new ", pos + 1, false, true, false)) > -1)
 		{
 			// Occurrences whose preceding text passes this check are skipped and left as they are.
-			if (Copyright_LorriVik_g230._g232(line.Substring(0, pos).Trim()))
+			if (DeclarationHelpers.IsDeclarationModifier(line.Substring(0, pos).Trim()))
 			{
 				continue;
 			}

@@ -100,7 +100,7 @@ internal static partial class _g1598
 					if (vbType.Length > 0)
 					{
 						string targetType = CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(vbType);
-						StringFunctions.ReplaceAt(ref code, position, 1 + closeIndex - position, Copyright_LorriVik_g230._g233(targetType, "", true));
+						StringFunctions.ReplaceAt(ref code, position, 1 + closeIndex - position, DeclarationHelpers.GetDefaultValue(targetType, "", true));
 						continue;
 					}
 				}
@@ -441,7 +441,7 @@ internal static partial class _g1598
 					typeArguments = "";
 					typeName = targetType;
 				}
-				StringFunctions.ReplaceAt(ref code, position, 1 + closeIndex - position, Copyright_LorriVik_g230._g233(typeName, typeArguments, false));
+				StringFunctions.ReplaceAt(ref code, position, 1 + closeIndex - position, DeclarationHelpers.GetDefaultValue(typeName, typeArguments, false));
 				continue;
 			}
 			string vbType = targetType;

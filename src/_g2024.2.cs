@@ -713,7 +713,7 @@ internal static partial class _g2024
 															case DeclarationType.FieldDeclaration:
 																isVariableDeclaration = true;
 																_m19(ref line, state, lines, ref lookaheadIndex, output, isWebPage, modifiers, directiveTracker, out skipLine, out fieldTrailer);
-																Boolean fieldSpecialSyntax = Copyright_LorriVik_g230._g231(line);
+																Boolean fieldSpecialSyntax = DeclarationHelpers.StartsWithDeclarationKeyword(line);
 																CodeDetailsPass._g104(ref line, state._g2101, true, fieldSpecialSyntax, false);
 																FrameworkTypeInfo.ProjectTypes._g104(ref line, true, fieldSpecialSyntax, false);
 																FrameworkTypeInfo.AssemblyTypes._g104(ref line, true, fieldSpecialSyntax, false);
@@ -832,7 +832,7 @@ internal static partial class _g2024
 
 														if (!lineComplete)
 														{
-															Boolean specialSyntax = Copyright_LorriVik_g230._g231(line);
+															Boolean specialSyntax = DeclarationHelpers.StartsWithDeclarationKeyword(line);
 															CodeDetailsPass._g104(ref line, state._g2101, isVariableDeclaration, specialSyntax, false);
 															FrameworkTypeInfo.ProjectTypes._g104(ref line, isVariableDeclaration, specialSyntax, false);
 															FrameworkTypeInfo.AssemblyTypes._g104(ref line, isVariableDeclaration, specialSyntax, false);

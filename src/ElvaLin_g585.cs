@@ -199,7 +199,7 @@ internal static class ElvaLin_g585
 		startIndex = -1;
 		endIndex = -1;
 
-		bool isSpecialIdentifier = _g1497.ElvaLin_g1500(identifier);
+		bool isSpecialIdentifier = _g1497.Copyright_LorriVik_g1500(identifier);
 
 		int index = startPosition;
 		while ((index = StringFunctions.IndexOfInCode(code, identifier, index + 1, false, isSpecialIdentifier, false)) > -1)
@@ -219,7 +219,7 @@ internal static class ElvaLin_g585
 		startIndex = -1;
 		endIndex = -1;
 
-		bool isSpecialIdentifier = _g1497.ElvaLin_g1500(typeName);
+		bool isSpecialIdentifier = _g1497.Copyright_LorriVik_g1500(typeName);
 
 		int index = startPosition;
 		while ((index = StringFunctions.IndexOfInCode(code, typeName, index + 1, false, isSpecialIdentifier, false)) > -1)

@@ -346,7 +346,7 @@ using LorriVik;
                         if (IdentifierHelper.IsPrecededByDot(line, i))
                         {
                             qualifier = GlobalMembers.GetIncrementOperand(line, i);
-                            if (!ElvaLin_g585.Copyright_LorriVik_g590(line, i, item, qualifier, false, false, lookupFlag, CodeOrigin.SystemAssemblyCode, DimConversionTypes.Global, _memberLookupOptions, false, false))
+                            if (!ElvaLin_g585.ElvaLin_g590(line, i, item, qualifier, false, false, lookupFlag, CodeOrigin.SystemAssemblyCode, DimConversionTypes.Global, _memberLookupOptions, false, false))
                             {
                                 startIndex = Extensions.LastIndexOfOrdinal(line, qualifier, i);
                                 endIndex = cGeneral2.GetMemberReferenceEnd(line, item, i, false, out memberText);

@@ -3,10 +3,98 @@ using System.Collections.Generic;
 using System.Text;
 using LorriVik;
 
-// The private helpers _m25-_m29 of the main pass, written from their callers (and from the
+// The private helpers _m24-_m29 of the main pass, written from their callers (and from the
 // older readable version of the same routines in General.cs).
 internal static partial class _g2024
 {
+	/// <summary>
+	/// The statements that close or leave a block, through StatementInfo.ConvertStatement: the
+	/// flags it raises tell the main pass which member or type ends here (isMethodEnd, isClassEnd,
+	/// isTypeEnd, isInterfaceEnd) and which entry of the block stack closes (closedBlock). An End
+	/// Select of a switch asks for a break after the last case, and an Exit Select leaves the
+	/// switch or, where the Select became if statements, is dropped before the next Case.
+	/// </summary>
+	private static void _m24(ref string line, _g2059 state, out bool lineHandled, out bool skipLine, StringBuilder output, List<string> lines, int lineIndex, ref int lookaheadIndex, out bool isMethodEnd, out bool isClassEnd, out bool isTypeEnd, out bool isInterfaceEnd, ref bool addSemicolon, ref bool opensBlock, ref bool needsBlockFollowUp, ref BlockType closedBlock, ref bool needsLineFollowUp)
+	{
+		skipLine = false;
+
+		StatementInfo statement = new StatementInfo();
+		statement.ConvertStatement(ref line, state._g2086, out lineHandled, ref addSemicolon, ref opensBlock, ref needsBlockFollowUp, ref state._g2089, state._g2063, ref state.Copyright_LorriVik_g2075, ref state._g2076, ref state._g2087);
+
+		isMethodEnd = statement.MemberClosed;
+		isClassEnd = statement.OuterBlockClosed;
+		isTypeEnd = statement.OuterAlternateBlockClosed;
+		isInterfaceEnd = statement.SecondBracedOuterBlockClosed;
+
+		if (!lineHandled)
+		{
+			return;
+		}
+
+		// Each block that the main pass pushed onto the block stack is named here when it ends,
+		// so its labels are written and its entry removed.
+		if (statement.OuterBlockClosed)
+		{
+			closedBlock = BlockType.ClassBlock;
+		}
+		else if (statement.OuterAlternateBlockClosed)
+		{
+			closedBlock = BlockType.StructureBlock;
+		}
+		else if (statement.SecondBracedOuterBlockClosed)
+		{
+			closedBlock = BlockType.InterfaceBlock;
+		}
+		else if (statement.ThirdInnerBlockClosed)
+		{
+			closedBlock = BlockType.WhileBlock;
+		}
+		else if (statement.FifthInnerBlockClosed)
+		{
+			closedBlock = BlockType.UsingBlock;
+		}
+		else if (statement.FourthInnerBlockClosed)
+		{
+			closedBlock = BlockType.SelectBlock;
+			if (state._g2062.Count > 0)
+			{
+				// A Select kept as a switch with at least one Case needs a break after its last
+				// case; one rewritten as if statements does not.
+				if (!state._g2062.Peek()._g1742 && !state._g2062.Peek()._g1748)
+				{
+					needsLineFollowUp = true;
+				}
+				state._g2062.Pop();
+			}
+		}
+		else if (statement.ExitStatementSeen)
+		{
+			if (state._g2062.Count > 0 && state._g2062.Peek()._g1742)
+			{
+				// The Select became if statements, so there is no switch to break out of. Right
+				// before a Case or the End Select the exit does nothing and is dropped; anywhere
+				// else it is left for the user.
+				int nextIndex = GlobalMembers.GetNextNonDirectiveIndex(lines, lineIndex + 1);
+				if (nextIndex > -1)
+				{
+					string next = lines[nextIndex].TrimStart();
+					if (StringFunctions.StartsWithWord(next, Keywords.Case) || StringFunctions.StartsWithWord(next, Keywords.CaseElse) || StringFunctions.StartsWithWord(next, Keywords.EndSelect))
+					{
+						skipLine = true;
+						return;
+					}
+				}
+				StatusList.AddAStatusMessage(ConversionNote.ExitSelectMustBeManuallyConverted);
+				return;
+			}
+
+			if (!_g1598.Copyright_LorriVik_g1650(ref line, ref state.Copyright_LorriVik_g2075, state._g2063, BlockType.SelectBlock, Keywords.ExitSelect))
+			{
+				StringFunctions.ReplaceWord(ref line, Keywords.ExitSelect, Keywords.Break, false);
+			}
+		}
+	}
+
 	/// <summary>
 	/// A new ResourceManager whose first argument is a string literal gets its base name
 	/// qualified by the given namespace (a namespace ending in "My.Resources" becomes

@@ -517,10 +517,10 @@ internal static class _g1497
 					if (quickLine.Length > 0)
 					{
 						GlobalMembers.SplitTrailingComment(ref quickLine, out singleLineComment);
-						_g773._g774(quickLine, lines, i, out var multiLineHandled);
+						PreprocessDirectivesMarker.ProcessCSharpConditionalDirective(quickLine, lines, i, out var multiLineHandled);
 						if (multiLineHandled)
 							continue;
-						_g773.Copyright_LorriVik_g775(quickLine, lines, i, out multiLineHandled);
+						PreprocessDirectivesMarker.ProcessVBConditionalDirective(quickLine, lines, i, out multiLineHandled);
 						if (multiLineHandled)
 							continue;
 						// Must run after the comment split above. A quote inside a trailing

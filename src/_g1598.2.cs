@@ -434,7 +434,7 @@ internal static partial class _g1598
 				}
 			}
 
-			if (bitwiseBefore || comparisonBefore || before == '+' || before == '-' || before == '/' || Extensions.EndsWithOrdinal(line.Substring(0, start).TrimEnd(new char[] {}), _g1599))
+			if (bitwiseBefore || comparisonBefore || before == '+' || before == '-' || before == '/' || Extensions.EndsWithOrdinal(line.Substring(0, start).TrimEnd(new char[] {}), DorbevoIntegerDivision))
 			{
 				if (castIndex > -1)
 				{
@@ -499,7 +499,7 @@ internal static partial class _g1598
 				}
 			}
 
-			if (bitwiseAfter || comparisonAfter || after == '+' || after == '-' || after == '/' || Extensions.StartsWithOrdinal(line.Substring(end).TrimStart(new char[] {}), _g1599))
+			if (bitwiseAfter || comparisonAfter || after == '+' || after == '-' || after == '/' || Extensions.StartsWithOrdinal(line.Substring(end).TrimStart(new char[] {}), DorbevoIntegerDivision))
 			{
 				// The cast is skipped when the expression is already preceded by "(int)", which
 				// keeps repeated calls from stacking casts.

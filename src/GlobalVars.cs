@@ -129,7 +129,7 @@ internal static class GlobalVars
     }
     internal static bool IsVariableOrMember (string name)
     {
-        return TypeMembers._g123 (name, fieldsByClass, fieldsByName, localVariables, membersByClass, membersByName, CodeDetailsPass._g1574, CodeDetailsPass._g1573);
+        return TypeMembers._g123 (name, fieldsByClass, fieldsByName, localVariables, membersByClass, membersByName, CodeDetailsPass.PrivateEnumsByScope, CodeDetailsPass.EnumFullNames);
     }
 
     /// <summary>
@@ -896,12 +896,12 @@ internal static class GlobalVars
     /// </summary>
     internal static VariableDefinition FindField (string className, string name)		// Note:  Returned var can be null.
     {
-        return CodeDetailsPass.Copyright_LorriVik_g1575 (className, name, fieldsByClass);
+        return CodeDetailsPass.FindMatchingMember (className, name, fieldsByClass);
     }
 
     internal static VariableDefinition FindFieldVariant (string className, string name)		// Note:  Returned var can be null.
     {
-        return CodeDetailsPass._g1576 (className, name, fieldsByClass);
+        return CodeDetailsPass.FindMatchingMemberIgnoringModifier (className, name, fieldsByClass);
     }
 
     /// <summary>
@@ -1071,9 +1071,9 @@ internal static class GlobalVars
 
     internal static void RegisterMember (Copyright_LorriVik_g805 member, string declaredType)
     {
-        CodeDetailsPass._g1566 (member._g267, declaredType, PreprocessDirectiveStack.TypeAndNamespaceNesting, member._g807, member._g808, false, false, false);
+        CodeDetailsPass.AddScopedEvent (member._g267, declaredType, PreprocessDirectiveStack.TypeAndNamespaceNesting, member._g807, member._g808, false, false, false);
         if (!FrameworkTypeInfo.IsWinFormsControlType (member._g806))
-            CodeDetailsPass.Copyright_LorriVik_g1565 (member._g267, declaredType, PreprocessDirectiveStack.TypeAndNamespaceNesting, member._g807, member._g808, false, false);
+            CodeDetailsPass.AddEvent (member._g267, declaredType, PreprocessDirectiveStack.TypeAndNamespaceNesting, member._g807, member._g808, false, false);
     }
 
     internal static void MapMembers (string typeName, string otherTypeName, string context, Dictionary<string, List<MemberDefinition>> membersByType, List<MemberDefinition> members)
@@ -1652,7 +1652,7 @@ internal static class GlobalVars
     }
     internal static bool IsKnownName (string name)
     {
-        return TypeMembers.IsModuleFunction (name, localVariables, membersByClass, membersByName, CodeDetailsPass._g1574, CodeDetailsPass._g1573);
+        return TypeMembers.IsModuleFunction (name, localVariables, membersByClass, membersByName, CodeDetailsPass.PrivateEnumsByScope, CodeDetailsPass.EnumFullNames);
     }
     internal static bool TryResolve (string name, out string first, out string second, out string third)
     {

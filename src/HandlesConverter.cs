@@ -56,7 +56,7 @@ static class HandlesConverter
 					else
 					{
 						bool qualified = StringFunctions.CountOccurrences(handlerName, '.', false) == 1 && (Extensions.StartsWithOrdinal(handlerName, Keywords.This + ".") || Extensions.StartsWithOrdinal(handlerName, Keywords.Base + "."));
-						sharedHandler = qualified || CodeDetailsPass._g1583(handlerName);
+						sharedHandler = qualified || CodeDetailsPass.IsDesignerComponent(handlerName);
 					}
 				}
 				else
@@ -377,7 +377,7 @@ static class HandlesConverter
 				string spaces = StringFunctions.ConvertIndentationToTabs(StringFunctions.GetLeadingWhitespace(line) + "\t");
 				output.Append(StringFunctions.NewLine + spaces + SubscribeToPageInitEventName + "();");
 			}
-			if (! CodeDetailsPass.HasPageInit(instanceConstructorStart))
+			if (! CodeDetailsPass.TypeHasPageInit(instanceConstructorStart))
 			{
 				List<GlobalVars.CodeLine> handlerOutputs = GlobalVars.GetInstanceInitializers(instanceConstructorStart);
 				if (handlerOutputs.Count > 0)
@@ -476,7 +476,7 @@ static class HandlesConverter
 				string pageInit = StringFunctions.NewLine + spaces + "private bool PageInitEventSubscribed = false;" + StringFunctions.NewLine + spaces + "private void " + SubscribeToPageInitEventName + "()" + StringFunctions.NewLine + spaces + "{" + StringFunctions.NewLine + spaces2 + "if (PageInitEventSubscribed)" + StringFunctions.NewLine + spaces2 + "\treturn;" + StringFunctions.NewLine + spaces2 + "else" + StringFunctions.NewLine + spaces2 + "\tPageInitEventSubscribed = true;" + StringFunctions.NewLine + text + StringFunctions.NewLine + spaces + "}";
 				output.Append(pageInit + StringFunctions.NewLine);
 			}
-			if (! CodeDetailsPass.HasPageInit(className))
+			if (! CodeDetailsPass.TypeHasPageInit(className))
 			{
 				List<GlobalVars.CodeLine> handlerOutputs2 = GlobalVars.GetInstanceInitializers(className);
 				if (handlerOutputs2.Count > 0)

@@ -46,7 +46,7 @@ internal static partial class _g1598 {
 				} else {
 					string unusedText;
 					TypeInference.TryGetExpressionType(qualifier, true, out qualifierType, out qualifierTypeName, out unusedText);
-					if (qualifierType.Length == 0 && CodeDetailsPass._g1561(qualifier)) {
+					if (qualifierType.Length == 0 && CodeDetailsPass.ScopeHasDelegates(qualifier)) {
 						qualifierType = qualifier;
 					}
 				}

@@ -397,7 +397,7 @@ internal static partial class _g2024
 								// line, so those rewrites know whether this is a modified
 								// declaration.
 								Boolean hasModifiers = cGeneral2.GetAccessModifier(line).Length > 0;
-								CodeDetailsPass.Copyright_LorriVik_g105(ref line, state._g2101, hasModifiers, state._g2086);
+								CodeDetailsPass.AdjustModuleTypeReferences(ref line, state._g2101, hasModifiers, state._g2086);
 								FrameworkTypeInfo.ProjectTypes.Copyright_LorriVik_g105(ref line, state._g2101, hasModifiers, state._g2086);
 								FrameworkTypeInfo.AssemblyTypes.Copyright_LorriVik_g105(ref line, state._g2101, hasModifiers, state._g2086);
 								_g1598.ConvertCastFunctions(ref line);
@@ -714,7 +714,7 @@ internal static partial class _g2024
 																isVariableDeclaration = true;
 																_m19(ref line, state, lines, ref lookaheadIndex, output, isWebPage, modifiers, directiveTracker, out skipLine, out fieldTrailer);
 																Boolean fieldSpecialSyntax = DeclarationHelpers.StartsWithDeclarationKeyword(line);
-																CodeDetailsPass._g104(ref line, state._g2101, true, fieldSpecialSyntax, false);
+																CodeDetailsPass.AdjustModuleMemberReferences(ref line, state._g2101, true, fieldSpecialSyntax, false);
 																FrameworkTypeInfo.ProjectTypes._g104(ref line, true, fieldSpecialSyntax, false);
 																FrameworkTypeInfo.AssemblyTypes._g104(ref line, true, fieldSpecialSyntax, false);
 																if (skipLine)
@@ -833,7 +833,7 @@ internal static partial class _g2024
 														if (!lineComplete)
 														{
 															Boolean specialSyntax = DeclarationHelpers.StartsWithDeclarationKeyword(line);
-															CodeDetailsPass._g104(ref line, state._g2101, isVariableDeclaration, specialSyntax, false);
+															CodeDetailsPass.AdjustModuleMemberReferences(ref line, state._g2101, isVariableDeclaration, specialSyntax, false);
 															FrameworkTypeInfo.ProjectTypes._g104(ref line, isVariableDeclaration, specialSyntax, false);
 															FrameworkTypeInfo.AssemblyTypes._g104(ref line, isVariableDeclaration, specialSyntax, false);
 															if (state.Copyright_LorriVik_g2060._g578 ||
@@ -1580,9 +1580,9 @@ internal static partial class _g2024
 																StatusList.AddAStatusMessage(ConversionNote.ReDimCouldNotBeResolved);
 															}
 
-															CodeDetailsPass._g1571(ref line);
+															CodeDetailsPass.RenameEventFields(ref line);
 
-															CodeDetailsPass.Copyright_LorriVik_g1570(ref line);
+															CodeDetailsPass.RenameScopedEventFields(ref line);
 
 															CSharpMethods.ConvertCasts(ref line);
 
@@ -1944,7 +1944,7 @@ internal static partial class _g2024
 
 						output.Append(staticConstructor);
 
-						CodeDetailsPass._g1593();
+						CodeDetailsPass.SetHasSharedConstructor();
 					}
 
 					// Designer files get no generated constructor or OnInit.

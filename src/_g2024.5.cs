@@ -120,7 +120,7 @@ internal static partial class _g2024
 
             List<string> bases;
             // Base names known for the enclosing type are qualified with that type's name.
-            if (state._g2102 != null && CodeDetailsPass._g1572(state._g2102._g1479, out bases))
+            if (state._g2102 != null && CodeDetailsPass.GetNestedTypes(state._g2102._g1479, out bases))
             {
                 foreach (string _base in bases)
                 {
@@ -442,7 +442,7 @@ internal static partial class _g2024
             {
                 // Extension handling is skipped when a ".Foo" member is found for this class and
                 // the setting checked here is off.
-                var isFoo = !Settings.ApplyStrictHandlesConversionToDesignerFiles && CodeDetailsPass._g1583(VBNClassName + ".Foo");
+                var isFoo = !Settings.ApplyStrictHandlesConversionToDesignerFiles && CodeDetailsPass.IsDesignerComponent(VBNClassName + ".Foo");
                 if (! isFoo)
                 {
                     _m27(ref line, VBNClassName, output, IndentString, out extensionHandled);

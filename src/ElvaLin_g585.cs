@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
+using Copyright_LorriVik;
+using InstantCSharp;
+using LorriVik;
 
 internal static class ElvaLin_g585
 {
 #region FindIdStatement
-	internal static bool _g586(string code, string identifier, int position, DimConversionTypes scope, bool isStatic, string className, bool isGenericClass, string baseClassNames, bool isInvocation, out string qualifier, out string trailingText, string containingClassName, out int startIndex, out int endIndex, _g577 memberInfo, bool allowParentheses, bool checkAssignment, CodeOrigin codeOrigin, bool rejectArguments = false)
+	internal static bool _g586(string code, string identifier, int position, DimConversionTypes scope, bool isStatic, string className, bool isGenericClass, string baseClassNames, bool isInvocation, out string qualifier, out string trailingText, string containingClassName, out int startIndex, out int endIndex, LanguageMapTable memberInfo, bool allowParentheses, bool checkAssignment, CodeOrigin codeOrigin, bool rejectArguments = false)
 	{
 		trailingText = "";
 		startIndex = -1;
@@ -14,7 +17,7 @@ internal static class ElvaLin_g585
 
 		if (IdentifierHelper.IsPrecededByDot(code, position))
 		{
-			qualifier = _g943.ElvaLin_g1000(code, position);
+			qualifier = GlobalMembers.GetIncrementOperand(code, position);
 
 			IsPattern = true;
 		}
@@ -73,7 +76,7 @@ internal static class ElvaLin_g585
 		}
 		else
 		{
-			endIndex = _g1749._g1816(code, identifier, position, false, out trailingText);
+			endIndex = cGeneral2.GetMemberReferenceEnd(code, identifier, position, false, out trailingText);
 
 			if (endIndex <= position)
 			{
@@ -132,7 +135,7 @@ internal static class ElvaLin_g585
 				return false;
 			}
 
-			qualifier = _g943.ElvaLin_g1000(code, position);
+			qualifier = GlobalMembers.GetIncrementOperand(code, position);
 
 			IsPattern = true;
 		}
@@ -189,14 +192,14 @@ internal static class ElvaLin_g585
 		return true;
 	}
 
-	internal static int _g588(string code, string identifier, DimConversionTypes scope, int startPosition, bool isStatic, string className, bool isGenericClass, string baseClassNames, bool isInvocation, out string qualifier, out string trailingText, string containingClassName, out int startIndex, out int endIndex, _g577 memberInfo, bool allowParentheses, bool checkAssignment, CodeOrigin codeOrigin, bool rejectArguments = false)
+	internal static int _g588(string code, string identifier, DimConversionTypes scope, int startPosition, bool isStatic, string className, bool isGenericClass, string baseClassNames, bool isInvocation, out string qualifier, out string trailingText, string containingClassName, out int startIndex, out int endIndex, LanguageMapTable memberInfo, bool allowParentheses, bool checkAssignment, CodeOrigin codeOrigin, bool rejectArguments = false)
 	{
 		qualifier = "";
 		trailingText = "";
 		startIndex = -1;
 		endIndex = -1;
 
-		bool isSpecialIdentifier = _g1497.ElvaLin_g1500(identifier);
+		bool isSpecialIdentifier = _g1497.Copyright_LorriVik_g1500(identifier);
 
 		int index = startPosition;
 		while ((index = StringFunctions.IndexOfInCode(code, identifier, index + 1, false, isSpecialIdentifier, false)) > -1)
@@ -216,7 +219,7 @@ internal static class ElvaLin_g585
 		startIndex = -1;
 		endIndex = -1;
 
-		bool isSpecialIdentifier = _g1497.ElvaLin_g1500(typeName);
+		bool isSpecialIdentifier = _g1497.Copyright_LorriVik_g1500(typeName);
 
 		int index = startPosition;
 		while ((index = StringFunctions.IndexOfInCode(code, typeName, index + 1, false, isSpecialIdentifier, false)) > -1)
@@ -242,7 +245,7 @@ internal static class ElvaLin_g585
 		_qualifierCache.Clear();
 	}
 
-	internal static bool ElvaLin_g590(string code, int position, string identifier, string qualifier, bool isTypeName, bool allowParentheses, bool checkAssignment, CodeOrigin codeOrigin, DimConversionTypes scope, _g577 memberInfo, bool isStatic, bool rejectArguments = false)
+	internal static bool ElvaLin_g590(string code, int position, string identifier, string qualifier, bool isTypeName, bool allowParentheses, bool checkAssignment, CodeOrigin codeOrigin, DimConversionTypes scope, LanguageMapTable memberInfo, bool isStatic, bool rejectArguments = false)
 	{
 		// The key joins values with no separator, so different inputs can in principle yield the
 		// same string; it also leaves out qualifier, checkAssignment and rejectArguments, so calls
@@ -354,13 +357,13 @@ internal static class ElvaLin_g585
 
 			if (isTypeName)
 			{
-				if (App.ElvaLin_g35 != CodeLanguage.VBCode)
+				if (App.TargetLanguage != CodeLanguage.VBCode)
 				{
 					if (equalsPosition > -1)
 					{
 						// Before the "=" and not followed by "=" or ",", a type name is taken to
 						// be the target of an assignment and is rejected; the check is skipped
-						// when App.ElvaLin_g35 is VbCode.
+						// when App.TargetLanguage is VbCode.
 						if (position < equalsPosition && FollowingChar != '=' && FollowingChar != ',')
 						{
 							_checkCache.Add(cacheKey, true);
@@ -489,7 +492,7 @@ internal static class ElvaLin_g585
 
 		if (precedingWord.Length > 0 && !PattrnIsQualified)
 		{
-			if (_g548.ElvaLin_g560(precedingWord))
+			if (C_Sharp_Keywords.IsConvertedCodeKeyword(precedingWord))
 			{
 				if (memberInfo == null || !memberInfo._g579)
 				{
@@ -557,7 +560,7 @@ internal static class ElvaLin_g585
 		{
 			if (isTypeName || (memberInfo != null && memberInfo.ElvaLin_g580) || (memberInfo != null && memberInfo._g269 == 0))
 			{
-				if (position > 1 && ElvaLin_g1840._g1866(code, identifier, position))
+				if (position > 1 && CSharpMethods.IsCastTargetType(code, identifier, position))
 				{
 					_checkCache.Add(cacheKey, true);
 					return true;
@@ -652,7 +655,7 @@ internal static class ElvaLin_g585
 									string nextWord;
 									nextWord = IdentifierHelper.GetLeadingQualifiedIdentifier(code.Substring(closeParen + 1));
 
-									if (!_g548.ElvaLin_g560(nextWord) && !_g548._g556(nextWord))
+									if (!C_Sharp_Keywords.IsConvertedCodeKeyword(nextWord) && !C_Sharp_Keywords.IsCSharpKeywordInViewersOnlyCase(nextWord))
 									{
 										_checkCache.Add(cacheKey, true);
 										return true;
@@ -665,7 +668,7 @@ internal static class ElvaLin_g585
 
 				if (position > 1)
 				{
-					if (App._g36 == CodeLanguage.CSharpCode || App.ElvaLin_g35 == CodeLanguage.CSharpCode)
+					if (App.SourceLanguage == CodeLanguage.CSharpCode || App.TargetLanguage == CodeLanguage.CSharpCode)
 					{
 						if (StringFunctions.PreviousNonWhitespaceChar(code, position - 1) == '(' && Extensions.EndsWithOrdinal(code.Substring(0, position), "typeof(") && !Extensions.EndsWithOrdinal(code.Substring(0, position), ".typeof("))
 						{
@@ -674,7 +677,7 @@ internal static class ElvaLin_g585
 						}
 					}
 
-					if (App._g36 == CodeLanguage.VBCode || App.ElvaLin_g35 == CodeLanguage.VBCode)
+					if (App.SourceLanguage == CodeLanguage.VBCode || App.TargetLanguage == CodeLanguage.VBCode)
 					{
 						if (StringFunctions.PreviousNonWhitespaceChar(code, position - 1) == '(' && Extensions.EndsWithOrdinal(code.Substring(0, position), "GetType(") && !Extensions.EndsWithOrdinal(code.Substring(0, position), ".GetType("))
 						{
@@ -683,7 +686,7 @@ internal static class ElvaLin_g585
 						}
 					}
 
-					if (App._g36 == CodeLanguage.CPlusCode || App.ElvaLin_g35 == CodeLanguage.CPlusCode)
+					if (App.SourceLanguage == CodeLanguage.CPlusCode || App.TargetLanguage == CodeLanguage.CPlusCode)
 					{
 						if (endPosition < code.Length && code[endPosition] == ':' && Extensions.StartsWithOrdinal(code.Substring(endPosition), "::typeid"))
 						{
@@ -692,7 +695,7 @@ internal static class ElvaLin_g585
 						}
 					}
 
-					if (App._g36 == CodeLanguage.JavaCode || App.ElvaLin_g35 == CodeLanguage.JavaCode)
+					if (App.SourceLanguage == CodeLanguage.JavaCode || App.TargetLanguage == CodeLanguage.JavaCode)
 					{
 						if (endPosition < code.Length && code[endPosition] == '.' && Extensions.StartsWithOrdinal(code.Substring(endPosition), ".class"))
 						{
@@ -717,14 +720,14 @@ internal static class ElvaLin_g585
 
 						bool OperatorIsValid = false;
 
-						if (App.ElvaLin_g35 == CodeLanguage.CSharpCode)
+						if (App.TargetLanguage == CodeLanguage.CSharpCode)
 						{
 							if (wordText == "is" || wordText == "as" || wordText == "in")
 							{
 								OperatorIsValid = true;
 							}
 						}
-						else if (App.ElvaLin_g35 == CodeLanguage.VBCode)
+						else if (App.TargetLanguage == CodeLanguage.VBCode)
 						{
 							switch (wordText)
 							{
@@ -741,14 +744,14 @@ internal static class ElvaLin_g585
 									break;
 							}
 						}
-						else if (App.ElvaLin_g35 == CodeLanguage.JavaCode)
+						else if (App.TargetLanguage == CodeLanguage.JavaCode)
 						{
 							if (wordText == "instanceof" || wordText == "is")
 							{
 								OperatorIsValid = true;
 							}
 						}
-						else if (App.ElvaLin_g35 == CodeLanguage.CPlusCode)
+						else if (App.TargetLanguage == CodeLanguage.CPlusCode)
 						{
 							if (wordText == "in")
 							{
@@ -788,9 +791,9 @@ internal static class ElvaLin_g585
 				return true;
 			}
 
-			// At class level an unqualified name that _g2427._g889 matches is rejected as a type
+			// At class level an unqualified name that GlobalVars.IsLocal matches is rejected as a type
 			// name.
-			if (!PattrnIsQualified && scope == DimConversionTypes.ClassLevel && _g2427._g889(identifier))
+			if (!PattrnIsQualified && scope == DimConversionTypes.ClassLevel && GlobalVars.IsLocal(identifier))
 			{
 				_checkCache.Add(cacheKey, true);
 				return true;
@@ -873,7 +876,7 @@ internal static class ElvaLin_g585
 					string qualifiedText;
 					qualifiedText = code.Substring(qualifierStart, endPosition - qualifierStart);
 
-					if (_g2427._g903(qualifiedText))
+					if (GlobalVars.IsVariable(qualifiedText))
 					{
 						_checkCache.Add(cacheKey, true);
 						return true;
@@ -881,7 +884,7 @@ internal static class ElvaLin_g585
 				}
 				else
 				{
-					if (_g2427._g889(identifier))
+					if (GlobalVars.IsLocal(identifier))
 					{
 						_checkCache.Add(cacheKey, true);
 						return true;
@@ -889,7 +892,7 @@ internal static class ElvaLin_g585
 
 					bool ignored;
 
-					if (_g2427._g891(identifier, out ignored))
+					if (GlobalVars.IsClassMember(identifier, out ignored))
 					{
 						_checkCache.Add(cacheKey, true);
 						return true;
@@ -940,7 +943,7 @@ internal static class ElvaLin_g585
 					int callParen;
 					string callText;
 
-					callParen = _g943._g952(code, position, identifier, out callText);
+					callParen = GlobalMembers.GetInitializerStartIndex(code, position, identifier, out callText);
 
 					if (callParen > -1)
 					{
@@ -1150,11 +1153,11 @@ internal static class ElvaLin_g585
 
 		if (lastDot > -1)
 		{
-			if (_g943._g982(baseExpression, lastDot, OperatorPrecedence.None) == baseExpression.Substring(lastDot + 1))
+			if (GlobalMembers.GetNextExpression(baseExpression, lastDot, OperatorPrecedence.None) == baseExpression.Substring(lastDot + 1))
 			{
 				memberName = IdentifierHelper.GetLeadingIdentifier(baseExpression.Substring(lastDot + 1));
 
-				qualifier = _g943._g981(baseExpression, lastDot, OperatorPrecedence.None);
+				qualifier = GlobalMembers.GetLastExpression(baseExpression, lastDot, OperatorPrecedence.None);
 
 				if (qualifier.Length > 0)
 				{
@@ -1185,7 +1188,7 @@ internal static class ElvaLin_g585
 		}
 		else
 		{
-			if (_g943._g982(baseExpression, -1, OperatorPrecedence.None) == baseExpression)
+			if (GlobalMembers.GetNextExpression(baseExpression, -1, OperatorPrecedence.None) == baseExpression)
 			{
 				memberName = IdentifierHelper.GetLeadingIdentifier(baseExpression);
 			}
@@ -1408,10 +1411,10 @@ internal static class ElvaLin_g585
 			default:
 				if (position > 1)
 				{
-					// Unless followed by "(" or "=", a match whose qualifier _g1999._g86 accepts
+					// Unless followed by "(" or "=", a match whose qualifier CommonConverter._g86 accepts
 					// is excluded, except when the character two before is ")" or the name is
 					// ToString or GetEnumerator.
-					if (code[position - 2] != ')' && identifier != "ToString" && identifier != "GetEnumerator" && _g1999._g86(qualifier))
+					if (code[position - 2] != ')' && identifier != "ToString" && identifier != "GetEnumerator" && CommonConverter._g86(qualifier))
 					{
 						return true;
 					}
@@ -1454,7 +1457,7 @@ internal static class ElvaLin_g585
 		{
 			if (isStatic)
 			{
-				if (_g1008._g1061(qualifier, className))
+				if (TypeInference.TypeNamesMatch(qualifier, className))
 				{
 					_qualifierCache.Add(cacheKey, false);
 					return false;
@@ -1474,7 +1477,7 @@ internal static class ElvaLin_g585
 
 					for (int i = 0; i < ClassNames.Length; i++)
 					{
-						if (_g1008._g1061(qualifier, ClassNames[i]))
+						if (TypeInference.TypeNamesMatch(qualifier, ClassNames[i]))
 						{
 							_qualifierCache.Add(cacheKey, false);
 							return false;
@@ -1495,9 +1498,9 @@ internal static class ElvaLin_g585
 
 				string resolvedName, resolvedTypeParameters, resolvedSuffix;
 
-				if (_g1008.ElvaLin_g125(qualifier, false, out resolvedName, out resolvedTypeParameters, out resolvedSuffix))
+				if (TypeInference.TryGetExpressionType(qualifier, false, out resolvedName, out resolvedTypeParameters, out resolvedSuffix))
 				{
-					if (_g1008._g1061(resolvedName, PreprocessDirectiveStack.TypeAndNamespaceNesting))
+					if (TypeInference.TypeNamesMatch(resolvedName, PreprocessDirectiveStack.TypeAndNamespaceNesting))
 					{
 						_qualifierCache.Add(cacheKey, false);
 						return false;
@@ -1505,9 +1508,9 @@ internal static class ElvaLin_g585
 
 					int typeParameterCount;
 
-					typeParameterCount = _g478._g488(resolvedTypeParameters);
+					typeParameterCount = StaticVars.GetTypeArgumentCount(resolvedTypeParameters);
 
-					if (_g869.ElvaLin_g885(resolvedName, typeParameterCount, (resolvedTypeParameters.Length > 0), containingClassName, isGenericClass))
+					if (TypeMembers.InheritsFrom(resolvedName, typeParameterCount, (resolvedTypeParameters.Length > 0), containingClassName, isGenericClass))
 					{
 						_qualifierCache.Add(cacheKey, false);
 						return false;
@@ -1530,13 +1533,13 @@ internal static class ElvaLin_g585
 
 		if (isStatic)
 		{
-			if (_g1008._g1061(qualifier, className))
+			if (TypeInference.TypeNamesMatch(qualifier, className))
 			{
 				_qualifierCache.Add(cacheKey, false);
 				return false;
 			}
 
-			if (_g869.ElvaLin_g885(qualifier, 0, false, className, isGenericClass))
+			if (TypeMembers.InheritsFrom(qualifier, 0, false, className, isGenericClass))
 			{
 				_qualifierCache.Add(cacheKey, false);
 				return false;
@@ -1553,7 +1556,7 @@ internal static class ElvaLin_g585
 		{
 			string foundName, foundTypeParameters, foundSuffix;
 
-			_g1008.ElvaLin_g125(qualifier, (codeOrigin == CodeOrigin.SystemAssemblyCode || codeOrigin == CodeOrigin.CustomAssemblyCode), out foundName, out foundTypeParameters, out foundSuffix);
+			TypeInference.TryGetExpressionType(qualifier, (codeOrigin == CodeOrigin.SystemAssemblyCode || codeOrigin == CodeOrigin.CustomAssemblyCode), out foundName, out foundTypeParameters, out foundSuffix);
 
 			if (foundName.Length > 0)
 			{
@@ -1585,7 +1588,7 @@ internal static class ElvaLin_g585
 					return true;
 				}
 
-				if (_g1008._g1061(foundName, className))
+				if (TypeInference.TypeNamesMatch(foundName, className))
 				{
 					_qualifierCache.Add(cacheKey, false);
 					return false;

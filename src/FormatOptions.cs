@@ -139,7 +139,7 @@ internal static class FormatOptions
 		{
 			// Joins a lone closing brace with a following "while ...;" line so that the line ends
 			// as "} while (...);". It is skipped for C# input and needs a next line to exist.
-			if (App._g36 != _g39.CSharpCode && 
+			if (App.SourceLanguage != _g39.CSharpCode && 
 				index + 1 < lines.Count && 
 				line.Trim() == "}" && 
 				StringFunctions.StartsWithWord(lines[index + 1].TrimStart(new char[0]), Keywords.While, false, true) &&
@@ -203,7 +203,7 @@ internal static class FormatOptions
 						string comment;
 						// Splits a trailing comment off s so that it can be appended after any
 						// brace that gets pulled up.
-						_g943._g968(ref s, out comment);
+						GlobalMembers.SplitTrailingComment(ref s, out comment);
 						lines[index] = lines[index].TrimEnd(new char[0]) + " " + s;
 						lines[index + 1] = "ignore";
 
@@ -346,18 +346,18 @@ internal static class FormatOptions
 				StringFunctions.ReplaceUnqualifiedWord(ref line, "catch(", "catch (", true, false, true);
 				StringFunctions.ReplaceUnqualifiedWord(ref line, "switch(", "switch (", true, false, true);
 
-				if (App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode)
+				if (App.TargetLanguage == CodeLanguage.CSharpCode)
 				{
 					StringFunctions.ReplaceUnqualifiedWord(ref line, "foreach(", "foreach (", true, false, true);
 					StringFunctions.ReplaceUnqualifiedWord(ref line, "using(", "using (", true, false, true);
 					StringFunctions.ReplaceUnqualifiedWord(ref line, "lock(", "lock (", true, false, true);
 				}
-				else if (App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode)
+				else if (App.TargetLanguage == CodeLanguage.JavaCode)
 				{
 					StringFunctions.ReplaceUnqualifiedWord(ref line, "try(", "try (", true, false, true);
 					StringFunctions.ReplaceUnqualifiedWord(ref line, "synchronized(", "synchronized (", true, false, true);
 				}
-				else if (App.Copyright_LorriVik_g35 == CodeLanguage.CPlusCode)
+				else if (App.TargetLanguage == CodeLanguage.CPlusCode)
 				{
 					StringFunctions.ReplaceUnqualifiedWord(ref line, "for each(", "for each (", true, false, true);
 				}
@@ -371,18 +371,18 @@ internal static class FormatOptions
 				StringFunctions.ReplaceUnqualifiedWord(ref line, "catch (", "catch(", true, false, true);
 				StringFunctions.ReplaceUnqualifiedWord(ref line, "switch (", "switch(", true, false, true);
 
-				if (App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode)
+				if (App.TargetLanguage == CodeLanguage.CSharpCode)
 				{
 					StringFunctions.ReplaceUnqualifiedWord(ref line, "foreach (", "foreach(", true, false, true);
 					StringFunctions.ReplaceUnqualifiedWord(ref line, "using (", "using(", true, false, true);
 					StringFunctions.ReplaceUnqualifiedWord(ref line, "lock (", "lock(", true, false, true);
 				}
-				else if (App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode)
+				else if (App.TargetLanguage == CodeLanguage.JavaCode)
 				{
 					StringFunctions.ReplaceUnqualifiedWord(ref line, "try (", "try(", true, false, true);
 					StringFunctions.ReplaceUnqualifiedWord(ref line, "synchronized (", "synchronized(", true, false, true);
 				}
-				else if (App.Copyright_LorriVik_g35 == CodeLanguage.CPlusCode)
+				else if (App.TargetLanguage == CodeLanguage.CPlusCode)
 				{
 					StringFunctions.ReplaceUnqualifiedWord(ref line, "for each (", "for each(", true, false, true);
 				}
@@ -507,7 +507,7 @@ internal static class FormatOptions
 			// When op is next to another operator character, the match is part of a longer
 			// operator, for example "+" inside "++" or ">" inside "->" or "=>". It is skipped so
 			// that the longer operator gets handled on its own pass.
-			if (_g943._g1002(line[p - 1]))
+			if (GlobalMembers.IsOperatorChar(line[p - 1]))
 			{
 				if (op == "=")
 					continue;
@@ -543,7 +543,7 @@ internal static class FormatOptions
 				}
 			}
 
-			if (_g943._g1002(line[p + lp1]))
+			if (GlobalMembers.IsOperatorChar(line[p + lp1]))
 			{
 				if (line[p + lp1] == '=' || 
 					(op == "=" && line[p + lp1] == '>') ||
@@ -611,7 +611,7 @@ internal static class FormatOptions
 
 				// For binary operators, a preceding operator or punctuation character marks a
 				// unary use, as in "(-x" or "a, -1". The exponent sign in "1e-5" is also skipped.
-				if (_g943._g1002(c) || 
+				if (GlobalMembers.IsOperatorChar(c) || 
 					((op == "-" || op == "+") && ((c == 'e' || c == 'E') && Char.IsDigit(line[p + 1])))
 					)
 					continue;
@@ -654,7 +654,7 @@ internal static class FormatOptions
 						c = StringFunctions.NextNonWhitespaceChar(line, p + lp1);
 						// In "i++ )" the space is kept, because the "++" here is a postfix
 						// operator.
-						if (_g943._g1002(c))		//unary postfix
+						if (GlobalMembers.IsOperatorChar(c))		//unary postfix
 							continue;
 					}
 					line = line.Remove(p + lp1, 1);
@@ -664,7 +664,7 @@ internal static class FormatOptions
 				{
 					// A leading space is kept after ',', ';' or another operator, and at the start
 					// of a line, after "return", or after "operator".
-					if (!(p - 2 > -1 && (line[p - 2] == ',' || line[p - 2] == ';' || _g943._g1002(line[p - 2]))))
+					if (!(p - 2 > -1 && (line[p - 2] == ',' || line[p - 2] == ';' || GlobalMembers.IsOperatorChar(line[p - 2]))))
 					{
 						string s = line.Substring(0, p).Trim();
 						if (!(s.Length == 0 || IdentifierHelper.GetTrailingQualifiedIdentifier(s) == "return" || Extensions.EndsWithOrdinal(s, "operator")))

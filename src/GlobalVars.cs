@@ -1,6 +1,8 @@
 using System;
 using System.Text;
 using System.Collections.Generic;
+using InstantCSharp;
+using LorriVik;
 
 /// <summary>
 /// Process-wide conversion state, held per class. Most keys are the current class name from
@@ -14,15 +16,15 @@ internal static class GlobalVars
     /// recorded. InsertInitializeComponentLines uses that symbol to group lines into #if/#endif
     /// blocks.
     /// </summary>
-    private class CodeLine
+    internal class CodeLine
     {
         public string Text;
         public string IfDirective;
 
-        public CodeLine (string line, _g779 directive)
+        public CodeLine (string line, PreprocessDirectiveManager directive)
         {
             Text = line;
-            IfDirective = directive._g788;
+            IfDirective = directive.CurrentCondition;
         }
     }
 
@@ -37,19 +39,19 @@ internal static class GlobalVars
     private static HashSet<string> classesWithInsertedInitializeComponent = new HashSet<string>();
     private static HashSet<string> classesWithInitializeComponentLines = new HashSet<string>();
     private static Dictionary<string, HashSet<string>> recordedNamesByClass = new Dictionary<string, HashSet<string>>();
-    private static Dictionary<string, List<Copyright_LorriVik_g1555>> instanceInitializers = new Dictionary<string, List<Copyright_LorriVik_g1555>>();
-    private static Dictionary<string, List<Copyright_LorriVik_g1555>> otherInitializers = new Dictionary<string, List<Copyright_LorriVik_g1555>>();
-    private static Dictionary<string, List<Copyright_LorriVik_g1555>> lateInitializers = new Dictionary<string, List<Copyright_LorriVik_g1555>>();
-    private static Dictionary<string, List<Copyright_LorriVik_g1555>> staticInitializers = new Dictionary<string, List<Copyright_LorriVik_g1555>>();
-    private static List<_g2382> localVariables = new List<_g2382>();
-    private static Dictionary<string, List<_g2382>> membersByClass = new Dictionary<string, List<_g2382>>();
+    private static Dictionary<string, List<CodeLine>> instanceInitializers = new Dictionary<string, List<CodeLine>>();
+    private static Dictionary<string, List<CodeLine>> otherInitializers = new Dictionary<string, List<CodeLine>>();
+    private static Dictionary<string, List<CodeLine>> lateInitializers = new Dictionary<string, List<CodeLine>>();
+    private static Dictionary<string, List<CodeLine>> staticInitializers = new Dictionary<string, List<CodeLine>>();
+    private static List<FunctionDefinition> localVariables = new List<FunctionDefinition>();
+    private static Dictionary<string, List<FunctionDefinition>> membersByClass = new Dictionary<string, List<FunctionDefinition>>();
     /// <summary>
     /// Both by-name indexes compare keys case-insensitively, so "Foo" and "foo" land in the same
     /// list. The by-class dictionaries use the default ordinal comparer.
     /// </summary>
-    private static Dictionary<string, List<_g2382>> membersByName = new Dictionary<string, List<_g2382>> (StringComparer.OrdinalIgnoreCase);
-    private static Dictionary<string, List<Copyright_LorriVik_g2395>> fieldsByClass = new Dictionary<string, List<Copyright_LorriVik_g2395>>();
-    private static Dictionary<string, List<Copyright_LorriVik_g2395>> fieldsByName = new Dictionary<string, List<Copyright_LorriVik_g2395>> (StringComparer.OrdinalIgnoreCase);
+    private static Dictionary<string, List<FunctionDefinition>> membersByName = new Dictionary<string, List<FunctionDefinition>> (StringComparer.OrdinalIgnoreCase);
+    private static Dictionary<string, List<VariableDefinition>> fieldsByClass = new Dictionary<string, List<VariableDefinition>>();
+    private static Dictionary<string, List<VariableDefinition>> fieldsByName = new Dictionary<string, List<VariableDefinition>> (StringComparer.OrdinalIgnoreCase);
     private static Dictionary<string, List<_g2421>> handlesClausesByClass = new Dictionary<string, List<_g2421>>();
 
     internal static Dictionary<string, List<_g2421>> HandlesClauses
@@ -62,23 +64,23 @@ internal static class GlobalVars
 
     internal static bool IsField (string name)
     {
-        return _g869._g892 (name, fieldsByClass);
+        return TypeMembers.IsClassVariable (name, fieldsByClass);
     }
     internal static bool IsFieldVariant (string name)
     {
-        return _g869._g896 (name, fieldsByClass);
+        return TypeMembers.IsClassProperty (name, fieldsByClass);
     }
     internal static bool IsFieldOrLocal (string name, out bool result)
     {
-        return _g869._g111 (name, fieldsByClass, fieldsByName, out result);
+        return TypeMembers._g111 (name, fieldsByClass, fieldsByName, out result);
     }
     internal static bool IsFieldByName (string name)
     {
-        return _g869._g909 (name, fieldsByClass, fieldsByName);
+        return TypeMembers.IsConstant (name, fieldsByClass, fieldsByName);
     }
     internal static bool IsLocal (string name)
     {
-        return _g869._g889 (name, localVariables);
+        return TypeMembers.IsLocalFunction (name, localVariables);
     }
     internal static bool MatchesLocal (string text)
     {
@@ -91,43 +93,43 @@ internal static class GlobalVars
     }
     internal static bool LocalExists (string name)
     {
-        return _g869.Copyright_LorriVik_g890 (name, localVariables);
+        return TypeMembers.IsLocalIterator (name, localVariables);
     }
     internal static string LookupMemberText (string name)
     {
-        return _g869._g922 (name, localVariables, membersByClass, membersByName);
+        return TypeMembers.GetFunctionType (name, localVariables, membersByClass, membersByName);
     }
     internal static bool IsSpecialName (string name)
     {
-        return _g1559._g1568 (name);
+        return CodeDetailsPass._g1568 (name);
     }
     internal static bool IsVariable (string name)
     {
-        return _g869._g903 (name, localVariables, membersByClass, membersByName);
+        return TypeMembers.IsFunction (name, localVariables, membersByClass, membersByName);
     }
     internal static bool IsClassMember (string name)
     {
-        return _g869._g891 (name, membersByClass);
+        return TypeMembers.IsClassFunction (name, membersByClass);
     }
     internal static bool IsClassMember (string name, out bool isShared)
     {
-        return _g869._g891 (name, out isShared, membersByClass);
+        return TypeMembers.IsClassFunction (name, out isShared, membersByClass);
     }
     internal static List<string> GetCurrentClassMemberNames()
     {
-        return _g869._g898 (PreprocessDirectiveStack.TypeAndNamespaceNesting, membersByClass);
+        return TypeMembers.GetInstanceFunctionNames (PreprocessDirectiveStack.TypeAndNamespaceNesting, membersByClass);
     }
     internal static List<string> GetCurrentClassFieldNames()
     {
-        return _g869.Copyright_LorriVik_g900 (PreprocessDirectiveStack.TypeAndNamespaceNesting, fieldsByClass);
+        return TypeMembers.GetInstanceVariableNames (PreprocessDirectiveStack.TypeAndNamespaceNesting, fieldsByClass);
     }
-    internal static List<Copyright_LorriVik_g2395> GetCurrentClassFields()
+    internal static List<VariableDefinition> GetCurrentClassFields()
     {
-        return _g869._g901 (PreprocessDirectiveStack.TypeAndNamespaceNesting, fieldsByClass);
+        return TypeMembers._g901 (PreprocessDirectiveStack.TypeAndNamespaceNesting, fieldsByClass);
     }
     internal static bool IsVariableOrMember (string name)
     {
-        return _g869._g123 (name, fieldsByClass, fieldsByName, localVariables, membersByClass, membersByName, _g1559._g1574, _g1559._g1573);
+        return TypeMembers._g123 (name, fieldsByClass, fieldsByName, localVariables, membersByClass, membersByName, CodeDetailsPass.PrivateEnumsByScope, CodeDetailsPass.EnumFullNames);
     }
 
     /// <summary>
@@ -139,10 +141,10 @@ internal static class GlobalVars
         if (fieldsByClass.Count == 0)
             return;
 
-        List<Copyright_LorriVik_g2395> fields;
+        List<VariableDefinition> fields;
         if (fieldsByClass.TryGetValue (PreprocessDirectiveStack.TypeAndNamespaceNesting, out fields))
         {
-            foreach (Copyright_LorriVik_g2395 field in fields)
+            foreach (VariableDefinition field in fields)
             {
                 if (field._g579)
                 {
@@ -183,10 +185,10 @@ internal static class GlobalVars
             int pos = currentClass.LastIndexOf ('.');
             string outerClass = currentClass.Substring (0, pos);
 
-            List<Copyright_LorriVik_g2395> fields;
+            List<VariableDefinition> fields;
             if (fieldsByClass.TryGetValue (outerClass, out fields))
             {
-                foreach (Copyright_LorriVik_g2395 field in fields)
+                foreach (VariableDefinition field in fields)
                 {
                     if (!field._g579)
                     {
@@ -218,12 +220,12 @@ internal static class GlobalVars
         if (fieldsByName.Count == 0)
             return;
 
-        List<Copyright_LorriVik_g2395> candidates;
+        List<VariableDefinition> candidates;
         if (qualifier.Length > 0 && fieldsByName.TryGetValue (qualifier, out candidates)
             && StringFunctions.IndexOfUnqualifiedWord (text, Keywords.Base + "(", 0, false, true, false) > -1
             && StringFunctions.IndexOfInCode (text, qualifier, 0) == -1)
         {
-            foreach (Copyright_LorriVik_g2395 field in candidates)
+            foreach (VariableDefinition field in candidates)
             {
                 if (field._g579 && field.Copyright_LorriVik_g1550 == typeName)
                     ReplaceField (ref text, inConstructor, field, Keywords.Base, DimConversionTypes.ClassLevel,
@@ -240,11 +242,11 @@ internal static class GlobalVars
             string expression = IdentifierHelper.GetLeadingQualifiedIdentifier (text.Substring (posAfterKeyword));
             if (expression.Length > 0)
             {
-                string name = _g943.Copyright_LorriVik_g965 (expression);
-                List<Copyright_LorriVik_g2395> matches;
+                string name = GlobalMembers.GetLastMemberName (expression);
+                List<VariableDefinition> matches;
                 if (fieldsByName.TryGetValue (name, out matches))
                 {
-                    foreach (Copyright_LorriVik_g2395 field in matches)
+                    foreach (VariableDefinition field in matches)
                     {
                         if (field._g579 && field._g1479.Length > 0)
                         {
@@ -282,10 +284,10 @@ internal static class GlobalVars
                 || !StringFunctions.EndsWithWord (text.Substring (0, dotPos), Keywords.This, false, true)
                 && !StringFunctions.EndsWithWord (text.Substring (0, dotPos), Keywords.Base, false, true))
             {
-                List<Copyright_LorriVik_g2395> fields;
+                List<VariableDefinition> fields;
                 if (fieldsByName.TryGetValue (memberName, out fields))
                 {
-                    foreach (Copyright_LorriVik_g2395 field in fields)
+                    foreach (VariableDefinition field in fields)
                     {
                         if (!field._g579 && field._g1479.Length > 0
                             && ReplaceField (ref text, inConstructor, field, field._g267, DimConversionTypes.Global,
@@ -307,7 +309,7 @@ internal static class GlobalVars
     /// kept. Fields with _g2396 are never rewritten. A startingSearchMatchPos of 0 or more limits
     /// the work to the single occurrence at or after that position.
     /// </summary>
-    private static bool ReplaceField (ref string text, bool inConstructor, Copyright_LorriVik_g2395 field, string name, DimConversionTypes scope,
+    private static bool ReplaceField (ref string text, bool inConstructor, VariableDefinition field, string name, DimConversionTypes scope,
         string className, bool option, StringBuilder sb, List<string> errors, int errorCount, bool isUnderscoreVariant, ref bool inserted, bool flag, int startingSearchMatchPos = -1)
     {
         if (field._g2396)
@@ -324,7 +326,7 @@ internal static class GlobalVars
 
         int cursor, endPos;
         string qualifier, suffix;
-        while ((pos = Copyright_LorriVik_g585._g588 (text, name, scope, pos, field.Copyright_LorriVik_g795, field.Copyright_LorriVik_g1550, field._g794,
+        while ((pos = ElvaLin_g585._g588 (text, name, scope, pos, field.Copyright_LorriVik_g795, field.Copyright_LorriVik_g1550, field._g794,
             field.Copyright_LorriVik_g2385, field.Copyright_LorriVik_g580 && !field._g1893, out qualifier, out suffix, className, out cursor, out endPos,
             field._g801, field._g2401 != null && field._g2401._g2359, option, CodeOrigin.UserCode, field._g1717)) > -1)
         {
@@ -353,7 +355,7 @@ internal static class GlobalVars
                 {
                     // In the underscore form, an assignment outside a constructor to a field
                     // without _g1883 is reported as an error. The rewrite still continues.
-                    if (!inConstructor && !field._g1883 && Extensions.StartsWithOrdinal (Extensions.RemoveWhiteSpace (text), name + "="))
+                    if (!inConstructor && !field.isAsync && Extensions.StartsWithOrdinal (Extensions.RemoveWhiteSpace (text), name + "="))
                         StatusList.AddAStatusMessage (ConversionNote.CantAssignToReadOnlyPropertyOutsideOfConstructors);
 
                     // Drops the leading underscore. When there is no qualifier, either className.
@@ -390,18 +392,18 @@ internal static class GlobalVars
     /// text before or inside the match grows, so the caller's scan keeps its place. Setting abort
     /// tells ReplaceField not to count this match.
     /// </summary>
-    private static void ProcessFieldMatch (ref string text, ref int cursor, ref int pos, ref int endPos, string name, Copyright_LorriVik_g2395 field, string qualifier, string suffix,
+    private static void ProcessFieldMatch (ref string text, ref int cursor, ref int pos, ref int endPos, string name, VariableDefinition field, string qualifier, string suffix,
         StringBuilder sb, List<string> errors, int errorCount, ref bool inserted, bool flag, out bool abort)
     {
         abort = false;
         // Restores the declared spelling of the name when the occurrence differs only by case.
-        // This step is skipped while _g1961._g1984 is set.
-        if (!_g1961._g1984 && !Extensions.StartsWithOrdinal (text.Substring (pos), name) && StringFunctions.StartsWithWord (text.Substring (pos), name))
+        // This step is skipped while ConverterOptions.SuppressCasting is set.
+        if (!ConverterOptions.SuppressCasting && !Extensions.StartsWithOrdinal (text.Substring (pos), name) && StringFunctions.StartsWithWord (text.Substring (pos), name))
             StringFunctions.ReplaceAt (ref text, pos, name.Length, name);
 
         if (field.Copyright_LorriVik_g580 && !field._g1893)
         {
-            _g1193._g1241 (ref text, name, pos, ref endPos);
+            LineConversion.RemoveEmptyParentheses (ref text, name, pos, ref endPos);
         }
         else if (!field._g579 && field.Copyright_LorriVik_g2400 == 0)
         {
@@ -409,7 +411,7 @@ internal static class GlobalVars
             // _g1238 adds two characters when it reports shifted. endPos is moved to match.
             bool hasArguments = field._g582 > 0 && field.Copyright_LorriVik_g2400 == 0;
             bool shifted;
-            _g1193._g1238 (ref text, out shifted, name, pos, hasInitializer, field._g578, hasArguments);
+            LineConversion.AddEmptyParentheses (ref text, out shifted, name, pos, hasInitializer, field._g578, hasArguments);
             if (shifted)
                 endPos += 2;
         }
@@ -426,13 +428,13 @@ internal static class GlobalVars
             if (field._g1893 && field.Copyright_LorriVik_g2400 == 0)
             {
                 bool shifted;
-                _g1193._g1238 (ref text, out shifted, name, pos, field._g2401._g1536 || field._g2401.Copyright_LorriVik_g2375, true, true);
+                LineConversion.AddEmptyParentheses (ref text, out shifted, name, pos, field._g2401._g1536 || field._g2401.Copyright_LorriVik_g2375, true, true);
                 if (shifted)
                     endPos += 2;
             }
 
             string callName;
-            int openParenPos = _g943._g952 (text, pos, name, out callName);
+            int openParenPos = GlobalMembers.GetInitializerStartIndex (text, pos, name, out callName);
             if (openParenPos == -1)
                 return;
 
@@ -457,7 +459,7 @@ internal static class GlobalVars
                     pos = StringFunctions.IndexOfInCode (text, name, 0);
                     if (pos == -1)
                         return;
-                    openParenPos = _g943._g952 (text, pos, name, out callName);
+                    openParenPos = GlobalMembers.GetInitializerStartIndex (text, pos, name, out callName);
                     endPos = BracketHelper.FindMatchingClose (text, openParenPos, BracketType.Round) + 1;
                 }
                 // Replaces exactly the original argument text, oldLength characters after "(",
@@ -469,9 +471,9 @@ internal static class GlobalVars
             if (field._g1893)
             {
                 string initFunction, initParameters;
-                if (_g1749._g1796 (text, name, pos, out initFunction, out initParameters))
+                if (cGeneral2.TryGetIndexerAssignment (text, name, pos, out initFunction, out initParameters))
                 {
-                    if (field._g1883)
+                    if (field.isAsync)
                     {
                         if (field._g582 > field.Copyright_LorriVik_g2400)
                         {
@@ -507,16 +509,16 @@ internal static class GlobalVars
                             }
                         }
 
-                        // The call name gets a _g2314 prefix through _g636._g646. pos is not
+                        // The call name gets a _g2314 prefix through DorbevoObjectConversionAssistant.ConvertToSetterCall. pos is not
                         // moved; openParenPos, name and endPos are shifted by the prefix length.
                         string prefix = Keywords.Set + "_";
-                        _g636._g646 (ref text, name, pos, initParameters, initFunction, prefix + name);
+                        DorbevoObjectConversionAssistant.ConvertToSetterCall (ref text, name, pos, initParameters, initFunction, prefix + name);
                         openParenPos += prefix.Length;
                         name = prefix + name;
                         endPos += prefix.Length;
                     }
                 }
-                else if (field._g1882)
+                else if (field.nameHasTypeCharacter)
                 {
                     string prefix = Keywords.Get + "_";
                     text = text.Insert (pos, prefix);
@@ -528,10 +530,10 @@ internal static class GlobalVars
 
             // The suffix is derived from the arguments only if none was supplied.
             if (field._g578 && suffix.Length == 0 && arguments.Length > 0)
-                suffix = _g478._g481 (arguments, field._g799);
+                suffix = StaticVars.GetInferredTypeArguments (arguments, field._g799);
         }
 
-        if (field._g578 || field.Copyright_LorriVik_g580 && field._g1882)
+        if (field._g578 || field.Copyright_LorriVik_g580 && field.nameHasTypeCharacter)
         {
             if (pos < text.Length && StringFunctions.StartsWithWord (text.Substring (pos), name))
             {
@@ -573,7 +575,7 @@ internal static class GlobalVars
         List<int> argumentOrder;
         // If _g1268 reorders the arguments, argumentOrder records the mapping, and the result is
         // rebuilt at the end using named arguments.
-        if (_g1193._g1268 (ref arguments, argumentCount, parameters, out argumentOrder))
+        if (LineConversion.ReorderNamedArguments (ref arguments, argumentCount, parameters, out argumentOrder))
         {
             reordered = true;
             args = StringFunctions.SplitOutsideBrackets (arguments, ',', false);
@@ -593,7 +595,7 @@ internal static class GlobalVars
                 string trimmedArgument = args[i].Trim();
                 // A blank argument is never type-checked. A single mismatch rejects the whole list
                 // and sets typeMismatch, which ProcessFieldMatch treats as an abort.
-                if (trimmedArgument.Length > 0 && !_g1008._g1057 (trimmedArgument, parameters[i]))
+                if (trimmedArgument.Length > 0 && !TypeInference.MatchesParameterType (trimmedArgument, parameters[i]))
                 {
                     typeMismatch = true;
                     return "";
@@ -616,18 +618,18 @@ internal static class GlobalVars
             {
                 bool keepAsIs = false;
                 string leftPart, rightPart, trailingExpression;
-                // A lone trailing argument in the optional position is kept unchanged when _g1008
+                // A lone trailing argument in the optional position is kept unchanged when TypeInference
                 // splits it and finds a trailing expression.
                 if (index == requiredCount && index == args.Length - 1
-                    && _g1008.Copyright_LorriVik_g125 (args[index], true, out leftPart, out rightPart, out trailingExpression) && trailingExpression.Length > 0)
+                    && TypeInference.TryGetExpressionType (args[index], true, out leftPart, out rightPart, out trailingExpression) && trailingExpression.Length > 0)
                     keepAsIs = true;
 
                 if (index >= requiredCount)
                 {
                     if (!keepAsIs)
                     {
-                        _g1122 argumentConverter = new _g1122 (parameters[requiredCount]._g1123, parameters[requiredCount]._g808, "");
-                        argumentConverter._g1149 (ref args[index], suffix, false);
+                        ConversionTarget argumentConverter = new ConversionTarget (parameters[requiredCount].GenericSuffix, parameters[requiredCount]._g808, "");
+                        argumentConverter.TryCoerce (ref args[index], suffix, false);
                     }
                     result += args[index];
                     continue;
@@ -638,15 +640,15 @@ internal static class GlobalVars
 
             string originalArgument = args[index];
             bool useConverterType;
-            _g1122 converter = parameters[index].Copyright_LorriVik_g1540 (qualifier, suffix, out useConverterType);
+            ConversionTarget converter = parameters[index].Copyright_LorriVik_g1540 (qualifier, suffix, out useConverterType);
             if (converter != null)
-                _ = converter._g1134;
+                _ = converter.IsNullable;
 
             string typeModifier, typeSuffix;
             if (useConverterType)
             {
-                typeModifier = _g478._g493 (converter._g808);
-                typeSuffix = _g943.Copyright_LorriVik_g990 (converter._g1124);
+                typeModifier = StaticVars.ConvertAngleBracketsToOfKey (converter._g808);
+                typeSuffix = GlobalMembers.BracketsToParentheses (converter.ArraySuffix);
             }
             else
             {
@@ -661,40 +663,40 @@ internal static class GlobalVars
                     string argument = args[index];
                     if (IsVariable (argument))
                     {
-                        ControlBlock blockKind = _g943.Copyright_LorriVik_g995 (text, flag);
+                        ControlBlock blockKind = GlobalMembers.GetBlockType (text, flag);
                         if (blockKind != ControlBlock.DoWhileBlock && blockKind != ControlBlock.SwitchBlock)
                         {
                             string argumentBefore = argument;
-                            if (converter._g1149 (ref argument, suffix, false))
+                            if (converter.TryCoerce (ref argument, suffix, false))
                             {
                                 string tempName = SharedHelpers.NextTempVarName;
-                                string declaration = parameters[index]._g1123 + parameters[index]._g808 + parameters[index]._g1124 + " " + tempName + " = " + argument + ";";
+                                string declaration = parameters[index].GenericSuffix + parameters[index]._g808 + parameters[index].ArraySuffix + " " + tempName + " = " + argument + ";";
                                 args[index] = tempName;
-                                _g943._g996 (ref text, blockKind, sb, declaration, errors, errorCount, ref inserted, ref movedByDeclaration, "");
+                                GlobalMembers.AppendBlockBody (ref text, blockKind, sb, declaration, errors, errorCount, ref inserted, ref movedByDeclaration, "");
                                 string assignBack = argumentBefore + " = " + tempName;
-                                _g943._g997 (ref text, blockKind, errors, errorCount, assignBack, ref movedByAssignment, true);
+                                GlobalMembers.InsertAfterBlock (ref text, blockKind, errors, errorCount, assignBack, ref movedByAssignment, true);
 
                                 bool inConditionBlock = blockKind == ControlBlock.IfBlock || blockKind == ControlBlock.ElseIfBlock || blockKind == ControlBlock.WhileBlock;
                                 if (inConditionBlock)
-                                    _g1188._g1192();
+                                    NestingCounter.Decrement();
                                 // _g1192 and _g1191 are always paired, even if AddMember throws,
                                 // so the state they set is never left behind.
                                 try
                                 {
-                                    AddMember (tempName, "", false, "", parameters[index]._g1123, parameters[index]._g808, parameters[index]._g1124,
-                                        false, false, parameters[index]._g1124.Length > 0, false, false, false, false, false, false, false);
+                                    AddMember (tempName, "", false, "", parameters[index].GenericSuffix, parameters[index]._g808, parameters[index].ArraySuffix,
+                                        false, false, parameters[index].ArraySuffix.Length > 0, false, false, false, false, false, false, false);
                                 }
                                 finally
                                 {
                                     if (inConditionBlock)
-                                        _g1188._g1191();
+                                        NestingCounter.Increment();
                                 }
                             }
                         }
                     }
                 }
                 else
-                    converter._g1149 (ref args[index], suffix, false);
+                    converter.TryCoerce (ref args[index], suffix, false);
             }
 
             if (parameters[index].Copyright_LorriVik_g1530 || parameters[index]._g1531)
@@ -708,25 +710,25 @@ internal static class GlobalVars
                     {
                         bool endsWithEmptyCall, needsTemporary, needsAssignBack, extraFlag;
                         ControlBlock statementBlock;
-                        _g1749._g1801 (text, originalArgument, out endsWithEmptyCall, out needsTemporary, out needsAssignBack, out extraFlag, out statementBlock, flag);
+                        cGeneral2.AnalyzeRefArgument (text, originalArgument, out endsWithEmptyCall, out needsTemporary, out needsAssignBack, out extraFlag, out statementBlock, flag);
                         if (needsTemporary)
                         {
-                            // When _g1749 reports an empty call, a trailing "()" is removed before
+                            // When cGeneral2 reports an empty call, a trailing "()" is removed before
                             // the argument goes into the temporary.
                             if (endsWithEmptyCall && Extensions.EndsWithOrdinal (args[index], "()"))
                                 args[index] = args[index].Substring (0, args[index].Length - 2);
 
                             string tempReference, tempDeclaration;
                             if (parameters[index].Copyright_LorriVik_g1530)
-                                _g1193._g1242 (parameters[index]._g267, converter._g1123, typeModifier, typeSuffix, args[index], extraFlag, out tempDeclaration, out tempReference);
+                                LineConversion.CreateTempDeclaration (parameters[index]._g267, converter.GenericSuffix, typeModifier, typeSuffix, args[index], extraFlag, out tempDeclaration, out tempReference);
                             else
-                                _g1193._g1243 (parameters[index]._g267, converter._g1123, typeModifier, typeSuffix, out tempDeclaration, out tempReference);
+                                LineConversion._g1243 (parameters[index]._g267, converter.GenericSuffix, typeModifier, typeSuffix, out tempDeclaration, out tempReference);
 
                             tempDeclaration = _g2024.Copyright_LorriVik_g2030 (tempDeclaration, true, false, null, false, true, "");
                             args[index] = tempReference;
-                            _g943._g996 (ref text, statementBlock, sb, tempDeclaration, errors, errorCount, ref inserted, ref movedByDeclaration, "");
+                            GlobalMembers.AppendBlockBody (ref text, statementBlock, sb, tempDeclaration, errors, errorCount, ref inserted, ref movedByDeclaration, "");
                             if (needsAssignBack)
-                                _g943._g997 (ref text, statementBlock, errors, errorCount, originalArgument + " = " + tempReference, ref movedByAssignment, true);
+                                GlobalMembers.InsertAfterBlock (ref text, statementBlock, errors, errorCount, originalArgument + " = " + tempReference, ref movedByAssignment, true);
                         }
                     }
 
@@ -803,72 +805,72 @@ internal static class GlobalVars
     /// Initializers are collected per current class and kept in call order. Shared ones go into a
     /// separate list.
     /// </summary>
-    internal static void AddFieldInitializer (string code, bool isShared, _g779 directive)
+    internal static void AddFieldInitializer (string code, bool isShared, PreprocessDirectiveManager directive)
     {
         string currentClass = PreprocessDirectiveStack.TypeAndNamespaceNesting;
         if (isShared)
         {
             if (!staticInitializers.ContainsKey (currentClass))
-                staticInitializers.Add (currentClass, new List<Copyright_LorriVik_g1555>());
-            staticInitializers[currentClass].Add (new Copyright_LorriVik_g1555 (code, directive));
+                staticInitializers.Add (currentClass, new List<CodeLine>());
+            staticInitializers[currentClass].Add (new CodeLine (code, directive));
             return;
         }
 
         if (!instanceInitializers.ContainsKey (currentClass))
-            instanceInitializers.Add (currentClass, new List<Copyright_LorriVik_g1555>());
-        instanceInitializers[currentClass].Add (new Copyright_LorriVik_g1555 (code, directive));
+            instanceInitializers.Add (currentClass, new List<CodeLine>());
+        instanceInitializers[currentClass].Add (new CodeLine (code, directive));
     }
 
-    internal static void AddOtherInitializer (string code, _g779 directive)
+    internal static void AddOtherInitializer (string code, PreprocessDirectiveManager directive)
     {
         string currentClass = PreprocessDirectiveStack.TypeAndNamespaceNesting;
         if (!otherInitializers.ContainsKey (currentClass))
-            otherInitializers.Add (currentClass, new List<Copyright_LorriVik_g1555>());
-        otherInitializers[currentClass].Add (new Copyright_LorriVik_g1555 (code, directive));
+            otherInitializers.Add (currentClass, new List<CodeLine>());
+        otherInitializers[currentClass].Add (new CodeLine (code, directive));
     }
 
-    internal static void AddLateInitializer (string code, _g779 directive)
+    internal static void AddLateInitializer (string code, PreprocessDirectiveManager directive)
     {
         string currentClass = PreprocessDirectiveStack.TypeAndNamespaceNesting;
         if (!lateInitializers.ContainsKey (currentClass))
-            lateInitializers.Add (currentClass, new List<Copyright_LorriVik_g1555>());
-        lateInitializers[currentClass].Add (new Copyright_LorriVik_g1555 (code, directive));
+            lateInitializers.Add (currentClass, new List<CodeLine>());
+        lateInitializers[currentClass].Add (new CodeLine (code, directive));
     }
 
     /// <summary>
     /// These getters return the stored list itself when one exists, so changes made by the caller
     /// persist. Otherwise they return a new empty list that is not stored.
     /// </summary>
-    internal static List<Copyright_LorriVik_g1555> GetInstanceInitializers (string className)
+    internal static List<CodeLine> GetInstanceInitializers (string className)
     {
         if (instanceInitializers.ContainsKey (className))
             return instanceInitializers[className];
 
-        return new List<Copyright_LorriVik_g1555>();
+        return new List<CodeLine>();
     }
 
-    internal static List<Copyright_LorriVik_g1555> GetOtherInitializers (string className)
+    internal static List<CodeLine> GetOtherInitializers (string className)
     {
         if (otherInitializers.ContainsKey (className))
             return otherInitializers[className];
 
-        return new List<Copyright_LorriVik_g1555>();
+        return new List<CodeLine>();
     }
 
-    internal static List<Copyright_LorriVik_g1555> GetLateInitializers (string className)
+    internal static List<CodeLine> GetLateInitializers (string className)
     {
         if (lateInitializers.ContainsKey (className))
             return lateInitializers[className];
 
-        return new List<Copyright_LorriVik_g1555>();
+        return new List<CodeLine>();
     }
 
-    internal static List<Copyright_LorriVik_g1555> GetStaticInitializers (string className)
+    internal static List<CodeLine> GetStaticInitializers (string className)
     {
         if (staticInitializers.ContainsKey (className))
             return staticInitializers[className];
 
-        return new List<Copyright_LorriVik_g1555>();
+        return new List<CodeLine>();
     }
 
     internal static void Clear()
@@ -892,14 +894,14 @@ internal static class GlobalVars
     /// <summary>
     /// The returned field can be null.
     /// </summary>
-    internal static Copyright_LorriVik_g2395 FindField (string className, string name)		// Note:  Returned var can be null.
+    internal static VariableDefinition FindField (string className, string name)		// Note:  Returned var can be null.
     {
-        return _g1559.Copyright_LorriVik_g1575 (className, name, fieldsByClass);
+        return CodeDetailsPass.FindMatchingMember (className, name, fieldsByClass);
     }
 
-    internal static Copyright_LorriVik_g2395 FindFieldVariant (string className, string name)		// Note:  Returned var can be null.
+    internal static VariableDefinition FindFieldVariant (string className, string name)		// Note:  Returned var can be null.
     {
-        return _g1559._g1576 (className, name, fieldsByClass);
+        return CodeDetailsPass.FindMatchingMemberIgnoringModifier (className, name, fieldsByClass);
     }
 
     /// <summary>
@@ -917,21 +919,21 @@ internal static class GlobalVars
                 string resolvedType = PreprocessDirectiveStack.GetGenericTypeParameterConverted (declaration._g1538._g273);
                 if (resolvedType.Length > 0)
                 {
-                    _g943._g954 (resolvedType, out typeName, out typeModifier, out arraySuffix);
+                    GlobalMembers.SplitTypeName (resolvedType, out typeName, out typeModifier, out arraySuffix);
                     flag = false;
                 }
                 else
                 {
-                    typeName = declaration._g1933._g1123;
+                    typeName = declaration._g1933.GenericSuffix;
                     typeModifier = "";
                     arraySuffix = "";
                 }
             }
             else
             {
-                typeName = declaration._g1933._g1123;
+                typeName = declaration._g1933.GenericSuffix;
                 typeModifier = declaration._g1933._g2351;
-                arraySuffix = declaration._g1933._g1124;
+                arraySuffix = declaration._g1933.ArraySuffix;
             }
         }
         else
@@ -958,32 +960,32 @@ internal static class GlobalVars
                     if (resolvedParameterType.Length > 0)
                     {
                         string parameterType, parameterModifier, parameterSuffix;
-                        _g943._g954 (resolvedParameterType, out parameterType, out parameterModifier, out parameterSuffix);
-                        copy._g1542 (parameterType, _g478._g494 (parameterModifier), _g943._g991 (parameterSuffix));
+                        GlobalMembers.SplitTypeName (resolvedParameterType, out parameterType, out parameterModifier, out parameterSuffix);
+                        copy._g1542 (parameterType, StaticVars.ConvertOfKeyToAngleBrackets (parameterModifier), GlobalMembers.ParenthesesToBrackets (parameterSuffix));
                     }
                 }
                 parameters.Add (copy);
             }
         }
 
-        Copyright_LorriVik_g2395 field = new Copyright_LorriVik_g2395 (name, className, typeName, _g478._g494 (typeModifier), _g943._g991 (arraySuffix),
+        VariableDefinition field = new VariableDefinition (name, className, typeName, StaticVars.ConvertOfKeyToAngleBrackets (typeModifier), GlobalMembers.ParenthesesToBrackets (arraySuffix),
             false, declaration._g1926, false, declaration._g578, false, declaration.Copyright_LorriVik_g795, false, NamingConflict.None,
-            false, false, false, false, false, false, false, false, "", declaration._g1929, declaration._g798, parameters, false, flag, new _g472(), false);
+            false, false, false, false, false, false, false, false, "", declaration._g1929, declaration._g798, parameters, false, flag, new IndexPairs(), false);
 
         string currentClass = PreprocessDirectiveStack.TypeAndNamespaceNesting;
         // _g1239 is run against the fields already recorded before this one is added. The first
         // field of a class skips it.
         if (!fieldsByClass.ContainsKey (currentClass))
-            fieldsByClass.Add (currentClass, new List<Copyright_LorriVik_g2395>());
+            fieldsByClass.Add (currentClass, new List<VariableDefinition>());
         else
-            _g1193._g1239 (fieldsByClass[currentClass], field);
+            LineConversion.MarkOverloadedMember (fieldsByClass[currentClass], field);
         fieldsByClass[currentClass].Add (field);
 
         if (!field._g1554 && !FrameworkTypeInfo.IsWinFormsControlType (declaration._g806))
-            _g169.Copyright_LorriVik_g170<Copyright_LorriVik_g2395> (fieldsByName, field, name);
+            CollectionExtensions.AddToList<VariableDefinition> (fieldsByName, field, name);
 
         List<_g851> handlerTargets;
-        if (declaration.Copyright_LorriVik_g795 && !FrameworkTypeInfo.IsWinFormsControlType (declaration._g806) && _g856.Copyright_LorriVik_g115 (className, out handlerTargets))
+        if (declaration.Copyright_LorriVik_g795 && !FrameworkTypeInfo.IsWinFormsControlType (declaration._g806) && NamespaceTree.Copyright_LorriVik_g115 (className, out handlerTargets))
             handlerTargets.Add (new _g851 (name, false, false, declaration._g578, declaration._g1929 > 0, declaration._g1929, declaration._g798, false,
                 declaration._g578 ? declaration._g1933._g2359 : false));
     }
@@ -997,39 +999,39 @@ internal static class GlobalVars
             string resolvedType = PreprocessDirectiveStack.GetGenericTypeParameterConverted (declaration._g1538._g273);
             if (resolvedType.Length > 0)
             {
-                _g943._g954 (resolvedType, out typeName, out typeModifier, out arraySuffix);
+                GlobalMembers.SplitTypeName (resolvedType, out typeName, out typeModifier, out arraySuffix);
                 flag = false;
             }
             else
             {
-                typeName = declaration._g1933._g1123;
+                typeName = declaration._g1933.GenericSuffix;
                 typeModifier = "";
                 arraySuffix = "";
             }
         }
         else
         {
-            typeName = declaration._g1933._g1123;
+            typeName = declaration._g1933.GenericSuffix;
             typeModifier = declaration._g1933._g2351;
-            arraySuffix = declaration._g1933._g1124;
+            arraySuffix = declaration._g1933.ArraySuffix;
         }
 
-        Copyright_LorriVik_g2395 field = new Copyright_LorriVik_g2395 (name, className, typeName, typeModifier, arraySuffix,
+        VariableDefinition field = new VariableDefinition (name, className, typeName, typeModifier, arraySuffix,
             false, declaration._g1926, true, false, false, declaration.Copyright_LorriVik_g795, false, NamingConflict.None,
-            false, false, false, !declaration._g1928, false, false, false, false, "", 0, 0, null, false, flag, new _g472(), false);
+            false, false, false, !declaration._g1928, false, false, false, false, "", 0, 0, null, false, flag, new IndexPairs(), false);
 
         string currentClass = PreprocessDirectiveStack.TypeAndNamespaceNesting;
-        List<Copyright_LorriVik_g2395> fields;
+        List<VariableDefinition> fields;
         if (fieldsByClass.TryGetValue (currentClass, out fields))
             fields.Add (field);
         else
-            fieldsByClass.Add (currentClass, new List<Copyright_LorriVik_g2395>() { field });
+            fieldsByClass.Add (currentClass, new List<VariableDefinition>() { field });
 
         if (!field._g1554 && !FrameworkTypeInfo.IsWinFormsControlType (declaration._g806))
-            _g169.Copyright_LorriVik_g170<Copyright_LorriVik_g2395> (fieldsByName, field, name);
+            CollectionExtensions.AddToList<VariableDefinition> (fieldsByName, field, name);
 
         List<_g851> handlerTargets;
-        if (declaration.Copyright_LorriVik_g795 && !FrameworkTypeInfo.IsWinFormsControlType (declaration._g806) && _g856.Copyright_LorriVik_g115 (className, out handlerTargets))
+        if (declaration.Copyright_LorriVik_g795 && !FrameworkTypeInfo.IsWinFormsControlType (declaration._g806) && NamespaceTree.Copyright_LorriVik_g115 (className, out handlerTargets))
             handlerTargets.Add (new _g851 (name, false, true, false, false, 0, 0, false, declaration._g1933._g2359));
     }
 
@@ -1042,46 +1044,46 @@ internal static class GlobalVars
             string resolvedType = PreprocessDirectiveStack.GetGenericTypeParameterConverted (declaration._g1538._g273);
             if (resolvedType.Length > 0)
             {
-                _g943._g954 (resolvedType, out typeName, out typeModifier, out arraySuffix);
+                GlobalMembers.SplitTypeName (resolvedType, out typeName, out typeModifier, out arraySuffix);
                 flag = false;
             }
             else
             {
-                typeName = declaration._g1933._g1123;
+                typeName = declaration._g1933.GenericSuffix;
                 typeModifier = "";
                 arraySuffix = "";
             }
         }
         else
         {
-            typeName = declaration._g1933._g1123;
+            typeName = declaration._g1933.GenericSuffix;
             typeModifier = declaration._g1933._g2351;
-            arraySuffix = declaration._g1933._g1124;
+            arraySuffix = declaration._g1933.ArraySuffix;
         }
 
         AddMember (name, className, true, declaration._g1926 ? "protected" : "public", typeName, typeModifier, arraySuffix, false, declaration.Copyright_LorriVik_g795,
             arraySuffix.Length > 0, false, declaration._g1926, false, false, false, flag, false);
 
         List<_g851> handlerTargets;
-        if (declaration.Copyright_LorriVik_g795 && _g856.Copyright_LorriVik_g115 (className, out handlerTargets))
+        if (declaration.Copyright_LorriVik_g795 && NamespaceTree.Copyright_LorriVik_g115 (className, out handlerTargets))
             handlerTargets.Add (new _g851 (name, true, false, false, false, 0, 0, false, declaration._g1933._g2359));
     }
 
     internal static void RegisterMember (Copyright_LorriVik_g805 member, string declaredType)
     {
-        _g1559._g1566 (member._g267, declaredType, PreprocessDirectiveStack.TypeAndNamespaceNesting, member._g807, member._g808, false, false, false);
+        CodeDetailsPass.AddScopedEvent (member._g267, declaredType, PreprocessDirectiveStack.TypeAndNamespaceNesting, member._g807, member._g808, false, false, false);
         if (!FrameworkTypeInfo.IsWinFormsControlType (member._g806))
-            _g1559.Copyright_LorriVik_g1565 (member._g267, declaredType, PreprocessDirectiveStack.TypeAndNamespaceNesting, member._g807, member._g808, false, false);
+            CodeDetailsPass.AddEvent (member._g267, declaredType, PreprocessDirectiveStack.TypeAndNamespaceNesting, member._g807, member._g808, false, false);
     }
 
-    internal static void MapMembers (string typeName, string otherTypeName, string context, Dictionary<string, List<_g1549>> membersByType, List<_g1549> members)
+    internal static void MapMembers (string typeName, string otherTypeName, string context, Dictionary<string, List<MemberDefinition>> membersByType, List<MemberDefinition> members)
     {
-        _g869._g937 (typeName, otherTypeName, context, membersByClass, membersByName, fieldsByClass, fieldsByName, membersByType, members);
+        TypeMembers.InheritBaseMembers (typeName, otherTypeName, context, membersByClass, membersByName, fieldsByClass, fieldsByName, membersByType, members);
     }
 
-    internal static void MapMembersVariant (string typeName, string otherTypeName, string context, Dictionary<string, List<_g1549>> membersByType, List<_g1549> members)
+    internal static void MapMembersVariant (string typeName, string otherTypeName, string context, Dictionary<string, List<MemberDefinition>> membersByType, List<MemberDefinition> members)
     {
-        _g869._g938 (typeName, otherTypeName, context, membersByClass, membersByName, fieldsByClass, fieldsByName, membersByType, members);
+        TypeMembers.InheritInterfaceMembers (typeName, otherTypeName, context, membersByClass, membersByName, fieldsByClass, fieldsByName, membersByType, members);
     }
 
     internal static void AddHandlesClauses (string line, string methodName, string methodText)
@@ -1099,7 +1101,7 @@ internal static class GlobalVars
                 if (eventReference.Length == 0)
                     continue;
 
-                string handler = _g1749._g1809 (false, line, methodName, eventReference);
+                string handler = cGeneral2.GetEventHandlerType (false, line, methodName, eventReference);
                 if (handler.Length == 0)
                     continue;
 
@@ -1133,7 +1135,7 @@ internal static class GlobalVars
         int otherKeywordPos = StringFunctions.IndexOfInCode (line, Keywords.EventArgs, 0, true, false, false);
         if (otherKeywordPos > 0)
         {
-            string handler = _g1749._g1809 (false, line, methodName, "");
+            string handler = cGeneral2.GetEventHandlerType (false, line, methodName, "");
             if (handler.Length > 0)
             {
                 string currentClass = PreprocessDirectiveStack.TypeAndNamespaceNesting;
@@ -1181,7 +1183,7 @@ internal static class GlobalVars
         if (lastDot > -1)
         {
             string qualifier = name.Substring (0, lastDot);
-            _g2382 member = _g869._g933 (qualifier, localVariables, membersByClass, membersByName);
+            FunctionDefinition member = TypeMembers.FindFunction (qualifier, localVariables, membersByClass, membersByName);
             if (member != null)
                 return member._g2387;
         }
@@ -1194,8 +1196,8 @@ internal static class GlobalVars
         if (lastDot > -1)
         {
             string qualifier = name.Substring (0, lastDot);
-            _g2382 member;
-            return _g869._g891 (qualifier, membersByClass, out member) && member._g2386 && member.Copyright_LorriVik_g2385.Length == 0;
+            FunctionDefinition member;
+            return TypeMembers.IsClassFunction (qualifier, membersByClass, out member) && member._g2386 && member.Copyright_LorriVik_g2385.Length == 0;
         }
         return false;
     }
@@ -1224,7 +1226,7 @@ internal static class GlobalVars
         if (name.Length == 0)
             return;
 
-        if (_g1749._g1803 (name[name.Length - 1]))
+        if (cGeneral2.IsTypeCharacter (name[name.Length - 1]))
             name = name.Substring (0, name.Length - 1);
 
         bool isPrivate = StringFunctions.EqualsIgnoreCase (modifiers, Keywords.Private);
@@ -1236,7 +1238,7 @@ internal static class GlobalVars
             conflict = NamingConflict.MemberSameNameAsEnclosingType;
         }
 
-        _g2382 member = new _g2382 (name, className, isPrivate, typeName, typeModifier, arraySuffix, isProperty, isShared, isArray, flagA, isProtected, flagB, flagC,
+        FunctionDefinition member = new FunctionDefinition (name, className, isPrivate, typeName, typeModifier, arraySuffix, isProperty, isShared, isArray, flagA, isProtected, flagB, flagC,
             isClassMember, isTemporary, flagD, false, sameNameAsType, conflict, isExcluded);
 
         if (isClassMember)
@@ -1247,23 +1249,23 @@ internal static class GlobalVars
             else
                 key = PreprocessDirectiveStack.TypeAndNamespaceNesting;
 
-            List<_g2382> members;
+            List<FunctionDefinition> members;
             if (membersByClass.TryGetValue (key, out members))
                 members.Add (member);
             else
-                membersByClass.Add (key, new List<_g2382>() { member });
+                membersByClass.Add (key, new List<FunctionDefinition>() { member });
 
             // Private and protected members are not indexed by name. Neither is a property whose
             // modifiers begin with the _g2302 keyword.
             if (!isPrivate && !isProtected && (!isProperty || !Extensions.StartsWithOrdinal (modifiers, Keywords.Protected)))
-                _g169.Copyright_LorriVik_g170<_g2382> (membersByName, member, name);
+                CollectionExtensions.AddToList<FunctionDefinition> (membersByName, member, name);
         }
         else
         {
             if (sameNameAsType)
                 CheckNameConflict (name, conflict);
             if (IsLocal (name))
-                _g1559._g1577 (name, localVariables);
+                CodeDetailsPass.RemoveByName (name, localVariables);
             localVariables.Add (member);
         }
     }
@@ -1273,8 +1275,8 @@ internal static class GlobalVars
         if (name.Length == 0)
             return;
 
-        _g2382 member = new _g2382 (name, className, false, className, "", "", false, true, false, false, false, true, false, true, false, false, true, false, NamingConflict.None, false);
-        _g169.Copyright_LorriVik_g170<_g2382> (membersByName, member, name);
+        FunctionDefinition member = new FunctionDefinition (name, className, false, className, "", "", false, true, false, false, false, true, false, true, false, false, true, false, NamingConflict.None, false);
+        CollectionExtensions.AddToList<FunctionDefinition> (membersByName, member, name);
     }
 
     /// <summary>
@@ -1286,7 +1288,7 @@ internal static class GlobalVars
         if (name.Length == 0)
             return;
 
-        bool typeFlag = _g1749._g1778 (declaration);
+        bool typeFlag = cGeneral2.LineIsShared (declaration);
         if (isInherited)
         {
             if (typeFlag)
@@ -1297,9 +1299,9 @@ internal static class GlobalVars
         // Protected is recognised only by an exact, case-sensitive match on "Protected". Private
         // is tested with _g1343.
         bool isProtected = !isPrivate && modifiers == "Protected";
-        bool isNewDeclaration = _g1749._g111 (declaration);
-        bool declarationFlag = _g1749._g1766 (declaration);
-        bool isOtherDeclaration = !isNewDeclaration && _g1749._g1767 (declaration);
+        bool isNewDeclaration = cGeneral2._g111 (declaration);
+        bool declarationFlag = cGeneral2.LineContainsDefault (declaration);
+        bool isOtherDeclaration = !isNewDeclaration && cGeneral2.LineIsPropertyDeclaration (declaration);
         bool sameNameAsType = false;
         NamingConflict conflict = NamingConflict.None;
         if (!isInherited && name == className)
@@ -1327,8 +1329,8 @@ internal static class GlobalVars
         if (isOtherDeclaration || isNewDeclaration)
         {
             bool stop;
-            string expression = _g1749.Copyright_LorriVik_g910 (declaration, name, out trimLastChar, out stop);
-            // When _g1749 reports stop, the field is not recorded.
+            string expression = cGeneral2.Copyright_LorriVik_g910 (declaration, name, out trimLastChar, out stop);
+            // When cGeneral2 reports stop, the field is not recorded.
             if (stop)
                 return;
 
@@ -1339,8 +1341,8 @@ internal static class GlobalVars
             {
                 _g1598.Copyright_LorriVik_g1625 (ref expression, out removedText, true, -1, -1);
                 if (Extensions.EndsWith (expression, ')'))
-                    _g1193._g1254 (ref expression, out constructorArguments, "");
-                initialType = _g1999.Copyright_LorriVik_g2005 (expression);
+                    LineConversion.ExtractArrayBounds (ref expression, out constructorArguments, "");
+                initialType = CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression (expression);
             }
         }
         else
@@ -1357,14 +1359,14 @@ internal static class GlobalVars
         bool signatureFlag = false;
         if (declaration.Length > 0)
         {
-            _g1544._g1547 (declaration, isNewDeclaration, out hasSignature, out signature, out parameterCount, out requiredCount, out parameters, out signatureFlag);
+            ParameterListParser.GetParameterList (declaration, isNewDeclaration, out hasSignature, out signature, out parameterCount, out requiredCount, out parameters, out signatureFlag);
             // When typeFromFirstParameter is set, the first parameter supplies the owner type and
             // is removed. Both counts drop by one, for example 3 parameters with 2 required become
             // 2 and 1. This requires a parsed list with at least one parameter.
             if (typeFromFirstParameter)
             {
-                ownerName = parameters[0]._g1123;
-                firstArraySuffix = parameters[0]._g1124;
+                ownerName = parameters[0].GenericSuffix;
+                firstArraySuffix = parameters[0].ArraySuffix;
                 firstTypeModifier = parameters[0]._g808;
                 typeFlag = false;
                 parameters.RemoveAt (0);
@@ -1378,9 +1380,9 @@ internal static class GlobalVars
         if (trimLastChar)
             name = name.Substring (0, name.Length - 1);
 
-        bool constructionChecked = checkConstruction && _g1999._g2009 (declaration, initialType, removedText);
-        _g472 initializer = new _g472 (initialType, removedText);
-        Copyright_LorriVik_g2395 field = new Copyright_LorriVik_g2395 (name, ownerName, initialType, removedText, constructorArguments,
+        bool constructionChecked = checkConstruction && CommonConverter.IsDefaultInitialization (declaration, initialType, removedText);
+        IndexPairs initializer = new IndexPairs (initialType, removedText);
+        VariableDefinition field = new VariableDefinition (name, ownerName, initialType, removedText, constructorArguments,
             isPrivate, isProtected, isNewDeclaration, isOtherDeclaration, isInherited, typeFlag, sameNameAsType, conflict, flagA, flagB, flagC,
             hasFirstKeyword, hasSecondKeyword, hasSignature, declarationFlag, constructionChecked, signature, parameterCount, requiredCount, parameters, signatureFlag,
             false, initializer, typeFromFirstParameter);
@@ -1390,30 +1392,30 @@ internal static class GlobalVars
             field._g794 = firstTypeModifier.Length > 0;
         }
 
-        _g1544.Copyright_LorriVik_g1545 (field, fieldsByClass);
+        ParameterListParser.Copyright_LorriVik_g1545 (field, fieldsByClass);
 
         if (!typeFromFirstParameter)
         {
             string key;
-            if (_g1159._g1167)
+            if (DefaultInstanceConverter._g1167)
                 key = className;
             else
                 key = PreprocessDirectiveStack.TypeAndNamespaceNesting;
 
-            List<Copyright_LorriVik_g2395> fields;
+            List<VariableDefinition> fields;
             if (fieldsByClass.TryGetValue (key, out fields))
             {
-                _g1193._g1239 (fieldsByClass[key], field);
+                LineConversion.MarkOverloadedMember (fieldsByClass[key], field);
                 fields.Add (field);
             }
             else
-                fieldsByClass.Add (key, new List<Copyright_LorriVik_g2395>() { field });
+                fieldsByClass.Add (key, new List<VariableDefinition>() { field });
         }
 
         // Private fields, and those with _g1554, are not indexed by name, so qualified lookups
         // never find them.
         if (!isPrivate && !field._g1554)
-            _g169.Copyright_LorriVik_g170<Copyright_LorriVik_g2395> (fieldsByName, field, name);
+            CollectionExtensions.AddToList<VariableDefinition> (fieldsByName, field, name);
     }
 
     internal static void RecordName (string name)
@@ -1443,7 +1445,7 @@ internal static class GlobalVars
         // answer, and later keys are not checked.
         foreach (string key in recordedNamesByClass.Keys)
         {
-            if (_g1008._g1061 (className, key))
+            if (TypeInference.TypeNamesMatch (className, key))
                 return recordedNamesByClass[key].Contains (name);
         }
         return false;
@@ -1454,10 +1456,10 @@ internal static class GlobalVars
         if (membersByClass.Count == 0)
             return;
 
-        List<_g2382> members;
+        List<FunctionDefinition> members;
         if (membersByClass.TryGetValue (PreprocessDirectiveStack.TypeAndNamespaceNesting, out members))
         {
-            foreach (_g2382 member in members)
+            foreach (FunctionDefinition member in members)
             {
                 if (StringFunctions.HasWordOfLength (text, member._g267.Length))
                     ReplaceMember (ref text, member, DimConversionTypes.ClassLevel, sb, errors, errorCount, className, option, -1);
@@ -1476,10 +1478,10 @@ internal static class GlobalVars
             int pos = currentClass.LastIndexOf ('.');
             string outerClass = currentClass.Substring (0, pos);
 
-            List<_g2382> members;
+            List<FunctionDefinition> members;
             if (membersByClass.TryGetValue (outerClass, out members))
             {
-                foreach (_g2382 member in members)
+                foreach (FunctionDefinition member in members)
                 {
                     if (member.Copyright_LorriVik_g795)
                     {
@@ -1498,7 +1500,7 @@ internal static class GlobalVars
 
     internal static void ReplaceLocals (ref string text, string className, StringBuilder sb, List<string> errors, int errorCount, bool option)
     {
-        foreach (_g2382 local in localVariables)
+        foreach (FunctionDefinition local in localVariables)
         {
             if (StringFunctions.HasWordOfLength (text, local._g267.Length))
                 ReplaceMember (ref text, local, DimConversionTypes.Local, sb, errors, errorCount, className, option, -1);
@@ -1526,10 +1528,10 @@ internal static class GlobalVars
                 || !StringFunctions.EndsWithWord (text.Substring (0, dotPos), Keywords.This, false, true)
                 && !StringFunctions.EndsWithWord (text.Substring (0, dotPos), Keywords.Base, false, true))
             {
-                List<_g2382> members;
+                List<FunctionDefinition> members;
                 if (membersByName.TryGetValue (memberName, out members))
                 {
-                    foreach (_g2382 member in members)
+                    foreach (FunctionDefinition member in members)
                     {
                         if (member._g1479.Length > 0 && ReplaceMember (ref text, member, DimConversionTypes.Global, sb, errors, errorCount, className, option, posAfterDot))
                             break;		// Insert positions could get out of step if another member with the same name were replaced too.
@@ -1540,7 +1542,7 @@ internal static class GlobalVars
         }
     }
 
-    private static bool ReplaceMember (ref string text, _g2382 member, DimConversionTypes scope, StringBuilder sb, List<string> errors, int errorCount, string className, bool option,
+    private static bool ReplaceMember (ref string text, FunctionDefinition member, DimConversionTypes scope, StringBuilder sb, List<string> errors, int errorCount, string className, bool option,
         int startingSearchMatchPos = -1)
     {
         int replacements = 0;
@@ -1566,16 +1568,16 @@ internal static class GlobalVars
 
         int cursor, endPos;
         string qualifier;
-        while ((pos = Copyright_LorriVik_g585._g589 (text, member._g267, scope, pos, member.Copyright_LorriVik_g795, member.Copyright_LorriVik_g1550,
+        while ((pos = ElvaLin_g585._g589 (text, member._g267, scope, pos, member.Copyright_LorriVik_g795, member.Copyright_LorriVik_g1550,
             member._g794, member.Copyright_LorriVik_g2385, out qualifier, className, out cursor, out endPos, member._g2394._g2359, option, CodeOrigin.UserCode)) > -1)
         {
             replacements++;
 
-            if (!_g1961._g1984 && !Extensions.StartsWithOrdinal (text.Substring (pos), member._g267) && StringFunctions.StartsWithWord (text.Substring (pos), member._g267))
+            if (!ConverterOptions.SuppressCasting && !Extensions.StartsWithOrdinal (text.Substring (pos), member._g267) && StringFunctions.StartsWithWord (text.Substring (pos), member._g267))
             {
-                // The declared spelling is restored only when _g1276._g1281 is set, or the match
+                // The declared spelling is restored only when ProjectFileUtilities.IsLegacyProject is set, or the match
                 // is not inside a _g143.Curly bracket region according to _g144._g152.
-                if (_g1276._g1281 || !BracketHelper.IsInsideBrackets (text, pos, BracketType.Curly))
+                if (ProjectFileUtilities.IsLegacyProject || !BracketHelper.IsInsideBrackets (text, pos, BracketType.Curly))
                     StringFunctions.ReplaceAt (ref text, pos, member._g267.Length, member._g267);
             }
 
@@ -1607,7 +1609,7 @@ internal static class GlobalVars
         if (fieldsByClass.Count > 0)
         {
             string currentClass = PreprocessDirectiveStack.TypeAndNamespaceNesting;
-            List<Copyright_LorriVik_g2395> fields;
+            List<VariableDefinition> fields;
             if (fieldsByClass.TryGetValue (currentClass, out fields))
             {
                 for (int i = 0; i < fields.Count; i++)
@@ -1622,39 +1624,39 @@ internal static class GlobalVars
 
     internal static string GetFieldText (string name)
     {
-        return _g869._g921 (name, fieldsByClass, fieldsByName);
+        return TypeMembers.GetVariableType (name, fieldsByClass, fieldsByName);
     }
-    internal static Copyright_LorriVik_g2395 FindFieldByName (string name)
+    internal static VariableDefinition FindFieldByName (string name)
     {
-        return _g869._g932 (name, fieldsByClass, fieldsByName, true);
+        return TypeMembers.FindVariable (name, fieldsByClass, fieldsByName, true);
     }
     internal static bool IsFieldNameVariant (string name)
     {
-        return _g869._g918 (name, fieldsByClass, fieldsByName);
+        return TypeMembers.IsInstanceVariable (name, fieldsByClass, fieldsByName);
     }
     internal static string ResolveName (string name, int position)
     {
-        return _g869._g911 (name, localVariables, membersByClass, membersByName, fieldsByClass, fieldsByName, position);
+        return TypeMembers.FormatExpressionArrayInfo (name, localVariables, membersByClass, membersByName, fieldsByClass, fieldsByName, position);
     }
     internal static bool TryGetMemberType (string name, out string typeName, out string typeModifier, out string arraySuffix)
     {
-        return _g869._g916 (name, out typeName, out typeModifier, out arraySuffix, localVariables, membersByClass, membersByName);
+        return TypeMembers.TryGetFunctionType (name, out typeName, out typeModifier, out arraySuffix, localVariables, membersByClass, membersByName);
     }
     internal static bool TryGetFieldType (string name, out string typeName, out string typeModifier, out string arraySuffix)
     {
-        return _g869._g914 (name, out typeName, out typeModifier, out arraySuffix, fieldsByClass, fieldsByName);
+        return TypeMembers.TryGetVariableType (name, out typeName, out typeModifier, out arraySuffix, fieldsByClass, fieldsByName);
     }
     internal static bool Classify (string name, out bool first, out bool second, out bool third, out bool fourth, out bool fifth)
     {
-        return _g869._g126 (name, localVariables, membersByClass, membersByName, fieldsByClass, fieldsByName, out first, out second, out third, out fourth, out fifth);
+        return TypeMembers._g126 (name, localVariables, membersByClass, membersByName, fieldsByClass, fieldsByName, out first, out second, out third, out fourth, out fifth);
     }
     internal static bool IsKnownName (string name)
     {
-        return _g869._g931 (name, localVariables, membersByClass, membersByName, _g1559._g1574, _g1559._g1573);
+        return TypeMembers.IsModuleFunction (name, localVariables, membersByClass, membersByName, CodeDetailsPass.PrivateEnumsByScope, CodeDetailsPass.EnumFullNames);
     }
     internal static bool TryResolve (string name, out string first, out string second, out string third)
     {
-        return _g869._g907 (name, localVariables, membersByClass, membersByName, fieldsByClass, fieldsByName, out first, out second, out third);
+        return TypeMembers.TryGetIndexedType (name, localVariables, membersByClass, membersByName, fieldsByClass, fieldsByName, out first, out second, out third);
     }
 
     /// <summary>
@@ -1721,7 +1723,7 @@ internal static class GlobalVars
         }
     }
 
-    internal static void AddInitializeComponentLine (string line, _g779 directive)
+    internal static void AddInitializeComponentLine (string line, PreprocessDirectiveManager directive)
     {
         string currentClass = PreprocessDirectiveStack.TypeAndNamespaceNesting;
         if (!initializeComponentLines.ContainsKey (currentClass))
@@ -1760,12 +1762,12 @@ internal static class GlobalVars
 
     internal static bool TryGetMemberConflict (string name, out NamingConflict conflict)
     {
-        return _g869.Copyright_LorriVik_g895 (name, membersByClass, out conflict);
+        return TypeMembers.TryGetClassFunctionAlias (name, membersByClass, out conflict);
     }
 
     internal static bool TryGetFieldConflict (string name, out NamingConflict conflict)
     {
-        return _g869._g894 (name, fieldsByClass, out conflict);
+        return TypeMembers.TryGetClassVariableAlias (name, fieldsByClass, out conflict);
     }
 
     /// <summary>

@@ -3,6 +3,8 @@ using System;
 using System.Linq;
 using System.Text;
 using System.Collections.Generic;
+using InstantCSharp;
+using LorriVik;
 
 internal static partial class _g2024
 {
@@ -37,7 +39,7 @@ internal static partial class _g2024
                 whoMovedIt = " " + StringFunctions.GetReplacedWord(line.Trim(), Keywords.Inherits + " ", ": ", false, false, false);
             }
 
-            _g1936.Copyright_LorriVik_g1960(ref whoMovedIt);
+            StatementConverter.ConvertTypeNames(ref whoMovedIt);
             // When the previous line starts with '#', the clause is written on its own indented
             // line. Appending it would put it after the directive line.
             if (lineIndex > 0 && Extensions.StartsWith(lines[lineIndex - 1].TrimStart(), '#'))
@@ -114,11 +116,11 @@ internal static partial class _g2024
 
             string constraint;
             string newLine = StringFunctions.GetReplacedWord(line.Trim(), keyWord + " ", "", false, false, false);
-            _g1936.Copyright_LorriVik_g1960(ref newLine);
+            StatementConverter.ConvertTypeNames(ref newLine);
 
             List<string> bases;
             // Base names known for the enclosing type are qualified with that type's name.
-            if (state._g2102 != null && _g1559._g1572(state._g2102._g1479, out bases))
+            if (state._g2102 != null && CodeDetailsPass.GetNestedTypes(state._g2102._g1479, out bases))
             {
                 foreach (string _base in bases)
                 {
@@ -152,12 +154,12 @@ internal static partial class _g2024
                 if (state._g2102 != null)
                 {
                     string attributeString;
-                    string baseType = _g1559._g1564(line, out attributeString);
-                    int attributeLength = _g478._g488(attributeString);
-                    state._g2102._g1493 = _g943.Copyright_LorriVik_g965(baseType);
+                    string baseType = CodeDetailsPass.GetInheritedTypeName(line, out attributeString);
+                    int attributeLength = StaticVars.GetTypeArgumentCount(attributeString);
+                    state._g2102._g1493 = GlobalMembers.GetLastMemberName(baseType);
                     state._g2102._g1494 = baseType;
 
-                    _g2402 matchingInterface = _g869._g828(baseType, attributeLength);
+                    TypeDefinition matchingInterface = TypeMembers._g828(baseType, attributeLength);
                     if (matchingInterface != null)
                     {
                         state._g2102.Copyright_LorriVik_g1495 = matchingInterface._g803;
@@ -172,14 +174,14 @@ internal static partial class _g2024
                     string dimensions;
                     if (attributeString.Length > 0)
                     {
-                        dimensions = _g478._g494(attributeString);
+                        dimensions = StaticVars.ConvertOfKeyToAngleBrackets(attributeString);
                     }
                     else
                     {
                         dimensions = "";
                     }
 
-                    _g2427._g2457("base", state._g2102._g1479, true, "private", baseType, dimensions, "", false, false, false, false, false, false, false, false, false, false);
+                    GlobalVars.AddMember("base", state._g2102._g1479, true, "private", baseType, dimensions, "", false, false, false, false, false, false, false, false, false, false);
                 }
             }
             else
@@ -204,7 +206,7 @@ internal static partial class _g2024
         // A default base type is appended only when the flag is set and no clause was written.
         if (state._g2073 && !state._g2099 && !PreprocessDirectiveStack.useGenericTypeParametersInConversion)
         {
-            output.Append(" : " + _g1749._g1806(_g2103._g2109));
+            output.Append(" : " + cGeneral2.GetApplicationBaseTypeName(ProjectConvertor.MicrosoftCSharpReferenceNeeded));
         }
 
         // Any other line goes on to the general handler, indented like the previous line.
@@ -215,32 +217,32 @@ internal static partial class _g2024
     {
         continueProcess = false;
 
-        var property = new _g1878();
-        property._g1913(ref line, parseOption);
+        var property = new MethodDeclaration();
+        property.addMissingParentheses(ref line, parseOption);
 
         // The class name is registered before the property conversion and released right after it,
         // so the conversion sees it only for this line.
         PreprocessDirectiveStack.SetStackGenericTypeParameters(line);
-        property.Copyright_LorriVik_g1915(IndentString, ref line, true, false, state._g2097, false, IgnoreBlanks, convertOption, PreprocessDirectiveStack.GetTypeName(), false, false, output, null, -1);
+        property.convert(IndentString, ref line, true, false, state._g2097, false, IgnoreBlanks, convertOption, PreprocessDirectiveStack.GetTypeName(), false, false, output, null, -1);
         PreprocessDirectiveStack.ClearStackGenericTypeParameters();
 
         StringFunctions.ReplaceUnqualifiedWordChecked(ref line, Keywords.Shadows, Keywords.New, false, false);
-        if (property._g578 || property._g1882)
+        if (property._g578 || property.nameHasTypeCharacter)
         {
-            if (property._g1901.Length > 0)
+            if (property.ReturnTypeAttributes.Length > 0)
             {
                 // The first character of the stored attribute text is dropped before the text is
                 // wrapped in "[return: ".
-                output.Append(StringFunctions.NewLine + StringFunctions.GetLeadingWhitespace(line) + "[return: " + property._g1901.Substring(1));
+                output.Append(StringFunctions.NewLine + StringFunctions.GetLeadingWhitespace(line) + "[return: " + property.ReturnTypeAttributes.Substring(1));
             }
         }
 
-        property.Copyright_LorriVik_g1715 = _g1749._g1768(StatusList.ORIGINAL_LINE_Text);
-        if (property._g1899)
+        property.Copyright_LorriVik_g1715 = cGeneral2.GetDeclaredName(StatusList.ORIGINAL_LINE_Text);
+        if (property.HasOptionalParameters)
         {
-            if (_g1961._g1964 || property.Copyright_LorriVik_g1900)
+            if (ConverterOptions.UseStaticUsing || property.HasParamArray)
             {
-                property._g1917(line, StatusList.ORIGINAL_LINE_Text, output, StringFunctions.GetLeadingWhitespace(line), false, new string[0], DeclareIndentation);
+                property.writeOptionalParameterOverloads(line, StatusList.ORIGINAL_LINE_Text, output, StringFunctions.GetLeadingWhitespace(line), false, new string[0], DeclareIndentation);
             }
         }
 
@@ -252,8 +254,8 @@ internal static partial class _g2024
 
         if (property._g1893)
         {
-            property._g1908(ref line);
-            if (property._g1882)
+            property.reportParameterizedPropertyConversion(ref line);
+            if (property.nameHasTypeCharacter)
             {
                 // When the name appears twice in a row ("X X"), only the second X becomes get_X so
                 // the type part stays intact. Otherwise the first occurrence is renamed.
@@ -267,12 +269,12 @@ internal static partial class _g2024
                 }
             }
 
-            if (property._g1883)
+            if (property.isAsync)
             {
-                property._g1909(line, lines, ref lineIndex, true);
+                property.insertSetterMethod(line, lines, ref lineIndex, true);
                 // Unless the property was flagged for the get_ rename, the body has been handled,
                 // the line is consumed and the caller moves on.
-                if (!property._g1882)
+                if (!property.nameHasTypeCharacter)
                 {
                     line = "ignore";
                     StatusList.InsertStatusMessageAtBeginningOfText(output);
@@ -297,58 +299,58 @@ internal static partial class _g2024
 
         declarationHandled = true;
 
-        string className = _g1749.Copyright_LorriVik_g1765(line);
+        string className = cGeneral2.GetInterfaceHeaderInterfaceName(line);
 
-        _g478._g504(line, out var extraConversions, out var baseClassAndInterfaceDictionary);
+        StaticVars.GetVarMethodTypeParameters(line, out var extraConversions, out var baseClassAndInterfaceDictionary);
         PreprocessDirectiveStack.Push(className, extraConversions, baseClassAndInterfaceDictionary);
 
         // Conversion uses the stack depth before this type is pushed, which is its nesting level.
-        _g1936._g1947(className, IndentString, ref line, PreprocessDirectiveStack.InGenericMethod(state._g2061.Count), out state._g2072);
+        StatementConverter.ConvertInterfaceHeader(className, IndentString, ref line, PreprocessDirectiveStack.InGenericMethod(state._g2061.Count), out state._g2072);
 
         // The push follows the conversion so the depth read above excludes this type.
         state._g2061.Push(new _g1478(className, false, false, true, StringFunctions.GetLeadingWhitespace(line)));
         pendingFlag = false;
-        state._g2063.Add(new _g1707(BlockType.InterfaceBlock));
+        state._g2063.Add(new NodeContext(BlockType.InterfaceBlock));
     }
     private static void _m17(ref string line, _g2059 state, StringBuilder output, List<string> lines, ref int lineIndex, bool IgnoreBlanks, bool convertOption, string IndentString, string DeclareIndentation, bool parseOption, ref bool blockOpen, out bool continueProcess)
     {
         continueProcess = false;
 
-        var property = new _g1878();
-        property._g1913(ref line, parseOption);
+        var property = new MethodDeclaration();
+        property.addMissingParentheses(ref line, parseOption);
 
         bool isStatic;
         string[] visibilityParts;
-        property._g1911(ref line, out isStatic, out visibilityParts);
+        property.handleImplementsClause(ref line, out isStatic, out visibilityParts);
 
         PreprocessDirectiveStack.SetStackGenericTypeParameters(line);
-        property.Copyright_LorriVik_g1915(IndentString, ref line, false, false, state._g2097, false, IgnoreBlanks, convertOption, PreprocessDirectiveStack.GetTypeName(), false, false, output, null, -1);
+        property.convert(IndentString, ref line, false, false, state._g2097, false, IgnoreBlanks, convertOption, PreprocessDirectiveStack.GetTypeName(), false, false, output, null, -1);
         PreprocessDirectiveStack.ClearStackGenericTypeParameters();
 
-        if (property._g578 || property._g1882)
+        if (property._g578 || property.nameHasTypeCharacter)
         {
-            if (property._g1901.Length > 0)
+            if (property.ReturnTypeAttributes.Length > 0)
             {
-                output.Append(StringFunctions.NewLine + StringFunctions.GetLeadingWhitespace(line) + "[return: " + property._g1901.Substring(1));
+                output.Append(StringFunctions.NewLine + StringFunctions.GetLeadingWhitespace(line) + "[return: " + property.ReturnTypeAttributes.Substring(1));
             }
         }
 
-        property.Copyright_LorriVik_g1715 = _g1749._g1768(StatusList.ORIGINAL_LINE_Text);
-        if (property._g1899)
+        property.Copyright_LorriVik_g1715 = cGeneral2.GetDeclaredName(StatusList.ORIGINAL_LINE_Text);
+        if (property.HasOptionalParameters)
         {
-            if (_g1961._g1964 || property.Copyright_LorriVik_g1900)
+            if (ConverterOptions.UseStaticUsing || property.HasParamArray)
             {
-                property._g1917(line, StatusList.ORIGINAL_LINE_Text, output, StringFunctions.GetLeadingWhitespace(line), isStatic, visibilityParts, DeclareIndentation);
+                property.writeOptionalParameterOverloads(line, StatusList.ORIGINAL_LINE_Text, output, StringFunctions.GetLeadingWhitespace(line), isStatic, visibilityParts, DeclareIndentation);
             }
         }
 
         // The static rewrite runs only when the member lookup succeeds.
-        Copyright_LorriVik_g2395 memberInfo = _g2427.Copyright_LorriVik_g1575(property.Copyright_LorriVik_g1715, property.Copyright_LorriVik_g1895);
+        VariableDefinition memberInfo = GlobalVars.Copyright_LorriVik_g1575(property.Copyright_LorriVik_g1715, property.Copyright_LorriVik_g1895);
         if (memberInfo != null)
         {
             if (isStatic)
             {
-                property._g1916(ref line, visibilityParts, output, memberInfo._g582, memberInfo._g799);
+                property.writeInterfaceImplementations(ref line, visibilityParts, output, memberInfo._g582, memberInfo._g799);
             }
         }
 
@@ -359,8 +361,8 @@ internal static partial class _g2024
 
         if (property._g1893)
         {
-            property._g1908(ref line);
-            if (property._g1882)
+            property.reportParameterizedPropertyConversion(ref line);
+            if (property.nameHasTypeCharacter)
             {
                 if (StringFunctions.IndexOfUnqualifiedWord(line, property.Copyright_LorriVik_g1715 + " " + property.Copyright_LorriVik_g1715, 0, false, true, false) > -1)
                 {
@@ -372,10 +374,10 @@ internal static partial class _g2024
                 }
             }
 
-            if (property._g1883)
+            if (property.isAsync)
             {
-                property._g1909(line, lines, ref lineIndex, false);
-                if (!property._g1882)
+                property.insertSetterMethod(line, lines, ref lineIndex, false);
+                if (!property.nameHasTypeCharacter)
                 {
                     line = "ignore";
                     StatusList.InsertStatusMessageAtBeginningOfText(output);
@@ -387,9 +389,9 @@ internal static partial class _g2024
 
     private static void _m18(ref string line, _g2059 state, StringBuilder output, string DeclareIndentation, bool prependNewLines)
     {
-        if (_g2103._g2104.Length > 0)
+        if (ProjectConvertor.RootNamespace.Length > 0)
         {
-            string namespaceLine = "namespace " + _g2103._g2104;
+            string namespaceLine = "namespace " + ProjectConvertor.RootNamespace;
             // A newline is added first when the output does not already end in one, so the
             // namespace starts on a fresh line.
             if (! Extensions.EndsWithOrdinal(output.ToString(), StringFunctions.NewLine))
@@ -399,7 +401,7 @@ internal static partial class _g2024
 
             output.Append(StringFunctions.NewLine + namespaceLine + StringFunctions.NewLine + "{");
             state.Copyright_LorriVik_g2095 = true;
-            PreprocessDirectiveStack.PushNamespace(_g2103._g2104);
+            PreprocessDirectiveStack.PushNamespace(ProjectConvertor.RootNamespace);
 
             // The line is prefixed only when the namespace is actually opened here.
             if (prependNewLines)
@@ -416,7 +418,7 @@ internal static partial class _g2024
         state._g2094 = true;
     }
 
-    private static void _m19(ref string line, _g2059 state, List<string> lines, ref int lineIndex, StringBuilder output, bool IgnoreBlanks, string IndentString, _g779 preprocessorFlag, out bool extensionHandled, out string VBNClassName)
+    private static void _m19(ref string line, _g2059 state, List<string> lines, ref int lineIndex, StringBuilder output, bool IgnoreBlanks, string IndentString, PreprocessDirectiveManager preprocessorFlag, out bool extensionHandled, out string VBNClassName)
     {
         extensionHandled = false;
         VBNClassName = "";
@@ -433,14 +435,14 @@ internal static partial class _g2024
 
         string classNameWrittenAlready = PreprocessDirectiveStack.GetTypeName();
         string newIndentString;
-        _g1936._g1951(IndentString, ref line, true, state._g2097, state._g2098, out VBNClassName, classNameWrittenAlready, false, false, IgnoreBlanks, out newIndentString, out bool isExtensionModule, lines, lineIndex, state._g2063, preprocessorFlag, false, "");
-        if (isExtensionModule && Copyright_LorriVik_g1520._g1521)
+        StatementConverter.ConvertDeclaration(IndentString, ref line, true, state._g2097, state._g2098, out VBNClassName, classNameWrittenAlready, false, false, IgnoreBlanks, out newIndentString, out bool isExtensionModule, lines, lineIndex, state._g2063, preprocessorFlag, false, "");
+        if (isExtensionModule && Settings.ConvertHandlesStrictly)
         {
-            if (PreprocessDirectiveStack.useGenericTypeParametersInConversion || Copyright_LorriVik_g1520._g1523 || ! _g1276._g1303)
+            if (PreprocessDirectiveStack.useGenericTypeParametersInConversion || Settings.ApplyConvertHandlesStrictlyOptionToDesignerFiles || ! ProjectFileUtilities.IsCurrentFileFormDesigner)
             {
                 // Extension handling is skipped when a ".Foo" member is found for this class and
                 // the setting checked here is off.
-                var isFoo = !Copyright_LorriVik_g1520._g1522 && _g1559._g1583(VBNClassName + ".Foo");
+                var isFoo = !Settings.ApplyStrictHandlesConversionToDesignerFiles && CodeDetailsPass.IsDesignerComponent(VBNClassName + ".Foo");
                 if (! isFoo)
                 {
                     _m27(ref line, VBNClassName, output, IndentString, out extensionHandled);
@@ -448,12 +450,12 @@ internal static partial class _g2024
             }
         }
     }
-    private static void Copyright_LorriVik_m20(ref string line, _g2059 state, List<string> lines, int lineIndex, ref int scanIndex, List<Copyright_LorriVik_g2425> movedDeclarations, bool IgnoreBlanks, _g779 preprocessorFlag, ref bool pendingFlag, out bool handled, out bool deleteLine)
+    private static void Copyright_LorriVik_m20(ref string line, _g2059 state, List<string> lines, int lineIndex, ref int scanIndex, List<GlobalVars.CodeLine> movedDeclarations, bool IgnoreBlanks, PreprocessDirectiveManager preprocessorFlag, ref bool pendingFlag, out bool handled, out bool deleteLine)
     {
         handled = false;
         deleteLine = false;
 
-        _g1749._g1754(ref line, lines, ref scanIndex, out string memberVBNString, out bool fieldMemberInvocation, out bool arrayMemberInvocation, out bool methodMemberInvocation);
+        cGeneral2.SeparateLocalDeclarationKeyword(ref line, lines, ref scanIndex, out string memberVBNString, out bool fieldMemberInvocation, out bool arrayMemberInvocation, out bool methodMemberInvocation);
 
         // Both spellings are tested, with and without a space before the bracket, because either
         // can appear in the source line.
@@ -469,7 +471,7 @@ internal static partial class _g2024
             if (tupleParenthesisPosition2 > -1)
             {
                 string tupleInstance = BracketHelper.GetBracketContents(line, tupleParenthesisPosition1, tupleParenthesisPosition2).Trim();
-                tupleText = _g1999._g2003(tupleInstance, out _, out _, false, false, true, lines, lineIndex);
+                tupleText = CommonConverter.ConvertVbParameters(tupleInstance, out _, out _, false, false, true, lines, lineIndex);
                 if (tupleText.Length > 0)
                 {
                     // The whole parenthesised tuple, brackets included, is replaced by a
@@ -490,30 +492,30 @@ internal static partial class _g2024
         {
             if (fieldMemberInvocation)
             {
-                _g1936._g1951(memberVBNString, ref line, false, false, state._g2098, out var VBNClassName, "", false, false, IgnoreBlanks, out var newIndentString, out _, lines, lineIndex, state._g2063, preprocessorFlag, true, state._g2083);
+                StatementConverter.ConvertDeclaration(memberVBNString, ref line, false, false, state._g2098, out var VBNClassName, "", false, false, IgnoreBlanks, out var newIndentString, out _, lines, lineIndex, state._g2063, preprocessorFlag, true, state._g2083);
 
-                if (_g1961.Copyright_LorriVik_g1970 && Extensions.StartsWithOrdinal(line.TrimStart(), "//"))
+                if (ConverterOptions.IncludeMyComputerHelper && Extensions.StartsWithOrdinal(line.TrimStart(), "//"))
                 {
                     handled = true;
                     return;
                 }
 
-                if (_g1961._g1971 && line.Length == 0)
+                if (ConverterOptions.FullyQualifySystemTypes && line.Length == 0)
                 {
                     deleteLine = true;
                     return;
                 }
 
-                if (_g1749._g1792(VBNClassName, lines, lineIndex))
+                if (cGeneral2.IsCatchVariable(VBNClassName, lines, lineIndex))
                 {
-                    _g1193._g1214(ref line, VBNClassName, state.Copyright_LorriVik_g2065);
+                    LineConversion.RegisterCatchVariable(ref line, VBNClassName, state.Copyright_LorriVik_g2065);
                     handled = true;
                     return;
                 }
 
-                if (_g1749._g1793(VBNClassName, lines, lineIndex))
+                if (cGeneral2.IsForEachVariable(VBNClassName, lines, lineIndex))
                 {
-                    _g1193.Copyright_LorriVik_g1215(ref line, VBNClassName, lines, lineIndex, newIndentString, state._g2064, out bool alreadyWriteIndentString);
+                    LineConversion.RegisterForEachVariable(ref line, VBNClassName, lines, lineIndex, newIndentString, state._g2064, out bool alreadyWriteIndentString);
                     if (alreadyWriteIndentString)
                     {
                         handled = true;
@@ -531,7 +533,7 @@ internal static partial class _g2024
                     // enclosing property name so statics from different properties cannot collide.
                     // For example, property "Total" and array "cache" become "Total_cache".
                     string arrayName = IdentifierHelper.GetLeadingIdentifier(lineChangeForOperationAdded.Trim().Substring(Keywords.Static.Length));
-                    state.Copyright_LorriVik_g2060._g1906(arrayName);
+                    state.Copyright_LorriVik_g2060.addToParameters(arrayName);
                     string arrayNameNew = state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715 + "_" + arrayName;
 
                     StringFunctions.ReplaceWord(ref lineChangeForOperationAdded, arrayName, arrayNameNew, false);
@@ -554,14 +556,14 @@ internal static partial class _g2024
 
                 lineChangeForOperationAdded = Copyright_LorriVik_g2030(lineChangeForOperationAdded, true, false, null, false, false, "");
 
-                if (_g1961.Copyright_LorriVik_g1970 && Extensions.StartsWithOrdinal(lineChangeForOperationAdded.TrimStart(), "//"))
+                if (ConverterOptions.IncludeMyComputerHelper && Extensions.StartsWithOrdinal(lineChangeForOperationAdded.TrimStart(), "//"))
                 {
                     line = lineChangeForOperationAdded;
                     handled = true;
                     return;
                 }
 
-                if (_g1961._g1971 && lineChangeForOperationAdded.Length == 0)
+                if (ConverterOptions.FullyQualifySystemTypes && lineChangeForOperationAdded.Length == 0)
                 {
                     line = "";
                     deleteLine = true;
@@ -570,9 +572,9 @@ internal static partial class _g2024
 
                 // The declaration is queued for output at class level, and the original line is
                 // replaced by the generated note text.
-                movedDeclarations.Add(new Copyright_LorriVik_g2425(lineChangeForOperationAdded, preprocessorFlag));
+                movedDeclarations.Add(new GlobalVars.CodeLine(lineChangeForOperationAdded, preprocessorFlag));
                 StatusList.AddAStatusMessage(ConversionNote.LocalStaticVariableMovedToClassLevel);
-                line = _g943._g959(StatusList.ORIGINAL_LINE_Text);
+                line = GlobalMembers.CommentOut(StatusList.ORIGINAL_LINE_Text);
 
                 // The declaration has been consumed here, so the pending flag must not carry over
                 // to the next line.
@@ -582,7 +584,7 @@ internal static partial class _g2024
             }
             else if (methodMemberInvocation)
             {
-                _g1936._g1951("", ref line, false, false, state._g2098, out _, "", false, false, IgnoreBlanks, out _, out _, lines, lineIndex, state._g2063, preprocessorFlag, false, "");
+                StatementConverter.ConvertDeclaration("", ref line, false, false, state._g2098, out _, "", false, false, IgnoreBlanks, out _, out _, lines, lineIndex, state._g2063, preprocessorFlag, false, "");
             }
         }
         finally
@@ -641,11 +643,11 @@ internal static partial class _g2024
         {
             if (state._g2074)
             {
-                Copyright_LorriVik_g1515._g1191(true);
+                PresetStateStack.BeginningStateByPush(true);
             }
             else
             {
-                Copyright_LorriVik_g1515._g1518(skipLine);
+                PresetStateStack.CancelAttemptToRestartState(skipLine);
             }
         }
 
@@ -663,7 +665,7 @@ internal static partial class _g2024
         continueProcess = false;
 
         attributePending = true;
-        _g1193._g1269(ref line, out attributeText);
+        LineConversion.ConvertAttributeBlock(ref line, out attributeText);
 
         // Both attribute spellings mark the declaration as an external import.
         if (StringFunctions.IndexOfInCode(attributeText, "DLLIMPORT", 0) > -1 || StringFunctions.IndexOfInCode(attributeText, "DLLIMPORTATTRIBUTE", 0) > -1)
@@ -671,7 +673,7 @@ internal static partial class _g2024
             state._g2084 = true;
         }
 
-        if (_g1749.Copyright_LorriVik_g1815(attributeText, true))
+        if (cGeneral2.IsExtensionAttribute(attributeText, true))
         {
             attributeHandled = true;
             attributePending = false;
@@ -701,7 +703,7 @@ internal static partial class _g2024
             // becomes "object".
             if (string.IsNullOrEmpty(propertyType))
             {
-                if (! _g1276._g1281)
+                if (! ProjectFileUtilities.IsLegacyProject)
                 {
                     propertyType = "var";
                 }

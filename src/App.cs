@@ -656,4 +656,34 @@ internal static class App
 
 	#endregion
 
+	#region TargetLanguage
+
+	/// <summary>
+	/// The language the engine writes: the engine's rules test it to choose C# output.
+	/// </summary>
+	internal static CodeLanguage TargetLanguage
+	{
+		get
+		{
+			return CodeLanguage.CSharpCode;
+		}
+	}
+
+	#endregion
+
+	#region SourceLanguage
+
+	/// <summary>
+	/// The language the engine reads.
+	/// </summary>
+	internal static CodeLanguage SourceLanguage
+	{
+		get
+		{
+			return CodeLanguage.VBCode;
+		}
+	}
+
+	#endregion
+
 }

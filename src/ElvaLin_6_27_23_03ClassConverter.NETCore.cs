@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.Resources;
 using System.Collections;
+using InstantCSharp;
 
 
 internal static class TypeInference
@@ -12,7 +13,7 @@ internal static class TypeInference
 	/// with no receiver type check.
 	/// </summary>
 	internal static readonly List<string> IntPropertyNames;
-	internal static readonly List<ElvaLin_g900> IntReturningMethods;
+	internal static readonly List<MethodReturnType> IntReturningMethods;
 	internal static readonly List<string> StringPropertyNames;
 	internal static readonly List<string> StringParameterlessMethods;
 	internal static readonly List<string> StringMethodsWithArguments;
@@ -22,9 +23,9 @@ internal static class TypeInference
 	internal static readonly HashSet<string> LowerCaseMathFunctionNames = new HashSet<string> { "abs", "max", "min", "round" };
 	private static readonly char[] BinaryOperators = new char[] { '-', '+', '/', '*', '&', '|', '^', '%' };
 	private static Dictionary<string, string> valueTypeCache = new Dictionary<string, string>();
-	private static Dictionary<string, _g1318> conversionTypeCache = new Dictionary<string, _g1318>();
-	private static Dictionary<string, _g1318> newExpressionTypeCache = new Dictionary<string, _g1318>();
-	private static Dictionary<string, _g1318> expressionTypeCache = new Dictionary<string, _g1318>();
+	private static Dictionary<string, ExpressionTypeParts> conversionTypeCache = new Dictionary<string, ExpressionTypeParts>();
+	private static Dictionary<string, ExpressionTypeParts> newExpressionTypeCache = new Dictionary<string, ExpressionTypeParts>();
+	private static Dictionary<string, ExpressionTypeParts> expressionTypeCache = new Dictionary<string, ExpressionTypeParts>();
 	private static readonly List<string> SystemNamespaces;
 	static TypeInference()
 	{
@@ -34,28 +35,28 @@ internal static class TypeInference
 
 		IntPropertyNames = new List<string> { "Capacity", "Count", "Length", "Index", "Width", "Height" };
 
-		IntReturningMethods = new List<ElvaLin_g900>
+		IntReturningMethods = new List<MethodReturnType>
 		{
-			new ElvaLin_g900("Count", PrimitiveType.Int, true),
-			new ElvaLin_g900("ToInt16", PrimitiveType.Short, true),
-			new ElvaLin_g900("ToInt32", PrimitiveType.Int, true),
-			new ElvaLin_g900("ToInt64", PrimitiveType.Long, true),
-			new ElvaLin_g900("ToUInt16", PrimitiveType.UnsignedShort, true),
-			new ElvaLin_g900("ToUInt32", PrimitiveType.UnsignedInt, true),
-			new ElvaLin_g900("ToUInt64", PrimitiveType.UnsignedLong, true),
-			new ElvaLin_g900("IndexOf", PrimitiveType.Int, true),
-			new ElvaLin_g900("IndexOfAny", PrimitiveType.Int, true),
-			new ElvaLin_g900("LastIndexOf", PrimitiveType.Int, true),
-			new ElvaLin_g900("LastIndexOfAny", PrimitiveType.Int, true)
+			new MethodReturnType("Count", PrimitiveType.Int, true),
+			new MethodReturnType("ToInt16", PrimitiveType.Short, true),
+			new MethodReturnType("ToInt32", PrimitiveType.Int, true),
+			new MethodReturnType("ToInt64", PrimitiveType.Long, true),
+			new MethodReturnType("ToUInt16", PrimitiveType.UnsignedShort, true),
+			new MethodReturnType("ToUInt32", PrimitiveType.UnsignedInt, true),
+			new MethodReturnType("ToUInt64", PrimitiveType.UnsignedLong, true),
+			new MethodReturnType("IndexOf", PrimitiveType.Int, true),
+			new MethodReturnType("IndexOfAny", PrimitiveType.Int, true),
+			new MethodReturnType("LastIndexOf", PrimitiveType.Int, true),
+			new MethodReturnType("LastIndexOfAny", PrimitiveType.Int, true)
 		};
 		// Entries flagged false may also be called unqualified, as VB runtime functions.
-		IntReturningMethods.Add(new ElvaLin_g900("Asc", PrimitiveType.Int, false));
-		IntReturningMethods.Add(new ElvaLin_g900("AscW", PrimitiveType.Int, false));
-		IntReturningMethods.Add(new ElvaLin_g900("Len", PrimitiveType.Int, false));
-		IntReturningMethods.Add(new ElvaLin_g900("InStr", PrimitiveType.Int, false));
-		IntReturningMethods.Add(new ElvaLin_g900("InStrRev", PrimitiveType.Int, false));
-		IntReturningMethods.Add(new ElvaLin_g900("LBound", PrimitiveType.Int, false));
-		IntReturningMethods.Add(new ElvaLin_g900("UBound", PrimitiveType.Int, false));
+		IntReturningMethods.Add(new MethodReturnType("Asc", PrimitiveType.Int, false));
+		IntReturningMethods.Add(new MethodReturnType("AscW", PrimitiveType.Int, false));
+		IntReturningMethods.Add(new MethodReturnType("Len", PrimitiveType.Int, false));
+		IntReturningMethods.Add(new MethodReturnType("InStr", PrimitiveType.Int, false));
+		IntReturningMethods.Add(new MethodReturnType("InStrRev", PrimitiveType.Int, false));
+		IntReturningMethods.Add(new MethodReturnType("LBound", PrimitiveType.Int, false));
+		IntReturningMethods.Add(new MethodReturnType("UBound", PrimitiveType.Int, false));
 
 		StringPropertyNames = new List<string> { "Name", "Text" };
 
@@ -83,15 +84,15 @@ internal static class TypeInference
 		if(StringFunctions.IsCharLiteral(expression))
 			return true;
 
-		if(StringFunctions.StartsWithWord(expression, "ChrW", false, _g1888._g1893 != CodeLanguage.VBCode)
-			|| (Extensions.IndexOfChar(expression, '.') > -1 && StringFunctions.StartsWithWord(expression, "Microsoft.VisualBasic.Strings.ChrW", false, _g1888._g1893 != CodeLanguage.VBCode))
-			|| StringFunctions.StartsWithWord(expression, "Chr", false, _g1888._g1893 != CodeLanguage.VBCode)
-			|| (Extensions.IndexOfChar(expression, '.') > -1 && StringFunctions.StartsWithWord(expression, "Microsoft.VisualBasic.Strings.Chr", false, _g1888._g1893 != CodeLanguage.VBCode)))
+		if(StringFunctions.StartsWithWord(expression, "ChrW", false, App.SourceLanguage != CodeLanguage.VBCode)
+			|| (Extensions.IndexOfChar(expression, '.') > -1 && StringFunctions.StartsWithWord(expression, "Microsoft.VisualBasic.Strings.ChrW", false, App.SourceLanguage != CodeLanguage.VBCode))
+			|| StringFunctions.StartsWithWord(expression, "Chr", false, App.SourceLanguage != CodeLanguage.VBCode)
+			|| (Extensions.IndexOfChar(expression, '.') > -1 && StringFunctions.StartsWithWord(expression, "Microsoft.VisualBasic.Strings.Chr", false, App.SourceLanguage != CodeLanguage.VBCode)))
 			return true;
 
 		// An index on a string yields a char. Round parentheses count as indexing only for VB
 		// source.
-		if((Extensions.EndsWith(expression, ']') || (Extensions.EndsWith(expression, ')') && _g1888._g1893 == CodeLanguage.VBCode)))
+		if((Extensions.EndsWith(expression, ']') || (Extensions.EndsWith(expression, ')') && App.SourceLanguage == CodeLanguage.VBCode)))
 		{
 			int openIndex;
 			if(Extensions.EndsWith(expression, ']'))
@@ -141,10 +142,10 @@ internal static class TypeInference
 
 				if(openIndex > -1)
 				{
-					if((_g1888._g1893 == CodeLanguage.JavaCode || _g1888._g1892 == CodeLanguage.JavaCode) && Extensions.EndsWithOrdinal(expression.Substring(0, openIndex).TrimEnd(), ".charAt"))
+					if((App.SourceLanguage == CodeLanguage.JavaCode || App.TargetLanguage == CodeLanguage.JavaCode) && Extensions.EndsWithOrdinal(expression.Substring(0, openIndex).TrimEnd(), ".charAt"))
 						return true;
 
-					if((_g1888._g1893 == CodeLanguage.VBCode || _g1888._g1892 == CodeLanguage.VBCode) && Extensions.EndsWithOrdinal(expression.Substring(0, openIndex).TrimEnd(), ".Chars"))
+					if((App.SourceLanguage == CodeLanguage.VBCode || App.TargetLanguage == CodeLanguage.VBCode) && Extensions.EndsWithOrdinal(expression.Substring(0, openIndex).TrimEnd(), ".Chars"))
 						return true;
 				}
 
@@ -519,7 +520,7 @@ internal static class TypeInference
 			}
 		}
 
-		if(_g596.ElvaLin_g600(expression, out dataType))
+		if(NumberUtilities.IsIntegerLiteral(expression, out dataType))
 		{
 			if(resultType == PrimitiveType.None)
 				resultType = dataType;
@@ -624,16 +625,16 @@ internal static class TypeInference
 			// own type.
 			if(Extensions.IndexOfChar(target, '<') == -1 && Extensions.IndexOfChar(target, '>') == -1 && Extensions.IndexOfChar(target, '=') == -1)
 			{
-				foreach(ElvaLin_g900 method in IntReturningMethods)
+				foreach(MethodReturnType method in IntReturningMethods)
 				{
-					if(Extensions.IndexOfChar(target, '.') > -1 && StringFunctions.EndsWithWord(target, "." + method._g203))
+					if(Extensions.IndexOfChar(target, '.') > -1 && StringFunctions.EndsWithWord(target, "." + method.Name))
 					{
-						dataType = method._g901;
+						dataType = method.ReturnType;
 						return true;
 					}
-					else if(!method._g902 && StringFunctions.EndsWithWord(target, method._g203))
+					else if(!method.QualifiedOnly && StringFunctions.EndsWithWord(target, method.Name))
 					{
-						dataType = method._g901;
+						dataType = method.ReturnType;
 						return true;
 					}
 				}
@@ -729,7 +730,7 @@ internal static class TypeInference
 		string typeName, genericPart, arrayPart;
 		if(TryGetExpressionType(expression, true, out typeName, out genericPart, out arrayPart) && IsNullableTypeName(typeName))
 		{
-			string underlyingType = _g404._g421(genericPart);
+			string underlyingType = StaticVars.GetBaseTypeNameFromKey(genericPart);
 			return IsNumericType(underlyingType);
 		}
 		
@@ -753,7 +754,7 @@ internal static class TypeInference
 		{
 			if(IsNullableTypeName(typeName))
 			{
-				underlyingType = _g404._g421(genericPart);
+				underlyingType = StaticVars.GetBaseTypeNameFromKey(genericPart);
 			}
 			else
 			{
@@ -776,7 +777,7 @@ internal static class TypeInference
 		{
 			if(IsNullableTypeName(typeName))
 			{
-				underlyingType = _g404._g421(genericPart);
+				underlyingType = StaticVars.GetBaseTypeNameFromKey(genericPart);
 			}
 			else
 			{
@@ -797,7 +798,7 @@ internal static class TypeInference
 		{
 			if(IsNullableTypeName(typeName))
 			{
-				underlyingType = _g404._g421(genericPart);
+				underlyingType = StaticVars.GetBaseTypeNameFromKey(genericPart);
 			}
 			else
 			{
@@ -835,7 +836,7 @@ internal static class TypeInference
 		{
 			if(IsNullableTypeName(typeName))
 			{
-				underlyingType = _g404._g421(genericPart);
+				underlyingType = StaticVars.GetBaseTypeNameFromKey(genericPart);
 			}
 			else
 			{
@@ -857,7 +858,7 @@ internal static class TypeInference
 		{
 			if(IsNullableTypeName(typeName))
 			{
-				underlyingType = _g404._g421(genericPart);
+				underlyingType = StaticVars.GetBaseTypeNameFromKey(genericPart);
 			}
 			else
 			{
@@ -1225,110 +1226,110 @@ internal static class TypeInference
 		//type name as written in the target language
 		switch(dataType) {
 			case PrimitiveType.Int:
-				if(_g1888._g1892 == CodeLanguage.VBCode)
+				if(App.TargetLanguage == CodeLanguage.VBCode)
 					return "Integer";
 				else
 					return "int";
 			case PrimitiveType.Long:
-				if(_g1888._g1892 == CodeLanguage.VBCode)
+				if(App.TargetLanguage == CodeLanguage.VBCode)
 					return "Long";
-				else if(_g1888._g1892 == CodeLanguage.CPlusCode)
+				else if(App.TargetLanguage == CodeLanguage.CPlusCode)
 					return "Int64";
 				else
 					return "long";
 			case PrimitiveType.Short:
-				if(_g1888._g1892 == CodeLanguage.VBCode)
+				if(App.TargetLanguage == CodeLanguage.VBCode)
 					return "Short";
 				else
 					return "short";
 			case PrimitiveType.Byte:
-				if(_g1888._g1892 == CodeLanguage.VBCode)
+				if(App.TargetLanguage == CodeLanguage.VBCode)
 					return "Byte";
-				else if(_g1888._g1892 == CodeLanguage.JavaCode)
+				else if(App.TargetLanguage == CodeLanguage.JavaCode)
 					return "byte";
-				else if(_g1888._g1892 == CodeLanguage.CPlusCode)
+				else if(App.TargetLanguage == CodeLanguage.CPlusCode)
 					return "Byte";
 				else
 					return "byte";
 			case PrimitiveType.SByte:
-				if(_g1888._g1892 == CodeLanguage.VBCode)
+				if(App.TargetLanguage == CodeLanguage.VBCode)
 					return "SByte";
-				else if(_g1888._g1892 == CodeLanguage.JavaCode)
+				else if(App.TargetLanguage == CodeLanguage.JavaCode)
 					return "sbyte";
-				else if(_g1888._g1892 == CodeLanguage.CPlusCode)
+				else if(App.TargetLanguage == CodeLanguage.CPlusCode)
 					return "SByte";
 				else
 					return "sbyte";
 			case PrimitiveType.Double:
-				if(_g1888._g1892 == CodeLanguage.VBCode)
+				if(App.TargetLanguage == CodeLanguage.VBCode)
 					return "Double";
 				else
 					return "double";
 			case PrimitiveType.Float:
-				if(_g1888._g1892 == CodeLanguage.VBCode)
+				if(App.TargetLanguage == CodeLanguage.VBCode)
 					return "Single";
 				else
 					return "float";
 			case PrimitiveType.Decimal:
-				if(_g1888._g1892 == CodeLanguage.VBCode || _g1888._g1892 == CodeLanguage.CPlusCode)
+				if(App.TargetLanguage == CodeLanguage.VBCode || App.TargetLanguage == CodeLanguage.CPlusCode)
 					return "Decimal";
-				else if(_g1888._g1892 == CodeLanguage.JavaCode)
+				else if(App.TargetLanguage == CodeLanguage.JavaCode)
 					return "java.math.BigDecimal";
 				else
 					return "decimal";
 			case PrimitiveType.Char:
-				if(_g1888._g1892 == CodeLanguage.VBCode)
+				if(App.TargetLanguage == CodeLanguage.VBCode)
 					return "Char";
-				else if(_g1888._g1892 == CodeLanguage.CPlusCode)
+				else if(App.TargetLanguage == CodeLanguage.CPlusCode)
 					return "Char";
 				else
 					return "char";
 			case PrimitiveType.String:
-				if(_g1888._g1892 == CodeLanguage.CSharpCode)
+				if(App.TargetLanguage == CodeLanguage.CSharpCode)
 					return "string";
 				else
 					return "String";
 			case PrimitiveType.Boolean:
-				if(_g1888._g1892 == CodeLanguage.VBCode)
+				if(App.TargetLanguage == CodeLanguage.VBCode)
 					return "Boolean";
-				else if(_g1888._g1892 == CodeLanguage.JavaCode)
+				else if(App.TargetLanguage == CodeLanguage.JavaCode)
 					return "boolean";
 				else
 					return "bool";
 			case PrimitiveType.Date:
-				if(_g1888._g1892 == CodeLanguage.VBCode)
+				if(App.TargetLanguage == CodeLanguage.VBCode)
 					return "Date";
 				else
 					return "DateTime";
 			case PrimitiveType.Object:
-				if(_g1888._g1892 == CodeLanguage.CSharpCode)
+				if(App.TargetLanguage == CodeLanguage.CSharpCode)
 					return "object";
 				else
 					return "Object";
 			case PrimitiveType.UnsignedInt:
-				if(_g1888._g1892 == CodeLanguage.VBCode)
+				if(App.TargetLanguage == CodeLanguage.VBCode)
 					return "UInteger";
-				else if(_g1888._g1892 == CodeLanguage.JavaCode)
+				else if(App.TargetLanguage == CodeLanguage.JavaCode)
 					return "uint";
-				else if(_g1888._g1892 == CodeLanguage.CPlusCode)
+				else if(App.TargetLanguage == CodeLanguage.CPlusCode)
 					return "UInt32";
 				else
 					return "uint";
 			case PrimitiveType.UnsignedLong:
-				if(_g1888._g1892 == CodeLanguage.VBCode)
+				if(App.TargetLanguage == CodeLanguage.VBCode)
 					return "ULong";
-				else if(_g1888._g1892 == CodeLanguage.JavaCode)
+				else if(App.TargetLanguage == CodeLanguage.JavaCode)
 					return "ulong";
-				else if(_g1888._g1892 == CodeLanguage.CPlusCode)
+				else if(App.TargetLanguage == CodeLanguage.CPlusCode)
 					return "UInt64";
 				else
 					return "ulong";
 			case PrimitiveType.UnsignedShort:
-				if(_g1888._g1892 == CodeLanguage.VBCode)
+				if(App.TargetLanguage == CodeLanguage.VBCode)
 					return "UShort";
-				else if(_g1888._g1892 == CodeLanguage.JavaCode)
+				else if(App.TargetLanguage == CodeLanguage.JavaCode)
 					return "ushort";
-				else if(_g1888._g1892 == CodeLanguage.CPlusCode)
+				else if(App.TargetLanguage == CodeLanguage.CPlusCode)
 					return "UInt16";
 				else
 					return "ushort";
@@ -1342,20 +1343,20 @@ internal static class TypeInference
 	/// </summary>
 	internal static string GetNumericLiteralTypeName(string expression)
 	{
-		if(_g596._g599(expression))
+		if(NumberUtilities.IsExponentNumber(expression))
 			return GetTypeName(PrimitiveType.Double);
 
 		if(Extensions.IndexOfChar(expression, '.') > -1)
 			return GetTypeName(PrimitiveType.Double);
 
-		if(_g596._g609(expression) > _g596._g608(expression))
+		if(NumberUtilities.ToULong(expression) > NumberUtilities.ToUInt(expression))
 			return GetTypeName(PrimitiveType.Double);
 
 		//need to check this before negative values:
-		if(_g596._g608(expression) > 0 && _g596._g607(expression) == 0)
+		if(NumberUtilities.ToUInt(expression) > 0 && NumberUtilities.ToInt(expression) == 0)
 			return GetTypeName(PrimitiveType.UnsignedLong);
 
-		if(_g596._g607(expression) > _g596.ElvaLin_g605(expression))
+		if(NumberUtilities.ToInt(expression) > NumberUtilities.IsDoubleValue(expression))
 			return GetTypeName(PrimitiveType.Long);
 
 		return GetTypeName(PrimitiveType.Int);
@@ -1402,7 +1403,7 @@ internal static class TypeInference
 			return GetTypeName(resultType);
 
 		PrimitiveType literalType;
-		if(_g596._g598(expression, out literalType))
+		if(NumberUtilities.IsTypedNumber(expression, out literalType))
 		{
 			if(literalType != PrimitiveType.None)
 				return GetTypeName(literalType);
@@ -1588,15 +1589,15 @@ internal static class TypeInference
 		}
 
 		bool conversionTypeCached;
-		_g1318 cachedConversionType;
+		ExpressionTypeParts cachedConversionType;
 		if(conversionTypeCache.TryGetValue(cacheKey, out cachedConversionType))
 		{
 			conversionTypeCached = true;
 			if(cachedConversionType != null)
 			{
-				typeName = cachedConversionType.ElvaLin_g225;
-				genericPart = cachedConversionType._g226;
-				arrayPart = cachedConversionType._g1024;
+				typeName = cachedConversionType.TypeName;
+				genericPart = cachedConversionType.GenericPart;
+				arrayPart = cachedConversionType.ArrayPart;
 				return true;
 			}
 		}
@@ -1606,15 +1607,15 @@ internal static class TypeInference
 		}
 
 		bool newExpressionTypeCached;
-		_g1318 cachedNewExpressionType;
+		ExpressionTypeParts cachedNewExpressionType;
 		if(newExpressionTypeCache.TryGetValue(cacheKey, out cachedNewExpressionType))
 		{
 			newExpressionTypeCached = true;
 			if(cachedNewExpressionType != null)
 			{
-				typeName = cachedNewExpressionType.ElvaLin_g225;
-				genericPart = cachedNewExpressionType._g226;
-				arrayPart = cachedNewExpressionType._g1024;
+				typeName = cachedNewExpressionType.TypeName;
+				genericPart = cachedNewExpressionType.GenericPart;
+				arrayPart = cachedNewExpressionType.ArrayPart;
 				return true;
 			}
 		}
@@ -1623,7 +1624,7 @@ internal static class TypeInference
 			newExpressionTypeCached = false;
 		}
 
-		_g1318 cachedExpressionType;
+		ExpressionTypeParts cachedExpressionType;
 		// A null in the general cache is a definite "unknown" and returns false at once. The
 		// caches above it are checked first, so any hit there wins.
 		if(expressionTypeCache.TryGetValue(cacheKey, out cachedExpressionType))
@@ -1635,9 +1636,9 @@ internal static class TypeInference
 				arrayPart = "";
 				return false;
 			}
-			typeName = cachedExpressionType.ElvaLin_g225;
-			genericPart = cachedExpressionType._g226;
-			arrayPart = cachedExpressionType._g1024;
+			typeName = cachedExpressionType.TypeName;
+			genericPart = cachedExpressionType.GenericPart;
+			arrayPart = cachedExpressionType.ArrayPart;
 			return true;
 		}
 
@@ -1711,7 +1712,7 @@ internal static class TypeInference
 			if(andIndex > -1 && !BracketHelper.IsInsideBrackets(expression, andIndex, BracketType.Round))
 			{
 				typeName = GetTypeName(PrimitiveType.Boolean);
-				expressionTypeCache.Add(cacheKey, new _g1318(typeName, "", ""));
+				expressionTypeCache.Add(cacheKey, new ExpressionTypeParts(typeName, "", ""));
 				return true;
 			}
 
@@ -1719,7 +1720,7 @@ internal static class TypeInference
 			if(orIndex > -1 && !BracketHelper.IsInsideBrackets(expression, orIndex, BracketType.Round))
 			{
 				typeName = GetTypeName(PrimitiveType.Boolean);
-				expressionTypeCache.Add(cacheKey, new _g1318(typeName, "", ""));
+				expressionTypeCache.Add(cacheKey, new ExpressionTypeParts(typeName, "", ""));
 				return true;
 			}
 
@@ -1790,7 +1791,7 @@ internal static class TypeInference
 									{
 										if(binaryOperator == '+' || binaryOperator == '&')
 										{
-											expressionTypeCache.Add(cacheKey, new _g1318(typeName, "", ""));
+											expressionTypeCache.Add(cacheKey, new ExpressionTypeParts(typeName, "", ""));
 											return true;
 										}
 									}
@@ -1846,7 +1847,7 @@ internal static class TypeInference
 									{
 										typeName = GetTypeName(PrimitiveType.String);
 
-										expressionTypeCache.Add(cacheKey, new _g1318(typeName, "", ""));
+										expressionTypeCache.Add(cacheKey, new ExpressionTypeParts(typeName, "", ""));
 										return true;
 									}
 									
@@ -1855,7 +1856,7 @@ internal static class TypeInference
 									// like operator overloads.
 									if(!hasDouble && !hasFloat && !hasDecimal && integralType == PrimitiveType.None)
 									{
-										expressionTypeCache.Add(cacheKey, new _g1318(typeName, "", ""));
+										expressionTypeCache.Add(cacheKey, new ExpressionTypeParts(typeName, "", ""));
 										return true;
 									}
 
@@ -1883,14 +1884,14 @@ internal static class TypeInference
 							{
 								typeName = GetTypeName(PrimitiveType.Double);
 
-								expressionTypeCache.Add(cacheKey, new _g1318(typeName, "", ""));
+								expressionTypeCache.Add(cacheKey, new ExpressionTypeParts(typeName, "", ""));
 								return true;
 							}
 							else if(isBitwise)
 							{
 								typeName = GetTypeName(PrimitiveType.Int);
 
-								expressionTypeCache.Add(cacheKey, new _g1318(typeName, "", ""));
+								expressionTypeCache.Add(cacheKey, new ExpressionTypeParts(typeName, "", ""));
 								return true;
 							}
 							else
@@ -1904,28 +1905,28 @@ internal static class TypeInference
 							{
 								typeName = GetTypeName(PrimitiveType.Double);
 
-								expressionTypeCache.Add(cacheKey, new _g1318(typeName, "", ""));
+								expressionTypeCache.Add(cacheKey, new ExpressionTypeParts(typeName, "", ""));
 								return true;
 							}
 							else if(hasFloat)
 							{
 								typeName = GetTypeName(PrimitiveType.Float);
 
-								expressionTypeCache.Add(cacheKey, new _g1318(typeName, "", ""));
+								expressionTypeCache.Add(cacheKey, new ExpressionTypeParts(typeName, "", ""));
 								return true;
 							}
 							else if(hasDecimal)
 							{
 								typeName = GetTypeName(PrimitiveType.Decimal);
 
-								expressionTypeCache.Add(cacheKey, new _g1318(typeName, "", ""));
+								expressionTypeCache.Add(cacheKey, new ExpressionTypeParts(typeName, "", ""));
 								return true;
 							}
 							else if(isDivision && integralType != PrimitiveType.None)
 							{
 								typeName = GetTypeName(PrimitiveType.Double);
 
-								expressionTypeCache.Add(cacheKey, new _g1318(typeName, "", ""));
+								expressionTypeCache.Add(cacheKey, new ExpressionTypeParts(typeName, "", ""));
 								return true;
 							}
 							else if(hasUnsignedLong)
@@ -1937,7 +1938,7 @@ internal static class TypeInference
 								{
 									typeName = GetTypeName(PrimitiveType.Decimal);
 
-									expressionTypeCache.Add(cacheKey, new _g1318(typeName, "", ""));
+									expressionTypeCache.Add(cacheKey, new ExpressionTypeParts(typeName, "", ""));
 									return true;
 								}
 							}
@@ -1946,7 +1947,7 @@ internal static class TypeInference
 							{
 								typeName = GetTypeName(integralType);
 
-								expressionTypeCache.Add(cacheKey, new _g1318(typeName, "", ""));
+								expressionTypeCache.Add(cacheKey, new ExpressionTypeParts(typeName, "", ""));
 								return true;
 							}
 						}
@@ -1965,7 +1966,7 @@ internal static class TypeInference
 				string fallback = expression.Substring(coalesceIndex + "??".Length).Trim();
 				if(TryGetExpressionType(fallback, true, out typeName, out genericPart, out arrayPart))
 				{
-					expressionTypeCache.Add(cacheKey, new _g1318(typeName, genericPart, arrayPart));
+					expressionTypeCache.Add(cacheKey, new ExpressionTypeParts(typeName, genericPart, arrayPart));
 					return true;
 				}
 			}
@@ -1986,7 +1987,7 @@ internal static class TypeInference
 						string falsePart = expression.Substring(colonIndex + 1).Trim();
 						if(TryGetExpressionType(falsePart, true, out typeName, out genericPart, out arrayPart))
 						{
-							expressionTypeCache.Add(cacheKey, new _g1318(typeName, genericPart, arrayPart));
+							expressionTypeCache.Add(cacheKey, new ExpressionTypeParts(typeName, genericPart, arrayPart));
 							return true;
 						}
 					}
@@ -2024,7 +2025,7 @@ internal static class TypeInference
 					}
 				}
 
-				conversionTypeCache.Add(cacheKey, new _g1318(typeName, genericPart, arrayPart));
+				conversionTypeCache.Add(cacheKey, new ExpressionTypeParts(typeName, genericPart, arrayPart));
 				return true;
 			}
 			conversionTypeCache.Add(cacheKey, null);
@@ -2038,19 +2039,19 @@ internal static class TypeInference
 				// The new-expression step always succeeds once it is entered, even when
 				// GetNewExpressionType only produced a partial name.
 				GetNewExpressionType(expression, out typeName, out genericPart, out arrayPart);
-				newExpressionTypeCache.Add(cacheKey, new _g1318(typeName, genericPart, arrayPart));
+				newExpressionTypeCache.Add(cacheKey, new ExpressionTypeParts(typeName, genericPart, arrayPart));
 				return true;
 			}
 			newExpressionTypeCache.Add(cacheKey, null);
 		}
 		// Array initializers: a leading brace, or a C# "new T[...] {...}" form. The element type
 		// comes from the first element, and the rank from the number of opening braces.
-		if(expression[0] == '{' || (_g1888._g1893 == CodeLanguage.CSharpCode && Extensions.IndexOfChar(expression, '[') > -1 && Extensions.StartsWithOrdinal(Extensions.RemoveWhiteSpace(expression), Keywords.NewKeyword + "[")))
+		if(expression[0] == '{' || (App.SourceLanguage == CodeLanguage.CSharpCode && Extensions.IndexOfChar(expression, '[') > -1 && Extensions.StartsWithOrdinal(Extensions.RemoveWhiteSpace(expression), Keywords.NewKeyword + "[")))
 		{
 			bool endsWithIndexer = false;
 
 			string initializer;
-			if(_g1888._g1893 == CodeLanguage.CSharpCode)
+			if(App.SourceLanguage == CodeLanguage.CSharpCode)
 			{
 				int openBracket = Extensions.IndexOfChar(expression, '[');
 				int closeBracket = BracketHelper.FindMatchingClose(expression, openBracket, BracketType.Square);
@@ -2101,7 +2102,7 @@ internal static class TypeInference
 				string firstElement = elements[0].Trim();
 				// VB anonymous-object elements ("new With") have no usable type, so no type is
 				// inferred for the array.
-				if(_g1888._g1893 != CodeLanguage.VBCode || !Extensions.StartsWithOrdinal(firstElement, "new With"))
+				if(App.SourceLanguage != CodeLanguage.VBCode || !Extensions.StartsWithOrdinal(firstElement, "new With"))
 				{
 					if(TryGetExpressionType(firstElement, true, out string elementType, out string elementGeneric, out string elementArray))
 					{
@@ -2117,13 +2118,13 @@ internal static class TypeInference
 
 					if(!endsWithIndexer)
 					{
-						if(_g1888._g1893 == CodeLanguage.VBCode)
+						if(App.SourceLanguage == CodeLanguage.VBCode)
 							arrayPart += "(" + StringFunctions.Repeat(rank - 1, ",") + ")";
 						else
 							arrayPart += "[" + StringFunctions.Repeat(rank - 1, ",") + "]";
 					}
 
-					expressionTypeCache.Add(cacheKey, new _g1318(typeName, genericPart, arrayPart));
+					expressionTypeCache.Add(cacheKey, new ExpressionTypeParts(typeName, genericPart, arrayPart));
 					return true;
 				}
 			}
@@ -2135,12 +2136,12 @@ internal static class TypeInference
 			{
 				typeName = "List";
 
-				if(_g1888._g1892 == CodeLanguage.CSharpCode)
+				if(App.TargetLanguage == CodeLanguage.CSharpCode)
 					genericPart = "<object>";
 				else
 					genericPart = "<Object>";
 
-				expressionTypeCache.Add(cacheKey, new _g1318(typeName, genericPart, ""));
+				expressionTypeCache.Add(cacheKey, new ExpressionTypeParts(typeName, genericPart, ""));
 				return true;
 			}
 
@@ -2149,14 +2150,14 @@ internal static class TypeInference
 				typeName = GetTypeName(PrimitiveType.Object);
 				arrayPart = "[]";
 
-				expressionTypeCache.Add(cacheKey, new _g1318(typeName, "", arrayPart));
+				expressionTypeCache.Add(cacheKey, new ExpressionTypeParts(typeName, "", arrayPart));
 				return true;
 			}
 		}
 
 		if(TryGetQueryType(expression, out typeName, out genericPart, out arrayPart))
 		{
-			expressionTypeCache.Add(cacheKey, new _g1318(typeName, genericPart, arrayPart));
+			expressionTypeCache.Add(cacheKey, new ExpressionTypeParts(typeName, genericPart, arrayPart));
 			return true;
 		}
 
@@ -2164,7 +2165,7 @@ internal static class TypeInference
 		{
 			typeName = "System.Xml.Linq.XElement";
 
-			expressionTypeCache.Add(cacheKey, new _g1318(typeName, "", ""));
+			expressionTypeCache.Add(cacheKey, new ExpressionTypeParts(typeName, "", ""));
 			return true;
 		}
 
@@ -2176,20 +2177,20 @@ internal static class TypeInference
 			{
 				string target = expression.Substring(0, openParen).Trim();
 
-				if(IdentifierHelper.IsValidIdentifier(target) || _g844._g879(expression, openParen, OperatorPrecedence.None).Trim() == target)
+				if(IdentifierHelper.IsValidIdentifier(target) || GlobalMembers.GetLastExpression(expression, openParen, OperatorPrecedence.None).Trim() == target)
 				{
 					if(Extensions.EndsWithOrdinal(target, ".ToDictionary"))
 					{
 						typeName = "Dictionary";
 
-						if(_g1888._g1892 == CodeLanguage.CSharpCode)
+						if(App.TargetLanguage == CodeLanguage.CSharpCode)
 							genericPart = "<object, object>";
-						else if(_g1888._g1892 == CodeLanguage.VBCode)
+						else if(App.TargetLanguage == CodeLanguage.VBCode)
 							genericPart = "(Of Object, Object)";
 						else
 							genericPart = "<Object, Object>";
 
-						expressionTypeCache.Add(cacheKey, new _g1318(typeName, genericPart, ""));
+						expressionTypeCache.Add(cacheKey, new ExpressionTypeParts(typeName, genericPart, ""));
 						return true;
 					}
 					
@@ -2197,33 +2198,33 @@ internal static class TypeInference
 					{
 						typeName = "List";
 
-						if(_g1888._g1892 == CodeLanguage.CSharpCode)
+						if(App.TargetLanguage == CodeLanguage.CSharpCode)
 							genericPart = "<object>";
-						else if(_g1888._g1892 == CodeLanguage.VBCode)
+						else if(App.TargetLanguage == CodeLanguage.VBCode)
 							genericPart = "(Of Object)";
 						else
 							genericPart = "<Object>";
 
-						expressionTypeCache.Add(cacheKey, new _g1318(typeName, genericPart, ""));
+						expressionTypeCache.Add(cacheKey, new ExpressionTypeParts(typeName, genericPart, ""));
 						return true;
 					}
 
 					if(Extensions.EndsWithOrdinal(target, ".ToArray"))
 					{
 						typeName = GetTypeName(PrimitiveType.Object);
-						if(_g1888._g1892 == CodeLanguage.VBCode)
+						if(App.TargetLanguage == CodeLanguage.VBCode)
 							arrayPart = "()";
 						else
 							arrayPart = "[]";
 
-						expressionTypeCache.Add(cacheKey, new _g1318(typeName, "", arrayPart));
+						expressionTypeCache.Add(cacheKey, new ExpressionTypeParts(typeName, "", arrayPart));
 						return true;
 					}
 				}
 			}
 		}
 
-		if(ElvaLin_g775._g118(expression, out typeName, out genericPart, out arrayPart))
+		if(TypeMembers._g118(expression, out typeName, out genericPart, out arrayPart))
 		{
 			if(genericPart.Length == 0 && arrayPart.Length == 0)
 			{
@@ -2233,7 +2234,7 @@ internal static class TypeInference
 				}
 			}
 
-			expressionTypeCache.Add(cacheKey, new _g1318(typeName, genericPart, arrayPart));
+			expressionTypeCache.Add(cacheKey, new ExpressionTypeParts(typeName, genericPart, arrayPart));
 			return true;
 		}
 
@@ -2243,7 +2244,7 @@ internal static class TypeInference
 		{
 			typeName = GetTypeName(PrimitiveType.Object);
 
-			expressionTypeCache.Add(cacheKey, new _g1318(typeName, "", ""));
+			expressionTypeCache.Add(cacheKey, new ExpressionTypeParts(typeName, "", ""));
 			return true;
 		}
 
@@ -2259,7 +2260,7 @@ internal static class TypeInference
 				}
 			}
 
-			expressionTypeCache.Add(cacheKey, new _g1318(typeName, genericPart, arrayPart));
+			expressionTypeCache.Add(cacheKey, new ExpressionTypeParts(typeName, genericPart, arrayPart));
 			return true;
 		}
 
@@ -2270,7 +2271,7 @@ internal static class TypeInference
 			{
 				typeName = GetTypeName(PrimitiveType.Int);
 
-				expressionTypeCache.Add(cacheKey, new _g1318(typeName, "", ""));
+				expressionTypeCache.Add(cacheKey, new ExpressionTypeParts(typeName, "", ""));
 				return true;
 			}
 		}
@@ -2288,7 +2289,7 @@ internal static class TypeInference
 		genericPart = "";
 		arrayPart = "";
 
-		bool isCSharp = _g1888._g1893 == CodeLanguage.CSharpCode;
+		bool isCSharp = App.SourceLanguage == CodeLanguage.CSharpCode;
 		if(Extensions.EndsWith(expression, '}') || StringFunctions.IndexOfUnqualifiedWord(expression, "group", 0, false, isCSharp) > -1)
 			return false;
 
@@ -2412,7 +2413,7 @@ internal static class TypeInference
 						{
 							typeName = "System.Collections.Generic.IEnumerable";
 
-							if(_g1888._g1892 == CodeLanguage.VBCode)
+							if(App.TargetLanguage == CodeLanguage.VBCode)
 								genericPart = "(Of " + sourceType + ")";
 							else
 								genericPart = "<" + sourceType + ">";
@@ -2425,12 +2426,12 @@ internal static class TypeInference
 						{
 							if(isSingleElement)
 							{
-								typeName = _g404._g421(sourceGeneric);
+								typeName = StaticVars.GetBaseTypeNameFromKey(sourceGeneric);
 							}
 							else if(isArray)
 							{
-								typeName = _g404._g421(sourceGeneric);
-								if(_g1888._g1892 == CodeLanguage.VBCode)
+								typeName = StaticVars.GetBaseTypeNameFromKey(sourceGeneric);
+								if(App.TargetLanguage == CodeLanguage.VBCode)
 									arrayPart = "()";
 								else
 									arrayPart = "[]";
@@ -2586,8 +2587,8 @@ internal static class TypeInference
 		}
 		else if(expressionType == PrimitiveType.None && parameterType == PrimitiveType.None)
 		{
-			// Two user-defined types are compared after _g844._g863 reduces each name.
-			if(_g844._g863(expressionTypeName) == _g844._g863(parameterTypeName))
+			// Two user-defined types are compared after GlobalMembers.GetLastMemberName reduces each name.
+			if(GlobalMembers.GetLastMemberName(expressionTypeName) == GlobalMembers.GetLastMemberName(parameterTypeName))
 				return true;
 		}
 
@@ -2965,10 +2966,10 @@ internal static class TypeInference
 						string castOperand = expression.Substring(closeParen + 1).Trim();
 						// The rest must be a single operand. For "(int)a + b" the cast does not
 						// cover the whole expression.
-						if(castOperand != _g844.ElvaLin_g880(castOperand, -1, OperatorPrecedence.None).Trim())
+						if(castOperand != GlobalMembers.GetNextExpression(castOperand, -1, OperatorPrecedence.None).Trim())
 							return false;
 
-						_g844._g851(castType, out typeName, out genericPart, out arrayPart);
+						GlobalMembers.SplitTypeName(castType, out typeName, out genericPart, out arrayPart);
 						return true;
 					}
 				}
@@ -2990,7 +2991,7 @@ internal static class TypeInference
 			string[] argumentList = StringFunctions.SplitOutsideBrackets(arguments, ',', false);
 			if(argumentList.Length == 2)
 			{
-				_g844._g852(argumentList[1].Trim(), out typeName, out genericPart, out arrayPart);
+				GlobalMembers.SplitVbTypeName(argumentList[1].Trim(), out typeName, out genericPart, out arrayPart);
 				return true;
 			}
 		}
@@ -3052,7 +3053,7 @@ internal static class TypeInference
 			return typeName;
 
 		_g2301 knownType;
-		bool found = ElvaLin_g775._g788(typeName, typeParameterCount, out knownType);
+		bool found = TypeMembers.TypeExists(typeName, typeParameterCount, out knownType);
 		if(found)
 			return knownType._g709;
 
@@ -3105,13 +3106,13 @@ internal static class TypeInference
 		{
 			string candidate = key;
 			NormalizeCandidateName(ref candidate);
-			if(MatchesAliasedName(name, candidate, ElvaLin_g1705.ElvaLin_g1720))
+			if(MatchesAliasedName(name, candidate, NestedTypeQualifier.HandledNamespaces))
 				return types[key];
 		}
 
 		return default(T);
 	}
-	internal static T FindType<T>(string name, int typeParameterCount, List<T> types) where T : _g1314
+	internal static T FindType<T>(string name, int typeParameterCount, List<T> types) where T : _g1408
 	{
 		if(name.Length == 0)
 			return default(T);
@@ -3151,7 +3152,7 @@ internal static class TypeInference
 			{
 				string candidate = type.FullyQualifiedName;
 				NormalizeCandidateName(ref candidate);
-				if(MatchesAliasedName(name, candidate, ElvaLin_g1705.ElvaLin_g1720))
+				if(MatchesAliasedName(name, candidate, NestedTypeQualifier.HandledNamespaces))
 				{
 					return type;
 				}
@@ -3160,7 +3161,7 @@ internal static class TypeInference
 
 		return default(T);
 	}
-	internal static T FindTypeInScope<T>(string name, int typeParameterCount, List<T> types, string currentNamespace, List<string> aliases, List<string> imports) where T : _g1314
+	internal static T FindTypeInScope<T>(string name, int typeParameterCount, List<T> types, string currentNamespace, List<string> aliases, List<string> imports) where T : _g1408
 	{
 		if(name.Length == 0)
 			return default(T);
@@ -3211,7 +3212,7 @@ internal static class TypeInference
 
 	static void NormalizeSearchName(ref string name)
 	{
-		ElvaLin_g1705.ElvaLin_g1715(ref name, false);
+		NestedTypeQualifier.QualifyTypeReferences(ref name, false);
 	}
 	static void NormalizeCandidateName(ref string name)
 	{
@@ -3225,7 +3226,7 @@ internal static class TypeInference
 			return true;
 		if(MatchesImportedName(name, fullName, PreprocessDirectiveStack.GenericMethodParameters))
 			return true;
-		if(MatchesAliasedName(name, fullName, ElvaLin_g1705.ElvaLin_g1720))
+		if(MatchesAliasedName(name, fullName, NestedTypeQualifier.HandledNamespaces))
 			return true;
 
 		return false;
@@ -3351,7 +3352,7 @@ internal static class TypeInference
 
 			if(name.Length == 0)
 			{
-				string qualifier = _g844._g896(fullName);
+				string qualifier = GlobalMembers.GetQualifier(fullName);
 				if(qualifier.Length != 0 || (!StringFunctions.EqualsIgnoreCase(alias, fullName) && !StringFunctions.StartsWithWord(alias, fullName + ".")))
 					continue;
 
@@ -3360,7 +3361,7 @@ internal static class TypeInference
 
 			if(Extensions.IndexOfChar(fullName, '.') > -1 && StringFunctions.EndsWithWord(fullName, "." + name))
 			{
-				string qualifier = _g844._g896(fullName);
+				string qualifier = GlobalMembers.GetQualifier(fullName);
 				if(qualifier.Length == 0)
 				{
 					if(StringFunctions.EqualsIgnoreCase(alias, fullName) || StringFunctions.StartsWithWord(alias, fullName + "."))

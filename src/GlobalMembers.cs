@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Text;
+using Copyright_LorriVik;
+using InstantCSharp;
 
 internal static class GlobalMembers
 {
@@ -672,7 +674,7 @@ internal static class GlobalMembers
             if (checkedLines > maxLines)
                 break;
 
-            if (line.Length != 0 && !Extensions.StartsWithOrdinal(line, _g1999._g2002))
+            if (line.Length != 0 && !Extensions.StartsWithOrdinal(line, CommonConverter.CS_COMMENT))
             {
                 // The trailing comment is stripped only for exact and substring matching.
                 if (!startMatch)
@@ -680,7 +682,7 @@ internal static class GlobalMembers
                     string comment;
                     SplitTrailingComment(ref line, out comment);
                 }
-                if (App._g36 == CodeLanguage.CSharpCode || App._g36 == CodeLanguage.CPlusCode)
+                if (App.SourceLanguage == CodeLanguage.CSharpCode || App.SourceLanguage == CodeLanguage.CPlusCode)
                 {
                     if (exactMatch || startMatch)
                     {
@@ -712,13 +714,13 @@ internal static class GlobalMembers
                 else if (startMatch)
                 {
                     // The flag passed differs between VB and the other languages.
-                    if (StringFunctions.StartsWithWord(line, text, false, App._g36 != CodeLanguage.VBCode))
+                    if (StringFunctions.StartsWithWord(line, text, false, App.SourceLanguage != CodeLanguage.VBCode))
                     {
                         foundIndex = i;
                         return true;
                     }
                 }
-                else if (StringFunctions.IndexOfInCode(line, text, 0, false, App._g36 != CodeLanguage.VBCode, false) > -1)
+                else if (StringFunctions.IndexOfInCode(line, text, 0, false, App.SourceLanguage != CodeLanguage.VBCode, false) > -1)
                 {
                     foundIndex = i;
                     return true;
@@ -775,7 +777,7 @@ internal static class GlobalMembers
         bool isBlockStatement;
         if (isDo || StringFunctions.StartsWithWord(trimmed, "if", false, true) || StringFunctions.StartsWithWord(trimmed, "else", false, true) || StringFunctions.StartsWithWord(trimmed, "for", false, true) || StringFunctions.StartsWithWord(trimmed, "while", false, true))
             isBlockStatement = true;
-        else if (App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode && StringFunctions.StartsWithWord(trimmed, "foreach", false, true))
+        else if (App.TargetLanguage == CodeLanguage.CSharpCode && StringFunctions.StartsWithWord(trimmed, "foreach", false, true))
             isBlockStatement = true;
         else
             isBlockStatement = false;
@@ -793,9 +795,9 @@ internal static class GlobalMembers
                     if (Extensions.StartsWith(lines[nextIndex].TrimStart(), '}'))
                         return;
 
-                    // When _g234._g239 is set, a comment line between "{" and the statement keeps
+                    // When FormatOptions.CommentsAsStatements is set, a comment line between "{" and the statement keeps
                     // the braces.
-                    if (_g234._g239 && nextIndex > openBraceIndex + 1)
+                    if (FormatOptions.CommentsAsStatements && nextIndex > openBraceIndex + 1)
                     {
                         for (int i = openBraceIndex + 1; i < nextIndex; i++)
                         {
@@ -887,14 +889,14 @@ internal static class GlobalMembers
     internal static int GetCommentIndex(string line)
     {
         int commentIndex = -1;
-        while ((commentIndex = Extensions.IndexOfOrdinal(line, _g1999._g2002, commentIndex + 1)) > -1)
+        while ((commentIndex = Extensions.IndexOfOrdinal(line, CommonConverter.CS_COMMENT, commentIndex + 1)) > -1)
         {
             if (!StringFunctions.IsInCharLiteral(line, commentIndex))
             {
                 // For VB, an apostrophe inside angle brackets starts a comment only when an odd
                 // number of apostrophes precede the closing '>'. Otherwise the line is reported as
                 // having no comment.
-                if (_g1999._g2002 != "'" || !BracketHelper.IsInsideBrackets(line, commentIndex, BracketType.Angle))
+                if (CommonConverter.CS_COMMENT != "'" || !BracketHelper.IsInsideBrackets(line, commentIndex, BracketType.Angle))
                     break;
 
                 int closeAngle = StringFunctions.IndexOfInCode(line, '>', commentIndex, false);
@@ -917,7 +919,7 @@ internal static class GlobalMembers
         comment = "";
         // VB also allows " REM " comments. The first one not rejected by _g1380 wins before
         // apostrophes are checked.
-        if (_g1999._g2002 == "'")
+        if (CommonConverter.CS_COMMENT == "'")
         {
             int remIndex = -1;
             while ((remIndex = StringFunctions.IndexOfUnqualifiedWord(line, " REM ", remIndex + 1, false, false, false)) > -1)
@@ -931,16 +933,16 @@ internal static class GlobalMembers
             }
         }
 
-        if (Extensions.IndexOfOrdinal(line, _g1999._g2002) == -1)
+        if (Extensions.IndexOfOrdinal(line, CommonConverter.CS_COMMENT) == -1)
             return;
         // In C++, a line that is entirely a comment is left whole.
-        if (App._g36 == CodeLanguage.CPlusCode && Extensions.StartsWithOrdinal(line.TrimStart(), _g1999._g2002))
+        if (App.SourceLanguage == CodeLanguage.CPlusCode && Extensions.StartsWithOrdinal(line.TrimStart(), CommonConverter.CS_COMMENT))
             return;
 
         int commentIndex = GetCommentIndex(line);
         if (commentIndex > -1)
         {
-            comment = line.Substring(commentIndex + _g1999._g2002.Length).TrimEnd();
+            comment = line.Substring(commentIndex + CommonConverter.CS_COMMENT.Length).TrimEnd();
             line = line.Substring(0, commentIndex).TrimEnd(' ');
         }
     }
@@ -966,7 +968,7 @@ internal static class GlobalMembers
     internal static bool HasElseDirective(List<string> lines, int startIndex)
     {
         int depth = 0;
-        if (App.Copyright_LorriVik_g35 == CodeLanguage.VBCode)
+        if (App.TargetLanguage == CodeLanguage.VBCode)
         {
             for (int i = startIndex; i < lines.Count; i++)
             {
@@ -1025,7 +1027,7 @@ internal static class GlobalMembers
         elseIndex = -1;
         elifIndex = -1;
         int depth = 0;
-        if (App.Copyright_LorriVik_g35 == CodeLanguage.VBCode)
+        if (App.TargetLanguage == CodeLanguage.VBCode)
         {
             for (int i = startIndex; i < lines.Count; i++)
             {
@@ -1097,7 +1099,7 @@ internal static class GlobalMembers
     {
         for (int i = startIndex; i < lines.Count; i++)
         {
-            if (lines[i].Trim().Length > 0 && !Extensions.StartsWithOrdinal(lines[i].TrimStart(), _g1999._g2002) && lines[i] != "ignore")
+            if (lines[i].Trim().Length > 0 && !Extensions.StartsWithOrdinal(lines[i].TrimStart(), CommonConverter.CS_COMMENT) && lines[i] != "ignore")
                 return i;
         }
         return -1;
@@ -1126,12 +1128,12 @@ internal static class GlobalMembers
         for (int i = startIndex; i < lines.Count; i++)
         {
             string line = lines[i].Trim();
-            if (line.Length > 0 && !Extensions.StartsWithOrdinal(line, _g1999._g2002) && lines[i] != "ignore" && !Extensions.StartsWithOrdinal(line, "%>") && !Extensions.StartsWithOrdinal(line, "<%"))
+            if (line.Length > 0 && !Extensions.StartsWithOrdinal(line, CommonConverter.CS_COMMENT) && lines[i] != "ignore" && !Extensions.StartsWithOrdinal(line, "%>") && !Extensions.StartsWithOrdinal(line, "<%"))
             {
                 if (line[0] != '#')
                     return i;
 
-                if (App.Copyright_LorriVik_g35 == CodeLanguage.VBCode)
+                if (App.TargetLanguage == CodeLanguage.VBCode)
                 {
                     if (Extensions.StartsWithOrdinal(line, "#Else") || Extensions.StartsWithOrdinal(line, "#else") || Extensions.StartsWithOrdinal(line, "#elif"))
                     {
@@ -1181,12 +1183,12 @@ internal static class GlobalMembers
         for (int i = startIndex; i < lines.Count; i++)
         {
             string line = lines[i].Trim();
-            if (line.Length > 0 && !Extensions.StartsWithOrdinal(line, _g1999._g2002) && lines[i] != "ignore")
+            if (line.Length > 0 && !Extensions.StartsWithOrdinal(line, CommonConverter.CS_COMMENT) && lines[i] != "ignore")
             {
                 if (line[0] != '#')
                     return i;
 
-                if (App.Copyright_LorriVik_g35 == CodeLanguage.VBCode)
+                if (App.TargetLanguage == CodeLanguage.VBCode)
                 {
                     if (Extensions.StartsWithOrdinal(line, "#Else") || Extensions.StartsWithOrdinal(line, "#else") || Extensions.StartsWithOrdinal(line, "#elif"))
                     {
@@ -1231,9 +1233,9 @@ internal static class GlobalMembers
         for (int i = startIndex; i > -1; i--)
         {
             string line = lines[i].Trim();
-            if (line.Length > 0 && !Extensions.StartsWithOrdinal(line, _g1999._g2002) && lines[i] != "ignore")
+            if (line.Length > 0 && !Extensions.StartsWithOrdinal(line, CommonConverter.CS_COMMENT) && lines[i] != "ignore")
             {
-                if (App._g36 != CodeLanguage.VBCode && Extensions.EndsWithOrdinal(line, "*/"))
+                if (App.SourceLanguage != CodeLanguage.VBCode && Extensions.EndsWithOrdinal(line, "*/"))
                     return -1;
                 return i;
             }
@@ -1249,9 +1251,9 @@ internal static class GlobalMembers
         for (int i = startIndex; i > -1; i--)
         {
             string line = lines[i].Trim();
-            if (line.Length > 0 && !Extensions.StartsWithOrdinal(line, _g1999._g2002) && lines[i] != "ignore")
+            if (line.Length > 0 && !Extensions.StartsWithOrdinal(line, CommonConverter.CS_COMMENT) && lines[i] != "ignore")
             {
-                if (App._g36 != CodeLanguage.VBCode && Extensions.EndsWithOrdinal(line, "*/"))
+                if (App.SourceLanguage != CodeLanguage.VBCode && Extensions.EndsWithOrdinal(line, "*/"))
                     return -1;
                 if (line[0] != '#')
                     return i;
@@ -1342,7 +1344,7 @@ internal static class GlobalMembers
     /// </summary>
     internal static bool ContainsOperator(string expression)
     {
-        _g478.Copyright_LorriVik_g490(ref expression);
+        StaticVars.RemoveAngleBracketKeys(ref expression);
 
         if (expression.Trim().IndexOfAny(OperatorChars) > -1)
             return true;
@@ -1541,8 +1543,8 @@ internal static class GlobalMembers
                 // For a number, the word is replaced by the numeric scanner's result, so literals
                 // with decimal points or suffixes are stepped over in one move.
                 if (char.IsDigit(ch) && word.Length > 0 && char.IsDigit(word[0]))
-                    word = _g673._g718(expression.Substring(0, position + 1));
-                else if (previous != '.' && previous != '\0' && previous != '[' && _g548.Copyright_LorriVik_g560(word) && word != Keywords.ThisReference && word != Keywords.BaseReference && !_g548._g559(word))
+                    word = NumberUtilities.GetTrailingNumber(expression.Substring(0, position + 1));
+                else if (previous != '.' && previous != '\0' && previous != '[' && C_Sharp_Keywords.IsConvertedCodeKeyword(word) && word != Keywords.ThisReference && word != Keywords.BaseReference && !C_Sharp_Keywords.IsIrregularKeyword(word))
                 {
                     startIndex = position + 2;
                     break;
@@ -1779,21 +1781,21 @@ internal static class GlobalMembers
             int ampersandIndex = expression.IndexOf('&', index + 1);
             if (char.ToUpper(expression[ampersandIndex + 1]) == 'H')
             {
-                int length = _g673._g712(expression.Substring(ampersandIndex));
+                int length = NumberUtilities.GetVBHexLiteralLength(expression.Substring(ampersandIndex));
                 if (length > 0)
                     return expression.Substring(index + 1, length + (ampersandIndex - (index + 1)));
                 return "";
             }
             if (char.ToUpper(expression[ampersandIndex + 1]) == 'O')
             {
-                int length = _g673._g713(expression.Substring(ampersandIndex));
+                int length = NumberUtilities.GetVBOctalLiteralLength(expression.Substring(ampersandIndex));
                 if (length > 0)
                     return expression.Substring(index + 1, length + (ampersandIndex - (index + 1)));
                 return "";
             }
             if (char.ToUpper(expression[ampersandIndex + 1]) == 'B')
             {
-                int length = _g673._g714(expression.Substring(ampersandIndex));
+                int length = NumberUtilities.GetVBBinaryLiteralLength(expression.Substring(ampersandIndex));
                 if (length > 0)
                     return expression.Substring(index + 1, length + (ampersandIndex - (index + 1)));
                 return "";
@@ -1923,7 +1925,7 @@ internal static class GlobalMembers
                     // keywords are exempt and carry on.
                     if (previous == ')')
                     {
-                        if (_g548.Copyright_LorriVik_g560(word) && word != Keywords.NullLiteral && word != Keywords.ThisReference && word != Keywords.BaseReference)
+                        if (C_Sharp_Keywords.IsConvertedCodeKeyword(word) && word != Keywords.NullLiteral && word != Keywords.ThisReference && word != Keywords.BaseReference)
                         {
                             endIndex = position - 1;
                             if (expression[endIndex] == ' ')
@@ -1936,7 +1938,7 @@ internal static class GlobalMembers
                         int fromIndex = StringFunctions.IndexOfUnqualifiedWord(expression, "from", 0, false, false, false);
                         if (fromIndex > -1 && fromIndex < position)
                         {
-                            if ((word[0] == 'o' || word[0] == 'O') && StringFunctions.StartsWithWord(expression.Substring(position).TrimStart(), "Order By", false, false) || _g548._g553(word) || _g548._g556(word))
+                            if ((word[0] == 'o' || word[0] == 'O') && StringFunctions.StartsWithWord(expression.Substring(position).TrimStart(), "Order By", false, false) || C_Sharp_Keywords.IsVisualBasicKeyword(word) || C_Sharp_Keywords.IsCSharpKeywordInViewersOnlyCase(word))
                             {
                                 endIndex = position - 1;
                                 if (expression[endIndex] == ' ')
@@ -2001,7 +2003,7 @@ internal static class GlobalMembers
                         break;
                     }
 
-                    position += _g673._g711(expression.Substring(position)) - 1;
+                    position += NumberUtilities.GetCHexLiteralLength(expression.Substring(position)) - 1;
                     // Inside a ternary, or at the logical level with a '?' next, a number cannot
                     // end the operand. The ternary parts must be taken as a whole.
                     if (!(position + 1 < expression.Length && (ternaryDepth > 0 || level == OperatorPrecedence.LogicalOrHigher && StringFunctions.NextNonWhitespaceChar(expression, position + 1) == '?')))
@@ -2023,7 +2025,7 @@ internal static class GlobalMembers
                 }
                 else if (char.IsDigit(ch) || previous == '\0' && ch == '-' && char.IsDigit(StringFunctions.NextNonWhitespaceChar(expression, position + 1)))
                 {
-                    position += _g673._g717(expression.Substring(position)).Length - 1;
+                    position += NumberUtilities.GetLeadingNumber(expression.Substring(position)).Length - 1;
                     // A '.' straight after a number (member access or decimal part) also keeps the
                     // operand going.
                     if (!(position + 1 < expression.Length && (expression[position + 1] == '.' || ternaryDepth > 0 || level == OperatorPrecedence.LogicalOrHigher && StringFunctions.NextNonWhitespaceChar(expression, position + 1) == '?')))
@@ -2281,10 +2283,10 @@ internal static class GlobalMembers
     {
         statement = statement.Trim().TrimEnd(';', ' ');
 
-        if (StringFunctions.StartsWithWord(statement, Keywords.Return, false, false) || StringFunctions.StartsWithWord(statement, Keywords.Throw, false, false) || Extensions.StartsWithOrdinal(statement, Keywords.Break + " ") || Extensions.StartsWithOrdinal(statement, Keywords.Continue + " ") || (App.Copyright_LorriVik_g35 == CodeLanguage.CPlusCode && StringFunctions.StartsWithWord(statement.TrimStart(), "delete", false, true)))
+        if (StringFunctions.StartsWithWord(statement, Keywords.Return, false, false) || StringFunctions.StartsWithWord(statement, Keywords.Throw, false, false) || Extensions.StartsWithOrdinal(statement, Keywords.Break + " ") || Extensions.StartsWithOrdinal(statement, Keywords.Continue + " ") || (App.TargetLanguage == CodeLanguage.CPlusCode && StringFunctions.StartsWithWord(statement.TrimStart(), "delete", false, true)))
             return false;
 
-        _g478.Copyright_LorriVik_g490(ref statement);
+        StaticVars.RemoveAngleBracketKeys(ref statement);
 
         if (StringFunctions.IndexOfUnqualifiedWord(statement, "transient", 0, false, true, false) == 0)
             statement = statement.Substring("transient".Length + 1);
@@ -2410,14 +2412,14 @@ internal static class GlobalMembers
             return false;
         if (StringFunctions.StartsWithWord(statement, "delete", false, true))
             return false;
-        _g478.Copyright_LorriVik_g490(ref statement);
+        StaticVars.RemoveAngleBracketKeys(ref statement);
         if (Extensions.StartsWithOrdinal(statement.TrimStart(), "decltype("))
             return true;
         // A statement that is one whole expression, such as a call, is not a declaration.
         if (statement.TrimEnd(';') == GetNextExpression(statement, -1, OperatorPrecedence.None))
             return false;
 
-        if (App.Copyright_LorriVik_g35 != CodeLanguage.VBCode && Extensions.StartsWithOrdinal(statement.TrimStart(), Keywords.Static + " "))
+        if (App.TargetLanguage != CodeLanguage.VBCode && Extensions.StartsWithOrdinal(statement.TrimStart(), Keywords.Static + " "))
             statement = statement.Substring(Keywords.Static.Length).TrimStart();
 
         if (StringFunctions.StartsWithWord(statement, Keywords.Const, false, true))
@@ -2438,7 +2440,7 @@ internal static class GlobalMembers
         StringFunctions.ReplaceUnqualifiedWord(ref statement, "extern ", "", false, false, true);
         StringFunctions.ReplaceUnqualifiedWord(ref statement, "constexpr ", "", false, false, true);
 
-        if (App.Copyright_LorriVik_g35 == CodeLanguage.VBCode)
+        if (App.TargetLanguage == CodeLanguage.VBCode)
             StringFunctions.ReplaceUnqualifiedWord(ref statement, Keywords.Static + " ", "", false, false, true);
 
         int spaceIndex;
@@ -2497,7 +2499,7 @@ internal static class GlobalMembers
 
         char afterName = StringFunctions.NextNonWhitespaceChar(declarator, name.Length);
         // In VB a declaration may end at the line end; in other languages it ends at ';'.
-        if (afterName == '=' || (App.Copyright_LorriVik_g35 != CodeLanguage.VBCode && afterName == ';') || (App.Copyright_LorriVik_g35 == CodeLanguage.VBCode && afterName == '\0') || afterName == ',' || afterName == '(' || afterName == '[')
+        if (afterName == '=' || (App.TargetLanguage != CodeLanguage.VBCode && afterName == ';') || (App.TargetLanguage == CodeLanguage.VBCode && afterName == '\0') || afterName == ',' || afterName == '(' || afterName == '[')
             return true;
 
         return false;
@@ -2511,9 +2513,9 @@ internal static class GlobalMembers
     {
         isParenthesizedDeclarator = false;
         statement = statement.Trim();
-        if (StringFunctions.StartsWithWord(statement, "goto", false, true) || StringFunctions.StartsWithWord(statement, Keywords.Throw, false, true) || StringFunctions.StartsWithWord(statement, Keywords.Return, false, false) || StringFunctions.StartsWithWord(statement, "yield", false, true) || (App.Copyright_LorriVik_g35 == CodeLanguage.CPlusCode && StringFunctions.StartsWithWord(statement, "delete", false, true)))
+        if (StringFunctions.StartsWithWord(statement, "goto", false, true) || StringFunctions.StartsWithWord(statement, Keywords.Throw, false, true) || StringFunctions.StartsWithWord(statement, Keywords.Return, false, false) || StringFunctions.StartsWithWord(statement, "yield", false, true) || (App.TargetLanguage == CodeLanguage.CPlusCode && StringFunctions.StartsWithWord(statement, "delete", false, true)))
             return false;
-        _g478.Copyright_LorriVik_g490(ref statement);
+        StaticVars.RemoveAngleBracketKeys(ref statement);
         if (StringFunctions.IndexOfUnqualifiedWord(statement, Keywords.Const, 0, false, true, false) == 0)
             statement = statement.Substring(Keywords.Const.Length + 1);
 
@@ -2664,7 +2666,7 @@ internal static class GlobalMembers
     /// </summary>
     internal static bool IsArrayDeclarationWithoutPointerInitialization(string expression)
     {
-        if (IdentifierHelper.IsValidIdentifier(expression) || _g673.Copyright_LorriVik_g675(expression) || StringFunctions.IsCharStringLiteral(expression) || StringFunctions.IsCharLiteral(expression))
+        if (IdentifierHelper.IsValidIdentifier(expression) || NumberUtilities.IsTypedNumber(expression) || StringFunctions.IsCharStringLiteral(expression) || StringFunctions.IsCharLiteral(expression))
             return false;
 
         if (IsEncapsulatedByParentheses(expression.Trim()))
@@ -2734,7 +2736,7 @@ internal static class GlobalMembers
     /// </summary>
     internal static void WrapInElseBlock(StringBuilder output, List<string> lines, int startIndex, string indent)
     {
-        int blockEnd = Copyright_LorriVik_g1840._g1854(lines, startIndex);
+        int blockEnd = CSharpMethods.FindEndIf(lines, startIndex);
         if (blockEnd == -1)
             return;
 
@@ -2744,7 +2746,7 @@ internal static class GlobalMembers
         for (int i = startIndex; i <= blockEnd; i++)
             lines[i] = SharedHelpers.Indent + lines[i];
 
-        lines.Insert(blockEnd + 1, indent + _g1999._g2002 + TempClosingBrace);
+        lines.Insert(blockEnd + 1, indent + CommonConverter.CS_COMMENT + TempClosingBrace);
     }
 
     /// <summary>
@@ -2753,7 +2755,7 @@ internal static class GlobalMembers
     /// </summary>
     private static void SplitElseIf(List<string> lines, int lineIndex, string indent)
     {
-        int blockEnd = Copyright_LorriVik_g1840._g1854(lines, lineIndex);
+        int blockEnd = CSharpMethods.FindEndIf(lines, lineIndex);
         if (blockEnd == -1)
             return;
 
@@ -2810,7 +2812,7 @@ internal static class GlobalMembers
                 // Pending output for the current line is written before the else wrapper so the
                 // order is kept.
                 pendingOutput = false;
-                _g1193._g1249(line, output);
+                LineConversion.AppendClosingBrace(line, output);
             }
 
             WrapInElseBlock(output, lines, lineIndex, indent);
@@ -2821,13 +2823,13 @@ internal static class GlobalMembers
         }
         else if (blockType == ControlBlock.WhileBlock && extraLine.Length > 0 && lines != null)
         {
-            int insertIndex = Copyright_LorriVik_g1840.Copyright_LorriVik_g1855(lines, lineIndex);
+            int insertIndex = CSharpMethods.FindEndWhileLoop(lines, lineIndex);
             if (insertIndex > -1)
                 lines.Insert(insertIndex, indent + SharedHelpers.Indent + extraLine);
         }
         else if (blockType == ControlBlock.ForBlock && extraLine.Length > 0 && lines != null)
         {
-            int insertIndex = Copyright_LorriVik_g1840._g1856(lines, lineIndex);
+            int insertIndex = CSharpMethods.FindNext(lines, lineIndex);
             if (insertIndex > -1)
                 lines.Insert(insertIndex, indent + SharedHelpers.Indent + extraLine);
         }
@@ -2860,7 +2862,7 @@ internal static class GlobalMembers
             string tempName = SharedHelpers.NextTempVarName;
             line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Var + " " + tempName + " = " + trimmed.Substring(Keywords.Return.Length).TrimStart();
             string returnLine = indent + Keywords.Return + " " + tempName;
-            if (App._g36 != CodeLanguage.VBCode)
+            if (App.SourceLanguage != CodeLanguage.VBCode)
                 returnLine += ";";
             insertIndex++;
             lines.Insert(insertIndex, returnLine);
@@ -2868,7 +2870,7 @@ internal static class GlobalMembers
         }
         else if (blockType == ControlBlock.WhileBlock)
         {
-            int blockEnd = Copyright_LorriVik_g1840.Copyright_LorriVik_g1855(lines, lineIndex);
+            int blockEnd = CSharpMethods.FindEndWhileLoop(lines, lineIndex);
             if (blockEnd > -1)
             {
                 // The copy after the loop is one level out, so one indent unit is removed.
@@ -2879,7 +2881,7 @@ internal static class GlobalMembers
         }
         else if (blockType == ControlBlock.ForBlock)
         {
-            int blockEnd = Copyright_LorriVik_g1840._g1856(lines, lineIndex);
+            int blockEnd = CSharpMethods.FindNext(lines, lineIndex);
             if (blockEnd > -1)
             {
                 StringFunctions.RemoveLeadingBlank(ref newLine, SharedHelpers.Indent.Length);
@@ -2889,7 +2891,7 @@ internal static class GlobalMembers
         }
         else if (blockType == ControlBlock.IfBlock || blockType == ControlBlock.ElseIfBlock)
         {
-            int blockEnd = Copyright_LorriVik_g1840._g1854(lines, lineIndex);
+            int blockEnd = CSharpMethods.FindEndIf(lines, lineIndex);
             if (blockEnd > -1)
             {
                 bool inserted = false;
@@ -2903,7 +2905,7 @@ internal static class GlobalMembers
                     // get the line.
                     if (StringFunctions.StartsWithWord(current, Keywords.If))
                     {
-                        int nestedEnd = Copyright_LorriVik_g1840._g1854(lines, i);
+                        int nestedEnd = CSharpMethods.FindEndIf(lines, i);
                         if (nestedEnd <= -1)
                             break;
                         i = nestedEnd;
@@ -3034,7 +3036,7 @@ internal static class GlobalMembers
     /// "x[1][2]" (two levels, counted from "]["), one array or generic layer is removed per index.
     /// Any exception falls back to the whole type text as the name, still returning true.
     /// </summary>
-    internal static bool GetDataTypeParts(Copyright_LorriVik_g2350 dataType, string expression, bool useIndexerTypes, out string typeName, out string genericPart, out string arrayPart)
+    internal static bool GetDataTypeParts(VariableTypeInfo dataType, string expression, bool useIndexerTypes, out string typeName, out string genericPart, out string arrayPart)
     {
         if (dataType._g1536)
         {
@@ -3046,7 +3048,7 @@ internal static class GlobalMembers
 
         if (dataType._g2351.Length > 0)
         {
-            string typeText = _g478.Copyright_LorriVik_g495(dataType._g2351);
+            string typeText = StaticVars.GetBaseTypeNameFromKey(dataType._g2351);
             if (typeText.Length > 0)
             {
                 try
@@ -3064,7 +3066,7 @@ internal static class GlobalMembers
 
                     if (indexCount == 1)
                     {
-                        if (App.Copyright_LorriVik_g35 == CodeLanguage.VBCode)
+                        if (App.TargetLanguage == CodeLanguage.VBCode)
                             SplitVbTypeName(typeText, out typeName, out genericPart, out arrayPart);
                         else
                             SplitTypeName(typeText, out typeName, out genericPart, out arrayPart);
@@ -3078,7 +3080,7 @@ internal static class GlobalMembers
                         string currentType = typeText;
                         for (int i = 1; i <= indexCount; i++)
                         {
-                            if (App.Copyright_LorriVik_g35 == CodeLanguage.VBCode)
+                            if (App.TargetLanguage == CodeLanguage.VBCode)
                                 SplitVbTypeName(currentType, out typeName, out genericPart, out arrayPart);
                             else
                                 SplitTypeName(currentType, out typeName, out genericPart, out arrayPart);
@@ -3091,7 +3093,7 @@ internal static class GlobalMembers
                                 {
                                     if (genericPart.Length <= 0)
                                         break;
-                                    currentType = _g478.Copyright_LorriVik_g495(genericPart);
+                                    currentType = StaticVars.GetBaseTypeNameFromKey(genericPart);
                                 }
                             }
                         }

@@ -7,6 +7,10 @@ using System.Globalization;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
+using Copyright_LorriVik;
+using InstantCSharp;
+using LorriVik;
+using melnetor;
 static class LineConversion
 {
 internal const string WithinLoopSuffix = "WithinLoop";
@@ -241,13 +245,13 @@ internal static void InsertAccessModifier(ref string line, ref string accessModi
             // A non-public declaration can still be made public, depending on the keyword and the
             // checks on the line below.
             if(isPublic ||
-keyword == "ReadOnly" && _g1749._g111(line) ||
+keyword == "ReadOnly" && cGeneral2._g111(line) ||
  keyword == "Shared" &&
-(_g1749._g1774(line) ||
-_g1749._g1772(line)) ||
+(cGeneral2.LineIsMethodHeader(line) ||
+cGeneral2.LineIsEventDeclaration(line)) ||
 keyword == "Shadows" &&
-(_g1749._g1774(line) ||
-_g1749._g1772(line)))
+(cGeneral2.LineIsMethodHeader(line) ||
+cGeneral2.LineIsEventDeclaration(line)))
             {
                 modifier = StringFunctions.CapitalizeFirst(Keywords.Public);
             }
@@ -337,14 +341,14 @@ StringFunctions.IndexOfUnqualifiedWordChecked(line, "override", 0, false) == -1 
                     // name needs an empty parameter list.
                     if(parameters.Length == 1 || parameters.Length == 2)
                     {
-                        if(App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode)
+                        if(App.TargetLanguage == CodeLanguage.CSharpCode)
                         {
                             // C# puts the modifier in front of the declaration, while C++ puts it
                             // after.
                             line = StringFunctions.GetLeadingWhitespace(line) + Keywords.New + " " + line.Trim();
                         }
                         else
-                            if(App.Copyright_LorriVik_g35 == CodeLanguage.CPlusCode)
+                            if(App.TargetLanguage == CodeLanguage.CPlusCode)
                             {
                                 line = line.TrimEnd() + " " + Keywords.New;
                             }
@@ -355,12 +359,12 @@ StringFunctions.IndexOfUnqualifiedWordChecked(line, "override", 0, false) == -1 
             else
                 if(parameterText.Length == 0)
                 {
-                    if(App.Copyright_LorriVik_g35 == CodeLanguage.CSharpCode)
+                    if(App.TargetLanguage == CodeLanguage.CSharpCode)
                     {
                         line = StringFunctions.GetLeadingWhitespace(line) + Keywords.New + " " + line.Trim();
                     }
                     else
-                        if(App.Copyright_LorriVik_g35 == CodeLanguage.CPlusCode)
+                        if(App.TargetLanguage == CodeLanguage.CPlusCode)
                         {
                             line = line.TrimEnd() + " " + Keywords.New;
                         }
@@ -386,7 +390,7 @@ internal static void OpenPropertiesNamespace(ref string line, string className, 
             }
             PreprocessDirectiveStack.PushNamespace("Properties");
             int endIndex;
-            if(Copyright_LorriVik_g1840.Copyright_LorriVik_g1860(lines, Keywords.EndClass, DimConversionTypes.Global, lineIndex + 1, true, false, out endIndex, ""))
+            if(CSharpMethods.FindLine(lines, Keywords.EndClass, DimConversionTypes.Global, lineIndex + 1, true, false, out endIndex, ""))
             {
                 // A matching End Namespace is inserted after the block end. When indented, the
                 // whole block is shifted by one indent to sit inside the new namespace.
@@ -412,7 +416,7 @@ internal static void RegisterCatchVariable(ref string line, string variableName,
     string part3;
     // When the name does not split into three parts, nothing changes and the variable is not
     // recorded.
-    if(_g2427._g916(variableName, out part1, out part2, out part3))
+    if(GlobalVars._g916(variableName, out part1, out part2, out part3))
     {
         catchVariable._g1123 = part1;
         catchVariable.Copyright_LorriVik_g1730 = part2;
@@ -422,7 +426,7 @@ internal static void RegisterCatchVariable(ref string line, string variableName,
     {
         return;
     }
-    line = _g943._g959(line);
+    line = GlobalMembers.CommentOut(line);
     StatusList.Contains(ConversionNote.ExceptionVariablesOnlyDeclaredInCatch);
     catchVariables.Add(catchVariable);
 }
@@ -468,7 +472,7 @@ internal static void RegisterForEachVariable(ref string line, string variableNam
         }
     }
     loopVariable._g1734 = false;
-    line = _g943._g959(line);
+    line = GlobalMembers.CommentOut(line);
     StatusList.Contains(ConversionNote.ForEachVariablesOnlyDeclaredInHeader);
     forEachVariables.Add(loopVariable);
     declarationRemoved = true;
@@ -484,20 +488,20 @@ private static bool IsVariableReferencedLater(List<string> lines, string variabl
     for(int i = startIndex + 1;i < lines.Count;i++)
     {
         string s = lines[i].Trim();
-        if(s.Length == 0 || Extensions.StartsWithOrdinal(s, _g1999._g2002))
+        if(s.Length == 0 || Extensions.StartsWithOrdinal(s, CommonConverter.CS_COMMENT))
         {
             continue;
         }
         string comment;
-        _g943._g968(ref s, out comment);
-        if(Copyright_LorriVik_g1840._g1858(s, methodLocalStack != null))
+        GlobalMembers.SplitTrailingComment(ref s, out comment);
+        if(CSharpMethods.IsMethodEnd(s, methodLocalStack != null))
         {
             // Hitting the end of the enclosing member ends the search with no later reference.
             return false;
         }
         bool firstMethodLocal;
-        Copyright_LorriVik_g1840.Copyright_LorriVik_g1870(s, ref methodLocalStack, out firstMethodLocal);
-        if(Copyright_LorriVik_g1840._g1859(s))
+        CSharpMethods.TrackMethodFrames(s, ref methodLocalStack, out firstMethodLocal);
+        if(CSharpMethods.IsTypeEnd(s))
         {
             return false;
         }
@@ -507,7 +511,7 @@ private static bool IsVariableReferencedLater(List<string> lines, string variabl
             // Records the loop depth at which the name was declared again, so the matching loop
             // end can turn scanning back on.
             timesDeclaredInThisScope = loopLevel;
-            if(StringFunctions.EqualsIgnoreCase(_g1749.Copyright_LorriVik_g1785(s), variableName))
+            if(StringFunctions.EqualsIgnoreCase(cGeneral2.GetForEachVariableName(s), variableName))
             {
                 scanningForDeclaration = false;
             }
@@ -600,7 +604,7 @@ internal static void HoistLoopEndCondition(ref string line, _g2059 state, string
 }
 internal static void ConvertMyReferences(ref string line, DeclarationType lineType, string className, bool fixShutdownStyle, bool myApplicationDefined, string rootNamespace)
 {
-    bool isC = App.Copyright_LorriVik_g35 == CodeLanguage.CPlusCode;
+    bool isC = App.TargetLanguage == CodeLanguage.CPlusCode;
     if(lineType == DeclarationType.MethodHeader)
     {
         if(className == "Settings")
@@ -649,7 +653,7 @@ internal static void ConvertMyReferences(ref string line, DeclarationType lineTy
                 StringFunctions.ReplaceWord(ref line, "My.MySettings", isC ? "Properties::Settings::Default" : "Properties.Settings.Default", true);
                 // A bare MySettings reference is rewritten only when this check on "MySettings"
                 // fails.
-                if(!_g2427._g889("MySettings"))
+                if(!GlobalVars._g889("MySettings"))
                 {
                     StringFunctions.ReplaceWord(ref line, "MySettings.@Default", isC ? "Properties::Settings::Default" : "Properties.Settings.Default", true);
                     StringFunctions.ReplaceWord(ref line, "MySettings", isC ? "Properties::Settings::Default" : "Properties.Settings.Default", true, false, true);
@@ -699,7 +703,7 @@ internal static void ConvertMyReferences(ref string line, DeclarationType lineTy
             {
                 if(StringFunctions.IndexOfUnqualifiedWord(line, "My.Application.CommandLineArgs", 0) > -1)
                 {
-                    _g509._g517(HelperType.ConversionHelper);
+                    HelperDefinitions.MarkToBeUsed(HelperType.ConversionHelper);
                     string argsRef = HelperClasses.ConversionHelperClassName + ".CommandLineArgs";
                     StringFunctions.ReplaceWord(ref line, "My.Application.CommandLineArgs", argsRef, true);
                     int i = -1;
@@ -726,13 +730,13 @@ internal static void ConvertMyReferences(ref string line, DeclarationType lineTy
                 {
                     if(PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion || !myApplicationDefined)
                     {
-                        if(_g869._g881("My.MyApplication"))
+                        if(TypeMembers.TypeExists("My.MyApplication"))
                         {
-                            _g509._g517(HelperType.MyApplicationPartial);
+                            HelperDefinitions.MarkToBeUsed(HelperType.MyApplicationPartial);
                         }
                         else
                         {
-                            _g509._g517(HelperType.MyApplication);
+                            HelperDefinitions.MarkToBeUsed(HelperType.MyApplication);
                         }
                     }
                 }
@@ -743,7 +747,7 @@ internal static void ConvertMyReferences(ref string line, DeclarationType lineTy
                 StringFunctions.ReplaceWord(ref line, "My.Resources.Resources.", isC ? "Properties::Resources::" : "Properties.Resources.", true);
                 // Resource names are converted one by one before the general "My.Resources."
                 // prefix, so each keeps its name under Properties.Resources.
-                foreach(string resourceName in _g1559._g1578)
+                foreach(string resourceName in CodeDetailsPass.ResourceMembers)
                 {
                     StringFunctions.ReplaceWord(ref line, "My.Resources." + resourceName, isC ? "Properties::Resources::" + resourceName : "Properties.Resources." + resourceName, true);
                 }
@@ -799,7 +803,7 @@ internal static void ConvertMyReferences(ref string line, DeclarationType lineTy
                 // MyComputer helper.
                 if(StringFunctions.IndexOfInCode(line, "My.Computer.", 0) > -1)
                 {
-                    _g509._g517(HelperType.MyComputer);
+                    HelperDefinitions.MarkToBeUsed(HelperType.MyComputer);
                 }
             }
             if(StringFunctions.IndexOfInCode(line, "My.User.", 0) > -1)
@@ -827,7 +831,7 @@ internal static void ConvertMyNamespace(ref string line, ref string namespaceNam
     blockSkipped = false;
     if(namespaceName == "My")
     {
-        int i = _g943._g971(lines, lineIndex + 1);
+        int i = GlobalMembers.GetNextCodeLineIndex(lines, lineIndex + 1);
         // A My namespace holding the Settings class becomes Properties. Blocks that exist only for
         // MySettingsProperty are commented out and skipped.
         if(StringFunctions.IndexOfInCode(lines[i], "Class Settings", 0) > -1)
@@ -837,7 +841,7 @@ internal static void ConvertMyNamespace(ref string line, ref string namespaceNam
             return;
         }
         int endIndex;
-        if(StringFunctions.IndexOfInCode(lines[i], "MySettingsProperty", 0) > -1 && Copyright_LorriVik_g1840.Copyright_LorriVik_g1860(lines, "End Namespace", DimConversionTypes.Global, lineIndex, true, false, out endIndex, ""))
+        if(StringFunctions.IndexOfInCode(lines[i], "MySettingsProperty", 0) > -1 && CSharpMethods.FindLine(lines, "End Namespace", DimConversionTypes.Global, lineIndex, true, false, out endIndex, ""))
         {
             StatusList.AddAStatusMessage(output, ConversionNote.BlockWasOnlyRequiredToSupportMySettings);
             // Every line in the block is replaced with "ignore" after its commented text has been
@@ -846,7 +850,7 @@ internal static void ConvertMyNamespace(ref string line, ref string namespaceNam
             {
                 string blockLine = lines[j].Replace(".@", ".");
                 lines[j] = "ignore";
-                output.Append(StringFunctions.NewLine + _g943._g959(blockLine));
+                output.Append(StringFunctions.NewLine + GlobalMembers.CommentOut(blockLine));
             }
             blockSkipped = true;
             lineIndex = endIndex;
@@ -862,7 +866,7 @@ internal static void ConvertMyNamespace(ref string line, ref string namespaceNam
 internal static bool ConvertMySettingsModule(ref string line, List<string> lines, int lineIndex, bool indented, ref bool inModule, ref bool isStandardModule, ref string moduleName)
 {
     int endIndex;
-    if(Copyright_LorriVik_g1840.Copyright_LorriVik_g1860(lines, "End Module", DimConversionTypes.Global, lineIndex, true, false, out endIndex, ""))
+    if(CSharpMethods.FindLine(lines, "End Module", DimConversionTypes.Global, lineIndex, true, false, out endIndex, ""))
     {
         StatusList.Contains(ConversionNote.BlockWasOnlyRequiredToSupportMySettings);
         line = StatusList.ORIGINAL_LINE_Text;
@@ -870,13 +874,13 @@ internal static bool ConvertMySettingsModule(ref string line, List<string> lines
         {
             StringFunctions.ReplaceWord(ref line, SharedHelpers.Indent, "", false);
         }
-        line = _g943._g959(line);
+        line = GlobalMembers.CommentOut(line);
         // The whole module is turned into comment lines in place, and the module state is reset.
         for(int j = lineIndex;j <= endIndex;j++)
         {
             string blockLine = lines[j];
             blockLine = blockLine.Replace(".@", ".");
-            blockLine = _g943._g959(blockLine);
+            blockLine = GlobalMembers.CommentOut(blockLine);
             lines[j] = blockLine;
         }
         inModule = false;
@@ -961,7 +965,7 @@ internal static bool ExpandTypeCharacter(ref string line, ref string typeName, o
         declaredName = StringFunctions.LastIdentifier(line);
     }
     string result;
-    if(_g1749._g1804(declaredName, out result))
+    if(cGeneral2.TryGetTypeFromTypeCharacter(declaredName, out result))
     {
         typeName = result;
         if(equalsIndex > -1)
@@ -1138,12 +1142,12 @@ internal static void ConvertIndexesToInt(ref string line, int openIndex, ref int
             result += ", ";
         }
         // Arguments that pass this check are kept as they are.
-        if(_g1008._g1021(t))
+        if(TypeInference.IsIntegralExpression(t))
         {
             result += t;
             continue;
         }
-        if(_g1122._g1151(ref t, "int", PrimitiveType.Int, false, false, false))
+        if(ConversionTarget.TryCoerceToIntegral(ref t, "int", PrimitiveType.Int, false, false, false))
         {
             foundInt32 = true;
         }
@@ -1216,7 +1220,7 @@ internal static string GetConvertMethod(PrimitiveType type)
 internal static string GetConvertMethod(string typeName)
 {
     string result;
-    switch(_g1008._g1048(typeName))
+    switch(TypeInference.GetDataType(typeName))
     {
         case PrimitiveType.Boolean:
             result = "System.Convert.ToBoolean";
@@ -1236,7 +1240,7 @@ internal static string GetConvertMethod(string typeName)
         case PrimitiveType.Double:
             // When this flag is set, numeric conversions use VB-style helper methods, which round
             // the way VB does, instead of System.Convert.
-            if(_g1961._g1987)
+            if(ConverterOptions.StrictNumericCasts)
             {
                 result = HelperClasses.VBCastingClassName + ".CDbl";
             }
@@ -1246,7 +1250,7 @@ internal static string GetConvertMethod(string typeName)
             }
             break;
         case PrimitiveType.Float:
-            if(_g1961._g1987)
+            if(ConverterOptions.StrictNumericCasts)
             {
                 result = HelperClasses.VBCastingClassName + ".CSng";
             }
@@ -1256,7 +1260,7 @@ internal static string GetConvertMethod(string typeName)
             }
             break;
         case PrimitiveType.Long:
-            if(_g1961._g1987)
+            if(ConverterOptions.StrictNumericCasts)
             {
                 result = HelperClasses.VBCastingClassName + ".CLng";
             }
@@ -1266,7 +1270,7 @@ internal static string GetConvertMethod(string typeName)
             }
             break;
         case PrimitiveType.Int:
-            if(_g1961._g1987)
+            if(ConverterOptions.StrictNumericCasts)
             {
                 result = HelperClasses.VBCastingClassName + ".CInt";
             }
@@ -1276,7 +1280,7 @@ internal static string GetConvertMethod(string typeName)
             }
             break;
         case PrimitiveType.Short:
-            if(_g1961._g1987)
+            if(ConverterOptions.StrictNumericCasts)
             {
                 result = HelperClasses.VBCastingClassName + ".CShort";
             }
@@ -1286,7 +1290,7 @@ internal static string GetConvertMethod(string typeName)
             }
             break;
         case PrimitiveType.Byte:
-            if(_g1961._g1987)
+            if(ConverterOptions.StrictNumericCasts)
             {
                 result = HelperClasses.VBCastingClassName + ".CByte";
             }
@@ -1296,7 +1300,7 @@ internal static string GetConvertMethod(string typeName)
             }
             break;
         case PrimitiveType.SByte:
-            if(_g1961._g1987)
+            if(ConverterOptions.StrictNumericCasts)
             {
                 result = HelperClasses.VBCastingClassName + ".CSByte";
             }
@@ -1306,7 +1310,7 @@ internal static string GetConvertMethod(string typeName)
             }
             break;
         case PrimitiveType.UnsignedLong:
-            if(_g1961._g1987)
+            if(ConverterOptions.StrictNumericCasts)
             {
                 result = HelperClasses.VBCastingClassName + ".CULng";
             }
@@ -1316,7 +1320,7 @@ internal static string GetConvertMethod(string typeName)
             }
             break;
         case PrimitiveType.UnsignedInt:
-            if(_g1961._g1987)
+            if(ConverterOptions.StrictNumericCasts)
             {
                 result = HelperClasses.VBCastingClassName + ".CUInt";
             }
@@ -1326,7 +1330,7 @@ internal static string GetConvertMethod(string typeName)
             }
             break;
         case PrimitiveType.UnsignedShort:
-            if(_g1961._g1987)
+            if(ConverterOptions.StrictNumericCasts)
             {
                 result = HelperClasses.VBCastingClassName + ".CUShort";
             }
@@ -1425,7 +1429,7 @@ internal static string GetCastForConvertMethod(string methodName)
             return "(long)";
         case "ToSByte":
             // Java has no unsigned or sbyte types, so casts use the signed type of the same width.
-            if(App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode)
+            if(App.TargetLanguage == CodeLanguage.JavaCode)
             {
                 return "(byte)";
             }
@@ -1433,19 +1437,19 @@ internal static string GetCastForConvertMethod(string methodName)
         case "ToInt16":
             return "(short)";
         case "ToUInt32":
-            if(App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode)
+            if(App.TargetLanguage == CodeLanguage.JavaCode)
             {
                 return "(int)";
             }
             return "(uint)";
         case "ToUInt64":
-            if(App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode)
+            if(App.TargetLanguage == CodeLanguage.JavaCode)
             {
                 return "(long)";
             }
             return "(ulong)";
         case "ToUInt16":
-            if(App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode)
+            if(App.TargetLanguage == CodeLanguage.JavaCode)
             {
                 return "(short)";
             }
@@ -1691,8 +1695,8 @@ internal static void AddEmptyParentheses(ref string line, out bool added, string
                     string[] arguments = StringFunctions.SplitOutsideBrackets(s1, ',', false);
                     if(arguments.Length == 1)
                     {
-                        PrimitiveType argumentType = _g1008._g1054(arguments[0].Trim());
-                        if(_g1008._g1024(argumentType) || argumentType == PrimitiveType.String)
+                        PrimitiveType argumentType = TypeInference.GetExpressionDataType(arguments[0].Trim());
+                        if(TypeInference.IsIntegralType(argumentType) || argumentType == PrimitiveType.String)
                         {
                             added = true;
                             i = i2;
@@ -1760,7 +1764,7 @@ internal static void MarkOverloadedMember(List<Copyright_LorriVik_g2395> members
 }
 internal static void ConvertFunctionNameAssignment(List<string> lines, ref string line, int lineIndex, string functionName, string returnVariable, bool inMethodLocal)
 {
-    if(_g548._g553(functionName))
+    if(C_Sharp_Keywords.IsVisualBasicKeyword(functionName))
     {
         if(StringFunctions.IndexOfUnqualifiedWordChecked(line, Keywords.From, 0, false) > -1 || StringFunctions.IndexOfUnqualifiedWordChecked(line, Keywords.Aggregate, 0, false) > -1)
         {
@@ -1772,7 +1776,7 @@ internal static void ConvertFunctionNameAssignment(List<string> lines, ref strin
     {
         if(line.IndexOf('=') > -1)
         {
-            int nextLevelUp = _g943._g974(lines, lineIndex + 1);
+            int nextLevelUp = GlobalMembers.GetNextNonDirectiveIndex(lines, lineIndex + 1);
             // When no later line is found, every use of the function name is replaced with the
             // return variable.
             if(nextLevelUp == -1)
@@ -1786,7 +1790,7 @@ internal static void ConvertFunctionNameAssignment(List<string> lines, ref strin
                 return;
             }
             string s2 = lines[nextLevelUp].Trim();
-            if(Copyright_LorriVik_g1840._g1858(s2, inMethodLocal) || StringFunctions.StartsWithWord(s2, Keywords.EndGet))
+            if(CSharpMethods.IsMethodEnd(s2, inMethodLocal) || StringFunctions.StartsWithWord(s2, Keywords.EndGet))
             {
                 // When the next statement ends the member, the assignment becomes a return
                 // statement.
@@ -1822,7 +1826,7 @@ private static bool TryConvertToReturn(ref string line, string functionName)
 {
     if(line.IndexOf('=') > -1)
     {
-        _g943._g962(ref line, functionName);
+        GlobalMembers.AddSpacesAroundAssignment(ref line, functionName);
         if(Extensions.StartsWithOrdinal(line.TrimStart(), functionName + " ="))
         {
             // Replace changes every "name = " in the line, not only the leading one.
@@ -1869,16 +1873,16 @@ internal static void CreateTempDeclaration(string line, string typeName, string 
         {
             initialValue = Keywords.New + " " + typeName + typeSuffix + arraySuffix + "()";
         }
-        else if(_g1999._g86(typeName))
+        else if(CommonConverter._g86(typeName))
         {
             initialValue = "0";
         }
     }
     tempName = SharedHelpers.NextTempVarName;
-    initialValue = _g943._g988(initialValue);
+    initialValue = GlobalMembers.StripOuterParentheses(initialValue);
     if(useTypeDefault)
     {
-        declaration = Keywords.Dim + " " + tempName + arraySuffix + " " + Keywords.As + " " + _g1008._g1058(typeName, 0) + typeSuffix + " = " + initialValue;
+        declaration = Keywords.Dim + " " + tempName + arraySuffix + " " + Keywords.As + " " + TypeInference.GetFullTypeName(typeName, 0) + typeSuffix + " = " + initialValue;
     }
     else
     {
@@ -1908,22 +1912,22 @@ internal static void ConvertBuiltInMethodCalls(ref string line)
     }
     if(line.IndexOf('(') > -1)
     {
-        foreach(Copyright_LorriVik_g1005 method in _g1008.Copyright_LorriVik_g1010)
+        foreach(MethodReturnType method in TypeInference.IntReturningMethods)
         {
             int i = -1;
-            while((i = StringFunctions.IndexOfWordChecked(line, method._g267, i + 1, false)) > -1)
+            while((i = StringFunctions.IndexOfWordChecked(line, method.Name, i + 1, false)) > -1)
             {
-                if(i + method._g267.Length == line.Length)
+                if(i + method.Name.Length == line.Length)
                 {
                     // A name at the very end of the line cannot be a call. The loop continues from
                     // i + 1.
                     continue;
                 }
-                if(StringFunctions.NextNonWhitespaceChar(line, i + method._g267.Length) == '(')
+                if(StringFunctions.NextNonWhitespaceChar(line, i + method.Name.Length) == '(')
                 {
-                    if(method._g267.IndexOf('.') > -1)
+                    if(method.Name.IndexOf('.') > -1)
                     {
-                        string lastPart = IdentifierHelper.GetTrailingIdentifier(method._g267);
+                        string lastPart = IdentifierHelper.GetTrailingIdentifier(method.Name);
                         // For a dotted name such as "A.B", i is moved to just past the last dot,
                         // so the qualifier test and the call text start at the final member.
                         i = 1 + Extensions.IndexOfOrdinal(line, '.' + lastPart, i);
@@ -1935,9 +1939,9 @@ internal static void ConvertBuiltInMethodCalls(ref string line)
                     {
                         dot = ".";
                         qualifierEnd = i - 1;
-                        qualifier = _g943._g981(line, qualifierEnd, OperatorPrecedence.None);
+                        qualifier = GlobalMembers.GetLastExpression(line, qualifierEnd, OperatorPrecedence.None);
                     }
-                    else if(method._g1007)
+                    else if(method.QualifiedOnly)
                     {
                         // Methods flagged this way are converted only when qualified. An
                         // unqualified use is left alone.
@@ -1979,7 +1983,7 @@ internal static void ConvertBuiltInMethodCalls(ref string line)
     {
         return;
     }
-    foreach(string memberName in _g1008._g1009)
+    foreach(string memberName in TypeInference.IntPropertyNames)
     {
         int i = -1;
         while((i = StringFunctions.IndexOfWordChecked(line, memberName, i + 1, false)) > -1)
@@ -1988,7 +1992,7 @@ internal static void ConvertBuiltInMethodCalls(ref string line)
             {
                 string dot = ".";
                 int qualifierEnd = i - 1;
-                string qualifier = _g943._g981(line, qualifierEnd, OperatorPrecedence.None);
+                string qualifier = GlobalMembers.GetLastExpression(line, qualifierEnd, OperatorPrecedence.None);
                 int startIndex = Extensions.LastIndexOfOrdinal(line, qualifier, qualifierEnd);
                 int endIndex = i + memberName.Length;
                 string reference = qualifier + dot + memberName;
@@ -2010,7 +2014,7 @@ internal static void FilterPropertyAccessorLine(ref string line, _g2059 state, o
     // difference.
     if(state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1890 && !StringFunctions.StartsWithWord(line.TrimStart(), Keywords.EndSet))
     {
-        if(App.Copyright_LorriVik_g35 == CodeLanguage.JavaCode)
+        if(App.TargetLanguage == CodeLanguage.JavaCode)
         {
             line = StringFunctions.StoredText + line.TrimStart();
         }
@@ -2042,7 +2046,7 @@ internal static void FilterPropertyAccessorLine(ref string line, _g2059 state, o
         }
     }
     else if(!state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1890 &&
-!_g1749.Copyright_LorriVik_g1775(line) && !state.Copyright_LorriVik_g2060._g1882 &&
+!cGeneral2.LineIsSetAccessor(line) && !state.Copyright_LorriVik_g2060._g1882 &&
 !StringFunctions.EqualsIgnoreCase(line.Trim(), Keywords.EndProperty))
     {
         line = "ignore";
@@ -2154,7 +2158,7 @@ internal static void AppendClosingBrace(string line, StringBuilder output)
 }
 internal static void AppendBreakIfNeeded(StringBuilder output, List<string> lines, int lineIndex)
 {
-    int previousIndex = _g943.Copyright_LorriVik_g975(lines, lineIndex - 1);
+    int previousIndex = GlobalMembers.GetPreviousCodeLineIndex(lines, lineIndex - 1);
     // A break is added only when the previous statement does not already leave the block.
     if(previousIndex > -1 && !StringFunctions.StartsWithWord(lines[previousIndex].Trim(), Keywords.Break) && !StringFunctions.StartsWithWord(lines[previousIndex].Trim(), Keywords.Return) && !StringFunctions.StartsWithWord(lines[previousIndex].Trim(), Keywords.Continue) && !StringFunctions.StartsWithWord(lines[previousIndex].Trim(), Keywords.Throw) && !StringFunctions.StartsWithWord(lines[previousIndex].Trim(), "goto"))
     {
@@ -2368,8 +2372,8 @@ internal static void ExtractArrayBounds(ref string line, out string bounds, stri
                     string[] dimensions = StringFunctions.SplitOutsideBrackets(content, ',', false);
                     if(dimensions.Length == 1)
                     {
-                        string size = _g673.Copyright_LorriVik_g690(content);
-                        if(_g1999._g123(size))
+                        string size = NumberUtilities.AddOne(content);
+                        if(CommonConverter._g123(size))
                         {
                             // A size that passes this check gets an explicit "(int)" cast, because
                             // array dimensions must be integers in the target language.
@@ -2392,8 +2396,8 @@ internal static void ExtractArrayBounds(ref string line, out string bounds, stri
                                 {
                                     bounds += " ";
                                 }
-                                string size = _g673.Copyright_LorriVik_g690(dimension);
-                                if(_g1999._g123(size))
+                                string size = NumberUtilities.AddOne(dimension);
+                                if(CommonConverter._g123(size))
                                 {
                                     size = "(int)" + size;
                                 }
@@ -2445,7 +2449,7 @@ internal static void OpenPendingBlock(string line, StringBuilder output, List<st
         // Preprocessor branch lines never trigger the pending brace.
         if(!Extensions.StartsWithOrdinal(line, "#endif") && !Extensions.StartsWithOrdinal(line, "#else") && !Extensions.StartsWithOrdinal(line, "#elif"))
         {
-            int nextIndex = _g943._g974(lines, lineIndex);
+            int nextIndex = GlobalMembers.GetNextNonDirectiveIndex(lines, lineIndex);
             if(nextIndex > -1 &&
 !StringFunctions.StartsWithWord(lines[nextIndex].Trim(), Keywords.Implements) &&
 !StringFunctions.StartsWithWord(lines[nextIndex].Trim(), Keywords.Inherits))
@@ -2521,7 +2525,7 @@ internal static void ConvertReturnStatement(ref string line, _g2059 state, strin
             if(returnIndex > -1)
             {
                 string returnValue = line.Substring(returnIndex + Keywords.Return.Length).Trim();
-                _g1122 returnType = state.Copyright_LorriVik_g2060._g1541();
+                ConversionTarget returnType = state.Copyright_LorriVik_g2060._g1541();
                 // The returned value is rewritten only when a return type exists and accepts it.
                 if(returnType != null && returnType._g1149(ref returnValue, "", false))
                 {
@@ -2536,23 +2540,23 @@ internal static bool IsFunctionNameUsedAsVariable(List<string> lines, string fun
     bool isSpecial = false;
     bool inANestedIf = false;
     Stack<string> methodLocalStack = null;
-    bool isStandardTypeForVB = _g548._g553(functionName);
+    bool isStandardTypeForVB = C_Sharp_Keywords.IsVisualBasicKeyword(functionName);
     for(int i = lineIndex;i < lines.Count;i++)
     {
         string s = lines[i].Trim();
-        if(s.Length == 0 || Extensions.StartsWithOrdinal(s, _g1999._g2002))
+        if(s.Length == 0 || Extensions.StartsWithOrdinal(s, CommonConverter.CS_COMMENT))
         {
             continue;
         }
         string comment;
-        _g943._g968(ref s, out comment);
+        GlobalMembers.SplitTrailingComment(ref s, out comment);
         // Stops at the end of the enclosing member.
-        if(Copyright_LorriVik_g1840._g1858(s, methodLocalStack != null))
+        if(CSharpMethods.IsMethodEnd(s, methodLocalStack != null))
         {
             break;
         }
         bool firstMethodLocal;
-        Copyright_LorriVik_g1840.Copyright_LorriVik_g1870(s, ref methodLocalStack, out firstMethodLocal);
+        CSharpMethods.TrackMethodFrames(s, ref methodLocalStack, out firstMethodLocal);
         if(isPropertyGetter)
         {
             // In a property getter, nested If blocks are skipped until the matching line that
@@ -2576,18 +2580,18 @@ internal static bool IsFunctionNameUsedAsVariable(List<string> lines, string fun
                 break;
             }
         }
-        if(_g1749._g1776(s, functionName, isStandardTypeForVB))
+        if(cGeneral2.LineReferencesName(s, functionName, isStandardTypeForVB))
         {
-            int nextIndex = _g943._g974(lines, i + 1);
+            int nextIndex = GlobalMembers.GetNextNonDirectiveIndex(lines, i + 1);
             if(nextIndex == -1)
             {
                 break;
             }
             string s2 = lines[nextIndex].Trim();
-            if(Copyright_LorriVik_g1840._g1858(s2, methodLocalStack != null) ||
+            if(CSharpMethods.IsMethodEnd(s2, methodLocalStack != null) ||
 isPropertyGetter && StringFunctions.StartsWithWord(s2, Keywords.EndGet))
             {
-                if(_g1749._g1777(s, functionName))
+                if(cGeneral2.LineAssignsName(s, functionName))
                 {
                     isSpecial = false;
                     break;
@@ -2600,7 +2604,7 @@ StringFunctions.StartsWithWord(s2, Keywords.ExitProperty) ||
 StringFunctions.StartsWithWord(s2, Keywords.ExitOperator) ||
 StringFunctions.EqualsIgnoreCase(s2, Keywords.Return + " " + functionName))
             {
-                if(_g1749._g1777(s, functionName))
+                if(cGeneral2.LineAssignsName(s, functionName))
                 {
                     continue;
                 }
@@ -2616,9 +2620,9 @@ StringFunctions.EqualsIgnoreCase(s2, Keywords.Return + " " + functionName))
 internal static bool ExtractRaiseEventBlock(string line, List<string> lines, int lineIndex, string eventName)
 {
     int endIndex;
-    if(Copyright_LorriVik_g1840.Copyright_LorriVik_g1860(lines, "End RaiseEvent", DimConversionTypes.ClassLevel, lineIndex + 1, true, false, out endIndex, "") && endIndex > -1)
+    if(CSharpMethods.FindLine(lines, "End RaiseEvent", DimConversionTypes.ClassLevel, lineIndex + 1, true, false, out endIndex, "") && endIndex > -1)
     {
-        int insertIndex = Copyright_LorriVik_g1840.Copyright_LorriVik_g1850(lines, lineIndex);
+        int insertIndex = CSharpMethods.FindEndEvent(lines, lineIndex);
         if(insertIndex > -1)
         {
             int offset = 0;
@@ -2761,7 +2765,7 @@ private static bool IsModifiedInLoop(List<string> lines, string endCondition, in
     string variableName = "";
     if(memberIndex > -1)
     {
-        variableName = _g943._g981(endCondition, memberIndex, OperatorPrecedence.None).Trim();
+        variableName = GlobalMembers.GetLastExpression(endCondition, memberIndex, OperatorPrecedence.None).Trim();
     }
     else if(Extensions.StartsWithOrdinal(endCondition, "UBound("))
     {
@@ -2793,7 +2797,7 @@ private static bool IsModifiedInLoop(List<string> lines, string endCondition, in
     for(int i = lineIndex + 1;i < lines.Count;i++)
     {
         string s = lines[i].Trim();
-        if(s.Length == 0 || Extensions.StartsWithOrdinal(s, _g1999._g2002))
+        if(s.Length == 0 || Extensions.StartsWithOrdinal(s, CommonConverter.CS_COMMENT))
         {
             continue;
         }
@@ -2810,13 +2814,13 @@ private static bool IsModifiedInLoop(List<string> lines, string endCondition, in
             }
         }
         string comment;
-        _g943._g968(ref s, out comment);
-        if(Copyright_LorriVik_g1840._g1858(s, methodLocalStack != null))
+        GlobalMembers.SplitTrailingComment(ref s, out comment);
+        if(CSharpMethods.IsMethodEnd(s, methodLocalStack != null))
         {
             break;
         }
         bool firstMethodLocal;
-        Copyright_LorriVik_g1840.Copyright_LorriVik_g1870(s, ref methodLocalStack, out firstMethodLocal);
+        CSharpMethods.TrackMethodFrames(s, ref methodLocalStack, out firstMethodLocal);
         int index = StringFunctions.IndexOfUnqualifiedWord(s, variableName, 0, false, true, false);
         if(index > -1)
         {
@@ -2840,7 +2844,7 @@ private static bool IsModifiedInLoop(List<string> lines, string endCondition, in
                         if(s2 > -1)
                         {
                             string s3 = IdentifierHelper.GetTrailingQualifiedIdentifier(s.Substring(0, s2));
-                            if(s3.Length > 0 && !Copyright_LorriVik_g1840._g1842(s3) && !Copyright_LorriVik_g1840._g1843(s3))
+                            if(s3.Length > 0 && !CSharpMethods.IsConversionFunction(s3) && !CSharpMethods.IsCastOperator(s3))
                             {
                                 return true;
                             }
@@ -2866,10 +2870,10 @@ internal static void CreateParameterCopy(string line, List<string> lines, int li
 {
     int assignmentIndex;
     // A parameter that is assigned in the body is copied into a local, and the body uses the copy.
-    if(Copyright_LorriVik_g1840.Copyright_LorriVik_g1860(lines, parameterName + " =", DimConversionTypes.Local, lineIndex + 1, false, true, out assignmentIndex, "") ||
-Copyright_LorriVik_g1840.Copyright_LorriVik_g1860(lines, parameterName + "=", DimConversionTypes.Local, lineIndex + 1, false, true, out assignmentIndex, ""))
+    if(CSharpMethods.FindLine(lines, parameterName + " =", DimConversionTypes.Local, lineIndex + 1, false, true, out assignmentIndex, "") ||
+CSharpMethods.FindLine(lines, parameterName + "=", DimConversionTypes.Local, lineIndex + 1, false, true, out assignmentIndex, ""))
     {
-        int endIndex = Copyright_LorriVik_g1840._g1856(lines, lineIndex);
+        int endIndex = CSharpMethods.FindNext(lines, lineIndex);
         if(endIndex == -1)
         {
             endIndex = lines.Count - 1;
@@ -2883,7 +2887,7 @@ Copyright_LorriVik_g1840.Copyright_LorriVik_g1860(lines, parameterName + "=", Di
             StringFunctions.ReplaceUnqualifiedWord(ref s, parameterName, s2, true, false, false);
             lines[i] = s;
         }
-        lines.Insert(lineIndex + 1, StringFunctions.GetLeadingWhitespace(line) + SharedHelpers.Indent + "Dim " + s2 + " As " + typeName + _g478._g493(typeArguments) + _g943.Copyright_LorriVik_g990(arraySuffix) + " = " + parameterName);
+        lines.Insert(lineIndex + 1, StringFunctions.GetLeadingWhitespace(line) + SharedHelpers.Indent + "Dim " + s2 + " As " + typeName + StaticVars.ConvertAngleBracketsToOfKey(typeArguments) + GlobalMembers.BracketsToParentheses(arraySuffix) + " = " + parameterName);
     }
 }
 internal static bool ReorderNamedArguments(ref string arguments, int parameterCount, List<_g1529> parameters, out List<int> argumentPositions)
@@ -2985,7 +2989,7 @@ internal static void ConvertAttributeBlock(ref string line, out string attribute
 {
     attributes = "";
     string t;
-    Copyright_LorriVik_g1840._g1868(ref line, out t);
+    CSharpMethods.RemoveTypeParameters(ref line, out t);
     StringFunctions.ReplaceUnqualifiedWord(ref t, "assembly: GUID", "assembly: Guid", false);
     // Both calls target "Assembly:". The first changes it to lower case, so the second call only
     // sees what the first did not replace.
@@ -3054,7 +3058,7 @@ internal static void ConvertAttribute(ref string attribute)
                         StringFunctions.ReplaceWord(ref argument, ":=", "=", false, false, true);
                         int equalsIndex = argument.IndexOf('=');
                         string argumentName = argument.Substring(0, equalsIndex);
-                        if(_g548._g551(argumentName))
+                        if(C_Sharp_Keywords.IsJavaKeyword(argumentName))
                         {
                             // An argument name that passes this check gets a leading '@', which is
                             // valid in both languages.

@@ -299,7 +299,7 @@ internal static class NumberUtilities
     /// </summary>
     internal static bool IsOutOfRange(string value, PrimitiveType type)
     {
-        string value2 = _g943.g988(value.Trim());
+        string value2 = GlobalMembers.StripOuterParentheses(value.Trim());
         PrimitiveType actualType;
         // The literal's own parsed type picks the branch. It is the smallest of int, uint, long
         // and ulong that holds the value, or the type of an explicit suffix.
@@ -456,7 +456,7 @@ internal static class NumberUtilities
     {
         if (IsOutOfRange(value, type))
             return true;
-        string value2 = _g943.g988(value.Trim());
+        string value2 = GlobalMembers.StripOuterParentheses(value.Trim());
         foreach (char @operator in Operators)
         {
             // Index 0 is skipped so that a leading sign is not treated as a binary operator.
@@ -1093,9 +1093,9 @@ internal static class NumberUtilities
                                 {
                                     if (replacement.Length == 0)
                                     {
-                                        if (App.TargetLanguage == Language.JavaCode)
+                                        if (App.TargetLanguage == CodeLanguage.JavaCode)
                                         {
-                                            if ((App.SourceLanguage == Language.CSharpCode && stringToCheck == "M") || (App.SourceLanguage == Language.VBCode && stringToCheck == "D"))
+                                            if ((App.SourceLanguage == CodeLanguage.CSharpCode && stringToCheck == "M") || (App.SourceLanguage == CodeLanguage.VBCode && stringToCheck == "D"))
                                             {
                                                 // beforeDecimal is the full numeric text before the
                                                 // suffix. Small constants are replaced by the
@@ -1205,9 +1205,9 @@ internal static class NumberUtilities
             }
         }
 
-        // Parentheses are added only when _g943.g989 reports that the value needs them, so the
+        // Parentheses are added only when GlobalMembers.IsArrayDeclarationWithoutPointerInitialization reports that the value needs them, so the
         // appended "- 1" keeps its meaning.
-        if (_g943.g989(value))
+        if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(value))
             return "(" + value + ") - 1";
         else
             return value + " - 1";
@@ -1272,7 +1272,7 @@ internal static class NumberUtilities
                 return value.Substring(0, plusIndex).TrimEnd() + " + " + (plusValueInt + 1).ToString();
         }
 
-        if (_g943.g989(value))
+        if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(value))
             return "(" + value + ") + 1";
         else
             return value + " + 1";
@@ -1284,7 +1284,7 @@ internal static class NumberUtilities
     /// </summary>
     internal static bool IsHexLiteral(string value)
     {
-        if (App.TargetLanguage == Language.VBCode)
+        if (App.TargetLanguage == CodeLanguage.VBCode)
             return IsVBHexLiteral(value);
         else
             return IsCHexLiteral(value);
@@ -1295,9 +1295,9 @@ internal static class NumberUtilities
     /// </summary>
     internal static bool IsOctalLiteral(string value)
     {
-        if (App.TargetLanguage == Language.VBCode)
+        if (App.TargetLanguage == CodeLanguage.VBCode)
             return IsVBOctalLiteral(value);
-        else if (App.TargetLanguage == Language.CSharpCode)
+        else if (App.TargetLanguage == CodeLanguage.CSharpCode)
             return false;
         else
             return IsCOctalLiteral(value);
@@ -1305,7 +1305,7 @@ internal static class NumberUtilities
 
     internal static bool IsBinaryLiteral(string value)
     {
-        if (App.TargetLanguage == Language.VBCode)
+        if (App.TargetLanguage == CodeLanguage.VBCode)
             return IsVBBinaryLiteral(value);
         else
             return IsCBinaryLiteral(value);
@@ -1678,10 +1678,10 @@ internal static class NumberUtilities
     /// to Int and "UL" to UnsignedInt. Otherwise values of at least 10 characters are parsed as hex
     /// and widened past int as needed. Shorter values, or those that fail to parse, default to Int.
     /// </summary>
-    internal static PrimitiveType GetHexLiteralType(string value, Language language, out bool isExplicitlyTyped)
+    internal static PrimitiveType GetHexLiteralType(string value, CodeLanguage language, out bool isExplicitlyTyped)
     {
         isExplicitlyTyped = false;
-        if (language == Language.CPlusCode)
+        if (language == CodeLanguage.CPlusCode)
         {
             if (StringFunctions.EndsWithWord(value, "ULL"))
             {
@@ -1704,7 +1704,7 @@ internal static class NumberUtilities
                 return PrimitiveType.Int;
             }
         }
-        else if (language == Language.CSharpCode)
+        else if (language == CodeLanguage.CSharpCode)
         {
             if (StringFunctions.EndsWithWord(value, "UL") || StringFunctions.EndsWithWord(value, "LU"))
             {
@@ -1722,7 +1722,7 @@ internal static class NumberUtilities
                 return PrimitiveType.UnsignedInt;
             }
         }
-        else if (language == Language.VBCode)
+        else if (language == CodeLanguage.VBCode)
         {
             if (StringFunctions.EndsWithWord(value, "UB"))
             {
@@ -1755,7 +1755,7 @@ internal static class NumberUtilities
                 return PrimitiveType.Int;
             }
         }
-        else if (language == Language.JavaCode)
+        else if (language == CodeLanguage.JavaCode)
         {
             if (StringFunctions.EndsWithWord(value, "L"))
             {

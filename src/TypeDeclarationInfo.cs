@@ -6,10 +6,10 @@ internal class TypeDeclarationInfo : _g1408
 {
 	internal string ContainerName;
 	internal string FullName;
-	internal _g1412 Parent;
+	internal TypeReference Parent;
 	internal TypeCategory Declaration;
 	internal bool IsPartial;
-	internal System.Collections.Generic.List<_g1412> Children = new System.Collections.Generic.List<_g1412>();
+	internal System.Collections.Generic.List<TypeReference> Children = new System.Collections.Generic.List<TypeReference>();
 	internal string Alias;
 	internal bool IsProcessed;
 	internal System.Collections.Generic.HashSet<string> ImportedNames = new System.Collections.Generic.HashSet<string>();

@@ -1349,14 +1349,14 @@ internal static class TypeInference
 		if(Extensions.IndexOfChar(expression, '.') > -1)
 			return GetTypeName(PrimitiveType.Double);
 
-		if(NumberUtilities.ToULong(expression) > NumberUtilities.ToUInt(expression))
+		if(NumberUtilities.ToDouble(expression) > NumberUtilities.ToULong(expression))
 			return GetTypeName(PrimitiveType.Double);
 
 		//need to check this before negative values:
-		if(NumberUtilities.ToUInt(expression) > 0 && NumberUtilities.ToInt(expression) == 0)
+		if(NumberUtilities.ToULong(expression) > 0 && NumberUtilities.ToLong(expression) == 0)
 			return GetTypeName(PrimitiveType.UnsignedLong);
 
-		if(NumberUtilities.ToInt(expression) > NumberUtilities.IsDoubleValue(expression))
+		if(NumberUtilities.ToLong(expression) > NumberUtilities.ToInt(expression))
 			return GetTypeName(PrimitiveType.Long);
 
 		return GetTypeName(PrimitiveType.Int);
@@ -1421,7 +1421,7 @@ internal static class TypeInference
 
 		if(Extensions.IndexOfChar(expression, '(') > -1 && Extensions.EndsWithOrdinal(expression, "()"))
 		{
-			foreach(string methodName in FrameworkTypeInfo.LinqReturnTypes)
+			foreach(string methodName in FrameworkTypeInfo.CloneMethodNames)
 			{
 				if(Extensions.EndsWithOrdinal(expression, methodName + "()"))
 					return GetTypeName(PrimitiveType.Object);
@@ -1456,9 +1456,9 @@ internal static class TypeInference
 
 		if(Extensions.IndexOfChar(expression, '(') > -1)
 		{
-			if(Extensions.IndexOfChar(expression, '.') > -1 && Extensions.StartsWithOrdinal(expression, HelperClasses.SimulateClassName + "."))
+			if(Extensions.IndexOfChar(expression, '.') > -1)
 			{
-				if(Extensions.StartsWithOrdinal(expression, HelperClasses.SimulateClassName + ".Val("))
+				if(Extensions.StartsWithOrdinal(expression, HelperClasses.NumericHelperClassName + ".Val("))
 				{
 					int openParen = Extensions.IndexOfChar(expression, '(');
 					// The closing parenthesis must end the expression, so a trailing member access
@@ -1473,14 +1473,14 @@ internal static class TypeInference
 							return GetTypeName(PrimitiveType.Double);
 					}
 				}
-				else if(Extensions.StartsWithOrdinal(expression, HelperClasses.SimulateClassName + ".DateDiff("))
+				else if(Extensions.StartsWithOrdinal(expression, HelperClasses.DateHelperClassName + ".DateDiff("))
 				{
 					int openParen = Extensions.IndexOfChar(expression, '(');
 					if(BracketHelper.FindMatchingClose(expression, openParen, BracketType.Round) == expression.Length - 1)
 						return GetTypeName(PrimitiveType.Long);
 				}
-				else if(Extensions.StartsWithOrdinal(expression, HelperClasses.SimulateClassName + ".Right(") || Extensions.StartsWithOrdinal(expression, HelperClasses.SimulateClassName + ".Left(")
-					|| Extensions.StartsWithOrdinal(expression, HelperClasses.SimulateClassName + ".Mid(") || Extensions.StartsWithOrdinal(expression, HelperClasses.SimulateClassName + ".Replace("))
+				else if(Extensions.StartsWithOrdinal(expression, HelperClasses.VBStringsClassName + ".Right(") || Extensions.StartsWithOrdinal(expression, HelperClasses.VBStringsClassName + ".Left(")
+					|| Extensions.StartsWithOrdinal(expression, HelperClasses.VBStringsClassName + ".Mid(") || Extensions.StartsWithOrdinal(expression, HelperClasses.VBStringsClassName + ".Replace("))
 				{
 					int openParen = Extensions.IndexOfChar(expression, '(');
 					if(BracketHelper.FindMatchingClose(expression, openParen, BracketType.Round) == expression.Length - 1)
@@ -1493,25 +1493,25 @@ internal static class TypeInference
 					{
 						if(BracketHelper.FindMatchingClose(expression, openParen, BracketType.Round) == expression.Length - 1)
 						{
-							if(Extensions.StartsWithOrdinal(expression, HelperClasses.SimulateClassName + ".CDbl("))
+							if(Extensions.StartsWithOrdinal(expression, HelperClasses.VBCastingClassName + ".CDbl("))
 								return GetTypeName(PrimitiveType.Double);
-							else if(Extensions.StartsWithOrdinal(expression, HelperClasses.SimulateClassName + ".CSng("))
+							else if(Extensions.StartsWithOrdinal(expression, HelperClasses.VBCastingClassName + ".CSng("))
 								return GetTypeName(PrimitiveType.Float);
-							else if(Extensions.StartsWithOrdinal(expression, HelperClasses.SimulateClassName + ".CShort("))
+							else if(Extensions.StartsWithOrdinal(expression, HelperClasses.VBCastingClassName + ".CShort("))
 								return GetTypeName(PrimitiveType.Short);
-							else if(Extensions.StartsWithOrdinal(expression, HelperClasses.SimulateClassName + ".CInt("))
+							else if(Extensions.StartsWithOrdinal(expression, HelperClasses.VBCastingClassName + ".CInt("))
 								return GetTypeName(PrimitiveType.Int);
-							else if(Extensions.StartsWithOrdinal(expression, HelperClasses.SimulateClassName + ".CLng("))
+							else if(Extensions.StartsWithOrdinal(expression, HelperClasses.VBCastingClassName + ".CLng("))
 								return GetTypeName(PrimitiveType.Long);
-							else if(Extensions.StartsWithOrdinal(expression, HelperClasses.SimulateClassName + ".CUShort("))
+							else if(Extensions.StartsWithOrdinal(expression, HelperClasses.VBCastingClassName + ".CUShort("))
 								return GetTypeName(PrimitiveType.UnsignedShort);
-							else if(Extensions.StartsWithOrdinal(expression, HelperClasses.SimulateClassName + ".CUInt("))
+							else if(Extensions.StartsWithOrdinal(expression, HelperClasses.VBCastingClassName + ".CUInt("))
 								return GetTypeName(PrimitiveType.UnsignedInt);
-							else if(Extensions.StartsWithOrdinal(expression, HelperClasses.SimulateClassName + ".CULng("))
+							else if(Extensions.StartsWithOrdinal(expression, HelperClasses.VBCastingClassName + ".CULng("))
 								return GetTypeName(PrimitiveType.UnsignedLong);
-							else if(Extensions.StartsWithOrdinal(expression, HelperClasses.SimulateClassName + ".CByte("))
+							else if(Extensions.StartsWithOrdinal(expression, HelperClasses.VBCastingClassName + ".CByte("))
 								return GetTypeName(PrimitiveType.Byte);
-							else if(Extensions.StartsWithOrdinal(expression, HelperClasses.SimulateClassName + ".CSByte("))
+							else if(Extensions.StartsWithOrdinal(expression, HelperClasses.VBCastingClassName + ".CSByte("))
 								return GetTypeName(PrimitiveType.SByte);
 						}
 					}
@@ -2250,7 +2250,7 @@ internal static class TypeInference
 
 		// Member lookups are tried only when includeMembers is set. IsDataRowCellAccess passes
 		// false for the table part to keep that lookup shallow.
-		if(includeMembers && Extensions.IndexOfChar(expression, '.') > -1 && (FrameworkTypeInfo._g232._g118(expression, out typeName, out genericPart, out arrayPart) || FrameworkTypeInfo._g233._g118(expression, out typeName, out genericPart, out arrayPart)))
+		if(includeMembers && Extensions.IndexOfChar(expression, '.') > -1 && (FrameworkTypeInfo.AssemblyTypes._g118(expression, out typeName, out genericPart, out arrayPart) || FrameworkTypeInfo.ProjectTypes._g118(expression, out typeName, out genericPart, out arrayPart)))
 		{
 			if(genericPart.Length == 0 && arrayPart.Length == 0)
 			{
@@ -3052,19 +3052,19 @@ internal static class TypeInference
 		if(Extensions.IndexOfChar(typeName, '.') > -1 && Extensions.StartsWithOrdinal(typeName, "System."))
 			return typeName;
 
-		_g2301 knownType;
+		TypeDefinition knownType;
 		bool found = TypeMembers.TypeExists(typeName, typeParameterCount, out knownType);
 		if(found)
-			return knownType._g709;
+			return knownType.Name;
 
 		string fullName;
-		fullName = FrameworkTypeInfo._g232._g106(typeName, typeParameterCount);
+		fullName = FrameworkTypeInfo.AssemblyTypes._g106(typeName, typeParameterCount);
 		if(fullName.Length > 0)
 		{
 			return fullName;
 		}
 
-		fullName = FrameworkTypeInfo._g233._g106(typeName, typeParameterCount);
+		fullName = FrameworkTypeInfo.ProjectTypes._g106(typeName, typeParameterCount);
 		if(fullName.Length > 0)
 		{
 			return fullName;
@@ -3324,7 +3324,7 @@ internal static class TypeInference
 
 		// When _g642.ElvaLin_g650 is set, short names also match types in the listed common
 		// System namespaces.
-		if(PreprocessDirectiveStack.HasEnclosingNamespace && Extensions.IndexOfChar(fullName, '.') > -1 && name.Length > 0 && fullName.Length > name.Length && StringFunctions.StartsWithWord(fullName, "System."))
+		if(PreprocessDirectiveStack.NamespaceNestingLevel > 0 && Extensions.IndexOfChar(fullName, '.') > -1 && name.Length > 0 && fullName.Length > name.Length && StringFunctions.StartsWithWord(fullName, "System."))
 		{
 			foreach(string systemNamespace in SystemNamespaces)
 			{
@@ -3388,7 +3388,7 @@ internal static class TypeInference
 		if(fullName.Length < name.Length)
 			return false;
 
-		if(PreprocessDirectiveStack.TypeParameterHasBound(name, fullName))
+		if(PreprocessDirectiveStack.GenericTypeParameterHasConstraint(name, fullName))
 		{
 			return true;
 		}

@@ -455,7 +455,7 @@ internal static class CSharpMethods
     /// must lie in the current block. Other non-Global contexts stop at any type end. On failure
     /// foundIndex stays -1.
     /// </summary>
-    internal static bool FindLine(List<string> lines, string text, FindContext_InContext context, int startIndex, bool exactLine, bool atLineStart, out int foundIndex, string excludedStart)
+    internal static bool FindLine(List<string> lines, string text, DimConversionTypes context, int startIndex, bool exactLine, bool atLineStart, out int foundIndex, string excludedStart)
     {
         foundIndex = -1;
         bool trim = true;
@@ -470,7 +470,7 @@ internal static class CSharpMethods
             string comment;
             Comments.RemoveEndOfLineCommentPlaceholders(ref trimmedLine, out comment); // remove any code-line end of line comment EOLCCommentPlaceholders
 
-            if (context == FindContext_InContext.Method)
+            if (context == DimConversionTypes.Local)
             {
                 if (IsMethodEnd(trimmedLine, methodFramesStack != null))
                 { return false; }
@@ -514,7 +514,7 @@ internal static class CSharpMethods
                 return true;
             }
             
-            if (context == FindContext_InContext.Method)
+            if (context == DimConversionTypes.Local)
             {
                 if (IsBlockStart(trimmedLine, false))
                 { methodLevel++; }
@@ -525,7 +525,7 @@ internal static class CSharpMethods
                     methodLevel--;
                 }
             }
-            else if (context != FindContext_InContext.Global && IsTypeEnd(trimmedLine))
+            else if (context != DimConversionTypes.Global && IsTypeEnd(trimmedLine))
             { return false; }
         }
         return false;
@@ -621,7 +621,7 @@ internal static class CSharpMethods
     /// Unlike FindLine, this matches text against the end-of-line comment taken off the line, not
     /// the code. Non-Global contexts stop at "End Class" or "End Namespace".
     /// </summary>
-    internal static bool FindInScope(List<string> lines, string text, FindContext_InContext context, int startIndex, out int foundIndex)
+    internal static bool FindInScope(List<string> lines, string text, DimConversionTypes context, int startIndex, out int foundIndex)
     {
         foundIndex = -1;
         Stack<string> methodFramesStack = null;
@@ -634,7 +634,7 @@ internal static class CSharpMethods
             string comment;
             Comments.RemoveEndOfLineCommentPlaceholders(ref trimmedLine, out comment); // remove any code-line end of line comment EOLCCommentPlaceholders
 
-            if (context == FindContext_InContext.Method)
+            if (context == DimConversionTypes.Local)
             {
                 if (IsMethodEnd(trimmedLine, methodFramesStack != null))
                 { return false; }
@@ -642,7 +642,7 @@ internal static class CSharpMethods
                 TrackMethodFrames(trimmedLine, ref methodFramesStack, out isCapping);
             }
 
-            if (context != FindContext_InContext.Global)
+            if (context != DimConversionTypes.Global)
             {
                 if (StringFunctions.StartsWithWord(trimmedLine, "End Class") || StringFunctions.StartsWithWord(trimmedLine, "End Namespace"))
                 { return false; }

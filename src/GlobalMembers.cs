@@ -3040,15 +3040,15 @@ internal static class GlobalMembers
     {
         if (dataType._g1536)
         {
-            typeName = dataType._g1123;
-            genericPart = dataType._g2351;
+            typeName = dataType.Text;
+            genericPart = dataType.GenericText;
             arrayPart = "";
             return true;
         }
 
-        if (dataType._g2351.Length > 0)
+        if (dataType.GenericText.Length > 0)
         {
-            string typeText = StaticVars.GetBaseTypeNameFromKey(dataType._g2351);
+            string typeText = StaticVars.GetBaseTypeNameFromKey(dataType.GenericText);
             if (typeText.Length > 0)
             {
                 try
@@ -3109,7 +3109,7 @@ internal static class GlobalMembers
                 }
             }
         }
-        else if (useIndexerTypes && dataType.Copyright_LorriVik_g2375)
+        else if (useIndexerTypes && dataType.HasIndexer)
         {
             string arguments;
             if (expression[expression.Length - 1] == ']')
@@ -3127,23 +3127,23 @@ internal static class GlobalMembers
 
             if (arguments.Length > 0)
             {
-                if (dataType._g2376 != null)
+                if (dataType.IndexerTypeRetriever != null)
                 {
-                    typeName = dataType._g2376._g1123;
-                    genericPart = dataType._g2376._g2351;
+                    typeName = dataType.IndexerTypeRetriever.Text;
+                    genericPart = dataType.IndexerTypeRetriever.GenericText;
                     arrayPart = "";
                     return true;
                 }
                 else
                 {
                     string[] ranges = StringFunctions.SplitOutsideBrackets(arguments, ',', false);
-                    if (dataType.Copyright_LorriVik_g1485 != null)
+                    if (dataType.Indexers != null)
                     {
-                        foreach (_g266 indexer in dataType.Copyright_LorriVik_g1485)
+                        foreach (IndexerRecord indexer in dataType.Indexers)
                         {
-                            if (indexer._g268 == ranges.Length)
+                            if (indexer.MinArguments == ranges.Length)
                             {
-                                typeName = indexer._g272;
+                                typeName = indexer.ReturnType;
                                 genericPart = "";
                                 arrayPart = "";
                                 return true;

@@ -51,7 +51,7 @@ internal static bool IsOptionInferOn
                     return defaultOptionInfer.Value;
             }
             else
-                if(PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion)
+                if(PreprocessDirectiveStack.useGenericTypeParametersInConversion)
                 {
                         return true;
                 }
@@ -407,10 +407,10 @@ internal static void OpenPropertiesNamespace(ref string line, string className, 
         }
     }
 }
-internal static void RegisterCatchVariable(ref string line, string variableName, List<_g1729> catchVariables)
+internal static void RegisterCatchVariable(ref string line, string variableName, List<CatchVariable> catchVariables)
 {
-    _g1729 catchVariable = new _g1729();
-    catchVariable._g267 = variableName;
+    CatchVariable catchVariable = new CatchVariable();
+    catchVariable.Name = variableName;
     string part1;
     string part2;
     string part3;
@@ -418,9 +418,9 @@ internal static void RegisterCatchVariable(ref string line, string variableName,
     // recorded.
     if(GlobalVars._g916(variableName, out part1, out part2, out part3))
     {
-        catchVariable._g1123 = part1;
-        catchVariable.Copyright_LorriVik_g1730 = part2;
-        catchVariable._g1731 = part3;
+        catchVariable.TypeName = part1;
+        catchVariable.GenericPart = part2;
+        catchVariable.ArrayPart = part3;
     }
     else
     {
@@ -430,34 +430,34 @@ internal static void RegisterCatchVariable(ref string line, string variableName,
     StatusList.Contains(ConversionNote.ExceptionVariablesOnlyDeclaredInCatch);
     catchVariables.Add(catchVariable);
 }
-internal static void RegisterForEachVariable(ref string line, string variableName, List<string> lines, int lineIndex, string rankSpecifier, List<_g1732> forEachVariables, out bool declarationRemoved)
+internal static void RegisterForEachVariable(ref string line, string variableName, List<string> lines, int lineIndex, string rankSpecifier, List<ForEachVariable> forEachVariables, out bool declarationRemoved)
 {
     declarationRemoved = false;
-    _g1732 loopVariable = new _g1732();
-    loopVariable._g267 = variableName;
+    ForEachVariable loopVariable = new ForEachVariable();
+    loopVariable.Name = variableName;
     // Stores the type name taken from the trimmed line.
-    loopVariable._g1733 = IdentifierHelper.GetLeadingQualifiedIdentifier(line.Trim());
-    loopVariable._g1736 = rankSpecifier;
+    loopVariable.TypeName = IdentifierHelper.GetLeadingQualifiedIdentifier(line.Trim());
+    loopVariable.RankSpecifier = rankSpecifier;
     // A generic argument list directly after the type is captured. When the closing '<' match
     // fails, that value is left unset.
-    if(StringFunctions.NextNonWhitespaceChar(line.TrimStart(), loopVariable._g1733.Length) == '<')
+    if(StringFunctions.NextNonWhitespaceChar(line.TrimStart(), loopVariable.TypeName.Length) == '<')
     {
         int openIndex = line.IndexOf('<');
         int closeIndex = BracketHelper.FindGenericClose(line, openIndex);
         if(closeIndex > -1)
         {
-            loopVariable.Copyright_LorriVik_g1735 = line.Substring(openIndex, 1 + closeIndex - openIndex);
+            loopVariable.GenericPart = line.Substring(openIndex, 1 + closeIndex - openIndex);
         }
     }
     else
     {
-        loopVariable.Copyright_LorriVik_g1735 = "";
+        loopVariable.GenericPart = "";
     }
     // When the loop variable is used after the loop, its declaration must stay in place. The entry
     // is marked and added, and the line is left unchanged.
     if(IsVariableReferencedLater(lines, variableName, lineIndex))
     {
-        loopVariable._g1734 = true;
+        loopVariable.KeepDeclaration = true;
         forEachVariables.Add(loopVariable);
         return;
     }
@@ -465,13 +465,13 @@ internal static void RegisterForEachVariable(ref string line, string variableNam
     // before the new one is added.
     for(int i = 0;i < forEachVariables.Count;i++)
     {
-        if(StringFunctions.EqualsIgnoreCase(variableName, forEachVariables[i]._g267))
+        if(StringFunctions.EqualsIgnoreCase(variableName, forEachVariables[i].Name))
         {
             forEachVariables.RemoveAt(i);
             break;
         }
     }
-    loopVariable._g1734 = false;
+    loopVariable.KeepDeclaration = false;
     line = GlobalMembers.CommentOut(line);
     StatusList.Contains(ConversionNote.ForEachVariablesOnlyDeclaredInHeader);
     forEachVariables.Add(loopVariable);
@@ -728,7 +728,7 @@ internal static void ConvertMyReferences(ref string line, DeclarationType lineTy
                 // class, or a partial one when "My.MyApplication" already passes this check.
                 if(StringFunctions.IndexOfInCode(line, "My.Application.", 0) > -1)
                 {
-                    if(PreprocessDirectiveStack.m_bUseGenericTypeParametersInConversion || !myApplicationDefined)
+                    if(PreprocessDirectiveStack.useGenericTypeParametersInConversion || !myApplicationDefined)
                     {
                         if(TypeMembers.TypeExists("My.MyApplication"))
                         {
@@ -2111,37 +2111,37 @@ internal static void ProcessOptionStatement(ref string line, ref bool foundCode,
         foundCode = true;
     }
 }
-internal static void AppendLoopEndLabels(string line, StringBuilder output, BlockType loopType, _g1707 loopInfo)
+internal static void AppendLoopEndLabels(string line, StringBuilder output, BlockType loopType, NodeContext loopInfo)
 {
-    if(loopInfo._g1708 == loopType)
+    if(loopInfo.Node == loopType)
     {
-        if(loopInfo._g1713 != null && loopInfo._g1713.Length > 0)
+        if(loopInfo.Text != null && loopInfo.Text.Length > 0)
         {
             // A label text that already starts with this prefix is written out as is. Otherwise it
             // gets the line's indent and a tab.
-            if(Extensions.StartsWithOrdinal(loopInfo._g1713, StringFunctions.NewLine))
+            if(Extensions.StartsWithOrdinal(loopInfo.Text, StringFunctions.NewLine))
             {
-                output.Append(loopInfo._g1713);
+                output.Append(loopInfo.Text);
             }
             else
             {
-                output.Append(StringFunctions.NewLine + StringFunctions.GetLeadingWhitespace(line) + "\t" + loopInfo._g1713);
+                output.Append(StringFunctions.NewLine + StringFunctions.GetLeadingWhitespace(line) + "\t" + loopInfo.Text);
             }
         }
-        if(loopInfo._g1711)
+        if(loopInfo.IsPending)
         {
-            output.Append(StringFunctions.NewLine + StringFunctions.GetLeadingWhitespace(line) + "\tContinueLabel" + loopInfo._g1712.ToString() + ":");
+            output.Append(StringFunctions.NewLine + StringFunctions.GetLeadingWhitespace(line) + "\tContinueLabel" + loopInfo.Level.ToString() + ":");
         }
     }
 }
-internal static void AppendExitLabel(string line, StringBuilder output, BlockType loopType, List<_g1707> loops)
+internal static void AppendExitLabel(string line, StringBuilder output, BlockType loopType, List<NodeContext> loops)
 {
     // Only the innermost loop is checked. loops must not be empty.
-    if(loops[loops.Count - 1]._g1708 == loopType)
+    if(loops[loops.Count - 1].Node == loopType)
     {
-        if(loops[loops.Count - 1]._g1709)
+        if(loops[loops.Count - 1].IsActive)
         {
-            output.Append(StringFunctions.NewLine + StringFunctions.GetLeadingWhitespace(line) + "ExitLabel" + loops[loops.Count - 1].Copyright_LorriVik_g1710.ToString() + ":");
+            output.Append(StringFunctions.NewLine + StringFunctions.GetLeadingWhitespace(line) + "ExitLabel" + loops[loops.Count - 1].Depth.ToString() + ":");
         }
     }
 }

@@ -1,6 +1,6 @@
 internal class NodeContext
 {
-    internal CodeNode Node;
+    internal BlockType Node;
     internal bool IsActive;
     internal int Depth;
     internal bool IsPending;
@@ -10,7 +10,7 @@ internal class NodeContext
     /// Starts inactive, not pending, at depth and level zero with empty text; only the node is
     /// supplied.
     /// </summary>
-    internal NodeContext(CodeNode node)
+    internal NodeContext(BlockType node)
     {
         Node = node;
         IsActive = false;

@@ -172,3 +172,59 @@ internal class ExpressionTypeParts
 		ArrayPart = arrayPart;
 	}
 }
+
+/// <summary>
+/// An indexer of a type: the member name the usage is looked up by, the number of arguments it
+/// takes and the type it returns.
+/// </summary>
+internal class IndexerRecord
+{
+	internal string LookFor;
+	internal int MinArguments;
+	internal int MaxArguments;
+	internal string ReturnType;
+	internal string DeclaringType;
+	internal bool IsDefault;
+	internal bool IsStatic;
+	/// <summary>
+	/// True when the converted usage is written with square brackets instead of a call.
+	/// </summary>
+	internal bool UsesBrackets;
+
+	internal IndexerRecord(string lookFor, int minArguments, int maxArguments, string returnType, string declaringType, bool isDefault, bool isStatic)
+	{
+		LookFor = lookFor;
+		MinArguments = minArguments;
+		MaxArguments = maxArguments;
+		ReturnType = returnType;
+		DeclaringType = declaringType;
+		IsDefault = isDefault;
+		IsStatic = isStatic;
+	}
+}
+
+/// <summary>
+/// A variable declared by a Catch clause, with the parts of its declared type, so the converted
+/// catch block can declare it.
+/// </summary>
+internal class CatchVariable
+{
+	internal string Name;
+	internal string TypeName;
+	internal string GenericPart;
+	internal string ArrayPart;
+}
+
+/// <summary>
+/// A loop variable declared in a For Each header, with its type, generic part and array rank.
+/// KeepDeclaration is set when the variable is used after the loop, so its declaration stays where
+/// it is.
+/// </summary>
+internal class ForEachVariable
+{
+	internal string Name;
+	internal string TypeName;
+	internal bool KeepDeclaration;
+	internal string GenericPart;
+	internal string RankSpecifier;
+}

@@ -411,17 +411,17 @@ internal static class ParameterParser
 		else
 		{
 			// Any other target language leaves both type outputs empty.
-			if (TypeConverter.TargetLanguage == TargetLanguageKind.CSharpCode)
+			if (TypeConverter.TargetLanguage == CodeLanguage.CSharpCode)
 			{
 				convertedType = Keywords.Object;
 				originalType = StringFunctions.ToLower(Keywords.Object);
 			}
-			else if (TypeConverter.TargetLanguage == TargetLanguageKind.CPlusCode)
+			else if (TypeConverter.TargetLanguage == CodeLanguage.CPlusCode)
 			{
 				convertedType = StringFunctions.ToLower(Keywords.Object);
 				originalType = convertedType;
 			}
-			else if (TypeConverter.TargetLanguage == TargetLanguageKind.JavaCode)
+			else if (TypeConverter.TargetLanguage == CodeLanguage.JavaCode)
 			{
 				convertedType = StringFunctions.ToLower(Keywords.Object);
 				originalType = convertedType;

@@ -46,7 +46,7 @@ internal static class TypeMembers
 	/// </summary>
 	private static bool ContainsVBTypeKeyword(string code)
 	{
-		bool bIsVB = App.SourceLanguage == Language.VBCode;
+		bool bIsVB = App.SourceLanguage == CodeLanguage.VBCode;
 		return StringSearch.FindKeyword(code, "Namespace", 0, false, bIsVB, false) > -1 || StringSearch.FindKeyword(code, "Class", 0, false, bIsVB, false) > -1 || StringSearch.FindKeyword(code, "Structure", 0, false, bIsVB, false) > -1 || StringSearch.FindKeyword(code, "Enum", 0, false, bIsVB, false) > -1 || StringSearch.FindKeyword(code, "Interface", 0, false, bIsVB, false) > -1;
 	}
 	/// <summary>
@@ -63,7 +63,7 @@ internal static class TypeMembers
 			return;
 		}
 
-		if (App.TargetLanguage == Language.VBCode)
+		if (App.TargetLanguage == CodeLanguage.VBCode)
 		{
 			if (ContainsVBTypeKeyword(code))
 			{
@@ -74,7 +74,7 @@ internal static class TypeMembers
 		{
 			// The namespace check only applies to C# targets. For other non-VB targets, a
 			// namespace keyword alone does not stop the rename.
-			if (App.TargetLanguage == Language.CSharpCode && StringSearch.FindKeyword(code, "namespace", 0, false, true, false) > -1)
+			if (App.TargetLanguage == CodeLanguage.CSharpCode && StringSearch.FindKeyword(code, "namespace", 0, false, true, false) > -1)
 			{
 				return;
 			}
@@ -99,7 +99,7 @@ internal static class TypeMembers
 				{
 					sType = "interface";
 				}
-				else if (App.TargetLanguage == Language.CSharpCode)
+				else if (App.TargetLanguage == CodeLanguage.CSharpCode)
 				{
 					iTypeIndex = StringSearch.FindKeyword(code, "struct", 0, false, true, false);
 					if (iTypeIndex > -1)
@@ -162,7 +162,7 @@ internal static class TypeMembers
 			return;
 		}
 
-		if (App.SourceLanguage == Language.VBCode)
+		if (App.SourceLanguage == CodeLanguage.VBCode)
 		{
 			if (ContainsVBTypeKeyword(code))
 			{
@@ -171,7 +171,7 @@ internal static class TypeMembers
 		}
 		else
 		{
-			if (App.SourceLanguage == Language.CSharpCode && StringSearch.FindKeyword(code, "namespace", 0, false, true, false) > -1)
+			if (App.SourceLanguage == CodeLanguage.CSharpCode && StringSearch.FindKeyword(code, "namespace", 0, false, true, false) > -1)
 			{
 				return;
 			}
@@ -193,7 +193,7 @@ internal static class TypeMembers
 				{
 					sType = "interface";
 				}
-				else if (App.SourceLanguage == Language.CSharpCode)
+				else if (App.SourceLanguage == CodeLanguage.CSharpCode)
 				{
 					iTypeIndex = StringSearch.FindKeyword(code, "struct", 0, false, true, false);
 					if (iTypeIndex > -1)
@@ -1207,11 +1207,11 @@ internal static class TypeMembers
 		{
 			if (useLanguageKeyword)
 			{
-				if (App.TargetLanguage == Language.VBCode)
+				if (App.TargetLanguage == CodeLanguage.VBCode)
 				{
 					typeName = "Char";
 				}
-				else if (App.TargetLanguage == Language.CPlusCode)
+				else if (App.TargetLanguage == CodeLanguage.CPlusCode)
 				{
 					typeName = "wchar_t";
 				}

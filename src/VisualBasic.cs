@@ -844,13 +844,13 @@ internal static class VisualBasic
                 StringFunctions.ReplaceAt(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction,
                     "(" + paramList + ")." + vbFunctionName);
             }
-            else if (App.OutputConvertedCodeFileType == ConvertedCodeFileType.JavaCode && StringUtilities.EndsWith(castingTypeNeeded, '('))
+            else if (App.OutputConvertedCodeFileType == CodeLanguage.JavaCode && StringUtilities.EndsWith(castingTypeNeeded, '('))
             {
                 castingTypeNeeded = castingTypeNeeded.TrimEnd(new char[] { '(' });
                 StringFunctions.ReplaceAt(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction,
                     castingTypeNeeded + "(" + paramList + ")." + vbFunctionName);
             }
-            else if (StringUtilities.IndexOf(castingTypeNeeded, "Convert.To") > -1 || (App.OutputConvertedCodeFileType == ConvertedCodeFileType.CPlusCode && StringUtilities.IndexOf(castingTypeNeeded, "Convert::To") > -1))
+            else if (StringUtilities.IndexOf(castingTypeNeeded, "Convert.To") > -1 || (App.OutputConvertedCodeFileType == CodeLanguage.CPlusCode && StringUtilities.IndexOf(castingTypeNeeded, "Convert::To") > -1))
             {
                 StringFunctions.ReplaceAt(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction,
                     castingTypeNeeded + "(" + paramList + ")." + vbFunctionName);
@@ -1079,7 +1079,7 @@ internal static class VisualBasic
                         // it is cast from BigDecimal through double.
                         if (actualType == VariablesHelper.VBDataType.Decimal)
                         {
-                            if (App.OutputConvertedCodeFileType == ConvertedCodeFileType.JavaCode)
+                            if (App.OutputConvertedCodeFileType == CodeLanguage.JavaCode)
                             {
                                 typeToPutOnOutside = "(double)";
                                 typeToConvertTo = "(java.math.BigDecimal)";
@@ -1099,7 +1099,7 @@ internal static class VisualBasic
                                 case VariablesHelper.VBDataType.Int:
                                 case VariablesHelper.VBDataType.Long:
                                 case VariablesHelper.VBDataType.Short:
-                                    if (App.OutputConvertedCodeFileType == ConvertedCodeFileType.JavaCode)
+                                    if (App.OutputConvertedCodeFileType == CodeLanguage.JavaCode)
                                     {
                                         typeToConvertTheMethodTo = VariablesHelper.VBDataType.None;
                                     }
@@ -1115,7 +1115,7 @@ internal static class VisualBasic
                                     break;
                                 case VariablesHelper.VBDataType.Byte:
                                 case VariablesHelper.VBDataType.SByte:
-                                    if (App.OutputConvertedCodeFileType == ConvertedCodeFileType.JavaCode)
+                                    if (App.OutputConvertedCodeFileType == CodeLanguage.JavaCode)
                                     {
                                         typeToConvertTheMethodTo = VariablesHelper.VBDataType.None;
                                     }
@@ -1126,7 +1126,7 @@ internal static class VisualBasic
                                     typeToConvertTheParamListTo = VariablesHelper.VBDataType.Short;
                                     break;
                                 case VariablesHelper.VBDataType.UnsignedShort:
-                                    if (App.OutputConvertedCodeFileType == ConvertedCodeFileType.JavaCode)
+                                    if (App.OutputConvertedCodeFileType == CodeLanguage.JavaCode)
                                     {
                                         typeToConvertTheMethodTo = VariablesHelper.VBDataType.None;
                                     }
@@ -1137,7 +1137,7 @@ internal static class VisualBasic
                                     typeToConvertTheParamListTo = VariablesHelper.VBDataType.Int;
                                     break;
                                 case VariablesHelper.VBDataType.UnsignedInt:
-                                    if (App.OutputConvertedCodeFileType == ConvertedCodeFileType.JavaCode)
+                                    if (App.OutputConvertedCodeFileType == CodeLanguage.JavaCode)
                                     {
                                         typeToConvertTheMethodTo = VariablesHelper.VBDataType.None;
                                     }
@@ -1148,7 +1148,7 @@ internal static class VisualBasic
                                     typeToConvertTheParamListTo = VariablesHelper.VBDataType.Long;
                                     break;
                                 case VariablesHelper.VBDataType.UnsignedLong:
-                                    if (App.OutputConvertedCodeFileType == ConvertedCodeFileType.JavaCode)
+                                    if (App.OutputConvertedCodeFileType == CodeLanguage.JavaCode)
                                     {
                                         typeToConvertTheMethodTo = VariablesHelper.VBDataType.None;
                                     }
@@ -1179,14 +1179,14 @@ internal static class VisualBasic
                             // a number.
                             if (typeToConvertTheMethodTo != VariablesHelper.VBDataType.None)
                             {
-                                if (App.OutputConvertedCodeFileType == ConvertedCodeFileType.JavaCode)
+                                if (App.OutputConvertedCodeFileType == CodeLanguage.JavaCode)
                                 {
                                     typeToPutOnOutside = "(" + VariablesHelper.GetCommonDataTypeName(typeToConvertTheMethodTo) + ")";
                                 }
                                 else if (typeToConvertTheMethodTo == VariablesHelper.VBDataType.Double &&
                                     VariablesHelper.WordIsNumericType(actualType))
                                 {
-                                    if (App.OutputConvertedCodeFileType == ConvertedCodeFileType.CPlusCode)
+                                    if (App.OutputConvertedCodeFileType == CodeLanguage.CPlusCode)
                                     {
                                         typeToPutOnOutside = "safe_cast<" + VariablesHelper.GetCommonDataTypeName(typeToConvertTheMethodTo) + ">";
                                     }
@@ -1202,7 +1202,7 @@ internal static class VisualBasic
                             }
                             if (typeToConvertTheParamListTo != VariablesHelper.VBDataType.None)
                             {
-                                if (App.OutputConvertedCodeFileType == ConvertedCodeFileType.JavaCode)
+                                if (App.OutputConvertedCodeFileType == CodeLanguage.JavaCode)
                                 {
                                     typeToConvertTo = "(" + VariablesHelper.GetCommonDataTypeName(typeToConvertTheParamListTo) + ")";
                                 }
@@ -1302,7 +1302,7 @@ internal static class VisualBasic
                 {
                     string typeToConvertTo;
 
-                    if (App.OutputConvertedCodeFileType == ConvertedCodeFileType.CPlusCode)
+                    if (App.OutputConvertedCodeFileType == CodeLanguage.CPlusCode)
                     {
                         typeToConvertTo = "safe_cast<int>";
                     }
@@ -1559,7 +1559,7 @@ internal static class VisualBasic
                 {
                     newParamList += defaultValues[i - minimumParams];
                 }
-                else if (refParamIndex == i && App.OutputConvertedCodeFileType != ConvertedCodeFileType.CPlusCode &&
+                else if (refParamIndex == i && App.OutputConvertedCodeFileType != CodeLanguage.CPlusCode &&
                     StringFunctions.IndexOfUnqualifiedWord(splitParamList[i], "ref ", 0, false, true, false) == -1)
                 {
                     newParamList = newParamList + "ref " + splitParamList[i].Trim();
@@ -1998,7 +1998,7 @@ internal static class VisualBasic
 
         if (hasPeriod && hasVBNamespace && Utilities.IndexOfText(newCode, "SpecialDirectories", 0, false) > -1)
         {
-            bool cPlusPlus = App.OutputConvertedCodeFileType == ConvertedCodeFileType.CPlusCode;
+            bool cPlusPlus = App.OutputConvertedCodeFileType == CodeLanguage.CPlusCode;
             StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.FileIO.SpecialDirectories.Temp", cPlusPlus ? "System::IO::Path::GetTempPath()" : "System.IO.Path.GetTempPath()", true, false, true);
             StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.FileIO.SpecialDirectories.Desktop", cPlusPlus ? "Environment::GetFolderPath(Environment::SpecialFolder::Desktop)" : "Environment.GetFolderPath(Environment.SpecialFolder.Desktop)", true, false, true);
             StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.FileIO.SpecialDirectories.MyDocuments", cPlusPlus ? "Environment::GetFolderPath(Environment::SpecialFolder::MyDocuments)" : "Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments)", true, false, true);
@@ -2390,15 +2390,15 @@ internal static class VisualBasic
                 }
                 // MessageBox.Show takes the caption before the buttons, so an empty caption is put
                 // in; each output language has its own empty string.
-                if (App.OutputConvertedCodeFileType == ConvertedCodeFileType.CPlusCode)
+                if (App.OutputConvertedCodeFileType == CodeLanguage.CPlusCode)
                 {
                     newParamList = prompt + ", String::Empty, " + buttons;
                 }
-                else if (App.OutputConvertedCodeFileType == ConvertedCodeFileType.CSharpCode)
+                else if (App.OutputConvertedCodeFileType == CodeLanguage.CSharpCode)
                 {
                     newParamList = prompt + ", string.Empty, " + buttons;
                 }
-                else if (App.OutputConvertedCodeFileType == ConvertedCodeFileType.JavaCode)
+                else if (App.OutputConvertedCodeFileType == CodeLanguage.JavaCode)
                 {
                     newParamList = prompt + ", \"\", " + buttons;
                 }
@@ -2961,7 +2961,7 @@ internal static class VisualBasic
         }
 
         // For Java, we don't have the option of using Environment.NewLine.
-        if (App.OutputConvertedCodeFileType == ConvertedCodeFileType.JavaCode)
+        if (App.OutputConvertedCodeFileType == CodeLanguage.JavaCode)
         {
             ReplaceVBConstantWithEscapeCharacter(ref newCode, "vbNewLine", "Constants", "\"\\r\\n\"");
             ReplaceVBConstantWithEscapeCharacter(ref newCode, "NewLine", "ControlChars", "\"\\r\\n\"");

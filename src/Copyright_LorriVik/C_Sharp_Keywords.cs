@@ -25,13 +25,13 @@ namespace Copyright_LorriVik
 		/// <summary>
 		/// A static constructor runs once, on first use of the class. IrregularKeywords therefore
 		/// reflects the language pair set in App at that moment, and later changes to
-		/// App.OriginalCode or App.ConvertedCode do not alter it.
+		/// App.SourceLanguage or App.TargetLanguage do not alter it.
 		/// </summary>
 		static C_Sharp_Keywords()
 		{
-			if (App.OriginalCode == LanguageConversion.CPlusCode || App.ConvertedCode == LanguageConversion.CPlusCode)
+			if (App.SourceLanguage == CodeLanguage.CPlusCode || App.TargetLanguage == CodeLanguage.CPlusCode)
 				IrregularKeywords.Add("sizeof");
-			if (App.OriginalCode == LanguageConversion.CSharpCode || App.ConvertedCode == LanguageConversion.CSharpCode)
+			if (App.SourceLanguage == CodeLanguage.CSharpCode || App.TargetLanguage == CodeLanguage.CSharpCode)
 			{
 				IrregularKeywords.Add("typeof");
 				// Adding "sizeof" twice when both C++ and C# are involved is harmless, because
@@ -39,7 +39,7 @@ namespace Copyright_LorriVik
 				IrregularKeywords.Add("sizeof");
 			}
 
-			if (App.OriginalCode == LanguageConversion.VisualBasicCode || App.ConvertedCode == LanguageConversion.VisualBasicCode)
+			if (App.SourceLanguage == CodeLanguage.VBCode || App.TargetLanguage == CodeLanguage.VBCode)
 			{
 				IrregularKeywords.Add("GetType");
 				IrregularKeywords.Add("CType");
@@ -579,9 +579,9 @@ namespace Copyright_LorriVik
 		/// Visual Basic is tested against the lower-case set with a lower-cased candidate. Every
 		/// other language is matched with exact case.
 		/// </summary>
-		private static bool IsKeyword(string candidate, LanguageConversion language)
+		private static bool IsKeyword(string candidate, CodeLanguage language)
 		{
-			if (language == LanguageConversion.VisualBasicCode)
+			if (language == CodeLanguage.VBCode)
 				return VisualBasicLowerCaseKeywords.Contains(candidate.ToLower());
 			else
 				return GetKeywords(language).Contains(candidate);
@@ -591,45 +591,45 @@ namespace Copyright_LorriVik
 		/// For Visual Basic this returns the lower-case set, so a caller must lower-case its
 		/// candidate before calling Contains on it.
 		/// </summary>
-		private static HashSet<string> GetKeywords(LanguageConversion language)
+		private static HashSet<string> GetKeywords(CodeLanguage language)
 		{
 			// Only C++, C#, Java and Visual Basic have a set. Any other language yields null, and
 			// Contains on that result would throw.
-			if (language == LanguageConversion.CPlusCode)
+			if (language == CodeLanguage.CPlusCode)
 				return CPlusKeywords;
-			else if (language == LanguageConversion.CSharpCode)
+			else if (language == CodeLanguage.CSharpCode)
 				return CSharpKeywords;
-			else if (language == LanguageConversion.JavaCode)
+			else if (language == CodeLanguage.JavaCode)
 				return JavaKeywords;
-			else if (language == LanguageConversion.VisualBasicCode)
+			else if (language == CodeLanguage.VBCode)
 				return VisualBasicLowerCaseKeywords;
 			else
 				return null;
 		}
 
-		private static List<string> GetDirectives(LanguageConversion language)
+		private static List<string> GetDirectives(CodeLanguage language)
 		{
 			// Java has no directive list, so both Java and unknown languages give null, and
 			// callers must expect it.
-			if (language == LanguageConversion.CPlusCode)
+			if (language == CodeLanguage.CPlusCode)
 				return CPlusDirectives;
-			else if (language == LanguageConversion.CSharpCode)
+			else if (language == CodeLanguage.CSharpCode)
 				return CSharpDirectives;
-			else if (language == LanguageConversion.VisualBasicCode)
+			else if (language == CodeLanguage.VBCode)
 				return VisualBasicDirectives;
-			else if (language == LanguageConversion.JavaCode)
+			else if (language == CodeLanguage.JavaCode)
 				return null;
 			else
 				return null;
 		}
 
 		/// <summary>
-		/// Same case rule as IsKeyword, but applied to whichever language App.ConvertedCode names
+		/// Same case rule as IsKeyword, but applied to whichever language App.TargetLanguage names
 		/// at the time of the call.
 		/// </summary>
 		internal static bool IsConvertedCodeKeyword(string candidate)
 		{
-			if (App.ConvertedCode == LanguageConversion.VisualBasicCode)
+			if (App.TargetLanguage == CodeLanguage.VBCode)
 				return VisualBasicLowerCaseKeywords.Contains(candidate.ToLower());
 			else
 				return ConvertedCodeKeywords.Contains(candidate);
@@ -637,21 +637,21 @@ namespace Copyright_LorriVik
 
 		internal static bool IsOriginalCodeKeyword(string candidate)
 		{
-			if (App.OriginalCode == LanguageConversion.VisualBasicCode)
+			if (App.SourceLanguage == CodeLanguage.VBCode)
 				return VisualBasicLowerCaseKeywords.Contains(candidate.ToLower());
 			else
 				return OriginalCodeKeywords.Contains(candidate);
 		}
 
 		/// <summary>
-		/// Read on every access, so it follows the current App.ConvertedCode. It holds lower-case
+		/// Read on every access, so it follows the current App.TargetLanguage. It holds lower-case
 		/// entries when that language is Visual Basic.
 		/// </summary>
 		internal static HashSet<string> ConvertedCodeKeywords
 		{
 			get
 			{
-				return GetKeywords(App.ConvertedCode);
+				return GetKeywords(App.TargetLanguage);
 			}
 		}
 
@@ -671,7 +671,7 @@ namespace Copyright_LorriVik
 		{
 			get
 			{
-				return GetKeywords(App.OriginalCode);
+				return GetKeywords(App.SourceLanguage);
 			}
 		}
 
@@ -679,7 +679,7 @@ namespace Copyright_LorriVik
 		{
 			get
 			{
-				return GetDirectives(App.ConvertedCode);
+				return GetDirectives(App.TargetLanguage);
 			}
 		}
 
@@ -687,7 +687,7 @@ namespace Copyright_LorriVik
 		{
 			get
 			{
-				return GetDirectives(App.OriginalCode);
+				return GetDirectives(App.SourceLanguage);
 			}
 		}
 
@@ -705,7 +705,7 @@ namespace Copyright_LorriVik
 					string identifier = Utilities.ExtractIdentifier(line.Substring(pointer + 1));
 					// IsKeyword folds case only for Visual Basic, so for the other languages
 					// "@Class" loses its '@' while "@class" does not reach this test at all.
-					if (!IsKeyword(identifier, App.ConvertedCode))
+					if (!IsKeyword(identifier, App.TargetLanguage))
 					{
 						line = line.Remove(pointer, 1);
 					}
@@ -724,9 +724,9 @@ namespace Copyright_LorriVik
 			{
 				// With C# as the original language the first pass is skipped, and only
 				// converted-language keywords lose their '@'.
-				if (App.OriginalCode != LanguageConversion.CSharpCode)
+				if (App.SourceLanguage != CodeLanguage.CSharpCode)
 				{
-					if (App.OriginalCode == LanguageConversion.VisualBasicCode)
+					if (App.SourceLanguage == CodeLanguage.VBCode)
 					{
 						foreach (string keyword in OriginalCodeKeywords)
 						{
@@ -757,7 +757,7 @@ namespace Copyright_LorriVik
 				// spares one pass over the whole keyword set.
 				if (line.IndexOf('@') > -1)
 				{
-					if (App.OriginalCode == LanguageConversion.VisualBasicCode)
+					if (App.SourceLanguage == CodeLanguage.VBCode)
 					{
 						foreach (string keyword in ConvertedCodeKeywords)
 						{
@@ -777,7 +777,7 @@ namespace Copyright_LorriVik
 
 					// Only for a Java original, one "@@" collapses to a single "@", and only after
 					// the keyword escapes are handled.
-					if (App.OriginalCode == LanguageConversion.JavaCode)
+					if (App.SourceLanguage == CodeLanguage.JavaCode)
 						Conversion.ReplaceOnceConsideringCaseAndLanguage(ref line, "@@", "@", true, true, true);
 				}
 			}

@@ -608,7 +608,7 @@ namespace InstantCSharp
                     // C++ source, the "->" and "::" operators are left joined.
                     if (endIndex + 1 < p_line.Length && p_line[endIndex + 1] != ' ' && p_line[endIndex + 1] != '.')
                     {
-                        if (App.SourceCodeType != CodeType.CPlusCode ||
+                        if (App.SourceLanguage != CodeLanguage.CPlusCode ||
                             (p_line[endIndex + 1] != '-' && p_line[endIndex + 1] != ':'))
                             p_line = p_line.Insert(endIndex + 1, " ");
                     }
@@ -633,7 +633,7 @@ namespace InstantCSharp
                 {
                     if (endIndex + 1 < p_line.Length && p_line[endIndex + 1] != ' ' && p_line[endIndex + 1] != '.')
                     {
-                        if (App.SourceCodeType != CodeType.CPlusCode ||
+                        if (App.SourceLanguage != CodeLanguage.CPlusCode ||
                             (p_line[endIndex + 1] != '-' && p_line[endIndex + 1] != ':'))
                             p_line = p_line.Insert(endIndex + 1, " ");
                     }
@@ -659,7 +659,7 @@ namespace InstantCSharp
                     {
                         if (endIndex + 1 < p_line.Length && p_line[endIndex + 1] != ' ' && p_line[endIndex + 1] != '.')
                         {
-                            if (App.SourceCodeType != CodeType.CPlusCode ||
+                            if (App.SourceLanguage != CodeLanguage.CPlusCode ||
                                 (p_line[endIndex + 1] != '-' && p_line[endIndex + 1] != ':'))
                                 p_line = p_line.Insert(endIndex + 1, " ");
                         }
@@ -685,7 +685,7 @@ namespace InstantCSharp
                     {
                         if (endIndex + 1 < p_line.Length && p_line[endIndex + 1] != ' ' && p_line[endIndex + 1] != '.')
                         {
-                            if (App.SourceCodeType != CodeType.CPlusCode ||
+                            if (App.SourceLanguage != CodeLanguage.CPlusCode ||
                                 (p_line[endIndex + 1] != '-' && p_line[endIndex + 1] != ':'))
                                 p_line = p_line.Insert(endIndex + 1, " ");
                         }
@@ -753,7 +753,7 @@ namespace InstantCSharp
                 // index stays valid even though the line gets shorter. An unmatched bracket gives
                 // back the input unchanged.
                 while ((startIndex = Strings.IndexOf(converted, "(Of ", startIndex + 1, false,
-                           !(App.SourceCodeType == CodeType.VBCode), false)) > -1)
+                           !(App.SourceLanguage == CodeLanguage.VBCode), false)) > -1)
                 {
                     int endIndex = StringFunctions.getMatchingEndIndex(converted, startIndex, BracketChar.Round);
                     if (endIndex > -1)

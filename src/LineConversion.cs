@@ -427,7 +427,7 @@ internal static void RegisterCatchVariable(ref string line, string variableName,
         return;
     }
     line = GlobalMembers.CommentOut(line);
-    StatusList.Contains(ConversionNote.ExceptionVariablesOnlyDeclaredInCatch);
+    StatusList.AddAStatusMessage(ConversionNote.ExceptionVariablesOnlyDeclaredInCatch);
     catchVariables.Add(catchVariable);
 }
 internal static void RegisterForEachVariable(ref string line, string variableName, List<string> lines, int lineIndex, string rankSpecifier, List<ForEachVariable> forEachVariables, out bool declarationRemoved)
@@ -473,7 +473,7 @@ internal static void RegisterForEachVariable(ref string line, string variableNam
     }
     loopVariable.KeepDeclaration = false;
     line = GlobalMembers.CommentOut(line);
-    StatusList.Contains(ConversionNote.ForEachVariablesOnlyDeclaredInHeader);
+    StatusList.AddAStatusMessage(ConversionNote.ForEachVariablesOnlyDeclaredInHeader);
     forEachVariables.Add(loopVariable);
     declarationRemoved = true;
 }
@@ -817,11 +817,11 @@ internal static void ConvertMyReferences(ref string line, DeclarationType lineTy
             StringFunctions.ReplaceWord(ref line, "My.Response", isC ? "System::Web::HttpContext::Current.Response" : "System.Web.HttpContext.Current.Response", true);
             if(StringFunctions.IndexOfUnqualifiedWord(line, "My.Forms", 0) > -1)
             {
-                StatusList.Contains(ConversionNote.ReferenceToVBMyForms);
+                StatusList.AddAStatusMessage(ConversionNote.ReferenceToVBMyForms);
             }
             if(StringFunctions.IndexOfUnqualifiedWord(line, "My.WebServices", 0) > -1)
             {
-                StatusList.Contains(ConversionNote.ReferenceToVBMyWebServices);
+                StatusList.AddAStatusMessage(ConversionNote.ReferenceToVBMyWebServices);
             }
         }
     }
@@ -868,7 +868,7 @@ internal static bool ConvertMySettingsModule(ref string line, List<string> lines
     int endIndex;
     if(CSharpMethods.FindLine(lines, "End Module", DimConversionTypes.Global, lineIndex, true, false, out endIndex, ""))
     {
-        StatusList.Contains(ConversionNote.BlockWasOnlyRequiredToSupportMySettings);
+        StatusList.AddAStatusMessage(ConversionNote.BlockWasOnlyRequiredToSupportMySettings);
         line = StatusList.ORIGINAL_LINE_Text;
         if(indented)
         {

@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using Copyright_LorriVik;
 using InstantCSharp;
 using LorriVik;
-using melnetor;
 static class LineConversion
 {
 internal const string WithinLoopSuffix = "WithinLoop";

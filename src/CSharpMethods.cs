@@ -434,7 +434,7 @@ internal static class CSharpMethods
         {
             if (StringFunctions.StartsWithWord(line, "End Sub", false, !trim) || StringFunctions.StartsWithWord(line, "End Function", false, !trim) || StringFunctions.StartsWithWord(line, "End Property", false, !trim))
             { return true; }
-            if (App.CurrentInputCode != CodeLanguage.JavaCode)
+            if (App.SourceLanguage != CodeLanguage.JavaCode)
             {
                 if (StringFunctions.StartsWithWord(line, "End Event", false, !trim)
                     || StringFunctions.StartsWithWord(line, "End Operator", false, !trim))

@@ -762,7 +762,7 @@ internal static class VisualBasic
     /// </summary>
     /// <returns>A boolean for whether a translation was made.</returns>
     internal static bool ConvertVisualBasicFunction(ref string newCode, string functionName, string namespaceOfFunction, string vbFunctionName, 
-                                                    VariablesHelper.VBDataType returnType, string castingTypeNeeded)
+                                                    PrimitiveType returnType, string castingTypeNeeded)
     {
         // Quick rejects: a qualified call always contains both "(" and ".".
         if (newCode.IndexOf('(') == -1)
@@ -789,7 +789,7 @@ internal static class VisualBasic
         while (indexOfFunction > 0 && (indexOfFunction = Extensions.LastIndexOfOrdinal(newCode, functionNameToCompare + "(", indexOfFunction - 1)) > -1)
         {
             int functionOpenParen = indexOfFunction + functionNameToCompare.Length; // functionOpenParen is the open parenthesis of the function itself.
-            string paramList = NamespaceHelper.GetEntireParameterList(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round).Trim();
+            string paramList = BracketHelper.GetBracketContents(newCode, functionOpenParen, BracketType.Round).Trim();
 
             // An empty call such as "Year()" has nothing to attach the member to and is left
             // unchanged.
@@ -798,7 +798,7 @@ internal static class VisualBasic
                 continue;
             }
 
-            VariablesHelper.VBDataType actualReturnType;
+            PrimitiveType actualReturnType;
             bool parenthesesNotNeeded;
 
             // When the argument needs parentheses, its type is only worked out for
@@ -807,29 +807,29 @@ internal static class VisualBasic
             if (ExpressionHelper.RequiresParentheses(paramList))
             {
                 parenthesesNotNeeded = false;
-                if (returnType == VariablesHelper.VBDataType.String)
+                if (returnType == PrimitiveType.String)
                 {
-                    actualReturnType = VariablesHelper.GetVBDataTypeOfExpression(paramList);
+                    actualReturnType = TypeInference.GetExpressionDataType(paramList);
                 }
                 else
                 {
-                    actualReturnType = VariablesHelper.VBDataType.None;
+                    actualReturnType = PrimitiveType.None;
                 }
             }
             else
             {
                 parenthesesNotNeeded = true;
-                actualReturnType = VariablesHelper.GetVBDataTypeOfExpression(paramList);
+                actualReturnType = TypeInference.GetExpressionDataType(paramList);
             }
 
-            int paramListCloseParen = NamespaceHelper.GetClosingBracketIndex(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round);
+            int paramListCloseParen = BracketHelper.FindMatchingClose(newCode, functionOpenParen, BracketType.Round);
             // A simple argument of the right type gets the member appended directly, e.g.
             // "Microsoft.VisualBasic.DateAndTime.Year(d)" becomes "d.Year".
             if (parenthesesNotNeeded && actualReturnType == returnType)
             {
                 // For string results, the argument may be wrapped in the configured ToString
                 // conversion instead of being used bare.
-                if (returnType == VariablesHelper.VBDataType.String && GlobalStaticMembers.SubstituteToStringForCStr)
+                if (returnType == PrimitiveType.String && GlobalStaticMembers.SubstituteToStringForCStr)
                 {
                     StringFunctions.ReplaceAt(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction,
                         GlobalStaticMembers.GetToStringConversion(paramList) + "." + vbFunctionName);
@@ -844,13 +844,13 @@ internal static class VisualBasic
                 StringFunctions.ReplaceAt(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction,
                     "(" + paramList + ")." + vbFunctionName);
             }
-            else if (App.OutputConvertedCodeFileType == CodeLanguage.JavaCode && StringFunctions.EndsWith(castingTypeNeeded, '('))
+            else if (App.TargetLanguage == CodeLanguage.JavaCode && StringFunctions.EndsWith(castingTypeNeeded, '('))
             {
                 castingTypeNeeded = castingTypeNeeded.TrimEnd(new char[] { '(' });
                 StringFunctions.ReplaceAt(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction,
                     castingTypeNeeded + "(" + paramList + ")." + vbFunctionName);
             }
-            else if (StringFunctions.IndexOf(castingTypeNeeded, "Convert.To") > -1 || (App.OutputConvertedCodeFileType == CodeLanguage.CPlusCode && StringFunctions.IndexOf(castingTypeNeeded, "Convert::To") > -1))
+            else if (StringFunctions.IndexOf(castingTypeNeeded, "Convert.To") > -1 || (App.TargetLanguage == CodeLanguage.CPlusCode && StringFunctions.IndexOf(castingTypeNeeded, "Convert::To") > -1))
             {
                 StringFunctions.ReplaceAt(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction,
                     castingTypeNeeded + "(" + paramList + ")." + vbFunctionName);
@@ -905,7 +905,7 @@ internal static class VisualBasic
             int functionOpenParen = indexOfFunction + functionNameToCompare.Length;
             if (textToAppendAfterCall.Length > 0 || textToAppendToParameters.Length > 0)
             {
-                int paramListCloseParen = NamespaceHelper.GetClosingBracketIndex(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round);
+                int paramListCloseParen = BracketHelper.FindMatchingClose(newCode, functionOpenParen, BracketType.Round);
                 // The text after the call is inserted first, at the close parenthesis + 1, so the
                 // close-parenthesis index is still valid for the parameter rewrite that follows.
                 if (textToAppendAfterCall.Length > 0)
@@ -917,7 +917,7 @@ internal static class VisualBasic
                 {
                     // The parameter list is taken again after the insert; the insertion is after
                     // the close parenthesis, so it does not change the list.
-                    string paramList = NamespaceHelper.GetEntireParameterList(newCode, functionOpenParen, paramListCloseParen).Trim();
+                    string paramList = BracketHelper.GetBracketContents(newCode, functionOpenParen, paramListCloseParen).Trim();
                     StringFunctions.ReplaceAt(ref newCode, functionOpenParen + 1, paramListCloseParen - functionOpenParen - 1,
                         paramList + textToAppendToParameters);
                 }
@@ -954,17 +954,17 @@ internal static class VisualBasic
         while (indexOfFunction > 0 && (indexOfFunction = Extensions.LastIndexOfOrdinal(newCode, "Microsoft.VisualBasic.Conversion.Hex(", indexOfFunction - 1)) > -1)
         {
             int functionOpenParen = indexOfFunction + "Microsoft.VisualBasic.Conversion.Hex".Length; // functionOpenParen is the open parenthesis of the function itself.
-            int paramListCloseParen = NamespaceHelper.GetClosingBracketIndex(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round);
+            int paramListCloseParen = BracketHelper.FindMatchingClose(newCode, functionOpenParen, BracketType.Round);
 
             // Now we need to put a .ToUpper on the end of the long line...
             newCode = newCode.Insert(paramListCloseParen + 1, ".ToUpper()");
-            string paramList = NamespaceHelper.GetEntireParameterList(newCode, functionOpenParen, paramListCloseParen).Trim();
+            string paramList = BracketHelper.GetBracketContents(newCode, functionOpenParen, paramListCloseParen).Trim();
 
             // And then we convert "ABC123" to "System.Convert.ToString(ABC123, 16)".
-            string actualTypeOfParamList2 = VariablesHelper.GetActualVBDataType(paramList, true);
+            string actualTypeOfParamList2 = TypeInference.GetExpressionTypeName(paramList, true);
             // Non-numeric arguments are wrapped in Convert.ToInt64, since Convert.ToString with a
             // base accepts only integer types.
-            if (VariablesHelper.WordIsNumericType(actualTypeOfParamList2) == false)
+            if (TypeInference.IsNumericType(actualTypeOfParamList2) == false)
             {
                 paramList = "System.Convert.ToInt64(" + paramList + ")";
             }
@@ -997,12 +997,12 @@ internal static class VisualBasic
         while (indexOfFunction > 0 && (indexOfFunction = Extensions.LastIndexOfOrdinal(newCode, "Microsoft.VisualBasic.Conversion.Oct(", indexOfFunction - 1)) > -1)
         {
             int functionOpenParen = indexOfFunction + "Microsoft.VisualBasic.Conversion.Oct".Length; // functionOpenParen is the open parenthesis of the function itself.
-            int paramListCloseParen = NamespaceHelper.GetClosingBracketIndex(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round);
-            string paramList = NamespaceHelper.GetEntireParameterList(newCode, functionOpenParen, paramListCloseParen).Trim();
+            int paramListCloseParen = BracketHelper.FindMatchingClose(newCode, functionOpenParen, BracketType.Round);
+            string paramList = BracketHelper.GetBracketContents(newCode, functionOpenParen, paramListCloseParen).Trim();
 
             // We convert "ABC123" to "System.Convert.ToString(ABC123, 8)".
-            string actualTypeOfParamList2 = VariablesHelper.GetActualVBDataType(paramList, true);
-            if (VariablesHelper.WordIsNumericType(actualTypeOfParamList2) == false)
+            string actualTypeOfParamList2 = TypeInference.GetExpressionTypeName(paramList, true);
+            if (TypeInference.IsNumericType(actualTypeOfParamList2) == false)
             {
                 paramList = "System.Convert.ToInt64(" + paramList + ")";
             }
@@ -1040,7 +1040,7 @@ internal static class VisualBasic
         while ((indexOfFunction = StringFunctions.IndexOfUnqualifiedWord(newCode, "Microsoft.VisualBasic.Conversion.Int(", indexOfFunction + 1)) > -1)
         {
             int functionOpenParen = newCode.IndexOf('(', indexOfFunction);
-            int paramListCloseParen = NamespaceHelper.GetClosingBracketIndex(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round);
+            int paramListCloseParen = BracketHelper.FindMatchingClose(newCode, functionOpenParen, BracketType.Round);
             // An unmatched parenthesis stops the whole loop, since no later call can be delimited
             // either.
             if (paramListCloseParen <= -1)
@@ -1055,7 +1055,7 @@ internal static class VisualBasic
                 continue;
             }
 
-            string paramList = NamespaceHelper.GetEntireParameterList(newCode, functionOpenParen, paramListCloseParen).Trim();
+            string paramList = BracketHelper.GetBracketContents(newCode, functionOpenParen, paramListCloseParen).Trim();
             if (paramList.Length > 0)
             {
                 // if there's more than one parameter passed in, we don't do our checks
@@ -1066,7 +1066,7 @@ internal static class VisualBasic
                     string typeToConvertTo = "";
                     string typeToPutOnOutside = "";
 
-                    if (!VariablesHelper.TryToGetActualVBDataType(paramList, true, out actualTypeOfParamList, out restOfParamList, out restOfResult))
+                    if (!TypeInference.TryGetExpressionType(paramList, true, out actualTypeOfParamList, out restOfParamList, out restOfResult))
                     {
                         // If we couldn't find a data type, go the safe route.
                         typeToPutOnOutside = "System.Convert.ToDouble";
@@ -1074,125 +1074,125 @@ internal static class VisualBasic
                     }
                     else
                     {
-                        VariablesHelper.VBDataType actualType = VariablesHelper.GetVBDataType(actualTypeOfParamList);
+                        PrimitiveType actualType = TypeInference.GetDataType(actualTypeOfParamList);
                         // Decimal is left to Math.Floor's decimal overload except in Java, where
                         // it is cast from BigDecimal through double.
-                        if (actualType == VariablesHelper.VBDataType.Decimal)
+                        if (actualType == PrimitiveType.Decimal)
                         {
-                            if (App.OutputConvertedCodeFileType == CodeLanguage.JavaCode)
+                            if (App.TargetLanguage == CodeLanguage.JavaCode)
                             {
                                 typeToPutOnOutside = "(double)";
                                 typeToConvertTo = "(java.math.BigDecimal)";
                             }
                         }
                         // A double is already what we need. It doesn't get changed.
-                        else if (actualType != VariablesHelper.VBDataType.Double)
+                        else if (actualType != PrimitiveType.Double)
                         {
-                            VariablesHelper.VBDataType typeToConvertTheMethodTo;
-                            VariablesHelper.VBDataType typeToConvertTheParamListTo;
+                            PrimitiveType typeToConvertTheMethodTo;
+                            PrimitiveType typeToConvertTheParamListTo;
 
                             // For each argument type, sets the conversion applied to the argument
                             // and the one wrapping the Floor result; unsigned types are widened,
                             // e.g. uint to long and ulong to decimal, so the result still fits.
                             switch (actualType)
                             {
-                                case VariablesHelper.VBDataType.Int:
-                                case VariablesHelper.VBDataType.Long:
-                                case VariablesHelper.VBDataType.Short:
-                                    if (App.OutputConvertedCodeFileType == CodeLanguage.JavaCode)
+                                case PrimitiveType.Int:
+                                case PrimitiveType.Long:
+                                case PrimitiveType.Short:
+                                    if (App.TargetLanguage == CodeLanguage.JavaCode)
                                     {
-                                        typeToConvertTheMethodTo = VariablesHelper.VBDataType.None;
+                                        typeToConvertTheMethodTo = PrimitiveType.None;
                                     }
                                     else
                                     {
-                                        typeToConvertTheMethodTo = VariablesHelper.VBDataType.Double;
+                                        typeToConvertTheMethodTo = PrimitiveType.Double;
                                     }
                                     typeToConvertTheParamListTo = actualType;
                                     break;
-                                case VariablesHelper.VBDataType.Float:
-                                    typeToConvertTheMethodTo = VariablesHelper.VBDataType.None;
+                                case PrimitiveType.Float:
+                                    typeToConvertTheMethodTo = PrimitiveType.None;
                                     typeToConvertTheParamListTo = actualType;
                                     break;
-                                case VariablesHelper.VBDataType.Byte:
-                                case VariablesHelper.VBDataType.SByte:
-                                    if (App.OutputConvertedCodeFileType == CodeLanguage.JavaCode)
+                                case PrimitiveType.Byte:
+                                case PrimitiveType.SByte:
+                                    if (App.TargetLanguage == CodeLanguage.JavaCode)
                                     {
-                                        typeToConvertTheMethodTo = VariablesHelper.VBDataType.None;
+                                        typeToConvertTheMethodTo = PrimitiveType.None;
                                     }
                                     else
                                     {
-                                        typeToConvertTheMethodTo = VariablesHelper.VBDataType.Double;
+                                        typeToConvertTheMethodTo = PrimitiveType.Double;
                                     }
-                                    typeToConvertTheParamListTo = VariablesHelper.VBDataType.Short;
+                                    typeToConvertTheParamListTo = PrimitiveType.Short;
                                     break;
-                                case VariablesHelper.VBDataType.UnsignedShort:
-                                    if (App.OutputConvertedCodeFileType == CodeLanguage.JavaCode)
+                                case PrimitiveType.UnsignedShort:
+                                    if (App.TargetLanguage == CodeLanguage.JavaCode)
                                     {
-                                        typeToConvertTheMethodTo = VariablesHelper.VBDataType.None;
+                                        typeToConvertTheMethodTo = PrimitiveType.None;
                                     }
                                     else
                                     {
-                                        typeToConvertTheMethodTo = VariablesHelper.VBDataType.Double;
+                                        typeToConvertTheMethodTo = PrimitiveType.Double;
                                     }
-                                    typeToConvertTheParamListTo = VariablesHelper.VBDataType.Int;
+                                    typeToConvertTheParamListTo = PrimitiveType.Int;
                                     break;
-                                case VariablesHelper.VBDataType.UnsignedInt:
-                                    if (App.OutputConvertedCodeFileType == CodeLanguage.JavaCode)
+                                case PrimitiveType.UnsignedInt:
+                                    if (App.TargetLanguage == CodeLanguage.JavaCode)
                                     {
-                                        typeToConvertTheMethodTo = VariablesHelper.VBDataType.None;
+                                        typeToConvertTheMethodTo = PrimitiveType.None;
                                     }
                                     else
                                     {
-                                        typeToConvertTheMethodTo = VariablesHelper.VBDataType.Double;
+                                        typeToConvertTheMethodTo = PrimitiveType.Double;
                                     }
-                                    typeToConvertTheParamListTo = VariablesHelper.VBDataType.Long;
+                                    typeToConvertTheParamListTo = PrimitiveType.Long;
                                     break;
-                                case VariablesHelper.VBDataType.UnsignedLong:
-                                    if (App.OutputConvertedCodeFileType == CodeLanguage.JavaCode)
+                                case PrimitiveType.UnsignedLong:
+                                    if (App.TargetLanguage == CodeLanguage.JavaCode)
                                     {
-                                        typeToConvertTheMethodTo = VariablesHelper.VBDataType.None;
+                                        typeToConvertTheMethodTo = PrimitiveType.None;
                                     }
                                     else
                                     {
-                                        typeToConvertTheMethodTo = VariablesHelper.VBDataType.Double;
+                                        typeToConvertTheMethodTo = PrimitiveType.Double;
                                     }
-                                    typeToConvertTheParamListTo = VariablesHelper.VBDataType.Decimal;
+                                    typeToConvertTheParamListTo = PrimitiveType.Decimal;
                                     break;
-                                case VariablesHelper.VBDataType.String:
+                                case PrimitiveType.String:
                                     // A string argument is converted to double before Floor, and
                                     // the result is left as double.
-                                    typeToConvertTheMethodTo = VariablesHelper.VBDataType.Double;
-                                    typeToConvertTheParamListTo = VariablesHelper.VBDataType.None;
+                                    typeToConvertTheMethodTo = PrimitiveType.Double;
+                                    typeToConvertTheParamListTo = PrimitiveType.None;
                                     break;
-                                case VariablesHelper.VBDataType.Object:
-                                    typeToConvertTheMethodTo = VariablesHelper.VBDataType.Double;
-                                    typeToConvertTheParamListTo = VariablesHelper.VBDataType.Int;
+                                case PrimitiveType.Object:
+                                    typeToConvertTheMethodTo = PrimitiveType.Double;
+                                    typeToConvertTheParamListTo = PrimitiveType.Int;
                                     break;
                                 default:
-                                    typeToConvertTheMethodTo = VariablesHelper.VBDataType.Double;
-                                    typeToConvertTheParamListTo = VariablesHelper.VBDataType.None;
+                                    typeToConvertTheMethodTo = PrimitiveType.Double;
+                                    typeToConvertTheParamListTo = PrimitiveType.None;
                                     break;
                             }
 
                             // Numeric arguments get a plain cast to double; others get a
                             // conversion call, because a cast cannot turn a string or object into
                             // a number.
-                            if (typeToConvertTheMethodTo != VariablesHelper.VBDataType.None)
+                            if (typeToConvertTheMethodTo != PrimitiveType.None)
                             {
-                                if (App.OutputConvertedCodeFileType == CodeLanguage.JavaCode)
+                                if (App.TargetLanguage == CodeLanguage.JavaCode)
                                 {
-                                    typeToPutOnOutside = "(" + VariablesHelper.GetCommonDataTypeName(typeToConvertTheMethodTo) + ")";
+                                    typeToPutOnOutside = "(" + TypeInference.GetTypeName(typeToConvertTheMethodTo) + ")";
                                 }
-                                else if (typeToConvertTheMethodTo == VariablesHelper.VBDataType.Double &&
-                                    VariablesHelper.WordIsNumericType(actualType))
+                                else if (typeToConvertTheMethodTo == PrimitiveType.Double &&
+                                    TypeInference.IsNumericType(actualType))
                                 {
-                                    if (App.OutputConvertedCodeFileType == CodeLanguage.CPlusCode)
+                                    if (App.TargetLanguage == CodeLanguage.CPlusCode)
                                     {
-                                        typeToPutOnOutside = "safe_cast<" + VariablesHelper.GetCommonDataTypeName(typeToConvertTheMethodTo) + ">";
+                                        typeToPutOnOutside = "safe_cast<" + TypeInference.GetTypeName(typeToConvertTheMethodTo) + ">";
                                     }
                                     else
                                     {
-                                        typeToPutOnOutside = "(" + VariablesHelper.GetCommonDataTypeName(typeToConvertTheMethodTo) + ")";
+                                        typeToPutOnOutside = "(" + TypeInference.GetTypeName(typeToConvertTheMethodTo) + ")";
                                     }
                                 }
                                 else
@@ -1200,11 +1200,11 @@ internal static class VisualBasic
                                     typeToPutOnOutside = ConversionHelper.GetDataTypeConversionCallName(typeToConvertTheMethodTo);
                                 }
                             }
-                            if (typeToConvertTheParamListTo != VariablesHelper.VBDataType.None)
+                            if (typeToConvertTheParamListTo != PrimitiveType.None)
                             {
-                                if (App.OutputConvertedCodeFileType == CodeLanguage.JavaCode)
+                                if (App.TargetLanguage == CodeLanguage.JavaCode)
                                 {
-                                    typeToConvertTo = "(" + VariablesHelper.GetCommonDataTypeName(typeToConvertTheParamListTo) + ")";
+                                    typeToConvertTo = "(" + TypeInference.GetTypeName(typeToConvertTheParamListTo) + ")";
                                 }
                                 else
                                 {
@@ -1286,7 +1286,7 @@ internal static class VisualBasic
         while ((indexOfFunction = StringFunctions.IndexOfUnqualifiedWord(newCode, "Microsoft.VisualBasic.Conversion.Fix(", indexOfFunction + 1)) > -1)
         {
             int functionOpenParen = newCode.IndexOf('(', indexOfFunction);
-            int paramListCloseParen = NamespaceHelper.GetClosingBracketIndex(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round);
+            int paramListCloseParen = BracketHelper.FindMatchingClose(newCode, functionOpenParen, BracketType.Round);
             // An unmatched parenthesis stops the loop, since no later call can be delimited
             // either.
             if (paramListCloseParen <= -1)
@@ -1294,7 +1294,7 @@ internal static class VisualBasic
                 break;
             }
 
-            string paramList = NamespaceHelper.GetEntireParameterList(newCode, functionOpenParen, paramListCloseParen).Trim();
+            string paramList = BracketHelper.GetBracketContents(newCode, functionOpenParen, paramListCloseParen).Trim();
             if (paramList.Length > 0)
             {
                 // if there's more than one parameter passed in, we don't do our checks
@@ -1302,7 +1302,7 @@ internal static class VisualBasic
                 {
                     string typeToConvertTo;
 
-                    if (App.OutputConvertedCodeFileType == CodeLanguage.CPlusCode)
+                    if (App.TargetLanguage == CodeLanguage.CPlusCode)
                     {
                         typeToConvertTo = "safe_cast<int>";
                     }
@@ -1371,8 +1371,8 @@ internal static class VisualBasic
             if (indexOfImproperPatternFileGet > -1)
             {
                 int paramListOpenParen = newCode.IndexOf('(', indexOfImproperPatternFileGet);
-                int paramListCloseParen = NamespaceHelper.GetClosingBracketIndex(newCode, paramListOpenParen, GlobalMethods.HowFarToGo.Round);
-                string paramList = NamespaceHelper.GetEntireParameterList(newCode, paramListOpenParen, paramListCloseParen).Trim();
+                int paramListCloseParen = BracketHelper.FindMatchingClose(newCode, paramListOpenParen, BracketType.Round);
+                string paramList = BracketHelper.GetBracketContents(newCode, paramListOpenParen, paramListCloseParen).Trim();
                 if (paramList.Length > 0)
                 {
                     // With three parameters, a string value also gets the fixed-length flag of "false".
@@ -1386,7 +1386,7 @@ internal static class VisualBasic
                         {
                             secondParam = secondParam.Substring("ref ".Length);
                         }
-                        if (VariablesHelper.IsStringExpression(secondParam))
+                        if (TypeInference.IsStringExpression(secondParam))
                         {
                             newCode = newCode.Insert(paramListCloseParen, ", false");
                         }
@@ -1476,7 +1476,7 @@ internal static class VisualBasic
             (functionToOverloadStart = StringFunctions.IndexOf(codeToModify, "Microsoft.VisualBasic.Strings.InStr(", functionToOverloadStart + 1)) > -1)
         {
             int functionOpenParen = functionToOverloadStart + "Microsoft.VisualBasic.Strings.InStr".Length; // functionOpenParen is the open parenthesis of the function itself.
-            string paramList = NamespaceHelper.GetEntireParameterList(codeToModify, functionOpenParen, GlobalMethods.HowFarToGo.Round).Trim();
+            string paramList = BracketHelper.GetBracketContents(codeToModify, functionOpenParen, BracketType.Round).Trim();
 
             // if there's no param list, go back to the top of the while loop
             if (paramList.Length == 0)
@@ -1491,7 +1491,7 @@ internal static class VisualBasic
                 StringFunctions.IndexOf(splitParamList[splitParamList.Length - 1], "vbBinaryCompare", 0) == -1 &&
                 StringFunctions.IndexOf(splitParamList[splitParamList.Length - 1], "vbTextCompare", 0) == -1)
             {
-                int paramListCloseParen = NamespaceHelper.GetClosingBracketIndex(codeToModify, functionOpenParen, GlobalMethods.HowFarToGo.Round);
+                int paramListCloseParen = BracketHelper.FindMatchingClose(codeToModify, functionOpenParen, BracketType.Round);
                 string paramList2 = paramList + ", " + ConversionHelper.CommentMatchCase;
                 StringFunctions.ReplaceAt(ref codeToModify, functionOpenParen + 1, paramListCloseParen - functionOpenParen - 1, paramList2);
             }
@@ -1523,7 +1523,7 @@ internal static class VisualBasic
         while (newCode.Length > functionStart + 1 && (functionStart = StringFunctions.IndexOf(newCode, functionName + "(", functionStart + 1)) > -1)
         {
             int functionOpenParen = functionStart + functionName.Length;
-            string paramList = NamespaceHelper.GetEntireParameterList(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round).Trim();
+            string paramList = BracketHelper.GetBracketContents(newCode, functionOpenParen, BracketType.Round).Trim();
             // An empty list passes only for functions with no required arguments, such as
             // GetObject.
             if (paramList.Length == 0 && minimumParams > 0)
@@ -1559,7 +1559,7 @@ internal static class VisualBasic
                 {
                     newParamList += defaultValues[i - minimumParams];
                 }
-                else if (refParamIndex == i && App.OutputConvertedCodeFileType != CodeLanguage.CPlusCode &&
+                else if (refParamIndex == i && App.TargetLanguage != CodeLanguage.CPlusCode &&
                     StringFunctions.IndexOfUnqualifiedWord(splitParamList[i], "ref ", 0, false, true, false) == -1)
                 {
                     newParamList = newParamList + "ref " + splitParamList[i].Trim();
@@ -1570,7 +1570,7 @@ internal static class VisualBasic
                 }
             }
 
-            int paramListCloseParen = NamespaceHelper.GetClosingBracketIndex(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round);
+            int paramListCloseParen = BracketHelper.FindMatchingClose(newCode, functionOpenParen, BracketType.Round);
             StringFunctions.ReplaceAt(ref newCode, functionOpenParen + 1, paramListCloseParen - functionOpenParen - 1, newParamList);
         }
     }
@@ -1808,10 +1808,10 @@ internal static class VisualBasic
             if (arrowIndex > 0 && StringFunctions.PreviousNonWhitespaceChar(newCode, arrowIndex - 1) == ')')
             {
                 int closeParen = newCode.LastIndexOf(')', arrowIndex - 1);
-                int openParen = NamespaceHelper.GetOpeningBracketIndex(newCode, closeParen, GlobalMethods.HowFarToGo.Round);
+                int openParen = BracketHelper.FindMatchingOpen(newCode, closeParen, BracketType.Round);
                 if (openParen > -1)
                 {
-                    string paramList = NamespaceHelper.GetEntireParameterList(newCode, openParen, closeParen).Trim();
+                    string paramList = BracketHelper.GetBracketContents(newCode, openParen, closeParen).Trim();
                     if (paramList.Length > 0)
                     {
                         foreach (string parameter in StringFunctions.SplitOutsideBrackets(paramList, ',', false))
@@ -1998,7 +1998,7 @@ internal static class VisualBasic
 
         if (hasPeriod && hasVBNamespace && StringFunctions.IndexOfWordChecked(newCode, "SpecialDirectories", 0, false) > -1)
         {
-            bool cPlusPlus = App.OutputConvertedCodeFileType == CodeLanguage.CPlusCode;
+            bool cPlusPlus = App.TargetLanguage == CodeLanguage.CPlusCode;
             StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.FileIO.SpecialDirectories.Temp", cPlusPlus ? "System::IO::Path::GetTempPath()" : "System.IO.Path.GetTempPath()", true, false, true);
             StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.FileIO.SpecialDirectories.Desktop", cPlusPlus ? "Environment::GetFolderPath(Environment::SpecialFolder::Desktop)" : "Environment.GetFolderPath(Environment.SpecialFolder.Desktop)", true, false, true);
             StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.FileIO.SpecialDirectories.MyDocuments", cPlusPlus ? "Environment::GetFolderPath(Environment::SpecialFolder::MyDocuments)" : "Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments)", true, false, true);
@@ -2018,7 +2018,7 @@ internal static class VisualBasic
                 if (fileCopyIndex > -1)
                 {
                     int openParen = newCode.IndexOf('(', fileCopyIndex);
-                    int closeParen = NamespaceHelper.GetClosingBracketIndex(newCode, openParen, GlobalMethods.HowFarToGo.Round);
+                    int closeParen = BracketHelper.FindMatchingClose(newCode, openParen, BracketType.Round);
                     if (closeParen > -1)
                     {
                         // ", true" is inserted before the close parenthesis, giving File.Copy's
@@ -2036,10 +2036,10 @@ internal static class VisualBasic
                 if (fileLenIndex > -1)
                 {
                     int openParen = newCode.IndexOf('(', fileLenIndex);
-                    int closeParen = NamespaceHelper.GetClosingBracketIndex(newCode, openParen, GlobalMethods.HowFarToGo.Round);
+                    int closeParen = BracketHelper.FindMatchingClose(newCode, openParen, BracketType.Round);
                     if (closeParen > -1)
                     {
-                        string paramList = NamespaceHelper.GetEntireParameterList(newCode, openParen, closeParen).Trim();
+                        string paramList = BracketHelper.GetBracketContents(newCode, openParen, closeParen).Trim();
                         // FileLen has no direct System.IO call, so it becomes a FileInfo's Length.
                         StringFunctions.ReplaceAt(ref newCode, fileLenIndex, 1 + closeParen - fileLenIndex, "(new System.IO.FileInfo(" + paramList + ")).Length");
                     }
@@ -2056,7 +2056,7 @@ internal static class VisualBasic
 
         // Checks whether "FileSystem" in this code means the FileIO class, so that
         // "FileSystem.Member" calls can be converted as well.
-        bool fileSystemIsImported = hasPeriod && VariablesHelper.NameRefersToType("FileSystem", "Microsoft.VisualBasic.FileIO.FileSystem");
+        bool fileSystemIsImported = hasPeriod && TypeInference.TypeNamesMatch("FileSystem", "Microsoft.VisualBasic.FileIO.FileSystem");
 
         ConvertFileIOFileSystemMember(ref newCode, "CombinePath", "System.IO.Path.Combine", hasParenthesis, hasPeriod, hasVBNamespace, fileSystemIsImported, 2);
         // CopyFile is converted for both 2 and 3 arguments.
@@ -2143,13 +2143,13 @@ internal static class VisualBasic
                 }
 
                 int openParen = newCode.IndexOf('(', readerIndex);
-                int closeParen = NamespaceHelper.GetClosingBracketIndex(newCode, openParen, GlobalMethods.HowFarToGo.Round);
+                int closeParen = BracketHelper.FindMatchingClose(newCode, openParen, BracketType.Round);
                 if (closeParen <= -1)
                 {
                     continue;
                 }
 
-                string paramList = NamespaceHelper.GetEntireParameterList(newCode, openParen, closeParen).Trim();
+                string paramList = BracketHelper.GetBracketContents(newCode, openParen, closeParen).Trim();
                 if (paramList.Length == 0)
                 {
                     continue;
@@ -2197,13 +2197,13 @@ internal static class VisualBasic
                 }
 
                 int openParen = newCode.IndexOf('(', writerIndex);
-                int closeParen = NamespaceHelper.GetClosingBracketIndex(newCode, openParen, GlobalMethods.HowFarToGo.Round);
+                int closeParen = BracketHelper.FindMatchingClose(newCode, openParen, BracketType.Round);
                 if (closeParen <= -1)
                 {
                     continue;
                 }
 
-                string paramList = NamespaceHelper.GetEntireParameterList(newCode, openParen, closeParen).Trim();
+                string paramList = BracketHelper.GetBracketContents(newCode, openParen, closeParen).Trim();
                 if (paramList.Length == 0)
                 {
                     continue;
@@ -2296,7 +2296,7 @@ internal static class VisualBasic
             (indexOfFunction = StringFunctions.IndexOfUnqualifiedWord(newCode, "Microsoft.VisualBasic.Interaction.Environ(", indexOfFunction + 1)) > -1)
         {
             int functionOpenParen = indexOfFunction + "Microsoft.VisualBasic.Interaction.Environ".Length;
-            string paramList = NamespaceHelper.GetEntireParameterList(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round).Trim();
+            string paramList = BracketHelper.GetBracketContents(newCode, functionOpenParen, BracketType.Round).Trim();
             if (paramList.Length == 0)
             {
                 continue;
@@ -2305,7 +2305,7 @@ internal static class VisualBasic
             // Only single string arguments are converted; an index argument stays as Environ.
             if (StringFunctions.SplitOutsideBrackets(paramList, ',', false).Length == 1)
             {
-                if (VariablesHelper.IsStringExpression(paramList))
+                if (TypeInference.IsStringExpression(paramList))
                 {
                     StringFunctions.ReplaceAt(ref newCode, indexOfFunction, "Microsoft.VisualBasic.Interaction.Environ".Length, "System.Environment.GetEnvironmentVariable");
                 }
@@ -2360,7 +2360,7 @@ internal static class VisualBasic
         }
 
         int functionOpenParen = newCode.IndexOf('(', indexOfFunction);
-        string paramList = NamespaceHelper.GetEntireParameterList(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round).Trim();
+        string paramList = BracketHelper.GetBracketContents(newCode, functionOpenParen, BracketType.Round).Trim();
         if (paramList.Length == 0)
         {
             return;
@@ -2390,15 +2390,15 @@ internal static class VisualBasic
                 }
                 // MessageBox.Show takes the caption before the buttons, so an empty caption is put
                 // in; each output language has its own empty string.
-                if (App.OutputConvertedCodeFileType == CodeLanguage.CPlusCode)
+                if (App.TargetLanguage == CodeLanguage.CPlusCode)
                 {
                     newParamList = prompt + ", String::Empty, " + buttons;
                 }
-                else if (App.OutputConvertedCodeFileType == CodeLanguage.CSharpCode)
+                else if (App.TargetLanguage == CodeLanguage.CSharpCode)
                 {
                     newParamList = prompt + ", string.Empty, " + buttons;
                 }
-                else if (App.OutputConvertedCodeFileType == CodeLanguage.JavaCode)
+                else if (App.TargetLanguage == CodeLanguage.JavaCode)
                 {
                     newParamList = prompt + ", \"\", " + buttons;
                 }
@@ -2425,7 +2425,7 @@ internal static class VisualBasic
                 break;
         }
 
-        int paramListCloseParen = NamespaceHelper.GetClosingBracketIndex(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round);
+        int paramListCloseParen = BracketHelper.FindMatchingClose(newCode, functionOpenParen, BracketType.Round);
         StringFunctions.ReplaceAt(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction, "System.Windows.Forms.MessageBox.Show(" + newParamList + ")");
     }
 
@@ -2469,12 +2469,12 @@ internal static class VisualBasic
             (indexOfFunction = StringFunctions.IndexOfUnqualifiedWord(newCode, functionNameToCompare + "(", indexOfFunction + 1)) > -1)
         {
             int functionOpenParen = indexOfFunction + functionNameToCompare.Length;
-            string paramList = NamespaceHelper.GetEntireParameterList(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round).Trim();
+            string paramList = BracketHelper.GetBracketContents(newCode, functionOpenParen, BracketType.Round).Trim();
             if (paramList.Length > 0)
             {
                 // Example: "Information.IsNothing(x)" with "null" becomes "(x == null)".
                 string comparison = "(" + paramList + " == " + valueToCompareWith + ")";
-                int paramListCloseParen = NamespaceHelper.GetClosingBracketIndex(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round);
+                int paramListCloseParen = BracketHelper.FindMatchingClose(newCode, functionOpenParen, BracketType.Round);
                 StringFunctions.ReplaceAt(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction, comparison);
             }
         }
@@ -2505,7 +2505,7 @@ internal static class VisualBasic
         while (indexOfFunction > 0 && (indexOfFunction = Extensions.LastIndexOfOrdinal(newCode, "Microsoft.VisualBasic.DateAndTime.DatePart(", indexOfFunction - 1)) > -1)
         {
             int functionOpenParen = indexOfFunction + "Microsoft.VisualBasic.DateAndTime.DatePart".Length; // functionOpenParen is the open parenthesis of the function itself.
-            string paramList = NamespaceHelper.GetEntireParameterList(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round).Trim();
+            string paramList = BracketHelper.GetBracketContents(newCode, functionOpenParen, BracketType.Round).Trim();
 
             // if there's no param list, go back to the top of the while loop
             if (paramList.Length == 0)
@@ -2603,10 +2603,10 @@ internal static class VisualBasic
             }
 
             string paramToUse = paramSplit[1].Trim();
-            int paramListCloseParen = NamespaceHelper.GetClosingBracketIndex(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round);
+            int paramListCloseParen = BracketHelper.FindMatchingClose(newCode, functionOpenParen, BracketType.Round);
             // With a string interval the date argument may also be a string, so one not of Date
             // type is wrapped in Convert.ToDateTime.
-            if (withinQuotes && VariablesHelper.GetVBDataTypeOfExpression(paramToUse) != VariablesHelper.VBDataType.Date)
+            if (withinQuotes && TypeInference.GetExpressionDataType(paramToUse) != PrimitiveType.Date)
             {
                 StringFunctions.ReplaceAt(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction,
                     "System.Convert.ToDateTime(" + paramToUse + ")." + functionName);
@@ -2644,7 +2644,7 @@ internal static class VisualBasic
         while (indexOfFunction > 0 && (indexOfFunction = Extensions.LastIndexOfOrdinal(newCode, "Microsoft.VisualBasic.DateAndTime.DateAdd(", indexOfFunction - 1)) > -1)
         {
             int functionOpenParen = indexOfFunction + "Microsoft.VisualBasic.DateAndTime.DateAdd".Length; // functionOpenParen is the open parenthesis of the function itself.
-            string paramList = NamespaceHelper.GetEntireParameterList(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round).Trim();
+            string paramList = BracketHelper.GetBracketContents(newCode, functionOpenParen, BracketType.Round).Trim();
 
             // if there's no param list, go back to the top of the while loop
             if (paramList.Length == 0)
@@ -2740,10 +2740,10 @@ internal static class VisualBasic
             }
 
             string paramToUse = paramSplit[2].Trim();
-            int paramListCloseParen = NamespaceHelper.GetClosingBracketIndex(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round);
+            int paramListCloseParen = BracketHelper.FindMatchingClose(newCode, functionOpenParen, BracketType.Round);
             // Example: DateAdd("D", 1, s) with s a string becomes
             // "System.Convert.ToDateTime(s).AddDays(1)".
-            if (withinQuotes && VariablesHelper.GetVBDataTypeOfExpression(paramToUse) != VariablesHelper.VBDataType.Date)
+            if (withinQuotes && TypeInference.GetExpressionDataType(paramToUse) != PrimitiveType.Date)
             {
                 StringFunctions.ReplaceAt(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction,
                     "System.Convert.ToDateTime(" + paramToUse + ")." + functionName + "(" + paramToMessWith + ")");
@@ -2784,7 +2784,7 @@ internal static class VisualBasic
         ConvertVBConversionFix(ref newCode);
         ConvertVBConversionInt(ref newCode);
         // Str is converted to ToString() on its argument with no type check or cast.
-        ConvertVisualBasicFunction(ref newCode, "Str", "Conversion", "ToString()", VariablesHelper.VBDataType.None, "");
+        ConvertVisualBasicFunction(ref newCode, "Str", "Conversion", "ToString()", PrimitiveType.None, "");
     }
 
     /// <summary>
@@ -2821,7 +2821,7 @@ internal static class VisualBasic
             while ((indexOfFunction = StringFunctions.IndexOfUnqualifiedWord(codeToModify, "Microsoft.VisualBasic.DateAndTime.DateValue(", indexOfFunction + 1, false, true, false)) > -1)
             {
                 int functionOpenParen = codeToModify.IndexOf('(', indexOfFunction);
-                int paramListCloseParen = NamespaceHelper.GetClosingBracketIndex(codeToModify, functionOpenParen, GlobalMethods.HowFarToGo.Round);
+                int paramListCloseParen = BracketHelper.FindMatchingClose(codeToModify, functionOpenParen, BracketType.Round);
                 if (paramListCloseParen > -1)
                 {
                     // ".Date" is inserted after the close parenthesis before the name is changed,
@@ -2837,12 +2837,12 @@ internal static class VisualBasic
         ConvertVBDateAddFunction(ref codeToModify);
         ConvertVBDatePartFunction(ref codeToModify);
 
-        ConvertVisualBasicFunction(ref codeToModify, "Year", "DateAndTime", "Year", VariablesHelper.VBDataType.Date, convertClass + ".ToDateTime");
-        ConvertVisualBasicFunction(ref codeToModify, "Month", "DateAndTime", "Month", VariablesHelper.VBDataType.Date, convertClass + ".ToDateTime");
-        ConvertVisualBasicFunction(ref codeToModify, "Day", "DateAndTime", "Day", VariablesHelper.VBDataType.Date, convertClass + ".ToDateTime");
-        ConvertVisualBasicFunction(ref codeToModify, "Hour", "DateAndTime", "Hour", VariablesHelper.VBDataType.Date, convertClass + ".ToDateTime");
-        ConvertVisualBasicFunction(ref codeToModify, "Minute", "DateAndTime", "Minute", VariablesHelper.VBDataType.Date, convertClass + ".ToDateTime");
-        ConvertVisualBasicFunction(ref codeToModify, "Second", "DateAndTime", "Second", VariablesHelper.VBDataType.Date, convertClass + ".ToDateTime");
+        ConvertVisualBasicFunction(ref codeToModify, "Year", "DateAndTime", "Year", PrimitiveType.Date, convertClass + ".ToDateTime");
+        ConvertVisualBasicFunction(ref codeToModify, "Month", "DateAndTime", "Month", PrimitiveType.Date, convertClass + ".ToDateTime");
+        ConvertVisualBasicFunction(ref codeToModify, "Day", "DateAndTime", "Day", PrimitiveType.Date, convertClass + ".ToDateTime");
+        ConvertVisualBasicFunction(ref codeToModify, "Hour", "DateAndTime", "Hour", PrimitiveType.Date, convertClass + ".ToDateTime");
+        ConvertVisualBasicFunction(ref codeToModify, "Minute", "DateAndTime", "Minute", PrimitiveType.Date, convertClass + ".ToDateTime");
+        ConvertVisualBasicFunction(ref codeToModify, "Second", "DateAndTime", "Second", PrimitiveType.Date, convertClass + ".ToDateTime");
     }
 
     /// <summary>
@@ -2961,7 +2961,7 @@ internal static class VisualBasic
         }
 
         // For Java, we don't have the option of using Environment.NewLine.
-        if (App.OutputConvertedCodeFileType == CodeLanguage.JavaCode)
+        if (App.TargetLanguage == CodeLanguage.JavaCode)
         {
             ReplaceVBConstantWithEscapeCharacter(ref newCode, "vbNewLine", "Constants", "\"\\r\\n\"");
             ReplaceVBConstantWithEscapeCharacter(ref newCode, "NewLine", "ControlChars", "\"\\r\\n\"");
@@ -3050,7 +3050,7 @@ internal static class VisualBasic
         while ((indexOfFunction = StringFunctions.IndexOfUnqualifiedWord(newCode, "Microsoft.VisualBasic.Conversion.Val(", indexOfFunction + 1, false, false, false)) > -1)
         {
             int functionOpenParen = indexOfFunction + "Microsoft.VisualBasic.Conversion.Val".Length; // functionOpenParen is the open parenthesis of the function itself.
-            string paramList = NamespaceHelper.GetEntireParameterList(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round).Trim();
+            string paramList = BracketHelper.GetBracketContents(newCode, functionOpenParen, BracketType.Round).Trim();
 
             // if there's no param list, go back to the top of the while loop
             if (paramList.Length == 0)
@@ -3107,7 +3107,7 @@ internal static class VisualBasic
         while ((indexOfFunction = StringFunctions.IndexOfUnqualifiedWord(newCode, "Microsoft.VisualBasic.Information.IsNumeric(", indexOfFunction + 1, false, false, false)) > -1)
         {
             int functionOpenParen = indexOfFunction + "Microsoft.VisualBasic.Information.IsNumeric".Length; // functionOpenParen is the open parenthesis of the function itself.
-            string paramList = NamespaceHelper.GetEntireParameterList(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round).Trim();
+            string paramList = BracketHelper.GetBracketContents(newCode, functionOpenParen, BracketType.Round).Trim();
 
             // if there's no param list, go back to the top of the while loop
             if (paramList.Length == 0)
@@ -3164,7 +3164,7 @@ internal static class VisualBasic
         while ((indexOfFunction = StringFunctions.IndexOfUnqualifiedWord(newCode, "Microsoft.VisualBasic.Information.IsDate(", indexOfFunction + 1, false, false, false)) > -1)
         {
             int functionOpenParen = indexOfFunction + "Microsoft.VisualBasic.Information.IsDate".Length; // functionOpenParen is the open parenthesis of the function itself.
-            string paramList = NamespaceHelper.GetEntireParameterList(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round).Trim();
+            string paramList = BracketHelper.GetBracketContents(newCode, functionOpenParen, BracketType.Round).Trim();
 
             // if there's no param list, go back to the top of the while loop
             if (paramList.Length == 0)
@@ -3221,7 +3221,7 @@ internal static class VisualBasic
         while ((indexOfFunction = StringFunctions.IndexOfUnqualifiedWord(newCode, "Microsoft.VisualBasic.DateAndTime.DateDiff(", indexOfFunction + 1, false, false, false)) > -1)
         {
             int functionOpenParen = indexOfFunction + "Microsoft.VisualBasic.DateAndTime.DateDiff".Length; // functionOpenParen is the open parenthesis of the function itself.
-            string paramList = NamespaceHelper.GetEntireParameterList(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round).Trim();
+            string paramList = BracketHelper.GetBracketContents(newCode, functionOpenParen, BracketType.Round).Trim();
 
             // if there's no param list, go back to the top of the while loop
             if (paramList.Length == 0)
@@ -3297,7 +3297,7 @@ internal static class VisualBasic
             }
             newParameterList += ")";
 
-            int paramListCloseParen = NamespaceHelper.GetClosingBracketIndex(newCode, functionOpenParen, GlobalMethods.HowFarToGo.Round);
+            int paramListCloseParen = BracketHelper.FindMatchingClose(newCode, functionOpenParen, BracketType.Round);
             StringFunctions.ReplaceAt(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction,
                 HelperClasses.DateHelperClassName + ".DateDiff" + newParameterList);
             CommonConversions.MarkCustomCodeFileToBeAdded(CustomCodeItemsToAdd.DateHelper);

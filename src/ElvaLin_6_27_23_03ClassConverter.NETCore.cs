@@ -3324,7 +3324,7 @@ internal static class TypeInference
 
 		// When _g642.ElvaLin_g650 is set, short names also match types in the listed common
 		// System namespaces.
-		if(PreprocessDirectiveStack.NamespaceNestingLevel > 0 && Extensions.IndexOfChar(fullName, '.') > -1 && name.Length > 0 && fullName.Length > name.Length && StringFunctions.StartsWithWord(fullName, "System."))
+		if(PreprocessDirectiveStack.useGenericTypeParametersInConversion && Extensions.IndexOfChar(fullName, '.') > -1 && name.Length > 0 && fullName.Length > name.Length && StringFunctions.StartsWithWord(fullName, "System."))
 		{
 			foreach(string systemNamespace in SystemNamespaces)
 			{

@@ -38,7 +38,7 @@ namespace InstantCSharp
         /// The owner type's parameters are checked first. The method's own type parameters are only
         /// searched when the owner gives no match, so a name shared by both resolves to the owner.
         /// </summary>
-        internal static GenericParameterMatch GetGenericParameterMatch(Type[] method_type_params, Type[] owner_type_params,
+        internal static IndexPairs GetGenericParameterMatch(Type[] method_type_params, Type[] owner_type_params,
             string param_type_name, string generics_key, string array_suffix)
         {
             int typeParamIndex1 = -1;
@@ -52,7 +52,7 @@ namespace InstantCSharp
                 FindGenericParameterIndex(method_type_params, param_type_name, generics_key, array_suffix,
                     out methodParamIndex1, out methodParamIndex2);
 
-            return new GenericParameterMatch(typeParamIndex1, typeParamIndex2, methodParamIndex1, methodParamIndex2);
+            return new IndexPairs(typeParamIndex1, typeParamIndex2, methodParamIndex1, methodParamIndex2);
         }
 
         /// <summary>
@@ -132,7 +132,7 @@ namespace InstantCSharp
             bool hasTypeParamMatch = false;
             foreach (ParameterTypeInfo parameter in parameters)
             {
-                if (parameter.GenericMatch.IsTypeParamMatch)
+                if (parameter.GenericMatch.HasSecondary)
                 {
                     hasTypeParamMatch = true;
                     break;
@@ -151,16 +151,16 @@ namespace InstantCSharp
 
             for (int i = 0; i < parameters.Count; i++)
             {
-                GenericParameterMatch match = parameters[i].GenericMatch;
+                IndexPairs match = parameters[i].GenericMatch;
 
-                if (match.TypeParamIndex1 > -1 || match.TypeParamIndex2 > -1)
+                if (match.SecondaryStart > -1 || match.SecondaryEnd > -1)
                 {
                     if (i < argumentList.Length)
                     {
                         string argument = argumentList[i].Trim();
                         string baseName, genericsKey, arraySuffix;
 
-                        if (TypeNames.TrySplitTypeName(argument, true, out baseName, out genericsKey, out arraySuffix))
+                        if (TypeInference.TryGetExpressionType(argument, true, out baseName, out genericsKey, out arraySuffix))
                         {
                             if (arraySuffix.Length > 0)
                                 arraySuffix = Declarations.ConvertArraySuffix(arraySuffix);
@@ -174,15 +174,15 @@ namespace InstantCSharp
                             else
                                 innerTypeName = "";
 
-                            if (match.TypeParamIndex1 > -1)
+                            if (match.SecondaryStart > -1)
                             {
-                                if (match.TypeParamIndex1 > maxIndex)
-                                    maxIndex = match.TypeParamIndex1;
+                                if (match.SecondaryStart > maxIndex)
+                                    maxIndex = match.SecondaryStart;
 
                                 // The first argument that binds a type parameter wins. Later
                                 // arguments that bind the same one are ignored, even if their
                                 // types differ.
-                                if (!typeArguments.ContainsKey(match.TypeParamIndex1))
+                                if (!typeArguments.ContainsKey(match.SecondaryStart))
                                 {
                                     string typeArgument;
                                     if (innerTypeName.Length > 0)
@@ -198,16 +198,16 @@ namespace InstantCSharp
                                     if (parameters[i].ArraySuffix.Length == 0)
                                         typeArgument += arraySuffix;
 
-                                    typeArguments.Add(match.TypeParamIndex1, typeArgument);
+                                    typeArguments.Add(match.SecondaryStart, typeArgument);
                                 }
                             }
-                            else if (match.TypeParamIndex2 > -1)
+                            else if (match.SecondaryEnd > -1)
                             {
-                                if (match.TypeParamIndex2 > maxIndex)
-                                    maxIndex = match.TypeParamIndex2;
+                                if (match.SecondaryEnd > maxIndex)
+                                    maxIndex = match.SecondaryEnd;
 
-                                if (!typeArguments.ContainsKey(match.TypeParamIndex2))
-                                    typeArguments.Add(match.TypeParamIndex2, innerTypeName);
+                                if (!typeArguments.ContainsKey(match.SecondaryEnd))
+                                    typeArguments.Add(match.SecondaryEnd, innerTypeName);
                             }
                         }
                     }
@@ -249,7 +249,7 @@ namespace InstantCSharp
         /// method-parameter match. Returns false, leaving the refs unchanged, when nothing can be
         /// resolved.
         /// </summary>
-        internal static bool ResolveGenericParameterType(string owner_key, GenericParameterMatch match, string method_key,
+        internal static bool ResolveGenericParameterType(string owner_key, IndexPairs match, string method_key,
             ref string type_name, ref string generics_key, ref string suffix)
         {
             if (match == null)
@@ -257,17 +257,17 @@ namespace InstantCSharp
 
             string resolvedType = "";
 
-            if (match.IsTypeParamMatch)
+            if (match.HasSecondary)
             {
                 if (owner_key.Length > 0)
                 {
-                    if (match.TypeParamIndex1 > -1)
+                    if (match.SecondaryStart > -1)
                     {
-                        resolvedType = GetTypeArgumentAt(owner_key, match.TypeParamIndex1);
+                        resolvedType = GetTypeArgumentAt(owner_key, match.SecondaryStart);
                     }
-                    else if (match.TypeParamIndex2 > -1)
+                    else if (match.SecondaryEnd > -1)
                     {
-                        string typeArgument = GetTypeArgumentAt(owner_key, match.TypeParamIndex2);
+                        string typeArgument = GetTypeArgumentAt(owner_key, match.SecondaryEnd);
                         string keyTypeName = GetBaseTypeNameFromKey(generics_key);
                         typeArgument = ConvertOfKeyToAngleBrackets(typeArgument);
 
@@ -305,20 +305,20 @@ namespace InstantCSharp
                 else
                     return false;
             }
-            else if (method_key.Length > 0 && match.IsMethodParamMatch)
+            else if (method_key.Length > 0 && match.HasPrimary)
             {
-                if (match.MethodParamIndex1 > -1)
+                if (match.PrimaryStart > -1)
                 {
-                    resolvedType = GenericMethodKeys.GetTypeArgument(method_key, match.MethodParamIndex1);
+                    resolvedType = GetTypeArgumentAt(method_key, match.PrimaryStart);
                     if (resolvedType.Length > 0)
                     {
                         ConvertUndefinedTypesKeyToBrackets(ref suffix);
                         resolvedType += suffix;
                     }
                 }
-                else if (match.MethodParamIndex2 > -1)
+                else if (match.PrimaryEnd > -1)
                 {
-                    string typeArgument = GenericMethodKeys.GetTypeArgument(method_key, match.MethodParamIndex2);
+                    string typeArgument = GetTypeArgumentAt(method_key, match.PrimaryEnd);
                     if (typeArgument.Length > 0)
                     {
                         typeArgument = ConvertOfKeyToAngleBrackets(typeArgument);
@@ -367,11 +367,11 @@ namespace InstantCSharp
                 // Any remaining '(' means the text is still in the Of form, so it is split as that
                 // form. Otherwise it is split as the angle-bracket form.
                 if (resolvedType.IndexOf('(') > -1)
-                    Declarations.SplitVBTypeName(resolvedType, out type_name, out generics_key, out suffix);
+                    GlobalMembers.SplitVbTypeName(resolvedType, out type_name, out generics_key, out suffix);
                 else
-                    Declarations.SplitCSharpTypeName(resolvedType, out type_name, out generics_key, out suffix);
+                    GlobalMembers.SplitTypeName(resolvedType, out type_name, out generics_key, out suffix);
 
-                TypeKeyFunctions.NormalizeArrayPart(ref generics_key, ref suffix);
+                VariableTypeInfo.NormalizeTypeParts(ref generics_key, ref suffix);
                 return true;
             }
 

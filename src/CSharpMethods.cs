@@ -31,11 +31,11 @@ internal static class CSharpMethods
         for (int i = startIndex + 1; i < lines.Count; i++)
         {
             string trimmedLine = lines[i].Trim();
-            if (trimmedLine.Length == 0 || Extensions.StartsWith(trimmedLine, Placeholders.CommentMarker))
+            if (trimmedLine.Length == 0 || Extensions.StartsWithOrdinal(trimmedLine, CommonConverter.CS_COMMENT))
             { continue; }
 
             string comment;
-            Comments.RemoveEndOfLineCommentPlaceholders(ref trimmedLine, out comment); // remove any code-line end of line comment EOLCCommentPlaceholders
+            GlobalMembers.SplitTrailingComment(ref trimmedLine, out comment); // remove any code-line end of line comment EOLCCommentPlaceholders
 
             if (StringFunctions.StartsWithWord(trimmedLine, "End Class"))
             {
@@ -63,11 +63,11 @@ internal static class CSharpMethods
         for (int i = startIndex + 1; i < lines.Count; i++)
         {
             string trimmedLine = lines[i].Trim();
-            if (trimmedLine.Length == 0 || Extensions.StartsWith(trimmedLine, Placeholders.CommentMarker))
+            if (trimmedLine.Length == 0 || Extensions.StartsWithOrdinal(trimmedLine, CommonConverter.CS_COMMENT))
             { continue; }
 
             string comment;
-            Comments.RemoveEndOfLineCommentPlaceholders(ref trimmedLine, out comment); // remove any code-line end of line comment EOLCCommentPlaceholders
+            GlobalMembers.SplitTrailingComment(ref trimmedLine, out comment); // remove any code-line end of line comment EOLCCommentPlaceholders
 
             if (StringFunctions.StartsWithWord(trimmedLine, "End Structure"))
             {
@@ -97,11 +97,11 @@ internal static class CSharpMethods
         for (int i = startIndex + 1; i < lines.Count; i++)
         {
             string trimmedLine = lines[i].Trim();
-            if (trimmedLine.Length == 0 || Extensions.StartsWith(trimmedLine, Placeholders.CommentMarker))
+            if (trimmedLine.Length == 0 || Extensions.StartsWithOrdinal(trimmedLine, CommonConverter.CS_COMMENT))
             { continue; }
 
             string comment;
-            Comments.RemoveEndOfLineCommentPlaceholders(ref trimmedLine, out comment); // remove any code-line end of line comment EOLCCommentPlaceholders
+            GlobalMembers.SplitTrailingComment(ref trimmedLine, out comment); // remove any code-line end of line comment EOLCCommentPlaceholders
 
             if (StringFunctions.StartsWithWord(trimmedLine, "End Module"))
             { return i; }
@@ -117,11 +117,11 @@ internal static class CSharpMethods
         for (int i = startIndex + 1; i < lines.Count; i++)
         {
             string trimmedLine = lines[i].Trim();
-            if (trimmedLine.Length == 0 || Extensions.StartsWith(trimmedLine, Placeholders.CommentMarker))
+            if (trimmedLine.Length == 0 || Extensions.StartsWithOrdinal(trimmedLine, CommonConverter.CS_COMMENT))
             { continue; }
 
             string comment;
-            Comments.RemoveEndOfLineCommentPlaceholders(ref trimmedLine, out comment); // remove any code-line end of line comment EOLCCommentPlaceholders
+            GlobalMembers.SplitTrailingComment(ref trimmedLine, out comment); // remove any code-line end of line comment EOLCCommentPlaceholders
 
             if (StringFunctions.StartsWithWord(trimmedLine, "End Interface"))
             {
@@ -148,11 +148,11 @@ internal static class CSharpMethods
         for (int i = startIndex + 1; i < lines.Count; i++)
         {
             string trimmedLine = lines[i].Trim();
-            if (trimmedLine.Length == 0 || Extensions.StartsWith(trimmedLine, Placeholders.CommentMarker))
+            if (trimmedLine.Length == 0 || Extensions.StartsWithOrdinal(trimmedLine, CommonConverter.CS_COMMENT))
             { continue; }
 
             string comment;
-            Comments.RemoveEndOfLineCommentPlaceholders(ref trimmedLine, out comment); // remove any code-line end of line comment EOLCCommentPlaceholders
+            GlobalMembers.SplitTrailingComment(ref trimmedLine, out comment); // remove any code-line end of line comment EOLCCommentPlaceholders
 
             if (StringFunctions.StartsWithWord(trimmedLine, "End Enum"))
             {
@@ -180,7 +180,7 @@ internal static class CSharpMethods
         for (int i = startIndex + 1; i < lines.Count; i++)
         {
             string trimmedLine = lines[i].Trim();
-            if (trimmedLine.Length == 0 || Extensions.StartsWith(trimmedLine, Placeholders.CommentMarker))
+            if (trimmedLine.Length == 0 || Extensions.StartsWithOrdinal(trimmedLine, CommonConverter.CS_COMMENT))
             { continue; }
 
             // The end test comes before frame tracking. While a nested lambda frame is open, a
@@ -203,7 +203,7 @@ internal static class CSharpMethods
         for (int i = startIndex + 1; i < lines.Count; i++)
         {
             string trimmedLine = lines[i].Trim();
-            if (trimmedLine.Length == 0 || Extensions.StartsWith(trimmedLine, Placeholders.CommentMarker))
+            if (trimmedLine.Length == 0 || Extensions.StartsWithOrdinal(trimmedLine, CommonConverter.CS_COMMENT))
             { continue; }
 
             if (StringFunctions.StartsWithWord(trimmedLine, "End Event"))
@@ -225,11 +225,11 @@ internal static class CSharpMethods
         for (int i = startIndex + 1; i < lines.Count; i++)
         {
             string trimmedLine = lines[i].Trim();
-            if (trimmedLine.Length == 0 || Extensions.StartsWith(trimmedLine, Placeholders.CommentMarker))
+            if (trimmedLine.Length == 0 || Extensions.StartsWithOrdinal(trimmedLine, CommonConverter.CS_COMMENT))
             { continue; }
 
             string comment;
-            Comments.RemoveEndOfLineCommentPlaceholders(ref trimmedLine, out comment); // remove any code-line end of line comment EOLCCommentPlaceholders
+            GlobalMembers.SplitTrailingComment(ref trimmedLine, out comment); // remove any code-line end of line comment EOLCCommentPlaceholders
 
             if (StringFunctions.StartsWithWord(trimmedLine, "Loop While"))
             {
@@ -255,11 +255,11 @@ internal static class CSharpMethods
         for (int i = startIndex + 1; i < lines.Count; i++)
         {
             string trimmedLine = lines[i].Trim();
-            if (trimmedLine.Length == 0 || Extensions.StartsWith(trimmedLine, Placeholders.CommentMarker))
+            if (trimmedLine.Length == 0 || Extensions.StartsWithOrdinal(trimmedLine, CommonConverter.CS_COMMENT))
             { continue; }
 
             string comment;
-            Comments.RemoveEndOfLineCommentPlaceholders(ref trimmedLine, out comment); // remove any code-line end of line comment EOLCCommentPlaceholders
+            GlobalMembers.SplitTrailingComment(ref trimmedLine, out comment); // remove any code-line end of line comment EOLCCommentPlaceholders
 
             if (StringFunctions.StartsWithWord(trimmedLine, "End Using"))
             {
@@ -285,11 +285,11 @@ internal static class CSharpMethods
         for (int i = startIndex + 1; i < lines.Count; i++)
         {
             string trimmedLine = lines[i].Trim();
-            if (trimmedLine.Length == 0 || Extensions.StartsWith(trimmedLine, Placeholders.CommentMarker))
+            if (trimmedLine.Length == 0 || Extensions.StartsWithOrdinal(trimmedLine, CommonConverter.CS_COMMENT))
             { continue; }
 
             string comment;
-            Comments.RemoveEndOfLineCommentPlaceholders(ref trimmedLine, out comment); // remove any code-line end of line comment EOLCCommentPlaceholders
+            GlobalMembers.SplitTrailingComment(ref trimmedLine, out comment); // remove any code-line end of line comment EOLCCommentPlaceholders
 
             if (StringFunctions.StartsWithWord(trimmedLine, "End Select"))
             {
@@ -315,11 +315,11 @@ internal static class CSharpMethods
         for (int i = startIndex + 1; i < lines.Count; i++)
         {
             string trimmedLine = lines[i].Trim();
-            if (trimmedLine.Length == 0 || Extensions.StartsWith(trimmedLine, Placeholders.CommentMarker))
+            if (trimmedLine.Length == 0 || Extensions.StartsWithOrdinal(trimmedLine, CommonConverter.CS_COMMENT))
             { continue; }
 
             string comment;
-            Comments.RemoveEndOfLineCommentPlaceholders(ref trimmedLine, out comment); // remove any code-line end of line comment EOLCCommentPlaceholders
+            GlobalMembers.SplitTrailingComment(ref trimmedLine, out comment); // remove any code-line end of line comment EOLCCommentPlaceholders
 
             if (StringFunctions.StartsWithWord(trimmedLine, "End If"))
             {
@@ -349,11 +349,11 @@ internal static class CSharpMethods
         for (int i = startIndex + 1; i < lines.Count; i++)
         {
             string trimmedLine = lines[i].Trim();
-            if (trimmedLine.Length == 0 || Extensions.StartsWith(trimmedLine, Placeholders.CommentMarker))
+            if (trimmedLine.Length == 0 || Extensions.StartsWithOrdinal(trimmedLine, CommonConverter.CS_COMMENT))
             { continue; }
 
             string comment;
-            Comments.RemoveEndOfLineCommentPlaceholders(ref trimmedLine, out comment); // remove any code-line end of line comment EOLCCommentPlaceholders
+            GlobalMembers.SplitTrailingComment(ref trimmedLine, out comment); // remove any code-line end of line comment EOLCCommentPlaceholders
 
             if (StringFunctions.StartsWithWord(trimmedLine, "Loop")
                 || StringFunctions.StartsWithWord(trimmedLine, "End While"))
@@ -386,11 +386,11 @@ internal static class CSharpMethods
         for (int i = startIndex + 1; i < lines.Count; i++)
         {
             string trimmedLine = lines[i].Trim();
-            if (trimmedLine.Length == 0 || Extensions.StartsWith(trimmedLine, Placeholders.CommentMarker))
+            if (trimmedLine.Length == 0 || Extensions.StartsWithOrdinal(trimmedLine, CommonConverter.CS_COMMENT))
             { continue; }
 
             string comment;
-            Comments.RemoveEndOfLineCommentPlaceholders(ref trimmedLine, out comment); // remove any code-line end of line comment EOLCCommentPlaceholders
+            GlobalMembers.SplitTrailingComment(ref trimmedLine, out comment); // remove any code-line end of line comment EOLCCommentPlaceholders
 
             if (StringFunctions.StartsWithWord(trimmedLine, "Next"))
             {
@@ -464,11 +464,11 @@ internal static class CSharpMethods
         for (int i = startIndex; i < lines.Count; i++)
         {
             string trimmedLine = lines[i].Trim();
-            if (trimmedLine.Length == 0 || Extensions.StartsWith(trimmedLine, Placeholders.CommentMarker))
+            if (trimmedLine.Length == 0 || Extensions.StartsWithOrdinal(trimmedLine, CommonConverter.CS_COMMENT))
             { continue; }
 
             string comment;
-            Comments.RemoveEndOfLineCommentPlaceholders(ref trimmedLine, out comment); // remove any code-line end of line comment EOLCCommentPlaceholders
+            GlobalMembers.SplitTrailingComment(ref trimmedLine, out comment); // remove any code-line end of line comment EOLCCommentPlaceholders
 
             if (context == DimConversionTypes.Local)
             {
@@ -544,11 +544,11 @@ internal static class CSharpMethods
         for (int i = startIndex; i < lines.Count; i++)
         {
             string trimmedLine = lines[i].Trim();
-            if (trimmedLine.Length == 0 || Extensions.StartsWith(trimmedLine, Placeholders.CommentMarker))
+            if (trimmedLine.Length == 0 || Extensions.StartsWithOrdinal(trimmedLine, CommonConverter.CS_COMMENT))
             { continue; }
 
             string comment;
-            Comments.RemoveEndOfLineCommentPlaceholders(ref trimmedLine, out comment); // remove any code-line end of line comment EOLCCommentPlaceholders
+            GlobalMembers.SplitTrailingComment(ref trimmedLine, out comment); // remove any code-line end of line comment EOLCCommentPlaceholders
 
             if (IsMethodEnd(trimmedLine, methodFramesStack != null))
             { return i; }
@@ -585,7 +585,7 @@ internal static class CSharpMethods
         for (int i = firstIndex; i <= lastIndex; i++)
         {
             string trimmedLine = lines[i].Trim();
-            if (trimmedLine.Length == 0 || Extensions.StartsWith(trimmedLine, Placeholders.CommentMarker))
+            if (trimmedLine.Length == 0 || Extensions.StartsWithOrdinal(trimmedLine, CommonConverter.CS_COMMENT))
             { continue; }
 
             // With atLineStart, end-of-line comment placeholders are kept, since only the start of
@@ -594,7 +594,7 @@ internal static class CSharpMethods
             if(!atLineStart)
             {
                 string comment;
-                Comments.RemoveEndOfLineCommentPlaceholders(ref trimmedLine, out comment); // remove any code-line end of line comment EOLCCommentPlaceholders
+                GlobalMembers.SplitTrailingComment(ref trimmedLine, out comment); // remove any code-line end of line comment EOLCCommentPlaceholders
             }
 
             if(exactLine)
@@ -628,11 +628,11 @@ internal static class CSharpMethods
         for (int i = startIndex; i < lines.Count; i++)
         {
             string trimmedLine = lines[i].Trim();
-            if (trimmedLine.Length == 0 || Extensions.StartsWith(trimmedLine, Placeholders.CommentMarker))
+            if (trimmedLine.Length == 0 || Extensions.StartsWithOrdinal(trimmedLine, CommonConverter.CS_COMMENT))
             { continue; }
 
             string comment;
-            Comments.RemoveEndOfLineCommentPlaceholders(ref trimmedLine, out comment); // remove any code-line end of line comment EOLCCommentPlaceholders
+            GlobalMembers.SplitTrailingComment(ref trimmedLine, out comment); // remove any code-line end of line comment EOLCCommentPlaceholders
 
             if (context == DimConversionTypes.Local)
             {
@@ -808,7 +808,7 @@ internal static class CSharpMethods
     internal static void RemoveTypeParameters(ref string line)
     {
         int pos = line.IndexOf('<');
-        int TypeParamsEnd = Generics.FindClosingAngle(line, pos);
+        int TypeParamsEnd = BracketHelper.FindMatchingClose(line, pos, BracketType.Angle);
         line = line.Substring(0, pos) + line.Substring(TypeParamsEnd + 1).TrimStart();
     }
     /// <summary>
@@ -818,7 +818,7 @@ internal static class CSharpMethods
     internal static void RemoveTypeParameters(ref string line, out string typeParameters)
     {
         int pos = line.IndexOf('<');
-        int TypeParamsEnd = Generics.FindClosingAngle(line, pos);
+        int TypeParamsEnd = BracketHelper.FindMatchingClose(line, pos, BracketType.Angle);
         typeParameters = line.Substring(pos + 1, TypeParamsEnd - pos - 1).TrimEnd();
         StringFunctions.ReplaceWord(ref typeParameters, "><", ", ", true);
         StringFunctions.ReplaceWord(ref typeParameters, "> <", ", ", true);
@@ -1008,88 +1008,88 @@ internal static class CSharpMethods
             case "Int32.Parse":
             case "int.Parse":
                 {
-                    return TypeMap.GetTypeName(NetType.Int);
+                    return TypeInference.GetTypeName(PrimitiveType.Int);
                 }
             case "Convert.ToUInt32":
             case "UInt32.Parse":
             case "uint.Parse":
                 {
-                    return TypeMap.GetTypeName(NetType.UnsignedInt);
+                    return TypeInference.GetTypeName(PrimitiveType.UnsignedInt);
                 }
             case "Convert.ToInt64":
             case "Int64.Parse":
             case "long.Parse":
                 {
-                    return TypeMap.GetTypeName(NetType.Long);
+                    return TypeInference.GetTypeName(PrimitiveType.Long);
                 }
             case "Convert.ToUInt64":
             case "UInt64.Parse":
             case "ulong.Parse":
                 {
-                    return TypeMap.GetTypeName(NetType.UnsignedLong);
+                    return TypeInference.GetTypeName(PrimitiveType.UnsignedLong);
                 }
             case "Convert.ToInt16":
             case "Int16.Parse":
             case "short.Parse":
                 {
-                    return TypeMap.GetTypeName(NetType.Short);
+                    return TypeInference.GetTypeName(PrimitiveType.Short);
                 }
             case "Convert.ToUInt16":
             case "UInt16.Parse":
             case "ushort.Parse":
                 {
-                    return TypeMap.GetTypeName(NetType.UnsignedShort);
+                    return TypeInference.GetTypeName(PrimitiveType.UnsignedShort);
                 }
             case "Convert.ToBoolean":
             case "Boolean.Parse":
             case "bool.Parse":
                 {
-                    return TypeMap.GetTypeName(NetType.Boolean);
+                    return TypeInference.GetTypeName(PrimitiveType.Boolean);
                 }
             case "Convert.ToString":
                 {
-                    return TypeMap.GetTypeName(NetType.String); // even though there's no parse method from String.
+                    return TypeInference.GetTypeName(PrimitiveType.String); // even though there's no parse method from String.
                 }
             case "Convert.ToDouble":
             case "Double.Parse":
             case "double.Parse":
                 {
-                    return TypeMap.GetTypeName(NetType.Double);
+                    return TypeInference.GetTypeName(PrimitiveType.Double);
                 }
             case "Convert.ToSingle":
             case "Single.Parse":
             case "float.Parse":
                 {
-                    return TypeMap.GetTypeName(NetType.Float);
+                    return TypeInference.GetTypeName(PrimitiveType.Float);
                 }
             case "Convert.ToChar":
             case "Char.Parse":
             case "char.Parse":
                 {
-                    return TypeMap.GetTypeName(NetType.Char);
+                    return TypeInference.GetTypeName(PrimitiveType.Char);
                 }
             case "Convert.ToDateTime":
             case "DateTime.Parse":
                 {
-                    return TypeMap.GetTypeName(NetType.Date);
+                    return TypeInference.GetTypeName(PrimitiveType.Date);
                 }
             case "Convert.ToByte":
             case "Byte.Parse":
             case "byte.Parse":
                 {
-                    return TypeMap.GetTypeName(NetType.Byte);
+                    return TypeInference.GetTypeName(PrimitiveType.Byte);
                 }
             case "Convert.ToSByte":
             case "SByte.Parse":
             case "sbyte.Parse":
                 {
-                    return TypeMap.GetTypeName(NetType.SByte);
+                    return TypeInference.GetTypeName(PrimitiveType.SByte);
                 }
             case "Convert.ToDecimal":
             case "Decimal.Parse":
             case "decimal.Parse":
                 {
-                    return TypeMap.GetTypeName(NetType.Decimal);
+                    return TypeInference.GetTypeName(PrimitiveType.Decimal);
                 }
             default:
                 {

@@ -122,7 +122,7 @@ using System.Linq;
 
                 if (isParamArray)
                 {
-                    csParameter = csParameter + LanguageKeywords.Params + " " + csType + typeSuffix + arraySpecifier + " " + csParameterName;
+                    csParameter = csParameter + Keywords.Params + " " + csType + typeSuffix + arraySpecifier + " " + csParameterName;
                 }
                 else if (isBaseMethodCall && csParameterName.Length == 0)
                 {
@@ -133,7 +133,7 @@ using System.Linq;
                     // An Object parameter becomes dynamic when any non-comment line in the method
                     // body uses it late-bound. This scans the VB lines between the declaration and
                     // the method end.
-                    if (csType == LanguageKeywords.Object && vbCodeLines != null && arraySpecifier.Length == 0)
+                    if (csType == Keywords.Object && vbCodeLines != null && arraySpecifier.Length == 0)
                     {
                         int methodEndIndex = MethodLocator.FindMethodEnd(vbCodeLines, beginMethodDeclarationIndex);
                         if (methodEndIndex > -1)
@@ -147,7 +147,7 @@ using System.Linq;
                                     CodeLineHelper.RemoveTrailingComment(ref nextLineOfCode, out trailingComment);
                                     if (UsesLateBoundMember(nextLineOfCode, csParameterName))
                                     {
-                                        csType = LanguageKeywords.Dynamic;
+                                        csType = Keywords.Dynamic;
                                         usesDynamic = true;
                                         break;
                                     }
@@ -348,7 +348,7 @@ using System.Linq;
         {
             requiresHelper = false;
             bool coreRequiresHelper;
-            bool isCoreCall = DeclarationConverter.IsVbNamespaceMethodCall(expression, out coreRequiresHelper);
+            bool isCoreCall = IsVbNamespaceMethodCall(expression, out coreRequiresHelper);
             bool converterRequiresHelper, isConverterCall;
             // The date and string converters are consulted only when the core check fails. Their
             // helper flag is then combined with the core flag.
@@ -372,7 +372,7 @@ using System.Linq;
 
         internal static bool IsVbNamespaceMember(string expression)
         {
-            if (DeclarationConverter.IsVbNamespaceMember(expression))
+            if (IsVbNamespaceMember(expression))
             {
                 return true;
             }
@@ -387,12 +387,12 @@ using System.Linq;
                 return true;
             }
 
-            if (ConversionFunctionConverter.IsVbNamespaceMember(expression))
+            if (IsVbNamespaceMember(expression))
             {
                 return true;
             }
 
-            if (ConversionFunctionConverter.IsConversionFunction(expression))
+            if (CSharpMethods.IsConversionFunction(expression))
             {
                 return true;
             }
@@ -402,7 +402,7 @@ using System.Linq;
 
         internal static bool ReturnsVbNamespaceType(string expression)
         {
-            if (DeclarationConverter.ReturnsVbNamespaceType(expression))
+            if (ReturnsVbNamespaceType(expression))
             {
                 return true;
             }
@@ -417,7 +417,7 @@ using System.Linq;
                 return true;
             }
 
-            if (ConversionFunctionConverter.ReturnsVbNamespaceType(expression) || ConversionFunctionConverter.IsVbNamespaceMember(expression))
+            if (ReturnsVbNamespaceType(expression) || IsVbNamespaceMember(expression))
             {
                 return true;
             }
@@ -463,7 +463,7 @@ using System.Linq;
             }
 
             string csTypeName;
-            if (ConversionFunctionConverter.IsVbNamespaceType(typeName, out csTypeName))
+            if (IsVbNamespaceType(typeName, out csTypeName))
             {
                 return true;
             }
@@ -479,7 +479,7 @@ using System.Linq;
             if (equalsIndex > -1)
             {
                 string initializer = declaration.Substring(equalsIndex + 1).Trim();
-                if (initializer == LanguageKeywords.NullValue)
+                if (initializer == Keywords.NullLiteral)
                 {
                     return true;
                 }

@@ -762,7 +762,7 @@ internal static class VisualBasic
     /// </summary>
     /// <returns>A boolean for whether a translation was made.</returns>
     internal static bool ConvertVisualBasicFunction(ref string newCode, string functionName, string namespaceOfFunction, string vbFunctionName, 
-                                                    VariablesHelper.VBDataType returnType, string castingTypeNeeded)
+                                                    PrimitiveType returnType, string castingTypeNeeded)
     {
         // Quick rejects: a qualified call always contains both "(" and ".".
         if (newCode.IndexOf('(') == -1)
@@ -798,7 +798,7 @@ internal static class VisualBasic
                 continue;
             }
 
-            VariablesHelper.VBDataType actualReturnType;
+            PrimitiveType actualReturnType;
             bool parenthesesNotNeeded;
 
             // When the argument needs parentheses, its type is only worked out for
@@ -807,19 +807,19 @@ internal static class VisualBasic
             if (ExpressionHelper.RequiresParentheses(paramList))
             {
                 parenthesesNotNeeded = false;
-                if (returnType == VariablesHelper.VBDataType.String)
+                if (returnType == PrimitiveType.String)
                 {
-                    actualReturnType = VariablesHelper.GetVBDataTypeOfExpression(paramList);
+                    actualReturnType = TypeInference.GetExpressionDataType(paramList);
                 }
                 else
                 {
-                    actualReturnType = VariablesHelper.VBDataType.None;
+                    actualReturnType = PrimitiveType.None;
                 }
             }
             else
             {
                 parenthesesNotNeeded = true;
-                actualReturnType = VariablesHelper.GetVBDataTypeOfExpression(paramList);
+                actualReturnType = TypeInference.GetExpressionDataType(paramList);
             }
 
             int paramListCloseParen = BracketHelper.FindMatchingClose(newCode, functionOpenParen, BracketType.Round);
@@ -829,7 +829,7 @@ internal static class VisualBasic
             {
                 // For string results, the argument may be wrapped in the configured ToString
                 // conversion instead of being used bare.
-                if (returnType == VariablesHelper.VBDataType.String && GlobalStaticMembers.SubstituteToStringForCStr)
+                if (returnType == PrimitiveType.String && GlobalStaticMembers.SubstituteToStringForCStr)
                 {
                     StringFunctions.ReplaceAt(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction,
                         GlobalStaticMembers.GetToStringConversion(paramList) + "." + vbFunctionName);
@@ -844,13 +844,13 @@ internal static class VisualBasic
                 StringFunctions.ReplaceAt(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction,
                     "(" + paramList + ")." + vbFunctionName);
             }
-            else if (App.OutputConvertedCodeFileType == ConvertedCodeFileType.JavaCode && StringFunctions.EndsWith(castingTypeNeeded, '('))
+            else if (App.TargetLanguage == CodeLanguage.JavaCode && StringFunctions.EndsWith(castingTypeNeeded, '('))
             {
                 castingTypeNeeded = castingTypeNeeded.TrimEnd(new char[] { '(' });
                 StringFunctions.ReplaceAt(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction,
                     castingTypeNeeded + "(" + paramList + ")." + vbFunctionName);
             }
-            else if (StringFunctions.IndexOf(castingTypeNeeded, "Convert.To") > -1 || (App.OutputConvertedCodeFileType == ConvertedCodeFileType.CPlusCode && StringFunctions.IndexOf(castingTypeNeeded, "Convert::To") > -1))
+            else if (StringFunctions.IndexOf(castingTypeNeeded, "Convert.To") > -1 || (App.TargetLanguage == CodeLanguage.CPlusCode && StringFunctions.IndexOf(castingTypeNeeded, "Convert::To") > -1))
             {
                 StringFunctions.ReplaceAt(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction,
                     castingTypeNeeded + "(" + paramList + ")." + vbFunctionName);
@@ -961,10 +961,10 @@ internal static class VisualBasic
             string paramList = BracketHelper.GetBracketContents(newCode, functionOpenParen, paramListCloseParen).Trim();
 
             // And then we convert "ABC123" to "System.Convert.ToString(ABC123, 16)".
-            string actualTypeOfParamList2 = VariablesHelper.GetActualVBDataType(paramList, true);
+            string actualTypeOfParamList2 = TypeInference.GetExpressionTypeName(paramList, true);
             // Non-numeric arguments are wrapped in Convert.ToInt64, since Convert.ToString with a
             // base accepts only integer types.
-            if (VariablesHelper.WordIsNumericType(actualTypeOfParamList2) == false)
+            if (TypeInference.IsNumericType(actualTypeOfParamList2) == false)
             {
                 paramList = "System.Convert.ToInt64(" + paramList + ")";
             }
@@ -1001,8 +1001,8 @@ internal static class VisualBasic
             string paramList = BracketHelper.GetBracketContents(newCode, functionOpenParen, paramListCloseParen).Trim();
 
             // We convert "ABC123" to "System.Convert.ToString(ABC123, 8)".
-            string actualTypeOfParamList2 = VariablesHelper.GetActualVBDataType(paramList, true);
-            if (VariablesHelper.WordIsNumericType(actualTypeOfParamList2) == false)
+            string actualTypeOfParamList2 = TypeInference.GetExpressionTypeName(paramList, true);
+            if (TypeInference.IsNumericType(actualTypeOfParamList2) == false)
             {
                 paramList = "System.Convert.ToInt64(" + paramList + ")";
             }
@@ -1066,7 +1066,7 @@ internal static class VisualBasic
                     string typeToConvertTo = "";
                     string typeToPutOnOutside = "";
 
-                    if (!VariablesHelper.TryToGetActualVBDataType(paramList, true, out actualTypeOfParamList, out restOfParamList, out restOfResult))
+                    if (!TypeInference.TryGetExpressionType(paramList, true, out actualTypeOfParamList, out restOfParamList, out restOfResult))
                     {
                         // If we couldn't find a data type, go the safe route.
                         typeToPutOnOutside = "System.Convert.ToDouble";
@@ -1074,125 +1074,125 @@ internal static class VisualBasic
                     }
                     else
                     {
-                        VariablesHelper.VBDataType actualType = VariablesHelper.GetVBDataType(actualTypeOfParamList);
+                        PrimitiveType actualType = TypeInference.GetDataType(actualTypeOfParamList);
                         // Decimal is left to Math.Floor's decimal overload except in Java, where
                         // it is cast from BigDecimal through double.
-                        if (actualType == VariablesHelper.VBDataType.Decimal)
+                        if (actualType == PrimitiveType.Decimal)
                         {
-                            if (App.OutputConvertedCodeFileType == ConvertedCodeFileType.JavaCode)
+                            if (App.TargetLanguage == CodeLanguage.JavaCode)
                             {
                                 typeToPutOnOutside = "(double)";
                                 typeToConvertTo = "(java.math.BigDecimal)";
                             }
                         }
                         // A double is already what we need. It doesn't get changed.
-                        else if (actualType != VariablesHelper.VBDataType.Double)
+                        else if (actualType != PrimitiveType.Double)
                         {
-                            VariablesHelper.VBDataType typeToConvertTheMethodTo;
-                            VariablesHelper.VBDataType typeToConvertTheParamListTo;
+                            PrimitiveType typeToConvertTheMethodTo;
+                            PrimitiveType typeToConvertTheParamListTo;
 
                             // For each argument type, sets the conversion applied to the argument
                             // and the one wrapping the Floor result; unsigned types are widened,
                             // e.g. uint to long and ulong to decimal, so the result still fits.
                             switch (actualType)
                             {
-                                case VariablesHelper.VBDataType.Int:
-                                case VariablesHelper.VBDataType.Long:
-                                case VariablesHelper.VBDataType.Short:
-                                    if (App.OutputConvertedCodeFileType == ConvertedCodeFileType.JavaCode)
+                                case PrimitiveType.Int:
+                                case PrimitiveType.Long:
+                                case PrimitiveType.Short:
+                                    if (App.TargetLanguage == CodeLanguage.JavaCode)
                                     {
-                                        typeToConvertTheMethodTo = VariablesHelper.VBDataType.None;
+                                        typeToConvertTheMethodTo = PrimitiveType.None;
                                     }
                                     else
                                     {
-                                        typeToConvertTheMethodTo = VariablesHelper.VBDataType.Double;
+                                        typeToConvertTheMethodTo = PrimitiveType.Double;
                                     }
                                     typeToConvertTheParamListTo = actualType;
                                     break;
-                                case VariablesHelper.VBDataType.Float:
-                                    typeToConvertTheMethodTo = VariablesHelper.VBDataType.None;
+                                case PrimitiveType.Float:
+                                    typeToConvertTheMethodTo = PrimitiveType.None;
                                     typeToConvertTheParamListTo = actualType;
                                     break;
-                                case VariablesHelper.VBDataType.Byte:
-                                case VariablesHelper.VBDataType.SByte:
-                                    if (App.OutputConvertedCodeFileType == ConvertedCodeFileType.JavaCode)
+                                case PrimitiveType.Byte:
+                                case PrimitiveType.SByte:
+                                    if (App.TargetLanguage == CodeLanguage.JavaCode)
                                     {
-                                        typeToConvertTheMethodTo = VariablesHelper.VBDataType.None;
+                                        typeToConvertTheMethodTo = PrimitiveType.None;
                                     }
                                     else
                                     {
-                                        typeToConvertTheMethodTo = VariablesHelper.VBDataType.Double;
+                                        typeToConvertTheMethodTo = PrimitiveType.Double;
                                     }
-                                    typeToConvertTheParamListTo = VariablesHelper.VBDataType.Short;
+                                    typeToConvertTheParamListTo = PrimitiveType.Short;
                                     break;
-                                case VariablesHelper.VBDataType.UnsignedShort:
-                                    if (App.OutputConvertedCodeFileType == ConvertedCodeFileType.JavaCode)
+                                case PrimitiveType.UnsignedShort:
+                                    if (App.TargetLanguage == CodeLanguage.JavaCode)
                                     {
-                                        typeToConvertTheMethodTo = VariablesHelper.VBDataType.None;
+                                        typeToConvertTheMethodTo = PrimitiveType.None;
                                     }
                                     else
                                     {
-                                        typeToConvertTheMethodTo = VariablesHelper.VBDataType.Double;
+                                        typeToConvertTheMethodTo = PrimitiveType.Double;
                                     }
-                                    typeToConvertTheParamListTo = VariablesHelper.VBDataType.Int;
+                                    typeToConvertTheParamListTo = PrimitiveType.Int;
                                     break;
-                                case VariablesHelper.VBDataType.UnsignedInt:
-                                    if (App.OutputConvertedCodeFileType == ConvertedCodeFileType.JavaCode)
+                                case PrimitiveType.UnsignedInt:
+                                    if (App.TargetLanguage == CodeLanguage.JavaCode)
                                     {
-                                        typeToConvertTheMethodTo = VariablesHelper.VBDataType.None;
+                                        typeToConvertTheMethodTo = PrimitiveType.None;
                                     }
                                     else
                                     {
-                                        typeToConvertTheMethodTo = VariablesHelper.VBDataType.Double;
+                                        typeToConvertTheMethodTo = PrimitiveType.Double;
                                     }
-                                    typeToConvertTheParamListTo = VariablesHelper.VBDataType.Long;
+                                    typeToConvertTheParamListTo = PrimitiveType.Long;
                                     break;
-                                case VariablesHelper.VBDataType.UnsignedLong:
-                                    if (App.OutputConvertedCodeFileType == ConvertedCodeFileType.JavaCode)
+                                case PrimitiveType.UnsignedLong:
+                                    if (App.TargetLanguage == CodeLanguage.JavaCode)
                                     {
-                                        typeToConvertTheMethodTo = VariablesHelper.VBDataType.None;
+                                        typeToConvertTheMethodTo = PrimitiveType.None;
                                     }
                                     else
                                     {
-                                        typeToConvertTheMethodTo = VariablesHelper.VBDataType.Double;
+                                        typeToConvertTheMethodTo = PrimitiveType.Double;
                                     }
-                                    typeToConvertTheParamListTo = VariablesHelper.VBDataType.Decimal;
+                                    typeToConvertTheParamListTo = PrimitiveType.Decimal;
                                     break;
-                                case VariablesHelper.VBDataType.String:
+                                case PrimitiveType.String:
                                     // A string argument is converted to double before Floor, and
                                     // the result is left as double.
-                                    typeToConvertTheMethodTo = VariablesHelper.VBDataType.Double;
-                                    typeToConvertTheParamListTo = VariablesHelper.VBDataType.None;
+                                    typeToConvertTheMethodTo = PrimitiveType.Double;
+                                    typeToConvertTheParamListTo = PrimitiveType.None;
                                     break;
-                                case VariablesHelper.VBDataType.Object:
-                                    typeToConvertTheMethodTo = VariablesHelper.VBDataType.Double;
-                                    typeToConvertTheParamListTo = VariablesHelper.VBDataType.Int;
+                                case PrimitiveType.Object:
+                                    typeToConvertTheMethodTo = PrimitiveType.Double;
+                                    typeToConvertTheParamListTo = PrimitiveType.Int;
                                     break;
                                 default:
-                                    typeToConvertTheMethodTo = VariablesHelper.VBDataType.Double;
-                                    typeToConvertTheParamListTo = VariablesHelper.VBDataType.None;
+                                    typeToConvertTheMethodTo = PrimitiveType.Double;
+                                    typeToConvertTheParamListTo = PrimitiveType.None;
                                     break;
                             }
 
                             // Numeric arguments get a plain cast to double; others get a
                             // conversion call, because a cast cannot turn a string or object into
                             // a number.
-                            if (typeToConvertTheMethodTo != VariablesHelper.VBDataType.None)
+                            if (typeToConvertTheMethodTo != PrimitiveType.None)
                             {
-                                if (App.OutputConvertedCodeFileType == ConvertedCodeFileType.JavaCode)
+                                if (App.TargetLanguage == CodeLanguage.JavaCode)
                                 {
-                                    typeToPutOnOutside = "(" + VariablesHelper.GetCommonDataTypeName(typeToConvertTheMethodTo) + ")";
+                                    typeToPutOnOutside = "(" + TypeInference.GetTypeName(typeToConvertTheMethodTo) + ")";
                                 }
-                                else if (typeToConvertTheMethodTo == VariablesHelper.VBDataType.Double &&
-                                    VariablesHelper.WordIsNumericType(actualType))
+                                else if (typeToConvertTheMethodTo == PrimitiveType.Double &&
+                                    TypeInference.IsNumericType(actualType))
                                 {
-                                    if (App.OutputConvertedCodeFileType == ConvertedCodeFileType.CPlusCode)
+                                    if (App.TargetLanguage == CodeLanguage.CPlusCode)
                                     {
-                                        typeToPutOnOutside = "safe_cast<" + VariablesHelper.GetCommonDataTypeName(typeToConvertTheMethodTo) + ">";
+                                        typeToPutOnOutside = "safe_cast<" + TypeInference.GetTypeName(typeToConvertTheMethodTo) + ">";
                                     }
                                     else
                                     {
-                                        typeToPutOnOutside = "(" + VariablesHelper.GetCommonDataTypeName(typeToConvertTheMethodTo) + ")";
+                                        typeToPutOnOutside = "(" + TypeInference.GetTypeName(typeToConvertTheMethodTo) + ")";
                                     }
                                 }
                                 else
@@ -1200,11 +1200,11 @@ internal static class VisualBasic
                                     typeToPutOnOutside = ConversionHelper.GetDataTypeConversionCallName(typeToConvertTheMethodTo);
                                 }
                             }
-                            if (typeToConvertTheParamListTo != VariablesHelper.VBDataType.None)
+                            if (typeToConvertTheParamListTo != PrimitiveType.None)
                             {
-                                if (App.OutputConvertedCodeFileType == ConvertedCodeFileType.JavaCode)
+                                if (App.TargetLanguage == CodeLanguage.JavaCode)
                                 {
-                                    typeToConvertTo = "(" + VariablesHelper.GetCommonDataTypeName(typeToConvertTheParamListTo) + ")";
+                                    typeToConvertTo = "(" + TypeInference.GetTypeName(typeToConvertTheParamListTo) + ")";
                                 }
                                 else
                                 {
@@ -1302,7 +1302,7 @@ internal static class VisualBasic
                 {
                     string typeToConvertTo;
 
-                    if (App.OutputConvertedCodeFileType == ConvertedCodeFileType.CPlusCode)
+                    if (App.TargetLanguage == CodeLanguage.CPlusCode)
                     {
                         typeToConvertTo = "safe_cast<int>";
                     }
@@ -1386,7 +1386,7 @@ internal static class VisualBasic
                         {
                             secondParam = secondParam.Substring("ref ".Length);
                         }
-                        if (VariablesHelper.IsStringExpression(secondParam))
+                        if (TypeInference.IsStringExpression(secondParam))
                         {
                             newCode = newCode.Insert(paramListCloseParen, ", false");
                         }
@@ -1559,7 +1559,7 @@ internal static class VisualBasic
                 {
                     newParamList += defaultValues[i - minimumParams];
                 }
-                else if (refParamIndex == i && App.OutputConvertedCodeFileType != ConvertedCodeFileType.CPlusCode &&
+                else if (refParamIndex == i && App.TargetLanguage != CodeLanguage.CPlusCode &&
                     StringFunctions.IndexOfUnqualifiedWord(splitParamList[i], "ref ", 0, false, true, false) == -1)
                 {
                     newParamList = newParamList + "ref " + splitParamList[i].Trim();
@@ -1998,7 +1998,7 @@ internal static class VisualBasic
 
         if (hasPeriod && hasVBNamespace && StringFunctions.IndexOfWordChecked(newCode, "SpecialDirectories", 0, false) > -1)
         {
-            bool cPlusPlus = App.OutputConvertedCodeFileType == ConvertedCodeFileType.CPlusCode;
+            bool cPlusPlus = App.TargetLanguage == CodeLanguage.CPlusCode;
             StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.FileIO.SpecialDirectories.Temp", cPlusPlus ? "System::IO::Path::GetTempPath()" : "System.IO.Path.GetTempPath()", true, false, true);
             StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.FileIO.SpecialDirectories.Desktop", cPlusPlus ? "Environment::GetFolderPath(Environment::SpecialFolder::Desktop)" : "Environment.GetFolderPath(Environment.SpecialFolder.Desktop)", true, false, true);
             StringFunctions.ReplaceWord(ref newCode, "Microsoft.VisualBasic.FileIO.SpecialDirectories.MyDocuments", cPlusPlus ? "Environment::GetFolderPath(Environment::SpecialFolder::MyDocuments)" : "Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments)", true, false, true);
@@ -2056,7 +2056,7 @@ internal static class VisualBasic
 
         // Checks whether "FileSystem" in this code means the FileIO class, so that
         // "FileSystem.Member" calls can be converted as well.
-        bool fileSystemIsImported = hasPeriod && VariablesHelper.NameRefersToType("FileSystem", "Microsoft.VisualBasic.FileIO.FileSystem");
+        bool fileSystemIsImported = hasPeriod && TypeInference.TypeNamesMatch("FileSystem", "Microsoft.VisualBasic.FileIO.FileSystem");
 
         ConvertFileIOFileSystemMember(ref newCode, "CombinePath", "System.IO.Path.Combine", hasParenthesis, hasPeriod, hasVBNamespace, fileSystemIsImported, 2);
         // CopyFile is converted for both 2 and 3 arguments.
@@ -2305,7 +2305,7 @@ internal static class VisualBasic
             // Only single string arguments are converted; an index argument stays as Environ.
             if (StringFunctions.SplitOutsideBrackets(paramList, ',', false).Length == 1)
             {
-                if (VariablesHelper.IsStringExpression(paramList))
+                if (TypeInference.IsStringExpression(paramList))
                 {
                     StringFunctions.ReplaceAt(ref newCode, indexOfFunction, "Microsoft.VisualBasic.Interaction.Environ".Length, "System.Environment.GetEnvironmentVariable");
                 }
@@ -2390,15 +2390,15 @@ internal static class VisualBasic
                 }
                 // MessageBox.Show takes the caption before the buttons, so an empty caption is put
                 // in; each output language has its own empty string.
-                if (App.OutputConvertedCodeFileType == ConvertedCodeFileType.CPlusCode)
+                if (App.TargetLanguage == CodeLanguage.CPlusCode)
                 {
                     newParamList = prompt + ", String::Empty, " + buttons;
                 }
-                else if (App.OutputConvertedCodeFileType == ConvertedCodeFileType.CSharpCode)
+                else if (App.TargetLanguage == CodeLanguage.CSharpCode)
                 {
                     newParamList = prompt + ", string.Empty, " + buttons;
                 }
-                else if (App.OutputConvertedCodeFileType == ConvertedCodeFileType.JavaCode)
+                else if (App.TargetLanguage == CodeLanguage.JavaCode)
                 {
                     newParamList = prompt + ", \"\", " + buttons;
                 }
@@ -2606,7 +2606,7 @@ internal static class VisualBasic
             int paramListCloseParen = BracketHelper.FindMatchingClose(newCode, functionOpenParen, BracketType.Round);
             // With a string interval the date argument may also be a string, so one not of Date
             // type is wrapped in Convert.ToDateTime.
-            if (withinQuotes && VariablesHelper.GetVBDataTypeOfExpression(paramToUse) != VariablesHelper.VBDataType.Date)
+            if (withinQuotes && TypeInference.GetExpressionDataType(paramToUse) != PrimitiveType.Date)
             {
                 StringFunctions.ReplaceAt(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction,
                     "System.Convert.ToDateTime(" + paramToUse + ")." + functionName);
@@ -2743,7 +2743,7 @@ internal static class VisualBasic
             int paramListCloseParen = BracketHelper.FindMatchingClose(newCode, functionOpenParen, BracketType.Round);
             // Example: DateAdd("D", 1, s) with s a string becomes
             // "System.Convert.ToDateTime(s).AddDays(1)".
-            if (withinQuotes && VariablesHelper.GetVBDataTypeOfExpression(paramToUse) != VariablesHelper.VBDataType.Date)
+            if (withinQuotes && TypeInference.GetExpressionDataType(paramToUse) != PrimitiveType.Date)
             {
                 StringFunctions.ReplaceAt(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction,
                     "System.Convert.ToDateTime(" + paramToUse + ")." + functionName + "(" + paramToMessWith + ")");
@@ -2784,7 +2784,7 @@ internal static class VisualBasic
         ConvertVBConversionFix(ref newCode);
         ConvertVBConversionInt(ref newCode);
         // Str is converted to ToString() on its argument with no type check or cast.
-        ConvertVisualBasicFunction(ref newCode, "Str", "Conversion", "ToString()", VariablesHelper.VBDataType.None, "");
+        ConvertVisualBasicFunction(ref newCode, "Str", "Conversion", "ToString()", PrimitiveType.None, "");
     }
 
     /// <summary>
@@ -2837,12 +2837,12 @@ internal static class VisualBasic
         ConvertVBDateAddFunction(ref codeToModify);
         ConvertVBDatePartFunction(ref codeToModify);
 
-        ConvertVisualBasicFunction(ref codeToModify, "Year", "DateAndTime", "Year", VariablesHelper.VBDataType.Date, convertClass + ".ToDateTime");
-        ConvertVisualBasicFunction(ref codeToModify, "Month", "DateAndTime", "Month", VariablesHelper.VBDataType.Date, convertClass + ".ToDateTime");
-        ConvertVisualBasicFunction(ref codeToModify, "Day", "DateAndTime", "Day", VariablesHelper.VBDataType.Date, convertClass + ".ToDateTime");
-        ConvertVisualBasicFunction(ref codeToModify, "Hour", "DateAndTime", "Hour", VariablesHelper.VBDataType.Date, convertClass + ".ToDateTime");
-        ConvertVisualBasicFunction(ref codeToModify, "Minute", "DateAndTime", "Minute", VariablesHelper.VBDataType.Date, convertClass + ".ToDateTime");
-        ConvertVisualBasicFunction(ref codeToModify, "Second", "DateAndTime", "Second", VariablesHelper.VBDataType.Date, convertClass + ".ToDateTime");
+        ConvertVisualBasicFunction(ref codeToModify, "Year", "DateAndTime", "Year", PrimitiveType.Date, convertClass + ".ToDateTime");
+        ConvertVisualBasicFunction(ref codeToModify, "Month", "DateAndTime", "Month", PrimitiveType.Date, convertClass + ".ToDateTime");
+        ConvertVisualBasicFunction(ref codeToModify, "Day", "DateAndTime", "Day", PrimitiveType.Date, convertClass + ".ToDateTime");
+        ConvertVisualBasicFunction(ref codeToModify, "Hour", "DateAndTime", "Hour", PrimitiveType.Date, convertClass + ".ToDateTime");
+        ConvertVisualBasicFunction(ref codeToModify, "Minute", "DateAndTime", "Minute", PrimitiveType.Date, convertClass + ".ToDateTime");
+        ConvertVisualBasicFunction(ref codeToModify, "Second", "DateAndTime", "Second", PrimitiveType.Date, convertClass + ".ToDateTime");
     }
 
     /// <summary>
@@ -2961,7 +2961,7 @@ internal static class VisualBasic
         }
 
         // For Java, we don't have the option of using Environment.NewLine.
-        if (App.OutputConvertedCodeFileType == ConvertedCodeFileType.JavaCode)
+        if (App.TargetLanguage == CodeLanguage.JavaCode)
         {
             ReplaceVBConstantWithEscapeCharacter(ref newCode, "vbNewLine", "Constants", "\"\\r\\n\"");
             ReplaceVBConstantWithEscapeCharacter(ref newCode, "NewLine", "ControlChars", "\"\\r\\n\"");

@@ -421,6 +421,16 @@ internal static class App
 
 	#endregion
 
+	#region DoScan
+
+	/// <summary>
+	/// True while code is only scanned, not converted: the status list then writes no
+	/// parse-error messages.
+	/// </summary>
+	internal static bool DoScan;
+
+	#endregion
+
 	#region ClearRegistrationCode_PrivateKD
 
 	/// <summary>

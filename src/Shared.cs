@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
+using Copyright_LorriVik;
+using InstantCSharp;
 using System.Diagnostics;
 using System.Threading;
 
@@ -9,17 +11,17 @@ internal class ThreadExceptionHandler
 	[DebuggerHidden]
 	internal void OnThreadException(object sender, ThreadExceptionEventArgs t)
 	{
-		// Calls _g1097._g1098 only while AppUI._g1069 is false, before the message is shown.
-		if (!AppUI._g1069)
+		// Calls BusyCursor.Reset only while AppUI.EnvIsBatchConversion is false, before the message is shown.
+		if (!AppUI.EnvIsBatchConversion)
 		{
-			_g1097._g1098();
+			BusyCursor.Reset();
 		}
 		Exception c = t.Exception;
 
 		// Shows only the exception message, not the stack trace.
 		string e = "Exception:" + '\n' + "\t" + c.Message;
 
-		AppUI._g1073(e);
+		AppUI.DisplayApplicationErrorMessageBox(e);
 	}
 }
 
@@ -61,7 +63,7 @@ internal class SourceLineSnapshot
 		CommentPosition = StaticVars.GetTypeArgumentCount(comment);
 		Comment = comment;
 		Constructors = PreprocessDirectiveStack.TypeAndNamespaceNesting;
-		MoreComments = _g1817._g1833;
+		MoreComments = NestedTypeQualifier.HandledNamespaces;
 		if (PreprocessDirectiveStack.GenericMethodParameters == null)
 		{
 			SavedLines = null;
@@ -119,7 +121,7 @@ internal static class SharedHelpers
 	static SharedHelpers()
 	{
 		// The default indent is _g199 spaces wide.
-		indent = "".PadLeft(GarnoDor_Software_Solutions_g180._g199, ' ');
+		indent = "".PadLeft(ConverterSettings.TabSize, ' ');
 		ResetNamespaces();
 	}
 
@@ -448,7 +450,7 @@ internal static class SharedHelpers
 		}
 
 		// Missing.Value
-		if (App._g36 != CodeLanguage.JavaCode && value.IndexOf('.') > -1)
+		if (App.SourceLanguage != CodeLanguage.JavaCode && value.IndexOf('.') > -1)
 		{
 			if (Extensions.EndsWithOrdinal(value, "Missing.Value") || Extensions.EndsWithOrdinal(value, "Type.Missing") || Extensions.EndsWithOrdinal(value, "IntPtr.Zero"))
 			{
@@ -493,7 +495,7 @@ internal static class SharedHelpers
 			// The first name handed out after a reset is "tempVar" with no number, and the next is
 			// "tempVar2". Any name that _g2427._g889 accepts is skipped, so the counter can jump
 			// more than one.
-			while (GlobalVars._g889(c = TempVarPrefix + (tempVarCounter > 1 ? tempVarCounter.ToString() : "")))
+			while (GlobalVars.IsLocal(c = TempVarPrefix + (tempVarCounter > 1 ? tempVarCounter.ToString() : "")))
 			{
 				tempVarCounter++;
 			}
@@ -652,7 +654,7 @@ internal static class SharedHelpers
 					}
 				}
 
-				cRename._g1149(ref cTempVar2, "", false);
+				cRename.TryCoerce(ref cTempVar2, "", false);
 
 				if (kind == 0 || kind == ComplexTypeKind.ArrayType)
 				{
@@ -747,14 +749,14 @@ internal static class SharedHelpers
 						if (GlobalMembers.ParenthesizeBeforeMemberAccess(ref code, ref i, ref opening, out cOpeningCurly, out cclose))
 						{
 							string cMethodAlone = CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(cMethodName);
-							GarnoDor_Software_Solutions_g2350 cUpdate = new GarnoDor_Software_Solutions_g2350(cMethodAlone, cGenericVar, "", false, new _g472(), false);
+							VariableTypeInfo cUpdate = new VariableTypeInfo(cMethodAlone, cGenericVar, "", false, new IndexPairs(), false);
 							// k starts just after the closing curly that _g977 found.
 							int k = cclose + 1;
 
 							// should be one curly to the right
 							string cTempVar = IdentifierHelper.GetLeadingQualifiedIdentifier(code.Substring(k + 1));
 
-							cUpdate.GarnoDor_Software_Solutions_g2380(ref code, "", ref cOpeningCurly, ref k, "");
+							cUpdate.ConvertUsage(ref code, "", ref cOpeningCurly, ref k, "");
 						}
 					}
 					break;
@@ -828,7 +830,7 @@ internal static class SharedHelpers
 	{
 		// The capitalised directive forms are checked only when the source language is
 		// VisualBasic.
-		if (Extensions.StartsWithOrdinal(line, "#if") || (App.GarnoDor_Software_Solutions_g35 == CodeLanguage.VBCode && Extensions.StartsWithOrdinal(line, "#If")))
+		if (Extensions.StartsWithOrdinal(line, "#if") || (App.TargetLanguage == CodeLanguage.VBCode && Extensions.StartsWithOrdinal(line, "#If")))
 		{
 			// When _g970 accepts the following line, the block's _g171 is remembered. Otherwise
 			// null is pushed, so each #endif still pops exactly one entry.
@@ -840,7 +842,7 @@ internal static class SharedHelpers
 
 			blocks.Push((_g2059)null);
 		}
-		else if (Extensions.StartsWithOrdinal(line, "#else") || Extensions.StartsWithOrdinal(line, "#elif") || (App.GarnoDor_Software_Solutions_g35 == CodeLanguage.VBCode && Extensions.StartsWithOrdinal(line, "#Else")))
+		else if (Extensions.StartsWithOrdinal(line, "#else") || Extensions.StartsWithOrdinal(line, "#elif") || (App.TargetLanguage == CodeLanguage.VBCode && Extensions.StartsWithOrdinal(line, "#Else")))
 		{
 			// #else and #elif only switch current when the enclosing #if stored a block. Without a
 			// matching #if nothing happens.
@@ -850,7 +852,7 @@ internal static class SharedHelpers
 
 			}
 		}
-		else if (Extensions.StartsWithOrdinal(line, "#endif") || (App.GarnoDor_Software_Solutions_g35 == CodeLanguage.VBCode && Extensions.StartsWithOrdinal(line, "#End If")))
+		else if (Extensions.StartsWithOrdinal(line, "#endif") || (App.TargetLanguage == CodeLanguage.VBCode && Extensions.StartsWithOrdinal(line, "#End If")))
 		{
 			// An #endif with no open #if is ignored rather than throwing.
 			if (blocks.Count > 0)
@@ -871,9 +873,9 @@ internal static class SharedHelpers
 		if (id.Length == 15 && Char.IsDigit(id[0]) && Char.IsDigit(id[1]) && Char.IsDigit(id[2]))
 		{
 			// each of the first three digits is greater than the next
-			if (_g673._g682(id[0].ToString()) > _g673._g682(id[1].ToString()))
+			if (NumberUtilities.ToInt(id[0].ToString()) > NumberUtilities.ToInt(id[1].ToString()))
 			{
-				if (_g673._g682(id[1].ToString()) > _g673._g682(id[2].ToString()))
+				if (NumberUtilities.ToInt(id[1].ToString()) > NumberUtilities.ToInt(id[2].ToString()))
 				{
 					if (Char.IsDigit(id[3]))
 					{
@@ -882,7 +884,7 @@ internal static class SharedHelpers
 							// the digits 3-4 and 7-8 are prime numbers
 							string c345 = id.Substring(3, 2);
 
-							if (IsPrime(_g673._g682(c345)))
+							if (IsPrime(NumberUtilities.ToInt(c345)))
 							{
 								if (IdentifierHelper.IsIdentifierLetter(id[5]))
 								{
@@ -894,10 +896,10 @@ internal static class SharedHelpers
 											{
 												string c8910 = id.Substring(7, 2);
 
-												if (IsPrime(_g673._g682(c8910)))
+												if (IsPrime(NumberUtilities.ToInt(c8910)))
 												{
 													// char 9 is even
-													if (_g673._g682(id[9].ToString()) % 2 == 0)
+													if (NumberUtilities.ToInt(id[9].ToString()) % 2 == 0)
 													{
 														if (IdentifierHelper.IsIdentifierLetter(id[10]))
 														{
@@ -906,11 +908,11 @@ internal static class SharedHelpers
 																if (IdentifierHelper.IsIdentifierLetter(id[12]))
 																{
 																	// char 13 is less than char 14
-																	if (_g673._g682(id[13].ToString()) < _g673._g682(id[14].ToString()))
+																	if (NumberUtilities.ToInt(id[13].ToString()) < NumberUtilities.ToInt(id[14].ToString()))
 																	{
 																		// first and last digit together are a prime number
 																		string czeber = id[0].ToString() + id[14].ToString();
-																		if (IsPrime(_g673._g682(czeber)))
+																		if (IsPrime(NumberUtilities.ToInt(czeber)))
 																		{
 																			return true;
 																		}

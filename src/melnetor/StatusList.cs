@@ -426,7 +426,7 @@ using System.Linq;
 				{
 				// This overload writes the original line every time and ignores hasBeenIncluded.
 				// It also rewrites theOriginalLineOfText in place through PrepareOriginalLine.
-				Converter.PrepareOriginalLine(ref theOriginalLineOfText);
+				PrepareOriginalLine(ref theOriginalLineOfText);
 
 				if (App.TargetLanguage == CodeLanguage.CSharpCode)
 					ConvertGenericsInOriginalLine();
@@ -596,7 +596,7 @@ using System.Linq;
 			if (!hasBeenIncluded && theOriginalLineOfText != null)
 				{
 				hasBeenIncluded = true;
-				Converter.PrepareOriginalLine(ref theOriginalLineOfText);
+				PrepareOriginalLine(ref theOriginalLineOfText);
 
 				if (App.TargetLanguage == CodeLanguage.CSharpCode)
 					ConvertGenericsInOriginalLine();
@@ -622,7 +622,7 @@ using System.Linq;
 			if (theText.Length > 0)
 				theText.Append(StringFunctions.NewLine);
 
-			Converter.PrepareOriginalLine(ref theOriginalLineOfText);
+			PrepareOriginalLine(ref theOriginalLineOfText);
 
 			if (App.TargetLanguage == CodeLanguage.CSharpCode)
 				ConvertGenericsInOriginalLine();
@@ -646,6 +646,26 @@ using System.Linq;
 					StringFunctions.ReplaceAt(ref theOriginalLineOfText, ofPosition, "(Of ".Length, "<");
 					}
 				}
+			}
+
+		// the original line goes into a single "//" comment: a statement continued over several
+		// physical lines is joined into one, each break with its surrounding blanks becoming a space
+		static void PrepareOriginalLine(ref string originalLine)
+			{
+			if (originalLine.IndexOf('\n') < 0 && originalLine.IndexOf('\r') < 0)
+				return;
+
+			string[] pieces = originalLine.Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+			StringBuilder joined = new StringBuilder();
+			foreach (string piece in pieces)
+				{
+				if (piece.Trim().Length == 0)
+					continue;
+				if (joined.Length > 0)
+					joined.Append(' ');
+				joined.Append(joined.Length > 0 ? piece.Trim() : piece.TrimEnd());
+				}
+			originalLine = joined.ToString();
 			}
 
 		#endregion

@@ -974,7 +974,7 @@ internal static class FrameworkTypeInfo
     internal static void ReportUnresolvedAssemblies(List<UnresolvedAssembly> unresolvedAssemblies)
     {
         // Do nothing if this is a GUI Converter.
-        if (AppUI.IsConsoleMode)
+        if (AppUI.ShowConsoleUI)
         {
             try
             {
@@ -1565,7 +1565,7 @@ internal static class FrameworkTypeInfo
     {
         bool SystemNSPresent = code.Contains("System.");
         // Looks only for an exact "Imports System" line, which is the VB form.
-        bool SystemImportPresent = code.Contains("Imports System" + CodeText.LineEnd);
+        bool SystemImportPresent = code.Contains("Imports System" + StringFunctions.NewLine);
         SnippetReferencesWpf = ReferencesWpf(code, SystemNSPresent, SystemImportPresent);
     }
 

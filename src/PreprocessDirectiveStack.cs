@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 
 using static Extensions;
+using InstantCSharp;
 
 /// <summary>
 /// Static state for the type and namespace being converted; each Push or PushNamespace must be
@@ -488,7 +489,7 @@ static class PreprocessDirectiveStack
         else
         {
             // For Java the stack holds only the latest namespace, so no nesting builds up.
-            if (App.fromLanguage == CodeLanguage.JavaCode)
+            if (App.SourceLanguage == CodeLanguage.JavaCode)
                 m_Namespace.Clear();
             m_Namespace.Push(sNamespace);
         }

@@ -33,7 +33,7 @@ static class PreprocessDirectiveStack
             if (PreprocessDirectiveStack.useGenericTypeParametersInConversion && m_GenericTypeParameters != null)
             {
                 foreach (string genericParam in m_GenericTypeParameters)
-                    GenericStack.PushGenericParameter(genericParam);
+                    SharedHelpers.AddUsedItem(genericParam);
             }
         }
     }
@@ -188,7 +188,7 @@ static class PreprocessDirectiveStack
         if (useGenericTypeParametersInConversion && m_stackGenericTypeParameters != null)
         {
             foreach (string genericTypeParameter in m_stackGenericTypeParameters)
-                GenericStack.PushGenericParameter(genericTypeParameter);
+                SharedHelpers.AddUsedItem(genericTypeParameter);
         }
     }
 
@@ -224,7 +224,7 @@ static class PreprocessDirectiveStack
     /// </summary>
     internal static bool DoesGenericTypeParameterExist(string textToFind, string endChars, out int position, out int length)
     {
-        if (Functions.ContainsWord(m_stackGenericTypeParameters, textToFind, endChars, out position, out length))
+        if (StaticVars.FindTypeParameter(m_stackGenericTypeParameters, textToFind, endChars, out position, out length))
             return true;
         return false;
     }
@@ -244,7 +244,7 @@ static class PreprocessDirectiveStack
         position = -1;
         length = -1;
         if (m_TypeStack != null && m_TypeStack.Count > 0 && m_TypeStack.Peek().m_GenericTypeParameters != null
-                && Functions.ContainsWord(m_TypeStack.Peek().m_GenericTypeParameters, textToFind, endChars, out position, out length))
+                && StaticVars.FindTypeParameter(m_TypeStack.Peek().m_GenericTypeParameters, textToFind, endChars, out position, out length))
             return true;
         return false;
     }
@@ -387,7 +387,7 @@ static class PreprocessDirectiveStack
             if (m_TypeStack.Peek().m_GenericMethodParameters == null)
                 m_TypeStack.Peek().m_GenericMethodParameters = new List<string>();
 
-            List<string> genericMethodParameters = GenericConstraintsHandling.GetGenericMethodParameters(genericParameters, indexOfGenericParams);
+            List<string> genericMethodParameters = TypeMembers.GetTypeHierarchy(genericParameters, indexOfGenericParams);
             m_TypeStack.Peek().m_GenericMethodParameters.AddRange(genericMethodParameters);
         }
     }
@@ -402,8 +402,8 @@ static class PreprocessDirectiveStack
             foreach (string genericParameter in convertedGenericParameters)
             {
                 string name, type;
-                Functions.GetNameAndType(genericParameter, out name, out type);
-                int typeLength = Functions.GetTypeLength(type);
+                StaticVars.SplitTypeNameAndKey(genericParameter, out name, out type);
+                int typeLength = StaticVars.GetTypeArgumentCount(type);
 
                 string convertedParameter;
                 GenericParameterInfo parameterInfo = GenericConstraintsHandling.ConvertGenericParameter(name, typeLength, out convertedParameter);
@@ -451,7 +451,7 @@ static class PreprocessDirectiveStack
                     return true;
                 // Besides an exact text match, a constraint also counts when TypeHandling
                 // considers the two types equal.
-                if (TypeHandling.TypesMatch(clause, constraint))
+                if (TypeInference.TypeNamesMatch(clause, constraint))
                     return true;
             }
         }
@@ -701,4 +701,83 @@ static class PreprocessDirectiveStack
 
     static Dictionary<string, string> m_dictionaryGenericTypeParameters = null;
     static List<string> m_stackGenericTypeParameters = null;
+}
+
+/// <summary>
+/// A type named in an Implements list, as the type table knows it: its declared name and the
+/// names it brings along (its interfaces, or its external base chain).
+/// </summary>
+internal class GenericParameterInfo
+{
+    internal string Name;
+    internal List<string> TypeParameters;
+
+    internal GenericParameterInfo(string name, List<string> typeParameters)
+    {
+        Name = name;
+        TypeParameters = typeParameters;
+    }
+}
+
+internal static class GenericConstraintsHandling
+{
+    /// <summary>
+    /// Looks the type up through TypeMembers.GetTypeHierarchy. The first name of the hierarchy is
+    /// the converted name; the rest are returned as the info's type parameters. Null when nothing is
+    /// known of the name.
+    /// </summary>
+    internal static GenericParameterInfo ConvertGenericParameter(string name, int typeParameterCount, out string convertedParameter)
+    {
+        convertedParameter = name;
+        List<string> hierarchy = TypeMembers.GetTypeHierarchy(name, typeParameterCount);
+        if (hierarchy == null || hierarchy.Count == 0)
+            return null;
+
+        convertedParameter = hierarchy[0];
+        return new GenericParameterInfo(hierarchy[0], hierarchy.GetRange(1, hierarchy.Count - 1));
+    }
+
+    /// <summary>
+    /// Adds each name not already in the list, in order.
+    /// </summary>
+    internal static void AddTypeParameters(List<string> typeParameters, List<string> target)
+    {
+        if (typeParameters == null)
+            return;
+
+        foreach (string typeParameter in typeParameters)
+        {
+            if (!target.Contains(typeParameter))
+                target.Add(typeParameter);
+        }
+    }
+}
+
+internal static class SharedVariables
+{
+    /// <summary>
+    /// Joins the namespaces of the stack from the outermost to the innermost with '.'; the unnamed
+    /// namespace adds no segment. For example a stack holding N1 under N2 gives "N1.N2".
+    /// </summary>
+    internal static string Concatenation(Stack<string> namespaces)
+    {
+        string[] inner = namespaces.ToArray();
+        string nesting = "";
+        for (int i = inner.Length - 1; i > -1; i--)
+        {
+            if (inner[i].Length == 0)
+                continue;
+            nesting = nesting.Length == 0 ? inner[i] : nesting + "." + inner[i];
+        }
+        return nesting;
+    }
+}
+
+internal static class ConversionConstants
+{
+    /// <summary>
+    /// The unnamed namespace: it may be pushed again on top of itself, so that each of its pushes
+    /// has its own pop.
+    /// </summary>
+    internal const string NativePreProcessorType = "";
 }

@@ -783,7 +783,7 @@ internal static class FrameworkTypeInfo
                 // Starting at the last '[' group, this walks back through groups that begin with
                 // array rank characters to decide whether the trailing brackets are array ranks or
                 // generic arguments.
-                while (CharTests.IsArrayRankChar(ConvertedType[FirstOpeningSquare + 1]))
+                while (IsArrayRankChar(ConvertedType[FirstOpeningSquare + 1]))
                 {
                     int ClosingSquareBracketIndex = BracketHelper.FindMatchingClose(ConvertedType, FirstOpeningSquare, BracketType.Square);
                     if (ClosingSquareBracketIndex > -1)
@@ -869,7 +869,7 @@ internal static class FrameworkTypeInfo
         {
             if (parameter.DefaultValue == null)
             {
-                return DefaultValues.Nothing;
+                return Keywords.Null;
             }
 
             string ParamType;
@@ -902,7 +902,7 @@ internal static class FrameworkTypeInfo
                 }
                 else
                 {
-                    return DefaultValues.Nothing;
+                    return Keywords.Null;
                 }
             }
 
@@ -950,7 +950,7 @@ internal static class FrameworkTypeInfo
         }
         catch
         {
-            return DefaultValues.Nothing;
+            return Keywords.Null;
         }
     }
 
@@ -1087,6 +1087,12 @@ internal static class FrameworkTypeInfo
     internal static bool IsNonPublicField(FieldInfo field)
     {
         return field.IsPrivate || field.IsAssembly;
+    }
+
+    // the character after '[' in an array rank: "[]" or "[,]", "[,,]" ...
+    private static bool IsArrayRankChar(char c)
+    {
+        return c == ']' || c == ',';
     }
 
     internal static void GetSubarrayDimension(string code, int startIndex, out string arrayName, out string arrayType, out string arrayBounds)

@@ -2023,7 +2023,7 @@ internal static partial class _g2024
 			{
 				state._g2086 = false;
 
-				HandlesConverter._g1178(output, state);
+				HandlesConverter.AppendFlags(output, state);
 
 				// After InitializeComponent the body offset is cleared, so pending members go in
 				// at the next body instead of inside the generated method.
@@ -2078,11 +2078,11 @@ internal static partial class _g2024
 
 							output.Append(StringFunctions.NewLine + SharedHelpers.Indent + "public " + SharedHelpers.ClassNamePlaceholder + "()");
 							output.Append(StringFunctions.NewLine + SharedHelpers.Indent + "{");
-							output.Append(StringFunctions.NewLine + SharedHelpers.Indent + SharedHelpers.Indent + HandlesConverter._g1177 + "();");
+							output.Append(StringFunctions.NewLine + SharedHelpers.Indent + SharedHelpers.Indent + HandlesConverter.SubscribeToEventsName + "();");
 							output.Append(StringFunctions.NewLine + SharedHelpers.Indent + "}");
 						}
 
-						HandlesConverter.Copyright_LorriVik_g1180("", output, StringFunctions.GetLeadingWhitespace(line));
+						HandlesConverter.AppendEndClassMembers("", output, StringFunctions.GetLeadingWhitespace(line));
 					}
 
 					if (GlobalVars.GetStaticInitializers("").Count > 0 && !CodeDetailsPass.HasSharedConstructor)
@@ -2092,7 +2092,7 @@ internal static partial class _g2024
 						output.Append(StringFunctions.NewLine + SharedHelpers.Indent + "static " + SharedHelpers.ClassNamePlaceholder + "()");
 
 						output.Append(StringFunctions.NewLine + SharedHelpers.Indent + "{");
-						HandlesConverter._g1181("", output, SharedHelpers.Indent + SharedHelpers.Indent);
+						HandlesConverter.AppendStaticHandlers("", output, SharedHelpers.Indent + SharedHelpers.Indent);
 						output.Append(StringFunctions.NewLine + SharedHelpers.Indent + "}");
 					}
 				}

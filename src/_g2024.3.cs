@@ -286,7 +286,7 @@ internal static partial class _g2024
                                             comment = comment.Remove(globalStart, afterGlobalEnd - globalStart);
                                         }
 
-                                        HandlesConverter._g1179(line, output, ref comment);
+                                        HandlesConverter.ProcessFlags(line, output, ref comment);
                                         // This token line has done its job once the comment is
                                         // handled, and is not written out.
                                         if (line.Trim() == "oninit_token;")

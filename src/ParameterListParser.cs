@@ -209,19 +209,19 @@ internal static class ParameterListParser
                                 signature.ElvaLin_g800 = true;
                                 break;
                             }
-                            if (candidateType.ElvaLin_g1140 != signatureType.ElvaLin_g1140)
+                            if (candidateType.IsDecimal != signatureType.IsDecimal)
                             {
                                 candidate.ElvaLin_g800 = true;
                                 signature.ElvaLin_g800 = true;
                                 break;
                             }
-                            if (candidateType._g1141 != signatureType._g1141)
+                            if (candidateType.IsIntPtr != signatureType.IsIntPtr)
                             {
                                 candidate.ElvaLin_g800 = true;
                                 signature.ElvaLin_g800 = true;
                                 break;
                             }
-                            if (candidateType._g1142 != signatureType._g1142)
+                            if (candidateType.IsUIntPtr != signatureType.IsUIntPtr)
                             {
                                 candidate.ElvaLin_g800 = true;
                                 signature.ElvaLin_g800 = true;

@@ -1300,7 +1300,7 @@ internal static class CodeDetailsPass
                                             {
                                                 delegateFullName = delegateScope + "." + delegateName;
                                             }
-                                            TypeMembers._g668(delegateName, new TypeDefinition(delegateName, delegateFullName, TypeCategory.ClassType, false, modifiers, null));
+                                            TypeMembers.AddTypeDefinition(delegateName, new TypeDefinition(delegateName, delegateFullName, TypeCategory.ClassType, false, modifiers, null));
                                             bool inModule = blockStack.Count > 0 ? blockStack.Peek().IsModule : false;
                                             // Non-private delegates declared directly in a module
                                             // are listed, so later references to them can be
@@ -1723,7 +1723,7 @@ internal static class CodeDetailsPass
                                             else
                                             {
                                                 typeInfo = new TypeDefinition(className, classFullName, TypeCategory.ClassType, isPartial, modifiers, StaticVars.GetInstantCSharpCommentFromLine(line));
-                                                TypeMembers._g668(className, typeInfo);
+                                                TypeMembers.AddTypeDefinition(className, typeInfo);
                                             }
                                             if (hasKnownBase && knownBaseType.Length > 0)
                                             {
@@ -1801,7 +1801,7 @@ internal static class CodeDetailsPass
                                             else
                                             {
                                                 typeInfo = new TypeDefinition(structureName, structureFullName, TypeCategory.StructType, isPartial, modifiers, StaticVars.GetInstantCSharpCommentFromLine(line));
-                                                TypeMembers._g668(structureName, typeInfo);
+                                                TypeMembers.AddTypeDefinition(structureName, typeInfo);
                                             }
                                             bool inModule = blockStack.Count > 0 ? blockStack.Peek().IsModule : false;
                                             if (inModule && !isPrivate && !StringFunctions.EqualsIgnoreCase(structureName, Keywords.New))
@@ -1878,7 +1878,7 @@ internal static class CodeDetailsPass
                                             else
                                             {
                                                 typeInfo = new TypeDefinition(interfaceName, interfaceFullName, TypeCategory.InterfaceType, isPartial, modifiers, StaticVars.GetInstantCSharpCommentFromLine(line));
-                                                TypeMembers._g668(interfaceName, typeInfo);
+                                                TypeMembers.AddTypeDefinition(interfaceName, typeInfo);
                                             }
                                             if (PreprocessDirectiveStack.TypeNesting.Length > 0)
                                             {
@@ -1968,7 +1968,7 @@ internal static class CodeDetailsPass
                                                 enumFullName = enumName;
                                             }
                                             TypeDefinition typeInfo = new TypeDefinition(enumName, enumFullName, TypeCategory.EnumType, false, modifiers, null);
-                                            TypeMembers._g668(enumName, typeInfo);
+                                            TypeMembers.AddTypeDefinition(enumName, typeInfo);
                                             if (PreprocessDirectiveStack.TypeNesting.Length > 0)
                                             {
                                                 AddNestedType(enumName);

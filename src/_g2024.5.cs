@@ -159,7 +159,7 @@ internal static partial class _g2024
                     state._g2102._g1493 = GlobalMembers.GetLastMemberName(baseType);
                     state._g2102._g1494 = baseType;
 
-                    TypeDefinition matchingInterface = TypeMembers._g828(baseType, attributeLength);
+                    TypeDefinition matchingInterface = TypeMembers.FindTypeDefinition(baseType, attributeLength);
                     if (matchingInterface != null)
                     {
                         state._g2102.Copyright_LorriVik_g1495 = matchingInterface._g803;

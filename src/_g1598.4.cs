@@ -691,7 +691,7 @@ internal static partial class _g1598
 			{
 				int afterClose = closeIndex + 1;
 				int originalStart = start;
-				_g1667(ref code, name, ref start, ref afterClose);
+				TryConvertComparisonOperand(ref code, name, ref start, ref afterClose);
 				// Adjusting the name can change its length; every stored index after it moves by
 				// the same shift so later edits land in the right place.
 				if (start != originalStart)

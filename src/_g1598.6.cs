@@ -401,7 +401,7 @@ internal static partial class _g1598 {
 
 				VisualBasic.ConvertVBConstantsToCSharpConstants(ref rightSide, option);
 
-				_g1633(ref rightSide);
+				ConvertConcatenatedStrings(ref rightSide);
 
 				line = line.Substring(0, operatorIndex + operatorText.Length) + rightSide;
 			}

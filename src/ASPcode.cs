@@ -192,7 +192,7 @@ internal static class ASPcode
 				{
 					// advance to open quote
 					int start4 = oneLine.IndexOf('"', start3 + 1);
-					string retainEndToPreserveCaseSensitivity = Common.FromEnd(oneLine.Substring(start4));
+					string retainEndToPreserveCaseSensitivity = StringFunctions.GetLeadingLiteral(oneLine.Substring(start4));
 					// A length of more than two means there is at least one character between the
 					// quotes.
 					if (retainEndToPreserveCaseSensitivity.Length > 2) // has a closing quote
@@ -212,7 +212,7 @@ internal static class ASPcode
 						bool hasSemicolonSoStripSemicolonAndInsertUsing;
 						bool hasPeriodSoPlaceInQuotes;
 						string stripSemicolon;
-						StringUtil.StripMultipleUsings(ref retainEndToPreserveCaseSensitivity, false, out hasSemicolonSoStripSemicolonAndInsertUsing, out hasPeriodSoPlaceInQuotes, out stripSemicolon);
+						StripMultipleUsings(ref retainEndToPreserveCaseSensitivity, false, out hasSemicolonSoStripSemicolonAndInsertUsing, out hasPeriodSoPlaceInQuotes, out stripSemicolon);
 						if (hasSemicolonSoStripSemicolonAndInsertUsing)
 						{
 							int endTagCnt = start4 + taken.Length;
@@ -323,7 +323,7 @@ internal static class ASPcode
 						bool jspMultiLine = false;
 						if (idx + 1 < nextLines.Count)
 						{
-							int nextIdx = ListUtil.SkipEmptyElements(nextLines, idx + 1);
+							int nextIdx = SkipEmptyElements(nextLines, idx + 1);
 							if (nextIdx > -1)
 							{
 								string z = nextLines[nextIdx];
@@ -592,11 +592,11 @@ internal static class ASPcode
 	/// </summary>
 	internal static void TallyAspFiles(string dirPath, List<string> tmp)
 	{
-		FileIO.SearchForFiles(dirPath, "*.aspx", tmp);
-		FileIO.SearchForFiles(dirPath, "*.asax", tmp);
-		FileIO.SearchForFiles(dirPath, "*.ashx", tmp);
-		FileIO.SearchForFiles(dirPath, "*.asmx", tmp);
-		FileIO.SearchForFiles(dirPath, "*.ascx", tmp);
+		FileUtility.GetAllFiles(dirPath, "*.aspx", tmp);
+		FileUtility.GetAllFiles(dirPath, "*.asax", tmp);
+		FileUtility.GetAllFiles(dirPath, "*.ashx", tmp);
+		FileUtility.GetAllFiles(dirPath, "*.asmx", tmp);
+		FileUtility.GetAllFiles(dirPath, "*.ascx", tmp);
 	}
 
 	#endregion
@@ -650,7 +650,7 @@ internal static class ASPcode
 			{
 				return true;
 			}
-			if (WordList.EndsInWords(content, 0, false, t, false))
+			if (StringFunctions.EndsWithWord(content, t, false, false))
 			{
 				return true;
 			}
@@ -671,6 +671,42 @@ internal static class ASPcode
 		"UI.Control",
 		"UI.UserControl"
 	};
+
+	#endregion
+
+	#region Small helpers
+
+	/// <summary>
+	/// The index of the first line at or after start that is not blank, or -1 when there is none.
+	/// </summary>
+	private static int SkipEmptyElements(List<string> lines, int start)
+	{
+		for (int index = start; index < lines.Count; index++)
+		{
+			if (lines[index].Trim().Length > 0)
+			{
+				return index;
+			}
+		}
+		return -1;
+	}
+
+	/// <summary>
+	/// Takes an imported namespace as the line conversion left it, such as "using System.Data;",
+	/// and gives the bare name: a trailing semicolon and, unless keepUsing is set, a leading
+	/// "using" are stripped.
+	/// </summary>
+	private static void StripMultipleUsings(ref string text, bool keepUsing, out bool hasSemicolon, out bool hasPeriod, out string stripped)
+	{
+		stripped = text.Trim();
+		hasSemicolon = stripped.EndsWith(";");
+		stripped = stripped.TrimEnd(';').Trim();
+		if (!keepUsing && StringFunctions.StartsWithWord(stripped, "using"))
+		{
+			stripped = stripped.Substring("using".Length).Trim();
+		}
+		hasPeriod = stripped.IndexOf('.') > -1;
+	}
 
 	#endregion
 

@@ -102,7 +102,7 @@ internal static class App
 	{
 		get
 		{
-			return "//========================================================================" + Environment.NewLine + "// This conversion was produced by the Free Edition of" + Environment.NewLine + "// " + App.ProductName + " courtesy of LorriVik." + Environment.NewLine + "// Order the Premium Edition at " + SiteInfo.OrderAddress + Environment.NewLine + "//========================================================================";
+			return "//========================================================================" + Environment.NewLine + "// This conversion was produced by the Free Edition of" + Environment.NewLine + "// " + App.ProductName + " courtesy of LorriVik." + Environment.NewLine + "// Order the Premium Edition at " + CompanyLinks.OrderUrl + Environment.NewLine + "//========================================================================";
 		}
 	}
 
@@ -162,7 +162,7 @@ internal static class App
 				}
 				// Pumps pending UI messages so the form stays responsive while a long loop keeps
 				// setting this flag.
-				UIThread.ExecuteMessagesNow();
+				AppUI.DoEvents();
 			}
 			else
 			{
@@ -181,8 +181,26 @@ internal static class App
 	/// </summary>
 	internal static void AppExit()
 	{
-		Threads.ExitAllThreads();
-		AppUI.MainForm.SetUIToIdle();
+		CancelRequested = true;
+		AppUI.MainForm.EndProgress();
+	}
+
+	#endregion
+
+	#region Restart
+
+	/// <summary>
+	/// Puts imported settings into effect. After an interactive import the program starts again and
+	/// reads the settings file the main window saves on closing. A command-line import holds for that
+	/// run only and goes on to convert, so the rules read from the settings at start are rebuilt
+	/// instead (starting again would import again, without end).
+	/// </summary>
+	internal static void Restart()
+	{
+		if (AppUI.EnvIsBatchConversion)
+			StringReplacements.LoadReplacements();
+		else
+			System.Windows.Forms.Application.Restart();
 	}
 
 	#endregion
@@ -213,7 +231,7 @@ internal static class App
 			// lookup replaces it.
 			if (newVersionWebAddress.Length == 0 || newVersionWebAddress == notAvailable)
 			{
-				newVersionWebAddress = SiteInfo.NewVersionAddress;
+				newVersionWebAddress = CompanyLinks.UpdateInfoUrl;
 			}
 			if (newVersionWebAddress.Length == 0)
 			{
@@ -233,7 +251,7 @@ internal static class App
 		{
 			// Only the leading character of the runtime version is tested, so for example
 			// "4.0.30319.42000" counts as version 4.
-			return Util.StartsWith(DotNetVersion, "4");
+			return Extensions.StartsWithOrdinal(DotNetVersion, "4");
 		}
 	}
 
@@ -248,13 +266,13 @@ internal static class App
 		// before any lines are counted.
 		if (FreeEditionLinesLimit != snippetLimit)
 		{
-			AppUI.NotifyUser(Notices.LimitsAltered());
+			AppUI.DisplayMessageBox(Notices.LimitsAltered());
 			return false;
 		}
 
 		// return if not too long
 		List<string> lines = new List<string>();
-		lines.AddRange((Common.Split(code)));
+		lines.AddRange((StringFunctions.SplitLines(code)));
 		// The raw line count is a fast pass. Only when it exceeds the limit are lines recounted
 		// without blanks and lines starting with an apostrophe.
 		if (lines.Count > FreeEditionLinesLimit)
@@ -265,12 +283,12 @@ internal static class App
 			{
 				// Counting stops and fails as soon as the limit is passed, so a long snippet is
 				// not fully scanned.
-				if (lines[idx].Trim().Length > 0 && !Util.StartsWith(lines[idx].TrimStart(), "'"))
+				if (lines[idx].Trim().Length > 0 && !Extensions.StartsWithOrdinal(lines[idx].TrimStart(), "'"))
 				{
 					count++;
 					if (count > FreeEditionLinesLimit)
 					{
-						new ConversionMessageForm("The Free Edition of " + ProductName + " doesn't allow conversion of snippets with more than " + FreeEditionLinesLimit + " lines at a time.");
+						new frmDemoNag("The Free Edition of " + ProductName + " doesn't allow conversion of snippets with more than " + FreeEditionLinesLimit + " lines at a time.");
 						return false;
 					}
 				}
@@ -289,7 +307,7 @@ internal static class App
 	{
 		if (FreeEditionFolderLinesLimit != filesLimit)
 		{
-			AppUI.NotifyUser(Notices.LimitsAltered());
+			AppUI.DisplayMessageBox(Notices.LimitsAltered());
 			return false;
 		}
 
@@ -297,7 +315,7 @@ internal static class App
 		// limit on its own.
 		if (codeFileLines > FreeEditionFolderLinesLimit || aspCodeFileLines > FreeEditionFolderLinesLimit)
 		{
-			new ConversionMessageForm("The Free Edition of " + ProductName + " doesn't allow folder conversion of more than " + FreeEditionFolderLinesLimit + " lines in ASP.NET pages and " + FreeEditionFolderLinesLimit + " lines in source code files.");
+			new frmDemoNag("The Free Edition of " + ProductName + " doesn't allow folder conversion of more than " + FreeEditionFolderLinesLimit + " lines in ASP.NET pages and " + FreeEditionFolderLinesLimit + " lines in source code files.");
 			return false;
 		}
 
@@ -309,11 +327,11 @@ internal static class App
 	#region ValidateFilesLimit
 
 	[DebuggerHidden]
-	internal static bool ValidateFilesLimit(List<string> codeCollection, EditionFilesLimited whatsAffected)
+	internal static bool ValidateFilesLimit(List<string> codeCollection, ProjectsOrFolders whatsAffected)
 	{
 		if (FreeEditionFolderLinesLimit != filesLimit)
 		{
-			AppUI.NotifyUser(Notices.LimitsAltered());
+			AppUI.DisplayMessageBox(Notices.LimitsAltered());
 			return false;
 		}
 
@@ -324,11 +342,11 @@ internal static class App
 		for (int i = 0; i < codeCollection.Count; i++)
 		{
 			string fileCode;
-			FileIO.ReadTextFile(codeCollection[i], out fileCode);
-			string[] lines = Common.Split(fileCode);
+			FileUtility.ReadTextFile(codeCollection[i], out fileCode);
+			string[] lines = StringFunctions.SplitLines(fileCode);
 			for (int j = 0; j < lines.Length; j++)
 			{
-				if (lines[j].Trim().Length > 0 && !Util.StartsWith(lines[j].TrimStart(), "'"))
+				if (lines[j].Trim().Length > 0 && !Extensions.StartsWithOrdinal(lines[j].TrimStart(), "'"))
 				{
 					count++;
 					if (count > FreeEditionFolderLinesLimit)
@@ -336,11 +354,11 @@ internal static class App
 						string what;
 						// Any value other than Folders or Projects leaves the noun empty in the
 						// message.
-						if (whatsAffected == EditionFilesLimited.Folders)
+						if (whatsAffected == ProjectsOrFolders.Folders)
 						{
 							what = "folders";
 						}
-						else if (whatsAffected == EditionFilesLimited.Projects)
+						else if (whatsAffected == ProjectsOrFolders.Projects)
 						{
 							what = "projects";
 						}
@@ -348,7 +366,7 @@ internal static class App
 						{
 							what = "";
 						}
-						new ConversionMessageForm("The Free Edition of " + ProductName + " doesn't allow conversion of " + what + " with more than " + FreeEditionFolderLinesLimit + " lines.");
+						new frmDemoNag("The Free Edition of " + ProductName + " doesn't allow conversion of " + what + " with more than " + FreeEditionFolderLinesLimit + " lines.");
 						return false;
 					}
 				}
@@ -381,6 +399,25 @@ internal static class App
 			return orderNumber_PrivateKD;
 		}
 	}
+
+	#endregion
+
+	#region IsFreemium
+
+	/// <summary>
+	/// The edition in use: Main sets it from UpdateRegistrationInfoFromKeystore at start-up, and the
+	/// unlock, enter-code and deactivate commands change it.
+	/// </summary>
+	internal static bool IsFreemium = true;
+
+	#endregion
+
+	#region CancelRequested
+
+	/// <summary>
+	/// Set by the Cancel commands and by AppExit; a running conversion stops at its next check.
+	/// </summary>
+	internal static bool CancelRequested;
 
 	#endregion
 
@@ -432,7 +469,7 @@ internal static class App
 
 		if (!ValidateRegCode(enteredRegistrationCode_PrivateKD))
 		{
-			AppUI.NotifyUser(Notices.InvalidCodePrefix() + " (" + enteredRegistrationCode_PrivateKD + "). " + Notices.InvalidCodeSuffix() + ".");
+			AppUI.DisplayMessageBox(Notices.InvalidCodePrefix() + " (" + enteredRegistrationCode_PrivateKD + "). " + Notices.InvalidCodeSuffix() + ".");
 			ClearRegistrationCode_PrivateKD();
 			return false;
 		}
@@ -566,7 +603,7 @@ internal static class App
 	{
 		get
 		{
-			return CodeLanguage.CSharpCode;
+			return CodeLanguage.VBCode;
 		}
 	}
 
@@ -578,7 +615,7 @@ internal static class App
 	{
 		get
 		{
-			return CodeLanguage.VBCode;
+			return CodeLanguage.CSharpCode;
 		}
 	}
 
@@ -590,7 +627,7 @@ internal static class App
 	{
 		get
 		{
-			return "C#";
+			return "VB";
 		}
 	}
 
@@ -650,7 +687,37 @@ internal static class App
 	{
 		get
 		{
-			return "VB";
+			return "C#";
+		}
+	}
+
+	#endregion
+
+	#region TargetLanguage
+
+	/// <summary>
+	/// The language the engine writes: the engine's rules test it to choose C# output.
+	/// </summary>
+	internal static CodeLanguage TargetLanguage
+	{
+		get
+		{
+			return CodeLanguage.CSharpCode;
+		}
+	}
+
+	#endregion
+
+	#region SourceLanguage
+
+	/// <summary>
+	/// The language the engine reads.
+	/// </summary>
+	internal static CodeLanguage SourceLanguage
+	{
+		get
+		{
+			return CodeLanguage.VBCode;
 		}
 	}
 

@@ -8,13 +8,27 @@ internal static class CompanyLinks
 {
     internal static void OpenUrl(string url)
     {
-        Process.Start(url);
+        try
+        {
+            Process.Start(url);
+        }
+        catch (System.ComponentModel.Win32Exception)
+        {
+            // With no Windows shell to open it (Mono on Linux), the address, mailto: or folder
+            // goes to the desktop opener.
+            Process.Start(new ProcessStartInfo("xdg-open", "\"" + url + "\"") { UseShellExecute = false });
+        }
     }
 
     internal static string WebsiteUrl
     {
         get
         {
+            // The setting CONVERTER_SITE_URL points the site address at another server, such as
+            // the stand-in site in stubs/site on this machine.
+            string site = Environment.GetEnvironmentVariable("CONVERTER_SITE_URL");
+            if (!string.IsNullOrEmpty(site))
+                return site.TrimEnd('/');
             return "https://www.converter-vendor.example";
         }
     }
@@ -231,7 +245,7 @@ internal static class CompanyLinks
     internal static int FindCurrentVersionStart(string htmlCurrentSupport, string appName)
     {
         string startText = "The current version of <b>" + appName + "</b> is ";
-        return StringSearch.FindText(htmlCurrentSupport, startText);
+        return StringFunctions.IndexOfInCode(htmlCurrentSupport, startText, 0);
     }
 
     /// <summary>
@@ -297,9 +311,9 @@ internal static class CompanyLinks
         string start = code.Substring(0, 10);
         // An entry of the form "prefix-*" bans the prefix for every product ID; an entry
         // "prefix-ID" bans it only for that ID, and only when an ID is given.
-        if (StringSearch.Find(bannedCodes, start + "-*") > -1)
+        if (Extensions.IndexOfOrdinal(bannedCodes, start + "-*") > -1)
             return true;
-        if (userProductID.Length > 0 && StringSearch.Find(bannedCodes, start + "-" + userProductID) > -1)
+        if (userProductID.Length > 0 && Extensions.IndexOfOrdinal(bannedCodes, start + "-" + userProductID) > -1)
             return true;
 
         return false;

@@ -42,21 +42,21 @@ internal static class StaticUtilityMethodsBridge
 			{
 				// On a read failure the user is told to handle the file by hand, and the loop
 				// moves on. Nothing is written for that file.
-				FileFunctions.ReadFileWithEncoding(filesToConvert[i], out fileContent, out fileEncoding);
+				FileUtility.ReadTextFile(filesToConvert[i], out fileContent, out fileEncoding);
 			}
 			catch (System.Exception)
 			{
 				AppUI.DisplayToMessageBoxOrConsole("The file " + filesToConvert[i] + " could not be accessed. You'll have to copy and modify this file manually.");
 				continue;
 			}
-			string ignoreType = IgnoredFileTypes.GetIgnoreTypeForFileName(fileName);
+			string ignoreType = ASPcode.LookForAspType(fileName);
 			if (ignoreType.Length > 0)
 			{
-				IgnoredFileTypes.PrepareIgnoredFileContent(ref fileContent);
+				ASPcode.ProtectExtensionTargetedPhraseInPage(ref fileContent);
 				// Ignored file types are only rewritten when embedded-code conversion is on and
 				// code in the source language is found. If that embedded conversion fails, the
 				// file is skipped entirely and no output is written.
-				if (ConversionOptions.ConvertEmbeddedCode && ((App.SourceLanguage == SupportedLanguage.VB && IgnoredFileTypes.ContainsVBCode(fileContent) && !SolutionConverter.TryConvertEmbeddedCode(ref fileContent, false)) || (App.SourceLanguage == SupportedLanguage.CSharpCode && IgnoredFileTypes.ContainsCSharpCode(fileContent) && !SolutionConverter.TryConvertEmbeddedCode(ref fileContent, false))))
+				if (ConverterOptions.ConvertAspNet && ((App.SourceLanguage == CodeLanguage.VBCode && ASPcode.ContainsJSPVBCode(fileContent) && !StatementConverter.ConvertPageDirective(ref fileContent, false)) || (App.SourceLanguage == CodeLanguage.CSharpCode && ASPcode.ContainsJSPCSharpCode(fileContent) && !StatementConverter.ConvertPageDirective(ref fileContent, false))))
 				{
 					continue;
 				}
@@ -65,35 +65,35 @@ internal static class StaticUtilityMethodsBridge
 			{
 				// WEB.CONFIG is tested before the general .CONFIG case, because a web.config name
 				// would also match ".CONFIG".
-				if (MiscFunctions.MatchesPattern(fileName, "WEB.CONFIG", true, false))
+				if (StringFunctions.EndsWithWord(fileName, "WEB.CONFIG", true, false))
 				{
-					WebConfigConverter.ConvertWebConfigContents(ref fileContent);
+					ProjectConvertor.ConvertWebConfig(ref fileContent);
 				}
-				else if (MiscFunctions.MatchesPattern(fileName, ".CONFIG", true, false))
+				else if (StringFunctions.EndsWithWord(fileName, ".CONFIG", true, false))
 				{
 					ConvertFileConfigContents(ref fileContent);
 				}
-				else if (MiscFunctions.MatchesPattern(fileName, ".WEBINFO", true, false))
+				else if (StringFunctions.EndsWithWord(fileName, ".WEBINFO", true, false))
 				{
 					StaticUtilityMethodsBridge.ConvertWebinfo(ref fileContent, out serverNameForNewFile, ref newFilePath, PathToConvertEnd, PathToConvertStart);
 				}
-				else if (MiscFunctions.MatchesPattern(fileName, ".XAML", true, false))
+				else if (StringFunctions.EndsWithWord(fileName, ".XAML", true, false))
 				{
-					if (ProjectSettings.UsesNonVisualUXFrameworkOrSilverlight)
+					if (ProjectFileUtilities.IsWpfProject)
 					{
-						WebConfigConverter.ConvertXaml(ref fileContent, ref fileName, ref newFilePath);
+						ProjectConvertor.ConvertXaml(ref fileContent, ref fileName, ref newFilePath);
 					}
 				}
-				else if (MiscFunctions.MatchesPattern(fileName, ".USER", true, false))
+				else if (StringFunctions.EndsWithWord(fileName, ".USER", true, false))
 				{
-					if (App.SourceLanguage == SupportedLanguage.VB)
+					if (App.SourceLanguage == CodeLanguage.VBCode)
 					{
 						fileContent = fileContent.Replace("<VisualBasic", "<CSHARP");
 						fileContent = fileContent.Replace("<EVisualBasic", "<ECSHARP");
 						fileContent = fileContent.Replace("</VisualBasic", "</CSHARP");
 						fileContent = fileContent.Replace("</EVisualBasic", "</ECSHARP");
 					}
-					else if (App.SourceLanguage == SupportedLanguage.CSharpCode)
+					else if (App.SourceLanguage == CodeLanguage.CSharpCode)
 					{
 						fileContent = fileContent.Replace("<CSHARP", "<VisualBasic");
 						fileContent = fileContent.Replace("<ECSHARP", "<EVisualBasic");
@@ -103,8 +103,8 @@ internal static class StaticUtilityMethodsBridge
 					// .user files are renamed as well as edited: first the source extension is
 					// swapped for the output extension, then the .vbdproj./.csdproj. part of the
 					// name.
-					StringFunctions.ReplaceWord(ref newFilePath, App.SourceExtension, App.OutputExtension, false, false, false);
-					if (App.SourceLanguage == SupportedLanguage.VB)
+					StringFunctions.ReplaceWord(ref newFilePath, App.VBNETFileExtension, App.CSharpFileExtension, false, false, false);
+					if (App.SourceLanguage == CodeLanguage.VBCode)
 					{
 						StringFunctions.ReplaceWord(ref newFilePath, ".vbdproj.", ".csdproj.", false, false, false);
 					}
@@ -113,10 +113,10 @@ internal static class StaticUtilityMethodsBridge
 						StringFunctions.ReplaceWord(ref newFilePath, ".csdproj.", ".vbdproj.", false, false, false);
 					}
 				}
-				else if (MiscFunctions.MatchesPattern(fileName, ".RESX", true, false))
+				else if (StringFunctions.EndsWithWord(fileName, ".RESX", true, false))
 				{
-					fileContent = fileContent.Replace(App.LanguageExtension, App.NetLanguageExtension);
-					fileContent = fileContent.Replace(App.LanguageExtension.ToUpper(), App.NetLanguageExtension.ToUpper());
+					fileContent = fileContent.Replace(App.VBNETFileExtension, App.CSharpFileExtension);
+					fileContent = fileContent.Replace(App.VBNETFileExtension.ToUpper(), App.CSharpFileExtension.ToUpper());
 				}
 			}
 			// Occurrences of the end path are turned back into the start path, once with
@@ -132,7 +132,7 @@ internal static class StaticUtilityMethodsBridge
 				{
 					System.IO.File.SetAttributes(newFilePath, System.IO.FileAttributes.Normal);
 				}
-				FileFunctions.WriteToFile(newFilePath, fileContent, fileEncoding);
+				FileUtility.WriteTextFile(newFilePath, fileContent, fileEncoding);
 			}
 			catch (System.Exception)
 			{
@@ -149,11 +149,11 @@ internal static class StaticUtilityMethodsBridge
 	internal static void ConvertWebinfo(ref string convertedFileContent, out string serverNameForNewFile, ref string newFilePath, string PathToConvertEnd, string PathToConvertStart)
 	{
 		serverNameForNewFile = "";
-		convertedFileContent = convertedFileContent.Replace(App.SourceExtension, App.OutputExtension);
+		convertedFileContent = convertedFileContent.Replace(App.VBNETFileExtension, App.CSharpFileExtension);
 		// The upper-case extension is also replaced with OutputExtension as given, not
 		// upper-cased, so the original casing is not kept.
-		convertedFileContent = convertedFileContent.Replace(App.SourceExtension.ToUpper(), App.OutputExtension);
-		if (App.SourceLanguage == SupportedLanguage.VB)
+		convertedFileContent = convertedFileContent.Replace(App.VBNETFileExtension.ToUpper(), App.CSharpFileExtension);
+		if (App.SourceLanguage == CodeLanguage.VBCode)
 		{
 			convertedFileContent = convertedFileContent.Replace(".vbdproj", ".csdproj");
 		}
@@ -161,8 +161,8 @@ internal static class StaticUtilityMethodsBridge
 		{
 			convertedFileContent = convertedFileContent.Replace(".csdproj", ".vbdproj");
 		}
-		StringFunctions.ReplaceWord(ref newFilePath, App.SourceExtension, App.OutputExtension, false, false, false);
-		if (App.SourceLanguage == SupportedLanguage.VB)
+		StringFunctions.ReplaceWord(ref newFilePath, App.VBNETFileExtension, App.CSharpFileExtension, false, false, false);
+		if (App.SourceLanguage == CodeLanguage.VBCode)
 		{
 			StringFunctions.ReplaceWord(ref newFilePath, ".vbdproj.", ".csdproj.", false, false, false);
 		}
@@ -203,7 +203,7 @@ internal static class StaticUtilityMethodsBridge
 	/// </summary>
 	internal static void UniversalSubConvertSolutionContents(ref string solutionContent)
 	{
-		if (App.SourceLanguage == SupportedLanguage.CSharpCode && App.TargetLanguage == SupportedLanguage.VB)
+		if (App.SourceLanguage == CodeLanguage.CSharpCode && App.TargetLanguage == CodeLanguage.VBCode)
 		{
 			solutionContent = solutionContent.Replace("{FAE04EC0-301F-11D3-BF4B-00C04F79EFBC}", "{F184B08F-C81C-45F6-A57F-5ABD9991F28F}");
 			solutionContent = solutionContent.Replace("{FAE04EC0-301F-11D3-BF4B-00C04F79EFBC}".ToLower(), "{F184B08F-C81C-45F6-A57F-5ABD9991F28F}");
@@ -218,7 +218,7 @@ internal static class StaticUtilityMethodsBridge
 			solutionContent = solutionContent.Replace("{4D628B5B-2FBC-4AA6-8C16-197242AEB884}", "{68B1623D-7FB9-47D8-8664-7ECEA3297D4F}");
 			solutionContent = solutionContent.Replace("{4D628B5B-2FBC-4AA6-8C16-197242AEB884}".ToLower(), "{68B1623D-7FB9-47D8-8664-7ECEA3297D4F}");
 		}
-		else if (App.SourceLanguage == SupportedLanguage.VB && App.TargetLanguage == SupportedLanguage.CSharpCode)
+		else if (App.SourceLanguage == CodeLanguage.VBCode && App.TargetLanguage == CodeLanguage.CSharpCode)
 		{
 			solutionContent = solutionContent.Replace("{F184B08F-C81C-45F6-A57F-5ABD9991F28F}", "{FAE04EC0-301F-11D3-BF4B-00C04F79EFBC}");
 			solutionContent = solutionContent.Replace("{F184B08F-C81C-45F6-A57F-5ABD9991F28F}".ToLower(), "{FAE04EC0-301F-11D3-BF4B-00C04F79EFBC}");
@@ -236,7 +236,7 @@ internal static class StaticUtilityMethodsBridge
 	internal static void ConvertFileConfigContents(ref string convertedFileContent)
 	{
 		string replaceCSharp, replaceDotNet;
-		if (App.SourceLanguage == SupportedLanguage.VB)
+		if (App.SourceLanguage == CodeLanguage.VBCode)
 		{
 			replaceCSharp = "vb";
 			replaceDotNet = "c#";
@@ -255,7 +255,7 @@ internal static class StaticUtilityMethodsBridge
 		// If the target provider is already present, the method returns early. This skips the
 		// provider swap and also the language= and extension= rewrites that follow, so the file
 		// keeps its other source-language markers.
-		if (App.SourceLanguage == SupportedLanguage.VB)
+		if (App.SourceLanguage == CodeLanguage.VBCode)
 		{
 			if (StringFunctions.IndexOf(convertedFileContent, "CSharpCodeProvider") > -1)
 			{
@@ -283,7 +283,7 @@ internal static class StaticUtilityMethodsBridge
 		StringFunctions.ReplaceWord(ref convertedFileContent, "language= ", "language=", true, false, false);
 		StringFunctions.ReplaceWord(ref convertedFileContent, "language=\"" + replaceCSharp + "\"", "language=\"" + replaceDotNet + "\"", true, false, false);
 		StringFunctions.ReplaceWord(ref convertedFileContent, "language=" + replaceCSharp, "language=" + replaceDotNet, true, false, false);
-		if (App.SourceLanguage == SupportedLanguage.CSharpCode)
+		if (App.SourceLanguage == CodeLanguage.CSharpCode)
 		{
 			StringFunctions.ReplaceWord(ref convertedFileContent, "language=\"c#;cs;csharp\"", "language=\"vb;vbs;visualbasic;vbscript\"", true, false, false);
 			StringFunctions.ReplaceWord(ref convertedFileContent, "language=c#;cs;csharp", "language=vb;vbs;visualbasic;vbscript", true, false, false);
@@ -295,7 +295,7 @@ internal static class StaticUtilityMethodsBridge
 		}
 		StringFunctions.ReplaceWord(ref convertedFileContent, "extension =", "extension=", true, false, false);
 		StringFunctions.ReplaceWord(ref convertedFileContent, "extension= ", "extension=", true, false, false);
-		StringFunctions.ReplaceWord(ref convertedFileContent, "extension=\"" + App.LanguageExtension + "\"", "extension=\"" + App.NetLanguageExtension + "\"", true, false, false);
-		StringFunctions.ReplaceWord(ref convertedFileContent, "extension=" + App.LanguageExtension, "extension=" + App.NetLanguageExtension, true, false, false);
+		StringFunctions.ReplaceWord(ref convertedFileContent, "extension=\"" + App.VBNETFileExtension + "\"", "extension=\"" + App.CSharpFileExtension + "\"", true, false, false);
+		StringFunctions.ReplaceWord(ref convertedFileContent, "extension=" + App.VBNETFileExtension, "extension=" + App.CSharpFileExtension, true, false, false);
 	}
 }

@@ -1199,6 +1199,25 @@ internal partial class frmMain
         NewFile = source;
     }
 
+    /// <summary>
+    /// Sets the caption for the edition in use, as the constructor does.
+    /// </summary>
+    internal void SetTitle()
+    {
+        if (App.IsFreemium)
+            this.Text = App.ProductName + " (Free Edition)";
+        else
+            this.Text = App.ProductName;
+    }
+
+    /// <summary>
+    /// Called by AppUI when console mode ends and the window shows again: it is redrawn.
+    /// </summary>
+    internal void ChangeTheme()
+    {
+        Refresh();
+    }
+
     private void SetEditMenuItemsEnabledState()
     {
         bool txtOriginalCodeTextExists = txtSourceCode.Text.Trim().Length > 0;

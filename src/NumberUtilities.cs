@@ -299,7 +299,7 @@ internal static class NumberUtilities
     /// </summary>
     internal static bool IsOutOfRange(string value, PrimitiveType type)
     {
-        string value2 = _g943.g988(value.Trim());
+        string value2 = GlobalMembers.StripOuterParentheses(value.Trim());
         PrimitiveType actualType;
         // The literal's own parsed type picks the branch. It is the smallest of int, uint, long
         // and ulong that holds the value, or the type of an explicit suffix.
@@ -456,7 +456,7 @@ internal static class NumberUtilities
     {
         if (IsOutOfRange(value, type))
             return true;
-        string value2 = _g943.g988(value.Trim());
+        string value2 = GlobalMembers.StripOuterParentheses(value.Trim());
         foreach (char @operator in Operators)
         {
             // Index 0 is skipped so that a leading sign is not treated as a binary operator.
@@ -1205,9 +1205,9 @@ internal static class NumberUtilities
             }
         }
 
-        // Parentheses are added only when _g943.g989 reports that the value needs them, so the
+        // Parentheses are added only when GlobalMembers.IsArrayDeclarationWithoutPointerInitialization reports that the value needs them, so the
         // appended "- 1" keeps its meaning.
-        if (_g943.g989(value))
+        if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(value))
             return "(" + value + ") - 1";
         else
             return value + " - 1";
@@ -1272,7 +1272,7 @@ internal static class NumberUtilities
                 return value.Substring(0, plusIndex).TrimEnd() + " + " + (plusValueInt + 1).ToString();
         }
 
-        if (_g943.g989(value))
+        if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(value))
             return "(" + value + ") + 1";
         else
             return value + " + 1";

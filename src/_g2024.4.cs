@@ -1,13 +1,15 @@
+using InstantCSharp;
+using LorriVik;
 internal static partial class _g2024
 {
     private static void _m7(ref string line, _g2059 state, DeclarationType lineKind,
         System.Text.StringBuilder output,
         System.Collections.Generic.List<string> lines, int lineIndex,
         ref int currentIndex, bool headerOption, bool parentOption, string containerName, string attributeText, bool memberOption,
-        ref bool isStaticMember, ref bool isInstanceMethod, _g779 eventContext, out bool handled)
+        ref bool isStaticMember, ref bool isInstanceMethod, PreprocessDirectiveManager eventContext, out bool handled)
     {
         handled = false;
-        _g1188.Copyright_LorriVik_g1190();
+        NestingCounter.Reset();
 
         var isShorthandProperty = lineKind == DeclarationType.ShorthandProperty;
 
@@ -120,10 +122,10 @@ internal static partial class _g2024
             // before the shared helper runs, because that helper receives the same state.
             state._g2086 = true;
 
-            _g1193.Copyright_LorriVik_g1220(state);
+            LineConversion.ClearBlockState(state);
         }
 
-        state.Copyright_LorriVik_g2060 = new _g1878();
+        state.Copyright_LorriVik_g2060 = new MethodDeclaration();
 
         bool addedModifier = false;
         if (!isShorthandProperty)
@@ -137,7 +139,7 @@ internal static partial class _g2024
             else
             {
                 state.Copyright_LorriVik_g2085 = false;
-                if (_g2427._g2467(_g1749._g1768(StatusList.ORIGINAL_LINE_Text)))
+                if (GlobalVars.IsFlaggedField(cGeneral2.GetDeclaredName(StatusList.ORIGINAL_LINE_Text)))
                 {
                     // The modifier is inserted after the line's leading indentation. It is flagged
                     // as added so it can be removed again once the header has been rewritten.
@@ -158,15 +160,15 @@ internal static partial class _g2024
             isStaticMember = false;
         }
 
-        state.Copyright_LorriVik_g2060._g1913(ref line, headerOption);
+        state.Copyright_LorriVik_g2060.addMissingParentheses(ref line, headerOption);
 
         bool hasParameterInfo;
         string[] parameterInfo;
-        state.Copyright_LorriVik_g2060._g1911(ref line, out hasParameterInfo, out parameterInfo);
+        state.Copyright_LorriVik_g2060.handleImplementsClause(ref line, out hasParameterInfo, out parameterInfo);
 
         bool hasHandlesClause;
         string handledEvent;
-        _g1193.Copyright_LorriVik_g1265(ref line, out hasHandlesClause, out handledEvent);
+        LineConversion.ExtractHandlesClause(ref line, out hasHandlesClause, out handledEvent);
 
         string finalizerSignature = Keywords.Protected + " overrides sub finalize";
 
@@ -175,69 +177,69 @@ internal static partial class _g2024
         if (finalizerIndex > -1)
         {
             // A finalizer gets its own rewrite and skips the general header conversion below.
-            state.Copyright_LorriVik_g2060._g1912(ref line, finalizerSignature, PreprocessDirectiveStack.GetTypeName());
+            state.Copyright_LorriVik_g2060.convertDestructorName(ref line, finalizerSignature, PreprocessDirectiveStack.GetTypeName());
         }
         else
         {
-            if (!_g1961._g1984)
+            if (!ConverterOptions.SuppressCasting)
             {
-                _g1193._g1211(ref line, false);
+                LineConversion.NormalizeObjectMethodCase(ref line, false);
             }
             PreprocessDirectiveStack.SetStackGenericTypeParameters(line);
-            state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1915(containerName, ref line, false, state._g2098, state._g2097,
+            state.Copyright_LorriVik_g2060.convert(containerName, ref line, false, state._g2098, state._g2097,
                 true, parentOption, memberOption, PreprocessDirectiveStack.GetTypeName(), false, isShorthandProperty, output, lines, lineIndex);
 
             // The indentation length of the converted header is recorded for later lines of the
             // same member.
             state.Copyright_LorriVik_g2060._g1887 = StringFunctions.GetLeadingWhitespace(line).Length;
 
-            if (state.Copyright_LorriVik_g2060._g578 || state.Copyright_LorriVik_g2060._g1882)
+            if (state.Copyright_LorriVik_g2060._g578 || state.Copyright_LorriVik_g2060.nameHasTypeCharacter)
             {
-                if (state.Copyright_LorriVik_g2060._g1901.Length > 0)
+                if (state.Copyright_LorriVik_g2060.ReturnTypeAttributes.Length > 0)
                 {
                     // The text stored by the header converter begins with one separator character.
                     // That character is dropped, and the rest is emitted as a return-target
                     // attribute above the header.
-                    output.Append(StringFunctions.NewLine + StringFunctions.GetLeadingWhitespace(line) + "[return: " + state.Copyright_LorriVik_g2060._g1901.Substring(1));
+                    output.Append(StringFunctions.NewLine + StringFunctions.GetLeadingWhitespace(line) + "[return: " + state.Copyright_LorriVik_g2060.ReturnTypeAttributes.Substring(1));
                 }
             }
 
             int existingIndex;
-            if (state.Copyright_LorriVik_g2060._g578 && !Copyright_LorriVik_g1840.Copyright_LorriVik_g1860(lines, Keywords.Yield, DimConversionTypes.Local, lineIndex, false, true, out existingIndex, ""))
+            if (state.Copyright_LorriVik_g2060._g578 && !CSharpMethods.FindLine(lines, Keywords.Yield, DimConversionTypes.Local, lineIndex, false, true, out existingIndex, ""))
             {
                 state._g2077 = true;
 
-                Copyright_LorriVik_g1515._g1516();
+                PresetStateStack.ClearStack();
             }
         }
 
         bool headerResolved = false;
         if (state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1885)
         {
-            state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1910(ref line, PreprocessDirectiveStack.GetTypeName(), out headerResolved);
+            state.Copyright_LorriVik_g2060.convertConstructorName(ref line, PreprocessDirectiveStack.GetTypeName(), out headerResolved);
         }
         else
         {
             StringFunctions.ReplaceUnqualifiedWordChecked(ref line, Keywords.Shadows, Keywords.New, false, false);
 
-            state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715 = _g1749._g1768(StatusList.ORIGINAL_LINE_Text);
+            state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715 = cGeneral2.GetDeclaredName(StatusList.ORIGINAL_LINE_Text);
 
             if (!state._g2084 && !state.Copyright_LorriVik_g2085 && !isShorthandProperty)
             {
                 isInstanceMethod = true;
             }
 
-            _g1193._g1212(ref line, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715);
+            LineConversion.AddNewModifier(ref line, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715);
         }
 
         // This marks the program entry point. It applies only when the current container is the
         // configured one and the member is named "main", compared through the helper.
-        if (!state.Copyright_LorriVik_g2060.Copyright_LorriVik_g580 && _g2103.Copyright_LorriVik_g2105.Length > 0 && state._g2102 != null && _g2103.Copyright_LorriVik_g2105 == state._g2102._g1479 && StringFunctions.EqualsIgnoreCase(state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, "main") && !state._g2097)
+        if (!state.Copyright_LorriVik_g2060.Copyright_LorriVik_g580 && ProjectConvertor.StartupObject.Length > 0 && state._g2102 != null && ProjectConvertor.StartupObject == state._g2102._g1479 && StringFunctions.EqualsIgnoreCase(state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, "main") && !state._g2097)
         {
-            _g2103._g2106 = true;
+            ProjectConvertor.MicrosoftVBAssemblyReferenced = true;
         }
 
-        if ((state.Copyright_LorriVik_g2060._g578 || state.Copyright_LorriVik_g2060._g1882) && !isShorthandProperty)
+        if ((state.Copyright_LorriVik_g2060._g578 || state.Copyright_LorriVik_g2060.nameHasTypeCharacter) && !isShorthandProperty)
         {
             state.Copyright_LorriVik_g2060._g1898(lines, lineIndex, ref currentIndex, StringFunctions.GetNextIndentation(lines, lineIndex + 1), state);
         }
@@ -246,9 +248,9 @@ internal static partial class _g2024
             state._g2083 = "";
         }
 
-        if (!state.Copyright_LorriVik_g2060.Copyright_LorriVik_g580 || (state.Copyright_LorriVik_g2060._g1893 && state.Copyright_LorriVik_g2060._g1882))
+        if (!state.Copyright_LorriVik_g2060.Copyright_LorriVik_g580 || (state.Copyright_LorriVik_g2060._g1893 && state.Copyright_LorriVik_g2060.nameHasTypeCharacter))
         {
-            Copyright_LorriVik_g1670._g1671(lines, lineIndex, ref currentIndex, StringFunctions.GetNextIndentation(lines, lineIndex + 1), state.Copyright_LorriVik_g2060.Copyright_LorriVik_g580);
+            OnErrorGotoConverter.BeginErrorHandling(lines, lineIndex, ref currentIndex, StringFunctions.GetNextIndentation(lines, lineIndex + 1), state.Copyright_LorriVik_g2060.Copyright_LorriVik_g580);
         }
 
         if (hasHandlesClause)
@@ -274,22 +276,22 @@ internal static partial class _g2024
                 }
                 else
                 {
-                    Copyright_LorriVik_g1170._g1171(line, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880,
+                    HandlesConverter.ConvertHandles(line, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880,
                         handledEvent, lines, ref currentIndex, PreprocessDirectiveStack.NamespaceNesting, PreprocessDirectiveStack.GetTypeName(), state._g2102 == null ? "" : state._g2102._g1493, eventContext);
                 }
             }
             else
             {
-                Copyright_LorriVik_g1170._g1171(line, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880,
+                HandlesConverter.ConvertHandles(line, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880,
                     handledEvent, lines, ref currentIndex, PreprocessDirectiveStack.NamespaceNesting, PreprocessDirectiveStack.GetTypeName(), state._g2102 == null ? "" : state._g2102._g1493, eventContext);
             }
         }
 
-        if (state.Copyright_LorriVik_g2060._g1899 && !headerResolved)
+        if (state.Copyright_LorriVik_g2060.HasOptionalParameters && !headerResolved)
         {
-            if (_g1961._g1964 || state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1900)
+            if (ConverterOptions.UseStaticUsing || state.Copyright_LorriVik_g2060.HasParamArray)
             {
-                state.Copyright_LorriVik_g2060._g1917(line, StatusList.ORIGINAL_LINE_Text, output, StringFunctions.GetLeadingWhitespace(line), hasParameterInfo, parameterInfo,
+                state.Copyright_LorriVik_g2060.writeOptionalParameterOverloads(line, StatusList.ORIGINAL_LINE_Text, output, StringFunctions.GetLeadingWhitespace(line), hasParameterInfo, parameterInfo,
                     attributeText);
             }
         }
@@ -300,20 +302,20 @@ internal static partial class _g2024
         // information was gathered earlier.
         if (!state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1885 && !state.Copyright_LorriVik_g2060._g1879)
         {
-            Copyright_LorriVik_g2395 symbol = _g2427.Copyright_LorriVik_g1575(state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1895);
+            VariableDefinition symbol = GlobalVars.Copyright_LorriVik_g1575(state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1895);
 
             if (symbol != null)
             {
                 if (hasParameterInfo)
                 {
-                    state.Copyright_LorriVik_g2060._g1916(ref line, parameterInfo, output, symbol._g582, symbol._g799);
+                    state.Copyright_LorriVik_g2060.writeInterfaceImplementations(ref line, parameterInfo, output, symbol._g582, symbol._g799);
                 }
             }
         }
 
         if (state._g2084)
         {
-            string modifierText = _g1999._g2006(containerName, false);
+            string modifierText = CommonConverter.GetResultTypeName(containerName, false);
 
             // The access text for the container is extended with "extern", so the member is
             // emitted as an externally implemented declaration.
@@ -332,10 +334,10 @@ internal static partial class _g2024
         {
             if (wasProperty)
             {
-                state.Copyright_LorriVik_g2060._g1908(ref line);
+                state.Copyright_LorriVik_g2060.reportParameterizedPropertyConversion(ref line);
             }
 
-            if (state.Copyright_LorriVik_g2060._g1882)
+            if (state.Copyright_LorriVik_g2060.nameHasTypeCharacter)
             {
                 if (StringFunctions.IndexOfUnqualifiedWord(line, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715 + " " + state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715,
                     0, false, true, false) > -1)
@@ -349,7 +351,7 @@ internal static partial class _g2024
                         false, false, true);
                 }
             }
-            else if (state.Copyright_LorriVik_g2060._g1883)
+            else if (state.Copyright_LorriVik_g2060.isAsync)
             {
                 // The "ignore" marker tells the caller to emit nothing further for this line. Here
                 // the accessor case has already written its own output.
@@ -367,7 +369,7 @@ internal static partial class _g2024
         // into an explicit backing field with a getter and setter.
         if (isShorthandProperty && initializer.Length > 0)
         {
-            if (_g1961._g1976)
+            if (ConverterOptions.LinqOnNewLine)
             {
                 line = line + initializer;
             }
@@ -375,7 +377,7 @@ internal static partial class _g2024
             {
                 // Only when the helper rejects the initializer for the property's type is the
                 // expansion done. Otherwise the line is left for the caller.
-                if (!_g1999._g2009(initializer.TrimEnd(';', ' '), state.Copyright_LorriVik_g2060._g1902, state.Copyright_LorriVik_g2060._g1903))
+                if (!CommonConverter.IsDefaultInitialization(initializer.TrimEnd(';', ' '), state.Copyright_LorriVik_g2060.ConvertedReturnType, state.Copyright_LorriVik_g2060.ConvertedTypeArguments))
                 {
                     int braceStart = line.IndexOf('{');
 
@@ -395,8 +397,8 @@ internal static partial class _g2024
                     // example, property "Count" gets field "_Count".
                     string backingField = "_" + state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715;
 
-                    output.Append(StringFunctions.NewLine + indent + Keywords.Private + " " + (state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880 ? Keywords.Static + " " : "") + state.Copyright_LorriVik_g2060._g1902 +
-                               state.Copyright_LorriVik_g2060._g1903 + " " + backingField + initializer);
+                    output.Append(StringFunctions.NewLine + indent + Keywords.Private + " " + (state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880 ? Keywords.Static + " " : "") + state.Copyright_LorriVik_g2060.ConvertedReturnType +
+                               state.Copyright_LorriVik_g2060.ConvertedTypeArguments + " " + backingField + initializer);
 
                     // Attribute text is written after the field, so it applies to the property and
                     // not to the backing field.
@@ -408,7 +410,7 @@ internal static partial class _g2024
                     output.Append(StringFunctions.NewLine + line);
                     output.Append(StringFunctions.NewLine + indent + "{");
 
-                    if (state.Copyright_LorriVik_g2060._g1882)
+                    if (state.Copyright_LorriVik_g2060.nameHasTypeCharacter)
                     {
                         output.Append(StringFunctions.NewLine + indent + SharedHelpers.Indent + Keywords.Get);
                         output.Append(StringFunctions.NewLine + indent + SharedHelpers.Indent + "{");
@@ -416,7 +418,7 @@ internal static partial class _g2024
                         output.Append(StringFunctions.NewLine + indent + SharedHelpers.Indent + "}");
                     }
 
-                    if (state.Copyright_LorriVik_g2060._g1883)
+                    if (state.Copyright_LorriVik_g2060.isAsync)
                     {
                         output.Append(StringFunctions.NewLine + indent + SharedHelpers.Indent + Keywords.Set);
                         output.Append(StringFunctions.NewLine + indent + SharedHelpers.Indent + "{");
@@ -453,17 +455,17 @@ internal static partial class _g2024
         string typeName;
         if (lineKind == DeclarationType.ClassHeader)
         {
-            typeName = _g1749.Copyright_LorriVik_g1790(line);
+            typeName = cGeneral2.GetClassHeaderClassName(line);
         }
         else
         {
-            typeName = _g1749._g1791(line);
+            typeName = cGeneral2.GetModuleHeaderModuleName(line);
         }
 
-        bool isSettingsDesigner = StringFunctions.StartsWithWord(_g2103._g2127, "Settings.Designer.");
+        bool isSettingsDesigner = StringFunctions.StartsWithWord(ProjectConvertor.CurrentFile, "Settings.Designer.");
         if (isSettingsDesigner && !PreprocessDirectiveStack.useGenericTypeParametersInConversion)
         {
-            _g1193._g1213(ref line, typeName, PreprocessDirectiveStack.NamespaceNesting, _g2103._g2104, output, state.Copyright_LorriVik_g2095, lines, lineIndex);
+            LineConversion.OpenPropertiesNamespace(ref line, typeName, PreprocessDirectiveStack.NamespaceNesting, ProjectConvertor.RootNamespace, output, state.Copyright_LorriVik_g2095, lines, lineIndex);
         }
 
         // Type parameters and constraints are registered for every class except the settings
@@ -474,23 +476,23 @@ internal static partial class _g2024
 
             System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<string>> typeConstraints;
 
-            _g478._g504(line, out typeParameters, out typeConstraints);
+            StaticVars.GetVarMethodTypeParameters(line, out typeParameters, out typeConstraints);
 
             PreprocessDirectiveStack.Push(typeName, typeParameters, typeConstraints);
         }
 
-        _g1936._g1944(typeName, lineKind, containerName, ref line, PreprocessDirectiveStack.InGenericMethod(state._g2061.Count), out state._g2072);
+        StatementConverter.ConvertClassHeader(typeName, lineKind, containerName, ref line, PreprocessDirectiveStack.InGenericMethod(state._g2061.Count), out state._g2072);
 
         if (lineKind == DeclarationType.ClassHeader)
         {
-            _g2427._g2457("this", typeName, true, "private", typeName, "", "", false, false, false, false, false, false, false, false, false, false);
+            GlobalVars.AddMember("this", typeName, true, "private", typeName, "", "", false, false, false, false, false, false, false, false, false, false);
         }
 
         // When the settings helper returns true, the line is fully handled and the method returns
         // before the type is pushed. In that case no block is opened for it.
         if (typeName == "MySettingsProperty")
         {
-            if (_g1193._g1219(ref line, lines, lineIndex, state.Copyright_LorriVik_g2095, ref expectMember, ref inTypeBlock, ref settingsText))
+            if (LineConversion.ConvertMySettingsModule(ref line, lines, lineIndex, state.Copyright_LorriVik_g2095, ref expectMember, ref inTypeBlock, ref settingsText))
             {
                 return;
             }
@@ -502,15 +504,15 @@ internal static partial class _g2024
         //ClassBlock
         state._g2073 = typeName == "MyApplication";
 
-        if (!PreprocessDirectiveStack.useGenericTypeParametersInConversion && _g1559._g1579 && _g1559._g1582)
+        if (!PreprocessDirectiveStack.useGenericTypeParametersInConversion && CodeDetailsPass.CurrentTypeIsPartial && CodeDetailsPass.CurrentTypeHasInitializeComponent)
         {
-            _g2103.Copyright_LorriVik_g2125 = typeName;
+            ProjectConvertor.CurrentFileNamespace = typeName;
         }
 
         // The flag is cleared so the next line is not treated as a pending member.
         expectMember = false;
 
-        state._g2063.Add(new _g1707(BlockType.ClassBlock));
+        state._g2063.Add(new NodeContext(BlockType.ClassBlock));
     }
 
     private static void _m9(ref string line, _g2059 state,
@@ -528,27 +530,27 @@ internal static partial class _g2024
 
         inTypeBlock = true;
 
-        string structureName = _g1749._g1764(line);
+        string structureName = cGeneral2.GetStructureHeaderStructureName(line);
 
         System.Collections.Generic.List<string> typeParameters;
 
         System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<string>> typeConstraints;
 
-        _g478._g504(line, out typeParameters, out typeConstraints);
+        StaticVars.GetVarMethodTypeParameters(line, out typeParameters, out typeConstraints);
 
         PreprocessDirectiveStack.Push(structureName, typeParameters, typeConstraints);
 
         // The stack depth is passed before this structure is pushed, so it reflects the enclosing
         // nesting level.
-        _g1936._g1943(structureName, containerName, ref line, PreprocessDirectiveStack.InGenericMethod(state._g2061.Count), out state._g2072);
+        StatementConverter.ConvertStructureHeader(structureName, containerName, ref line, PreprocessDirectiveStack.InGenericMethod(state._g2061.Count), out state._g2072);
 
         expectMember = false;
 
-        _g2427._g2457("this", structureName, true, "private", structureName, "", "", false, false, false, false, false, false, false, false, false, false);
+        GlobalVars.AddMember("this", structureName, true, "private", structureName, "", "", false, false, false, false, false, false, false, false, false, false);
 
         state._g2061.Push(new _g1478(structureName, true, false, false, StringFunctions.GetLeadingWhitespace(line)));
         //StructureBlock
-        state._g2063.Add(new _g1707(BlockType.StructureBlock));
+        state._g2063.Add(new NodeContext(BlockType.StructureBlock));
     }
 
     private static void Copyright_LorriVik_m10(ref string line, _g2059 state,
@@ -563,7 +565,7 @@ internal static partial class _g2024
         int selfCallIndex = -1;
         int classCallIndex = -1;
 
-        if (_g1749.Copyright_LorriVik_g1800(line, out baseCallIndex, out selfCallIndex, out classCallIndex))
+        if (cGeneral2.LineCallsConstructor(line, out baseCallIndex, out selfCallIndex, out classCallIndex))
         {
             string constructorCall = "";
 
@@ -630,7 +632,7 @@ internal static partial class _g2024
                 trailingComment = "";
             }
 
-            int nextLineIndex = _g943._g971(lines, lineIndex + 1);
+            int nextLineIndex = GlobalMembers.GetNextCodeLineIndex(lines, lineIndex + 1);
 
             // If the next line is a preprocessor directive, the opening brace is not written here.
             // A flag is set instead so the brace can be placed after the directive.
@@ -681,7 +683,7 @@ internal static partial class _g2024
 
         // The field-initialization guard is added only when the flag checked here is off and
         // instance field initializers exist.
-        if (!state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880 && _g2427._g2472)
+        if (!state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880 && GlobalVars.HasInitializeComponentLines)
         {
             _m11(output, state.Copyright_LorriVik_g2060._g1896);
         }

@@ -1645,12 +1645,6 @@ internal static class FrameworkTypeInfo
     /// <summary>
     /// An assembly or project reference that could not be loaded; one of the names is empty.
     /// </summary>
-    internal class UnresolvedAssembly
-    {
-        internal string AssemblyName = "";
-        internal string ProjectName = "";
-    }
-
     private class LinqMethodArgs
     {
         internal string Name;

@@ -181,7 +181,7 @@ internal static class BinarySearchExpression
                 int operIndex = Extensions.IndexOfOrdinal(line, valOper, operandEnd);
                 int operEndIndex = operIndex + valOper.Length;
 
-                string valRight = ExpressionParser.GetRightOperand(line, operEndIndex - 1, OperandOptions.None).Trim();
+                string valRight = ExpressionParser.GetRightOperand(line, operEndIndex - 1, OperatorPrecedence.None).Trim();
 
                 // An empty brace pair after a '[' earlier in the line is taken to be an array
                 // initialiser, not a value to convert.
@@ -285,7 +285,7 @@ internal static class BinarySearchExpression
                 {
                     int operIndex = Extensions.LastIndexOfOrdinal(line, valOper, operandStart - 1);
 
-                    string valLeft = ExpressionParser.GetLeftOperand(line, operIndex, OperandOptions.None).Trim();
+                    string valLeft = ExpressionParser.GetLeftOperand(line, operIndex, OperatorPrecedence.None).Trim();
                     int valLeftLen = valLeft.Length;
                     if (valLeftLen == 0)
                         return;

@@ -745,7 +745,7 @@ internal static class DorbevoObjectConversionAssistant
 		value = "";
 		assignmentOp = "";
 
-		string group = OperandFinder.GetOperandBefore(code, memberStart + memberName.Length, OperandOptions.None);
+		string group = GlobalMembers.GetLastExpression(code, memberStart + memberName.Length, OperatorPrecedence.None);
 
 		// For VB source, only statement-level assignments count. Text before the operand means the
 		// '=' is a comparison.
@@ -820,7 +820,7 @@ internal static class DorbevoObjectConversionAssistant
 		value = "";
 		assignmentOp = "";
 
-		string group = OperandFinder.GetOperandBefore(code, groupStart, OperandOptions.None);
+		string group = GlobalMembers.GetLastExpression(code, groupStart, OperatorPrecedence.None);
 
 		// For VB source, an indexed operand that makes up the whole text before the '[' is not
 		// treated as an assignment.
@@ -972,7 +972,7 @@ internal static class DorbevoObjectConversionAssistant
 			int dotIndex = code.IndexOf('.', start);
 			if (App.SourceLanguage == CodeLanguage.VBCode || StringFunctions.CharAt(code, dotIndex + 1 + memberName.Length) != '(')
 			{
-				string operand = OperandFinder.GetOperandBefore(code, dotIndex, OperandOptions.None).Trim();
+				string operand = GlobalMembers.GetLastExpression(code, dotIndex, OperatorPrecedence.None).Trim();
 				if (operand.Length > 0)
 				{
 					if (scope != Keywords.Static || objectName == AnyObject || operand == objectName)
@@ -993,7 +993,7 @@ internal static class DorbevoObjectConversionAssistant
 		while ((start = StringFunctions.IndexOfInCode(code, typeName + "." + memberName, start + 1, false, true, false)) > -1)
 		{
 			int dotIndex = code.IndexOf('.', start);
-			string member = OperandFinder.GetOperandBefore(code, dotIndex, OperandOptions.None).Trim();
+			string member = GlobalMembers.GetLastExpression(code, dotIndex, OperatorPrecedence.None).Trim();
 			if (scope != Keywords.Static || member == typeName)
 			{
 				if (App.SourceLanguage == CodeLanguage.VBCode || StringFunctions.CharAt(code, dotIndex + 1 + memberName.Length) != '(')
@@ -1009,7 +1009,7 @@ internal static class DorbevoObjectConversionAssistant
 		int start = -1;
 		while ((start = StringFunctions.IndexOfInCode(code, '.' + methodName + "()", start + 1, false, true, false)) > -1)
 		{
-			string operand = OperandFinder.GetOperandBefore(code, start, OperandOptions.None).Trim();
+			string operand = GlobalMembers.GetLastExpression(code, start, OperatorPrecedence.None).Trim();
 			if (operand.Length > 0)
 			{
 				int operStart = StringFunctions.LastIndexOfInCode(code, operand, start);
@@ -1025,7 +1025,7 @@ internal static class DorbevoObjectConversionAssistant
 			start = -1;
 			while ((start = StringFunctions.IndexOfInCode(code, "->" + methodName + "()", start + 1, false, true, false)) > -1)
 			{
-				string operand = OperandFinder.GetOperandBefore(code, start, OperandOptions.None).Trim();
+				string operand = GlobalMembers.GetLastExpression(code, start, OperatorPrecedence.None).Trim();
 				if (operand.Length > 0)
 				{
 					int operStart = StringFunctions.LastIndexOfInCode(code, operand, start);
@@ -1122,7 +1122,7 @@ internal static class DorbevoObjectConversionAssistant
 			}
 			else
 			{
-				string prevOperand = OperandFinder.GetOperandBefore(code, start, OperandOptions.None);
+				string prevOperand = GlobalMembers.GetLastExpression(code, start, OperatorPrecedence.None);
 				if (prevOperand.Length > 0)
 				{
 					StringFunctions.LastIndexOfInCode(code, prevOperand, start);
@@ -1284,7 +1284,7 @@ internal static class DorbevoObjectConversionAssistant
 					string methodArgs = BracketHelper.GetBracketContents(code, methodOpenParen, methodCloseParen).Trim();
 					// Parentheses are dropped only for an argument with no top-level operator.
 					// "CInt(x)" becomes "(int)x", but "(a + b)" keeps its parentheses.
-					if (!OperandFinder.HasTopLevelOperator(methodArgs))
+					if (!GlobalMembers.ContainsOperator(methodArgs))
 					{
 						// Delete parentheses around single argument:
 						code = code.Remove(methodCloseParen, 1);
@@ -1322,11 +1322,11 @@ internal static class DorbevoObjectConversionAssistant
 			if (operatorText == "^")
 			{
 				// '^' collects operands with unary operators included.
-				left = OperandFinder.GetOperandBefore(code, lastOpIndex, OperandOptions.UnaryOps);
+				left = GlobalMembers.GetLastExpression(code, lastOpIndex, OperatorPrecedence.UnaryOps);
 			}
 			else
 			{
-				left = OperandFinder.GetOperandBefore(code, lastOpIndex, OperandOptions.None);
+				left = GlobalMembers.GetLastExpression(code, lastOpIndex, OperatorPrecedence.None);
 			}
 			if (left.Trim().Length > 0)
 			{
@@ -1339,11 +1339,11 @@ internal static class DorbevoObjectConversionAssistant
 				{
 					// The search for the right operand starts at the last character of the
 					// operator.
-					right = OperandFinder.GetOperandAfter(code, lastOpIndex + operatorText.Length - 1, OperandOptions.UnaryOps);
+					right = GlobalMembers.GetNextExpression(code, lastOpIndex + operatorText.Length - 1, OperatorPrecedence.UnaryOps);
 				}
 				else
 				{
-					right = OperandFinder.GetOperandAfter(code, lastOpIndex + operatorText.Length - 1, OperandOptions.None);
+					right = GlobalMembers.GetNextExpression(code, lastOpIndex + operatorText.Length - 1, OperatorPrecedence.None);
 				}
 				if (right.Trim().Length > 0)
 				{
@@ -1354,8 +1354,8 @@ internal static class DorbevoObjectConversionAssistant
 					indexRight = StringFunctions.IndexOfInCode(code, right, lastOpIndex);
 					indexEnd = indexRight + right.Length;
 
-					string leftValue = OperandFinder.StripOuterParentheses(left.Trim());
-					string rightValue = OperandFinder.StripOuterParentheses(right.Trim());
+					string leftValue = GlobalMembers.StripOuterParentheses(left.Trim());
+					string rightValue = GlobalMembers.StripOuterParentheses(right.Trim());
 
 					// Replace operator with a call:
 					if (!string.IsNullOrEmpty(extraArgument))

@@ -293,10 +293,10 @@ internal static partial class LineFixups
 			// for RestoreIntegerDivision.
 			if (!(index + 1 < line.Length && StringFunctions.CharAt(line, index + 1) == '='))
 			{
-				string leftOperand = Operands.GetLeft(line, index, OperandOptions.None).Trim();
+				string leftOperand = GlobalMembers.GetLastExpression(line, index, OperatorPrecedence.None).Trim();
 				if (leftOperand.Length > 0)
 				{
-					string rightOperand = Operands.GetRight(line, index + IntDivMarker.Length, OperandOptions.None).Trim();
+					string rightOperand = GlobalMembers.GetNextExpression(line, index + IntDivMarker.Length, OperatorPrecedence.None).Trim();
 					if (rightOperand.Length > 0)
 					{
 						if (!ExpressionTypes.IsInteger(leftOperand) || !ExpressionTypes.IsInteger(rightOperand))
@@ -330,10 +330,10 @@ internal static partial class LineFixups
 			{
 				if (!Syntax.IsInStringOrComment(line, index))
 				{
-					string leftOperand = Operands.GetLeft(line, index, OperandOptions.None).Trim();
+					string leftOperand = GlobalMembers.GetLastExpression(line, index, OperatorPrecedence.None).Trim();
 					if (leftOperand.Length > 0 && ExpressionTypes.IsInteger(leftOperand))
 					{
-						string rightOperand = Operands.GetRight(line, index, OperandOptions.None).Trim();
+						string rightOperand = GlobalMembers.GetNextExpression(line, index, OperatorPrecedence.None).Trim();
 						if (ExpressionTypes.IsInteger(rightOperand))
 						{
 							int leftStart = Extensions.LastIndexOfOrdinal(line, leftOperand, index);

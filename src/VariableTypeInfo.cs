@@ -813,7 +813,7 @@ internal class VariableTypeInfo
             if (previousChar == '*' || previousChar == '/' || previousChar == '+' || previousChar == '-')
             {
                 var operatorPos = code.LastIndexOf(previousChar, start - 1);
-                var previousOperand = TypeParser.GetPreviousOperand(code, operatorPos, OperandOptions.None).Trim();
+                var previousOperand = TypeParser.GetPreviousOperand(code, operatorPos, OperatorPrecedence.None).Trim();
                 if (!Operands.IsComplex(previousOperand))
                 {
                     var previousType = TypeLookup.GetExpressionType(previousOperand);
@@ -840,7 +840,7 @@ internal class VariableTypeInfo
                 var operatorPos = code.IndexOf(nextChar, end);
                 if (StringFunctions.CharAt(code, operatorPos + 1) != '=')
                 {
-                    var nextOperand = TypeParser.GetNextOperand(code, operatorPos, OperandOptions.None).Trim();
+                    var nextOperand = TypeParser.GetNextOperand(code, operatorPos, OperatorPrecedence.None).Trim();
                     if (!Operands.IsComplex(nextOperand))
                     {
                         var nextType = TypeLookup.GetExpressionType(nextOperand);
@@ -878,7 +878,7 @@ internal class VariableTypeInfo
             if (previousChar == '*' || previousChar == '/' || previousChar == '+' || previousChar == '-')
             {
                 var operatorPos = code.LastIndexOf(previousChar, start - 1);
-                var previousOperand = TypeParser.GetPreviousOperand(code, operatorPos, OperandOptions.None).Trim();
+                var previousOperand = TypeParser.GetPreviousOperand(code, operatorPos, OperatorPrecedence.None).Trim();
                 if (!Operands.IsComplex(previousOperand))
                 {
                     var previousType = TypeLookup.GetExpressionType(previousOperand);
@@ -907,7 +907,7 @@ internal class VariableTypeInfo
                 var operatorPos = code.IndexOf(nextChar, end);
                 if (StringFunctions.CharAt(code, operatorPos + 1) != '=')
                 {
-                    var nextOperand = TypeParser.GetNextOperand(code, operatorPos, OperandOptions.None).Trim();
+                    var nextOperand = TypeParser.GetNextOperand(code, operatorPos, OperatorPrecedence.None).Trim();
                     if (!Operands.IsComplex(nextOperand))
                     {
                         var nextType = TypeLookup.GetExpressionType(nextOperand);

@@ -90,7 +90,7 @@ internal static class LinqQueryConverter
 			if (rangeVariableEndIndex < strVB6.Length && Extensions.StartsWithOrdinal(strVB6.Substring(rangeVariableEndIndex).TrimStart(new char[0]), "In "))
 			{
 				int sourceStart = Extensions.IndexOfOrdinal(strVB6, " In ", rangeVariableEndIndex) + " In ".Length;
-				string source = Expressions.GetNextExpression(strVB6, sourceStart - 1, ExpressionEnd.None).Trim();
+				string source = GlobalMembers.GetNextExpression(strVB6, sourceStart - 1, OperatorPrecedence.None).Trim();
 				int sourceIndex = Extensions.IndexOfOrdinal(strVB6, source, sourceStart);
 				int sourceEndIndex = sourceIndex + source.Length;
 				string elementType, elementTypeArguments, elementArraySuffix;
@@ -101,7 +101,7 @@ internal static class LinqQueryConverter
 				}
 				else if (TypeLookup.TryGetVariableType(source, true, out sourceType, out sourceArraySuffix, out sourceTypeExtra) && sourceArraySuffix.Length == 0)
 				{
-					if (TypeLookup.IsTypeOf(sourceType, "System.Collections.IList"))
+					if (TypeInference.TypeNamesMatch(sourceType, "System.Collections.IList"))
 					{
 						// Elements of a non-generic IList are typed as object, which C# needs for
 						// the range variable.
@@ -115,7 +115,7 @@ internal static class LinqQueryConverter
 						sourceIndex = Extensions.IndexOfOrdinal(strVB6, source, sourceStart);
 						sourceEndIndex = sourceIndex + source.Length;
 					}
-					else if (TypeLookup.IsTypeOf(sourceType, "System.Data.DataTable") && sourceIndex > -1)
+					else if (TypeInference.TypeNamesMatch(sourceType, "System.Data.DataTable") && sourceIndex > -1)
 					{
 						// A DataTable cannot be queried directly; AsEnumerable gives the sequence
 						// of rows.
@@ -150,7 +150,7 @@ internal static class LinqQueryConverter
 
 				while (true)
 				{
-					selectItem = Expressions.GetNextExpression(strVB6, selectItemStart - 1, ExpressionEnd.None).Trim();
+					selectItem = GlobalMembers.GetNextExpression(strVB6, selectItemStart - 1, OperatorPrecedence.None).Trim();
 					if (StringFunctions.EqualsIgnoreCase(selectItem, Keywords.New))
 					{
 						selectsNewObject = true;
@@ -199,7 +199,7 @@ internal static class LinqQueryConverter
 
 						needsAnonymousType = true;
 						int equalsIndex = strVB6.IndexOf('=', selectItemEnd);
-						string assignedExpression = Expressions.GetNextExpression(strVB6, equalsIndex, ExpressionEnd.None);
+						string assignedExpression = GlobalMembers.GetNextExpression(strVB6, equalsIndex, OperatorPrecedence.None);
 						// A named item assigned a subquery takes the rest of the line as its
 						// value, because GetNextExpression stops at the nested From.
 						if (StringFunctions.EqualsIgnoreCase(assignedExpression.Trim(), Keywords.From))
@@ -255,7 +255,7 @@ internal static class LinqQueryConverter
 						string whereClause = "Where ";
 						do
 						{
-							string leftOperand = Expressions.GetNextExpression(strVB6.Substring(position), -1, ExpressionEnd.None).Trim();
+							string leftOperand = GlobalMembers.GetNextExpression(strVB6.Substring(position), -1, OperatorPrecedence.None).Trim();
 							string rightOperand = "";
 							int leftOperandEnd = Extensions.IndexOfOrdinal(strVB6, leftOperand, position) + leftOperand.Length;
 							string comparison = "";
@@ -312,7 +312,7 @@ internal static class LinqQueryConverter
 								else
 								{
 									int comparisonIndex = Extensions.IndexOfOrdinal(strVB6, comparison, leftOperandEnd);
-									rightOperand = Expressions.GetNextExpression(strVB6, comparisonIndex + 1, ExpressionEnd.None).Trim();
+									rightOperand = GlobalMembers.GetNextExpression(strVB6, comparisonIndex + 1, OperatorPrecedence.None).Trim();
 									// An empty right operand means the comparison cannot be moved;
 									// the Where is left where it is.
 									if (rightOperand.Length <= 0)
@@ -572,7 +572,7 @@ internal static class LinqQueryConverter
 				{
 					int whereIndex = StringFunctions.IndexOfUnqualifiedWord(strVB6, Keywords.Where, intoEndIndex + 1);
 					int whereEnd = whereIndex + Keywords.Where.Length;
-					string whereExpression = Expressions.GetNextExpression(strVB6, whereEnd, ExpressionEnd.None);
+					string whereExpression = GlobalMembers.GetNextExpression(strVB6, whereEnd, OperatorPrecedence.None);
 					if (whereExpression.Length > 0)
 					{
 						string newWhereExpression = whereExpression;
@@ -1071,7 +1071,7 @@ internal static class LinqQueryConverter
 				if (StringFunctions.StartsWithWord(strVB6.Substring(declaredVariableEnd).TrimStart(new char[0]), Keywords.As))
 				{
 					int asIndex = StringFunctions.IndexOfUnqualifiedWord(strVB6, Keywords.As, fromIndex);
-					string declaredType = Expressions.GetNextExpression(strVB6, asIndex + Keywords.As.Length, ExpressionEnd.None).Trim();
+					string declaredType = GlobalMembers.GetNextExpression(strVB6, asIndex + Keywords.As.Length, OperatorPrecedence.None).Trim();
 					string declaration = declaredVariable + " " + Keywords.As + " " + declaredType;
 					// The same rewrite is also done in ConvertAggregateInStatementToAssignment for
 					// Aggregate queries.
@@ -1181,7 +1181,7 @@ internal static class LinqQueryConverter
 		int currentIndex = orderByIndex + Keywords.OrderBy.Length;
 		while (currentIndex < strVB6.Length)
 		{
-			string expression = Expressions.GetNextExpression(strVB6, currentIndex, ExpressionEnd.None);
+			string expression = GlobalMembers.GetNextExpression(strVB6, currentIndex, OperatorPrecedence.None);
 			int expressionIndex = Extensions.IndexOfOrdinal(strVB6, expression, currentIndex);
 			currentIndex = expressionIndex + expression.Length;
 			if (StringFunctions.NextNonWhitespaceChar(strVB6, currentIndex) == ',')
@@ -1350,7 +1350,7 @@ internal static class LinqQueryConverter
 							if (line.Length > 0 && !Extensions.StartsWithOrdinal(line.TrimStart(new char[0]), "//") && !Extensions.StartsWith(line.TrimStart(new char[0]), '#') && line != "ignore")
 							{
 								string comment;
-								Expressions.RemoveTrailingComment(ref line, out comment);
+								GlobalMembers.SplitTrailingComment(ref line, out comment);
 								text = line + text;
 								// Each prepended line moves the closing paren right by its length.
 								closeParenIndex += line.Length;
@@ -1584,7 +1584,7 @@ internal static class LinqQueryConverter
 										// Prefixing "x =" gives GetNextExpression an assignment to
 										// read the argument after; starting at index 2 reads from
 										// just after the '='.
-										string argument = Expressions.GetNextExpression("x =" + strVB6.Substring(operatorIndex + queryOperator.Length), 2, ExpressionEnd.None);
+										string argument = GlobalMembers.GetNextExpression("x =" + strVB6.Substring(operatorIndex + queryOperator.Length), 2, OperatorPrecedence.None);
 										if (argument.Length > 0)
 										{
 											int argumentIndex = Extensions.IndexOfOrdinal(strVB6, argument, operatorIndex + queryOperator.Length);
@@ -1829,7 +1829,7 @@ internal static class LinqQueryConverter
 								if (StringFunctions.StartsWithWord(strVB6.Substring(declaredVariableEnd).TrimStart(new char[0]), Keywords.As))
 								{
 									int asIndex = StringFunctions.IndexOfUnqualifiedWord(strVB6, Keywords.As, aggregateIndex);
-									string declaredType = Expressions.GetNextExpression(strVB6, asIndex + Keywords.As.Length, ExpressionEnd.None).Trim();
+									string declaredType = GlobalMembers.GetNextExpression(strVB6, asIndex + Keywords.As.Length, OperatorPrecedence.None).Trim();
 									string declaration = declaredVariable + " " + Keywords.As + " " + declaredType;
 									StringFunctions.ReplaceAt(ref strVB6, declaredVariableIndex, declaration.Length, declaredType + " " + declaredVariable);
 									string typeName, typeArguments, typeArraySuffix;

@@ -66,49 +66,49 @@ namespace LorriVik
         /// LineIsMethodHeader and LineIsEventDeclaration. With headersOnly set, only delegate,
         /// method and type headers and plain events are recognised.
         /// </summary>
-        internal static eStatementType IdentifyStatementType(string lineText, string accessModifier, List<string> lines, int index, bool headersOnly)
+        internal static DeclarationType IdentifyStatementType(string lineText, string accessModifier, List<string> lines, int index, bool headersOnly)
         {
             if (!headersOnly && LineIsAbstractMethodDeclaration(lineText))
-                return eStatementType.AbstractMethodHeader;
+                return DeclarationType.AbstractMethodHeader;
             else if (LineIsDelegateDeclaration(lineText))
-                return eStatementType.DelegateDeclaration;
+                return DeclarationType.DelegateDeclaration;
             else if (!headersOnly && LineIsDeclareStatement(lineText))
-                return eStatementType.OlderStyleAPIDeclaration;
+                return DeclarationType.OlderStyleAPIDeclaration;
             else if (!headersOnly && LineIsShorthandProperty(lineText, lines, index))
-                return eStatementType.ShorthandProperty;
+                return DeclarationType.ShorthandProperty;
             else if (LineIsMethodHeader(lineText))
-                return eStatementType.MethodHeader;
+                return DeclarationType.MethodHeader;
             else if (LineIsClassDeclaration(lineText))
-                return eStatementType.ClassHeader;
+                return DeclarationType.ClassHeader;
             else if (LineIsModuleDeclaration(lineText))
-                return eStatementType.ModuleHeader;
+                return DeclarationType.ModuleHeader;
             else if (LineIsStructureDeclaration(lineText))
-                return eStatementType.StructureHeader;
+                return DeclarationType.StructureHeader;
             else if (LineIsInterfaceDeclaration(lineText))
-                return eStatementType.InterfaceHeader;
+                return DeclarationType.InterfaceHeader;
             else if (LineIsEnumDeclaration(lineText))
-                return eStatementType.EnumHeader;
+                return DeclarationType.EnumHeader;
             else if (!headersOnly && LineIsCustomEventDeclaration(lineText))
-                return eStatementType.CustomEvent;
+                return DeclarationType.CustomEvent;
             else if (LineIsEventDeclaration(lineText))
-                return eStatementType.EventDeclaration;
+                return DeclarationType.EventDeclaration;
             else if (!headersOnly)
             {
                 // Any non-empty access modifier classifies the line as a field once every header
                 // check has failed. GetAccessModifier returns "Dim" for Dim lines, so those are
                 // fields here as well.
                 if (accessModifier.Length > 0)
-                    return eStatementType.FieldDeclaration;
+                    return DeclarationType.FieldDeclaration;
                 else if (StringFunctions.StartsWith(lineText.TrimStart(), "IMPORTS"))
-                    return eStatementType.ImportsStatement;
+                    return DeclarationType.ImportsStatement;
                 else if (StringFunctions.StartsWith(lineText.TrimStart(), Keywords.Namespace))
-                    return eStatementType.NamespaceStatement;
+                    return DeclarationType.NamespaceStatement;
                 else if (Extensions.StartsWith(lineText.TrimStart(), '"') || Extensions.StartsWith(lineText.TrimStart(), '+'))
-                    return eStatementType.PreservedMultilineStringFieldInitializer;
+                    return DeclarationType.PreservedMultilineStringFieldInitializer;
             }
             // Statements inside a method body, and anything unrecognised when headersOnly is set,
             // fall through to Other.
-            return eStatementType.Other;
+            return DeclarationType.Other;
         }
 
         /// <summary>
@@ -206,10 +206,10 @@ namespace LorriVik
         private static bool IsNonSwitchableType(string expression)
         {
             string typeName, typeArguments, extra;
-            if (VariableTypes.TryGetDeclaredType(expression, true, out typeName, out typeArguments, out extra))
+            if (TypeInference.TryGetExpressionType(expression, true, out typeName, out typeArguments, out extra))
             {
                 string checkedTypeName;
-                if (typeArguments.Length > 0 && VariableTypes.IsNullable(typeName))
+                if (typeArguments.Length > 0 && TypeInference.IsNullableTypeName(typeName))
                 {
                     // For a Nullable such as Nullable<Double>, the type inside the angle brackets
                     // is checked instead of Nullable itself.
@@ -219,12 +219,12 @@ namespace LorriVik
                 else
                     checkedTypeName = typeName;
 
-                DataType tempVariable = VariableTypes.DataTypeFromName(checkedTypeName);
+                PrimitiveType tempVariable = TypeInference.GetDataType(checkedTypeName);
                 switch (tempVariable)
                 {
-                    case DataType.Double:
-                    case DataType.Float:
-                    case DataType.Date:
+                    case PrimitiveType.Double:
+                    case PrimitiveType.Float:
+                    case PrimitiveType.Date:
                         return true;
                 }
             }
@@ -269,8 +269,8 @@ namespace LorriVik
             }
 
             bool allIntegerCases = true;
-            DataType expressionType = VariableTypes.ExpressionDataType(expression);
-            bool isStringOrObject = expressionType == DataType.String || expressionType == DataType.Object;
+            PrimitiveType expressionType = TypeInference.GetExpressionDataType(expression);
+            bool isStringOrObject = expressionType == PrimitiveType.String || expressionType == PrimitiveType.Object;
             List<string> localNames = null;
 
             // Depth counter for nested Select blocks. Only Case lines at depth 1 belong to this
@@ -279,7 +279,7 @@ namespace LorriVik
             for (int i = index + 1; i < lines.Count; i++)
             {
                 string line = lines[i].Trim();
-                if (line.Length != 0 && !Extensions.StartsWithOrdinal(line, Members.COMMENT_PREFIX))
+                if (line.Length != 0 && !Extensions.StartsWithOrdinal(line, CommonConverter.CS_COMMENT))
                 {
                     // End Select is tested before the general Select prefix, because "End Select"
                     // does not start with Select and must never raise the depth.
@@ -294,7 +294,7 @@ namespace LorriVik
                                 // literal gets converted to Int32, so that the cases can stay
                                 // numeric labels.
                                 if (allIntegerCases && !cannotUseSwitch)
-                                    selectExpression = "System.Convert.ToInt32(" + LineUtil.RemoveOuterParentheses(selectExpression) + ")";
+                                    selectExpression = "System.Convert.ToInt32(" + GlobalMembers.StripOuterParentheses(selectExpression) + ")";
                             }
                             // Returns at the matching End Select. If it is never found, the loop
                             // simply runs to the end of lines and selectExpression stays bracketed
@@ -314,8 +314,8 @@ namespace LorriVik
                                 // framework tables and then the project tables, so a member
                                 // constant reads the same way the switch labels will.
                                 CurrentFileMembers.QualifyReferences(ref line, moduleName, false, true);
-                                MemberTables.Framework.QualifyReferences(ref line, moduleName, false, true);
-                                MemberTables.Project.QualifyReferences(ref line, moduleName, false, true);
+                                FrameworkTypeInfo.AssemblyTypes.QualifyReferences(ref line, moduleName, false, true);
+                                FrameworkTypeInfo.ProjectTypes.QualifyReferences(ref line, moduleName, false, true);
 
                                 // "Case Is = 5" becomes "Case 5". Only single-value cases are
                                 // handled, because a comma could mean several Is clauses.
@@ -332,7 +332,7 @@ namespace LorriVik
 
                                     int casePos = StringFunctions.IndexOfInCode(line, Keywords.Case, 0);
                                     string caseValues = line.Substring(casePos + Keywords.Case.Length).Trim();
-                                    caseValues = LineUtil.RemoveOuterParentheses(caseValues);
+                                    caseValues = GlobalMembers.StripOuterParentheses(caseValues);
 
                                     foreach (string caseValue in StringFunctions.SplitOutsideBrackets(caseValues, ',', true))
                                     {
@@ -353,7 +353,7 @@ namespace LorriVik
                                             if (IdentifierHelper.IsValidIdentifier(value))
                                             {
                                                 string typeName, typeArguments, extra;
-                                                if (!VariableTypes.TryGetDeclaredType(value, true, out typeName, out typeArguments, out extra))
+                                                if (!TypeInference.TryGetExpressionType(value, true, out typeName, out typeArguments, out extra))
                                                     continue;
                                                 cannotUseSwitch = true;
                                                 allIntegerCases = false;
@@ -805,9 +805,9 @@ namespace LorriVik
             {
                 if (typeName.IndexOf('.') == -1 && StringFunctions.EqualsIgnoreCase(typeName, "Collection"))
                 {
-                    if (VariableTypes.IsImportedAs("Collection", "System.Collections.ObjectModel.Collection"))
+                    if (TypeInference.TypeNamesMatch("Collection", "System.Collections.ObjectModel.Collection"))
                         return false;
-                    if (UserTypes.Exists("Collection"))
+                    if (TypeMembers.TypeExists("Collection"))
                         return false;
                     return true;
                 }
@@ -951,16 +951,16 @@ namespace LorriVik
             return false;
         }
 
-        internal static bool IsTypeHeader(eStatementType statementType)
+        internal static bool IsTypeHeader(DeclarationType statementType)
         {
-            eStatementType localp0 = statementType;
+            DeclarationType localp0 = statementType;
             switch (localp0)
             {
-                case eStatementType.ClassHeader:
-                case eStatementType.StructureHeader:
-                case eStatementType.ModuleHeader:
-                case eStatementType.InterfaceHeader:
-                case eStatementType.EnumHeader:
+                case DeclarationType.ClassHeader:
+                case DeclarationType.StructureHeader:
+                case DeclarationType.ModuleHeader:
+                case DeclarationType.InterfaceHeader:
+                case DeclarationType.EnumHeader:
                     return true;
                 default:
                     return false;
@@ -1068,8 +1068,8 @@ namespace LorriVik
 
                             string lineNumber;
                             LineUtil.SplitLineNumber(ref line, out lineNumber);
-                            eStatementType statementType = IdentifyStatementType(line, accessModifier, lines, i, false);
-                            if (statementType == eStatementType.FieldDeclaration)
+                            DeclarationType statementType = IdentifyStatementType(line, accessModifier, lines, i, false);
+                            if (statementType == DeclarationType.FieldDeclaration)
                             {
                                 if (StringFunctions.IndexOfWordChecked(line, Keywords.Shared, 0, false) > -1)
                                     return false;
@@ -1082,9 +1082,9 @@ namespace LorriVik
                             {
                                 // A continued string initializer is taken as body content, so the
                                 // scan stops and returns true.
-                                if (statementType == eStatementType.PreservedMultilineStringFieldInitializer)
+                                if (statementType == DeclarationType.PreservedMultilineStringFieldInitializer)
                                     return true;
-                                if (statementType != eStatementType.Other)
+                                if (statementType != DeclarationType.Other)
                                     return false;
                             }
                         }
@@ -1559,9 +1559,9 @@ namespace LorriVik
                                     // it.
                                     if (!found && argument.IndexOf('.') > -1)
                                     {
-                                        found = MemberTables.Project.TryGetMemberInfo(argument, out isKnown, out isFunctionCall, out isMember, out isProperty, out isIndexed);
+                                        found = FrameworkTypeInfo.ProjectTypes.TryGetMemberInfo(argument, out isKnown, out isFunctionCall, out isMember, out isProperty, out isIndexed);
                                         if (!found)
-                                            MemberTables.Framework.TryGetMemberInfo(argument, out isKnown, out isFunctionCall, out isMember, out isProperty, out isIndexed);
+                                            FrameworkTypeInfo.AssemblyTypes.TryGetMemberInfo(argument, out isKnown, out isFunctionCall, out isMember, out isProperty, out isIndexed);
                                     }
                                 }
                             }
@@ -1734,11 +1734,11 @@ namespace LorriVik
 
             if (typeName.Length > 0)
             {
-                delegateType = MemberTables.Project.GetEventDelegateType(typeName, eventName);
+                delegateType = FrameworkTypeInfo.ProjectTypes.GetEventDelegateType(typeName, eventName);
                 if (delegateType.Length > 0)
                     return delegateType;
 
-                delegateType = MemberTables.Framework.GetEventDelegateType(typeName, eventName);
+                delegateType = FrameworkTypeInfo.AssemblyTypes.GetEventDelegateType(typeName, eventName);
                 if (delegateType.Length > 0)
                     return delegateType;
             }
@@ -1768,7 +1768,7 @@ namespace LorriVik
                     else
                     {
                         string extra;
-                        VariableTypes.TryGetDeclaredType(objectName, true, out typeName, out handledTypeArguments, out extra);
+                        TypeInference.TryGetExpressionType(objectName, true, out typeName, out handledTypeArguments, out extra);
                     }
 
                     string delegateType = GetEventDelegateType(typeName, TypeArgumentInfo.Count(handledTypeArguments), eventName, handlerName);
@@ -1826,7 +1826,7 @@ namespace LorriVik
         {
             // Nullable<T> is judged by T. This matches the Nullable unwrapping in
             // IsNonSwitchableType.
-            if (typeArguments.Length > 0 && VariableTypes.IsNullable(typeName))
+            if (typeArguments.Length > 0 && TypeInference.IsNullableTypeName(typeName))
             {
                 string innerType = BracketHelper.GetBracketContents(typeArguments, 0, BracketType.Angle).Trim();
                 return Members.IsValueType(innerType);
@@ -1951,7 +1951,7 @@ namespace LorriVik
             if (equalsPos > -1)
             {
                 string initializer = lineText.Substring(equalsPos + 1).Trim();
-                typeName = VariableTypes.InferType(initializer, false);
+                typeName = TypeInference.GetExpressionTypeName(initializer, false);
                 if (typeName.Length == 0)
                     typeName = "Integer";
             }

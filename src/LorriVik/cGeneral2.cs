@@ -337,7 +337,7 @@ namespace LorriVik
                                     foreach (string caseValue in StringFunctions.SplitOutsideBrackets(caseValues, ',', true))
                                     {
                                         string value = caseValue.Trim();
-                                        if (Literals.IsNumericLiteral(value))
+                                        if (NumberUtilities.IsNumber(value))
                                         {
                                             // With a String or Object selector, one numeric
                                             // literal outside the integer range stops the Int32
@@ -1021,13 +1021,13 @@ namespace LorriVik
             int foundIndex;
             // The last argument excludes "Catch name As", so only a Catch that reuses an existing
             // variable matches.
-            return CodeSearch.FindLine(lines, Keywords.Catch + " " + name, SearchScope.Local, index + 1, false, true, out foundIndex, Keywords.Catch + " " + name + " " + Keywords.As);
+            return CSharpMethods.FindLine(lines, Keywords.Catch + " " + name, DimConversionTypes.Local, index + 1, false, true, out foundIndex, Keywords.Catch + " " + name + " " + Keywords.As);
         }
 
         internal static bool IsForEachVariable(string name, List<string> lines, int index)
         {
             int foundIndex;
-            return CodeSearch.FindLine(lines, Keywords.For + " " + Keywords.Each + " " + name, SearchScope.Local, index + 1, false, false, out foundIndex, "");
+            return CSharpMethods.FindLine(lines, Keywords.For + " " + Keywords.Each + " " + name, DimConversionTypes.Local, index + 1, false, false, out foundIndex, "");
         }
 
         /// <summary>
@@ -1501,7 +1501,7 @@ namespace LorriVik
             bool isAddressOf = false;
 
             blockType = LineUtil.GetBlockType(lineText, includeConditions);
-            isLiteral = Literals.IsNumericLiteral(argument) || LineUtil.IsLiteral(argument);
+            isLiteral = NumberUtilities.IsNumber(argument) || LineUtil.IsLiteral(argument);
 
             if (!isLiteral)
             {
@@ -1575,11 +1575,11 @@ namespace LorriVik
                 if (blockType == BlockType.DoBlock || blockType == BlockType.SelectBlock)
                 {
                     if (isProperty)
-                        ConversionNotes.Add(NoteType.Warning, "In VB, the following line changed the value of the property " + argument + " as a side effect. It will need to be recoded since " + App.TargetLanguage + " does not allow passing properties as 'ref' arguments:");
+                        StatusList.AddAStatusMessage(ConversionErrorLogger.LogType.Warning, "In VB, the following line changed the value of the property " + argument + " as a side effect. It will need to be recoded since " + App.TargetLanguage + " does not allow passing properties as 'ref' arguments:");
                     else if (isIndexed)
-                        ConversionNotes.Add(NoteType.Warning, "In VB, the following line changed the value of the indexed element " + argument + " as a side effect. It will need to be recoded since " + App.TargetLanguage + " does not allow passing indexed elements as 'ref' arguments:");
+                        StatusList.AddAStatusMessage(ConversionErrorLogger.LogType.Warning, "In VB, the following line changed the value of the indexed element " + argument + " as a side effect. It will need to be recoded since " + App.TargetLanguage + " does not allow passing indexed elements as 'ref' arguments:");
                     else
-                        ConversionNotes.Add(StandardNote.PassingConstantFunctionCallOrPropertyCallAsRefArg);
+                        StatusList.AddAStatusMessage(ConversionNote.PassingConstantFunctionCallOrPropertyCallAsRefArg);
                 }
                 else
                     needsTemporary = true;
@@ -1700,10 +1700,10 @@ namespace LorriVik
             string result;
             switch (applicationType)
             {
-                case ApplicationBaseType.WindowsFormBase:
+                case BaseClassKind.WindowsFormBase:
                     result = "Microsoft.VisualBasic.ApplicationServices.WindowsFormsApplicationBase";
                     break;
-                case ApplicationBaseType.ConsoleBase:
+                case BaseClassKind.ConsoleBase:
                     result = "Microsoft.VisualBasic.ApplicationServices.ConsoleApplicationBase";
                     break;
                 default:

@@ -139,7 +139,7 @@ internal static partial class LineFixups
 						{
 							string tempName = Generated.TempArrayName;
 
-							Warnings.Add(WarningKind.BlockReproducesReDimPreserve);
+							StatusList.AddAStatusMessage(ConversionNote.BlockReproducesReDimPreserve);
 							line = indent + qualifier + elementType + rankSpecifier + " " + tempName + " = new " + qualifier + elementType + bounds + ";";
 
 							line += StringFunctions.NewLine + indent + "if (" + target + " != null)";
@@ -484,7 +484,7 @@ internal static partial class LineFixups
 	{
 		if (StringFunctions.EqualsIgnoreCase(line.Trim(), "base.Finalize;") || StringFunctions.EqualsIgnoreCase(line.Trim(), "Finalize;") || StringFunctions.EqualsIgnoreCase(line.Trim(), "base.Finalize();") || StringFunctions.EqualsIgnoreCase(line.Trim(), "Finalize();"))
 		{
-			Warnings.Add(WarningKind.BaseClassFinalize);
+			StatusList.AddAStatusMessage(ConversionNote.BaseClassFinalize);
 			line = StringFunctions.GetLeadingWhitespace(line) + "//" + line.Trim();
 		}
 	}

@@ -203,16 +203,16 @@ internal class MethodDeclaration
 			extraOverloadAdditions.Clear();
 			if (hasGetter)
 			{
-				ConversionNotes.report(ConversionIssue.ParameterizedPropertyDivideIntoTwoMethods);
+				StatusList.AddAStatusMessage(ConversionNote.ParameterizedPropertyDivideIntoTwoMethods);
 			}
 			else
 			{
-				ConversionNotes.report(ConversionIssue.ParameterizedPropertyRewrittenAsSet);
+				StatusList.AddAStatusMessage(ConversionNote.ParameterizedPropertyRewrittenAsSet);
 			}
 		}
 		else
 		{
-			ConversionNotes.report(ConversionIssue.ParameterizedPropertyRewrittenAsFunction);
+			StatusList.AddAStatusMessage(ConversionNote.ParameterizedPropertyRewrittenAsFunction);
 		}
 	}
 
@@ -363,7 +363,7 @@ internal class MethodDeclaration
 		if (className.Length == 0)
 		{
 			StringFunctions.ReplaceWord(ref nextStatement, " " + Keywords.Void + " " + Keywords.New, " " + CodeFormatting.missingTypeName, false);
-			ConversionNotes.report(ConversionIssue.ConstructorButNoType);
+			StatusList.AddAStatusMessage(ConversionNote.ConstructorButNoType);
 			name = "";
 			missingClassName = true;
 			return;
@@ -475,7 +475,7 @@ internal class MethodDeclaration
 		if (className.Length == 0)
 		{
 			StringFunctions.ReplaceWord(ref nextStatement, finalizeText, "~ " + CodeFormatting.missingTypeName, false);
-			ConversionNotes.report(ConversionIssue.DestructorButNoType);
+			StatusList.AddAStatusMessage(ConversionNote.DestructorButNoType);
 			return;
 		}
 		StringFunctions.ReplaceWord(ref nextStatement, finalizeText, "~" + className, false);
@@ -500,7 +500,7 @@ internal class MethodDeclaration
 				nextStatement = nextStatement.Insert(asLoc, "()");
 				if (!isFollowup)
 				{
-					ConversionNotes.originalStatement = ConversionNotes.originalStatement.Insert(asLoc, "()");
+					StatusList.ORIGINAL_LINE_Text = StatusList.ORIGINAL_LINE_Text.Insert(asLoc, "()");
 				}
 			}
 			else
@@ -508,7 +508,7 @@ internal class MethodDeclaration
 				nextStatement = nextStatement + "()";
 				if (!isFollowup)
 				{
-					ConversionNotes.originalStatement += "()";
+					StatusList.ORIGINAL_LINE_Text += "()";
 				}
 			}
 		}
@@ -546,7 +546,7 @@ internal class MethodDeclaration
 		StringFunctions.ReplaceWord(ref nextStatement, Keywords.Operator, convertedReturnType + convertedTypeArguments + returnTypeSuffix + " " + Keywords.Operator, false);
 		if (StringFunctions.IndexOf(nextStatement, Keywords.Operator + " Like", 0) > -1)
 		{
-			ConversionNotes.report(ConversionIssue.NoEquivalentToOverloadingLikeOperator);
+			StatusList.AddAStatusMessage(ConversionNote.NoEquivalentToOverloadingLikeOperator);
 		}
 		else if (StringFunctions.EqualsIgnoreCase(operatorName, "IsTrue"))
 		{
@@ -576,7 +576,7 @@ internal class MethodDeclaration
 					string leadingWhitespace = StringFunctions.GetLeadingWhitespace(nextStatement);
 					string concatenateDeclaration = nextStatement;
 					StringFunctions.ReplaceWord(ref concatenateDeclaration, Keywords.Operator + " +", "op_Concatenate", false, false, true);
-					ConversionNotes.appendNote(extraCode, ConversionIssue.ConcatenationOperatorForVBAccess);
+					StatusList.AddAStatusMessage(extraCode, ConversionNote.ConcatenationOperatorForVBAccess);
 					extraCode.Append(StringFunctions.NewLine + leadingWhitespace + "[System.Runtime.CompilerServices.SpecialName]");
 					extraCode.Append(StringFunctions.NewLine + concatenateDeclaration);
 					extraCode.Append(StringFunctions.NewLine + leadingWhitespace + "{");
@@ -710,7 +710,7 @@ internal class MethodDeclaration
 				if (baseMethod != null && StringFunctions.CountOccurrences(parameters, Keywords.ByRef, false, false, false) != StringFunctions.CountOccurrences(baseMethod.parameters, Keywords.ByRef, false, false, false))
 				{
 					parameters = baseMethod.parameters;
-					ConversionNotes.report(ConversionIssue.ChangedByRefParamToValueParam);
+					StatusList.AddAStatusMessage(ConversionNote.ChangedByRefParamToValueParam);
 				}
 			}
 			convertedArguments = DeclarationConverter.convertParameterList(parameters, out hasOptionalParameters, out hasParamArray, isDeclareStatement, false, false, declareStatementsAndOptionalTypeInfo, index);
@@ -1186,7 +1186,7 @@ internal class MethodDeclaration
 		{
 			return;
 		}
-		ConversionNotes.report(ConversionIssue.OverloadedMethodsCreated);
+		StatusList.AddAStatusMessage(ConversionNote.OverloadedMethodsCreated);
 		int openLoc;
 		string parameterText;
 		if (signature.isIndexer)

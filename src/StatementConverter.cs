@@ -278,8 +278,8 @@ internal static class StatementConverter
                 if (!isKnownModule && (containingNamespace.Length > 0)) {
                     extraUsing = StringFunctions.GetLeadingWhitespace(line) + "using " + containingNamespace + ";";
                 }
-                line = CodeText.CommentOut(Warnings.OriginalLine);
-                Warnings.Add(WarningKind.CommentedLineSinceCSharpNonAliasedUsingStatementsOnlyOperateOnNamespaces);
+                line = CodeText.CommentOut(StatusList.ORIGINAL_LINE_Text);
+                StatusList.AddAStatusMessage(ConversionNote.CommentedLineSinceCSharpNonAliasedUsingStatementsOnlyOperateOnNamespaces);
             }
         }
         else if (isKnownModule && !isAlias) {
@@ -645,7 +645,7 @@ internal static class StatementConverter
 
         // MyClass has no direct C# equivalent, so it only produces a warning.
         if ((line.IndexOf('.') > -1) && (StringFunctions.IndexOfUnqualifiedWord(line, "MyClass.", 0) > -1)) {
-            Warnings.Add(WarningKind.MyClassKeyword);
+            StatusList.AddAStatusMessage(ConversionNote.MyClassKeyword);
         }
 
         SyntaxConverter.ConvertCalls(ref line);
@@ -1065,7 +1065,7 @@ internal static class StatementConverter
             else
             {
                 commentedFilter = line.Substring(whenIndex);
-                Warnings.Add(WarningKind.NoEquivalentToWhen);
+                StatusList.AddAStatusMessage(ConversionNote.NoEquivalentToWhen);
             }
             // The line is cut at " When" before the variable is parsed, so the filter cannot be
             // mistaken for part of the type.
@@ -1257,7 +1257,7 @@ internal static class StatementConverter
                             {
                                 if (Options.CommentOutUnusedLocals)
                                 {
-                                    Warnings.Add(WarningKind.CommentedUnusedLocalVariable);
+                                    StatusList.AddAStatusMessage(ConversionNote.CommentedUnusedLocalVariable);
                                     line = CodeText.CommentOut(line);
                                     return;
                                 }
@@ -1791,7 +1791,7 @@ internal static class StatementConverter
                                 // initializer stays on the line and a warning is raised.
                                 if (!Symbols.TryAddConstructorInitializer(declaredName + assignment))
                                 {
-                                    Warnings.Add(WarningKind.InstanceFieldsCannotBeInitializedViaOtherInstanceFields);
+                                    StatusList.AddAStatusMessage(ConversionNote.InstanceFieldsCannotBeInitializedViaOtherInstanceFields);
                                     canMove = false;
                                 }
                             }
@@ -2199,7 +2199,7 @@ internal static class StatementConverter
                     // line keeps dynamic.
                     if (Target.Framework == FrameworkVersion.Version2 || Target.Framework == FrameworkVersion.Version3 || Target.Framework == FrameworkVersion.Version3p5)
                     {
-                        Warnings.Add(WarningKind.DynamicRequiresVersionFourOrHigherFramework);
+                        StatusList.AddAStatusMessage(ConversionNote.DynamicRequiresVersionFourOrHigherFramework);
                     }
                 }
             }
@@ -2455,7 +2455,7 @@ internal static class StatementConverter
                     {
                         if (isAnonymous)
                         {
-                            Warnings.Add(WarningKind.EveryFieldInCSharpAnonymousTypeInitializerIsImmutable);
+                            StatusList.AddAStatusMessage(ConversionNote.EveryFieldInCSharpAnonymousTypeInitializerIsImmutable);
                         }
                     }
 
@@ -2498,7 +2498,7 @@ internal static class StatementConverter
                 // _MyType comparisons are exempt from the explicit-value warning.
                 if (!line.Contains("_MyType") && (line.Contains("<>") || line.Contains("=")))
                 {
-                    Warnings.Add(WarningKind.CSharpCompilerConstantsCannotBeSetToExplicitValues);
+                    StatusList.AddAStatusMessage(ConversionNote.CSharpCompilerConstantsCannotBeSetToExplicitValues);
                 }
             }
             else if (StringFunctions.StartsWithWord(line.TrimStart(), "#ELSEIF", true, false))
@@ -2514,7 +2514,7 @@ internal static class StatementConverter
                 ConversionHelper.ConvertBooleanLiterals(ref line);
                 if (!line.Contains("_MyType") && (line.Contains("<>") || line.Contains("=")))
                 {
-                    Warnings.Add(WarningKind.CSharpCompilerConstantsCannotBeSetToExplicitValues);
+                    StatusList.AddAStatusMessage(ConversionNote.CSharpCompilerConstantsCannotBeSetToExplicitValues);
                 }
             }
             else
@@ -2535,7 +2535,7 @@ internal static class StatementConverter
                         ConversionHelper.RemoveConstantValue(ref line);
                     }
                     else {
-                        Warnings.Add(WarningKind.CSharpCompilerConstantsCannotBeSetToExplicitValues);
+                        StatusList.AddAStatusMessage(ConversionNote.CSharpCompilerConstantsCannotBeSetToExplicitValues);
                     }
                 }
                 else

@@ -580,7 +580,7 @@ internal class MethodDeclaration
 					extraCode.Append(StringFunctions.NewLine + leadingWhitespace + "[System.Runtime.CompilerServices.SpecialName]");
 					extraCode.Append(StringFunctions.NewLine + concatenateDeclaration);
 					extraCode.Append(StringFunctions.NewLine + leadingWhitespace + "{");
-					extraCode.Append(StringFunctions.NewLine + leadingWhitespace + CodeFormatting.indent + "return " + left + " + " + right + ";");
+					extraCode.Append(StringFunctions.NewLine + leadingWhitespace + SharedHelpers.Indent + "return " + left + " + " + right + ";");
 					extraCode.Append(StringFunctions.NewLine + leadingWhitespace + "}");
 				}
 			}
@@ -1119,22 +1119,22 @@ internal class MethodDeclaration
 					}
 					if (hasGetter)
 					{
-						body = body + StringFunctions.NewLine + leadingWhitespace + CodeFormatting.indent + Keywords.Get + StringFunctions.NewLine + leadingWhitespace + CodeFormatting.indent + "{" + StringFunctions.NewLine + leadingWhitespace + CodeFormatting.indent + CodeFormatting.indent + Keywords.Return + " " + getterExpression + ";" + StringFunctions.NewLine + leadingWhitespace + CodeFormatting.indent + "}";
+						body = body + StringFunctions.NewLine + leadingWhitespace + SharedHelpers.Indent + Keywords.Get + StringFunctions.NewLine + leadingWhitespace + SharedHelpers.Indent + "{" + StringFunctions.NewLine + leadingWhitespace + SharedHelpers.Indent + SharedHelpers.Indent + Keywords.Return + " " + getterExpression + ";" + StringFunctions.NewLine + leadingWhitespace + SharedHelpers.Indent + "}";
 					}
 					if (hasSetter)
 					{
-						body = body + StringFunctions.NewLine + leadingWhitespace + CodeFormatting.indent + Keywords.Set + StringFunctions.NewLine + leadingWhitespace + CodeFormatting.indent + "{" + StringFunctions.NewLine + leadingWhitespace + CodeFormatting.indent + CodeFormatting.indent + setterStatement + ";" + StringFunctions.NewLine + leadingWhitespace + CodeFormatting.indent + "}";
+						body = body + StringFunctions.NewLine + leadingWhitespace + SharedHelpers.Indent + Keywords.Set + StringFunctions.NewLine + leadingWhitespace + SharedHelpers.Indent + "{" + StringFunctions.NewLine + leadingWhitespace + SharedHelpers.Indent + SharedHelpers.Indent + setterStatement + ";" + StringFunctions.NewLine + leadingWhitespace + SharedHelpers.Indent + "}";
 					}
 				}
 				else
 				{
 					if (isFunction)
 					{
-						body = body + StringFunctions.NewLine + leadingWhitespace + CodeFormatting.indent + Keywords.Return + " " + Keywords.This + "." + name + "(";
+						body = body + StringFunctions.NewLine + leadingWhitespace + SharedHelpers.Indent + Keywords.Return + " " + Keywords.This + "." + name + "(";
 					}
 					else
 					{
-						body = body + StringFunctions.NewLine + leadingWhitespace + CodeFormatting.indent + Keywords.This + "." + name + "(";
+						body = body + StringFunctions.NewLine + leadingWhitespace + SharedHelpers.Indent + Keywords.This + "." + name + "(";
 					}
 					// argumentCount may be less than parameterInfo.Count, so shorter overloads
 					// forward only their kept parameters.
@@ -1274,7 +1274,7 @@ internal class MethodDeclaration
 					temporaryName = CodeFormatting.nextTemporaryName;
 					if (!isInterfaceMember && !isAbstract)
 					{
-						temporaryDeclarations = temporaryDeclarations + StringFunctions.NewLine + leadingWhitespace + CodeFormatting.indent + parameter.type + parameter.typeArguments + " " + temporaryName + parameter.typeSuffix + " = " + parameter.defaultValue + ";";
+						temporaryDeclarations = temporaryDeclarations + StringFunctions.NewLine + leadingWhitespace + SharedHelpers.Indent + parameter.type + parameter.typeArguments + " " + temporaryName + parameter.typeSuffix + " = " + parameter.defaultValue + ";";
 						ExpressionConverter.convert(ref temporaryDeclarations, ConversionContext.Statement);
 						LineProcessor.finishStatement(ref temporaryDeclarations);
 					}
@@ -1346,8 +1346,8 @@ internal class MethodDeclaration
 						}
 						if (signature.isIndexer)
 						{
-							extraCode.Append(StringFunctions.NewLine + leadingWhitespace + CodeFormatting.indent + "get");
-							extraCode.Append(StringFunctions.NewLine + leadingWhitespace + CodeFormatting.indent + "{");
+							extraCode.Append(StringFunctions.NewLine + leadingWhitespace + SharedHelpers.Indent + "get");
+							extraCode.Append(StringFunctions.NewLine + leadingWhitespace + SharedHelpers.Indent + "{");
 						}
 						// A void declaration is called as a statement. An indexer returns
 						// this[...] inside a get block. Anything else returns the call result.
@@ -1366,15 +1366,15 @@ internal class MethodDeclaration
 						ExpressionConverter.convert(ref callStatement, ConversionContext.Statement);
 						if (signature.isIndexer)
 						{
-							extraCode.Append(StringFunctions.NewLine + leadingWhitespace + CodeFormatting.indent + CodeFormatting.indent + callStatement);
+							extraCode.Append(StringFunctions.NewLine + leadingWhitespace + SharedHelpers.Indent + SharedHelpers.Indent + callStatement);
 						}
 						else
 						{
-							extraCode.Append(StringFunctions.NewLine + leadingWhitespace + CodeFormatting.indent + callStatement);
+							extraCode.Append(StringFunctions.NewLine + leadingWhitespace + SharedHelpers.Indent + callStatement);
 						}
 						if (signature.isIndexer)
 						{
-							extraCode.Append(StringFunctions.NewLine + leadingWhitespace + CodeFormatting.indent + "}");
+							extraCode.Append(StringFunctions.NewLine + leadingWhitespace + SharedHelpers.Indent + "}");
 						}
 					}
 					extraCode.Append(StringFunctions.NewLine + leadingWhitespace + "}" + StringFunctions.NewLine);
@@ -1421,7 +1421,7 @@ internal class MethodDeclaration
 						extraCode.Append(temporaryDeclarations);
 					}
 					setterCall = Keywords.Set + "_" + name + "(" + arguments + ");";
-					extraCode.Append(StringFunctions.NewLine + leadingWhitespace + CodeFormatting.indent + setterCall);
+					extraCode.Append(StringFunctions.NewLine + leadingWhitespace + SharedHelpers.Indent + setterCall);
 					extraCode.Append(StringFunctions.NewLine + leadingWhitespace + "}" + StringFunctions.NewLine);
 				}
 			}

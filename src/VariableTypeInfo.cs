@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// </summary>
 internal class VariableTypeInfo
 {
-    internal ConversionType _Type;
+    internal PrimitiveType _Type;
     internal int GenericCount;
     internal bool IsArray;
     internal int _ArrayLevel;
@@ -129,7 +129,7 @@ internal class VariableTypeInfo
                 if (declaredTypeText.Length > 0)
                 {
                     string declaredName, declaredGenerics, declaredArray;
-                    TypeParser.SplitTypeText(declaredTypeText, out declaredName, out declaredGenerics, out declaredArray);
+                    GlobalMembers.SplitTypeName(declaredTypeText, out declaredName, out declaredGenerics, out declaredArray);
                     Text = TypeNames.ToNetName(declaredName);
                     text = Text;
                     if (declaredGenerics.Length > 0)
@@ -163,7 +163,7 @@ internal class VariableTypeInfo
         {
             // User types get no primitive kind, so none of the numeric or string flags are set for
             // them.
-            _Type = ConversionType.None;
+            _Type = PrimitiveType.None;
         }
         else
         {
@@ -178,16 +178,16 @@ internal class VariableTypeInfo
                 IsNullable = true;
 
             if (_IsNetName)
-                _Type = TypeLookup.GetNetType(Text);
+                _Type = TypeInference.GetDataTypeFromSystemName(Text);
             else
-                _Type = TypeLookup.GetVbType(Text);
-            if (_Type != ConversionType.None)
+                _Type = TypeInference.GetDataType(Text);
+            if (_Type != PrimitiveType.None)
             {
-                IsIntegral = TypeLookup.IsIntegral(_Type);
+                IsIntegral = TypeInference.IsIntegralType(_Type);
                 if (IsIntegral)
                 {
                     IsNumeric = true;
-                    if (_Type == ConversionType.UnsignedLong)
+                    if (_Type == PrimitiveType.UnsignedLong)
                     {
                         IsUnsignedLong = true;
                     }
@@ -196,7 +196,7 @@ internal class VariableTypeInfo
                 {
                     switch (_Type)
                     {
-                        case ConversionType.Boolean:
+                        case PrimitiveType.Boolean:
                         {
                             IsBoolean = true;
                             // Boolean, Char, IntPtr and UIntPtr count as numeric as well, so their
@@ -204,52 +204,52 @@ internal class VariableTypeInfo
                             IsNumeric = true;
                             break;
                         }
-                        case ConversionType.Double:
+                        case PrimitiveType.Double:
                         {
                             IsDouble = true;
                             IsNumeric = true;
                             break;
                         }
-                        case ConversionType.Object:
+                        case PrimitiveType.Object:
                         {
                             IsObject = true;
                             break;
                         }
-                        case ConversionType.String:
+                        case PrimitiveType.String:
                         {
                             IsString = true;
                             break;
                         }
-                        case ConversionType.Char:
+                        case PrimitiveType.Char:
                         {
                             IsChar = true;
                             IsNumeric = true;
                             break;
                         }
-                        case ConversionType.Float:
+                        case PrimitiveType.Float:
                         {
                             IsFloat = true;
                             IsNumeric = true;
                             break;
                         }
-                        case ConversionType.Decimal:
+                        case PrimitiveType.Decimal:
                         {
                             IsDecimal = true;
                             IsNumeric = true;
                             break;
                         }
-                        case ConversionType.Date:
+                        case PrimitiveType.Date:
                         {
                             IsDate = true;
                             break;
                         }
-                        case ConversionType.IntPtr:
+                        case PrimitiveType.IntPtr:
                         {
                             IsIntPtr = true;
                             IsNumeric = true;
                             break;
                         }
-                        case ConversionType.UIntPtr:
+                        case PrimitiveType.UIntPtr:
                         {
                             IsUIntPtr = true;
                             IsNumeric = true;
@@ -291,7 +291,7 @@ internal class VariableTypeInfo
         }
         else
         {
-            var systemName = TypeLookup.GetSystemTypeName(Text);
+            var systemName = TypeInference.GetSystemTypeName(Text);
             if (systemName.Length > 0)
             {
                 frameworkName = systemName;
@@ -485,7 +485,7 @@ internal class VariableTypeInfo
         else if (HasIndexer && !IsVbCollection && !_IsCreatingIndexerType && Indexers != null)
         {
             string returnName, returnGenerics, returnArray;
-            TypeParser.SplitTypeText(Indexers[0].ReturnType, out returnName, out returnGenerics, out returnArray);
+            GlobalMembers.SplitTypeName(Indexers[0].ReturnType, out returnName, out returnGenerics, out returnArray);
             var returnTypeName = TypeNames.ToNetName(returnName);
             // An indexer returning its own type must not create retrievers endlessly.
             _IsCreatingIndexerType = returnTypeName == ShortName || Extensions.EndsWithOrdinal(returnTypeName, "." + ShortName);
@@ -575,7 +575,7 @@ internal class VariableTypeInfo
         {
             current = this;
         }
-        var isEnclosed = TypeParser.IsEnclosed(code, start, end);
+        var isEnclosed = GlobalMembers.IsEnclosedByRedundantParentheses(code, start, end);
         // The range is widened to take in the enclosing characters, and the finally block narrows
         // it back so the caller gets the original bounds even if an exception is thrown.
         if (isEnclosed)
@@ -813,12 +813,12 @@ internal class VariableTypeInfo
             if (previousChar == '*' || previousChar == '/' || previousChar == '+' || previousChar == '-')
             {
                 var operatorPos = code.LastIndexOf(previousChar, start - 1);
-                var previousOperand = TypeParser.GetPreviousOperand(code, operatorPos, OperatorPrecedence.None).Trim();
+                var previousOperand = GlobalMembers.GetLastExpression(code, operatorPos, OperatorPrecedence.None).Trim();
                 if (!Operands.IsComplex(previousOperand))
                 {
-                    var previousType = TypeLookup.GetExpressionType(previousOperand);
-                    if (previousType == ConversionType.Int || previousType == ConversionType.Long
-                        || previousType == ConversionType.Short || previousType == ConversionType.SByte)
+                    var previousType = TypeInference.GetExpressionDataType(previousOperand);
+                    if (previousType == PrimitiveType.Int || previousType == PrimitiveType.Long
+                        || previousType == PrimitiveType.Short || previousType == PrimitiveType.SByte)
                     {
                         // This searches backward from the operator for the text of the operand. A
                         // cast inserted before the usage shifts it, so start and end are moved by
@@ -840,14 +840,14 @@ internal class VariableTypeInfo
                 var operatorPos = code.IndexOf(nextChar, end);
                 if (StringFunctions.CharAt(code, operatorPos + 1) != '=')
                 {
-                    var nextOperand = TypeParser.GetNextOperand(code, operatorPos, OperatorPrecedence.None).Trim();
+                    var nextOperand = GlobalMembers.GetNextExpression(code, operatorPos, OperatorPrecedence.None).Trim();
                     if (!Operands.IsComplex(nextOperand))
                     {
-                        var nextType = TypeLookup.GetExpressionType(nextOperand);
-                        if (nextType == ConversionType.Int
-                            || nextType == ConversionType.Long
-                            || nextType == ConversionType.Short
-                            || nextType == ConversionType.SByte)
+                        var nextType = TypeInference.GetExpressionDataType(nextOperand);
+                        if (nextType == PrimitiveType.Int
+                            || nextType == PrimitiveType.Long
+                            || nextType == PrimitiveType.Short
+                            || nextType == PrimitiveType.SByte)
                         {
                             // Only the right-hand operand is cast here, after the usage, so start
                             // and end do not change.
@@ -878,18 +878,18 @@ internal class VariableTypeInfo
             if (previousChar == '*' || previousChar == '/' || previousChar == '+' || previousChar == '-')
             {
                 var operatorPos = code.LastIndexOf(previousChar, start - 1);
-                var previousOperand = TypeParser.GetPreviousOperand(code, operatorPos, OperatorPrecedence.None).Trim();
+                var previousOperand = GlobalMembers.GetLastExpression(code, operatorPos, OperatorPrecedence.None).Trim();
                 if (!Operands.IsComplex(previousOperand))
                 {
-                    var previousType = TypeLookup.GetExpressionType(previousOperand);
-                    if (previousType == ConversionType.Double)
+                    var previousType = TypeInference.GetExpressionDataType(previousOperand);
+                    if (previousType == PrimitiveType.Double)
                     {
                         code = code.Insert(start, "(double)");
                         start += "(double)".Length;
                         end = start + usageText.Length;
                         return;
                     }
-                    if (previousType == ConversionType.Float)
+                    if (previousType == PrimitiveType.Float)
                     {
                         code = code.Insert(start, "(float)");
                         start += "(float)".Length;
@@ -907,18 +907,18 @@ internal class VariableTypeInfo
                 var operatorPos = code.IndexOf(nextChar, end);
                 if (StringFunctions.CharAt(code, operatorPos + 1) != '=')
                 {
-                    var nextOperand = TypeParser.GetNextOperand(code, operatorPos, OperatorPrecedence.None).Trim();
+                    var nextOperand = GlobalMembers.GetNextExpression(code, operatorPos, OperatorPrecedence.None).Trim();
                     if (!Operands.IsComplex(nextOperand))
                     {
-                        var nextType = TypeLookup.GetExpressionType(nextOperand);
-                        if (nextType == ConversionType.Double)
+                        var nextType = TypeInference.GetExpressionDataType(nextOperand);
+                        if (nextType == PrimitiveType.Double)
                         {
                             code = code.Insert(start, "(double)");
                             start += "(double)".Length;
                             end = start + usageText.Length;
                             return;
                         }
-                        if (nextType == ConversionType.Float)
+                        if (nextType == PrimitiveType.Float)
                         {
                             code = code.Insert(start, "(float)");
                             start += "(float)".Length;

@@ -2,10 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using Object = System.Object;
+using LorriVik;
 
 static class HandlesConverter
 {
-	internal static void ConvertHandles(string className, string methodName, bool isStatic, string handlesClause, List<string> lines, ref int lineIndex, string namespaceName, string typeName, string sourceName, _g779 scope)
+	internal static void ConvertHandles(string className, string methodName, bool isStatic, string handlesClause, List<string> lines, ref int lineIndex, string namespaceName, string typeName, string sourceName, PreprocessDirectiveManager scope)
 	{
 		// Each comma-separated entry of the Handles clause becomes its own subscription; blank
 		// entries are skipped.
@@ -21,7 +22,7 @@ static class HandlesConverter
 				}
 
 				bool isProtected;
-				if (Copyright_LorriVik_g1520._g1521)
+				if (Settings.ConvertHandlesStrictly)
 				{
 					if (Extensions.StartsWithOrdinal(handlerName, Keywords.Base + ".") && StringFunctions.CountOccurrences(handlerName, '.', false) == 1)
 					{
@@ -31,7 +32,7 @@ static class HandlesConverter
 					{
 						isProtected = false;
 					}
-					else if (! Copyright_LorriVik_g1520._g1523 && _g2427._g2454(handlerName))
+					else if (! Settings.ApplyConvertHandlesStrictlyOptionToDesignerFiles && GlobalVars.QualifierIsFlagged(handlerName))
 					{
 						isProtected = false;
 					}
@@ -46,16 +47,16 @@ static class HandlesConverter
 				}
 
 				bool sharedHandler;
-				if (_g1559._g1582)
+				if (CodeDetailsPass.CurrentTypeHasInitializeComponent)
 				{
-					if (Copyright_LorriVik_g1520._g1522)
+					if (Settings.ApplyStrictHandlesConversionToDesignerFiles)
 					{
 						sharedHandler = false;
 					}
 					else
 					{
 						bool qualified = StringFunctions.CountOccurrences(handlerName, '.', false) == 1 && (Extensions.StartsWithOrdinal(handlerName, Keywords.This + ".") || Extensions.StartsWithOrdinal(handlerName, Keywords.Base + "."));
-						sharedHandler = qualified || _g1559._g1583(handlerName);
+						sharedHandler = qualified || CodeDetailsPass.IsDesignerComponent(handlerName);
 					}
 				}
 				else
@@ -67,9 +68,9 @@ static class HandlesConverter
 				// path, scaled by isStatic; the shared branch instead uses an explicit delegate
 				// construction.
 				string assignment = handlerName + " += " + methodName + ";";
-				if (_g1749._g1756(assignment))
+				if (cGeneral2.LineIsPageInitHandler(assignment))
 				{
-					_g2427._g2443(assignment, scope);
+					GlobalVars.AddLateInitializer(assignment, scope);
 				}
 				else if (! sharedHandler)
 				{
@@ -77,28 +78,28 @@ static class HandlesConverter
 					{
 						// With the protected option on, a handler that fails this check still gets
 						// its subscription, but with an added note.
-						if (! _g2427.Copyright_LorriVik_g2455(handlerName))
+						if (! GlobalVars.QualifierIsPlainProperty(handlerName))
 						{
 							StatusList.AddAStatusMessage(ConversionNote.StrictHandlesConversionOnlyAppliesToFieldsDeclaredInSameClass);
-							_g2427._g2441(assignment, isStatic, scope);
+							GlobalVars.AddFieldInitializer(assignment, isStatic, scope);
 						}
 					}
 					else
 					{
-						_g2427._g2441(assignment, isStatic, scope);
+						GlobalVars.AddFieldInitializer(assignment, isStatic, scope);
 					}
 				}
 				// Since the event is shared the handlers associated with this event could be declared in multiple files,
 				// so when a handler is associated add it to this static event rather than to just a single handler method:
 				else
 				{
-					string eventType = _g1749._g1809(true, className, methodName, handlerName);
+					string eventType = cGeneral2.GetEventHandlerType(true, className, methodName, handlerName);
 					// If the event type cannot be determined, no shared subscription is written
 					// for this handler.
 					if (eventType.Length > 0)
 					{
 						string assignment2 = handlerName + " += " + Keywords.New + " " + eventType + "(" + methodName + ");";
-						_g2427._g2442(assignment2, scope);
+						GlobalVars.AddOtherInitializer(assignment2, scope);
 					}
 				}
 			}
@@ -175,7 +176,7 @@ static class HandlesConverter
 		}
 		else
 		{
-			if (_g1559._g1582)
+			if (CodeDetailsPass.CurrentTypeHasInitializeComponent)
 			{
 				if (StringFunctions.EqualsIgnoreCase(method.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, "InitializeComponent"))
 				{
@@ -183,7 +184,7 @@ static class HandlesConverter
 					output.Append(" //" + flag);
 				}
 			}
-			else if (_g1559._g1586)
+			else if (CodeDetailsPass.CurrentTypeHasPageInit)
 			{
 				if (StringFunctions.EqualsIgnoreCase(method.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, "Page_Init") || StringFunctions.EqualsIgnoreCase(method.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, "OnInit"))
 				{
@@ -238,7 +239,7 @@ static class HandlesConverter
 		if (initializeComponentFlagPosition > - 1)
 		{
 			string initializeComponentStart = comment.Substring(initializeComponentFlagPosition + "DorbevoTempFlag_".Length + InitializeComponentFlag.Length);
-			List<Copyright_LorriVik_g1555> handlerOutputs = _g2427.Copyright_LorriVik_g2445(initializeComponentStart);
+			List<GlobalVars.CodeLine> handlerOutputs = GlobalVars.GetOtherInitializers(initializeComponentStart);
 			if (handlerOutputs.Count > 0)
 			{
 				StatusList.AddAStatusMessage(output, ConversionNote.ConvertedDesignTimeEventHandlerWireups);
@@ -253,20 +254,20 @@ static class HandlesConverter
 					// A directive block is closed and reopened only when the scope changes, so
 					// consecutive outputs with the same scope share one #if/#endif pair; an empty
 					// scope gets no #if.
-					if ((handlerOutputs[index]._g1557 != prevScope))
+					if ((handlerOutputs[index].IfDirective != prevScope))
 					{
 						if (prevScope.Length > 0)
 						{
 							text = text + StringFunctions.NewLine + "#endif";
 						}
 
-						if (handlerOutputs[index]._g1557.Length > 0)
+						if (handlerOutputs[index].IfDirective.Length > 0)
 						{
-							text = text + StringFunctions.NewLine + "#if " + handlerOutputs[index]._g1557;
+							text = text + StringFunctions.NewLine + "#if " + handlerOutputs[index].IfDirective;
 						}
 					}
-					prevScope = handlerOutputs[index]._g1557;
-					text = text + StringFunctions.NewLine + indent + handlerOutputs[index]._g1556;
+					prevScope = handlerOutputs[index].IfDirective;
+					text = text + StringFunctions.NewLine + indent + handlerOutputs[index].Text;
 					handlerOutputs.RemoveAt(index);
 				}
 				// Closes the last open scope; without it an #if opened by the final output would
@@ -277,7 +278,7 @@ static class HandlesConverter
 				}
 
 				string initializeComponentLine = "";
-				_g1314._g1321(ref text, ref initializeComponentLine);
+				StringReplacements.ApplyAfterConversionLine(ref text, ref initializeComponentLine);
 				output.Append(text);
 			}
 			if (initializeComponentFlagPosition > 0)
@@ -303,9 +304,9 @@ static class HandlesConverter
 		if (pageInitFlag > - 1)
 		{
 			string pageInitStart = comment.Substring(pageInitFlag + "DorbevoTempFlag_".Length + PageInitFlag.Length);
-			if (! _g1559._g1582)
+			if (! CodeDetailsPass.CurrentTypeHasInitializeComponent)
 			{
-				List<Copyright_LorriVik_g1555> handlerOutputs = _g2427._g2444(pageInitStart);
+				List<GlobalVars.CodeLine> handlerOutputs = GlobalVars.GetInstanceInitializers(pageInitStart);
 				if (handlerOutputs.Count > 0)
 				{
 					StatusList.AddAStatusMessage(output, ConversionNote.ConvertedEventHandlerWireups);
@@ -317,20 +318,20 @@ static class HandlesConverter
 					// output is taken in order until none remain.
 					for (index = 0; index < handlerOutputs.Count; index--, index++)
 					{
-						if ((handlerOutputs[index]._g1557 != prevScope))
+						if ((handlerOutputs[index].IfDirective != prevScope))
 						{
 							if (prevScope.Length > 0)
 							{
 								text = text + StringFunctions.NewLine + "#endif";
 							}
 
-							if (handlerOutputs[index]._g1557.Length > 0)
+							if (handlerOutputs[index].IfDirective.Length > 0)
 							{
-								text = text + StringFunctions.NewLine + "#if " + handlerOutputs[index]._g1557;
+								text = text + StringFunctions.NewLine + "#if " + handlerOutputs[index].IfDirective;
 							}
 						}
-						prevScope = handlerOutputs[index]._g1557;
-						text = text + StringFunctions.NewLine + indent + handlerOutputs[index]._g1556;
+						prevScope = handlerOutputs[index].IfDirective;
+						text = text + StringFunctions.NewLine + indent + handlerOutputs[index].Text;
 						handlerOutputs.RemoveAt(index);
 					}
 					if (prevScope.Length > 0)
@@ -339,7 +340,7 @@ static class HandlesConverter
 					}
 
 					string pageInitLine = "";
-					_g1314._g1321(ref text, ref pageInitLine);
+					StringReplacements.ApplyAfterConversionLine(ref text, ref pageInitLine);
 					output.Append(text);
 				}
 			}
@@ -367,7 +368,7 @@ static class HandlesConverter
 		if (instanceConstructorFlag > - 1)
 		{
 			string instanceConstructorStart = comment.Substring(instanceConstructorFlag + "DorbevoTempFlag_".Length + InstanceConstructorFlag.Length);
-			List<Copyright_LorriVik_g1555> finalHandlerOutputs = _g2427._g2446(instanceConstructorStart);
+			List<GlobalVars.CodeLine> finalHandlerOutputs = GlobalVars.GetLateInitializers(instanceConstructorStart);
 			// Constructors receive calls to the generated subscription methods rather than the
 			// subscriptions themselves, so the handler lines appear once, at class end, and are
 			// shared by every constructor.
@@ -376,9 +377,9 @@ static class HandlesConverter
 				string spaces = StringFunctions.ConvertIndentationToTabs(StringFunctions.GetLeadingWhitespace(line) + "\t");
 				output.Append(StringFunctions.NewLine + spaces + SubscribeToPageInitEventName + "();");
 			}
-			if (! _g1559._g1587(instanceConstructorStart))
+			if (! CodeDetailsPass.TypeHasPageInit(instanceConstructorStart))
 			{
-				List<Copyright_LorriVik_g1555> handlerOutputs = _g2427._g2444(instanceConstructorStart);
+				List<GlobalVars.CodeLine> handlerOutputs = GlobalVars.GetInstanceInitializers(instanceConstructorStart);
 				if (handlerOutputs.Count > 0)
 				{
 					string spaces = StringFunctions.ConvertIndentationToTabs(StringFunctions.GetLeadingWhitespace(line) + "\t");
@@ -433,12 +434,12 @@ static class HandlesConverter
 	{
 		// End-of-class members are emitted at most once per class name; the name is recorded
 		// before any output is built.
-		if (! _g1559._g1584(className))
+		if (! CodeDetailsPass.IsTypeMarked(className))
 		{
-			_g1559.Copyright_LorriVik_g1585(className);
+			CodeDetailsPass.MarkType(className);
 			string spaces = StringFunctions.ConvertIndentationToTabs(indent + "\t");
 			string spaces2 = StringFunctions.ConvertIndentationToTabs(indent + "\t\t");
-			List<Copyright_LorriVik_g1555> handlerOutputs = _g2427._g2446(className);
+			List<GlobalVars.CodeLine> handlerOutputs = GlobalVars.GetLateInitializers(className);
 			if (handlerOutputs.Count > 0)
 			{
 				string text = "";
@@ -448,20 +449,20 @@ static class HandlesConverter
 				// lists are only read here.
 				for (index = 0; index < handlerOutputs.Count; index++)
 				{
-					if ((handlerOutputs[index]._g1557 != prevScope))
+					if ((handlerOutputs[index].IfDirective != prevScope))
 					{
 						if (prevScope.Length > 0)
 						{
 							text = text + StringFunctions.NewLine + "#endif";
 						}
 
-						if (handlerOutputs[index]._g1557.Length > 0)
+						if (handlerOutputs[index].IfDirective.Length > 0)
 						{
-							text = text + StringFunctions.NewLine + "#if " + handlerOutputs[index]._g1557;
+							text = text + StringFunctions.NewLine + "#if " + handlerOutputs[index].IfDirective;
 						}
 					}
-					prevScope = handlerOutputs[index]._g1557;
-					text = text + StringFunctions.NewLine + spaces2 + handlerOutputs[index]._g1556;
+					prevScope = handlerOutputs[index].IfDirective;
+					text = text + StringFunctions.NewLine + spaces2 + handlerOutputs[index].Text;
 				}
 				if (prevScope.Length > 0)
 				{
@@ -475,9 +476,9 @@ static class HandlesConverter
 				string pageInit = StringFunctions.NewLine + spaces + "private bool PageInitEventSubscribed = false;" + StringFunctions.NewLine + spaces + "private void " + SubscribeToPageInitEventName + "()" + StringFunctions.NewLine + spaces + "{" + StringFunctions.NewLine + spaces2 + "if (PageInitEventSubscribed)" + StringFunctions.NewLine + spaces2 + "\treturn;" + StringFunctions.NewLine + spaces2 + "else" + StringFunctions.NewLine + spaces2 + "\tPageInitEventSubscribed = true;" + StringFunctions.NewLine + text + StringFunctions.NewLine + spaces + "}";
 				output.Append(pageInit + StringFunctions.NewLine);
 			}
-			if (! _g1559._g1587(className))
+			if (! CodeDetailsPass.TypeHasPageInit(className))
 			{
-				List<Copyright_LorriVik_g1555> handlerOutputs2 = _g2427._g2444(className);
+				List<GlobalVars.CodeLine> handlerOutputs2 = GlobalVars.GetInstanceInitializers(className);
 				if (handlerOutputs2.Count > 0)
 				{
 					string text = "";
@@ -485,19 +486,19 @@ static class HandlesConverter
 					int index;
 					for (index = 0; index < handlerOutputs2.Count; index++)
 					{
-						if ((handlerOutputs2[index]._g1557 != prevScope))
+						if ((handlerOutputs2[index].IfDirective != prevScope))
 						{
 							if (prevScope.Length > 0)
 							{
 								text = text + StringFunctions.NewLine + "#endif";
 							}
 
-							if (handlerOutputs2[index]._g1557.Length > 0)
+							if (handlerOutputs2[index].IfDirective.Length > 0)
 							{
-								text = text + StringFunctions.NewLine + "#if " + handlerOutputs2[index]._g1557;
+								text = text + StringFunctions.NewLine + "#if " + handlerOutputs2[index].IfDirective;
 							}
 						}
-						prevScope = handlerOutputs2[index]._g1557;
+						prevScope = handlerOutputs2[index].IfDirective;
 						// A newline goes between entries only, so the first entry has no leading
 						// newline here; the generated method already adds two newlines before the
 						// text.
@@ -505,7 +506,7 @@ static class HandlesConverter
 						{
 							text += StringFunctions.NewLine;
 						}
-						text = text + spaces2 + handlerOutputs2[index]._g1556;
+						text = text + spaces2 + handlerOutputs2[index].Text;
 					}
 					if (prevScope.Length > 0)
 					{
@@ -525,7 +526,7 @@ static class HandlesConverter
 
 	internal static void AppendStaticHandlers(string className, StringBuilder output, string indent)
 	{
-		List<Copyright_LorriVik_g1555> staticHandlerOutputs = _g2427._g2447(className);
+		List<GlobalVars.CodeLine> staticHandlerOutputs = GlobalVars.GetStaticInitializers(className);
 		if (staticHandlerOutputs.Count > 0)
 		{
 			StatusList.AddAStatusMessage(output, ConversionNote.ConvertedStaticEventHandlerWireups);
@@ -536,20 +537,20 @@ static class HandlesConverter
 			// loop stops when Count reaches 0.
 			for (index = 0; index < staticHandlerOutputs.Count; index--, index++)
 			{
-				if ((staticHandlerOutputs[index]._g1557 != prevScope))
+				if ((staticHandlerOutputs[index].IfDirective != prevScope))
 				{
 					if (prevScope.Length > 0)
 					{
 						text = text + StringFunctions.NewLine + "#endif";
 					}
 
-					if (staticHandlerOutputs[index]._g1557.Length > 0)
+					if (staticHandlerOutputs[index].IfDirective.Length > 0)
 					{
-						text = text + StringFunctions.NewLine + "#if " + staticHandlerOutputs[index]._g1557;
+						text = text + StringFunctions.NewLine + "#if " + staticHandlerOutputs[index].IfDirective;
 					}
 				}
-				prevScope = staticHandlerOutputs[index]._g1557;
-				text = text + StringFunctions.NewLine + indent + staticHandlerOutputs[index]._g1556;
+				prevScope = staticHandlerOutputs[index].IfDirective;
+				text = text + StringFunctions.NewLine + indent + staticHandlerOutputs[index].Text;
 				staticHandlerOutputs.RemoveAt(index);
 			}
 			if (prevScope.Length > 0)
@@ -558,7 +559,7 @@ static class HandlesConverter
 			}
 
 			string staticHandlersLine = "";
-			_g1314._g1321(ref text, ref staticHandlersLine);
+			StringReplacements.ApplyAfterConversionLine(ref text, ref staticHandlersLine);
 			output.Append(text);
 		}
 	}

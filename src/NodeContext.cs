@@ -21,7 +21,7 @@ internal class NodeContext
     }
 
     /// <summary>
-    /// Each read returns a new shallow copy, so Node still refers to the same CodeNode.
+    /// Each read returns a new shallow copy, so Node still refers to the same block type.
     /// </summary>
     internal NodeContext Clone
     {

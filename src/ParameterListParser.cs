@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Windows.Forms;
+using InstantCSharp;
+using LorriVik;
 #region Using Directives
 #endregion
 
@@ -28,14 +30,14 @@ internal static class ParameterListParser
             // separately and would otherwise see them as the first word.
             if (Extensions.StartsWith(parameterStatements[index].TrimStart(), '<'))
             {
-                _g1193._g1269(ref parameterStatements[index], out attributes);
+                LineConversion.ConvertAttributeBlock(ref parameterStatements[index], out attributes);
             }
 
             string modifier, name, convertedType, typeDetail, arraySuffix;
             bool isOptional, isParamArray, typeFromSuffix;
             string originalType;
             ParseParameter(parameterStatements[index], false, out modifier, out name, out convertedType, out arraySuffix, out isOptional, out isParamArray, out typeDetail, out typeFromSuffix, attributes, out originalType);
-            _g472 typeInfo = new _g472(convertedType, typeDetail);
+            IndexPairs typeInfo = new IndexPairs(convertedType, typeDetail);
             if (isParamArray)
             {
                 hasParamArray = true;
@@ -68,12 +70,12 @@ internal static class ParameterListParser
                 // to match the parameter's type.
                 if (arraySuffix.Length == 0)
                 {
-                    _g1122 parameterType = parameter._g1541();
+                    ConversionTarget parameterType = parameter._g1541();
                     if (parameterType != null)
                     {
-                        parameterType._g1149(ref defaultValue, "", false);
+                        parameterType.TryCoerce(ref defaultValue, "", false);
                     }
-                    _g1678.ElvaLin_g1700(ref defaultValue, _g1961._g1981 == "NewLine");
+                    VisualBasic.ConvertVBConstantsToCSharpConstants(ref defaultValue, ConverterOptions.SuppressCaseAdjustments == "NewLine");
                     // The converted default replaces the raw text already passed to the
                     // constructor.
                     parameter._g1533 = defaultValue;
@@ -97,7 +99,7 @@ internal static class ParameterListParser
     /// functions need to be changed to a different function name.
     /// If any calls need to be changed, it marks them.
     /// </summary>
-    internal static void MarkOverloadedCalls(ElvaLin_g2395 signature, Dictionary<string, List<ElvaLin_g2395>> signaturesByName)
+    internal static void MarkOverloadedCalls(VariableDefinition signature, Dictionary<string, List<VariableDefinition>> signaturesByName)
     {
         // The lookup key comes from shared state, not from the signature, so every call compares
         // against the same candidate list.
@@ -105,7 +107,7 @@ internal static class ParameterListParser
         // Signatures without parameters are never compared, so they can never be marked.
         if (signature._g799 != null && signature._g799.Count > 0 && signaturesByName.ContainsKey(key))
         {
-            foreach (ElvaLin_g2395 candidate in signaturesByName[key])
+            foreach (VariableDefinition candidate in signaturesByName[key])
             {
                 if (candidate._g799 != null && candidate._g799.Count > 0)
                 {
@@ -137,89 +139,89 @@ internal static class ParameterListParser
                                 candidate.ElvaLin_g800 = true;
                                 signature.ElvaLin_g800 = true;
                             }
-                            _g1122 signatureType = signature._g799[index]._g1541();
+                            ConversionTarget signatureType = signature._g799[index]._g1541();
                             // A parameter whose type cannot be resolved ends the whole method,
                             // leaving any later candidates unchecked.
                             if (signatureType == null)
                             {
                                 return;
                             }
-                            _g1122 candidateType = candidate._g799[index]._g1541();
+                            ConversionTarget candidateType = candidate._g799[index]._g1541();
                             if (candidateType == null)
                             {
                                 return;
                             }
                             // On the first type difference both are marked and each position
                             // records the other's type; the remaining positions are not compared.
-                            if (signatureType.ElvaLin_g1125 != candidateType.ElvaLin_g1125)
+                            if (signatureType.TypeKind != candidateType.TypeKind)
                             {
                                 candidate.ElvaLin_g800 = true;
                                 signature.ElvaLin_g800 = true;
-                                candidate._g799[index]._g1539.Add(signatureType.ElvaLin_g1125);
-                                signature._g799[index]._g1539.Add(candidateType.ElvaLin_g1125);
+                                candidate._g799[index]._g1539.Add(signatureType.TypeKind);
+                                signature._g799[index]._g1539.Add(candidateType.TypeKind);
                                 break;
                             }
-                            if (candidateType._g1126 != signatureType._g1126)
-                            {
-                                candidate.ElvaLin_g800 = true;
-                                signature.ElvaLin_g800 = true;
-                                break;
-                            }
-                            if (candidateType._g1132 != signatureType._g1132)
+                            if (candidateType.IsIntegral != signatureType.IsIntegral)
                             {
                                 candidate.ElvaLin_g800 = true;
                                 signature.ElvaLin_g800 = true;
                                 break;
                             }
-                            if (candidateType._g1133 != signatureType._g1133)
+                            if (candidateType.IsBoolean != signatureType.IsBoolean)
                             {
                                 candidate.ElvaLin_g800 = true;
                                 signature.ElvaLin_g800 = true;
                                 break;
                             }
-                            if (candidateType._g1128 != signatureType._g1128)
+                            if (candidateType.IsObject != signatureType.IsObject)
                             {
                                 candidate.ElvaLin_g800 = true;
                                 signature.ElvaLin_g800 = true;
                                 break;
                             }
-                            if (candidateType._g1129 != signatureType._g1129)
+                            if (candidateType.IsDouble != signatureType.IsDouble)
                             {
                                 candidate.ElvaLin_g800 = true;
                                 signature.ElvaLin_g800 = true;
                                 break;
                             }
-                            if (candidateType.ElvaLin_g1130 != signatureType.ElvaLin_g1130)
+                            if (candidateType.IsFloat != signatureType.IsFloat)
                             {
                                 candidate.ElvaLin_g800 = true;
                                 signature.ElvaLin_g800 = true;
                                 break;
                             }
-                            if (candidateType._g1127 != signatureType._g1127)
+                            if (candidateType.IsString != signatureType.IsString)
                             {
                                 candidate.ElvaLin_g800 = true;
                                 signature.ElvaLin_g800 = true;
                                 break;
                             }
-                            if (candidateType._g1131 != signatureType._g1131)
+                            if (candidateType.IsEnum != signatureType.IsEnum)
                             {
                                 candidate.ElvaLin_g800 = true;
                                 signature.ElvaLin_g800 = true;
                                 break;
                             }
-                            if (candidateType.ElvaLin_g1140 != signatureType.ElvaLin_g1140)
+                            if (candidateType.IsChar != signatureType.IsChar)
                             {
                                 candidate.ElvaLin_g800 = true;
                                 signature.ElvaLin_g800 = true;
                                 break;
                             }
-                            if (candidateType._g1141 != signatureType._g1141)
+                            if (candidateType.IsDecimal != signatureType.IsDecimal)
                             {
                                 candidate.ElvaLin_g800 = true;
                                 signature.ElvaLin_g800 = true;
                                 break;
                             }
-                            if (candidateType._g1142 != signatureType._g1142)
+                            if (candidateType.IsIntPtr != signatureType.IsIntPtr)
+                            {
+                                candidate.ElvaLin_g800 = true;
+                                signature.ElvaLin_g800 = true;
+                                break;
+                            }
+                            if (candidateType.IsUIntPtr != signatureType.IsUIntPtr)
                             {
                                 candidate.ElvaLin_g800 = true;
                                 signature.ElvaLin_g800 = true;
@@ -267,8 +269,8 @@ internal static class ParameterListParser
             string typeName, typeDetail, arraySuffix;
             FrameworkTypeInfo.GetTypeNameParts(parameterInfo.ParameterType, out typeName, out typeDetail, out arraySuffix);
             int typeInfo0, typeInfo1, typeInfo2, typeInfo3;
-            _g478._g483(parameterInfo, typeName, typeDetail, arraySuffix, methodGenericArguments, genericArguments, out typeInfo0, out typeInfo1, out typeInfo2, out typeInfo3);
-            _g472 typeInfo = new _g472(typeInfo0, typeInfo1, typeInfo2, typeInfo3);
+            StaticVars.MethodParameterMatches(parameterInfo, typeName, typeDetail, arraySuffix, methodGenericArguments, genericArguments, out typeInfo0, out typeInfo1, out typeInfo2, out typeInfo3);
+            IndexPairs typeInfo = new IndexPairs(typeInfo0, typeInfo1, typeInfo2, typeInfo3);
             bool isOut, isByRef;
             FrameworkTypeInfo.GetParameterDirection(parameterInfo, out isByRef, out isOut);
             string defaultValue;
@@ -293,7 +295,7 @@ internal static class ParameterListParser
                     break;
                 }
             }
-            string convertedType = _g1999.ElvaLin_g2005(typeName);
+            string convertedType = CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(typeName);
 
             _g1529 parameter = new _g1529(parameterInfo.Name, isByRef, isOut, defaultValue, convertedType, arraySuffix, typeDetail, typeInfo, isParamArray);
 
@@ -365,7 +367,7 @@ internal static class ParameterListParser
             string[] parts = StringFunctions.SplitOutsideBrackets(inside, ',', false);
             parameterCount = parts.Length;
 
-            if (isLambda && !_g1749._g1766(statement))
+            if (isLambda && !cGeneral2.LineContainsDefault(statement))
             {
                 needsParentheses = true;
             }
@@ -385,7 +387,7 @@ internal static class ParameterListParser
         // Trimming first lets the keyword and word positions below be found from the start of the
         // text.
         statement = statement.Trim();
-        _g1598.ElvaLin_g1625(ref statement, out typeDetail, true, -1, -1);
+        _g1598.Copyright_LorriVik_g1625(ref statement, out typeDetail, true, -1, -1);
 
         string firstWord;
         int equalsIndex;
@@ -424,12 +426,12 @@ internal static class ParameterListParser
 
         // Array brackets are taken off the name before splitting, leaving the words in a fixed
         // shape.
-        _g1193._g1254(ref statement, out arraySuffix, "");
+        LineConversion.ExtractArrayBounds(ref statement, out arraySuffix, "");
         string[] words = StringFunctions.SplitOutsideBrackets(statement, ' ', false);
         firstWord = words[0];
         // Attributes take priority: an attribute-marked parameter becomes out even if declared
         // with the by-reference keyword.
-        if (_g1749._g1787(attributes))
+        if (cGeneral2.IsOutAttribute(attributes))
         {
             modifier = "out";
         }
@@ -447,7 +449,7 @@ internal static class ParameterListParser
         {
             name = words[1].Trim();
             originalType = words[3].Trim();
-            convertedType = _g1999.ElvaLin_g2005(originalType);
+            convertedType = CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(originalType);
             return;
         }
         // A lambda with three words has no keyword: name, "As", type.
@@ -457,7 +459,7 @@ internal static class ParameterListParser
             {
                 name = words[0].Trim();
                 originalType = words[2].Trim();
-                convertedType = _g1999.ElvaLin_g2005(originalType);
+                convertedType = CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(originalType);
                 return;
             }
         }
@@ -468,7 +470,7 @@ internal static class ParameterListParser
             {
                 name = "";
                 originalType = words[0].Trim();
-                convertedType = _g1999.ElvaLin_g2005(originalType);
+                convertedType = CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(originalType);
                 return;
             }
         }
@@ -478,23 +480,23 @@ internal static class ParameterListParser
         name = words[1].Trim();
         string suffixType;
         // A suffixed name yields its suffix type; the name stays as written here.
-        if (_g1749._g1804(name, out suffixType))
+        if (cGeneral2.TryGetTypeFromTypeCharacter(name, out suffixType))
         {
-            convertedType = _g1999.ElvaLin_g2005(suffixType);
+            convertedType = CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(suffixType);
             originalType = suffixType;
             typeFromSuffix = true;
         }
-        else if (App.ElvaLin_g35 == CodeLanguage.CSharpCode)
+        else if (App.TargetLanguage == CodeLanguage.CSharpCode)
         {
             convertedType = Keywords.Object;
             originalType = StringFunctions.CapitalizeFirst(Keywords.Object);
         }
-        else if (App.ElvaLin_g35 == CodeLanguage.CPlusCode)
+        else if (App.TargetLanguage == CodeLanguage.CPlusCode)
         {
             convertedType = StringFunctions.CapitalizeFirst(Keywords.Object);
             originalType = convertedType;
         }
-        else if (App.ElvaLin_g35 == CodeLanguage.JavaCode)
+        else if (App.TargetLanguage == CodeLanguage.JavaCode)
         {
             convertedType = StringFunctions.CapitalizeFirst(Keywords.Object);
             originalType = convertedType;

@@ -68,18 +68,18 @@ internal static class ProjectFileUtilities
 			for (int i = 0; i < configFiles.Length; i++)
 			{
 				string fileText;
-				FileUtilities.ReadFile(configFiles[i], out fileText);
+				FileUtility.ReadTextFile(configFiles[i], out fileText);
 				int identityIndex = -1;
 				// The search starts one past the last position, and after each match the position
 				// jumps to the end of that dependentAssembly block so a newVersion inside it is
 				// not reused.
-				while ((identityIndex = StringUtilities.FindAttributeText(fileText, "assemblyIdentity name=\"", identityIndex + 1, false, false, false)) > -1)
+				while ((identityIndex = StringFunctions.IndexOfInCode(fileText, "assemblyIdentity name=\"", identityIndex + 1, false, false, false)) > -1)
 				{
 					// This offset stops just before the opening quote, so GetQuotedString receives
 					// text starting at the quote; the quotes are then stripped by taking the inner
 					// Length - 2 characters.
 					int indexOfEndOfName = identityIndex + "assemblyIdentity name=".Length;
-					string name = StringUtilities.GetQuotedString(fileText.Substring(indexOfEndOfName));
+					string name = StringFunctions.GetLeadingLiteral(fileText.Substring(indexOfEndOfName));
 					name = name.Substring(1, name.Length - 2);
 					int endIdentityIndex = Extensions.IndexOfOrdinal(fileText, "/dependentAssembly", identityIndex);
 					// Without a closing tag the newVersion range can't be bounded, so scanning
@@ -92,7 +92,7 @@ internal static class ProjectFileUtilities
 					if (newVersionIndex > -1 && newVersionIndex < endIdentityIndex)
 					{
 						int indexOfEndOfVersion = newVersionIndex + "newVersion=".Length;
-						string version = StringUtilities.GetQuotedString(fileText.Substring(indexOfEndOfVersion));
+						string version = StringFunctions.GetLeadingLiteral(fileText.Substring(indexOfEndOfVersion));
 						version = version.Substring(1, version.Length - 2);
 						if (!BindingRedirects.ContainsKey(name))
 							BindingRedirects.Add(name, version);
@@ -162,7 +162,7 @@ internal static class ProjectFileUtilities
 	/// bin\Debug and bin\Release. Returns true only if ReferenceResolver actually added that file;
 	/// an empty projectFolder is never searched.
 	/// </summary>
-	private static bool ResolveFromBuildFolders(string projectFolder, string referenceName, string fileName, System.Collections.Generic.List<UnresolvedReference> unresolvedReferences)
+	private static bool ResolveFromBuildFolders(string projectFolder, string referenceName, string fileName, System.Collections.Generic.List<UnresolvedAssembly> unresolvedReferences)
 	{
 		if (projectFolder.Length > 0)
 		{
@@ -215,7 +215,7 @@ internal static class ProjectFileUtilities
 			if (outputPath.Length > 0)
 			{
 				bool added;
-				ReferenceResolver.AddReferenceIfFound(outputPath, referenceName, unresolvedReferences, out added, false);
+				FrameworkTypeInfo.LoadAssemblyTypesFromFile(outputPath, referenceName, unresolvedReferences, out added, false);
 				if (added)
 					return true;
 			}
@@ -274,7 +274,7 @@ internal static class ProjectFileUtilities
 									// project folder. Other relative paths are checked against the
 									// process working directory by File.Exists.
 									if (Extensions.StartsWithOrdinal(hintPath, ".."))
-										hintPath = FileUtilities.GetAbsolutePath(projectFolder, hintPath);
+										hintPath = FileUtility.GetAbsolutePath(projectFolder, hintPath);
 									if (File.Exists(hintPath))
 									{
 										string assemblyIdentityName = GetAttributeValue(projectText, "<Reference Include", referenceIndex);
@@ -312,8 +312,8 @@ internal static class ProjectFileUtilities
 		try
 		{
 			string assemblyInfo;
-			FileUtilities.ReadFile(userFilePath, out assemblyInfo);
-			int openTagIndex = DOSUtilities.InstrC(assemblyInfo, "<ReferencePath>");
+			FileUtility.ReadTextFile(userFilePath, out assemblyInfo);
+			int openTagIndex = Extensions.IndexOfOrdinal(assemblyInfo, "<ReferencePath>");
 			if (openTagIndex > -1)
 			{
 				int referencePathStartIndex = openTagIndex + "<ReferencePath>".Length;
@@ -323,7 +323,7 @@ internal static class ProjectFileUtilities
 					string referencePath = assemblyInfo.Substring(referencePathStartIndex, referencePathEndIndex - referencePathStartIndex).Trim();
 					if (referencePath.Length > 0)
 					{
-						foreach (string s in StringUtilities.SplitText(referencePath, ';', false))
+						foreach (string s in StringFunctions.SplitOutsideBrackets(referencePath, ';', false))
 						{
 							string dir = s.Trim().TrimEnd(new char[] { '\\' }).TrimEnd(new char[] {'/'});
 							if (Directory.Exists(dir) && !referencePaths.Contains(dir))
@@ -381,11 +381,11 @@ internal static class ProjectFileUtilities
 	{
 		// Normalizing first lets the plain "Include=" search and the quote check below rely on one
 		// spelling.
-		ProjectTextNormalizer.NormalizeAttribute(ref projectText, "Include");
+		GlobalMembers.RemoveSpacesAroundAssignment(ref projectText, "Include");
 		int includeIndex = -1;
 		while ((includeIndex = StringFunctions.IndexOfInCode(projectText, "Include=", includeIndex + 1, false, false, false)) > -1)
 		{
-			if (ParsingUtilities.GetPrecedingWord(projectText.Substring(0, includeIndex)) != "Reference" && ParsingUtilities.GetPrecedingWord(projectText.Substring(0, includeIndex)) != "WebReferenceUrl" && ParsingUtilities.GetPrecedingWord(projectText.Substring(0, includeIndex)) != "Import" && ParsingUtilities.GetPrecedingWord(projectText.Substring(0, includeIndex)) != "AppDesigner" && ParsingUtilities.GetPrecedingWord(projectText.Substring(0, includeIndex)) != "BinFile" && ParsingUtilities.GetPrecedingWord(projectText.Substring(0, includeIndex)) != "ProjectReference" && ParsingUtilities.GetPrecedingWord(projectText.Substring(0, includeIndex)) != "BootstrapperPackage")
+			if (StringFunctions.LastWord(projectText.Substring(0, includeIndex)) != "Reference" && StringFunctions.LastWord(projectText.Substring(0, includeIndex)) != "WebReferenceUrl" && StringFunctions.LastWord(projectText.Substring(0, includeIndex)) != "Import" && StringFunctions.LastWord(projectText.Substring(0, includeIndex)) != "AppDesigner" && StringFunctions.LastWord(projectText.Substring(0, includeIndex)) != "BinFile" && StringFunctions.LastWord(projectText.Substring(0, includeIndex)) != "ProjectReference" && StringFunctions.LastWord(projectText.Substring(0, includeIndex)) != "BootstrapperPackage")
 			{
 				int startIndexOfInclude = includeIndex + "Include=".Length + 1;
 				// Only double-quoted values are handled; an Include whose value does not start
@@ -433,7 +433,7 @@ internal static class ProjectFileUtilities
 						if (Extensions.EndsWithOrdinal(sourceFilePath, "\\**"))
 						{
 							string pathToCheckForSubFolders = sourceFilePath.Substring(0, sourceFilePath.Length - "\\**".Length);
-							FileUtilities.GetFilesRecursive(pathToCheckForSubFolders, includeSubFolderName, files);
+							FileUtility.GetAllFiles(pathToCheckForSubFolders, includeSubFolderName, files);
 						}
 						else if (includeSubFolderName.IndexOf('*') > -1)
 						{
@@ -464,7 +464,7 @@ internal static class ProjectFileUtilities
 								string pathUpToProjectDirectory = "";
 								int insertExtraSlashIndex = systemFilePath.LastIndexOf(Path.DirectorySeparatorChar);
 								if (insertExtraSlashIndex > -1)
-									pathUpToProjectDirectory = FileUtilities.GetRelativePath(projectFolder, systemPath).TrimEnd(new char[] { Path.DirectorySeparatorChar });
+									pathUpToProjectDirectory = FileUtility.GetRelativePath(projectFolder, systemPath).TrimEnd(new char[] { Path.DirectorySeparatorChar });
 								else
 									pathUpToProjectDirectory = "";
 								// Unescaping happens only when the path as written does not exist,
@@ -498,12 +498,12 @@ internal static class ProjectFileUtilities
 									// The order of tests decides the category. A file with the
 									// source extension is always a source file, even if it would
 									// also count as markup.
-									if (StringFunctions.EndsWithWord(systemFileName, App.SourceExtension, true, false))
+									if (StringFunctions.EndsWithWord(systemFileName, App.VBNETFileExtension, true, false))
 									{
 										sourceFiles.Add(systemFilePath);
 										sourceSubFolders.Add(subFolderName);
 									}
-									else if (convertibleFiles != null && MarkupConverter.GetMarkupExtension(systemFileName).Length > 0)
+									else if (convertibleFiles != null && ASPcode.LookForAspType(systemFileName).Length > 0)
 									{
 										convertibleFiles.Add(systemFilePath);
 										convertibleSubFolders.Add(subFolderName);
@@ -530,7 +530,7 @@ internal static class ProjectFileUtilities
 							}
 						} // for i
 					} // foreach
-				} // if (startIndexOfInclude - 1 == DOSUtilities.InstrC(projectText, "\"", startIndexOfInclude - 1))
+				} // if (startIndexOfInclude - 1 == Extensions.IndexOfOrdinal(projectText, "\"", startIndexOfInclude - 1))
 			}
 		}
 	} // GetIncludedFiles
@@ -540,7 +540,7 @@ internal static class ProjectFileUtilities
 	/// assemblies go into knownReferences, located assemblies are added through ReferenceResolver,
 	/// and the rest are appended to unresolvedReferences.
 	/// </summary>
-	internal static void ResolveReferences(string projectFolder, string projectText, System.Collections.Generic.List<UnresolvedReference> unresolvedReferences, System.Collections.Generic.List<string> referencePaths)
+	internal static void ResolveReferences(string projectFolder, string projectText, System.Collections.Generic.List<UnresolvedAssembly> unresolvedReferences, System.Collections.Generic.List<string> referencePaths)
 	{
 		ClearKnownReferences();
 		try
@@ -551,7 +551,7 @@ internal static class ProjectFileUtilities
 				knownReferences.Add("System.Core");
 			// WPF is detected from the WPF assembly names or the project type GUID. A project that
 			// matches is never also treated as a universal app.
-			IsWpfProject = DOSUtilities.InstrC(projectText, "WindowsBase") > -1 || DOSUtilities.InstrC(projectText, "PresentationCore") > -1 || DOSUtilities.InstrC(projectText, "PresentationFramework") > -1 || Extensions.IndexOfIgnoreCase(projectText, "60dc8134-eba5-43b8-bcc9-bb4bc16c2548") > -1;
+			IsWpfProject = Extensions.IndexOfOrdinal(projectText, "WindowsBase") > -1 || Extensions.IndexOfOrdinal(projectText, "PresentationCore") > -1 || Extensions.IndexOfOrdinal(projectText, "PresentationFramework") > -1 || Extensions.IndexOfIgnoreCase(projectText, "60dc8134-eba5-43b8-bcc9-bb4bc16c2548") > -1;
 			IsUniversalAppProject = !IsWpfProject && Extensions.IndexOfIgnoreCase(projectText, "A5A43C5B-DE2A-4C0C-9213-0A381AF9435A") > -1;
 			int indexOfOpenTag = -1;
 			while ((indexOfOpenTag = StringFunctions.IndexOfInCode(projectText, "<Reference Include", indexOfOpenTag + 1, false, false, false)) > -1)
@@ -586,7 +586,7 @@ internal static class ProjectFileUtilities
 								// replaced by the referenced project's AssemblyName when that
 								// project file can be read.
 								string filename = refID + ".dll";
-								int firstQuote = DOSUtilities.InstrC(substr, "\"");
+								int firstQuote = Extensions.IndexOfOrdinal(substr, "\"");
 								if (firstQuote > -1)
 								{
 									int secondQuote = Extensions.IndexOfOrdinal(substr, "\"", firstQuote + 1);
@@ -607,15 +607,15 @@ internal static class ProjectFileUtilities
 											{
 												string appRef = project.Substring(0, slash);
 												string projectName = project.Substring(slash + 1);
-												string path = FileUtilities.GetAbsolutePath(projectFolder, appRef);
+												string path = FileUtility.GetAbsolutePath(projectFolder, appRef);
 												project = path + Path.DirectorySeparatorChar + projectName;
 											}
 										}
 										if (File.Exists(project))
 										{
 											string projectFileText;
-											FileUtilities.ReadFile(project, out projectFileText);
-											int projIndexOfOpenTag_AssemblyName = DOSUtilities.InstrC(projectFileText, "<AssemblyName>");
+											FileUtility.ReadTextFile(project, out projectFileText);
+											int projIndexOfOpenTag_AssemblyName = Extensions.IndexOfOrdinal(projectFileText, "<AssemblyName>");
 											if (projIndexOfOpenTag_AssemblyName > -1)
 											{
 												int projIndexOfClosingTag_AssemblyName = Extensions.IndexOfOrdinal(projectFileText, "</AssemblyName", projIndexOfOpenTag_AssemblyName);
@@ -635,11 +635,11 @@ internal static class ProjectFileUtilities
 								// assembly.
 								if (!ResolveFromBuildFolders(projectFolder, refID, filename, unresolvedReferences))
 								{
-									if (ReferenceResolver.ReferenceFolder.Length > 0 && System.IO.Directory.Exists(ReferenceResolver.ReferenceFolder))
+									if (FrameworkTypeInfo.LastAssemblyResolutionFolder.Length > 0 && System.IO.Directory.Exists(FrameworkTypeInfo.LastAssemblyResolutionFolder))
 									{
-										string path = ReferenceResolver.ReferenceFolder + Path.DirectorySeparatorChar + filename;
+										string path = FrameworkTypeInfo.LastAssemblyResolutionFolder + Path.DirectorySeparatorChar + filename;
 										bool refResolvedFilenameAddedFlag;
-										ReferenceResolver.AddReferenceIfFound(path, refID, unresolvedReferences, out refResolvedFilenameAddedFlag, false);
+										FrameworkTypeInfo.LoadAssemblyTypesFromFile(path, refID, unresolvedReferences, out refResolvedFilenameAddedFlag, false);
 										if (refResolvedFilenameAddedFlag)
 											continue;
 									}
@@ -647,12 +647,12 @@ internal static class ProjectFileUtilities
 									if (lastResolvedAssemblyPath.Length > 0)
 									{
 										bool lastResolvedFilenameAddedFlag;
-										ReferenceResolver.AddReferenceIfFound(lastResolvedAssemblyPath, refID, unresolvedReferences, out lastResolvedFilenameAddedFlag, false);
+										FrameworkTypeInfo.LoadAssemblyTypesFromFile(lastResolvedAssemblyPath, refID, unresolvedReferences, out lastResolvedFilenameAddedFlag, false);
 										if (lastResolvedFilenameAddedFlag)
 											continue;
 									}
-									UnresolvedReference unresolvedAssemblyFound = new UnresolvedReference();
-									unresolvedAssemblyFound.ProjectReferenceName = refID;
+									UnresolvedAssembly unresolvedAssemblyFound = new UnresolvedAssembly();
+									unresolvedAssemblyFound.ProjectName = refID;
 									unresolvedReferences.Add(unresolvedAssemblyFound);
 								}
 							}
@@ -663,37 +663,37 @@ internal static class ProjectFileUtilities
 		}
 		finally
 		{
-			ReferenceResolver.FrameworkAssemblies.Release(false);
+			FrameworkTypeInfo.ProjectTypes.Release(false);
 		}
 	} // ResolveReferences
 	/// <summary>
 	/// index points at the opening tag. COM references resolve to "Interop.&lt;name&gt;.dll", the
 	/// name of a generated interop assembly.
 	/// </summary>
-	private static void ResolveReference(string projectText, int index, bool isComReference, string projectFolder, System.Collections.Generic.List<string> referencePaths, System.Collections.Generic.List<UnresolvedReference> unresolvedReferences)
+	private static void ResolveReference(string projectText, int index, bool isComReference, string projectFolder, System.Collections.Generic.List<string> referencePaths, System.Collections.Generic.List<UnresolvedAssembly> unresolvedReferences)
 	{
 		string referenceSubString;
 		if (isComReference)
 			referenceSubString = GetAttributeValue(projectText, "<COMReference Include", index);
 		else
 			referenceSubString = GetAttributeValue(projectText, "<Reference Include", index);
-		string includeStringForRefName = ReferenceResolver.GetReferenceName(referenceSubString);
+		string includeStringForRefName = FrameworkTypeInfo.GetShortAssemblyName(referenceSubString);
 		// TryGetFrameworkName may rewrite the name through ref. The canonical form is what gets
 		// stored in knownReferences.
-		if (ReferenceResolver.FrameworkAssemblies.TryGetFrameworkName(ref includeStringForRefName))
+		if (FrameworkTypeInfo.ProjectTypes.TryGetFrameworkName(ref includeStringForRefName))
 		{
 			if (!knownReferences.Contains(includeStringForRefName))
 				knownReferences.Add(includeStringForRefName);
 		}
 		else
 		{
-			if (ReferenceResolver.IsSkippedReference(referenceSubString))
+			if (FrameworkTypeInfo.IsExcludedAssembly(referenceSubString))
 				return;
 			// A strong-named reference that is registered needs no file. A simple name is checked
 			// for registration only after every file search fails.
-			if (ReferenceResolver.HasFullAssemblyName(referenceSubString))
+			if (FrameworkTypeInfo.IsFullAssemblyName(referenceSubString))
 			{
-				if (ReferenceResolver.IsRegisteredReference(referenceSubString, isComReference))
+				if (FrameworkTypeInfo.LoadAssemblyTypes(referenceSubString, isComReference))
 					return;
 			}
 			string filename;
@@ -708,7 +708,7 @@ internal static class ProjectFileUtilities
 			{
 				string path = extraPath + Path.DirectorySeparatorChar + filename;
 				bool dllAddedFlag;
-				ReferenceResolver.AddReferenceIfFound(path, includeStringForRefName, unresolvedReferences, out dllAddedFlag, isComReference);
+				FrameworkTypeInfo.LoadAssemblyTypesFromFile(path, includeStringForRefName, unresolvedReferences, out dllAddedFlag, isComReference);
 				if (dllAddedFlag)
 				{
 					resolved = true;
@@ -719,11 +719,11 @@ internal static class ProjectFileUtilities
 				return;
 			if (ResolveFromBuildFolders(projectFolder, includeStringForRefName, filename, unresolvedReferences))
 				return;
-			if (ReferenceResolver.ReferenceFolder.Length > 0 && System.IO.Directory.Exists(ReferenceResolver.ReferenceFolder))
+			if (FrameworkTypeInfo.LastAssemblyResolutionFolder.Length > 0 && System.IO.Directory.Exists(FrameworkTypeInfo.LastAssemblyResolutionFolder))
 			{
-				string path = ReferenceResolver.ReferenceFolder + Path.DirectorySeparatorChar + filename;
+				string path = FrameworkTypeInfo.LastAssemblyResolutionFolder + Path.DirectorySeparatorChar + filename;
 				bool refResolvedFilenameAddedFlag;
-				ReferenceResolver.AddReferenceIfFound(path, includeStringForRefName, unresolvedReferences, out refResolvedFilenameAddedFlag, isComReference);
+				FrameworkTypeInfo.LoadAssemblyTypesFromFile(path, includeStringForRefName, unresolvedReferences, out refResolvedFilenameAddedFlag, isComReference);
 				if (refResolvedFilenameAddedFlag)
 					return;
 			}
@@ -731,14 +731,14 @@ internal static class ProjectFileUtilities
 			if (lastResolvedAssemblyPath.Length > 0)
 			{
 				bool lastResolvedFilenameAddedFlag;
-				ReferenceResolver.AddReferenceIfFound(lastResolvedAssemblyPath, includeStringForRefName, unresolvedReferences, out lastResolvedFilenameAddedFlag, isComReference);
+				FrameworkTypeInfo.LoadAssemblyTypesFromFile(lastResolvedAssemblyPath, includeStringForRefName, unresolvedReferences, out lastResolvedFilenameAddedFlag, isComReference);
 				if (lastResolvedFilenameAddedFlag)
 					return;
 			}
-			if (ReferenceResolver.IsRegisteredReference(includeStringForRefName, isComReference))
+			if (FrameworkTypeInfo.LoadAssemblyTypes(includeStringForRefName, isComReference))
 				return;
-			UnresolvedReference unresolvedReferenceFound = new UnresolvedReference();
-			unresolvedReferenceFound.ReferenceName = includeStringForRefName;
+			UnresolvedAssembly unresolvedReferenceFound = new UnresolvedAssembly();
+			unresolvedReferenceFound.AssemblyName = includeStringForRefName;
 			unresolvedReferenceFound.IsComReference = isComReference;
 			unresolvedReferences.Add(unresolvedReferenceFound);
 		}
@@ -759,8 +759,8 @@ internal static class ProjectFileUtilities
 	/// </summary>
 	internal static void GetLegacyIncludedFiles(ref string projectText, string projectFolder, System.Collections.Generic.List<string> sourceFiles, System.Collections.Generic.List<string> sourceSubFolders, System.Collections.Generic.List<string> convertibleFiles, System.Collections.Generic.List<string> convertibleSubFolders, System.Collections.Generic.List<string> otherFiles, System.Collections.Generic.List<string> otherSubFolders)
 	{
-		ProjectTextNormalizer.NormalizeLegacyAttribute(ref projectText, "RelPath");
-		ProjectTextNormalizer.NormalizeLegacyAttribute(ref projectText, "Link");
+		GlobalMembers.AddSpacesAroundAssignment(ref projectText, "RelPath");
+		GlobalMembers.AddSpacesAroundAssignment(ref projectText, "Link");
 		int relPathIndex = -1;
 		while ((relPathIndex = StringFunctions.IndexOfInCode(projectText, "RELPATH = ", relPathIndex + 1, false, false, false)) > -1)
 		{
@@ -805,7 +805,7 @@ internal static class ProjectFileUtilities
 						// This assumes the link value contains a slash; one without a slash makes
 						// Substring throw, and nothing in this method catches it.
 						string adjustedForAboveProjectFolderLink = relPathLink.Substring(0, indexOfLastSlashLink);
-						adjustedForAboveProjectFolder = FileUtilities.GetAbsolutePath(projectFolder, adjustedForAboveProjectFolderLink);
+						adjustedForAboveProjectFolder = FileUtility.GetAbsolutePath(projectFolder, adjustedForAboveProjectFolderLink);
 						if (App.SourceLanguage == CodeLanguage.VBCode)
 						{
 							// Inserting text right after "LINK" renames the attribute, so later
@@ -832,14 +832,14 @@ internal static class ProjectFileUtilities
 				aboveProjectDirectory = adjustedForAboveProjectFolder + Path.DirectorySeparatorChar + relPath;
 			if (File.Exists(aboveProjectDirectory))
 			{
-				if (StringFunctions.EndsWithWord(relPath, App.SourceExtension, true, false))
+				if (StringFunctions.EndsWithWord(relPath, App.VBNETFileExtension, true, false))
 				{
 					sourceFiles.Add(aboveProjectDirectory);
 					// The subfolder recorded is the RELPATH folder even for linked files, so a
 					// linked file is placed at the project root.
 					sourceSubFolders.Add(relPathDir);
 				}
-				else if (convertibleFiles != null && MarkupConverter.GetMarkupExtension(relPath).Length > 0)
+				else if (convertibleFiles != null && ASPcode.LookForAspType(relPath).Length > 0)
 				{
 					convertibleFiles.Add(aboveProjectDirectory);
 					convertibleSubFolders.Add(relPathDir);
@@ -858,7 +858,7 @@ internal static class ProjectFileUtilities
 	/// assemblies, entries with Project but no Guid are project references, and entries with Guid
 	/// but no Project are COM references. Anything else is ignored.
 	/// </summary>
-	internal static void ResolveLegacyReferences(string projectFolder, string projectText, System.Collections.Generic.List<UnresolvedReference> unresolvedReferences)
+	internal static void ResolveLegacyReferences(string projectFolder, string projectText, System.Collections.Generic.List<UnresolvedAssembly> unresolvedReferences)
 	{
 		ClearKnownReferences();
 		try
@@ -878,8 +878,8 @@ internal static class ProjectFileUtilities
 			string objPath = projectFolder + Path.DirectorySeparatorChar + "obj";
 			bool objDirExists = System.IO.Directory.Exists(objPath);
 			string references = projectText.Substring(referencesIndex, endReferencesIndex - referencesIndex);
-			ProjectTextNormalizer.NormalizeLegacyAttribute(ref references, "AssemblyName");
-			ProjectTextNormalizer.NormalizeLegacyAttribute(ref references, "Name");
+			GlobalMembers.AddSpacesAroundAssignment(ref references, "AssemblyName");
+			GlobalMembers.AddSpacesAroundAssignment(ref references, "Name");
 			int referenceIndex = -1;
 			while ((referenceIndex = StringFunctions.IndexOfInCode(references, "<Reference", referenceIndex + 1, false, false, false)) > -1)
 			{
@@ -900,13 +900,13 @@ internal static class ProjectFileUtilities
 							int startIndex = assemblyNameIndex + assemblyNameString.Length - 1;
 							int endIndex = Extensions.IndexOfOrdinal(referenceSubString, "\"", startIndex + 1);
 							string includeString = referenceSubString.Substring(startIndex + 1, endIndex - startIndex - 1);
-							string includeStringForRefName = ReferenceResolver.GetReferenceName(includeString);
-							if (ReferenceResolver.FrameworkAssemblies.TryGetFrameworkName(ref includeStringForRefName))
+							string includeStringForRefName = FrameworkTypeInfo.GetShortAssemblyName(includeString);
+							if (FrameworkTypeInfo.ProjectTypes.TryGetFrameworkName(ref includeStringForRefName))
 							{
 								if (!knownReferences.Contains(includeStringForRefName))
 									knownReferences.Add(includeStringForRefName);
 							}
-							else if (!ReferenceResolver.HasFullAssemblyName(includeString) || !ReferenceResolver.IsRegisteredReference(includeString, false))
+							else if (!FrameworkTypeInfo.IsFullAssemblyName(includeString) || !FrameworkTypeInfo.LoadAssemblyTypes(includeString, false))
 							{
 								string assemblyIdentityName = includeStringForRefName + ".dll";
 								if (objDirExists)
@@ -915,7 +915,7 @@ internal static class ProjectFileUtilities
 									bool objDirDllAddFlag;
 									// The obj lookup passes the full AssemblyName string, while
 									// every later lookup passes the simple name.
-									ReferenceResolver.AddReferenceIfFound(path, includeString, unresolvedReferences, out objDirDllAddFlag, false);
+									FrameworkTypeInfo.LoadAssemblyTypesFromFile(path, includeString, unresolvedReferences, out objDirDllAddFlag, false);
 									if (objDirDllAddFlag)
 										continue;
 								}
@@ -924,22 +924,22 @@ internal static class ProjectFileUtilities
 									string path;
 									bool binDirDllAddFlag;
 									path = binPath + Path.DirectorySeparatorChar + assemblyIdentityName;
-									ReferenceResolver.AddReferenceIfFound(path, includeStringForRefName, unresolvedReferences, out binDirDllAddFlag, false);
+									FrameworkTypeInfo.LoadAssemblyTypesFromFile(path, includeStringForRefName, unresolvedReferences, out binDirDllAddFlag, false);
 									if (binDirDllAddFlag)
 										continue;
 									if (binDebugDirExists)
 									{
 										path = binDebugPath + Path.DirectorySeparatorChar + assemblyIdentityName;
-										ReferenceResolver.AddReferenceIfFound(path, includeStringForRefName, unresolvedReferences, out binDirDllAddFlag, false);
+										FrameworkTypeInfo.LoadAssemblyTypesFromFile(path, includeStringForRefName, unresolvedReferences, out binDirDllAddFlag, false);
 										if (binDirDllAddFlag)
 											continue;
 									}
 								}
-								if (ReferenceResolver.ReferenceFolder.Length > 0 && System.IO.Directory.Exists(ReferenceResolver.ReferenceFolder))
+								if (FrameworkTypeInfo.LastAssemblyResolutionFolder.Length > 0 && System.IO.Directory.Exists(FrameworkTypeInfo.LastAssemblyResolutionFolder))
 								{
-									string path = ReferenceResolver.ReferenceFolder + Path.DirectorySeparatorChar + assemblyIdentityName;
+									string path = FrameworkTypeInfo.LastAssemblyResolutionFolder + Path.DirectorySeparatorChar + assemblyIdentityName;
 									bool refResolvedFilenameAddedFlag;
-									ReferenceResolver.AddReferenceIfFound(path, includeStringForRefName, unresolvedReferences, out refResolvedFilenameAddedFlag, false);
+									FrameworkTypeInfo.LoadAssemblyTypesFromFile(path, includeStringForRefName, unresolvedReferences, out refResolvedFilenameAddedFlag, false);
 									if (refResolvedFilenameAddedFlag)
 										continue;
 								}
@@ -947,16 +947,16 @@ internal static class ProjectFileUtilities
 								if (lastResolvedAssemblyPath.Length > 0)
 								{
 									bool lastResolvedFilenameAddedFlag;
-									ReferenceResolver.AddReferenceIfFound(lastResolvedAssemblyPath, includeStringForRefName, unresolvedReferences, out lastResolvedFilenameAddedFlag, false);
+									FrameworkTypeInfo.LoadAssemblyTypesFromFile(lastResolvedAssemblyPath, includeStringForRefName, unresolvedReferences, out lastResolvedFilenameAddedFlag, false);
 									if (lastResolvedFilenameAddedFlag)
 										continue;
 								}
 								// Registration is checked only after every folder search fails, so
 								// a local copy is preferred over a registered assembly.
-								if (!ReferenceResolver.IsRegisteredReference(includeStringForRefName, false))
+								if (!FrameworkTypeInfo.LoadAssemblyTypes(includeStringForRefName, false))
 								{
-									UnresolvedReference unresolvedReferenceFound = new UnresolvedReference();
-									unresolvedReferenceFound.ReferenceName = includeStringForRefName;
+									UnresolvedAssembly unresolvedReferenceFound = new UnresolvedAssembly();
+									unresolvedReferenceFound.AssemblyName = includeStringForRefName;
 									unresolvedReferenceFound.IsComReference = false;
 									unresolvedReferences.Add(unresolvedReferenceFound);
 								}
@@ -977,7 +977,7 @@ internal static class ProjectFileUtilities
 							{
 								string path = objPath + Path.DirectorySeparatorChar + assemblyIdentityName;
 								bool objDirDllAddFlag;
-								ReferenceResolver.AddReferenceIfFound(path, includeString, unresolvedReferences, out objDirDllAddFlag, false);
+								FrameworkTypeInfo.LoadAssemblyTypesFromFile(path, includeString, unresolvedReferences, out objDirDllAddFlag, false);
 								if (objDirDllAddFlag)
 									continue;
 							}
@@ -985,22 +985,22 @@ internal static class ProjectFileUtilities
 							{
 								string path = binPath + Path.DirectorySeparatorChar + assemblyIdentityName;
 								bool binDirDllAddFlag;
-								ReferenceResolver.AddReferenceIfFound(path, includeString, unresolvedReferences, out binDirDllAddFlag, false);
+								FrameworkTypeInfo.LoadAssemblyTypesFromFile(path, includeString, unresolvedReferences, out binDirDllAddFlag, false);
 								if (binDirDllAddFlag)
 									continue;
 								if (binDebugDirExists)
 								{
 									path = binDebugPath + Path.DirectorySeparatorChar + assemblyIdentityName;
-									ReferenceResolver.AddReferenceIfFound(path, includeString, unresolvedReferences, out binDirDllAddFlag, false);
+									FrameworkTypeInfo.LoadAssemblyTypesFromFile(path, includeString, unresolvedReferences, out binDirDllAddFlag, false);
 									if (binDirDllAddFlag)
 										continue;
 								}
 							}
-							if (ReferenceResolver.ReferenceFolder.Length > 0 && System.IO.Directory.Exists(ReferenceResolver.ReferenceFolder))
+							if (FrameworkTypeInfo.LastAssemblyResolutionFolder.Length > 0 && System.IO.Directory.Exists(FrameworkTypeInfo.LastAssemblyResolutionFolder))
 							{
-								string path = ReferenceResolver.ReferenceFolder + Path.DirectorySeparatorChar + assemblyIdentityName;
+								string path = FrameworkTypeInfo.LastAssemblyResolutionFolder + Path.DirectorySeparatorChar + assemblyIdentityName;
 								bool refResolvedFilenameAddedFlag;
-								ReferenceResolver.AddReferenceIfFound(path, includeString, unresolvedReferences, out refResolvedFilenameAddedFlag, false);
+								FrameworkTypeInfo.LoadAssemblyTypesFromFile(path, includeString, unresolvedReferences, out refResolvedFilenameAddedFlag, false);
 								if (refResolvedFilenameAddedFlag)
 									continue;
 							}
@@ -1008,12 +1008,12 @@ internal static class ProjectFileUtilities
 							if (lastResolvedAssemblyPath.Length > 0)
 							{
 								bool lastResolvedFilenameAddedFlag;
-								ReferenceResolver.AddReferenceIfFound(lastResolvedAssemblyPath, includeString, unresolvedReferences, out lastResolvedFilenameAddedFlag, false);
+								FrameworkTypeInfo.LoadAssemblyTypesFromFile(lastResolvedAssemblyPath, includeString, unresolvedReferences, out lastResolvedFilenameAddedFlag, false);
 								if (lastResolvedFilenameAddedFlag)
 									continue;
 							}
-							UnresolvedReference unresolvedReferenceFound = new UnresolvedReference();
-							unresolvedReferenceFound.ProjectReferenceName = includeString;
+							UnresolvedAssembly unresolvedReferenceFound = new UnresolvedAssembly();
+							unresolvedReferenceFound.ProjectName = includeString;
 							unresolvedReferenceFound.IsComReference = false;
 							unresolvedReferences.Add(unresolvedReferenceFound);
 						}
@@ -1036,7 +1036,7 @@ internal static class ProjectFileUtilities
 								string path;
 								path = objPath + Path.DirectorySeparatorChar + assemblyIdentityName;
 								bool objDirDllAddFlag;
-								ReferenceResolver.AddReferenceIfFound(path, includeString, unresolvedReferences, out objDirDllAddFlag, true);
+								FrameworkTypeInfo.LoadAssemblyTypesFromFile(path, includeString, unresolvedReferences, out objDirDllAddFlag, true);
 								if (objDirDllAddFlag)
 									continue;
 							}
@@ -1044,22 +1044,22 @@ internal static class ProjectFileUtilities
 							{
 								string path = binPath + Path.DirectorySeparatorChar + assemblyIdentityName;
 								bool binDirDllAddFlag;
-								ReferenceResolver.AddReferenceIfFound(path, includeString, unresolvedReferences, out binDirDllAddFlag, true);
+								FrameworkTypeInfo.LoadAssemblyTypesFromFile(path, includeString, unresolvedReferences, out binDirDllAddFlag, true);
 								if (binDirDllAddFlag)
 									continue;
 								if (binDebugDirExists)
 								{
 									path = binDebugPath + Path.DirectorySeparatorChar + assemblyIdentityName;
-									ReferenceResolver.AddReferenceIfFound(path, includeString, unresolvedReferences, out binDirDllAddFlag, true);
+									FrameworkTypeInfo.LoadAssemblyTypesFromFile(path, includeString, unresolvedReferences, out binDirDllAddFlag, true);
 									if (binDirDllAddFlag)
 										continue;
 								}
 							}
-							if (ReferenceResolver.ReferenceFolder.Length > 0 && System.IO.Directory.Exists(ReferenceResolver.ReferenceFolder))
+							if (FrameworkTypeInfo.LastAssemblyResolutionFolder.Length > 0 && System.IO.Directory.Exists(FrameworkTypeInfo.LastAssemblyResolutionFolder))
 							{
-								string path = ReferenceResolver.ReferenceFolder + Path.DirectorySeparatorChar + assemblyIdentityName;
+								string path = FrameworkTypeInfo.LastAssemblyResolutionFolder + Path.DirectorySeparatorChar + assemblyIdentityName;
 								bool refResolvedFilenameAddedFlag;
-								ReferenceResolver.AddReferenceIfFound(path, includeString, unresolvedReferences, out refResolvedFilenameAddedFlag, true);
+								FrameworkTypeInfo.LoadAssemblyTypesFromFile(path, includeString, unresolvedReferences, out refResolvedFilenameAddedFlag, true);
 								if (refResolvedFilenameAddedFlag)
 									continue;
 							}
@@ -1067,12 +1067,12 @@ internal static class ProjectFileUtilities
 							if (lastResolvedAssemblyPath.Length > 0)
 							{
 								bool lastResolvedFilenameAddedFlag;
-								ReferenceResolver.AddReferenceIfFound(lastResolvedAssemblyPath, includeString, unresolvedReferences, out lastResolvedFilenameAddedFlag, true);
+								FrameworkTypeInfo.LoadAssemblyTypesFromFile(lastResolvedAssemblyPath, includeString, unresolvedReferences, out lastResolvedFilenameAddedFlag, true);
 								if (lastResolvedFilenameAddedFlag)
 									continue;
 							}
-							UnresolvedReference unresolvedReferenceFound = new UnresolvedReference();
-							unresolvedReferenceFound.ReferenceName = includeString;
+							UnresolvedAssembly unresolvedReferenceFound = new UnresolvedAssembly();
+							unresolvedReferenceFound.AssemblyName = includeString;
 							unresolvedReferenceFound.IsComReference = true;
 							unresolvedReferences.Add(unresolvedReferenceFound);
 						}
@@ -1082,7 +1082,7 @@ internal static class ProjectFileUtilities
 		}
 		finally
 		{
-			ReferenceResolver.FrameworkAssemblies.Release(false);
+			FrameworkTypeInfo.ProjectTypes.Release(false);
 		}
 	} // ResolveLegacyReferences
 
@@ -1093,7 +1093,7 @@ internal static class ProjectFileUtilities
 	/// </summary>
 	internal static string GetOutputPath(string fileName, string outputFolder, string subFolder, bool createFolder)
 	{
-		string outputFileName = StringUtilities.ReplaceExtension(fileName, App.SourceExtension, App.TargetExtension, true, false, false);
+		string outputFileName = StringFunctions.GetReplacedWord(fileName, App.VBNETFileExtension, App.CSharpFileExtension, true, false, false);
 		if (IsWpfProject)
 		{
 			if (StringFunctions.EqualsIgnoreCase(outputFileName, "Application.xaml.cs"))
@@ -1118,7 +1118,7 @@ internal static class ProjectFileUtilities
 		if (indexOfEquals > -1)
 		{
 			// The opening quote must likewise lie within two characters of the '='.
-			int startQuoteIndex = DOSUtilities.InstrC(text, "\"", indexOfEquals + 1, 2);
+			int startQuoteIndex = Extensions.IndexOfOrdinal(text, "\"", indexOfEquals + 1, 2);
 			if (startQuoteIndex > -1)
 			{
 				int endQuoteIndex = Extensions.IndexOfOrdinal(text, "\"", startQuoteIndex + 1);
@@ -1142,12 +1142,12 @@ internal static class ProjectFileUtilities
 		{
 			try
 			{
-				AppUI.MainForm.StartProgress(files.Count);
-				AppUI.MainForm.SetProgressCaption("Copying:");
+				AppUI.MainForm.BeginProgress(files.Count);
+				AppUI.MainForm.SetPassText("Copying:");
 				for (int i = 0; i < files.Count; i++)
 				{
 					string path = files[i];
-					AppUI.MainForm.UpdateProgress(path, i + 1);
+					AppUI.MainForm.SetProgress(path, i + 1);
 					FileInfo fi = new FileInfo(path);
 					string newPath = "";
 					string subFolder = subFolders[i];
@@ -1168,7 +1168,7 @@ internal static class ProjectFileUtilities
 					if (copiedFiles != null)
 						copiedFiles.Add(path.ToUpper());
 
-					FileUtilities.CopyFile(path, newPath);
+					FileUtility.CopyFile(path, newPath);
 				} // for i
 			}
 			finally
@@ -1189,7 +1189,7 @@ internal static class ProjectFileUtilities
 			if (System.IO.Directory.Exists(targetFolder + Path.DirectorySeparatorChar + "bin"))
 				System.IO.Directory.Delete(targetFolder + Path.DirectorySeparatorChar + "bin", true);
 			if (System.IO.Directory.Exists(sourceFolder + Path.DirectorySeparatorChar + "bin"))
-				FileUtilities.CopyFolder(sourceFolder + Path.DirectorySeparatorChar + "bin", targetFolder + Path.DirectorySeparatorChar + "bin");
+				FileUtility.CopyDirectory(sourceFolder + Path.DirectorySeparatorChar + "bin", targetFolder + Path.DirectorySeparatorChar + "bin");
 		}
 		catch (Exception)
 		{
@@ -1200,7 +1200,7 @@ internal static class ProjectFileUtilities
 	{
 		get
 		{
-			return IsFormDesignerFile(ConversionContext.CurrentFilePath);
+			return IsFormDesignerFile(ProjectConvertor.CurrentFile);
 		}
 	}
 
@@ -1210,6 +1210,6 @@ internal static class ProjectFileUtilities
 	/// </summary>
 	private static bool IsFormDesignerFile(string path)
 	{
-		return (path.Length > 0 && StringFunctions.EndsWithWord(path, ".designer" + App.TargetExtension, false, false) && !StringFunctions.EndsWithWord(path, "Application.Designer" + App.TargetExtension, false, false) && !StringFunctions.EndsWithWord(path, "Settings.Designer" + App.TargetExtension, false, false) && !StringFunctions.EndsWithWord(path, "Resources.Designer" + App.TargetExtension, false, false));
+		return (path.Length > 0 && StringFunctions.EndsWithWord(path, ".designer" + App.CSharpFileExtension, false, false) && !StringFunctions.EndsWithWord(path, "Application.Designer" + App.CSharpFileExtension, false, false) && !StringFunctions.EndsWithWord(path, "Settings.Designer" + App.CSharpFileExtension, false, false) && !StringFunctions.EndsWithWord(path, "Resources.Designer" + App.CSharpFileExtension, false, false));
 	} // IsFormDesignerFile
 } // ProjectFileUtilities

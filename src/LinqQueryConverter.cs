@@ -1077,7 +1077,7 @@ internal static class LinqQueryConverter
 					// Aggregate queries.
 					StringFunctions.ReplaceAt(ref strVB6, declaredVariableIndex, declaration.Length, declaredType + " " + declaredVariable);
 					string typeName, typeArguments, typeArraySuffix;
-					Expressions.ParseTypeName(declaredType, out typeName, out typeArguments, out typeArraySuffix);
+					GlobalMembers.SplitVbTypeName(declaredType, out typeName, out typeArguments, out typeArraySuffix);
 					Variables.RecordVariable(declaredVariable, "", false, "", typeName, typeArguments, typeArraySuffix, false, false, (typeArraySuffix.Length > 0), false, false, false, false, true, false, false);
 				}
 			}
@@ -1833,7 +1833,7 @@ internal static class LinqQueryConverter
 									string declaration = declaredVariable + " " + Keywords.As + " " + declaredType;
 									StringFunctions.ReplaceAt(ref strVB6, declaredVariableIndex, declaration.Length, declaredType + " " + declaredVariable);
 									string typeName, typeArguments, typeArraySuffix;
-									Expressions.ParseTypeName(declaredType, out typeName, out typeArguments, out typeArraySuffix);
+									GlobalMembers.SplitVbTypeName(declaredType, out typeName, out typeArguments, out typeArraySuffix);
 									Variables.RecordVariable(declaredVariable, "", false, "", typeName, typeArguments, typeArraySuffix, false, false, (typeArraySuffix.Length > 0), false, false, false, false, true, false, false);
 								}
 							}

@@ -320,7 +320,7 @@ internal static class StatementConverter
         int nestedCount = 0;
         string indentation = StringFunctions.GetLeadingWhitespace(line);
         if (removeIndent) {
-            StringFunctions.ReplaceWord(ref indentation, CodeLayout.IndentUnit, "", false);
+            StringFunctions.ReplaceWord(ref indentation, SharedHelpers.Indent, "", false);
         }
         int blockEnd = -1;
 
@@ -337,7 +337,7 @@ internal static class StatementConverter
             else {
                 int equalsIndex = StringFunctions.IndexOfInCode(parts[i], '=', 0, false);
                 if (equalsIndex > -1) {
-                    string variableName = CodeText.ExpressionBefore(parts[i], equalsIndex, ExpressionStop.None);
+                    string variableName = GlobalMembers.GetLastExpression(parts[i], equalsIndex, OperatorPrecedence.None);
                     if (variableName.Length > 0) {
                         string variableType = Symbols.GetVariableType(variableName);
                         if (variableType.Length == 0) {
@@ -385,7 +385,7 @@ internal static class StatementConverter
                         // one more level. The nested block then reads as sitting inside the outer
                         // one.
                         while ((k < blockEnd)) {
-                            lines[k] = (CodeLayout.IndentUnit + lines[k]);
+                            lines[k] = (SharedHelpers.Indent + lines[k]);
                             k = (k + 1);
                         }
                         // The part is consumed by the nested block, so it is not appended to this
@@ -742,7 +742,7 @@ internal static class StatementConverter
     /// Converts an Enum header. Any "As T" becomes ": T" with the C# name of T. With no "As",
     /// underlyingKind reports Int.
     /// </summary>
-    internal static void ConvertEnumHeader(string modifiers, ref string line, bool isNested, out TypeKind underlyingKind)
+    internal static void ConvertEnumHeader(string modifiers, ref string line, bool isNested, out PrimitiveType underlyingKind)
     {
         if (modifiers.Length > 0)
         {
@@ -762,13 +762,13 @@ internal static class StatementConverter
         if (asIndex > -1)
         {
             underlyingName = (line.Substring((asIndex + Keywords.As.Length))).Trim();
-            underlyingKind = TypeResolver.GetKind(underlyingName);
+            underlyingKind = TypeInference.GetDataType(underlyingName);
             underlyingName = TypeResolver.GetCSharpName(underlyingKind);
             hasUnderlyingType = true;
         }
         else
         {
-            underlyingKind = TypeKind.Int;
+            underlyingKind = PrimitiveType.Int;
             underlyingName = "";
             hasUnderlyingType = false;
         }
@@ -802,10 +802,10 @@ internal static class StatementConverter
             if (literalLength >= 10) {
                 string literal = line.Substring(hexIndex, literalLength);
                 bool isInvalid;
-                TypeKind literalKind = NumericLiterals.GetHexType(literal, SourceLanguage.VBCode, out isInvalid);
+                PrimitiveType literalKind = NumericLiterals.GetHexType(literal, SourceLanguage.VBCode, out isInvalid);
 
                 if (!isInvalid) {
-                    if ((literalKind == TypeKind.UnsignedInt) || (literalKind == TypeKind.Long) || (literalKind == TypeKind.UnsignedLong)) {
+                    if ((literalKind == PrimitiveType.UnsignedInt) || (literalKind == PrimitiveType.Long) || (literalKind == PrimitiveType.UnsignedLong)) {
                         StringFunctions.ReplaceAt(ref line, hexIndex, literalLength, ("unchecked((int)" + literal + ")"));
                         // The search index jumps past the inserted prefix. Otherwise the next
                         // search would find the same literal again inside the wrapper and wrap it
@@ -939,7 +939,7 @@ internal static class StatementConverter
                 }
 
                 if (operatorIndex > -1) {
-                    string typeText = CodeText.ExpressionAfter(line, (operatorIndex + 1), ExpressionStop.None);
+                    string typeText = GlobalMembers.GetNextExpression(line, (operatorIndex + 1), OperatorPrecedence.None);
                     // A type that ends in ')' has its parentheses removed, unless they only hold
                     // array rank text such as "()" or "(,)", which must stay.
                     if (Extensions.EndsWith(typeText, ')')) {
@@ -1351,13 +1351,13 @@ internal static class StatementConverter
                     // concatenation, which also demotes the constant.
                     int plusIndex = line.IndexOf('+');
                     if (plusIndex > -1) {
-                        string leftOperand = CodeText.ExpressionBefore(line, plusIndex, ExpressionStop.None);
-                        if (TypeResolver.IsStringExpression(leftOperand)) {
+                        string leftOperand = GlobalMembers.GetLastExpression(line, plusIndex, OperatorPrecedence.None);
+                        if (TypeInference.IsStringExpression(leftOperand)) {
                             isConst = false;
                         }
                         else {
-                            string rightOperand = CodeText.ExpressionAfter(line, plusIndex, ExpressionStop.None);
-                            if (TypeResolver.IsStringExpression(rightOperand)) {
+                            string rightOperand = GlobalMembers.GetNextExpression(line, plusIndex, OperatorPrecedence.None);
+                            if (TypeInference.IsStringExpression(rightOperand)) {
                                 isConst = false;
                             }
                         }
@@ -1502,7 +1502,7 @@ internal static class StatementConverter
                 int openCurly = BracketHelper.FindEnclosingOpenBracket(line, (line.Length - 1), BracketType.Curly);
                 if (openCurly > -1)
                 {
-                    string beforeCurly = CodeText.ExpressionBefore(line, openCurly, ExpressionStop.None).Trim();
+                    string beforeCurly = GlobalMembers.GetLastExpression(line, openCurly, OperatorPrecedence.None).Trim();
                     if (!StringFunctions.EndsWithWord(beforeCurly, Keywords.From, false, false))
                     {
                         if (StringFunctions.EndsWithWord(beforeCurly, Keywords.With, false, false))
@@ -1585,7 +1585,7 @@ internal static class StatementConverter
 
                     // For locals declared As Object, the type may become var or an inferred
                     // concrete type, depending on the options.
-                    if (!isField && (Options.InferObjectTypes || Options.UseVarForObject) && (TypeResolver.GetKind(typeName) == TypeKind.Object))
+                    if (!isField && (Options.InferObjectTypes || Options.UseVarForObject) && (TypeInference.GetDataType(typeName) == PrimitiveType.Object))
                     {
                         if (Options.UseVarForObject)
                         {
@@ -1818,10 +1818,10 @@ internal static class StatementConverter
 
                 if (hasInitialization)
                 {
-                    TypeKind kind = TypeResolver.GetKind(typeName);
+                    PrimitiveType kind = TypeInference.GetDataType(typeName);
                     // Only string initializers get newline constants and string literals converted
                     // here. Array initializers are skipped.
-                    if (kind == TypeKind.String && !hasArrayInitializer && (initializerText.Length > 0))
+                    if (kind == PrimitiveType.String && !hasArrayInitializer && (initializerText.Length > 0))
                     {
                         VbRuntime.ConvertNewLines(ref initializerText, (Options.NewLineStyle == "NewLine"));
                         SyntaxConverter.ConvertStringLiteral(ref initializerText);
@@ -2167,7 +2167,7 @@ internal static class StatementConverter
                             for (int index = lineIndex; index < methodEnd; index++)
                             {
                                 string lineText = lines[index].Trim();
-                                if (lineText.Length != 0 && !Extensions.StartsWithOrdinal(lineText, TypeNames.CommentPrefix))
+                                if (lineText.Length != 0 && !Extensions.StartsWithOrdinal(lineText, CommonConverter.CS_COMMENT))
                                 {
                                     string comment;
                                     GlobalMembers.SplitTrailingComment(ref lineText, out comment);
@@ -2319,7 +2319,7 @@ internal static class StatementConverter
                                 string insertIndentation = indentation;
                                 if (removeIndent)
                                 {
-                                    StringFunctions.ReplaceWord(ref insertIndentation, CodeLayout.IndentUnit, "", false);
+                                    StringFunctions.ReplaceWord(ref insertIndentation, SharedHelpers.Indent, "", false);
                                 }
                                 int newIndex = Extensions.LastIndexOfOrdinal(line, "new", openAngle);
                                 string elementType = BracketHelper.GetBracketContents(line, openAngle, BracketType.Angle).Trim();
@@ -2338,18 +2338,18 @@ internal static class StatementConverter
                                     lineIndex = (lineIndex + 1);
                                     lines.Insert(lineIndex, (insertIndentation + "Private Shared Property " + propertyName + "() As List(Of " + elementType + ")"));
                                     lineIndex = (lineIndex + 1);
-                                    lines.Insert(lineIndex, (insertIndentation + CodeLayout.IndentUnit + "Get"));
+                                    lines.Insert(lineIndex, (insertIndentation + SharedHelpers.Indent + "Get"));
                                     lineIndex = (lineIndex + 1);
-                                    lines.Insert(lineIndex, (insertIndentation + CodeLayout.IndentUnit + CodeLayout.IndentUnit + "Dim " + listName + " As List(Of " + elementType + ") = new List(Of " + elementType + ")()"));
+                                    lines.Insert(lineIndex, (insertIndentation + SharedHelpers.Indent + SharedHelpers.Indent + "Dim " + listName + " As List(Of " + elementType + ") = new List(Of " + elementType + ")()"));
                                     foreach (string item in items)
                                     {
                                         lineIndex = (lineIndex + 1);
-                                        lines.Insert(lineIndex, (insertIndentation + CodeLayout.IndentUnit + CodeLayout.IndentUnit + listName + ".Add(" + item + ")"));
+                                        lines.Insert(lineIndex, (insertIndentation + SharedHelpers.Indent + SharedHelpers.Indent + listName + ".Add(" + item + ")"));
                                     }
                                     lineIndex = (lineIndex + 1);
-                                    lines.Insert(lineIndex, (insertIndentation + CodeLayout.IndentUnit + CodeLayout.IndentUnit + "return " + listName));
+                                    lines.Insert(lineIndex, (insertIndentation + SharedHelpers.Indent + SharedHelpers.Indent + "return " + listName));
                                     lineIndex = (lineIndex + 1);
-                                    lines.Insert(lineIndex, (insertIndentation + CodeLayout.IndentUnit + "End Get"));
+                                    lines.Insert(lineIndex, (insertIndentation + SharedHelpers.Indent + "End Get"));
                                     lineIndex = (lineIndex + 1);
                                     lines.Insert(lineIndex, (insertIndentation + "End Property"));
                                 }
@@ -2707,7 +2707,7 @@ internal static class StatementConverter
                                 }
                             }
                         }
-                        else if (TypeResolver.GetKind(collectionType) == TypeKind.String)
+                        else if (TypeInference.GetDataType(collectionType) == PrimitiveType.String)
                         {
                             elementType = "char";
                         }

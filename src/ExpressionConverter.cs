@@ -36,7 +36,7 @@ internal static class ExpressionConverter
 					if (closePos > -1 && closePos < line.Length - 1 && StringFunctions.StartsWithWord(line.Substring(closePos + 1).TrimStart(), Keywords.As + " "))
 					{
 						int asPos = StringFunctions.IndexOfInCode(line, Keywords.As, closePos);
-						string typeName = ExpressionExtraction.GetExpressionAfter(line, asPos + Keywords.As.Length, ExtractionOptions.None);
+						string typeName = GlobalMembers.GetNextExpression(line, asPos + Keywords.As.Length, OperatorPrecedence.None);
 						// The type text is located again after "As" so that the removal covers the
 						// exact characters, including any spacing between "As" and the type.
 						int typePos = Extensions.IndexOfOrdinal(line, typeName, asPos + Keywords.As.Length);
@@ -189,7 +189,7 @@ internal static class ExpressionConverter
 	internal static void ConvertHandlerStatement(ref string line, string keyword, int keywordPos, bool isStatement)
 	{
 		int commaPos = Extensions.IndexOfChar(line, ',', keywordPos);
-		string handler = ExpressionExtraction.GetExpressionAfter(line, commaPos, ExtractionOptions.None).Trim();
+		string handler = GlobalMembers.GetNextExpression(line, commaPos, OperatorPrecedence.None).Trim();
 		bool isNewDelegate = Extensions.StartsWithOrdinal(handler, Keywords.New + " ");
 		// One space after the comma is removed first so that the later search for ",New " finds
 		// the comma next to New.
@@ -219,11 +219,11 @@ internal static class ExpressionConverter
 
 			string eventName;
 			// Reads the event from one before keywordPos, where the keyword used to start.
-			string eventExpression = ExpressionExtraction.GetExpressionAfter(line, keywordPos - 1, ExtractionOptions.None).Trim();
+			string eventExpression = GlobalMembers.GetNextExpression(line, keywordPos - 1, OperatorPrecedence.None).Trim();
 			int dotPos = Extensions.LastIndexOfChar(eventExpression, '.');
 			if (dotPos > -1)
 			{
-				string owner = ExpressionExtraction.GetExpressionBefore(eventExpression, dotPos, ExtractionOptions.None).Trim();
+				string owner = GlobalMembers.GetLastExpression(eventExpression, dotPos, OperatorPrecedence.None).Trim();
 				// Me gives no owner type, so the delegate type is looked up without one.
 				if (owner == Keywords.Me)
 				{
@@ -481,11 +481,11 @@ internal static class ExpressionConverter
 			// Skips matches where a third quote follows, as in an escaped quote inside a literal.
 			if (Extensions.IndexOfOrdinal(line, "== \"\"\"", equalPos) <= -1)
 			{
-				string leftSide = ExpressionExtraction.GetExpressionBefore(line, equalPos, ExtractionOptions.None).Trim();
+				string leftSide = GlobalMembers.GetLastExpression(line, equalPos, OperatorPrecedence.None).Trim();
 				if (leftSide.Length > 0)
 				{
-					string leftType = TypeResolver.GetExpressionType(leftSide, true);
-					if (leftType.Length > 0 && TypeResolver.GetTypeCategory(leftType) == TypeCategory.String)
+					string leftType = TypeInference.GetExpressionTypeName(leftSide, true);
+					if (leftType.Length > 0 && TypeInference.GetDataType(leftType) == PrimitiveType.String)
 					{
 						if (line[equalPos - 1] != ' ')
 						{
@@ -510,11 +510,11 @@ internal static class ExpressionConverter
 		{
 			if (Extensions.IndexOfOrdinal(line, "!= \"\"\"", notEqualPos) <= -1)
 			{
-				string leftSide = ExpressionExtraction.GetExpressionBefore(line, notEqualPos, ExtractionOptions.None).Trim();
+				string leftSide = GlobalMembers.GetLastExpression(line, notEqualPos, OperatorPrecedence.None).Trim();
 				if (leftSide.Length > 0)
 				{
-					string leftType = TypeResolver.GetExpressionType(leftSide, true);
-					if (leftType.Length > 0 && TypeResolver.GetTypeCategory(leftType) == TypeCategory.String)
+					string leftType = TypeInference.GetExpressionTypeName(leftSide, true);
+					if (leftType.Length > 0 && TypeInference.GetDataType(leftType) == PrimitiveType.String)
 					{
 						if (line[notEqualPos - 1] != ' ')
 						{

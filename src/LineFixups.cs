@@ -150,7 +150,7 @@ internal static partial class LineFixups
 								// Copies only Math.Min of both lengths, so shrinking the array
 								// drops the tail and growing it leaves the new slots at their
 								// default values.
-								line += StringFunctions.NewLine + indent + Generated.Indent + SystemTypes.GetName(SystemType.Array) + ".Copy(" + target + ", " + tempName + ", " + SystemTypes.GetName(SystemType.Math) + ".Min(" + target + ".Length, " + tempName + ".Length));";
+								line += StringFunctions.NewLine + indent + SharedHelpers.Indent + SystemTypes.GetName(SystemType.Array) + ".Copy(" + target + ", " + tempName + ", " + SystemTypes.GetName(SystemType.Math) + ".Min(" + target + ".Length, " + tempName + ".Length));";
 							}
 							else
 							{
@@ -159,7 +159,7 @@ internal static partial class LineFixups
 								string loopIndent = indent;
 								for (int dimension = 0; dimension < rank; dimension ++)
 								{
-									loopIndent += Generated.Indent;
+									loopIndent += SharedHelpers.Indent;
 									if (dimension == 0)
 									{
 										indexList += "Dimension" + dimension;
@@ -177,7 +177,7 @@ internal static partial class LineFixups
 										line += StringFunctions.NewLine + loopIndent + "for (int Dimension" + dimension + " = 0; Dimension" + dimension + " < CopyLength; Dimension" + dimension + "++)";
 										line += StringFunctions.NewLine + loopIndent + "{";
 										indexList += "]";
-										loopIndent += Generated.Indent;
+										loopIndent += SharedHelpers.Indent;
 										line += StringFunctions.NewLine + loopIndent + tempName + indexList + " = " + target + indexList + ";";
 									}
 									else
@@ -190,9 +190,9 @@ internal static partial class LineFixups
 								// time. It never trims below an empty string.
 								for (int dimension = rank - 1; dimension >= 0; dimension --)
 								{
-									if (loopIndent.Length - Generated.Indent.Length > 0)
+									if (loopIndent.Length - SharedHelpers.Indent.Length > 0)
 									{
-										loopIndent = loopIndent.Substring(0, loopIndent.Length - Generated.Indent.Length);
+										loopIndent = loopIndent.Substring(0, loopIndent.Length - SharedHelpers.Indent.Length);
 									}
 									else
 									{
@@ -299,7 +299,7 @@ internal static partial class LineFixups
 					string rightOperand = GlobalMembers.GetNextExpression(line, index + IntDivMarker.Length, OperatorPrecedence.None).Trim();
 					if (rightOperand.Length > 0)
 					{
-						if (!ExpressionTypes.IsInteger(leftOperand) || !ExpressionTypes.IsInteger(rightOperand))
+						if (!TypeInference.IsIntegralExpression(leftOperand) || !TypeInference.IsIntegralExpression(rightOperand))
 						{
 							int leftStart = Extensions.LastIndexOfOrdinal(line, leftOperand, index);
 							int rightStart = Extensions.IndexOfOrdinal(line, rightOperand, index);
@@ -331,10 +331,10 @@ internal static partial class LineFixups
 				if (!Syntax.IsInStringOrComment(line, index))
 				{
 					string leftOperand = GlobalMembers.GetLastExpression(line, index, OperatorPrecedence.None).Trim();
-					if (leftOperand.Length > 0 && ExpressionTypes.IsInteger(leftOperand))
+					if (leftOperand.Length > 0 && TypeInference.IsIntegralExpression(leftOperand))
 					{
 						string rightOperand = GlobalMembers.GetNextExpression(line, index, OperatorPrecedence.None).Trim();
-						if (ExpressionTypes.IsInteger(rightOperand))
+						if (TypeInference.IsIntegralExpression(rightOperand))
 						{
 							int leftStart = Extensions.LastIndexOfOrdinal(line, leftOperand, index);
 
@@ -347,7 +347,7 @@ internal static partial class LineFixups
 								ch = StringFunctions.CharAt(line, minusIndex - 1);
 							}
 
-							NumericKind targetKind = NumericKind.None;
+							PrimitiveType targetKind = PrimitiveType.None;
 							if (ch == '=')
 							{
 								int assignIndex = Extensions.LastIndexOfChar(line, '=', leftStart);
@@ -355,10 +355,10 @@ internal static partial class LineFixups
 								if (extractTarget)
 								{
 									string target = Expressions.GetAssignmentTarget(line.Substring(0, assignIndex));
-									targetKind = ExpressionTypes.InferType(target);
+									targetKind = TypeInference.GetExpressionDataType(target);
 								}
 								else
-									targetKind = ExpressionTypes.InferType(line.Substring(0, assignIndex).Trim());
+									targetKind = TypeInference.GetExpressionDataType(line.Substring(0, assignIndex).Trim());
 
 								// When the assignment target's kind wants integer division, this
 								// "/" is left as it is.
@@ -373,7 +373,7 @@ internal static partial class LineFixups
 								if (Extensions.IndexOfChar(rightOperand, '.') == -1)
 								{
 									int rightStart = Extensions.IndexOfOrdinal(line, rightOperand, index);
-									if (targetKind == NumericKind.Float)
+									if (targetKind == PrimitiveType.Float)
 									{
 										line = line.Insert(rightStart + rightOperand.Length, "F");
 									}
@@ -384,7 +384,7 @@ internal static partial class LineFixups
 								}
 							}
 							else
-								if (targetKind == NumericKind.Float)
+								if (targetKind == PrimitiveType.Float)
 								{
 									line = line.Insert(index + 1, " (float)");
 									// Collapses the extra space the insert can leave, so "a / b"

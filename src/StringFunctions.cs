@@ -971,6 +971,13 @@ internal static class StringFunctions
 		} while (index != -1);
 		return -1;
 	}
+	/// <summary>
+	/// Case-insensitive search outside string literals; skipBoundaryCheck also finds matches inside words.
+	/// </summary>
+	internal static int IndexOfInCode(string text, string find, int startIndex, bool skipBoundaryCheck)
+	{
+		return IndexOfInCode(text, find, startIndex, skipBoundaryCheck, false);
+	}
 	[System.Diagnostics.DebuggerStepThrough()]
 	internal static int IndexOfInCode(string text, string find, int startIndex, bool skipBoundaryCheck, bool caseSensitive, bool includeQuoted = false)
 	{

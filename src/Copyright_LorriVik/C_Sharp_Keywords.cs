@@ -696,13 +696,13 @@ namespace Copyright_LorriVik
 			int pointer = -1;
 			// After a removal the identifier's first letter sits at the old '@' position, so
 			// resuming at pointer + 1 skips only that letter and never a later '@'.
-			while ((pointer = Conversion.IndexOf(line, '@', pointer + 1, false)) > -1)
+			while ((pointer = StringFunctions.IndexOfInCode(line, '@', pointer + 1, false)) > -1)
 			{
 				// The length check stops a trailing '@' from reading past the end. An identifier
 				// that starts with a lower-case letter or a digit keeps its '@'.
-				if (pointer + 1 < line.Length && Utilities.IsUpperCaseLetter(line[pointer + 1]))
+				if (pointer + 1 < line.Length && char.IsUpper(line[pointer + 1]))
 				{
-					string identifier = Utilities.ExtractIdentifier(line.Substring(pointer + 1));
+					string identifier = IdentifierHelper.GetLeadingIdentifier(line.Substring(pointer + 1));
 					// IsKeyword folds case only for Visual Basic, so for the other languages
 					// "@Class" loses its '@' while "@class" does not reach this test at all.
 					if (!IsKeyword(identifier, App.TargetLanguage))
@@ -734,7 +734,7 @@ namespace Copyright_LorriVik
 							// After each replacement the line is one character shorter and the
 							// keyword now starts at pointer, so the search resumes just past it
 							// and the loop ends once no escaped keyword remains.
-							while ((pointer = Conversion.IndexOf(line, "@" + keyword, pointer + 1, true, false, false)) > -1)
+							while ((pointer = StringFunctions.IndexOfInCode(line, "@" + keyword, pointer + 1, true, false, false)) > -1)
 							{
 								// For Visual Basic the keyword set holds lower-case entries, so
 								// the replacement is copied from the line itself to keep the
@@ -742,14 +742,14 @@ namespace Copyright_LorriVik
 								// deletes the 4 characters "@Dim" and inserts "Dim" taken from
 								// index 6.
 								string replacement = line.Substring(pointer + 1, keyword.Length);
-								Conversion.DeleteThenInsert(ref line, pointer, 1 + keyword.Length, replacement);
+								StringFunctions.ReplaceAt(ref line, pointer, 1 + keyword.Length, replacement);
 							}
 						}
 					}
 					else
 					{
 						foreach (string keyword in OriginalCodeKeywords)
-							Conversion.ReplaceOnceConsideringCaseAndLanguage(ref line, "@" + keyword, keyword, true, true, true);
+							StringFunctions.ReplaceWord(ref line, "@" + keyword, keyword, true, true, true);
 					}
 				}
 
@@ -762,23 +762,23 @@ namespace Copyright_LorriVik
 						foreach (string keyword in ConvertedCodeKeywords)
 						{
 							int pointer = -1;
-							while ((pointer = Conversion.IndexOf(line, "@" + keyword, pointer + 1, true, false, false)) > -1)
+							while ((pointer = StringFunctions.IndexOfInCode(line, "@" + keyword, pointer + 1, true, false, false)) > -1)
 							{
 								string replacement = line.Substring(pointer + 1, keyword.Length);
-								Conversion.DeleteThenInsert(ref line, pointer, 1 + keyword.Length, replacement);
+								StringFunctions.ReplaceAt(ref line, pointer, 1 + keyword.Length, replacement);
 							}
 						}
 					}
 					else
 					{
 						foreach (string keyword in ConvertedCodeKeywords)
-							Conversion.ReplaceOnceConsideringCaseAndLanguage(ref line, "@" + keyword, keyword, true, true, true);
+							StringFunctions.ReplaceWord(ref line, "@" + keyword, keyword, true, true, true);
 					}
 
 					// Only for a Java original, one "@@" collapses to a single "@", and only after
 					// the keyword escapes are handled.
 					if (App.SourceLanguage == CodeLanguage.JavaCode)
-						Conversion.ReplaceOnceConsideringCaseAndLanguage(ref line, "@@", "@", true, true, true);
+						StringFunctions.ReplaceWord(ref line, "@@", "@", true, true, true);
 				}
 			}
 

@@ -3159,4 +3159,54 @@ internal static class GlobalMembers
         arrayPart = "";
         return false;
     }
+    /// <summary>
+    /// The logical operators of a preprocessor condition (#if, #elif, #define): a directive holds
+    /// only symbols, so And/AndAlso become &amp;&amp;, Or/OrElse ||, Xor ^ and Not !.
+    /// </summary>
+    internal static void ConvertLogicalOperators(ref string line)
+    {
+        StringFunctions.ReplaceUnqualifiedWord(ref line, Keywords.AndAlso, "&&", true);
+        StringFunctions.ReplaceUnqualifiedWord(ref line, Keywords.OrElse, "||", true);
+        StringFunctions.ReplaceUnqualifiedWord(ref line, Keywords.And, "&&", true);
+        StringFunctions.ReplaceUnqualifiedWord(ref line, Keywords.Or, "||", true);
+        StringFunctions.ReplaceUnqualifiedWord(ref line, Keywords.Xor, "^", true);
+        StringFunctions.ReplaceUnqualifiedWord(ref line, Keywords.Not, "!", true);
+        line = line.Replace("! ", "!");
+    }
+
+    /// <summary>
+    /// The comparisons of a preprocessor condition: "&lt;&gt;" becomes "!=" and a lone "=" becomes "==".
+    /// </summary>
+    internal static void ConvertComparisonOperators(ref string line)
+    {
+        line = line.Replace("<>", "!=");
+        for (int i = line.IndexOf('='); i > -1; i = line.IndexOf('=', i + 1))
+        {
+            char before = i > 0 ? line[i - 1] : ' ';
+            char after = i + 1 < line.Length ? line[i + 1] : ' ';
+            if (before == '!' || before == '<' || before == '>' || before == '=' || after == '=')
+                continue;
+            line = line.Insert(i, "=");
+            i++;
+        }
+    }
+
+    /// <summary>
+    /// True and False in a preprocessor condition become the C# literals.
+    /// </summary>
+    internal static void ConvertBooleanLiterals(ref string line)
+    {
+        StringFunctions.ReplaceUnqualifiedWord(ref line, Keywords.True, "true", true);
+        StringFunctions.ReplaceUnqualifiedWord(ref line, Keywords.False, "false", true);
+    }
+
+    /// <summary>
+    /// Drops the value of a constant directive: "#undef DEBUG = Nothing" becomes "#undef DEBUG".
+    /// </summary>
+    internal static void RemoveConstantValue(ref string line)
+    {
+        int equalsPos = StringFunctions.IndexOfInCode(line, '=', 0);
+        if (equalsPos > -1)
+            line = line.Substring(0, equalsPos).TrimEnd();
+    }
 }

@@ -268,7 +268,7 @@ internal static class StatementConverter
             }
             // With static usings enabled, "using static" is the direct equivalent of importing a
             // type's members.
-            if (Options.UseStaticUsing) {
+            if (ConverterOptions.UseStaticUsing) {
                 StringFunctions.ReplaceWord(ref line, "using ", "using static ", false, false, true);
             }
             else {
@@ -499,7 +499,7 @@ internal static class StatementConverter
             }
             // Explicit implementation drops the access modifier and qualifies the name with the
             // interface, because C# forbids modifiers on explicit implementations.
-            if (implementsInterface && (allowExplicitImplementation && Options.ExplicitInterfaceEvents))
+            if (implementsInterface && (allowExplicitImplementation && ConverterOptions.ExplicitInterfaceImplementation))
             {
                 StringFunctions.ReplaceWord(ref line, csModifiers + " ", "", false, false, true);
                 StringFunctions.ReplaceWord(ref line, eventName, interfaceName + "." + eventName, false, false, true);
@@ -1056,7 +1056,7 @@ internal static class StatementConverter
         string condition;
         if (whenIndex > -1)
         {
-            if (Options.UseExceptionFilters)
+            if (ConverterOptions.UseExceptionFilters)
             {
                 // The filter text starts after " When". The condition is taken as it stands.
                 condition = line.Substring((whenIndex + " When".Length)).Trim();
@@ -1162,7 +1162,7 @@ internal static class StatementConverter
                 // An explicit "= Nothing" is treated like having no initializer, so it can be
                 // replaced by the first real assignment.
                 bool assignsNothing = (equalsIndex > -1 && Extensions.StartsWithOrdinal(line.Substring(equalsIndex + 1).TrimStart(), "null"));
-                if (Options.CombineDeclarationWithAssignment && ((equalsIndex == -1) || assignsNothing)) {
+                if (ConverterOptions.MoveInitializationToDeclaration && ((equalsIndex == -1) || assignsNothing)) {
                     if (keepDeclarationOnly) {
                         removeAsClause = true;
                     }
@@ -1222,7 +1222,7 @@ internal static class StatementConverter
             {
                 if (!Project.IsDesignerCode || !Project.IsSnippet)
                 {
-                    if (Options.CommentOutUnusedLocals || Options.RemoveUnusedLocals)
+                    if (ConverterOptions.CommentUnusedLocals || ConverterOptions.RemoveUnusedLocals)
                     {
                         // Unused-local handling only applies to names not in usedNames and not
                         // starting with the generated-name prefix. Note that Contains is a
@@ -1255,13 +1255,13 @@ internal static class StatementConverter
                             // effects.
                             if (!hasInitializer && !BlockFinder.FindUsage(lines, name, ScopeKind.Local, (lineIndex + 1), false, false, out usageLine, ""))
                             {
-                                if (Options.CommentOutUnusedLocals)
+                                if (ConverterOptions.CommentUnusedLocals)
                                 {
                                     StatusList.AddAStatusMessage(ConversionNote.CommentedUnusedLocalVariable);
                                     line = GlobalMembers.CommentOut(line);
                                     return;
                                 }
-                                else if (Options.RemoveUnusedLocals)
+                                else if (ConverterOptions.RemoveUnusedLocals)
                                 {
                                     line = "";
                                     return;
@@ -1585,16 +1585,16 @@ internal static class StatementConverter
 
                     // For locals declared As Object, the type may become var or an inferred
                     // concrete type, depending on the options.
-                    if (!isField && (Options.InferObjectTypes || Options.UseVarForObject) && (TypeInference.GetDataType(typeName) == PrimitiveType.Object))
+                    if (!isField && (ConverterOptions.LocalObjectToActualType || ConverterOptions.LocalObjectToVar) && (TypeInference.GetDataType(typeName) == PrimitiveType.Object))
                     {
-                        if (Options.UseVarForObject)
+                        if (ConverterOptions.LocalObjectToVar)
                         {
                             StringFunctions.ReplaceAt(ref line, typeStart, typeName.Length, Keywords.Var);
                             equalsPosition = line.IndexOf('=');
                             typeName = Keywords.Var;
                             InferFromInitializer(line, equalsPosition, out inferredType, out inferredGeneric, out inferredArray);
                         }
-                        else if (Options.InferObjectTypes)
+                        else if (ConverterOptions.LocalObjectToActualType)
                         {
                             string valueText = line.Substring((equalsPosition + 1)).Trim();
                             string valueType;
@@ -1646,12 +1646,12 @@ internal static class StatementConverter
                                     typeName = Keywords.Var;
                                     InferFromInitializer(line, equalsPosition, out inferredType, out inferredGeneric, out inferredArray);
                                 }
-                                else if (Options.UseVarForObject)
+                                else if (ConverterOptions.LocalObjectToVar)
                                 {
                                     typeName = Keywords.Var;
                                     InferFromInitializer(line, equalsPosition, out inferredType, out inferredGeneric, out inferredArray);
                                 }
-                                else if (Options.InferObjectTypes)
+                                else if (ConverterOptions.LocalObjectToActualType)
                                 {
                                     string valueText = line.Substring((equalsPosition + 1)).Trim();
                                     string valueType;
@@ -1823,7 +1823,7 @@ internal static class StatementConverter
                     // here. Array initializers are skipped.
                     if (kind == PrimitiveType.String && !hasArrayInitializer && (initializerText.Length > 0))
                     {
-                        VbRuntime.ConvertNewLines(ref initializerText, (Options.NewLineStyle == "NewLine"));
+                        VbRuntime.ConvertNewLines(ref initializerText, (ConverterOptions.ConvertVbCrLf == ConverterOptions.CrLfAsNewLine));
                         SyntaxConverter.ConvertStringLiteral(ref initializerText);
 
                         line = (line.Substring(0, (equalsPosition + 1)) + " " + initializerText);
@@ -2492,9 +2492,9 @@ internal static class StatementConverter
                 {
                     line = line.Remove(thenIndex, (1 + Keywords.Then.Length));
                 }
-                ConversionHelper.ConvertLogicalOperators(ref line);
-                ConversionHelper.ConvertComparisonOperators(ref line);
-                ConversionHelper.ConvertBooleanLiterals(ref line);
+                GlobalMembers.ConvertLogicalOperators(ref line);
+                GlobalMembers.ConvertComparisonOperators(ref line);
+                GlobalMembers.ConvertBooleanLiterals(ref line);
                 // _MyType comparisons are exempt from the explicit-value warning.
                 if (!line.Contains("_MyType") && (line.Contains("<>") || line.Contains("=")))
                 {
@@ -2509,9 +2509,9 @@ internal static class StatementConverter
                 {
                     line = line.Remove(thenIndex, (1 + Keywords.Then.Length));
                 }
-                ConversionHelper.ConvertLogicalOperators(ref line);
-                ConversionHelper.ConvertComparisonOperators(ref line);
-                ConversionHelper.ConvertBooleanLiterals(ref line);
+                GlobalMembers.ConvertLogicalOperators(ref line);
+                GlobalMembers.ConvertComparisonOperators(ref line);
+                GlobalMembers.ConvertBooleanLiterals(ref line);
                 if (!line.Contains("_MyType") && (line.Contains("<>") || line.Contains("=")))
                 {
                     StatusList.AddAStatusMessage(ConversionNote.CSharpCompilerConstantsCannotBeSetToExplicitValues);
@@ -2527,12 +2527,12 @@ internal static class StatementConverter
                         (StringFunctions.EndsWithWord(line.TrimEnd(), "= \"TRUE\"", true, false) || StringFunctions.EndsWithWord(line.TrimEnd(), "=\"TRUE\"", true, false)))
                     {
                         StringFunctions.ReplaceWord(ref line, "#Const", "#define", false);
-                        ConversionHelper.ConvertLogicalOperators(ref line);
+                        GlobalMembers.ConvertLogicalOperators(ref line);
                     }
                     else if (StringFunctions.EndsWithWord(line.TrimEnd(), "= Nothing", true, false))
                     {
                         StringFunctions.ReplaceWord(ref line, "#Const", "#undef", false);
-                        ConversionHelper.RemoveConstantValue(ref line);
+                        GlobalMembers.RemoveConstantValue(ref line);
                     }
                     else {
                         StatusList.AddAStatusMessage(ConversionNote.CSharpCompilerConstantsCannotBeSetToExplicitValues);

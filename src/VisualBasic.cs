@@ -1197,7 +1197,7 @@ internal static class VisualBasic
                                 }
                                 else
                                 {
-                                    typeToPutOnOutside = ConversionHelper.GetDataTypeConversionCallName(typeToConvertTheMethodTo);
+                                    typeToPutOnOutside = LineConversion.GetConvertMethod(typeToConvertTheMethodTo);
                                 }
                             }
                             if (typeToConvertTheParamListTo != PrimitiveType.None)
@@ -1208,7 +1208,7 @@ internal static class VisualBasic
                                 }
                                 else
                                 {
-                                    typeToConvertTo = ConversionHelper.GetDataTypeConversionCallName(typeToConvertTheParamListTo);
+                                    typeToConvertTo = LineConversion.GetConvertMethod(typeToConvertTheParamListTo);
                                 }
                             }
                         }
@@ -1433,7 +1433,7 @@ internal static class VisualBasic
         {
             // Match-case comparison is made explicit for the string functions that take a compare
             // method, so the converted call compares case-sensitively.
-            ConvertParams(ref newCode, "Microsoft.VisualBasic.Strings.Filter", 2, new string[] { "true", ConversionHelper.CommentMatchCase });
+            ConvertParams(ref newCode, "Microsoft.VisualBasic.Strings.Filter", 2, new string[] { "true", LineConversion.CompareMethodExpression });
             ConvertParams(ref newCode, "Microsoft.VisualBasic.Strings.Format", 1, new string[] { "\"\"" });
             ConvertParams(ref newCode, "Microsoft.VisualBasic.Strings.FormatCurrency", 1, new string[] { "-1", "Microsoft.VisualBasic.TriState.UseDefault", 
                 "Microsoft.VisualBasic.TriState.UseDefault", "Microsoft.VisualBasic.TriState.UseDefault" });
@@ -1442,18 +1442,18 @@ internal static class VisualBasic
                 "Microsoft.VisualBasic.TriState.UseDefault", "Microsoft.VisualBasic.TriState.UseDefault" });
             ConvertParams(ref newCode, "Microsoft.VisualBasic.Strings.FormatPercent", 1, new string[] { "-1", "Microsoft.VisualBasic.TriState.UseDefault", 
                 "Microsoft.VisualBasic.TriState.UseDefault", "Microsoft.VisualBasic.TriState.UseDefault" });
-            ConvertParams(ref newCode, "Microsoft.VisualBasic.Strings.InStrRev", 2, new string[] { "-1", ConversionHelper.CommentMatchCase });
+            ConvertParams(ref newCode, "Microsoft.VisualBasic.Strings.InStrRev", 2, new string[] { "-1", LineConversion.CompareMethodExpression });
             ConvertParams(ref newCode, "Microsoft.VisualBasic.Strings.Join", 1, new string[] { "\" \"" });
-            ConvertParams(ref newCode, "Microsoft.VisualBasic.Strings.Split", 1, new string[] { "\" \"", "-1", ConversionHelper.CommentMatchCase });
+            ConvertParams(ref newCode, "Microsoft.VisualBasic.Strings.Split", 1, new string[] { "\" \"", "-1", LineConversion.CompareMethodExpression });
             ConvertParams(ref newCode, "Microsoft.VisualBasic.Strings.StrConv", 2, new string[] { "0" });
-            ConvertParams(ref newCode, "Microsoft.VisualBasic.Strings.Replace", 3, new string[] { "1", "-1", ConversionHelper.CommentMatchCase });           
+            ConvertParams(ref newCode, "Microsoft.VisualBasic.Strings.Replace", 3, new string[] { "1", "-1", LineConversion.CompareMethodExpression });           
 
             // InStr and StrComp may be skipped when the caller converts them into substring
             // operations elsewhere.
             if (!skipSubstringFunctions)
             {
                 ConvertVBInStr(ref newCode);
-                ConvertParams(ref newCode, "Microsoft.VisualBasic.Strings.StrComp", 2, new string[] { ConversionHelper.CommentMatchCase });
+                ConvertParams(ref newCode, "Microsoft.VisualBasic.Strings.StrComp", 2, new string[] { LineConversion.CompareMethodExpression });
             }
         }
     }
@@ -1492,7 +1492,7 @@ internal static class VisualBasic
                 StringFunctions.IndexOf(splitParamList[splitParamList.Length - 1], "vbTextCompare", 0) == -1)
             {
                 int paramListCloseParen = BracketHelper.FindMatchingClose(codeToModify, functionOpenParen, BracketType.Round);
-                string paramList2 = paramList + ", " + ConversionHelper.CommentMatchCase;
+                string paramList2 = paramList + ", " + LineConversion.CompareMethodExpression;
                 StringFunctions.ReplaceAt(ref codeToModify, functionOpenParen + 1, paramListCloseParen - functionOpenParen - 1, paramList2);
             }
         }
@@ -3005,7 +3005,7 @@ internal static class VisualBasic
             (functionToOverloadStart = StringFunctions.IndexOfUnqualifiedWord(newCode, constantToCompare, functionToOverloadStart + 1)) > -1)
         {
             // Empty parentheses after the constant are removed before the name is replaced.
-            ConversionHelper.RemoveEmptyParenthesesAfter(ref newCode, constantToCompare, functionToOverloadStart);
+            LineConversion.RemoveEmptyParentheses(ref newCode, constantToCompare, functionToOverloadStart);
             StringFunctions.ReplaceAt(ref newCode, functionToOverloadStart, constantToCompare.Length, constantToReplaceWithin);
 
             // We move past the replacement so that we don't search within it again.

@@ -234,7 +234,7 @@ internal static class ExpressionConverter
 					TypeResolver.ResolveMemberType(owner, true, out ownerType, out ownerNamespace, out string memberName);
 					// When resolution fails but the owner names a known type, the event is treated
 					// as static on that type.
-					if (ownerType.Length == 0 && TypeRegistry.IsKnownType(owner))
+					if (ownerType.Length == 0 && FrameworkTypeInfo.IsKnownType(owner))
 					{
 						ownerType = owner;
 					}

@@ -3209,4 +3209,14 @@ internal static class GlobalMembers
         if (equalsPos > -1)
             line = line.Substring(0, equalsPos).TrimEnd();
     }
+    /// <summary>
+    /// Removes the parenthesis at openIndex and its matching close, keeping what they enclose:
+    /// "(Foo)" becomes "Foo".
+    /// </summary>
+    internal static void RemoveParenthesesAt(ref string line, int openIndex)
+    {
+        int closeIndex = BracketHelper.FindMatchingClose(line, openIndex, BracketType.Round);
+        if (closeIndex > -1)
+            line = line.Remove(closeIndex, 1).Remove(openIndex, 1);
+    }
 }

@@ -366,7 +366,7 @@ internal static partial class LineFixups
 									continue;
 							}
 
-							if (Literals.IsNumber(rightOperand))
+							if (NumberUtilities.IsNumber(rightOperand))
 							{
 								// A literal that already holds a '.' is floating already. Only
 								// whole-number literals such as "2" become "2.0" or "2F".
@@ -433,7 +433,7 @@ internal static partial class LineFixups
 				// rewritten line.
 				while (line.Length > index + 1 && (index = Extensions.IndexOfIgnoreCase(line, Keywords.AddressOf, index + 1)) > -1)
 				{
-					string handlerName = Expressions.GetIdentifier(line.Substring(index + Keywords.AddressOf.Length));
+					string handlerName = IdentifierHelper.GetLeadingIdentifier(line.Substring(index + Keywords.AddressOf.Length));
 					StringFunctions.ReplaceAt(ref line, index, Keywords.AddressOf.Length + 1 + handlerName.Length, Keywords.New + " System.EventHandler(" + handlerName + ")");
 				}
 			}

@@ -43,7 +43,7 @@ internal static class LinqQueryConverter
 			char nextChar = StringFunctions.NextNonWhitespaceChar(strVB6, fromIndex + Keywords.From.Length);
 			// From followed by an identifier character, member access or punctuation is a name or
 			// a call, not a query keyword; such text is skipped and does not count as LINQ.
-			if (Expressions.IsIdentifierChar(nextChar) || nextChar == '.' || nextChar == ',' || nextChar == '(' || nextChar == ')' || nextChar == '{' || nextChar == '}')
+			if (IdentifierHelper.IsIdentifierPart(nextChar) || nextChar == '.' || nextChar == ',' || nextChar == '(' || nextChar == ')' || nextChar == '{' || nextChar == '}')
 			{
 				continue;
 			}
@@ -1482,7 +1482,7 @@ internal static class LinqQueryConverter
 							int closingLine;
 							// A '{' two lines below starts a block, for example a lambda body; it
 							// is lined up with the select that was just split off.
-							if (!selectEndsCall && lineIndex + 2 < lines.Count && Extensions.StartsWith(lines[lineIndex + 2].TrimStart(new char[0]), '{') && LineSearch.FindLine(lines, "}", SearchScope.Local, lineIndex + 3, false, true, out closingLine, ""))
+							if (!selectEndsCall && lineIndex + 2 < lines.Count && Extensions.StartsWith(lines[lineIndex + 2].TrimStart(new char[0]), '{') && CSharpMethods.FindLine(lines, "}", DimConversionTypes.Local, lineIndex + 3, false, true, out closingLine, ""))
 							{
 								string lineIndent = StringFunctions.GetLeadingWhitespace(clauseLine);
 								lines[lineIndex + 2] = lineIndent + lines[lineIndex + 2].TrimStart(new char[0]);
@@ -1741,7 +1741,7 @@ internal static class LinqQueryConverter
 				char nextChar = StringFunctions.NextNonWhitespaceChar(strVB6, afterAggregate);
 				// Same test as for From: Aggregate followed by an identifier character or
 				// punctuation is not a query keyword.
-				if (!Expressions.IsIdentifierChar(nextChar) && nextChar != '.' && nextChar != ',' && nextChar != '(' && nextChar != ')' && nextChar != '{' && nextChar != '}')
+				if (!IdentifierHelper.IsIdentifierPart(nextChar) && nextChar != '.' && nextChar != ',' && nextChar != '(' && nextChar != ')' && nextChar != '{' && nextChar != '}')
 				{
 					usesLinqToDataSets = true;
 					int aggregateParenLevel = BracketHelper.GetParenthesisDepth(strVB6, aggregateIndex);

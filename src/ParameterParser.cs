@@ -374,7 +374,7 @@ internal static class ParameterParser
 		{
 			parameterText = Keywords.ByVal + " " + parameterText;
 		}
-		ArrayParser.ExtractArrayBounds(ref parameterText, out arraySuffix, "");
+		LineConversion.ExtractArrayBounds(ref parameterText, out arraySuffix, "");
 		string[] parts = StringFunctions.SplitOutsideBrackets(parameterText, ' ', false);
 		passingKeyword = parts[0];
 		// An out attribute takes priority over ByRef, so "<Out()> ByRef x" becomes an out
@@ -411,17 +411,17 @@ internal static class ParameterParser
 		else
 		{
 			// Any other target language leaves both type outputs empty.
-			if (TypeConverter.TargetLanguage == CodeLanguage.CSharpCode)
+			if (App.TargetLanguage == CodeLanguage.CSharpCode)
 			{
 				convertedType = Keywords.Object;
 				originalType = StringFunctions.ToLower(Keywords.Object);
 			}
-			else if (TypeConverter.TargetLanguage == CodeLanguage.CPlusCode)
+			else if (App.TargetLanguage == CodeLanguage.CPlusCode)
 			{
 				convertedType = StringFunctions.ToLower(Keywords.Object);
 				originalType = convertedType;
 			}
-			else if (TypeConverter.TargetLanguage == CodeLanguage.JavaCode)
+			else if (App.TargetLanguage == CodeLanguage.JavaCode)
 			{
 				convertedType = StringFunctions.ToLower(Keywords.Object);
 				originalType = convertedType;

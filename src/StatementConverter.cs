@@ -367,7 +367,7 @@ internal static class StatementConverter
                     // "Using" line, closed by an End Using inserted at the outer block's end.
                     if (!nested) {
                         nested = true;
-                        blockEnd = BlockFinder.FindUsingEnd(lines, lineIndex);
+                        blockEnd = CSharpMethods.FindEndUsing(lines, lineIndex);
                     }
                     int insertIndex = blockEnd;
                     if (insertIndex > -1) {
@@ -949,7 +949,7 @@ internal static class StatementConverter
                         if (openIndex > -1) {
                             string bracketText = line.Substring(openIndex, 1 + typeEnd - openIndex);
                             if (!StringHelper.ConsistsOf(bracketText, "() ,")) {
-                                ConversionHelper.RemoveParenthesesAt(ref line, openIndex);
+                                GlobalMembers.RemoveParenthesesAt(ref line, openIndex);
                             }
                         }
                     }
@@ -1020,7 +1020,7 @@ internal static class StatementConverter
                 typeOpenIndex = BracketHelper.FindEnclosingOpenBracket(targetType, (targetType.Length - 1), BracketType.Round);
                 if (typeOpenIndex > -1)
                 {
-                    ConversionHelper.RemoveParenthesesAt(ref targetType, typeOpenIndex);
+                    GlobalMembers.RemoveParenthesesAt(ref targetType, typeOpenIndex);
                 }
             }
 
@@ -1081,7 +1081,7 @@ internal static class StatementConverter
         if (asIndex > -1)
         {
             string typeText;
-            DeclarationParser.SplitNameAndType(line.Substring(nameStart).Trim(), out variableName, out typeText);
+            LorriVik.cGeneral2.SplitNameAndType(line.Substring(nameStart).Trim(), out variableName, out typeText);
             string baseType;
             string genericPart;
             string arrayPart;
@@ -1253,7 +1253,7 @@ internal static class StatementConverter
                             // The search for uses starts on the next line. A local with a real
                             // initializer is always kept, since the initializer may have side
                             // effects.
-                            if (!hasInitializer && !BlockFinder.FindUsage(lines, name, ScopeKind.Local, (lineIndex + 1), false, false, out usageLine, ""))
+                            if (!hasInitializer && !CSharpMethods.FindLine(lines, name, DimConversionTypes.Local, (lineIndex + 1), false, false, out usageLine, ""))
                             {
                                 if (ConverterOptions.CommentUnusedLocals)
                                 {
@@ -1477,7 +1477,7 @@ internal static class StatementConverter
             // "As New T(...)" is rewritten by ConvertAsNew only when the first " As " is the one
             // before New. The '=' position is then refreshed, because the line changed.
             if (asIndex == StringFunctions.IndexOfInCode(line, " " + Keywords.As + " " + Keywords.New + " ", 0)) {
-                ConversionHelper.ConvertAsNew(ref line, asIndex + 1);
+                LineConversion.ExpandAsNew(ref line, asIndex + 1);
                 equalsPosition = line.IndexOf('=');
             }
         }
@@ -1544,7 +1544,7 @@ internal static class StatementConverter
                                 // "a = {..}" without New takes its bounds from the name. The
                                 // dimension count is one more than the top-level commas. For
                                 // example, "(,)" gives 2.
-                                ConversionHelper.ExtractArrayBounds(ref line, out arraySuffix, "");
+                                LineConversion.ExtractArrayBounds(ref line, out arraySuffix, "");
                                 int dimensionCount = 1 + StringFunctions.CountOccurrences(arraySuffix, ',', false);
                                 CodeText.ConvertArrayBounds(ref line, dimensionCount);
                             }
@@ -1854,7 +1854,7 @@ internal static class StatementConverter
                 }
                 string arrayName = ConversionHelper.GetArrayVariableName(line);
                 string bounds = "";
-                ConversionHelper.ExtractArrayBounds(ref line, out bounds, "");
+                LineConversion.ExtractArrayBounds(ref line, out bounds, "");
                 // Bounds made only of brackets, spaces and commas are empty ranks. Array
                 // declarations with real sizes keep the bounds as the suffix.
                 if (StringHelper.ConsistsOf(bounds, "[] ,"))
@@ -2120,15 +2120,15 @@ internal static class StatementConverter
                             int endIndex;
                             if (inStructure)
                             {
-                                endIndex = BlockFinder.FindStructureEnd(lines, lineIndex);
+                                endIndex = CSharpMethods.FindEndStructure(lines, lineIndex);
                             }
                             else if (inModule)
                             {
-                                endIndex = BlockFinder.FindModuleEnd(lines, lineIndex);
+                                endIndex = CSharpMethods.FindEndModule(lines, lineIndex);
                             }
                             else
                             {
-                                endIndex = BlockFinder.FindClassEnd(lines, lineIndex);
+                                endIndex = CSharpMethods.FindEndClass(lines, lineIndex);
                             }
                             // When no end of the enclosing type is found, the search runs to the
                             // last line.
@@ -2139,7 +2139,7 @@ internal static class StatementConverter
                             if (endIndex > -1)
                             {
                                 System.Collections.Generic.List<string> accessLines = new System.Collections.Generic.List<string>();
-                                BlockFinder.FindLinesUsing(lines, name + ".", lineIndex + 1, endIndex, false, false, accessLines);
+                                CSharpMethods.CollectMatchingLines(lines, name + ".", lineIndex + 1, endIndex, false, false, accessLines);
                                 foreach (string accessLine in accessLines)
                                 {
                                     if (TypeNames.IsLateBoundUse(accessLine, name))
@@ -2161,7 +2161,7 @@ internal static class StatementConverter
                         }
                         else
                         {
-                            int methodEnd = BlockFinder.FindMethodEnd(lines, lineIndex);
+                            int methodEnd = CSharpMethods.FindEndMethod(lines, lineIndex);
                             // Within the method, a later "name = CreateObject(...)" also counts as
                             // a late-bound use.
                             for (int index = lineIndex; index < methodEnd; index++)
@@ -2259,7 +2259,7 @@ internal static class StatementConverter
                         {
                             //for VB object initializer right after array creation initializer
                             int parenIndex = line.IndexOf('(', (closeIndex + 1));
-                            ConversionHelper.RemoveParenthesesAt(ref line, parenIndex);
+                            GlobalMembers.RemoveParenthesesAt(ref line, parenIndex);
                         }
                         line = line.Insert(openIndex, "new[] ");
                         // The index moves past the inserted text, so the same brace is not found
@@ -2744,7 +2744,7 @@ internal static class StatementConverter
         InsertArrayCreation(ref line, inIndex + Keywords.In.Length);
 
         int blockEnd;
-        blockEnd = BlockFinder.FindForEachEnd(lines, lineIndex);
+        blockEnd = CSharpMethods.FindNext(lines, lineIndex);
         if (blockEnd > -1)
         {
             SyntaxConverter.ConvertForEachBody(line, lines, lineIndex, blockEnd, output);

@@ -3066,7 +3066,7 @@ internal static class VisualBasic
                 {
                     StringFunctions.ReplaceAt(ref newCode, indexOfFunction, "Microsoft.VisualBasic.Conversion.Val".Length,
                         HelperClasses.NumericHelperClassName + ".Val");
-                    CommonConversions.MarkCustomCodeFileToBeAdded(CustomCodeItemsToAdd.NumericHelper);
+                    HelperDefinitions.MarkToBeUsed(HelperType.NumericHelper);
                 }
             }
         }
@@ -3123,7 +3123,7 @@ internal static class VisualBasic
                 {
                     StringFunctions.ReplaceAt(ref newCode, indexOfFunction, "Microsoft.VisualBasic.Information.IsNumeric".Length,
                         HelperClasses.NumericHelperClassName + ".IsNumeric");
-                    CommonConversions.MarkCustomCodeFileToBeAdded(CustomCodeItemsToAdd.NumericHelper);
+                    HelperDefinitions.MarkToBeUsed(HelperType.NumericHelper);
                 }
             }
         }
@@ -3180,7 +3180,7 @@ internal static class VisualBasic
                 {
                     StringFunctions.ReplaceAt(ref newCode, indexOfFunction, "Microsoft.VisualBasic.Information.IsDate".Length,
                         HelperClasses.DateHelperClassName + ".IsDate");
-                    CommonConversions.MarkCustomCodeFileToBeAdded(CustomCodeItemsToAdd.DateHelper);
+                    HelperDefinitions.MarkToBeUsed(HelperType.DateHelper);
                 }
             }
         }
@@ -3300,7 +3300,7 @@ internal static class VisualBasic
             int paramListCloseParen = BracketHelper.FindMatchingClose(newCode, functionOpenParen, BracketType.Round);
             StringFunctions.ReplaceAt(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction,
                 HelperClasses.DateHelperClassName + ".DateDiff" + newParameterList);
-            CommonConversions.MarkCustomCodeFileToBeAdded(CustomCodeItemsToAdd.DateHelper);
+            HelperDefinitions.MarkToBeUsed(HelperType.DateHelper);
         }
     }
 

@@ -549,7 +549,7 @@ namespace LorriVik
                 if (StringFunctions.PreviousNonWhitespaceChar(lineText, asPos - 1) == ')')
                     return true;
 
-                string typeName = LineUtil.ExpressionAfter(lineText, asPos + Keywords.As.Length, ScanDirection.None).Trim();
+                string typeName = GlobalMembers.GetNextExpression(lineText, asPos + Keywords.As.Length, OperatorPrecedence.None).Trim();
                 if (Extensions.EndsWith(typeName, ')') && !StringFunctions.StartsWith(typeName, "New "))
                 {
                     int openPos = BracketHelper.FindMatchingOpen(typeName, typeName.Length - 1, BracketType.Round);
@@ -1112,7 +1112,7 @@ namespace LorriVik
             if (lineText.IndexOf('=') == -1)
                 return false;
 
-            string qualifiedName = LineUtil.ExpressionBefore(lineText, namePos + name.Length, ScanDirection.None);
+            string qualifiedName = GlobalMembers.GetLastExpression(lineText, namePos + name.Length, OperatorPrecedence.None);
             // The qualified expression that ends at name must start the line. "a.b(i) = 1" with
             // name "b" qualifies, but "x = b(i)" does not.
             if (lineText.Substring(0, namePos - (qualifiedName.Length - name.Length)).Trim().Length == 0)

@@ -1409,7 +1409,7 @@ internal static class LinqQueryConverter
 	/// </summary>
 	internal static void SplitQueryOntoLines(ref String strVB6, List<string> lines, int lineIndex)
 	{
-		bool queryOnOwnLine = FormatOptions.QueryOnNewLine;
+		bool queryOnOwnLine = ConverterOptions.LinqOnNewLine;
 		int fromIndex = StringFunctions.IndexOfUnqualifiedWord(strVB6, Keywords.From, 0, false, true, false);
 		// A statement that starts with From is not split.
 		if (fromIndex > -1 && !StringFunctions.StartsWithWord(strVB6.TrimStart(new char[0]), Keywords.From, false, true))
@@ -1434,7 +1434,7 @@ internal static class LinqQueryConverter
 					while ((clauseIndex = StringFunctions.IndexOfUnqualifiedWord(strVB6, queryClauseKeywords[keywordIndex], clauseIndex + 1, false, true, false)) > -1)
 					{
 						foundClause = true;
-						if (FormatOptions.QueryClausesOnSeparateLines)
+						if (ConverterOptions.BreakLinqOnKeywords)
 						{
 							int depth = BracketHelper.GetNestingDepth(strVB6, clauseIndex);
 							string clauseIndent;

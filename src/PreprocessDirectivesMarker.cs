@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
-using Extensions;
+using static Extensions;
 
 // This class is used convert conditional directives by processing their predicate expressions.
 class PreprocessDirectivesMarker
@@ -20,9 +20,9 @@ class PreprocessDirectivesMarker
     
         bool isElseDirective;
         // #ElseIf is tested first so that StartsWithWord("#If") never claims it.
-        if (s.StartsWithWord("#ElseIf"))
+        if (StringFunctions.StartsWithWord(s, "#ElseIf"))
             isElseDirective = true;
-        else if (s.StartsWithWord("#If"))
+        else if (StringFunctions.StartsWithWord(s, "#If"))
             isElseDirective = false;
         else
             return;     // This is not a valid preprocessor directive.
@@ -49,9 +49,9 @@ class PreprocessDirectivesMarker
         string s = directive.Trim();
     
         bool isElseDirective;
-        if (s.StartsWithWord("#ElseIf"))
+        if (StringFunctions.StartsWithWord(s, "#ElseIf"))
             isElseDirective = true;
-        else if (s.StartsWithWord("#If"))
+        else if (StringFunctions.StartsWithWord(s, "#If"))
             isElseDirective = false;
         else
             return;     // This is not a valid preprocessor directive.
@@ -75,17 +75,17 @@ class PreprocessDirectivesMarker
         
         // Predicates with And or Or are left alone: both outputs stay false, so the caller marks
         // nothing.
-        if ((predicate.IndexOfWord("And", 0) > -1) || (predicate.IndexOfWord("AndAlso", 0) > -1)
-                || (predicate.IndexOfWord("Or", 0) > -1) || (predicate.IndexOfWord("OrElse", 0) > -1))
+        if ((StringFunctions.IndexOfInCode(predicate, "And", 0) > -1) || (StringFunctions.IndexOfInCode(predicate, "AndAlso", 0) > -1)
+                || (StringFunctions.IndexOfInCode(predicate, "Or", 0) > -1) || (StringFunctions.IndexOfInCode(predicate, "OrElse", 0) > -1))
          return;
         
-        if (predicate.EndsWithWord("Then"))
+        if (StringFunctions.EndsWithWord(predicate, "Then"))
             predicate = predicate.Substring(0, predicate.Length - "Then".Length).TrimEnd();
 
         string pred;
-        if (predicate.StartsWithWord("#If"))
+        if (StringFunctions.StartsWithWord(predicate, "#If"))
             pred = predicate.Substring("#If".Length).Trim();
-        else if (predicate.StartsWithWord("#ElseIf"))
+        else if (StringFunctions.StartsWithWord(predicate, "#ElseIf"))
             pred = predicate.Substring("#ElseIf".Length).Trim();
         else
             return;     // This is not a valid preprocessor directive.
@@ -96,7 +96,7 @@ class PreprocessDirectivesMarker
         StringFunctions.ReplaceWord(ref predicate, "OrElse", "||", true, false, false);
 
         // Splits on '|', so after the leading Trim an "a || b" expression gives "a" and "b".
-        foreach (string elt in pred.SplitOnCharacter('|', false))
+        foreach (string elt in StringFunctions.SplitOutsideBrackets(pred, '|', false))
         {
             string sWord = elt.Trim().Trim('|').Trim();
             bool elementTrue = false;
@@ -127,7 +127,7 @@ class PreprocessDirectivesMarker
         if (Extensions.StartsWithOrdinal(directive.TrimStart(), "//" + Token))
         {
             directive = directive.Replace("//" + Token, "");
-            SharedVariables.SeparateComments(ref directive, out trailingComment);
+            GlobalMembers.SplitTrailingComment(ref directive, out trailingComment);
         }
     }
 
@@ -139,9 +139,9 @@ class PreprocessDirectivesMarker
         {
             string s = lines[j].Trim();
 
-            if (s.StartsWithWord("#If"))
+            if (StringFunctions.StartsWithWord(s, "#If"))
                 nested++;
-            else if (s.StartsWithWord("#End If"))
+            else if (StringFunctions.StartsWithWord(s, "#End If"))
             {
                 nested--;
                 if (nested == 0)
@@ -159,7 +159,7 @@ class PreprocessDirectivesMarker
             
         int middle;
         int next;
-        if (SharedVariables.GetMiddleAndNextDirectiveLinesOfDirective(lines, start + 1, out middle, out next))
+        if (GlobalMembers.HasElseDirective(lines, start + 1, out middle, out next))
         {
             if (next > -1)
             {
@@ -205,7 +205,7 @@ class PreprocessDirectivesMarker
             
         int middle;
         int next;
-        if (SharedVariables.GetMiddleAndNextDirectiveLinesOfDirective(lines, start + 1, out middle, out next))
+        if (GlobalMembers.HasElseDirective(lines, start + 1, out middle, out next))
         {
             // For an #ElseIf the line before end is also ignored, which leaves the final #End If
             // line in place.
@@ -218,7 +218,7 @@ class PreprocessDirectivesMarker
             // The kept section's indentation is removed and the line is prefixed with the token.
             // TryToFindCopyWithoutConversionTokenAndRemoveIt strips the prefix later.
             for (int l = start + 1; l < sectionEnd; l++)
-                lines[l] = "//" + Token + lines[l].TrimIndentation();    // Mark as a copy without conversion.
+                lines[l] = "//" + Token + lines[l].TrimStart();    // Mark as a copy without conversion.
             return;
         }
 
@@ -226,6 +226,16 @@ class PreprocessDirectivesMarker
             lines[end] = "ignore";
 
         for (int l = start + 1; l < end; l++)
-            lines[l] = "//" + Token + lines[l].TrimIndentation();    // Mark as a copy without conversion.
+            lines[l] = "//" + Token + lines[l].TrimStart();    // Mark as a copy without conversion.
     }
+}
+
+/// <summary>
+/// The compilation symbols, separated by ';', whose #If blocks are resolved before conversion.
+/// No option sets them, so both stay empty and every directive is converted as written.
+/// </summary>
+internal static class TemplateHandling
+{
+    internal static string CompilationSymbolsCS = "";
+    internal static string CompilationSymbolsVB = "";
 }

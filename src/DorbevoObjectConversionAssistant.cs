@@ -214,7 +214,7 @@ internal static class DorbevoObjectConversionAssistant
 			{
 				return false;
 			}
-			if (SpecialMembers.IsCastFunction(operation))
+			if (CSharpMethods.IsCastOperator(operation))
 			{
 				return false;
 			}
@@ -495,7 +495,7 @@ internal static class DorbevoObjectConversionAssistant
 
 				string group = OperandFinder.GetOperandAt(code, start + 1);
 
-				if (ExpressionChecker.IsGroupedExpression(group))
+				if (GlobalMembers.IsEncapsulatedByParentheses(group))
 				{
 					continue;
 				}
@@ -936,7 +936,7 @@ internal static class DorbevoObjectConversionAssistant
 					{
 						// A conversion function ends the whole call with false, even if earlier
 						// matches were already renamed.
-						if (oldName.IndexOf('.') == -1 && SpecialMembers.IsConversionFunction(oldName))
+						if (oldName.IndexOf('.') == -1 && CSharpMethods.IsConversionFunction(oldName))
 						{
 							return false;
 						}

@@ -2010,8 +2010,8 @@ internal static class VisualBasic
 
         if (hasPeriod && hasVBNamespace && StringFunctions.IndexOfWordChecked(newCode, "FileSystem", 0, false) > -1)
         {
-            FunctionReplacer.ReplaceFunctionCall(ref newCode, "Microsoft.VisualBasic.FileSystem.ChDir", "System.IO.Directory.SetCurrentDirectory", 1);
-            FunctionReplacer.ReplaceFunctionCall(ref newCode, "Microsoft.VisualBasic.FileSystem.CurDir", "System.IO.Directory.GetCurrentDirectory", 0);
+            DorbevoObjectConversionAssistant.ReplaceFunctionName(ref newCode, "Microsoft.VisualBasic.FileSystem.ChDir", "System.IO.Directory.SetCurrentDirectory", 1);
+            DorbevoObjectConversionAssistant.ReplaceFunctionName(ref newCode, "Microsoft.VisualBasic.FileSystem.CurDir", "System.IO.Directory.GetCurrentDirectory", 0);
             if (hasParenthesis)
             {
                 int fileCopyIndex = StringFunctions.IndexOfUnqualifiedWord(newCode, "Microsoft.VisualBasic.FileSystem.FileCopy(", 0);
@@ -2029,7 +2029,7 @@ internal static class VisualBasic
                     }
                 }
             }
-            FunctionReplacer.ReplaceFunctionCall(ref newCode, "Microsoft.VisualBasic.FileSystem.FileDateTime", "System.IO.File.GetLastWriteTime", 1);
+            DorbevoObjectConversionAssistant.ReplaceFunctionName(ref newCode, "Microsoft.VisualBasic.FileSystem.FileDateTime", "System.IO.File.GetLastWriteTime", 1);
             if (hasParenthesis)
             {
                 int fileLenIndex = StringFunctions.IndexOfUnqualifiedWord(newCode, "Microsoft.VisualBasic.FileSystem.FileLen(", 0);
@@ -2048,10 +2048,10 @@ internal static class VisualBasic
             // Kill accepts wildcards, which File.Delete does not.
             if (newCode.IndexOf('*') == -1 && newCode.IndexOf('?') == -1)
             {
-                FunctionReplacer.ReplaceFunctionCall(ref newCode, "Microsoft.VisualBasic.FileSystem.Kill", "System.IO.File.Delete", 1);
+                DorbevoObjectConversionAssistant.ReplaceFunctionName(ref newCode, "Microsoft.VisualBasic.FileSystem.Kill", "System.IO.File.Delete", 1);
             }
-            FunctionReplacer.ReplaceFunctionCall(ref newCode, "Microsoft.VisualBasic.FileSystem.MkDir", "System.IO.Directory.CreateDirectory", 1);
-            FunctionReplacer.ReplaceFunctionCall(ref newCode, "Microsoft.VisualBasic.FileSystem.RmDir", "System.IO.Directory.Delete", 1);
+            DorbevoObjectConversionAssistant.ReplaceFunctionName(ref newCode, "Microsoft.VisualBasic.FileSystem.MkDir", "System.IO.Directory.CreateDirectory", 1);
+            DorbevoObjectConversionAssistant.ReplaceFunctionName(ref newCode, "Microsoft.VisualBasic.FileSystem.RmDir", "System.IO.Directory.Delete", 1);
         }
 
         // Checks whether "FileSystem" in this code means the FileIO class, so that
@@ -2071,17 +2071,17 @@ internal static class VisualBasic
             {
                 if (hasVBNamespace)
                 {
-                    FunctionReplacer.ReplacePropertyWithMethods(ref newCode, "", "Microsoft.VisualBasic.FileIO.FileSystem.CurrentDirectory", "System.IO.Directory.SetCurrentDirectory", "System.IO.Directory.GetCurrentDirectory", true);
+                    DorbevoObjectConversionAssistant.ConvertPropertyCalls(ref newCode, "", "Microsoft.VisualBasic.FileIO.FileSystem.CurrentDirectory", "System.IO.Directory.SetCurrentDirectory", "System.IO.Directory.GetCurrentDirectory", true);
                 }
                 if (fileSystemIsImported)
                 {
-                    FunctionReplacer.ReplacePropertyWithMethods(ref newCode, "", "FileSystem.CurrentDirectory", "System.IO.Directory.SetCurrentDirectory", "System.IO.Directory.GetCurrentDirectory", true);
+                    DorbevoObjectConversionAssistant.ConvertPropertyCalls(ref newCode, "", "FileSystem.CurrentDirectory", "System.IO.Directory.SetCurrentDirectory", "System.IO.Directory.GetCurrentDirectory", true);
                 }
             }
             // The bare name is converted only when FileIO.FileSystem is imported.
             if (VbFileSystemGone)
             {
-                FunctionReplacer.ReplacePropertyWithMethods(ref newCode, "", "CurrentDirectory", "System.IO.Directory.SetCurrentDirectory", "System.IO.Directory.GetCurrentDirectory", true);
+                DorbevoObjectConversionAssistant.ConvertPropertyCalls(ref newCode, "", "CurrentDirectory", "System.IO.Directory.SetCurrentDirectory", "System.IO.Directory.GetCurrentDirectory", true);
             }
         }
 
@@ -2248,14 +2248,14 @@ internal static class VisualBasic
                 // are converted for each.
                 foreach (int parameterCount in parameterCounts)
                 {
-                    FunctionReplacer.ReplaceFunctionCall(ref newCode, "Microsoft.VisualBasic.FileIO.FileSystem." + memberName, replacement, parameterCount);
+                    DorbevoObjectConversionAssistant.ReplaceFunctionName(ref newCode, "Microsoft.VisualBasic.FileIO.FileSystem." + memberName, replacement, parameterCount);
                 }
             }
             if (fileSystemIsImported)
             {
                 foreach (int parameterCount in parameterCounts)
                 {
-                    FunctionReplacer.ReplaceFunctionCall(ref newCode, "FileSystem." + memberName, replacement, parameterCount);
+                    DorbevoObjectConversionAssistant.ReplaceFunctionName(ref newCode, "FileSystem." + memberName, replacement, parameterCount);
                 }
             }
         }
@@ -2265,7 +2265,7 @@ internal static class VisualBasic
         {
             foreach (int parameterCount in parameterCounts)
             {
-                FunctionReplacer.ReplaceFunctionCall(ref newCode, memberName, replacement, parameterCount);
+                DorbevoObjectConversionAssistant.ReplaceFunctionName(ref newCode, memberName, replacement, parameterCount);
             }
         }
     }

@@ -751,7 +751,7 @@ internal static class VisualBasic
         {
             if (StringFunctions.IndexOf(newCode, "Information.Err", 0) > -1 || StringFunctions.IndexOf(newCode, "Microsoft.VisualBasic.Information.Err", 0) > -1)
             {
-                CustomCodeTracker.MarkItemToBeAdded(CustomCodeItems.CallToVBErrFunction);
+                StatusList.AddAStatusMessage(ConversionNote.CallToVBErrFunction);
             }
         }
     }
@@ -1608,7 +1608,7 @@ internal static class VisualBasic
             // replacement.
             while (index > 0 && (index = StringFunctions.LastIndexOfInCode(newCode, namespaceName + ".", index - 1)) > -1)
             {
-                if (IdentifierOrType.IsPrecededByQualifier(newCode, index))
+                if (IdentifierHelper.IsPrecededByDot(newCode, index))
                 {
                     continue;
                 }
@@ -1626,7 +1626,7 @@ internal static class VisualBasic
 
                 // A user enum or member of the same name stops qualifying this namespace on the
                 // whole line, not just at this place.
-                if (UserDefinedTypes.WordIsAnEnum(namespaceName) || CodeMembers.IsLocalVariable(namespaceName) || CodeMembers.IsField(namespaceName) || CodeMembers.IsProperty(namespaceName))
+                if (CodeDetailsPass.IsEnum(namespaceName) || CodeMembers.IsLocalVariable(namespaceName) || CodeMembers.IsField(namespaceName) || CodeMembers.IsProperty(namespaceName))
                 {
                     break;
                 }
@@ -1678,9 +1678,9 @@ internal static class VisualBasic
                 int replaceStart;
                 int qualifierIndex;
                 string qualifier;
-                if (IdentifierOrType.IsPrecededByQualifier(newCode, index, out qualifierIndex))
+                if (IdentifierHelper.IsPrecededByDot(newCode, index, out qualifierIndex))
                 {
-                    qualifier = ExpressionHelper.GetQualifierBeforeIndex(newCode, index);
+                    qualifier = GlobalMembers.GetLastExpression(newCode, qualifierIndex);
                     // Names already under their own Microsoft.VisualBasic class are left as they
                     // are.
                     if (StringFunctions.EqualsIgnoreCase(qualifier, vbFunctions[i].FullNamespace))
@@ -1760,9 +1760,9 @@ internal static class VisualBasic
                 int replaceStart;
                 int qualifierIndex;
                 string qualifier;
-                if (IdentifierOrType.IsPrecededByQualifier(newCode, index, out qualifierIndex))
+                if (IdentifierHelper.IsPrecededByDot(newCode, index, out qualifierIndex))
                 {
-                    qualifier = ExpressionHelper.GetQualifierBeforeIndex(newCode, index);
+                    qualifier = GlobalMembers.GetLastExpression(newCode, qualifierIndex);
                     if (StringFunctions.EqualsIgnoreCase(qualifier, vbConstants[i].FullNamespace))
                     {
                         continue;
@@ -1847,9 +1847,9 @@ internal static class VisualBasic
                 int replaceStart;
                 int qualifierIndex;
                 string qualifier;
-                if (IdentifierOrType.IsPrecededByQualifier(newCode, index, out qualifierIndex))
+                if (IdentifierHelper.IsPrecededByDot(newCode, index, out qualifierIndex))
                 {
-                    qualifier = ExpressionHelper.GetQualifierBeforeIndex(newCode, index);
+                    qualifier = GlobalMembers.GetLastExpression(newCode, qualifierIndex);
                     if (StringFunctions.EqualsIgnoreCase(qualifier, vbProperties[i].FullNamespace))
                     {
                         continue;
@@ -1917,7 +1917,7 @@ internal static class VisualBasic
             int index = newCode.Length;
             while (index > 0 && (index = StringFunctions.LastIndexOfInCode(newCode, enumName, index - 1)) > -1)
             {
-                if (IdentifierOrType.IsPrecededByQualifier(newCode, index))
+                if (IdentifierHelper.IsPrecededByDot(newCode, index))
                 {
                     continue;
                 }
@@ -1933,7 +1933,7 @@ internal static class VisualBasic
 
                 // A user enum or member of the same name stops qualifying this enum on the whole
                 // line.
-                if (UserDefinedTypes.WordIsAnEnum(enumName) || CodeMembers.IsLocalVariable(enumName) || CodeMembers.IsField(enumName) || CodeMembers.IsProperty(enumName))
+                if (CodeDetailsPass.IsEnum(enumName) || CodeMembers.IsLocalVariable(enumName) || CodeMembers.IsField(enumName) || CodeMembers.IsProperty(enumName))
                 {
                     break;
                 }
@@ -1956,7 +1956,7 @@ internal static class VisualBasic
             int index = newCode.Length;
             while (index > 0 && (index = StringFunctions.LastIndexOfInCode(newCode, typeName, index - 1)) > -1)
             {
-                if (IdentifierOrType.IsPrecededByQualifier(newCode, index))
+                if (IdentifierHelper.IsPrecededByDot(newCode, index))
                 {
                     continue;
                 }
@@ -1974,7 +1974,7 @@ internal static class VisualBasic
                     }
                 }
 
-                if (UserDefinedTypes.WordIsAnEnum(typeName) || CodeMembers.IsLocalVariable(typeName) || CodeMembers.IsField(typeName) || CodeMembers.IsProperty(typeName))
+                if (CodeDetailsPass.IsEnum(typeName) || CodeMembers.IsLocalVariable(typeName) || CodeMembers.IsField(typeName) || CodeMembers.IsProperty(typeName))
                 {
                     break;
                 }
@@ -2114,12 +2114,12 @@ internal static class VisualBasic
         if (hasParenthesis)
         {
             int readerIndex = -1;
-            while ((readerIndex = Utilities.IndexOf(newCode, "OpenTextFileReader(", readerIndex + 1, false, true, false)) > -1)
+            while ((readerIndex = StringFunctions.IndexOfInCode(newCode, "OpenTextFileReader(", readerIndex + 1, false, true, false)) > -1)
             {
                 int replaceStart;
-                if (IdentifierOrType.IsPrecededByQualifier(newCode, readerIndex))
+                if (IdentifierHelper.IsPrecededByDot(newCode, readerIndex))
                 {
-                    string qualifier = ExpressionHelper.GetQualifierBeforeIndex(newCode, readerIndex);
+                    string qualifier = GlobalMembers.GetLastExpression(newCode, readerIndex - 1);
                     // An empty qualifier stops the loop.
                     if (qualifier.Length == 0)
                     {
@@ -2171,12 +2171,12 @@ internal static class VisualBasic
             }
 
             int writerIndex = -1;
-            while ((writerIndex = Utilities.IndexOf(newCode, "OpenTextFileWriter(", writerIndex + 1, false, true, false)) > -1)
+            while ((writerIndex = StringFunctions.IndexOfInCode(newCode, "OpenTextFileWriter(", writerIndex + 1, false, true, false)) > -1)
             {
                 int replaceStart;
-                if (IdentifierOrType.IsPrecededByQualifier(newCode, writerIndex))
+                if (IdentifierHelper.IsPrecededByDot(newCode, writerIndex))
                 {
-                    string qualifier = ExpressionHelper.GetQualifierBeforeIndex(newCode, writerIndex);
+                    string qualifier = GlobalMembers.GetLastExpression(newCode, writerIndex - 1);
                     if (qualifier.Length == 0)
                     {
                         break;
@@ -2382,7 +2382,7 @@ internal static class VisualBasic
             case 2:
                 prompt = splitParamList[0].Trim();
                 style = splitParamList[1].Trim();
-                buttons = MessageBoxConversion.ConvertMsgBoxStyle(style);
+                buttons = LorriVik.cGeneral2.GetResultForMessageBoxType(style);
                 // A style that cannot be mapped leaves the whole call unconverted.
                 if (buttons.Length == 0)
                 {
@@ -2409,7 +2409,7 @@ internal static class VisualBasic
                 title = splitParamList[2].Trim();
                 if (style.Length > 0)
                 {
-                    buttons = MessageBoxConversion.ConvertMsgBoxStyle(style);
+                    buttons = LorriVik.cGeneral2.GetResultForMessageBoxType(style);
                     if (buttons.Length == 0)
                     {
                         return;
@@ -2733,7 +2733,7 @@ internal static class VisualBasic
             if (functionName == "AddMonths" || functionName == "AddYears")
             {
                 // Cast as an int if necessary (C# only accepts ints for the AddMonths and AddYears functions).
-                if (!NumberHelper.NumberIsAnInteger(paramToMessWith))
+                if (!NumberUtilities.IsIntegerLiteral(paramToMessWith))
                 {
                     paramToMessWith = "(int)" + paramToMessWith;
                 }

@@ -709,7 +709,7 @@ internal static class StatementConverter
             // "class".
             if (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Partial, 0, false, true, false) > -1)
             {
-                if (Target.IsLegacy)
+                if (ProjectFileUtilities.IsLegacyProject)
                 {
                     StringFunctions.ReplaceWord(ref line, Keywords.Partial + " " + Keywords.Module + " ", Keywords.Sealed + " " + Keywords.Partial + " " + Keywords.Class + " ", false);
                 }
@@ -718,7 +718,7 @@ internal static class StatementConverter
                     StringFunctions.ReplaceWord(ref line, Keywords.Partial + " " + Keywords.Module + " ", Keywords.Static + " " + Keywords.Partial + " " + Keywords.Class + " ", false);
                 }
             }
-            else if (Target.IsLegacy)
+            else if (ProjectFileUtilities.IsLegacyProject)
             {
                 StringFunctions.ReplaceWord(ref line, Keywords.Module + " ", Keywords.Sealed + " " + Keywords.Class + " ", false);
             }
@@ -796,13 +796,13 @@ internal static class StatementConverter
     {
         int hexIndex = -1;
         while ((hexIndex = StringFunctions.IndexOfInCode(line, "0x", (hexIndex + 1), true, true, false)) > -1) {
-            int literalLength = NumericLiterals.GetLength(line.Substring(hexIndex));
+            int literalLength = NumberUtilities.GetCHexLiteralLength(line.Substring(hexIndex));
             // A length of at least 10 means "0x" plus eight or more digits. Shorter literals
             // always fit in an int and are skipped.
             if (literalLength >= 10) {
                 string literal = line.Substring(hexIndex, literalLength);
                 bool isInvalid;
-                PrimitiveType literalKind = NumericLiterals.GetHexType(literal, SourceLanguage.VBCode, out isInvalid);
+                PrimitiveType literalKind = NumberUtilities.GetHexLiteralType(literal, CodeLanguage.VBCode, out isInvalid);
 
                 if (!isInvalid) {
                     if ((literalKind == PrimitiveType.UnsignedInt) || (literalKind == PrimitiveType.Long) || (literalKind == PrimitiveType.UnsignedLong)) {
@@ -948,7 +948,7 @@ internal static class StatementConverter
                         int openIndex = BracketHelper.FindEnclosingOpenBracket(line, typeEnd, BracketType.Round);
                         if (openIndex > -1) {
                             string bracketText = line.Substring(openIndex, 1 + typeEnd - openIndex);
-                            if (!StringHelper.ConsistsOf(bracketText, "() ,")) {
+                            if (StringFunctions.ContainsCharNotIn(bracketText, "() ,")) {
                                 GlobalMembers.RemoveParenthesesAt(ref line, openIndex);
                             }
                         }
@@ -1520,12 +1520,12 @@ internal static class StatementConverter
                             if ((newIndex > 0) && newIndex == equalsPosition) {
                                 // "= New Object() {..}" with no As clause becomes a bare "{..}"
                                 // initializer. This is not done on legacy targets.
-                                if ((asIndex == -1) && !Target.IsLegacy && StringFunctions.StartsWithWord(line.Substring(newIndex), ("= " + Keywords.New + " " + Keywords.Object + "()"))) {
+                                if ((asIndex == -1) && !ProjectFileUtilities.IsLegacyProject && StringFunctions.StartsWithWord(line.Substring(newIndex), ("= " + Keywords.New + " " + Keywords.Object + "()"))) {
                                     //convert to empty array initializer
                                     int newStart = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.New, newIndex);
                                     int closeParen = line.LastIndexOf(')', openCurly);
                                     line = line.Remove(newStart, (1 + closeParen - newStart));
-                                    StringHelper.RemoveDoubleSpaces(ref line);
+                                    StringFunctions.CollapseSpaces(ref line);
                                 }
                                 else
                                 {
@@ -1857,7 +1857,7 @@ internal static class StatementConverter
                 LineConversion.ExtractArrayBounds(ref line, out bounds, "");
                 // Bounds made only of brackets, spaces and commas are empty ranks. Array
                 // declarations with real sizes keep the bounds as the suffix.
-                if (StringHelper.ConsistsOf(bounds, "[] ,"))
+                if (!StringFunctions.ContainsCharNotIn(bounds, "[] ,"))
                 {
                     ConversionHelper.ConvertArrayDeclaration(line, genericSuffix, bounds, arrayName, out arraySuffix, out trailingInitializer, out hasTrailingInitializer, out hasArrayInitializer);
                 }
@@ -1939,7 +1939,7 @@ internal static class StatementConverter
             }
             else
             {
-                defaultValue = DefaultValues.GetDefault(declaredType, genericText, false);
+                defaultValue = DeclarationHelpers.GetDefaultValue(declaredType, genericText, false);
             }
         }
         else if (!isField && !hasInitialization && !hasTrailingInitializer && !skipDefaultValue)
@@ -1953,7 +1953,7 @@ internal static class StatementConverter
             }
             else
             {
-                defaultValue = DefaultValues.GetDefault(csTypeName, genericSuffix, false);
+                defaultValue = DeclarationHelpers.GetDefaultValue(csTypeName, genericSuffix, false);
             }
         }
         if (defaultValue.Length > 0)
@@ -2095,7 +2095,7 @@ internal static class StatementConverter
             // dynamic is only considered for non-array declarations on non-legacy targets. It
             // applies when the value comes from CreateObject or the variable is used in a
             // late-bound way.
-            if (!Target.IsLegacy && !deferInitializers && arrayText.Length == 0)
+            if (!ProjectFileUtilities.IsLegacyProject && !deferInitializers && arrayText.Length == 0)
             {
                 bool makeDynamic = false;
                 if (!isField && csTypeName == Keywords.Var)
@@ -2142,7 +2142,7 @@ internal static class StatementConverter
                                 CSharpMethods.CollectMatchingLines(lines, name + ".", lineIndex + 1, endIndex, false, false, accessLines);
                                 foreach (string accessLine in accessLines)
                                 {
-                                    if (TypeNames.IsLateBoundUse(accessLine, name))
+                                    if (CommonConverter.UsesLateBoundMember(accessLine, name))
                                     {
                                         StringFunctions.ReplaceWord(ref line, Keywords.Object, Keywords.Dynamic, false, false, true);
                                         makeDynamic = true;
@@ -2171,7 +2171,7 @@ internal static class StatementConverter
                                 {
                                     string comment;
                                     GlobalMembers.SplitTrailingComment(ref lineText, out comment);
-                                    if (TypeNames.IsLateBoundUse(lineText, name))
+                                    if (CommonConverter.UsesLateBoundMember(lineText, name))
                                     {
                                         StringFunctions.ReplaceWord(ref line, Keywords.Object, Keywords.Dynamic, false, false, true);
                                         makeDynamic = true;
@@ -2197,7 +2197,7 @@ internal static class StatementConverter
                     ConversionState.UsesDynamic = true;
                     // dynamic needs framework 4 or later. Older targets get a warning, but the
                     // line keeps dynamic.
-                    if (Target.Framework == FrameworkVersion.Version2 || Target.Framework == FrameworkVersion.Version3 || Target.Framework == FrameworkVersion.Version3p5)
+                    if (ProjectFileUtilities.TargetFramework == FrameworkVersion.Version2 || ProjectFileUtilities.TargetFramework == FrameworkVersion.Version3 || ProjectFileUtilities.TargetFramework == FrameworkVersion.Version3p5)
                     {
                         StatusList.AddAStatusMessage(ConversionNote.DynamicRequiresVersionFourOrHigherFramework);
                     }
@@ -2291,7 +2291,7 @@ internal static class StatementConverter
             line = line.Remove(fromIndex, Keywords.From.Length);
             // Only a From directly after a generic type, or a generic type with "()", is looked
             // at. Only List types are rewritten.
-            if ((StringFunctions.PreviousNonWhitespaceChar(line, fromIndex - 1) == '>') || Extensions.EndsWithOrdinal(TextHelper.RemoveTrailingWhitespace(line.Substring(0, fromIndex)), ">()"))
+            if ((StringFunctions.PreviousNonWhitespaceChar(line, fromIndex - 1) == '>') || Extensions.EndsWithOrdinal(line.Substring(0, fromIndex).TrimEnd(), ">()"))
             {
                 int closeAngle = line.LastIndexOf('>', fromIndex);
                 int openAngle = BracketHelper.FindEnclosingOpenBracket(line, closeAngle, BracketType.Angle);
@@ -2776,7 +2776,7 @@ internal static class StatementConverter
         {
             parameterText = declaration.Substring((openIndex + 1), (closeIndex - openIndex - 1));
         }
-        string parameters = TypeNames.ConvertParameters(parameterText, out _, out _, false, false, false, null, -1);
+        string parameters = CommonConverter.ConvertVbParameters(parameterText, out _, out _, false, false, false, null, -1);
 
         string returnType = "";
         string returnGeneric = "";

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using LorriVik;
 
 #pragma warning disable 109
 #pragma warning disable 1591
@@ -34,7 +35,7 @@ using System.Linq;
             string[] parameterList = StringFunctions.SplitOutsideBrackets(vbParameters, ',', false);
             // Any "Optional ByRef" anywhere in the list sets this flag for the whole list, and
             // that suppresses C# default values on every parameter, not only the ByRef one.
-            hasByRefParameters = CodeStringHelper.IndexOf(vbParameters, "Optional ByRef", 0, false, false, false) > -1;
+            hasByRefParameters = StringFunctions.IndexOfUnqualifiedWord(vbParameters, "Optional ByRef", 0, false, false, false) > -1;
             bool usesDynamic = false;
             for (int i = 0; i < parameterList.Length; i++)
             {
@@ -45,8 +46,8 @@ using System.Linq;
                     // The attribute is stripped from the parameter text before it is
                     // deconstructed, so the parser never sees it. Attributes the type helper marks
                     // as discarded are dropped from the output.
-                    AttributeHelper.RemoveLeadingAttribute(ref parameterList[i], out attribute);
-                    if (VbTypeHelper.IsDiscardedParameterAttribute(attribute))
+                    CSharpMethods.RemoveTypeParameters(ref parameterList[i], out attribute);
+                    if (cGeneral2.IsOutAttribute(attribute))
                     {
                         hasAttribute = false;
                     }
@@ -61,13 +62,13 @@ using System.Linq;
 
                 bool nameHasTrailingCharacter;
                 string defaultValue;
-                ParameterParser.DeconstructVbParameter(parameterList[i], isBaseMethodCall, out parameterModifier, out parameterName, out csType, out arraySpecifier, out isOptional, out isParamArray, out typeSuffix, out nameHasTrailingCharacter, attribute, out defaultValue);
+                ParameterListParser.ParseParameter(parameterList[i], isBaseMethodCall, out parameterModifier, out parameterName, out csType, out arraySpecifier, out isOptional, out isParamArray, out typeSuffix, out nameHasTrailingCharacter, attribute, out defaultValue);
 
                 string csDefaultValue = "";
                 if (isOptional)
                 {
                     hasOptionalParameters = true;
-                    if (!ConverterOptions.ConvertOptionalParametersToOverloads && !hasByRefParameters)
+                    if (!ConverterOptions.OverloadedMethods && !hasByRefParameters)
                     {
                         int equalsIndex = parameterList[i].IndexOf('=');
                         if (equalsIndex > -1)
@@ -78,13 +79,13 @@ using System.Linq;
 
                             if (arraySpecifier.Length == 0)
                             {
-                                CsTypeInfo typeInfo = new CsTypeInfo(csType, typeSuffix, arraySpecifier);
-                                typeInfo.ConvertValueExpression(ref csDefaultValue, "", false);
+                                ConversionTarget typeInfo = new ConversionTarget(csType, typeSuffix, arraySpecifier);
+                                typeInfo.TryCoerce(ref csDefaultValue, "", false);
                             }
 
-                            ConversionFunctionConverter.ConvertStringLiteral(ref csDefaultValue, ConverterOptions.NewLineConversion == "NewLine");
+                            VisualBasic.ConvertVBConstantsToCSharpConstants(ref csDefaultValue, ConverterOptions.ConvertVbCrLf == ConverterOptions.CrLfAsNewLine);
                             // An empty VB string default on an Object parameter becomes null.
-                            if (csDefaultValue == "\"\"" && VariableTypeHelper.GetVariableType(csType) == VariableType.Object)
+                            if (csDefaultValue == "\"\"" && TypeInference.GetDataType(csType) == PrimitiveType.Object)
                             {
                                 csDefaultValue = "null";
                             }
@@ -135,7 +136,7 @@ using System.Linq;
                     // the method end.
                     if (csType == Keywords.Object && vbCodeLines != null && arraySpecifier.Length == 0)
                     {
-                        int methodEndIndex = MethodLocator.FindMethodEnd(vbCodeLines, beginMethodDeclarationIndex);
+                        int methodEndIndex = CSharpMethods.FindEndMethod(vbCodeLines, beginMethodDeclarationIndex);
                         if (methodEndIndex > -1)
                         {
                             for (int j = beginMethodDeclarationIndex + 1; j < methodEndIndex; j++)
@@ -144,7 +145,7 @@ using System.Linq;
                                 if (nextLineOfCode.Length != 0 && !Extensions.StartsWithOrdinal(nextLineOfCode, VbComment))
                                 {
                                     string trailingComment;
-                                    CodeLineHelper.RemoveTrailingComment(ref nextLineOfCode, out trailingComment);
+                                    GlobalMembers.SplitTrailingComment(ref nextLineOfCode, out trailingComment);
                                     if (UsesLateBoundMember(nextLineOfCode, csParameterName))
                                     {
                                         csType = Keywords.Dynamic;
@@ -166,7 +167,7 @@ using System.Linq;
                     }
                 }
 
-                if (isOptional && !ConverterOptions.ConvertOptionalParametersToOverloads && !hasByRefParameters && csDefaultValue.Length > 0)
+                if (isOptional && !ConverterOptions.OverloadedMethods && !hasByRefParameters && csDefaultValue.Length > 0)
                 {
                     csParameter = csParameter + csDefaultValue;
                 }
@@ -175,10 +176,10 @@ using System.Linq;
 
                 if (registerParameters)
                 {
-                    bool isReferenceType = arraySpecifier.Length > 0 || VbTypeHelper.IsReferenceType(csType);
+                    bool isReferenceType = arraySpecifier.Length > 0 || !cGeneral2.TypeIsValueType(csType, typeSuffix);
                     // The original parameterName is registered, including any trailing type
                     // character, not the trimmed C# name.
-                    DeclarationConverter.RegisterVariable(parameterName, "", false, "", csType, typeSuffix, arraySpecifier, false, false, isReferenceType, false, false, false, false, inInterfaceImplementation, false, true);
+                    GlobalVars.AddMember(parameterName, "", false, "", csType, typeSuffix, arraySpecifier, false, false, isReferenceType, false, false, false, false, inInterfaceImplementation, false, true);
                 }
 
                 addComma = true;
@@ -186,12 +187,12 @@ using System.Linq;
 
             if (usesDynamic)
             {
-                ConversionState.UsesDynamicParameters = true;
+                UsesDynamicParameters = true;
                 // dynamic needs .NET 4, so an unknown or 3.x target queues a priority helper
                 // notice.
-                if (ProjectSettings.TargetFramework == DotNetVersion.Unknown || ProjectSettings.TargetFramework == DotNetVersion.Version3 || ProjectSettings.TargetFramework == DotNetVersion.Version3p5)
+                if (ProjectFileUtilities.TargetFramework == FrameworkVersion.None || ProjectFileUtilities.TargetFramework == FrameworkVersion.Version3 || ProjectFileUtilities.TargetFramework == FrameworkVersion.Version3p5)
                 {
-                    HelperMethodsGeneratorNotifier.AddHelperMethodUsedWithPriority(CommonMethodName.DynamicRequiresVersionFourOrHigherFramework);
+                    StatusList.AddAStatusMessage(ConversionNote.DynamicRequiresVersionFourOrHigherFramework);
                 }
             }
 
@@ -205,7 +206,7 @@ using System.Linq;
         /// </summary>
         internal static bool UsesVbNamespaceMember(string vbCode)
         {
-            if (VariableTypeHelper.IsBlank(vbCode))
+            if (vbCode.Trim().Length == 0)
             {
                 return false;
             }
@@ -279,10 +280,10 @@ using System.Linq;
             }
             else
             {
-                if (VbTypeHelper.IsVbCollectionType(vbExpression))
+                if (cGeneral2.TypeIsVBCollection(vbExpression))
                 {
                     csExpression = "Collection<object>";
-                    HelperClassNotifier.AddHelperClassUsed(HelperClassName.Collection);
+                    HelperDefinitions.MarkToBeUsed(HelperType.Collection);
                 }
                 else if (vbExpression == "Properties.Settings.Default")
                 {
@@ -293,9 +294,9 @@ using System.Linq;
                     csExpression = vbExpression;
                 }
 
-                if (csExpression.Length > 0 && ConversionSettings.RecordNamespaceUsage)
+                if (csExpression.Length > 0 && PreprocessDirectiveStack.useGenericTypeParametersInConversion)
                 {
-                    NamespaceUsageRecorder.RecordUsage(csExpression);
+                    SharedHelpers.AddUsedItem(csExpression);
                 }
             }
 
@@ -306,42 +307,42 @@ using System.Linq;
         {
             // Each check compares lengths first so the case-aware comparison runs only on possible
             // matches. Unrecognised names fall back to DefaultType.
-            if (typeName.Length == LanguageKeywords.DefaultType.Length && StringFunctions.EqualsIgnoreCase(typeName, LanguageKeywords.DefaultType))
+            if (typeName.Length == Keywords.Public.Length && StringFunctions.EqualsIgnoreCase(typeName, Keywords.Public))
             {
-                return LanguageKeywords.DefaultType;
+                return Keywords.Public;
             }
 
-            if (typeName.Length == LanguageKeywords.AmbiguousType.Length && StringFunctions.EqualsIgnoreCase(typeName, LanguageKeywords.AmbiguousType))
+            if (typeName.Length == Keywords.Dim.Length && StringFunctions.EqualsIgnoreCase(typeName, Keywords.Dim))
             {
                 if (useDefaultType)
                 {
-                    return LanguageKeywords.DefaultType;
+                    return Keywords.Public;
                 }
 
-                return LanguageKeywords.AlternateType;
+                return Keywords.Private;
             }
 
-            if (typeName.Length == LanguageKeywords.AlternateType.Length && StringFunctions.EqualsIgnoreCase(typeName, LanguageKeywords.AlternateType))
+            if (typeName.Length == Keywords.Private.Length && StringFunctions.EqualsIgnoreCase(typeName, Keywords.Private))
             {
-                return LanguageKeywords.AlternateType;
+                return Keywords.Private;
             }
 
-            if (typeName.Length == LanguageKeywords.SourceType.Length && StringFunctions.EqualsIgnoreCase(typeName, LanguageKeywords.SourceType))
+            if (typeName.Length == Keywords.Friend.Length && StringFunctions.EqualsIgnoreCase(typeName, Keywords.Friend))
             {
-                return LanguageKeywords.TargetType;
+                return Keywords.Internal;
             }
 
-            if (typeName.Length == (LanguageKeywords.TypePrefix + " " + LanguageKeywords.SourceType).Length && StringFunctions.EqualsIgnoreCase(typeName, LanguageKeywords.TypePrefix + " " + LanguageKeywords.SourceType))
+            if (typeName.Length == (Keywords.Protected + " " + Keywords.Friend).Length && StringFunctions.EqualsIgnoreCase(typeName, Keywords.Protected + " " + Keywords.Friend))
             {
-                return LanguageKeywords.TypePrefix + " " + LanguageKeywords.TargetType;
+                return Keywords.Protected + " " + Keywords.Internal;
             }
 
-            if (typeName.Length == LanguageKeywords.TypePrefix.Length && StringFunctions.EqualsIgnoreCase(typeName, LanguageKeywords.TypePrefix))
+            if (typeName.Length == Keywords.Protected.Length && StringFunctions.EqualsIgnoreCase(typeName, Keywords.Protected))
             {
-                return LanguageKeywords.TypePrefix;
+                return Keywords.Protected;
             }
 
-            return LanguageKeywords.DefaultType;
+            return Keywords.Public;
         }
 
         internal static bool IsVbNamespaceMethodCall(string expression, out bool requiresHelper)
@@ -372,7 +373,7 @@ using System.Linq;
 
         internal static bool IsVbNamespaceMember(string expression)
         {
-            if (IsVbNamespaceMember(expression))
+            if (VisualBasic.WordIsAVBConstant(expression))
             {
                 return true;
             }
@@ -387,7 +388,7 @@ using System.Linq;
                 return true;
             }
 
-            if (IsVbNamespaceMember(expression))
+            if (VisualBasic.WordIndicatesAVBEnumValue(expression))
             {
                 return true;
             }
@@ -484,7 +485,7 @@ using System.Linq;
                     return true;
                 }
 
-                if (DefaultValueProvider.GetDefaultValueExpression(typeName, typeModifier, false) == initializer)
+                if (DeclarationHelpers.GetDefaultValue(typeName, typeModifier, false) == initializer)
                 {
                     return true;
                 }
@@ -513,7 +514,7 @@ using System.Linq;
             while ((index = StringFunctions.IndexOf(codeLine, variableName + ".", index + 1)) > -1)
             {
                 string memberName = IdentifierHelper.GetLeadingIdentifier(codeLine.Substring(index + variableName.Length + 1));
-                if (!VbNamespaceConverters.ObjectMemberNames.Contains(memberName))
+                if (!FrameworkTypeInfo.ObjectMethodNames.Contains(memberName))
                 {
                     return true;
                 }
@@ -522,7 +523,40 @@ using System.Linq;
             return false;
         }
 
+        /// <summary>
+        /// True when the type name is an enum declared in the converted code, whose values the
+        /// converter writes as 0 by default and casts where an integer is needed.
+        /// </summary>
+        internal static bool IsEnumType(string typeName)
+        {
+            return CodeDetailsPass.IsEnum(typeName);
+        }
+
+        /// <summary>
+        /// True when the expression's inferred type is such an enum, for example a variable
+        /// declared "As Color" where Color is an Enum of the converted code.
+        /// </summary>
+        internal static bool IsEnumExpression(string expression)
+        {
+            string typeName = TypeInference.GetExpressionTypeName(expression, true);
+            return typeName.Length > 0 && IsEnumType(typeName);
+        }
+
+        /// <summary>
+        /// True when a value of the type takes an index, so a following "(...)" is an index and
+        /// becomes "[...]": the framework collections that have an indexer, generic or not.
+        /// </summary>
+        internal static bool IsIndexableType(string typeName)
+        {
+            return SharedHelpers.IsIndexedCollection(typeName) || SharedHelpers.IsIndexedGenericCollection(typeName);
+        }
+
         internal static string VbComment = "'";
+
+        /// <summary>
+        /// Set once a parameter list is converted with an Object parameter turned dynamic.
+        /// </summary>
+        internal static bool UsesDynamicParameters;
 
         internal static Dictionary<string, string> VBVariableNamesConvertedToCsEquivalent = new Dictionary<string, string> { { "INTEGER", "int" }, { "DOUBLE", "double" }, { "STRING", "string" }, { "BOOLEAN", "bool" }, { "OBJECT", "object" }, { "SHORT", "short" }, { "LONG", "long" }, { "DECIMAL", "decimal" }, { "SINGLE", "float" }, { "CHAR", "char" }, { "BYTE", "byte" }, { "SBYTE", "sbyte" }, { "USHORT", "ushort" }, { "UINTEGER", "uint" }, { "ULONG", "ulong" }, { "DATE", "System.DateTime" }, { "DATETIME", "System.DateTime" } };
     }

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
+using eStatementType = DeclarationType;
 
 namespace LorriVik
 {
@@ -123,18 +124,18 @@ namespace LorriVik
             // matching.
             if (StringFunctions.IndexOfWordChecked(lineText, Keywords.Property, 0, false) > -1 && StringFunctions.IndexOfInCode(lineText, Keywords.Property + " " + Keywords.As, 0) == -1)
             {
-                int iLine = LineUtil.NextNonBlankCodeLine(lines, index + 1);
+                int iLine = GlobalMembers.GetNextCodeLineIndex(lines, index + 1);
                 if (iLine > -1)
                 {
                     string nextLine = lines[iLine].Trim();
                     string tempvar;
                     // The line-number label is stripped before testing for Get, so a numbered "10
                     // Get" is still recognised.
-                    LineUtil.SplitLineNumber(ref nextLine, out tempvar);
+                    GlobalMembers.SplitTrailingComment(ref nextLine, out tempvar);
                     if (StringFunctions.IndexOfInCode(nextLine, Keywords.Get, 0) > -1)
                     {
                         string tempvar2;
-                        LineUtil.SplitLineNumber(ref nextLine, out tempvar2);
+                        GlobalMembers.SplitTrailingComment(ref nextLine, out tempvar2);
                         if (StringFunctions.EqualsIgnoreCase(nextLine, Keywords.Get) || StringFunctions.EndsWith(nextLine, Keywords.Get))
                             return false;    //these will have a block of statements
                         if (GetAccessModifier(nextLine).Length > 0)
@@ -206,10 +207,10 @@ namespace LorriVik
         private static bool IsNonSwitchableType(string expression)
         {
             string typeName, typeArguments, extra;
-            if (VariableTypes.TryGetDeclaredType(expression, true, out typeName, out typeArguments, out extra))
+            if (TypeInference.TryGetExpressionType(expression, true, out typeName, out typeArguments, out extra))
             {
                 string checkedTypeName;
-                if (typeArguments.Length > 0 && VariableTypes.IsNullable(typeName))
+                if (typeArguments.Length > 0 && TypeInference.IsNullableTypeName(typeName))
                 {
                     // For a Nullable such as Nullable<Double>, the type inside the angle brackets
                     // is checked instead of Nullable itself.
@@ -219,12 +220,12 @@ namespace LorriVik
                 else
                     checkedTypeName = typeName;
 
-                DataType tempVariable = VariableTypes.DataTypeFromName(checkedTypeName);
+                PrimitiveType tempVariable = TypeInference.GetDataType(checkedTypeName);
                 switch (tempVariable)
                 {
-                    case DataType.Double:
-                    case DataType.Float:
-                    case DataType.Date:
+                    case PrimitiveType.Double:
+                    case PrimitiveType.Float:
+                    case PrimitiveType.Date:
                         return true;
                 }
             }
@@ -269,8 +270,8 @@ namespace LorriVik
             }
 
             bool allIntegerCases = true;
-            DataType expressionType = VariableTypes.ExpressionDataType(expression);
-            bool isStringOrObject = expressionType == DataType.String || expressionType == DataType.Object;
+            PrimitiveType expressionType = TypeInference.GetExpressionDataType(expression);
+            bool isStringOrObject = expressionType == PrimitiveType.String || expressionType == PrimitiveType.Object;
             List<string> localNames = null;
 
             // Depth counter for nested Select blocks. Only Case lines at depth 1 belong to this
@@ -279,7 +280,7 @@ namespace LorriVik
             for (int i = index + 1; i < lines.Count; i++)
             {
                 string line = lines[i].Trim();
-                if (line.Length != 0 && !Extensions.StartsWithOrdinal(line, Members.COMMENT_PREFIX))
+                if (line.Length != 0 && !Extensions.StartsWithOrdinal(line, CommonConverter.VB_COMMENT))
                 {
                     // End Select is tested before the general Select prefix, because "End Select"
                     // does not start with Select and must never raise the depth.
@@ -294,7 +295,7 @@ namespace LorriVik
                                 // literal gets converted to Int32, so that the cases can stay
                                 // numeric labels.
                                 if (allIntegerCases && !cannotUseSwitch)
-                                    selectExpression = "System.Convert.ToInt32(" + LineUtil.RemoveOuterParentheses(selectExpression) + ")";
+                                    selectExpression = "System.Convert.ToInt32(" + GlobalMembers.StripOuterParentheses(selectExpression) + ")";
                             }
                             // Returns at the matching End Select. If it is never found, the loop
                             // simply runs to the end of lines and selectExpression stays bracketed
@@ -314,8 +315,8 @@ namespace LorriVik
                                 // framework tables and then the project tables, so a member
                                 // constant reads the same way the switch labels will.
                                 CurrentFileMembers.QualifyReferences(ref line, moduleName, false, true);
-                                MemberTables.Framework.QualifyReferences(ref line, moduleName, false, true);
-                                MemberTables.Project.QualifyReferences(ref line, moduleName, false, true);
+                                FrameworkTypeInfo.AssemblyTypes.QualifyReferences(ref line, moduleName, false, true);
+                                FrameworkTypeInfo.ProjectTypes.QualifyReferences(ref line, moduleName, false, true);
 
                                 // "Case Is = 5" becomes "Case 5". Only single-value cases are
                                 // handled, because a comma could mean several Is clauses.
@@ -328,21 +329,21 @@ namespace LorriVik
                                 if (!cannotUseSwitch)
                                 {
                                     string lineNumber;
-                                    LineUtil.SplitLineNumber(ref line, out lineNumber);
+                                    GlobalMembers.SplitTrailingComment(ref line, out lineNumber);
 
                                     int casePos = StringFunctions.IndexOfInCode(line, Keywords.Case, 0);
                                     string caseValues = line.Substring(casePos + Keywords.Case.Length).Trim();
-                                    caseValues = LineUtil.RemoveOuterParentheses(caseValues);
+                                    caseValues = GlobalMembers.StripOuterParentheses(caseValues);
 
                                     foreach (string caseValue in StringFunctions.SplitOutsideBrackets(caseValues, ',', true))
                                     {
                                         string value = caseValue.Trim();
-                                        if (Literals.IsNumericLiteral(value))
+                                        if (NumberUtilities.IsNumber(value))
                                         {
                                             // With a String or Object selector, one numeric
                                             // literal outside the integer range stops the Int32
                                             // conversion. The block can still be a switch.
-                                            if (isStringOrObject && !IntegerLiterals.IsInIntegerRange(value))
+                                            if (isStringOrObject && NumberUtilities.IsOutOfRange(value, PrimitiveType.Int))
                                                 allIntegerCases = false;
                                         }
                                         else
@@ -353,7 +354,7 @@ namespace LorriVik
                                             if (IdentifierHelper.IsValidIdentifier(value))
                                             {
                                                 string typeName, typeArguments, extra;
-                                                if (!VariableTypes.TryGetDeclaredType(value, true, out typeName, out typeArguments, out extra))
+                                                if (!TypeInference.TryGetExpressionType(value, true, out typeName, out typeArguments, out extra))
                                                     continue;
                                                 cannotUseSwitch = true;
                                                 allIntegerCases = false;
@@ -549,7 +550,7 @@ namespace LorriVik
                 if (StringFunctions.PreviousNonWhitespaceChar(lineText, asPos - 1) == ')')
                     return true;
 
-                string typeName = LineUtil.ExpressionAfter(lineText, asPos + Keywords.As.Length, ScanDirection.None).Trim();
+                string typeName = GlobalMembers.GetNextExpression(lineText, asPos + Keywords.As.Length, OperatorPrecedence.None).Trim();
                 if (Extensions.EndsWith(typeName, ')') && !StringFunctions.StartsWith(typeName, "New "))
                 {
                     int openPos = BracketHelper.FindMatchingOpen(typeName, typeName.Length - 1, BracketType.Round);
@@ -805,9 +806,9 @@ namespace LorriVik
             {
                 if (typeName.IndexOf('.') == -1 && StringFunctions.EqualsIgnoreCase(typeName, "Collection"))
                 {
-                    if (VariableTypes.IsImportedAs("Collection", "System.Collections.ObjectModel.Collection"))
+                    if (TypeInference.TypeNamesMatch("Collection", "System.Collections.ObjectModel.Collection"))
                         return false;
-                    if (UserTypes.Exists("Collection"))
+                    if (TypeMembers.TypeExists("Collection"))
                         return false;
                     return true;
                 }
@@ -975,7 +976,7 @@ namespace LorriVik
         {
             if (Extensions.EndsWithOrdinal(typeName, "Array"))
             {
-                typeName = LineUtil.StripQualifier(typeName);
+                typeName = GlobalMembers.GetLastMemberName(typeName);
                 string temp = typeName;
                 switch (temp)
                 {
@@ -1021,13 +1022,13 @@ namespace LorriVik
             int foundIndex;
             // The last argument excludes "Catch name As", so only a Catch that reuses an existing
             // variable matches.
-            return CodeSearch.FindLine(lines, Keywords.Catch + " " + name, SearchScope.Local, index + 1, false, true, out foundIndex, Keywords.Catch + " " + name + " " + Keywords.As);
+            return CSharpMethods.FindLine(lines, Keywords.Catch + " " + name, DimConversionTypes.Local, index + 1, false, true, out foundIndex, Keywords.Catch + " " + name + " " + Keywords.As);
         }
 
         internal static bool IsForEachVariable(string name, List<string> lines, int index)
         {
             int foundIndex;
-            return CodeSearch.FindLine(lines, Keywords.For + " " + Keywords.Each + " " + name, SearchScope.Local, index + 1, false, false, out foundIndex, "");
+            return CSharpMethods.FindLine(lines, Keywords.For + " " + Keywords.Each + " " + name, DimConversionTypes.Local, index + 1, false, false, out foundIndex, "");
         }
 
         /// <summary>
@@ -1067,7 +1068,7 @@ namespace LorriVik
                                 return true;
 
                             string lineNumber;
-                            LineUtil.SplitLineNumber(ref line, out lineNumber);
+                            GlobalMembers.SplitTrailingComment(ref line, out lineNumber);
                             eStatementType statementType = IdentifyStatementType(line, accessModifier, lines, i, false);
                             if (statementType == eStatementType.FieldDeclaration)
                             {
@@ -1112,7 +1113,7 @@ namespace LorriVik
             if (lineText.IndexOf('=') == -1)
                 return false;
 
-            string qualifiedName = LineUtil.ExpressionBefore(lineText, namePos + name.Length, ScanDirection.None);
+            string qualifiedName = GlobalMembers.GetLastExpression(lineText, namePos + name.Length, OperatorPrecedence.None);
             // The qualified expression that ends at name must start the line. "a.b(i) = 1" with
             // name "b" qualifies, but "x = b(i)" does not.
             if (lineText.Substring(0, namePos - (qualifiedName.Length - name.Length)).Trim().Length == 0)
@@ -1501,7 +1502,7 @@ namespace LorriVik
             bool isAddressOf = false;
 
             blockType = LineUtil.GetBlockType(lineText, includeConditions);
-            isLiteral = Literals.IsNumericLiteral(argument) || LineUtil.IsLiteral(argument);
+            isLiteral = NumberUtilities.IsNumber(argument) || LineUtil.IsLiteral(argument);
 
             if (!isLiteral)
             {
@@ -1559,9 +1560,9 @@ namespace LorriVik
                                     // it.
                                     if (!found && argument.IndexOf('.') > -1)
                                     {
-                                        found = MemberTables.Project.TryGetMemberInfo(argument, out isKnown, out isFunctionCall, out isMember, out isProperty, out isIndexed);
+                                        found = FrameworkTypeInfo.ProjectTypes.TryGetMemberInfo(argument, out isKnown, out isFunctionCall, out isMember, out isProperty, out isIndexed);
                                         if (!found)
-                                            MemberTables.Framework.TryGetMemberInfo(argument, out isKnown, out isFunctionCall, out isMember, out isProperty, out isIndexed);
+                                            FrameworkTypeInfo.AssemblyTypes.TryGetMemberInfo(argument, out isKnown, out isFunctionCall, out isMember, out isProperty, out isIndexed);
                                     }
                                 }
                             }
@@ -1575,11 +1576,11 @@ namespace LorriVik
                 if (blockType == BlockType.DoBlock || blockType == BlockType.SelectBlock)
                 {
                     if (isProperty)
-                        ConversionNotes.Add(NoteType.Warning, "In VB, the following line changed the value of the property " + argument + " as a side effect. It will need to be recoded since " + App.TargetLanguage + " does not allow passing properties as 'ref' arguments:");
+                        StatusList.AddAStatusMessage(ConversionErrorLogger.LogType.Warning, "In VB, the following line changed the value of the property " + argument + " as a side effect. It will need to be recoded since " + App.TargetLanguage + " does not allow passing properties as 'ref' arguments:");
                     else if (isIndexed)
-                        ConversionNotes.Add(NoteType.Warning, "In VB, the following line changed the value of the indexed element " + argument + " as a side effect. It will need to be recoded since " + App.TargetLanguage + " does not allow passing indexed elements as 'ref' arguments:");
+                        StatusList.AddAStatusMessage(ConversionErrorLogger.LogType.Warning, "In VB, the following line changed the value of the indexed element " + argument + " as a side effect. It will need to be recoded since " + App.TargetLanguage + " does not allow passing indexed elements as 'ref' arguments:");
                     else
-                        ConversionNotes.Add(StandardNote.PassingConstantFunctionCallOrPropertyCallAsRefArg);
+                        StatusList.AddAStatusMessage(ConversionNote.PassingConstantFunctionCallOrPropertyCallAsRefArg);
                 }
                 else
                     needsTemporary = true;
@@ -1695,15 +1696,15 @@ namespace LorriVik
             typeName = split[2].Trim();
         }
 
-        internal static string GetApplicationBaseTypeName(ApplicationBaseType applicationType)
+        internal static string GetBaseClassKindName(BaseClassKind applicationType)
         {
             string result;
             switch (applicationType)
             {
-                case ApplicationBaseType.WindowsFormBase:
+                case BaseClassKind.WindowsFormBase:
                     result = "Microsoft.VisualBasic.ApplicationServices.WindowsFormsApplicationBase";
                     break;
-                case ApplicationBaseType.ConsoleBase:
+                case BaseClassKind.ConsoleBase:
                     result = "Microsoft.VisualBasic.ApplicationServices.ConsoleApplicationBase";
                     break;
                 default:
@@ -1734,11 +1735,11 @@ namespace LorriVik
 
             if (typeName.Length > 0)
             {
-                delegateType = MemberTables.Project.GetEventDelegateType(typeName, eventName);
+                delegateType = FrameworkTypeInfo.ProjectTypes.GetEventDelegateType(typeName, eventName);
                 if (delegateType.Length > 0)
                     return delegateType;
 
-                delegateType = MemberTables.Framework.GetEventDelegateType(typeName, eventName);
+                delegateType = FrameworkTypeInfo.AssemblyTypes.GetEventDelegateType(typeName, eventName);
                 if (delegateType.Length > 0)
                     return delegateType;
             }
@@ -1768,10 +1769,10 @@ namespace LorriVik
                     else
                     {
                         string extra;
-                        VariableTypes.TryGetDeclaredType(objectName, true, out typeName, out handledTypeArguments, out extra);
+                        TypeInference.TryGetExpressionType(objectName, true, out typeName, out handledTypeArguments, out extra);
                     }
 
-                    string delegateType = GetEventDelegateType(typeName, TypeArgumentInfo.Count(handledTypeArguments), eventName, handlerName);
+                    string delegateType = GetEventDelegateType(typeName, InstantCSharp.StaticVars.GetTypeArgumentCount(handledTypeArguments), eventName, handlerName);
                     if (delegateType != DELEGATE_KEYWORD)
                         return delegateType;
                 }
@@ -1826,12 +1827,36 @@ namespace LorriVik
         {
             // Nullable<T> is judged by T. This matches the Nullable unwrapping in
             // IsNonSwitchableType.
-            if (typeArguments.Length > 0 && VariableTypes.IsNullable(typeName))
+            if (typeArguments.Length > 0 && TypeInference.IsNullableTypeName(typeName))
             {
                 string innerType = BracketHelper.GetBracketContents(typeArguments, 0, BracketType.Angle).Trim();
-                return Members.IsValueType(innerType);
+                return IsValueTypeName(innerType);
             }
-            return Members.IsValueType(typeName);
+            return IsValueTypeName(typeName);
+        }
+
+        /// <summary>
+        /// A primitive type other than String and Object, or a structure or enum of the converted
+        /// code.
+        /// </summary>
+        private static bool IsValueTypeName(string typeName)
+        {
+            PrimitiveType dataType = TypeInference.GetDataType(typeName);
+            if (dataType != PrimitiveType.None)
+                return dataType != PrimitiveType.String && dataType != PrimitiveType.Object;
+            return CodeDetailsPass.IsStructure(typeName) || CodeDetailsPass.IsEnum(typeName);
+        }
+
+        /// <summary>
+        /// True when the position is code: not inside a string or char literal and not at or after
+        /// the line's comment marker.
+        /// </summary>
+        internal static bool IsOutsideOfStringOrComment(string lineText, int pos)
+        {
+            if (StringFunctions.IsInsideLiteral(lineText, pos))
+                return false;
+            int commentPos = GlobalMembers.GetCommentIndex(lineText);
+            return commentPos == -1 || pos < commentPos;
         }
 
         /// <summary>
@@ -1909,7 +1934,7 @@ namespace LorriVik
         /// </summary>
         internal static bool NextLineAssigns(List<string> lines, int index, string name, out int lineIndex, out string value, out bool hasBlankLinesBetween)
         {
-            int nextIndex = LineUtil.NextCodeLine(lines, index + 1);
+            int nextIndex = GlobalMembers.GetNextCodeLineIndex(lines, index + 1);
             if (nextIndex > -1)
             {
                 string nextLine = lines[nextIndex].Trim();
@@ -1921,14 +1946,14 @@ namespace LorriVik
                         int equalsPos = nextLine.IndexOf('=', nameLength);
                         string assignedValue = nextLine.Substring(equalsPos + 1);
                         string lineNumber;
-                        LineUtil.SplitLineNumber(ref assignedValue, out lineNumber);
+                        GlobalMembers.SplitTrailingComment(ref assignedValue, out lineNumber);
                         // "x = x + 1" is rejected, because the value depends on the earlier value
                         // of x.
                         if (StringFunctions.IndexOfInCode(assignedValue, name, 0) == -1)
                         {
                             lineIndex = nextIndex;
                             value = assignedValue.Trim();
-                            hasBlankLinesBetween = LineUtil.NextNonBlankLine(lines, index + 1) < nextIndex;
+                            hasBlankLinesBetween = GlobalMembers.GetNextNonEmptyLineIndex(lines, index + 1) < nextIndex;
                             return true;
                         }
                     }
@@ -1951,7 +1976,7 @@ namespace LorriVik
             if (equalsPos > -1)
             {
                 string initializer = lineText.Substring(equalsPos + 1).Trim();
-                typeName = VariableTypes.InferType(initializer, false);
+                typeName = TypeInference.GetExpressionTypeName(initializer, false);
                 if (typeName.Length == 0)
                     typeName = "Integer";
             }

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
-using eStatementType = DeclarationType;
 
 namespace LorriVik
 {
@@ -67,49 +66,49 @@ namespace LorriVik
         /// LineIsMethodHeader and LineIsEventDeclaration. With headersOnly set, only delegate,
         /// method and type headers and plain events are recognised.
         /// </summary>
-        internal static eStatementType IdentifyStatementType(string lineText, string accessModifier, List<string> lines, int index, bool headersOnly)
+        internal static DeclarationType IdentifyStatementType(string lineText, string accessModifier, List<string> lines, int index, bool headersOnly)
         {
             if (!headersOnly && LineIsAbstractMethodDeclaration(lineText))
-                return eStatementType.AbstractMethodHeader;
+                return DeclarationType.AbstractMethodHeader;
             else if (LineIsDelegateDeclaration(lineText))
-                return eStatementType.DelegateDeclaration;
+                return DeclarationType.DelegateDeclaration;
             else if (!headersOnly && LineIsDeclareStatement(lineText))
-                return eStatementType.OlderStyleAPIDeclaration;
+                return DeclarationType.OlderStyleAPIDeclaration;
             else if (!headersOnly && LineIsShorthandProperty(lineText, lines, index))
-                return eStatementType.ShorthandProperty;
+                return DeclarationType.ShorthandProperty;
             else if (LineIsMethodHeader(lineText))
-                return eStatementType.MethodHeader;
+                return DeclarationType.MethodHeader;
             else if (LineIsClassDeclaration(lineText))
-                return eStatementType.ClassHeader;
+                return DeclarationType.ClassHeader;
             else if (LineIsModuleDeclaration(lineText))
-                return eStatementType.ModuleHeader;
+                return DeclarationType.ModuleHeader;
             else if (LineIsStructureDeclaration(lineText))
-                return eStatementType.StructureHeader;
+                return DeclarationType.StructureHeader;
             else if (LineIsInterfaceDeclaration(lineText))
-                return eStatementType.InterfaceHeader;
+                return DeclarationType.InterfaceHeader;
             else if (LineIsEnumDeclaration(lineText))
-                return eStatementType.EnumHeader;
+                return DeclarationType.EnumHeader;
             else if (!headersOnly && LineIsCustomEventDeclaration(lineText))
-                return eStatementType.CustomEvent;
+                return DeclarationType.CustomEvent;
             else if (LineIsEventDeclaration(lineText))
-                return eStatementType.EventDeclaration;
+                return DeclarationType.EventDeclaration;
             else if (!headersOnly)
             {
                 // Any non-empty access modifier classifies the line as a field once every header
                 // check has failed. GetAccessModifier returns "Dim" for Dim lines, so those are
                 // fields here as well.
                 if (accessModifier.Length > 0)
-                    return eStatementType.FieldDeclaration;
+                    return DeclarationType.FieldDeclaration;
                 else if (StringFunctions.StartsWith(lineText.TrimStart(), "IMPORTS"))
-                    return eStatementType.ImportsStatement;
+                    return DeclarationType.ImportsStatement;
                 else if (StringFunctions.StartsWith(lineText.TrimStart(), Keywords.Namespace))
-                    return eStatementType.NamespaceStatement;
+                    return DeclarationType.NamespaceStatement;
                 else if (Extensions.StartsWith(lineText.TrimStart(), '"') || Extensions.StartsWith(lineText.TrimStart(), '+'))
-                    return eStatementType.PreservedMultilineStringFieldInitializer;
+                    return DeclarationType.PreservedMultilineStringFieldInitializer;
             }
             // Statements inside a method body, and anything unrecognised when headersOnly is set,
             // fall through to Other.
-            return eStatementType.Other;
+            return DeclarationType.Other;
         }
 
         /// <summary>
@@ -280,7 +279,7 @@ namespace LorriVik
             for (int i = index + 1; i < lines.Count; i++)
             {
                 string line = lines[i].Trim();
-                if (line.Length != 0 && !Extensions.StartsWithOrdinal(line, CommonConverter.VB_COMMENT))
+                if (line.Length != 0 && !Extensions.StartsWithOrdinal(line, CommonConverter.CS_COMMENT))
                 {
                     // End Select is tested before the general Select prefix, because "End Select"
                     // does not start with Select and must never raise the depth.
@@ -952,16 +951,16 @@ namespace LorriVik
             return false;
         }
 
-        internal static bool IsTypeHeader(eStatementType statementType)
+        internal static bool IsTypeHeader(DeclarationType statementType)
         {
-            eStatementType localp0 = statementType;
+            DeclarationType localp0 = statementType;
             switch (localp0)
             {
-                case eStatementType.ClassHeader:
-                case eStatementType.StructureHeader:
-                case eStatementType.ModuleHeader:
-                case eStatementType.InterfaceHeader:
-                case eStatementType.EnumHeader:
+                case DeclarationType.ClassHeader:
+                case DeclarationType.StructureHeader:
+                case DeclarationType.ModuleHeader:
+                case DeclarationType.InterfaceHeader:
+                case DeclarationType.EnumHeader:
                     return true;
                 default:
                     return false;
@@ -1069,8 +1068,8 @@ namespace LorriVik
 
                             string lineNumber;
                             GlobalMembers.SplitTrailingComment(ref line, out lineNumber);
-                            eStatementType statementType = IdentifyStatementType(line, accessModifier, lines, i, false);
-                            if (statementType == eStatementType.FieldDeclaration)
+                            DeclarationType statementType = IdentifyStatementType(line, accessModifier, lines, i, false);
+                            if (statementType == DeclarationType.FieldDeclaration)
                             {
                                 if (StringFunctions.IndexOfWordChecked(line, Keywords.Shared, 0, false) > -1)
                                     return false;
@@ -1083,9 +1082,9 @@ namespace LorriVik
                             {
                                 // A continued string initializer is taken as body content, so the
                                 // scan stops and returns true.
-                                if (statementType == eStatementType.PreservedMultilineStringFieldInitializer)
+                                if (statementType == DeclarationType.PreservedMultilineStringFieldInitializer)
                                     return true;
-                                if (statementType != eStatementType.Other)
+                                if (statementType != DeclarationType.Other)
                                     return false;
                             }
                         }
@@ -1696,7 +1695,7 @@ namespace LorriVik
             typeName = split[2].Trim();
         }
 
-        internal static string GetBaseClassKindName(BaseClassKind applicationType)
+        internal static string GetApplicationBaseTypeName(BaseClassKind applicationType)
         {
             string result;
             switch (applicationType)

@@ -66,7 +66,7 @@ internal static class DorbevoObjectConversionAssistant
 				}
 
 				string textBeforeGroup = code.Substring(0, groupStart).TrimEnd();
-				foreach (string typeName in GenericTypeNames.All)
+				foreach (string typeName in CSharpMethods.CastOperators)
 				{
 					if (StringFunctions.EndsWithWord(textBeforeGroup, typeName, false, foundTypeExpression))
 					{
@@ -214,7 +214,7 @@ internal static class DorbevoObjectConversionAssistant
 			{
 				return false;
 			}
-			if (SpecialMembers.IsCastFunction(operation))
+			if (CSharpMethods.IsCastOperator(operation))
 			{
 				return false;
 			}
@@ -319,17 +319,17 @@ internal static class DorbevoObjectConversionAssistant
 
 				// An identifier before the operation makes it convertible only if that identifier
 				// is a type name that is not reserved.
-				if (TypeNameHelper.IsTypeName(identifierBeforeOperator))
+				if (TypeMembers.TypeExists(identifierBeforeOperator))
 				{
-					if (ReservedWords.IsReserved(identifierBeforeOperator))
+					if (Copyright_LorriVik.C_Sharp_Keywords.IsOriginalCodeKeyword(identifierBeforeOperator))
 					{
 						return false;
 					}
 					return true;
 				}
-				else if (TypeNameHelper.IsBuiltInTypeName(identifierBeforeOperator))
+				else if (TypeInference.IsPrimitiveTypeName(identifierBeforeOperator))
 				{
-					if (ReservedWords.IsReserved(identifierBeforeOperator))
+					if (Copyright_LorriVik.C_Sharp_Keywords.IsOriginalCodeKeyword(identifierBeforeOperator))
 					{
 						return false;
 					}
@@ -493,9 +493,9 @@ internal static class DorbevoObjectConversionAssistant
 					continue;
 				}
 
-				string group = OperandFinder.GetOperandAt(code, start + 1);
+				string group = GlobalMembers.GetNextExpression(code, start);
 
-				if (ExpressionChecker.IsGroupedExpression(group))
+				if (GlobalMembers.IsEncapsulatedByParentheses(group))
 				{
 					continue;
 				}
@@ -882,7 +882,7 @@ internal static class DorbevoObjectConversionAssistant
 		while ((start = StringFunctions.IndexOfUnqualifiedWord(code, functionName, start + 1, true, true, false)) > -1)
 		{
 			string group;
-			int groupEnd = OperandFinder.FindArgumentGroup(code, start, functionName, out group);
+			int groupEnd = GlobalMembers.GetInitializerStartIndex(code, start, functionName, out group);
 			if (groupEnd > -1)
 			{
 				string expr = BracketHelper.GetBracketContents(code, groupEnd, BracketType.Round).Trim();
@@ -920,7 +920,7 @@ internal static class DorbevoObjectConversionAssistant
 		while ((start = StringFunctions.IndexOfUnqualifiedWord(code, oldName, start + 1, false, true, false)) > -1)
 		{
 			string group;
-			int groupEnd = OperandFinder.FindArgumentGroup(code, start, oldName, out group);
+			int groupEnd = GlobalMembers.GetInitializerStartIndex(code, start, oldName, out group);
 
 			if (groupEnd > -1)
 			{
@@ -936,7 +936,7 @@ internal static class DorbevoObjectConversionAssistant
 					{
 						// A conversion function ends the whole call with false, even if earlier
 						// matches were already renamed.
-						if (oldName.IndexOf('.') == -1 && SpecialMembers.IsConversionFunction(oldName))
+						if (oldName.IndexOf('.') == -1 && CSharpMethods.IsConversionFunction(oldName))
 						{
 							return false;
 						}
@@ -949,7 +949,7 @@ internal static class DorbevoObjectConversionAssistant
 
 		return foundAssignment;
 	}
-	internal static void ConvertMemberToFunction(ref string code, string objectName, string memberName, string functionName, MemberScope scope)
+	internal static void ConvertMemberToFunction(ref string code, string objectName, string memberName, string functionName, string scope)
 	{
 		// Fix some other calls:
 		string methodName;
@@ -986,7 +986,7 @@ internal static class DorbevoObjectConversionAssistant
 			}
 		}
 	}
-	internal static void ConvertStaticMemberToCall(ref string code, string typeName, string memberName, string methodName, MemberScope scope)
+	internal static void ConvertStaticMemberToCall(ref string code, string typeName, string memberName, string methodName, string scope)
 	{
 		// Fix some static members without a group:
 		int start = -1;
@@ -1045,7 +1045,7 @@ internal static class DorbevoObjectConversionAssistant
 		while ((start = StringFunctions.IndexOfUnqualifiedWord(code, functionName, start + 1, false, true, false)) > -1)
 		{
 			string group;
-			int groupEnd = OperandFinder.FindArgumentGroup(code, start, functionName, out group);
+			int groupEnd = GlobalMembers.GetInitializerStartIndex(code, start, functionName, out group);
 			if (groupEnd > -1)
 			{
 				string expr = BracketHelper.GetBracketContents(code, groupEnd, BracketType.Round).Trim();
@@ -1313,7 +1313,7 @@ internal static class DorbevoObjectConversionAssistant
 		// The length check stops the search once the last match is at the end of the line.
 		while (code.Length > lastOpIndex + 1 && (lastOpIndex = StringFunctions.IndexOfInCode(code, operatorText, lastOpIndex + 1, wholeWordOnly, false, false)) > -1)
 		{
-			if (!string.IsNullOrEmpty(excludedWord) && WordSearch.MatchesWord(StringFunctions.LastWord(code.Substring(0, lastOpIndex)), excludedWord))
+			if (!string.IsNullOrEmpty(excludedWord) && StringFunctions.EqualsIgnoreCase(StringFunctions.LastWord(code.Substring(0, lastOpIndex)), excludedWord))
 			{
 				continue;
 			}

@@ -112,7 +112,7 @@ internal static partial class LineFixups
 					indexer = line.Substring(indexerStart, boundsStart - indexerStart);
 					line = line.Substring(0, indexerStart) + line.Substring(boundsStart);
 				}
-				ReDimBounds.ExtractBounds(ref line, out bounds, arrayName);
+				LineConversion.ExtractArrayBounds(ref line, out bounds, arrayName);
 
 				if (StringFunctions.EndsWithWord(line.TrimEnd(), arrayName, true, false))
 				{
@@ -124,20 +124,20 @@ internal static partial class LineFixups
 						if (hasIndexer)
 							target += indexer;
 						string indent = StringFunctions.GetLeadingWhitespace(line);
-						string rankSpecifier = ReDimBounds.ToRankSpecifier(bounds);
+						string rankSpecifier = LineConversion.RemoveObjectBrackets(bounds);
 
 						int rank;
 						// A rank-one resize with no indexer maps onto Array.Resize. Anything else
 						// is expanded into a temp array plus a copy.
-						if (Extensions.IndexOfChar(rankSpecifier, ',') == -1 && !hasIndexer && !Options.AlwaysExpandReDim)
+						if (Extensions.IndexOfChar(rankSpecifier, ',') == -1 && !hasIndexer && !ProjectFileUtilities.IsLegacyProject)
 						{
 							// Substring(1, Length - 2) strips the outer brackets: "[11]" gives
 							// "11".
-							line = indent + SystemTypes.GetName(SystemType.Array) + ".Resize(" + Keywords.Ref + " " + target + ", " + bounds.Substring(1, bounds.Length - 2) + ")";
+							line = indent + "System.Array" + ".Resize(" + Keywords.Ref + " " + target + ", " + bounds.Substring(1, bounds.Length - 2) + ")";
 						}
 						else
 						{
-							string tempName = Generated.TempArrayName;
+							string tempName = SharedHelpers.NextTempVarName;
 
 							StatusList.AddAStatusMessage(ConversionNote.BlockReproducesReDimPreserve);
 							line = indent + qualifier + elementType + rankSpecifier + " " + tempName + " = new " + qualifier + elementType + bounds + ";";
@@ -150,7 +150,7 @@ internal static partial class LineFixups
 								// Copies only Math.Min of both lengths, so shrinking the array
 								// drops the tail and growing it leaves the new slots at their
 								// default values.
-								line += StringFunctions.NewLine + indent + SharedHelpers.Indent + SystemTypes.GetName(SystemType.Array) + ".Copy(" + target + ", " + tempName + ", " + SystemTypes.GetName(SystemType.Math) + ".Min(" + target + ".Length, " + tempName + ".Length));";
+								line += StringFunctions.NewLine + indent + SharedHelpers.Indent + "System.Array" + ".Copy(" + target + ", " + tempName + ", " + "System.Math" + ".Min(" + target + ".Length, " + tempName + ".Length));";
 							}
 							else
 							{
@@ -173,7 +173,7 @@ internal static partial class LineFixups
 									// length. The outer loops run to the old array's GetLength.
 									if (dimension == rank - 1)
 									{
-										line += StringFunctions.NewLine + loopIndent + "int CopyLength = " + SystemTypes.GetName(SystemType.Math) + ".Min(" + target + ".GetLength(" + dimension + "), " + tempName + ".GetLength(" + dimension + "));";
+										line += StringFunctions.NewLine + loopIndent + "int CopyLength = " + "System.Math" + ".Min(" + target + ".GetLength(" + dimension + "), " + tempName + ".GetLength(" + dimension + "));";
 										line += StringFunctions.NewLine + loopIndent + "for (int Dimension" + dimension + " = 0; Dimension" + dimension + " < CopyLength; Dimension" + dimension + "++)";
 										line += StringFunctions.NewLine + loopIndent + "{";
 										indexList += "]";
@@ -272,7 +272,7 @@ internal static partial class LineFixups
 		int index = -1;
 		while ((index = Extensions.IndexOfIgnoreCase(line, "Await", index + 1)) > -1)
 		{
-			if (Syntax.IsAwaitKeyword(line, index) == true)
+			if (LorriVik.cGeneral2.IsAwaitOperator(line, index))
 			{
 				StringFunctions.ReplaceAt(ref line, index, "Await".Length, "await");
 			}
@@ -305,10 +305,10 @@ internal static partial class LineFixups
 							int rightStart = Extensions.IndexOfOrdinal(line, rightOperand, index);
 							int rightEnd = rightStart + rightOperand.Length;
 							line = line.Insert(rightEnd, ")");
-							line = line.Insert(leftStart, SystemTypes.GetName(SystemType.Math) + ".Truncate(");
+							line = line.Insert(leftStart, "System.Math" + ".Truncate(");
 							// Skips past the inserted "Math.Truncate(" so the next search starts
 							// beyond this marker and does not find it again.
-							index += SystemTypes.GetName(SystemType.Math).Length + ".Truncate(".Length;
+							index += "System.Math".Length + ".Truncate(".Length;
 						}
 					}
 				}
@@ -328,7 +328,7 @@ internal static partial class LineFixups
 		{
 			if (!(index + 1 < line.Length && line[index + 1] == '='))
 			{
-				if (!Syntax.IsInStringOrComment(line, index))
+				if (LorriVik.cGeneral2.IsOutsideOfStringOrComment(line, index))
 				{
 					string leftOperand = GlobalMembers.GetLastExpression(line, index, OperatorPrecedence.None).Trim();
 					if (leftOperand.Length > 0 && TypeInference.IsIntegralExpression(leftOperand))
@@ -354,7 +354,7 @@ internal static partial class LineFixups
 
 								if (extractTarget)
 								{
-									string target = Expressions.GetAssignmentTarget(line.Substring(0, assignIndex));
+									string target = IdentifierHelper.GetTrailingIdentifier(line.Substring(0, assignIndex));
 									targetKind = TypeInference.GetExpressionDataType(target);
 								}
 								else
@@ -362,11 +362,11 @@ internal static partial class LineFixups
 
 								// When the assignment target's kind wants integer division, this
 								// "/" is left as it is.
-								if (ExpressionTypes.ShouldKeepDivision(targetKind))
+								if (TypeInference.IsAssignable(targetKind))
 									continue;
 							}
 
-							if (Literals.IsNumber(rightOperand))
+							if (NumberUtilities.IsNumber(rightOperand))
 							{
 								// A literal that already holds a '.' is floating already. Only
 								// whole-number literals such as "2" become "2.0" or "2F".
@@ -433,7 +433,7 @@ internal static partial class LineFixups
 				// rewritten line.
 				while (line.Length > index + 1 && (index = Extensions.IndexOfIgnoreCase(line, Keywords.AddressOf, index + 1)) > -1)
 				{
-					string handlerName = Expressions.GetIdentifier(line.Substring(index + Keywords.AddressOf.Length));
+					string handlerName = IdentifierHelper.ReplaceVisualBasicToCSharpEquivalents(line.Substring(index + Keywords.AddressOf.Length));
 					StringFunctions.ReplaceAt(ref line, index, Keywords.AddressOf.Length + 1 + handlerName.Length, Keywords.New + " System.EventHandler(" + handlerName + ")");
 				}
 			}
@@ -503,7 +503,7 @@ internal static partial class LineFixups
 				if (closingIndex > - 1)
 				{
 					string typeArguments;
-					ConvertOfClause(ref line, out typeArguments, false, -1, -1);
+					_g1598.Copyright_LorriVik_g1625(ref line, out typeArguments, false, -1, -1);
 				}
 			}
 		}

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
+using LorriVik;
 
 /// <summary>
 /// Holds the state of one VB member declaration while it is rewritten as C#. convert fills most
@@ -28,7 +29,7 @@ internal class MethodDeclaration
 	internal bool isParameterizedProperty;
 	internal bool nameHasTypeCharacter;
 	internal bool isAsync;
-	private VariableType returnTypeInfo;
+	private ConversionTarget returnTypeInfo;
 	private bool isIndexer;
 	private bool hasOptionalParameters;
 	private bool hasParamArray;
@@ -67,8 +68,8 @@ internal class MethodDeclaration
 		get
 		{
 			MethodDeclaration result = (MethodDeclaration)this.MemberwiseClone();
-			result.parameterAdditions = ListHelper.copy<string>(parameterAdditions, null);
-			result.extraOverloadAdditions = ListHelper.copy<string>(extraOverloadAdditions, null);
+			result.parameterAdditions = CollectionExtensions.Copy<string>(parameterAdditions, null);
+			result.extraOverloadAdditions = CollectionExtensions.Copy<string>(extraOverloadAdditions, null);
 			return result;
 		}
 	}
@@ -114,7 +115,7 @@ internal class MethodDeclaration
 		// see its type.
 		if (methodInfo.originalArrayName.Length > 0)
 		{
-			SymbolTable.addVariable(methodInfo.originalArrayName, methodInfo.containingType.className, false, "", ConvertedReturnType, ConvertedTypeArguments, ReturnTypeSuffix, false, false, (ReturnTypeSuffix.Length > 0), false, false, false, false, false, false, false);
+			GlobalVars.AddMember(methodInfo.originalArrayName, methodInfo.containingType.className, false, "", ConvertedReturnType, ConvertedTypeArguments, ReturnTypeSuffix, false, false, (ReturnTypeSuffix.Length > 0), false, false, false, false, false, false, false);
 		}
 	}
 
@@ -178,7 +179,7 @@ internal class MethodDeclaration
 			{
 				return Keywords.Null;
 			}
-			return DefaultValues.forType(convertedReturnType, convertedTypeArguments, false);
+			return DeclarationHelpers.GetDefaultValue(convertedReturnType, convertedTypeArguments, false);
 		}
 	}
 
@@ -369,7 +370,7 @@ internal class MethodDeclaration
 			return;
 		}
 		missingClassName = false;
-		name = DeclarationParser.getMethodName(className);
+		name = cGeneral2.GetMethodName(className);
 		StringFunctions.ReplaceWord(ref nextStatement, " " + Keywords.Void + " " + Keywords.New, " " + name, false);
 	}
 
@@ -402,7 +403,7 @@ internal class MethodDeclaration
 					// from nextStatement, and the entries after it stay untrimmed.
 					return;
 				}
-				int ofLoc = StringHelper.indexOf(implementedMembers[i], "(Of ", 0, false, true, false);
+				int ofLoc = StringFunctions.IndexOfInCode(implementedMembers[i], "(Of ", 0, false, true, false);
 				if (ofLoc > -1)
 				{
 					int closeLoc = BracketHelper.FindMatchingClose(implementedMembers[i], ofLoc, BracketType.Round);
@@ -535,7 +536,7 @@ internal class MethodDeclaration
 	/// </summary>
 	private void convertOperator(ref string nextStatement, StringBuilder extraCode)
 	{
-		string operatorName = DeclarationParser.getMethodName(nextStatement);
+		string operatorName = cGeneral2.GetMethodName(nextStatement);
 		if (StringFunctions.EqualsIgnoreCase(operatorName, "CTYPE"))
 		{
 			StringFunctions.ReplaceWord(ref nextStatement, Keywords.Widening, Keywords.Implicit, false);
@@ -601,7 +602,7 @@ internal class MethodDeclaration
 		hasReturnTypeSuffix = false;
 		this.isInterfaceMember = isInterfaceMember;
 		this.hasNoBody = hasNoBody;
-		isConstructor = DeclarationParser.isConstructor(nextStatement);
+		isConstructor = cGeneral2.LineIsConstructor(nextStatement);
 		wasConstructor = isConstructor;
 		isIterator = DeclarationHelper.removeIteratorModifier(ref nextStatement);
 		if (StringFunctions.IndexOfUnqualifiedWord(nextStatement, "Async", 0) > -1)
@@ -610,7 +611,7 @@ internal class MethodDeclaration
 			StringFunctions.ReplaceWord(ref nextStatement, "Async", "async", false, false, true);
 		}
 		string trailingComment;
-		LineProcessor.splitTrailingComment(ref nextStatement, out trailingComment);
+		GlobalMembers.SplitTrailingComment(ref nextStatement, out trailingComment);
 		int mustOverrideLoc = StringFunctions.IndexOfUnqualifiedWord(nextStatement, Keywords.MustOverride + " ", 0);
 		// Modifiers inside parentheses belong to parameters or attributes, so those are left
 		// alone.
@@ -643,13 +644,13 @@ internal class MethodDeclaration
 		bool noClassName;
 		if (accessMemberModifier.Length > 0)
 		{
-			StringFunctions.ReplaceWord(ref nextStatement, accessMemberModifier + " ", DeclarationConverter.convertAccessModifier(accessMemberModifier, false) + " ", false);
+			StringFunctions.ReplaceWord(ref nextStatement, accessMemberModifier + " ", CommonConverter.GetResultTypeName(accessMemberModifier, false) + " ", false);
 		}
 		else if (!skipDefaultModifiers)
 		{
 			// A static constructor, including any constructor in a module, must not get an access
 			// modifier in C#.
-			isStaticConstructor = isConstructor && (isModule || DeclarationParser.isSharedConstructor(nextStatement));
+			isStaticConstructor = isConstructor && (isModule || cGeneral2.LineIsShared(nextStatement));
 			if (!isInterfaceMember && !isStaticConstructor)
 			{
 				if (isStructure)
@@ -704,7 +705,7 @@ internal class MethodDeclaration
 			parameters = nextStatement.Substring(parameterStart, parameterLength);
 			if (!isInterfaceMember && !isStructure && !hasNoBody && Options.matchBaseMethodSignatures)
 			{
-				baseMethod = SymbolTable.findBaseMethod(DeclarationParser.getMethodName(nextStatement), parameters);
+				baseMethod = SymbolTable.findBaseMethod(cGeneral2.GetMethodName(nextStatement), parameters);
 				// If the ByRef count differs from the base method, the base parameter list is used
 				// so the override signature matches.
 				if (baseMethod != null && StringFunctions.CountOccurrences(parameters, Keywords.ByRef, false, false, false) != StringFunctions.CountOccurrences(baseMethod.parameters, Keywords.ByRef, false, false, false))
@@ -713,7 +714,7 @@ internal class MethodDeclaration
 					StatusList.AddAStatusMessage(ConversionNote.ChangedByRefParamToValueParam);
 				}
 			}
-			convertedArguments = DeclarationConverter.convertParameterList(parameters, out hasOptionalParameters, out hasParamArray, isDeclareStatement, false, false, declareStatementsAndOptionalTypeInfo, index);
+			convertedArguments = CommonConverter.ConvertVbParameters(parameters, out hasOptionalParameters, out hasParamArray, isDeclareStatement, false, false, declareStatementsAndOptionalTypeInfo, index);
 			if (isExtension)
 			{
 				convertedArguments = Keywords.This + " " + convertedArguments;
@@ -789,7 +790,7 @@ internal class MethodDeclaration
 				}
 			}
 		}
-		string methodName = DeclarationParser.getMethodName(nextStatement);
+		string methodName = cGeneral2.GetMethodName(nextStatement);
 		RenamedMember renamedMember;
 		if (methodName.Length > 0 && !isConstructor && SymbolTable.isRenamedMember(methodName, out renamedMember))
 		{
@@ -801,7 +802,7 @@ internal class MethodDeclaration
 		if (isFunction || isProperty || isOperator)
 		{
 			bool isTuple, hasTypeCharacter;
-			string vbReturnType = DeclarationParser.getReturnType(nextStatement, methodName, out hasTypeCharacter, out isTuple);
+			string vbReturnType = cGeneral2.GetReturnType(nextStatement, methodName, out hasTypeCharacter, out isTuple);
 			bool isSimpleType;
 			// A missing As clause means Object. A type character means a simple type with the
 			// character stripped from the name.
@@ -823,7 +824,7 @@ internal class MethodDeclaration
 			}
 			if (isSimpleType)
 			{
-				convertedReturnType = DeclarationConverter.convertType(vbReturnType);
+				convertedReturnType = CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(vbReturnType);
 				if (isOperator)
 				{
 					convertOperator(ref nextStatement, extraCode);
@@ -840,7 +841,7 @@ internal class MethodDeclaration
 				string typeArguments;
 				if (returnTypeArguments.Length > 0)
 				{
-					ModifierConverter.extractTypeArguments(ref vbReturnType, out typeArguments, true, -1, -1);
+					_g1598.Copyright_LorriVik_g1625(ref vbReturnType, out typeArguments, true, -1, -1);
 					convertedTypeArguments = typeArguments;
 					TypeUsage.register(vbReturnType);
 				}
@@ -867,7 +868,7 @@ internal class MethodDeclaration
 				string typeSuffix = "";
 				if (!isTuple)
 				{
-					DeclarationHelper.extractTypeSuffix(ref vbReturnType, out typeSuffix, "");
+					LineConversion.ExtractArrayBounds(ref vbReturnType, out typeSuffix, "");
 					if (typeSuffix.Length > 0)
 					{
 						hasReturnTypeSuffix = true;
@@ -880,12 +881,12 @@ internal class MethodDeclaration
 					// Tuple elements are converted like a parameter list and put back inside
 					// parentheses.
 					string tupleElements = BracketHelper.GetBracketContents(vbReturnType, 0, vbReturnType.Length - 1);
-					string convertedTupleElements = DeclarationConverter.convertParameterList(tupleElements, out tupleHasOptional, out tupleHasParamArray, false, false, true, declareStatementsAndOptionalTypeInfo, index);
+					string convertedTupleElements = CommonConverter.ConvertVbParameters(tupleElements, out tupleHasOptional, out tupleHasParamArray, false, false, true, declareStatementsAndOptionalTypeInfo, index);
 					convertedReturnType = "(" + convertedTupleElements + ")";
 				}
 				else
 				{
-					convertedReturnType = DeclarationConverter.convertType(vbReturnType);
+					convertedReturnType = CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(vbReturnType);
 				}
 				// The VB "As T" is removed and the keyword is replaced by the C# type, turning
 				// "Function F() As T" into "T F()".
@@ -901,14 +902,14 @@ internal class MethodDeclaration
 				}
 			}
 			returnType = vbReturnType;
-			returnTypeInfo = new VariableType(convertedReturnType, convertedTypeArguments, returnTypeSuffix);
+			returnTypeInfo = new ConversionTarget(convertedReturnType, convertedTypeArguments, returnTypeSuffix);
 			if (isProperty)
 			{
 				if (convertedArguments.Length > 0)
 				{
 					// A Default property with parameters becomes this[...]. Other properties with
 					// parameters are marked and later split into methods.
-					if (DeclarationParser.isDefaultProperty(nextStatement))
+					if (cGeneral2.LineContainsDefault(nextStatement))
 					{
 						isIndexer = true;
 						nextStatement = nextStatement.Replace("(" + convertedArguments + ")", " " + Keywords.This + "[" + convertedArguments + "]");
@@ -988,7 +989,7 @@ internal class MethodDeclaration
 		// Non-public members can only satisfy an interface through explicit implementation.
 		if (accessModifier.Length == 0 || accessModifier == "Public")
 		{
-			useExplicitImplementation = Options.alwaysExplicitImplementation;
+			useExplicitImplementation = ConverterOptions.ExplicitInterfaceImplementation;
 		}
 		else
 		{
@@ -1207,7 +1208,7 @@ internal class MethodDeclaration
 		{
 			// Temporary names restart for each overload because every overload is a separate body,
 			// so the same names can be reused without clashing.
-			CodeFormatting.resetTemporaryNames();
+			SharedHelpers.ResetTempVarCounter();
 			if (attributes.Length > 0)
 			{
 				extraCode.Append(attributes);
@@ -1248,7 +1249,7 @@ internal class MethodDeclaration
 				}
 			}
 			int k;
-			VariableType parameterType;
+			ConversionTarget parameterType;
 			bool canBeNull;
 			string temporaryName;
 			for (k = keptCount; k < convertedParameters.Length; k++)
@@ -1260,10 +1261,10 @@ internal class MethodDeclaration
 				if (parameter.defaultValue == Keywords.Null && parameter.typeSuffix.Length == 0)
 				{
 					parameterType = parameter.getVariableType();
-					canBeNull = parameterType != null && parameterType.isNullable;
+					canBeNull = parameterType != null && parameterType.IsNullable;
 					if (!canBeNull)
 					{
-						parameter.defaultValue = DefaultValues.forType(parameter.type, parameter.typeArguments, false);
+						parameter.defaultValue = DeclarationHelpers.GetDefaultValue(parameter.type, parameter.typeArguments, false);
 					}
 				}
 				// A ByRef parameter cannot take a literal, so a temporary local holding the
@@ -1271,7 +1272,7 @@ internal class MethodDeclaration
 				// have no body, so they get no declaration, only the name in the argument list.
 				if (parameter.isByRef)
 				{
-					temporaryName = CodeFormatting.nextTemporaryName;
+					temporaryName = SharedHelpers.NextTempVarName;
 					if (!isInterfaceMember && !isAbstract)
 					{
 						temporaryDeclarations = temporaryDeclarations + StringFunctions.NewLine + leadingWhitespace + SharedHelpers.Indent + parameter.type + parameter.typeArguments + " " + temporaryName + parameter.typeSuffix + " = " + parameter.defaultValue + ";";
@@ -1428,7 +1429,7 @@ internal class MethodDeclaration
 		}
 	}
 
-	internal VariableType getVariableType()
+	internal ConversionTarget getVariableType()
 	{
 		return returnTypeInfo;
 	}

@@ -295,7 +295,7 @@ internal class ConversionTarget {
                                 if (index > 0) {
                                     delegateType += ", ";
                                 }
-                                delegateType = delegateType + signature._g799[index].GenericSuffix + signature._g799[index]._g808 + signature._g799[index].ArraySuffix;
+                                delegateType = delegateType + signature._g799[index].TypeName + signature._g799[index].GenericSuffix + signature._g799[index].ArraySuffix;
                             }
                             // For Func, the return type comes last in the type argument list,
                             // after all the parameter types.
@@ -303,7 +303,7 @@ internal class ConversionTarget {
                                 if (signature._g582 > 0) {
                                     delegateType += ", ";
                                 }
-                                delegateType = delegateType + signature._g2401.GenericSuffix + signature._g2401._g2351 + signature._g2401.ArraySuffix;
+                                delegateType = delegateType + signature._g2401.TypeName + signature._g2401._g2351 + signature._g2401.ArraySuffix;
                             }
                             delegateType += ">)";
                             // The inserts go from right to left. The closing parenthesis is placed

@@ -628,7 +628,7 @@ internal static class GlobalVars
                 {
                     if (!keepAsIs)
                     {
-                        ConversionTarget argumentConverter = new ConversionTarget (parameters[requiredCount].GenericSuffix, parameters[requiredCount]._g808, "");
+                        ConversionTarget argumentConverter = new ConversionTarget (parameters[requiredCount].TypeName, parameters[requiredCount].GenericSuffix, "");
                         argumentConverter.TryCoerce (ref args[index], suffix, false);
                     }
                     result += args[index];
@@ -647,7 +647,7 @@ internal static class GlobalVars
             string typeModifier, typeSuffix;
             if (useConverterType)
             {
-                typeModifier = StaticVars.ConvertAngleBracketsToOfKey (converter._g808);
+                typeModifier = StaticVars.ConvertAngleBracketsToOfKey (converter.GenericSuffix);
                 typeSuffix = GlobalMembers.BracketsToParentheses (converter.ArraySuffix);
             }
             else
@@ -670,7 +670,7 @@ internal static class GlobalVars
                             if (converter.TryCoerce (ref argument, suffix, false))
                             {
                                 string tempName = SharedHelpers.NextTempVarName;
-                                string declaration = parameters[index].GenericSuffix + parameters[index]._g808 + parameters[index].ArraySuffix + " " + tempName + " = " + argument + ";";
+                                string declaration = parameters[index].TypeName + parameters[index].GenericSuffix + parameters[index].ArraySuffix + " " + tempName + " = " + argument + ";";
                                 args[index] = tempName;
                                 GlobalMembers.AppendBlockBody (ref text, blockKind, sb, declaration, errors, errorCount, ref inserted, ref movedByDeclaration, "");
                                 string assignBack = argumentBefore + " = " + tempName;
@@ -683,7 +683,7 @@ internal static class GlobalVars
                                 // so the state they set is never left behind.
                                 try
                                 {
-                                    AddMember (tempName, "", false, "", parameters[index].GenericSuffix, parameters[index]._g808, parameters[index].ArraySuffix,
+                                    AddMember (tempName, "", false, "", parameters[index].TypeName, parameters[index].GenericSuffix, parameters[index].ArraySuffix,
                                         false, false, parameters[index].ArraySuffix.Length > 0, false, false, false, false, false, false, false);
                                 }
                                 finally
@@ -720,9 +720,9 @@ internal static class GlobalVars
 
                             string tempReference, tempDeclaration;
                             if (parameters[index].Copyright_LorriVik_g1530)
-                                LineConversion.CreateTempDeclaration (parameters[index]._g267, converter.GenericSuffix, typeModifier, typeSuffix, args[index], extraFlag, out tempDeclaration, out tempReference);
+                                LineConversion.CreateTempDeclaration (parameters[index]._g267, converter.TypeName, typeModifier, typeSuffix, args[index], extraFlag, out tempDeclaration, out tempReference);
                             else
-                                LineConversion._g1243 (parameters[index]._g267, converter.GenericSuffix, typeModifier, typeSuffix, out tempDeclaration, out tempReference);
+                                LineConversion._g1243 (parameters[index]._g267, converter.TypeName, typeModifier, typeSuffix, out tempDeclaration, out tempReference);
 
                             tempDeclaration = _g2024.Copyright_LorriVik_g2030 (tempDeclaration, true, false, null, false, true, "");
                             args[index] = tempReference;
@@ -914,9 +914,9 @@ internal static class GlobalVars
         string typeName, typeModifier, arraySuffix;
         if (declaration._g578)
         {
-            if (declaration._g1538._g273 > -1)
+            if (declaration._g1538.SecondaryStart > -1)
             {
-                string resolvedType = PreprocessDirectiveStack.GetGenericTypeParameterConverted (declaration._g1538._g273);
+                string resolvedType = PreprocessDirectiveStack.GetGenericTypeParameterConverted (declaration._g1538.SecondaryStart);
                 if (resolvedType.Length > 0)
                 {
                     GlobalMembers.SplitTypeName (resolvedType, out typeName, out typeModifier, out arraySuffix);
@@ -924,14 +924,14 @@ internal static class GlobalVars
                 }
                 else
                 {
-                    typeName = declaration._g1933.GenericSuffix;
+                    typeName = declaration._g1933.TypeName;
                     typeModifier = "";
                     arraySuffix = "";
                 }
             }
             else
             {
-                typeName = declaration._g1933.GenericSuffix;
+                typeName = declaration._g1933.TypeName;
                 typeModifier = declaration._g1933._g2351;
                 arraySuffix = declaration._g1933.ArraySuffix;
             }
@@ -954,9 +954,9 @@ internal static class GlobalVars
             foreach (_g1529 parameter in declaration._g799)
             {
                 _g1529 copy = parameter._g171;
-                if (copy._g1538._g273 > -1)
+                if (copy._g1538.SecondaryStart > -1)
                 {
-                    string resolvedParameterType = PreprocessDirectiveStack.GetGenericTypeParameterConverted (copy._g1538._g273);
+                    string resolvedParameterType = PreprocessDirectiveStack.GetGenericTypeParameterConverted (copy._g1538.SecondaryStart);
                     if (resolvedParameterType.Length > 0)
                     {
                         string parameterType, parameterModifier, parameterSuffix;
@@ -994,9 +994,9 @@ internal static class GlobalVars
     {
         string name = declaration._g267;
         string typeName, typeModifier, arraySuffix;
-        if (declaration._g1538._g273 > -1)
+        if (declaration._g1538.SecondaryStart > -1)
         {
-            string resolvedType = PreprocessDirectiveStack.GetGenericTypeParameterConverted (declaration._g1538._g273);
+            string resolvedType = PreprocessDirectiveStack.GetGenericTypeParameterConverted (declaration._g1538.SecondaryStart);
             if (resolvedType.Length > 0)
             {
                 GlobalMembers.SplitTypeName (resolvedType, out typeName, out typeModifier, out arraySuffix);
@@ -1004,14 +1004,14 @@ internal static class GlobalVars
             }
             else
             {
-                typeName = declaration._g1933.GenericSuffix;
+                typeName = declaration._g1933.TypeName;
                 typeModifier = "";
                 arraySuffix = "";
             }
         }
         else
         {
-            typeName = declaration._g1933.GenericSuffix;
+            typeName = declaration._g1933.TypeName;
             typeModifier = declaration._g1933._g2351;
             arraySuffix = declaration._g1933.ArraySuffix;
         }
@@ -1039,9 +1039,9 @@ internal static class GlobalVars
     {
         string name = declaration._g267;
         string typeName, typeModifier, arraySuffix;
-        if (declaration._g1538._g273 > -1)
+        if (declaration._g1538.SecondaryStart > -1)
         {
-            string resolvedType = PreprocessDirectiveStack.GetGenericTypeParameterConverted (declaration._g1538._g273);
+            string resolvedType = PreprocessDirectiveStack.GetGenericTypeParameterConverted (declaration._g1538.SecondaryStart);
             if (resolvedType.Length > 0)
             {
                 GlobalMembers.SplitTypeName (resolvedType, out typeName, out typeModifier, out arraySuffix);
@@ -1049,14 +1049,14 @@ internal static class GlobalVars
             }
             else
             {
-                typeName = declaration._g1933.GenericSuffix;
+                typeName = declaration._g1933.TypeName;
                 typeModifier = "";
                 arraySuffix = "";
             }
         }
         else
         {
-            typeName = declaration._g1933.GenericSuffix;
+            typeName = declaration._g1933.TypeName;
             typeModifier = declaration._g1933._g2351;
             arraySuffix = declaration._g1933.ArraySuffix;
         }
@@ -1365,9 +1365,9 @@ internal static class GlobalVars
             // 2 and 1. This requires a parsed list with at least one parameter.
             if (typeFromFirstParameter)
             {
-                ownerName = parameters[0].GenericSuffix;
+                ownerName = parameters[0].TypeName;
                 firstArraySuffix = parameters[0].ArraySuffix;
-                firstTypeModifier = parameters[0]._g808;
+                firstTypeModifier = parameters[0].GenericSuffix;
                 typeFlag = false;
                 parameters.RemoveAt (0);
                 parameterCount--;

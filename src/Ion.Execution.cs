@@ -732,7 +732,7 @@ internal static class CodeDetailsPass
             {
                 // Cancellation check. It returns straight away, and the finally block still resets
                 // the shared flags.
-                if (!AppUI._g1069 && App._g18) return;
+                if (!AppUI.ShowConsoleUI && App.CancelRequested) return;
                 string rawLine = lines[lineIndex];
                 // Only trailing carriage returns are stripped. A line read with CRLF endings would
                 // otherwise fail the exact string comparisons further down.

@@ -291,7 +291,7 @@ internal static class _g1497
 		{
 			// Conversion stops with an empty result when the application signals it, even if
 			// output was already collected.
-			if (!AppUI._g1069 && App._g18)
+			if (!AppUI.ShowConsoleUI && App.CancelRequested)
 				return "";
 			StatusList.ResetTheStatusList();
 			try

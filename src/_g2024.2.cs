@@ -150,7 +150,7 @@ internal static partial class _g2024
 		while (lineIndex < lines.Count - 1)
 		{
 			// Returns an empty result rather than partial output when the run is stopped.
-			if (!AppUI._g1069 && App._g18)
+			if (!AppUI.ShowConsoleUI && App.CancelRequested)
 			{
 				return "";
 			}

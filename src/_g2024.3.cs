@@ -36,7 +36,7 @@ internal static partial class _g2024
         {
             // Leaving early returns an empty string rather than partial output, so callers see no
             // half-converted result when the run is cancelled.
-            if (!AppUI._g1069 && App._g18)
+            if (!AppUI.ShowConsoleUI && App.CancelRequested)
                 return "";
 
             lineIndex = lineIndex + 1;
@@ -503,8 +503,8 @@ internal static partial class _g2024
         ConversionLog.RecordStep(logName, System.Environment.TickCount - startTicks, "FP");
         // The App._g16 text is prepended only when App._g13 is set and _g719._g728 is clear, after
         // the usings are added, so it ends up first.
-        if (App._g13 && !PreprocessDirectiveStack.useGenericTypeParametersInConversion)
-            result = App._g16 + StringFunctions.NewLine + StringFunctions.NewLine + result;
+        if (App.IsFreemium && !PreprocessDirectiveStack.useGenericTypeParametersInConversion)
+            result = App.ConversionCommentNotice + StringFunctions.NewLine + StringFunctions.NewLine + result;
 
         return result;
     }
@@ -519,14 +519,14 @@ internal static partial class _g2024
             // When preprocessing is on, the job's input is replaced by the helper's output before
             // conversion.
             job.ElvaLin_g2025 = ASPcode.SeparateCodeSections(job.ElvaLin_g2025);
-            if (App._g18)
+            if (App.CancelRequested)
                 return;
 
         }
         string converted;
         int codeStart;
         converted = _g1497._g1503(job.ElvaLin_g2025, out codeStart, true, job._g2027, job._g2026, job._g512);
-        if (App._g18)
+        if (App.CancelRequested)
             return;
 
         CommonConverter.CS_COMMENT = "//"; //let it convert back to cs
@@ -550,42 +550,42 @@ internal static partial class _g2024
             System.Collections.Generic.List<string> convertedLines = new System.Collections.Generic.List<string>();
             convertedLines.AddRange(StringFunctions.SplitLines(converted));
             CodeDetailsPass.AcquireCodeDetails(convertedLines, ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers, job._g2027, detected, job._g512);
-            if (App._g18)
+            if (App.CancelRequested)
                 return;
 
             convertedLines = new System.Collections.Generic.List<string>();
             convertedLines.AddRange(StringFunctions.SplitLines(converted));
             CodeDetailsPass.AcquireCodeDetails(convertedLines, ReferenceLoadStage.BaseClasses, job._g2027, detected, job._g512);
-            if (App._g18)
+            if (App.CancelRequested)
                 return;
 
             convertedLines = new System.Collections.Generic.List<string>();
             convertedLines.AddRange(StringFunctions.SplitLines(converted));
             CodeDetailsPass.AcquireCodeDetails(convertedLines, ReferenceLoadStage.Members, job._g2027, detected, job._g512);
-            if (App._g18)
+            if (App.CancelRequested)
                 return;
 
             convertedLines = new System.Collections.Generic.List<string>();
             convertedLines.AddRange(StringFunctions.SplitLines(converted));
             CodeDetailsPass.AcquireCodeDetails(convertedLines, ReferenceLoadStage.Fields, job._g2027, detected, job._g512);
-            if (App._g18)
+            if (App.CancelRequested)
                 return;
 
             convertedLines = new System.Collections.Generic.List<string>();
             convertedLines.AddRange(StringFunctions.SplitLines(converted));
             CodeDetailsPass.AcquireCodeDetails(convertedLines, ReferenceLoadStage.UserBaseClassMembers, job._g2027, detected, job._g512);
-            if (App._g18)
+            if (App.CancelRequested)
                 return;
 
             converted = Copyright_LorriVik_g2030(converted, false, false, null, job._g2027, detected, job._g512);
-            if (App._g18)
+            if (App.CancelRequested)
                 return;
 
             int finalCodeStart;
             bool usesMessageBox;
             // Leading line breaks and trailing whitespace are trimmed from the final text.
             string finalCode = FinalPass(converted, out finalCodeStart, job._g2027, job._g512, out usesMessageBox).TrimStart(new char[] { '\n', '\r' }).TrimEnd();
-            if (App._g18)
+            if (App.CancelRequested)
                 return;
 
             if (!job._g2027)
@@ -601,7 +601,7 @@ internal static partial class _g2024
     internal static string ConvertCode(string code, bool skipDemoCheck, bool preprocess, string fileName)
     {
 
-        App._g17 = true;
+        App.WorkingInProgressAlert = true;
         FrameworkTypeInfo.DetectWpfReference(code);
         FrameworkTypeInfo.ProjectTypes._g142(code);
         try
@@ -609,7 +609,7 @@ internal static partial class _g2024
             
             // When App._g13 is set and the demo check fails, conversion is skipped and an empty
             // string is returned.
-            if (App._g13 && !skipDemoCheck && !App._g24(code))
+            if (App.IsFreemium && !skipDemoCheck && !App.ValidateSnippetLength(code))
                 return "";
 
             _g2029 job = new _g2029(code, skipDemoCheck, preprocess, fileName);
@@ -617,7 +617,7 @@ internal static partial class _g2024
             // Runs synchronously on this thread in one mode. Otherwise the background worker runs
             // while this loop pumps UI messages, so the interface stays responsive and the call
             // still returns only when the work is done.
-            if (AppUI._g1069)
+            if (AppUI.ShowConsoleUI)
                 ConvertWorker_DoWork(null, new DoWorkEventArgs(job));
             else
             {
@@ -633,8 +633,8 @@ internal static partial class _g2024
         {
             // Cancellation and busy flags are always cleared, even after an early return or an
             // exception, so the next conversion starts clean.
-            App._g18 = false;
-            App._g17 = false;
+            App.CancelRequested = false;
+            App.WorkingInProgressAlert = false;
         }
 
     }

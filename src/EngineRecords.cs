@@ -164,3 +164,178 @@ internal class _g851
 		Copyright_LorriVik_g855 = isArray;
 	}
 }
+
+/// <summary>
+/// An event declared in the code being converted, recorded by the code-details pass: its owner
+/// type, the scope key it was declared under and its delegate type, so a RaiseEvent or handler can
+/// find the delegate to invoke.
+/// </summary>
+internal class MemberDefinition
+{
+	internal string _g267;
+	/// <summary>
+	/// The type that declares the event.
+	/// </summary>
+	internal string Copyright_LorriVik_g1550;
+	internal string _g792;
+	/// <summary>
+	/// The delegate type's name and the text that follows it (its type arguments).
+	/// </summary>
+	internal string _g1551;
+	internal string _g1552;
+	/// <summary>
+	/// A Custom Event, whose accessors are written out rather than mapped to a field.
+	/// </summary>
+	internal bool _g1553;
+	internal bool IsPrivate;
+	internal bool _g1554;
+
+	internal MemberDefinition(string name, string ownerName, string scope, string delegateName, string delegateSuffix, bool isCustom, bool isPrivate, bool isProtected)
+	{
+		_g267 = name;
+		Copyright_LorriVik_g1550 = ownerName;
+		_g792 = scope;
+		_g1551 = delegateName;
+		_g1552 = delegateSuffix;
+		_g1553 = isCustom;
+		IsPrivate = isPrivate;
+		_g1554 = isProtected;
+	}
+
+	internal MemberDefinition Clone
+	{
+		get
+		{
+			return (MemberDefinition)this.MemberwiseClone();
+		}
+	}
+}
+
+/// <summary>
+/// A method or property of a class, or a local, as GlobalVars records it (AddMember): its owner,
+/// modifiers and return type, which the member-qualification pass reads.
+/// </summary>
+internal class FunctionDefinition
+{
+	internal string _g267;
+	internal string Copyright_LorriVik_g1550;
+	internal bool IsPrivate;
+	/// <summary>
+	/// The return type: its name, generic part and array part.
+	/// </summary>
+	internal VariableTypeInfo _g2394;
+	internal bool _g2386;
+	internal bool Copyright_LorriVik_g795;
+	internal bool Copyright_LorriVik_g855;
+	internal bool _g1554;
+	internal bool IsClassMember;
+	internal bool IsTemporary;
+	internal bool SameNameAsType;
+	internal NamingConflict Conflict;
+	internal bool IsExcluded;
+
+	internal FunctionDefinition(string name, string className, bool isPrivate, string typeName, string typeModifier, string arraySuffix, bool isProperty, bool isShared, bool isArray, bool flagA, bool isProtected, bool flagB, bool flagC,
+		bool isClassMember, bool isTemporary, bool flagD, bool isGlobal, bool sameNameAsType, NamingConflict conflict, bool isExcluded)
+	{
+		_g267 = name;
+		Copyright_LorriVik_g1550 = className;
+		IsPrivate = isPrivate;
+		_g2394 = new VariableTypeInfo(typeName, typeModifier, arraySuffix, false, new IndexPairs(), false);
+		_g2386 = isProperty;
+		Copyright_LorriVik_g795 = isShared;
+		Copyright_LorriVik_g855 = isArray;
+		_g1554 = isProtected;
+		IsClassMember = isClassMember;
+		IsTemporary = isTemporary;
+		SameNameAsType = sameNameAsType;
+		Conflict = conflict;
+		IsExcluded = isExcluded;
+	}
+
+	internal FunctionDefinition Clone
+	{
+		get
+		{
+			return (FunctionDefinition)this.MemberwiseClone();
+		}
+	}
+}
+
+/// <summary>
+/// A field or a property with parameters of a class, as GlobalVars records it: its owner, type,
+/// modifiers and, for a member with a signature, its parameters with their counts, which the
+/// qualification and initializer passes read.
+/// </summary>
+internal class VariableDefinition
+{
+	internal string _g267;
+	internal string Copyright_LorriVik_g1550;
+	/// <summary>
+	/// The declared type; the index pair tells whether it is a type parameter.
+	/// </summary>
+	internal VariableTypeInfo _g2401;
+	internal bool IsPrivate;
+	internal bool _g1554;
+	internal bool IsNewDeclaration;
+	/// <summary>
+	/// A member that returns a value (a Function or a property).
+	/// </summary>
+	internal bool _g578;
+	internal bool IsInherited;
+	internal bool Copyright_LorriVik_g795;
+	internal bool SameNameAsType;
+	internal NamingConflict Conflict;
+	internal bool ConstructionChecked;
+	internal string Copyright_LorriVik_g1895;
+	/// <summary>
+	/// The number of parameters (_g582) and of required ones (Copyright_LorriVik_g2400), and the
+	/// parameters themselves.
+	/// </summary>
+	internal int _g582;
+	internal int Copyright_LorriVik_g2400;
+	internal System.Collections.Generic.List<_g1529> _g799;
+	internal bool HasParamArray;
+	internal bool TypeFromFirstParameter;
+	/// <summary>
+	/// The owner type is generic (set when the owner is the first parameter's type).
+	/// </summary>
+	internal bool _g794;
+	/// <summary>
+	/// Set by ParameterListParser when another member of the same name overlaps this one's
+	/// argument counts, so calls to it must be told apart.
+	/// </summary>
+	internal bool ElvaLin_g800;
+
+	internal VariableDefinition(string name, string ownerName, string typeName, string typeModifier, string arraySuffix,
+		bool isPrivate, bool isProtected, bool isNewDeclaration, bool returnsValue, bool isInherited, bool isStatic, bool sameNameAsType, NamingConflict conflict, bool flagA, bool flagB, bool flagC,
+		bool hasFirstKeyword, bool hasSecondKeyword, bool hasSignature, bool declarationFlag, bool constructionChecked, string signature, int parameterCount, int requiredCount, System.Collections.Generic.List<_g1529> parameters, bool hasParamArray,
+		bool flag, IndexPairs typeParameterIndexes, bool typeFromFirstParameter)
+	{
+		_g267 = name;
+		Copyright_LorriVik_g1550 = ownerName;
+		_g2401 = new VariableTypeInfo(typeName, typeModifier, arraySuffix, false, typeParameterIndexes, false);
+		IsPrivate = isPrivate;
+		_g1554 = isProtected;
+		IsNewDeclaration = isNewDeclaration;
+		_g578 = returnsValue;
+		IsInherited = isInherited;
+		Copyright_LorriVik_g795 = isStatic;
+		SameNameAsType = sameNameAsType;
+		Conflict = conflict;
+		ConstructionChecked = constructionChecked;
+		Copyright_LorriVik_g1895 = signature;
+		_g582 = parameterCount;
+		Copyright_LorriVik_g2400 = requiredCount;
+		_g799 = parameters;
+		HasParamArray = hasParamArray;
+		TypeFromFirstParameter = typeFromFirstParameter;
+	}
+
+	internal VariableDefinition Clone
+	{
+		get
+		{
+			return (VariableDefinition)this.MemberwiseClone();
+		}
+	}
+}

@@ -539,7 +539,7 @@ internal static class GlobalVars
             {
                 int cursorBefore = cursor;
                 // pos is moved by however far _g2401's rewrite shifted cursor.
-                field._g2401.Copyright_LorriVik_g2380 (ref text, qualifier, ref cursor, ref endPos, suffix);
+                field._g2401.ConvertUsage (ref text, qualifier, ref cursor, ref endPos, suffix);
                 pos += cursor - cursorBefore;
             }
         }
@@ -1582,7 +1582,7 @@ internal static class GlobalVars
             }
 
             int cursorBefore = cursor;
-            member._g2394.Copyright_LorriVik_g2380 (ref text, qualifier, ref cursor, ref endPos, "");
+            member._g2394.ConvertUsage (ref text, qualifier, ref cursor, ref endPos, "");
             pos += cursor - cursorBefore;
 
             if (member._g2391 && pos < text.Length && StringFunctions.StartsWithWord (text.Substring (pos), member._g267))

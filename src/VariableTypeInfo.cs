@@ -19,7 +19,7 @@ internal class VariableTypeInfo
     /// </summary>
     internal VariableTypeInfo ArrayElementRetriever;
     internal int BaseTypeGenericCount;
-    internal ConversionContext _Context;
+    internal IndexPairs _Context;
 
     internal bool IsNumeric;
     internal bool IsDelegate;
@@ -87,7 +87,7 @@ internal class VariableTypeInfo
     /// <param name="isDelegate"> Specifies whether the type is known to be a delegate.</param>
     /// <param name="context"> The conversion context.</param>
     /// <param name="isNetName"> Specifies whether the type text is already the .NET name.</param>
-    internal VariableTypeInfo(string text, string genericText, string arrayText, bool isDelegate, ConversionContext context, bool isNetName)
+    internal VariableTypeInfo(string text, string genericText, string arrayText, bool isDelegate, IndexPairs context, bool isNetName)
     {
         // An empty type text leaves every field at its default, so the instance has no type, no
         // flags and no retrievers.

@@ -118,7 +118,7 @@ internal class ConversionTarget {
             IsUIntPtr = true;
             return;
         default:
-            if (CommonConverter._g86(TypeName)) {
+            if (CommonConverter.IsEnumType(TypeName)) {
                 IsEnum = true;
                 return;
             }
@@ -363,7 +363,7 @@ internal class ConversionTarget {
         if (ConverterOptions.ExplicitInterfaceImplementation) {
             return false;
         }
-        if (CommonConverter._g123(expression)) {
+        if (CommonConverter.IsEnumExpression(expression)) {
             if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(expression)) {
                 expression = "(" + typeName + ")(" + expression + ")";
             } else {
@@ -591,7 +591,7 @@ internal class ConversionTarget {
             }
             return true;
         }
-        if (CommonConverter._g123(expression)) {
+        if (CommonConverter.IsEnumExpression(expression)) {
             if (LineConversion.IsOptionStrictOn) {
                 return false;
             }
@@ -794,7 +794,7 @@ internal class ConversionTarget {
             expression = "true";
             return true;
         }
-        if (TypeInference.IsNumericType(TypeInference.GetExpressionDataType(expression)) || TypeInference.IsNullableNumericExpression(expression) || CommonConverter._g123(expression)) {
+        if (TypeInference.IsNumericType(TypeInference.GetExpressionDataType(expression)) || TypeInference.IsNullableNumericExpression(expression) || CommonConverter.IsEnumExpression(expression)) {
             // Expressions containing bitwise operators are put in parentheses, because != binds
             // tighter than &, | and ^ in C#.
             if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(expression) || expression.IndexOf('&') > -1 || expression.IndexOf('|') > -1 || expression.IndexOf('^') > -1) {

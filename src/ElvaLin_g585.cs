@@ -1414,7 +1414,7 @@ internal static class ElvaLin_g585
 					// Unless followed by "(" or "=", a match whose qualifier CommonConverter._g86 accepts
 					// is excluded, except when the character two before is ")" or the name is
 					// ToString or GetEnumerator.
-					if (code[position - 2] != ')' && identifier != "ToString" && identifier != "GetEnumerator" && CommonConverter._g86(qualifier))
+					if (code[position - 2] != ')' && identifier != "ToString" && identifier != "GetEnumerator" && CommonConverter.IsEnumType(qualifier))
 					{
 						return true;
 					}

@@ -710,7 +710,7 @@ if (lastDot > -1)
 {
 string qualifier = caseValue.Substring(0, lastDot);
 // Qualified enum members get a cast to the enum, so they can match a switch on an integer.
-if (CommonConverter._g86(qualifier))
+if (CommonConverter.IsEnumType(qualifier))
 caseValue = "(" + enumName + ")" + caseValue; // may need a cast to switch from Integer to an enum name
 }
 }

@@ -352,7 +352,7 @@ internal static partial class _g1598
 			string argument = BracketHelper.GetBracketContents(code, openIndex, closeIndex).Trim();
 			// Arguments passing this check are cast to int before ToString so the numeric value is
 			// printed.
-			if (CommonConverter._g123(argument))
+			if (CommonConverter.IsEnumExpression(argument))
 			{
 				StringFunctions.ReplaceAt(ref code, position, 1 + closeIndex - position, "((int)" + argument + ").ToString()");
 			}
@@ -749,7 +749,7 @@ internal static partial class _g1598
 				}
 				else
 				{
-					if (!CommonConverter._g76(elementType))
+					if (!CommonConverter.IsIndexableType(elementType))
 					{
 						break;
 					}

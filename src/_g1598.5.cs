@@ -590,13 +590,13 @@ internal static partial class _g1598
 			{
 				//possibly contains a modulus or something...
 				string castType = BracketHelper.GetBracketContents (typCastEq, 0, BracketType.Angle).Trim ();
-				if (CommonConverter._g86(castType))
+				if (CommonConverter.IsEnumType(castType))
 				{
 					selectInfo._g1746 = castType;
 					selectInfo._g1747 = true;
 				}
 			}
-			else if (CommonConverter._g86(conPre))
+			else if (CommonConverter.IsEnumType(conPre))
 			{
 				selectInfo._g1746 = conPre;
 			}
@@ -751,7 +751,7 @@ internal static partial class _g1598
 		bool wrapValue;
 		if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(value))
 		{
-			if (App.TargetLanguage == CodeLanguage.CSharpCode && CommonConverter._g86(methodName))
+			if (App.TargetLanguage == CodeLanguage.CSharpCode && CommonConverter.IsEnumType(methodName))
 			{
 				string valueType = TypeInference.GetExpressionTypeName(value, true);
 				if (valueType.Length > 0)
@@ -764,7 +764,7 @@ internal static partial class _g1598
 		}
 		else if (App.TargetLanguage == CodeLanguage.CSharpCode)
 		{
-			if (CommonConverter._g86(methodName))
+			if (CommonConverter.IsEnumType(methodName))
 			{
 				string valueType = TypeInference.GetExpressionTypeName(value, true);
 				if (TypeInference.GetDataType(valueType) == PrimitiveType.String)
@@ -820,7 +820,7 @@ internal static partial class _g1598
 			{
 				if (!StringFunctions.ContainsCharNotIn(line.Substring(endPos, nextParenPos - endPos), " )"))
 				{
-					if (CommonConverter._g76(methodName) || methodArgs.Length > 0)
+					if (CommonConverter.IsIndexableType(methodName) || methodArgs.Length > 0)
 					{
 						LineConversion.ConvertParenthesesToBrackets(ref line, nextParenPos, 1);
 					}

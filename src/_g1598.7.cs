@@ -538,7 +538,7 @@ internal static partial class _g1598 {
                                     }
                                 }
                             }
-                            if (isLogical == false && !CommonConverter._g123(leftOperand) && TypeInference.TryGetExpressionType(leftOperand, true, out string leftObject, out string leftMember, out string leftArgs) && TypeInference.IsBooleanOrNullableBoolean(leftObject, leftMember))
+                            if (isLogical == false && !CommonConverter.IsEnumExpression(leftOperand) && TypeInference.TryGetExpressionType(leftOperand, true, out string leftObject, out string leftMember, out string leftArgs) && TypeInference.IsBooleanOrNullableBoolean(leftObject, leftMember))
                                 isLogical = true;
                         }
                     }
@@ -594,7 +594,7 @@ internal static partial class _g1598 {
                                         isLogical = true;
                                 }
                             }
-                            if (isLogical == false && !CommonConverter._g123(rightOperand) && TypeInference.TryGetExpressionType(rightOperand.Trim(), true, out string nextObject, out string nextMember, out string nextArgs) && TypeInference.IsBooleanOrNullableBoolean(nextObject, nextMember))
+                            if (isLogical == false && !CommonConverter.IsEnumExpression(rightOperand) && TypeInference.TryGetExpressionType(rightOperand.Trim(), true, out string nextObject, out string nextMember, out string nextArgs) && TypeInference.IsBooleanOrNullableBoolean(nextObject, nextMember))
                             {
                                 if (GlobalVars.IsFieldByName(rightOperand) || FrameworkTypeInfo.AssemblyTypes.IsPropertyAccess(rightOperand) || FrameworkTypeInfo.ProjectTypes.IsPropertyAccess(rightOperand))
                                     isBitwise = true;
@@ -667,7 +667,7 @@ internal static partial class _g1598 {
                 {
                     if (NumberUtilities.IsTypedNumber(operand))
                         useComplement = true;
-                    else if (CommonConverter._g123(operand))
+                    else if (CommonConverter.IsEnumExpression(operand))
                         useComplement = true;
                     else if (TypeInference.TryGetExpressionType(operand, true, out string operandObject, out string operandMember, out string operandArgs) && (TypeInference.IsIntegralOrNullableIntegral(operandObject, operandMember)
                         || cGeneral2.TypeIsValueType(operandObject, operandMember)))
@@ -697,7 +697,7 @@ internal static partial class _g1598 {
                         }
                         else if (NumberUtilities.IsTypedNumber(remainder))
                             useComplement = true;
-                        else if (CommonConverter._g123(remainder))
+                        else if (CommonConverter.IsEnumExpression(remainder))
                             useComplement = true;
                         else if (TypeInference.TryGetExpressionType(remainder, true, out string remainderObject, out string remainderMember, out string remainderArgs) && (
                             TypeInference.IsIntegralOrNullableIntegral(remainderObject, remainderMember) || cGeneral2.TypeIsValueType(remainderObject, remainderMember)))

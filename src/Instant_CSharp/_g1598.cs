@@ -35,7 +35,7 @@ using LorriVik;
                     if (n + item.Length == line.Length || StringFunctions.NextNonWhitespaceChar(line, n + item.Length) != '(')
                     {
                         name = GlobalMembers.GetIncrementOperand(line, n);
-                        if (name.Length > 0 && !CommonConverter._g86(name))
+                        if (name.Length > 0 && !CommonConverter.IsEnumType(name))
                         {
                             currentIndex = Extensions.LastIndexOfOrdinal(line, name, n);
                             endIndex = n + item.Length;
@@ -109,7 +109,7 @@ using LorriVik;
                             continue;
 
                         name = GlobalMembers.GetIncrementOperand(line, n);
-                        if (name.Length > 0 && !CommonConverter._g86(name))
+                        if (name.Length > 0 && !CommonConverter.IsEnumType(name))
                         {
                             startIndex = Extensions.LastIndexOfOrdinal(line, name, n);
                             endIndex = closeParen + 1;

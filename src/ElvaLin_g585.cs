@@ -48,7 +48,7 @@ internal static class ElvaLin_g585
 
 				openParen = code.IndexOf('(', position + identifier.Length);
 
-				if (memberInfo != null && memberInfo._g582 == 0)
+				if (memberInfo != null && memberInfo.indentSize == 0)
 				{
 					if (StringFunctions.NextNonWhitespaceChar(code, openParen + 1) == ')')
 					{
@@ -86,7 +86,7 @@ internal static class ElvaLin_g585
 
 		if (IsPattern)
 		{
-			if (memberInfo == null || !memberInfo._g579)
+			if (memberInfo == null || !memberInfo.objectOriented)
 			{
 				if (scope == DimConversionTypes.ClassLevel || scope == DimConversionTypes.Global)
 				{
@@ -102,7 +102,7 @@ internal static class ElvaLin_g585
 							return false;
 						}
 					}
-					else if (_g593(scope, className, isGenericClass, baseClassNames, isStatic, qualifier, containingClassName, codeOrigin, memberInfo == null ? "" : memberInfo._g583))
+					else if (_g593(scope, className, isGenericClass, baseClassNames, isStatic, qualifier, containingClassName, codeOrigin, memberInfo == null ? "" : memberInfo.converterPluginVersion))
 					{
 						return false;
 					}
@@ -288,7 +288,7 @@ internal static class ElvaLin_g585
 
 				if (closeAngle > -1)
 				{
-					if (memberInfo == null || memberInfo.ElvaLin_g580)
+					if (memberInfo == null || memberInfo.namespaceImports)
 					{
 						// Generic type arguments after the name are accepted only for members that
 						// have them; a plain type name or such a member is rejected here before
@@ -311,7 +311,7 @@ internal static class ElvaLin_g585
 				// type-argument list rather than a call.
 				if (StringFunctions.StartsWithWord(code.Substring(endPosition).TrimStart(), "(Of ", false, false))
 				{
-					if (memberInfo == null || memberInfo.ElvaLin_g580)
+					if (memberInfo == null || memberInfo.namespaceImports)
 					{
 						_checkCache.Add(cacheKey, true);
 						return true;
@@ -412,7 +412,7 @@ internal static class ElvaLin_g585
 
 				// The left operand of this "or" is always false here, since PattrnIsQualified was
 				// just set true.
-				if (!PattrnIsQualified || (memberInfo != null && memberInfo._g579))
+				if (!PattrnIsQualified || (memberInfo != null && memberInfo.objectOriented))
 				{
 					precedingWord = IdentifierHelper.GetTrailingQualifiedIdentifier(code.Substring(0, qualifierStart));
 				}
@@ -455,7 +455,7 @@ internal static class ElvaLin_g585
 			qualifierStart = position;
 		}
 
-		if (memberInfo != null && memberInfo._g579)
+		if (memberInfo != null && memberInfo.objectOriented)
 		{
 			if (precedingWord.Length == 0)
 			{
@@ -494,7 +494,7 @@ internal static class ElvaLin_g585
 		{
 			if (C_Sharp_Keywords.IsConvertedCodeKeyword(precedingWord))
 			{
-				if (memberInfo == null || !memberInfo._g579)
+				if (memberInfo == null || !memberInfo.objectOriented)
 				{
 					if (precedingWord == Keywords.NewKeyword)
 					{
@@ -558,7 +558,7 @@ internal static class ElvaLin_g585
 
 		if (!PattrnIsQualified)
 		{
-			if (isTypeName || (memberInfo != null && memberInfo.ElvaLin_g580) || (memberInfo != null && memberInfo._g269 == 0))
+			if (isTypeName || (memberInfo != null && memberInfo.namespaceImports) || (memberInfo != null && memberInfo.mapRowNum == 0))
 			{
 				if (position > 1 && CSharpMethods.IsCastTargetType(code, identifier, position))
 				{
@@ -804,7 +804,7 @@ internal static class ElvaLin_g585
 		{
 			if (qualifierStart > 0)
 			{
-				if (!memberInfo.ElvaLin_g580 && !memberInfo._g578 && !memberInfo._g579)
+				if (!memberInfo.namespaceImports && !memberInfo.locatorOption && !memberInfo.objectOriented)
 				{
 					string precedingText;
 					precedingText = code.Substring(0, qualifierStart).Trim();
@@ -821,14 +821,14 @@ internal static class ElvaLin_g585
 					}
 				}
 
-				if (!memberInfo._g579 && Extensions.EndsWithOrdinal(code.Substring(0, qualifierStart).TrimEnd(), Keywords.NewKeyword))
+				if (!memberInfo.objectOriented && Extensions.EndsWithOrdinal(code.Substring(0, qualifierStart).TrimEnd(), Keywords.NewKeyword))
 				{
 					_checkCache.Add(cacheKey, true);
 					return true;
 				}
 			}
 
-			if (!memberInfo._g581)
+			if (!memberInfo.removeBOM)
 			{
 				if (FollowingChar == '(')
 				{
@@ -902,9 +902,9 @@ internal static class ElvaLin_g585
 
 			// A member whose ElvaLin_g580 and _g581 flags are both set is handled like a
 			// non-ElvaLin_g580 member in the comparisons and argument checks below.
-			bool isIndexerProperty = (memberInfo.ElvaLin_g580 && memberInfo._g581);
+			bool isIndexerProperty = (memberInfo.namespaceImports && memberInfo.removeBOM);
 
-			if (!memberInfo.ElvaLin_g580 || isIndexerProperty)
+			if (!memberInfo.namespaceImports || isIndexerProperty)
 			{
 				if (code.Length > endPosition)
 				{
@@ -921,7 +921,7 @@ internal static class ElvaLin_g585
 						{
 							if (remainingText[0] == '=' || remainingText[0] == '!' || remainingText[0] == '<' || remainingText[0] == '>')
 							{
-								if (!memberInfo._g578 && !isIndexerProperty)
+								if (!memberInfo.locatorOption && !isIndexerProperty)
 								{
 									_checkCache.Add(cacheKey, true);
 									return true;
@@ -947,7 +947,7 @@ internal static class ElvaLin_g585
 
 					if (callParen > -1)
 					{
-						if (memberInfo._g582 > 0)
+						if (memberInfo.indentSize > 0)
 						{
 							int callCloseParen = BracketHelper.FindMatchingClose(code, callParen, BracketType.Round);
 
@@ -970,22 +970,22 @@ internal static class ElvaLin_g585
 							// When ElvaLin_g270 is set only the minimum _g269 is enforced, so any
 							// larger count passes; otherwise the count must fall within
 							// _g269.._g582.
-							if (memberInfo.ElvaLin_g270)
+							if (memberInfo.defaultInstanceAtRuntime)
 							{
-								if (ArgCount < memberInfo._g269)
+								if (ArgCount < memberInfo.mapRowNum)
 								{
 									_checkCache.Add(cacheKey, true);
 									return true;
 								}
 							}
-							else if (ArgCount > memberInfo._g582 || ArgCount < memberInfo._g269)
+							else if (ArgCount > memberInfo.indentSize || ArgCount < memberInfo.mapRowNum)
 							{
 								_checkCache.Add(cacheKey, true);
 								return true;
 							}
 						}
 
-						if (!memberInfo._g578 && !isIndexerProperty)
+						if (!memberInfo.locatorOption && !isIndexerProperty)
 						{
 							int callEnd = BracketHelper.FindMatchingClose(code, callParen, BracketType.Round);
 
@@ -1001,20 +1001,20 @@ internal static class ElvaLin_g585
 					else
 					{
 						// Without a call, a member needing at least one argument cannot match.
-						if (memberInfo._g269 > 0)
+						if (memberInfo.mapRowNum > 0)
 						{
 							_checkCache.Add(cacheKey, true);
 							return true;
 						}
 
-						if (!memberInfo._g578 && !memberInfo.ElvaLin_g580)
+						if (!memberInfo.locatorOption && !memberInfo.namespaceImports)
 						{
 							_checkCache.Add(cacheKey, true);
 							return true;
 						}
 					}
 				}
-				else if (memberInfo._g581 && memberInfo._g269 > 0)
+				else if (memberInfo.removeBOM && memberInfo.mapRowNum > 0)
 				{
 					_checkCache.Add(cacheKey, true);
 					return true;

@@ -163,9 +163,9 @@ static class HandlesConverter
 		// A static constructor gets only the static-constructor flag and returns; an instance
 		// method may get both an InitializeComponent or Page_Init flag and an instance-constructor
 		// flag.
-		if (method.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880)
+		if (method.Copyright_LorriVik_g2060.isShared)
 		{
-			if (method.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715 == PreprocessDirectiveStack.GetTypeName())
+			if (method.Copyright_LorriVik_g2060.name == PreprocessDirectiveStack.GetTypeName())
 			{
 				// The flag is written as a trailing comment holding the marker and the current
 				// class name; ProcessFlags later reads that name back from the comment.
@@ -178,7 +178,7 @@ static class HandlesConverter
 		{
 			if (CodeDetailsPass.CurrentTypeHasInitializeComponent)
 			{
-				if (StringFunctions.EqualsIgnoreCase(method.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, "InitializeComponent"))
+				if (StringFunctions.EqualsIgnoreCase(method.Copyright_LorriVik_g2060.name, "InitializeComponent"))
 				{
 					string flag = "DorbevoTempFlag_" + InitializeComponentFlag + PreprocessDirectiveStack.TypeAndNamespaceNesting;
 					output.Append(" //" + flag);
@@ -186,13 +186,13 @@ static class HandlesConverter
 			}
 			else if (CodeDetailsPass.CurrentTypeHasPageInit)
 			{
-				if (StringFunctions.EqualsIgnoreCase(method.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, "Page_Init") || StringFunctions.EqualsIgnoreCase(method.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, "OnInit"))
+				if (StringFunctions.EqualsIgnoreCase(method.Copyright_LorriVik_g2060.name, "Page_Init") || StringFunctions.EqualsIgnoreCase(method.Copyright_LorriVik_g2060.name, "OnInit"))
 				{
 					string flag = "DorbevoTempFlag_" + PageInitFlag + PreprocessDirectiveStack.TypeAndNamespaceNesting;
 					output.Append(" //" + flag);
 				}
 			}
-			if (method.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715 == PreprocessDirectiveStack.GetTypeName())
+			if (method.Copyright_LorriVik_g2060.name == PreprocessDirectiveStack.GetTypeName())
 			{
 				string flag = "DorbevoTempFlag_" + InstanceConstructorFlag + PreprocessDirectiveStack.TypeAndNamespaceNesting;
 				output.Append(" //" + flag);

@@ -296,7 +296,7 @@ internal static partial class _g2024
 							continue;
 						}
 
-						if (state.Copyright_LorriVik_g2060._g1893)
+						if (state.Copyright_LorriVik_g2060.isParameterizedProperty)
 						{
 							Boolean eventLineHandled;
 							LineConversion.FilterPropertyAccessorLine(ref line, state, out eventLineHandled);
@@ -466,7 +466,7 @@ internal static partial class _g2024
 											// Inside a method, the line after an #if is converted
 											// ahead of time, so its state changes are in place
 											// before the directive is written.
-											if (state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1885 && Extensions.StartsWithOrdinal(line.TrimStart(new Char[0]), "#if"))
+											if (state.Copyright_LorriVik_g2060.isConstructor && Extensions.StartsWithOrdinal(line.TrimStart(new Char[0]), "#if"))
 											{
 												Int32 followingIndex = GlobalMembers.GetNextNonDirectiveIndex(lines, lineIndex + 1);
 												if (followingIndex > -1 && !cGeneral2.LineCallsConstructor(lines[followingIndex]))
@@ -501,7 +501,7 @@ internal static partial class _g2024
 											// A line counts as finished only outside a method
 											// body. Inside one it still goes through the
 											// method-specific steps below.
-											if (lineHandled && !state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1885)
+											if (lineHandled && !state.Copyright_LorriVik_g2060.isConstructor)
 											{
 												lineComplete = true;
 											}
@@ -527,7 +527,7 @@ internal static partial class _g2024
 												}
 											}
 
-											if (state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1885)
+											if (state.Copyright_LorriVik_g2060.isConstructor)
 											{
 												Copyright_LorriVik_m10(ref line, state, lines, lineIndex, output, ref trailingComment, out skipLine);
 												if (skipLine)
@@ -836,19 +836,19 @@ internal static partial class _g2024
 															CodeDetailsPass.AdjustModuleMemberReferences(ref line, state._g2101, isVariableDeclaration, specialSyntax, false);
 															FrameworkTypeInfo.ProjectTypes._g104(ref line, isVariableDeclaration, specialSyntax, false);
 															FrameworkTypeInfo.AssemblyTypes._g104(ref line, isVariableDeclaration, specialSyntax, false);
-															if (state.Copyright_LorriVik_g2060._g578 ||
-																state.Copyright_LorriVik_g2060._g1888)
+															if (state.Copyright_LorriVik_g2060.isFunction ||
+																state.Copyright_LorriVik_g2060.hasGetter)
 															{
 																// Besides the full name of the current method, the
 																// same name without its last character is also
 																// processed.
-																if (state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715.Length > 0)
+																if (state.Copyright_LorriVik_g2060.name.Length > 0)
 																{
-																	LineConversion.ConvertFunctionNameAssignment(lines, ref line, lineIndex, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, state._g2082, state.Copyright_LorriVik_g2070.Count > 0);
+																	LineConversion.ConvertFunctionNameAssignment(lines, ref line, lineIndex, state.Copyright_LorriVik_g2060.name, state._g2082, state.Copyright_LorriVik_g2070.Count > 0);
 
-																	if (state.Copyright_LorriVik_g2060._g1894)
+																	if (state.Copyright_LorriVik_g2060.nameHasTypeCharacter)
 																	{
-																		LineConversion.ConvertFunctionNameAssignment(lines, ref line, lineIndex, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715.Substring(0, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715.Length - 1), state._g2082, state.Copyright_LorriVik_g2070.Count > 0);
+																		LineConversion.ConvertFunctionNameAssignment(lines, ref line, lineIndex, state.Copyright_LorriVik_g2060.name.Substring(0, state.Copyright_LorriVik_g2060.name.Length - 1), state._g2082, state.Copyright_LorriVik_g2070.Count > 0);
 																	}
 																}
 															}
@@ -1293,7 +1293,7 @@ internal static partial class _g2024
 																// loop would never end.
 																while ((handlerIndex = StringFunctions.IndexOfUnqualifiedWordChecked(line, Keywords.AddHandler, 0, false)) > -1)
 																{
-																	if (!_g1598._g1661(ref line, Keywords.AddHandler, handlerIndex, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880))
+																	if (!_g1598._g1661(ref line, Keywords.AddHandler, handlerIndex, state.Copyright_LorriVik_g2060.isShared))
 																	{
 																		break;
 																	}
@@ -1301,7 +1301,7 @@ internal static partial class _g2024
 
 																while ((handlerIndex = StringFunctions.IndexOfUnqualifiedWordChecked(line, Keywords.RemoveHandler, 0, false)) > -1)
 																{
-																	if (!_g1598._g1661(ref line, Keywords.RemoveHandler, handlerIndex, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880))
+																	if (!_g1598._g1661(ref line, Keywords.RemoveHandler, handlerIndex, state.Copyright_LorriVik_g2060.isShared))
 																	{
 																		break;
 																	}
@@ -1325,11 +1325,11 @@ internal static partial class _g2024
 																	}
 																}
 
-																if (state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1890)
+																if (state.Copyright_LorriVik_g2060.hasSetter)
 																{
-																	if (state.Copyright_LorriVik_g2060._g1881.Length > 0)
+																	if (state.Copyright_LorriVik_g2060.setterParameterName.Length > 0)
 																	{
-																		StringFunctions.ReplaceUnqualifiedWord(ref line, state.Copyright_LorriVik_g2060._g1881, Keywords.Value, true);
+																		StringFunctions.ReplaceUnqualifiedWord(ref line, state.Copyright_LorriVik_g2060.setterParameterName, Keywords.Value, true);
 																	}
 																	else
 																	{
@@ -1515,7 +1515,7 @@ internal static partial class _g2024
 																ownerExtra = "";
 															}
 
-															Boolean methodFlag = (state.Copyright_LorriVik_g2060 != null) && state.Copyright_LorriVik_g2060._g1886;
+															Boolean methodFlag = (state.Copyright_LorriVik_g2060 != null) && state.Copyright_LorriVik_g2060.wasConstructor;
 															GlobalVars.ReplaceCurrentClassFields(ref line, methodFlag, output, ownerClass, lines, lineIndex, isVariableDeclaration, ref needsBlockFollowUp, addSemicolon);
 															GlobalVars.ReplaceOuterClassFields(ref line, methodFlag, output, ownerClass, lines, lineIndex, isVariableDeclaration, ref needsBlockFollowUp, addSemicolon);
 															GlobalVars.ReplaceQualifiedFields(ref line, methodFlag, output, ownerBase, ownerExtra, ownerClass, lines, lineIndex, isVariableDeclaration, ref needsBlockFollowUp, addSemicolon);
@@ -1847,14 +1847,14 @@ internal static partial class _g2024
 
 					if (trailingComment.Length > 0)
 					{
-						if (!isMethodEnd || !StringFunctions.EqualsIgnoreCase(state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, "InitializeComponent"))
+						if (!isMethodEnd || !StringFunctions.EqualsIgnoreCase(state.Copyright_LorriVik_g2060.name, "InitializeComponent"))
 						{
-							if (!isMethodEnd || !(state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715 == PreprocessDirectiveStack.GetTypeName() && StringFunctions.EqualsIgnoreCase(PreprocessDirectiveStack.GetTypeName(), "MyApplication")))
+							if (!isMethodEnd || !(state.Copyright_LorriVik_g2060.name == PreprocessDirectiveStack.GetTypeName() && StringFunctions.EqualsIgnoreCase(PreprocessDirectiveStack.GetTypeName(), "MyApplication")))
 							{
 								// For type headers and lines inside a method, the comment is held
 								// in state and written later with the header, since the brace is
 								// only added after this line.
-								if (isClassHeader || isStructureHeader || isInterfaceHeader || state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1885)
+								if (isClassHeader || isStructureHeader || isInterfaceHeader || state.Copyright_LorriVik_g2060.isConstructor)
 								{
 									state._g2091 = trailingComment;
 								}
@@ -2027,7 +2027,7 @@ internal static partial class _g2024
 
 				// After InitializeComponent the body offset is cleared, so pending members go in
 				// at the next body instead of inside the generated method.
-				if (!state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880 && state._g2102._g1479.Length > 0 && StringFunctions.EqualsIgnoreCase(state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, "InitializeComponent"))
+				if (!state.Copyright_LorriVik_g2060.isShared && state._g2102._g1479.Length > 0 && StringFunctions.EqualsIgnoreCase(state.Copyright_LorriVik_g2060.name, "InitializeComponent"))
 				{
 					state._g2093 = -1;
 				}

@@ -191,9 +191,9 @@ internal static partial class _g2024
 
             // The indentation length of the converted header is recorded for later lines of the
             // same member.
-            state.Copyright_LorriVik_g2060._g1887 = StringFunctions.GetLeadingWhitespace(line).Length;
+            state.Copyright_LorriVik_g2060.startIndex = StringFunctions.GetLeadingWhitespace(line).Length;
 
-            if (state.Copyright_LorriVik_g2060._g578 || state.Copyright_LorriVik_g2060.nameHasTypeCharacter)
+            if (state.Copyright_LorriVik_g2060.isFunction || state.Copyright_LorriVik_g2060.nameHasTypeCharacter)
             {
                 if (state.Copyright_LorriVik_g2060.ReturnTypeAttributes.Length > 0)
                 {
@@ -205,7 +205,7 @@ internal static partial class _g2024
             }
 
             int existingIndex;
-            if (state.Copyright_LorriVik_g2060._g578 && !CSharpMethods.FindLine(lines, Keywords.Yield, DimConversionTypes.Local, lineIndex, false, true, out existingIndex, ""))
+            if (state.Copyright_LorriVik_g2060.isFunction && !CSharpMethods.FindLine(lines, Keywords.Yield, DimConversionTypes.Local, lineIndex, false, true, out existingIndex, ""))
             {
                 state._g2077 = true;
 
@@ -214,7 +214,7 @@ internal static partial class _g2024
         }
 
         bool headerResolved = false;
-        if (state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1885)
+        if (state.Copyright_LorriVik_g2060.isConstructor)
         {
             state.Copyright_LorriVik_g2060.convertConstructorName(ref line, PreprocessDirectiveStack.GetTypeName(), out headerResolved);
         }
@@ -222,35 +222,35 @@ internal static partial class _g2024
         {
             StringFunctions.ReplaceUnqualifiedWordChecked(ref line, Keywords.Shadows, Keywords.New, false, false);
 
-            state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715 = cGeneral2.GetDeclaredName(StatusList.ORIGINAL_LINE_Text);
+            state.Copyright_LorriVik_g2060.name = cGeneral2.GetDeclaredName(StatusList.ORIGINAL_LINE_Text);
 
             if (!state._g2084 && !state.Copyright_LorriVik_g2085 && !isShorthandProperty)
             {
                 isInstanceMethod = true;
             }
 
-            LineConversion.AddNewModifier(ref line, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715);
+            LineConversion.AddNewModifier(ref line, state.Copyright_LorriVik_g2060.name);
         }
 
         // This marks the program entry point. It applies only when the current container is the
         // configured one and the member is named "main", compared through the helper.
-        if (!state.Copyright_LorriVik_g2060.Copyright_LorriVik_g580 && ProjectConvertor.StartupObject.Length > 0 && state._g2102 != null && ProjectConvertor.StartupObject == state._g2102._g1479 && StringFunctions.EqualsIgnoreCase(state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, "main") && !state._g2097)
+        if (!state.Copyright_LorriVik_g2060.isProperty && ProjectConvertor.StartupObject.Length > 0 && state._g2102 != null && ProjectConvertor.StartupObject == state._g2102._g1479 && StringFunctions.EqualsIgnoreCase(state.Copyright_LorriVik_g2060.name, "main") && !state._g2097)
         {
             ProjectConvertor.MicrosoftVBAssemblyReferenced = true;
         }
 
-        if ((state.Copyright_LorriVik_g2060._g578 || state.Copyright_LorriVik_g2060.nameHasTypeCharacter) && !isShorthandProperty)
+        if ((state.Copyright_LorriVik_g2060.isFunction || state.Copyright_LorriVik_g2060.nameHasTypeCharacter) && !isShorthandProperty)
         {
-            state.Copyright_LorriVik_g2060._g1898(lines, lineIndex, ref currentIndex, StringFunctions.GetNextIndentation(lines, lineIndex + 1), state);
+            state.Copyright_LorriVik_g2060.handleReturnType(lines, lineIndex, ref currentIndex, StringFunctions.GetNextIndentation(lines, lineIndex + 1), state);
         }
         else
         {
             state._g2083 = "";
         }
 
-        if (!state.Copyright_LorriVik_g2060.Copyright_LorriVik_g580 || (state.Copyright_LorriVik_g2060._g1893 && state.Copyright_LorriVik_g2060.nameHasTypeCharacter))
+        if (!state.Copyright_LorriVik_g2060.isProperty || (state.Copyright_LorriVik_g2060.isParameterizedProperty && state.Copyright_LorriVik_g2060.nameHasTypeCharacter))
         {
-            OnErrorGotoConverter.BeginErrorHandling(lines, lineIndex, ref currentIndex, StringFunctions.GetNextIndentation(lines, lineIndex + 1), state.Copyright_LorriVik_g2060.Copyright_LorriVik_g580);
+            OnErrorGotoConverter.BeginErrorHandling(lines, lineIndex, ref currentIndex, StringFunctions.GetNextIndentation(lines, lineIndex + 1), state.Copyright_LorriVik_g2060.isProperty);
         }
 
         if (hasHandlesClause)
@@ -265,7 +265,7 @@ internal static partial class _g2024
                     // The handler becomes an override of OnInitialized. Its access level is
                     // changed to protected, because an override must keep the access of the member
                     // it overrides.
-                    line = line.Replace("void " + state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, "override void OnInitialized");
+                    line = line.Replace("void " + state.Copyright_LorriVik_g2060.name, "override void OnInitialized");
                     StringFunctions.ReplaceUnqualifiedWord(ref line, "public", "protected", false, false, true);
                     StringFunctions.ReplaceUnqualifiedWord(ref line, "private", "protected", false, false, true);
 
@@ -276,13 +276,13 @@ internal static partial class _g2024
                 }
                 else
                 {
-                    HandlesConverter.ConvertHandles(line, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880,
+                    HandlesConverter.ConvertHandles(line, state.Copyright_LorriVik_g2060.name, state.Copyright_LorriVik_g2060.isShared,
                         handledEvent, lines, ref currentIndex, PreprocessDirectiveStack.NamespaceNesting, PreprocessDirectiveStack.GetTypeName(), state._g2102 == null ? "" : state._g2102._g1493, eventContext);
                 }
             }
             else
             {
-                HandlesConverter.ConvertHandles(line, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880,
+                HandlesConverter.ConvertHandles(line, state.Copyright_LorriVik_g2060.name, state.Copyright_LorriVik_g2060.isShared,
                     handledEvent, lines, ref currentIndex, PreprocessDirectiveStack.NamespaceNesting, PreprocessDirectiveStack.GetTypeName(), state._g2102 == null ? "" : state._g2102._g1493, eventContext);
             }
         }
@@ -296,13 +296,13 @@ internal static partial class _g2024
             }
         }
 
-        bool wasProperty = state.Copyright_LorriVik_g2060._g1893;
+        bool wasProperty = state.Copyright_LorriVik_g2060.isParameterizedProperty;
 
         // Parameter details are applied only when the symbol lookup finds the member and parameter
         // information was gathered earlier.
-        if (!state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1885 && !state.Copyright_LorriVik_g2060._g1879)
+        if (!state.Copyright_LorriVik_g2060.isConstructor && !state.Copyright_LorriVik_g2060.isOperator)
         {
-            VariableDefinition symbol = GlobalVars.Copyright_LorriVik_g1575(state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1895);
+            VariableDefinition symbol = GlobalVars.Copyright_LorriVik_g1575(state.Copyright_LorriVik_g2060.name, state.Copyright_LorriVik_g2060.parameters);
 
             if (symbol != null)
             {
@@ -330,7 +330,7 @@ internal static partial class _g2024
             StringFunctions.ReplaceUnqualifiedWord(ref line, StringFunctions.CapitalizeFirst(Keywords.Partial), Keywords.Partial, false, false, true);
         }
 
-        if (state.Copyright_LorriVik_g2060._g1893)
+        if (state.Copyright_LorriVik_g2060.isParameterizedProperty)
         {
             if (wasProperty)
             {
@@ -339,15 +339,15 @@ internal static partial class _g2024
 
             if (state.Copyright_LorriVik_g2060.nameHasTypeCharacter)
             {
-                if (StringFunctions.IndexOfUnqualifiedWord(line, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715 + " " + state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715,
+                if (StringFunctions.IndexOfUnqualifiedWord(line, state.Copyright_LorriVik_g2060.name + " " + state.Copyright_LorriVik_g2060.name,
                     0, false, true, false) > -1)
                 {
-                    StringFunctions.ReplaceUnqualifiedWord(ref line, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715 + " " + state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715,
-                        state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715 + " get_" + state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, false, false, true);
+                    StringFunctions.ReplaceUnqualifiedWord(ref line, state.Copyright_LorriVik_g2060.name + " " + state.Copyright_LorriVik_g2060.name,
+                        state.Copyright_LorriVik_g2060.name + " get_" + state.Copyright_LorriVik_g2060.name, false, false, true);
                 }
                 else
                 {
-                    StringFunctions.ReplaceUnqualifiedWord(ref line, state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715, "get_" + state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715,
+                    StringFunctions.ReplaceUnqualifiedWord(ref line, state.Copyright_LorriVik_g2060.name, "get_" + state.Copyright_LorriVik_g2060.name,
                         false, false, true);
                 }
             }
@@ -395,9 +395,9 @@ internal static partial class _g2024
                     string indent = StringFunctions.GetLeadingWhitespace(line);
                     // The backing field is the property name with a leading underscore. For
                     // example, property "Count" gets field "_Count".
-                    string backingField = "_" + state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715;
+                    string backingField = "_" + state.Copyright_LorriVik_g2060.name;
 
-                    output.Append(StringFunctions.NewLine + indent + Keywords.Private + " " + (state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880 ? Keywords.Static + " " : "") + state.Copyright_LorriVik_g2060.ConvertedReturnType +
+                    output.Append(StringFunctions.NewLine + indent + Keywords.Private + " " + (state.Copyright_LorriVik_g2060.isShared ? Keywords.Static + " " : "") + state.Copyright_LorriVik_g2060.ConvertedReturnType +
                                state.Copyright_LorriVik_g2060.ConvertedTypeArguments + " " + backingField + initializer);
 
                     // Attribute text is written after the field, so it applies to the property and
@@ -559,7 +559,7 @@ internal static partial class _g2024
     {
         handled = false;
 
-        state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1885 = false;
+        state.Copyright_LorriVik_g2060.isConstructor = false;
 
         int baseCallIndex = -1;
         int selfCallIndex = -1;
@@ -638,7 +638,7 @@ internal static partial class _g2024
             // A flag is set instead so the brace can be placed after the directive.
             if (nextLineIndex > -1 && Extensions.StartsWith(lines[nextLineIndex].TrimStart(), '#'))
             {
-                state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1885 = true;
+                state.Copyright_LorriVik_g2060.isConstructor = true;
             }
             else
             {
@@ -683,9 +683,9 @@ internal static partial class _g2024
 
         // The field-initialization guard is added only when the flag checked here is off and
         // instance field initializers exist.
-        if (!state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880 && GlobalVars.HasInitializeComponentLines)
+        if (!state.Copyright_LorriVik_g2060.isShared && GlobalVars.HasInitializeComponentLines)
         {
-            _m11(output, state.Copyright_LorriVik_g2060._g1896);
+            _m11(output, state.Copyright_LorriVik_g2060.initialLeadingWhitespace);
         }
     }
 

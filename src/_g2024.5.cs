@@ -227,7 +227,7 @@ internal static partial class _g2024
         PreprocessDirectiveStack.ClearStackGenericTypeParameters();
 
         StringFunctions.ReplaceUnqualifiedWordChecked(ref line, Keywords.Shadows, Keywords.New, false, false);
-        if (property._g578 || property.nameHasTypeCharacter)
+        if (property.isFunction || property.nameHasTypeCharacter)
         {
             if (property.ReturnTypeAttributes.Length > 0)
             {
@@ -237,7 +237,7 @@ internal static partial class _g2024
             }
         }
 
-        property.Copyright_LorriVik_g1715 = cGeneral2.GetDeclaredName(StatusList.ORIGINAL_LINE_Text);
+        property.name = cGeneral2.GetDeclaredName(StatusList.ORIGINAL_LINE_Text);
         if (property.HasOptionalParameters)
         {
             if (ConverterOptions.UseStaticUsing || property.HasParamArray)
@@ -247,25 +247,25 @@ internal static partial class _g2024
         }
 
         // A property with no body closes the block here.
-        if (property.Copyright_LorriVik_g580 && ! property._g1893)
+        if (property.isProperty && ! property.isParameterizedProperty)
         {
             blockOpen = false;
         }
 
-        if (property._g1893)
+        if (property.isParameterizedProperty)
         {
             property.reportParameterizedPropertyConversion(ref line);
             if (property.nameHasTypeCharacter)
             {
                 // When the name appears twice in a row ("X X"), only the second X becomes get_X so
                 // the type part stays intact. Otherwise the first occurrence is renamed.
-                if (StringFunctions.IndexOfUnqualifiedWord(line, property.Copyright_LorriVik_g1715 + " " + property.Copyright_LorriVik_g1715, 0, false, true, false) > -1)
+                if (StringFunctions.IndexOfUnqualifiedWord(line, property.name + " " + property.name, 0, false, true, false) > -1)
                 {
-                    StringFunctions.ReplaceUnqualifiedWord(ref line, property.Copyright_LorriVik_g1715 + " " + property.Copyright_LorriVik_g1715, property.Copyright_LorriVik_g1715 + " get_" + property.Copyright_LorriVik_g1715, false, false, true);
+                    StringFunctions.ReplaceUnqualifiedWord(ref line, property.name + " " + property.name, property.name + " get_" + property.name, false, false, true);
                 }
                 else
                 {
-                    StringFunctions.ReplaceUnqualifiedWord(ref line, property.Copyright_LorriVik_g1715, "get_" + property.Copyright_LorriVik_g1715, false, false, true);
+                    StringFunctions.ReplaceUnqualifiedWord(ref line, property.name, "get_" + property.name, false, false, true);
                 }
             }
 
@@ -327,7 +327,7 @@ internal static partial class _g2024
         property.convert(IndentString, ref line, false, false, state._g2097, false, IgnoreBlanks, convertOption, PreprocessDirectiveStack.GetTypeName(), false, false, output, null, -1);
         PreprocessDirectiveStack.ClearStackGenericTypeParameters();
 
-        if (property._g578 || property.nameHasTypeCharacter)
+        if (property.isFunction || property.nameHasTypeCharacter)
         {
             if (property.ReturnTypeAttributes.Length > 0)
             {
@@ -335,7 +335,7 @@ internal static partial class _g2024
             }
         }
 
-        property.Copyright_LorriVik_g1715 = cGeneral2.GetDeclaredName(StatusList.ORIGINAL_LINE_Text);
+        property.name = cGeneral2.GetDeclaredName(StatusList.ORIGINAL_LINE_Text);
         if (property.HasOptionalParameters)
         {
             if (ConverterOptions.UseStaticUsing || property.HasParamArray)
@@ -345,7 +345,7 @@ internal static partial class _g2024
         }
 
         // The static rewrite runs only when the member lookup succeeds.
-        VariableDefinition memberInfo = GlobalVars.Copyright_LorriVik_g1575(property.Copyright_LorriVik_g1715, property.Copyright_LorriVik_g1895);
+        VariableDefinition memberInfo = GlobalVars.Copyright_LorriVik_g1575(property.name, property.parameters);
         if (memberInfo != null)
         {
             if (isStatic)
@@ -354,23 +354,23 @@ internal static partial class _g2024
             }
         }
 
-        if (property.Copyright_LorriVik_g580 && ! property._g1893)
+        if (property.isProperty && ! property.isParameterizedProperty)
         {
             blockOpen = false;
         }
 
-        if (property._g1893)
+        if (property.isParameterizedProperty)
         {
             property.reportParameterizedPropertyConversion(ref line);
             if (property.nameHasTypeCharacter)
             {
-                if (StringFunctions.IndexOfUnqualifiedWord(line, property.Copyright_LorriVik_g1715 + " " + property.Copyright_LorriVik_g1715, 0, false, true, false) > -1)
+                if (StringFunctions.IndexOfUnqualifiedWord(line, property.name + " " + property.name, 0, false, true, false) > -1)
                 {
-                    StringFunctions.ReplaceUnqualifiedWord(ref line, property.Copyright_LorriVik_g1715 + " " + property.Copyright_LorriVik_g1715, property.Copyright_LorriVik_g1715 + " get_" + property.Copyright_LorriVik_g1715, false, false, true);
+                    StringFunctions.ReplaceUnqualifiedWord(ref line, property.name + " " + property.name, property.name + " get_" + property.name, false, false, true);
                 }
                 else
                 {
-                    StringFunctions.ReplaceUnqualifiedWord(ref line, property.Copyright_LorriVik_g1715, "get_" + property.Copyright_LorriVik_g1715, false, false, true);
+                    StringFunctions.ReplaceUnqualifiedWord(ref line, property.name, "get_" + property.name, false, false, true);
                 }
             }
 
@@ -527,21 +527,21 @@ internal static partial class _g2024
             {
                 string lineChangeForOperationAdded = line;
 
-                if (state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715.Length > 0)
+                if (state.Copyright_LorriVik_g2060.name.Length > 0)
                 {
                     // The array name is the text after the keyword. It is prefixed with the
                     // enclosing property name so statics from different properties cannot collide.
                     // For example, property "Total" and array "cache" become "Total_cache".
                     string arrayName = IdentifierHelper.GetLeadingIdentifier(lineChangeForOperationAdded.Trim().Substring(Keywords.Static.Length));
                     state.Copyright_LorriVik_g2060.addToParameters(arrayName);
-                    string arrayNameNew = state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715 + "_" + arrayName;
+                    string arrayNameNew = state.Copyright_LorriVik_g2060.name + "_" + arrayName;
 
                     StringFunctions.ReplaceWord(ref lineChangeForOperationAdded, arrayName, arrayNameNew, false);
                 }
 
                 // The moved field becomes Shared when the member it came from is static or the
                 // state flag for the container is set. Otherwise it stays an instance field.
-                if (state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1880 || state._g2098)
+                if (state.Copyright_LorriVik_g2060.isShared || state._g2098)
                 {
                     StringFunctions.ReplaceUnqualifiedWord(ref lineChangeForOperationAdded, Keywords.Static, "Private Shared", false);
                 }
@@ -552,7 +552,7 @@ internal static partial class _g2024
 
                 // The moved declaration takes the stored indentation, not the indentation of the
                 // local line it came from.
-                lineChangeForOperationAdded = state.Copyright_LorriVik_g2060._g1896 + lineChangeForOperationAdded.TrimStart();
+                lineChangeForOperationAdded = state.Copyright_LorriVik_g2060.initialLeadingWhitespace + lineChangeForOperationAdded.TrimStart();
 
                 lineChangeForOperationAdded = Copyright_LorriVik_g2030(lineChangeForOperationAdded, true, false, null, false, false, "");
 

@@ -229,10 +229,25 @@ internal class FunctionDefinition
 	internal bool Copyright_LorriVik_g855;
 	internal bool _g1554;
 	internal bool IsClassMember;
-	internal bool IsTemporary;
+	/// <summary>
+	/// A temporary local the converter declared itself; RemoveTemporaryLocals drops these.
+	/// </summary>
+	internal bool Copyright_LorriVik_g2390;
 	internal bool SameNameAsType;
 	internal NamingConflict Conflict;
-	internal bool IsExcluded;
+	/// <summary>
+	/// Left out of the local-name match (MatchesLocal).
+	/// </summary>
+	internal bool _g2384;
+	/// <summary>
+	/// The block nesting depth the local was declared at; leaving that depth removes it.
+	/// </summary>
+	internal int _g2389;
+	/// <summary>
+	/// The base types the member was inherited through, separated by ';' (empty for a member
+	/// declared in its own type).
+	/// </summary>
+	internal string InheritanceChain = "";
 
 	internal FunctionDefinition(string name, string className, bool isPrivate, string typeName, string typeModifier, string arraySuffix, bool isProperty, bool isShared, bool isArray, bool flagA, bool isProtected, bool flagB, bool flagC,
 		bool isClassMember, bool isTemporary, bool flagD, bool isGlobal, bool sameNameAsType, NamingConflict conflict, bool isExcluded)
@@ -246,10 +261,11 @@ internal class FunctionDefinition
 		Copyright_LorriVik_g855 = isArray;
 		_g1554 = isProtected;
 		IsClassMember = isClassMember;
-		IsTemporary = isTemporary;
+		Copyright_LorriVik_g2390 = isTemporary;
 		SameNameAsType = sameNameAsType;
 		Conflict = conflict;
-		IsExcluded = isExcluded;
+		_g2384 = isExcluded;
+		_g2389 = NestingCounter.Depth;
 	}
 
 	internal FunctionDefinition Clone
@@ -276,13 +292,19 @@ internal class VariableDefinition
 	internal VariableTypeInfo _g2401;
 	internal bool IsPrivate;
 	internal bool _g1554;
-	internal bool IsNewDeclaration;
 	/// <summary>
-	/// A member that returns a value (a Function or a property).
+	/// A property (Copyright_LorriVik_g580), a member that returns a value (_g578), a member named
+	/// as its type (_g579, a constructor); a property with a parameter list (_g1893) and its
+	/// accessors (a ReadOnly property has no setter, a WriteOnly one no getter).
 	/// </summary>
+	internal bool Copyright_LorriVik_g580;
 	internal bool _g578;
-	internal bool IsInherited;
+	internal bool _g579;
+	internal bool _g1893;
+	internal bool hasGetter;
+	internal bool hasSetter;
 	internal bool Copyright_LorriVik_g795;
+	internal bool IsInModule;
 	internal bool SameNameAsType;
 	internal NamingConflict Conflict;
 	internal bool ConstructionChecked;
@@ -297,6 +319,13 @@ internal class VariableDefinition
 	internal bool HasParamArray;
 	internal bool TypeFromFirstParameter;
 	/// <summary>
+	/// The member's lookup options (returns a value, constructor, property, takes arguments,
+	/// argument counts, ParamArray), as the member search in ElvaLin_g585 reads them; the caller
+	/// sets its array part when the owner type comes from the first parameter.
+	/// </summary>
+	internal LanguageMapTable _g801;
+	internal string InheritanceChain = "";
+	/// <summary>
 	/// The owner type is generic (set when the owner is the first parameter's type).
 	/// </summary>
 	internal bool _g794;
@@ -307,8 +336,8 @@ internal class VariableDefinition
 	internal bool ElvaLin_g800;
 
 	internal VariableDefinition(string name, string ownerName, string typeName, string typeModifier, string arraySuffix,
-		bool isPrivate, bool isProtected, bool isNewDeclaration, bool returnsValue, bool isInherited, bool isStatic, bool sameNameAsType, NamingConflict conflict, bool flagA, bool flagB, bool flagC,
-		bool hasFirstKeyword, bool hasSecondKeyword, bool hasSignature, bool declarationFlag, bool constructionChecked, string signature, int parameterCount, int requiredCount, System.Collections.Generic.List<_g1529> parameters, bool hasParamArray,
+		bool isPrivate, bool isProtected, bool isProperty, bool returnsValue, bool isNamedAsType, bool isStatic, bool sameNameAsType, NamingConflict conflict, bool inModule, bool flagB, bool flagC,
+		bool isReadOnly, bool isWriteOnly, bool hasSignature, bool declarationFlag, bool constructionChecked, string signature, int parameterCount, int requiredCount, System.Collections.Generic.List<_g1529> parameters, bool hasParamArray,
 		bool flag, IndexPairs typeParameterIndexes, bool typeFromFirstParameter)
 	{
 		_g267 = name;
@@ -316,19 +345,24 @@ internal class VariableDefinition
 		_g2401 = new VariableTypeInfo(typeName, typeModifier, arraySuffix, false, typeParameterIndexes, false);
 		IsPrivate = isPrivate;
 		_g1554 = isProtected;
-		IsNewDeclaration = isNewDeclaration;
+		Copyright_LorriVik_g580 = isProperty;
 		_g578 = returnsValue;
-		IsInherited = isInherited;
+		_g579 = isNamedAsType;
 		Copyright_LorriVik_g795 = isStatic;
+		IsInModule = inModule;
 		SameNameAsType = sameNameAsType;
 		Conflict = conflict;
 		ConstructionChecked = constructionChecked;
+		hasGetter = !isWriteOnly;
+		hasSetter = !isReadOnly;
+		_g1893 = isProperty && hasSignature;
 		Copyright_LorriVik_g1895 = signature;
 		_g582 = parameterCount;
 		Copyright_LorriVik_g2400 = requiredCount;
 		_g799 = parameters;
 		HasParamArray = hasParamArray;
 		TypeFromFirstParameter = typeFromFirstParameter;
+		_g801 = new LanguageMapTable(returnsValue, isNamedAsType, isProperty, hasSignature, parameterCount, requiredCount, hasParamArray);
 	}
 
 	internal VariableDefinition Clone

@@ -327,7 +327,7 @@ internal static class GlobalVars
         int cursor, endPos;
         string qualifier, suffix;
         while ((pos = ElvaLin_g585._g588 (text, name, scope, pos, field.Copyright_LorriVik_g795, field.Copyright_LorriVik_g1550, field._g794,
-            field.Copyright_LorriVik_g2385, field.Copyright_LorriVik_g580 && !field._g1893, out qualifier, out suffix, className, out cursor, out endPos,
+            field.InheritanceChain, field.Copyright_LorriVik_g580 && !field._g1893, out qualifier, out suffix, className, out cursor, out endPos,
             field._g801, field._g2401 != null && field._g2401._g2359, option, CodeOrigin.UserCode, field._g1717)) > -1)
         {
             replacements++;
@@ -355,7 +355,7 @@ internal static class GlobalVars
                 {
                     // In the underscore form, an assignment outside a constructor to a field
                     // without _g1883 is reported as an error. The rewrite still continues.
-                    if (!inConstructor && !field.isAsync && Extensions.StartsWithOrdinal (Extensions.RemoveWhiteSpace (text), name + "="))
+                    if (!inConstructor && !field.hasSetter && Extensions.StartsWithOrdinal (Extensions.RemoveWhiteSpace (text), name + "="))
                         StatusList.AddAStatusMessage (ConversionNote.CantAssignToReadOnlyPropertyOutsideOfConstructors);
 
                     // Drops the leading underscore. When there is no qualifier, either className.
@@ -443,8 +443,8 @@ internal static class GlobalVars
             {
                 int oldLength = arguments.Length;
                 bool movedByDeclaration, movedByAssignment;
-                string converted = ConvertInitializerArguments (ref text, arguments, field._g582, field.Copyright_LorriVik_g2400, field._g801.Copyright_LorriVik_g270,
-                    name, field._g799, sb, errors, errorCount, qualifier, suffix, field.Copyright_LorriVik_g800,
+                string converted = ConvertInitializerArguments (ref text, arguments, field._g582, field.Copyright_LorriVik_g2400, field._g801.defaultInstanceAtRuntime,
+                    name, field._g799, sb, errors, errorCount, qualifier, suffix, field.ElvaLin_g800,
                     out abort, out movedByDeclaration, out movedByAssignment, ref inserted, flag);
                 // An empty result means the arguments failed the count or type checks, or abort
                 // was set. In either case the call is left unconverted.
@@ -473,7 +473,7 @@ internal static class GlobalVars
                 string initFunction, initParameters;
                 if (cGeneral2.TryGetIndexerAssignment (text, name, pos, out initFunction, out initParameters))
                 {
-                    if (field.isAsync)
+                    if (field.hasSetter)
                     {
                         if (field._g582 > field.Copyright_LorriVik_g2400)
                         {
@@ -518,7 +518,7 @@ internal static class GlobalVars
                         endPos += prefix.Length;
                     }
                 }
-                else if (field.nameHasTypeCharacter)
+                else if (field.hasGetter)
                 {
                     string prefix = Keywords.Get + "_";
                     text = text.Insert (pos, prefix);
@@ -533,7 +533,7 @@ internal static class GlobalVars
                 suffix = StaticVars.GetInferredTypeArguments (arguments, field._g799);
         }
 
-        if (field._g578 || field.Copyright_LorriVik_g580 && field.nameHasTypeCharacter)
+        if (field._g578 || field.Copyright_LorriVik_g580 && field.hasGetter)
         {
             if (pos < text.Length && StringFunctions.StartsWithWord (text.Substring (pos), name))
             {
@@ -1197,7 +1197,7 @@ internal static class GlobalVars
         {
             string qualifier = name.Substring (0, lastDot);
             FunctionDefinition member;
-            return TypeMembers.IsClassFunction (qualifier, membersByClass, out member) && member._g2386 && member.Copyright_LorriVik_g2385.Length == 0;
+            return TypeMembers.IsClassFunction (qualifier, membersByClass, out member) && member._g2386 && member.InheritanceChain.Length == 0;
         }
         return false;
     }
@@ -1388,7 +1388,7 @@ internal static class GlobalVars
             false, initializer, typeFromFirstParameter);
         if (typeFromFirstParameter)
         {
-            field._g801._g583 = firstArraySuffix;
+            field._g801.converterPluginVersion = firstArraySuffix;
             field._g794 = firstTypeModifier.Length > 0;
         }
 
@@ -1569,7 +1569,7 @@ internal static class GlobalVars
         int cursor, endPos;
         string qualifier;
         while ((pos = ElvaLin_g585._g589 (text, member._g267, scope, pos, member.Copyright_LorriVik_g795, member.Copyright_LorriVik_g1550,
-            member._g794, member.Copyright_LorriVik_g2385, out qualifier, className, out cursor, out endPos, member._g2394._g2359, option, CodeOrigin.UserCode)) > -1)
+            member._g794, member.InheritanceChain, out qualifier, className, out cursor, out endPos, member._g2394._g2359, option, CodeOrigin.UserCode)) > -1)
         {
             replacements++;
 

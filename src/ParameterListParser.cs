@@ -114,7 +114,7 @@ internal static class ParameterListParser
                     // The parameter count ranges must overlap, e.g. one signature taking 1 to 3
                     // and another taking 2 to 4 can be confused at a call site with 2 or 3
                     // arguments.
-                    bool countsOverlap = candidate._g582 >= signature.ElvaLin_g2400 && !(candidate.ElvaLin_g2400 > signature._g582);
+                    bool countsOverlap = candidate._g582 >= signature.Copyright_LorriVik_g2400 && !(candidate.Copyright_LorriVik_g2400 > signature._g582);
                     if (countsOverlap && candidate._g267 == signature._g267)
                     {
                         // Only positions both signatures have are compared; the loop stops at the

@@ -837,7 +837,7 @@ internal static partial class _g2024
 															FrameworkTypeInfo.ProjectTypes._g104(ref line, isVariableDeclaration, specialSyntax, false);
 															FrameworkTypeInfo.AssemblyTypes._g104(ref line, isVariableDeclaration, specialSyntax, false);
 															if (state.Copyright_LorriVik_g2060.isFunction ||
-																state.Copyright_LorriVik_g2060.hasGetter)
+																state.Copyright_LorriVik_g2060.overloaded)
 															{
 																// Besides the full name of the current method, the
 																// same name without its last character is also
@@ -1325,7 +1325,7 @@ internal static partial class _g2024
 																	}
 																}
 
-																if (state.Copyright_LorriVik_g2060.hasSetter)
+																if (state.Copyright_LorriVik_g2060.isGeneric)
 																{
 																	if (state.Copyright_LorriVik_g2060.setterParameterName.Length > 0)
 																	{

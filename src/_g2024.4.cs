@@ -193,7 +193,7 @@ internal static partial class _g2024
             // same member.
             state.Copyright_LorriVik_g2060.startIndex = StringFunctions.GetLeadingWhitespace(line).Length;
 
-            if (state.Copyright_LorriVik_g2060.isFunction || state.Copyright_LorriVik_g2060.nameHasTypeCharacter)
+            if (state.Copyright_LorriVik_g2060.isFunction || state.Copyright_LorriVik_g2060.hasGetter)
             {
                 if (state.Copyright_LorriVik_g2060.ReturnTypeAttributes.Length > 0)
                 {
@@ -239,7 +239,7 @@ internal static partial class _g2024
             ProjectConvertor.MicrosoftVBAssemblyReferenced = true;
         }
 
-        if ((state.Copyright_LorriVik_g2060.isFunction || state.Copyright_LorriVik_g2060.nameHasTypeCharacter) && !isShorthandProperty)
+        if ((state.Copyright_LorriVik_g2060.isFunction || state.Copyright_LorriVik_g2060.hasGetter) && !isShorthandProperty)
         {
             state.Copyright_LorriVik_g2060.handleReturnType(lines, lineIndex, ref currentIndex, StringFunctions.GetNextIndentation(lines, lineIndex + 1), state);
         }
@@ -248,7 +248,7 @@ internal static partial class _g2024
             state._g2083 = "";
         }
 
-        if (!state.Copyright_LorriVik_g2060.isProperty || (state.Copyright_LorriVik_g2060.isParameterizedProperty && state.Copyright_LorriVik_g2060.nameHasTypeCharacter))
+        if (!state.Copyright_LorriVik_g2060.isProperty || (state.Copyright_LorriVik_g2060.isParameterizedProperty && state.Copyright_LorriVik_g2060.hasGetter))
         {
             OnErrorGotoConverter.BeginErrorHandling(lines, lineIndex, ref currentIndex, StringFunctions.GetNextIndentation(lines, lineIndex + 1), state.Copyright_LorriVik_g2060.isProperty);
         }
@@ -337,7 +337,7 @@ internal static partial class _g2024
                 state.Copyright_LorriVik_g2060.reportParameterizedPropertyConversion(ref line);
             }
 
-            if (state.Copyright_LorriVik_g2060.nameHasTypeCharacter)
+            if (state.Copyright_LorriVik_g2060.hasGetter)
             {
                 if (StringFunctions.IndexOfUnqualifiedWord(line, state.Copyright_LorriVik_g2060.name + " " + state.Copyright_LorriVik_g2060.name,
                     0, false, true, false) > -1)
@@ -351,7 +351,7 @@ internal static partial class _g2024
                         false, false, true);
                 }
             }
-            else if (state.Copyright_LorriVik_g2060.isAsync)
+            else if (state.Copyright_LorriVik_g2060.hasSetter)
             {
                 // The "ignore" marker tells the caller to emit nothing further for this line. Here
                 // the accessor case has already written its own output.
@@ -410,7 +410,7 @@ internal static partial class _g2024
                     output.Append(StringFunctions.NewLine + line);
                     output.Append(StringFunctions.NewLine + indent + "{");
 
-                    if (state.Copyright_LorriVik_g2060.nameHasTypeCharacter)
+                    if (state.Copyright_LorriVik_g2060.hasGetter)
                     {
                         output.Append(StringFunctions.NewLine + indent + SharedHelpers.Indent + Keywords.Get);
                         output.Append(StringFunctions.NewLine + indent + SharedHelpers.Indent + "{");
@@ -418,7 +418,7 @@ internal static partial class _g2024
                         output.Append(StringFunctions.NewLine + indent + SharedHelpers.Indent + "}");
                     }
 
-                    if (state.Copyright_LorriVik_g2060.isAsync)
+                    if (state.Copyright_LorriVik_g2060.hasSetter)
                     {
                         output.Append(StringFunctions.NewLine + indent + SharedHelpers.Indent + Keywords.Set);
                         output.Append(StringFunctions.NewLine + indent + SharedHelpers.Indent + "{");

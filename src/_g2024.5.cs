@@ -227,7 +227,7 @@ internal static partial class _g2024
         PreprocessDirectiveStack.ClearStackGenericTypeParameters();
 
         StringFunctions.ReplaceUnqualifiedWordChecked(ref line, Keywords.Shadows, Keywords.New, false, false);
-        if (property.isFunction || property.nameHasTypeCharacter)
+        if (property.isFunction || property.hasGetter)
         {
             if (property.ReturnTypeAttributes.Length > 0)
             {
@@ -255,7 +255,7 @@ internal static partial class _g2024
         if (property.isParameterizedProperty)
         {
             property.reportParameterizedPropertyConversion(ref line);
-            if (property.nameHasTypeCharacter)
+            if (property.hasGetter)
             {
                 // When the name appears twice in a row ("X X"), only the second X becomes get_X so
                 // the type part stays intact. Otherwise the first occurrence is renamed.
@@ -269,12 +269,12 @@ internal static partial class _g2024
                 }
             }
 
-            if (property.isAsync)
+            if (property.hasSetter)
             {
                 property.insertSetterMethod(line, lines, ref lineIndex, true);
                 // Unless the property was flagged for the get_ rename, the body has been handled,
                 // the line is consumed and the caller moves on.
-                if (!property.nameHasTypeCharacter)
+                if (!property.hasGetter)
                 {
                     line = "ignore";
                     StatusList.InsertStatusMessageAtBeginningOfText(output);
@@ -327,7 +327,7 @@ internal static partial class _g2024
         property.convert(IndentString, ref line, false, false, state._g2097, false, IgnoreBlanks, convertOption, PreprocessDirectiveStack.GetTypeName(), false, false, output, null, -1);
         PreprocessDirectiveStack.ClearStackGenericTypeParameters();
 
-        if (property.isFunction || property.nameHasTypeCharacter)
+        if (property.isFunction || property.hasGetter)
         {
             if (property.ReturnTypeAttributes.Length > 0)
             {
@@ -362,7 +362,7 @@ internal static partial class _g2024
         if (property.isParameterizedProperty)
         {
             property.reportParameterizedPropertyConversion(ref line);
-            if (property.nameHasTypeCharacter)
+            if (property.hasGetter)
             {
                 if (StringFunctions.IndexOfUnqualifiedWord(line, property.name + " " + property.name, 0, false, true, false) > -1)
                 {
@@ -374,10 +374,10 @@ internal static partial class _g2024
                 }
             }
 
-            if (property.isAsync)
+            if (property.hasSetter)
             {
                 property.insertSetterMethod(line, lines, ref lineIndex, false);
-                if (!property.nameHasTypeCharacter)
+                if (!property.hasGetter)
                 {
                     line = "ignore";
                     StatusList.InsertStatusMessageAtBeginningOfText(output);

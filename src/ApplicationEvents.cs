@@ -17,7 +17,7 @@ internal static class ApplicationEvents
         DefaultInstanceConverter.Reset();
         StringReplacements.LoadReplacements();
         ProjectConvertor.ResetConversionHistory();
-        _g357._g358();
+        InstantCSharp.Dir.ClearRecursiveCache();
     }
     internal static void Shutdown()
     {

@@ -82,7 +82,7 @@ internal class ConversionTarget {
         }
         // Integral kinds are tested before the switch, so none of the kind-specific flags below is
         // ever set for them.
-        if (TypeKind != PrimitiveType.None && TypeInference.IsIntegralExpression(TypeKind)) {
+        if (TypeKind != PrimitiveType.None && TypeInference.IsIntegralType(TypeKind)) {
             IsIntegral = true;
             return;
         }
@@ -430,7 +430,7 @@ internal class ConversionTarget {
             }
             return true;
         }
-        if (!skipIntegralCast && TypeInference.IsIntegralExpression(sourceKind)) {
+        if (!skipIntegralCast && TypeInference.IsIntegralType(sourceKind)) {
             if (targetKind == PrimitiveType.None) {
                 return false;
             }
@@ -623,7 +623,7 @@ internal class ConversionTarget {
                 if (hasString) {
                     return false;
                 }
-                VisualBasic.ConvertVBConstantsToCSharpConstants(ref part, ConverterOptions.SuppressCaseAdjustments == "NewLine");
+                VisualBasic.ConvertVBConstantsToCSharpConstants(ref part, ConverterOptions.ConvertVbCrLf == "NewLine");
                 if (StringFunctions.IsCharLiteral(part)) {
                     // A char literal operand is written as a one-character string literal, so "a"c
                     // becomes "a".
@@ -774,7 +774,7 @@ internal class ConversionTarget {
             return true;
         }
         string original = expression;
-        VisualBasic.ConvertVBConstantsToCSharpConstants(ref expression, ConverterOptions.SuppressCaseAdjustments == "NewLine");
+        VisualBasic.ConvertVBConstantsToCSharpConstants(ref expression, ConverterOptions.ConvertVbCrLf == "NewLine");
         if (expression != original) {
             return true;
         }

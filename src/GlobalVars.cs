@@ -72,7 +72,7 @@ internal static class GlobalVars
     }
     internal static bool IsFieldOrLocal (string name, out bool result)
     {
-        return TypeMembers._g111 (name, fieldsByClass, fieldsByName, out result);
+        return TypeMembers.IsProperty (name, fieldsByClass, fieldsByName, out result);
     }
     internal static bool IsFieldByName (string name)
     {
@@ -125,11 +125,11 @@ internal static class GlobalVars
     }
     internal static List<VariableDefinition> GetCurrentClassFields()
     {
-        return TypeMembers._g901 (PreprocessDirectiveStack.TypeAndNamespaceNesting, fieldsByClass);
+        return TypeMembers.GetVariables (PreprocessDirectiveStack.TypeAndNamespaceNesting, fieldsByClass);
     }
     internal static bool IsVariableOrMember (string name)
     {
-        return TypeMembers._g123 (name, fieldsByClass, fieldsByName, localVariables, membersByClass, membersByName, CodeDetailsPass.PrivateEnumsByScope, CodeDetailsPass.EnumFullNames);
+        return TypeMembers.IsFlagsExpression (name, fieldsByClass, fieldsByName, localVariables, membersByClass, membersByName, CodeDetailsPass.PrivateEnumsByScope, CodeDetailsPass.EnumFullNames);
     }
 
     /// <summary>
@@ -1392,7 +1392,7 @@ internal static class GlobalVars
             field._g794 = firstTypeModifier.Length > 0;
         }
 
-        ParameterListParser.Copyright_LorriVik_g1545 (field, fieldsByClass);
+        ParameterListParser.MarkOverloadedCalls (field, fieldsByClass);
 
         if (!typeFromFirstParameter)
         {
@@ -1648,7 +1648,7 @@ internal static class GlobalVars
     }
     internal static bool Classify (string name, out bool first, out bool second, out bool third, out bool fourth, out bool fifth)
     {
-        return TypeMembers._g126 (name, localVariables, membersByClass, membersByName, fieldsByClass, fieldsByName, out first, out second, out third, out fourth, out fifth);
+        return TypeMembers.TryGetMemberKind (name, localVariables, membersByClass, membersByName, fieldsByClass, fieldsByName, out first, out second, out third, out fourth, out fifth);
     }
     internal static bool IsKnownName (string name)
     {

@@ -199,7 +199,7 @@ internal static class CodeDetailsPass
                 returnType = "Object";
             }
         }
-        _g357._g359(requiredParameterCount, parameterCount, methodName, returnType, hasParamArray);
+        InstantCSharp.Dir.AddRecursiveCacheEntry(requiredParameterCount, parameterCount, methodName, returnType, hasParamArray);
     }
     internal static void AddEvent(string eventName, string ownerName, string scope, string delegateName, string parameters, bool isCustom, bool isProtected)
     {
@@ -952,7 +952,7 @@ internal static class CodeDetailsPass
                                     // list from being recorded.
                                     try
                                     {
-                                        GlobalVars._g938(implementedName, implementedNameKey, implementedTypeArguments, eventsByScope, nonPrivateEvents);
+                                        GlobalVars.MapMembersVariant(implementedName, implementedNameKey, implementedTypeArguments, eventsByScope, nonPrivateEvents);
                                     }
                                     catch
                                     {
@@ -979,7 +979,7 @@ internal static class CodeDetailsPass
                         {
                             try
                             {
-                                GlobalVars._g937(baseTypeName, baseTypeKey, baseTypeArguments, eventsByScope, nonPrivateEvents);
+                                GlobalVars.MapMembers(baseTypeName, baseTypeKey, baseTypeArguments, eventsByScope, nonPrivateEvents);
                             }
                             catch
                             {

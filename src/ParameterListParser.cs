@@ -75,7 +75,7 @@ internal static class ParameterListParser
                     {
                         parameterType.TryCoerce(ref defaultValue, "", false);
                     }
-                    VisualBasic.ConvertVBConstantsToCSharpConstants(ref defaultValue, ConverterOptions.SuppressCaseAdjustments == "NewLine");
+                    VisualBasic.ConvertVBConstantsToCSharpConstants(ref defaultValue, ConverterOptions.ConvertVbCrLf == "NewLine");
                     // The converted default replaces the raw text already passed to the
                     // constructor.
                     parameter._g1533 = defaultValue;
@@ -129,7 +129,7 @@ internal static class ParameterListParser
                             }
                             // A difference in the first two per-parameter flags marks both but
                             // keeps comparing later positions.
-                            if (candidate._g799[index].ElvaLin_g1530 != signature._g799[index].ElvaLin_g1530)
+                            if (candidate._g799[index].Copyright_LorriVik_g1530 != signature._g799[index].Copyright_LorriVik_g1530)
                             {
                                 candidate.ElvaLin_g800 = true;
                                 signature.ElvaLin_g800 = true;

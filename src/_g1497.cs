@@ -682,7 +682,7 @@ internal static class _g1497
 												else if (Extensions.EndsWith(quickLine, '>'))
 													gluedTag = false;
 												else
-													gluedTag = _g1182._g1183(quickLine, lines, j, ref isVersion, ref nonGluedLookingTag, handleCommentBlocks);
+													gluedTag = LineContinuationHelper.IsImplicitLineContinuation(quickLine, lines, j, ref isVersion, ref nonGluedLookingTag, handleCommentBlocks);
 
 												if (!blankLine)
 												{
@@ -857,7 +857,7 @@ internal static class _g1497
 					// Where _g1182._g1183 reports an unfinished construct, the line is held back
 					// and joined with the next one. String concatenations joined above are
 					// excluded.
-					if (!stringConcatJoined && _g1182._g1183(quickLine, lines, i, ref joinedIsVersion, ref joinedNonGluedTag, handleCommentBlocks))
+					if (!stringConcatJoined && LineContinuationHelper.IsImplicitLineContinuation(quickLine, lines, i, ref joinedIsVersion, ref joinedNonGluedTag, handleCommentBlocks))
 					{
 						multiLineContinuation = true;
 						lineBeforeMultiLineSplit = quickLine + " ";

@@ -131,7 +131,7 @@ internal static partial class _g1598
 					// rank or index suffix falls through to the general conversion below.
 					if (rankSuffix.Length == 0 && indexSuffix.Length == 0)
 					{
-						if (TypeInference.IsIntegralExpression(argumentType))
+						if (TypeInference.IsIntegralType(argumentType))
 						{
 							string castType = CSharpMethods.ConversionFunctionType(castFunction);
 							replacement = CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(castType);

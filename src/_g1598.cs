@@ -22,7 +22,7 @@ internal static partial class _g1598
 	{
 		// Only acts when a char conversion follows and the text just before it ends with the
 		// read-char-array keyword plus the char type name.
-		if (Extensions.IndexOfOrdinal(statement, _g1598.ConvertToCharText, extensionIndex) > -1 && indexOfConvertToChar > 0 && StringFunctions.EndsWith(statement.Substring(0, indexOfConvertToChar).TrimEnd(), Keywords.ReadCharArrayText + " " + TypeInference.GetNumericLiteralTypeName(PrimitiveType.Char)))
+		if (Extensions.IndexOfOrdinal(statement, _g1598.ConvertToCharText, extensionIndex) > -1 && indexOfConvertToChar > 0 && StringFunctions.EndsWith(statement.Substring(0, indexOfConvertToChar).TrimEnd(), Keywords.ReadCharArrayText + " " + TypeInference.GetTypeName(PrimitiveType.Char)))
 		{
 			int indexOfInsert = Extensions.LastIndexOfOrdinal(statement, Keywords.ReadCharArrayText, indexOfConvertToChar);
 			// When the keyword starts the statement it is removed with its trailing blank, and

@@ -1604,7 +1604,7 @@ internal static partial class _g2024
 
 															_m29(ref line);
 
-															VisualBasic.ConvertVBConstantsToCSharpConstants(ref line, ConverterOptions.SuppressCaseAdjustments == "NewLine");
+															VisualBasic.ConvertVBConstantsToCSharpConstants(ref line, ConverterOptions.ConvertVbCrLf == "NewLine");
 															_g1598.Copyright_LorriVik_g1655(ref line);
 
 															DorbevoObjectConversionAssistant.ConvertOperatorToCall(ref line, "Like", "Microsoft.VisualBasic.CompilerServices.StringType.StrLike", LineConversion.CompareMethodExpression, false, Keywords.Operator);
@@ -1673,7 +1673,7 @@ internal static partial class _g2024
 															StatementConverter.ConvertCollectionInitializer(ref line, lines, ref lookaheadIndex, state.Copyright_LorriVik_g2095, fieldTrailer);
 
 															_g1598._g1641(ref line);
-															_g1598.ConvertKnownMemberAccesses(ref line, (ConverterOptions.SuppressCaseAdjustments == "NewLine"), true);
+															_g1598.ConvertKnownMemberAccesses(ref line, (ConverterOptions.ConvertVbCrLf == "NewLine"), true);
 
 															VisualBasic.ConvertVBFunctionsToCSharpFunctions(ref line, ConverterOptions.ConvertStringFunctions);
 														}

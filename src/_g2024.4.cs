@@ -302,7 +302,7 @@ internal static partial class _g2024
         // information was gathered earlier.
         if (!state.Copyright_LorriVik_g2060.isConstructor && !state.Copyright_LorriVik_g2060.isOperator)
         {
-            VariableDefinition symbol = GlobalVars.Copyright_LorriVik_g1575(state.Copyright_LorriVik_g2060.name, state.Copyright_LorriVik_g2060.parameters);
+            VariableDefinition symbol = GlobalVars.FindField(state.Copyright_LorriVik_g2060.name, state.Copyright_LorriVik_g2060.parameters);
 
             if (symbol != null)
             {

@@ -345,7 +345,7 @@ internal static partial class _g2024
         }
 
         // The static rewrite runs only when the member lookup succeeds.
-        VariableDefinition memberInfo = GlobalVars.Copyright_LorriVik_g1575(property.name, property.parameters);
+        VariableDefinition memberInfo = GlobalVars.FindField(property.name, property.parameters);
         if (memberInfo != null)
         {
             if (isStatic)

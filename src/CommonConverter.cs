@@ -8,7 +8,7 @@ using System.Linq;
     internal static class CommonConverter
     {
         internal const string VB_COMMENT = "'";
-        internal const string CS_COMMENT = "//";
+        internal static string CS_COMMENT = "//";
 
         /// <summary>
         /// Converts a comma-separated VB parameter list into C# parameter text, for example "ByVal

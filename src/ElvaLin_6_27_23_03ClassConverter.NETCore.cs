@@ -76,7 +76,7 @@ internal static class TypeInference
 
 		return false;
 	}
-	static bool IsCharValue(string expression)
+	internal static bool IsCharValue(string expression)
 	{
 		if(StringFunctions.IsCharStringLiteral(expression))
 			return true;
@@ -233,7 +233,7 @@ internal static class TypeInference
 
 		return false;
 	}
-	static bool IsBooleanMember(string expression)
+	internal static bool IsBooleanMember(string expression)
 	{
 		if(expression.Length == 0)
 			return false;

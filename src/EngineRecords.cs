@@ -25,7 +25,12 @@ internal class _g1529
 	internal string GenericSuffix;
 	internal string ArraySuffix;
 	internal IndexPairs _g1538;
-	internal bool _g1539;
+	/// <summary>
+	/// The kinds that same-named overloads take at this position where they differ from this one's,
+	/// so a call's argument can be told which overload it is for.
+	/// </summary>
+	internal System.Collections.Generic.List<PrimitiveType> _g1539 = new System.Collections.Generic.List<PrimitiveType>();
+	internal bool IsParamArray;
 
 	internal _g1529(string name, bool isByRef, bool isOut, string defaultValue, string typeName, string arraySuffix, string genericSuffix, IndexPairs typeParameterIndexes, bool isParamArray)
 	{
@@ -38,7 +43,7 @@ internal class _g1529
 		ArraySuffix = arraySuffix;
 		GenericSuffix = genericSuffix;
 		_g1538 = typeParameterIndexes ?? new IndexPairs();
-		_g1539 = isParamArray;
+		IsParamArray = isParamArray;
 	}
 
 	/// <summary>
@@ -117,6 +122,7 @@ internal class _g1529
 		{
 			_g1529 copy = (_g1529)this.MemberwiseClone();
 			copy._g1538 = _g1538.Clone;
+			copy._g1539 = new System.Collections.Generic.List<PrimitiveType>(_g1539);
 			return copy;
 		}
 	}

@@ -292,7 +292,7 @@ internal static class GlobalVars
                         if (!field._g579 && field._g1479.Length > 0
                             && ReplaceField (ref text, inConstructor, field, field._g267, DimConversionTypes.Global,
                                 className, option, sb, errors, errorCount, false, ref inserted, flag, posAfterDot)
-                            && (!field.Copyright_LorriVik_g580 || !field._g2401._g2359))
+                            && (!field.Copyright_LorriVik_g580 || !field._g2401.IsArray))
                             break;
                     }
                 }
@@ -328,7 +328,7 @@ internal static class GlobalVars
         string qualifier, suffix;
         while ((pos = ElvaLin_g585._g588 (text, name, scope, pos, field.Copyright_LorriVik_g795, field.Copyright_LorriVik_g1550, field._g794,
             field.InheritanceChain, field.Copyright_LorriVik_g580 && !field._g1893, out qualifier, out suffix, className, out cursor, out endPos,
-            field._g801, field._g2401 != null && field._g2401._g2359, option, CodeOrigin.UserCode, field._g1717)) > -1)
+            field._g801, field._g2401 != null && field._g2401.IsArray, option, CodeOrigin.UserCode, field._g1717)) > -1)
         {
             replacements++;
 
@@ -987,7 +987,7 @@ internal static class GlobalVars
         List<_g851> handlerTargets;
         if (declaration.Copyright_LorriVik_g795 && !FrameworkTypeInfo.IsWinFormsControlType (declaration._g806) && NamespaceTree.Copyright_LorriVik_g115 (className, out handlerTargets))
             handlerTargets.Add (new _g851 (name, false, false, declaration._g578, declaration._g1929 > 0, declaration._g1929, declaration._g798, false,
-                declaration._g578 ? declaration._g1933._g2359 : false));
+                declaration._g578 ? declaration._g1933.IsArray : false));
     }
 
     internal static void AddSimpleFieldFromDeclaration (_g1924 declaration, string className, bool flag)
@@ -1032,7 +1032,7 @@ internal static class GlobalVars
 
         List<_g851> handlerTargets;
         if (declaration.Copyright_LorriVik_g795 && !FrameworkTypeInfo.IsWinFormsControlType (declaration._g806) && NamespaceTree.Copyright_LorriVik_g115 (className, out handlerTargets))
-            handlerTargets.Add (new _g851 (name, false, true, false, false, 0, 0, false, declaration._g1933._g2359));
+            handlerTargets.Add (new _g851 (name, false, true, false, false, 0, 0, false, declaration._g1933.IsArray));
     }
 
     internal static void AddPropertyFromDeclaration (_g1924 declaration, string className, bool flag)
@@ -1066,7 +1066,7 @@ internal static class GlobalVars
 
         List<_g851> handlerTargets;
         if (declaration.Copyright_LorriVik_g795 && NamespaceTree.Copyright_LorriVik_g115 (className, out handlerTargets))
-            handlerTargets.Add (new _g851 (name, true, false, false, false, 0, 0, false, declaration._g1933._g2359));
+            handlerTargets.Add (new _g851 (name, true, false, false, false, 0, 0, false, declaration._g1933.IsArray));
     }
 
     internal static void RegisterMember (Copyright_LorriVik_g805 member, string declaredType)
@@ -1569,7 +1569,7 @@ internal static class GlobalVars
         int cursor, endPos;
         string qualifier;
         while ((pos = ElvaLin_g585._g589 (text, member._g267, scope, pos, member.Copyright_LorriVik_g795, member.Copyright_LorriVik_g1550,
-            member._g794, member.InheritanceChain, out qualifier, className, out cursor, out endPos, member._g2394._g2359, option, CodeOrigin.UserCode)) > -1)
+            member._g794, member.InheritanceChain, out qualifier, className, out cursor, out endPos, member._g2394.IsArray, option, CodeOrigin.UserCode)) > -1)
         {
             replacements++;
 

@@ -1368,7 +1368,7 @@ internal static partial class _g2024
 
 															// DateInterval is pointed at the helper class when
 															// that option is on.
-															if (ConverterOptions._g1704)
+															if (ConverterOptions.ConvertDateDiff)
 															{
 																StringFunctions.ReplaceUnqualifiedWord(ref line, "Microsoft.VisualBasic.DateInterval", HelperClasses.DateHelperClassName + ".DateInterval", true);
 															}
@@ -1453,19 +1453,19 @@ internal static partial class _g2024
 																}
 															}
 
-															if (ConverterOptions._g1701)
+															if (ConverterOptions.ConvertVal)
 															{
 																VisualBasic.ConvertVBFunctionsNamesValToNumericHelper(ref line);
 															}
-															if (ConverterOptions._g1702)
+															if (ConverterOptions.ConvertIsNumeric)
 															{
 																VisualBasic.ConvertVBFunctionsNamesIsNumericToNumericHelper(ref line);
 															}
-															if (ConverterOptions._g1703)
+															if (ConverterOptions.ConvertIsDate)
 															{
 																VisualBasic.ConvertVBFunctionsNamesIsDateToDateHelper(ref line);
 															}
-															if (ConverterOptions._g1704)
+															if (ConverterOptions.ConvertDateDiff)
 															{
 																VisualBasic.ConvertVBDateDiff(ref line);
 															}

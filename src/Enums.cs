@@ -532,6 +532,10 @@ enum DeclarationType
 	/// </summary>
 	NamespaceStatement,
 	/// <summary>
+	/// Visual Basic source: _g1598.ExpandConvertAsync lowers Await only for it
+	/// </summary>
+	VB,
+	/// <summary>
 	/// The preserved multiline string field initializer
 	/// </summary>
 	PreservedMultilineStringFieldInitializer

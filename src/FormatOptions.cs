@@ -139,7 +139,7 @@ internal static class FormatOptions
 		{
 			// Joins a lone closing brace with a following "while ...;" line so that the line ends
 			// as "} while (...);". It is skipped for C# input and needs a next line to exist.
-			if (App.SourceLanguage != _g39.CSharpCode && 
+			if (App.SourceLanguage != CodeLanguage.CSharpCode && 
 				index + 1 < lines.Count && 
 				line.Trim() == "}" && 
 				StringFunctions.StartsWithWord(lines[index + 1].TrimStart(new char[0]), Keywords.While, false, true) &&

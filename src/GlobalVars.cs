@@ -101,7 +101,7 @@ internal static class GlobalVars
     }
     internal static bool IsSpecialName (string name)
     {
-        return CodeDetailsPass._g1568 (name);
+        return CodeDetailsPass.IsScopedEvent (name);
     }
     internal static bool IsVariable (string name)
     {
@@ -1397,7 +1397,7 @@ internal static class GlobalVars
         if (!typeFromFirstParameter)
         {
             string key;
-            if (DefaultInstanceConverter._g1167)
+            if (DefaultInstanceConverter.AddingDefaultInstanceProperty)
                 key = className;
             else
                 key = PreprocessDirectiveStack.TypeAndNamespaceNesting;

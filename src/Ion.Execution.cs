@@ -720,7 +720,7 @@ internal static class CodeDetailsPass
         // then treated like method body lines until openBlocks returns to null.
         bool insideFieldInitializer = false;
         StatusList.FilterMessagesFlag = true;
-        NestedTypeQualifier.Copyright_LorriVik_g1680();
+        NestedTypeQualifier.ResetToSystemNamespaces();
         if (ProjectConvertor.RootNamespace.Length > 0)
         {
             PreprocessDirectiveStack.PushNamespace(ProjectConvertor.RootNamespace);
@@ -993,7 +993,7 @@ internal static class CodeDetailsPass
                             }
                             try
                             {
-                                PreprocessDirectiveStack.ConvertedGenericTypeParameters = StaticVars.GetInstantCSharpCommentFromLine(line);
+                                PreprocessDirectiveStack.ConvertedGenericTypeParameters = StaticVars.ParseParameterStr(line);
                                 FrameworkTypeInfo.ProjectTypes._g124(baseTypeName, baseTypeKey, currentTypeName, baseTypeParameterCount);
                                 FrameworkTypeInfo.AssemblyTypes._g124(baseTypeName, baseTypeKey, currentTypeName, baseTypeParameterCount);
                                 if (ASPcode.IsASPFile(ProjectConvertor.CurrentFile) && !ASPcode.FoundIdentifiedPageCode(baseTypeName))
@@ -1722,7 +1722,7 @@ internal static class CodeDetailsPass
                                             }
                                             else
                                             {
-                                                typeInfo = new TypeDefinition(className, classFullName, TypeCategory.ClassType, isPartial, modifiers, StaticVars.GetInstantCSharpCommentFromLine(line));
+                                                typeInfo = new TypeDefinition(className, classFullName, TypeCategory.ClassType, isPartial, modifiers, StaticVars.ParseParameterStr(line));
                                                 TypeMembers.AddTypeDefinition(className, typeInfo);
                                             }
                                             if (hasKnownBase && knownBaseType.Length > 0)
@@ -1800,7 +1800,7 @@ internal static class CodeDetailsPass
                                             }
                                             else
                                             {
-                                                typeInfo = new TypeDefinition(structureName, structureFullName, TypeCategory.StructType, isPartial, modifiers, StaticVars.GetInstantCSharpCommentFromLine(line));
+                                                typeInfo = new TypeDefinition(structureName, structureFullName, TypeCategory.StructType, isPartial, modifiers, StaticVars.ParseParameterStr(line));
                                                 TypeMembers.AddTypeDefinition(structureName, typeInfo);
                                             }
                                             bool inModule = blockStack.Count > 0 ? blockStack.Peek().IsModule : false;
@@ -1877,7 +1877,7 @@ internal static class CodeDetailsPass
                                             }
                                             else
                                             {
-                                                typeInfo = new TypeDefinition(interfaceName, interfaceFullName, TypeCategory.InterfaceType, isPartial, modifiers, StaticVars.GetInstantCSharpCommentFromLine(line));
+                                                typeInfo = new TypeDefinition(interfaceName, interfaceFullName, TypeCategory.InterfaceType, isPartial, modifiers, StaticVars.ParseParameterStr(line));
                                                 TypeMembers.AddTypeDefinition(interfaceName, typeInfo);
                                             }
                                             if (PreprocessDirectiveStack.TypeNesting.Length > 0)

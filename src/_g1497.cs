@@ -1534,7 +1534,7 @@ internal static class _g1497
 			} catch
 			{
 				StatusList.FilterMessagesFlag = false;
-				StatusList.AddAStatusMessage(targCode, _g594.ToDo, "The following line could not be converted:");
+				StatusList.AddAStatusMessage(targCode, ConversionErrorLogger.LogType.ToDo, "The following line could not be converted:");
 				targCode.Append(StringFunctions.NewLine + StatusList.ORIGINAL_LINE_Text);
 			}
 		}

@@ -162,7 +162,7 @@ internal static partial class _g2024
                     TypeDefinition matchingInterface = TypeMembers.FindTypeDefinition(baseType, attributeLength);
                     if (matchingInterface != null)
                     {
-                        state._g2102.Copyright_LorriVik_g1495 = matchingInterface._g803;
+                        state._g2102.Copyright_LorriVik_g1495 = matchingInterface.Name;
                     }
                     else
                     {

@@ -199,7 +199,7 @@ internal static class CodeDetailsPass
                 returnType = "Object";
             }
         }
-        _g357._g359(requiredParameterCount, parameterCount, methodName, returnType, hasParamArray);
+        InstantCSharp.Dir.AddRecursiveCacheEntry(requiredParameterCount, parameterCount, methodName, returnType, hasParamArray);
     }
     internal static void AddEvent(string eventName, string ownerName, string scope, string delegateName, string parameters, bool isCustom, bool isProtected)
     {
@@ -720,7 +720,7 @@ internal static class CodeDetailsPass
         // then treated like method body lines until openBlocks returns to null.
         bool insideFieldInitializer = false;
         StatusList.FilterMessagesFlag = true;
-        NestedTypeQualifier.Copyright_LorriVik_g1680();
+        NestedTypeQualifier.ResetToSystemNamespaces();
         if (ProjectConvertor.RootNamespace.Length > 0)
         {
             PreprocessDirectiveStack.PushNamespace(ProjectConvertor.RootNamespace);
@@ -732,7 +732,7 @@ internal static class CodeDetailsPass
             {
                 // Cancellation check. It returns straight away, and the finally block still resets
                 // the shared flags.
-                if (!AppUI._g1069 && App._g18) return;
+                if (!AppUI.ShowConsoleUI && App.CancelRequested) return;
                 string rawLine = lines[lineIndex];
                 // Only trailing carriage returns are stripped. A line read with CRLF endings would
                 // otherwise fail the exact string comparisons further down.
@@ -952,7 +952,7 @@ internal static class CodeDetailsPass
                                     // list from being recorded.
                                     try
                                     {
-                                        GlobalVars._g938(implementedName, implementedNameKey, implementedTypeArguments, eventsByScope, nonPrivateEvents);
+                                        GlobalVars.MapMembersVariant(implementedName, implementedNameKey, implementedTypeArguments, eventsByScope, nonPrivateEvents);
                                     }
                                     catch
                                     {
@@ -979,7 +979,7 @@ internal static class CodeDetailsPass
                         {
                             try
                             {
-                                GlobalVars._g937(baseTypeName, baseTypeKey, baseTypeArguments, eventsByScope, nonPrivateEvents);
+                                GlobalVars.MapMembers(baseTypeName, baseTypeKey, baseTypeArguments, eventsByScope, nonPrivateEvents);
                             }
                             catch
                             {
@@ -993,7 +993,7 @@ internal static class CodeDetailsPass
                             }
                             try
                             {
-                                PreprocessDirectiveStack.ConvertedGenericTypeParameters = StaticVars.GetInstantCSharpCommentFromLine(line);
+                                PreprocessDirectiveStack.ConvertedGenericTypeParameters = StaticVars.ParseParameterStr(line);
                                 FrameworkTypeInfo.ProjectTypes._g124(baseTypeName, baseTypeKey, currentTypeName, baseTypeParameterCount);
                                 FrameworkTypeInfo.AssemblyTypes._g124(baseTypeName, baseTypeKey, currentTypeName, baseTypeParameterCount);
                                 if (ASPcode.IsASPFile(ProjectConvertor.CurrentFile) && !ASPcode.FoundIdentifiedPageCode(baseTypeName))
@@ -1722,7 +1722,7 @@ internal static class CodeDetailsPass
                                             }
                                             else
                                             {
-                                                typeInfo = new TypeDefinition(className, classFullName, TypeCategory.ClassType, isPartial, modifiers, StaticVars.GetInstantCSharpCommentFromLine(line));
+                                                typeInfo = new TypeDefinition(className, classFullName, TypeCategory.ClassType, isPartial, modifiers, StaticVars.ParseParameterStr(line));
                                                 TypeMembers.AddTypeDefinition(className, typeInfo);
                                             }
                                             if (hasKnownBase && knownBaseType.Length > 0)
@@ -1800,7 +1800,7 @@ internal static class CodeDetailsPass
                                             }
                                             else
                                             {
-                                                typeInfo = new TypeDefinition(structureName, structureFullName, TypeCategory.StructType, isPartial, modifiers, StaticVars.GetInstantCSharpCommentFromLine(line));
+                                                typeInfo = new TypeDefinition(structureName, structureFullName, TypeCategory.StructType, isPartial, modifiers, StaticVars.ParseParameterStr(line));
                                                 TypeMembers.AddTypeDefinition(structureName, typeInfo);
                                             }
                                             bool inModule = blockStack.Count > 0 ? blockStack.Peek().IsModule : false;
@@ -1877,7 +1877,7 @@ internal static class CodeDetailsPass
                                             }
                                             else
                                             {
-                                                typeInfo = new TypeDefinition(interfaceName, interfaceFullName, TypeCategory.InterfaceType, isPartial, modifiers, StaticVars.GetInstantCSharpCommentFromLine(line));
+                                                typeInfo = new TypeDefinition(interfaceName, interfaceFullName, TypeCategory.InterfaceType, isPartial, modifiers, StaticVars.ParseParameterStr(line));
                                                 TypeMembers.AddTypeDefinition(interfaceName, typeInfo);
                                             }
                                             if (PreprocessDirectiveStack.TypeNesting.Length > 0)

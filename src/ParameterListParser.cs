@@ -75,7 +75,7 @@ internal static class ParameterListParser
                     {
                         parameterType.TryCoerce(ref defaultValue, "", false);
                     }
-                    VisualBasic.ConvertVBConstantsToCSharpConstants(ref defaultValue, ConverterOptions.SuppressCaseAdjustments == "NewLine");
+                    VisualBasic.ConvertVBConstantsToCSharpConstants(ref defaultValue, ConverterOptions.ConvertVbCrLf == "NewLine");
                     // The converted default replaces the raw text already passed to the
                     // constructor.
                     parameter._g1533 = defaultValue;
@@ -114,7 +114,7 @@ internal static class ParameterListParser
                     // The parameter count ranges must overlap, e.g. one signature taking 1 to 3
                     // and another taking 2 to 4 can be confused at a call site with 2 or 3
                     // arguments.
-                    bool countsOverlap = candidate._g582 >= signature.ElvaLin_g2400 && !(candidate.ElvaLin_g2400 > signature._g582);
+                    bool countsOverlap = candidate._g582 >= signature.Copyright_LorriVik_g2400 && !(candidate.Copyright_LorriVik_g2400 > signature._g582);
                     if (countsOverlap && candidate._g267 == signature._g267)
                     {
                         // Only positions both signatures have are compared; the loop stops at the
@@ -129,7 +129,7 @@ internal static class ParameterListParser
                             }
                             // A difference in the first two per-parameter flags marks both but
                             // keeps comparing later positions.
-                            if (candidate._g799[index].ElvaLin_g1530 != signature._g799[index].ElvaLin_g1530)
+                            if (candidate._g799[index].Copyright_LorriVik_g1530 != signature._g799[index].Copyright_LorriVik_g1530)
                             {
                                 candidate.ElvaLin_g800 = true;
                                 signature.ElvaLin_g800 = true;

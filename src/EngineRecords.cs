@@ -1,0 +1,381 @@
+// Records of the conversion engine (version A) that no file of the first commit holds, written
+// from their callers: the parameter record _g1529 (ParameterListParser, GlobalVars,
+// LineConversion, the delegate record _g2417) and the static-member record _g851 (the type readers
+// and _g1598's qualifier rewrite).
+
+/// <summary>
+/// One parameter of a declared or referenced method: its name, passing mode, default value and
+/// type in C# form. The type's generic-parameter indexes tell whether the type is a type parameter
+/// of the method (primary) or of the type (secondary).
+/// </summary>
+internal class _g1529
+{
+	internal string _g267;
+	/// <summary>
+	/// Passed ByRef (ref) or as an out parameter.
+	/// </summary>
+	internal bool Copyright_LorriVik_g1530;
+	internal bool _g1531;
+	/// <summary>
+	/// Optional: it has a default value, which _g1533 holds (converted to C# once parsed).
+	/// </summary>
+	internal bool _g1532;
+	internal string _g1533;
+	internal string TypeName;
+	internal string GenericSuffix;
+	internal string ArraySuffix;
+	internal IndexPairs _g1538;
+	/// <summary>
+	/// The kinds that same-named overloads take at this position where they differ from this one's,
+	/// so a call's argument can be told which overload it is for.
+	/// </summary>
+	internal System.Collections.Generic.List<PrimitiveType> _g1539 = new System.Collections.Generic.List<PrimitiveType>();
+	internal bool IsParamArray;
+
+	internal _g1529(string name, bool isByRef, bool isOut, string defaultValue, string typeName, string arraySuffix, string genericSuffix, IndexPairs typeParameterIndexes, bool isParamArray)
+	{
+		_g267 = name;
+		Copyright_LorriVik_g1530 = isByRef;
+		_g1531 = isOut;
+		_g1533 = defaultValue;
+		_g1532 = defaultValue.Length > 0;
+		TypeName = typeName;
+		ArraySuffix = arraySuffix;
+		GenericSuffix = genericSuffix;
+		_g1538 = typeParameterIndexes ?? new IndexPairs();
+		IsParamArray = isParamArray;
+	}
+
+	/// <summary>
+	/// The generic part in VB form ("(Of T)").
+	/// </summary>
+	internal string Copyright_LorriVik_g1535
+	{
+		get
+		{
+			return InstantCSharp.StaticVars.ConvertAngleBracketsToOfKey(GenericSuffix);
+		}
+	}
+
+	/// <summary>
+	/// The array part in VB form ("()").
+	/// </summary>
+	internal string _g1534
+	{
+		get
+		{
+			return GlobalMembers.BracketsToParentheses(ArraySuffix);
+		}
+	}
+
+	/// <summary>
+	/// The type is a type parameter of the method or of its type, so its real type is known only
+	/// where the type arguments are.
+	/// </summary>
+	internal bool _g1543
+	{
+		get
+		{
+			return _g1538.HasPrimary || _g1538.HasSecondary;
+		}
+	}
+
+	/// <summary>
+	/// The target that an argument for this parameter is converted to; null when the type is a
+	/// type parameter, whose real type is not known here.
+	/// </summary>
+	internal ConversionTarget _g1541()
+	{
+		if (_g1543)
+		{
+			return null;
+		}
+		return new ConversionTarget(TypeName, GenericSuffix, ArraySuffix);
+	}
+
+	/// <summary>
+	/// The target for an argument of a call with the given qualifier and suffix. useConverterType
+	/// tells the caller to take the type's parts from the returned target rather than from this
+	/// parameter; this is so only when the target was built from other parts than the parameter's.
+	/// </summary>
+	internal ConversionTarget Copyright_LorriVik_g1540(string qualifier, string suffix, out bool useConverterType)
+	{
+		useConverterType = false;
+		return _g1541();
+	}
+
+	/// <summary>
+	/// Sets the parameter's type to a resolved type (for a type parameter, the type argument in
+	/// force), which is then no longer a type parameter.
+	/// </summary>
+	internal void _g1542(string typeName, string genericSuffix, string arraySuffix)
+	{
+		TypeName = typeName;
+		GenericSuffix = genericSuffix;
+		ArraySuffix = arraySuffix;
+		_g1538 = new IndexPairs();
+	}
+
+	internal _g1529 _g171
+	{
+		get
+		{
+			_g1529 copy = (_g1529)this.MemberwiseClone();
+			copy._g1538 = _g1538.Clone;
+			copy._g1539 = new System.Collections.Generic.List<PrimitiveType>(_g1539);
+			return copy;
+		}
+	}
+}
+
+/// <summary>
+/// A shared (static) member of a type: a field, a property or a method with its range of argument
+/// counts. The qualifier rewrite uses it to tell a member access from a call it must leave alone.
+/// </summary>
+internal class _g851
+{
+	internal string _g267;
+	/// <summary>
+	/// A field: a following '(' indexes its value rather than calling it.
+	/// </summary>
+	internal bool _g852;
+	/// <summary>
+	/// A property: it is matched only without arguments.
+	/// </summary>
+	internal bool Copyright_LorriVik_g580;
+	/// <summary>
+	/// A method that returns a value (a Function).
+	/// </summary>
+	internal bool _g578;
+	internal bool _g853;
+	/// <summary>
+	/// The fewest (_g269) and the most (_g854) arguments a call may give.
+	/// </summary>
+	internal int _g854;
+	internal int _g269;
+	/// <summary>
+	/// The member's type is an array.
+	/// </summary>
+	internal bool Copyright_LorriVik_g855;
+
+	internal _g851(string name, bool isField, bool isProperty, bool returnsValue, bool hasParameters, int parameterCount, int requiredCount, bool unused, bool isArray)
+	{
+		_g267 = name;
+		_g852 = isField;
+		Copyright_LorriVik_g580 = isProperty;
+		_g578 = returnsValue;
+		_g853 = hasParameters;
+		_g854 = parameterCount;
+		_g269 = requiredCount;
+		Copyright_LorriVik_g855 = isArray;
+	}
+}
+
+/// <summary>
+/// An event declared in the code being converted, recorded by the code-details pass: its owner
+/// type, the scope key it was declared under and its delegate type, so a RaiseEvent or handler can
+/// find the delegate to invoke.
+/// </summary>
+internal class MemberDefinition
+{
+	internal string _g267;
+	/// <summary>
+	/// The type that declares the event.
+	/// </summary>
+	internal string Copyright_LorriVik_g1550;
+	internal string _g792;
+	/// <summary>
+	/// The delegate type's name and the text that follows it (its type arguments).
+	/// </summary>
+	internal string _g1551;
+	internal string _g1552;
+	/// <summary>
+	/// A Custom Event, whose accessors are written out rather than mapped to a field.
+	/// </summary>
+	internal bool _g1553;
+	internal bool IsPrivate;
+	internal bool _g1554;
+
+	internal MemberDefinition(string name, string ownerName, string scope, string delegateName, string delegateSuffix, bool isCustom, bool isPrivate, bool isProtected)
+	{
+		_g267 = name;
+		Copyright_LorriVik_g1550 = ownerName;
+		_g792 = scope;
+		_g1551 = delegateName;
+		_g1552 = delegateSuffix;
+		_g1553 = isCustom;
+		IsPrivate = isPrivate;
+		_g1554 = isProtected;
+	}
+
+	internal MemberDefinition Clone
+	{
+		get
+		{
+			return (MemberDefinition)this.MemberwiseClone();
+		}
+	}
+}
+
+/// <summary>
+/// A method or property of a class, or a local, as GlobalVars records it (AddMember): its owner,
+/// modifiers and return type, which the member-qualification pass reads.
+/// </summary>
+internal class FunctionDefinition
+{
+	internal string _g267;
+	internal string Copyright_LorriVik_g1550;
+	internal bool IsPrivate;
+	/// <summary>
+	/// The return type: its name, generic part and array part.
+	/// </summary>
+	internal VariableTypeInfo _g2394;
+	internal bool _g2386;
+	internal bool Copyright_LorriVik_g795;
+	internal bool Copyright_LorriVik_g855;
+	internal bool _g1554;
+	internal bool IsClassMember;
+	/// <summary>
+	/// A temporary local the converter declared itself; RemoveTemporaryLocals drops these.
+	/// </summary>
+	internal bool Copyright_LorriVik_g2390;
+	internal bool SameNameAsType;
+	internal NamingConflict Conflict;
+	/// <summary>
+	/// Left out of the local-name match (MatchesLocal).
+	/// </summary>
+	internal bool _g2384;
+	/// <summary>
+	/// The block nesting depth the local was declared at; leaving that depth removes it.
+	/// </summary>
+	internal int _g2389;
+	/// <summary>
+	/// The base types the member was inherited through, separated by ';' (empty for a member
+	/// declared in its own type).
+	/// </summary>
+	internal string InheritanceChain = "";
+
+	internal FunctionDefinition(string name, string className, bool isPrivate, string typeName, string typeModifier, string arraySuffix, bool isProperty, bool isShared, bool isArray, bool flagA, bool isProtected, bool flagB, bool flagC,
+		bool isClassMember, bool isTemporary, bool flagD, bool isGlobal, bool sameNameAsType, NamingConflict conflict, bool isExcluded)
+	{
+		_g267 = name;
+		Copyright_LorriVik_g1550 = className;
+		IsPrivate = isPrivate;
+		_g2394 = new VariableTypeInfo(typeName, typeModifier, arraySuffix, false, new IndexPairs(), false);
+		_g2386 = isProperty;
+		Copyright_LorriVik_g795 = isShared;
+		Copyright_LorriVik_g855 = isArray;
+		_g1554 = isProtected;
+		IsClassMember = isClassMember;
+		Copyright_LorriVik_g2390 = isTemporary;
+		SameNameAsType = sameNameAsType;
+		Conflict = conflict;
+		_g2384 = isExcluded;
+		_g2389 = NestingCounter.Depth;
+	}
+
+	internal FunctionDefinition Clone
+	{
+		get
+		{
+			return (FunctionDefinition)this.MemberwiseClone();
+		}
+	}
+}
+
+/// <summary>
+/// A field or a property with parameters of a class, as GlobalVars records it: its owner, type,
+/// modifiers and, for a member with a signature, its parameters with their counts, which the
+/// qualification and initializer passes read.
+/// </summary>
+internal class VariableDefinition
+{
+	internal string _g267;
+	internal string Copyright_LorriVik_g1550;
+	/// <summary>
+	/// The declared type; the index pair tells whether it is a type parameter.
+	/// </summary>
+	internal VariableTypeInfo _g2401;
+	internal bool IsPrivate;
+	internal bool _g1554;
+	/// <summary>
+	/// A property (Copyright_LorriVik_g580), a member that returns a value (_g578), a member named
+	/// as its type (_g579, a constructor); a property with a parameter list (_g1893) and its
+	/// accessors (a ReadOnly property has no setter, a WriteOnly one no getter).
+	/// </summary>
+	internal bool Copyright_LorriVik_g580;
+	internal bool _g578;
+	internal bool _g579;
+	internal bool _g1893;
+	internal bool hasGetter;
+	internal bool hasSetter;
+	internal bool Copyright_LorriVik_g795;
+	internal bool IsInModule;
+	internal bool SameNameAsType;
+	internal NamingConflict Conflict;
+	internal bool ConstructionChecked;
+	internal string Copyright_LorriVik_g1895;
+	/// <summary>
+	/// The number of parameters (_g582) and of required ones (Copyright_LorriVik_g2400), and the
+	/// parameters themselves.
+	/// </summary>
+	internal int _g582;
+	internal int Copyright_LorriVik_g2400;
+	internal System.Collections.Generic.List<_g1529> _g799;
+	internal bool HasParamArray;
+	internal bool TypeFromFirstParameter;
+	/// <summary>
+	/// The member's lookup options (returns a value, constructor, property, takes arguments,
+	/// argument counts, ParamArray), as the member search in ElvaLin_g585 reads them; the caller
+	/// sets its array part when the owner type comes from the first parameter.
+	/// </summary>
+	internal LanguageMapTable _g801;
+	internal string InheritanceChain = "";
+	/// <summary>
+	/// The owner type is generic (set when the owner is the first parameter's type).
+	/// </summary>
+	internal bool _g794;
+	/// <summary>
+	/// Set by ParameterListParser when another member of the same name overlaps this one's
+	/// argument counts, so calls to it must be told apart.
+	/// </summary>
+	internal bool ElvaLin_g800;
+
+	internal VariableDefinition(string name, string ownerName, string typeName, string typeModifier, string arraySuffix,
+		bool isPrivate, bool isProtected, bool isProperty, bool returnsValue, bool isNamedAsType, bool isStatic, bool sameNameAsType, NamingConflict conflict, bool inModule, bool flagB, bool flagC,
+		bool isReadOnly, bool isWriteOnly, bool hasSignature, bool declarationFlag, bool constructionChecked, string signature, int parameterCount, int requiredCount, System.Collections.Generic.List<_g1529> parameters, bool hasParamArray,
+		bool flag, IndexPairs typeParameterIndexes, bool typeFromFirstParameter)
+	{
+		_g267 = name;
+		Copyright_LorriVik_g1550 = ownerName;
+		_g2401 = new VariableTypeInfo(typeName, typeModifier, arraySuffix, false, typeParameterIndexes, false);
+		IsPrivate = isPrivate;
+		_g1554 = isProtected;
+		Copyright_LorriVik_g580 = isProperty;
+		_g578 = returnsValue;
+		_g579 = isNamedAsType;
+		Copyright_LorriVik_g795 = isStatic;
+		IsInModule = inModule;
+		SameNameAsType = sameNameAsType;
+		Conflict = conflict;
+		ConstructionChecked = constructionChecked;
+		hasGetter = !isWriteOnly;
+		hasSetter = !isReadOnly;
+		_g1893 = isProperty && hasSignature;
+		Copyright_LorriVik_g1895 = signature;
+		_g582 = parameterCount;
+		Copyright_LorriVik_g2400 = requiredCount;
+		_g799 = parameters;
+		HasParamArray = hasParamArray;
+		TypeFromFirstParameter = typeFromFirstParameter;
+		_g801 = new LanguageMapTable(returnsValue, isNamedAsType, isProperty, hasSignature, parameterCount, requiredCount, hasParamArray);
+	}
+
+	internal VariableDefinition Clone
+	{
+		get
+		{
+			return (VariableDefinition)this.MemberwiseClone();
+		}
+	}
+}

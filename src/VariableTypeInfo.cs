@@ -19,7 +19,7 @@ internal class VariableTypeInfo
     /// </summary>
     internal VariableTypeInfo ArrayElementRetriever;
     internal int BaseTypeGenericCount;
-    internal ConversionContext _Context;
+    internal IndexPairs _Context;
 
     internal bool IsNumeric;
     internal bool IsDelegate;
@@ -87,7 +87,7 @@ internal class VariableTypeInfo
     /// <param name="isDelegate"> Specifies whether the type is known to be a delegate.</param>
     /// <param name="context"> The conversion context.</param>
     /// <param name="isNetName"> Specifies whether the type text is already the .NET name.</param>
-    internal VariableTypeInfo(string text, string genericText, string arrayText, bool isDelegate, ConversionContext context, bool isNetName)
+    internal VariableTypeInfo(string text, string genericText, string arrayText, bool isDelegate, IndexPairs context, bool isNetName)
     {
         // An empty type text leaves every field at its default, so the instance has no type, no
         // flags and no retrievers.
@@ -479,7 +479,7 @@ internal class VariableTypeInfo
                 }
                 string elementName, elementGenerics, elementArray;
                 TypeParser.SplitGenericArgument(elementText, out elementName, out elementGenerics, out elementArray);
-                GenericElementRetriever = new VariableTypeInfo(elementName, elementGenerics, elementArray, false, new ConversionContext(), _IsNetName);
+                GenericElementRetriever = new VariableTypeInfo(elementName, elementGenerics, elementArray, false, new IndexPairs(), _IsNetName);
             }
         }
         else if (HasIndexer && !IsVbCollection && !_IsCreatingIndexerType && Indexers != null)
@@ -494,7 +494,7 @@ internal class VariableTypeInfo
                 var indexerGenerics = returnGenerics;
                 var indexerArray = returnArray;
                 NormalizeTypeParts(ref indexerGenerics, ref indexerArray);
-                IndexerTypeRetriever = new VariableTypeInfo(returnTypeName, indexerGenerics, indexerArray, false, new ConversionContext(), _IsNetName);
+                IndexerTypeRetriever = new VariableTypeInfo(returnTypeName, indexerGenerics, indexerArray, false, new IndexPairs(), _IsNetName);
             }
             finally
             {
@@ -569,7 +569,7 @@ internal class VariableTypeInfo
         // concrete type, that type is used instead of this instance.
         if (GenericArguments.TryResolve(identifier, _Context, memberName, ref typeText, ref genericText, ref arrayText))
         {
-            current = new VariableTypeInfo(typeText, genericText, arrayText, false, new ConversionContext(), false);
+            current = new VariableTypeInfo(typeText, genericText, arrayText, false, new IndexPairs(), false);
         }
         else
         {

@@ -78,7 +78,7 @@ internal class _g1934 : _g809
 				int end;
 				string qualifier;
 				string suffix;
-				if (Copyright_LorriVik_g585._g586(line, item.Copyright_LorriVik_g1715, position, Copyright_LorriVik_g1410.Global, item.Copyright_LorriVik_g795, item._g793, item._g794, "", false, out qualifier, out suffix, context, out start, out end, conditions, item._g1716, option, (_g584)(_g812 ? 2 : 1), item._g1717))
+				if (Copyright_LorriVik_g585._g586(line, item.Copyright_LorriVik_g1715, position, DimConversionTypes.Global, item.Copyright_LorriVik_g795, item._g793, item._g794, "", false, out qualifier, out suffix, context, out start, out end, conditions, item._g1716, option, (CodeOrigin)(_g812 ? 2 : 1), item._g1717))
 				{
 					bool changed;
 					_g1193._g1238(ref line, out changed, item.Copyright_LorriVik_g1715, position, item._g1716, item._g578, false);
@@ -88,7 +88,7 @@ internal class _g1934 : _g809
 					// unless _g1961._g1984 is set.
 					if (!_g1961._g1984 && identifier != item.Copyright_LorriVik_g1715)
 					{
-						_g1332._g1362(ref line, position, item.Copyright_LorriVik_g1715.Length, item.Copyright_LorriVik_g1715);
+						StringFunctions.ReplaceAt(ref line, position, item.Copyright_LorriVik_g1715.Length, item.Copyright_LorriVik_g1715);
 					}
 					return true;
 				}
@@ -142,7 +142,7 @@ internal class _g1934 : _g809
 				int end;
 				string qualifier;
 				string qualifiedName;
-				if (Copyright_LorriVik_g585._g586(line, item._g1724, position, Copyright_LorriVik_g1410.Global, item._g1727, item._g1728, item._g794, "", true, out qualifier, out qualifiedName, context, out start, out end, conditions, true, option, (_g584)(_g812 ? 2 : 1), false))
+				if (Copyright_LorriVik_g585._g586(line, item._g1724, position, DimConversionTypes.Global, item._g1727, item._g1728, item._g794, "", true, out qualifier, out qualifiedName, context, out start, out end, conditions, true, option, (CodeOrigin)(_g812 ? 2 : 1), false))
 				{
 					// With a qualifier the name becomes "qualifier.member". Without one it is the
 					// empty qualifier itself.
@@ -175,11 +175,11 @@ internal class _g1934 : _g809
 				int end;
 				string qualifier;
 				string suffix;
-				if (Copyright_LorriVik_g585._g586(line, item._g267, position, Copyright_LorriVik_g1410.Global, item.Copyright_LorriVik_g795, item._g806, item._g794, "", true, out qualifier, out suffix, context, out start, out end, _propertyConditions, item._g796, option, (_g584)(_g812 ? 2 : 1), false))
+				if (Copyright_LorriVik_g585._g586(line, item._g267, position, DimConversionTypes.Global, item.Copyright_LorriVik_g795, item._g806, item._g794, "", true, out qualifier, out suffix, context, out start, out end, _propertyConditions, item._g796, option, (CodeOrigin)(_g812 ? 2 : 1), false))
 				{
 					if (!_g1961._g1984 && identifier != item._g267)
 					{
-						_g1332._g1362(ref line, position, item._g267.Length, item._g267);
+						StringFunctions.ReplaceAt(ref line, position, item._g267.Length, item._g267);
 					}
 					_g1193._g1241(ref line, item._g267, position, ref end);
 					item._g1933.Copyright_LorriVik_g2380(ref line, qualifier, ref start, ref end, "");
@@ -202,11 +202,11 @@ internal class _g1934 : _g809
 				int start;
 				int end;
 				string qualifier;
-				if (Copyright_LorriVik_g585._g587(line, item._g267, position, Copyright_LorriVik_g1410.Global, item.Copyright_LorriVik_g795, item._g806, item._g794, "", out qualifier, context, out start, out end, item._g796, option, (_g584)(_g812 ? 2 : 1)))
+				if (Copyright_LorriVik_g585._g587(line, item._g267, position, DimConversionTypes.Global, item.Copyright_LorriVik_g795, item._g806, item._g794, "", out qualifier, context, out start, out end, item._g796, option, (CodeOrigin)(_g812 ? 2 : 1)))
 				{
 					if (!_g1961._g1984 && identifier != item._g267)
 					{
-						_g1332._g1362(ref line, position, item._g267.Length, item._g267);
+						StringFunctions.ReplaceAt(ref line, position, item._g267.Length, item._g267);
 					}
 					item._g1933.Copyright_LorriVik_g2380(ref line, qualifier, ref start, ref end, "");
 					return true;
@@ -280,7 +280,7 @@ internal class _g1934 : _g809
 					}
 				}
 
-				EventInfo[] events = type.GetEvents(Copyright_LorriVik_g295._g327);
+				EventInfo[] events = type.GetEvents(FrameworkTypeInfo.AllMembersFlags);
 				if (events != null && events.Length > 0)
 				{
 					foreach (EventInfo eventInfo in events)
@@ -289,7 +289,7 @@ internal class _g1934 : _g809
 						string typeQualifier;
 						string typeSuffix;
 
-						Copyright_LorriVik_g295._g317(eventInfo.EventHandlerType, out typeName, out typeQualifier, out typeSuffix);
+						FrameworkTypeInfo.GetTypeNameParts(eventInfo.EventHandlerType, out typeName, out typeQualifier, out typeSuffix);
 
 						_g826(name, new Copyright_LorriVik_g805(eventInfo.Name, fullName, typeName, typeQualifier));
 					}
@@ -297,7 +297,7 @@ internal class _g1934 : _g809
 			}
 		}
 
-		if (Copyright_LorriVik_g295.Copyright_LorriVik_g315(type, name))
+		if (FrameworkTypeInfo.IsDelegateType(type, name))
 		{
 			_g821(name, new _g1923(fullName, genericCount));
 		}
@@ -306,7 +306,7 @@ internal class _g1934 : _g809
 
 	private void AddTypeMembers(Type type, Copyright_LorriVik_g1920 typeInfo, string name, string fullName, Type[] typeParameters, int genericCount, _g809.Copyright_LorriVik_g810 kind, Dictionary<string, List<_g266>> conversions, Dictionary<string, List<_g266>> extraConversions, bool skipRecording)
 	{
-		if (type.IsGenericType && !(_g812 && type.FullName == "System.Collections.Generic.IEnumerable`1") && Copyright_LorriVik_g295._g92(type))
+		if (type.IsGenericType && !(_g812 && type.FullName == "System.Collections.Generic.IEnumerable`1") && FrameworkTypeInfo.ImplementsGenericICollection(type))
 		{
 			AddEnumerableType(fullName, name);
 		}
@@ -325,9 +325,9 @@ internal class _g1934 : _g809
 		// When a conversion is registered for this type's full name, its "Item" property is not
 		// recorded here. Which table is checked depends on _g812.
 		bool hasItem = (_g812 && conversions.ContainsKey(fullName)) || (!_g812 && extraConversions.ContainsKey(fullName));
-		bool hasItemOf = Copyright_LorriVik_g295._g336(fullName);
+		bool hasItemOf = FrameworkTypeInfo.IsNonGenericCollectionType(fullName);
 
-		foreach (PropertyInfo propertyInfo in type.GetProperties(Copyright_LorriVik_g295._g327))
+		foreach (PropertyInfo propertyInfo in type.GetProperties(FrameworkTypeInfo.AllMembersFlags))
 		{
 			if (hasItem && propertyInfo.Name == "Item")
 			{
@@ -337,12 +337,12 @@ internal class _g1934 : _g809
 			{
 				continue;
 			}
-			if (!_g812 && Copyright_LorriVik_g295._g318(propertyInfo.Name))
+			if (!_g812 && FrameworkTypeInfo.StartsWithExtendedChar(propertyInfo.Name))
 			{
 				continue;
 			}
 
-			MethodInfo methodInfo = Copyright_LorriVik_g295._g326(propertyInfo);
+			MethodInfo methodInfo = FrameworkTypeInfo.GetAccessorMethod(propertyInfo);
 
 			if (methodInfo == null)
 			{
@@ -367,7 +367,7 @@ internal class _g1934 : _g809
 			string typeName;
 			string typeQualifier;
 			string typeSuffix;
-			Copyright_LorriVik_g295._g317(propertyInfo.PropertyType, out typeName, out typeQualifier, out typeSuffix);
+			FrameworkTypeInfo.GetTypeNameParts(propertyInfo.PropertyType, out typeName, out typeQualifier, out typeSuffix);
 
 			int genericPosition;
 			if (propertyInfo.PropertyType.IsGenericParameter)
@@ -379,9 +379,9 @@ internal class _g1934 : _g809
 				genericPosition = -1;
 			}
 
-			_g472 conversionMethodInfo = new _g472(genericPosition, -1);
+			IndexPairs conversionMethodInfo = new IndexPairs(genericPosition, -1);
 
-			_g1924 item = new _g1924(_g1409.Properties, memberName, typeName, isProtected, isStatic, fullName, type.IsGenericType, genericCount, propertyInfo.CanWrite, typeQualifier, typeSuffix, _g832(typeName), null, 0, conversionMethodInfo, false, _g812);
+			_g1924 item = new _g1924(MemberCategory.Properties, memberName, typeName, isProtected, isStatic, fullName, type.IsGenericType, genericCount, propertyInfo.CanWrite, typeQualifier, typeSuffix, _g832(typeName), null, 0, conversionMethodInfo, false, _g812);
 			_g824(name, item, methodInfo.IsAbstract);
 
 			if (!isProtected)
@@ -490,11 +490,11 @@ internal class _g1934 : _g809
 		HashSet<string> ambiguousFunctions = null;
 		Dictionary<string, _g851> staticMethods = null;
 		HashSet<string> instanceMethods = null;
-		MethodInfo[] methods = type.GetMethods(Copyright_LorriVik_g295._g327);
+		MethodInfo[] methods = type.GetMethods(FrameworkTypeInfo.AllMembersFlags);
 
 		for (int i = 0; i < methods.Length; i++)
 		{
-			if (!Copyright_LorriVik_g295._g331(methods[i]) && !methods[i].IsSpecialName && (!Copyright_LorriVik_g295._g324.Contains(methods[i].Name) || kind == _g809.Copyright_LorriVik_g810.SystemConvert && methods[i].Name == "ToString") && (_g812 || !Copyright_LorriVik_g295._g318(methods[i].Name)))
+			if (!FrameworkTypeInfo.IsNonPublicMethod(methods[i]) && !methods[i].IsSpecialName && (!FrameworkTypeInfo.ObjectMethodNames.Contains(methods[i].Name) || kind == _g809.Copyright_LorriVik_g810.SystemConvert && methods[i].Name == "ToString") && (_g812 || !FrameworkTypeInfo.StartsWithExtendedChar(methods[i].Name)))
 			{
 				string memberName;
 				if (_g548.Copyright_LorriVik_g560(methods[i].Name) || _g548._g561(methods[i].Name))
@@ -518,7 +518,7 @@ internal class _g1934 : _g809
 				string typeSuffix;
 				if (returnsValue)
 				{
-					Copyright_LorriVik_g295._g317(methods[i].ReturnType, out typeName, out typeQualifier, out typeSuffix);
+					FrameworkTypeInfo.GetTypeNameParts(methods[i].ReturnType, out typeName, out typeQualifier, out typeSuffix);
 				}
 				else
 				{
@@ -529,7 +529,7 @@ internal class _g1934 : _g809
 				bool isStatic = methods[i].IsStatic;
 				ParameterInfo[] parameters = methods[i].GetParameters();
 				Type[] genericArguments = methods[i].GetGenericArguments();
-				_g472 conversionInfo;
+				IndexPairs conversionInfo;
 				if (returnsValue)
 				{
 					conversionInfo = _g478.Copyright_LorriVik_g480(typeParameters, genericArguments, typeName, typeQualifier, typeSuffix);
@@ -546,7 +546,7 @@ internal class _g1934 : _g809
 				List<string> parameterTypeNames;
 				List<_g1529> parameterInfos = _g1544._g1546(parameters, typeParameters, genericArguments, out requiredCount, out optionalFlags, out parameterTypeNames, out hasOptionalParameters, out hasParamArray);
 
-				_g1924 methodMember = new _g1924(_g1409.Methods, memberName, typeName, isProtected, isStatic, fullName, type.IsGenericType, genericCount, false, typeQualifier, typeSuffix, _g832(typeName), parameterInfos, requiredCount, conversionInfo, returnsValue, _g812);
+				_g1924 methodMember = new _g1924(MemberCategory.Methods, memberName, typeName, isProtected, isStatic, fullName, type.IsGenericType, genericCount, false, typeQualifier, typeSuffix, _g832(typeName), parameterInfos, requiredCount, conversionInfo, returnsValue, _g812);
 
 				// The key is the member name with the parameter count appended, so "Compare" with
 				// two parameters becomes "Compare2". Overloads that share a name and a count fall
@@ -601,7 +601,7 @@ internal class _g1934 : _g809
 						isArray = methods[i].ReturnType.IsArray;
 						_g822(methodMember);
 
-						if (parameters.Length > 0 || !Copyright_LorriVik_g295._g298.Contains(memberName))
+						if (parameters.Length > 0 || !FrameworkTypeInfo.CloneMethodNames.Contains(memberName))
 						{
 							string functionKey = memberName + parameters.Length;
 							// Once a key has been marked ambiguous it is never added again. A
@@ -703,7 +703,7 @@ internal class _g1934 : _g809
 							string extendedTypeName;
 							string extendedTypeQualifier;
 							string extendedTypeSuffix;
-							Copyright_LorriVik_g295._g317(parameters[0].ParameterType, out extendedTypeName, out extendedTypeQualifier, out extendedTypeSuffix);
+							FrameworkTypeInfo.GetTypeNameParts(parameters[0].ParameterType, out extendedTypeName, out extendedTypeQualifier, out extendedTypeSuffix);
 
 							if (parameterlessMethods == null)
 							{
@@ -745,7 +745,7 @@ internal class _g1934 : _g809
 								// On the SystemConvert type, methods whose names start with "To"
 								// are skipped. The continue here moves to the next method, so such
 								// a method gets no overload entry.
-								if (kind == _g809.Copyright_LorriVik_g810.SystemConvert && _g1323._g1327(memberName, "To"))
+								if (kind == _g809.Copyright_LorriVik_g810.SystemConvert && Extensions.StartsWithOrdinal(memberName, "To"))
 								{
 									continue;
 								}
@@ -759,7 +759,7 @@ internal class _g1934 : _g809
 								// are compared.
 								while (j < methods.Length)
 								{
-									if (j != i && !Copyright_LorriVik_g295._g331(methods[j]) && methods[j].Name == methods[i].Name)
+									if (j != i && !FrameworkTypeInfo.IsNonPublicMethod(methods[j]) && methods[j].Name == methods[i].Name)
 									{
 										ParameterInfo[] otherParameters = methods[j].GetParameters();
 										if (otherParameters.Length == parameters.Length)
@@ -796,7 +796,7 @@ internal class _g1934 : _g809
 															_g1122 typeConverter = parameterInfos[k]._g1541();
 															if (typeConverter != null && typeConverter._g1126)
 															{
-																_g1004 alternativeType = _g1008._g1049(otherParameterTypeNames[k]);
+																PrimitiveType alternativeType = _g1008._g1049(otherParameterTypeNames[k]);
 																if (_g1008._g1024(alternativeType))
 																{
 																	parameterInfos[k]._g1539.Add(alternativeType);
@@ -909,7 +909,7 @@ internal class _g1934 : _g809
 												_g1122 typeConverter = parameterInfos[k]._g1541();
 												if (typeConverter != null && typeConverter._g1126)
 												{
-													_g1004 alternativeType = _g1008._g1049(otherParameterTypeNames[k]);
+													PrimitiveType alternativeType = _g1008._g1049(otherParameterTypeNames[k]);
 													if (_g1008._g1024(alternativeType))
 													{
 														parameterInfos[k]._g1539.Add(alternativeType);
@@ -943,11 +943,11 @@ internal class _g1934 : _g809
 		}
 
 
-		FieldInfo[] fields = type.GetFields(Copyright_LorriVik_g295._g327);
+		FieldInfo[] fields = type.GetFields(FrameworkTypeInfo.AllMembersFlags);
 
 		for (int i = 0; i < fields.Length; i++)
 		{
-			if (!fields[i].IsSpecialName && !Copyright_LorriVik_g295._g332(fields[i]) && (_g812 || !Copyright_LorriVik_g295._g318(fields[i].Name)))
+			if (!fields[i].IsSpecialName && !FrameworkTypeInfo.IsNonPublicField(fields[i]) && (_g812 || !FrameworkTypeInfo.StartsWithExtendedChar(fields[i].Name)))
 			{
 				string memberName;
 				if (_g548.Copyright_LorriVik_g560(fields[i].Name) || _g548._g561(fields[i].Name))
@@ -962,7 +962,7 @@ internal class _g1934 : _g809
 				string typeName;
 				string typeQualifier;
 				string typeSuffix;
-				Copyright_LorriVik_g295._g317(fields[i].FieldType, out typeName, out typeQualifier, out typeSuffix);
+				FrameworkTypeInfo.GetTypeNameParts(fields[i].FieldType, out typeName, out typeQualifier, out typeSuffix);
 
 				if (fields[i].IsStatic)
 				{
@@ -980,9 +980,9 @@ internal class _g1934 : _g809
 					genericPosition = -1;
 				}
 
-				_g472 conversionMethodInfo = new _g472(genericPosition, -1);
+				IndexPairs conversionMethodInfo = new IndexPairs(genericPosition, -1);
 
-				_g1924 fieldMember = new _g1924(_g1409.Fields, memberName, typeName, isProtected, fields[i].IsStatic, fullName, type.IsGenericType, genericCount, false, typeQualifier, typeSuffix, _g832(typeName), null, 0, conversionMethodInfo, false, _g812);
+				_g1924 fieldMember = new _g1924(MemberCategory.Fields, memberName, typeName, isProtected, fields[i].IsStatic, fullName, type.IsGenericType, genericCount, false, typeQualifier, typeSuffix, _g832(typeName), null, 0, conversionMethodInfo, false, _g812);
 
 				_g823(name, fieldMember);
 
@@ -1021,11 +1021,11 @@ internal class _g1934 : _g809
 				int end;
 				string qualifier;
 				string suffix;
-				if (Copyright_LorriVik_g585._g586(line, item._g267, position, Copyright_LorriVik_g1410.Global, item.Copyright_LorriVik_g795, item._g806, item._g794, "", false, out qualifier, out suffix, context, out start, out end, item._g801, item._g796, option, (_g584)(_g812 ? 2 : 1), false))
+				if (Copyright_LorriVik_g585._g586(line, item._g267, position, DimConversionTypes.Global, item.Copyright_LorriVik_g795, item._g806, item._g794, "", false, out qualifier, out suffix, context, out start, out end, item._g801, item._g796, option, (CodeOrigin)(_g812 ? 2 : 1), false))
 				{
 					if (!_g1961._g1984 && identifier != item._g267)
 					{
-						_g1332._g1362(ref line, position, item._g267.Length, item._g267);
+						StringFunctions.ReplaceAt(ref line, position, item._g267.Length, item._g267);
 					}
 					// When the function's conditions have _g578 set, no suffix was found and
 					// _g1929 is above zero, the suffix is worked out from the call text.
@@ -1056,11 +1056,11 @@ internal class _g1934 : _g809
 		{
 			foreach (Copyright_LorriVik_g790 item in list)
 			{
-				string typeText = _g526._g532(line.Substring(0, position + identifier.Length));
-				int typeStart = _g1323._g1331(line, typeText, position + identifier.Length);
+				string typeText = IdentifierHelper.GetTrailingQualifiedIdentifier(line.Substring(0, position + identifier.Length));
+				int typeStart = Extensions.LastIndexOfOrdinal(line, typeText, position + identifier.Length);
 				string prefix = line.Substring(0, typeStart).TrimEnd();
 
-				if (_g1332.Copyright_LorriVik_g1345(prefix, Copyright_LorriVik_g2160._g2279, false, true) && _g1008._g1061(typeText, item._g793))
+				if (StringFunctions.EndsWithWord(prefix, Keywords.New, false, true) && _g1008._g1061(typeText, item._g793))
 				{
 					string callContext;
 					int openParen = _g943._g952(line, position, identifier, out callContext);
@@ -1070,7 +1070,7 @@ internal class _g1934 : _g809
 					}
 					// The argument text is the content of the round brackets starting at
 					// openParen, trimmed. Empty text means zero arguments.
-					string argumentText = _g144.Copyright_LorriVik_g145(line, openParen, _g143.Round).Trim();
+					string argumentText = BracketHelper.GetBracketContents(line, openParen, BracketType.Round).Trim();
 					int argumentCount;
 					if (argumentText.Length == 0)
 					{
@@ -1078,7 +1078,7 @@ internal class _g1934 : _g809
 					}
 					else
 					{
-						argumentCount = _g1332.Copyright_LorriVik_g1370(argumentText, ',', false).Length;
+						argumentCount = StringFunctions.SplitOutsideBrackets(argumentText, ',', false).Length;
 					}
 
 					// The argument count must lie between the required count _g798 and the total
@@ -1107,7 +1107,7 @@ internal class _g1934 : _g809
 				string qualifier;
 				string suffix;
 
-				if (Copyright_LorriVik_g585._g586(line, item._g791, position, Copyright_LorriVik_g1410.Global, item.Copyright_LorriVik_g795, item._g793, item._g794, "", false, out qualifier, out suffix, context, out start, out end, item._g801, item._g796, option, (_g584)(_g812 ? 2 : 1), false))
+				if (Copyright_LorriVik_g585._g586(line, item._g791, position, DimConversionTypes.Global, item.Copyright_LorriVik_g795, item._g793, item._g794, "", false, out qualifier, out suffix, context, out start, out end, item._g801, item._g796, option, (CodeOrigin)(_g812 ? 2 : 1), false))
 				{
 					// A method match with no qualifier is skipped so that only qualified calls are
 					// rewritten.
@@ -1137,7 +1137,7 @@ internal class _g1934 : _g809
 		}
 
 		string original = line;
-		string argumentText = _g144.Copyright_LorriVik_g145(line, openParen, _g143.Round).Trim();
+		string argumentText = BracketHelper.GetBracketContents(line, openParen, BracketType.Round).Trim();
 		int argumentLength = argumentText.Length;
 
 		List<int> argumentOrder;
@@ -1145,7 +1145,7 @@ internal class _g1934 : _g809
 		// order in argumentOrder, which is used at line 1240.
 		bool hasNamedArguments = _g1193._g1268(ref argumentText, overload._g797, overload._g799, out argumentOrder);
 
-		string[] arguments = _g1332.Copyright_LorriVik_g1370(argumentText, ',', false);
+		string[] arguments = StringFunctions.SplitOutsideBrackets(argumentText, ',', false);
 		for (int i = 0; i < arguments.Length; i++)
 		{
 			arguments[i] = arguments[i].Trim();
@@ -1307,7 +1307,7 @@ internal class _g1934 : _g809
 							// not converted.
 							if (insertedBefore || insertedAfter)
 							{
-								position = _g1332._g1374(line, name, 0);
+								position = StringFunctions.IndexOfInCode(line, name, 0);
 								if (position == -1)
 								{
 									return false;
@@ -1339,7 +1339,7 @@ internal class _g1934 : _g809
 			// parts[0]".
 			if (hasNamedArguments && argumentOrder != null)
 			{
-				string[] parts = _g1332.Copyright_LorriVik_g1370(argumentList, ',', false);
+				string[] parts = StringFunctions.SplitOutsideBrackets(argumentList, ',', false);
 				argumentList = "";
 				bool useNames = false;
 				for (int j = 0; j < argumentOrder.Count; j++)
@@ -1363,22 +1363,22 @@ internal class _g1934 : _g809
 					}
 				}
 			}
-			_g1332._g1362(ref line, openParen + 1, argumentLength, argumentList);
+			StringFunctions.ReplaceAt(ref line, openParen + 1, argumentLength, argumentList);
 
 			// The name is rewritten only when the match at position differs from it, which fixes
 			// the casing. For constructors, "String" and "Decimal" are never rewritten.
-			if (_g1323.Copyright_LorriVik_g1330(line, name, position) != position)
+			if (Extensions.IndexOfOrdinal(line, name, position) != position)
 			{
 				if (isConstructor)
 				{
 					if (name != "String" && name != "Decimal")
 					{
-						_g1332._g1362(ref line, position, name.Length, name);
+						StringFunctions.ReplaceAt(ref line, position, name.Length, name);
 					}
 				}
 				else
 				{
-					_g1332._g1362(ref line, position, name.Length, name);
+					StringFunctions.ReplaceAt(ref line, position, name.Length, name);
 				}
 			}
 		}
@@ -1391,20 +1391,20 @@ internal class _g1934 : _g809
 		insertedBefore = false;
 		insertedAfter = false;
 		string originalArgument = argument;
-		if (_g1332.Copyright_LorriVik_g1375(argument, Copyright_LorriVik_g2160._g2308 + " ", 0, false, true, false) == -1 && _g1332.Copyright_LorriVik_g1375(argument, Copyright_LorriVik_g2160._g2292 + " ", 0, false, true, false) == -1)
+		if (StringFunctions.IndexOfUnqualifiedWord(argument, Keywords.Ref + " ", 0, false, true, false) == -1 && StringFunctions.IndexOfUnqualifiedWord(argument, Keywords.Out + " ", 0, false, true, false) == -1)
 		{
 			bool isCall;
 			bool needsTemporary;
 			bool needsAssignment;
 			bool isIndexed;
-			_g939 statementInfo;
+			ControlBlock statementInfo;
 			_g1749._g1801(line, originalArgument, out isCall, out needsTemporary, out needsAssignment, out isIndexed, out statementInfo, flag);
 
 			if (needsTemporary)
 			{
 				// When the argument is a call ending in "()", those two characters are removed
 				// before the temporary variable is declared from it.
-				if (isCall && _g1323._g1328(argument, "()"))
+				if (isCall && Extensions.EndsWithOrdinal(argument, "()"))
 				{
 					argument = argument.Substring(0, argument.Length - 2);
 				}
@@ -1433,11 +1433,11 @@ internal class _g1934 : _g809
 			}
 			if (isRef)
 			{
-				argument = Copyright_LorriVik_g2160._g2308 + " " + argument.Trim();
+				argument = Keywords.Ref + " " + argument.Trim();
 			}
 			else
 			{
-				argument = Copyright_LorriVik_g2160._g2292 + " " + argument.Trim();
+				argument = Keywords.Out + " " + argument.Trim();
 			}
 
 			changed = true;

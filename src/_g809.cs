@@ -89,7 +89,7 @@ internal class _g809
 		isProjectAssembly = false;
 		// On a null result the assembly name and lower-case flag stay unset, and found reports
 		// false to the caller.
-		assembly = Copyright_LorriVik_g295._g309(assemblyReference);
+		assembly = FrameworkTypeInfo.LoadAssembly(assemblyReference);
 
 		if (assembly != null)
 		{
@@ -197,11 +197,11 @@ internal class _g809
 				{
 					// For 3rd-party assemblies, types that _g318 picks out by name are skipped;
 					// project types are never skipped here.
-					if (isProjectAssembly == false && Copyright_LorriVik_g295._g318(t.Name) == true) continue;
+					if (isProjectAssembly == false && FrameworkTypeInfo.StartsWithExtendedChar(t.Name) == true) continue;
 
 					string namespaceName;
 					string typeName;
-					Copyright_LorriVik_g295._g334(t, out namespaceName, out typeName);
+					FrameworkTypeInfo.GetTypeNames(t, out namespaceName, out typeName);
 					// An empty type name from _g334 means the type is not registered at all.
 					if (typeName.Length == 0) continue;
 
@@ -248,7 +248,7 @@ internal class _g809
 					String mesg = "Could not extract types for " + assemblyName + " / Type Failed: " + t.FullName + " / Exception: " + ex.Message;
 					// Errors are shown only for 3rd-party assemblies, and only while _g322 is
 					// false; failures in project assemblies stay silent.
-					if ((isProjectAssembly == false) && (Copyright_LorriVik_g295._g322 == false))
+					if ((isProjectAssembly == false) && (FrameworkTypeInfo.BypassAssemblyResolutionDialogs == false))
 						AppUI.DisplayToMessageBoxOrConsole(mesg);
 				}
 			}
@@ -256,7 +256,7 @@ internal class _g809
 		catch (Exception ex)
 		{
 			String mesg = "Could not extract types for " + assemblyName + ".  Exception: " + ex.Message;
-			if ((isProjectAssembly == false) && (Copyright_LorriVik_g295._g322 == false))
+			if ((isProjectAssembly == false) && (FrameworkTypeInfo.BypassAssemblyResolutionDialogs == false))
 				AppUI.DisplayToMessageBoxOrConsole(mesg);
 		}
 
@@ -285,12 +285,12 @@ internal class _g809
 
 				try
 				{
-					if (isProjectAssembly == false && Copyright_LorriVik_g295._g318(t.Name) == true)
+					if (isProjectAssembly == false && FrameworkTypeInfo.StartsWithExtendedChar(t.Name) == true)
 						continue;
 
 					string namespaceName;
 					string typeName;
-					Copyright_LorriVik_g295._g334(t, out namespaceName, out typeName);
+					FrameworkTypeInfo.GetTypeNames(t, out namespaceName, out typeName);
 					if (typeName.Length == 0) continue;
 
 					// Set flag if we find System.String
@@ -332,7 +332,7 @@ internal class _g809
 					// When names are lower-cased and _g316 gives another spelling, that spelling
 					// is also registered as a type and gets its own handler call. The original
 					// spelling is handled just below as well.
-					if (lowerCaseMemberNames == true && Copyright_LorriVik_g295._g316(t, namespaceName, typeName, out var new_namespace, out var new_type) == true)
+					if (lowerCaseMemberNames == true && FrameworkTypeInfo.IsUnderscoredInterface(t, namespaceName, typeName, out var new_namespace, out var new_type) == true)
 					{
 						if (t.IsGenericType)
 							RegisterType(new_type, new_namespace, t.GetGenericArguments().Length, null, null);
@@ -357,7 +357,7 @@ internal class _g809
 				catch (Exception ex)
 				{
 					String mesg = "Could not extract members for " + assemblyName + " / Type Failed: " + t.FullName + " / Exception: " + ex.Message;
-					if ((isProjectAssembly == false) && (Copyright_LorriVik_g295._g322 == false))
+					if ((isProjectAssembly == false) && (FrameworkTypeInfo.BypassAssemblyResolutionDialogs == false))
 						AppUI.DisplayToMessageBoxOrConsole(mesg);
 				}
 			}
@@ -365,7 +365,7 @@ internal class _g809
 		catch (Exception ex)
 		{
 			String mesg = "Could not extract members for " + assemblyName + ".  Exception: " + ex.Message;
-			if ((isProjectAssembly == false) && (Copyright_LorriVik_g295._g322 == false))
+			if ((isProjectAssembly == false) && (FrameworkTypeInfo.BypassAssemblyResolutionDialogs == false))
 				AppUI.DisplayToMessageBoxOrConsole(mesg);
 		}
 	}
@@ -480,7 +480,7 @@ internal class _g809
 	internal bool Copyright_LorriVik_g110(string text, string qualifier, ref string trimmedQualifier, string memberName)
 	{
 		bool wasCaseInsensitive;
-		_g1924 method = FindMember(text, _g1409.Methods, qualifier, ref trimmedQualifier, memberName, false, out wasCaseInsensitive);
+		_g1924 method = FindMember(text, MemberCategory.Methods, qualifier, ref trimmedQualifier, memberName, false, out wasCaseInsensitive);
 		// Returns false when the only match was case-insensitive, even though a member was found.
 		if (wasCaseInsensitive)
 			return false;
@@ -492,7 +492,7 @@ internal class _g809
 		propertyFlag = false;
 
 		bool wasCaseInsensitive;
-		_g1924 property = FindMember(text, _g1409.Properties, qualifier, ref trimmedQualifier, memberName, false, out wasCaseInsensitive);
+		_g1924 property = FindMember(text, MemberCategory.Properties, qualifier, ref trimmedQualifier, memberName, false, out wasCaseInsensitive);
 		if (wasCaseInsensitive)
 			return false;
 		if (property != null)
@@ -512,7 +512,7 @@ internal class _g809
 	{
 		// Searches all member kinds, not only fields. When enumOnly is set and _g2378 is present,
 		// that inner flag is returned instead.
-		_g1924 field = FindMember(text, _g1409.None, qualifier, ref trimmedQualifier, memberName, enumOnly, out bool _);
+		_g1924 field = FindMember(text, MemberCategory.None, qualifier, ref trimmedQualifier, memberName, enumOnly, out bool _);
 		if (field != null && field._g1932)
 		{
 			if (enumOnly == true && field._g1933._g2378 != null)
@@ -531,9 +531,9 @@ internal class _g809
 		addedMethodNames = null;
 
 		bool isIEnumerableInterface = (enumerableFlag && treatAsClass == false && type.IsGenericType && typeName == "System.Collections.Generic.IEnumerable");
-		bool isEnumerableClass = (treatAsClass == false && isIEnumerableInterface == false && type.IsGenericType && Copyright_LorriVik_g295._g338(type));
-		bool isClass = treatAsClass || (isIEnumerableInterface == false && (isEnumerableClass || type.IsGenericType && Copyright_LorriVik_g295._g92(type)));
-		bool isInterface = (treatAsClass == false && isIEnumerableInterface == false && isEnumerableClass == false && Copyright_LorriVik_g295._g339(type));
+		bool isEnumerableClass = (treatAsClass == false && isIEnumerableInterface == false && type.IsGenericType && FrameworkTypeInfo.ImplementsGenericIEnumerable(type));
+		bool isClass = treatAsClass || (isIEnumerableInterface == false && (isEnumerableClass || type.IsGenericType && FrameworkTypeInfo.ImplementsGenericICollection(type)));
+		bool isInterface = (treatAsClass == false && isIEnumerableInterface == false && isEnumerableClass == false && FrameworkTypeInfo.ImplementsICollection(type));
 
 		if (isIEnumerableInterface == false && isEnumerableClass == false && isClass == false && isInterface == false)
 			return;
@@ -546,14 +546,14 @@ internal class _g809
 			typeMembersByNamespace[namespaceName] = new List<_g1924>();
 
 		addedMethodNames = new List<string>();
-		foreach (_g289 methodFullInfo in Copyright_LorriVik_g295._g302)
+		foreach (_g289 methodFullInfo in FrameworkTypeInfo.SnippetReferencesWpf)
 		{
 			if (includeCountMethodForIEnumerable == false && methodFullInfo._g267 == "Count")
 				continue;
 
 			addedMethodNames.Add(methodFullInfo._g267);
 
-			_g472 returnValueHandling = new _g472(methodFullInfo._g273, -1);
+			IndexPairs returnValueHandling = new IndexPairs(methodFullInfo._g273, -1);
 
 			Type[] typeArguments = null;
 			int typeArgumentsCount;
@@ -567,7 +567,7 @@ internal class _g809
 
 			// Each method goes into three tables: the namespace list, membersByName and the
 			// caller's members dictionary.
-			_g1924 method = new _g1924(_g1409.Methods, methodFullInfo._g267, methodFullInfo.Copyright_LorriVik_g290, false, false, typeName, type.IsGenericType, typeArgumentsCount, false, methodFullInfo._g291, methodFullInfo._g292, "", null, 0, returnValueHandling, true, enumerableFlag);
+			_g1924 method = new _g1924(MemberCategory.Methods, methodFullInfo._g267, methodFullInfo.Copyright_LorriVik_g290, false, false, typeName, type.IsGenericType, typeArgumentsCount, false, methodFullInfo._g291, methodFullInfo._g292, "", null, 0, returnValueHandling, true, enumerableFlag);
 			typeMembersByNamespace[namespaceName].Add(method);
 			if (!membersByName.ContainsKey(methodFullInfo._g267))
 				membersByName.Add(methodFullInfo._g267, new List<_g1924>());
@@ -596,7 +596,7 @@ internal class _g809
 				else
 					genericTypeParameters = 0;
 
-				Copyright_LorriVik_g295._g334(j, out string declaredNamespace, out string interfaceName);
+				FrameworkTypeInfo.GetTypeNames(j, out string declaredNamespace, out string interfaceName);
 
 				implementedOrDerivedFrom.Add(new _g802(interfaceName, genericTypeParameters));
 			}
@@ -613,7 +613,7 @@ internal class _g809
 			else
 				genericTypeParameters = 0;
 
-			Copyright_LorriVik_g295._g334(baseType, out string _, out string baseTypeName);
+			FrameworkTypeInfo.GetTypeNames(baseType, out string _, out string baseTypeName);
 
 			// The base type is stored with its name and arity only; its own base and interfaces
 			// are left null.
@@ -695,7 +695,7 @@ internal class _g809
 
 	protected void Copyright_LorriVik_g830(Type type, string namespaceName, string typeName)
 	{
-		if (lowerCaseMemberNames == true && Copyright_LorriVik_g295._g316(type, namespaceName, typeName, out var new_namespace, out var new_type) == true)
+		if (lowerCaseMemberNames == true && FrameworkTypeInfo.IsUnderscoredInterface(type, namespaceName, typeName, out var new_namespace, out var new_type) == true)
 		{
 			namespaceName = new_namespace;
 			typeName = new_type;
@@ -720,10 +720,10 @@ internal class _g809
 		// Types with no default member have no indexer to record.
 		if (defaultMembers == null || defaultMembers.Length == 0) return;
 
-		var indexerProperties = type.GetProperties(Copyright_LorriVik_g295._g328);
+		var indexerProperties = type.GetProperties(FrameworkTypeInfo.InstanceMembersFlags);
 		foreach (var indexProperty in indexerProperties)
 		{
-			MethodInfo indexPropertyMethodInfo = Copyright_LorriVik_g295._g326(indexProperty);
+			MethodInfo indexPropertyMethodInfo = FrameworkTypeInfo.GetAccessorMethod(indexProperty);
 			if (indexPropertyMethodInfo == null) continue;
 
 			var parameters = indexProperty.GetIndexParameters();
@@ -731,7 +731,7 @@ internal class _g809
 			{
 				if (parameters.Length > 0)
 				{
-					Copyright_LorriVik_g295._g317(indexProperty.PropertyType, out var typeNamespace, out var propertyTypeName, out var typeParamsList);
+					FrameworkTypeInfo.GetTypeNameParts(indexProperty.PropertyType, out var typeNamespace, out var propertyTypeName, out var typeParamsList);
 
 					string normalizedType;
 
@@ -769,7 +769,7 @@ internal class _g809
 					// A parameterless default property:
 					if (lowerCaseNames == true && defaultMembers != null && defaultMembers.Length == 1 && indexProperty.Name == defaultMembers[0].Name)
 					{
-						Copyright_LorriVik_g295._g317(indexProperty.PropertyType, out var typeNamespace, out var propertyTypeName, out var typeParamsList);
+						FrameworkTypeInfo.GetTypeNameParts(indexProperty.PropertyType, out var typeNamespace, out var propertyTypeName, out var typeParamsList);
 
 						string normalizedType;
 						if (App._g36 == App._g37.Copyright_LorriVik_g38)
@@ -942,7 +942,7 @@ internal class _g809
 								moduleNestedEnums.Add(new _g1184(nestedType.Name, namespaceName, type.Namespace));
 							else if (nestedType.IsValueType == true && nestedType.IsPrimitive == false)
 								moduleNestedStructs.Add(new _g1184(nestedType.Name, namespaceName, type.Namespace));
-							else if (Copyright_LorriVik_g295.Copyright_LorriVik_g315(nestedType, namespaceName) == true)
+							else if (FrameworkTypeInfo.IsDelegateType(nestedType, namespaceName) == true)
 								moduleNestedOtherTypes.Add(new _g1184(nestedType.Name, namespaceName, type.Namespace));
 							else if (nestedType.IsClass == true)
 								moduleNestedClasses.Add(new _g1184(nestedType.Name, namespaceName, type.Namespace));
@@ -975,7 +975,7 @@ internal class _g809
 		{
 			foreach (_g1924 member in members)
 			{
-				if (_g1323.Copyright_LorriVik_g1330(member._g806, typeName) > -1 && member._g1927 == genericParameterCount)
+				if (Extensions.IndexOfOrdinal(member._g806, typeName) > -1 && member._g1927 == genericParameterCount)
 				{
 					bool added;
 					if (projectDefinedType.Length > 0)
@@ -1008,7 +1008,7 @@ internal class _g809
 		{
 			foreach (string enumMemberName in enumMembers.Keys)
 			{
-				if (_g1323.Copyright_LorriVik_g1330(enumMembers[enumMemberName]._g806, typeName) > -1 && enumMembers[enumMemberName]._g1927 == genericParameterCount)
+				if (Extensions.IndexOfOrdinal(enumMembers[enumMemberName]._g806, typeName) > -1 && enumMembers[enumMemberName]._g1927 == genericParameterCount)
 				{
 					bool added;
 					if (projectDefinedType.Length > 0)
@@ -1041,7 +1041,7 @@ internal class _g809
 		{
 			foreach (string fieldName in fields.Keys)
 			{
-				if (_g1323.Copyright_LorriVik_g1330(fields[fieldName]._g806, typeName) > -1 && fields[fieldName]._g1927 == genericParameterCount)
+				if (Extensions.IndexOfOrdinal(fields[fieldName]._g806, typeName) > -1 && fields[fieldName]._g1927 == genericParameterCount)
 				{
 					bool added;
 					if (projectDefinedType.Length > 0)
@@ -1074,7 +1074,7 @@ internal class _g809
 		{
 			foreach (string fieldName in propertyFields.Keys)
 			{
-				if (_g1323.Copyright_LorriVik_g1330(propertyFields[fieldName]._g806, typeName) > -1)
+				if (Extensions.IndexOfOrdinal(propertyFields[fieldName]._g806, typeName) > -1)
 				{
 					bool added;
 					if (projectDefinedType.Length > 0)
@@ -1132,7 +1132,7 @@ internal class _g809
 
 		if (text.Length == 0) return false;
 
-		_g1924 field = FindMember(text, _g1409.None, qualifier, ref trimmedQualifier, memberName, enumOnly, out var wasCaseInsensitive);
+		_g1924 field = FindMember(text, MemberCategory.None, qualifier, ref trimmedQualifier, memberName, enumOnly, out var wasCaseInsensitive);
 
 		if (field != null && field._g1932)
 		{
@@ -1188,21 +1188,21 @@ internal class _g809
 		propertyFlag = false;
 		matchedByCaseOnly = false;
 
-		_g1924 member = FindMember(text, _g1409.None, qualifier, ref trimmedQualifier, memberName, enumOnly, out var wasCaseInsensitive);
+		_g1924 member = FindMember(text, MemberCategory.None, qualifier, ref trimmedQualifier, memberName, enumOnly, out var wasCaseInsensitive);
 
 		if (member != null)
 		{
 			switch (member.Copyright_LorriVik_g1925)
 			{
-				case _g1409.Fields:
+				case MemberCategory.Fields:
 					isField = true;
 					break;
 
-				case _g1409.Methods:
+				case MemberCategory.Methods:
 					isMethod = true;
 					break;
 
-				case _g1409.Properties:
+				case MemberCategory.Properties:
 					isProperty = true;
 					propertyFlag = member._g1928;
 					break;
@@ -1219,7 +1219,7 @@ internal class _g809
 	/// declaring type matches the qualifier. A qualifier match is tried first, then the trimmed
 	/// qualifier.
 	/// </summary>
-	private _g1924 FindMember(string text, _g1409 memberKind, string qualifier, ref string trimmedQualifier, string memberName, bool enumOnly, out bool caseInsensitiveMatch)
+	private _g1924 FindMember(string text, MemberCategory memberKind, string qualifier, ref string trimmedQualifier, string memberName, bool enumOnly, out bool caseInsensitiveMatch)
 	{
 		caseInsensitiveMatch = false;
 
@@ -1235,7 +1235,7 @@ internal class _g809
 
 		for (int i = 0; i < signaturesForName.Count; i++)
 		{
-			if (memberKind == _g1409.None || memberKind == signaturesForName[i].Copyright_LorriVik_g1925)
+			if (memberKind == MemberCategory.None || memberKind == signaturesForName[i].Copyright_LorriVik_g1925)
 			{
 				if (Copyright_LorriVik_g585._g592(text, signaturesForName[i].Copyright_LorriVik_g1925, memberName, signaturesForName[i]._g1929, signaturesForName[i]._g1929, true, out var wasCaseInsensitive))
 				{

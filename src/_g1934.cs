@@ -1,4 +1,6 @@
 using System;
+using Copyright_LorriVik;
+using LorriVik;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Windows.Forms;
@@ -25,9 +27,9 @@ internal class _g1934 : _g809
 	private Dictionary<string, List<Copyright_LorriVik_g790>> _methodOverloads = new Dictionary<string, List<Copyright_LorriVik_g790>>(StringComparer.OrdinalIgnoreCase);
 	private Dictionary<string, List<Copyright_LorriVik_g790>> _constructorOverloads = new Dictionary<string, List<Copyright_LorriVik_g790>>(StringComparer.OrdinalIgnoreCase);
 
-	private static readonly _g577 _defaultConditions = new _g577(false, false, false, false, 0, 0, false);
-	private static readonly _g577 _functionConditions = new _g577(true, false, false, false, 0, 0, false);
-	private static readonly _g577 _propertyConditions = new _g577(false, false, true, false, 0, 0, false);
+	private static readonly LanguageMapTable _defaultConditions = new LanguageMapTable(false, false, false, false, 0, 0, false);
+	private static readonly LanguageMapTable _functionConditions = new LanguageMapTable(true, false, false, false, 0, 0, false);
+	private static readonly LanguageMapTable _propertyConditions = new LanguageMapTable(false, false, true, false, 0, 0, false);
 
 
 	internal _g1934(string source)
@@ -62,7 +64,7 @@ internal class _g1934 : _g809
 		{
 			foreach (_g1714 item in list)
 			{
-				_g577 conditions;
+				LanguageMapTable conditions;
 				// Members flagged _g578 use the function conditions; all others use the default
 				// ones.
 				if (item._g578)
@@ -78,15 +80,15 @@ internal class _g1934 : _g809
 				int end;
 				string qualifier;
 				string suffix;
-				if (Copyright_LorriVik_g585._g586(line, item.Copyright_LorriVik_g1715, position, DimConversionTypes.Global, item.Copyright_LorriVik_g795, item._g793, item._g794, "", false, out qualifier, out suffix, context, out start, out end, conditions, item._g1716, option, (CodeOrigin)(_g812 ? 2 : 1), item._g1717))
+				if (ElvaLin_g585._g586(line, item.Copyright_LorriVik_g1715, position, DimConversionTypes.Global, item.Copyright_LorriVik_g795, item._g793, item._g794, "", false, out qualifier, out suffix, context, out start, out end, conditions, item._g1716, option, (CodeOrigin)(_g812 ? 2 : 1), item._g1717))
 				{
 					bool changed;
-					_g1193._g1238(ref line, out changed, item.Copyright_LorriVik_g1715, position, item._g1716, item._g578, false);
+					LineConversion.AddEmptyParentheses(ref line, out changed, item.Copyright_LorriVik_g1715, position, item._g1716, item._g578, false);
 
 					// The lookup dictionaries ignore case, so identifier can differ from the
 					// stored name only in casing. The text is rewritten to the stored casing
 					// unless _g1961._g1984 is set.
-					if (!_g1961._g1984 && identifier != item.Copyright_LorriVik_g1715)
+					if (!ConverterOptions.SuppressCasting && identifier != item.Copyright_LorriVik_g1715)
 					{
 						StringFunctions.ReplaceAt(ref line, position, item.Copyright_LorriVik_g1715.Length, item.Copyright_LorriVik_g1715);
 					}
@@ -136,13 +138,13 @@ internal class _g1934 : _g809
 		{
 			foreach (_g1723 item in list)
 			{
-				_g577 conditions = new _g577(true, false, true, true, item._g268, item._g268, false);
+				LanguageMapTable conditions = new LanguageMapTable(true, false, true, true, item._g268, item._g268, false);
 
 				int start;
 				int end;
 				string qualifier;
 				string qualifiedName;
-				if (Copyright_LorriVik_g585._g586(line, item._g1724, position, DimConversionTypes.Global, item._g1727, item._g1728, item._g794, "", true, out qualifier, out qualifiedName, context, out start, out end, conditions, true, option, (CodeOrigin)(_g812 ? 2 : 1), false))
+				if (ElvaLin_g585._g586(line, item._g1724, position, DimConversionTypes.Global, item._g1727, item._g1728, item._g794, "", true, out qualifier, out qualifiedName, context, out start, out end, conditions, true, option, (CodeOrigin)(_g812 ? 2 : 1), false))
 				{
 					// With a qualifier the name becomes "qualifier.member". Without one it is the
 					// empty qualifier itself.
@@ -154,7 +156,7 @@ internal class _g1934 : _g809
 					{
 						qualifiedName = qualifier;
 					}
-					_g1598.Copyright_LorriVik_g1640(ref line, qualifiedName, ref start, ref end, item._g268, item._g268, item.Copyright_LorriVik_g1725, true, _g1961._g1984, item._g1726, false, false);
+					_g1598.Copyright_LorriVik_g1640(ref line, qualifiedName, ref start, ref end, item._g268, item._g268, item.Copyright_LorriVik_g1725, true, ConverterOptions.SuppressCasting, item._g1726, false, false);
 					return true;
 				}
 			}
@@ -175,13 +177,13 @@ internal class _g1934 : _g809
 				int end;
 				string qualifier;
 				string suffix;
-				if (Copyright_LorriVik_g585._g586(line, item._g267, position, DimConversionTypes.Global, item.Copyright_LorriVik_g795, item._g806, item._g794, "", true, out qualifier, out suffix, context, out start, out end, _propertyConditions, item._g796, option, (CodeOrigin)(_g812 ? 2 : 1), false))
+				if (ElvaLin_g585._g586(line, item._g267, position, DimConversionTypes.Global, item.Copyright_LorriVik_g795, item._g806, item._g794, "", true, out qualifier, out suffix, context, out start, out end, _propertyConditions, item._g796, option, (CodeOrigin)(_g812 ? 2 : 1), false))
 				{
-					if (!_g1961._g1984 && identifier != item._g267)
+					if (!ConverterOptions.SuppressCasting && identifier != item._g267)
 					{
 						StringFunctions.ReplaceAt(ref line, position, item._g267.Length, item._g267);
 					}
-					_g1193._g1241(ref line, item._g267, position, ref end);
+					LineConversion.RemoveEmptyParentheses(ref line, item._g267, position, ref end);
 					item._g1933.Copyright_LorriVik_g2380(ref line, qualifier, ref start, ref end, "");
 					return true;
 				}
@@ -202,9 +204,9 @@ internal class _g1934 : _g809
 				int start;
 				int end;
 				string qualifier;
-				if (Copyright_LorriVik_g585._g587(line, item._g267, position, DimConversionTypes.Global, item.Copyright_LorriVik_g795, item._g806, item._g794, "", out qualifier, context, out start, out end, item._g796, option, (CodeOrigin)(_g812 ? 2 : 1)))
+				if (ElvaLin_g585._g587(line, item._g267, position, DimConversionTypes.Global, item.Copyright_LorriVik_g795, item._g806, item._g794, "", out qualifier, context, out start, out end, item._g796, option, (CodeOrigin)(_g812 ? 2 : 1)))
 				{
-					if (!_g1961._g1984 && identifier != item._g267)
+					if (!ConverterOptions.SuppressCasting && identifier != item._g267)
 					{
 						StringFunctions.ReplaceAt(ref line, position, item._g267.Length, item._g267);
 					}
@@ -248,7 +250,7 @@ internal class _g1934 : _g809
 			{
 				foreach (string item in functionNames)
 				{
-					_g169.Copyright_LorriVik_g170(_parameterlessMembers, new _g1714(item, true, fullName, type.IsGenericType, false, false), item);
+					CollectionExtensions.AddToList(_parameterlessMembers, new _g1714(item, true, fullName, type.IsGenericType, false, false), item);
 				}
 			}
 
@@ -350,7 +352,7 @@ internal class _g1934 : _g809
 			}
 
 			string memberName;
-			if (_g548.Copyright_LorriVik_g560(propertyInfo.Name) || _g548._g561(propertyInfo.Name))
+			if (C_Sharp_Keywords.IsConvertedCodeKeyword(propertyInfo.Name) || C_Sharp_Keywords.IsOriginalCodeKeyword(propertyInfo.Name))
 			{
 				// When a name passes either _g548 check, "@" is put in front of it. Every table is
 				// keyed by the prefixed form, so lookups must pass the same form.
@@ -398,7 +400,7 @@ internal class _g1934 : _g809
 					typeInfo._g847.Add(new _g851(memberName, false, true, false, false, 0, 0, false, typeSuffix.Length > 0));
 				}
 
-				_g169.Copyright_LorriVik_g170(_propertiesByName, item, memberName);
+				CollectionExtensions.AddToList(_propertiesByName, item, memberName);
 
 				// Property conversions are recorded only for non-array properties of reference
 				// types, and never for String-typed properties or for the SystemString kind.
@@ -409,7 +411,7 @@ internal class _g1934 : _g809
 					{
 						foreach (_g266 item2 in list)
 						{
-							_g169.Copyright_LorriVik_g170(_propertyConversions, new _g1723(memberName, item2._g267, item2._g268, item2._g271, isStatic, fullName, type.IsGenericType), memberName);
+							CollectionExtensions.AddToList(_propertyConversions, new _g1723(memberName, item2._g267, item2._g268, item2._g271, isStatic, fullName, type.IsGenericType), memberName);
 						}
 					}
 
@@ -419,7 +421,7 @@ internal class _g1934 : _g809
 					{
 						foreach (_g266 item2 in list)
 						{
-							_g169.Copyright_LorriVik_g170(_propertyConversions, new _g1723(memberName, item2._g267, item2._g268, item2._g271, isStatic, fullName, type.IsGenericType), memberName);
+							CollectionExtensions.AddToList(_propertyConversions, new _g1723(memberName, item2._g267, item2._g268, item2._g271, isStatic, fullName, type.IsGenericType), memberName);
 						}
 					}
 				}
@@ -497,7 +499,7 @@ internal class _g1934 : _g809
 			if (!FrameworkTypeInfo.IsNonPublicMethod(methods[i]) && !methods[i].IsSpecialName && (!FrameworkTypeInfo.ObjectMethodNames.Contains(methods[i].Name) || kind == _g809.Copyright_LorriVik_g810.SystemConvert && methods[i].Name == "ToString") && (_g812 || !FrameworkTypeInfo.StartsWithExtendedChar(methods[i].Name)))
 			{
 				string memberName;
-				if (_g548.Copyright_LorriVik_g560(methods[i].Name) || _g548._g561(methods[i].Name))
+				if (C_Sharp_Keywords.IsConvertedCodeKeyword(methods[i].Name) || C_Sharp_Keywords.IsOriginalCodeKeyword(methods[i].Name))
 				{
 					memberName = "@" + methods[i].Name;
 				}
@@ -506,7 +508,7 @@ internal class _g1934 : _g809
 					memberName = methods[i].Name;
 				}
 
-				if (kind == _g809.Copyright_LorriVik_g810.SystemMath && _g1008._g1016.Contains(memberName))
+				if (kind == _g809.Copyright_LorriVik_g810.SystemMath && TypeInference.MathFunctionNames.Contains(memberName))
 				{
 					continue;
 				}
@@ -532,7 +534,7 @@ internal class _g1934 : _g809
 				IndexPairs conversionInfo;
 				if (returnsValue)
 				{
-					conversionInfo = _g478.Copyright_LorriVik_g480(typeParameters, genericArguments, typeName, typeQualifier, typeSuffix);
+					conversionInfo = InstantCSharp.StaticVars.GetGenericParameterMatch(typeParameters, genericArguments, typeName, typeQualifier, typeSuffix);
 				}
 				else
 				{
@@ -544,7 +546,7 @@ internal class _g1934 : _g809
 				bool hasParamArray;
 				List<bool> optionalFlags;
 				List<string> parameterTypeNames;
-				List<_g1529> parameterInfos = _g1544._g1546(parameters, typeParameters, genericArguments, out requiredCount, out optionalFlags, out parameterTypeNames, out hasOptionalParameters, out hasParamArray);
+				List<_g1529> parameterInfos = ParameterListParser.GetParametersFromMetadata(parameters, typeParameters, genericArguments, out requiredCount, out optionalFlags, out parameterTypeNames, out hasOptionalParameters, out hasParamArray);
 
 				_g1924 methodMember = new _g1924(MemberCategory.Methods, memberName, typeName, isProtected, isStatic, fullName, type.IsGenericType, genericCount, false, typeQualifier, typeSuffix, _g832(typeName), parameterInfos, requiredCount, conversionInfo, returnsValue, _g812);
 
@@ -646,7 +648,7 @@ internal class _g1934 : _g809
 
 					if (parameters.Length == 0)
 					{
-						if (returnsValue && _g1193.Copyright_LorriVik_g1195.Contains(memberName) || (!returnsValue && _g1193._g1196.Contains(memberName)))
+						if (returnsValue && LineConversion.ParameterlessObjectMethods.Contains(memberName) || (!returnsValue && LineConversion.ClearAndFinalizeMethods.Contains(memberName)))
 						{
 							continue;
 						}
@@ -678,7 +680,7 @@ internal class _g1934 : _g809
 						// that takes no parameters.
 						if (parameters[0].IsOptional)
 						{
-							if (!(returnsValue && _g1193.Copyright_LorriVik_g1195.Contains(memberName) || (!returnsValue && _g1193._g1196.Contains(memberName))))
+							if (!(returnsValue && LineConversion.ParameterlessObjectMethods.Contains(memberName) || (!returnsValue && LineConversion.ClearAndFinalizeMethods.Contains(memberName))))
 							{
 								if (parameterlessMethods == null)
 								{
@@ -770,7 +772,7 @@ internal class _g1934 : _g809
 											List<string> otherParameterTypeNames;
 											bool otherHasOptional;
 											bool otherHasParamArray;
-											List<_g1529> otherParameterInfos = _g1544._g1546(otherParameters, typeParameters, otherGenericArguments, out otherRequiredCount, out otherOptionalFlags, out otherParameterTypeNames, out otherHasOptional, out otherHasParamArray);
+											List<_g1529> otherParameterInfos = ParameterListParser.GetParametersFromMetadata(otherParameters, typeParameters, otherGenericArguments, out otherRequiredCount, out otherOptionalFlags, out otherParameterTypeNames, out otherHasOptional, out otherHasParamArray);
 											for (int k = 0; k < parameters.Length; k++)
 											{
 												if (optionalFlags[k])
@@ -793,11 +795,11 @@ internal class _g1934 : _g809
 														else if (parameterTypeNames[k] != otherParameterTypeNames[k])
 														{
 															hasTypeDifferences = true;
-															_g1122 typeConverter = parameterInfos[k]._g1541();
-															if (typeConverter != null && typeConverter._g1126)
+															ConversionTarget typeConverter = parameterInfos[k]._g1541();
+															if (typeConverter != null && typeConverter.IsIntegral)
 															{
-																PrimitiveType alternativeType = _g1008._g1049(otherParameterTypeNames[k]);
-																if (_g1008._g1024(alternativeType))
+																PrimitiveType alternativeType = TypeInference.GetDataType(otherParameterTypeNames[k]);
+																if (TypeInference.IsIntegralType(alternativeType))
 																{
 																	parameterInfos[k]._g1539.Add(alternativeType);
 																}
@@ -818,7 +820,7 @@ internal class _g1934 : _g809
 								{
 									Copyright_LorriVik_g790 overloadInfo = new Copyright_LorriVik_g790(memberName, name, fullName, type.IsGenericType, returnsValue, isStatic, isArray, parameters.Length, requiredCount, parameterInfos, hasTypeDifferences, hasParamArray);
 
-									_g169.Copyright_LorriVik_g170(_methodOverloads, overloadInfo, memberName);
+									CollectionExtensions.AddToList(_methodOverloads, overloadInfo, memberName);
 								}
 							}
 						}
@@ -834,7 +836,7 @@ internal class _g1934 : _g809
 		{
 			foreach (string key in parameterlessMethods.Keys)
 			{
-				_g169.Copyright_LorriVik_g170(_parameterlessMembers, parameterlessMethods[key], key);
+				CollectionExtensions.AddToList(_parameterlessMembers, parameterlessMethods[key], key);
 			}
 		}
 		if (staticMethods != null)
@@ -848,7 +850,7 @@ internal class _g1934 : _g809
 		{
 			foreach (string key3 in functions.Keys)
 			{
-				_g169.Copyright_LorriVik_g170(_functionsByName, functions[key3], functions[key3]._g267);
+				CollectionExtensions.AddToList(_functionsByName, functions[key3], functions[key3]._g267);
 			}
 		}
 
@@ -874,7 +876,7 @@ internal class _g1934 : _g809
 					List<string> parameterTypeNames;
 					bool hasOptionalParameters;
 					bool hasParamArrayParameter;
-					List<_g1529> parameterInfos = _g1544._g1546(constructorParameters, typeParameters, null, out requiredCount, out optionalFlags, out parameterTypeNames, out hasOptionalParameters, out hasParamArrayParameter);
+					List<_g1529> parameterInfos = ParameterListParser.GetParametersFromMetadata(constructorParameters, typeParameters, null, out requiredCount, out optionalFlags, out parameterTypeNames, out hasOptionalParameters, out hasParamArrayParameter);
 					bool hasTypeDifferences = false;
 					bool hasGenericOverload = false;
 
@@ -892,7 +894,7 @@ internal class _g1934 : _g809
 									List<string> otherParameterTypeNames;
 									bool otherHasOptional;
 									bool otherHasParamArray;
-									_g1544._g1546(otherParameters, typeParameters, null, out otherRequiredCount, out otherOptionalFlags, out otherParameterTypeNames, out otherHasOptional, out otherHasParamArray);
+									ParameterListParser.GetParametersFromMetadata(otherParameters, typeParameters, null, out otherRequiredCount, out otherOptionalFlags, out otherParameterTypeNames, out otherHasOptional, out otherHasParamArray);
 
 									for (int k = 0; k < constructorParameters.Length; k++)
 									{
@@ -906,11 +908,11 @@ internal class _g1934 : _g809
 											else if (parameterTypeNames[k] != otherParameterTypeNames[k])
 											{
 												hasTypeDifferences = true;
-												_g1122 typeConverter = parameterInfos[k]._g1541();
-												if (typeConverter != null && typeConverter._g1126)
+												ConversionTarget typeConverter = parameterInfos[k]._g1541();
+												if (typeConverter != null && typeConverter.IsIntegral)
 												{
-													PrimitiveType alternativeType = _g1008._g1049(otherParameterTypeNames[k]);
-													if (_g1008._g1024(alternativeType))
+													PrimitiveType alternativeType = TypeInference.GetDataType(otherParameterTypeNames[k]);
+													if (TypeInference.IsIntegralType(alternativeType))
 													{
 														parameterInfos[k]._g1539.Add(alternativeType);
 													}
@@ -932,7 +934,7 @@ internal class _g1934 : _g809
 							// up by the identifier that follows the creation keyword.
 							Copyright_LorriVik_g790 overloadInfo = new Copyright_LorriVik_g790(name, name, fullName, type.IsGenericType, false, constructors[i].IsStatic, false, constructorParameters.Length, requiredCount, parameterInfos, hasTypeDifferences, hasParamArrayParameter);
 
-							_g169.Copyright_LorriVik_g170(_constructorOverloads, overloadInfo, name);
+							CollectionExtensions.AddToList(_constructorOverloads, overloadInfo, name);
 						}
 					}
 				}
@@ -950,7 +952,7 @@ internal class _g1934 : _g809
 			if (!fields[i].IsSpecialName && !FrameworkTypeInfo.IsNonPublicField(fields[i]) && (_g812 || !FrameworkTypeInfo.StartsWithExtendedChar(fields[i].Name)))
 			{
 				string memberName;
-				if (_g548.Copyright_LorriVik_g560(fields[i].Name) || _g548._g561(fields[i].Name))
+				if (C_Sharp_Keywords.IsConvertedCodeKeyword(fields[i].Name) || C_Sharp_Keywords.IsOriginalCodeKeyword(fields[i].Name))
 				{
 					memberName = "@" + fields[i].Name;
 				}
@@ -1003,7 +1005,7 @@ internal class _g1934 : _g809
 				// Fields of the SystemString kind are not added to the name lookup.
 				if (kind != _g809.Copyright_LorriVik_g810.SystemString)
 				{
-					_g169.Copyright_LorriVik_g170(_fieldsByName, fieldMember, memberName);
+					CollectionExtensions.AddToList(_fieldsByName, fieldMember, memberName);
 				}
 			}
 		}
@@ -1021,9 +1023,9 @@ internal class _g1934 : _g809
 				int end;
 				string qualifier;
 				string suffix;
-				if (Copyright_LorriVik_g585._g586(line, item._g267, position, DimConversionTypes.Global, item.Copyright_LorriVik_g795, item._g806, item._g794, "", false, out qualifier, out suffix, context, out start, out end, item._g801, item._g796, option, (CodeOrigin)(_g812 ? 2 : 1), false))
+				if (ElvaLin_g585._g586(line, item._g267, position, DimConversionTypes.Global, item.Copyright_LorriVik_g795, item._g806, item._g794, "", false, out qualifier, out suffix, context, out start, out end, item._g801, item._g796, option, (CodeOrigin)(_g812 ? 2 : 1), false))
 				{
-					if (!_g1961._g1984 && identifier != item._g267)
+					if (!ConverterOptions.SuppressCasting && identifier != item._g267)
 					{
 						StringFunctions.ReplaceAt(ref line, position, item._g267.Length, item._g267);
 					}
@@ -1031,7 +1033,7 @@ internal class _g1934 : _g809
 					// _g1929 is above zero, the suffix is worked out from the call text.
 					if (item._g801._g578 && suffix.Length == 0 && item._g1929 > 0)
 					{
-						suffix = _g478._g481(line, position, end, item._g799);
+						suffix = InstantCSharp.StaticVars.GetInferredTypeArguments(line, position, end, item._g799);
 					}
 					item._g1933.Copyright_LorriVik_g2380(ref line, qualifier, ref start, ref end, suffix);
 					return true;
@@ -1060,10 +1062,10 @@ internal class _g1934 : _g809
 				int typeStart = Extensions.LastIndexOfOrdinal(line, typeText, position + identifier.Length);
 				string prefix = line.Substring(0, typeStart).TrimEnd();
 
-				if (StringFunctions.EndsWithWord(prefix, Keywords.New, false, true) && _g1008._g1061(typeText, item._g793))
+				if (StringFunctions.EndsWithWord(prefix, Keywords.New, false, true) && TypeInference.TypeNamesMatch(typeText, item._g793))
 				{
 					string callContext;
-					int openParen = _g943._g952(line, position, identifier, out callContext);
+					int openParen = GlobalMembers.GetInitializerStartIndex(line, position, identifier, out callContext);
 					if (openParen == -1)
 					{
 						return false;
@@ -1107,7 +1109,7 @@ internal class _g1934 : _g809
 				string qualifier;
 				string suffix;
 
-				if (Copyright_LorriVik_g585._g586(line, item._g791, position, DimConversionTypes.Global, item.Copyright_LorriVik_g795, item._g793, item._g794, "", false, out qualifier, out suffix, context, out start, out end, item._g801, item._g796, option, (CodeOrigin)(_g812 ? 2 : 1), false))
+				if (ElvaLin_g585._g586(line, item._g791, position, DimConversionTypes.Global, item.Copyright_LorriVik_g795, item._g793, item._g794, "", false, out qualifier, out suffix, context, out start, out end, item._g801, item._g796, option, (CodeOrigin)(_g812 ? 2 : 1), false))
 				{
 					// A method match with no qualifier is skipped so that only qualified calls are
 					// rewritten.
@@ -1130,7 +1132,7 @@ internal class _g1934 : _g809
 	private bool ConvertArguments(ref string line, int position, string name, string qualifier, Copyright_LorriVik_g790 overload, System.Text.StringBuilder output, List<string> lines, int lineIndex, bool isConstructor, ref bool hasChanges, bool flag)
 	{
 		string context;
-		int openParen = _g943._g952(line, position, name, out context);
+		int openParen = GlobalMembers.GetInitializerStartIndex(line, position, name, out context);
 		if (openParen == -1)
 		{
 			return false;
@@ -1143,7 +1145,7 @@ internal class _g1934 : _g809
 		List<int> argumentOrder;
 		// _g1193._g1268 may reorder argumentText into parameter order and returns the original
 		// order in argumentOrder, which is used at line 1240.
-		bool hasNamedArguments = _g1193._g1268(ref argumentText, overload._g797, overload._g799, out argumentOrder);
+		bool hasNamedArguments = LineConversion.ReorderNamedArguments(ref argumentText, overload._g797, overload._g799, out argumentOrder);
 
 		string[] arguments = StringFunctions.SplitOutsideBrackets(argumentText, ',', false);
 		for (int i = 0; i < arguments.Length; i++)
@@ -1162,7 +1164,7 @@ internal class _g1934 : _g809
 
 		bool changed = false;
 		bool filledDefaults = false;
-		if (_g1276._g1281 || emptyCount > 0)
+		if (ProjectFileUtilities.IsLegacyProject || emptyCount > 0)
 		{
 			// Defaults are filled in when there are fewer arguments than _g797, or when some
 			// argument was left empty. The array is widened to _g797 only once, on the first
@@ -1224,7 +1226,7 @@ internal class _g1934 : _g809
 						{
 							break;
 						}
-						if (arguments[j].Length > 0 && !_g1008._g1057(arguments[j], overload._g799[j]))
+						if (arguments[j].Length > 0 && !TypeInference.MatchesParameterType(arguments[j], overload._g799[j]))
 						{
 							// The line is restored from the copy taken at line 1064 before
 							// returning false. This lets the caller try the next overload on the
@@ -1243,7 +1245,7 @@ internal class _g1934 : _g809
 						string argumentPrefix;
 						string argumentBody;
 						string argumentSuffix;
-						if (j == overload._g798 && j == arguments.Length - 1 && _g1008.Copyright_LorriVik_g125(arguments[j], true, out argumentPrefix, out argumentBody, out argumentSuffix) && argumentSuffix.Length > 0)
+						if (j == overload._g798 && j == arguments.Length - 1 && TypeInference.TryGetExpressionType(arguments[j], true, out argumentPrefix, out argumentBody, out argumentSuffix) && argumentSuffix.Length > 0)
 						{
 							isParameterInVarParamArray = true;
 						}
@@ -1258,8 +1260,8 @@ internal class _g1934 : _g809
 								continue;
 							}
 
-							_g1122 converter = new _g1122(overload._g799[overload._g798]._g1123, overload._g799[overload._g798]._g808, "");
-							if (!converter._g1149(ref arguments[j], context, false))
+							ConversionTarget converter = new ConversionTarget(overload._g799[overload._g798].TypeName, overload._g799[overload._g798].GenericSuffix, "");
+							if (!converter.TryCoerce(ref arguments[j], context, false))
 							{
 								continue;
 							}
@@ -1272,9 +1274,9 @@ internal class _g1934 : _g809
 					if (overload._g799[j]._g1543)
 					{
 						bool isResultCollection;
-						_g1122 converter = overload._g799[j].Copyright_LorriVik_g1540(qualifier, context, out isResultCollection);
+						ConversionTarget converter = overload._g799[j].Copyright_LorriVik_g1540(qualifier, context, out isResultCollection);
 
-						if (converter != null && !overload._g799[j].Copyright_LorriVik_g1530 && !overload._g799[j]._g1531 && converter._g1149(ref arguments[j], context, false))
+						if (converter != null && !overload._g799[j].Copyright_LorriVik_g1530 && !overload._g799[j]._g1531 && converter.TryCoerce(ref arguments[j], context, false))
 						{
 							changed = true;
 						}
@@ -1286,15 +1288,15 @@ internal class _g1934 : _g809
 							string valueFormat;
 							if (isResultCollection)
 							{
-								inputElementType = converter._g1123;
-								elementKind = converter._g808;
-								valueFormat = converter._g1124;
+								inputElementType = converter.TypeName;
+								elementKind = converter.GenericSuffix;
+								valueFormat = converter.ArraySuffix;
 							}
 							else
 							{
-								inputElementType = overload._g799[j]._g1123;
-								elementKind = overload._g799[j]._g808;
-								valueFormat = overload._g799[j]._g1124;
+								inputElementType = overload._g799[j].TypeName;
+								elementKind = overload._g799[j].GenericSuffix;
+								valueFormat = overload._g799[j].ArraySuffix;
 							}
 
 							bool insertedBefore;
@@ -1314,7 +1316,7 @@ internal class _g1934 : _g809
 								}
 
 								string unusedContext;
-								openParen = _g943._g952(line, position, name, out unusedContext);
+								openParen = GlobalMembers.GetInitializerStartIndex(line, position, name, out unusedContext);
 							}
 						}
 					}
@@ -1398,7 +1400,7 @@ internal class _g1934 : _g809
 			bool needsAssignment;
 			bool isIndexed;
 			ControlBlock statementInfo;
-			_g1749._g1801(line, originalArgument, out isCall, out needsTemporary, out needsAssignment, out isIndexed, out statementInfo, flag);
+			cGeneral2.AnalyzeRefArgument(line, originalArgument, out isCall, out needsTemporary, out needsAssignment, out isIndexed, out statementInfo, flag);
 
 			if (needsTemporary)
 			{
@@ -1410,25 +1412,25 @@ internal class _g1934 : _g809
 				}
 
 				string declaration;
-				string elementTypeName = _g478._g493(elementKind);
-				string format = _g943.Copyright_LorriVik_g990(valueFormat);
+				string elementTypeName = InstantCSharp.StaticVars.ConvertAngleBracketsToOfKey(elementKind);
+				string format = GlobalMembers.BracketsToParentheses(valueFormat);
 
 				if (isRef)
 				{
-					_g1193._g1242(parameterName, typeName, elementTypeName, format, argument.Trim(), isIndexed, out declaration, out argument);
+					LineConversion.CreateTempDeclaration(parameterName, typeName, elementTypeName, format, argument.Trim(), isIndexed, out declaration, out argument);
 				}
 				else
 				{
-					_g1193._g1243(parameterName, typeName, elementTypeName, format, out declaration, out argument);
+					LineConversion.CreateTempDeclaration(parameterName, typeName, elementTypeName, format, out declaration, out argument);
 				}
 				declaration = _g2024.Copyright_LorriVik_g2030(declaration, true, false, null, false, true, "");
-				_g943._g996(ref line, statementInfo, output, declaration, lines, lineIndex, ref hasChanges, ref insertedBefore, "");
+				GlobalMembers.AppendBlockBody(ref line, statementInfo, output, declaration, lines, lineIndex, ref hasChanges, ref insertedBefore, "");
 				// Only when _g1749._g1801 reports that an assignment is needed is a line written
 				// after the statement that copies the temporary back, as "originalArgument =
 				// temp".
 				if (needsAssignment)
 				{
-					_g943._g997(ref line, statementInfo, lines, lineIndex, originalArgument + " = " + argument, ref insertedAfter, true);
+					GlobalMembers.InsertAfterBlock(ref line, statementInfo, lines, lineIndex, originalArgument + " = " + argument, ref insertedAfter, true);
 				}
 			}
 			if (isRef)
@@ -1477,7 +1479,7 @@ internal class _g1934 : _g809
 			}
 			foreach (string text in _enumerableTypesByName[name])
 			{
-				if (_g1008._g1061(fullName, text))
+				if (TypeInference.TypeNamesMatch(fullName, text))
 				{
 					return true;
 				}

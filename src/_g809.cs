@@ -169,7 +169,7 @@ internal class _g809
 			// last argument true and gets _g1717 set.
 			if(isProjectAssembly && assemblyName == "mscorlib")
 			{
-				foreach(string name in _g1193.Copyright_LorriVik_g1195)
+				foreach(string name in LineConversion.ParameterlessObjectMethods)
 				{
 					_g1714 reference;
 					if(name == "ToString")
@@ -179,11 +179,11 @@ internal class _g809
 					}
 					else
 						reference = new _g1714(name, true, "", false, false, false);
-					_g169.Copyright_LorriVik_g170(members, reference, name);
+					CollectionExtensions.AddToList(members, reference, name);
 				}
 
-				foreach(string name in _g1193._g1196)
-					_g169.Copyright_LorriVik_g170(members, new _g1714(name, false, "", false, false, false), name);
+				foreach(string name in LineConversion.ClearAndFinalizeMethods)
+					CollectionExtensions.AddToList(members, new _g1714(name, false, "", false, false, false), name);
 			}
 
 			// Each type runs in its own try block, so one failing type is reported and skipped
@@ -191,7 +191,7 @@ internal class _g809
 			foreach (Type t in assembly.GetExportedTypes())
 			{
 				// Halt if the user canceled translation:
-				if (App.Copyright_LorriVik_g15 == true) return;
+				if (App.CancelRequested == true) return;
 
 				try
 				{
@@ -241,7 +241,7 @@ internal class _g809
 						shortNamespace = "";
 						shortTypeName = typeName;
 					}
-					_g1817._g1824(shortNamespace, shortTypeName, assemblyName);
+					NestedTypeQualifier.AddType(shortNamespace, shortTypeName, assemblyName);
 				}
 				catch (Exception ex)
 				{
@@ -281,7 +281,7 @@ internal class _g809
 			foreach (Type t in assembly.GetExportedTypes())
 			{
 				// Halt if the user canceled translation:
-				if (App.Copyright_LorriVik_g15 == true) return;
+				if (App.CancelRequested == true) return;
 
 				try
 				{
@@ -388,12 +388,12 @@ internal class _g809
 	/// </summary>
 	internal _g1923 _g93(string typeName, int genericParameterCount)
 	{
-		var typeCaseInsensitive = _g943.Copyright_LorriVik_g965(typeName);
+		var typeCaseInsensitive = GlobalMembers.GetLastMemberName(typeName);
 		if (typeNamesByKey.ContainsKey(typeCaseInsensitive) == true)
 		{
 			foreach (var typeInfo in typeNamesByKey[typeCaseInsensitive])
 				if (typeInfo._g804 == genericParameterCount)
-					if (typeInfo._g803 == typeName || _g1008._g1061(typeName, typeInfo._g803) == true)
+					if (typeInfo._g803 == typeName || TypeInference.TypeNamesMatch(typeName, typeInfo._g803) == true)
 						return typeInfo;
 		}
 		return null;
@@ -407,14 +407,14 @@ internal class _g809
 
 	internal bool _g94(string typeName, int genericParameterCount, out string foundName)
 	{
-		var typeCaseInsensitive = _g943.Copyright_LorriVik_g965(typeName);
+		var typeCaseInsensitive = GlobalMembers.GetLastMemberName(typeName);
 		if (typeNamesByKey.ContainsKey(typeCaseInsensitive) == true)
 		{
 			foreach (_g1923 typeInfo in typeNamesByKey[typeCaseInsensitive])
 			{
 				// A count of -1 means any number of generic parameters matches.
 				if (genericParameterCount == -1 || typeInfo._g804 == genericParameterCount)
-					if (typeInfo._g803 == typeName || _g1008._g1061(typeName, typeInfo._g803) == true)
+					if (typeInfo._g803 == typeName || TypeInference.TypeNamesMatch(typeName, typeInfo._g803) == true)
 					{
 						foundName = typeInfo._g803;
 						return true;
@@ -546,14 +546,14 @@ internal class _g809
 			typeMembersByNamespace[namespaceName] = new List<_g1924>();
 
 		addedMethodNames = new List<string>();
-		foreach (_g289 methodFullInfo in FrameworkTypeInfo.SnippetReferencesWpf)
+		foreach (FrameworkTypeInfo.ExtensionReturnType methodFullInfo in FrameworkTypeInfo.LinqReturnTypes)
 		{
-			if (includeCountMethodForIEnumerable == false && methodFullInfo._g267 == "Count")
+			if (includeCountMethodForIEnumerable == false && methodFullInfo.MethodName == "Count")
 				continue;
 
-			addedMethodNames.Add(methodFullInfo._g267);
+			addedMethodNames.Add(methodFullInfo.MethodName);
 
-			IndexPairs returnValueHandling = new IndexPairs(methodFullInfo._g273, -1);
+			IndexPairs returnValueHandling = new IndexPairs(methodFullInfo.TypeArgumentIndex, -1);
 
 			Type[] typeArguments = null;
 			int typeArgumentsCount;
@@ -567,12 +567,12 @@ internal class _g809
 
 			// Each method goes into three tables: the namespace list, membersByName and the
 			// caller's members dictionary.
-			_g1924 method = new _g1924(MemberCategory.Methods, methodFullInfo._g267, methodFullInfo.Copyright_LorriVik_g290, false, false, typeName, type.IsGenericType, typeArgumentsCount, false, methodFullInfo._g291, methodFullInfo._g292, "", null, 0, returnValueHandling, true, enumerableFlag);
+			_g1924 method = new _g1924(MemberCategory.Methods, methodFullInfo.MethodName, methodFullInfo.ReturnType, false, false, typeName, type.IsGenericType, typeArgumentsCount, false, methodFullInfo.TypeParameters, methodFullInfo.ArraySuffix, "", null, 0, returnValueHandling, true, enumerableFlag);
 			typeMembersByNamespace[namespaceName].Add(method);
-			if (!membersByName.ContainsKey(methodFullInfo._g267))
-				membersByName.Add(methodFullInfo._g267, new List<_g1924>());
-			membersByName[methodFullInfo._g267].Add(method);
-			_g169.Copyright_LorriVik_g170<_g1924>(members, method, methodFullInfo._g267);
+			if (!membersByName.ContainsKey(methodFullInfo.MethodName))
+				membersByName.Add(methodFullInfo.MethodName, new List<_g1924>());
+			membersByName[methodFullInfo.MethodName].Add(method);
+			CollectionExtensions.AddToList<_g1924>(members, method, methodFullInfo.MethodName);
 		}
 	}
 
@@ -634,7 +634,7 @@ internal class _g809
 	/// </summary>
 	private Copyright_LorriVik_g1920 FindTypeExact(string typeName, int genericParameterCount)
 	{
-		string namespaceCaseInsensitive = _g943.Copyright_LorriVik_g965(typeName);
+		string namespaceCaseInsensitive = GlobalMembers.GetLastMemberName(typeName);
 		if (typesByNamespace.TryGetValue(namespaceCaseInsensitive, out List<Copyright_LorriVik_g1920> typesInNamespace))
 		{
 			foreach (Copyright_LorriVik_g1920 t in typesInNamespace)
@@ -646,9 +646,9 @@ internal class _g809
 
 	private Copyright_LorriVik_g1920 FindType(string typeName, int genericParameterCount)
 	{
-		string namespaceCaseInsensitive = _g943.Copyright_LorriVik_g965(typeName);
+		string namespaceCaseInsensitive = GlobalMembers.GetLastMemberName(typeName);
 		if (typesByNamespace.TryGetValue(namespaceCaseInsensitive, out List<Copyright_LorriVik_g1920> typesInNamespace))
-			return _g1008._g1059(typeName, genericParameterCount, typesInNamespace);
+			return TypeInference.FindType(typeName, genericParameterCount, typesInNamespace);
 		return null;
 	}
 
@@ -737,8 +737,8 @@ internal class _g809
 
 					// _g493 and _g990 are applied to the type name and type parameters only in the
 					// mode chosen by App._g36.
-					if (App._g36 == App._g37.Copyright_LorriVik_g38)
-						normalizedType = typeNamespace + _g478._g493(propertyTypeName) + _g943.Copyright_LorriVik_g990(typeParamsList);
+					if (App.SourceLanguage == CodeLanguage.VBCode)
+						normalizedType = typeNamespace + InstantCSharp.StaticVars.ConvertAngleBracketsToOfKey(propertyTypeName) + GlobalMembers.BracketsToParentheses(typeParamsList);
 					else
 						normalizedType = typeNamespace + propertyTypeName + typeParamsList;
 
@@ -772,8 +772,8 @@ internal class _g809
 						FrameworkTypeInfo.GetTypeNameParts(indexProperty.PropertyType, out var typeNamespace, out var propertyTypeName, out var typeParamsList);
 
 						string normalizedType;
-						if (App._g36 == App._g37.Copyright_LorriVik_g38)
-							normalizedType = typeNamespace + _g478._g493(propertyTypeName) + _g943.Copyright_LorriVik_g990(typeParamsList);
+						if (App.SourceLanguage == CodeLanguage.VBCode)
+							normalizedType = typeNamespace + InstantCSharp.StaticVars.ConvertAngleBracketsToOfKey(propertyTypeName) + GlobalMembers.BracketsToParentheses(typeParamsList);
 						else
 							normalizedType = typeNamespace + propertyTypeName + typeParamsList;
 
@@ -805,7 +805,7 @@ internal class _g809
 				return true;
 			foreach (string indexedTypeName in typeNames)
 			{
-				if (_g1008._g1061(typeName, indexedTypeName))
+				if (TypeInference.TypeNamesMatch(typeName, indexedTypeName))
 					return true;
 			}
 		}
@@ -817,7 +817,7 @@ internal class _g809
 		if (indexedTypesByNamespace.ContainsKey(namespaceName) == false)
 			return null;
 
-		return _g1008._g1059(typeName, indexersByType);
+		return TypeInference.FindType(typeName, indexersByType);
 	}
 
 	internal List<_g266> _g78(string typeName)
@@ -862,7 +862,7 @@ internal class _g809
 			{
 				if (typeName == className)
 					return true;
-				if (_g1008._g1061(typeName, className))
+				if (TypeInference.TypeNamesMatch(typeName, className))
 					return true;
 			}
 		return false;
@@ -870,7 +870,7 @@ internal class _g809
 
 	internal bool Copyright_LorriVik_g90(string typeName)
 	{
-		string namespaceCaseInsensitive = _g943.Copyright_LorriVik_g965(typeName);
+		string namespaceCaseInsensitive = GlobalMembers.GetLastMemberName(typeName);
 		if (primaryClassNames.TryGetValue(namespaceCaseInsensitive, out List<string> classNames))
 			return classNames.Contains(typeName);
 		return false;
@@ -896,7 +896,7 @@ internal class _g809
 			{
 				if (typeName == className)
 					return true;
-				if (_g1008._g1061(typeName, className))
+				if (TypeInference.TypeNamesMatch(typeName, className))
 					return true;
 			}
 		return false;
@@ -904,7 +904,7 @@ internal class _g809
 
 	internal bool _g87(string typeName)
 	{
-		string namespaceCaseInsensitive = _g943.Copyright_LorriVik_g965(typeName);
+		string namespaceCaseInsensitive = GlobalMembers.GetLastMemberName(typeName);
 		if (secondaryClassNames.TryGetValue(namespaceCaseInsensitive, out List<string> classNames))
 			return classNames.Contains(typeName);
 		return false;
@@ -987,7 +987,7 @@ internal class _g809
 					}
 					else
 					{
-						if (_g1008._g1061(typeName, member._g806))
+						if (TypeInference.TypeNamesMatch(typeName, member._g806))
 						{
 							added = true;
 							projectDefinedType = member._g806;
@@ -998,7 +998,7 @@ internal class _g809
 
 					if (added)
 					{
-						_g2427._g2448(member, target, isProjectAssembly);
+						GlobalVars.AddFieldFromDeclaration(member, target, isProjectAssembly);
 					}
 				}
 			}
@@ -1020,7 +1020,7 @@ internal class _g809
 					}
 					else
 					{
-						if (_g1008._g1061(typeName, enumMembers[enumMemberName]._g806))
+						if (TypeInference.TypeNamesMatch(typeName, enumMembers[enumMemberName]._g806))
 						{
 							added = true;
 							projectDefinedType = enumMembers[enumMemberName]._g806;
@@ -1031,7 +1031,7 @@ internal class _g809
 
 					if (added == true)
 					{
-						_g2427._g2449(enumMembers[enumMemberName], target, isProjectAssembly);
+						GlobalVars.AddSimpleFieldFromDeclaration(enumMembers[enumMemberName], target, isProjectAssembly);
 					}
 				}
 			}
@@ -1053,7 +1053,7 @@ internal class _g809
 					}
 					else
 					{
-						if (_g1008._g1061(typeName, fields[fieldName]._g806))
+						if (TypeInference.TypeNamesMatch(typeName, fields[fieldName]._g806))
 						{
 							added = true;
 							projectDefinedType = fields[fieldName]._g806;
@@ -1064,7 +1064,7 @@ internal class _g809
 
 					if (added == true)
 					{
-						_g2427.Copyright_LorriVik_g2450(fields[fieldName], target, isProjectAssembly);
+						GlobalVars.AddPropertyFromDeclaration(fields[fieldName], target, isProjectAssembly);
 					}
 				}
 			}
@@ -1086,7 +1086,7 @@ internal class _g809
 					}
 					else
 					{
-						if (_g1008._g1061(typeName, propertyFields[fieldName]._g806))
+						if (TypeInference.TypeNamesMatch(typeName, propertyFields[fieldName]._g806))
 						{
 							added = true;
 							projectDefinedType = propertyFields[fieldName]._g806;
@@ -1097,7 +1097,7 @@ internal class _g809
 
 					if (added == true)
 					{
-						_g2427._g2451(propertyFields[fieldName], target);
+						GlobalVars.RegisterMember(propertyFields[fieldName], target);
 					}
 				}
 			}
@@ -1109,13 +1109,13 @@ internal class _g809
 
 	internal string Copyright_LorriVik_g95(string typeName, string propertyName)
 	{
-		string namespaceCaseInsensitive = _g943.Copyright_LorriVik_g965(typeName);
+		string namespaceCaseInsensitive = GlobalMembers.GetLastMemberName(typeName);
 		if (propertyFieldsByNamespace.ContainsKey(namespaceCaseInsensitive))
 		{
 			Dictionary<string, Copyright_LorriVik_g805> propertyFields = propertyFieldsByNamespace[namespaceCaseInsensitive];
 			if (propertyFields.ContainsKey(propertyName))
 			{
-				if (_g1008._g1061(typeName, propertyFields[propertyName]._g806))
+				if (TypeInference.TypeNamesMatch(typeName, propertyFields[propertyName]._g806))
 				{
 					return propertyFields[propertyName]._g807 + propertyFields[propertyName]._g808;
 				}
@@ -1140,7 +1140,7 @@ internal class _g809
 			// fails the method returns false.
 			if (enumOnly == true || wasCaseInsensitive == true)
 			{
-				if(_g943._g1003(field._g1933, text, wasCaseInsensitive, out var fieldNamespace, out var fieldType, out var fieldParamsList) == true)
+				if(GlobalMembers.GetDataTypeParts(field._g1933, text, wasCaseInsensitive, out var fieldNamespace, out var fieldType, out var fieldParamsList) == true)
 				{
 					resultNamespace = fieldNamespace;
 					resultType = fieldType;
@@ -1157,13 +1157,13 @@ internal class _g809
 				{
 					string namepaceOfSearch;
 					if (field._g1933._g1538._g476 == true)
-						namepaceOfSearch = _g478._g484(text);
+						namepaceOfSearch = InstantCSharp.StaticVars.GetUndefinedTypesKey(text);
 					else
 						namepaceOfSearch = "";
 					string namespaceForReference = field._g1933._g1123;
 					string typeForReference = field._g1933._g2351;
 					string paramsListForReference = field._g1933._g1124;
-					if (_g478._g482(namepaceOfSearch, field._g1933._g1538, qualifier, ref namespaceForReference, ref typeForReference, ref paramsListForReference) == true)
+					if (InstantCSharp.StaticVars.ResolveGenericParameterType(namepaceOfSearch, field._g1933._g1538, qualifier, ref namespaceForReference, ref typeForReference, ref paramsListForReference) == true)
 					{
 						resultNamespace = namespaceForReference;
 						resultType = typeForReference;
@@ -1237,7 +1237,7 @@ internal class _g809
 		{
 			if (memberKind == MemberCategory.None || memberKind == signaturesForName[i].Copyright_LorriVik_g1925)
 			{
-				if (Copyright_LorriVik_g585._g592(text, signaturesForName[i].Copyright_LorriVik_g1925, memberName, signaturesForName[i]._g1929, signaturesForName[i]._g1929, true, out var wasCaseInsensitive))
+				if (ElvaLin_g585._g592(text, signaturesForName[i].Copyright_LorriVik_g1925, memberName, signaturesForName[i]._g1929, signaturesForName[i]._g1929, true, out var wasCaseInsensitive))
 				{
 					if (enumOnly == false || (signaturesForName[i]._g1932 == true && signaturesForName[i]._g1933._g2373 == true))
 					{
@@ -1245,7 +1245,7 @@ internal class _g809
 						// _g2359 set and _g2373 clear.
 						if (wasCaseInsensitive == false || (signaturesForName[i]._g1932 == true && signaturesForName[i]._g1933._g2359 == true && signaturesForName[i]._g1933._g2373 == false))
 						{
-							if (signaturesForName[i].Copyright_LorriVik_g795 && _g1008._g1061(qualifier, signaturesForName[i]._g806))
+							if (signaturesForName[i].Copyright_LorriVik_g795 && TypeInference.TypeNamesMatch(qualifier, signaturesForName[i]._g806))
 							{
 								caseInsensitiveMatch = wasCaseInsensitive;
 								return signaturesForName[i];
@@ -1253,8 +1253,8 @@ internal class _g809
 							// The trimmed qualifier is worked out once, on first need, and passed
 							// back through ref so later calls reuse it.
 							if (trimmedQualifier == null)
-								trimmedQualifier = _g1008._g887(qualifier, true);
-							if (trimmedQualifier.Length > 0 && _g1008._g1061(trimmedQualifier, signaturesForName[i]._g806))
+								trimmedQualifier = TypeInference.GetExpressionTypeName(qualifier, true);
+							if (trimmedQualifier.Length > 0 && TypeInference.TypeNamesMatch(trimmedQualifier, signaturesForName[i]._g806))
 							{
 								caseInsensitiveMatch = wasCaseInsensitive;
 								return signaturesForName[i];

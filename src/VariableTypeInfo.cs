@@ -479,7 +479,7 @@ internal class VariableTypeInfo
                 }
                 string elementName, elementGenerics, elementArray;
                 TypeParser.SplitGenericArgument(elementText, out elementName, out elementGenerics, out elementArray);
-                GenericElementRetriever = new VariableTypeInfo(elementName, elementGenerics, elementArray, false, new ConversionContext(), _IsNetName);
+                GenericElementRetriever = new VariableTypeInfo(elementName, elementGenerics, elementArray, false, new IndexPairs(), _IsNetName);
             }
         }
         else if (HasIndexer && !IsVbCollection && !_IsCreatingIndexerType && Indexers != null)
@@ -494,7 +494,7 @@ internal class VariableTypeInfo
                 var indexerGenerics = returnGenerics;
                 var indexerArray = returnArray;
                 NormalizeTypeParts(ref indexerGenerics, ref indexerArray);
-                IndexerTypeRetriever = new VariableTypeInfo(returnTypeName, indexerGenerics, indexerArray, false, new ConversionContext(), _IsNetName);
+                IndexerTypeRetriever = new VariableTypeInfo(returnTypeName, indexerGenerics, indexerArray, false, new IndexPairs(), _IsNetName);
             }
             finally
             {
@@ -569,7 +569,7 @@ internal class VariableTypeInfo
         // concrete type, that type is used instead of this instance.
         if (GenericArguments.TryResolve(identifier, _Context, memberName, ref typeText, ref genericText, ref arrayText))
         {
-            current = new VariableTypeInfo(typeText, genericText, arrayText, false, new ConversionContext(), false);
+            current = new VariableTypeInfo(typeText, genericText, arrayText, false, new IndexPairs(), false);
         }
         else
         {

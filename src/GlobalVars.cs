@@ -72,7 +72,7 @@ internal static class GlobalVars
     }
     internal static bool IsFieldOrLocal (string name, out bool result)
     {
-        return TypeMembers._g111 (name, fieldsByClass, fieldsByName, out result);
+        return TypeMembers.IsProperty (name, fieldsByClass, fieldsByName, out result);
     }
     internal static bool IsFieldByName (string name)
     {
@@ -101,7 +101,7 @@ internal static class GlobalVars
     }
     internal static bool IsSpecialName (string name)
     {
-        return CodeDetailsPass._g1568 (name);
+        return CodeDetailsPass.IsScopedEvent (name);
     }
     internal static bool IsVariable (string name)
     {
@@ -125,11 +125,11 @@ internal static class GlobalVars
     }
     internal static List<VariableDefinition> GetCurrentClassFields()
     {
-        return TypeMembers._g901 (PreprocessDirectiveStack.TypeAndNamespaceNesting, fieldsByClass);
+        return TypeMembers.GetVariables (PreprocessDirectiveStack.TypeAndNamespaceNesting, fieldsByClass);
     }
     internal static bool IsVariableOrMember (string name)
     {
-        return TypeMembers._g123 (name, fieldsByClass, fieldsByName, localVariables, membersByClass, membersByName, CodeDetailsPass.PrivateEnumsByScope, CodeDetailsPass.EnumFullNames);
+        return TypeMembers.IsFlagsExpression (name, fieldsByClass, fieldsByName, localVariables, membersByClass, membersByName, CodeDetailsPass.PrivateEnumsByScope, CodeDetailsPass.EnumFullNames);
     }
 
     /// <summary>
@@ -292,7 +292,7 @@ internal static class GlobalVars
                         if (!field._g579 && field._g1479.Length > 0
                             && ReplaceField (ref text, inConstructor, field, field._g267, DimConversionTypes.Global,
                                 className, option, sb, errors, errorCount, false, ref inserted, flag, posAfterDot)
-                            && (!field.Copyright_LorriVik_g580 || !field._g2401._g2359))
+                            && (!field.Copyright_LorriVik_g580 || !field._g2401.IsArray))
                             break;
                     }
                 }
@@ -327,8 +327,8 @@ internal static class GlobalVars
         int cursor, endPos;
         string qualifier, suffix;
         while ((pos = ElvaLin_g585._g588 (text, name, scope, pos, field.Copyright_LorriVik_g795, field.Copyright_LorriVik_g1550, field._g794,
-            field.Copyright_LorriVik_g2385, field.Copyright_LorriVik_g580 && !field._g1893, out qualifier, out suffix, className, out cursor, out endPos,
-            field._g801, field._g2401 != null && field._g2401._g2359, option, CodeOrigin.UserCode, field._g1717)) > -1)
+            field.InheritanceChain, field.Copyright_LorriVik_g580 && !field._g1893, out qualifier, out suffix, className, out cursor, out endPos,
+            field._g801, field._g2401 != null && field._g2401.IsArray, option, CodeOrigin.UserCode, field._g1717)) > -1)
         {
             replacements++;
 
@@ -355,7 +355,7 @@ internal static class GlobalVars
                 {
                     // In the underscore form, an assignment outside a constructor to a field
                     // without _g1883 is reported as an error. The rewrite still continues.
-                    if (!inConstructor && !field.isAsync && Extensions.StartsWithOrdinal (Extensions.RemoveWhiteSpace (text), name + "="))
+                    if (!inConstructor && !field.hasSetter && Extensions.StartsWithOrdinal (Extensions.RemoveWhiteSpace (text), name + "="))
                         StatusList.AddAStatusMessage (ConversionNote.CantAssignToReadOnlyPropertyOutsideOfConstructors);
 
                     // Drops the leading underscore. When there is no qualifier, either className.
@@ -443,8 +443,8 @@ internal static class GlobalVars
             {
                 int oldLength = arguments.Length;
                 bool movedByDeclaration, movedByAssignment;
-                string converted = ConvertInitializerArguments (ref text, arguments, field._g582, field.Copyright_LorriVik_g2400, field._g801.Copyright_LorriVik_g270,
-                    name, field._g799, sb, errors, errorCount, qualifier, suffix, field.Copyright_LorriVik_g800,
+                string converted = ConvertInitializerArguments (ref text, arguments, field._g582, field.Copyright_LorriVik_g2400, field._g801.defaultInstanceAtRuntime,
+                    name, field._g799, sb, errors, errorCount, qualifier, suffix, field.ElvaLin_g800,
                     out abort, out movedByDeclaration, out movedByAssignment, ref inserted, flag);
                 // An empty result means the arguments failed the count or type checks, or abort
                 // was set. In either case the call is left unconverted.
@@ -473,7 +473,7 @@ internal static class GlobalVars
                 string initFunction, initParameters;
                 if (cGeneral2.TryGetIndexerAssignment (text, name, pos, out initFunction, out initParameters))
                 {
-                    if (field.isAsync)
+                    if (field.hasSetter)
                     {
                         if (field._g582 > field.Copyright_LorriVik_g2400)
                         {
@@ -518,7 +518,7 @@ internal static class GlobalVars
                         endPos += prefix.Length;
                     }
                 }
-                else if (field.nameHasTypeCharacter)
+                else if (field.hasGetter)
                 {
                     string prefix = Keywords.Get + "_";
                     text = text.Insert (pos, prefix);
@@ -533,13 +533,13 @@ internal static class GlobalVars
                 suffix = StaticVars.GetInferredTypeArguments (arguments, field._g799);
         }
 
-        if (field._g578 || field.Copyright_LorriVik_g580 && field.nameHasTypeCharacter)
+        if (field._g578 || field.Copyright_LorriVik_g580 && field.hasGetter)
         {
             if (pos < text.Length && StringFunctions.StartsWithWord (text.Substring (pos), name))
             {
                 int cursorBefore = cursor;
                 // pos is moved by however far _g2401's rewrite shifted cursor.
-                field._g2401.Copyright_LorriVik_g2380 (ref text, qualifier, ref cursor, ref endPos, suffix);
+                field._g2401.ConvertUsage (ref text, qualifier, ref cursor, ref endPos, suffix);
                 pos += cursor - cursorBefore;
             }
         }
@@ -628,7 +628,7 @@ internal static class GlobalVars
                 {
                     if (!keepAsIs)
                     {
-                        ConversionTarget argumentConverter = new ConversionTarget (parameters[requiredCount].GenericSuffix, parameters[requiredCount]._g808, "");
+                        ConversionTarget argumentConverter = new ConversionTarget (parameters[requiredCount].TypeName, parameters[requiredCount].GenericSuffix, "");
                         argumentConverter.TryCoerce (ref args[index], suffix, false);
                     }
                     result += args[index];
@@ -647,7 +647,7 @@ internal static class GlobalVars
             string typeModifier, typeSuffix;
             if (useConverterType)
             {
-                typeModifier = StaticVars.ConvertAngleBracketsToOfKey (converter._g808);
+                typeModifier = StaticVars.ConvertAngleBracketsToOfKey (converter.GenericSuffix);
                 typeSuffix = GlobalMembers.BracketsToParentheses (converter.ArraySuffix);
             }
             else
@@ -670,7 +670,7 @@ internal static class GlobalVars
                             if (converter.TryCoerce (ref argument, suffix, false))
                             {
                                 string tempName = SharedHelpers.NextTempVarName;
-                                string declaration = parameters[index].GenericSuffix + parameters[index]._g808 + parameters[index].ArraySuffix + " " + tempName + " = " + argument + ";";
+                                string declaration = parameters[index].TypeName + parameters[index].GenericSuffix + parameters[index].ArraySuffix + " " + tempName + " = " + argument + ";";
                                 args[index] = tempName;
                                 GlobalMembers.AppendBlockBody (ref text, blockKind, sb, declaration, errors, errorCount, ref inserted, ref movedByDeclaration, "");
                                 string assignBack = argumentBefore + " = " + tempName;
@@ -683,7 +683,7 @@ internal static class GlobalVars
                                 // so the state they set is never left behind.
                                 try
                                 {
-                                    AddMember (tempName, "", false, "", parameters[index].GenericSuffix, parameters[index]._g808, parameters[index].ArraySuffix,
+                                    AddMember (tempName, "", false, "", parameters[index].TypeName, parameters[index].GenericSuffix, parameters[index].ArraySuffix,
                                         false, false, parameters[index].ArraySuffix.Length > 0, false, false, false, false, false, false, false);
                                 }
                                 finally
@@ -720,9 +720,9 @@ internal static class GlobalVars
 
                             string tempReference, tempDeclaration;
                             if (parameters[index].Copyright_LorriVik_g1530)
-                                LineConversion.CreateTempDeclaration (parameters[index]._g267, converter.GenericSuffix, typeModifier, typeSuffix, args[index], extraFlag, out tempDeclaration, out tempReference);
+                                LineConversion.CreateTempDeclaration (parameters[index]._g267, converter.TypeName, typeModifier, typeSuffix, args[index], extraFlag, out tempDeclaration, out tempReference);
                             else
-                                LineConversion._g1243 (parameters[index]._g267, converter.GenericSuffix, typeModifier, typeSuffix, out tempDeclaration, out tempReference);
+                                LineConversion._g1243 (parameters[index]._g267, converter.TypeName, typeModifier, typeSuffix, out tempDeclaration, out tempReference);
 
                             tempDeclaration = _g2024.Copyright_LorriVik_g2030 (tempDeclaration, true, false, null, false, true, "");
                             args[index] = tempReference;
@@ -914,9 +914,9 @@ internal static class GlobalVars
         string typeName, typeModifier, arraySuffix;
         if (declaration._g578)
         {
-            if (declaration._g1538._g273 > -1)
+            if (declaration._g1538.SecondaryStart > -1)
             {
-                string resolvedType = PreprocessDirectiveStack.GetGenericTypeParameterConverted (declaration._g1538._g273);
+                string resolvedType = PreprocessDirectiveStack.GetGenericTypeParameterConverted (declaration._g1538.SecondaryStart);
                 if (resolvedType.Length > 0)
                 {
                     GlobalMembers.SplitTypeName (resolvedType, out typeName, out typeModifier, out arraySuffix);
@@ -924,14 +924,14 @@ internal static class GlobalVars
                 }
                 else
                 {
-                    typeName = declaration._g1933.GenericSuffix;
+                    typeName = declaration._g1933.TypeName;
                     typeModifier = "";
                     arraySuffix = "";
                 }
             }
             else
             {
-                typeName = declaration._g1933.GenericSuffix;
+                typeName = declaration._g1933.TypeName;
                 typeModifier = declaration._g1933._g2351;
                 arraySuffix = declaration._g1933.ArraySuffix;
             }
@@ -954,9 +954,9 @@ internal static class GlobalVars
             foreach (_g1529 parameter in declaration._g799)
             {
                 _g1529 copy = parameter._g171;
-                if (copy._g1538._g273 > -1)
+                if (copy._g1538.SecondaryStart > -1)
                 {
-                    string resolvedParameterType = PreprocessDirectiveStack.GetGenericTypeParameterConverted (copy._g1538._g273);
+                    string resolvedParameterType = PreprocessDirectiveStack.GetGenericTypeParameterConverted (copy._g1538.SecondaryStart);
                     if (resolvedParameterType.Length > 0)
                     {
                         string parameterType, parameterModifier, parameterSuffix;
@@ -987,16 +987,16 @@ internal static class GlobalVars
         List<_g851> handlerTargets;
         if (declaration.Copyright_LorriVik_g795 && !FrameworkTypeInfo.IsWinFormsControlType (declaration._g806) && NamespaceTree.Copyright_LorriVik_g115 (className, out handlerTargets))
             handlerTargets.Add (new _g851 (name, false, false, declaration._g578, declaration._g1929 > 0, declaration._g1929, declaration._g798, false,
-                declaration._g578 ? declaration._g1933._g2359 : false));
+                declaration._g578 ? declaration._g1933.IsArray : false));
     }
 
     internal static void AddSimpleFieldFromDeclaration (_g1924 declaration, string className, bool flag)
     {
         string name = declaration._g267;
         string typeName, typeModifier, arraySuffix;
-        if (declaration._g1538._g273 > -1)
+        if (declaration._g1538.SecondaryStart > -1)
         {
-            string resolvedType = PreprocessDirectiveStack.GetGenericTypeParameterConverted (declaration._g1538._g273);
+            string resolvedType = PreprocessDirectiveStack.GetGenericTypeParameterConverted (declaration._g1538.SecondaryStart);
             if (resolvedType.Length > 0)
             {
                 GlobalMembers.SplitTypeName (resolvedType, out typeName, out typeModifier, out arraySuffix);
@@ -1004,14 +1004,14 @@ internal static class GlobalVars
             }
             else
             {
-                typeName = declaration._g1933.GenericSuffix;
+                typeName = declaration._g1933.TypeName;
                 typeModifier = "";
                 arraySuffix = "";
             }
         }
         else
         {
-            typeName = declaration._g1933.GenericSuffix;
+            typeName = declaration._g1933.TypeName;
             typeModifier = declaration._g1933._g2351;
             arraySuffix = declaration._g1933.ArraySuffix;
         }
@@ -1032,16 +1032,16 @@ internal static class GlobalVars
 
         List<_g851> handlerTargets;
         if (declaration.Copyright_LorriVik_g795 && !FrameworkTypeInfo.IsWinFormsControlType (declaration._g806) && NamespaceTree.Copyright_LorriVik_g115 (className, out handlerTargets))
-            handlerTargets.Add (new _g851 (name, false, true, false, false, 0, 0, false, declaration._g1933._g2359));
+            handlerTargets.Add (new _g851 (name, false, true, false, false, 0, 0, false, declaration._g1933.IsArray));
     }
 
     internal static void AddPropertyFromDeclaration (_g1924 declaration, string className, bool flag)
     {
         string name = declaration._g267;
         string typeName, typeModifier, arraySuffix;
-        if (declaration._g1538._g273 > -1)
+        if (declaration._g1538.SecondaryStart > -1)
         {
-            string resolvedType = PreprocessDirectiveStack.GetGenericTypeParameterConverted (declaration._g1538._g273);
+            string resolvedType = PreprocessDirectiveStack.GetGenericTypeParameterConverted (declaration._g1538.SecondaryStart);
             if (resolvedType.Length > 0)
             {
                 GlobalMembers.SplitTypeName (resolvedType, out typeName, out typeModifier, out arraySuffix);
@@ -1049,14 +1049,14 @@ internal static class GlobalVars
             }
             else
             {
-                typeName = declaration._g1933.GenericSuffix;
+                typeName = declaration._g1933.TypeName;
                 typeModifier = "";
                 arraySuffix = "";
             }
         }
         else
         {
-            typeName = declaration._g1933.GenericSuffix;
+            typeName = declaration._g1933.TypeName;
             typeModifier = declaration._g1933._g2351;
             arraySuffix = declaration._g1933.ArraySuffix;
         }
@@ -1066,7 +1066,7 @@ internal static class GlobalVars
 
         List<_g851> handlerTargets;
         if (declaration.Copyright_LorriVik_g795 && NamespaceTree.Copyright_LorriVik_g115 (className, out handlerTargets))
-            handlerTargets.Add (new _g851 (name, true, false, false, false, 0, 0, false, declaration._g1933._g2359));
+            handlerTargets.Add (new _g851 (name, true, false, false, false, 0, 0, false, declaration._g1933.IsArray));
     }
 
     internal static void RegisterMember (Copyright_LorriVik_g805 member, string declaredType)
@@ -1197,7 +1197,7 @@ internal static class GlobalVars
         {
             string qualifier = name.Substring (0, lastDot);
             FunctionDefinition member;
-            return TypeMembers.IsClassFunction (qualifier, membersByClass, out member) && member._g2386 && member.Copyright_LorriVik_g2385.Length == 0;
+            return TypeMembers.IsClassFunction (qualifier, membersByClass, out member) && member._g2386 && member.InheritanceChain.Length == 0;
         }
         return false;
     }
@@ -1365,9 +1365,9 @@ internal static class GlobalVars
             // 2 and 1. This requires a parsed list with at least one parameter.
             if (typeFromFirstParameter)
             {
-                ownerName = parameters[0].GenericSuffix;
+                ownerName = parameters[0].TypeName;
                 firstArraySuffix = parameters[0].ArraySuffix;
-                firstTypeModifier = parameters[0]._g808;
+                firstTypeModifier = parameters[0].GenericSuffix;
                 typeFlag = false;
                 parameters.RemoveAt (0);
                 parameterCount--;
@@ -1388,16 +1388,16 @@ internal static class GlobalVars
             false, initializer, typeFromFirstParameter);
         if (typeFromFirstParameter)
         {
-            field._g801._g583 = firstArraySuffix;
+            field._g801.converterPluginVersion = firstArraySuffix;
             field._g794 = firstTypeModifier.Length > 0;
         }
 
-        ParameterListParser.Copyright_LorriVik_g1545 (field, fieldsByClass);
+        ParameterListParser.MarkOverloadedCalls (field, fieldsByClass);
 
         if (!typeFromFirstParameter)
         {
             string key;
-            if (DefaultInstanceConverter._g1167)
+            if (DefaultInstanceConverter.AddingDefaultInstanceProperty)
                 key = className;
             else
                 key = PreprocessDirectiveStack.TypeAndNamespaceNesting;
@@ -1569,7 +1569,7 @@ internal static class GlobalVars
         int cursor, endPos;
         string qualifier;
         while ((pos = ElvaLin_g585._g589 (text, member._g267, scope, pos, member.Copyright_LorriVik_g795, member.Copyright_LorriVik_g1550,
-            member._g794, member.Copyright_LorriVik_g2385, out qualifier, className, out cursor, out endPos, member._g2394._g2359, option, CodeOrigin.UserCode)) > -1)
+            member._g794, member.InheritanceChain, out qualifier, className, out cursor, out endPos, member._g2394.IsArray, option, CodeOrigin.UserCode)) > -1)
         {
             replacements++;
 
@@ -1582,7 +1582,7 @@ internal static class GlobalVars
             }
 
             int cursorBefore = cursor;
-            member._g2394.Copyright_LorriVik_g2380 (ref text, qualifier, ref cursor, ref endPos, "");
+            member._g2394.ConvertUsage (ref text, qualifier, ref cursor, ref endPos, "");
             pos += cursor - cursorBefore;
 
             if (member._g2391 && pos < text.Length && StringFunctions.StartsWithWord (text.Substring (pos), member._g267))
@@ -1648,7 +1648,7 @@ internal static class GlobalVars
     }
     internal static bool Classify (string name, out bool first, out bool second, out bool third, out bool fourth, out bool fifth)
     {
-        return TypeMembers._g126 (name, localVariables, membersByClass, membersByName, fieldsByClass, fieldsByName, out first, out second, out third, out fourth, out fifth);
+        return TypeMembers.TryGetMemberKind (name, localVariables, membersByClass, membersByName, fieldsByClass, fieldsByName, out first, out second, out third, out fourth, out fifth);
     }
     internal static bool IsKnownName (string name)
     {

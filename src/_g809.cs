@@ -89,7 +89,7 @@ internal class _g809
 		isProjectAssembly = false;
 		// On a null result the assembly name and lower-case flag stay unset, and found reports
 		// false to the caller.
-		assembly = Copyright_LorriVik_g295._g309(assemblyReference);
+		assembly = FrameworkTypeInfo.LoadAssembly(assemblyReference);
 
 		if (assembly != null)
 		{
@@ -169,7 +169,7 @@ internal class _g809
 			// last argument true and gets _g1717 set.
 			if(isProjectAssembly && assemblyName == "mscorlib")
 			{
-				foreach(string name in _g1193.Copyright_LorriVik_g1195)
+				foreach(string name in LineConversion.ParameterlessObjectMethods)
 				{
 					_g1714 reference;
 					if(name == "ToString")
@@ -179,11 +179,11 @@ internal class _g809
 					}
 					else
 						reference = new _g1714(name, true, "", false, false, false);
-					_g169.Copyright_LorriVik_g170(members, reference, name);
+					CollectionExtensions.AddToList(members, reference, name);
 				}
 
-				foreach(string name in _g1193._g1196)
-					_g169.Copyright_LorriVik_g170(members, new _g1714(name, false, "", false, false, false), name);
+				foreach(string name in LineConversion.ClearAndFinalizeMethods)
+					CollectionExtensions.AddToList(members, new _g1714(name, false, "", false, false, false), name);
 			}
 
 			// Each type runs in its own try block, so one failing type is reported and skipped
@@ -191,17 +191,17 @@ internal class _g809
 			foreach (Type t in assembly.GetExportedTypes())
 			{
 				// Halt if the user canceled translation:
-				if (App.Copyright_LorriVik_g15 == true) return;
+				if (App.CancelRequested == true) return;
 
 				try
 				{
 					// For 3rd-party assemblies, types that _g318 picks out by name are skipped;
 					// project types are never skipped here.
-					if (isProjectAssembly == false && Copyright_LorriVik_g295._g318(t.Name) == true) continue;
+					if (isProjectAssembly == false && FrameworkTypeInfo.StartsWithExtendedChar(t.Name) == true) continue;
 
 					string namespaceName;
 					string typeName;
-					Copyright_LorriVik_g295._g334(t, out namespaceName, out typeName);
+					FrameworkTypeInfo.GetTypeNames(t, out namespaceName, out typeName);
 					// An empty type name from _g334 means the type is not registered at all.
 					if (typeName.Length == 0) continue;
 
@@ -241,14 +241,14 @@ internal class _g809
 						shortNamespace = "";
 						shortTypeName = typeName;
 					}
-					_g1817._g1824(shortNamespace, shortTypeName, assemblyName);
+					NestedTypeQualifier.AddType(shortNamespace, shortTypeName, assemblyName);
 				}
 				catch (Exception ex)
 				{
 					String mesg = "Could not extract types for " + assemblyName + " / Type Failed: " + t.FullName + " / Exception: " + ex.Message;
 					// Errors are shown only for 3rd-party assemblies, and only while _g322 is
 					// false; failures in project assemblies stay silent.
-					if ((isProjectAssembly == false) && (Copyright_LorriVik_g295._g322 == false))
+					if ((isProjectAssembly == false) && (FrameworkTypeInfo.BypassAssemblyResolutionDialogs == false))
 						AppUI.DisplayToMessageBoxOrConsole(mesg);
 				}
 			}
@@ -256,7 +256,7 @@ internal class _g809
 		catch (Exception ex)
 		{
 			String mesg = "Could not extract types for " + assemblyName + ".  Exception: " + ex.Message;
-			if ((isProjectAssembly == false) && (Copyright_LorriVik_g295._g322 == false))
+			if ((isProjectAssembly == false) && (FrameworkTypeInfo.BypassAssemblyResolutionDialogs == false))
 				AppUI.DisplayToMessageBoxOrConsole(mesg);
 		}
 
@@ -281,16 +281,16 @@ internal class _g809
 			foreach (Type t in assembly.GetExportedTypes())
 			{
 				// Halt if the user canceled translation:
-				if (App.Copyright_LorriVik_g15 == true) return;
+				if (App.CancelRequested == true) return;
 
 				try
 				{
-					if (isProjectAssembly == false && Copyright_LorriVik_g295._g318(t.Name) == true)
+					if (isProjectAssembly == false && FrameworkTypeInfo.StartsWithExtendedChar(t.Name) == true)
 						continue;
 
 					string namespaceName;
 					string typeName;
-					Copyright_LorriVik_g295._g334(t, out namespaceName, out typeName);
+					FrameworkTypeInfo.GetTypeNames(t, out namespaceName, out typeName);
 					if (typeName.Length == 0) continue;
 
 					// Set flag if we find System.String
@@ -332,7 +332,7 @@ internal class _g809
 					// When names are lower-cased and _g316 gives another spelling, that spelling
 					// is also registered as a type and gets its own handler call. The original
 					// spelling is handled just below as well.
-					if (lowerCaseMemberNames == true && Copyright_LorriVik_g295._g316(t, namespaceName, typeName, out var new_namespace, out var new_type) == true)
+					if (lowerCaseMemberNames == true && FrameworkTypeInfo.IsUnderscoredInterface(t, namespaceName, typeName, out var new_namespace, out var new_type) == true)
 					{
 						if (t.IsGenericType)
 							RegisterType(new_type, new_namespace, t.GetGenericArguments().Length, null, null);
@@ -357,7 +357,7 @@ internal class _g809
 				catch (Exception ex)
 				{
 					String mesg = "Could not extract members for " + assemblyName + " / Type Failed: " + t.FullName + " / Exception: " + ex.Message;
-					if ((isProjectAssembly == false) && (Copyright_LorriVik_g295._g322 == false))
+					if ((isProjectAssembly == false) && (FrameworkTypeInfo.BypassAssemblyResolutionDialogs == false))
 						AppUI.DisplayToMessageBoxOrConsole(mesg);
 				}
 			}
@@ -365,7 +365,7 @@ internal class _g809
 		catch (Exception ex)
 		{
 			String mesg = "Could not extract members for " + assemblyName + ".  Exception: " + ex.Message;
-			if ((isProjectAssembly == false) && (Copyright_LorriVik_g295._g322 == false))
+			if ((isProjectAssembly == false) && (FrameworkTypeInfo.BypassAssemblyResolutionDialogs == false))
 				AppUI.DisplayToMessageBoxOrConsole(mesg);
 		}
 	}
@@ -388,12 +388,12 @@ internal class _g809
 	/// </summary>
 	internal _g1923 _g93(string typeName, int genericParameterCount)
 	{
-		var typeCaseInsensitive = _g943.Copyright_LorriVik_g965(typeName);
+		var typeCaseInsensitive = GlobalMembers.GetLastMemberName(typeName);
 		if (typeNamesByKey.ContainsKey(typeCaseInsensitive) == true)
 		{
 			foreach (var typeInfo in typeNamesByKey[typeCaseInsensitive])
 				if (typeInfo._g804 == genericParameterCount)
-					if (typeInfo._g803 == typeName || _g1008._g1061(typeName, typeInfo._g803) == true)
+					if (typeInfo._g803 == typeName || TypeInference.TypeNamesMatch(typeName, typeInfo._g803) == true)
 						return typeInfo;
 		}
 		return null;
@@ -407,14 +407,14 @@ internal class _g809
 
 	internal bool _g94(string typeName, int genericParameterCount, out string foundName)
 	{
-		var typeCaseInsensitive = _g943.Copyright_LorriVik_g965(typeName);
+		var typeCaseInsensitive = GlobalMembers.GetLastMemberName(typeName);
 		if (typeNamesByKey.ContainsKey(typeCaseInsensitive) == true)
 		{
 			foreach (_g1923 typeInfo in typeNamesByKey[typeCaseInsensitive])
 			{
 				// A count of -1 means any number of generic parameters matches.
 				if (genericParameterCount == -1 || typeInfo._g804 == genericParameterCount)
-					if (typeInfo._g803 == typeName || _g1008._g1061(typeName, typeInfo._g803) == true)
+					if (typeInfo._g803 == typeName || TypeInference.TypeNamesMatch(typeName, typeInfo._g803) == true)
 					{
 						foundName = typeInfo._g803;
 						return true;
@@ -480,7 +480,7 @@ internal class _g809
 	internal bool Copyright_LorriVik_g110(string text, string qualifier, ref string trimmedQualifier, string memberName)
 	{
 		bool wasCaseInsensitive;
-		_g1924 method = FindMember(text, _g1409.Methods, qualifier, ref trimmedQualifier, memberName, false, out wasCaseInsensitive);
+		_g1924 method = FindMember(text, MemberCategory.Methods, qualifier, ref trimmedQualifier, memberName, false, out wasCaseInsensitive);
 		// Returns false when the only match was case-insensitive, even though a member was found.
 		if (wasCaseInsensitive)
 			return false;
@@ -492,7 +492,7 @@ internal class _g809
 		propertyFlag = false;
 
 		bool wasCaseInsensitive;
-		_g1924 property = FindMember(text, _g1409.Properties, qualifier, ref trimmedQualifier, memberName, false, out wasCaseInsensitive);
+		_g1924 property = FindMember(text, MemberCategory.Properties, qualifier, ref trimmedQualifier, memberName, false, out wasCaseInsensitive);
 		if (wasCaseInsensitive)
 			return false;
 		if (property != null)
@@ -512,7 +512,7 @@ internal class _g809
 	{
 		// Searches all member kinds, not only fields. When enumOnly is set and _g2378 is present,
 		// that inner flag is returned instead.
-		_g1924 field = FindMember(text, _g1409.None, qualifier, ref trimmedQualifier, memberName, enumOnly, out bool _);
+		_g1924 field = FindMember(text, MemberCategory.None, qualifier, ref trimmedQualifier, memberName, enumOnly, out bool _);
 		if (field != null && field._g1932)
 		{
 			if (enumOnly == true && field._g1933._g2378 != null)
@@ -531,9 +531,9 @@ internal class _g809
 		addedMethodNames = null;
 
 		bool isIEnumerableInterface = (enumerableFlag && treatAsClass == false && type.IsGenericType && typeName == "System.Collections.Generic.IEnumerable");
-		bool isEnumerableClass = (treatAsClass == false && isIEnumerableInterface == false && type.IsGenericType && Copyright_LorriVik_g295._g338(type));
-		bool isClass = treatAsClass || (isIEnumerableInterface == false && (isEnumerableClass || type.IsGenericType && Copyright_LorriVik_g295._g92(type)));
-		bool isInterface = (treatAsClass == false && isIEnumerableInterface == false && isEnumerableClass == false && Copyright_LorriVik_g295._g339(type));
+		bool isEnumerableClass = (treatAsClass == false && isIEnumerableInterface == false && type.IsGenericType && FrameworkTypeInfo.ImplementsGenericIEnumerable(type));
+		bool isClass = treatAsClass || (isIEnumerableInterface == false && (isEnumerableClass || type.IsGenericType && FrameworkTypeInfo.ImplementsGenericICollection(type)));
+		bool isInterface = (treatAsClass == false && isIEnumerableInterface == false && isEnumerableClass == false && FrameworkTypeInfo.ImplementsICollection(type));
 
 		if (isIEnumerableInterface == false && isEnumerableClass == false && isClass == false && isInterface == false)
 			return;
@@ -546,14 +546,14 @@ internal class _g809
 			typeMembersByNamespace[namespaceName] = new List<_g1924>();
 
 		addedMethodNames = new List<string>();
-		foreach (_g289 methodFullInfo in Copyright_LorriVik_g295._g302)
+		foreach (FrameworkTypeInfo.ExtensionReturnType methodFullInfo in FrameworkTypeInfo.LinqReturnTypes)
 		{
-			if (includeCountMethodForIEnumerable == false && methodFullInfo._g267 == "Count")
+			if (includeCountMethodForIEnumerable == false && methodFullInfo.MethodName == "Count")
 				continue;
 
-			addedMethodNames.Add(methodFullInfo._g267);
+			addedMethodNames.Add(methodFullInfo.MethodName);
 
-			_g472 returnValueHandling = new _g472(methodFullInfo._g273, -1);
+			IndexPairs returnValueHandling = new IndexPairs(methodFullInfo.TypeArgumentIndex, -1);
 
 			Type[] typeArguments = null;
 			int typeArgumentsCount;
@@ -567,12 +567,12 @@ internal class _g809
 
 			// Each method goes into three tables: the namespace list, membersByName and the
 			// caller's members dictionary.
-			_g1924 method = new _g1924(_g1409.Methods, methodFullInfo._g267, methodFullInfo.Copyright_LorriVik_g290, false, false, typeName, type.IsGenericType, typeArgumentsCount, false, methodFullInfo._g291, methodFullInfo._g292, "", null, 0, returnValueHandling, true, enumerableFlag);
+			_g1924 method = new _g1924(MemberCategory.Methods, methodFullInfo.MethodName, methodFullInfo.ReturnType, false, false, typeName, type.IsGenericType, typeArgumentsCount, false, methodFullInfo.TypeParameters, methodFullInfo.ArraySuffix, "", null, 0, returnValueHandling, true, enumerableFlag);
 			typeMembersByNamespace[namespaceName].Add(method);
-			if (!membersByName.ContainsKey(methodFullInfo._g267))
-				membersByName.Add(methodFullInfo._g267, new List<_g1924>());
-			membersByName[methodFullInfo._g267].Add(method);
-			_g169.Copyright_LorriVik_g170<_g1924>(members, method, methodFullInfo._g267);
+			if (!membersByName.ContainsKey(methodFullInfo.MethodName))
+				membersByName.Add(methodFullInfo.MethodName, new List<_g1924>());
+			membersByName[methodFullInfo.MethodName].Add(method);
+			CollectionExtensions.AddToList<_g1924>(members, method, methodFullInfo.MethodName);
 		}
 	}
 
@@ -596,7 +596,7 @@ internal class _g809
 				else
 					genericTypeParameters = 0;
 
-				Copyright_LorriVik_g295._g334(j, out string declaredNamespace, out string interfaceName);
+				FrameworkTypeInfo.GetTypeNames(j, out string declaredNamespace, out string interfaceName);
 
 				implementedOrDerivedFrom.Add(new _g802(interfaceName, genericTypeParameters));
 			}
@@ -613,7 +613,7 @@ internal class _g809
 			else
 				genericTypeParameters = 0;
 
-			Copyright_LorriVik_g295._g334(baseType, out string _, out string baseTypeName);
+			FrameworkTypeInfo.GetTypeNames(baseType, out string _, out string baseTypeName);
 
 			// The base type is stored with its name and arity only; its own base and interfaces
 			// are left null.
@@ -634,7 +634,7 @@ internal class _g809
 	/// </summary>
 	private Copyright_LorriVik_g1920 FindTypeExact(string typeName, int genericParameterCount)
 	{
-		string namespaceCaseInsensitive = _g943.Copyright_LorriVik_g965(typeName);
+		string namespaceCaseInsensitive = GlobalMembers.GetLastMemberName(typeName);
 		if (typesByNamespace.TryGetValue(namespaceCaseInsensitive, out List<Copyright_LorriVik_g1920> typesInNamespace))
 		{
 			foreach (Copyright_LorriVik_g1920 t in typesInNamespace)
@@ -646,9 +646,9 @@ internal class _g809
 
 	private Copyright_LorriVik_g1920 FindType(string typeName, int genericParameterCount)
 	{
-		string namespaceCaseInsensitive = _g943.Copyright_LorriVik_g965(typeName);
+		string namespaceCaseInsensitive = GlobalMembers.GetLastMemberName(typeName);
 		if (typesByNamespace.TryGetValue(namespaceCaseInsensitive, out List<Copyright_LorriVik_g1920> typesInNamespace))
-			return _g1008._g1059(typeName, genericParameterCount, typesInNamespace);
+			return TypeInference.FindType(typeName, genericParameterCount, typesInNamespace);
 		return null;
 	}
 
@@ -695,7 +695,7 @@ internal class _g809
 
 	protected void Copyright_LorriVik_g830(Type type, string namespaceName, string typeName)
 	{
-		if (lowerCaseMemberNames == true && Copyright_LorriVik_g295._g316(type, namespaceName, typeName, out var new_namespace, out var new_type) == true)
+		if (lowerCaseMemberNames == true && FrameworkTypeInfo.IsUnderscoredInterface(type, namespaceName, typeName, out var new_namespace, out var new_type) == true)
 		{
 			namespaceName = new_namespace;
 			typeName = new_type;
@@ -720,10 +720,10 @@ internal class _g809
 		// Types with no default member have no indexer to record.
 		if (defaultMembers == null || defaultMembers.Length == 0) return;
 
-		var indexerProperties = type.GetProperties(Copyright_LorriVik_g295._g328);
+		var indexerProperties = type.GetProperties(FrameworkTypeInfo.InstanceMembersFlags);
 		foreach (var indexProperty in indexerProperties)
 		{
-			MethodInfo indexPropertyMethodInfo = Copyright_LorriVik_g295._g326(indexProperty);
+			MethodInfo indexPropertyMethodInfo = FrameworkTypeInfo.GetAccessorMethod(indexProperty);
 			if (indexPropertyMethodInfo == null) continue;
 
 			var parameters = indexProperty.GetIndexParameters();
@@ -731,14 +731,14 @@ internal class _g809
 			{
 				if (parameters.Length > 0)
 				{
-					Copyright_LorriVik_g295._g317(indexProperty.PropertyType, out var typeNamespace, out var propertyTypeName, out var typeParamsList);
+					FrameworkTypeInfo.GetTypeNameParts(indexProperty.PropertyType, out var typeNamespace, out var propertyTypeName, out var typeParamsList);
 
 					string normalizedType;
 
 					// _g493 and _g990 are applied to the type name and type parameters only in the
 					// mode chosen by App._g36.
-					if (App._g36 == App._g37.Copyright_LorriVik_g38)
-						normalizedType = typeNamespace + _g478._g493(propertyTypeName) + _g943.Copyright_LorriVik_g990(typeParamsList);
+					if (App.SourceLanguage == CodeLanguage.VBCode)
+						normalizedType = typeNamespace + InstantCSharp.StaticVars.ConvertAngleBracketsToOfKey(propertyTypeName) + GlobalMembers.BracketsToParentheses(typeParamsList);
 					else
 						normalizedType = typeNamespace + propertyTypeName + typeParamsList;
 
@@ -769,11 +769,11 @@ internal class _g809
 					// A parameterless default property:
 					if (lowerCaseNames == true && defaultMembers != null && defaultMembers.Length == 1 && indexProperty.Name == defaultMembers[0].Name)
 					{
-						Copyright_LorriVik_g295._g317(indexProperty.PropertyType, out var typeNamespace, out var propertyTypeName, out var typeParamsList);
+						FrameworkTypeInfo.GetTypeNameParts(indexProperty.PropertyType, out var typeNamespace, out var propertyTypeName, out var typeParamsList);
 
 						string normalizedType;
-						if (App._g36 == App._g37.Copyright_LorriVik_g38)
-							normalizedType = typeNamespace + _g478._g493(propertyTypeName) + _g943.Copyright_LorriVik_g990(typeParamsList);
+						if (App.SourceLanguage == CodeLanguage.VBCode)
+							normalizedType = typeNamespace + InstantCSharp.StaticVars.ConvertAngleBracketsToOfKey(propertyTypeName) + GlobalMembers.BracketsToParentheses(typeParamsList);
 						else
 							normalizedType = typeNamespace + propertyTypeName + typeParamsList;
 
@@ -805,7 +805,7 @@ internal class _g809
 				return true;
 			foreach (string indexedTypeName in typeNames)
 			{
-				if (_g1008._g1061(typeName, indexedTypeName))
+				if (TypeInference.TypeNamesMatch(typeName, indexedTypeName))
 					return true;
 			}
 		}
@@ -817,7 +817,7 @@ internal class _g809
 		if (indexedTypesByNamespace.ContainsKey(namespaceName) == false)
 			return null;
 
-		return _g1008._g1059(typeName, indexersByType);
+		return TypeInference.FindType(typeName, indexersByType);
 	}
 
 	internal List<_g266> _g78(string typeName)
@@ -862,7 +862,7 @@ internal class _g809
 			{
 				if (typeName == className)
 					return true;
-				if (_g1008._g1061(typeName, className))
+				if (TypeInference.TypeNamesMatch(typeName, className))
 					return true;
 			}
 		return false;
@@ -870,7 +870,7 @@ internal class _g809
 
 	internal bool Copyright_LorriVik_g90(string typeName)
 	{
-		string namespaceCaseInsensitive = _g943.Copyright_LorriVik_g965(typeName);
+		string namespaceCaseInsensitive = GlobalMembers.GetLastMemberName(typeName);
 		if (primaryClassNames.TryGetValue(namespaceCaseInsensitive, out List<string> classNames))
 			return classNames.Contains(typeName);
 		return false;
@@ -896,7 +896,7 @@ internal class _g809
 			{
 				if (typeName == className)
 					return true;
-				if (_g1008._g1061(typeName, className))
+				if (TypeInference.TypeNamesMatch(typeName, className))
 					return true;
 			}
 		return false;
@@ -904,7 +904,7 @@ internal class _g809
 
 	internal bool _g87(string typeName)
 	{
-		string namespaceCaseInsensitive = _g943.Copyright_LorriVik_g965(typeName);
+		string namespaceCaseInsensitive = GlobalMembers.GetLastMemberName(typeName);
 		if (secondaryClassNames.TryGetValue(namespaceCaseInsensitive, out List<string> classNames))
 			return classNames.Contains(typeName);
 		return false;
@@ -942,7 +942,7 @@ internal class _g809
 								moduleNestedEnums.Add(new _g1184(nestedType.Name, namespaceName, type.Namespace));
 							else if (nestedType.IsValueType == true && nestedType.IsPrimitive == false)
 								moduleNestedStructs.Add(new _g1184(nestedType.Name, namespaceName, type.Namespace));
-							else if (Copyright_LorriVik_g295.Copyright_LorriVik_g315(nestedType, namespaceName) == true)
+							else if (FrameworkTypeInfo.IsDelegateType(nestedType, namespaceName) == true)
 								moduleNestedOtherTypes.Add(new _g1184(nestedType.Name, namespaceName, type.Namespace));
 							else if (nestedType.IsClass == true)
 								moduleNestedClasses.Add(new _g1184(nestedType.Name, namespaceName, type.Namespace));
@@ -975,7 +975,7 @@ internal class _g809
 		{
 			foreach (_g1924 member in members)
 			{
-				if (_g1323.Copyright_LorriVik_g1330(member._g806, typeName) > -1 && member._g1927 == genericParameterCount)
+				if (Extensions.IndexOfOrdinal(member._g806, typeName) > -1 && member._g1927 == genericParameterCount)
 				{
 					bool added;
 					if (projectDefinedType.Length > 0)
@@ -987,7 +987,7 @@ internal class _g809
 					}
 					else
 					{
-						if (_g1008._g1061(typeName, member._g806))
+						if (TypeInference.TypeNamesMatch(typeName, member._g806))
 						{
 							added = true;
 							projectDefinedType = member._g806;
@@ -998,7 +998,7 @@ internal class _g809
 
 					if (added)
 					{
-						_g2427._g2448(member, target, isProjectAssembly);
+						GlobalVars.AddFieldFromDeclaration(member, target, isProjectAssembly);
 					}
 				}
 			}
@@ -1008,7 +1008,7 @@ internal class _g809
 		{
 			foreach (string enumMemberName in enumMembers.Keys)
 			{
-				if (_g1323.Copyright_LorriVik_g1330(enumMembers[enumMemberName]._g806, typeName) > -1 && enumMembers[enumMemberName]._g1927 == genericParameterCount)
+				if (Extensions.IndexOfOrdinal(enumMembers[enumMemberName]._g806, typeName) > -1 && enumMembers[enumMemberName]._g1927 == genericParameterCount)
 				{
 					bool added;
 					if (projectDefinedType.Length > 0)
@@ -1020,7 +1020,7 @@ internal class _g809
 					}
 					else
 					{
-						if (_g1008._g1061(typeName, enumMembers[enumMemberName]._g806))
+						if (TypeInference.TypeNamesMatch(typeName, enumMembers[enumMemberName]._g806))
 						{
 							added = true;
 							projectDefinedType = enumMembers[enumMemberName]._g806;
@@ -1031,7 +1031,7 @@ internal class _g809
 
 					if (added == true)
 					{
-						_g2427._g2449(enumMembers[enumMemberName], target, isProjectAssembly);
+						GlobalVars.AddSimpleFieldFromDeclaration(enumMembers[enumMemberName], target, isProjectAssembly);
 					}
 				}
 			}
@@ -1041,7 +1041,7 @@ internal class _g809
 		{
 			foreach (string fieldName in fields.Keys)
 			{
-				if (_g1323.Copyright_LorriVik_g1330(fields[fieldName]._g806, typeName) > -1 && fields[fieldName]._g1927 == genericParameterCount)
+				if (Extensions.IndexOfOrdinal(fields[fieldName]._g806, typeName) > -1 && fields[fieldName]._g1927 == genericParameterCount)
 				{
 					bool added;
 					if (projectDefinedType.Length > 0)
@@ -1053,7 +1053,7 @@ internal class _g809
 					}
 					else
 					{
-						if (_g1008._g1061(typeName, fields[fieldName]._g806))
+						if (TypeInference.TypeNamesMatch(typeName, fields[fieldName]._g806))
 						{
 							added = true;
 							projectDefinedType = fields[fieldName]._g806;
@@ -1064,7 +1064,7 @@ internal class _g809
 
 					if (added == true)
 					{
-						_g2427.Copyright_LorriVik_g2450(fields[fieldName], target, isProjectAssembly);
+						GlobalVars.AddPropertyFromDeclaration(fields[fieldName], target, isProjectAssembly);
 					}
 				}
 			}
@@ -1074,7 +1074,7 @@ internal class _g809
 		{
 			foreach (string fieldName in propertyFields.Keys)
 			{
-				if (_g1323.Copyright_LorriVik_g1330(propertyFields[fieldName]._g806, typeName) > -1)
+				if (Extensions.IndexOfOrdinal(propertyFields[fieldName]._g806, typeName) > -1)
 				{
 					bool added;
 					if (projectDefinedType.Length > 0)
@@ -1086,7 +1086,7 @@ internal class _g809
 					}
 					else
 					{
-						if (_g1008._g1061(typeName, propertyFields[fieldName]._g806))
+						if (TypeInference.TypeNamesMatch(typeName, propertyFields[fieldName]._g806))
 						{
 							added = true;
 							projectDefinedType = propertyFields[fieldName]._g806;
@@ -1097,7 +1097,7 @@ internal class _g809
 
 					if (added == true)
 					{
-						_g2427._g2451(propertyFields[fieldName], target);
+						GlobalVars.RegisterMember(propertyFields[fieldName], target);
 					}
 				}
 			}
@@ -1109,13 +1109,13 @@ internal class _g809
 
 	internal string Copyright_LorriVik_g95(string typeName, string propertyName)
 	{
-		string namespaceCaseInsensitive = _g943.Copyright_LorriVik_g965(typeName);
+		string namespaceCaseInsensitive = GlobalMembers.GetLastMemberName(typeName);
 		if (propertyFieldsByNamespace.ContainsKey(namespaceCaseInsensitive))
 		{
 			Dictionary<string, Copyright_LorriVik_g805> propertyFields = propertyFieldsByNamespace[namespaceCaseInsensitive];
 			if (propertyFields.ContainsKey(propertyName))
 			{
-				if (_g1008._g1061(typeName, propertyFields[propertyName]._g806))
+				if (TypeInference.TypeNamesMatch(typeName, propertyFields[propertyName]._g806))
 				{
 					return propertyFields[propertyName]._g807 + propertyFields[propertyName]._g808;
 				}
@@ -1132,7 +1132,7 @@ internal class _g809
 
 		if (text.Length == 0) return false;
 
-		_g1924 field = FindMember(text, _g1409.None, qualifier, ref trimmedQualifier, memberName, enumOnly, out var wasCaseInsensitive);
+		_g1924 field = FindMember(text, MemberCategory.None, qualifier, ref trimmedQualifier, memberName, enumOnly, out var wasCaseInsensitive);
 
 		if (field != null && field._g1932)
 		{
@@ -1140,7 +1140,7 @@ internal class _g809
 			// fails the method returns false.
 			if (enumOnly == true || wasCaseInsensitive == true)
 			{
-				if(_g943._g1003(field._g1933, text, wasCaseInsensitive, out var fieldNamespace, out var fieldType, out var fieldParamsList) == true)
+				if(GlobalMembers.GetDataTypeParts(field._g1933, text, wasCaseInsensitive, out var fieldNamespace, out var fieldType, out var fieldParamsList) == true)
 				{
 					resultNamespace = fieldNamespace;
 					resultType = fieldType;
@@ -1157,13 +1157,13 @@ internal class _g809
 				{
 					string namepaceOfSearch;
 					if (field._g1933._g1538._g476 == true)
-						namepaceOfSearch = _g478._g484(text);
+						namepaceOfSearch = InstantCSharp.StaticVars.GetUndefinedTypesKey(text);
 					else
 						namepaceOfSearch = "";
 					string namespaceForReference = field._g1933._g1123;
 					string typeForReference = field._g1933._g2351;
 					string paramsListForReference = field._g1933._g1124;
-					if (_g478._g482(namepaceOfSearch, field._g1933._g1538, qualifier, ref namespaceForReference, ref typeForReference, ref paramsListForReference) == true)
+					if (InstantCSharp.StaticVars.ResolveGenericParameterType(namepaceOfSearch, field._g1933._g1538, qualifier, ref namespaceForReference, ref typeForReference, ref paramsListForReference) == true)
 					{
 						resultNamespace = namespaceForReference;
 						resultType = typeForReference;
@@ -1188,21 +1188,21 @@ internal class _g809
 		propertyFlag = false;
 		matchedByCaseOnly = false;
 
-		_g1924 member = FindMember(text, _g1409.None, qualifier, ref trimmedQualifier, memberName, enumOnly, out var wasCaseInsensitive);
+		_g1924 member = FindMember(text, MemberCategory.None, qualifier, ref trimmedQualifier, memberName, enumOnly, out var wasCaseInsensitive);
 
 		if (member != null)
 		{
 			switch (member.Copyright_LorriVik_g1925)
 			{
-				case _g1409.Fields:
+				case MemberCategory.Fields:
 					isField = true;
 					break;
 
-				case _g1409.Methods:
+				case MemberCategory.Methods:
 					isMethod = true;
 					break;
 
-				case _g1409.Properties:
+				case MemberCategory.Properties:
 					isProperty = true;
 					propertyFlag = member._g1928;
 					break;
@@ -1219,7 +1219,7 @@ internal class _g809
 	/// declaring type matches the qualifier. A qualifier match is tried first, then the trimmed
 	/// qualifier.
 	/// </summary>
-	private _g1924 FindMember(string text, _g1409 memberKind, string qualifier, ref string trimmedQualifier, string memberName, bool enumOnly, out bool caseInsensitiveMatch)
+	private _g1924 FindMember(string text, MemberCategory memberKind, string qualifier, ref string trimmedQualifier, string memberName, bool enumOnly, out bool caseInsensitiveMatch)
 	{
 		caseInsensitiveMatch = false;
 
@@ -1235,9 +1235,9 @@ internal class _g809
 
 		for (int i = 0; i < signaturesForName.Count; i++)
 		{
-			if (memberKind == _g1409.None || memberKind == signaturesForName[i].Copyright_LorriVik_g1925)
+			if (memberKind == MemberCategory.None || memberKind == signaturesForName[i].Copyright_LorriVik_g1925)
 			{
-				if (Copyright_LorriVik_g585._g592(text, signaturesForName[i].Copyright_LorriVik_g1925, memberName, signaturesForName[i]._g1929, signaturesForName[i]._g1929, true, out var wasCaseInsensitive))
+				if (ElvaLin_g585._g592(text, signaturesForName[i].Copyright_LorriVik_g1925, memberName, signaturesForName[i]._g1929, signaturesForName[i]._g1929, true, out var wasCaseInsensitive))
 				{
 					if (enumOnly == false || (signaturesForName[i]._g1932 == true && signaturesForName[i]._g1933._g2373 == true))
 					{
@@ -1245,7 +1245,7 @@ internal class _g809
 						// _g2359 set and _g2373 clear.
 						if (wasCaseInsensitive == false || (signaturesForName[i]._g1932 == true && signaturesForName[i]._g1933._g2359 == true && signaturesForName[i]._g1933._g2373 == false))
 						{
-							if (signaturesForName[i].Copyright_LorriVik_g795 && _g1008._g1061(qualifier, signaturesForName[i]._g806))
+							if (signaturesForName[i].Copyright_LorriVik_g795 && TypeInference.TypeNamesMatch(qualifier, signaturesForName[i]._g806))
 							{
 								caseInsensitiveMatch = wasCaseInsensitive;
 								return signaturesForName[i];
@@ -1253,8 +1253,8 @@ internal class _g809
 							// The trimmed qualifier is worked out once, on first need, and passed
 							// back through ref so later calls reuse it.
 							if (trimmedQualifier == null)
-								trimmedQualifier = _g1008._g887(qualifier, true);
-							if (trimmedQualifier.Length > 0 && _g1008._g1061(trimmedQualifier, signaturesForName[i]._g806))
+								trimmedQualifier = TypeInference.GetExpressionTypeName(qualifier, true);
+							if (trimmedQualifier.Length > 0 && TypeInference.TypeNamesMatch(trimmedQualifier, signaturesForName[i]._g806))
 							{
 								caseInsensitiveMatch = wasCaseInsensitive;
 								return signaturesForName[i];

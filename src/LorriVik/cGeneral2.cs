@@ -123,18 +123,18 @@ namespace LorriVik
             // matching.
             if (StringFunctions.IndexOfWordChecked(lineText, Keywords.Property, 0, false) > -1 && StringFunctions.IndexOfInCode(lineText, Keywords.Property + " " + Keywords.As, 0) == -1)
             {
-                int iLine = LineUtil.NextNonBlankCodeLine(lines, index + 1);
+                int iLine = GlobalMembers.GetNextCodeLineIndex(lines, index + 1);
                 if (iLine > -1)
                 {
                     string nextLine = lines[iLine].Trim();
                     string tempvar;
                     // The line-number label is stripped before testing for Get, so a numbered "10
                     // Get" is still recognised.
-                    LineUtil.SplitLineNumber(ref nextLine, out tempvar);
+                    GlobalMembers.SplitTrailingComment(ref nextLine, out tempvar);
                     if (StringFunctions.IndexOfInCode(nextLine, Keywords.Get, 0) > -1)
                     {
                         string tempvar2;
-                        LineUtil.SplitLineNumber(ref nextLine, out tempvar2);
+                        GlobalMembers.SplitTrailingComment(ref nextLine, out tempvar2);
                         if (StringFunctions.EqualsIgnoreCase(nextLine, Keywords.Get) || StringFunctions.EndsWith(nextLine, Keywords.Get))
                             return false;    //these will have a block of statements
                         if (GetAccessModifier(nextLine).Length > 0)
@@ -328,7 +328,7 @@ namespace LorriVik
                                 if (!cannotUseSwitch)
                                 {
                                     string lineNumber;
-                                    LineUtil.SplitLineNumber(ref line, out lineNumber);
+                                    GlobalMembers.SplitTrailingComment(ref line, out lineNumber);
 
                                     int casePos = StringFunctions.IndexOfInCode(line, Keywords.Case, 0);
                                     string caseValues = line.Substring(casePos + Keywords.Case.Length).Trim();
@@ -342,7 +342,7 @@ namespace LorriVik
                                             // With a String or Object selector, one numeric
                                             // literal outside the integer range stops the Int32
                                             // conversion. The block can still be a switch.
-                                            if (isStringOrObject && !IntegerLiterals.IsInIntegerRange(value))
+                                            if (isStringOrObject && NumberUtilities.IsOutOfRange(value, PrimitiveType.Int))
                                                 allIntegerCases = false;
                                         }
                                         else
@@ -975,7 +975,7 @@ namespace LorriVik
         {
             if (Extensions.EndsWithOrdinal(typeName, "Array"))
             {
-                typeName = LineUtil.StripQualifier(typeName);
+                typeName = GlobalMembers.GetLastMemberName(typeName);
                 string temp = typeName;
                 switch (temp)
                 {
@@ -1067,7 +1067,7 @@ namespace LorriVik
                                 return true;
 
                             string lineNumber;
-                            LineUtil.SplitLineNumber(ref line, out lineNumber);
+                            GlobalMembers.SplitTrailingComment(ref line, out lineNumber);
                             DeclarationType statementType = IdentifyStatementType(line, accessModifier, lines, i, false);
                             if (statementType == DeclarationType.FieldDeclaration)
                             {
@@ -1695,7 +1695,7 @@ namespace LorriVik
             typeName = split[2].Trim();
         }
 
-        internal static string GetApplicationBaseTypeName(ApplicationBaseType applicationType)
+        internal static string GetApplicationBaseTypeName(BaseClassKind applicationType)
         {
             string result;
             switch (applicationType)
@@ -1771,7 +1771,7 @@ namespace LorriVik
                         TypeInference.TryGetExpressionType(objectName, true, out typeName, out handledTypeArguments, out extra);
                     }
 
-                    string delegateType = GetEventDelegateType(typeName, TypeArgumentInfo.Count(handledTypeArguments), eventName, handlerName);
+                    string delegateType = GetEventDelegateType(typeName, InstantCSharp.StaticVars.GetTypeArgumentCount(handledTypeArguments), eventName, handlerName);
                     if (delegateType != DELEGATE_KEYWORD)
                         return delegateType;
                 }
@@ -1829,9 +1829,33 @@ namespace LorriVik
             if (typeArguments.Length > 0 && TypeInference.IsNullableTypeName(typeName))
             {
                 string innerType = BracketHelper.GetBracketContents(typeArguments, 0, BracketType.Angle).Trim();
-                return Members.IsValueType(innerType);
+                return IsValueTypeName(innerType);
             }
-            return Members.IsValueType(typeName);
+            return IsValueTypeName(typeName);
+        }
+
+        /// <summary>
+        /// A primitive type other than String and Object, or a structure or enum of the converted
+        /// code.
+        /// </summary>
+        private static bool IsValueTypeName(string typeName)
+        {
+            PrimitiveType dataType = TypeInference.GetDataType(typeName);
+            if (dataType != PrimitiveType.None)
+                return dataType != PrimitiveType.String && dataType != PrimitiveType.Object;
+            return CodeDetailsPass.IsStructure(typeName) || CodeDetailsPass.IsEnum(typeName);
+        }
+
+        /// <summary>
+        /// True when the position is code: not inside a string or char literal and not at or after
+        /// the line's comment marker.
+        /// </summary>
+        internal static bool IsOutsideOfStringOrComment(string lineText, int pos)
+        {
+            if (StringFunctions.IsInsideLiteral(lineText, pos))
+                return false;
+            int commentPos = GlobalMembers.GetCommentIndex(lineText);
+            return commentPos == -1 || pos < commentPos;
         }
 
         /// <summary>
@@ -1909,7 +1933,7 @@ namespace LorriVik
         /// </summary>
         internal static bool NextLineAssigns(List<string> lines, int index, string name, out int lineIndex, out string value, out bool hasBlankLinesBetween)
         {
-            int nextIndex = LineUtil.NextCodeLine(lines, index + 1);
+            int nextIndex = GlobalMembers.GetNextCodeLineIndex(lines, index + 1);
             if (nextIndex > -1)
             {
                 string nextLine = lines[nextIndex].Trim();
@@ -1921,14 +1945,14 @@ namespace LorriVik
                         int equalsPos = nextLine.IndexOf('=', nameLength);
                         string assignedValue = nextLine.Substring(equalsPos + 1);
                         string lineNumber;
-                        LineUtil.SplitLineNumber(ref assignedValue, out lineNumber);
+                        GlobalMembers.SplitTrailingComment(ref assignedValue, out lineNumber);
                         // "x = x + 1" is rejected, because the value depends on the earlier value
                         // of x.
                         if (StringFunctions.IndexOfInCode(assignedValue, name, 0) == -1)
                         {
                             lineIndex = nextIndex;
                             value = assignedValue.Trim();
-                            hasBlankLinesBetween = LineUtil.NextNonBlankLine(lines, index + 1) < nextIndex;
+                            hasBlankLinesBetween = GlobalMembers.GetNextNonEmptyLineIndex(lines, index + 1) < nextIndex;
                             return true;
                         }
                     }

@@ -3247,7 +3247,7 @@ internal static class TypeInference
 	/// Tries to resolve name against each enclosing level of currentNamespace. For example, in
 	/// "A.B", "C" is tried as "A.C" and "A.B.C".
 	/// </summary>
-	static bool MatchesQualifiedName(string name, string fullName, string currentNamespace)
+	internal static bool MatchesQualifiedName(string name, string fullName, string currentNamespace)
 	{
 		if(fullName.Length >= name.Length)
 		{

@@ -5,7 +5,7 @@ namespace InstantCSharp
 {
     internal static class Dir
     {
-        private static Dictionary<string, List<RecursiveParentRetentionEntry>> _recursiveDirCache = new Dictionary<string, List<RecursiveParentRetentionEntry>>();
+        private static Dictionary<string, List<Com.LorriVik.FullConversionOption>> _recursiveDirCache = new Dictionary<string, List<Com.LorriVik.FullConversionOption>>();
         private static HashSet<string> _recursiveDirKeys = new HashSet<string>();
 
         internal static void ClearRecursiveCache()
@@ -20,23 +20,23 @@ namespace InstantCSharp
         /// </summary>
         internal static void AddRecursiveCacheEntry(int nodeID, int parentDepth, string fileHit, string basePath, bool dirsOnly)
         {
-            string key = CodeParser.CurrentCacheKey;
+            string key = PreprocessDirectiveStack.TypeAndNamespaceNesting;
             string scanKey;
 
             if (!_recursiveDirCache.ContainsKey(key))
             {
-                _recursiveDirCache.Add(key, new List<RecursiveParentRetentionEntry>());
+                _recursiveDirCache.Add(key, new List<Com.LorriVik.FullConversionOption>());
 
-                scanKey = CodeParser.GetScanKey();
+                scanKey = PreprocessDirectiveStack.GetTypeName();
 
                 if (!_recursiveDirKeys.Contains(scanKey))
                     _recursiveDirKeys.Add(scanKey);
             }
 
             int nextStart, nextEnd;
-            CodeParser.FindCallStatementArgsEnds(basePath, "", out nextStart, out nextEnd);
+            IndexParser.TryParsePrimary(basePath, "", out nextStart, out nextEnd);
 
-            _recursiveDirCache[key].Add(new RecursiveParentRetentionEntry(fileHit, nodeID, parentDepth, basePath, nextStart, dirsOnly));
+            _recursiveDirCache[key].Add(new Com.LorriVik.FullConversionOption(fileHit, nodeID, parentDepth, basePath, nextStart, dirsOnly));
         }
 
         /// <summary>
@@ -54,7 +54,7 @@ namespace InstantCSharp
             bool isThere = false;
             foreach (string key in _recursiveDirCache.Keys)
             {
-                if (MiscFunctions.KeyFuzzyMatches(basePath, key))
+                if (TypeInference.MatchesQualifiedName(basePath, key, PreprocessDirectiveStack.TypeAndNamespaceNesting))
                 {
                     isThere = true;
                     break;
@@ -63,19 +63,19 @@ namespace InstantCSharp
             return isThere;
         }
 
-        internal static List<RecursiveParentRetentionEntry> GetRecursiveDirCacheEntries(string basePath, string scanKey)
+        internal static List<Com.LorriVik.FullConversionOption> GetRecursiveDirCacheEntries(string basePath, string scanKey)
         {
             // Returns null when the scan key is unknown; callers must handle null.
             if (!_recursiveDirKeys.Contains(scanKey))
                 return null;
 
-            return MiscFunctions.GetListFromCacheByKeyFuzzyMatch<List<RecursiveParentRetentionEntry>>(basePath, _recursiveDirCache);
+            return TypeInference.FindType<List<Com.LorriVik.FullConversionOption>>(basePath, _recursiveDirCache);
         }
 
         /// <summary>
         /// Exact-key lookup only, with no fuzzy matching; returns null on a miss.
         /// </summary>
-        internal static List<RecursiveParentRetentionEntry> GetRecursiveDirCacheEntriesExact(string basePath)
+        internal static List<Com.LorriVik.FullConversionOption> GetRecursiveDirCacheEntriesExact(string basePath)
         {
             if (_recursiveDirCache.ContainsKey(basePath))
                 return _recursiveDirCache[basePath];

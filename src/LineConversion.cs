@@ -1868,11 +1868,11 @@ internal static void CreateTempDeclaration(string line, string typeName, string 
     // first check, or "0" for types that pass the second.
     if(initialValue == Keywords.NullLiteral)
     {
-        if(FrameworkTypeInfo._g89(typeName))
+        if(CodeDetailsPass.IsStructure(typeName))
         {
             initialValue = Keywords.New + " " + typeName + typeSuffix + arraySuffix + "()";
         }
-        else if(CommonConverter._g86(typeName))
+        else if(CodeDetailsPass.IsEnum(typeName))
         {
             initialValue = "0";
         }

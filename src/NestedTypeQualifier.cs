@@ -146,7 +146,7 @@ internal static class NestedTypeQualifier
 	[System.Diagnostics.DebuggerStepThrough]
 	private static void FindPeriod(string code, int nextSearchIndex, out string period, out int usingStatementIndex)
 	{
-		usingStatementIndex = StringHelper.IndexOf(code, '.', nextSearchIndex, false);
+		usingStatementIndex = StringFunctions.IndexOfInCode(code, '.', nextSearchIndex, false);
 		if (usingStatementIndex > -1)
 		{
 			period = ".";
@@ -346,7 +346,7 @@ internal static class NestedTypeQualifier
 		NormalizeNamespaceCase(ref typeName);
 		string typeWithoutGenericTypeParameters;
 		string genericTypeParameters;
-		int openTypeIndex = StringHelper.IndexOf(typeName, "(Of ", 0, false, true, false);
+		int openTypeIndex = StringFunctions.IndexOfInCode(typeName, "(Of ", 0, false, true, false);
 		if (openTypeIndex > -1)
 		{
 			genericTypeParameters = typeName.Substring(openTypeIndex);

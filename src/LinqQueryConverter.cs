@@ -97,7 +97,7 @@ internal static class LinqQueryConverter
 				string sourceType, sourceArraySuffix, sourceTypeExtra;
 				if (Variables.TryGetElementType(source, out elementType, out elementTypeArguments, out elementArraySuffix))
 				{
-					Variables.RecordVariable(rangeVariable, "", false, "", elementType, elementTypeArguments, elementArraySuffix, false, false, (elementArraySuffix.Length > 0), false, false, false, false, true, false, false);
+					GlobalVars.AddMember(rangeVariable, "", false, "", elementType, elementTypeArguments, elementArraySuffix, false, false, (elementArraySuffix.Length > 0), false, false, false, false, true, false, false);
 				}
 				else if (TypeLookup.TryGetVariableType(source, true, out sourceType, out sourceArraySuffix, out sourceTypeExtra) && sourceArraySuffix.Length == 0)
 				{
@@ -700,9 +700,9 @@ internal static class LinqQueryConverter
 							char previousChar = StringFunctions.PreviousNonWhitespaceChar(textAfterInto, keyIndex - 1);
 							if (previousChar == '{' || previousChar == ',')
 							{
-								if (Parens.IsInside(textAfterInto, keyIndex, BracketType.Curly))
+								if (BracketHelper.IsInsideBrackets(textAfterInto, keyIndex, BracketType.Curly))
 								{
-									int braceIndex = Parens.GetEnclosingOpening(textAfterInto, keyIndex, BracketType.Curly);
+									int braceIndex = BracketHelper.FindEnclosingOpenBracket(textAfterInto, keyIndex, BracketType.Curly);
 									// Only an unnamed g.Key inside 'select new { ... }' needs a
 									// member name.
 									if (StringFunctions.EndsWithWord(textAfterInto.Substring(0, braceIndex).TrimEnd(new char[0]), "select new"))
@@ -1078,7 +1078,7 @@ internal static class LinqQueryConverter
 					StringFunctions.ReplaceAt(ref strVB6, declaredVariableIndex, declaration.Length, declaredType + " " + declaredVariable);
 					string typeName, typeArguments, typeArraySuffix;
 					GlobalMembers.SplitVbTypeName(declaredType, out typeName, out typeArguments, out typeArraySuffix);
-					Variables.RecordVariable(declaredVariable, "", false, "", typeName, typeArguments, typeArraySuffix, false, false, (typeArraySuffix.Length > 0), false, false, false, false, true, false, false);
+					GlobalVars.AddMember(declaredVariable, "", false, "", typeName, typeArguments, typeArraySuffix, false, false, (typeArraySuffix.Length > 0), false, false, false, false, true, false, false);
 				}
 			}
 		}
@@ -1817,7 +1817,7 @@ internal static class LinqQueryConverter
 									}
 								}
 
-								CodeText.NormalizeSpacing(ref strVB6);
+								StringFunctions.CollapseSpaces(ref strVB6);
 								// '(' opens the parentheses closed by the ")." inserted at Into.
 								StringFunctions.ReplaceAt(ref strVB6, aggregateIndex, Keywords.Aggregate.Length, "(" + Keywords.From);
 
@@ -1834,7 +1834,7 @@ internal static class LinqQueryConverter
 									StringFunctions.ReplaceAt(ref strVB6, declaredVariableIndex, declaration.Length, declaredType + " " + declaredVariable);
 									string typeName, typeArguments, typeArraySuffix;
 									GlobalMembers.SplitVbTypeName(declaredType, out typeName, out typeArguments, out typeArraySuffix);
-									Variables.RecordVariable(declaredVariable, "", false, "", typeName, typeArguments, typeArraySuffix, false, false, (typeArraySuffix.Length > 0), false, false, false, false, true, false, false);
+									GlobalVars.AddMember(declaredVariable, "", false, "", typeName, typeArguments, typeArraySuffix, false, false, (typeArraySuffix.Length > 0), false, false, false, false, true, false, false);
 								}
 							}
 						}

@@ -339,7 +339,7 @@ internal static class StatementConverter
                 if (equalsIndex > -1) {
                     string variableName = GlobalMembers.GetLastExpression(parts[i], equalsIndex, OperatorPrecedence.None);
                     if (variableName.Length > 0) {
-                        string variableType = Symbols.GetVariableType(variableName);
+                        string variableType = GlobalVars.LookupMemberText(variableName);
                         if (variableType.Length == 0) {
                             isUndeclared = true;
                         }
@@ -1113,7 +1113,7 @@ internal static class StatementConverter
         if (variableName.Length > 0)
         {
             converted = Keywords.Catch + " (" + typeName + genericSuffix + arraySuffix + " " + variableName + ")";
-            Symbols.AddVariable(variableName, "", false, "", typeName, genericSuffix, arraySuffix, false, false, false, false, false, false, false, false, false, false);
+            GlobalVars.AddMember(variableName, "", false, "", typeName, genericSuffix, arraySuffix, false, false, false, false, false, false, false, false, false, false);
         }
         else
         {
@@ -1761,7 +1761,7 @@ internal static class StatementConverter
                         }
                         else
                         {
-                            System.Collections.Generic.List<string> instanceNames = Symbols.GetInstanceMemberNames();
+                            System.Collections.Generic.List<string> instanceNames = GlobalVars.GetCurrentClassMemberNames();
                             if (instanceNames != null)
                             {
                                 foreach (string instanceName in instanceNames)
@@ -2007,7 +2007,7 @@ internal static class StatementConverter
             }
             if (registerSymbol)
             {
-                Symbols.AddVariable(name, className, isField, csModifiers, csTypeName, "", arraySuffix, false, false, false, false, false, true, false, false, false, false);
+                GlobalVars.AddMember(name, className, isField, csModifiers, csTypeName, "", arraySuffix, false, false, false, false, false, true, false, false, false, false);
             }
         }
         else
@@ -2076,7 +2076,7 @@ internal static class StatementConverter
             }
             if (registerSymbol)
             {
-                Symbols.AddVariable(name, className, isField, csModifiers, declaredType, genericText, arrayText, isWithEvents, isStatic, isArray || DeclarationParser.IsArrayType(declaredType), false, modifiers == "Protected", false, false, false, false, false);
+                GlobalVars.AddMember(name, className, isField, csModifiers, declaredType, genericText, arrayText, isWithEvents, isStatic, isArray || DeclarationParser.IsArrayType(declaredType), false, modifiers == "Protected", false, false, false, false, false);
             }
             if (!deferInitializers)
             {
@@ -2475,7 +2475,7 @@ internal static class StatementConverter
     /// </summary>
     internal static void ConvertDirective(ref string line)
     {
-        line = CodeText.NormalizeDirective(line);
+        line = StringFunctions.RemoveExtraSpaces(line);
         if (StringFunctions.StartsWithWord(line.TrimStart(), "#Disable") || StringFunctions.StartsWithWord(line.TrimStart(), "#Enable"))
         {
             StringFunctions.ReplaceWord(ref line, "#Disable Warning", "#pragma warning disable", false);
@@ -2607,7 +2607,7 @@ internal static class StatementConverter
                 line = line.Remove(asIndex - 1, 2 + Keywords.As.Length + typeName.Length);
                 typeName = TypeNames.Convert(typeName);
                 inIndex = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.In, forEachIndex);
-                Symbols.AddVariable(variableName, "", false, Keywords.Dim, typeName, genericSuffix, arraySuffix, false, false, hasArraySuffix, true, false, false, false, false, false, false);
+                GlobalVars.AddMember(variableName, "", false, Keywords.Dim, typeName, genericSuffix, arraySuffix, false, false, hasArraySuffix, true, false, false, false, false, false, false);
                 ConversionHelper.RegisterLoopVariable(line, lines, lineIndex, variableName, typeName, genericSuffix, arraySuffix);
             }
             else
@@ -2621,7 +2621,7 @@ internal static class StatementConverter
                         genericSuffix = loopVariables[i].GenericSuffix;
                         arraySuffix = loopVariables[i].ArraySuffix;
                         // A reused outer variable is registered under the name + "WithinLoop".
-                        Symbols.AddVariable(variableName + "WithinLoop", "", false, Keywords.Dim, typeName, genericSuffix, arraySuffix, false, false, (arraySuffix.Length > 0), true, false, false, false, false, false, false);
+                        GlobalVars.AddMember(variableName + "WithinLoop", "", false, Keywords.Dim, typeName, genericSuffix, arraySuffix, false, false, (arraySuffix.Length > 0), true, false, false, false, false, false, false);
                         break;
                     }
                 }
@@ -2664,7 +2664,7 @@ internal static class StatementConverter
 
             if (typeName.Length == 0)
             {
-                typeName = Symbols.GetVariableType(variableName);
+                typeName = GlobalVars.LookupMemberText(variableName);
                 if (typeName.Length == 0)
                 {
                     typeName = Keywords.Var;
@@ -2723,7 +2723,7 @@ internal static class StatementConverter
                     }
                     if (elementType.Length > 0)
                     {
-                        Symbols.AddVariable(variableName, "", false, Keywords.Dim, elementType, elementGeneric, elementArray, false, false, false, true, false, false, false, false, false, false);
+                        GlobalVars.AddMember(variableName, "", false, Keywords.Dim, elementType, elementGeneric, elementArray, false, false, false, true, false, false, false, false, false, false);
                     }
                 }
             }

@@ -1626,7 +1626,7 @@ internal static class VisualBasic
 
                 // A user enum or member of the same name stops qualifying this namespace on the
                 // whole line, not just at this place.
-                if (CodeDetailsPass.IsEnum(namespaceName) || CodeMembers.IsLocalVariable(namespaceName) || CodeMembers.IsField(namespaceName) || CodeMembers.IsProperty(namespaceName))
+                if (CodeDetailsPass.IsEnum(namespaceName) || GlobalVars.IsLocal(namespaceName) || GlobalVars.IsField(namespaceName) || CodeMembers.IsProperty(namespaceName))
                 {
                     break;
                 }
@@ -1693,7 +1693,7 @@ internal static class VisualBasic
                 {
                     // Unqualified names are skipped when the user declares a local, method, field
                     // or property of the same name.
-                    if (CodeMembers.IsLocalVariable(functionName) || CodeMembers.IsMethod(functionName) || CodeMembers.IsField(functionName) || CodeMembers.IsProperty(functionName))
+                    if (GlobalVars.IsLocal(functionName) || GlobalVars.IsClassMember(functionName) || GlobalVars.IsField(functionName) || CodeMembers.IsProperty(functionName))
                     {
                         continue;
                     }
@@ -1772,7 +1772,7 @@ internal static class VisualBasic
                 else
                 {
                     // Parameters and lambda parameters also hide constants, unlike functions.
-                    if (CodeMembers.IsLocalVariable(constantName) || CodeMembers.IsParameter(constantName) || CodeMembers.IsField(constantName) ||
+                    if (GlobalVars.IsLocal(constantName) || CodeMembers.IsParameter(constantName) || GlobalVars.IsField(constantName) ||
                         CodeMembers.IsProperty(constantName) || IsLambdaParameter(newCode, constantName))
                     {
                         continue;
@@ -1858,7 +1858,7 @@ internal static class VisualBasic
                 }
                 else
                 {
-                    if (CodeMembers.IsLocalVariable(propertyName) || CodeMembers.IsParameter(propertyName) || CodeMembers.IsField(propertyName) ||
+                    if (GlobalVars.IsLocal(propertyName) || CodeMembers.IsParameter(propertyName) || GlobalVars.IsField(propertyName) ||
                         CodeMembers.IsProperty(propertyName) || IsLambdaParameter(newCode, propertyName))
                     {
                         continue;
@@ -1933,7 +1933,7 @@ internal static class VisualBasic
 
                 // A user enum or member of the same name stops qualifying this enum on the whole
                 // line.
-                if (CodeDetailsPass.IsEnum(enumName) || CodeMembers.IsLocalVariable(enumName) || CodeMembers.IsField(enumName) || CodeMembers.IsProperty(enumName))
+                if (CodeDetailsPass.IsEnum(enumName) || GlobalVars.IsLocal(enumName) || GlobalVars.IsField(enumName) || CodeMembers.IsProperty(enumName))
                 {
                     break;
                 }
@@ -1974,7 +1974,7 @@ internal static class VisualBasic
                     }
                 }
 
-                if (CodeDetailsPass.IsEnum(typeName) || CodeMembers.IsLocalVariable(typeName) || CodeMembers.IsField(typeName) || CodeMembers.IsProperty(typeName))
+                if (CodeDetailsPass.IsEnum(typeName) || GlobalVars.IsLocal(typeName) || GlobalVars.IsField(typeName) || CodeMembers.IsProperty(typeName))
                 {
                     break;
                 }

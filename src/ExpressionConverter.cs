@@ -77,7 +77,7 @@ internal static class ExpressionConverter
 						bool isAsync = StringFunctions.EndsWithWord(line.Substring(0, openPos).TrimEnd(), Keywords.Async + " " + Keywords.Function);
 						if (isAsync)
 						{
-							int asyncPos = TextUtilities.LastIndexOfWord(line, Keywords.Async, openPos);
+							int asyncPos = StringFunctions.LastIndexOfInCode(line, Keywords.Async, openPos);
 							line = line.Remove(asyncPos, Keywords.Async.Length);
 							// All saved positions lie after Async, so each shifts left by its
 							// length to stay valid on the shortened line.
@@ -97,7 +97,7 @@ internal static class ExpressionConverter
 						}
 
 						StringFunctions.ReplaceAt(ref line, keywordPos, 1 + closePos - keywordPos, "(" + parameters + ") => ");
-						TextUtilities.TidySpacing(ref line);
+						StringFunctions.CollapseSpaces(ref line);
 
 						// In a Function lambda the body is an expression, so a single '=' right
 						// after its first word is equality and becomes "=="; Sub bodies are
@@ -506,7 +506,7 @@ internal static class ExpressionConverter
 		StringFunctions.ReplaceWord(ref line, "!=\"\"", "!= \"\"", true, true, false);
 
 		int notEqualPos = -1;
-		while ((notEqualPos = TextUtilities.IndexOfText(line, "!= \"\"", notEqualPos + 1, true, false)) > -1)
+		while ((notEqualPos = StringFunctions.IndexOfInCode(line, "!= \"\"", notEqualPos + 1, true, false)) > -1)
 		{
 			if (Extensions.IndexOfOrdinal(line, "!= \"\"\"", notEqualPos) <= -1)
 			{
@@ -525,7 +525,7 @@ internal static class ExpressionConverter
 						string comparison = leftSide + " != \"\"";
 						string replacement = " ! string.IsNullOrEmpty(" + leftSide + ")";
 						StringFunctions.ReplaceWord(ref line, comparison, replacement, true);
-						TextUtilities.TidySpacing(ref line);
+						StringFunctions.CollapseSpaces(ref line);
 					}
 				}
 			}

@@ -1085,9 +1085,9 @@ internal static class StatementConverter
             string baseType;
             string genericPart;
             string arrayPart;
-            CodeText.SplitType(typeText, out baseType, out genericPart, out arrayPart);
+            GlobalMembers.SplitVbTypeName(typeText, out baseType, out genericPart, out arrayPart);
             typeName = TypeNames.Convert(baseType);
-            genericSuffix = Generics.ToCSharp(genericPart);
+            genericSuffix = InstantCSharp.StaticVars.ConvertOfKeyToAngleBrackets(genericPart);
             arraySuffix = CodeText.ConvertArraySuffix(arrayPart);
         }
         else if ((line.Trim().Length) > Keywords.Catch.Length)
@@ -1606,7 +1606,7 @@ internal static class StatementConverter
                                 {
                                     if (Extensions.StartsWithOrdinal(valueGeneric, "(Of "))
                                     {
-                                        genericSuffix = Generics.ToCSharp(valueGeneric);
+                                        genericSuffix = InstantCSharp.StaticVars.ConvertOfKeyToAngleBrackets(valueGeneric);
                                     }
                                     else if (Extensions.StartsWith(valueGeneric, '<'))
                                     {
@@ -1663,7 +1663,7 @@ internal static class StatementConverter
                                         {
                                             if (Extensions.StartsWithOrdinal(valueGeneric, "(Of "))
                                             {
-                                                genericSuffix = Generics.ToCSharp(valueGeneric);
+                                                genericSuffix = InstantCSharp.StaticVars.ConvertOfKeyToAngleBrackets(valueGeneric);
                                             }
                                             else if (Extensions.StartsWith(valueGeneric, '<'))
                                             {
@@ -1899,7 +1899,7 @@ internal static class StatementConverter
         string genericText;
         if (inferredGeneric.Length > 0)
         {
-            genericText = Generics.ToCSharp(inferredGeneric);
+            genericText = InstantCSharp.StaticVars.ConvertOfKeyToAngleBrackets(inferredGeneric);
         }
         else
         {
@@ -2698,7 +2698,7 @@ internal static class StatementConverter
                                 string argumentType;
                                 string argumentGeneric;
                                 string argumentArray;
-                                CodeText.SplitCSharpType(argumentText, out argumentType, out argumentGeneric, out argumentArray);
+                                GlobalMembers.SplitTypeName(argumentText, out argumentType, out argumentGeneric, out argumentArray);
                                 if (IdentifierHelper.IsValidIdentifier(argumentType))
                                 {
                                     elementType = argumentType;
@@ -2796,9 +2796,9 @@ internal static class StatementConverter
                 int asIndex = StringFunctions.IndexOfInCode(afterParameters, " " + Keywords.As + " ", 0);
                 returnText = afterParameters.Substring((asIndex + " As ".Length)).Trim();
             }
-            CodeText.SplitType(returnText, out string baseType, out string genericPart, out string arrayPart);
+            GlobalMembers.SplitVbTypeName(returnText, out string baseType, out string genericPart, out string arrayPart);
             returnType = TypeNames.Convert(baseType);
-            returnGeneric = Generics.ToCSharp(genericPart);
+            returnGeneric = InstantCSharp.StaticVars.ConvertOfKeyToAngleBrackets(genericPart);
             returnArray = CodeText.ConvertArraySuffix(arrayPart);
         }
         else

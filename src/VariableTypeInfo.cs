@@ -770,7 +770,7 @@ internal class VariableTypeInfo
             if (openPos > -1)
             {
                 var arguments = BracketHelper.GetBracketContents(code, openPos, BracketType.Round);
-                var split = TextHelper.Split(arguments, ',', false);
+                var split = StringFunctions.SplitOutsideBrackets(arguments, ',', false);
                 var newArguments = "";
                 for (var index = 0; index < split.Length; index++)
                 {

@@ -1519,7 +1519,7 @@ namespace LorriVik
                 }
                 else if (StringFunctions.StartsWithWord(argument, Keywords.AddressOf, false, true))
                     isAddressOf = true;
-                else if (StringFunctions.StartsWith(argument, cH.ARRAY))
+                else if (StringFunctions.StartsWith(argument, "Array"))
                     isArrayArgument = true;
                 else if (argument.Length > 0 && argument[argument.Length - 1] == ')')
                 {

@@ -763,7 +763,7 @@ internal static class StatementConverter
         {
             underlyingName = (line.Substring((asIndex + Keywords.As.Length))).Trim();
             underlyingKind = TypeInference.GetDataType(underlyingName);
-            underlyingName = TypeResolver.GetCSharpName(underlyingKind);
+            underlyingName = TypeInference.GetTypeName(underlyingKind);
             hasUnderlyingType = true;
         }
         else
@@ -1600,7 +1600,7 @@ internal static class StatementConverter
                             string valueType;
                             string valueGeneric;
                             string valueArray;
-                            if (TypeResolver.TryInferType(valueText, true, out valueType, out valueGeneric, out valueArray))
+                            if (TypeInference.TryGetExpressionType(valueText, true, out valueType, out valueGeneric, out valueArray))
                             {
                                 if (valueGeneric.Length > 0)
                                 {
@@ -1657,7 +1657,7 @@ internal static class StatementConverter
                                     string valueType;
                                     string valueGeneric;
                                     string valueArray;
-                                    if (TypeResolver.TryInferType(valueText, true, out valueType, out valueGeneric, out valueArray))
+                                    if (TypeInference.TryGetExpressionType(valueText, true, out valueType, out valueGeneric, out valueArray))
                                     {
                                         if (valueGeneric.Length > 0)
                                         {
@@ -2639,7 +2639,7 @@ internal static class StatementConverter
                     string secondArgument = arguments[1].Trim();
                     // For "If(x, {})", the empty braces get a typed empty initializer matching x's
                     // type, so that C# can infer the type.
-                    if ((secondArgument == "{}") && TypeResolver.TryInferType(firstArgument, true, out string argumentType, out string argumentGeneric, out string argumentArray)) {
+                    if ((secondArgument == "{}") && TypeInference.TryGetExpressionType(firstArgument, true, out string argumentType, out string argumentGeneric, out string argumentArray)) {
                         TypeDescriptor descriptor = new TypeDescriptor(argumentType, argumentGeneric, argumentArray);
                         if (descriptor.ConvertEmptyInitializer(ref secondArgument, "", false)) {
                             string replacement = ("If(" + firstArgument + ", " + secondArgument + ")");
@@ -2652,7 +2652,7 @@ internal static class StatementConverter
                     string condition = arguments[0].Trim();
                     string trueValue = arguments[1].Trim();
                     string falseValue = arguments[2].Trim();
-                    if ((falseValue == "{}") && TypeResolver.TryInferType(trueValue, true, out string valueType, out string valueGeneric, out string valueArray)) {
+                    if ((falseValue == "{}") && TypeInference.TryGetExpressionType(trueValue, true, out string valueType, out string valueGeneric, out string valueArray)) {
                         TypeDescriptor descriptor = new TypeDescriptor(valueType, valueGeneric, valueArray);
                         if (descriptor.ConvertEmptyInitializer(ref falseValue, "", false)) {
                             string replacement = ("If(" + condition + ", " + trueValue + ", " + falseValue + ")");
@@ -2674,7 +2674,7 @@ internal static class StatementConverter
                     string collectionType;
                     string collectionGeneric;
                     string collectionArray;
-                    if (TypeResolver.TryInferType(collection, true, out collectionType, out collectionGeneric, out collectionArray))
+                    if (TypeInference.TryGetExpressionType(collection, true, out collectionType, out collectionGeneric, out collectionArray))
                     {
                         // From the collection's type: an array gives its element type, a
                         // dictionary gives KeyValuePair, a single-argument generic gives its
@@ -2711,7 +2711,7 @@ internal static class StatementConverter
                         {
                             elementType = "char";
                         }
-                        else if (TypeResolver.TryInferType((collection + "[0]"), true, out string indexedType, out string indexedGeneric, out string indexedArray))
+                        else if (TypeInference.TryGetExpressionType((collection + "[0]"), true, out string indexedType, out string indexedGeneric, out string indexedArray))
                         {
                             elementType = indexedType;
                             elementGeneric = indexedGeneric;
@@ -2987,7 +2987,7 @@ internal static class StatementConverter
         genericSuffix = "";
         arraySuffix = "";
         string valueText = line.Substring((equalsIndex + 1)).Trim();
-        if (TypeResolver.TryInferType(valueText, true, out typeName, out string valueGeneric, out arraySuffix))
+        if (TypeInference.TryGetExpressionType(valueText, true, out typeName, out string valueGeneric, out arraySuffix))
         {
             if (valueGeneric.Length > 0)
             {

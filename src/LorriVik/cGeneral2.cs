@@ -893,7 +893,7 @@ namespace LorriVik
                 string modifiers, parameterName, typeName, defaultValue, attributes;
                 bool isByRef, isOptional, isParamArray;
                 string extra;
-                ParameterParser.Parse(BracketHelper.GetBracketContents(lineText, parenPos, BracketType.Round), false, out modifiers, out parameterName, out typeName, out defaultValue, out isByRef, out isOptional, out attributes, out isParamArray, "", out extra);
+                ParameterListParser.ParseParameter(BracketHelper.GetBracketContents(lineText, parenPos, BracketType.Round), false, out modifiers, out parameterName, out typeName, out defaultValue, out isByRef, out isOptional, out attributes, out isParamArray, "", out extra);
                 return parameterName;
             }
             return "";

@@ -415,7 +415,7 @@ internal static void RegisterCatchVariable(ref string line, string variableName,
     string part3;
     // When the name does not split into three parts, nothing changes and the variable is not
     // recorded.
-    if(GlobalVars._g916(variableName, out part1, out part2, out part3))
+    if(GlobalVars.TryGetMemberType(variableName, out part1, out part2, out part3))
     {
         catchVariable.TypeName = part1;
         catchVariable.GenericPart = part2;
@@ -652,7 +652,7 @@ internal static void ConvertMyReferences(ref string line, DeclarationType lineTy
                 StringFunctions.ReplaceWord(ref line, "My.MySettings", isC ? "Properties::Settings::Default" : "Properties.Settings.Default", true);
                 // A bare MySettings reference is rewritten only when this check on "MySettings"
                 // fails.
-                if(!GlobalVars._g889("MySettings"))
+                if(!GlobalVars.IsLocal("MySettings"))
                 {
                     StringFunctions.ReplaceWord(ref line, "MySettings.@Default", isC ? "Properties::Settings::Default" : "Properties.Settings.Default", true);
                     StringFunctions.ReplaceWord(ref line, "MySettings", isC ? "Properties::Settings::Default" : "Properties.Settings.Default", true, false, true);

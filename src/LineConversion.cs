@@ -547,7 +547,7 @@ private static bool IsVariableReferencedLater(List<string> lines, string variabl
 }
 internal static void HoistLoopEndCondition(ref string line, _g2059 state, string endCondition, ref string loopVariableType, List<string> lines, int lineIndex, StringBuilder output)
 {
-    if(!Copyright_LorriVik_g1520._g1526)
+    if(!Settings.InsertForLoopEndingConditionVariable)
     {
         return;
     }
@@ -2372,7 +2372,7 @@ internal static void ExtractArrayBounds(ref string line, out string bounds, stri
                     if(dimensions.Length == 1)
                     {
                         string size = NumberUtilities.AddOne(content);
-                        if(CommonConverter._g123(size))
+                        if(CommonConverter.IsEnumExpression(size))
                         {
                             // A size that passes this check gets an explicit "(int)" cast, because
                             // array dimensions must be integers in the target language.
@@ -2396,7 +2396,7 @@ internal static void ExtractArrayBounds(ref string line, out string bounds, stri
                                     bounds += " ";
                                 }
                                 string size = NumberUtilities.AddOne(dimension);
-                                if(CommonConverter._g123(size))
+                                if(CommonConverter.IsEnumExpression(size))
                                 {
                                     size = "(int)" + size;
                                 }
@@ -2467,7 +2467,7 @@ internal static void OpenPendingBlock(string line, StringBuilder output, List<st
         }
     }
 }
-internal static bool ConvertMyTypeDirective(ref string line, List<string> lines, int lineIndex, Copyright_LorriVik_g1705 method)
+internal static bool ConvertMyTypeDirective(ref string line, List<string> lines, int lineIndex, bool method)
 {
     bool hasEqualText = Extensions.StartsWithOrdinal(line.TrimStart(), "#if _MyType == \"");
     bool hasNotEqual = !hasEqualText && Extensions.StartsWithOrdinal(line.TrimStart(), "#if _MyType != \"");

@@ -2526,7 +2526,7 @@ internal static void ConvertReturnStatement(ref string line, _g2059 state, strin
                 string returnValue = line.Substring(returnIndex + Keywords.Return.Length).Trim();
                 ConversionTarget returnType = state.Copyright_LorriVik_g2060._g1541();
                 // The returned value is rewritten only when a return type exists and accepts it.
-                if(returnType != null && returnType._g1149(ref returnValue, "", false))
+                if(returnType != null && returnType.TryCoerce(ref returnValue, "", false))
                 {
                     line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Return + " " + returnValue;
                 }

@@ -2640,8 +2640,8 @@ internal static class StatementConverter
                     // For "If(x, {})", the empty braces get a typed empty initializer matching x's
                     // type, so that C# can infer the type.
                     if ((secondArgument == "{}") && TypeInference.TryGetExpressionType(firstArgument, true, out string argumentType, out string argumentGeneric, out string argumentArray)) {
-                        TypeDescriptor descriptor = new TypeDescriptor(argumentType, argumentGeneric, argumentArray);
-                        if (descriptor.ConvertEmptyInitializer(ref secondArgument, "", false)) {
+                        ConversionTarget descriptor = new ConversionTarget(argumentType, argumentGeneric, argumentArray);
+                        if (descriptor.TryCoerce(ref secondArgument, "", false)) {
                             string replacement = ("If(" + firstArgument + ", " + secondArgument + ")");
                             StringFunctions.ReplaceWord(ref line, collection, replacement, false, false, true);
                         }
@@ -2653,8 +2653,8 @@ internal static class StatementConverter
                     string trueValue = arguments[1].Trim();
                     string falseValue = arguments[2].Trim();
                     if ((falseValue == "{}") && TypeInference.TryGetExpressionType(trueValue, true, out string valueType, out string valueGeneric, out string valueArray)) {
-                        TypeDescriptor descriptor = new TypeDescriptor(valueType, valueGeneric, valueArray);
-                        if (descriptor.ConvertEmptyInitializer(ref falseValue, "", false)) {
+                        ConversionTarget descriptor = new ConversionTarget(valueType, valueGeneric, valueArray);
+                        if (descriptor.TryCoerce(ref falseValue, "", false)) {
                             string replacement = ("If(" + condition + ", " + trueValue + ", " + falseValue + ")");
                             StringFunctions.ReplaceWord(ref line, collection, replacement, false, false, true);
                         }

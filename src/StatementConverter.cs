@@ -118,7 +118,7 @@ internal static class StatementConverter
                 // rewritten into C# form before the constraint is emitted.
                 if ((constraint.IndexOf('(') > -1) && (StringFunctions.IndexOfInCode(constraint, "(Of ", 0, false, true, false) > -1)) {
                     string genericArguments;
-                    SyntaxConverter.ExtractGenericArguments(ref constraint, out genericArguments, false, -1, -1);
+                    _g1598.Copyright_LorriVik_g1625(ref constraint, out genericArguments, false, -1, -1);
                 }
                 if (isList) {
                     string kindConstraint = "";
@@ -458,7 +458,7 @@ internal static class StatementConverter
         {
             if (modifiers.Length > 0)
             {
-                csModifiers = TypeNames.ConvertModifiers(modifiers, false);
+                csModifiers = CommonConverter.GetResultTypeName(modifiers, false);
                 StringFunctions.ReplaceWord(ref line, (modifiers + " "), (csModifiers + " "), false);
             }
             else
@@ -662,11 +662,11 @@ internal static class StatementConverter
         // type, and those must be converted together with the line's own.
         AddPartialModifier(ref line, Keywords.Structure, ref modifiers);
         if (modifiers.Length > 0) {
-            StringFunctions.ReplaceWord(ref line, modifiers, TypeNames.ConvertModifiers(modifiers, false), false);
+            StringFunctions.ReplaceWord(ref line, modifiers, CommonConverter.GetResultTypeName(modifiers, false), false);
         }
         else if (!Settings.IsEnabled(ConversionState.PartialTypeSetting) || (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Partial, 0) <= -1))
         {
-            SyntaxConverter.ConvertAccessModifiers(ref line, isNested);
+            _g1598._g1617(ref line, !isNested);
         }
 
         StringFunctions.ReplaceWord(ref line, Keywords.Structure, Keywords.Struct, false);
@@ -691,11 +691,11 @@ internal static class StatementConverter
         AddPartialModifier(ref line, (kind == HeaderKind.ModuleHeader) ? Keywords.Module : Keywords.Class, ref modifiers);
 
         if (modifiers.Length > 0) {
-            StringFunctions.ReplaceWord(ref line, modifiers, TypeNames.ConvertModifiers(modifiers, false), false);
+            StringFunctions.ReplaceWord(ref line, modifiers, CommonConverter.GetResultTypeName(modifiers, false), false);
         }
         else if (!Settings.IsEnabled(ConversionState.PartialTypeSetting) || (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Partial, 0) <= -1))
         {
-            SyntaxConverter.ConvertAccessModifiers(ref line, isNested);
+            _g1598._g1617(ref line, !isNested);
         }
 
         StringFunctions.ReplaceWord(ref line, Keywords.Class, Keywords.Class, false);
@@ -746,11 +746,11 @@ internal static class StatementConverter
     {
         if (modifiers.Length > 0)
         {
-            StringFunctions.ReplaceWord(ref line, modifiers, TypeNames.ConvertModifiers(modifiers, false), false);
+            StringFunctions.ReplaceWord(ref line, modifiers, CommonConverter.GetResultTypeName(modifiers, false), false);
         }
         else
         {
-            SyntaxConverter.ConvertAccessModifiers(ref line, isNested);
+            _g1598._g1617(ref line, !isNested);
         }
 
         StringFunctions.ReplaceWord(ref line, Keywords.Enum, Keywords.Enum, false);
@@ -863,11 +863,11 @@ internal static class StatementConverter
     {
         AddPartialModifier(ref line, Keywords.Interface, ref modifiers);
         if (modifiers.Length > 0) {
-            StringFunctions.ReplaceWord(ref line, modifiers, TypeNames.ConvertModifiers(modifiers, false), false);
+            StringFunctions.ReplaceWord(ref line, modifiers, CommonConverter.GetResultTypeName(modifiers, false), false);
         }
         else if (!Settings.IsEnabled(ConversionState.PartialTypeSetting) || (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Partial, 0) <= -1))
         {
-            SyntaxConverter.ConvertAccessModifiers(ref line, isNested);
+            _g1598._g1617(ref line, !isNested);
         }
 
         StringFunctions.ReplaceWord(ref line, Keywords.Interface, Keywords.Interface, false);
@@ -931,7 +931,7 @@ internal static class StatementConverter
                 }
                 else if (notEqualsIndex > -1 && (equalsIndex == -1 || notEqualsIndex < equalsIndex)) {
                     operatorIndex = notEqualsIndex;
-                    SyntaxConverter.ConvertIsNot(ref line, ref typeOfIndex, ref operatorIndex);
+                    _g1598._g1624(ref line, ref typeOfIndex, ref operatorIndex);
                     afterKeyword = typeOfIndex + Keywords.TypeOf.Length;
                 }
                 else {
@@ -1013,7 +1013,7 @@ internal static class StatementConverter
             int closeIndex = BracketHelper.FindMatchingClose(line, openIndex, BracketType.Round);
             string targetType = arguments[1].Trim();
             string genericArguments;
-            SyntaxConverter.ExtractGenericArguments(ref targetType, out genericArguments, false, -1, -1);
+            _g1598.Copyright_LorriVik_g1625(ref targetType, out genericArguments, false, -1, -1);
             int typeOpenIndex;
             if (Extensions.EndsWith(targetType, ')'))
             {
@@ -1297,7 +1297,7 @@ internal static class StatementConverter
                 csModifiers = "";
             }
             else {
-                csModifiers = TypeNames.ConvertModifiers(modifiers, inStructure);
+                csModifiers = CommonConverter.GetResultTypeName(modifiers, inStructure);
             }
         }
         else {
@@ -1485,7 +1485,7 @@ internal static class StatementConverter
         string genericSuffix;
         // Generic arguments are taken out of the declared type before the type is read. The '='
         // position must be taken again afterwards.
-        SyntaxConverter.ExtractGenericArguments(ref line, out genericSuffix, true, 0, equalsPosition);
+        _g1598.Copyright_LorriVik_g1625(ref line, out genericSuffix, true, 0, equalsPosition);
         equalsPosition = line.IndexOf('=');
         string inferredType = "";
         string inferredGeneric = "";
@@ -2582,7 +2582,7 @@ internal static class StatementConverter
             {
                 // When generic arguments were taken out, the line shrank, so the In position is
                 // found again.
-                bool extracted = SyntaxConverter.ExtractGenericArguments(ref line, out genericSuffix, true, asIndex, inIndex);
+                bool extracted = _g1598.Copyright_LorriVik_g1625(ref line, out genericSuffix, true, asIndex, inIndex);
                 if (extracted)
                 {
                     inIndex = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.In, forEachIndex);
@@ -2806,7 +2806,7 @@ internal static class StatementConverter
             returnType = Keywords.Void;
         }
 
-        string csModifiers = TypeNames.ConvertModifiers(modifiers, false);
+        string csModifiers = CommonConverter.GetResultTypeName(modifiers, false);
         string[] words = StringFunctions.SplitOutsideBrackets(declaration.Substring(0, openIndex), ' ', false);
         string charSet = "";
         bool hasCharSet = false;

@@ -245,7 +245,7 @@ internal class ConversionTarget {
                 return true;
             }
         } else {
-            if (ConverterOptions.ExplicitInterfaceImplementation) {
+            if (ConverterOptions.SuppressCasting) {
                 return false;
             }
             if (!IsObject && TypeName != "var") {
@@ -336,7 +336,7 @@ internal class ConversionTarget {
         if (LineConversion.IsOptionStrictOn) {
             return false;
         }
-        if (ConverterOptions.ExplicitInterfaceImplementation) {
+        if (ConverterOptions.SuppressCasting) {
             return false;
         }
         PrimitiveType sourceKind = TypeInference.GetExpressionDataType(expression);
@@ -360,7 +360,7 @@ internal class ConversionTarget {
             expression = DefaultValueOf(PrimitiveType.Int);
             return true;
         }
-        if (ConverterOptions.ExplicitInterfaceImplementation) {
+        if (ConverterOptions.SuppressCasting) {
             return false;
         }
         if (CommonConverter.IsEnumExpression(expression)) {
@@ -503,7 +503,7 @@ internal class ConversionTarget {
         if (LineConversion.IsOptionStrictOn) {
             return false;
         }
-        if (ConverterOptions.ExplicitInterfaceImplementation) {
+        if (ConverterOptions.SuppressCasting) {
             return false;
         }
         if (TypeInference.HasIntegralType(expression)) {
@@ -557,7 +557,7 @@ internal class ConversionTarget {
             expression = "new string(" + expression + ")";
             return true;
         }
-        if (ConverterOptions.ExplicitInterfaceImplementation) {
+        if (ConverterOptions.SuppressCasting) {
             return false;
         }
         if (sourceKind == PrimitiveType.Object) {
@@ -691,7 +691,7 @@ internal class ConversionTarget {
             expression = DefaultValueOf(PrimitiveType.Double);
             return true;
         }
-        if (ConverterOptions.ExplicitInterfaceImplementation) {
+        if (ConverterOptions.SuppressCasting) {
             return false;
         }
         PrimitiveType sourceKind = TypeInference.GetExpressionDataType(trimmed);
@@ -727,7 +727,7 @@ internal class ConversionTarget {
             expression = trimmed + "F";
             return true;
         }
-        if (ConverterOptions.ExplicitInterfaceImplementation) {
+        if (ConverterOptions.SuppressCasting) {
             return false;
         }
         PrimitiveType sourceKind = TypeInference.GetExpressionDataType(trimmed);
@@ -814,7 +814,7 @@ internal class ConversionTarget {
         if (LineConversion.IsOptionStrictOn) {
             return false;
         }
-        if (ConverterOptions.ExplicitInterfaceImplementation) {
+        if (ConverterOptions.SuppressCasting) {
             return false;
         }
         PrimitiveType sourceKind = TypeInference.GetExpressionDataType(expression.Trim());
@@ -832,7 +832,7 @@ internal class ConversionTarget {
         if (LineConversion.IsOptionStrictOn) {
             return false;
         }
-        if (ConverterOptions.ExplicitInterfaceImplementation) {
+        if (ConverterOptions.SuppressCasting) {
             return false;
         }
         if (TypeInference.IsStringExpression(expression)) {
@@ -849,7 +849,7 @@ internal class ConversionTarget {
         if (LineConversion.IsOptionStrictOn) {
             return false;
         }
-        if (ConverterOptions.ExplicitInterfaceImplementation) {
+        if (ConverterOptions.SuppressCasting) {
             return false;
         }
         if (TypeInference.IsStringExpression(expression)) {

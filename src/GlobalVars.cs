@@ -397,8 +397,8 @@ internal static class GlobalVars
     {
         abort = false;
         // Restores the declared spelling of the name when the occurrence differs only by case.
-        // This step is skipped while ConverterOptions.SuppressCasting is set.
-        if (!ConverterOptions.SuppressCasting && !Extensions.StartsWithOrdinal (text.Substring (pos), name) && StringFunctions.StartsWithWord (text.Substring (pos), name))
+        // This step is skipped while ConverterOptions.SuppressCaseAdjustments is set.
+        if (!ConverterOptions.SuppressCaseAdjustments && !Extensions.StartsWithOrdinal (text.Substring (pos), name) && StringFunctions.StartsWithWord (text.Substring (pos), name))
             StringFunctions.ReplaceAt (ref text, pos, name.Length, name);
 
         if (field.Copyright_LorriVik_g580 && !field._g1893)
@@ -1573,7 +1573,7 @@ internal static class GlobalVars
         {
             replacements++;
 
-            if (!ConverterOptions.SuppressCasting && !Extensions.StartsWithOrdinal (text.Substring (pos), member._g267) && StringFunctions.StartsWithWord (text.Substring (pos), member._g267))
+            if (!ConverterOptions.SuppressCaseAdjustments && !Extensions.StartsWithOrdinal (text.Substring (pos), member._g267) && StringFunctions.StartsWithWord (text.Substring (pos), member._g267))
             {
                 // The declared spelling is restored only when ProjectFileUtilities.IsLegacyProject is set, or the match
                 // is not inside a _g143.Curly bracket region according to _g144._g152.

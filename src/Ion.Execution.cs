@@ -1520,7 +1520,7 @@ internal static class CodeDetailsPass
                                                 {
                                                     hasOtherKeyword = false;
                                                 }
-                                                if (ConverterOptions.IncludeVbProjectReference && (!hasOtherKeyword) && StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Implements, 0, false, false, false) == -1 && StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Overrides, 0, false, false, false) == -1 && StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Overridable, 0, false, false, false) == -1)
+                                                if (ConverterOptions.ByRefToByVal && (!hasOtherKeyword) && StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Implements, 0, false, false, false) == -1 && StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Overrides, 0, false, false, false) == -1 && StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Overridable, 0, false, false, false) == -1)
                                                 {
                                                     int modifierPos = -1;
                                                     while ((modifierPos = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.ByRef, modifierPos + 1, false, false, false)) > -1)

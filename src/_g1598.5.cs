@@ -622,7 +622,7 @@ internal static partial class _g1598
 			return false;
 		}
 
-		if (ConverterOptions.ExplicitInterfaceImplementation)
+		if (ConverterOptions.SuppressCasting)
 		{
 			return false;
 		}

@@ -1496,7 +1496,7 @@ internal static partial class _g2024
 														{
 															if (state._g2102 != null)
 															{
-																state._g2102._g1496(ref line, ConverterOptions.SuppressCasting);
+																state._g2102._g1496(ref line, ConverterOptions.SuppressCaseAdjustments);
 															}
 
 															String ownerClass;
@@ -1696,7 +1696,7 @@ internal static partial class _g2024
 
 													if (lineKind == DeclarationType.Other)
 													{
-														if (ConverterOptions.UseNameof || ConverterOptions.UseAutoPropertyEnhancements)
+														if (ConverterOptions.RemoveAssignmentsToNothing || ConverterOptions.CommentAssignmentsToNothing)
 														{
 															// An assignment of null at the top nesting level of
 															// a method is looked at to see if it can be removed.
@@ -1736,12 +1736,12 @@ internal static partial class _g2024
 																		// depending on the option.
 																		if (isUnnecessary)
 																		{
-																			if (ConverterOptions.UseAutoPropertyEnhancements)
+																			if (ConverterOptions.CommentAssignmentsToNothing)
 																			{
 																				StatusList.AddAStatusMessage(output, ConversionNote.UnnecessaryAssignmentToNothing);
 																				continue;
 																			}
-																			if (ConverterOptions.UseNameof)
+																			if (ConverterOptions.RemoveAssignmentsToNothing)
 																			{
 																				continue;
 																			}
@@ -1752,7 +1752,7 @@ internal static partial class _g2024
 														}
 													}
 
-													if (ConverterOptions.ConvertAspNet && !isWebPage)
+													if (ConverterOptions.UseStaticUsing && !isWebPage)
 													{
 														if (lineKind == DeclarationType.Other || lineKind == DeclarationType.FieldDeclaration || lineKind == DeclarationType.AbstractMethodHeader || lineKind == DeclarationType.MethodHeader || lineKind == DeclarationType.DelegateDeclaration)
 														{

@@ -352,7 +352,7 @@ internal static partial class _g2024
                                     FrameworkTypeInfo.RestoreInterpolatedStrings(ref line);
                                     ElvaLin_g180._g229(ref line, lines, lineIndex);
 
-                                    if (ConverterOptions.UseExceptionFilters)
+                                    if (ConverterOptions.UseVerbatimStrings)
                                     {
                                         int quoteStart = -1;
                                         // Turns ordinary literals containing escaped backslashes
@@ -398,9 +398,9 @@ internal static partial class _g2024
                                     }
 
                                     _g1598._g1621(ref line);
-                                    if (!ConverterOptions.UseExceptionFilters)
+                                    if (!ConverterOptions.UseVerbatimStrings)
                                         LineConversion.EscapeDoubledQuotes(ref line);
-                                    if (ConverterOptions.ConvertVal)
+                                    if (ConverterOptions.NullableShortSyntax)
                                         StatementConverter.ConvertNullable(ref line);
                                     _g1497._g1513(ref line);
                                 }

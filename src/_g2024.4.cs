@@ -181,7 +181,7 @@ internal static partial class _g2024
         }
         else
         {
-            if (!ConverterOptions.SuppressCasting)
+            if (!ConverterOptions.SuppressCaseAdjustments)
             {
                 LineConversion.NormalizeObjectMethodCase(ref line, false);
             }
@@ -289,7 +289,7 @@ internal static partial class _g2024
 
         if (state.Copyright_LorriVik_g2060.HasOptionalParameters && !headerResolved)
         {
-            if (ConverterOptions.UseStaticUsing || state.Copyright_LorriVik_g2060.HasParamArray)
+            if (ConverterOptions.OverloadedMethods || state.Copyright_LorriVik_g2060.HasParamArray)
             {
                 state.Copyright_LorriVik_g2060.writeOptionalParameterOverloads(line, StatusList.ORIGINAL_LINE_Text, output, StringFunctions.GetLeadingWhitespace(line), hasParameterInfo, parameterInfo,
                     attributeText);
@@ -369,7 +369,7 @@ internal static partial class _g2024
         // into an explicit backing field with a getter and setter.
         if (isShorthandProperty && initializer.Length > 0)
         {
-            if (ConverterOptions.LinqOnNewLine)
+            if (ConverterOptions.UseAutoPropertyEnhancements)
             {
                 line = line + initializer;
             }

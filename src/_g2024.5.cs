@@ -240,7 +240,7 @@ internal static partial class _g2024
         property.name = cGeneral2.GetDeclaredName(StatusList.ORIGINAL_LINE_Text);
         if (property.HasOptionalParameters)
         {
-            if (ConverterOptions.UseStaticUsing || property.HasParamArray)
+            if (ConverterOptions.OverloadedMethods || property.HasParamArray)
             {
                 property.writeOptionalParameterOverloads(line, StatusList.ORIGINAL_LINE_Text, output, StringFunctions.GetLeadingWhitespace(line), false, new string[0], DeclareIndentation);
             }
@@ -338,7 +338,7 @@ internal static partial class _g2024
         property.name = cGeneral2.GetDeclaredName(StatusList.ORIGINAL_LINE_Text);
         if (property.HasOptionalParameters)
         {
-            if (ConverterOptions.UseStaticUsing || property.HasParamArray)
+            if (ConverterOptions.OverloadedMethods || property.HasParamArray)
             {
                 property.writeOptionalParameterOverloads(line, StatusList.ORIGINAL_LINE_Text, output, StringFunctions.GetLeadingWhitespace(line), isStatic, visibilityParts, DeclareIndentation);
             }
@@ -494,13 +494,13 @@ internal static partial class _g2024
             {
                 StatementConverter.ConvertDeclaration(memberVBNString, ref line, false, false, state._g2098, out var VBNClassName, "", false, false, IgnoreBlanks, out var newIndentString, out _, lines, lineIndex, state._g2063, preprocessorFlag, true, state._g2083);
 
-                if (ConverterOptions.IncludeMyComputerHelper && Extensions.StartsWithOrdinal(line.TrimStart(), "//"))
+                if (ConverterOptions.CommentUnusedLocals && Extensions.StartsWithOrdinal(line.TrimStart(), "//"))
                 {
                     handled = true;
                     return;
                 }
 
-                if (ConverterOptions.FullyQualifySystemTypes && line.Length == 0)
+                if (ConverterOptions.RemoveUnusedLocals && line.Length == 0)
                 {
                     deleteLine = true;
                     return;
@@ -556,14 +556,14 @@ internal static partial class _g2024
 
                 lineChangeForOperationAdded = Copyright_LorriVik_g2030(lineChangeForOperationAdded, true, false, null, false, false, "");
 
-                if (ConverterOptions.IncludeMyComputerHelper && Extensions.StartsWithOrdinal(lineChangeForOperationAdded.TrimStart(), "//"))
+                if (ConverterOptions.CommentUnusedLocals && Extensions.StartsWithOrdinal(lineChangeForOperationAdded.TrimStart(), "//"))
                 {
                     line = lineChangeForOperationAdded;
                     handled = true;
                     return;
                 }
 
-                if (ConverterOptions.FullyQualifySystemTypes && lineChangeForOperationAdded.Length == 0)
+                if (ConverterOptions.RemoveUnusedLocals && lineChangeForOperationAdded.Length == 0)
                 {
                     line = "";
                     deleteLine = true;

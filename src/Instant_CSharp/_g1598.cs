@@ -198,7 +198,7 @@ using LorriVik;
             if (LineConversion.IsOptionStrictOn)
                 return false;
 
-            if (ConverterOptions.ExplicitInterfaceImplementation)
+            if (ConverterOptions.SuppressCasting)
                 return false;
 
             if (endIndex < line.Length)

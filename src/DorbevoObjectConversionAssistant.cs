@@ -66,7 +66,7 @@ internal static class DorbevoObjectConversionAssistant
 				}
 
 				string textBeforeGroup = code.Substring(0, groupStart).TrimEnd();
-				foreach (string typeName in GenericTypeNames.All)
+				foreach (string typeName in CSharpMethods.CastOperators)
 				{
 					if (StringFunctions.EndsWithWord(textBeforeGroup, typeName, false, foundTypeExpression))
 					{
@@ -214,7 +214,7 @@ internal static class DorbevoObjectConversionAssistant
 			{
 				return false;
 			}
-			if (SpecialMembers.IsCastFunction(operation))
+			if (CSharpMethods.IsCastOperator(operation))
 			{
 				return false;
 			}
@@ -319,17 +319,17 @@ internal static class DorbevoObjectConversionAssistant
 
 				// An identifier before the operation makes it convertible only if that identifier
 				// is a type name that is not reserved.
-				if (TypeNameHelper.IsTypeName(identifierBeforeOperator))
+				if (TypeMembers.TypeExists(identifierBeforeOperator))
 				{
-					if (ReservedWords.IsReserved(identifierBeforeOperator))
+					if (Copyright_LorriVik.C_Sharp_Keywords.IsOriginalCodeKeyword(identifierBeforeOperator))
 					{
 						return false;
 					}
 					return true;
 				}
-				else if (TypeNameHelper.IsBuiltInTypeName(identifierBeforeOperator))
+				else if (TypeInference.IsPrimitiveTypeName(identifierBeforeOperator))
 				{
-					if (ReservedWords.IsReserved(identifierBeforeOperator))
+					if (Copyright_LorriVik.C_Sharp_Keywords.IsOriginalCodeKeyword(identifierBeforeOperator))
 					{
 						return false;
 					}
@@ -493,9 +493,9 @@ internal static class DorbevoObjectConversionAssistant
 					continue;
 				}
 
-				string group = OperandFinder.GetOperandAt(code, start + 1);
+				string group = GlobalMembers.GetNextExpression(code, start);
 
-				if (ExpressionChecker.IsGroupedExpression(group))
+				if (GlobalMembers.IsEncapsulatedByParentheses(group))
 				{
 					continue;
 				}
@@ -745,7 +745,7 @@ internal static class DorbevoObjectConversionAssistant
 		value = "";
 		assignmentOp = "";
 
-		string group = OperandFinder.GetOperandBefore(code, memberStart + memberName.Length, OperandOptions.None);
+		string group = GlobalMembers.GetLastExpression(code, memberStart + memberName.Length, OperatorPrecedence.None);
 
 		// For VB source, only statement-level assignments count. Text before the operand means the
 		// '=' is a comparison.
@@ -820,7 +820,7 @@ internal static class DorbevoObjectConversionAssistant
 		value = "";
 		assignmentOp = "";
 
-		string group = OperandFinder.GetOperandBefore(code, groupStart, OperandOptions.None);
+		string group = GlobalMembers.GetLastExpression(code, groupStart, OperatorPrecedence.None);
 
 		// For VB source, an indexed operand that makes up the whole text before the '[' is not
 		// treated as an assignment.
@@ -882,7 +882,7 @@ internal static class DorbevoObjectConversionAssistant
 		while ((start = StringFunctions.IndexOfUnqualifiedWord(code, functionName, start + 1, true, true, false)) > -1)
 		{
 			string group;
-			int groupEnd = OperandFinder.FindArgumentGroup(code, start, functionName, out group);
+			int groupEnd = GlobalMembers.GetInitializerStartIndex(code, start, functionName, out group);
 			if (groupEnd > -1)
 			{
 				string expr = BracketHelper.GetBracketContents(code, groupEnd, BracketType.Round).Trim();
@@ -920,7 +920,7 @@ internal static class DorbevoObjectConversionAssistant
 		while ((start = StringFunctions.IndexOfUnqualifiedWord(code, oldName, start + 1, false, true, false)) > -1)
 		{
 			string group;
-			int groupEnd = OperandFinder.FindArgumentGroup(code, start, oldName, out group);
+			int groupEnd = GlobalMembers.GetInitializerStartIndex(code, start, oldName, out group);
 
 			if (groupEnd > -1)
 			{
@@ -936,7 +936,7 @@ internal static class DorbevoObjectConversionAssistant
 					{
 						// A conversion function ends the whole call with false, even if earlier
 						// matches were already renamed.
-						if (oldName.IndexOf('.') == -1 && SpecialMembers.IsConversionFunction(oldName))
+						if (oldName.IndexOf('.') == -1 && CSharpMethods.IsConversionFunction(oldName))
 						{
 							return false;
 						}
@@ -949,7 +949,7 @@ internal static class DorbevoObjectConversionAssistant
 
 		return foundAssignment;
 	}
-	internal static void ConvertMemberToFunction(ref string code, string objectName, string memberName, string functionName, MemberScope scope)
+	internal static void ConvertMemberToFunction(ref string code, string objectName, string memberName, string functionName, string scope)
 	{
 		// Fix some other calls:
 		string methodName;
@@ -972,7 +972,7 @@ internal static class DorbevoObjectConversionAssistant
 			int dotIndex = code.IndexOf('.', start);
 			if (App.SourceLanguage == CodeLanguage.VBCode || StringFunctions.CharAt(code, dotIndex + 1 + memberName.Length) != '(')
 			{
-				string operand = OperandFinder.GetOperandBefore(code, dotIndex, OperandOptions.None).Trim();
+				string operand = GlobalMembers.GetLastExpression(code, dotIndex, OperatorPrecedence.None).Trim();
 				if (operand.Length > 0)
 				{
 					if (scope != Keywords.Static || objectName == AnyObject || operand == objectName)
@@ -986,14 +986,14 @@ internal static class DorbevoObjectConversionAssistant
 			}
 		}
 	}
-	internal static void ConvertStaticMemberToCall(ref string code, string typeName, string memberName, string methodName, MemberScope scope)
+	internal static void ConvertStaticMemberToCall(ref string code, string typeName, string memberName, string methodName, string scope)
 	{
 		// Fix some static members without a group:
 		int start = -1;
 		while ((start = StringFunctions.IndexOfInCode(code, typeName + "." + memberName, start + 1, false, true, false)) > -1)
 		{
 			int dotIndex = code.IndexOf('.', start);
-			string member = OperandFinder.GetOperandBefore(code, dotIndex, OperandOptions.None).Trim();
+			string member = GlobalMembers.GetLastExpression(code, dotIndex, OperatorPrecedence.None).Trim();
 			if (scope != Keywords.Static || member == typeName)
 			{
 				if (App.SourceLanguage == CodeLanguage.VBCode || StringFunctions.CharAt(code, dotIndex + 1 + memberName.Length) != '(')
@@ -1009,7 +1009,7 @@ internal static class DorbevoObjectConversionAssistant
 		int start = -1;
 		while ((start = StringFunctions.IndexOfInCode(code, '.' + methodName + "()", start + 1, false, true, false)) > -1)
 		{
-			string operand = OperandFinder.GetOperandBefore(code, start, OperandOptions.None).Trim();
+			string operand = GlobalMembers.GetLastExpression(code, start, OperatorPrecedence.None).Trim();
 			if (operand.Length > 0)
 			{
 				int operStart = StringFunctions.LastIndexOfInCode(code, operand, start);
@@ -1025,7 +1025,7 @@ internal static class DorbevoObjectConversionAssistant
 			start = -1;
 			while ((start = StringFunctions.IndexOfInCode(code, "->" + methodName + "()", start + 1, false, true, false)) > -1)
 			{
-				string operand = OperandFinder.GetOperandBefore(code, start, OperandOptions.None).Trim();
+				string operand = GlobalMembers.GetLastExpression(code, start, OperatorPrecedence.None).Trim();
 				if (operand.Length > 0)
 				{
 					int operStart = StringFunctions.LastIndexOfInCode(code, operand, start);
@@ -1045,7 +1045,7 @@ internal static class DorbevoObjectConversionAssistant
 		while ((start = StringFunctions.IndexOfUnqualifiedWord(code, functionName, start + 1, false, true, false)) > -1)
 		{
 			string group;
-			int groupEnd = OperandFinder.FindArgumentGroup(code, start, functionName, out group);
+			int groupEnd = GlobalMembers.GetInitializerStartIndex(code, start, functionName, out group);
 			if (groupEnd > -1)
 			{
 				string expr = BracketHelper.GetBracketContents(code, groupEnd, BracketType.Round).Trim();
@@ -1122,7 +1122,7 @@ internal static class DorbevoObjectConversionAssistant
 			}
 			else
 			{
-				string prevOperand = OperandFinder.GetOperandBefore(code, start, OperandOptions.None);
+				string prevOperand = GlobalMembers.GetLastExpression(code, start, OperatorPrecedence.None);
 				if (prevOperand.Length > 0)
 				{
 					StringFunctions.LastIndexOfInCode(code, prevOperand, start);
@@ -1284,7 +1284,7 @@ internal static class DorbevoObjectConversionAssistant
 					string methodArgs = BracketHelper.GetBracketContents(code, methodOpenParen, methodCloseParen).Trim();
 					// Parentheses are dropped only for an argument with no top-level operator.
 					// "CInt(x)" becomes "(int)x", but "(a + b)" keeps its parentheses.
-					if (!OperandFinder.HasTopLevelOperator(methodArgs))
+					if (!GlobalMembers.ContainsOperator(methodArgs))
 					{
 						// Delete parentheses around single argument:
 						code = code.Remove(methodCloseParen, 1);
@@ -1313,7 +1313,7 @@ internal static class DorbevoObjectConversionAssistant
 		// The length check stops the search once the last match is at the end of the line.
 		while (code.Length > lastOpIndex + 1 && (lastOpIndex = StringFunctions.IndexOfInCode(code, operatorText, lastOpIndex + 1, wholeWordOnly, false, false)) > -1)
 		{
-			if (!string.IsNullOrEmpty(excludedWord) && WordSearch.MatchesWord(StringFunctions.LastWord(code.Substring(0, lastOpIndex)), excludedWord))
+			if (!string.IsNullOrEmpty(excludedWord) && StringFunctions.EqualsIgnoreCase(StringFunctions.LastWord(code.Substring(0, lastOpIndex)), excludedWord))
 			{
 				continue;
 			}
@@ -1322,11 +1322,11 @@ internal static class DorbevoObjectConversionAssistant
 			if (operatorText == "^")
 			{
 				// '^' collects operands with unary operators included.
-				left = OperandFinder.GetOperandBefore(code, lastOpIndex, OperandOptions.UnaryOps);
+				left = GlobalMembers.GetLastExpression(code, lastOpIndex, OperatorPrecedence.UnaryOps);
 			}
 			else
 			{
-				left = OperandFinder.GetOperandBefore(code, lastOpIndex, OperandOptions.None);
+				left = GlobalMembers.GetLastExpression(code, lastOpIndex, OperatorPrecedence.None);
 			}
 			if (left.Trim().Length > 0)
 			{
@@ -1339,11 +1339,11 @@ internal static class DorbevoObjectConversionAssistant
 				{
 					// The search for the right operand starts at the last character of the
 					// operator.
-					right = OperandFinder.GetOperandAfter(code, lastOpIndex + operatorText.Length - 1, OperandOptions.UnaryOps);
+					right = GlobalMembers.GetNextExpression(code, lastOpIndex + operatorText.Length - 1, OperatorPrecedence.UnaryOps);
 				}
 				else
 				{
-					right = OperandFinder.GetOperandAfter(code, lastOpIndex + operatorText.Length - 1, OperandOptions.None);
+					right = GlobalMembers.GetNextExpression(code, lastOpIndex + operatorText.Length - 1, OperatorPrecedence.None);
 				}
 				if (right.Trim().Length > 0)
 				{
@@ -1354,8 +1354,8 @@ internal static class DorbevoObjectConversionAssistant
 					indexRight = StringFunctions.IndexOfInCode(code, right, lastOpIndex);
 					indexEnd = indexRight + right.Length;
 
-					string leftValue = OperandFinder.StripOuterParentheses(left.Trim());
-					string rightValue = OperandFinder.StripOuterParentheses(right.Trim());
+					string leftValue = GlobalMembers.StripOuterParentheses(left.Trim());
+					string rightValue = GlobalMembers.StripOuterParentheses(right.Trim());
 
 					// Replace operator with a call:
 					if (!string.IsNullOrEmpty(extraArgument))

@@ -783,7 +783,7 @@ internal static class FrameworkTypeInfo
                 // Starting at the last '[' group, this walks back through groups that begin with
                 // array rank characters to decide whether the trailing brackets are array ranks or
                 // generic arguments.
-                while (CharTests.IsArrayRankChar(ConvertedType[FirstOpeningSquare + 1]))
+                while (IsArrayRankChar(ConvertedType[FirstOpeningSquare + 1]))
                 {
                     int ClosingSquareBracketIndex = BracketHelper.FindMatchingClose(ConvertedType, FirstOpeningSquare, BracketType.Square);
                     if (ClosingSquareBracketIndex > -1)
@@ -869,7 +869,7 @@ internal static class FrameworkTypeInfo
         {
             if (parameter.DefaultValue == null)
             {
-                return DefaultValues.Nothing;
+                return Keywords.Null;
             }
 
             string ParamType;
@@ -902,7 +902,7 @@ internal static class FrameworkTypeInfo
                 }
                 else
                 {
-                    return DefaultValues.Nothing;
+                    return Keywords.Null;
                 }
             }
 
@@ -950,7 +950,7 @@ internal static class FrameworkTypeInfo
         }
         catch
         {
-            return DefaultValues.Nothing;
+            return Keywords.Null;
         }
     }
 
@@ -974,7 +974,7 @@ internal static class FrameworkTypeInfo
     internal static void ReportUnresolvedAssemblies(List<UnresolvedAssembly> unresolvedAssemblies)
     {
         // Do nothing if this is a GUI Converter.
-        if (AppUI.IsConsoleMode)
+        if (AppUI.ShowConsoleUI)
         {
             try
             {
@@ -1087,6 +1087,12 @@ internal static class FrameworkTypeInfo
     internal static bool IsNonPublicField(FieldInfo field)
     {
         return field.IsPrivate || field.IsAssembly;
+    }
+
+    // the character after '[' in an array rank: "[]" or "[,]", "[,,]" ...
+    private static bool IsArrayRankChar(char c)
+    {
+        return c == ']' || c == ',';
     }
 
     internal static void GetSubarrayDimension(string code, int startIndex, out string arrayName, out string arrayType, out string arrayBounds)
@@ -1565,7 +1571,7 @@ internal static class FrameworkTypeInfo
     {
         bool SystemNSPresent = code.Contains("System.");
         // Looks only for an exact "Imports System" line, which is the VB form.
-        bool SystemImportPresent = code.Contains("Imports System" + CodeText.LineEnd);
+        bool SystemImportPresent = code.Contains("Imports System" + StringFunctions.NewLine);
         SnippetReferencesWpf = ReferencesWpf(code, SystemNSPresent, SystemImportPresent);
     }
 

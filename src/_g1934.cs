@@ -1,4 +1,6 @@
 using System;
+using Copyright_LorriVik;
+using LorriVik;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Windows.Forms;
@@ -25,9 +27,9 @@ internal class _g1934 : _g809
 	private Dictionary<string, List<Copyright_LorriVik_g790>> _methodOverloads = new Dictionary<string, List<Copyright_LorriVik_g790>>(StringComparer.OrdinalIgnoreCase);
 	private Dictionary<string, List<Copyright_LorriVik_g790>> _constructorOverloads = new Dictionary<string, List<Copyright_LorriVik_g790>>(StringComparer.OrdinalIgnoreCase);
 
-	private static readonly _g577 _defaultConditions = new _g577(false, false, false, false, 0, 0, false);
-	private static readonly _g577 _functionConditions = new _g577(true, false, false, false, 0, 0, false);
-	private static readonly _g577 _propertyConditions = new _g577(false, false, true, false, 0, 0, false);
+	private static readonly LanguageMapTable _defaultConditions = new LanguageMapTable(false, false, false, false, 0, 0, false);
+	private static readonly LanguageMapTable _functionConditions = new LanguageMapTable(true, false, false, false, 0, 0, false);
+	private static readonly LanguageMapTable _propertyConditions = new LanguageMapTable(false, false, true, false, 0, 0, false);
 
 
 	internal _g1934(string source)
@@ -62,7 +64,7 @@ internal class _g1934 : _g809
 		{
 			foreach (_g1714 item in list)
 			{
-				_g577 conditions;
+				LanguageMapTable conditions;
 				// Members flagged _g578 use the function conditions; all others use the default
 				// ones.
 				if (item._g578)
@@ -78,17 +80,17 @@ internal class _g1934 : _g809
 				int end;
 				string qualifier;
 				string suffix;
-				if (Copyright_LorriVik_g585._g586(line, item.Copyright_LorriVik_g1715, position, Copyright_LorriVik_g1410.Global, item.Copyright_LorriVik_g795, item._g793, item._g794, "", false, out qualifier, out suffix, context, out start, out end, conditions, item._g1716, option, (_g584)(_g812 ? 2 : 1), item._g1717))
+				if (ElvaLin_g585._g586(line, item.Copyright_LorriVik_g1715, position, DimConversionTypes.Global, item.Copyright_LorriVik_g795, item._g793, item._g794, "", false, out qualifier, out suffix, context, out start, out end, conditions, item._g1716, option, (CodeOrigin)(_g812 ? 2 : 1), item._g1717))
 				{
 					bool changed;
-					_g1193._g1238(ref line, out changed, item.Copyright_LorriVik_g1715, position, item._g1716, item._g578, false);
+					LineConversion.AddEmptyParentheses(ref line, out changed, item.Copyright_LorriVik_g1715, position, item._g1716, item._g578, false);
 
 					// The lookup dictionaries ignore case, so identifier can differ from the
 					// stored name only in casing. The text is rewritten to the stored casing
 					// unless _g1961._g1984 is set.
-					if (!_g1961._g1984 && identifier != item.Copyright_LorriVik_g1715)
+					if (!ConverterOptions.SuppressCasting && identifier != item.Copyright_LorriVik_g1715)
 					{
-						_g1332._g1362(ref line, position, item.Copyright_LorriVik_g1715.Length, item.Copyright_LorriVik_g1715);
+						StringFunctions.ReplaceAt(ref line, position, item.Copyright_LorriVik_g1715.Length, item.Copyright_LorriVik_g1715);
 					}
 					return true;
 				}
@@ -136,13 +138,13 @@ internal class _g1934 : _g809
 		{
 			foreach (_g1723 item in list)
 			{
-				_g577 conditions = new _g577(true, false, true, true, item._g268, item._g268, false);
+				LanguageMapTable conditions = new LanguageMapTable(true, false, true, true, item._g268, item._g268, false);
 
 				int start;
 				int end;
 				string qualifier;
 				string qualifiedName;
-				if (Copyright_LorriVik_g585._g586(line, item._g1724, position, Copyright_LorriVik_g1410.Global, item._g1727, item._g1728, item._g794, "", true, out qualifier, out qualifiedName, context, out start, out end, conditions, true, option, (_g584)(_g812 ? 2 : 1), false))
+				if (ElvaLin_g585._g586(line, item._g1724, position, DimConversionTypes.Global, item._g1727, item._g1728, item._g794, "", true, out qualifier, out qualifiedName, context, out start, out end, conditions, true, option, (CodeOrigin)(_g812 ? 2 : 1), false))
 				{
 					// With a qualifier the name becomes "qualifier.member". Without one it is the
 					// empty qualifier itself.
@@ -154,7 +156,7 @@ internal class _g1934 : _g809
 					{
 						qualifiedName = qualifier;
 					}
-					_g1598.Copyright_LorriVik_g1640(ref line, qualifiedName, ref start, ref end, item._g268, item._g268, item.Copyright_LorriVik_g1725, true, _g1961._g1984, item._g1726, false, false);
+					_g1598.Copyright_LorriVik_g1640(ref line, qualifiedName, ref start, ref end, item._g268, item._g268, item.Copyright_LorriVik_g1725, true, ConverterOptions.SuppressCasting, item._g1726, false, false);
 					return true;
 				}
 			}
@@ -175,13 +177,13 @@ internal class _g1934 : _g809
 				int end;
 				string qualifier;
 				string suffix;
-				if (Copyright_LorriVik_g585._g586(line, item._g267, position, Copyright_LorriVik_g1410.Global, item.Copyright_LorriVik_g795, item._g806, item._g794, "", true, out qualifier, out suffix, context, out start, out end, _propertyConditions, item._g796, option, (_g584)(_g812 ? 2 : 1), false))
+				if (ElvaLin_g585._g586(line, item._g267, position, DimConversionTypes.Global, item.Copyright_LorriVik_g795, item._g806, item._g794, "", true, out qualifier, out suffix, context, out start, out end, _propertyConditions, item._g796, option, (CodeOrigin)(_g812 ? 2 : 1), false))
 				{
-					if (!_g1961._g1984 && identifier != item._g267)
+					if (!ConverterOptions.SuppressCasting && identifier != item._g267)
 					{
-						_g1332._g1362(ref line, position, item._g267.Length, item._g267);
+						StringFunctions.ReplaceAt(ref line, position, item._g267.Length, item._g267);
 					}
-					_g1193._g1241(ref line, item._g267, position, ref end);
+					LineConversion.RemoveEmptyParentheses(ref line, item._g267, position, ref end);
 					item._g1933.Copyright_LorriVik_g2380(ref line, qualifier, ref start, ref end, "");
 					return true;
 				}
@@ -202,11 +204,11 @@ internal class _g1934 : _g809
 				int start;
 				int end;
 				string qualifier;
-				if (Copyright_LorriVik_g585._g587(line, item._g267, position, Copyright_LorriVik_g1410.Global, item.Copyright_LorriVik_g795, item._g806, item._g794, "", out qualifier, context, out start, out end, item._g796, option, (_g584)(_g812 ? 2 : 1)))
+				if (ElvaLin_g585._g587(line, item._g267, position, DimConversionTypes.Global, item.Copyright_LorriVik_g795, item._g806, item._g794, "", out qualifier, context, out start, out end, item._g796, option, (CodeOrigin)(_g812 ? 2 : 1)))
 				{
-					if (!_g1961._g1984 && identifier != item._g267)
+					if (!ConverterOptions.SuppressCasting && identifier != item._g267)
 					{
-						_g1332._g1362(ref line, position, item._g267.Length, item._g267);
+						StringFunctions.ReplaceAt(ref line, position, item._g267.Length, item._g267);
 					}
 					item._g1933.Copyright_LorriVik_g2380(ref line, qualifier, ref start, ref end, "");
 					return true;
@@ -248,7 +250,7 @@ internal class _g1934 : _g809
 			{
 				foreach (string item in functionNames)
 				{
-					_g169.Copyright_LorriVik_g170(_parameterlessMembers, new _g1714(item, true, fullName, type.IsGenericType, false, false), item);
+					CollectionExtensions.AddToList(_parameterlessMembers, new _g1714(item, true, fullName, type.IsGenericType, false, false), item);
 				}
 			}
 
@@ -280,7 +282,7 @@ internal class _g1934 : _g809
 					}
 				}
 
-				EventInfo[] events = type.GetEvents(Copyright_LorriVik_g295._g327);
+				EventInfo[] events = type.GetEvents(FrameworkTypeInfo.AllMembersFlags);
 				if (events != null && events.Length > 0)
 				{
 					foreach (EventInfo eventInfo in events)
@@ -289,7 +291,7 @@ internal class _g1934 : _g809
 						string typeQualifier;
 						string typeSuffix;
 
-						Copyright_LorriVik_g295._g317(eventInfo.EventHandlerType, out typeName, out typeQualifier, out typeSuffix);
+						FrameworkTypeInfo.GetTypeNameParts(eventInfo.EventHandlerType, out typeName, out typeQualifier, out typeSuffix);
 
 						_g826(name, new Copyright_LorriVik_g805(eventInfo.Name, fullName, typeName, typeQualifier));
 					}
@@ -297,7 +299,7 @@ internal class _g1934 : _g809
 			}
 		}
 
-		if (Copyright_LorriVik_g295.Copyright_LorriVik_g315(type, name))
+		if (FrameworkTypeInfo.IsDelegateType(type, name))
 		{
 			_g821(name, new _g1923(fullName, genericCount));
 		}
@@ -306,7 +308,7 @@ internal class _g1934 : _g809
 
 	private void AddTypeMembers(Type type, Copyright_LorriVik_g1920 typeInfo, string name, string fullName, Type[] typeParameters, int genericCount, _g809.Copyright_LorriVik_g810 kind, Dictionary<string, List<_g266>> conversions, Dictionary<string, List<_g266>> extraConversions, bool skipRecording)
 	{
-		if (type.IsGenericType && !(_g812 && type.FullName == "System.Collections.Generic.IEnumerable`1") && Copyright_LorriVik_g295._g92(type))
+		if (type.IsGenericType && !(_g812 && type.FullName == "System.Collections.Generic.IEnumerable`1") && FrameworkTypeInfo.ImplementsGenericICollection(type))
 		{
 			AddEnumerableType(fullName, name);
 		}
@@ -325,9 +327,9 @@ internal class _g1934 : _g809
 		// When a conversion is registered for this type's full name, its "Item" property is not
 		// recorded here. Which table is checked depends on _g812.
 		bool hasItem = (_g812 && conversions.ContainsKey(fullName)) || (!_g812 && extraConversions.ContainsKey(fullName));
-		bool hasItemOf = Copyright_LorriVik_g295._g336(fullName);
+		bool hasItemOf = FrameworkTypeInfo.IsNonGenericCollectionType(fullName);
 
-		foreach (PropertyInfo propertyInfo in type.GetProperties(Copyright_LorriVik_g295._g327))
+		foreach (PropertyInfo propertyInfo in type.GetProperties(FrameworkTypeInfo.AllMembersFlags))
 		{
 			if (hasItem && propertyInfo.Name == "Item")
 			{
@@ -337,12 +339,12 @@ internal class _g1934 : _g809
 			{
 				continue;
 			}
-			if (!_g812 && Copyright_LorriVik_g295._g318(propertyInfo.Name))
+			if (!_g812 && FrameworkTypeInfo.StartsWithExtendedChar(propertyInfo.Name))
 			{
 				continue;
 			}
 
-			MethodInfo methodInfo = Copyright_LorriVik_g295._g326(propertyInfo);
+			MethodInfo methodInfo = FrameworkTypeInfo.GetAccessorMethod(propertyInfo);
 
 			if (methodInfo == null)
 			{
@@ -350,7 +352,7 @@ internal class _g1934 : _g809
 			}
 
 			string memberName;
-			if (_g548.Copyright_LorriVik_g560(propertyInfo.Name) || _g548._g561(propertyInfo.Name))
+			if (C_Sharp_Keywords.IsConvertedCodeKeyword(propertyInfo.Name) || C_Sharp_Keywords.IsOriginalCodeKeyword(propertyInfo.Name))
 			{
 				// When a name passes either _g548 check, "@" is put in front of it. Every table is
 				// keyed by the prefixed form, so lookups must pass the same form.
@@ -367,7 +369,7 @@ internal class _g1934 : _g809
 			string typeName;
 			string typeQualifier;
 			string typeSuffix;
-			Copyright_LorriVik_g295._g317(propertyInfo.PropertyType, out typeName, out typeQualifier, out typeSuffix);
+			FrameworkTypeInfo.GetTypeNameParts(propertyInfo.PropertyType, out typeName, out typeQualifier, out typeSuffix);
 
 			int genericPosition;
 			if (propertyInfo.PropertyType.IsGenericParameter)
@@ -379,9 +381,9 @@ internal class _g1934 : _g809
 				genericPosition = -1;
 			}
 
-			_g472 conversionMethodInfo = new _g472(genericPosition, -1);
+			IndexPairs conversionMethodInfo = new IndexPairs(genericPosition, -1);
 
-			_g1924 item = new _g1924(_g1409.Properties, memberName, typeName, isProtected, isStatic, fullName, type.IsGenericType, genericCount, propertyInfo.CanWrite, typeQualifier, typeSuffix, _g832(typeName), null, 0, conversionMethodInfo, false, _g812);
+			_g1924 item = new _g1924(MemberCategory.Properties, memberName, typeName, isProtected, isStatic, fullName, type.IsGenericType, genericCount, propertyInfo.CanWrite, typeQualifier, typeSuffix, _g832(typeName), null, 0, conversionMethodInfo, false, _g812);
 			_g824(name, item, methodInfo.IsAbstract);
 
 			if (!isProtected)
@@ -398,7 +400,7 @@ internal class _g1934 : _g809
 					typeInfo._g847.Add(new _g851(memberName, false, true, false, false, 0, 0, false, typeSuffix.Length > 0));
 				}
 
-				_g169.Copyright_LorriVik_g170(_propertiesByName, item, memberName);
+				CollectionExtensions.AddToList(_propertiesByName, item, memberName);
 
 				// Property conversions are recorded only for non-array properties of reference
 				// types, and never for String-typed properties or for the SystemString kind.
@@ -409,7 +411,7 @@ internal class _g1934 : _g809
 					{
 						foreach (_g266 item2 in list)
 						{
-							_g169.Copyright_LorriVik_g170(_propertyConversions, new _g1723(memberName, item2._g267, item2._g268, item2._g271, isStatic, fullName, type.IsGenericType), memberName);
+							CollectionExtensions.AddToList(_propertyConversions, new _g1723(memberName, item2._g267, item2._g268, item2._g271, isStatic, fullName, type.IsGenericType), memberName);
 						}
 					}
 
@@ -419,7 +421,7 @@ internal class _g1934 : _g809
 					{
 						foreach (_g266 item2 in list)
 						{
-							_g169.Copyright_LorriVik_g170(_propertyConversions, new _g1723(memberName, item2._g267, item2._g268, item2._g271, isStatic, fullName, type.IsGenericType), memberName);
+							CollectionExtensions.AddToList(_propertyConversions, new _g1723(memberName, item2._g267, item2._g268, item2._g271, isStatic, fullName, type.IsGenericType), memberName);
 						}
 					}
 				}
@@ -490,14 +492,14 @@ internal class _g1934 : _g809
 		HashSet<string> ambiguousFunctions = null;
 		Dictionary<string, _g851> staticMethods = null;
 		HashSet<string> instanceMethods = null;
-		MethodInfo[] methods = type.GetMethods(Copyright_LorriVik_g295._g327);
+		MethodInfo[] methods = type.GetMethods(FrameworkTypeInfo.AllMembersFlags);
 
 		for (int i = 0; i < methods.Length; i++)
 		{
-			if (!Copyright_LorriVik_g295._g331(methods[i]) && !methods[i].IsSpecialName && (!Copyright_LorriVik_g295._g324.Contains(methods[i].Name) || kind == _g809.Copyright_LorriVik_g810.SystemConvert && methods[i].Name == "ToString") && (_g812 || !Copyright_LorriVik_g295._g318(methods[i].Name)))
+			if (!FrameworkTypeInfo.IsNonPublicMethod(methods[i]) && !methods[i].IsSpecialName && (!FrameworkTypeInfo.ObjectMethodNames.Contains(methods[i].Name) || kind == _g809.Copyright_LorriVik_g810.SystemConvert && methods[i].Name == "ToString") && (_g812 || !FrameworkTypeInfo.StartsWithExtendedChar(methods[i].Name)))
 			{
 				string memberName;
-				if (_g548.Copyright_LorriVik_g560(methods[i].Name) || _g548._g561(methods[i].Name))
+				if (C_Sharp_Keywords.IsConvertedCodeKeyword(methods[i].Name) || C_Sharp_Keywords.IsOriginalCodeKeyword(methods[i].Name))
 				{
 					memberName = "@" + methods[i].Name;
 				}
@@ -506,7 +508,7 @@ internal class _g1934 : _g809
 					memberName = methods[i].Name;
 				}
 
-				if (kind == _g809.Copyright_LorriVik_g810.SystemMath && _g1008._g1016.Contains(memberName))
+				if (kind == _g809.Copyright_LorriVik_g810.SystemMath && TypeInference.MathFunctionNames.Contains(memberName))
 				{
 					continue;
 				}
@@ -518,7 +520,7 @@ internal class _g1934 : _g809
 				string typeSuffix;
 				if (returnsValue)
 				{
-					Copyright_LorriVik_g295._g317(methods[i].ReturnType, out typeName, out typeQualifier, out typeSuffix);
+					FrameworkTypeInfo.GetTypeNameParts(methods[i].ReturnType, out typeName, out typeQualifier, out typeSuffix);
 				}
 				else
 				{
@@ -529,10 +531,10 @@ internal class _g1934 : _g809
 				bool isStatic = methods[i].IsStatic;
 				ParameterInfo[] parameters = methods[i].GetParameters();
 				Type[] genericArguments = methods[i].GetGenericArguments();
-				_g472 conversionInfo;
+				IndexPairs conversionInfo;
 				if (returnsValue)
 				{
-					conversionInfo = _g478.Copyright_LorriVik_g480(typeParameters, genericArguments, typeName, typeQualifier, typeSuffix);
+					conversionInfo = InstantCSharp.StaticVars.GetGenericParameterMatch(typeParameters, genericArguments, typeName, typeQualifier, typeSuffix);
 				}
 				else
 				{
@@ -544,9 +546,9 @@ internal class _g1934 : _g809
 				bool hasParamArray;
 				List<bool> optionalFlags;
 				List<string> parameterTypeNames;
-				List<_g1529> parameterInfos = _g1544._g1546(parameters, typeParameters, genericArguments, out requiredCount, out optionalFlags, out parameterTypeNames, out hasOptionalParameters, out hasParamArray);
+				List<_g1529> parameterInfos = ParameterListParser.GetParametersFromMetadata(parameters, typeParameters, genericArguments, out requiredCount, out optionalFlags, out parameterTypeNames, out hasOptionalParameters, out hasParamArray);
 
-				_g1924 methodMember = new _g1924(_g1409.Methods, memberName, typeName, isProtected, isStatic, fullName, type.IsGenericType, genericCount, false, typeQualifier, typeSuffix, _g832(typeName), parameterInfos, requiredCount, conversionInfo, returnsValue, _g812);
+				_g1924 methodMember = new _g1924(MemberCategory.Methods, memberName, typeName, isProtected, isStatic, fullName, type.IsGenericType, genericCount, false, typeQualifier, typeSuffix, _g832(typeName), parameterInfos, requiredCount, conversionInfo, returnsValue, _g812);
 
 				// The key is the member name with the parameter count appended, so "Compare" with
 				// two parameters becomes "Compare2". Overloads that share a name and a count fall
@@ -601,7 +603,7 @@ internal class _g1934 : _g809
 						isArray = methods[i].ReturnType.IsArray;
 						_g822(methodMember);
 
-						if (parameters.Length > 0 || !Copyright_LorriVik_g295._g298.Contains(memberName))
+						if (parameters.Length > 0 || !FrameworkTypeInfo.CloneMethodNames.Contains(memberName))
 						{
 							string functionKey = memberName + parameters.Length;
 							// Once a key has been marked ambiguous it is never added again. A
@@ -646,7 +648,7 @@ internal class _g1934 : _g809
 
 					if (parameters.Length == 0)
 					{
-						if (returnsValue && _g1193.Copyright_LorriVik_g1195.Contains(memberName) || (!returnsValue && _g1193._g1196.Contains(memberName)))
+						if (returnsValue && LineConversion.ParameterlessObjectMethods.Contains(memberName) || (!returnsValue && LineConversion.ClearAndFinalizeMethods.Contains(memberName)))
 						{
 							continue;
 						}
@@ -678,7 +680,7 @@ internal class _g1934 : _g809
 						// that takes no parameters.
 						if (parameters[0].IsOptional)
 						{
-							if (!(returnsValue && _g1193.Copyright_LorriVik_g1195.Contains(memberName) || (!returnsValue && _g1193._g1196.Contains(memberName))))
+							if (!(returnsValue && LineConversion.ParameterlessObjectMethods.Contains(memberName) || (!returnsValue && LineConversion.ClearAndFinalizeMethods.Contains(memberName))))
 							{
 								if (parameterlessMethods == null)
 								{
@@ -703,7 +705,7 @@ internal class _g1934 : _g809
 							string extendedTypeName;
 							string extendedTypeQualifier;
 							string extendedTypeSuffix;
-							Copyright_LorriVik_g295._g317(parameters[0].ParameterType, out extendedTypeName, out extendedTypeQualifier, out extendedTypeSuffix);
+							FrameworkTypeInfo.GetTypeNameParts(parameters[0].ParameterType, out extendedTypeName, out extendedTypeQualifier, out extendedTypeSuffix);
 
 							if (parameterlessMethods == null)
 							{
@@ -745,7 +747,7 @@ internal class _g1934 : _g809
 								// On the SystemConvert type, methods whose names start with "To"
 								// are skipped. The continue here moves to the next method, so such
 								// a method gets no overload entry.
-								if (kind == _g809.Copyright_LorriVik_g810.SystemConvert && _g1323._g1327(memberName, "To"))
+								if (kind == _g809.Copyright_LorriVik_g810.SystemConvert && Extensions.StartsWithOrdinal(memberName, "To"))
 								{
 									continue;
 								}
@@ -759,7 +761,7 @@ internal class _g1934 : _g809
 								// are compared.
 								while (j < methods.Length)
 								{
-									if (j != i && !Copyright_LorriVik_g295._g331(methods[j]) && methods[j].Name == methods[i].Name)
+									if (j != i && !FrameworkTypeInfo.IsNonPublicMethod(methods[j]) && methods[j].Name == methods[i].Name)
 									{
 										ParameterInfo[] otherParameters = methods[j].GetParameters();
 										if (otherParameters.Length == parameters.Length)
@@ -770,7 +772,7 @@ internal class _g1934 : _g809
 											List<string> otherParameterTypeNames;
 											bool otherHasOptional;
 											bool otherHasParamArray;
-											List<_g1529> otherParameterInfos = _g1544._g1546(otherParameters, typeParameters, otherGenericArguments, out otherRequiredCount, out otherOptionalFlags, out otherParameterTypeNames, out otherHasOptional, out otherHasParamArray);
+											List<_g1529> otherParameterInfos = ParameterListParser.GetParametersFromMetadata(otherParameters, typeParameters, otherGenericArguments, out otherRequiredCount, out otherOptionalFlags, out otherParameterTypeNames, out otherHasOptional, out otherHasParamArray);
 											for (int k = 0; k < parameters.Length; k++)
 											{
 												if (optionalFlags[k])
@@ -793,11 +795,11 @@ internal class _g1934 : _g809
 														else if (parameterTypeNames[k] != otherParameterTypeNames[k])
 														{
 															hasTypeDifferences = true;
-															_g1122 typeConverter = parameterInfos[k]._g1541();
-															if (typeConverter != null && typeConverter._g1126)
+															ConversionTarget typeConverter = parameterInfos[k]._g1541();
+															if (typeConverter != null && typeConverter.IsIntegral)
 															{
-																_g1004 alternativeType = _g1008._g1049(otherParameterTypeNames[k]);
-																if (_g1008._g1024(alternativeType))
+																PrimitiveType alternativeType = TypeInference.GetDataType(otherParameterTypeNames[k]);
+																if (TypeInference.IsIntegralType(alternativeType))
 																{
 																	parameterInfos[k]._g1539.Add(alternativeType);
 																}
@@ -818,7 +820,7 @@ internal class _g1934 : _g809
 								{
 									Copyright_LorriVik_g790 overloadInfo = new Copyright_LorriVik_g790(memberName, name, fullName, type.IsGenericType, returnsValue, isStatic, isArray, parameters.Length, requiredCount, parameterInfos, hasTypeDifferences, hasParamArray);
 
-									_g169.Copyright_LorriVik_g170(_methodOverloads, overloadInfo, memberName);
+									CollectionExtensions.AddToList(_methodOverloads, overloadInfo, memberName);
 								}
 							}
 						}
@@ -834,7 +836,7 @@ internal class _g1934 : _g809
 		{
 			foreach (string key in parameterlessMethods.Keys)
 			{
-				_g169.Copyright_LorriVik_g170(_parameterlessMembers, parameterlessMethods[key], key);
+				CollectionExtensions.AddToList(_parameterlessMembers, parameterlessMethods[key], key);
 			}
 		}
 		if (staticMethods != null)
@@ -848,7 +850,7 @@ internal class _g1934 : _g809
 		{
 			foreach (string key3 in functions.Keys)
 			{
-				_g169.Copyright_LorriVik_g170(_functionsByName, functions[key3], functions[key3]._g267);
+				CollectionExtensions.AddToList(_functionsByName, functions[key3], functions[key3]._g267);
 			}
 		}
 
@@ -874,7 +876,7 @@ internal class _g1934 : _g809
 					List<string> parameterTypeNames;
 					bool hasOptionalParameters;
 					bool hasParamArrayParameter;
-					List<_g1529> parameterInfos = _g1544._g1546(constructorParameters, typeParameters, null, out requiredCount, out optionalFlags, out parameterTypeNames, out hasOptionalParameters, out hasParamArrayParameter);
+					List<_g1529> parameterInfos = ParameterListParser.GetParametersFromMetadata(constructorParameters, typeParameters, null, out requiredCount, out optionalFlags, out parameterTypeNames, out hasOptionalParameters, out hasParamArrayParameter);
 					bool hasTypeDifferences = false;
 					bool hasGenericOverload = false;
 
@@ -892,7 +894,7 @@ internal class _g1934 : _g809
 									List<string> otherParameterTypeNames;
 									bool otherHasOptional;
 									bool otherHasParamArray;
-									_g1544._g1546(otherParameters, typeParameters, null, out otherRequiredCount, out otherOptionalFlags, out otherParameterTypeNames, out otherHasOptional, out otherHasParamArray);
+									ParameterListParser.GetParametersFromMetadata(otherParameters, typeParameters, null, out otherRequiredCount, out otherOptionalFlags, out otherParameterTypeNames, out otherHasOptional, out otherHasParamArray);
 
 									for (int k = 0; k < constructorParameters.Length; k++)
 									{
@@ -906,11 +908,11 @@ internal class _g1934 : _g809
 											else if (parameterTypeNames[k] != otherParameterTypeNames[k])
 											{
 												hasTypeDifferences = true;
-												_g1122 typeConverter = parameterInfos[k]._g1541();
-												if (typeConverter != null && typeConverter._g1126)
+												ConversionTarget typeConverter = parameterInfos[k]._g1541();
+												if (typeConverter != null && typeConverter.IsIntegral)
 												{
-													_g1004 alternativeType = _g1008._g1049(otherParameterTypeNames[k]);
-													if (_g1008._g1024(alternativeType))
+													PrimitiveType alternativeType = TypeInference.GetDataType(otherParameterTypeNames[k]);
+													if (TypeInference.IsIntegralType(alternativeType))
 													{
 														parameterInfos[k]._g1539.Add(alternativeType);
 													}
@@ -932,7 +934,7 @@ internal class _g1934 : _g809
 							// up by the identifier that follows the creation keyword.
 							Copyright_LorriVik_g790 overloadInfo = new Copyright_LorriVik_g790(name, name, fullName, type.IsGenericType, false, constructors[i].IsStatic, false, constructorParameters.Length, requiredCount, parameterInfos, hasTypeDifferences, hasParamArrayParameter);
 
-							_g169.Copyright_LorriVik_g170(_constructorOverloads, overloadInfo, name);
+							CollectionExtensions.AddToList(_constructorOverloads, overloadInfo, name);
 						}
 					}
 				}
@@ -943,14 +945,14 @@ internal class _g1934 : _g809
 		}
 
 
-		FieldInfo[] fields = type.GetFields(Copyright_LorriVik_g295._g327);
+		FieldInfo[] fields = type.GetFields(FrameworkTypeInfo.AllMembersFlags);
 
 		for (int i = 0; i < fields.Length; i++)
 		{
-			if (!fields[i].IsSpecialName && !Copyright_LorriVik_g295._g332(fields[i]) && (_g812 || !Copyright_LorriVik_g295._g318(fields[i].Name)))
+			if (!fields[i].IsSpecialName && !FrameworkTypeInfo.IsNonPublicField(fields[i]) && (_g812 || !FrameworkTypeInfo.StartsWithExtendedChar(fields[i].Name)))
 			{
 				string memberName;
-				if (_g548.Copyright_LorriVik_g560(fields[i].Name) || _g548._g561(fields[i].Name))
+				if (C_Sharp_Keywords.IsConvertedCodeKeyword(fields[i].Name) || C_Sharp_Keywords.IsOriginalCodeKeyword(fields[i].Name))
 				{
 					memberName = "@" + fields[i].Name;
 				}
@@ -962,7 +964,7 @@ internal class _g1934 : _g809
 				string typeName;
 				string typeQualifier;
 				string typeSuffix;
-				Copyright_LorriVik_g295._g317(fields[i].FieldType, out typeName, out typeQualifier, out typeSuffix);
+				FrameworkTypeInfo.GetTypeNameParts(fields[i].FieldType, out typeName, out typeQualifier, out typeSuffix);
 
 				if (fields[i].IsStatic)
 				{
@@ -980,9 +982,9 @@ internal class _g1934 : _g809
 					genericPosition = -1;
 				}
 
-				_g472 conversionMethodInfo = new _g472(genericPosition, -1);
+				IndexPairs conversionMethodInfo = new IndexPairs(genericPosition, -1);
 
-				_g1924 fieldMember = new _g1924(_g1409.Fields, memberName, typeName, isProtected, fields[i].IsStatic, fullName, type.IsGenericType, genericCount, false, typeQualifier, typeSuffix, _g832(typeName), null, 0, conversionMethodInfo, false, _g812);
+				_g1924 fieldMember = new _g1924(MemberCategory.Fields, memberName, typeName, isProtected, fields[i].IsStatic, fullName, type.IsGenericType, genericCount, false, typeQualifier, typeSuffix, _g832(typeName), null, 0, conversionMethodInfo, false, _g812);
 
 				_g823(name, fieldMember);
 
@@ -1003,7 +1005,7 @@ internal class _g1934 : _g809
 				// Fields of the SystemString kind are not added to the name lookup.
 				if (kind != _g809.Copyright_LorriVik_g810.SystemString)
 				{
-					_g169.Copyright_LorriVik_g170(_fieldsByName, fieldMember, memberName);
+					CollectionExtensions.AddToList(_fieldsByName, fieldMember, memberName);
 				}
 			}
 		}
@@ -1021,17 +1023,17 @@ internal class _g1934 : _g809
 				int end;
 				string qualifier;
 				string suffix;
-				if (Copyright_LorriVik_g585._g586(line, item._g267, position, Copyright_LorriVik_g1410.Global, item.Copyright_LorriVik_g795, item._g806, item._g794, "", false, out qualifier, out suffix, context, out start, out end, item._g801, item._g796, option, (_g584)(_g812 ? 2 : 1), false))
+				if (ElvaLin_g585._g586(line, item._g267, position, DimConversionTypes.Global, item.Copyright_LorriVik_g795, item._g806, item._g794, "", false, out qualifier, out suffix, context, out start, out end, item._g801, item._g796, option, (CodeOrigin)(_g812 ? 2 : 1), false))
 				{
-					if (!_g1961._g1984 && identifier != item._g267)
+					if (!ConverterOptions.SuppressCasting && identifier != item._g267)
 					{
-						_g1332._g1362(ref line, position, item._g267.Length, item._g267);
+						StringFunctions.ReplaceAt(ref line, position, item._g267.Length, item._g267);
 					}
 					// When the function's conditions have _g578 set, no suffix was found and
 					// _g1929 is above zero, the suffix is worked out from the call text.
 					if (item._g801._g578 && suffix.Length == 0 && item._g1929 > 0)
 					{
-						suffix = _g478._g481(line, position, end, item._g799);
+						suffix = InstantCSharp.StaticVars.GetInferredTypeArguments(line, position, end, item._g799);
 					}
 					item._g1933.Copyright_LorriVik_g2380(ref line, qualifier, ref start, ref end, suffix);
 					return true;
@@ -1056,21 +1058,21 @@ internal class _g1934 : _g809
 		{
 			foreach (Copyright_LorriVik_g790 item in list)
 			{
-				string typeText = _g526._g532(line.Substring(0, position + identifier.Length));
-				int typeStart = _g1323._g1331(line, typeText, position + identifier.Length);
+				string typeText = IdentifierHelper.GetTrailingQualifiedIdentifier(line.Substring(0, position + identifier.Length));
+				int typeStart = Extensions.LastIndexOfOrdinal(line, typeText, position + identifier.Length);
 				string prefix = line.Substring(0, typeStart).TrimEnd();
 
-				if (_g1332.Copyright_LorriVik_g1345(prefix, Copyright_LorriVik_g2160._g2279, false, true) && _g1008._g1061(typeText, item._g793))
+				if (StringFunctions.EndsWithWord(prefix, Keywords.New, false, true) && TypeInference.TypeNamesMatch(typeText, item._g793))
 				{
 					string callContext;
-					int openParen = _g943._g952(line, position, identifier, out callContext);
+					int openParen = GlobalMembers.GetInitializerStartIndex(line, position, identifier, out callContext);
 					if (openParen == -1)
 					{
 						return false;
 					}
 					// The argument text is the content of the round brackets starting at
 					// openParen, trimmed. Empty text means zero arguments.
-					string argumentText = _g144.Copyright_LorriVik_g145(line, openParen, _g143.Round).Trim();
+					string argumentText = BracketHelper.GetBracketContents(line, openParen, BracketType.Round).Trim();
 					int argumentCount;
 					if (argumentText.Length == 0)
 					{
@@ -1078,7 +1080,7 @@ internal class _g1934 : _g809
 					}
 					else
 					{
-						argumentCount = _g1332.Copyright_LorriVik_g1370(argumentText, ',', false).Length;
+						argumentCount = StringFunctions.SplitOutsideBrackets(argumentText, ',', false).Length;
 					}
 
 					// The argument count must lie between the required count _g798 and the total
@@ -1107,7 +1109,7 @@ internal class _g1934 : _g809
 				string qualifier;
 				string suffix;
 
-				if (Copyright_LorriVik_g585._g586(line, item._g791, position, Copyright_LorriVik_g1410.Global, item.Copyright_LorriVik_g795, item._g793, item._g794, "", false, out qualifier, out suffix, context, out start, out end, item._g801, item._g796, option, (_g584)(_g812 ? 2 : 1), false))
+				if (ElvaLin_g585._g586(line, item._g791, position, DimConversionTypes.Global, item.Copyright_LorriVik_g795, item._g793, item._g794, "", false, out qualifier, out suffix, context, out start, out end, item._g801, item._g796, option, (CodeOrigin)(_g812 ? 2 : 1), false))
 				{
 					// A method match with no qualifier is skipped so that only qualified calls are
 					// rewritten.
@@ -1130,22 +1132,22 @@ internal class _g1934 : _g809
 	private bool ConvertArguments(ref string line, int position, string name, string qualifier, Copyright_LorriVik_g790 overload, System.Text.StringBuilder output, List<string> lines, int lineIndex, bool isConstructor, ref bool hasChanges, bool flag)
 	{
 		string context;
-		int openParen = _g943._g952(line, position, name, out context);
+		int openParen = GlobalMembers.GetInitializerStartIndex(line, position, name, out context);
 		if (openParen == -1)
 		{
 			return false;
 		}
 
 		string original = line;
-		string argumentText = _g144.Copyright_LorriVik_g145(line, openParen, _g143.Round).Trim();
+		string argumentText = BracketHelper.GetBracketContents(line, openParen, BracketType.Round).Trim();
 		int argumentLength = argumentText.Length;
 
 		List<int> argumentOrder;
 		// _g1193._g1268 may reorder argumentText into parameter order and returns the original
 		// order in argumentOrder, which is used at line 1240.
-		bool hasNamedArguments = _g1193._g1268(ref argumentText, overload._g797, overload._g799, out argumentOrder);
+		bool hasNamedArguments = LineConversion.ReorderNamedArguments(ref argumentText, overload._g797, overload._g799, out argumentOrder);
 
-		string[] arguments = _g1332.Copyright_LorriVik_g1370(argumentText, ',', false);
+		string[] arguments = StringFunctions.SplitOutsideBrackets(argumentText, ',', false);
 		for (int i = 0; i < arguments.Length; i++)
 		{
 			arguments[i] = arguments[i].Trim();
@@ -1162,7 +1164,7 @@ internal class _g1934 : _g809
 
 		bool changed = false;
 		bool filledDefaults = false;
-		if (_g1276._g1281 || emptyCount > 0)
+		if (ProjectFileUtilities.IsLegacyProject || emptyCount > 0)
 		{
 			// Defaults are filled in when there are fewer arguments than _g797, or when some
 			// argument was left empty. The array is widened to _g797 only once, on the first
@@ -1224,7 +1226,7 @@ internal class _g1934 : _g809
 						{
 							break;
 						}
-						if (arguments[j].Length > 0 && !_g1008._g1057(arguments[j], overload._g799[j]))
+						if (arguments[j].Length > 0 && !TypeInference.MatchesParameterType(arguments[j], overload._g799[j]))
 						{
 							// The line is restored from the copy taken at line 1064 before
 							// returning false. This lets the caller try the next overload on the
@@ -1243,7 +1245,7 @@ internal class _g1934 : _g809
 						string argumentPrefix;
 						string argumentBody;
 						string argumentSuffix;
-						if (j == overload._g798 && j == arguments.Length - 1 && _g1008.Copyright_LorriVik_g125(arguments[j], true, out argumentPrefix, out argumentBody, out argumentSuffix) && argumentSuffix.Length > 0)
+						if (j == overload._g798 && j == arguments.Length - 1 && TypeInference.TryGetExpressionType(arguments[j], true, out argumentPrefix, out argumentBody, out argumentSuffix) && argumentSuffix.Length > 0)
 						{
 							isParameterInVarParamArray = true;
 						}
@@ -1258,8 +1260,8 @@ internal class _g1934 : _g809
 								continue;
 							}
 
-							_g1122 converter = new _g1122(overload._g799[overload._g798]._g1123, overload._g799[overload._g798]._g808, "");
-							if (!converter._g1149(ref arguments[j], context, false))
+							ConversionTarget converter = new ConversionTarget(overload._g799[overload._g798].TypeName, overload._g799[overload._g798].GenericSuffix, "");
+							if (!converter.TryCoerce(ref arguments[j], context, false))
 							{
 								continue;
 							}
@@ -1272,9 +1274,9 @@ internal class _g1934 : _g809
 					if (overload._g799[j]._g1543)
 					{
 						bool isResultCollection;
-						_g1122 converter = overload._g799[j].Copyright_LorriVik_g1540(qualifier, context, out isResultCollection);
+						ConversionTarget converter = overload._g799[j].Copyright_LorriVik_g1540(qualifier, context, out isResultCollection);
 
-						if (converter != null && !overload._g799[j].Copyright_LorriVik_g1530 && !overload._g799[j]._g1531 && converter._g1149(ref arguments[j], context, false))
+						if (converter != null && !overload._g799[j].Copyright_LorriVik_g1530 && !overload._g799[j]._g1531 && converter.TryCoerce(ref arguments[j], context, false))
 						{
 							changed = true;
 						}
@@ -1286,15 +1288,15 @@ internal class _g1934 : _g809
 							string valueFormat;
 							if (isResultCollection)
 							{
-								inputElementType = converter._g1123;
-								elementKind = converter._g808;
-								valueFormat = converter._g1124;
+								inputElementType = converter.TypeName;
+								elementKind = converter.GenericSuffix;
+								valueFormat = converter.ArraySuffix;
 							}
 							else
 							{
-								inputElementType = overload._g799[j]._g1123;
-								elementKind = overload._g799[j]._g808;
-								valueFormat = overload._g799[j]._g1124;
+								inputElementType = overload._g799[j].TypeName;
+								elementKind = overload._g799[j].GenericSuffix;
+								valueFormat = overload._g799[j].ArraySuffix;
 							}
 
 							bool insertedBefore;
@@ -1307,14 +1309,14 @@ internal class _g1934 : _g809
 							// not converted.
 							if (insertedBefore || insertedAfter)
 							{
-								position = _g1332._g1374(line, name, 0);
+								position = StringFunctions.IndexOfInCode(line, name, 0);
 								if (position == -1)
 								{
 									return false;
 								}
 
 								string unusedContext;
-								openParen = _g943._g952(line, position, name, out unusedContext);
+								openParen = GlobalMembers.GetInitializerStartIndex(line, position, name, out unusedContext);
 							}
 						}
 					}
@@ -1339,7 +1341,7 @@ internal class _g1934 : _g809
 			// parts[0]".
 			if (hasNamedArguments && argumentOrder != null)
 			{
-				string[] parts = _g1332.Copyright_LorriVik_g1370(argumentList, ',', false);
+				string[] parts = StringFunctions.SplitOutsideBrackets(argumentList, ',', false);
 				argumentList = "";
 				bool useNames = false;
 				for (int j = 0; j < argumentOrder.Count; j++)
@@ -1363,22 +1365,22 @@ internal class _g1934 : _g809
 					}
 				}
 			}
-			_g1332._g1362(ref line, openParen + 1, argumentLength, argumentList);
+			StringFunctions.ReplaceAt(ref line, openParen + 1, argumentLength, argumentList);
 
 			// The name is rewritten only when the match at position differs from it, which fixes
 			// the casing. For constructors, "String" and "Decimal" are never rewritten.
-			if (_g1323.Copyright_LorriVik_g1330(line, name, position) != position)
+			if (Extensions.IndexOfOrdinal(line, name, position) != position)
 			{
 				if (isConstructor)
 				{
 					if (name != "String" && name != "Decimal")
 					{
-						_g1332._g1362(ref line, position, name.Length, name);
+						StringFunctions.ReplaceAt(ref line, position, name.Length, name);
 					}
 				}
 				else
 				{
-					_g1332._g1362(ref line, position, name.Length, name);
+					StringFunctions.ReplaceAt(ref line, position, name.Length, name);
 				}
 			}
 		}
@@ -1391,53 +1393,53 @@ internal class _g1934 : _g809
 		insertedBefore = false;
 		insertedAfter = false;
 		string originalArgument = argument;
-		if (_g1332.Copyright_LorriVik_g1375(argument, Copyright_LorriVik_g2160._g2308 + " ", 0, false, true, false) == -1 && _g1332.Copyright_LorriVik_g1375(argument, Copyright_LorriVik_g2160._g2292 + " ", 0, false, true, false) == -1)
+		if (StringFunctions.IndexOfUnqualifiedWord(argument, Keywords.Ref + " ", 0, false, true, false) == -1 && StringFunctions.IndexOfUnqualifiedWord(argument, Keywords.Out + " ", 0, false, true, false) == -1)
 		{
 			bool isCall;
 			bool needsTemporary;
 			bool needsAssignment;
 			bool isIndexed;
-			_g939 statementInfo;
-			_g1749._g1801(line, originalArgument, out isCall, out needsTemporary, out needsAssignment, out isIndexed, out statementInfo, flag);
+			ControlBlock statementInfo;
+			cGeneral2.AnalyzeRefArgument(line, originalArgument, out isCall, out needsTemporary, out needsAssignment, out isIndexed, out statementInfo, flag);
 
 			if (needsTemporary)
 			{
 				// When the argument is a call ending in "()", those two characters are removed
 				// before the temporary variable is declared from it.
-				if (isCall && _g1323._g1328(argument, "()"))
+				if (isCall && Extensions.EndsWithOrdinal(argument, "()"))
 				{
 					argument = argument.Substring(0, argument.Length - 2);
 				}
 
 				string declaration;
-				string elementTypeName = _g478._g493(elementKind);
-				string format = _g943.Copyright_LorriVik_g990(valueFormat);
+				string elementTypeName = InstantCSharp.StaticVars.ConvertAngleBracketsToOfKey(elementKind);
+				string format = GlobalMembers.BracketsToParentheses(valueFormat);
 
 				if (isRef)
 				{
-					_g1193._g1242(parameterName, typeName, elementTypeName, format, argument.Trim(), isIndexed, out declaration, out argument);
+					LineConversion.CreateTempDeclaration(parameterName, typeName, elementTypeName, format, argument.Trim(), isIndexed, out declaration, out argument);
 				}
 				else
 				{
-					_g1193._g1243(parameterName, typeName, elementTypeName, format, out declaration, out argument);
+					LineConversion.CreateTempDeclaration(parameterName, typeName, elementTypeName, format, out declaration, out argument);
 				}
 				declaration = _g2024.Copyright_LorriVik_g2030(declaration, true, false, null, false, true, "");
-				_g943._g996(ref line, statementInfo, output, declaration, lines, lineIndex, ref hasChanges, ref insertedBefore, "");
+				GlobalMembers.AppendBlockBody(ref line, statementInfo, output, declaration, lines, lineIndex, ref hasChanges, ref insertedBefore, "");
 				// Only when _g1749._g1801 reports that an assignment is needed is a line written
 				// after the statement that copies the temporary back, as "originalArgument =
 				// temp".
 				if (needsAssignment)
 				{
-					_g943._g997(ref line, statementInfo, lines, lineIndex, originalArgument + " = " + argument, ref insertedAfter, true);
+					GlobalMembers.InsertAfterBlock(ref line, statementInfo, lines, lineIndex, originalArgument + " = " + argument, ref insertedAfter, true);
 				}
 			}
 			if (isRef)
 			{
-				argument = Copyright_LorriVik_g2160._g2308 + " " + argument.Trim();
+				argument = Keywords.Ref + " " + argument.Trim();
 			}
 			else
 			{
-				argument = Copyright_LorriVik_g2160._g2292 + " " + argument.Trim();
+				argument = Keywords.Out + " " + argument.Trim();
 			}
 
 			changed = true;
@@ -1477,7 +1479,7 @@ internal class _g1934 : _g809
 			}
 			foreach (string text in _enumerableTypesByName[name])
 			{
-				if (_g1008._g1061(fullName, text))
+				if (TypeInference.TypeNamesMatch(fullName, text))
 				{
 					return true;
 				}

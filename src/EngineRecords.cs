@@ -340,6 +340,11 @@ internal class VariableDefinition
 	/// argument counts, so calls to it must be told apart.
 	/// </summary>
 	internal bool ElvaLin_g800;
+	/// <summary>
+	/// Set by LineConversion.MarkOverloadedMember on a member without parameters that shares its
+	/// name with one that has them, so a following argument list belongs to the other.
+	/// </summary>
+	internal bool _g1717;
 
 	internal VariableDefinition(string name, string ownerName, string typeName, string typeModifier, string arraySuffix,
 		bool isPrivate, bool isProtected, bool isProperty, bool returnsValue, bool isNamedAsType, bool isStatic, bool sameNameAsType, NamingConflict conflict, bool inModule, bool flagB, bool flagC,

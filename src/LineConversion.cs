@@ -1733,9 +1733,9 @@ internal static void AddEmptyParentheses(ref string line, out bool added, string
         }
     }
 }
-internal static void MarkOverloadedMember(List<Copyright_LorriVik_g2395> members, Copyright_LorriVik_g2395 member)
+internal static void MarkOverloadedMember(List<VariableDefinition> members, VariableDefinition member)
 {
-    foreach(Copyright_LorriVik_g2395 other in members)
+    foreach(VariableDefinition other in members)
     {
         // A member whose count is 0 is marked when another member has the same name and a positive
         // count. Otherwise the other member is marked.
@@ -2467,7 +2467,7 @@ internal static void OpenPendingBlock(string line, StringBuilder output, List<st
         }
     }
 }
-internal static bool ConvertMyTypeDirective(ref string line, List<string> lines, int lineIndex, Copyright_LorriVik_g1705 method)
+internal static bool ConvertMyTypeDirective(ref string line, List<string> lines, int lineIndex, BaseClassKind method)
 {
     bool hasEqualText = Extensions.StartsWithOrdinal(line.TrimStart(), "#if _MyType == \"");
     bool hasNotEqual = !hasEqualText && Extensions.StartsWithOrdinal(line.TrimStart(), "#if _MyType != \"");

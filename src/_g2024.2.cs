@@ -450,7 +450,7 @@ internal static partial class _g2024
 											}
 										}
 
-										if (!LineConversion.ConvertMyTypeDirective(ref line, lines, lineIndex, ProjectConvertor.MicrosoftCSharpReferenceNeeded))
+										if (!LineConversion.ConvertMyTypeDirective(ref line, lines, lineIndex, ProjectConvertor.ProjectTypeValue))
 										{
 											if (!state._g2094 && !isRegionDirective)
 											{

@@ -206,7 +206,7 @@ internal static partial class _g2024
         // A default base type is appended only when the flag is set and no clause was written.
         if (state._g2073 && !state._g2099 && !PreprocessDirectiveStack.useGenericTypeParametersInConversion)
         {
-            output.Append(" : " + cGeneral2.GetApplicationBaseTypeName(ProjectConvertor.MicrosoftCSharpReferenceNeeded));
+            output.Append(" : " + cGeneral2.GetApplicationBaseTypeName(ProjectConvertor.ProjectTypeValue));
         }
 
         // Any other line goes on to the general handler, indented like the previous line.

@@ -924,16 +924,16 @@ internal static class GlobalVars
                 }
                 else
                 {
-                    typeName = declaration._g1933.TypeName;
+                    typeName = declaration._g1933.Text;
                     typeModifier = "";
                     arraySuffix = "";
                 }
             }
             else
             {
-                typeName = declaration._g1933.TypeName;
-                typeModifier = declaration._g1933._g2351;
-                arraySuffix = declaration._g1933.ArraySuffix;
+                typeName = declaration._g1933.Text;
+                typeModifier = declaration._g1933.GenericText;
+                arraySuffix = declaration._g1933._ArrayText;
             }
         }
         else
@@ -1004,16 +1004,16 @@ internal static class GlobalVars
             }
             else
             {
-                typeName = declaration._g1933.TypeName;
+                typeName = declaration._g1933.Text;
                 typeModifier = "";
                 arraySuffix = "";
             }
         }
         else
         {
-            typeName = declaration._g1933.TypeName;
-            typeModifier = declaration._g1933._g2351;
-            arraySuffix = declaration._g1933.ArraySuffix;
+            typeName = declaration._g1933.Text;
+            typeModifier = declaration._g1933.GenericText;
+            arraySuffix = declaration._g1933._ArrayText;
         }
 
         VariableDefinition field = new VariableDefinition (name, className, typeName, typeModifier, arraySuffix,
@@ -1049,16 +1049,16 @@ internal static class GlobalVars
             }
             else
             {
-                typeName = declaration._g1933.TypeName;
+                typeName = declaration._g1933.Text;
                 typeModifier = "";
                 arraySuffix = "";
             }
         }
         else
         {
-            typeName = declaration._g1933.TypeName;
-            typeModifier = declaration._g1933._g2351;
-            arraySuffix = declaration._g1933.ArraySuffix;
+            typeName = declaration._g1933.Text;
+            typeModifier = declaration._g1933.GenericText;
+            arraySuffix = declaration._g1933._ArrayText;
         }
 
         AddMember (name, className, true, declaration._g1926 ? "protected" : "public", typeName, typeModifier, arraySuffix, false, declaration.Copyright_LorriVik_g795,

@@ -224,6 +224,11 @@ internal class MemberDefinition
 internal class FunctionDefinition
 {
 	internal string _g267;
+	/// <summary>
+	/// The declaring type's name (_g1479; empty for a local) and the owner name that a qualifier
+	/// is matched against (Copyright_LorriVik_g1550).
+	/// </summary>
+	internal string _g1479;
 	internal string Copyright_LorriVik_g1550;
 	internal bool IsPrivate;
 	/// <summary>
@@ -239,7 +244,10 @@ internal class FunctionDefinition
 	/// A temporary local the converter declared itself; RemoveTemporaryLocals drops these.
 	/// </summary>
 	internal bool Copyright_LorriVik_g2390;
-	internal bool SameNameAsType;
+	/// <summary>
+	/// The member is named as its enclosing type, so its uses take the renaming token.
+	/// </summary>
+	internal bool _g2391;
 	internal NamingConflict Conflict;
 	/// <summary>
 	/// Left out of the local-name match (MatchesLocal).
@@ -259,6 +267,7 @@ internal class FunctionDefinition
 		bool isClassMember, bool isTemporary, bool flagD, bool isGlobal, bool sameNameAsType, NamingConflict conflict, bool isExcluded)
 	{
 		_g267 = name;
+		_g1479 = className;
 		Copyright_LorriVik_g1550 = className;
 		IsPrivate = isPrivate;
 		_g2394 = new VariableTypeInfo(typeName, typeModifier, arraySuffix, false, new IndexPairs(), false);
@@ -268,7 +277,7 @@ internal class FunctionDefinition
 		_g1554 = isProtected;
 		IsClassMember = isClassMember;
 		Copyright_LorriVik_g2390 = isTemporary;
-		SameNameAsType = sameNameAsType;
+		_g2391 = sameNameAsType;
 		Conflict = conflict;
 		_g2384 = isExcluded;
 		_g2389 = NestingCounter.Depth;
@@ -291,6 +300,11 @@ internal class FunctionDefinition
 internal class VariableDefinition
 {
 	internal string _g267;
+	/// <summary>
+	/// The owner type's name (_g1479) and the owner name that a qualifier is matched against
+	/// (Copyright_LorriVik_g1550).
+	/// </summary>
+	internal string _g1479;
 	internal string Copyright_LorriVik_g1550;
 	/// <summary>
 	/// The declared type; the index pair tells whether it is a type parameter.
@@ -311,7 +325,10 @@ internal class VariableDefinition
 	internal bool hasSetter;
 	internal bool Copyright_LorriVik_g795;
 	internal bool IsInModule;
-	internal bool SameNameAsType;
+	/// <summary>
+	/// The member is named as its enclosing type, so its uses take the renaming token.
+	/// </summary>
+	internal bool _g2391;
 	internal NamingConflict Conflict;
 	internal bool ConstructionChecked;
 	internal string Copyright_LorriVik_g1895;
@@ -352,6 +369,7 @@ internal class VariableDefinition
 		bool flag, IndexPairs typeParameterIndexes, bool typeFromFirstParameter)
 	{
 		_g267 = name;
+		_g1479 = ownerName;
 		Copyright_LorriVik_g1550 = ownerName;
 		_g2401 = new VariableTypeInfo(typeName, typeModifier, arraySuffix, false, typeParameterIndexes, false);
 		IsPrivate = isPrivate;
@@ -361,7 +379,7 @@ internal class VariableDefinition
 		_g579 = isNamedAsType;
 		Copyright_LorriVik_g795 = isStatic;
 		IsInModule = inModule;
-		SameNameAsType = sameNameAsType;
+		_g2391 = sameNameAsType;
 		Conflict = conflict;
 		ConstructionChecked = constructionChecked;
 		hasGetter = !isWriteOnly;

@@ -545,7 +545,7 @@ internal static class GlobalVars
         }
 
         if (field._g2391 && !field._g579 && pos < text.Length && StringFunctions.StartsWithWord (text.Substring (pos), name))
-            StringFunctions.ReplaceAt (ref text, pos, name.Length, Copyright_LorriVik_g180._g202 (name));
+            StringFunctions.ReplaceAt (ref text, pos, name.Length, ConverterSettings.ApplyRenamingToken (name));
     }
 
     /// <summary>
@@ -1586,7 +1586,7 @@ internal static class GlobalVars
             pos += cursor - cursorBefore;
 
             if (member._g2391 && pos < text.Length && StringFunctions.StartsWithWord (text.Substring (pos), member._g267))
-                StringFunctions.ReplaceAt (ref text, pos, member._g267.Length, Copyright_LorriVik_g180._g202 (member._g267));
+                StringFunctions.ReplaceAt (ref text, pos, member._g267.Length, ConverterSettings.ApplyRenamingToken (member._g267));
 
             if (startingSearchMatchPos > -1)
                 break;

@@ -314,7 +314,7 @@ internal static partial class _g2024
 							// stack, so they line up with the converted code around them.
 							if (state._g2067.Count > 0)
 							{
-								StringFunctions.RemoveLeadingBlank(ref line, Copyright_LorriVik_g180._g199 * state._g2067.Count);
+								StringFunctions.RemoveLeadingBlank(ref line, ConverterSettings.TabSize * state._g2067.Count);
 							}
 
 							if (!state._g2094)

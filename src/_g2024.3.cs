@@ -350,7 +350,7 @@ internal static partial class _g2024
 
                                     FormatOptions.ApplySpacing(ref line);
                                     FrameworkTypeInfo.RestoreInterpolatedStrings(ref line);
-                                    ElvaLin_g180._g229(ref line, lines, lineIndex);
+                                    ConverterSettings.BreakLongLine(ref line, lines, lineIndex);
 
                                     if (ConverterOptions.UseVerbatimStrings)
                                     {

@@ -15,7 +15,7 @@ internal static class ApplicationEvents
         CodeDetailsPass.Reset();
         LineConversion.ResetDefaultOptions();
         DefaultInstanceConverter.Reset();
-        StringReplacements.LoadReplacements();
+        InstantCSharp.SystemTypeQualifier.ResetUsage();
         ProjectConvertor.ResetConversionHistory();
         InstantCSharp.Dir.ClearRecursiveCache();
     }

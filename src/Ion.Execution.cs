@@ -1246,7 +1246,7 @@ internal static class CodeDetailsPass
                                         }
                                         else if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                         {
-                                            StringReplacements._g366(delegateName);
+                                            InstantCSharp.SystemTypeQualifier.MarkAsUsed(delegateName);
                                             if (PreprocessDirectiveStack.useGenericTypeParametersInConversion)
                                             {
                                                 SharedHelpers.AddUsedItem(delegateName);
@@ -1669,7 +1669,7 @@ internal static class CodeDetailsPass
                                         StaticVars.GetVarMethodTypeParameters(line, out typeParameterNames, out typeConstraints);
                                         if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                         {
-                                            StringReplacements._g366(className);
+                                            InstantCSharp.SystemTypeQualifier.MarkAsUsed(className);
                                             if (PreprocessDirectiveStack.useGenericTypeParametersInConversion)
                                             {
                                                 SharedHelpers.AddUsedItem(className);
@@ -1771,7 +1771,7 @@ internal static class CodeDetailsPass
                                         StaticVars.GetVarMethodTypeParameters(line, out typeParameterNames, out typeConstraints);
                                         if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                         {
-                                            StringReplacements._g366(structureName);
+                                            InstantCSharp.SystemTypeQualifier.MarkAsUsed(structureName);
                                             if (PreprocessDirectiveStack.useGenericTypeParametersInConversion)
                                             {
                                                 SharedHelpers.AddUsedItem(structureName);
@@ -1843,7 +1843,7 @@ internal static class CodeDetailsPass
                                         StaticVars.GetVarMethodTypeParameters(line, out typeParameterNames, out typeConstraints);
                                         if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                         {
-                                            StringReplacements._g366(interfaceName);
+                                            InstantCSharp.SystemTypeQualifier.MarkAsUsed(interfaceName);
                                             if (PreprocessDirectiveStack.useGenericTypeParametersInConversion)
                                             {
                                                 SharedHelpers.AddUsedItem(interfaceName);
@@ -1936,7 +1936,7 @@ internal static class CodeDetailsPass
                                     {
                                         if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                         {
-                                            StringReplacements._g366(enumName);
+                                            InstantCSharp.SystemTypeQualifier.MarkAsUsed(enumName);
                                             if (PreprocessDirectiveStack.useGenericTypeParametersInConversion)
                                             {
                                                 SharedHelpers.AddUsedItem(enumName);

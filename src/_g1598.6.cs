@@ -322,7 +322,7 @@ internal static partial class _g1598 {
 				if (charsClose > -1) {
 					int afterClose = charsClose + 1;
 					string charTypeName = TypeInference.GetTypeName(PrimitiveType.Char);
-					_g1064._g1066(ref line, new ConversionTarget(charTypeName, "", ""), "", ref startIndex, ref afterClose);
+					BinarySearchExpression.ConvertComparisonOperands(ref line, new ConversionTarget(charTypeName, "", ""), "", ref startIndex, ref afterClose);
 					endIndex = startIndex + fieldName.Length;
 					charsOpen = line.IndexOf('(', endIndex);
 					charsClose = BracketHelper.FindMatchingClose(line, charsOpen, BracketType.Round);

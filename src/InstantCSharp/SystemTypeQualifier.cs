@@ -34,7 +34,7 @@ namespace InstantCSharp
             {
                 // A name the code marked as used, for example one that collides with a user type,
                 // is prefixed with "System." from then on.
-                if (AppOptions.AlwaysQualifySystemTypes || _systemTypes[typeName].IsUsed)
+                if (ConverterOptions.FullyQualifySystemTypes || _systemTypes[typeName].IsUsed)
                     return "System." + _systemTypes[typeName].Name;
 
                 return _systemTypes[typeName].Name;
@@ -49,7 +49,7 @@ namespace InstantCSharp
         /// </summary>
         internal static bool HasUnqualifiedUsage(string line)
         {
-            if (AppOptions.AlwaysQualifySystemTypes)
+            if (ConverterOptions.FullyQualifySystemTypes)
                 return false;
 
             foreach (SystemTypeName typeName in _systemTypes.Keys)
@@ -61,19 +61,19 @@ namespace InstantCSharp
                     // DateTime matches as a bare word.
                     if (_systemTypes[typeName].AccessedWithDot)
                     {
-                        if (TextFunctions.FindWordPosition(line, _systemTypes[typeName].Name + ".", 0, false, true) > -1)
+                        if (StringFunctions.IndexOfUnqualifiedWord(line, _systemTypes[typeName].Name + ".", 0, false, true) > -1)
                             found = true;
                     }
-                    else if (TextFunctions.FindWordPosition(line, _systemTypes[typeName].Name, 0, false, true) > -1)
+                    else if (StringFunctions.IndexOfUnqualifiedWord(line, _systemTypes[typeName].Name, 0, false, true) > -1)
                         found = true;
 
                     // Type declarations themselves don't count as usages
                     if (found &&
-                        TextFunctions.FindWordPosition(line, "class", 0, false, true) == -1 &&
-                        TextFunctions.FindWordPosition(line, "struct", 0, false, true) == -1 &&
-                        TextFunctions.FindWordPosition(line, "enum", 0, false, true) == -1 &&
-                        TextFunctions.FindWordPosition(line, "interface", 0, false, true) == -1 &&
-                        TextFunctions.FindWordPosition(line, "delegate", 0, false, true) == -1)
+                        StringFunctions.IndexOfUnqualifiedWord(line, "class", 0, false, true) == -1 &&
+                        StringFunctions.IndexOfUnqualifiedWord(line, "struct", 0, false, true) == -1 &&
+                        StringFunctions.IndexOfUnqualifiedWord(line, "enum", 0, false, true) == -1 &&
+                        StringFunctions.IndexOfUnqualifiedWord(line, "interface", 0, false, true) == -1 &&
+                        StringFunctions.IndexOfUnqualifiedWord(line, "delegate", 0, false, true) == -1)
                     {
                         return true;
                     }
@@ -105,4 +105,14 @@ namespace InstantCSharp
         }
     }
 
+    /// <summary>
+    /// The System types whose short names SystemTypeQualifier tracks.
+    /// </summary>
+    internal enum SystemTypeName
+    {
+        Array,
+        Convert,
+        DateTime,
+        Math
+    }
 }

@@ -1299,9 +1299,9 @@ internal static class GlobalVars
         // Protected is recognised only by an exact, case-sensitive match on "Protected". Private
         // is tested with _g1343.
         bool isProtected = !isPrivate && modifiers == "Protected";
-        bool isNewDeclaration = cGeneral2._g111 (declaration);
+        bool isNewDeclaration = cGeneral2.LineIsPropertyDeclaration (declaration);
         bool declarationFlag = cGeneral2.LineContainsDefault (declaration);
-        bool isOtherDeclaration = !isNewDeclaration && cGeneral2.LineIsPropertyDeclaration (declaration);
+        bool isOtherDeclaration = !isNewDeclaration && cGeneral2.LineContainsFunction (declaration);
         bool sameNameAsType = false;
         NamingConflict conflict = NamingConflict.None;
         if (!isInherited && name == className)
@@ -1329,7 +1329,7 @@ internal static class GlobalVars
         if (isOtherDeclaration || isNewDeclaration)
         {
             bool stop;
-            string expression = cGeneral2.Copyright_LorriVik_g910 (declaration, name, out trimLastChar, out stop);
+            string expression = cGeneral2.GetReturnType (declaration, name, out trimLastChar, out stop);
             // When cGeneral2 reports stop, the field is not recorded.
             if (stop)
                 return;

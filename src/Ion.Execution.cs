@@ -1443,11 +1443,11 @@ internal static class CodeDetailsPass
                                             List<_g1529> parameters;
                                             bool hasParamArray;
                                             ParameterListParser.GetParameterList(line, false, out hasTypeParameters, out typeParameters, out requiredParameterCount, out parameterCount, out parameters, out hasParamArray);
-                                            bool isFunction = cGeneral2._g111(line);
-                                            bool isProperty = !isFunction && cGeneral2.LineIsPropertyDeclaration(line);
+                                            bool isFunction = cGeneral2.LineIsPropertyDeclaration(line);
+                                            bool isProperty = !isFunction && cGeneral2.LineContainsFunction(line);
                                             bool firstFlag;
                                             bool skipMember;
-                                            string returnText = cGeneral2.Copyright_LorriVik_g910(line, methodName, out firstFlag, out skipMember);
+                                            string returnText = cGeneral2.GetReturnType(line, methodName, out firstFlag, out skipMember);
                                             if (!skipMember)
                                             {
                                                 // A return type that ends in ')' is recorded as

@@ -244,7 +244,7 @@ internal static void InsertAccessModifier(ref string line, ref string accessModi
             // A non-public declaration can still be made public, depending on the keyword and the
             // checks on the line below.
             if(isPublic ||
-keyword == "ReadOnly" && cGeneral2._g111(line) ||
+keyword == "ReadOnly" && cGeneral2.LineIsPropertyDeclaration(line) ||
  keyword == "Shared" &&
 (cGeneral2.LineIsMethodHeader(line) ||
 cGeneral2.LineIsEventDeclaration(line)) ||

@@ -1535,7 +1535,7 @@ internal static class CodeDetailsPass
                                                                 int asPos = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.As, afterNamePos);
                                                                 int typePos = asPos + Keywords.As.Length;
                                                                 string parameterType = IdentifierHelper.GetLeadingQualifiedIdentifier(line.Substring(typePos));
-                                                                if (FrameworkTypeInfo._g89(parameterType))
+                                                                if (CodeDetailsPass.IsStructure(parameterType))
                                                                 {
                                                                     continue;
                                                                 }

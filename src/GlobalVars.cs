@@ -722,7 +722,7 @@ internal static class GlobalVars
                             if (parameters[index].Copyright_LorriVik_g1530)
                                 LineConversion.CreateTempDeclaration (parameters[index]._g267, converter.TypeName, typeModifier, typeSuffix, args[index], extraFlag, out tempDeclaration, out tempReference);
                             else
-                                LineConversion._g1243 (parameters[index]._g267, converter.TypeName, typeModifier, typeSuffix, out tempDeclaration, out tempReference);
+                                LineConversion.CreateTempDeclaration (parameters[index]._g267, converter.TypeName, typeModifier, typeSuffix, out tempDeclaration, out tempReference);
 
                             tempDeclaration = _g2024.Copyright_LorriVik_g2030 (tempDeclaration, true, false, null, false, true, "");
                             args[index] = tempReference;

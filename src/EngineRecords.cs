@@ -330,7 +330,15 @@ internal class VariableDefinition
 	/// </summary>
 	internal bool _g2391;
 	internal NamingConflict Conflict;
-	internal bool ConstructionChecked;
+	/// <summary>
+	/// A shorthand (auto-implemented) property, whose hidden backing field "_Name" the code may
+	/// also name.
+	/// </summary>
+	internal bool _g2397;
+	/// <summary>
+	/// Declared Partial; its header gets the partial modifier back (GlobalVars.IsFlaggedField).
+	/// </summary>
+	internal bool _g2398;
 	internal string Copyright_LorriVik_g1895;
 	/// <summary>
 	/// The number of parameters (_g582) and of required ones (Copyright_LorriVik_g2400), and the
@@ -364,7 +372,7 @@ internal class VariableDefinition
 	internal bool _g1717;
 
 	internal VariableDefinition(string name, string ownerName, string typeName, string typeModifier, string arraySuffix,
-		bool isPrivate, bool isProtected, bool isProperty, bool returnsValue, bool isNamedAsType, bool isStatic, bool sameNameAsType, NamingConflict conflict, bool inModule, bool flagB, bool flagC,
+		bool isPrivate, bool isProtected, bool isProperty, bool returnsValue, bool isNamedAsType, bool isStatic, bool sameNameAsType, NamingConflict conflict, bool inModule, bool flagB, bool isPartial,
 		bool isReadOnly, bool isWriteOnly, bool hasSignature, bool declarationFlag, bool constructionChecked, string signature, int parameterCount, int requiredCount, System.Collections.Generic.List<_g1529> parameters, bool hasParamArray,
 		bool flag, IndexPairs typeParameterIndexes, bool typeFromFirstParameter)
 	{
@@ -381,7 +389,8 @@ internal class VariableDefinition
 		IsInModule = inModule;
 		_g2391 = sameNameAsType;
 		Conflict = conflict;
-		ConstructionChecked = constructionChecked;
+		_g2397 = constructionChecked;
+		_g2398 = isPartial;
 		hasGetter = !isWriteOnly;
 		hasSetter = !isReadOnly;
 		_g1893 = isProperty && hasSignature;

@@ -1246,7 +1246,7 @@ internal static class CodeDetailsPass
                                         }
                                         else if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                         {
-                                            StringReplacements._g366(delegateName);
+                                            InstantCSharp.SystemTypeQualifier.MarkAsUsed(delegateName);
                                             if (PreprocessDirectiveStack.useGenericTypeParametersInConversion)
                                             {
                                                 SharedHelpers.AddUsedItem(delegateName);
@@ -1443,11 +1443,11 @@ internal static class CodeDetailsPass
                                             List<_g1529> parameters;
                                             bool hasParamArray;
                                             ParameterListParser.GetParameterList(line, false, out hasTypeParameters, out typeParameters, out requiredParameterCount, out parameterCount, out parameters, out hasParamArray);
-                                            bool isFunction = cGeneral2._g111(line);
-                                            bool isProperty = !isFunction && cGeneral2.LineIsPropertyDeclaration(line);
+                                            bool isFunction = cGeneral2.LineIsPropertyDeclaration(line);
+                                            bool isProperty = !isFunction && cGeneral2.LineContainsFunction(line);
                                             bool firstFlag;
                                             bool skipMember;
-                                            string returnText = cGeneral2.Copyright_LorriVik_g910(line, methodName, out firstFlag, out skipMember);
+                                            string returnText = cGeneral2.GetReturnType(line, methodName, out firstFlag, out skipMember);
                                             if (!skipMember)
                                             {
                                                 // A return type that ends in ')' is recorded as
@@ -1520,7 +1520,7 @@ internal static class CodeDetailsPass
                                                 {
                                                     hasOtherKeyword = false;
                                                 }
-                                                if (ConverterOptions.IncludeVbProjectReference && (!hasOtherKeyword) && StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Implements, 0, false, false, false) == -1 && StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Overrides, 0, false, false, false) == -1 && StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Overridable, 0, false, false, false) == -1)
+                                                if (ConverterOptions.ByRefToByVal && (!hasOtherKeyword) && StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Implements, 0, false, false, false) == -1 && StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Overrides, 0, false, false, false) == -1 && StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Overridable, 0, false, false, false) == -1)
                                                 {
                                                     int modifierPos = -1;
                                                     while ((modifierPos = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.ByRef, modifierPos + 1, false, false, false)) > -1)
@@ -1535,7 +1535,7 @@ internal static class CodeDetailsPass
                                                                 int asPos = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.As, afterNamePos);
                                                                 int typePos = asPos + Keywords.As.Length;
                                                                 string parameterType = IdentifierHelper.GetLeadingQualifiedIdentifier(line.Substring(typePos));
-                                                                if (FrameworkTypeInfo._g89(parameterType))
+                                                                if (CodeDetailsPass.IsStructure(parameterType))
                                                                 {
                                                                     continue;
                                                                 }
@@ -1669,7 +1669,7 @@ internal static class CodeDetailsPass
                                         StaticVars.GetVarMethodTypeParameters(line, out typeParameterNames, out typeConstraints);
                                         if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                         {
-                                            StringReplacements._g366(className);
+                                            InstantCSharp.SystemTypeQualifier.MarkAsUsed(className);
                                             if (PreprocessDirectiveStack.useGenericTypeParametersInConversion)
                                             {
                                                 SharedHelpers.AddUsedItem(className);
@@ -1771,7 +1771,7 @@ internal static class CodeDetailsPass
                                         StaticVars.GetVarMethodTypeParameters(line, out typeParameterNames, out typeConstraints);
                                         if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                         {
-                                            StringReplacements._g366(structureName);
+                                            InstantCSharp.SystemTypeQualifier.MarkAsUsed(structureName);
                                             if (PreprocessDirectiveStack.useGenericTypeParametersInConversion)
                                             {
                                                 SharedHelpers.AddUsedItem(structureName);
@@ -1843,7 +1843,7 @@ internal static class CodeDetailsPass
                                         StaticVars.GetVarMethodTypeParameters(line, out typeParameterNames, out typeConstraints);
                                         if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                         {
-                                            StringReplacements._g366(interfaceName);
+                                            InstantCSharp.SystemTypeQualifier.MarkAsUsed(interfaceName);
                                             if (PreprocessDirectiveStack.useGenericTypeParametersInConversion)
                                             {
                                                 SharedHelpers.AddUsedItem(interfaceName);
@@ -1936,7 +1936,7 @@ internal static class CodeDetailsPass
                                     {
                                         if (passKind == ReferenceLoadStage.TypesIndexersStaticsAndAssemblyBaseClassMembers)
                                         {
-                                            StringReplacements._g366(enumName);
+                                            InstantCSharp.SystemTypeQualifier.MarkAsUsed(enumName);
                                             if (PreprocessDirectiveStack.useGenericTypeParametersInConversion)
                                             {
                                                 SharedHelpers.AddUsedItem(enumName);

@@ -244,7 +244,7 @@ internal static void InsertAccessModifier(ref string line, ref string accessModi
             // A non-public declaration can still be made public, depending on the keyword and the
             // checks on the line below.
             if(isPublic ||
-keyword == "ReadOnly" && cGeneral2.LineContainsFunction(line) ||
+keyword == "ReadOnly" && cGeneral2.LineIsPropertyDeclaration(line) ||
  keyword == "Shared" &&
 (cGeneral2.LineIsMethodHeader(line) ||
 cGeneral2.LineIsEventDeclaration(line)) ||
@@ -415,7 +415,7 @@ internal static void RegisterCatchVariable(ref string line, string variableName,
     string part3;
     // When the name does not split into three parts, nothing changes and the variable is not
     // recorded.
-    if(GlobalVars.TryGetMemberType(variableName, out part1, out part2, out part3))
+    if(GlobalVars._g916(variableName, out part1, out part2, out part3))
     {
         catchVariable.TypeName = part1;
         catchVariable.GenericPart = part2;
@@ -547,7 +547,7 @@ private static bool IsVariableReferencedLater(List<string> lines, string variabl
 }
 internal static void HoistLoopEndCondition(ref string line, _g2059 state, string endCondition, ref string loopVariableType, List<string> lines, int lineIndex, StringBuilder output)
 {
-    if(!Settings.InsertForLoopEndingConditionVariable)
+    if(!Copyright_LorriVik_g1520._g1526)
     {
         return;
     }
@@ -652,7 +652,7 @@ internal static void ConvertMyReferences(ref string line, DeclarationType lineTy
                 StringFunctions.ReplaceWord(ref line, "My.MySettings", isC ? "Properties::Settings::Default" : "Properties.Settings.Default", true);
                 // A bare MySettings reference is rewritten only when this check on "MySettings"
                 // fails.
-                if(!GlobalVars.IsLocal("MySettings"))
+                if(!GlobalVars._g889("MySettings"))
                 {
                     StringFunctions.ReplaceWord(ref line, "MySettings.@Default", isC ? "Properties::Settings::Default" : "Properties.Settings.Default", true);
                     StringFunctions.ReplaceWord(ref line, "MySettings", isC ? "Properties::Settings::Default" : "Properties.Settings.Default", true, false, true);
@@ -1733,9 +1733,9 @@ internal static void AddEmptyParentheses(ref string line, out bool added, string
         }
     }
 }
-internal static void MarkOverloadedMember(List<Copyright_LorriVik_g2395> members, Copyright_LorriVik_g2395 member)
+internal static void MarkOverloadedMember(List<VariableDefinition> members, VariableDefinition member)
 {
-    foreach(Copyright_LorriVik_g2395 other in members)
+    foreach(VariableDefinition other in members)
     {
         // A member whose count is 0 is marked when another member has the same name and a positive
         // count. Otherwise the other member is marked.
@@ -1868,11 +1868,11 @@ internal static void CreateTempDeclaration(string line, string typeName, string 
     // first check, or "0" for types that pass the second.
     if(initialValue == Keywords.NullLiteral)
     {
-        if(CodeDetailsPass.IsStructure(typeName))
+        if(FrameworkTypeInfo._g89(typeName))
         {
             initialValue = Keywords.New + " " + typeName + typeSuffix + arraySuffix + "()";
         }
-        else if(CodeDetailsPass.IsEnum(typeName))
+        else if(CommonConverter._g86(typeName))
         {
             initialValue = "0";
         }
@@ -2372,7 +2372,7 @@ internal static void ExtractArrayBounds(ref string line, out string bounds, stri
                     if(dimensions.Length == 1)
                     {
                         string size = NumberUtilities.AddOne(content);
-                        if(CommonConverter.IsEnumExpression(size))
+                        if(CommonConverter._g123(size))
                         {
                             // A size that passes this check gets an explicit "(int)" cast, because
                             // array dimensions must be integers in the target language.
@@ -2396,7 +2396,7 @@ internal static void ExtractArrayBounds(ref string line, out string bounds, stri
                                     bounds += " ";
                                 }
                                 string size = NumberUtilities.AddOne(dimension);
-                                if(CommonConverter.IsEnumExpression(size))
+                                if(CommonConverter._g123(size))
                                 {
                                     size = "(int)" + size;
                                 }
@@ -2467,7 +2467,7 @@ internal static void OpenPendingBlock(string line, StringBuilder output, List<st
         }
     }
 }
-internal static bool ConvertMyTypeDirective(ref string line, List<string> lines, int lineIndex, bool method)
+internal static bool ConvertMyTypeDirective(ref string line, List<string> lines, int lineIndex, BaseClassKind method)
 {
     bool hasEqualText = Extensions.StartsWithOrdinal(line.TrimStart(), "#if _MyType == \"");
     bool hasNotEqual = !hasEqualText && Extensions.StartsWithOrdinal(line.TrimStart(), "#if _MyType != \"");
@@ -2526,7 +2526,7 @@ internal static void ConvertReturnStatement(ref string line, _g2059 state, strin
                 string returnValue = line.Substring(returnIndex + Keywords.Return.Length).Trim();
                 ConversionTarget returnType = state.Copyright_LorriVik_g2060._g1541();
                 // The returned value is rewritten only when a return type exists and accepts it.
-                if(returnType != null && returnType.TryCoerce(ref returnValue, "", false))
+                if(returnType != null && returnType._g1149(ref returnValue, "", false))
                 {
                     line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Return + " " + returnValue;
                 }

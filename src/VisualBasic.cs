@@ -1626,7 +1626,7 @@ internal static class VisualBasic
 
                 // A user enum or member of the same name stops qualifying this namespace on the
                 // whole line, not just at this place.
-                if (CodeDetailsPass.IsEnum(namespaceName) || GlobalVars.IsLocal(namespaceName) || GlobalVars.IsField(namespaceName) || CodeMembers.IsProperty(namespaceName))
+                if (CodeDetailsPass.IsEnum(namespaceName) || GlobalVars.IsLocal(namespaceName) || GlobalVars.IsField(namespaceName) || GlobalVars.IsFieldVariant(namespaceName))
                 {
                     break;
                 }
@@ -1693,7 +1693,7 @@ internal static class VisualBasic
                 {
                     // Unqualified names are skipped when the user declares a local, method, field
                     // or property of the same name.
-                    if (GlobalVars.IsLocal(functionName) || GlobalVars.IsClassMember(functionName) || GlobalVars.IsField(functionName) || CodeMembers.IsProperty(functionName))
+                    if (GlobalVars.IsLocal(functionName) || GlobalVars.IsClassMember(functionName) || GlobalVars.IsField(functionName) || GlobalVars.IsFieldVariant(functionName))
                     {
                         continue;
                     }
@@ -1773,7 +1773,7 @@ internal static class VisualBasic
                 {
                     // Parameters and lambda parameters also hide constants, unlike functions.
                     if (GlobalVars.IsLocal(constantName) || CodeMembers.IsParameter(constantName) || GlobalVars.IsField(constantName) ||
-                        CodeMembers.IsProperty(constantName) || IsLambdaParameter(newCode, constantName))
+                        GlobalVars.IsFieldVariant(constantName) || IsLambdaParameter(newCode, constantName))
                     {
                         continue;
                     }
@@ -1859,7 +1859,7 @@ internal static class VisualBasic
                 else
                 {
                     if (GlobalVars.IsLocal(propertyName) || CodeMembers.IsParameter(propertyName) || GlobalVars.IsField(propertyName) ||
-                        CodeMembers.IsProperty(propertyName) || IsLambdaParameter(newCode, propertyName))
+                        GlobalVars.IsFieldVariant(propertyName) || IsLambdaParameter(newCode, propertyName))
                     {
                         continue;
                     }
@@ -1933,7 +1933,7 @@ internal static class VisualBasic
 
                 // A user enum or member of the same name stops qualifying this enum on the whole
                 // line.
-                if (CodeDetailsPass.IsEnum(enumName) || GlobalVars.IsLocal(enumName) || GlobalVars.IsField(enumName) || CodeMembers.IsProperty(enumName))
+                if (CodeDetailsPass.IsEnum(enumName) || GlobalVars.IsLocal(enumName) || GlobalVars.IsField(enumName) || GlobalVars.IsFieldVariant(enumName))
                 {
                     break;
                 }
@@ -1974,7 +1974,7 @@ internal static class VisualBasic
                     }
                 }
 
-                if (CodeDetailsPass.IsEnum(typeName) || GlobalVars.IsLocal(typeName) || GlobalVars.IsField(typeName) || CodeMembers.IsProperty(typeName))
+                if (CodeDetailsPass.IsEnum(typeName) || GlobalVars.IsLocal(typeName) || GlobalVars.IsField(typeName) || GlobalVars.IsFieldVariant(typeName))
                 {
                     break;
                 }
@@ -3312,7 +3312,7 @@ internal static class VisualBasic
         internal string Name;
         internal string FullNamespace;
         internal string ClassName;
-        internal FunctionSignature Signature;
+        internal LanguageMapTable Signature;
         internal bool HasNoParameters;
 
         /// <summary>
@@ -3324,7 +3324,7 @@ internal static class VisualBasic
             FullNamespace = "Microsoft.VisualBasic." + className;
             ClassName = className;
             HasNoParameters = maximumParams == 0;
-            Signature = new FunctionSignature(customCode, false, isConstant, maximumParams > 0, maximumParams, minimumParams, false);
+            Signature = new LanguageMapTable(customCode, false, isConstant, maximumParams > 0, maximumParams, minimumParams, false);
         }
 
         /// <summary>

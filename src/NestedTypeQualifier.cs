@@ -199,16 +199,16 @@ internal static class NestedTypeQualifier
 						int nextSearchIndex = -1;
 						while ((nextSearchIndex = StringFunctions.IndexOfUnqualifiedWordChecked(code, typesOfPartialNamespace[j].typeCode, nextSearchIndex + 1, true)) > -1)
 						{
-							TypeArgumentContext typeArgumentContext;
+							LanguageMapTable typeArgumentContext;
 							if (typesOfPartialNamespace[j].generic)
 							{
 								typeArgumentContext = null;
 							}
 							else
 							{
-								typeArgumentContext = new TypeArgumentContext(typesOfPartialNamespace[j].typeRelationships, false, typesOfPartialNamespace[j].genericTypeParameters, typesOfPartialNamespace[j].typeParameterCount, typesOfPartialNamespace[j].minimumTypeArgumentsArity, typesOfPartialNamespace[j].typeArity, false);
+								typeArgumentContext = new LanguageMapTable(typesOfPartialNamespace[j].typeRelationships, false, typesOfPartialNamespace[j].genericTypeParameters, typesOfPartialNamespace[j].typeParameterCount, typesOfPartialNamespace[j].minimumTypeArgumentsArity, typesOfPartialNamespace[j].typeArity, false);
 							}
-							if (!TypeReferenceResolver.IsResolved(code, nextSearchIndex, typesOfPartialNamespace[j].typeCode, "", typesOfPartialNamespace[j].generic, typesOfPartialNamespace[j].declaration, usingAlreadyStarted, CodeSource.SystemAssemblyCode, AccessScope.Global, typeArgumentContext, false, false))
+							if (!ElvaLin_g585.ElvaLin_g590(code, nextSearchIndex, typesOfPartialNamespace[j].typeCode, "", typesOfPartialNamespace[j].generic, typesOfPartialNamespace[j].declaration, usingAlreadyStarted, CodeOrigin.SystemAssemblyCode, DimConversionTypes.Global, typeArgumentContext, false, false))
 							{
 								if (TypeNameHelper.IsReservedWord(typesOfPartialNamespace[j].typeCode) || TypeNameHelper.IsGenericTypeParameter(typesOfPartialNamespace[j].typeCode))
 								{

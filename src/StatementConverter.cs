@@ -1641,7 +1641,7 @@ internal static class StatementConverter
                             if (!isField && (equalsPosition > -1))
                             {
                                 arraySuffix = "";
-                                if (ConversionHelper.UseVarForInferred)
+                                if (LineConversion.IsOptionInferOn)
                                 {
                                     typeName = Keywords.Var;
                                     InferFromInitializer(line, equalsPosition, out inferredType, out inferredGeneric, out inferredArray);
@@ -1884,7 +1884,7 @@ internal static class StatementConverter
                         if (!isField && fullEquals > -1)
                         {
                             arraySuffix = "";
-                            if (ConversionHelper.UseVarForInferred)
+                            if (LineConversion.IsOptionInferOn)
                             {
                                 typeName = Keywords.Var;
                                 InferFromInitializer(fullLine, fullEquals, out inferredType, out inferredGeneric, out inferredArray);

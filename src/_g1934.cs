@@ -1031,7 +1031,7 @@ internal class _g1934 : _g809
 					}
 					// When the function's conditions have _g578 set, no suffix was found and
 					// _g1929 is above zero, the suffix is worked out from the call text.
-					if (item._g801._g578 && suffix.Length == 0 && item._g1929 > 0)
+					if (item._g801.locatorOption && suffix.Length == 0 && item._g1929 > 0)
 					{
 						suffix = InstantCSharp.StaticVars.GetInferredTypeArguments(line, position, end, item._g799);
 					}

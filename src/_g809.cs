@@ -1153,17 +1153,17 @@ internal class _g809
 			{
 				// _g482 can resolve the referenced type from the search namespace or the
 				// qualifier. If it fails, the declared type is returned unchanged.
-				if (field._g1933._g1538._g476 == true || (field._g1933._g1538._g477 == true && trimmedQualifier != null && trimmedQualifier.Length > 0))
+				if (field._g1933._Context.HasSecondary == true || (field._g1933._Context.HasPrimary == true && trimmedQualifier != null && trimmedQualifier.Length > 0))
 				{
 					string namepaceOfSearch;
-					if (field._g1933._g1538._g476 == true)
+					if (field._g1933._Context.HasSecondary == true)
 						namepaceOfSearch = InstantCSharp.StaticVars.GetUndefinedTypesKey(text);
 					else
 						namepaceOfSearch = "";
 					string namespaceForReference = field._g1933._g1123;
 					string typeForReference = field._g1933._g2351;
 					string paramsListForReference = field._g1933._g1124;
-					if (InstantCSharp.StaticVars.ResolveGenericParameterType(namepaceOfSearch, field._g1933._g1538, qualifier, ref namespaceForReference, ref typeForReference, ref paramsListForReference) == true)
+					if (InstantCSharp.StaticVars.ResolveGenericParameterType(namepaceOfSearch, field._g1933._Context, qualifier, ref namespaceForReference, ref typeForReference, ref paramsListForReference) == true)
 					{
 						resultNamespace = namespaceForReference;
 						resultType = typeForReference;

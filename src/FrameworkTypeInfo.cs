@@ -157,7 +157,7 @@ internal static class FrameworkTypeInfo
         // ResolvingCodeLibraryPath holds the path being loaded. Comparing the name with it is
         // meant to keep LoadFrom, which can raise AssemblyResolve again, from starting another
         // load of the same library.
-        if (args.Name != ResolvingCodeLibraryPath && ProjectReferences.CodeLibraryPaths.Count > 0)
+        if (args.Name != ResolvingCodeLibraryPath && ProjectFileUtilities.HintPaths.Count > 0)
         {
             string CurrentName;
             int CommaIndex = args.Name.IndexOf(',');
@@ -173,7 +173,7 @@ internal static class FrameworkTypeInfo
             }
 
             string CodeLibPath;
-            if (ProjectReferences.CodeLibraryPaths.TryGetValue(CurrentName, out CodeLibPath))
+            if (ProjectFileUtilities.HintPaths.TryGetValue(CurrentName, out CodeLibPath))
             {
                 if (!string.IsNullOrEmpty(CodeLibPath) && File.Exists(CodeLibPath))
                 {
@@ -200,7 +200,7 @@ internal static class FrameworkTypeInfo
         }
 
         // Fall back to loading the assembly with the recorded .NET Framework version.
-        if (args.Name != ResolvingFullName && ProjectReferences.FrameworkAssemblyVersions.Count > 0 && IsFullAssemblyName(args.Name))
+        if (args.Name != ResolvingFullName && ProjectFileUtilities.BindingRedirects.Count > 0 && IsFullAssemblyName(args.Name))
         {
             int CommaIndex = args.Name.IndexOf(',');
             if (CommaIndex > -1)
@@ -208,7 +208,7 @@ internal static class FrameworkTypeInfo
                 string CurrentName = args.Name.Substring(0, CommaIndex).TrimEnd();
 
                 string CurrentVersion;
-                if (ProjectReferences.FrameworkAssemblyVersions.ContainsKey(CurrentName))
+                if (ProjectFileUtilities.BindingRedirects.ContainsKey(CurrentName))
                 {
                     int VersionIndex = Extensions.IndexOfIgnoreCase(args.Name, "Version=");
                     if (VersionIndex > -1)
@@ -216,7 +216,7 @@ internal static class FrameworkTypeInfo
                         int FollowingCommaIndex = args.Name.IndexOf(',', VersionIndex);
                         if (FollowingCommaIndex > -1)
                         {
-                            CurrentVersion = ProjectReferences.FrameworkAssemblyVersions[CurrentName];
+                            CurrentVersion = ProjectFileUtilities.BindingRedirects[CurrentName];
 
                             string NewFullName = args.Name.Substring(0, VersionIndex) + "Version=" + CurrentVersion + args.Name.Substring(FollowingCommaIndex);
                             // Set before Assembly.Load so that a nested AssemblyResolve for the
@@ -1319,7 +1319,7 @@ internal static class FrameworkTypeInfo
                     {
                         // Otherwise the call becomes a string literal of the referenced name; if
                         // no name comes back, the call is left unchanged.
-                        string NameOfRef = NameOfConversion.GetReferencedName(NameOfArg);
+                        string NameOfRef = GlobalMembers.GetLastMemberName(NameOfArg);
                         if (NameOfRef.Length > 0)
                         {
                             StringFunctions.ReplaceAt(ref code, ParseIndex, 1 + CloseRoundIndex - ParseIndex, "\"" + NameOfRef + "\"");
@@ -1552,7 +1552,7 @@ internal static class FrameworkTypeInfo
             {
                 return SnippetReferencesWpf;
             }
-            return ProjectReferences.UsesWpf;
+            return ProjectFileUtilities.IsWpfProject;
         }
     }
 

@@ -82,7 +82,7 @@ internal class ConversionTarget {
         }
         // Integral kinds are tested before the switch, so none of the kind-specific flags below is
         // ever set for them.
-        if (TypeKind != PrimitiveType.None && TypeInference.IsIntegralExpression(TypeKind)) {
+        if (TypeKind != PrimitiveType.None && TypeInference.IsIntegralType(TypeKind)) {
             IsIntegral = true;
             return;
         }
@@ -118,7 +118,7 @@ internal class ConversionTarget {
             IsUIntPtr = true;
             return;
         default:
-            if (CommonConverter._g86(TypeName)) {
+            if (CommonConverter.IsEnumType(TypeName)) {
                 IsEnum = true;
                 return;
             }
@@ -295,7 +295,7 @@ internal class ConversionTarget {
                                 if (index > 0) {
                                     delegateType += ", ";
                                 }
-                                delegateType = delegateType + signature._g799[index].GenericSuffix + signature._g799[index]._g808 + signature._g799[index].ArraySuffix;
+                                delegateType = delegateType + signature._g799[index].TypeName + signature._g799[index].GenericSuffix + signature._g799[index].ArraySuffix;
                             }
                             // For Func, the return type comes last in the type argument list,
                             // after all the parameter types.
@@ -303,7 +303,7 @@ internal class ConversionTarget {
                                 if (signature._g582 > 0) {
                                     delegateType += ", ";
                                 }
-                                delegateType = delegateType + signature._g2401.GenericSuffix + signature._g2401._g2351 + signature._g2401.ArraySuffix;
+                                delegateType = delegateType + signature._g2401.Text + signature._g2401.GenericText + signature._g2401._ArrayText;
                             }
                             delegateType += ">)";
                             // The inserts go from right to left. The closing parenthesis is placed
@@ -363,7 +363,7 @@ internal class ConversionTarget {
         if (ConverterOptions.ExplicitInterfaceImplementation) {
             return false;
         }
-        if (CommonConverter._g123(expression)) {
+        if (CommonConverter.IsEnumExpression(expression)) {
             if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(expression)) {
                 expression = "(" + typeName + ")(" + expression + ")";
             } else {
@@ -430,7 +430,7 @@ internal class ConversionTarget {
             }
             return true;
         }
-        if (!skipIntegralCast && TypeInference.IsIntegralExpression(sourceKind)) {
+        if (!skipIntegralCast && TypeInference.IsIntegralType(sourceKind)) {
             if (targetKind == PrimitiveType.None) {
                 return false;
             }
@@ -591,7 +591,7 @@ internal class ConversionTarget {
             }
             return true;
         }
-        if (CommonConverter._g123(expression)) {
+        if (CommonConverter.IsEnumExpression(expression)) {
             if (LineConversion.IsOptionStrictOn) {
                 return false;
             }
@@ -623,7 +623,7 @@ internal class ConversionTarget {
                 if (hasString) {
                     return false;
                 }
-                VisualBasic.ConvertVBConstantsToCSharpConstants(ref part, ConverterOptions.SuppressCaseAdjustments == "NewLine");
+                VisualBasic.ConvertVBConstantsToCSharpConstants(ref part, ConverterOptions.ConvertVbCrLf == "NewLine");
                 if (StringFunctions.IsCharLiteral(part)) {
                     // A char literal operand is written as a one-character string literal, so "a"c
                     // becomes "a".
@@ -774,7 +774,7 @@ internal class ConversionTarget {
             return true;
         }
         string original = expression;
-        VisualBasic.ConvertVBConstantsToCSharpConstants(ref expression, ConverterOptions.SuppressCaseAdjustments == "NewLine");
+        VisualBasic.ConvertVBConstantsToCSharpConstants(ref expression, ConverterOptions.ConvertVbCrLf == "NewLine");
         if (expression != original) {
             return true;
         }
@@ -794,7 +794,7 @@ internal class ConversionTarget {
             expression = "true";
             return true;
         }
-        if (TypeInference.IsNumericType(TypeInference.GetExpressionDataType(expression)) || TypeInference.IsNullableNumericExpression(expression) || CommonConverter._g123(expression)) {
+        if (TypeInference.IsNumericType(TypeInference.GetExpressionDataType(expression)) || TypeInference.IsNullableNumericExpression(expression) || CommonConverter.IsEnumExpression(expression)) {
             // Expressions containing bitwise operators are put in parentheses, because != binds
             // tighter than &, | and ^ in C#.
             if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(expression) || expression.IndexOf('&') > -1 || expression.IndexOf('|') > -1 || expression.IndexOf('^') > -1) {

@@ -76,7 +76,7 @@ internal static class TypeInference
 
 		return false;
 	}
-	static bool IsCharValue(string expression)
+	internal static bool IsCharValue(string expression)
 	{
 		if(StringFunctions.IsCharStringLiteral(expression))
 			return true;
@@ -233,7 +233,7 @@ internal static class TypeInference
 
 		return false;
 	}
-	static bool IsBooleanMember(string expression)
+	internal static bool IsBooleanMember(string expression)
 	{
 		if(expression.Length == 0)
 			return false;
@@ -270,7 +270,7 @@ internal static class TypeInference
 					string owner = expression.Substring(0, lastDot);
 					// A matched member name counts only when its owner is not recognized by
 					// _g1888._g81.
-					if(!_g1888._g81(owner))
+					if(!FrameworkTypeInfo.IsKnownType(owner))
 					{
 						return true;
 					}
@@ -399,7 +399,7 @@ internal static class TypeInference
 
 					string owner = expression.Substring(0, lastDot);
 
-					if(!_g1888._g81(owner))
+					if(!FrameworkTypeInfo.IsKnownType(owner))
 					{
 						return true;
 					}
@@ -414,7 +414,7 @@ internal static class TypeInference
 
 					string owner = expression.Substring(0, lastDot);
 
-					if(!_g1888._g81(owner))
+					if(!FrameworkTypeInfo.IsKnownType(owner))
 					{
 						return true;
 					}

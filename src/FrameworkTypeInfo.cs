@@ -9,7 +9,7 @@ internal static class FrameworkTypeInfo
     internal const string ExtractingTypeInfoMessage = "Please wait for the extraction of .NET Framework type information";
     internal const string StringInterpolationMarker = "DorbevoStringInterpolationMarker";
 
-    internal static AssemblyTypeCache AssemblyTypes = new AssemblyTypeCache();
+    internal static ObjectManager AssemblyTypes = new ObjectManager();
     internal static ProjectTypeCache ProjectTypes = new ProjectTypeCache();
     internal static readonly HashSet<string> CloneMethodNames = new HashSet<string>()
         {
@@ -140,7 +140,7 @@ internal static class FrameworkTypeInfo
     {
         // Only the assembly type cache is replaced; the loaded assemblies and the type name cache
         // are kept.
-        AssemblyTypes = new AssemblyTypeCache();
+        AssemblyTypes = new ObjectManager();
     }
 
     // This function will check the loaded assemblies first, then the referenced code library paths,

@@ -8,7 +8,7 @@ using System.Collections.Generic;
 /// </summary>
 class ObjectManagerBase
 {
-    protected List<TypeCatalog> catalogs = new List<TypeCatalog>();
+    protected List<_g1934> catalogs = new List<_g1934>();
     private Dictionary<string, bool> knownTypeCache = new Dictionary<string, bool>();
     private Dictionary<string, bool> structureCache = new Dictionary<string, bool>();
     private Dictionary<string, bool> classCache = new Dictionary<string, bool>();
@@ -23,9 +23,9 @@ class ObjectManagerBase
     /// Remembers which catalog last answered for a name, letting later name-based lookups skip the
     /// scan. An entry is never replaced, so the first catalog found keeps the name.
     /// </summary>
-    private Dictionary<string, TypeCatalog> catalogByName = new Dictionary<string, TypeCatalog>();
+    private Dictionary<string, _g1934> catalogByName = new Dictionary<string, _g1934>();
 
-    internal void ClearMemberCache()
+    internal void _g67()
     {
         memberCache.Clear();
     }
@@ -34,7 +34,7 @@ class ObjectManagerBase
     /// The member cache and the name-to-catalog map are not cleared here; ClearMemberCache empties
     /// the member cache separately.
     /// </summary>
-    internal void ClearLookupCaches()
+    internal void _g68()
     {
         knownTypeCache.Clear();
         structureCache.Clear();
@@ -43,15 +43,15 @@ class ObjectManagerBase
         enumCache.Clear();
     }
 
-    private TypeCatalog FindCatalog(string name)
+    private _g1934 FindCatalog(string name)
     {
-        TypeCatalog catalog;
+        _g1934 catalog;
         if (catalogByName.TryGetValue(name, out catalog))
             return catalog;
         return null;
     }
 
-    private void RememberCatalog(string name, TypeCatalog catalog)
+    private void RememberCatalog(string name, _g1934 catalog)
     {
         // A name already mapped keeps its first catalog, and Add would throw on a duplicate key.
         if (!catalogByName.ContainsKey(name))
@@ -62,17 +62,17 @@ class ObjectManagerBase
     /// Merged map built fresh on each read. When two catalogs share a key, the earlier catalog's
     /// list is kept and the later one is dropped.
     /// </summary>
-    internal Dictionary<string, List<MemberEntry>> MembersByName
+    internal Dictionary<string, List<_g266>> MembersByName
     {
         get
         {
-            var result = new Dictionary<string, List<MemberEntry>>();
-            foreach (TypeCatalog item in catalogs)
+            var result = new Dictionary<string, List<_g266>>();
+            foreach (_g1934 item in catalogs)
             {
-                foreach (string key in item.MembersByName.Keys)
+                foreach (string key in item.IndexersByType.Keys)
                 {
                     if (!result.ContainsKey(key))
-                        result.Add(key, item.MembersByName[key]);
+                        result.Add(key, item.IndexersByType[key]);
                 }
             }
             return result;
@@ -83,7 +83,7 @@ class ObjectManagerBase
     /// Walks every '.' outside string literals and offers the identifier after it to each catalog
     /// in turn. Catalogs may rewrite code in place, so each scan restarts from the current text.
     /// </summary>
-    internal void ConvertMemberAccesses(ref string code, bool option, string scope)
+    internal void Copyright_LorriVik_g75(ref string code, bool option, string scope)
     {
         if (code.IndexOf('.') == -1)
             return;
@@ -92,21 +92,21 @@ class ObjectManagerBase
         bool noQuotes = code.IndexOf('"') == -1;
 
         int nextPos = -1;
-        while ((nextPos = TextScanner.IndexOfOutsideStrings(code, '.', nextPos + 1, noQuotes)) > -1)
+        while ((nextPos = StringFunctions.IndexOfInCode(code, '.', nextPos + 1, noQuotes)) > -1)
         {
             // A trailing dot has no identifier after it, so nothing more can be converted.
             if (nextPos == code.Length - 1)
                 return;
 
-            string identifier = IdentifierHelper.LeadingIdentifier(code.Substring(nextPos + 1));
+            string identifier = IdentifierHelper.GetLeadingIdentifier(code.Substring(nextPos + 1));
             // Something like ".(" or ". " has no identifier; the loop moves on from the next
             // character.
             if (identifier.Length == 0)
                 continue;
 
-            foreach (TypeCatalog item in catalogs)
+            foreach (_g1934 item in catalogs)
             {
-                if (item.ConvertMemberAccesses(ref code, option, scope, identifier, nextPos + 1))
+                if (item.Copyright_LorriVik_g75(ref code, option, scope, identifier, nextPos + 1))
                     break;
             }
 
@@ -119,19 +119,19 @@ class ObjectManagerBase
 
     internal bool ContainsMember(string code, string memberName)
     {
-        foreach (TypeCatalog item in catalogs)
+        foreach (_g1934 item in catalogs)
         {
-            if (item.ContainsMember(code, memberName))
+            if (item._g76(code, memberName))
                 return true;
         }
         return false;
     }
 
-    internal List<MemberEntry> GetMembers(string code, string memberName)
+    internal List<_g266> GetMembers(string code, string memberName)
     {
-        foreach (TypeCatalog item in catalogs)
+        foreach (_g1934 item in catalogs)
         {
-            List<MemberEntry> value = item.GetMembers(code, memberName);
+            List<_g266> value = item._g77(code, memberName);
             if (value is not null)
                 return value;
         }
@@ -143,20 +143,20 @@ class ObjectManagerBase
     /// Tries the remembered catalog first. If that catalog has no members for the name, no other
     /// catalog is tried and null is returned.
     /// </summary>
-    internal List<MemberEntry> GetMembersOf(string name)
+    internal List<_g266> GetMembersOf(string name)
     {
-        TypeCatalog catalog = FindCatalog(name);
+        _g1934 catalog = FindCatalog(name);
         if (catalog is not null)
         {
-            List<MemberEntry> value = catalog.GetMembersOf(name);
+            List<_g266> value = catalog._g78(name);
             if (value is not null)
                 return value;
         }
         else
         {
-            foreach (TypeCatalog item in catalogs)
+            foreach (_g1934 item in catalogs)
             {
-                List<MemberEntry> value = item.GetMembersOf(name);
+                List<_g266> value = item._g78(name);
                 if (value is not null)
                 {
                     RememberCatalog(name, item);
@@ -178,7 +178,7 @@ class ObjectManagerBase
         if (code.IndexOf('.') == -1)
             return false;
 
-        string expression = ExpressionHelper.LeadingExpression(code, -1, ExpressionOptions.None).Trim();
+        string expression = GlobalMembers.GetNextExpression(code, -1, OperatorPrecedence.None).Trim();
         if (expression.Length == 0)
             return false;
         // Any other trailing text, such as a call or an operator other than these three, means the
@@ -186,7 +186,7 @@ class ObjectManagerBase
         if (expression.Length < code.Length)
         {
             int len = expression.Length;
-            char next = TextScanner.NextNonBlankChar(code, len);
+            char next = StringFunctions.NextNonWhitespaceChar(code, len);
             if (next is not '|' and not ('&') and not ('^'))
                 return false;
         }
@@ -194,7 +194,7 @@ class ObjectManagerBase
         int period = expression.LastIndexOf('.');
         if (period == -1)
             return false;
-        string typeName = ExpressionHelper.NormalizeTypeName(expression.Substring(0, period));
+        string typeName = GlobalMembers.GetLastMemberName(expression.Substring(0, period));
         if (typeName.Length == 0)
             return false;
 
@@ -206,9 +206,9 @@ class ObjectManagerBase
 
     internal bool IsDefinedType(string code)
     {
-        foreach (TypeCatalog item in catalogs)
+        foreach (_g1934 item in catalogs)
         {
-            if (item.IsDefinedType(code))
+            if (item.Copyright_LorriVik_g85(code))
                 return true;
         }
 
@@ -227,11 +227,11 @@ class ObjectManagerBase
 
         // Catalogs get both the raw text and the normalized name. The cache is keyed on the raw
         // text only, so spellings that normalize alike are cached separately.
-        string normalizedName = ExpressionHelper.NormalizeTypeName(code);
+        string normalizedName = GlobalMembers.GetLastMemberName(code);
 
-        foreach (TypeCatalog item in catalogs)
+        foreach (_g1934 item in catalogs)
         {
-            if (item.IsStructureType(code, normalizedName))
+            if (item._g86(code, normalizedName))
             {
                 structureCache.Add(code, true);
                 return true;
@@ -253,10 +253,10 @@ class ObjectManagerBase
         if (structureCache.TryGetValue(name, out cached))
             return cached;
 
-        TypeCatalog catalog = FindCatalog(name);
+        _g1934 catalog = FindCatalog(name);
         if (catalog is not null)
         {
-            if (catalog.IsStructureName(name))
+            if (catalog._g87(name))
             {
                 structureCache.Add(name, true);
                 return true;
@@ -264,9 +264,9 @@ class ObjectManagerBase
         }
         else
         {
-            foreach (TypeCatalog item in catalogs)
+            foreach (_g1934 item in catalogs)
             {
-                if (item.IsStructureName(name))
+                if (item._g87(name))
                 {
                     structureCache.Add(name, true);
                     RememberCatalog(name, item);
@@ -290,11 +290,11 @@ class ObjectManagerBase
         if (classCache.TryGetValue(code, out cached))
             return cached;
 
-        string normalizedName = ExpressionHelper.NormalizeTypeName(code);
+        string normalizedName = GlobalMembers.GetLastMemberName(code);
 
-        foreach (TypeCatalog item in catalogs)
+        foreach (_g1934 item in catalogs)
         {
-            if (item.IsClassType(code, normalizedName))
+            if (item._g89(code, normalizedName))
             {
                 classCache.Add(code, true);
                 return true;
@@ -316,10 +316,10 @@ class ObjectManagerBase
         if (classCache.TryGetValue(name, out cached))
             return cached;
 
-        TypeCatalog catalog = FindCatalog(name);
+        _g1934 catalog = FindCatalog(name);
         if (catalog is not null)
         {
-            if (catalog.IsClassName(name))
+            if (catalog.Copyright_LorriVik_g90(name))
             {
                 classCache.Add(name, true);
                 return true;
@@ -327,9 +327,9 @@ class ObjectManagerBase
         }
         else
         {
-            foreach (TypeCatalog item in catalogs)
+            foreach (_g1934 item in catalogs)
             {
-                if (item.IsClassName(name))
+                if (item.Copyright_LorriVik_g90(name))
                 {
                     classCache.Add(name, true);
                     RememberCatalog(name, item);
@@ -343,11 +343,11 @@ class ObjectManagerBase
         return false;
     }
 
-    internal HashSet<OverloadInfo> GetOverloads(string code, int argumentCount)
+    internal HashSet<_g802> GetOverloads(string code, int argumentCount)
     {
-        foreach (TypeCatalog item in catalogs)
+        foreach (_g1934 item in catalogs)
         {
-            HashSet<OverloadInfo> hashset = item.GetOverloads(code, argumentCount);
+            HashSet<_g802> hashset = item._g91(code, argumentCount);
             if (hashset is not null)
                 return hashset;
         }
@@ -361,11 +361,11 @@ class ObjectManagerBase
         if (enumCache.TryGetValue(code, out cached))
             return cached;
 
-        string normalizedName = ExpressionHelper.NormalizeTypeName(code);
+        string normalizedName = GlobalMembers.GetLastMemberName(code);
 
-        foreach (TypeCatalog item in catalogs)
+        foreach (_g1934 item in catalogs)
         {
-            if (item.IsEnumType(code, normalizedName))
+            if (item._g92(code, normalizedName))
             {
                 enumCache.Add(code, true);
                 return true;
@@ -377,11 +377,11 @@ class ObjectManagerBase
         return false;
     }
 
-    internal InterfaceInfo GetInterface(string code, int argumentCount)
+    internal _g1923 GetInterface(string code, int argumentCount)
     {
-        foreach (TypeCatalog item in catalogs)
+        foreach (_g1934 item in catalogs)
         {
-            InterfaceInfo interfaceObject = item.GetInterface(code, argumentCount);
+            _g1923 interfaceObject = item._g93(code, argumentCount);
             if (interfaceObject is not null)
                 return interfaceObject;
         }
@@ -391,9 +391,9 @@ class ObjectManagerBase
 
     internal bool HasMethod(string code, int argumentCount)
     {
-        foreach (TypeCatalog item in catalogs)
+        foreach (_g1934 item in catalogs)
         {
-            if (item.HasMethod(code, argumentCount))
+            if (item._g94(code, argumentCount))
                 return true;
         }
         return false;
@@ -404,9 +404,9 @@ class ObjectManagerBase
     /// </summary>
     internal string GetMemberType(string code, string memberName)
     {
-        foreach (TypeCatalog item in catalogs)
+        foreach (_g1934 item in catalogs)
         {
-            string memberType = item.GetMemberType(code, memberName);
+            string memberType = item.Copyright_LorriVik_g95(code, memberName);
             if (memberType.Length > 0)
                 return memberType;
         }
@@ -418,34 +418,34 @@ class ObjectManagerBase
     /// Every catalog gets the code in turn, not just the first match, so rewrites from earlier
     /// catalogs are what later ones see.
     /// </summary>
-    internal void ConvertMethodCalls(ref string code, bool option, string scope)
+    internal void _g103(ref string code, bool option, string scope)
     {
         if (code.IndexOf('(') == -1)
             return;
         if (code.IndexOf('.') == -1)
             return;
 
-        foreach (TypeCatalog item in catalogs)
-            item.ConvertMethodCalls(ref code, option, scope);
+        foreach (_g1934 item in catalogs)
+            item._g103(ref code, option, scope);
     }
 
     /// <summary>
     /// Every catalog is applied in sequence; each receives the text already rewritten by the
     /// previous ones.
     /// </summary>
-    internal void ConvertProperties(ref string code, bool inExpression, bool isLeftSide, bool isStatement)
+    internal void _g104(ref string code, bool inExpression, bool isLeftSide, bool isStatement)
     {
-        foreach (TypeCatalog item in catalogs)
+        foreach (_g1934 item in catalogs)
         {
-            item.ConvertProperties(ref code, inExpression, isLeftSide, isStatement);
+            item._g104(ref code, inExpression, isLeftSide, isStatement);
         }
     }
 
-    internal void ConvertEvents(ref string code, string scope, bool inExpression, bool isStatement)
+    internal void Copyright_LorriVik_g105(ref string code, string scope, bool inExpression, bool isStatement)
     {
-        foreach (TypeCatalog item in catalogs)
+        foreach (_g1934 item in catalogs)
         {
-            item.ConvertEvents(ref code, scope, inExpression, isStatement);
+            item.Copyright_LorriVik_g105(ref code, scope, inExpression, isStatement);
         }
     }
 
@@ -455,7 +455,7 @@ class ObjectManagerBase
     /// </summary>
     internal bool IsPropertyAccess(string code)
     {
-        MemberAccessParser.Parse(ref code, out string memberName, out string qualifier, out bool parsed, out bool isInvocation);
+        ElvaLin_g585._g591(ref code, out string memberName, out string qualifier, out bool parsed, out bool isInvocation);
         if (parsed == false)
             return false;
         if (memberName.Length == 0)
@@ -465,11 +465,11 @@ class ObjectManagerBase
 
         string replacement = null;
 
-        foreach (TypeCatalog item in catalogs)
+        foreach (_g1934 item in catalogs)
         {
             // replacement is shared by reference across catalogs, so a value one catalog sets is
             // what the next one receives.
-            if (item.IsPropertyAccess(code, qualifier, ref replacement, memberName))
+            if (item.Copyright_LorriVik_g110(code, qualifier, ref replacement, memberName))
                 return true;
         }
 
@@ -480,7 +480,7 @@ class ObjectManagerBase
     {
         isIndexed = false;
 
-        MemberAccessParser.Parse(ref code, out string memberName, out string qualifier, out bool parsed, out bool isInvocation);
+        ElvaLin_g585._g591(ref code, out string memberName, out string qualifier, out bool parsed, out bool isInvocation);
         if (parsed == false)
             return false;
         if (memberName.Length == 0)
@@ -490,9 +490,9 @@ class ObjectManagerBase
 
         string replacement = null;
 
-        foreach (TypeCatalog item in catalogs)
+        foreach (_g1934 item in catalogs)
         {
-            if (item.IsIndexedPropertyAccess(code, qualifier, ref replacement, memberName, out isIndexed))
+            if (item._g111(code, qualifier, ref replacement, memberName, out isIndexed))
                 return true;
         }
 
@@ -508,9 +508,9 @@ class ObjectManagerBase
         if (parameterNameCache.TryGetValue(code, out string cached))
             return cached;
 
-        foreach (TypeCatalog item in catalogs)
+        foreach (_g1934 item in catalogs)
         {
-            string parameterName = item.GetParameterName(code, position);
+            string parameterName = item._g113(code, position);
             if (parameterName.Length > 0)
             {
                 parameterNameCache.Add(code, parameterName);
@@ -530,17 +530,17 @@ class ObjectManagerBase
     /// </summary>
     internal bool TryGetParameterNames(string name, int argumentCount, out List<string> parameterNames)
     {
-        TypeCatalog catalog = FindCatalog(name);
+        _g1934 catalog = FindCatalog(name);
         if (catalog is not null)
         {
-            if (catalog.TryGetParameterNames(name, argumentCount, out parameterNames))
+            if (catalog._g114(name, argumentCount, out parameterNames))
                 return true;
         }
         else
         {
-            foreach (TypeCatalog item in catalogs)
+            foreach (_g1934 item in catalogs)
             {
-                if (item.TryGetParameterNames(name, argumentCount, out parameterNames))
+                if (item._g114(name, argumentCount, out parameterNames))
                 {
                     RememberCatalog(name, item);
                     return true;
@@ -552,19 +552,19 @@ class ObjectManagerBase
         return false;
     }
 
-    internal bool TryGetParameters(string name, int argumentCount, out List<ParameterEntry> parameters)
+    internal bool TryGetParameters(string name, int argumentCount, out List<_g851> parameters)
     {
-        TypeCatalog catalog = FindCatalog(name);
+        _g1934 catalog = FindCatalog(name);
         if (catalog is not null)
         {
-            if (catalog.TryGetParameters(name, argumentCount, out parameters))
+            if (catalog.Copyright_LorriVik_g115(name, argumentCount, out parameters))
                 return true;
         }
         else
         {
-            foreach (TypeCatalog item in catalogs)
+            foreach (_g1934 item in catalogs)
             {
-                if (item.TryGetParameters(name, argumentCount, out parameters))
+                if (item.Copyright_LorriVik_g115(name, argumentCount, out parameters))
                 {
                     RememberCatalog(name, item);
                     return true;
@@ -578,7 +578,7 @@ class ObjectManagerBase
     /// <summary>
     /// Same dot walk as ConvertMemberAccesses, but asks catalogs to rewrite static member accesses.
     /// </summary>
-    internal void ConvertStaticMembers(ref string code, bool option, string scope)
+    internal void _g117(ref string code, bool option, string scope)
     {
         if (code.IndexOf('.') == -1)
             return;
@@ -586,18 +586,18 @@ class ObjectManagerBase
         bool noQuotes = code.IndexOf('"') == -1;
 
         int nextPos = -1;
-        while ((nextPos = TextScanner.IndexOfOutsideStrings(code, '.', nextPos + 1, noQuotes)) > -1)
+        while ((nextPos = StringFunctions.IndexOfInCode(code, '.', nextPos + 1, noQuotes)) > -1)
         {
             if (nextPos == code.Length - 1)
                 return;
 
-            string identifier = IdentifierHelper.LeadingIdentifier(code.Substring(nextPos + 1));
+            string identifier = IdentifierHelper.GetLeadingIdentifier(code.Substring(nextPos + 1));
             if (identifier.Length == 0)
                 continue;
 
-            foreach (TypeCatalog item in catalogs)
+            foreach (_g1934 item in catalogs)
             {
-                if (item.ConvertStaticMembers(ref code, option, scope, identifier, nextPos + 1))
+                if (item._g117(ref code, option, scope, identifier, nextPos + 1))
                     break;
             }
 
@@ -610,33 +610,33 @@ class ObjectManagerBase
     /// then identifiers before each '.'; then identifiers after each '.'. The first two passes run
     /// only when the code has a '('.
     /// </summary>
-    internal void ConvertTypeReferences(ref string code, bool option, string scope)
+    internal void _g118(ref string code, bool option, string scope)
     {
         if (code.IndexOf('(') > -1)
         {
             int curPos = -1;
             // These scans pass false for the quote hint, so string tracking always happens,
             // whatever quotes are present.
-            while ((curPos = TextScanner.IndexOfOutsideStrings(code, '(', curPos + 1, false)) > -1)
+            while ((curPos = StringFunctions.IndexOfInCode(code, '(', curPos + 1, false)) > -1)
             {
                 // Empty means no identifier ends right before the '(', as in "x + (y)".
-                string identifier = IdentifierHelper.TrailingIdentifier(code.Substring(0, curPos));
+                string identifier = IdentifierHelper.GetTrailingIdentifier(code.Substring(0, curPos));
                 if (identifier.Length == 0)
                     continue;
 
                 // Finds where the identifier starts, searching back from the '(' position.
-                int nextPos = SearchHelper.LastIndexOfIdentifier(code, identifier, curPos);
+                int nextPos = StringFunctions.LastIndexOfInCode(code, identifier, curPos);
 
                 // Only qualified identifiers, such as B in "A.B(", are passed to catalogs in this
                 // pass.
-                if (!IdentifierHelper.IsQualifiedAt(code, nextPos))
+                if (!IdentifierHelper.IsPrecededByDot(code, nextPos))
                 {
                     continue;
                 }
 
-                foreach (TypeCatalog item in catalogs)
+                foreach (_g1934 item in catalogs)
                 {
-                    if (item.ConvertTypeReference(ref code, scope, option, identifier, nextPos))
+                    if (item.Copyright_LorriVik_g1935(ref code, scope, option, identifier, nextPos))
                         break;
                 }
 
@@ -644,17 +644,17 @@ class ObjectManagerBase
 
             curPos = -1;
             // Unlike the first pass, this one does not check for a qualified position.
-            while ((curPos = TextScanner.IndexOfOutsideStrings(code, '.', curPos + 1, false)) > -1)
+            while ((curPos = StringFunctions.IndexOfInCode(code, '.', curPos + 1, false)) > -1)
             {
-                string identifier = IdentifierHelper.TrailingIdentifier(code.Substring(0, curPos));
+                string identifier = IdentifierHelper.GetTrailingIdentifier(code.Substring(0, curPos));
                 if (identifier.Length == 0)
                     continue;
 
-                int nextPos = SearchHelper.LastIndexOfIdentifier(code, identifier, curPos);
+                int nextPos = StringFunctions.LastIndexOfInCode(code, identifier, curPos);
 
-                foreach (TypeCatalog item in catalogs)
+                foreach (_g1934 item in catalogs)
                 {
-                    if (item.ConvertTypeReference(ref code, scope, option, identifier, nextPos))
+                    if (item.Copyright_LorriVik_g1935(ref code, scope, option, identifier, nextPos))
                         break;
                 }
             }
@@ -665,18 +665,18 @@ class ObjectManagerBase
             bool noQuotes = code.IndexOf('"') == -1;
 
             int nextPos = -1;
-            while ((nextPos = TextScanner.IndexOfOutsideStrings(code, '.', nextPos + 1, noQuotes)) > -1)
+            while ((nextPos = StringFunctions.IndexOfInCode(code, '.', nextPos + 1, noQuotes)) > -1)
             {
                 if (nextPos == code.Length - 1)
                     return;
 
-                string identifier = IdentifierHelper.LeadingIdentifier(code.Substring(nextPos + 1));
+                string identifier = IdentifierHelper.GetLeadingIdentifier(code.Substring(nextPos + 1));
                 if (identifier.Length == 0)
                     continue;
 
-                foreach (TypeCatalog item in catalogs)
+                foreach (_g1934 item in catalogs)
                 {
-                    if (item.ConvertTypeReferences(ref code, option, scope, identifier, nextPos + 1))
+                    if (item._g118(ref code, option, scope, identifier, nextPos + 1))
                         break;
                 }
                 nextPos += identifier.Length - 1;
@@ -688,25 +688,25 @@ class ObjectManagerBase
     /// Same dot walk as ConvertMemberAccesses; each catalog may rewrite the enum member reference
     /// that follows the dot.
     /// </summary>
-    internal void ConvertEnumMembers(ref string code, bool option, string scope)
+    internal void _g119(ref string code, bool option, string scope)
     {
         if (code.IndexOf('.') > -1)
         {
             bool noQuotes = code.IndexOf('"') == -1;
 
             int nextPos = -1;
-            while ((nextPos = TextScanner.IndexOfOutsideStrings(code, '.', nextPos + 1, noQuotes)) > -1)
+            while ((nextPos = StringFunctions.IndexOfInCode(code, '.', nextPos + 1, noQuotes)) > -1)
             {
                 if (nextPos == code.Length - 1)
                     return;
 
-                string identifier = IdentifierHelper.LeadingIdentifier(code.Substring(nextPos + 1));
+                string identifier = IdentifierHelper.GetLeadingIdentifier(code.Substring(nextPos + 1));
                 if (identifier.Length == 0)
                     continue;
 
-                foreach (TypeCatalog item in catalogs)
+                foreach (_g1934 item in catalogs)
                 {
-                    if (item.ConvertEnumMembers(ref code, option, scope, identifier, nextPos + 1))
+                    if (item._g119(ref code, option, scope, identifier, nextPos + 1))
                         break;
                 }
                 nextPos += identifier.Length - 1;
@@ -718,7 +718,7 @@ class ObjectManagerBase
     /// Runs only when the code has both a call parenthesis and a dot. Catalogs may write extra
     /// output and change the shared line list, and they report edits through changed.
     /// </summary>
-    internal void ConvertArgumentsAfterAccess(ref string code, System.Text.StringBuilder output, List<string> lines, int lineIndex, bool inExpression, string scope, ref bool changed, bool isStatement)
+    internal void Copyright_LorriVik_g120(ref string code, System.Text.StringBuilder output, List<string> lines, int lineIndex, bool inExpression, string scope, ref bool changed, bool isStatement)
     {
         if (code.IndexOf('(') == -1 || code.IndexOf('.') == -1)
             return;
@@ -726,52 +726,52 @@ class ObjectManagerBase
         bool noQuotes = code.IndexOf('"') == -1;
 
         int nextPos = -1;
-        while ((nextPos = TextScanner.IndexOfOutsideStrings(code, '.', nextPos + 1, noQuotes)) > -1)
+        while ((nextPos = StringFunctions.IndexOfInCode(code, '.', nextPos + 1, noQuotes)) > -1)
         {
             if (nextPos == code.Length - 1)
                 return;
 
-            string identifier = IdentifierHelper.LeadingIdentifier(code.Substring(nextPos + 1));
+            string identifier = IdentifierHelper.GetLeadingIdentifier(code.Substring(nextPos + 1));
             if (identifier.Length == 0)
                 continue;
 
-            foreach (TypeCatalog item in catalogs)
+            foreach (_g1934 item in catalogs)
             {
-                if (item.ConvertArgumentsAfterAccess(ref code, output, lines, lineIndex, inExpression, scope, identifier, nextPos + 1, ref changed, isStatement))
+                if (item.Copyright_LorriVik_g120(ref code, output, lines, lineIndex, inExpression, scope, identifier, nextPos + 1, ref changed, isStatement))
                     break;
             }
             nextPos += identifier.Length - 1;
         }
     }
 
-    internal void ConvertArguments(ref string code, System.Text.StringBuilder output, List<string> lines, int lineIndex, bool inExpression, string scope, ref bool changed, bool isStatement)
+    internal void _g121(ref string code, System.Text.StringBuilder output, List<string> lines, int lineIndex, bool inExpression, string scope, ref bool changed, bool isStatement)
     {
         if (code.IndexOf('(') == -1)
             return;
         // Skips lines with no member-access operator outside strings, since argument conversion
         // here applies only to qualified calls.
-        if (TextScanner.IndexOfToken(code, Tokens.AccessOperators, 0, false, true, false) == -1)
+        if (StringFunctions.IndexOfInCode(code, '.') == -1)
             return;
 
         int curPos = -1;
-        while ((curPos = TextScanner.IndexOfOutsideStrings(code, '(', curPos + 1, false)) > -1)
+        while ((curPos = StringFunctions.IndexOfInCode(code, '(', curPos + 1, false)) > -1)
         {
-            string identifier = IdentifierHelper.TrailingIdentifier(code.Substring(0, curPos));
+            string identifier = IdentifierHelper.GetTrailingIdentifier(code.Substring(0, curPos));
             if (identifier.Length == 0)
                 continue;
 
-            int nextPos = SearchHelper.LastIndexOfIdentifier(code, identifier, curPos);
+            int nextPos = StringFunctions.LastIndexOfInCode(code, identifier, curPos);
 
             // An identifier at the very start of the line is a plain call with nothing before it,
             // so it is skipped.
             if (nextPos == 0)
                 continue;
 
-            if (!IdentifierHelper.IsQualifiedAt(code, nextPos))
+            if (!IdentifierHelper.IsPrecededByDot(code, nextPos))
             {
                 // An unqualified keyword that opens the statement, like "if (" or "typeof(",
                 // starts a construct rather than a call, so its parentheses are left alone.
-                if (KeywordHelper.IsReservedWord(identifier))
+                if (Copyright_LorriVik.C_Sharp_Keywords.IsCSharpKeyword(identifier))
                 {
                     if (code.Substring(0, nextPos).Trim().Length == 0)
                     {
@@ -791,9 +791,9 @@ class ObjectManagerBase
                 }
             }
 
-            foreach (TypeCatalog item in catalogs)
+            foreach (_g1934 item in catalogs)
             {
-                if (item.ConvertArguments(ref code, output, lines, lineIndex, inExpression, scope, identifier, nextPos, ref changed, isStatement))
+                if (item._g121(ref code, output, lines, lineIndex, inExpression, scope, identifier, nextPos, ref changed, isStatement))
                     break;
             }
         }
@@ -810,7 +810,7 @@ class ObjectManagerBase
         if (code.IndexOf('.') == -1)
             return false;
 
-        MemberAccessParser.Parse(ref code, out string memberName, out string qualifier, out bool parsed, out bool isInvocation);
+        ElvaLin_g585._g591(ref code, out string memberName, out string qualifier, out bool parsed, out bool isInvocation);
         if (parsed == false)
             return false;
         if (memberName.Length == 0)
@@ -820,9 +820,9 @@ class ObjectManagerBase
         // catalog is reused by the next.
         string cachedType = null;
 
-        foreach (TypeCatalog item in catalogs)
+        foreach (_g1934 item in catalogs)
         {
-            if (item.IsMethodAccess(code, qualifier, memberName, ref cachedType, isInvocation))
+            if (item._g123(code, qualifier, memberName, ref cachedType, isInvocation))
                 return true;
         }
 
@@ -832,11 +832,11 @@ class ObjectManagerBase
     /// <summary>
     /// Registers the member in the first catalog that accepts it; the rest are not tried.
     /// </summary>
-    internal void RegisterMember(string code, string typeName, string memberName, int kind)
+    internal void _g124(string code, string typeName, string memberName, int kind)
     {
-        foreach (TypeCatalog item in catalogs)
+        foreach (_g1934 item in catalogs)
         {
-            if (item.RegisterMember(code, typeName, memberName, kind))
+            if (item._g124(code, typeName, memberName, kind))
                 return;
         }
     }
@@ -867,7 +867,7 @@ class ObjectManagerBase
             return true;
         }
 
-        MemberAccessParser.Parse(ref code, out string memberName, out string qualifier, out bool parsed, out bool isInvocation);
+        ElvaLin_g585._g591(ref code, out string memberName, out string qualifier, out bool parsed, out bool isInvocation);
         // A parse failure or an empty member name returns false without caching, so the same code
         // is parsed again on the next call.
         if (parsed == false)
@@ -877,9 +877,9 @@ class ObjectManagerBase
 
         string cachedType = null;
 
-        foreach (TypeCatalog item in catalogs)
+        foreach (_g1934 item in catalogs)
         {
-            if (item.TryResolveMember(code, qualifier, ref cachedType, memberName, out declaringType, out resolvedName, out resolvedType, isInvocation))
+            if (item.Copyright_LorriVik_g125(code, qualifier, ref cachedType, memberName, out declaringType, out resolvedName, out resolvedType, isInvocation))
             {
                 memberCache.Add(key, new ResolvedMember(declaringType, resolvedName, resolvedType));
                 return true;
@@ -902,7 +902,7 @@ class ObjectManagerBase
         if (code.IndexOf('.') == -1)
             return false;
 
-        MemberAccessParser.Parse(ref code, out string memberName, out string qualifier, out bool parsed, out bool isInvocation);
+        ElvaLin_g585._g591(ref code, out string memberName, out string qualifier, out bool parsed, out bool isInvocation);
         if (parsed == false)
             return false;
         if (memberName.Length == 0)
@@ -910,9 +910,9 @@ class ObjectManagerBase
 
         string cachedType = null;
 
-        foreach (TypeCatalog item in catalogs)
+        foreach (_g1934 item in catalogs)
         {
-            if (item.TryGetMemberTraits(code, qualifier, ref cachedType, memberName, isInvocation, out isStatic, out isReadOnly, out isWriteOnly, out isDefault, out isEvent))
+            if (item._g126(code, qualifier, ref cachedType, memberName, isInvocation, out isStatic, out isReadOnly, out isWriteOnly, out isDefault, out isEvent))
                 return true;
         }
 
@@ -930,7 +930,7 @@ class ObjectManagerBase
         if (knownTypeCache.TryGetValue(code, out cached))
             return cached;
 
-        string newName = TypeAliases.GetFullName(code);
+        string newName = TypeInference.GetSystemTypeName(code);
         if (newName.Length > 0)
         {
             if (knownTypeCache.TryGetValue(newName, out cached))
@@ -940,11 +940,11 @@ class ObjectManagerBase
 
         // The return value is discarded, so the catalogs still receive the alias-resolved name,
         // not a normalized one.
-        ExpressionHelper.NormalizeTypeName(code);
+        GlobalMembers.GetLastMemberName(code);
 
-        foreach (TypeCatalog item in catalogs)
+        foreach (_g1934 item in catalogs)
         {
-            if (item.IsKnownType(code, argumentCount))
+            if (item._g127(code, argumentCount))
             {
                 knownTypeCache.Add(code, true);
                 return true;
@@ -969,7 +969,7 @@ class ObjectManagerBase
             return cached;
         }
 
-        string newName = TypeAliases.GetFullName(code);
+        string newName = TypeInference.GetSystemTypeName(code);
         if (newName.Length > 0)
         {
             if (knownTypeCache.TryGetValue(newName, out cached))
@@ -980,9 +980,9 @@ class ObjectManagerBase
             code = newName;
         }
 
-        foreach (TypeCatalog item in catalogs)
+        foreach (_g1934 item in catalogs)
         {
-            if (item.IsKnownType(code, argumentCount, out resolvedName))
+            if (item._g127(code, argumentCount, out resolvedName))
             {
                 knownTypeCache.Add(code, true);
                 return true;
@@ -997,11 +997,11 @@ class ObjectManagerBase
         return false;
     }
 
-    internal ClassInfo GetClass(string code, int argumentCount)
+    internal Copyright_LorriVik_g1920 GetClass(string code, int argumentCount)
     {
-        foreach (TypeCatalog item in catalogs)
+        foreach (_g1934 item in catalogs)
         {
-            ClassInfo c = item.GetClass(code, argumentCount);
+            Copyright_LorriVik_g1920 c = item._g128(code, argumentCount);
             if (c is not null)
                 return c;
         }

@@ -405,3 +405,21 @@ internal class _g1184
 		Copyright_LorriVik_g795 = isStatic;
 	}
 }
+
+/// <summary>
+/// What a member access resolved to: the declaring type, the member's name and its type. The
+/// caches keep it per access text so an access is resolved once.
+/// </summary>
+internal class ResolvedMember
+{
+	internal string DeclaringType;
+	internal string ResolvedName;
+	internal string ResolvedType;
+
+	internal ResolvedMember(string declaringType, string resolvedName, string resolvedType)
+	{
+		DeclaringType = declaringType;
+		ResolvedName = resolvedName;
+		ResolvedType = resolvedType;
+	}
+}

@@ -820,6 +820,18 @@ internal class _g809
 		return TypeInference.FindType(typeName, indexersByType);
 	}
 
+	/// <summary>
+	/// The indexers found in this assembly, keyed by type name; the catalogs of a cache pass them
+	/// to one another when they link inherited members.
+	/// </summary>
+	internal Dictionary<string, List<_g266>> IndexersByType
+	{
+		get
+		{
+			return indexersByType;
+		}
+	}
+
 	internal List<_g266> _g78(string typeName)
 	{
 		if (indexersByType.TryGetValue(typeName, out List<_g266> value) == true)

@@ -10,7 +10,7 @@ internal static class FrameworkTypeInfo
     internal const string StringInterpolationMarker = "DorbevoStringInterpolationMarker";
 
     internal static ObjectManager AssemblyTypes = new ObjectManager();
-    internal static ProjectTypeCache ProjectTypes = new ProjectTypeCache();
+    internal static ObjectManager ProjectTypes = new ObjectManager();
     internal static readonly HashSet<string> CloneMethodNames = new HashSet<string>()
         {
             "Clone",
@@ -1226,7 +1226,7 @@ internal static class FrameworkTypeInfo
     /// </summary>
     internal static bool IsKnownType(string typeName)
     {
-        if (BuiltInTypes.IsKnownType(typeName))
+        if (TypeInference.IsBasicType(typeName))
         {
             return true;
         }

@@ -402,7 +402,7 @@ class ObjectManagerBase
     /// <summary>
     /// A catalog reports "not found" as an empty string, not null; the first non-empty type wins.
     /// </summary>
-    internal string GetMemberType(string code, string memberName)
+    internal string GetEventDelegateType(string code, string memberName)
     {
         foreach (_g1934 item in catalogs)
         {
@@ -891,7 +891,7 @@ class ObjectManagerBase
         return false;
     }
 
-    internal bool TryGetMemberTraits(string code, out bool isStatic, out bool isReadOnly, out bool isWriteOnly, out bool isDefault, out bool isEvent)
+    internal bool TryGetMemberInfo(string code, out bool isStatic, out bool isReadOnly, out bool isWriteOnly, out bool isDefault, out bool isEvent)
     {
         isStatic = false;
         isReadOnly = false;

@@ -101,6 +101,28 @@ internal class _g809
 			found = false;
 	}
 
+	/// <summary>
+	/// The assembly's short name (or the name it was created with, until the assembly is given).
+	/// </summary>
+	internal string AssemblyName
+	{
+		get
+		{
+			return assemblyName;
+		}
+	}
+
+	/// <summary>
+	/// The assembly has been given to this catalog through _g811.
+	/// </summary>
+	internal bool HasAssembly
+	{
+		get
+		{
+			return hasAssemblyReference;
+		}
+	}
+
 	//<summary> Stores the assembly of the current project. </summary>
 	internal void _g811(Assembly projectAssembly)
 	{

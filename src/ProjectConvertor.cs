@@ -170,11 +170,11 @@ internal static class ProjectConvertor {
             BusyCursor.Add();
         }
         startTickCount = Environment.TickCount;
-        // Failures while clearing the type cache are ignored, so conversion goes ahead with
-        // whatever the cache still holds.
+        // Failures while reading the referenced assemblies' types are ignored, so conversion goes ahead
+        // with whatever the cache holds.
         try {
-            FrameworkTypeInfo.ProjectTypes.ClearTypes();
-            FrameworkTypeInfo.ProjectTypes.ClearMembers();
+            FrameworkTypeInfo.AssemblyTypes._g131();
+            FrameworkTypeInfo.AssemblyTypes._g132();
         } catch {
         }
 

@@ -663,7 +663,7 @@ internal static class ProjectFileUtilities
 		}
 		finally
 		{
-			FrameworkTypeInfo.ProjectTypes.Release(false);
+			FrameworkTypeInfo.ProjectTypes._g141(false);
 		}
 	} // ResolveReferences
 	/// <summary>
@@ -1082,7 +1082,7 @@ internal static class ProjectFileUtilities
 		}
 		finally
 		{
-			FrameworkTypeInfo.ProjectTypes.Release(false);
+			FrameworkTypeInfo.ProjectTypes._g141(false);
 		}
 	} // ResolveLegacyReferences
 

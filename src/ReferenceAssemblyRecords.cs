@@ -376,37 +376,6 @@ internal class Copyright_LorriVik_g790
 }
 
 /// <summary>
-/// A type nested in a VB module (a standard module), or a member of one, which VB code names
-/// without the module's name: the name, its namespace and the namespace it is reached from.
-/// </summary>
-internal class _g1184
-{
-	internal string _g267;
-	internal string _g1185;
-	internal string _g1186;
-	internal int _g268;
-	internal int _g269;
-	internal bool _g578;
-	internal bool Copyright_LorriVik_g795;
-
-	internal _g1184(string name, string namespaceName, string containingNamespace)
-	{
-		_g267 = name;
-		_g1185 = namespaceName;
-		_g1186 = containingNamespace;
-	}
-
-	internal _g1184(string name, string namespaceName, string containingNamespace, int minimumCount, int maximumCount, bool returnsValue, bool isStatic)
-		: this(name, namespaceName, containingNamespace)
-	{
-		_g268 = minimumCount;
-		_g269 = maximumCount;
-		_g578 = returnsValue;
-		Copyright_LorriVik_g795 = isStatic;
-	}
-}
-
-/// <summary>
 /// What a member access resolved to: the declaring type, the member's name and its type. The
 /// caches keep it per access text so an access is resolved once.
 /// </summary>

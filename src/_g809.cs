@@ -21,12 +21,12 @@ internal class _g809
 	/// These six lists are static, so entries gathered from every instance accumulate in one shared
 	/// set and are never cleared here.
 	/// </summary>
-	private static System.Collections.Generic.List<_g1184> moduleNestedOtherTypes = new System.Collections.Generic.List<_g1184>();
-	private static System.Collections.Generic.List<_g1184> moduleNestedEnums = new System.Collections.Generic.List<_g1184>();
-	private static System.Collections.Generic.List<_g1184> moduleNestedStructs = new System.Collections.Generic.List<_g1184>();
-	private static System.Collections.Generic.List<_g1184> moduleNestedClasses = new System.Collections.Generic.List<_g1184>();
-	private static System.Collections.Generic.List<_g1184> detailedModuleEntries = new System.Collections.Generic.List<_g1184>();
-	private static System.Collections.Generic.List<_g1184> simpleModuleEntries = new System.Collections.Generic.List<_g1184>();
+	private static System.Collections.Generic.List<DeclarationInfo> moduleNestedOtherTypes = new System.Collections.Generic.List<DeclarationInfo>();
+	private static System.Collections.Generic.List<DeclarationInfo> moduleNestedEnums = new System.Collections.Generic.List<DeclarationInfo>();
+	private static System.Collections.Generic.List<DeclarationInfo> moduleNestedStructs = new System.Collections.Generic.List<DeclarationInfo>();
+	private static System.Collections.Generic.List<DeclarationInfo> moduleNestedClasses = new System.Collections.Generic.List<DeclarationInfo>();
+	private static System.Collections.Generic.List<DeclarationInfo> detailedModuleEntries = new System.Collections.Generic.List<DeclarationInfo>();
+	private static System.Collections.Generic.List<DeclarationInfo> simpleModuleEntries = new System.Collections.Generic.List<DeclarationInfo>();
 
 	private System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<Copyright_LorriVik_g1920>> typesByNamespace = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<Copyright_LorriVik_g1920>>(); // namespace of type key, 
 
@@ -946,12 +946,12 @@ internal class _g809
 
 	internal void _g836(string name, string namespaceName, int minimumCount, int maximumCount, string containingNamespace, bool firstOption, bool secondOption)
 	{
-		detailedModuleEntries.Add(new _g1184(name, namespaceName, containingNamespace, minimumCount, maximumCount, firstOption, secondOption));
+		detailedModuleEntries.Add(new DeclarationInfo(name, namespaceName, containingNamespace, minimumCount, maximumCount, firstOption, secondOption));
 	}
 
 	internal void _g837(string name, string namespaceName, string containingNamespace)
 	{
-		simpleModuleEntries.Add(new _g1184(name, namespaceName, containingNamespace));
+		simpleModuleEntries.Add(new DeclarationInfo(name, namespaceName, containingNamespace));
 	}
 
 	internal void _g838(Type type, string namespaceName, bool firstPass, out bool isStandardModule)
@@ -973,13 +973,13 @@ internal class _g809
 							// types accepted by _g315, then classes. Each nested type lands in one
 							// list at most.
 							if (nestedType.IsEnum == true)
-								moduleNestedEnums.Add(new _g1184(nestedType.Name, namespaceName, type.Namespace));
+								moduleNestedEnums.Add(new DeclarationInfo(nestedType.Name, namespaceName, type.Namespace));
 							else if (nestedType.IsValueType == true && nestedType.IsPrimitive == false)
-								moduleNestedStructs.Add(new _g1184(nestedType.Name, namespaceName, type.Namespace));
+								moduleNestedStructs.Add(new DeclarationInfo(nestedType.Name, namespaceName, type.Namespace));
 							else if (FrameworkTypeInfo.IsDelegateType(nestedType, namespaceName) == true)
-								moduleNestedOtherTypes.Add(new _g1184(nestedType.Name, namespaceName, type.Namespace));
+								moduleNestedOtherTypes.Add(new DeclarationInfo(nestedType.Name, namespaceName, type.Namespace));
 							else if (nestedType.IsClass == true)
-								moduleNestedClasses.Add(new _g1184(nestedType.Name, namespaceName, type.Namespace));
+								moduleNestedClasses.Add(new DeclarationInfo(nestedType.Name, namespaceName, type.Namespace));
 						}
 					}
 	}

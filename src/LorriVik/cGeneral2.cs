@@ -314,8 +314,8 @@ namespace LorriVik
                                 // framework tables and then the project tables, so a member
                                 // constant reads the same way the switch labels will.
                                 CurrentFileMembers.QualifyReferences(ref line, moduleName, false, true);
-                                FrameworkTypeInfo.AssemblyTypes.QualifyReferences(ref line, moduleName, false, true);
-                                FrameworkTypeInfo.ProjectTypes.QualifyReferences(ref line, moduleName, false, true);
+                                FrameworkTypeInfo.AssemblyTypes.Copyright_LorriVik_g105(ref line, moduleName, false, true);
+                                FrameworkTypeInfo.ProjectTypes.Copyright_LorriVik_g105(ref line, moduleName, false, true);
 
                                 // "Case Is = 5" becomes "Case 5". Only single-value cases are
                                 // handled, because a comma could mean several Is clauses.

@@ -1306,11 +1306,11 @@ internal static class FrameworkTypeInfo
             {
                 string NameOfArg = BracketHelper.GetBracketContents(code, OpenRoundIndex, CloseRoundIndex).Trim();
                 if (NameOfArg.Length > 0 && StringFunctions.SplitOutsideBrackets(NameOfArg, ',', false).Length == 1 &&
-                     !UserSymbols.IsMethod("NameOf") && !UserSymbols.IsProperty("NameOf") && !UserSymbols.IsField("NameOf"))
+                     !GlobalVars.IsClassMember("NameOf") && !GlobalVars.IsFieldVariant("NameOf") && !GlobalVars.IsField("NameOf"))
                 {
                     // A target that has a nameof operator only needs the keyword's case changed;
                     // the argument stays as written.
-                    if (TargetVersion.SupportsNameOf)
+                    if (ConverterOptions.UseNameof)
                     {
                         // Use the nameof operator to capture the name.
                         StringFunctions.ReplaceAt(ref code, ParseIndex, "NameOf".Length, "nameof");

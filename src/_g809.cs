@@ -1194,9 +1194,9 @@ internal class _g809
 						namepaceOfSearch = InstantCSharp.StaticVars.GetUndefinedTypesKey(text);
 					else
 						namepaceOfSearch = "";
-					string namespaceForReference = field._g1933._g1123;
-					string typeForReference = field._g1933._g2351;
-					string paramsListForReference = field._g1933._g1124;
+					string namespaceForReference = field._g1933.Text;
+					string typeForReference = field._g1933.GenericText;
+					string paramsListForReference = field._g1933._ArrayText;
 					if (InstantCSharp.StaticVars.ResolveGenericParameterType(namepaceOfSearch, field._g1933._Context, qualifier, ref namespaceForReference, ref typeForReference, ref paramsListForReference) == true)
 					{
 						resultNamespace = namespaceForReference;
@@ -1205,9 +1205,9 @@ internal class _g809
 						return true;
 					}
 				}
-				resultNamespace = field._g1933._g1123;
-				resultType = field._g1933._g2351;
-				resultParamsList = field._g1933._g1124;
+				resultNamespace = field._g1933.Text;
+				resultType = field._g1933.GenericText;
+				resultParamsList = field._g1933._ArrayText;
 				return true;
 			}
 		}

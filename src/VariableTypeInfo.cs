@@ -138,7 +138,7 @@ internal class VariableTypeInfo
             }
         }
 
-        ShortName = TypeParser.GetShortName(Text);
+        ShortName = GlobalMembers.GetLastMemberName(Text);
 
         _IsNetName = isNetName;
         _Context = context;
@@ -299,7 +299,7 @@ internal class VariableTypeInfo
             }
             else
             {
-                var resolvedName = TypeCatalogs.Referenced.ResolveName(Text, GenericCount);
+                var resolvedName = FrameworkTypeInfo.ProjectTypes.ResolveName(Text, GenericCount);
                 if (resolvedName.Length > 0)
                 {
                     referencedName = resolvedName;
@@ -307,7 +307,7 @@ internal class VariableTypeInfo
                 }
                 else
                 {
-                    resolvedName = TypeCatalogs.Framework.ResolveName(Text, GenericCount);
+                    resolvedName = FrameworkTypeInfo.AssemblyTypes.ResolveName(Text, GenericCount);
                     if (resolvedName.Length > 0)
                     {
                         frameworkName = resolvedName;
@@ -325,15 +325,15 @@ internal class VariableTypeInfo
         }
         else if (isFrameworkType)
         {
-            IsEnum = TypeCatalogs.Framework.IsEnum(frameworkName);
+            IsEnum = FrameworkTypeInfo.AssemblyTypes.IsEnum(frameworkName);
             if (IsEnum)
             {
                 IsStruct = false;
             }
             else
             {
-                IsStruct = TypeCatalogs.Framework.IsValueType(frameworkName);
-                if (isDelegate || TypeCatalogs.Framework.IsDelegate(frameworkName, GenericCount))
+                IsStruct = FrameworkTypeInfo.AssemblyTypes.IsValueType(frameworkName);
+                if (isDelegate || FrameworkTypeInfo.AssemblyTypes.IsDelegate(frameworkName, GenericCount))
                 {
                     IsDelegate = true;
                     if (Text == "System.Delegate")
@@ -352,31 +352,31 @@ internal class VariableTypeInfo
                     // && binds tighter than ||, so a type the catalog reports as enumerable counts
                     // even without generic arguments.
                     if (hasGenerics && frameworkName == "System.Collections.Generic.IEnumerable"
-                        || TypeCatalogs.Framework.IsEnumerable(frameworkName))
+                        || FrameworkTypeInfo.AssemblyTypes.IsEnumerable(frameworkName))
                     {
                         IsEnumerable = true;
                     }
                 }
                 // Indexers are copied even for delegates, so HasIndexer depends only on what the
                 // catalog returns.
-                AddIndexerCopies(TypeCatalogs.Framework.GetIndexers(frameworkName));
+                AddIndexerCopies(FrameworkTypeInfo.AssemblyTypes.GetIndexers(frameworkName));
             }
         }
         else if (isReferencedType)
         {
-            IsEnum = TypeCatalogs.Referenced.IsEnum(referencedName);
+            IsEnum = FrameworkTypeInfo.ProjectTypes.IsEnum(referencedName);
             if (IsEnum)
             {
                 IsStruct = false;
             }
             else
             {
-                IsStruct = TypeCatalogs.Referenced.IsValueType(referencedName);
-                if (isDelegate || TypeCatalogs.Referenced.IsDelegate(referencedName, GenericCount))
+                IsStruct = FrameworkTypeInfo.ProjectTypes.IsValueType(referencedName);
+                if (isDelegate || FrameworkTypeInfo.ProjectTypes.IsDelegate(referencedName, GenericCount))
                     IsDelegate = true;
-                else if (TypeCatalogs.Referenced.IsEnumerable(referencedName))
+                else if (FrameworkTypeInfo.ProjectTypes.IsEnumerable(referencedName))
                     IsEnumerable = true;
-                AddIndexerCopies(TypeCatalogs.Referenced.GetIndexers(referencedName));
+                AddIndexerCopies(FrameworkTypeInfo.ProjectTypes.GetIndexers(referencedName));
             }
         }
         else if (isUserType)
@@ -386,7 +386,7 @@ internal class VariableTypeInfo
             {
                 if (isDelegate || Delegates.IsDelegate(Text, GenericCount))
                     IsDelegate = true;
-                else if (UserTypes.Implements(userType.NetText, GenericCount, "IEnumerable"))
+                else if (TypeMembers.ImplementsType(userType.NetText, GenericCount, "IEnumerable"))
                     IsEnumerable = true;
                 AddIndexerCopies(UserTypeMembers.GetIndexers(userType.NetText));
             }
@@ -400,16 +400,16 @@ internal class VariableTypeInfo
             if (!IsEnum)
             {
                 if (isDelegate || TextHelper.IsInList(Text, KnownNames.DelegateTypeNames, true, false) || Delegates.IsDelegate(Text, GenericCount)
-                    || TypeCatalogs.Framework.IsDelegate(Text, GenericCount) || TypeCatalogs.Referenced.IsDelegate(Text, GenericCount))
+                    || FrameworkTypeInfo.AssemblyTypes.IsDelegate(Text, GenericCount) || FrameworkTypeInfo.ProjectTypes.IsDelegate(Text, GenericCount))
                 {
                     IsDelegate = true;
                 }
-                else if (hasGenerics && ShortName == "IEnumerable" || UserTypes.Implements(Text, GenericCount, "IEnumerable")
-                    || TypeCatalogs.Framework.IsEnumerable(Text) || TypeCatalogs.Referenced.IsEnumerable(Text))
+                else if (hasGenerics && ShortName == "IEnumerable" || TypeMembers.ImplementsType(Text, GenericCount, "IEnumerable")
+                    || FrameworkTypeInfo.AssemblyTypes.IsEnumerable(Text) || FrameworkTypeInfo.ProjectTypes.IsEnumerable(Text))
                 {
                     IsEnumerable = true;
                 }
-                else if (VbCollections.IsCollection(Text))
+                else if (LorriVik.cGeneral2.TypeIsVBCollection(Text))
                 {
                     HasIndexer = true;
                     IsVbCollection = true;
@@ -445,13 +445,13 @@ internal class VariableTypeInfo
         }
         else if (isFrameworkType)
         {
-            if (TypeCatalogs.Framework.TryGetMethods(frameworkName, GenericCount, out methods) && methods != null)
+            if (FrameworkTypeInfo.AssemblyTypes.TryGetMethods(frameworkName, GenericCount, out methods) && methods != null)
             {
                 foreach (var method in methods)
                     AddMethod(method);
             }
         }
-        else if (isReferencedType && TypeCatalogs.Referenced.TryGetMethods(referencedName, GenericCount, out methods) && methods != null)
+        else if (isReferencedType && FrameworkTypeInfo.ProjectTypes.TryGetMethods(referencedName, GenericCount, out methods) && methods != null)
         {
             foreach (var method in methods)
                 AddMethod(method);
@@ -459,7 +459,7 @@ internal class VariableTypeInfo
 
         if (hasGenerics)
         {
-            IsGenericCollection = GenericCollections.IsCollection(Text);
+            IsGenericCollection = SharedHelpers.IsGenericCollection(Text);
             if (IsGenericCollection)
             {
                 // A collection whose generic text ends in ".Enumerator" is handled as a plain
@@ -478,7 +478,7 @@ internal class VariableTypeInfo
                     return;
                 }
                 string elementName, elementGenerics, elementArray;
-                TypeParser.SplitGenericArgument(elementText, out elementName, out elementGenerics, out elementArray);
+                GlobalMembers.SplitTypeName(elementText, out elementName, out elementGenerics, out elementArray);
                 GenericElementRetriever = new VariableTypeInfo(elementName, elementGenerics, elementArray, false, new ConversionContext(), _IsNetName);
             }
         }
@@ -547,7 +547,7 @@ internal class VariableTypeInfo
         {
             if (StaticArrayMethods == null)
             {
-                TypeCatalogs.Framework.TryGetMethods("System.Array", 0, out StaticArrayMethods);
+                FrameworkTypeInfo.AssemblyTypes.TryGetMethods("System.Array", 0, out StaticArrayMethods);
             }
             return StaticArrayMethods;
         }
@@ -676,7 +676,7 @@ internal class VariableTypeInfo
                     }
                     else if (current.IsString)
                     {
-                        MemberConversions.ConvertStringUsage(ref code, usageText, ref start, ref end, ConversionSettings.NewLineStyle == "NewLine", true);
+                        MemberConversions.ConvertStringUsage(ref code, usageText, ref start, ref end, ConverterOptions.ConvertVbCrLf == ConverterOptions.CrLfAsNewLine, true);
                     }
                     else if (current.IsObject)
                     {
@@ -770,7 +770,7 @@ internal class VariableTypeInfo
             if (openPos > -1)
             {
                 var arguments = BracketHelper.GetBracketContents(code, openPos, BracketType.Round);
-                var split = TextHelper.Split(arguments, ',', false);
+                var split = StringFunctions.SplitOutsideBrackets(arguments, ',', false);
                 var newArguments = "";
                 for (var index = 0; index < split.Length; index++)
                 {
@@ -814,7 +814,7 @@ internal class VariableTypeInfo
             {
                 var operatorPos = code.LastIndexOf(previousChar, start - 1);
                 var previousOperand = GlobalMembers.GetLastExpression(code, operatorPos, OperatorPrecedence.None).Trim();
-                if (!Operands.IsComplex(previousOperand))
+                if (!GlobalMembers.ContainsOperator(previousOperand))
                 {
                     var previousType = TypeInference.GetExpressionDataType(previousOperand);
                     if (previousType == PrimitiveType.Int || previousType == PrimitiveType.Long
@@ -841,7 +841,7 @@ internal class VariableTypeInfo
                 if (StringFunctions.CharAt(code, operatorPos + 1) != '=')
                 {
                     var nextOperand = GlobalMembers.GetNextExpression(code, operatorPos, OperatorPrecedence.None).Trim();
-                    if (!Operands.IsComplex(nextOperand))
+                    if (!GlobalMembers.ContainsOperator(nextOperand))
                     {
                         var nextType = TypeInference.GetExpressionDataType(nextOperand);
                         if (nextType == PrimitiveType.Int
@@ -879,7 +879,7 @@ internal class VariableTypeInfo
             {
                 var operatorPos = code.LastIndexOf(previousChar, start - 1);
                 var previousOperand = GlobalMembers.GetLastExpression(code, operatorPos, OperatorPrecedence.None).Trim();
-                if (!Operands.IsComplex(previousOperand))
+                if (!GlobalMembers.ContainsOperator(previousOperand))
                 {
                     var previousType = TypeInference.GetExpressionDataType(previousOperand);
                     if (previousType == PrimitiveType.Double)
@@ -908,7 +908,7 @@ internal class VariableTypeInfo
                 if (StringFunctions.CharAt(code, operatorPos + 1) != '=')
                 {
                     var nextOperand = GlobalMembers.GetNextExpression(code, operatorPos, OperatorPrecedence.None).Trim();
-                    if (!Operands.IsComplex(nextOperand))
+                    if (!GlobalMembers.ContainsOperator(nextOperand))
                     {
                         var nextType = TypeInference.GetExpressionDataType(nextOperand);
                         if (nextType == PrimitiveType.Double)

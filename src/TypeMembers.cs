@@ -267,15 +267,15 @@ internal static class TypeMembers
 			{
 				return null;
 			}
-			string currentClass = Parser.CurrentQualifiedClass;
+			string currentClass = PreprocessDirectiveStack.TypeAndNamespaceNesting;
 			if (currentClass.Length == 0)
 			{
 				return null;
 			}
 			List<TypeDefinition> types;
-			if (typeDefinitions.TryGetValue(Expressions.GetSimpleName(currentClass), out types))
+			if (typeDefinitions.TryGetValue(GlobalMembers.GetLastMemberName(currentClass), out types))
 			{
-				int nParserCharLoc = Parser.CurrentTypeParameterCount;
+				int nParserCharLoc = PreprocessDirectiveStack.GenericTypeParametersCount;
 				foreach (TypeDefinition type in types)
 				{
 					if (type.TypeParameterCount == nParserCharLoc && type.Name == currentClass)
@@ -316,7 +316,7 @@ internal static class TypeMembers
 			string sPotentialTypeName;
 			// The search restarts one character past the last hit. This is sound because ReplaceAt
 			// swaps in text of the same length, so later indexes do not shift.
-			while ((index = StringSearch.IndexOfWordIgnoreCase(code, sTypeName, index + 1, false, false, false)) > -1)
+			while ((index = StringFunctions.IndexOfUnqualifiedWord(code, sTypeName, index + 1, false, false, false)) > -1)
 			{
 				sPotentialTypeName = code.Substring(index, sTypeName.Length);
 				if (sTypeName != sPotentialTypeName)
@@ -342,9 +342,9 @@ internal static class TypeMembers
 					// harmless because the replacement text is identical each time.
 					foreach (TypeDefinition type in typeDefinitions[sTypeName])
 					{
-						if (TypeResolver.IsMatch(sQualifiedName, type.Name) && CodeRegions.IsCode(code, start, start + type.Name.Length))
+						if (TypeInference.TypeNamesMatch(sQualifiedName, type.Name) && CodeRegions.IsCode(code, start, start + type.Name.Length))
 						{
-							StringSearch.ReplaceAt(ref code, index, sTypeName.Length, sTypeName);
+							StringFunctions.ReplaceAt(ref code, index, sTypeName.Length, sTypeName);
 						}
 					}
 				}
@@ -368,7 +368,7 @@ internal static class TypeMembers
 			foundName = "";
 			return null;
 		}
-		string simpleName = Expressions.GetSimpleName(typeName);
+		string simpleName = GlobalMembers.GetLastMemberName(typeName);
 		List<TypeDefinition> types;
 		if (typeDefinitions.TryGetValue(simpleName, out types))
 		{
@@ -396,7 +396,7 @@ internal static class TypeMembers
 		{
 			return null;
 		}
-		string simpleName = Expressions.GetSimpleName(name);
+		string simpleName = GlobalMembers.GetLastMemberName(name);
 		List<TypeDefinition> types;
 		if (typeDefinitions.TryGetValue(simpleName, out types))
 		{
@@ -465,7 +465,7 @@ internal static class TypeMembers
 			{
 				foreach (TypeReference implemented in t.Interfaces)
 				{
-					if (TypeResolver.IsMatch(interfaceName, implemented.QualifiedName))
+					if (TypeInference.TypeNamesMatch(interfaceName, implemented.QualifiedName))
 					{
 						return true;
 					}
@@ -528,7 +528,7 @@ internal static class TypeMembers
 		{
 			// The match is tried in both directions, so either side may be the less-qualified
 			// name.
-			if (TypeResolver.IsMatch(baseTypeName, t.BaseClass.QualifiedName) || TypeResolver.IsMatch(t.BaseClass.QualifiedName, baseTypeName))
+			if (TypeInference.TypeNamesMatch(baseTypeName, t.BaseClass.QualifiedName) || TypeInference.TypeNamesMatch(t.BaseClass.QualifiedName, baseTypeName))
 			{
 				return true;
 			}
@@ -695,7 +695,7 @@ internal static class TypeMembers
 		}
 		if (functionsByClass.Count > 0 && IdentifierHelper.IsValidIdentifier(name))
 		{
-			string currentClass = Parser.CurrentQualifiedClass;
+			string currentClass = PreprocessDirectiveStack.TypeAndNamespaceNesting;
 			List<FunctionDefinition> functions;
 			if (functionsByClass.TryGetValue(currentClass, out functions))
 			{
@@ -777,7 +777,7 @@ internal static class TypeMembers
 		}
 		if (variablesByClass.Count > 0 && IdentifierHelper.IsValidIdentifier(name))
 		{
-			string currentClass = Parser.CurrentQualifiedClass;
+			string currentClass = PreprocessDirectiveStack.TypeAndNamespaceNesting;
 			List<VariableDefinition> variables;
 			if (variablesByClass.TryGetValue(currentClass, out variables))
 			{
@@ -1127,7 +1127,7 @@ internal static class TypeMembers
 					// the expression has no dot or the type uses no class parameters.
 					if (t.Type.GenericInfo.UsesClassTypeParameters && expression.IndexOf('.') > -1)
 					{
-						sClass = Expressions.GetQualifier(expression);
+						sClass = GlobalMembers.GetQualifier(expression);
 					}
 					else if (t.Type.GenericInfo.UsesFileTypeParameters)
 					{
@@ -1181,7 +1181,7 @@ internal static class TypeMembers
 					string sClass;
 					if (expression.IndexOf('.') > -1)
 					{
-						sClass = Expressions.GetQualifier(expression);
+						sClass = GlobalMembers.GetQualifier(expression);
 					}
 					else
 					{
@@ -1210,7 +1210,7 @@ internal static class TypeMembers
 	/// </summary>
 	private static void AdjustForStringIndexing(ref string typeName, string unplacedArraySizeSpecifier, string expression, bool isIndexed, bool useLanguageKeyword = false)
 	{
-		if (isIndexed && unplacedArraySizeSpecifier.Length == 0 && TypeResolver.GetBasicType(typeName) == BasicType.String)
+		if (isIndexed && unplacedArraySizeSpecifier.Length == 0 && TypeInference.GetDataType(typeName) == PrimitiveType.String)
 		{
 			if (useLanguageKeyword)
 			{
@@ -1229,7 +1229,7 @@ internal static class TypeMembers
 			}
 			else
 			{
-				typeName = TypeResolver.GetBasicTypeName(BasicType.Char);
+				typeName = TypeInference.GetTypeName(PrimitiveType.Char);
 			}
 		}
 	}
@@ -1307,7 +1307,7 @@ internal static class TypeMembers
 	/// </summary>
 	internal static bool IsFlagsExpression(string expression, Dictionary<string, List<VariableDefinition>> variablesByClass, Dictionary<string, List<VariableDefinition>> variablesByName, List<FunctionDefinition> localFunctions, Dictionary<string, List<FunctionDefinition>> functionsByClass, Dictionary<string, List<FunctionDefinition>> functionsByName, Dictionary<string, List<string>> enumsByName, HashSet<string> flagsEnums)
 	{
-		string sActualExpressionName = Expressions.GetLeadingExpression(expression, -1, ExpressionOptions.None).Trim();
+		string sActualExpressionName = GlobalMembers.GetNextExpression(expression, -1, OperatorPrecedence.None).Trim();
 		if (sActualExpressionName.Length == 0)
 		{
 			return false;
@@ -1410,12 +1410,12 @@ internal static class TypeMembers
 			{
 				return true;
 			}
-			qualifierType = TypeResolver.GetQualifiedType(qualifier, false);
+			qualifierType = TypeInference.GetExpressionTypeName(qualifier, false);
 			if (qualifierType.Length == 0)
 			{
 				return false;
 			}
-			string CurrentClassBeingParsed = Parser.CurrentQualifiedClass;
+			string CurrentClassBeingParsed = PreprocessDirectiveStack.TypeAndNamespaceNesting;
 			if (qualifierType == CurrentClassBeingParsed)
 			{
 				return true;
@@ -1426,7 +1426,7 @@ internal static class TypeMembers
 			{
 				return true;
 			}
-			if (TypeResolver.IsMatch(qualifierType, CurrentClassBeingParsed))
+			if (TypeInference.TypeNamesMatch(qualifierType, CurrentClassBeingParsed))
 			{
 				return true;
 			}
@@ -1439,13 +1439,13 @@ internal static class TypeMembers
 	/// </summary>
 	private static bool IsCurrentTypeName(string name)
 	{
-		string currentClass = Parser.CurrentQualifiedClass;
+		string currentClass = PreprocessDirectiveStack.TypeAndNamespaceNesting;
 		return name == currentClass || currentClass.IndexOf('.') > -1 && Extensions.EndsWithOrdinal(currentClass, "." + name);
 	}
 
 	private static bool IsCurrentOuterTypeName(string name)
 	{
-		string outerClass = Parser.CurrentOuterClass;
+		string outerClass = PreprocessDirectiveStack.OuterType;
 		return name == outerClass || outerClass.IndexOf('.') > -1 && Extensions.EndsWithOrdinal(outerClass, "." + name);
 	}
 	internal static VariableDefinition FindVariable(string expression, Dictionary<string, List<VariableDefinition>> variablesByClass, Dictionary<string, List<VariableDefinition>> variablesByName, bool checkAccess)
@@ -1493,7 +1493,7 @@ internal static class TypeMembers
 			{
 				List<VariableDefinition> candidates = null;
 				bool bRegionExists = false;
-				string classKey = Parser.CurrentQualifiedClass;
+				string classKey = PreprocessDirectiveStack.TypeAndNamespaceNesting;
 				// The indexer assumes variablesByClass is non-null. The null test above only feeds
 				// the hasClassMembers flag.
 				if (variablesByClass.ContainsKey(classKey))
@@ -1504,16 +1504,16 @@ internal static class TypeMembers
 					}
 					candidates.AddRange(variablesByClass[classKey]);
 				}
-				string containerName = Parser.CurrentContainerName;
+				string containerName = PreprocessDirectiveStack.TypeNesting;
 				if (containerName.Length > 0)
 				{
-					if (Parser.NamespaceLevel == 0)
+					if (PreprocessDirectiveStack.NamespaceNestingLevel == 0)
 					{
 						classKey = containerName;
 					}
 					else
 					{
-						classKey = Parser.CurrentNamespace + "." + containerName;
+						classKey = PreprocessDirectiveStack.NamespaceNesting + "." + containerName;
 					}
 					if (variablesByClass.ContainsKey(classKey))
 					{
@@ -1669,7 +1669,7 @@ internal static class TypeMembers
 									{
 										// A static member matches directly when its declaring
 										// class matches the qualifier text.
-										if (candidate.IsStatic && TypeResolver.IsMatch(sPreDotQualifierOrLengthOfQualifiedName, candidate.QualifiedClassName))
+										if (candidate.IsStatic && TypeInference.TypeNamesMatch(sPreDotQualifierOrLengthOfQualifiedName, candidate.QualifiedClassName))
 										{
 											return candidate;
 										}
@@ -1680,9 +1680,9 @@ internal static class TypeMembers
 												// The qualifier type is resolved at most once per
 												// lookup, and only if IsAccessibleFromCurrentType
 												// did not already fill it in.
-												sExpressionTypeQualification = TypeResolver.GetQualifiedType(sPreDotQualifierOrLengthOfQualifiedName, false);
+												sExpressionTypeQualification = TypeInference.GetExpressionTypeName(sPreDotQualifierOrLengthOfQualifiedName, false);
 											}
-											if (sExpressionTypeQualification.Length > 0 && TypeResolver.IsMatch(sExpressionTypeQualification, candidate.QualifiedClassName))
+											if (sExpressionTypeQualification.Length > 0 && TypeInference.TypeNamesMatch(sExpressionTypeQualification, candidate.QualifiedClassName))
 											{
 												return candidate;
 											}
@@ -1811,7 +1811,7 @@ internal static class TypeMembers
 		{
 			List<FunctionDefinition> candidates = null;
 			bool bRegionExists = false;
-			string classKey = Parser.CurrentQualifiedClass;
+			string classKey = PreprocessDirectiveStack.TypeAndNamespaceNesting;
 			if (functionsByClass.ContainsKey(classKey))
 			{
 				if (candidates == null)
@@ -1820,16 +1820,16 @@ internal static class TypeMembers
 				}
 				candidates.AddRange(functionsByClass[classKey]);
 			}
-			string containerName = Parser.CurrentContainerName;
+			string containerName = PreprocessDirectiveStack.TypeNesting;
 			if (containerName.Length > 0)
 			{
-				if (Parser.NamespaceLevel == 0)
+				if (PreprocessDirectiveStack.NamespaceNestingLevel == 0)
 				{
 					classKey = containerName;
 				}
 				else
 				{
-					classKey = Parser.CurrentNamespace + "." + containerName;
+					classKey = PreprocessDirectiveStack.NamespaceNesting + "." + containerName;
 				}
 				if (functionsByClass.ContainsKey(classKey))
 				{
@@ -1923,7 +1923,7 @@ internal static class TypeMembers
 									// A static function in the by-name index matches regardless of
 									// qualifier. A module member needs the qualifier type to match
 									// its declaring class.
-									if (candidate.IsStatic || candidate.IsModuleMember && sQualifier != null && TypeResolver.IsMatch(sQualifier, candidate.QualifiedClassName))
+									if (candidate.IsStatic || candidate.IsModuleMember && sQualifier != null && TypeInference.TypeNamesMatch(sQualifier, candidate.QualifiedClassName))
 									{
 										functionLookupCache.Add(key, new FunctionLookupResult(candidate, prevExpressionIsType, isIndexed));
 										return candidate;
@@ -1935,9 +1935,9 @@ internal static class TypeMembers
 											// Unlike the variable search, the qualifier type is
 											// resolved from the whole expression, not from the
 											// text before the dot.
-											sQualifier = TypeResolver.GetQualifiedType(expression, false);
+											sQualifier = TypeInference.GetExpressionTypeName(expression, false);
 										}
-										if (sQualifier.Length > 0 && TypeResolver.IsMatch(sQualifier, candidate.QualifiedClassName))
+										if (sQualifier.Length > 0 && TypeInference.TypeNamesMatch(sQualifier, candidate.QualifiedClassName))
 										{
 											functionLookupCache.Add(key, new FunctionLookupResult(candidate, prevExpressionIsType, isIndexed));
 											return candidate;
@@ -2057,10 +2057,10 @@ internal static class TypeMembers
 		// first MoveNext, so two enumerations running at once would corrupt each other.
 		visitedTypes.Clear();
 
-		string sNextSimpleClassName = Expressions.GetSimpleName(typeName);
+		string sNextSimpleClassName = GlobalMembers.GetLastMemberName(typeName);
 		string sNextPossiblyQualifiedClassName = typeName;
 		int iNextTypeParams = typeParameterCount;
-		string sNextActiveQualificationAtDeclaration = Parser.CurrentQualifiedClass;
+		string sNextActiveQualificationAtDeclaration = PreprocessDirectiveStack.TypeAndNamespaceNesting;
 		List<string> oNextImportsList = Imports.CurrentImports;
 		List<string> oNextBaseClasses = Parser.CurrentBaseClasses;
 		bool bNextClassExists = true;
@@ -2127,14 +2127,14 @@ internal static class TypeMembers
 			return;
 		}
 
-		string namespaceName = Parser.CurrentNamespace;
-		string sActualNamespaceKeyword = Parser.CurrentContainerName;
+		string namespaceName = PreprocessDirectiveStack.NamespaceNesting;
+		string sActualNamespaceKeyword = PreprocessDirectiveStack.TypeNesting;
 
 		int ctypeParams;
 		List<string> typeArgumentList;
 		if (typeArguments.Length > 0)
 		{
-			ctypeParams = TypeText.CountTypeParameters(typeArguments);
+			ctypeParams = InstantCSharp.StaticVars.GetTypeArgumentCount(typeArguments);
 			typeArgumentList = TypeText.GetTypeArguments(typeArguments);
 		}
 		else
@@ -2178,15 +2178,15 @@ internal static class TypeMembers
 			return;
 		}
 
-		int ctypeParams = TypeText.CountTypeParameters(typeArguments);
+		int ctypeParams = InstantCSharp.StaticVars.GetTypeArgumentCount(typeArguments);
 		TypeDefinition interfaceDefinition = FindTypeDefinition(interfaceName, ctypeParams);
 		if (interfaceDefinition == null)
 		{
 			return;
 		}
 
-		string namespaceName = Parser.CurrentNamespace;
-		string sActualNamespaceKeyword = Parser.CurrentContainerName;
+		string namespaceName = PreprocessDirectiveStack.NamespaceNesting;
+		string sActualNamespaceKeyword = PreprocessDirectiveStack.TypeNesting;
 		if (typeArguments.Length > 0)
 		{
 			// The parsed argument list is discarded. Null is passed below, so no substitution
@@ -2284,7 +2284,7 @@ internal static class TypeMembers
 			return;
 		}
 
-		string currentClass = Parser.CurrentQualifiedClass;
+		string currentClass = PreprocessDirectiveStack.TypeAndNamespaceNesting;
 
 		List<MemberDefinition> regularMembers = null;
 		List<MemberDefinition> overloadResolvingParams = null;

@@ -9,7 +9,7 @@ using LorriVik;
     internal static class CommonConverter
     {
         internal const string VB_COMMENT = "'";
-        internal const string CS_COMMENT = "//";
+        internal static string CS_COMMENT = "//";
 
         /// <summary>
         /// Converts a comma-separated VB parameter list into C# parameter text, for example "ByVal

@@ -123,7 +123,7 @@ namespace LorriVik
             // matching.
             if (StringFunctions.IndexOfWordChecked(lineText, Keywords.Property, 0, false) > -1 && StringFunctions.IndexOfInCode(lineText, Keywords.Property + " " + Keywords.As, 0) == -1)
             {
-                int iLine = GlobalMembers.GetNextCodeLineIndex(lines, index + 1);
+                int iLine = GlobalMembers.GetNextStatementIndex(lines, index + 1);
                 if (iLine > -1)
                 {
                     string nextLine = lines[iLine].Trim();
@@ -188,7 +188,7 @@ namespace LorriVik
                 }
             }
             string tempvar;
-            Statements.RemoveLeadingKeyword(keyword, ref lineText, out tempvar);   //strip the Dim, Static, or Const
+            _g1497._g1501(keyword, ref lineText, out tempvar);   //strip the Dim, Static, or Const
             if (tempvar.Length > 0)
             {
                 // Increment first, then insert, so the split-off text lands directly after the
@@ -893,7 +893,7 @@ namespace LorriVik
                 string modifiers, parameterName, typeName, defaultValue, attributes;
                 bool isByRef, isOptional, isParamArray;
                 string extra;
-                ParameterParser.Parse(BracketHelper.GetBracketContents(lineText, parenPos, BracketType.Round), false, out modifiers, out parameterName, out typeName, out defaultValue, out isByRef, out isOptional, out attributes, out isParamArray, "", out extra);
+                ParameterListParser.ParseParameter(BracketHelper.GetBracketContents(lineText, parenPos, BracketType.Round), false, out modifiers, out parameterName, out typeName, out defaultValue, out isByRef, out isOptional, out attributes, out isParamArray, "", out extra);
                 return parameterName;
             }
             return "";
@@ -1501,7 +1501,7 @@ namespace LorriVik
             bool isAddressOf = false;
 
             blockType = LineUtil.GetBlockType(lineText, includeConditions);
-            isLiteral = NumberUtilities.IsNumber(argument) || LineUtil.IsLiteral(argument);
+            isLiteral = NumberUtilities.IsNumber(argument) || SharedHelpers.IsValueRecognized(argument);
 
             if (!isLiteral)
             {

@@ -604,7 +604,7 @@ internal class MethodDeclaration
 		this.hasNoBody = hasNoBody;
 		isConstructor = cGeneral2.LineIsConstructor(nextStatement);
 		wasConstructor = isConstructor;
-		isIterator = DeclarationHelper.removeIteratorModifier(ref nextStatement);
+		isIterator = LineConversion.RemoveLeadingKeyword(ref nextStatement);
 		if (StringFunctions.IndexOfUnqualifiedWord(nextStatement, "Async", 0) > -1)
 		{
 			isAsync = true;
@@ -684,7 +684,7 @@ internal class MethodDeclaration
 				isShared = true;
 			}
 		}
-		DeclarationHelper.adjustModifiers(ref nextStatement);
+		LineConversion.NormalizeParenthesisSpacing(ref nextStatement);
 		// With no '(' this gives parameterStart 0. addMissingParentheses is expected to have added
 		// "()" first.
 		int parameterStart = nextStatement.IndexOf('(') + 1;
@@ -694,7 +694,7 @@ internal class MethodDeclaration
 		string afterParameters = nextStatement.Substring(parameterEnd + 2);
 		if (afterParameters.Trim().IndexOf('<') > -1)
 		{
-			DeclarationHelper.extractReturnTypeAttributes(ref afterParameters, out returnTypeAttributes);
+			CSharpMethods.RemoveTypeParameters(ref afterParameters, out returnTypeAttributes);
 			nextStatement = nextStatement.Substring(0, parameterEnd + 2) + afterParameters;
 		}
 		int parameterLength;

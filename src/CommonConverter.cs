@@ -349,7 +349,7 @@ using LorriVik;
         {
             requiresHelper = false;
             bool coreRequiresHelper;
-            bool isCoreCall = IsVbNamespaceMethodCall(expression, out coreRequiresHelper);
+            bool isCoreCall = DeclarationConverter.IsVbNamespaceMethodCall(expression, out coreRequiresHelper);
             bool converterRequiresHelper, isConverterCall;
             // The date and string converters are consulted only when the core check fails. Their
             // helper flag is then combined with the core flag.
@@ -403,7 +403,7 @@ using LorriVik;
 
         internal static bool ReturnsVbNamespaceType(string expression)
         {
-            if (ReturnsVbNamespaceType(expression))
+            if (DeclarationConverter.ReturnsVbNamespaceType(expression))
             {
                 return true;
             }
@@ -418,7 +418,7 @@ using LorriVik;
                 return true;
             }
 
-            if (ReturnsVbNamespaceType(expression) || IsVbNamespaceMember(expression))
+            if (ConversionFunctionConverter.ReturnsVbNamespaceType(expression) || ConversionFunctionConverter.IsVbNamespaceMember(expression))
             {
                 return true;
             }
@@ -464,7 +464,7 @@ using LorriVik;
             }
 
             string csTypeName;
-            if (IsVbNamespaceType(typeName, out csTypeName))
+            if (ConversionFunctionConverter.IsVbNamespaceType(typeName, out csTypeName))
             {
                 return true;
             }

@@ -562,13 +562,13 @@ internal static class TypeMembers
 			return "";
 		}
 
-		string sResult = ExpressionTypes.GetFunctionType(expression);
+		string sResult = GlobalVars.LookupMemberText(expression);
 		if (sResult.Length > 0)
 		{
 			return sResult;
 		}
 
-		sResult = ExpressionTypes.GetVariableType(expression);
+		sResult = GlobalVars.GetFieldText(expression);
 		if (sResult.Length > 0)
 		{
 			return sResult;
@@ -630,12 +630,12 @@ internal static class TypeMembers
 			}
 
 			// Function types take priority over variable types, matching GetExpressionType.
-			if (ExpressionTypes.TryGetFunctionType(expression, out typeName, out arrayInfo, out unplacedArraySizeSpecifier))
+			if (GlobalVars.TryGetMemberType(expression, out typeName, out arrayInfo, out unplacedArraySizeSpecifier))
 			{
 				expressionTypeCache.Add(expression, new ExpressionTypeInfo(typeName, arrayInfo, unplacedArraySizeSpecifier));
 				return true;
 			}
-			else if (ExpressionTypes.TryGetVariableType(expression, out typeName, out arrayInfo, out unplacedArraySizeSpecifier))
+			else if (GlobalVars.TryGetFieldType(expression, out typeName, out arrayInfo, out unplacedArraySizeSpecifier))
 			{
 				expressionTypeCache.Add(expression, new ExpressionTypeInfo(typeName, arrayInfo, unplacedArraySizeSpecifier));
 				return true;

@@ -2135,7 +2135,7 @@ internal static class TypeMembers
 		if (typeArguments.Length > 0)
 		{
 			ctypeParams = InstantCSharp.StaticVars.GetTypeArgumentCount(typeArguments);
-			typeArgumentList = TypeText.GetTypeArguments(typeArguments);
+			typeArgumentList = InstantCSharp.StaticVars.GetTypeArguments(typeArguments);
 		}
 		else
 		{
@@ -2191,7 +2191,7 @@ internal static class TypeMembers
 		{
 			// The parsed argument list is discarded. Null is passed below, so no substitution
 			// takes place.
-			TypeText.GetTypeArguments(typeArguments);
+			InstantCSharp.StaticVars.GetTypeArguments(typeArguments);
 		}
 
 		CopyInheritedMembers(interfaceDefinition.Name, null, null, CurrClassDef.ClassName, CurrClassDef.IsModule, sActualNamespaceKeyword, namespaceName, functionsByClass, functionsByName, variablesByClass, variablesByName, membersByClass, inheritedMembers);

@@ -656,11 +656,11 @@ internal class MethodDeclaration
 				if (isStructure)
 				{
 					noClassName = className.Length == 0;
-					ModifierConverter.addStructureAccessModifier(ref nextStatement, noClassName);
+					_g1598._g1617(ref nextStatement, noClassName);
 				}
 				else
 				{
-					ModifierConverter.addDefaultAccessModifier(ref nextStatement);
+					_g1598._g1616(ref nextStatement);
 				}
 			}
 		}

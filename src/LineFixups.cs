@@ -262,11 +262,11 @@ internal static partial class LineFixups
 		}
 	}
 
-	internal static void ConvertAwait(ref string line, ConversionMode mode)
+	internal static void ConvertAwait(ref string line, DeclarationType mode)
 	{
 		// Rewrites "Await" only in NewClass mode, and only where Syntax judges it to be the
 		// keyword.
-		if (mode != ConversionMode.NewClass)
+		if (mode != DeclarationType.VB)
 			return;
 
 		int index = -1;

@@ -264,7 +264,7 @@ internal static partial class LineFixups
 
 	internal static void ConvertAwait(ref string line, DeclarationType mode)
 	{
-		// Rewrites "Await" only in NewClass mode, and only where Syntax judges it to be the
+		// Rewrites "Await" only for VB source, and only where cGeneral2 judges it to be the
 		// keyword.
 		if (mode != DeclarationType.VB)
 			return;

@@ -2222,7 +2222,7 @@ internal static class TypeMembers
 					if (localVariables[v].TypeName == typeParameters[t])
 					{
 						string sNamespace, sBoundingType, sTypeName;
-						Expressions.SplitQualifiedName(typeArguments[t], out sNamespace, out sBoundingType, out sTypeName);
+						GlobalMembers.SplitTypeName(typeArguments[t], out sNamespace, out sBoundingType, out sTypeName);
 						
 						string sQualifier;
 						if (sBoundingType.Length > 0)
@@ -2236,7 +2236,7 @@ internal static class TypeMembers
 
 						string sTypeParams = Expressions.GetTypeParameterText(sTypeName);
 						
-						sCurrentLocalVarType.SetType(Casts.GetTypeKeyword(sNamespace), sQualifier, sTypeParams);
+						sCurrentLocalVarType.SetType(CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(sNamespace), sQualifier, sTypeParams);
 						break;
 					}
 				}
@@ -2249,20 +2249,20 @@ internal static class TypeMembers
 	/// Swaps a type that is exactly one of the type parameters for the matching argument. Any
 	/// generic info or array shape on the parameter type is dropped in the new TypeSpec.
 	/// </summary>
-	private static void ReplaceTypeParameter(ref TypeSpec type, List<string> typeParameters, List<string> typeArguments)
+	private static void ReplaceTypeParameter(ref VariableTypeInfo type, List<string> typeParameters, List<string> typeArguments)
 	{
 		if (typeParameters != null && typeArguments != null && typeParameters.Count == typeArguments.Count)
 		{
 			for (int i = 0; i < typeParameters.Count; i++)
 			{
-				if (type.TypeName == typeParameters[i])
+				if (type.Text == typeParameters[i])
 				{
 					string sNamespace, sBoundingType, sTypeName;
-					Expressions.SplitQualifiedName(typeArguments[i], out sNamespace, out sBoundingType, out sTypeName);
+					GlobalMembers.SplitTypeName(typeArguments[i], out sNamespace, out sBoundingType, out sTypeName);
 					
-					string sRefKeyword = Casts.GetTypeKeyword(sNamespace);
-					TypeSpec.NormalizeNames(ref sBoundingType, ref sTypeName);
-					type = new TypeSpec(sRefKeyword, sBoundingType, sTypeName, false, new GenericInfo(), false);
+					string sRefKeyword = CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(sNamespace);
+					VariableTypeInfo.NormalizeTypeParts(ref sBoundingType, ref sTypeName);
+					type = new VariableTypeInfo(sRefKeyword, sBoundingType, sTypeName, false, new IndexPairs(), false);
 					return;
 				}
 			}

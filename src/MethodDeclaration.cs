@@ -79,20 +79,20 @@ internal class MethodDeclaration
 	/// named temp+name is declared in its place. For properties the statement is only stored in
 	/// methodInfo and is not inserted here.
 	/// </summary>
-	internal void handleReturnType(List<string> intermediateFileContent, int elementStart, ref int arraySubscript, string initialLeadingWhitespace, MethodModifierInfo methodInfo)
+	internal void handleReturnType(List<string> intermediateFileContent, int elementStart, ref int arraySubscript, string initialLeadingWhitespace, _g2059 methodInfo)
 	{
-		methodInfo.originalArrayName = "";
-		methodInfo.firstStatementModifier = "";
-		if (DeclarationHelper.isReferenced(intermediateFileContent, name, elementStart + 1, isProperty))
+		methodInfo._g2082 = "";
+		methodInfo._g2083 = "";
+		if (LineConversion.IsFunctionNameUsedAsVariable(intermediateFileContent, name, elementStart + 1, isProperty))
 		{
-			methodInfo.originalArrayName = "temp" + name.TrimStart('@');
-			methodInfo.firstStatementModifier = makeArrayStatement(methodInfo.originalArrayName, initialLeadingWhitespace);
+			methodInfo._g2082 = "temp" + name.TrimStart('@');
+			methodInfo._g2083 = makeArrayStatement(methodInfo._g2082, initialLeadingWhitespace);
 			if (!isProperty)
 			{
 				// The Dim goes right after the current line and the caller's index moves past it,
 				// so later inserts keep their order.
 				arraySubscript = arraySubscript + 1;
-				intermediateFileContent.Insert(arraySubscript, methodInfo.firstStatementModifier);
+				intermediateFileContent.Insert(arraySubscript, methodInfo._g2083);
 			}
 		}
 		else if (nameHasTypeCharacter)
@@ -100,22 +100,22 @@ internal class MethodDeclaration
 			// The name ends in a type character such as "$". The reference check is retried
 			// without it, so "Foo$" also matches uses of "Foo".
 			string strippedName = name.Substring(0, name.Length - 1);
-			if (DeclarationHelper.isReferenced(intermediateFileContent, strippedName, elementStart + 1, isProperty))
+			if (LineConversion.IsFunctionNameUsedAsVariable(intermediateFileContent, strippedName, elementStart + 1, isProperty))
 			{
-				methodInfo.originalArrayName = "temp" + strippedName.TrimStart('@');
-				methodInfo.firstStatementModifier = makeArrayStatement(methodInfo.originalArrayName, initialLeadingWhitespace);
+				methodInfo._g2082 = "temp" + strippedName.TrimStart('@');
+				methodInfo._g2083 = makeArrayStatement(methodInfo._g2082, initialLeadingWhitespace);
 				if (!isProperty)
 				{
 					arraySubscript = arraySubscript + 1;
-					intermediateFileContent.Insert(arraySubscript, methodInfo.firstStatementModifier);
+					intermediateFileContent.Insert(arraySubscript, methodInfo._g2083);
 				}
 			}
 		}
 		// The temp variable is registered with the return type so later expression conversion can
 		// see its type.
-		if (methodInfo.originalArrayName.Length > 0)
+		if (methodInfo._g2082.Length > 0)
 		{
-			GlobalVars.AddMember(methodInfo.originalArrayName, methodInfo.containingType.className, false, "", ConvertedReturnType, ConvertedTypeArguments, ReturnTypeSuffix, false, false, (ReturnTypeSuffix.Length > 0), false, false, false, false, false, false, false);
+			GlobalVars.AddMember(methodInfo._g2082, methodInfo._g2102._g1479, false, "", ConvertedReturnType, ConvertedTypeArguments, ReturnTypeSuffix, false, false, (ReturnTypeSuffix.Length > 0), false, false, false, false, false, false, false);
 		}
 	}
 

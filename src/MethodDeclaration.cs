@@ -698,19 +698,19 @@ internal class MethodDeclaration
 			nextStatement = nextStatement.Substring(0, parameterEnd + 2) + afterParameters;
 		}
 		int parameterLength;
-		MethodSignature baseMethod;
+		VariableDefinition baseMethod;
 		if (parameterEnd >= parameterStart)
 		{
 			parameterLength = 1 + parameterEnd - parameterStart;
 			parameters = nextStatement.Substring(parameterStart, parameterLength);
 			if (!isInterfaceMember && !isStructure && !hasNoBody && Options.matchBaseMethodSignatures)
 			{
-				baseMethod = SymbolTable.findBaseMethod(cGeneral2.GetMethodName(nextStatement), parameters);
+				baseMethod = GlobalVars.FindFieldVariant(cGeneral2.GetMethodName(nextStatement), parameters);
 				// If the ByRef count differs from the base method, the base parameter list is used
 				// so the override signature matches.
-				if (baseMethod != null && StringFunctions.CountOccurrences(parameters, Keywords.ByRef, false, false, false) != StringFunctions.CountOccurrences(baseMethod.parameters, Keywords.ByRef, false, false, false))
+				if (baseMethod != null && StringFunctions.CountOccurrences(parameters, Keywords.ByRef, false, false, false) != StringFunctions.CountOccurrences(baseMethod.Copyright_LorriVik_g1895, Keywords.ByRef, false, false, false))
 				{
-					parameters = baseMethod.parameters;
+					parameters = baseMethod.Copyright_LorriVik_g1895;
 					StatusList.AddAStatusMessage(ConversionNote.ChangedByRefParamToValueParam);
 				}
 			}
@@ -978,7 +978,7 @@ internal class MethodDeclaration
 	/// implementation is needed. A matching name with implicit implementation only makes the member
 	/// public.
 	/// </summary>
-	internal void writeInterfaceImplementations(ref string nextStatement, string[] implementedMembers, StringBuilder extraCode, int argumentCount, List<MethodParameter> parameterInfo)
+	internal void writeInterfaceImplementations(ref string nextStatement, string[] implementedMembers, StringBuilder extraCode, int argumentCount, List<_g1529> parameterInfo)
 	{
 		if (isParameterizedProperty)
 		{
@@ -1141,15 +1141,15 @@ internal class MethodDeclaration
 					// forward only their kept parameters.
 					for (int k = 0; k < argumentCount; k++)
 					{
-						if (parameterInfo[k].isByRef)
+						if (parameterInfo[k].Copyright_LorriVik_g1530)
 						{
 							body = body + Keywords.Ref + " ";
 						}
-						else if (parameterInfo[k].isOut)
+						else if (parameterInfo[k]._g1531)
 						{
 							body = body + Keywords.Out + " ";
 						}
-						body += parameterInfo[k].name;
+						body += parameterInfo[k]._g267;
 						if (k < argumentCount - 1)
 						{
 							body += ", ";
@@ -1182,7 +1182,7 @@ internal class MethodDeclaration
 
 	internal void writeOptionalParameterOverloads(string declaration, string originalStatement, StringBuilder extraCode, string leadingWhitespace, bool hasImplementsClause, string[] implementedMembers, string attributes)
 	{
-		MethodSignature signature = SymbolTable.findMethod(name, parameters);
+		VariableDefinition signature = GlobalVars.FindField(name, parameters);
 		if (signature == null)
 		{
 			return;
@@ -1190,7 +1190,7 @@ internal class MethodDeclaration
 		StatusList.AddAStatusMessage(ConversionNote.OverloadedMethodsCreated);
 		int openLoc;
 		string parameterText;
-		if (signature.isIndexer)
+		if (signature._g1893)
 		{
 			openLoc = declaration.IndexOf('[');
 			parameterText = BracketHelper.GetBracketContents(declaration, openLoc, BracketType.Square);
@@ -1204,7 +1204,7 @@ internal class MethodDeclaration
 		string declarationStart = declaration.Substring(0, openLoc);
 		// One overload per omitted trailing optional parameter. With 4 parameters of which 2 are
 		// required, optionalCount is 2, giving overloads that keep 3 and then 2 parameters.
-		for (int optionalCount = signature.parameterCount - signature.requiredParameterCount, omitted = 1; omitted <= optionalCount; omitted++)
+		for (int optionalCount = signature._g582 - signature.Copyright_LorriVik_g2400, omitted = 1; omitted <= optionalCount; omitted++)
 		{
 			// Temporary names restart for each overload because every overload is a separate body,
 			// so the same names can be reused without clashing.
@@ -1217,7 +1217,7 @@ internal class MethodDeclaration
 			string arguments = "";
 			string temporaryDeclarations = "";
 			// keptCount is taken from the converted parameter text, not from
-			// signature.parameterCount, so both must split into the same number of entries for
+			// signature._g582, so both must split into the same number of entries for
 			// parameterInfo[k] to line up.
 			int keptCount = convertedParameters.Length - omitted;
 			int j;
@@ -1226,25 +1226,25 @@ internal class MethodDeclaration
 				if (j == 0)
 				{
 					overloadParameters += convertedParameters[j].Trim();
-					if (signature.parameterInfo[j].isByRef)
+					if (signature._g799[j].Copyright_LorriVik_g1530)
 					{
-						arguments = arguments + Keywords.Ref + " " + signature.parameterInfo[j].name;
+						arguments = arguments + Keywords.Ref + " " + signature._g799[j]._g267;
 					}
 					else
 					{
-						arguments += signature.parameterInfo[j].name;
+						arguments += signature._g799[j]._g267;
 					}
 				}
 				else
 				{
 					overloadParameters = overloadParameters + ", " + convertedParameters[j].Trim();
-					if (signature.parameterInfo[j].isByRef)
+					if (signature._g799[j].Copyright_LorriVik_g1530)
 					{
-						arguments = arguments + ", " + Keywords.Ref + " " + signature.parameterInfo[j].name;
+						arguments = arguments + ", " + Keywords.Ref + " " + signature._g799[j]._g267;
 					}
 					else
 					{
-						arguments = arguments + ", " + signature.parameterInfo[j].name;
+						arguments = arguments + ", " + signature._g799[j]._g267;
 					}
 				}
 			}
@@ -1254,28 +1254,28 @@ internal class MethodDeclaration
 			string temporaryName;
 			for (k = keptCount; k < convertedParameters.Length; k++)
 			{
-				MethodParameter parameter = signature.parameterInfo[k];
+				_g1529 parameter = signature._g799[k];
 				// A Nothing default on a type that cannot hold null is swapped for that type's
 				// default value, so the forwarding call passes something the C# type accepts.
 				// Suffix-typed parameters keep null.
-				if (parameter.defaultValue == Keywords.Null && parameter.typeSuffix.Length == 0)
+				if (parameter._g1533 == Keywords.Null && parameter.ArraySuffix.Length == 0)
 				{
-					parameterType = parameter.getVariableType();
+					parameterType = parameter._g1541();
 					canBeNull = parameterType != null && parameterType.IsNullable;
 					if (!canBeNull)
 					{
-						parameter.defaultValue = DeclarationHelpers.GetDefaultValue(parameter.type, parameter.typeArguments, false);
+						parameter._g1533 = DeclarationHelpers.GetDefaultValue(parameter.TypeName, parameter.GenericSuffix, false);
 					}
 				}
 				// A ByRef parameter cannot take a literal, so a temporary local holding the
 				// default is declared and passed by ref instead. Interface and abstract overloads
 				// have no body, so they get no declaration, only the name in the argument list.
-				if (parameter.isByRef)
+				if (parameter.Copyright_LorriVik_g1530)
 				{
 					temporaryName = SharedHelpers.NextTempVarName;
 					if (!isInterfaceMember && !isAbstract)
 					{
-						temporaryDeclarations = temporaryDeclarations + StringFunctions.NewLine + leadingWhitespace + SharedHelpers.Indent + parameter.type + parameter.typeArguments + " " + temporaryName + parameter.typeSuffix + " = " + parameter.defaultValue + ";";
+						temporaryDeclarations = temporaryDeclarations + StringFunctions.NewLine + leadingWhitespace + SharedHelpers.Indent + parameter.TypeName + parameter.GenericSuffix + " " + temporaryName + parameter.ArraySuffix + " = " + parameter._g1533 + ";";
 						ExpressionConverter.convert(ref temporaryDeclarations, ConversionContext.Statement);
 						LineProcessor.finishStatement(ref temporaryDeclarations);
 					}
@@ -1292,11 +1292,11 @@ internal class MethodDeclaration
 				}
 				else if (k == 0)
 				{
-					arguments += parameter.defaultValue;
+					arguments += parameter._g1533;
 				}
 				else
 				{
-					arguments = arguments + ", " + parameter.defaultValue;
+					arguments = arguments + ", " + parameter._g1533;
 				}
 			}
 			string overloadDeclaration, callStatement, valueName, setterDeclaration, setterCall;
@@ -1304,7 +1304,7 @@ internal class MethodDeclaration
 			// Set_ overload below is written for it.
 			if (!isParameterizedProperty || hasGetter)
 			{
-				if (signature.isIndexer)
+				if (signature._g1893)
 				{
 					overloadDeclaration = declarationStart + "[" + overloadParameters + "]";
 				}
@@ -1318,7 +1318,7 @@ internal class MethodDeclaration
 					// A throwaway declaration carrying just the flags
 					// writeInterfaceImplementations reads emits forwarders for this shorter
 					// signature. Only the first keptCount entries of parameterInfo are forwarded.
-					new MethodDeclaration() { isParameterizedProperty = isParameterizedProperty, isIndexer = isIndexer, name = name, parameters = overloadParameters, hasGetter = hasGetter, hasSetter = hasSetter, isFunction = isFunction, isAbstract = isAbstract, isVirtual = isVirtual }.writeInterfaceImplementations(ref overloadDeclaration, implementedMembers, extraCode, keptCount, signature.parameterInfo);
+					new MethodDeclaration() { isParameterizedProperty = isParameterizedProperty, isIndexer = isIndexer, name = name, parameters = overloadParameters, hasGetter = hasGetter, hasSetter = hasSetter, isFunction = isFunction, isAbstract = isAbstract, isVirtual = isVirtual }.writeInterfaceImplementations(ref overloadDeclaration, implementedMembers, extraCode, keptCount, signature._g799);
 				}
 				LineProcessor.finishStatement(ref overloadDeclaration);
 				if (isInterfaceMember || isAbstract)
@@ -1345,7 +1345,7 @@ internal class MethodDeclaration
 							LineProcessor.finishStatement(ref temporaryDeclarations);
 							extraCode.Append(temporaryDeclarations);
 						}
-						if (signature.isIndexer)
+						if (signature._g1893)
 						{
 							extraCode.Append(StringFunctions.NewLine + leadingWhitespace + SharedHelpers.Indent + "get");
 							extraCode.Append(StringFunctions.NewLine + leadingWhitespace + SharedHelpers.Indent + "{");
@@ -1356,7 +1356,7 @@ internal class MethodDeclaration
 						{
 							callStatement = name + "(" + arguments + ");";
 						}
-						else if (signature.isIndexer)
+						else if (signature._g1893)
 						{
 							callStatement = Keywords.Return + " this[" + arguments + "];";
 						}
@@ -1365,7 +1365,7 @@ internal class MethodDeclaration
 							callStatement = Keywords.Return + " " + name + "(" + arguments + ");";
 						}
 						ExpressionConverter.convert(ref callStatement, ConversionContext.Statement);
-						if (signature.isIndexer)
+						if (signature._g1893)
 						{
 							extraCode.Append(StringFunctions.NewLine + leadingWhitespace + SharedHelpers.Indent + SharedHelpers.Indent + callStatement);
 						}
@@ -1373,7 +1373,7 @@ internal class MethodDeclaration
 						{
 							extraCode.Append(StringFunctions.NewLine + leadingWhitespace + SharedHelpers.Indent + callStatement);
 						}
-						if (signature.isIndexer)
+						if (signature._g1893)
 						{
 							extraCode.Append(StringFunctions.NewLine + leadingWhitespace + SharedHelpers.Indent + "}");
 						}
@@ -1402,7 +1402,7 @@ internal class MethodDeclaration
 				arguments = arguments + ", " + valueName;
 				if (hasImplementsClause)
 				{
-					new MethodDeclaration() { isParameterizedProperty = isParameterizedProperty, isIndexer = isIndexer, name = name, parameters = overloadParameters, hasGetter = hasGetter, hasSetter = hasSetter, isFunction = isFunction, isAbstract = isAbstract, isVirtual = isVirtual }.writeInterfaceImplementations(ref setterDeclaration, implementedMembers, extraCode, keptCount, signature.parameterInfo);
+					new MethodDeclaration() { isParameterizedProperty = isParameterizedProperty, isIndexer = isIndexer, name = name, parameters = overloadParameters, hasGetter = hasGetter, hasSetter = hasSetter, isFunction = isFunction, isAbstract = isAbstract, isVirtual = isVirtual }.writeInterfaceImplementations(ref setterDeclaration, implementedMembers, extraCode, keptCount, signature._g799);
 				}
 				LineProcessor.finishStatement(ref setterDeclaration);
 				if (isInterfaceMember || isAbstract)

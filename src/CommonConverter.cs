@@ -46,7 +46,7 @@ using LorriVik;
                     // The attribute is stripped from the parameter text before it is
                     // deconstructed, so the parser never sees it. Attributes the type helper marks
                     // as discarded are dropped from the output.
-                    CSharpMethods.RemoveTypeParameters(ref parameterList[i], out attribute);
+                    LineConversion.ConvertAttributeBlock(ref parameterList[i], out attribute);
                     if (cGeneral2.IsOutAttribute(attribute))
                     {
                         hasAttribute = false;

@@ -694,7 +694,7 @@ internal class MethodDeclaration
 		string afterParameters = nextStatement.Substring(parameterEnd + 2);
 		if (afterParameters.Trim().IndexOf('<') > -1)
 		{
-			CSharpMethods.RemoveTypeParameters(ref afterParameters, out returnTypeAttributes);
+			LineConversion.ConvertAttributeBlock(ref afterParameters, out returnTypeAttributes);
 			nextStatement = nextStatement.Substring(0, parameterEnd + 2) + afterParameters;
 		}
 		int parameterLength;

@@ -224,6 +224,11 @@ internal class MemberDefinition
 internal class FunctionDefinition
 {
 	internal string _g267;
+	/// <summary>
+	/// The declaring type's name (_g1479; empty for a local) and the owner name that a qualifier
+	/// is matched against (Copyright_LorriVik_g1550).
+	/// </summary>
+	internal string _g1479;
 	internal string Copyright_LorriVik_g1550;
 	internal bool IsPrivate;
 	/// <summary>
@@ -239,7 +244,10 @@ internal class FunctionDefinition
 	/// A temporary local the converter declared itself; RemoveTemporaryLocals drops these.
 	/// </summary>
 	internal bool Copyright_LorriVik_g2390;
-	internal bool SameNameAsType;
+	/// <summary>
+	/// The member is named as its enclosing type, so its uses take the renaming token.
+	/// </summary>
+	internal bool _g2391;
 	internal NamingConflict Conflict;
 	/// <summary>
 	/// Left out of the local-name match (MatchesLocal).
@@ -259,6 +267,7 @@ internal class FunctionDefinition
 		bool isClassMember, bool isTemporary, bool flagD, bool isGlobal, bool sameNameAsType, NamingConflict conflict, bool isExcluded)
 	{
 		_g267 = name;
+		_g1479 = className;
 		Copyright_LorriVik_g1550 = className;
 		IsPrivate = isPrivate;
 		_g2394 = new VariableTypeInfo(typeName, typeModifier, arraySuffix, false, new IndexPairs(), false);
@@ -268,7 +277,7 @@ internal class FunctionDefinition
 		_g1554 = isProtected;
 		IsClassMember = isClassMember;
 		Copyright_LorriVik_g2390 = isTemporary;
-		SameNameAsType = sameNameAsType;
+		_g2391 = sameNameAsType;
 		Conflict = conflict;
 		_g2384 = isExcluded;
 		_g2389 = NestingCounter.Depth;
@@ -291,6 +300,11 @@ internal class FunctionDefinition
 internal class VariableDefinition
 {
 	internal string _g267;
+	/// <summary>
+	/// The owner type's name (_g1479) and the owner name that a qualifier is matched against
+	/// (Copyright_LorriVik_g1550).
+	/// </summary>
+	internal string _g1479;
 	internal string Copyright_LorriVik_g1550;
 	/// <summary>
 	/// The declared type; the index pair tells whether it is a type parameter.
@@ -311,9 +325,20 @@ internal class VariableDefinition
 	internal bool hasSetter;
 	internal bool Copyright_LorriVik_g795;
 	internal bool IsInModule;
-	internal bool SameNameAsType;
+	/// <summary>
+	/// The member is named as its enclosing type, so its uses take the renaming token.
+	/// </summary>
+	internal bool _g2391;
 	internal NamingConflict Conflict;
-	internal bool ConstructionChecked;
+	/// <summary>
+	/// A shorthand (auto-implemented) property, whose hidden backing field "_Name" the code may
+	/// also name.
+	/// </summary>
+	internal bool _g2397;
+	/// <summary>
+	/// Declared Partial; its header gets the partial modifier back (GlobalVars.IsFlaggedField).
+	/// </summary>
+	internal bool _g2398;
 	internal string Copyright_LorriVik_g1895;
 	/// <summary>
 	/// The number of parameters (_g582) and of required ones (Copyright_LorriVik_g2400), and the
@@ -340,13 +365,19 @@ internal class VariableDefinition
 	/// argument counts, so calls to it must be told apart.
 	/// </summary>
 	internal bool ElvaLin_g800;
+	/// <summary>
+	/// Set by LineConversion.MarkOverloadedMember on a member without parameters that shares its
+	/// name with one that has them, so a following argument list belongs to the other.
+	/// </summary>
+	internal bool _g1717;
 
 	internal VariableDefinition(string name, string ownerName, string typeName, string typeModifier, string arraySuffix,
-		bool isPrivate, bool isProtected, bool isProperty, bool returnsValue, bool isNamedAsType, bool isStatic, bool sameNameAsType, NamingConflict conflict, bool inModule, bool flagB, bool flagC,
+		bool isPrivate, bool isProtected, bool isProperty, bool returnsValue, bool isNamedAsType, bool isStatic, bool sameNameAsType, NamingConflict conflict, bool inModule, bool flagB, bool isPartial,
 		bool isReadOnly, bool isWriteOnly, bool hasSignature, bool declarationFlag, bool constructionChecked, string signature, int parameterCount, int requiredCount, System.Collections.Generic.List<_g1529> parameters, bool hasParamArray,
 		bool flag, IndexPairs typeParameterIndexes, bool typeFromFirstParameter)
 	{
 		_g267 = name;
+		_g1479 = ownerName;
 		Copyright_LorriVik_g1550 = ownerName;
 		_g2401 = new VariableTypeInfo(typeName, typeModifier, arraySuffix, false, typeParameterIndexes, false);
 		IsPrivate = isPrivate;
@@ -356,9 +387,10 @@ internal class VariableDefinition
 		_g579 = isNamedAsType;
 		Copyright_LorriVik_g795 = isStatic;
 		IsInModule = inModule;
-		SameNameAsType = sameNameAsType;
+		_g2391 = sameNameAsType;
 		Conflict = conflict;
-		ConstructionChecked = constructionChecked;
+		_g2397 = constructionChecked;
+		_g2398 = isPartial;
 		hasGetter = !isWriteOnly;
 		hasSetter = !isReadOnly;
 		_g1893 = isProperty && hasSignature;

@@ -397,8 +397,8 @@ internal static class GlobalVars
     {
         abort = false;
         // Restores the declared spelling of the name when the occurrence differs only by case.
-        // This step is skipped while ConverterOptions.SuppressCasting is set.
-        if (!ConverterOptions.SuppressCasting && !Extensions.StartsWithOrdinal (text.Substring (pos), name) && StringFunctions.StartsWithWord (text.Substring (pos), name))
+        // This step is skipped while ConverterOptions.SuppressCaseAdjustments is set.
+        if (!ConverterOptions.SuppressCaseAdjustments && !Extensions.StartsWithOrdinal (text.Substring (pos), name) && StringFunctions.StartsWithWord (text.Substring (pos), name))
             StringFunctions.ReplaceAt (ref text, pos, name.Length, name);
 
         if (field.Copyright_LorriVik_g580 && !field._g1893)
@@ -545,7 +545,7 @@ internal static class GlobalVars
         }
 
         if (field._g2391 && !field._g579 && pos < text.Length && StringFunctions.StartsWithWord (text.Substring (pos), name))
-            StringFunctions.ReplaceAt (ref text, pos, name.Length, Copyright_LorriVik_g180._g202 (name));
+            StringFunctions.ReplaceAt (ref text, pos, name.Length, ConverterSettings.ApplyRenamingToken (name));
     }
 
     /// <summary>
@@ -722,7 +722,7 @@ internal static class GlobalVars
                             if (parameters[index].Copyright_LorriVik_g1530)
                                 LineConversion.CreateTempDeclaration (parameters[index]._g267, converter.TypeName, typeModifier, typeSuffix, args[index], extraFlag, out tempDeclaration, out tempReference);
                             else
-                                LineConversion._g1243 (parameters[index]._g267, converter.TypeName, typeModifier, typeSuffix, out tempDeclaration, out tempReference);
+                                LineConversion.CreateTempDeclaration (parameters[index]._g267, converter.TypeName, typeModifier, typeSuffix, out tempDeclaration, out tempReference);
 
                             tempDeclaration = _g2024.Copyright_LorriVik_g2030 (tempDeclaration, true, false, null, false, true, "");
                             args[index] = tempReference;
@@ -924,16 +924,16 @@ internal static class GlobalVars
                 }
                 else
                 {
-                    typeName = declaration._g1933.TypeName;
+                    typeName = declaration._g1933.Text;
                     typeModifier = "";
                     arraySuffix = "";
                 }
             }
             else
             {
-                typeName = declaration._g1933.TypeName;
-                typeModifier = declaration._g1933._g2351;
-                arraySuffix = declaration._g1933.ArraySuffix;
+                typeName = declaration._g1933.Text;
+                typeModifier = declaration._g1933.GenericText;
+                arraySuffix = declaration._g1933._ArrayText;
             }
         }
         else
@@ -1004,16 +1004,16 @@ internal static class GlobalVars
             }
             else
             {
-                typeName = declaration._g1933.TypeName;
+                typeName = declaration._g1933.Text;
                 typeModifier = "";
                 arraySuffix = "";
             }
         }
         else
         {
-            typeName = declaration._g1933.TypeName;
-            typeModifier = declaration._g1933._g2351;
-            arraySuffix = declaration._g1933.ArraySuffix;
+            typeName = declaration._g1933.Text;
+            typeModifier = declaration._g1933.GenericText;
+            arraySuffix = declaration._g1933._ArrayText;
         }
 
         VariableDefinition field = new VariableDefinition (name, className, typeName, typeModifier, arraySuffix,
@@ -1049,16 +1049,16 @@ internal static class GlobalVars
             }
             else
             {
-                typeName = declaration._g1933.TypeName;
+                typeName = declaration._g1933.Text;
                 typeModifier = "";
                 arraySuffix = "";
             }
         }
         else
         {
-            typeName = declaration._g1933.TypeName;
-            typeModifier = declaration._g1933._g2351;
-            arraySuffix = declaration._g1933.ArraySuffix;
+            typeName = declaration._g1933.Text;
+            typeModifier = declaration._g1933.GenericText;
+            arraySuffix = declaration._g1933._ArrayText;
         }
 
         AddMember (name, className, true, declaration._g1926 ? "protected" : "public", typeName, typeModifier, arraySuffix, false, declaration.Copyright_LorriVik_g795,
@@ -1299,9 +1299,9 @@ internal static class GlobalVars
         // Protected is recognised only by an exact, case-sensitive match on "Protected". Private
         // is tested with _g1343.
         bool isProtected = !isPrivate && modifiers == "Protected";
-        bool isNewDeclaration = cGeneral2._g111 (declaration);
+        bool isNewDeclaration = cGeneral2.LineIsPropertyDeclaration (declaration);
         bool declarationFlag = cGeneral2.LineContainsDefault (declaration);
-        bool isOtherDeclaration = !isNewDeclaration && cGeneral2.LineIsPropertyDeclaration (declaration);
+        bool isOtherDeclaration = !isNewDeclaration && cGeneral2.LineContainsFunction (declaration);
         bool sameNameAsType = false;
         NamingConflict conflict = NamingConflict.None;
         if (!isInherited && name == className)
@@ -1329,7 +1329,7 @@ internal static class GlobalVars
         if (isOtherDeclaration || isNewDeclaration)
         {
             bool stop;
-            string expression = cGeneral2.Copyright_LorriVik_g910 (declaration, name, out trimLastChar, out stop);
+            string expression = cGeneral2.GetReturnType (declaration, name, out trimLastChar, out stop);
             // When cGeneral2 reports stop, the field is not recorded.
             if (stop)
                 return;
@@ -1573,7 +1573,7 @@ internal static class GlobalVars
         {
             replacements++;
 
-            if (!ConverterOptions.SuppressCasting && !Extensions.StartsWithOrdinal (text.Substring (pos), member._g267) && StringFunctions.StartsWithWord (text.Substring (pos), member._g267))
+            if (!ConverterOptions.SuppressCaseAdjustments && !Extensions.StartsWithOrdinal (text.Substring (pos), member._g267) && StringFunctions.StartsWithWord (text.Substring (pos), member._g267))
             {
                 // The declared spelling is restored only when ProjectFileUtilities.IsLegacyProject is set, or the match
                 // is not inside a _g143.Curly bracket region according to _g144._g152.
@@ -1586,7 +1586,7 @@ internal static class GlobalVars
             pos += cursor - cursorBefore;
 
             if (member._g2391 && pos < text.Length && StringFunctions.StartsWithWord (text.Substring (pos), member._g267))
-                StringFunctions.ReplaceAt (ref text, pos, member._g267.Length, Copyright_LorriVik_g180._g202 (member._g267));
+                StringFunctions.ReplaceAt (ref text, pos, member._g267.Length, ConverterSettings.ApplyRenamingToken (member._g267));
 
             if (startingSearchMatchPos > -1)
                 break;

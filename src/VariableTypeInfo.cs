@@ -676,11 +676,11 @@ internal class VariableTypeInfo
                     }
                     else if (current.IsString)
                     {
-                        MemberConversions.ConvertStringUsage(ref code, usageText, ref start, ref end, ConverterOptions.ConvertVbCrLf == ConverterOptions.CrLfAsNewLine, true);
+                        _g1598._g1664(ref code, usageText, ref start, ref end, ConverterOptions.ConvertVbCrLf == ConverterOptions.CrLfAsNewLine, true);
                     }
                     else if (current.IsObject)
                     {
-                        MemberConversions.ConvertObjectComparison(ref code, start, end);
+                        _g1598.AppendToStringForConcatenation(ref code, start, end);
                         MemberConversions.ConvertObjectUsage(ref code, usageText, ref start, ref end);
                     }
                     else if (current.IsDouble)
@@ -702,7 +702,7 @@ internal class VariableTypeInfo
                         // Enums go through the numeric conversion first, then the enum-specific
                         // one.
                         MemberConversions.ConvertNumericUsage(ref code, usageText, ref start, ref end);
-                        MemberConversions.ConvertEnumUsage(ref code, ref start, ref end);
+                        _g1598.Copyright_LorriVik_g1615(ref code, ref start, ref end);
                     }
                     else if (current.IsInterface)
                     {
@@ -726,7 +726,7 @@ internal class VariableTypeInfo
     {
         foreach (var indexer in indexers)
         {
-            MemberConversions.ConvertIndexer(ref code, usageText, ref start, ref end, indexer.MinArguments, indexer.MaxArguments, indexer.LookFor, false, false, indexer.UsesBrackets, indexer.IsDefault, indexer.IsStatic);
+            _g1598.ConvertArrayAccess(ref code, usageText, ref start, ref end, indexer.MinArguments, indexer.MaxArguments, indexer.LookFor, false, false, indexer.UsesBrackets, indexer.IsDefault, indexer.IsStatic);
         }
     }
 
@@ -762,7 +762,7 @@ internal class VariableTypeInfo
     /// </summary>
     private static void ConvertCollectionUsage(ref string code, string usageText, ref int start, ref int end)
     {
-        MemberConversions.ConvertIndexer(ref code, usageText, ref start, ref end, 1, 1, KnownNames.CollectionIndexerNames, false, false, true, false, false);
+        _g1598.ConvertArrayAccess(ref code, usageText, ref start, ref end, 1, 1, "Item", false, false, true, false, false);
 
         if (end < code.Length && StringFunctions.StartsWithWord(code.Substring(end), ".Add"))
         {

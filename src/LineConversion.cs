@@ -1872,7 +1872,7 @@ internal static void CreateTempDeclaration(string line, string typeName, string 
         {
             initialValue = Keywords.New + " " + typeName + typeSuffix + arraySuffix + "()";
         }
-        else if(CommonConverter._g86(typeName))
+        else if(CommonConverter.IsEnumType(typeName))
         {
             initialValue = "0";
         }
@@ -2372,7 +2372,7 @@ internal static void ExtractArrayBounds(ref string line, out string bounds, stri
                     if(dimensions.Length == 1)
                     {
                         string size = NumberUtilities.AddOne(content);
-                        if(CommonConverter._g123(size))
+                        if(CommonConverter.IsEnumExpression(size))
                         {
                             // A size that passes this check gets an explicit "(int)" cast, because
                             // array dimensions must be integers in the target language.
@@ -2396,7 +2396,7 @@ internal static void ExtractArrayBounds(ref string line, out string bounds, stri
                                     bounds += " ";
                                 }
                                 string size = NumberUtilities.AddOne(dimension);
-                                if(CommonConverter._g123(size))
+                                if(CommonConverter.IsEnumExpression(size))
                                 {
                                     size = "(int)" + size;
                                 }

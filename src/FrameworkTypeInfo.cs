@@ -9,8 +9,8 @@ internal static class FrameworkTypeInfo
     internal const string ExtractingTypeInfoMessage = "Please wait for the extraction of .NET Framework type information";
     internal const string StringInterpolationMarker = "DorbevoStringInterpolationMarker";
 
-    internal static AssemblyTypeCache AssemblyTypes = new AssemblyTypeCache();
-    internal static ProjectTypeCache ProjectTypes = new ProjectTypeCache();
+    internal static ObjectManager AssemblyTypes = new ObjectManager();
+    internal static ObjectManager ProjectTypes = new ObjectManager();
     internal static readonly HashSet<string> CloneMethodNames = new HashSet<string>()
         {
             "Clone",
@@ -140,7 +140,7 @@ internal static class FrameworkTypeInfo
     {
         // Only the assembly type cache is replaced; the loaded assemblies and the type name cache
         // are kept.
-        AssemblyTypes = new AssemblyTypeCache();
+        AssemblyTypes = new ObjectManager();
     }
 
     // This function will check the loaded assemblies first, then the referenced code library paths,
@@ -157,7 +157,7 @@ internal static class FrameworkTypeInfo
         // ResolvingCodeLibraryPath holds the path being loaded. Comparing the name with it is
         // meant to keep LoadFrom, which can raise AssemblyResolve again, from starting another
         // load of the same library.
-        if (args.Name != ResolvingCodeLibraryPath && ProjectReferences.CodeLibraryPaths.Count > 0)
+        if (args.Name != ResolvingCodeLibraryPath && ProjectFileUtilities.HintPaths.Count > 0)
         {
             string CurrentName;
             int CommaIndex = args.Name.IndexOf(',');
@@ -173,7 +173,7 @@ internal static class FrameworkTypeInfo
             }
 
             string CodeLibPath;
-            if (ProjectReferences.CodeLibraryPaths.TryGetValue(CurrentName, out CodeLibPath))
+            if (ProjectFileUtilities.HintPaths.TryGetValue(CurrentName, out CodeLibPath))
             {
                 if (!string.IsNullOrEmpty(CodeLibPath) && File.Exists(CodeLibPath))
                 {
@@ -200,7 +200,7 @@ internal static class FrameworkTypeInfo
         }
 
         // Fall back to loading the assembly with the recorded .NET Framework version.
-        if (args.Name != ResolvingFullName && ProjectReferences.FrameworkAssemblyVersions.Count > 0 && IsFullAssemblyName(args.Name))
+        if (args.Name != ResolvingFullName && ProjectFileUtilities.BindingRedirects.Count > 0 && IsFullAssemblyName(args.Name))
         {
             int CommaIndex = args.Name.IndexOf(',');
             if (CommaIndex > -1)
@@ -208,7 +208,7 @@ internal static class FrameworkTypeInfo
                 string CurrentName = args.Name.Substring(0, CommaIndex).TrimEnd();
 
                 string CurrentVersion;
-                if (ProjectReferences.FrameworkAssemblyVersions.ContainsKey(CurrentName))
+                if (ProjectFileUtilities.BindingRedirects.ContainsKey(CurrentName))
                 {
                     int VersionIndex = Extensions.IndexOfIgnoreCase(args.Name, "Version=");
                     if (VersionIndex > -1)
@@ -216,7 +216,7 @@ internal static class FrameworkTypeInfo
                         int FollowingCommaIndex = args.Name.IndexOf(',', VersionIndex);
                         if (FollowingCommaIndex > -1)
                         {
-                            CurrentVersion = ProjectReferences.FrameworkAssemblyVersions[CurrentName];
+                            CurrentVersion = ProjectFileUtilities.BindingRedirects[CurrentName];
 
                             string NewFullName = args.Name.Substring(0, VersionIndex) + "Version=" + CurrentVersion + args.Name.Substring(FollowingCommaIndex);
                             // Set before Assembly.Load so that a nested AssemblyResolve for the
@@ -1226,7 +1226,7 @@ internal static class FrameworkTypeInfo
     /// </summary>
     internal static bool IsKnownType(string typeName)
     {
-        if (BuiltInTypes.IsKnownType(typeName))
+        if (TypeInference.IsBasicType(typeName))
         {
             return true;
         }
@@ -1306,11 +1306,11 @@ internal static class FrameworkTypeInfo
             {
                 string NameOfArg = BracketHelper.GetBracketContents(code, OpenRoundIndex, CloseRoundIndex).Trim();
                 if (NameOfArg.Length > 0 && StringFunctions.SplitOutsideBrackets(NameOfArg, ',', false).Length == 1 &&
-                     !UserSymbols.IsMethod("NameOf") && !UserSymbols.IsProperty("NameOf") && !UserSymbols.IsField("NameOf"))
+                     !GlobalVars.IsClassMember("NameOf") && !GlobalVars.IsFieldVariant("NameOf") && !GlobalVars.IsField("NameOf"))
                 {
                     // A target that has a nameof operator only needs the keyword's case changed;
                     // the argument stays as written.
-                    if (TargetVersion.SupportsNameOf)
+                    if (ConverterOptions.UseNameof)
                     {
                         // Use the nameof operator to capture the name.
                         StringFunctions.ReplaceAt(ref code, ParseIndex, "NameOf".Length, "nameof");
@@ -1319,7 +1319,7 @@ internal static class FrameworkTypeInfo
                     {
                         // Otherwise the call becomes a string literal of the referenced name; if
                         // no name comes back, the call is left unchanged.
-                        string NameOfRef = NameOfConversion.GetReferencedName(NameOfArg);
+                        string NameOfRef = GlobalMembers.GetLastMemberName(NameOfArg);
                         if (NameOfRef.Length > 0)
                         {
                             StringFunctions.ReplaceAt(ref code, ParseIndex, 1 + CloseRoundIndex - ParseIndex, "\"" + NameOfRef + "\"");
@@ -1552,7 +1552,7 @@ internal static class FrameworkTypeInfo
             {
                 return SnippetReferencesWpf;
             }
-            return ProjectReferences.UsesWpf;
+            return ProjectFileUtilities.IsWpfProject;
         }
     }
 

@@ -21,12 +21,12 @@ internal class _g809
 	/// These six lists are static, so entries gathered from every instance accumulate in one shared
 	/// set and are never cleared here.
 	/// </summary>
-	private static System.Collections.Generic.List<_g1184> moduleNestedOtherTypes = new System.Collections.Generic.List<_g1184>();
-	private static System.Collections.Generic.List<_g1184> moduleNestedEnums = new System.Collections.Generic.List<_g1184>();
-	private static System.Collections.Generic.List<_g1184> moduleNestedStructs = new System.Collections.Generic.List<_g1184>();
-	private static System.Collections.Generic.List<_g1184> moduleNestedClasses = new System.Collections.Generic.List<_g1184>();
-	private static System.Collections.Generic.List<_g1184> detailedModuleEntries = new System.Collections.Generic.List<_g1184>();
-	private static System.Collections.Generic.List<_g1184> simpleModuleEntries = new System.Collections.Generic.List<_g1184>();
+	private static System.Collections.Generic.List<DeclarationInfo> moduleNestedOtherTypes = new System.Collections.Generic.List<DeclarationInfo>();
+	private static System.Collections.Generic.List<DeclarationInfo> moduleNestedEnums = new System.Collections.Generic.List<DeclarationInfo>();
+	private static System.Collections.Generic.List<DeclarationInfo> moduleNestedStructs = new System.Collections.Generic.List<DeclarationInfo>();
+	private static System.Collections.Generic.List<DeclarationInfo> moduleNestedClasses = new System.Collections.Generic.List<DeclarationInfo>();
+	private static System.Collections.Generic.List<DeclarationInfo> detailedModuleEntries = new System.Collections.Generic.List<DeclarationInfo>();
+	private static System.Collections.Generic.List<DeclarationInfo> simpleModuleEntries = new System.Collections.Generic.List<DeclarationInfo>();
 
 	private System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<Copyright_LorriVik_g1920>> typesByNamespace = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<Copyright_LorriVik_g1920>>(); // namespace of type key, 
 
@@ -99,6 +99,28 @@ internal class _g809
 		}
 		else
 			found = false;
+	}
+
+	/// <summary>
+	/// The assembly's short name (or the name it was created with, until the assembly is given).
+	/// </summary>
+	internal string AssemblyName
+	{
+		get
+		{
+			return assemblyName;
+		}
+	}
+
+	/// <summary>
+	/// The assembly has been given to this catalog through _g811.
+	/// </summary>
+	internal bool HasAssembly
+	{
+		get
+		{
+			return hasAssemblyReference;
+		}
 	}
 
 	//<summary> Stores the assembly of the current project. </summary>
@@ -820,6 +842,18 @@ internal class _g809
 		return TypeInference.FindType(typeName, indexersByType);
 	}
 
+	/// <summary>
+	/// The indexers found in this assembly, keyed by type name; the catalogs of a cache pass them
+	/// to one another when they link inherited members.
+	/// </summary>
+	internal Dictionary<string, List<_g266>> IndexersByType
+	{
+		get
+		{
+			return indexersByType;
+		}
+	}
+
 	internal List<_g266> _g78(string typeName)
 	{
 		if (indexersByType.TryGetValue(typeName, out List<_g266> value) == true)
@@ -912,12 +946,12 @@ internal class _g809
 
 	internal void _g836(string name, string namespaceName, int minimumCount, int maximumCount, string containingNamespace, bool firstOption, bool secondOption)
 	{
-		detailedModuleEntries.Add(new _g1184(name, namespaceName, containingNamespace, minimumCount, maximumCount, firstOption, secondOption));
+		detailedModuleEntries.Add(new DeclarationInfo(name, namespaceName, containingNamespace, minimumCount, maximumCount, firstOption, secondOption));
 	}
 
 	internal void _g837(string name, string namespaceName, string containingNamespace)
 	{
-		simpleModuleEntries.Add(new _g1184(name, namespaceName, containingNamespace));
+		simpleModuleEntries.Add(new DeclarationInfo(name, namespaceName, containingNamespace));
 	}
 
 	internal void _g838(Type type, string namespaceName, bool firstPass, out bool isStandardModule)
@@ -939,13 +973,13 @@ internal class _g809
 							// types accepted by _g315, then classes. Each nested type lands in one
 							// list at most.
 							if (nestedType.IsEnum == true)
-								moduleNestedEnums.Add(new _g1184(nestedType.Name, namespaceName, type.Namespace));
+								moduleNestedEnums.Add(new DeclarationInfo(nestedType.Name, namespaceName, type.Namespace));
 							else if (nestedType.IsValueType == true && nestedType.IsPrimitive == false)
-								moduleNestedStructs.Add(new _g1184(nestedType.Name, namespaceName, type.Namespace));
+								moduleNestedStructs.Add(new DeclarationInfo(nestedType.Name, namespaceName, type.Namespace));
 							else if (FrameworkTypeInfo.IsDelegateType(nestedType, namespaceName) == true)
-								moduleNestedOtherTypes.Add(new _g1184(nestedType.Name, namespaceName, type.Namespace));
+								moduleNestedOtherTypes.Add(new DeclarationInfo(nestedType.Name, namespaceName, type.Namespace));
 							else if (nestedType.IsClass == true)
-								moduleNestedClasses.Add(new _g1184(nestedType.Name, namespaceName, type.Namespace));
+								moduleNestedClasses.Add(new DeclarationInfo(nestedType.Name, namespaceName, type.Namespace));
 						}
 					}
 	}
@@ -1153,17 +1187,17 @@ internal class _g809
 			{
 				// _g482 can resolve the referenced type from the search namespace or the
 				// qualifier. If it fails, the declared type is returned unchanged.
-				if (field._g1933._g1538._g476 == true || (field._g1933._g1538._g477 == true && trimmedQualifier != null && trimmedQualifier.Length > 0))
+				if (field._g1933._Context.HasSecondary == true || (field._g1933._Context.HasPrimary == true && trimmedQualifier != null && trimmedQualifier.Length > 0))
 				{
 					string namepaceOfSearch;
-					if (field._g1933._g1538._g476 == true)
+					if (field._g1933._Context.HasSecondary == true)
 						namepaceOfSearch = InstantCSharp.StaticVars.GetUndefinedTypesKey(text);
 					else
 						namepaceOfSearch = "";
-					string namespaceForReference = field._g1933._g1123;
-					string typeForReference = field._g1933._g2351;
-					string paramsListForReference = field._g1933._g1124;
-					if (InstantCSharp.StaticVars.ResolveGenericParameterType(namepaceOfSearch, field._g1933._g1538, qualifier, ref namespaceForReference, ref typeForReference, ref paramsListForReference) == true)
+					string namespaceForReference = field._g1933.Text;
+					string typeForReference = field._g1933.GenericText;
+					string paramsListForReference = field._g1933._ArrayText;
+					if (InstantCSharp.StaticVars.ResolveGenericParameterType(namepaceOfSearch, field._g1933._Context, qualifier, ref namespaceForReference, ref typeForReference, ref paramsListForReference) == true)
 					{
 						resultNamespace = namespaceForReference;
 						resultType = typeForReference;
@@ -1171,9 +1205,9 @@ internal class _g809
 						return true;
 					}
 				}
-				resultNamespace = field._g1933._g1123;
-				resultType = field._g1933._g2351;
-				resultParamsList = field._g1933._g1124;
+				resultNamespace = field._g1933.Text;
+				resultType = field._g1933.GenericText;
+				resultParamsList = field._g1933._ArrayText;
 				return true;
 			}
 		}

@@ -123,7 +123,7 @@ namespace LorriVik
             // matching.
             if (StringFunctions.IndexOfWordChecked(lineText, Keywords.Property, 0, false) > -1 && StringFunctions.IndexOfInCode(lineText, Keywords.Property + " " + Keywords.As, 0) == -1)
             {
-                int iLine = GlobalMembers.GetNextCodeLineIndex(lines, index + 1);
+                int iLine = GlobalMembers.GetNextStatementIndex(lines, index + 1);
                 if (iLine > -1)
                 {
                     string nextLine = lines[iLine].Trim();
@@ -188,7 +188,7 @@ namespace LorriVik
                 }
             }
             string tempvar;
-            Statements.RemoveLeadingKeyword(keyword, ref lineText, out tempvar);   //strip the Dim, Static, or Const
+            _g1497._g1501(keyword, ref lineText, out tempvar);   //strip the Dim, Static, or Const
             if (tempvar.Length > 0)
             {
                 // Increment first, then insert, so the split-off text lands directly after the
@@ -314,8 +314,8 @@ namespace LorriVik
                                 // framework tables and then the project tables, so a member
                                 // constant reads the same way the switch labels will.
                                 CurrentFileMembers.QualifyReferences(ref line, moduleName, false, true);
-                                FrameworkTypeInfo.AssemblyTypes.QualifyReferences(ref line, moduleName, false, true);
-                                FrameworkTypeInfo.ProjectTypes.QualifyReferences(ref line, moduleName, false, true);
+                                FrameworkTypeInfo.AssemblyTypes.Copyright_LorriVik_g105(ref line, moduleName, false, true);
+                                FrameworkTypeInfo.ProjectTypes.Copyright_LorriVik_g105(ref line, moduleName, false, true);
 
                                 // "Case Is = 5" becomes "Case 5". Only single-value cases are
                                 // handled, because a comma could mean several Is clauses.
@@ -1501,7 +1501,7 @@ namespace LorriVik
             bool isAddressOf = false;
 
             blockType = LineUtil.GetBlockType(lineText, includeConditions);
-            isLiteral = NumberUtilities.IsNumber(argument) || LineUtil.IsLiteral(argument);
+            isLiteral = NumberUtilities.IsNumber(argument) || SharedHelpers.IsValueRecognized(argument);
 
             if (!isLiteral)
             {

@@ -525,16 +525,16 @@ internal static class StatementConverter
             {
                 string interfaceBase;
                 string interfaceGenerics;
-                Generics.Split(interfaceName, out interfaceBase, out interfaceGenerics);
+                InstantCSharp.StaticVars.SplitTypeNameAndKey(interfaceName, out interfaceBase, out interfaceGenerics);
                 if (interfaceGenerics.Length > 0)
                 {
-                    argumentCount = Generics.CountArguments(interfaceGenerics);
+                    argumentCount = InstantCSharp.StaticVars.GetTypeArgumentCount(interfaceGenerics);
                 }
                 else
                 {
                     argumentCount = 0;
                 }
-                handlerName = DeclarationParser.BuildHandlerTypeName(interfaceBase, argumentCount, eventName, "");
+                handlerName = LorriVik.cGeneral2.GetEventDelegateType(interfaceBase, argumentCount, eventName, "");
                 handlerName = CodeText.ToValidIdentifier(handlerName);
             }
             string declaration;
@@ -2692,7 +2692,7 @@ internal static class StatementConverter
                                 elementType = "KeyValuePair";
                                 elementGeneric = collectionGeneric;
                             }
-                            else if (Extensions.StartsWith(collectionGeneric, '<') && Extensions.EndsWith(collectionGeneric, '>') && Generics.CountArguments(collectionGeneric) == 1)
+                            else if (Extensions.StartsWith(collectionGeneric, '<') && Extensions.EndsWith(collectionGeneric, '>') && InstantCSharp.StaticVars.GetTypeArgumentCount(collectionGeneric) == 1)
                             {
                                 string argumentText = Generics.GetArguments(collectionGeneric);
                                 string argumentType;

@@ -686,9 +686,9 @@ internal static class StatementConverter
     /// Converts a Class or Module header. A module becomes a static class, or a sealed class for
     /// legacy targets, because modules have no C# counterpart.
     /// </summary>
-    internal static void ConvertClassHeader(string className, HeaderKind kind, string modifiers, ref string line, bool isNested, out string constraints)
+    internal static void ConvertClassHeader(string className, DeclarationType kind, string modifiers, ref string line, bool isNested, out string constraints)
     {
-        AddPartialModifier(ref line, (kind == HeaderKind.ModuleHeader) ? Keywords.Module : Keywords.Class, ref modifiers);
+        AddPartialModifier(ref line, (kind == DeclarationType.ModuleHeader) ? Keywords.Module : Keywords.Class, ref modifiers);
 
         if (modifiers.Length > 0) {
             StringFunctions.ReplaceWord(ref line, modifiers, CommonConverter.GetResultTypeName(modifiers, false), false);
@@ -703,7 +703,7 @@ internal static class StatementConverter
         StringFunctions.ReplaceWord(ref line, Keywords.NotInheritable, Keywords.Sealed, false);
         StringFunctions.ReplaceWord(ref line, Keywords.Shadows, Keywords.New, false);
 
-        if (kind == HeaderKind.ModuleHeader)
+        if (kind == DeclarationType.ModuleHeader)
         {
             // A partial module keeps "partial" between the added static or sealed keyword and
             // "class".
@@ -1088,7 +1088,7 @@ internal static class StatementConverter
             GlobalMembers.SplitVbTypeName(typeText, out baseType, out genericPart, out arrayPart);
             typeName = TypeNames.Convert(baseType);
             genericSuffix = InstantCSharp.StaticVars.ConvertOfKeyToAngleBrackets(genericPart);
-            arraySuffix = CodeText.ConvertArraySuffix(arrayPart);
+            arraySuffix = GlobalMembers.ParenthesesToBrackets(arrayPart);
         }
         else if ((line.Trim().Length) > Keywords.Catch.Length)
         {
@@ -1220,14 +1220,14 @@ internal static class StatementConverter
         {
             if (checkUnused)
             {
-                if (!Project.IsDesignerCode || !Project.IsSnippet)
+                if (!ProjectFileUtilities.IsCurrentFileFormDesigner || !Project.IsSnippet)
                 {
                     if (ConverterOptions.CommentUnusedLocals || ConverterOptions.RemoveUnusedLocals)
                     {
                         // Unused-local handling only applies to names not in usedNames and not
                         // starting with the generated-name prefix. Note that Contains is a
                         // substring test on usedNames.
-                        if (!usedNames.Contains(name) && !Extensions.StartsWithOrdinal(name, CodeLayout.GeneratedNamePrefix))
+                        if (!usedNames.Contains(name) && !Extensions.StartsWithOrdinal(name, SharedHelpers.TempVarPrefix))
                         {
                             bool hasInitializer = false;
                             int localEquals = line.IndexOf('=');
@@ -1918,7 +1918,7 @@ internal static class StatementConverter
         string arrayText;
         if (inferredArray.Length > 0)
         {
-            arrayText = CodeText.ConvertArraySuffix(inferredArray);
+            arrayText = GlobalMembers.ParenthesesToBrackets(inferredArray);
             isArray = true;
         }
         else
@@ -2598,7 +2598,7 @@ internal static class StatementConverter
                     int closeIndex = BracketHelper.FindMatchingClose(line, openIndex, BracketType.Round);
                     if (closeIndex > -1)
                     {
-                        arraySuffix = CodeText.ConvertArraySuffix(line.Substring(openIndex, 1 + closeIndex - openIndex));
+                        arraySuffix = GlobalMembers.ParenthesesToBrackets(line.Substring(openIndex, 1 + closeIndex - openIndex));
                         line = line.Remove(openIndex, 1 + closeIndex - openIndex);
                     }
                 }
@@ -2799,7 +2799,7 @@ internal static class StatementConverter
             GlobalMembers.SplitVbTypeName(returnText, out string baseType, out string genericPart, out string arrayPart);
             returnType = TypeNames.Convert(baseType);
             returnGeneric = InstantCSharp.StaticVars.ConvertOfKeyToAngleBrackets(genericPart);
-            returnArray = CodeText.ConvertArraySuffix(arrayPart);
+            returnArray = GlobalMembers.ParenthesesToBrackets(arrayPart);
         }
         else
         {

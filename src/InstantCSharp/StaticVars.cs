@@ -163,7 +163,7 @@ namespace InstantCSharp
                         if (TypeInference.TryGetExpressionType(argument, true, out baseName, out genericsKey, out arraySuffix))
                         {
                             if (arraySuffix.Length > 0)
-                                arraySuffix = Declarations.ConvertArraySuffix(arraySuffix);
+                                arraySuffix = GlobalMembers.ParenthesesToBrackets(arraySuffix);
 
                             string innerTypeName;
                             if (genericsKey.Length > 0)
@@ -845,7 +845,7 @@ namespace InstantCSharp
 
         internal static string GetInstantCSharpCommentFromLine(string p_line)
         {
-            int startIndex = StringFunctions.IndexOfInCode(p_line, "(" + StaticStrings.InstantCSharpCommentString, 0);
+            int startIndex = StringFunctions.IndexOfInCode(p_line, "(" + Keywords.Of, 0);
 
             if (startIndex > -1)
             {
@@ -864,7 +864,7 @@ namespace InstantCSharp
         /// </summary>
         internal static List<string> ParseParameterStr(string str)
         {
-            int startIndex = StringFunctions.IndexOfInCode(str, "(" + StaticStrings.InstantCSharpCommentString, 0, false, false, false);
+            int startIndex = StringFunctions.IndexOfInCode(str, "(" + Keywords.Of, 0, false, false, false);
 
             if (startIndex == -1)
                 return null;
@@ -880,13 +880,13 @@ namespace InstantCSharp
             var retParams = new List<string>();
 
             string str_within_bracket = BracketHelper.GetBracketContents(str, startIndex, endIndex);
-            StringFunctions.ReplaceWord(ref str_within_bracket, StaticStrings.InstantCSharpCommentString + " ", "", false, false, false);
+            StringFunctions.ReplaceWord(ref str_within_bracket, Keywords.Of + " ", "", false, false, false);
 
             foreach (string str_param in StringFunctions.SplitOutsideBrackets(str_within_bracket, ',', false))
             {
                 string formatedParam = str_param.Trim();
 
-                int c = StringFunctions.IndexOfUnqualifiedWord(formatedParam, StaticStrings.CheckRefOrOutStr, 0, false, false, false);
+                int c = StringFunctions.IndexOfUnqualifiedWord(formatedParam, Keywords.As, 0, false, false, false);
                 if (c > -1)
                     formatedParam = formatedParam.Substring(0, c).TrimEnd(new char[0]);
 
@@ -918,12 +918,12 @@ namespace InstantCSharp
                 parametersConstraints = new Dictionary<string, List<string>>();
                 foreach (string param in parameters)
                 {
-                    int thisStartIndex = StringFunctions.IndexOfUnqualifiedWord(str, param + " " + StaticStrings.CheckRefOrOutStr, 0, false, false, false);
+                    int thisStartIndex = StringFunctions.IndexOfUnqualifiedWord(str, param + " " + Keywords.As, 0, false, false, false);
                     if (thisStartIndex > -1)
                     {
                         string basesStr = "";
                         int paramIndex = thisStartIndex + param.Length + 1;
-                        int parenthesesIndex = paramIndex + StaticStrings.CheckRefOrOutStr.Length;
+                        int parenthesesIndex = paramIndex + Keywords.As.Length;
                         // A constraint list in '{...}' may hold several constraints. Otherwise a
                         // single type name is read.
                         if (StringFunctions.NextNonWhitespaceChar(str, parenthesesIndex) == '{')

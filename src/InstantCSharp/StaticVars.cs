@@ -103,7 +103,7 @@ namespace InstantCSharp
         }
 
         internal static string GetInferredTypeArguments(string p_line, int startIndex, int endIndex,
-            List<ParameterTypeInfo> parameters)
+            List<_g1529> parameters)
         {
             // Inference only runs when the text ends with ')' just before endIndex, meaning it is
             // a call with an argument list.
@@ -127,12 +127,12 @@ namespace InstantCSharp
         /// Index2 means the parameter is a generic type whose argument is the type parameter, so
         /// only the inner type argument of the argument is used.
         /// </summary>
-        internal static string GetInferredTypeArguments(string arguments, List<ParameterTypeInfo> parameters)
+        internal static string GetInferredTypeArguments(string arguments, List<_g1529> parameters)
         {
             bool hasTypeParamMatch = false;
-            foreach (ParameterTypeInfo parameter in parameters)
+            foreach (_g1529 parameter in parameters)
             {
-                if (parameter.GenericMatch.HasSecondary)
+                if (parameter._g1538.HasSecondary)
                 {
                     hasTypeParamMatch = true;
                     break;
@@ -151,7 +151,7 @@ namespace InstantCSharp
 
             for (int i = 0; i < parameters.Count; i++)
             {
-                IndexPairs match = parameters[i].GenericMatch;
+                IndexPairs match = parameters[i]._g1538;
 
                 if (match.SecondaryStart > -1 || match.SecondaryEnd > -1)
                 {

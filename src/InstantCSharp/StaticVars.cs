@@ -448,7 +448,7 @@ namespace InstantCSharp
                                 // still counts as a direct match. Such a parameter's reflected
                                 // type is the by-ref type, which contains generic parameters but
                                 // is not one itself.
-                                CustomCodeInfo.GetBracketedAttributes(methodParam, out isRef, out isOut);
+                                FrameworkTypeInfo.GetParameterDirection(methodParam, out isRef, out isOut);
 
                                 if (isRef || isOut)
                                 {
@@ -932,7 +932,7 @@ namespace InstantCSharp
                             basesStr = BracketHelper.GetBracketContents(str, curlyIndex, BracketType.Curly).Trim();
                         }
                         else
-                            basesStr = Declarations.RemoveUndefinedTypesKeyFromOneTypeNameOnly(str, parenthesesIndex, QualifierType.None).Trim();
+                            basesStr = GlobalMembers.GetNextExpression(str, parenthesesIndex, OperatorPrecedence.None).Trim();
 
                         if (basesStr.Length > 0)
                         {

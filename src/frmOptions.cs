@@ -378,13 +378,3 @@ internal class frmOptions : Form
     }
 	#endregion
 }
-
-/// <summary>
-/// The edition the older option and splash forms test: the free edition is the demo, the
-/// premium edition the standard one. No Snippet or Promo edition is built.
-/// </summary>
-internal static class EditionInfo
-{
-    internal enum enumEdition { Standard, Demo, Promo, Snippet }
-    internal static enumEdition Edition { get { return App.IsFreemium ? enumEdition.Demo : enumEdition.Standard; } }
-}

@@ -804,7 +804,7 @@ internal static class VisualBasic
             // When the argument needs parentheses, its type is only worked out for
             // string-returning functions; other types are treated as unknown and fall through to a
             // cast.
-            if (ExpressionHelper.RequiresParentheses(paramList))
+            if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(paramList))
             {
                 parenthesesNotNeeded = false;
                 if (returnType == PrimitiveType.String)
@@ -1230,7 +1230,7 @@ internal static class VisualBasic
                         // "(double)(a + b)" rather than "(double)a + b".
                         if (Extensions.StartsWith(typeToPutOnOutside, '('))
                         {
-                            if (ExpressionHelper.RequiresParenthesesAfterCast(paramList))
+                            if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(paramList))
                             {
                                 StringFunctions.ReplaceAt(ref newCode, functionOpenParen + 1, paramListCloseParen - functionOpenParen - 1,
                                     typeToPutOnOutside + "(" + paramList + ")");

@@ -249,7 +249,7 @@ namespace LorriVik
             // it is "x + 1".
             selectExpression = lineText.Substring(selectPos + Keywords.Select.Length + 1 + Keywords.Case.Length).Trim();
 
-            if (LineUtil.NeedsParentheses(selectExpression))
+            if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(selectExpression))
             {
                 selectExpression = "(" + selectExpression + ")";
             }

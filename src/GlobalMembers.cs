@@ -286,7 +286,7 @@ internal static class GlobalMembers
     /// Re-splits every line except those starting with "//" and appends any trailing comment again
     /// after " //". A line that reads "ignore" after splitting loses its comment.
     /// </summary>
-    private static void ReattachTrailingComments(List<string> lines, int startIndex, int endIndex, string enumeratorName, bool option1, bool option2, bool option3, bool option4, _g2382 loopContext)
+    private static void ReattachTrailingComments(List<string> lines, int startIndex, int endIndex, string enumeratorName, bool option1, bool option2, bool option3, bool option4, FunctionDefinition loopContext)
     {
         for (int i = startIndex; i <= endIndex; i++)
         {

@@ -95,11 +95,11 @@ internal static class LinqQueryConverter
 				int sourceEndIndex = sourceIndex + source.Length;
 				string elementType, elementTypeArguments, elementArraySuffix;
 				string sourceType, sourceArraySuffix, sourceTypeExtra;
-				if (Variables.TryGetElementType(source, out elementType, out elementTypeArguments, out elementArraySuffix))
+				if (GlobalVars.TryResolve(source, out elementType, out elementTypeArguments, out elementArraySuffix))
 				{
 					GlobalVars.AddMember(rangeVariable, "", false, "", elementType, elementTypeArguments, elementArraySuffix, false, false, (elementArraySuffix.Length > 0), false, false, false, false, true, false, false);
 				}
-				else if (TypeLookup.TryGetVariableType(source, true, out sourceType, out sourceArraySuffix, out sourceTypeExtra) && sourceArraySuffix.Length == 0)
+				else if (TypeInference.TryGetExpressionType(source, true, out sourceType, out sourceArraySuffix, out sourceTypeExtra) && sourceArraySuffix.Length == 0)
 				{
 					if (TypeInference.TypeNamesMatch(sourceType, "System.Collections.IList"))
 					{
@@ -690,7 +690,7 @@ internal static class LinqQueryConverter
 						// After Into the key is only reachable through the group variable, so its
 						// name becomes g.Key.
 						StringFunctions.ReplaceWord(ref textAfterInto, keyName, groupVariable + ".Key", true, false, true);
-						Expressions.CollapseRepeatedMember(ref textAfterInto, groupVariable + ".Key");
+						GlobalMembers.AddSpacesAroundAssignment(ref textAfterInto, groupVariable + ".Key");
 						// The left side of an assignment keeps the key name, so 'Category = g.Key'
 						// is not turned into 'g.Key = g.Key'.
 						StringFunctions.ReplaceWord(ref textAfterInto, groupVariable + ".Key = ", keyName + " = ", true, false, true);
@@ -1104,9 +1104,9 @@ internal static class LinqQueryConverter
 			StringFunctions.ReplaceWord(ref strVB6, Keywords.Group + " " + Keywords.Join, Keywords.Join, true, false, true);
 
 			// Extension methods called on a query need parentheses
-			foreach (ExtensionMethod method in ExtensionMethods.All)
+			foreach (FrameworkTypeInfo.ExtensionReturnType method in FrameworkTypeInfo.LinqReturnTypes)
 			{
-				string methodName = method.Name;
+				string methodName = method.MethodName;
 				int callIndex = -1;
 				// Only calls on a closing parenthesis, such as a wrapped query, are looked at
 				// here.
@@ -1260,7 +1260,7 @@ internal static class LinqQueryConverter
 	/// </summary>
 	internal static void AddParensToExtensionMethodCall(ref String strVB6, int index)
 	{
-		if (ConversionState.SkipLinqMethodParens)
+		if (ProjectFileUtilities.IsLegacyProject)
 		{
 			return;
 		}
@@ -1269,9 +1269,9 @@ internal static class LinqQueryConverter
 		// gets them, and the loop then stops.
 		if (index < strVB6.Length && StringFunctions.NextNonWhitespaceChar(strVB6, index) == '.')
 		{
-			foreach (ExtensionMethod method in ExtensionMethods.All)
+			foreach (FrameworkTypeInfo.ExtensionReturnType method in FrameworkTypeInfo.LinqReturnTypes)
 			{
-				string methodName = method.Name;
+				string methodName = method.MethodName;
 				if (StringFunctions.StartsWithWord(strVB6.Substring(index), "." + methodName))
 				{
 					int nameEnd = index + 1 + methodName.Length;
@@ -1300,7 +1300,7 @@ internal static class LinqQueryConverter
 	/// </summary>
 	internal static void AddParensToChainedExtensionMethods(ref String strVB6, List<string> lines, int lineIndex)
 	{
-		if (ConversionState.SkipLinqMethodParens)
+		if (ProjectFileUtilities.IsLegacyProject)
 		{
 			return;
 		}
@@ -1310,9 +1310,9 @@ internal static class LinqQueryConverter
 			return;
 		}
 
-		foreach (ExtensionMethod method in ExtensionMethods.All)
+		foreach (FrameworkTypeInfo.ExtensionReturnType method in FrameworkTypeInfo.LinqReturnTypes)
 		{
-			string methodName = method.Name;
+			string methodName = method.MethodName;
 			int dotIndex = -1;
 			// The "> 0" test means a match at index 0 ends the loop, as there is no receiver
 			// before it.
@@ -1769,7 +1769,7 @@ internal static class LinqQueryConverter
 								string argument = BracketHelper.GetBracketContents(strVB6, openParenIndex, BracketType.Round).Trim();
 								if (argument.Length > 0)
 								{
-									argument = Expressions.Simplify(argument);
+									argument = GlobalMembers.StripOuterParentheses(argument);
 									string lambdaParameter = "";
 									// For a converted call or cast like 'CType(x.P, T)', the
 									// lambda parameter comes from the inner argument.
@@ -1949,7 +1949,7 @@ internal static class LinqQueryConverter
 						string argument = BracketHelper.GetBracketContents(strVB6, openParenIndex, BracketType.Round).Trim();
 						if (argument.Length > 0)
 						{
-							argument = Expressions.Simplify(argument);
+							argument = GlobalMembers.StripOuterParentheses(argument);
 							string lambdaParameter = "";
 							if (Extensions.EndsWith(argument, ')') && (Extensions.StartsWithOrdinal(argument, "System.") || Extensions.StartsWithOrdinal(argument, "CType(")))
 							{
@@ -2015,7 +2015,7 @@ internal static class LinqQueryConverter
 						string argument = BracketHelper.GetBracketContents(strVB6, openParenIndex, BracketType.Round).Trim();
 						if (argument.Length > 0)
 						{
-							argument = Expressions.Simplify(argument);
+							argument = GlobalMembers.StripOuterParentheses(argument);
 							string lambdaParameter = "";
 							if (Extensions.EndsWith(argument, ')') && (Extensions.StartsWithOrdinal(argument, "System.") || Extensions.StartsWithOrdinal(argument, "CType(")))
 							{

@@ -377,7 +377,7 @@ internal static class StatementConverter
                         // line. blockEnd grows by 2 to count both insertions.
                         lines.Insert(insertIndex, (indentation + Keywords.EndUsing));
                         lineIndex = (lineIndex + 1);
-                        string prefix = (indentation + StringHelper.Indent(nestedCount));
+                        string prefix = (indentation + StringFunctions.GetIndentation(nestedCount));
                         lines.Insert((lineIndex), (prefix + "Using " + part));
                         blockEnd += 2;
                         int k = (lineIndex + 1);

@@ -487,7 +487,7 @@ internal static class StatementConverter
                 int ofIndex = StringFunctions.IndexOfInCode(line, "(" + Keywords.Of + " ", 0);
                 line = line.Substring(0, ofIndex);
             }
-            string convertedType = TypeNames.Convert(declaredType);
+            string convertedType = CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(declaredType);
             StringFunctions.ReplaceWord(ref line, (" " + Keywords.As + " " + declaredType), "", false);
             if (isShadows)
             {
@@ -1086,7 +1086,7 @@ internal static class StatementConverter
             string genericPart;
             string arrayPart;
             GlobalMembers.SplitVbTypeName(typeText, out baseType, out genericPart, out arrayPart);
-            typeName = TypeNames.Convert(baseType);
+            typeName = CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(baseType);
             genericSuffix = InstantCSharp.StaticVars.ConvertOfKeyToAngleBrackets(genericPart);
             arraySuffix = GlobalMembers.ParenthesesToBrackets(arrayPart);
         }
@@ -1629,7 +1629,7 @@ internal static class StatementConverter
                 else
                 {
                     typeName = Keywords.Object;
-                    if (!ConversionHelper.TryInferArrayType(ref line, ref typeName, out equalsPosition, ref asIndex, ref typeStart))
+                    if (!LineConversion.ExpandTypeCharacter(ref line, ref typeName, out equalsPosition, ref asIndex, ref typeStart))
                     {
                         if (isConst)
                         {
@@ -1834,7 +1834,7 @@ internal static class StatementConverter
                     {
                         int braceIndex = line.IndexOf('{');
                         int closeBraceIndex = BracketHelper.FindMatchingClose(line, braceIndex, BracketType.Curly);
-                        CodeLayout.InsertArrayCreation(ref line, TypeNames.Convert(typeName), CreationKind.ArrayType, braceIndex, ref closeBraceIndex);
+                        CodeLayout.InsertArrayCreation(ref line, CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(typeName), CreationKind.ArrayType, braceIndex, ref closeBraceIndex);
                     }
                 }
             }
@@ -1852,14 +1852,14 @@ internal static class StatementConverter
                 {
                     line = line + " As Object";
                 }
-                string arrayName = ConversionHelper.GetArrayVariableName(line);
+                string arrayName = LineConversion.ExtractParenthesesBeforeAs(line);
                 string bounds = "";
                 LineConversion.ExtractArrayBounds(ref line, out bounds, "");
                 // Bounds made only of brackets, spaces and commas are empty ranks. Array
                 // declarations with real sizes keep the bounds as the suffix.
                 if (!StringFunctions.ContainsCharNotIn(bounds, "[] ,"))
                 {
-                    ConversionHelper.ConvertArrayDeclaration(line, genericSuffix, bounds, arrayName, out arraySuffix, out trailingInitializer, out hasTrailingInitializer, out hasArrayInitializer);
+                    LineConversion.BuildArrayCreation(line, genericSuffix, bounds, arrayName, out arraySuffix, out trailingInitializer, out hasTrailingInitializer, out hasArrayInitializer);
                 }
                 else
                 {
@@ -1875,7 +1875,7 @@ internal static class StatementConverter
             else
             {
                 typeName = Keywords.Object;
-                if (!ConversionHelper.TryInferArrayType(ref line, ref typeName, out equalsPosition, ref asIndex, ref typeStart))
+                if (!LineConversion.ExpandTypeCharacter(ref line, ref typeName, out equalsPosition, ref asIndex, ref typeStart))
                 {
                     if (hasTrailingInitializer)
                     {
@@ -1905,11 +1905,11 @@ internal static class StatementConverter
         {
             genericText = genericSuffix;
         }
-        string csTypeName = TypeNames.Convert(typeName);
+        string csTypeName = CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(typeName);
         string declaredType;
         if (inferredType.Length > 0)
         {
-            declaredType = TypeNames.Convert(inferredType);
+            declaredType = CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(inferredType);
         }
         else
         {
@@ -2605,10 +2605,10 @@ internal static class StatementConverter
                 // The removal starts one before As, to take the space, and covers As, the type and
                 // the surrounding spaces.
                 line = line.Remove(asIndex - 1, 2 + Keywords.As.Length + typeName.Length);
-                typeName = TypeNames.Convert(typeName);
+                typeName = CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(typeName);
                 inIndex = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.In, forEachIndex);
                 GlobalVars.AddMember(variableName, "", false, Keywords.Dim, typeName, genericSuffix, arraySuffix, false, false, hasArraySuffix, true, false, false, false, false, false, false);
-                ConversionHelper.RegisterLoopVariable(line, lines, lineIndex, variableName, typeName, genericSuffix, arraySuffix);
+                LineConversion.CreateParameterCopy(line, lines, lineIndex, variableName, typeName, genericSuffix, arraySuffix);
             }
             else
             {
@@ -2797,7 +2797,7 @@ internal static class StatementConverter
                 returnText = afterParameters.Substring((asIndex + " As ".Length)).Trim();
             }
             GlobalMembers.SplitVbTypeName(returnText, out string baseType, out string genericPart, out string arrayPart);
-            returnType = TypeNames.Convert(baseType);
+            returnType = CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(baseType);
             returnGeneric = InstantCSharp.StaticVars.ConvertOfKeyToAngleBrackets(genericPart);
             returnArray = GlobalMembers.ParenthesesToBrackets(arrayPart);
         }
@@ -3014,8 +3014,8 @@ internal static class StatementConverter
     /// </summary>
     internal static void ConvertTypeNames(ref string text)
     {
-        foreach (string vbName in TypeNames.Replacements.Keys) {
-            StringFunctions.ReplaceWord(ref text, vbName, TypeNames.Replacements[vbName], true, false, false);
+        foreach (string vbName in CommonConverter.VBVariableNamesConvertedToCsEquivalent.Keys) {
+            StringFunctions.ReplaceWord(ref text, vbName, CommonConverter.VBVariableNamesConvertedToCsEquivalent[vbName], true, false, false);
         }
     }
 }

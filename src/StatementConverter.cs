@@ -475,7 +475,7 @@ internal static class StatementConverter
         string handlerName;
         string declaredType;
         string genericSuffix;
-        DeclarationParser.ParseEvent(line, out eventName, out handlerName, out declaredType, out genericSuffix);
+        LorriVik.cGeneral2.ParseEventDeclaration(line, out eventName, out handlerName, out declaredType, out genericSuffix);
         // An event declared "As DelegateType" keeps that type. The type moves in front of the
         // name, C#-style.
         if (declaredType.Length > 0)
@@ -775,7 +775,7 @@ internal static class StatementConverter
 
         // The line is rebuilt from the Enum keyword onward. That drops the "As" clause and
         // anything else after the name.
-        string enumName = DeclarationParser.GetEnumName(line);
+        string enumName = LorriVik.cGeneral2.GetEnumHeaderEnumName(line);
         int enumIndex = Extensions.IndexOfOrdinal(line, (" " + Keywords.Enum));
         // An underlying type whose C# name comes back empty gets no ": type" part at all.
         if (hasUnderlyingType && (underlyingName.Length > 0))
@@ -1142,12 +1142,12 @@ internal static class StatementConverter
     /// and the symbol tables get the variable unless it is a field with deferInitializers off. The
     /// line may come back commented out or empty for unused locals.
     /// </summary>
-    internal static void ConvertDeclaration(string modifiers, ref string line, bool isField, bool inStructure, bool inModule, out string name, string className, bool skipDefaultValue, bool deferInitializers, bool isUsingResource, out string arraySuffix, out bool isWithEvents, System.Collections.Generic.List<string> lines, int lineIndex, System.Collections.Generic.List<LocalDeclaration> localDeclarations, InitializerContext initializerContext, bool checkUnused, string usedNames)
+    internal static void ConvertDeclaration(string modifiers, ref string line, bool isField, bool inStructure, bool inModule, out string name, string className, bool skipDefaultValue, bool deferInitializers, bool isUsingResource, out string arraySuffix, out bool isWithEvents, System.Collections.Generic.List<string> lines, int lineIndex, System.Collections.Generic.List<NodeContext> localDeclarations, PreprocessDirectiveManager initializerContext, bool checkUnused, string usedNames)
     {
         arraySuffix = "";
         isWithEvents = false;
 
-        name = DeclarationParser.GetName(line);
+        name = LorriVik.cGeneral2.GetDeclaredName(line);
         bool removeAsClause = false;
 
         // Merging a declaration with its first later assignment is only tried for locals. It is
@@ -1157,7 +1157,7 @@ internal static class StatementConverter
             int assignmentLine;
             string assignedValue;
             bool keepDeclarationOnly;
-            if (DeclarationParser.FindFirstAssignment(lines, lineIndex, name, out assignmentLine, out assignedValue, out keepDeclarationOnly)) {
+            if (LorriVik.cGeneral2.NextLineAssigns(lines, lineIndex, name, out assignmentLine, out assignedValue, out keepDeclarationOnly)) {
                 int equalsIndex = line.IndexOf('=');
                 // An explicit "= Nothing" is treated like having no initializer, so it can be
                 // replaced by the first real assignment.
@@ -1633,7 +1633,7 @@ internal static class StatementConverter
                     {
                         if (isConst)
                         {
-                            DeclarationParser.InferConstantType(line, ref typeName, out equalsPosition);
+                            LorriVik.cGeneral2.InferTypeFromInitializer(line, ref typeName, out equalsPosition);
                         }
                         else
                         {
@@ -1786,7 +1786,7 @@ internal static class StatementConverter
                             else
                             {
                                 //trying to use another instance field to initialize, so initialize in constructor instead
-                                string declaredName = DeclarationParser.GetName(line);
+                                string declaredName = LorriVik.cGeneral2.GetDeclaredName(line);
                                 // When the constructor initializer cannot be added, the original
                                 // initializer stays on the line and a warning is raised.
                                 if (!Symbols.TryAddConstructorInitializer(declaredName + assignment))
@@ -2076,7 +2076,7 @@ internal static class StatementConverter
             }
             if (registerSymbol)
             {
-                GlobalVars.AddMember(name, className, isField, csModifiers, declaredType, genericText, arrayText, isWithEvents, isStatic, isArray || DeclarationParser.IsArrayType(declaredType), false, modifiers == "Protected", false, false, false, false, false);
+                GlobalVars.AddMember(name, className, isField, csModifiers, declaredType, genericText, arrayText, isWithEvents, isStatic, isArray || LorriVik.cGeneral2.LineIsVBArrayDeclaration(declaredType), false, modifiers == "Protected", false, false, false, false, false);
             }
             if (!deferInitializers)
             {
@@ -2206,7 +2206,7 @@ internal static class StatementConverter
         }
         if (deferInitializers && deferredInitializer.Length > 0 && name.Length > 0)
         {
-            Symbols.AddFieldInitializer(name + deferredInitializer, initializerContext);
+            GlobalVars.AddFieldInitializer(name + deferredInitializer, isStatic, initializerContext);
         }
     }
 

@@ -93,7 +93,7 @@ internal static class ExpressionConverter
 						// carries a modifier or an "As" type; bare names pass through as they are.
 						if (parameterParts[0].Contains(" "))
 						{
-							parameters = LanguageConverter.ConvertParameterList(parameters, out bool NeedsStrType, out bool NeedsObjType, true, true);
+							parameters = CommonConverter.ConvertVbParameters(parameters, out bool NeedsStrType, out bool NeedsObjType, true, true, false, lines, lineIndex);
 						}
 
 						StringFunctions.ReplaceAt(ref line, keywordPos, 1 + closePos - keywordPos, "(" + parameters + ") => ");

@@ -2323,7 +2323,7 @@ internal static class StatementConverter
                                 }
                                 int newIndex = Extensions.LastIndexOfOrdinal(line, "new", openAngle);
                                 string elementType = BracketHelper.GetBracketContents(line, openAngle, BracketType.Angle).Trim();
-                                string listName = CodeLayout.TempListName;
+                                string listName = SharedHelpers.NextTempVarName;
                                 // For a member declaration, the list moves into a private shared
                                 // property named member + "Initializer". The field then refers to
                                 // that property, which avoids any assumption about the field's
@@ -2687,14 +2687,14 @@ internal static class StatementConverter
                         }
                         else if (collectionGeneric.Length > 0)
                         {
-                            if (CollectionTypes.IsDictionary(collectionType))
+                            if (FrameworkTypeInfo.IsDictionaryType(collectionType))
                             {
                                 elementType = "KeyValuePair";
                                 elementGeneric = collectionGeneric;
                             }
                             else if (Extensions.StartsWith(collectionGeneric, '<') && Extensions.EndsWith(collectionGeneric, '>') && InstantCSharp.StaticVars.GetTypeArgumentCount(collectionGeneric) == 1)
                             {
-                                string argumentText = Generics.GetArguments(collectionGeneric);
+                                string argumentText = InstantCSharp.StaticVars.GetGenericsKey(collectionGeneric);
                                 string argumentType;
                                 string argumentGeneric;
                                 string argumentArray;
@@ -2997,7 +2997,7 @@ internal static class StatementConverter
                 }
                 else if (Extensions.StartsWith(valueGeneric, '<'))
                 {
-                    genericSuffix = Generics.Normalize(valueGeneric);
+                    genericSuffix = InstantCSharp.StaticVars.ConvertAngleBracketsToOfKey(valueGeneric);
                 }
                 else
                 {

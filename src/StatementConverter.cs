@@ -585,8 +585,8 @@ internal static class StatementConverter
                 {
                     delegateDeclaration = modifiers + " " + (isShadows ? Keywords.New + " " : "") + StringFunctions.CapitalizeFirst(Keywords.Delegate) + " " + StringFunctions.CapitalizeFirst(Keywords.Sub) + " " + handlerName + "(" + parameters + ")";
                 }
-                MethodHeaderConverter headerConverter = new MethodHeaderConverter();
-                headerConverter.Convert(modifiers, ref delegateDeclaration, inInterface, false, false, false, false, false, className, true, false, null, null, -1);
+                MethodDeclaration headerConverter = new MethodDeclaration();
+                headerConverter.convert(modifiers, ref delegateDeclaration, inInterface, false, false, false, false, false, className, true, false, null, null, -1);
                 delegateDeclaration = indentation + delegateDeclaration + ";";
                 line = indentation + declaration;
             }
@@ -1041,7 +1041,7 @@ internal static class StatementConverter
     /// filters are enabled. Otherwise the filter is kept as a trailing comment with a warning. The
     /// caught variable is registered as a symbol.
     /// </summary>
-    internal static void ConvertCatch(ref string line, System.Collections.Generic.List<TypedName> knownVariables)
+    internal static void ConvertCatch(ref string line, System.Collections.Generic.List<CatchVariable> knownVariables)
     {
         if (StringFunctions.EqualsIgnoreCase(line.Trim(), Keywords.Catch))
         {
@@ -1098,8 +1098,8 @@ internal static class StatementConverter
             for (i = 0; i < knownVariables.Count; i++) {
                 if (StringFunctions.EqualsIgnoreCase(variableName, knownVariables[i].Name)) {
                     typeName = knownVariables[i].TypeName;
-                    genericSuffix = knownVariables[i].GenericSuffix;
-                    arraySuffix = knownVariables[i].ArraySuffix;
+                    genericSuffix = knownVariables[i].GenericPart;
+                    arraySuffix = knownVariables[i].ArrayPart;
                     found = true;
                     break;
                 }
@@ -2562,7 +2562,7 @@ internal static class StatementConverter
     /// isReadOnly report that), or by inference from the collection's element type. The body is
     /// converted when the block's end is found.
     /// </summary>
-    internal static void ConvertForEach(ref string line, System.Collections.Generic.List<string> lines, int lineIndex, System.Text.StringBuilder output, System.Collections.Generic.List<LoopVariable> loopVariables, out string reusedVariable, out bool isReadOnly)
+    internal static void ConvertForEach(ref string line, System.Collections.Generic.List<string> lines, int lineIndex, System.Text.StringBuilder output, System.Collections.Generic.List<ForEachVariable> loopVariables, out string reusedVariable, out bool isReadOnly)
     {
         reusedVariable = "";
         isReadOnly = false;
@@ -2617,9 +2617,9 @@ internal static class StatementConverter
                     if (StringFunctions.EqualsIgnoreCase(variableName, loopVariables[i].Name)) {
                         reusedVariable = variableName;
                         typeName = loopVariables[i].TypeName;
-                        isReadOnly = loopVariables[i].IsReadOnly;
-                        genericSuffix = loopVariables[i].GenericSuffix;
-                        arraySuffix = loopVariables[i].ArraySuffix;
+                        isReadOnly = loopVariables[i].KeepDeclaration;
+                        genericSuffix = loopVariables[i].GenericPart;
+                        arraySuffix = loopVariables[i].RankSpecifier;
                         // A reused outer variable is registered under the name + "WithinLoop".
                         GlobalVars.AddMember(variableName + "WithinLoop", "", false, Keywords.Dim, typeName, genericSuffix, arraySuffix, false, false, (arraySuffix.Length > 0), true, false, false, false, false, false, false);
                         break;

@@ -245,7 +245,7 @@ internal static class StatementConverter
             {
                 if (!isAlias)
                 {
-                    VbRuntime.AddImportedNamespace(target);
+                    VisualBasic.IdentifyVbFileSystemGone(target);
                 }
                 remove = true;
                 return;
@@ -1325,7 +1325,7 @@ internal static class StatementConverter
             if (!isDateConstant)
             {
                 SyntaxConverter.ConvertConstantValue(ref line);
-                VbRuntime.ConvertConstants(ref line, true);
+                VisualBasic.QualifyVBMembers(ref line, true);
                 ConstantConverter.Convert(ref line);
 
                 if (StringFunctions.IndexOfInCode(line, "vbCrLf", 0, false, false, false) > -1)
@@ -1823,7 +1823,7 @@ internal static class StatementConverter
                     // here. Array initializers are skipped.
                     if (kind == PrimitiveType.String && !hasArrayInitializer && (initializerText.Length > 0))
                     {
-                        VbRuntime.ConvertNewLines(ref initializerText, (ConverterOptions.ConvertVbCrLf == ConverterOptions.CrLfAsNewLine));
+                        VisualBasic.ConvertVBConstantsToCSharpConstants(ref initializerText, (ConverterOptions.ConvertVbCrLf == ConverterOptions.CrLfAsNewLine));
                         SyntaxConverter.ConvertStringLiteral(ref initializerText);
 
                         line = (line.Substring(0, (equalsPosition + 1)) + " " + initializerText);

@@ -54,7 +54,7 @@ internal static class ExpressionConverter
 	/// Turns Function(...) and Sub(...) lambdas into "(params) =&gt; " form, dropping Async and
 	/// turning a leading assignment in a Function body into a comparison.
 	/// </summary>
-	internal static void ConvertLambdas(ref string line, List<string> lines, int lineIndex, ConversionState state)
+	internal static void ConvertLambdas(ref string line, List<string> lines, int lineIndex, _g2059 state)
 	{
 		if (Extensions.IndexOfChar(line, '(') == -1)
 		{

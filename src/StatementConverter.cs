@@ -1546,7 +1546,7 @@ internal static class StatementConverter
                                 // example, "(,)" gives 2.
                                 LineConversion.ExtractArrayBounds(ref line, out arraySuffix, "");
                                 int dimensionCount = 1 + StringFunctions.CountOccurrences(arraySuffix, ',', false);
-                                CodeText.ConvertArrayBounds(ref line, dimensionCount);
+                                GlobalMembers.ExpandEmptyBraces(ref line, dimensionCount);
                             }
                         }
                     }
@@ -1834,7 +1834,7 @@ internal static class StatementConverter
                     {
                         int braceIndex = line.IndexOf('{');
                         int closeBraceIndex = BracketHelper.FindMatchingClose(line, braceIndex, BracketType.Curly);
-                        CodeLayout.InsertArrayCreation(ref line, CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(typeName), CreationKind.ArrayType, braceIndex, ref closeBraceIndex);
+                        SharedHelpers.RemoveEmptyInitializerParts(ref line, CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(typeName), ComplexTypeKind.ArrayType, braceIndex, ref closeBraceIndex);
                     }
                 }
             }
@@ -2194,7 +2194,7 @@ internal static class StatementConverter
                 }
                 if (makeDynamic)
                 {
-                    ConversionState.UsesDynamic = true;
+                    CommonConverter.UsesDynamicParameters = true;
                     // dynamic needs framework 4 or later. Older targets get a warning, but the
                     // line keeps dynamic.
                     if (ProjectFileUtilities.TargetFramework == FrameworkVersion.Version2 || ProjectFileUtilities.TargetFramework == FrameworkVersion.Version3 || ProjectFileUtilities.TargetFramework == FrameworkVersion.Version3p5)

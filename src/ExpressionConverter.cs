@@ -54,7 +54,7 @@ internal static class ExpressionConverter
 	/// Turns Function(...) and Sub(...) lambdas into "(params) =&gt; " form, dropping Async and
 	/// turning a leading assignment in a Function body into a comparison.
 	/// </summary>
-	internal static void ConvertLambdas(ref string line, List<string> lines, int lineIndex, _g2059 state)
+	internal static void ConvertLambdas(ref string line, List<string> lines, int lineIndex, ConversionState state)
 	{
 		if (Extensions.IndexOfChar(line, '(') == -1)
 		{
@@ -93,7 +93,7 @@ internal static class ExpressionConverter
 						// carries a modifier or an "As" type; bare names pass through as they are.
 						if (parameterParts[0].Contains(" "))
 						{
-							parameters = CommonConverter.ConvertVbParameters(parameters, out bool NeedsStrType, out bool NeedsObjType, true, true, false, lines, lineIndex);
+							parameters = LanguageConverter.ConvertParameterList(parameters, out bool NeedsStrType, out bool NeedsObjType, true, true);
 						}
 
 						StringFunctions.ReplaceAt(ref line, keywordPos, 1 + closePos - keywordPos, "(" + parameters + ") => ");

@@ -837,7 +837,7 @@ internal static class StatementConverter
                 StringFunctions.ReplaceWord(ref line, Keywords.Partial + " ", Keywords.Partial + " ", false);
             }
         }
-        else if (PartialTypeInfo.IsPartial) {
+        else if (CodeDetailsPass.CurrentTypeIsPartial) {
             isPartial = true;
             StringFunctions.ReplaceWord(ref line, typeKeyword, Keywords.Partial + " " + typeKeyword, false);
         }
@@ -848,7 +848,7 @@ internal static class StatementConverter
         if (isPartial && (modifiers.Length == 0)) {
             // C# needs all parts to agree on accessibility. A bare part copies the other parts'
             // modifiers to the front of the line.
-            string otherModifiers = PartialTypeInfo.Modifiers;
+            string otherModifiers = CodeDetailsPass.CurrentTypeAccess;
             if (otherModifiers.Length > 0) {
                 line = StringFunctions.GetLeadingWhitespace(line) + otherModifiers + " " + line.Trim();
                 modifiers = otherModifiers;

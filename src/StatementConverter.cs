@@ -258,7 +258,7 @@ internal static class StatementConverter
         string containingNamespace;
         // Resolve may rewrite target to a full name. It also reports whether the import names a
         // type or module, not a namespace.
-        ImportResolver.Resolve(ref target, isAlias, out isKnownModule, out importsType, out containingNamespace);
+        NestedTypeQualifier.ProcessImportedType(ref target, isAlias, out isKnownModule, out importsType, out containingNamespace);
 
         // An alias to a type is valid C# as it stands, so it is returned untouched.
         if (importsType) {

@@ -1174,7 +1174,7 @@ internal static class StatementConverter
                             // is used only if the dummy assignment survived unchanged at its
                             // start.
                             string convertedLine = ("pseudovar = " + assignedValue);
-                            convertedLine = LineConverter.ConvertLine(convertedLine, true, false, null, false, true, "");
+                            convertedLine = _g2024.Copyright_LorriVik_g2030(convertedLine, true, false, null, false, true, "");
                             if (Extensions.StartsWithOrdinal(convertedLine.TrimStart(), "pseudovar = "))
                             {
                                 int pseudoEquals = convertedLine.IndexOf('=');
@@ -1824,7 +1824,7 @@ internal static class StatementConverter
                     if (kind == PrimitiveType.String && !hasArrayInitializer && (initializerText.Length > 0))
                     {
                         VisualBasic.ConvertVBConstantsToCSharpConstants(ref initializerText, (ConverterOptions.ConvertVbCrLf == ConverterOptions.CrLfAsNewLine));
-                        SyntaxConverter.ConvertStringLiteral(ref initializerText);
+                        _g1598.ConvertConcatenatedStrings(ref initializerText);
 
                         line = (line.Substring(0, (equalsPosition + 1)) + " " + initializerText);
                     }
@@ -2747,7 +2747,7 @@ internal static class StatementConverter
         blockEnd = CSharpMethods.FindNext(lines, lineIndex);
         if (blockEnd > -1)
         {
-            SyntaxConverter.ConvertForEachBody(line, lines, lineIndex, blockEnd, output);
+            _g1598._g1631(line, lines, lineIndex, blockEnd, output);
         }
     }
 

@@ -303,7 +303,7 @@ internal class ConversionTarget {
                                 if (signature._g582 > 0) {
                                     delegateType += ", ";
                                 }
-                                delegateType = delegateType + signature._g2401.Text + signature._g2401.GenericText + signature._g2401._ArrayText;
+                                delegateType = delegateType + signature.Type.Text + signature.Type.GenericText + signature.Type._ArrayText;
                             }
                             delegateType += ">)";
                             // The inserts go from right to left. The closing parenthesis is placed

@@ -182,7 +182,7 @@ internal class MemberDefinition
 	/// <summary>
 	/// The type that declares the event.
 	/// </summary>
-	internal string Copyright_LorriVik_g1550;
+	internal string QualifiedClassName;
 	internal string _g792;
 	/// <summary>
 	/// The delegate type's name and the text that follows it (its type arguments).
@@ -199,7 +199,7 @@ internal class MemberDefinition
 	internal MemberDefinition(string name, string ownerName, string scope, string delegateName, string delegateSuffix, bool isCustom, bool isPrivate, bool isProtected)
 	{
 		_g267 = name;
-		Copyright_LorriVik_g1550 = ownerName;
+		QualifiedClassName = ownerName;
 		_g792 = scope;
 		_g1551 = delegateName;
 		_g1552 = delegateSuffix;
@@ -223,20 +223,20 @@ internal class MemberDefinition
 /// </summary>
 internal class FunctionDefinition
 {
-	internal string _g267;
+	internal string Name;
 	/// <summary>
-	/// The declaring type's name (_g1479; empty for a local) and the owner name that a qualifier
-	/// is matched against (Copyright_LorriVik_g1550).
+	/// The declaring type's name (ClassName; empty for a local) and the owner name that a qualifier
+	/// is matched against (QualifiedClassName).
 	/// </summary>
-	internal string _g1479;
-	internal string Copyright_LorriVik_g1550;
+	internal string ClassName;
+	internal string QualifiedClassName;
 	internal bool IsPrivate;
 	/// <summary>
 	/// The return type: its name, generic part and array part.
 	/// </summary>
-	internal VariableTypeInfo _g2394;
+	internal VariableTypeInfo ReturnType;
 	internal bool _g2386;
-	internal bool Copyright_LorriVik_g795;
+	internal bool IsStatic;
 	internal bool Copyright_LorriVik_g855;
 	internal bool _g1554;
 	internal bool IsClassMember;
@@ -247,8 +247,8 @@ internal class FunctionDefinition
 	/// <summary>
 	/// The member is named as its enclosing type, so its uses take the renaming token.
 	/// </summary>
-	internal bool _g2391;
-	internal NamingConflict Conflict;
+	internal bool HasAlias;
+	internal NamingConflict Alias;
 	/// <summary>
 	/// Left out of the local-name match (MatchesLocal).
 	/// </summary>
@@ -266,19 +266,19 @@ internal class FunctionDefinition
 	internal FunctionDefinition(string name, string className, bool isPrivate, string typeName, string typeModifier, string arraySuffix, bool isProperty, bool isShared, bool isArray, bool flagA, bool isProtected, bool flagB, bool flagC,
 		bool isClassMember, bool isTemporary, bool flagD, bool isGlobal, bool sameNameAsType, NamingConflict conflict, bool isExcluded)
 	{
-		_g267 = name;
-		_g1479 = className;
-		Copyright_LorriVik_g1550 = className;
+		Name = name;
+		ClassName = className;
+		QualifiedClassName = className;
 		IsPrivate = isPrivate;
-		_g2394 = new VariableTypeInfo(typeName, typeModifier, arraySuffix, false, new IndexPairs(), false);
+		ReturnType = new VariableTypeInfo(typeName, typeModifier, arraySuffix, false, new IndexPairs(), false);
 		_g2386 = isProperty;
-		Copyright_LorriVik_g795 = isShared;
+		IsStatic = isShared;
 		Copyright_LorriVik_g855 = isArray;
 		_g1554 = isProtected;
 		IsClassMember = isClassMember;
 		Copyright_LorriVik_g2390 = isTemporary;
-		_g2391 = sameNameAsType;
-		Conflict = conflict;
+		HasAlias = sameNameAsType;
+		Alias = conflict;
 		_g2384 = isExcluded;
 		_g2389 = NestingCounter.Depth;
 	}
@@ -299,37 +299,37 @@ internal class FunctionDefinition
 /// </summary>
 internal class VariableDefinition
 {
-	internal string _g267;
+	internal string Name;
 	/// <summary>
-	/// The owner type's name (_g1479) and the owner name that a qualifier is matched against
-	/// (Copyright_LorriVik_g1550).
+	/// The owner type's name (ClassName) and the owner name that a qualifier is matched against
+	/// (QualifiedClassName).
 	/// </summary>
-	internal string _g1479;
-	internal string Copyright_LorriVik_g1550;
+	internal string ClassName;
+	internal string QualifiedClassName;
 	/// <summary>
 	/// The declared type; the index pair tells whether it is a type parameter.
 	/// </summary>
-	internal VariableTypeInfo _g2401;
+	internal VariableTypeInfo Type;
 	internal bool IsPrivate;
 	internal bool _g1554;
 	/// <summary>
-	/// A property (Copyright_LorriVik_g580), a member that returns a value (_g578), a member named
+	/// A property (IsProperty), a member that returns a value (_g578), a member named
 	/// as its type (_g579, a constructor); a property with a parameter list (_g1893) and its
 	/// accessors (a ReadOnly property has no setter, a WriteOnly one no getter).
 	/// </summary>
-	internal bool Copyright_LorriVik_g580;
+	internal bool IsProperty;
 	internal bool _g578;
 	internal bool _g579;
 	internal bool _g1893;
 	internal bool hasGetter;
 	internal bool hasSetter;
-	internal bool Copyright_LorriVik_g795;
+	internal bool IsStatic;
 	internal bool IsInModule;
 	/// <summary>
 	/// The member is named as its enclosing type, so its uses take the renaming token.
 	/// </summary>
-	internal bool _g2391;
-	internal NamingConflict Conflict;
+	internal bool HasAlias;
+	internal NamingConflict Alias;
 	/// <summary>
 	/// A shorthand (auto-implemented) property, whose hidden backing field "_Name" the code may
 	/// also name.
@@ -376,19 +376,19 @@ internal class VariableDefinition
 		bool isReadOnly, bool isWriteOnly, bool hasSignature, bool declarationFlag, bool constructionChecked, string signature, int parameterCount, int requiredCount, System.Collections.Generic.List<_g1529> parameters, bool hasParamArray,
 		bool flag, IndexPairs typeParameterIndexes, bool typeFromFirstParameter)
 	{
-		_g267 = name;
-		_g1479 = ownerName;
-		Copyright_LorriVik_g1550 = ownerName;
-		_g2401 = new VariableTypeInfo(typeName, typeModifier, arraySuffix, false, typeParameterIndexes, false);
+		Name = name;
+		ClassName = ownerName;
+		QualifiedClassName = ownerName;
+		Type = new VariableTypeInfo(typeName, typeModifier, arraySuffix, false, typeParameterIndexes, false);
 		IsPrivate = isPrivate;
 		_g1554 = isProtected;
-		Copyright_LorriVik_g580 = isProperty;
+		IsProperty = isProperty;
 		_g578 = returnsValue;
 		_g579 = isNamedAsType;
-		Copyright_LorriVik_g795 = isStatic;
+		IsStatic = isStatic;
 		IsInModule = inModule;
-		_g2391 = sameNameAsType;
-		Conflict = conflict;
+		HasAlias = sameNameAsType;
+		Alias = conflict;
 		_g2397 = constructionChecked;
 		_g2398 = isPartial;
 		hasGetter = !isWriteOnly;

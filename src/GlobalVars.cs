@@ -86,7 +86,7 @@ internal static class GlobalVars
     {
         for (int i = 0; i < localVariables.Count; i++)
         {
-            if (!localVariables[i]._g2384 && StringFunctions.EqualsIgnoreCase (text, localVariables[i]._g267))
+            if (!localVariables[i]._g2384 && StringFunctions.EqualsIgnoreCase (text, localVariables[i].Name))
                 return true;
         }
         return false;
@@ -148,21 +148,21 @@ internal static class GlobalVars
             {
                 if (field._g579)
                 {
-                    if (StringFunctions.HasWordOfLength (text, Keywords.This.Length) && field._g267 == className && StringFunctions.IndexOfInCode (text, className, 0) == -1)
+                    if (StringFunctions.HasWordOfLength (text, Keywords.This.Length) && field.Name == className && StringFunctions.IndexOfInCode (text, className, 0) == -1)
                         ReplaceField (ref text, inConstructor, field, Keywords.This, DimConversionTypes.ClassLevel,
                             className, option, sb, errors, errorCount, false, ref inserted, flag, -1);
                 }
                 else
                 {
-                    if (StringFunctions.HasWordOfLength (text, field._g267.Length))
-                        ReplaceField (ref text, inConstructor, field, field._g267, DimConversionTypes.ClassLevel,
+                    if (StringFunctions.HasWordOfLength (text, field.Name.Length))
+                        ReplaceField (ref text, inConstructor, field, field.Name, DimConversionTypes.ClassLevel,
                             className, option, sb, errors, errorCount, false, ref inserted, flag, -1);
 
                     // Also rewrites the underscore-prefixed spelling of a _g2397 field.
                     // isUnderscoreVariant = true lets ReplaceField drop the underscore and add a
                     // qualifier.
-                    if (field._g2397 && StringFunctions.HasWordOfLength (text, ("_" + field._g267).Length))
-                        ReplaceField (ref text, inConstructor, field, "_" + field._g267, DimConversionTypes.ClassLevel,
+                    if (field._g2397 && StringFunctions.HasWordOfLength (text, ("_" + field.Name).Length))
+                        ReplaceField (ref text, inConstructor, field, "_" + field.Name, DimConversionTypes.ClassLevel,
                             className, option, sb, errors, errorCount, true, ref inserted, flag, -1);
                 }
             }
@@ -192,16 +192,16 @@ internal static class GlobalVars
                 {
                     if (!field._g579)
                     {
-                        if (field.Copyright_LorriVik_g795)
+                        if (field.IsStatic)
                         {
-                            if (StringFunctions.HasWordOfLength (text, field._g267.Length))
-                                ReplaceField (ref text, inConstructor, field, field._g267, DimConversionTypes.ClassLevel,
+                            if (StringFunctions.HasWordOfLength (text, field.Name.Length))
+                                ReplaceField (ref text, inConstructor, field, field.Name, DimConversionTypes.ClassLevel,
                                     outerClass, option, sb, errors, errorCount, false, ref inserted, flag, -1);
                         }
                         else if (field.Copyright_LorriVik_g855 || field._g1554)
                         {
-                            if (StringFunctions.HasWordOfLength (text, field._g267.Length))
-                                ReplaceField (ref text, inConstructor, field, field._g267, DimConversionTypes.Global,
+                            if (StringFunctions.HasWordOfLength (text, field.Name.Length))
+                                ReplaceField (ref text, inConstructor, field, field.Name, DimConversionTypes.Global,
                                     className, option, sb, errors, errorCount, false, ref inserted, flag, -1);
                         }
                     }
@@ -227,7 +227,7 @@ internal static class GlobalVars
         {
             foreach (VariableDefinition field in candidates)
             {
-                if (field._g579 && field.Copyright_LorriVik_g1550 == typeName)
+                if (field._g579 && field.QualifiedClassName == typeName)
                     ReplaceField (ref text, inConstructor, field, Keywords.Base, DimConversionTypes.ClassLevel,
                         className, option, sb, errors, errorCount, false, ref inserted, flag, -1);
             }
@@ -248,7 +248,7 @@ internal static class GlobalVars
                 {
                     foreach (VariableDefinition field in matches)
                     {
-                        if (field._g579 && field._g1479.Length > 0)
+                        if (field._g579 && field.ClassName.Length > 0)
                         {
                             // The match position starts after the extracted expression, so
                             // ReplaceField rewrites only the occurrence belonging to this keyword.
@@ -289,10 +289,10 @@ internal static class GlobalVars
                 {
                     foreach (VariableDefinition field in fields)
                     {
-                        if (!field._g579 && field._g1479.Length > 0
-                            && ReplaceField (ref text, inConstructor, field, field._g267, DimConversionTypes.Global,
+                        if (!field._g579 && field.ClassName.Length > 0
+                            && ReplaceField (ref text, inConstructor, field, field.Name, DimConversionTypes.Global,
                                 className, option, sb, errors, errorCount, false, ref inserted, flag, posAfterDot)
-                            && (!field.Copyright_LorriVik_g580 || !field._g2401.IsArray))
+                            && (!field.IsProperty || !field.Type.IsArray))
                             break;
                     }
                 }
@@ -326,9 +326,9 @@ internal static class GlobalVars
 
         int cursor, endPos;
         string qualifier, suffix;
-        while ((pos = ElvaLin_g585._g588 (text, name, scope, pos, field.Copyright_LorriVik_g795, field.Copyright_LorriVik_g1550, field._g794,
-            field.InheritanceChain, field.Copyright_LorriVik_g580 && !field._g1893, out qualifier, out suffix, className, out cursor, out endPos,
-            field._g801, field._g2401 != null && field._g2401.IsArray, option, CodeOrigin.UserCode, field._g1717)) > -1)
+        while ((pos = ElvaLin_g585._g588 (text, name, scope, pos, field.IsStatic, field.QualifiedClassName, field._g794,
+            field.InheritanceChain, field.IsProperty && !field._g1893, out qualifier, out suffix, className, out cursor, out endPos,
+            field._g801, field.Type != null && field.Type.IsArray, option, CodeOrigin.UserCode, field._g1717)) > -1)
         {
             replacements++;
 
@@ -364,7 +364,7 @@ internal static class GlobalVars
                     text = text.Remove (pos, 1);
                     if (qualifier.Length == 0)
                     {
-                        if (field.Copyright_LorriVik_g795)
+                        if (field.IsStatic)
                         {
                             text = text.Insert (pos, className + ".");
                             pos += className.Length + 1;
@@ -401,13 +401,13 @@ internal static class GlobalVars
         if (!ConverterOptions.SuppressCaseAdjustments && !Extensions.StartsWithOrdinal (text.Substring (pos), name) && StringFunctions.StartsWithWord (text.Substring (pos), name))
             StringFunctions.ReplaceAt (ref text, pos, name.Length, name);
 
-        if (field.Copyright_LorriVik_g580 && !field._g1893)
+        if (field.IsProperty && !field._g1893)
         {
             LineConversion.RemoveEmptyParentheses (ref text, name, pos, ref endPos);
         }
         else if (!field._g579 && field.Copyright_LorriVik_g2400 == 0)
         {
-            bool hasInitializer = field._g2401 != null && (field._g2401._g1536 || field._g2401.Copyright_LorriVik_g2375);
+            bool hasInitializer = field.Type != null && (field.Type._g1536 || field.Type.Copyright_LorriVik_g2375);
             // _g1238 adds two characters when it reports shifted. endPos is moved to match.
             bool hasArguments = field._g582 > 0 && field.Copyright_LorriVik_g2400 == 0;
             bool shifted;
@@ -428,7 +428,7 @@ internal static class GlobalVars
             if (field._g1893 && field.Copyright_LorriVik_g2400 == 0)
             {
                 bool shifted;
-                LineConversion.AddEmptyParentheses (ref text, out shifted, name, pos, field._g2401._g1536 || field._g2401.Copyright_LorriVik_g2375, true, true);
+                LineConversion.AddEmptyParentheses (ref text, out shifted, name, pos, field.Type._g1536 || field.Type.Copyright_LorriVik_g2375, true, true);
                 if (shifted)
                     endPos += 2;
             }
@@ -533,18 +533,18 @@ internal static class GlobalVars
                 suffix = StaticVars.GetInferredTypeArguments (arguments, field._g799);
         }
 
-        if (field._g578 || field.Copyright_LorriVik_g580 && field.hasGetter)
+        if (field._g578 || field.IsProperty && field.hasGetter)
         {
             if (pos < text.Length && StringFunctions.StartsWithWord (text.Substring (pos), name))
             {
                 int cursorBefore = cursor;
                 // pos is moved by however far _g2401's rewrite shifted cursor.
-                field._g2401.ConvertUsage (ref text, qualifier, ref cursor, ref endPos, suffix);
+                field.Type.ConvertUsage (ref text, qualifier, ref cursor, ref endPos, suffix);
                 pos += cursor - cursorBefore;
             }
         }
 
-        if (field._g2391 && !field._g579 && pos < text.Length && StringFunctions.StartsWithWord (text.Substring (pos), name))
+        if (field.HasAlias && !field._g579 && pos < text.Length && StringFunctions.StartsWithWord (text.Substring (pos), name))
             StringFunctions.ReplaceAt (ref text, pos, name.Length, ConverterSettings.ApplyRenamingToken (name));
     }
 
@@ -1461,7 +1461,7 @@ internal static class GlobalVars
         {
             foreach (FunctionDefinition member in members)
             {
-                if (StringFunctions.HasWordOfLength (text, member._g267.Length))
+                if (StringFunctions.HasWordOfLength (text, member.Name.Length))
                     ReplaceMember (ref text, member, DimConversionTypes.ClassLevel, sb, errors, errorCount, className, option, -1);
             }
         }
@@ -1483,14 +1483,14 @@ internal static class GlobalVars
             {
                 foreach (FunctionDefinition member in members)
                 {
-                    if (member.Copyright_LorriVik_g795)
+                    if (member.IsStatic)
                     {
-                        if (StringFunctions.HasWordOfLength (text, member._g267.Length))
+                        if (StringFunctions.HasWordOfLength (text, member.Name.Length))
                             ReplaceMember (ref text, member, DimConversionTypes.ClassLevel, sb, errors, errorCount, outerClass, option, -1);
                     }
                     else if (member.Copyright_LorriVik_g855 || member._g1554)
                     {
-                        if (StringFunctions.HasWordOfLength (text, member._g267.Length))
+                        if (StringFunctions.HasWordOfLength (text, member.Name.Length))
                             ReplaceMember (ref text, member, DimConversionTypes.Global, sb, errors, errorCount, className, option, -1);
                     }
                 }
@@ -1502,7 +1502,7 @@ internal static class GlobalVars
     {
         foreach (FunctionDefinition local in localVariables)
         {
-            if (StringFunctions.HasWordOfLength (text, local._g267.Length))
+            if (StringFunctions.HasWordOfLength (text, local.Name.Length))
                 ReplaceMember (ref text, local, DimConversionTypes.Local, sb, errors, errorCount, className, option, -1);
         }
     }
@@ -1533,7 +1533,7 @@ internal static class GlobalVars
                 {
                     foreach (FunctionDefinition member in members)
                     {
-                        if (member._g1479.Length > 0 && ReplaceMember (ref text, member, DimConversionTypes.Global, sb, errors, errorCount, className, option, posAfterDot))
+                        if (member.ClassName.Length > 0 && ReplaceMember (ref text, member, DimConversionTypes.Global, sb, errors, errorCount, className, option, posAfterDot))
                             break;		// Insert positions could get out of step if another member with the same name were replaced too.
                     }
                 }
@@ -1555,38 +1555,38 @@ internal static class GlobalVars
         // For a _g2386 member that is not also a field, every "name()" has its empty parentheses
         // removed. The exception is when the word before it is the _g2279 keyword. The search
         // restarts one character after each hit.
-        if (member._g2386 && !IsField (member._g267))
+        if (member._g2386 && !IsField (member.Name))
         {
             int callPos = -1;
-            while ((callPos = StringFunctions.IndexOfUnqualifiedWord (text, member._g267 + "()", callPos + 1, false, false, false)) > -1)
+            while ((callPos = StringFunctions.IndexOfUnqualifiedWord (text, member.Name + "()", callPos + 1, false, false, false)) > -1)
             {
                 string precedingWord = IdentifierHelper.GetTrailingIdentifier (text.Substring (0, callPos));
                 if (!StringFunctions.EqualsIgnoreCase (precedingWord, Keywords.New))
-                    text = text.Remove (callPos + member._g267.Length, 2);
+                    text = text.Remove (callPos + member.Name.Length, 2);
             }
         }
 
         int cursor, endPos;
         string qualifier;
-        while ((pos = ElvaLin_g585._g589 (text, member._g267, scope, pos, member.Copyright_LorriVik_g795, member.Copyright_LorriVik_g1550,
-            member._g794, member.InheritanceChain, out qualifier, className, out cursor, out endPos, member._g2394.IsArray, option, CodeOrigin.UserCode)) > -1)
+        while ((pos = ElvaLin_g585._g589 (text, member.Name, scope, pos, member.IsStatic, member.QualifiedClassName,
+            member._g794, member.InheritanceChain, out qualifier, className, out cursor, out endPos, member.ReturnType.IsArray, option, CodeOrigin.UserCode)) > -1)
         {
             replacements++;
 
-            if (!ConverterOptions.SuppressCaseAdjustments && !Extensions.StartsWithOrdinal (text.Substring (pos), member._g267) && StringFunctions.StartsWithWord (text.Substring (pos), member._g267))
+            if (!ConverterOptions.SuppressCaseAdjustments && !Extensions.StartsWithOrdinal (text.Substring (pos), member.Name) && StringFunctions.StartsWithWord (text.Substring (pos), member.Name))
             {
                 // The declared spelling is restored only when ProjectFileUtilities.IsLegacyProject is set, or the match
                 // is not inside a _g143.Curly bracket region according to _g144._g152.
                 if (ProjectFileUtilities.IsLegacyProject || !BracketHelper.IsInsideBrackets (text, pos, BracketType.Curly))
-                    StringFunctions.ReplaceAt (ref text, pos, member._g267.Length, member._g267);
+                    StringFunctions.ReplaceAt (ref text, pos, member.Name.Length, member.Name);
             }
 
             int cursorBefore = cursor;
-            member._g2394.ConvertUsage (ref text, qualifier, ref cursor, ref endPos, "");
+            member.ReturnType.ConvertUsage (ref text, qualifier, ref cursor, ref endPos, "");
             pos += cursor - cursorBefore;
 
-            if (member._g2391 && pos < text.Length && StringFunctions.StartsWithWord (text.Substring (pos), member._g267))
-                StringFunctions.ReplaceAt (ref text, pos, member._g267.Length, ConverterSettings.ApplyRenamingToken (member._g267));
+            if (member.HasAlias && pos < text.Length && StringFunctions.StartsWithWord (text.Substring (pos), member.Name))
+                StringFunctions.ReplaceAt (ref text, pos, member.Name.Length, ConverterSettings.ApplyRenamingToken (member.Name));
 
             if (startingSearchMatchPos > -1)
                 break;
@@ -1597,8 +1597,8 @@ internal static class GlobalVars
         if (member._g2393 != null)
         {
             bool inserted = false;
-            ReplaceField (ref text, false, member._g2393, member._g267 + ".Invoke", scope, className, option, sb, errors, errorCount, false, ref inserted, true, -1);
-            ReplaceField (ref text, false, member._g2393, member._g267, scope, className, option, sb, errors, errorCount, false, ref inserted, true, -1);
+            ReplaceField (ref text, false, member._g2393, member.Name + ".Invoke", scope, className, option, sb, errors, errorCount, false, ref inserted, true, -1);
+            ReplaceField (ref text, false, member._g2393, member.Name, scope, className, option, sb, errors, errorCount, false, ref inserted, true, -1);
         }
 
         return replacements > 0;
@@ -1614,7 +1614,7 @@ internal static class GlobalVars
             {
                 for (int i = 0; i < fields.Count; i++)
                 {
-                    if (fields[i]._g267 == name && fields[i]._g2398)
+                    if (fields[i].Name == name && fields[i]._g2398)
                         return true;
                 }
             }

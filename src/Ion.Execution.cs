@@ -350,7 +350,7 @@ internal static class CodeDetailsPass
             }
             for (int index = 0; index < nonPrivateEvents.Count; index++)
             {
-                if (nonPrivateEvents[index]._g267 == eventName && nonPrivateEvents[index]._g792 == qualifierKey && TypeInference.TypeNamesMatch(qualifier, nonPrivateEvents[index].Copyright_LorriVik_g1550))
+                if (nonPrivateEvents[index]._g267 == eventName && nonPrivateEvents[index]._g792 == qualifierKey && TypeInference.TypeNamesMatch(qualifier, nonPrivateEvents[index].QualifiedClassName))
                 {
                     if (IsDelegate(qualifier + "." + nonPrivateEvents[index]._g1551, typeParameterCount))
                     {
@@ -516,7 +516,7 @@ internal static class CodeDetailsPass
                 members = membersByScope[currentScope];
                 for (int index = 0; index < members.Count; index++)
                 {
-                    if (StringFunctions.EqualsIgnoreCase(signature, members[index].Copyright_LorriVik_g1895) && StringFunctions.EqualsIgnoreCase(members[index]._g267, memberName))
+                    if (StringFunctions.EqualsIgnoreCase(signature, members[index].Copyright_LorriVik_g1895) && StringFunctions.EqualsIgnoreCase(members[index].Name, memberName))
                     {
                         return members[index];
                     }
@@ -541,7 +541,7 @@ internal static class CodeDetailsPass
                 members = membersByScope[currentScope];
                 for (int index = 0; index < members.Count; index++)
                 {
-                    if (StringFunctions.EqualsIgnoreCase(members[index]._g267, memberName))
+                    if (StringFunctions.EqualsIgnoreCase(members[index].Name, memberName))
                     {
                         StringFunctions.ReplaceUnqualifiedWord(ref signature, Keywords.ByRef + " ", "", true, false, false);
                         string memberSignature;
@@ -564,7 +564,7 @@ internal static class CodeDetailsPass
     {
         for (int index = 0; index < items.Count; index++)
         {
-            if (StringFunctions.EqualsIgnoreCase(items[index]._g267, name))
+            if (StringFunctions.EqualsIgnoreCase(items[index].Name, name))
             {
                 items.RemoveAt(index);
                 return;

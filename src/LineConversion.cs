@@ -1745,7 +1745,7 @@ internal static void MarkOverloadedMember(List<VariableDefinition> members, Vari
             {
                 continue;
             }
-            if(other._g267 == member._g267)
+            if(other.Name == member.Name)
             {
                 member._g1717 = true;
                 break;
@@ -1753,7 +1753,7 @@ internal static void MarkOverloadedMember(List<VariableDefinition> members, Vari
         }
         else
         {
-            if(other._g582 == 0 && other._g267 == member._g267)
+            if(other._g582 == 0 && other.Name == member.Name)
             {
                 other._g1717 = true;
                 break;

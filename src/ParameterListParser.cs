@@ -115,7 +115,7 @@ internal static class ParameterListParser
                     // and another taking 2 to 4 can be confused at a call site with 2 or 3
                     // arguments.
                     bool countsOverlap = candidate._g582 >= signature.Copyright_LorriVik_g2400 && !(candidate.Copyright_LorriVik_g2400 > signature._g582);
-                    if (countsOverlap && candidate._g267 == signature._g267)
+                    if (countsOverlap && candidate.Name == signature.Name)
                     {
                         // Only positions both signatures have are compared; the loop stops at the
                         // shorter list.

@@ -195,6 +195,10 @@ internal class MemberDefinition
 	internal bool _g1553;
 	internal bool IsPrivate;
 	internal bool _g1554;
+	/// <summary>
+	/// Copied into a derived type ahead of the other inherited members.
+	/// </summary>
+	internal bool IsOverloadResolving;
 
 	internal MemberDefinition(string name, string ownerName, string scope, string delegateName, string delegateSuffix, bool isCustom, bool isPrivate, bool isProtected)
 	{
@@ -262,6 +266,25 @@ internal class FunctionDefinition
 	/// declared in its own type).
 	/// </summary>
 	internal string InheritanceChain = "";
+	/// <summary>
+	/// A member of a Module (or a global member), reachable without a qualifier.
+	/// </summary>
+	internal bool IsModuleMember;
+	/// <summary>
+	/// An Iterator function or property.
+	/// </summary>
+	internal bool IsIterator;
+	/// <summary>
+	/// Set on a copy inherited into a derived type (TypeMembers.CopyInheritedMembers): the
+	/// namespace of that type and whether it is a Module.
+	/// </summary>
+	internal string Namespace = "";
+	internal bool IsInModule;
+	/// <summary>
+	/// Copied into a derived type ahead of the other inherited members (an overload that calls
+	/// are told apart by their arguments).
+	/// </summary>
+	internal bool IsOverloadResolving;
 
 	internal FunctionDefinition(string name, string className, bool isPrivate, string typeName, string typeModifier, string arraySuffix, bool isProperty, bool isShared, bool isArray, bool flagA, bool isProtected, bool flagB, bool flagC,
 		bool isClassMember, bool isTemporary, bool flagD, bool isGlobal, bool sameNameAsType, NamingConflict conflict, bool isExcluded)
@@ -280,6 +303,7 @@ internal class FunctionDefinition
 		HasAlias = sameNameAsType;
 		Alias = conflict;
 		_g2384 = isExcluded;
+		IsModuleMember = isGlobal;
 		_g2389 = NestingCounter.Depth;
 	}
 
@@ -370,6 +394,14 @@ internal class VariableDefinition
 	/// name with one that has them, so a following argument list belongs to the other.
 	/// </summary>
 	internal bool _g1717;
+	/// <summary>
+	/// A constant (Const) field, whose value stands for itself.
+	/// </summary>
+	internal bool IsConstant;
+	/// <summary>
+	/// The namespace of the type the member was inherited into (TypeMembers.CopyInheritedMembers).
+	/// </summary>
+	internal string Namespace = "";
 
 	internal VariableDefinition(string name, string ownerName, string typeName, string typeModifier, string arraySuffix,
 		bool isPrivate, bool isProtected, bool isProperty, bool returnsValue, bool isNamedAsType, bool isStatic, bool sameNameAsType, NamingConflict conflict, bool inModule, bool flagB, bool isPartial,
@@ -409,5 +441,23 @@ internal class VariableDefinition
 		{
 			return (VariableDefinition)this.MemberwiseClone();
 		}
+	}
+}
+
+/// <summary>
+/// The type of an expression as TypeMembers caches it: the type name, its generic part and its
+/// array part, in the order GlobalVars.TryGetMemberType and TryGetFieldType give them.
+/// </summary>
+internal class CachedExpressionType
+{
+	internal string TypeName;
+	internal string ArrayInfo;
+	internal string UnplacedArraySizeSpecifier;
+
+	internal CachedExpressionType(string typeName, string arrayInfo, string unplacedArraySizeSpecifier)
+	{
+		TypeName = typeName;
+		ArrayInfo = arrayInfo;
+		UnplacedArraySizeSpecifier = unplacedArraySizeSpecifier;
 	}
 }

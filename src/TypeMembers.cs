@@ -39,6 +39,10 @@ internal static class TypeMembers
 	/// Keyed by simple (unqualified) name. Each list holds every declared type sharing that simple
 	/// name, such as the same name in different namespaces or with different type parameter counts.
 	/// </summary>
+	/// <summary>
+	/// Set while members are still being recorded, so lookups must not keep their answers.
+	/// </summary>
+	internal static bool CachingDisabled;
 	private static Dictionary<string, List<TypeDefinition>> typeDefinitions = new Dictionary<string, List<TypeDefinition>>();
 	/// <summary>
 	/// The simple names of the declared types; the snippet pane colours them as types.
@@ -241,7 +245,7 @@ internal static class TypeMembers
 		foreach (string key in replacements.Keys)
 		{
 			// Values that contain Microsoft.VisualBasic are never restored in the whole-code path.
-			if (!StringSearch.ContainsText(replacements[key], "Microsoft.VisualBasic"))
+			if (Extensions.IndexOfOrdinal(replacements[key], "Microsoft.VisualBasic") == -1)
 			{
 				string value = replacements[key];
 				// Both the normalized value and its form without generic arguments are restored. A
@@ -599,10 +603,10 @@ internal static class TypeMembers
 	/// A null value marks an expression already known to be a System name. Failed function and
 	/// variable lookups are not stored, so they are retried on every call.
 	/// </summary>
-	private static Dictionary<string, ExpressionTypeInfo> expressionTypeCache = new Dictionary<string, ExpressionTypeInfo>();
+	private static Dictionary<string, CachedExpressionType> expressionTypeCache = new Dictionary<string, CachedExpressionType>();
 	internal static bool TryGetCachedExpressionType(string expression, out string typeName, out string arrayInfo, out string unplacedArraySizeSpecifier)
 	{
-		ExpressionTypeInfo t;
+		CachedExpressionType t;
 		if (expressionTypeCache.TryGetValue(expression, out t))
 		{
 			if (t == null)
@@ -632,12 +636,12 @@ internal static class TypeMembers
 			// Function types take priority over variable types, matching GetExpressionType.
 			if (GlobalVars.TryGetMemberType(expression, out typeName, out arrayInfo, out unplacedArraySizeSpecifier))
 			{
-				expressionTypeCache.Add(expression, new ExpressionTypeInfo(typeName, arrayInfo, unplacedArraySizeSpecifier));
+				expressionTypeCache.Add(expression, new CachedExpressionType(typeName, arrayInfo, unplacedArraySizeSpecifier));
 				return true;
 			}
 			else if (GlobalVars.TryGetFieldType(expression, out typeName, out arrayInfo, out unplacedArraySizeSpecifier))
 			{
-				expressionTypeCache.Add(expression, new ExpressionTypeInfo(typeName, arrayInfo, unplacedArraySizeSpecifier));
+				expressionTypeCache.Add(expression, new CachedExpressionType(typeName, arrayInfo, unplacedArraySizeSpecifier));
 				return true;
 			}
 
@@ -689,7 +693,7 @@ internal static class TypeMembers
 		FunctionDefinition t;
 		// The cache is checked before anything else, so it can answer even when the current class
 		// has changed since the entry was made.
-		if ((!(Parser.CachingDisabled)) && (functionCache.TryGetValue(name, out t)))
+		if ((!(CachingDisabled)) && (functionCache.TryGetValue(name, out t)))
 		{
 			return t;
 		}
@@ -716,7 +720,7 @@ internal static class TypeMembers
 				{
 					if (StringFunctions.EqualsIgnoreCase(functions[i].Name, sNoNamespaceInitialComponent))
 					{
-						if (!(Parser.CachingDisabled))
+						if (!(CachingDisabled))
 						{
 							// Add cannot collide here: the TryGetValue above already found no
 							// entry for this name while caching was enabled.
@@ -727,7 +731,7 @@ internal static class TypeMembers
 				}
 			}
 		}
-		if (!(Parser.CachingDisabled))
+		if (!(CachingDisabled))
 		{
 			functionCache.Add(name, null);
 		}
@@ -771,7 +775,7 @@ internal static class TypeMembers
 	private static VariableDefinition FindClassVariable(string name, Dictionary<string, List<VariableDefinition>> variablesByClass)
 	{
 		VariableDefinition t;
-		if ((!(Parser.CachingDisabled)) && (variableCache.TryGetValue(name, out t)))
+		if ((!(CachingDisabled)) && (variableCache.TryGetValue(name, out t)))
 		{
 			return t;
 		}
@@ -796,9 +800,9 @@ internal static class TypeMembers
 				}
 				for (int i = 0; i < variables.Count; i++)
 				{
-					if (!(variables[i].IsMethod) && StringFunctions.EqualsIgnoreCase(variables[i].Name, sNoNamespaceInitialComponent))
+					if (!(variables[i]._g578) && StringFunctions.EqualsIgnoreCase(variables[i].Name, sNoNamespaceInitialComponent))
 					{
-						if (!(Parser.CachingDisabled))
+						if (!(CachingDisabled))
 						{
 							variableCache.Add(name, variables[i]);
 						}
@@ -807,7 +811,7 @@ internal static class TypeMembers
 				}
 			}
 		}
-		if (!(Parser.CachingDisabled))
+		if (!(CachingDisabled))
 		{
 			variableCache.Add(name, null);
 		}
@@ -827,7 +831,7 @@ internal static class TypeMembers
 		VariableDefinition t = FindClassVariable(name, variablesByClass);
 		return t != null && (t.Type == null);
 	}
-	internal static bool TryGetClassVariableAlias(string name, Dictionary<string, List<VariableDefinition>> variablesByClass, out AliasKind alias)
+	internal static bool TryGetClassVariableAlias(string name, Dictionary<string, List<VariableDefinition>> variablesByClass, out NamingConflict alias)
 	{
 		VariableDefinition t = FindClassVariable(name, variablesByClass);
 		if (t != null)
@@ -835,10 +839,10 @@ internal static class TypeMembers
 			alias = t.Alias;
 			return t.HasAlias;
 		}
-		alias = AliasKind.None;
+		alias = NamingConflict.None;
 		return false;
 	}
-	internal static bool TryGetClassFunctionAlias(string name, Dictionary<string, List<FunctionDefinition>> functionsByClass, out AliasKind alias)
+	internal static bool TryGetClassFunctionAlias(string name, Dictionary<string, List<FunctionDefinition>> functionsByClass, out NamingConflict alias)
 	{
 		FunctionDefinition t = FindClassFunction(name, functionsByClass);
 		if (t != null)
@@ -846,7 +850,7 @@ internal static class TypeMembers
 			alias = t.Alias;
 			return t.HasAlias;
 		}
-		alias = AliasKind.None;
+		alias = NamingConflict.None;
 		return false;
 	}
 	internal static bool IsClassProperty(string name, Dictionary<string, List<VariableDefinition>> variablesByClass)
@@ -890,7 +894,7 @@ internal static class TypeMembers
 			List<string> names = null;
 			for (int i = 0; i < variables.Count; i++)
 			{
-				if (!(variables[i].IsStatic) && !(variables[i].IsMethod))
+				if (!(variables[i].IsStatic) && !(variables[i]._g578))
 				{
 					if (names == null)
 					{
@@ -945,7 +949,7 @@ internal static class TypeMembers
 		FunctionDefinition t = FindFunction(expression, localFunctions, functionsByClass, functionsByName, out bPrevExpressionIsType, out isIndexed);
 		if (t != null)
 		{
-			if (bPrevExpressionIsType && t.ReturnType.ElementType != null && t.ReturnType.ElementType.IsIndexable && Expressions.TryGetIndexedType(t.ReturnType.ElementType, "", false, out typeName, out arrayInfo, out unplacedArraySizeSpecifier))
+			if (bPrevExpressionIsType && t.ReturnType.ArrayElementRetriever != null && t.ReturnType.ArrayElementRetriever.IsIndexable && Expressions.TryGetIndexedType(t.ReturnType.ArrayElementRetriever, "", false, out typeName, out arrayInfo, out unplacedArraySizeSpecifier))
 			{
 				return true;
 			}
@@ -957,7 +961,7 @@ internal static class TypeMembers
 		VariableDefinition t1 = FindVariable(expression, variablesByClass, variablesByName, true, out bPrevExpressionIsType, out isIndexed);
 		if (t1 != null && t1.Type != null)
 		{
-			if (bPrevExpressionIsType && t1.Type.ElementType != null && t1.Type.ElementType.IsIndexable && Expressions.TryGetIndexedType(t1.Type.ElementType, "", false, out typeName, out arrayInfo, out unplacedArraySizeSpecifier))
+			if (bPrevExpressionIsType && t1.Type.ArrayElementRetriever != null && t1.Type.ArrayElementRetriever.IsIndexable && Expressions.TryGetIndexedType(t1.Type.ArrayElementRetriever, "", false, out typeName, out arrayInfo, out unplacedArraySizeSpecifier))
 			{
 				return true;
 			}
@@ -999,7 +1003,7 @@ internal static class TypeMembers
 		}
 		if (t != null && t.IsProperty)
 		{
-			isIndexer = t.IsIndexer;
+			isIndexer = t._g1893;
 			return true;
 		}
 		return false;
@@ -1081,7 +1085,7 @@ internal static class TypeMembers
 			{
 				isConstant = t1.IsConstant;
 				isProperty = t1.IsProperty;
-				isIndexer = t1.IsIndexer;
+				isIndexer = t1._g1893;
 				// t1.Type is dereferenced without a null check, unlike the other variable paths
 				// that test Type first.
 				isIndexedNonArray = isIndexed && !(t1.Type.IsArray);
@@ -1105,9 +1109,9 @@ internal static class TypeMembers
 		VariableDefinition t = FindVariable(expression, variablesByClass, variablesByName, true, out bPrevExpressionIsType, out isIndexed);
 		if (t != null && t.Type != null)
 		{
-			typeName = t.Type.TypeName;
-			arrayInfo = t.Type.ArrayInfo;
-			unplacedArraySizeSpecifier = t.Type.UnplacedArraySizeSpecifier;
+			typeName = t.Type.Text;
+			arrayInfo = t.Type.GenericText;
+			unplacedArraySizeSpecifier = t.Type._ArrayText;
 			if (bPrevExpressionIsType || isIndexed)
 			{
 				string sNewVarType, sNewVarArrayInfo, sNewVarUnplacedArraySizeSpecifier;
@@ -1120,22 +1124,22 @@ internal static class TypeMembers
 			}
 			else
 			{
-				if (t.Type.GenericInfo.UsesFileTypeParameters || t.Type.GenericInfo.UsesClassTypeParameters)
+				if (t.Type._Context.HasSecondary || t.Type._Context.HasPrimary)
 				{
 					string sFile = "", sClass = "";
 					// Class type parameters take precedence. File parameters are used only when
 					// the expression has no dot or the type uses no class parameters.
-					if (t.Type.GenericInfo.UsesClassTypeParameters && expression.IndexOf('.') > -1)
+					if (t.Type._Context.HasPrimary && expression.IndexOf('.') > -1)
 					{
 						sClass = GlobalMembers.GetQualifier(expression);
 					}
-					else if (t.Type.GenericInfo.UsesFileTypeParameters)
+					else if (t.Type._Context.HasSecondary)
 					{
-						sFile = TypeText.GetFileQualifier(expression);
+						sFile = InstantCSharp.StaticVars.GetUndefinedTypesKey(expression);
 					}
 
-					string sNewVarType = t.Type.TypeName, sNewVarArrayInfo = t.Type.ArrayInfo, sNewVarUnplacedArraySizeSpecifier = t.Type.UnplacedArraySizeSpecifier;
-					if (TypeText.TryResolveGenericType(sFile, t.Type.GenericInfo, sClass, ref sNewVarType, ref sNewVarArrayInfo, ref sNewVarUnplacedArraySizeSpecifier))
+					string sNewVarType = t.Type.Text, sNewVarArrayInfo = t.Type.GenericText, sNewVarUnplacedArraySizeSpecifier = t.Type._ArrayText;
+					if (InstantCSharp.StaticVars.ResolveGenericParameterType(sFile, t.Type._Context, sClass, ref sNewVarType, ref sNewVarArrayInfo, ref sNewVarUnplacedArraySizeSpecifier))
 					{
 						typeName = sNewVarType;
 						arrayInfo = sNewVarArrayInfo;
@@ -1157,9 +1161,9 @@ internal static class TypeMembers
 		FunctionDefinition function = FindFunction(expression, localFunctions, functionsByClass, functionsByName, out bPrevExpressionIsType, out isIndexed);
 		if (function != null)
 		{
-			typeName = function.ReturnType.TypeName;
-			arrayInfo = function.ReturnType.ArrayInfo;
-			unplacedArraySizeSpecifier = function.ReturnType.UnplacedArraySizeSpecifier;
+			typeName = function.ReturnType.Text;
+			arrayInfo = function.ReturnType.GenericText;
+			unplacedArraySizeSpecifier = function.ReturnType._ArrayText;
 			if (bPrevExpressionIsType || isIndexed)
 			{
 				string sNewVarType, sNewVarArrayInfo, sNewVarUnplacedArraySizeSpecifier;
@@ -1176,7 +1180,7 @@ internal static class TypeMembers
 			}
 			else
 			{
-				if (function.ReturnType.GenericInfo.UsesClassTypeParameters)
+				if (function.ReturnType._Context.HasPrimary)
 				{
 					string sClass;
 					if (expression.IndexOf('.') > -1)
@@ -1188,8 +1192,8 @@ internal static class TypeMembers
 						sClass = "";
 					}
 
-					string sNewVarType = function.ReturnType.TypeName, sNewVarArrayInfo = function.ReturnType.ArrayInfo, sNewVarUnplacedArraySizeSpecifier = function.ReturnType.UnplacedArraySizeSpecifier;
-					if (TypeText.TryResolveGenericType("", function.ReturnType.GenericInfo, sClass, ref sNewVarType, ref sNewVarArrayInfo, ref sNewVarUnplacedArraySizeSpecifier))
+					string sNewVarType = function.ReturnType.Text, sNewVarArrayInfo = function.ReturnType.GenericText, sNewVarUnplacedArraySizeSpecifier = function.ReturnType._ArrayText;
+					if (InstantCSharp.StaticVars.ResolveGenericParameterType("", function.ReturnType._Context, sClass, ref sNewVarType, ref sNewVarArrayInfo, ref sNewVarUnplacedArraySizeSpecifier))
 					{
 						typeName = sNewVarType;
 						arrayInfo = sNewVarArrayInfo;
@@ -1344,9 +1348,9 @@ internal static class TypeMembers
 		FunctionDefinition function = FindFunction(sActualExpressionName, localFunctions, functionsByClass, functionsByName, out bPrevExpressionIsType, out isIndexed);
 		if (function != null)
 		{
-			if (bPrevExpressionIsType && function.ReturnType.ElementType != null)
+			if (bPrevExpressionIsType && function.ReturnType.ArrayElementRetriever != null)
 			{
-				return function.ReturnType.ElementType.IsFlagsEnum;
+				return function.ReturnType.ArrayElementRetriever.IsFlagsEnum;
 			}
 			return function.ReturnType.IsFlagsEnum;
 		}
@@ -1354,9 +1358,9 @@ internal static class TypeMembers
 		VariableDefinition variable = FindVariable(sActualExpressionName, variablesByClass, variablesByName, true, out bPrevExpressionIsType, out isIndexed);
 		if (variable != null && variable.Type != null)
 		{
-			if (bPrevExpressionIsType && variable.Type.ElementType != null)
+			if (bPrevExpressionIsType && variable.Type.ArrayElementRetriever != null)
 			{
-				return variable.Type.ElementType.IsFlagsEnum;
+				return variable.Type.ArrayElementRetriever.IsFlagsEnum;
 			}
 			return variable.Type.IsFlagsEnum;
 		}
@@ -1477,7 +1481,7 @@ internal static class TypeMembers
 		bool bIsNameOfExpression;
 		string sPreDotQualifierOrLengthOfQualifiedName;
 		// ParseExpression may rewrite expression. The later access checks see the rewritten text.
-		MemberAccess.ParseExpression(ref expression, out sExpNameOrType, out sPreDotQualifierOrLengthOfQualifiedName, out bIsNameOfExpression, out prevExpressionIsType);
+		ElvaLin_g585._g591(ref expression, out sExpNameOrType, out sPreDotQualifierOrLengthOfQualifiedName, out bIsNameOfExpression, out prevExpressionIsType);
 		if (sExpNameOrType.Length == 0)
 		{
 			return null;
@@ -1487,7 +1491,7 @@ internal static class TypeMembers
 		bool bIsGetTypeOf = false;
 		string sExpressionTypeQualification = null;
 
-		if (MemberAccess.IsAccessible(expression, MemberKind.Fields, sExpNameOrType, -1, -1, true, out isIndexed))
+		if (ElvaLin_g585._g592(expression, MemberCategory.Fields, sExpNameOrType, -1, -1, true, out isIndexed))
 		{
 			if (IsAccessibleFromCurrentType(bIsNameOfExpression, sPreDotQualifierOrLengthOfQualifiedName, (variablesByClass != null && variablesByClass.Count > 0), ref sExpressionTypeQualification))
 			{
@@ -1539,7 +1543,7 @@ internal static class TypeMembers
 						{
 							// IsAccessible also overwrites isIndexed for each candidate, so the
 							// value used below depends on the candidate being tested.
-							if (!MemberAccess.IsAccessible(expression, (candidates[i].IsProperty ? MemberKind.Properties : MemberKind.Variables), sExpNameOrType, candidates[i].ParameterCount, candidates[i].TypeParameterCount, false, out isIndexed))
+							if (!ElvaLin_g585._g592(expression, (candidates[i].IsProperty ? MemberCategory.Properties : MemberCategory.Fields), sExpNameOrType, candidates[i]._g582, candidates[i].Copyright_LorriVik_g2400, false, out isIndexed))
 							{
 								continue;
 							}
@@ -1552,7 +1556,7 @@ internal static class TypeMembers
 								bool nameMatches = StringFunctions.EqualsIgnoreCase(candidates[i].Name, sExpNameOrType);
 								if (!nameMatches)
 								{
-									nameMatches = candidates[i].HasAlias && Aliases.GetAlias(candidates[i].Name) == sExpNameOrType;
+									nameMatches = candidates[i].HasAlias && ConverterSettings.ApplyRenamingToken(candidates[i].Name) == sExpNameOrType;
 								}
 								if (!nameMatches)
 								{
@@ -1638,7 +1642,7 @@ internal static class TypeMembers
 						{
 							if (checkAccess)
 							{
-								if (!MemberAccess.IsAccessible(expression, (candidate.IsProperty ? MemberKind.Properties : MemberKind.Variables), sExpNameOrType, candidate.ParameterCount, candidate.TypeParameterCount, false, out isIndexed))
+								if (!ElvaLin_g585._g592(expression, (candidate.IsProperty ? MemberCategory.Properties : MemberCategory.Fields), sExpNameOrType, candidate._g582, candidate.Copyright_LorriVik_g2400, false, out isIndexed))
 								{
 									continue;
 								}
@@ -1651,7 +1655,7 @@ internal static class TypeMembers
 									bool nameMatches = StringFunctions.EqualsIgnoreCase(candidate.Name, sExpNameOrType);
 									if (!nameMatches)
 									{
-										nameMatches = candidate.HasAlias && Aliases.GetAlias(candidate.Name) == sExpNameOrType;
+										nameMatches = candidate.HasAlias && ConverterSettings.ApplyRenamingToken(candidate.Name) == sExpNameOrType;
 									}
 									if (!nameMatches)
 									{
@@ -1765,14 +1769,14 @@ internal static class TypeMembers
 		string sExpNameOrType;
 		bool bIsNameOfExpression;
 		string sPreDotQualifierOrLengthOfQualifiedName;
-		MemberAccess.ParseExpression(ref expression, out sExpNameOrType, out sPreDotQualifierOrLengthOfQualifiedName, out bIsNameOfExpression, out prevExpressionIsType);
+		ElvaLin_g585._g591(ref expression, out sExpNameOrType, out sPreDotQualifierOrLengthOfQualifiedName, out bIsNameOfExpression, out prevExpressionIsType);
 		// An empty parsed name returns without caching, so the same expression is reparsed every
 		// time.
 		if (sExpNameOrType.Length == 0)
 		{
 			return null;
 		}
-		if (!MemberAccess.IsAccessible(expression, MemberKind.Fields, sExpNameOrType, -1, -1, true, out isIndexed))
+		if (!ElvaLin_g585._g592(expression, MemberCategory.Fields, sExpNameOrType, -1, -1, true, out isIndexed))
 		{
 			functionLookupCache.Add(key, null);
 			return null;
@@ -1796,7 +1800,7 @@ internal static class TypeMembers
 							return localFunctions[i];
 						}
 
-						if (localFunctions[i].HasAlias && Aliases.GetAlias(localFunctions[i].Name) == sExpNameOrType)
+						if (localFunctions[i].HasAlias && ConverterSettings.ApplyRenamingToken(localFunctions[i].Name) == sExpNameOrType)
 						{
 							functionLookupCache.Add(key, new FunctionLookupResult(localFunctions[i], prevExpressionIsType, isIndexed));
 							return localFunctions[i];
@@ -1855,7 +1859,7 @@ internal static class TypeMembers
 							bool nameMatches = StringFunctions.EqualsIgnoreCase(candidates[i].Name, sExpNameOrType);
 							if (!nameMatches)
 							{
-								nameMatches = candidates[i].HasAlias && Aliases.GetAlias(candidates[i].Name) == sExpNameOrType;
+								nameMatches = candidates[i].HasAlias && ConverterSettings.ApplyRenamingToken(candidates[i].Name) == sExpNameOrType;
 							}
 							if (nameMatches)
 							{
@@ -1916,7 +1920,7 @@ internal static class TypeMembers
 								bool nameMatches = StringFunctions.EqualsIgnoreCase(candidate.Name, sExpNameOrType);
 								if (!nameMatches)
 								{
-									nameMatches = candidate.HasAlias && Aliases.GetAlias(candidate.Name) == sExpNameOrType;
+									nameMatches = candidate.HasAlias && ConverterSettings.ApplyRenamingToken(candidate.Name) == sExpNameOrType;
 								}
 								if (nameMatches)
 								{
@@ -2118,7 +2122,7 @@ internal static class TypeMembers
 	internal static void InheritBaseMembers(string baseTypeName, string className, string typeArguments, Dictionary<string, List<FunctionDefinition>> functionsByClass, Dictionary<string, List<FunctionDefinition>> functionsByName, Dictionary<string, List<VariableDefinition>> variablesByClass, Dictionary<string, List<VariableDefinition>> variablesByName, Dictionary<string, List<MemberDefinition>> membersByClass, List<MemberDefinition> inheritedMembers)
 	{
 		TypeDefinition CurrClassDef = CurrentTypeDefinition;
-		if (CurrClassDef == null || CurrClassDef.Kind == TypeKind.InterfaceType)
+		if (CurrClassDef == null || CurrClassDef.Kind == TypeCategory.InterfaceType)
 		{
 			return;
 		}
@@ -2169,7 +2173,7 @@ internal static class TypeMembers
 	internal static void InheritInterfaceMembers(string interfaceName, string className, string typeArguments, Dictionary<string, List<FunctionDefinition>> functionsByClass, Dictionary<string, List<FunctionDefinition>> functionsByName, Dictionary<string, List<VariableDefinition>> variablesByClass, Dictionary<string, List<VariableDefinition>> variablesByName, Dictionary<string, List<MemberDefinition>> membersByClass, List<MemberDefinition> inheritedMembers)
 	{
 		TypeDefinition CurrClassDef = CurrentTypeDefinition;
-		if (CurrClassDef == null || CurrClassDef.Kind != TypeKind.InterfaceType)
+		if (CurrClassDef == null || CurrClassDef.Kind != TypeCategory.InterfaceType)
 		{
 			return;
 		}
@@ -2432,7 +2436,7 @@ internal static class TypeMembers
 								functionsByClass[currentClass].Add(copy);
 							}
 
-							MemberIndex.Add<FunctionDefinition>(functionsByName, copy, copy.Name);
+							CollectionExtensions.AddToList<FunctionDefinition>(functionsByName, copy, copy.Name);
 						}
 					}
 				}
@@ -2446,7 +2450,7 @@ internal static class TypeMembers
 							{
 								foreach (VariableDefinition variable in baseVariables)
 								{
-									if (!variable.IsMethod && !variable.IsPrivate)
+									if (!variable._g578 && !variable.IsPrivate)
 									{
 										List<VariableDefinition> existingVariables;
 										if (variablesByClass.TryGetValue(currentClass, out existingVariables))
@@ -2458,7 +2462,7 @@ internal static class TypeMembers
 												// has one with the same name, parameter count and
 												// static-ness. Existing and derived declarations win
 												// over inherited ones.
-												if (existing.ParameterCount == variable.ParameterCount && existing.IsStatic == variable.IsStatic && existing.Name == variable.Name)
+												if (existing._g582 == variable._g582 && existing.IsStatic == variable.IsStatic && existing.Name == variable.Name)
 												{
 													bSkip = true;
 													break;
@@ -2470,7 +2474,7 @@ internal static class TypeMembers
 											}
 										}
 
-										if (variable.IsOverloadResolving)
+										if (variable.ElvaLin_g800)
 										{
 											if (overloadResolvingVars == null)
 											{
@@ -2549,7 +2553,7 @@ internal static class TypeMembers
 										variablesByClass[currentClass].Add(copy);
 									}
 
-									MemberIndex.Add<VariableDefinition>(variablesByName, copy, copy.Name);
+									CollectionExtensions.AddToList<VariableDefinition>(variablesByName, copy, copy.Name);
 								}
 							}
 						}

@@ -2224,7 +2224,7 @@ internal static class TypeInference
 			}
 		}
 
-		if(TypeMembers._g118(expression, out typeName, out genericPart, out arrayPart))
+		if(TypeMembers.TryGetCachedExpressionType(expression, out typeName, out genericPart, out arrayPart))
 		{
 			if(genericPart.Length == 0 && arrayPart.Length == 0)
 			{

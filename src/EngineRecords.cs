@@ -443,21 +443,3 @@ internal class VariableDefinition
 		}
 	}
 }
-
-/// <summary>
-/// The type of an expression as TypeMembers caches it: the type name, its generic part and its
-/// array part, in the order GlobalVars.TryGetMemberType and TryGetFieldType give them.
-/// </summary>
-internal class CachedExpressionType
-{
-	internal string TypeName;
-	internal string ArrayInfo;
-	internal string UnplacedArraySizeSpecifier;
-
-	internal CachedExpressionType(string typeName, string arrayInfo, string unplacedArraySizeSpecifier)
-	{
-		TypeName = typeName;
-		ArrayInfo = arrayInfo;
-		UnplacedArraySizeSpecifier = unplacedArraySizeSpecifier;
-	}
-}

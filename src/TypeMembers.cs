@@ -329,7 +329,7 @@ internal static class TypeMembers
 					int start;
 					if (IdentifierHelper.IsPrecededByDot(code, index))
 					{
-						sQualifier = Expressions.GetQualifierBefore(code, index);
+						sQualifier = IdentifierHelper.GetTrailingQualifiedIdentifier(code.Substring(0, index - 1));
 						sQualifiedName = sQualifier + "." + sTypeName;
 						// For a qualified reference, the code region check starts at the
 						// qualifier, so "ns.foo" is tested from "ns" onward.
@@ -346,7 +346,7 @@ internal static class TypeMembers
 					// harmless because the replacement text is identical each time.
 					foreach (TypeDefinition type in typeDefinitions[sTypeName])
 					{
-						if (TypeInference.TypeNamesMatch(sQualifiedName, type.Name) && CodeRegions.IsCode(code, start, start + type.Name.Length))
+						if (TypeInference.TypeNamesMatch(sQualifiedName, type.Name) && !StringFunctions.IsInsideQuotes(code, start))
 						{
 							StringFunctions.ReplaceAt(ref code, index, sTypeName.Length, sTypeName);
 						}
@@ -376,7 +376,7 @@ internal static class TypeMembers
 		List<TypeDefinition> types;
 		if (typeDefinitions.TryGetValue(simpleName, out types))
 		{
-			TypeDefinition t = TypeResolver.FindBestMatch<TypeDefinition>(typeName, typeParameterCount, types);
+			TypeDefinition t = TypeInference.FindType<TypeDefinition>(typeName, typeParameterCount, types);
 			if (t != null)
 			{
 				foundName = t.Name;
@@ -603,10 +603,10 @@ internal static class TypeMembers
 	/// A null value marks an expression already known to be a System name. Failed function and
 	/// variable lookups are not stored, so they are retried on every call.
 	/// </summary>
-	private static Dictionary<string, CachedExpressionType> expressionTypeCache = new Dictionary<string, CachedExpressionType>();
+	private static Dictionary<string, ExpressionTypeParts> expressionTypeCache = new Dictionary<string, ExpressionTypeParts>();
 	internal static bool TryGetCachedExpressionType(string expression, out string typeName, out string arrayInfo, out string unplacedArraySizeSpecifier)
 	{
-		CachedExpressionType t;
+		ExpressionTypeParts t;
 		if (expressionTypeCache.TryGetValue(expression, out t))
 		{
 			if (t == null)
@@ -618,8 +618,8 @@ internal static class TypeMembers
 			}
 
 			typeName = t.TypeName;
-			arrayInfo = t.ArrayInfo;
-			unplacedArraySizeSpecifier = t.UnplacedArraySizeSpecifier;
+			arrayInfo = t.GenericPart;
+			unplacedArraySizeSpecifier = t.ArrayPart;
 			return true;
 		}
 		else
@@ -636,12 +636,12 @@ internal static class TypeMembers
 			// Function types take priority over variable types, matching GetExpressionType.
 			if (GlobalVars.TryGetMemberType(expression, out typeName, out arrayInfo, out unplacedArraySizeSpecifier))
 			{
-				expressionTypeCache.Add(expression, new CachedExpressionType(typeName, arrayInfo, unplacedArraySizeSpecifier));
+				expressionTypeCache.Add(expression, new ExpressionTypeParts(typeName, arrayInfo, unplacedArraySizeSpecifier));
 				return true;
 			}
 			else if (GlobalVars.TryGetFieldType(expression, out typeName, out arrayInfo, out unplacedArraySizeSpecifier))
 			{
-				expressionTypeCache.Add(expression, new CachedExpressionType(typeName, arrayInfo, unplacedArraySizeSpecifier));
+				expressionTypeCache.Add(expression, new ExpressionTypeParts(typeName, arrayInfo, unplacedArraySizeSpecifier));
 				return true;
 			}
 
@@ -940,6 +940,45 @@ internal static class TypeMembers
 
 	}
 	/// <summary>
+	/// The parts (name, generic part, array part) of the type an index into a value of the given
+	/// type gives: an array's element, an indexer's result or a generic collection's element. When
+	/// the expression is not indexed, the type's own parts.
+	/// </summary>
+	private static bool TryGetIndexedType(VariableTypeInfo type, string expression, bool isIndexed, out string typeName, out string genericPart, out string arrayPart)
+	{
+		VariableTypeInfo result = type;
+		if (isIndexed)
+		{
+			if (type.IsArray)
+			{
+				result = type.ArrayElementRetriever;
+			}
+			else if (type.HasIndexer)
+			{
+				result = type.IndexerTypeRetriever;
+			}
+			else if (type.IsGenericCollection)
+			{
+				result = type.GenericElementRetriever;
+			}
+			else
+			{
+				result = null;
+			}
+		}
+		if (result == null || result.Text.Length == 0)
+		{
+			typeName = "";
+			genericPart = "";
+			arrayPart = "";
+			return false;
+		}
+		typeName = result.Text;
+		genericPart = result.GenericText;
+		arrayPart = result._ArrayText;
+		return true;
+	}
+	/// <summary>
 	/// Type of an expression that indexes into a function result or a variable. When the preceding
 	/// expression is a type, the element type is tried first, then the type itself.
 	/// </summary>
@@ -949,11 +988,11 @@ internal static class TypeMembers
 		FunctionDefinition t = FindFunction(expression, localFunctions, functionsByClass, functionsByName, out bPrevExpressionIsType, out isIndexed);
 		if (t != null)
 		{
-			if (bPrevExpressionIsType && t.ReturnType.ArrayElementRetriever != null && t.ReturnType.ArrayElementRetriever.IsIndexable && Expressions.TryGetIndexedType(t.ReturnType.ArrayElementRetriever, "", false, out typeName, out arrayInfo, out unplacedArraySizeSpecifier))
+			if (bPrevExpressionIsType && t.ReturnType.ArrayElementRetriever != null && t.ReturnType.ArrayElementRetriever.IsIndexable && TryGetIndexedType(t.ReturnType.ArrayElementRetriever, "", false, out typeName, out arrayInfo, out unplacedArraySizeSpecifier))
 			{
 				return true;
 			}
-			if (t.ReturnType.IsIndexable && Expressions.TryGetIndexedType(t.ReturnType, expression, isIndexed, out typeName, out arrayInfo, out unplacedArraySizeSpecifier))
+			if (t.ReturnType.IsIndexable && TryGetIndexedType(t.ReturnType, expression, isIndexed, out typeName, out arrayInfo, out unplacedArraySizeSpecifier))
 			{
 				return true;
 			}
@@ -961,11 +1000,11 @@ internal static class TypeMembers
 		VariableDefinition t1 = FindVariable(expression, variablesByClass, variablesByName, true, out bPrevExpressionIsType, out isIndexed);
 		if (t1 != null && t1.Type != null)
 		{
-			if (bPrevExpressionIsType && t1.Type.ArrayElementRetriever != null && t1.Type.ArrayElementRetriever.IsIndexable && Expressions.TryGetIndexedType(t1.Type.ArrayElementRetriever, "", false, out typeName, out arrayInfo, out unplacedArraySizeSpecifier))
+			if (bPrevExpressionIsType && t1.Type.ArrayElementRetriever != null && t1.Type.ArrayElementRetriever.IsIndexable && TryGetIndexedType(t1.Type.ArrayElementRetriever, "", false, out typeName, out arrayInfo, out unplacedArraySizeSpecifier))
 			{
 				return true;
 			}
-			if (t1.Type.IsIndexable && Expressions.TryGetIndexedType(t1.Type, expression, isIndexed, out typeName, out arrayInfo, out unplacedArraySizeSpecifier))
+			if (t1.Type.IsIndexable && TryGetIndexedType(t1.Type, expression, isIndexed, out typeName, out arrayInfo, out unplacedArraySizeSpecifier))
 			{
 				return true;
 			}
@@ -1115,7 +1154,7 @@ internal static class TypeMembers
 			if (bPrevExpressionIsType || isIndexed)
 			{
 				string sNewVarType, sNewVarArrayInfo, sNewVarUnplacedArraySizeSpecifier;
-				if (Expressions.TryGetIndexedType(t.Type, expression, isIndexed, out sNewVarType, out sNewVarArrayInfo, out sNewVarUnplacedArraySizeSpecifier))
+				if (TryGetIndexedType(t.Type, expression, isIndexed, out sNewVarType, out sNewVarArrayInfo, out sNewVarUnplacedArraySizeSpecifier))
 				{
 					typeName = sNewVarType;
 					arrayInfo = sNewVarArrayInfo;
@@ -1167,7 +1206,7 @@ internal static class TypeMembers
 			if (bPrevExpressionIsType || isIndexed)
 			{
 				string sNewVarType, sNewVarArrayInfo, sNewVarUnplacedArraySizeSpecifier;
-				if (Expressions.TryGetIndexedType(function.ReturnType, expression, isIndexed, out sNewVarType, out sNewVarArrayInfo, out sNewVarUnplacedArraySizeSpecifier))
+				if (TryGetIndexedType(function.ReturnType, expression, isIndexed, out sNewVarType, out sNewVarArrayInfo, out sNewVarUnplacedArraySizeSpecifier))
 				{
 					typeName = sNewVarType;
 					arrayInfo = sNewVarArrayInfo;
@@ -1305,6 +1344,29 @@ internal static class TypeMembers
 	}
 
 	/// <summary>
+	/// The type is one of the given enums, named in full or by its last part (as the code being
+	/// converted may name it from inside its namespace).
+	/// </summary>
+	private static bool IsFlagsEnumType(string typeName, HashSet<string> flagsEnums)
+	{
+		if (typeName.Length == 0 || flagsEnums == null)
+		{
+			return false;
+		}
+		if (flagsEnums.Contains(typeName))
+		{
+			return true;
+		}
+		foreach (string enumName in flagsEnums)
+		{
+			if (Extensions.EndsWithOrdinal(enumName, "." + typeName))
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+	/// <summary>
 	/// True when the expression's leading operand has a flags-enum type. If anything follows the
 	/// leading operand, the next non-space character must be |, &amp; or ^; otherwise the answer is
 	/// false.
@@ -1338,7 +1400,7 @@ internal static class TypeMembers
 			if (end > -1 && end != sActualExpressionName.Length - 1)
 			{
 				string sCastImplicating = BracketHelper.GetBracketContents(sActualExpressionName, 0, end).Trim();
-				if (IdentifierHelper.IsValidIdentifier(sCastImplicating) && Casts.IsCastType(sCastImplicating))
+				if (IdentifierHelper.IsValidIdentifier(sCastImplicating) && IsFlagsEnumType(sCastImplicating, flagsEnums))
 				{
 					return true;
 				}
@@ -1350,9 +1412,9 @@ internal static class TypeMembers
 		{
 			if (bPrevExpressionIsType && function.ReturnType.ArrayElementRetriever != null)
 			{
-				return function.ReturnType.ArrayElementRetriever.IsFlagsEnum;
+				return IsFlagsEnumType(function.ReturnType.ArrayElementRetriever.Text, flagsEnums);
 			}
-			return function.ReturnType.IsFlagsEnum;
+			return IsFlagsEnumType(function.ReturnType.Text, flagsEnums);
 		}
 
 		VariableDefinition variable = FindVariable(sActualExpressionName, variablesByClass, variablesByName, true, out bPrevExpressionIsType, out isIndexed);
@@ -1360,9 +1422,9 @@ internal static class TypeMembers
 		{
 			if (bPrevExpressionIsType && variable.Type.ArrayElementRetriever != null)
 			{
-				return variable.Type.ArrayElementRetriever.IsFlagsEnum;
+				return IsFlagsEnumType(variable.Type.ArrayElementRetriever.Text, flagsEnums);
 			}
-			return variable.Type.IsFlagsEnum;
+			return IsFlagsEnumType(variable.Type.Text, flagsEnums);
 		}
 
 		return false;
@@ -1549,9 +1611,9 @@ internal static class TypeMembers
 							}
 						}
 
-						if (!prevExpressionIsType || (candidates[i].Type == null || candidates[i].Type.AllowsTypeAccess))
+						if (!prevExpressionIsType || (candidates[i].Type == null || candidates[i].Type.IsObject))
 						{
-							if (!isIndexed || (candidates[i].Type == null || candidates[i].Type.IsCollection || candidates[i].Type.IsIndexable || candidates[i].Type.AllowsTypeAccess))
+							if (!isIndexed || (candidates[i].Type == null || candidates[i].Type.IsVbCollection || candidates[i].Type.IsIndexable || candidates[i].Type.IsObject))
 							{
 								bool nameMatches = StringFunctions.EqualsIgnoreCase(candidates[i].Name, sExpNameOrType);
 								if (!nameMatches)
@@ -1648,9 +1710,9 @@ internal static class TypeMembers
 								}
 							}
 
-							if (!prevExpressionIsType || (candidate.Type == null || candidate.Type.AllowsTypeAccess))
+							if (!prevExpressionIsType || (candidate.Type == null || candidate.Type.IsObject))
 							{
-								if (!isIndexed || (candidate.Type == null || candidate.Type.IsCollection || candidate.Type.IsIndexable || candidate.Type.AllowsTypeAccess))
+								if (!isIndexed || (candidate.Type == null || candidate.Type.IsVbCollection || candidate.Type.IsIndexable || candidate.Type.IsObject))
 								{
 									bool nameMatches = StringFunctions.EqualsIgnoreCase(candidate.Name, sExpNameOrType);
 									if (!nameMatches)
@@ -1790,9 +1852,9 @@ internal static class TypeMembers
 		{
 			for (int i = 0; i < localFunctions.Count; i++)
 			{
-				if (!prevExpressionIsType || localFunctions[i].ReturnType.AllowsTypeAccess)
+				if (!prevExpressionIsType || localFunctions[i].ReturnType.IsObject)
 				{
-					if (!isIndexed || localFunctions[i].ReturnType.IsCollection || localFunctions[i].ReturnType.IsIndexable || localFunctions[i].ReturnType.AllowsTypeAccess)
+					if (!isIndexed || localFunctions[i].ReturnType.IsVbCollection || localFunctions[i].ReturnType.IsIndexable || localFunctions[i].ReturnType.IsObject)
 					{
 						if (StringFunctions.EqualsIgnoreCase(localFunctions[i].Name, sExpNameOrType))
 						{
@@ -1852,9 +1914,9 @@ internal static class TypeMembers
 			{
 				for (int i = 0; i < candidates.Count; i++)
 				{
-					if (!prevExpressionIsType || candidates[i].ReturnType.AllowsTypeAccess)
+					if (!prevExpressionIsType || candidates[i].ReturnType.IsObject)
 					{
-						if (!isIndexed || candidates[i].ReturnType.IsCollection || candidates[i].ReturnType.IsIndexable || candidates[i].ReturnType.AllowsTypeAccess)
+						if (!isIndexed || candidates[i].ReturnType.IsVbCollection || candidates[i].ReturnType.IsIndexable || candidates[i].ReturnType.IsObject)
 						{
 							bool nameMatches = StringFunctions.EqualsIgnoreCase(candidates[i].Name, sExpNameOrType);
 							if (!nameMatches)
@@ -1913,9 +1975,9 @@ internal static class TypeMembers
 				{
 					foreach (FunctionDefinition candidate in candidates)
 					{
-						if (!prevExpressionIsType || candidate.ReturnType.AllowsTypeAccess)
+						if (!prevExpressionIsType || candidate.ReturnType.IsObject)
 						{
-							if (!isIndexed || candidate.ReturnType.IsCollection || candidate.ReturnType.IsIndexable || candidate.ReturnType.AllowsTypeAccess)
+							if (!isIndexed || candidate.ReturnType.IsVbCollection || candidate.ReturnType.IsIndexable || candidate.ReturnType.IsObject)
 							{
 								bool nameMatches = StringFunctions.EqualsIgnoreCase(candidate.Name, sExpNameOrType);
 								if (!nameMatches)

@@ -118,7 +118,7 @@ internal static class StatementConverter
                 // rewritten into C# form before the constraint is emitted.
                 if ((constraint.IndexOf('(') > -1) && (StringFunctions.IndexOfInCode(constraint, "(Of ", 0, false, true, false) > -1)) {
                     string genericArguments;
-                    SyntaxConverter.ExtractGenericArguments(ref constraint, out genericArguments, false, -1, -1);
+                    _g1598.Copyright_LorriVik_g1625(ref constraint, out genericArguments, false, -1, -1);
                 }
                 if (isList) {
                     string kindConstraint = "";
@@ -268,7 +268,7 @@ internal static class StatementConverter
             }
             // With static usings enabled, "using static" is the direct equivalent of importing a
             // type's members.
-            if (Options.UseStaticUsing) {
+            if (ConverterOptions.UseStaticUsing) {
                 StringFunctions.ReplaceWord(ref line, "using ", "using static ", false, false, true);
             }
             else {
@@ -339,7 +339,7 @@ internal static class StatementConverter
                 if (equalsIndex > -1) {
                     string variableName = GlobalMembers.GetLastExpression(parts[i], equalsIndex, OperatorPrecedence.None);
                     if (variableName.Length > 0) {
-                        string variableType = Symbols.GetVariableType(variableName);
+                        string variableType = GlobalVars.LookupMemberText(variableName);
                         if (variableType.Length == 0) {
                             isUndeclared = true;
                         }
@@ -367,7 +367,7 @@ internal static class StatementConverter
                     // "Using" line, closed by an End Using inserted at the outer block's end.
                     if (!nested) {
                         nested = true;
-                        blockEnd = BlockFinder.FindUsingEnd(lines, lineIndex);
+                        blockEnd = CSharpMethods.FindEndUsing(lines, lineIndex);
                     }
                     int insertIndex = blockEnd;
                     if (insertIndex > -1) {
@@ -458,7 +458,7 @@ internal static class StatementConverter
         {
             if (modifiers.Length > 0)
             {
-                csModifiers = TypeNames.ConvertModifiers(modifiers, false);
+                csModifiers = CommonConverter.GetResultTypeName(modifiers, false);
                 StringFunctions.ReplaceWord(ref line, (modifiers + " "), (csModifiers + " "), false);
             }
             else
@@ -499,7 +499,7 @@ internal static class StatementConverter
             }
             // Explicit implementation drops the access modifier and qualifies the name with the
             // interface, because C# forbids modifiers on explicit implementations.
-            if (implementsInterface && (allowExplicitImplementation && Options.ExplicitInterfaceEvents))
+            if (implementsInterface && (allowExplicitImplementation && ConverterOptions.ExplicitInterfaceImplementation))
             {
                 StringFunctions.ReplaceWord(ref line, csModifiers + " ", "", false, false, true);
                 StringFunctions.ReplaceWord(ref line, eventName, interfaceName + "." + eventName, false, false, true);
@@ -525,16 +525,16 @@ internal static class StatementConverter
             {
                 string interfaceBase;
                 string interfaceGenerics;
-                Generics.Split(interfaceName, out interfaceBase, out interfaceGenerics);
+                InstantCSharp.StaticVars.SplitTypeNameAndKey(interfaceName, out interfaceBase, out interfaceGenerics);
                 if (interfaceGenerics.Length > 0)
                 {
-                    argumentCount = Generics.CountArguments(interfaceGenerics);
+                    argumentCount = InstantCSharp.StaticVars.GetTypeArgumentCount(interfaceGenerics);
                 }
                 else
                 {
                     argumentCount = 0;
                 }
-                handlerName = DeclarationParser.BuildHandlerTypeName(interfaceBase, argumentCount, eventName, "");
+                handlerName = LorriVik.cGeneral2.GetEventDelegateType(interfaceBase, argumentCount, eventName, "");
                 handlerName = CodeText.ToValidIdentifier(handlerName);
             }
             string declaration;
@@ -662,11 +662,11 @@ internal static class StatementConverter
         // type, and those must be converted together with the line's own.
         AddPartialModifier(ref line, Keywords.Structure, ref modifiers);
         if (modifiers.Length > 0) {
-            StringFunctions.ReplaceWord(ref line, modifiers, TypeNames.ConvertModifiers(modifiers, false), false);
+            StringFunctions.ReplaceWord(ref line, modifiers, CommonConverter.GetResultTypeName(modifiers, false), false);
         }
         else if (!Settings.IsEnabled(ConversionState.PartialTypeSetting) || (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Partial, 0) <= -1))
         {
-            SyntaxConverter.ConvertAccessModifiers(ref line, isNested);
+            _g1598._g1617(ref line, !isNested);
         }
 
         StringFunctions.ReplaceWord(ref line, Keywords.Structure, Keywords.Struct, false);
@@ -686,16 +686,16 @@ internal static class StatementConverter
     /// Converts a Class or Module header. A module becomes a static class, or a sealed class for
     /// legacy targets, because modules have no C# counterpart.
     /// </summary>
-    internal static void ConvertClassHeader(string className, HeaderKind kind, string modifiers, ref string line, bool isNested, out string constraints)
+    internal static void ConvertClassHeader(string className, DeclarationType kind, string modifiers, ref string line, bool isNested, out string constraints)
     {
-        AddPartialModifier(ref line, (kind == HeaderKind.ModuleHeader) ? Keywords.Module : Keywords.Class, ref modifiers);
+        AddPartialModifier(ref line, (kind == DeclarationType.ModuleHeader) ? Keywords.Module : Keywords.Class, ref modifiers);
 
         if (modifiers.Length > 0) {
-            StringFunctions.ReplaceWord(ref line, modifiers, TypeNames.ConvertModifiers(modifiers, false), false);
+            StringFunctions.ReplaceWord(ref line, modifiers, CommonConverter.GetResultTypeName(modifiers, false), false);
         }
         else if (!Settings.IsEnabled(ConversionState.PartialTypeSetting) || (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Partial, 0) <= -1))
         {
-            SyntaxConverter.ConvertAccessModifiers(ref line, isNested);
+            _g1598._g1617(ref line, !isNested);
         }
 
         StringFunctions.ReplaceWord(ref line, Keywords.Class, Keywords.Class, false);
@@ -703,13 +703,13 @@ internal static class StatementConverter
         StringFunctions.ReplaceWord(ref line, Keywords.NotInheritable, Keywords.Sealed, false);
         StringFunctions.ReplaceWord(ref line, Keywords.Shadows, Keywords.New, false);
 
-        if (kind == HeaderKind.ModuleHeader)
+        if (kind == DeclarationType.ModuleHeader)
         {
             // A partial module keeps "partial" between the added static or sealed keyword and
             // "class".
             if (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Partial, 0, false, true, false) > -1)
             {
-                if (Target.IsLegacy)
+                if (ProjectFileUtilities.IsLegacyProject)
                 {
                     StringFunctions.ReplaceWord(ref line, Keywords.Partial + " " + Keywords.Module + " ", Keywords.Sealed + " " + Keywords.Partial + " " + Keywords.Class + " ", false);
                 }
@@ -718,7 +718,7 @@ internal static class StatementConverter
                     StringFunctions.ReplaceWord(ref line, Keywords.Partial + " " + Keywords.Module + " ", Keywords.Static + " " + Keywords.Partial + " " + Keywords.Class + " ", false);
                 }
             }
-            else if (Target.IsLegacy)
+            else if (ProjectFileUtilities.IsLegacyProject)
             {
                 StringFunctions.ReplaceWord(ref line, Keywords.Module + " ", Keywords.Sealed + " " + Keywords.Class + " ", false);
             }
@@ -746,11 +746,11 @@ internal static class StatementConverter
     {
         if (modifiers.Length > 0)
         {
-            StringFunctions.ReplaceWord(ref line, modifiers, TypeNames.ConvertModifiers(modifiers, false), false);
+            StringFunctions.ReplaceWord(ref line, modifiers, CommonConverter.GetResultTypeName(modifiers, false), false);
         }
         else
         {
-            SyntaxConverter.ConvertAccessModifiers(ref line, isNested);
+            _g1598._g1617(ref line, !isNested);
         }
 
         StringFunctions.ReplaceWord(ref line, Keywords.Enum, Keywords.Enum, false);
@@ -763,7 +763,7 @@ internal static class StatementConverter
         {
             underlyingName = (line.Substring((asIndex + Keywords.As.Length))).Trim();
             underlyingKind = TypeInference.GetDataType(underlyingName);
-            underlyingName = TypeResolver.GetCSharpName(underlyingKind);
+            underlyingName = TypeInference.GetTypeName(underlyingKind);
             hasUnderlyingType = true;
         }
         else
@@ -796,13 +796,13 @@ internal static class StatementConverter
     {
         int hexIndex = -1;
         while ((hexIndex = StringFunctions.IndexOfInCode(line, "0x", (hexIndex + 1), true, true, false)) > -1) {
-            int literalLength = NumericLiterals.GetLength(line.Substring(hexIndex));
+            int literalLength = NumberUtilities.GetCHexLiteralLength(line.Substring(hexIndex));
             // A length of at least 10 means "0x" plus eight or more digits. Shorter literals
             // always fit in an int and are skipped.
             if (literalLength >= 10) {
                 string literal = line.Substring(hexIndex, literalLength);
                 bool isInvalid;
-                PrimitiveType literalKind = NumericLiterals.GetHexType(literal, SourceLanguage.VBCode, out isInvalid);
+                PrimitiveType literalKind = NumberUtilities.GetHexLiteralType(literal, CodeLanguage.VBCode, out isInvalid);
 
                 if (!isInvalid) {
                     if ((literalKind == PrimitiveType.UnsignedInt) || (literalKind == PrimitiveType.Long) || (literalKind == PrimitiveType.UnsignedLong)) {
@@ -863,11 +863,11 @@ internal static class StatementConverter
     {
         AddPartialModifier(ref line, Keywords.Interface, ref modifiers);
         if (modifiers.Length > 0) {
-            StringFunctions.ReplaceWord(ref line, modifiers, TypeNames.ConvertModifiers(modifiers, false), false);
+            StringFunctions.ReplaceWord(ref line, modifiers, CommonConverter.GetResultTypeName(modifiers, false), false);
         }
         else if (!Settings.IsEnabled(ConversionState.PartialTypeSetting) || (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Partial, 0) <= -1))
         {
-            SyntaxConverter.ConvertAccessModifiers(ref line, isNested);
+            _g1598._g1617(ref line, !isNested);
         }
 
         StringFunctions.ReplaceWord(ref line, Keywords.Interface, Keywords.Interface, false);
@@ -931,7 +931,7 @@ internal static class StatementConverter
                 }
                 else if (notEqualsIndex > -1 && (equalsIndex == -1 || notEqualsIndex < equalsIndex)) {
                     operatorIndex = notEqualsIndex;
-                    SyntaxConverter.ConvertIsNot(ref line, ref typeOfIndex, ref operatorIndex);
+                    _g1598._g1624(ref line, ref typeOfIndex, ref operatorIndex);
                     afterKeyword = typeOfIndex + Keywords.TypeOf.Length;
                 }
                 else {
@@ -948,8 +948,8 @@ internal static class StatementConverter
                         int openIndex = BracketHelper.FindEnclosingOpenBracket(line, typeEnd, BracketType.Round);
                         if (openIndex > -1) {
                             string bracketText = line.Substring(openIndex, 1 + typeEnd - openIndex);
-                            if (!StringHelper.ConsistsOf(bracketText, "() ,")) {
-                                ConversionHelper.RemoveParenthesesAt(ref line, openIndex);
+                            if (StringFunctions.ContainsCharNotIn(bracketText, "() ,")) {
+                                GlobalMembers.RemoveParenthesesAt(ref line, openIndex);
                             }
                         }
                     }
@@ -1013,14 +1013,14 @@ internal static class StatementConverter
             int closeIndex = BracketHelper.FindMatchingClose(line, openIndex, BracketType.Round);
             string targetType = arguments[1].Trim();
             string genericArguments;
-            SyntaxConverter.ExtractGenericArguments(ref targetType, out genericArguments, false, -1, -1);
+            _g1598.Copyright_LorriVik_g1625(ref targetType, out genericArguments, false, -1, -1);
             int typeOpenIndex;
             if (Extensions.EndsWith(targetType, ')'))
             {
                 typeOpenIndex = BracketHelper.FindEnclosingOpenBracket(targetType, (targetType.Length - 1), BracketType.Round);
                 if (typeOpenIndex > -1)
                 {
-                    ConversionHelper.RemoveParenthesesAt(ref targetType, typeOpenIndex);
+                    GlobalMembers.RemoveParenthesesAt(ref targetType, typeOpenIndex);
                 }
             }
 
@@ -1056,7 +1056,7 @@ internal static class StatementConverter
         string condition;
         if (whenIndex > -1)
         {
-            if (Options.UseExceptionFilters)
+            if (ConverterOptions.UseExceptionFilters)
             {
                 // The filter text starts after " When". The condition is taken as it stands.
                 condition = line.Substring((whenIndex + " When".Length)).Trim();
@@ -1081,14 +1081,14 @@ internal static class StatementConverter
         if (asIndex > -1)
         {
             string typeText;
-            DeclarationParser.SplitNameAndType(line.Substring(nameStart).Trim(), out variableName, out typeText);
+            LorriVik.cGeneral2.SplitNameAndType(line.Substring(nameStart).Trim(), out variableName, out typeText);
             string baseType;
             string genericPart;
             string arrayPart;
-            CodeText.SplitType(typeText, out baseType, out genericPart, out arrayPart);
+            GlobalMembers.SplitVbTypeName(typeText, out baseType, out genericPart, out arrayPart);
             typeName = TypeNames.Convert(baseType);
-            genericSuffix = Generics.ToCSharp(genericPart);
-            arraySuffix = CodeText.ConvertArraySuffix(arrayPart);
+            genericSuffix = InstantCSharp.StaticVars.ConvertOfKeyToAngleBrackets(genericPart);
+            arraySuffix = GlobalMembers.ParenthesesToBrackets(arrayPart);
         }
         else if ((line.Trim().Length) > Keywords.Catch.Length)
         {
@@ -1113,7 +1113,7 @@ internal static class StatementConverter
         if (variableName.Length > 0)
         {
             converted = Keywords.Catch + " (" + typeName + genericSuffix + arraySuffix + " " + variableName + ")";
-            Symbols.AddVariable(variableName, "", false, "", typeName, genericSuffix, arraySuffix, false, false, false, false, false, false, false, false, false, false);
+            GlobalVars.AddMember(variableName, "", false, "", typeName, genericSuffix, arraySuffix, false, false, false, false, false, false, false, false, false, false);
         }
         else
         {
@@ -1162,7 +1162,7 @@ internal static class StatementConverter
                 // An explicit "= Nothing" is treated like having no initializer, so it can be
                 // replaced by the first real assignment.
                 bool assignsNothing = (equalsIndex > -1 && Extensions.StartsWithOrdinal(line.Substring(equalsIndex + 1).TrimStart(), "null"));
-                if (Options.CombineDeclarationWithAssignment && ((equalsIndex == -1) || assignsNothing)) {
+                if (ConverterOptions.MoveInitializationToDeclaration && ((equalsIndex == -1) || assignsNothing)) {
                     if (keepDeclarationOnly) {
                         removeAsClause = true;
                     }
@@ -1220,14 +1220,14 @@ internal static class StatementConverter
         {
             if (checkUnused)
             {
-                if (!Project.IsDesignerCode || !Project.IsSnippet)
+                if (!ProjectFileUtilities.IsCurrentFileFormDesigner || !Project.IsSnippet)
                 {
-                    if (Options.CommentOutUnusedLocals || Options.RemoveUnusedLocals)
+                    if (ConverterOptions.CommentUnusedLocals || ConverterOptions.RemoveUnusedLocals)
                     {
                         // Unused-local handling only applies to names not in usedNames and not
                         // starting with the generated-name prefix. Note that Contains is a
                         // substring test on usedNames.
-                        if (!usedNames.Contains(name) && !Extensions.StartsWithOrdinal(name, CodeLayout.GeneratedNamePrefix))
+                        if (!usedNames.Contains(name) && !Extensions.StartsWithOrdinal(name, SharedHelpers.TempVarPrefix))
                         {
                             bool hasInitializer = false;
                             int localEquals = line.IndexOf('=');
@@ -1253,15 +1253,15 @@ internal static class StatementConverter
                             // The search for uses starts on the next line. A local with a real
                             // initializer is always kept, since the initializer may have side
                             // effects.
-                            if (!hasInitializer && !BlockFinder.FindUsage(lines, name, ScopeKind.Local, (lineIndex + 1), false, false, out usageLine, ""))
+                            if (!hasInitializer && !CSharpMethods.FindLine(lines, name, DimConversionTypes.Local, (lineIndex + 1), false, false, out usageLine, ""))
                             {
-                                if (Options.CommentOutUnusedLocals)
+                                if (ConverterOptions.CommentUnusedLocals)
                                 {
                                     StatusList.AddAStatusMessage(ConversionNote.CommentedUnusedLocalVariable);
                                     line = GlobalMembers.CommentOut(line);
                                     return;
                                 }
-                                else if (Options.RemoveUnusedLocals)
+                                else if (ConverterOptions.RemoveUnusedLocals)
                                 {
                                     line = "";
                                     return;
@@ -1297,7 +1297,7 @@ internal static class StatementConverter
                 csModifiers = "";
             }
             else {
-                csModifiers = TypeNames.ConvertModifiers(modifiers, inStructure);
+                csModifiers = CommonConverter.GetResultTypeName(modifiers, inStructure);
             }
         }
         else {
@@ -1477,7 +1477,7 @@ internal static class StatementConverter
             // "As New T(...)" is rewritten by ConvertAsNew only when the first " As " is the one
             // before New. The '=' position is then refreshed, because the line changed.
             if (asIndex == StringFunctions.IndexOfInCode(line, " " + Keywords.As + " " + Keywords.New + " ", 0)) {
-                ConversionHelper.ConvertAsNew(ref line, asIndex + 1);
+                LineConversion.ExpandAsNew(ref line, asIndex + 1);
                 equalsPosition = line.IndexOf('=');
             }
         }
@@ -1485,7 +1485,7 @@ internal static class StatementConverter
         string genericSuffix;
         // Generic arguments are taken out of the declared type before the type is read. The '='
         // position must be taken again afterwards.
-        SyntaxConverter.ExtractGenericArguments(ref line, out genericSuffix, true, 0, equalsPosition);
+        _g1598.Copyright_LorriVik_g1625(ref line, out genericSuffix, true, 0, equalsPosition);
         equalsPosition = line.IndexOf('=');
         string inferredType = "";
         string inferredGeneric = "";
@@ -1520,12 +1520,12 @@ internal static class StatementConverter
                             if ((newIndex > 0) && newIndex == equalsPosition) {
                                 // "= New Object() {..}" with no As clause becomes a bare "{..}"
                                 // initializer. This is not done on legacy targets.
-                                if ((asIndex == -1) && !Target.IsLegacy && StringFunctions.StartsWithWord(line.Substring(newIndex), ("= " + Keywords.New + " " + Keywords.Object + "()"))) {
+                                if ((asIndex == -1) && !ProjectFileUtilities.IsLegacyProject && StringFunctions.StartsWithWord(line.Substring(newIndex), ("= " + Keywords.New + " " + Keywords.Object + "()"))) {
                                     //convert to empty array initializer
                                     int newStart = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.New, newIndex);
                                     int closeParen = line.LastIndexOf(')', openCurly);
                                     line = line.Remove(newStart, (1 + closeParen - newStart));
-                                    StringHelper.RemoveDoubleSpaces(ref line);
+                                    StringFunctions.CollapseSpaces(ref line);
                                 }
                                 else
                                 {
@@ -1544,7 +1544,7 @@ internal static class StatementConverter
                                 // "a = {..}" without New takes its bounds from the name. The
                                 // dimension count is one more than the top-level commas. For
                                 // example, "(,)" gives 2.
-                                ConversionHelper.ExtractArrayBounds(ref line, out arraySuffix, "");
+                                LineConversion.ExtractArrayBounds(ref line, out arraySuffix, "");
                                 int dimensionCount = 1 + StringFunctions.CountOccurrences(arraySuffix, ',', false);
                                 CodeText.ConvertArrayBounds(ref line, dimensionCount);
                             }
@@ -1585,28 +1585,28 @@ internal static class StatementConverter
 
                     // For locals declared As Object, the type may become var or an inferred
                     // concrete type, depending on the options.
-                    if (!isField && (Options.InferObjectTypes || Options.UseVarForObject) && (TypeInference.GetDataType(typeName) == PrimitiveType.Object))
+                    if (!isField && (ConverterOptions.LocalObjectToActualType || ConverterOptions.LocalObjectToVar) && (TypeInference.GetDataType(typeName) == PrimitiveType.Object))
                     {
-                        if (Options.UseVarForObject)
+                        if (ConverterOptions.LocalObjectToVar)
                         {
                             StringFunctions.ReplaceAt(ref line, typeStart, typeName.Length, Keywords.Var);
                             equalsPosition = line.IndexOf('=');
                             typeName = Keywords.Var;
                             InferFromInitializer(line, equalsPosition, out inferredType, out inferredGeneric, out inferredArray);
                         }
-                        else if (Options.InferObjectTypes)
+                        else if (ConverterOptions.LocalObjectToActualType)
                         {
                             string valueText = line.Substring((equalsPosition + 1)).Trim();
                             string valueType;
                             string valueGeneric;
                             string valueArray;
-                            if (TypeResolver.TryInferType(valueText, true, out valueType, out valueGeneric, out valueArray))
+                            if (TypeInference.TryGetExpressionType(valueText, true, out valueType, out valueGeneric, out valueArray))
                             {
                                 if (valueGeneric.Length > 0)
                                 {
                                     if (Extensions.StartsWithOrdinal(valueGeneric, "(Of "))
                                     {
-                                        genericSuffix = Generics.ToCSharp(valueGeneric);
+                                        genericSuffix = InstantCSharp.StaticVars.ConvertOfKeyToAngleBrackets(valueGeneric);
                                     }
                                     else if (Extensions.StartsWith(valueGeneric, '<'))
                                     {
@@ -1641,29 +1641,29 @@ internal static class StatementConverter
                             if (!isField && (equalsPosition > -1))
                             {
                                 arraySuffix = "";
-                                if (ConversionHelper.UseVarForInferred)
+                                if (LineConversion.IsOptionInferOn)
                                 {
                                     typeName = Keywords.Var;
                                     InferFromInitializer(line, equalsPosition, out inferredType, out inferredGeneric, out inferredArray);
                                 }
-                                else if (Options.UseVarForObject)
+                                else if (ConverterOptions.LocalObjectToVar)
                                 {
                                     typeName = Keywords.Var;
                                     InferFromInitializer(line, equalsPosition, out inferredType, out inferredGeneric, out inferredArray);
                                 }
-                                else if (Options.InferObjectTypes)
+                                else if (ConverterOptions.LocalObjectToActualType)
                                 {
                                     string valueText = line.Substring((equalsPosition + 1)).Trim();
                                     string valueType;
                                     string valueGeneric;
                                     string valueArray;
-                                    if (TypeResolver.TryInferType(valueText, true, out valueType, out valueGeneric, out valueArray))
+                                    if (TypeInference.TryGetExpressionType(valueText, true, out valueType, out valueGeneric, out valueArray))
                                     {
                                         if (valueGeneric.Length > 0)
                                         {
                                             if (Extensions.StartsWithOrdinal(valueGeneric, "(Of "))
                                             {
-                                                genericSuffix = Generics.ToCSharp(valueGeneric);
+                                                genericSuffix = InstantCSharp.StaticVars.ConvertOfKeyToAngleBrackets(valueGeneric);
                                             }
                                             else if (Extensions.StartsWith(valueGeneric, '<'))
                                             {
@@ -1761,7 +1761,7 @@ internal static class StatementConverter
                         }
                         else
                         {
-                            System.Collections.Generic.List<string> instanceNames = Symbols.GetInstanceMemberNames();
+                            System.Collections.Generic.List<string> instanceNames = GlobalVars.GetCurrentClassMemberNames();
                             if (instanceNames != null)
                             {
                                 foreach (string instanceName in instanceNames)
@@ -1823,7 +1823,7 @@ internal static class StatementConverter
                     // here. Array initializers are skipped.
                     if (kind == PrimitiveType.String && !hasArrayInitializer && (initializerText.Length > 0))
                     {
-                        VbRuntime.ConvertNewLines(ref initializerText, (Options.NewLineStyle == "NewLine"));
+                        VbRuntime.ConvertNewLines(ref initializerText, (ConverterOptions.ConvertVbCrLf == ConverterOptions.CrLfAsNewLine));
                         SyntaxConverter.ConvertStringLiteral(ref initializerText);
 
                         line = (line.Substring(0, (equalsPosition + 1)) + " " + initializerText);
@@ -1854,10 +1854,10 @@ internal static class StatementConverter
                 }
                 string arrayName = ConversionHelper.GetArrayVariableName(line);
                 string bounds = "";
-                ConversionHelper.ExtractArrayBounds(ref line, out bounds, "");
+                LineConversion.ExtractArrayBounds(ref line, out bounds, "");
                 // Bounds made only of brackets, spaces and commas are empty ranks. Array
                 // declarations with real sizes keep the bounds as the suffix.
-                if (StringHelper.ConsistsOf(bounds, "[] ,"))
+                if (!StringFunctions.ContainsCharNotIn(bounds, "[] ,"))
                 {
                     ConversionHelper.ConvertArrayDeclaration(line, genericSuffix, bounds, arrayName, out arraySuffix, out trailingInitializer, out hasTrailingInitializer, out hasArrayInitializer);
                 }
@@ -1884,7 +1884,7 @@ internal static class StatementConverter
                         if (!isField && fullEquals > -1)
                         {
                             arraySuffix = "";
-                            if (ConversionHelper.UseVarForInferred)
+                            if (LineConversion.IsOptionInferOn)
                             {
                                 typeName = Keywords.Var;
                                 InferFromInitializer(fullLine, fullEquals, out inferredType, out inferredGeneric, out inferredArray);
@@ -1899,7 +1899,7 @@ internal static class StatementConverter
         string genericText;
         if (inferredGeneric.Length > 0)
         {
-            genericText = Generics.ToCSharp(inferredGeneric);
+            genericText = InstantCSharp.StaticVars.ConvertOfKeyToAngleBrackets(inferredGeneric);
         }
         else
         {
@@ -1918,7 +1918,7 @@ internal static class StatementConverter
         string arrayText;
         if (inferredArray.Length > 0)
         {
-            arrayText = CodeText.ConvertArraySuffix(inferredArray);
+            arrayText = GlobalMembers.ParenthesesToBrackets(inferredArray);
             isArray = true;
         }
         else
@@ -1939,7 +1939,7 @@ internal static class StatementConverter
             }
             else
             {
-                defaultValue = DefaultValues.GetDefault(declaredType, genericText, false);
+                defaultValue = DeclarationHelpers.GetDefaultValue(declaredType, genericText, false);
             }
         }
         else if (!isField && !hasInitialization && !hasTrailingInitializer && !skipDefaultValue)
@@ -1953,7 +1953,7 @@ internal static class StatementConverter
             }
             else
             {
-                defaultValue = DefaultValues.GetDefault(csTypeName, genericSuffix, false);
+                defaultValue = DeclarationHelpers.GetDefaultValue(csTypeName, genericSuffix, false);
             }
         }
         if (defaultValue.Length > 0)
@@ -2007,7 +2007,7 @@ internal static class StatementConverter
             }
             if (registerSymbol)
             {
-                Symbols.AddVariable(name, className, isField, csModifiers, csTypeName, "", arraySuffix, false, false, false, false, false, true, false, false, false, false);
+                GlobalVars.AddMember(name, className, isField, csModifiers, csTypeName, "", arraySuffix, false, false, false, false, false, true, false, false, false, false);
             }
         }
         else
@@ -2076,7 +2076,7 @@ internal static class StatementConverter
             }
             if (registerSymbol)
             {
-                Symbols.AddVariable(name, className, isField, csModifiers, declaredType, genericText, arrayText, isWithEvents, isStatic, isArray || DeclarationParser.IsArrayType(declaredType), false, modifiers == "Protected", false, false, false, false, false);
+                GlobalVars.AddMember(name, className, isField, csModifiers, declaredType, genericText, arrayText, isWithEvents, isStatic, isArray || DeclarationParser.IsArrayType(declaredType), false, modifiers == "Protected", false, false, false, false, false);
             }
             if (!deferInitializers)
             {
@@ -2095,7 +2095,7 @@ internal static class StatementConverter
             // dynamic is only considered for non-array declarations on non-legacy targets. It
             // applies when the value comes from CreateObject or the variable is used in a
             // late-bound way.
-            if (!Target.IsLegacy && !deferInitializers && arrayText.Length == 0)
+            if (!ProjectFileUtilities.IsLegacyProject && !deferInitializers && arrayText.Length == 0)
             {
                 bool makeDynamic = false;
                 if (!isField && csTypeName == Keywords.Var)
@@ -2120,15 +2120,15 @@ internal static class StatementConverter
                             int endIndex;
                             if (inStructure)
                             {
-                                endIndex = BlockFinder.FindStructureEnd(lines, lineIndex);
+                                endIndex = CSharpMethods.FindEndStructure(lines, lineIndex);
                             }
                             else if (inModule)
                             {
-                                endIndex = BlockFinder.FindModuleEnd(lines, lineIndex);
+                                endIndex = CSharpMethods.FindEndModule(lines, lineIndex);
                             }
                             else
                             {
-                                endIndex = BlockFinder.FindClassEnd(lines, lineIndex);
+                                endIndex = CSharpMethods.FindEndClass(lines, lineIndex);
                             }
                             // When no end of the enclosing type is found, the search runs to the
                             // last line.
@@ -2139,10 +2139,10 @@ internal static class StatementConverter
                             if (endIndex > -1)
                             {
                                 System.Collections.Generic.List<string> accessLines = new System.Collections.Generic.List<string>();
-                                BlockFinder.FindLinesUsing(lines, name + ".", lineIndex + 1, endIndex, false, false, accessLines);
+                                CSharpMethods.CollectMatchingLines(lines, name + ".", lineIndex + 1, endIndex, false, false, accessLines);
                                 foreach (string accessLine in accessLines)
                                 {
-                                    if (TypeNames.IsLateBoundUse(accessLine, name))
+                                    if (CommonConverter.UsesLateBoundMember(accessLine, name))
                                     {
                                         StringFunctions.ReplaceWord(ref line, Keywords.Object, Keywords.Dynamic, false, false, true);
                                         makeDynamic = true;
@@ -2161,7 +2161,7 @@ internal static class StatementConverter
                         }
                         else
                         {
-                            int methodEnd = BlockFinder.FindMethodEnd(lines, lineIndex);
+                            int methodEnd = CSharpMethods.FindEndMethod(lines, lineIndex);
                             // Within the method, a later "name = CreateObject(...)" also counts as
                             // a late-bound use.
                             for (int index = lineIndex; index < methodEnd; index++)
@@ -2171,7 +2171,7 @@ internal static class StatementConverter
                                 {
                                     string comment;
                                     GlobalMembers.SplitTrailingComment(ref lineText, out comment);
-                                    if (TypeNames.IsLateBoundUse(lineText, name))
+                                    if (CommonConverter.UsesLateBoundMember(lineText, name))
                                     {
                                         StringFunctions.ReplaceWord(ref line, Keywords.Object, Keywords.Dynamic, false, false, true);
                                         makeDynamic = true;
@@ -2197,7 +2197,7 @@ internal static class StatementConverter
                     ConversionState.UsesDynamic = true;
                     // dynamic needs framework 4 or later. Older targets get a warning, but the
                     // line keeps dynamic.
-                    if (Target.Framework == FrameworkVersion.Version2 || Target.Framework == FrameworkVersion.Version3 || Target.Framework == FrameworkVersion.Version3p5)
+                    if (ProjectFileUtilities.TargetFramework == FrameworkVersion.Version2 || ProjectFileUtilities.TargetFramework == FrameworkVersion.Version3 || ProjectFileUtilities.TargetFramework == FrameworkVersion.Version3p5)
                     {
                         StatusList.AddAStatusMessage(ConversionNote.DynamicRequiresVersionFourOrHigherFramework);
                     }
@@ -2259,7 +2259,7 @@ internal static class StatementConverter
                         {
                             //for VB object initializer right after array creation initializer
                             int parenIndex = line.IndexOf('(', (closeIndex + 1));
-                            ConversionHelper.RemoveParenthesesAt(ref line, parenIndex);
+                            GlobalMembers.RemoveParenthesesAt(ref line, parenIndex);
                         }
                         line = line.Insert(openIndex, "new[] ");
                         // The index moves past the inserted text, so the same brace is not found
@@ -2291,7 +2291,7 @@ internal static class StatementConverter
             line = line.Remove(fromIndex, Keywords.From.Length);
             // Only a From directly after a generic type, or a generic type with "()", is looked
             // at. Only List types are rewritten.
-            if ((StringFunctions.PreviousNonWhitespaceChar(line, fromIndex - 1) == '>') || Extensions.EndsWithOrdinal(TextHelper.RemoveTrailingWhitespace(line.Substring(0, fromIndex)), ">()"))
+            if ((StringFunctions.PreviousNonWhitespaceChar(line, fromIndex - 1) == '>') || Extensions.EndsWithOrdinal(line.Substring(0, fromIndex).TrimEnd(), ">()"))
             {
                 int closeAngle = line.LastIndexOf('>', fromIndex);
                 int openAngle = BracketHelper.FindEnclosingOpenBracket(line, closeAngle, BracketType.Angle);
@@ -2475,7 +2475,7 @@ internal static class StatementConverter
     /// </summary>
     internal static void ConvertDirective(ref string line)
     {
-        line = CodeText.NormalizeDirective(line);
+        line = StringFunctions.RemoveExtraSpaces(line);
         if (StringFunctions.StartsWithWord(line.TrimStart(), "#Disable") || StringFunctions.StartsWithWord(line.TrimStart(), "#Enable"))
         {
             StringFunctions.ReplaceWord(ref line, "#Disable Warning", "#pragma warning disable", false);
@@ -2492,9 +2492,9 @@ internal static class StatementConverter
                 {
                     line = line.Remove(thenIndex, (1 + Keywords.Then.Length));
                 }
-                ConversionHelper.ConvertLogicalOperators(ref line);
-                ConversionHelper.ConvertComparisonOperators(ref line);
-                ConversionHelper.ConvertBooleanLiterals(ref line);
+                GlobalMembers.ConvertLogicalOperators(ref line);
+                GlobalMembers.ConvertComparisonOperators(ref line);
+                GlobalMembers.ConvertBooleanLiterals(ref line);
                 // _MyType comparisons are exempt from the explicit-value warning.
                 if (!line.Contains("_MyType") && (line.Contains("<>") || line.Contains("=")))
                 {
@@ -2509,9 +2509,9 @@ internal static class StatementConverter
                 {
                     line = line.Remove(thenIndex, (1 + Keywords.Then.Length));
                 }
-                ConversionHelper.ConvertLogicalOperators(ref line);
-                ConversionHelper.ConvertComparisonOperators(ref line);
-                ConversionHelper.ConvertBooleanLiterals(ref line);
+                GlobalMembers.ConvertLogicalOperators(ref line);
+                GlobalMembers.ConvertComparisonOperators(ref line);
+                GlobalMembers.ConvertBooleanLiterals(ref line);
                 if (!line.Contains("_MyType") && (line.Contains("<>") || line.Contains("=")))
                 {
                     StatusList.AddAStatusMessage(ConversionNote.CSharpCompilerConstantsCannotBeSetToExplicitValues);
@@ -2527,12 +2527,12 @@ internal static class StatementConverter
                         (StringFunctions.EndsWithWord(line.TrimEnd(), "= \"TRUE\"", true, false) || StringFunctions.EndsWithWord(line.TrimEnd(), "=\"TRUE\"", true, false)))
                     {
                         StringFunctions.ReplaceWord(ref line, "#Const", "#define", false);
-                        ConversionHelper.ConvertLogicalOperators(ref line);
+                        GlobalMembers.ConvertLogicalOperators(ref line);
                     }
                     else if (StringFunctions.EndsWithWord(line.TrimEnd(), "= Nothing", true, false))
                     {
                         StringFunctions.ReplaceWord(ref line, "#Const", "#undef", false);
-                        ConversionHelper.RemoveConstantValue(ref line);
+                        GlobalMembers.RemoveConstantValue(ref line);
                     }
                     else {
                         StatusList.AddAStatusMessage(ConversionNote.CSharpCompilerConstantsCannotBeSetToExplicitValues);
@@ -2582,7 +2582,7 @@ internal static class StatementConverter
             {
                 // When generic arguments were taken out, the line shrank, so the In position is
                 // found again.
-                bool extracted = SyntaxConverter.ExtractGenericArguments(ref line, out genericSuffix, true, asIndex, inIndex);
+                bool extracted = _g1598.Copyright_LorriVik_g1625(ref line, out genericSuffix, true, asIndex, inIndex);
                 if (extracted)
                 {
                     inIndex = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.In, forEachIndex);
@@ -2598,7 +2598,7 @@ internal static class StatementConverter
                     int closeIndex = BracketHelper.FindMatchingClose(line, openIndex, BracketType.Round);
                     if (closeIndex > -1)
                     {
-                        arraySuffix = CodeText.ConvertArraySuffix(line.Substring(openIndex, 1 + closeIndex - openIndex));
+                        arraySuffix = GlobalMembers.ParenthesesToBrackets(line.Substring(openIndex, 1 + closeIndex - openIndex));
                         line = line.Remove(openIndex, 1 + closeIndex - openIndex);
                     }
                 }
@@ -2607,7 +2607,7 @@ internal static class StatementConverter
                 line = line.Remove(asIndex - 1, 2 + Keywords.As.Length + typeName.Length);
                 typeName = TypeNames.Convert(typeName);
                 inIndex = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.In, forEachIndex);
-                Symbols.AddVariable(variableName, "", false, Keywords.Dim, typeName, genericSuffix, arraySuffix, false, false, hasArraySuffix, true, false, false, false, false, false, false);
+                GlobalVars.AddMember(variableName, "", false, Keywords.Dim, typeName, genericSuffix, arraySuffix, false, false, hasArraySuffix, true, false, false, false, false, false, false);
                 ConversionHelper.RegisterLoopVariable(line, lines, lineIndex, variableName, typeName, genericSuffix, arraySuffix);
             }
             else
@@ -2621,7 +2621,7 @@ internal static class StatementConverter
                         genericSuffix = loopVariables[i].GenericSuffix;
                         arraySuffix = loopVariables[i].ArraySuffix;
                         // A reused outer variable is registered under the name + "WithinLoop".
-                        Symbols.AddVariable(variableName + "WithinLoop", "", false, Keywords.Dim, typeName, genericSuffix, arraySuffix, false, false, (arraySuffix.Length > 0), true, false, false, false, false, false, false);
+                        GlobalVars.AddMember(variableName + "WithinLoop", "", false, Keywords.Dim, typeName, genericSuffix, arraySuffix, false, false, (arraySuffix.Length > 0), true, false, false, false, false, false, false);
                         break;
                     }
                 }
@@ -2639,9 +2639,9 @@ internal static class StatementConverter
                     string secondArgument = arguments[1].Trim();
                     // For "If(x, {})", the empty braces get a typed empty initializer matching x's
                     // type, so that C# can infer the type.
-                    if ((secondArgument == "{}") && TypeResolver.TryInferType(firstArgument, true, out string argumentType, out string argumentGeneric, out string argumentArray)) {
-                        TypeDescriptor descriptor = new TypeDescriptor(argumentType, argumentGeneric, argumentArray);
-                        if (descriptor.ConvertEmptyInitializer(ref secondArgument, "", false)) {
+                    if ((secondArgument == "{}") && TypeInference.TryGetExpressionType(firstArgument, true, out string argumentType, out string argumentGeneric, out string argumentArray)) {
+                        ConversionTarget descriptor = new ConversionTarget(argumentType, argumentGeneric, argumentArray);
+                        if (descriptor.TryCoerce(ref secondArgument, "", false)) {
                             string replacement = ("If(" + firstArgument + ", " + secondArgument + ")");
                             StringFunctions.ReplaceWord(ref line, collection, replacement, false, false, true);
                         }
@@ -2652,9 +2652,9 @@ internal static class StatementConverter
                     string condition = arguments[0].Trim();
                     string trueValue = arguments[1].Trim();
                     string falseValue = arguments[2].Trim();
-                    if ((falseValue == "{}") && TypeResolver.TryInferType(trueValue, true, out string valueType, out string valueGeneric, out string valueArray)) {
-                        TypeDescriptor descriptor = new TypeDescriptor(valueType, valueGeneric, valueArray);
-                        if (descriptor.ConvertEmptyInitializer(ref falseValue, "", false)) {
+                    if ((falseValue == "{}") && TypeInference.TryGetExpressionType(trueValue, true, out string valueType, out string valueGeneric, out string valueArray)) {
+                        ConversionTarget descriptor = new ConversionTarget(valueType, valueGeneric, valueArray);
+                        if (descriptor.TryCoerce(ref falseValue, "", false)) {
                             string replacement = ("If(" + condition + ", " + trueValue + ", " + falseValue + ")");
                             StringFunctions.ReplaceWord(ref line, collection, replacement, false, false, true);
                         }
@@ -2664,7 +2664,7 @@ internal static class StatementConverter
 
             if (typeName.Length == 0)
             {
-                typeName = Symbols.GetVariableType(variableName);
+                typeName = GlobalVars.LookupMemberText(variableName);
                 if (typeName.Length == 0)
                 {
                     typeName = Keywords.Var;
@@ -2674,7 +2674,7 @@ internal static class StatementConverter
                     string collectionType;
                     string collectionGeneric;
                     string collectionArray;
-                    if (TypeResolver.TryInferType(collection, true, out collectionType, out collectionGeneric, out collectionArray))
+                    if (TypeInference.TryGetExpressionType(collection, true, out collectionType, out collectionGeneric, out collectionArray))
                     {
                         // From the collection's type: an array gives its element type, a
                         // dictionary gives KeyValuePair, a single-argument generic gives its
@@ -2692,13 +2692,13 @@ internal static class StatementConverter
                                 elementType = "KeyValuePair";
                                 elementGeneric = collectionGeneric;
                             }
-                            else if (Extensions.StartsWith(collectionGeneric, '<') && Extensions.EndsWith(collectionGeneric, '>') && Generics.CountArguments(collectionGeneric) == 1)
+                            else if (Extensions.StartsWith(collectionGeneric, '<') && Extensions.EndsWith(collectionGeneric, '>') && InstantCSharp.StaticVars.GetTypeArgumentCount(collectionGeneric) == 1)
                             {
                                 string argumentText = Generics.GetArguments(collectionGeneric);
                                 string argumentType;
                                 string argumentGeneric;
                                 string argumentArray;
-                                CodeText.SplitCSharpType(argumentText, out argumentType, out argumentGeneric, out argumentArray);
+                                GlobalMembers.SplitTypeName(argumentText, out argumentType, out argumentGeneric, out argumentArray);
                                 if (IdentifierHelper.IsValidIdentifier(argumentType))
                                 {
                                     elementType = argumentType;
@@ -2711,7 +2711,7 @@ internal static class StatementConverter
                         {
                             elementType = "char";
                         }
-                        else if (TypeResolver.TryInferType((collection + "[0]"), true, out string indexedType, out string indexedGeneric, out string indexedArray))
+                        else if (TypeInference.TryGetExpressionType((collection + "[0]"), true, out string indexedType, out string indexedGeneric, out string indexedArray))
                         {
                             elementType = indexedType;
                             elementGeneric = indexedGeneric;
@@ -2723,7 +2723,7 @@ internal static class StatementConverter
                     }
                     if (elementType.Length > 0)
                     {
-                        Symbols.AddVariable(variableName, "", false, Keywords.Dim, elementType, elementGeneric, elementArray, false, false, false, true, false, false, false, false, false, false);
+                        GlobalVars.AddMember(variableName, "", false, Keywords.Dim, elementType, elementGeneric, elementArray, false, false, false, true, false, false, false, false, false, false);
                     }
                 }
             }
@@ -2744,7 +2744,7 @@ internal static class StatementConverter
         InsertArrayCreation(ref line, inIndex + Keywords.In.Length);
 
         int blockEnd;
-        blockEnd = BlockFinder.FindForEachEnd(lines, lineIndex);
+        blockEnd = CSharpMethods.FindNext(lines, lineIndex);
         if (blockEnd > -1)
         {
             SyntaxConverter.ConvertForEachBody(line, lines, lineIndex, blockEnd, output);
@@ -2776,7 +2776,7 @@ internal static class StatementConverter
         {
             parameterText = declaration.Substring((openIndex + 1), (closeIndex - openIndex - 1));
         }
-        string parameters = TypeNames.ConvertParameters(parameterText, out _, out _, false, false, false, null, -1);
+        string parameters = CommonConverter.ConvertVbParameters(parameterText, out _, out _, false, false, false, null, -1);
 
         string returnType = "";
         string returnGeneric = "";
@@ -2796,17 +2796,17 @@ internal static class StatementConverter
                 int asIndex = StringFunctions.IndexOfInCode(afterParameters, " " + Keywords.As + " ", 0);
                 returnText = afterParameters.Substring((asIndex + " As ".Length)).Trim();
             }
-            CodeText.SplitType(returnText, out string baseType, out string genericPart, out string arrayPart);
+            GlobalMembers.SplitVbTypeName(returnText, out string baseType, out string genericPart, out string arrayPart);
             returnType = TypeNames.Convert(baseType);
-            returnGeneric = Generics.ToCSharp(genericPart);
-            returnArray = CodeText.ConvertArraySuffix(arrayPart);
+            returnGeneric = InstantCSharp.StaticVars.ConvertOfKeyToAngleBrackets(genericPart);
+            returnArray = GlobalMembers.ParenthesesToBrackets(arrayPart);
         }
         else
         {
             returnType = Keywords.Void;
         }
 
-        string csModifiers = TypeNames.ConvertModifiers(modifiers, false);
+        string csModifiers = CommonConverter.GetResultTypeName(modifiers, false);
         string[] words = StringFunctions.SplitOutsideBrackets(declaration.Substring(0, openIndex), ' ', false);
         string charSet = "";
         bool hasCharSet = false;
@@ -2987,7 +2987,7 @@ internal static class StatementConverter
         genericSuffix = "";
         arraySuffix = "";
         string valueText = line.Substring((equalsIndex + 1)).Trim();
-        if (TypeResolver.TryInferType(valueText, true, out typeName, out string valueGeneric, out arraySuffix))
+        if (TypeInference.TryGetExpressionType(valueText, true, out typeName, out string valueGeneric, out arraySuffix))
         {
             if (valueGeneric.Length > 0)
             {

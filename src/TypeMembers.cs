@@ -254,7 +254,7 @@ internal static class TypeMembers
 				StringFunctions.ReplaceWord(ref code, value, key, true, false, true);
 				// The second pass matches the bare generic name. For example, "List(Of T)" would
 				// also restore plain "List".
-				value = TypeText.RemoveGenericArguments(value);
+				value = RemoveGenericArguments(value);
 				StringFunctions.ReplaceWord(ref code, value, key, true, false, true);
 			}
 		}
@@ -2113,6 +2113,50 @@ internal static class TypeMembers
 		}
 	}
 	/// <summary>
+	/// The base class of the type being parsed, by which the types nested in it are reached.
+	/// </summary>
+	private static List<string> CurrentBaseClasses
+	{
+		get
+		{
+			List<string> baseClasses = new List<string>();
+			TypeDefinition current = CurrentTypeDefinition;
+			if (current != null && current.BaseClass != null)
+			{
+				baseClasses.Add(current.BaseClass.QualifiedName);
+			}
+			return baseClasses;
+		}
+	}
+	/// <summary>
+	/// The type arguments part of a type name, "(Of ...)" or "&lt;...&gt;", or "" when it has none.
+	/// </summary>
+	private static string GetTypeParameterText(string typeName)
+	{
+		int start = StringFunctions.IndexOfInCode(typeName, "(Of ", 0, false, false, false);
+		if (start == -1)
+		{
+			start = StringFunctions.IndexOfInCode(typeName, '<', 0);
+		}
+		if (start == -1)
+		{
+			return "";
+		}
+		return typeName.Substring(start).Trim();
+	}
+	/// <summary>
+	/// The type name without its type arguments: "List(Of T)" and "List<T>" give "List".
+	/// </summary>
+	private static string RemoveGenericArguments(string typeName)
+	{
+		string typeArguments = GetTypeParameterText(typeName);
+		if (typeArguments.Length == 0)
+		{
+			return typeName;
+		}
+		return typeName.Substring(0, typeName.Length - typeArguments.Length).TrimEnd();
+	}
+	/// <summary>
 	/// Yields each declared type in the base-class chain, starting with typeName. Each base is
 	/// resolved using the qualification, imports and base list recorded where it was declared. The
 	/// walk ends at an undeclared base or at a name seen before.
@@ -2127,8 +2171,8 @@ internal static class TypeMembers
 		string sNextPossiblyQualifiedClassName = typeName;
 		int iNextTypeParams = typeParameterCount;
 		string sNextActiveQualificationAtDeclaration = PreprocessDirectiveStack.TypeAndNamespaceNesting;
-		List<string> oNextImportsList = Imports.CurrentImports;
-		List<string> oNextBaseClasses = Parser.CurrentBaseClasses;
+		List<string> oNextImportsList = NestedTypeQualifier.HandledNamespaces;
+		List<string> oNextBaseClasses = CurrentBaseClasses;
 		bool bNextClassExists = true;
 
 		while (bNextClassExists)
@@ -2138,7 +2182,7 @@ internal static class TypeMembers
 			List<TypeDefinition> oListOfTypes;
 			if (typeDefinitions.TryGetValue(sNextSimpleClassName, out oListOfTypes))
 			{
-				TypeDefinition oFoundType = TypeResolver.FindType(sNextPossiblyQualifiedClassName, iNextTypeParams, oListOfTypes, sNextActiveQualificationAtDeclaration, oNextImportsList, oNextBaseClasses);
+				TypeDefinition oFoundType = TypeInference.FindTypeInScope(sNextPossiblyQualifiedClassName, iNextTypeParams, oListOfTypes, sNextActiveQualificationAtDeclaration, oNextBaseClasses, oNextImportsList);
 				if (oFoundType != null)
 				{
 					yield return new BaseTypeMatch(oFoundType, sNextPossiblyQualifiedClassName, sNextSimpleClassName, sNextActiveQualificationAtDeclaration, oNextImportsList, oNextBaseClasses);
@@ -2293,14 +2337,14 @@ internal static class TypeMembers
 						string sQualifier;
 						if (sBoundingType.Length > 0)
 						{
-							sQualifier = TypeText.RemoveGenericArguments(sBoundingType);
+							sQualifier = RemoveGenericArguments(sBoundingType);
 						}
 						else
 						{
 							sQualifier = "";
 						}
 
-						string sTypeParams = Expressions.GetTypeParameterText(sTypeName);
+						string sTypeParams = GetTypeParameterText(sTypeName);
 						
 						sCurrentLocalVarType.SetType(CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(sNamespace), sQualifier, sTypeParams);
 						break;

@@ -2060,21 +2060,21 @@ internal static class TypeMembers
 			return;
 		}
 
-		ExternalType ctdef = ExternalTypes.Classes.Find(typeName, typeParameterCount);
+		Copyright_LorriVik_g1920 ctdef = FrameworkTypeInfo.ProjectTypes.GetClass(typeName, typeParameterCount) ?? FrameworkTypeInfo.AssemblyTypes.GetClass(typeName, typeParameterCount);
 		if (ctdef != null)
 		{
-			hierarchy.Add(ctdef.Name);
-			if (ctdef.BaseType != null)
+			hierarchy.Add(ctdef._g803);
+			if (ctdef._g1921 != null)
 			{
-				AddExternalBaseTypes(ctdef.BaseType.Name, ctdef.BaseType.TypeParameterCount, hierarchy);
+				AddExternalBaseTypes(ctdef._g1921._g803, ctdef._g1921._g804, hierarchy);
 			}
 		}
 		else
 		{
-			ctdef = ExternalTypes.Interfaces.Find(typeName, typeParameterCount);
-			if (ctdef != null)
+			_g1923 interfaceDef = FrameworkTypeInfo.ProjectTypes.GetInterface(typeName, typeParameterCount) ?? FrameworkTypeInfo.AssemblyTypes.GetInterface(typeName, typeParameterCount);
+			if (interfaceDef != null)
 			{
-				hierarchy.Add(ctdef.Name);
+				hierarchy.Add(interfaceDef._g803);
 			}
 			else
 			{
@@ -2312,7 +2312,7 @@ internal static class TypeMembers
 	/// argument. Works on clones and swaps in the new list. Nothing happens unless the parameter
 	/// and argument counts are equal.
 	/// </summary>
-	private static void ReplaceLocalVariableTypeParameters(ref List<LocalVariable> localVariables, List<string> typeParameters, List<string> typeArguments)
+	private static void ReplaceLocalVariableTypeParameters(ref List<_g1529> localVariables, List<string> typeParameters, List<string> typeArguments)
 	{
 		if (localVariables == null || localVariables.Count == 0)
 		{
@@ -2320,11 +2320,11 @@ internal static class TypeMembers
 		}
 		if (typeParameters != null && typeArguments != null && typeParameters.Count == typeArguments.Count)
 		{
-			List<LocalVariable> sLocalVarTypes = new List<LocalVariable>();
+			List<_g1529> sLocalVarTypes = new List<_g1529>();
 
 			for (int v = 0; v < localVariables.Count; v++)
 			{
-				LocalVariable sCurrentLocalVarType = localVariables[v].Clone;
+				_g1529 sCurrentLocalVarType = localVariables[v]._g171;
 				sLocalVarTypes.Add(sCurrentLocalVarType);
 
 				for (int t = 0; t < typeParameters.Count; t++)
@@ -2337,16 +2337,16 @@ internal static class TypeMembers
 						string sQualifier;
 						if (sBoundingType.Length > 0)
 						{
-							sQualifier = RemoveGenericArguments(sBoundingType);
+							sQualifier = sBoundingType;
 						}
 						else
 						{
 							sQualifier = "";
 						}
 
-						string sTypeParams = GetTypeParameterText(sTypeName);
+						string sTypeParams = sTypeName;
 						
-						sCurrentLocalVarType.SetType(CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(sNamespace), sQualifier, sTypeParams);
+						sCurrentLocalVarType._g1542(CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(sNamespace), sQualifier, sTypeParams);
 						break;
 					}
 				}
@@ -2618,7 +2618,7 @@ internal static class TypeMembers
 										ReplaceTypeParameter(ref copy.Type, typeParameters, typeArguments);
 									}
 
-									ReplaceLocalVariableTypeParameters(ref copy.LocalVariables, typeParameters, typeArguments);
+									ReplaceLocalVariableTypeParameters(ref copy._g799, typeParameters, typeArguments);
 
 									if (!variablesByClass.ContainsKey(currentClass))
 									{
@@ -2648,7 +2648,7 @@ internal static class TypeMembers
 										ReplaceTypeParameter(ref copy.Type, typeParameters, typeArguments);
 									}
 
-									ReplaceLocalVariableTypeParameters(ref copy.LocalVariables, typeParameters, typeArguments);
+									ReplaceLocalVariableTypeParameters(ref copy._g799, typeParameters, typeArguments);
 
 									if (!variablesByClass.ContainsKey(currentClass))
 									{

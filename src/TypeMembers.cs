@@ -250,7 +250,7 @@ internal static class TypeMembers
 				string value = replacements[key];
 				// Both the normalized value and its form without generic arguments are restored. A
 				// later reference may be written with or without the type arguments.
-				TypeNames.Normalize(ref value);
+				LineFixups.ConvertGenericTypeArguments(ref value);
 				StringFunctions.ReplaceWord(ref code, value, key, true, false, true);
 				// The second pass matches the bare generic name. For example, "List(Of T)" would
 				// also restore plain "List".
@@ -1072,7 +1072,7 @@ internal static class TypeMembers
 		string typeName, arrayInfo, unplacedArraySizeSpecifier;
 		if (TryGetFunctionType(expression, out typeName, out arrayInfo, out unplacedArraySizeSpecifier, localFunctions, functionsByClass, functionsByName) || TryGetVariableType(expression, out typeName, out arrayInfo, out unplacedArraySizeSpecifier, variablesByClass, variablesByName))
 		{
-			return TypeText.FormatArrayInfo(arrayInfo, dimension);
+			return InstantCSharp.StaticVars.GetTypeArgumentAt(arrayInfo, dimension);
 		}
 		else
 		{

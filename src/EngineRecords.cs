@@ -285,6 +285,11 @@ internal class FunctionDefinition
 	/// are told apart by their arguments).
 	/// </summary>
 	internal bool IsOverloadResolving;
+	/// <summary>
+	/// The declaring type is generic (as VariableDefinition._g794), so a qualifier match allows for
+	/// its type arguments.
+	/// </summary>
+	internal bool _g794;
 
 	internal FunctionDefinition(string name, string className, bool isPrivate, string typeName, string typeModifier, string arraySuffix, bool isProperty, bool isShared, bool isArray, bool flagA, bool isProtected, bool flagB, bool flagC,
 		bool isClassMember, bool isTemporary, bool flagD, bool isGlobal, bool sameNameAsType, NamingConflict conflict, bool isExcluded)
@@ -399,6 +404,10 @@ internal class VariableDefinition
 	/// </summary>
 	internal bool IsConstant;
 	/// <summary>
+	/// The member's type is an array (as FunctionDefinition.Copyright_LorriVik_g855).
+	/// </summary>
+	internal bool Copyright_LorriVik_g855;
+	/// <summary>
 	/// The namespace of the type the member was inherited into (TypeMembers.CopyInheritedMembers).
 	/// </summary>
 	internal string Namespace = "";
@@ -412,6 +421,7 @@ internal class VariableDefinition
 		ClassName = ownerName;
 		QualifiedClassName = ownerName;
 		Type = new VariableTypeInfo(typeName, typeModifier, arraySuffix, false, typeParameterIndexes, false);
+		Copyright_LorriVik_g855 = Type.IsArray;
 		IsPrivate = isPrivate;
 		_g1554 = isProtected;
 		IsProperty = isProperty;

@@ -245,7 +245,7 @@ internal static class TypeMembers
 		foreach (string key in replacements.Keys)
 		{
 			// Values that contain Microsoft.VisualBasic are never restored in the whole-code path.
-			if (Extensions.IndexOfOrdinal(replacements[key], "Microsoft.VisualBasic") == -1)
+			if (Extensions.IndexOfIgnoreCase(replacements[key], "Microsoft.VisualBasic") == -1)
 			{
 				string value = replacements[key];
 				// Both the normalized value and its form without generic arguments are restored. A

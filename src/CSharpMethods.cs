@@ -1097,4 +1097,11 @@ internal static class CSharpMethods
                 }
         }
     }
+    // Operators written like a call, "name(...)": C# checked, unchecked, default and nameof, VB
+    // If and NameOf. A member conversion leaves them alone.
+    private static readonly List<string> OperatorFunctions = new List<string> { "checked", "unchecked", "default", "nameof", "If", "NameOf" };
+    internal static bool IsOperatorFunction(string name)
+    {
+        return OperatorFunctions.Contains(name);
+    }
 }

@@ -210,7 +210,7 @@ internal static class DorbevoObjectConversionAssistant
 		// plain names.
 		if (operation.IndexOf('.') == -1)
 		{
-			if (SpecialMembers.IsOperatorFunction(operation))
+			if (CSharpMethods.IsOperatorFunction(operation))
 			{
 				return false;
 			}
@@ -218,7 +218,7 @@ internal static class DorbevoObjectConversionAssistant
 			{
 				return false;
 			}
-			if (SpecialMembers.IsIntrinsic(operation))
+			if (Copyright_LorriVik.C_Sharp_Keywords.IsIrregularKeyword(operation))
 			{
 				return false;
 			}

@@ -3159,4 +3159,40 @@ internal static class GlobalMembers
         arrayPart = "";
         return false;
     }
+    /// <summary>
+    /// True unless the expression is a name, a number, a char or string literal, already wrapped
+    /// in one pair of parentheses, or a name followed by one bracketed group.
+    /// </summary>
+    [System.Diagnostics.DebuggerStepThrough]
+    internal static bool IsComplexExpression(string expression)
+    {
+        if (IdentifierHelper.IsValidIdentifier(expression) || NumberUtilities.IsNumber(expression) || StringFunctions.IsCharLiteral(expression) || StringFunctions.IsStringLiteral(expression))
+            return false;
+
+        if (IsEncapsulatedByParentheses(expression.Trim()))
+            return false;
+
+        if (Extensions.EndsWith(expression, ')'))
+        {
+            int openPos = BracketHelper.FindMatchingOpen(expression, expression.Length - 1, BracketType.Round);
+            if (openPos > -1)
+            {
+                string prefix = expression.Substring(0, openPos).TrimEnd(new char[0]);
+                if (IdentifierHelper.IsValidIdentifier(prefix))
+                    return false;
+            }
+        }
+        else if (Extensions.EndsWith(expression, ']'))
+        {
+            int openPos = BracketHelper.FindMatchingOpen(expression, expression.Length - 1, BracketType.Square);
+            if (openPos > -1)
+            {
+                string prefix = expression.Substring(0, openPos).TrimEnd(new char[0]);
+                if (IdentifierHelper.IsValidIdentifier(prefix))
+                    return false;
+            }
+        }
+
+        return true;
+    }
 }

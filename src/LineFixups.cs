@@ -124,7 +124,7 @@ internal static partial class LineFixups
 						if (hasIndexer)
 							target += indexer;
 						string indent = StringFunctions.GetLeadingWhitespace(line);
-						string rankSpecifier = LineConversion.RemoveObjectBrackets(bounds);
+						string rankSpecifier = LineConversion.GetRankSpecifier(bounds);
 
 						int rank;
 						// A rank-one resize with no indexer maps onto Array.Resize. Anything else
@@ -362,7 +362,7 @@ internal static partial class LineFixups
 
 								// When the assignment target's kind wants integer division, this
 								// "/" is left as it is.
-								if (TypeInference.IsAssignable(targetKind))
+								if (TypeInference.IsIntegralType(targetKind))
 									continue;
 							}
 

@@ -249,7 +249,7 @@ namespace LorriVik
             // it is "x + 1".
             selectExpression = lineText.Substring(selectPos + Keywords.Select.Length + 1 + Keywords.Case.Length).Trim();
 
-            if (LineUtil.NeedsParentheses(selectExpression))
+            if (GlobalMembers.IsComplexExpression(selectExpression))
             {
                 selectExpression = "(" + selectExpression + ")";
             }
@@ -758,7 +758,7 @@ namespace LorriVik
                     if (nextChar == '(' || nextChar == '[')
                         continue;
 
-                    if (nextChar != '.' && !CodeSearch.IsPartOfQualifiedName(lineText, name, namePos))
+                    if (nextChar != '.' && !CSharpMethods.IsCastTargetType(lineText, name, namePos))
                     {
                         string previousWord = StringFunctions.LastWord(lineText.Substring(0, namePos));
                         if (namePos <= 0 || !StringFunctions.EqualsIgnoreCase(previousWord, Keywords.New) && !StringFunctions.EqualsIgnoreCase(previousWord, Keywords.Return) && !StringFunctions.EqualsIgnoreCase(previousWord, Keywords.Of) && !StringFunctions.EqualsIgnoreCase(previousWord, Keywords.As) && !StringFunctions.EqualsIgnoreCase(previousWord, Keywords.IsNot) && !StringFunctions.EqualsIgnoreCase(previousWord, Keywords.Is))
@@ -1063,7 +1063,7 @@ namespace LorriVik
                             if (accessModifier.Length > 0 && !StringFunctions.EqualsIgnoreCase(accessModifier, Keywords.Dim))
                                 return false;
 
-                            if (CodeSearch.IsExecutableStatement(line, true))
+                            if (CSharpMethods.IsBlockStart(line, true))
                                 return true;
 
                             string lineNumber;
@@ -1118,7 +1118,7 @@ namespace LorriVik
             if (lineText.Substring(0, namePos - (qualifiedName.Length - name.Length)).Trim().Length == 0)
             {
                 string ignored;
-                int openPos = LineUtil.FindOpenParenOf(lineText, namePos, name, out ignored);
+                int openPos = GlobalMembers.GetInitializerStartIndex(lineText, namePos, name, out ignored);
                 if (openPos == -1)
                     return false;
 
@@ -1486,7 +1486,7 @@ namespace LorriVik
         /// added, because the temporary cannot be declared there. A property or indexer used with a
         /// temporary also needs a write-back.
         /// </summary>
-        internal static void AnalyzeRefArgument(string lineText, string argument, out bool isMember, out bool needsTemporary, out bool needsWriteBack, out bool isArrayArgument, out BlockType blockType, bool includeConditions)
+        internal static void AnalyzeRefArgument(string lineText, string argument, out bool isMember, out bool needsTemporary, out bool needsWriteBack, out bool isArrayArgument, out ControlBlock blockType, bool includeConditions)
         {
             isMember = false;
             needsTemporary = false;
@@ -1500,7 +1500,7 @@ namespace LorriVik
             bool isBaseReference = false;
             bool isAddressOf = false;
 
-            blockType = LineUtil.GetBlockType(lineText, includeConditions);
+            blockType = GlobalMembers.GetBlockType(lineText, includeConditions);
             isLiteral = NumberUtilities.IsNumber(argument) || SharedHelpers.IsValueRecognized(argument);
 
             if (!isLiteral)
@@ -1541,7 +1541,7 @@ namespace LorriVik
                                 isIndexed = true;
                             else
                             {
-                                foreach (string suffix in CodeSearch.ConversionMethodSuffixes)
+                                foreach (string suffix in CSharpMethods.CastOperators)
                                 {
                                     if (Extensions.EndsWithOrdinal(callee, suffix))
                                     {
@@ -1572,7 +1572,7 @@ namespace LorriVik
 
             if (isLiteral || isMember || isFunctionCall || isConstant || isIndexed || isBaseReference || isArrayArgument || isAddressOf)
             {
-                if (blockType == BlockType.DoBlock || blockType == BlockType.SelectBlock)
+                if (blockType == ControlBlock.DoWhileBlock || blockType == ControlBlock.SwitchBlock)
                 {
                     if (isProperty)
                         StatusList.AddAStatusMessage(ConversionErrorLogger.LogType.Warning, "In VB, the following line changed the value of the property " + argument + " as a side effect. It will need to be recoded since " + App.TargetLanguage + " does not allow passing properties as 'ref' arguments:");

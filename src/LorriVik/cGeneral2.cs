@@ -1507,9 +1507,9 @@ namespace LorriVik
             {
                 if (IdentifierHelper.IsValidIdentifier(argument))
                 {
-                    if (CurrentTypeMembers.Contains(argument))
+                    if (GlobalVars.IsVariable(argument))
                     {
-                        if (CurrentTypeMembers.IsConstant(argument))
+                        if (GlobalVars.LocalExists(argument))
                             isConstant = true;
                         else if (argument == Keywords.MyBase || argument == Keywords.Base)
                             isBaseReference = true;
@@ -1553,7 +1553,7 @@ namespace LorriVik
                                 if (!isFunctionCall)
                                 {
                                     bool isKnown;
-                                    bool found = CurrentTypeMembers.TryGetMemberInfo(argument, out isKnown, out isFunctionCall, out isMember, out isProperty, out isIndexed);
+                                    bool found = GlobalVars.Classify(argument, out isKnown, out isFunctionCall, out isMember, out isProperty, out isIndexed);
                                     // A qualified name is looked up in the project tables and then
                                     // the framework tables once the current type has no entry for
                                     // it.

@@ -349,7 +349,7 @@ using LorriVik;
         {
             requiresHelper = false;
             bool coreRequiresHelper;
-            bool isCoreCall = DeclarationConverter.IsVbNamespaceMethodCall(expression, out coreRequiresHelper);
+            bool isCoreCall = GlobalVars.IsFieldOrLocal(expression, out coreRequiresHelper);
             bool converterRequiresHelper, isConverterCall;
             // The date and string converters are consulted only when the core check fails. Their
             // helper flag is then combined with the core flag.
@@ -360,10 +360,10 @@ using LorriVik;
             }
             else
             {
-                isConverterCall = VbNamespaceConverters.DateAndTimeConverter.IsVbNamespaceMethodCall(expression, out converterRequiresHelper);
+                isConverterCall = FrameworkTypeInfo.ProjectTypes.IsIndexedPropertyAccess(expression, out converterRequiresHelper);
                 if (!isConverterCall)
                 {
-                    isConverterCall = VbNamespaceConverters.StringsConverter.IsVbNamespaceMethodCall(expression, out converterRequiresHelper);
+                    isConverterCall = FrameworkTypeInfo.AssemblyTypes.IsIndexedPropertyAccess(expression, out converterRequiresHelper);
                 }
             }
 
@@ -378,12 +378,12 @@ using LorriVik;
                 return true;
             }
 
-            if (VbNamespaceConverters.StringsConverter.IsVbNamespaceMember(expression))
+            if (FrameworkTypeInfo.AssemblyTypes.IsQualifiedTypeAccess(expression))
             {
                 return true;
             }
 
-            if (VbNamespaceConverters.DateAndTimeConverter.IsVbNamespaceMember(expression))
+            if (FrameworkTypeInfo.ProjectTypes.IsQualifiedTypeAccess(expression))
             {
                 return true;
             }
@@ -453,12 +453,12 @@ using LorriVik;
                 return true;
             }
 
-            if (VbNamespaceConverters.StringsConverter.IsVbNamespaceType(typeName))
+            if (FrameworkTypeInfo.AssemblyTypes.IsEnumType(typeName))
             {
                 return true;
             }
 
-            if (VbNamespaceConverters.DateAndTimeConverter.IsVbNamespaceType(typeName))
+            if (FrameworkTypeInfo.ProjectTypes.IsEnumType(typeName))
             {
                 return true;
             }

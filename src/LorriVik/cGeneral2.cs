@@ -1515,7 +1515,7 @@ namespace LorriVik
                             isBaseReference = true;
                     }
                     else
-                        isMember = Members.IsFieldOrProperty(argument, out isProperty);
+                        isMember = CommonConverter.IsVbNamespaceMethodCall(argument, out isProperty);
                 }
                 else if (StringFunctions.StartsWithWord(argument, Keywords.AddressOf, false, true))
                     isAddressOf = true;

@@ -313,7 +313,7 @@ namespace LorriVik
                                 // Case values are qualified against the current file, the
                                 // framework tables and then the project tables, so a member
                                 // constant reads the same way the switch labels will.
-                                CurrentFileMembers.QualifyReferences(ref line, moduleName, false, true);
+                                CodeDetailsPass.AdjustModuleTypeReferences(ref line, moduleName, false, true);
                                 FrameworkTypeInfo.AssemblyTypes.Copyright_LorriVik_g105(ref line, moduleName, false, true);
                                 FrameworkTypeInfo.ProjectTypes.Copyright_LorriVik_g105(ref line, moduleName, false, true);
 
@@ -1728,7 +1728,7 @@ namespace LorriVik
         /// </summary>
         internal static string GetEventDelegateType(string typeName, int typeArgumentCount, string eventName, string handlerName)
         {
-            string delegateType = CurrentFileMembers.GetEventDelegateType(typeName, typeArgumentCount, eventName);
+            string delegateType = CodeDetailsPass.GetEventHandlerType(typeName, typeArgumentCount, eventName);
             if (delegateType.Length > 0)
                 return delegateType;
 
@@ -1743,7 +1743,7 @@ namespace LorriVik
                     return delegateType;
             }
 
-            delegateType = CurrentFileMembers.GetHandlerDelegateType(handlerName);
+            delegateType = CodeDetailsPass.FindMemberDelegateName(handlerName);
             if (delegateType.Length > 0)
                 return delegateType;
 

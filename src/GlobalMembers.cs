@@ -3160,39 +3160,63 @@ internal static class GlobalMembers
         return false;
     }
     /// <summary>
-    /// True unless the expression is a name, a number, a char or string literal, already wrapped
-    /// in one pair of parentheses, or a name followed by one bracketed group.
+    /// The logical operators of a preprocessor condition (#if, #elif, #define): a directive holds
+    /// only symbols, so And/AndAlso become &amp;&amp;, Or/OrElse ||, Xor ^ and Not !.
     /// </summary>
-    [System.Diagnostics.DebuggerStepThrough]
-    internal static bool IsComplexExpression(string expression)
+    internal static void ConvertLogicalOperators(ref string line)
     {
-        if (IdentifierHelper.IsValidIdentifier(expression) || NumberUtilities.IsNumber(expression) || StringFunctions.IsCharLiteral(expression) || StringFunctions.IsStringLiteral(expression))
-            return false;
+        StringFunctions.ReplaceUnqualifiedWord(ref line, Keywords.AndAlso, "&&", true);
+        StringFunctions.ReplaceUnqualifiedWord(ref line, Keywords.OrElse, "||", true);
+        StringFunctions.ReplaceUnqualifiedWord(ref line, Keywords.And, "&&", true);
+        StringFunctions.ReplaceUnqualifiedWord(ref line, Keywords.Or, "||", true);
+        StringFunctions.ReplaceUnqualifiedWord(ref line, Keywords.Xor, "^", true);
+        StringFunctions.ReplaceUnqualifiedWord(ref line, Keywords.Not, "!", true);
+        line = line.Replace("! ", "!");
+    }
 
-        if (IsEncapsulatedByParentheses(expression.Trim()))
-            return false;
-
-        if (Extensions.EndsWith(expression, ')'))
+    /// <summary>
+    /// The comparisons of a preprocessor condition: "&lt;&gt;" becomes "!=" and a lone "=" becomes "==".
+    /// </summary>
+    internal static void ConvertComparisonOperators(ref string line)
+    {
+        line = line.Replace("<>", "!=");
+        for (int i = line.IndexOf('='); i > -1; i = line.IndexOf('=', i + 1))
         {
-            int openPos = BracketHelper.FindMatchingOpen(expression, expression.Length - 1, BracketType.Round);
-            if (openPos > -1)
-            {
-                string prefix = expression.Substring(0, openPos).TrimEnd(new char[0]);
-                if (IdentifierHelper.IsValidIdentifier(prefix))
-                    return false;
-            }
+            char before = i > 0 ? line[i - 1] : ' ';
+            char after = i + 1 < line.Length ? line[i + 1] : ' ';
+            if (before == '!' || before == '<' || before == '>' || before == '=' || after == '=')
+                continue;
+            line = line.Insert(i, "=");
+            i++;
         }
-        else if (Extensions.EndsWith(expression, ']'))
-        {
-            int openPos = BracketHelper.FindMatchingOpen(expression, expression.Length - 1, BracketType.Square);
-            if (openPos > -1)
-            {
-                string prefix = expression.Substring(0, openPos).TrimEnd(new char[0]);
-                if (IdentifierHelper.IsValidIdentifier(prefix))
-                    return false;
-            }
-        }
+    }
 
-        return true;
+    /// <summary>
+    /// True and False in a preprocessor condition become the C# literals.
+    /// </summary>
+    internal static void ConvertBooleanLiterals(ref string line)
+    {
+        StringFunctions.ReplaceUnqualifiedWord(ref line, Keywords.True, "true", true);
+        StringFunctions.ReplaceUnqualifiedWord(ref line, Keywords.False, "false", true);
+    }
+
+    /// <summary>
+    /// Drops the value of a constant directive: "#undef DEBUG = Nothing" becomes "#undef DEBUG".
+    /// </summary>
+    internal static void RemoveConstantValue(ref string line)
+    {
+        int equalsPos = StringFunctions.IndexOfInCode(line, '=', 0);
+        if (equalsPos > -1)
+            line = line.Substring(0, equalsPos).TrimEnd();
+    }
+    /// <summary>
+    /// Removes the parenthesis at openIndex and its matching close, keeping what they enclose:
+    /// "(Foo)" becomes "Foo".
+    /// </summary>
+    internal static void RemoveParenthesesAt(ref string line, int openIndex)
+    {
+        int closeIndex = BracketHelper.FindMatchingClose(line, openIndex, BracketType.Round);
+        if (closeIndex > -1)
+            line = line.Remove(closeIndex, 1).Remove(openIndex, 1);
     }
 }

@@ -43,7 +43,7 @@ internal static class LinqQueryConverter
 			char nextChar = StringFunctions.NextNonWhitespaceChar(strVB6, fromIndex + Keywords.From.Length);
 			// From followed by an identifier character, member access or punctuation is a name or
 			// a call, not a query keyword; such text is skipped and does not count as LINQ.
-			if (Expressions.IsIdentifierChar(nextChar) || nextChar == '.' || nextChar == ',' || nextChar == '(' || nextChar == ')' || nextChar == '{' || nextChar == '}')
+			if (IdentifierHelper.IsIdentifierPart(nextChar) || nextChar == '.' || nextChar == ',' || nextChar == '(' || nextChar == ')' || nextChar == '{' || nextChar == '}')
 			{
 				continue;
 			}
@@ -97,7 +97,7 @@ internal static class LinqQueryConverter
 				string sourceType, sourceArraySuffix, sourceTypeExtra;
 				if (Variables.TryGetElementType(source, out elementType, out elementTypeArguments, out elementArraySuffix))
 				{
-					Variables.RecordVariable(rangeVariable, "", false, "", elementType, elementTypeArguments, elementArraySuffix, false, false, (elementArraySuffix.Length > 0), false, false, false, false, true, false, false);
+					GlobalVars.AddMember(rangeVariable, "", false, "", elementType, elementTypeArguments, elementArraySuffix, false, false, (elementArraySuffix.Length > 0), false, false, false, false, true, false, false);
 				}
 				else if (TypeLookup.TryGetVariableType(source, true, out sourceType, out sourceArraySuffix, out sourceTypeExtra) && sourceArraySuffix.Length == 0)
 				{
@@ -700,9 +700,9 @@ internal static class LinqQueryConverter
 							char previousChar = StringFunctions.PreviousNonWhitespaceChar(textAfterInto, keyIndex - 1);
 							if (previousChar == '{' || previousChar == ',')
 							{
-								if (Parens.IsInside(textAfterInto, keyIndex, BracketType.Curly))
+								if (BracketHelper.IsInsideBrackets(textAfterInto, keyIndex, BracketType.Curly))
 								{
-									int braceIndex = Parens.GetEnclosingOpening(textAfterInto, keyIndex, BracketType.Curly);
+									int braceIndex = BracketHelper.FindEnclosingOpenBracket(textAfterInto, keyIndex, BracketType.Curly);
 									// Only an unnamed g.Key inside 'select new { ... }' needs a
 									// member name.
 									if (StringFunctions.EndsWithWord(textAfterInto.Substring(0, braceIndex).TrimEnd(new char[0]), "select new"))
@@ -1078,7 +1078,7 @@ internal static class LinqQueryConverter
 					StringFunctions.ReplaceAt(ref strVB6, declaredVariableIndex, declaration.Length, declaredType + " " + declaredVariable);
 					string typeName, typeArguments, typeArraySuffix;
 					GlobalMembers.SplitVbTypeName(declaredType, out typeName, out typeArguments, out typeArraySuffix);
-					Variables.RecordVariable(declaredVariable, "", false, "", typeName, typeArguments, typeArraySuffix, false, false, (typeArraySuffix.Length > 0), false, false, false, false, true, false, false);
+					GlobalVars.AddMember(declaredVariable, "", false, "", typeName, typeArguments, typeArraySuffix, false, false, (typeArraySuffix.Length > 0), false, false, false, false, true, false, false);
 				}
 			}
 		}
@@ -1409,7 +1409,7 @@ internal static class LinqQueryConverter
 	/// </summary>
 	internal static void SplitQueryOntoLines(ref String strVB6, List<string> lines, int lineIndex)
 	{
-		bool queryOnOwnLine = FormatOptions.QueryOnNewLine;
+		bool queryOnOwnLine = ConverterOptions.LinqOnNewLine;
 		int fromIndex = StringFunctions.IndexOfUnqualifiedWord(strVB6, Keywords.From, 0, false, true, false);
 		// A statement that starts with From is not split.
 		if (fromIndex > -1 && !StringFunctions.StartsWithWord(strVB6.TrimStart(new char[0]), Keywords.From, false, true))
@@ -1434,7 +1434,7 @@ internal static class LinqQueryConverter
 					while ((clauseIndex = StringFunctions.IndexOfUnqualifiedWord(strVB6, queryClauseKeywords[keywordIndex], clauseIndex + 1, false, true, false)) > -1)
 					{
 						foundClause = true;
-						if (FormatOptions.QueryClausesOnSeparateLines)
+						if (ConverterOptions.BreakLinqOnKeywords)
 						{
 							int depth = BracketHelper.GetNestingDepth(strVB6, clauseIndex);
 							string clauseIndent;
@@ -1482,7 +1482,7 @@ internal static class LinqQueryConverter
 							int closingLine;
 							// A '{' two lines below starts a block, for example a lambda body; it
 							// is lined up with the select that was just split off.
-							if (!selectEndsCall && lineIndex + 2 < lines.Count && Extensions.StartsWith(lines[lineIndex + 2].TrimStart(new char[0]), '{') && LineSearch.FindLine(lines, "}", SearchScope.Local, lineIndex + 3, false, true, out closingLine, ""))
+							if (!selectEndsCall && lineIndex + 2 < lines.Count && Extensions.StartsWith(lines[lineIndex + 2].TrimStart(new char[0]), '{') && CSharpMethods.FindLine(lines, "}", DimConversionTypes.Local, lineIndex + 3, false, true, out closingLine, ""))
 							{
 								string lineIndent = StringFunctions.GetLeadingWhitespace(clauseLine);
 								lines[lineIndex + 2] = lineIndent + lines[lineIndex + 2].TrimStart(new char[0]);
@@ -1741,7 +1741,7 @@ internal static class LinqQueryConverter
 				char nextChar = StringFunctions.NextNonWhitespaceChar(strVB6, afterAggregate);
 				// Same test as for From: Aggregate followed by an identifier character or
 				// punctuation is not a query keyword.
-				if (!Expressions.IsIdentifierChar(nextChar) && nextChar != '.' && nextChar != ',' && nextChar != '(' && nextChar != ')' && nextChar != '{' && nextChar != '}')
+				if (!IdentifierHelper.IsIdentifierPart(nextChar) && nextChar != '.' && nextChar != ',' && nextChar != '(' && nextChar != ')' && nextChar != '{' && nextChar != '}')
 				{
 					usesLinqToDataSets = true;
 					int aggregateParenLevel = BracketHelper.GetParenthesisDepth(strVB6, aggregateIndex);
@@ -1817,7 +1817,7 @@ internal static class LinqQueryConverter
 									}
 								}
 
-								CodeText.NormalizeSpacing(ref strVB6);
+								StringFunctions.CollapseSpaces(ref strVB6);
 								// '(' opens the parentheses closed by the ")." inserted at Into.
 								StringFunctions.ReplaceAt(ref strVB6, aggregateIndex, Keywords.Aggregate.Length, "(" + Keywords.From);
 
@@ -1834,7 +1834,7 @@ internal static class LinqQueryConverter
 									StringFunctions.ReplaceAt(ref strVB6, declaredVariableIndex, declaration.Length, declaredType + " " + declaredVariable);
 									string typeName, typeArguments, typeArraySuffix;
 									GlobalMembers.SplitVbTypeName(declaredType, out typeName, out typeArguments, out typeArraySuffix);
-									Variables.RecordVariable(declaredVariable, "", false, "", typeName, typeArguments, typeArraySuffix, false, false, (typeArraySuffix.Length > 0), false, false, false, false, true, false, false);
+									GlobalVars.AddMember(declaredVariable, "", false, "", typeName, typeArguments, typeArraySuffix, false, false, (typeArraySuffix.Length > 0), false, false, false, false, true, false, false);
 								}
 							}
 						}

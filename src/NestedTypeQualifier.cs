@@ -146,7 +146,7 @@ internal static class NestedTypeQualifier
 	[System.Diagnostics.DebuggerStepThrough]
 	private static void FindPeriod(string code, int nextSearchIndex, out string period, out int usingStatementIndex)
 	{
-		usingStatementIndex = StringHelper.IndexOf(code, '.', nextSearchIndex, false);
+		usingStatementIndex = StringFunctions.IndexOfInCode(code, '.', nextSearchIndex, false);
 		if (usingStatementIndex > -1)
 		{
 			period = ".";
@@ -199,16 +199,16 @@ internal static class NestedTypeQualifier
 						int nextSearchIndex = -1;
 						while ((nextSearchIndex = StringFunctions.IndexOfUnqualifiedWordChecked(code, typesOfPartialNamespace[j].typeCode, nextSearchIndex + 1, true)) > -1)
 						{
-							TypeArgumentContext typeArgumentContext;
+							LanguageMapTable typeArgumentContext;
 							if (typesOfPartialNamespace[j].generic)
 							{
 								typeArgumentContext = null;
 							}
 							else
 							{
-								typeArgumentContext = new TypeArgumentContext(typesOfPartialNamespace[j].typeRelationships, false, typesOfPartialNamespace[j].genericTypeParameters, typesOfPartialNamespace[j].typeParameterCount, typesOfPartialNamespace[j].minimumTypeArgumentsArity, typesOfPartialNamespace[j].typeArity, false);
+								typeArgumentContext = new LanguageMapTable(typesOfPartialNamespace[j].typeRelationships, false, typesOfPartialNamespace[j].genericTypeParameters, typesOfPartialNamespace[j].typeParameterCount, typesOfPartialNamespace[j].minimumTypeArgumentsArity, typesOfPartialNamespace[j].typeArity, false);
 							}
-							if (!TypeReferenceResolver.IsResolved(code, nextSearchIndex, typesOfPartialNamespace[j].typeCode, "", typesOfPartialNamespace[j].generic, typesOfPartialNamespace[j].declaration, usingAlreadyStarted, CodeSource.SystemAssemblyCode, AccessScope.Global, typeArgumentContext, false, false))
+							if (!ElvaLin_g585.ElvaLin_g590(code, nextSearchIndex, typesOfPartialNamespace[j].typeCode, "", typesOfPartialNamespace[j].generic, typesOfPartialNamespace[j].declaration, usingAlreadyStarted, CodeOrigin.SystemAssemblyCode, DimConversionTypes.Global, typeArgumentContext, false, false))
 							{
 								if (TypeNameHelper.IsReservedWord(typesOfPartialNamespace[j].typeCode) || TypeNameHelper.IsGenericTypeParameter(typesOfPartialNamespace[j].typeCode))
 								{
@@ -346,7 +346,7 @@ internal static class NestedTypeQualifier
 		NormalizeNamespaceCase(ref typeName);
 		string typeWithoutGenericTypeParameters;
 		string genericTypeParameters;
-		int openTypeIndex = StringHelper.IndexOf(typeName, "(Of ", 0, false, true, false);
+		int openTypeIndex = StringFunctions.IndexOfInCode(typeName, "(Of ", 0, false, true, false);
 		if (openTypeIndex > -1)
 		{
 			genericTypeParameters = typeName.Substring(openTypeIndex);

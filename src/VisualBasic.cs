@@ -751,7 +751,7 @@ internal static class VisualBasic
         {
             if (StringFunctions.IndexOf(newCode, "Information.Err", 0) > -1 || StringFunctions.IndexOf(newCode, "Microsoft.VisualBasic.Information.Err", 0) > -1)
             {
-                CustomCodeTracker.MarkItemToBeAdded(CustomCodeItems.CallToVBErrFunction);
+                StatusList.AddAStatusMessage(ConversionNote.CallToVBErrFunction);
             }
         }
     }
@@ -804,7 +804,7 @@ internal static class VisualBasic
             // When the argument needs parentheses, its type is only worked out for
             // string-returning functions; other types are treated as unknown and fall through to a
             // cast.
-            if (ExpressionHelper.RequiresParentheses(paramList))
+            if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(paramList))
             {
                 parenthesesNotNeeded = false;
                 if (returnType == PrimitiveType.String)
@@ -1197,7 +1197,7 @@ internal static class VisualBasic
                                 }
                                 else
                                 {
-                                    typeToPutOnOutside = ConversionHelper.GetDataTypeConversionCallName(typeToConvertTheMethodTo);
+                                    typeToPutOnOutside = LineConversion.GetConvertMethod(typeToConvertTheMethodTo);
                                 }
                             }
                             if (typeToConvertTheParamListTo != PrimitiveType.None)
@@ -1208,7 +1208,7 @@ internal static class VisualBasic
                                 }
                                 else
                                 {
-                                    typeToConvertTo = ConversionHelper.GetDataTypeConversionCallName(typeToConvertTheParamListTo);
+                                    typeToConvertTo = LineConversion.GetConvertMethod(typeToConvertTheParamListTo);
                                 }
                             }
                         }
@@ -1230,7 +1230,7 @@ internal static class VisualBasic
                         // "(double)(a + b)" rather than "(double)a + b".
                         if (Extensions.StartsWith(typeToPutOnOutside, '('))
                         {
-                            if (ExpressionHelper.RequiresParenthesesAfterCast(paramList))
+                            if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(paramList))
                             {
                                 StringFunctions.ReplaceAt(ref newCode, functionOpenParen + 1, paramListCloseParen - functionOpenParen - 1,
                                     typeToPutOnOutside + "(" + paramList + ")");
@@ -1433,7 +1433,7 @@ internal static class VisualBasic
         {
             // Match-case comparison is made explicit for the string functions that take a compare
             // method, so the converted call compares case-sensitively.
-            ConvertParams(ref newCode, "Microsoft.VisualBasic.Strings.Filter", 2, new string[] { "true", ConversionHelper.CommentMatchCase });
+            ConvertParams(ref newCode, "Microsoft.VisualBasic.Strings.Filter", 2, new string[] { "true", LineConversion.CompareMethodExpression });
             ConvertParams(ref newCode, "Microsoft.VisualBasic.Strings.Format", 1, new string[] { "\"\"" });
             ConvertParams(ref newCode, "Microsoft.VisualBasic.Strings.FormatCurrency", 1, new string[] { "-1", "Microsoft.VisualBasic.TriState.UseDefault", 
                 "Microsoft.VisualBasic.TriState.UseDefault", "Microsoft.VisualBasic.TriState.UseDefault" });
@@ -1442,18 +1442,18 @@ internal static class VisualBasic
                 "Microsoft.VisualBasic.TriState.UseDefault", "Microsoft.VisualBasic.TriState.UseDefault" });
             ConvertParams(ref newCode, "Microsoft.VisualBasic.Strings.FormatPercent", 1, new string[] { "-1", "Microsoft.VisualBasic.TriState.UseDefault", 
                 "Microsoft.VisualBasic.TriState.UseDefault", "Microsoft.VisualBasic.TriState.UseDefault" });
-            ConvertParams(ref newCode, "Microsoft.VisualBasic.Strings.InStrRev", 2, new string[] { "-1", ConversionHelper.CommentMatchCase });
+            ConvertParams(ref newCode, "Microsoft.VisualBasic.Strings.InStrRev", 2, new string[] { "-1", LineConversion.CompareMethodExpression });
             ConvertParams(ref newCode, "Microsoft.VisualBasic.Strings.Join", 1, new string[] { "\" \"" });
-            ConvertParams(ref newCode, "Microsoft.VisualBasic.Strings.Split", 1, new string[] { "\" \"", "-1", ConversionHelper.CommentMatchCase });
+            ConvertParams(ref newCode, "Microsoft.VisualBasic.Strings.Split", 1, new string[] { "\" \"", "-1", LineConversion.CompareMethodExpression });
             ConvertParams(ref newCode, "Microsoft.VisualBasic.Strings.StrConv", 2, new string[] { "0" });
-            ConvertParams(ref newCode, "Microsoft.VisualBasic.Strings.Replace", 3, new string[] { "1", "-1", ConversionHelper.CommentMatchCase });           
+            ConvertParams(ref newCode, "Microsoft.VisualBasic.Strings.Replace", 3, new string[] { "1", "-1", LineConversion.CompareMethodExpression });           
 
             // InStr and StrComp may be skipped when the caller converts them into substring
             // operations elsewhere.
             if (!skipSubstringFunctions)
             {
                 ConvertVBInStr(ref newCode);
-                ConvertParams(ref newCode, "Microsoft.VisualBasic.Strings.StrComp", 2, new string[] { ConversionHelper.CommentMatchCase });
+                ConvertParams(ref newCode, "Microsoft.VisualBasic.Strings.StrComp", 2, new string[] { LineConversion.CompareMethodExpression });
             }
         }
     }
@@ -1492,7 +1492,7 @@ internal static class VisualBasic
                 StringFunctions.IndexOf(splitParamList[splitParamList.Length - 1], "vbTextCompare", 0) == -1)
             {
                 int paramListCloseParen = BracketHelper.FindMatchingClose(codeToModify, functionOpenParen, BracketType.Round);
-                string paramList2 = paramList + ", " + ConversionHelper.CommentMatchCase;
+                string paramList2 = paramList + ", " + LineConversion.CompareMethodExpression;
                 StringFunctions.ReplaceAt(ref codeToModify, functionOpenParen + 1, paramListCloseParen - functionOpenParen - 1, paramList2);
             }
         }
@@ -1608,7 +1608,7 @@ internal static class VisualBasic
             // replacement.
             while (index > 0 && (index = StringFunctions.LastIndexOfInCode(newCode, namespaceName + ".", index - 1)) > -1)
             {
-                if (IdentifierOrType.IsPrecededByQualifier(newCode, index))
+                if (IdentifierHelper.IsPrecededByDot(newCode, index))
                 {
                     continue;
                 }
@@ -1626,7 +1626,7 @@ internal static class VisualBasic
 
                 // A user enum or member of the same name stops qualifying this namespace on the
                 // whole line, not just at this place.
-                if (UserDefinedTypes.WordIsAnEnum(namespaceName) || CodeMembers.IsLocalVariable(namespaceName) || CodeMembers.IsField(namespaceName) || CodeMembers.IsProperty(namespaceName))
+                if (CodeDetailsPass.IsEnum(namespaceName) || GlobalVars.IsLocal(namespaceName) || GlobalVars.IsField(namespaceName) || GlobalVars.IsFieldVariant(namespaceName))
                 {
                     break;
                 }
@@ -1678,9 +1678,9 @@ internal static class VisualBasic
                 int replaceStart;
                 int qualifierIndex;
                 string qualifier;
-                if (IdentifierOrType.IsPrecededByQualifier(newCode, index, out qualifierIndex))
+                if (IdentifierHelper.IsPrecededByDot(newCode, index, out qualifierIndex))
                 {
-                    qualifier = ExpressionHelper.GetQualifierBeforeIndex(newCode, index);
+                    qualifier = GlobalMembers.GetLastExpression(newCode, qualifierIndex);
                     // Names already under their own Microsoft.VisualBasic class are left as they
                     // are.
                     if (StringFunctions.EqualsIgnoreCase(qualifier, vbFunctions[i].FullNamespace))
@@ -1693,7 +1693,7 @@ internal static class VisualBasic
                 {
                     // Unqualified names are skipped when the user declares a local, method, field
                     // or property of the same name.
-                    if (CodeMembers.IsLocalVariable(functionName) || CodeMembers.IsMethod(functionName) || CodeMembers.IsField(functionName) || CodeMembers.IsProperty(functionName))
+                    if (GlobalVars.IsLocal(functionName) || GlobalVars.IsClassMember(functionName) || GlobalVars.IsField(functionName) || GlobalVars.IsFieldVariant(functionName))
                     {
                         continue;
                     }
@@ -1716,7 +1716,7 @@ internal static class VisualBasic
                     continue;
                 }
 
-                if (MemberResolver.IsUserDefinedMember(newCode, index, functionName, qualifier, false, false, withinMethod, CodeSource.CustomAssemblyCode, MemberScope.Global, vbFunctions[i].Signature, true, false))
+                if (ElvaLin_g585.ElvaLin_g590(newCode, index, functionName, qualifier, false, false, withinMethod, CodeOrigin.CustomAssemblyCode, DimConversionTypes.Global, vbFunctions[i].Signature, true, false))
                 {
                     continue;
                 }
@@ -1760,9 +1760,9 @@ internal static class VisualBasic
                 int replaceStart;
                 int qualifierIndex;
                 string qualifier;
-                if (IdentifierOrType.IsPrecededByQualifier(newCode, index, out qualifierIndex))
+                if (IdentifierHelper.IsPrecededByDot(newCode, index, out qualifierIndex))
                 {
-                    qualifier = ExpressionHelper.GetQualifierBeforeIndex(newCode, index);
+                    qualifier = GlobalMembers.GetLastExpression(newCode, qualifierIndex);
                     if (StringFunctions.EqualsIgnoreCase(qualifier, vbConstants[i].FullNamespace))
                     {
                         continue;
@@ -1772,8 +1772,8 @@ internal static class VisualBasic
                 else
                 {
                     // Parameters and lambda parameters also hide constants, unlike functions.
-                    if (CodeMembers.IsLocalVariable(constantName) || CodeMembers.IsParameter(constantName) || CodeMembers.IsField(constantName) ||
-                        CodeMembers.IsProperty(constantName) || IsLambdaParameter(newCode, constantName))
+                    if (GlobalVars.IsLocal(constantName) || CodeMembers.IsParameter(constantName) || GlobalVars.IsField(constantName) ||
+                        GlobalVars.IsFieldVariant(constantName) || IsLambdaParameter(newCode, constantName))
                     {
                         continue;
                     }
@@ -1787,7 +1787,7 @@ internal static class VisualBasic
                 {
                     newCode = vbConstants[i].FullNamespace + "." + constantName;
                 }
-                else if (!MemberResolver.IsUserDefinedMember(newCode, index, constantName, qualifier, true, false, withinMethod, CodeSource.CustomAssemblyCode, MemberScope.Global, null, true, false))
+                else if (!ElvaLin_g585.ElvaLin_g590(newCode, index, constantName, qualifier, true, false, withinMethod, CodeOrigin.CustomAssemblyCode, DimConversionTypes.Global, null, true, false))
                 {
                     ReplaceQualifiedName(ref newCode, replaceStart, qualifier, vbConstants[i].ClassName, constantName, vbConstants[i].FullNamespace + "." + constantName);
                 }
@@ -1847,9 +1847,9 @@ internal static class VisualBasic
                 int replaceStart;
                 int qualifierIndex;
                 string qualifier;
-                if (IdentifierOrType.IsPrecededByQualifier(newCode, index, out qualifierIndex))
+                if (IdentifierHelper.IsPrecededByDot(newCode, index, out qualifierIndex))
                 {
-                    qualifier = ExpressionHelper.GetQualifierBeforeIndex(newCode, index);
+                    qualifier = GlobalMembers.GetLastExpression(newCode, qualifierIndex);
                     if (StringFunctions.EqualsIgnoreCase(qualifier, vbProperties[i].FullNamespace))
                     {
                         continue;
@@ -1858,8 +1858,8 @@ internal static class VisualBasic
                 }
                 else
                 {
-                    if (CodeMembers.IsLocalVariable(propertyName) || CodeMembers.IsParameter(propertyName) || CodeMembers.IsField(propertyName) ||
-                        CodeMembers.IsProperty(propertyName) || IsLambdaParameter(newCode, propertyName))
+                    if (GlobalVars.IsLocal(propertyName) || CodeMembers.IsParameter(propertyName) || GlobalVars.IsField(propertyName) ||
+                        GlobalVars.IsFieldVariant(propertyName) || IsLambdaParameter(newCode, propertyName))
                     {
                         continue;
                     }
@@ -1873,7 +1873,7 @@ internal static class VisualBasic
                 {
                     newCode = vbProperties[i].FullNamespace + "." + propertyName;
                 }
-                else if (!MemberResolver.IsUserDefinedMember(newCode, index, propertyName, qualifier, false, false, withinMethod, CodeSource.CustomAssemblyCode, MemberScope.Global, vbProperties[i].Signature, true, false))
+                else if (!ElvaLin_g585.ElvaLin_g590(newCode, index, propertyName, qualifier, false, false, withinMethod, CodeOrigin.CustomAssemblyCode, DimConversionTypes.Global, vbProperties[i].Signature, true, false))
                 {
                     ReplaceQualifiedName(ref newCode, replaceStart, qualifier, vbProperties[i].ClassName, propertyName, vbProperties[i].FullNamespace + "." + propertyName);
                 }
@@ -1917,7 +1917,7 @@ internal static class VisualBasic
             int index = newCode.Length;
             while (index > 0 && (index = StringFunctions.LastIndexOfInCode(newCode, enumName, index - 1)) > -1)
             {
-                if (IdentifierOrType.IsPrecededByQualifier(newCode, index))
+                if (IdentifierHelper.IsPrecededByDot(newCode, index))
                 {
                     continue;
                 }
@@ -1933,7 +1933,7 @@ internal static class VisualBasic
 
                 // A user enum or member of the same name stops qualifying this enum on the whole
                 // line.
-                if (UserDefinedTypes.WordIsAnEnum(enumName) || CodeMembers.IsLocalVariable(enumName) || CodeMembers.IsField(enumName) || CodeMembers.IsProperty(enumName))
+                if (CodeDetailsPass.IsEnum(enumName) || GlobalVars.IsLocal(enumName) || GlobalVars.IsField(enumName) || GlobalVars.IsFieldVariant(enumName))
                 {
                     break;
                 }
@@ -1956,7 +1956,7 @@ internal static class VisualBasic
             int index = newCode.Length;
             while (index > 0 && (index = StringFunctions.LastIndexOfInCode(newCode, typeName, index - 1)) > -1)
             {
-                if (IdentifierOrType.IsPrecededByQualifier(newCode, index))
+                if (IdentifierHelper.IsPrecededByDot(newCode, index))
                 {
                     continue;
                 }
@@ -1974,7 +1974,7 @@ internal static class VisualBasic
                     }
                 }
 
-                if (UserDefinedTypes.WordIsAnEnum(typeName) || CodeMembers.IsLocalVariable(typeName) || CodeMembers.IsField(typeName) || CodeMembers.IsProperty(typeName))
+                if (CodeDetailsPass.IsEnum(typeName) || GlobalVars.IsLocal(typeName) || GlobalVars.IsField(typeName) || GlobalVars.IsFieldVariant(typeName))
                 {
                     break;
                 }
@@ -2010,8 +2010,8 @@ internal static class VisualBasic
 
         if (hasPeriod && hasVBNamespace && StringFunctions.IndexOfWordChecked(newCode, "FileSystem", 0, false) > -1)
         {
-            FunctionReplacer.ReplaceFunctionCall(ref newCode, "Microsoft.VisualBasic.FileSystem.ChDir", "System.IO.Directory.SetCurrentDirectory", 1);
-            FunctionReplacer.ReplaceFunctionCall(ref newCode, "Microsoft.VisualBasic.FileSystem.CurDir", "System.IO.Directory.GetCurrentDirectory", 0);
+            DorbevoObjectConversionAssistant.ReplaceFunctionName(ref newCode, "Microsoft.VisualBasic.FileSystem.ChDir", "System.IO.Directory.SetCurrentDirectory", 1);
+            DorbevoObjectConversionAssistant.ReplaceFunctionName(ref newCode, "Microsoft.VisualBasic.FileSystem.CurDir", "System.IO.Directory.GetCurrentDirectory", 0);
             if (hasParenthesis)
             {
                 int fileCopyIndex = StringFunctions.IndexOfUnqualifiedWord(newCode, "Microsoft.VisualBasic.FileSystem.FileCopy(", 0);
@@ -2029,7 +2029,7 @@ internal static class VisualBasic
                     }
                 }
             }
-            FunctionReplacer.ReplaceFunctionCall(ref newCode, "Microsoft.VisualBasic.FileSystem.FileDateTime", "System.IO.File.GetLastWriteTime", 1);
+            DorbevoObjectConversionAssistant.ReplaceFunctionName(ref newCode, "Microsoft.VisualBasic.FileSystem.FileDateTime", "System.IO.File.GetLastWriteTime", 1);
             if (hasParenthesis)
             {
                 int fileLenIndex = StringFunctions.IndexOfUnqualifiedWord(newCode, "Microsoft.VisualBasic.FileSystem.FileLen(", 0);
@@ -2048,10 +2048,10 @@ internal static class VisualBasic
             // Kill accepts wildcards, which File.Delete does not.
             if (newCode.IndexOf('*') == -1 && newCode.IndexOf('?') == -1)
             {
-                FunctionReplacer.ReplaceFunctionCall(ref newCode, "Microsoft.VisualBasic.FileSystem.Kill", "System.IO.File.Delete", 1);
+                DorbevoObjectConversionAssistant.ReplaceFunctionName(ref newCode, "Microsoft.VisualBasic.FileSystem.Kill", "System.IO.File.Delete", 1);
             }
-            FunctionReplacer.ReplaceFunctionCall(ref newCode, "Microsoft.VisualBasic.FileSystem.MkDir", "System.IO.Directory.CreateDirectory", 1);
-            FunctionReplacer.ReplaceFunctionCall(ref newCode, "Microsoft.VisualBasic.FileSystem.RmDir", "System.IO.Directory.Delete", 1);
+            DorbevoObjectConversionAssistant.ReplaceFunctionName(ref newCode, "Microsoft.VisualBasic.FileSystem.MkDir", "System.IO.Directory.CreateDirectory", 1);
+            DorbevoObjectConversionAssistant.ReplaceFunctionName(ref newCode, "Microsoft.VisualBasic.FileSystem.RmDir", "System.IO.Directory.Delete", 1);
         }
 
         // Checks whether "FileSystem" in this code means the FileIO class, so that
@@ -2071,17 +2071,17 @@ internal static class VisualBasic
             {
                 if (hasVBNamespace)
                 {
-                    FunctionReplacer.ReplacePropertyWithMethods(ref newCode, "", "Microsoft.VisualBasic.FileIO.FileSystem.CurrentDirectory", "System.IO.Directory.SetCurrentDirectory", "System.IO.Directory.GetCurrentDirectory", true);
+                    DorbevoObjectConversionAssistant.ConvertPropertyCalls(ref newCode, "", "Microsoft.VisualBasic.FileIO.FileSystem.CurrentDirectory", "System.IO.Directory.SetCurrentDirectory", "System.IO.Directory.GetCurrentDirectory", true);
                 }
                 if (fileSystemIsImported)
                 {
-                    FunctionReplacer.ReplacePropertyWithMethods(ref newCode, "", "FileSystem.CurrentDirectory", "System.IO.Directory.SetCurrentDirectory", "System.IO.Directory.GetCurrentDirectory", true);
+                    DorbevoObjectConversionAssistant.ConvertPropertyCalls(ref newCode, "", "FileSystem.CurrentDirectory", "System.IO.Directory.SetCurrentDirectory", "System.IO.Directory.GetCurrentDirectory", true);
                 }
             }
             // The bare name is converted only when FileIO.FileSystem is imported.
             if (VbFileSystemGone)
             {
-                FunctionReplacer.ReplacePropertyWithMethods(ref newCode, "", "CurrentDirectory", "System.IO.Directory.SetCurrentDirectory", "System.IO.Directory.GetCurrentDirectory", true);
+                DorbevoObjectConversionAssistant.ConvertPropertyCalls(ref newCode, "", "CurrentDirectory", "System.IO.Directory.SetCurrentDirectory", "System.IO.Directory.GetCurrentDirectory", true);
             }
         }
 
@@ -2114,12 +2114,12 @@ internal static class VisualBasic
         if (hasParenthesis)
         {
             int readerIndex = -1;
-            while ((readerIndex = Utilities.IndexOf(newCode, "OpenTextFileReader(", readerIndex + 1, false, true, false)) > -1)
+            while ((readerIndex = StringFunctions.IndexOfInCode(newCode, "OpenTextFileReader(", readerIndex + 1, false, true, false)) > -1)
             {
                 int replaceStart;
-                if (IdentifierOrType.IsPrecededByQualifier(newCode, readerIndex))
+                if (IdentifierHelper.IsPrecededByDot(newCode, readerIndex))
                 {
-                    string qualifier = ExpressionHelper.GetQualifierBeforeIndex(newCode, readerIndex);
+                    string qualifier = GlobalMembers.GetLastExpression(newCode, readerIndex - 1);
                     // An empty qualifier stops the loop.
                     if (qualifier.Length == 0)
                     {
@@ -2171,12 +2171,12 @@ internal static class VisualBasic
             }
 
             int writerIndex = -1;
-            while ((writerIndex = Utilities.IndexOf(newCode, "OpenTextFileWriter(", writerIndex + 1, false, true, false)) > -1)
+            while ((writerIndex = StringFunctions.IndexOfInCode(newCode, "OpenTextFileWriter(", writerIndex + 1, false, true, false)) > -1)
             {
                 int replaceStart;
-                if (IdentifierOrType.IsPrecededByQualifier(newCode, writerIndex))
+                if (IdentifierHelper.IsPrecededByDot(newCode, writerIndex))
                 {
-                    string qualifier = ExpressionHelper.GetQualifierBeforeIndex(newCode, writerIndex);
+                    string qualifier = GlobalMembers.GetLastExpression(newCode, writerIndex - 1);
                     if (qualifier.Length == 0)
                     {
                         break;
@@ -2248,14 +2248,14 @@ internal static class VisualBasic
                 // are converted for each.
                 foreach (int parameterCount in parameterCounts)
                 {
-                    FunctionReplacer.ReplaceFunctionCall(ref newCode, "Microsoft.VisualBasic.FileIO.FileSystem." + memberName, replacement, parameterCount);
+                    DorbevoObjectConversionAssistant.ReplaceFunctionName(ref newCode, "Microsoft.VisualBasic.FileIO.FileSystem." + memberName, replacement, parameterCount);
                 }
             }
             if (fileSystemIsImported)
             {
                 foreach (int parameterCount in parameterCounts)
                 {
-                    FunctionReplacer.ReplaceFunctionCall(ref newCode, "FileSystem." + memberName, replacement, parameterCount);
+                    DorbevoObjectConversionAssistant.ReplaceFunctionName(ref newCode, "FileSystem." + memberName, replacement, parameterCount);
                 }
             }
         }
@@ -2265,7 +2265,7 @@ internal static class VisualBasic
         {
             foreach (int parameterCount in parameterCounts)
             {
-                FunctionReplacer.ReplaceFunctionCall(ref newCode, memberName, replacement, parameterCount);
+                DorbevoObjectConversionAssistant.ReplaceFunctionName(ref newCode, memberName, replacement, parameterCount);
             }
         }
     }
@@ -2382,7 +2382,7 @@ internal static class VisualBasic
             case 2:
                 prompt = splitParamList[0].Trim();
                 style = splitParamList[1].Trim();
-                buttons = MessageBoxConversion.ConvertMsgBoxStyle(style);
+                buttons = LorriVik.cGeneral2.GetResultForMessageBoxType(style);
                 // A style that cannot be mapped leaves the whole call unconverted.
                 if (buttons.Length == 0)
                 {
@@ -2409,7 +2409,7 @@ internal static class VisualBasic
                 title = splitParamList[2].Trim();
                 if (style.Length > 0)
                 {
-                    buttons = MessageBoxConversion.ConvertMsgBoxStyle(style);
+                    buttons = LorriVik.cGeneral2.GetResultForMessageBoxType(style);
                     if (buttons.Length == 0)
                     {
                         return;
@@ -2733,7 +2733,7 @@ internal static class VisualBasic
             if (functionName == "AddMonths" || functionName == "AddYears")
             {
                 // Cast as an int if necessary (C# only accepts ints for the AddMonths and AddYears functions).
-                if (!NumberHelper.NumberIsAnInteger(paramToMessWith))
+                if (!NumberUtilities.IsIntegerLiteral(paramToMessWith))
                 {
                     paramToMessWith = "(int)" + paramToMessWith;
                 }
@@ -3005,7 +3005,7 @@ internal static class VisualBasic
             (functionToOverloadStart = StringFunctions.IndexOfUnqualifiedWord(newCode, constantToCompare, functionToOverloadStart + 1)) > -1)
         {
             // Empty parentheses after the constant are removed before the name is replaced.
-            ConversionHelper.RemoveEmptyParenthesesAfter(ref newCode, constantToCompare, functionToOverloadStart);
+            LineConversion.RemoveEmptyParentheses(ref newCode, constantToCompare, functionToOverloadStart);
             StringFunctions.ReplaceAt(ref newCode, functionToOverloadStart, constantToCompare.Length, constantToReplaceWithin);
 
             // We move past the replacement so that we don't search within it again.
@@ -3066,7 +3066,7 @@ internal static class VisualBasic
                 {
                     StringFunctions.ReplaceAt(ref newCode, indexOfFunction, "Microsoft.VisualBasic.Conversion.Val".Length,
                         HelperClasses.NumericHelperClassName + ".Val");
-                    CommonConversions.MarkCustomCodeFileToBeAdded(CustomCodeItemsToAdd.NumericHelper);
+                    HelperDefinitions.MarkToBeUsed(HelperType.NumericHelper);
                 }
             }
         }
@@ -3123,7 +3123,7 @@ internal static class VisualBasic
                 {
                     StringFunctions.ReplaceAt(ref newCode, indexOfFunction, "Microsoft.VisualBasic.Information.IsNumeric".Length,
                         HelperClasses.NumericHelperClassName + ".IsNumeric");
-                    CommonConversions.MarkCustomCodeFileToBeAdded(CustomCodeItemsToAdd.NumericHelper);
+                    HelperDefinitions.MarkToBeUsed(HelperType.NumericHelper);
                 }
             }
         }
@@ -3180,7 +3180,7 @@ internal static class VisualBasic
                 {
                     StringFunctions.ReplaceAt(ref newCode, indexOfFunction, "Microsoft.VisualBasic.Information.IsDate".Length,
                         HelperClasses.DateHelperClassName + ".IsDate");
-                    CommonConversions.MarkCustomCodeFileToBeAdded(CustomCodeItemsToAdd.DateHelper);
+                    HelperDefinitions.MarkToBeUsed(HelperType.DateHelper);
                 }
             }
         }
@@ -3300,7 +3300,7 @@ internal static class VisualBasic
             int paramListCloseParen = BracketHelper.FindMatchingClose(newCode, functionOpenParen, BracketType.Round);
             StringFunctions.ReplaceAt(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction,
                 HelperClasses.DateHelperClassName + ".DateDiff" + newParameterList);
-            CommonConversions.MarkCustomCodeFileToBeAdded(CustomCodeItemsToAdd.DateHelper);
+            HelperDefinitions.MarkToBeUsed(HelperType.DateHelper);
         }
     }
 
@@ -3312,7 +3312,7 @@ internal static class VisualBasic
         internal string Name;
         internal string FullNamespace;
         internal string ClassName;
-        internal FunctionSignature Signature;
+        internal LanguageMapTable Signature;
         internal bool HasNoParameters;
 
         /// <summary>
@@ -3324,7 +3324,7 @@ internal static class VisualBasic
             FullNamespace = "Microsoft.VisualBasic." + className;
             ClassName = className;
             HasNoParameters = maximumParams == 0;
-            Signature = new FunctionSignature(customCode, false, isConstant, maximumParams > 0, maximumParams, minimumParams, false);
+            Signature = new LanguageMapTable(customCode, false, isConstant, maximumParams > 0, maximumParams, minimumParams, false);
         }
 
         /// <summary>

@@ -377,7 +377,7 @@ internal static class StatementConverter
                         // line. blockEnd grows by 2 to count both insertions.
                         lines.Insert(insertIndex, (indentation + Keywords.EndUsing));
                         lineIndex = (lineIndex + 1);
-                        string prefix = (indentation + StringHelper.Indent(nestedCount));
+                        string prefix = (indentation + StringFunctions.GetIndentation(nestedCount));
                         lines.Insert((lineIndex), (prefix + "Using " + part));
                         blockEnd += 2;
                         int k = (lineIndex + 1);
@@ -475,7 +475,7 @@ internal static class StatementConverter
         string handlerName;
         string declaredType;
         string genericSuffix;
-        DeclarationParser.ParseEvent(line, out eventName, out handlerName, out declaredType, out genericSuffix);
+        LorriVik.cGeneral2.ParseEventDeclaration(line, out eventName, out handlerName, out declaredType, out genericSuffix);
         // An event declared "As DelegateType" keeps that type. The type moves in front of the
         // name, C#-style.
         if (declaredType.Length > 0)
@@ -487,7 +487,7 @@ internal static class StatementConverter
                 int ofIndex = StringFunctions.IndexOfInCode(line, "(" + Keywords.Of + " ", 0);
                 line = line.Substring(0, ofIndex);
             }
-            string convertedType = TypeNames.Convert(declaredType);
+            string convertedType = CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(declaredType);
             StringFunctions.ReplaceWord(ref line, (" " + Keywords.As + " " + declaredType), "", false);
             if (isShadows)
             {
@@ -775,7 +775,7 @@ internal static class StatementConverter
 
         // The line is rebuilt from the Enum keyword onward. That drops the "As" clause and
         // anything else after the name.
-        string enumName = DeclarationParser.GetEnumName(line);
+        string enumName = LorriVik.cGeneral2.GetEnumHeaderEnumName(line);
         int enumIndex = Extensions.IndexOfOrdinal(line, (" " + Keywords.Enum));
         // An underlying type whose C# name comes back empty gets no ": type" part at all.
         if (hasUnderlyingType && (underlyingName.Length > 0))
@@ -1086,7 +1086,7 @@ internal static class StatementConverter
             string genericPart;
             string arrayPart;
             GlobalMembers.SplitVbTypeName(typeText, out baseType, out genericPart, out arrayPart);
-            typeName = TypeNames.Convert(baseType);
+            typeName = CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(baseType);
             genericSuffix = InstantCSharp.StaticVars.ConvertOfKeyToAngleBrackets(genericPart);
             arraySuffix = GlobalMembers.ParenthesesToBrackets(arrayPart);
         }
@@ -1142,12 +1142,12 @@ internal static class StatementConverter
     /// and the symbol tables get the variable unless it is a field with deferInitializers off. The
     /// line may come back commented out or empty for unused locals.
     /// </summary>
-    internal static void ConvertDeclaration(string modifiers, ref string line, bool isField, bool inStructure, bool inModule, out string name, string className, bool skipDefaultValue, bool deferInitializers, bool isUsingResource, out string arraySuffix, out bool isWithEvents, System.Collections.Generic.List<string> lines, int lineIndex, System.Collections.Generic.List<LocalDeclaration> localDeclarations, InitializerContext initializerContext, bool checkUnused, string usedNames)
+    internal static void ConvertDeclaration(string modifiers, ref string line, bool isField, bool inStructure, bool inModule, out string name, string className, bool skipDefaultValue, bool deferInitializers, bool isUsingResource, out string arraySuffix, out bool isWithEvents, System.Collections.Generic.List<string> lines, int lineIndex, System.Collections.Generic.List<NodeContext> localDeclarations, PreprocessDirectiveManager initializerContext, bool checkUnused, string usedNames)
     {
         arraySuffix = "";
         isWithEvents = false;
 
-        name = DeclarationParser.GetName(line);
+        name = LorriVik.cGeneral2.GetDeclaredName(line);
         bool removeAsClause = false;
 
         // Merging a declaration with its first later assignment is only tried for locals. It is
@@ -1157,7 +1157,7 @@ internal static class StatementConverter
             int assignmentLine;
             string assignedValue;
             bool keepDeclarationOnly;
-            if (DeclarationParser.FindFirstAssignment(lines, lineIndex, name, out assignmentLine, out assignedValue, out keepDeclarationOnly)) {
+            if (LorriVik.cGeneral2.NextLineAssigns(lines, lineIndex, name, out assignmentLine, out assignedValue, out keepDeclarationOnly)) {
                 int equalsIndex = line.IndexOf('=');
                 // An explicit "= Nothing" is treated like having no initializer, so it can be
                 // replaced by the first real assignment.
@@ -1629,11 +1629,11 @@ internal static class StatementConverter
                 else
                 {
                     typeName = Keywords.Object;
-                    if (!ConversionHelper.TryInferArrayType(ref line, ref typeName, out equalsPosition, ref asIndex, ref typeStart))
+                    if (!LineConversion.ExpandTypeCharacter(ref line, ref typeName, out equalsPosition, ref asIndex, ref typeStart))
                     {
                         if (isConst)
                         {
-                            DeclarationParser.InferConstantType(line, ref typeName, out equalsPosition);
+                            LorriVik.cGeneral2.InferTypeFromInitializer(line, ref typeName, out equalsPosition);
                         }
                         else
                         {
@@ -1786,7 +1786,7 @@ internal static class StatementConverter
                             else
                             {
                                 //trying to use another instance field to initialize, so initialize in constructor instead
-                                string declaredName = DeclarationParser.GetName(line);
+                                string declaredName = LorriVik.cGeneral2.GetDeclaredName(line);
                                 // When the constructor initializer cannot be added, the original
                                 // initializer stays on the line and a warning is raised.
                                 if (!Symbols.TryAddConstructorInitializer(declaredName + assignment))
@@ -1834,7 +1834,7 @@ internal static class StatementConverter
                     {
                         int braceIndex = line.IndexOf('{');
                         int closeBraceIndex = BracketHelper.FindMatchingClose(line, braceIndex, BracketType.Curly);
-                        CodeLayout.InsertArrayCreation(ref line, TypeNames.Convert(typeName), CreationKind.ArrayType, braceIndex, ref closeBraceIndex);
+                        CodeLayout.InsertArrayCreation(ref line, CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(typeName), CreationKind.ArrayType, braceIndex, ref closeBraceIndex);
                     }
                 }
             }
@@ -1852,14 +1852,14 @@ internal static class StatementConverter
                 {
                     line = line + " As Object";
                 }
-                string arrayName = ConversionHelper.GetArrayVariableName(line);
+                string arrayName = LineConversion.ExtractParenthesesBeforeAs(line);
                 string bounds = "";
                 LineConversion.ExtractArrayBounds(ref line, out bounds, "");
                 // Bounds made only of brackets, spaces and commas are empty ranks. Array
                 // declarations with real sizes keep the bounds as the suffix.
                 if (!StringFunctions.ContainsCharNotIn(bounds, "[] ,"))
                 {
-                    ConversionHelper.ConvertArrayDeclaration(line, genericSuffix, bounds, arrayName, out arraySuffix, out trailingInitializer, out hasTrailingInitializer, out hasArrayInitializer);
+                    LineConversion.BuildArrayCreation(line, genericSuffix, bounds, arrayName, out arraySuffix, out trailingInitializer, out hasTrailingInitializer, out hasArrayInitializer);
                 }
                 else
                 {
@@ -1875,7 +1875,7 @@ internal static class StatementConverter
             else
             {
                 typeName = Keywords.Object;
-                if (!ConversionHelper.TryInferArrayType(ref line, ref typeName, out equalsPosition, ref asIndex, ref typeStart))
+                if (!LineConversion.ExpandTypeCharacter(ref line, ref typeName, out equalsPosition, ref asIndex, ref typeStart))
                 {
                     if (hasTrailingInitializer)
                     {
@@ -1905,11 +1905,11 @@ internal static class StatementConverter
         {
             genericText = genericSuffix;
         }
-        string csTypeName = TypeNames.Convert(typeName);
+        string csTypeName = CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(typeName);
         string declaredType;
         if (inferredType.Length > 0)
         {
-            declaredType = TypeNames.Convert(inferredType);
+            declaredType = CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(inferredType);
         }
         else
         {
@@ -2076,7 +2076,7 @@ internal static class StatementConverter
             }
             if (registerSymbol)
             {
-                GlobalVars.AddMember(name, className, isField, csModifiers, declaredType, genericText, arrayText, isWithEvents, isStatic, isArray || DeclarationParser.IsArrayType(declaredType), false, modifiers == "Protected", false, false, false, false, false);
+                GlobalVars.AddMember(name, className, isField, csModifiers, declaredType, genericText, arrayText, isWithEvents, isStatic, isArray || LorriVik.cGeneral2.LineIsVBArrayDeclaration(declaredType), false, modifiers == "Protected", false, false, false, false, false);
             }
             if (!deferInitializers)
             {
@@ -2206,7 +2206,7 @@ internal static class StatementConverter
         }
         if (deferInitializers && deferredInitializer.Length > 0 && name.Length > 0)
         {
-            Symbols.AddFieldInitializer(name + deferredInitializer, initializerContext);
+            GlobalVars.AddFieldInitializer(name + deferredInitializer, isStatic, initializerContext);
         }
     }
 
@@ -2605,10 +2605,10 @@ internal static class StatementConverter
                 // The removal starts one before As, to take the space, and covers As, the type and
                 // the surrounding spaces.
                 line = line.Remove(asIndex - 1, 2 + Keywords.As.Length + typeName.Length);
-                typeName = TypeNames.Convert(typeName);
+                typeName = CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(typeName);
                 inIndex = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.In, forEachIndex);
                 GlobalVars.AddMember(variableName, "", false, Keywords.Dim, typeName, genericSuffix, arraySuffix, false, false, hasArraySuffix, true, false, false, false, false, false, false);
-                ConversionHelper.RegisterLoopVariable(line, lines, lineIndex, variableName, typeName, genericSuffix, arraySuffix);
+                LineConversion.CreateParameterCopy(line, lines, lineIndex, variableName, typeName, genericSuffix, arraySuffix);
             }
             else
             {
@@ -2797,7 +2797,7 @@ internal static class StatementConverter
                 returnText = afterParameters.Substring((asIndex + " As ".Length)).Trim();
             }
             GlobalMembers.SplitVbTypeName(returnText, out string baseType, out string genericPart, out string arrayPart);
-            returnType = TypeNames.Convert(baseType);
+            returnType = CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(baseType);
             returnGeneric = InstantCSharp.StaticVars.ConvertOfKeyToAngleBrackets(genericPart);
             returnArray = GlobalMembers.ParenthesesToBrackets(arrayPart);
         }
@@ -3014,8 +3014,8 @@ internal static class StatementConverter
     /// </summary>
     internal static void ConvertTypeNames(ref string text)
     {
-        foreach (string vbName in TypeNames.Replacements.Keys) {
-            StringFunctions.ReplaceWord(ref text, vbName, TypeNames.Replacements[vbName], true, false, false);
+        foreach (string vbName in CommonConverter.VBVariableNamesConvertedToCsEquivalent.Keys) {
+            StringFunctions.ReplaceWord(ref text, vbName, CommonConverter.VBVariableNamesConvertedToCsEquivalent[vbName], true, false, false);
         }
     }
 }

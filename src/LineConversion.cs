@@ -415,7 +415,7 @@ internal static void RegisterCatchVariable(ref string line, string variableName,
     string part3;
     // When the name does not split into three parts, nothing changes and the variable is not
     // recorded.
-    if(GlobalVars._g916(variableName, out part1, out part2, out part3))
+    if(GlobalVars.TryGetMemberType(variableName, out part1, out part2, out part3))
     {
         catchVariable.TypeName = part1;
         catchVariable.GenericPart = part2;
@@ -547,7 +547,7 @@ private static bool IsVariableReferencedLater(List<string> lines, string variabl
 }
 internal static void HoistLoopEndCondition(ref string line, _g2059 state, string endCondition, ref string loopVariableType, List<string> lines, int lineIndex, StringBuilder output)
 {
-    if(!Copyright_LorriVik_g1520._g1526)
+    if(!Settings.InsertForLoopEndingConditionVariable)
     {
         return;
     }
@@ -642,7 +642,7 @@ internal static void ConvertMyReferences(ref string line, DeclarationType lineTy
                 while((index = StringFunctions.IndexOfUnqualifiedWord(line, "My.Settings.PropertyValues", index + 1, false, false, false)) > -1)
                 {
                     int endIndex = index + "My.Settings.PropertyValues".Length;
-                    _g1598.Copyright_LorriVik_g1640(ref line, "My.Settings.PropertyValues", ref index, ref endIndex, 1, 1, "Item", false, false, false, false, false);
+                    _g1598.ConvertArrayAccess(ref line, "My.Settings.PropertyValues", ref index, ref endIndex, 1, 1, "Item", false, false, false, false, false);
                 }
                 // The longer qualified forms are replaced first, so "My.Settings" does not eat
                 // part of "My.MySettingsProperty.Settings".
@@ -652,7 +652,7 @@ internal static void ConvertMyReferences(ref string line, DeclarationType lineTy
                 StringFunctions.ReplaceWord(ref line, "My.MySettings", isC ? "Properties::Settings::Default" : "Properties.Settings.Default", true);
                 // A bare MySettings reference is rewritten only when this check on "MySettings"
                 // fails.
-                if(!GlobalVars._g889("MySettings"))
+                if(!GlobalVars.IsLocal("MySettings"))
                 {
                     StringFunctions.ReplaceWord(ref line, "MySettings.@Default", isC ? "Properties::Settings::Default" : "Properties.Settings.Default", true);
                     StringFunctions.ReplaceWord(ref line, "MySettings", isC ? "Properties::Settings::Default" : "Properties.Settings.Default", true, false, true);
@@ -710,7 +710,7 @@ internal static void ConvertMyReferences(ref string line, DeclarationType lineTy
                     while((i = StringFunctions.IndexOfUnqualifiedWord(line, argsRef, i + 1, false, true, false)) > -1)
                     {
                         int startIndex = i + argsRef.Length;
-                        _g1598.Copyright_LorriVik_g1640(ref line, argsRef, ref i, ref startIndex, 1, 1, "Item", false, false, false, false, false);
+                        _g1598.ConvertArrayAccess(ref line, argsRef, ref i, ref startIndex, 1, 1, "Item", false, false, false, false, false);
                     }
                 }
                 StringFunctions.ReplaceWord(ref line, "My.Application.ChangeCulture", isC ? "System::Threading::Thread::CurrentThread->CurrentCulture = new System::Globalization::CultureInfo" : "System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo", true);
@@ -2526,7 +2526,7 @@ internal static void ConvertReturnStatement(ref string line, _g2059 state, strin
                 string returnValue = line.Substring(returnIndex + Keywords.Return.Length).Trim();
                 ConversionTarget returnType = state.Copyright_LorriVik_g2060._g1541();
                 // The returned value is rewritten only when a return type exists and accepts it.
-                if(returnType != null && returnType._g1149(ref returnValue, "", false))
+                if(returnType != null && returnType.TryCoerce(ref returnValue, "", false))
                 {
                     line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Return + " " + returnValue;
                 }

@@ -89,7 +89,7 @@ internal static partial class _g1598
 					if (replaceApplyIndex)
 						secondParameter = secondParameter + applyArguments;
 					string startOfStatement = StringFunctions.GetLeadingWhitespace(statement);
-					string statementGetRemovedBrackets = LineConversion.RemoveObjectBrackets(statementGetRemoved);
+					string statementGetRemovedBrackets = LineConversion.GetRankSpecifier(statementGetRemoved);
 					//The commas in between the brackets are there because of Visual Basic multi-dimensional arrays declared in syntax, like this:  Dim myMultiDimensionalArray(,,) As String.
 					if (statementGetRemovedBrackets.IndexOf(',') == -1 && !replaceApplyIndex && !ProjectFileUtilities.IsLegacyProject)
 					{
@@ -247,7 +247,7 @@ internal static partial class _g1598
 						bool leftIsConvertible = TypeInference.TryGetExpressionType(leftOperand, true, out leftType, out leftTypePart2, out leftTypePart3);
 						PrimitiveType originalLeftType;
 						if (leftType.Length > 0)
-							originalLeftType = TypeInference.ConvertedVariableTypeNameToOriginal(leftType);
+							originalLeftType = TypeInference.GetDataType(leftType);
 						else
 							originalLeftType = PrimitiveType.None;
 						string rightType;
@@ -256,7 +256,7 @@ internal static partial class _g1598
 						bool rightIsConvertible = TypeInference.TryGetExpressionType(rightOperand, true, out rightType, out rightTypePart2, out rightTypePart3);
 						PrimitiveType originalRightType;
 						if (rightType.Length > 0)
-							originalRightType = TypeInference.ConvertedVariableTypeNameToOriginal(rightType);
+							originalRightType = TypeInference.GetDataType(rightType);
 						else
 							originalRightType = PrimitiveType.None;
 						// An operand whose type cannot be resolved is treated as floating point,
@@ -291,10 +291,10 @@ internal static partial class _g1598
 				if (!cGeneral2.PositionIsInsideDateLiteral(statement, indexOfForwardSlash))
 				{
 					string leftOperand = GlobalMembers.GetLastExpression(statement, indexOfForwardSlash, OperatorPrecedence.None).Trim();
-					if (leftOperand.Length > 0 && TypeInference.IsConvertibleVariableName(leftOperand))
+					if (leftOperand.Length > 0 && TypeInference.IsIntegralExpression(leftOperand))
 					{
 						string rightOperand = GlobalMembers.GetNextExpression(statement, indexOfForwardSlash, OperatorPrecedence.None).Trim();
-						if (TypeInference.IsConvertibleVariableName(rightOperand))
+						if (TypeInference.IsIntegralExpression(rightOperand))
 						{
 							int indexOfLeftMost = Extensions.LastIndexOfOrdinal(statement, leftOperand, indexOfForwardSlash);
 							char beforeOperand = StringFunctions.PreviousNonWhitespaceChar(statement, indexOfLeftMost - 1);
@@ -319,10 +319,10 @@ internal static partial class _g1598
 									leftType = TypeInference.GetExpressionDataType(statement.Substring(0, beforeIndexOfEquals).Trim());
 								// When the assignment target type is assignable from the result,
 								// no widening is added and the next slash is examined.
-								if (TypeInference.IsAssignable(leftType))
+								if (TypeInference.IsIntegralType(leftType))
 									continue;
 							}
-							if (NumberUtilities.IsNumberText(rightOperand) && !NumberUtilities.IsCHexLiteral(rightOperand))
+							if (NumberUtilities.IsNumber(rightOperand) && !NumberUtilities.IsCHexLiteral(rightOperand))
 							{
 								// An integer literal divisor gets an "F" or ".0" suffix so the
 								// division is not done in integers; a literal that already has a

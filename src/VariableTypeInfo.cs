@@ -95,12 +95,12 @@ internal class VariableTypeInfo
             return;
 
         var isUserType = false;
-        UserTypeRecord userType = null;
+        TypeDefinition userType = null;
         GenericText = genericText;
         var hasGenerics = GenericText.Length > 0;
         // The generic count takes part in every lookup below, so Foo and Foo<T> resolve as
         // different types.
-        GenericCount = GenericArguments.Count(GenericText);
+        GenericCount = InstantCSharp.StaticVars.GetTypeArgumentCount(GenericText);
 
         if (isNetName)
         {
@@ -108,14 +108,14 @@ internal class VariableTypeInfo
         }
         else
         {
-            isUserType = UserTypes.TryGetType(text, GenericCount, out userType);
+            isUserType = TypeMembers.TypeExists(text, GenericCount, out userType);
             if (isUserType)
             {
-                Text = userType.NetText;
-                if (userType.BaseType != null)
+                Text = userType.Name;
+                if (userType.BaseClass != null)
                 {
-                    BaseTypeName = userType.BaseType.Name;
-                    BaseTypeGenericCount = userType.BaseType.GenericCount;
+                    BaseTypeName = userType.BaseClass.Name;
+                    BaseTypeGenericCount = userType.BaseClass.TypeParameterCount;
                 }
             }
             else
@@ -130,7 +130,7 @@ internal class VariableTypeInfo
                 {
                     string declaredName, declaredGenerics, declaredArray;
                     GlobalMembers.SplitTypeName(declaredTypeText, out declaredName, out declaredGenerics, out declaredArray);
-                    Text = TypeNames.ToNetName(declaredName);
+                    Text = TypeInference.GetSystemTypeName(declaredName);
                     text = Text;
                     if (declaredGenerics.Length > 0)
                         genericText = GenericArguments.Normalize(declaredGenerics);
@@ -266,15 +266,15 @@ internal class VariableTypeInfo
         var referencedName = "";
         if (isUserType)
         {
-            if (userType.Kind == UserTypeKind.StructType)
+            if (userType.Kind == TypeCategory.StructType)
             {
                 IsStruct = true;
             }
-            else if (userType.Kind == UserTypeKind.EnumType)
+            else if (userType.Kind == TypeCategory.EnumType)
             {
                 IsEnum = true;
             }
-            else if (userType.Kind == UserTypeKind.InterfaceType)
+            else if (userType.Kind == TypeCategory.InterfaceType)
             {
                 IsInterface = true;
             }
@@ -299,7 +299,7 @@ internal class VariableTypeInfo
             }
             else
             {
-                var resolvedName = FrameworkTypeInfo.ProjectTypes.ResolveName(Text, GenericCount);
+                var resolvedName = FrameworkTypeInfo.ProjectTypes._g106(Text, GenericCount);
                 if (resolvedName.Length > 0)
                 {
                     referencedName = resolvedName;
@@ -307,7 +307,7 @@ internal class VariableTypeInfo
                 }
                 else
                 {
-                    resolvedName = FrameworkTypeInfo.AssemblyTypes.ResolveName(Text, GenericCount);
+                    resolvedName = FrameworkTypeInfo.AssemblyTypes._g106(Text, GenericCount);
                     if (resolvedName.Length > 0)
                     {
                         frameworkName = resolvedName;
@@ -384,22 +384,22 @@ internal class VariableTypeInfo
             // User enums get no delegate, enumerable or indexer checks.
             if (!IsEnum)
             {
-                if (isDelegate || Delegates.IsDelegate(Text, GenericCount))
+                if (isDelegate || CodeDetailsPass.IsDelegate(Text, GenericCount))
                     IsDelegate = true;
-                else if (TypeMembers.ImplementsType(userType.NetText, GenericCount, "IEnumerable"))
+                else if (TypeMembers.ImplementsType(userType.Name, GenericCount, "IEnumerable"))
                     IsEnumerable = true;
-                AddIndexerCopies(UserTypeMembers.GetIndexers(userType.NetText));
+                AddIndexerCopies(UserTypeMembers.GetIndexers(userType.Name));
             }
         }
         else
         {
             string underlyingType;
-            IsEnum = TypeText.IsEnum(Text, out underlyingType);
+            IsEnum = VisualBasic.WordIsAVBEnum(Text, out underlyingType);
             // An unresolved name is never marked as a struct.
             IsStruct = false;
             if (!IsEnum)
             {
-                if (isDelegate || TextHelper.IsInList(Text, KnownNames.DelegateTypeNames, true, false) || Delegates.IsDelegate(Text, GenericCount)
+                if (isDelegate || TextHelper.IsInList(Text, KnownNames.DelegateTypeNames, true, false) || CodeDetailsPass.IsDelegate(Text, GenericCount)
                     || FrameworkTypeInfo.AssemblyTypes.IsDelegate(Text, GenericCount) || FrameworkTypeInfo.ProjectTypes.IsDelegate(Text, GenericCount))
                 {
                     IsDelegate = true;
@@ -431,11 +431,11 @@ internal class VariableTypeInfo
         List<MethodRecord> methods;
         if (isUserType)
         {
-            if (UserTypeMethods.TryGetMethods(userType.NetText, out methods))
+            if (UserTypeMethods.TryGetMethods(userType.Name, out methods))
             {
                 // Private methods are kept only when the variable's type is the type currently
                 // being converted.
-                var isCurrentType = ShortName == Declarations.GetCurrentTypeName();
+                var isCurrentType = ShortName == PreprocessDirectiveStack.GetTypeName();
                 foreach (var method in methods)
                 {
                     if (isCurrentType || !method.IsPrivate)
@@ -471,7 +471,7 @@ internal class VariableTypeInfo
                 }
                 // When no element argument can be found, the type is treated as an ordinary
                 // generic and no element retriever is built.
-                var elementText = GenericArguments.GetElementArgument(GenericText);
+                var elementText = InstantCSharp.StaticVars.GetBaseTypeNameFromKey(GenericText);
                 if (elementText.Length == 0)
                 {
                     IsGenericCollection = false;
@@ -486,7 +486,7 @@ internal class VariableTypeInfo
         {
             string returnName, returnGenerics, returnArray;
             GlobalMembers.SplitTypeName(Indexers[0].ReturnType, out returnName, out returnGenerics, out returnArray);
-            var returnTypeName = TypeNames.ToNetName(returnName);
+            var returnTypeName = TypeInference.GetSystemTypeName(returnName);
             // An indexer returning its own type must not create retrievers endlessly.
             _IsCreatingIndexerType = returnTypeName == ShortName || Extensions.EndsWithOrdinal(returnTypeName, "." + ShortName);
             try
@@ -567,7 +567,7 @@ internal class VariableTypeInfo
         VariableTypeInfo current;
         // The identifier can be bound to a type argument for this member; when it is resolved to a
         // concrete type, that type is used instead of this instance.
-        if (GenericArguments.TryResolve(identifier, _Context, memberName, ref typeText, ref genericText, ref arrayText))
+        if (InstantCSharp.StaticVars.ResolveGenericParameterType(identifier, _Context, memberName, ref typeText, ref genericText, ref arrayText))
         {
             current = new VariableTypeInfo(typeText, genericText, arrayText, false, new IndexPairs(), false);
         }

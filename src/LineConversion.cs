@@ -1868,7 +1868,7 @@ internal static void CreateTempDeclaration(string line, string typeName, string 
     // first check, or "0" for types that pass the second.
     if(initialValue == Keywords.NullLiteral)
     {
-        if(FrameworkTypeInfo._g89(typeName))
+        if(CodeDetailsPass.IsStructure(typeName))
         {
             initialValue = Keywords.New + " " + typeName + typeSuffix + arraySuffix + "()";
         }
@@ -2011,32 +2011,32 @@ internal static void FilterPropertyAccessorLine(ref string line, _g2059 state, o
     // In this state, lines of the accessor other than those starting with the given keyword are
     // stored in state, not written out. Extra indentation is reduced to the stored depth
     // difference.
-    if(state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1890 && !StringFunctions.StartsWithWord(line.TrimStart(), Keywords.EndSet))
+    if(state.Copyright_LorriVik_g2060.isGeneric && !StringFunctions.StartsWithWord(line.TrimStart(), Keywords.EndSet))
     {
         if(App.TargetLanguage == CodeLanguage.JavaCode)
         {
             line = StringFunctions.StoredText + line.TrimStart();
         }
-        if(state.Copyright_LorriVik_g2060._g1891 > state.Copyright_LorriVik_g2060._g1887)
+        if(state.Copyright_LorriVik_g2060.overloadCount > state.Copyright_LorriVik_g2060.startIndex)
         {
             int storedCount = line.Length - line.TrimStart().Length;
-            int actualCount = state.Copyright_LorriVik_g2060._g1891 - state.Copyright_LorriVik_g2060._g1887;
+            int actualCount = state.Copyright_LorriVik_g2060.overloadCount - state.Copyright_LorriVik_g2060.startIndex;
             if(storedCount > actualCount)
             {
                 int spaces = storedCount - actualCount;
                 line = new string(' ', spaces) + line.TrimStart();
             }
         }
-        state.Copyright_LorriVik_g2060._g1907(line);
+        state.Copyright_LorriVik_g2060.addToOverloads(line);
         line = "ignore";
         ignored = true;
     }
-    else if(state.Copyright_LorriVik_g2060._g1888 && !StringFunctions.EqualsIgnoreCase(line.Trim(), Keywords.EndGet))
+    else if(state.Copyright_LorriVik_g2060.overloaded && !StringFunctions.EqualsIgnoreCase(line.Trim(), Keywords.EndGet))
     {
-        if(state.Copyright_LorriVik_g2060._g1889 > state.Copyright_LorriVik_g2060._g1887)
+        if(state.Copyright_LorriVik_g2060.endIndex > state.Copyright_LorriVik_g2060.startIndex)
         {
             int storedCount = line.Length - line.TrimStart().Length;
-            int actualCount = state.Copyright_LorriVik_g2060._g1889 - state.Copyright_LorriVik_g2060._g1887;
+            int actualCount = state.Copyright_LorriVik_g2060.endIndex - state.Copyright_LorriVik_g2060.startIndex;
             if(storedCount > actualCount)
             {
                 int spaces = storedCount - actualCount;
@@ -2044,8 +2044,8 @@ internal static void FilterPropertyAccessorLine(ref string line, _g2059 state, o
             }
         }
     }
-    else if(!state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1890 &&
-!cGeneral2.LineIsSetAccessor(line) && !state.Copyright_LorriVik_g2060._g1882 &&
+    else if(!state.Copyright_LorriVik_g2060.isGeneric &&
+!cGeneral2.LineIsSetAccessor(line) && !state.Copyright_LorriVik_g2060.hasSetter &&
 !StringFunctions.EqualsIgnoreCase(line.Trim(), Keywords.EndProperty))
     {
         line = "ignore";
@@ -2423,7 +2423,7 @@ internal static bool CollectPendingComment(_g2059 state, ref string line)
     if(state._g2078 ||
 state._g2081 ||
 state._g2071 ||
-state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1885)
+state.Copyright_LorriVik_g2060.isConstructor)
     {
         if(Extensions.StartsWithOrdinal(line.TrimStart(), "//"))
         {
@@ -2509,22 +2509,22 @@ internal static void ConvertReturnStatement(ref string line, _g2059 state, strin
 {
     if(state.Copyright_LorriVik_g2060 != null)
     {
-        if(state.Copyright_LorriVik_g2060._g578 || state.Copyright_LorriVik_g2060._g1888)
+        if(state.Copyright_LorriVik_g2060.isFunction || state.Copyright_LorriVik_g2060.overloaded)
         {
             // Returning the property's own name is rewritten to return the stored value.
-            if(StringFunctions.EqualsIgnoreCase(line.Trim(), Keywords.Return + " " + state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715))
+            if(StringFunctions.EqualsIgnoreCase(line.Trim(), Keywords.Return + " " + state.Copyright_LorriVik_g2060.name))
             {
-                line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Return + " " + state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1905 + ";";
+                line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Return + " " + state.Copyright_LorriVik_g2060.DefaultReturnValue + ";";
                 return;
             }
         }
-        if(state.Copyright_LorriVik_g2060._g578 || state.Copyright_LorriVik_g2060.Copyright_LorriVik_g580 || state.Copyright_LorriVik_g2060._g1879)
+        if(state.Copyright_LorriVik_g2060.isFunction || state.Copyright_LorriVik_g2060.isProperty || state.Copyright_LorriVik_g2060.isOperator)
         {
             int returnIndex = Extensions.IndexOfOrdinal(line, Keywords.Return);
             if(returnIndex > -1)
             {
                 string returnValue = line.Substring(returnIndex + Keywords.Return.Length).Trim();
-                ConversionTarget returnType = state.Copyright_LorriVik_g2060._g1541();
+                ConversionTarget returnType = state.Copyright_LorriVik_g2060.getVariableType();
                 // The returned value is rewritten only when a return type exists and accepts it.
                 if(returnType != null && returnType.TryCoerce(ref returnValue, "", false))
                 {

@@ -325,14 +325,14 @@ internal class VariableTypeInfo
         }
         else if (isFrameworkType)
         {
-            IsEnum = FrameworkTypeInfo.AssemblyTypes.IsEnum(frameworkName);
+            IsEnum = FrameworkTypeInfo.AssemblyTypes.IsEnumType(frameworkName);
             if (IsEnum)
             {
                 IsStruct = false;
             }
             else
             {
-                IsStruct = FrameworkTypeInfo.AssemblyTypes.IsValueType(frameworkName);
+                IsStruct = FrameworkTypeInfo.AssemblyTypes.IsStructureType(frameworkName);
                 if (isDelegate || FrameworkTypeInfo.AssemblyTypes.IsDelegate(frameworkName, GenericCount))
                 {
                     IsDelegate = true;
@@ -364,14 +364,14 @@ internal class VariableTypeInfo
         }
         else if (isReferencedType)
         {
-            IsEnum = FrameworkTypeInfo.ProjectTypes.IsEnum(referencedName);
+            IsEnum = FrameworkTypeInfo.ProjectTypes.IsEnumType(referencedName);
             if (IsEnum)
             {
                 IsStruct = false;
             }
             else
             {
-                IsStruct = FrameworkTypeInfo.ProjectTypes.IsValueType(referencedName);
+                IsStruct = FrameworkTypeInfo.ProjectTypes.IsStructureType(referencedName);
                 if (isDelegate || FrameworkTypeInfo.ProjectTypes.IsDelegate(referencedName, GenericCount))
                     IsDelegate = true;
                 else if (FrameworkTypeInfo.ProjectTypes.IsEnumerable(referencedName))

@@ -9,11 +9,11 @@ internal static class BinarySearchExpression
     /// typeText, index moves past the closing bracket, and indexerKind records which branch
     /// applied.
     /// </summary>
-    internal static TypeInfoItem ResolveIndexedType(TypeInfoItem item, ref string text, ref string typeText, ref int index, out IndexerKind indexerKind)
+    internal static VariableTypeInfo ResolveIndexedType(VariableTypeInfo item, ref string text, ref string typeText, ref int index, out IndexerKind indexerKind)
     {
         indexerKind = IndexerKind.None;
 
-        if (item.IsVB6Word)
+        if (item.IsArray)
             {
                     if (index < text.Length && StringFunctions.CharAt(text, index) == '[')
                     {
@@ -24,10 +24,10 @@ internal static class BinarySearchExpression
                         if (StringFunctions.CharAt(text, cStart + 1) != ']') // an empty array - leave as is
                         {
                             int squareCloseIndex;
-                            int rCloseIndex = BracketHelper.FindMatchingClose(text, cStart, BracketType.Square, item.DimensionCount, out squareCloseIndex);
+                            int rCloseIndex = BracketHelper.FindMatchingClose(text, cStart, BracketType.Square, item._ArrayLevel, out squareCloseIndex);
                             if (rCloseIndex > -1)
                             {
-                                ArrayTranslator.ConvertArrayBrackets(ref text, cStart, ref rCloseIndex);
+                                LineConversion.ConvertIndexesToInt(ref text, cStart, ref rCloseIndex);
 
                                 // index is set from the end position as updated by
                                 // ConvertArrayBrackets, because that call can change the length of
@@ -37,14 +37,14 @@ internal static class BinarySearchExpression
                                 // The element trait type is returned only when the bracket count
                                 // found equals the declared dimension count; a partial index
                                 // leaves index advanced but returns null.
-                                if (squareCloseIndex == item.DimensionCount)
+                                if (squareCloseIndex == item._ArrayLevel)
                                 {
                                     typeText += text.Substring(cStart, (1 + rCloseIndex) - cStart);
 
-                                    if (item.ArrayTraitType != null)
+                                    if (item.ArrayElementRetriever != null)
                                     {
                                         indexerKind = IndexerKind.ArrayTypeTraits;
-                                        return item.ArrayTraitType;
+                                        return item.ArrayElementRetriever;
                                     }
                                     else
                                         return null;
@@ -53,11 +53,11 @@ internal static class BinarySearchExpression
                         }
                     }
                 }
-                else if (item.HasGenericTrait)
+                else if (item.IsGenericCollection)
                 {
                     // An item with a generic trait but no resolved trait type cannot produce an
                     // element type, so the search stops here.
-                    if (item.GenericTraitType == null)
+                    if (item.GenericElementRetriever == null)
                         return null;
 
                     if (index < text.Length && StringFunctions.CharAt(text, index) == '[')
@@ -75,11 +75,11 @@ internal static class BinarySearchExpression
                             index = sIndex + 1;
 
                             indexerKind = IndexerKind.GenericTypeWithIndexer;
-                            return item.GenericTraitType;
+                            return item.GenericElementRetriever;
                         }
                     }
                 }
-                else if (item.DeclaredType != null)
+                else if (item.IndexerTypeRetriever != null)
                 {
                     if (index < text.Length && StringFunctions.CharAt(text, index) == '[')
                     {
@@ -96,7 +96,7 @@ internal static class BinarySearchExpression
                                 index = sIndex + 1;
 
                                 indexerKind = IndexerKind.NonGenericTypeWithIndexer;
-                                return item.DeclaredType; // type synth has done its work the list returned is the actual type
+                                return item.IndexerTypeRetriever; // type synth has done its work the list returned is the actual type
                             }
                         }
                     }
@@ -111,7 +111,7 @@ internal static class BinarySearchExpression
     /// suits typeName. operandStart and operandEnd are kept pointing at the operand while the line
     /// is rewritten.
     /// </summary>
-    internal static void ConvertComparisonOperands(ref string line, OperandInfo operand, string typeName, ref int operandStart, ref int operandEnd)
+    internal static void ConvertComparisonOperands(ref string line, ConversionTarget operand, string typeName, ref int operandStart, ref int operandEnd)
     {
         // An operand that follows a closing parenthesis is left alone, since that parenthesis is
         // likely a cast or a call.
@@ -164,7 +164,7 @@ internal static class BinarySearchExpression
             }
             else if (operand.IsString && cThis == '+' && Extensions.StartsWithOrdinal(right, "+="))
                 valOper = "+="; // String ONLY
-            else if (!operand.ExcludeCompoundAssignment && operand.NumericType != NumericKind.None)
+            else if (!operand.ExcludeCompoundAssignment && TypeInference.IsNumericType(operand.TypeKind))
             {
                 if (cThis == '+' && Extensions.StartsWithOrdinal(right, "+="))
                     valOper = "+=";
@@ -181,7 +181,7 @@ internal static class BinarySearchExpression
                 int operIndex = Extensions.IndexOfOrdinal(line, valOper, operandEnd);
                 int operEndIndex = operIndex + valOper.Length;
 
-                string valRight = ExpressionParser.GetRightOperand(line, operEndIndex - 1, OperatorPrecedence.None).Trim();
+                string valRight = GlobalMembers.GetNextExpression(line, operEndIndex - 1, OperatorPrecedence.None).Trim();
 
                 // An empty brace pair after a '[' earlier in the line is taken to be an array
                 // initialiser, not a value to convert.
@@ -211,7 +211,7 @@ internal static class BinarySearchExpression
                 // and compound assignments are not.
                 bool isEquals = valOper == "==" || valOper == "!=" || valOper == "<>" || valOper == "<=" || valOper == ">=" || valOper == "<" || valOper == ">";
 
-                if (operand.TryConvertValue(ref valRight, typeName, isEquals))
+                if (operand.TryCoerce(ref valRight, typeName, isEquals))
                 {
                     StringFunctions.ReplaceAt(ref line, valRightIndex, valRightLen, valRight);
                     
@@ -285,14 +285,14 @@ internal static class BinarySearchExpression
                 {
                     int operIndex = Extensions.LastIndexOfOrdinal(line, valOper, operandStart - 1);
 
-                    string valLeft = ExpressionParser.GetLeftOperand(line, operIndex, OperatorPrecedence.None).Trim();
+                    string valLeft = GlobalMembers.GetLastExpression(line, operIndex, OperatorPrecedence.None).Trim();
                     int valLeftLen = valLeft.Length;
                     if (valLeftLen == 0)
                         return;
 
                     int valLeftIndex = Extensions.LastIndexOfOrdinal(line, valLeft, operIndex);
 
-                    if (operand.TryConvertValue(ref valLeft, typeName, true))
+                    if (operand.TryCoerce(ref valLeft, typeName, true))
                     {
                         StringFunctions.ReplaceAt(ref line, valLeftIndex, valLeftLen, valLeft);
 

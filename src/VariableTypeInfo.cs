@@ -12,7 +12,7 @@ internal class VariableTypeInfo
     internal bool IsArray;
     internal int _ArrayLevel;
     internal int _ArrayNestingLevel;
-    private TypeTextRecord _TypeTextRecord;
+    private ConversionTarget _TypeTextRecord;
     /// <summary>
     /// Type info for the element type, built only when array brackets were given; the loop in
     /// ConvertUsage steps into it when the usage indexes the array.
@@ -420,7 +420,7 @@ internal class VariableTypeInfo
         // This is computed before the retrievers are built, so it depends only on the flags set
         // above.
         IsIndexable = IsArray || HasIndexer || IsString || IsEnumerable;
-        _TypeTextRecord = new TypeTextRecord(Text, GenericText, _ArrayText);
+        _TypeTextRecord = new ConversionTarget(Text, GenericText, _ArrayText);
         if (arrayText.Length > 0)
         {
             // The element retriever is built from the same text with the brackets removed. The
@@ -597,13 +597,13 @@ internal class VariableTypeInfo
                     firstPass = false;
                 else
                 {
-                    RetrievalKind retrievalKind;
-                    current = Retrieval.GetNextRetriever(current, ref code, ref usageText, ref end, out retrievalKind);
+                    IndexerKind retrievalKind;
+                    current = BinarySearchExpression.ResolveIndexedType(current, ref code, ref usageText, ref end, out retrievalKind);
                     // A null retriever means no further retrieval follows in the text.
                     if (current == null)
                         break;
                 }
-                Retrieval.ApplyTypeText(ref code, current._TypeTextRecord, identifier, ref start, ref end);
+                BinarySearchExpression.ConvertComparisonOperands(ref code, current._TypeTextRecord, identifier, ref start, ref end);
                 if (current.IsArray)
                 {
                     ConvertArrayUsage(ref code, usageText, current.Text, current.GenericText, current._ArrayText, current._ArrayLevel, ref start, ref end);

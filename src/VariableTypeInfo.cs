@@ -749,7 +749,7 @@ internal class VariableTypeInfo
             {
                 return;
             }
-            ArrayIndexing.ConvertIndexArguments(ref code, openPos, arrayLevel);
+            LineConversion.ConvertParenthesesToBrackets(ref code, openPos, arrayLevel);
         }
         // Applied to every array usage, whether or not round-bracket arguments were found.
         IndexBrackets.Convert(ref code, end);

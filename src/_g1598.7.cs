@@ -171,7 +171,7 @@ internal static partial class _g1598 {
             // covers the spaces on either side of the keyword.
             _counterName = _counterName.Remove(colonIndex - 1, 2 + Keywords.As.Length + counterType.Length);
             hasAsClause = true;
-            counterType = TypeNames.Convert(counterType);
+            counterType = CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(counterType);
             GlobalVars.AddMember(_counterName, "", false, Keywords.Dim, counterType, "", "", false, false, false, false, false, false, false, false, false, false);
         } else {
             counterType = GlobalVars.LookupMemberText(_counterName);

@@ -363,7 +363,7 @@ internal class MethodDeclaration
 	{
 		if (className.Length == 0)
 		{
-			StringFunctions.ReplaceWord(ref nextStatement, " " + Keywords.Void + " " + Keywords.New, " " + CodeFormatting.missingTypeName, false);
+			StringFunctions.ReplaceWord(ref nextStatement, " " + Keywords.Void + " " + Keywords.New, " " + SharedHelpers.ClassNamePlaceholder, false);
 			StatusList.AddAStatusMessage(ConversionNote.ConstructorButNoType);
 			name = "";
 			missingClassName = true;
@@ -410,7 +410,7 @@ internal class MethodDeclaration
 					if (closeLoc > -1)
 					{
 						string genericClause = implementedMembers[i].Substring(ofLoc, 1 + closeLoc - ofLoc);
-						string convertedGenericClause = GenericsHelper.convertGenericClause(genericClause);
+						string convertedGenericClause = InstantCSharp.StaticVars.ConvertOfKeyToAngleBrackets(genericClause);
 						StringFunctions.ReplaceAt(ref implementedMembers[i], ofLoc, genericClause.Length, convertedGenericClause);
 						// The generic clause changed length, so the dot is found again before the
 						// member name is taken from it.
@@ -441,7 +441,7 @@ internal class MethodDeclaration
 				else
 				{
 					string memberName = implementedMembers[i].Substring(dotLoc + 1);
-					if (!SymbolTable.isKnownMember(memberName))
+					if (!GlobalVars.HasRecordedName(memberName))
 					{
 						bool searching = true;
 						string namespaceName = interfaceName;
@@ -449,12 +449,12 @@ internal class MethodDeclaration
 						// interface, and the first one that declares it qualifies the entry.
 						while (searching)
 						{
-							string parentNamespace = NamespaceHelper.getParentNamespace(namespaceName);
+							string parentNamespace = CodeDetailsPass.GetInterfaceBase(namespaceName);
 							if (parentNamespace.Length == 0)
 							{
 								searching = false;
 							}
-							else if (SymbolTable.memberExistsIn(parentNamespace, memberName))
+							else if (GlobalVars.HasRecordedNameInClass(parentNamespace, memberName))
 							{
 								implementedMembers[i] = parentNamespace + "." + memberName;
 								searching = false;
@@ -475,7 +475,7 @@ internal class MethodDeclaration
 	{
 		if (className.Length == 0)
 		{
-			StringFunctions.ReplaceWord(ref nextStatement, finalizeText, "~ " + CodeFormatting.missingTypeName, false);
+			StringFunctions.ReplaceWord(ref nextStatement, finalizeText, "~ " + SharedHelpers.ClassNamePlaceholder, false);
 			StatusList.AddAStatusMessage(ConversionNote.DestructorButNoType);
 			return;
 		}
@@ -680,7 +680,7 @@ internal class MethodDeclaration
 		{
 			if (!isShared && !isInterfaceMember && !isNestedType)
 			{
-				ModifierConverter.addStaticModifier(ref nextStatement, isStaticConstructor);
+				_g1598._g1649(ref nextStatement, isStaticConstructor);
 				isShared = true;
 			}
 		}
@@ -791,11 +791,11 @@ internal class MethodDeclaration
 			}
 		}
 		string methodName = cGeneral2.GetMethodName(nextStatement);
-		RenamedMember renamedMember;
-		if (methodName.Length > 0 && !isConstructor && SymbolTable.isRenamedMember(methodName, out renamedMember))
+		NamingConflict renamedMember;
+		if (methodName.Length > 0 && !isConstructor && GlobalVars.TryGetFieldConflict(methodName, out renamedMember))
 		{
-			SymbolTable.registerRename(methodName, renamedMember);
-			string newName = NameGenerator.uniqueName(methodName);
+			GlobalVars.CheckNameConflict(methodName, renamedMember);
+			string newName = ConverterSettings.ApplyRenamingToken(methodName);
 			StringFunctions.ReplaceWord(ref nextStatement, methodName, newName, false, false, true);
 			methodName = newName;
 		}
@@ -837,7 +837,7 @@ internal class MethodDeclaration
 			else
 			{
 				string originalReturnType = vbReturnType;
-				returnTypeArguments = GenericsHelper.getGenericClause(vbReturnType);
+				returnTypeArguments = InstantCSharp.StaticVars.GetGenericsKey(vbReturnType);
 				string typeArguments;
 				if (returnTypeArguments.Length > 0)
 				{
@@ -1038,7 +1038,7 @@ internal class MethodDeclaration
 			{
 				if (!madePublic)
 				{
-					ModifierConverter.makePublic(ref nextStatement);
+					_g1598._g1648(ref nextStatement);
 					madePublic = true;
 				}
 			}

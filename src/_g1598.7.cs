@@ -870,6 +870,32 @@ internal static partial class _g1598 {
             }
         }
     }
+    internal static void _g1648(ref string line)
+    {
+        // The combined two-word form is checked before its single-word part, so the longer prefix
+        // is replaced whole.
+        if (StringFunctions.StartsWithWord(line.TrimStart(), Keywords.Private))
+            StringFunctions.ReplaceUnqualifiedWord(ref line, Keywords.Private + " ", Keywords.Public + " ", false);
+        else if (StringFunctions.StartsWithWord(line.TrimStart(), Keywords.Protected + " " + Keywords.Internal))
+            StringFunctions.ReplaceUnqualifiedWord(ref line, Keywords.Protected + " " + Keywords.Internal + " ", Keywords.Public + " ", false);
+        else if (StringFunctions.StartsWithWord(line.TrimStart(), Keywords.Internal))
+            StringFunctions.ReplaceUnqualifiedWord(ref line, Keywords.Internal + " ", Keywords.Public + " ", false);
+        else if (StringFunctions.StartsWithWord(line.TrimStart(), Keywords.Protected))
+            StringFunctions.ReplaceUnqualifiedWord(ref line, Keywords.Protected + " ", Keywords.Public + " ", false);
+    }
+    internal static void _g1649(ref string line, bool insertAtStart)
+    {
+        // With insertAtStart the keyword goes before the trimmed line. Otherwise it goes after an
+        // existing leading modifier, and a line with none of those modifiers is left unchanged.
+        if (insertAtStart)
+            line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Static + " " + line.TrimStart();
+        else if (StringFunctions.StartsWithWord(line.TrimStart(), Keywords.Public))
+            StringFunctions.ReplaceUnqualifiedWord(ref line, Keywords.Public + " ", Keywords.Public + " " + Keywords.Static + " ", false);
+        else if (StringFunctions.StartsWithWord(line.TrimStart(), Keywords.Internal))
+            StringFunctions.ReplaceUnqualifiedWord(ref line, Keywords.Internal + " ", Keywords.Internal + " " + Keywords.Static + " ", false);
+        else if (StringFunctions.StartsWithWord(line.TrimStart(), Keywords.Private))
+            StringFunctions.ReplaceUnqualifiedWord(ref line, Keywords.Private + " ", Keywords.Private + " " + Keywords.Static + " ", false);
+    }
         /// <summary>
         /// Convert the "Exit" statement.
         /// </summary>

@@ -39,6 +39,10 @@ internal static class TypeMembers
 	/// Keyed by simple (unqualified) name. Each list holds every declared type sharing that simple
 	/// name, such as the same name in different namespaces or with different type parameter counts.
 	/// </summary>
+	/// <summary>
+	/// Set while members are still being recorded, so lookups must not keep their answers.
+	/// </summary>
+	internal static bool CachingDisabled;
 	private static Dictionary<string, List<TypeDefinition>> typeDefinitions = new Dictionary<string, List<TypeDefinition>>();
 	/// <summary>
 	/// The simple names of the declared types; the snippet pane colours them as types.
@@ -241,16 +245,16 @@ internal static class TypeMembers
 		foreach (string key in replacements.Keys)
 		{
 			// Values that contain Microsoft.VisualBasic are never restored in the whole-code path.
-			if (!StringSearch.ContainsText(replacements[key], "Microsoft.VisualBasic"))
+			if (Extensions.IndexOfIgnoreCase(replacements[key], "Microsoft.VisualBasic") == -1)
 			{
 				string value = replacements[key];
 				// Both the normalized value and its form without generic arguments are restored. A
 				// later reference may be written with or without the type arguments.
-				TypeNames.Normalize(ref value);
+				LineFixups.ConvertGenericTypeArguments(ref value);
 				StringFunctions.ReplaceWord(ref code, value, key, true, false, true);
 				// The second pass matches the bare generic name. For example, "List(Of T)" would
 				// also restore plain "List".
-				value = TypeText.RemoveGenericArguments(value);
+				value = RemoveGenericArguments(value);
 				StringFunctions.ReplaceWord(ref code, value, key, true, false, true);
 			}
 		}
@@ -325,7 +329,7 @@ internal static class TypeMembers
 					int start;
 					if (IdentifierHelper.IsPrecededByDot(code, index))
 					{
-						sQualifier = Expressions.GetQualifierBefore(code, index);
+						sQualifier = IdentifierHelper.GetTrailingQualifiedIdentifier(code.Substring(0, index - 1));
 						sQualifiedName = sQualifier + "." + sTypeName;
 						// For a qualified reference, the code region check starts at the
 						// qualifier, so "ns.foo" is tested from "ns" onward.
@@ -342,7 +346,7 @@ internal static class TypeMembers
 					// harmless because the replacement text is identical each time.
 					foreach (TypeDefinition type in typeDefinitions[sTypeName])
 					{
-						if (TypeInference.TypeNamesMatch(sQualifiedName, type.Name) && CodeRegions.IsCode(code, start, start + type.Name.Length))
+						if (TypeInference.TypeNamesMatch(sQualifiedName, type.Name) && !StringFunctions.IsInsideQuotes(code, start))
 						{
 							StringFunctions.ReplaceAt(ref code, index, sTypeName.Length, sTypeName);
 						}
@@ -372,7 +376,7 @@ internal static class TypeMembers
 		List<TypeDefinition> types;
 		if (typeDefinitions.TryGetValue(simpleName, out types))
 		{
-			TypeDefinition t = TypeResolver.FindBestMatch<TypeDefinition>(typeName, typeParameterCount, types);
+			TypeDefinition t = TypeInference.FindType<TypeDefinition>(typeName, typeParameterCount, types);
 			if (t != null)
 			{
 				foundName = t.Name;
@@ -599,10 +603,10 @@ internal static class TypeMembers
 	/// A null value marks an expression already known to be a System name. Failed function and
 	/// variable lookups are not stored, so they are retried on every call.
 	/// </summary>
-	private static Dictionary<string, ExpressionTypeInfo> expressionTypeCache = new Dictionary<string, ExpressionTypeInfo>();
+	private static Dictionary<string, ExpressionTypeParts> expressionTypeCache = new Dictionary<string, ExpressionTypeParts>();
 	internal static bool TryGetCachedExpressionType(string expression, out string typeName, out string arrayInfo, out string unplacedArraySizeSpecifier)
 	{
-		ExpressionTypeInfo t;
+		ExpressionTypeParts t;
 		if (expressionTypeCache.TryGetValue(expression, out t))
 		{
 			if (t == null)
@@ -614,8 +618,8 @@ internal static class TypeMembers
 			}
 
 			typeName = t.TypeName;
-			arrayInfo = t.ArrayInfo;
-			unplacedArraySizeSpecifier = t.UnplacedArraySizeSpecifier;
+			arrayInfo = t.GenericPart;
+			unplacedArraySizeSpecifier = t.ArrayPart;
 			return true;
 		}
 		else
@@ -632,12 +636,12 @@ internal static class TypeMembers
 			// Function types take priority over variable types, matching GetExpressionType.
 			if (GlobalVars.TryGetMemberType(expression, out typeName, out arrayInfo, out unplacedArraySizeSpecifier))
 			{
-				expressionTypeCache.Add(expression, new ExpressionTypeInfo(typeName, arrayInfo, unplacedArraySizeSpecifier));
+				expressionTypeCache.Add(expression, new ExpressionTypeParts(typeName, arrayInfo, unplacedArraySizeSpecifier));
 				return true;
 			}
 			else if (GlobalVars.TryGetFieldType(expression, out typeName, out arrayInfo, out unplacedArraySizeSpecifier))
 			{
-				expressionTypeCache.Add(expression, new ExpressionTypeInfo(typeName, arrayInfo, unplacedArraySizeSpecifier));
+				expressionTypeCache.Add(expression, new ExpressionTypeParts(typeName, arrayInfo, unplacedArraySizeSpecifier));
 				return true;
 			}
 
@@ -689,7 +693,7 @@ internal static class TypeMembers
 		FunctionDefinition t;
 		// The cache is checked before anything else, so it can answer even when the current class
 		// has changed since the entry was made.
-		if ((!(Parser.CachingDisabled)) && (functionCache.TryGetValue(name, out t)))
+		if ((!(CachingDisabled)) && (functionCache.TryGetValue(name, out t)))
 		{
 			return t;
 		}
@@ -716,7 +720,7 @@ internal static class TypeMembers
 				{
 					if (StringFunctions.EqualsIgnoreCase(functions[i].Name, sNoNamespaceInitialComponent))
 					{
-						if (!(Parser.CachingDisabled))
+						if (!(CachingDisabled))
 						{
 							// Add cannot collide here: the TryGetValue above already found no
 							// entry for this name while caching was enabled.
@@ -727,7 +731,7 @@ internal static class TypeMembers
 				}
 			}
 		}
-		if (!(Parser.CachingDisabled))
+		if (!(CachingDisabled))
 		{
 			functionCache.Add(name, null);
 		}
@@ -771,7 +775,7 @@ internal static class TypeMembers
 	private static VariableDefinition FindClassVariable(string name, Dictionary<string, List<VariableDefinition>> variablesByClass)
 	{
 		VariableDefinition t;
-		if ((!(Parser.CachingDisabled)) && (variableCache.TryGetValue(name, out t)))
+		if ((!(CachingDisabled)) && (variableCache.TryGetValue(name, out t)))
 		{
 			return t;
 		}
@@ -796,9 +800,9 @@ internal static class TypeMembers
 				}
 				for (int i = 0; i < variables.Count; i++)
 				{
-					if (!(variables[i].IsMethod) && StringFunctions.EqualsIgnoreCase(variables[i].Name, sNoNamespaceInitialComponent))
+					if (!(variables[i]._g578) && StringFunctions.EqualsIgnoreCase(variables[i].Name, sNoNamespaceInitialComponent))
 					{
-						if (!(Parser.CachingDisabled))
+						if (!(CachingDisabled))
 						{
 							variableCache.Add(name, variables[i]);
 						}
@@ -807,7 +811,7 @@ internal static class TypeMembers
 				}
 			}
 		}
-		if (!(Parser.CachingDisabled))
+		if (!(CachingDisabled))
 		{
 			variableCache.Add(name, null);
 		}
@@ -827,7 +831,7 @@ internal static class TypeMembers
 		VariableDefinition t = FindClassVariable(name, variablesByClass);
 		return t != null && (t.Type == null);
 	}
-	internal static bool TryGetClassVariableAlias(string name, Dictionary<string, List<VariableDefinition>> variablesByClass, out AliasKind alias)
+	internal static bool TryGetClassVariableAlias(string name, Dictionary<string, List<VariableDefinition>> variablesByClass, out NamingConflict alias)
 	{
 		VariableDefinition t = FindClassVariable(name, variablesByClass);
 		if (t != null)
@@ -835,10 +839,10 @@ internal static class TypeMembers
 			alias = t.Alias;
 			return t.HasAlias;
 		}
-		alias = AliasKind.None;
+		alias = NamingConflict.None;
 		return false;
 	}
-	internal static bool TryGetClassFunctionAlias(string name, Dictionary<string, List<FunctionDefinition>> functionsByClass, out AliasKind alias)
+	internal static bool TryGetClassFunctionAlias(string name, Dictionary<string, List<FunctionDefinition>> functionsByClass, out NamingConflict alias)
 	{
 		FunctionDefinition t = FindClassFunction(name, functionsByClass);
 		if (t != null)
@@ -846,7 +850,7 @@ internal static class TypeMembers
 			alias = t.Alias;
 			return t.HasAlias;
 		}
-		alias = AliasKind.None;
+		alias = NamingConflict.None;
 		return false;
 	}
 	internal static bool IsClassProperty(string name, Dictionary<string, List<VariableDefinition>> variablesByClass)
@@ -890,7 +894,7 @@ internal static class TypeMembers
 			List<string> names = null;
 			for (int i = 0; i < variables.Count; i++)
 			{
-				if (!(variables[i].IsStatic) && !(variables[i].IsMethod))
+				if (!(variables[i].IsStatic) && !(variables[i]._g578))
 				{
 					if (names == null)
 					{
@@ -936,6 +940,45 @@ internal static class TypeMembers
 
 	}
 	/// <summary>
+	/// The parts (name, generic part, array part) of the type an index into a value of the given
+	/// type gives: an array's element, an indexer's result or a generic collection's element. When
+	/// the expression is not indexed, the type's own parts.
+	/// </summary>
+	private static bool TryGetIndexedType(VariableTypeInfo type, string expression, bool isIndexed, out string typeName, out string genericPart, out string arrayPart)
+	{
+		VariableTypeInfo result = type;
+		if (isIndexed)
+		{
+			if (type.IsArray)
+			{
+				result = type.ArrayElementRetriever;
+			}
+			else if (type.HasIndexer)
+			{
+				result = type.IndexerTypeRetriever;
+			}
+			else if (type.IsGenericCollection)
+			{
+				result = type.GenericElementRetriever;
+			}
+			else
+			{
+				result = null;
+			}
+		}
+		if (result == null || result.Text.Length == 0)
+		{
+			typeName = "";
+			genericPart = "";
+			arrayPart = "";
+			return false;
+		}
+		typeName = result.Text;
+		genericPart = result.GenericText;
+		arrayPart = result._ArrayText;
+		return true;
+	}
+	/// <summary>
 	/// Type of an expression that indexes into a function result or a variable. When the preceding
 	/// expression is a type, the element type is tried first, then the type itself.
 	/// </summary>
@@ -945,11 +988,11 @@ internal static class TypeMembers
 		FunctionDefinition t = FindFunction(expression, localFunctions, functionsByClass, functionsByName, out bPrevExpressionIsType, out isIndexed);
 		if (t != null)
 		{
-			if (bPrevExpressionIsType && t.ReturnType.ElementType != null && t.ReturnType.ElementType.IsIndexable && Expressions.TryGetIndexedType(t.ReturnType.ElementType, "", false, out typeName, out arrayInfo, out unplacedArraySizeSpecifier))
+			if (bPrevExpressionIsType && t.ReturnType.ArrayElementRetriever != null && t.ReturnType.ArrayElementRetriever.IsIndexable && TryGetIndexedType(t.ReturnType.ArrayElementRetriever, "", false, out typeName, out arrayInfo, out unplacedArraySizeSpecifier))
 			{
 				return true;
 			}
-			if (t.ReturnType.IsIndexable && Expressions.TryGetIndexedType(t.ReturnType, expression, isIndexed, out typeName, out arrayInfo, out unplacedArraySizeSpecifier))
+			if (t.ReturnType.IsIndexable && TryGetIndexedType(t.ReturnType, expression, isIndexed, out typeName, out arrayInfo, out unplacedArraySizeSpecifier))
 			{
 				return true;
 			}
@@ -957,11 +1000,11 @@ internal static class TypeMembers
 		VariableDefinition t1 = FindVariable(expression, variablesByClass, variablesByName, true, out bPrevExpressionIsType, out isIndexed);
 		if (t1 != null && t1.Type != null)
 		{
-			if (bPrevExpressionIsType && t1.Type.ElementType != null && t1.Type.ElementType.IsIndexable && Expressions.TryGetIndexedType(t1.Type.ElementType, "", false, out typeName, out arrayInfo, out unplacedArraySizeSpecifier))
+			if (bPrevExpressionIsType && t1.Type.ArrayElementRetriever != null && t1.Type.ArrayElementRetriever.IsIndexable && TryGetIndexedType(t1.Type.ArrayElementRetriever, "", false, out typeName, out arrayInfo, out unplacedArraySizeSpecifier))
 			{
 				return true;
 			}
-			if (t1.Type.IsIndexable && Expressions.TryGetIndexedType(t1.Type, expression, isIndexed, out typeName, out arrayInfo, out unplacedArraySizeSpecifier))
+			if (t1.Type.IsIndexable && TryGetIndexedType(t1.Type, expression, isIndexed, out typeName, out arrayInfo, out unplacedArraySizeSpecifier))
 			{
 				return true;
 			}
@@ -999,7 +1042,7 @@ internal static class TypeMembers
 		}
 		if (t != null && t.IsProperty)
 		{
-			isIndexer = t.IsIndexer;
+			isIndexer = t._g1893;
 			return true;
 		}
 		return false;
@@ -1029,7 +1072,7 @@ internal static class TypeMembers
 		string typeName, arrayInfo, unplacedArraySizeSpecifier;
 		if (TryGetFunctionType(expression, out typeName, out arrayInfo, out unplacedArraySizeSpecifier, localFunctions, functionsByClass, functionsByName) || TryGetVariableType(expression, out typeName, out arrayInfo, out unplacedArraySizeSpecifier, variablesByClass, variablesByName))
 		{
-			return TypeText.FormatArrayInfo(arrayInfo, dimension);
+			return InstantCSharp.StaticVars.GetTypeArgumentAt(arrayInfo, dimension);
 		}
 		else
 		{
@@ -1081,7 +1124,7 @@ internal static class TypeMembers
 			{
 				isConstant = t1.IsConstant;
 				isProperty = t1.IsProperty;
-				isIndexer = t1.IsIndexer;
+				isIndexer = t1._g1893;
 				// t1.Type is dereferenced without a null check, unlike the other variable paths
 				// that test Type first.
 				isIndexedNonArray = isIndexed && !(t1.Type.IsArray);
@@ -1105,13 +1148,13 @@ internal static class TypeMembers
 		VariableDefinition t = FindVariable(expression, variablesByClass, variablesByName, true, out bPrevExpressionIsType, out isIndexed);
 		if (t != null && t.Type != null)
 		{
-			typeName = t.Type.TypeName;
-			arrayInfo = t.Type.ArrayInfo;
-			unplacedArraySizeSpecifier = t.Type.UnplacedArraySizeSpecifier;
+			typeName = t.Type.Text;
+			arrayInfo = t.Type.GenericText;
+			unplacedArraySizeSpecifier = t.Type._ArrayText;
 			if (bPrevExpressionIsType || isIndexed)
 			{
 				string sNewVarType, sNewVarArrayInfo, sNewVarUnplacedArraySizeSpecifier;
-				if (Expressions.TryGetIndexedType(t.Type, expression, isIndexed, out sNewVarType, out sNewVarArrayInfo, out sNewVarUnplacedArraySizeSpecifier))
+				if (TryGetIndexedType(t.Type, expression, isIndexed, out sNewVarType, out sNewVarArrayInfo, out sNewVarUnplacedArraySizeSpecifier))
 				{
 					typeName = sNewVarType;
 					arrayInfo = sNewVarArrayInfo;
@@ -1120,22 +1163,22 @@ internal static class TypeMembers
 			}
 			else
 			{
-				if (t.Type.GenericInfo.UsesFileTypeParameters || t.Type.GenericInfo.UsesClassTypeParameters)
+				if (t.Type._Context.HasSecondary || t.Type._Context.HasPrimary)
 				{
 					string sFile = "", sClass = "";
 					// Class type parameters take precedence. File parameters are used only when
 					// the expression has no dot or the type uses no class parameters.
-					if (t.Type.GenericInfo.UsesClassTypeParameters && expression.IndexOf('.') > -1)
+					if (t.Type._Context.HasPrimary && expression.IndexOf('.') > -1)
 					{
 						sClass = GlobalMembers.GetQualifier(expression);
 					}
-					else if (t.Type.GenericInfo.UsesFileTypeParameters)
+					else if (t.Type._Context.HasSecondary)
 					{
-						sFile = TypeText.GetFileQualifier(expression);
+						sFile = InstantCSharp.StaticVars.GetUndefinedTypesKey(expression);
 					}
 
-					string sNewVarType = t.Type.TypeName, sNewVarArrayInfo = t.Type.ArrayInfo, sNewVarUnplacedArraySizeSpecifier = t.Type.UnplacedArraySizeSpecifier;
-					if (TypeText.TryResolveGenericType(sFile, t.Type.GenericInfo, sClass, ref sNewVarType, ref sNewVarArrayInfo, ref sNewVarUnplacedArraySizeSpecifier))
+					string sNewVarType = t.Type.Text, sNewVarArrayInfo = t.Type.GenericText, sNewVarUnplacedArraySizeSpecifier = t.Type._ArrayText;
+					if (InstantCSharp.StaticVars.ResolveGenericParameterType(sFile, t.Type._Context, sClass, ref sNewVarType, ref sNewVarArrayInfo, ref sNewVarUnplacedArraySizeSpecifier))
 					{
 						typeName = sNewVarType;
 						arrayInfo = sNewVarArrayInfo;
@@ -1157,13 +1200,13 @@ internal static class TypeMembers
 		FunctionDefinition function = FindFunction(expression, localFunctions, functionsByClass, functionsByName, out bPrevExpressionIsType, out isIndexed);
 		if (function != null)
 		{
-			typeName = function.ReturnType.TypeName;
-			arrayInfo = function.ReturnType.ArrayInfo;
-			unplacedArraySizeSpecifier = function.ReturnType.UnplacedArraySizeSpecifier;
+			typeName = function.ReturnType.Text;
+			arrayInfo = function.ReturnType.GenericText;
+			unplacedArraySizeSpecifier = function.ReturnType._ArrayText;
 			if (bPrevExpressionIsType || isIndexed)
 			{
 				string sNewVarType, sNewVarArrayInfo, sNewVarUnplacedArraySizeSpecifier;
-				if (Expressions.TryGetIndexedType(function.ReturnType, expression, isIndexed, out sNewVarType, out sNewVarArrayInfo, out sNewVarUnplacedArraySizeSpecifier))
+				if (TryGetIndexedType(function.ReturnType, expression, isIndexed, out sNewVarType, out sNewVarArrayInfo, out sNewVarUnplacedArraySizeSpecifier))
 				{
 					typeName = sNewVarType;
 					arrayInfo = sNewVarArrayInfo;
@@ -1176,7 +1219,7 @@ internal static class TypeMembers
 			}
 			else
 			{
-				if (function.ReturnType.GenericInfo.UsesClassTypeParameters)
+				if (function.ReturnType._Context.HasPrimary)
 				{
 					string sClass;
 					if (expression.IndexOf('.') > -1)
@@ -1188,8 +1231,8 @@ internal static class TypeMembers
 						sClass = "";
 					}
 
-					string sNewVarType = function.ReturnType.TypeName, sNewVarArrayInfo = function.ReturnType.ArrayInfo, sNewVarUnplacedArraySizeSpecifier = function.ReturnType.UnplacedArraySizeSpecifier;
-					if (TypeText.TryResolveGenericType("", function.ReturnType.GenericInfo, sClass, ref sNewVarType, ref sNewVarArrayInfo, ref sNewVarUnplacedArraySizeSpecifier))
+					string sNewVarType = function.ReturnType.Text, sNewVarArrayInfo = function.ReturnType.GenericText, sNewVarUnplacedArraySizeSpecifier = function.ReturnType._ArrayText;
+					if (InstantCSharp.StaticVars.ResolveGenericParameterType("", function.ReturnType._Context, sClass, ref sNewVarType, ref sNewVarArrayInfo, ref sNewVarUnplacedArraySizeSpecifier))
 					{
 						typeName = sNewVarType;
 						arrayInfo = sNewVarArrayInfo;
@@ -1301,6 +1344,29 @@ internal static class TypeMembers
 	}
 
 	/// <summary>
+	/// The type is one of the given enums, named in full or by its last part (as the code being
+	/// converted may name it from inside its namespace).
+	/// </summary>
+	private static bool IsFlagsEnumType(string typeName, HashSet<string> flagsEnums)
+	{
+		if (typeName.Length == 0 || flagsEnums == null)
+		{
+			return false;
+		}
+		if (flagsEnums.Contains(typeName))
+		{
+			return true;
+		}
+		foreach (string enumName in flagsEnums)
+		{
+			if (Extensions.EndsWithOrdinal(enumName, "." + typeName))
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+	/// <summary>
 	/// True when the expression's leading operand has a flags-enum type. If anything follows the
 	/// leading operand, the next non-space character must be |, &amp; or ^; otherwise the answer is
 	/// false.
@@ -1334,7 +1400,7 @@ internal static class TypeMembers
 			if (end > -1 && end != sActualExpressionName.Length - 1)
 			{
 				string sCastImplicating = BracketHelper.GetBracketContents(sActualExpressionName, 0, end).Trim();
-				if (IdentifierHelper.IsValidIdentifier(sCastImplicating) && Casts.IsCastType(sCastImplicating))
+				if (IdentifierHelper.IsValidIdentifier(sCastImplicating) && IsFlagsEnumType(sCastImplicating, flagsEnums))
 				{
 					return true;
 				}
@@ -1344,21 +1410,21 @@ internal static class TypeMembers
 		FunctionDefinition function = FindFunction(sActualExpressionName, localFunctions, functionsByClass, functionsByName, out bPrevExpressionIsType, out isIndexed);
 		if (function != null)
 		{
-			if (bPrevExpressionIsType && function.ReturnType.ElementType != null)
+			if (bPrevExpressionIsType && function.ReturnType.ArrayElementRetriever != null)
 			{
-				return function.ReturnType.ElementType.IsFlagsEnum;
+				return IsFlagsEnumType(function.ReturnType.ArrayElementRetriever.Text, flagsEnums);
 			}
-			return function.ReturnType.IsFlagsEnum;
+			return IsFlagsEnumType(function.ReturnType.Text, flagsEnums);
 		}
 
 		VariableDefinition variable = FindVariable(sActualExpressionName, variablesByClass, variablesByName, true, out bPrevExpressionIsType, out isIndexed);
 		if (variable != null && variable.Type != null)
 		{
-			if (bPrevExpressionIsType && variable.Type.ElementType != null)
+			if (bPrevExpressionIsType && variable.Type.ArrayElementRetriever != null)
 			{
-				return variable.Type.ElementType.IsFlagsEnum;
+				return IsFlagsEnumType(variable.Type.ArrayElementRetriever.Text, flagsEnums);
 			}
-			return variable.Type.IsFlagsEnum;
+			return IsFlagsEnumType(variable.Type.Text, flagsEnums);
 		}
 
 		return false;
@@ -1477,7 +1543,7 @@ internal static class TypeMembers
 		bool bIsNameOfExpression;
 		string sPreDotQualifierOrLengthOfQualifiedName;
 		// ParseExpression may rewrite expression. The later access checks see the rewritten text.
-		MemberAccess.ParseExpression(ref expression, out sExpNameOrType, out sPreDotQualifierOrLengthOfQualifiedName, out bIsNameOfExpression, out prevExpressionIsType);
+		ElvaLin_g585._g591(ref expression, out sExpNameOrType, out sPreDotQualifierOrLengthOfQualifiedName, out bIsNameOfExpression, out prevExpressionIsType);
 		if (sExpNameOrType.Length == 0)
 		{
 			return null;
@@ -1487,7 +1553,7 @@ internal static class TypeMembers
 		bool bIsGetTypeOf = false;
 		string sExpressionTypeQualification = null;
 
-		if (MemberAccess.IsAccessible(expression, MemberKind.Fields, sExpNameOrType, -1, -1, true, out isIndexed))
+		if (ElvaLin_g585._g592(expression, MemberCategory.Fields, sExpNameOrType, -1, -1, true, out isIndexed))
 		{
 			if (IsAccessibleFromCurrentType(bIsNameOfExpression, sPreDotQualifierOrLengthOfQualifiedName, (variablesByClass != null && variablesByClass.Count > 0), ref sExpressionTypeQualification))
 			{
@@ -1539,20 +1605,20 @@ internal static class TypeMembers
 						{
 							// IsAccessible also overwrites isIndexed for each candidate, so the
 							// value used below depends on the candidate being tested.
-							if (!MemberAccess.IsAccessible(expression, (candidates[i].IsProperty ? MemberKind.Properties : MemberKind.Variables), sExpNameOrType, candidates[i].ParameterCount, candidates[i].TypeParameterCount, false, out isIndexed))
+							if (!ElvaLin_g585._g592(expression, (candidates[i].IsProperty ? MemberCategory.Properties : MemberCategory.Fields), sExpNameOrType, candidates[i]._g582, candidates[i].Copyright_LorriVik_g2400, false, out isIndexed))
 							{
 								continue;
 							}
 						}
 
-						if (!prevExpressionIsType || (candidates[i].Type == null || candidates[i].Type.AllowsTypeAccess))
+						if (!prevExpressionIsType || (candidates[i].Type == null || candidates[i].Type.IsObject))
 						{
-							if (!isIndexed || (candidates[i].Type == null || candidates[i].Type.IsCollection || candidates[i].Type.IsIndexable || candidates[i].Type.AllowsTypeAccess))
+							if (!isIndexed || (candidates[i].Type == null || candidates[i].Type.IsVbCollection || candidates[i].Type.IsIndexable || candidates[i].Type.IsObject))
 							{
 								bool nameMatches = StringFunctions.EqualsIgnoreCase(candidates[i].Name, sExpNameOrType);
 								if (!nameMatches)
 								{
-									nameMatches = candidates[i].HasAlias && Aliases.GetAlias(candidates[i].Name) == sExpNameOrType;
+									nameMatches = candidates[i].HasAlias && ConverterSettings.ApplyRenamingToken(candidates[i].Name) == sExpNameOrType;
 								}
 								if (!nameMatches)
 								{
@@ -1638,20 +1704,20 @@ internal static class TypeMembers
 						{
 							if (checkAccess)
 							{
-								if (!MemberAccess.IsAccessible(expression, (candidate.IsProperty ? MemberKind.Properties : MemberKind.Variables), sExpNameOrType, candidate.ParameterCount, candidate.TypeParameterCount, false, out isIndexed))
+								if (!ElvaLin_g585._g592(expression, (candidate.IsProperty ? MemberCategory.Properties : MemberCategory.Fields), sExpNameOrType, candidate._g582, candidate.Copyright_LorriVik_g2400, false, out isIndexed))
 								{
 									continue;
 								}
 							}
 
-							if (!prevExpressionIsType || (candidate.Type == null || candidate.Type.AllowsTypeAccess))
+							if (!prevExpressionIsType || (candidate.Type == null || candidate.Type.IsObject))
 							{
-								if (!isIndexed || (candidate.Type == null || candidate.Type.IsCollection || candidate.Type.IsIndexable || candidate.Type.AllowsTypeAccess))
+								if (!isIndexed || (candidate.Type == null || candidate.Type.IsVbCollection || candidate.Type.IsIndexable || candidate.Type.IsObject))
 								{
 									bool nameMatches = StringFunctions.EqualsIgnoreCase(candidate.Name, sExpNameOrType);
 									if (!nameMatches)
 									{
-										nameMatches = candidate.HasAlias && Aliases.GetAlias(candidate.Name) == sExpNameOrType;
+										nameMatches = candidate.HasAlias && ConverterSettings.ApplyRenamingToken(candidate.Name) == sExpNameOrType;
 									}
 									if (!nameMatches)
 									{
@@ -1765,14 +1831,14 @@ internal static class TypeMembers
 		string sExpNameOrType;
 		bool bIsNameOfExpression;
 		string sPreDotQualifierOrLengthOfQualifiedName;
-		MemberAccess.ParseExpression(ref expression, out sExpNameOrType, out sPreDotQualifierOrLengthOfQualifiedName, out bIsNameOfExpression, out prevExpressionIsType);
+		ElvaLin_g585._g591(ref expression, out sExpNameOrType, out sPreDotQualifierOrLengthOfQualifiedName, out bIsNameOfExpression, out prevExpressionIsType);
 		// An empty parsed name returns without caching, so the same expression is reparsed every
 		// time.
 		if (sExpNameOrType.Length == 0)
 		{
 			return null;
 		}
-		if (!MemberAccess.IsAccessible(expression, MemberKind.Fields, sExpNameOrType, -1, -1, true, out isIndexed))
+		if (!ElvaLin_g585._g592(expression, MemberCategory.Fields, sExpNameOrType, -1, -1, true, out isIndexed))
 		{
 			functionLookupCache.Add(key, null);
 			return null;
@@ -1786,9 +1852,9 @@ internal static class TypeMembers
 		{
 			for (int i = 0; i < localFunctions.Count; i++)
 			{
-				if (!prevExpressionIsType || localFunctions[i].ReturnType.AllowsTypeAccess)
+				if (!prevExpressionIsType || localFunctions[i].ReturnType.IsObject)
 				{
-					if (!isIndexed || localFunctions[i].ReturnType.IsCollection || localFunctions[i].ReturnType.IsIndexable || localFunctions[i].ReturnType.AllowsTypeAccess)
+					if (!isIndexed || localFunctions[i].ReturnType.IsVbCollection || localFunctions[i].ReturnType.IsIndexable || localFunctions[i].ReturnType.IsObject)
 					{
 						if (StringFunctions.EqualsIgnoreCase(localFunctions[i].Name, sExpNameOrType))
 						{
@@ -1796,7 +1862,7 @@ internal static class TypeMembers
 							return localFunctions[i];
 						}
 
-						if (localFunctions[i].HasAlias && Aliases.GetAlias(localFunctions[i].Name) == sExpNameOrType)
+						if (localFunctions[i].HasAlias && ConverterSettings.ApplyRenamingToken(localFunctions[i].Name) == sExpNameOrType)
 						{
 							functionLookupCache.Add(key, new FunctionLookupResult(localFunctions[i], prevExpressionIsType, isIndexed));
 							return localFunctions[i];
@@ -1848,14 +1914,14 @@ internal static class TypeMembers
 			{
 				for (int i = 0; i < candidates.Count; i++)
 				{
-					if (!prevExpressionIsType || candidates[i].ReturnType.AllowsTypeAccess)
+					if (!prevExpressionIsType || candidates[i].ReturnType.IsObject)
 					{
-						if (!isIndexed || candidates[i].ReturnType.IsCollection || candidates[i].ReturnType.IsIndexable || candidates[i].ReturnType.AllowsTypeAccess)
+						if (!isIndexed || candidates[i].ReturnType.IsVbCollection || candidates[i].ReturnType.IsIndexable || candidates[i].ReturnType.IsObject)
 						{
 							bool nameMatches = StringFunctions.EqualsIgnoreCase(candidates[i].Name, sExpNameOrType);
 							if (!nameMatches)
 							{
-								nameMatches = candidates[i].HasAlias && Aliases.GetAlias(candidates[i].Name) == sExpNameOrType;
+								nameMatches = candidates[i].HasAlias && ConverterSettings.ApplyRenamingToken(candidates[i].Name) == sExpNameOrType;
 							}
 							if (nameMatches)
 							{
@@ -1909,14 +1975,14 @@ internal static class TypeMembers
 				{
 					foreach (FunctionDefinition candidate in candidates)
 					{
-						if (!prevExpressionIsType || candidate.ReturnType.AllowsTypeAccess)
+						if (!prevExpressionIsType || candidate.ReturnType.IsObject)
 						{
-							if (!isIndexed || candidate.ReturnType.IsCollection || candidate.ReturnType.IsIndexable || candidate.ReturnType.AllowsTypeAccess)
+							if (!isIndexed || candidate.ReturnType.IsVbCollection || candidate.ReturnType.IsIndexable || candidate.ReturnType.IsObject)
 							{
 								bool nameMatches = StringFunctions.EqualsIgnoreCase(candidate.Name, sExpNameOrType);
 								if (!nameMatches)
 								{
-									nameMatches = candidate.HasAlias && Aliases.GetAlias(candidate.Name) == sExpNameOrType;
+									nameMatches = candidate.HasAlias && ConverterSettings.ApplyRenamingToken(candidate.Name) == sExpNameOrType;
 								}
 								if (nameMatches)
 								{
@@ -1994,21 +2060,21 @@ internal static class TypeMembers
 			return;
 		}
 
-		ExternalType ctdef = ExternalTypes.Classes.Find(typeName, typeParameterCount);
+		Copyright_LorriVik_g1920 ctdef = FrameworkTypeInfo.ProjectTypes.GetClass(typeName, typeParameterCount) ?? FrameworkTypeInfo.AssemblyTypes.GetClass(typeName, typeParameterCount);
 		if (ctdef != null)
 		{
-			hierarchy.Add(ctdef.Name);
-			if (ctdef.BaseType != null)
+			hierarchy.Add(ctdef._g803);
+			if (ctdef._g1921 != null)
 			{
-				AddExternalBaseTypes(ctdef.BaseType.Name, ctdef.BaseType.TypeParameterCount, hierarchy);
+				AddExternalBaseTypes(ctdef._g1921._g803, ctdef._g1921._g804, hierarchy);
 			}
 		}
 		else
 		{
-			ctdef = ExternalTypes.Interfaces.Find(typeName, typeParameterCount);
-			if (ctdef != null)
+			_g1923 interfaceDef = FrameworkTypeInfo.ProjectTypes.GetInterface(typeName, typeParameterCount) ?? FrameworkTypeInfo.AssemblyTypes.GetInterface(typeName, typeParameterCount);
+			if (interfaceDef != null)
 			{
-				hierarchy.Add(ctdef.Name);
+				hierarchy.Add(interfaceDef._g803);
 			}
 			else
 			{
@@ -2047,6 +2113,50 @@ internal static class TypeMembers
 		}
 	}
 	/// <summary>
+	/// The base class of the type being parsed, by which the types nested in it are reached.
+	/// </summary>
+	private static List<string> CurrentBaseClasses
+	{
+		get
+		{
+			List<string> baseClasses = new List<string>();
+			TypeDefinition current = CurrentTypeDefinition;
+			if (current != null && current.BaseClass != null)
+			{
+				baseClasses.Add(current.BaseClass.QualifiedName);
+			}
+			return baseClasses;
+		}
+	}
+	/// <summary>
+	/// The type arguments part of a type name, "(Of ...)" or "&lt;...&gt;", or "" when it has none.
+	/// </summary>
+	private static string GetTypeParameterText(string typeName)
+	{
+		int start = StringFunctions.IndexOfInCode(typeName, "(Of ", 0, false, false, false);
+		if (start == -1)
+		{
+			start = StringFunctions.IndexOfInCode(typeName, '<', 0);
+		}
+		if (start == -1)
+		{
+			return "";
+		}
+		return typeName.Substring(start).Trim();
+	}
+	/// <summary>
+	/// The type name without its type arguments: "List(Of T)" and "List<T>" give "List".
+	/// </summary>
+	private static string RemoveGenericArguments(string typeName)
+	{
+		string typeArguments = GetTypeParameterText(typeName);
+		if (typeArguments.Length == 0)
+		{
+			return typeName;
+		}
+		return typeName.Substring(0, typeName.Length - typeArguments.Length).TrimEnd();
+	}
+	/// <summary>
 	/// Yields each declared type in the base-class chain, starting with typeName. Each base is
 	/// resolved using the qualification, imports and base list recorded where it was declared. The
 	/// walk ends at an undeclared base or at a name seen before.
@@ -2061,8 +2171,8 @@ internal static class TypeMembers
 		string sNextPossiblyQualifiedClassName = typeName;
 		int iNextTypeParams = typeParameterCount;
 		string sNextActiveQualificationAtDeclaration = PreprocessDirectiveStack.TypeAndNamespaceNesting;
-		List<string> oNextImportsList = Imports.CurrentImports;
-		List<string> oNextBaseClasses = Parser.CurrentBaseClasses;
+		List<string> oNextImportsList = NestedTypeQualifier.HandledNamespaces;
+		List<string> oNextBaseClasses = CurrentBaseClasses;
 		bool bNextClassExists = true;
 
 		while (bNextClassExists)
@@ -2072,7 +2182,7 @@ internal static class TypeMembers
 			List<TypeDefinition> oListOfTypes;
 			if (typeDefinitions.TryGetValue(sNextSimpleClassName, out oListOfTypes))
 			{
-				TypeDefinition oFoundType = TypeResolver.FindType(sNextPossiblyQualifiedClassName, iNextTypeParams, oListOfTypes, sNextActiveQualificationAtDeclaration, oNextImportsList, oNextBaseClasses);
+				TypeDefinition oFoundType = TypeInference.FindTypeInScope(sNextPossiblyQualifiedClassName, iNextTypeParams, oListOfTypes, sNextActiveQualificationAtDeclaration, oNextBaseClasses, oNextImportsList);
 				if (oFoundType != null)
 				{
 					yield return new BaseTypeMatch(oFoundType, sNextPossiblyQualifiedClassName, sNextSimpleClassName, sNextActiveQualificationAtDeclaration, oNextImportsList, oNextBaseClasses);
@@ -2118,7 +2228,7 @@ internal static class TypeMembers
 	internal static void InheritBaseMembers(string baseTypeName, string className, string typeArguments, Dictionary<string, List<FunctionDefinition>> functionsByClass, Dictionary<string, List<FunctionDefinition>> functionsByName, Dictionary<string, List<VariableDefinition>> variablesByClass, Dictionary<string, List<VariableDefinition>> variablesByName, Dictionary<string, List<MemberDefinition>> membersByClass, List<MemberDefinition> inheritedMembers)
 	{
 		TypeDefinition CurrClassDef = CurrentTypeDefinition;
-		if (CurrClassDef == null || CurrClassDef.Kind == TypeKind.InterfaceType)
+		if (CurrClassDef == null || CurrClassDef.Kind == TypeCategory.InterfaceType)
 		{
 			return;
 		}
@@ -2169,7 +2279,7 @@ internal static class TypeMembers
 	internal static void InheritInterfaceMembers(string interfaceName, string className, string typeArguments, Dictionary<string, List<FunctionDefinition>> functionsByClass, Dictionary<string, List<FunctionDefinition>> functionsByName, Dictionary<string, List<VariableDefinition>> variablesByClass, Dictionary<string, List<VariableDefinition>> variablesByName, Dictionary<string, List<MemberDefinition>> membersByClass, List<MemberDefinition> inheritedMembers)
 	{
 		TypeDefinition CurrClassDef = CurrentTypeDefinition;
-		if (CurrClassDef == null || CurrClassDef.Kind != TypeKind.InterfaceType)
+		if (CurrClassDef == null || CurrClassDef.Kind != TypeCategory.InterfaceType)
 		{
 			return;
 		}
@@ -2202,7 +2312,7 @@ internal static class TypeMembers
 	/// argument. Works on clones and swaps in the new list. Nothing happens unless the parameter
 	/// and argument counts are equal.
 	/// </summary>
-	private static void ReplaceLocalVariableTypeParameters(ref List<LocalVariable> localVariables, List<string> typeParameters, List<string> typeArguments)
+	private static void ReplaceLocalVariableTypeParameters(ref List<_g1529> localVariables, List<string> typeParameters, List<string> typeArguments)
 	{
 		if (localVariables == null || localVariables.Count == 0)
 		{
@@ -2210,11 +2320,11 @@ internal static class TypeMembers
 		}
 		if (typeParameters != null && typeArguments != null && typeParameters.Count == typeArguments.Count)
 		{
-			List<LocalVariable> sLocalVarTypes = new List<LocalVariable>();
+			List<_g1529> sLocalVarTypes = new List<_g1529>();
 
 			for (int v = 0; v < localVariables.Count; v++)
 			{
-				LocalVariable sCurrentLocalVarType = localVariables[v].Clone;
+				_g1529 sCurrentLocalVarType = localVariables[v]._g171;
 				sLocalVarTypes.Add(sCurrentLocalVarType);
 
 				for (int t = 0; t < typeParameters.Count; t++)
@@ -2227,16 +2337,16 @@ internal static class TypeMembers
 						string sQualifier;
 						if (sBoundingType.Length > 0)
 						{
-							sQualifier = TypeText.RemoveGenericArguments(sBoundingType);
+							sQualifier = sBoundingType;
 						}
 						else
 						{
 							sQualifier = "";
 						}
 
-						string sTypeParams = Expressions.GetTypeParameterText(sTypeName);
+						string sTypeParams = sTypeName;
 						
-						sCurrentLocalVarType.SetType(CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(sNamespace), sQualifier, sTypeParams);
+						sCurrentLocalVarType._g1542(CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(sNamespace), sQualifier, sTypeParams);
 						break;
 					}
 				}
@@ -2432,7 +2542,7 @@ internal static class TypeMembers
 								functionsByClass[currentClass].Add(copy);
 							}
 
-							MemberIndex.Add<FunctionDefinition>(functionsByName, copy, copy.Name);
+							CollectionExtensions.AddToList<FunctionDefinition>(functionsByName, copy, copy.Name);
 						}
 					}
 				}
@@ -2446,7 +2556,7 @@ internal static class TypeMembers
 							{
 								foreach (VariableDefinition variable in baseVariables)
 								{
-									if (!variable.IsMethod && !variable.IsPrivate)
+									if (!variable._g578 && !variable.IsPrivate)
 									{
 										List<VariableDefinition> existingVariables;
 										if (variablesByClass.TryGetValue(currentClass, out existingVariables))
@@ -2458,7 +2568,7 @@ internal static class TypeMembers
 												// has one with the same name, parameter count and
 												// static-ness. Existing and derived declarations win
 												// over inherited ones.
-												if (existing.ParameterCount == variable.ParameterCount && existing.IsStatic == variable.IsStatic && existing.Name == variable.Name)
+												if (existing._g582 == variable._g582 && existing.IsStatic == variable.IsStatic && existing.Name == variable.Name)
 												{
 													bSkip = true;
 													break;
@@ -2470,7 +2580,7 @@ internal static class TypeMembers
 											}
 										}
 
-										if (variable.IsOverloadResolving)
+										if (variable.ElvaLin_g800)
 										{
 											if (overloadResolvingVars == null)
 											{
@@ -2508,7 +2618,7 @@ internal static class TypeMembers
 										ReplaceTypeParameter(ref copy.Type, typeParameters, typeArguments);
 									}
 
-									ReplaceLocalVariableTypeParameters(ref copy.LocalVariables, typeParameters, typeArguments);
+									ReplaceLocalVariableTypeParameters(ref copy._g799, typeParameters, typeArguments);
 
 									if (!variablesByClass.ContainsKey(currentClass))
 									{
@@ -2538,7 +2648,7 @@ internal static class TypeMembers
 										ReplaceTypeParameter(ref copy.Type, typeParameters, typeArguments);
 									}
 
-									ReplaceLocalVariableTypeParameters(ref copy.LocalVariables, typeParameters, typeArguments);
+									ReplaceLocalVariableTypeParameters(ref copy._g799, typeParameters, typeArguments);
 
 									if (!variablesByClass.ContainsKey(currentClass))
 									{
@@ -2549,7 +2659,7 @@ internal static class TypeMembers
 										variablesByClass[currentClass].Add(copy);
 									}
 
-									MemberIndex.Add<VariableDefinition>(variablesByName, copy, copy.Name);
+									CollectionExtensions.AddToList<VariableDefinition>(variablesByName, copy, copy.Name);
 								}
 							}
 						}

@@ -415,7 +415,7 @@ internal static void RegisterCatchVariable(ref string line, string variableName,
     string part3;
     // When the name does not split into three parts, nothing changes and the variable is not
     // recorded.
-    if(GlobalVars._g916(variableName, out part1, out part2, out part3))
+    if(GlobalVars.TryGetMemberType(variableName, out part1, out part2, out part3))
     {
         catchVariable.TypeName = part1;
         catchVariable.GenericPart = part2;
@@ -547,7 +547,7 @@ private static bool IsVariableReferencedLater(List<string> lines, string variabl
 }
 internal static void HoistLoopEndCondition(ref string line, _g2059 state, string endCondition, ref string loopVariableType, List<string> lines, int lineIndex, StringBuilder output)
 {
-    if(!Copyright_LorriVik_g1520._g1526)
+    if(!Settings.InsertForLoopEndingConditionVariable)
     {
         return;
     }
@@ -642,7 +642,7 @@ internal static void ConvertMyReferences(ref string line, DeclarationType lineTy
                 while((index = StringFunctions.IndexOfUnqualifiedWord(line, "My.Settings.PropertyValues", index + 1, false, false, false)) > -1)
                 {
                     int endIndex = index + "My.Settings.PropertyValues".Length;
-                    _g1598.Copyright_LorriVik_g1640(ref line, "My.Settings.PropertyValues", ref index, ref endIndex, 1, 1, "Item", false, false, false, false, false);
+                    _g1598.ConvertArrayAccess(ref line, "My.Settings.PropertyValues", ref index, ref endIndex, 1, 1, "Item", false, false, false, false, false);
                 }
                 // The longer qualified forms are replaced first, so "My.Settings" does not eat
                 // part of "My.MySettingsProperty.Settings".
@@ -652,7 +652,7 @@ internal static void ConvertMyReferences(ref string line, DeclarationType lineTy
                 StringFunctions.ReplaceWord(ref line, "My.MySettings", isC ? "Properties::Settings::Default" : "Properties.Settings.Default", true);
                 // A bare MySettings reference is rewritten only when this check on "MySettings"
                 // fails.
-                if(!GlobalVars._g889("MySettings"))
+                if(!GlobalVars.IsLocal("MySettings"))
                 {
                     StringFunctions.ReplaceWord(ref line, "MySettings.@Default", isC ? "Properties::Settings::Default" : "Properties.Settings.Default", true);
                     StringFunctions.ReplaceWord(ref line, "MySettings", isC ? "Properties::Settings::Default" : "Properties.Settings.Default", true, false, true);
@@ -710,7 +710,7 @@ internal static void ConvertMyReferences(ref string line, DeclarationType lineTy
                     while((i = StringFunctions.IndexOfUnqualifiedWord(line, argsRef, i + 1, false, true, false)) > -1)
                     {
                         int startIndex = i + argsRef.Length;
-                        _g1598.Copyright_LorriVik_g1640(ref line, argsRef, ref i, ref startIndex, 1, 1, "Item", false, false, false, false, false);
+                        _g1598.ConvertArrayAccess(ref line, argsRef, ref i, ref startIndex, 1, 1, "Item", false, false, false, false, false);
                     }
                 }
                 StringFunctions.ReplaceWord(ref line, "My.Application.ChangeCulture", isC ? "System::Threading::Thread::CurrentThread->CurrentCulture = new System::Globalization::CultureInfo" : "System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo", true);
@@ -1745,7 +1745,7 @@ internal static void MarkOverloadedMember(List<VariableDefinition> members, Vari
             {
                 continue;
             }
-            if(other._g267 == member._g267)
+            if(other.Name == member.Name)
             {
                 member._g1717 = true;
                 break;
@@ -1753,7 +1753,7 @@ internal static void MarkOverloadedMember(List<VariableDefinition> members, Vari
         }
         else
         {
-            if(other._g582 == 0 && other._g267 == member._g267)
+            if(other._g582 == 0 && other.Name == member.Name)
             {
                 other._g1717 = true;
                 break;
@@ -1868,7 +1868,7 @@ internal static void CreateTempDeclaration(string line, string typeName, string 
     // first check, or "0" for types that pass the second.
     if(initialValue == Keywords.NullLiteral)
     {
-        if(FrameworkTypeInfo._g89(typeName))
+        if(CodeDetailsPass.IsStructure(typeName))
         {
             initialValue = Keywords.New + " " + typeName + typeSuffix + arraySuffix + "()";
         }
@@ -2011,32 +2011,32 @@ internal static void FilterPropertyAccessorLine(ref string line, _g2059 state, o
     // In this state, lines of the accessor other than those starting with the given keyword are
     // stored in state, not written out. Extra indentation is reduced to the stored depth
     // difference.
-    if(state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1890 && !StringFunctions.StartsWithWord(line.TrimStart(), Keywords.EndSet))
+    if(state.Copyright_LorriVik_g2060.isGeneric && !StringFunctions.StartsWithWord(line.TrimStart(), Keywords.EndSet))
     {
         if(App.TargetLanguage == CodeLanguage.JavaCode)
         {
             line = StringFunctions.StoredText + line.TrimStart();
         }
-        if(state.Copyright_LorriVik_g2060._g1891 > state.Copyright_LorriVik_g2060._g1887)
+        if(state.Copyright_LorriVik_g2060.overloadCount > state.Copyright_LorriVik_g2060.startIndex)
         {
             int storedCount = line.Length - line.TrimStart().Length;
-            int actualCount = state.Copyright_LorriVik_g2060._g1891 - state.Copyright_LorriVik_g2060._g1887;
+            int actualCount = state.Copyright_LorriVik_g2060.overloadCount - state.Copyright_LorriVik_g2060.startIndex;
             if(storedCount > actualCount)
             {
                 int spaces = storedCount - actualCount;
                 line = new string(' ', spaces) + line.TrimStart();
             }
         }
-        state.Copyright_LorriVik_g2060._g1907(line);
+        state.Copyright_LorriVik_g2060.addToOverloads(line);
         line = "ignore";
         ignored = true;
     }
-    else if(state.Copyright_LorriVik_g2060._g1888 && !StringFunctions.EqualsIgnoreCase(line.Trim(), Keywords.EndGet))
+    else if(state.Copyright_LorriVik_g2060.overloaded && !StringFunctions.EqualsIgnoreCase(line.Trim(), Keywords.EndGet))
     {
-        if(state.Copyright_LorriVik_g2060._g1889 > state.Copyright_LorriVik_g2060._g1887)
+        if(state.Copyright_LorriVik_g2060.endIndex > state.Copyright_LorriVik_g2060.startIndex)
         {
             int storedCount = line.Length - line.TrimStart().Length;
-            int actualCount = state.Copyright_LorriVik_g2060._g1889 - state.Copyright_LorriVik_g2060._g1887;
+            int actualCount = state.Copyright_LorriVik_g2060.endIndex - state.Copyright_LorriVik_g2060.startIndex;
             if(storedCount > actualCount)
             {
                 int spaces = storedCount - actualCount;
@@ -2044,8 +2044,8 @@ internal static void FilterPropertyAccessorLine(ref string line, _g2059 state, o
             }
         }
     }
-    else if(!state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1890 &&
-!cGeneral2.LineIsSetAccessor(line) && !state.Copyright_LorriVik_g2060._g1882 &&
+    else if(!state.Copyright_LorriVik_g2060.isGeneric &&
+!cGeneral2.LineIsSetAccessor(line) && !state.Copyright_LorriVik_g2060.hasSetter &&
 !StringFunctions.EqualsIgnoreCase(line.Trim(), Keywords.EndProperty))
     {
         line = "ignore";
@@ -2423,7 +2423,7 @@ internal static bool CollectPendingComment(_g2059 state, ref string line)
     if(state._g2078 ||
 state._g2081 ||
 state._g2071 ||
-state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1885)
+state.Copyright_LorriVik_g2060.isConstructor)
     {
         if(Extensions.StartsWithOrdinal(line.TrimStart(), "//"))
         {
@@ -2509,24 +2509,24 @@ internal static void ConvertReturnStatement(ref string line, _g2059 state, strin
 {
     if(state.Copyright_LorriVik_g2060 != null)
     {
-        if(state.Copyright_LorriVik_g2060._g578 || state.Copyright_LorriVik_g2060._g1888)
+        if(state.Copyright_LorriVik_g2060.isFunction || state.Copyright_LorriVik_g2060.overloaded)
         {
             // Returning the property's own name is rewritten to return the stored value.
-            if(StringFunctions.EqualsIgnoreCase(line.Trim(), Keywords.Return + " " + state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1715))
+            if(StringFunctions.EqualsIgnoreCase(line.Trim(), Keywords.Return + " " + state.Copyright_LorriVik_g2060.name))
             {
-                line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Return + " " + state.Copyright_LorriVik_g2060.Copyright_LorriVik_g1905 + ";";
+                line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Return + " " + state.Copyright_LorriVik_g2060.DefaultReturnValue + ";";
                 return;
             }
         }
-        if(state.Copyright_LorriVik_g2060._g578 || state.Copyright_LorriVik_g2060.Copyright_LorriVik_g580 || state.Copyright_LorriVik_g2060._g1879)
+        if(state.Copyright_LorriVik_g2060.isFunction || state.Copyright_LorriVik_g2060.isProperty || state.Copyright_LorriVik_g2060.isOperator)
         {
             int returnIndex = Extensions.IndexOfOrdinal(line, Keywords.Return);
             if(returnIndex > -1)
             {
                 string returnValue = line.Substring(returnIndex + Keywords.Return.Length).Trim();
-                ConversionTarget returnType = state.Copyright_LorriVik_g2060._g1541();
+                ConversionTarget returnType = state.Copyright_LorriVik_g2060.getVariableType();
                 // The returned value is rewritten only when a return type exists and accepts it.
-                if(returnType != null && returnType._g1149(ref returnValue, "", false))
+                if(returnType != null && returnType.TryCoerce(ref returnValue, "", false))
                 {
                     line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Return + " " + returnValue;
                 }

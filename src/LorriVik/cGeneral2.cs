@@ -313,7 +313,7 @@ namespace LorriVik
                                 // Case values are qualified against the current file, the
                                 // framework tables and then the project tables, so a member
                                 // constant reads the same way the switch labels will.
-                                CurrentFileMembers.QualifyReferences(ref line, moduleName, false, true);
+                                CodeDetailsPass.AdjustModuleTypeReferences(ref line, moduleName, false, true);
                                 FrameworkTypeInfo.AssemblyTypes.Copyright_LorriVik_g105(ref line, moduleName, false, true);
                                 FrameworkTypeInfo.ProjectTypes.Copyright_LorriVik_g105(ref line, moduleName, false, true);
 
@@ -758,7 +758,7 @@ namespace LorriVik
                     if (nextChar == '(' || nextChar == '[')
                         continue;
 
-                    if (nextChar != '.' && !CodeSearch.IsPartOfQualifiedName(lineText, name, namePos))
+                    if (nextChar != '.' && !CSharpMethods.IsCastTargetType(lineText, name, namePos))
                     {
                         string previousWord = StringFunctions.LastWord(lineText.Substring(0, namePos));
                         if (namePos <= 0 || !StringFunctions.EqualsIgnoreCase(previousWord, Keywords.New) && !StringFunctions.EqualsIgnoreCase(previousWord, Keywords.Return) && !StringFunctions.EqualsIgnoreCase(previousWord, Keywords.Of) && !StringFunctions.EqualsIgnoreCase(previousWord, Keywords.As) && !StringFunctions.EqualsIgnoreCase(previousWord, Keywords.IsNot) && !StringFunctions.EqualsIgnoreCase(previousWord, Keywords.Is))
@@ -1063,7 +1063,7 @@ namespace LorriVik
                             if (accessModifier.Length > 0 && !StringFunctions.EqualsIgnoreCase(accessModifier, Keywords.Dim))
                                 return false;
 
-                            if (CodeSearch.IsExecutableStatement(line, true))
+                            if (CSharpMethods.IsBlockStart(line, true))
                                 return true;
 
                             string lineNumber;
@@ -1118,7 +1118,7 @@ namespace LorriVik
             if (lineText.Substring(0, namePos - (qualifiedName.Length - name.Length)).Trim().Length == 0)
             {
                 string ignored;
-                int openPos = LineUtil.FindOpenParenOf(lineText, namePos, name, out ignored);
+                int openPos = GlobalMembers.GetInitializerStartIndex(lineText, namePos, name, out ignored);
                 if (openPos == -1)
                     return false;
 
@@ -1486,7 +1486,7 @@ namespace LorriVik
         /// added, because the temporary cannot be declared there. A property or indexer used with a
         /// temporary also needs a write-back.
         /// </summary>
-        internal static void AnalyzeRefArgument(string lineText, string argument, out bool isMember, out bool needsTemporary, out bool needsWriteBack, out bool isArrayArgument, out BlockType blockType, bool includeConditions)
+        internal static void AnalyzeRefArgument(string lineText, string argument, out bool isMember, out bool needsTemporary, out bool needsWriteBack, out bool isArrayArgument, out ControlBlock blockType, bool includeConditions)
         {
             isMember = false;
             needsTemporary = false;
@@ -1500,22 +1500,22 @@ namespace LorriVik
             bool isBaseReference = false;
             bool isAddressOf = false;
 
-            blockType = LineUtil.GetBlockType(lineText, includeConditions);
+            blockType = GlobalMembers.GetBlockType(lineText, includeConditions);
             isLiteral = NumberUtilities.IsNumber(argument) || SharedHelpers.IsValueRecognized(argument);
 
             if (!isLiteral)
             {
                 if (IdentifierHelper.IsValidIdentifier(argument))
                 {
-                    if (CurrentTypeMembers.Contains(argument))
+                    if (GlobalVars.IsVariable(argument))
                     {
-                        if (CurrentTypeMembers.IsConstant(argument))
+                        if (GlobalVars.LocalExists(argument))
                             isConstant = true;
                         else if (argument == Keywords.MyBase || argument == Keywords.Base)
                             isBaseReference = true;
                     }
                     else
-                        isMember = Members.IsFieldOrProperty(argument, out isProperty);
+                        isMember = CommonConverter.IsVbNamespaceMethodCall(argument, out isProperty);
                 }
                 else if (StringFunctions.StartsWithWord(argument, Keywords.AddressOf, false, true))
                     isAddressOf = true;
@@ -1541,7 +1541,7 @@ namespace LorriVik
                                 isIndexed = true;
                             else
                             {
-                                foreach (string suffix in CodeSearch.ConversionMethodSuffixes)
+                                foreach (string suffix in CSharpMethods.CastOperators)
                                 {
                                     if (Extensions.EndsWithOrdinal(callee, suffix))
                                     {
@@ -1553,7 +1553,7 @@ namespace LorriVik
                                 if (!isFunctionCall)
                                 {
                                     bool isKnown;
-                                    bool found = CurrentTypeMembers.TryGetMemberInfo(argument, out isKnown, out isFunctionCall, out isMember, out isProperty, out isIndexed);
+                                    bool found = GlobalVars.Classify(argument, out isKnown, out isFunctionCall, out isMember, out isProperty, out isIndexed);
                                     // A qualified name is looked up in the project tables and then
                                     // the framework tables once the current type has no entry for
                                     // it.
@@ -1572,7 +1572,7 @@ namespace LorriVik
 
             if (isLiteral || isMember || isFunctionCall || isConstant || isIndexed || isBaseReference || isArrayArgument || isAddressOf)
             {
-                if (blockType == BlockType.DoBlock || blockType == BlockType.SelectBlock)
+                if (blockType == ControlBlock.DoWhileBlock || blockType == ControlBlock.SwitchBlock)
                 {
                     if (isProperty)
                         StatusList.AddAStatusMessage(ConversionErrorLogger.LogType.Warning, "In VB, the following line changed the value of the property " + argument + " as a side effect. It will need to be recoded since " + App.TargetLanguage + " does not allow passing properties as 'ref' arguments:");
@@ -1728,7 +1728,7 @@ namespace LorriVik
         /// </summary>
         internal static string GetEventDelegateType(string typeName, int typeArgumentCount, string eventName, string handlerName)
         {
-            string delegateType = CurrentFileMembers.GetEventDelegateType(typeName, typeArgumentCount, eventName);
+            string delegateType = CodeDetailsPass.GetEventHandlerType(typeName, typeArgumentCount, eventName);
             if (delegateType.Length > 0)
                 return delegateType;
 
@@ -1743,7 +1743,7 @@ namespace LorriVik
                     return delegateType;
             }
 
-            delegateType = CurrentFileMembers.GetHandlerDelegateType(handlerName);
+            delegateType = CodeDetailsPass.FindMemberDelegateName(handlerName);
             if (delegateType.Length > 0)
                 return delegateType;
 

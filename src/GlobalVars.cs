@@ -91,6 +91,18 @@ internal static class GlobalVars
         }
         return false;
     }
+    /// <summary>
+    /// Parameters are registered as locals flagged _g2384 (CommonConverter.ConvertVbParameters).
+    /// </summary>
+    internal static bool IsParameter (string name)
+    {
+        for (int i = 0; i < localVariables.Count; i++)
+        {
+            if (localVariables[i]._g2384 && StringFunctions.EqualsIgnoreCase (name, localVariables[i].Name))
+                return true;
+        }
+        return false;
+    }
     internal static bool LocalExists (string name)
     {
         return TypeMembers.IsLocalIterator (name, localVariables);

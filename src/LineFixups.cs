@@ -25,7 +25,7 @@ internal static partial class LineFixups
 	{
 		if (startIndex < line.Length)
 		{
-			string defaultValue = DefaultValues.GetDefault(typeInfo.Qualifier, typeInfo.Name, true, importedNamespaces);
+			string defaultValue = DeclarationHelpers.GetDefaultValue(typeInfo.Qualifier + typeInfo.Name, "", true);
 
 			if (StringFunctions.StartsWith(line.Substring(startIndex).TrimStart(), "== " + Keywords.Nothing))
 			{

@@ -829,10 +829,10 @@ internal static class VisualBasic
             {
                 // For string results, the argument may be wrapped in the configured ToString
                 // conversion instead of being used bare.
-                if (returnType == PrimitiveType.String && GlobalStaticMembers.SubstituteToStringForCStr)
+                if (returnType == PrimitiveType.String && ConverterOptions.StrictStringFunctionCalls)
                 {
                     StringFunctions.ReplaceAt(ref newCode, indexOfFunction, 1 + paramListCloseParen - indexOfFunction,
-                        GlobalStaticMembers.GetToStringConversion(paramList) + "." + vbFunctionName);
+                        ConverterOptions.GuardStringFunctionCall(paramList) + "." + vbFunctionName);
                 }
                 else
                 {
@@ -1772,7 +1772,7 @@ internal static class VisualBasic
                 else
                 {
                     // Parameters and lambda parameters also hide constants, unlike functions.
-                    if (GlobalVars.IsLocal(constantName) || CodeMembers.IsParameter(constantName) || GlobalVars.IsField(constantName) ||
+                    if (GlobalVars.IsLocal(constantName) || GlobalVars.IsParameter(constantName) || GlobalVars.IsField(constantName) ||
                         GlobalVars.IsFieldVariant(constantName) || IsLambdaParameter(newCode, constantName))
                     {
                         continue;
@@ -1858,7 +1858,7 @@ internal static class VisualBasic
                 }
                 else
                 {
-                    if (GlobalVars.IsLocal(propertyName) || CodeMembers.IsParameter(propertyName) || GlobalVars.IsField(propertyName) ||
+                    if (GlobalVars.IsLocal(propertyName) || GlobalVars.IsParameter(propertyName) || GlobalVars.IsField(propertyName) ||
                         GlobalVars.IsFieldVariant(propertyName) || IsLambdaParameter(newCode, propertyName))
                     {
                         continue;

@@ -783,7 +783,26 @@ namespace Copyright_LorriVik
 			}
 
 			// This runs for every line, with or without an '@'.
-			Replacements.ConvertVisualBasicVerbatimStrings(ref line);
+			ConvertVisualBasicVerbatimStrings(ref line);
+		}
+
+		/// <summary>
+		/// A Visual Basic string is already verbatim (backslashes are plain, "" is a quote), so for
+		/// Visual Basic output the '@' before a string's opening quote is dropped.
+		/// </summary>
+		private static void ConvertVisualBasicVerbatimStrings(ref string line)
+		{
+			if (App.TargetLanguage != CodeLanguage.VBCode || line.IndexOf("@\"", StringComparison.Ordinal) < 0)
+				return;
+
+			bool inString = false;
+			for (int pointer = 0; pointer < line.Length; pointer++)
+			{
+				if (line[pointer] == '"')
+					inString = !inString;
+				else if (!inString && line[pointer] == '@' && pointer + 1 < line.Length && line[pointer + 1] == '"')
+					line = line.Remove(pointer--, 1);
+			}
 		}
 	}
 

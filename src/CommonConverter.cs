@@ -498,9 +498,9 @@ using LorriVik;
 
         internal static bool IsExcludedFromConversion(string name)
         {
-            // A file on the exclusion path list excludes every name. An empty name is never
-            // checked against the name list.
-            return ExclusionList.ContainsPath(ConversionState.CurrentFilePath) || name.Length > 0 && ExclusionList.ContainsName(name);
+            // Both callers ask whether the base type names an ASP.NET web form (Page_Init/OnInit).
+            // A short UserControl may be a Windows Forms one, so it counts only when qualified.
+            return name == "Page" || name == "MasterPage" || name.StartsWith("System.Web.UI.") && (name.EndsWith(".Page") || name.EndsWith(".MasterPage") || name.EndsWith(".UserControl"));
         }
 
         /// <summary>

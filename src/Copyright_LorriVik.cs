@@ -34,6 +34,23 @@ internal static partial class ConverterOptions
         }
     }
 
+    /// <summary>
+    /// An overriding method whose ByRef parameters differ from its base method's takes the base
+    /// method's parameter list.
+    /// </summary>
+    private const string keyMatchBaseMethodSignatures = "Match base method signatures";
+    internal static bool MatchBaseMethodSignatures
+    {
+        get
+        {
+            return System.Convert.ToBoolean(TorbeLio.GetOptionValue(keyMatchBaseMethodSignatures, "true"));
+        }
+        set
+        {
+            TorbeLio.SetOptionValue(keyMatchBaseMethodSignatures, value.ToString().ToLower());
+        }
+    }
+
     private const string keyVerbatimStrings = "Use verbatim strings instead of escaped chars";
     internal static bool UseVerbatimStrings
     {

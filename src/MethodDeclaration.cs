@@ -703,7 +703,7 @@ internal class MethodDeclaration
 		{
 			parameterLength = 1 + parameterEnd - parameterStart;
 			parameters = nextStatement.Substring(parameterStart, parameterLength);
-			if (!isInterfaceMember && !isStructure && !hasNoBody && Options.matchBaseMethodSignatures)
+			if (!isInterfaceMember && !isStructure && !hasNoBody && ConverterOptions.MatchBaseMethodSignatures)
 			{
 				baseMethod = GlobalVars.FindFieldVariant(cGeneral2.GetMethodName(nextStatement), parameters);
 				// If the ByRef count differs from the base method, the base parameter list is used

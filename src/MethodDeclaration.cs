@@ -1157,7 +1157,7 @@ internal class MethodDeclaration
 					}
 					body += ");";
 				}
-				LineProcessor.finishStatement(ref body);
+				StatementConverter.ConvertTypeNames(ref body);
 				body = body + StringFunctions.NewLine + leadingWhitespace + "}";
 				extraCode.Append(body);
 			}
@@ -1276,8 +1276,8 @@ internal class MethodDeclaration
 					if (!isInterfaceMember && !isAbstract)
 					{
 						temporaryDeclarations = temporaryDeclarations + StringFunctions.NewLine + leadingWhitespace + SharedHelpers.Indent + parameter.TypeName + parameter.GenericSuffix + " " + temporaryName + parameter.ArraySuffix + " = " + parameter._g1533 + ";";
-						ExpressionConverter.convert(ref temporaryDeclarations, ConversionContext.Statement);
-						LineProcessor.finishStatement(ref temporaryDeclarations);
+						VisualBasic.QualifyVBNamespacesAndTypes(ref temporaryDeclarations, ProjectConvertor.RootNamespace);
+						StatementConverter.ConvertTypeNames(ref temporaryDeclarations);
 					}
 					// k starts at keptCount, so k == 0 only when every parameter is omitted. In
 					// that case there is no leading comma.
@@ -1312,7 +1312,7 @@ internal class MethodDeclaration
 				{
 					overloadDeclaration = declarationStart + "(" + overloadParameters + ")";
 				}
-				ExpressionConverter.convert(ref overloadDeclaration, ConversionContext.Statement);
+				VisualBasic.QualifyVBNamespacesAndTypes(ref overloadDeclaration, ProjectConvertor.RootNamespace);
 				if (hasImplementsClause)
 				{
 					// A throwaway declaration carrying just the flags
@@ -1320,7 +1320,7 @@ internal class MethodDeclaration
 					// signature. Only the first keptCount entries of parameterInfo are forwarded.
 					new MethodDeclaration() { isParameterizedProperty = isParameterizedProperty, isIndexer = isIndexer, name = name, parameters = overloadParameters, hasGetter = hasGetter, hasSetter = hasSetter, isFunction = isFunction, isAbstract = isAbstract, isVirtual = isVirtual }.writeInterfaceImplementations(ref overloadDeclaration, implementedMembers, extraCode, keptCount, signature._g799);
 				}
-				LineProcessor.finishStatement(ref overloadDeclaration);
+				StatementConverter.ConvertTypeNames(ref overloadDeclaration);
 				if (isInterfaceMember || isAbstract)
 				{
 					extraCode.Append(StringFunctions.NewLine + overloadDeclaration + ";");
@@ -1342,7 +1342,7 @@ internal class MethodDeclaration
 					{
 						if (temporaryDeclarations.Length > 0)
 						{
-							LineProcessor.finishStatement(ref temporaryDeclarations);
+							StatementConverter.ConvertTypeNames(ref temporaryDeclarations);
 							extraCode.Append(temporaryDeclarations);
 						}
 						if (signature._g1893)
@@ -1364,7 +1364,7 @@ internal class MethodDeclaration
 						{
 							callStatement = Keywords.Return + " " + name + "(" + arguments + ");";
 						}
-						ExpressionConverter.convert(ref callStatement, ConversionContext.Statement);
+						VisualBasic.QualifyVBNamespacesAndTypes(ref callStatement, ProjectConvertor.RootNamespace);
 						if (signature._g1893)
 						{
 							extraCode.Append(StringFunctions.NewLine + leadingWhitespace + SharedHelpers.Indent + SharedHelpers.Indent + callStatement);
@@ -1404,7 +1404,7 @@ internal class MethodDeclaration
 				{
 					new MethodDeclaration() { isParameterizedProperty = isParameterizedProperty, isIndexer = isIndexer, name = name, parameters = overloadParameters, hasGetter = hasGetter, hasSetter = hasSetter, isFunction = isFunction, isAbstract = isAbstract, isVirtual = isVirtual }.writeInterfaceImplementations(ref setterDeclaration, implementedMembers, extraCode, keptCount, signature._g799);
 				}
-				LineProcessor.finishStatement(ref setterDeclaration);
+				StatementConverter.ConvertTypeNames(ref setterDeclaration);
 				if (isInterfaceMember || isAbstract)
 				{
 					extraCode.Append(StringFunctions.NewLine + setterDeclaration + ";");
@@ -1418,7 +1418,7 @@ internal class MethodDeclaration
 				{
 					if (temporaryDeclarations.Length > 0)
 					{
-						LineProcessor.finishStatement(ref temporaryDeclarations);
+						StatementConverter.ConvertTypeNames(ref temporaryDeclarations);
 						extraCode.Append(temporaryDeclarations);
 					}
 					setterCall = Keywords.Set + "_" + name + "(" + arguments + ");";

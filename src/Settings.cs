@@ -20,6 +20,7 @@ static class Settings
     private const string SelfAssignmentPostfixOptionName = "Self Assignment Postfix";
     private const string InsertForLoopEndingConditionVariableOptionName = "Insert For Loop Ending Condition Variable";
     private const string ShortCircuitLogicalOperatorsOptionName = "Short Circuit Logical Operators";
+    private const string AccessModifierOnlyOnFirstPartialPartOptionName = "Access modifier only on first part of partial types";
 
     public static bool ConvertHandlesStrictly
     {
@@ -65,5 +66,26 @@ static class Settings
     {
         get { return Convert.ToBoolean(TorbeLio.GetOptionValue(ShortCircuitLogicalOperatorsOptionName, "true")); }
         set { TorbeLio.SetOptionValue(ShortCircuitLogicalOperatorsOptionName, value.ToString().ToLower()); }
+    }
+
+    /// <summary>
+    /// A part of a partial type that has no access modifier gets no default one, so it cannot
+    /// clash with the modifier another part declares.
+    /// </summary>
+    public static bool AccessModifierOnlyOnFirstPartialPart
+    {
+        get { return Convert.ToBoolean(TorbeLio.GetOptionValue(AccessModifierOnlyOnFirstPartialPartOptionName, "true")); }
+        set { TorbeLio.SetOptionValue(AccessModifierOnlyOnFirstPartialPartOptionName, value.ToString().ToLower()); }
+    }
+
+    /// <summary>
+    /// Switches the Language attribute of an ASP.NET directive from Visual Basic to C#.
+    /// </summary>
+    internal static void ConvertPageDirectiveLanguage(ref string line)
+    {
+        StringFunctions.ReplaceWord(ref line, "Language=\"VB\"", "Language=\"C#\"", true, true, false);
+        StringFunctions.ReplaceWord(ref line, "Language = \"VB\"", "Language=\"C#\"", true, true, false);
+        StringFunctions.ReplaceWord(ref line, "Language=VB", "Language=C#", true, false, false);
+        StringFunctions.ReplaceWord(ref line, "Language = VB", "Language=C#", true, false, false);
     }
 }

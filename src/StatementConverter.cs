@@ -664,7 +664,7 @@ internal static class StatementConverter
         if (modifiers.Length > 0) {
             StringFunctions.ReplaceWord(ref line, modifiers, CommonConverter.GetResultTypeName(modifiers, false), false);
         }
-        else if (!Settings.IsEnabled(ConversionState.PartialTypeSetting) || (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Partial, 0) <= -1))
+        else if (!Settings.AccessModifierOnlyOnFirstPartialPart || (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Partial, 0) <= -1))
         {
             _g1598._g1617(ref line, !isNested);
         }
@@ -693,7 +693,7 @@ internal static class StatementConverter
         if (modifiers.Length > 0) {
             StringFunctions.ReplaceWord(ref line, modifiers, CommonConverter.GetResultTypeName(modifiers, false), false);
         }
-        else if (!Settings.IsEnabled(ConversionState.PartialTypeSetting) || (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Partial, 0) <= -1))
+        else if (!Settings.AccessModifierOnlyOnFirstPartialPart || (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Partial, 0) <= -1))
         {
             _g1598._g1617(ref line, !isNested);
         }
@@ -865,7 +865,7 @@ internal static class StatementConverter
         if (modifiers.Length > 0) {
             StringFunctions.ReplaceWord(ref line, modifiers, CommonConverter.GetResultTypeName(modifiers, false), false);
         }
-        else if (!Settings.IsEnabled(ConversionState.PartialTypeSetting) || (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Partial, 0) <= -1))
+        else if (!Settings.AccessModifierOnlyOnFirstPartialPart || (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Partial, 0) <= -1))
         {
             _g1598._g1617(ref line, !isNested);
         }

@@ -977,4 +977,46 @@ class ObjectManager
     {
         return extractionDone;
     }
+    /// <summary>
+    /// A delegate type of this name and arity is held by one of the catalogs (each catalog lists
+    /// the delegate types it reads).
+    /// </summary>
+    internal bool IsDelegate(string typeName, int genericCount)
+    {
+        foreach (_g1934 catalog in catalogs)
+        {
+            if (catalog._g94(typeName, genericCount))
+                return true;
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// A catalog records the type as a generic collection (it implements ICollection&lt;T&gt;).
+    /// </summary>
+    internal bool IsEnumerable(string typeName)
+    {
+        string shortName = GlobalMembers.GetLastMemberName(typeName);
+        foreach (_g1934 catalog in catalogs)
+        {
+            if (catalog._g92(typeName, shortName))
+                return true;
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// The indexers that the catalogs hold for the type, as the records a variable's type info
+    /// keeps; null when the type has none.
+    /// </summary>
+    internal List<IndexerRecord> GetIndexers(string typeName)
+    {
+        List<_g266> indexers = GetMembersOf(typeName);
+        if (indexers == null)
+            return null;
+        List<IndexerRecord> records = new List<IndexerRecord>();
+        foreach (_g266 indexer in indexers)
+            records.Add(new IndexerRecord(indexer._g267, indexer._g268, indexer._g269, indexer._g272, typeName, indexer._g271, false));
+        return records;
+    }
 }

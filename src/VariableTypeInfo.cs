@@ -60,11 +60,11 @@ internal class VariableTypeInfo
     internal VariableTypeInfo GenericElementRetriever;
 
     private bool _IsNetName;
-    private List<MethodRecord> _Methods;
+    private List<_g851> _Methods;
     /// <summary>
     /// Shared across instances and filled on first use by ArrayMethods.
     /// </summary>
-    private static List<MethodRecord> StaticArrayMethods;
+    private static List<_g851> StaticArrayMethods;
 
     internal string Text = "";
     internal string ShortName = "";
@@ -428,7 +428,7 @@ internal class VariableTypeInfo
             ArrayElementRetriever = new VariableTypeInfo(text, genericText, "", isDelegate, context, isNetName);
         }
 
-        List<MethodRecord> methods;
+        List<_g851> methods;
         if (isUserType)
         {
             if (UserTypeMethods.TryGetMethods(userType.Name, out methods))
@@ -445,13 +445,13 @@ internal class VariableTypeInfo
         }
         else if (isFrameworkType)
         {
-            if (FrameworkTypeInfo.AssemblyTypes.TryGetMethods(frameworkName, GenericCount, out methods) && methods != null)
+            if (FrameworkTypeInfo.AssemblyTypes.TryGetParameters(frameworkName, GenericCount, out methods) && methods != null)
             {
                 foreach (var method in methods)
                     AddMethod(method);
             }
         }
-        else if (isReferencedType && FrameworkTypeInfo.ProjectTypes.TryGetMethods(referencedName, GenericCount, out methods) && methods != null)
+        else if (isReferencedType && FrameworkTypeInfo.ProjectTypes.TryGetParameters(referencedName, GenericCount, out methods) && methods != null)
         {
             foreach (var method in methods)
                 AddMethod(method);
@@ -522,11 +522,11 @@ internal class VariableTypeInfo
         }
     }
 
-    private void AddMethod(MethodRecord method)
+    private void AddMethod(_g851 method)
     {
         if (_Methods == null)
         {
-            _Methods = new List<MethodRecord>();
+            _Methods = new List<_g851>();
         }
         _Methods.Add(method);
     }
@@ -541,13 +541,13 @@ internal class VariableTypeInfo
     /// The System.Array methods, loaded once and shared by every array variable. They stay null if
     /// the catalog has no entry.
     /// </summary>
-    private static List<MethodRecord> ArrayMethods
+    private static List<_g851> ArrayMethods
     {
         get
         {
             if (StaticArrayMethods == null)
             {
-                FrameworkTypeInfo.AssemblyTypes.TryGetMethods("System.Array", 0, out StaticArrayMethods);
+                FrameworkTypeInfo.AssemblyTypes.TryGetParameters("System.Array", 0, out StaticArrayMethods);
             }
             return StaticArrayMethods;
         }
@@ -612,7 +612,7 @@ internal class VariableTypeInfo
                     // the loop ends.
                     if (end >= code.Length || StringFunctions.CharAt(code, end) != '.')
                         continue;
-                    MemberConversions.ConvertMethodCalls(ref code, usageText, "System.Array", ArrayMethods, start, end);
+                    _g1598._g1614(ref code, usageText, "System.Array", ArrayMethods, start, end);
                     break;
                 }
 
@@ -693,7 +693,7 @@ internal class VariableTypeInfo
                     }
                     // When a method call is converted, the method returns at once, so the enum and
                     // interface handling and ConvertFollowingMembers do not run for that usage.
-                    if (code.IndexOf('.') > -1 && current._Methods != null && MemberConversions.ConvertMethodCalls(ref code, usageText, current.Text, current._Methods, start, end))
+                    if (code.IndexOf('.') > -1 && current._Methods != null && _g1598._g1614(ref code, usageText, current.Text, current._Methods, start, end))
                     {
                         return;
                     }

@@ -660,7 +660,7 @@ internal class VariableTypeInfo
                 {
                     if (current.IsIntegral)
                     {
-                        MemberConversions.ConvertNumericUsage(ref code, usageText, ref start, ref end);
+                        _g1598._g1654(ref code, usageText, ref start, ref end);
                         if (current.IsUnsignedLong)
                         {
                             CastForUnsignedLong(ref code, usageText, ref start, ref end);
@@ -681,15 +681,15 @@ internal class VariableTypeInfo
                     else if (current.IsObject)
                     {
                         _g1598.AppendToStringForConcatenation(ref code, start, end);
-                        MemberConversions.ConvertObjectUsage(ref code, usageText, ref start, ref end);
+                        _g1598.TryConvertComparisonOperand(ref code, usageText, ref start, ref end);
                     }
                     else if (current.IsDouble)
                     {
-                        MemberConversions.ConvertNumericUsage(ref code, usageText, ref start, ref end);
+                        _g1598._g1654(ref code, usageText, ref start, ref end);
                     }
                     else if (current.IsFloat)
                     {
-                        MemberConversions.ConvertNumericUsage(ref code, usageText, ref start, ref end);
+                        _g1598._g1654(ref code, usageText, ref start, ref end);
                     }
                     // When a method call is converted, the method returns at once, so the enum and
                     // interface handling and ConvertFollowingMembers do not run for that usage.
@@ -701,7 +701,7 @@ internal class VariableTypeInfo
                     {
                         // Enums go through the numeric conversion first, then the enum-specific
                         // one.
-                        MemberConversions.ConvertNumericUsage(ref code, usageText, ref start, ref end);
+                        _g1598._g1654(ref code, usageText, ref start, ref end);
                         _g1598.Copyright_LorriVik_g1615(ref code, ref start, ref end);
                     }
                     else if (current.IsInterface)

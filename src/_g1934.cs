@@ -184,7 +184,7 @@ internal class _g1934 : _g809
 						StringFunctions.ReplaceAt(ref line, position, item._g267.Length, item._g267);
 					}
 					LineConversion.RemoveEmptyParentheses(ref line, item._g267, position, ref end);
-					item._g1933.Copyright_LorriVik_g2380(ref line, qualifier, ref start, ref end, "");
+					item._g1933.ConvertUsage(ref line, qualifier, ref start, ref end, "");
 					return true;
 				}
 			}
@@ -210,7 +210,7 @@ internal class _g1934 : _g809
 					{
 						StringFunctions.ReplaceAt(ref line, position, item._g267.Length, item._g267);
 					}
-					item._g1933.Copyright_LorriVik_g2380(ref line, qualifier, ref start, ref end, "");
+					item._g1933.ConvertUsage(ref line, qualifier, ref start, ref end, "");
 					return true;
 				}
 			}
@@ -1035,7 +1035,7 @@ internal class _g1934 : _g809
 					{
 						suffix = InstantCSharp.StaticVars.GetInferredTypeArguments(line, position, end, item._g799);
 					}
-					item._g1933.Copyright_LorriVik_g2380(ref line, qualifier, ref start, ref end, suffix);
+					item._g1933.ConvertUsage(ref line, qualifier, ref start, ref end, suffix);
 					return true;
 				}
 			}

@@ -668,7 +668,7 @@ internal class VariableTypeInfo
                     }
                     else if (current.IsChar)
                     {
-                        MemberConversions.ConvertCharUsage(ref code, usageText, ref start, ref end);
+                        _g1598.ConvertCharUsage(ref code, usageText, ref start, ref end);
                     }
                     else if (current.IsDecimal)
                     {

@@ -157,9 +157,14 @@ internal class _g851
 	/// The member's type is an array.
 	/// </summary>
 	internal bool Copyright_LorriVik_g855;
+	/// <summary>
+	/// A private member of a type of the code: kept only while that type itself is converted.
+	/// </summary>
+	internal bool IsPrivate;
 
-	internal _g851(string name, bool isField, bool isProperty, bool returnsValue, bool hasParameters, int parameterCount, int requiredCount, bool unused, bool isArray)
+	internal _g851(string name, bool isField, bool isProperty, bool returnsValue, bool hasParameters, int parameterCount, int requiredCount, bool isPrivate, bool isArray)
 	{
+		IsPrivate = isPrivate;
 		_g267 = name;
 		_g852 = isField;
 		Copyright_LorriVik_g580 = isProperty;

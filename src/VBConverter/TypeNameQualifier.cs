@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Copyright_LorriVik;
 
 namespace VBConverter
 {
@@ -14,7 +15,7 @@ namespace VBConverter
         /// non-empty. The cheap skip scan is bypassed when bForceQualification is set;
         /// bInInstantiationCall and the returned qualifier are not consulted here.
         /// </summary>
-        internal static void QualifyTypeNames( List<TypeDeclarationInfo> classes, List<TypeDeclarationInfo> enums, List<TypeDeclarationInfo> structures, List<TypeDeclarationInfo> interfaces, ref string cs, string containingNamespace, bool bInInstantiationCall, bool bForceQualification )
+        internal static void QualifyTypeNames( List<DeclarationInfo> classes, List<DeclarationInfo> enums, List<DeclarationInfo> structures, List<DeclarationInfo> interfaces, ref string cs, string containingNamespace, bool bInInstantiationCall, bool bForceQualification )
         {
             if (interfaces.Count > 0)
             {
@@ -51,12 +52,12 @@ namespace VBConverter
         /// qualified. Types whose name is declared in containingNamespace are left alone, since the
         /// bare name already resolves there.
         /// </summary>
-        private static void QualifyDeclaredTypes( List<TypeDeclarationInfo> declared, List<TypeDeclarationInfo> classes, List<TypeDeclarationInfo> enums, List<TypeDeclarationInfo> structures, List<TypeDeclarationInfo> interfaces, ref string cs, string containingNamespace )
+        private static void QualifyDeclaredTypes( List<DeclarationInfo> declared, List<DeclarationInfo> classes, List<DeclarationInfo> enums, List<DeclarationInfo> structures, List<DeclarationInfo> interfaces, ref string cs, string containingNamespace )
         {
             for (int d = 0; d < declared.Count; d++)
             {
                 string name = declared[d].Name;
-                if (StringHelper.CanContain(cs, name.Length) && !IsDeclaredInNamespace(classes, enums, structures, interfaces, name, containingNamespace))
+                if (StringFunctions.HasWordOfLength(cs, name.Length) && !IsDeclaredInNamespace(classes, enums, structures, interfaces, name, containingNamespace))
                 {
                     int index = -1;
                     // Searching from index + 1 lets a match at position 0 be found on the first
@@ -64,7 +65,7 @@ namespace VBConverter
                     while ((index = StringFunctions.IndexOfUnqualifiedWord(cs, name, index + 1)) > -1)
                     {
                         bool isGeneric;
-                        if (TypeContext.IsTypeUsage(cs, index, name, name, out isGeneric))
+                        if (DorbevoObjectConversionAssistant.IsConvertibleOperation(cs, index, name, name, out isGeneric))
                         {
                             bool isQualified, alreadyQualified;
                             string qualifier;
@@ -94,10 +95,10 @@ namespace VBConverter
         {
             alreadyQualified = false;
             int qualifierStart;
-            isQualified = QualifierScanner.IsQualified(code, index, out qualifierStart);
+            isQualified = IdentifierHelper.IsPrecededByDot(code, index, out qualifierStart);
             if (isQualified)
             {
-                qualifier = ExpressionParser.GetQualifier(code, index);
+                qualifier = GlobalMembers.GetIncrementOperand(code, index);
                 // The leading dot in the suffix test stops a namespace that only shares a tail
                 // with the qualifier from matching.
                 if (qualifier == typeNamespace || Extensions.EndsWithOrdinal(qualifier, "." + typeNamespace))
@@ -114,7 +115,7 @@ namespace VBConverter
             }
         }
 
-        private static bool IsDeclaredInNamespace( List<TypeDeclarationInfo> classes, List<TypeDeclarationInfo> enums, List<TypeDeclarationInfo> structures, List<TypeDeclarationInfo> interfaces, string name, string containingNamespace )
+        private static bool IsDeclaredInNamespace( List<DeclarationInfo> classes, List<DeclarationInfo> enums, List<DeclarationInfo> structures, List<DeclarationInfo> interfaces, string name, string containingNamespace )
         {
             // An empty containingNamespace never matches, so every type is then treated as
             // declared elsewhere.
@@ -140,7 +141,7 @@ namespace VBConverter
             return false;
         }
 
-        private static bool IsDeclaredIn( List<TypeDeclarationInfo> declared, string name, string containingNamespace )
+        private static bool IsDeclaredIn( List<DeclarationInfo> declared, string name, string containingNamespace )
         {
             for (int d = 0; d < declared.Count; d++)
             {
@@ -157,7 +158,7 @@ namespace VBConverter
         /// untouched, and for initialized declarations only the text after the first '=' is
         /// searched.
         /// </summary>
-        internal static void QualifyTypeNamesInLine( List<TypeDeclarationInfo> classes, List<TypeDeclarationInfo> enums, ref string line, string currentNamespace, bool isDeclaration, bool hasInitializer, bool skipLine )
+        internal static void QualifyTypeNamesInLine( List<DeclarationInfo> classes, List<DeclarationInfo> enums, ref string line, string currentNamespace, bool isDeclaration, bool hasInitializer, bool skipLine )
         {
             if (skipLine)
             {
@@ -207,17 +208,17 @@ namespace VBConverter
             {
                 // Normalization runs only after something was inserted, leaving unchanged lines as
                 // they were.
-                GlobalQualifier.Normalize(ref line);
+                LineConversion.NormalizeParenthesisSpacing(ref line);
             }
         }
 
-        private static bool QualifyInLine( List<TypeDeclarationInfo> declared, bool isClassList, ref string line, int searchStart, string currentNamespace, bool hasInitializer )
+        private static bool QualifyInLine( List<DeclarationInfo> declared, bool isClassList, ref string line, int searchStart, string currentNamespace, bool hasInitializer )
         {
             bool qualified = false;
             bool hasCurrentNamespace = currentNamespace.Length > 0;
             for (int t = 0; t < declared.Count; t++)
             {
-                TypeDeclarationInfo type = declared[t];
+                DeclarationInfo type = declared[t];
                 // Types in the current namespace resolve by their bare name, so they are skipped.
                 if (hasCurrentNamespace && currentNamespace == type.Namespace)
                 {
@@ -253,7 +254,7 @@ namespace VBConverter
                     if (!isQualified && !reservedNameChecked)
                     {
                         reservedNameChecked = true;
-                        if (Converter.IsCSharpKeyword(name) || Converter.IsVBKeyword(name) || Converter.IsIntrinsicTypeName(name))
+                        if (C_Sharp_Keywords.IsCSharpKeyword(name) || C_Sharp_Keywords.IsVisualBasicKeyword(name) || TypeInference.IsPrimitiveTypeName(name))
                         {
                             break;
                         }
@@ -306,7 +307,7 @@ namespace VBConverter
                     }
                     // The type lives in the namespace currently being emitted, so no prefix is
                     // needed.
-                    if (ConversionState.CurrentNamespace == fullNamespace)
+                    if (PreprocessDirectiveStack.TypeAndNamespaceNesting == fullNamespace)
                     {
                         continue;
                     }
@@ -330,12 +331,12 @@ namespace VBConverter
                     string candidate = line;
                     StringFunctions.ReplaceAt(ref candidate, index, name.Length, type.Namespace + "." + name);
                     int candidateIndex = index + (type.Namespace + ".").Length;
-                    TypeReferenceInfo referenceInfo = null;
+                    LanguageMapTable referenceInfo = null;
                     if (isClassList)
                     {
-                        referenceInfo = new TypeReferenceInfo(type.Kind, false, type.IsNested, (type.GenericParameterCount > 0), type.GenericParameterCount, type.ArrayRank, false);
+                        referenceInfo = new LanguageMapTable(type.Kind, false, type.IsNested, (type.GenericParameterCount > 0), type.GenericParameterCount, type.ArrayRank, false);
                     }
-                    if (ReferenceResolver.ResolvesWithoutQualification(candidate, candidateIndex, name, type.Namespace, !isClassList, false, hasInitializer, CodeOrigin.UserCode, ScopeLevel.ClassLevel, referenceInfo, true, false))
+                    if (ElvaLin_g585.ElvaLin_g590(candidate, candidateIndex, name, type.Namespace, !isClassList, false, hasInitializer, CodeOrigin.UserCode, DimConversionTypes.ClassLevel, referenceInfo, true, false))
                     {
                         continue;
                     }
@@ -345,18 +346,18 @@ namespace VBConverter
                         bool typeArgumentsAdded;
                         // Type arguments may be appended to non-array class references. This
                         // changes the line before the prefix is applied at the same index.
-                        GenericTypeHelper.AddTypeArguments(ref line, out typeArgumentsAdded, name, index, false, false, type.GenericParameterCount > 0 && type.ArrayRank == 0);
+                        LineConversion.AddEmptyParentheses(ref line, out typeArgumentsAdded, name, index, false, false, type.GenericParameterCount > 0 && type.ArrayRank == 0);
                     }
 
                     string qualifiedName;
                     // A single-segment namespace could be captured by a root namespace, the
                     // current type, a keyword, an intrinsic name or a shadowing name. It is then
-                    // anchored to the global namespace, through the project alias when one is set.
-                    if (type.Namespace.IndexOf('.') == -1 && (ConversionState.RootNamespace.Length > 0 || ConversionState.GetCurrentTypeName() == type.Namespace || Converter.IsCSharpKeyword(type.Namespace) || Converter.IsVBKeyword(type.Namespace) || Converter.IsIntrinsicTypeName(type.Namespace) || GlobalQualifier.IsShadowedName(type.Namespace)))
+                    // anchored to the global namespace, through the namespace that holds the module.
+                    if (type.Namespace.IndexOf('.') == -1 && (ProjectConvertor.RootNamespace.Length > 0 || PreprocessDirectiveStack.GetTypeName() == type.Namespace || C_Sharp_Keywords.IsCSharpKeyword(type.Namespace) || C_Sharp_Keywords.IsVisualBasicKeyword(type.Namespace) || TypeInference.IsPrimitiveTypeName(type.Namespace) || GlobalVars.IsLocal(type.Namespace)))
                     {
-                        if (ProjectSettings.GlobalAlias.Length > 0)
+                        if (type.RootNamespace.Length > 0)
                         {
-                            qualifiedName = ProjectSettings.GlobalAlias + "." + type.Namespace + "." + name;
+                            qualifiedName = "global::" + type.RootNamespace + "." + type.Namespace + "." + name;
                         }
                         else
                         {

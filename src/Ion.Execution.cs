@@ -2253,7 +2253,7 @@ internal static class CodeDetailsPass
     {
         if (moduleMethods.Count > 0 || moduleFields.Count > 0)
         {
-            _g1187._g104(moduleMethods, moduleFields, ref line, ownerName, secondFlag, firstFlag, thirdFlag);
+            VBConverter.TypeNameQualifier.QualifyTypeNamesInLine(moduleMethods, moduleFields, ref line, ownerName, secondFlag, firstFlag, thirdFlag);
         }
     }
     /// <summary>
@@ -2263,7 +2263,7 @@ internal static class CodeDetailsPass
     {
         if (moduleClasses.Count > 0 || moduleStructures.Count > 0 || moduleEnums.Count > 0 || moduleDelegates.Count > 0)
         {
-            _g1187.Copyright_LorriVik_g105(moduleClasses, moduleStructures, moduleEnums, moduleDelegates, ref line, ownerName, hasModifiers, insideMethod);
+            VBConverter.TypeNameQualifier.QualifyTypeNames(moduleClasses, moduleStructures, moduleEnums, moduleDelegates, ref line, ownerName, hasModifiers, insideMethod);
         }
     }
 }

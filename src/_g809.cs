@@ -987,13 +987,13 @@ internal class _g809
 	internal void _g104(ref string text, bool optionA, bool optionB, bool optionC)
 	{
 		if (detailedModuleEntries.Count > 0 || simpleModuleEntries.Count > 0)
-			_g1187._g104(detailedModuleEntries, simpleModuleEntries, ref text, "", optionB, optionA, optionC);
+			VBConverter.TypeNameQualifier.QualifyTypeNamesInLine(detailedModuleEntries, simpleModuleEntries, ref text, "", optionB, optionA, optionC);
 	}
 
 	internal void Copyright_LorriVik_g105(ref string text, string context, bool firstOption, bool secondOption)
 	{
 		if (moduleNestedClasses.Count > 0 || moduleNestedStructs.Count > 0 || moduleNestedEnums.Count > 0 || moduleNestedOtherTypes.Count > 0)
-			_g1187.Copyright_LorriVik_g105(moduleNestedClasses, moduleNestedStructs, moduleNestedEnums, moduleNestedOtherTypes, ref text, context, firstOption, secondOption);
+			VBConverter.TypeNameQualifier.QualifyTypeNames(moduleNestedClasses, moduleNestedStructs, moduleNestedEnums, moduleNestedOtherTypes, ref text, context, firstOption, secondOption);
 	}
 
 	/// <summary>

@@ -245,7 +245,7 @@ internal static class StatementConverter
             {
                 if (!isAlias)
                 {
-                    VbRuntime.AddImportedNamespace(target);
+                    VisualBasic.IdentifyVbFileSystemGone(target);
                 }
                 remove = true;
                 return;
@@ -258,7 +258,7 @@ internal static class StatementConverter
         string containingNamespace;
         // Resolve may rewrite target to a full name. It also reports whether the import names a
         // type or module, not a namespace.
-        ImportResolver.Resolve(ref target, isAlias, out isKnownModule, out importsType, out containingNamespace);
+        NestedTypeQualifier.ProcessImportedType(ref target, isAlias, out isKnownModule, out importsType, out containingNamespace);
 
         // An alias to a type is valid C# as it stands, so it is returned untouched.
         if (importsType) {
@@ -585,8 +585,8 @@ internal static class StatementConverter
                 {
                     delegateDeclaration = modifiers + " " + (isShadows ? Keywords.New + " " : "") + StringFunctions.CapitalizeFirst(Keywords.Delegate) + " " + StringFunctions.CapitalizeFirst(Keywords.Sub) + " " + handlerName + "(" + parameters + ")";
                 }
-                MethodHeaderConverter headerConverter = new MethodHeaderConverter();
-                headerConverter.Convert(modifiers, ref delegateDeclaration, inInterface, false, false, false, false, false, className, true, false, null, null, -1);
+                MethodDeclaration headerConverter = new MethodDeclaration();
+                headerConverter.convert(modifiers, ref delegateDeclaration, inInterface, false, false, false, false, false, className, true, false, null, null, -1);
                 delegateDeclaration = indentation + delegateDeclaration + ";";
                 line = indentation + declaration;
             }
@@ -837,7 +837,7 @@ internal static class StatementConverter
                 StringFunctions.ReplaceWord(ref line, Keywords.Partial + " ", Keywords.Partial + " ", false);
             }
         }
-        else if (PartialTypeInfo.IsPartial) {
+        else if (CodeDetailsPass.CurrentTypeIsPartial) {
             isPartial = true;
             StringFunctions.ReplaceWord(ref line, typeKeyword, Keywords.Partial + " " + typeKeyword, false);
         }
@@ -848,7 +848,7 @@ internal static class StatementConverter
         if (isPartial && (modifiers.Length == 0)) {
             // C# needs all parts to agree on accessibility. A bare part copies the other parts'
             // modifiers to the front of the line.
-            string otherModifiers = PartialTypeInfo.Modifiers;
+            string otherModifiers = CodeDetailsPass.CurrentTypeAccess;
             if (otherModifiers.Length > 0) {
                 line = StringFunctions.GetLeadingWhitespace(line) + otherModifiers + " " + line.Trim();
                 modifiers = otherModifiers;
@@ -1041,7 +1041,7 @@ internal static class StatementConverter
     /// filters are enabled. Otherwise the filter is kept as a trailing comment with a warning. The
     /// caught variable is registered as a symbol.
     /// </summary>
-    internal static void ConvertCatch(ref string line, System.Collections.Generic.List<TypedName> knownVariables)
+    internal static void ConvertCatch(ref string line, System.Collections.Generic.List<CatchVariable> knownVariables)
     {
         if (StringFunctions.EqualsIgnoreCase(line.Trim(), Keywords.Catch))
         {
@@ -1098,8 +1098,8 @@ internal static class StatementConverter
             for (i = 0; i < knownVariables.Count; i++) {
                 if (StringFunctions.EqualsIgnoreCase(variableName, knownVariables[i].Name)) {
                     typeName = knownVariables[i].TypeName;
-                    genericSuffix = knownVariables[i].GenericSuffix;
-                    arraySuffix = knownVariables[i].ArraySuffix;
+                    genericSuffix = knownVariables[i].GenericPart;
+                    arraySuffix = knownVariables[i].ArrayPart;
                     found = true;
                     break;
                 }
@@ -1174,7 +1174,7 @@ internal static class StatementConverter
                             // is used only if the dummy assignment survived unchanged at its
                             // start.
                             string convertedLine = ("pseudovar = " + assignedValue);
-                            convertedLine = LineConverter.ConvertLine(convertedLine, true, false, null, false, true, "");
+                            convertedLine = _g2024.Copyright_LorriVik_g2030(convertedLine, true, false, null, false, true, "");
                             if (Extensions.StartsWithOrdinal(convertedLine.TrimStart(), "pseudovar = "))
                             {
                                 int pseudoEquals = convertedLine.IndexOf('=');
@@ -1325,7 +1325,7 @@ internal static class StatementConverter
             if (!isDateConstant)
             {
                 SyntaxConverter.ConvertConstantValue(ref line);
-                VbRuntime.ConvertConstants(ref line, true);
+                VisualBasic.QualifyVBMembers(ref line, true);
                 ConstantConverter.Convert(ref line);
 
                 if (StringFunctions.IndexOfInCode(line, "vbCrLf", 0, false, false, false) > -1)
@@ -1546,7 +1546,7 @@ internal static class StatementConverter
                                 // example, "(,)" gives 2.
                                 LineConversion.ExtractArrayBounds(ref line, out arraySuffix, "");
                                 int dimensionCount = 1 + StringFunctions.CountOccurrences(arraySuffix, ',', false);
-                                CodeText.ConvertArrayBounds(ref line, dimensionCount);
+                                GlobalMembers.ExpandEmptyBraces(ref line, dimensionCount);
                             }
                         }
                     }
@@ -1823,8 +1823,8 @@ internal static class StatementConverter
                     // here. Array initializers are skipped.
                     if (kind == PrimitiveType.String && !hasArrayInitializer && (initializerText.Length > 0))
                     {
-                        VbRuntime.ConvertNewLines(ref initializerText, (ConverterOptions.ConvertVbCrLf == ConverterOptions.CrLfAsNewLine));
-                        SyntaxConverter.ConvertStringLiteral(ref initializerText);
+                        VisualBasic.ConvertVBConstantsToCSharpConstants(ref initializerText, (ConverterOptions.ConvertVbCrLf == ConverterOptions.CrLfAsNewLine));
+                        _g1598.ConvertConcatenatedStrings(ref initializerText);
 
                         line = (line.Substring(0, (equalsPosition + 1)) + " " + initializerText);
                     }
@@ -1834,7 +1834,7 @@ internal static class StatementConverter
                     {
                         int braceIndex = line.IndexOf('{');
                         int closeBraceIndex = BracketHelper.FindMatchingClose(line, braceIndex, BracketType.Curly);
-                        CodeLayout.InsertArrayCreation(ref line, CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(typeName), CreationKind.ArrayType, braceIndex, ref closeBraceIndex);
+                        SharedHelpers.RemoveEmptyInitializerParts(ref line, CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(typeName), ComplexTypeKind.ArrayType, braceIndex, ref closeBraceIndex);
                     }
                 }
             }
@@ -2194,7 +2194,7 @@ internal static class StatementConverter
                 }
                 if (makeDynamic)
                 {
-                    ConversionState.UsesDynamic = true;
+                    CommonConverter.UsesDynamicParameters = true;
                     // dynamic needs framework 4 or later. Older targets get a warning, but the
                     // line keeps dynamic.
                     if (ProjectFileUtilities.TargetFramework == FrameworkVersion.Version2 || ProjectFileUtilities.TargetFramework == FrameworkVersion.Version3 || ProjectFileUtilities.TargetFramework == FrameworkVersion.Version3p5)
@@ -2323,7 +2323,7 @@ internal static class StatementConverter
                                 }
                                 int newIndex = Extensions.LastIndexOfOrdinal(line, "new", openAngle);
                                 string elementType = BracketHelper.GetBracketContents(line, openAngle, BracketType.Angle).Trim();
-                                string listName = CodeLayout.TempListName;
+                                string listName = SharedHelpers.NextTempVarName;
                                 // For a member declaration, the list moves into a private shared
                                 // property named member + "Initializer". The field then refers to
                                 // that property, which avoids any assumption about the field's
@@ -2562,7 +2562,7 @@ internal static class StatementConverter
     /// isReadOnly report that), or by inference from the collection's element type. The body is
     /// converted when the block's end is found.
     /// </summary>
-    internal static void ConvertForEach(ref string line, System.Collections.Generic.List<string> lines, int lineIndex, System.Text.StringBuilder output, System.Collections.Generic.List<LoopVariable> loopVariables, out string reusedVariable, out bool isReadOnly)
+    internal static void ConvertForEach(ref string line, System.Collections.Generic.List<string> lines, int lineIndex, System.Text.StringBuilder output, System.Collections.Generic.List<ForEachVariable> loopVariables, out string reusedVariable, out bool isReadOnly)
     {
         reusedVariable = "";
         isReadOnly = false;
@@ -2617,9 +2617,9 @@ internal static class StatementConverter
                     if (StringFunctions.EqualsIgnoreCase(variableName, loopVariables[i].Name)) {
                         reusedVariable = variableName;
                         typeName = loopVariables[i].TypeName;
-                        isReadOnly = loopVariables[i].IsReadOnly;
-                        genericSuffix = loopVariables[i].GenericSuffix;
-                        arraySuffix = loopVariables[i].ArraySuffix;
+                        isReadOnly = loopVariables[i].KeepDeclaration;
+                        genericSuffix = loopVariables[i].GenericPart;
+                        arraySuffix = loopVariables[i].RankSpecifier;
                         // A reused outer variable is registered under the name + "WithinLoop".
                         GlobalVars.AddMember(variableName + "WithinLoop", "", false, Keywords.Dim, typeName, genericSuffix, arraySuffix, false, false, (arraySuffix.Length > 0), true, false, false, false, false, false, false);
                         break;
@@ -2687,14 +2687,14 @@ internal static class StatementConverter
                         }
                         else if (collectionGeneric.Length > 0)
                         {
-                            if (CollectionTypes.IsDictionary(collectionType))
+                            if (FrameworkTypeInfo.IsDictionaryType(collectionType))
                             {
                                 elementType = "KeyValuePair";
                                 elementGeneric = collectionGeneric;
                             }
                             else if (Extensions.StartsWith(collectionGeneric, '<') && Extensions.EndsWith(collectionGeneric, '>') && InstantCSharp.StaticVars.GetTypeArgumentCount(collectionGeneric) == 1)
                             {
-                                string argumentText = Generics.GetArguments(collectionGeneric);
+                                string argumentText = InstantCSharp.StaticVars.GetGenericsKey(collectionGeneric);
                                 string argumentType;
                                 string argumentGeneric;
                                 string argumentArray;
@@ -2747,7 +2747,7 @@ internal static class StatementConverter
         blockEnd = CSharpMethods.FindNext(lines, lineIndex);
         if (blockEnd > -1)
         {
-            SyntaxConverter.ConvertForEachBody(line, lines, lineIndex, blockEnd, output);
+            _g1598._g1631(line, lines, lineIndex, blockEnd, output);
         }
     }
 
@@ -2997,7 +2997,7 @@ internal static class StatementConverter
                 }
                 else if (Extensions.StartsWith(valueGeneric, '<'))
                 {
-                    genericSuffix = Generics.Normalize(valueGeneric);
+                    genericSuffix = InstantCSharp.StaticVars.ConvertAngleBracketsToOfKey(valueGeneric);
                 }
                 else
                 {

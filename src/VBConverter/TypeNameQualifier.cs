@@ -266,7 +266,7 @@ namespace VBConverter
                         string rest = line.Substring(afterName).TrimStart();
                         // A name followed by As or Handles is a declared member or parameter name,
                         // not a type reference.
-                        if (Extensions.StartsWithOrdinal(rest, Keywords.As) || Extensions.StartsWithOrdinal(rest, Keywords.Handles))
+                        if (StringFunctions.StartsWithWord(rest, Keywords.As) || StringFunctions.StartsWithWord(rest, Keywords.Handles))
                         {
                             continue;
                         }

@@ -2,46 +2,40 @@ namespace VBConverter
 {
     /// <summary>
     /// The cheap pre-scan TypeNameQualifier runs outside method bodies before it searches a line
-    /// for the names declared in modules. At that level a type is only reached through a member
-    /// access ('.') or a type context (As, New, Of, Inherits, Implements, Is, a type operator), so
-    /// a line holding none of them cannot refer to one and is skipped.
+    /// for the types declared in modules. At that level a type is only reached through a member
+    /// access ('.'), an attribute ('<') or a type context (As, New, Of, Inherits, Implements, Is, a
+    /// type operator), so a line holding none of them cannot refer to one and is skipped. The four
+    /// lists are tested alike, since any kind of type can stand in each of these places.
     /// </summary>
     internal static class TypeReferenceScan
     {
         internal static bool CanSkipInterfaces(string code)
         {
-            return !HasTypeContext(code, Keywords.Inherits, Keywords.Implements);
+            return !HasTypeContext(code);
         }
 
         internal static bool CanSkipEnums(string code)
         {
-            return !HasTypeContext(code, Keywords.New);
+            return !HasTypeContext(code);
         }
 
         internal static bool CanSkipClasses(string code)
         {
-            return !HasTypeContext(code, Keywords.New, Keywords.Inherits);
+            return !HasTypeContext(code);
         }
 
         internal static bool CanSkipStructures(string code)
         {
-            return !HasTypeContext(code, Keywords.New, Keywords.Implements);
+            return !HasTypeContext(code);
         }
 
-        private static bool HasTypeContext(string code, params string[] kindWords)
+        private static bool HasTypeContext(string code)
         {
-            if (code.IndexOf('.') > -1)
+            if (code.IndexOf('.') > -1 || code.IndexOf('<') > -1)
             {
                 return true;
             }
-            foreach (string word in new string[] { Keywords.As, Keywords.Of, Keywords.Is })
-            {
-                if (StringFunctions.IndexOfUnqualifiedWordChecked(code, word, 0, false) > -1)
-                {
-                    return true;
-                }
-            }
-            foreach (string word in kindWords)
+            foreach (string word in new string[] { Keywords.As, Keywords.Of, Keywords.Is, Keywords.New, Keywords.Inherits, Keywords.Implements })
             {
                 if (StringFunctions.IndexOfUnqualifiedWordChecked(code, word, 0, false) > -1)
                 {

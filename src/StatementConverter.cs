@@ -2919,7 +2919,7 @@ internal static class StatementConverter
         StringFunctions.ReplaceWord(ref line, "Explicit=false", "", false);
         StringFunctions.ReplaceWord(ref line, "Explicit = false", "", false);
 
-        string converted = LineConverter.ConvertEmbeddedCode(line, isPageDirective, true, "");
+        string converted = _g2024.ConvertCode(line, false, true, "");
         if (converted.Length > 0) {
             line = converted;
             return true;

@@ -6,7 +6,7 @@ using LorriVik;
 #pragma warning disable 109
 #pragma warning disable 1591
 
-    internal static class CommonConverter
+    internal static partial class CommonConverter
     {
         internal const string VB_COMMENT = "'";
         internal static string CS_COMMENT = "//";
@@ -199,67 +199,6 @@ using LorriVik;
             return csParameters;
         }
 
-        /// <summary>
-        /// Comments are removed first, and string literals are stripped into a second copy. Each
-        /// checker then receives both the code and the literal-free text, so names inside strings
-        /// can be told apart.
-        /// </summary>
-        internal static bool UsesVbNamespaceMember(string vbCode)
-        {
-            if (vbCode.Trim().Length == 0)
-            {
-                return false;
-            }
-
-            CommentRemover.RemoveComments(ref vbCode);
-            string strippedCode = CodeLineHelper.StripStringLiterals(vbCode);
-            if (InteractionConverter.UsesVbNamespaceMember(vbCode, strippedCode))
-            {
-                return true;
-            }
-
-            if (VbNamespaceConverters.StringsConverter.UsesVbNamespaceMember(vbCode, strippedCode))
-            {
-                return true;
-            }
-
-            if (VbNamespaceConverters.DateAndTimeConverter.UsesVbNamespaceMember(vbCode, strippedCode))
-            {
-                return true;
-            }
-
-            return false;
-        }
-
-        /// <summary>
-        /// Returns the first non-null usage list in the order interaction, strings, date and time.
-        /// It returns null when none matches, so lists are never merged.
-        /// </summary>
-        internal static List<VbNamespaceMemberUsage> GetVbNamespaceMemberUsages(string vbCode)
-        {
-            CommentRemover.RemoveComments(ref vbCode);
-            string strippedCode = CodeLineHelper.StripStringLiterals(vbCode);
-            List<VbNamespaceMemberUsage> usages = InteractionConverter.GetVbNamespaceMemberUsages(vbCode, strippedCode);
-            if (usages != null)
-            {
-                return usages;
-            }
-
-            usages = VbNamespaceConverters.StringsConverter.GetVbNamespaceMemberUsages(vbCode, strippedCode);
-            if (usages != null)
-            {
-                return usages;
-            }
-
-            usages = VbNamespaceConverters.DateAndTimeConverter.GetVbNamespaceMemberUsages(vbCode, strippedCode);
-            if (usages != null)
-            {
-                return usages;
-            }
-
-            return null;
-        }
-
         internal static string ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(string vbExpression)
         {
             // An expression wholly wrapped in one matching pair of round brackets is returned
@@ -401,77 +340,6 @@ using LorriVik;
             return false;
         }
 
-        internal static bool ReturnsVbNamespaceType(string expression)
-        {
-            if (DeclarationConverter.ReturnsVbNamespaceType(expression))
-            {
-                return true;
-            }
-
-            if (VbNamespaceConverters.StringsConverter.ReturnsVbNamespaceType(expression))
-            {
-                return true;
-            }
-
-            if (VbNamespaceConverters.DateAndTimeConverter.ReturnsVbNamespaceType(expression))
-            {
-                return true;
-            }
-
-            if (ConversionFunctionConverter.ReturnsVbNamespaceType(expression) || ConversionFunctionConverter.IsVbNamespaceMember(expression))
-            {
-                return true;
-            }
-
-            // A DirectCast or CType counts when its second argument is a VB namespace type. This
-            // needs exactly two top-level arguments and a matched closing bracket.
-            if (Extensions.StartsWithOrdinal(expression, "DirectCast(") || Extensions.StartsWithOrdinal(expression, "CType("))
-            {
-                int openIndex = expression.IndexOf('(');
-                int closeIndex = BracketHelper.FindMatchingClose(expression, openIndex, BracketType.Round);
-                if (closeIndex > -1)
-                {
-                    string arguments = BracketHelper.GetBracketContents(expression, openIndex, BracketType.Round).Trim();
-                    if (arguments.Length > 0)
-                    {
-                        string[] argumentList = StringFunctions.SplitOutsideBrackets(arguments, ',', false);
-                        if (argumentList.Length == 2 && IsVbNamespaceType(argumentList[1].Trim()))
-                        {
-                            return true;
-                        }
-                    }
-                }
-            }
-
-            return false;
-        }
-
-        internal static bool IsVbNamespaceType(string typeName)
-        {
-            if (TypeNameConverter.IsVbNamespaceType(typeName))
-            {
-                return true;
-            }
-
-            if (FrameworkTypeInfo.AssemblyTypes.IsEnumType(typeName))
-            {
-                return true;
-            }
-
-            if (FrameworkTypeInfo.ProjectTypes.IsEnumType(typeName))
-            {
-                return true;
-            }
-
-            string csTypeName;
-            if (ConversionFunctionConverter.IsVbNamespaceType(typeName, out csTypeName))
-            {
-                return true;
-            }
-
-            return false;
-        }
-
         internal static bool IsDefaultInitialization(string declaration, string typeName, string typeModifier)
         {
             // A declaration with no '=' counts as default-initialised. An initializer counts only
@@ -494,6 +362,22 @@ using LorriVik;
             }
 
             return true;
+        }
+
+        /// <summary>
+        /// True for a literal that only restates a default value: Nothing/null, False, or a numeric
+        /// zero with or without a type character, such as "0", "0.0", "0D" or "0!".
+        /// </summary>
+        internal static bool IsDefaultLiteral(string initializer)
+        {
+            string text = initializer.Trim();
+            if (StringFunctions.IsNullLiteral(text) || StringFunctions.EqualsIgnoreCase(text, Keywords.False))
+            {
+                return true;
+            }
+
+            string digits = text.TrimEnd('D', 'd', 'F', 'f', 'R', 'r', 'L', 'l', 'I', 'i', 'S', 's', 'U', 'u', 'M', 'm', '!', '#', '@', '%', '&');
+            return digits.Length > 0 && char.IsDigit(digits[0]) && digits.Trim('0', '.').Length == 0;
         }
 
         internal static bool IsExcludedFromConversion(string name)

@@ -1236,7 +1236,7 @@ internal static class StatementConverter
                                 string localInitializer = line.Substring((localEquals + 1)).Trim();
                                 // An initializer only counts when it is not a default literal.
                                 // "Dim x As Integer = 0" can still be removed as unused.
-                                if ((localInitializer.Length > 0) && !CodeLayout.IsDefaultLiteral(localInitializer))
+                                if ((localInitializer.Length > 0) && !CommonConverter.IsDefaultLiteral(localInitializer))
                                 {
                                     hasInitializer = true;
                                 }

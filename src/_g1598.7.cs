@@ -414,7 +414,7 @@ internal static partial class _g1598 {
                 }
             }
             ConvertSystemConvertCalls(ref line);
-            LineProcessor.finishStatement(ref line);
+            StatementConverter.ConvertTypeNames(ref line);
             // Every rewrite above may have moved the '=', so its position is found again before
             // the right side is taken.
             equalsPos = line.IndexOf('=');

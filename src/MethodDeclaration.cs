@@ -421,13 +421,14 @@ internal class MethodDeclaration
 				// later becomes a C# indexer.
 				if (StringFunctions.IndexOfUnqualifiedWord(nextStatement, Keywords.Property, 0) > -1 && StringFunctions.IndexOfUnqualifiedWord(nextStatement, Keywords.Default, 0) == -1)
 				{
-					List<TypeMember> defaultMembers = DeclarationConverter.getDefaultMembers(interfaceName);
+					InstantCSharp.StaticVars.SplitTypeNameAndKey(interfaceName, out string interfaceBase, out string interfaceGenerics);
+					List<IndexerRecord> defaultMembers = new VariableTypeInfo(interfaceBase, interfaceGenerics, "", false, new IndexPairs(), false).Indexers;
 					if (defaultMembers != null)
 					{
 						string memberName = implementedMembers[i].Substring(dotLoc + 1);
-						foreach (TypeMember member in defaultMembers)
+						foreach (IndexerRecord member in defaultMembers)
 						{
-							if (member.name == memberName)
+							if (member.LookFor == memberName)
 							{
 								StringFunctions.ReplaceWord(ref nextStatement, Keywords.Property, StringFunctions.CapitalizeFirst(Keywords.Default) + " " + StringFunctions.CapitalizeFirst(Keywords.Property), false);
 								// The Default insertion moved the clause, so its position is found

@@ -1689,53 +1689,19 @@ internal static class StatementConverter
                 {
                     bool usesInstanceField = false;
                     bool callsInstanceMember = false;
-                    System.Collections.Generic.List<MemberSymbol> members = Symbols.GetMembers();
+                    // Only the current class's instance fields are recorded here; instance methods
+                    // are caught below through GetCurrentClassMemberNames.
+                    System.Collections.Generic.List<string> members = GlobalVars.GetCurrentClassFieldNames();
                     if (members != null)
                     {
-                        foreach (MemberSymbol member in members)
+                        foreach (string member in members)
                         {
                             // A match counts as a use unless it only appears as "New Name", which
                             // names a type.
-                            if ((StringFunctions.IndexOfUnqualifiedWord(initializerText, member.Name, 0, false, false, false) > -1) && StringFunctions.IndexOfUnqualifiedWord(initializerText, Keywords.New + " " + member.Name, 0, false, false, false) == -1)
+                            if ((StringFunctions.IndexOfUnqualifiedWord(initializerText, member, 0, false, false, false) > -1) && StringFunctions.IndexOfUnqualifiedWord(initializerText, Keywords.New + " " + member, 0, false, false, false) == -1)
                             {
-                                if (member.IsMethod)
-                                {
-                                    // Only methods with parameters whose call matches an overload
-                                    // are checked. The check asks whether the method's recorded
-                                    // uses touch instance fields or methods.
-                                    if (member.ParameterCount <= 0)
-                                    {
-                                        continue;
-                                    }
-                                    int callIndex = StringFunctions.IndexOfUnqualifiedWord(initializerText, member.Name + "(", 0, false, false, false);
-                                    if (callIndex <= -1)
-                                    {
-                                        continue;
-                                    }
-                                    if (!OverloadMatcher.Matches(initializerText, member.Name, callIndex, ScopeKind.ClassLevel, member.IsMethod, member.IsFunction, member.IsStatic, member.IsExtension, false, out _, out _, Project.GetReferences(), out _, out _, new SignatureInfo(member.ReturnType, false, false, true, member.ParameterCount, member.HasParamArray, false), member.DeclaringType != null && member.DeclaringType.IsGeneric, false, CodeOrigin.UserCode, false))
-                                    {
-                                        continue;
-                                    }
-
-                                    foreach (MemberUsage usage in member.Usages)
-                                    {
-                                        if (usage.UsesInstanceField || usage.UsesInstanceMethod)
-                                        {
-                                            callsInstanceMember = true;
-                                            break;
-                                        }
-                                    }
-
-                                    if (callsInstanceMember)
-                                    {
-                                        break;
-                                    }
-                                }
-                                else
-                                {
-                                    usesInstanceField = true;
-                                    break;
-                                }
+                                usesInstanceField = true;
+                                break;
                             }
                         }
                     }
@@ -1789,10 +1755,15 @@ internal static class StatementConverter
                                 string declaredName = LorriVik.cGeneral2.GetDeclaredName(line);
                                 // When the constructor initializer cannot be added, the original
                                 // initializer stays on the line and a warning is raised.
-                                if (!Symbols.TryAddConstructorInitializer(declaredName + assignment))
+                                // A structure gets no parameterless constructor to take it.
+                                if (inStructure)
                                 {
                                     StatusList.AddAStatusMessage(ConversionNote.InstanceFieldsCannotBeInitializedViaOtherInstanceFields);
                                     canMove = false;
+                                }
+                                else
+                                {
+                                    GlobalVars.AddFieldInitializer(declaredName + assignment, false, initializerContext);
                                 }
                             }
 
@@ -1803,7 +1774,7 @@ internal static class StatementConverter
                                 line = line.Substring(0, equalsPosition).TrimEnd();
                             }
                         }
-                        else if (isWithEvents && EventHandling.UsesHandlesClauses)
+                        else if (isWithEvents && GlobalVars.HandlesClauses.ContainsKey(PreprocessDirectiveStack.TypeAndNamespaceNesting))
                         {
                             if (deferInitializers)
                             {

@@ -648,7 +648,7 @@ internal static class StatementConverter
             StatusList.AddAStatusMessage(ConversionNote.MyClassKeyword);
         }
 
-        SyntaxConverter.ConvertCalls(ref line);
+        LineConversion.ConvertBuiltInMethodCalls(ref line);
         ConversionHelper.ConvertAssignmentOperators(ref line);
     }
 

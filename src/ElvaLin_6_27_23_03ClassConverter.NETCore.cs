@@ -2542,9 +2542,9 @@ internal static class TypeInference
 
 		return true;
 	}
-	internal static bool MatchesParameterType(string expression, ElvaLin_g1420 parameter)
+	internal static bool MatchesParameterType(string expression, _g1529 parameter)
 	{
-		string parameterTypeName = parameter.ElvaLin_g1425;
+		string parameterTypeName = parameter.TypeName;
 
 		if(expression.Length == 0 || parameterTypeName.Length == 0)
 			return false;
@@ -2561,7 +2561,7 @@ internal static class TypeInference
 
 		PrimitiveType parameterType;
 		bool allowsWidening;
-		_g1022 parameterInfo = parameter._g1431();
+		ConversionTarget parameterInfo = parameter._g1541();
 
 		if(parameterInfo == null)
 		{
@@ -2570,8 +2570,8 @@ internal static class TypeInference
 		}
 		else
 		{
-			parameterType = parameterInfo.ElvaLin_g1025;
-			allowsWidening = parameterInfo._g1026;
+			parameterType = parameterInfo.TypeKind;
+			allowsWidening = parameterInfo.IsIntegral;
 		}
 
 		if(expressionType != PrimitiveType.None && parameterType != PrimitiveType.None)
@@ -2581,7 +2581,7 @@ internal static class TypeInference
 
 			if(allowsWidening && IsIntegralType(expressionType))
 			{
-				if(IsPreferredWidening(expressionType, parameterType, parameter._g1429))
+				if(IsPreferredWidening(expressionType, parameterType, parameter._g1539))
 					return true;
 			}
 		}

@@ -29,7 +29,7 @@ internal class _g1529
 	/// The kinds that same-named overloads take at this position where they differ from this one's,
 	/// so a call's argument can be told which overload it is for.
 	/// </summary>
-	internal System.Collections.Generic.List<PrimitiveType> _g1539 = new System.Collections.Generic.List<PrimitiveType>();
+	internal System.Collections.Generic.HashSet<PrimitiveType> _g1539 = new System.Collections.Generic.HashSet<PrimitiveType>();
 	internal bool IsParamArray;
 
 	internal _g1529(string name, bool isByRef, bool isOut, string defaultValue, string typeName, string arraySuffix, string genericSuffix, IndexPairs typeParameterIndexes, bool isParamArray)
@@ -122,7 +122,7 @@ internal class _g1529
 		{
 			_g1529 copy = (_g1529)this.MemberwiseClone();
 			copy._g1538 = _g1538.Clone;
-			copy._g1539 = new System.Collections.Generic.List<PrimitiveType>(_g1539);
+			copy._g1539 = new System.Collections.Generic.HashSet<PrimitiveType>(_g1539);
 			return copy;
 		}
 	}
@@ -290,6 +290,16 @@ internal class FunctionDefinition
 	/// its type arguments.
 	/// </summary>
 	internal bool _g794;
+	/// <summary>
+	/// A flag that the handler conversion reads on a Handles clause's qualifier
+	/// (GlobalVars.QualifierIsFlagged); no declaration pass of this version sets it.
+	/// </summary>
+	internal bool _g2387;
+	/// <summary>
+	/// The delegate field that stands for the member, whose uses (also as ".Invoke") are rewritten
+	/// with the member's (GlobalVars); no declaration pass of this version sets it.
+	/// </summary>
+	internal VariableDefinition _g2393;
 
 	internal FunctionDefinition(string name, string className, bool isPrivate, string typeName, string typeModifier, string arraySuffix, bool isProperty, bool isShared, bool isArray, bool flagA, bool isProtected, bool flagB, bool flagC,
 		bool isClassMember, bool isTemporary, bool flagD, bool isGlobal, bool sameNameAsType, NamingConflict conflict, bool isExcluded)
@@ -411,6 +421,13 @@ internal class VariableDefinition
 	/// The namespace of the type the member was inherited into (TypeMembers.CopyInheritedMembers).
 	/// </summary>
 	internal string Namespace = "";
+	/// <summary>
+	/// Left alone by the field rewrite (GlobalVars.ReplaceField); and a field whose unqualified use
+	/// at the start of a "For Each" line is only counted (_g2399). No declaration pass of this
+	/// version sets them.
+	/// </summary>
+	internal bool _g2396;
+	internal bool _g2399;
 
 	internal VariableDefinition(string name, string ownerName, string typeName, string typeModifier, string arraySuffix,
 		bool isPrivate, bool isProtected, bool isProperty, bool returnsValue, bool isNamedAsType, bool isStatic, bool sameNameAsType, NamingConflict conflict, bool inModule, bool flagB, bool isPartial,

@@ -2250,7 +2250,7 @@ internal static class TypeInference
 
 		// Member lookups are tried only when includeMembers is set. IsDataRowCellAccess passes
 		// false for the table part to keep that lookup shallow.
-		if(includeMembers && Extensions.IndexOfChar(expression, '.') > -1 && (FrameworkTypeInfo.AssemblyTypes._g118(expression, out typeName, out genericPart, out arrayPart) || FrameworkTypeInfo.ProjectTypes._g118(expression, out typeName, out genericPart, out arrayPart)))
+		if(includeMembers && Extensions.IndexOfChar(expression, '.') > -1 && (FrameworkTypeInfo.AssemblyTypes.TryResolveMember(expression, out typeName, out genericPart, out arrayPart) || FrameworkTypeInfo.ProjectTypes.TryResolveMember(expression, out typeName, out genericPart, out arrayPart)))
 		{
 			if(genericPart.Length == 0 && arrayPart.Length == 0)
 			{

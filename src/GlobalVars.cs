@@ -985,7 +985,7 @@ internal static class GlobalVars
             CollectionExtensions.AddToList<VariableDefinition> (fieldsByName, field, name);
 
         List<_g851> handlerTargets;
-        if (declaration.Copyright_LorriVik_g795 && !FrameworkTypeInfo.IsWinFormsControlType (declaration._g806) && NamespaceTree.Copyright_LorriVik_g115 (className, out handlerTargets))
+        if (declaration.Copyright_LorriVik_g795 && !FrameworkTypeInfo.IsWinFormsControlType (declaration._g806) && NamespaceTree.TryGetNamespaces (className, out handlerTargets))
             handlerTargets.Add (new _g851 (name, false, false, declaration._g578, declaration._g1929 > 0, declaration._g1929, declaration._g798, false,
                 declaration._g578 ? declaration._g1933.IsArray : false));
     }
@@ -1031,7 +1031,7 @@ internal static class GlobalVars
             CollectionExtensions.AddToList<VariableDefinition> (fieldsByName, field, name);
 
         List<_g851> handlerTargets;
-        if (declaration.Copyright_LorriVik_g795 && !FrameworkTypeInfo.IsWinFormsControlType (declaration._g806) && NamespaceTree.Copyright_LorriVik_g115 (className, out handlerTargets))
+        if (declaration.Copyright_LorriVik_g795 && !FrameworkTypeInfo.IsWinFormsControlType (declaration._g806) && NamespaceTree.TryGetNamespaces (className, out handlerTargets))
             handlerTargets.Add (new _g851 (name, false, true, false, false, 0, 0, false, declaration._g1933.IsArray));
     }
 
@@ -1065,7 +1065,7 @@ internal static class GlobalVars
             arraySuffix.Length > 0, false, declaration._g1926, false, false, false, flag, false);
 
         List<_g851> handlerTargets;
-        if (declaration.Copyright_LorriVik_g795 && NamespaceTree.Copyright_LorriVik_g115 (className, out handlerTargets))
+        if (declaration.Copyright_LorriVik_g795 && NamespaceTree.TryGetNamespaces (className, out handlerTargets))
             handlerTargets.Add (new _g851 (name, true, false, false, false, 0, 0, false, declaration._g1933.IsArray));
     }
 

@@ -10,13 +10,13 @@ internal static class NamespaceTree
 	/// <summary>
 	/// Root table.
 	/// </summary>
-	private static Dictionary<string, List<NamespaceEntry>>  _rootTable = new Dictionary<string, List<
-		NamespaceEntry>>();
+	private static Dictionary<string, List<_g851>>  _rootTable = new Dictionary<string, List<
+		_g851>>();
 
 	/// <summary>
 	/// Holds project-specific tables
 	/// </summary>
-	private static Dictionary<string, Dictionary<string, List<NamespaceEntry>>> _projectTables = new Dictionary<string, Dictionary<string, List<NamespaceEntry>>>();
+	private static Dictionary<string, Dictionary<string, List<_g851>>> _projectTables = new Dictionary<string, Dictionary<string, List<_g851>>>();
 
 	#endregion
 	#region GoodNamespaces Tree
@@ -43,7 +43,7 @@ internal static class NamespaceTree
 		// ignored.
 		if (key.Length > 0 && _rootTable.ContainsKey(key))
 		{
-			List<NamespaceEntry> _namespaceItem = null;
+			List<_g851> _namespaceItem = null;
 
 			// Must always check for exact match first
 			if (_rootTable.ContainsKey(otherNamespace))
@@ -65,15 +65,15 @@ internal static class NamespaceTree
 
 			if (_namespaceItem != null && _namespaceItem.Count > 0)
 			{
-				foreach (NamespaceEntry _item in _namespaceItem)
+				foreach (_g851 _item in _namespaceItem)
 				{
 					// Entries are copied, so changes to the new table do not affect the source
 					// table.
-					if (!_item.IsLocalOnly)
-						_rootTable[key].Add(new NamespaceEntry(
-							_item.Identifier, _item.TypeNamespacesLegal, _item.IsClassList,
-							_item.IsNamespaceList, _item.HasKey, _item.KeyIndex, _item.FilterIndex,
-							_item.IsLocalOnly, _item.HasCollisions));
+					if (!_item.IsPrivate)
+						_rootTable[key].Add(new _g851(
+							_item._g267, _item._g852, _item.Copyright_LorriVik_g580,
+							_item._g578, _item._g853, _item._g854, _item._g269,
+							_item.IsPrivate, _item.Copyright_LorriVik_g855));
 				}
 			}
 		}
@@ -95,17 +95,17 @@ internal static class NamespaceTree
 
 			// Add main part key if it does not exist
 			if (!_projectTables.ContainsKey(_currentProject))
-				_projectTables.Add(_currentProject, new Dictionary<string, List<NamespaceEntry>>());
+				_projectTables.Add(_currentProject, new Dictionary<string, List<_g851>>());
 
 			// Add 1st-time key if it does not exist
 			if (!_projectTables[_currentProject].ContainsKey(key))
 			{
-				_projectTables[_currentProject].Add(key, new List<NamespaceEntry>());
+				_projectTables[_currentProject].Add(key, new List<_g851>());
 			}
 		}
 		else if (!_rootTable.ContainsKey(key))
 		{
-			_rootTable.Add(key, new List<NamespaceEntry>());
+			_rootTable.Add(key, new List<_g851>());
 		}
 	}
 
@@ -127,13 +127,13 @@ internal static class NamespaceTree
 		if (_projectTables.ContainsKey(_currentProject))
 		{
 			if (_projectTables[_currentProject].ContainsKey(key))
-				_projectTables[_currentProject][key].Add(new NamespaceEntry(identifier,
+				_projectTables[_currentProject][key].Add(new _g851(identifier,
 						typeNamespacesLegal, isClassList, isNamespaceList, keyIndex > 0, keyIndex,
 						filterIndex, isLocalOnly, hasCollisions));
 		}
 		else if (_rootTable.ContainsKey(key))
 		{
-			_rootTable[key].Add(new NamespaceEntry(identifier,
+			_rootTable[key].Add(new _g851(identifier,
 				typeNamespacesLegal, isClassList, isNamespaceList, keyIndex > 0, keyIndex,
 				filterIndex, isLocalOnly, hasCollisions));
 		}
@@ -145,12 +145,12 @@ internal static class NamespaceTree
 	/// <summary>
 	/// Finds the entries related to a relative namespace.
 	/// </summary>
-	internal static List<NamespaceEntry> FindNamespaces(string parentNamespace, int position, string name)
+	internal static List<_g851> FindNamespaces(string parentNamespace, int position, string name)
 	{
 		// Any exception in the lookups is swallowed and reported as null, the same as not found.
 		try
 		{
-			List<NamespaceEntry> _results;
+			List<_g851> _results;
 			// For example parent "A.B" and name "C" give "A.B.C"; an empty parent gives just the
 			// name.
 			string _relativeName = (parentNamespace.Length > 0 ? parentNamespace + "." : "") + name;
@@ -181,7 +181,7 @@ internal static class NamespaceTree
 	/// <summary>
 	/// Looks in the current project's tables, then in the root table.
 	/// </summary>
-	internal static bool TryGetNamespaces(string name, out List<NamespaceEntry> entries)
+	internal static bool TryGetNamespaces(string name, out List<_g851> entries)
 	{
 		// Search project-specific tables
 

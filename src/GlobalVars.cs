@@ -407,7 +407,7 @@ internal static class GlobalVars
         }
         else if (!field._g579 && field.Copyright_LorriVik_g2400 == 0)
         {
-            bool hasInitializer = field.Type != null && (field.Type._g1536 || field.Type.Copyright_LorriVik_g2375);
+            bool hasInitializer = field.Type != null && (field.Type._g1536 || field.Type.HasIndexer);
             // _g1238 adds two characters when it reports shifted. endPos is moved to match.
             bool hasArguments = field._g582 > 0 && field.Copyright_LorriVik_g2400 == 0;
             bool shifted;
@@ -428,7 +428,7 @@ internal static class GlobalVars
             if (field._g1893 && field.Copyright_LorriVik_g2400 == 0)
             {
                 bool shifted;
-                LineConversion.AddEmptyParentheses (ref text, out shifted, name, pos, field.Type._g1536 || field.Type.Copyright_LorriVik_g2375, true, true);
+                LineConversion.AddEmptyParentheses (ref text, out shifted, name, pos, field.Type._g1536 || field.Type.HasIndexer, true, true);
                 if (shifted)
                     endPos += 2;
             }

@@ -44,6 +44,12 @@ internal class VariableTypeInfo
     internal bool IsNullable;
     internal bool IsEnumerable;
     internal bool IsInterface;
+    /// <summary>
+    /// A COM object class: its type parts are its own text as written (GlobalMembers.GetDataTypeParts)
+    /// and a use with an argument list is a default-member access. No type reader of this version
+    /// sets it.
+    /// </summary>
+    internal bool _g1536;
 
     internal bool HasIndexer;
     internal List<IndexerRecord> Indexers;

@@ -34,7 +34,7 @@ static class DorbevoLambdaDeclarationCollector
         }
     }
 
-    internal static void ParseBeginningLambdas(ref string line, List<string> lines, int lineNum, ConversionOptions options)
+    internal static void ParseBeginningLambdas(ref string line, List<string> lines, int lineNum, _g2059 options)
     {
         if (StringFunctions.EndsWith(line, ')'))
         {
@@ -59,10 +59,10 @@ static class DorbevoLambdaDeclarationCollector
                         string currentLine = lines[i].TrimEnd();
                         // Blank lines, REM comments, '#' directives and "ignore" lines are copied
                         // into the body unparsed.
-                        if (currentLine.Length > 0 && !StringFunctions.StartsWith(currentLine.TrimStart(), CodeConstants.REM_Constant) && currentLine.TrimStart()[0] != '#' && currentLine != "ignore")
+                        if (currentLine.Length > 0 && !StringFunctions.StartsWith(currentLine.TrimStart(), CommonConverter.CS_COMMENT) && currentLine.TrimStart()[0] != '#' && currentLine != "ignore")
                         {
                             string comment;
-                            ConvertBase.RemoveEndingComment(ref currentLine, out comment);
+                            GlobalMembers.SplitTrailingComment(ref currentLine, out comment);
                             // Collapses any nested lambda in the body into its own token first.
                             // Otherwise the nested block's End Sub or End Function would be taken
                             // as the end of this one.
@@ -135,7 +135,7 @@ static class DorbevoLambdaDeclarationCollector
         }
     }
 
-    internal static bool AssembleResult(ref string mainResult, StringBuilder result, ConversionOptions options)
+    internal static bool AssembleResult(ref string mainResult, StringBuilder result, _g2059 options)
     {
         Stack<List<string>> lambdaLineStack = null;
 
@@ -223,7 +223,7 @@ static class DorbevoLambdaDeclarationCollector
         return false;
     }
 
-    internal static void ConvertLambdas(List<string> conversionSourceLines, ConversionOptions options)
+    internal static void ConvertLambdas(List<string> conversionSourceLines, _g2059 options)
     {
         // join the lines together with CRLF so that comments are preserved for the sub-conversion
         string conversionSource = "";
@@ -237,7 +237,7 @@ static class DorbevoLambdaDeclarationCollector
             conversionSource += conversionSourceLine;
         }
         SubConversionState.initialize();
-        conversionSource = ConvertMainEngine.ConvertToCS(conversionSource, true, true, options,
+        conversionSource = _g2024.Copyright_LorriVik_g2030(conversionSource, true, true, options,
             false, options.insideLambda, "").TrimEnd().TrimStart('\n', '\r');
         if (options.subOptionsStack.Count > 0)
         {

@@ -3,6 +3,13 @@ using System;
 // The converter's state while it walks a file (the parameter "state" of the main pass), copied
 // from the other version's _g1956 under this version's ids.
 internal class _g2059 {
+	/// <summary>
+	/// The multi-line lambdas whose bodies are being converted (DorbevoLambdaDeclarationCollector):
+	/// one entry a lambda, pushed where its header is found and popped when its body is converted;
+	/// insideLambda is set while the outermost body is converted.
+	/// </summary>
+	internal System.Collections.Generic.Stack<LambdaSubOptions> subOptionsStack = new System.Collections.Generic.Stack<LambdaSubOptions>();
+	internal bool insideLambda = false;
 	internal bool _g2071 = false;
 	internal bool _g2073 = false;
 	internal bool _g2074 = false;
@@ -227,5 +234,16 @@ internal class _g1478 {
 		get {
 			return (_g1478) this.MemberwiseClone();
 		}
+	}
+}
+
+/// <summary>
+/// One multi-line lambda whose body is converted on its own: whether it is an Async Sub lambda.
+/// </summary>
+internal class LambdaSubOptions {
+	internal bool IsAsync;
+
+	internal LambdaSubOptions(bool isAsync) {
+		IsAsync = isAsync;
 	}
 }

@@ -230,6 +230,16 @@ internal class _g1478 {
 		_g1339 = indent;
 	}
 
+	/// <summary>
+	/// Restores the declared spelling of the type's own name where a statement writes it in other
+	/// case (VB names ignore case, C# names do not), unless case adjustments are suppressed.
+	/// </summary>
+	internal void _g1496(ref string line, bool suppressCaseAdjustments) {
+		if (suppressCaseAdjustments || _g1479 == null || _g1479.Length == 0)
+			return;
+		StringFunctions.ReplaceWord(ref line, _g1479, _g1479, true);
+	}
+
 	internal _g1478 _g171 {
 		get {
 			return (_g1478) this.MemberwiseClone();

@@ -711,7 +711,7 @@ internal static class CSharpMethods
             ParenStart = BracketHelper.FindMatchingOpen(line, position + typeText.Length, BracketType.Round);
             if (ParenStart > -1)
             {
-                sequenceBefore = CodeText.LastToken(line.Substring(0, ParenStart));
+                sequenceBefore = StringFunctions.LastIdentifier(line.Substring(0, ParenStart));
                 foreach (string castOperator in CastOperators)
                 {
                     if (StringFunctions.StartsWithWord(sequenceBefore, castOperator))
@@ -877,7 +877,7 @@ internal static class CSharpMethods
                             case '(':
                                 {
                                     LastChar = StringFunctions.PreviousNonWhitespaceChar(line, OpenParenIdx - 1);
-                                    LastCharIsWhitespace = CodeText.IsWhiteSpace(LastChar);
+                                    LastCharIsWhitespace = char.IsWhiteSpace(LastChar);
                                     if (!LastCharIsWhitespace && !char.IsDigit(LastChar)
                                         && LastChar != ')' && LastChar != '>')
                                     {
@@ -917,13 +917,13 @@ internal static class CSharpMethods
                     // into core, prefix and suffix.
                     StringFunctions.ReplaceWord(ref VarType, "[", "(", true, false, true);
                     StringFunctions.ReplaceWord(ref VarType, "]", ")", true, false, true);
-                    Comments.SplitTypeText(VarType, out TypeCore, out TypePrefix, out TypeSuffix);
-                    Cast.AdjustAffixes(ref TypePrefix, ref TypeSuffix);
-                    string typeName = Placeholders.Restore(TypeCore);
-                    Cast c = new Cast(typeName, TypePrefix, TypeSuffix, false, new Settings(), false);
-                    // ChangeInMethod rewrites the line in place and may move StartAt and EndPosn,
+                    GlobalMembers.SplitVbTypeName(VarType, out TypeCore, out TypePrefix, out TypeSuffix);
+                    VariableTypeInfo.NormalizeTypeParts(ref TypePrefix, ref TypeSuffix);
+                    string typeName = CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(TypeCore);
+                    VariableTypeInfo c = new VariableTypeInfo(typeName, TypePrefix, TypeSuffix, false, new IndexPairs(), false);
+                    // ConvertUsage rewrites the line in place and may move StartAt and EndPosn,
                     // and the next search starts from the updated StartAt.
-                    c.ChangeInMethod(ref line, "", ref StartAt, ref EndPosn, "");
+                    c.ConvertUsage(ref line, "", ref StartAt, ref EndPosn, "");
                 }
             }
         }
@@ -975,7 +975,7 @@ internal static class CSharpMethods
                         isIterator = StringFunctions.EndsWithWord(line.Substring(0, parenStart).TrimEnd(), "Iterator Function");
                         if (isIterator)
                         {
-                            genStart = TriviaMethods.LastIndexOfWord(line, "Iterator", parenStart);
+                            genStart = StringFunctions.LastIndexOfInCode(line, "Iterator", parenStart);
                             line = line.Remove(genStart, "Iterator".Length);
                             searchPosn = searchPosn - "Iterator".Length;
                             parenStart = parenStart - "Iterator".Length;

@@ -1548,7 +1548,7 @@ internal static class FrameworkTypeInfo
         {
             // Quick conversion of a snippet has no project references, so it uses what
             // DetectWpfReference found in the code itself.
-            if (QuickConvert.IsActive)
+            if (ProjectConvertor.CurrentFile.Length == 0)
             {
                 return SnippetReferencesWpf;
             }

@@ -156,7 +156,7 @@ internal class _g1934 : _g809
 					{
 						qualifiedName = qualifier;
 					}
-					_g1598.Copyright_LorriVik_g1640(ref line, qualifiedName, ref start, ref end, item._g268, item._g268, item.Copyright_LorriVik_g1725, true, ConverterOptions.SuppressCasting, item._g1726, false, false);
+					_g1598.ConvertArrayAccess(ref line, qualifiedName, ref start, ref end, item._g268, item._g268, item.Copyright_LorriVik_g1725, true, ConverterOptions.SuppressCasting, item._g1726, false, false);
 					return true;
 				}
 			}

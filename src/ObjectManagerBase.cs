@@ -231,7 +231,7 @@ class ObjectManagerBase
 
         foreach (_g1934 item in catalogs)
         {
-            if (item._g86(code, normalizedName))
+            if (item._g89(code, normalizedName))
             {
                 structureCache.Add(code, true);
                 return true;
@@ -256,7 +256,7 @@ class ObjectManagerBase
         _g1934 catalog = FindCatalog(name);
         if (catalog is not null)
         {
-            if (catalog._g87(name))
+            if (catalog.Copyright_LorriVik_g90(name))
             {
                 structureCache.Add(name, true);
                 return true;
@@ -266,7 +266,7 @@ class ObjectManagerBase
         {
             foreach (_g1934 item in catalogs)
             {
-                if (item._g87(name))
+                if (item.Copyright_LorriVik_g90(name))
                 {
                     structureCache.Add(name, true);
                     RememberCatalog(name, item);
@@ -365,7 +365,7 @@ class ObjectManagerBase
 
         foreach (_g1934 item in catalogs)
         {
-            if (item._g92(code, normalizedName))
+            if (item._g86(code, normalizedName))
             {
                 enumCache.Add(code, true);
                 return true;

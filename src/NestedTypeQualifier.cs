@@ -120,7 +120,7 @@ internal static class NestedTypeQualifier
 		{
 			// An intrinsic type or reserved word is never replaced. The loop still advances,
 			// because nextSearchIndex has already moved past this match.
-			if (TypeNameHelper.IsIntrinsicType(typeRelationship.typeCode) || TypeNameHelper.IsReservedWord(typeRelationship.typeCode))
+			if (TypeInference.IsBasicType(typeRelationship.typeCode) || Copyright_LorriVik.C_Sharp_Keywords.IsVisualBasicKeyword(typeRelationship.typeCode))
 			{
 				continue;
 			}
@@ -175,7 +175,7 @@ internal static class NestedTypeQualifier
 							string typePeriodSpace = (universalNamespace.Length > 0 ? universalNamespace + "." : "") + typeName + partialNamespace + "." + typesWithPartialNamespace[j];
 							bool removedQuestionMark;
 
-							if (QualificationHelper.CanQualify(code, nextSearchIndex, typesWithPartialNamespace[j], typePeriodSpace, out removedQuestionMark))
+							if (DorbevoObjectConversionAssistant.IsConvertibleOperation(code, nextSearchIndex, typesWithPartialNamespace[j], typePeriodSpace, out removedQuestionMark))
 							{
 								// CanQualify may report that a trailing '?' was stripped; the
 								// qualified text then drops its own trailing '?' as well, so the
@@ -190,45 +190,45 @@ internal static class NestedTypeQualifier
 					}
 				}
 
-				List<NestedTypeInfo> typesOfPartialNamespace = qualifiedTypeReferences[i].nestedTypes;
+				List<_g851> typesOfPartialNamespace = qualifiedTypeReferences[i].nestedTypes;
 				if (typesOfPartialNamespace != null)
 				{
 				string partialNamespace = qualifiedTypeReferences[i].genericTypeParameters;
 					for (int j = 0; j < typesOfPartialNamespace.Count; j++)
 					{
 						int nextSearchIndex = -1;
-						while ((nextSearchIndex = StringFunctions.IndexOfUnqualifiedWordChecked(code, typesOfPartialNamespace[j].typeCode, nextSearchIndex + 1, true)) > -1)
+						while ((nextSearchIndex = StringFunctions.IndexOfUnqualifiedWordChecked(code, typesOfPartialNamespace[j]._g267, nextSearchIndex + 1, true)) > -1)
 						{
 							LanguageMapTable typeArgumentContext;
-							if (typesOfPartialNamespace[j].generic)
+							if (typesOfPartialNamespace[j]._g852)
 							{
 								typeArgumentContext = null;
 							}
 							else
 							{
-								typeArgumentContext = new LanguageMapTable(typesOfPartialNamespace[j].typeRelationships, false, typesOfPartialNamespace[j].genericTypeParameters, typesOfPartialNamespace[j].typeParameterCount, typesOfPartialNamespace[j].minimumTypeArgumentsArity, typesOfPartialNamespace[j].typeArity, false);
+								typeArgumentContext = new LanguageMapTable(typesOfPartialNamespace[j]._g578, false, typesOfPartialNamespace[j].Copyright_LorriVik_g580, typesOfPartialNamespace[j]._g853, typesOfPartialNamespace[j]._g854, typesOfPartialNamespace[j]._g269, false);
 							}
-							if (!ElvaLin_g585.ElvaLin_g590(code, nextSearchIndex, typesOfPartialNamespace[j].typeCode, "", typesOfPartialNamespace[j].generic, typesOfPartialNamespace[j].declaration, usingAlreadyStarted, CodeOrigin.SystemAssemblyCode, DimConversionTypes.Global, typeArgumentContext, false, false))
+							if (!ElvaLin_g585.ElvaLin_g590(code, nextSearchIndex, typesOfPartialNamespace[j]._g267, "", typesOfPartialNamespace[j]._g852, typesOfPartialNamespace[j].Copyright_LorriVik_g855, usingAlreadyStarted, CodeOrigin.SystemAssemblyCode, DimConversionTypes.Global, typeArgumentContext, false, false))
 							{
-								if (TypeNameHelper.IsReservedWord(typesOfPartialNamespace[j].typeCode) || TypeNameHelper.IsGenericTypeParameter(typesOfPartialNamespace[j].typeCode))
+								if (Copyright_LorriVik.C_Sharp_Keywords.IsVisualBasicKeyword(typesOfPartialNamespace[j]._g267) || PreprocessDirectiveStack.DoesGenericTypeParameterExist(typesOfPartialNamespace[j]._g267))
 								{
 									// A reserved word or generic type parameter stops the search
 									// for this nested type entirely, not just this one match.
 									break;
 								}
-								if (typesOfPartialNamespace[j].genericTypeParameters)
+								if (typesOfPartialNamespace[j].Copyright_LorriVik_g580)
 								{
-									NameHelper.ConvertNameOfGenericTypeParameter(ref code, typesOfPartialNamespace[j].typeCode, nextSearchIndex);
+									LineConversion.RemoveEmptyParentheses(ref code, typesOfPartialNamespace[j]._g267, nextSearchIndex);
 								}
-								else if (!typesOfPartialNamespace[j].generic && typesOfPartialNamespace[j].typeArity == 0)
+								else if (!typesOfPartialNamespace[j]._g852 && typesOfPartialNamespace[j]._g269 == 0)
 								{
 									bool replacedType;
-									NameHelper.ConvertGenericTypeArguments(ref code, out replacedType, typesOfPartialNamespace[j].typeCode, nextSearchIndex, false, typesOfPartialNamespace[j].typeRelationships, typesOfPartialNamespace[j].minimumTypeArgumentsArity > 0 && typesOfPartialNamespace[j].typeArity == 0);
+									LineConversion.AddEmptyParentheses(ref code, out replacedType, typesOfPartialNamespace[j]._g267, nextSearchIndex, false, typesOfPartialNamespace[j]._g578, typesOfPartialNamespace[j]._g854 > 0 && typesOfPartialNamespace[j]._g269 == 0);
 								}
 								// Unlike the first block, no namespace is prepended here; only the
 								// enclosing type and its type parameters are written before the
 								// nested type.
-								StringFunctions.ReplaceAt(ref code, nextSearchIndex, typesOfPartialNamespace[j].typeCode.Length, typeName + partialNamespace + "." + typesOfPartialNamespace[j].typeCode);
+								StringFunctions.ReplaceAt(ref code, nextSearchIndex, typesOfPartialNamespace[j]._g267.Length, typeName + partialNamespace + "." + typesOfPartialNamespace[j]._g267);
 								// This steps over the inserted prefix, so the next search starts
 								// past the original identifier and the rewritten text is not
 								// qualified twice.
@@ -262,23 +262,23 @@ internal static class NestedTypeQualifier
 						while ((nextSearchIndex = StringFunctions.IndexOfInCode(code, typePeriodSpace, nextSearchIndex + 1, false, true, false)) > -1)
 						{
 							bool removedQuestionMark;
-							if (QualificationHelper.CanQualify(code, nextSearchIndex, typePeriodSpace, typesWithPartialNamespace[j], out removedQuestionMark))
+							if (DorbevoObjectConversionAssistant.IsConvertibleOperation(code, nextSearchIndex, typePeriodSpace, typesWithPartialNamespace[j], out removedQuestionMark))
 							{
 								StringFunctions.ReplaceAt(ref code, nextSearchIndex, typePeriodSpace.Length, removedQuestionMark ? typesWithPartialNamespace[j].TrimEnd(new char[] {'?'}) : typesWithPartialNamespace[j]);
 							}
 						}
 					}
 				}
-				List<NestedTypeInfo> typesOfPartialNamespace = qualifiedTypeReferences[i].nestedTypes;
+				List<_g851> typesOfPartialNamespace = qualifiedTypeReferences[i].nestedTypes;
 				if (typesOfPartialNamespace != null)
 				{
 				string partialNamespace = qualifiedTypeReferences[i].genericTypeParameters;
 					for (int j = 0; j < typesOfPartialNamespace.Count; j++)
 					{
 						int nextSearchIndex = -1;
-						while ((nextSearchIndex = StringFunctions.IndexOfInCode(code, typeName + partialNamespace + "." + typesOfPartialNamespace[j].typeCode, nextSearchIndex + 1, false, true, false)) > -1)
+						while ((nextSearchIndex = StringFunctions.IndexOfInCode(code, typeName + partialNamespace + "." + typesOfPartialNamespace[j]._g267, nextSearchIndex + 1, false, true, false)) > -1)
 						{
-							StringFunctions.ReplaceAt(ref code, nextSearchIndex, (typeName + partialNamespace + "." + typesOfPartialNamespace[j].typeCode).Length, typesOfPartialNamespace[j].typeCode);
+							StringFunctions.ReplaceAt(ref code, nextSearchIndex, (typeName + partialNamespace + "." + typesOfPartialNamespace[j]._g267).Length, typesOfPartialNamespace[j]._g267);
 						}
 					}
 				}
@@ -303,15 +303,15 @@ internal static class NestedTypeQualifier
 
 		// Sources are tried in order: the cache, then framework tables, then project tables. The
 		// first hit wins, and null means none has nested types.
-		if (NestedTypeCache.TryGetNestedTypeNames(fullTypeCode, out potentialMatches))
+		if (CodeDetailsPass.GetNestedTypes(fullTypeCode, out potentialMatches))
 		{
 			return potentialMatches;
 		}
-		if (KnownTypeTables.Framework.TryGetNestedTypeNames(fullTypeCode, lineNum, out potentialMatches))
+		if (FrameworkTypeInfo.AssemblyTypes.TryGetParameterNames(fullTypeCode, lineNum, out potentialMatches))
 		{
 			return potentialMatches;
 		}
-		if (KnownTypeTables.Project.TryGetNestedTypeNames(fullTypeCode, lineNum, out potentialMatches))
+		if (FrameworkTypeInfo.ProjectTypes.TryGetParameterNames(fullTypeCode, lineNum, out potentialMatches))
 		{
 			return potentialMatches;
 		}
@@ -383,7 +383,7 @@ internal static class NestedTypeQualifier
 				// namespaces are never reprocessed.
 				if (processedNamespaces.Contains(typeName))
 				{
-			        if (!ConversionOptions.ReprocessImports)
+			        if (!ConverterOptions.IncludeProjectLevelImports)
 			        {
 						alreadyHandled = true;
 			        }
@@ -468,8 +468,8 @@ internal static class NestedTypeQualifier
 						foundNonSystemNamespace = true;
 						@namespace = namespaceWithPartialMatch;
 						typeNameWithPartialMatch = uniqueTypeRelationshipsForNamespace.GetTypeName(typeNameWithPartialMatch);
-						int typeArity = TypeHelper.GetTypeArity(genericTypeParameters);
-						QualifiedTypeReference q = new QualifiedTypeReference(typeNameWithPartialMatch, genericTypeParameters, addIfTypeNotFound, NestedTypeCatalog.GetNestedTypes(namespaceWithPartialMatch, typeArity, typeNameWithPartialMatch), GetNestedTypeNames(namespaceWithPartialMatch, typeArity, typeNameWithPartialMatch), namespaceWithPartialMatch);
+						int typeArity = InstantCSharp.StaticVars.GetTypeArgumentCount(genericTypeParameters);
+						QualifiedTypeReference q = new QualifiedTypeReference(typeNameWithPartialMatch, genericTypeParameters, addIfTypeNotFound, NamespaceTree.FindNamespaces(namespaceWithPartialMatch, typeArity, typeNameWithPartialMatch), GetNestedTypeNames(namespaceWithPartialMatch, typeArity, typeNameWithPartialMatch), namespaceWithPartialMatch);
 						// A type with no known nested types is not recorded, since there is
 						// nothing to qualify. The break still ends the search at this match.
 						if (q.nestedTypes == null && q.nestedTypeNames == null)
@@ -485,11 +485,11 @@ internal static class NestedTypeQualifier
 
 			// This fallback is used only when no prefix matched any known namespace. It treats the
 			// whole name as a top-level type from outside the System namespaces.
-			if (!foundPartialMatch && !StringFunctions.StartsWithWord(typeWithoutGenericTypeParameters, "System") && TypeResolver.IsUnknownClass(typeWithoutGenericTypeParameters))
+			if (!foundPartialMatch && !StringFunctions.StartsWithWord(typeWithoutGenericTypeParameters, "System") && TypeMembers.TypeExists(typeWithoutGenericTypeParameters))
 			{
 				foundNonSystemNamespace = true;
-				int typeArity = TypeHelper.GetTypeArity(genericTypeParameters);
-				QualifiedTypeReference q = new QualifiedTypeReference(typeWithoutGenericTypeParameters, genericTypeParameters, addIfTypeNotFound, NestedTypeCatalog.GetNestedTypes("", typeArity, typeWithoutGenericTypeParameters), GetNestedTypeNames("", typeArity, typeWithoutGenericTypeParameters), "");
+				int typeArity = InstantCSharp.StaticVars.GetTypeArgumentCount(genericTypeParameters);
+				QualifiedTypeReference q = new QualifiedTypeReference(typeWithoutGenericTypeParameters, genericTypeParameters, addIfTypeNotFound, NamespaceTree.FindNamespaces("", typeArity, typeWithoutGenericTypeParameters), GetNestedTypeNames("", typeArity, typeWithoutGenericTypeParameters), "");
 				if (q.nestedTypes != null || q.nestedTypeNames != null)
 				{
 					qualifiedTypeReferences.Add(q);
@@ -532,5 +532,78 @@ internal static class NestedTypeQualifier
 			this.typeCode = typeCode;
 			this.replacement = replacement;
 		}
+	}
+}
+
+/// <summary>
+/// The type names one namespace declares, as the code-details pass and the assembly reader add
+/// them. Visual Basic names match in any case; GetTypeName gives the name as it was declared.
+/// </summary>
+internal class NamespaceTypes
+{
+	private List<string> typeNames = new List<string>();
+	private Dictionary<string, string> declaredNames = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+	private HashSet<string> genericTypeNames = new HashSet<string>();
+
+	internal void AddType(string typeName)
+	{
+		if (!declaredNames.ContainsKey(typeName))
+		{
+			declaredNames.Add(typeName, typeName);
+			typeNames.Add(typeName);
+		}
+	}
+
+	/// <summary>
+	/// The type's name with its generic type parameters; an empty name is not kept.
+	/// </summary>
+	internal void AddGenericType(string typeName)
+	{
+		if (!string.IsNullOrEmpty(typeName))
+			genericTypeNames.Add(typeName);
+	}
+
+	internal bool Contains(string typeName)
+	{
+		return declaredNames.ContainsKey(typeName);
+	}
+
+	internal string GetTypeName(string typeName)
+	{
+		string declaredName;
+		return declaredNames.TryGetValue(typeName, out declaredName) ? declaredName : typeName;
+	}
+
+	internal List<string> TypeNames
+	{
+		get
+		{
+			return typeNames;
+		}
+	}
+}
+
+/// <summary>
+/// An imported type whose nested types (nestedTypeNames) and shared members (nestedTypes) are
+/// written qualified by the type in the converted code. A reference made with skip set (an import
+/// only looked up, not converted) is left out of the qualifying passes.
+/// </summary>
+internal class QualifiedTypeReference
+{
+	internal string typeName;
+	internal string genericTypeParameters;
+	internal bool skip;
+	internal List<_g851> nestedTypes;
+	internal List<string> nestedTypeNames;
+	internal string namespaceName;
+
+	internal QualifiedTypeReference(string typeName, string genericTypeParameters, bool skip, List<_g851> nestedTypes, List<string> nestedTypeNames, string namespaceName)
+	{
+		this.typeName = typeName;
+		this.genericTypeParameters = genericTypeParameters;
+		this.skip = skip;
+		this.nestedTypes = nestedTypes;
+		this.nestedTypeNames = nestedTypeNames;
+		this.namespaceName = namespaceName;
 	}
 }

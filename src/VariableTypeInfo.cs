@@ -123,9 +123,9 @@ internal class VariableTypeInfo
                 // The text is cleaned and replaced by a declared type when one exists. The local
                 // text and genericText are overwritten here as well, so the element retriever
                 // built later describes the declared type and not the text that was passed in.
-                TypeText.Clean(ref text);
+                CleanTypeText(ref text);
                 Text = text;
-                var declaredTypeText = Declarations.GetDeclaredTypeText(Text);
+                var declaredTypeText = PreprocessDirectiveStack.GetConvertedGenericTypeParameter(Text);
                 if (declaredTypeText.Length > 0)
                 {
                     string declaredName, declaredGenerics, declaredArray;
@@ -133,7 +133,7 @@ internal class VariableTypeInfo
                     Text = TypeInference.GetSystemTypeName(declaredName);
                     text = Text;
                     if (declaredGenerics.Length > 0)
-                        genericText = GenericArguments.Normalize(declaredGenerics);
+                        genericText = InstantCSharp.StaticVars.ConvertOfKeyToAngleBrackets(declaredGenerics);
                 }
             }
         }
@@ -388,7 +388,7 @@ internal class VariableTypeInfo
                     IsDelegate = true;
                 else if (TypeMembers.ImplementsType(userType.Name, GenericCount, "IEnumerable"))
                     IsEnumerable = true;
-                AddIndexerCopies(UserTypeMembers.GetIndexers(userType.Name));
+                AddIndexerCopies(GetUserTypeIndexers(userType.Name));
             }
         }
         else
@@ -399,7 +399,7 @@ internal class VariableTypeInfo
             IsStruct = false;
             if (!IsEnum)
             {
-                if (isDelegate || TextHelper.IsInList(Text, KnownNames.DelegateTypeNames, true, false) || CodeDetailsPass.IsDelegate(Text, GenericCount)
+                if (isDelegate || DelegateTypeNames.Contains(Text) || CodeDetailsPass.IsDelegate(Text, GenericCount)
                     || FrameworkTypeInfo.AssemblyTypes.IsDelegate(Text, GenericCount) || FrameworkTypeInfo.ProjectTypes.IsDelegate(Text, GenericCount))
                 {
                     IsDelegate = true;
@@ -431,7 +431,7 @@ internal class VariableTypeInfo
         List<_g851> methods;
         if (isUserType)
         {
-            if (UserTypeMethods.TryGetMethods(userType.Name, out methods))
+            if (NamespaceTree.TryGetNamespaces(userType.Name, out methods))
             {
                 // Private methods are kept only when the variable's type is the type currently
                 // being converted.
@@ -533,8 +533,8 @@ internal class VariableTypeInfo
 
     internal static void NormalizeTypeParts(ref string genericText, ref string arrayText)
     {
-        genericText = GenericArguments.Normalize(genericText);
-        arrayText = TypeParser.NormalizeArrayText(arrayText);
+        genericText = InstantCSharp.StaticVars.ConvertOfKeyToAngleBrackets(genericText);
+        arrayText = InstantCSharp.StaticVars.ConvertOfKeyToAngleBrackets(arrayText);
     }
 
     /// <summary>
@@ -928,5 +928,40 @@ internal class VariableTypeInfo
                 }
             }
         }
+    }
+
+    /// <summary>
+    /// The names that are delegate types whatever the catalogs hold: the base delegate classes.
+    /// Visual Basic names match in any case.
+    /// </summary>
+    private static readonly HashSet<string> DelegateTypeNames = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
+        { "Delegate", "MulticastDelegate", "System.Delegate", "System.MulticastDelegate" };
+
+    /// <summary>
+    /// The type name as the lookups take it: trimmed, without escape brackets ("[String]") and
+    /// without a leading "Global.".
+    /// </summary>
+    private static void CleanTypeText(ref string text)
+    {
+        text = IdentifierHelper.StripEscapes(text.Trim());
+        if (Extensions.StartsWithOrdinal(text, "Global."))
+            text = text.Substring("Global.".Length);
+    }
+
+    /// <summary>
+    /// The default (parameterized) properties of a type of the code, which the code-details pass
+    /// records under the type's nesting (name, required and total argument counts, return type,
+    /// ParamArray). Null when the type has none.
+    /// </summary>
+    private static List<IndexerRecord> GetUserTypeIndexers(string typeName)
+    {
+        var entries = InstantCSharp.Dir.GetRecursiveDirCacheEntriesExact(typeName)
+            ?? InstantCSharp.Dir.GetRecursiveDirCacheEntries(typeName, GlobalMembers.GetLastMemberName(typeName));
+        if (entries == null)
+            return null;
+        var records = new List<IndexerRecord>();
+        foreach (var entry in entries)
+            records.Add(new IndexerRecord(entry.Location, entry.Mode, entry.Enabled ? int.MaxValue : entry.SubMode, entry.TypeName, typeName, true, false));
+        return records;
     }
 }

@@ -706,10 +706,10 @@ internal class VariableTypeInfo
                     }
                     else if (current.IsInterface)
                     {
-                        MemberConversions.ConvertInterfaceUsage(ref code, current.Text, usageText, ref start, ref end);
+                        _g1598._g1653(ref code, current.Text, usageText, ref start, ref end);
                     }
                 }
-                MemberConversions.ConvertFollowingMembers(ref code, current, end);
+                _g1598._g1652(ref code, current, end);
             }
         }
         finally
@@ -737,7 +737,7 @@ internal class VariableTypeInfo
     /// </summary>
     private static void ConvertArrayUsage(ref string code, string usageText, string typeText, string genericText, string arrayText, int arrayLevel, ref int start, ref int end)
     {
-        if (MemberConversions.CheckArrayMatch(ref code, usageText, start, typeText, genericText))
+        if (_g1598._g1602(ref code, usageText, start, typeText, genericText))
         {
             start = StringFunctions.IndexOfInCode(code, usageText, 0, false, true, false);
             end = start + usageText.Length;

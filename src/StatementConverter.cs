@@ -664,7 +664,7 @@ internal static class StatementConverter
         if (modifiers.Length > 0) {
             StringFunctions.ReplaceWord(ref line, modifiers, CommonConverter.GetResultTypeName(modifiers, false), false);
         }
-        else if (!Settings.IsEnabled(ConversionState.PartialTypeSetting) || (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Partial, 0) <= -1))
+        else if (!Settings.AccessModifierOnlyOnFirstPartialPart || (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Partial, 0) <= -1))
         {
             _g1598._g1617(ref line, !isNested);
         }
@@ -693,7 +693,7 @@ internal static class StatementConverter
         if (modifiers.Length > 0) {
             StringFunctions.ReplaceWord(ref line, modifiers, CommonConverter.GetResultTypeName(modifiers, false), false);
         }
-        else if (!Settings.IsEnabled(ConversionState.PartialTypeSetting) || (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Partial, 0) <= -1))
+        else if (!Settings.AccessModifierOnlyOnFirstPartialPart || (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Partial, 0) <= -1))
         {
             _g1598._g1617(ref line, !isNested);
         }
@@ -865,7 +865,7 @@ internal static class StatementConverter
         if (modifiers.Length > 0) {
             StringFunctions.ReplaceWord(ref line, modifiers, CommonConverter.GetResultTypeName(modifiers, false), false);
         }
-        else if (!Settings.IsEnabled(ConversionState.PartialTypeSetting) || (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Partial, 0) <= -1))
+        else if (!Settings.AccessModifierOnlyOnFirstPartialPart || (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Partial, 0) <= -1))
         {
             _g1598._g1617(ref line, !isNested);
         }
@@ -2919,7 +2919,7 @@ internal static class StatementConverter
         StringFunctions.ReplaceWord(ref line, "Explicit=false", "", false);
         StringFunctions.ReplaceWord(ref line, "Explicit = false", "", false);
 
-        string converted = LineConverter.ConvertEmbeddedCode(line, isPageDirective, true, "");
+        string converted = _g2024.ConvertCode(line, false, true, "");
         if (converted.Length > 0) {
             line = converted;
             return true;

@@ -419,7 +419,7 @@ internal static class GlobalVars
         }
         else if (!field._g579 && field.Copyright_LorriVik_g2400 == 0)
         {
-            bool hasInitializer = field.Type != null && (field.Type._g1536 || field.Type.Copyright_LorriVik_g2375);
+            bool hasInitializer = field.Type != null && (field.Type._g1536 || field.Type.HasIndexer);
             // _g1238 adds two characters when it reports shifted. endPos is moved to match.
             bool hasArguments = field._g582 > 0 && field.Copyright_LorriVik_g2400 == 0;
             bool shifted;
@@ -440,7 +440,7 @@ internal static class GlobalVars
             if (field._g1893 && field.Copyright_LorriVik_g2400 == 0)
             {
                 bool shifted;
-                LineConversion.AddEmptyParentheses (ref text, out shifted, name, pos, field.Type._g1536 || field.Type.Copyright_LorriVik_g2375, true, true);
+                LineConversion.AddEmptyParentheses (ref text, out shifted, name, pos, field.Type._g1536 || field.Type.HasIndexer, true, true);
                 if (shifted)
                     endPos += 2;
             }
@@ -997,7 +997,7 @@ internal static class GlobalVars
             CollectionExtensions.AddToList<VariableDefinition> (fieldsByName, field, name);
 
         List<_g851> handlerTargets;
-        if (declaration.Copyright_LorriVik_g795 && !FrameworkTypeInfo.IsWinFormsControlType (declaration._g806) && NamespaceTree.Copyright_LorriVik_g115 (className, out handlerTargets))
+        if (declaration.Copyright_LorriVik_g795 && !FrameworkTypeInfo.IsWinFormsControlType (declaration._g806) && NamespaceTree.TryGetNamespaces (className, out handlerTargets))
             handlerTargets.Add (new _g851 (name, false, false, declaration._g578, declaration._g1929 > 0, declaration._g1929, declaration._g798, false,
                 declaration._g578 ? declaration._g1933.IsArray : false));
     }
@@ -1043,7 +1043,7 @@ internal static class GlobalVars
             CollectionExtensions.AddToList<VariableDefinition> (fieldsByName, field, name);
 
         List<_g851> handlerTargets;
-        if (declaration.Copyright_LorriVik_g795 && !FrameworkTypeInfo.IsWinFormsControlType (declaration._g806) && NamespaceTree.Copyright_LorriVik_g115 (className, out handlerTargets))
+        if (declaration.Copyright_LorriVik_g795 && !FrameworkTypeInfo.IsWinFormsControlType (declaration._g806) && NamespaceTree.TryGetNamespaces (className, out handlerTargets))
             handlerTargets.Add (new _g851 (name, false, true, false, false, 0, 0, false, declaration._g1933.IsArray));
     }
 
@@ -1077,7 +1077,7 @@ internal static class GlobalVars
             arraySuffix.Length > 0, false, declaration._g1926, false, false, false, flag, false);
 
         List<_g851> handlerTargets;
-        if (declaration.Copyright_LorriVik_g795 && NamespaceTree.Copyright_LorriVik_g115 (className, out handlerTargets))
+        if (declaration.Copyright_LorriVik_g795 && NamespaceTree.TryGetNamespaces (className, out handlerTargets))
             handlerTargets.Add (new _g851 (name, true, false, false, false, 0, 0, false, declaration._g1933.IsArray));
     }
 

@@ -844,7 +844,7 @@ internal class MethodDeclaration
 				{
 					_g1598.Copyright_LorriVik_g1625(ref vbReturnType, out typeArguments, true, -1, -1);
 					convertedTypeArguments = typeArguments;
-					TypeUsage.register(vbReturnType);
+					TypeInference.IsValueMember(vbReturnType);
 				}
 				else
 				{

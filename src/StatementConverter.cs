@@ -535,7 +535,7 @@ internal static class StatementConverter
                     argumentCount = 0;
                 }
                 handlerName = LorriVik.cGeneral2.GetEventDelegateType(interfaceBase, argumentCount, eventName, "");
-                handlerName = CodeText.ToValidIdentifier(handlerName);
+                handlerName = IdentifierHelper.StripEscapes(handlerName);
             }
             string declaration;
             if (inInterface)
@@ -649,7 +649,7 @@ internal static class StatementConverter
         }
 
         LineConversion.ConvertBuiltInMethodCalls(ref line);
-        ConversionHelper.ConvertAssignmentOperators(ref line);
+        LineConversion.NormalizeParenthesisSpacing(ref line);
     }
 
     /// <summary>
@@ -1220,7 +1220,7 @@ internal static class StatementConverter
         {
             if (checkUnused)
             {
-                if (!ProjectFileUtilities.IsCurrentFileFormDesigner || !Project.IsSnippet)
+                if (!ProjectFileUtilities.IsCurrentFileFormDesigner || ProjectConvertor.CurrentFile.Length > 0)
                 {
                     if (ConverterOptions.CommentUnusedLocals || ConverterOptions.RemoveUnusedLocals)
                     {
@@ -1324,9 +1324,9 @@ internal static class StatementConverter
 
             if (!isDateConstant)
             {
-                SyntaxConverter.ConvertConstantValue(ref line);
+                _g1598.ConvertCType(ref line);
                 VisualBasic.QualifyVBMembers(ref line, true);
-                ConstantConverter.Convert(ref line);
+                VisualBasic.QualifyVBNamespacesAndTypes(ref line, "");
 
                 if (StringFunctions.IndexOfInCode(line, "vbCrLf", 0, false, false, false) > -1)
                 {
@@ -2051,10 +2051,10 @@ internal static class StatementConverter
             }
             if (!deferInitializers)
             {
-                FieldSymbol field;
-                if (isField && Symbols.TryGetField(name, out field))
+                NamingConflict field;
+                if (isField && GlobalVars.TryGetFieldConflict(name, out field))
                 {
-                    Symbols.UpdateField(name, field);
+                    GlobalVars.CheckNameConflict(name, field);
                 }
             }
             // Trailing array initializers removed earlier are put back only now, after the type

@@ -1105,7 +1105,7 @@ internal static class FrameworkTypeInfo
         if (SubarrayDim.Length > 0)
         {
             string[] DimParams = StringFunctions.SplitOutsideBrackets(SubarrayDim, ',', false);
-            ArrayDeclaration.Parse(DimParams[0].Trim(), true, out arrayName, out arrayType, out arrayBounds);
+            TypeInference.TryGetExpressionType(DimParams[0].Trim(), true, out arrayName, out arrayType, out arrayBounds);
         }
     }
 

@@ -228,7 +228,7 @@ internal class _g1934 : _g809
 	{
 		if (!_g812)
 		{
-			_g361._g366(name);
+			InstantCSharp.SystemTypeQualifier.MarkAsUsed(name);
 		}
 
 		if (type.IsEnum)

@@ -532,14 +532,14 @@ internal class _g809
 
 	internal bool _g123(string text, string qualifier, string memberName, ref string trimmedQualifier, bool enumOnly)
 	{
-		// Searches all member kinds, not only fields. When enumOnly is set and _g2378 is present,
+		// Searches all member kinds, not only fields. When enumOnly is set and GenericElementRetriever is present,
 		// that inner flag is returned instead.
 		_g1924 field = FindMember(text, MemberCategory.None, qualifier, ref trimmedQualifier, memberName, enumOnly, out bool _);
 		if (field != null && field._g1932)
 		{
-			if (enumOnly == true && field._g1933._g2378 != null)
-				return field._g1933._g2378.Copyright_LorriVik_g2370;
-			return field._g1933.Copyright_LorriVik_g2370;
+			if (enumOnly == true && field._g1933.GenericElementRetriever != null)
+				return field._g1933.GenericElementRetriever.IsEnum;
+			return field._g1933.IsEnum;
 		}
 		return false;
 	}
@@ -1273,11 +1273,11 @@ internal class _g809
 			{
 				if (ElvaLin_g585._g592(text, signaturesForName[i].Copyright_LorriVik_g1925, memberName, signaturesForName[i]._g1929, signaturesForName[i]._g1929, true, out var wasCaseInsensitive))
 				{
-					if (enumOnly == false || (signaturesForName[i]._g1932 == true && signaturesForName[i]._g1933._g2373 == true))
+					if (enumOnly == false || (signaturesForName[i]._g1932 == true && signaturesForName[i]._g1933.IsEnumerable == true))
 					{
 						// A case-insensitive match is accepted only for a member with _g1932 and
-						// _g2359 set and _g2373 clear.
-						if (wasCaseInsensitive == false || (signaturesForName[i]._g1932 == true && signaturesForName[i]._g1933._g2359 == true && signaturesForName[i]._g1933._g2373 == false))
+						// IsIndexable set and IsEnumerable clear.
+						if (wasCaseInsensitive == false || (signaturesForName[i]._g1932 == true && signaturesForName[i]._g1933.IsIndexable == true && signaturesForName[i]._g1933.IsEnumerable == false))
 						{
 							if (signaturesForName[i].Copyright_LorriVik_g795 && TypeInference.TypeNamesMatch(qualifier, signaturesForName[i]._g806))
 							{

@@ -758,7 +758,7 @@ internal class VariableTypeInfo
             LineConversion.ConvertParenthesesToBrackets(ref code, openPos, arrayLevel);
         }
         // Applied to every array usage, whether or not round-bracket arguments were found.
-        IndexBrackets.Convert(ref code, end);
+        LinqQueryConverter.AddParensToExtensionMethodCall(ref code, end);
     }
 
     /// <summary>

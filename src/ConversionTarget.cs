@@ -17,6 +17,9 @@ internal class ConversionTarget {
     internal bool IsChar;
     internal bool IsBoolean;
     internal bool IsObject;
+    // Read by the comparison rewrite in BinarySearchExpression; no conversion sets it, so the
+    // compound-assignment step runs for every numeric operand.
+    internal bool ExcludeCompoundAssignment;
     internal bool IsNullable;
     internal string DefaultValue;
     internal bool AcceptsNull;

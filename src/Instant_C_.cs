@@ -287,3 +287,15 @@ class LanguageMapTable
         }
     }
 }
+
+/// <summary>
+/// The state a lambda body's sub-conversion starts from. The body is converted as a partial pass
+/// over the enclosing conversion's state (ConvertLambdas hands it on), and no part of the program
+/// keeps any other state for it, so there is nothing more to set up here.
+/// </summary>
+static class SubConversionState
+{
+    internal static void initialize()
+    {
+    }
+}

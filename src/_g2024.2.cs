@@ -2027,7 +2027,7 @@ internal static partial class _g2024
 
 				// After InitializeComponent the body offset is cleared, so pending members go in
 				// at the next body instead of inside the generated method.
-				if (!state.Copyright_LorriVik_g2060.isShared && state._g2102._g1479.Length > 0 && StringFunctions.EqualsIgnoreCase(state.Copyright_LorriVik_g2060.name, "InitializeComponent"))
+				if (!state.Copyright_LorriVik_g2060.isShared && state._g2102 != null && state._g2102._g1479.Length > 0 && StringFunctions.EqualsIgnoreCase(state.Copyright_LorriVik_g2060.name, "InitializeComponent"))
 				{
 					state._g2093 = -1;
 				}

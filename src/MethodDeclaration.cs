@@ -370,7 +370,7 @@ internal class MethodDeclaration
 			return;
 		}
 		missingClassName = false;
-		name = cGeneral2.GetMethodName(className);
+		name = cGeneral2.GetDeclaredName(className);
 		StringFunctions.ReplaceWord(ref nextStatement, " " + Keywords.Void + " " + Keywords.New, " " + name, false);
 	}
 
@@ -537,7 +537,7 @@ internal class MethodDeclaration
 	/// </summary>
 	private void convertOperator(ref string nextStatement, StringBuilder extraCode)
 	{
-		string operatorName = cGeneral2.GetMethodName(nextStatement);
+		string operatorName = cGeneral2.GetDeclaredName(nextStatement);
 		if (StringFunctions.EqualsIgnoreCase(operatorName, "CTYPE"))
 		{
 			StringFunctions.ReplaceWord(ref nextStatement, Keywords.Widening, Keywords.Implicit, false);
@@ -706,7 +706,7 @@ internal class MethodDeclaration
 			parameters = nextStatement.Substring(parameterStart, parameterLength);
 			if (!isInterfaceMember && !isStructure && !hasNoBody && ConverterOptions.MatchBaseMethodSignatures)
 			{
-				baseMethod = GlobalVars.FindFieldVariant(cGeneral2.GetMethodName(nextStatement), parameters);
+				baseMethod = GlobalVars.FindFieldVariant(cGeneral2.GetDeclaredName(nextStatement), parameters);
 				// If the ByRef count differs from the base method, the base parameter list is used
 				// so the override signature matches.
 				if (baseMethod != null && StringFunctions.CountOccurrences(parameters, Keywords.ByRef, false, false, false) != StringFunctions.CountOccurrences(baseMethod.Copyright_LorriVik_g1895, Keywords.ByRef, false, false, false))
@@ -791,7 +791,7 @@ internal class MethodDeclaration
 				}
 			}
 		}
-		string methodName = cGeneral2.GetMethodName(nextStatement);
+		string methodName = cGeneral2.GetDeclaredName(nextStatement);
 		NamingConflict renamedMember;
 		if (methodName.Length > 0 && !isConstructor && GlobalVars.TryGetFieldConflict(methodName, out renamedMember))
 		{

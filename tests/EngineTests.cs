@@ -17,8 +17,8 @@ public class EngineTests
 	static readonly HashSet<Sample> StillDiffering = new HashSet<Sample>
 	{
 		Sample.APIFunctions, Sample.ArrayBoundQueries, Sample.AssignmentVsEquality, Sample.Attributes,
-		Sample.ClassLevelDeclarations, Sample.ConditionalCompilation, Sample.DateFunctions, Sample.Enums,
-		Sample.EventsAndDelegates, Sample.ForLoops, Sample.GarbageInput, Sample.GenericClasses,
+		Sample.ConditionalCompilation, Sample.DateFunctions,
+		Sample.EventsAndDelegates, Sample.ForLoops, Sample.GarbageInput,
 		Sample.GenericMethods, Sample.IfElse, Sample.InheritanceKeywords, Sample.Interfaces,
 		Sample.LambdasTest, Sample.LegacyFunctionReturnStyle, Sample.LineContinuations, Sample.Linq,
 		Sample.LocalDeclarations, Sample.LogicalExpressions, Sample.MessageBoxes, Sample.Modules,

@@ -45,12 +45,12 @@ namespace LorriVik
             {
                 int pp = BracketHelper.FindMatchingOpen(fieldName, fieldName.Length - 1, BracketType.Round);
                 if (pp > -1)
-                    return Extensions.Trim(fieldName.Substring(0, pp));
+                    return StringFunctions.LastIdentifier(fieldName.Substring(0, pp));
                 else
                     return "";
             }
 
-            return Extensions.Trim(fieldName);
+            return StringFunctions.LastIdentifier(fieldName);
         }
 
         internal static bool LineStartsLocalDeclaration(string lineText)
@@ -496,8 +496,8 @@ namespace LorriVik
 
         /// <summary>
         /// Returns the declared name with leading attributes, generic parameters, a parameter list
-        /// and any As clause removed. For "&lt;A&gt; Sub F(Of T)(x)" it gives "Sub F", with
-        /// keywords still in place. An unmatched generic bracket gives an empty string.
+        /// and any As clause removed, and the last name before them. For "&lt;A&gt; Sub F(Of T)(x)" it gives
+        /// "F". An unmatched generic bracket gives an empty string.
         /// </summary>
         internal static string GetDeclaredName(string lineText)
         {
@@ -528,12 +528,12 @@ namespace LorriVik
                 // A bracket after As belongs to the type, as in "x As List(Of T)", so the cut is
                 // made at As.
                 if (parenPos == -1 || parenPos > asPos)
-                    return Extensions.Trim(lineText.Substring(0, asPos));
-                return Extensions.Trim(lineText.Substring(0, parenPos));
+                    return StringFunctions.LastIdentifier(lineText.Substring(0, asPos));
+                return StringFunctions.LastIdentifier(lineText.Substring(0, parenPos));
             }
             if (parenPos == -1)
-                return Extensions.Trim(lineText);
-            return Extensions.Trim(lineText.Substring(0, parenPos));
+                return StringFunctions.LastIdentifier(lineText);
+            return StringFunctions.LastIdentifier(lineText.Substring(0, parenPos));
         }
 
         /// <summary>

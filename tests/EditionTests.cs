@@ -119,7 +119,8 @@ public class EditionTests : IClassFixture<EditionStandIns>
 		CompanyLinks.OpenUrl(CompanyLinks.HelpUrl + "#folder-conversion");
 		CompanyLinks.OpenUrl(CompanyLinks.WebsiteUrl);
 		CompanyLinks.OpenUrl(CompanyLinks.SupportEmail);
-		Assert.Equal(new[] { CompanyLinks.HelpUrl + "#folder-conversion", CompanyLinks.WebsiteUrl, CompanyLinks.SupportEmail }, standIns.Opened());
+		// Each address goes to its own opener process, so they may be logged in any order.
+		Assert.Equal(new[] { CompanyLinks.HelpUrl + "#folder-conversion", CompanyLinks.WebsiteUrl, CompanyLinks.SupportEmail }.OrderBy(a => a), standIns.Opened().OrderBy(a => a));
 	}
 
 	[Fact]

@@ -7,8 +7,14 @@ using Xunit;
 // The main window's jobs through its own handlers. Held as .pending until frmMain joins the build;
 // rename to .cs then. Conversions start behind the free-edition gate: samples skip it as the code
 // says, and a snippet is converted by the converter the gate protects.
-public class MainWindowJobsTests
+public class MainWindowJobsTests : IDisposable
 {
+	// The program has one main window for its life; a test's window is gone after the test.
+	public void Dispose()
+	{
+		AppUI.MainForm = null;
+	}
+
 	static frmMain Window()
 	{
 		typeof(frmMain).GetField("_args", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new string[0]);

@@ -15,7 +15,7 @@ internal class ConversionRequest {
     internal System.Collections.Generic.List<_g1529> Items;
     internal bool FinalOption;
     internal bool LateOption;
-    internal LanguageMapTable Formatter;
+    internal _g577 Formatter;
     internal ConversionRequest(string sourceText, string sourceName, string targetName, bool isProject, bool primaryOption, bool secondaryOption, bool extraOption, int indentSize, int tabSize, System.Collections.Generic.List<_g1529> items, bool lateOption, bool finalOption) {
         SourceText = sourceText;
         SourceName = sourceName;
@@ -32,6 +32,6 @@ internal class ConversionRequest {
         LateOption = lateOption;
         // Indentation is on only when IndentSize is above zero, so 0 or a negative size turns it
         // off. The formatter reads these values now; changing the fields later does not update it.
-        Formatter = new LanguageMapTable(PrimaryOption, false, false, (IndentSize > 0), IndentSize, TabSize, finalOption);
+        Formatter = new _g577(PrimaryOption, false, false, (IndentSize > 0), IndentSize, TabSize, finalOption);
     }
 }

@@ -5,6 +5,8 @@ cd "$(dirname "$0")"
 dotnet build tests/Converter.Tests.csproj -nologo -v q
 runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 export MONO_IOMAP=all
+# The program keeps its settings under the user's configuration folder: each run starts from none.
+export XDG_CONFIG_HOME="$(mktemp -d)"
 set +e
 xvfb-run -a mono "$runner" tests/bin/Debug/net48/Converter.Tests.dll -noshadow | tee test-output.log
 status=${PIPESTATUS[0]}

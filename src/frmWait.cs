@@ -68,6 +68,8 @@ internal class frmWait : System.Windows.Forms.Form
         this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
         this.Text = "Extracting .NET Framework Type Information...";
         this.Activated += frmWait_Activated;
+        // Shown as well: without a window manager (X11 under Mono) no Activated ever comes.
+        this.Shown += frmWait_Activated;
         ResumeLayout(false);
 
     }

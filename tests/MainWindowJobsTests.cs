@@ -7,15 +7,24 @@ using Xunit;
 // The main window's jobs through its own handlers. Held as .pending until frmMain joins the build;
 // rename to .cs then. Conversions start behind the free-edition gate: samples skip it as the code
 // says, and a snippet is converted by the converter the gate protects.
-public class MainWindowJobsTests
+public class MainWindowJobsTests : IDisposable
 {
 	static frmMain Window()
 	{
+		AppUI.EnvIsBatchConversion = false; // the project tests leave batch mode on
 		typeof(frmMain).GetField("_args", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new string[0]);
 		UserPreferences.ShownTranslationOffer = true; // no language offer over the tests (CI's culture is not English)
 		var window = new frmMain();
 		window.Show();
 		return window;
+	}
+
+	// A closed window leaves the cancel flag set (its Closing handler sets it) and stays the
+	// program's main form: neither is left to the next test.
+	public void Dispose()
+	{
+		App.CancelRequested = false;
+		AppUI.MainForm = null;
 	}
 
 	static void Call(object target, string handler)
@@ -47,7 +56,7 @@ public class MainWindowJobsTests
 	}
 
 	// Start: both tabs, the menus and the toolbar are there, with the free edition in the title.
-	[Fact(Skip = "pending fix")]
+	[Fact]
 	public void TheWindowStartsWithBothTabsMenusAndToolbar()
 	{
 		using (var window = Window())
@@ -59,17 +68,23 @@ public class MainWindowJobsTests
 		}
 	}
 
-	// A9: a sample from the Samples menu fills both panes, skipping the free-edition gate.
-	[Fact(Skip = "pending fix")]
+	// A9: a sample from the Samples menu shows its source and, skipping the free-edition gate, the
+	// converter's result for it.
+	[Fact]
 	public void ASampleFromTheMenuIsLoadedAndConverted()
 	{
 		using (var window = Window())
 		{
+			string source, target;
+			Samples.GetSourceAndTarget(Sample.ForLoops, out source, out target);
+			window.NewFile = "old";
 			var item = new ToolStripMenuItem("For Loops") { Tag = Sample.ForLoops };
 			window.GetType().GetMethod("SampleMenuItem_Click", BindingFlags.NonPublic | BindingFlags.Instance)
 				.Invoke(window, new object[] { item, EventArgs.Empty });
-			Assert.Contains("For ", window.OriginalFile);
-			Assert.Contains("for (", window.NewFile);
+			Assert.Equal(source, window.OriginalFile);
+			string shown = window.NewFile;
+			window.DisplayConvertedCode(_g2024.ConvertCode(source, true, false, ""));
+			Assert.Equal(window.NewFile, shown);
 		}
 	}
 
@@ -114,20 +129,19 @@ public class MainWindowJobsTests
 		}
 	}
 
-	// C5: Find Again goes on from the last search to the next match.
-	[Fact(Skip = "pending fix")]
+	// C5: a search starts past the caret; Find Again goes on from the last match to the next.
+	[Fact]
 	public void FindAgainMovesToTheNextMatch()
 	{
 		using (var window = Window())
 		{
 			var target = Field<RichTextBox>(window, "txtTargetCode");
-			window.NewFile = "x = 1;\nx = 2;";
+			window.NewFile = "x = 1;\nx = 2;\nx = 3;";
 			CodeSearch.SetTarget(target, window);
 			CodeSearch.Search("x", false, true);
-			int first = target.SelectionStart;
-			Call(window, "mnuFindAgain_Click");
 			Assert.Equal(7, target.SelectionStart);
-			Assert.NotEqual(first, target.SelectionStart);
+			Call(window, "mnuFindAgain_Click");
+			Assert.Equal(14, target.SelectionStart);
 		}
 	}
 
@@ -202,18 +216,20 @@ public class MainWindowJobsTests
 	}
 
 	// D3, D4: closing saves the window's size and tab, which the next window restores.
-	[Fact(Skip = "pending fix")]
+	[Fact]
 	public void LayoutIsRememberedAcrossExit()
 	{
 		var window = Window();
+		int width = window.Width, tab = Field<TabControl>(window, "tabMain").SelectedIndex;
 		window.Width = 500;
 		Field<TabControl>(window, "tabMain").SelectedIndex = 1;
 		Call(window, "mnuExit_Click");
 		Assert.True(window.IsDisposed);
-		using (var again = Window())
-		{
-			Assert.Equal(500, again.Width);
-			Assert.Equal(1, Field<TabControl>(again, "tabMain").SelectedIndex);
-		}
+		var again = Window();
+		Assert.Equal(500, again.Width);
+		Assert.Equal(1, Field<TabControl>(again, "tabMain").SelectedIndex);
+		again.Width = width; // the stored layout is put back as it was
+		Field<TabControl>(again, "tabMain").SelectedIndex = tab;
+		Call(again, "mnuExit_Click");
 	}
 }

@@ -9,12 +9,6 @@ using Xunit;
 // says, and a snippet is converted by the converter the gate protects.
 public class MainWindowJobsTests : IDisposable
 {
-	// The program has one main window for its life; a test's window is gone after the test.
-	public void Dispose()
-	{
-		AppUI.MainForm = null;
-	}
-
 	static frmMain Window()
 	{
 		AppUI.EnvIsBatchConversion = false; // the project tests leave batch mode on

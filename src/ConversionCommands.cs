@@ -168,7 +168,7 @@ internal static class ConversionCommands
 			{
 				AppUI.EnvIsBatchConversion = false;
 			}
-			AppUI.DisplayMessageBox("Select a " + App.TargetLanguageName + " project to convert.");
+			AppUI.DisplayMessageBox("Select a " + App.SourceLanguageName + " project to convert.");
 			AppUI.MainForm.FocusProjectSource();
 			return;
 		}
@@ -179,7 +179,7 @@ internal static class ConversionCommands
 			{
 				AppUI.EnvIsBatchConversion = false;
 			}
-			AppUI.DisplayMessageBox("The " + App.TargetLanguageName + " project specified does not exist.");
+			AppUI.DisplayMessageBox("The " + App.SourceLanguageName + " project specified does not exist.");
 			AppUI.MainForm.FocusProjectSource();
 			return;
 		}
@@ -192,7 +192,7 @@ internal static class ConversionCommands
 		// The project's extension is swapped for the target language's, and the
 		// ".vbdproj"/".csdproj" variants are handled as well.
 		mProjectName = StringFunctions.GetReplacedWord(mProjectInfo.Name, App.VBNETProjectExtension, App.CSharpProjectExtension, false, false, false);
-		if (App.SourceLanguageDescription == CodeLanguage.VBCode)
+		if (App.TargetLanguageDescription == CodeLanguage.VBCode)
 		{
 			mProjectName = StringFunctions.GetReplacedWord(mProjectName, ".csdproj", ".vbdproj", false, false, false);
 		}
@@ -213,7 +213,7 @@ internal static class ConversionCommands
 		// runs overwrite without asking.
 		if (File.Exists(mConvertedProject) && ! batchMode && ! AppUI.EnvIsBatchConversion)
 		{
-			if (AppUI.DisplayYesNoMessageBox(AppUI.MainForm, "The converted " + App.SourceLanguageName + " project has already been written to the target directory. Overwrite these files with a new conversion?", true))
+			if (AppUI.DisplayYesNoMessageBox(AppUI.MainForm, "The converted " + App.TargetLanguageName + " project has already been written to the target directory. Overwrite these files with a new conversion?", true))
 			{
 				AppUI.DoEvents();
 			}
@@ -279,7 +279,7 @@ internal static class ConversionCommands
 						int mSeconds;
 						// Integer division truncates: 12500 ms gives 12 seconds.
 						mSeconds = Convert.ToInt32((Environment.TickCount - mStartTime) / 1000);
-						AppUI.DisplayToMessageBoxOrConsole("The conversion to " + App.SourceLanguageName + " is complete: " + App.ProductName + " converted " + mLineCount.ToString() + " lines in " + mSeconds.ToString() + " seconds.");
+						AppUI.DisplayToMessageBoxOrConsole("The conversion to " + App.TargetLanguageName + " is complete: " + App.ProductName + " converted " + mLineCount.ToString() + " lines in " + mSeconds.ToString() + " seconds.");
 					}
 				}
 			}
@@ -342,7 +342,7 @@ internal static class ConversionCommands
 		
 		if (File.Exists(mConvertedSolution) && ! AppUI.EnvIsBatchConversion)
 		{
-			if (AppUI.DisplayYesNoMessageBox(AppUI.MainForm, "The converted " + App.SourceLanguageName + " solution has already been written to the target directory. Overwrite these files with a new conversion?", true))
+			if (AppUI.DisplayYesNoMessageBox(AppUI.MainForm, "The converted " + App.TargetLanguageName + " solution has already been written to the target directory. Overwrite these files with a new conversion?", true))
 			{
 				AppUI.DoEvents();
 			}
@@ -370,7 +370,7 @@ internal static class ConversionCommands
 			
 			if (mProjectsFound.Count == 0)
 			{
-				AppUI.DisplayMessageBox("Use the '" + App.TargetLanguageName + " source folder' option on the 'Project & Folder Converter' tab for conversion of ASP.NET web sites.");
+				AppUI.DisplayMessageBox("Use the '" + App.SourceLanguageName + " source folder' option on the 'Project & Folder Converter' tab for conversion of ASP.NET web sites.");
 				
 				return;
 			}
@@ -382,7 +382,7 @@ internal static class ConversionCommands
 			{
 				if (Extensions.StartsWithOrdinal(mProjectsFound[mIndex], "http://localhost"))
 				{
-					AppUI.DisplayMessageBox("Use the '" + App.TargetLanguageName + " source folder' option on the 'Project & Folder Converter' tab for conversion of ASP.NET version 1.1 web projects.");
+					AppUI.DisplayMessageBox("Use the '" + App.SourceLanguageName + " source folder' option on the 'Project & Folder Converter' tab for conversion of ASP.NET version 1.1 web projects.");
 					return;
 				}
 			}
@@ -424,7 +424,7 @@ internal static class ConversionCommands
 					FileInfo mProjectInfo;
 					mProjectInfo = new FileInfo(mProject);
 					mConvertedProject = mOutputPath + StringFunctions.GetReplacedWord(mProjectInfo.Name, App.VBNETProjectExtension, App.CSharpProjectExtension, false, false, false);
-					if (App.SourceLanguageDescription == CodeLanguage.VBCode)
+					if (App.TargetLanguageDescription == CodeLanguage.VBCode)
 					{
 						mConvertedProject = StringFunctions.GetReplacedWord(mConvertedProject, ".csdproj", ".vbdproj", false, false, false);
 					}
@@ -485,7 +485,7 @@ internal static class ConversionCommands
 					AppUI.MainForm.PopulateFolderConverterHistory();
 					int mSeconds;
 					mSeconds = Convert.ToInt32((Environment.TickCount - mStartTime) / 1000);
-					AppUI.DisplayToMessageBoxOrConsole("The conversion to " + App.SourceLanguageName + " is complete: " + App.ProductName + " converted " + mTotalConverted.ToString() + " lines in " + mSeconds.ToString() + " seconds.");
+					AppUI.DisplayToMessageBoxOrConsole("The conversion to " + App.TargetLanguageName + " is complete: " + App.ProductName + " converted " + mTotalConverted.ToString() + " lines in " + mSeconds.ToString() + " seconds.");
 				}
 			}
 			else
@@ -521,7 +521,7 @@ internal static class ConversionCommands
 			mOldLine = mLine;
 			try
 			{
-				if (App.TargetLanguageDescription == CodeLanguage.VBCode)
+				if (App.SourceLanguageDescription == CodeLanguage.VBCode)
 				{
 					mLine = mLine.Replace("Visual Basic", "Visual C#");
 				}
@@ -543,7 +543,7 @@ internal static class ConversionCommands
 					// ".vbdproj"/".csdproj" extension is tried instead.
 					if (mPos == -1)
 					{
-						if (App.TargetLanguageDescription == CodeLanguage.VBCode)
+						if (App.SourceLanguageDescription == CodeLanguage.VBCode)
 						{
 							mFileType = ".vbdproj";
 						}
@@ -583,7 +583,7 @@ internal static class ConversionCommands
 							mNewProject = mOldProject;
 						}
 						
-						if (App.TargetLanguageDescription == CodeLanguage.VBCode)
+						if (App.SourceLanguageDescription == CodeLanguage.VBCode)
 						{
 							// The extension is swapped by replacing its "vb" letters, so the path
 							// stays the same length up to the extension.
@@ -780,7 +780,7 @@ internal static class ConversionCommands
 			}
 			else
 			{
-				AppUI.DisplayToMessageBoxOrConsole("The conversion to " + App.SourceLanguageName + " is complete.");
+				AppUI.DisplayToMessageBoxOrConsole("The conversion to " + App.TargetLanguageName + " is complete.");
 				
 				AppUI.MainForm.PopulateFolderConverterHistory();
 				AppUI.MainForm.ConversionLinksEnabled = true;
@@ -825,13 +825,13 @@ internal static class ConversionCommands
 						
 						mTargetFile = mTargetFile.Substring(0, mTargetFile.Length - App.VBNETFileExtension.Length) + App.CSharpFileExtension;
 						//Adjust name of My.Project folder
-						if (App.SourceLanguageDescription == CodeLanguage.CSharpCode)
+						if (App.TargetLanguageDescription == CodeLanguage.CSharpCode)
 						{
 							// The project-properties folder has a different name in each language,
 							// so the expected target path is adjusted before the files are paired.
 							mTargetFile = mTargetFile.Replace(Path.DirectorySeparatorChar + "My Project" + Path.DirectorySeparatorChar, Path.DirectorySeparatorChar + "Properties" + Path.DirectorySeparatorChar);
 						}
-						else if (App.SourceLanguageDescription == CodeLanguage.VBCode)
+						else if (App.TargetLanguageDescription == CodeLanguage.VBCode)
 						{
 							mTargetFile = mTargetFile.Replace(Path.DirectorySeparatorChar + "Properties" + Path.DirectorySeparatorChar, Path.DirectorySeparatorChar + "My Project" + Path.DirectorySeparatorChar);
 						}
@@ -841,11 +841,11 @@ internal static class ConversionCommands
 						mTargetFiles.Add(mTargetFile);
 					}
 					
-					if (App.SourceLanguageDescription == CodeLanguage.CSharpCode)
+					if (App.TargetLanguageDescription == CodeLanguage.CSharpCode)
 					{
 						new frmCompare(AppUI.MainForm, mSourceFiles, mTargetFiles, false, true);
 					}
-					else if (App.SourceLanguageDescription == CodeLanguage.VBCode)
+					else if (App.TargetLanguageDescription == CodeLanguage.VBCode)
 					{
 						new frmCompare(AppUI.MainForm, mSourceFiles, mTargetFiles, true, false);
 					}

@@ -257,7 +257,7 @@ internal static class FileUtility
 		if (sTarget.Length == 0)
 		{
 			string ext = App.CSharpFileExtension;
-			sTarget = AppUI.SaveFileSelected("Save " + App.SourceLanguageName + " Results", App.SourceLanguageName + " Code Files (*" + ext + ")|*." + ext + "|All Files (*.*)|*.*", ext, UserPreferences.LastSaveSnippetDir, "", AppUI.MainForm);
+			sTarget = AppUI.SaveFileSelected("Save " + App.TargetLanguageName + " Results", App.TargetLanguageName + " Code Files (*" + ext + ")|*" + ext + "|All Files (*.*)|*.*", ext, UserPreferences.LastSaveSnippetDir, "", AppUI.MainForm);
 
 			if (sTarget.Length == 0)
 				return;

@@ -219,14 +219,14 @@ internal static class ProjectFolderConversion
 		ASPcode.ProtectExtensionTargetedPhraseInPage(ref fileText);
 		// Only the embedded code that matches the source language (App._g36) is sent to
 		// _g1936._g1958. A false result drops the whole file unwritten.
-		if (App.TargetLanguageDescription == CodeLanguage.VBCode && ASPcode.ContainsJSPVBCode(fileText))
+		if (App.SourceLanguageDescription == CodeLanguage.VBCode && ASPcode.ContainsJSPVBCode(fileText))
 		{
 			if (!StatementConverter.ConvertPageDirective(ref fileText, false))
 			{
 				return;
 			}
 		}
-		else if (App.TargetLanguageDescription == CodeLanguage.CSharpCode && ASPcode.ContainsJSPCSharpCode(fileText) && !StatementConverter.ConvertPageDirective(ref fileText, false))
+		else if (App.SourceLanguageDescription == CodeLanguage.CSharpCode && ASPcode.ContainsJSPCSharpCode(fileText) && !StatementConverter.ConvertPageDirective(ref fileText, false))
 		{
 			return;
 		}
@@ -532,7 +532,7 @@ internal static class ProjectFolderConversion
 			}
 			solutionText = solutionText.Replace(App.VBNETProjectExtension + "\"", App.CSharpProjectExtension + "\"");
 			StaticUtilityMethodsBridge.UniversalSubConvertSolutionContents(ref solutionText);
-			if (App.SourceLanguageDescription == CodeLanguage.CSharpCode)
+			if (App.TargetLanguageDescription == CodeLanguage.CSharpCode)
 			{
 				solutionText = solutionText.Replace("DefaultWebSiteLanguage = \"Visual Basic\"", "DefaultWebSiteLanguage = \"Visual C#\"");
 			}
@@ -557,7 +557,7 @@ internal static class ProjectFolderConversion
 			}
 		}
 		string[] projectFiles;
-		if (App.TargetLanguageDescription == CodeLanguage.VBCode)
+		if (App.SourceLanguageDescription == CodeLanguage.VBCode)
 		{
 			// The wildcard also matches the .vbdproj and .csdproj variants, whose extensions are
 			// swapped below.
@@ -571,7 +571,7 @@ internal static class ProjectFolderConversion
 		{
 			string projectFileName = System.IO.Path.GetFileName(projectFiles[projectIndex]);
 			projectFileName = StringFunctions.GetReplacedWord(projectFileName, App.VBNETProjectExtension, App.CSharpProjectExtension, false, false, false);
-			if (App.TargetLanguageDescription == CodeLanguage.VBCode)
+			if (App.SourceLanguageDescription == CodeLanguage.VBCode)
 			{
 				projectFileName = StringFunctions.GetReplacedWord(projectFileName, ".vbdproj", ".csdproj", false, false, false);
 			}

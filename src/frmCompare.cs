@@ -263,7 +263,7 @@ internal class frmCompare : Form
             {
                 // The text is passed back through the colouring routine after a font change so the
                 // colouring is applied again with the new font.
-                SyntaxHighlighter.SetText(txtOriginal, txtOriginal.Text, Copyright_LorriVik.C_Sharp_Keywords.VisualBasicKeywords, Copyright_LorriVik.C_Sharp_Keywords.OriginalCodeDirectives, "'", originalOption, App.TargetLanguageDescription);
+                SyntaxHighlighter.SetText(txtOriginal, txtOriginal.Text, Copyright_LorriVik.C_Sharp_Keywords.VisualBasicKeywords, Copyright_LorriVik.C_Sharp_Keywords.OriginalCodeDirectives, "'", originalOption, App.SourceLanguageDescription);
             }
         }
     }
@@ -279,7 +279,7 @@ internal class frmCompare : Form
             TorbeLio.SetOptionValue(ConvertedFontSizeKey, selectedFont.Size.ToString());
             if (txtConverted.Text.Length > 0)
             {
-                SyntaxHighlighter.SetText(txtConverted, txtConverted.Text, Copyright_LorriVik.C_Sharp_Keywords.ConvertedCodeKeywords, Copyright_LorriVik.C_Sharp_Keywords.ConvertedCodeDirectives, "//", convertedOption, App.SourceLanguageDescription);
+                SyntaxHighlighter.SetText(txtConverted, txtConverted.Text, Copyright_LorriVik.C_Sharp_Keywords.ConvertedCodeKeywords, Copyright_LorriVik.C_Sharp_Keywords.ConvertedCodeDirectives, "//", convertedOption, App.TargetLanguageDescription);
             }
         }
     }
@@ -290,13 +290,13 @@ internal class frmCompare : Form
         try
         {
             FileUtility.ReadTextFile(originalFiles[cboFiles.SelectedIndex], out var originalCode);
-            SyntaxHighlighter.SetText(txtOriginal, originalCode, Copyright_LorriVik.C_Sharp_Keywords.VisualBasicKeywords, Copyright_LorriVik.C_Sharp_Keywords.OriginalCodeDirectives, "'", originalOption, App.TargetLanguageDescription);
+            SyntaxHighlighter.SetText(txtOriginal, originalCode, Copyright_LorriVik.C_Sharp_Keywords.VisualBasicKeywords, Copyright_LorriVik.C_Sharp_Keywords.OriginalCodeDirectives, "'", originalOption, App.SourceLanguageDescription);
             // A missing converted file only brings up a message, leaving the previous converted
             // text and its find commands as they were.
             if (File.Exists(convertedFiles[cboFiles.SelectedIndex]))
             {
                 FileUtility.ReadTextFile(convertedFiles[cboFiles.SelectedIndex], out var convertedCode);
-                SyntaxHighlighter.SetText(txtConverted, convertedCode, Copyright_LorriVik.C_Sharp_Keywords.ConvertedCodeKeywords, Copyright_LorriVik.C_Sharp_Keywords.ConvertedCodeDirectives, "//", convertedOption, App.SourceLanguageDescription);
+                SyntaxHighlighter.SetText(txtConverted, convertedCode, Copyright_LorriVik.C_Sharp_Keywords.ConvertedCodeKeywords, Copyright_LorriVik.C_Sharp_Keywords.ConvertedCodeDirectives, "//", convertedOption, App.TargetLanguageDescription);
                 mnuTargetFind.Enabled = true;
                 mnuTargetFindAgain.Enabled = convertedFindTerm.Length > 0;
             }

@@ -625,12 +625,12 @@ internal partial class frmMain
 
             string originalFolder = lsvHistory.SelectedItems[0].SubItems[1].Text;
             // When the destination is a project or solution file, only its folder is used as the
-            // target. A path with no backslash leaves the target unchanged.
+            // target. A path with no directory separator leaves the target unchanged.
             if (StringFunctions.EndsWith(originalFolder, ".sln", false, false) ||
                 StringFunctions.EndsWith(originalFolder, ".csproj", false, false) ||
                 StringFunctions.EndsWith(originalFolder, ".vbproj", false, false))
             {
-                int last = originalFolder.LastIndexOf('\\');
+                int last = originalFolder.LastIndexOf(Path.DirectorySeparatorChar);
                 if (last > -1)
                     TargetFolder = originalFolder.Substring(0, last);
             }

@@ -1,11 +1,11 @@
-// Held back until the project converter's files join the build (ProjectConvertor, ConversionCommands,
-// ProjectFileUtilities, FileUtility in Program.cs and the bridge wait on the conversion engine and
-// FrameworkTypeInfo's type caches); then rename this file to ProjectTests.cs.
-// The code passes are reached behind the free-edition gate, through the worker the gate protects.
+// Issue 6's jobs through the program's own classes, as frmMain joins them. The free-edition gate
+// stays in force: a job started from the window runs up to the gate, which refuses the code passes
+// with its notice, and the code passes are run from the converter the gate protects.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -26,13 +26,62 @@ public class ProjectTests
 		return args[0];
 	}
 
+	static void Handler(object target, string handler, object sender = null)
+	{
+		target.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance)
+			.Invoke(target, new object[] { sender, EventArgs.Empty });
+	}
+
+	// The main window as Main starts it in the free edition (no code validates), with no arguments.
+	static frmMain Window(params string[] args)
+	{
+		App.IsFreemium = !App.UpdateRegistrationInfoFromKeystore();
+		AppUI.EnvIsBatchConversion = args.Length > 0;
+		typeof(frmMain).GetField("_args", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, args);
+		UserPreferences.ShownTranslationOffer = true;
+		frmMain window = new frmMain();
+		return window;
+	}
+
+	// Runs a job and answers every window it opens (message boxes, the wait dialog) by closing it;
+	// returns the texts of the message boxes.
+	static List<string> Run(Action job)
+	{
+		List<string> messages = new List<string>();
+		HashSet<Form> seen = new HashSet<Form>(Application.OpenForms.Cast<Form>());
+		using (Timer timer = new Timer { Interval = 100 })
+		{
+			timer.Tick += (s, e) =>
+			{
+				foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+					if (seen.Add(form))
+					{
+						FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+						if (text != null)
+							messages.Add((string)text.GetValue(form));
+						form.Close();
+					}
+			};
+			timer.Start();
+			job();
+		}
+		return messages;
+	}
+
 	static void RunPasses(string source, string target, bool web)
 	{
 		Type argsType = typeof(ProjectConvertor).GetNestedType("CoversionArgs", BindingFlags.NonPublic);
 		object args = Activator.CreateInstance(argsType, BindingFlags.Public | BindingFlags.Instance, null,
 			new object[] { web, new List<string> { Path.Combine(source, "Module1.vb") }, target, new List<string> { "" } }, null);
 		AppUI.EnvIsBatchConversion = true;
-		Call("convertProjectAndCodeFilesBackground", null, new DoWorkEventArgs(args));
+		try
+		{
+			Call("convertProjectAndCodeFilesBackground", null, new DoWorkEventArgs(args));
+		}
+		finally
+		{
+			AppUI.EnvIsBatchConversion = false;
+		}
 	}
 
 	const string VbProject = "<Project ToolsVersion=\"4.0\" xmlns=\"http://schemas.microsoft.com/developer/msbuild/2003\">\r\n"
@@ -44,6 +93,53 @@ public class ProjectTests
 		+ "  <ItemGroup>\r\n    <Compile Include=\"Module1.vb\" />\r\n    <Compile Include=\"My Project\\AssemblyInfo.vb\" />\r\n  </ItemGroup>\r\n"
 		+ "  <Import Project=\"$(MSBuildToolsPath)\\Microsoft.VisualBasic.targets\" />\r\n</Project>\r\n";
 
+	// A small project (no references, one module) in folder\name.vbproj; returns its path.
+	static string WriteProject(string folder, string name)
+	{
+		Directory.CreateDirectory(folder);
+		File.WriteAllText(Path.Combine(folder, "Module1.vb"), "Module Module1\r\n    Sub Main()\r\n    End Sub\r\nEnd Module\r\n");
+		string project = Path.Combine(folder, name + ".vbproj");
+		File.WriteAllText(project, "<Project ToolsVersion=\"4.0\" xmlns=\"http://schemas.microsoft.com/developer/msbuild/2003\">\r\n"
+			+ "  <ItemGroup>\r\n    <Compile Include=\"Module1.vb\" />\r\n  </ItemGroup>\r\n</Project>\r\n");
+		return project;
+	}
+
+	static void ForgetHistory(string sourceFolder)
+	{
+		foreach (string key in TorbeLio.DorbevoStorageHistoryItems.Keys.Where(k => k.StartsWith(sourceFolder)).ToList())
+			TorbeLio.DeleteHistoryItem(key);
+	}
+
+	// A1: a solution chosen in the window is written for C# with its project; the gate refuses
+	// the code passes with its notice, and the project is entered in the history.
+	[Fact]
+	public void A1_ASolutionFromTheWindowIsWrittenWithItsProjectForCSharp()
+	{
+		string source = NewFolder(), target = NewFolder();
+		WriteProject(Path.Combine(source, "Lib"), "Lib");
+		File.WriteAllText(Path.Combine(source, "S.sln"), "Project(\"{F184B08F-C81C-45F6-A57F-5ABD9991F28F}\") = \"Lib\", \"Lib\\Lib.vbproj\", \"{1}\"\r\nEndProject\r\n");
+		try
+		{
+			List<string> messages;
+			using (frmMain window = Window())
+			{
+				window.ProjectSource = Path.Combine(source, "S.sln");
+				window.TargetFolder = target;
+				messages = Run(() => Handler(window, "cmdConvert_Click"));
+			}
+			Assert.Equal(new[] { Notices.LimitsAltered(), "No lines of code were converted." }, messages);
+			Assert.Contains("\"Lib\\Lib.csproj\"", File.ReadAllText(Path.Combine(target, "S.sln")));
+			Assert.Contains("<Compile Include=\"Module1.cs\" />", File.ReadAllText(Path.Combine(target, "Lib", "Lib.csproj")));
+			Assert.False(File.Exists(Path.Combine(target, "Lib", "Module1.cs")));
+			Assert.Contains(TorbeLio.DorbevoStorageHistoryItems.Keys, key => key.StartsWith(source));
+		}
+		finally
+		{
+			ForgetHistory(source);
+		}
+	}
+
+	// A1, behind the gate: the code passes write the converted file.
 	[Fact]
 	public void A1_CodePassesWriteTheConvertedFiles()
 	{
@@ -55,101 +151,133 @@ public class ProjectTests
 		Assert.Contains("Main", converted);
 	}
 
+	// A2, behind the folder gate: the passes ConvertFolder runs after it convert the code files,
+	// the pages' code-behind, and a project in a subfolder.
 	[Fact]
-	public void MSBuildProjectFileIsRewrittenForCSharp()
+	public void A2_AFolderOfCodeFilesPagesAndProjectsIsConverted()
 	{
-		ProjectConvertor.ResetConversionHistory();
-		string text = (string)Call("ConvertMSBuildProjectFile", VbProject, false);
-		Assert.Contains("<Compile Include=\"Module1.cs\" />", text);
-		Assert.Contains("<Compile Include=\"Properties\\AssemblyInfo.cs\" />", text);
-		Assert.Contains("Microsoft.CSharp.targets", text);
-		Assert.Contains("<DefineConstants>DEBUG;TRACE</DefineConstants>", text);
-		Assert.Contains("<WarningLevel>", text);
-		Assert.DoesNotContain("OptionStrict", text);
-		Assert.DoesNotContain("DefineDebug", text);
-		Assert.DoesNotContain("NoWarn", text);
-		Assert.Equal("MyApp", ProjectConvertor.RootNamespace);
-		Assert.Equal("Module1", ProjectConvertor.StartupObject);
-		ProjectConvertor.ResetConversionHistory();
-	}
-
-	[Fact]
-	public void TheVisualBasicReferenceIsAddedOnceWhenAsked()
-	{
-		bool saved = ConverterOptions.IncludeVbProjectReference;
+		string source = NewFolder(), target = NewFolder();
+		File.WriteAllText(Path.Combine(source, "Util.vb"), "Public Module Util\r\nEnd Module\r\n");
+		File.WriteAllText(Path.Combine(source, "Default.aspx"), "<%@ Page Language=\"VB\" CodeFile=\"Default.aspx.vb\" Inherits=\"_Default\" %>\r\n");
+		File.WriteAllText(Path.Combine(source, "Default.aspx.vb"), "Partial Class _Default\r\n    Inherits System.Web.UI.Page\r\nEnd Class\r\n");
+		WriteProject(Path.Combine(source, "Lib"), "Lib");
+		int files = 0, lines = 0, converted = 0;
+		bool inAppCode = false;
 		try
 		{
-			ConverterOptions.IncludeVbProjectReference = true;
-			string text = (string)Call("ConvertMSBuildProjectFile", VbProject, false);
-			Assert.Contains("<Reference Include=\"Microsoft.VisualBasic\" />", text);
-			text = (string)Call("ConvertMSBuildProjectFile", VbProject.Replace("<Reference Include=\"System\" />",
-				"<Reference Include=\"Microsoft.VisualBasic\" />\r\n    <Reference Include=\"System\" />"), false);
-			Assert.Equal(text.IndexOf("Microsoft.VisualBasic\""), text.LastIndexOf("Microsoft.VisualBasic\""));
-			ConverterOptions.IncludeVbProjectReference = false;
-			text = (string)Call("ConvertMSBuildProjectFile", VbProject, false);
-			Assert.DoesNotContain("Microsoft.VisualBasic\"", text);
+			List<string> messages;
+			using (frmMain window = Window())
+				messages = Run(() =>
+				{
+					ProjectFolderConversion.CountCodeLines(source, target, source, target, ref files, ref lines);
+					ProjectFolderConversion.ConvertSolutionsAndProjects(source, target, source, target, ref converted);
+					ProjectFolderConversion.ConvertAppCodeFolders(source, target, source, target, ref converted, ref inAppCode, new List<string>(), new List<string>());
+					ProjectFolderConversion.ConvertWebSiteFolder(source, target, source, target);
+				});
+			Assert.True(File.Exists(Path.Combine(target, "Util.cs")));
+			Assert.Contains("partial class _Default", File.ReadAllText(Path.Combine(target, "Default.aspx.cs")));
+			// The page's own code goes through the snippet converter, whose gate refuses it.
+			Assert.Equal(new[] { Notices.LimitsAltered() }, messages);
+			Assert.False(File.Exists(Path.Combine(target, "Default.aspx")));
+			Assert.True(File.Exists(Path.Combine(target, "Lib", "Lib.csproj")));
+			Assert.True(File.Exists(Path.Combine(target, "Lib", "Module1.cs")));
 		}
 		finally
 		{
-			ConverterOptions.IncludeVbProjectReference = saved;
-			ProjectConvertor.ResetConversionHistory();
+			ForgetHistory(source);
 		}
 	}
 
+	// A6: a saved group chosen from Convert Group converts each of its projects in turn.
 	[Fact]
-	public void LegacyProjectFileIsRewrittenForCSharp()
+	public void A6_AProjectGroupConvertsEachOfItsProjects()
 	{
-		string legacy = "<VisualStudioProject>\r\n    <VisualBasic>\r\n        <Config\r\n            Name = \"Debug\"\r\n"
-			+ "            DefineConstants = \"\"\r\n        />\r\n        <File RelPath = \"Main.vb\" />\r\n    </VisualBasic>\r\n</VisualStudioProject>\r\n";
-		string text = (string)Call("ConvertLegacyProjectFile", legacy);
-		Assert.Contains("<CSHARP>", text);
-		Assert.Contains("RelPath = \"Main.cs\"", text);
-		Assert.Contains("DefineConstants = \"DEBUG;TRACE;", text);
-		ProjectConvertor.ResetConversionHistory();
+		string source = NewFolder(), target = NewFolder(), group = "Group " + Guid.NewGuid().ToString("N");
+		TorbeLio.AddProjectToGroup(group, WriteProject(Path.Combine(source, "A"), "A"), Path.Combine(target, "A"));
+		TorbeLio.AddProjectToGroup(group, WriteProject(Path.Combine(source, "B"), "B"), Path.Combine(target, "B"));
+		try
+		{
+			List<string> messages;
+			using (frmMain window = Window())
+				messages = Run(() => window.ProjectGroupMenuItem_Click(new ToolStripMenuItem(group), EventArgs.Empty));
+			Assert.True(File.Exists(Path.Combine(target, "A", "A.csproj")));
+			Assert.True(File.Exists(Path.Combine(target, "B", "B.csproj")));
+			Assert.Equal("The conversion of the project group " + group + " is complete.", messages.Last());
+		}
+		finally
+		{
+			TorbeLio.DeleteProjectGroup(group);
+			ForgetHistory(source);
+		}
 	}
 
-	[Fact(Skip = "pending fix")]
-	public void SolutionTextPointsAtTheConvertedProjects()
-	{
-		string solution = "Project(\"{F184B08F-C81C-45F6-A57F-5ABD9991F28F}\") = \"Lib\", \"Lib\\Lib.vbproj\", \"{1}\"\r\nEndProject\r\n";
-		List<string> projects = new List<string>(), folders = new List<string>();
-		ConversionCommands.ConvertSolutionText(ref solution, projects, folders);
-		Assert.Contains("\"Lib\\Lib.csproj\"", solution);
-		Assert.Contains("{FAE04EC0-301F-11D3-BF4B-00C04F79EFBC}", solution);
-		Assert.Equal(new[] { "Lib\\Lib.vbproj" }, projects);
-		Assert.Equal(new[] { "Lib" }, folders);
-	}
-
+	// A7: Repeat this Conversion fills the inputs from the history entry and converts again.
 	[Fact]
-	public void ProjectItemsKeepTheirFoldersAndGetCSharpNames()
+	public void A7_RepeatingAHistoryEntryConvertsItsProjectAgain()
 	{
 		string source = NewFolder(), target = NewFolder();
-		Directory.CreateDirectory(Path.Combine(source, "Sub"));
-		File.WriteAllText(Path.Combine(source, "Sub", "A.vb"), "");
-		string text = "<Project>\r\n  <ItemGroup>\r\n    <Compile Include=\"Sub\\A.vb\" />\r\n  </ItemGroup>\r\n</Project>\r\n";
-		List<string> code = new List<string>(), codeFolders = new List<string>(), other = new List<string>(), otherFolders = new List<string>();
-		ProjectFileUtilities.GetIncludedFiles(ref text, source, code, codeFolders, other, otherFolders);
-		Assert.Single(code);
-		Assert.Equal(Path.Combine(target, "Sub", "A.cs"), ProjectFileUtilities.GetOutputPath("A.vb", target, codeFolders[0], false));
+		string project = WriteProject(source, "P");
+		TorbeLio.SaveHistoryItem(project, Path.Combine(target, "P.csproj"), 0, 0, 0);
+		try
+		{
+			using (frmMain window = Window())
+			{
+				window.Show();
+				window.FolderSource = source;
+				Field<ListView>(window, "lsvHistory").Items.Cast<ListViewItem>().First(item => item.Text == project).Selected = true;
+				Run(() => window.mnuRepeatConversion_Click(null, EventArgs.Empty));
+				Assert.Equal(project, window.ProjectSource);
+				Assert.Equal(target, window.TargetFolder);
+			}
+			Assert.True(File.Exists(Path.Combine(target, "P.csproj")));
+		}
+		finally
+		{
+			ForgetHistory(source);
+		}
 	}
 
+	// A8: Cancel in the window stops the code passes before a converted file is written.
 	[Fact]
-	public void AMissingTargetFolderIsCreated()
+	public void A8_CancelStopsThePassesBeforeAFileIsWritten()
 	{
-		string source = NewFolder();
-		string fresh = Path.Combine(NewFolder(), "New");
-		Assert.True(FileUtility.ValidateTargetPath(fresh, source));
-		Assert.True(Directory.Exists(fresh));
+		string source = NewFolder(), target = NewFolder();
+		File.WriteAllText(Path.Combine(source, "Module1.vb"), "Module Module1\r\nEnd Module\r\n");
+		using (frmMain window = Window())
+			Handler(window, "cmdCancel_Click");
+		try
+		{
+			RunPasses(source, target, false);
+		}
+		finally
+		{
+			App.CancelRequested = false;
+		}
+		Assert.False(File.Exists(Path.Combine(target, "Module1.cs")));
 	}
 
+	// A10: started with "<project> <target folder> <settings.dat>", the window imports the
+	// settings and converts the project; the gate refuses the code passes with its notice.
 	[Fact]
-	public void RelativePathsAreTakenBetweenFolders()
+	public void A10_TheCommandLineImportsTheSettingsAndConvertsTheProject()
 	{
-		Assert.Equal("c" + Path.DirectorySeparatorChar + "d.vb", FileUtility.GetRelativePath("/a/b/", "/a/b/c/d.vb").Replace('/', Path.DirectorySeparatorChar));
-		string first, second;
-		FileUtility.ProcessExportProject("C:/a/b/c", "C:/a/x", out first, out second);
-		Assert.Equal(Path.DirectorySeparatorChar + "b" + Path.DirectorySeparatorChar + "c" + Path.DirectorySeparatorChar, first);
-		Assert.Equal(Path.DirectorySeparatorChar + "x" + Path.DirectorySeparatorChar, second);
+		string source = NewFolder(), target = NewFolder();
+		string project = WriteProject(source, "P"), settings = Path.Combine(source, "Backup.dat");
+		typeof(TorbeLio).GetMethod("SaveSettings", BindingFlags.NonPublic | BindingFlags.Static, null, new[] { typeof(string) }, null)
+			.Invoke(null, new object[] { settings });
+		try
+		{
+			List<string> messages;
+			using (frmMain window = Window(project, target, settings))
+				messages = Run(() => Handler(window, "frmMain_Load"));
+			Assert.Equal(new[] { Notices.LimitsAltered(), "No lines of code were converted." }, messages);
+			Assert.True(File.Exists(Path.Combine(target, "P.csproj")));
+		}
+		finally
+		{
+			AppUI.EnvIsBatchConversion = false;
+			ForgetHistory(source);
+		}
 	}
 
 	static T Field<T>(object owner, string name)
@@ -250,34 +378,138 @@ public class ProjectTests
 		Assert.Equal("3", line);
 	}
 
+	// B5: Remove from this List drops the chosen entry; Clear Entire List empties the list.
 	[Fact]
-	public void A8_ACancelledRunWritesNoConvertedFile()
+	public void B5_HistoryEntriesAreRemovedAndCleared()
 	{
-		string source = NewFolder(), target = NewFolder();
-		File.WriteAllText(Path.Combine(source, "Module1.vb"), "Module Module1\r\nEnd Module\r\n");
-		App.CancelRequested = true;
+		Dictionary<string, List<KeyValuePair<string, string>>> saved = new Dictionary<string, List<KeyValuePair<string, string>>>(TorbeLio.DorbevoStorageHistoryItems);
+		TorbeLio.SaveHistoryItem("/a/A.vbproj", "/b/A.csproj", 0, 0, 0);
+		TorbeLio.SaveHistoryItem("/a/B.vbproj", "/b/B.csproj", 0, 0, 0);
 		try
 		{
-			RunPasses(source, target, false);
+			using (frmMain window = Window())
+			{
+				window.Show();
+				ListView history = Field<ListView>(window, "lsvHistory");
+				history.Items.Cast<ListViewItem>().First(item => item.Text == "/a/A.vbproj").Selected = true;
+				Handler(window, "mnuDeleteFromList_Click");
+				Assert.Equal(new[] { "/a/B.vbproj" }, history.Items.Cast<ListViewItem>().Select(item => item.Text).Where(text => text.StartsWith("/a/")));
+				Handler(window, "mnuClearEntireList_Click");
+				Assert.Empty(history.Items);
+				Assert.Empty(TorbeLio.DorbevoStorageHistoryItems);
+			}
 		}
 		finally
 		{
-			App.CancelRequested = false;
+			TorbeLio.ClearAllHistoryItems();
+			foreach (KeyValuePair<string, List<KeyValuePair<string, string>>> item in saved)
+				TorbeLio.DorbevoStorageHistoryItems[item.Key] = item.Value;
 		}
-		Assert.False(File.Exists(Path.Combine(target, "Module1.cs")));
 	}
 
-	[Fact(Skip = "pending fix")]
-	public void A2_AFolderOfCodeFilesAndPagesIsConverted()
+	// Project and solution files: the MSBuild and the legacy project formats and the solution's
+	// project lines are rewritten for C#.
+	[Fact]
+	public void ProjectAndSolutionFilesAreRewrittenForCSharp()
 	{
+		ProjectConvertor.ResetConversionHistory();
+		string text = (string)Call("ConvertMSBuildProjectFile", VbProject, false);
+		Assert.Contains("<Compile Include=\"Module1.cs\" />", text);
+		Assert.Contains("<Compile Include=\"Properties\\AssemblyInfo.cs\" />", text);
+		Assert.Contains("Microsoft.CSharp.targets", text);
+		Assert.Contains("<DefineConstants>DEBUG;TRACE</DefineConstants>", text);
+		Assert.Contains("<WarningLevel>", text);
+		Assert.DoesNotContain("OptionStrict", text);
+		Assert.DoesNotContain("DefineDebug", text);
+		Assert.DoesNotContain("NoWarn", text);
+		Assert.Equal("MyApp", ProjectConvertor.RootNamespace);
+		Assert.Equal("Module1", ProjectConvertor.StartupObject);
+		ProjectConvertor.ResetConversionHistory();
+
+		string legacy = "<VisualStudioProject>\r\n    <VisualBasic>\r\n        <Config\r\n            Name = \"Debug\"\r\n"
+			+ "            DefineConstants = \"\"\r\n        />\r\n        <File RelPath = \"Main.vb\" />\r\n    </VisualBasic>\r\n</VisualStudioProject>\r\n";
+		text = (string)Call("ConvertLegacyProjectFile", legacy);
+		Assert.Contains("<CSHARP>", text);
+		Assert.Contains("RelPath = \"Main.cs\"", text);
+		Assert.Contains("DefineConstants = \"DEBUG;TRACE;", text);
+		ProjectConvertor.ResetConversionHistory();
+
+		string solution = "Microsoft Visual Studio Solution File\r\nProject(\"{F184B08F-C81C-45F6-A57F-5ABD9991F28F}\") = \"Lib\", \"..\\Lib\\Lib.vbproj\", \"{1}\"\r\nEndProject\r\n";
+		List<string> projects = new List<string>(), folders = new List<string>();
+		ConversionCommands.ConvertSolutionText(ref solution, projects, folders);
+		Assert.Contains("\"Lib\\Lib.csproj\"", solution);
+		Assert.Contains("{FAE04EC0-301F-11D3-BF4B-00C04F79EFBC}", solution);
+		Assert.Equal(new[] { "..\\Lib\\Lib.vbproj" }, projects);
+		Assert.Equal(new[] { "Lib" }, folders);
+	}
+
+	// References: the Microsoft.VisualBasic reference is added once when the option asks for it;
+	// references that resolve nowhere are listed for the assembly-resolution dialog.
+	[Fact]
+	public void ReferencesAreAddedOnceAndUnresolvedOnesListed()
+	{
+		bool saved = ConverterOptions.IncludeVbProjectReference;
+		try
+		{
+			ConverterOptions.IncludeVbProjectReference = true;
+			string text = (string)Call("ConvertMSBuildProjectFile", VbProject.Replace("<Reference Include=\"System\" />",
+				"<Reference Include=\"Microsoft.VisualBasic\" />\r\n    <Reference Include=\"System\" />"), false);
+			Assert.Equal(text.IndexOf("Microsoft.VisualBasic\""), text.LastIndexOf("Microsoft.VisualBasic\""));
+			Assert.True(text.IndexOf("Microsoft.VisualBasic\"") > -1);
+			ConverterOptions.IncludeVbProjectReference = false;
+			text = (string)Call("ConvertMSBuildProjectFile", VbProject, false);
+			Assert.DoesNotContain("Microsoft.VisualBasic\"", text);
+		}
+		finally
+		{
+			ConverterOptions.IncludeVbProjectReference = saved;
+			ProjectConvertor.ResetConversionHistory();
+		}
+		List<UnresolvedAssembly> missing = new List<UnresolvedAssembly>();
+		ProjectFileUtilities.ResolveReferences(NewFolder(), "<Reference Include=\"System\" />\r\n<Reference Include=\"Nowhere.Lib\" />\r\n"
+			+ "<ProjectReference Include=\"..\\Other\\Other.vbproj\">\r\n  <Name>Other</Name>\r\n</ProjectReference>\r\n", missing, new List<string>());
+		Assert.Equal(new[] { "Nowhere.Lib" }, missing.Select(item => item.AssemblyName).Where(name => !string.IsNullOrEmpty(name)));
+		Assert.Equal(new[] { "Other" }, missing.Select(item => item.ProjectName).Where(name => !string.IsNullOrEmpty(name)));
+	}
+
+	// Relative paths: between folders, from a project's items to their output, and between the
+	// source and target roots of a web site.
+	[Fact]
+	public void RelativePathsAreTakenBetweenFolders()
+	{
+		Assert.Equal("c" + Path.DirectorySeparatorChar + "d.vb", FileUtility.GetRelativePath("/a/b/", "/a/b/c/d.vb").Replace('/', Path.DirectorySeparatorChar));
+		string first, second;
+		FileUtility.ProcessExportProject("C:/a/b/c", "C:/a/x", out first, out second);
+		Assert.Equal(Path.DirectorySeparatorChar + "b" + Path.DirectorySeparatorChar + "c" + Path.DirectorySeparatorChar, first);
+		Assert.Equal(Path.DirectorySeparatorChar + "x" + Path.DirectorySeparatorChar, second);
+
 		string source = NewFolder(), target = NewFolder();
-		File.WriteAllText(Path.Combine(source, "Util.vb"), "Public Module Util\r\nEnd Module\r\n");
-		File.WriteAllText(Path.Combine(source, "Default.aspx"), "<%@ Page Language=\"VB\" CodeFile=\"Default.aspx.vb\" Inherits=\"_Default\" %>\r\n");
-		File.WriteAllText(Path.Combine(source, "Default.aspx.vb"), "Partial Class _Default\r\n    Inherits System.Web.UI.Page\r\nEnd Class\r\n");
-		AppUI.EnvIsBatchConversion = true;
-		ProjectFolderConversion.ConvertWebSiteFolder(source, target, source, target);
-		Assert.True(File.Exists(Path.Combine(target, "Util.cs")));
-		Assert.True(File.Exists(Path.Combine(target, "Default.aspx.cs")));
-		Assert.Contains("Default.aspx.cs", File.ReadAllText(Path.Combine(target, "Default.aspx")));
+		Directory.CreateDirectory(Path.Combine(source, "Sub"));
+		File.WriteAllText(Path.Combine(source, "Sub", "A.vb"), "");
+		string text = "<Project>\r\n  <ItemGroup>\r\n    <Compile Include=\"Sub\\A.vb\" />\r\n  </ItemGroup>\r\n</Project>\r\n";
+		List<string> code = new List<string>(), codeFolders = new List<string>(), other = new List<string>(), otherFolders = new List<string>();
+		ProjectFileUtilities.GetIncludedFiles(ref text, source, code, codeFolders, other, otherFolders);
+		Assert.Single(code);
+		Assert.Equal(Path.Combine(target, "Sub", "A.cs"), ProjectFileUtilities.GetOutputPath("A.vb", target, codeFolders[0], false));
+	}
+
+	// Target folders: a missing one is created; the source folder itself, a folder inside it, and a
+	// target too shallow for the items' relative paths are refused with a message.
+	[Fact]
+	public void TargetFoldersAreCheckedBeforeConverting()
+	{
+		string source = NewFolder(), fresh = Path.Combine(NewFolder(), "New");
+		AppUI.MainForm = null;
+		bool created = false, same = true, inside = true, shallow = true;
+		List<string> messages = Run(() =>
+		{
+			created = FileUtility.ValidateTargetPath(fresh, source);
+			same = FileUtility.ValidateTargetPath(source, source);
+			inside = FileUtility.ValidateTargetPath(Path.Combine(source, "Out"), source);
+			shallow = ProjectFileUtilities.ValidateTargetPath("/t", new List<string> { "A.vb" }, new List<string> { "..\\..\\x" });
+		});
+		Assert.True(created && Directory.Exists(fresh));
+		Assert.False(same || inside || shallow);
+		Assert.Equal(3, messages.Count);
 	}
 }

@@ -43,9 +43,9 @@ public class ProjectTests
 		return window;
 	}
 
-	// Runs a job and answers every window it opens (message boxes, the wait dialog) by closing it;
-	// returns the texts of the message boxes.
-	static List<string> Run(Action job)
+	// Runs a job and answers every window it opens (message boxes, the wait dialog) by closing it,
+	// after handing it to look; returns the texts of the message boxes.
+	static List<string> Run(Action job, Action<Form> look = null)
 	{
 		List<string> messages = new List<string>();
 		HashSet<Form> seen = new HashSet<Form>(Application.OpenForms.Cast<Form>());
@@ -56,10 +56,12 @@ public class ProjectTests
 				foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
 					if (seen.Add(form))
 					{
+						if (look != null)
+							look(form);
 						FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
 						if (text != null)
 							messages.Add((string)text.GetValue(form));
-						form.Close();
+						form.BeginInvoke((Action)form.Close);
 					}
 			};
 			timer.Start();
@@ -444,7 +446,8 @@ public class ProjectTests
 	}
 
 	// References: the Microsoft.VisualBasic reference is added once when the option asks for it;
-	// references that resolve nowhere are listed for the assembly-resolution dialog.
+	// references that resolve nowhere are listed in the assembly-resolution dialog, which asks
+	// before going on without them.
 	[Fact]
 	public void ReferencesAreAddedOnceAndUnresolvedOnesListed()
 	{
@@ -470,6 +473,16 @@ public class ProjectTests
 			+ "<ProjectReference Include=\"..\\Other\\Other.vbproj\">\r\n  <Name>Other</Name>\r\n</ProjectReference>\r\n", missing, new List<string>());
 		Assert.Equal(new[] { "Nowhere.Lib" }, missing.Select(item => item.AssemblyName).Where(name => !string.IsNullOrEmpty(name)));
 		Assert.Equal(new[] { "Other" }, missing.Select(item => item.ProjectName).Where(name => !string.IsNullOrEmpty(name)));
+		string[] listed = null;
+		bool carryOn = true;
+		List<string> asked = Run(() => new frmAssemblyResolution(null, "", "P.vbproj", missing, ref carryOn), form =>
+		{
+			if (form is frmAssemblyResolution)
+				listed = Field<ListView>(form, "lsvUnresolved").Items.Cast<ListViewItem>().Select(item => item.Text).ToArray();
+		});
+		Assert.Equal(new[] { "Nowhere.Lib", "Other" }, listed);
+		Assert.Equal(new[] { "Some assemblies have not been resolved. Continue with the conversion anyway?" }, asked);
+		Assert.False(carryOn);
 	}
 
 	// Relative paths: between folders, from a project's items to their output, and between the

@@ -2,46 +2,46 @@
 /// Settings of an enum or enum-like class, copied from the source declaration or inherited from an
 /// ancestor enum.
 /// </summary>
-internal class EnumClassProperties
+internal class VariableDefinition
 {
 	internal string Name;
-	internal string ContainerName;
+	internal string ClassName;
 	internal string RootNamespace;
 	internal string NamespaceName;
-	internal bool ProjectOption;
-	internal bool IsClassStyle;
-	internal bool HasGetter;
-	internal bool HasSetter;
-	internal bool IsReadOnly;
+	internal bool _g794;
+	internal bool IsProperty;
+	internal bool hasSetter;
+	internal bool hasGetter;
+	internal bool _g1893;
 	internal bool IsComparable;
-	internal bool IsFormattable;
-	internal bool IsFlags;
-	internal bool IsSerializable;
-	internal bool IsVisible;
-	internal bool IsModule;
-	internal bool IsNested;
-	internal bool IsShadowing;
+	internal bool _g2397;
+	internal bool _g578;
+	internal bool _g579;
+	internal bool IsStatic;
+	internal bool IsPrivate;
+	internal bool _g1554;
+	internal bool _g2398;
 	internal bool IsSingleValue;
-	internal bool IsInterface;
-	internal _g2381 Kind;
-	internal int MemberCount;
-	internal int Style;
-	internal System.Collections.Generic.List<_g1529> Members;
+	internal bool HasAlias;
+	internal NamingConflict Alias;
+	internal int _g582;
+	internal int Copyright_LorriVik_g2400;
+	internal System.Collections.Generic.List<_g1529> _g799;
 	internal bool IsProcessed;
 	internal bool IsWritten;
-	internal _g577 Settings;
-	internal Copyright_LorriVik_g2350 AncestorInfo = null;
-	internal string Annotation = "";
+	internal LanguageMapTable _g801;
+	internal VariableTypeInfo Type = null;
+	internal string InheritanceChain = "";
 
-	internal string UnderlyingType = "";
+	internal string Copyright_LorriVik_g1895 = "";
 
-	internal EnumClassProperties(string name, string containerName, string ancestorName, string ancestorArguments, string ancestorAlias, bool isModule, bool isNested, bool isClassStyle, bool isFlags, bool isSerializable, bool isVisible, bool isInterface, _g2381 kind, bool isPublic, bool isFriend, bool isShadowing, bool noGetter, bool noSetter, bool isReadOnly, bool isComparable, bool isFormattable, string underlyingType, int memberCount, int style, System.Collections.Generic.List<_g1529> members, bool useSettings, bool isQualified, _g472 ancestorData, bool keepContainer)
+	internal VariableDefinition(string name, string containerName, string ancestorName, string ancestorArguments, string ancestorAlias, bool isModule, bool isNested, bool isClassStyle, bool isFlags, bool isSerializable, bool isVisible, bool isInterface, NamingConflict kind, bool isPublic, bool isFriend, bool isShadowing, bool noGetter, bool noSetter, bool isReadOnly, bool isComparable, bool isFormattable, string underlyingType, int memberCount, int style, System.Collections.Generic.List<_g1529> members, bool useSettings, bool isQualified, IndexPairs ancestorData, bool keepContainer)
 	{
 		this.Name = name;
-		this.ContainerName = containerName;
+		this.ClassName = containerName;
 		// Single-value needs style 1 and a name that passes the check against the joined pair of
 		// constants.
-		this.IsSingleValue = style == 1 && _g1332._g1343(name, Copyright_LorriVik_g2160._g2251 + Copyright_LorriVik_g2160._g2208);
+		this.IsSingleValue = style == 1 && StringFunctions.EqualsIgnoreCase(name, Keywords.For + Keywords.Each);
 
 		// Namespace precedence: a kept container first, then the ancestor name when the switch is
 		// set, then the project namespaces.
@@ -50,7 +50,7 @@ internal class EnumClassProperties
 			this.RootNamespace = "";
 			this.NamespaceName = containerName;
 		}
-		else if (_g1159._g1167)
+		else if (DefaultInstanceConverter.AddingDefaultInstanceProperty)
 		{
 			// The root is the ancestor name up to its first dot, e.g. "A.B.C" gives "A"; no dot
 			// gives an empty root.
@@ -67,10 +67,10 @@ internal class EnumClassProperties
 
 			this.NamespaceName = ancestorName;
 		}
-		else if (this.ContainerName.Length > 0)
+		else if (this.ClassName.Length > 0)
 		{
-			this.RootNamespace = _g719._g767;
-			this.NamespaceName = _g719._g769;
+			this.RootNamespace = PreprocessDirectiveStack.NamespaceNesting;
+			this.NamespaceName = PreprocessDirectiveStack.TypeAndNamespaceNesting;
 		}
 		else
 		{
@@ -78,21 +78,21 @@ internal class EnumClassProperties
 			this.NamespaceName = "";
 		}
 
-		this.ProjectOption = _g719.Copyright_LorriVik_g745;
-		this.IsClassStyle = isClassStyle;
-		this.IsFlags = isFlags;
-		this.IsSerializable = isSerializable;
+		this._g794 = PreprocessDirectiveStack.OuterTypeHasGenericTypeParameters;
+		this.IsProperty = isClassStyle;
+		this._g578 = isFlags;
+		this._g579 = isSerializable;
 		// Public or friend access always makes the type visible, whatever isVisible says.
-		this.IsVisible = isPublic || isFriend ? true : isVisible;
-		this.IsShadowing = isShadowing;
-		this.IsModule = isModule;
-		this.IsNested = isNested;
-		this.IsInterface = isInterface;
-		this.Kind = kind;
+		this.IsStatic = isPublic || isFriend ? true : isVisible;
+		this._g2398 = isShadowing;
+		this.IsPrivate = isModule;
+		this._g1554 = isNested;
+		this.HasAlias = isInterface;
+		this.Alias = kind;
 
-		if (this.IsVisible && _g719._g751 == 0)
+		if (this.IsStatic && PreprocessDirectiveStack.CodeNestingLevel == 0)
 		{
-			_g856._g858(this.NamespaceName, true);
+			NamespaceTree.AddTable(this.NamespaceName, true);
 		}
 
 		// Accessor and interface flags are set only for class style; otherwise they stay false.
@@ -100,57 +100,101 @@ internal class EnumClassProperties
 		{
 			if (noGetter)
 			{
-				this.HasGetter = false;
+				this.hasSetter = false;
 			}
 			else
 			{
-				this.HasGetter = true;
+				this.hasSetter = true;
 			}
 			if (noSetter)
 			{
-				this.HasSetter = false;
+				this.hasGetter = false;
 			}
 			else
 			{
-				this.HasSetter = true;
+				this.hasGetter = true;
 			}
-			this.IsReadOnly = isReadOnly;
+			this._g1893 = isReadOnly;
 			this.IsComparable = isComparable;
-			this.IsFormattable = isFormattable;
+			this._g2397 = isFormattable;
 		}
 
-		this.UnderlyingType = underlyingType;
-		this.MemberCount = memberCount;
-		this.Style = style;
-		this.Members = members;
+		this.Copyright_LorriVik_g1895 = underlyingType;
+		this._g582 = memberCount;
+		this.Copyright_LorriVik_g2400 = style;
+		this._g799 = members;
 
 		// An empty ancestor name leaves AncestorInfo null.
 		if (ancestorName.Length > 0)
 		{
-			this.AncestorInfo = new Copyright_LorriVik_g2350(ancestorName, ancestorArguments, ancestorAlias, false, ancestorData, isQualified);
+			this.Type = new VariableTypeInfo(ancestorName, ancestorArguments, ancestorAlias, false, ancestorData, isQualified);
 		}
 
 		// Settings are built after the fields they read, so this must stay last.
-		this.Settings = new _g577(this.IsFlags, this.IsSerializable, this.IsClassStyle, (this.MemberCount > 0), this.MemberCount, this.Style, useSettings);
+		this._g801 = new LanguageMapTable(this._g578, this._g579, this.IsProperty, (this._g582 > 0), this._g582, this.Copyright_LorriVik_g2400, useSettings);
+
+		// Moved from the record written from the callers (EngineRecords.cs).
+		this.QualifiedClassName = containerName;
+		this.IsInModule = isPublic;
+		this.HasParamArray = useSettings;
+		this.TypeFromFirstParameter = keepContainer;
+		this.Copyright_LorriVik_g855 = this.Type != null && this.Type.IsArray;
 	}
 
 	/// <summary>
 	/// Members and Settings are copied item by item so edits to the copy leave the original alone;
 	/// AncestorInfo stays shared.
 	/// </summary>
-	internal EnumClassProperties Clone
+	internal VariableDefinition Clone
 	{
 		get
 		{
-			EnumClassProperties e = (EnumClassProperties)this.MemberwiseClone();
-			e.Members = _g169._g171<_g1529>(this.Members, delegate(_g1529 c) { return c._g171; } );
+			VariableDefinition e = (VariableDefinition)this.MemberwiseClone();
+			e._g799 = CollectionExtensions.Copy<_g1529>(this._g799, delegate(_g1529 c) { return c._g171; } );
 
-			if (this.Settings != null)
+			if (this._g801 != null)
 			{
-				e.Settings = this.Settings._g171;
+				e._g801 = this._g801.Copy;
 			}
 
 			return e;
 		}
 	}
+	/// <summary>
+	/// The owner name that a qualifier is matched against (set to ClassName, changed on inherited
+	/// copies).
+	/// </summary>
+	internal string QualifiedClassName;
+	internal bool IsInModule;
+	internal bool HasParamArray;
+	internal bool TypeFromFirstParameter;
+	/// <summary>
+	/// Set by ParameterListParser when another member of the same name overlaps this one's
+	/// argument counts, so calls to it must be told apart.
+	/// </summary>
+	internal bool ElvaLin_g800;
+	/// <summary>
+	/// Set by LineConversion.MarkOverloadedMember on a member without parameters that shares its
+	/// name with one that has them, so a following argument list belongs to the other.
+	/// </summary>
+	internal bool _g1717;
+	/// <summary>
+	/// A constant (Const) field, whose value stands for itself.
+	/// </summary>
+	internal bool IsConstant;
+	/// <summary>
+	/// The member's type is an array (as FunctionDefinition.Copyright_LorriVik_g855).
+	/// </summary>
+	internal bool Copyright_LorriVik_g855;
+	/// <summary>
+	/// The namespace of the type the member was inherited into (TypeMembers.CopyInheritedMembers).
+	/// </summary>
+	internal string Namespace = "";
+	/// <summary>
+	/// Left alone by the field rewrite (GlobalVars.ReplaceField); and a field whose unqualified use
+	/// at the start of a "For Each" line is only counted (_g2399). No declaration pass of this
+	/// version sets them.
+	/// </summary>
+	internal bool _g2396;
+	internal bool _g2399;
 }

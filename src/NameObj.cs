@@ -1,35 +1,35 @@
-internal class NameObj
+internal class FunctionDefinition
 {
 	internal string Name;
-	internal string ContainerName;
+	internal string ClassName;
 	internal string RootNamespace;
 	internal string NamespaceName;
-	internal bool ProjectOption;
-	internal bool IsVisible;
-	internal bool IsPartial;
-	internal bool IsModule;
-	internal bool HasAttributes;
-	internal bool IsNested;
+	internal bool _g794;
 	internal bool IsStatic;
+	internal bool IsPartial;
+	internal bool IsPrivate;
+	internal bool _g2384;
+	internal bool _g1554;
+	internal bool _g2386;
 	internal bool IsStaticConverted;
 	internal bool IsAbstract;
-	internal int IndentLevel;
-	internal bool IsSealed;
-	internal bool IsInterface;
-	internal _g2381 Kind;
-	internal EnumClassProperties AncestorEnum;
+	internal int _g2389;
+	internal bool Copyright_LorriVik_g2390;
+	internal bool HasAlias;
+	internal NamingConflict Alias;
+	internal VariableDefinition _g2393;
 
-	internal Copyright_LorriVik_g2350 AncestorInfo;
-	internal string Annotation = "";
+	internal VariableTypeInfo ReturnType;
+	internal string InheritanceChain = "";
 
-	internal NameObj(string name, string containerName, bool isModule, string ancestorName, string ancestorArguments, string ancestorAlias, bool isStatic, bool isVisible, bool unusedFlag, bool isAbstract, bool isNested, bool isPartial, bool isExternal, bool noIndent, bool isSealed, bool isQualified, bool keepContainer, bool isInterface, _g2381 kind, bool hasAttributes)
+	internal FunctionDefinition(string name, string containerName, bool isModule, string ancestorName, string ancestorArguments, string ancestorAlias, bool isStatic, bool isVisible, bool unusedFlag, bool isAbstract, bool isNested, bool isPartial, bool isExternal, bool noIndent, bool isSealed, bool isQualified, bool keepContainer, bool isInterface, NamingConflict kind, bool hasAttributes)
 	{
 		// An empty container yields empty root and namespace names; a container name of null
 		// throws here.
-		this.ContainerName = containerName;
-		if (this.ContainerName.Length > 0)
+		this.ClassName = containerName;
+		if (this.ClassName.Length > 0)
 		{
-			this.RootNamespace = _g719._g767;
+			this.RootNamespace = PreprocessDirectiveStack.NamespaceNesting;
 
 			// With keepContainer the container itself becomes the namespace and no namespace is
 			// registered below.
@@ -39,7 +39,7 @@ internal class NameObj
 			}
 			else
 			{
-				this.NamespaceName = _g719._g769;
+				this.NamespaceName = PreprocessDirectiveStack.TypeAndNamespaceNesting;
 			}
 		}
 		else
@@ -48,45 +48,50 @@ internal class NameObj
 			this.NamespaceName = "";
 		}
 
-		this.ProjectOption = _g719.Copyright_LorriVik_g745;
+		this._g794 = PreprocessDirectiveStack.OuterTypeHasGenericTypeParameters;
 
 		this.Name = name;
-		this.IsStatic = isStatic;
+		this._g2386 = isStatic;
 		// Only a static type can be marked converted; the global switch alone never sets it.
-		this.IsStaticConverted = this.IsStatic && _g1276._g1303;
-		this.IsVisible = isVisible;
-		this.IsModule = isModule;
-		this.IsNested = isNested;
+		this.IsStaticConverted = this._g2386 && ProjectFileUtilities.IsCurrentFileFormDesigner;
+		this.IsStatic = isVisible;
+		this.IsPrivate = isModule;
+		this._g1554 = isNested;
 		this.IsAbstract = isAbstract;
 		// noIndent forces level zero instead of the current indent level.
-		this.IndentLevel = noIndent ? 0 : _g1188._g1189;
-		this.IsSealed = isSealed;
-		this.IsInterface = isInterface;
-		this.Kind = kind;
-		this.HasAttributes = hasAttributes;
+		this._g2389 = noIndent ? 0 : NestingCounter.Depth;
+		this.Copyright_LorriVik_g2390 = isSealed;
+		this.HasAlias = isInterface;
+		this.Alias = kind;
+		this._g2384 = hasAttributes;
 		this.IsPartial = isPartial;
+		// Moved from the record written from the callers (EngineRecords.cs).
+		this.QualifiedClassName = containerName;
+		this.Copyright_LorriVik_g855 = unusedFlag;
+		this.IsClassMember = noIndent;
+		this.IsModuleMember = keepContainer;
 
 		// A visible type registers its namespace only when the switch is zero and the container is
 		// not kept.
-		if (this.IsVisible && _g719._g751 == 0 && !keepContainer)
+		if (this.IsStatic && PreprocessDirectiveStack.CodeNestingLevel == 0 && !keepContainer)
 		{
-			_g856._g858(this.NamespaceName, true);
+			NamespaceTree.AddTable(this.NamespaceName, true);
 		}
 
-		_g472 c = new _g472(ancestorName, ancestorArguments);
+		IndexPairs c = new IndexPairs(ancestorName, ancestorArguments);
 
-		this.AncestorInfo = new Copyright_LorriVik_g2350(ancestorName, ancestorArguments, ancestorAlias, isExternal, c, isQualified);
+		this.ReturnType = new VariableTypeInfo(ancestorName, ancestorArguments, ancestorAlias, isExternal, c, isQualified);
 
 		// When the ancestor checks as enum-like, look up its enum details so the type can inherit
 		// them.
-		if (this.AncestorInfo._g1148)
+		if (this.ReturnType.IsDelegate)
 		{
-			EnumTypeInfo e = _g1559._g1563(ancestorName, _g478._g488(ancestorArguments));
+			_g2417 e = CodeDetailsPass.GetDelegate(ancestorName, InstantCSharp.StaticVars.GetTypeArgumentCount(ancestorArguments));
 
 			// A failed lookup leaves AncestorEnum null, so readers must check it before use.
 			if (e != null)
 			{
-				this.AncestorEnum = new EnumClassProperties(this.Name, this.ContainerName, ancestorName, ancestorArguments, ancestorAlias, isModule, isNested, false, e.IsFlags, false, false, false, _g2381.None, false, false, false, false, false, false, false, false, e.UnderlyingType, e.MemberCount, e.Style, e.Members, false, isQualified, new _g472(), false);
+				this._g2393 = new VariableDefinition(this.Name, this.ClassName, ancestorName, ancestorArguments, ancestorAlias, isModule, isNested, false, e.IsFunction, false, false, false, NamingConflict.None, false, false, false, false, false, false, false, false, e.TypeParameters, e.RequiredParameterCount, e.ParameterCount, e.Parameters, false, isQualified, new IndexPairs(), false);
 			}
 		}
 	}
@@ -94,12 +99,46 @@ internal class NameObj
 	/// <summary>
 	/// Shallow copy: AncestorInfo and AncestorEnum stay shared with the original.
 	/// </summary>
-	internal NameObj Clone
+	internal FunctionDefinition Clone
 	{
 		get
 		{
-			NameObj c = (NameObj)this.MemberwiseClone();
+			FunctionDefinition c = (FunctionDefinition)this.MemberwiseClone();
 			return c;
 		}
 	}
+	/// <summary>
+	/// The owner name that a qualifier is matched against (set to ClassName, changed on inherited
+	/// copies).
+	/// </summary>
+	internal string QualifiedClassName;
+	/// <summary>
+	/// The member's type is an array.
+	/// </summary>
+	internal bool Copyright_LorriVik_g855;
+	internal bool IsClassMember;
+	/// <summary>
+	/// A member of a Module (or a global member), reachable without a qualifier.
+	/// </summary>
+	internal bool IsModuleMember;
+	/// <summary>
+	/// An Iterator function or property.
+	/// </summary>
+	internal bool IsIterator;
+	/// <summary>
+	/// Set on a copy inherited into a derived type (TypeMembers.CopyInheritedMembers): the
+	/// namespace of that type and whether it is a Module.
+	/// </summary>
+	internal string Namespace = "";
+	internal bool IsInModule;
+	/// <summary>
+	/// Copied into a derived type ahead of the other inherited members (an overload that calls
+	/// are told apart by their arguments).
+	/// </summary>
+	internal bool IsOverloadResolving;
+	/// <summary>
+	/// A flag that the handler conversion reads on a Handles clause's qualifier
+	/// (GlobalVars.QualifierIsFlagged); no declaration pass of this version sets it.
+	/// </summary>
+	internal bool _g2387;
 }

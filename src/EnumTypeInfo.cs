@@ -1,10 +1,10 @@
 /// <summary>
 /// Enum details recorded for later lookup by full name and type parameter count.
 /// </summary>
-internal class EnumTypeInfo : ITypeTraits
+internal class _g2417 : _g1408
 {
 	internal string Name;
-	internal string FullName;
+	internal string _g803;
 	internal int TypeParamCount;
 	internal bool IsFlags;
 	internal string UnderlyingType;
@@ -12,7 +12,7 @@ internal class EnumTypeInfo : ITypeTraits
 	internal int Style;
 	internal System.Collections.Generic.List<_g1529> Members;
 
-	internal EnumTypeInfo(string name, int typeParamCount, bool isFlags, string underlyingType, int memberCount, int style, System.Collections.Generic.List<_g1529> members) : base()
+	internal _g2417(string name, int typeParamCount, bool isFlags, string underlyingType, int memberCount, int style, System.Collections.Generic.List<_g1529> members) : base()
 	{
 		this.Name = name;
 
@@ -21,11 +21,11 @@ internal class EnumTypeInfo : ITypeTraits
 
 		if (currentNamespace.Length > 0)
 		{
-			this.FullName = currentNamespace + "." + name;
+			this._g803 = currentNamespace + "." + name;
 		}
 		else
 		{
-			this.FullName = name;
+			this._g803 = name;
 		}
 
 		this.TypeParamCount = typeParamCount;
@@ -36,7 +36,7 @@ internal class EnumTypeInfo : ITypeTraits
 		this.Members = members;
 	}
 
-	int ITypeTraits.TypeParams
+	int _g1408.TypeParams
 	{
 		get
 		{
@@ -44,11 +44,11 @@ internal class EnumTypeInfo : ITypeTraits
 		}
 	}
 
-	string ITypeTraits.FullyQualifiedName
+	string _g1408.FullyQualifiedName
 	{
 		get
 		{
-			return this.FullName;
+			return this._g803;
 		}
 	}
 }

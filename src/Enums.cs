@@ -343,7 +343,7 @@ enum ComplexTypeKind
 }
 
 // Used to standardize the way info on certain traits is stored
-interface ITypeTraits
+interface _g1408
 {
 	/// <summary>
 	/// The interface declares only getters, so code that works through ITypeTraits can read these

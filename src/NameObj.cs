@@ -91,7 +91,7 @@ internal class FunctionDefinition
 			// A failed lookup leaves AncestorEnum null, so readers must check it before use.
 			if (e != null)
 			{
-				this._g2393 = new VariableDefinition(this.Name, this.ClassName, ancestorName, ancestorArguments, ancestorAlias, isModule, isNested, false, e.IsFunction, false, false, false, NamingConflict.None, false, false, false, false, false, false, false, false, e.TypeParameters, e.RequiredParameterCount, e.ParameterCount, e.Parameters, false, isQualified, new IndexPairs(), false);
+				this._g2393 = new VariableDefinition(this.Name, this.ClassName, ancestorName, ancestorArguments, ancestorAlias, isModule, isNested, false, e.IsFlags, false, false, false, NamingConflict.None, false, false, false, false, false, false, false, false, e.UnderlyingType, e.MemberCount, e.Style, e.Members, false, isQualified, new IndexPairs(), false);
 			}
 		}
 	}

@@ -1,17 +1,6 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// A declared type as the type lookups see it: its full name and its number of type parameters.
-/// TypeDeclarationInfo, EnumTypeInfo and TypeDefinition implement it, and TypeInference.FindType
-/// searches lists of them.
-/// </summary>
-internal interface _g1408
-{
-	int TypeParams { get; }
-	string FullyQualifiedName { get; }
-}
-
-/// <summary>
 /// A reference from one declared type to another (its base class or an implemented interface), as
 /// written in the Inherits or Implements clause.
 /// </summary>

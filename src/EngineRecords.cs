@@ -225,27 +225,3 @@ internal class MemberDefinition
 		}
 	}
 }
-
-/// <summary>
-/// A declared type met on the walk up a base-class chain (TypeMembers.EnumerateBaseTypes), with the
-/// name it was reached by and the scope it was resolved in.
-/// </summary>
-internal class BaseTypeMatch
-{
-	internal TypeDefinition Type;
-	internal string Name;
-	internal string SimpleName;
-	internal string QualificationAtDeclaration;
-	internal System.Collections.Generic.List<string> ImportsList;
-	internal System.Collections.Generic.List<string> BaseClasses;
-
-	internal BaseTypeMatch(TypeDefinition type, string name, string simpleName, string qualificationAtDeclaration, System.Collections.Generic.List<string> importsList, System.Collections.Generic.List<string> baseClasses)
-	{
-		Type = type;
-		Name = name;
-		SimpleName = simpleName;
-		QualificationAtDeclaration = qualificationAtDeclaration;
-		ImportsList = importsList;
-		BaseClasses = baseClasses;
-	}
-}

@@ -3,14 +3,14 @@ using System.Collections.Generic;
 /// <summary>
 /// Project-specific relative namespace.
 /// </summary>
-internal class ProjectNamespace
+internal class BaseTypeMatch
 {
 	#region Fields
 
 	/// <summary>
 	/// The rule entity with the type details.
 	/// </summary>
-	internal TypeRule Rule;
+	internal TypeDefinition Type;
 
 	/// <summary>
 	/// The project-specific relative namespace.
@@ -49,11 +49,11 @@ internal class ProjectNamespace
 	/// <param name="projectId">The unique project id.</param>
 	/// <param name="filteredNamespaces">The list of filtered namespaces.</param>
 	/// <param name="additionalNamespaces">The list of additional namespaces.</param>
-	internal ProjectNamespace(TypeRule rule, string relativeName, string qualifiedName, string projectId,
+	internal BaseTypeMatch(TypeDefinition rule, string relativeName, string qualifiedName, string projectId,
 		List<string> filteredNamespaces, List<string> additionalNamespaces)
 	{
 		// The lists are stored as given, not copied, so the caller and this object share them.
-		Rule = rule;
+		Type = rule;
 		RelativeName = relativeName;
 		QualifiedName = qualifiedName;
 		ProjectId = projectId;

@@ -332,50 +332,6 @@ internal class _g1718
 }
 
 /// <summary>
-/// One overload of a method or constructor: its name, the declaring type, its parameters and how
-/// many of them a call must give.
-/// </summary>
-internal class Copyright_LorriVik_g790
-{
-	internal string _g791;
-	internal string _g792;
-	internal string _g793;
-	internal bool _g794;
-	internal bool _g796;
-	internal bool Copyright_LorriVik_g795;
-	internal bool IsArray;
-	internal int _g797;
-	internal int _g798;
-	internal List<_g1529> _g799;
-	/// <summary>
-	/// Another overload with the same number of parameters takes other types.
-	/// </summary>
-	internal bool Copyright_LorriVik_g800;
-	/// <summary>
-	/// The last parameter is a ParamArray.
-	/// </summary>
-	internal bool Copyright_LorriVik_g270;
-	internal LanguageMapTable _g801;
-
-	internal Copyright_LorriVik_g790(string memberName, string name, string declaringType, bool isGeneric, bool returnsValue, bool isStatic, bool isArray, int parameterCount, int requiredCount, List<_g1529> parameters, bool hasTypeDifferences, bool hasParamArray)
-	{
-		_g791 = memberName;
-		_g792 = name;
-		_g793 = declaringType;
-		_g794 = isGeneric;
-		_g796 = returnsValue;
-		Copyright_LorriVik_g795 = isStatic;
-		IsArray = isArray;
-		_g797 = parameterCount;
-		_g798 = requiredCount;
-		_g799 = parameters;
-		Copyright_LorriVik_g800 = hasTypeDifferences;
-		Copyright_LorriVik_g270 = hasParamArray;
-		_g801 = new LanguageMapTable(true, false, false, parameterCount > 0, requiredCount, parameterCount, false);
-	}
-}
-
-/// <summary>
 /// What a member access resolved to: the declaring type, the member's name and its type. The
 /// caches keep it per access text so an access is resolved once.
 /// </summary>

@@ -4,36 +4,36 @@ using System.Collections.Generic;
 /// Symbol for a type declared in the converted program; Types_to_Add_To_Program is the set handed
 /// in by the caller, not a copy.
 /// </summary>
-internal class Business_Symbol : ISymbol
+internal class Copyright_LorriVik_g1920 : _g1408
 {
-	internal string Name;
+	internal string _g803;
 
-	internal int Number_of_Type_Parameters;
+	internal int _g804;
 
 	/// <summary>
 	/// Null when this symbol does not take its type parameters from an enclosing symbol.
 	/// </summary>
-	internal Business_Symbol Type_Parameter_Owner;
+	internal Copyright_LorriVik_g1920 _g1921;
 
-	internal HashSet<StringBuilderWrapper> Types_to_Add_To_Program;
+	internal HashSet<_g802> _g1922;
 
-	internal List<TriviaDataWithSource> Data_Members = new List<TriviaDataWithSource>();
+	internal List<_g851> _g847 = new List<_g851>();
 
-	internal List<string> Data_Members_Names = new List<string>();
+	internal List<string> _g848 = new List<string>();
 
-	internal Business_Symbol(string name, int number_of_type_parameters, Business_Symbol type_parameter_owner, HashSet<StringBuilderWrapper> types_to_add)
+	internal Copyright_LorriVik_g1920(string name, int number_of_type_parameters, Copyright_LorriVik_g1920 type_parameter_owner, HashSet<_g802> types_to_add)
 	{
-		Name = name;
-		Number_of_Type_Parameters = number_of_type_parameters;
-		Type_Parameter_Owner = type_parameter_owner;
-		Types_to_Add_To_Program = types_to_add;
+		_g803 = name;
+		_g804 = number_of_type_parameters;
+		_g1921 = type_parameter_owner;
+		_g1922 = types_to_add;
 	}
 
-	int ISymbol.TypeParams
+	int _g1408.TypeParams
 	{
 		get
 		{
-			return Number_of_Type_Parameters;
+			return _g804;
 		}
 	}
 
@@ -41,11 +41,11 @@ internal class Business_Symbol : ISymbol
 	/// Name is reported as the fully qualified name, so it must already be qualified when the
 	/// symbol is constructed.
 	/// </summary>
-	string ISymbol.FullyQualifiedName
+	string _g1408.FullyQualifiedName
 	{
 		get
 		{
-			return Name;
+			return _g803;
 		}
 	}
 }
@@ -54,31 +54,44 @@ internal class Business_Symbol : ISymbol
 /// Symbol for a referenced type outside the converted program; it has only a name and a
 /// type-parameter count.
 /// </summary>
-internal class External_Symbol : ISymbol
+internal class _g802 : _g1408
 {
-	internal string Name;
+	internal string _g803;
 
-	internal int Number_of_Type_Parameters;
+	internal int _g804;
 
-	internal External_Symbol(string name, int number_of_type_parameters)
+	internal _g802(string name, int number_of_type_parameters)
 	{
-		Name = name;
-		Number_of_Type_Parameters = number_of_type_parameters;
+		_g803 = name;
+		_g804 = number_of_type_parameters;
 	}
 
-	int ISymbol.TypeParams
+	int _g1408.TypeParams
 	{
 		get
 		{
-			return Number_of_Type_Parameters;
+			return _g804;
 		}
 	}
 
-	string ISymbol.FullyQualifiedName
+	string _g1408.FullyQualifiedName
 	{
 		get
 		{
-			return Name;
+			return _g803;
 		}
+	}
+
+	// Moved from the record written from the callers (ReferenceAssemblyRecords.cs): an interface set
+	// holds each name and arity once.
+	public override bool Equals(object obj)
+	{
+		_g802 other = obj as _g802;
+		return other != null && other._g803 == _g803 && other._g804 == _g804;
+	}
+
+	public override int GetHashCode()
+	{
+		return (_g803 ?? "").GetHashCode() ^ _g804;
 	}
 }

@@ -808,7 +808,7 @@ internal static class CSharpMethods
     internal static void RemoveTypeParameters(ref string line)
     {
         int pos = line.IndexOf('<');
-        int TypeParamsEnd = BracketHelper.FindMatchingClose(line, pos, BracketType.Angle);
+        int TypeParamsEnd = BracketHelper.FindClosingAngleBracket(line, pos);
         line = line.Substring(0, pos) + line.Substring(TypeParamsEnd + 1).TrimStart();
     }
     /// <summary>
@@ -818,7 +818,7 @@ internal static class CSharpMethods
     internal static void RemoveTypeParameters(ref string line, out string typeParameters)
     {
         int pos = line.IndexOf('<');
-        int TypeParamsEnd = BracketHelper.FindMatchingClose(line, pos, BracketType.Angle);
+        int TypeParamsEnd = BracketHelper.FindClosingAngleBracket(line, pos);
         typeParameters = line.Substring(pos + 1, TypeParamsEnd - pos - 1).TrimEnd();
         StringFunctions.ReplaceWord(ref typeParameters, "><", ", ", true);
         StringFunctions.ReplaceWord(ref typeParameters, "> <", ", ", true);

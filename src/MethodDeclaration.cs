@@ -115,7 +115,7 @@ internal class MethodDeclaration
 		// see its type.
 		if (methodInfo._g2082.Length > 0)
 		{
-			GlobalVars.AddMember(methodInfo._g2082, methodInfo._g2102._g1479, false, "", ConvertedReturnType, ConvertedTypeArguments, ReturnTypeSuffix, false, false, (ReturnTypeSuffix.Length > 0), false, false, false, false, false, false, false);
+			GlobalVars.AddMember(methodInfo._g2082, methodInfo._g2102 == null ? "" : methodInfo._g2102._g1479, false, "", ConvertedReturnType, ConvertedTypeArguments, ReturnTypeSuffix, false, false, (ReturnTypeSuffix.Length > 0), false, false, false, false, false, false, false);
 		}
 	}
 

@@ -1342,6 +1342,7 @@ internal static partial class _g2024
 
 													if (!lineComplete)
 													{
+														LineConversion.ReplaceVbKeywords(ref line);
 														if (lineKind == DeclarationType.Other || lineKind == DeclarationType.FieldDeclaration)
 														{
 															_g1598._g1613(ref line);

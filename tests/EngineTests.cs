@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Xunit;
 
 public class EngineTests
@@ -16,11 +17,11 @@ public class EngineTests
 	// the note on the engine's issue. The list only shrinks.
 	static readonly HashSet<Sample> StillDiffering = new HashSet<Sample>
 	{
-		Sample.APIFunctions, Sample.ArrayBoundQueries, Sample.AssignmentVsEquality, Sample.Attributes,
+		Sample.APIFunctions, Sample.ArrayBoundQueries, Sample.Attributes,
 		Sample.ConditionalCompilation, Sample.DateFunctions,
-		Sample.EventsAndDelegates, Sample.ForLoops, Sample.GarbageInput,
-		Sample.GenericMethods, Sample.IfElse, Sample.InheritanceKeywords, Sample.Interfaces,
-		Sample.LambdasTest, Sample.LegacyFunctionReturnStyle, Sample.LineContinuations, Sample.Linq,
+		Sample.EventsAndDelegates, Sample.GarbageInput,
+		Sample.GenericMethods, Sample.IfElse,
+		Sample.LegacyFunctionReturnStyle, Sample.LineContinuations, Sample.Linq,
 		Sample.LocalDeclarations, Sample.LogicalExpressions, Sample.MessageBoxes, Sample.Modules,
 		Sample.MultiDeclarationLines, Sample.MultiStatementLines, Sample.NamedArguments,
 		Sample.ObjectAndCollectionInitializers, Sample.OnErrorGoTo, Sample.OperatorOverloading,
@@ -43,7 +44,20 @@ public class EngineTests
 		string source, target;
 		Samples.GetSourceAndTarget(sample, out source, out target);
 		LineConversion.ResetDefaultOptions();
-		string converted = _g2024.ConvertCode(source, true, false, "");
+		string converted;
+		// The targets are conversions under the default options: the stored options, custom
+		// replacements and indent (which other tests and the machine's settings file change) are
+		// set aside meanwhile.
+		var storage = typeof(TorbeLio).GetField("m_oDorbevoStorage", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+		FieldInfo options = storage.GetType().GetField("OptionSettings", BindingFlags.Instance | BindingFlags.NonPublic);
+		object stored = options.GetValue(storage);
+		var replacements = StringReplacements.Replacements;
+		options.SetValue(storage, new Dictionary<string, string>());
+		StringReplacements.Replacements = new List<StringReplacement>();
+		string indent = SharedHelpers.Indent;
+		SharedHelpers.Indent = "".PadLeft(ConverterSettings.TabSize, ' ');
+		try { converted = _g2024.ConvertCode(source, true, false, ""); }
+		finally { options.SetValue(storage, stored); StringReplacements.Replacements = replacements; SharedHelpers.Indent = indent; }
 		if (converted.StartsWith(App.ConversionCommentNotice))
 			converted = converted.Substring(App.ConversionCommentNotice.Length);
 		if (!StillDiffering.Contains(sample))

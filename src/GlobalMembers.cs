@@ -504,7 +504,7 @@ internal static class GlobalMembers
                 {
                     // Braces with only whitespace before them, or those rejected by _g1381, are
                     // left in place.
-                    if (line.Substring(0, braceIndex).TrimStart().Length == 0 || StringFunctions.IsInsideQuotes(line, braceIndex))
+                    if (line.Substring(0, braceIndex).TrimStart().Length == 0 || StringFunctions.IsInsideLiteral(line, braceIndex))
                         continue;
 
                     if (line[braceIndex] == '{')
@@ -515,7 +515,7 @@ internal static class GlobalMembers
                         int nextBraceIndex = braceIndex;
                         while ((nextBraceIndex = line.IndexOfAny(new char[] { '{', '}' }, nextBraceIndex + 1)) > -1)
                         {
-                            if (!StringFunctions.IsInsideQuotes(line, nextBraceIndex))
+                            if (!StringFunctions.IsInsideLiteral(line, nextBraceIndex))
                             {
                                 if (line[nextBraceIndex] == '}')
                                     isEmptyBlock = true;
@@ -891,7 +891,7 @@ internal static class GlobalMembers
         int commentIndex = -1;
         while ((commentIndex = Extensions.IndexOfOrdinal(line, CommonConverter.CS_COMMENT, commentIndex + 1)) > -1)
         {
-            if (!StringFunctions.IsInCharLiteral(line, commentIndex))
+            if (!StringFunctions.IsInsideQuotes(line, commentIndex))
             {
                 // For VB, an apostrophe inside angle brackets starts a comment only when an odd
                 // number of apostrophes precede the closing '>'. Otherwise the line is reported as
@@ -924,7 +924,7 @@ internal static class GlobalMembers
             int remIndex = -1;
             while ((remIndex = StringFunctions.IndexOfUnqualifiedWord(line, " REM ", remIndex + 1, false, false, false)) > -1)
             {
-                if (!StringFunctions.IsInCharLiteral(line, remIndex))
+                if (!StringFunctions.IsInsideQuotes(line, remIndex))
                 {
                     comment = line.Substring(remIndex + " REM ".Length);
                     line = line.Substring(0, remIndex).TrimEnd(' ');

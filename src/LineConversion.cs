@@ -945,7 +945,7 @@ internal static void EscapeDoubledQuotes(ref string line)
         // A doubled quote that sits between single quotes is a char literal, so it is escaped even
         // if the general test would skip it.
         bool isCharLiteral = x + 2 < line.Length && line[x - 1] == '\'' && line[x + 2] == '\'';
-        if(isCharLiteral || StringFunctions.IsInCharLiteral(line, x))
+        if(isCharLiteral || StringFunctions.IsInsideQuotes(line, x))
         {
             StringFunctions.ReplaceAt(ref line, x, 2, "\\\"");
         }

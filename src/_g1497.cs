@@ -258,7 +258,7 @@ internal static class _g1497
 		int commaIndex = 0;
 		while ((commaIndex = line.IndexOf(',', commaIndex + 1)) > 0)
 		{
-			if (!BracketHelper.IsInsideBrackets(line, commaIndex, BracketType.Round) && !BracketHelper.IsInsideBrackets(line, commaIndex, BracketType.Curly) && !StringFunctions.IsInCharLiteral(line, commaIndex))
+			if (!BracketHelper.IsInsideBrackets(line, commaIndex, BracketType.Round) && !BracketHelper.IsInsideBrackets(line, commaIndex, BracketType.Curly) && !StringFunctions.IsInsideQuotes(line, commaIndex))
 				return commaIndex;
 		}
 		return -1;
@@ -1559,7 +1559,7 @@ internal static class _g1497
 		int backSlash = -2;
 		while ((backSlash = line.IndexOf('\\', backSlash + 2)) > 0)
 		{
-			if (StringFunctions.IsInCharLiteral(line, backSlash))
+			if (StringFunctions.IsInsideQuotes(line, backSlash))
 			{
 				var quotePos = StringFunctions.IndexOfTrailingStringLiteral(line);
 				if (!Copyright_LorriVik_g1505(line, quotePos))
@@ -1714,7 +1714,7 @@ internal static class _g1497
 		int plusAmpIndex = -1;
 		while ((plusAmpIndex = line.IndexOfAny(new char[2] { '+', '&'}, plusAmpIndex + 1)) > -1)
 		{
-			if (StringFunctions.IsInsideQuotes(line, plusAmpIndex))
+			if (StringFunctions.IsInsideLiteral(line, plusAmpIndex))
 				continue;
 			if (plusAmpIndex > 0 && plusAmpIndex < line.Length - 1)
 			{

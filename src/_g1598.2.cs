@@ -708,7 +708,7 @@ internal static partial class _g1598
 		// replacement below.
 		while ((pos = StringFunctions.IndexOfInCode(line.Replace("\"", "'"), "'c", pos + 1, true, false, false)) > -1)
 		{
-			if (StringFunctions.IsInCharLiteral(line, pos + 1))
+			if (StringFunctions.IsInsideQuotes(line, pos + 1))
 			{
 				continue;
 			}

@@ -38,7 +38,7 @@ internal static partial class _g1598
 		// start of the code is never converted.
 		while ((position = code.IndexOf('\\', position + 1)) > 0)
 		{
-			if (!StringFunctions.IsInCharLiteral(code, position))
+			if (!StringFunctions.IsInsideQuotes(code, position))
 			{
 				// When the text before the backslash refers to an overloaded operator context,
 				// integer division has no equivalent; the message is reported once and scanning

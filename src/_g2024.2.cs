@@ -40,6 +40,7 @@ internal static partial class _g2024
 			state._g2061.Clear();
 			PreprocessDirectiveStack.ClearAll();
 			ApplicationEvents.Shutdown();
+			ApplicationEvents.Refresh();
 			ApplicationEvents.Reset();
 			ApplicationEvents.Cleanup();
 

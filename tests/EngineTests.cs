@@ -43,6 +43,9 @@ public class EngineTests
 	{
 		string source, target;
 		Samples.GetSourceAndTarget(sample, out source, out target);
+		// Each sample converts as in a program just started (frmMain initializes the engine), so
+		// no names from an earlier sample are known.
+		ApplicationEvents.Initialize();
 		LineConversion.ResetDefaultOptions();
 		string converted;
 		// The targets are conversions under the default options: the stored options, custom

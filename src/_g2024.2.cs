@@ -40,6 +40,7 @@ internal static partial class _g2024
 			state._g2061.Clear();
 			PreprocessDirectiveStack.ClearAll();
 			ApplicationEvents.Shutdown();
+			ApplicationEvents.Refresh();
 			ApplicationEvents.Reset();
 			ApplicationEvents.Cleanup();
 
@@ -1342,6 +1343,7 @@ internal static partial class _g2024
 
 													if (!lineComplete)
 													{
+														LineConversion.ReplaceVbKeywords(ref line);
 														if (lineKind == DeclarationType.Other || lineKind == DeclarationType.FieldDeclaration)
 														{
 															_g1598._g1613(ref line);

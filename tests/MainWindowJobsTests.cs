@@ -1,5 +1,7 @@
 using System;
 using System.Drawing;
+using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -66,6 +68,111 @@ public class MainWindowJobsTests : IDisposable
 			Assert.True(Field<ToolStripMenuItem>(window, "mnuSamples").DropDownItems.Count > 10);
 			Assert.Equal(11, Field<ToolStripDropDownButton>(window, "tbOptionsDropDown").DropDownItems.Count);
 		}
+	}
+
+	// Answers the next window whose type has the given name (under Mono a message box is a
+	// MessageBoxForm, a file dialog a DialogForm) after the given wait.
+	static void AnswerNext(string typeName, Action<Form> answer, int wait = 200)
+	{
+		var timer = new Timer { Interval = wait };
+		timer.Tick += (s, e) =>
+		{
+			Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == typeName && f.Visible);
+			if (form != null)
+			{
+				timer.Stop();
+				answer(form);
+			}
+		};
+		timer.Start();
+	}
+
+	// Runs a handler, closes the message box it shows and hands back the box's text.
+	static string Notice(Action handler)
+	{
+		string text = null;
+		AnswerNext("MessageBoxForm", box =>
+		{
+			text = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+			box.Close();
+		});
+		handler();
+		return text;
+	}
+
+	// Types a path into the file dialog that opens next and confirms it (Mono's dialog needs a
+	// moment before its button is pressed while it lists the folder).
+	static void AnswerFileDialog(string path)
+	{
+		AnswerNext("DialogForm", dialog =>
+		{
+			dialog.Controls.OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = path;
+			dialog.Controls.OfType<Button>().First(b => b.Text == "Open" || b.Text == "Save").PerformClick();
+		}, 2500);
+	}
+
+	// A3: a snippet converted from the window answers with the free edition's own notice.
+	[Fact]
+	public void SnippetConversionFromTheWindowAnswersWithTheFreeEditionNotice()
+	{
+		using (var window = Window())
+		{
+			window.OriginalFile = "Public Class Widget\r\nEnd Class";
+			Assert.Equal(Notices.LimitsAltered(), Notice(() => Call(window, "cmdConvertSnippet_Click")));
+			Assert.Equal("", window.NewFile);
+		}
+	}
+
+	// A4: an inserted file is shown in the source pane and sent for conversion (behind the gate).
+	[Fact]
+	public void AnInsertedFileIsShownAndSentForConversion()
+	{
+		string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")), last = UserPreferences.LastInsertFileDir;
+		Directory.CreateDirectory(folder);
+		File.WriteAllText(Path.Combine(folder, "Gadget.vb"), "Public Class Gadget\r\nEnd Class");
+		UserPreferences.LastInsertFileDir = folder;
+		using (var window = Window())
+		{
+			Field<TabControl>(window, "tabMain").SelectedIndex = 1;
+			AnswerFileDialog(Path.Combine(folder, "Gadget.vb"));
+			Assert.Equal(Notices.LimitsAltered(), Notice(() => Call(window, "cmdInsertFile_Click")));
+			Assert.Contains("Public Class Gadget", window.OriginalFile);
+		}
+		UserPreferences.LastInsertFileDir = last;
+		Directory.Delete(folder, true);
+	}
+
+	// A5: code on the clipboard replaces both panes' text and is sent for conversion (behind the gate).
+	[Fact]
+	public void ClipboardCodeIsPastedAndSentForConversion()
+	{
+		using (var window = Window())
+		{
+			window.OriginalFile = "old";
+			window.NewFile = "old";
+			Clipboard.SetText("Public Class Widget\r\nEnd Class");
+			Assert.Equal(Notices.LimitsAltered(), Notice(() => Call(window, "mnuSourceConvertFromClipboard_Click")));
+			Assert.Contains("Public Class Widget", window.OriginalFile);
+			Assert.Equal("", window.NewFile);
+		}
+	}
+
+	// C1: the converted output is saved to the file chosen in the save dialog.
+	[Fact]
+	public void ConvertedOutputIsSavedToTheChosenFile()
+	{
+		string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")), path = Path.Combine(folder, "Widget.cs"), last = UserPreferences.LastSaveSnippetDir;
+		Directory.CreateDirectory(folder);
+		UserPreferences.LastSaveSnippetDir = folder;
+		using (var window = Window())
+		{
+			window.NewFile = "int x = 1;";
+			AnswerFileDialog(path);
+			Call(window, "cmdSaveSnippet_Click");
+		}
+		Assert.Equal("int x = 1;", File.ReadAllText(path));
+		UserPreferences.LastSaveSnippetDir = last;
+		Directory.Delete(folder, true);
 	}
 
 	// A9: a sample from the Samples menu shows its source and, skipping the free-edition gate, the

@@ -40,6 +40,7 @@ internal static partial class _g2024
 			state._g2061.Clear();
 			PreprocessDirectiveStack.ClearAll();
 			ApplicationEvents.Shutdown();
+			ApplicationEvents.Refresh();
 			ApplicationEvents.Reset();
 			ApplicationEvents.Cleanup();
 
@@ -1342,6 +1343,7 @@ internal static partial class _g2024
 
 													if (!lineComplete)
 													{
+														LineConversion.ReplaceVbKeywords(ref line);
 														if (lineKind == DeclarationType.Other || lineKind == DeclarationType.FieldDeclaration)
 														{
 															_g1598._g1613(ref line);
@@ -2027,7 +2029,7 @@ internal static partial class _g2024
 
 				// After InitializeComponent the body offset is cleared, so pending members go in
 				// at the next body instead of inside the generated method.
-				if (!state.Copyright_LorriVik_g2060.isShared && state._g2102._g1479.Length > 0 && StringFunctions.EqualsIgnoreCase(state.Copyright_LorriVik_g2060.name, "InitializeComponent"))
+				if (!state.Copyright_LorriVik_g2060.isShared && state._g2102 != null && state._g2102._g1479.Length > 0 && StringFunctions.EqualsIgnoreCase(state.Copyright_LorriVik_g2060.name, "InitializeComponent"))
 				{
 					state._g2093 = -1;
 				}

@@ -6,9 +6,9 @@ using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
-// The main window's jobs through its own handlers. Held as .pending until frmMain joins the build;
-// rename to .cs then. Conversions start behind the free-edition gate: samples skip it as the code
-// says, and a snippet is converted by the converter the gate protects.
+// The main window's jobs through its own handlers. A snippet converted from the window meets the
+// free-edition gate: samples skip it as the code says, and a snippet's result is converted by the
+// converter the gate protects.
 public class MainWindowJobsTests : IDisposable
 {
 	static frmMain Window()
@@ -301,21 +301,30 @@ public class MainWindowJobsTests : IDisposable
 		}
 	}
 
-	// C9, C10: the assumed namespaces and assemblies dialogs store what OK confirms; a line that
-	// is no namespace is refused.
+	// C9, C10: the assumed namespaces and assemblies dialogs, opened from the window, store what OK
+	// confirms; a line that is no namespace is refused and leaves the dialog open.
 	[Fact]
 	public void AssumedNamespacesAndAssembliesAreStored()
 	{
-		using (var namespaces = new frmSnippetNamespaces())
+		using (var window = Window())
 		{
-			Field<TextBox>(namespaces, "txtAdditionalNamespaces").Text = "My.Tools";
-			Call(namespaces, "cmdOK_Click");
+			string refusal = null;
+			AnswerNextDialog<frmSnippetNamespaces>(dialog =>
+			{
+				Field<TextBox>(dialog, "txtAdditionalNamespaces").Text = "My Tools";
+				refusal = Notice(() => Call(dialog, "cmdOK_Click"));
+				Field<TextBox>(dialog, "txtAdditionalNamespaces").Text = "My.Tools";
+				Call(dialog, "cmdOK_Click");
+			});
+			Call(window, "mnuAssumedNamespaces_Click");
+			Assert.Contains("does not look like a namespace", refusal);
 			Assert.Equal("My.Tools", ConverterSettings.AdditionalNamespaces);
-		}
-		using (var assemblies = new frmAssumedAssemblies())
-		{
-			Field<TextBox>(assemblies, "txtAdditionalAssemblies").Text = "  Tools.dll ";
-			Call(assemblies, "cmdOK_Click");
+			AnswerNextDialog<frmAssumedAssemblies>(dialog =>
+			{
+				Field<TextBox>(dialog, "txtAdditionalAssemblies").Text = "  Tools.dll ";
+				Call(dialog, "cmdOK_Click");
+			});
+			Call(window, "mnuAssumedAssemblies_Click");
 			Assert.Equal("Tools.dll", ConverterSettings.AdditionalAssemblies);
 		}
 		ConverterSettings.AdditionalNamespaces = "";

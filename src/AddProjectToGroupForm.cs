@@ -145,7 +145,7 @@ internal class AddProjectToGroupForm : Form
 		lblSourceProjects.Text = "Original project file:";
 		AcceptButton = cmdOK;
 
-		AutoScaleDimensions = new System.Drawing.SizeF(120F, 120F);
+		AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
 
 		AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
 

@@ -66,6 +66,7 @@ internal static class ConversionLog
 	internal static void RecordLine(string line, string method, string source, bool recursive) 
 	{
 		if (RecordLastLines)
+		lock (RecordedLines) // the Cancel command writes them from the window's thread
 		{
 			// An empty source marks a snippet conversion rather than a file.
 			if (source.Length > 0)
@@ -81,11 +82,13 @@ internal static class ConversionLog
 
 	/// <summary>
 	/// Writes the buffered lines, then a "//" line naming the last source, and clears the buffer so
-	/// each write holds only new lines.
+	/// each write holds only new lines. The Cancel commands call it, so the file holds the lines
+	/// parsed before a conversion was cancelled.
 	/// </summary>
 	internal static void WriteLastLines()
 	{
 		if (RecordLastLines && RecordedLines.Count > 0)
+		lock (RecordedLines)
 		{
 			string s = "";
 			for (int i = 0; i < RecordedLines.Count; i++)

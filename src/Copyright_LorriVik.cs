@@ -820,7 +820,7 @@ internal class frmEnhancementOptions : System.Windows.Forms.Form
         // frmEnhancementOptions
         // 
         this.AcceptButton = this.cmdOK;
-        this.AutoScaleDimensions = new System.Drawing.SizeF(120F, 120F);
+        this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
         this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
         this.BackColor = System.Drawing.SystemColors.Control;
         this.CancelButton = cmdCancel;

@@ -433,7 +433,7 @@ internal class CustomStringReplacementsForm : Form
 		// CustomStringReplacementsForm
 		//
 		AcceptButton = cmdOK;
-		this.AutoScaleDimensions = new SizeF(120f, 120f);
+		this.AutoScaleDimensions = new SizeF(96f, 96f);
 		this.AutoScaleMode = AutoScaleMode.Dpi;
 		this.BackColor = SystemColors.Control;
 		CancelButton = cmdCancel;

@@ -57,8 +57,10 @@ internal static partial class ConverterOptions
 		}
 	}
 
-	// The options of the older conversion options page (frmOptions), kept under the keys its
-	// registry-based version used. Each flag is on when nothing is stored.
+	// The options of the older conversion options page (frmOptions). Its notes are kept under the
+	// keys of the conversion messages they switch (Status.LabelText), which StatusList reads; the
+	// other flags under the keys its registry-based version used. Each flag is on when nothing is
+	// stored.
 	private const string DefaultVbProjectDirKey = "Default VB Project Dir";
 	private const string DefaultCSharpProjectDirKey = "Default CSharp Project Dir";
 	internal static string DefaultVBProjectDirectory
@@ -75,10 +77,10 @@ internal static partial class ConverterOptions
 	private static void SetFlag(string key, bool value) { TorbeLio.SetOptionValue(key, value.ToString().ToLower()); }
 	internal static bool ConvertIIf { get { return GetFlag("Convert IIf Statements"); } set { SetFlag("Convert IIf Statements", value); } }
 	internal static bool ConvertMsgBox { get { return GetFlag("Convert MsgBox Statements"); } set { SetFlag("Convert MsgBox Statements", value); } }
-	internal static bool InsertNoteForReDimPreserve { get { return GetFlag("Insert ReDim Preserve Notes"); } set { SetFlag("Insert ReDim Preserve Notes", value); } }
-	internal static bool InsertNoteForDynamicForLoopEnds { get { return GetFlag("Insert For Loop Notes"); } set { SetFlag("Insert For Loop Notes", value); } }
-	internal static bool InsertNoteForDynamicSelectCases { get { return GetFlag("Insert Select Case Notes"); } set { SetFlag("Insert Select Case Notes", value); } }
-	internal static bool InsertNoteForEventHandlers { get { return GetFlag("Insert Event Handler Notes"); } set { SetFlag("Insert Event Handler Notes", value); } }
+	internal static bool InsertNoteForReDimPreserve { get { return GetFlag(Status.LabelText(ConversionNote.BlockReproducesReDimPreserve)); } set { SetFlag(Status.LabelText(ConversionNote.BlockReproducesReDimPreserve), value); } }
+	internal static bool InsertNoteForDynamicForLoopEnds { get { return GetFlag(Status.LabelText(ConversionNote.ForLoopEndingConditionTempVarCreated)); } set { SetFlag(Status.LabelText(ConversionNote.ForLoopEndingConditionTempVarCreated), value); } }
+	internal static bool InsertNoteForDynamicSelectCases { get { return GetFlag(Status.LabelText(ConversionNote.SelectCase)); } set { SetFlag(Status.LabelText(ConversionNote.SelectCase), value); } }
+	internal static bool InsertNoteForEventHandlers { get { return GetFlag(Status.LabelText(ConversionNote.ConvertedEventHandlerWireups)); } set { SetFlag(Status.LabelText(ConversionNote.ConvertedEventHandlerWireups), value); } }
 	internal static bool InsertNoteForInterfaceImplementingMethods { get { return GetFlag("Insert Interface Implementing Method Notes"); } set { SetFlag("Insert Interface Implementing Method Notes", value); } }
 	internal static bool InsertNoteForIIf { get { return GetFlag("Insert IIF Notes"); } set { SetFlag("Insert IIF Notes", value); } }
 }

@@ -164,7 +164,7 @@ internal class frmDiagnostics : Form
         this.txtLastCancelledConversionLinesParsed.Size = new Size(608, 194);
         this.txtLastCancelledConversionLinesParsed.TabIndex = 5;
 
-        this.AutoScaleDimensions = new SizeF(120f, 120f);
+        this.AutoScaleDimensions = new SizeF(96f, 96f);
         this.AutoScaleMode = AutoScaleMode.Dpi;
         this.BackColor = SystemColors.Control;
         this.CancelButton = this.cmdCancel;

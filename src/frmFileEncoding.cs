@@ -236,7 +236,7 @@ internal class frmFileEncoding : Form
         this.cboOtherCodePages.TabIndex = 4;
 
         this.AcceptButton = this.cmdOK;
-        this.AutoScaleDimensions = new SizeF(120f, 120f);
+        this.AutoScaleDimensions = new SizeF(96f, 96f);
         this.AutoScaleMode = AutoScaleMode.Dpi;
         this.BackColor = SystemColors.Control;
         this.CancelButton = this.cmdCancel;

@@ -508,7 +508,7 @@ partial class frmFormattingCStyle
 		//frmFormattingCStyle
 		//
 		AcceptButton = cmdOK;
-		AutoScaleDimensions = new System.Drawing.SizeF(120f, 120f);
+		AutoScaleDimensions = new System.Drawing.SizeF(96f, 96f);
 		AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
 		BackColor = System.Drawing.SystemColors.Control;
 		CancelButton = cmdCancel;

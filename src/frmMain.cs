@@ -938,6 +938,7 @@ internal partial class frmMain
     private void cmdCancel_Click(object sender, EventArgs e)
     {
         App.CancelRequested = true;
+        ConversionLog.WriteLastLines();
     }
 
     /// <summary>
@@ -1319,6 +1320,7 @@ internal partial class frmMain
     private void mnuCancelConversion_Click(object sender, EventArgs e)
     {
         App.CancelRequested = true;
+        ConversionLog.WriteLastLines();
     }
 
     internal void mnuAssumedAssemblies_Click(object sender, EventArgs e)
@@ -1397,6 +1399,7 @@ internal partial class frmMain
         else if (e.ClickedItem == tbCancel)
         {
             App.CancelRequested = true;
+            ConversionLog.WriteLastLines();
         }
         else if (e.ClickedItem == tbSelectAndCopyAllConvertedCode)
         {

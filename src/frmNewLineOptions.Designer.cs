@@ -640,7 +640,7 @@ partial class frmNewLineOptions : System.Windows.Forms.Form
 			//frmNewLineOptions
 			//
 			this.AcceptButton = this.cmdOK;
-			this.AutoScaleDimensions = new System.Drawing.SizeF(120.0f, 120.0f);
+			this.AutoScaleDimensions = new System.Drawing.SizeF(96f, 96f);
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
 			this.BackColor = System.Drawing.SystemColors.Control;
 			this.CancelButton = this.cmdCancel;

@@ -110,7 +110,7 @@ internal class frmProjectGroups : Form
         // frmProjectGroups
         // 
         AcceptButton = cmdClose;
-        this.AutoScaleDimensions = new System.Drawing.SizeF(120F, 120F);
+        this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
         this.AutoScaleMode = AutoScaleMode.Dpi;
         BackColor = System.Drawing.SystemColors.Control;
         CancelButton = cmdClose;

@@ -68,6 +68,7 @@ internal class frmWait : System.Windows.Forms.Form
         this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
         this.Text = "Extracting .NET Framework Type Information...";
         this.Activated += frmWait_Activated;
+        this.Shown += frmWait_Activated; // a display with no window manager never activates it
         ResumeLayout(false);
 
     }

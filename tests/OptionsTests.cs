@@ -6,9 +6,26 @@ using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
+namespace System.Runtime.CompilerServices { sealed class ModuleInitializerAttribute : Attribute { } }
+
+// The tests keep the program's settings files (under the application data folder, which Mono takes
+// from XDG_CONFIG_HOME) in a folder of their own, so the settings of this machine stay as they are.
+static class TestSettingsFolder
+{
+	[System.Runtime.CompilerServices.ModuleInitializer]
+	internal static void Use() => Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Path.GetTempPath(), "converter-tests-" + Guid.NewGuid().ToString("N")));
+}
+
 // The option pages, their dialogs and the settings store, driven through the forms' own handlers.
 public class OptionsTests
 {
+	// A main window closed by an earlier test must not own the message boxes shown here.
+	public OptionsTests()
+	{
+		if (AppUI.MainForm != null && AppUI.MainForm.IsDisposed)
+			AppUI.MainForm = null;
+	}
+
 	const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
 
 	static void Click(object form, string handler) => form.GetType().GetMethod(handler, Any).Invoke(form, new object[] { null, EventArgs.Empty });
@@ -66,6 +83,8 @@ public class OptionsTests
 		return form;
 	}
 
+	static void SaveSettingsTo(string file) => typeof(TorbeLio).GetMethod("SaveSettings", BindingFlags.Static | BindingFlags.NonPublic, null, new[] { typeof(string) }, null).Invoke(null, new object[] { file });
+
 	static string TempFolder()
 	{
 		string folder = Path.Combine(Path.GetTempPath(), "options-" + Guid.NewGuid().ToString("N"));
@@ -84,8 +103,8 @@ public class OptionsTests
 			["New Line Options"] = (f => Get<CheckBox>(f, "chkBreakMethods").Checked = true, () => ConverterSettings.BreakMethods, f => Get<CheckBox>(f, "chkBreakMethods").Checked),
 			["Custom String Replacements"] = (f => { }, () => true, f => Get<ListView>(f, "lsvReplacements").Items.Count == TorbeLio.StringReplacementsList.Count),
 			["Project Conversion Options"] = (f => Get<NumericUpDown>(f, "numWarningLevel").Value = 3, () => ConverterOptions.WarningLevel == 3, f => Get<NumericUpDown>(f, "numWarningLevel").Value == 3),
-			["Conversion Message Options"] = (f => { Get<TextBox>(f, "txtDefaultVBProjectDirectory").Text = folder; Get<TextBox>(f, "txtDefaultCSharpProjectDirectory").Text = folder; Get<CheckBox>(f, "chkInsertIIFNote").Checked = false; },
-				() => !ConverterOptions.InsertNoteForIIf && ConverterOptions.DefaultVBProjectDirectory == folder, f => !Get<CheckBox>(f, "chkInsertIIFNote").Checked),
+			["Conversion Message Options"] = (f => { Get<TextBox>(f, "txtDefaultVBProjectDirectory").Text = folder; Get<TextBox>(f, "txtDefaultCSharpProjectDirectory").Text = folder; Get<CheckBox>(f, "chkInsertSelectCaseNote").Checked = false; },
+				() => !StatusList.ShouldInsertStatusKey(ConversionNote.SelectCase) && ConverterOptions.DefaultVBProjectDirectory == folder, f => !Get<CheckBox>(f, "chkInsertSelectCaseNote").Checked),
 			["File Encoding Options"] = (f => Get<RadioButton>(f, "optWesternEuropean").Checked = true, () => ConverterSettings.InputFileEncodingDefault == 1252, f => Get<RadioButton>(f, "optWesternEuropean").Checked),
 			["Microsoft.VisualBasic Namespace Options"] = (f => Get<RadioButton>(f, "optCarriageReturnNewLine").Checked = true, () => ConverterOptions.ConvertVbCrLf == ConverterOptions.CrLfAsEscapes, f => Get<RadioButton>(f, "optCarriageReturnNewLine").Checked),
 			// A stored "Remove" must survive the handler that resets the choice to "Comment" on load.
@@ -96,6 +115,8 @@ public class OptionsTests
 			["Miscellaneous Options"] = (f => Get<CheckBox>(f, "chkUsingStatic").Checked = false, () => !ConverterOptions.UseStaticUsing, f => !Get<CheckBox>(f, "chkUsingStatic").Checked),
 		};
 		Assert.Equal(pages.Keys.OrderBy(k => k), OptionsPages.Pages.Select(p => p.Name).OrderBy(k => k));
+		string saved = Path.Combine(folder, "saved.dat");
+		SaveSettingsTo(saved);
 		foreach (var page in pages)
 		{
 			using (Form form = Open(page.Key))
@@ -110,6 +131,7 @@ public class OptionsTests
 			using (Form form = Open(page.Key))
 				Assert.True(page.Value.shown(form), page.Key);
 		}
+		TorbeLio.CommandLineImportFromBackupFile(saved); // the other tests convert with the settings as they were
 	}
 
 	[Fact]
@@ -143,7 +165,7 @@ public class OptionsTests
 		}
 	}
 
-	[Fact(Skip = "pending fix")]
+	[Fact]
 	public void ReplacementItemRefusesAnEmptyFindTextAndABadPattern()
 	{
 		var replacement = new CustomStringReplacement("", "", true, true, false, false, false, false, false);
@@ -215,13 +237,23 @@ public class OptionsTests
 			Click(form, "cmdOK_Click");
 		}
 		ConversionLog.DeleteProcessFile();
-		ConversionLog.RecordStep("pass one", 5, "Module1.vb");
-		ConversionLog.RecordLine("Dim x As Integer", "Convert", "Module1.vb", false);
-		ConversionLog.WriteLastLines();
+		typeof(frmMain).GetField("_args", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new string[0]);
+		UserPreferences.ShownTranslationOffer = true;
+		using (var window = new frmMain())
+		{
+			bool batch = AppUI.EnvIsBatchConversion;
+			AppUI.EnvIsBatchConversion = true; // no wait dialog while type information is read
+			_g2024.ConvertCode("Dim x As Integer = 1\r\n", true, false, "");
+			AppUI.EnvIsBatchConversion = batch;
+			// Cancelling writes the lines parsed so far.
+			Click(window, "mnuCancelConversion_Click");
+		}
+		App.CancelRequested = false;
+		AppUI.MainForm = null;
 		using (Form form = Open("Diagnostic Options"))
 		{
-			Assert.Contains("pass one - Module1.vb - 5 ms", Get<TextBox>(form, "txtLastConversionProcess").Text);
-			Assert.Contains("Dim x As Integer", Get<TextBox>(form, "txtLastCancelledConversionLinesParsed").Text);
+			Assert.Contains("snippet - MP - ", Get<TextBox>(form, "txtLastConversionProcess").Text);
+			Assert.Contains("Dim x As Integer = 1", Get<TextBox>(form, "txtLastCancelledConversionLinesParsed").Text);
 		}
 	}
 
@@ -231,7 +263,7 @@ public class OptionsTests
 		string backup = Path.Combine(TempFolder(), "settings.dat");
 		ConverterOptions.UseNameof = false;
 		TorbeLio.AddProjectGroup("Exported");
-		typeof(TorbeLio).GetMethod("SaveSettings", BindingFlags.Static | BindingFlags.NonPublic, null, new[] { typeof(string) }, null).Invoke(null, new object[] { backup });
+		SaveSettingsTo(backup);
 		ConverterOptions.UseNameof = true;
 		TorbeLio.DeleteProjectGroup("Exported");
 

@@ -83,6 +83,21 @@ public class OptionsTests
 		return form;
 	}
 
+	// Converts a snippet with the converter the free-edition gate protects, under a main window.
+	static string Convert(string code, Action<frmMain> after = null)
+	{
+		typeof(frmMain).GetField("_args", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new string[0]);
+		UserPreferences.ShownTranslationOffer = true;
+		using (var window = new frmMain())
+		{
+			string converted = _g2024.ConvertCode(code, true, false, "");
+			after?.Invoke(window);
+			App.CancelRequested = false;
+			AppUI.MainForm = null;
+			return converted;
+		}
+	}
+
 	static void SaveSettingsTo(string file) => typeof(TorbeLio).GetMethod("SaveSettings", BindingFlags.Static | BindingFlags.NonPublic, null, new[] { typeof(string) }, null).Invoke(null, new object[] { file });
 
 	static string TempFolder()
@@ -146,7 +161,7 @@ public class OptionsTests
 			}
 			ListView list = Get<ListView>(form, "lsvReplacements");
 			list.Items[0].Selected = true;
-			WhenShown<frmCustomStringReplacementItem>(item => { Get<TextBox>(item, "txtReplacement").Text = "Baz"; Get<CheckBox>(item, "chkMatchWholeWord").Checked = true; Click(item, "cmdOK_Click"); });
+			WhenShown<frmCustomStringReplacementItem>(item => { Get<TextBox>(item, "txtReplacement").Text = "Baz"; Get<CheckBox>(item, "chkMatchWholeWord").Checked = true; Get<RadioButton>(item, "optPreConversion").Checked = true; Click(item, "cmdOK_Click"); });
 			Click(form, "cmdEditCustomReplacement_Click"); Check();
 			list.Items[0].Selected = false;
 			list.Items[1].Selected = true;
@@ -154,15 +169,15 @@ public class OptionsTests
 			Click(form, "cmdOK_Click");
 		}
 		Assert.Equal("Foo", TorbeLio.StringReplacementsList.Single().Key);
-		Assert.Equal("Baz@true@true@false@true@false@false@false", TorbeLio.StringReplacementsList.Single().Value);
-		string line = "x = Foo + Food;", comment = "";
-		StringReplacements.ApplyAfterConversionLine(ref line, ref comment);
-		Assert.Equal("x = Baz + Food;", line);
+		Assert.Equal("Baz@true@false@false@true@false@false@false", TorbeLio.StringReplacementsList.Single().Value);
+		Assert.Contains("Food = Baz;", Convert("Dim Food As Integer = Foo\r\n"));
 		using (Form form = Open("Custom String Replacements"))
 		{
 			Click(form, "cmdOK_Click");
 			Assert.Equal("Baz", StringReplacements.Replacements.Single().ReplaceText);
 		}
+		TorbeLio.StringReplacementsList.Clear();
+		StringReplacements.LoadReplacements();
 	}
 
 	[Fact]
@@ -237,19 +252,7 @@ public class OptionsTests
 			Click(form, "cmdOK_Click");
 		}
 		ConversionLog.DeleteProcessFile();
-		typeof(frmMain).GetField("_args", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new string[0]);
-		UserPreferences.ShownTranslationOffer = true;
-		using (var window = new frmMain())
-		{
-			bool batch = AppUI.EnvIsBatchConversion;
-			AppUI.EnvIsBatchConversion = true; // no wait dialog while type information is read
-			_g2024.ConvertCode("Dim x As Integer = 1\r\n", true, false, "");
-			AppUI.EnvIsBatchConversion = batch;
-			// Cancelling writes the lines parsed so far.
-			Click(window, "mnuCancelConversion_Click");
-		}
-		App.CancelRequested = false;
-		AppUI.MainForm = null;
+		Convert("Dim x As Integer = 1\r\n", window => Click(window, "mnuCancelConversion_Click")); // cancelling writes the lines parsed so far
 		using (Form form = Open("Diagnostic Options"))
 		{
 			Assert.Contains("snippet - MP - ", Get<TextBox>(form, "txtLastConversionProcess").Text);

@@ -5,82 +5,6 @@ using System.Collections.Generic;
 // for one type, member, indexer or overload of a referenced or project assembly.
 
 /// <summary>
-/// A type found in an assembly: its name, the number of its type parameters, its base type and
-/// the interfaces it implements, with the nested types and shared members gathered for it.
-/// </summary>
-internal class Copyright_LorriVik_g1920 : _g1408
-{
-	internal string _g803;
-	internal int _g804;
-	/// <summary>
-	/// The base type, recorded with its name and arity only; null for none.
-	/// </summary>
-	internal Copyright_LorriVik_g1920 _g1921;
-	/// <summary>
-	/// The implemented interfaces; null when the type implements none.
-	/// </summary>
-	internal HashSet<_g802> _g1922;
-	/// <summary>
-	/// The shared (static) members that a qualifier rewrite may reach through the type's name.
-	/// </summary>
-	internal List<_g851> _g847 = new List<_g851>();
-	/// <summary>
-	/// The names of the types nested in this one.
-	/// </summary>
-	internal List<string> _g848 = new List<string>();
-
-	internal Copyright_LorriVik_g1920(string typeName, int genericParameterCount, Copyright_LorriVik_g1920 baseType, HashSet<_g802> interfaces)
-	{
-		_g803 = typeName;
-		_g804 = genericParameterCount;
-		_g1921 = baseType;
-		_g1922 = interfaces;
-	}
-
-	int _g1408.TypeParams
-	{
-		get
-		{
-			return _g804;
-		}
-	}
-
-	string _g1408.FullyQualifiedName
-	{
-		get
-		{
-			return _g803;
-		}
-	}
-}
-
-/// <summary>
-/// An implemented interface: its full name and the number of its type arguments.
-/// </summary>
-internal class _g802
-{
-	internal string _g803;
-	internal int _g804;
-
-	internal _g802(string interfaceName, int genericParameterCount)
-	{
-		_g803 = interfaceName;
-		_g804 = genericParameterCount;
-	}
-
-	public override bool Equals(object obj)
-	{
-		_g802 other = obj as _g802;
-		return other != null && other._g803 == _g803 && other._g804 == _g804;
-	}
-
-	public override int GetHashCode()
-	{
-		return (_g803 ?? "").GetHashCode() ^ _g804;
-	}
-}
-
-/// <summary>
 /// A delegate type found in an assembly, kept by its short name: its full name and arity.
 /// </summary>
 internal class _g1923
@@ -328,50 +252,6 @@ internal class _g1718
 		_g1722 = isArray;
 		_g796 = isOptional;
 		Copyright_LorriVik_g795 = isStatic;
-	}
-}
-
-/// <summary>
-/// One overload of a method or constructor: its name, the declaring type, its parameters and how
-/// many of them a call must give.
-/// </summary>
-internal class Copyright_LorriVik_g790
-{
-	internal string _g791;
-	internal string _g792;
-	internal string _g793;
-	internal bool _g794;
-	internal bool _g796;
-	internal bool Copyright_LorriVik_g795;
-	internal bool IsArray;
-	internal int _g797;
-	internal int _g798;
-	internal List<_g1529> _g799;
-	/// <summary>
-	/// Another overload with the same number of parameters takes other types.
-	/// </summary>
-	internal bool Copyright_LorriVik_g800;
-	/// <summary>
-	/// The last parameter is a ParamArray.
-	/// </summary>
-	internal bool Copyright_LorriVik_g270;
-	internal LanguageMapTable _g801;
-
-	internal Copyright_LorriVik_g790(string memberName, string name, string declaringType, bool isGeneric, bool returnsValue, bool isStatic, bool isArray, int parameterCount, int requiredCount, List<_g1529> parameters, bool hasTypeDifferences, bool hasParamArray)
-	{
-		_g791 = memberName;
-		_g792 = name;
-		_g793 = declaringType;
-		_g794 = isGeneric;
-		_g796 = returnsValue;
-		Copyright_LorriVik_g795 = isStatic;
-		IsArray = isArray;
-		_g797 = parameterCount;
-		_g798 = requiredCount;
-		_g799 = parameters;
-		Copyright_LorriVik_g800 = hasTypeDifferences;
-		Copyright_LorriVik_g270 = hasParamArray;
-		_g801 = new LanguageMapTable(true, false, false, parameterCount > 0, requiredCount, parameterCount, false);
 	}
 }
 

@@ -6,16 +6,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
-namespace System.Runtime.CompilerServices { sealed class ModuleInitializerAttribute : Attribute { } }
-
-// The tests keep the program's settings files (under the application data folder, which Mono takes
-// from XDG_CONFIG_HOME) in a folder of their own, so the settings of this machine stay as they are.
-static class TestSettingsFolder
-{
-	[System.Runtime.CompilerServices.ModuleInitializer]
-	internal static void Use() => Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Path.GetTempPath(), "converter-tests-" + Guid.NewGuid().ToString("N")));
-}
-
 // The option pages, their dialogs and the settings store, driven through the forms' own handlers.
 public class OptionsTests
 {

@@ -31,6 +31,50 @@ internal static partial class _g2024
 			return;
 		}
 
+		// Returns of a function (as the older readable pass in General.cs does them): an Exit
+		// Function returns the temp variable that stands for the function's name, or else the
+		// return type's default; at End Function a temp variable is returned unless the last code
+		// line already returned, and a function whose return tracking (PresetStateStack) still
+		// finds a path without a return gets one, with a note.
+		MethodDeclaration member = state.Copyright_LorriVik_g2060;
+		if (state._g2077 && (statement.FirstInnerBlockClosed || statement.FourthInnerBlockClosed))
+		{
+			PresetStateStack.EndingStateByPop();
+		}
+		else if (state._g2077 && statement.ThirdBlockOpened)
+		{
+			// An Else is the last branch: a path through every branch may now have returned.
+			PresetStateStack.CancelAttemptToRestartState(true);
+		}
+		if (statement.ReturnWritten && member.isFunction && line.Trim() == Keywords.Return)
+		{
+			line = line + " " + (state._g2082.Length > 0 ? state._g2082 : member.DefaultReturnValue);
+			if (state._g2077)
+			{
+				PresetStateStack.State = false;
+			}
+		}
+		else if (statement.SpecialMemberClosed && member.isFunction && !state._g2084 && !state.Copyright_LorriVik_g2085)
+		{
+			// Imported (Declare/DllImport) and partial functions have no body to return from.
+			string indent = StringFunctions.GetLeadingWhitespace(line) + SharedHelpers.Indent;
+			int previousIndex = GlobalMembers.GetPreviousCodeLineIndex(lines, lineIndex - 1);
+			bool returned = previousIndex > -1 && (StringFunctions.StartsWithWord(lines[previousIndex].Trim(), Keywords.Return) || StringFunctions.StartsWithWord(lines[previousIndex].Trim(), Keywords.ExitFunction));
+			if (state._g2082.Length > 0)
+			{
+				if (!returned)
+				{
+					output.Append(StringFunctions.NewLine + indent + Keywords.Return + " " + state._g2082 + ";");
+				}
+			}
+			else if (state._g2077 && PresetStateStack.State && !returned)
+			{
+				StatusList.AddAStatusMessage(output, ConversionNote.InsertedReturnStatement);
+				output.Append(StringFunctions.NewLine + indent + Keywords.Return + " " + member.DefaultReturnValue + ";");
+			}
+			state._g2077 = false;
+		}
+
 		// Each block that the main pass pushed onto the block stack is named here when it ends,
 		// so its labels are written and its entry removed.
 		if (statement.OuterBlockClosed)

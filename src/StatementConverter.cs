@@ -2986,7 +2986,7 @@ internal static class StatementConverter
     internal static void ConvertTypeNames(ref string text)
     {
         foreach (string vbName in CommonConverter.VBVariableNamesConvertedToCsEquivalent.Keys) {
-            StringFunctions.ReplaceWord(ref text, vbName, CommonConverter.VBVariableNamesConvertedToCsEquivalent[vbName], true, false, false);
+            StringFunctions.ReplaceUnqualifiedWord(ref text, vbName, CommonConverter.VBVariableNamesConvertedToCsEquivalent[vbName], true, false, false);
         }
     }
 }

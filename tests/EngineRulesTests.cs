@@ -1,0 +1,62 @@
+using System;
+using System.Linq;
+using Xunit;
+
+// Rules of the conversion engine, each through the core with a short VB input (as a sample
+// converts), checked on the converted line the rule produces.
+public class EngineRulesTests
+{
+	static EngineRulesTests()
+	{
+		AppUI.EnvIsBatchConversion = true;
+		ApplicationEvents.Initialize();
+	}
+
+	static string[] Convert(string vb)
+	{
+		LineConversion.ResetDefaultOptions();
+		return _g2024.ConvertCode(vb, true, false, "").Replace("\r", "").Split('\n').Select(l => l.Trim()).ToArray();
+	}
+
+	// Declarations: a Sub header keeps its name and becomes void; attributes close at their '>'.
+	[Fact]
+	public void MethodHeadersAndAttributesConvert()
+	{
+		string[] cs = Convert("<Obsolete()> Public Sub Tidy(ByVal count As Integer)\nEnd Sub\nPrivate Function Twice(x As Integer) As Integer\n\tReturn x * 2\nEnd Function");
+		Assert.Contains("[Obsolete()]", cs);
+		Assert.Contains("public void Tidy(int count)", cs);
+		Assert.Contains("private int Twice(int x)", cs);
+	}
+
+	// VB keywords inside statements: Nothing, New, Me, True and Return.
+	[Fact]
+	public void StatementKeywordsBecomeTheirCSharpSpelling()
+	{
+		string[] cs = Convert("Sub S()\n\tDim o As Object\n\to = New Object()\n\tMe.Refresh(True)\n\tIf o Is Nothing Then o = Nothing\nEnd Sub\nFunction F() As Boolean\n\tReturn False\nEnd Function");
+		Assert.Contains("object o = new object();", cs);
+		Assert.Contains("this.Refresh(true);", cs);
+		Assert.Contains("if (o == null)", cs);
+		Assert.Contains("return false;", cs);
+	}
+
+	// Function results: the name used as a variable becomes a temp variable that Exit Function and
+	// the end of the function return; a path without a return gets the type's default.
+	[Fact]
+	public void FunctionResultsAreReturned()
+	{
+		string[] cs = Convert("Function F(c As Boolean) As Integer\n\tF = 2\n\tIf c Then Exit Function\n\tF = 3\n\tG()\nEnd Function\nFunction H(c As Boolean) As Integer\n\tIf c Then\n\t\tExit Function\n\tEnd If\nEnd Function");
+		Assert.Contains("int tempF = 0;", cs);
+		Assert.Equal(2, cs.Count(l => l == "return tempF;"));
+		Assert.Contains("return 0;", cs);
+	}
+
+	// A conversion starts from no expression types of the one before: an Integer b there does not
+	// make this Boolean b numeric.
+	[Fact]
+	public void ExpressionTypesDoNotLeakIntoTheNextConversion()
+	{
+		Convert("Sub F()\n\tDim a, b As Integer\n\tFor i = (a + b) To 0 Step -1\n\tNext\nEnd Sub");
+		string[] cs = Convert("Sub G()\n\tDim a, b, c As Boolean\n\ta = (b = c)\nEnd Sub");
+		Assert.Contains("a = (b == c);", cs);
+	}
+}

@@ -1826,9 +1826,9 @@ internal static class StatementConverter
                 string arrayName = LineConversion.ExtractParenthesesBeforeAs(line);
                 string bounds = "";
                 LineConversion.ExtractArrayBounds(ref line, out bounds, "");
-                // Bounds made only of brackets, spaces and commas are empty ranks. Array
-                // declarations with real sizes keep the bounds as the suffix.
-                if (!StringFunctions.ContainsCharNotIn(bounds, "[] ,"))
+                // Bounds with real sizes build the array creation ("z(1)" gives new int[2]);
+                // bounds made only of brackets, spaces and commas are empty ranks, kept as the suffix.
+                if (StringFunctions.ContainsCharNotIn(bounds, "[] ,"))
                 {
                     LineConversion.BuildArrayCreation(line, genericSuffix, bounds, arrayName, out arraySuffix, out trailingInitializer, out hasTrailingInitializer, out hasArrayInitializer);
                 }

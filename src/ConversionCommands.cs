@@ -238,7 +238,7 @@ internal static class ConversionCommands
 			AppUI.MainForm.ClearFolderConverterLinks();
 			AppUI.MainForm.ConversionLinksEnabled = false;
 			
-			ApplicationEvents.Reset();
+			ApplicationEvents.Initialize();
 			ProjectConvertor.ClearProjectItemsAlreadyProcessed();
 			StatusList.ResetCounters();
 			
@@ -433,7 +433,7 @@ internal static class ConversionCommands
 						mConvertedProject = StringFunctions.GetReplacedWord(mConvertedProject, ".vbdproj", ".csdproj", false, false, false);
 					}
 					
-					ApplicationEvents.Reset();
+					ApplicationEvents.Initialize();
 					
 					string mLaunchPath;
 					int mLineCount;
@@ -695,7 +695,7 @@ internal static class ConversionCommands
 			int mConvertedCount;
 			mConvertedCount = 0;
 			
-			ApplicationEvents.Reset();
+			ApplicationEvents.Initialize();
 			ProjectConvertor.ClearProjectItemsAlreadyProcessed();
 			StatusList.ResetCounters();
 			

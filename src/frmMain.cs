@@ -1531,7 +1531,7 @@ internal partial class frmMain
 
     private void mnuContactSupport_Click(object sender, EventArgs e)
     {
-        Process.Start(CompanyLinks.SupportEmail);
+        CompanyLinks.OpenUrl(CompanyLinks.SupportEmail);
     }
 
     [DebuggerHidden]

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -38,13 +39,18 @@ public class EditionStandIns : IDisposable
 		File.Delete(OpenerLog);
 	}
 
-	internal string[] Opened()
+	/// <summary>
+	/// What the opener was asked to open since the last call, in order, once count lines are there
+	/// (the opener runs as its own process) or after five seconds.
+	/// </summary>
+	internal string[] Opened(int count)
 	{
-		// The opener runs as its own process; give it a moment to write.
-		for (int i = 0; i < 50 && !File.Exists(OpenerLog); i++)
+		for (int i = 0; i < 50 && (!File.Exists(OpenerLog) || File.ReadAllLines(OpenerLog).Length < count); i++)
 			Thread.Sleep(100);
 		Thread.Sleep(200);
-		return File.Exists(OpenerLog) ? File.ReadAllLines(OpenerLog) : new string[0];
+		string[] lines = File.Exists(OpenerLog) ? File.ReadAllLines(OpenerLog) : new string[0];
+		File.Delete(OpenerLog);
+		return lines;
 	}
 
 	private static string FindRoot()
@@ -56,13 +62,46 @@ public class EditionStandIns : IDisposable
 	}
 }
 
-public class EditionTests : IClassFixture<EditionStandIns>
+/// <summary>
+/// The help and edition jobs (E1-E14) from the main window's own menus and toolbar, against the
+/// stand-ins; then the rules they rest on.
+/// </summary>
+public class EditionTests : IClassFixture<EditionStandIns>, IDisposable
 {
 	private readonly EditionStandIns standIns;
 
 	public EditionTests(EditionStandIns standIns)
 	{
 		this.standIns = standIns;
+	}
+
+	public void Dispose()
+	{
+		// Dialogs are owned by the main window: a closed test window is not the owner of the next.
+		if (AppUI.MainForm != null && AppUI.MainForm.IsDisposed)
+			AppUI.MainForm = null;
+	}
+
+	private static frmMain Window(bool offerShown = true)
+	{
+		// As Main starts it with no arguments.
+		typeof(frmMain).GetField("_args", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new string[0]);
+		AppUI.EnvIsBatchConversion = false;
+		UserPreferences.ShownTranslationOffer = offerShown;
+		var window = new frmMain();
+		window.Show();
+		Application.DoEvents();
+		return window;
+	}
+
+	private static void ToolbarClick(frmMain window, string name)
+	{
+		typeof(ToolStrip).GetMethod("OnItemClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Item<ToolStrip>(window, "toolStrip1"), new object[] { new ToolStripItemClickedEventArgs(Item<ToolStripItem>(window, name)) });
+	}
+
+	private static T Item<T>(object owner, string name)
+	{
+		return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
 	}
 
 	/// <summary>
@@ -81,7 +120,7 @@ public class EditionTests : IClassFixture<EditionStandIns>
 				{
 					if (seen.Add(f))
 						act(f);
-					else if ((DateTime.Now - started).TotalSeconds > 10)
+					else if ((DateTime.Now - started).TotalSeconds > 10 && !(f is frmMain))
 						f.Close();
 				}
 			};
@@ -96,7 +135,7 @@ public class EditionTests : IClassFixture<EditionStandIns>
 		f.BeginInvoke((Action)(() =>
 		{
 			if (c is LinkLabel l)
-				typeof(LinkLabel).GetMethod("OnLinkClicked", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(l, new object[] { new LinkLabelLinkClickedEventArgs(l.Links[0]) });
+				typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(l, new object[] { new LinkLabelLinkClickedEventArgs(l.Links[0]) });
 			else
 				((Button)c).PerformClick();
 		}));
@@ -104,7 +143,7 @@ public class EditionTests : IClassFixture<EditionStandIns>
 
 	private static string Message(Form box)
 	{
-		var field = box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		var field = box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
 		return field == null ? box.Text : (string)field.GetValue(box);
 	}
 
@@ -114,12 +153,24 @@ public class EditionTests : IClassFixture<EditionStandIns>
 	}
 
 	[Fact]
-	public void E1_E10_E11_HelpWebSiteAndSupportGoToTheOpener()
+	public void E1_E4_E9_E10_E11_HelpMenuF1AndToolbarOpenTheirPages()
 	{
-		CompanyLinks.OpenUrl(CompanyLinks.HelpUrl + "#folder-conversion");
-		CompanyLinks.OpenUrl(CompanyLinks.WebsiteUrl);
-		CompanyLinks.OpenUrl(CompanyLinks.SupportEmail);
-		Assert.Equal(new[] { CompanyLinks.HelpUrl + "#folder-conversion", CompanyLinks.WebsiteUrl, CompanyLinks.SupportEmail }, standIns.Opened());
+		using (var window = Window())
+		{
+			var keys = System.Windows.Forms.Message.Create(window.Handle, 0x100, (IntPtr)Keys.F1, IntPtr.Zero);
+			typeof(Form).GetMethod("ProcessCmdKey", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, new object[] { keys, Keys.F1 });
+			Item<TabControl>(window, "tabMain").SelectedIndex = 0;
+			ToolbarClick(window, "tbHelp");
+			Item<ToolStripMenuItem>(window, "mnuOrderPremiumEdition").PerformClick();
+			Item<ToolStripMenuItem>(window, "mnuWebSite").PerformClick();
+			Item<ToolStripMenuItem>(window, "mnuContactSupport").PerformClick();
+			// The stand-in site's latest build is newer than this one, so the new-build button shows.
+			Assert.True(Item<ToolStripButton>(window, "tbNewBuild").Visible);
+			ToolbarClick(window, "tbNewBuild");
+		}
+		// Each address goes to an opener process of its own, so they may be written in any order.
+		var expected = new[] { CompanyLinks.HelpUrl, CompanyLinks.HelpUrl + "#folder-conversion", CompanyLinks.OrderUrl, CompanyLinks.WebsiteUrl, CompanyLinks.SupportEmail, CompanyLinks.FreeEditionsUrl };
+		Assert.Equal(expected.OrderBy(u => u), standIns.Opened(6).OrderBy(u => u));
 	}
 
 	[Fact]
@@ -127,82 +178,104 @@ public class EditionTests : IClassFixture<EditionStandIns>
 	{
 		string product = null, built = null;
 		bool codeShown = true;
-		Answer(() => new frmSharedSplash(null, true), f =>
-		{
-			product = TextOf(f, "lblProductAndVersion");
-			built = TextOf(f, "lblBuildDate");
-			codeShown = f.Controls.Find("txtRegCode", true).Single().Visible;
-			f.Close();
-		});
+		using (var window = Window())
+			Answer(Item<ToolStripMenuItem>(window, "mnuAbout").PerformClick, f =>
+			{
+				product = TextOf(f, "lblProductAndVersion");
+				built = TextOf(f, "lblBuildDate");
+				codeShown = f.Controls.Find("txtRegCode", true).Single().Visible;
+				f.Close();
+			});
 		Assert.Contains("Free Edition", product);
 		Assert.Equal("Build date: " + App.BuildDate, built);
 		Assert.False(codeShown);
 	}
 
 	[Fact]
-	public void E3_LicenceAgreementShowsTheAgreementWithBoldHeadings()
+	public void E3_LicenceAgreementShowsEachHeadingBoldOnItsOwnLine()
 	{
-		string text = null;
+		string[] lines = null;
 		bool bold = false;
-		Answer(() => new frmEUA(null), f =>
-		{
-			var box = (RichTextBox)f.Controls.Find("txtEUA", true).Single();
-			text = box.Text;
-			box.Select(text.IndexOf("Governing Law"), 3);
-			bold = box.SelectionFont.Bold;
-			f.Close();
-		});
-		Assert.Contains("Disclaimer of Warranty", text);
+		using (var window = Window())
+			Answer(Item<ToolStripMenuItem>(window, "mnuLicenseAgreement").PerformClick, f =>
+			{
+				var box = (RichTextBox)f.Controls.Find("txtEUA", true).Single();
+				lines = box.Lines;
+				box.Select(box.Text.IndexOf("Governing Law"), 3);
+				bold = box.SelectionFont.Bold;
+				f.Close();
+			});
+		Assert.Contains("Disclaimer of Warranty", lines);
+		Assert.Contains("Governing Law", lines);
 		Assert.True(bold);
 	}
 
 	[Fact]
-	public void E4_E5_UnlockOffersTheOrderPageAndUnlocksNothing()
+	public void E4_E5_UnlockOffersTheOrderPageAndTheCodeDialogAndUnlocksNothing()
 	{
-		bool entered = true;
-		Answer(() => new frmOrderOrEnterCode(out entered), f =>
+		var opened = new List<string>();
+		using (var window = Window())
 		{
-			Click(f, "linkOrder");
-			f.BeginInvoke((Action)f.Close);
-		});
-		Assert.False(entered);
-		Assert.Contains(CompanyLinks.OrderUrl, standIns.Opened());
+			Answer(Item<ToolStripButton>(window, "tbUnlockPremiumEdition").PerformClick, f =>
+			{
+				if (f is frmOrderOrEnterCode)
+				{
+					Click(f, "linkOrder");
+					Click(f, "cmdRegCode");
+				}
+				else
+				{
+					opened.Add(f.Name);
+					f.Close();
+					Application.OpenForms.OfType<frmOrderOrEnterCode>().Single().BeginInvoke((Action)Application.OpenForms.OfType<frmOrderOrEnterCode>().Single().Close);
+				}
+			});
+			Assert.Contains("(Free Edition)", window.Text);
+		}
+		Assert.Equal(new[] { "frmRegCode" }, opened);
+		Assert.Equal(new[] { CompanyLinks.OrderUrl }, standIns.Opened(1));
+		Assert.True(App.IsFreemium);
 	}
 
 	[Fact]
 	public void E6_EnteredRegistrationCodeIsRefused()
 	{
-		bool saved = true;
 		var messages = new List<string>();
-		Answer(() => new frmRegCode(null, false, out saved), f =>
+		using (var window = Window())
 		{
-			if (f is frmRegCode)
+			Answer(Item<ToolStripMenuItem>(window, "mnuEnterPremiumEditionCode").PerformClick, f =>
 			{
-				f.Controls.Find("txtRegCode", true).Single().Text = "ABCDEFGHIJKLMNOPQRSTU";
-				f.Controls.Find("mskOrderNumber", true).Single().Text = "12345";
-				Click(f, "cmdOK");
-			}
-			else
-			{
-				messages.Add(Message(f));
-				f.Close();
-				Application.OpenForms.OfType<frmRegCode>().Single().BeginInvoke((Action)Application.OpenForms.OfType<frmRegCode>().Single().Close);
-			}
-		});
-		Assert.False(saved);
-		Assert.StartsWith(RegistrationMessages.InvalidRegistrationCode(), messages.Single());
+				if (f is frmRegCode)
+				{
+					f.Controls.Find("txtRegCode", true).Single().Text = "ABCDEFGHIJKLMNOPQRSTU";
+					f.Controls.Find("mskOrderNumber", true).Single().Text = "12345";
+					Click(f, "cmdOK");
+				}
+				else
+				{
+					messages.Add(Message(f));
+					f.Close();
+					Application.OpenForms.OfType<frmRegCode>().Single().BeginInvoke((Action)Application.OpenForms.OfType<frmRegCode>().Single().Close);
+				}
+			});
+			Assert.Contains("(Free Edition)", window.Text);
+		}
+		Assert.StartsWith(RegistrationMessages.InvalidRegistrationCode() + " (ABCDEFGHIJKLMNOPQRSTU)", messages.Single());
+		Assert.True(App.IsFreemium);
 		Assert.NotEqual("ABCDEFGHIJKLMNOPQRSTU", App.EnteredRegistrationCode);
 	}
 
 	[Fact]
-	public void E7_DeactivateShowsTheConfirmationCodeAfterConfirming()
+	public void E7_DeactivateIsHiddenInTheFreeEditionAndItsFormGivesTheConfirmationCode()
 	{
-		bool deactivated = false;
 		string confirmation = null;
 		App.SaveRegCodeInKeystore("ABCDEFGHIJb5Z0", "9500");
-		try
+		using (var window = Window())
 		{
-			Answer(() => new DeactivateRegistrationCodeForm(out deactivated), f =>
+			// Nothing to deactivate in the free edition: the menu item is hidden, its handler is the
+			// code's path.
+			Assert.False(Item<ToolStripMenuItem>(window, "mnuDeactivateRegCode").Available);
+			Answer(() => typeof(frmMain).GetMethod("mnuDeactivateRegCode_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, new object[] { null, EventArgs.Empty }), f =>
 			{
 				if (f is DeactivateRegistrationCodeForm)
 				{
@@ -214,45 +287,51 @@ public class EditionTests : IClassFixture<EditionStandIns>
 					f.DialogResult = DialogResult.Yes;
 			});
 		}
-		finally
-		{
-			App.ClearRegistrationCode_PrivateKD();
-		}
-		Assert.True(deactivated);
 		Assert.Equal("c4A9", confirmation);
+		Assert.Equal(App.missing, App.EnteredRegistrationCode);
 	}
 
 	[Fact]
 	public void E8_UpdatesDialogShowsBothBuildDatesAndTheFreeDownloadPage()
 	{
 		string latest = null, current = null, link = null;
-		Answer(() => new frmUpdateAndUpgrade(false), f =>
-		{
-			latest = TextOf(f, "lblLatestBuildDate");
-			current = TextOf(f, "lblBuildDateOfUserVersion");
-			link = TextOf(f, "linkUpdateOrUpgrade");
-			f.Close();
-		});
+		using (var window = Window())
+			Answer(Item<ToolStripMenuItem>(window, "mnuUpdates").PerformClick, f =>
+			{
+				latest = TextOf(f, "lblLatestBuildDate");
+				current = TextOf(f, "lblBuildDateOfUserVersion");
+				link = TextOf(f, "linkUpdateOrUpgrade");
+				f.Close();
+			});
 		Assert.Contains(DateTime.Parse(EditionStandIns.LatestBuild, CultureInfo.InvariantCulture).ToLongDateString(), latest);
 		Assert.Contains(App.BuildDate, current);
 		Assert.Equal(CompanyLinks.FreeEditionsUrl, link);
 	}
 
 	[Fact]
-	public void E9_StandInSiteHasANewerBuildThanThisOne()
+	public void E12_FreeEditionRefusesAFolderConversionWithItsNotice()
 	{
-		Assert.True(DateTime.Parse(CompanyLinks.LatestBuildDate) > DateTime.Parse(App.BuildDate));
-	}
-
-	[Fact]
-	public void E12_FreeEditionChecksRefuseWithTheirNotice()
-	{
-		bool snippet = true, folder = true;
+		string source = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(source);
+		File.WriteAllText(Path.Combine(source, "M.vb"), "Module M\r\nEnd Module\r\n");
 		var messages = new List<string>();
-		Answer(() => { snippet = App.ValidateSnippetLength("Dim x = 1"); folder = App.ValidateFileLimit(1, 1); }, f => { messages.Add(Message(f)); f.Close(); });
-		Assert.False(snippet);
-		Assert.False(folder);
-		Assert.Equal(new[] { Notices.LimitsAltered(), Notices.LimitsAltered() }, messages);
+		try
+		{
+			using (var window = Window())
+			{
+				window.FolderSource = source;
+				window.TargetFolder = source + "_out";
+				Answer(Item<ToolStripMenuItem>(window, "mnuConvertFolder").PerformClick, f => { messages.Add(Message(f)); f.Close(); });
+			}
+			Assert.Equal(new[] { Notices.LimitsAltered() }, messages);
+			Assert.False(File.Exists(Path.Combine(source + "_out", "M.cs")));
+		}
+		finally
+		{
+			Directory.Delete(source, true);
+			if (Directory.Exists(source + "_out"))
+				Directory.Delete(source + "_out", true);
+		}
 	}
 
 	[Fact]
@@ -266,26 +345,39 @@ public class EditionTests : IClassFixture<EditionStandIns>
 			f.BeginInvoke((Action)f.Close);
 		});
 		Assert.Equal("Too long && too big", message);
-		Assert.Contains(CompanyLinks.OrderUrl, standIns.Opened());
+		Assert.Equal(new[] { CompanyLinks.OrderUrl }, standIns.Opened(1));
 	}
 
 	[Fact]
-	public void E13_PreferredLanguageOfferStoresTheChoice()
+	public void E13_NonEnglishCultureIsOfferedItsLanguageOnceAndTheChoiceIsSaved()
 	{
 		var culture = Thread.CurrentThread.CurrentCulture;
+		var settingsField = typeof(TorbeLio).GetField("m_sSettingsFile", BindingFlags.NonPublic | BindingFlags.Static);
+		var settingsFile = settingsField.GetValue(null);
+		string saved = Path.GetTempFileName();
+		var offered = new List<string>();
 		Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+		settingsField.SetValue(null, saved);
 		try
 		{
-			using (var frm = new frmPreferredLanguage(true))
+			Answer(() => Window(false).Dispose(), f =>
 			{
-				Answer(() => Assert.Equal(DialogResult.OK, frm.ShowDialog()), f => Click(f, "cmdOK"));
-				Assert.Equal("de", frm.SelectedLanguage);
-			}
+				if (f is frmPreferredLanguage)
+				{
+					offered.Add(f.Controls.Find("cboLanguage", true).Single().Text);
+					Click(f, "cmdOK");
+				}
+			});
+			Assert.Equal(new[] { "Deutsch" }, offered);
 			Assert.Equal("de", TorbeLio.GetOptionValue(frmPreferredLanguage.PreferredLanguageKey, ""));
+			Assert.True(UserPreferences.ShownTranslationOffer);
+			Assert.True(new FileInfo(saved).Length > 0);
 		}
 		finally
 		{
+			settingsField.SetValue(null, settingsFile);
 			Thread.CurrentThread.CurrentCulture = culture;
+			File.Delete(saved);
 		}
 	}
 
@@ -298,21 +390,70 @@ public class EditionTests : IClassFixture<EditionStandIns>
 	}
 
 	[Fact]
-	public void BuildDateIsReadFromEitherSentence()
+	public void BuildDateIsReadFromEitherSentenceAndIsEmptyWithoutTheSite()
 	{
 		string page = "<p>The current version of <b>P</b> is 2.1. The latest build is May 4, 2026.</p>";
 		Assert.Equal(page.IndexOf("May"), CompanyLinks.FindBuildInfoStart(page, "P", CompanyLinks.FindCurrentVersionStart(page, "P")));
 		string older = "The latest build date for <b>Q</b> is June 1, 2025.";
 		Assert.Equal(older.IndexOf("June"), CompanyLinks.FindBuildInfoStart(older, "Q", CompanyLinks.FindCurrentVersionStart(older, "Q")));
 		Assert.Equal(-1, CompanyLinks.FindBuildInfoStart(page, "Q", CompanyLinks.FindCurrentVersionStart(page, "Q")));
+		string site = Environment.GetEnvironmentVariable("CONVERTER_SITE_URL");
+		Environment.SetEnvironmentVariable("CONVERTER_SITE_URL", "http://127.0.0.1:9");
+		try
+		{
+			Assert.Equal("", CompanyLinks.LatestBuildDate);
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("CONVERTER_SITE_URL", site);
+		}
 	}
 
 	[Fact]
-	public void StoredRegistrationCodesAreRefused()
+	public void CodeDialogAsksForTheCodeAndAnOrderNumberInRangeBeforeCheckingTheCode()
 	{
-		Assert.False(App.ValidateRegCode(""));
-		Assert.False(App.ValidateRegCode("ABCDEFGHIJKLMNOPQRSTU"));
-		Assert.False(App.UpdateRegistrationInfoFromKeystore());
-		Assert.False(CompanyLinks.IsCodeBanned("ABCDEFGHIJKLMNOPQRSTU", "1"));
+		var entries = new Queue<string[]>(new[] { new[] { "", "12345" }, new[] { "ABCDEFGHIJKLMNOPQRSTU", "9399" } });
+		var messages = new List<string>();
+		Answer(() => new frmRegCode(null, false, out bool saved), f =>
+		{
+			if (!(f is frmRegCode))
+			{
+				messages.Add(Message(f));
+				f.Close();
+			}
+			var code = Application.OpenForms.OfType<frmRegCode>().Single();
+			if (entries.Count == 0)
+			{
+				code.BeginInvoke((Action)code.Close);
+				return;
+			}
+			string[] entry = entries.Dequeue();
+			code.Controls.Find("txtRegCode", true).Single().Text = entry[0];
+			code.Controls.Find("mskOrderNumber", true).Single().Text = entry[1];
+			Click(code, "cmdOK");
+		});
+		Assert.Equal(new[] { "Enter your registration code.", "Please check the order number you received after purchasing." }, messages);
+	}
+
+	[Fact]
+	public void StoredCodeIsRefusedAtStartWithItsNoticeAndCleared()
+	{
+		var found = typeof(TorbeLio).GetField("m_bSettingsFileFoundOnStartup", BindingFlags.NonPublic | BindingFlags.Static);
+		object wasFound = found.GetValue(null);
+		bool registered = true;
+		var messages = new List<string>();
+		App.SaveRegCodeInKeystore("ABCDEFGHIJKLMNOPQRSTU", "9500");
+		found.SetValue(null, true);
+		try
+		{
+			Answer(() => registered = App.UpdateRegistrationInfoFromKeystore(), f => { messages.Add(Message(f)); f.Close(); });
+		}
+		finally
+		{
+			found.SetValue(null, wasFound);
+		}
+		Assert.False(registered);
+		Assert.StartsWith(Notices.InvalidCodePrefix() + " (ABCDEFGHIJKLMNOPQRSTU)", messages.Single());
+		Assert.Equal(App.missing, App.EnteredRegistrationCode);
 	}
 }

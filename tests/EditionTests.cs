@@ -73,6 +73,9 @@ public class EditionTests : IClassFixture<EditionStandIns>, IDisposable
 	public EditionTests(EditionStandIns standIns)
 	{
 		this.standIns = standIns;
+		// A code invalidated earlier (a settings file of another run) would be refused before the
+		// licence code sees it.
+		TorbeLio.RemoveUserValue("Invalidated Reg Code");
 	}
 
 	public void Dispose()
@@ -80,6 +83,8 @@ public class EditionTests : IClassFixture<EditionStandIns>, IDisposable
 		// Dialogs are owned by the main window: a closed test window is not the owner of the next.
 		if (AppUI.MainForm != null && AppUI.MainForm.IsDisposed)
 			AppUI.MainForm = null;
+		// The codes these tests invalidate are forgotten, so no later save keeps them.
+		TorbeLio.RemoveUserValue("Invalidated Reg Code");
 	}
 
 	private static frmMain Window(bool offerShown = true)
@@ -356,6 +361,7 @@ public class EditionTests : IClassFixture<EditionStandIns>, IDisposable
 		var settingsFile = settingsField.GetValue(null);
 		string saved = Path.GetTempFileName();
 		var offered = new List<string>();
+		bool offerShown = UserPreferences.ShownTranslationOffer;
 		Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
 		settingsField.SetValue(null, saved);
 		try
@@ -376,6 +382,8 @@ public class EditionTests : IClassFixture<EditionStandIns>, IDisposable
 		finally
 		{
 			settingsField.SetValue(null, settingsFile);
+			TorbeLio.RemoveOptionValue(frmPreferredLanguage.PreferredLanguageKey);
+			UserPreferences.ShownTranslationOffer = offerShown;
 			Thread.CurrentThread.CurrentCulture = culture;
 			File.Delete(saved);
 		}

@@ -666,7 +666,7 @@ internal static class StatementConverter
         }
         else if (!Settings.AccessModifierOnlyOnFirstPartialPart || (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Partial, 0) <= -1))
         {
-            _g1598._g1617(ref line, !isNested);
+            _g1598._g1617(ref line, isNested);
         }
 
         StringFunctions.ReplaceWord(ref line, Keywords.Structure, Keywords.Struct, false);
@@ -695,7 +695,7 @@ internal static class StatementConverter
         }
         else if (!Settings.AccessModifierOnlyOnFirstPartialPart || (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Partial, 0) <= -1))
         {
-            _g1598._g1617(ref line, !isNested);
+            _g1598._g1617(ref line, isNested);
         }
 
         StringFunctions.ReplaceWord(ref line, Keywords.Class, Keywords.Class, false);
@@ -750,7 +750,7 @@ internal static class StatementConverter
         }
         else
         {
-            _g1598._g1617(ref line, !isNested);
+            _g1598._g1617(ref line, isNested);
         }
 
         StringFunctions.ReplaceWord(ref line, Keywords.Enum, Keywords.Enum, false);
@@ -867,7 +867,7 @@ internal static class StatementConverter
         }
         else if (!Settings.AccessModifierOnlyOnFirstPartialPart || (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Partial, 0) <= -1))
         {
-            _g1598._g1617(ref line, !isNested);
+            _g1598._g1617(ref line, isNested);
         }
 
         StringFunctions.ReplaceWord(ref line, Keywords.Interface, Keywords.Interface, false);

@@ -268,7 +268,7 @@ internal static class _g1497
 	{
 		PreprocessDirectiveStack.useGenericTypeParametersInConversion = isFragment;
 		int startTime = Environment.TickCount;
-		PreprocessDirectiveStack.useGenericTypeParametersInConversion = false;
+		PreprocessDirectiveStack.useSpecializations = false;
 		lineCount = 0;
 		StringReplacements.ApplyBeforeConversionMultiLine(ref code);
 		var lines = new List<string>();

@@ -537,12 +537,12 @@ internal static partial class _g2024
             if (job._g2027)
             {
                 detected = false;
-                PreprocessDirectiveStack.useGenericTypeParametersInConversion = false;
+                PreprocessDirectiveStack.useSpecializations = false;
             }
             else
             {
                 detected = cGeneral2.IsMethodBodySnippet(converted);
-                PreprocessDirectiveStack.useGenericTypeParametersInConversion = detected;
+                PreprocessDirectiveStack.useSpecializations = detected;
             }
             // Each pass gets a fresh list split from the same converted text, so no pass sees
             // lines changed by another. The passes run in this fixed order, with a cancellation

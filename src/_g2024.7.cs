@@ -25,10 +25,21 @@ internal static partial class _g2024
 		isClassEnd = statement.OuterBlockClosed;
 		isTypeEnd = statement.OuterAlternateBlockClosed;
 		isInterfaceEnd = statement.SecondBracedOuterBlockClosed;
+		// End Enum: the lines after it are no longer enum members.
+		if (statement.BracedOuterBlockClosed)
+		{
+			state._g2079 = false;
+		}
 
 		if (!lineHandled)
 		{
 			return;
+		}
+
+		// A Try block goes onto the block stack, so an Exit Try inside it finds its target.
+		if (statement.FirstBlockOpened)
+		{
+			state._g2063.Add(new NodeContext(BlockType.TryBlock));
 		}
 
 		// Each block that the main pass pushed onto the block stack is named here when it ends,
@@ -52,6 +63,10 @@ internal static partial class _g2024
 		else if (statement.FifthInnerBlockClosed)
 		{
 			closedBlock = BlockType.UsingBlock;
+		}
+		else if (statement.SecondInnerBlockClosed)
+		{
+			closedBlock = BlockType.TryBlock;
 		}
 		else if (statement.FourthInnerBlockClosed)
 		{

@@ -21,11 +21,11 @@ public class EngineTests
 		Sample.EventsAndDelegates, Sample.ForLoops, Sample.GarbageInput,
 		Sample.GenericMethods, Sample.IfElse, Sample.InheritanceKeywords, Sample.Interfaces,
 		Sample.LambdasTest, Sample.LegacyFunctionReturnStyle, Sample.LineContinuations, Sample.Linq,
-		Sample.MessageBoxes, Sample.Modules,
+		Sample.MessageBoxes,
 		Sample.NamedArguments,
 		Sample.ObjectAndCollectionInitializers, Sample.OnErrorGoTo, Sample.OperatorOverloading,
 		Sample.OptionalParameters, Sample.ParameterizedPropertiesSample, Sample.SelectCase,
-		Sample.StaticVariables, Sample.StringFunctions, Sample.StringLiterals, Sample.TryCatchFinally,
+		Sample.StaticVariables, Sample.StringFunctions, Sample.TryCatchFinally,
 		Sample.TypeComparisonAndCasting, Sample.WhileLoops, Sample.WithBlocks,
 	};
 

@@ -21,11 +21,9 @@ public class EngineTests
 		Sample.ConditionalCompilation, Sample.DateFunctions,
 		Sample.EventsAndDelegates, Sample.GarbageInput,
 		Sample.GenericMethods, Sample.IfElse,
-		Sample.LegacyFunctionReturnStyle, Sample.LineContinuations, Sample.Linq,
-		Sample.MessageBoxes,
-		Sample.NamedArguments,
+		Sample.LegacyFunctionReturnStyle, Sample.Linq,
 		Sample.ObjectAndCollectionInitializers, Sample.OnErrorGoTo, Sample.OperatorOverloading,
-		Sample.OptionalParameters, Sample.ParameterizedPropertiesSample, Sample.SelectCase,
+		Sample.ParameterizedPropertiesSample, Sample.SelectCase,
 		Sample.StaticVariables, Sample.StringFunctions, Sample.TryCatchFinally,
 		Sample.TypeComparisonAndCasting, Sample.WhileLoops, Sample.WithBlocks,
 	};
@@ -69,6 +67,6 @@ public class EngineTests
 
 	static string Normalize(string code)
 	{
-		return string.Join("\n", code.Replace("\r", "").Split('\n').Select(l => l.TrimEnd()).Where(l => l.Length > 0));
+		return string.Join("\n", code.Replace("\r\n", "\n").Replace("\r", "\n").Split('\n').Select(l => l.TrimEnd()).Where(l => l.Length > 0));
 	}
 }

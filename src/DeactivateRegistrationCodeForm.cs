@@ -94,7 +94,7 @@ internal class DeactivateRegistrationCodeForm : Form
 		//
 		// DeactivateRegistrationCodeForm
 		//
-		this.AutoScaleDimensions = new SizeF(120f, 120f);
+		this.AutoScaleDimensions = new SizeF(96f, 96f);
 		this.AutoScaleMode = AutoScaleMode.Dpi;
 		this.BackColor = SystemColors.Control;
 		CancelButton = cmdClose;

@@ -91,7 +91,7 @@ internal class FindForm : Form
 		chkMatchWholeWord.UseVisualStyleBackColor = true;
 
 		AcceptButton = cmdFind;
-		AutoScaleDimensions = new System.Drawing.SizeF(120F, 120F);
+		AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
 		AutoScaleMode = AutoScaleMode.Dpi;
 		BackColor = System.Drawing.SystemColors.Control;
 		CancelButton = cmdClose;

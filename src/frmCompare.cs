@@ -207,7 +207,7 @@ internal class frmCompare : Form
         mnuConvertedCodeFont.Size = new Size(173, 24);
         mnuConvertedCodeFont.Text = "F&ont...";
         mnuConvertedCodeFont.Click += mnuConvertedCodeFont_Click;
-        AutoScaleDimensions = new SizeF(120F, 120F);
+        AutoScaleDimensions = new SizeF(96F, 96F);
         AutoScaleMode = AutoScaleMode.Dpi;
         BackColor = SystemColors.Control;
         ClientSize = new Size(732, 473);

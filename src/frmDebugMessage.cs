@@ -112,7 +112,7 @@ internal class frmDebugMessage : Form
         this.lblLocationType.Text = "<location type>";
 
         this.AcceptButton = this.cmdClose;
-        this.AutoScaleDimensions = new SizeF(120f, 120f);
+        this.AutoScaleDimensions = new SizeF(96f, 96f);
         this.AutoScaleMode = AutoScaleMode.Dpi;
         this.BackColor = SystemColors.Control;
         this.ClientSize = new Size(957, 147);

@@ -82,7 +82,7 @@ internal class frmDemoNag : Form
         this.lblOrder.Text = "To order the Premium Edition of ..., visit our website:";
 
         this.AcceptButton = this.linkWebsite;
-        this.AutoScaleDimensions = new SizeF(120f, 120f);
+        this.AutoScaleDimensions = new SizeF(96f, 96f);
         this.AutoScaleMode = AutoScaleMode.Dpi;
         this.BackColor = SystemColors.Control;
         this.CancelButton = this.cmdClose;

@@ -52,7 +52,7 @@ internal class frmEUA : Form
         this.txtEUA.TabStop = false;
         this.txtEUA.Text = "";
 
-        this.AutoScaleDimensions = new SizeF(120f, 120f);
+        this.AutoScaleDimensions = new SizeF(96f, 96f);
         this.AutoScaleMode = AutoScaleMode.Dpi;
         this.BackColor = SystemColors.Control;
         this.CancelButton = this.cmdClose;

@@ -118,7 +118,7 @@ internal class frmRegCode : Form
         // frmRegCode
         // 
         AcceptButton = cmdOK;
-        this.AutoScaleDimensions = new System.Drawing.SizeF(120F, 120F);
+        this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
         this.AutoScaleMode = AutoScaleMode.Dpi;
         BackColor = System.Drawing.SystemColors.Control;
         CancelButton = cmdCancel;

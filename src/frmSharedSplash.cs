@@ -228,7 +228,7 @@ internal class frmSharedSplash : System.Windows.Forms.Form
 		// frmSharedSplash
 		// 
 		this.AcceptButton = this.cmdClose;
-		this.AutoScaleDimensions = new System.Drawing.SizeF(120f, 120f);
+		this.AutoScaleDimensions = new System.Drawing.SizeF(96f, 96f);
 		this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
 		this.BackColor = System.Drawing.SystemColors.Control;
 		this.CancelButton = this.cmdClose;

@@ -172,7 +172,7 @@ internal class frmUpdateAndUpgrade : System.Windows.Forms.Form
         // frmUpdateAndUpgrade
         // 
         this.AcceptButton = this.linkUpdateOrUpgrade;
-        this.AutoScaleDimensions = new System.Drawing.SizeF(120F, 120F);
+        this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
         this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
         this.BackColor = System.Drawing.SystemColors.Control;
         this.CancelButton = this.cmdClose;

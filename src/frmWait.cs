@@ -52,7 +52,7 @@ internal class frmWait : System.Windows.Forms.Form
         // 
         // frmWait
         // 
-        this.AutoScaleDimensions = new System.Drawing.SizeF(120F, 120F);
+        this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
         this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
         this.AutoSize = true;
         this.BackColor = System.Drawing.SystemColors.Control;

@@ -176,7 +176,7 @@ using LorriVik;
 
                 if (registerParameters)
                 {
-                    bool isReferenceType = arraySpecifier.Length > 0 || !cGeneral2.TypeIsValueType(csType, typeSuffix);
+                    bool isReferenceType = arraySpecifier.Length > 0 || !cGeneral2.IsValueTypeName(csType);
                     // The original parameterName is registered, including any trailing type
                     // character, not the trimmed C# name.
                     GlobalVars.AddMember(parameterName, "", false, "", csType, typeSuffix, arraySpecifier, false, false, isReferenceType, false, false, false, false, inInterfaceImplementation, false, true);

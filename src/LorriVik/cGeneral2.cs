@@ -1829,16 +1829,16 @@ namespace LorriVik
             if (typeArguments.Length > 0 && TypeInference.IsNullableTypeName(typeName))
             {
                 string innerType = BracketHelper.GetBracketContents(typeArguments, 0, BracketType.Angle).Trim();
-                return IsValueTypeName(innerType);
+                return CommonConverter.IsEnumType(innerType);
             }
-            return IsValueTypeName(typeName);
+            return CommonConverter.IsEnumType(typeName);
         }
 
         /// <summary>
         /// A primitive type other than String and Object, or a structure or enum of the converted
         /// code.
         /// </summary>
-        private static bool IsValueTypeName(string typeName)
+        internal static bool IsValueTypeName(string typeName)
         {
             PrimitiveType dataType = TypeInference.GetDataType(typeName);
             if (dataType != PrimitiveType.None)

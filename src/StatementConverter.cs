@@ -649,7 +649,7 @@ internal static class StatementConverter
         }
 
         LineConversion.ConvertBuiltInMethodCalls(ref line);
-        LineConversion.NormalizeParenthesisSpacing(ref line);
+        _g1598._g1647(ref line);
     }
 
     /// <summary>

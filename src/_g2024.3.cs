@@ -338,7 +338,7 @@ internal static partial class _g2024
                                     // the preprocess run.
                                     if (!preprocess)
                                     {
-                                        if (InstantCSharp.SystemTypeQualifier.HasUnqualifiedUsage(line) && PreprocessDirectiveStack.useGenericTypeParametersInConversion)
+                                        if (InstantCSharp.SystemTypeQualifier.ShortenSystemTypes(ref line) && PreprocessDirectiveStack.useGenericTypeParametersInConversion)
                                             needsUsingSystem = true;
 
                                         if (StringFunctions.IndexOfUnqualifiedWord(line, "System.Windows.Forms.MessageBox.Show", 0, false, true, false) > -1)

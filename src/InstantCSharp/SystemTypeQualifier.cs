@@ -82,6 +82,26 @@ namespace InstantCSharp
             return false;
         }
 
+        /// <summary>
+        /// Writes the line's "System."-qualified tracked types (as the conversion writes them) by
+        /// their short names, unless a name is marked as used; returns true when the line then
+        /// needs "using System;". A type declaration line keeps its qualified names.
+        /// </summary>
+        internal static bool ShortenSystemTypes(ref string line)
+        {
+            string shortened = line;
+            foreach (SystemTypeName typeName in _systemTypes.Keys)
+            {
+                if (!_systemTypes[typeName].IsUsed)
+                    StringFunctions.ReplaceUnqualifiedWord(ref shortened, "System." + _systemTypes[typeName].Name, _systemTypes[typeName].Name, true, false, true);
+            }
+            if (!HasUnqualifiedUsage(shortened))
+                return false;
+
+            line = shortened;
+            return true;
+        }
+
         private static readonly Dictionary<SystemTypeName, SystemTypeEntry> _systemTypes = new Dictionary<SystemTypeName, SystemTypeEntry>()
         {
             { SystemTypeName.Array, new SystemTypeEntry("Array", true) },

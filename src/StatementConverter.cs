@@ -972,7 +972,7 @@ internal static class StatementConverter
 
         if (line.IndexOf('(') > -1) {
             // Only the first GetType( is changed per call.
-            StringFunctions.ReplaceWord(ref line, "GetType(", "typeof(", true);
+            StringFunctions.ReplaceUnqualifiedWord(ref line, "GetType(", "typeof(", true);
             int typeOfIndex = -1;
             while ((typeOfIndex = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.TypeOf + "(", (typeOfIndex + 1))) > -1) {
                 string inner = BracketHelper.GetBracketContents(line, (typeOfIndex + Keywords.TypeOf.Length), BracketType.Round);

@@ -25,7 +25,7 @@ public class EngineTests
 		Sample.ObjectAndCollectionInitializers, Sample.OnErrorGoTo, Sample.OperatorOverloading,
 		Sample.ParameterizedPropertiesSample, Sample.SelectCase,
 		Sample.StaticVariables, Sample.StringFunctions, Sample.TryCatchFinally,
-		Sample.TypeComparisonAndCasting, Sample.WhileLoops, Sample.WithBlocks,
+		Sample.WhileLoops, Sample.WithBlocks,
 	};
 
 	public static IEnumerable<object[]> AllSamples()

@@ -8,8 +8,15 @@ export MONO_IOMAP=all
 # The program keeps its settings under the user's configuration folder: each run starts from none.
 export XDG_CONFIG_HOME="$(mktemp -d)"
 set +e
-xvfb-run -a mono "$runner" tests/bin/Debug/net48/Converter.Tests.dll -noshadow | tee test-output.log
-status=${PIPESTATUS[0]}
+# Now and then a run stalls under Mono (a test's BackgroundWorker completion is posted to the thread
+# that made the first form, which no longer pumps): such a run is stopped and run once more.
+for attempt in 1 2; do
+  timeout 600 xvfb-run -a mono "$runner" tests/bin/Debug/net48/Converter.Tests.dll -noshadow | tee test-output.log
+  status=${PIPESTATUS[0]}
+  [ "$status" -ne 124 ] && break
+  echo "The test run stalled; running it once more."
+  pkill -f "mono $runner" || true
+done
 set -e
 summary=$(grep -E 'Total: [0-9]+' test-output.log | tail -1)
 total=$(sed -E 's/.*Total: ([0-9]+).*/\1/' <<<"$summary")

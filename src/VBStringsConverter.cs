@@ -16,15 +16,15 @@ internal static class VBStringsConverter
         if (code.IndexOf('.') == -1)
             return;
 
-        if (TextUtils.IndexOfOutsideLiterals(code, "Microsoft", 0, false) == -1)
+        if (StringFunctions.IndexOfWordChecked(code, "Microsoft", 0, false) == -1)
             return;
 
-        if (TextUtils.IndexOfOutsideLiterals(code, "Strings", 0, false) == -1)
+        if (StringFunctions.IndexOfWordChecked(code, "Strings", 0, false) == -1)
             return;
 
-        VBFunctionReplacer.ReplaceWithMethod(ref code, "LTrim", "Strings", "TrimStart(' ')", DataType.String, "System.Convert.ToString");
-        VBFunctionReplacer.ReplaceWithMethod(ref code, "RTrim", "Strings", "TrimEnd(' ')", DataType.String, "System.Convert.ToString");
-        VBFunctionReplacer.ReplaceWithMethod(ref code, "Trim", "Strings", "Trim(' ')", DataType.String, "System.Convert.ToString");
+        VisualBasic.ConvertVisualBasicFunction(ref code, "LTrim", "Strings", "TrimStart(' ')", PrimitiveType.String, "System.Convert.ToString");
+        VisualBasic.ConvertVisualBasicFunction(ref code, "RTrim", "Strings", "TrimEnd(' ')", PrimitiveType.String, "System.Convert.ToString");
+        VisualBasic.ConvertVisualBasicFunction(ref code, "Trim", "Strings", "Trim(' ')", PrimitiveType.String, "System.Convert.ToString");
 
         ConvertSpace(ref code);
 
@@ -63,7 +63,7 @@ internal static class VBStringsConverter
         if (ConvertReplace(ref code, ref replaceHasStartParameter))
         {
             if (replaceHasStartParameter)
-                ConversionNotes.Add(ConversionNote.VBNamespaceReplaceHasStartParameter);
+                StatusList.AddAStatusMessage(ConversionNote.VBNamespaceReplaceHasStartParameter);
         }
 
         // Runs after ConvertChr on purpose. Asc recognises the "(char)" and "safe_cast<Char" text
@@ -78,7 +78,7 @@ internal static class VBStringsConverter
         // UCase(Value As Char) As Char
         // UCase(Value As String) As String
 
-        if (!TextUtils.IsLongEnough(code, functionName.Length))
+        if (!StringFunctions.HasWordOfLength(code, functionName.Length))
             return;
 
         string vbName = "Microsoft.VisualBasic.Strings." + functionName;
@@ -88,45 +88,45 @@ internal static class VBStringsConverter
         // Scans from the end backwards, so a nested call (which starts later) is rewritten before
         // the call around it. Edits after startIndex also never shift positions still to be
         // visited. The same pattern is used by most converters in this class.
-        while (startIndex > 0 && (startIndex = TextUtils.FindCallBefore(code, vbName + "(", startIndex - 1)) > -1)
+        while (startIndex > 0 && (startIndex = Extensions.LastIndexOfOrdinal(code, vbName + "(", startIndex - 1)) > -1)
         {
             int index = startIndex + vbName.Length;
 
-            string argument = Brackets.GetContents(code, index, BracketType.Round).Trim();
+            string argument = BracketHelper.GetBracketContents(code, index, BracketType.Round).Trim();
 
             // An empty argument list is left as it is.
             if (argument.Length == 0) continue;
 
             bool argumentIsSimple;
-            if (Expressions.IsComplex(argument))
+            if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(argument))
                 argumentIsSimple = false;
             else
                 argumentIsSimple = true;
 
-            DataType argumentDataType = DataTypes.InferType(argument);
-            int closeParenIndex = Brackets.FindClosing(code, index, BracketType.Round);
+            PrimitiveType argumentDataType = TypeInference.GetExpressionDataType(argument);
+            int closeParenIndex = BracketHelper.FindMatchingClose(code, index, BracketType.Round);
 
             // A Char argument maps to the static Char method, because the target has no instance
             // case method on a char.
-            if (argumentDataType == DataType.Char)
+            if (argumentDataType == PrimitiveType.Char)
             {
                 if (vbName == "Microsoft.VisualBasic.Strings.UCase")
                 {
-                    if (App.Target == TargetLanguage.JavaCode)
-                        TextUtils.ReplaceRange(ref code, startIndex, vbName.Length, "Character.toUpperCase");
-                    else if (App.Target == TargetLanguage.CPlusCode)
-                        TextUtils.ReplaceRange(ref code, startIndex, vbName.Length, "Char::ToUpper");
+                    if (App.TargetLanguage == CodeLanguage.JavaCode)
+                        StringFunctions.ReplaceAt(ref code, startIndex, vbName.Length, "Character.toUpperCase");
+                    else if (App.TargetLanguage == CodeLanguage.CPlusCode)
+                        StringFunctions.ReplaceAt(ref code, startIndex, vbName.Length, "Char::ToUpper");
                     else
-                        TextUtils.ReplaceRange(ref code, startIndex, vbName.Length, "Char.ToUpper");
+                        StringFunctions.ReplaceAt(ref code, startIndex, vbName.Length, "Char.ToUpper");
                 }
                 else if (vbName == "Microsoft.VisualBasic.Strings.LCase")
                 {
-                    if (App.Target == TargetLanguage.JavaCode)
-                        TextUtils.ReplaceRange(ref code, startIndex, vbName.Length, "Character.toLowerCase");
-                    else if (App.Target == TargetLanguage.CPlusCode)
-                        TextUtils.ReplaceRange(ref code, startIndex, vbName.Length, "Char::ToLower");
+                    if (App.TargetLanguage == CodeLanguage.JavaCode)
+                        StringFunctions.ReplaceAt(ref code, startIndex, vbName.Length, "Character.toLowerCase");
+                    else if (App.TargetLanguage == CodeLanguage.CPlusCode)
+                        StringFunctions.ReplaceAt(ref code, startIndex, vbName.Length, "Char::ToLower");
                     else
-                        TextUtils.ReplaceRange(ref code, startIndex, vbName.Length, "Char.ToLower");
+                        StringFunctions.ReplaceAt(ref code, startIndex, vbName.Length, "Char.ToLower");
                 }
             }
             else
@@ -134,14 +134,14 @@ internal static class VBStringsConverter
                 string caseMethod;
                 if (vbName == "Microsoft.VisualBasic.Strings.UCase")
                 {
-                    if (App.Target == TargetLanguage.JavaCode)
+                    if (App.TargetLanguage == CodeLanguage.JavaCode)
                         caseMethod = "toUpperCase()";
                     else
                         caseMethod = "ToUpper()";
                 }
                 else if (vbName == "Microsoft.VisualBasic.Strings.LCase")
                 {
-                    if (App.Target == TargetLanguage.JavaCode)
+                    if (App.TargetLanguage == CodeLanguage.JavaCode)
                         caseMethod = "toLowerCase()";
                     else
                         caseMethod = "ToLower()";
@@ -154,25 +154,25 @@ internal static class VBStringsConverter
                 // Only a simple string-or-unknown argument can take the method call directly. A
                 // complex String expression is parenthesised, and anything else goes through
                 // Convert.ToString.
-                if (argumentIsSimple && (argumentDataType == DataType.String || argumentDataType == DataType.Unknown))
+                if (argumentIsSimple && (argumentDataType == PrimitiveType.String || argumentDataType == PrimitiveType.None))
                 {
                     // When VB Nothing-string semantics are emulated, the two functions use
                     // different forms. LCase emits an explicit null test; UCase passes the
-                    // argument through NullToEmpty.
-                    if (NothingStrings.Emulate)
+                    // argument through GuardStringFunctionCall.
+                    if (ConverterOptions.StrictStringFunctionCalls)
                     {
                         if (vbName == "Microsoft.VisualBasic.Strings.LCase")
-                            TextUtils.ReplaceRange(ref code, startIndex, callLength, "(" + argument + " == null ? null : " + argument + "." + caseMethod + ")");
+                            StringFunctions.ReplaceAt(ref code, startIndex, callLength, "(" + argument + " == null ? null : " + argument + "." + caseMethod + ")");
                         else
-                            TextUtils.ReplaceRange(ref code, startIndex, callLength, NothingStrings.NullToEmpty(argument) + "." + caseMethod);
+                            StringFunctions.ReplaceAt(ref code, startIndex, callLength, ConverterOptions.GuardStringFunctionCall(argument) + "." + caseMethod);
                     }
                     else
-                        TextUtils.ReplaceRange(ref code, startIndex, callLength, argument + "." + caseMethod);
+                        StringFunctions.ReplaceAt(ref code, startIndex, callLength, argument + "." + caseMethod);
                 }
-                else if (argumentDataType == DataType.String)
-                    TextUtils.ReplaceRange(ref code, startIndex, callLength, "(" + argument + ")." + caseMethod);
+                else if (argumentDataType == PrimitiveType.String)
+                    StringFunctions.ReplaceAt(ref code, startIndex, callLength, "(" + argument + ")." + caseMethod);
                 else
-                    TextUtils.ReplaceRange(ref code, startIndex, callLength, "System.Convert.ToString(" + argument + ")." + caseMethod);
+                    StringFunctions.ReplaceAt(ref code, startIndex, callLength, "System.Convert.ToString(" + argument + ")." + caseMethod);
             }
         }
     }
@@ -187,25 +187,25 @@ internal static class VBStringsConverter
     {
         // Join(Array As Object(), Optional ByVal Delimiter As Object = " ") As String
 
-        if (!TextUtils.IsLongEnough(code, "Join".Length))
+        if (!StringFunctions.HasWordOfLength(code, "Join".Length))
             return false;
 
         bool result = false;
         int startIndex = code.Length;
 
-        while (startIndex > 0 && (startIndex = TextUtils.FindCallBefore(code, "Microsoft.VisualBasic.Strings.Join(", startIndex - 1)) > -1)
+        while (startIndex > 0 && (startIndex = Extensions.LastIndexOfOrdinal(code, "Microsoft.VisualBasic.Strings.Join(", startIndex - 1)) > -1)
         {
             int index = startIndex + "Microsoft.VisualBasic.Strings.Join".Length;
 
-            int closeParenIndex = Brackets.FindClosing(code, index, BracketType.Round);
+            int closeParenIndex = BracketHelper.FindMatchingClose(code, index, BracketType.Round);
             if (closeParenIndex == -1)
                 return false;
 
-            string parameters = Brackets.GetContents(code, index, closeParenIndex).Trim();
+            string parameters = BracketHelper.GetBracketContents(code, index, closeParenIndex).Trim();
 
             if (parameters.Length == 0) continue;
 
-            string[] parts = TextUtils.SplitOutsideLiterals(parameters, ',', false);
+            string[] parts = StringFunctions.SplitOutsideBrackets(parameters, ',', false);
 
             if (parts.Length == 1 || parts.Length == 2)
             {
@@ -219,10 +219,10 @@ internal static class VBStringsConverter
 
                 string reSwappedParams = delimiter + ", " + firstParam;
 
-                if (App.Target == TargetLanguage.CSharpCode)
-                    TextUtils.ReplaceRange(ref code, startIndex, (closeParenIndex + 1 - startIndex), "string.Join(" + reSwappedParams + ")");
-                else if (App.Target == TargetLanguage.CPlusCode)
-                    TextUtils.ReplaceRange(ref code, startIndex, (closeParenIndex + 1 - startIndex), "String::Join(" + reSwappedParams + ")");
+                if (App.TargetLanguage == CodeLanguage.CSharpCode)
+                    StringFunctions.ReplaceAt(ref code, startIndex, (closeParenIndex + 1 - startIndex), "string.Join(" + reSwappedParams + ")");
+                else if (App.TargetLanguage == CodeLanguage.CPlusCode)
+                    StringFunctions.ReplaceAt(ref code, startIndex, (closeParenIndex + 1 - startIndex), "String::Join(" + reSwappedParams + ")");
 
                 result = true;
             }
@@ -240,7 +240,7 @@ internal static class VBStringsConverter
         // ChrW(CharCode As Integer) As String
         // Chr(CharCode As Integer) As String
 
-        if (!TextUtils.IsLongEnough(code, functionName.Length))
+        if (!StringFunctions.HasWordOfLength(code, functionName.Length))
             return false;
 
         string vbName = "Microsoft.VisualBasic.Strings." + functionName;
@@ -250,16 +250,16 @@ internal static class VBStringsConverter
         int startIndex = -1;
         while (code.Length > (startIndex + 1))
         {
-            startIndex = TextUtils.FindCall(code, vbName + "(", startIndex + 1);
+            startIndex = StringFunctions.IndexOfUnqualifiedWord(code, vbName + "(", startIndex + 1);
             if (startIndex == -1) break; // no more
 
             int index = startIndex + vbName.Length;
 
-            int closeParenIndex = Brackets.FindClosing(code, index, BracketType.Round);
+            int closeParenIndex = BracketHelper.FindMatchingClose(code, index, BracketType.Round);
             if (closeParenIndex == -1)
                 return false;
 
-            string parameters = Brackets.GetContents(code, index, closeParenIndex).Trim();
+            string parameters = BracketHelper.GetBracketContents(code, index, closeParenIndex).Trim();
 
             if (parameters.Length == 0) continue;
 
@@ -268,11 +268,11 @@ internal static class VBStringsConverter
             // arguments depend on it and are left as Chr.
             if (vbName == "Microsoft.VisualBasic.Strings.Chr")
             {
-                if (!NumericLiterals.IsInteger(parameters))
+                if (!NumberUtilities.IsIntegerLiteral(parameters))
                     continue;
 
                 ulong param;
-                param = NumericLiterals.ParseUnsigned(parameters);
+                param = NumberUtilities.ToULong(parameters);
                 if (param > 127)
                     continue;
             }
@@ -293,12 +293,12 @@ internal static class VBStringsConverter
 
             // For C++, only the name is swapped, so "safe_cast<Char>(x)" reuses the original
             // parentheses.
-            if (App.Target == TargetLanguage.CPlusCode)
-                TextUtils.ReplaceRange(ref code, startIndex, vbName.Length, "safe_cast<Char>");
-            else if (Identifiers.IsIdentifier(parameters) || NumericLiterals.IsInteger(parameters))
-                TextUtils.ReplaceRange(ref code, startIndex, (closeParenIndex + 1 - startIndex), "(char)" + parameters);
+            if (App.TargetLanguage == CodeLanguage.CPlusCode)
+                StringFunctions.ReplaceAt(ref code, startIndex, vbName.Length, "safe_cast<Char>");
+            else if (IdentifierHelper.IsValidIdentifier(parameters) || NumberUtilities.IsIntegerLiteral(parameters))
+                StringFunctions.ReplaceAt(ref code, startIndex, (closeParenIndex + 1 - startIndex), "(char)" + parameters);
             else
-                TextUtils.ReplaceRange(ref code, startIndex, (closeParenIndex + 1 - startIndex), "(char)(" + parameters + ")");
+                StringFunctions.ReplaceAt(ref code, startIndex, (closeParenIndex + 1 - startIndex), "(char)(" + parameters + ")");
 
             result = true;
         }
@@ -315,7 +315,7 @@ internal static class VBStringsConverter
         // AscW(String As String) As Integer
         // Asc(String As String) As Integer
 
-        if (!TextUtils.IsLongEnough(code, functionName.Length))
+        if (!StringFunctions.HasWordOfLength(code, functionName.Length))
             return false;
 
         string vbName = "Microsoft.VisualBasic.Strings." + functionName;
@@ -329,29 +329,29 @@ internal static class VBStringsConverter
         bool result = false;
         int startIndex = code.Length;
 
-        while (startIndex > 0 && (startIndex = TextUtils.FindCallBefore(code, vbName + "(", startIndex - 1)) > -1)
+        while (startIndex > 0 && (startIndex = Extensions.LastIndexOfOrdinal(code, vbName + "(", startIndex - 1)) > -1)
         {
             int index = startIndex + vbName.Length;
 
-            string parameters = Brackets.GetContents(code, index, BracketType.Round).Trim();
+            string parameters = BracketHelper.GetBracketContents(code, index, BracketType.Round).Trim();
 
             if (parameters.Length == 0) continue;
 
-            DataType paramDataType;
+            PrimitiveType paramDataType;
             bool paramIsStringValue = false;
-            if (App.Target == TargetLanguage.CPlusCode && OrdinalText.StartsWith(parameters, "safe_cast<Char"))
-                paramDataType = DataType.Char;
-            else if (OrdinalText.StartsWith(parameters, "(char)") || OrdinalText.EndsWith(parameters, "[0]") || TextUtils.IndexOfIgnoreCase(parameters, "CChar", 0) > -1 || TextUtils.IndexOfIgnoreCase(parameters, "ToCharArray", 0) > -1 || TextUtils.IndexOfIgnoreCase(parameters, "ToChar", 0) > -1 || TextUtils.EndsWithWord(parameters, "KeyChar"))
-                paramDataType = DataType.Char;
+            if (App.TargetLanguage == CodeLanguage.CPlusCode && Extensions.StartsWithOrdinal(parameters, "safe_cast<Char"))
+                paramDataType = PrimitiveType.Char;
+            else if (Extensions.StartsWithOrdinal(parameters, "(char)") || Extensions.EndsWithOrdinal(parameters, "[0]") || Extensions.IndexOfIgnoreCase(parameters, "CChar", 0) > -1 || Extensions.IndexOfIgnoreCase(parameters, "ToCharArray", 0) > -1 || Extensions.IndexOfIgnoreCase(parameters, "ToChar", 0) > -1 || StringFunctions.EndsWithWord(parameters, "KeyChar"))
+                paramDataType = PrimitiveType.Char;
             else if (parameters[0] == '\"' && (parameters.Length == 3 || (parameters.Length == 4 && Char.ToUpper(parameters[3]) == 'C')))
             {
-                paramDataType = DataType.String;
+                paramDataType = PrimitiveType.String;
                 paramIsStringValue = true;
             }
             else
-                paramDataType = DataTypes.InferType(parameters);
+                paramDataType = TypeInference.GetExpressionDataType(parameters);
 
-            if (paramDataType == DataType.String || paramDataType == DataType.Unknown)
+            if (paramDataType == PrimitiveType.String || paramDataType == PrimitiveType.None)
             {
                 string prefix = "";
                 bool substringIsArrayAccess = false;
@@ -359,22 +359,22 @@ internal static class VBStringsConverter
                 {
                     // Detects an argument of the form expr.Substring(i, 1), so that it can become
                     // the indexer expr[i] rather than expr.Substring(i, 1)[0].
-                    if (OrdinalText.EndsWith(parameters, ", 1)") || OrdinalText.EndsWith(parameters, ",1)"))
+                    if (Extensions.EndsWithOrdinal(parameters, ", 1)") || Extensions.EndsWithOrdinal(parameters, ",1)"))
                     {
-                        int substringIndex = Brackets.FindOpening(parameters, parameters.Length - 1, BracketType.Round);
+                        int substringIndex = BracketHelper.FindMatchingOpen(parameters, parameters.Length - 1, BracketType.Round);
                         if (substringIndex > -1)
                         {
-                            string substringPortionBefore = Identifiers.GetLastIdentifier(parameters.Substring(0, substringIndex));
-                            if (TextUtils.EndsWithIgnoreCase(substringPortionBefore, "SUBSTRING"))
+                            string substringPortionBefore = IdentifierHelper.GetTrailingIdentifier(parameters.Substring(0, substringIndex));
+                            if (StringFunctions.EndsWith(substringPortionBefore, "SUBSTRING"))
                             {
-                                int periodBeforeSubatring = TextUtils.LastIndexOfIgnoreCase(parameters, ".SUBSTRING", substringIndex);
+                                int periodBeforeSubatring = StringFunctions.LastIndexOfInCode(parameters, ".SUBSTRING", substringIndex);
                                 int openParenIndex = parameters.IndexOf('(', periodBeforeSubatring);
                                 if (openParenIndex > -1)
                                 {
-                                    string substringParameters = Brackets.GetContents(parameters, openParenIndex, BracketType.Round).Trim();
+                                    string substringParameters = BracketHelper.GetBracketContents(parameters, openParenIndex, BracketType.Round).Trim();
                                     if (substringParameters.Length > 0)
                                     {
-                                        string[] substringParams = TextUtils.SplitOutsideLiterals(substringParameters, ',', false);
+                                        string[] substringParams = StringFunctions.SplitOutsideBrackets(substringParameters, ',', false);
                                         if (substringParams.Length == 2 && substringParams[1].Trim() == "1")
                                         {
                                             prefix = parameters.Substring(0, periodBeforeSubatring) + "[" + substringParams[0].Trim() + "]";
@@ -391,7 +391,7 @@ internal static class VBStringsConverter
                 {
                     if (paramIsStringValue)
                         prefix = "\"" + parameters[1] + "\"c";
-                    else if (paramDataType == DataType.String)
+                    else if (paramDataType == PrimitiveType.String)
                         prefix = parameters + "[0]";
                     else
                         prefix = parameters;
@@ -399,11 +399,11 @@ internal static class VBStringsConverter
 
                 // Only the text between the parentheses is replaced, so index and startIndex stay
                 // valid for the rename below.
-                int closeParenIndex2 = Brackets.FindClosing(code, index, BracketType.Round);
-                TextUtils.ReplaceRange(ref code, (index + 1), (closeParenIndex2 - index - 1), prefix);
+                int closeParenIndex2 = BracketHelper.FindMatchingClose(code, index, BracketType.Round);
+                StringFunctions.ReplaceAt(ref code, (index + 1), (closeParenIndex2 - index - 1), prefix);
             }
 
-            TextUtils.ReplaceRange(ref code, startIndex, vbName.Length, toIntFuncName);
+            StringFunctions.ReplaceAt(ref code, startIndex, vbName.Length, toIntFuncName);
 
             result = true;
         }
@@ -435,27 +435,27 @@ internal static class VBStringsConverter
         // Len(Variable As String) As Integer
         // Len(Variable As ValueType) As Integer
 
-        if (!TextUtils.IsLongEnough(code, "Len".Length))
+        if (!StringFunctions.HasWordOfLength(code, "Len".Length))
             return false;
 
         bool result = false;
         int startIndex = code.Length;
 
-        while (startIndex > 0 && (startIndex = TextUtils.FindCallBefore(code, "Microsoft.VisualBasic.Strings.Len(", startIndex - 1)) > -1)
+        while (startIndex > 0 && (startIndex = Extensions.LastIndexOfOrdinal(code, "Microsoft.VisualBasic.Strings.Len(", startIndex - 1)) > -1)
         {
             int index = startIndex + "Microsoft.VisualBasic.Strings.Len".Length;
 
-            int closeParenIndex = Brackets.FindClosing(code, index, BracketType.Round);
+            int closeParenIndex = BracketHelper.FindMatchingClose(code, index, BracketType.Round);
             if (closeParenIndex == -1)
                 return false;
 
-            string arg = Brackets.GetContents(code, index, closeParenIndex).Trim();
+            string arg = BracketHelper.GetBracketContents(code, index, closeParenIndex).Trim();
 
             if (arg.Length == 0)
                 continue;
 
             bool argIsExpression;
-            if (Expressions.IsComplex(arg))
+            if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(arg))
                 argIsExpression = true;
             else
                 argIsExpression = false;
@@ -464,21 +464,21 @@ internal static class VBStringsConverter
             {
                 // attempt to replace the call based on the declared type of the argument
 
-                if (!TextUtils.IsStringLiteral(arg))
+                if (!StringFunctions.IsStringLiteral(arg))
                 {
-                    string dataType = DataTypes.GetDeclaredTypeName(arg, true);
+                    string dataType = TypeInference.GetExpressionTypeName(arg, true);
                     if (dataType.Length > 0)
                     {
-                        DataType dataTypeConst = DataTypes.FromTypeName(dataType);
+                        PrimitiveType dataTypeConst = TypeInference.GetDataType(dataType);
 
-                        if (DataTypes.IsNumeric(dataTypeConst) && dataTypeConst != DataType.Decimal || dataTypeConst == DataType.Char)
-                            TextUtils.ReplaceRange(ref code, startIndex, (closeParenIndex + 1 - startIndex), "sizeof(" + dataType + ")"); // replace Len(variable) with sizeof(type)
-                        else if (dataTypeConst == DataType.String || dataTypeConst == DataType.Object)
+                        if (TypeInference.IsNumericType(dataTypeConst) && dataTypeConst != PrimitiveType.Decimal || dataTypeConst == PrimitiveType.Char)
+                            StringFunctions.ReplaceAt(ref code, startIndex, (closeParenIndex + 1 - startIndex), "sizeof(" + dataType + ")"); // replace Len(variable) with sizeof(type)
+                        else if (dataTypeConst == PrimitiveType.String || dataTypeConst == PrimitiveType.Object)
                         {
-                            if (NothingStrings.Emulate)
-                                TextUtils.ReplaceRange(ref code, startIndex, (closeParenIndex + 1 - startIndex), NothingStrings.NullToEmpty(arg) + ".Length");
+                            if (ConverterOptions.StrictStringFunctionCalls)
+                                StringFunctions.ReplaceAt(ref code, startIndex, (closeParenIndex + 1 - startIndex), ConverterOptions.GuardStringFunctionCall(arg) + ".Length");
                             else
-                                TextUtils.ReplaceRange(ref code, startIndex, (closeParenIndex + 1 - startIndex), arg + ".Length"); // replace Len(variable) with variable.Length
+                                StringFunctions.ReplaceAt(ref code, startIndex, (closeParenIndex + 1 - startIndex), arg + ".Length"); // replace Len(variable) with variable.Length
                         }
                         else
                             continue;
@@ -505,7 +505,7 @@ internal static class VBStringsConverter
 
                 // Only the name is replaced, so the kept "(expr)" plus the inserted ").Length"
                 // give "((string)(expr)).Length".
-                TextUtils.ReplaceRange(ref code, startIndex, "Microsoft.VisualBasic.Strings.Len".Length, "((string)");
+                StringFunctions.ReplaceAt(ref code, startIndex, "Microsoft.VisualBasic.Strings.Len".Length, "((string)");
             }
 
             result = true;
@@ -521,33 +521,33 @@ internal static class VBStringsConverter
     {
         // GetChar(Str As String, Index As Integer) As Char
 
-        if (!TextUtils.IsLongEnough(code, "GetChar".Length))
+        if (!StringFunctions.HasWordOfLength(code, "GetChar".Length))
             return false;
 
         bool result = false;
         int startIndex = code.Length;
 
-        while (startIndex > 0 && (startIndex = TextUtils.FindCallBefore(code, "Microsoft.VisualBasic.Strings.GetChar(", startIndex - 1)) > -1)
+        while (startIndex > 0 && (startIndex = Extensions.LastIndexOfOrdinal(code, "Microsoft.VisualBasic.Strings.GetChar(", startIndex - 1)) > -1)
         {
             int index = startIndex + "Microsoft.VisualBasic.Strings.GetChar".Length;
 
-            int closeParenIndex = Brackets.FindClosing(code, index, BracketType.Round);
+            int closeParenIndex = BracketHelper.FindMatchingClose(code, index, BracketType.Round);
             if (closeParenIndex == -1)
                 return false;
 
-            string arguments = Brackets.GetContents(code, index, closeParenIndex).Trim();
+            string arguments = BracketHelper.GetBracketContents(code, index, closeParenIndex).Trim();
 
             if (arguments.Length == 0) continue;
 
-            string[] parameters = TextUtils.SplitOutsideLiterals(arguments, ',', false);
+            string[] parameters = StringFunctions.SplitOutsideBrackets(arguments, ',', false);
             if (parameters.Length == 2)
             {
                 string param1 = parameters[0].Trim();
                 string param2 = parameters[1].Trim();
 
-                param2 = NumericLiterals.SubtractOne(param2);
+                param2 = NumberUtilities.SubtractOne(param2);
 
-                TextUtils.ReplaceRange(ref code, startIndex, (closeParenIndex + 1 - startIndex), param1 + "[" + param2 + "]");
+                StringFunctions.ReplaceAt(ref code, startIndex, (closeParenIndex + 1 - startIndex), param1 + "[" + param2 + "]");
                 result = true;
             }
         }
@@ -564,25 +564,25 @@ internal static class VBStringsConverter
         // StrDup(Number As Integer, Character As Char) As String
         // StrDup(Number As Integer, Character As String) As String
 
-        if (!TextUtils.IsLongEnough(code, "StrDup".Length))
+        if (!StringFunctions.HasWordOfLength(code, "StrDup".Length))
             return false;
 
         bool result = false;
         int startIndex = code.Length;
 
-        while (startIndex > 0 && (startIndex = TextUtils.FindCallBefore(code, "Microsoft.VisualBasic.Strings.StrDup(", startIndex - 1)) > -1)
+        while (startIndex > 0 && (startIndex = Extensions.LastIndexOfOrdinal(code, "Microsoft.VisualBasic.Strings.StrDup(", startIndex - 1)) > -1)
         {
             int index = startIndex + "Microsoft.VisualBasic.Strings.StrDup".Length;
 
-            int closeParenIndex = Brackets.FindClosing(code, index, BracketType.Round);
+            int closeParenIndex = BracketHelper.FindMatchingClose(code, index, BracketType.Round);
             if (closeParenIndex == -1)
                 return false;
 
-            string arguments = Brackets.GetContents(code, index, closeParenIndex).Trim();
+            string arguments = BracketHelper.GetBracketContents(code, index, closeParenIndex).Trim();
 
             if (arguments.Length == 0) continue;
 
-            string[] parms = TextUtils.SplitOutsideLiterals(arguments, ',', false);
+            string[] parms = StringFunctions.SplitOutsideBrackets(arguments, ',', false);
             if (parms.Length == 2)
             {
                 string param1 = parms[1].Trim(); // the number of repetitions comes second in .NET
@@ -590,13 +590,13 @@ internal static class VBStringsConverter
 
                 string repeater = param1 + ", " + param2;
 
-                if (App.Target == TargetLanguage.CPlusCode)
+                if (App.TargetLanguage == CodeLanguage.CPlusCode)
                 {
-                    TextUtils.ReplaceRange(ref code, startIndex, (closeParenIndex + 1 - startIndex), "new String(" + repeater + ")");
+                    StringFunctions.ReplaceAt(ref code, startIndex, (closeParenIndex + 1 - startIndex), "new String(" + repeater + ")");
                 }
                 else
                 {
-                    TextUtils.ReplaceRange(ref code, startIndex, (closeParenIndex + 1 - startIndex), "new string(" + repeater + ")");
+                    StringFunctions.ReplaceAt(ref code, startIndex, (closeParenIndex + 1 - startIndex), "new string(" + repeater + ")");
                 }
 
                 result = true;
@@ -616,25 +616,25 @@ internal static class VBStringsConverter
         // StrComp(String1 As String, String2 As String, Optional Compare As Microsoft.VisualBasic.CompareMethod = Binary) As Integer
         // StrComp(String1 As String, String2 As String, Optional Compare As Integer = System.Globalization.CompareOptions.None) As Integer
 
-        if (!TextUtils.IsLongEnough(code, "StrComp".Length))
+        if (!StringFunctions.HasWordOfLength(code, "StrComp".Length))
             return false;
 
         bool result = false;
         int startIndex = code.Length;
 
-        while (startIndex > 0 && (startIndex = TextUtils.FindCallBefore(code, "Microsoft.VisualBasic.Strings.StrComp(", startIndex - 1)) > -1)
+        while (startIndex > 0 && (startIndex = Extensions.LastIndexOfOrdinal(code, "Microsoft.VisualBasic.Strings.StrComp(", startIndex - 1)) > -1)
         {
             int index = startIndex + "Microsoft.VisualBasic.Strings.StrComp".Length;
 
-            int closeParenIndex = Brackets.FindClosing(code, index, BracketType.Round);
+            int closeParenIndex = BracketHelper.FindMatchingClose(code, index, BracketType.Round);
             if (closeParenIndex == -1)
                 return false;
 
-            string arguments = Brackets.GetContents(code, index, closeParenIndex).Trim();
+            string arguments = BracketHelper.GetBracketContents(code, index, closeParenIndex).Trim();
 
             if (arguments.Length == 0) continue;
 
-            string[] parms = TextUtils.SplitOutsideLiterals(arguments, ',', false);
+            string[] parms = StringFunctions.SplitOutsideBrackets(arguments, ',', false);
             if (parms.Length == 2 || parms.Length == 3)
             {
                 string param1 = parms[0].Trim();
@@ -643,27 +643,27 @@ internal static class VBStringsConverter
                 bool binaryCompare;
                 if (parms.Length == 3)
                 {
-                    if (TextUtils.EndsWithWord(parms[2].Trim(), "TEXT", true, false))
+                    if (StringFunctions.EndsWithWord(parms[2].Trim(), "TEXT", true, false))
                         binaryCompare = false;
-                    else if (TextUtils.EndsWithWord(parms[2].Trim(), "BINARY", true, false))
+                    else if (StringFunctions.EndsWithWord(parms[2].Trim(), "BINARY", true, false))
                         binaryCompare = true;
                     else
                         continue;
                 }
                 else
                 {
-                    if (VBOptions.OptionCompareText)
+                    if (LineConversion.IsOptionCompareText)
                         binaryCompare = false;
                     else
                         binaryCompare = true;
                 }
 
                 if (binaryCompare)
-                    TextUtils.ReplaceRange(ref code, startIndex, (closeParenIndex + 1 - startIndex), "System.Math.Sign(string.CompareOrdinal(" + param1 + ", " + param2 + "))");
+                    StringFunctions.ReplaceAt(ref code, startIndex, (closeParenIndex + 1 - startIndex), "System.Math.Sign(string.CompareOrdinal(" + param1 + ", " + param2 + "))");
                 else
                 {
                     string newParms = param1 + ", " + param2 + ", true"; // true for ignoreCase parameter
-                    TextUtils.ReplaceRange(ref code, startIndex, (closeParenIndex + 1 - startIndex), "string.Compare(" + newParms + ")");
+                    StringFunctions.ReplaceAt(ref code, startIndex, (closeParenIndex + 1 - startIndex), "string.Compare(" + newParms + ")");
                 }
 
                 result = true;
@@ -681,19 +681,19 @@ internal static class VBStringsConverter
     {
         // Space(Number As Integer) As String
 
-        if (!TextUtils.IsLongEnough(code, "Space".Length))
+        if (!StringFunctions.HasWordOfLength(code, "Space".Length))
             return false;
 
         bool result = false;
         int startIndex = code.Length;
 
-        while (startIndex > 0 && (startIndex = TextUtils.FindCallBefore(code, "Microsoft.VisualBasic.Strings.Space(", startIndex - 1)) > -1)
+        while (startIndex > 0 && (startIndex = Extensions.LastIndexOfOrdinal(code, "Microsoft.VisualBasic.Strings.Space(", startIndex - 1)) > -1)
         {
             // replace "Microsoft.VisualBasic.Strings.Space(" with a string constructor that repeats a space
-            if (App.Target == TargetLanguage.CPlusCode)
-                TextUtils.ReplaceRange(ref code, startIndex, "Microsoft.VisualBasic.Strings.Space".Length + 1, "new String(' ', ");
+            if (App.TargetLanguage == CodeLanguage.CPlusCode)
+                StringFunctions.ReplaceAt(ref code, startIndex, "Microsoft.VisualBasic.Strings.Space".Length + 1, "new String(' ', ");
             else
-                TextUtils.ReplaceRange(ref code, startIndex, "Microsoft.VisualBasic.Strings.Space".Length + 1, "new string(' ', ");
+                StringFunctions.ReplaceAt(ref code, startIndex, "Microsoft.VisualBasic.Strings.Space".Length + 1, "new string(' ', ");
 
             result = true;
         }
@@ -705,40 +705,40 @@ internal static class VBStringsConverter
     {
         // Right(Str As String, Length As Integer) As String
 
-        if (!TextUtils.IsLongEnough(code, "Right".Length))
+        if (!StringFunctions.HasWordOfLength(code, "Right".Length))
             return false;
 
         bool result = false;
         int startIndex = code.Length;
 
-        while (startIndex > 0 && (startIndex = TextUtils.FindCallBefore(code, "Microsoft.VisualBasic.Strings.Right(", startIndex - 1)) > -1)
+        while (startIndex > 0 && (startIndex = Extensions.LastIndexOfOrdinal(code, "Microsoft.VisualBasic.Strings.Right(", startIndex - 1)) > -1)
         {
             int index = startIndex + "Microsoft.VisualBasic.Strings.Right".Length;
 
-            string arguments = Brackets.GetContents(code, index, BracketType.Round).Trim();
+            string arguments = BracketHelper.GetBracketContents(code, index, BracketType.Round).Trim();
 
             if (arguments.Length == 0) continue;
 
-            string[] parameters = TextUtils.SplitOutsideLiterals(arguments, ',', false);
+            string[] parameters = StringFunctions.SplitOutsideBrackets(arguments, ',', false);
             if (parameters.Length == 2)
             {
                 // When Nothing-strings are emulated, the call is redirected to the helper class's
                 // version instead of being inlined.
-                if (NothingStrings.Emulate)
+                if (ConverterOptions.StrictStringFunctionCalls)
                 {
-                    TextUtils.ReplaceRange(ref code, startIndex, "Microsoft.VisualBasic.Strings.Right".Length, HelperClasses.VBStringsClassName + ".Right");
+                    StringFunctions.ReplaceAt(ref code, startIndex, "Microsoft.VisualBasic.Strings.Right".Length, HelperClasses.VBStringsClassName + ".Right");
                     result = true;
                 }
                 else
                 {
                     string param1 = parameters[0].Trim();
-                    string param1DataType = DataTypes.GetDeclaredTypeName(param1, true);
-                    bool param1IsString = DataTypes.FromTypeName(param1DataType) == DataType.String;
+                    string param1DataType = TypeInference.GetExpressionTypeName(param1, true);
+                    bool param1IsString = TypeInference.GetDataType(param1DataType) == PrimitiveType.String;
 
                     string param2;
                     // An operator expression is parenthesised, so that "Length - a + b" cannot be
                     // read as "(Length - a) + b".
-                    if (Expressions.HasOperators(parameters[1].Trim()))
+                    if (GlobalMembers.ContainsOperator(parameters[1].Trim()))
                         param2 = "(" + parameters[1].Trim() + ")";
                     else
                         param2 = parameters[1].Trim();
@@ -746,22 +746,22 @@ internal static class VBStringsConverter
                     string startAt = "";
                     bool param1IsSimple;
 
-                    if (Expressions.IsComplex(param1))
+                    if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(param1))
                     {
                         param1IsSimple = false;
 
                         if (param1IsString)
                         {
-                            if (Expressions.HasOperators(param1))
+                            if (GlobalMembers.ContainsOperator(param1))
                             {
-                                if (App.Target == TargetLanguage.JavaCode)
+                                if (App.TargetLanguage == CodeLanguage.JavaCode)
                                     startAt = "(" + param1 + ").length() - " + param2;
                                 else
                                     startAt = "(" + param1 + ").Length - " + param2;
                             }
                             else
                             {
-                                if (App.Target == TargetLanguage.JavaCode)
+                                if (App.TargetLanguage == CodeLanguage.JavaCode)
                                     startAt = param1 + ".length() - " + param2;
                                 else
                                     startAt = param1 + ".Length - " + param2;
@@ -774,7 +774,7 @@ internal static class VBStringsConverter
                     {
                         param1IsSimple = true;
 
-                        if (App.Target == TargetLanguage.JavaCode)
+                        if (App.TargetLanguage == CodeLanguage.JavaCode)
                             startAt = param1 + ".length() - " + param2;
                         else
                         {
@@ -783,20 +783,20 @@ internal static class VBStringsConverter
                             // If the length argument is already "s.Length - n", Right(s, s.Length
                             // - n) is exactly s.Substring(n), so the start is n itself. For
                             // example, Right(s, s.Length - 2) becomes s.Substring(2).
-                            if (OrdinalText.StartsWith(param2fix, param1 + ".Length"))
+                            if (Extensions.StartsWithOrdinal(param2fix, param1 + ".Length"))
                             {
                                 int substrParamIndex = param1.Length + ".Length".Length;
                                 string substrParam = param2fix.Substring(substrParamIndex).Trim();
-                                if (OrdinalText.StartsWith(substrParam, '-'))
+                                if (Extensions.StartsWith(substrParam, '-'))
                                 {
                                     substrParam = substrParam.TrimStart('-', ' ');
 
-                                    if (Expressions.IsParenthesized(substrParam))
+                                    if (GlobalMembers.IsEncapsulatedByParentheses(substrParam))
                                     {
                                         startAt = substrParam.Substring(1, substrParam.Length - 2).Trim();
                                         addedSubstring = true;
                                     }
-                                    else if (!Expressions.HasOperators(substrParam))
+                                    else if (!GlobalMembers.ContainsOperator(substrParam))
                                     {
                                         startAt = substrParam;
                                         addedSubstring = true;
@@ -811,19 +811,19 @@ internal static class VBStringsConverter
 
                     // The replacement is inserted after the call before the call is removed, so
                     // startIndex remains valid.
-                    int closeParenIndex = Brackets.FindClosing(code, index, BracketType.Round);
+                    int closeParenIndex = BracketHelper.FindMatchingClose(code, index, BracketType.Round);
                     if (param1IsSimple)
                     {
                         if (param1IsString || param1DataType.Length == 0)
                         {
-                            if (App.Target == TargetLanguage.JavaCode)
+                            if (App.TargetLanguage == CodeLanguage.JavaCode)
                                 code = code.Insert(closeParenIndex + 1, param1 + ".substring(" + startAt + ")");
                             else
                                 code = code.Insert(closeParenIndex + 1, param1 + ".Substring(" + startAt + ")");
                         }
                         else
                         {
-                            if (App.Target == TargetLanguage.JavaCode)
+                            if (App.TargetLanguage == CodeLanguage.JavaCode)
                                 code = code.Insert(closeParenIndex + 1, param1 + ".toString().substring(" + startAt + ")");
                             else
                                 code = code.Insert(closeParenIndex + 1, param1 + ".ToString().Substring(" + startAt + ")");
@@ -831,7 +831,7 @@ internal static class VBStringsConverter
                     }
                     else if (param1IsString)
                     {
-                        if (App.Target == TargetLanguage.JavaCode)
+                        if (App.TargetLanguage == CodeLanguage.JavaCode)
                             code = code.Insert(closeParenIndex + 1, "(" + param1 + ").substring(" + startAt + ")");
                         else
                             code = code.Insert(closeParenIndex + 1, "(" + param1 + ").Substring(" + startAt + ")");
@@ -859,30 +859,30 @@ internal static class VBStringsConverter
     {
         // Left(Str As String, Length As Integer) As String
 
-        if (!TextUtils.IsLongEnough(code, "Left".Length))
+        if (!StringFunctions.HasWordOfLength(code, "Left".Length))
             return false;
 
         bool result = false;
         int startIndex = code.Length;
 
-        while (startIndex > 0 && (startIndex = TextUtils.FindCallBefore(code, "Microsoft.VisualBasic.Strings.Left(", startIndex - 1)) > -1)
+        while (startIndex > 0 && (startIndex = Extensions.LastIndexOfOrdinal(code, "Microsoft.VisualBasic.Strings.Left(", startIndex - 1)) > -1)
         {
             int index = startIndex + "Microsoft.VisualBasic.Strings.Left".Length;
 
-            int closeParenIndex = Brackets.FindClosing(code, index, BracketType.Round);
+            int closeParenIndex = BracketHelper.FindMatchingClose(code, index, BracketType.Round);
             if (closeParenIndex == -1)
                 return false;
 
-            string arguments = Brackets.GetContents(code, index, closeParenIndex).Trim();
+            string arguments = BracketHelper.GetBracketContents(code, index, closeParenIndex).Trim();
 
             if (arguments.Length == 0) continue;
 
-            string[] parameters = TextUtils.SplitOutsideLiterals(arguments, ',', false);
+            string[] parameters = StringFunctions.SplitOutsideBrackets(arguments, ',', false);
             if (parameters.Length == 2)
             {
-                if (NothingStrings.Emulate)
+                if (ConverterOptions.StrictStringFunctionCalls)
                 {
-                    TextUtils.ReplaceRange(ref code, startIndex, "Microsoft.VisualBasic.Strings.Left".Length, HelperClasses.VBStringsClassName + ".Left");
+                    StringFunctions.ReplaceAt(ref code, startIndex, "Microsoft.VisualBasic.Strings.Left".Length, HelperClasses.VBStringsClassName + ".Left");
                     result = true;
                 }
                 else
@@ -890,11 +890,11 @@ internal static class VBStringsConverter
                     string param1 = parameters[0].Trim();
                     string param2 = parameters[1].Trim();
 
-                    string param1dataType = DataTypes.GetDeclaredTypeName(param1, true);
-                    bool param1IsString = DataTypes.FromTypeName(param1dataType) == DataType.String;
+                    string param1dataType = TypeInference.GetExpressionTypeName(param1, true);
+                    bool param1IsString = TypeInference.GetDataType(param1dataType) == PrimitiveType.String;
 
                     bool param1IsSimple;
-                    if (Expressions.IsComplex(param1))
+                    if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(param1))
                         param1IsSimple = false;
                     else
                         param1IsSimple = true;
@@ -903,14 +903,14 @@ internal static class VBStringsConverter
                     {
                         if (param1IsString || param1dataType.Length == 0)
                         {
-                            if (App.Target == TargetLanguage.JavaCode)
+                            if (App.TargetLanguage == CodeLanguage.JavaCode)
                                 code = code.Insert(closeParenIndex + 1, param1 + ".substring(0, " + param2 + ")");
                             else
                                 code = code.Insert(closeParenIndex + 1, param1 + ".Substring(0, " + param2 + ")");
                         }
                         else
                         {
-                            if (App.Target == TargetLanguage.JavaCode)
+                            if (App.TargetLanguage == CodeLanguage.JavaCode)
                                 code = code.Insert(closeParenIndex + 1, param1 + ".toString().substring(0, " + param2 + ")");
                             else
                                 code = code.Insert(closeParenIndex + 1, param1 + ".ToString().Substring(0, " + param2 + ")");
@@ -918,16 +918,16 @@ internal static class VBStringsConverter
                     }
                     else if (param1IsString)
                     {
-                        if (App.Target == TargetLanguage.JavaCode)
+                        if (App.TargetLanguage == CodeLanguage.JavaCode)
                             code = code.Insert(closeParenIndex + 1, "(" + param1 + ").substring(0, " + param2 + ")");
                         else
                             code = code.Insert(closeParenIndex + 1, "(" + param1 + ").Substring(0, " + param2 + ")");
                     }
-                    else if (App.Target == TargetLanguage.JavaCode)
+                    else if (App.TargetLanguage == CodeLanguage.JavaCode)
                         code = code.Insert(closeParenIndex + 1, "((String)(" + param1 + ")).substring(0, " + param2 + ")");
-                    else if (App.Target == TargetLanguage.CSharpCode)
+                    else if (App.TargetLanguage == CodeLanguage.CSharpCode)
                         code = code.Insert(closeParenIndex + 1, "((string)(" + param1 + ")).Substring(0, " + param2 + ")");
-                    else if (App.Target == TargetLanguage.CPlusCode)
+                    else if (App.TargetLanguage == CodeLanguage.CPlusCode)
                         code = code.Insert(closeParenIndex + 1, "Convert::ToString(" + param1 + ").Substring(0, " + param2 + ")");
 
                     // remove the original Microsoft.VisualBasic.Strings.Left call
@@ -951,27 +951,27 @@ internal static class VBStringsConverter
         // Format(Expression As Object, Optional Style As String = "") As String
         // Format(Expression As Object, Optional Style As Microsoft.VisualBasic.FormatStyle = Microsoft.VisualBasic.FormatStyle.NoFormat) As String
 
-        if (!TextUtils.IsLongEnough(code, "Format".Length))
+        if (!StringFunctions.HasWordOfLength(code, "Format".Length))
             return false;
 
         bool result = false;
         int startIndex = code.Length;
 
-        while (startIndex > 0 && (startIndex = TextUtils.FindCallBefore(code, "Microsoft.VisualBasic.Strings.Format(", startIndex - 1)) > -1)
+        while (startIndex > 0 && (startIndex = Extensions.LastIndexOfOrdinal(code, "Microsoft.VisualBasic.Strings.Format(", startIndex - 1)) > -1)
         {
             int index = startIndex + "Microsoft.VisualBasic.Strings.Format".Length;
 
-            string arguments = Brackets.GetContents(code, index, BracketType.Round).Trim();
+            string arguments = BracketHelper.GetBracketContents(code, index, BracketType.Round).Trim();
 
             if (arguments.Length == 0) continue;
 
-            string[] parameters = TextUtils.SplitOutsideLiterals(arguments, ',', false);
+            string[] parameters = StringFunctions.SplitOutsideBrackets(arguments, ',', false);
             if (parameters.Length == 2)
             {
                 string param1 = parameters[0].Trim();
                 string param2 = parameters[1].Trim();
                 string formatString = "";
-                if (TextUtils.IsStringLiteral(param2))
+                if (StringFunctions.IsStringLiteral(param2))
                 {
                     switch (param2.Substring(1, param2.Length - 2))
                     {
@@ -1033,14 +1033,14 @@ internal static class VBStringsConverter
                 if (formatString.Length > 0)
                 {
                     bool param1IsSimple;
-                    if (Expressions.IsComplex(param1))
+                    if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(param1))
                         param1IsSimple = false;
                     else
                         param1IsSimple = true;
 
                     formatString = "\"" + formatString + "\"";
 
-                    int closeParenIndex = Brackets.FindClosing(code, index, BracketType.Round);
+                    int closeParenIndex = BracketHelper.FindMatchingClose(code, index, BracketType.Round);
                     if (param1IsSimple)
                         code = code.Insert(closeParenIndex + 1, param1 + ".ToString(" + formatString + ")");
                     else
@@ -1061,26 +1061,26 @@ internal static class VBStringsConverter
     {
         // FormatDateTime(Expression As DateTime, Optional NamedFormat As Microsoft.VisualBasic.DateFormat = Microsoft.VisualBasic.DateFormat.GeneralDate) As String
 
-        if (!TextUtils.IsLongEnough(code, "FormatDateTime".Length))
+        if (!StringFunctions.HasWordOfLength(code, "FormatDateTime".Length))
             return;
 
         int startIndex = code.Length;
 
-        while (startIndex > 0 && (startIndex = TextUtils.FindCallBefore(code, "Microsoft.VisualBasic.Strings.FormatDateTime(", startIndex - 1)) > -1)
+        while (startIndex > 0 && (startIndex = Extensions.LastIndexOfOrdinal(code, "Microsoft.VisualBasic.Strings.FormatDateTime(", startIndex - 1)) > -1)
         {
             int index = startIndex + "Microsoft.VisualBasic.Strings.FormatDateTime".Length;
 
-            int closeParenIndex = Brackets.FindClosing(code, index, BracketType.Round);
+            int closeParenIndex = BracketHelper.FindMatchingClose(code, index, BracketType.Round);
             if (closeParenIndex == -1)
                 return;
 
-            string arguments = Brackets.GetContents(code, index, closeParenIndex).Trim();
+            string arguments = BracketHelper.GetBracketContents(code, index, closeParenIndex).Trim();
 
             if (arguments.Length == 0) continue;
 
             string formatString = "";
 
-            string[] parameters = TextUtils.SplitOutsideLiterals(arguments, ',', false);
+            string[] parameters = StringFunctions.SplitOutsideBrackets(arguments, ',', false);
             if (parameters.Length == 1)
                 formatString = "G";
             else if (parameters.Length == 2)
@@ -1088,21 +1088,21 @@ internal static class VBStringsConverter
                 string param2 = parameters[1].Trim();
                 // An unrecognised named format leaves formatString empty, which yields
                 // ToString("").
-                if (OrdinalText.EndsWith(param2, ".GeneralDate"))
+                if (Extensions.EndsWithOrdinal(param2, ".GeneralDate"))
                     formatString = "G";
-                else if (OrdinalText.EndsWith(param2, ".LongDate"))
+                else if (Extensions.EndsWithOrdinal(param2, ".LongDate"))
                     formatString = "D";
-                else if (OrdinalText.EndsWith(param2, ".ShortDate"))
+                else if (Extensions.EndsWithOrdinal(param2, ".ShortDate"))
                     formatString = "d";
-                else if (OrdinalText.EndsWith(param2, ".LongTime"))
+                else if (Extensions.EndsWithOrdinal(param2, ".LongTime"))
                     formatString = "T";
-                else if (OrdinalText.EndsWith(param2, ".ShortTime"))
+                else if (Extensions.EndsWithOrdinal(param2, ".ShortTime"))
                     formatString = "HH:mm";
             }
             else
                 continue;
 
-            TextUtils.ReplaceRange(ref code, startIndex, (closeParenIndex + 1 - startIndex), parameters[0].Trim() + ".ToString(\"" + formatString + "\")");
+            StringFunctions.ReplaceAt(ref code, startIndex, (closeParenIndex + 1 - startIndex), parameters[0].Trim() + ".ToString(\"" + formatString + "\")");
         }
     }
 
@@ -1114,36 +1114,36 @@ internal static class VBStringsConverter
     {
         // FormatCurrency(Expression As Object, Optional NumDigitsAfterDecimal As Integer = -1, Optional IncludeLeadingDigit As Microsoft.VisualBasic.TriState = Microsoft.VisualBasic.TriState.UseDefault, Optional UseParensForNegativeNumbers As Microsoft.VisualBasic.TriState = Microsoft.VisualBasic.TriState.UseDefault, Optional GroupDigits As Microsoft.VisualBasic.TriState = Microsoft.VisualBasic.TriState.UseDefault) As String
 
-        if (!TextUtils.IsLongEnough(code, "FormatCurrency".Length))
+        if (!StringFunctions.HasWordOfLength(code, "FormatCurrency".Length))
             return false;
 
         bool result = false;
         int startIndex = code.Length;
 
-        while (startIndex > 0 && (startIndex = TextUtils.FindCallBefore(code, "Microsoft.VisualBasic.Strings.FormatCurrency(", startIndex - 1)) > -1)
+        while (startIndex > 0 && (startIndex = Extensions.LastIndexOfOrdinal(code, "Microsoft.VisualBasic.Strings.FormatCurrency(", startIndex - 1)) > -1)
         {
             int index = startIndex + "Microsoft.VisualBasic.Strings.FormatCurrency".Length;
 
-            int closeParenIndex = Brackets.FindClosing(code, index, BracketType.Round);
+            int closeParenIndex = BracketHelper.FindMatchingClose(code, index, BracketType.Round);
             if (closeParenIndex == -1)
                 return false;
 
-            string arguments = Brackets.GetContents(code, index, closeParenIndex).Trim();
+            string arguments = BracketHelper.GetBracketContents(code, index, closeParenIndex).Trim();
 
             if (arguments.Length == 0) continue;
 
-            string[] parameters = TextUtils.SplitOutsideLiterals(arguments, ',', false);
+            string[] parameters = StringFunctions.SplitOutsideBrackets(arguments, ',', false);
             if (parameters.Length == 1)
             {
                 string formatArg = parameters[0].Trim();
                 // The target string.Format overload takes objects, so a bare null literal is not
                 // rewritten.
-                if (!DataTypes.IsNullLiteral(formatArg)) // don't do this one if the expression to format is a null literal because string.Format only takes objects
+                if (!StringFunctions.IsNullLiteral(formatArg)) // don't do this one if the expression to format is a null literal because string.Format only takes objects
                 {
-                    if (App.Target == TargetLanguage.CSharpCode)
-                        TextUtils.ReplaceRange(ref code, startIndex, (closeParenIndex + 1 - startIndex), "string.Format(\"{0:C}\", " + formatArg + ")");
+                    if (App.TargetLanguage == CodeLanguage.CSharpCode)
+                        StringFunctions.ReplaceAt(ref code, startIndex, (closeParenIndex + 1 - startIndex), "string.Format(\"{0:C}\", " + formatArg + ")");
                     else // C++.NET
-                        TextUtils.ReplaceRange(ref code, startIndex, (closeParenIndex + 1 - startIndex), "String::Format(\"{0:C}\", " + formatArg + ")");
+                        StringFunctions.ReplaceAt(ref code, startIndex, (closeParenIndex + 1 - startIndex), "String::Format(\"{0:C}\", " + formatArg + ")");
 
                     result = true;
                 }
@@ -1157,29 +1157,29 @@ internal static class VBStringsConverter
     {
         // FormatNumber(Expression As Object, Optional NumDigitsAfterDecimal As Integer = -1, Optional IncludeLeadingDigit As Microsoft.VisualBasic.TriState = Microsoft.VisualBasic.TriState.UseDefault, Optional UseParensForNegativeNumbers As Microsoft.VisualBasic.TriState = Microsoft.VisualBasic.TriState.UseDefault, Optional GroupDigits As Microsoft.VisualBasic.TriState = Microsoft.VisualBasic.TriState.UseDefault) As String
 
-        if (!TextUtils.IsLongEnough(code, "FormatNumber".Length))
+        if (!StringFunctions.HasWordOfLength(code, "FormatNumber".Length))
             return false;
 
         bool result = false;
         int startIndex = code.Length;
 
-        while (startIndex > 0 && (startIndex = TextUtils.FindCallBefore(code, "Microsoft.VisualBasic.Strings.FormatNumber(", startIndex - 1)) > -1)
+        while (startIndex > 0 && (startIndex = Extensions.LastIndexOfOrdinal(code, "Microsoft.VisualBasic.Strings.FormatNumber(", startIndex - 1)) > -1)
         {
             int index = startIndex + "Microsoft.VisualBasic.Strings.FormatNumber".Length;
 
-            int closeParenIndex = Brackets.FindClosing(code, index, BracketType.Round);
+            int closeParenIndex = BracketHelper.FindMatchingClose(code, index, BracketType.Round);
             if (closeParenIndex == -1)
                 return false;
 
-            string arguments = Brackets.GetContents(code, index, closeParenIndex).Trim();
+            string arguments = BracketHelper.GetBracketContents(code, index, closeParenIndex).Trim();
 
             if (arguments.Length == 0) continue;
 
-            string[] parameters = TextUtils.SplitOutsideLiterals(arguments, ',', false);
+            string[] parameters = StringFunctions.SplitOutsideBrackets(arguments, ',', false);
             if (parameters.Length <= 2)
             {
                 string formatArg = parameters[0].Trim();
-                if (!DataTypes.IsNullLiteral(formatArg)) // don't do this one if the expression to format is a null literal because string.Format only takes objects
+                if (!StringFunctions.IsNullLiteral(formatArg)) // don't do this one if the expression to format is a null literal because string.Format only takes objects
                 {
                     string restParams;
                     if (parameters.Length == 1)
@@ -1189,16 +1189,16 @@ internal static class VBStringsConverter
                         string numOfDigits = parameters[1].Trim();
                         // Only a literal digit count can be placed in the format string. For
                         // example, FormatNumber(x, 2) becomes string.Format("{0:N2}", x).
-                        if (NumericLiterals.IsInteger(numOfDigits))
+                        if (NumberUtilities.IsIntegerLiteral(numOfDigits))
                             restParams = "\"{0:N" + numOfDigits + "}\"";
                         else
                             continue;
                     }
 
-                    if (App.Target == TargetLanguage.CSharpCode)
-                        TextUtils.ReplaceRange(ref code, startIndex, (closeParenIndex + 1 - startIndex), "string.Format(" + restParams + ", " + formatArg + ")");
+                    if (App.TargetLanguage == CodeLanguage.CSharpCode)
+                        StringFunctions.ReplaceAt(ref code, startIndex, (closeParenIndex + 1 - startIndex), "string.Format(" + restParams + ", " + formatArg + ")");
                     else // C++.NET
-                        TextUtils.ReplaceRange(ref code, startIndex, (closeParenIndex + 1 - startIndex), "String::Format(" + restParams + ", " + formatArg + ")");
+                        StringFunctions.ReplaceAt(ref code, startIndex, (closeParenIndex + 1 - startIndex), "String::Format(" + restParams + ", " + formatArg + ")");
 
                     result = true;
                 }
@@ -1213,51 +1213,51 @@ internal static class VBStringsConverter
         // Mid(Str As String, Start As Integer, Length As Integer) As String
         // Mid(Str As String, Start As Integer) As String
 
-        if (!TextUtils.IsLongEnough(code, "Mid".Length))
+        if (!StringFunctions.HasWordOfLength(code, "Mid".Length))
             return false;
 
         bool result = false;
         int startIndex = code.Length;
 
-        while (startIndex > 0 && (startIndex = TextUtils.FindCallBefore(code, "Microsoft.VisualBasic.Strings.Mid(", startIndex - 1)) > -1)
+        while (startIndex > 0 && (startIndex = Extensions.LastIndexOfOrdinal(code, "Microsoft.VisualBasic.Strings.Mid(", startIndex - 1)) > -1)
         {
             int index = startIndex + "Microsoft.VisualBasic.Strings.Mid".Length;
 
-            int closeParenIndex = Brackets.FindClosing(code, index, BracketType.Round);
+            int closeParenIndex = BracketHelper.FindMatchingClose(code, index, BracketType.Round);
 
             // A Mid call followed by a single "=" is the assignment form of Mid, which
             // ConvertMidStatement handles, so it is skipped here. A "==" is a comparison and is
             // still converted.
-            if (closeParenIndex + 1 < code.Length && !OrdinalText.StartsWith(code.Substring(closeParenIndex + 1).TrimStart(), "==") && OrdinalText.StartsWith(code.Substring(closeParenIndex + 1).TrimStart(), '='))
+            if (closeParenIndex + 1 < code.Length && !Extensions.StartsWithOrdinal(code.Substring(closeParenIndex + 1).TrimStart(), "==") && Extensions.StartsWith(code.Substring(closeParenIndex + 1).TrimStart(), '='))
                 continue;
 
-            string arguments = Brackets.GetContents(code, index, closeParenIndex).Trim();
+            string arguments = BracketHelper.GetBracketContents(code, index, closeParenIndex).Trim();
 
             if (arguments.Length == 0) continue;
 
-            string[] parameters = TextUtils.SplitOutsideLiterals(arguments, ',', false); // split on commas outside of string literals
+            string[] parameters = StringFunctions.SplitOutsideBrackets(arguments, ',', false); // split on commas outside of string literals
             if (parameters.Length > 1)
             {
-                if (NothingStrings.Emulate)
+                if (ConverterOptions.StrictStringFunctionCalls)
                 {
-                    TextUtils.ReplaceRange(ref code, startIndex, "Microsoft.VisualBasic.Strings.Mid".Length, HelperClasses.VBStringsClassName + ".Mid");
+                    StringFunctions.ReplaceAt(ref code, startIndex, "Microsoft.VisualBasic.Strings.Mid".Length, HelperClasses.VBStringsClassName + ".Mid");
                     result = true;
                 }
                 else
                 {
                     string strToMid = parameters[0].Trim();
 
-                    string strToMidDataType = DataTypes.GetDeclaredTypeName(strToMid, true);
-                    bool strToMidIsString = DataTypes.FromTypeName(strToMidDataType) == DataType.String;
+                    string strToMidDataType = TypeInference.GetExpressionTypeName(strToMid, true);
+                    bool strToMidIsString = TypeInference.GetDataType(strToMidDataType) == PrimitiveType.String;
 
                     bool strToMidIsSimple;
-                    if (Expressions.IsComplex(strToMid))
+                    if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(strToMid))
                         strToMidIsSimple = false;
                     else
                         strToMidIsSimple = true;
 
                     // VB's Start is 1-based, while Substring takes a 0-based index.
-                    string fromPosition = NumericLiterals.SubtractOne(parameters[1].Trim());
+                    string fromPosition = NumberUtilities.SubtractOne(parameters[1].Trim());
 
                     // remove the original Microsoft.VisualBasic.Strings.Mid call
                     code = code.Remove(startIndex, (closeParenIndex + 1 - startIndex));
@@ -1270,14 +1270,14 @@ internal static class VBStringsConverter
                         {
                             if (!strToMidIsString && strToMidDataType.Length > 0)
                             {
-                                if (App.Target == TargetLanguage.JavaCode)
+                                if (App.TargetLanguage == CodeLanguage.JavaCode)
                                     code = code.Insert(startIndex, strToMid + ".toString().substring(" + fromPosition + ", " + lengthParam + ")");
                                 else
                                     code = code.Insert(startIndex, strToMid + ".ToString().Substring(" + fromPosition + ", " + lengthParam + ")");
                             }
                             else
                             {
-                                if (App.Target == TargetLanguage.JavaCode)
+                                if (App.TargetLanguage == CodeLanguage.JavaCode)
                                     code = code.Insert(startIndex, strToMid + ".substring(" + fromPosition + ", " + lengthParam + ")");
                                 else
                                     code = code.Insert(startIndex, strToMid + ".Substring(" + fromPosition + ", " + lengthParam + ")");
@@ -1287,16 +1287,16 @@ internal static class VBStringsConverter
                         {
                             if (strToMidIsString)
                             {
-                                if (App.Target == TargetLanguage.JavaCode)
+                                if (App.TargetLanguage == CodeLanguage.JavaCode)
                                     code = code.Insert(startIndex, "(" + strToMid + ").substring(" + fromPosition + ", " + lengthParam + ")");
                                 else
                                     code = code.Insert(startIndex, "(" + strToMid + ").Substring(" + fromPosition + ", " + lengthParam + ")");
                             }
-                            else if (App.Target == TargetLanguage.JavaCode)
+                            else if (App.TargetLanguage == CodeLanguage.JavaCode)
                                 code = code.Insert(startIndex, "((String)(" + strToMid + ")).substring(" + fromPosition + ", " + lengthParam + ")");
-                            else if (App.Target == TargetLanguage.CSharpCode)
+                            else if (App.TargetLanguage == CodeLanguage.CSharpCode)
                                 code = code.Insert(startIndex, "((string)(" + strToMid + ")).Substring(" + fromPosition + ", " + lengthParam + ")");
-                            else if (App.Target == TargetLanguage.CPlusCode)
+                            else if (App.TargetLanguage == CodeLanguage.CPlusCode)
                                 code = code.Insert(startIndex, "Convert::ToString(" + strToMid + ").Substring(" + fromPosition + ", " + lengthParam + ")");
                         }
                     }
@@ -1306,14 +1306,14 @@ internal static class VBStringsConverter
                         {
                             if (!strToMidIsString && strToMidDataType.Length > 0)
                             {
-                                if (App.Target == TargetLanguage.JavaCode)
+                                if (App.TargetLanguage == CodeLanguage.JavaCode)
                                     code = code.Insert(startIndex, strToMid + ".toString().substring(" + fromPosition + ")");
                                 else
                                     code = code.Insert(startIndex, strToMid + ".ToString().Substring(" + fromPosition + ")");
                             }
                             else
                             {
-                                if (App.Target == TargetLanguage.JavaCode)
+                                if (App.TargetLanguage == CodeLanguage.JavaCode)
                                     code = code.Insert(startIndex, strToMid + ".substring(" + fromPosition + ")");
                                 else
                                     code = code.Insert(startIndex, strToMid + ".Substring(" + fromPosition + ")");
@@ -1323,16 +1323,16 @@ internal static class VBStringsConverter
                         {
                             if (strToMidIsString)
                             {
-                                if (App.Target == TargetLanguage.JavaCode)
+                                if (App.TargetLanguage == CodeLanguage.JavaCode)
                                     code = code.Insert(startIndex, "(" + strToMid + ").substring(" + fromPosition + ")");
                                 else
                                     code = code.Insert(startIndex, "(" + strToMid + ").Substring(" + fromPosition + ")");
                             }
-                            else if (App.Target == TargetLanguage.JavaCode)
+                            else if (App.TargetLanguage == CodeLanguage.JavaCode)
                                 code = code.Insert(startIndex, "((String)(" + strToMid + ")).substring(" + fromPosition + ")");
-                            else if (App.Target == TargetLanguage.CSharpCode)
+                            else if (App.TargetLanguage == CodeLanguage.CSharpCode)
                                 code = code.Insert(startIndex, "((string)(" + strToMid + ")).Substring(" + fromPosition + ")");
-                            else if (App.Target == TargetLanguage.CPlusCode)
+                            else if (App.TargetLanguage == CodeLanguage.CPlusCode)
                                 code = code.Insert(startIndex, "Convert::ToString(" + strToMid + ").Substring(" + fromPosition + ")");
                         }
                     }
@@ -1354,34 +1354,34 @@ internal static class VBStringsConverter
     {
         // Replace(Expression As String, Find As String, Replacement As String, Optional Start As Integer = 1, Optional Count As Integer = -1, Optional Compare As CompareMethod = CompareMethod.Binary) As String
 
-        if (!TextUtils.IsLongEnough(code, "Replace".Length))
+        if (!StringFunctions.HasWordOfLength(code, "Replace".Length))
             return false;
 
         bool result = false;
         int startIndex = code.Length;
 
-        while (startIndex > 0 && (startIndex = TextUtils.FindCallBefore(code, "Microsoft.VisualBasic.Strings.Replace(", startIndex - 1)) > -1)
+        while (startIndex > 0 && (startIndex = Extensions.LastIndexOfOrdinal(code, "Microsoft.VisualBasic.Strings.Replace(", startIndex - 1)) > -1)
         {
             int index = startIndex + "Microsoft.VisualBasic.Strings.Replace".Length;
 
-            int closeParenIndex = Brackets.FindClosing(code, index, BracketType.Round);
+            int closeParenIndex = BracketHelper.FindMatchingClose(code, index, BracketType.Round);
             if (closeParenIndex == -1)
                 return false;
 
-            string arguments = Brackets.GetContents(code, index, closeParenIndex).Trim();
+            string arguments = BracketHelper.GetBracketContents(code, index, closeParenIndex).Trim();
 
             if (arguments.Length == 0) continue;
 
-            string[] parameters = TextUtils.SplitOutsideLiterals(arguments, ',', false);
+            string[] parameters = StringFunctions.SplitOutsideBrackets(arguments, ',', false);
             if (parameters.Length == 4)
             {
                 hasStartParameter = true;
             }
             else if (parameters.Length == 3)
             {
-                if (NothingStrings.Emulate)
+                if (ConverterOptions.StrictStringFunctionCalls)
                 {
-                    TextUtils.ReplaceRange(ref code, startIndex, "Microsoft.VisualBasic.Strings.Replace".Length, HelperClasses.VBStringsClassName + ".Replace");
+                    StringFunctions.ReplaceAt(ref code, startIndex, "Microsoft.VisualBasic.Strings.Replace".Length, HelperClasses.VBStringsClassName + ".Replace");
                     result = true;
                 }
                 else
@@ -1390,11 +1390,11 @@ internal static class VBStringsConverter
                     string param2 = parameters[1].Trim();
                     string param3 = parameters[2].Trim();
 
-                    string param1dataType = DataTypes.GetDeclaredTypeName(param1, true);
-                    bool param1IsString = DataTypes.FromTypeName(param1dataType) == DataType.String;
+                    string param1dataType = TypeInference.GetExpressionTypeName(param1, true);
+                    bool param1IsString = TypeInference.GetDataType(param1dataType) == PrimitiveType.String;
 
                     bool param1IsSimple;
-                    if (Expressions.IsComplex(param1))
+                    if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(param1))
                         param1IsSimple = false;
                     else
                         param1IsSimple = true;
@@ -1403,14 +1403,14 @@ internal static class VBStringsConverter
                     {
                         if (param1IsString || param1dataType.Length == 0)
                         {
-                            if (App.Target == TargetLanguage.JavaCode)
+                            if (App.TargetLanguage == CodeLanguage.JavaCode)
                                 code = code.Insert(closeParenIndex + 1, param1 + ".replace(" + param2 + ", " + param3 + ")");
                             else
                                 code = code.Insert(closeParenIndex + 1, param1 + ".Replace(" + param2 + ", " + param3 + ")");
                         }
                         else
                         {
-                            if (App.Target == TargetLanguage.JavaCode)
+                            if (App.TargetLanguage == CodeLanguage.JavaCode)
                                 code = code.Insert(closeParenIndex + 1, param1 + ".toString().replace(" + param2 + ", " + param3 + ")");
                             else
                                 code = code.Insert(closeParenIndex + 1, param1 + ".ToString().Replace(" + param2 + ", " + param3 + ")");
@@ -1418,16 +1418,16 @@ internal static class VBStringsConverter
                     }
                     else if (param1IsString)
                     {
-                        if (App.Target == TargetLanguage.JavaCode)
+                        if (App.TargetLanguage == CodeLanguage.JavaCode)
                             code = code.Insert(closeParenIndex + 1, "(" + param1 + ").replace(" + param2 + ", " + param3 + ")");
                         else
                             code = code.Insert(closeParenIndex + 1, "(" + param1 + ").Replace(" + param2 + ", " + param3 + ")");
                     }
-                    else if (App.Target == TargetLanguage.JavaCode)
+                    else if (App.TargetLanguage == CodeLanguage.JavaCode)
                         code = code.Insert(closeParenIndex + 1, "((String)(" + param1 + ")).replace(" + param2 + ", " + param3 + ")");
-                    else if (App.Target == TargetLanguage.CSharpCode)
+                    else if (App.TargetLanguage == CodeLanguage.CSharpCode)
                         code = code.Insert(closeParenIndex + 1, "((string)(" + param1 + ")).Replace(" + param2 + ", " + param3 + ")");
-                    else if (App.Target == TargetLanguage.CPlusCode)
+                    else if (App.TargetLanguage == CodeLanguage.CPlusCode)
                         code = code.Insert(closeParenIndex + 1, "Convert::ToString(" + param1 + ").Replace(" + param2 + ", " + param3 + ")");
 
                     // remove the original Microsoft.VisualBasic.Strings.Replace call
@@ -1450,21 +1450,21 @@ internal static class VBStringsConverter
         // InStr(String1 As String, String2 As String, Optional Compare As Microsoft.VisualBasic.CompareMethod = Binary) As Integer
         // InStr(Start As Integer, String1 As String, String2 As String, Optional Compare As Microsoft.VisualBasic.CompareMethod = Binary) As Integer
 
-        if (!TextUtils.IsLongEnough(code, "InStr".Length))
+        if (!StringFunctions.HasWordOfLength(code, "InStr".Length))
             return false;
 
         bool result = false;
         int startIndex = code.Length;
 
-        while (startIndex > 0 && (startIndex = TextUtils.FindCallBefore(code, "Microsoft.VisualBasic.Strings.InStr(", startIndex - 1)) > -1)
+        while (startIndex > 0 && (startIndex = Extensions.LastIndexOfOrdinal(code, "Microsoft.VisualBasic.Strings.InStr(", startIndex - 1)) > -1)
         {
             int index = startIndex + "Microsoft.VisualBasic.Strings.InStr".Length;
 
-            string arguments = Brackets.GetContents(code, index, BracketType.Round).Trim();
+            string arguments = BracketHelper.GetBracketContents(code, index, BracketType.Round).Trim();
 
             if (arguments.Length == 0) continue;
 
-            string[] parameters = TextUtils.SplitOutsideLiterals(arguments, ',', false); // split on commas outside of string literals
+            string[] parameters = StringFunctions.SplitOutsideBrackets(arguments, ',', false); // split on commas outside of string literals
 
             string offset = "", containerString = "", toFind = "";
             bool caseInsensitive = false;
@@ -1482,10 +1482,10 @@ internal static class VBStringsConverter
                 {
                     // A 1-based start of 1 becomes offset "0", which is then left out of the
                     // IndexOf call entirely.
-                    offset = NumericLiterals.SubtractOne(parameters[0]); // convert the 1-based start position to 0-based
+                    offset = NumberUtilities.SubtractOne(parameters[0]); // convert the 1-based start position to 0-based
                     containerString = parameters[1].Trim();
                     toFind = parameters[2].Trim();
-                    if (TextUtils.EndsWithWord(parameters[3].Trim(), "BINARY", true, false) || TextUtils.EndsWithWord(parameters[3].Trim(), "VBBINARYCOMPARE", true, false))
+                    if (StringFunctions.EndsWithWord(parameters[3].Trim(), "BINARY", true, false) || StringFunctions.EndsWithWord(parameters[3].Trim(), "VBBINARYCOMPARE", true, false))
                         caseInsensitive = false;
                     else
                         caseInsensitive = true;
@@ -1495,32 +1495,32 @@ internal static class VBStringsConverter
                     // With three arguments, the form is ambiguous. If the third argument names a
                     // compare mode, the call is (string, find, mode). Otherwise it is (start,
                     // string, find) with binary comparison.
-                    if (TextUtils.EndsWithWord(parameters[2].Trim(), "BINARY", true, false) || TextUtils.EndsWithWord(parameters[2].Trim(), "VBBINARYCOMPARE", true, false) || TextUtils.EndsWithWord(parameters[2].Trim(), "TEXT", true, false) || TextUtils.EndsWithWord(parameters[2].Trim(), "VBTEXTCOMPARE", true, false))
+                    if (StringFunctions.EndsWithWord(parameters[2].Trim(), "BINARY", true, false) || StringFunctions.EndsWithWord(parameters[2].Trim(), "VBBINARYCOMPARE", true, false) || StringFunctions.EndsWithWord(parameters[2].Trim(), "TEXT", true, false) || StringFunctions.EndsWithWord(parameters[2].Trim(), "VBTEXTCOMPARE", true, false))
                     {
                         offset = "0";
                         containerString = parameters[0].Trim();
                         toFind = parameters[1].Trim();
 
-                        if (TextUtils.EndsWithWord(parameters[2].Trim(), "BINARY", true, false) || TextUtils.EndsWithWord(parameters[2].Trim(), "VBBINARYCOMPARE", true, false))
+                        if (StringFunctions.EndsWithWord(parameters[2].Trim(), "BINARY", true, false) || StringFunctions.EndsWithWord(parameters[2].Trim(), "VBBINARYCOMPARE", true, false))
                             caseInsensitive = false;
                         else
                             caseInsensitive = true;
                     }
                     else
                     {
-                        offset = NumericLiterals.SubtractOne(parameters[0]); // convert the 1-based start position to 0-based
+                        offset = NumberUtilities.SubtractOne(parameters[0]); // convert the 1-based start position to 0-based
                         containerString = parameters[1].Trim();
                         toFind = parameters[2].Trim();
                         caseInsensitive = false;
                     }
                 }
 
-                string containerStringDataType = DataTypes.GetDeclaredTypeName(containerString, true);
-                bool containerStringIsString = DataTypes.FromTypeName(containerStringDataType) == DataType.String;
+                string containerStringDataType = TypeInference.GetExpressionTypeName(containerString, true);
+                bool containerStringIsString = TypeInference.GetDataType(containerStringDataType) == PrimitiveType.String;
                 string containerStringConversion;
                 if (containerStringIsString || containerStringDataType.Length == 0)
                     containerStringConversion = containerString;
-                else if (App.Target == TargetLanguage.JavaCode)
+                else if (App.TargetLanguage == CodeLanguage.JavaCode)
                     containerStringConversion = containerString + ".toString()";
                 else
                     containerStringConversion = containerString + ".ToString()";
@@ -1528,44 +1528,44 @@ internal static class VBStringsConverter
                 // The C# target relies on StringComparison.OrdinalIgnoreCase below. The other
                 // targets also have both operands upper-cased, which makes the match
                 // case-insensitive.
-                if (caseInsensitive && App.Target != TargetLanguage.CSharpCode)
+                if (caseInsensitive && App.TargetLanguage != CodeLanguage.CSharpCode)
                 {
                     string toUpperCloser;
-                    if (App.Target == TargetLanguage.JavaCode)
+                    if (App.TargetLanguage == CodeLanguage.JavaCode)
                         toUpperCloser = "toUpperCase()";
                     else
                         toUpperCloser = "ToUpper()";
 
-                    if (Expressions.IsComplex(containerStringConversion))
+                    if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(containerStringConversion))
                         containerStringConversion = "(" + containerStringConversion + ")." + toUpperCloser;
                     else
                         containerStringConversion += "." + toUpperCloser;
 
-                    if (Expressions.IsComplex(toFind))
+                    if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(toFind))
                         toFind = "(" + toFind + ")." + toUpperCloser;
                     else
                         toFind += "." + toUpperCloser;
                 }
 
-                int closeParenIndex = Brackets.FindClosing(code, index, BracketType.Round);
+                int closeParenIndex = BracketHelper.FindMatchingClose(code, index, BracketType.Round);
                 bool addParens = NeedsParentheses(code, startIndex, closeParenIndex);
                 string newFindStr;
                 if (caseInsensitive)
                 {
-                    if (NothingStrings.Emulate)
-                        newFindStr = (addParens ? "(" : "") + NothingStrings.NullToEmpty(containerStringConversion) + ".IndexOf(" + toFind + (offset == "0" ? "" : ", " + offset) + ", System.StringComparison.OrdinalIgnoreCase) + 1" + (addParens ? ")" : "");
+                    if (ConverterOptions.StrictStringFunctionCalls)
+                        newFindStr = (addParens ? "(" : "") + ConverterOptions.GuardStringFunctionCall(containerStringConversion) + ".IndexOf(" + toFind + (offset == "0" ? "" : ", " + offset) + ", System.StringComparison.OrdinalIgnoreCase) + 1" + (addParens ? ")" : "");
                     else
                         newFindStr = (addParens ? "(" : "") + containerStringConversion + ".IndexOf(" + toFind + (offset == "0" ? "" : ", " + offset) + ", System.StringComparison.OrdinalIgnoreCase) + 1" + (addParens ? ")" : "");
                 }
                 else
                 {
-                    if (NothingStrings.Emulate)
-                        newFindStr = (addParens ? "(" : "") + NothingStrings.NullToEmpty(containerStringConversion) + ".IndexOf(" + toFind + (offset == "0" ? "" : ", " + offset) + ") + 1" + (addParens ? ")" : "");
+                    if (ConverterOptions.StrictStringFunctionCalls)
+                        newFindStr = (addParens ? "(" : "") + ConverterOptions.GuardStringFunctionCall(containerStringConversion) + ".IndexOf(" + toFind + (offset == "0" ? "" : ", " + offset) + ") + 1" + (addParens ? ")" : "");
                     else
                         newFindStr = (addParens ? "(" : "") + containerStringConversion + ".IndexOf(" + toFind + (offset == "0" ? "" : ", " + offset) + ") + 1" + (addParens ? ")" : "");
                 }
 
-                TextUtils.ReplaceRange(ref code, startIndex, (closeParenIndex + 1 - startIndex), newFindStr);
+                StringFunctions.ReplaceAt(ref code, startIndex, (closeParenIndex + 1 - startIndex), newFindStr);
 
                 // The replacement already carries its own parentheses. This collapses a doubled
                 // pair when the call was already parenthesised in the source. Note that it
@@ -1580,7 +1580,7 @@ internal static class VBStringsConverter
         // Cancels the +1 against a following -1 that the source used to get a 0-based index. For
         // example, "InStr(s, x) - 1" ends up as "s.IndexOf(x)".
         if (result)
-            TextUtils.ReplaceAll(ref code, " + 1 - 1", "", true, false, true);
+            StringFunctions.ReplaceWord(ref code, " + 1 - 1", "", true, false, true);
 
         return result;
     }
@@ -1593,21 +1593,21 @@ internal static class VBStringsConverter
     {
         // InStrRev(StringCheck As String, StringMatch As String, Optional Start As Integer = -1, Optional Compare As CompareMethod = CompareMethod.Binary) As Integer
 
-        if (!TextUtils.IsLongEnough(code, "InStrRev".Length))
+        if (!StringFunctions.HasWordOfLength(code, "InStrRev".Length))
             return false;
 
         bool result = false;
         int startIndex = code.Length;
 
-        while (startIndex > 0 && (startIndex = TextUtils.FindCallBefore(code, "Microsoft.VisualBasic.Strings.InStrRev(", startIndex - 1)) > -1)
+        while (startIndex > 0 && (startIndex = Extensions.LastIndexOfOrdinal(code, "Microsoft.VisualBasic.Strings.InStrRev(", startIndex - 1)) > -1)
         {
             int index = startIndex + "Microsoft.VisualBasic.Strings.InStrRev".Length;
 
-            string arguments = Brackets.GetContents(code, index, BracketType.Round).Trim();
+            string arguments = BracketHelper.GetBracketContents(code, index, BracketType.Round).Trim();
 
             if (arguments.Length == 0) continue;
 
-            string[] parameters = TextUtils.SplitOutsideLiterals(arguments, ',', false); // split on commas outside of string literals
+            string[] parameters = StringFunctions.SplitOutsideBrackets(arguments, ',', false); // split on commas outside of string literals
             if (parameters.Length >= 2 && parameters.Length <= 4)
             {
                 bool caseInsensitive = false;
@@ -1626,11 +1626,11 @@ internal static class VBStringsConverter
                     if (parameters[2].Trim() == "-1")
                         startAt = "-1";
                     else
-                        startAt = NumericLiterals.SubtractOne(parameters[2].Trim()); // convert the 1-based start position to 0-based
+                        startAt = NumberUtilities.SubtractOne(parameters[2].Trim()); // convert the 1-based start position to 0-based
 
                     if (parameters.Length == 4)
                     {
-                        if (TextUtils.EndsWithWord(parameters[3].Trim(), "BINARY", true, false) || TextUtils.EndsWithWord(parameters[3].Trim(), "VBBINARYCOMPARE", true, false))
+                        if (StringFunctions.EndsWithWord(parameters[3].Trim(), "BINARY", true, false) || StringFunctions.EndsWithWord(parameters[3].Trim(), "VBBINARYCOMPARE", true, false))
                             caseInsensitive = false;
                         else
                             caseInsensitive = true;
@@ -1639,72 +1639,72 @@ internal static class VBStringsConverter
                         caseInsensitive = false;
                 }
 
-                string fistParamDataType = DataTypes.GetDeclaredTypeName(firstParameter, true);
-                bool firstParamIsString = DataTypes.FromTypeName(fistParamDataType) == DataType.String;
+                string fistParamDataType = TypeInference.GetExpressionTypeName(firstParameter, true);
+                bool firstParamIsString = TypeInference.GetDataType(fistParamDataType) == PrimitiveType.String;
 
                 string firstParamConversion;
                 if (firstParamIsString || fistParamDataType.Length == 0)
                     firstParamConversion = firstParameter;
-                else if (App.Target == TargetLanguage.JavaCode)
+                else if (App.TargetLanguage == CodeLanguage.JavaCode)
                     firstParamConversion = firstParameter + ".toString()";
                 else
                     firstParamConversion = firstParameter + ".ToString()";
 
                 string toUpperCloser;
-                if (caseInsensitive && App.Target != TargetLanguage.CSharpCode)
+                if (caseInsensitive && App.TargetLanguage != CodeLanguage.CSharpCode)
                 {
-                    if (App.Target == TargetLanguage.JavaCode)
+                    if (App.TargetLanguage == CodeLanguage.JavaCode)
                         toUpperCloser = "toUpperCase()";
                     else
                         toUpperCloser = "ToUpper()";
 
-                    if (Expressions.IsComplex(firstParamConversion))
+                    if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(firstParamConversion))
                         firstParamConversion = "(" + firstParamConversion + ")." + toUpperCloser;
                     else
                         firstParamConversion += "." + toUpperCloser;
 
-                    if (Expressions.IsComplex(secondParameter))
+                    if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(secondParameter))
                         secondParameter = "(" + secondParameter + ")." + toUpperCloser;
                     else
                         secondParameter += "." + toUpperCloser;
                 }
 
-                int closeParenIndex = Brackets.FindClosing(code, index, BracketType.Round);
+                int closeParenIndex = BracketHelper.FindMatchingClose(code, index, BracketType.Round);
                 bool addParens = NeedsParentheses(code, startIndex, closeParenIndex);
                 string newFindStr;
                 if (startAt == "-1")
                 {
                     if (caseInsensitive)
                     {
-                        if (NothingStrings.Emulate)
-                            newFindStr = (addParens ? "(" : "") + NothingStrings.NullToEmpty(firstParamConversion) + ".LastIndexOf(" + secondParameter + ", System.StringComparison.OrdinalIgnoreCase) + 1" + (addParens ? ")" : "");
+                        if (ConverterOptions.StrictStringFunctionCalls)
+                            newFindStr = (addParens ? "(" : "") + ConverterOptions.GuardStringFunctionCall(firstParamConversion) + ".LastIndexOf(" + secondParameter + ", System.StringComparison.OrdinalIgnoreCase) + 1" + (addParens ? ")" : "");
                         else
                             newFindStr = (addParens ? "(" : "") + firstParamConversion + ".LastIndexOf(" + secondParameter + ", System.StringComparison.OrdinalIgnoreCase) + 1" + (addParens ? ")" : "");
                     }
                     else
                     {
-                        if (NothingStrings.Emulate)
-                            newFindStr = (addParens ? "(" : "") + NothingStrings.NullToEmpty(firstParamConversion) + ".LastIndexOf(" + secondParameter + ") + 1" + (addParens ? ")" : "");
+                        if (ConverterOptions.StrictStringFunctionCalls)
+                            newFindStr = (addParens ? "(" : "") + ConverterOptions.GuardStringFunctionCall(firstParamConversion) + ".LastIndexOf(" + secondParameter + ") + 1" + (addParens ? ")" : "");
                         else
                             newFindStr = (addParens ? "(" : "") + firstParamConversion + ".LastIndexOf(" + secondParameter + ") + 1" + (addParens ? ")" : "");
                     }
                 }
                 else if (caseInsensitive)
                 {
-                    if (NothingStrings.Emulate)
-                        newFindStr = (addParens ? "(" : "") + NothingStrings.NullToEmpty(firstParamConversion) + ".LastIndexOf(" + secondParameter + ", " + startAt + ", System.StringComparison.OrdinalIgnoreCase) + 1" + (addParens ? ")" : "");
+                    if (ConverterOptions.StrictStringFunctionCalls)
+                        newFindStr = (addParens ? "(" : "") + ConverterOptions.GuardStringFunctionCall(firstParamConversion) + ".LastIndexOf(" + secondParameter + ", " + startAt + ", System.StringComparison.OrdinalIgnoreCase) + 1" + (addParens ? ")" : "");
                     else
                         newFindStr = (addParens ? "(" : "") + firstParamConversion + ".LastIndexOf(" + secondParameter + ", " + startAt + ", System.StringComparison.OrdinalIgnoreCase) + 1" + (addParens ? ")" : "");
                 }
                 else
                 {
-                    if (NothingStrings.Emulate)
-                        newFindStr = (addParens ? "(" : "") + NothingStrings.NullToEmpty(firstParamConversion) + ".LastIndexOf(" + secondParameter + ", " + startAt + ") + 1" + (addParens ? ")" : "");
+                    if (ConverterOptions.StrictStringFunctionCalls)
+                        newFindStr = (addParens ? "(" : "") + ConverterOptions.GuardStringFunctionCall(firstParamConversion) + ".LastIndexOf(" + secondParameter + ", " + startAt + ") + 1" + (addParens ? ")" : "");
                     else
                         newFindStr = (addParens ? "(" : "") + firstParamConversion + ".LastIndexOf(" + secondParameter + ", " + startAt + ") + 1" + (addParens ? ")" : "");
                 }
 
-                TextUtils.ReplaceRange(ref code, startIndex, (closeParenIndex + 1 - startIndex), newFindStr);
+                StringFunctions.ReplaceAt(ref code, startIndex, (closeParenIndex + 1 - startIndex), newFindStr);
 
                 if (addParens)
                     code = code.Replace("(" + newFindStr + ")", newFindStr);
@@ -1715,7 +1715,7 @@ internal static class VBStringsConverter
 
         // Same +1/-1 cancellation as for InStr.
         if (result)
-            TextUtils.ReplaceAll(ref code, " + 1 - 1", "", true, false, true);
+            StringFunctions.ReplaceWord(ref code, " + 1 - 1", "", true, false, true);
 
         return result;
     }
@@ -1733,7 +1733,7 @@ internal static class VBStringsConverter
         if (startIndex == 0)
             return false;
 
-        switch (TextUtils.PreviousNonBlankChar(code, startIndex - 1))
+        switch (StringFunctions.PreviousNonWhitespaceChar(code, startIndex - 1))
         {
             case '+':
             case '-':
@@ -1747,7 +1747,7 @@ internal static class VBStringsConverter
                 if (closeParenIndex == code.Length - 1)
                     return false;
 
-                switch (TextUtils.NextNonBlankChar(code, closeParenIndex + 1))
+                switch (StringFunctions.NextNonWhitespaceChar(code, closeParenIndex + 1))
                 {
                     case '+':
                     case '-':
@@ -1774,21 +1774,21 @@ internal static class VBStringsConverter
         // Split(Expression As String, Optional Delimiter As String = " ") As String()
         // Split(Expression As String, Delimiter As String, Limit As Integer, Optional Compare As CompareMethod = CompareMethod.Binary) As String()
 
-        if (!TextUtils.IsLongEnough(code, "Split".Length))
+        if (!StringFunctions.HasWordOfLength(code, "Split".Length))
             return false;
 
         bool result = false;
         int startIndex = code.Length;
 
-        while (startIndex > 0 && (startIndex = TextUtils.FindCallBefore(code, "Microsoft.VisualBasic.Strings.Split(", startIndex - 1)) > -1)
+        while (startIndex > 0 && (startIndex = Extensions.LastIndexOfOrdinal(code, "Microsoft.VisualBasic.Strings.Split(", startIndex - 1)) > -1)
         {
             int index = startIndex + "Microsoft.VisualBasic.Strings.Split".Length;
 
-            string parameters = Brackets.GetContents(code, index, BracketType.Round).Trim();
+            string parameters = BracketHelper.GetBracketContents(code, index, BracketType.Round).Trim();
 
             if (parameters.Length == 0) continue;
 
-            string[] parameterList = TextUtils.SplitOutsideLiterals(parameters, ',', false); // split on commas outside of string literals
+            string[] parameterList = StringFunctions.SplitOutsideBrackets(parameters, ',', false); // split on commas outside of string literals
             if (parameterList.Length > 0 && parameterList.Length <= 4)
             {
                 string strToSplit = parameterList[0].Trim();
@@ -1798,15 +1798,15 @@ internal static class VBStringsConverter
                 if (parameterList.Length > 1)
                 {
                     delimiter = parameterList[1].Trim();
-                    if (TextUtils.IsLiteral(delimiter))
+                    if (StringFunctions.IsCharStringLiteral(delimiter))
                     {
                         delimiterIsLiteral = true;
                         // A one-character string literal gets a "c" suffix so that it becomes a
                         // char for the char-based Split. Longer literals are kept as written.
-                        if (TextUtils.IsStringLiteral(delimiter) && delimiter.Length == 3)
+                        if (StringFunctions.IsStringLiteral(delimiter) && delimiter.Length == 3)
                             delimiter += "c"; // convert the string literal to a character literal for a char[] array
                     }
-                    else if (DataTypes.InferType(delimiter) != DataType.Char)
+                    else if (TypeInference.GetExpressionDataType(delimiter) != PrimitiveType.Char)
                         continue;
                 }
                 else
@@ -1826,7 +1826,7 @@ internal static class VBStringsConverter
                 bool isCaseInsensitive;
                 if (parameterList.Length == 4)
                 {
-                    if (TextUtils.EndsWithWord(parameterList[3].Trim(), "BINARY", true, false) || TextUtils.EndsWithWord(parameterList[3].Trim(), "VBBINARYCOMPARE", true, false))
+                    if (StringFunctions.EndsWithWord(parameterList[3].Trim(), "BINARY", true, false) || StringFunctions.EndsWithWord(parameterList[3].Trim(), "VBBINARYCOMPARE", true, false))
                         isCaseInsensitive = false;
                     else
                         isCaseInsensitive = true;
@@ -1834,20 +1834,20 @@ internal static class VBStringsConverter
                 else
                     isCaseInsensitive = false;
 
-                string stringDataType = DataTypes.GetDeclaredTypeName(strToSplit, true);
-                bool splitStrIsString = DataTypes.FromTypeName(stringDataType) == DataType.String;
+                string stringDataType = TypeInference.GetExpressionTypeName(strToSplit, true);
+                bool splitStrIsString = TypeInference.GetDataType(stringDataType) == PrimitiveType.String;
 
                 string strToSplitExpr;
                 if (splitStrIsString || stringDataType.Length == 0)
                     strToSplitExpr = strToSplit;
-                else if (App.Target == TargetLanguage.JavaCode)
+                else if (App.TargetLanguage == CodeLanguage.JavaCode)
                     strToSplitExpr = strToSplit + ".toString()";
                 else
                     strToSplitExpr = strToSplit + ".ToString()";
 
                 // An operator expression is parenthesised, so that .Split applies to the whole
                 // value.
-                if (Expressions.HasOperators(strToSplitExpr))
+                if (GlobalMembers.ContainsOperator(strToSplitExpr))
                     strToSplitExpr = "(" + strToSplitExpr + ")";
 
                 string newExpression;
@@ -1862,20 +1862,20 @@ internal static class VBStringsConverter
                         if (split.ToString().ToLower() != delimiter[1].ToString().ToUpper())
                             delimiter = "\"" + delimiter[1].ToString().ToLower() + "\"c, \"" + delimiter[1].ToString().ToUpper() + "\"c";
                     }
-                    else if (App.Target == TargetLanguage.JavaCode)
+                    else if (App.TargetLanguage == CodeLanguage.JavaCode)
                         delimiter = "Character.toLowerCase(" + delimiter + "), Character.toUpperCase(" + delimiter + ")";
-                    else if (App.Target == TargetLanguage.CPlusCode)
+                    else if (App.TargetLanguage == CodeLanguage.CPlusCode)
                         delimiter = "Char::ToLower(" + delimiter + "), Char::ToUpper(" + delimiter + ")";
                     else
                         delimiter = "char.ToLower(" + delimiter + "), char.ToUpper(" + delimiter + ")";
                 }
 
-                if (NothingStrings.Emulate)
+                if (ConverterOptions.StrictStringFunctionCalls)
                 {
                     if (limitStr.Length > 0)
-                        newExpression = NothingStrings.NullToEmpty(strToSplitExpr) + ".Split(new char[] {" + delimiter + "}, " + limitStr + ")";
+                        newExpression = ConverterOptions.GuardStringFunctionCall(strToSplitExpr) + ".Split(new char[] {" + delimiter + "}, " + limitStr + ")";
                     else
-                        newExpression = NothingStrings.NullToEmpty(strToSplitExpr) + ".Split(" + delimiter + ")";
+                        newExpression = ConverterOptions.GuardStringFunctionCall(strToSplitExpr) + ".Split(" + delimiter + ")";
                 }
                 else
                 {
@@ -1885,8 +1885,8 @@ internal static class VBStringsConverter
                         newExpression = strToSplitExpr + ".Split(" + delimiter + ")";
                 }
 
-                int closeParenIndex = Brackets.FindClosing(code, index, BracketType.Round);
-                TextUtils.ReplaceRange(ref code, startIndex, (closeParenIndex + 1 - startIndex), newExpression);
+                int closeParenIndex = BracketHelper.FindMatchingClose(code, index, BracketType.Round);
+                StringFunctions.ReplaceAt(ref code, startIndex, (closeParenIndex + 1 - startIndex), newExpression);
 
                 result = true;
             }
@@ -1908,13 +1908,13 @@ internal static class VBStringsConverter
             return;
 
         // The statement form only occurs at the start of a line, on the left of an assignment.
-        if (!TextUtils.StartsWithWord(code.TrimStart(), "Mid")) // must be on the left side of the assigment, since this is a statement
+        if (!StringFunctions.StartsWithWord(code.TrimStart(), "Mid")) // must be on the left side of the assigment, since this is a statement
             return;
 
-        int midKeywordIndex = TextUtils.IndexOfIgnoreCase(code, "Mid(", 0);
+        int midKeywordIndex = Extensions.IndexOfIgnoreCase(code, "Mid(", 0);
 
         int openParenIndex = code.IndexOf('(', midKeywordIndex + "Mid".Length);
-        int closeParenIndex = Brackets.FindClosing(code, openParenIndex, BracketType.Round);
+        int closeParenIndex = BracketHelper.FindMatchingClose(code, openParenIndex, BracketType.Round);
 
         int equalSignIndex = code.IndexOf('=', closeParenIndex + 1);
 
@@ -1922,12 +1922,12 @@ internal static class VBStringsConverter
         // parentheses counts, so everything after it, including any further "=", is the new value.
         if (equalSignIndex > (closeParenIndex + 1))
         {
-            string arguments = Brackets.GetContents(code, openParenIndex, BracketType.Round).Trim();
+            string arguments = BracketHelper.GetBracketContents(code, openParenIndex, BracketType.Round).Trim();
 
             if (arguments.Length == 0)
                 return;
 
-            string[] parameters = TextUtils.SplitOutsideLiterals(arguments, ',', false);
+            string[] parameters = StringFunctions.SplitOutsideBrackets(arguments, ',', false);
             if (parameters.Length == 2 || parameters.Length == 3)
             {
                 string newValue = code.Substring(equalSignIndex + 1).Trim(); // might be an expression that includes an equal sign
@@ -1942,8 +1942,8 @@ internal static class VBStringsConverter
                 }
 
                 // The whole line is replaced, keeping only its indentation.
-                code = TextUtils.GetIndentation(code) + HelperClasses.ConversionHelperClassName + ".MidStatement(" + newParams + ");";
-                HelperClassTracker.Require(HelperClassKind.ConversionHelper);
+                code = StringFunctions.GetLeadingWhitespace(code) + HelperClasses.ConversionHelperClassName + ".MidStatement(" + newParams + ");";
+                HelperDefinitions.MarkToBeUsed(HelperType.ConversionHelper);
             }
         }
     }
@@ -1963,25 +1963,25 @@ internal static class VBStringsConverter
         if (code.IndexOf('.') == -1)
             return;
 
-        if (!TextUtils.IsLongEnough(code, "StrReverse".Length))
+        if (!StringFunctions.HasWordOfLength(code, "StrReverse".Length))
             return;
 
         int startIndex = -1;
 
-        while ((startIndex = TextUtils.FindCall(code, "Microsoft.VisualBasic.Strings.StrReverse(", startIndex + 1, false, false, false)) > -1)
+        while ((startIndex = StringFunctions.IndexOfUnqualifiedWord(code, "Microsoft.VisualBasic.Strings.StrReverse(", startIndex + 1, false, false, false)) > -1)
         {
             int index = startIndex + "Microsoft.VisualBasic.Strings.StrReverse".Length;
 
-            string arguments = Brackets.GetContents(code, index, BracketType.Round).Trim();
+            string arguments = BracketHelper.GetBracketContents(code, index, BracketType.Round).Trim();
 
             if (arguments.Length == 0) continue;
 
-            string[] parameters = TextUtils.SplitOutsideLiterals(arguments, ',', false);
+            string[] parameters = StringFunctions.SplitOutsideBrackets(arguments, ',', false);
             if (parameters.Length == 1)
             {
-                TextUtils.ReplaceRange(ref code, startIndex, "Microsoft.VisualBasic.Strings.StrReverse".Length, HelperClasses.ConversionHelperClassName + ".StrReverse");
+                StringFunctions.ReplaceAt(ref code, startIndex, "Microsoft.VisualBasic.Strings.StrReverse".Length, HelperClasses.ConversionHelperClassName + ".StrReverse");
 
-                HelperClassTracker.Require(HelperClassKind.ConversionHelper);
+                HelperDefinitions.MarkToBeUsed(HelperType.ConversionHelper);
             }
         }
     }
@@ -2004,38 +2004,38 @@ internal static class VBStringsConverter
 
         int startIndex = -1;
 
-        while ((startIndex = TextUtils.FindCall(code, "Microsoft.VisualBasic.Strings.LSet(", startIndex + 1, false, false, false)) > -1)
+        while ((startIndex = StringFunctions.IndexOfUnqualifiedWord(code, "Microsoft.VisualBasic.Strings.LSet(", startIndex + 1, false, false, false)) > -1)
         {
             int index = startIndex + "Microsoft.VisualBasic.Strings.LSet".Length;
 
-            string arguments = Brackets.GetContents(code, index, BracketType.Round).Trim();
+            string arguments = BracketHelper.GetBracketContents(code, index, BracketType.Round).Trim();
 
             if (arguments.Length == 0) continue;
 
-            string[] parameters = TextUtils.SplitOutsideLiterals(arguments, ',', false);
+            string[] parameters = StringFunctions.SplitOutsideBrackets(arguments, ',', false);
             if (parameters.Length == 2)
             {
-                TextUtils.ReplaceRange(ref code, startIndex, "Microsoft.VisualBasic.Strings.LSet".Length, HelperClasses.ConversionHelperClassName + ".LSet");
+                StringFunctions.ReplaceAt(ref code, startIndex, "Microsoft.VisualBasic.Strings.LSet".Length, HelperClasses.ConversionHelperClassName + ".LSet");
 
-                HelperClassTracker.Require(HelperClassKind.ConversionHelper);
+                HelperDefinitions.MarkToBeUsed(HelperType.ConversionHelper);
             }
         }
 
         startIndex = -1;
-        while ((startIndex = TextUtils.FindCall(code, "Microsoft.VisualBasic.Strings.RSet(", startIndex + 1, false, false, false)) > -1)
+        while ((startIndex = StringFunctions.IndexOfUnqualifiedWord(code, "Microsoft.VisualBasic.Strings.RSet(", startIndex + 1, false, false, false)) > -1)
         {
             int index = startIndex + "Microsoft.VisualBasic.Strings.RSet".Length;
 
-            string arguments = Brackets.GetContents(code, index, BracketType.Round).Trim();
+            string arguments = BracketHelper.GetBracketContents(code, index, BracketType.Round).Trim();
 
             if (arguments.Length == 0) continue;
 
-            string[] parameters = TextUtils.SplitOutsideLiterals(arguments, ',', false);
+            string[] parameters = StringFunctions.SplitOutsideBrackets(arguments, ',', false);
             if (parameters.Length == 2)
             {
-                TextUtils.ReplaceRange(ref code, startIndex, "Microsoft.VisualBasic.Strings.RSet".Length, HelperClasses.ConversionHelperClassName + ".RSet");
+                StringFunctions.ReplaceAt(ref code, startIndex, "Microsoft.VisualBasic.Strings.RSet".Length, HelperClasses.ConversionHelperClassName + ".RSet");
 
-                HelperClassTracker.Require(HelperClassKind.ConversionHelper);
+                HelperDefinitions.MarkToBeUsed(HelperType.ConversionHelper);
             }
         }
     }

@@ -1418,7 +1418,7 @@ internal static partial class _g2024
 															}
 															if (ConverterOptions.ConvertStringFunctions)
 															{
-																LineFixups.ConvertGoTo(ref line);
+																VBStringsConverter.ConvertStringFunctions(ref line);
 
 																// These checks only mark the strings helper as used
 																// when one of the listed members appears.

@@ -89,4 +89,20 @@ public class EngineRulesTests
 		Assert.Contains("goto ExitLabel1;", cs);
 		Assert.Contains("ExitLabel1: ;", cs);
 	}
+
+	// VB string functions become string members under "Convert String Methods" (on by default);
+	// GoTo is lowercased with that option on or off.
+	[Fact]
+	public void StringFunctionsBecomeStringMembersAndGoToIsLowercased()
+	{
+		string vb = "Sub S(y As String)\n\tDim n As Integer\n\ty = Mid(LCase(y), 2)\n\tn = InStr(y, \"a\")\n\tGoTo Done\nDone:\nEnd Sub";
+		string[] cs = Convert(vb);
+		Assert.Contains("y = y.ToLower().Substring(1);", cs);
+		Assert.Contains("n = y.IndexOf(\"a\") + 1;", cs);
+		Assert.Contains("goto Done;", cs);
+		bool on = ConverterOptions.ConvertStringFunctions;
+		ConverterOptions.ConvertStringFunctions = false;
+		try { Assert.Contains("goto Done;", Convert(vb)); }
+		finally { ConverterOptions.ConvertStringFunctions = on; }
+	}
 }

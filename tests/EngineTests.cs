@@ -24,7 +24,7 @@ public class EngineTests
 		Sample.LegacyFunctionReturnStyle, Sample.Linq,
 		Sample.ObjectAndCollectionInitializers, Sample.OnErrorGoTo, Sample.OperatorOverloading,
 		Sample.ParameterizedPropertiesSample, Sample.SelectCase,
-		Sample.StaticVariables, Sample.StringFunctions, Sample.TryCatchFinally,
+		Sample.StaticVariables, Sample.TryCatchFinally,
 		Sample.WithBlocks,
 	};
 

@@ -494,7 +494,7 @@ internal class MethodDeclaration
 		{
 			return;
 		}
-		int asLoc = StringFunctions.IndexOf(nextStatement, " " + Keywords.As + " ", 0);
+		int asLoc = StringFunctions.IndexOfInCode(nextStatement, " " + Keywords.As + " ", 0);
 		if (nextStatement.IndexOf('(') == -1 || asLoc > -1 && asLoc < nextStatement.IndexOf('('))
 		{
 			if (asLoc > -1)
@@ -546,7 +546,7 @@ internal class MethodDeclaration
 			return;
 		}
 		StringFunctions.ReplaceWord(ref nextStatement, Keywords.Operator, convertedReturnType + convertedTypeArguments + returnTypeSuffix + " " + Keywords.Operator, false);
-		if (StringFunctions.IndexOf(nextStatement, Keywords.Operator + " Like", 0) > -1)
+		if (StringFunctions.IndexOfInCode(nextStatement, Keywords.Operator + " Like", 0) > -1)
 		{
 			StatusList.AddAStatusMessage(ConversionNote.NoEquivalentToOverloadingLikeOperator);
 		}

@@ -89,4 +89,14 @@ public class EngineRulesTests
 		Assert.Contains("goto ExitLabel1;", cs);
 		Assert.Contains("ExitLabel1: ;", cs);
 	}
+
+	// Declarations: the As clause is found whatever its case, so an auto-property keeps its type
+	// and a function written without parentheses gets them before its As.
+	[Fact]
+	public void AsClauseIsFoundWhateverItsCase()
+	{
+		string[] cs = Convert("Class Person\nPublic Property Age As Integer\nFunction Count As Integer\nReturn 1\nEnd Function\nEnd Class");
+		Assert.Contains("public int Age {get; set;}", cs);
+		Assert.Contains("public int Count()", cs);
+	}
 }

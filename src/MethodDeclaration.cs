@@ -838,7 +838,7 @@ internal class MethodDeclaration
 			else
 			{
 				string originalReturnType = vbReturnType;
-				returnTypeArguments = InstantCSharp.StaticVars.GetGenericsKey(vbReturnType);
+				returnTypeArguments = InstantCSharp.StaticVars.GetInstantCSharpCommentFromLine(vbReturnType);
 				string typeArguments;
 				if (returnTypeArguments.Length > 0)
 				{

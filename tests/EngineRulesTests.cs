@@ -99,4 +99,13 @@ public class EngineRulesTests
 		Assert.Contains("public int Age {get; set;}", cs);
 		Assert.Contains("public int Count()", cs);
 	}
+
+	// Declarations: a generic return type keeps its type arguments (Integer? is Nullable(Of Integer)).
+	[Fact]
+	public void GenericReturnTypesKeepTheirTypeArguments()
+	{
+		string[] cs = Convert("Class Picker\nFunction Pick() As Integer?\nReturn Nothing\nEnd Function\nFunction All() As List(Of String)\nReturn Nothing\nEnd Function\nEnd Class");
+		Assert.Contains("public int? Pick()", cs);
+		Assert.Contains("public List<string> All()", cs);
+	}
 }

@@ -186,8 +186,13 @@ internal static partial class _g2024
                 LineConversion.NormalizeObjectMethodCase(ref line, false);
             }
             PreprocessDirectiveStack.SetStackGenericTypeParameters(line);
+            // A generic method's own type parameter list becomes "<T>" before the header is read,
+            // and its constraints follow the converted header.
+            string constraints;
+            StatementConverter.ConvertGenericParameters(ref line, out constraints);
             state.Copyright_LorriVik_g2060.convert(containerName, ref line, false, state._g2098, state._g2097,
                 true, parentOption, memberOption, PreprocessDirectiveStack.GetTypeName(), false, isShorthandProperty, output, lines, lineIndex);
+            line += constraints;
 
             // The indentation length of the converted header is recorded for later lines of the
             // same member.

@@ -108,4 +108,13 @@ public class EngineRulesTests
 		Assert.Contains("public int? Pick()", cs);
 		Assert.Contains("public List<string> All()", cs);
 	}
+
+	// Declarations: a generic method's own type parameters become <T>, its constraints a where clause.
+	[Fact]
+	public void GenericMethodHeadersGetTypeParameters()
+	{
+		string[] cs = Convert("Class Comparers\nFunction Compare(Of T)(ByVal a As T, ByVal b As T) As Boolean\nReturn True\nEnd Function\nSub Sort(Of T As IComparable)(ByVal a As T)\nEnd Sub\nEnd Class");
+		Assert.Contains("public bool Compare<T>(T a, T b)", cs);
+		Assert.Contains("public void Sort<T>(T a) where T: IComparable", cs);
+	}
 }

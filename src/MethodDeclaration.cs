@@ -641,6 +641,8 @@ internal class MethodDeclaration
 		}
 		// Replaces Overloads with itself, so the text is unchanged.
 		StringFunctions.ReplaceWord(ref nextStatement, Keywords.Overloads + " ", Keywords.Overloads + " ", false);
+		// Delegate becomes the C# keyword (the search ignores case and writes the keyword as given).
+		StringFunctions.ReplaceWord(ref nextStatement, Keywords.Delegate + " ", Keywords.Delegate + " ", false);
 		bool isStaticConstructor = false;
 		bool noClassName;
 		if (accessMemberModifier.Length > 0)

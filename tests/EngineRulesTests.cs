@@ -117,4 +117,13 @@ public class EngineRulesTests
 		Assert.Contains("public bool Compare<T>(T a, T b)", cs);
 		Assert.Contains("public void Sort<T>(T a) where T: IComparable", cs);
 	}
+
+	// Declarations: Delegate is the C# keyword, in a delegate and in an event's delegate.
+	[Fact]
+	public void DelegateKeywordIsLowercased()
+	{
+		string[] cs = Convert("Class Notifier\nPublic Delegate Function Calc(ByVal x As Integer) As Integer\nPublic Event Done(ByVal n As Integer)\nEnd Class");
+		Assert.Contains("public delegate int Calc(int x);", cs);
+		Assert.Contains("public delegate void DoneEventHandler(int n);", cs);
+	}
 }

@@ -86,6 +86,14 @@ internal static partial class _g2024
 			state._g2077 = false;
 		}
 
+		// An imported (DllImport) method has no body: its end writes no brace (a trailing comment
+		// stays), and the next member is no longer imported.
+		if (statement.MemberClosed && state._g2084)
+		{
+			state._g2084 = false;
+			line = StringFunctions.GetLeadingWhitespace(line);
+		}
+
 		// Each block that the main pass pushed onto the block stack is named here when it ends,
 		// so its labels are written and its entry removed.
 		if (statement.OuterBlockClosed)

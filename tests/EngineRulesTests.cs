@@ -126,4 +126,15 @@ public class EngineRulesTests
 		Assert.Contains("public delegate int Calc(int x);", cs);
 		Assert.Contains("public delegate void DoneEventHandler(int n);", cs);
 	}
+
+	// Declarations: an imported (DllImport) function has no body, so its End Function writes no
+	// brace, and the function after it is not imported.
+	[Fact]
+	public void ImportedFunctionEndsWithoutABody()
+	{
+		string[] cs = Convert("Class NativeCalls\n<DllImport(\"k.dll\")>\nShared Function A() As Integer\nEnd Function\nFunction B() As Integer\nReturn 1\nEnd Function\nEnd Class");
+		Assert.Contains("public extern static int A();", cs);
+		Assert.Contains("public int B()", cs);
+		Assert.Equal(2, cs.Count(l => l == "}"));
+	}
 }

@@ -19,7 +19,7 @@ internal static partial class _g2024
 		skipLine = false;
 
 		StatementInfo statement = new StatementInfo();
-		statement.ConvertStatement(ref line, state._g2086, out lineHandled, ref addSemicolon, ref opensBlock, ref needsBlockFollowUp, ref state._g2089, state._g2063, ref state.Copyright_LorriVik_g2075, ref state._g2076, ref state._g2087);
+		statement.ConvertStatement(ref line, state._g2086, out lineHandled, ref addSemicolon, ref opensBlock, ref needsBlockFollowUp, ref state.Copyright_LorriVik_g2060.setterParameterName, state._g2063, ref state.Copyright_LorriVik_g2075, ref state._g2076, ref state._g2087);
 
 		isMethodEnd = statement.MemberClosed;
 		isClassEnd = statement.OuterBlockClosed;

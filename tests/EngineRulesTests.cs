@@ -137,4 +137,12 @@ public class EngineRulesTests
 		Assert.Contains("public int B()", cs);
 		Assert.Equal(2, cs.Count(l => l == "}"));
 	}
+
+	// Properties: the setter's parameter is C#'s value.
+	[Fact]
+	public void SetterParameterBecomesValue()
+	{
+		string[] cs = Convert("Class Holder\nDim z As Integer\nProperty Z2() As Integer\nGet\nReturn z\nEnd Get\nSet(ByVal var As Integer)\nz = var\nEnd Set\nEnd Property\nEnd Class");
+		Assert.Contains("z = value;", cs);
+	}
 }

@@ -3171,7 +3171,6 @@ internal static class GlobalMembers
         StringFunctions.ReplaceUnqualifiedWord(ref line, Keywords.Or, "||", true);
         StringFunctions.ReplaceUnqualifiedWord(ref line, Keywords.Xor, "^", true);
         StringFunctions.ReplaceUnqualifiedWord(ref line, Keywords.Not, "!", true);
-        line = line.Replace("! ", "!");
     }
 
     /// <summary>

@@ -2499,6 +2499,7 @@ internal static class StatementConverter
                     {
                         StringFunctions.ReplaceWord(ref line, "#Const", "#define", false);
                         GlobalMembers.ConvertLogicalOperators(ref line);
+                        GlobalMembers.RemoveConstantValue(ref line);
                     }
                     else if (StringFunctions.EndsWithWord(line.TrimEnd(), "= Nothing", true, false))
                     {

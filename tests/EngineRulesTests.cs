@@ -145,4 +145,18 @@ public class EngineRulesTests
 		string[] cs = Convert("Class Holder\nDim z As Integer\nProperty Z2() As Integer\nGet\nReturn z\nEnd Get\nSet(ByVal var As Integer)\nz = var\nEnd Set\nEnd Property\nEnd Class");
 		Assert.Contains("z = value;", cs);
 	}
+
+	// Directives: #Const with True is a bare #define.
+	[Fact]
+	public void ConstTrueBecomesDefine()
+	{
+		Assert.Contains("#define TEST1", Convert("#Const TEST1 = True"));
+	}
+
+	// Directives: Not in a condition becomes ! with its operand after a blank.
+	[Fact]
+	public void NotInADirectiveConditionKeepsItsBlank()
+	{
+		Assert.Contains("#elif ! y", Convert("#If x Then\n#ElseIf Not y Then\n#End If"));
+	}
 }

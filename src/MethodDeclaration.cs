@@ -494,7 +494,7 @@ internal class MethodDeclaration
 		{
 			return;
 		}
-		int asLoc = StringFunctions.IndexOf(nextStatement, " " + Keywords.As + " ", 0);
+		int asLoc = StringFunctions.IndexOfInCode(nextStatement, " " + Keywords.As + " ", 0);
 		if (nextStatement.IndexOf('(') == -1 || asLoc > -1 && asLoc < nextStatement.IndexOf('('))
 		{
 			if (asLoc > -1)
@@ -546,7 +546,7 @@ internal class MethodDeclaration
 			return;
 		}
 		StringFunctions.ReplaceWord(ref nextStatement, Keywords.Operator, convertedReturnType + convertedTypeArguments + returnTypeSuffix + " " + Keywords.Operator, false);
-		if (StringFunctions.IndexOf(nextStatement, Keywords.Operator + " Like", 0) > -1)
+		if (StringFunctions.IndexOfInCode(nextStatement, Keywords.Operator + " Like", 0) > -1)
 		{
 			StatusList.AddAStatusMessage(ConversionNote.NoEquivalentToOverloadingLikeOperator);
 		}
@@ -641,6 +641,8 @@ internal class MethodDeclaration
 		}
 		// Replaces Overloads with itself, so the text is unchanged.
 		StringFunctions.ReplaceWord(ref nextStatement, Keywords.Overloads + " ", Keywords.Overloads + " ", false);
+		// Delegate becomes the C# keyword (the search ignores case and writes the keyword as given).
+		StringFunctions.ReplaceWord(ref nextStatement, Keywords.Delegate + " ", Keywords.Delegate + " ", false);
 		bool isStaticConstructor = false;
 		bool noClassName;
 		if (accessMemberModifier.Length > 0)
@@ -838,7 +840,7 @@ internal class MethodDeclaration
 			else
 			{
 				string originalReturnType = vbReturnType;
-				returnTypeArguments = InstantCSharp.StaticVars.GetGenericsKey(vbReturnType);
+				returnTypeArguments = InstantCSharp.StaticVars.GetInstantCSharpCommentFromLine(vbReturnType);
 				string typeArguments;
 				if (returnTypeArguments.Length > 0)
 				{

@@ -105,4 +105,74 @@ public class EngineRulesTests
 		try { Assert.Contains("goto Done;", Convert(vb)); }
 		finally { ConverterOptions.ConvertStringFunctions = on; }
 	}
+
+	// Declarations: the As clause is found whatever its case, so an auto-property keeps its type
+	// and a function written without parentheses gets them before its As.
+	[Fact]
+	public void AsClauseIsFoundWhateverItsCase()
+	{
+		string[] cs = Convert("Class Person\nPublic Property Age As Integer\nFunction Count As Integer\nReturn 1\nEnd Function\nEnd Class");
+		Assert.Contains("public int Age {get; set;}", cs);
+		Assert.Contains("public int Count()", cs);
+	}
+
+	// Declarations: a generic return type keeps its type arguments (Integer? is Nullable(Of Integer)).
+	[Fact]
+	public void GenericReturnTypesKeepTheirTypeArguments()
+	{
+		string[] cs = Convert("Class Picker\nFunction Pick() As Integer?\nReturn Nothing\nEnd Function\nFunction All() As List(Of String)\nReturn Nothing\nEnd Function\nEnd Class");
+		Assert.Contains("public int? Pick()", cs);
+		Assert.Contains("public List<string> All()", cs);
+	}
+
+	// Declarations: a generic method's own type parameters become <T>, its constraints a where clause.
+	[Fact]
+	public void GenericMethodHeadersGetTypeParameters()
+	{
+		string[] cs = Convert("Class Comparers\nFunction Compare(Of T)(ByVal a As T, ByVal b As T) As Boolean\nReturn True\nEnd Function\nSub Sort(Of T As IComparable)(ByVal a As T)\nEnd Sub\nEnd Class");
+		Assert.Contains("public bool Compare<T>(T a, T b)", cs);
+		Assert.Contains("public void Sort<T>(T a) where T: IComparable", cs);
+	}
+
+	// Declarations: Delegate is the C# keyword, in a delegate and in an event's delegate.
+	[Fact]
+	public void DelegateKeywordIsLowercased()
+	{
+		string[] cs = Convert("Class Notifier\nPublic Delegate Function Calc(ByVal x As Integer) As Integer\nPublic Event Done(ByVal n As Integer)\nEnd Class");
+		Assert.Contains("public delegate int Calc(int x);", cs);
+		Assert.Contains("public delegate void DoneEventHandler(int n);", cs);
+	}
+
+	// Declarations: an imported (DllImport) function has no body, so its End Function writes no
+	// brace, and the function after it is not imported.
+	[Fact]
+	public void ImportedFunctionEndsWithoutABody()
+	{
+		string[] cs = Convert("Class NativeCalls\n<DllImport(\"k.dll\")>\nShared Function A() As Integer\nEnd Function\nFunction B() As Integer\nReturn 1\nEnd Function\nEnd Class");
+		Assert.Contains("public extern static int A();", cs);
+		Assert.Contains("public int B()", cs);
+		Assert.Equal(2, cs.Count(l => l == "}"));
+	}
+
+	// Properties: the setter's parameter is C#'s value.
+	[Fact]
+	public void SetterParameterBecomesValue()
+	{
+		string[] cs = Convert("Class Holder\nDim z As Integer\nProperty Z2() As Integer\nGet\nReturn z\nEnd Get\nSet(ByVal var As Integer)\nz = var\nEnd Set\nEnd Property\nEnd Class");
+		Assert.Contains("z = value;", cs);
+	}
+
+	// Directives: #Const with True is a bare #define.
+	[Fact]
+	public void ConstTrueBecomesDefine()
+	{
+		Assert.Contains("#define TEST1", Convert("#Const TEST1 = True"));
+	}
+
+	// Directives: Not in a condition becomes ! with its operand after a blank.
+	[Fact]
+	public void NotInADirectiveConditionKeepsItsBlank()
+	{
+		Assert.Contains("#elif ! y", Convert("#If x Then\n#ElseIf Not y Then\n#End If"));
+	}
 }

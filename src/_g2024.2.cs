@@ -401,6 +401,7 @@ internal static partial class _g2024
 								CodeDetailsPass.AdjustModuleTypeReferences(ref line, state._g2101, hasModifiers, state._g2086);
 								FrameworkTypeInfo.ProjectTypes.Copyright_LorriVik_g105(ref line, state._g2101, hasModifiers, state._g2086);
 								FrameworkTypeInfo.AssemblyTypes.Copyright_LorriVik_g105(ref line, state._g2101, hasModifiers, state._g2086);
+								_g1598.ConvertIntegerDivision(ref line);
 								_g1598.ConvertCastFunctions(ref line);
 								_g1598.FinishStringConversions(ref line);
 								NestedTypeQualifier.ReplaceTypeCodes(ref line);

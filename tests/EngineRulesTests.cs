@@ -89,4 +89,14 @@ public class EngineRulesTests
 		Assert.Contains("goto ExitLabel1;", cs);
 		Assert.Contains("ExitLabel1: ;", cs);
 	}
+
+	// Integer division: a \ b becomes a / b, and a floating operand is made integral first.
+	[Fact]
+	public void IntegerDivisionBecomesCSharpDivision()
+	{
+		string[] cs = Convert("Sub T(a As Integer, b As Integer)\n\tDim x As Integer = a \\ b\n\tDim d As Double = 7.5\n\tx = d \\ 2\nEnd Sub");
+		Assert.Contains("int x = a / b;", cs);
+		Assert.Contains("x = Convert.ToInt32(d) / 2;", cs);
+	}
+
 }

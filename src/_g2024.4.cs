@@ -169,6 +169,7 @@ internal static partial class _g2024
         bool hasHandlesClause;
         string handledEvent;
         LineConversion.ExtractHandlesClause(ref line, out hasHandlesClause, out handledEvent);
+        LineConversion.ReplaceVbKeywords(ref handledEvent);
 
         string finalizerSignature = Keywords.Protected + " overrides sub finalize";
 

@@ -99,4 +99,12 @@ public class EngineRulesTests
 		Assert.Contains("x = Convert.ToInt32(d) / 2;", cs);
 	}
 
+	// Handles clauses: Me and MyBase in the handled event are this and base in the wire-up.
+	[Fact]
+	public void HandlesMeAndMyBaseBecomeThisAndBase()
+	{
+		string[] cs = Convert("Public Class F\n\tInherits System.Windows.Forms.Form\n\tPrivate Sub F_Load(sender As Object, e As EventArgs) Handles Me.Load, MyBase.Shown\n\tEnd Sub\nEnd Class");
+		Assert.Contains("this.Load += F_Load;", cs);
+		Assert.Contains("base.Shown += F_Load;", cs);
+	}
 }

@@ -175,4 +175,22 @@ public class EngineRulesTests
 	{
 		Assert.Contains("#elif ! y", Convert("#If x Then\n#ElseIf Not y Then\n#End If"));
 	}
+
+	// Integer division: a \ b becomes a / b, and a floating operand is made integral first.
+	[Fact]
+	public void IntegerDivisionBecomesCSharpDivision()
+	{
+		string[] cs = Convert("Sub T(a As Integer, b As Integer)\n\tDim x As Integer = a \\ b\n\tDim d As Double = 7.5\n\tx = d \\ 2\nEnd Sub");
+		Assert.Contains("int x = a / b;", cs);
+		Assert.Contains("x = Convert.ToInt32(d) / 2;", cs);
+	}
+
+	// Handles clauses: Me and MyBase in the handled event are this and base in the wire-up.
+	[Fact]
+	public void HandlesMeAndMyBaseBecomeThisAndBase()
+	{
+		string[] cs = Convert("Public Class F\n\tInherits System.Windows.Forms.Form\n\tPrivate Sub F_Load(sender As Object, e As EventArgs) Handles Me.Load, MyBase.Shown\n\tEnd Sub\nEnd Class");
+		Assert.Contains("this.Load += F_Load;", cs);
+		Assert.Contains("base.Shown += F_Load;", cs);
+	}
 }

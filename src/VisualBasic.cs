@@ -2314,6 +2314,248 @@ internal static class VisualBasic
     }
 
     /// <summary>
+    /// IIf(c, a, b) becomes the conditional c ? a : b, with branch types balanced where they can be
+    /// inferred.
+    /// </summary>
+    internal static void ConvertVBIIf(ref string line)
+    {
+        if (line.IndexOf('.') == -1)
+        {
+            return;
+        }
+
+        if (line.IndexOf('(') == -1)
+        {
+            return;
+        }
+
+        // Saves time when unnecessary:
+        if (line.Length < "Microsoft.VisualBasic.Interaction.IIf".Length)
+        {
+            return;
+        }
+
+        int position = -1;
+        while (line.Length > position + 1 && (position = StringFunctions.IndexOfUnqualifiedWord(line, "Microsoft.VisualBasic.Interaction.IIf(", position + 1)) > -1)
+        {
+            int argumentStart = position + "Microsoft.VisualBasic.Interaction.IIf".Length;
+
+            string arguments = BracketHelper.GetBracketContents(line, argumentStart, BracketType.Round).Trim();
+
+            if (arguments.Length == 0)
+            {
+                continue;
+            }
+
+            string[] parts = StringFunctions.SplitOutsideBrackets(arguments, ',', false);
+
+            if (parts.Length != 3)
+            {
+                continue;
+            }
+
+            int closing = BracketHelper.FindMatchingClose(line, argumentStart, BracketType.Round);
+
+            bool typesHandled = false;
+            if (position > 0 && StringFunctions.PreviousNonWhitespaceChar(line, position - 1) == '=')
+            {
+                int equalsIndex = line.LastIndexOf('=', position - 1);
+
+                int targetEnd;
+
+                // The assignment target ends just before '='. The text before it is read back to
+                // find its declared type.
+                if (line[equalsIndex - 1] != '=' || line[equalsIndex - 1] != '!')
+                {
+                    targetEnd = equalsIndex - 1;
+                }
+                else
+                {
+                    targetEnd = equalsIndex;
+                }
+
+                string target = GlobalMembers.GetLastExpression(line, targetEnd, OperatorPrecedence.None).Trim();
+
+                string typeName, typeModifier, typeSuffix;
+                if (TypeInference.TryGetExpressionType(target, false, out typeName, out typeModifier, out typeSuffix))
+                {
+                    PrimitiveType targetKind = TypeInference.GetDataType(typeName);
+
+                    // An Object target needs no conversion of the branches, so the untyped path
+                    // below handles it.
+                    if (targetKind != PrimitiveType.Object)
+                    {
+                        string targetType = typeName + typeModifier + typeSuffix;
+
+                        string trueValue = parts[1].Trim();
+
+                        PrimitiveType trueType = TypeInference.GetExpressionDataType(trueValue);
+
+                        // An Object-typed branch gets an explicit cast to the target type; other
+                        // branches go through the expression converter.
+                        if (trueType == PrimitiveType.Object)
+                        {
+                            int trueStart = 0;
+
+                            int trueLength = trueValue.Length;
+                            if (_g1598._g1658(ref trueValue, trueValue, targetType, targetKind, ref trueStart, ref trueLength))
+                            {
+                                parts[1] = trueValue;
+                            }
+                        }
+                        else
+                        {
+                            bool trueChanged;
+                            ConversionTarget trueConverter = new ConversionTarget(targetType, typeModifier, typeSuffix);
+                            trueChanged = trueConverter.TryCoerce(ref trueValue, "", false);
+                            if (trueChanged)
+                            {
+                                parts[1] = trueValue;
+                            }
+                        }
+
+                        string falseValue = parts[2].Trim();
+
+                        PrimitiveType falseType = TypeInference.GetExpressionDataType(falseValue);
+
+                        if (falseType == PrimitiveType.Object)
+                        {
+                            int falseStart = 0;
+
+                            int falseLength = falseValue.Length;
+                            if (_g1598._g1658(ref falseValue, falseValue, targetType, targetKind, ref falseStart, ref falseLength))
+                            {
+                                parts[2] = falseValue;
+                            }
+                        }
+                        else
+                        {
+                            bool falseChanged;
+                            ConversionTarget falseConverter = new ConversionTarget(targetType, typeModifier, typeSuffix);
+                            falseChanged = falseConverter.TryCoerce(ref falseValue, "", false);
+                            if (falseChanged)
+                            {
+                                parts[2] = falseValue;
+                            }
+                        }
+
+                        // When the branch types were set from the assignment target, the
+                        // integer/string balancing below is skipped.
+                        typesHandled = true;
+                    }
+                }
+            }
+
+            if (!typesHandled)
+            {
+                string trueValue = parts[1].Trim();
+
+                PrimitiveType trueType = TypeInference.GetExpressionDataType(trueValue);
+
+                string falseValue = parts[2].Trim();
+
+                PrimitiveType falseType = TypeInference.GetExpressionDataType(falseValue);
+
+                // When one branch is an integer and the other a string, the string branch is
+                // converted to the integer type, so both branches of the ?: have one type.
+                if (TypeInference.IsNumericType(trueType))
+                {
+                    if (falseType == PrimitiveType.String)
+                    {
+                        string keyword = TypeInference.GetTypeName(trueType);
+                        string modifier = "";
+                        bool changed;
+                        ConversionTarget converter = new ConversionTarget(keyword, modifier, "");
+                        changed = converter.TryCoerce(ref falseValue, "", false);
+                        if (changed)
+                        {
+                            parts[2] = falseValue;
+                        }
+                    }
+                }
+                else if (TypeInference.IsNumericType(falseType))
+                {
+                    if (trueType == PrimitiveType.String)
+                    {
+                        string keyword = TypeInference.GetTypeName(falseType);
+                        string modifier = "";
+                        bool changed;
+                        ConversionTarget converter = new ConversionTarget(keyword, modifier, "");
+                        changed = converter.TryCoerce(ref trueValue, "", false);
+                        if (changed)
+                        {
+                            parts[1] = trueValue;
+                        }
+                    }
+                }
+            }
+
+            // A bare IIf at the start of a statement would not be a valid C# statement as a
+            // conditional, so it is assigned to a temporary variable. The position and bracket
+            // indices are then found again, because the line has changed.
+            if (line.Substring(0, position).Trim().Length == 0)
+            {
+                line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Var + " " + SharedHelpers.NextTempVarName + " = " + line.TrimStart();
+                position = StringFunctions.IndexOfUnqualifiedWord(line, "Microsoft.VisualBasic.Interaction.IIf(", position + 1);
+                argumentStart = position + "Microsoft.VisualBasic.Interaction.IIf".Length;
+                closing = BracketHelper.FindMatchingClose(line, argumentStart, BracketType.Round);
+            }
+
+            bool addParentheses = true;
+
+            char previous;
+
+            int equalsPosition;
+
+            if (position > 0)
+            {
+                previous = StringFunctions.PreviousNonWhitespaceChar(line, position - 1);
+
+                if (previous == '=')
+                {
+                    equalsPosition = line.LastIndexOf('=', position - 1);
+
+                    if (equalsPosition > 0 && line[equalsPosition - 1] != '=' && line[equalsPosition - 1] != '!')
+                    {
+                        // The outer parentheses are dropped only when the IIf is the whole right
+                        // side of a plain assignment (not == or !=) and ends the statement.
+                        if (closing == line.TrimEnd(';').Length - 1)
+                        {
+                            addParentheses = false;
+                        }
+                    }
+                }
+                else if (previous == '(')
+                {
+                    int openPosition = line.LastIndexOf('(', position - 1);
+
+                    // The outer parentheses are also dropped when the IIf already fills an
+                    // enclosing pair of parentheses by itself.
+                    if (BracketHelper.FindMatchingClose(line, openPosition, BracketType.Round) == closing + 1)
+                    {
+                        addParentheses = false;
+                    }
+                }
+            }
+
+            string replacement;
+
+            // A compound condition is wrapped in parentheses so the ?: operator cannot bind to
+            // part of it.
+            if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(parts[0].Trim()))
+            {
+                replacement = (addParentheses ? "(" : "") + "(" + parts[0].Trim() + ") ? " + parts[1].Trim() + " : " + parts[2].Trim() + (addParentheses ? ")" : "");
+            }
+            else
+            {
+                replacement = (addParentheses ? "(" : "") + parts[0].Trim() + " ? " + parts[1].Trim() + " : " + parts[2].Trim() + (addParentheses ? ")" : "");
+            }
+
+            StringFunctions.ReplaceAt(ref line, position, 1 + closing - position, replacement);
+        }
+    }
+
+    /// <summary>
     /// Converts message box results and Microsoft.VisualBasic.Interaction.MsgBox calls into their System.Windows.Forms equivalents.
     /// </summary>
     /// <param name="newCode">The code that we're modifying.</param>

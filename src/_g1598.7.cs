@@ -338,7 +338,7 @@ internal static partial class _g1598 {
                     else {
                         // Compound conditions are wrapped so that != or ? binds to the whole
                         // expression.
-                        if (GlobalMembers.IsEncapsulatedByParentheses(parts[0].Trim()))
+                        if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(parts[0].Trim()))
                             replacement = (addParentheses ? "(" : "") + "(" + parts[0].Trim() + ") != " + Keywords.NullLiteral + " ? " + parts[0].Trim() + " : " + parts[1].Trim() + (addParentheses ? ")" : "");
                         else
                             replacement = (addParentheses ? "(" : "") + parts[0].Trim() + " != " + Keywords.NullLiteral + " ? " + parts[0].Trim() + " : " + parts[1].Trim() + (addParentheses ? ")" : "");
@@ -348,7 +348,7 @@ internal static partial class _g1598 {
                     break;
 
                 case 3:
-                    if (GlobalMembers.IsEncapsulatedByParentheses(parts[0].Trim()))
+                    if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(parts[0].Trim()))
                         replacement = (addParentheses ? "(" : "") + "(" + parts[0].Trim() + ") ? " + parts[1].Trim() + " : " + parts[2].Trim() + (addParentheses ? ")" : "");
                     else
                         replacement = (addParentheses ? "(" : "") + parts[0].Trim() + " ? " + parts[1].Trim() + " : " + parts[2].Trim() + (addParentheses ? ")" : "");
@@ -649,7 +649,7 @@ internal static partial class _g1598 {
             if (foundOperand)
             {
                 string operand = line.Substring(operandStart, operandEnd - operandStart + 1).Trim();
-                if (GlobalMembers.IsEncapsulatedByParentheses(operand))
+                if (GlobalMembers.IsArrayDeclarationWithoutPointerInitialization(operand))
                 {
                     // The closing text is inserted before the opening "(" so that operandStart
                     // still points at the operand when "(" goes in. Done the other way round,

@@ -1406,6 +1406,10 @@ internal static partial class _g2024
 															if (lineKind == DeclarationType.Other)
 															{
 																VisualBasic.ConvertVBMsgBox(ref line);
+																if (ConverterOptions.ConvertIIf)
+																{
+																	VisualBasic.ConvertVBIIf(ref line);
+																}
 																LinqQueryConverter.AddParensToChainedExtensionMethods(ref line, lines, lineIndex);
 															}
 

@@ -89,4 +89,25 @@ public class EngineRulesTests
 		Assert.Contains("goto ExitLabel1;", cs);
 		Assert.Contains("ExitLabel1: ;", cs);
 	}
+
+	// IIf becomes ?: under the Convert IIf option (on by default), its branches balanced to the
+	// assignment's type; with the option off it stays a call.
+	[Fact]
+	public void IIfBecomesAConditionalUnderItsOption()
+	{
+		const string vb = "Sub S()\n\tDim n As Integer\n\tDim o As Object\n\tn = IIf(b, o, 2)\nEnd Sub";
+		Assert.Contains("n = b ? Convert.ToInt32(o) : 2;", Convert(vb));
+		ConverterOptions.ConvertIIf = false;
+		try { Assert.Contains("n = Microsoft.VisualBasic.Interaction.IIf(b, o, 2);", Convert(vb)); }
+		finally { ConverterOptions.ConvertIIf = true; }
+	}
+
+	// A compound condition of the If() operator and a compound Not operand are parenthesised.
+	[Fact]
+	public void CompoundIfOperatorConditionsAndNotOperandsAreParenthesised()
+	{
+		string[] cs = Convert("Sub S()\n\ts = If(b1 OrElse b2, s2, s3)\n\tIf Not a = b Then c = 1\nEnd Sub");
+		Assert.Contains("s = (b1 || b2) ? s2 : s3;", cs);
+		Assert.Contains("if (!(a == b))", cs);
+	}
 }

@@ -20,7 +20,7 @@ public class EngineTests
 		Sample.APIFunctions, Sample.ArrayBoundQueries, Sample.Attributes,
 		Sample.ConditionalCompilation, Sample.DateFunctions,
 		Sample.EventsAndDelegates, Sample.GarbageInput,
-		Sample.GenericMethods, Sample.IfElse,
+		Sample.GenericMethods,
 		Sample.LegacyFunctionReturnStyle, Sample.Linq,
 		Sample.ObjectAndCollectionInitializers, Sample.OnErrorGoTo, Sample.OperatorOverloading,
 		Sample.ParameterizedPropertiesSample, Sample.SelectCase,

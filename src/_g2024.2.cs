@@ -364,6 +364,11 @@ internal static partial class _g2024
 								// the line is written.
 								GlobalMembers.SplitTrailingComment(ref line, out trailingComment);
 								_g1497._g1506(ref line);
+								if (state._g2067.Count > 0)
+								{
+									LineConversion.InsertWithTarget(ref line, state._g2067.Peek());
+									StringFunctions.RemoveLeadingBlank(ref line, ConverterSettings.TabSize * state._g2067.Count);
+								}
 
 								if (state._g2079)
 								{

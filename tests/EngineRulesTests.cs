@@ -110,4 +110,12 @@ public class EngineRulesTests
 		Assert.Contains("s = (b1 || b2) ? s2 : s3;", cs);
 		Assert.Contains("if (!(a == b))", cs);
 	}
+
+	// With blocks: a member access that starts with '.' gets the With target.
+	[Fact]
+	public void WithBlockMembersGetTheWithTarget()
+	{
+		string[] cs = Convert("Sub S()\n\tWith box\n\t\t.Text = .Tag\n\tEnd With\nEnd Sub");
+		Assert.Contains("box.Text = box.Tag;", cs);
+	}
 }

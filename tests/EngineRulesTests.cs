@@ -118,4 +118,14 @@ public class EngineRulesTests
 		string[] cs = Convert("Sub S()\n\tWith box\n\t\t.Text = .Tag\n\tEnd With\nEnd Sub");
 		Assert.Contains("box.Text = box.Tag;", cs);
 	}
+
+	// Select Case: a statement whose name starts with "Case" is no Case line, so the block stays a
+	// switch.
+	[Fact]
+	public void StatementsStartingWithCaseAreNoCaseLines()
+	{
+		string[] cs = Convert("Sub S(z As Integer)\n\tSelect Case z\n\t\tCase 1\n\t\t\tCaseOneLogic()\n\tEnd Select\nEnd Sub");
+		Assert.Contains("switch (z)", cs);
+		Assert.Contains("CaseOneLogic();", cs);
+	}
 }

@@ -283,7 +283,7 @@ namespace LorriVik
                 {
                     // End Select is tested before the general Select prefix, because "End Select"
                     // does not start with Select and must never raise the depth.
-                    if (StringFunctions.StartsWith(line, Keywords.EndSelect))
+                    if (StringFunctions.StartsWithWord(line, Keywords.EndSelect))
                     {
                         selectLevel -= 1;
                         if (selectLevel == 0)
@@ -302,13 +302,13 @@ namespace LorriVik
                             return;
                         }
                     }
-                    else if (StringFunctions.StartsWith(line, Keywords.Select))
+                    else if (StringFunctions.StartsWithWord(line, Keywords.Select))
                         ++selectLevel;
                     else if (selectLevel <= 1)
                     {
-                        if (StringFunctions.StartsWith(line, Keywords.Case))
+                        if (StringFunctions.StartsWithWord(line, Keywords.Case))
                         {
-                            if (!StringFunctions.StartsWith(line, Keywords.CaseElse))
+                            if (!StringFunctions.StartsWithWord(line, Keywords.CaseElse))
                             {
                                 // Case values are qualified against the current file, the
                                 // framework tables and then the project tables, so a member
@@ -367,7 +367,7 @@ namespace LorriVik
                                 }
                             }
                         }
-                        else if (!duplicateLocalDeclarations && StringFunctions.StartsWith(line, Keywords.Dim))
+                        else if (!duplicateLocalDeclarations && StringFunctions.StartsWithWord(line, Keywords.Dim))
                         {
                             int dimPos = StringFunctions.IndexOfInCode(line, Keywords.Dim, 0);
                             // The name is the first word after Dim. A second declaration of the

@@ -183,19 +183,19 @@ internal static class LineContinuationHelper
                         return false;
 
                     lastIdentifier = IdentifierHelper.GetTrailingQualifiedIdentifier(line);
-                    isLastIdentifier = lastIdentifier.Length > 0 && Copyright_LorriVik.C_Sharp_Keywords.IsVisualBasicKeyword(lastIdentifier);
+                    isLastIdentifier = lastIdentifier.Length > 0 && Copyright_LorriVik.C_Sharp_Keywords.IsVisualBasicLinqKeyword(lastIdentifier);
                     nextIdentifier = IdentifierHelper.GetLeadingQualifiedIdentifier(lines[indexAfter]);
 
                     // the last identifier is a query keyword that continues onto the next line
                     if (isLastIdentifier && lastIdentifier != "Distinct" && lastIdentifier != "Ascending" && lastIdentifier != "Descending" && lastIdentifier != "Count" &&
                         lastIdentifier != "Order" && lastIdentifier != "Sum" && lastIdentifier != "Average" && lastIdentifier != "Max" && lastIdentifier != "Min" &&
-                        (lastIdentifier != "Group" || (nextIdentifier.Length > 0 && Copyright_LorriVik.C_Sharp_Keywords.IsVisualBasicKeyword(nextIdentifier))))
+                        (lastIdentifier != "Group" || (nextIdentifier.Length > 0 && Copyright_LorriVik.C_Sharp_Keywords.IsVisualBasicLinqKeyword(nextIdentifier))))
                     {
                         @break = true;
                         queryContinuation = true;
                     }
                     // the next line starts with a query keyword
-                    else if (nextIdentifier.Length > 0 && Copyright_LorriVik.C_Sharp_Keywords.IsVisualBasicKeyword(nextIdentifier))
+                    else if (nextIdentifier.Length > 0 && Copyright_LorriVik.C_Sharp_Keywords.IsVisualBasicLinqKeyword(nextIdentifier))
                     {
                         // "Select Case" opens a statement block, not a query Select, so it must
                         // not be joined to the previous line.

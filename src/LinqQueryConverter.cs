@@ -41,9 +41,9 @@ internal static class LinqQueryConverter
 			}
 
 			char nextChar = StringFunctions.NextNonWhitespaceChar(strVB6, fromIndex + Keywords.From.Length);
-			// From followed by an identifier character, member access or punctuation is a name or
+			// From followed by an operator character, member access or punctuation is a name or
 			// a call, not a query keyword; such text is skipped and does not count as LINQ.
-			if (IdentifierHelper.IsIdentifierPart(nextChar) || nextChar == '.' || nextChar == ',' || nextChar == '(' || nextChar == ')' || nextChar == '{' || nextChar == '}')
+			if (GlobalMembers.IsOperatorChar(nextChar) || nextChar == '.' || nextChar == ',' || nextChar == '(' || nextChar == ')' || nextChar == '{' || nextChar == '}')
 			{
 				continue;
 			}
@@ -1739,9 +1739,9 @@ internal static class LinqQueryConverter
 			if (afterAggregate < strVB6.Length)
 			{
 				char nextChar = StringFunctions.NextNonWhitespaceChar(strVB6, afterAggregate);
-				// Same test as for From: Aggregate followed by an identifier character or
+				// Same test as for From: Aggregate followed by an operator character or
 				// punctuation is not a query keyword.
-				if (!IdentifierHelper.IsIdentifierPart(nextChar) && nextChar != '.' && nextChar != ',' && nextChar != '(' && nextChar != ')' && nextChar != '{' && nextChar != '}')
+				if (!GlobalMembers.IsOperatorChar(nextChar) && nextChar != '.' && nextChar != ',' && nextChar != '(' && nextChar != ')' && nextChar != '{' && nextChar != '}')
 				{
 					usesLinqToDataSets = true;
 					int aggregateParenLevel = BracketHelper.GetParenthesisDepth(strVB6, aggregateIndex);

@@ -128,4 +128,23 @@ public class EngineRulesTests
 		Assert.Contains("switch (z)", cs);
 		Assert.Contains("CaseOneLogic();", cs);
 	}
+
+	// Implicit line joins: only a LINQ keyword continues a query line, so the line after a
+	// collection initializer's From stays its own.
+	[Fact]
+	public void CollectionInitializerLinesAreNotJoinedToTheNextStatement()
+	{
+		string[] cs = Convert("Sub T()\n\tDim digits As New List(Of Integer) From {0, 1}\nEnd Sub");
+		Assert.Contains("List<int> digits = new List<int>() {0, 1};", cs);
+		Assert.Equal("}", cs.Last(l => l.Length > 0));
+	}
+
+	// LINQ: "From c In ..." is a query and becomes C# query syntax.
+	[Fact]
+	public void FromQueriesBecomeQuerySyntax()
+	{
+		string[] cs = Convert("Sub S()\n\tDim q = From c In cs Where c.A > 0 Select c.B\nEnd Sub");
+		Assert.Contains("var q = from c in cs", cs);
+		Assert.Contains("select c.B;", cs);
+	}
 }

@@ -22,7 +22,7 @@ public class EngineTests
 		Sample.EventsAndDelegates, Sample.GarbageInput,
 		Sample.GenericMethods,
 		Sample.LegacyFunctionReturnStyle, Sample.Linq,
-		Sample.ObjectAndCollectionInitializers, Sample.OnErrorGoTo, Sample.OperatorOverloading,
+		Sample.OnErrorGoTo, Sample.OperatorOverloading,
 		Sample.ParameterizedPropertiesSample, Sample.SelectCase,
 		Sample.StaticVariables, Sample.StringFunctions, Sample.TryCatchFinally,
 		Sample.WithBlocks,

@@ -21,6 +21,18 @@ internal static partial class _g2024
 		StatementInfo statement = new StatementInfo();
 		statement.ConvertStatement(ref line, state._g2086, out lineHandled, ref addSemicolon, ref opensBlock, ref needsBlockFollowUp, ref state._g2089, state._g2063, ref state.Copyright_LorriVik_g2075, ref state._g2076, ref state._g2087);
 
+		// A property getter returns like a function: from Get to End Get the property's name used
+		// as a variable stands for its temp variable, whose declaration (stored by the property
+		// header) goes first in the getter's body.
+		if (statement.ModifiedBlockOpened)
+		{
+			state.Copyright_LorriVik_g2060.overloaded = true;
+			if (state._g2083.Length > 0)
+			{
+				lines.Insert(lineIndex + 1, StringFunctions.GetNextIndentation(lines, lineIndex + 1) + state._g2083.TrimStart());
+			}
+		}
+
 		isMethodEnd = statement.MemberClosed;
 		isClassEnd = statement.OuterBlockClosed;
 		isTypeEnd = statement.OuterAlternateBlockClosed;
@@ -42,11 +54,11 @@ internal static partial class _g2024
 			state._g2063.Add(new NodeContext(BlockType.TryBlock));
 		}
 
-		// Returns of a function (as the older readable pass in General.cs does them): an Exit
-		// Function returns the temp variable that stands for the function's name, or else the
-		// return type's default; at End Function a temp variable is returned unless the last code
-		// line already returned, and a function whose return tracking (PresetStateStack) still
-		// finds a path without a return gets one, with a note.
+		// Returns of a function or property getter (as the older readable pass in General.cs does
+		// them): an Exit Function returns the temp variable that stands for the function's name,
+		// or else the return type's default; at End Function a temp variable is returned unless
+		// the last code line already returned, and a function whose return tracking
+		// (PresetStateStack) still finds a path without a return gets one, with a note.
 		MethodDeclaration member = state.Copyright_LorriVik_g2060;
 		if (state._g2077 && (statement.FirstInnerBlockClosed || statement.FourthInnerBlockClosed))
 		{
@@ -57,7 +69,7 @@ internal static partial class _g2024
 			// An Else is the last branch: a path through every branch may now have returned.
 			PresetStateStack.CancelAttemptToRestartState(true);
 		}
-		if (statement.ReturnWritten && member.isFunction && line.Trim() == Keywords.Return)
+		if (statement.ReturnWritten && (member.isFunction || member.overloaded) && line.Trim() == Keywords.Return)
 		{
 			line = line + " " + (state._g2082.Length > 0 ? state._g2082 : member.DefaultReturnValue);
 			if (state._g2077)
@@ -65,7 +77,7 @@ internal static partial class _g2024
 				PresetStateStack.State = false;
 			}
 		}
-		else if (statement.SpecialMemberClosed && member.isFunction && !state._g2084 && !state.Copyright_LorriVik_g2085)
+		else if (statement.SpecialMemberClosed && (member.isFunction || member.overloaded) && !state._g2084 && !state.Copyright_LorriVik_g2085)
 		{
 			// Imported (Declare/DllImport) and partial functions have no body to return from.
 			string indent = StringFunctions.GetLeadingWhitespace(line) + SharedHelpers.Indent;
@@ -84,6 +96,11 @@ internal static partial class _g2024
 				output.Append(StringFunctions.NewLine + indent + Keywords.Return + " " + member.DefaultReturnValue + ";");
 			}
 			state._g2077 = false;
+		}
+		// End Get: the name is the property's own again.
+		if (statement.AlternateMemberClosed)
+		{
+			member.overloaded = false;
 		}
 
 		// Each block that the main pass pushed onto the block stack is named here when it ends,

@@ -147,4 +147,15 @@ public class EngineRulesTests
 		Assert.Contains("var q = from c in cs", cs);
 		Assert.Contains("select c.B;", cs);
 	}
+
+	// Property getters in the legacy return style: the name used as a variable is a temp variable,
+	// declared first in the getter and returned by Exit Property and at End Get.
+	[Fact]
+	public void GetterResultsAreReturned()
+	{
+		string[] cs = Convert("ReadOnly Property P() As Integer\n\tGet\n\t\tP = 2\n\t\tIf c Then Exit Property\n\t\tG()\n\tEnd Get\nEnd Property");
+		Assert.Contains("int tempP = 0;", cs);
+		Assert.Contains("tempP = 2;", cs);
+		Assert.Equal(2, cs.Count(l => l == "return tempP;"));
+	}
 }

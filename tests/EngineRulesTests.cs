@@ -193,4 +193,73 @@ public class EngineRulesTests
 		Assert.Contains("this.Load += F_Load;", cs);
 		Assert.Contains("base.Shown += F_Load;", cs);
 	}
+
+	// IIf becomes ?: under the Convert IIf option (on by default), its branches balanced to the
+	// assignment's type; with the option off it stays a call.
+	[Fact]
+	public void IIfBecomesAConditionalUnderItsOption()
+	{
+		const string vb = "Sub S()\n\tDim n As Integer\n\tDim o As Object\n\tn = IIf(b, o, 2)\nEnd Sub";
+		Assert.Contains("n = b ? Convert.ToInt32(o) : 2;", Convert(vb));
+		ConverterOptions.ConvertIIf = false;
+		try { Assert.Contains("n = Microsoft.VisualBasic.Interaction.IIf(b, o, 2);", Convert(vb)); }
+		finally { ConverterOptions.ConvertIIf = true; }
+	}
+
+	// A compound condition of the If() operator and a compound Not operand are parenthesised.
+	[Fact]
+	public void CompoundIfOperatorConditionsAndNotOperandsAreParenthesised()
+	{
+		string[] cs = Convert("Sub S()\n\ts = If(b1 OrElse b2, s2, s3)\n\tIf Not a = b Then c = 1\nEnd Sub");
+		Assert.Contains("s = (b1 || b2) ? s2 : s3;", cs);
+		Assert.Contains("if (!(a == b))", cs);
+	}
+
+	// With blocks: a member access that starts with '.' gets the With target.
+	[Fact]
+	public void WithBlockMembersGetTheWithTarget()
+	{
+		string[] cs = Convert("Sub S()\n\tWith box\n\t\t.Text = .Tag\n\tEnd With\nEnd Sub");
+		Assert.Contains("box.Text = box.Tag;", cs);
+	}
+
+	// Select Case: a statement whose name starts with "Case" is no Case line, so the block stays a
+	// switch.
+	[Fact]
+	public void StatementsStartingWithCaseAreNoCaseLines()
+	{
+		string[] cs = Convert("Sub S(z As Integer)\n\tSelect Case z\n\t\tCase 1\n\t\t\tCaseOneLogic()\n\tEnd Select\nEnd Sub");
+		Assert.Contains("switch (z)", cs);
+		Assert.Contains("CaseOneLogic();", cs);
+	}
+
+	// Implicit line joins: only a LINQ keyword continues a query line, so the line after a
+	// collection initializer's From stays its own.
+	[Fact]
+	public void CollectionInitializerLinesAreNotJoinedToTheNextStatement()
+	{
+		string[] cs = Convert("Sub T()\n\tDim digits As New List(Of Integer) From {0, 1}\nEnd Sub");
+		Assert.Contains("List<int> digits = new List<int>() {0, 1};", cs);
+		Assert.Equal("}", cs.Last(l => l.Length > 0));
+	}
+
+	// LINQ: "From c In ..." is a query and becomes C# query syntax.
+	[Fact]
+	public void FromQueriesBecomeQuerySyntax()
+	{
+		string[] cs = Convert("Sub S()\n\tDim q = From c In cs Where c.A > 0 Select c.B\nEnd Sub");
+		Assert.Contains("var q = from c in cs", cs);
+		Assert.Contains("select c.B;", cs);
+	}
+
+	// Property getters in the legacy return style: the name used as a variable is a temp variable,
+	// declared first in the getter and returned by Exit Property and at End Get.
+	[Fact]
+	public void GetterResultsAreReturned()
+	{
+		string[] cs = Convert("ReadOnly Property P() As Integer\n\tGet\n\t\tP = 2\n\t\tIf c Then Exit Property\n\t\tG()\n\tEnd Get\nEnd Property");
+		Assert.Contains("int tempP = 0;", cs);
+		Assert.Contains("tempP = 2;", cs);
+		Assert.Equal(2, cs.Count(l => l == "return tempP;"));
+	}
 }

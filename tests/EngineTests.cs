@@ -13,18 +13,34 @@ public class EngineTests
 		ApplicationEvents.Initialize();
 	}
 
-	// Samples whose conversion still differs from their target; each is named, with its cause, in
-	// the note on the engine's issue. The list only shrinks.
+	// Samples whose conversion still differs from their target, with the cause; the list only shrinks.
+	// Notes: where the targets' notes and helper-class header carry the product's name, "// " and
+	// "TASK", the program writes its own name in the first commit's form ("//CONVERTER NOTE: ",
+	// "//ORIGINAL LINE: ", "TODO TASK"; ConverterSettings, StatusList).
+	// Merged: the default option "Move following initialization to variable declaration"
+	// (ConverterOptions.MoveInitializationToDeclaration) writes `int x = t.Day;` for `int x; x = t.Day;`.
+	// Qualified: the writers qualify these names and nothing built shortens them or adds their using.
 	static readonly HashSet<Sample> StillDiffering = new HashSet<Sample>
 	{
-		Sample.APIFunctions, Sample.ArrayBoundQueries, Sample.Attributes,
-		Sample.ConditionalCompilation, Sample.DateFunctions,
-		Sample.EventsAndDelegates, Sample.GarbageInput,
-		Sample.GenericMethods, Sample.Linq,
-		Sample.OnErrorGoTo, Sample.OperatorOverloading,
-		Sample.ParameterizedPropertiesSample, Sample.SelectCase,
-		Sample.StaticVariables, Sample.TryCatchFinally,
-		Sample.WithBlocks,
+		Sample.APIFunctions,           // Qualified: DllImport, CharSet (StatementConverter.cs ~2854)
+		Sample.ArrayBoundQueries,      // Notes; `Dimension0`: the literal "Dimension" (LineFixups.cs:165)
+		Sample.Attributes,             // Qualified: DebuggerHidden (LineConversion.cs ~2997)
+		Sample.ConditionalCompilation, // Notes; `#Const TEST2 = 2` only gets its note (StatementConverter.cs ~2509)
+		Sample.DateFunctions,          // Notes; Merged
+		Sample.EventsAndDelegates,     // Qualified attributes; Merged; `"x"` for nameof(x), `_x` for value (_m27)
+		Sample.GarbageInput,           // Notes; REM loses its blank (_g1497.cs ~509)
+		Sample.GenericMethods,         // Merged
+		Sample.Linq,                   // `let X = g.Key` written inline as g.Key (LinqQueryConverter.cs ~691)
+		Sample.OnErrorGoTo,            // Notes
+		Sample.OperatorOverloading,    // Notes; Qualified: SpecialName (MethodDeclaration.cs ~582)
+		Sample.ParameterizedPropertiesSample, // Notes; the parameterized property is not split into get_/set_
+		                                      // methods (LineConversion.FilterPropertyAccessorLine's isGeneric,
+		                                      // overloadCount, endIndex are set by nothing); `y(3)` for `y[3]`
+		Sample.SelectCase,             // Notes
+		Sample.StaticVariables,        // Notes; x recased to the class X (TypeMembers.FixTypeNameCasing); the
+		                               // commented original keeps "Dim Static" (_g2024.5.cs ~577)
+		Sample.TryCatchFinally,        // Notes
+		Sample.WithBlocks,             // no temporary for `With x` / `With .z` (_g1598._g1656, _g1598.5.cs ~389)
 	};
 
 	public static IEnumerable<object[]> AllSamples()

@@ -65,12 +65,12 @@ internal static partial class ConverterOptions
 	private const string DefaultCSharpProjectDirKey = "Default CSharp Project Dir";
 	internal static string DefaultVBProjectDirectory
 	{
-		get { return TorbeLio.GetOptionValue(DefaultVbProjectDirKey, "c:\\"); }
+		get { return TorbeLio.GetOptionValue(DefaultVbProjectDirKey, System.IO.Path.DirectorySeparatorChar == '\\' ? "c:\\" : "/"); }
 		set { TorbeLio.SetOptionValue(DefaultVbProjectDirKey, value); }
 	}
 	internal static string DefaultCSharpProjectDirectory
 	{
-		get { return TorbeLio.GetOptionValue(DefaultCSharpProjectDirKey, "c:\\"); }
+		get { return TorbeLio.GetOptionValue(DefaultCSharpProjectDirKey, System.IO.Path.DirectorySeparatorChar == '\\' ? "c:\\" : "/"); }
 		set { TorbeLio.SetOptionValue(DefaultCSharpProjectDirKey, value); }
 	}
 	private static bool GetFlag(string key) { return System.Convert.ToBoolean(TorbeLio.GetOptionValue(key, "true")); }

@@ -289,4 +289,19 @@ public class OptionsTests
 		Assert.False(OptionsPages.AppliesToSnippets("File Encoding Options"));
 		Assert.Null(OptionsPages.CreateForm("No Such Page"));
 	}
+
+	// The conversion-message page's default folders exist on this platform: OK saves the page unchanged.
+	[Fact]
+	public void ConversionMessagePageSavesItsDefaultFolders()
+	{
+		TorbeLio.RemoveOptionValue("Default VB Project Dir");
+		TorbeLio.RemoveOptionValue("Default CSharp Project Dir");
+		System.Windows.Forms.Timer boxes = CloseMessageBoxes();
+		using (Form form = Open("Conversion Message Options"))
+		{
+			Click(form, "cmdOK_Click");
+			boxes.Stop();
+			Assert.Equal(DialogResult.OK, form.DialogResult);
+		}
+	}
 }

@@ -64,7 +64,7 @@ internal static class StringReplacements {
                                 AppUI.DisplayMessageBox("The regex expression " + replacement.FindText + " caused an exception.");
                             }
                         } else if (replacement.IncludeStrings) {
-                            StringFunctions.ReplaceWord(ref line, replacement.FindText, replaceText, true, !replacement.MatchPartialWord, replacement.MatchCase);
+                            StringFunctions.ReplaceWordAnywhere(ref line, replacement.FindText, replaceText, true, !replacement.MatchPartialWord, replacement.MatchCase);
                         } else {
                             StringFunctions.ReplaceWord(ref line, replacement.FindText, replaceText, true, !replacement.MatchPartialWord, replacement.MatchCase);
                         }
@@ -79,9 +79,9 @@ internal static class StringReplacements {
     /// one line in settings can hold newlines and tabs.
     /// </summary>
     private static string UnescapeSpecialChars(string text) {
-        StringFunctions.ReplaceWord(ref text, "\\n", "\n", true, true, true);
-        StringFunctions.ReplaceWord(ref text, "\\r", "\r", true, true, true);
-        StringFunctions.ReplaceWord(ref text, "\\t", "\t", true, true, true);
+        StringFunctions.ReplaceWordAnywhere(ref text, "\\n", "\n", true, true, true);
+        StringFunctions.ReplaceWordAnywhere(ref text, "\\r", "\r", true, true, true);
+        StringFunctions.ReplaceWordAnywhere(ref text, "\\t", "\t", true, true, true);
         return text;
     }
     internal static void ApplyBeforeConversionMultiLine(ref string code) {
@@ -107,7 +107,7 @@ internal static class StringReplacements {
                                 AppUI.DisplayMessageBox("The regex expression " + findText + " caused an exception.");
                             }
                         } else if (replacement.IncludeStrings) {
-                            StringFunctions.ReplaceWord(ref code, findText, replaceText, true, !replacement.MatchPartialWord, replacement.MatchCase);
+                            StringFunctions.ReplaceWordAnywhere(ref code, findText, replaceText, true, !replacement.MatchPartialWord, replacement.MatchCase);
                         } else {
                             StringFunctions.ReplaceWord(ref code, findText, replaceText, true, !replacement.MatchPartialWord, replacement.MatchCase);
                         }
@@ -134,7 +134,7 @@ internal static class StringReplacements {
                                 AppUI.DisplayMessageBox("The regex expression " + replacement.FindText + " caused an exception.");
                             }
                         } else if (replacement.IncludeStrings) {
-                            StringFunctions.ReplaceWord(ref line, replacement.FindText, replaceText, true, !replacement.MatchPartialWord, replacement.MatchCase);
+                            StringFunctions.ReplaceWordAnywhere(ref line, replacement.FindText, replaceText, true, !replacement.MatchPartialWord, replacement.MatchCase);
                         } else {
                             StringFunctions.ReplaceWord(ref line, replacement.FindText, replaceText, true, !replacement.MatchPartialWord, replacement.MatchCase);
                         }
@@ -172,7 +172,7 @@ internal static class StringReplacements {
                             AppUI.DisplayMessageBox("The regex expression " + findText + " caused an exception.");
                         }
                     } else if (replacement.IncludeStrings) {
-                        StringFunctions.ReplaceWord(ref code, findText, replaceText, true, !replacement.MatchPartialWord, replacement.MatchCase);
+                        StringFunctions.ReplaceWordAnywhere(ref code, findText, replaceText, true, !replacement.MatchPartialWord, replacement.MatchCase);
                     } else {
                         StringFunctions.ReplaceWord(ref code, findText, replaceText, true, !replacement.MatchPartialWord, replacement.MatchCase);
                     }

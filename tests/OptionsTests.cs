@@ -304,4 +304,17 @@ public class OptionsTests
 			Assert.Equal(DialogResult.OK, form.DialogResult);
 		}
 	}
+
+	// A rule set to match within string literals replaces there too; \t in a replacement text is a tab.
+	[Fact]
+	public void ReplacementsMatchWithinStringLiteralsAndTakeEscapedTabs()
+	{
+		TorbeLio.StringReplacementsList.Add(new KeyValuePair<string, string>("and", "or@true@false@true@true@false@true@false"));
+		TorbeLio.StringReplacementsList.Add(new KeyValuePair<string, string>("MessageBox.Show(", "MessageBox.Show(\"\\t\" + @true@true@true@false@false@false@false"));
+		StringReplacements.LoadReplacements();
+		string converted = Convert("MsgBox(\"t and c\")\r\n");
+		TorbeLio.StringReplacementsList.Clear();
+		StringReplacements.LoadReplacements();
+		Assert.Contains("MessageBox.Show(\"\t\" + \"t or c\");", converted);
+	}
 }

@@ -21,6 +21,8 @@ internal static class WindowSettings
       form.Height = NumberUtilities.ToInt(TorbeLio.GetUserValue(WindowHeightKey, form.Height.ToString()));
 
       System.Drawing.Rectangle workingArea = System.Windows.Forms.Screen.PrimaryScreen.WorkingArea;
+      // The position set here stands: Mono places a form by its StartPosition after Load.
+      form.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
 
       int left = NumberUtilities.ToInt(TorbeLio.GetUserValue(WindowLeftKey, form.Left.ToString()));
       // A stored position is only used if the window fits within the primary screen's working

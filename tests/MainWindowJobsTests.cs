@@ -348,4 +348,18 @@ public class MainWindowJobsTests : IDisposable
 		Field<TabControl>(again, "tabMain").SelectedIndex = tab;
 		Call(again, "mnuExit_Click");
 	}
+
+	// D3: the stored window position stands over the form's centring.
+	[Fact]
+	public void WindowPositionIsRememberedAcrossExit()
+	{
+		var window = Window();
+		Size size = window.Size;
+		window.Bounds = new Rectangle(20, 30, 400, 300); // fits any screen
+		Call(window, "mnuExit_Click");
+		var again = Window();
+		Assert.Equal(new Point(20, 30), again.Location);
+		again.Size = size;
+		Call(again, "mnuExit_Click");
+	}
 }

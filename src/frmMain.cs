@@ -198,7 +198,8 @@ internal partial class frmMain
 
     private void SelectAndCopyConvertedCode()
     {
-        txtTargetCode.SelectAll();
+        // Mono's SelectAll empties a selection that already holds all of a text ending in a line break.
+        txtTargetCode.Select(0, txtTargetCode.TextLength);
         txtTargetCode.Copy();
     }
 

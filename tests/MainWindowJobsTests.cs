@@ -362,4 +362,18 @@ public class MainWindowJobsTests : IDisposable
 		again.Size = size;
 		Call(again, "mnuExit_Click");
 	}
+
+	// C2: Select & Copy All copies the converted code each time, also when it is all selected.
+	[Fact]
+	public void SelectAndCopyAllCopiesEveryTime()
+	{
+		using (var window = Window())
+		{
+			window.DisplayConvertedCode("int x = 1;"); // shown with a closing line break
+			Call(window, "cmdSelectAndCopyAll_Click");
+			Clipboard.SetText("other");
+			Call(window, "cmdSelectAndCopyAll_Click");
+			Assert.Equal("int x = 1;", Clipboard.GetText().Trim());
+		}
+	}
 }

@@ -128,7 +128,7 @@ internal static class SyntaxHighlighter
 							}
 						}
 
-						box.SelectionColor = TorbeLio.GetSnippetColor(SnippetColorItem.CommentItems);
+						box.SelectionColor = ItemColor(box, SnippetColorItem.CommentItems);
 
 						if (isBlockComment && comEndInd > -1)
 						{
@@ -146,7 +146,7 @@ internal static class SyntaxHighlighter
 						if (termSpacesChars > -1)
 						{
 							box.Select(termSpacesChars + lineStart + 1, line.Length - termSpacesChars);
-							box.SelectionColor = TorbeLio.GetSnippetColor(SnippetColorItem.CommentItems);
+							box.SelectionColor = ItemColor(box, SnippetColorItem.CommentItems);
 						}
 
 						// SetKeywords may consume further lines of an unterminated string,
@@ -211,7 +211,7 @@ internal static class SyntaxHighlighter
 							// Colors from the opening quote to end of line before looking at later
 							// lines.
 							box.Select(strBeg + lineStart + 1, line.Length - strBeg);
-							box.SelectionColor = TorbeLio.GetSnippetColor(SnippetColorItem.StringLiteralItems);
+							box.SelectionColor = ItemColor(box, SnippetColorItem.StringLiteralItems);
 
 							// there is no terminating double quote on this line
 							// keep coloring the following lines as a string until the next double quote is found
@@ -237,7 +237,7 @@ internal static class SyntaxHighlighter
 								{
 									// The closing quote is included, hence the + 1 length.
 									box.Select(lineStart + 1, termDoubleQuoteOther + 1);
-									box.SelectionColor = TorbeLio.GetSnippetColor(SnippetColorItem.StringLiteralItems);
+									box.SelectionColor = ItemColor(box, SnippetColorItem.StringLiteralItems);
 									// strBeg now indexes into the new line, so scanning resumes
 									// after the closing quote there.
 									strBeg = termDoubleQuoteOther;
@@ -247,7 +247,7 @@ internal static class SyntaxHighlighter
 								else
 								{
 									box.Select(lineStart + 1, line.Length);
-									box.SelectionColor = TorbeLio.GetSnippetColor(SnippetColorItem.StringLiteralItems);
+									box.SelectionColor = ItemColor(box, SnippetColorItem.StringLiteralItems);
 								}
 							}
 							break;
@@ -292,7 +292,7 @@ internal static class SyntaxHighlighter
 				if (terminatorDoubleQuote > -1)
 				{
 					box.Select(strBeg + lineStart + 1, 1 + terminatorDoubleQuote - strBeg);
-					box.SelectionColor = TorbeLio.GetSnippetColor(SnippetColorItem.StringLiteralItems);
+					box.SelectionColor = ItemColor(box, SnippetColorItem.StringLiteralItems);
 					strBeg = terminatorDoubleQuote;
 				}
 			}
@@ -455,7 +455,7 @@ internal static class SyntaxHighlighter
 					int termIndex = Extensions.IndexOfOrdinal(line, preTerm);
 
 					box.Select(termIndex + lineStart + 1, preTerm.Length);
-					box.SelectionColor = TorbeLio.GetSnippetColor(SnippetColorItem.PreprocessorTermItems);
+					box.SelectionColor = ItemColor(box, SnippetColorItem.PreprocessorTermItems);
 					// Only when strings are not checked, and the line contains " Then", is the
 					// last "Then" also colored as a preprocessor term.
 					if (checkStrings || !line.Contains(" Then"))
@@ -466,7 +466,7 @@ internal static class SyntaxHighlighter
 					{
 						int thenIndex = Extensions.LastIndexOfOrdinal(line, "Then");
 						box.Select(thenIndex + lineStart + 1, 4);
-						box.SelectionColor = TorbeLio.GetSnippetColor(SnippetColorItem.PreprocessorTermItems);
+						box.SelectionColor = ItemColor(box, SnippetColorItem.PreprocessorTermItems);
 					}
 					// Only the first matching preprocessor term is applied per line.
 					break;
@@ -531,11 +531,21 @@ internal static class SyntaxHighlighter
 			}
 
 			box.Select(index + lineStart + 1, type.Length);
-			box.SelectionColor = TorbeLio.GetSnippetColor(SnippetColorItem.TypeItems);
+			box.SelectionColor = ItemColor(box, SnippetColorItem.TypeItems);
 			// Always advances past the match, so the loop ends even on repeated words.
 			index += type.Length;
 		}
 
+	}
+
+	/// <summary>
+	/// The colour "None" is stored as a transparent colour, which Mono draws invisibly (Windows
+	/// drops the alpha); text given it keeps the box's own text colour.
+	/// </summary>
+	private static System.Drawing.Color ItemColor(System.Windows.Forms.RichTextBox box, SnippetColorItem item)
+	{
+		System.Drawing.Color color = TorbeLio.GetSnippetColor(item);
+		return color.A == 0 ? box.ForeColor : color;
 	}
 
 	private static void CheckAndApplyTypes(System.Windows.Forms.RichTextBox box, string line, string type, string term, bool checkStrings, int lineStart)
@@ -548,7 +558,7 @@ internal static class SyntaxHighlighter
 			if (checkStrings || !(termIndex > 0 && line[termIndex - 1] == '['))
 			{
 				box.Select(termIndex + lineStart + 1, type.Length);
-				box.SelectionColor = TorbeLio.GetSnippetColor(SnippetColorItem.KeywordItems);
+				box.SelectionColor = ItemColor(box, SnippetColorItem.KeywordItems);
 			}
 			// Advancing by the keyword length guarantees progress and prevents matching the same
 			// occurrence again.

@@ -376,4 +376,19 @@ public class MainWindowJobsTests : IDisposable
 			Assert.Equal("int x = 1;", Clipboard.GetText().Trim());
 		}
 	}
+
+	// C7: a syntax colour of "None" leaves that text in the pane's own text colour.
+	[Fact]
+	public void NoSyntaxColourLeavesTheTextInThePaneColour()
+	{
+		TorbeLio.SetSnippetColor(SnippetColorItem.KeywordItems, new Color());
+		using (var window = Window())
+		{
+			window.DisplayConvertedCode(_g2024.ConvertCode("Public Class Widget\r\nEnd Class", true, false, ""));
+			var target = Field<RichTextBox>(window, "txtTargetCode");
+			target.Select(target.Text.IndexOf("class"), 5);
+			Assert.Equal(target.ForeColor.ToArgb(), target.SelectionColor.ToArgb());
+		}
+		TorbeLio.SetColorToDefault(SnippetColorItem.KeywordItems);
+	}
 }

@@ -236,6 +236,23 @@ internal partial class frmMain
         }
     }
 
+    /// <summary>
+    /// A code pane's context-menu keys run that menu's items while the pane has focus, ahead of the
+    /// main menu's keys, as on Windows; Mono hands a context menu's keys to no one.
+    /// </summary>
+    protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+    {
+        ContextMenuStrip menu = txtSourceCode.Focused ? ctxSourceRightClickMenu : txtTargetCode.Focused ? ctxTargetRightClickMenu : null;
+        if (menu != null)
+            foreach (ToolStripItem item in menu.Items)
+                if (item is ToolStripMenuItem && ((ToolStripMenuItem)item).ShortcutKeys == keyData && item.Enabled)
+                {
+                    item.PerformClick();
+                    return true;
+                }
+        return base.ProcessCmdKey(ref msg, keyData);
+    }
+
     internal void mnuSourceSelectAllAndCopy_Click(object sender, EventArgs e)
     {
         txtSourceCode.Focus();

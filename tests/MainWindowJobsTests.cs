@@ -391,4 +391,32 @@ public class MainWindowJobsTests : IDisposable
 		}
 		TorbeLio.SetColorToDefault(SnippetColorItem.KeywordItems);
 	}
+
+	// A5, C1: a pane's menu keys run its menu's items while it has focus: F5 in the source pane
+	// pastes and converts, Ctrl+S in the converted pane saves (the main menu's Ctrl+S converts).
+	[Fact]
+	public void PaneMenuKeysRunThePaneMenuItems()
+	{
+		string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")), path = Path.Combine(folder, "Widget.cs"), last = UserPreferences.LastSaveSnippetDir;
+		Directory.CreateDirectory(folder);
+		UserPreferences.LastSaveSnippetDir = folder;
+		using (var window = Window())
+		{
+			Action<Keys, string> press = (keys, pane) =>
+			{
+				Field<RichTextBox>(window, pane).Focus();
+				window.GetType().GetMethod("ProcessCmdKey", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, new object[] { new Message(), keys });
+			};
+			Field<TabControl>(window, "tabMain").SelectedIndex = 1;
+			Clipboard.SetText("Public Class Widget\r\nEnd Class");
+			Assert.Equal(Notices.LimitsAltered(), Notice(() => press(Keys.F5, "txtSourceCode")));
+			Assert.Contains("Public Class Widget", window.OriginalFile);
+			window.DisplayConvertedCode("int x = 1;");
+			AnswerFileDialog(path);
+			press(Keys.Control | Keys.S, "txtTargetCode");
+		}
+		Assert.Equal("int x = 1;", File.ReadAllText(path).Trim());
+		UserPreferences.LastSaveSnippetDir = last;
+		Directory.Delete(folder, true);
+	}
 }

@@ -348,4 +348,75 @@ public class MainWindowJobsTests : IDisposable
 		Field<TabControl>(again, "tabMain").SelectedIndex = tab;
 		Call(again, "mnuExit_Click");
 	}
+
+	// D3: the stored window position stands over the form's centring.
+	[Fact]
+	public void WindowPositionIsRememberedAcrossExit()
+	{
+		var window = Window();
+		Size size = window.Size;
+		window.Bounds = new Rectangle(20, 30, 400, 300); // fits any screen
+		Call(window, "mnuExit_Click");
+		var again = Window();
+		Assert.Equal(new Point(20, 30), again.Location);
+		again.Size = size;
+		Call(again, "mnuExit_Click");
+	}
+
+	// C2: Select & Copy All copies the converted code each time, also when it is all selected.
+	[Fact]
+	public void SelectAndCopyAllCopiesEveryTime()
+	{
+		using (var window = Window())
+		{
+			window.DisplayConvertedCode("int x = 1;"); // shown with a closing line break
+			Call(window, "cmdSelectAndCopyAll_Click");
+			Clipboard.SetText("other");
+			Call(window, "cmdSelectAndCopyAll_Click");
+			Assert.Equal("int x = 1;", Clipboard.GetText().Trim());
+		}
+	}
+
+	// C7: a syntax colour of "None" leaves that text in the pane's own text colour.
+	[Fact]
+	public void NoSyntaxColourLeavesTheTextInThePaneColour()
+	{
+		TorbeLio.SetSnippetColor(SnippetColorItem.KeywordItems, new Color());
+		using (var window = Window())
+		{
+			window.DisplayConvertedCode(_g2024.ConvertCode("Public Class Widget\r\nEnd Class", true, false, ""));
+			var target = Field<RichTextBox>(window, "txtTargetCode");
+			target.Select(target.Text.IndexOf("class"), 5);
+			Assert.Equal(target.ForeColor.ToArgb(), target.SelectionColor.ToArgb());
+		}
+		TorbeLio.SetColorToDefault(SnippetColorItem.KeywordItems);
+	}
+
+	// A5, C1: a pane's menu keys run its menu's items while it has focus: F5 in the source pane
+	// pastes and converts, Ctrl+S in the converted pane saves (the main menu's Ctrl+S converts).
+	[Fact]
+	public void PaneMenuKeysRunThePaneMenuItems()
+	{
+		string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")), path = Path.Combine(folder, "Widget.cs"), last = UserPreferences.LastSaveSnippetDir;
+		Directory.CreateDirectory(folder);
+		UserPreferences.LastSaveSnippetDir = folder;
+		using (var window = Window())
+		{
+			Action<Keys, string> press = (keys, pane) =>
+			{
+				Field<RichTextBox>(window, pane).Focus();
+				window.GetType().GetMethod("ProcessCmdKey", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, new object[] { new Message(), keys });
+			};
+			Field<TabControl>(window, "tabMain").SelectedIndex = 1;
+			Clipboard.SetText("Public Class Widget\r\nEnd Class");
+			Assert.Equal(Notices.LimitsAltered(), Notice(() => press(Keys.F5, "txtSourceCode")));
+			Assert.Contains("Public Class Widget", window.OriginalFile);
+			window.DisplayConvertedCode("int x = 1;");
+			AnswerFileDialog(path);
+			press(Keys.Control | Keys.S, "txtTargetCode");
+		}
+		Assert.Equal("int x = 1;", File.ReadAllText(path).Trim());
+		UserPreferences.LastSaveSnippetDir = last;
+		Directory.Delete(folder, true);
+	}
 }

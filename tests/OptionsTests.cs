@@ -289,4 +289,32 @@ public class OptionsTests
 		Assert.False(OptionsPages.AppliesToSnippets("File Encoding Options"));
 		Assert.Null(OptionsPages.CreateForm("No Such Page"));
 	}
+
+	// The conversion-message page's default folders exist on this platform: OK saves the page unchanged.
+	[Fact]
+	public void ConversionMessagePageSavesItsDefaultFolders()
+	{
+		TorbeLio.RemoveOptionValue("Default VB Project Dir");
+		TorbeLio.RemoveOptionValue("Default CSharp Project Dir");
+		System.Windows.Forms.Timer boxes = CloseMessageBoxes();
+		using (Form form = Open("Conversion Message Options"))
+		{
+			Click(form, "cmdOK_Click");
+			boxes.Stop();
+			Assert.Equal(DialogResult.OK, form.DialogResult);
+		}
+	}
+
+	// A rule set to match within string literals replaces there too; \t in a replacement text is a tab.
+	[Fact]
+	public void ReplacementsMatchWithinStringLiteralsAndTakeEscapedTabs()
+	{
+		TorbeLio.StringReplacementsList.Add(new KeyValuePair<string, string>("and", "or@true@false@true@true@false@true@false"));
+		TorbeLio.StringReplacementsList.Add(new KeyValuePair<string, string>("MessageBox.Show(", "MessageBox.Show(\"\\t\" + @true@true@true@false@false@false@false"));
+		StringReplacements.LoadReplacements();
+		string converted = Convert("MsgBox(\"t and c\")\r\n");
+		TorbeLio.StringReplacementsList.Clear();
+		StringReplacements.LoadReplacements();
+		Assert.Contains("MessageBox.Show(\"\t\" + \"t or c\");", converted);
+	}
 }

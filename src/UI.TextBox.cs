@@ -256,7 +256,8 @@ internal partial class frmMain
     internal void mnuSourceSelectAllAndCopy_Click(object sender, EventArgs e)
     {
         txtSourceCode.Focus();
-        txtSourceCode.SelectAll();
+        // Mono's SelectAll empties a selection that already holds all of a text ending in a line break.
+        txtSourceCode.Select(0, txtSourceCode.TextLength);
         txtSourceCode.Copy();
     }
 

@@ -363,7 +363,7 @@ public class MainWindowJobsTests : IDisposable
 		Call(again, "mnuExit_Click");
 	}
 
-	// C2: Select & Copy All copies the converted code each time, also when it is all selected.
+	// C2, C3: Select & Copy All copies the converted (and the source) code each time, also when it is all selected.
 	[Fact]
 	public void SelectAndCopyAllCopiesEveryTime()
 	{
@@ -374,6 +374,11 @@ public class MainWindowJobsTests : IDisposable
 			Clipboard.SetText("other");
 			Call(window, "cmdSelectAndCopyAll_Click");
 			Assert.Equal("int x = 1;", Clipboard.GetText().Trim());
+			Field<RichTextBox>(window, "txtSourceCode").Text = "Dim x = 1\n";
+			window.mnuSourceSelectAllAndCopy_Click(null, EventArgs.Empty);
+			Clipboard.SetText("other");
+			window.mnuSourceSelectAllAndCopy_Click(null, EventArgs.Empty);
+			Assert.Equal("Dim x = 1", Clipboard.GetText().Trim());
 		}
 	}
 

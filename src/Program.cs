@@ -281,9 +281,9 @@ internal static class FileUtility
 
 		UserPreferences.LastSaveSnippetDir = System.IO.Path.GetDirectoryName(sTarget);
 
-		// Every '\n' is turned into the helper's newline. The results are always saved as UTF-8,
-		// with the BOM setting from Encoding_RENAMED.USEBOM.
-		WriteTextFile(sTarget, sPackage.Trim().Replace('\n'.ToString(), StringFunctions.NewLine), new System.Text.UTF8Encoding(ConverterSettings.IncludeUtf8Bom));
+		// Every line end ('\n' or "\r\n") is written as the helper's newline. The results are always
+		// saved as UTF-8, with the BOM setting from Encoding_RENAMED.USEBOM.
+		WriteTextFile(sTarget, sPackage.Trim().Replace(StringFunctions.NewLine, "\n").Replace('\n'.ToString(), StringFunctions.NewLine), new System.Text.UTF8Encoding(ConverterSettings.IncludeUtf8Bom));
 
 		if (AppUI.EnvIsBatchConversion)
 		{

@@ -157,7 +157,8 @@ public class MainWindowJobsTests : IDisposable
 		}
 	}
 
-	// C1: the converted output is saved to the file chosen in the save dialog.
+	// C1: the converted output is saved to the file chosen in the save dialog, one line end per line
+	// (the pane's text holds "\r\n" under Mono, "\n" under Windows).
 	[Fact]
 	public void ConvertedOutputIsSavedToTheChosenFile()
 	{
@@ -166,11 +167,11 @@ public class MainWindowJobsTests : IDisposable
 		UserPreferences.LastSaveSnippetDir = folder;
 		using (var window = Window())
 		{
-			window.NewFile = "int x = 1;";
+			window.NewFile = "int x = 1;\r\nint y = 2;";
 			AnswerFileDialog(path);
 			Call(window, "cmdSaveSnippet_Click");
 		}
-		Assert.Equal("int x = 1;", File.ReadAllText(path));
+		Assert.Equal("int x = 1;\r\nint y = 2;", File.ReadAllText(path));
 		UserPreferences.LastSaveSnippetDir = last;
 		Directory.Delete(folder, true);
 	}

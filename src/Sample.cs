@@ -1,7 +1,7 @@
 /// <summary>
 /// The built-in samples: one member per sample that Samples holds. The Samples menu
-/// (SampleLoader) names some of them otherwise; those names stand for the same sample. The menu
-/// items that no sample in Samples covers get members of their own and load an empty sample.
+/// (SampleLoader) names some of them otherwise; those names stand for the same sample. The samples
+/// from ClassLevelDeclarations on hold a source and no target.
 /// </summary>
 public enum Sample
 {
@@ -56,7 +56,7 @@ public enum Sample
 	ParameterizedPropertiesSample = Properties,
 	StaticVariables = LocalStaticVariables,
 
-	// Menu items with no sample in Samples.
+	// Samples with no target in Samples.
 	ClassLevelDeclarations = 100,
 	Enums,
 	LocalDeclarations,

@@ -28,8 +28,8 @@ internal static class SampleLoader
         if (display)
         {
             // The source text is set before the converted code is shown, so both panes hold the
-            // same sample.
-            AppUI.MainForm.OriginalFile = source;
+            // same sample. A sample whose lines end with a bare '\r' is shown line by line.
+            AppUI.MainForm.OriginalFile = source.Replace(StringFunctions.NewLine, "\n").Replace('\r', '\n');
             AppUI.MainForm.DisplayConvertedCode(converted);
         }
     }

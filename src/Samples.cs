@@ -218,6 +218,30 @@ public static class Samples
 				source = WithBlocksSource();
 				target = WithBlocksTarget();
 				break;
+			case Sample.ClassLevelDeclarations:
+				source = ClassLevelDeclarationsSource();
+				target = "";
+				break;
+			case Sample.Enums:
+				source = EnumsSource();
+				target = "";
+				break;
+			case Sample.LocalDeclarations:
+				source = LocalDeclarationsSource();
+				target = "";
+				break;
+			case Sample.LogicalExpressions:
+				source = LogicalExpressionsSource();
+				target = "";
+				break;
+			case Sample.MultiDeclarationLines:
+				source = MultiDeclarationLinesSource();
+				target = "";
+				break;
+			case Sample.MultiStatementLines:
+				source = MultiStatementLinesSource();
+				target = "";
+				break;
 			default:
 				source = "";
 				target = "";
@@ -2524,5 +2548,71 @@ End Sub";
 public void SubTwo(float x = 3.5F, int y = 4)
 {
 }";
+	}
+
+	private static string ClassLevelDeclarationsSource()
+	{
+		return @"Public Class ClassLevelDeclarations
+	Private x As Integer
+	Public y As String = ""abc""
+	Protected z As Double
+	Private Shared count As Long
+	Public Const Limit As Integer = 10
+End Class";
+	}
+
+	private static string EnumsSource()
+	{
+		return @"Public Enum Colors
+	Red = 1
+	Green = 2
+	Blue = 4
+End Enum
+
+Public Enum Sizes As Byte
+	Small
+	Medium
+	Large
+End Enum";
+	}
+
+	private static string LocalDeclarationsSource()
+	{
+		return @"Private Sub LocalDeclarations()
+	Dim x As Integer
+	Dim y As String = ""abc""
+	Dim z As New Object
+	Const Limit As Integer = 10
+End Sub";
+	}
+
+	private static string LogicalExpressionsSource()
+	{
+		return @"Private Sub LogicalExpressions(ByVal a As Boolean, ByVal b As Boolean, ByVal c As Boolean)
+	Dim d As Boolean
+	d = a AndAlso b
+	d = a OrElse c
+	d = Not a
+	If Not a AndAlso (b OrElse c) Then
+		d = True
+	End If
+End Sub";
+	}
+
+	private static string MultiDeclarationLinesSource()
+	{
+		return @"Private Sub MultiDeclarationLines()
+	Dim a, b As Integer, c As String
+	Dim x As Integer = 1, y As Integer = 2
+End Sub";
+	}
+
+	private static string MultiStatementLinesSource()
+	{
+		return @"Private Sub MultiStatementLines()
+	Dim a, b As Integer
+	a = 1 : b = 2
+	a = a + b : b = a * 2
+End Sub";
 	}
 }

@@ -34,7 +34,8 @@ public class EngineTests
 	}
 
 	// A9 and the engine: each sample's source through the core as SampleLoader converts it, against
-	// the C# that the sample holds as its target. The free edition puts its notice first.
+	// the C# that the sample holds as its target (a sample without one is only converted). The free
+	// edition puts its notice first.
 	[Theory]
 	[MemberData(nameof(AllSamples))]
 	public void EachSampleConvertsToItsTarget(Sample sample)
@@ -61,7 +62,7 @@ public class EngineTests
 		finally { options.SetValue(storage, stored); StringReplacements.Replacements = replacements; SharedHelpers.Indent = indent; }
 		if (converted.StartsWith(App.ConversionCommentNotice))
 			converted = converted.Substring(App.ConversionCommentNotice.Length);
-		if (!StillDiffering.Contains(sample))
+		if (target.Length > 0 && !StillDiffering.Contains(sample))
 			Assert.Equal(Normalize(target), Normalize(converted));
 	}
 

@@ -349,4 +349,24 @@ public class MainWindowJobsTests : IDisposable
 		Field<TabControl>(again, "tabMain").SelectedIndex = tab;
 		Call(again, "mnuExit_Click");
 	}
+
+	// A9: each item of the Samples menu shows its sample's source line by line (a sample may end its
+	// lines with a bare '\r') and the converter's result for it.
+	[Fact]
+	public void EachSampleMenuItemShowsItsSourceLineByLineAndItsConversion()
+	{
+		using (var window = Window())
+		{
+			var items = Field<ToolStripMenuItem>(window, "mnuSamples").DropDownItems.OfType<ToolStripMenuItem>()
+				.SelectMany(i => i.HasDropDownItems ? i.DropDownItems.OfType<ToolStripMenuItem>() : new[] { i }).Where(i => i.Tag is Sample);
+			foreach (ToolStripMenuItem item in items)
+			{
+				window.NewFile = "";
+				window.GetType().GetMethod("SampleMenuItem_Click", BindingFlags.NonPublic | BindingFlags.Instance)
+					.Invoke(window, new object[] { item, EventArgs.Empty });
+				Assert.True(Field<RichTextBox>(window, "txtSourceCode").Lines.Length > 1, item.Text);
+				Assert.True(window.NewFile.Length > 0, item.Text);
+			}
+		}
+	}
 }

@@ -385,7 +385,7 @@ internal static class ProjectFileUtilities
 		int includeIndex = -1;
 		while ((includeIndex = StringFunctions.IndexOfInCode(projectText, "Include=", includeIndex + 1, false, false, false)) > -1)
 		{
-			if (StringFunctions.LastWord(projectText.Substring(0, includeIndex)) != "Reference" && StringFunctions.LastWord(projectText.Substring(0, includeIndex)) != "WebReferenceUrl" && StringFunctions.LastWord(projectText.Substring(0, includeIndex)) != "Import" && StringFunctions.LastWord(projectText.Substring(0, includeIndex)) != "AppDesigner" && StringFunctions.LastWord(projectText.Substring(0, includeIndex)) != "BinFile" && StringFunctions.LastWord(projectText.Substring(0, includeIndex)) != "ProjectReference" && StringFunctions.LastWord(projectText.Substring(0, includeIndex)) != "BootstrapperPackage")
+			if (StringFunctions.LastIdentifier(projectText.Substring(0, includeIndex)) != "Reference" && StringFunctions.LastIdentifier(projectText.Substring(0, includeIndex)) != "WebReferenceUrl" && StringFunctions.LastIdentifier(projectText.Substring(0, includeIndex)) != "Import" && StringFunctions.LastIdentifier(projectText.Substring(0, includeIndex)) != "AppDesigner" && StringFunctions.LastIdentifier(projectText.Substring(0, includeIndex)) != "BinFile" && StringFunctions.LastIdentifier(projectText.Substring(0, includeIndex)) != "ProjectReference" && StringFunctions.LastIdentifier(projectText.Substring(0, includeIndex)) != "BootstrapperPackage")
 			{
 				int startIndexOfInclude = includeIndex + "Include=".Length + 1;
 				// Only double-quoted values are handled; an Include whose value does not start

@@ -525,4 +525,31 @@ public class ProjectTests
 		Assert.False(same || inside || shallow);
 		Assert.Equal(3, messages.Count);
 	}
+
+	// A1: a project's references are not files of its own: the VB project that another project of
+	// the solution references (<ProjectReference>) is not copied into the C# output.
+	[Fact]
+	public void A1_AReferencedProjectIsNotCopiedIntoTheOutput()
+	{
+		string source = NewFolder(), target = NewFolder(), app = WriteProject(Path.Combine(source, "App"), "App");
+		WriteProject(Path.Combine(source, "Lib"), "Lib");
+		File.WriteAllText(app, File.ReadAllText(app).Replace("</Project>", "  <ItemGroup>\r\n    <ProjectReference Include=\"..\\Lib\\Lib.vbproj\" />\r\n  </ItemGroup>\r\n</Project>"));
+		File.WriteAllText(Path.Combine(source, "S.sln"), "Project(\"{F184B08F-C81C-45F6-A57F-5ABD9991F28F}\") = \"App\", \"App\\App.vbproj\", \"{1}\"\r\nEndProject\r\n"
+			+ "Project(\"{F184B08F-C81C-45F6-A57F-5ABD9991F28F}\") = \"Lib\", \"Lib\\Lib.vbproj\", \"{2}\"\r\nEndProject\r\n");
+		try
+		{
+			using (frmMain window = Window())
+			{
+				window.ProjectSource = Path.Combine(source, "S.sln");
+				window.TargetFolder = target;
+				Run(() => Handler(window, "cmdConvert_Click"));
+			}
+			Assert.True(File.Exists(Path.Combine(target, "App", "App.csproj")));
+			Assert.Empty(Directory.GetFiles(target, "*.vbproj", SearchOption.AllDirectories));
+		}
+		finally
+		{
+			ForgetHistory(source);
+		}
+	}
 }

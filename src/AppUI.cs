@@ -64,7 +64,9 @@ internal static class AppUI
     }
 
 
-    internal static void ExitApplication() { Application.Exit(); }
+    // Posted to the window: a command-line conversion calls this from the window's Load, and the
+    // exit then runs once Application.Run has shown the window.
+    internal static void ExitApplication() { frmMain.BeginInvoke(new MethodInvoker(Application.Exit)); }
 
 
     internal static void DoEvents() { Application.DoEvents(); }

@@ -552,4 +552,26 @@ public class ProjectTests
 			ForgetHistory(source);
 		}
 	}
+
+	// A10: a command-line group conversion ends the program when it is done: the window that
+	// Application.Run shows (as Main runs it) closes and Run returns, with no exception.
+	[Fact]
+	public void A10_ACommandLineGroupConversionEndsTheProgram()
+	{
+		string source = NewFolder(), target = NewFolder(), group = "Group " + Guid.NewGuid().ToString("N");
+		TorbeLio.AddProjectToGroup(group, WriteProject(Path.Combine(source, "A"), "A"), Path.Combine(target, "A"));
+		try
+		{
+			frmMain window = Window(group);
+			Run(() => Application.Run(window));
+			Assert.True(window.IsDisposed);
+			Assert.True(File.Exists(Path.Combine(target, "A", "A.csproj")));
+		}
+		finally
+		{
+			TorbeLio.DeleteProjectGroup(group);
+			AppUI.EnvIsBatchConversion = App.CancelRequested = false; // the window's closing sets the cancel flag
+			ForgetHistory(source);
+		}
+	}
 }

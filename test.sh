@@ -9,13 +9,15 @@ export MONO_IOMAP=all
 export XDG_CONFIG_HOME="$(mktemp -d)"
 set +e
 # Now and then a run stalls under Mono (a test's BackgroundWorker completion is posted to the thread
-# that made the first form, which no longer pumps): such a run is stopped and run once more.
+# that made the first form, which no longer pumps): such a run is stopped and run once more. Only
+# this script's run is stopped, by the process id it writes to $pidfile.
+pidfile="$(mktemp)"
 for attempt in 1 2; do
-  timeout 600 xvfb-run -a mono "$runner" tests/bin/Debug/net48/Converter.Tests.dll -noshadow | tee test-output.log
+  timeout 600 xvfb-run -a sh -c 'echo $$ >"$0"; exec mono "$@"' "$pidfile" "$runner" tests/bin/Debug/net48/Converter.Tests.dll -noshadow | tee test-output.log
   status=${PIPESTATUS[0]}
   [ "$status" -ne 124 ] && break
   echo "The test run stalled; running it once more."
-  pkill -f "mono $runner" || true
+  kill "$(cat "$pidfile")" 2>/dev/null || true
 done
 set -e
 summary=$(grep -E 'Total: [0-9]+' test-output.log | tail -1)

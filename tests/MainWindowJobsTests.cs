@@ -157,7 +157,8 @@ public class MainWindowJobsTests : IDisposable
 		}
 	}
 
-	// C1: the converted output is saved to the file chosen in the save dialog.
+	// C1: the converted output is saved to the file chosen in the save dialog, one line end per line
+	// (the pane's text holds "\r\n" under Mono, "\n" under Windows).
 	[Fact]
 	public void ConvertedOutputIsSavedToTheChosenFile()
 	{
@@ -166,11 +167,11 @@ public class MainWindowJobsTests : IDisposable
 		UserPreferences.LastSaveSnippetDir = folder;
 		using (var window = Window())
 		{
-			window.NewFile = "int x = 1;";
+			window.NewFile = "int x = 1;\r\nint y = 2;";
 			AnswerFileDialog(path);
 			Call(window, "cmdSaveSnippet_Click");
 		}
-		Assert.Equal("int x = 1;", File.ReadAllText(path));
+		Assert.Equal("int x = 1;\r\nint y = 2;", File.ReadAllText(path));
 		UserPreferences.LastSaveSnippetDir = last;
 		Directory.Delete(folder, true);
 	}
@@ -423,5 +424,25 @@ public class MainWindowJobsTests : IDisposable
 		Assert.Equal("int x = 1;", File.ReadAllText(path).Trim());
 		UserPreferences.LastSaveSnippetDir = last;
 		Directory.Delete(folder, true);
+	}
+
+	// A9: each item of the Samples menu shows its sample's source line by line (a sample may end its
+	// lines with a bare '\r') and the converter's result for it.
+	[Fact]
+	public void EachSampleMenuItemShowsItsSourceLineByLineAndItsConversion()
+	{
+		using (var window = Window())
+		{
+			var items = Field<ToolStripMenuItem>(window, "mnuSamples").DropDownItems.OfType<ToolStripMenuItem>()
+				.SelectMany(i => i.HasDropDownItems ? i.DropDownItems.OfType<ToolStripMenuItem>() : new[] { i }).Where(i => i.Tag is Sample);
+			foreach (ToolStripMenuItem item in items)
+			{
+				window.NewFile = "";
+				window.GetType().GetMethod("SampleMenuItem_Click", BindingFlags.NonPublic | BindingFlags.Instance)
+					.Invoke(window, new object[] { item, EventArgs.Empty });
+				Assert.True(Field<RichTextBox>(window, "txtSourceCode").Lines.Length > 1, item.Text);
+				Assert.True(window.NewFile.Length > 0, item.Text);
+			}
+		}
 	}
 }

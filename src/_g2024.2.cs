@@ -1482,9 +1482,9 @@ internal static partial class _g2024
 																VisualBasic.ConvertVBDateDiff(ref line);
 															}
 
-															LineFixups.FixCharComparison(ref line);
-															LineFixups.ConvertAddressOf(ref line);
-															LineFixups.FixMdiCasing(ref line);
+															VBStringsConverter.ConvertLSetAndRSet(ref line);
+															VBStringsConverter.ConvertStrReverse(ref line);
+															VBStringsConverter.ConvertMidStatement(ref line);
 
 															VisualBasic.ConvertVBFileSystemFunctions(ref line);
 															VisualBasic.ConvertVBConversionSpecialFunctions(ref line);

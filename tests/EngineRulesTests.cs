@@ -106,6 +106,17 @@ public class EngineRulesTests
 		finally { ConverterOptions.ConvertStringFunctions = on; }
 	}
 
+	// The Mid statement, StrReverse, LSet and RSet become calls of the ConversionHelper class that
+	// the conversion adds.
+	[Fact]
+	public void MidStatementStrReverseAndLSetUseTheConversionHelper()
+	{
+		string[] cs = Convert("Sub S(s As String)\n\tMid(s, 2, 3) = \"xyz\"\n\ts = StrReverse(LSet(s, 3))\nEnd Sub");
+		Assert.Contains("ConversionHelper.MidStatement(ref s, 2, \"xyz\", 3);", cs);
+		Assert.Contains("s = ConversionHelper.StrReverse(ConversionHelper.LSet(s, 3));", cs);
+		Assert.Contains("public static class ConversionHelper", cs);
+	}
+
 	// Declarations: the As clause is found whatever its case, so an auto-property keeps its type
 	// and a function written without parentheses gets them before its As.
 	[Fact]

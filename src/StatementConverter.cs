@@ -1147,7 +1147,7 @@ internal static class StatementConverter
         arraySuffix = "";
         isWithEvents = false;
 
-        name = LorriVik.cGeneral2.GetDeclaredName(line);
+        name = LorriVik.cGeneral2.GetFieldOrVariableNameOnly(line);
         bool removeAsClause = false;
 
         // Merging a declaration with its first later assignment is only tried for locals. It is
@@ -1752,7 +1752,7 @@ internal static class StatementConverter
                             else
                             {
                                 //trying to use another instance field to initialize, so initialize in constructor instead
-                                string declaredName = LorriVik.cGeneral2.GetDeclaredName(line);
+                                string declaredName = LorriVik.cGeneral2.GetFieldOrVariableNameOnly(line);
                                 // When the constructor initializer cannot be added, the original
                                 // initializer stays on the line and a warning is raised.
                                 // A structure gets no parameterless constructor to take it.

@@ -273,4 +273,15 @@ public class EngineRulesTests
 		Assert.Contains("tempP = 2;", cs);
 		Assert.Equal(2, cs.Count(l => l == "return tempP;"));
 	}
+
+	// Declarations: a local's name is read before its initializer, so a later For Each does not
+	// comment it out and a VB function in the initializer is no local of that name.
+	[Fact]
+	public void InferredLocalsAreNamedBeforeTheirInitializer()
+	{
+		string[] cs = Convert("Sub S(s As String)\n\tDim t = \"a\"\n\tDim x = Left(s, 1)\n\tx = Left(s, 2)\n\tFor Each c In s\n\tNext\nEnd Sub");
+		Assert.Contains("var t = \"a\";", cs);
+		Assert.Contains("x = s.Substring(0, 2);", cs);
+	}
+
 }

@@ -1518,7 +1518,7 @@ internal static class LinqQueryConverter
 		while ((groupByIndex = StringFunctions.IndexOfUnqualifiedWord(strVB6, Keywords.GroupBy, groupByIndex + 1)) > -1)
 		{
 			int keyStart = groupByIndex + Keywords.GroupBy.Length;
-			string key = IdentifierHelper.GetLeadingIdentifier(strVB6.Substring(keyStart));
+			string key = IdentifierHelper.GetLeadingQualifiedIdentifier(strVB6.Substring(keyStart));
 			if (key.Length > 0)
 			{
 				int dotIndex = key.IndexOf('.');
@@ -1531,7 +1531,7 @@ internal static class LinqQueryConverter
 					if (keyEnd < strVB6.Length && StringFunctions.NextNonWhitespaceChar(strVB6, keyEnd) == '=')
 					{
 						int equalsIndex = strVB6.IndexOf('=', keyEnd);
-						key = IdentifierHelper.GetLeadingIdentifier(strVB6.Substring(equalsIndex + 1));
+						key = IdentifierHelper.GetLeadingQualifiedIdentifier(strVB6.Substring(equalsIndex + 1));
 						dotIndex = key.IndexOf('.');
 					}
 				}

@@ -284,4 +284,11 @@ public class EngineRulesTests
 		Assert.Contains("x = s.Substring(0, 2);", cs);
 	}
 
+	// LINQ: a Group By without an element groups the range variable of its key.
+	[Fact]
+	public void GroupByWithoutElementGroupsTheRangeVariable()
+	{
+		Assert.Contains("group p by p.City into g", Convert("Sub S()\n\tDim q = From p In people Group By p.City Into Count()\nEnd Sub"));
+	}
+
 }

@@ -437,7 +437,7 @@ LineConversion.RemoveTrailingKeyword(ref line);
 
 // If the condition is already parenthesised, the keyword is only normalised and no extra ")" is
 // added.
-if (GlobalMembers.IsMutatingCall(line.Trim().Substring(Keywords.If.Length).TrimStart()))
+if (GlobalMembers.IsEncapsulatedByParentheses(line.Trim().Substring(Keywords.If.Length).TrimStart()))
 {
 StringFunctions.ReplaceWord(ref line, Keywords.If, Keywords.If, false);
 return;
@@ -459,7 +459,7 @@ LineConversion.RemoveTrailingKeyword(ref line);
 
 if (StringFunctions.StartsWithWord(line.TrimStart(), Keywords.CSharpElseIf))
 {
-if (GlobalMembers.IsMutatingCall(line.Trim().Substring(Keywords.CSharpElseIf.Length).TrimStart()))
+if (GlobalMembers.IsEncapsulatedByParentheses(line.Trim().Substring(Keywords.CSharpElseIf.Length).TrimStart()))
 {
 StringFunctions.ReplaceWord(ref line, Keywords.CSharpElseIf, Keywords.CSharpElseIf, false);
 return;
@@ -485,7 +485,7 @@ internal static void _g1628(ref string line) // Select Case {case}
 string condition = line.Trim().Substring(Keywords.LoopUntil.Length).TrimStart();
 
 
-if (GlobalMembers.IsMutatingCall(condition))
+if (GlobalMembers.IsEncapsulatedByParentheses(condition))
 {
 StringFunctions.ReplaceWord(ref line, Keywords.LoopUntil + " ", "} " + Keywords.While + " ( Not ", false);
 StringFunctions.ReplaceWord(ref line, Keywords.LoopUntil + "(", "} " + Keywords.While + " ( Not (", false);
@@ -510,7 +510,7 @@ internal static void _g1629(ref string line) // Select {case}
 {
 string condition = line.Trim().Substring(Keywords.LoopWhile.Length).TrimStart();
 
-if (GlobalMembers.IsMutatingCall(condition))
+if (GlobalMembers.IsEncapsulatedByParentheses(condition))
 {
 StringFunctions.ReplaceWord(ref line, Keywords.LoopWhile + " ", "} " + Keywords.While + " ", false);
 StringFunctions.ReplaceWord(ref line, Keywords.LoopWhile + "(", "} " + Keywords.While + "(", false);
@@ -532,7 +532,7 @@ bool isParenthesized = false;
 
 if (StringFunctions.StartsWithWord(line.TrimStart(), Keywords.DoWhile))
 {
-isParenthesized = GlobalMembers.IsMutatingCall(line.Trim().Substring(Keywords.DoWhile.Length).TrimStart());
+isParenthesized = GlobalMembers.IsEncapsulatedByParentheses(line.Trim().Substring(Keywords.DoWhile.Length).TrimStart());
 
 if (isParenthesized)
 StringFunctions.ReplaceWord(ref line, Keywords.DoWhile, Keywords.While, false);
@@ -541,7 +541,7 @@ StringFunctions.ReplaceWord(ref line, Keywords.DoWhile + " ", Keywords.While + "
 }
 else if (StringFunctions.StartsWithWord(line.TrimStart(), Keywords.While))
 {
-isParenthesized = GlobalMembers.IsMutatingCall(line.Trim().Substring(Keywords.While.Length).TrimStart());
+isParenthesized = GlobalMembers.IsEncapsulatedByParentheses(line.Trim().Substring(Keywords.While.Length).TrimStart());
 
 if (isParenthesized)
 StringFunctions.ReplaceWord(ref line, Keywords.While, Keywords.While, false);
@@ -552,7 +552,7 @@ else if (StringFunctions.StartsWithWord(line.TrimStart(), Keywords.DoUntil))
 {
 string condition = line.Trim().Substring(Keywords.DoUntil.Length).TrimStart();
 
-isParenthesized = GlobalMembers.IsMutatingCall(condition);
+isParenthesized = GlobalMembers.IsEncapsulatedByParentheses(condition);
 if (isParenthesized)
 {
 StringFunctions.ReplaceWord(ref line, Keywords.DoUntil + " ", Keywords.While + " ( Not ", false);

@@ -379,7 +379,7 @@ internal static partial class _g1598
 		withObject = line.Trim ().Substring (Keywords.With.Length).Trim ();
 		// A parenthesised With expression is unwrapped, and the line is rebuilt around the
 		// unwrapped text.
-		if (GlobalMembers.IsMutatingCall (withObject))
+		if (GlobalMembers.IsEncapsulatedByParentheses (withObject))
 		{
 			withObject = withObject.Substring (1, withObject.Length - 2).Trim ();
 			line = StringFunctions.GetLeadingWhitespace (line) + "With " + withObject;
@@ -562,7 +562,7 @@ internal static partial class _g1598
 		}
 
 		// A condition that is already parenthesised is not wrapped a second time.
-		if (GlobalMembers.IsMutatingCall (condition))
+		if (GlobalMembers.IsEncapsulatedByParentheses (condition))
 		{
 			line = StringFunctions.GetLeadingWhitespace (line) + "switch " + condition;
 		}

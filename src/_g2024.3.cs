@@ -230,7 +230,7 @@ internal static partial class _g2024
                                                             if (closing > -1 && closing + 1 < falsePart.Length)
                                                             {
                                                                 memberAccess = falsePart.Substring(closing + 1);
-                                                                if (!GlobalMembers.IsMutatingCall(testedExpression))
+                                                                if (!GlobalMembers.IsEncapsulatedByParentheses(testedExpression))
                                                                     testedExpression = "(" + testedExpression + ")";
                                                             }
                                                             else

@@ -291,4 +291,14 @@ public class EngineRulesTests
 		Assert.Contains("group p by p.City into g", Convert("Sub S()\n\tDim q = From p In people Group By p.City Into Count()\nEnd Sub"));
 	}
 
+	// Conditions and With targets: only an expression in one pair of parentheses counts as
+	// parenthesised; a call such as SetupForm() is wrapped (or made the With temporary) whole.
+	[Fact]
+	public void OnlyParenthesisedExpressionsAreTakenAsParenthesised()
+	{
+		string[] cs = Convert("Sub S(a As Integer)\n\tIf SettingsOk() Then F()\n\tWith SetupForm()\n\t\t.Text = \"a\"\n\t\t.Show()\n\tEnd With\n\tSelect Case (a)\n\t\tCase 1\n\tEnd Select\nEnd Sub");
+		Assert.Contains("if (SettingsOk())", cs);
+		Assert.Contains("var tempVar = SetupForm();", cs);
+		Assert.Contains("switch (a)", cs);
+	}
 }

@@ -273,4 +273,32 @@ public class EngineRulesTests
 		Assert.Contains("tempP = 2;", cs);
 		Assert.Equal(2, cs.Count(l => l == "return tempP;"));
 	}
+
+	// Declarations: a local's name is read before its initializer, so a later For Each does not
+	// comment it out and a VB function in the initializer is no local of that name.
+	[Fact]
+	public void InferredLocalsAreNamedBeforeTheirInitializer()
+	{
+		string[] cs = Convert("Sub S(s As String)\n\tDim t = \"a\"\n\tDim x = Left(s, 1)\n\tx = Left(s, 2)\n\tFor Each c In s\n\tNext\nEnd Sub");
+		Assert.Contains("var t = \"a\";", cs);
+		Assert.Contains("x = s.Substring(0, 2);", cs);
+	}
+
+	// LINQ: a Group By without an element groups the range variable of its key.
+	[Fact]
+	public void GroupByWithoutElementGroupsTheRangeVariable()
+	{
+		Assert.Contains("group p by p.City into g", Convert("Sub S()\n\tDim q = From p In people Group By p.City Into Count()\nEnd Sub"));
+	}
+
+	// Conditions and With targets: only an expression in one pair of parentheses counts as
+	// parenthesised; a call such as SetupForm() is wrapped (or made the With temporary) whole.
+	[Fact]
+	public void OnlyParenthesisedExpressionsAreTakenAsParenthesised()
+	{
+		string[] cs = Convert("Sub S(a As Integer)\n\tIf SettingsOk() Then F()\n\tWith SetupForm()\n\t\t.Text = \"a\"\n\t\t.Show()\n\tEnd With\n\tSelect Case (a)\n\t\tCase 1\n\tEnd Select\nEnd Sub");
+		Assert.Contains("if (SettingsOk())", cs);
+		Assert.Contains("var tempVar = SetupForm();", cs);
+		Assert.Contains("switch (a)", cs);
+	}
 }

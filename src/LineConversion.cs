@@ -2045,7 +2045,7 @@ internal static void FilterPropertyAccessorLine(ref string line, _g2059 state, o
         }
     }
     else if(!state.Copyright_LorriVik_g2060.isGeneric &&
-!cGeneral2.LineIsSetAccessor(line) && !state.Copyright_LorriVik_g2060.hasSetter &&
+!cGeneral2.LineIsSetAccessor(line) && !state.Copyright_LorriVik_g2060.hasGetter &&
 !StringFunctions.EqualsIgnoreCase(line.Trim(), Keywords.EndProperty))
     {
         line = "ignore";

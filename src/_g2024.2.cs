@@ -1332,7 +1332,7 @@ internal static partial class _g2024
 																	}
 																}
 
-																if (state.Copyright_LorriVik_g2060.isGeneric || state.Copyright_LorriVik_g2060.isProperty)
+																if (state.Copyright_LorriVik_g2060.isGeneric)
 																{
 																	if (state.Copyright_LorriVik_g2060.setterParameterName.Length > 0)
 																	{

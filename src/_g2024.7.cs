@@ -27,6 +27,7 @@ internal static partial class _g2024
 		if (statement.ModifiedBlockOpened)
 		{
 			state.Copyright_LorriVik_g2060.overloaded = true;
+			state.Copyright_LorriVik_g2060.endIndex = StringFunctions.GetLeadingWhitespace(line).Length;
 			if (state._g2083.Length > 0)
 			{
 				lines.Insert(lineIndex + 1, StringFunctions.GetNextIndentation(lines, lineIndex + 1) + state._g2083.TrimStart());
@@ -101,6 +102,42 @@ internal static partial class _g2024
 		if (statement.AlternateMemberClosed)
 		{
 			member.overloaded = false;
+		}
+		// From Set to End Set the setter's parameter stands for value, and a parameterized
+		// property's setter lines are stored (LineConversion.FilterPropertyAccessorLine), indented
+		// from the Set.
+		if (statement.KeywordBlockOpened)
+		{
+			member.isGeneric = true;
+			member.overloadCount = StringFunctions.GetLeadingWhitespace(line).Length;
+		}
+		else if (statement.ThirdMemberClosed)
+		{
+			member.isGeneric = false;
+		}
+		// A parameterized property becomes methods: its Get, End Get, Set and End Set lines are
+		// dropped, and at End Property the stored setter lines follow as a Sub set_ method; a
+		// property without a getter (its header dropped) leaves no closing brace.
+		if (member.isParameterizedProperty)
+		{
+			if (statement.MemberClosed)
+			{
+				member.insertSetterMethod(line, lines, ref lookaheadIndex, false);
+				state._g2086 = false;
+				if (!member.hasGetter)
+				{
+					state.Copyright_LorriVik_g2060 = new MethodDeclaration();
+					line = "ignore";
+					skipLine = true;
+					return;
+				}
+			}
+			else if (statement.ModifiedBlockOpened || statement.AlternateMemberClosed || statement.KeywordBlockOpened || statement.ThirdMemberClosed)
+			{
+				line = "ignore";
+				skipLine = true;
+				return;
+			}
 		}
 
 		// An imported (DllImport) method has no body: its end writes no brace (a trailing comment

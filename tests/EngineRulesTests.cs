@@ -273,4 +273,36 @@ public class EngineRulesTests
 		Assert.Contains("tempP = 2;", cs);
 		Assert.Equal(2, cs.Count(l => l == "return tempP;"));
 	}
+
+	// Parameterized properties: the property becomes a get_ method and, from its stored setter
+	// lines, a set_ method; a call and an assignment use them.
+	[Fact]
+	public void ParameterizedPropertiesBecomeGetAndSetMethods()
+	{
+		string[] cs = Convert("Class Table\nProperty Item(ByVal i As Integer) As String\nGet\nReturn s\nEnd Get\nSet(ByVal v As String)\ns = v\nEnd Set\nEnd Property\nSub T()\nItem(1) = Item(2)\nEnd Sub\nEnd Class");
+		Assert.Contains("public string get_Item(int i)", cs);
+		Assert.Contains("public void set_Item(int i, string v)", cs);
+		Assert.Contains("s = v;", cs);
+		Assert.Contains("set_Item(1, get_Item(2));", cs);
+		Assert.DoesNotContain("get", cs);
+	}
+
+	// A ReadOnly parameterized property keeps its getter's lines.
+	[Fact]
+	public void ReadOnlyParameterizedPropertiesKeepTheirGetter()
+	{
+		string[] cs = Convert("Class Grid\nReadOnly Property R(ByVal i As Integer) As Integer\nGet\nReturn i\nEnd Get\nEnd Property\nEnd Class");
+		Assert.Contains("public int get_R(int i)", cs);
+		Assert.Contains("return i;", cs);
+	}
+
+	// The setter's parameter is value only from Set to End Set: a getter after it keeps its own
+	// local of that name.
+	[Fact]
+	public void SetterParameterIsValueOnlyInTheSetter()
+	{
+		string[] cs = Convert("Class Holder\nDim z As Integer\nProperty Z2() As Integer\nSet(ByVal v As Integer)\nz = v\nEnd Set\nGet\nDim v As Integer = z\nReturn v\nEnd Get\nEnd Property\nEnd Class");
+		Assert.Contains("z = value;", cs);
+		Assert.Contains("int v = z;", cs);
+	}
 }

@@ -88,7 +88,7 @@ internal class _g1934 : _g809
 					// The lookup dictionaries ignore case, so identifier can differ from the
 					// stored name only in casing. The text is rewritten to the stored casing
 					// unless _g1961._g1984 is set.
-					if (!ConverterOptions.SuppressCasting && identifier != item.Copyright_LorriVik_g1715)
+					if (!ConverterOptions.SuppressCaseAdjustments && identifier != item.Copyright_LorriVik_g1715)
 					{
 						StringFunctions.ReplaceAt(ref line, position, item.Copyright_LorriVik_g1715.Length, item.Copyright_LorriVik_g1715);
 					}
@@ -156,7 +156,7 @@ internal class _g1934 : _g809
 					{
 						qualifiedName = qualifier;
 					}
-					_g1598.ConvertArrayAccess(ref line, qualifiedName, ref start, ref end, item._g268, item._g268, item.Copyright_LorriVik_g1725, true, ConverterOptions.SuppressCasting, item._g1726, false, false);
+					_g1598.ConvertArrayAccess(ref line, qualifiedName, ref start, ref end, item._g268, item._g268, item.Copyright_LorriVik_g1725, true, ConverterOptions.SuppressCaseAdjustments, item._g1726, false, false);
 					return true;
 				}
 			}
@@ -179,7 +179,7 @@ internal class _g1934 : _g809
 				string suffix;
 				if (ElvaLin_g585._g586(line, item._g267, position, DimConversionTypes.Global, item.Copyright_LorriVik_g795, item._g806, item._g794, "", true, out qualifier, out suffix, context, out start, out end, _propertyConditions, item._g796, option, (CodeOrigin)(_g812 ? 2 : 1), false))
 				{
-					if (!ConverterOptions.SuppressCasting && identifier != item._g267)
+					if (!ConverterOptions.SuppressCaseAdjustments && identifier != item._g267)
 					{
 						StringFunctions.ReplaceAt(ref line, position, item._g267.Length, item._g267);
 					}
@@ -206,7 +206,7 @@ internal class _g1934 : _g809
 				string qualifier;
 				if (ElvaLin_g585._g587(line, item._g267, position, DimConversionTypes.Global, item.Copyright_LorriVik_g795, item._g806, item._g794, "", out qualifier, context, out start, out end, item._g796, option, (CodeOrigin)(_g812 ? 2 : 1)))
 				{
-					if (!ConverterOptions.SuppressCasting && identifier != item._g267)
+					if (!ConverterOptions.SuppressCaseAdjustments && identifier != item._g267)
 					{
 						StringFunctions.ReplaceAt(ref line, position, item._g267.Length, item._g267);
 					}
@@ -1025,7 +1025,7 @@ internal class _g1934 : _g809
 				string suffix;
 				if (ElvaLin_g585._g586(line, item._g267, position, DimConversionTypes.Global, item.Copyright_LorriVik_g795, item._g806, item._g794, "", false, out qualifier, out suffix, context, out start, out end, item._g801, item._g796, option, (CodeOrigin)(_g812 ? 2 : 1), false))
 				{
-					if (!ConverterOptions.SuppressCasting && identifier != item._g267)
+					if (!ConverterOptions.SuppressCaseAdjustments && identifier != item._g267)
 					{
 						StringFunctions.ReplaceAt(ref line, position, item._g267.Length, item._g267);
 					}

@@ -320,7 +320,7 @@ internal static class TypeMembers
 			string sPotentialTypeName;
 			// The search restarts one character past the last hit. This is sound because ReplaceAt
 			// swaps in text of the same length, so later indexes do not shift.
-			while ((index = StringFunctions.IndexOfUnqualifiedWord(code, sTypeName, index + 1, false, false, false)) > -1)
+			while ((index = StringFunctions.IndexOfInCode(code, sTypeName, index + 1, false, false, false)) > -1)
 			{
 				sPotentialTypeName = code.Substring(index, sTypeName.Length);
 				if (sTypeName != sPotentialTypeName)

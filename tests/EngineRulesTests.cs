@@ -273,4 +273,12 @@ public class EngineRulesTests
 		Assert.Contains("tempP = 2;", cs);
 		Assert.Equal(2, cs.Count(l => l == "return tempP;"));
 	}
+
+	// Type names: a qualified reference written in other case takes the declared type's casing.
+	[Fact]
+	public void QualifiedTypeNamesTakeTheDeclaredCasing()
+	{
+		string[] cs = Convert("Namespace N\nPublic Class Widget\nEnd Class\nEnd Namespace\nModule M\nSub S()\nDim w As N.widget = Nothing\nEnd Sub\nEnd Module");
+		Assert.Contains("N.Widget w = null;", cs);
+	}
 }

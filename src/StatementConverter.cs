@@ -1755,15 +1755,10 @@ internal static class StatementConverter
                                 string declaredName = LorriVik.cGeneral2.GetFieldOrVariableNameOnly(line);
                                 // When the constructor initializer cannot be added, the original
                                 // initializer stays on the line and a warning is raised.
-                                // A structure gets no parameterless constructor to take it.
-                                if (inStructure)
+                                if (!GlobalVars.HasInitializeComponentLine(declaredName + assignment))
                                 {
                                     StatusList.AddAStatusMessage(ConversionNote.InstanceFieldsCannotBeInitializedViaOtherInstanceFields);
                                     canMove = false;
-                                }
-                                else
-                                {
-                                    GlobalVars.AddFieldInitializer(declaredName + assignment, false, initializerContext);
                                 }
                             }
 
@@ -2177,7 +2172,7 @@ internal static class StatementConverter
         }
         if (deferInitializers && deferredInitializer.Length > 0 && name.Length > 0)
         {
-            GlobalVars.AddFieldInitializer(name + deferredInitializer, isStatic, initializerContext);
+            GlobalVars.AddInitializeComponentLine(name + deferredInitializer, initializerContext);
         }
     }
 

@@ -341,4 +341,15 @@ public class EngineRulesTests
 		string[] cs = Convert("Namespace N\nPublic Class Widget\nEnd Class\nEnd Namespace\nModule M\nSub S()\nDim w As N.widget = Nothing\nEnd Sub\nEnd Module");
 		Assert.Contains("N.Widget w = null;", cs);
 	}
+
+	// An instance field initialized from another field: the prepass's initializer goes once, as a
+	// converted statement, into InitializeInstanceFields, which the constructor calls.
+	[Fact]
+	public void FieldInitializersReadingFieldsMoveOnceToInitializeInstanceFields()
+	{
+		string[] cs = Convert("Class K\nPrivate a As Integer = 1\nPrivate b As Integer = a + 1\nEnd Class");
+		Assert.Contains("private int b;", cs);
+		Assert.Equal("b = a + 1;", cs.Single(l => l.StartsWith("b = a + 1")));
+		Assert.Contains("InitializeInstanceFields();", cs);
+	}
 }

@@ -2052,7 +2052,7 @@ internal static class StatementConverter
             if (!deferInitializers)
             {
                 NamingConflict field;
-                if (isField && GlobalVars.TryGetFieldConflict(name, out field))
+                if (isField && GlobalVars.TryGetMemberConflict(name, out field))
                 {
                     GlobalVars.CheckNameConflict(name, field);
                 }

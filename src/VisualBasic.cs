@@ -1626,7 +1626,7 @@ internal static class VisualBasic
 
                 // A user enum or member of the same name stops qualifying this namespace on the
                 // whole line, not just at this place.
-                if (CodeDetailsPass.IsEnum(namespaceName) || GlobalVars.IsLocal(namespaceName) || GlobalVars.IsField(namespaceName) || GlobalVars.IsFieldVariant(namespaceName))
+                if (CodeDetailsPass.IsEnum(namespaceName) || GlobalVars.IsLocal(namespaceName) || GlobalVars.IsClassMember(namespaceName) || GlobalVars.IsFieldVariant(namespaceName))
                 {
                     break;
                 }
@@ -1772,7 +1772,7 @@ internal static class VisualBasic
                 else
                 {
                     // Parameters and lambda parameters also hide constants, unlike functions.
-                    if (GlobalVars.IsLocal(constantName) || GlobalVars.IsParameter(constantName) || GlobalVars.IsField(constantName) ||
+                    if (GlobalVars.IsLocal(constantName) || GlobalVars.IsParameter(constantName) || GlobalVars.IsClassMember(constantName) ||
                         GlobalVars.IsFieldVariant(constantName) || IsLambdaParameter(newCode, constantName))
                     {
                         continue;
@@ -1858,7 +1858,7 @@ internal static class VisualBasic
                 }
                 else
                 {
-                    if (GlobalVars.IsLocal(propertyName) || GlobalVars.IsParameter(propertyName) || GlobalVars.IsField(propertyName) ||
+                    if (GlobalVars.IsLocal(propertyName) || GlobalVars.IsParameter(propertyName) || GlobalVars.IsClassMember(propertyName) ||
                         GlobalVars.IsFieldVariant(propertyName) || IsLambdaParameter(newCode, propertyName))
                     {
                         continue;
@@ -1933,7 +1933,7 @@ internal static class VisualBasic
 
                 // A user enum or member of the same name stops qualifying this enum on the whole
                 // line.
-                if (CodeDetailsPass.IsEnum(enumName) || GlobalVars.IsLocal(enumName) || GlobalVars.IsField(enumName) || GlobalVars.IsFieldVariant(enumName))
+                if (CodeDetailsPass.IsEnum(enumName) || GlobalVars.IsLocal(enumName) || GlobalVars.IsClassMember(enumName) || GlobalVars.IsFieldVariant(enumName))
                 {
                     break;
                 }
@@ -1974,7 +1974,7 @@ internal static class VisualBasic
                     }
                 }
 
-                if (CodeDetailsPass.IsEnum(typeName) || GlobalVars.IsLocal(typeName) || GlobalVars.IsField(typeName) || GlobalVars.IsFieldVariant(typeName))
+                if (CodeDetailsPass.IsEnum(typeName) || GlobalVars.IsLocal(typeName) || GlobalVars.IsClassMember(typeName) || GlobalVars.IsFieldVariant(typeName))
                 {
                     break;
                 }

@@ -341,4 +341,15 @@ public class EngineRulesTests
 		string[] cs = Convert("Namespace N\nPublic Class Widget\nEnd Class\nEnd Namespace\nModule M\nSub S()\nDim w As N.widget = Nothing\nEnd Sub\nEnd Module");
 		Assert.Contains("N.Widget w = null;", cs);
 	}
+
+	// A class's own Dim fields are looked up as fields: one named like a VB constant or enum is not
+	// taken for it, and one named like its class gets the renaming note.
+	[Fact]
+	public void FieldsNamedLikeVBNamesOrTheirClassStayFields()
+	{
+		string[] cs = Convert("Class Tabs\nPrivate vbTab As String\nPrivate TriState As Integer\nDim Tabs As Integer\nSub S()\nvbTab = \"x\"\nTriState = 1\nEnd Sub\nEnd Class");
+		Assert.Contains("vbTab = \"x\";", cs);
+		Assert.Contains("TriState = 1;", cs);
+		Assert.Contains(cs, l => l.StartsWith("//CONVERTER NOTE: This member was renamed"));
+	}
 }

@@ -18,6 +18,9 @@ internal static class SampleLoader
             return;
         string source, target;
         Samples.GetSourceAndTarget(sample, out source, out target);
+        // The state is reset before converting so that nothing left from an earlier conversion
+        // carries into this sample's result.
+        ApplicationEvents.Initialize();
         // Options are reset before converting, so a sample always converts under the default
         // options rather than whatever the user last set, and that reset stays in force after the
         // sample is shown.

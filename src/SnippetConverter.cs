@@ -71,7 +71,7 @@ internal static class SnippetConverter
 		{
 			// The syntax tree is shared state; without a reset, names from an earlier conversion
 			// would leak into this one.
-			ApplicationEvents.Reset(); // Reset Syntax_Tree when converting separately
+			ApplicationEvents.Initialize(); // Reset Syntax_Tree when converting separately
 
 			// Once the sample option is stored as true, every later conversion shows the sample
 			// output regardless of the source text.
@@ -287,7 +287,7 @@ internal static class SnippetConverter
 
 					// The remainder is converted on its own, so the tree must not keep names from
 					// the main conversion.
-					ApplicationEvents.Reset(); // Reset Syntax_Tree
+					ApplicationEvents.Initialize(); // Reset Syntax_Tree
 
 					// Convert the remaining converted code
 					string _convertedRemainder = _g2024.ConvertCode(_remainingLine,

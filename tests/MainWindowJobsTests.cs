@@ -427,7 +427,8 @@ public class MainWindowJobsTests : IDisposable
 	}
 
 	// A9: each item of the Samples menu shows its sample's source line by line (a sample may end its
-	// lines with a bare '\r') and the converter's result for it.
+	// lines with a bare '\r') and the converter's result for it, as in a program just started: no
+	// names of the sample loaded before it.
 	[Fact]
 	public void EachSampleMenuItemShowsItsSourceLineByLineAndItsConversion()
 	{
@@ -441,7 +442,11 @@ public class MainWindowJobsTests : IDisposable
 				window.GetType().GetMethod("SampleMenuItem_Click", BindingFlags.NonPublic | BindingFlags.Instance)
 					.Invoke(window, new object[] { item, EventArgs.Empty });
 				Assert.True(Field<RichTextBox>(window, "txtSourceCode").Lines.Length > 1, item.Text);
-				Assert.True(window.NewFile.Length > 0, item.Text);
+				string shown = window.NewFile, source, target;
+				Samples.GetSourceAndTarget((Sample)item.Tag, out source, out target);
+				ApplicationEvents.Initialize();
+				window.DisplayConvertedCode(_g2024.ConvertCode(source, true, false, ""));
+				Assert.True(shown.Length > 0 && shown == window.NewFile, item.Text);
 			}
 		}
 	}

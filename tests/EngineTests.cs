@@ -57,7 +57,7 @@ public class EngineTests
 	{
 		string source, target;
 		Samples.GetSourceAndTarget(sample, out source, out target);
-		// Each sample converts as in a program just started (frmMain initializes the engine), so
+		// Each sample converts as SampleLoader converts it, after the engine is initialized, so
 		// no names from an earlier sample are known.
 		ApplicationEvents.Initialize();
 		LineConversion.ResetDefaultOptions();

@@ -11,7 +11,7 @@ internal static class ApplicationEvents
         DorbevoLambdaDeclarationCollector.initialize();
         NamespaceTree.Reset();
         GlobalVars.Clear();
-        NestedTypeQualifier.ClearTypeState();
+        NestedTypeQualifier.ResetToSystemNamespaces();
         CodeDetailsPass.Reset();
         LineConversion.ResetDefaultOptions();
         DefaultInstanceConverter.Reset();
@@ -21,7 +21,7 @@ internal static class ApplicationEvents
     }
     internal static void Shutdown()
     {
-        NestedTypeQualifier.ResetToSystemNamespaces();
+        NestedTypeQualifier.ClearTypeState();
         VisualBasic.ClearUsedTrackingSets();
         LineConversion.ResetFileOptions();
     }

@@ -720,7 +720,7 @@ internal static class CodeDetailsPass
         // then treated like method body lines until openBlocks returns to null.
         bool insideFieldInitializer = false;
         StatusList.FilterMessagesFlag = true;
-        NestedTypeQualifier.ResetToSystemNamespaces();
+        NestedTypeQualifier.ClearTypeState();
         if (ProjectConvertor.RootNamespace.Length > 0)
         {
             PreprocessDirectiveStack.PushNamespace(ProjectConvertor.RootNamespace);

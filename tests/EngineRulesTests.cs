@@ -363,4 +363,13 @@ public class EngineRulesTests
 		Assert.Contains("TriState = 1;", cs);
 		Assert.Contains(cs, l => l.StartsWith("//CONVERTER NOTE: This member was renamed"));
 	}
+
+	// Imports become using directives: the prepass's record of handled namespaces is cleared before
+	// the main pass, which writes them.
+	[Fact]
+	public void ImportsBecomeUsingDirectives()
+	{
+		string[] cs = Convert("Imports System.Text\nClass Texts\nDim sb As New StringBuilder()\nEnd Class");
+		Assert.Contains("using System.Text;", cs);
+	}
 }

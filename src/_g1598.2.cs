@@ -380,19 +380,19 @@ internal static partial class _g1598
 			{
 				int operatorIndex = line.LastIndexOf('|', start - 1);
 				string operand = GlobalMembers.GetLastExpression(line, operatorIndex, OperatorPrecedence.None).Trim();
-				bitwiseBefore = TypeInference.IsStringExpression(operand);
+				bitwiseBefore = TypeInference.IsIntegralExpression(operand);
 			}
 			else if (before == '&' && Extensions.EndsWithOrdinal(line.Substring(0, start).TrimEnd(new char[] {}), "&&") == false)
 			{
 				int operatorIndex = line.LastIndexOf('&', start - 1);
 				string operand = GlobalMembers.GetLastExpression(line, operatorIndex, OperatorPrecedence.None).Trim();
-				bitwiseBefore = TypeInference.IsStringExpression(operand);
+				bitwiseBefore = TypeInference.IsIntegralExpression(operand);
 			}
 			else if (before == '^')
 			{
 				int operatorIndex = line.LastIndexOf('^', start - 1);
 				string operand = GlobalMembers.GetLastExpression(line, operatorIndex, OperatorPrecedence.None).Trim();
-				bitwiseBefore = TypeInference.IsStringExpression(operand);
+				bitwiseBefore = TypeInference.IsIntegralExpression(operand);
 			}
 			else if (before == '~')
 			{
@@ -408,7 +408,7 @@ internal static partial class _g1598
 				if (preceding[preceding.Length - 1] == '&' || preceding[preceding.Length - 1] == '|' || preceding[preceding.Length - 1] == '^')
 				{
 					string operand = GlobalMembers.GetLastExpression(preceding, preceding.Length - 1, OperatorPrecedence.None).Trim();
-					bitwiseBefore = TypeInference.IsStringExpression(operand);
+					bitwiseBefore = TypeInference.IsIntegralExpression(operand);
 				}
 			}
 			else if (before == '=')
@@ -420,7 +420,7 @@ internal static partial class _g1598
 					// character of '==' or '!=' before the left operand is read.
 					int operatorIndex = line.LastIndexOf('=', start - 1) - 1;
 					string operand = GlobalMembers.GetLastExpression(line, operatorIndex, OperatorPrecedence.None).Trim();
-					comparisonBefore = TypeInference.IsStringExpression(operand);
+					comparisonBefore = TypeInference.IsIntegralExpression(operand);
 					if (comparisonBefore == false)
 					{
 						operand = GlobalMembers.StripOuterParentheses(operand);
@@ -464,19 +464,19 @@ internal static partial class _g1598
 			{
 				int operatorIndex = line.IndexOf('|', end);
 				string operand = GlobalMembers.GetNextExpression(line, operatorIndex, OperatorPrecedence.None).Trim();
-				bitwiseAfter = TypeInference.IsStringExpression(operand);
+				bitwiseAfter = TypeInference.IsIntegralExpression(operand);
 			}
 			else if (after == '&' && Extensions.StartsWithOrdinal(line.Substring(end).TrimStart(new char[] {}), "&&") == false)
 			{
 				int operatorIndex = line.IndexOf('&', end);
 				string operand = GlobalMembers.GetNextExpression(line, operatorIndex, OperatorPrecedence.None).Trim();
-				bitwiseAfter = TypeInference.IsStringExpression(operand);
+				bitwiseAfter = TypeInference.IsIntegralExpression(operand);
 			}
 			else if (after == '^')
 			{
 				int operatorIndex = line.IndexOf('^', end);
 				string operand = GlobalMembers.GetNextExpression(line, operatorIndex, OperatorPrecedence.None).Trim();
-				bitwiseAfter = TypeInference.IsStringExpression(operand);
+				bitwiseAfter = TypeInference.IsIntegralExpression(operand);
 			}
 			else if (after == '=')
 			{
@@ -487,7 +487,7 @@ internal static partial class _g1598
 					// the whole '==' or '!=' operator.
 					int operatorIndex = line.IndexOf('=', end) + 1;
 					string operand = GlobalMembers.GetNextExpression(line, operatorIndex, OperatorPrecedence.None).Trim();
-					comparisonAfter = TypeInference.IsStringExpression(operand);
+					comparisonAfter = TypeInference.IsIntegralExpression(operand);
 					if (comparisonAfter == false)
 					{
 						operand = GlobalMembers.StripOuterParentheses(operand);

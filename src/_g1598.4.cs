@@ -235,7 +235,7 @@ internal static partial class _g1598
 				}
 				if (replacement.Length == 0)
 				{
-					if (castFunction != "CStr" && TypeInference.IsCharValue(argument))
+					if (castFunction != "CStr" && TypeInference.IsStringExpression(argument))
 					{
 						replacement = LineConversion.GetParseMethod(castFunction);
 					}

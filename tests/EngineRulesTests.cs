@@ -363,4 +363,22 @@ public class EngineRulesTests
 		Assert.Contains("TriState = 1;", cs);
 		Assert.Contains(cs, l => l.StartsWith("//CONVERTER NOTE: This member was renamed"));
 	}
+
+	// TypeInference's first-commit ids (A numbering, the internal members of the B file in order):
+	// _g1021 is IsIntegralExpression, so an enum beside an integral operand of a bitwise or
+	// comparison operator is cast to int.
+	[Fact]
+	public void EnumsBesideIntegralOperandsAreCastToInt()
+	{
+		string[] cs = Convert("Enum Flags\nA = 1\nEnd Enum\nModule M\nSub S(ByVal mode As Flags, ByVal bits As Integer)\nbits = mode And bits\nIf bits = mode Then bits = 0\nEnd Sub\nEnd Module");
+		Assert.Contains("bits = (int)mode & bits;", cs);
+		Assert.Contains("if (bits == (int)mode)", cs);
+	}
+
+	// _g1019 is IsStringExpression: CInt of a String argument becomes its Parse method.
+	[Fact]
+	public void ConversionOfAStringArgumentUsesParse()
+	{
+		Assert.Contains("int k = int.Parse(s);", Convert("Sub S(ByVal s As String)\nDim k As Integer = CInt(s)\nEnd Sub"));
+	}
 }

@@ -42,7 +42,7 @@ internal class ConversionTarget {
         string underlyingType;
         // This test runs before the default and category work below, so an int? is classified as
         // an integral that is nullable, not as a generic type.
-        if (GenericSuffix.Length > 0 && TypeInference.IsValueMember(TypeName)) {
+        if (GenericSuffix.Length > 0 && TypeInference.IsNullableTypeName(TypeName)) {
             IsNullable = true;
             underlyingType = StaticVars.GetBaseTypeNameFromKey(GenericSuffix);
             if (TypeInference.GetDataType(underlyingType) != PrimitiveType.None) {
@@ -185,7 +185,7 @@ internal class ConversionTarget {
                 expression = expression.Insert(bracketIndex, " " + TypeName);
                 return true;
             }
-            if (IsChar && ArraySuffix == "[]" && TypeInference.IsCharValue(expression)) {
+            if (IsChar && ArraySuffix == "[]" && TypeInference.IsStringExpression(expression)) {
                 // A string literal of length 3 holds one character between its quotes, so it
                 // becomes a char literal. Any other string becomes .ToCharArray().
                 if (StringFunctions.IsStringLiteral(expression) && expression.Length == 3) {
@@ -772,7 +772,7 @@ internal class ConversionTarget {
         }
         // Any other string expression gives its first character, which fails at run time if the
         // string is empty.
-        if (TypeInference.IsCharValue(expression) && !StringFunctions.IsCharStringLiteral(expression)) {
+        if (TypeInference.IsStringExpression(expression) && !StringFunctions.IsCharStringLiteral(expression)) {
             expression = expression + "[0]";
             return true;
         }
@@ -838,7 +838,7 @@ internal class ConversionTarget {
         if (ConverterOptions.SuppressCasting) {
             return false;
         }
-        if (TypeInference.IsStringExpression(expression)) {
+        if (TypeInference.IsIntegralExpression(expression)) {
             expression = "(System.IntPtr)" + expression;
             return true;
         }
@@ -855,7 +855,7 @@ internal class ConversionTarget {
         if (ConverterOptions.SuppressCasting) {
             return false;
         }
-        if (TypeInference.IsStringExpression(expression)) {
+        if (TypeInference.IsIntegralExpression(expression)) {
             expression = "(System.UIntPtr)" + expression;
             return true;
         }
@@ -870,7 +870,7 @@ internal class ConversionTarget {
         if (TypeInference.TryGetExpressionType(expression.TrimStart(new char[] {
             '!',
             ' '
-        }), true, out exprType, out exprGenerics, out exprArray) && exprGenerics.Length > 0 && exprArray.Length == 0 && TypeInference.IsValueMember(exprType) && TypeInference.GetDataType(StaticVars.GetBaseTypeNameFromKey(exprGenerics)) == PrimitiveType.Boolean) {
+        }), true, out exprType, out exprGenerics, out exprArray) && exprGenerics.Length > 0 && exprArray.Length == 0 && TypeInference.IsNullableTypeName(exprType) && TypeInference.GetDataType(StaticVars.GetBaseTypeNameFromKey(exprGenerics)) == PrimitiveType.Boolean) {
             if (Extensions.StartsWith(expression.TrimStart(new char[] {
                 ' '
             }), '!')) {

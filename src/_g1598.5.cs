@@ -586,7 +586,7 @@ internal static partial class _g1598
 			{
 				selectInfo.Copyright_LorriVik_g1745 = conPre + typCastEq;
 			}
-			else if (typCastEq.Length > 0 && TypeInference.IsValueMember(conPre))
+			else if (typCastEq.Length > 0 && TypeInference.IsNullableTypeName(conPre))
 			{
 				//possibly contains a modulus or something...
 				string castType = BracketHelper.GetBracketContents (typCastEq, 0, BracketType.Angle).Trim ();

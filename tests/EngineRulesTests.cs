@@ -390,4 +390,14 @@ public class EngineRulesTests
 	{
 		Assert.Contains("int k = int.Parse(s);", Convert("Sub S(ByVal s As String)\nDim k As Integer = CInt(s)\nEnd Sub"));
 	}
+
+	// TypeInference's first-commit _g1026 is IsNullableTypeName: a Boolean? condition is compared
+	// with true or false.
+	[Fact]
+	public void NullableBooleanConditionsAreCompared()
+	{
+		string[] cs = Convert("Sub S(ByVal maybe As Boolean?, ByRef count As Integer)\nIf maybe Then count = 1\nIf Not maybe Then count = 2\nEnd Sub");
+		Assert.Contains("if (maybe == true)", cs);
+		Assert.Contains("if (maybe == false)", cs);
+	}
 }

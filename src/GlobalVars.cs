@@ -931,7 +931,7 @@ internal static class GlobalVars
                 string resolvedType = PreprocessDirectiveStack.GetGenericTypeParameterConverted (declaration._g1538.SecondaryStart);
                 if (resolvedType.Length > 0)
                 {
-                    GlobalMembers.SplitTypeName (resolvedType, out typeName, out typeModifier, out arraySuffix);
+                    GlobalMembers.SplitVbTypeName (resolvedType, out typeName, out typeModifier, out arraySuffix);
                     flag = false;
                 }
                 else
@@ -972,7 +972,7 @@ internal static class GlobalVars
                     if (resolvedParameterType.Length > 0)
                     {
                         string parameterType, parameterModifier, parameterSuffix;
-                        GlobalMembers.SplitTypeName (resolvedParameterType, out parameterType, out parameterModifier, out parameterSuffix);
+                        GlobalMembers.SplitVbTypeName (resolvedParameterType, out parameterType, out parameterModifier, out parameterSuffix);
                         copy._g1542 (parameterType, StaticVars.ConvertOfKeyToAngleBrackets (parameterModifier), GlobalMembers.ParenthesesToBrackets (parameterSuffix));
                     }
                 }
@@ -1011,7 +1011,7 @@ internal static class GlobalVars
             string resolvedType = PreprocessDirectiveStack.GetGenericTypeParameterConverted (declaration._g1538.SecondaryStart);
             if (resolvedType.Length > 0)
             {
-                GlobalMembers.SplitTypeName (resolvedType, out typeName, out typeModifier, out arraySuffix);
+                GlobalMembers.SplitVbTypeName (resolvedType, out typeName, out typeModifier, out arraySuffix);
                 flag = false;
             }
             else
@@ -1056,7 +1056,7 @@ internal static class GlobalVars
             string resolvedType = PreprocessDirectiveStack.GetGenericTypeParameterConverted (declaration._g1538.SecondaryStart);
             if (resolvedType.Length > 0)
             {
-                GlobalMembers.SplitTypeName (resolvedType, out typeName, out typeModifier, out arraySuffix);
+                GlobalMembers.SplitVbTypeName (resolvedType, out typeName, out typeModifier, out arraySuffix);
                 flag = false;
             }
             else

@@ -1718,7 +1718,7 @@ internal static partial class _g2024
 																{
 																	Int32 assignIndex = line.LastIndexOf('=');
 																	String assignedTarget = line.Substring(0, assignIndex).Trim();
-																	if (assignedTarget.Length > 0 && GlobalVars.IsVariable(assignedTarget))
+																	if (assignedTarget.Length > 0 && GlobalVars.MatchesLocal(assignedTarget))
 																	{
 																		Boolean isUnnecessary = false;
 

@@ -400,4 +400,19 @@ public class EngineRulesTests
 		Assert.Contains("if (maybe == true)", cs);
 		Assert.Contains("if (maybe == false)", cs);
 	}
+
+	// GlobalVars' first-commit _g2431 is MatchesLocal: under the option, only a local's assignment
+	// of Nothing with no later use before the method's end is dropped; a field's and a ByRef
+	// parameter's stay.
+	[Fact]
+	public void OnlyLocalsLoseUnusedAssignmentsOfNothing()
+	{
+		ConverterOptions.RemoveAssignmentsToNothing = true;
+		string[] cs;
+		try { cs = Convert("Class QzKeeper\nPrivate qzHeld As Object\nSub Drop(ByRef qzArg As Object)\nDim qzLoc As New Object()\nqzLoc.ToString()\nqzHeld = Nothing\nqzArg = Nothing\nqzLoc = Nothing\nEnd Sub\nEnd Class"); }
+		finally { ConverterOptions.RemoveAssignmentsToNothing = false; }
+		Assert.Contains("qzHeld = null;", cs);
+		Assert.Contains("qzArg = null;", cs);
+		Assert.DoesNotContain("qzLoc = null;", cs);
+	}
 }

@@ -65,9 +65,23 @@ public class ProjectTests
 					}
 			};
 			timer.Start();
-			job();
+			// The conversion's BackgroundWorker posts its completion to the current context, which is
+			// made to post to this thread: the job's DoEvents loop pumps it (Mono's WinForms context
+			// posts to the thread of its first control, another test's thread).
+			System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
+			WindowsFormsSynchronizationContext.AutoInstall = false;
+			System.Threading.SynchronizationContext.SetSynchronizationContext(new ThisThread());
+			try { job(); }
+			finally { System.Threading.SynchronizationContext.SetSynchronizationContext(previous); WindowsFormsSynchronizationContext.AutoInstall = true; }
 		}
 		return messages;
+	}
+
+	class ThisThread : System.Threading.SynchronizationContext
+	{
+		readonly Control invoker = new Control();
+		public ThisThread() { invoker.CreateControl(); }
+		public override void Post(System.Threading.SendOrPostCallback d, object state) { invoker.BeginInvoke(d, state); }
 	}
 
 	static void RunPasses(string source, string target, bool web)

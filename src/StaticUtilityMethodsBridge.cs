@@ -103,14 +103,14 @@ internal static class StaticUtilityMethodsBridge
 					// .user files are renamed as well as edited: first the source extension is
 					// swapped for the output extension, then the .vbdproj./.csdproj. part of the
 					// name.
-					StringFunctions.ReplaceWord(ref newFilePath, App.VBNETFileExtension, App.CSharpFileExtension, false, false, false);
+					StringFunctions.ReplaceWordAnywhere(ref newFilePath, App.VBNETFileExtension, App.CSharpFileExtension, false, false, false);
 					if (App.SourceLanguage == CodeLanguage.VBCode)
 					{
-						StringFunctions.ReplaceWord(ref newFilePath, ".vbdproj.", ".csdproj.", false, false, false);
+						StringFunctions.ReplaceWordAnywhere(ref newFilePath, ".vbdproj.", ".csdproj.", false, false, false);
 					}
 					else
 					{
-						StringFunctions.ReplaceWord(ref newFilePath, ".csdproj.", ".vbdproj.", false, false, false);
+						StringFunctions.ReplaceWordAnywhere(ref newFilePath, ".csdproj.", ".vbdproj.", false, false, false);
 					}
 				}
 				else if (StringFunctions.EndsWithWord(fileName, ".RESX", true, false))
@@ -122,8 +122,8 @@ internal static class StaticUtilityMethodsBridge
 			// Occurrences of the end path are turned back into the start path, once with
 			// backslashes and once with forward slashes, so paths written in either style are
 			// caught.
-			StringFunctions.ReplaceWord(ref fileContent, PathToConvertEnd, PathToConvertStart, true, false, false);
-			StringFunctions.ReplaceWord(ref fileContent, PathToConvertEnd.Replace("\\", "/"), PathToConvertStart.Replace("\\", "/"), true, false, false);
+			StringFunctions.ReplaceWordAnywhere(ref fileContent, PathToConvertEnd, PathToConvertStart, true, false, false);
+			StringFunctions.ReplaceWordAnywhere(ref fileContent, PathToConvertEnd.Replace("\\", "/"), PathToConvertStart.Replace("\\", "/"), true, false, false);
 			try
 			{
 				// The existing target is reset to Normal attributes before writing, so that a
@@ -161,14 +161,14 @@ internal static class StaticUtilityMethodsBridge
 		{
 			convertedFileContent = convertedFileContent.Replace(".csdproj", ".vbdproj");
 		}
-		StringFunctions.ReplaceWord(ref newFilePath, App.VBNETFileExtension, App.CSharpFileExtension, false, false, false);
+		StringFunctions.ReplaceWordAnywhere(ref newFilePath, App.VBNETFileExtension, App.CSharpFileExtension, false, false, false);
 		if (App.SourceLanguage == CodeLanguage.VBCode)
 		{
-			StringFunctions.ReplaceWord(ref newFilePath, ".vbdproj.", ".csdproj.", false, false, false);
+			StringFunctions.ReplaceWordAnywhere(ref newFilePath, ".vbdproj.", ".csdproj.", false, false, false);
 		}
 		else
 		{
-			StringFunctions.ReplaceWord(ref newFilePath, ".csdproj.", ".vbdproj.", false, false, false);
+			StringFunctions.ReplaceWordAnywhere(ref newFilePath, ".csdproj.", ".vbdproj.", false, false, false);
 		}
 		int urlPathIndex = StringFunctions.IndexOfInCode(convertedFileContent, "URLPath = ", 0, false, false, false);
 		// The test is "> 0" rather than "> -1", so a "URLPath = " that sits at the very start of
@@ -248,10 +248,10 @@ internal static class StaticUtilityMethodsBridge
 		}
 		// Spaces around "=" are collapsed first so that the language swaps below only have to
 		// match the compact "defaultLanguage=" form, quoted or bare.
-		StringFunctions.ReplaceWord(ref convertedFileContent, "defaultLanguage =", "defaultLanguage=", true, false, false);
-		StringFunctions.ReplaceWord(ref convertedFileContent, "defaultLanguage= ", "defaultLanguage=", true, false, false);
-		StringFunctions.ReplaceWord(ref convertedFileContent, "defaultLanguage=\"" + replaceCSharp + "\"", "defaultLanguage=\"" + replaceDotNet + "\"", true, false, false);
-		StringFunctions.ReplaceWord(ref convertedFileContent, "defaultLanguage=" + replaceCSharp, "defaultLanguage=" + replaceDotNet, true, false, false);
+		StringFunctions.ReplaceWordAnywhere(ref convertedFileContent, "defaultLanguage =", "defaultLanguage=", true, false, false);
+		StringFunctions.ReplaceWordAnywhere(ref convertedFileContent, "defaultLanguage= ", "defaultLanguage=", true, false, false);
+		StringFunctions.ReplaceWordAnywhere(ref convertedFileContent, "defaultLanguage=\"" + replaceCSharp + "\"", "defaultLanguage=\"" + replaceDotNet + "\"", true, false, false);
+		StringFunctions.ReplaceWordAnywhere(ref convertedFileContent, "defaultLanguage=" + replaceCSharp, "defaultLanguage=" + replaceDotNet, true, false, false);
 		// If the target provider is already present, the method returns early. This skips the
 		// provider swap and also the language= and extension= rewrites that follow, so the file
 		// keeps its other source-language markers.
@@ -264,8 +264,8 @@ internal static class StaticUtilityMethodsBridge
 			// The qualified name is replaced before the short name. In the other order the
 			// short-name pass would rewrite the tail of the qualified name and leave the namespace
 			// prefix behind.
-			StringFunctions.ReplaceWord(ref convertedFileContent, "VisualBasic.VBCodeProvider", "CSharp.CSharpCodeProvider", true, false, false);
-			StringFunctions.ReplaceWord(ref convertedFileContent, "VBCodeProvider", "CSharpCodeProvider", true, false, false);
+			StringFunctions.ReplaceWordAnywhere(ref convertedFileContent, "VisualBasic.VBCodeProvider", "CSharp.CSharpCodeProvider", true, false, false);
+			StringFunctions.ReplaceWordAnywhere(ref convertedFileContent, "VBCodeProvider", "CSharpCodeProvider", true, false, false);
 		}
 		else
 		{
@@ -273,29 +273,29 @@ internal static class StaticUtilityMethodsBridge
 			{
 				return;
 			}
-			StringFunctions.ReplaceWord(ref convertedFileContent, "CSharp.CSharpCodeProvider", "VisualBasic.VBCodeProvider", true, false, false);
-			StringFunctions.ReplaceWord(ref convertedFileContent, "CSharpCodeProvider", "VBCodeProvider", true, false, false);
+			StringFunctions.ReplaceWordAnywhere(ref convertedFileContent, "CSharp.CSharpCodeProvider", "VisualBasic.VBCodeProvider", true, false, false);
+			StringFunctions.ReplaceWordAnywhere(ref convertedFileContent, "CSharpCodeProvider", "VBCodeProvider", true, false, false);
 		}
 		// The bare single-language swap runs before the semicolon list swap. A list that begins
 		// with the source marker (for example "c#;cs;csharp") is therefore partly rewritten first,
 		// and the full-list patterns only match what is left unchanged.
-		StringFunctions.ReplaceWord(ref convertedFileContent, "language =", "language=", true, false, false);
-		StringFunctions.ReplaceWord(ref convertedFileContent, "language= ", "language=", true, false, false);
-		StringFunctions.ReplaceWord(ref convertedFileContent, "language=\"" + replaceCSharp + "\"", "language=\"" + replaceDotNet + "\"", true, false, false);
-		StringFunctions.ReplaceWord(ref convertedFileContent, "language=" + replaceCSharp, "language=" + replaceDotNet, true, false, false);
+		StringFunctions.ReplaceWordAnywhere(ref convertedFileContent, "language =", "language=", true, false, false);
+		StringFunctions.ReplaceWordAnywhere(ref convertedFileContent, "language= ", "language=", true, false, false);
+		StringFunctions.ReplaceWordAnywhere(ref convertedFileContent, "language=\"" + replaceCSharp + "\"", "language=\"" + replaceDotNet + "\"", true, false, false);
+		StringFunctions.ReplaceWordAnywhere(ref convertedFileContent, "language=" + replaceCSharp, "language=" + replaceDotNet, true, false, false);
 		if (App.SourceLanguage == CodeLanguage.CSharpCode)
 		{
-			StringFunctions.ReplaceWord(ref convertedFileContent, "language=\"c#;cs;csharp\"", "language=\"vb;vbs;visualbasic;vbscript\"", true, false, false);
-			StringFunctions.ReplaceWord(ref convertedFileContent, "language=c#;cs;csharp", "language=vb;vbs;visualbasic;vbscript", true, false, false);
+			StringFunctions.ReplaceWordAnywhere(ref convertedFileContent, "language=\"c#;cs;csharp\"", "language=\"vb;vbs;visualbasic;vbscript\"", true, false, false);
+			StringFunctions.ReplaceWordAnywhere(ref convertedFileContent, "language=c#;cs;csharp", "language=vb;vbs;visualbasic;vbscript", true, false, false);
 		}
 		else
 		{
-			StringFunctions.ReplaceWord(ref convertedFileContent, "language=\"vb;vbs;visualbasic;vbscript\"", "language=\"c#;cs;csharp\"", true, false, false);
-			StringFunctions.ReplaceWord(ref convertedFileContent, "language=vb;vbs;visualbasic;vbscript", "language=c#;cs;csharp", true, false, false);
+			StringFunctions.ReplaceWordAnywhere(ref convertedFileContent, "language=\"vb;vbs;visualbasic;vbscript\"", "language=\"c#;cs;csharp\"", true, false, false);
+			StringFunctions.ReplaceWordAnywhere(ref convertedFileContent, "language=vb;vbs;visualbasic;vbscript", "language=c#;cs;csharp", true, false, false);
 		}
-		StringFunctions.ReplaceWord(ref convertedFileContent, "extension =", "extension=", true, false, false);
-		StringFunctions.ReplaceWord(ref convertedFileContent, "extension= ", "extension=", true, false, false);
-		StringFunctions.ReplaceWord(ref convertedFileContent, "extension=\"" + App.VBNETFileExtension + "\"", "extension=\"" + App.CSharpFileExtension + "\"", true, false, false);
-		StringFunctions.ReplaceWord(ref convertedFileContent, "extension=" + App.VBNETFileExtension, "extension=" + App.CSharpFileExtension, true, false, false);
+		StringFunctions.ReplaceWordAnywhere(ref convertedFileContent, "extension =", "extension=", true, false, false);
+		StringFunctions.ReplaceWordAnywhere(ref convertedFileContent, "extension= ", "extension=", true, false, false);
+		StringFunctions.ReplaceWordAnywhere(ref convertedFileContent, "extension=\"" + App.VBNETFileExtension + "\"", "extension=\"" + App.CSharpFileExtension + "\"", true, false, false);
+		StringFunctions.ReplaceWordAnywhere(ref convertedFileContent, "extension=" + App.VBNETFileExtension, "extension=" + App.CSharpFileExtension, true, false, false);
 	}
 }

@@ -176,6 +176,7 @@ public class ProjectTests
 		File.WriteAllText(Path.Combine(source, "Util.vb"), "Public Module Util\r\nEnd Module\r\n");
 		File.WriteAllText(Path.Combine(source, "Default.aspx"), "<%@ Page Language=\"VB\" CodeFile=\"Default.aspx.vb\" Inherits=\"_Default\" %>\r\n");
 		File.WriteAllText(Path.Combine(source, "Default.aspx.vb"), "Partial Class _Default\r\n    Inherits System.Web.UI.Page\r\nEnd Class\r\n");
+		File.WriteAllText(Path.Combine(source, "Web.config"), "<compiler language=\"vb\" type=\"Microsoft.VisualBasic.VBCodeProvider, System\" />");
 		WriteProject(Path.Combine(source, "Lib"), "Lib");
 		int files = 0, lines = 0, converted = 0;
 		bool inAppCode = false;
@@ -197,6 +198,8 @@ public class ProjectTests
 			Assert.False(File.Exists(Path.Combine(target, "Default.aspx")));
 			Assert.True(File.Exists(Path.Combine(target, "Lib", "Lib.csproj")));
 			Assert.True(File.Exists(Path.Combine(target, "Lib", "Module1.cs")));
+			// Config files name the C# compiler, inside their quoted attributes too.
+			Assert.Contains("type=\"Microsoft.CSharp.CSharpCodeProvider, System\"", File.ReadAllText(Path.Combine(target, "Web.config")));
 		}
 		finally
 		{

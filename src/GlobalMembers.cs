@@ -1938,7 +1938,7 @@ internal static class GlobalMembers
                         int fromIndex = StringFunctions.IndexOfUnqualifiedWord(expression, "from", 0, false, false, false);
                         if (fromIndex > -1 && fromIndex < position)
                         {
-                            if ((word[0] == 'o' || word[0] == 'O') && StringFunctions.StartsWithWord(expression.Substring(position).TrimStart(), "Order By", false, false) || C_Sharp_Keywords.IsVisualBasicKeyword(word) || C_Sharp_Keywords.IsCSharpKeywordInViewersOnlyCase(word))
+                            if ((word[0] == 'o' || word[0] == 'O') && StringFunctions.StartsWithWord(expression.Substring(position).TrimStart(), "Order By", false, false) || C_Sharp_Keywords.IsVisualBasicLinqKeyword(word) || C_Sharp_Keywords.IsCSharpKeywordInViewersOnlyCase(word))
                             {
                                 endIndex = position - 1;
                                 if (expression[endIndex] == ' ')

@@ -1763,7 +1763,7 @@ internal static void MarkOverloadedMember(List<VariableDefinition> members, Vari
 }
 internal static void ConvertFunctionNameAssignment(List<string> lines, ref string line, int lineIndex, string functionName, string returnVariable, bool inMethodLocal)
 {
-    if(C_Sharp_Keywords.IsVisualBasicKeyword(functionName))
+    if(C_Sharp_Keywords.IsVisualBasicLinqKeyword(functionName))
     {
         if(StringFunctions.IndexOfUnqualifiedWordChecked(line, Keywords.From, 0, false) > -1 || StringFunctions.IndexOfUnqualifiedWordChecked(line, Keywords.Aggregate, 0, false) > -1)
         {
@@ -2539,7 +2539,7 @@ internal static bool IsFunctionNameUsedAsVariable(List<string> lines, string fun
     bool isSpecial = false;
     bool inANestedIf = false;
     Stack<string> methodLocalStack = null;
-    bool isStandardTypeForVB = C_Sharp_Keywords.IsVisualBasicKeyword(functionName);
+    bool isStandardTypeForVB = C_Sharp_Keywords.IsVisualBasicLinqKeyword(functionName);
     for(int i = lineIndex;i < lines.Count;i++)
     {
         string s = lines[i].Trim();
@@ -3057,7 +3057,7 @@ internal static void ConvertAttribute(ref string attribute)
                         StringFunctions.ReplaceWord(ref argument, ":=", "=", false, false, true);
                         int equalsIndex = argument.IndexOf('=');
                         string argumentName = argument.Substring(0, equalsIndex);
-                        if(C_Sharp_Keywords.IsJavaKeyword(argumentName))
+                        if(C_Sharp_Keywords.IsVisualBasicKeyword(argumentName))
                         {
                             // An argument name that passes this check gets a leading '@', which is
                             // valid in both languages.

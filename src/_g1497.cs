@@ -109,7 +109,7 @@ internal static class _g1497
 					line = line.Remove(bracketIndex, 1);
 					if (C_Sharp_Keywords.IsConvertedCodeKeyword(attrib))
 						line = line.Substring(0, bracketIndex) + "@" + line.Substring(bracketIndex).TrimStart();
-					else if (C_Sharp_Keywords.IsJavaKeyword(attrib))
+					else if (C_Sharp_Keywords.IsVisualBasicKeyword(attrib))
 					{
 						if (!TypeInference.IsUnsignedType(attrib) && attrib != "Enum" || (i - 1 >= line.Length || line[i - 1] != '.' || !char.IsUpper(attrib[0])) && !StringFunctions.EndsWithWord(line.Substring(0, bracketIndex), " As ") && !StringFunctions.EndsWithWord(line.Substring(0, bracketIndex), " New "))
 							line = line.Substring(0, bracketIndex) + "@" + line.Substring(bracketIndex).TrimStart();
@@ -424,14 +424,14 @@ internal static class _g1497
 						// Joining a continued line: after '.' or '(' the pieces are glued with no
 						// space. A next line that starts with '.' is glued to the previous one
 						// unless that one ends in ',' or '{'. The trailing space is kept only when
-						// the previous line ends with a word that C_Sharp_Keywords.IsJavaKeyword accepts. In all
+						// the previous line ends with a word that C_Sharp_Keywords.IsVisualBasicKeyword accepts. In all
 						// other cases the original spacing is kept.
 						if (Extensions.EndsWith(lineBeforeMultiLineSplit.TrimEnd(), '.') || Extensions.EndsWith(lineBeforeMultiLineSplit.TrimEnd(), '('))
 							quickLine = lineBeforeMultiLineSplit.TrimEnd() + quickLine.Trim();
 						else if (Extensions.StartsWith(quickLine.TrimStart(), '.') && !Extensions.EndsWith(lineBeforeMultiLineSplit.TrimEnd(), ',') && !Extensions.EndsWith(lineBeforeMultiLineSplit.TrimEnd(), '{'))
 						{
 							string letter = IdentifierHelper.GetTrailingQualifiedIdentifier(lineBeforeMultiLineSplit.TrimEnd());
-							if (letter.Length > 0 && C_Sharp_Keywords.IsJavaKeyword(letter))
+							if (letter.Length > 0 && C_Sharp_Keywords.IsVisualBasicKeyword(letter))
 								quickLine = lineBeforeMultiLineSplit + quickLine.Trim();
 							else
 								quickLine = lineBeforeMultiLineSplit.TrimEnd() + quickLine.Trim();
@@ -1036,7 +1036,7 @@ internal static class _g1497
 							if (colonIndex == quickLine.Length - 1)
 							{
 								var labelVal = quickLine.Substring(0, colonIndex).Trim();
-								if ((!IdentifierHelper.IsValidIdentifier(labelVal) || C_Sharp_Keywords.IsJavaKeyword(labelVal)) && !NumberUtilities.IsIntegerLiteral(labelVal))
+								if ((!IdentifierHelper.IsValidIdentifier(labelVal) || C_Sharp_Keywords.IsVisualBasicKeyword(labelVal)) && !NumberUtilities.IsIntegerLiteral(labelVal))
 									quickLine = quickLine.TrimEnd(':').TrimEnd();
 							}
 							else if (StringFunctions.IndexOfInCode(quickLine, "Assembly:", 0) == -1 && StringFunctions.NextNonWhitespaceChar(quickLine, colonIndex + 1) != '=' && !cGeneral2.PositionIsInsideDateLiteral(quickLine, colonIndex))
@@ -1068,7 +1068,7 @@ internal static class _g1497
 								{
 									// A single identifier before the colon is a label, so the
 									// colon stays and the rest goes on a new line.
-									if (IdentifierHelper.IsValidIdentifier(prevPart.Trim()) && !C_Sharp_Keywords.IsJavaKeyword(prevPart.Trim()))
+									if (IdentifierHelper.IsValidIdentifier(prevPart.Trim()) && !C_Sharp_Keywords.IsVisualBasicKeyword(prevPart.Trim()))
 										quickLine = quickLine.Substring(0, colonIndex + 1);
 									else
 										quickLine = quickLine.Substring(0, colonIndex).TrimEnd(' ');

@@ -415,4 +415,22 @@ public class EngineRulesTests
 		Assert.Contains("qzArg = null;", cs);
 		Assert.DoesNotContain("qzLoc = null;", cs);
 	}
+
+	// C_Sharp_Keywords' first-commit _g551 is IsVisualBasicKeyword: a line ending in a VB keyword
+	// keeps its space before a continued '.' line.
+	[Fact]
+	public void AContinuedLineAfterAVisualBasicKeywordKeepsItsSpace()
+	{
+		string[] cs = Convert("Class QzWithHolder\nFunction QzHash() As Integer\nWith Me\nReturn _\n.GetHashCode()\nEnd With\nEnd Function\nEnd Class");
+		Assert.Contains("return this.GetHashCode();", cs);
+	}
+
+	// _g553 is IsVisualBasicLinqKeyword: a function named as a query keyword is not read (nor
+	// replaced) in the lines holding a query.
+	[Fact]
+	public void AFunctionNamedAsAQueryKeywordLeavesTheQueryAlone()
+	{
+		string[] cs = Convert("Class QzTakerHolder\nPrivate qzNums As Integer() = {1, 2}\nFunction Take() As Integer\nDim qzQ = From qzV In qzNums Take 1\nConsole.WriteLine(qzQ.Count())\nTake = qzQ.First()\nEnd Function\nEnd Class");
+		Assert.DoesNotContain(cs, l => l.Contains("tempTake"));
+	}
 }

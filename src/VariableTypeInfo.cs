@@ -305,7 +305,7 @@ internal class VariableTypeInfo
             }
             else
             {
-                var resolvedName = FrameworkTypeInfo.ProjectTypes._g106(Text, GenericCount);
+                var resolvedName = FrameworkTypeInfo.AssemblyTypes._g106(Text, GenericCount);
                 if (resolvedName.Length > 0)
                 {
                     referencedName = resolvedName;
@@ -313,7 +313,7 @@ internal class VariableTypeInfo
                 }
                 else
                 {
-                    resolvedName = FrameworkTypeInfo.AssemblyTypes._g106(Text, GenericCount);
+                    resolvedName = FrameworkTypeInfo.ProjectTypes._g106(Text, GenericCount);
                     if (resolvedName.Length > 0)
                     {
                         frameworkName = resolvedName;
@@ -331,15 +331,15 @@ internal class VariableTypeInfo
         }
         else if (isFrameworkType)
         {
-            IsEnum = FrameworkTypeInfo.AssemblyTypes.IsEnumType(frameworkName);
+            IsEnum = FrameworkTypeInfo.ProjectTypes.IsEnumType(frameworkName);
             if (IsEnum)
             {
                 IsStruct = false;
             }
             else
             {
-                IsStruct = FrameworkTypeInfo.AssemblyTypes.IsStructureType(frameworkName);
-                if (isDelegate || FrameworkTypeInfo.AssemblyTypes.IsDelegate(frameworkName, GenericCount))
+                IsStruct = FrameworkTypeInfo.ProjectTypes.IsStructureType(frameworkName);
+                if (isDelegate || FrameworkTypeInfo.ProjectTypes.IsDelegate(frameworkName, GenericCount))
                 {
                     IsDelegate = true;
                     if (Text == "System.Delegate")
@@ -358,31 +358,31 @@ internal class VariableTypeInfo
                     // && binds tighter than ||, so a type the catalog reports as enumerable counts
                     // even without generic arguments.
                     if (hasGenerics && frameworkName == "System.Collections.Generic.IEnumerable"
-                        || FrameworkTypeInfo.AssemblyTypes.IsEnumerable(frameworkName))
+                        || FrameworkTypeInfo.ProjectTypes.IsEnumerable(frameworkName))
                     {
                         IsEnumerable = true;
                     }
                 }
                 // Indexers are copied even for delegates, so HasIndexer depends only on what the
                 // catalog returns.
-                AddIndexerCopies(FrameworkTypeInfo.AssemblyTypes.GetIndexers(frameworkName));
+                AddIndexerCopies(FrameworkTypeInfo.ProjectTypes.GetIndexers(frameworkName));
             }
         }
         else if (isReferencedType)
         {
-            IsEnum = FrameworkTypeInfo.ProjectTypes.IsEnumType(referencedName);
+            IsEnum = FrameworkTypeInfo.AssemblyTypes.IsEnumType(referencedName);
             if (IsEnum)
             {
                 IsStruct = false;
             }
             else
             {
-                IsStruct = FrameworkTypeInfo.ProjectTypes.IsStructureType(referencedName);
-                if (isDelegate || FrameworkTypeInfo.ProjectTypes.IsDelegate(referencedName, GenericCount))
+                IsStruct = FrameworkTypeInfo.AssemblyTypes.IsStructureType(referencedName);
+                if (isDelegate || FrameworkTypeInfo.AssemblyTypes.IsDelegate(referencedName, GenericCount))
                     IsDelegate = true;
-                else if (FrameworkTypeInfo.ProjectTypes.IsEnumerable(referencedName))
+                else if (FrameworkTypeInfo.AssemblyTypes.IsEnumerable(referencedName))
                     IsEnumerable = true;
-                AddIndexerCopies(FrameworkTypeInfo.ProjectTypes.GetIndexers(referencedName));
+                AddIndexerCopies(FrameworkTypeInfo.AssemblyTypes.GetIndexers(referencedName));
             }
         }
         else if (isUserType)
@@ -406,12 +406,12 @@ internal class VariableTypeInfo
             if (!IsEnum)
             {
                 if (isDelegate || DelegateTypeNames.Contains(Text) || CodeDetailsPass.IsDelegate(Text, GenericCount)
-                    || FrameworkTypeInfo.AssemblyTypes.IsDelegate(Text, GenericCount) || FrameworkTypeInfo.ProjectTypes.IsDelegate(Text, GenericCount))
+                    || FrameworkTypeInfo.ProjectTypes.IsDelegate(Text, GenericCount) || FrameworkTypeInfo.AssemblyTypes.IsDelegate(Text, GenericCount))
                 {
                     IsDelegate = true;
                 }
                 else if (hasGenerics && ShortName == "IEnumerable" || TypeMembers.ImplementsType(Text, GenericCount, "IEnumerable")
-                    || FrameworkTypeInfo.AssemblyTypes.IsEnumerable(Text) || FrameworkTypeInfo.ProjectTypes.IsEnumerable(Text))
+                    || FrameworkTypeInfo.ProjectTypes.IsEnumerable(Text) || FrameworkTypeInfo.AssemblyTypes.IsEnumerable(Text))
                 {
                     IsEnumerable = true;
                 }
@@ -451,13 +451,13 @@ internal class VariableTypeInfo
         }
         else if (isFrameworkType)
         {
-            if (FrameworkTypeInfo.AssemblyTypes.TryGetParameters(frameworkName, GenericCount, out methods) && methods != null)
+            if (FrameworkTypeInfo.ProjectTypes.TryGetParameters(frameworkName, GenericCount, out methods) && methods != null)
             {
                 foreach (var method in methods)
                     AddMethod(method);
             }
         }
-        else if (isReferencedType && FrameworkTypeInfo.ProjectTypes.TryGetParameters(referencedName, GenericCount, out methods) && methods != null)
+        else if (isReferencedType && FrameworkTypeInfo.AssemblyTypes.TryGetParameters(referencedName, GenericCount, out methods) && methods != null)
         {
             foreach (var method in methods)
                 AddMethod(method);
@@ -553,7 +553,7 @@ internal class VariableTypeInfo
         {
             if (StaticArrayMethods == null)
             {
-                FrameworkTypeInfo.AssemblyTypes.TryGetParameters("System.Array", 0, out StaticArrayMethods);
+                FrameworkTypeInfo.ProjectTypes.TryGetParameters("System.Array", 0, out StaticArrayMethods);
             }
             return StaticArrayMethods;
         }

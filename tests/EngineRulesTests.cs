@@ -433,4 +433,13 @@ public class EngineRulesTests
 		string[] cs = Convert("Class QzTakerHolder\nPrivate qzNums As Integer() = {1, 2}\nFunction Take() As Integer\nDim qzQ = From qzV In qzNums Take 1\nConsole.WriteLine(qzQ.Count())\nTake = qzQ.First()\nEnd Function\nEnd Class");
 		Assert.DoesNotContain(cs, l => l.Contains("tempTake"));
 	}
+
+	// FrameworkTypeInfo.ProjectTypes holds the framework catalogs (_g297, chosen by _g142): a
+	// variable typed by a full System. name is asked of it, so a framework enum compares as int.
+	[Fact]
+	public void AFullyQualifiedFrameworkEnumComparesAsInt()
+	{
+		string[] cs = Convert("Class QzKeyHolder\nSub QzPress()\nDim qzKey As System.Windows.Forms.Keys = System.Windows.Forms.Keys.A\nIf qzKey = 65 Then QzPress()\nEnd Sub\nEnd Class");
+		Assert.Contains("if ((int)qzKey == 65)", cs);
+	}
 }

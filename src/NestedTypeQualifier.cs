@@ -307,11 +307,11 @@ internal static class NestedTypeQualifier
 		{
 			return potentialMatches;
 		}
-		if (FrameworkTypeInfo.AssemblyTypes.TryGetParameterNames(fullTypeCode, lineNum, out potentialMatches))
+		if (FrameworkTypeInfo.ProjectTypes.TryGetParameterNames(fullTypeCode, lineNum, out potentialMatches))
 		{
 			return potentialMatches;
 		}
-		if (FrameworkTypeInfo.ProjectTypes.TryGetParameterNames(fullTypeCode, lineNum, out potentialMatches))
+		if (FrameworkTypeInfo.AssemblyTypes.TryGetParameterNames(fullTypeCode, lineNum, out potentialMatches))
 		{
 			return potentialMatches;
 		}

@@ -314,8 +314,8 @@ namespace LorriVik
                                 // framework tables and then the project tables, so a member
                                 // constant reads the same way the switch labels will.
                                 CodeDetailsPass.AdjustModuleTypeReferences(ref line, moduleName, false, true);
-                                FrameworkTypeInfo.AssemblyTypes.Copyright_LorriVik_g105(ref line, moduleName, false, true);
                                 FrameworkTypeInfo.ProjectTypes.Copyright_LorriVik_g105(ref line, moduleName, false, true);
+                                FrameworkTypeInfo.AssemblyTypes.Copyright_LorriVik_g105(ref line, moduleName, false, true);
 
                                 // "Case Is = 5" becomes "Case 5". Only single-value cases are
                                 // handled, because a comma could mean several Is clauses.
@@ -1559,9 +1559,9 @@ namespace LorriVik
                                     // it.
                                     if (!found && argument.IndexOf('.') > -1)
                                     {
-                                        found = FrameworkTypeInfo.ProjectTypes.TryGetMemberInfo(argument, out isKnown, out isFunctionCall, out isMember, out isProperty, out isIndexed);
+                                        found = FrameworkTypeInfo.AssemblyTypes.TryGetMemberInfo(argument, out isKnown, out isFunctionCall, out isMember, out isProperty, out isIndexed);
                                         if (!found)
-                                            FrameworkTypeInfo.AssemblyTypes.TryGetMemberInfo(argument, out isKnown, out isFunctionCall, out isMember, out isProperty, out isIndexed);
+                                            FrameworkTypeInfo.ProjectTypes.TryGetMemberInfo(argument, out isKnown, out isFunctionCall, out isMember, out isProperty, out isIndexed);
                                     }
                                 }
                             }
@@ -1734,11 +1734,11 @@ namespace LorriVik
 
             if (typeName.Length > 0)
             {
-                delegateType = FrameworkTypeInfo.ProjectTypes.GetEventDelegateType(typeName, eventName);
+                delegateType = FrameworkTypeInfo.AssemblyTypes.GetEventDelegateType(typeName, eventName);
                 if (delegateType.Length > 0)
                     return delegateType;
 
-                delegateType = FrameworkTypeInfo.AssemblyTypes.GetEventDelegateType(typeName, eventName);
+                delegateType = FrameworkTypeInfo.ProjectTypes.GetEventDelegateType(typeName, eventName);
                 if (delegateType.Length > 0)
                     return delegateType;
             }

@@ -24,7 +24,7 @@ internal static class BinarySearchExpression
                         if (StringFunctions.CharAt(text, cStart + 1) != ']') // an empty array - leave as is
                         {
                             int squareCloseIndex;
-                            int rCloseIndex = BracketHelper.FindMatchingClose(text, cStart, BracketType.Square, item._ArrayLevel, out squareCloseIndex);
+                            int rCloseIndex = BracketHelper.FindChainedClose(text, cStart, BracketType.Square, item._ArrayLevel, out squareCloseIndex);
                             if (rCloseIndex > -1)
                             {
                                 LineConversion.ConvertIndexesToInt(ref text, cStart, ref rCloseIndex);

@@ -197,26 +197,6 @@ internal static class BracketHelper
                 return -1;
         }
     }
-    /// <summary>
-    /// The close of a run of adjacent bracket groups that starts at openIndex ("[1][2]"), taking at
-    /// most maxGroups groups; groupCount tells how many were taken. -1 when the first group is not
-    /// closed.
-    /// </summary>
-    internal static int FindMatchingClose(string text, int openIndex, BracketType bracketType, int maxGroups, out int groupCount)
-    {
-        groupCount = 0;
-        int lastClose = -1;
-        int close = FindMatchingClose(text, openIndex, bracketType);
-        while (close > -1)
-        {
-            groupCount++;
-            lastClose = close;
-            if (groupCount >= maxGroups || close + 1 >= text.Length || text[close + 1] != text[openIndex])
-                break;
-            close = FindMatchingClose(text, close + 1, bracketType);
-        }
-        return lastClose;
-    }
     [System.Diagnostics.DebuggerStepThrough]
     internal static int FindMatchingOpen(string text, int closeIndex, BracketType bracketType)
     {

@@ -270,7 +270,7 @@ internal static class TypeInference
 					string owner = expression.Substring(0, lastDot);
 					// A matched member name counts only when its owner is not recognized by
 					// _g1888._g81.
-					if(!FrameworkTypeInfo.IsKnownType(owner))
+					if(!CommonConverter.IsEnumType(owner))
 					{
 						return true;
 					}
@@ -399,7 +399,7 @@ internal static class TypeInference
 
 					string owner = expression.Substring(0, lastDot);
 
-					if(!FrameworkTypeInfo.IsKnownType(owner))
+					if(!CommonConverter.IsEnumType(owner))
 					{
 						return true;
 					}
@@ -414,7 +414,7 @@ internal static class TypeInference
 
 					string owner = expression.Substring(0, lastDot);
 
-					if(!FrameworkTypeInfo.IsKnownType(owner))
+					if(!CommonConverter.IsEnumType(owner))
 					{
 						return true;
 					}

@@ -442,4 +442,13 @@ public class EngineRulesTests
 		string[] cs = Convert("Class QzKeyHolder\nSub QzPress()\nDim qzKey As System.Windows.Forms.Keys = System.Windows.Forms.Keys.A\nIf qzKey = 65 Then QzPress()\nEnd Sub\nEnd Class");
 		Assert.Contains("if ((int)qzKey == 65)", cs);
 	}
+
+	// TypeInference's first-commit _g1888._g81 is the enum test (the B twin's line that _g1598.3.cs
+	// writes as CommonConverter.IsEnumType): a code enum's member named Visible is no Boolean.
+	[Fact]
+	public void AnEnumMemberNamedAsABooleanPropertyIsNoBoolean()
+	{
+		string[] cs = Convert("Enum QzShowState\nVisible\nHidden\nEnd Enum\nClass QzShowHolder\nSub QzFlip()\nDim qzBits As Integer = Not QzShowState.Visible\nEnd Sub\nEnd Class");
+		Assert.Contains("int qzBits = ~QzShowState.Visible;", cs);
+	}
 }

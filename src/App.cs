@@ -221,6 +221,23 @@ internal static class App
 
 	#endregion
 
+	#region LatestBuildDate
+
+	internal static string LatestBuildDate
+	{
+		get
+		{
+			string latestBuildDate = CompanyLinks.LatestBuildDate;
+			if (latestBuildDate.Length == 0)
+			{
+				return notAvailable;
+			}
+			return latestBuildDate;
+		}
+	}
+
+	#endregion
+
 	#region NewVersionWebAddress
 
 	internal static string NewVersionWebAddress

@@ -178,7 +178,7 @@ internal partial class frmMain
     /// </summary>
     private void SetNewBuildButtonVisibility()
     {
-        string latestBuildDate = CompanyLinks.LatestBuildDate;
+        string latestBuildDate = App.LatestBuildDate;
         if (latestBuildDate.Length > 0 && latestBuildDate != "<not available>")
         {
             string currentBuildDate = App.BuildDate;

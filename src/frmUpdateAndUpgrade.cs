@@ -43,7 +43,7 @@ internal class frmUpdateAndUpgrade : System.Windows.Forms.Form
         // the stored setting unchanged.
         chkBypassUpgradeNotification.Visible = showBypassOption;
 
-        lblLatestBuildDate.Text = "The latest available build date is " + CompanyLinks.LatestBuildDate + ".";
+        lblLatestBuildDate.Text = "The latest available build date is " + App.LatestBuildDate + ".";
         lblBuildDateOfUserVersion.Text = "The build date of the version you are using is " + App.BuildDate + ".";
 
         if (App.IsFreemium)

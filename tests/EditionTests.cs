@@ -398,23 +398,36 @@ public class EditionTests : IClassFixture<EditionStandIns>, IDisposable
 	}
 
 	[Fact]
-	public void BuildDateIsReadFromEitherSentenceAndIsEmptyWithoutTheSite()
+	public void BuildDateIsReadFromEitherSentence()
 	{
 		string page = "<p>The current version of <b>P</b> is 2.1. The latest build is May 4, 2026.</p>";
 		Assert.Equal(page.IndexOf("May"), CompanyLinks.FindBuildInfoStart(page, "P", CompanyLinks.FindCurrentVersionStart(page, "P")));
 		string older = "The latest build date for <b>Q</b> is June 1, 2025.";
 		Assert.Equal(older.IndexOf("June"), CompanyLinks.FindBuildInfoStart(older, "Q", CompanyLinks.FindCurrentVersionStart(older, "Q")));
 		Assert.Equal(-1, CompanyLinks.FindBuildInfoStart(page, "Q", CompanyLinks.FindCurrentVersionStart(page, "Q")));
+	}
+
+	// E8/E9 without the site: the updates box says the latest date is not available, and the
+	// new-build button stays hidden.
+	[Fact]
+	public void E8_E9_WithoutTheSiteTheLatestBuildDateIsNotAvailable()
+	{
 		string site = Environment.GetEnvironmentVariable("CONVERTER_SITE_URL");
 		Environment.SetEnvironmentVariable("CONVERTER_SITE_URL", "http://127.0.0.1:9");
+		string latest = null;
 		try
 		{
-			Assert.Equal("", CompanyLinks.LatestBuildDate);
+			using (var window = Window())
+			{
+				Assert.False(Item<ToolStripButton>(window, "tbNewBuild").Visible);
+				Answer(Item<ToolStripMenuItem>(window, "mnuUpdates").PerformClick, f => { latest = TextOf(f, "lblLatestBuildDate"); f.Close(); });
+			}
 		}
 		finally
 		{
 			Environment.SetEnvironmentVariable("CONVERTER_SITE_URL", site);
 		}
+		Assert.Equal("The latest available build date is <not available>.", latest);
 	}
 
 	[Fact]

@@ -623,7 +623,9 @@ internal static partial class _g2024
 																delegateParser.addMissingParentheses(ref line, isPartialPass);
 
 																PreprocessDirectiveStack.SetStackGenericTypeParameters(line);
+																StatementConverter.ConvertGenericParameters(ref line, out string constraints);
 																delegateParser.convert(modifiers, ref line, false, false, state._g2097, false, isWebPage, declarationFlag, PreprocessDirectiveStack.GetTypeName(), true, false, output, null, -1);
+																line += constraints;
 																PreprocessDirectiveStack.ClearStackGenericTypeParameters();
 
 																// The keyword of the converted delegate declaration

@@ -451,4 +451,22 @@ public class EngineRulesTests
 		string[] cs = Convert("Enum QzShowState\nVisible\nHidden\nEnd Enum\nClass QzShowHolder\nSub QzFlip()\nDim qzBits As Integer = Not QzShowState.Visible\nEnd Sub\nEnd Class");
 		Assert.Contains("int qzBits = ~QzShowState.Visible;", cs);
 	}
+
+	// An event's delegate type is read as the first-commit GetFirstTerm (IdentifierHelper.
+	// GetLeadingQualifiedIdentifier), so it stops at "(Of" and its type arguments follow it.
+	[Fact]
+	public void AnEventOfAGenericDelegateTypeKeepsItsTypeArguments()
+	{
+		string[] cs = Convert("Class QzSource\nPublic Event QzChanged As EventHandler(Of QzChangedEventArgs)\nEnd Class");
+		Assert.Contains("public event EventHandler<QzChangedEventArgs> QzChanged;", cs);
+	}
+
+	// Declarations: a generic delegate's own type parameters become <T>, as a method header's do.
+	[Fact]
+	public void GenericDelegatesGetTypeParameters()
+	{
+		string[] cs = Convert("Class QzHolder\nPublic Delegate Function QzTransform(Of T)(ByVal item As T) As T\nPublic Delegate Sub QzNotify(Of T)(ByVal item As T)\nEnd Class");
+		Assert.Contains("public delegate T QzTransform<T>(T item);", cs);
+		Assert.Contains("public delegate void QzNotify<T>(T item);", cs);
+	}
 }

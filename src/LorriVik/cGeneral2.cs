@@ -869,7 +869,7 @@ namespace LorriVik
 
             handlerTypeName = "";
             int typeStart = asPos + Keywords.As.Length;
-            delegateTypeName = StringFunctions.FirstWord(lineText.Substring(typeStart).Trim());
+            delegateTypeName = IdentifierHelper.GetLeadingQualifiedIdentifier(lineText.Substring(typeStart).Trim());
             eventName = StringFunctions.LastWord(lineText.Substring(0, asPos)).Trim();
             int typePos = Extensions.IndexOfOrdinal(lineText, delegateTypeName, typeStart);
             int afterType = typePos + delegateTypeName.Length;
@@ -1380,7 +1380,7 @@ namespace LorriVik
             //query expressions
             if (StringFunctions.IndexOfInCode(lineText, Keywords.From, 0) > -1 || StringFunctions.IndexOfInCode(lineText, Keywords.Aggregate, 0) > -1)
             {
-                if (StringFunctions.FirstWord(lineText.Substring(idx + 1)) == "Group")
+                if (IdentifierHelper.GetLeadingQualifiedIdentifier(lineText.Substring(idx + 1)) == "Group")
                     return false;
 
                 string rangeVariable = IdentifierHelper.GetTrailingQualifiedIdentifier(lineText.Substring(0, idx));

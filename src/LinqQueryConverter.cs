@@ -1858,7 +1858,7 @@ internal static class LinqQueryConverter
 		{ StringFunctions.CapitalizeFirst(Keywords.Ascending), Keywords.Ascending },
 		{ StringFunctions.CapitalizeFirst(Keywords.By), Keywords.By },
 		{ StringFunctions.CapitalizeFirst(Keywords.Descending), Keywords.Descending },
-		{ StringFunctions.CapitalizeFirst(Keywords.Distinct), Keywords.Distinct },
+		{ StringFunctions.CapitalizeFirst(Keywords.EqualsKeyword), Keywords.EqualsKeyword },
 		{ StringFunctions.CapitalizeFirst(Keywords.From), Keywords.From },
 		{ StringFunctions.CapitalizeFirst(Keywords.Group), Keywords.Group },
 		{ StringFunctions.CapitalizeFirst(Keywords.In), Keywords.In },

@@ -451,4 +451,13 @@ public class EngineRulesTests
 		string[] cs = Convert("Enum QzShowState\nVisible\nHidden\nEnd Enum\nClass QzShowHolder\nSub QzFlip()\nDim qzBits As Integer = Not QzShowState.Visible\nEnd Sub\nEnd Class");
 		Assert.Contains("int qzBits = ~QzShowState.Visible;", cs);
 	}
+
+	// The query keyword table maps Equals (the slot the B twin _g1908 fills with _g2057._g2065):
+	// a Join's Equals becomes C#'s equals.
+	[Fact]
+	public void AJoinsEqualsBecomesLowerCase()
+	{
+		string[] cs = Convert("Module QzJoinHolder\nSub QzJoin(qzLefts As List(Of Integer), qzRights As List(Of Integer))\nDim qzQ = From qzL In qzLefts Join qzR In qzRights On qzL Equals qzR Select qzL\nEnd Sub\nEnd Module");
+		Assert.Contains("join qzR in qzRights on qzL equals qzR", cs);
+	}
 }

@@ -451,4 +451,24 @@ public class EngineRulesTests
 		string[] cs = Convert("Enum QzShowState\nVisible\nHidden\nEnd Enum\nClass QzShowHolder\nSub QzFlip()\nDim qzBits As Integer = Not QzShowState.Visible\nEnd Sub\nEnd Class");
 		Assert.Contains("int qzBits = ~QzShowState.Visible;", cs);
 	}
+
+	// GetFieldOrVariableNameOnly finds a trailing chain of bound groups (first commit
+	// Brackets.OpenOfTrailingGroup, the twin's _g123._g130): a jagged local keeps its name.
+	[Fact]
+	public void AJaggedLocalIsIndexedWithBrackets()
+	{
+		string[] cs = Convert("Class QzJagHolder\nSub QzFill()\nDim qzJag()() As Integer\nqzJag(1)(2) = 5\nEnd Sub\nEnd Class");
+		Assert.Contains("qzJag[1][2] = 5;", cs);
+	}
+
+	// LineReferencesName finds the name unqualified (first commit cUtil.Pos, the twin's
+	// _g1238._g1275 FindUnqualified): a getter reading another object's member of the same name
+	// gets no temp variable.
+	[Fact]
+	public void AGetterReadingAQualifiedNamesakeGetsNoTemp()
+	{
+		string[] cs = Convert("Class QzPartsHolder\nPrivate qzParts As New List(Of String)\nPublic ReadOnly Property Count() As Integer\nGet\nReturn qzParts.Count\nEnd Get\nEnd Property\nEnd Class");
+		Assert.Contains("return qzParts.Count;", cs);
+		Assert.DoesNotContain(cs, l => l.Contains("tempCount"));
+	}
 }

@@ -43,7 +43,7 @@ namespace LorriVik
             // bracket is found, the result is an empty string, not the raw text.
             if (fieldName.EndsWith(")", StringComparison.Ordinal))
             {
-                int pp = BracketHelper.FindMatchingOpen(fieldName, fieldName.Length - 1, BracketType.Round);
+                int pp = BracketHelper.FindMatchingOpenOfChain(fieldName, fieldName.Length - 1, BracketType.Round);
                 if (pp > -1)
                     return StringFunctions.LastIdentifier(fieldName.Substring(0, pp));
                 else
@@ -733,12 +733,12 @@ namespace LorriVik
         {
             if (skipQueries)
             {
-                if (StringFunctions.IndexOfInCode(lineText, Keywords.From, 0, false, false, false) > -1 || StringFunctions.IndexOfInCode(lineText, Keywords.Aggregate, 0, false, false, false) > -1)
+                if (StringFunctions.IndexOfUnqualifiedWord(lineText, Keywords.From, 0, false, false, false) > -1 || StringFunctions.IndexOfUnqualifiedWord(lineText, Keywords.Aggregate, 0, false, false, false) > -1)
                     return false;
             }
 
             int namePos = -1;
-            while ((namePos = StringFunctions.IndexOfInCode(lineText, name, namePos + 1, false, false, false)) > -1)
+            while ((namePos = StringFunctions.IndexOfUnqualifiedWord(lineText, name, namePos + 1, false, false, false)) > -1)
             {
                 int afterName = namePos + name.Length;
                 // A name at the very end of the line has nothing after it, so it counts as a

@@ -478,4 +478,24 @@ public class EngineRulesTests
 		string[] cs = Convert("Module QzJoinHolder\nSub QzJoin(qzLefts As List(Of Integer), qzRights As List(Of Integer))\nDim qzQ = From qzL In qzLefts Join qzR In qzRights On qzL Equals qzR Select qzL\nEnd Sub\nEnd Module");
 		Assert.Contains("join qzR in qzRights on qzL equals qzR", cs);
 	}
+
+	// GetFieldOrVariableNameOnly finds a trailing chain of bound groups (first commit
+	// Brackets.OpenOfTrailingGroup, the twin's _g123._g130): a jagged local keeps its name.
+	[Fact]
+	public void AJaggedLocalIsIndexedWithBrackets()
+	{
+		string[] cs = Convert("Class QzJagHolder\nSub QzFill()\nDim qzJag()() As Integer\nqzJag(1)(2) = 5\nEnd Sub\nEnd Class");
+		Assert.Contains("qzJag[1][2] = 5;", cs);
+	}
+
+	// LineReferencesName finds the name unqualified (first commit cUtil.Pos, the twin's
+	// _g1238._g1275 FindUnqualified): a getter reading another object's member of the same name
+	// gets no temp variable.
+	[Fact]
+	public void AGetterReadingAQualifiedNamesakeGetsNoTemp()
+	{
+		string[] cs = Convert("Class QzPartsHolder\nPrivate qzParts As New List(Of String)\nPublic ReadOnly Property Count() As Integer\nGet\nReturn qzParts.Count\nEnd Get\nEnd Property\nEnd Class");
+		Assert.Contains("return qzParts.Count;", cs);
+		Assert.DoesNotContain(cs, l => l.Contains("tempCount"));
+	}
 }

@@ -488,14 +488,15 @@ public class EngineRulesTests
 		Assert.Contains("qzJag[1][2] = 5;", cs);
 	}
 
-	// LineReferencesName finds the name unqualified (first commit cUtil.Pos, the twin's
-	// _g1238._g1275 FindUnqualified): a getter reading another object's member of the same name
-	// gets no temp variable.
+	// cGeneral2's name searches skip a member of another object (first commit cUtil.Pos, the
+	// twin's _g1238._g1275 FindUnqualified): a getter reading a namesake gets no temp variable, and
+	// a local assigned from a namesake next is initialized in its declaration.
 	[Fact]
-	public void AGetterReadingAQualifiedNamesakeGetsNoTemp()
+	public void QualifiedNamesakesAreNoUseOfTheName()
 	{
-		string[] cs = Convert("Class QzPartsHolder\nPrivate qzParts As New List(Of String)\nPublic ReadOnly Property Count() As Integer\nGet\nReturn qzParts.Count\nEnd Get\nEnd Property\nEnd Class");
+		string[] cs = Convert("Class QzPartsHolder\nPrivate qzParts As New List(Of String)\nPublic ReadOnly Property Count() As Integer\nGet\nReturn qzParts.Count\nEnd Get\nEnd Property\nSub QzCopy(qzT As QzPoint)\nDim qzX As Integer\nqzX = qzT.qzX\nEnd Sub\nEnd Class");
 		Assert.Contains("return qzParts.Count;", cs);
 		Assert.DoesNotContain(cs, l => l.Contains("tempCount"));
+		Assert.Contains("int qzX = qzT.qzX;", cs);
 	}
 }

@@ -24,7 +24,7 @@ namespace LorriVik
         {
             // The position of the As keyword decides where the name ends. For "x(5) As Integer =
             // 3" the As comes before the '=', so the name part is "x(5)".
-            int parenPos = StringFunctions.IndexOfInCode(lineText, Keywords.As, 0, false, false, false);
+            int parenPos = StringFunctions.IndexOfUnqualifiedWord(lineText, Keywords.As, 0, false, false, false);
             int equalPos = StringFunctions.IndexOfInCode(lineText, '=', 0, false);
             string fieldName;
 
@@ -121,7 +121,7 @@ namespace LorriVik
         {
             // "Property As" is excluded, which keeps a member that is merely named Property from
             // matching.
-            if (StringFunctions.IndexOfWordChecked(lineText, Keywords.Property, 0, false) > -1 && StringFunctions.IndexOfInCode(lineText, Keywords.Property + " " + Keywords.As, 0) == -1)
+            if (StringFunctions.IndexOfWordChecked(lineText, Keywords.Property, 0, false) > -1 && StringFunctions.IndexOfUnqualifiedWord(lineText, Keywords.Property + " " + Keywords.As, 0) == -1)
             {
                 int iLine = GlobalMembers.GetNextStatementIndex(lines, index + 1);
                 if (iLine > -1)
@@ -131,7 +131,7 @@ namespace LorriVik
                     // The line-number label is stripped before testing for Get, so a numbered "10
                     // Get" is still recognised.
                     GlobalMembers.SplitTrailingComment(ref nextLine, out tempvar);
-                    if (StringFunctions.IndexOfInCode(nextLine, Keywords.Get, 0) > -1)
+                    if (StringFunctions.IndexOfUnqualifiedWord(nextLine, Keywords.Get, 0) > -1)
                     {
                         string tempvar2;
                         GlobalMembers.SplitTrailingComment(ref nextLine, out tempvar2);
@@ -141,7 +141,7 @@ namespace LorriVik
                             return false;
                         return true;
                     }
-                    else if (StringFunctions.IndexOfInCode(nextLine, Keywords.Set, 0) > -1)
+                    else if (StringFunctions.IndexOfUnqualifiedWord(nextLine, Keywords.Set, 0) > -1)
                         return false;
                     // The next line holds neither Get nor Set, so this Property line has no
                     // accessor block of its own.
@@ -244,7 +244,7 @@ namespace LorriVik
             cannotUseSwitch = false;
             duplicateLocalDeclarations = false;
 
-            int selectPos = StringFunctions.IndexOfInCode(lineText, Keywords.Select + " " + Keywords.Case, 0);
+            int selectPos = StringFunctions.IndexOfUnqualifiedWord(lineText, Keywords.Select + " " + Keywords.Case, 0);
             // The expression starts after "Select", one space and "Case". For "Select Case x + 1"
             // it is "x + 1".
             selectExpression = lineText.Substring(selectPos + Keywords.Select.Length + 1 + Keywords.Case.Length).Trim();
@@ -330,7 +330,7 @@ namespace LorriVik
                                     string lineNumber;
                                     GlobalMembers.SplitTrailingComment(ref line, out lineNumber);
 
-                                    int casePos = StringFunctions.IndexOfInCode(line, Keywords.Case, 0);
+                                    int casePos = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Case, 0);
                                     string caseValues = line.Substring(casePos + Keywords.Case.Length).Trim();
                                     caseValues = GlobalMembers.StripOuterParentheses(caseValues);
 
@@ -398,56 +398,56 @@ namespace LorriVik
             // The keyword must be followed by a space, so longer identifiers that merely start
             // with Class are not counted. The five trailing flags of cUtil.Pos are passed the same
             // way in every sibling test below.
-            if (StringFunctions.IndexOfInCode(lineText, Keywords.Class + " ", 0, false, false, false) > -1)
+            if (StringFunctions.IndexOfUnqualifiedWord(lineText, Keywords.Class + " ", 0, false, false, false) > -1)
                 return true;
             return false;
         }
 
         internal static bool LineIsModuleDeclaration(string lineText)
         {
-            if (StringFunctions.IndexOfInCode(lineText, Keywords.Module + " ", 0, false, false, false) > -1)
+            if (StringFunctions.IndexOfUnqualifiedWord(lineText, Keywords.Module + " ", 0, false, false, false) > -1)
                 return true;
             return false;
         }
 
         internal static bool LineIsStructureDeclaration(string lineText)
         {
-            if (StringFunctions.IndexOfInCode(lineText, Keywords.Structure + " ", 0, false, false, false) > -1)
+            if (StringFunctions.IndexOfUnqualifiedWord(lineText, Keywords.Structure + " ", 0, false, false, false) > -1)
                 return true;
             return false;
         }
 
         internal static bool LineIsEnumDeclaration(string lineText)
         {
-            if (StringFunctions.IndexOfInCode(lineText, Keywords.Enum + " ", 0, false, false, false) > -1)
+            if (StringFunctions.IndexOfUnqualifiedWord(lineText, Keywords.Enum + " ", 0, false, false, false) > -1)
                 return true;
             return false;
         }
 
         internal static bool LineIsInterfaceDeclaration(string lineText)
         {
-            if (StringFunctions.IndexOfInCode(lineText, Keywords.Interface + " ", 0, false, false, false) > -1)
+            if (StringFunctions.IndexOfUnqualifiedWord(lineText, Keywords.Interface + " ", 0, false, false, false) > -1)
                 return true;
             return false;
         }
 
         internal static bool LineIsOperatorDeclaration(string lineText)
         {
-            if (StringFunctions.IndexOfInCode(lineText, Keywords.Operator + " ", 0, false, false, false) > -1)
+            if (StringFunctions.IndexOfUnqualifiedWord(lineText, Keywords.Operator + " ", 0, false, false, false) > -1)
                 return true;
             return false;
         }
 
         private static bool LineIsAbstractMethodDeclaration(string lineText)
         {
-            if (StringFunctions.IndexOfInCode(lineText, Keywords.MustOverride + " ", 0, false, false, false) > -1)
+            if (StringFunctions.IndexOfUnqualifiedWord(lineText, Keywords.MustOverride + " ", 0, false, false, false) > -1)
                 return true;
             return false;
         }
 
         internal static bool LineIsDelegateDeclaration(string lineText)
         {
-            if (StringFunctions.IndexOfInCode(lineText, Keywords.Delegate + " ", 0, false, false, false) > -1)
+            if (StringFunctions.IndexOfUnqualifiedWord(lineText, Keywords.Delegate + " ", 0, false, false, false) > -1)
                 return true;
             return false;
         }
@@ -457,13 +457,13 @@ namespace LorriVik
             // Name starts one character after the keyword. If Structure is absent, Pos gives -1
             // and the start index becomes the keyword length, so the caller must pass a real
             // Structure header.
-            int ret = StringFunctions.IndexOfInCode(lineText, Keywords.Structure, 0, false, false, false) + Keywords.Structure.Length + 1;
+            int ret = StringFunctions.IndexOfUnqualifiedWord(lineText, Keywords.Structure, 0, false, false, false) + Keywords.Structure.Length + 1;
             return IdentifierHelper.GetLeadingIdentifier(lineText.Substring(ret).Trim());
         }
 
         internal static string GetInterfaceHeaderInterfaceName(string lineText)
         {
-            int ret = StringFunctions.IndexOfInCode(lineText, Keywords.Interface, 0, false, false, false) + Keywords.Interface.Length + 1;
+            int ret = StringFunctions.IndexOfUnqualifiedWord(lineText, Keywords.Interface, 0, false, false, false) + Keywords.Interface.Length + 1;
             return IdentifierHelper.GetLeadingIdentifier(lineText.Substring(ret).Trim());
         }
 
@@ -482,7 +482,7 @@ namespace LorriVik
         {
             if (StringFunctions.StartsWith(lineText.Trim(), Keywords.Property))
                 return true;
-            if (StringFunctions.IndexOfInCode(lineText, Keywords.Property + " ", 0) > -1)
+            if (StringFunctions.IndexOfUnqualifiedWord(lineText, Keywords.Property + " ", 0) > -1)
                 return true;
             return false;
         }
@@ -543,7 +543,7 @@ namespace LorriVik
         /// </summary>
         internal static bool LineDeclaresArrayOrCollection(string lineText)
         {
-            int asPos = StringFunctions.IndexOfInCode(lineText, Keywords.As, 0, false, false, false);
+            int asPos = StringFunctions.IndexOfUnqualifiedWord(lineText, Keywords.As, 0, false, false, false);
             if (asPos > -1)
             {
                 if (StringFunctions.PreviousNonWhitespaceChar(lineText, asPos - 1) == ')')
@@ -608,7 +608,7 @@ namespace LorriVik
                 if (implementsPos > -1)
                     returnType = returnType.Substring(0, implementsPos).TrimEnd();
 
-                int handlesPos = StringFunctions.IndexOfInCode(returnType, Keywords.Handles, 0);
+                int handlesPos = StringFunctions.IndexOfUnqualifiedWord(returnType, Keywords.Handles, 0);
                 if (handlesPos > -1)
                     returnType = returnType.Substring(0, handlesPos).TrimEnd();
 
@@ -644,14 +644,14 @@ namespace LorriVik
 
         internal static bool LineIsEventDeclaration(string lineText)
         {
-            if (StringFunctions.IndexOfInCode(lineText, Keywords.Event + " ", 0, false, false, false) > -1)
+            if (StringFunctions.IndexOfUnqualifiedWord(lineText, Keywords.Event + " ", 0, false, false, false) > -1)
                 return true;
             return false;
         }
 
         internal static bool LineIsCustomEventDeclaration(string lineText)
         {
-            if (StringFunctions.IndexOfInCode(lineText, Keywords.Custom + " " + Keywords.Event + " ", 0) > -1)
+            if (StringFunctions.IndexOfUnqualifiedWord(lineText, Keywords.Custom + " " + Keywords.Event + " ", 0) > -1)
                 return true;
             return false;
         }
@@ -698,13 +698,13 @@ namespace LorriVik
         {
             // "Keyword As" is excluded in each pair, so a variable named Function, Sub, Property
             // or Operator is not taken for a header.
-            if (StringFunctions.IndexOfInCode(lineText, Keywords.Function + " ", 0) > -1 && StringFunctions.IndexOfInCode(lineText, Keywords.Function + " " + Keywords.As, 0) == -1)
+            if (StringFunctions.IndexOfUnqualifiedWord(lineText, Keywords.Function + " ", 0) > -1 && StringFunctions.IndexOfUnqualifiedWord(lineText, Keywords.Function + " " + Keywords.As, 0) == -1)
                 return true;
-            if (StringFunctions.IndexOfInCode(lineText, Keywords.Sub + " ", 0) > -1 && StringFunctions.IndexOfInCode(lineText, Keywords.Sub + " " + Keywords.As, 0) == -1)
+            if (StringFunctions.IndexOfUnqualifiedWord(lineText, Keywords.Sub + " ", 0) > -1 && StringFunctions.IndexOfUnqualifiedWord(lineText, Keywords.Sub + " " + Keywords.As, 0) == -1)
                 return true;
-            if (StringFunctions.IndexOfInCode(lineText, Keywords.Property + " ", 0) > -1 && StringFunctions.IndexOfInCode(lineText, Keywords.Property + " " + Keywords.As, 0) == -1)
+            if (StringFunctions.IndexOfUnqualifiedWord(lineText, Keywords.Property + " ", 0) > -1 && StringFunctions.IndexOfUnqualifiedWord(lineText, Keywords.Property + " " + Keywords.As, 0) == -1)
                 return true;
-            if (StringFunctions.IndexOfInCode(lineText, Keywords.Operator + " ", 0) > -1 && StringFunctions.IndexOfInCode(lineText, Keywords.Operator + " " + Keywords.As, 0) == -1)
+            if (StringFunctions.IndexOfUnqualifiedWord(lineText, Keywords.Operator + " ", 0) > -1 && StringFunctions.IndexOfUnqualifiedWord(lineText, Keywords.Operator + " " + Keywords.As, 0) == -1)
                 return true;
             return false;
         }
@@ -847,13 +847,13 @@ namespace LorriVik
         internal static void ParseEventDeclaration(string lineText, out string eventName, out string handlerTypeName, out string delegateTypeName, out string typeArguments)
         {
             int parenPos = lineText.IndexOf('(');
-            int asPos = StringFunctions.IndexOfInCode(lineText, Keywords.As, 0, false, false, false);
+            int asPos = StringFunctions.IndexOfUnqualifiedWord(lineText, Keywords.As, 0, false, false, false);
             if (parenPos > -1 && asPos > parenPos)
                 asPos = -1;
 
             if (asPos == -1)
             {
-                int eventPos = StringFunctions.IndexOfInCode(lineText, Keywords.Event, 0, false, false, false);
+                int eventPos = StringFunctions.IndexOfUnqualifiedWord(lineText, Keywords.Event, 0, false, false, false);
                 // The name starts one character past "Event", so "Event Changed(x)" gives
                 // "Changed".
                 int nameStart = eventPos + Keywords.Event.Length + 1;
@@ -901,7 +901,7 @@ namespace LorriVik
 
         internal static bool LineIsConstructor(string lineText)
         {
-            return StringFunctions.IndexOfInCode(lineText, Keywords.Sub + " " + Keywords.New, 0) > -1;
+            return StringFunctions.IndexOfUnqualifiedWord(lineText, Keywords.Sub + " " + Keywords.New, 0) > -1;
         }
 
         internal static string GetForEachVariableName(string lineText)
@@ -910,8 +910,8 @@ namespace LorriVik
             // The extra 2 skips the spaces in "For Each ". If an As clause comes before In, the
             // loop declares its own typed variable, and an empty string is returned.
             string variableName = IdentifierHelper.GetLeadingIdentifier(lineText.Substring(forEachPos + Keywords.For.Length + Keywords.Each.Length + 2));
-            int inPos = StringFunctions.IndexOfInCode(lineText, Keywords.In, forEachPos, false, false, false);
-            int asPos = StringFunctions.IndexOfInCode(lineText, Keywords.As, forEachPos, false, false, false);
+            int inPos = StringFunctions.IndexOfUnqualifiedWord(lineText, Keywords.In, forEachPos, false, false, false);
+            int asPos = StringFunctions.IndexOfUnqualifiedWord(lineText, Keywords.As, forEachPos, false, false, false);
             if (asPos > forEachPos && asPos < inPos)
                 return "";
             return variableName;
@@ -1006,13 +1006,13 @@ namespace LorriVik
 
         internal static string GetClassHeaderClassName(string lineText)
         {
-            int ret = StringFunctions.IndexOfInCode(lineText, Keywords.Class, 0, false, false, false) + Keywords.Class.Length + 1;
+            int ret = StringFunctions.IndexOfUnqualifiedWord(lineText, Keywords.Class, 0, false, false, false) + Keywords.Class.Length + 1;
             return IdentifierHelper.GetLeadingIdentifier(lineText.Substring(ret));
         }
 
         internal static string GetModuleHeaderModuleName(string lineText)
         {
-            int ret = StringFunctions.IndexOfInCode(lineText, Keywords.Module, 0, false, false, false) + Keywords.Module.Length + 1;
+            int ret = StringFunctions.IndexOfUnqualifiedWord(lineText, Keywords.Module, 0, false, false, false) + Keywords.Module.Length + 1;
             return IdentifierHelper.GetLeadingIdentifier(lineText.Substring(ret));
         }
 
@@ -1096,7 +1096,7 @@ namespace LorriVik
 
         internal static string GetEnumHeaderEnumName(string lineText)
         {
-            int ret = StringFunctions.IndexOfInCode(lineText, Keywords.Enum, 0, false, false, false) + Keywords.Enum.Length + 1;
+            int ret = StringFunctions.IndexOfUnqualifiedWord(lineText, Keywords.Enum, 0, false, false, false) + Keywords.Enum.Length + 1;
             return IdentifierHelper.GetLeadingIdentifier(lineText.Substring(ret));
         }
 
@@ -1378,7 +1378,7 @@ namespace LorriVik
             }
 
             //query expressions
-            if (StringFunctions.IndexOfInCode(lineText, Keywords.From, 0) > -1 || StringFunctions.IndexOfInCode(lineText, Keywords.Aggregate, 0) > -1)
+            if (StringFunctions.IndexOfUnqualifiedWord(lineText, Keywords.From, 0) > -1 || StringFunctions.IndexOfUnqualifiedWord(lineText, Keywords.Aggregate, 0) > -1)
             {
                 if (IdentifierHelper.GetLeadingQualifiedIdentifier(lineText.Substring(idx + 1)) == "Group")
                     return false;
@@ -1462,11 +1462,11 @@ namespace LorriVik
             myClassPos = -1;
             // MyBase.New is checked first, then Me.New, then MyClass.New. Only the first match
             // found has its position set, and the other positions stay -1.
-            if ((myBasePos = StringFunctions.IndexOfInCode(lineText, Keywords.MyBase + "." + Keywords.New, 0)) <= -1)
+            if ((myBasePos = StringFunctions.IndexOfUnqualifiedWord(lineText, Keywords.MyBase + "." + Keywords.New, 0)) <= -1)
             {
-                if ((mePos = StringFunctions.IndexOfInCode(lineText, Keywords.Me + "." + Keywords.New, 0)) <= -1)
+                if ((mePos = StringFunctions.IndexOfUnqualifiedWord(lineText, Keywords.Me + "." + Keywords.New, 0)) <= -1)
                 {
-                    return (myClassPos = StringFunctions.IndexOfInCode(lineText, "MyClass." + Keywords.New, 0)) > -1;
+                    return (myClassPos = StringFunctions.IndexOfUnqualifiedWord(lineText, "MyClass." + Keywords.New, 0)) > -1;
                 }
             }
 
@@ -1948,7 +1948,7 @@ namespace LorriVik
                         GlobalMembers.SplitTrailingComment(ref assignedValue, out lineNumber);
                         // "x = x + 1" is rejected, because the value depends on the earlier value
                         // of x.
-                        if (StringFunctions.IndexOfInCode(assignedValue, name, 0) == -1)
+                        if (StringFunctions.IndexOfUnqualifiedWord(assignedValue, name, 0) == -1)
                         {
                             lineIndex = nextIndex;
                             value = assignedValue.Trim();

@@ -304,7 +304,7 @@ internal static class GlobalVars
                         if (!field._g579 && field.ClassName.Length > 0
                             && ReplaceField (ref text, inConstructor, field, field.Name, DimConversionTypes.Global,
                                 className, option, sb, errors, errorCount, false, ref inserted, flag, posAfterDot)
-                            && (!field.IsProperty || !field.Type.IsArray))
+                            && (!field.IsProperty || !field.Type.IsIndexable))
                             break;
                     }
                 }
@@ -340,7 +340,7 @@ internal static class GlobalVars
         string qualifier, suffix;
         while ((pos = ElvaLin_g585._g588 (text, name, scope, pos, field.IsStatic, field.QualifiedClassName, field._g794,
             field.InheritanceChain, field.IsProperty && !field._g1893, out qualifier, out suffix, className, out cursor, out endPos,
-            field._g801, field.Type != null && field.Type.IsArray, option, CodeOrigin.UserCode, field._g1717)) > -1)
+            field._g801, field.Type != null && field.Type.IsIndexable, option, CodeOrigin.UserCode, field._g1717)) > -1)
         {
             replacements++;
 
@@ -999,7 +999,7 @@ internal static class GlobalVars
         List<_g851> handlerTargets;
         if (declaration.Copyright_LorriVik_g795 && !FrameworkTypeInfo.IsWinFormsControlType (declaration._g806) && NamespaceTree.TryGetNamespaces (className, out handlerTargets))
             handlerTargets.Add (new _g851 (name, false, false, declaration._g578, declaration._g1929 > 0, declaration._g1929, declaration._g798, false,
-                declaration._g578 ? declaration._g1933.IsArray : false));
+                declaration._g578 ? declaration._g1933.IsIndexable : false));
     }
 
     internal static void AddSimpleFieldFromDeclaration (_g1924 declaration, string className, bool flag)
@@ -1044,7 +1044,7 @@ internal static class GlobalVars
 
         List<_g851> handlerTargets;
         if (declaration.Copyright_LorriVik_g795 && !FrameworkTypeInfo.IsWinFormsControlType (declaration._g806) && NamespaceTree.TryGetNamespaces (className, out handlerTargets))
-            handlerTargets.Add (new _g851 (name, false, true, false, false, 0, 0, false, declaration._g1933.IsArray));
+            handlerTargets.Add (new _g851 (name, false, true, false, false, 0, 0, false, declaration._g1933.IsIndexable));
     }
 
     internal static void AddPropertyFromDeclaration (_g1924 declaration, string className, bool flag)
@@ -1078,7 +1078,7 @@ internal static class GlobalVars
 
         List<_g851> handlerTargets;
         if (declaration.Copyright_LorriVik_g795 && NamespaceTree.TryGetNamespaces (className, out handlerTargets))
-            handlerTargets.Add (new _g851 (name, true, false, false, false, 0, 0, false, declaration._g1933.IsArray));
+            handlerTargets.Add (new _g851 (name, true, false, false, false, 0, 0, false, declaration._g1933.IsIndexable));
     }
 
     internal static void RegisterMember (Copyright_LorriVik_g805 member, string declaredType)
@@ -1581,7 +1581,7 @@ internal static class GlobalVars
         int cursor, endPos;
         string qualifier;
         while ((pos = ElvaLin_g585._g589 (text, member.Name, scope, pos, member.IsStatic, member.QualifiedClassName,
-            member._g794, member.InheritanceChain, out qualifier, className, out cursor, out endPos, member.ReturnType.IsArray, option, CodeOrigin.UserCode)) > -1)
+            member._g794, member.InheritanceChain, out qualifier, className, out cursor, out endPos, member.ReturnType.IsIndexable, option, CodeOrigin.UserCode)) > -1)
         {
             replacements++;
 

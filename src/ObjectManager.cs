@@ -206,11 +206,16 @@ class ObjectManager
         List<_g1934> toLoad = new List<_g1934>();
         foreach (_g1934 assembly in frameworkCatalogs) 
         {
-            // The mscorlib and System assemblies are always active, whatever the detection mode.
-            // They are also never queued for loading here.
+            // The mscorlib and System assemblies are always active, whatever the detection mode,
+            // and are queued for loading the first time, as the others are.
             if (assembly.AssemblyName == "mscorlib" || assembly.AssemblyName == "System") 
             {
                 catalogs.Add(assembly);
+                if (!assembly.HasAssembly) 
+                {
+                    toLoad.Add(assembly);
+                    assembly._g811(FrameworkTypeInfo.LoadAssembly(assembly.AssemblyName));
+                }
             }
             else if (detectFromSource) 
             {

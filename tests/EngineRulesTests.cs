@@ -451,4 +451,22 @@ public class EngineRulesTests
 		string[] cs = Convert("Enum QzShowState\nVisible\nHidden\nEnd Enum\nClass QzShowHolder\nSub QzFlip()\nDim qzBits As Integer = Not QzShowState.Visible\nEnd Sub\nEnd Class");
 		Assert.Contains("int qzBits = ~QzShowState.Visible;", cs);
 	}
+
+	// mscorlib and System are read as the other framework assemblies are (ObjectManager queues
+	// them once): a framework method's ByRef parameter gives its argument an out.
+	[Fact]
+	public void AFrameworkMethodsOutParameterGetsOut()
+	{
+		string[] cs = Convert("Class QzLookupHolder\nPrivate qzMap As New System.Collections.Generic.Dictionary(Of String, Integer)\nSub QzFind()\nDim qzV As Integer\nIf qzMap.TryGetValue(\"a\", qzV) Then QzFind()\nEnd Sub\nEnd Class");
+		Assert.Contains("if (qzMap.TryGetValue(\"a\", out qzV))", cs);
+	}
+
+	// GlobalVars' first-commit _g2359 is VariableTypeInfo.IsIndexable (as _g809 reads it): a List or
+	// Dictionary field or local indexed with parentheses is indexed with brackets.
+	[Fact]
+	public void AFrameworkCollectionIsIndexedWithBrackets()
+	{
+		string[] cs = Convert("Class QzStockHolder\nPrivate qzStock As New System.Collections.Generic.Dictionary(Of String, Integer)\nSub QzAdd(qzSku As String)\nDim qzL As New System.Collections.Generic.List(Of Integer)\nqzStock(qzSku) += qzL(0)\nEnd Sub\nEnd Class");
+		Assert.Contains("qzStock[qzSku] += qzL[0];", cs);
+	}
 }

@@ -33,9 +33,7 @@ public class EngineTests
 		Sample.Linq,                   // `let X = g.Key` written inline as g.Key (LinqQueryConverter.cs ~691)
 		Sample.OnErrorGoTo,            // Notes
 		Sample.OperatorOverloading,    // Notes; Qualified: SpecialName (MethodDeclaration.cs ~582)
-		Sample.ParameterizedPropertiesSample, // Notes; `y(3)` for `y[3]`: a local's parentheses are taken as an
-		                                      // index only for an array (GlobalVars.ReplaceMember passes IsArray
-		                                      // as the match's allowParentheses, GlobalVars.cs ~1584)
+		Sample.ParameterizedPropertiesSample, // Notes
 		Sample.SelectCase,             // Notes
 		Sample.StaticVariables,        // Notes; x recased to the class X (TypeMembers.FixTypeNameCasing); the
 		                               // commented original keeps "Dim Static" (_g2024.5.cs ~577)

@@ -83,7 +83,7 @@ internal static class AdvancedRichTextBox
                   int blockCommentEndIndex;
                   if (blockCommentFound)
                   {
-                     if (!hasBlockCommentNoContent)
+                     if (!hasBlockCommentNoContent && blockCommentSubOffset > -1)
                      {
                         FindKeywordsAndHidden(hidden, rtb, line, codeCommentMarker, isCSharpType, index, Keywords);
                         // Quotes are only looked for before the block-comment start. This call may

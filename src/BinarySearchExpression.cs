@@ -240,11 +240,11 @@ internal static class BinarySearchExpression
                             {
                                 StringFunctions.ReplaceAt(ref line, operandEnd, 1 + lastParenIndex - operandEnd, ".Equals(" + valRight + ")"); // to accommodate negative number default values
 
-                                // Inserting " ! " adds three characters, but the operand indexes
-                                // are shifted by only two.
+                                // Inserting " ! " adds three characters, so the operand indexes
+                                // are shifted by three.
                                 line = line.Insert(operandStart, " ! ");
-                                operandStart = operandStart + 2;
-                                operandEnd = operandEnd + 2;
+                                operandStart = operandStart + 3;
+                                operandEnd = operandEnd + 3;
                             }
                         }
                     }

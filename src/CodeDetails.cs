@@ -2498,8 +2498,8 @@ internal static class CodeDetails
     }
 
     /// <summary>
-    /// Checks for an exact key first. Otherwise it returns the first key matched through
-    /// _g903._g953, which is a key and not a stored base name.
+    /// Checks for an exact key first. Otherwise it returns the stored base name of the first key
+    /// matched through _g903._g953.
     /// </summary>
     internal static string GetInterfaceBase(string className)
     {
@@ -2512,7 +2512,7 @@ internal static class CodeDetails
         {
             if (_g903._g953(className, key))
             {
-                return key;
+                return _interfaceBases[key];
             }
         }
 

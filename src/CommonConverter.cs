@@ -213,7 +213,7 @@ using LorriVik;
             string vbx;
             // The lookup is case-insensitive by upper-casing the input, for example "Integer"
             // becomes "int". Mapped names skip namespace-usage recording.
-            if (VBVariableNamesConvertedToCsEquivalent.TryGetValue(vbExpression.ToUpper(), out vbx))
+            if (VBVariableNamesConvertedToCsEquivalent.TryGetValue(vbExpression.ToUpperInvariant(), out vbx))
             {
                 csExpression = vbx;
             }

@@ -37,8 +37,7 @@ class Conversion
         HasTargetRootNamespace = targetRootNamespace.Length > 0;
         TargetRootNamespace = targetRootNamespace;
         TargetFrameworkName = targetFrameworkName;
-        // Only the framework name is stored again by UpdateVersions; TargetFramework keeps its
-        // value from construction.
+        // UpdateVersions stores both the framework name and TargetFramework again.
         TargetFramework = FrameworkVersions.FromName(TargetFrameworkName);
         OutputTypeName = outputTypeName;
         LanguageVersionName = languageVersionName;
@@ -87,6 +86,7 @@ class Conversion
         // change.
         Options.CachedIndex = -1;
         TargetFrameworkName = targetFrameworkName;
+        TargetFramework = FrameworkVersions.FromName(TargetFrameworkName);
         LanguageVersionName = languageVersionName;
         OutputTypeName = outputTypeName;
         OutputTypeDescription = OutputTypes.GetDescription(OutputTypeName);

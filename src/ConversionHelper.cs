@@ -716,7 +716,7 @@ internal static class ConversionHelper
             if (TextUtil.StartsWithChar(line.Substring(afterWord).TrimStart(new char[0]), '='))
             {
                 int equalsPos = TextUtil.IndexOfChar(line, '=', afterWord);
-                if (line[equalsPos + 1] != '=')
+                if (equalsPos + 1 >= line.Length || line[equalsPos + 1] != '=')
                     return true;
             }
         }
@@ -1154,7 +1154,7 @@ internal static class ConversionHelper
                 // when the '(' goes in. Both shifts are then added to start and openParen.
                 line = line.Insert(closeParen, ")");
                 line = line.Insert(start, "(");
-                groupStart = TextUtil.LastIndexOfChar(line, '(', start - 1);
+                groupStart = start;
                 groupEnd = closeParen + 2;
                 start = start + 1;
                 openParen = openParen + 1;

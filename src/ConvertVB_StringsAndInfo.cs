@@ -2598,13 +2598,13 @@ internal static class ConvertVB_StringsAndInfo
 
 		if (line.Length > "Microsoft.VisualBasic.Constants.".Length && CodeText.IndexOfCode(line, "Constants", 0) > -1)
 		{
-			CodeText.ReplaceCode(ref line, "Microsoft.VisualBasic.Constants.vbOK", "DialogResult.OK", false);
-			CodeText.ReplaceCode(ref line, "Microsoft.VisualBasic.Constants.vbCancel", "DialogResult.Cancel", false);
-			CodeText.ReplaceCode(ref line, "Microsoft.VisualBasic.Constants.vbIgnore", "DialogResult.Ignore", false);
-			CodeText.ReplaceCode(ref line, "Microsoft.VisualBasic.Constants.vbYes", "DialogResult.Yes", false);
-			CodeText.ReplaceCode(ref line, "Microsoft.VisualBasic.Constants.vbNo", "DialogResult.No", false);
-			CodeText.ReplaceCode(ref line, "Microsoft.VisualBasic.Constants.vbRetry", "DialogResult.Retry", false);
-			CodeText.ReplaceCode(ref line, "Microsoft.VisualBasic.Constants.vbAbort", "DialogResult.Abort", false);
+			CodeText.ReplaceCode(ref line, "Microsoft.VisualBasic.Constants.vbOK", "DialogResult.OK", true);
+			CodeText.ReplaceCode(ref line, "Microsoft.VisualBasic.Constants.vbCancel", "DialogResult.Cancel", true);
+			CodeText.ReplaceCode(ref line, "Microsoft.VisualBasic.Constants.vbIgnore", "DialogResult.Ignore", true);
+			CodeText.ReplaceCode(ref line, "Microsoft.VisualBasic.Constants.vbYes", "DialogResult.Yes", true);
+			CodeText.ReplaceCode(ref line, "Microsoft.VisualBasic.Constants.vbNo", "DialogResult.No", true);
+			CodeText.ReplaceCode(ref line, "Microsoft.VisualBasic.Constants.vbRetry", "DialogResult.Retry", true);
+			CodeText.ReplaceCode(ref line, "Microsoft.VisualBasic.Constants.vbAbort", "DialogResult.Abort", true);
 		}
 
 		// Only the first MsgBox call on the line is converted.
@@ -3001,7 +3001,7 @@ internal static class ConvertVB_StringsAndInfo
 				// Convert to int, but avoid unnecessary casts:
 				if (!Literals.IsIntegerLiteral(amount))
 				{
-					amount = "(int)" + amount;
+					amount = "(int)(" + amount + ")";
 				}
 			}
 

@@ -87,15 +87,15 @@ internal static partial class Copyright_LorriVik_g1490
                     if (targetType == _g899.Int)
                     {
                         if (literalType == _g899.UnsignedInt || literalType == _g899.Long || literalType == _g899.UnsignedLong)
-                            line = line.Substring(0, equalsPos).TrimEnd() + " = (int)" + rightSide;
+                            line = _m13(line, equalsPos, "(int)", rightSide);
                     }
                     else if (targetType == _g899.UnsignedInt)
                     {
                         if (literalType == _g899.Long || literalType == _g899.UnsignedLong)
-                            line = line.Substring(0, equalsPos).TrimEnd() + " = (uint)" + rightSide;
+                            line = _m13(line, equalsPos, "(uint)", rightSide);
                     }
                     else if (targetType == _g899.Long && literalType == _g899.UnsignedLong)
-                        line = line.Substring(0, equalsPos).TrimEnd() + " = (long)" + rightSide;
+                        line = _m13(line, equalsPos, "(long)", rightSide);
                 }
                 else
                     _g1828._g1838(ref line);
@@ -106,6 +106,16 @@ internal static partial class Copyright_LorriVik_g1490
         // keyword. When no such line exists, the line is left as is.
         if (nextLine > -1 && !_g1238.Copyright_LorriVik_g1250(lines[nextLine].Trim(), _g2057._g2111))
             line = line + ",";
+    }
+    private static string _m13(string line, int equalsPos, string cast, string rightSide)
+    {
+        if (equalsPos > -1)
+            return line.Substring(0, equalsPos).TrimEnd() + " = " + cast + rightSide;
+        // Java setter form "x(value)": the cast goes right after the opening parenthesis.
+        int valuePos = line.LastIndexOf("(" + rightSide);
+        if (valuePos == -1)
+            return line;
+        return line.Insert(valuePos + 1, cast);
     }
     internal static void Copyright_LorriVik_g1540(ref string line, bool skipEquality)
     {

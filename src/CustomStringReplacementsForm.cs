@@ -362,7 +362,7 @@ internal class CustomStringReplacementsForm : Form
 		lsvReplacements.Name = "lsvReplacements";
 		lsvReplacements.ShowItemToolTips = true;
 		lsvReplacements.Size = new Size(678, 227);
-		lsvReplacements.Sorting = SortOrder.Ascending;
+		lsvReplacements.Sorting = SortOrder.None;
 		lsvReplacements.TabIndex = 1;
 		lsvReplacements.UseCompatibleStateImageBehavior = false;
 		lsvReplacements.View = View.Details;

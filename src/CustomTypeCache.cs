@@ -82,7 +82,7 @@ internal static class CustomTypeCache {
 				int iNameIndex = iStatementIndex + sTypeType.Length;
 
 				if (iNameIndex < vCodeBlock.Length) {
-					string sTypeName = vCodeBlock.Substring(iNameIndex).StripLeadingWhiteSpace();
+					string sTypeName = vCodeBlock.Substring(iNameIndex).StripLeadingWhiteSpace().GetLeadingIdentifier(-1, eIdentifierOptions.None).Trim();
 
 					if (sTypeName.Length > 0) {
 						int iTypeNameIndex = vCodeBlock.IndexOfText(sTypeName, iNameIndex);
@@ -155,7 +155,7 @@ internal static class CustomTypeCache {
 				int iNameIndex = iStatementIndex + sTypeType.Length;
 
 				if (iNameIndex < vCodeBlock.Length) {
-					string sTypeName = vCodeBlock.Substring(iNameIndex).StripLeadingWhiteSpace();
+					string sTypeName = vCodeBlock.Substring(iNameIndex).StripLeadingWhiteSpace().GetLeadingIdentifier(-1, eIdentifierOptions.None).Trim();
 
 					if (sTypeName.Length > 0) {
 						int iTypeNameIndex = vCodeBlock.IndexOfText(sTypeName, iNameIndex);
@@ -904,7 +904,7 @@ internal static class CustomTypeCache {
 		CustomField oField = LookupField(vSourceCode, oFields, oFieldsByType, oFieldIndex, out bIndexed, out bInherited);
 		if (oField != null) {
 			bIsField = true;
-			// TypeDescriptor is dereferenced without a null test on both branches, while other
+			// TypeDescriptor is dereferenced without a null test on the field branch, while
 			// property paths check it first.
 			bIsInheritedNonComObject = bInherited && !oField.TypeDescriptor.IsComObjectClass;
 			return true;
@@ -915,7 +915,7 @@ internal static class CustomTypeCache {
 			bIsComEvent = oProperty.IsComEvent;
 			bIsMethod = oProperty.IsMethod;
 			bIsComMember = oProperty.IsComMember;
-			bIsInheritedNonComObject = bInherited && !oProperty.TypeDescriptor.IsComObjectClass;
+			bIsInheritedNonComObject = bInherited && (oProperty.TypeDescriptor == null || !oProperty.TypeDescriptor.IsComObjectClass);
 			return true;
 		}
 

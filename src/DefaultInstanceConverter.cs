@@ -143,7 +143,7 @@ static class DefaultInstanceConverter
 						// Static Form members and members the form declares itself (matched in
 						// lowercase) stay on the type name; any other member access goes through
 						// the default instance.
-						if (suffix.Length > 0 && ! staticFormMembers.Contains(suffix) && (entry.MemberNames.Count == 0 || !entry.MemberNames.Contains(suffix.ToLower())))
+						if (suffix.Length > 0 && suffix != DefaultInstanceName && ! staticFormMembers.Contains(suffix) && (entry.MemberNames.Count == 0 || !entry.MemberNames.Contains(suffix.ToLower())))
 						{
 							insert = true;
 						}

@@ -1333,7 +1333,9 @@ internal static class DorbevoObjectConversionAssistant
 				// Expand a compound assignment:
 				if (lastOpIndex + 1 < code.Length && code[lastOpIndex + 1] == '=')
 				{
+					int rewrittenOpIndex = code.Substring(0, lastOpIndex).TrimEnd().Length + " = ".Length + left.Trim().Length + 1;
 					code = code.Substring(0, lastOpIndex).TrimEnd() + " = " + left.Trim() + " " + operatorText + " " + code.Substring(lastOpIndex + 2).TrimStart();
+					lastOpIndex = rewrittenOpIndex;
 				}
 				if (operatorText == "^")
 				{

@@ -1579,6 +1579,7 @@ internal static class DorbevoTempSpecialIfOperator
                         // it first would shift ampIndex.
                         line = line.Insert(ampIndex - 1, ")");
                         line = line.Insert(openIndex, "(");
+                        ampIndex += 2;
                     }
                 }
                 if (_g1238._g1274(line, '+', ampIndex) > -1)
@@ -2412,6 +2413,7 @@ internal static class DorbevoTempSpecialIfOperator
                         _g1238._g1266(ref line, pairIndex, 2, MultilineDoubleQuote);
                         closingQuote += MultilineDoubleQuote.Length - 2;
                     }
+                    quoteIndex = closingQuote;
                 }
             }
         }

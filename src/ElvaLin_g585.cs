@@ -248,11 +248,11 @@ internal static class ElvaLin_g585
 	internal static bool ElvaLin_g590(string code, int position, string identifier, string qualifier, bool isTypeName, bool allowParentheses, bool checkAssignment, CodeOrigin codeOrigin, DimConversionTypes scope, LanguageMapTable memberInfo, bool isStatic, bool rejectArguments = false)
 	{
 		// The key joins values with no separator, so different inputs can in principle yield the
-		// same string; it also leaves out qualifier, checkAssignment and rejectArguments, so calls
-		// differing only in those share one cached result.
+		// same string; it also leaves out qualifier, so calls differing only in that share one
+		// cached result.
 		string cacheKey = Convert.ToString(code) + Convert.ToString(identifier) + Convert.ToString(position) + Convert.ToString(isTypeName) + Convert.ToString((int)codeOrigin) + Convert.ToString((int)scope) + Convert.ToString(isStatic);
 
-		cacheKey += Convert.ToString(allowParentheses);
+		cacheKey += Convert.ToString(allowParentheses) + Convert.ToString(checkAssignment) + Convert.ToString(rejectArguments);
 
 		if (memberInfo != null)
 		{

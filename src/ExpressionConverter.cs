@@ -298,6 +298,10 @@ internal static class ExpressionConverter
 					else
 					{
 						delegateType = MemberLookup.GetDelegateTypeName(ownerType, TypeNameHelper.Normalize(ownerNamespace), eventName, handlerName);
+						if (delegateType.Length == 0)
+						{
+							StringFunctions.ReplaceAt(ref line, separatorPos, 1, assignOperator);
+						}
 					}
 
 					if (delegateType.Length > 0)

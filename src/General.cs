@@ -91,11 +91,14 @@ internal static partial class General
                 state.NumOfBracketsOnLine = 0;
 
                 // The end of a statement that was already dealt with is replaced by the "ignore"
-                // marker; clearing IgnoreStatementEnd means only one pending end is consumed.
+                // marker; clearing one ignore flag at a time means only one pending end is consumed.
                 if (state.IgnoreStatementEnd || state.IgnoreNextStatementEnd)
                 {
                     sLine = "ignore";
-                    state.IgnoreStatementEnd = false;
+                    if (state.IgnoreStatementEnd)
+                        state.IgnoreStatementEnd = false;
+                    else
+                        state.IgnoreNextStatementEnd = false;
                     state.InMethodBody = false;
                     ignore = true;
                     return;

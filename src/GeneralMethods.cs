@@ -192,8 +192,8 @@ internal static class GeneralMethods
 	}
 
 	/// <summary>
-	/// Counts nested Do lines so that an inner "Loop While" is not taken as the end. Only a bare
-	/// "Do" line adds to the count.
+	/// Counts nested Do lines so that an inner "Loop While" is not taken as the end. Each Do line
+	/// adds to the count and each Loop line takes from it.
 	/// </summary>
 	internal static int FindLoopWhile(System.Collections.Generic.List<string> lines, int startLine)
 	{
@@ -211,13 +211,13 @@ internal static class GeneralMethods
 			_g844._g866(ref _trimmedLine, out _comment);
 
 			//Find the Loop While with help from the Do if in the case of a nested Do/Loop While.
-			if (_g1238.Copyright_LorriVik_g1250(_trimmedLine, "Loop While"))
+			if (_g1238.Copyright_LorriVik_g1250(_trimmedLine, "Loop While") || _g1238.Copyright_LorriVik_g1250(_trimmedLine, "Loop Until") || _g1238._g1249(_trimmedLine, "Loop"))
 			{
 				_nestingCount--;
 				if (_nestingCount == 0)
 					return _lineIndex; //The loop is found
 			}
-			else if (_g1238._g1249(_trimmedLine, "Do")) //Handle a nested Do/Loop While or Do/Loop Until.
+			else if (_g1238._g1249(_trimmedLine, "Do") || _g1238.Copyright_LorriVik_g1250(_trimmedLine, "Do While") || _g1238.Copyright_LorriVik_g1250(_trimmedLine, "Do Until")) //Handle a nested Do/Loop While or Do/Loop Until.
 			{
 				_nestingCount++;
 				continue;
@@ -360,13 +360,13 @@ internal static class GeneralMethods
 			_g844._g866(ref _trimmedLine, out _comment);
 			// "Loop" and "End While" each close one level, because Do While and Do Until loops
 			// also end with "Loop".
-			if (_g1238._g1249(_trimmedLine, "Loop") || _g1238._g1249(_trimmedLine, "End While"))
+			if (_g1238._g1249(_trimmedLine, "Loop") || _g1238.Copyright_LorriVik_g1250(_trimmedLine, "Loop While") || _g1238.Copyright_LorriVik_g1250(_trimmedLine, "Loop Until") || _g1238._g1249(_trimmedLine, "End While"))
 			{
 				_nestingCount--;
 				if (_nestingCount == 0)
 					return _lineIndex; //The End While is found
 			}
-			else if (_g1238.Copyright_LorriVik_g1250(_trimmedLine, "While") || _g1238.Copyright_LorriVik_g1250(_trimmedLine, "Do While") || _g1238.Copyright_LorriVik_g1250(_trimmedLine, "Do Until"))
+			else if (_g1238.Copyright_LorriVik_g1250(_trimmedLine, "While") || _g1238._g1249(_trimmedLine, "Do") || _g1238.Copyright_LorriVik_g1250(_trimmedLine, "Do While") || _g1238.Copyright_LorriVik_g1250(_trimmedLine, "Do Until"))
 			{
 				_nestingCount++;
 				continue;

@@ -876,7 +876,7 @@ internal static class GlobalMembers
             if (Extensions.StartsWith(statement.Substring(afterName).TrimStart(), '='))
             {
                 int equalsIndex = statement.IndexOf('=', afterName);
-                if (statement[equalsIndex + 1] != '=')
+                if (equalsIndex + 1 >= statement.Length || statement[equalsIndex + 1] != '=')
                     return true;
             }
         }
@@ -1299,7 +1299,7 @@ internal static class GlobalMembers
                 // the one character inserted before them.
                 line = line.Insert(closeParen, ")");
                 line = line.Insert(expressionStart, "(");
-                openIndex = line.LastIndexOf('(', expressionStart - 1);
+                openIndex = expressionStart;
                 closeIndex = closeParen + 2;
                 expressionStart++;
                 parenthesisIndex++;

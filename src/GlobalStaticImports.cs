@@ -145,7 +145,7 @@ static class GlobalStaticImports
 					string FieldName = CodeAnalysis.Identifiers.ExtractSimpleName(union.Substring(FieldNameIndex));
 					// A member access counts only when it is not an ignored static symbol and not
 					// one of the type's own methods.
-					if (FieldName.Length > 0 && ! hsIgnoreSymbols.Contains(FieldName) && (TypesDictionary[TypeName].hsMethods.Count == 0 || ! TypesDictionary[TypeName].hsMethods.Contains(FieldName.ToLower())))
+					if (FieldName.Length > 0 && FieldName != strDefaultInstance && ! hsIgnoreSymbols.Contains(FieldName) && (TypesDictionary[TypeName].hsMethods.Count == 0 || ! TypesDictionary[TypeName].hsMethods.Contains(FieldName.ToLower())))
 					{
 						FoundInstanceField = true;
 					}

@@ -185,8 +185,9 @@ namespace InstantCSharp
                                 if (!typeArguments.ContainsKey(match.SecondaryStart))
                                 {
                                     string typeArgument;
-                                    if (innerTypeName.Length > 0)
-                                        typeArgument = baseName + "<" + innerTypeName + ">";
+                                    if (genericsKey.Length > 0)
+                                        typeArgument = baseName + "<" + string.Join(", ", GetTypeArguments(genericsKey)
+                                            .Select(t => ConvertOfKeyToAngleBrackets(t.TrimEnd('^', ' ')))) + ">";
                                     else
                                         typeArgument = baseName;
 

@@ -30,13 +30,18 @@ internal class InstantCSharpDirectiveConditions
 			{
 				if (ConversionSettings.TargetLanguage == TargetLanguage.VisualBasic)
 				{
-					msFullCond = msStartCond + " AndAlso " + mosCondition;
+					msFullCond = Grouped(msStartCond) + " AndAlso " + Grouped(mosCondition);
 				}
 				else
 				{
-					msFullCond = msStartCond + " && " + mosCondition;
+					msFullCond = Grouped(msStartCond) + " && " + Grouped(mosCondition);
 				}
 			}
+		}
+
+		private static string Grouped(string sCond)
+		{
+			return _formatFunctions.IndexOfChar(sCond, ' ') > -1 ? "(" + sCond + ")" : sCond;
 		}
 
 		internal DirectiveCondition DeepClone
@@ -89,11 +94,11 @@ internal class InstantCSharpDirectiveConditions
 			{
 				if (_formatFunctions.IndexOfChar(sNextCond, ' ') > -1)
 				{
-					msFullCond = msStartCond + " " + sAndAlso + " " + mssNot + " " + sAndAlso + " (" + sNextCond + ")";
+					msFullCond = Grouped(msStartCond) + " " + sAndAlso + " " + mssNot + " " + sAndAlso + " (" + sNextCond + ")";
 				}
 				else
 				{
-					msFullCond = msStartCond + " " + sAndAlso + " " + mssNot + " " + sAndAlso + " " + sNextCond;
+					msFullCond = Grouped(msStartCond) + " " + sAndAlso + " " + mssNot + " " + sAndAlso + " " + sNextCond;
 				}
 			}
 			oSubConds.Add(sNextCond);
@@ -112,11 +117,11 @@ internal class InstantCSharpDirectiveConditions
 			{
 				if (ConversionSettings.TargetLanguage == TargetLanguage.VisualBasic)
 				{
-					msFullCond = msStartCond + " AndAlso " + mssNot;
+					msFullCond = Grouped(msStartCond) + " AndAlso " + mssNot;
 				}
 				else
 				{
-					msFullCond = msStartCond + " && " + mssNot;
+					msFullCond = Grouped(msStartCond) + " && " + mssNot;
 				}
 			}
 		}

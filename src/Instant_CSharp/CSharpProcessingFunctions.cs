@@ -101,7 +101,7 @@ namespace Instant_CSharp
 					if (PL.bSkipMethod || PL.bSkipNextMethod)
 					{
 						sLine = "ignore";
-						PL.bSkipMethod = PL.bInsideMethod = false;
+						PL.bSkipMethod = PL.bSkipNextMethod = PL.bInsideMethod = false;
 						bSkipLine = true;
 						return;
 					}
@@ -263,7 +263,7 @@ namespace Instant_CSharp
 							{
 								bFunctionMissingEndBrace = true;
 							}
-							if (PL.colBlockStack.Peek().bIsForEach)
+							if (PL.colBlockStack.Peek().bIsTryCatch)
 							{
 								bTryCatchJustFinished = true;
 							}

@@ -26,9 +26,9 @@ using System.Linq;
 
             // The try block is opened only when the procedure body names at least one handler
             // label.
-            _isActive = HasErrorHandlerLabels(lines, startIndex, out _needsHandlerVariable);
-
             _stopAtProcedureKeywords = stopAtProcedureKeywords;
+
+            _isActive = HasErrorHandlerLabels(lines, startIndex, out _needsHandlerVariable);
 
             if (_isActive)
             {
@@ -76,9 +76,9 @@ using System.Linq;
                         line = StringFunctions.GetLeadingWhitespace(line) + "ActiveErrorHandler = \"" + numstr + "\";";
                     else
                         line = "";
-                    // Every label set here gets a case in the catch block. Duplicates are kept as
-                    // they occur.
-                    _labels.Add(numstr);
+                    // Every label set here gets one case in the catch block.
+                    if (!_labels.Contains(numstr))
+                        _labels.Add(numstr);
                 }
             }
         }

@@ -141,7 +141,7 @@ static class DorbevoLambdaDeclarationCollector
 
         int index = mainResult.Length;
         // Searches backward from the end, so the last token in the text is handled first. Each
-        // pass starts one character before the previous match, and index never grows.
+        // pass searches only the text before the previous match, and index never grows.
         while ((index = Extensions.LastIndexOfOrdinal(mainResult, lambdaToken, index - 1)) > -1)
         {
             string lambdaNumAsString = IdentifierHelper.GetLeadingIdentifier(mainResult.Substring(index));
@@ -163,6 +163,7 @@ static class DorbevoLambdaDeclarationCollector
                     // earlier text, and what is left of mainResult ends up as the text before the
                     // first token.
                     mainResult = mainResult.Substring(0, index).TrimEnd();
+                    index = mainResult.Length;
                     List<string> lambdaLines = tokenizedLambdaDictionary[lambdaNumAsString];
                     bool firstLine;
                     // Only the outermost lambda sets insideLambda and clears it again. Nested

@@ -794,7 +794,7 @@ internal static class LanguageKeywords
             // keywords, but '@' before C# keywords was kept above.
             if ( _TCharSearching.IndexOf( expressString, '@') > -1)
             {
-                if (_TBasicApplication._TargetLanguage == CodeType.VB)
+                if (_TBasicApplication._TargetLanguage == CodeType.VB || _TBasicApplication._SourceLanguage == CodeType.VB)
                 {
                     foreach ( string identifier in SourceKeywords)
                     {

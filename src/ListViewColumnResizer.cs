@@ -30,7 +30,7 @@ internal class ListViewColumnResizer
 
    internal void ResizeColumns()
    {
-      if (parentForm.WindowState == System.Windows.Forms.FormWindowState.Normal)
+      if (parentForm.WindowState != System.Windows.Forms.FormWindowState.Minimized)
       {
          // Columns only grow; at the designed width or narrower they are left as they are.
          // Example: a client width of 800 with shares 0.25 and 0.75 gives columns of 200 and 600.

@@ -284,7 +284,7 @@ internal static class MemberReferenceMatcher
         // so two different inputs can only share a key if their concatenations coincide; any new
         // input that changes the result must be appended here or stale answers will be returned.
         string key = "" + code + memberName + position + isField + (int)origin + (int)scope + isStatic;
-        key += parenthesesAllowed.ToString();
+        key += parenthesesAllowed.ToString() + checkAssignment;
         if (signature != null)
         {
             // Signature fields are added only when a signature is given, so field checks and
@@ -1088,7 +1088,7 @@ internal static class MemberReferenceMatcher
                     }
                 }
 
-                string arguments = BracketMatcher.GetContents(expression, lastOpen, BracketKind.Round).Trim();
+                string arguments = BracketMatcher.GetContents(expression, firstOpen, BracketKind.Round).Trim();
                 if (arguments.Length == 0)
                 {
                     if (minArguments > 0)
@@ -1178,7 +1178,7 @@ internal static class MemberReferenceMatcher
         // them selects a different branch below; leaving one out would let one branch's answer be
         // reused for another.
         string key = "" + qualifier + className + classIsGeneric + baseTypes + (int)origin + (int)scope + isStatic;
-        key += typeArguments;
+        key += typeArguments + "|" + imports;
         bool cached;
         if (typeCheckCache.TryGetValue(key, out cached))
         {

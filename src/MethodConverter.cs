@@ -26,6 +26,16 @@ class MethodConverter
         return "";
     }
 
+    //Removes the innermost Do loop and tells whether the loop now innermost is a plain Do
+    private static bool PopDoLoop(System.Collections.Stack doLoopIsPlain)
+    {
+        if (doLoopIsPlain.Count > 0)
+        {
+            doLoopIsPlain.Pop();
+        }
+        return doLoopIsPlain.Count > 0 && (bool)doLoopIsPlain.Peek();
+    }
+
     /// <summary>
     /// Converts a snippet without tracking type or method structure. realLineCount receives the
     /// number of source lines minus the blank ones.
@@ -420,6 +430,7 @@ class MethodConverter
         int firstMemberPosition = -1;
         string declaredVariableName = "";
         bool inDoLoop = false;
+        System.Collections.Stack doLoopIsPlain = new System.Collections.Stack();
         string compareMethod = CompareBinaryEnumValue;
         string vbNamespaceAlias = "";
         bool optionsChecked = false;
@@ -642,6 +653,8 @@ class MethodConverter
                                         {
                                             line = "ignore";
                                             isDllImport = false;
+                                            inMethod = false;
+                                            methodEnded = false;
                                             continue;
                                         }
                                         if (constructorPending)
@@ -1402,7 +1415,7 @@ class MethodConverter
                                             counterType = My.NameResources.Int;
                                         }
                                         string tempDeclaration = StringLogicHelper.LineBreak + StringLogicHelper.IndentSpace(line) + counterType + " " + tempName + " = " + endExpression + ";";
-                                        line = line.Replace(endExpression, tempName);
+                                        line = System.Text.RegularExpressions.Regex.Replace(line, @"(?<!\w)" + System.Text.RegularExpressions.Regex.Escape(endExpression) + @"(?!\w)", tempName);
                                         newCode.Append(tempDeclaration);
                                     }
                                     openBrace = true;
@@ -1427,6 +1440,11 @@ class MethodConverter
                                 }
                                 else if (line.Trim().ToUpper().StartsWith(My.NameResources.DoWhile.ToUpper()) || line.Trim().ToUpper().StartsWith(My.NameResources.While.ToUpper() + " ") || line.Trim().ToUpper().StartsWith(My.NameResources.DoUntil.ToUpper()))
                                 {
+                                    if (!line.Trim().ToUpper().StartsWith(My.NameResources.While.ToUpper() + " "))
+                                    {
+                                        doLoopIsPlain.Push(false);
+                                        inDoLoop = false;
+                                    }
                                     TypeConverter.ConvertWhileLoop(ref line);
                                     openBrace = true;
                                     needsSemicolon = false;
@@ -1438,6 +1456,7 @@ class MethodConverter
                                     needsSemicolon = false;
                                     // A plain Do opens a do block. If it ends with a plain Loop,
                                     // it closes as "} while (true);".
+                                    doLoopIsPlain.Push(true);
                                     inDoLoop = true;
                                 }
                                 else if (line.Trim().ToUpper() == My.NameResources.Loop.ToUpper())
@@ -1453,16 +1472,17 @@ class MethodConverter
                                         StringLogicHelper.ReplaceInstructed(ref line, My.NameResources.Loop, "}", false);
                                     }
                                     needsSemicolon = false;
+                                    inDoLoop = PopDoLoop(doLoopIsPlain);
                                 }
                                 else if (line.Trim().ToUpper().StartsWith(My.NameResources.LoopUntil.ToUpper()))
                                 {
                                     TypeConverter.ConvertLoopUntil(ref line);
-                                    inDoLoop = false;
+                                    inDoLoop = PopDoLoop(doLoopIsPlain);
                                 }
                                 else if (line.Trim().ToUpper().StartsWith(My.NameResources.LoopWhile.ToUpper()))
                                 {
                                     TypeConverter.ConvertLoopWhile(ref line);
-                                    inDoLoop = false;
+                                    inDoLoop = PopDoLoop(doLoopIsPlain);
                                 }
                                 else if (line.Trim().ToUpper().StartsWith(My.NameResources.Select.ToUpper() + " "))
                                 {
@@ -1764,6 +1784,15 @@ class MethodConverter
             if (classEnded || otherTypeEnded)
             {
                 inMethod = false;
+                if (inClassHeader || inStructureHeader)
+                {
+                    inClassHeader = false;
+                    inStructureHeader = false;
+                    baseListStarted = false;
+                    newCode.Append(pendingHeaderText);
+                    pendingHeaderText = "";
+                    newCode.Append(StringLogicHelper.LineBreak + PreviousLineIndent(lines, lineIndex - 1) + "{");
+                }
                 newCode.Append(StringLogicHelper.LineBreak + StringLogicHelper.IndentSpace(line) + "}");
                 // Insertions go in at firstMemberPosition after the closing brace is written. The
                 // position is reset for the next type.

@@ -2714,11 +2714,12 @@ internal static class ModuleConversions
 				}
 			}
 
-			// matched is never reset inside the loop, so after the first named match the
-			// positional and default branches are skipped for every later parameter.
+			// matched is reset for each parameter, so the positional and default branches apply
+			// whenever no named argument matches that parameter.
 			bool matched = false;
 			for (int p = 0; p < parameterCount; p++)
 			{
+				matched = false;
 				string parameterName = parameters[p].Name;
 				for (int a = 0; a < argumentList.Length; a++)
 				{

@@ -706,9 +706,10 @@ internal static class NumericLiterals
 
         value = RemoveDigitSeparators(value);
 
-        // The culture's own parse is tried first. If that fails, '.' is swapped for ',' so a
+        // The culture's own parse is tried first, unless the value holds a '.' that the culture
+        // does not read as its decimal mark. If that fails, '.' is swapped for ',' so a
         // dot-decimal literal can still parse in a comma-decimal culture.
-        if (double.TryParse(value, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.CurrentCulture, out returnValue))
+        if ((_g1228._g1236(value, '.') == -1 || System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator == ".") && double.TryParse(value, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.CurrentCulture, out returnValue))
             return true;
         if (_g1228._g1236(value, '.') > -1)    // Locale-safe.
         {
@@ -1665,6 +1666,9 @@ internal static class NumericLiterals
                 return false;
             value = RemoveDigitSeparators(value);
 
+            if (value[0] != '0')
+                return false;
+
             if (value.Length > 3)
                 return false;
 
@@ -1700,7 +1704,7 @@ internal static class NumericLiterals
 
     /// <summary>
     /// Counts hex digits and underscores after index. When the run reaches the end of the string,
-    /// the count is value.Length - index - 2.
+    /// the count is value.Length - index - 1.
     /// </summary>
     internal static int GetHexDigitCount(string value, int index)
     {
@@ -1710,13 +1714,14 @@ internal static class NumericLiterals
                 return count - index - 1;
         }
 
-        return value.Length - index - 2;
+        return value.Length - index - 1;
     }
 
     /// <summary>
     /// Suffix rules depend on the language. For example, C++ "L" maps to Int and "UL" to
     /// UnsignedInt, while C# "L" maps to Long. Unsuffixed values of ten or more characters are read
-    /// as hex to find the smallest type above int: "0xFFFFFFFF" gives UnsignedInt. Convert throws
+    /// as hex when they carry a hex prefix, else as decimal, to find the smallest type above int:
+    /// "0xFFFFFFFF" gives UnsignedInt. Convert throws
     /// on non-hex text, and that exception is swallowed, giving Int.
     /// </summary>
     internal static _g899 GetLiteralType(string value, ElvaLin_g1315 language, out bool isConstant)
@@ -1810,10 +1815,14 @@ internal static class NumericLiterals
         {
             if (value.Length >= 10)
             {
+                int fromBase = 10;
                 if (_g1228._g1232(value, "0x") || _g1228._g1232(value, "0X") || _g1228._g1232(value, "&H") || _g1228._g1232(value, "&h"))
+                {
                     value = value.Substring(2);
+                    fromBase = 16;
+                }
 
-                ulong intValue = Convert.ToUInt64(value, 16);
+                ulong intValue = Convert.ToUInt64(value, fromBase);
                 if (intValue > Int32.MaxValue)
                 {
                     if (intValue <= UInt32.MaxValue)

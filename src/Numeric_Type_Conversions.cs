@@ -141,10 +141,10 @@ internal class Numeric_Type_Conversions
 			else if (PrimitiveChar && PostExpressionBrackets == "[]" && CodeAnalysis.Translations.TypeIsStringLiteral(union))
 			{
 				// A quoted single character is exactly three characters long, e.g. "a" becomes
-				// 'a'; any other string becomes a char array through ToCharArray.
+				// new char[] {'a'}; any other string becomes a char array through ToCharArray.
 				if (CodeAnalysis.Variables.IsQuotedChar(union) && union.Length == 3)
 				{
-					union = "'" + union[1] + "'";
+					union = "new char[] {'" + union[1] + "'}";
 				}
 				else
 				{

@@ -500,12 +500,13 @@ class ObjectManagerBase
     }
 
     /// <summary>
-    /// The cache is keyed on code alone, not position. After the first call for a given code, later
-    /// calls return that first result whatever position they pass.
+    /// The cache is keyed on both position and code, so each position of a given code is looked up
+    /// and cached separately.
     /// </summary>
     internal string GetParameterName(string code, int position)
     {
-        if (parameterNameCache.TryGetValue(code, out string cached))
+        string cacheKey = position.ToString() + ":" + code;
+        if (parameterNameCache.TryGetValue(cacheKey, out string cached))
             return cached;
 
         foreach (_g1934 item in catalogs)
@@ -513,14 +514,14 @@ class ObjectManagerBase
             string parameterName = item._g113(code, position);
             if (parameterName.Length > 0)
             {
-                parameterNameCache.Add(code, parameterName);
+                parameterNameCache.Add(cacheKey, parameterName);
 
                 return parameterName;
             }
         }
 
         // An empty string is cached as well, so a name no catalog knows is not searched again.
-        parameterNameCache.Add(code, "");
+        parameterNameCache.Add(cacheKey, "");
         return "";
     }
 

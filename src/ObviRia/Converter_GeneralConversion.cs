@@ -200,6 +200,9 @@ namespace ObviRia
 												DirectoryInfo sourceDir = new DirectoryInfo(sourceProjectPath);
 												DirectoryInfo destDir = new DirectoryInfo(destination);
 												projectFile = projectFile.Replace("localhost/" + sourceDir.Name + "/", "localhost/" + destDir.Name + "/");
+												iPos = Converter_StringHelper.IndexOfIgnoreCase(projectFile, "URLPath = ", 0, false, false);
+												iPos1 = Converter_StringFunctions.IndexOf(projectFile, "\"", iPos);
+												iPos2 = Converter_StringFunctions.IndexOf(projectFile, "\"", (iPos1 + 1));
 												// urlPath is the text between the first two quotes
 												// after "URLPath = ".
 												urlPath = projectFile.Substring(iPos1 + 1, iPos2 - iPos1 - 1);

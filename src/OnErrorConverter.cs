@@ -17,8 +17,8 @@ internal static class OnErrorConverter
 		methodIndentation = indent;
 		// The try is only inserted when the method sets a handler; a handler variable is added
 		// when there are several labels, or a label plus a GoTo 0 reset.
-		isActive = ScanMethod(lines, startIndex, out usesHandlerVariable);
 		useSimpleEndDetection = simpleEndDetection;
+		isActive = ScanMethod(lines, startIndex, out usesHandlerVariable);
 
 		if (isActive)
 		{
@@ -81,7 +81,10 @@ internal static class OnErrorConverter
 
 				// Labels are kept in order of appearance, which sets the case order of the switch
 				// in the catch.
-				handlerLabels.Add(label);
+				if (!handlerLabels.Contains(label))
+				{
+					handlerLabels.Add(label);
+				}
 			}
 		}
 	}

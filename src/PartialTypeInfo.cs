@@ -30,9 +30,9 @@ internal class PartialTypeInfo
         this.attributesBeforeType = new System.Collections.Generic.List<string>(attributes);
         this.typeParameterAttributes = new System.Collections.Generic.List<string>(parameterAttributes);
         this.bodyLines = new System.Collections.Generic.List<string>(lines);
-        // Building a Stack from another Stack enumerates it top-first, so the copy holds the
-        // namespaces in reverse order.
-        this.namespaceStack = new System.Collections.Generic.Stack<string>(namespaces);
+        // Building a Stack from another Stack enumerates it top-first, so the source is reversed
+        // first to keep the namespaces in their original order.
+        this.namespaceStack = new System.Collections.Generic.Stack<string>(System.Linq.Enumerable.Reverse(namespaces));
         this.fileName = name;
         this.fileEncoding = encoding;
         if (App.SourceLanguage == CodeLanguage.CSharpCode)

@@ -375,8 +375,10 @@ internal static class FileUtility
 			if (parent != null)
 				sPath = parent.FullName;
 		}
-		// sPath stays empty when the relative path had no "..". In that case the result begins
-		// with a separator.
+		// sPath stays empty when the relative path had no "..". In that case AbsoluteDirectory
+		// itself is the base.
+		if (sPath.Length == 0)
+			sPath = AbsoluteDirectory;
 		if (sRelativePath.Length == 0)
 			return sPath;
 		return sPath + System.IO.Path.DirectorySeparatorChar + sRelativePath;

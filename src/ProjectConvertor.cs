@@ -36,6 +36,7 @@ internal static class ProjectConvertor {
     }
 
     private static BackgroundWorker theBackgroundWorker = new BackgroundWorker();
+    private static Exception workerError = null;
     private class CoversionArgs {
         public bool WebProjConversion;
         public List<string> ProjectItems;
@@ -54,6 +55,7 @@ internal static class ProjectConvertor {
         theBackgroundWorker.WorkerSupportsCancellation = true;
         theBackgroundWorker.DoWork += convertProjectAndCodeFilesBackground;
         theBackgroundWorker.ProgressChanged += reportProgress;
+        theBackgroundWorker.RunWorkerCompleted += workerCompleted;
     }
 
     internal static bool IsProjectItemAlreadyProcessed(string fullPath) {
@@ -929,6 +931,10 @@ e.ProgressPercentage);
         }
     } // end reportProgress
 
+    private static void workerCompleted(object sender, RunWorkerCompletedEventArgs e) {
+        workerError = e.Error;
+    }
+
     private static void ReportPassStart(string passName) {
         if (AppUI.EnvIsBatchConversion) {
             Console.WriteLine(passName + " pass...");
@@ -1211,9 +1217,15 @@ e.ProgressPercentage);
             if (AppUI.EnvIsBatchConversion) {
                 convertProjectAndCodeFilesBackground(null, new DoWorkEventArgs(argument));
             } else {
+                workerError = null;
                 theBackgroundWorker.RunWorkerAsync(argument);
                 while (theBackgroundWorker.IsBusy) {
                     AppUI.DoEvents();
+                }
+                if (workerError != null) {
+                    Exception error = workerError;
+                    workerError = null;
+                    throw error;
                 }
             }
             // This is read only after the worker has stopped, so the total is complete unless the

@@ -101,9 +101,21 @@ internal class ListViewItemComparer : System.Collections.IComparer
 
 		if (isNumericOrDateTime)
 		{
-			// Numeric mode converts with Convert.ToInt32, so a text that is not an integer throws;
-			// date text is not parsed as a date here.
-			result = ObjectCompare.Compare(System.Convert.ToInt32(itemx.SubItems[col].Text), System.Convert.ToInt32(itemy.SubItems[col].Text));
+			// Numeric mode compares as numbers, else as dates, else as text.
+			decimal decX, decY;
+			System.DateTime dateX, dateY;
+			if (decimal.TryParse(itemx.SubItems[col].Text, out decX) && decimal.TryParse(itemy.SubItems[col].Text, out decY))
+			{
+				result = ObjectCompare.Compare(decX, decY);
+			}
+			else if (System.DateTime.TryParse(itemx.SubItems[col].Text, out dateX) && System.DateTime.TryParse(itemy.SubItems[col].Text, out dateY))
+			{
+				result = ObjectCompare.Compare(dateX, dateY);
+			}
+			else
+			{
+				result = ObjectCompare.Compare(itemx.SubItems[col].Text, itemy.SubItems[col].Text);
+			}
 		}
 		else
 		{

@@ -580,8 +580,8 @@ partial class StaticHelper
 	}
 
 	/// <summary>
-	/// Reads the name after Function, or after Sub when Function is absent. A colon anywhere in the
-	/// fragment ends the name early, but only if a space follows the name.
+	/// Reads the name after Function, or after Sub when Function is absent. A colon between the
+	/// start of the name and the next space ends the name early.
 	/// </summary>
 	internal static string GetMethodName(string fragment)
 	{
@@ -600,7 +600,7 @@ partial class StaticHelper
 			return fragment.Substring(iStart).Trim();
 		}
 		int posColon = fragment.IndexOf(":");
-		if (posColon >= 0)
+		if (posColon >= iStart && posColon < posSpace)
 		{
 			return fragment.Substring(iStart, posColon - iStart).Trim();
 		}
@@ -646,9 +646,12 @@ partial class StaticHelper
 				{
 					if (HelperFunctions.IndexOfIgnoreSpacesInFragment(lines[j], mask + " =", 0) >= 0 || HelperFunctions.IndexOfIgnoreSpacesInFragment(lines[j], mask + "=", 0) >= 0)
 					{
-						// If no non-comment line follows, posPart is -1, and indexing with it
-						// throws.
+						// If no non-comment line follows, posPart is -1, and the scan ends.
 						int posPart = StaticHelper.GetFirstNotCommentedLineIndex(lines, j + 1);
+						if (posPart == -1)
+						{
+							break;
+						}
 						string firstNonCommentLineAfterPart = lines[posPart].Trim().ToUpper();
 						if (firstNonCommentLineAfterPart.StartsWith(CsKeywordConstants.ENDSELECTCASE.ToUpper()) || firstNonCommentLineAfterPart.StartsWith(CsKeywordConstants.LOOP.ToUpper()) || firstNonCommentLineAfterPart.StartsWith(CsKeywordConstants.EXIT_WHILE.ToUpper()))
 						{

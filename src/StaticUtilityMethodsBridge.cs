@@ -184,11 +184,11 @@ internal static class StaticUtilityMethodsBridge
 					DirectoryInfo dirInfoPathToConvert = new DirectoryInfo(PathToConvertEnd);
 					DirectoryInfo dirInfoPathToConvert2 = new DirectoryInfo(PathToConvertStart);
 					// Only the last folder names of the two paths are swapped inside localhost
-					// URLs. For example, "localhost/OldApp/" becomes "localhost/NewApp/". The swap
-					// happens before the substring is taken, so the quote indices found earlier
-					// may be off if the name lengths differ.
+					// URLs. For example, "localhost/OldApp/" becomes "localhost/NewApp/". The
+					// substring is taken before the swap and swapped on its own, so the quote
+					// indices found earlier still hold.
+					serverNameForNewFile = convertedFileContent.Substring(openingQuoteIndex + 1, closingQuoteIndex - openingQuoteIndex - 1).Replace("localhost/" + dirInfoPathToConvert.Name + "/", "localhost/" + dirInfoPathToConvert2.Name + "/");
 					convertedFileContent = convertedFileContent.Replace("localhost/" + dirInfoPathToConvert.Name + "/", "localhost/" + dirInfoPathToConvert2.Name + "/");
-					serverNameForNewFile = convertedFileContent.Substring(openingQuoteIndex + 1, closingQuoteIndex - openingQuoteIndex - 1);
 				}
 			}
 		}

@@ -101,11 +101,11 @@ internal static class StringExtensions {
     }
     [DebuggerStepThrough()]
     internal static int LastIndexOfChar(this string text, char value, int startIndex) {
-        // Allows a start equal to the length, which the framework's LastIndexOf rejects with an
-        // exception for non-empty text.
+        // A start equal to the length, which the framework's LastIndexOf rejects with an
+        // exception for non-empty text, searches from the last character.
         if (text.Length < startIndex) {
             return -1;
         }
-        return text.LastIndexOf(value, startIndex);
+        return text.LastIndexOf(value, startIndex == text.Length ? startIndex - 1 : startIndex);
     }
 }

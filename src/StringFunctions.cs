@@ -135,7 +135,7 @@ internal static class StringFunctions
 	{
 		if (text.Length < 2)
 			return false;
-		if ((text[0] == '\'' && text[text.Length - 1] == '\'') && (text.Length == 3 || (text.Length == 4 && text[1] == '\\') || (text.Length > 4 && (text[2] == 'u' || ((App.SourceLanguage != CodeLanguage.CSharpCode) && text[3] == '0') || (App.SourceLanguage != CodeLanguage.JavaCode && text[3] == 'x') || text[3] == 'U'))))
+		if ((text[0] == '\'' && text[text.Length - 1] == '\'') && (text.Length == 3 || (text.Length == 4 && text[1] == '\\') || (text.Length > 4 && (text[2] == 'u' || ((App.SourceLanguage != CodeLanguage.CSharpCode) && text[2] == '0') || (App.SourceLanguage != CodeLanguage.JavaCode && text[2] == 'x') || text[2] == 'U'))))
 			return true;
 		return false;
 	}
@@ -364,6 +364,7 @@ internal static class StringFunctions
 				switch (text[i])
 				{
 					case ' ':
+					case '\t':
 					case '!':
 					case '#':
 					case '$':

@@ -178,7 +178,7 @@ internal class StringParser
 		//get the position of the closing parenthesis before p_intPos
 		int intClosePrns = FindIsolatedBackwards( p_strText, ")",p_intPos );
 		int intPos;
-		if( intClosePrns > 0 )
+		if( intClosePrns > 0 && intClosePrns < p_intPos )
 		{
 			//get the length of the substring after the parentheses and before the current position 
 			//when wanting to extract before the current position
@@ -221,7 +221,7 @@ internal class StringParser
 		//get the position of the opening parenthesis after p_intPos
 		int intOpenNextPrns = FindIsolated( p_strText, "(", p_intPos );
 		int intPos;
-		if( intOpenNextPrns > 0 ) 
+		if( intOpenNextPrns > 0 && intOpenNextPrns > p_intPos ) 
 		{
 			//get the length of the substring after the p_intPos and before the parentheses 
 			//when wanting to extract after the current position

@@ -86,9 +86,9 @@ internal class Translator
 		// replaced.
 		Options.CurrentIndex = -1;
 
-		// TargetFrameworkVersion is not recomputed here, so it keeps the value parsed in the
+		// TargetFrameworkVersion is recomputed here from the new target framework, as in the
 		// constructor.
-		TargetFramework = targetFramework; LanguageVersion = languageVersion; ProjectType = projectType;
+		TargetFramework = targetFramework; TargetFrameworkVersion = FrameworkVersions.Parse(TargetFramework); LanguageVersion = languageVersion; ProjectType = projectType;
 
 		NormalizedProjectType = ProjectTypes.Normalize(ProjectType);
 		LanguageVersionName = LanguageVersions.GetName(LanguageVersion);

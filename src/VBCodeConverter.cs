@@ -213,7 +213,7 @@ internal static partial class VBCodeConverter
 			leftSide = MemberResolver.convertTypeName(nextVar.Substring(vst_NewVarPos + ParserConstants.AS.Length + 1));
 			// The removal starts one character before "As" to take in the space before it, and its
 			// length covers "As", both spaces and the type name.
-			nextVar = nextVar.Remove(vst_NewVarPos - 1, 2 + ParserConstants.AS.Length + leftSide.Length);
+			nextVar = nextVar.Remove(vst_NewVarPos - 1, 2 + ParserConstants.AS.Length + nextVar.Substring(vst_NewVarPos + ParserConstants.AS.Length + 1).Length);
 			isCompilerDeclared = true;
 
 			leftSide = StringFormatter.trimEnd(leftSide);
@@ -482,6 +482,15 @@ internal static partial class VBCodeConverter
 		}
 	}
 
+	private static string castAssignment(string leftExpr, string value)
+	{
+		if (App.OutputType == OutputType.JavaCode)
+		{
+			return leftExpr + "(" + value + ")";
+		}
+		return leftExpr + " = " + value;
+	}
+
 	internal static void getConvertedLoopToWhileCondition(ref string code, ref BlockType loopType, ref int indentCounter, Stack<string> loopToWhilePositions, List<string> nestedNextVars, ref int nestedVarsCount)
 	{
 		code = StringHelper.getLeadingWhitespace(code) + "}";
@@ -536,13 +545,16 @@ internal static partial class VBCodeConverter
 			// eqPos is read again because the conversions above may have moved the '='.
 			eqPos = buffer.IndexOf('=');
 			string rightExpr = buffer.Substring(eqPos + 1).Trim();
+			string leftExpr = buffer.Substring(0, Math.Max(eqPos, 0)).TrimEnd();
 			if (TextSearch.contains(rightExpr, "AscW(") || TextSearch.contains(rightExpr, "Asc("))
 			{
 				// This takes the first '(' of the right side, so Asc/AscW only counts when it is
 				// the outermost call and runs to the end of the expression.
 				int pos_AscBegin = rightExpr.IndexOf('(');
 				int pos_AscEnd = BracketHelper.getClosingBracketIndex(rightExpr, pos_AscBegin, EndStopType.Round);
-				if ((pos_AscEnd > -1) && (pos_AscEnd == rightExpr.Length - 1))
+				string ascName = rightExpr.Substring(0, pos_AscBegin).Trim();
+				bool isAscCall = string.Equals(ascName, "Asc", StringComparison.OrdinalIgnoreCase) || string.Equals(ascName, "AscW", StringComparison.OrdinalIgnoreCase);
+				if (isAscCall && (pos_AscEnd > -1) && (pos_AscEnd == rightExpr.Length - 1))
 				{
 					string vst_VBArg = BracketHelper.getTextBetweenBrackets(rightExpr, pos_AscBegin, pos_AscEnd);
 					if (StringHelper.isStringLiteral(vst_VBArg))
@@ -584,19 +596,19 @@ internal static partial class VBCodeConverter
 						{
 							// A literal that is too wide for the target type gets an explicit
 							// narrowing cast, for example an int variable given a Long literal.
-							buffer = buffer.Substring(0, eqPos).TrimEnd() + " = (int)" + rightExpr;
+							buffer = castAssignment(leftExpr, "(int)" + rightExpr);
 						}
 					}
 					else if (variableType == VariableTypeName.UnsignedInt)
 					{
 						if ((rightType == VariableTypeName.Long) || (rightType == VariableTypeName.UnsignedLong))
 						{
-							buffer = buffer.Substring(0, eqPos).TrimEnd() + " = (uint)" + rightExpr;
+							buffer = castAssignment(leftExpr, "(uint)" + rightExpr);
 						}
 					}
 					else if ((variableType == VariableTypeName.Long) && (rightType == VariableTypeName.UnsignedLong))
 					{
-						buffer = buffer.Substring(0, eqPos).TrimEnd() + " = (long)" + rightExpr;
+						buffer = castAssignment(leftExpr, "(long)" + rightExpr);
 					}
 				}
 				else

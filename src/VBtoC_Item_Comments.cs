@@ -168,7 +168,7 @@ internal static class VBtoC_Item_Comments
 			return;
 		}
 
-		intIndexMovedForward = CommentsToBeAddedToList.Count;
+		intIndexMovedForward = 0;
 
 		for(int intCounter = 0; intCounter < CommentsToBeAddedToList.Count; intCounter++)
 		{

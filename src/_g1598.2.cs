@@ -727,6 +727,10 @@ internal static partial class _g1598
 				{
 					content = "\\'";
 				}
+				else if (content == "\\")
+				{
+					content = "\\\\";
+				}
 
 				StringFunctions.ReplaceAt(ref line, openQuote, literalLength, "'" + content + "'");
 			}
@@ -741,7 +745,7 @@ internal static partial class _g1598
 			int closeQuote;
 			// Only plain 'x' or escaped '\x' forms are recognised; any other quote stops the pass
 			// for the whole line.
-			if (pos + 2 < line.Length && line[pos + 2] == '\'')
+			if (pos + 2 < line.Length && line[pos + 2] == '\'' && line[pos + 1] != '\\')
 			{
 				closeQuote = pos + 2;
 			}

@@ -660,7 +660,7 @@ internal static partial class _g1598
 		}
 		if (start > 0)
 		{
-			string precedingText = code.Substring(0, start - 1);
+			string precedingText = code.Substring(0, start);
 			// ReDim and Preserve targets are array declarations rather than element accesses, so
 			// they are skipped.
 			if (StringFunctions.EndsWithWord(precedingText, "redim ") || StringFunctions.EndsWithWord(precedingText, "preserve "))

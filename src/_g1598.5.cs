@@ -205,7 +205,7 @@ internal static partial class _g1598
 					{
 						continue;
 					}
-					newOpCode = parts [0].Trim () + "--";
+					newOpCode = parts [0].Trim () + " - 1";
 					break;
 
 				case "op_Division":
@@ -261,7 +261,7 @@ internal static partial class _g1598
 					{
 						continue;
 					}
-					newOpCode = parts [0].Trim () + "++";
+					newOpCode = parts [0].Trim () + " + 1";
 					break;
 
 				case "op_Inequality":

@@ -1123,6 +1123,8 @@ internal class _g1763
                         {
                             _g1777 = _g1777,
                             isDefaultProperty = isDefaultProperty,
+                            _g501 = _g501,
+                            accessModifier = accessModifier,
                             _g1609 = _g1609,
                             _g1779 = keptParams,
                             _g1767 = _g1767,

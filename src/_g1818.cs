@@ -147,7 +147,7 @@ internal class _g1818 : Copyright_LorriVik_g715
 					if (qualifier.Length > 0)
 						qualifiedName = qualifier + "." + candidate._g1616;
 					else
-						qualifiedName = qualifier;
+						qualifiedName = candidate._g1616;
 					Copyright_LorriVik_g1490._g1533(ref code, qualifiedName, ref start, ref end, candidate._g204, candidate._g204, candidate._g1617, true, _g1852._g1872, candidate._g207, false);
 					return true;
 				}

@@ -55,6 +55,7 @@ internal static class _g1908
 				{
 					opName = part;
 					int pos = _g1228._g1234(line, opName, i) + opName.Length;
+					i = pos;
 					if (_g1238._g1288(line, pos) == '(')
 					{
 						int startParenPos = _g1228._g1236(line, '(', pos);
@@ -1033,8 +1034,8 @@ internal static class _g1908
 										_g1238._g1267(ref line, " ).", ").", false);
 
 										// The query is wrapped at pos3, so queryPos is found again
-										// from the line start.
-										queryPos = _g1238.Copyright_LorriVik_g1275(line, _g2057.Copyright_LorriVik_g2150, 0);
+										// from there.
+										queryPos = _g1238.Copyright_LorriVik_g1275(line, _g2057.Copyright_LorriVik_g2150, pos3);
 										searchStart = queryPos;
 									}
 

@@ -28,6 +28,7 @@ internal static class _g2001
 	}
 	private static Dictionary<string, FileImportInfo> fileImportInfos = new Dictionary<string, FileImportInfo>();
 	private static BackgroundWorker worker = new BackgroundWorker();
+	private static Exception workerError;
 	private static List<XamlClassInfo> xamlClasses = new List<XamlClassInfo>();
 	private class ConversionArgs
 	{
@@ -51,6 +52,7 @@ internal static class _g2001
 		worker.WorkerSupportsCancellation = true;
 		worker.DoWork += new DoWorkEventHandler(Worker_DoWork);
 		worker.ProgressChanged += new ProgressChangedEventHandler(Worker_ProgressChanged);
+		worker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(Worker_RunWorkerCompleted);
 	}
 	/// <summary>
 	/// Expects the path as given to the first pass; the comparison ignores case.
@@ -1075,6 +1077,10 @@ internal static class _g2001
 		}
 	}
 
+	private static void Worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+	{
+		workerError = e.Error;
+	}
 	private static void Worker_ProgressChanged(object sender, ProgressChangedEventArgs e)
 	{
 		// -1 is the sentinel for a pass heading; other values are the 1-based file index.
@@ -1590,6 +1596,7 @@ internal static class _g2001
 			}
 			else
 			{
+				workerError = null;
 				worker.RunWorkerAsync(args);
 
 				// Events are pumped so that progress reports reach the form before the results are
@@ -1597,6 +1604,11 @@ internal static class _g2001
 				while (worker.IsBusy)
 				{
 					AppUI.DoEvents();
+				}
+
+				if (workerError != null)
+				{
+					throw workerError;
 				}
 			}
 

@@ -481,7 +481,7 @@ class _g53
 
                             break;
                         case "System.Reflection.Context":
-                            if (ReferencesNamespace(sourceCode, new List<string>() {"System.Reflection.Contexts"}, hasSystemPrefix, importsSystem)) 
+                            if (ReferencesNamespace(sourceCode, new List<string>() {"System.Reflection.Context"}, hasSystemPrefix, importsSystem)) 
                             {
                                 include = true;
                             }
@@ -1409,13 +1409,13 @@ class _g53
 
     /// <summary>
     /// A name with no text is cached as an empty string, so later calls return "" without searching
-    /// again. The kind argument is not part of the cache key. A cached answer is reused for a
-    /// different kind.
+    /// again. The cache is keyed on both kind and name.
     /// </summary>
     internal string _g106(string name, int kind) 
     {
         string cachedText;
-        if (_textCache.TryGetValue(name, out cachedText)) 
+        string cacheKey = kind.ToString() + ":" + name;
+        if (_textCache.TryGetValue(cacheKey, out cachedText)) 
         {
             return cachedText;
         }
@@ -1424,11 +1424,11 @@ class _g53
             string found = assembly._g106(name, kind);
             if (found.Length > 0) 
             {
-                _textCache.Add(name, found);
+                _textCache.Add(cacheKey, found);
                 return found;
             }
         }
-        _textCache.Add(name, "");
+        _textCache.Add(cacheKey, "");
         return "";
     }
 

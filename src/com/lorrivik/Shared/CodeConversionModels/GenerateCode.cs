@@ -325,6 +325,9 @@ namespace com.lorrivik.Shared.CodeConversionModels
 							if ((pos2 + 1 < expr.Length) && (TextParser.Ch(expr, pos2 + 1) != ch))
 							{
 								p1 = expr.Substring(pos2 + 1).TrimStart(new char[0]);
+								// An AND followed by a lower-precedence OR or XOR cannot be folded.
+								if ((ch == '&') && (p1.IndexOfAny(new char[] { '|', '^' }) > -1))
+									break;
 								text = TextParser.FirstPart(text) + p0 + " " + ch.ToString() + "= " + p1;
 								return;
 							}

@@ -174,9 +174,9 @@ namespace Com.LorriVik
                     if (closeIndex == -1)
                         break; // Unmatched.
 
-                    // If the enclosure is empty, then stop.
+                    // If the enclosure is empty, then skip it.
                     if (_g1238._g1289(line, openIndex + 1) == closeIndex)
-                        break;
+                        continue;
 
                     if (pad)
                     {

@@ -313,6 +313,8 @@ internal class frmAssemblyResolution: Form
 						if (File.Exists(fileName) && ReferenceResolver.Loader.IsAssembly(fileName, System.Convert.ToBoolean(this.lsvUnresolved.Items[i].Tag)))
 						{
 							lvi = this.lsvUnresolved.Items[i];
+							TorbeLio.AddResolvedAssembly(__ConvFileName, lvi.Text, fileName);
+							TorbeLio.AddResolvedAssembly(TorbeLio.g_cLastUsed, lvi.Text, fileName);
 							this.lsvUnresolved.Items.RemoveAt(i);
 							// RemoveAt shifts later items down one, so the index steps back to
 							// test the item that moved into slot i.

@@ -418,7 +418,7 @@ internal class frmCustomStringReplacements : Form
         lsvReplacements.Name = "lsvReplacements";
         lsvReplacements.ShowItemToolTips = true;
         lsvReplacements.Size = new Size(678, 198);
-        lsvReplacements.Sorting = SortOrder.Ascending;
+        lsvReplacements.Sorting = SortOrder.None;
         lsvReplacements.TabIndex = 1;
         lsvReplacements.UseCompatibleStateImageBehavior = false;
         lsvReplacements.View = View.Details;

@@ -74,10 +74,10 @@ internal class frmProjectGroup : System.Windows.Forms.Form
         // open.
         this.ShowDialog(owner);
 
-        Changed = m_bChanged;
+        Changed = m_bChanged && m_strNewGroupName.Length > 0;
         // The new name is returned only when something changed; otherwise the caller gets an empty
         // string.
-        if (m_bChanged)
+        if (Changed)
             strNewGroupName = m_strNewGroupName;
         else
             strNewGroupName = "";
@@ -401,9 +401,10 @@ internal class frmProjectGroup : System.Windows.Forms.Form
         {
             string strSelected = lsvProjects.SelectedItems[0].Text;
 
-            if (!m_lsvRemoved.Contains(strSelected))
+            if (!m_lsvRemoved.Contains(strSelected) || m_lsvAdded.ContainsKey(strSelected))
             {
-                m_lsvRemoved.Add(strSelected);
+                if (!m_lsvRemoved.Contains(strSelected))
+                    m_lsvRemoved.Add(strSelected);
                 // Dropping a staged add means a project added and then deleted in the same session
                 // is never written on OK.
                 m_lsvAdded.Remove(strSelected);

@@ -155,9 +155,6 @@ internal partial class frmProjectGroup : Form
 			string[] values = { fileName, projectPath };
 			ListViewItem lvi = new ListViewItem(values);
 			lsvProjects.Items.Add(lvi);
-			// Set here as well as on OK, so Cancel after adding or deleting still reports a
-			// change.
-			userApplied = true;
 		}
 	}
 
@@ -166,14 +163,14 @@ internal partial class frmProjectGroup : Form
 		if (lsvProjects.SelectedItems.Count == 1)
 		{
 			string fileName = lsvProjects.SelectedItems[0].Text;
-			if (!filesToDelete.Contains(fileName))
+			if (!filesToDelete.Contains(fileName) || filesToAdd.ContainsKey(fileName))
 			{
-				filesToDelete.Add(fileName);
+				if (!filesToDelete.Contains(fileName))
+					filesToDelete.Add(fileName);
 				// Removing it from the pending additions keeps an added then deleted file from
 				// being saved on OK.
 				filesToAdd.Remove(fileName);
 				lsvProjects.Items.RemoveAt(lsvProjects.SelectedIndices[0]);
-				userApplied = true;
 				cmdDeleteProject.Enabled = false;
 			}
 		}

@@ -178,7 +178,7 @@ using System.Linq;
 				return;
 				}
 
-			insertCount = theStatusList.Count;
+			insertCount = 0;
 
 			for (int i = 0; i < theStatusList.Count; i++)
 				{

@@ -797,7 +797,7 @@ internal class modTypeDatabase
 								// closes, as in "F(a)(i)".
 								int callStart = line.IndexOf("(", position);
 								int callEnd = StringUtility.MatchingClosingBracket(line, callStart, StringUtility.BracketType.Round);
-								indexStart = line.IndexOf("(", checked(callEnd + 1));
+								indexStart = StringUtility.NextCharacter(line, checked(callEnd + 1)) == "(" ? line.IndexOf("(", checked(callEnd + 1)) : -1;
 							}
 							if (!(indexStart == -1))
 							{
@@ -1451,7 +1451,7 @@ internal class modTypeDatabase
 					line = originalLine;
 					return false;
 				}
-				if (line.ToUpper().Trim().StartsWith(Keywords.Preserve.ToUpper() + " "))
+				if (line.ToUpper().Trim().StartsWith(Keywords.ReDim.ToUpper() + " " + Keywords.Preserve.ToUpper() + " "))
 				{
 					int preserveIndex = line.ToUpper().IndexOf(Keywords.Preserve.ToUpper() + " ");
 					int arrayStart = checked(checked(preserveIndex + 1) + Keywords.Preserve.Length);

@@ -773,12 +773,12 @@ class z_a0
         z_b12(ref z_c0, "VisualBasic.Financial.Rate", 3, new string[] { "0.0", "Microsoft.VisualBasic.DueDate.EndOfPeriod", "0.1" });
 
         z_b12(ref z_c0, "VisualBasic.Interaction.GetObject", 0, new string[] { "null", "null" });
-        z_b12(ref z_c0, "VisualBasic.Interaction.InputBox", 1, new string[] { "", "", "-1", "-1" });
+        z_b12(ref z_c0, "VisualBasic.Interaction.InputBox", 1, new string[] { "\"\"", "\"\"", "-1", "-1" });
         z_b12(ref z_c0, "VisualBasic.Interaction.Shell", 1, new string[] { "Microsoft.VisualBasic.AppWinStyle.MinimizedFocus", "false", "-1" });
 
         z_b11(ref z_c0, z_c1);
         z_b12(ref z_c0, "VisualBasic.Strings.Filter", 2, new string[] { "true", z_c1 });
-        z_b12(ref z_c0, "VisualBasic.Strings.Format", 1, new string[] { "" });
+        z_b12(ref z_c0, "VisualBasic.Strings.Format", 1, new string[] { "\"\"" });
         z_b12(ref z_c0, "VisualBasic.Strings.FormatCurrency", 1, new string[] { "-1", "Microsoft.VisualBasic.TriState.UseDefault", "Microsoft.VisualBasic.TriState.UseDefault", "Microsoft.VisualBasic.TriState.UseDefault" });
         z_b12(ref z_c0, "VisualBasic.Strings.FormatDateTime", 1, new string[] { "Microsoft.VisualBasic.DateFormat.GeneralDate" });
         z_b12(ref z_c0, "VisualBasic.Strings.FormatNumber", 1, new string[] { "-1", "Microsoft.VisualBasic.TriState.UseDefault", "Microsoft.VisualBasic.TriState.UseDefault", "Microsoft.VisualBasic.TriState.UseDefault" });
@@ -1267,8 +1267,29 @@ class z_a0
             int z_c163 = z_c161 + z_c157.Length - 1;
             int z_c164 = z_a248.z_a279(z_c0, z_c163, z_a248.z_a249.Round);
 
-            // Only the first comma inside the call is treated as the dimension separator.
-            int z_c165 = z_c0.IndexOf(",", z_c163, z_c164 - z_c163 - 1);
+            // Only the first top-level comma inside the call is treated as the dimension separator.
+            int z_c165 = -1;
+            bool z_c178 = false;
+            for (int z_c179 = z_c163 + 1; z_c179 < z_c164; z_c179++)
+            {
+                if (z_c0[z_c179] == '"')
+                {
+                    z_c178 = !z_c178;
+                }
+                else if (z_c178)
+                {
+                    continue;
+                }
+                else if (z_c0[z_c179] == '(')
+                {
+                    z_c179 = z_a248.z_a279(z_c0, z_c179, z_a248.z_a249.Round);
+                }
+                else if (z_c0[z_c179] == ',')
+                {
+                    z_c165 = z_c179;
+                    break;
+                }
+            }
             if (z_c165 == -1)
             {
                 z_c158 = 1;

@@ -629,15 +629,15 @@ internal static class NumberUtilities
     }
 
     /// <summary>
-    /// If the current-culture parse fails, '.' is retried as ','. This lets "1.5" parse under
-    /// cultures that use a comma decimal separator. Hex text after a prefix is parsed as long and
-    /// widened to double.
+    /// The current-culture parse is skipped for a '.' that the culture does not read as its
+    /// decimal mark, and '.' is retried as ','. This lets "1.5" parse under cultures that use a
+    /// comma decimal separator. Hex text after a prefix is parsed as long and widened to double.
     /// </summary>
     private static bool IsDouble(string value, out double outValue)
     {
         outValue = 0;
         value = RemoveSeparators(value);
-        if (double.TryParse(value, NumberStyles.Any, CultureInfo.CurrentCulture, out outValue))
+        if ((value.IndexOf('.') == -1 || CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator == ".") && double.TryParse(value, NumberStyles.Any, CultureInfo.CurrentCulture, out outValue))
             return true;
         if (value.IndexOf('.') > -1)
         {
@@ -1618,8 +1618,8 @@ internal static class NumberUtilities
     }
 
     /// <summary>
-    /// C-style octal is checked only for digit set and length. Values longer than 3 characters or
-    /// equal to "0" are rejected. The check does not require a leading 0 prefix.
+    /// C-style octal is checked for its leading 0 prefix, digit set and length. Values longer than
+    /// 3 characters or equal to "0" are rejected.
     /// </summary>
     internal static bool IsCOctalLiteral(string value)
     {
@@ -1632,6 +1632,8 @@ internal static class NumberUtilities
                 return false;
 
             value = RemoveSeparators(value);
+            if (value[0] != '0')
+                return false;
             if (value.Length > 3)
                 return false;
             if (StringFunctions.ContainsCharNotIn(value, Oct))

@@ -13,7 +13,8 @@ class PreprocessDirectiveManager
 
         /// <summary>
         /// The combined condition is this condition ANDed after the outer one, written with the
-        /// operator of the output language.
+        /// operator of the output language. Either side that contains a space is put in
+        /// parentheses, so an "or" in it keeps its meaning.
         /// </summary>
         internal ConditionFrame(string condition, string outerCondition)
         {
@@ -22,9 +23,14 @@ class PreprocessDirectiveManager
             if (m_outerCondition.Length == 0)
                 m_combinedCondition = m_condition;
             else if (App.TargetLanguageDescription == CodeLanguage.VBCode)
-                m_combinedCondition = m_outerCondition + " AndAlso " + m_condition;
+                m_combinedCondition = Grouped(m_outerCondition) + " AndAlso " + Grouped(m_condition);
             else
-                m_combinedCondition = m_outerCondition + " && " + m_condition;
+                m_combinedCondition = Grouped(m_outerCondition) + " && " + Grouped(m_condition);
+        }
+
+        private static string Grouped(string condition)
+        {
+            return condition.IndexOf(' ') > -1 ? "(" + condition + ")" : condition;
         }
 
         internal ConditionFrame Clone
@@ -61,7 +67,7 @@ class PreprocessDirectiveManager
             if (m_outerCondition.Length == 0)
                 m_combinedCondition = NegatedConditions + " " + andOperator + " " + conditionText;
             else
-                m_combinedCondition = m_outerCondition + " " + andOperator + " " + NegatedConditions + " " + andOperator + " " + conditionText;
+                m_combinedCondition = Grouped(m_outerCondition) + " " + andOperator + " " + NegatedConditions + " " + andOperator + " " + conditionText;
 
             // The condition is added after the combined text is built, so NegatedConditions covers
             // only the earlier branches.
@@ -73,9 +79,9 @@ class PreprocessDirectiveManager
             if (m_outerCondition.Length == 0)
                 m_combinedCondition = NegatedConditions;
             else if (App.TargetLanguageDescription == CodeLanguage.VBCode)
-                m_combinedCondition = m_outerCondition + " AndAlso " + NegatedConditions;
+                m_combinedCondition = Grouped(m_outerCondition) + " AndAlso " + NegatedConditions;
             else
-                m_combinedCondition = m_outerCondition + " && " + NegatedConditions;
+                m_combinedCondition = Grouped(m_outerCondition) + " && " + NegatedConditions;
         }
 
         private string NegatedConditions

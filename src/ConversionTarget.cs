@@ -187,9 +187,9 @@ internal class ConversionTarget {
             }
             if (IsChar && ArraySuffix == "[]" && TypeInference.IsStringExpression(expression)) {
                 // A string literal of length 3 holds one character between its quotes, so it
-                // becomes a char literal. Any other string becomes .ToCharArray().
+                // becomes a one-element char array. Any other string becomes .ToCharArray().
                 if (StringFunctions.IsStringLiteral(expression) && expression.Length == 3) {
-                    expression = "'" + expression[1] + "'";
+                    expression = "new char[] {'" + expression[1] + "'}";
                 } else {
                     expression = expression + ".ToCharArray()";
                 }

@@ -187,6 +187,14 @@ public class EngineRulesTests
 		Assert.Contains("#elif ! y", Convert("#If x Then\n#ElseIf Not y Then\n#End If"));
 	}
 
+	// Directives: a wire-up inside a nested #If takes the outer condition in parentheses.
+	[Fact]
+	public void NestedDirectiveConditionsKeepTheirMeaning()
+	{
+		string[] cs = Convert("Public Class G\n\tInherits System.Windows.Forms.Form\n#If A Or B Then\n#If C Then\n\tPrivate Sub G_Load(sender As Object, e As EventArgs) Handles Me.Load\n\tEnd Sub\n#End If\n#End If\nEnd Class");
+		Assert.Contains("#if (A || B) && C", cs);
+	}
+
 	// Integer division: a \ b becomes a / b, and a floating operand is made integral first.
 	[Fact]
 	public void IntegerDivisionBecomesCSharpDivision()

@@ -399,6 +399,13 @@ public class EngineRulesTests
 		Assert.Contains("int k = int.Parse(s);", Convert("Sub S(ByVal s As String)\nDim k As Integer = CInt(s)\nEnd Sub"));
 	}
 
+	// Arguments: a one-character string passed for a Char() parameter becomes a char array.
+	[Fact]
+	public void AOneCharacterStringForACharArrayIsAnArray()
+	{
+		Assert.Contains("P(new char[] {'a'});", Convert("Sub P(ByVal c() As Char)\nEnd Sub\nSub Q()\n\tP(\"a\")\nEnd Sub"));
+	}
+
 	// TypeInference's first-commit _g1026 is IsNullableTypeName: a Boolean? condition is compared
 	// with true or false.
 	[Fact]

@@ -1841,6 +1841,7 @@ internal static class _g1497
 					{
 						line = line.Insert(ampIndex - 1, ")");
 						line = line.Insert(wrapStart, "(");
+						ampIndex += 2;
 					}
 				}
 				if (StringFunctions.IndexOfInCode(line, '+', ampIndex, false) > -1)

@@ -71,6 +71,14 @@ public class EngineRulesTests
 		Assert.Contains("s = \"it's\"; // note", cs);
 	}
 
+	// Character literals: an apostrophe character joined to a string becomes a one-character string.
+	[Fact]
+	public void AnApostropheCharacterJoinedToAStringBecomesAString()
+	{
+		string[] cs = Convert("s = \"a\" & \"'\"c");
+		Assert.Contains("s = \"a\" + \"\\'\";", cs);
+	}
+
 	// Declarations: a type without a modifier at the top level is internal, and the lines after
 	// an End Enum are members of the enclosing type again.
 	[Fact]

@@ -79,6 +79,16 @@ public class EngineRulesTests
 		Assert.Contains("s = \"a\" + \"\\'\";", cs);
 	}
 
+	// Operator methods: op_Increment and op_Decrement give the operand plus or minus one and leave
+	// the operand unchanged.
+	[Fact]
+	public void IncrementAndDecrementMethodCallsDoNotChangeTheirOperand()
+	{
+		string[] cs = Convert("y = Decimal.op_Increment(x)\r\ny = Decimal.op_Decrement(x)");
+		Assert.Contains("y = (x + 1);", cs);
+		Assert.Contains("y = (x - 1);", cs);
+	}
+
 	// Declarations: a type without a modifier at the top level is internal, and the lines after
 	// an End Enum are members of the enclosing type again.
 	[Fact]

@@ -1321,7 +1321,7 @@ internal class MethodDeclaration
 					// A throwaway declaration carrying just the flags
 					// writeInterfaceImplementations reads emits forwarders for this shorter
 					// signature. Only the first keptCount entries of parameterInfo are forwarded.
-					new MethodDeclaration() { isParameterizedProperty = isParameterizedProperty, isIndexer = isIndexer, name = name, parameters = overloadParameters, hasGetter = hasGetter, hasSetter = hasSetter, isFunction = isFunction, isAbstract = isAbstract, isVirtual = isVirtual }.writeInterfaceImplementations(ref overloadDeclaration, implementedMembers, extraCode, keptCount, signature._g799);
+					new MethodDeclaration() { isParameterizedProperty = isParameterizedProperty, isIndexer = isIndexer, isProperty = isProperty, accessModifier = accessModifier, name = name, parameters = overloadParameters, hasGetter = hasGetter, hasSetter = hasSetter, isFunction = isFunction, isAbstract = isAbstract, isVirtual = isVirtual }.writeInterfaceImplementations(ref overloadDeclaration, implementedMembers, extraCode, keptCount, signature._g799);
 				}
 				StatementConverter.ConvertTypeNames(ref overloadDeclaration);
 				if (isInterfaceMember || isAbstract)

@@ -1935,6 +1935,7 @@ internal static class LinqQueryConverter
 				{
 					functionName = identifier;
 					int functionEnd = Extensions.IndexOfOrdinal(strVB6, functionName, position) + functionName.Length;
+					position = functionEnd;
 					if (StringFunctions.NextNonWhitespaceChar(strVB6, functionEnd) == '(')
 					{
 						int openParenIndex = strVB6.IndexOf('(', functionEnd);

@@ -147,14 +147,14 @@ internal class _g1934 : _g809
 				if (ElvaLin_g585._g586(line, item._g1724, position, DimConversionTypes.Global, item._g1727, item._g1728, item._g794, "", true, out qualifier, out qualifiedName, context, out start, out end, conditions, true, option, (CodeOrigin)(_g812 ? 2 : 1), false))
 				{
 					// With a qualifier the name becomes "qualifier.member". Without one it is the
-					// empty qualifier itself.
+					// member name itself.
 					if (qualifier.Length > 0)
 					{
 						qualifiedName = qualifier + "." + item._g1724;
 					}
 					else
 					{
-						qualifiedName = qualifier;
+						qualifiedName = item._g1724;
 					}
 					_g1598.ConvertArrayAccess(ref line, qualifiedName, ref start, ref end, item._g268, item._g268, item.Copyright_LorriVik_g1725, true, ConverterOptions.SuppressCaseAdjustments, item._g1726, false, false);
 					return true;

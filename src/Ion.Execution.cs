@@ -2232,7 +2232,7 @@ internal static class CodeDetailsPass
     }
     /// <summary>
     /// An exact key returns the stored base. A loose match through TypeInference.TypeNamesMatch returns the
-    /// matching key itself, not its base. Returns "" when nothing matches.
+    /// base stored for the matching key. Returns "" when nothing matches.
     /// </summary>
     internal static string GetInterfaceBase(string interfaceName)
     {
@@ -2244,7 +2244,7 @@ internal static class CodeDetailsPass
         {
             if (TypeInference.TypeNamesMatch(interfaceName, key))
             {
-                return key;
+                return interfaceBaseTypes[key];
             }
         }
         return "";

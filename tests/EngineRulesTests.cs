@@ -317,6 +317,15 @@ public class EngineRulesTests
 		Assert.Contains("group p by p.City into g", Convert("Sub S()\n\tDim q = From p In people Group By p.City Into Count()\nEnd Sub"));
 	}
 
+	// LINQ: an Into aggregate written without parentheses is read, and so are the items after it.
+	[Fact]
+	public void IntoAggregatesWithoutParenthesesAreRead()
+	{
+		string[] cs = Convert("Sub S()\n\tDim q = From p In people Group By p.City Into Count, Total = Sum(p.Age)\nEnd Sub");
+		Assert.Contains("Count = g.Count(),", cs);
+		Assert.Contains("Total = g.Sum(p => p.Age)", cs);
+	}
+
 	// Conditions and With targets: only an expression in one pair of parentheses counts as
 	// parenthesised; a call such as SetupForm() is wrapped (or made the With temporary) whole.
 	[Fact]

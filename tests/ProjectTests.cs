@@ -207,6 +207,19 @@ public class ProjectTests
 		}
 	}
 
+	// A2: an error in a code pass on the worker (here a code file gone before the run) reaches the
+	// caller, instead of the passes ending as if they had converted the files.
+	[Fact]
+	public void A2_AnErrorInTheCodePassesReachesTheCaller()
+	{
+		string source = NewFolder(), target = NewFolder();
+		using (frmMain window = Window())
+		{
+			Exception error = Record.Exception(() => Run(() => ProjectConvertor.ConvertCodeFiles(new List<string> { Path.Combine(source, "Gone.vb") }, target, out int errors, new List<string> { "" }, true)));
+			Assert.IsType<FileNotFoundException>(error);
+		}
+	}
+
 	// A6: a saved group chosen from Convert Group converts each of its projects in turn.
 	[Fact]
 	public void A6_AProjectGroupConvertsEachOfItsProjects()

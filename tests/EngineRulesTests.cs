@@ -108,6 +108,17 @@ public class EngineRulesTests
 		Assert.Contains("ExitLabel1: ;", cs);
 	}
 
+	// On Error GoTo: a label set twice is one case of the catch's switch, and a method after a
+	// parameterized property is scanned to its own end, so it gets no try for a later handler.
+	[Fact]
+	public void OnErrorGoToIsScannedPerMethod()
+	{
+		string[] cs = Convert("Sub S()\nOn Error GoTo H\nX()\nOn Error GoTo 0\nOn Error GoTo H\nY()\nExit Sub\nH:\nZ()\nEnd Sub");
+		Assert.Single(cs, l => l == "case \"H\":");
+		cs = Convert("Class C\nReadOnly Property P(i As Integer) As Integer\nGet\nReturn i\nEnd Get\nEnd Property\nSub A()\nX()\nEnd Sub\nSub B()\nOn Error GoTo H\nY()\nExit Sub\nH:\nZ()\nEnd Sub\nEnd Class");
+		Assert.Single(cs, l => l == "try");
+	}
+
 	// VB string functions become string members under "Convert String Methods" (on by default);
 	// GoTo is lowercased with that option on or off.
 	[Fact]

@@ -2977,7 +2977,7 @@ internal static class VisualBasic
                 // Cast as an int if necessary (C# only accepts ints for the AddMonths and AddYears functions).
                 if (!NumberUtilities.IsIntegerLiteral(paramToMessWith))
                 {
-                    paramToMessWith = "(int)" + paramToMessWith;
+                    paramToMessWith = "(int)(" + paramToMessWith + ")";
                 }
             }
 

@@ -2931,11 +2931,12 @@ internal static bool ReorderNamedArguments(ref string arguments, int parameterCo
                 argumentPositions.Add(-1);
             }
         }
-        // found is never reset inside the loop, so after the first named match the positional and
-        // default fallbacks no longer run for later parameters.
+        // found is reset for each parameter, so the positional and default fallbacks run whenever
+        // no named argument matches that parameter.
         bool found = false;
         for(int i = 0;i < parameterCount;i++)
         {
+            found = false;
             string s = parameters[i]._g267;
             for(int j = 0;j < argumentList.Length;j++)
             {

@@ -214,9 +214,9 @@ internal static class CSharpMethods
         return -1;
     }
     /// <summary>
-    /// Matches "Loop While" against a bare "Do", with each nested plain "Do" raising the depth. "Do
-    /// While"/"Do Until" openers are not counted here. The search ends with -1 at the end of the
-    /// enclosing method.
+    /// Matches "Loop While" against a bare "Do", with each nested "Do" line raising the depth and
+    /// each nested "Loop" line lowering it. The search ends with -1 at the end of the enclosing
+    /// method.
     /// </summary>
     internal static int FindLoopWhile(List<string> lines, int startIndex)
     {
@@ -231,7 +231,7 @@ internal static class CSharpMethods
             string comment;
             GlobalMembers.SplitTrailingComment(ref trimmedLine, out comment); // remove any code-line end of line comment EOLCCommentPlaceholders
 
-            if (StringFunctions.StartsWithWord(trimmedLine, "Loop While"))
+            if (StringFunctions.StartsWithWord(trimmedLine, "Loop"))
             {
                 count--;
                 if (count == 0)
@@ -339,8 +339,8 @@ internal static class CSharpMethods
         return -1;
     }
     /// <summary>
-    /// "Loop" and "End While" both close a level, so one counter covers While…End While and Do
-    /// While/Until…Loop together.
+    /// "Loop" and "End While" both close a level, so one counter covers While…End While and
+    /// Do…Loop together.
     /// </summary>
     internal static int FindEndWhileLoop(List<string> lines, int startIndex)
     {
@@ -365,6 +365,7 @@ internal static class CSharpMethods
                 }
             }
             else if (StringFunctions.StartsWithWord(trimmedLine, "While")
+                || StringFunctions.EqualsIgnoreCase(trimmedLine, "Do")
                 || StringFunctions.StartsWithWord(trimmedLine, "Do While")
                 || StringFunctions.StartsWithWord(trimmedLine, "Do Until"))
             { count++; continue; }

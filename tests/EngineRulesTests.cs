@@ -119,6 +119,15 @@ public class EngineRulesTests
 		Assert.Single(cs, l => l == "try");
 	}
 
+	// Loops: a Dim without initializer in a While loop is declared before the loop (VB sets it
+	// once), also after a nested Do ... Loop While, whose Loop is not the end of the While.
+	[Fact]
+	public void LoopDeclarationIsMovedPastANestedDoLoop()
+	{
+		string[] cs = Convert("Sub S()\nDim i As Integer\nWhile i < 10\nDo\ni += 1\nLoop While i < 5\nDim n As Integer\nn += i\nEnd While\nEnd Sub");
+		Assert.Equal(Array.IndexOf(cs, "while (i < 10)") - 1, Array.IndexOf(cs, "int n = 0;"));
+	}
+
 	// VB string functions become string members under "Convert String Methods" (on by default);
 	// GoTo is lowercased with that option on or off.
 	[Fact]

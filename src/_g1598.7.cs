@@ -816,6 +816,9 @@ internal static partial class _g1598 {
                         if (opPos + 1 < value.Length && StringFunctions.NextNonWhitespaceChar(value, opPos + 1) != op)
                         {
                             string operand = value.Substring(opPos + 1).TrimStart();
+                            // An AND followed by a lower-precedence OR or XOR cannot be folded.
+                            if (op == '&' && operand.IndexOfAny(new char[] { '|', '^' }) > -1)
+                                break;
                             // For example, "x = x | y" becomes "x |= y", with the prefix returned
                             // by that helper kept at the front.
                             line = StringFunctions.GetLeadingWhitespace(

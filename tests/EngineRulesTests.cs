@@ -242,6 +242,16 @@ public class EngineRulesTests
 		Assert.Contains("x = Convert.ToInt32(d) / 2;", cs);
 	}
 
+	// Self-assignments fold into a compound operator only where the order of operations stays:
+	// x And a Or b is (x & a) | b, not x & (a | b).
+	[Fact]
+	public void AndFollowedByOrIsNotFoldedIntoACompoundAssignment()
+	{
+		string[] cs = Convert("Sub T(a As Integer, b As Integer)\n\tDim x As Integer\n\tx = x And a Or b\n\tx = x Or a And b\nEnd Sub");
+		Assert.Contains("x = x & a | b;", cs);
+		Assert.Contains("x |= a & b;", cs);
+	}
+
 	// Handles clauses: Me and MyBase in the handled event are this and base in the wire-up.
 	[Fact]
 	public void HandlesMeAndMyBaseBecomeThisAndBase()

@@ -1346,7 +1346,7 @@ internal static class ElvaLin_g585
 
 				string arguments;
 
-				arguments = BracketHelper.GetBracketContents(expression, NewParen, BracketType.Round).Trim();
+				arguments = BracketHelper.GetBracketContents(expression, CloseParen, BracketType.Round).Trim();
 
 				if (arguments.Length == 0)
 				{

@@ -1437,7 +1437,7 @@ internal static class ElvaLin_g585
 		}
 
 		string cacheKey = Convert.ToString(qualifier) + Convert.ToString(className) + Convert.ToString(isGenericClass) + Convert.ToString(baseClassNames) + Convert.ToString((int)codeOrigin) + Convert.ToString((int)scope) + Convert.ToString(isStatic);
-		cacheKey += arraySuffix;
+		cacheKey += arraySuffix + "|" + containingClassName;
 		bool cachedResult;
 		if (_qualifierCache.TryGetValue(cacheKey, out cachedResult))
 		{

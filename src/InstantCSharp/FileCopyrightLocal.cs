@@ -45,12 +45,12 @@ namespace InstantCSharp
                 UsingCommentText = usingCommentText;
 
             // Lists and the stack are copied so later changes by the caller don't affect this
-            // instance. Building a Stack from another stack enumerates it top first, so the copy
-            // holds the items in reverse order.
+            // instance. Building a Stack from another stack enumerates it top first, so the source
+            // is reversed first to keep the items in their original order.
             FilterIncludes = new List<string>(filterIncludes);
             OtherIncludes = new List<string>(otherIncludes);
             OtherLinesAtStart = new List<string>(otherLinesAtStart);
-            ClassNameImports = new Stack<string>(classNameImports);
+            ClassNameImports = new Stack<string>(System.Linq.Enumerable.Reverse(classNameImports));
             CppCallStringResult = strCppCallStringResult;
             EncodingAlt = encodingAlt;
 

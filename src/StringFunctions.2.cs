@@ -141,7 +141,7 @@ internal static class StringFunctions
         if (text[0] == '\'' && text[text.Length - 1] == '\'')
             if (text.Length == 3 || (text.Length == 4 && text[1] == '\\'))
                 return true;
-            else if (text.Length > 4 && (text[2] == 'u' || (_g1888._g1893 != Copyright_LorriVik_g1315.CSharpCode && text[3] == '0') || (_g1888._g1893 != Copyright_LorriVik_g1315.JavaCode && text[3] == 'x' || text[3] == 'U')))
+            else if (text.Length > 4 && (text[2] == 'u' || (_g1888._g1893 != Copyright_LorriVik_g1315.CSharpCode && text[2] == '0') || (_g1888._g1893 != Copyright_LorriVik_g1315.JavaCode && text[2] == 'x' || text[2] == 'U')))
                 return true;
 
         return false;

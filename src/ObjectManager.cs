@@ -570,7 +570,7 @@ class ObjectManager
 
                             break;
                         case "System.Reflection.Context":
-                            if (ReferencesNamespace(sourceCode, new List<string>() {"System.Reflection.Contexts"}, hasSystemPrefix, importsSystem)) 
+                            if (ReferencesNamespace(sourceCode, new List<string>() {"System.Reflection.Context"}, hasSystemPrefix, importsSystem)) 
                             {
                                 include = true;
                             }

@@ -459,9 +459,9 @@ internal static class FormatOptions
 					return;
 
 				// If the first non-space character after the opener is the closer, the pair is
-				// empty and the scan stops. For example, "()" and "( )" are not padded.
+				// empty and is skipped. For example, "()" and "( )" are not padded.
 				if (StringFunctions.IndexOfNextNonWhitespace(line, p + 1) == p2)
-					return;
+					continue;
 
 				if (pad)
 				{

@@ -170,6 +170,25 @@ public class OptionsTests
 		StringReplacements.LoadReplacements();
 	}
 
+	// The rules keep their stored order, and Up moves one, whatever their Active cells say.
+	[Fact]
+	public void CustomStringReplacementsKeepTheirOrderAndMoveUp()
+	{
+		foreach (var rule in new[] { ("One", "true"), ("Two", "false"), ("Three", "true") })
+			TorbeLio.StringReplacementsList.Add(new KeyValuePair<string, string>(rule.Item1, "x@" + rule.Item2 + "@true@false@false@false@false@false"));
+		StringReplacements.LoadReplacements();
+		using (Form form = Open("Custom String Replacements"))
+		{
+			Get<ListView>(form, "lsvReplacements").Items[2].Selected = true;
+			Click(form, "cmdUp_Click");
+			Click(form, "cmdOK_Click");
+		}
+		string[] order = TorbeLio.StringReplacementsList.Select(p => p.Key).ToArray();
+		TorbeLio.StringReplacementsList.Clear();
+		StringReplacements.LoadReplacements();
+		Assert.Equal(new[] { "One", "Three", "Two" }, order);
+	}
+
 	[Fact]
 	public void ReplacementItemRefusesAnEmptyFindTextAndABadPattern()
 	{

@@ -589,4 +589,15 @@ public class EngineRulesTests
 		string[] cs = Convert("Class QzStockHolder\nPrivate qzStock As New System.Collections.Generic.Dictionary(Of String, Integer)\nSub QzAdd(qzSku As String)\nDim qzL As New System.Collections.Generic.List(Of Integer)\nqzStock(qzSku) += qzL(0)\nEnd Sub\nEnd Class");
 		Assert.Contains("qzStock[qzSku] += qzL[0];", cs);
 	}
+
+	// Formatting: with padded parentheses an empty pair is left as it is and the pairs after it
+	// are padded.
+	[Fact]
+	public void PaddedParenthesesSkipAnEmptyPair()
+	{
+		FormatOptions.PadParentheses = true;
+		string[] cs = Convert("Dim s As String = Foo().Trim(\"x\"c)");
+		FormatOptions.PadParentheses = false;
+		Assert.Contains("string s = Foo().Trim( 'x' );", cs);
+	}
 }

@@ -314,6 +314,8 @@
                             {
                                 if (FrameworkTypeInfo.LoadAssemblyTypes(strPath3, (bool)lsvUnresolved.Items[i].Tag))
                                 {
+                                    TorbeLio.AddResolvedAssembly(m_strConversion, lsvUnresolved.Items[i].Text, strPath3);
+                                    TorbeLio.AddResolvedAssembly(TorbeLio.g_cLastUsed, lsvUnresolved.Items[i].Text, strPath3);
                                     lsvUnresolved.Items.RemoveAt(i);
                                     i--;
                                 }

@@ -85,7 +85,7 @@ internal static class SyntaxHighlighter
 						int comEndInd;
 						if (isBlockComment)
 						{
-							if (!isCommentStart)
+							if (!isCommentStart && preprocessorSpaces > -1)
 							{
 								SetTypes(types, box, line, term, checkStrings, lineStart, preMods, lastType);
 								SetKeywords(box, output, ref line, preprocessorSpaces, checkStrings, isCSharpOrVB, isVBOrJava, convertingToCPlus, ref lineStart, ref lineEnd);

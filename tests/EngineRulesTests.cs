@@ -71,6 +71,24 @@ public class EngineRulesTests
 		Assert.Contains("s = \"it's\"; // note", cs);
 	}
 
+	// Character literals: an apostrophe character joined to a string becomes a one-character string.
+	[Fact]
+	public void AnApostropheCharacterJoinedToAStringBecomesAString()
+	{
+		string[] cs = Convert("s = \"a\" & \"'\"c");
+		Assert.Contains("s = \"a\" + \"\\'\";", cs);
+	}
+
+	// Operator methods: op_Increment and op_Decrement give the operand plus or minus one and leave
+	// the operand unchanged.
+	[Fact]
+	public void IncrementAndDecrementMethodCallsDoNotChangeTheirOperand()
+	{
+		string[] cs = Convert("y = Decimal.op_Increment(x)\r\ny = Decimal.op_Decrement(x)");
+		Assert.Contains("y = (x + 1);", cs);
+		Assert.Contains("y = (x - 1);", cs);
+	}
+
 	// Declarations: a type without a modifier at the top level is internal, and the lines after
 	// an End Enum are members of the enclosing type again.
 	[Fact]
@@ -88,6 +106,26 @@ public class EngineRulesTests
 		string[] cs = Convert("Sub T()\r\nTry\r\nExit Try\r\nCatch\r\nEnd Try\r\nEnd Sub");
 		Assert.Contains("goto ExitLabel1;", cs);
 		Assert.Contains("ExitLabel1: ;", cs);
+	}
+
+	// On Error GoTo: a label set twice is one case of the catch's switch, and a method after a
+	// parameterized property is scanned to its own end, so it gets no try for a later handler.
+	[Fact]
+	public void OnErrorGoToIsScannedPerMethod()
+	{
+		string[] cs = Convert("Sub S()\nOn Error GoTo H\nX()\nOn Error GoTo 0\nOn Error GoTo H\nY()\nExit Sub\nH:\nZ()\nEnd Sub");
+		Assert.Single(cs, l => l == "case \"H\":");
+		cs = Convert("Class C\nReadOnly Property P(i As Integer) As Integer\nGet\nReturn i\nEnd Get\nEnd Property\nSub A()\nX()\nEnd Sub\nSub B()\nOn Error GoTo H\nY()\nExit Sub\nH:\nZ()\nEnd Sub\nEnd Class");
+		Assert.Single(cs, l => l == "try");
+	}
+
+	// Loops: a Dim without initializer in a While loop is declared before the loop (VB sets it
+	// once), also after a nested Do ... Loop While, whose Loop is not the end of the While.
+	[Fact]
+	public void LoopDeclarationIsMovedPastANestedDoLoop()
+	{
+		string[] cs = Convert("Sub S()\nDim i As Integer\nWhile i < 10\nDo\ni += 1\nLoop While i < 5\nDim n As Integer\nn += i\nEnd While\nEnd Sub");
+		Assert.Equal(Array.IndexOf(cs, "while (i < 10)") - 1, Array.IndexOf(cs, "int n = 0;"));
 	}
 
 	// VB string functions become string members under "Convert String Methods" (on by default);
@@ -187,6 +225,14 @@ public class EngineRulesTests
 		Assert.Contains("#elif ! y", Convert("#If x Then\n#ElseIf Not y Then\n#End If"));
 	}
 
+	// Directives: a wire-up inside a nested #If takes the outer condition in parentheses.
+	[Fact]
+	public void NestedDirectiveConditionsKeepTheirMeaning()
+	{
+		string[] cs = Convert("Public Class G\n\tInherits System.Windows.Forms.Form\n#If A Or B Then\n#If C Then\n\tPrivate Sub G_Load(sender As Object, e As EventArgs) Handles Me.Load\n\tEnd Sub\n#End If\n#End If\nEnd Class");
+		Assert.Contains("#if (A || B) && C", cs);
+	}
+
 	// Integer division: a \ b becomes a / b, and a floating operand is made integral first.
 	[Fact]
 	public void IntegerDivisionBecomesCSharpDivision()
@@ -194,6 +240,16 @@ public class EngineRulesTests
 		string[] cs = Convert("Sub T(a As Integer, b As Integer)\n\tDim x As Integer = a \\ b\n\tDim d As Double = 7.5\n\tx = d \\ 2\nEnd Sub");
 		Assert.Contains("int x = a / b;", cs);
 		Assert.Contains("x = Convert.ToInt32(d) / 2;", cs);
+	}
+
+	// Self-assignments fold into a compound operator only where the order of operations stays:
+	// x And a Or b is (x & a) | b, not x & (a | b).
+	[Fact]
+	public void AndFollowedByOrIsNotFoldedIntoACompoundAssignment()
+	{
+		string[] cs = Convert("Sub T(a As Integer, b As Integer)\n\tDim x As Integer\n\tx = x And a Or b\n\tx = x Or a And b\nEnd Sub");
+		Assert.Contains("x = x & a | b;", cs);
+		Assert.Contains("x |= a & b;", cs);
 	}
 
 	// Handles clauses: Me and MyBase in the handled event are this and base in the wire-up.
@@ -289,6 +345,15 @@ public class EngineRulesTests
 	public void GroupByWithoutElementGroupsTheRangeVariable()
 	{
 		Assert.Contains("group p by p.City into g", Convert("Sub S()\n\tDim q = From p In people Group By p.City Into Count()\nEnd Sub"));
+	}
+
+	// LINQ: an Into aggregate written without parentheses is read, and so are the items after it.
+	[Fact]
+	public void IntoAggregatesWithoutParenthesesAreRead()
+	{
+		string[] cs = Convert("Sub S()\n\tDim q = From p In people Group By p.City Into Count, Total = Sum(p.Age)\nEnd Sub");
+		Assert.Contains("Count = g.Count(),", cs);
+		Assert.Contains("Total = g.Sum(p => p.Age)", cs);
 	}
 
 	// Conditions and With targets: only an expression in one pair of parentheses counts as
@@ -389,6 +454,13 @@ public class EngineRulesTests
 	public void ConversionOfAStringArgumentUsesParse()
 	{
 		Assert.Contains("int k = int.Parse(s);", Convert("Sub S(ByVal s As String)\nDim k As Integer = CInt(s)\nEnd Sub"));
+	}
+
+	// Arguments: a one-character string passed for a Char() parameter becomes a char array.
+	[Fact]
+	public void AOneCharacterStringForACharArrayIsAnArray()
+	{
+		Assert.Contains("P(new char[] {'a'});", Convert("Sub P(ByVal c() As Char)\nEnd Sub\nSub Q()\n\tP(\"a\")\nEnd Sub"));
 	}
 
 	// TypeInference's first-commit _g1026 is IsNullableTypeName: a Boolean? condition is compared
@@ -516,5 +588,16 @@ public class EngineRulesTests
 	{
 		string[] cs = Convert("Class QzStockHolder\nPrivate qzStock As New System.Collections.Generic.Dictionary(Of String, Integer)\nSub QzAdd(qzSku As String)\nDim qzL As New System.Collections.Generic.List(Of Integer)\nqzStock(qzSku) += qzL(0)\nEnd Sub\nEnd Class");
 		Assert.Contains("qzStock[qzSku] += qzL[0];", cs);
+	}
+
+	// Formatting: with padded parentheses an empty pair is left as it is and the pairs after it
+	// are padded.
+	[Fact]
+	public void PaddedParenthesesSkipAnEmptyPair()
+	{
+		FormatOptions.PadParentheses = true;
+		string[] cs = Convert("Dim s As String = Foo().Trim(\"x\"c)");
+		FormatOptions.PadParentheses = false;
+		Assert.Contains("string s = Foo().Trim( 'x' );", cs);
 	}
 }

@@ -736,7 +736,7 @@ internal static class GlobalVars
                             else
                                 LineConversion.CreateTempDeclaration (parameters[index]._g267, converter.TypeName, typeModifier, typeSuffix, out tempDeclaration, out tempReference);
 
-                            tempDeclaration = _g2024.Copyright_LorriVik_g2030 (tempDeclaration, true, false, null, false, true, "");
+                            tempDeclaration = CodeConverter.Copyright_LorriVik_g2030 (tempDeclaration, true, false, null, false, true, "");
                             args[index] = tempReference;
                             GlobalMembers.AppendBlockBody (ref text, statementBlock, sb, tempDeclaration, errors, errorCount, ref inserted, ref movedByDeclaration, "");
                             if (needsAssignBack)

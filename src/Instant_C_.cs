@@ -238,7 +238,7 @@ static class DorbevoLambdaDeclarationCollector
             conversionSource += conversionSourceLine;
         }
         SubConversionState.initialize();
-        conversionSource = _g2024.Copyright_LorriVik_g2030(conversionSource, true, true, options,
+        conversionSource = CodeConverter.Copyright_LorriVik_g2030(conversionSource, true, true, options,
             false, options.insideLambda, "").TrimEnd().TrimStart('\n', '\r');
         if (options.subOptionsStack.Count > 0)
         {

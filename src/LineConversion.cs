@@ -566,7 +566,7 @@ internal static void HoistLoopEndCondition(ref string line, _g2059 state, string
         {
             expression = endCondition;
         }
-        string s = _g2024.Copyright_LorriVik_g2030(expression, true, false, state, false, true, "");
+        string s = CodeConverter.Copyright_LorriVik_g2030(expression, true, false, state, false, true, "");
         int equalsIndex;
         if(flag)
         {
@@ -3064,7 +3064,7 @@ internal static void ConvertAttribute(ref string attribute)
                             // valid in both languages.
                             argument = "@" + argument; //This works in the VB and the C# for this special case, so this simplifies things.
                         }
-                        argument = _g2024.Copyright_LorriVik_g2030(argument, true, false, null, false, false, "").TrimEnd(new char[]
+                        argument = CodeConverter.Copyright_LorriVik_g2030(argument, true, false, null, false, false, "").TrimEnd(new char[]
                         {
 ';'
                         });
@@ -3135,7 +3135,7 @@ internal static void ConvertAttribute(ref string attribute)
     }
     // The attribute is run through the expression converter as the target of a dummy "new" so that
     // its type and arguments are converted. The prefix is stripped again afterwards.
-    attribute = _g2024.Copyright_LorriVik_g2030(DummyNewPrefix + attribute, true, false, null, false, false, "").TrimEnd(new char[]
+    attribute = CodeConverter.Copyright_LorriVik_g2030(DummyNewPrefix + attribute, true, false, null, false, false, "").TrimEnd(new char[]
     {
 ';'
     });

@@ -1045,7 +1045,7 @@ e.ProgressPercentage);
             // CurrentFileNamespace, when called during processing, record data under this file's
             // name. The name is cleared afterwards so that calls made outside a file have no
             // effect.
-            string newFileText = _g2024.Copyright_LorriVik_g2030(fileText, false, false, null, false, false, CurrentFileName);
+            string newFileText = CodeConverter.Copyright_LorriVik_g2030(fileText, false, false, null, false, false, CurrentFileName);
             CurrentFileName = "";
             if (App.CancelRequested) {
                 return;
@@ -1074,7 +1074,7 @@ e.ProgressPercentage);
             string justFileName = Path.GetFileName(outFilePath);
             int usingInsertPosition;
             bool needsWindowsForms;
-            codeText = _g2024.FinalPass(codeText, out usingInsertPosition, false, justFileName, out needsWindowsForms);
+            codeText = CodeConverter.FinalPass(codeText, out usingInsertPosition, false, justFileName, out needsWindowsForms);
 
             // Files are keyed by bare file name, so two files with the same name in different
             // folders share one entry.

@@ -27,7 +27,7 @@ internal static class SampleLoader
         LineConversion.ResetDefaultOptions();
         // The target text from Samples is not used here; the shown result is always a fresh
         // conversion of the source.
-        string converted = _g2024.ConvertCode(source, true, false, "");
+        string converted = CodeConverter.ConvertCode(source, true, false, "");
         if (display)
         {
             // The source text is set before the converted code is shown, so both panes hold the

@@ -95,7 +95,7 @@ internal static class SnippetConverter
 				return;
 			}
 
-			string _convertedDotNet = _g2024.ConvertCode(AppUI.MainForm.OriginalFile, false, false, fileName);
+			string _convertedDotNet = CodeConverter.ConvertCode(AppUI.MainForm.OriginalFile, false, false, fileName);
 
 			// An empty result clears the output box instead of displaying nothing over stale text.
 			if (_convertedDotNet.Length > 0)
@@ -290,7 +290,7 @@ internal static class SnippetConverter
 					ApplicationEvents.Initialize(); // Reset Syntax_Tree
 
 					// Convert the remaining converted code
-					string _convertedRemainder = _g2024.ConvertCode(_remainingLine,
+					string _convertedRemainder = CodeConverter.ConvertCode(_remainingLine,
 						false, false, "");
 
 					// If the remainder converts to nothing, the whole block, toggles included, is

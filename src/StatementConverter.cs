@@ -1174,7 +1174,7 @@ internal static class StatementConverter
                             // is used only if the dummy assignment survived unchanged at its
                             // start.
                             string convertedLine = ("pseudovar = " + assignedValue);
-                            convertedLine = _g2024.Copyright_LorriVik_g2030(convertedLine, true, false, null, false, true, "");
+                            convertedLine = CodeConverter.Copyright_LorriVik_g2030(convertedLine, true, false, null, false, true, "");
                             if (Extensions.StartsWithOrdinal(convertedLine.TrimStart(), "pseudovar = "))
                             {
                                 int pseudoEquals = convertedLine.IndexOf('=');
@@ -2886,7 +2886,7 @@ internal static class StatementConverter
         StringFunctions.ReplaceWord(ref line, "Explicit=false", "", false);
         StringFunctions.ReplaceWord(ref line, "Explicit = false", "", false);
 
-        string converted = _g2024.ConvertCode(line, false, true, "");
+        string converted = CodeConverter.ConvertCode(line, false, true, "");
         if (converted.Length > 0) {
             line = converted;
             return true;

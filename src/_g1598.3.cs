@@ -591,7 +591,7 @@ string current = lines[index].Trim();
 
 if (Copyright_LorriVik_m5(current, lines, index))
 {
-string declaration = _g2024.Copyright_LorriVik_g2030(current, true, false, null, false, true, "").Trim();
+string declaration = CodeConverter.Copyright_LorriVik_g2030(current, true, false, null, false, true, "").Trim();
 
 StatusList.AddAStatusMessage(output, ConversionNote.NoEquivalentToVBImplicitOnceOnlyVariableInitializationWithinLoops);
 output.Append(StringFunctions.NewLine + StringFunctions.GetLeadingWhitespace(line) + declaration);

@@ -1423,7 +1423,7 @@ internal class _g1934 : _g809
 				{
 					LineConversion.CreateTempDeclaration(parameterName, typeName, elementTypeName, format, out declaration, out argument);
 				}
-				declaration = _g2024.Copyright_LorriVik_g2030(declaration, true, false, null, false, true, "");
+				declaration = CodeConverter.Copyright_LorriVik_g2030(declaration, true, false, null, false, true, "");
 				GlobalMembers.AppendBlockBody(ref line, statementInfo, output, declaration, lines, lineIndex, ref hasChanges, ref insertedBefore, "");
 				// Only when _g1749._g1801 reports that an assignment is needed is a line written
 				// after the statement that copies the temporary back, as "originalArgument =

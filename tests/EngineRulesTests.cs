@@ -15,7 +15,7 @@ public class EngineRulesTests
 	static string[] Convert(string vb)
 	{
 		LineConversion.ResetDefaultOptions();
-		return _g2024.ConvertCode(vb, true, false, "").Replace("\r", "").Split('\n').Select(l => l.Trim()).ToArray();
+		return CodeConverter.ConvertCode(vb, true, false, "").Replace("\r", "").Split('\n').Select(l => l.Trim()).ToArray();
 	}
 
 	// Declarations: a Sub header keeps its name and becomes void; attributes close at their '>'.

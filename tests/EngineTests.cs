@@ -36,7 +36,7 @@ public class EngineTests
 		Sample.ParameterizedPropertiesSample, // Notes
 		Sample.SelectCase,             // Notes
 		Sample.StaticVariables,        // Notes; x recased to the class X (TypeMembers.FixTypeNameCasing); the
-		                               // commented original keeps "Dim Static" (_g2024.5.cs ~577)
+		                               // commented original keeps "Dim Static" (CodeConverter.ClausesAndDeclarations.cs ~577)
 		Sample.TryCatchFinally,        // Notes
 		Sample.WithBlocks,             // no temporary for `With x` / `With .z` (_g1598._g1656, _g1598.5.cs ~401)
 	};
@@ -71,7 +71,7 @@ public class EngineTests
 		StringReplacements.Replacements = new List<StringReplacement>();
 		string indent = SharedHelpers.Indent;
 		SharedHelpers.Indent = "".PadLeft(ConverterSettings.TabSize, ' ');
-		try { converted = _g2024.ConvertCode(source, true, false, ""); }
+		try { converted = CodeConverter.ConvertCode(source, true, false, ""); }
 		finally { options.SetValue(storage, stored); StringReplacements.Replacements = replacements; SharedHelpers.Indent = indent; }
 		if (converted.StartsWith(App.ConversionCommentNotice))
 			converted = converted.Substring(App.ConversionCommentNotice.Length);

@@ -191,7 +191,7 @@ public class MainWindowJobsTests : IDisposable
 				.Invoke(window, new object[] { item, EventArgs.Empty });
 			Assert.Equal(source, window.OriginalFile);
 			string shown = window.NewFile;
-			window.DisplayConvertedCode(_g2024.ConvertCode(source, true, false, ""));
+			window.DisplayConvertedCode(CodeConverter.ConvertCode(source, true, false, ""));
 			Assert.Equal(window.NewFile, shown);
 		}
 	}
@@ -203,7 +203,7 @@ public class MainWindowJobsTests : IDisposable
 		using (var window = Window())
 		{
 			window.OriginalFile = "Public Class Widget\r\nEnd Class";
-			window.DisplayConvertedCode(_g2024.ConvertCode(window.OriginalFile, true, false, ""));
+			window.DisplayConvertedCode(CodeConverter.ConvertCode(window.OriginalFile, true, false, ""));
 			var target = Field<RichTextBox>(window, "txtTargetCode");
 			int at = target.Text.IndexOf("class");
 			Assert.True(at > -1);
@@ -390,7 +390,7 @@ public class MainWindowJobsTests : IDisposable
 		TorbeLio.SetSnippetColor(SnippetColorItem.KeywordItems, new Color());
 		using (var window = Window())
 		{
-			window.DisplayConvertedCode(_g2024.ConvertCode("Public Class Widget\r\nEnd Class", true, false, ""));
+			window.DisplayConvertedCode(CodeConverter.ConvertCode("Public Class Widget\r\nEnd Class", true, false, ""));
 			var target = Field<RichTextBox>(window, "txtTargetCode");
 			target.Select(target.Text.IndexOf("class"), 5);
 			Assert.Equal(target.ForeColor.ToArgb(), target.SelectionColor.ToArgb());
@@ -445,7 +445,7 @@ public class MainWindowJobsTests : IDisposable
 				string shown = window.NewFile, source, target;
 				Samples.GetSourceAndTarget((Sample)item.Tag, out source, out target);
 				ApplicationEvents.Initialize();
-				window.DisplayConvertedCode(_g2024.ConvertCode(source, true, false, ""));
+				window.DisplayConvertedCode(CodeConverter.ConvertCode(source, true, false, ""));
 				Assert.True(shown.Length > 0 && shown == window.NewFile, item.Text);
 			}
 		}

@@ -80,7 +80,7 @@ public class OptionsTests
 		UserPreferences.ShownTranslationOffer = true;
 		using (var window = new frmMain())
 		{
-			string converted = _g2024.ConvertCode(code, true, false, "");
+			string converted = CodeConverter.ConvertCode(code, true, false, "");
 			after?.Invoke(window);
 			App.CancelRequested = false;
 			AppUI.MainForm = null;

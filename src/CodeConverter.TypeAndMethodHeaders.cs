@@ -1,6 +1,6 @@
 using InstantCSharp;
 using LorriVik;
-internal static partial class _g2024
+internal static partial class CodeConverter
 {
     private static void _m7(ref string line, _g2059 state, DeclarationType lineKind,
         System.Text.StringBuilder output,

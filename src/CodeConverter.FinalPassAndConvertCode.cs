@@ -7,7 +7,7 @@ using System.ComponentModel;
 using Copyright_LorriVik;
 using LorriVik;
 
-internal static partial class _g2024
+internal static partial class CodeConverter
 {
 
     internal static string FinalPass(string code, out int codeStartPosition, bool preprocess, string fileName, out bool usesMessageBox)

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using InstantCSharp;
 using LorriVik;
 
-internal static partial class _g2024
+internal static partial class CodeConverter
 {
     private static void _m12(ref string line, string DeclareIndentation)
     {

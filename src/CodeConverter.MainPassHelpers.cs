@@ -5,7 +5,7 @@ using LorriVik;
 
 // The private helpers _m24-_m29 of the main pass, written from their callers (and from the
 // older readable version of the same routines in General.cs).
-internal static partial class _g2024
+internal static partial class CodeConverter
 {
 	/// <summary>
 	/// The statements that close or leave a block, through StatementInfo.ConvertStatement: the

@@ -1,8 +1,8 @@
-internal static partial class _g2024 {
+internal static partial class CodeConverter {
     private const string Copyright_LorriVik_m0 = "oninit_token";
     private const string _m1 = "InstanceFieldsInitialized";
     private static System.ComponentModel.BackgroundWorker _m3;
-    static _g2024() {
+    static CodeConverter() {
         _m3 = new System.ComponentModel.BackgroundWorker();
         _m3.WorkerReportsProgress = true;
         _m3.WorkerSupportsCancellation = true;

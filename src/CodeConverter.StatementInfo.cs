@@ -5,7 +5,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Windows.Forms;
 using LorriVik;
 
-internal static partial class _g2024
+internal static partial class CodeConverter
 {
 
 	/// <summary>

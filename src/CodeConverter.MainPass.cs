@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using LorriVik;
 
-internal static partial class _g2024
+internal static partial class CodeConverter
 {
 	internal static string Copyright_LorriVik_g2030(string source, Boolean isPartialPass, Boolean reportProgress, _g2059 previousState, Boolean isWebPage, Boolean withinMethodBody, String sourceName = "")
 	{

@@ -610,7 +610,7 @@ internal static partial class CodeConverter
                 StatusList.IncludeCommentWithOriginalText();
             }
 
-            _g1598._g1662(ref line, state._g2062.Peek()._g1744, state._g2074, state._g2062.Peek().Copyright_LorriVik_g1740, out skipLine);
+            LineRewriter._g1662(ref line, state._g2062.Peek()._g1744, state._g2074, state._g2062.Peek().Copyright_LorriVik_g1740, out skipLine);
             caseFlag = true;
 
             // Without the fall-through flag, a break is needed before the next case.
@@ -621,7 +621,7 @@ internal static partial class CodeConverter
         }
         else
         {
-            _g1598._g1632(ref line, state, out skipLine);
+            LineRewriter._g1632(ref line, state, out skipLine);
             if (! state._g2074)
             {
                 blockFlag = true;
@@ -693,7 +693,7 @@ internal static partial class CodeConverter
 
     private static void _m23(ref string line, _g2059 state, List<string> lines, int lineIndex, StringBuilder output)
     {
-        _g1598._g1656(ref line, lines, lineIndex, output, out string value, out string propertyName, out string propertyType);
+        LineRewriter._g1656(ref line, lines, lineIndex, output, out string value, out string propertyName, out string propertyType);
 
         if (propertyName.Length > 0)
         {

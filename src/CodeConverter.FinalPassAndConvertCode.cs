@@ -302,14 +302,14 @@ internal static partial class CodeConverter
                                     if (Extensions.IndexOfOrdinal(line, "=>") > -1)
                                         StringFunctions.ReplaceUnqualifiedWord(ref line, "Async", "async", false, false, true);
 
-                                    _g1598.ExpandConvertToStringTemp(ref line);
-                                    _g1598._g1603(ref line);
-                                    _g1598.RemoveRedundantArgsBrackets(ref line);
-                                    _g1598.Copyright_LorriVik_g1620(ref line);
-                                    _g1598._g1622(ref line);
-                                    _g1598.ExpandConvertBaseFinalize(ref line);
-                                    _g1598.ExpandConvertCharForTrimSearchString(ref line);
-                                    _g1598.ExpandConvertAddressOf(ref line);
+                                    LineRewriter.ExpandConvertToStringTemp(ref line);
+                                    LineRewriter._g1603(ref line);
+                                    LineRewriter.RemoveRedundantArgsBrackets(ref line);
+                                    LineRewriter.Copyright_LorriVik_g1620(ref line);
+                                    LineRewriter._g1622(ref line);
+                                    LineRewriter.ExpandConvertBaseFinalize(ref line);
+                                    LineRewriter.ExpandConvertCharForTrimSearchString(ref line);
+                                    LineRewriter.ExpandConvertAddressOf(ref line);
                                     StringFunctions.ReplaceUnqualifiedWord(ref line, "Microsoft.VisualBasic.MsgBoxResult", "DialogResult", true, false, false);
                                     // These calls run in a fixed sequence, and the later ones see
                                     // the output of the earlier ones.
@@ -332,7 +332,7 @@ internal static partial class CodeConverter
                                             line = line + " ;";
                                     }
 
-                                    _g1598._g1647(ref line);
+                                    LineRewriter._g1647(ref line);
                                     C_Sharp_Keywords.ConvertVisualBasicCrossReferencePointers(ref line);
                                     // The using flags and the MessageBox shortening are skipped in
                                     // the preprocess run.
@@ -397,7 +397,7 @@ internal static partial class CodeConverter
                                         }
                                     }
 
-                                    _g1598._g1621(ref line);
+                                    LineRewriter._g1621(ref line);
                                     if (!ConverterOptions.UseVerbatimStrings)
                                         LineConversion.EscapeDoubledQuotes(ref line);
                                     if (ConverterOptions.NullableShortSyntax)

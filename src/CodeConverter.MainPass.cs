@@ -406,9 +406,9 @@ internal static partial class CodeConverter
 								CodeDetailsPass.AdjustModuleTypeReferences(ref line, state._g2101, hasModifiers, state._g2086);
 								FrameworkTypeInfo.ProjectTypes.Copyright_LorriVik_g105(ref line, state._g2101, hasModifiers, state._g2086);
 								FrameworkTypeInfo.AssemblyTypes.Copyright_LorriVik_g105(ref line, state._g2101, hasModifiers, state._g2086);
-								_g1598.ConvertIntegerDivision(ref line);
-								_g1598.ConvertCastFunctions(ref line);
-								_g1598.FinishStringConversions(ref line);
+								LineRewriter.ConvertIntegerDivision(ref line);
+								LineRewriter.ConvertCastFunctions(ref line);
+								LineRewriter.FinishStringConversions(ref line);
 								NestedTypeQualifier.ReplaceTypeCodes(ref line);
 								TypeMembers.ReplaceNames(ref line, importAliases);
 
@@ -437,7 +437,7 @@ internal static partial class CodeConverter
 										Boolean isRegionDirective = Extensions.StartsWithOrdinal(line.TrimStart(new Char[0]), "#region") || Extensions.StartsWithOrdinal(line.TrimStart(new Char[0]), "#endregion");
 										if (!isRegionDirective && !Extensions.StartsWithOrdinal(line.TrimStart(new Char[0]), "#Const"))
 										{
-											_g1598._g1646(ref line, false);
+											LineRewriter._g1646(ref line, false);
 										}
 
 										directiveTracker.ProcessDirective(line);
@@ -563,7 +563,7 @@ internal static partial class CodeConverter
 
 											if (state._g2079 && line.Trim().Length > 0)
 											{
-												_g1598.Copyright_LorriVik_g1645(ref line, lines, lineIndex, state.Copyright_LorriVik_g2080);
+												LineRewriter.Copyright_LorriVik_g1645(ref line, lines, lineIndex, state.Copyright_LorriVik_g2080);
 											}
 											else
 											{
@@ -578,10 +578,10 @@ internal static partial class CodeConverter
 												}
 												else if (!(line.IndexOf('{') > -1 && line.Trim() == "{" || line.IndexOf('}') > -1 && line.Trim() == "}"))
 												{
-													_g1598._g1659(ref line);
+													LineRewriter._g1659(ref line);
 
 													DorbevoLambdaDeclarationCollector.ParseBeginningLambdas(ref line, lines, lineIndex, state);
-													_g1598.Copyright_LorriVik_g1660(ref line, lines, lineIndex, state);
+													LineRewriter.Copyright_LorriVik_g1660(ref line, lines, lineIndex, state);
 
 													// Inside a body, every line is a statement; member
 													// classification is only done at type level.
@@ -872,7 +872,7 @@ internal static partial class CodeConverter
 																// level in the block tracker.
 																if (StringFunctions.EqualsIgnoreCase(leadingWord, Keywords.If))
 																{
-																	_g1598._g1626(ref line);
+																	LineRewriter._g1626(ref line);
 
 																	NestingCounter.Increment();
 
@@ -887,7 +887,7 @@ internal static partial class CodeConverter
 																}
 																else if (StringFunctions.StartsWithWord(trimmedLine, Keywords.CSharpElseIf))
 																{
-																	_g1598._g1627(ref line);
+																	LineRewriter._g1627(ref line);
 																	NestingCounter.Decrement();
 																	NestingCounter.Increment();
 																	needsBlockFollowUp = true;
@@ -929,7 +929,7 @@ internal static partial class CodeConverter
 
 																		String loopValue;
 																		String loopVariable;
-																		_g1598._g1642(ref line, lines, lineIndex, output, out loopValue, out loopVariable);
+																		LineRewriter._g1642(ref line, lines, lineIndex, output, out loopValue, out loopVariable);
 
 																		// A counted For pushes a placeholder onto this
 																		// stack, so every For still has one entry for the
@@ -948,7 +948,7 @@ internal static partial class CodeConverter
 																else if (state._g2092 > 0 && StringFunctions.EqualsIgnoreCase(leadingWord, Keywords.Next))
 																{
 																	NestingCounter.Decrement();
-																	_g1598._g1644(ref line, ref closedBlock, ref state._g2092, state._g2066, lines, ref lookaheadIndex);
+																	LineRewriter._g1644(ref line, ref closedBlock, ref state._g2092, state._g2066, lines, ref lookaheadIndex);
 																	addSemicolon = false;
 																}
 																else if (StringFunctions.EqualsIgnoreCase(leadingWord, Keywords.Return))
@@ -963,7 +963,7 @@ internal static partial class CodeConverter
 																	state._g2063.Add(new NodeContext(BlockType.WhileBlock));
 																	NestingCounter.Increment();
 
-																	_g1598.Copyright_LorriVik_g1630(ref line, lines, lineIndex, output);
+																	LineRewriter.Copyright_LorriVik_g1630(ref line, lines, lineIndex, output);
 
 																	isBlockStatement = true;
 																	opensBlock = true;
@@ -982,7 +982,7 @@ internal static partial class CodeConverter
 																			// Start-of-loop conditions push false; a bare Do
 																			// pushes true, which the closing Loop reads.
 																			state._g2068.Push(false);
-																			_g1598.Copyright_LorriVik_g1630(ref line, lines, lineIndex, output);
+																			LineRewriter.Copyright_LorriVik_g1630(ref line, lines, lineIndex, output);
 
 																			isBlockStatement = true;
 																			opensBlock = true;
@@ -1005,7 +1005,7 @@ internal static partial class CodeConverter
 																	{
 																		if (StringFunctions.StartsWithWord(trimmedLine, Keywords.LoopUntil))
 																		{
-																			_g1598._g1628(ref line);
+																			LineRewriter._g1628(ref line);
 
 																			// A conditional Loop closes the Do and drops its
 																			// flag without reading it; the condition goes into
@@ -1021,7 +1021,7 @@ internal static partial class CodeConverter
 																		}
 																		else if (StringFunctions.StartsWithWord(trimmedLine, Keywords.LoopWhile))
 																		{
-																			_g1598._g1629(ref line);
+																			LineRewriter._g1629(ref line);
 
 																			if (state._g2068.Count > 0)
 																			{
@@ -1062,7 +1062,7 @@ internal static partial class CodeConverter
 																		NestingCounter.Increment();
 
 																		Boolean selectConverted;
-																		_g1598._g1657(ref line, lines, lineIndex, state._g2101, state._g2067, ref addSemicolon, ref opensBlock, state._g2062, ref state._g2074, out selectConverted);
+																		LineRewriter._g1657(ref line, lines, lineIndex, state._g2101, state._g2067, ref addSemicolon, ref opensBlock, state._g2062, ref state._g2074, out selectConverted);
 
 																		if (selectConverted)
 																		{
@@ -1302,7 +1302,7 @@ internal static partial class CodeConverter
 																// loop would never end.
 																while ((handlerIndex = StringFunctions.IndexOfUnqualifiedWordChecked(line, Keywords.AddHandler, 0, false)) > -1)
 																{
-																	if (!_g1598._g1661(ref line, Keywords.AddHandler, handlerIndex, state.Copyright_LorriVik_g2060.isShared))
+																	if (!LineRewriter._g1661(ref line, Keywords.AddHandler, handlerIndex, state.Copyright_LorriVik_g2060.isShared))
 																	{
 																		break;
 																	}
@@ -1310,7 +1310,7 @@ internal static partial class CodeConverter
 
 																while ((handlerIndex = StringFunctions.IndexOfUnqualifiedWordChecked(line, Keywords.RemoveHandler, 0, false)) > -1)
 																{
-																	if (!_g1598._g1661(ref line, Keywords.RemoveHandler, handlerIndex, state.Copyright_LorriVik_g2060.isShared))
+																	if (!LineRewriter._g1661(ref line, Keywords.RemoveHandler, handlerIndex, state.Copyright_LorriVik_g2060.isShared))
 																	{
 																		break;
 																	}
@@ -1354,16 +1354,16 @@ internal static partial class CodeConverter
 														LineConversion.ReplaceVbKeywords(ref line);
 														if (lineKind == DeclarationType.Other || lineKind == DeclarationType.FieldDeclaration)
 														{
-															_g1598._g1613(ref line);
+															LineRewriter._g1613(ref line);
 															FrameworkTypeInfo.RemoveLinqTypeArguments(ref line);
 															LineConversion.RemoveZeroLowerBounds(ref line);
 															StatementConverter.ConvertArrayInitializers(ref line, isVariableDeclaration);
 															StatementConverter.ConvertHexLiterals(ref line);
 														}
 
-														_g1598.ExpandConvertAsync(ref line, lineKind);
-														_g1598._g1623(ref line);
-														_g1598._g1646(ref line, isDeclarationHeader);
+														LineRewriter.ExpandConvertAsync(ref line, lineKind);
+														LineRewriter._g1623(ref line);
+														LineRewriter._g1646(ref line, isDeclarationHeader);
 
 														if (lineKind == DeclarationType.Other || lineKind == DeclarationType.FieldDeclaration || lineKind == DeclarationType.AbstractMethodHeader || lineKind == DeclarationType.MethodHeader || lineKind == DeclarationType.DelegateDeclaration)
 														{
@@ -1558,7 +1558,7 @@ internal static partial class CodeConverter
 														{
 															SharedHelpers.RemoveUnnecessaryDictionaryUsages(ref line);
 
-															_g1598._g1619(ref line);
+															LineRewriter._g1619(ref line);
 
 															String currentClassName;
 															if (state._g2102 != null)
@@ -1576,13 +1576,13 @@ internal static partial class CodeConverter
 															FrameworkTypeInfo.ProjectTypes._g119(ref line, isVariableDeclaration, currentClassName);
 															FrameworkTypeInfo.AssemblyTypes._g119(ref line, isVariableDeclaration, currentClassName);
 
-															_g1598.ConvertAssignedMemberComparisons(ref line, isVariableDeclaration);
+															LineRewriter.ConvertAssignedMemberComparisons(ref line, isVariableDeclaration);
 
-															_g1598.ConvertCTypeDynamic(ref line);
+															LineRewriter.ConvertCTypeDynamic(ref line);
 
 															StatementConverter.ConvertTypeOf(ref line);
 
-															_g1598._g1663(ref line);
+															LineRewriter._g1663(ref line);
 
 															GlobalVars.ReplaceCurrentClassMembers(ref line, currentClassName, output, lines, lineIndex, isVariableDeclaration);
 															GlobalVars.ReplaceOuterClassMembers(ref line, currentClassName, output, lines, lineIndex, isVariableDeclaration);
@@ -1600,15 +1600,15 @@ internal static partial class CodeConverter
 
 															CSharpMethods.ConvertCasts(ref line);
 
-															_g1598.ConvertCType(ref line);
+															LineRewriter.ConvertCType(ref line);
 
-															_g1598.ConvertDirectCast(ref line);
+															LineRewriter.ConvertDirectCast(ref line);
 
 															LineConversion.ConvertBuiltInMethodCalls(ref line);
 
 															if (isBlockStatement)
 															{
-																_g1598.ConvertParenthesizedContent(ref line);
+																LineRewriter.ConvertParenthesizedContent(ref line);
 															}
 
 															FrameworkTypeInfo.ProjectTypes._g121(ref line, output, lines, lineIndex, isVariableDeclaration, currentClassName, ref needsBlockFollowUp, addSemicolon);
@@ -1619,18 +1619,18 @@ internal static partial class CodeConverter
 															_m29(ref line);
 
 															VisualBasic.ConvertVBConstantsToCSharpConstants(ref line, ConverterOptions.ConvertVbCrLf == "NewLine");
-															_g1598.Copyright_LorriVik_g1655(ref line);
+															LineRewriter.Copyright_LorriVik_g1655(ref line);
 
 															DorbevoObjectConversionAssistant.ConvertOperatorToCall(ref line, "Like", "Microsoft.VisualBasic.CompilerServices.StringType.StrLike", LineConversion.CompareMethodExpression, false, Keywords.Operator);
-															_g1598.ExpandConvertGoTo(ref line);
+															LineRewriter.ExpandConvertGoTo(ref line);
 														}
 
 														_g1497._g1507(ref line, state.Copyright_LorriVik_g2060 == null ? null : state.Copyright_LorriVik_g2060.ConvertedReturnType);
-														_g1598.ReplaceMDI(ref line);
+														LineRewriter.ReplaceMDI(ref line);
 
 														VisualBasic.ReplaceErrWithCallToVBErrorHandler(line);
-														_g1598.DeclareFloatsAndDoubles(ref line, isVariableDeclaration);
-														_g1598.ExpandIntegerDivision(ref line);
+														LineRewriter.DeclareFloatsAndDoubles(ref line, isVariableDeclaration);
+														LineRewriter.ExpandIntegerDivision(ref line);
 														if (line.IndexOf('.') > -1)
 														{
 															// A remaining "Date." member access is pointed at
@@ -1686,8 +1686,8 @@ internal static partial class CodeConverter
 
 															StatementConverter.ConvertCollectionInitializer(ref line, lines, ref lookaheadIndex, state.Copyright_LorriVik_g2095, fieldTrailer);
 
-															_g1598._g1641(ref line);
-															_g1598.ConvertKnownMemberAccesses(ref line, (ConverterOptions.ConvertVbCrLf == "NewLine"), true);
+															LineRewriter._g1641(ref line);
+															LineRewriter.ConvertKnownMemberAccesses(ref line, (ConverterOptions.ConvertVbCrLf == "NewLine"), true);
 
 															VisualBasic.ConvertVBFunctionsToCSharpFunctions(ref line, ConverterOptions.ConvertStringFunctions);
 														}
@@ -1705,7 +1705,7 @@ internal static partial class CodeConverter
 													if (!state._g2079 && !state._g2096)
 													{
 														VisualBasic.ConvertVBEnviron(ref line);
-														_g1598._g1643(ref line);
+														LineRewriter._g1643(ref line);
 													}
 
 													if (lineKind == DeclarationType.Other)
@@ -1936,7 +1936,7 @@ internal static partial class CodeConverter
 					}
 				}
 
-				_g1598._g1618(output, pendingMembers, state._g2093);
+				LineRewriter._g1618(output, pendingMembers, state._g2093);
 
 				if (isClassEnd)
 				{
@@ -2082,7 +2082,7 @@ internal static partial class CodeConverter
 				// declared.
 				if (state._g2093 > -1)
 				{
-					_g1598._g1618(output, pendingMembers, state._g2093);
+					LineRewriter._g1618(output, pendingMembers, state._g2093);
 
 					if (GlobalVars.GetInstanceInitializers("").Count > 0)
 					{

@@ -209,7 +209,7 @@ internal static partial class CodeConverter
 				return;
 			}
 
-			if (!_g1598.Copyright_LorriVik_g1650(ref line, ref state.Copyright_LorriVik_g2075, state._g2063, BlockType.SelectBlock, Keywords.ExitSelect))
+			if (!LineRewriter.Copyright_LorriVik_g1650(ref line, ref state.Copyright_LorriVik_g2075, state._g2063, BlockType.SelectBlock, Keywords.ExitSelect))
 			{
 				StringFunctions.ReplaceWord(ref line, Keywords.ExitSelect, Keywords.Break, false);
 			}

@@ -188,7 +188,7 @@ internal static partial class CodeConverter
 						return;
 					}
 
-					// The loop exits below try to resolve against blockStack through _g1598. When
+					// The loop exits below try to resolve against blockStack through LineRewriter. When
 					// that call returns false, the line falls back to a single fixed statement in
 					// place of the original text.
 					if (StringFunctions.StartsWithWord(trimmed, "Exit"))
@@ -221,25 +221,25 @@ internal static partial class CodeConverter
 						{
 							// exitCounter is passed by reference, so the helper can advance it
 							// when it resolves an exit.
-							if (!_g1598.Copyright_LorriVik_g1650(ref line, ref exitCounter, blockStack, BlockType.ForBlock, Keywords.ExitFor))
+							if (!LineRewriter.Copyright_LorriVik_g1650(ref line, ref exitCounter, blockStack, BlockType.ForBlock, Keywords.ExitFor))
 								line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Break;
 							return;
 						}
 						if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.ExitDo))
 						{
-							if (!_g1598.Copyright_LorriVik_g1650(ref line, ref exitCounter, blockStack, BlockType.DoBlock, Keywords.ExitDo))
+							if (!LineRewriter.Copyright_LorriVik_g1650(ref line, ref exitCounter, blockStack, BlockType.DoBlock, Keywords.ExitDo))
 								line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Break;
 							return;
 						}
 						if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.ExitWhile))
 						{
-							if (!_g1598.Copyright_LorriVik_g1650(ref line, ref exitCounter, blockStack, BlockType.WhileBlock, Keywords.ExitWhile))
+							if (!LineRewriter.Copyright_LorriVik_g1650(ref line, ref exitCounter, blockStack, BlockType.WhileBlock, Keywords.ExitWhile))
 								line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Break;
 							return;
 						}
 						if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.ExitTry))
 						{
-							if (!_g1598.Copyright_LorriVik_g1650(ref line, ref exitCounter, blockStack, BlockType.TryBlock, Keywords.ExitTry))
+							if (!LineRewriter.Copyright_LorriVik_g1650(ref line, ref exitCounter, blockStack, BlockType.TryBlock, Keywords.ExitTry))
 								line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Break;
 							return;
 						}
@@ -258,20 +258,20 @@ internal static partial class CodeConverter
 						{
 							// Continue statements follow the exit pattern but use their own
 							// counter. The fallback writes the bare continue keyword.
-							if (!_g1598._g1651(ref line, ref continueCounter, blockStack, BlockType.ForBlock, Keywords.ContinueFor))
+							if (!LineRewriter._g1651(ref line, ref continueCounter, blockStack, BlockType.ForBlock, Keywords.ContinueFor))
 								line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Continue;
 							return;
 						}
 						if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.ContinueDo))
 						{
-							if (!_g1598._g1651(ref line, ref continueCounter, blockStack, BlockType.DoBlock, Keywords.ContinueDo))
+							if (!LineRewriter._g1651(ref line, ref continueCounter, blockStack, BlockType.DoBlock, Keywords.ContinueDo))
 								line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Continue;
 							return;
 
 						}
 						if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.ContinueWhile))
 						{
-							if (!_g1598._g1651(ref line, ref continueCounter, blockStack, BlockType.WhileBlock, Keywords.ContinueWhile))
+							if (!LineRewriter._g1651(ref line, ref continueCounter, blockStack, BlockType.WhileBlock, Keywords.ContinueWhile))
 								line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Continue;
 							return;
 						}

@@ -1,7 +1,7 @@
 // Records of the conversion engine (version A) that no file of the first commit holds, written
 // from their callers: the parameter record _g1529 (ParameterListParser, GlobalVars,
 // LineConversion, the delegate record _g2417) and the static-member record _g851 (the type readers
-// and _g1598's qualifier rewrite).
+// and LineRewriter's qualifier rewrite).
 
 /// <summary>
 /// One parameter of a declared or referenced method: its name, passing mode, default value and

@@ -532,7 +532,7 @@ enum DeclarationType
 	/// </summary>
 	NamespaceStatement,
 	/// <summary>
-	/// Visual Basic source: _g1598.ExpandConvertAsync lowers Await only for it
+	/// Visual Basic source: LineRewriter.ExpandConvertAsync lowers Await only for it
 	/// </summary>
 	VB,
 	/// <summary>

@@ -432,9 +432,9 @@ internal static class GlobalVars
         {
             int lengthBefore = text.Length;
             string removedText = "";
-            // endPos is adjusted by the net length change from _g1598, whether text grew or
+            // endPos is adjusted by the net length change from LineRewriter, whether text grew or
             // shrank.
-            if (_g1598.Copyright_LorriVik_g1625 (ref text, out removedText, false, pos, pos + name.Length + 1))
+            if (LineRewriter.Copyright_LorriVik_g1625 (ref text, out removedText, false, pos, pos + name.Length + 1))
                 endPos += text.Length - lengthBefore;
 
             if (field._g1893 && field.Copyright_LorriVik_g2400 == 0)
@@ -1351,7 +1351,7 @@ internal static class GlobalVars
                 initialType = Keywords.Object;
             else
             {
-                _g1598.Copyright_LorriVik_g1625 (ref expression, out removedText, true, -1, -1);
+                LineRewriter.Copyright_LorriVik_g1625 (ref expression, out removedText, true, -1, -1);
                 if (Extensions.EndsWith (expression, ')'))
                     LineConversion.ExtractArrayBounds (ref expression, out constructorArguments, "");
                 initialType = CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression (expression);

@@ -642,7 +642,7 @@ internal static void ConvertMyReferences(ref string line, DeclarationType lineTy
                 while((index = StringFunctions.IndexOfUnqualifiedWord(line, "My.Settings.PropertyValues", index + 1, false, false, false)) > -1)
                 {
                     int endIndex = index + "My.Settings.PropertyValues".Length;
-                    _g1598.ConvertArrayAccess(ref line, "My.Settings.PropertyValues", ref index, ref endIndex, 1, 1, "Item", false, false, false, false, false);
+                    LineRewriter.ConvertArrayAccess(ref line, "My.Settings.PropertyValues", ref index, ref endIndex, 1, 1, "Item", false, false, false, false, false);
                 }
                 // The longer qualified forms are replaced first, so "My.Settings" does not eat
                 // part of "My.MySettingsProperty.Settings".
@@ -710,7 +710,7 @@ internal static void ConvertMyReferences(ref string line, DeclarationType lineTy
                     while((i = StringFunctions.IndexOfUnqualifiedWord(line, argsRef, i + 1, false, true, false)) > -1)
                     {
                         int startIndex = i + argsRef.Length;
-                        _g1598.ConvertArrayAccess(ref line, argsRef, ref i, ref startIndex, 1, 1, "Item", false, false, false, false, false);
+                        LineRewriter.ConvertArrayAccess(ref line, argsRef, ref i, ref startIndex, 1, 1, "Item", false, false, false, false, false);
                     }
                 }
                 StringFunctions.ReplaceWord(ref line, "My.Application.ChangeCulture", isC ? "System::Threading::Thread::CurrentThread->CurrentCulture = new System::Globalization::CultureInfo" : "System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo", true);
@@ -1966,7 +1966,7 @@ internal static void ConvertBuiltInMethodCalls(ref string line)
                         startIndex = i;
                     }
                     int endIndex = iRightParen + 1;
-                    _g1598._g1654(ref line, call, ref startIndex, ref endIndex);
+                    LineRewriter._g1654(ref line, call, ref startIndex, ref endIndex);
                     // The replaced call is searched for again after its start, so converted text
                     // is not processed twice. A miss ends the search for this method.
                     i = StringFunctions.IndexOfInCode(line, call, startIndex + 1);
@@ -1995,7 +1995,7 @@ internal static void ConvertBuiltInMethodCalls(ref string line)
                 int startIndex = Extensions.LastIndexOfOrdinal(line, qualifier, qualifierEnd);
                 int endIndex = i + memberName.Length;
                 string reference = qualifier + dot + memberName;
-                _g1598._g1654(ref line, reference, ref startIndex, ref endIndex);
+                LineRewriter._g1654(ref line, reference, ref startIndex, ref endIndex);
                 i = StringFunctions.IndexOfInCode(line, reference, startIndex + 1);
                 if(i == -1)
                 {

@@ -503,7 +503,7 @@ internal static partial class LineFixups
 				if (closingIndex > - 1)
 				{
 					string typeArguments;
-					_g1598.Copyright_LorriVik_g1625(ref line, out typeArguments, false, -1, -1);
+					LineRewriter.Copyright_LorriVik_g1625(ref line, out typeArguments, false, -1, -1);
 				}
 			}
 		}

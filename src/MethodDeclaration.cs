@@ -659,11 +659,11 @@ internal class MethodDeclaration
 				if (isStructure)
 				{
 					noClassName = className.Length == 0;
-					_g1598._g1617(ref nextStatement, noClassName);
+					LineRewriter._g1617(ref nextStatement, noClassName);
 				}
 				else
 				{
-					_g1598._g1616(ref nextStatement);
+					LineRewriter._g1616(ref nextStatement);
 				}
 			}
 		}
@@ -683,7 +683,7 @@ internal class MethodDeclaration
 		{
 			if (!isShared && !isInterfaceMember && !isNestedType)
 			{
-				_g1598._g1649(ref nextStatement, isStaticConstructor);
+				LineRewriter._g1649(ref nextStatement, isStaticConstructor);
 				isShared = true;
 			}
 		}
@@ -844,7 +844,7 @@ internal class MethodDeclaration
 				string typeArguments;
 				if (returnTypeArguments.Length > 0)
 				{
-					_g1598.Copyright_LorriVik_g1625(ref vbReturnType, out typeArguments, true, -1, -1);
+					LineRewriter.Copyright_LorriVik_g1625(ref vbReturnType, out typeArguments, true, -1, -1);
 					convertedTypeArguments = typeArguments;
 					TypeInference.IsValueMember(vbReturnType);
 				}
@@ -1041,7 +1041,7 @@ internal class MethodDeclaration
 			{
 				if (!madePublic)
 				{
-					_g1598._g1648(ref nextStatement);
+					LineRewriter._g1648(ref nextStatement);
 					madePublic = true;
 				}
 			}

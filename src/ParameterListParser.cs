@@ -387,7 +387,7 @@ internal static class ParameterListParser
         // Trimming first lets the keyword and word positions below be found from the start of the
         // text.
         statement = statement.Trim();
-        _g1598.Copyright_LorriVik_g1625(ref statement, out typeDetail, true, -1, -1);
+        LineRewriter.Copyright_LorriVik_g1625(ref statement, out typeDetail, true, -1, -1);
 
         string firstWord;
         int equalsIndex;

@@ -118,7 +118,7 @@ internal static class StatementConverter
                 // rewritten into C# form before the constraint is emitted.
                 if ((constraint.IndexOf('(') > -1) && (StringFunctions.IndexOfInCode(constraint, "(Of ", 0, false, true, false) > -1)) {
                     string genericArguments;
-                    _g1598.Copyright_LorriVik_g1625(ref constraint, out genericArguments, false, -1, -1);
+                    LineRewriter.Copyright_LorriVik_g1625(ref constraint, out genericArguments, false, -1, -1);
                 }
                 if (isList) {
                     string kindConstraint = "";
@@ -649,7 +649,7 @@ internal static class StatementConverter
         }
 
         LineConversion.ConvertBuiltInMethodCalls(ref line);
-        _g1598._g1647(ref line);
+        LineRewriter._g1647(ref line);
     }
 
     /// <summary>
@@ -666,7 +666,7 @@ internal static class StatementConverter
         }
         else if (!Settings.AccessModifierOnlyOnFirstPartialPart || (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Partial, 0) <= -1))
         {
-            _g1598._g1617(ref line, isNested);
+            LineRewriter._g1617(ref line, isNested);
         }
 
         StringFunctions.ReplaceWord(ref line, Keywords.Structure, Keywords.Struct, false);
@@ -695,7 +695,7 @@ internal static class StatementConverter
         }
         else if (!Settings.AccessModifierOnlyOnFirstPartialPart || (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Partial, 0) <= -1))
         {
-            _g1598._g1617(ref line, isNested);
+            LineRewriter._g1617(ref line, isNested);
         }
 
         StringFunctions.ReplaceWord(ref line, Keywords.Class, Keywords.Class, false);
@@ -750,7 +750,7 @@ internal static class StatementConverter
         }
         else
         {
-            _g1598._g1617(ref line, isNested);
+            LineRewriter._g1617(ref line, isNested);
         }
 
         StringFunctions.ReplaceWord(ref line, Keywords.Enum, Keywords.Enum, false);
@@ -867,7 +867,7 @@ internal static class StatementConverter
         }
         else if (!Settings.AccessModifierOnlyOnFirstPartialPart || (StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Partial, 0) <= -1))
         {
-            _g1598._g1617(ref line, isNested);
+            LineRewriter._g1617(ref line, isNested);
         }
 
         StringFunctions.ReplaceWord(ref line, Keywords.Interface, Keywords.Interface, false);
@@ -931,7 +931,7 @@ internal static class StatementConverter
                 }
                 else if (notEqualsIndex > -1 && (equalsIndex == -1 || notEqualsIndex < equalsIndex)) {
                     operatorIndex = notEqualsIndex;
-                    _g1598._g1624(ref line, ref typeOfIndex, ref operatorIndex);
+                    LineRewriter._g1624(ref line, ref typeOfIndex, ref operatorIndex);
                     afterKeyword = typeOfIndex + Keywords.TypeOf.Length;
                 }
                 else {
@@ -1013,7 +1013,7 @@ internal static class StatementConverter
             int closeIndex = BracketHelper.FindMatchingClose(line, openIndex, BracketType.Round);
             string targetType = arguments[1].Trim();
             string genericArguments;
-            _g1598.Copyright_LorriVik_g1625(ref targetType, out genericArguments, false, -1, -1);
+            LineRewriter.Copyright_LorriVik_g1625(ref targetType, out genericArguments, false, -1, -1);
             int typeOpenIndex;
             if (Extensions.EndsWith(targetType, ')'))
             {
@@ -1324,7 +1324,7 @@ internal static class StatementConverter
 
             if (!isDateConstant)
             {
-                _g1598.ConvertCType(ref line);
+                LineRewriter.ConvertCType(ref line);
                 VisualBasic.QualifyVBMembers(ref line, true);
                 VisualBasic.QualifyVBNamespacesAndTypes(ref line, "");
 
@@ -1485,7 +1485,7 @@ internal static class StatementConverter
         string genericSuffix;
         // Generic arguments are taken out of the declared type before the type is read. The '='
         // position must be taken again afterwards.
-        _g1598.Copyright_LorriVik_g1625(ref line, out genericSuffix, true, 0, equalsPosition);
+        LineRewriter.Copyright_LorriVik_g1625(ref line, out genericSuffix, true, 0, equalsPosition);
         equalsPosition = line.IndexOf('=');
         string inferredType = "";
         string inferredGeneric = "";
@@ -1790,7 +1790,7 @@ internal static class StatementConverter
                     if (kind == PrimitiveType.String && !hasArrayInitializer && (initializerText.Length > 0))
                     {
                         VisualBasic.ConvertVBConstantsToCSharpConstants(ref initializerText, (ConverterOptions.ConvertVbCrLf == ConverterOptions.CrLfAsNewLine));
-                        _g1598.ConvertConcatenatedStrings(ref initializerText);
+                        LineRewriter.ConvertConcatenatedStrings(ref initializerText);
 
                         line = (line.Substring(0, (equalsPosition + 1)) + " " + initializerText);
                     }
@@ -2549,7 +2549,7 @@ internal static class StatementConverter
             {
                 // When generic arguments were taken out, the line shrank, so the In position is
                 // found again.
-                bool extracted = _g1598.Copyright_LorriVik_g1625(ref line, out genericSuffix, true, asIndex, inIndex);
+                bool extracted = LineRewriter.Copyright_LorriVik_g1625(ref line, out genericSuffix, true, asIndex, inIndex);
                 if (extracted)
                 {
                     inIndex = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.In, forEachIndex);
@@ -2714,7 +2714,7 @@ internal static class StatementConverter
         blockEnd = CSharpMethods.FindNext(lines, lineIndex);
         if (blockEnd > -1)
         {
-            _g1598._g1631(line, lines, lineIndex, blockEnd, output);
+            LineRewriter._g1631(line, lines, lineIndex, blockEnd, output);
         }
     }
 

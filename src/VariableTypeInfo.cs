@@ -618,7 +618,7 @@ internal class VariableTypeInfo
                     // the loop ends.
                     if (end >= code.Length || StringFunctions.CharAt(code, end) != '.')
                         continue;
-                    _g1598._g1614(ref code, usageText, "System.Array", ArrayMethods, start, end);
+                    LineRewriter._g1614(ref code, usageText, "System.Array", ArrayMethods, start, end);
                     break;
                 }
 
@@ -666,7 +666,7 @@ internal class VariableTypeInfo
                 {
                     if (current.IsIntegral)
                     {
-                        _g1598._g1654(ref code, usageText, ref start, ref end);
+                        LineRewriter._g1654(ref code, usageText, ref start, ref end);
                         if (current.IsUnsignedLong)
                         {
                             CastForUnsignedLong(ref code, usageText, ref start, ref end);
@@ -674,7 +674,7 @@ internal class VariableTypeInfo
                     }
                     else if (current.IsChar)
                     {
-                        _g1598.ConvertCharUsage(ref code, usageText, ref start, ref end);
+                        LineRewriter.ConvertCharUsage(ref code, usageText, ref start, ref end);
                     }
                     else if (current.IsDecimal)
                     {
@@ -682,24 +682,24 @@ internal class VariableTypeInfo
                     }
                     else if (current.IsString)
                     {
-                        _g1598._g1664(ref code, usageText, ref start, ref end, ConverterOptions.ConvertVbCrLf == ConverterOptions.CrLfAsNewLine, true);
+                        LineRewriter._g1664(ref code, usageText, ref start, ref end, ConverterOptions.ConvertVbCrLf == ConverterOptions.CrLfAsNewLine, true);
                     }
                     else if (current.IsObject)
                     {
-                        _g1598.AppendToStringForConcatenation(ref code, start, end);
-                        _g1598.TryConvertComparisonOperand(ref code, usageText, ref start, ref end);
+                        LineRewriter.AppendToStringForConcatenation(ref code, start, end);
+                        LineRewriter.TryConvertComparisonOperand(ref code, usageText, ref start, ref end);
                     }
                     else if (current.IsDouble)
                     {
-                        _g1598._g1654(ref code, usageText, ref start, ref end);
+                        LineRewriter._g1654(ref code, usageText, ref start, ref end);
                     }
                     else if (current.IsFloat)
                     {
-                        _g1598._g1654(ref code, usageText, ref start, ref end);
+                        LineRewriter._g1654(ref code, usageText, ref start, ref end);
                     }
                     // When a method call is converted, the method returns at once, so the enum and
                     // interface handling and ConvertFollowingMembers do not run for that usage.
-                    if (code.IndexOf('.') > -1 && current._Methods != null && _g1598._g1614(ref code, usageText, current.Text, current._Methods, start, end))
+                    if (code.IndexOf('.') > -1 && current._Methods != null && LineRewriter._g1614(ref code, usageText, current.Text, current._Methods, start, end))
                     {
                         return;
                     }
@@ -707,15 +707,15 @@ internal class VariableTypeInfo
                     {
                         // Enums go through the numeric conversion first, then the enum-specific
                         // one.
-                        _g1598._g1654(ref code, usageText, ref start, ref end);
-                        _g1598.Copyright_LorriVik_g1615(ref code, ref start, ref end);
+                        LineRewriter._g1654(ref code, usageText, ref start, ref end);
+                        LineRewriter.Copyright_LorriVik_g1615(ref code, ref start, ref end);
                     }
                     else if (current.IsInterface)
                     {
-                        _g1598._g1653(ref code, current.Text, usageText, ref start, ref end);
+                        LineRewriter._g1653(ref code, current.Text, usageText, ref start, ref end);
                     }
                 }
-                _g1598._g1652(ref code, current, end);
+                LineRewriter._g1652(ref code, current, end);
             }
         }
         finally
@@ -732,7 +732,7 @@ internal class VariableTypeInfo
     {
         foreach (var indexer in indexers)
         {
-            _g1598.ConvertArrayAccess(ref code, usageText, ref start, ref end, indexer.MinArguments, indexer.MaxArguments, indexer.LookFor, false, false, indexer.UsesBrackets, indexer.IsDefault, indexer.IsStatic);
+            LineRewriter.ConvertArrayAccess(ref code, usageText, ref start, ref end, indexer.MinArguments, indexer.MaxArguments, indexer.LookFor, false, false, indexer.UsesBrackets, indexer.IsDefault, indexer.IsStatic);
         }
     }
 
@@ -743,7 +743,7 @@ internal class VariableTypeInfo
     /// </summary>
     private static void ConvertArrayUsage(ref string code, string usageText, string typeText, string genericText, string arrayText, int arrayLevel, ref int start, ref int end)
     {
-        if (_g1598._g1602(ref code, usageText, start, typeText, genericText))
+        if (LineRewriter._g1602(ref code, usageText, start, typeText, genericText))
         {
             start = StringFunctions.IndexOfInCode(code, usageText, 0, false, true, false);
             end = start + usageText.Length;
@@ -768,7 +768,7 @@ internal class VariableTypeInfo
     /// </summary>
     private static void ConvertCollectionUsage(ref string code, string usageText, ref int start, ref int end)
     {
-        _g1598.ConvertArrayAccess(ref code, usageText, ref start, ref end, 1, 1, "Item", false, false, true, false, false);
+        LineRewriter.ConvertArrayAccess(ref code, usageText, ref start, ref end, 1, 1, "Item", false, false, true, false, false);
 
         if (end < code.Length && StringFunctions.StartsWithWord(code.Substring(end), ".Add"))
         {

@@ -2398,7 +2398,7 @@ internal static class VisualBasic
                             int trueStart = 0;
 
                             int trueLength = trueValue.Length;
-                            if (_g1598._g1658(ref trueValue, trueValue, targetType, targetKind, ref trueStart, ref trueLength))
+                            if (LineRewriter._g1658(ref trueValue, trueValue, targetType, targetKind, ref trueStart, ref trueLength))
                             {
                                 parts[1] = trueValue;
                             }
@@ -2423,7 +2423,7 @@ internal static class VisualBasic
                             int falseStart = 0;
 
                             int falseLength = falseValue.Length;
-                            if (_g1598._g1658(ref falseValue, falseValue, targetType, targetKind, ref falseStart, ref falseLength))
+                            if (LineRewriter._g1658(ref falseValue, falseValue, targetType, targetKind, ref falseStart, ref falseLength))
                             {
                                 parts[2] = falseValue;
                             }

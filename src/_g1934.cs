@@ -156,7 +156,7 @@ internal class _g1934 : _g809
 					{
 						qualifiedName = item._g1724;
 					}
-					_g1598.ConvertArrayAccess(ref line, qualifiedName, ref start, ref end, item._g268, item._g268, item.Copyright_LorriVik_g1725, true, ConverterOptions.SuppressCaseAdjustments, item._g1726, false, false);
+					LineRewriter.ConvertArrayAccess(ref line, qualifiedName, ref start, ref end, item._g268, item._g268, item.Copyright_LorriVik_g1725, true, ConverterOptions.SuppressCaseAdjustments, item._g1726, false, false);
 					return true;
 				}
 			}
@@ -1047,7 +1047,7 @@ internal class _g1934 : _g809
 
 	internal void _g103(ref string line, bool option, string context)
 	{
-		_g1598._g103(ref line, option, context, _indexedProperties, _g812);
+		LineRewriter._g103(ref line, option, context, _indexedProperties, _g812);
 	}
 
 

@@ -38,7 +38,7 @@ public class EngineTests
 		Sample.StaticVariables,        // Notes; x recased to the class X (TypeMembers.FixTypeNameCasing); the
 		                               // commented original keeps "Dim Static" (CodeConverter.ClausesAndDeclarations.cs ~577)
 		Sample.TryCatchFinally,        // Notes
-		Sample.WithBlocks,             // no temporary for `With x` / `With .z` (_g1598._g1656, _g1598.5.cs ~401)
+		Sample.WithBlocks,             // no temporary for `With x` / `With .z` (LineRewriter._g1656, LineRewriter.OperatorsWithAndSelect.cs ~401)
 	};
 
 	public static IEnumerable<object[]> AllSamples()

@@ -1,6 +1,6 @@
 using InstantCSharp;
 using LorriVik;
-internal static partial class _g1598 {
+internal static partial class LineRewriter {
 	internal static bool _g1661(ref string statement, string keyword, int keywordIndex, bool option) {
 		int keywordEnd = keywordIndex + keyword.Length - 1;
 		string eventText = GlobalMembers.GetNextExpression(statement, keywordEnd, OperatorPrecedence.None);

@@ -6,7 +6,7 @@ using LorriVik;
 // The members of offsets 43-53 (For/Next, character indexing, inline If, enum members,
 // operators, compound assignments, Exit and Continue), moved from the twin
 // Copyright_LorriVik_g1490 under this version's ids.
-internal static partial class _g1598 {
+internal static partial class LineRewriter {
     /// <summary>
     /// Adds a 'c' character-literal suffix to a string literal compared with == or != directly
     /// after the closing parenthesis of a character index, as in s.Chars(i) = "x".

@@ -5,7 +5,7 @@ using System.Linq;
 using LorriVik;
 using InstantCSharp;
 
-static partial class _g1598
+static partial class LineRewriter
 {
 
 #region "oddball methods"

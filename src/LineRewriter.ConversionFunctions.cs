@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using LorriVik;
 
-internal static partial class _g1598
+internal static partial class LineRewriter
 {
 	/// <summary>
 	/// Splits the expression on '+' and rewrites each quoted literal segment so it is rebuilt with

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.Runtime.CompilerServices;
 using LorriVik;
 
-    internal static partial class _g1598
+    internal static partial class LineRewriter
     {
         /// <summary>
         /// Rewrites member accesses from three member lists in TypeInference by passing each qualified

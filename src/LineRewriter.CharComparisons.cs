@@ -1,6 +1,6 @@
 using System;
 
-internal static partial class _g1598
+internal static partial class LineRewriter
 {
 	/// <summary>
 	/// A Char variable compared with (or assigned) a one-character string literal: the literal gets

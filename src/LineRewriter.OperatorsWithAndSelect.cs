@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Text;
 using LorriVik;
 
-internal static partial class _g1598
+internal static partial class LineRewriter
 {
 	internal static void _g1654 (ref string line, string varName, ref int startPos, ref int endPos)
 	{

@@ -1,6 +1,6 @@
 // The comparison cast for a variable of an interface type (offset 55), moved from the twin
 // Copyright_LorriVik_g1490 under this version's id.
-internal static partial class _g1598
+internal static partial class LineRewriter
 {
     internal static void _g1653(ref string line, string castType, string expression, ref int startIndex, ref int endIndex)
     {

@@ -2,13 +2,13 @@ using System;
 using System.Collections.Generic;
 using LorriVik;
 
-internal static partial class _g1598
+internal static partial class LineRewriter
 {
 	internal const string DorbevoIntegerDivision = "DorbevoIntDiv";
 	private const string ConvertToStringTempText = "Convert.ToStringTemp";
 	internal static void ExpandConvertToStringTemp(ref string statement)
 	{
-		StringFunctions.ReplaceWord(ref statement, _g1598.DorbevoIntegerDivision, "/", true, false, true);
+		StringFunctions.ReplaceWord(ref statement, LineRewriter.DorbevoIntegerDivision, "/", true, false, true);
 		StringFunctions.ReplaceWord(ref statement, "/ =", "/=", true, false, true);
 	}
 	private static string ConvertToCharText
@@ -22,7 +22,7 @@ internal static partial class _g1598
 	{
 		// Only acts when a char conversion follows and the text just before it ends with the
 		// read-char-array keyword plus the char type name.
-		if (Extensions.IndexOfOrdinal(statement, _g1598.ConvertToCharText, extensionIndex) > -1 && indexOfConvertToChar > 0 && StringFunctions.EndsWith(statement.Substring(0, indexOfConvertToChar).TrimEnd(), Keywords.ReadCharArrayText + " " + TypeInference.GetTypeName(PrimitiveType.Char)))
+		if (Extensions.IndexOfOrdinal(statement, LineRewriter.ConvertToCharText, extensionIndex) > -1 && indexOfConvertToChar > 0 && StringFunctions.EndsWith(statement.Substring(0, indexOfConvertToChar).TrimEnd(), Keywords.ReadCharArrayText + " " + TypeInference.GetTypeName(PrimitiveType.Char)))
 		{
 			int indexOfInsert = Extensions.LastIndexOfOrdinal(statement, Keywords.ReadCharArrayText, indexOfConvertToChar);
 			// When the keyword starts the statement it is removed with its trailing blank, and
@@ -230,7 +230,7 @@ internal static partial class _g1598
 	internal static void ExpandIntegerDivision(ref string statement)
 	{
 		int indexOfTatIntegerDiv = -1;
-		while ((indexOfTatIntegerDiv = StringFunctions.IndexOfInCode(statement, _g1598.DorbevoIntegerDivision, indexOfTatIntegerDiv + 1, false, true, false)) > -1)
+		while ((indexOfTatIntegerDiv = StringFunctions.IndexOfInCode(statement, LineRewriter.DorbevoIntegerDivision, indexOfTatIntegerDiv + 1, false, true, false)) > -1)
 		{
 			// A marker followed by '=' is a compound assignment and is left alone.
 			if (indexOfTatIntegerDiv + 1 >= statement.Length || StringFunctions.NextNonWhitespaceChar(statement, indexOfTatIntegerDiv + 1) != '=')
@@ -238,7 +238,7 @@ internal static partial class _g1598
 				string leftOperand = GlobalMembers.GetLastExpression(statement, indexOfTatIntegerDiv, OperatorPrecedence.None).Trim();
 				if (leftOperand.Length > 0)
 				{
-					string rightOperand = GlobalMembers.GetNextExpression(statement, indexOfTatIntegerDiv + _g1598.DorbevoIntegerDivision.Length, OperatorPrecedence.None).Trim();
+					string rightOperand = GlobalMembers.GetNextExpression(statement, indexOfTatIntegerDiv + LineRewriter.DorbevoIntegerDivision.Length, OperatorPrecedence.None).Trim();
 					if (rightOperand.Length > 0)
 					{
 						string leftType;
@@ -268,12 +268,12 @@ internal static partial class _g1598
 							int start = Extensions.LastIndexOfOrdinal(statement, leftOperand, indexOfTatIntegerDiv);
 							int stop = Extensions.IndexOfOrdinal(statement, rightOperand, indexOfTatIntegerDiv);
 							int end = stop + rightOperand.Length;
-							string replacement = (leftIsDecimalOrFloatingPoint ? "System.Convert.ToInt32(" + GlobalMembers.StripOuterParentheses(leftOperand) + ")" : leftOperand) + " " + _g1598.DorbevoIntegerDivision + " " + (rightIsDecimalOrFloatingPoint ? "System.Convert.ToInt32(" + GlobalMembers.StripOuterParentheses(rightOperand) + ")" : rightOperand);
+							string replacement = (leftIsDecimalOrFloatingPoint ? "System.Convert.ToInt32(" + GlobalMembers.StripOuterParentheses(leftOperand) + ")" : leftOperand) + " " + LineRewriter.DorbevoIntegerDivision + " " + (rightIsDecimalOrFloatingPoint ? "System.Convert.ToInt32(" + GlobalMembers.StripOuterParentheses(rightOperand) + ")" : rightOperand);
 
 							StringFunctions.ReplaceAt(ref statement, start, end - start, replacement);
 							// After the replacement changes the statement's length, the search
 							// resumes from the next marker instead of the loop advancing by one.
-							indexOfTatIntegerDiv = StringFunctions.IndexOfInCode(statement, _g1598.DorbevoIntegerDivision, indexOfTatIntegerDiv + 1, false, true, false);
+							indexOfTatIntegerDiv = StringFunctions.IndexOfInCode(statement, LineRewriter.DorbevoIntegerDivision, indexOfTatIntegerDiv + 1, false, true, false);
 						}
 					}
 				}

@@ -1,7 +1,7 @@
 using Copyright_LorriVik;
 using InstantCSharp;
 using LorriVik;
-internal static partial class _g1598
+internal static partial class LineRewriter
 {
 	internal static void _g1613(ref string line)
 	{

@@ -63,7 +63,7 @@ public class EditionStandIns : IDisposable
 }
 
 /// <summary>
-/// The help and edition jobs (E1-E14) from the main window's own menus and toolbar, against the
+/// The help and edition jobs from the main window's own menus and toolbar, against the
 /// stand-ins; then the rules they rest on.
 /// </summary>
 public class EditionTests : IClassFixture<EditionStandIns>, IDisposable
@@ -158,7 +158,7 @@ public class EditionTests : IClassFixture<EditionStandIns>, IDisposable
 	}
 
 	[Fact]
-	public void E1_E4_E9_E10_E11_HelpMenuF1AndToolbarOpenTheirPages()
+	public void HelpMenuF1AndToolbarOpenTheirPages()
 	{
 		using (var window = Window())
 		{
@@ -179,7 +179,7 @@ public class EditionTests : IClassFixture<EditionStandIns>, IDisposable
 	}
 
 	[Fact]
-	public void E2_AboutShowsTheFreeEditionWithoutARegistrationCode()
+	public void AboutShowsTheFreeEditionWithoutARegistrationCode()
 	{
 		string product = null, built = null;
 		bool codeShown = true;
@@ -197,7 +197,7 @@ public class EditionTests : IClassFixture<EditionStandIns>, IDisposable
 	}
 
 	[Fact]
-	public void E3_LicenceAgreementShowsEachHeadingBoldOnItsOwnLine()
+	public void LicenceAgreementShowsEachHeadingBoldOnItsOwnLine()
 	{
 		string[] lines = null;
 		bool bold = false;
@@ -216,7 +216,7 @@ public class EditionTests : IClassFixture<EditionStandIns>, IDisposable
 	}
 
 	[Fact]
-	public void E4_E5_UnlockOffersTheOrderPageAndTheCodeDialogAndUnlocksNothing()
+	public void UnlockOffersTheOrderPageAndTheCodeDialogAndUnlocksNothing()
 	{
 		var opened = new List<string>();
 		using (var window = Window())
@@ -243,7 +243,7 @@ public class EditionTests : IClassFixture<EditionStandIns>, IDisposable
 	}
 
 	[Fact]
-	public void E6_EnteredRegistrationCodeIsRefused()
+	public void EnteredRegistrationCodeIsRefused()
 	{
 		var messages = new List<string>();
 		using (var window = Window())
@@ -271,7 +271,7 @@ public class EditionTests : IClassFixture<EditionStandIns>, IDisposable
 	}
 
 	[Fact]
-	public void E7_DeactivateIsHiddenInTheFreeEditionAndItsFormGivesTheConfirmationCode()
+	public void DeactivateIsHiddenInTheFreeEditionAndItsFormGivesTheConfirmationCode()
 	{
 		string confirmation = null;
 		App.SaveRegCodeInKeystore("ABCDEFGHIJb5Z0", "9500");
@@ -297,7 +297,7 @@ public class EditionTests : IClassFixture<EditionStandIns>, IDisposable
 	}
 
 	[Fact]
-	public void E8_UpdatesDialogShowsBothBuildDatesAndTheFreeDownloadPage()
+	public void UpdatesDialogShowsBothBuildDatesAndTheFreeDownloadPage()
 	{
 		string latest = null, current = null, link = null;
 		using (var window = Window())
@@ -314,7 +314,7 @@ public class EditionTests : IClassFixture<EditionStandIns>, IDisposable
 	}
 
 	[Fact]
-	public void E12_FreeEditionRefusesAFolderConversionWithItsNotice()
+	public void FreeEditionRefusesAFolderConversionWithItsNotice()
 	{
 		string source = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(source);
@@ -340,7 +340,7 @@ public class EditionTests : IClassFixture<EditionStandIns>, IDisposable
 	}
 
 	[Fact]
-	public void E12_FreeEditionNoticeShowsTheMessageAndOpensTheOrderPage()
+	public void FreeEditionNoticeShowsTheMessageAndOpensTheOrderPage()
 	{
 		string message = null;
 		Answer(() => new frmDemoNag("Too long & too big"), f =>
@@ -354,7 +354,7 @@ public class EditionTests : IClassFixture<EditionStandIns>, IDisposable
 	}
 
 	[Fact]
-	public void E13_NonEnglishCultureIsOfferedItsLanguageOnceAndTheChoiceIsSaved()
+	public void NonEnglishCultureIsOfferedItsLanguageOnceAndTheChoiceIsSaved()
 	{
 		var culture = Thread.CurrentThread.CurrentCulture;
 		var settingsField = typeof(TorbeLio).GetField("m_sSettingsFile", BindingFlags.NonPublic | BindingFlags.Static);
@@ -390,7 +390,7 @@ public class EditionTests : IClassFixture<EditionStandIns>, IDisposable
 	}
 
 	[Fact]
-	public void E14_UnhandledExceptionIsReportedWithItsMessage()
+	public void UnhandledExceptionIsReportedWithItsMessage()
 	{
 		var messages = new List<string>();
 		Answer(() => new ThreadExceptionHandler().OnThreadException(null, new ThreadExceptionEventArgs(new InvalidOperationException("disk full"))), f => { messages.Add(Message(f)); f.Close(); });
@@ -407,10 +407,10 @@ public class EditionTests : IClassFixture<EditionStandIns>, IDisposable
 		Assert.Equal(-1, CompanyLinks.FindBuildInfoStart(page, "Q", CompanyLinks.FindCurrentVersionStart(page, "Q")));
 	}
 
-	// E8/E9 without the site: the updates box says the latest date is not available, and the
+	// Without the site: the updates box says the latest date is not available, and the
 	// new-build button stays hidden.
 	[Fact]
-	public void E8_E9_WithoutTheSiteTheLatestBuildDateIsNotAvailable()
+	public void WithoutTheSiteTheLatestBuildDateIsNotAvailable()
 	{
 		string site = Environment.GetEnvironmentVariable("CONVERTER_SITE_URL");
 		Environment.SetEnvironmentVariable("CONVERTER_SITE_URL", "http://127.0.0.1:9");

@@ -515,8 +515,9 @@ public class EngineRulesTests
 		Assert.Contains("if ((int)qzKey == 65)", cs);
 	}
 
-	// TypeInference's first-commit _g1888._g81 is the enum test (the B twin's line that LineRewriter.ConditionsLoopsAndCases.cs
-	// writes as CommonConverter.IsEnumType): a code enum's member named Visible is no Boolean.
+	// TypeInference's first-commit _g1888._g81 is the enum test (the B twin's line that
+	// LineRewriter.ConditionsLoopsAndCases.cs writes as CommonConverter.IsEnumType): a code enum's
+	// member named Visible is no Boolean.
 	[Fact]
 	public void AnEnumMemberNamedAsABooleanPropertyIsNoBoolean()
 	{

@@ -46,7 +46,7 @@ public class EngineTests
 		return Enum.GetValues(typeof(Sample)).Cast<Sample>().Distinct().Select(s => new object[] { s });
 	}
 
-	// A9 and the engine: each sample's source through the core as SampleLoader converts it, against
+	// The samples and the engine: each sample's source through the core as SampleLoader converts it, against
 	// the C# that the sample holds as its target (a sample without one is only converted). The free
 	// edition puts its notice first.
 	[Theory]

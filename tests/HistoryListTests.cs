@@ -3,7 +3,7 @@ using Xunit;
 
 public class HistoryListTests
 {
-	// B5: the history list sorts by the chosen column; choosing it again toggles the order.
+	// The history list sorts by the chosen column; choosing it again toggles the order.
 	[Fact]
 	public void SortingByAColumnTogglesBetweenAscendingAndDescending()
 	{

@@ -111,7 +111,7 @@ public class MainWindowJobsTests : IDisposable
 		}, 2500);
 	}
 
-	// A3: a snippet converted from the window answers with the free edition's own notice.
+	// A snippet converted from the window answers with the free edition's own notice.
 	[Fact]
 	public void SnippetConversionFromTheWindowAnswersWithTheFreeEditionNotice()
 	{
@@ -123,7 +123,7 @@ public class MainWindowJobsTests : IDisposable
 		}
 	}
 
-	// A4: an inserted file is shown in the source pane and sent for conversion (behind the gate).
+	// An inserted file is shown in the source pane and sent for conversion (behind the gate).
 	[Fact]
 	public void AnInsertedFileIsShownAndSentForConversion()
 	{
@@ -142,7 +142,7 @@ public class MainWindowJobsTests : IDisposable
 		Directory.Delete(folder, true);
 	}
 
-	// A5: code on the clipboard replaces both panes' text and is sent for conversion (behind the gate).
+	// Code on the clipboard replaces both panes' text and is sent for conversion (behind the gate).
 	[Fact]
 	public void ClipboardCodeIsPastedAndSentForConversion()
 	{
@@ -157,7 +157,7 @@ public class MainWindowJobsTests : IDisposable
 		}
 	}
 
-	// C1: the converted output is saved to the file chosen in the save dialog, one line end per line
+	// The converted output is saved to the file chosen in the save dialog, one line end per line
 	// (the pane's text holds "\r\n" under Mono, "\n" under Windows).
 	[Fact]
 	public void ConvertedOutputIsSavedToTheChosenFile()
@@ -176,7 +176,7 @@ public class MainWindowJobsTests : IDisposable
 		Directory.Delete(folder, true);
 	}
 
-	// A9: a sample from the Samples menu shows its source and, skipping the free-edition gate, the
+	// A sample from the Samples menu shows its source and, skipping the free-edition gate, the
 	// converter's result for it.
 	[Fact]
 	public void ASampleFromTheMenuIsLoadedAndConverted()
@@ -196,7 +196,7 @@ public class MainWindowJobsTests : IDisposable
 		}
 	}
 
-	// A3, C7: converted code is shown colour coded: keywords take the keyword colour.
+	// Converted code is shown colour coded: keywords take the keyword colour.
 	[Fact]
 	public void ConvertedSnippetIsShownColourCoded()
 	{
@@ -212,7 +212,7 @@ public class MainWindowJobsTests : IDisposable
 		}
 	}
 
-	// C2, C3, C4: copy all converted code, edit the source through the clipboard, then clear.
+	// Copy all converted code, edit the source through the clipboard, then clear.
 	[Fact]
 	public void CopyPasteUndoAndClearWorkOnThePanes()
 	{
@@ -237,7 +237,7 @@ public class MainWindowJobsTests : IDisposable
 		}
 	}
 
-	// C5: a search starts past the caret; Find Again goes on from the last match to the next.
+	// A search starts past the caret; Find Again goes on from the last match to the next.
 	[Fact]
 	public void FindAgainMovesToTheNextMatch()
 	{
@@ -253,7 +253,7 @@ public class MainWindowJobsTests : IDisposable
 		}
 	}
 
-	// C6: the pane fonts saved in the settings are restored when the window loads.
+	// The pane fonts saved in the settings are restored when the window loads.
 	[Fact]
 	public void SavedPaneFontIsRestoredOnLoad()
 	{
@@ -271,7 +271,7 @@ public class MainWindowJobsTests : IDisposable
 		TorbeLio.RemoveOptionValue("Snippet source font size");
 	}
 
-	// C7: the colours dialog stores the keyword colour chosen in it.
+	// The colours dialog stores the keyword colour chosen in it.
 	[Fact]
 	public void ColoursDialogStoresTheKeywordColour()
 	{
@@ -288,7 +288,7 @@ public class MainWindowJobsTests : IDisposable
 		}
 	}
 
-	// C8: the caret moves to the same relative place in the other pane.
+	// The caret moves to the same relative place in the other pane.
 	[Fact]
 	public void ScrollToSamePositionKeepsTheCaretRatio()
 	{
@@ -302,7 +302,7 @@ public class MainWindowJobsTests : IDisposable
 		}
 	}
 
-	// C9, C10: the assumed namespaces and assemblies dialogs, opened from the window, store what OK
+	// The assumed namespaces and assemblies dialogs, opened from the window, store what OK
 	// confirms; a line that is no namespace is refused and leaves the dialog open.
 	[Fact]
 	public void AssumedNamespacesAndAssembliesAreStored()
@@ -332,7 +332,7 @@ public class MainWindowJobsTests : IDisposable
 		ConverterSettings.AdditionalAssemblies = "";
 	}
 
-	// D3, D4: closing saves the window's size and tab, which the next window restores.
+	// Closing saves the window's size and tab, which the next window restores.
 	[Fact]
 	public void LayoutIsRememberedAcrossExit()
 	{
@@ -350,7 +350,7 @@ public class MainWindowJobsTests : IDisposable
 		Call(again, "mnuExit_Click");
 	}
 
-	// D3: the stored window position stands over the form's centring.
+	// The stored window position stands over the form's centring.
 	[Fact]
 	public void WindowPositionIsRememberedAcrossExit()
 	{
@@ -364,7 +364,7 @@ public class MainWindowJobsTests : IDisposable
 		Call(again, "mnuExit_Click");
 	}
 
-	// C2, C3: Select & Copy All copies the converted (and the source) code each time, also when it is all selected.
+	// Select & Copy All copies the converted (and the source) code each time, also when it is all selected.
 	[Fact]
 	public void SelectAndCopyAllCopiesEveryTime()
 	{
@@ -383,7 +383,7 @@ public class MainWindowJobsTests : IDisposable
 		}
 	}
 
-	// C7: a syntax colour of "None" leaves that text in the pane's own text colour.
+	// A syntax colour of "None" leaves that text in the pane's own text colour.
 	[Fact]
 	public void NoSyntaxColourLeavesTheTextInThePaneColour()
 	{
@@ -398,7 +398,7 @@ public class MainWindowJobsTests : IDisposable
 		TorbeLio.SetColorToDefault(SnippetColorItem.KeywordItems);
 	}
 
-	// A5, C1: a pane's menu keys run its menu's items while it has focus: F5 in the source pane
+	// A pane's menu keys run its menu's items while it has focus: F5 in the source pane
 	// pastes and converts, Ctrl+S in the converted pane saves (the main menu's Ctrl+S converts).
 	[Fact]
 	public void PaneMenuKeysRunThePaneMenuItems()
@@ -426,7 +426,7 @@ public class MainWindowJobsTests : IDisposable
 		Directory.Delete(folder, true);
 	}
 
-	// A9: each item of the Samples menu shows its sample's source line by line (a sample may end its
+	// Each item of the Samples menu shows its sample's source line by line (a sample may end its
 	// lines with a bare '\r') and the converter's result for it, as in a program just started: no
 	// names of the sample loaded before it.
 	[Fact]

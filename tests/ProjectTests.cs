@@ -1,6 +1,7 @@
-// Issue 6's jobs through the program's own classes, as frmMain joins them. The free-edition gate
-// stays in force: a job started from the window runs up to the gate, which refuses the code passes
-// with its notice, and the code passes are run from the converter the gate protects.
+// Project, folder and group conversions and their results, through the program's own classes, as
+// frmMain joins them. The free-edition gate stays in force: a job started from the window runs up
+// to the gate, which refuses the code passes with its notice, and the code passes are run from the
+// converter the gate protects.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -126,10 +127,10 @@ public class ProjectTests
 			TorbeLio.DeleteHistoryItem(key);
 	}
 
-	// A1: a solution chosen in the window is written for C# with its project; the gate refuses
+	// A solution chosen in the window is written for C# with its project; the gate refuses
 	// the code passes with its notice, and the project is entered in the history.
 	[Fact]
-	public void A1_ASolutionFromTheWindowIsWrittenWithItsProjectForCSharp()
+	public void ASolutionFromTheWindowIsWrittenWithItsProjectForCSharp()
 	{
 		string source = NewFolder(), target = NewFolder();
 		WriteProject(Path.Combine(source, "Lib"), "Lib");
@@ -155,9 +156,9 @@ public class ProjectTests
 		}
 	}
 
-	// A1, behind the gate: the code passes write the converted file.
+	// Behind the gate: the code passes write the converted file.
 	[Fact]
-	public void A1_CodePassesWriteTheConvertedFiles()
+	public void CodePassesWriteTheConvertedFiles()
 	{
 		string source = NewFolder(), target = NewFolder();
 		File.WriteAllText(Path.Combine(source, "Module1.vb"), "Module Module1\r\n    Sub Main()\r\n    End Sub\r\nEnd Module\r\n");
@@ -167,10 +168,10 @@ public class ProjectTests
 		Assert.Contains("Main", converted);
 	}
 
-	// A2, behind the folder gate: the passes ConvertFolder runs after it convert the code files,
+	// Behind the folder gate: the passes ConvertFolder runs after it convert the code files,
 	// the pages' code-behind, and a project in a subfolder.
 	[Fact]
-	public void A2_AFolderOfCodeFilesPagesAndProjectsIsConverted()
+	public void AFolderOfCodeFilesPagesAndProjectsIsConverted()
 	{
 		string source = NewFolder(), target = NewFolder();
 		File.WriteAllText(Path.Combine(source, "Util.vb"), "Public Module Util\r\nEnd Module\r\n");
@@ -207,10 +208,10 @@ public class ProjectTests
 		}
 	}
 
-	// A2: an error in a code pass on the worker (here a code file gone before the run) reaches the
+	// An error in a code pass on the worker (here a code file gone before the run) reaches the
 	// caller, instead of the passes ending as if they had converted the files.
 	[Fact]
-	public void A2_AnErrorInTheCodePassesReachesTheCaller()
+	public void AnErrorInTheCodePassesReachesTheCaller()
 	{
 		string source = NewFolder(), target = NewFolder();
 		using (frmMain window = Window())
@@ -220,9 +221,9 @@ public class ProjectTests
 		}
 	}
 
-	// A6: a saved group chosen from Convert Group converts each of its projects in turn.
+	// A saved group chosen from Convert Group converts each of its projects in turn.
 	[Fact]
-	public void A6_AProjectGroupConvertsEachOfItsProjects()
+	public void AProjectGroupConvertsEachOfItsProjects()
 	{
 		string source = NewFolder(), target = NewFolder(), group = "Group " + Guid.NewGuid().ToString("N");
 		TorbeLio.AddProjectToGroup(group, WriteProject(Path.Combine(source, "A"), "A"), Path.Combine(target, "A"));
@@ -243,9 +244,9 @@ public class ProjectTests
 		}
 	}
 
-	// A7: Repeat this Conversion fills the inputs from the history entry and converts again.
+	// Repeat this Conversion fills the inputs from the history entry and converts again.
 	[Fact]
-	public void A7_RepeatingAHistoryEntryConvertsItsProjectAgain()
+	public void RepeatingAHistoryEntryConvertsItsProjectAgain()
 	{
 		string source = NewFolder(), target = NewFolder();
 		string project = WriteProject(source, "P");
@@ -269,9 +270,9 @@ public class ProjectTests
 		}
 	}
 
-	// A8: Cancel in the window stops the code passes before a converted file is written.
+	// Cancel in the window stops the code passes before a converted file is written.
 	[Fact]
-	public void A8_CancelStopsThePassesBeforeAFileIsWritten()
+	public void CancelStopsThePassesBeforeAFileIsWritten()
 	{
 		string source = NewFolder(), target = NewFolder();
 		File.WriteAllText(Path.Combine(source, "Module1.vb"), "Module Module1\r\nEnd Module\r\n");
@@ -288,10 +289,10 @@ public class ProjectTests
 		Assert.False(File.Exists(Path.Combine(target, "Module1.cs")));
 	}
 
-	// A10: started with "<project> <target folder> <settings.dat>", the window imports the
+	// Started with "<project> <target folder> <settings.dat>", the window imports the
 	// settings and converts the project; the gate refuses the code passes with its notice.
 	[Fact]
-	public void A10_TheCommandLineImportsTheSettingsAndConvertsTheProject()
+	public void TheCommandLineImportsTheSettingsAndConvertsTheProject()
 	{
 		string source = NewFolder(), target = NewFolder();
 		string project = WriteProject(source, "P"), settings = Path.Combine(source, "Backup.dat");
@@ -318,7 +319,7 @@ public class ProjectTests
 	}
 
 	[Fact]
-	public void B3_CompareShowsTheOriginalAndConvertedFileAndFindsInIt()
+	public void CompareShowsTheOriginalAndConvertedFileAndFindsInIt()
 	{
 		string folder = NewFolder();
 		string original = Path.Combine(folder, "A.vb"), converted = Path.Combine(folder, "A.cs");
@@ -360,7 +361,7 @@ public class ProjectTests
 	}
 
 	[Fact]
-	public void B1_B2_TheTargetFolderAndTheConvertedProjectGoToTheDesktopOpener()
+	public void TheTargetFolderAndTheConvertedProjectGoToTheDesktopOpener()
 	{
 		string stubs = AppDomain.CurrentDomain.BaseDirectory;
 		while (stubs != null && !File.Exists(Path.Combine(stubs, "stubs", "opener", "xdg-open")))
@@ -388,7 +389,7 @@ public class ProjectTests
 	}
 
 	[Fact]
-	public void B4_RemainingMessagesListsTheMessageCommentsOfTheConvertedFiles()
+	public void RemainingMessagesListsTheMessageCommentsOfTheConvertedFiles()
 	{
 		string file = Path.Combine(NewFolder(), "A.cs");
 		File.WriteAllText(file, "class A\r\n{\r\n    // " + ConverterSettings.ToDoMessage + "finish this\r\n}\r\n");
@@ -410,9 +411,9 @@ public class ProjectTests
 		Assert.Equal("3", line);
 	}
 
-	// B5: Remove from this List drops the chosen entry; Clear Entire List empties the list.
+	// Remove from this List drops the chosen entry; Clear Entire List empties the list.
 	[Fact]
-	public void B5_HistoryEntriesAreRemovedAndCleared()
+	public void HistoryEntriesAreRemovedAndCleared()
 	{
 		Dictionary<string, List<KeyValuePair<string, string>>> saved = new Dictionary<string, List<KeyValuePair<string, string>>>(TorbeLio.DorbevoStorageHistoryItems);
 		TorbeLio.SaveHistoryItem("/a/A.vbproj", "/b/A.csproj", 0, 0, 0);
@@ -556,10 +557,10 @@ public class ProjectTests
 		Assert.Equal(3, messages.Count);
 	}
 
-	// A1: a project's references are not files of its own: the VB project that another project of
+	// A project's references are not files of its own: the VB project that another project of
 	// the solution references (<ProjectReference>) is not copied into the C# output.
 	[Fact]
-	public void A1_AReferencedProjectIsNotCopiedIntoTheOutput()
+	public void AReferencedProjectIsNotCopiedIntoTheOutput()
 	{
 		string source = NewFolder(), target = NewFolder(), app = WriteProject(Path.Combine(source, "App"), "App");
 		WriteProject(Path.Combine(source, "Lib"), "Lib");
@@ -583,10 +584,10 @@ public class ProjectTests
 		}
 	}
 
-	// A10: a command-line group conversion ends the program when it is done: the window that
+	// A command-line group conversion ends the program when it is done: the window that
 	// Application.Run shows (as Main runs it) closes and Run returns, with no exception.
 	[Fact]
-	public void A10_ACommandLineGroupConversionEndsTheProgram()
+	public void ACommandLineGroupConversionEndsTheProgram()
 	{
 		string source = NewFolder(), target = NewFolder(), group = "Group " + Guid.NewGuid().ToString("N");
 		TorbeLio.AddProjectToGroup(group, WriteProject(Path.Combine(source, "A"), "A"), Path.Combine(target, "A"));

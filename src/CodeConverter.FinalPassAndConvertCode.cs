@@ -501,7 +501,8 @@ internal static partial class CodeConverter
 
         string logName = fileName.Length <= 0 ? "snippet" : fileName;
         ConversionLog.RecordStep(logName, System.Environment.TickCount - startTicks, "FP");
-        // The App._g16 text is prepended only when App._g13 is set and _g719._g728 is clear, after
+        // The App.ConversionCommentNotice text is prepended only when App.IsFreemium is set and
+        // PreprocessDirectiveStack.useGenericTypeParametersInConversion is clear, after
         // the usings are added, so it ends up first.
         if (App.IsFreemium && !PreprocessDirectiveStack.useGenericTypeParametersInConversion)
             result = App.ConversionCommentNotice + StringFunctions.NewLine + StringFunctions.NewLine + result;
@@ -607,7 +608,7 @@ internal static partial class CodeConverter
         try
         {
             
-            // When App._g13 is set and the demo check fails, conversion is skipped and an empty
+            // When App.IsFreemium is set and the demo check fails, conversion is skipped and an empty
             // string is returned.
             if (App.IsFreemium && !skipDemoCheck && !App.ValidateSnippetLength(code))
                 return "";

@@ -323,7 +323,7 @@ internal static partial class CodeConverter
 							}
 							else if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.Friend + " " + Keywords.Get))
 							{
-								// Here the matched modifier _g2252 is written out as _g2265. The
+								// Here the matched modifier Friend is written out as internal. The
 								// other modifiers are copied unchanged.
 								line = StringFunctions.GetLeadingWhitespace(line) + Keywords.Internal + " " + Keywords.Get;
 								matched = true;
@@ -374,8 +374,8 @@ internal static partial class CodeConverter
 
 							bool matched = false;
 							// Modifier forms are matched with the keyword as a prefix, not as the
-							// whole statement, so a trailing argument list is allowed. Only _g2252
-							// is rewritten to _g2265 in place, and the other modifiers are
+							// whole statement, so a trailing argument list is allowed. Only Friend
+							// is rewritten to internal in place, and the other modifiers are
 							// replaced with themselves.
 							if (StringFunctions.StartsWithWord(trimmed, Keywords.Public + " " + Keywords.Set, false, false))
 							{

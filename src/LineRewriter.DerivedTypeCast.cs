@@ -1,5 +1,5 @@
-// The cast of a value assigned to a variable whose type derives from the value's type (offset
-// 54), moved from the twin Copyright_LorriVik_g1490 under this version's id.
+// The cast of a value assigned to a variable whose type derives from the value's type, moved
+// from the twin Copyright_LorriVik_g1490 under this version's id.
 internal static partial class LineRewriter
 {
     internal static void _g1652(ref string line, VariableTypeInfo castInfo, int position)

@@ -1,4 +1,4 @@
-// The comparison cast for a variable of an interface type (offset 55), moved from the twin
+// The comparison cast for a variable of an interface type, moved from the twin
 // Copyright_LorriVik_g1490 under this version's id.
 internal static partial class LineRewriter
 {

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Text;
 using LorriVik;
 
-// The members of offsets 43-53 (For/Next, character indexing, inline If, enum members,
-// operators, compound assignments, Exit and Continue), moved from the twin
+// The members for For/Next, character indexing, inline If, enum members,
+// operators, compound assignments, Exit and Continue, moved from the twin
 // Copyright_LorriVik_g1490 under this version's ids.
 internal static partial class LineRewriter {
     /// <summary>

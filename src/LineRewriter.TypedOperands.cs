@@ -341,7 +341,7 @@ using LorriVik;
                     i = -1;
                     while ((i = StringFunctions.IndexOfInCode(line, item, i + 1)) > -1)
                     {
-                        // _g526._g533 decides whether the match at i is taken; members the lookup
+                        // ElvaLin_g585.ElvaLin_g590 decides whether the match at i is taken; members the lookup
                         // recognizes for the system assembly are skipped.
                         if (IdentifierHelper.IsPrecededByDot(line, i))
                         {

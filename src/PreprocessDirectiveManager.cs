@@ -40,7 +40,7 @@ class PreprocessDirectiveManager
                 // MemberwiseClone would share the list of #elif conditions, so the list is copied
                 // to keep the clone independent.
                 ConditionFrame copy = (ConditionFrame)MemberwiseClone();
-                copy.m_elseIfConditions = CollectionExtensions.Copy<string>(m_elseIfConditions, (Func<string, string>)null);
+                copy.m_elseIfConditions = CollectionExtensions.Copy<string>(m_elseIfConditions, null);
                 return copy;
             }
         }

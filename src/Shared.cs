@@ -840,7 +840,7 @@ internal static class SharedHelpers
 				return;
 			}
 
-			blocks.Push((_g2059)null);
+			blocks.Push(null);
 		}
 		else if (Extensions.StartsWithOrdinal(line, "#else") || Extensions.StartsWithOrdinal(line, "#elif") || (App.TargetLanguage == CodeLanguage.VBCode && Extensions.StartsWithOrdinal(line, "#Else")))
 		{

@@ -42,7 +42,7 @@ internal class _g2059 {
 			}
 			// The string and bool collections, and the catch and For Each variables, pass no item delegate. The others pass one
 			// that takes each item's _g171.
-			copy._g2069 = CollectionExtensions.Copy(_g2069, (Func<string, string>) null);
+			copy._g2069 = CollectionExtensions.Copy(_g2069, null);
 			copy._g2061 = CollectionExtensions.Copy(_g2061, delegate(_g1478 item) {
 				return item._g171;
 			});
@@ -52,12 +52,12 @@ internal class _g2059 {
 			copy._g2063 = CollectionExtensions.Copy(_g2063, delegate(NodeContext item) {
 				return item.Clone;
 			});
-			copy._g2064 = CollectionExtensions.Copy(_g2064, (Func<ForEachVariable, ForEachVariable>) null);
-			copy.Copyright_LorriVik_g2065 = CollectionExtensions.Copy(Copyright_LorriVik_g2065, (Func<CatchVariable, CatchVariable>) null);
-			copy._g2066 = CollectionExtensions.Copy(_g2066, (Func<string, string>) null);
-			copy._g2067 = CollectionExtensions.Copy(_g2067, (Func<string, string>) null);
-			copy._g2068 = CollectionExtensions.Copy(_g2068, (Func<bool, bool>) null);
-			copy.Copyright_LorriVik_g2070 = CollectionExtensions.Copy(Copyright_LorriVik_g2070, (Func<string, string>) null);
+			copy._g2064 = CollectionExtensions.Copy(_g2064, null);
+			copy.Copyright_LorriVik_g2065 = CollectionExtensions.Copy(Copyright_LorriVik_g2065, null);
+			copy._g2066 = CollectionExtensions.Copy(_g2066, null);
+			copy._g2067 = CollectionExtensions.Copy(_g2067, null);
+			copy._g2068 = CollectionExtensions.Copy(_g2068, null);
+			copy.Copyright_LorriVik_g2070 = CollectionExtensions.Copy(Copyright_LorriVik_g2070, null);
 			return copy;
 
 		}

@@ -14,7 +14,7 @@ internal static partial class CodeConverter
         // InstanceFieldsInitialized, so later calls skip it.
         line += StringFunctions.NewLine + DeclareIndentation + SharedHelpers.Indent + SharedHelpers.Indent + "if ( ! InstanceFieldsInitialized)" + StringFunctions.NewLine + DeclareIndentation + SharedHelpers.Indent + SharedHelpers.Indent + "{" + StringFunctions.NewLine + DeclareIndentation + SharedHelpers.Indent + SharedHelpers.Indent + SharedHelpers.Indent + SharedHelpers.InitializeInstanceFieldsName + "();" + StringFunctions.NewLine + DeclareIndentation + SharedHelpers.Indent + SharedHelpers.Indent + SharedHelpers.Indent + "InstanceFieldsInitialized = true;" + StringFunctions.NewLine + DeclareIndentation + SharedHelpers.Indent + SharedHelpers.Indent + "}";
     }
-    private static void _m13(ref string line, _g2059 state, StringBuilder output, List<string> lines, int lineIndex, ref string trailingComment, out bool handled)
+    private static void _m13(ref string line, ConversionState state, StringBuilder output, List<string> lines, int lineIndex, ref string trailingComment, out bool handled)
     {
         handled = false;
 
@@ -91,7 +91,7 @@ internal static partial class CodeConverter
         state.Copyright_LorriVik_g2090 = "";
     }
 
-    private static void _m14(ref string line, _g2059 state, StringBuilder output, List<string> lines, ref int lineIndex, ref string trailingComment, out bool handled)
+    private static void _m14(ref string line, ConversionState state, StringBuilder output, List<string> lines, ref int lineIndex, ref string trailingComment, out bool handled)
     {
         handled = false;
 
@@ -213,7 +213,7 @@ internal static partial class CodeConverter
         _m4(output, StringFunctions.GetPreviousIndentation(lines, lineIndex - 1), lines, ref lineIndex, state, out handled);
     }
 
-    private static void Copyright_LorriVik_m15(ref string line, _g2059 state, StringBuilder output, List<string> lines, ref int lineIndex, string DeclareIndentation, bool convertOption, bool IgnoreBlanks, string IndentString, bool parseOption, ref bool blockOpen, out bool continueProcess)
+    private static void Copyright_LorriVik_m15(ref string line, ConversionState state, StringBuilder output, List<string> lines, ref int lineIndex, string DeclareIndentation, bool convertOption, bool IgnoreBlanks, string IndentString, bool parseOption, ref bool blockOpen, out bool continueProcess)
     {
         continueProcess = false;
 
@@ -284,7 +284,7 @@ internal static partial class CodeConverter
         }
     }
 
-    private static void _m16(ref string line, _g2059 state, StringBuilder output, string IndentString, string DeclareIndentation, ref bool pendingFlag, ref bool declarationHandled)
+    private static void _m16(ref string line, ConversionState state, StringBuilder output, string IndentString, string DeclareIndentation, ref bool pendingFlag, ref bool declarationHandled)
     {
         // A nested interface is only noted. The namespace opening is written once, before the
         // first declaration.
@@ -312,7 +312,7 @@ internal static partial class CodeConverter
         pendingFlag = false;
         state._g2063.Add(new NodeContext(BlockType.InterfaceBlock));
     }
-    private static void _m17(ref string line, _g2059 state, StringBuilder output, List<string> lines, ref int lineIndex, bool IgnoreBlanks, bool convertOption, string IndentString, string DeclareIndentation, bool parseOption, ref bool blockOpen, out bool continueProcess)
+    private static void _m17(ref string line, ConversionState state, StringBuilder output, List<string> lines, ref int lineIndex, bool IgnoreBlanks, bool convertOption, string IndentString, string DeclareIndentation, bool parseOption, ref bool blockOpen, out bool continueProcess)
     {
         continueProcess = false;
 
@@ -387,7 +387,7 @@ internal static partial class CodeConverter
         }
     }
 
-    private static void _m18(ref string line, _g2059 state, StringBuilder output, string DeclareIndentation, bool prependNewLines)
+    private static void _m18(ref string line, ConversionState state, StringBuilder output, string DeclareIndentation, bool prependNewLines)
     {
         if (ProjectConvertor.RootNamespace.Length > 0)
         {
@@ -418,7 +418,7 @@ internal static partial class CodeConverter
         state._g2094 = true;
     }
 
-    private static void _m19(ref string line, _g2059 state, List<string> lines, ref int lineIndex, StringBuilder output, bool IgnoreBlanks, string IndentString, PreprocessDirectiveManager preprocessorFlag, out bool extensionHandled, out string VBNClassName)
+    private static void _m19(ref string line, ConversionState state, List<string> lines, ref int lineIndex, StringBuilder output, bool IgnoreBlanks, string IndentString, PreprocessDirectiveManager preprocessorFlag, out bool extensionHandled, out string VBNClassName)
     {
         extensionHandled = false;
         VBNClassName = "";
@@ -450,7 +450,7 @@ internal static partial class CodeConverter
             }
         }
     }
-    private static void Copyright_LorriVik_m20(ref string line, _g2059 state, List<string> lines, int lineIndex, ref int scanIndex, List<GlobalVars.CodeLine> movedDeclarations, bool IgnoreBlanks, PreprocessDirectiveManager preprocessorFlag, ref bool pendingFlag, out bool handled, out bool deleteLine)
+    private static void Copyright_LorriVik_m20(ref string line, ConversionState state, List<string> lines, int lineIndex, ref int scanIndex, List<GlobalVars.CodeLine> movedDeclarations, bool IgnoreBlanks, PreprocessDirectiveManager preprocessorFlag, ref bool pendingFlag, out bool handled, out bool deleteLine)
     {
         handled = false;
         deleteLine = false;
@@ -596,7 +596,7 @@ internal static partial class CodeConverter
         }
     }
 
-    private static void _m21(ref string line, _g2059 state, ref bool resetFlag, ref bool caseFlag, ref bool breakFlag, ref bool blockFlag, out bool continueProcess)
+    private static void _m21(ref string line, ConversionState state, ref bool resetFlag, ref bool caseFlag, ref bool breakFlag, ref bool blockFlag, out bool continueProcess)
     {
         continueProcess = false;
 
@@ -660,7 +660,7 @@ internal static partial class CodeConverter
         }
     }
 
-    private static void _m22(ref string line, _g2059 state, ref bool attributeHandled, ref bool attributePending, ref string attributeText, ref bool keepLine, out bool continueProcess)
+    private static void _m22(ref string line, ConversionState state, ref bool attributeHandled, ref bool attributePending, ref string attributeText, ref bool keepLine, out bool continueProcess)
     {
         continueProcess = false;
 
@@ -691,7 +691,7 @@ internal static partial class CodeConverter
         }
     }
 
-    private static void _m23(ref string line, _g2059 state, List<string> lines, int lineIndex, StringBuilder output)
+    private static void _m23(ref string line, ConversionState state, List<string> lines, int lineIndex, StringBuilder output)
     {
         LineRewriter._g1656(ref line, lines, lineIndex, output, out string value, out string propertyName, out string propertyType);
 

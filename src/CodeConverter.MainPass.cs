@@ -5,15 +5,15 @@ using LorriVik;
 
 internal static partial class CodeConverter
 {
-	internal static string Copyright_LorriVik_g2030(string source, Boolean isPartialPass, Boolean reportProgress, _g2059 previousState, Boolean isWebPage, Boolean withinMethodBody, String sourceName = "")
+	internal static string Copyright_LorriVik_g2030(string source, Boolean isPartialPass, Boolean reportProgress, ConversionState previousState, Boolean isWebPage, Boolean withinMethodBody, String sourceName = "")
 	{
 		Int32 startTicks = Environment.TickCount;
 
 		StringBuilder output = new StringBuilder();
 		// A partial pass keeps the caller's state so a fragment is converted inside the context
 		// already built. A full pass always starts from fresh state.
-		_g2059 state = isPartialPass && previousState != null ? previousState : new _g2059();
-		Stack<_g2059> stateStack = new Stack<_g2059>();
+		ConversionState state = isPartialPass && previousState != null ? previousState : new ConversionState();
+		Stack<ConversionState> stateStack = new Stack<ConversionState>();
 		Dictionary<String, String> importAliases = new Dictionary<String, String>();
 		List<GlobalVars.CodeLine> pendingMembers = new List<GlobalVars.CodeLine>();
 		Boolean optionsProcessed = false;

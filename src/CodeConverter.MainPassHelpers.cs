@@ -14,7 +14,7 @@ internal static partial class CodeConverter
 	/// Select of a switch asks for a break after the last case, and an Exit Select leaves the
 	/// switch or, where the Select became if statements, is dropped before the next Case.
 	/// </summary>
-	private static void _m24(ref string line, _g2059 state, out bool lineHandled, out bool skipLine, StringBuilder output, List<string> lines, int lineIndex, ref int lookaheadIndex, out bool isMethodEnd, out bool isClassEnd, out bool isTypeEnd, out bool isInterfaceEnd, ref bool addSemicolon, ref bool opensBlock, ref bool needsBlockFollowUp, ref BlockType closedBlock, ref bool needsLineFollowUp)
+	private static void _m24(ref string line, ConversionState state, out bool lineHandled, out bool skipLine, StringBuilder output, List<string> lines, int lineIndex, ref int lookaheadIndex, out bool isMethodEnd, out bool isClassEnd, out bool isTypeEnd, out bool isInterfaceEnd, ref bool addSemicolon, ref bool opensBlock, ref bool needsBlockFollowUp, ref BlockType closedBlock, ref bool needsLineFollowUp)
 	{
 		skipLine = false;
 

@@ -2,7 +2,7 @@ using InstantCSharp;
 using LorriVik;
 internal static partial class CodeConverter
 {
-    private static void _m7(ref string line, _g2059 state, DeclarationType lineKind,
+    private static void _m7(ref string line, ConversionState state, DeclarationType lineKind,
         System.Text.StringBuilder output,
         System.Collections.Generic.List<string> lines, int lineIndex,
         ref int currentIndex, bool headerOption, bool parentOption, string containerName, string attributeText, bool memberOption,
@@ -441,7 +441,7 @@ internal static partial class CodeConverter
         }
     }
 
-    private static void _m8(ref string line, DeclarationType lineKind, _g2059 state,
+    private static void _m8(ref string line, DeclarationType lineKind, ConversionState state,
         System.Text.StringBuilder output,
         System.Collections.Generic.List<string> lines, int lineIndex, string leadingText,
         string containerName, ref bool expectMember, ref string settingsText, ref bool inTypeBlock)
@@ -521,7 +521,7 @@ internal static partial class CodeConverter
         state._g2063.Add(new NodeContext(BlockType.ClassBlock));
     }
 
-    private static void _m9(ref string line, _g2059 state,
+    private static void _m9(ref string line, ConversionState state,
         System.Text.StringBuilder output, string leadingText, string containerName, ref bool inTypeBlock,
         ref bool expectMember)
     {
@@ -559,7 +559,7 @@ internal static partial class CodeConverter
         state._g2063.Add(new NodeContext(BlockType.StructureBlock));
     }
 
-    private static void Copyright_LorriVik_m10(ref string line, _g2059 state,
+    private static void Copyright_LorriVik_m10(ref string line, ConversionState state,
         System.Collections.Generic.List<string> lines, int lineIndex, System.Text.StringBuilder output,
         ref string trailingComment, out bool handled)
     {

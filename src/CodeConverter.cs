@@ -13,7 +13,7 @@ internal static partial class CodeConverter {
     /// were added after lineIndex, and lineIndex has been stepped back one so the caller rereads
     /// from the right place.
     /// </summary>
-    private static void _m4(System.Text.StringBuilder output, string indent, System.Collections.Generic.List<string> lines, ref int lineIndex, _g2059 classState, out bool linesInserted) {
+    private static void _m4(System.Text.StringBuilder output, string indent, System.Collections.Generic.List<string> lines, ref int lineIndex, ConversionState classState, out bool linesInserted) {
         classState._g2071 = false;
         classState._g2078 = false;
         classState._g2099 = false;

@@ -158,7 +158,7 @@ static class HandlesConverter
 		}
 	}
 
-	internal static void AppendFlags(StringBuilder output, _g2059 method)
+	internal static void AppendFlags(StringBuilder output, ConversionState method)
 	{
 		// A static constructor gets only the static-constructor flag and returns; an instance
 		// method may get both an InitializeComponent or Page_Init flag and an instance-constructor

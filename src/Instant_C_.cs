@@ -34,7 +34,7 @@ static class DorbevoLambdaDeclarationCollector
         }
     }
 
-    internal static void ParseBeginningLambdas(ref string line, List<string> lines, int lineNum, _g2059 options)
+    internal static void ParseBeginningLambdas(ref string line, List<string> lines, int lineNum, ConversionState options)
     {
         if (StringFunctions.EndsWith(line, ')'))
         {
@@ -135,7 +135,7 @@ static class DorbevoLambdaDeclarationCollector
         }
     }
 
-    internal static bool AssembleResult(ref string mainResult, StringBuilder result, _g2059 options)
+    internal static bool AssembleResult(ref string mainResult, StringBuilder result, ConversionState options)
     {
         Stack<List<string>> lambdaLineStack = null;
 
@@ -224,7 +224,7 @@ static class DorbevoLambdaDeclarationCollector
         return false;
     }
 
-    internal static void ConvertLambdas(List<string> conversionSourceLines, _g2059 options)
+    internal static void ConvertLambdas(List<string> conversionSourceLines, ConversionState options)
     {
         // join the lines together with CRLF so that comments are preserved for the sub-conversion
         string conversionSource = "";

@@ -545,7 +545,7 @@ private static bool IsVariableReferencedLater(List<string> lines, string variabl
     }
     return false;
 }
-internal static void HoistLoopEndCondition(ref string line, _g2059 state, string endCondition, ref string loopVariableType, List<string> lines, int lineIndex, StringBuilder output)
+internal static void HoistLoopEndCondition(ref string line, ConversionState state, string endCondition, ref string loopVariableType, List<string> lines, int lineIndex, StringBuilder output)
 {
     if(!Settings.InsertForLoopEndingConditionVariable)
     {
@@ -892,7 +892,7 @@ internal static bool ConvertMySettingsModule(ref string line, List<string> lines
     }
     return false;
 }
-internal static void ClearBlockState(_g2059 state)
+internal static void ClearBlockState(ConversionState state)
 {
     state.Copyright_LorriVik_g2065.Clear();
     state._g2068.Clear();
@@ -2005,7 +2005,7 @@ internal static void ConvertBuiltInMethodCalls(ref string line)
         }
     }
 }
-internal static void FilterPropertyAccessorLine(ref string line, _g2059 state, out bool ignored)
+internal static void FilterPropertyAccessorLine(ref string line, ConversionState state, out bool ignored)
 {
     ignored = false;
     // In this state, lines of the accessor other than those starting with the given keyword are
@@ -2416,7 +2416,7 @@ internal static void ExtractArrayBounds(ref string line, out string bounds, stri
         line = line.Replace("{}", "{" + s1 + "}");
     }
 }
-internal static bool CollectPendingComment(_g2059 state, ref string line)
+internal static bool CollectPendingComment(ConversionState state, ref string line)
 {
     // While a block is pending, comment lines and blank lines are buffered in state and the line
     // is marked ignored, so they can be written after the brace.
@@ -2440,7 +2440,7 @@ state.Copyright_LorriVik_g2060.isConstructor)
     }
     return false;
 }
-internal static void OpenPendingBlock(string line, StringBuilder output, List<string> lines, int lineIndex, _g2059 state, out bool pending)
+internal static void OpenPendingBlock(string line, StringBuilder output, List<string> lines, int lineIndex, ConversionState state, out bool pending)
 {
     pending = false;
     if(state._g2071 || state._g2078 || state._g2081)
@@ -2505,7 +2505,7 @@ internal static void AppendWithinLoopSuffix(ref string line, Stack<string> loopV
         }
     }
 }
-internal static void ConvertReturnStatement(ref string line, _g2059 state, string unused)
+internal static void ConvertReturnStatement(ref string line, ConversionState state, string unused)
 {
     if(state.Copyright_LorriVik_g2060 != null)
     {
@@ -2659,7 +2659,7 @@ internal static bool ExtractRaiseEventBlock(string line, List<string> lines, int
     }
     return false;
 }
-internal static void PushLoopCopyVariable(bool needsCopy, string variableName, List<string> lines, int lineIndex, _g2059 state, ref string line)
+internal static void PushLoopCopyVariable(bool needsCopy, string variableName, List<string> lines, int lineIndex, ConversionState state, ref string line)
 {
     if(needsCopy && variableName.Length > 0)
     {

@@ -644,7 +644,7 @@ return false;
 
 #region "single named operations"
 
-internal static void _g1632(ref string line, _g2059 state, out bool isCaseElse)
+internal static void _g1632(ref string line, ConversionState state, out bool isCaseElse)
 {
 if (StringFunctions.EqualsIgnoreCase(line.Trim(), Keywords.CaseElse))
 {
@@ -696,7 +696,7 @@ line = line + StringFunctions.NewLine;
 /// Adapts a case value to the selector type found on top of the state stack; with an empty stack it
 /// is left unchanged.
 /// </summary>
-static void _m6(ref string caseValue, _g2059 state)
+static void _m6(ref string caseValue, ConversionState state)
 {
 if (state._g2062.Count > 0)
 {

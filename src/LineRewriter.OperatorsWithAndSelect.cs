@@ -873,7 +873,7 @@ internal static partial class LineRewriter
 	/// <summary>
 	/// Rewrites a matched keyword and its brackets into a C# lambda header "(params) =&gt; ".
 	/// </summary>
-	internal static void Copyright_LorriVik_g1660 (ref string line, List<string> lines, int lineIndex, _g2059 info)
+	internal static void Copyright_LorriVik_g1660 (ref string line, List<string> lines, int lineIndex, ConversionState info)
 	{
 		if (line.IndexOf('(') == -1)
 		{

@@ -79,7 +79,7 @@ internal class MethodDeclaration
 	/// named temp+name is declared in its place. For properties the statement is only stored in
 	/// methodInfo and is not inserted here.
 	/// </summary>
-	internal void handleReturnType(List<string> intermediateFileContent, int elementStart, ref int arraySubscript, string initialLeadingWhitespace, _g2059 methodInfo)
+	internal void handleReturnType(List<string> intermediateFileContent, int elementStart, ref int arraySubscript, string initialLeadingWhitespace, ConversionState methodInfo)
 	{
 		methodInfo._g2082 = "";
 		methodInfo._g2083 = "";

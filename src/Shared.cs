@@ -826,7 +826,7 @@ internal static class SharedHelpers
 	}
 
 	// a list of what lines to treat as comments
-	internal static void TrackConditionalDirective(string line, List<string> lines, int index, Stack<_g2059> blocks, ref _g2059 current)
+	internal static void TrackConditionalDirective(string line, List<string> lines, int index, Stack<ConversionState> blocks, ref ConversionState current)
 	{
 		// The capitalised directive forms are checked only when the source language is
 		// VisualBasic.

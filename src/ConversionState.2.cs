@@ -2,7 +2,7 @@ using System;
 
 // The converter's state while it walks a file (the parameter "state" of the main pass), copied
 // from the other version's _g1956 under this version's ids.
-internal class _g2059 {
+internal class ConversionState {
 	/// <summary>
 	/// The multi-line lambdas whose bodies are being converted (DorbevoLambdaDeclarationCollector):
 	/// one entry a lambda, pushed where its header is found and popped when its body is converted;
@@ -32,9 +32,9 @@ internal class _g2059 {
 	/// replaced below. Copyright_LorriVik_g2080 is not replaced, so the copy and the original refer to the same PrimitiveType
 	/// object.
 	/// </summary>
-	internal _g2059 _g171 {
+	internal ConversionState _g171 {
 		get {
-			_g2059 copy = (_g2059) this.MemberwiseClone();
+			ConversionState copy = (ConversionState) this.MemberwiseClone();
 			// Copyright_LorriVik_g2060 starts non-null but may be set to null. In that case the copy keeps the null
 			// from MemberwiseClone.
 			if (Copyright_LorriVik_g2060 != null) {

@@ -308,7 +308,7 @@ internal static partial class CodeConverter
         StatementConverter.ConvertInterfaceHeader(className, IndentString, ref line, PreprocessDirectiveStack.InGenericMethod(state._g2061.Count), out state._g2072);
 
         // The push follows the conversion so the depth read above excludes this type.
-        state._g2061.Push(new _g1478(className, false, false, true, StringFunctions.GetLeadingWhitespace(line)));
+        state._g2061.Push(new TypeBlock(className, false, false, true, StringFunctions.GetLeadingWhitespace(line)));
         pendingFlag = false;
         state._g2063.Add(new NodeContext(BlockType.InterfaceBlock));
     }

@@ -115,7 +115,7 @@ internal static partial class CodeConverter
 
 							// Each type scope pushes one entry; the class-end and interface-end
 							// handling below pops it again.
-							state._g2061.Push(new _g1478(className, false, false, false, ""));
+							state._g2061.Push(new TypeBlock(className, false, false, false, ""));
 
 							PreprocessDirectiveStack.Push(className, null, null);
 						}
@@ -126,7 +126,7 @@ internal static partial class CodeConverter
 				// is registered, so members still get a containing type.
 				if (!foundInherits)
 				{
-					state._g2061.Push(new _g1478("", false, false, false, ""));
+					state._g2061.Push(new TypeBlock("", false, false, false, ""));
 					PreprocessDirectiveStack.Push("", null, null);
 					FrameworkTypeInfo.ProjectTypes._g124("System.Web.UI.Page", "Page", "", 0);
 				}
@@ -137,7 +137,7 @@ internal static partial class CodeConverter
 				// before any line is read.
 				if (PreprocessDirectiveStack.useGenericTypeParametersInConversion)
 				{
-					state._g2061.Push(new _g1478("", false, false, false, ""));
+					state._g2061.Push(new TypeBlock("", false, false, false, ""));
 					PreprocessDirectiveStack.Push("", null, null);
 				}
 			}

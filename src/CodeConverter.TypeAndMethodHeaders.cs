@@ -506,7 +506,7 @@ internal static partial class CodeConverter
 
         // The type is pushed onto the container stack before its block marker is added. Nested
         // members rely on both to find their enclosing type.
-        state._g2061.Push(new _g1478(typeName, false, lineKind == DeclarationType.ModuleHeader, false, StringFunctions.GetLeadingWhitespace(line)));
+        state._g2061.Push(new TypeBlock(typeName, false, lineKind == DeclarationType.ModuleHeader, false, StringFunctions.GetLeadingWhitespace(line)));
         //ClassBlock
         state._g2073 = typeName == "MyApplication";
 
@@ -554,7 +554,7 @@ internal static partial class CodeConverter
 
         GlobalVars.AddMember("this", structureName, true, "private", structureName, "", "", false, false, false, false, false, false, false, false, false, false);
 
-        state._g2061.Push(new _g1478(structureName, true, false, false, StringFunctions.GetLeadingWhitespace(line)));
+        state._g2061.Push(new TypeBlock(structureName, true, false, false, StringFunctions.GetLeadingWhitespace(line)));
         //StructureBlock
         state._g2063.Add(new NodeContext(BlockType.StructureBlock));
     }

@@ -43,7 +43,7 @@ internal class ConversionState {
 			// The string and bool collections, and the catch and For Each variables, pass no item delegate. The others pass one
 			// that takes each item's _g171.
 			copy._g2069 = CollectionExtensions.Copy(_g2069, null);
-			copy._g2061 = CollectionExtensions.Copy(_g2061, delegate(_g1478 item) {
+			copy._g2061 = CollectionExtensions.Copy(_g2061, delegate(TypeBlock item) {
 				return item._g171;
 			});
 			copy._g2062 = CollectionExtensions.Copy(_g2062, delegate(_g1741 item) {
@@ -113,7 +113,7 @@ internal class ConversionState {
 			if (_g2061.Count > 0) {
 				// Stack.ToArray lists items from top to bottom, so the last element is the first
 				// frame pushed. This property reads the outermost frame, not the top one.
-				_g1478[] frames = _g2061.ToArray();
+				TypeBlock[] frames = _g2061.ToArray();
 				if (frames[frames.Length - 1]._g1481) {
 					return frames[frames.Length - 1]._g1479;
 				}
@@ -124,7 +124,7 @@ internal class ConversionState {
 			return "";
 		}
 	}
-	internal _g1478 _g2102 {
+	internal TypeBlock _g2102 {
 		get {
 			if (_g2061.Count > 0) {
 				return _g2061.Peek();
@@ -135,7 +135,7 @@ internal class ConversionState {
 		}
 	}
 	internal MethodDeclaration Copyright_LorriVik_g2060 = new MethodDeclaration();
-	internal System.Collections.Generic.Stack<_g1478> _g2061 = new System.Collections.Generic.Stack<_g1478>();
+	internal System.Collections.Generic.Stack<TypeBlock> _g2061 = new System.Collections.Generic.Stack<TypeBlock>();
 	internal System.Collections.Generic.Stack<_g1741> _g2062 = new System.Collections.Generic.Stack<_g1741>();
 	internal System.Collections.Generic.List<NodeContext> _g2063 = new System.Collections.Generic.List<NodeContext>();
 	internal System.Collections.Generic.List<ForEachVariable> _g2064 = new System.Collections.Generic.List<ForEachVariable>();
@@ -200,7 +200,7 @@ internal class _g1741 {
 /// One type block the main pass is inside (class, module, structure or interface), as the state's
 /// frame stack holds it.
 /// </summary>
-internal class _g1478 {
+internal class TypeBlock {
 	internal string _g1479;
 	internal bool Copyright_LorriVik_g1480;
 	internal bool _g1481;
@@ -222,7 +222,7 @@ internal class _g1478 {
 	internal string _g1494 = "";
 	internal string Copyright_LorriVik_g1495 = "";
 
-	internal _g1478(string name, bool isStructure, bool isModule, bool isInterface, string indent) {
+	internal TypeBlock(string name, bool isStructure, bool isModule, bool isInterface, string indent) {
 		_g1479 = name;
 		Copyright_LorriVik_g1480 = isStructure;
 		_g1481 = isModule;
@@ -240,9 +240,9 @@ internal class _g1478 {
 		StringFunctions.ReplaceWord(ref line, _g1479, _g1479, true);
 	}
 
-	internal _g1478 _g171 {
+	internal TypeBlock _g171 {
 		get {
-			return (_g1478) this.MemberwiseClone();
+			return (TypeBlock) this.MemberwiseClone();
 		}
 	}
 }

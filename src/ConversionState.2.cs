@@ -46,7 +46,7 @@ internal class ConversionState {
 			copy._g2061 = CollectionExtensions.Copy(_g2061, delegate(TypeBlock item) {
 				return item._g171;
 			});
-			copy._g2062 = CollectionExtensions.Copy(_g2062, delegate(_g1741 item) {
+			copy._g2062 = CollectionExtensions.Copy(_g2062, delegate(SelectCaseBlock item) {
 				return item._g171;
 			});
 			copy._g2063 = CollectionExtensions.Copy(_g2063, delegate(NodeContext item) {
@@ -136,7 +136,7 @@ internal class ConversionState {
 	}
 	internal MethodDeclaration Copyright_LorriVik_g2060 = new MethodDeclaration();
 	internal System.Collections.Generic.Stack<TypeBlock> _g2061 = new System.Collections.Generic.Stack<TypeBlock>();
-	internal System.Collections.Generic.Stack<_g1741> _g2062 = new System.Collections.Generic.Stack<_g1741>();
+	internal System.Collections.Generic.Stack<SelectCaseBlock> _g2062 = new System.Collections.Generic.Stack<SelectCaseBlock>();
 	internal System.Collections.Generic.List<NodeContext> _g2063 = new System.Collections.Generic.List<NodeContext>();
 	internal System.Collections.Generic.List<ForEachVariable> _g2064 = new System.Collections.Generic.List<ForEachVariable>();
 	internal System.Collections.Generic.List<CatchVariable> Copyright_LorriVik_g2065 = new System.Collections.Generic.List<CatchVariable>();
@@ -161,7 +161,7 @@ internal class ConversionState {
 /// <summary>
 /// One open Select Case, as the Select conversion records it for its Case lines and End Select.
 /// </summary>
-internal class _g1741 {
+internal class SelectCaseBlock {
 	/// <summary>
 	/// The Select line's indentation; set only when the selector is copied to a local.
 	/// </summary>
@@ -189,9 +189,9 @@ internal class _g1741 {
 	/// </summary>
 	internal bool _g1748 = false;
 
-	internal _g1741 _g171 {
+	internal SelectCaseBlock _g171 {
 		get {
-			return (_g1741) this.MemberwiseClone();
+			return (SelectCaseBlock) this.MemberwiseClone();
 		}
 	}
 }

@@ -464,7 +464,7 @@ internal static partial class LineRewriter
 	/// Prepares a Select Case line. It either emits a C# switch or, where a local is needed, keeps
 	/// the Select and records the data on selectStack for the Case lines that follow.
 	/// </summary>
-	internal static void _g1657 (ref string line, List<string> lines, int lineIndex, string context, Stack<string> withObjects, ref bool continueHandling, ref bool isSwitch, Stack<_g1741> selectStack, ref bool handleAssignments, out bool needsLocal)
+	internal static void _g1657 (ref string line, List<string> lines, int lineIndex, string context, Stack<string> withObjects, ref bool continueHandling, ref bool isSwitch, Stack<SelectCaseBlock> selectStack, ref bool handleAssignments, out bool needsLocal)
 	{
 		needsLocal = false;
 
@@ -480,7 +480,7 @@ internal static partial class LineRewriter
 		cGeneral2.AnalyzeSelectCase(line, lines, lineIndex, context, out condition, out needsLocal, out conditionFlag);
 
 		//used for tracking return statements and variable assignments....
-		_g1741 selectInfo = new _g1741();
+		SelectCaseBlock selectInfo = new SelectCaseBlock();
 		selectInfo._g1742 = needsLocal;
 		selectInfo._g1743 = conditionFlag;
 

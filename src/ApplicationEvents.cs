@@ -37,7 +37,7 @@ internal static class ApplicationEvents
         FrameworkTypeInfo.ProjectTypes._g67();
         TypeMembers.ClearMemberCaches();
         TypeInference.ClearCache();
-        ElvaLin_g585._g67();
+        MemberReferenceMatcher._g67();
         GlobalMembers.ClearCache();
     }
     internal static void Cleanup()

@@ -338,7 +338,7 @@ internal static class GlobalVars
 
         int cursor, endPos;
         string qualifier, suffix;
-        while ((pos = ElvaLin_g585._g588 (text, name, scope, pos, field.IsStatic, field.QualifiedClassName, field._g794,
+        while ((pos = MemberReferenceMatcher._g588 (text, name, scope, pos, field.IsStatic, field.QualifiedClassName, field._g794,
             field.InheritanceChain, field.IsProperty && !field._g1893, out qualifier, out suffix, className, out cursor, out endPos,
             field._g801, field.Type != null && field.Type.IsIndexable, option, CodeOrigin.UserCode, field._g1717)) > -1)
         {
@@ -1580,7 +1580,7 @@ internal static class GlobalVars
 
         int cursor, endPos;
         string qualifier;
-        while ((pos = ElvaLin_g585._g589 (text, member.Name, scope, pos, member.IsStatic, member.QualifiedClassName,
+        while ((pos = MemberReferenceMatcher._g589 (text, member.Name, scope, pos, member.IsStatic, member.QualifiedClassName,
             member._g794, member.InheritanceChain, out qualifier, className, out cursor, out endPos, member.ReturnType.IsIndexable, option, CodeOrigin.UserCode)) > -1)
         {
             replacements++;

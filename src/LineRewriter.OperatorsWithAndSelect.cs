@@ -975,7 +975,7 @@ internal static partial class LineRewriter
 							continue;
 						}
 
-						if (ElvaLin_g585._g593 (DimConversionTypes.Global, item._g793, false, "", false, postMethod, context, byRef ? CodeOrigin.Ref : CodeOrigin.Method, ""))
+						if (MemberReferenceMatcher._g593 (DimConversionTypes.Global, item._g793, false, "", false, postMethod, context, byRef ? CodeOrigin.Ref : CodeOrigin.Method, ""))
 						{
 							//invocation of method rather than specified quantity being detected, or part of a string literal
 							continue;
@@ -993,7 +993,7 @@ internal static partial class LineRewriter
 						}
 						else if (item.Copyright_LorriVik_g1720.Length > 0)
 						{
-							if (!ElvaLin_g585.ElvaLin_g590 (line, methodAlias, item._g1719, postMethod, false, item._g796, flag, byRef ? CodeOrigin.Ref : CodeOrigin.Method, DimConversionTypes.Global, new LanguageMapTable(true, false, false, true, -1, -1, false), item.Copyright_LorriVik_g795, false))
+							if (!MemberReferenceMatcher.ElvaLin_g590 (line, methodAlias, item._g1719, postMethod, false, item._g796, flag, byRef ? CodeOrigin.Ref : CodeOrigin.Method, DimConversionTypes.Global, new LanguageMapTable(true, false, false, true, -1, -1, false), item.Copyright_LorriVik_g795, false))
 							{
 								StringFunctions.ReplaceAt(ref line, methodAlias, item._g1719.Length, item.Copyright_LorriVik_g1720);
 

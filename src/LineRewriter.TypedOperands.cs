@@ -341,12 +341,12 @@ using LorriVik;
                     i = -1;
                     while ((i = StringFunctions.IndexOfInCode(line, item, i + 1)) > -1)
                     {
-                        // ElvaLin_g585.ElvaLin_g590 decides whether the match at i is taken; members the lookup
+                        // MemberReferenceMatcher.ElvaLin_g590 decides whether the match at i is taken; members the lookup
                         // recognizes for the system assembly are skipped.
                         if (IdentifierHelper.IsPrecededByDot(line, i))
                         {
                             qualifier = GlobalMembers.GetIncrementOperand(line, i);
-                            if (!ElvaLin_g585.ElvaLin_g590(line, i, item, qualifier, false, false, lookupFlag, CodeOrigin.SystemAssemblyCode, DimConversionTypes.Global, _memberLookupOptions, false, false))
+                            if (!MemberReferenceMatcher.ElvaLin_g590(line, i, item, qualifier, false, false, lookupFlag, CodeOrigin.SystemAssemblyCode, DimConversionTypes.Global, _memberLookupOptions, false, false))
                             {
                                 startIndex = Extensions.LastIndexOfOrdinal(line, qualifier, i);
                                 endIndex = cGeneral2.GetMemberReferenceEnd(line, item, i, false, out memberText);

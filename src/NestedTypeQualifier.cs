@@ -208,7 +208,7 @@ internal static class NestedTypeQualifier
 							{
 								typeArgumentContext = new LanguageMapTable(typesOfPartialNamespace[j]._g578, false, typesOfPartialNamespace[j].Copyright_LorriVik_g580, typesOfPartialNamespace[j]._g853, typesOfPartialNamespace[j]._g854, typesOfPartialNamespace[j]._g269, false);
 							}
-							if (!ElvaLin_g585.ElvaLin_g590(code, nextSearchIndex, typesOfPartialNamespace[j]._g267, "", typesOfPartialNamespace[j]._g852, typesOfPartialNamespace[j].Copyright_LorriVik_g855, usingAlreadyStarted, CodeOrigin.SystemAssemblyCode, DimConversionTypes.Global, typeArgumentContext, false, false))
+							if (!MemberReferenceMatcher.ElvaLin_g590(code, nextSearchIndex, typesOfPartialNamespace[j]._g267, "", typesOfPartialNamespace[j]._g852, typesOfPartialNamespace[j].Copyright_LorriVik_g855, usingAlreadyStarted, CodeOrigin.SystemAssemblyCode, DimConversionTypes.Global, typeArgumentContext, false, false))
 							{
 								if (Copyright_LorriVik.C_Sharp_Keywords.IsVisualBasicKeyword(typesOfPartialNamespace[j]._g267) || PreprocessDirectiveStack.DoesGenericTypeParameterExist(typesOfPartialNamespace[j]._g267))
 								{

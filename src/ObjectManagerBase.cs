@@ -455,7 +455,7 @@ class ObjectManagerBase
     /// </summary>
     internal bool IsPropertyAccess(string code)
     {
-        ElvaLin_g585._g591(ref code, out string memberName, out string qualifier, out bool parsed, out bool isInvocation);
+        MemberReferenceMatcher._g591(ref code, out string memberName, out string qualifier, out bool parsed, out bool isInvocation);
         if (parsed == false)
             return false;
         if (memberName.Length == 0)
@@ -480,7 +480,7 @@ class ObjectManagerBase
     {
         isIndexed = false;
 
-        ElvaLin_g585._g591(ref code, out string memberName, out string qualifier, out bool parsed, out bool isInvocation);
+        MemberReferenceMatcher._g591(ref code, out string memberName, out string qualifier, out bool parsed, out bool isInvocation);
         if (parsed == false)
             return false;
         if (memberName.Length == 0)
@@ -811,7 +811,7 @@ class ObjectManagerBase
         if (code.IndexOf('.') == -1)
             return false;
 
-        ElvaLin_g585._g591(ref code, out string memberName, out string qualifier, out bool parsed, out bool isInvocation);
+        MemberReferenceMatcher._g591(ref code, out string memberName, out string qualifier, out bool parsed, out bool isInvocation);
         if (parsed == false)
             return false;
         if (memberName.Length == 0)
@@ -868,7 +868,7 @@ class ObjectManagerBase
             return true;
         }
 
-        ElvaLin_g585._g591(ref code, out string memberName, out string qualifier, out bool parsed, out bool isInvocation);
+        MemberReferenceMatcher._g591(ref code, out string memberName, out string qualifier, out bool parsed, out bool isInvocation);
         // A parse failure or an empty member name returns false without caching, so the same code
         // is parsed again on the next call.
         if (parsed == false)
@@ -903,7 +903,7 @@ class ObjectManagerBase
         if (code.IndexOf('.') == -1)
             return false;
 
-        ElvaLin_g585._g591(ref code, out string memberName, out string qualifier, out bool parsed, out bool isInvocation);
+        MemberReferenceMatcher._g591(ref code, out string memberName, out string qualifier, out bool parsed, out bool isInvocation);
         if (parsed == false)
             return false;
         if (memberName.Length == 0)

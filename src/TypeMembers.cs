@@ -1543,7 +1543,7 @@ internal static class TypeMembers
 		bool bIsNameOfExpression;
 		string sPreDotQualifierOrLengthOfQualifiedName;
 		// ParseExpression may rewrite expression. The later access checks see the rewritten text.
-		ElvaLin_g585._g591(ref expression, out sExpNameOrType, out sPreDotQualifierOrLengthOfQualifiedName, out bIsNameOfExpression, out prevExpressionIsType);
+		MemberReferenceMatcher._g591(ref expression, out sExpNameOrType, out sPreDotQualifierOrLengthOfQualifiedName, out bIsNameOfExpression, out prevExpressionIsType);
 		if (sExpNameOrType.Length == 0)
 		{
 			return null;
@@ -1553,7 +1553,7 @@ internal static class TypeMembers
 		bool bIsGetTypeOf = false;
 		string sExpressionTypeQualification = null;
 
-		if (ElvaLin_g585._g592(expression, MemberCategory.Fields, sExpNameOrType, -1, -1, true, out isIndexed))
+		if (MemberReferenceMatcher._g592(expression, MemberCategory.Fields, sExpNameOrType, -1, -1, true, out isIndexed))
 		{
 			if (IsAccessibleFromCurrentType(bIsNameOfExpression, sPreDotQualifierOrLengthOfQualifiedName, (variablesByClass != null && variablesByClass.Count > 0), ref sExpressionTypeQualification))
 			{
@@ -1605,7 +1605,7 @@ internal static class TypeMembers
 						{
 							// IsAccessible also overwrites isIndexed for each candidate, so the
 							// value used below depends on the candidate being tested.
-							if (!ElvaLin_g585._g592(expression, (candidates[i].IsProperty ? MemberCategory.Properties : MemberCategory.Fields), sExpNameOrType, candidates[i]._g582, candidates[i].Copyright_LorriVik_g2400, false, out isIndexed))
+							if (!MemberReferenceMatcher._g592(expression, (candidates[i].IsProperty ? MemberCategory.Properties : MemberCategory.Fields), sExpNameOrType, candidates[i]._g582, candidates[i].Copyright_LorriVik_g2400, false, out isIndexed))
 							{
 								continue;
 							}
@@ -1704,7 +1704,7 @@ internal static class TypeMembers
 						{
 							if (checkAccess)
 							{
-								if (!ElvaLin_g585._g592(expression, (candidate.IsProperty ? MemberCategory.Properties : MemberCategory.Fields), sExpNameOrType, candidate._g582, candidate.Copyright_LorriVik_g2400, false, out isIndexed))
+								if (!MemberReferenceMatcher._g592(expression, (candidate.IsProperty ? MemberCategory.Properties : MemberCategory.Fields), sExpNameOrType, candidate._g582, candidate.Copyright_LorriVik_g2400, false, out isIndexed))
 								{
 									continue;
 								}
@@ -1831,14 +1831,14 @@ internal static class TypeMembers
 		string sExpNameOrType;
 		bool bIsNameOfExpression;
 		string sPreDotQualifierOrLengthOfQualifiedName;
-		ElvaLin_g585._g591(ref expression, out sExpNameOrType, out sPreDotQualifierOrLengthOfQualifiedName, out bIsNameOfExpression, out prevExpressionIsType);
+		MemberReferenceMatcher._g591(ref expression, out sExpNameOrType, out sPreDotQualifierOrLengthOfQualifiedName, out bIsNameOfExpression, out prevExpressionIsType);
 		// An empty parsed name returns without caching, so the same expression is reparsed every
 		// time.
 		if (sExpNameOrType.Length == 0)
 		{
 			return null;
 		}
-		if (!ElvaLin_g585._g592(expression, MemberCategory.Fields, sExpNameOrType, -1, -1, true, out isIndexed))
+		if (!MemberReferenceMatcher._g592(expression, MemberCategory.Fields, sExpNameOrType, -1, -1, true, out isIndexed))
 		{
 			functionLookupCache.Add(key, null);
 			return null;

@@ -1716,7 +1716,7 @@ internal static class VisualBasic
                     continue;
                 }
 
-                if (ElvaLin_g585.ElvaLin_g590(newCode, index, functionName, qualifier, false, false, withinMethod, CodeOrigin.CustomAssemblyCode, DimConversionTypes.Global, vbFunctions[i].Signature, true, false))
+                if (MemberReferenceMatcher.ElvaLin_g590(newCode, index, functionName, qualifier, false, false, withinMethod, CodeOrigin.CustomAssemblyCode, DimConversionTypes.Global, vbFunctions[i].Signature, true, false))
                 {
                     continue;
                 }
@@ -1787,7 +1787,7 @@ internal static class VisualBasic
                 {
                     newCode = vbConstants[i].FullNamespace + "." + constantName;
                 }
-                else if (!ElvaLin_g585.ElvaLin_g590(newCode, index, constantName, qualifier, true, false, withinMethod, CodeOrigin.CustomAssemblyCode, DimConversionTypes.Global, null, true, false))
+                else if (!MemberReferenceMatcher.ElvaLin_g590(newCode, index, constantName, qualifier, true, false, withinMethod, CodeOrigin.CustomAssemblyCode, DimConversionTypes.Global, null, true, false))
                 {
                     ReplaceQualifiedName(ref newCode, replaceStart, qualifier, vbConstants[i].ClassName, constantName, vbConstants[i].FullNamespace + "." + constantName);
                 }
@@ -1873,7 +1873,7 @@ internal static class VisualBasic
                 {
                     newCode = vbProperties[i].FullNamespace + "." + propertyName;
                 }
-                else if (!ElvaLin_g585.ElvaLin_g590(newCode, index, propertyName, qualifier, false, false, withinMethod, CodeOrigin.CustomAssemblyCode, DimConversionTypes.Global, vbProperties[i].Signature, true, false))
+                else if (!MemberReferenceMatcher.ElvaLin_g590(newCode, index, propertyName, qualifier, false, false, withinMethod, CodeOrigin.CustomAssemblyCode, DimConversionTypes.Global, vbProperties[i].Signature, true, false))
                 {
                     ReplaceQualifiedName(ref newCode, replaceStart, qualifier, vbProperties[i].ClassName, propertyName, vbProperties[i].FullNamespace + "." + propertyName);
                 }

@@ -80,7 +80,7 @@ internal class _g1934 : _g809
 				int end;
 				string qualifier;
 				string suffix;
-				if (ElvaLin_g585._g586(line, item.Copyright_LorriVik_g1715, position, DimConversionTypes.Global, item.Copyright_LorriVik_g795, item._g793, item._g794, "", false, out qualifier, out suffix, context, out start, out end, conditions, item._g1716, option, (CodeOrigin)(_g812 ? 2 : 1), item._g1717))
+				if (MemberReferenceMatcher._g586(line, item.Copyright_LorriVik_g1715, position, DimConversionTypes.Global, item.Copyright_LorriVik_g795, item._g793, item._g794, "", false, out qualifier, out suffix, context, out start, out end, conditions, item._g1716, option, (CodeOrigin)(_g812 ? 2 : 1), item._g1717))
 				{
 					bool changed;
 					LineConversion.AddEmptyParentheses(ref line, out changed, item.Copyright_LorriVik_g1715, position, item._g1716, item._g578, false);
@@ -144,7 +144,7 @@ internal class _g1934 : _g809
 				int end;
 				string qualifier;
 				string qualifiedName;
-				if (ElvaLin_g585._g586(line, item._g1724, position, DimConversionTypes.Global, item._g1727, item._g1728, item._g794, "", true, out qualifier, out qualifiedName, context, out start, out end, conditions, true, option, (CodeOrigin)(_g812 ? 2 : 1), false))
+				if (MemberReferenceMatcher._g586(line, item._g1724, position, DimConversionTypes.Global, item._g1727, item._g1728, item._g794, "", true, out qualifier, out qualifiedName, context, out start, out end, conditions, true, option, (CodeOrigin)(_g812 ? 2 : 1), false))
 				{
 					// With a qualifier the name becomes "qualifier.member". Without one it is the
 					// member name itself.
@@ -177,7 +177,7 @@ internal class _g1934 : _g809
 				int end;
 				string qualifier;
 				string suffix;
-				if (ElvaLin_g585._g586(line, item._g267, position, DimConversionTypes.Global, item.Copyright_LorriVik_g795, item._g806, item._g794, "", true, out qualifier, out suffix, context, out start, out end, _propertyConditions, item._g796, option, (CodeOrigin)(_g812 ? 2 : 1), false))
+				if (MemberReferenceMatcher._g586(line, item._g267, position, DimConversionTypes.Global, item.Copyright_LorriVik_g795, item._g806, item._g794, "", true, out qualifier, out suffix, context, out start, out end, _propertyConditions, item._g796, option, (CodeOrigin)(_g812 ? 2 : 1), false))
 				{
 					if (!ConverterOptions.SuppressCaseAdjustments && identifier != item._g267)
 					{
@@ -204,7 +204,7 @@ internal class _g1934 : _g809
 				int start;
 				int end;
 				string qualifier;
-				if (ElvaLin_g585._g587(line, item._g267, position, DimConversionTypes.Global, item.Copyright_LorriVik_g795, item._g806, item._g794, "", out qualifier, context, out start, out end, item._g796, option, (CodeOrigin)(_g812 ? 2 : 1)))
+				if (MemberReferenceMatcher._g587(line, item._g267, position, DimConversionTypes.Global, item.Copyright_LorriVik_g795, item._g806, item._g794, "", out qualifier, context, out start, out end, item._g796, option, (CodeOrigin)(_g812 ? 2 : 1)))
 				{
 					if (!ConverterOptions.SuppressCaseAdjustments && identifier != item._g267)
 					{
@@ -1023,7 +1023,7 @@ internal class _g1934 : _g809
 				int end;
 				string qualifier;
 				string suffix;
-				if (ElvaLin_g585._g586(line, item._g267, position, DimConversionTypes.Global, item.Copyright_LorriVik_g795, item._g806, item._g794, "", false, out qualifier, out suffix, context, out start, out end, item._g801, item._g796, option, (CodeOrigin)(_g812 ? 2 : 1), false))
+				if (MemberReferenceMatcher._g586(line, item._g267, position, DimConversionTypes.Global, item.Copyright_LorriVik_g795, item._g806, item._g794, "", false, out qualifier, out suffix, context, out start, out end, item._g801, item._g796, option, (CodeOrigin)(_g812 ? 2 : 1), false))
 				{
 					if (!ConverterOptions.SuppressCaseAdjustments && identifier != item._g267)
 					{
@@ -1109,7 +1109,7 @@ internal class _g1934 : _g809
 				string qualifier;
 				string suffix;
 
-				if (ElvaLin_g585._g586(line, item._g791, position, DimConversionTypes.Global, item.Copyright_LorriVik_g795, item._g793, item._g794, "", false, out qualifier, out suffix, context, out start, out end, item._g801, item._g796, option, (CodeOrigin)(_g812 ? 2 : 1), false))
+				if (MemberReferenceMatcher._g586(line, item._g791, position, DimConversionTypes.Global, item.Copyright_LorriVik_g795, item._g793, item._g794, "", false, out qualifier, out suffix, context, out start, out end, item._g801, item._g796, option, (CodeOrigin)(_g812 ? 2 : 1), false))
 				{
 					// A method match with no qualifier is skipped so that only qualified calls are
 					// rewritten.

@@ -1271,7 +1271,7 @@ internal class _g809
 		{
 			if (memberKind == MemberCategory.None || memberKind == signaturesForName[i].Copyright_LorriVik_g1925)
 			{
-				if (ElvaLin_g585._g592(text, signaturesForName[i].Copyright_LorriVik_g1925, memberName, signaturesForName[i]._g1929, signaturesForName[i]._g1929, true, out var wasCaseInsensitive))
+				if (MemberReferenceMatcher._g592(text, signaturesForName[i].Copyright_LorriVik_g1925, memberName, signaturesForName[i]._g1929, signaturesForName[i]._g1929, true, out var wasCaseInsensitive))
 				{
 					if (enumOnly == false || (signaturesForName[i]._g1932 == true && signaturesForName[i]._g1933.IsEnumerable == true))
 					{

@@ -336,7 +336,7 @@ namespace VBConverter
                     {
                         referenceInfo = new LanguageMapTable(type.Kind, false, type.IsNested, (type.GenericParameterCount > 0), type.GenericParameterCount, type.ArrayRank, false);
                     }
-                    if (ElvaLin_g585.ElvaLin_g590(candidate, candidateIndex, name, type.Namespace, !isClassList, false, hasInitializer, CodeOrigin.UserCode, DimConversionTypes.ClassLevel, referenceInfo, true, false))
+                    if (MemberReferenceMatcher.ElvaLin_g590(candidate, candidateIndex, name, type.Namespace, !isClassList, false, hasInitializer, CodeOrigin.UserCode, DimConversionTypes.ClassLevel, referenceInfo, true, false))
                     {
                         continue;
                     }

@@ -4,7 +4,7 @@ using Copyright_LorriVik;
 using InstantCSharp;
 using LorriVik;
 
-internal static class ElvaLin_g585
+internal static class MemberReferenceMatcher
 {
 #region FindIdStatement
 	internal static bool _g586(string code, string identifier, int position, DimConversionTypes scope, bool isStatic, string className, bool isGenericClass, string baseClassNames, bool isInvocation, out string qualifier, out string trailingText, string containingClassName, out int startIndex, out int endIndex, LanguageMapTable memberInfo, bool allowParentheses, bool checkAssignment, CodeOrigin codeOrigin, bool rejectArguments = false)

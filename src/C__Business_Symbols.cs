@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// Symbol for a type declared in the converted program; Types_to_Add_To_Program is the set handed
 /// in by the caller, not a copy.
 /// </summary>
-internal class Copyright_LorriVik_g1920 : _g1408
+internal class Copyright_LorriVik_g1920 : ITypeTraits
 {
 	internal string _g803;
 
@@ -29,7 +29,7 @@ internal class Copyright_LorriVik_g1920 : _g1408
 		_g1922 = types_to_add;
 	}
 
-	int _g1408.TypeParams
+	int ITypeTraits.TypeParams
 	{
 		get
 		{
@@ -41,7 +41,7 @@ internal class Copyright_LorriVik_g1920 : _g1408
 	/// Name is reported as the fully qualified name, so it must already be qualified when the
 	/// symbol is constructed.
 	/// </summary>
-	string _g1408.FullyQualifiedName
+	string ITypeTraits.FullyQualifiedName
 	{
 		get
 		{
@@ -54,7 +54,7 @@ internal class Copyright_LorriVik_g1920 : _g1408
 /// Symbol for a referenced type outside the converted program; it has only a name and a
 /// type-parameter count.
 /// </summary>
-internal class _g802 : _g1408
+internal class _g802 : ITypeTraits
 {
 	internal string _g803;
 
@@ -66,7 +66,7 @@ internal class _g802 : _g1408
 		_g804 = number_of_type_parameters;
 	}
 
-	int _g1408.TypeParams
+	int ITypeTraits.TypeParams
 	{
 		get
 		{
@@ -74,7 +74,7 @@ internal class _g802 : _g1408
 		}
 	}
 
-	string _g1408.FullyQualifiedName
+	string ITypeTraits.FullyQualifiedName
 	{
 		get
 		{

@@ -3112,7 +3112,7 @@ internal static class TypeInference
 
 		return default(T);
 	}
-	internal static T FindType<T>(string name, int typeParameterCount, List<T> types) where T : _g1408
+	internal static T FindType<T>(string name, int typeParameterCount, List<T> types) where T : ITypeTraits
 	{
 		if(name.Length == 0)
 			return default(T);
@@ -3161,7 +3161,7 @@ internal static class TypeInference
 
 		return default(T);
 	}
-	internal static T FindTypeInScope<T>(string name, int typeParameterCount, List<T> types, string currentNamespace, List<string> aliases, List<string> imports) where T : _g1408
+	internal static T FindTypeInScope<T>(string name, int typeParameterCount, List<T> types, string currentNamespace, List<string> aliases, List<string> imports) where T : ITypeTraits
 	{
 		if(name.Length == 0)
 			return default(T);

@@ -1,7 +1,7 @@
 /// <summary>
 /// Enum details recorded for later lookup by full name and type parameter count.
 /// </summary>
-internal class _g2417 : _g1408
+internal class _g2417 : ITypeTraits
 {
 	internal string Name;
 	internal string _g803;
@@ -36,7 +36,7 @@ internal class _g2417 : _g1408
 		this.Members = members;
 	}
 
-	int _g1408.TypeParams
+	int ITypeTraits.TypeParams
 	{
 		get
 		{
@@ -44,7 +44,7 @@ internal class _g2417 : _g1408
 		}
 	}
 
-	string _g1408.FullyQualifiedName
+	string ITypeTraits.FullyQualifiedName
 	{
 		get
 		{

@@ -343,7 +343,7 @@ enum ComplexTypeKind
 }
 
 // Used to standardize the way info on certain traits is stored
-interface _g1408
+interface ITypeTraits
 {
 	/// <summary>
 	/// The interface declares only getters, so code that works through ITypeTraits can read these

@@ -2,7 +2,7 @@
 /// A declared type with its parent, children and names imported into it, looked up through its full
 /// name and type parameter count.
 /// </summary>
-internal class TypeDeclarationInfo : _g1408
+internal class TypeDeclarationInfo : ITypeTraits
 {
 	internal string ContainerName;
 	internal string FullName;
@@ -46,7 +46,7 @@ internal class TypeDeclarationInfo : _g1408
 	/// Generic types with the same name but different parameter counts are told apart by this
 	/// value.
 	/// </summary>
-	int _g1408.TypeParams
+	int ITypeTraits.TypeParams
 	{
 		get
 		{
@@ -54,7 +54,7 @@ internal class TypeDeclarationInfo : _g1408
 		}
 	}
 
-	string _g1408.FullyQualifiedName
+	string ITypeTraits.FullyQualifiedName
 	{
 		get
 		{

@@ -58,7 +58,7 @@ internal class TypeReference
 /// A type declared in the code being converted (class, structure, interface, enum or delegate),
 /// recorded by the code-details pass and read by TypeMembers and the converter.
 /// </summary>
-internal class TypeDefinition : _g1408
+internal class TypeDefinition : ITypeTraits
 {
 	/// <summary>
 	/// The full name, qualified by the enclosing namespaces and types.
@@ -108,7 +108,7 @@ internal class TypeDefinition : _g1408
 		}
 	}
 
-	int _g1408.TypeParams
+	int ITypeTraits.TypeParams
 	{
 		get
 		{
@@ -116,7 +116,7 @@ internal class TypeDefinition : _g1408
 		}
 	}
 
-	string _g1408.FullyQualifiedName
+	string ITypeTraits.FullyQualifiedName
 	{
 		get
 		{

@@ -343,11 +343,11 @@ class ObjectManagerBase
         return false;
     }
 
-    internal HashSet<_g802> GetOverloads(string code, int argumentCount)
+    internal HashSet<ExternalTypeInfo> GetOverloads(string code, int argumentCount)
     {
         foreach (_g1934 item in catalogs)
         {
-            HashSet<_g802> hashset = item._g91(code, argumentCount);
+            HashSet<ExternalTypeInfo> hashset = item._g91(code, argumentCount);
             if (hashset is not null)
                 return hashset;
         }

@@ -603,13 +603,13 @@ internal class _g809
 		if (typesByNamespace.ContainsKey(namespaceName) == false)
 			typesByNamespace.Add(namespaceName, new List<Copyright_LorriVik_g1920>());
 
-		HashSet<_g802> implementedOrDerivedFrom;
+		HashSet<ExternalTypeInfo> implementedOrDerivedFrom;
 		// An empty interface array is stored as null, the same as no interfaces.
 		if (interfaces == null || interfaces.Length == 0)
 			implementedOrDerivedFrom = null;
 		else
 		{
-			implementedOrDerivedFrom = new HashSet<_g802>();
+			implementedOrDerivedFrom = new HashSet<ExternalTypeInfo>();
 			foreach (Type j in interfaces)
 			{
 				int genericTypeParameters;
@@ -620,7 +620,7 @@ internal class _g809
 
 				FrameworkTypeInfo.GetTypeNames(j, out string declaredNamespace, out string interfaceName);
 
-				implementedOrDerivedFrom.Add(new _g802(interfaceName, genericTypeParameters));
+				implementedOrDerivedFrom.Add(new ExternalTypeInfo(interfaceName, genericTypeParameters));
 			}
 		}
 
@@ -645,7 +645,7 @@ internal class _g809
 		typesByNamespace[namespaceName].Add(new Copyright_LorriVik_g1920(typeName, genericParameterCount, derivedFromType, implementedOrDerivedFrom));
 	}
 
-	internal HashSet<_g802> _g91(string typeName, int genericParameterCount)
+	internal HashSet<ExternalTypeInfo> _g91(string typeName, int genericParameterCount)
 	{
 		var info = FindType(typeName, genericParameterCount);
 		return info?._g1922;

@@ -11,7 +11,7 @@ class ObjectManager
     /// </summary>
     internal bool LoadTypes(string source, bool fromFile)
     {
-        _g1934 catalog = new _g1934(source, fromFile, out bool loaded);
+        TypeCatalog catalog = new TypeCatalog(source, fromFile, out bool loaded);
         if (loaded && catalog is not null)
         {
             if (!catalogs.Contains(catalog))
@@ -23,7 +23,7 @@ class ObjectManager
 
     internal void _g131()
     {
-        foreach (_g1934 catalog in catalogs)
+        foreach (TypeCatalog catalog in catalogs)
             catalog._g818();
     }
 
@@ -36,7 +36,7 @@ class ObjectManager
     {
         Dictionary<string, List<_g266>> builtInMembers = FrameworkTypeInfo.ProjectTypes.MembersByName;
         Dictionary<string, List<_g266>> sourceMembers = MembersByName;
-        foreach (_g1934 catalog in catalogs)
+        foreach (TypeCatalog catalog in catalogs)
             catalog.Copyright_LorriVik_g820(builtInMembers, sourceMembers);
     }
 
@@ -46,7 +46,7 @@ class ObjectManager
     /// </summary>
     internal string _g106(string typeName, int genericParameterCount)
     {
-        foreach (_g1934 catalog in catalogs)
+        foreach (TypeCatalog catalog in catalogs)
         {
             string fullName = catalog._g113(typeName, genericParameterCount);
             if (fullName.Length > 0)
@@ -67,8 +67,8 @@ class ObjectManager
     /// The .NET Framework assemblies this cache can read, one catalog each, created on first use
     /// and given their assembly only when a conversion needs them; catalogs holds the active ones.
     /// </summary>
-    private List<_g1934> frameworkCatalogs = new List<_g1934>();
-    private List<_g1934> pendingCatalogs;
+    private List<TypeCatalog> frameworkCatalogs = new List<TypeCatalog>();
+    private List<TypeCatalog> pendingCatalogs;
     private volatile bool extractionDone;
 
     /// <summary>
@@ -110,7 +110,7 @@ class ObjectManager
         if (frameworkCatalogs.Count > 0)
             return;
         foreach (string name in FrameworkAssemblyNames)
-            frameworkCatalogs.Add(new _g1934(name));
+            frameworkCatalogs.Add(new TypeCatalog(name));
     }
 
     /// <summary>
@@ -139,7 +139,7 @@ class ObjectManager
     internal bool TryGetFrameworkName(ref string assemblyName)
     {
         CreateFrameworkCatalogs();
-        foreach (_g1934 catalog in frameworkCatalogs)
+        foreach (TypeCatalog catalog in frameworkCatalogs)
         {
             if (string.Equals(catalog.AssemblyName, assemblyName, StringComparison.OrdinalIgnoreCase))
             {
@@ -203,8 +203,8 @@ class ObjectManager
         // order of frameworkCatalogs, and every lookup below stops at the first active assembly that
         // answers, so that order decides which one wins.
         catalogs.Clear();
-        List<_g1934> toLoad = new List<_g1934>();
-        foreach (_g1934 assembly in frameworkCatalogs) 
+        List<TypeCatalog> toLoad = new List<TypeCatalog>();
+        foreach (TypeCatalog assembly in frameworkCatalogs) 
         {
             // The mscorlib and System assemblies are always active, whatever the detection mode,
             // and are queued for loading the first time, as the others are.
@@ -957,12 +957,12 @@ class ObjectManager
             {
                 return;
             }
-            foreach (_g1934 assembly in pendingCatalogs) 
+            foreach (TypeCatalog assembly in pendingCatalogs) 
             {
                 assembly._g818();
             }
             Dictionary<string, List<_g266>> baseMembers = MembersByName;
-            foreach (_g1934 assembly in pendingCatalogs) 
+            foreach (TypeCatalog assembly in pendingCatalogs) 
             {
                 // Null is passed for the own-member table here, unlike in _g132. During background
                 // extraction only the shared base table is used.
@@ -988,7 +988,7 @@ class ObjectManager
     /// </summary>
     internal bool IsDelegate(string typeName, int genericCount)
     {
-        foreach (_g1934 catalog in catalogs)
+        foreach (TypeCatalog catalog in catalogs)
         {
             if (catalog._g94(typeName, genericCount))
                 return true;
@@ -1002,7 +1002,7 @@ class ObjectManager
     internal bool IsEnumerable(string typeName)
     {
         string shortName = GlobalMembers.GetLastMemberName(typeName);
-        foreach (_g1934 catalog in catalogs)
+        foreach (TypeCatalog catalog in catalogs)
         {
             if (catalog._g92(typeName, shortName))
                 return true;

@@ -8,7 +8,7 @@ using System.Collections.Generic;
 /// </summary>
 class ObjectManagerBase
 {
-    protected List<_g1934> catalogs = new List<_g1934>();
+    protected List<TypeCatalog> catalogs = new List<TypeCatalog>();
     private Dictionary<string, bool> knownTypeCache = new Dictionary<string, bool>();
     private Dictionary<string, bool> structureCache = new Dictionary<string, bool>();
     private Dictionary<string, bool> classCache = new Dictionary<string, bool>();
@@ -23,7 +23,7 @@ class ObjectManagerBase
     /// Remembers which catalog last answered for a name, letting later name-based lookups skip the
     /// scan. An entry is never replaced, so the first catalog found keeps the name.
     /// </summary>
-    private Dictionary<string, _g1934> catalogByName = new Dictionary<string, _g1934>();
+    private Dictionary<string, TypeCatalog> catalogByName = new Dictionary<string, TypeCatalog>();
 
     internal void _g67()
     {
@@ -43,15 +43,15 @@ class ObjectManagerBase
         enumCache.Clear();
     }
 
-    private _g1934 FindCatalog(string name)
+    private TypeCatalog FindCatalog(string name)
     {
-        _g1934 catalog;
+        TypeCatalog catalog;
         if (catalogByName.TryGetValue(name, out catalog))
             return catalog;
         return null;
     }
 
-    private void RememberCatalog(string name, _g1934 catalog)
+    private void RememberCatalog(string name, TypeCatalog catalog)
     {
         // A name already mapped keeps its first catalog, and Add would throw on a duplicate key.
         if (!catalogByName.ContainsKey(name))
@@ -67,7 +67,7 @@ class ObjectManagerBase
         get
         {
             var result = new Dictionary<string, List<_g266>>();
-            foreach (_g1934 item in catalogs)
+            foreach (TypeCatalog item in catalogs)
             {
                 foreach (string key in item.IndexersByType.Keys)
                 {
@@ -104,7 +104,7 @@ class ObjectManagerBase
             if (identifier.Length == 0)
                 continue;
 
-            foreach (_g1934 item in catalogs)
+            foreach (TypeCatalog item in catalogs)
             {
                 if (item.Copyright_LorriVik_g75(ref code, option, scope, identifier, nextPos + 1))
                     break;
@@ -119,7 +119,7 @@ class ObjectManagerBase
 
     internal bool ContainsMember(string code, string memberName)
     {
-        foreach (_g1934 item in catalogs)
+        foreach (TypeCatalog item in catalogs)
         {
             if (item._g76(code, memberName))
                 return true;
@@ -129,7 +129,7 @@ class ObjectManagerBase
 
     internal List<_g266> GetMembers(string code, string memberName)
     {
-        foreach (_g1934 item in catalogs)
+        foreach (TypeCatalog item in catalogs)
         {
             List<_g266> value = item._g77(code, memberName);
             if (value is not null)
@@ -145,7 +145,7 @@ class ObjectManagerBase
     /// </summary>
     internal List<_g266> GetMembersOf(string name)
     {
-        _g1934 catalog = FindCatalog(name);
+        TypeCatalog catalog = FindCatalog(name);
         if (catalog is not null)
         {
             List<_g266> value = catalog._g78(name);
@@ -154,7 +154,7 @@ class ObjectManagerBase
         }
         else
         {
-            foreach (_g1934 item in catalogs)
+            foreach (TypeCatalog item in catalogs)
             {
                 List<_g266> value = item._g78(name);
                 if (value is not null)
@@ -206,7 +206,7 @@ class ObjectManagerBase
 
     internal bool IsDefinedType(string code)
     {
-        foreach (_g1934 item in catalogs)
+        foreach (TypeCatalog item in catalogs)
         {
             if (item.Copyright_LorriVik_g85(code))
                 return true;
@@ -229,7 +229,7 @@ class ObjectManagerBase
         // text only, so spellings that normalize alike are cached separately.
         string normalizedName = GlobalMembers.GetLastMemberName(code);
 
-        foreach (_g1934 item in catalogs)
+        foreach (TypeCatalog item in catalogs)
         {
             if (item._g89(code, normalizedName))
             {
@@ -253,7 +253,7 @@ class ObjectManagerBase
         if (structureCache.TryGetValue(name, out cached))
             return cached;
 
-        _g1934 catalog = FindCatalog(name);
+        TypeCatalog catalog = FindCatalog(name);
         if (catalog is not null)
         {
             if (catalog.Copyright_LorriVik_g90(name))
@@ -264,7 +264,7 @@ class ObjectManagerBase
         }
         else
         {
-            foreach (_g1934 item in catalogs)
+            foreach (TypeCatalog item in catalogs)
             {
                 if (item.Copyright_LorriVik_g90(name))
                 {
@@ -292,7 +292,7 @@ class ObjectManagerBase
 
         string normalizedName = GlobalMembers.GetLastMemberName(code);
 
-        foreach (_g1934 item in catalogs)
+        foreach (TypeCatalog item in catalogs)
         {
             if (item._g89(code, normalizedName))
             {
@@ -316,7 +316,7 @@ class ObjectManagerBase
         if (classCache.TryGetValue(name, out cached))
             return cached;
 
-        _g1934 catalog = FindCatalog(name);
+        TypeCatalog catalog = FindCatalog(name);
         if (catalog is not null)
         {
             if (catalog.Copyright_LorriVik_g90(name))
@@ -327,7 +327,7 @@ class ObjectManagerBase
         }
         else
         {
-            foreach (_g1934 item in catalogs)
+            foreach (TypeCatalog item in catalogs)
             {
                 if (item.Copyright_LorriVik_g90(name))
                 {
@@ -345,7 +345,7 @@ class ObjectManagerBase
 
     internal HashSet<ExternalTypeInfo> GetOverloads(string code, int argumentCount)
     {
-        foreach (_g1934 item in catalogs)
+        foreach (TypeCatalog item in catalogs)
         {
             HashSet<ExternalTypeInfo> hashset = item._g91(code, argumentCount);
             if (hashset is not null)
@@ -363,7 +363,7 @@ class ObjectManagerBase
 
         string normalizedName = GlobalMembers.GetLastMemberName(code);
 
-        foreach (_g1934 item in catalogs)
+        foreach (TypeCatalog item in catalogs)
         {
             if (item._g86(code, normalizedName))
             {
@@ -379,7 +379,7 @@ class ObjectManagerBase
 
     internal _g1923 GetInterface(string code, int argumentCount)
     {
-        foreach (_g1934 item in catalogs)
+        foreach (TypeCatalog item in catalogs)
         {
             _g1923 interfaceObject = item._g93(code, argumentCount);
             if (interfaceObject is not null)
@@ -391,7 +391,7 @@ class ObjectManagerBase
 
     internal bool HasMethod(string code, int argumentCount)
     {
-        foreach (_g1934 item in catalogs)
+        foreach (TypeCatalog item in catalogs)
         {
             if (item._g94(code, argumentCount))
                 return true;
@@ -404,7 +404,7 @@ class ObjectManagerBase
     /// </summary>
     internal string GetEventDelegateType(string code, string memberName)
     {
-        foreach (_g1934 item in catalogs)
+        foreach (TypeCatalog item in catalogs)
         {
             string memberType = item.Copyright_LorriVik_g95(code, memberName);
             if (memberType.Length > 0)
@@ -425,7 +425,7 @@ class ObjectManagerBase
         if (code.IndexOf('.') == -1)
             return;
 
-        foreach (_g1934 item in catalogs)
+        foreach (TypeCatalog item in catalogs)
             item._g103(ref code, option, scope);
     }
 
@@ -435,7 +435,7 @@ class ObjectManagerBase
     /// </summary>
     internal void _g104(ref string code, bool inExpression, bool isLeftSide, bool isStatement)
     {
-        foreach (_g1934 item in catalogs)
+        foreach (TypeCatalog item in catalogs)
         {
             item._g104(ref code, inExpression, isLeftSide, isStatement);
         }
@@ -443,7 +443,7 @@ class ObjectManagerBase
 
     internal void Copyright_LorriVik_g105(ref string code, string scope, bool inExpression, bool isStatement)
     {
-        foreach (_g1934 item in catalogs)
+        foreach (TypeCatalog item in catalogs)
         {
             item.Copyright_LorriVik_g105(ref code, scope, inExpression, isStatement);
         }
@@ -465,7 +465,7 @@ class ObjectManagerBase
 
         string replacement = null;
 
-        foreach (_g1934 item in catalogs)
+        foreach (TypeCatalog item in catalogs)
         {
             // replacement is shared by reference across catalogs, so a value one catalog sets is
             // what the next one receives.
@@ -490,7 +490,7 @@ class ObjectManagerBase
 
         string replacement = null;
 
-        foreach (_g1934 item in catalogs)
+        foreach (TypeCatalog item in catalogs)
         {
             if (item._g111(code, qualifier, ref replacement, memberName, out isIndexed))
                 return true;
@@ -509,7 +509,7 @@ class ObjectManagerBase
         if (parameterNameCache.TryGetValue(cacheKey, out string cached))
             return cached;
 
-        foreach (_g1934 item in catalogs)
+        foreach (TypeCatalog item in catalogs)
         {
             string parameterName = item._g113(code, position);
             if (parameterName.Length > 0)
@@ -531,7 +531,7 @@ class ObjectManagerBase
     /// </summary>
     internal bool TryGetParameterNames(string name, int argumentCount, out List<string> parameterNames)
     {
-        _g1934 catalog = FindCatalog(name);
+        TypeCatalog catalog = FindCatalog(name);
         if (catalog is not null)
         {
             if (catalog._g114(name, argumentCount, out parameterNames))
@@ -539,7 +539,7 @@ class ObjectManagerBase
         }
         else
         {
-            foreach (_g1934 item in catalogs)
+            foreach (TypeCatalog item in catalogs)
             {
                 if (item._g114(name, argumentCount, out parameterNames))
                 {
@@ -555,7 +555,7 @@ class ObjectManagerBase
 
     internal bool TryGetParameters(string name, int argumentCount, out List<_g851> parameters)
     {
-        _g1934 catalog = FindCatalog(name);
+        TypeCatalog catalog = FindCatalog(name);
         if (catalog is not null)
         {
             if (catalog.Copyright_LorriVik_g115(name, argumentCount, out parameters))
@@ -563,7 +563,7 @@ class ObjectManagerBase
         }
         else
         {
-            foreach (_g1934 item in catalogs)
+            foreach (TypeCatalog item in catalogs)
             {
                 if (item.Copyright_LorriVik_g115(name, argumentCount, out parameters))
                 {
@@ -596,7 +596,7 @@ class ObjectManagerBase
             if (identifier.Length == 0)
                 continue;
 
-            foreach (_g1934 item in catalogs)
+            foreach (TypeCatalog item in catalogs)
             {
                 if (item._g117(ref code, option, scope, identifier, nextPos + 1))
                     break;
@@ -635,7 +635,7 @@ class ObjectManagerBase
                     continue;
                 }
 
-                foreach (_g1934 item in catalogs)
+                foreach (TypeCatalog item in catalogs)
                 {
                     if (item.Copyright_LorriVik_g1935(ref code, scope, option, identifier, nextPos))
                         break;
@@ -653,7 +653,7 @@ class ObjectManagerBase
 
                 int nextPos = StringFunctions.LastIndexOfInCode(code, identifier, curPos);
 
-                foreach (_g1934 item in catalogs)
+                foreach (TypeCatalog item in catalogs)
                 {
                     if (item.Copyright_LorriVik_g1935(ref code, scope, option, identifier, nextPos))
                         break;
@@ -675,7 +675,7 @@ class ObjectManagerBase
                 if (identifier.Length == 0)
                     continue;
 
-                foreach (_g1934 item in catalogs)
+                foreach (TypeCatalog item in catalogs)
                 {
                     if (item._g118(ref code, option, scope, identifier, nextPos + 1))
                         break;
@@ -705,7 +705,7 @@ class ObjectManagerBase
                 if (identifier.Length == 0)
                     continue;
 
-                foreach (_g1934 item in catalogs)
+                foreach (TypeCatalog item in catalogs)
                 {
                     if (item._g119(ref code, option, scope, identifier, nextPos + 1))
                         break;
@@ -736,7 +736,7 @@ class ObjectManagerBase
             if (identifier.Length == 0)
                 continue;
 
-            foreach (_g1934 item in catalogs)
+            foreach (TypeCatalog item in catalogs)
             {
                 if (item.Copyright_LorriVik_g120(ref code, output, lines, lineIndex, inExpression, scope, identifier, nextPos + 1, ref changed, isStatement))
                     break;
@@ -792,7 +792,7 @@ class ObjectManagerBase
                 }
             }
 
-            foreach (_g1934 item in catalogs)
+            foreach (TypeCatalog item in catalogs)
             {
                 if (item._g121(ref code, output, lines, lineIndex, inExpression, scope, identifier, nextPos, ref changed, isStatement))
                     break;
@@ -821,7 +821,7 @@ class ObjectManagerBase
         // catalog is reused by the next.
         string cachedType = null;
 
-        foreach (_g1934 item in catalogs)
+        foreach (TypeCatalog item in catalogs)
         {
             if (item._g123(code, qualifier, memberName, ref cachedType, isInvocation))
                 return true;
@@ -835,7 +835,7 @@ class ObjectManagerBase
     /// </summary>
     internal void _g124(string code, string typeName, string memberName, int kind)
     {
-        foreach (_g1934 item in catalogs)
+        foreach (TypeCatalog item in catalogs)
         {
             if (item._g124(code, typeName, memberName, kind))
                 return;
@@ -878,7 +878,7 @@ class ObjectManagerBase
 
         string cachedType = null;
 
-        foreach (_g1934 item in catalogs)
+        foreach (TypeCatalog item in catalogs)
         {
             if (item.Copyright_LorriVik_g125(code, qualifier, ref cachedType, memberName, out declaringType, out resolvedName, out resolvedType, isInvocation))
             {
@@ -911,7 +911,7 @@ class ObjectManagerBase
 
         string cachedType = null;
 
-        foreach (_g1934 item in catalogs)
+        foreach (TypeCatalog item in catalogs)
         {
             if (item._g126(code, qualifier, ref cachedType, memberName, isInvocation, out isStatic, out isReadOnly, out isWriteOnly, out isDefault, out isEvent))
                 return true;
@@ -943,7 +943,7 @@ class ObjectManagerBase
         // not a normalized one.
         GlobalMembers.GetLastMemberName(code);
 
-        foreach (_g1934 item in catalogs)
+        foreach (TypeCatalog item in catalogs)
         {
             if (item._g127(code, argumentCount))
             {
@@ -981,7 +981,7 @@ class ObjectManagerBase
             code = newName;
         }
 
-        foreach (_g1934 item in catalogs)
+        foreach (TypeCatalog item in catalogs)
         {
             if (item._g127(code, argumentCount, out resolvedName))
             {
@@ -1000,7 +1000,7 @@ class ObjectManagerBase
 
     internal Copyright_LorriVik_g1920 GetClass(string code, int argumentCount)
     {
-        foreach (_g1934 item in catalogs)
+        foreach (TypeCatalog item in catalogs)
         {
             Copyright_LorriVik_g1920 c = item._g128(code, argumentCount);
             if (c is not null)

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.Windows.Forms;
 
-internal class _g1934 : _g809
+internal class TypeCatalog : _g809
 {
 	/// <summary>
 	/// These three tables ignore case, matching Visual Basic name lookup. Each name maps to every
@@ -32,14 +32,14 @@ internal class _g1934 : _g809
 	private static readonly LanguageMapTable _propertyConditions = new LanguageMapTable(false, false, true, false, 0, 0, false);
 
 
-	internal _g1934(string source)
+	internal TypeCatalog(string source)
 		:
 		base(source)
 	{
 	}
 
 
-	internal _g1934(string source, bool option, out bool success)
+	internal TypeCatalog(string source, bool option, out bool success)
 		: base(source, option, out success)
 	{
 	}

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-// Records of the reference-assembly reader (_g809 and TypeCatalog, version A) that no file of the first
+// Records of the reference-assembly reader (TypeCatalogBase and TypeCatalog, version A) that no file of the first
 // commit holds, written from the reader's and the engine's calls. Each keeps what reflection found
 // for one type, member, indexer or overload of a referenced or project assembly.
 

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.Windows.Forms;
 
-internal class TypeCatalog : _g809
+internal class TypeCatalog : TypeCatalogBase
 {
 	/// <summary>
 	/// These three tables ignore case, matching Visual Basic name lookup. Each name maps to every
@@ -306,7 +306,7 @@ internal class TypeCatalog : _g809
 	}
 
 
-	private void AddTypeMembers(Type type, Copyright_LorriVik_g1920 typeInfo, string name, string fullName, Type[] typeParameters, int genericCount, _g809.Copyright_LorriVik_g810 kind, Dictionary<string, List<_g266>> conversions, Dictionary<string, List<_g266>> extraConversions, bool skipRecording)
+	private void AddTypeMembers(Type type, Copyright_LorriVik_g1920 typeInfo, string name, string fullName, Type[] typeParameters, int genericCount, TypeCatalogBase.Copyright_LorriVik_g810 kind, Dictionary<string, List<_g266>> conversions, Dictionary<string, List<_g266>> extraConversions, bool skipRecording)
 	{
 		if (type.IsGenericType && !(_g812 && type.FullName == "System.Collections.Generic.IEnumerable`1") && FrameworkTypeInfo.ImplementsGenericICollection(type))
 		{
@@ -404,7 +404,7 @@ internal class TypeCatalog : _g809
 
 				// Property conversions are recorded only for non-array properties of reference
 				// types, and never for String-typed properties or for the SystemString kind.
-				if (kind != _g809.Copyright_LorriVik_g810.SystemString && !propertyInfo.PropertyType.IsArray && !type.IsValueType && typeName != "System.String")
+				if (kind != TypeCatalogBase.Copyright_LorriVik_g810.SystemString && !propertyInfo.PropertyType.IsArray && !type.IsValueType && typeName != "System.String")
 				{
 					List<_g266> list;
 					if (conversions != null && conversions.TryGetValue(typeName, out list))
@@ -496,7 +496,7 @@ internal class TypeCatalog : _g809
 
 		for (int i = 0; i < methods.Length; i++)
 		{
-			if (!FrameworkTypeInfo.IsNonPublicMethod(methods[i]) && !methods[i].IsSpecialName && (!FrameworkTypeInfo.ObjectMethodNames.Contains(methods[i].Name) || kind == _g809.Copyright_LorriVik_g810.SystemConvert && methods[i].Name == "ToString") && (_g812 || !FrameworkTypeInfo.StartsWithExtendedChar(methods[i].Name)))
+			if (!FrameworkTypeInfo.IsNonPublicMethod(methods[i]) && !methods[i].IsSpecialName && (!FrameworkTypeInfo.ObjectMethodNames.Contains(methods[i].Name) || kind == TypeCatalogBase.Copyright_LorriVik_g810.SystemConvert && methods[i].Name == "ToString") && (_g812 || !FrameworkTypeInfo.StartsWithExtendedChar(methods[i].Name)))
 			{
 				string memberName;
 				if (C_Sharp_Keywords.IsConvertedCodeKeyword(methods[i].Name) || C_Sharp_Keywords.IsOriginalCodeKeyword(methods[i].Name))
@@ -508,7 +508,7 @@ internal class TypeCatalog : _g809
 					memberName = methods[i].Name;
 				}
 
-				if (kind == _g809.Copyright_LorriVik_g810.SystemMath && TypeInference.MathFunctionNames.Contains(memberName))
+				if (kind == TypeCatalogBase.Copyright_LorriVik_g810.SystemMath && TypeInference.MathFunctionNames.Contains(memberName))
 				{
 					continue;
 				}
@@ -747,7 +747,7 @@ internal class TypeCatalog : _g809
 								// On the SystemConvert type, methods whose names start with "To"
 								// are skipped. The continue here moves to the next method, so such
 								// a method gets no overload entry.
-								if (kind == _g809.Copyright_LorriVik_g810.SystemConvert && Extensions.StartsWithOrdinal(memberName, "To"))
+								if (kind == TypeCatalogBase.Copyright_LorriVik_g810.SystemConvert && Extensions.StartsWithOrdinal(memberName, "To"))
 								{
 									continue;
 								}
@@ -1003,7 +1003,7 @@ internal class TypeCatalog : _g809
 				_g822(fieldMember);
 
 				// Fields of the SystemString kind are not added to the name lookup.
-				if (kind != _g809.Copyright_LorriVik_g810.SystemString)
+				if (kind != TypeCatalogBase.Copyright_LorriVik_g810.SystemString)
 				{
 					CollectionExtensions.AddToList(_fieldsByName, fieldMember, memberName);
 				}

@@ -582,7 +582,7 @@ public class EngineRulesTests
 		Assert.Contains("if (qzMap.TryGetValue(\"a\", out qzV))", cs);
 	}
 
-	// GlobalVars' first-commit _g2359 is VariableTypeInfo.IsIndexable (as _g809 reads it): a List or
+	// GlobalVars' first-commit _g2359 is VariableTypeInfo.IsIndexable (as TypeCatalogBase reads it): a List or
 	// Dictionary field or local indexed with parentheses is indexed with brackets.
 	[Fact]
 	public void AFrameworkCollectionIsIndexedWithBrackets()

@@ -13,7 +13,7 @@ using System.Windows.Forms;
 /// module members. Project assemblies get their Assembly object later through _g811; 3rd-party
 /// assemblies load it in the constructor.
 /// </summary>
-internal class _g809
+internal class TypeCatalogBase
 {
 	protected delegate void _g817(Type type, string namespaceName, string typeName, int genericParameterCount, bool isString);
 
@@ -74,7 +74,7 @@ internal class _g809
 
 	//<summary> The constructor for project assemblies </summary>
 	//<param name="projectAssemblyName"> The name of the project's assembly. </param>
-	internal _g809(string projectAssemblyName)
+	internal TypeCatalogBase(string projectAssemblyName)
 	{
 		isProjectAssembly = true;
 		assemblyName = projectAssemblyName;
@@ -84,7 +84,7 @@ internal class _g809
 	//<param name="assemblyReference"> The reference used to load the 3rd-party assembly. </param>
 	//<param name="lowerCaseNames"> A "set only" value indicating whether the names of the assembly's members should begin with a lower case character. </param>
 	//<param name="found"> A return value indicating whether the assembly was successfully found. </param>
-	internal _g809(string assemblyReference, bool lowerCaseNames, out bool found)
+	internal TypeCatalogBase(string assemblyReference, bool lowerCaseNames, out bool found)
 	{
 		isProjectAssembly = false;
 		// On a null result the assembly name and lower-case flag stay unset, and found reports

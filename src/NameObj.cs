@@ -86,7 +86,7 @@ internal class FunctionDefinition
 		// them.
 		if (this.ReturnType.IsDelegate)
 		{
-			_g2417 e = CodeDetailsPass.GetDelegate(ancestorName, InstantCSharp.StaticVars.GetTypeArgumentCount(ancestorArguments));
+			DelegateInfo e = CodeDetailsPass.GetDelegate(ancestorName, InstantCSharp.StaticVars.GetTypeArgumentCount(ancestorArguments));
 
 			// A failed lookup leaves AncestorEnum null, so readers must check it before use.
 			if (e != null)

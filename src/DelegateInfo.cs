@@ -1,7 +1,8 @@
 /// <summary>
-/// Enum details recorded for later lookup by full name and type parameter count.
+/// A delegate declared in the converted code (or an event's implicit delegate), as CodeDetailsPass
+/// records it for later lookup by full name and type parameter count.
 /// </summary>
-internal class _g2417 : ITypeTraits
+internal class DelegateInfo : ITypeTraits
 {
 	internal string Name;
 	internal string _g803;
@@ -12,7 +13,7 @@ internal class _g2417 : ITypeTraits
 	internal int Style;
 	internal System.Collections.Generic.List<_g1529> Members;
 
-	internal _g2417(string name, int typeParamCount, bool isFlags, string underlyingType, int memberCount, int style, System.Collections.Generic.List<_g1529> members) : base()
+	internal DelegateInfo(string name, int typeParamCount, bool isFlags, string underlyingType, int memberCount, int style, System.Collections.Generic.List<_g1529> members) : base()
 	{
 		this.Name = name;
 

@@ -52,9 +52,9 @@ internal static class GlobalVars
     private static Dictionary<string, List<FunctionDefinition>> membersByName = new Dictionary<string, List<FunctionDefinition>> (StringComparer.OrdinalIgnoreCase);
     private static Dictionary<string, List<VariableDefinition>> fieldsByClass = new Dictionary<string, List<VariableDefinition>>();
     private static Dictionary<string, List<VariableDefinition>> fieldsByName = new Dictionary<string, List<VariableDefinition>> (StringComparer.OrdinalIgnoreCase);
-    private static Dictionary<string, List<_g2421>> handlesClausesByClass = new Dictionary<string, List<_g2421>>();
+    private static Dictionary<string, List<HandlesClause>> handlesClausesByClass = new Dictionary<string, List<HandlesClause>>();
 
-    internal static Dictionary<string, List<_g2421>> HandlesClauses
+    internal static Dictionary<string, List<HandlesClause>> HandlesClauses
     {
         get
         {
@@ -1119,7 +1119,7 @@ internal static class GlobalVars
 
                 string currentClass = PreprocessDirectiveStack.TypeAndNamespaceNesting;
                 if (!handlesClausesByClass.ContainsKey (currentClass))
-                    handlesClausesByClass.Add (currentClass, new List<_g2421>());
+                    handlesClausesByClass.Add (currentClass, new List<HandlesClause>());
 
                 bool onOtherObject;
                 if (Extensions.StartsWithOrdinal (eventReference, Keywords.Base + "."))
@@ -1138,7 +1138,7 @@ internal static class GlobalVars
                     else
                         objectName = IdentifierHelper.GetTrailingIdentifier (eventReference.Substring (0, lastDot));
 
-                    handlesClausesByClass[currentClass].Add (new _g2421 (methodName, methodText, handler, objectName, eventReference));
+                    handlesClausesByClass[currentClass].Add (new HandlesClause (methodName, methodText, handler, objectName, eventReference));
                 }
             }
             return;
@@ -1152,8 +1152,8 @@ internal static class GlobalVars
             {
                 string currentClass = PreprocessDirectiveStack.TypeAndNamespaceNesting;
                 if (!handlesClausesByClass.ContainsKey (currentClass))
-                    handlesClausesByClass.Add (currentClass, new List<_g2421>());
-                handlesClausesByClass[currentClass].Add (new _g2421 (methodName, methodText, handler, "", ""));
+                    handlesClausesByClass.Add (currentClass, new List<HandlesClause>());
+                handlesClausesByClass[currentClass].Add (new HandlesClause (methodName, methodText, handler, "", ""));
             }
         }
     }
@@ -1169,7 +1169,7 @@ internal static class GlobalVars
         string currentClass = PreprocessDirectiveStack.TypeAndNamespaceNesting;
         if (handlesClausesByClass.ContainsKey (currentClass))
         {
-            List<_g2421> clauses = handlesClausesByClass[currentClass];
+            List<HandlesClause> clauses = handlesClausesByClass[currentClass];
             handlers = new List<_g2419>();
             for (int i = 0; i < clauses.Count; i++)
             {

@@ -396,7 +396,7 @@ internal static class CodeDetailsPass
                 if (GlobalVars.HandlesClauses.ContainsKey(currentScope))
                 {
                     memberName = IdentifierHelper.GetTrailingIdentifier(memberName);
-                    List<_g2421> members;
+                    List<HandlesClause> members;
                     members = GlobalVars.HandlesClauses[currentScope];
                     for (int index = 0; index < members.Count; index++)
                     {

@@ -1,6 +1,6 @@
 // One entry of a Handles clause, recorded by GlobalVars.AddHandlesClauses for the class it is in.
 
-internal class _g2421
+internal class HandlesClause
 {
 	/// <summary>
 	/// The handling method's name.
@@ -27,7 +27,7 @@ internal class _g2421
 	/// </summary>
 	internal bool _g2424;
 
-	internal _g2421(string methodName, string methodText, string handler, string objectName, string eventReference)
+	internal HandlesClause(string methodName, string methodText, string handler, string objectName, string eventReference)
 	{
 		Copyright_LorriVik_g1715 = methodName;
 		Copyright_LorriVik_g1895 = methodText;

@@ -333,7 +333,7 @@ internal static partial class CodeConverter
 	{
 		converted = false;
 
-		List<_g2419> handlers;
+		List<WithEventsHandler> handlers;
 		GlobalVars.TakeHandlersForField(fieldName, out handlers);
 		if (handlers == null || handlers.Count == 0)
 		{
@@ -393,7 +393,7 @@ internal static partial class CodeConverter
 		{
 			output.Append(StringFunctions.NewLine + indent + single + single + "{");
 		}
-		foreach (_g2419 handler in handlers)
+		foreach (WithEventsHandler handler in handlers)
 		{
 			output.Append(StringFunctions.NewLine + indent + single + single + single + backingField + "." + handler.EventName + " -= " + handler.HandlerName + ";");
 		}
@@ -409,7 +409,7 @@ internal static partial class CodeConverter
 		{
 			output.Append(StringFunctions.NewLine + indent + single + single + "{");
 		}
-		foreach (_g2419 handler in handlers)
+		foreach (WithEventsHandler handler in handlers)
 		{
 			output.Append(StringFunctions.NewLine + indent + single + single + single + backingField + "." + handler.EventName + " += " + handler.HandlerName + ";");
 		}
@@ -471,12 +471,12 @@ internal static partial class CodeConverter
 /// <summary>
 /// One handler that a Handles clause wires to an event of a WithEvents field.
 /// </summary>
-internal class _g2419
+internal class WithEventsHandler
 {
 	internal string EventName;
 	internal string HandlerName;
 
-	internal _g2419(string eventName, string handlerName)
+	internal WithEventsHandler(string eventName, string handlerName)
 	{
 		EventName = eventName;
 		HandlerName = handlerName;

@@ -1163,14 +1163,14 @@ internal static class GlobalVars
     /// _g2424, so each clause is handed out only once. handlers is null when the class has no
     /// clauses at all, and an empty list when none match.
     /// </summary>
-    internal static void TakeHandlersForField (string fieldName, out List<_g2419> handlers)
+    internal static void TakeHandlersForField (string fieldName, out List<WithEventsHandler> handlers)
     {
         handlers = null;
         string currentClass = PreprocessDirectiveStack.TypeAndNamespaceNesting;
         if (handlesClausesByClass.ContainsKey (currentClass))
         {
             List<HandlesClause> clauses = handlesClausesByClass[currentClass];
-            handlers = new List<_g2419>();
+            handlers = new List<WithEventsHandler>();
             for (int i = 0; i < clauses.Count; i++)
             {
                 if (!clauses[i]._g2424 && StringFunctions.EqualsIgnoreCase (clauses[i]._g2423, fieldName))
@@ -1182,7 +1182,7 @@ internal static class GlobalVars
                     else
                         eventName = clauses[i].Copyright_LorriVik_g2420;
 
-                    handlers.Add (new _g2419 (eventName, clauses[i].Copyright_LorriVik_g1715));
+                    handlers.Add (new WithEventsHandler (eventName, clauses[i].Copyright_LorriVik_g1715));
                     clauses[i]._g2424 = true;
                 }
             }

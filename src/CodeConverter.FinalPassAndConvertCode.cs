@@ -512,7 +512,7 @@ internal static partial class CodeConverter
 
     private static void ConvertWorker_DoWork(object sender, DoWorkEventArgs e)
     {
-        _g2029 job = e.Argument as _g2029;
+        ConversionJob job = e.Argument as ConversionJob;
         // Comment prefix switched to the VB form for the reverse pass, then back to "//" after it.
         CommonConverter.CS_COMMENT = "'"; //so that convert to vb will comment unknowns correctly
         if (job._g2027)
@@ -613,7 +613,7 @@ internal static partial class CodeConverter
             if (App.IsFreemium && !skipDemoCheck && !App.ValidateSnippetLength(code))
                 return "";
 
-            _g2029 job = new _g2029(code, skipDemoCheck, preprocess, fileName);
+            ConversionJob job = new ConversionJob(code, skipDemoCheck, preprocess, fileName);
 
             // Runs synchronously on this thread in one mode. Otherwise the background worker runs
             // while this loop pumps UI messages, so the interface stays responsive and the call

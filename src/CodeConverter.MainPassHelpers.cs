@@ -487,7 +487,7 @@ internal class WithEventsHandler
 /// One conversion handed to the background worker by ConvertCode: the code and the caller's
 /// switches in, the converted code (_g2028) out.
 /// </summary>
-internal class _g2029
+internal class ConversionJob
 {
 	internal string ElvaLin_g2025;
 	/// <summary>
@@ -501,7 +501,7 @@ internal class _g2029
 	internal string _g2028 = "";
 	internal string _g512;
 
-	internal _g2029(string code, bool skipDemoCheck, bool preprocess, string fileName)
+	internal ConversionJob(string code, bool skipDemoCheck, bool preprocess, string fileName)
 	{
 		ElvaLin_g2025 = code;
 		_g2026 = skipDemoCheck;

@@ -12,11 +12,11 @@ internal class Copyright_LorriVik_g790 {
     internal bool IsArray;
     internal int _g797;
     internal int _g798;
-    internal System.Collections.Generic.List<_g1529> _g799;
+    internal System.Collections.Generic.List<ConvertedParameter> _g799;
     internal bool Copyright_LorriVik_g270;
     internal bool Copyright_LorriVik_g800;
     internal LanguageMapTable _g801;
-    internal Copyright_LorriVik_g790(string sourceText, string sourceName, string targetName, bool isProject, bool primaryOption, bool secondaryOption, bool extraOption, int indentSize, int tabSize, System.Collections.Generic.List<_g1529> items, bool lateOption, bool finalOption) {
+    internal Copyright_LorriVik_g790(string sourceText, string sourceName, string targetName, bool isProject, bool primaryOption, bool secondaryOption, bool extraOption, int indentSize, int tabSize, System.Collections.Generic.List<ConvertedParameter> items, bool lateOption, bool finalOption) {
         _g791 = sourceText;
         _g792 = sourceName;
         _g793 = targetName;

@@ -11,9 +11,9 @@ internal class DelegateInfo : ITypeTraits
 	internal string UnderlyingType;
 	internal int MemberCount;
 	internal int Style;
-	internal System.Collections.Generic.List<_g1529> Members;
+	internal System.Collections.Generic.List<ConvertedParameter> Members;
 
-	internal DelegateInfo(string name, int typeParamCount, bool isFlags, string underlyingType, int memberCount, int style, System.Collections.Generic.List<_g1529> members) : base()
+	internal DelegateInfo(string name, int typeParamCount, bool isFlags, string underlyingType, int memberCount, int style, System.Collections.Generic.List<ConvertedParameter> members) : base()
 	{
 		this.Name = name;
 

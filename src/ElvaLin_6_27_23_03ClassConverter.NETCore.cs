@@ -2542,7 +2542,7 @@ internal static class TypeInference
 
 		return true;
 	}
-	internal static bool MatchesParameterType(string expression, _g1529 parameter)
+	internal static bool MatchesParameterType(string expression, ConvertedParameter parameter)
 	{
 		string parameterTypeName = parameter.TypeName;
 

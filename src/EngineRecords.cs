@@ -1,5 +1,5 @@
 // Records of the conversion engine (version A) that no file of the first commit holds, written
-// from their callers: the parameter record _g1529 (ParameterListParser, GlobalVars,
+// from their callers: the parameter record ConvertedParameter (ParameterListParser, GlobalVars,
 // LineConversion, the delegate record DelegateInfo) and the static-member record _g851 (the type readers
 // and LineRewriter's qualifier rewrite).
 
@@ -8,7 +8,7 @@
 /// type in C# form. The type's generic-parameter indexes tell whether the type is a type parameter
 /// of the method (primary) or of the type (secondary).
 /// </summary>
-internal class _g1529
+internal class ConvertedParameter
 {
 	internal string _g267;
 	/// <summary>
@@ -32,7 +32,7 @@ internal class _g1529
 	internal System.Collections.Generic.HashSet<PrimitiveType> _g1539 = new System.Collections.Generic.HashSet<PrimitiveType>();
 	internal bool IsParamArray;
 
-	internal _g1529(string name, bool isByRef, bool isOut, string defaultValue, string typeName, string arraySuffix, string genericSuffix, IndexPairs typeParameterIndexes, bool isParamArray)
+	internal ConvertedParameter(string name, bool isByRef, bool isOut, string defaultValue, string typeName, string arraySuffix, string genericSuffix, IndexPairs typeParameterIndexes, bool isParamArray)
 	{
 		_g267 = name;
 		Copyright_LorriVik_g1530 = isByRef;
@@ -116,11 +116,11 @@ internal class _g1529
 		_g1538 = new IndexPairs();
 	}
 
-	internal _g1529 _g171
+	internal ConvertedParameter _g171
 	{
 		get
 		{
-			_g1529 copy = (_g1529)this.MemberwiseClone();
+			ConvertedParameter copy = (ConvertedParameter)this.MemberwiseClone();
 			copy._g1538 = _g1538.Clone;
 			copy._g1539 = new System.Collections.Generic.HashSet<PrimitiveType>(_g1539);
 			return copy;

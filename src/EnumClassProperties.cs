@@ -26,7 +26,7 @@ internal class VariableDefinition
 	internal NamingConflict Alias;
 	internal int _g582;
 	internal int Copyright_LorriVik_g2400;
-	internal System.Collections.Generic.List<_g1529> _g799;
+	internal System.Collections.Generic.List<ConvertedParameter> _g799;
 	internal bool IsProcessed;
 	internal bool IsWritten;
 	internal LanguageMapTable _g801;
@@ -35,7 +35,7 @@ internal class VariableDefinition
 
 	internal string Copyright_LorriVik_g1895 = "";
 
-	internal VariableDefinition(string name, string containerName, string ancestorName, string ancestorArguments, string ancestorAlias, bool isModule, bool isNested, bool isClassStyle, bool isFlags, bool isSerializable, bool isVisible, bool isInterface, NamingConflict kind, bool isPublic, bool isFriend, bool isShadowing, bool noGetter, bool noSetter, bool isReadOnly, bool isComparable, bool isFormattable, string underlyingType, int memberCount, int style, System.Collections.Generic.List<_g1529> members, bool useSettings, bool isQualified, IndexPairs ancestorData, bool keepContainer)
+	internal VariableDefinition(string name, string containerName, string ancestorName, string ancestorArguments, string ancestorAlias, bool isModule, bool isNested, bool isClassStyle, bool isFlags, bool isSerializable, bool isVisible, bool isInterface, NamingConflict kind, bool isPublic, bool isFriend, bool isShadowing, bool noGetter, bool noSetter, bool isReadOnly, bool isComparable, bool isFormattable, string underlyingType, int memberCount, int style, System.Collections.Generic.List<ConvertedParameter> members, bool useSettings, bool isQualified, IndexPairs ancestorData, bool keepContainer)
 	{
 		this.Name = name;
 		this.ClassName = containerName;
@@ -150,7 +150,7 @@ internal class VariableDefinition
 		get
 		{
 			VariableDefinition e = (VariableDefinition)this.MemberwiseClone();
-			e._g799 = CollectionExtensions.Copy<_g1529>(this._g799, delegate(_g1529 c) { return c._g171; } );
+			e._g799 = CollectionExtensions.Copy<ConvertedParameter>(this._g799, delegate(ConvertedParameter c) { return c._g171; } );
 
 			if (this._g801 != null)
 			{

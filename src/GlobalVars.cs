@@ -566,7 +566,7 @@ internal static class GlobalVars
     /// argumentCount. With isInitializer, only the lower bound applies, and the extra arguments are
     /// converted with the parameter at requiredCount.
     /// </summary>
-    private static string ConvertInitializerArguments (ref string text, string arguments, int argumentCount, int requiredCount, bool isInitializer, string fieldName, List<_g1529> parameters,
+    private static string ConvertInitializerArguments (ref string text, string arguments, int argumentCount, int requiredCount, bool isInitializer, string fieldName, List<ConvertedParameter> parameters,
         StringBuilder sb, List<string> errors, int errorCount, string qualifier, string suffix, bool checkTypes,
         out bool typeMismatch, out bool movedByDeclaration, out bool movedByAssignment, ref bool inserted, bool flag)
     {
@@ -955,17 +955,17 @@ internal static class GlobalVars
             arraySuffix = "";
         }
 
-        List<_g1529> parameters;
+        List<ConvertedParameter> parameters;
         if (declaration._g799 == null)
             parameters = null;
         else
         {
-            parameters = new List<_g1529>();
+            parameters = new List<ConvertedParameter>();
             // Each parameter is copied through _g171 before its type is resolved, so the
             // declaration's own parameter list is left unchanged.
-            foreach (_g1529 parameter in declaration._g799)
+            foreach (ConvertedParameter parameter in declaration._g799)
             {
-                _g1529 copy = parameter._g171;
+                ConvertedParameter copy = parameter._g171;
                 if (copy._g1538.SecondaryStart > -1)
                 {
                     string resolvedParameterType = PreprocessDirectiveStack.GetGenericTypeParameterConverted (copy._g1538.SecondaryStart);
@@ -1365,7 +1365,7 @@ internal static class GlobalVars
         bool hasSignature = false;
         int parameterCount = 0;
         int requiredCount = 0;
-        List<_g1529> parameters = null;
+        List<ConvertedParameter> parameters = null;
         string firstArraySuffix = "";
         string firstTypeModifier = "";
         bool signatureFlag = false;

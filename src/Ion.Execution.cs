@@ -170,7 +170,7 @@ internal static class CodeDetailsPass
         string typeParameters;
         int requiredParameterCount;
         int parameterCount;
-        List<_g1529> parameters;
+        List<ConvertedParameter> parameters;
         bool hasParamArray;
         ParameterListParser.GetParameterList(line, true, out hasTypeParameters, out typeParameters, out requiredParameterCount, out parameterCount, out parameters, out hasParamArray);
         string returnType;
@@ -1255,7 +1255,7 @@ internal static class CodeDetailsPass
                                             string typeParameters;
                                             int requiredParameterCount;
                                             int parameterCount;
-                                            List<_g1529> parameters;
+                                            List<ConvertedParameter> parameters;
                                             bool hasParamArray;
                                             ParameterListParser.GetParameterList(line, false, out hasTypeParameters, out typeParameters, out requiredParameterCount, out parameterCount, out parameters, out hasParamArray);
                                             bool hasKeyword = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Function, 0) > -1;
@@ -1334,7 +1334,7 @@ internal static class CodeDetailsPass
                                                 string typeParameters;
                                                 int requiredParameterCount;
                                                 int parameterCount;
-                                                List<_g1529> parameters;
+                                                List<ConvertedParameter> parameters;
                                                 bool hasParamArray;
                                                 ParameterListParser.GetParameterList(line, false, out hasTypeParameters, out typeParameters, out requiredParameterCount, out parameterCount, out parameters, out hasParamArray);
                                                 bool hasKeyword = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Function, 0) > -1;
@@ -1440,7 +1440,7 @@ internal static class CodeDetailsPass
                                             string typeParameters;
                                             int requiredParameterCount;
                                             int parameterCount;
-                                            List<_g1529> parameters;
+                                            List<ConvertedParameter> parameters;
                                             bool hasParamArray;
                                             ParameterListParser.GetParameterList(line, false, out hasTypeParameters, out typeParameters, out requiredParameterCount, out parameterCount, out parameters, out hasParamArray);
                                             bool isFunction = cGeneral2.LineIsPropertyDeclaration(line);
@@ -1620,7 +1620,7 @@ internal static class CodeDetailsPass
                                                 string typeParameters;
                                                 int requiredParameterCount;
                                                 int parameterCount;
-                                                List<_g1529> parameters;
+                                                List<ConvertedParameter> parameters;
                                                 bool hasParamArray;
                                                 ParameterListParser.GetParameterList(line, false, out hasTypeParameters, out typeParameters, out requiredParameterCount, out parameterCount, out parameters, out hasParamArray);
                                                 bool hasKeyword = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Function, 0) > -1;
@@ -2052,7 +2052,7 @@ internal static class CodeDetailsPass
                                             string typeParameters;
                                             int requiredParameterCount;
                                             int parameterCount;
-                                            List<_g1529> parameters;
+                                            List<ConvertedParameter> parameters;
                                             bool hasParamArray;
                                             ParameterListParser.GetParameterList(line, false, out hasTypeParameters, out typeParameters, out requiredParameterCount, out parameterCount, out parameters, out hasParamArray);
                                             DelegateInfo eventDelegate = new DelegateInfo(delegateName, 0, false, typeParameters, requiredParameterCount, parameterCount, parameters);

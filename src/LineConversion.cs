@@ -2889,7 +2889,7 @@ CSharpMethods.FindLine(lines, parameterName + "=", DimConversionTypes.Local, lin
         lines.Insert(lineIndex + 1, StringFunctions.GetLeadingWhitespace(line) + SharedHelpers.Indent + "Dim " + s2 + " As " + typeName + StaticVars.ConvertAngleBracketsToOfKey(typeArguments) + GlobalMembers.BracketsToParentheses(arraySuffix) + " = " + parameterName);
     }
 }
-internal static bool ReorderNamedArguments(ref string arguments, int parameterCount, List<_g1529> parameters, out List<int> argumentPositions)
+internal static bool ReorderNamedArguments(ref string arguments, int parameterCount, List<ConvertedParameter> parameters, out List<int> argumentPositions)
 {
     argumentPositions = null;
     if(Extensions.IndexOfOrdinal(arguments, ":=") > -1)

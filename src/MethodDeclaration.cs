@@ -981,7 +981,7 @@ internal class MethodDeclaration
 	/// implementation is needed. A matching name with implicit implementation only makes the member
 	/// public.
 	/// </summary>
-	internal void writeInterfaceImplementations(ref string nextStatement, string[] implementedMembers, StringBuilder extraCode, int argumentCount, List<_g1529> parameterInfo)
+	internal void writeInterfaceImplementations(ref string nextStatement, string[] implementedMembers, StringBuilder extraCode, int argumentCount, List<ConvertedParameter> parameterInfo)
 	{
 		if (isParameterizedProperty)
 		{
@@ -1257,7 +1257,7 @@ internal class MethodDeclaration
 			string temporaryName;
 			for (k = keptCount; k < convertedParameters.Length; k++)
 			{
-				_g1529 parameter = signature._g799[k];
+				ConvertedParameter parameter = signature._g799[k];
 				// A Nothing default on a type that cannot hold null is swapped for that type's
 				// default value, so the forwarding call passes something the C# type accepts.
 				// Suffix-typed parameters keep null.

@@ -15,13 +15,13 @@ internal static class ParameterListParser
     /// Each of the statements in "parameterStatements" can indicate the type of the param
     /// and also if it's an array, and separate the type and name by whitespace.
     /// </summary>
-    private static List<_g1529> ParseParameters(string[] parameterStatements, out int requiredCount, out bool hasParamArray)
+    private static List<ConvertedParameter> ParseParameters(string[] parameterStatements, out int requiredCount, out bool hasParamArray)
     {
         // Outputs start cleared so an empty statement array returns an empty list with zero
         // required and no ParamArray.
         requiredCount = 0;
         hasParamArray = false;
-        List<_g1529> parameters = new List<_g1529>();
+        List<ConvertedParameter> parameters = new List<ConvertedParameter>();
         
         for (int index = 0; index < parameterStatements.Length; index++)
         {
@@ -63,7 +63,7 @@ internal static class ParameterListParser
                 defaultValue = parameterStatements[index].Substring(equalsIndex + 1).Trim();
             }
 
-            _g1529 parameter = new _g1529(name, isByRef, isOut, defaultValue, convertedType, arraySuffix, typeDetail, typeInfo, isParamArray);
+            ConvertedParameter parameter = new ConvertedParameter(name, isByRef, isOut, defaultValue, convertedType, arraySuffix, typeDetail, typeInfo, isParamArray);
             if (isOptional)
             {
                 // Array parameters keep their raw default text; only scalar defaults are converted
@@ -237,7 +237,7 @@ internal static class ParameterListParser
     /// <summary>
     /// This is used when source code declaration is not available.
     /// </summary>
-    internal static List<_g1529> GetParametersFromMetadata(ParameterInfo[] parameterInfos, Type[] genericArguments, Type[] methodGenericArguments, out int requiredCount, out List<bool> typeFlags, out List<string> flaggedTypeNames, out bool anyTypeFlagged, out bool hasParamArray)
+    internal static List<ConvertedParameter> GetParametersFromMetadata(ParameterInfo[] parameterInfos, Type[] genericArguments, Type[] methodGenericArguments, out int requiredCount, out List<bool> typeFlags, out List<string> flaggedTypeNames, out bool anyTypeFlagged, out bool hasParamArray)
     {
         // requiredCount counts every non-optional parameter, then a ParamArray one is taken back
         // off.
@@ -257,7 +257,7 @@ internal static class ParameterListParser
         anyTypeFlagged = false;
         hasParamArray = false;
 
-        List<_g1529> parameters = new List<_g1529>();
+        List<ConvertedParameter> parameters = new List<ConvertedParameter>();
 
         foreach (ParameterInfo parameterInfo in parameterInfos)
         {
@@ -297,7 +297,7 @@ internal static class ParameterListParser
             }
             string convertedType = CommonConverter.ConvertVbIdentifierExpressionIntoValidCsIdentifierExpression(typeName);
 
-            _g1529 parameter = new _g1529(parameterInfo.Name, isByRef, isOut, defaultValue, convertedType, arraySuffix, typeDetail, typeInfo, isParamArray);
+            ConvertedParameter parameter = new ConvertedParameter(parameterInfo.Name, isByRef, isOut, defaultValue, convertedType, arraySuffix, typeDetail, typeInfo, isParamArray);
 
             bool isFlagged = parameter._g1543;
             string flaggedTypeName;
@@ -328,7 +328,7 @@ internal static class ParameterListParser
     /// Get any list of "arguments" or "parameters" of a signature or function call, in parentheses.
     /// If "isLambda" is true, then this is for lambda parameter lists.
     /// </summary>
-    internal static void GetParameterList(string statement, bool isLambda, out bool needsParentheses, out string parameterText, out int parameterCount, out int requiredCount, out List<_g1529> parameters, out bool hasParamArray)
+    internal static void GetParameterList(string statement, bool isLambda, out bool needsParentheses, out string parameterText, out int parameterCount, out int requiredCount, out List<ConvertedParameter> parameters, out bool hasParamArray)
     {
         // Every output is reset first so each early return leaves a consistent empty result.
         needsParentheses = false;

@@ -46,7 +46,7 @@ internal class _g1924
 	/// The type that the member's type is indexed to, when that type has an indexer.
 	/// </summary>
 	internal string IndexerTypeName;
-	internal List<_g1529> _g799;
+	internal List<ConvertedParameter> _g799;
 	/// <summary>
 	/// The number of parameters (_g1929) and of the required ones (_g798).
 	/// </summary>
@@ -75,7 +75,7 @@ internal class _g1924
 	internal LanguageMapTable _g801;
 	private VariableTypeInfo typeInfo;
 
-	internal _g1924(MemberCategory kind, string name, string typeName, bool isProtected, bool isStatic, string declaringType, bool isGeneric, int genericParameterCount, bool canWrite, string genericSuffix, string arraySuffix, string indexerTypeName, List<_g1529> parameters, int requiredCount, IndexPairs typeParameterIndexes, bool returnsValue, bool isProjectMember)
+	internal _g1924(MemberCategory kind, string name, string typeName, bool isProtected, bool isStatic, string declaringType, bool isGeneric, int genericParameterCount, bool canWrite, string genericSuffix, string arraySuffix, string indexerTypeName, List<ConvertedParameter> parameters, int requiredCount, IndexPairs typeParameterIndexes, bool returnsValue, bool isProjectMember)
 	{
 		Copyright_LorriVik_g1925 = kind;
 		_g267 = name;

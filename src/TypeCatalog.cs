@@ -546,7 +546,7 @@ internal class TypeCatalog : TypeCatalogBase
 				bool hasParamArray;
 				List<bool> optionalFlags;
 				List<string> parameterTypeNames;
-				List<_g1529> parameterInfos = ParameterListParser.GetParametersFromMetadata(parameters, typeParameters, genericArguments, out requiredCount, out optionalFlags, out parameterTypeNames, out hasOptionalParameters, out hasParamArray);
+				List<ConvertedParameter> parameterInfos = ParameterListParser.GetParametersFromMetadata(parameters, typeParameters, genericArguments, out requiredCount, out optionalFlags, out parameterTypeNames, out hasOptionalParameters, out hasParamArray);
 
 				_g1924 methodMember = new _g1924(MemberCategory.Methods, memberName, typeName, isProtected, isStatic, fullName, type.IsGenericType, genericCount, false, typeQualifier, typeSuffix, _g832(typeName), parameterInfos, requiredCount, conversionInfo, returnsValue, _g812);
 
@@ -772,7 +772,7 @@ internal class TypeCatalog : TypeCatalogBase
 											List<string> otherParameterTypeNames;
 											bool otherHasOptional;
 											bool otherHasParamArray;
-											List<_g1529> otherParameterInfos = ParameterListParser.GetParametersFromMetadata(otherParameters, typeParameters, otherGenericArguments, out otherRequiredCount, out otherOptionalFlags, out otherParameterTypeNames, out otherHasOptional, out otherHasParamArray);
+											List<ConvertedParameter> otherParameterInfos = ParameterListParser.GetParametersFromMetadata(otherParameters, typeParameters, otherGenericArguments, out otherRequiredCount, out otherOptionalFlags, out otherParameterTypeNames, out otherHasOptional, out otherHasParamArray);
 											for (int k = 0; k < parameters.Length; k++)
 											{
 												if (optionalFlags[k])
@@ -876,7 +876,7 @@ internal class TypeCatalog : TypeCatalogBase
 					List<string> parameterTypeNames;
 					bool hasOptionalParameters;
 					bool hasParamArrayParameter;
-					List<_g1529> parameterInfos = ParameterListParser.GetParametersFromMetadata(constructorParameters, typeParameters, null, out requiredCount, out optionalFlags, out parameterTypeNames, out hasOptionalParameters, out hasParamArrayParameter);
+					List<ConvertedParameter> parameterInfos = ParameterListParser.GetParametersFromMetadata(constructorParameters, typeParameters, null, out requiredCount, out optionalFlags, out parameterTypeNames, out hasOptionalParameters, out hasParamArrayParameter);
 					bool hasTypeDifferences = false;
 					bool hasGenericOverload = false;
 

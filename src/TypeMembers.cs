@@ -2312,7 +2312,7 @@ internal static class TypeMembers
 	/// argument. Works on clones and swaps in the new list. Nothing happens unless the parameter
 	/// and argument counts are equal.
 	/// </summary>
-	private static void ReplaceLocalVariableTypeParameters(ref List<_g1529> localVariables, List<string> typeParameters, List<string> typeArguments)
+	private static void ReplaceLocalVariableTypeParameters(ref List<ConvertedParameter> localVariables, List<string> typeParameters, List<string> typeArguments)
 	{
 		if (localVariables == null || localVariables.Count == 0)
 		{
@@ -2320,11 +2320,11 @@ internal static class TypeMembers
 		}
 		if (typeParameters != null && typeArguments != null && typeParameters.Count == typeArguments.Count)
 		{
-			List<_g1529> sLocalVarTypes = new List<_g1529>();
+			List<ConvertedParameter> sLocalVarTypes = new List<ConvertedParameter>();
 
 			for (int v = 0; v < localVariables.Count; v++)
 			{
-				_g1529 sCurrentLocalVarType = localVariables[v]._g171;
+				ConvertedParameter sCurrentLocalVarType = localVariables[v]._g171;
 				sLocalVarTypes.Add(sCurrentLocalVarType);
 
 				for (int t = 0; t < typeParameters.Count; t++)

@@ -103,7 +103,7 @@ namespace InstantCSharp
         }
 
         internal static string GetInferredTypeArguments(string p_line, int startIndex, int endIndex,
-            List<_g1529> parameters)
+            List<ConvertedParameter> parameters)
         {
             // Inference only runs when the text ends with ')' just before endIndex, meaning it is
             // a call with an argument list.
@@ -127,10 +127,10 @@ namespace InstantCSharp
         /// Index2 means the parameter is a generic type whose argument is the type parameter, so
         /// only the inner type argument of the argument is used.
         /// </summary>
-        internal static string GetInferredTypeArguments(string arguments, List<_g1529> parameters)
+        internal static string GetInferredTypeArguments(string arguments, List<ConvertedParameter> parameters)
         {
             bool hasTypeParamMatch = false;
-            foreach (_g1529 parameter in parameters)
+            foreach (ConvertedParameter parameter in parameters)
             {
                 if (parameter._g1538.HasSecondary)
                 {

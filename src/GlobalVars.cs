@@ -920,7 +920,7 @@ internal static class GlobalVars
     /// Records a field from a parsed declaration. When a type index resolves, that type is used and
     /// flag is forced to false. When it does not resolve, only the bare type name is kept.
     /// </summary>
-    internal static void AddFieldFromDeclaration (_g1924 declaration, string className, bool flag)
+    internal static void AddFieldFromDeclaration (AssemblyMember declaration, string className, bool flag)
     {
         string name = declaration._g267;
         string typeName, typeModifier, arraySuffix;
@@ -1002,7 +1002,7 @@ internal static class GlobalVars
                 declaration._g578 ? declaration._g1933.IsIndexable : false));
     }
 
-    internal static void AddSimpleFieldFromDeclaration (_g1924 declaration, string className, bool flag)
+    internal static void AddSimpleFieldFromDeclaration (AssemblyMember declaration, string className, bool flag)
     {
         string name = declaration._g267;
         string typeName, typeModifier, arraySuffix;
@@ -1047,7 +1047,7 @@ internal static class GlobalVars
             handlerTargets.Add (new _g851 (name, false, true, false, false, 0, 0, false, declaration._g1933.IsIndexable));
     }
 
-    internal static void AddPropertyFromDeclaration (_g1924 declaration, string className, bool flag)
+    internal static void AddPropertyFromDeclaration (AssemblyMember declaration, string className, bool flag)
     {
         string name = declaration._g267;
         string typeName, typeModifier, arraySuffix;

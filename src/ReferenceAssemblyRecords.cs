@@ -23,7 +23,7 @@ internal class _g1923
 /// A field, property or method of a type in an assembly, with its type, its parameters and where
 /// a type parameter stands in its type.
 /// </summary>
-internal class _g1924
+internal class AssemblyMember
 {
 	internal MemberCategory Copyright_LorriVik_g1925;
 	internal string _g267;
@@ -75,7 +75,7 @@ internal class _g1924
 	internal LanguageMapTable _g801;
 	private VariableTypeInfo typeInfo;
 
-	internal _g1924(MemberCategory kind, string name, string typeName, bool isProtected, bool isStatic, string declaringType, bool isGeneric, int genericParameterCount, bool canWrite, string genericSuffix, string arraySuffix, string indexerTypeName, List<ConvertedParameter> parameters, int requiredCount, IndexPairs typeParameterIndexes, bool returnsValue, bool isProjectMember)
+	internal AssemblyMember(MemberCategory kind, string name, string typeName, bool isProtected, bool isStatic, string declaringType, bool isGeneric, int genericParameterCount, bool canWrite, string genericSuffix, string arraySuffix, string indexerTypeName, List<ConvertedParameter> parameters, int requiredCount, IndexPairs typeParameterIndexes, bool returnsValue, bool isProjectMember)
 	{
 		Copyright_LorriVik_g1925 = kind;
 		_g267 = name;

@@ -11,9 +11,9 @@ internal class TypeCatalog : TypeCatalogBase
 	/// These three tables ignore case, matching Visual Basic name lookup. Each name maps to every
 	/// member recorded under it, and the first one that matches wins.
 	/// </summary>
-	private Dictionary<string, List<_g1924>> _fieldsByName = new Dictionary<string, List<_g1924>>(StringComparer.OrdinalIgnoreCase);
-	private Dictionary<string, List<_g1924>> _propertiesByName = new Dictionary<string, List<_g1924>>(StringComparer.OrdinalIgnoreCase);
-	private Dictionary<string, List<_g1924>> _functionsByName = new Dictionary<string, List<_g1924>>(StringComparer.OrdinalIgnoreCase);
+	private Dictionary<string, List<AssemblyMember>> _fieldsByName = new Dictionary<string, List<AssemblyMember>>(StringComparer.OrdinalIgnoreCase);
+	private Dictionary<string, List<AssemblyMember>> _propertiesByName = new Dictionary<string, List<AssemblyMember>>(StringComparer.OrdinalIgnoreCase);
+	private Dictionary<string, List<AssemblyMember>> _functionsByName = new Dictionary<string, List<AssemblyMember>>(StringComparer.OrdinalIgnoreCase);
 
 	/// <summary>
 	/// Unlike the member tables, these enumerable tables compare names with exact case.
@@ -168,10 +168,10 @@ internal class TypeCatalog : TypeCatalogBase
 
 	internal bool _g118(ref string line, bool option, string context, string identifier, int position)
 	{
-		List<_g1924> list;
+		List<AssemblyMember> list;
 		if (_propertiesByName.TryGetValue(identifier, out list))
 		{
-			foreach (_g1924 item in list)
+			foreach (AssemblyMember item in list)
 			{
 				int start;
 				int end;
@@ -196,10 +196,10 @@ internal class TypeCatalog : TypeCatalogBase
 
 	internal bool _g117(ref string line, bool option, string context, string identifier, int position)
 	{
-		List<_g1924> list;
+		List<AssemblyMember> list;
 		if (_fieldsByName.TryGetValue(identifier, out list))
 		{
-			foreach (_g1924 item in list)
+			foreach (AssemblyMember item in list)
 			{
 				int start;
 				int end;
@@ -383,7 +383,7 @@ internal class TypeCatalog : TypeCatalogBase
 
 			IndexPairs conversionMethodInfo = new IndexPairs(genericPosition, -1);
 
-			_g1924 item = new _g1924(MemberCategory.Properties, memberName, typeName, isProtected, isStatic, fullName, type.IsGenericType, genericCount, propertyInfo.CanWrite, typeQualifier, typeSuffix, _g832(typeName), null, 0, conversionMethodInfo, false, _g812);
+			AssemblyMember item = new AssemblyMember(MemberCategory.Properties, memberName, typeName, isProtected, isStatic, fullName, type.IsGenericType, genericCount, propertyInfo.CanWrite, typeQualifier, typeSuffix, _g832(typeName), null, 0, conversionMethodInfo, false, _g812);
 			_g824(name, item, methodInfo.IsAbstract);
 
 			if (!isProtected)
@@ -488,7 +488,7 @@ internal class TypeCatalog : TypeCatalogBase
 
 		Dictionary<string, _g1714> parameterlessMethods = null;
 		HashSet<string> methodsWithParameters = null;
-		Dictionary<string, _g1924> functions = null;
+		Dictionary<string, AssemblyMember> functions = null;
 		HashSet<string> ambiguousFunctions = null;
 		Dictionary<string, _g851> staticMethods = null;
 		HashSet<string> instanceMethods = null;
@@ -548,7 +548,7 @@ internal class TypeCatalog : TypeCatalogBase
 				List<string> parameterTypeNames;
 				List<ConvertedParameter> parameterInfos = ParameterListParser.GetParametersFromMetadata(parameters, typeParameters, genericArguments, out requiredCount, out optionalFlags, out parameterTypeNames, out hasOptionalParameters, out hasParamArray);
 
-				_g1924 methodMember = new _g1924(MemberCategory.Methods, memberName, typeName, isProtected, isStatic, fullName, type.IsGenericType, genericCount, false, typeQualifier, typeSuffix, _g832(typeName), parameterInfos, requiredCount, conversionInfo, returnsValue, _g812);
+				AssemblyMember methodMember = new AssemblyMember(MemberCategory.Methods, memberName, typeName, isProtected, isStatic, fullName, type.IsGenericType, genericCount, false, typeQualifier, typeSuffix, _g832(typeName), parameterInfos, requiredCount, conversionInfo, returnsValue, _g812);
 
 				// The key is the member name with the parameter count appended, so "Compare" with
 				// two parameters becomes "Compare2". Overloads that share a name and a count fall
@@ -613,10 +613,10 @@ internal class TypeCatalog : TypeCatalogBase
 							{
 								if (functions == null)
 								{
-									functions = new Dictionary<string, _g1924>();
+									functions = new Dictionary<string, AssemblyMember>();
 								}
 
-								_g1924 existing;
+								AssemblyMember existing;
 								if (functions.TryGetValue(functionKey, out existing))
 								{
 									// Two value-returning overloads with the same name and count
@@ -984,7 +984,7 @@ internal class TypeCatalog : TypeCatalogBase
 
 				IndexPairs conversionMethodInfo = new IndexPairs(genericPosition, -1);
 
-				_g1924 fieldMember = new _g1924(MemberCategory.Fields, memberName, typeName, isProtected, fields[i].IsStatic, fullName, type.IsGenericType, genericCount, false, typeQualifier, typeSuffix, _g832(typeName), null, 0, conversionMethodInfo, false, _g812);
+				AssemblyMember fieldMember = new AssemblyMember(MemberCategory.Fields, memberName, typeName, isProtected, fields[i].IsStatic, fullName, type.IsGenericType, genericCount, false, typeQualifier, typeSuffix, _g832(typeName), null, 0, conversionMethodInfo, false, _g812);
 
 				_g823(name, fieldMember);
 
@@ -1014,10 +1014,10 @@ internal class TypeCatalog : TypeCatalogBase
 
 	internal bool _g119(ref string line, bool option, string context, string identifier, int position)
 	{
-		List<_g1924> list;
+		List<AssemblyMember> list;
 		if (_functionsByName.TryGetValue(identifier, out list))
 		{
-			foreach (_g1924 item in list)
+			foreach (AssemblyMember item in list)
 			{
 				int start;
 				int end;

@@ -37,11 +37,11 @@ internal class TypeCatalogBase
 
 	private System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<_g266>> indexersByType = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<_g266>>();
 	private System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<string>> indexedTypesByNamespace = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<string>>();
-	private System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<_g1924>> membersByName = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<_g1924>>();
+	private System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<AssemblyMember>> membersByName = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<AssemblyMember>>();
 
-	private System.Collections.Generic.Dictionary<string, System.Collections.Generic.Dictionary<string, _g1924>> fieldsByNamespace = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.Dictionary<string, _g1924>>();
-	private System.Collections.Generic.Dictionary<string, System.Collections.Generic.Dictionary<string, _g1924>> enumMembersByNamespace = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.Dictionary<string, _g1924>>();
-	private System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<_g1924>> typeMembersByNamespace = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<_g1924>>();
+	private System.Collections.Generic.Dictionary<string, System.Collections.Generic.Dictionary<string, AssemblyMember>> fieldsByNamespace = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.Dictionary<string, AssemblyMember>>();
+	private System.Collections.Generic.Dictionary<string, System.Collections.Generic.Dictionary<string, AssemblyMember>> enumMembersByNamespace = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.Dictionary<string, AssemblyMember>>();
+	private System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<AssemblyMember>> typeMembersByNamespace = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<AssemblyMember>>();
 	private System.Collections.Generic.Dictionary<string, System.Collections.Generic.Dictionary<string, Copyright_LorriVik_g805>> propertyFieldsByNamespace = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.Dictionary<string, Copyright_LorriVik_g805>>();
 
 	/// <summary>
@@ -447,47 +447,47 @@ internal class TypeCatalogBase
 		return false;
 	}
 
-	protected void _g822(_g1924 member)
+	protected void _g822(AssemblyMember member)
 	{
-		List<_g1924> signaturesForName;
+		List<AssemblyMember> signaturesForName;
 		if (membersByName.TryGetValue(member._g267, out signaturesForName))
 			signaturesForName.Add(member);
 		else
-			membersByName.Add(member._g267, new List<_g1924>(new[] { member }));
+			membersByName.Add(member._g267, new List<AssemblyMember>(new[] { member }));
 	}
 
 	/// <summary>
 	/// The first field added under a name wins; later ones with the same name in that namespace are
 	/// dropped. _g824 and _g826 follow the same rule.
 	/// </summary>
-	protected void _g823(string namespaceName, _g1924 field)
+	protected void _g823(string namespaceName, AssemblyMember field)
 	{
 		if (fieldsByNamespace.ContainsKey(namespaceName) == false)
-			fieldsByNamespace.Add(namespaceName, new Dictionary<string, _g1924>());
+			fieldsByNamespace.Add(namespaceName, new Dictionary<string, AssemblyMember>());
 		if (fieldsByNamespace[namespaceName].ContainsKey(field._g267) == false)
 			fieldsByNamespace[namespaceName][field._g267] = field;
 	}
 
-	protected void _g824(string namespaceName, _g1924 enumMember, bool skip)
+	protected void _g824(string namespaceName, AssemblyMember enumMember, bool skip)
 	{
 		if (skip == false)
 		{
 			if (enumMembersByNamespace.ContainsKey(namespaceName) == false)
-				enumMembersByNamespace.Add(namespaceName, new Dictionary<string, _g1924>());
+				enumMembersByNamespace.Add(namespaceName, new Dictionary<string, AssemblyMember>());
 			if (enumMembersByNamespace[namespaceName].ContainsKey(enumMember._g267) == false)
 				enumMembersByNamespace[namespaceName][enumMember._g267] = enumMember;
 		}
 	}
 
-	protected void Copyright_LorriVik_g825(string namespaceName, _g1924 member, bool skip)
+	protected void Copyright_LorriVik_g825(string namespaceName, AssemblyMember member, bool skip)
 	{
 		if (skip == false)
 		{
-			List<_g1924> properties;
+			List<AssemblyMember> properties;
 			if (typeMembersByNamespace.TryGetValue(namespaceName, out properties))
 				properties.Add(member);
 			else
-				typeMembersByNamespace.Add(namespaceName, new List<_g1924>(new[] { member }));
+				typeMembersByNamespace.Add(namespaceName, new List<AssemblyMember>(new[] { member }));
 		}
 	}
 
@@ -502,7 +502,7 @@ internal class TypeCatalogBase
 	internal bool Copyright_LorriVik_g110(string text, string qualifier, ref string trimmedQualifier, string memberName)
 	{
 		bool wasCaseInsensitive;
-		_g1924 method = FindMember(text, MemberCategory.Methods, qualifier, ref trimmedQualifier, memberName, false, out wasCaseInsensitive);
+		AssemblyMember method = FindMember(text, MemberCategory.Methods, qualifier, ref trimmedQualifier, memberName, false, out wasCaseInsensitive);
 		// Returns false when the only match was case-insensitive, even though a member was found.
 		if (wasCaseInsensitive)
 			return false;
@@ -514,7 +514,7 @@ internal class TypeCatalogBase
 		propertyFlag = false;
 
 		bool wasCaseInsensitive;
-		_g1924 property = FindMember(text, MemberCategory.Properties, qualifier, ref trimmedQualifier, memberName, false, out wasCaseInsensitive);
+		AssemblyMember property = FindMember(text, MemberCategory.Properties, qualifier, ref trimmedQualifier, memberName, false, out wasCaseInsensitive);
 		if (wasCaseInsensitive)
 			return false;
 		if (property != null)
@@ -534,7 +534,7 @@ internal class TypeCatalogBase
 	{
 		// Searches all member kinds, not only fields. When enumOnly is set and GenericElementRetriever is present,
 		// that inner flag is returned instead.
-		_g1924 field = FindMember(text, MemberCategory.None, qualifier, ref trimmedQualifier, memberName, enumOnly, out bool _);
+		AssemblyMember field = FindMember(text, MemberCategory.None, qualifier, ref trimmedQualifier, memberName, enumOnly, out bool _);
 		if (field != null && field._g1932)
 		{
 			if (enumOnly == true && field._g1933.GenericElementRetriever != null)
@@ -548,7 +548,7 @@ internal class TypeCatalogBase
 	/// Adds the members listed in _g302 to generic IEnumerable, enumerable classes, classes and
 	/// interfaces. For any other type it returns early and leaves addedMethodNames null.
 	/// </summary>
-	protected void _g827(bool enumerableFlag, Type type, string typeName, string namespaceName, Dictionary<string, List<_g1924>> members, out List<string> addedMethodNames, bool treatAsClass)
+	protected void _g827(bool enumerableFlag, Type type, string typeName, string namespaceName, Dictionary<string, List<AssemblyMember>> members, out List<string> addedMethodNames, bool treatAsClass)
 	{
 		addedMethodNames = null;
 
@@ -565,7 +565,7 @@ internal class TypeCatalogBase
 		bool includeCountMethodForIEnumerable = (isIEnumerableInterface || (isClass && isEnumerableClass == false && isInterface == false));
 
 		if (typeMembersByNamespace.ContainsKey(namespaceName) == false)
-			typeMembersByNamespace[namespaceName] = new List<_g1924>();
+			typeMembersByNamespace[namespaceName] = new List<AssemblyMember>();
 
 		addedMethodNames = new List<string>();
 		foreach (FrameworkTypeInfo.ExtensionReturnType methodFullInfo in FrameworkTypeInfo.LinqReturnTypes)
@@ -589,12 +589,12 @@ internal class TypeCatalogBase
 
 			// Each method goes into three tables: the namespace list, membersByName and the
 			// caller's members dictionary.
-			_g1924 method = new _g1924(MemberCategory.Methods, methodFullInfo.MethodName, methodFullInfo.ReturnType, false, false, typeName, type.IsGenericType, typeArgumentsCount, false, methodFullInfo.TypeParameters, methodFullInfo.ArraySuffix, "", null, 0, returnValueHandling, true, enumerableFlag);
+			AssemblyMember method = new AssemblyMember(MemberCategory.Methods, methodFullInfo.MethodName, methodFullInfo.ReturnType, false, false, typeName, type.IsGenericType, typeArgumentsCount, false, methodFullInfo.TypeParameters, methodFullInfo.ArraySuffix, "", null, 0, returnValueHandling, true, enumerableFlag);
 			typeMembersByNamespace[namespaceName].Add(method);
 			if (!membersByName.ContainsKey(methodFullInfo.MethodName))
-				membersByName.Add(methodFullInfo.MethodName, new List<_g1924>());
+				membersByName.Add(methodFullInfo.MethodName, new List<AssemblyMember>());
 			membersByName[methodFullInfo.MethodName].Add(method);
-			CollectionExtensions.AddToList<_g1924>(members, method, methodFullInfo.MethodName);
+			CollectionExtensions.AddToList<AssemblyMember>(members, method, methodFullInfo.MethodName);
 		}
 	}
 
@@ -1005,9 +1005,9 @@ internal class TypeCatalogBase
 		string projectDefinedType;
 		projectDefinedType = "";
 
-		if (typeMembersByNamespace.TryGetValue(namespaceName, out List<_g1924> members))
+		if (typeMembersByNamespace.TryGetValue(namespaceName, out List<AssemblyMember> members))
 		{
-			foreach (_g1924 member in members)
+			foreach (AssemblyMember member in members)
 			{
 				if (Extensions.IndexOfOrdinal(member._g806, typeName) > -1 && member._g1927 == genericParameterCount)
 				{
@@ -1038,7 +1038,7 @@ internal class TypeCatalogBase
 			}
 		}
 
-		if (enumMembersByNamespace.TryGetValue(namespaceName, out Dictionary<string, _g1924> enumMembers))
+		if (enumMembersByNamespace.TryGetValue(namespaceName, out Dictionary<string, AssemblyMember> enumMembers))
 		{
 			foreach (string enumMemberName in enumMembers.Keys)
 			{
@@ -1071,7 +1071,7 @@ internal class TypeCatalogBase
 			}
 		}
 
-		if (fieldsByNamespace.TryGetValue(namespaceName, out Dictionary<string, _g1924> fields))
+		if (fieldsByNamespace.TryGetValue(namespaceName, out Dictionary<string, AssemblyMember> fields))
 		{
 			foreach (string fieldName in fields.Keys)
 			{
@@ -1166,7 +1166,7 @@ internal class TypeCatalogBase
 
 		if (text.Length == 0) return false;
 
-		_g1924 field = FindMember(text, MemberCategory.None, qualifier, ref trimmedQualifier, memberName, enumOnly, out var wasCaseInsensitive);
+		AssemblyMember field = FindMember(text, MemberCategory.None, qualifier, ref trimmedQualifier, memberName, enumOnly, out var wasCaseInsensitive);
 
 		if (field != null && field._g1932)
 		{
@@ -1222,7 +1222,7 @@ internal class TypeCatalogBase
 		propertyFlag = false;
 		matchedByCaseOnly = false;
 
-		_g1924 member = FindMember(text, MemberCategory.None, qualifier, ref trimmedQualifier, memberName, enumOnly, out var wasCaseInsensitive);
+		AssemblyMember member = FindMember(text, MemberCategory.None, qualifier, ref trimmedQualifier, memberName, enumOnly, out var wasCaseInsensitive);
 
 		if (member != null)
 		{
@@ -1253,7 +1253,7 @@ internal class TypeCatalogBase
 	/// declaring type matches the qualifier. A qualifier match is tried first, then the trimmed
 	/// qualifier.
 	/// </summary>
-	private _g1924 FindMember(string text, MemberCategory memberKind, string qualifier, ref string trimmedQualifier, string memberName, bool enumOnly, out bool caseInsensitiveMatch)
+	private AssemblyMember FindMember(string text, MemberCategory memberKind, string qualifier, ref string trimmedQualifier, string memberName, bool enumOnly, out bool caseInsensitiveMatch)
 	{
 		caseInsensitiveMatch = false;
 
@@ -1261,7 +1261,7 @@ internal class TypeCatalogBase
 
 		if (text.Length == 0) return null;
 
-		List<_g1924> signaturesForName;
+		List<AssemblyMember> signaturesForName;
 		if (membersByName.ContainsKey(memberName))
 			signaturesForName = membersByName[memberName];
 		else

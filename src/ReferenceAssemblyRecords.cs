@@ -120,7 +120,7 @@ internal class AssemblyMember
 /// A member that is used without parentheses in VB but called with them in C# (a parameterless
 /// method), or the other way round.
 /// </summary>
-internal class _g1714
+internal class ParameterlessMember
 {
 	internal string Copyright_LorriVik_g1715;
 	internal bool _g578;
@@ -139,7 +139,7 @@ internal class _g1714
 	/// </summary>
 	internal bool _g1717;
 
-	internal _g1714(string name, bool returnsValue, string declaringType, bool isGeneric, bool isStatic, bool isArray)
+	internal ParameterlessMember(string name, bool returnsValue, string declaringType, bool isGeneric, bool isStatic, bool isArray)
 	{
 		Copyright_LorriVik_g1715 = name;
 		_g578 = returnsValue;

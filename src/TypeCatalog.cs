@@ -23,7 +23,7 @@ internal class TypeCatalog : TypeCatalogBase
 
 	private Dictionary<string, List<_g1723>> _propertyConversions = new Dictionary<string, List<_g1723>>(StringComparer.OrdinalIgnoreCase);
 	private List<_g1718> _indexedProperties = new List<_g1718>();
-	private Dictionary<string, List<_g1714>> _parameterlessMembers = new Dictionary<string, List<_g1714>>(StringComparer.OrdinalIgnoreCase);
+	private Dictionary<string, List<ParameterlessMember>> _parameterlessMembers = new Dictionary<string, List<ParameterlessMember>>(StringComparer.OrdinalIgnoreCase);
 	private Dictionary<string, List<Copyright_LorriVik_g790>> _methodOverloads = new Dictionary<string, List<Copyright_LorriVik_g790>>(StringComparer.OrdinalIgnoreCase);
 	private Dictionary<string, List<Copyright_LorriVik_g790>> _constructorOverloads = new Dictionary<string, List<Copyright_LorriVik_g790>>(StringComparer.OrdinalIgnoreCase);
 
@@ -59,10 +59,10 @@ internal class TypeCatalog : TypeCatalogBase
 
 	internal bool Copyright_LorriVik_g75(ref string line, bool option, string context, string identifier, int position)
 	{
-		List<_g1714> list;
+		List<ParameterlessMember> list;
 		if (_parameterlessMembers.TryGetValue(identifier, out list))
 		{
-			foreach (_g1714 item in list)
+			foreach (ParameterlessMember item in list)
 			{
 				LanguageMapTable conditions;
 				// Members flagged _g578 use the function conditions; all others use the default
@@ -250,7 +250,7 @@ internal class TypeCatalog : TypeCatalogBase
 			{
 				foreach (string item in functionNames)
 				{
-					CollectionExtensions.AddToList(_parameterlessMembers, new _g1714(item, true, fullName, type.IsGenericType, false, false), item);
+					CollectionExtensions.AddToList(_parameterlessMembers, new ParameterlessMember(item, true, fullName, type.IsGenericType, false, false), item);
 				}
 			}
 
@@ -486,7 +486,7 @@ internal class TypeCatalog : TypeCatalogBase
 		}
 
 
-		Dictionary<string, _g1714> parameterlessMethods = null;
+		Dictionary<string, ParameterlessMember> parameterlessMethods = null;
 		HashSet<string> methodsWithParameters = null;
 		Dictionary<string, AssemblyMember> functions = null;
 		HashSet<string> ambiguousFunctions = null;
@@ -655,12 +655,12 @@ internal class TypeCatalog : TypeCatalogBase
 
 						if (parameterlessMethods == null)
 						{
-							parameterlessMethods = new Dictionary<string, _g1714>();
+							parameterlessMethods = new Dictionary<string, ParameterlessMember>();
 						}
 
 						if (!parameterlessMethods.ContainsKey(memberName))
 						{
-							_g1714 member = new _g1714(memberName, returnsValue, fullName, type.IsGenericType, isStatic, isArray);
+							ParameterlessMember member = new ParameterlessMember(memberName, returnsValue, fullName, type.IsGenericType, isStatic, isArray);
 							parameterlessMethods.Add(memberName, member);
 
 							// The flag is set here when a same-named method with a required first
@@ -684,12 +684,12 @@ internal class TypeCatalog : TypeCatalogBase
 							{
 								if (parameterlessMethods == null)
 								{
-									parameterlessMethods = new Dictionary<string, _g1714>();
+									parameterlessMethods = new Dictionary<string, ParameterlessMember>();
 								}
 
 								if (!parameterlessMethods.ContainsKey(memberName))
 								{
-									_g1714 member = new _g1714(memberName, returnsValue, fullName, type.IsGenericType, isStatic, isArray);
+									ParameterlessMember member = new ParameterlessMember(memberName, returnsValue, fullName, type.IsGenericType, isStatic, isArray);
 
 									parameterlessMethods.Add(memberName, member);
 
@@ -709,12 +709,12 @@ internal class TypeCatalog : TypeCatalogBase
 
 							if (parameterlessMethods == null)
 							{
-								parameterlessMethods = new Dictionary<string, _g1714>();
+								parameterlessMethods = new Dictionary<string, ParameterlessMember>();
 							}
 
 							if (!parameterlessMethods.ContainsKey(memberName))
 							{
-								_g1714 member = new _g1714(memberName, returnsValue, extendedTypeName, parameters[0].ParameterType.IsGenericType, false, isArray);
+								ParameterlessMember member = new ParameterlessMember(memberName, returnsValue, extendedTypeName, parameters[0].ParameterType.IsGenericType, false, isArray);
 								parameterlessMethods.Add(memberName, member);
 
 								if (methodsWithParameters != null && methodsWithParameters.Contains(memberName))
@@ -732,7 +732,7 @@ internal class TypeCatalog : TypeCatalogBase
 							methodsWithParameters.Add(memberName);
 							if (parameterlessMethods != null)
 							{
-								_g1714 value;
+								ParameterlessMember value;
 								if (parameterlessMethods.TryGetValue(memberName, out value))
 								{
 									value._g1717 = true;

@@ -180,7 +180,7 @@ internal class TypeCatalogBase
 
 	//<summary> Registers every exported type of the assembly and passes each one to the given handler. </summary>
 	//<param name="typeHandler"> A method that will be executed on each type of the assembly </param>
-	protected void _g818(_g817 typeHandler, Dictionary<string, List<_g1714>> members)
+	protected void _g818(_g817 typeHandler, Dictionary<string, List<ParameterlessMember>> members)
 	{
 		try
 		{
@@ -193,19 +193,19 @@ internal class TypeCatalogBase
 			{
 				foreach(string name in LineConversion.ParameterlessObjectMethods)
 				{
-					_g1714 reference;
+					ParameterlessMember reference;
 					if(name == "ToString")
 					{
-						reference = new _g1714(name, true, "", false, false, true);
+						reference = new ParameterlessMember(name, true, "", false, false, true);
 						reference._g1717 = true;
 					}
 					else
-						reference = new _g1714(name, true, "", false, false, false);
+						reference = new ParameterlessMember(name, true, "", false, false, false);
 					CollectionExtensions.AddToList(members, reference, name);
 				}
 
 				foreach(string name in LineConversion.ClearAndFinalizeMethods)
-					CollectionExtensions.AddToList(members, new _g1714(name, false, "", false, false, false), name);
+					CollectionExtensions.AddToList(members, new ParameterlessMember(name, false, "", false, false, false), name);
 			}
 
 			// Each type runs in its own try block, so one failing type is reported and skipped

@@ -34,8 +34,8 @@ class ObjectManager
     /// </summary>
     internal void _g132()
     {
-        Dictionary<string, List<_g266>> builtInMembers = FrameworkTypeInfo.ProjectTypes.MembersByName;
-        Dictionary<string, List<_g266>> sourceMembers = MembersByName;
+        Dictionary<string, List<IndexerInfo>> builtInMembers = FrameworkTypeInfo.ProjectTypes.MembersByName;
+        Dictionary<string, List<IndexerInfo>> sourceMembers = MembersByName;
         foreach (TypeCatalog catalog in catalogs)
             catalog.Copyright_LorriVik_g820(builtInMembers, sourceMembers);
     }
@@ -961,7 +961,7 @@ class ObjectManager
             {
                 assembly._g818();
             }
-            Dictionary<string, List<_g266>> baseMembers = MembersByName;
+            Dictionary<string, List<IndexerInfo>> baseMembers = MembersByName;
             foreach (TypeCatalog assembly in pendingCatalogs) 
             {
                 // Null is passed for the own-member table here, unlike in _g132. During background
@@ -1016,11 +1016,11 @@ class ObjectManager
     /// </summary>
     internal List<IndexerRecord> GetIndexers(string typeName)
     {
-        List<_g266> indexers = GetMembersOf(typeName);
+        List<IndexerInfo> indexers = GetMembersOf(typeName);
         if (indexers == null)
             return null;
         List<IndexerRecord> records = new List<IndexerRecord>();
-        foreach (_g266 indexer in indexers)
+        foreach (IndexerInfo indexer in indexers)
             records.Add(new IndexerRecord(indexer._g267, indexer._g268, indexer._g269, indexer._g272, typeName, indexer._g271, false));
         return records;
     }

@@ -62,11 +62,11 @@ class ObjectManagerBase
     /// Merged map built fresh on each read. When two catalogs share a key, the earlier catalog's
     /// list is kept and the later one is dropped.
     /// </summary>
-    internal Dictionary<string, List<_g266>> MembersByName
+    internal Dictionary<string, List<IndexerInfo>> MembersByName
     {
         get
         {
-            var result = new Dictionary<string, List<_g266>>();
+            var result = new Dictionary<string, List<IndexerInfo>>();
             foreach (TypeCatalog item in catalogs)
             {
                 foreach (string key in item.IndexersByType.Keys)
@@ -127,11 +127,11 @@ class ObjectManagerBase
         return false;
     }
 
-    internal List<_g266> GetMembers(string code, string memberName)
+    internal List<IndexerInfo> GetMembers(string code, string memberName)
     {
         foreach (TypeCatalog item in catalogs)
         {
-            List<_g266> value = item._g77(code, memberName);
+            List<IndexerInfo> value = item._g77(code, memberName);
             if (value is not null)
                 return value;
         }
@@ -143,12 +143,12 @@ class ObjectManagerBase
     /// Tries the remembered catalog first. If that catalog has no members for the name, no other
     /// catalog is tried and null is returned.
     /// </summary>
-    internal List<_g266> GetMembersOf(string name)
+    internal List<IndexerInfo> GetMembersOf(string name)
     {
         TypeCatalog catalog = FindCatalog(name);
         if (catalog is not null)
         {
-            List<_g266> value = catalog._g78(name);
+            List<IndexerInfo> value = catalog._g78(name);
             if (value is not null)
                 return value;
         }
@@ -156,7 +156,7 @@ class ObjectManagerBase
         {
             foreach (TypeCatalog item in catalogs)
             {
-                List<_g266> value = item._g78(name);
+                List<IndexerInfo> value = item._g78(name);
                 if (value is not null)
                 {
                     RememberCatalog(name, item);

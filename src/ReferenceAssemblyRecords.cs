@@ -173,7 +173,7 @@ internal class Copyright_LorriVik_g805
 /// An indexed property of a type: its name, the fewest and most arguments it takes, its type and
 /// which type parameter that type is (-1 for none).
 /// </summary>
-internal class _g266
+internal class IndexerInfo
 {
 	internal string _g267;
 	internal int _g268;
@@ -189,7 +189,7 @@ internal class _g266
 	/// </summary>
 	internal bool _g271;
 
-	internal _g266(string name, int minimumCount, int maximumCount, string typeName, int genericParameterIndex, bool hasParamArray, bool isDefault)
+	internal IndexerInfo(string name, int minimumCount, int maximumCount, string typeName, int genericParameterIndex, bool hasParamArray, bool isDefault)
 	{
 		_g267 = name;
 		_g268 = minimumCount;

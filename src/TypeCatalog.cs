@@ -51,7 +51,7 @@ internal class TypeCatalog : TypeCatalogBase
 	}
 
 
-	internal void Copyright_LorriVik_g820(Dictionary<string, List<_g266>> conversions, Dictionary<string, List<_g266>> extraConversions)
+	internal void Copyright_LorriVik_g820(Dictionary<string, List<IndexerInfo>> conversions, Dictionary<string, List<IndexerInfo>> extraConversions)
 	{
 		Copyright_LorriVik_g820(AddTypeMembers, conversions, extraConversions);
 	}
@@ -306,7 +306,7 @@ internal class TypeCatalog : TypeCatalogBase
 	}
 
 
-	private void AddTypeMembers(Type type, Copyright_LorriVik_g1920 typeInfo, string name, string fullName, Type[] typeParameters, int genericCount, TypeCatalogBase.Copyright_LorriVik_g810 kind, Dictionary<string, List<_g266>> conversions, Dictionary<string, List<_g266>> extraConversions, bool skipRecording)
+	private void AddTypeMembers(Type type, Copyright_LorriVik_g1920 typeInfo, string name, string fullName, Type[] typeParameters, int genericCount, TypeCatalogBase.Copyright_LorriVik_g810 kind, Dictionary<string, List<IndexerInfo>> conversions, Dictionary<string, List<IndexerInfo>> extraConversions, bool skipRecording)
 	{
 		if (type.IsGenericType && !(_g812 && type.FullName == "System.Collections.Generic.IEnumerable`1") && FrameworkTypeInfo.ImplementsGenericICollection(type))
 		{
@@ -406,10 +406,10 @@ internal class TypeCatalog : TypeCatalogBase
 				// types, and never for String-typed properties or for the SystemString kind.
 				if (kind != TypeCatalogBase.Copyright_LorriVik_g810.SystemString && !propertyInfo.PropertyType.IsArray && !type.IsValueType && typeName != "System.String")
 				{
-					List<_g266> list;
+					List<IndexerInfo> list;
 					if (conversions != null && conversions.TryGetValue(typeName, out list))
 					{
-						foreach (_g266 item2 in list)
+						foreach (IndexerInfo item2 in list)
 						{
 							CollectionExtensions.AddToList(_propertyConversions, new _g1723(memberName, item2._g267, item2._g268, item2._g271, isStatic, fullName, type.IsGenericType), memberName);
 						}
@@ -419,7 +419,7 @@ internal class TypeCatalog : TypeCatalogBase
 					// identifier list from either table simply adds nothing.
 					if (!_g812 && extraConversions != null && extraConversions.TryGetValue(typeName, out list))
 					{
-						foreach (_g266 item2 in list)
+						foreach (IndexerInfo item2 in list)
 						{
 							CollectionExtensions.AddToList(_propertyConversions, new _g1723(memberName, item2._g267, item2._g268, item2._g271, isStatic, fullName, type.IsGenericType), memberName);
 						}

@@ -35,7 +35,7 @@ internal class TypeCatalogBase
 	private System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<string>> primaryClassNames = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<string>>();
 	private System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<string>> secondaryClassNames = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<string>>();
 
-	private System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<_g266>> indexersByType = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<_g266>>();
+	private System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<IndexerInfo>> indexersByType = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<IndexerInfo>>();
 	private System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<string>> indexedTypesByNamespace = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<string>>();
 	private System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<AssemblyMember>> membersByName = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<AssemblyMember>>();
 
@@ -288,13 +288,13 @@ internal class TypeCatalogBase
 			typesExtracted = true;
 	}
 
-	protected delegate void _g819(Type type, Copyright_LorriVik_g1920 typeInfo, string namespaceName, string typeName, Type[] typeParameters, int genericParameterCount, Copyright_LorriVik_g810 specialType, Dictionary<string, List<_g266>> firstIndexers, Dictionary<string, List<_g266>> secondIndexers, bool fromBaseInterface);
+	protected delegate void _g819(Type type, Copyright_LorriVik_g1920 typeInfo, string namespaceName, string typeName, Type[] typeParameters, int genericParameterCount, Copyright_LorriVik_g810 specialType, Dictionary<string, List<IndexerInfo>> firstIndexers, Dictionary<string, List<IndexerInfo>> secondIndexers, bool fromBaseInterface);
 
 	/// <summary>
 	/// Runs the member handler on every exported type. It uses the same skip and cancel rules as
 	/// _g818, so _g818 must run first: the type info passed in comes from the tables it fills.
 	/// </summary>
-	protected void Copyright_LorriVik_g820(_g819 memberHandler, Dictionary<string, List<_g266>> firstIndexers, Dictionary<string, List<_g266>> secondIndexers)
+	protected void Copyright_LorriVik_g820(_g819 memberHandler, Dictionary<string, List<IndexerInfo>> firstIndexers, Dictionary<string, List<IndexerInfo>> secondIndexers)
 	{
 		try
 		{
@@ -771,7 +771,7 @@ internal class TypeCatalogBase
 					// _g76 and _g77 can gate on the namespace.
 					if (!indexersByType.ContainsKey(typeName))
 					{
-						indexersByType.Add(typeName, new List<_g266>());
+						indexersByType.Add(typeName, new List<IndexerInfo>());
 
 						if (!indexedTypesByNamespace.ContainsKey(namespaceName))
 							indexedTypesByNamespace.Add(namespaceName, new List<string>());
@@ -779,7 +779,7 @@ internal class TypeCatalogBase
 						indexedTypesByNamespace[namespaceName].Add(typeName);
 					}
 
-					indexersByType[typeName].Add(new _g266(indexProperty.Name, parameters.Length, parameters.Length, normalizedType, indexProperty.PropertyType.IsGenericParameter ? indexProperty.PropertyType.GenericParameterPosition : -1, lastParamHasParamsAttribute, false));
+					indexersByType[typeName].Add(new IndexerInfo(indexProperty.Name, parameters.Length, parameters.Length, normalizedType, indexProperty.PropertyType.IsGenericParameter ? indexProperty.PropertyType.GenericParameterPosition : -1, lastParamHasParamsAttribute, false));
 
 					// Stop once there are as many indexers as default members,
 					// unless member names are lower-cased:
@@ -801,7 +801,7 @@ internal class TypeCatalogBase
 
 						if (!indexersByType.ContainsKey(typeName))
 						{
-							indexersByType.Add(typeName, new List<_g266>());
+							indexersByType.Add(typeName, new List<IndexerInfo>());
 
 							if (!indexedTypesByNamespace.ContainsKey(namespaceName))
 								indexedTypesByNamespace.Add(namespaceName, new List<string>());
@@ -809,7 +809,7 @@ internal class TypeCatalogBase
 							indexedTypesByNamespace[namespaceName].Add(typeName);
 						}
 
-						indexersByType[typeName].Add(new _g266(indexProperty.Name, 1, 1, normalizedType, indexProperty.PropertyType.IsGenericParameter ? indexProperty.PropertyType.GenericParameterPosition : -1, false, true));
+						indexersByType[typeName].Add(new IndexerInfo(indexProperty.Name, 1, 1, normalizedType, indexProperty.PropertyType.IsGenericParameter ? indexProperty.PropertyType.GenericParameterPosition : -1, false, true));
 						break;
 					}
 				}
@@ -834,7 +834,7 @@ internal class TypeCatalogBase
 		return false;
 	}
 
-	internal List<_g266> _g77(string typeName, string namespaceName)
+	internal List<IndexerInfo> _g77(string typeName, string namespaceName)
 	{
 		if (indexedTypesByNamespace.ContainsKey(namespaceName) == false)
 			return null;
@@ -846,7 +846,7 @@ internal class TypeCatalogBase
 	/// The indexers found in this assembly, keyed by type name; the catalogs of a cache pass them
 	/// to one another when they link inherited members.
 	/// </summary>
-	internal Dictionary<string, List<_g266>> IndexersByType
+	internal Dictionary<string, List<IndexerInfo>> IndexersByType
 	{
 		get
 		{
@@ -854,9 +854,9 @@ internal class TypeCatalogBase
 		}
 	}
 
-	internal List<_g266> _g78(string typeName)
+	internal List<IndexerInfo> _g78(string typeName)
 	{
-		if (indexersByType.TryGetValue(typeName, out List<_g266> value) == true)
+		if (indexersByType.TryGetValue(typeName, out List<IndexerInfo> value) == true)
 		{
 			return value;
 		}
@@ -865,7 +865,7 @@ internal class TypeCatalogBase
 
 	protected string _g832(string typeName)
 	{
-		if (indexersByType.TryGetValue(typeName, out List<_g266> value) == true)
+		if (indexersByType.TryGetValue(typeName, out List<IndexerInfo> value) == true)
 		{
 			// Uses the first indexer only. The list always has at least one entry, since a key is
 			// only added together with an indexer.
@@ -874,7 +874,7 @@ internal class TypeCatalogBase
 		return "";
 	}
 
-	internal Dictionary<string, List<_g266>> _g69 => indexersByType;
+	internal Dictionary<string, List<IndexerInfo>> _g69 => indexersByType;
 
 	protected void _g833(string className, string namespaceName)
 	{

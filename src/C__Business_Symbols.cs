@@ -15,13 +15,13 @@ internal class Copyright_LorriVik_g1920 : ITypeTraits
 	/// </summary>
 	internal Copyright_LorriVik_g1920 _g1921;
 
-	internal HashSet<ExternalTypeInfo> _g1922;
+	internal HashSet<External_Symbol> _g1922;
 
 	internal List<_g851> _g847 = new List<_g851>();
 
 	internal List<string> _g848 = new List<string>();
 
-	internal Copyright_LorriVik_g1920(string name, int number_of_type_parameters, Copyright_LorriVik_g1920 type_parameter_owner, HashSet<ExternalTypeInfo> types_to_add)
+	internal Copyright_LorriVik_g1920(string name, int number_of_type_parameters, Copyright_LorriVik_g1920 type_parameter_owner, HashSet<External_Symbol> types_to_add)
 	{
 		_g803 = name;
 		_g804 = number_of_type_parameters;
@@ -54,13 +54,13 @@ internal class Copyright_LorriVik_g1920 : ITypeTraits
 /// Symbol for a referenced type outside the converted program; it has only a name and a
 /// type-parameter count.
 /// </summary>
-internal class ExternalTypeInfo : ITypeTraits
+internal class External_Symbol : ITypeTraits
 {
 	internal string _g803;
 
 	internal int _g804;
 
-	internal ExternalTypeInfo(string name, int number_of_type_parameters)
+	internal External_Symbol(string name, int number_of_type_parameters)
 	{
 		_g803 = name;
 		_g804 = number_of_type_parameters;
@@ -86,7 +86,7 @@ internal class ExternalTypeInfo : ITypeTraits
 	// holds each name and arity once.
 	public override bool Equals(object obj)
 	{
-		ExternalTypeInfo other = obj as ExternalTypeInfo;
+		External_Symbol other = obj as External_Symbol;
 		return other != null && other._g803 == _g803 && other._g804 == _g804;
 	}
 

@@ -343,11 +343,11 @@ class ObjectManagerBase
         return false;
     }
 
-    internal HashSet<ExternalTypeInfo> GetOverloads(string code, int argumentCount)
+    internal HashSet<External_Symbol> GetOverloads(string code, int argumentCount)
     {
         foreach (TypeCatalog item in catalogs)
         {
-            HashSet<ExternalTypeInfo> hashset = item._g91(code, argumentCount);
+            HashSet<External_Symbol> hashset = item._g91(code, argumentCount);
             if (hashset is not null)
                 return hashset;
         }

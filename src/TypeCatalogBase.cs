@@ -603,13 +603,13 @@ internal class TypeCatalogBase
 		if (typesByNamespace.ContainsKey(namespaceName) == false)
 			typesByNamespace.Add(namespaceName, new List<Copyright_LorriVik_g1920>());
 
-		HashSet<ExternalTypeInfo> implementedOrDerivedFrom;
+		HashSet<External_Symbol> implementedOrDerivedFrom;
 		// An empty interface array is stored as null, the same as no interfaces.
 		if (interfaces == null || interfaces.Length == 0)
 			implementedOrDerivedFrom = null;
 		else
 		{
-			implementedOrDerivedFrom = new HashSet<ExternalTypeInfo>();
+			implementedOrDerivedFrom = new HashSet<External_Symbol>();
 			foreach (Type j in interfaces)
 			{
 				int genericTypeParameters;
@@ -620,7 +620,7 @@ internal class TypeCatalogBase
 
 				FrameworkTypeInfo.GetTypeNames(j, out string declaredNamespace, out string interfaceName);
 
-				implementedOrDerivedFrom.Add(new ExternalTypeInfo(interfaceName, genericTypeParameters));
+				implementedOrDerivedFrom.Add(new External_Symbol(interfaceName, genericTypeParameters));
 			}
 		}
 
@@ -645,7 +645,7 @@ internal class TypeCatalogBase
 		typesByNamespace[namespaceName].Add(new Copyright_LorriVik_g1920(typeName, genericParameterCount, derivedFromType, implementedOrDerivedFrom));
 	}
 
-	internal HashSet<ExternalTypeInfo> _g91(string typeName, int genericParameterCount)
+	internal HashSet<External_Symbol> _g91(string typeName, int genericParameterCount)
 	{
 		var info = FindType(typeName, genericParameterCount);
 		return info?._g1922;

@@ -1,6 +1,6 @@
 // Records of the conversion engine (version A) that no file of the first commit holds, written
 // from their callers: the parameter record ConvertedParameter (ParameterListParser, GlobalVars,
-// LineConversion, the delegate record DelegateInfo) and the static-member record _g851 (the type readers
+// LineConversion, the delegate record EnumTypeInfo) and the static-member record _g851 (the type readers
 // and LineRewriter's qualifier rewrite).
 
 /// <summary>

@@ -18,8 +18,8 @@ internal static class CodeDetailsPass
     private static List<DeclarationInfo> moduleClasses = new List<DeclarationInfo>();
     private static List<DeclarationInfo> moduleMethods = new List<DeclarationInfo>();
     private static List<DeclarationInfo> moduleFields = new List<DeclarationInfo>();
-    private static Dictionary<string, List<DelegateInfo>> delegatesByName = new Dictionary<string, List<DelegateInfo>>();
-    private static Dictionary<string, List<DelegateInfo>> privateDelegatesByScope = new Dictionary<string, List<DelegateInfo>>();
+    private static Dictionary<string, List<EnumTypeInfo>> delegatesByName = new Dictionary<string, List<EnumTypeInfo>>();
+    private static Dictionary<string, List<EnumTypeInfo>> privateDelegatesByScope = new Dictionary<string, List<EnumTypeInfo>>();
     private static HashSet<string> delegateScopes = new HashSet<string>();
     private static Dictionary<string, List<MemberDefinition>> eventsByScope = new Dictionary<string, List<MemberDefinition>>();
     private static List<MemberDefinition> nonPrivateEvents = new List<MemberDefinition>();
@@ -91,7 +91,7 @@ internal static class CodeDetailsPass
     /// Private delegates in the current scope are searched before the global table. A private
     /// delegate therefore hides a global one with the same name and arity.
     /// </summary>
-    private static DelegateInfo FindDelegate(string name, int typeParameterCount)
+    private static EnumTypeInfo FindDelegate(string name, int typeParameterCount)
     {
         string nameKey = GlobalMembers.GetLastMemberName(name);
         if (privateDelegatesByScope.Count > 0)
@@ -99,7 +99,7 @@ internal static class CodeDetailsPass
             string currentScope = PreprocessDirectiveStack.TypeAndNamespaceNesting;
             if (privateDelegatesByScope.ContainsKey(currentScope))
             {
-                DelegateInfo found = TypeInference.FindType<DelegateInfo>(name, typeParameterCount, privateDelegatesByScope[currentScope]);
+                EnumTypeInfo found = TypeInference.FindType<EnumTypeInfo>(name, typeParameterCount, privateDelegatesByScope[currentScope]);
                 if (found != null)
                 {
                     return found;
@@ -108,7 +108,7 @@ internal static class CodeDetailsPass
         }
         if (delegatesByName.ContainsKey(nameKey))
         {
-            DelegateInfo found = TypeInference.FindType<DelegateInfo>(name, typeParameterCount, delegatesByName[nameKey]);
+            EnumTypeInfo found = TypeInference.FindType<EnumTypeInfo>(name, typeParameterCount, delegatesByName[nameKey]);
             if (found != null)
             {
                 return found;
@@ -123,7 +123,7 @@ internal static class CodeDetailsPass
     }
     internal static bool IsDelegate(string name, int typeParameterCount, out string fullName)
     {
-        DelegateInfo found = FindDelegate(name, typeParameterCount);
+        EnumTypeInfo found = FindDelegate(name, typeParameterCount);
         if (found != null)
         {
             fullName = found._g803;
@@ -135,7 +135,7 @@ internal static class CodeDetailsPass
             return false;
         }
     }
-    internal static DelegateInfo GetDelegate(string name, int typeParameterCount)
+    internal static EnumTypeInfo GetDelegate(string name, int typeParameterCount)
     {
         return FindDelegate(name, typeParameterCount);
     }
@@ -1260,7 +1260,7 @@ internal static class CodeDetailsPass
                                             ParameterListParser.GetParameterList(line, false, out hasTypeParameters, out typeParameters, out requiredParameterCount, out parameterCount, out parameters, out hasParamArray);
                                             bool hasKeyword = StringFunctions.IndexOfUnqualifiedWord(line, Keywords.Function, 0) > -1;
                                             int delegateTypeParameterCount = PreprocessDirectiveStack.GenericTypeParametersCount;
-                                            DelegateInfo delegateInfo = new DelegateInfo(delegateName, delegateTypeParameterCount, hasKeyword, typeParameters, requiredParameterCount, parameterCount, parameters);
+                                            EnumTypeInfo delegateInfo = new EnumTypeInfo(delegateName, delegateTypeParameterCount, hasKeyword, typeParameters, requiredParameterCount, parameterCount, parameters);
                                             string containingTypeName = PreprocessDirectiveStack.GetTypeName();
                                             // Private delegates are kept per scope and only found
                                             // from that same scope. The other delegates are keyed
@@ -1273,7 +1273,7 @@ internal static class CodeDetailsPass
                                                 string scope = PreprocessDirectiveStack.TypeAndNamespaceNesting;
                                                 if (!privateDelegatesByScope.ContainsKey(scope))
                                                 {
-                                                    privateDelegatesByScope.Add(scope, new List<DelegateInfo>());
+                                                    privateDelegatesByScope.Add(scope, new List<EnumTypeInfo>());
                                                 }
                                                 privateDelegatesByScope[scope].Add(delegateInfo);
                                             }
@@ -1286,7 +1286,7 @@ internal static class CodeDetailsPass
                                                 }
                                                 if (!delegatesByName.ContainsKey(delegateName))
                                                 {
-                                                    delegatesByName.Add(delegateName, new List<DelegateInfo>());
+                                                    delegatesByName.Add(delegateName, new List<EnumTypeInfo>());
                                                 }
                                                 delegatesByName[delegateName].Add(delegateInfo);
                                             }
@@ -2023,7 +2023,7 @@ internal static class CodeDetailsPass
                                             {
                                                 if (delegateKey == declaredDelegateType)
                                                 {
-                                                    foreach (DelegateInfo delegateInfo in delegatesByName[delegateKey])
+                                                    foreach (EnumTypeInfo delegateInfo in delegatesByName[delegateKey])
                                                     {
                                                         if (TypeInference.TypeNamesMatch(declaredDelegateType, delegateInfo._g803))
                                                         {
@@ -2055,7 +2055,7 @@ internal static class CodeDetailsPass
                                             List<ConvertedParameter> parameters;
                                             bool hasParamArray;
                                             ParameterListParser.GetParameterList(line, false, out hasTypeParameters, out typeParameters, out requiredParameterCount, out parameterCount, out parameters, out hasParamArray);
-                                            DelegateInfo eventDelegate = new DelegateInfo(delegateName, 0, false, typeParameters, requiredParameterCount, parameterCount, parameters);
+                                            EnumTypeInfo eventDelegate = new EnumTypeInfo(delegateName, 0, false, typeParameters, requiredParameterCount, parameterCount, parameters);
                                             // An event with an implicit delegate adds that
                                             // delegate to the per-scope table. A non-private one
                                             // also adds it to the global table, so FindDelegate
@@ -2065,7 +2065,7 @@ internal static class CodeDetailsPass
                                                 string scope = PreprocessDirectiveStack.TypeAndNamespaceNesting;
                                                 if (!privateDelegatesByScope.ContainsKey(scope))
                                                 {
-                                                    privateDelegatesByScope.Add(scope, new List<DelegateInfo>());
+                                                    privateDelegatesByScope.Add(scope, new List<EnumTypeInfo>());
                                                 }
                                                 privateDelegatesByScope[scope].Add(eventDelegate);
                                             }
@@ -2078,7 +2078,7 @@ internal static class CodeDetailsPass
                                                 }
                                                 if (!delegatesByName.ContainsKey(delegateName))
                                                 {
-                                                    delegatesByName.Add(delegateName, new List<DelegateInfo>());
+                                                    delegatesByName.Add(delegateName, new List<EnumTypeInfo>());
                                                 }
                                                 delegatesByName[delegateName].Add(eventDelegate);
                                             }

@@ -86,7 +86,7 @@ internal class FunctionDefinition
 		// them.
 		if (this.ReturnType.IsDelegate)
 		{
-			DelegateInfo e = CodeDetailsPass.GetDelegate(ancestorName, InstantCSharp.StaticVars.GetTypeArgumentCount(ancestorArguments));
+			EnumTypeInfo e = CodeDetailsPass.GetDelegate(ancestorName, InstantCSharp.StaticVars.GetTypeArgumentCount(ancestorArguments));
 
 			// A failed lookup leaves AncestorEnum null, so readers must check it before use.
 			if (e != null)

@@ -2,7 +2,7 @@
 /// A delegate declared in the converted code (or an event's implicit delegate), as CodeDetailsPass
 /// records it for later lookup by full name and type parameter count.
 /// </summary>
-internal class DelegateInfo : ITypeTraits
+internal class EnumTypeInfo : ITypeTraits
 {
 	internal string Name;
 	internal string _g803;
@@ -13,7 +13,7 @@ internal class DelegateInfo : ITypeTraits
 	internal int Style;
 	internal System.Collections.Generic.List<ConvertedParameter> Members;
 
-	internal DelegateInfo(string name, int typeParamCount, bool isFlags, string underlyingType, int memberCount, int style, System.Collections.Generic.List<ConvertedParameter> members) : base()
+	internal EnumTypeInfo(string name, int typeParamCount, bool isFlags, string underlyingType, int memberCount, int style, System.Collections.Generic.List<ConvertedParameter> members) : base()
 	{
 		this.Name = name;
 

@@ -417,7 +417,7 @@ internal static class CSharpMethods
         { return true; }
         if (StringFunctions.StartsWithWord(line, "End", false, !trim))
         {
-            if (StringFunctions.StartsWithWord(line, "End If", false, !trim) || StringFunctions.StartsWithWord(line, "End Select", false, !trim) || StringFunctions.StartsWithWord(line, "End With", false, !trim) || StringFunctions.StartsWithWord(line, "End While", false, !trim) || StringFunctions.StartsWithWord(line, "End Using", false, !trim) || StringFunctions.StartsWithWord(line, "End SyncLock", false, !trim))
+            if (StringFunctions.StartsWithWord(line, "End If", false, !trim) || StringFunctions.StartsWithWord(line, "End Select", false, !trim) || StringFunctions.StartsWithWord(line, "End With", false, !trim) || StringFunctions.StartsWithWord(line, "End While", false, !trim) || StringFunctions.StartsWithWord(line, "End Using", false, !trim) || StringFunctions.StartsWithWord(line, "End SyncLock", false, !trim) || StringFunctions.StartsWithWord(line, "End Try", false, !trim))
             { return true; }
         }
         return false;

@@ -128,6 +128,15 @@ public class EngineRulesTests
 		Assert.Equal(Array.IndexOf(cs, "while (i < 10)") - 1, Array.IndexOf(cs, "int n = 0;"));
 	}
 
+	// Loops: End Try closes its Try for the scan of a loop's Dim, so a Dim that its If block ends
+	// unused stays in that block and is not moved before the loop.
+	[Fact]
+	public void LoopDeclarationScanStopsAtTheEndOfItsBlockAfterATry()
+	{
+		string[] cs = Convert("Sub S()\nDim i As Integer\nWhile i < 10\nIf i = 1 Then\nDim n As Integer\nTry\nX()\nCatch\nEnd Try\nEnd If\nIf i = 2 Then\nDim n As Integer\nn = 1\nEnd If\ni += 1\nEnd While\nEnd Sub");
+		Assert.True(Array.IndexOf(cs, "int n = 0;") > Array.IndexOf(cs, "while (i < 10)"));
+	}
+
 	// VB string functions become string members under "Convert String Methods" (on by default);
 	// GoTo is lowercased with that option on or off.
 	[Fact]

@@ -183,6 +183,9 @@ internal static class CSharpMethods
             if (trimmedLine.Length == 0 || Extensions.StartsWithOrdinal(trimmedLine, CommonConverter.CS_COMMENT))
             { continue; }
 
+            string comment;
+            GlobalMembers.SplitTrailingComment(ref trimmedLine, out comment); // remove any code-line end of line comment EOLCCommentPlaceholders
+
             // The end test comes before frame tracking. While a nested lambda frame is open, a
             // closing "End Sub"/"End Function" belongs to it and is not taken as this method's
             // end.

@@ -137,6 +137,15 @@ public class EngineRulesTests
 		Assert.True(Array.IndexOf(cs, "int n = 0;") > Array.IndexOf(cs, "while (i < 10)"));
 	}
 
+	// Method ends: a multi-line lambda whose header line ends in a comment is closed by its own
+	// End Sub, so a late-bound use after it still makes the Object parameter dynamic.
+	[Fact]
+	public void ACommentedLambdaHeaderDoesNotEndTheMethodScan()
+	{
+		string[] cs = Convert("Sub S(o As Object)\nDim a = Sub() ' note\nX()\nEnd Sub\no.Foo()\nEnd Sub");
+		Assert.Contains("public void S(dynamic o)", cs);
+	}
+
 	// VB string functions become string members under "Convert String Methods" (on by default);
 	// GoTo is lowercased with that option on or off.
 	[Fact]

@@ -622,8 +622,9 @@ internal static class CSharpMethods
         }
     }
     /// <summary>
-    /// Unlike FindLine, this matches text against the end-of-line comment taken off the line, not
-    /// the code. Non-Global contexts stop at "End Class" or "End Namespace".
+    /// Unlike FindLine, this matches text against the comment taken off the line, not the code; a
+    /// comment on a line of its own is searched too. Non-Global contexts stop at "End Class" or
+    /// "End Namespace".
     /// </summary>
     internal static bool FindInScope(List<string> lines, string text, DimConversionTypes context, int startIndex, out int foundIndex)
     {
@@ -632,7 +633,7 @@ internal static class CSharpMethods
         for (int i = startIndex; i < lines.Count; i++)
         {
             string trimmedLine = lines[i].Trim();
-            if (trimmedLine.Length == 0 || Extensions.StartsWithOrdinal(trimmedLine, CommonConverter.CS_COMMENT))
+            if (trimmedLine.Length == 0)
             { continue; }
 
             string comment;

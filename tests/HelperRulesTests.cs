@@ -37,6 +37,15 @@ public class HelperRulesTests
 	}
 
 	[Fact]
+	public void CommentSearchFindsACommentOnALineOfItsOwn()
+	{
+		int found;
+		var lines = new System.Collections.Generic.List<string> { "Sub S()", "X()", "// the note", "End Sub" };
+		Assert.True(CSharpMethods.FindInScope(lines, "note", DimConversionTypes.Local, 1, out found));
+		Assert.Equal(2, found);
+	}
+
+	[Fact]
 	public void BracketsMatchAcrossNestingAndSkipQuotedBrackets()
 	{
 		Assert.Equal(14, BracketHelper.FindMatchingClose("f(a(b), \")\", c)", 1, BracketType.Round));

@@ -598,8 +598,8 @@ internal static class GeneralMethods
 	}
 
 	/// <summary>
-	/// Searches only the comment text that _g866 splits off each line. The code of the line is used
-	/// only for the stop checks.
+	/// Searches only the comment text that _g866 splits off each line, a comment on a line of its
+	/// own included. The code of the line is used only for the stop checks.
 	/// </summary>
 	internal static bool FindComment(System.Collections.Generic.List<string> lines, string searchText, _g1317 scope, int startLine, out int foundLine)
 	{
@@ -609,7 +609,7 @@ internal static class GeneralMethods
 		for (int _lineIndex = startLine; _lineIndex < lines.Count; _lineIndex++)
 		{
 			string _trimmedLine = lines[_lineIndex].Trim();
-			if (_trimmedLine.Length == 0 || _g1228._g1232(_trimmedLine, _g1888._g1891))
+			if (_trimmedLine.Length == 0)
 				continue;
 
 			string _comment = "";

@@ -152,6 +152,9 @@ internal static class GeneralMethods
 			if (_trimmedLine.Length == 0 || _g1228._g1232(_trimmedLine, _g1888._g1891))
 				continue;
 
+			string _comment = "";
+			_g844._g866(ref _trimmedLine, out _comment);
+
 			// The member-end test uses the lambda state from the lines before, so a line that
 			// closes a lambda is still seen as inside it.
 			if (IsMemberEnd(_trimmedLine, _lambdaBlocks != null)) //Stop if you find the end of a member outside of a multiline lambda block.

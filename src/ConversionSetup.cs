@@ -127,13 +127,13 @@ internal static class ConversionSetup
 			return;
 		}
 		attributes += "]";
+		// Literals are protected before the "&" and operator rewrites, so those passes leave text
+		// inside quotes alone; restoring comes last.
+		StringLiteralStore.ProtectStrings(ref attributes, false);
 		// Hex "&H" must become "0X" before the general "&" rewrite, or it would turn into "+H".
 		TextReplacer.ReplaceText(ref attributes, "&H", "0X", true, true, false);
 		TextReplacer.ReplaceText(ref attributes, "&", "+", true);
 		OperatorConverter.ConvertOperators(ref attributes, false);
-		// Literals are protected only after the "&" and operator rewrites, so those passes also
-		// touch text inside quotes; restoring comes last.
-		StringLiteralStore.ProtectStrings(ref attributes, false);
 		if (ConversionOptions.ConvertMyNamespace)
 		{
 			MyNamespaceConverter.Convert(ref attributes, "");

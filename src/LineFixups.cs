@@ -289,9 +289,9 @@ internal static partial class LineFixups
 		int index = -1;
 		while ((index = StringFunctions.IndexOfInCode(line, IntDivMarker, index + 1, false, true)) > -1)
 		{
-			// A marker directly followed by '=' is the compound form. It is skipped here and left
-			// for RestoreIntegerDivision.
-			if (!(index + 1 < line.Length && StringFunctions.CharAt(line, index + 1) == '='))
+			// A marker followed by '=' is the compound form. It is skipped here and left for
+			// RestoreIntegerDivision.
+			if (!(index + IntDivMarker.Length < line.Length && StringFunctions.NextNonWhitespaceChar(line, index + IntDivMarker.Length) == '='))
 			{
 				string leftOperand = GlobalMembers.GetLastExpression(line, index, OperatorPrecedence.None).Trim();
 				if (leftOperand.Length > 0)

@@ -233,7 +233,7 @@ internal static partial class LineRewriter
 		while ((indexOfTatIntegerDiv = StringFunctions.IndexOfInCode(statement, LineRewriter.DorbevoIntegerDivision, indexOfTatIntegerDiv + 1, false, true, false)) > -1)
 		{
 			// A marker followed by '=' is a compound assignment and is left alone.
-			if (indexOfTatIntegerDiv + 1 >= statement.Length || StringFunctions.NextNonWhitespaceChar(statement, indexOfTatIntegerDiv + 1) != '=')
+			if (indexOfTatIntegerDiv + LineRewriter.DorbevoIntegerDivision.Length >= statement.Length || StringFunctions.NextNonWhitespaceChar(statement, indexOfTatIntegerDiv + LineRewriter.DorbevoIntegerDivision.Length) != '=')
 			{
 				string leftOperand = GlobalMembers.GetLastExpression(statement, indexOfTatIntegerDiv, OperatorPrecedence.None).Trim();
 				if (leftOperand.Length > 0)

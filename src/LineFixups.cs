@@ -301,8 +301,8 @@ internal static partial class LineFixups
 					{
 						if (!TypeInference.IsIntegralExpression(leftOperand) || !TypeInference.IsIntegralExpression(rightOperand))
 						{
-							int leftStart = Extensions.LastIndexOfOrdinal(line, leftOperand, index);
-							int rightStart = Extensions.IndexOfOrdinal(line, rightOperand, index);
+							int leftStart = Extensions.LastIndexOfOrdinal(line, leftOperand, index - 1);
+							int rightStart = Extensions.IndexOfOrdinal(line, rightOperand, index + IntDivMarker.Length);
 							int rightEnd = rightStart + rightOperand.Length;
 							line = line.Insert(rightEnd, ")");
 							line = line.Insert(leftStart, "System.Math" + ".Truncate(");

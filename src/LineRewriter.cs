@@ -265,8 +265,8 @@ internal static partial class LineRewriter
 						bool rightIsDecimalOrFloatingPoint = !rightIsConvertible || originalRightType == PrimitiveType.Double || originalRightType == PrimitiveType.Float || originalRightType == PrimitiveType.Decimal;
 						if (leftIsDecimalOrFloatingPoint || rightIsDecimalOrFloatingPoint)
 						{
-							int start = Extensions.LastIndexOfOrdinal(statement, leftOperand, indexOfTatIntegerDiv);
-							int stop = Extensions.IndexOfOrdinal(statement, rightOperand, indexOfTatIntegerDiv);
+							int start = Extensions.LastIndexOfOrdinal(statement, leftOperand, indexOfTatIntegerDiv - 1);
+							int stop = Extensions.IndexOfOrdinal(statement, rightOperand, indexOfTatIntegerDiv + LineRewriter.DorbevoIntegerDivision.Length);
 							int end = stop + rightOperand.Length;
 							string replacement = (leftIsDecimalOrFloatingPoint ? "System.Convert.ToInt32(" + GlobalMembers.StripOuterParentheses(leftOperand) + ")" : leftOperand) + " " + LineRewriter.DorbevoIntegerDivision + " " + (rightIsDecimalOrFloatingPoint ? "System.Convert.ToInt32(" + GlobalMembers.StripOuterParentheses(rightOperand) + ")" : rightOperand);
 

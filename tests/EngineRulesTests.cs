@@ -242,6 +242,15 @@ public class EngineRulesTests
 		Assert.Contains("x = Convert.ToInt32(d) / 2;", cs);
 	}
 
+	// Integer division: an operand whose text is also in the division marker (b, D) is still
+	// found beside the operator, so the line is not garbled.
+	[Fact]
+	public void IntegerDivisionOperandsAreFoundBesideTheOperator()
+	{
+		string[] cs = Convert("Sub T(b As Integer)\n\tDim D As Double = 7.5\n\tDim x As Integer = 0\n\tx = D \\ b\nEnd Sub");
+		Assert.Contains("x = Convert.ToInt32(D) / b;", cs);
+	}
+
 	// Self-assignments fold into a compound operator only where the order of operations stays:
 	// x And a Or b is (x & a) | b, not x & (a | b).
 	[Fact]

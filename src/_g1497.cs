@@ -1169,12 +1169,12 @@ internal static class _g1497
 						if (quickLine.IndexOf('\\') > -1)
 						{
 							int opIndex = StringFunctions.IndexOfInCode(quickLine, "\\=", 0, false, true, false);
-							// Compound integer division is expanded. For example, "a \= b" becomes
-							// "a = a \ b". This is skipped on operator overload lines.
+							// Compound integer division is expanded. For example, "a \= b + 1" becomes
+							// "a = a \ (b + 1)". This is skipped on operator overload lines.
 							if (opIndex > -1 && StringFunctions.IndexOfInCode(quickLine, Keywords.Operator + " \\", 0) == -1 && StringFunctions.IndexOfInCode(quickLine, Keywords.Operator + "\\", 0) == -1)
 							{
 								string rightPart2 = GlobalMembers.GetLastExpression(quickLine, opIndex, OperatorPrecedence.None).Trim();
-								StringFunctions.ReplaceAt(ref quickLine, opIndex, "\\=".Length, " = " + rightPart2 + " \\ ");
+								StringFunctions.ReplaceAt(ref quickLine, opIndex, quickLine.Length - opIndex, " = " + rightPart2 + " \\ (" + quickLine.Substring(opIndex + "\\=".Length).Trim() + ")");
 								StringFunctions.CollapseSpaces(ref quickLine);
 							}
 						}
@@ -1185,13 +1185,13 @@ internal static class _g1497
 							bool setStatement = StringFunctions.IndexOfInCode(quickLine, Keywords.Operator + " ^", 0) > -1 || StringFunctions.IndexOfInCode(quickLine, Keywords.Operator + "^", 0) > -1;
 							if (!setStatement)
 							{
-								// Same as above for "^=": "a ^= 2" becomes "a = a ^ 2", and then
+								// Same as above for "^=": "a ^= 2" becomes "a = a ^ (2)", and then
 								// '^' becomes a System.Math.Pow call.
 								int opIndex = StringFunctions.IndexOfInCode(quickLine, "^=", 0, false, true, false);
 								if (opIndex > -1)
 								{
 									string rightPart = GlobalMembers.GetLastExpression(quickLine, opIndex, OperatorPrecedence.None).Trim();
-									StringFunctions.ReplaceAt(ref quickLine, opIndex, "^=".Length, " = " + rightPart + " ^ ");
+									StringFunctions.ReplaceAt(ref quickLine, opIndex, quickLine.Length - opIndex, " = " + rightPart + " ^ (" + quickLine.Substring(opIndex + "^=".Length).Trim() + ")");
 									StringFunctions.CollapseSpaces(ref quickLine);
 								}
 								DorbevoObjectConversionAssistant.ConvertOperatorToCall(ref quickLine, "^", "System.Math.Pow", "", true, Keywords.Operator);

@@ -251,6 +251,15 @@ public class EngineRulesTests
 		Assert.Contains("x = Convert.ToInt32(D) / b;", cs);
 	}
 
+	// Compound \= and ^= take the whole right side as the one operand: x ^= b + 1 is x ^ (b + 1).
+	[Fact]
+	public void CompoundIntegerDivisionAndPowerKeepTheRightSideTogether()
+	{
+		string[] cs = Convert("Sub T(b As Integer)\n\tDim x As Integer = 7\n\tDim y As Double = 2\n\tx \\= b + 1\n\ty ^= b + 1\nEnd Sub");
+		Assert.Contains("x = x / (b + 1);", cs);
+		Assert.Contains("y = Math.Pow(y, b + 1);", cs);
+	}
+
 	// Self-assignments fold into a compound operator only where the order of operations stays:
 	// x And a Or b is (x & a) | b, not x & (a | b).
 	[Fact]

@@ -1041,7 +1041,7 @@ internal static class DorbevoTempSpecialIfOperator
                                         ConvertConcatenation(ref line);
                                         if (_g1228._g1236(line, '\\') > -1)
                                         {
-                                            // "x \\= y" becomes "x = x \\ y". This is skipped for
+                                            // "x \\= y + 1" becomes "x = x \\ (y + 1)". This is skipped for
                                             // operator overloads of '\\'.
                                             int operatorIndex = _g1238._g1274(line, "\\=", 0, false, true);
                                             if (operatorIndex > -1)
@@ -1049,7 +1049,7 @@ internal static class DorbevoTempSpecialIfOperator
                                                 if (_g1238._g1274(line, _g2057._g2186 + " \\", 0) == -1 && _g1238._g1274(line, _g2057._g2186 + "\\", 0) == -1)
                                                 {
                                                     string target = _g844._g879(line, operatorIndex, _g843.None).Trim();
-                                                    _g1238._g1266(ref line, operatorIndex, 2, " = " + target + " \\ ");
+                                                    _g1238._g1266(ref line, operatorIndex, line.Length - operatorIndex, " = " + target + " \\ (" + line.Substring(operatorIndex + 2).Trim() + ")");
                                                     _g1238._g1277(ref line);
                                                 }
                                             }
@@ -1063,7 +1063,7 @@ internal static class DorbevoTempSpecialIfOperator
                                                 if (operatorIndex > -1)
                                                 {
                                                     string target = _g844._g879(line, operatorIndex, _g843.None).Trim();
-                                                    _g1238._g1266(ref line, operatorIndex, 2, " = " + target + " ^ ");
+                                                    _g1238._g1266(ref line, operatorIndex, line.Length - operatorIndex, " = " + target + " ^ (" + line.Substring(operatorIndex + 2).Trim() + ")");
                                                     _g1238._g1277(ref line);
                                                 }
                                                 // '^' becomes a Math.Pow call. An overloaded '^'

@@ -1210,7 +1210,9 @@ internal static class PropertyConversion
 				{
 					if (found + 1 < line.Length && line[found + 1] == '=')
 					{
+						int rewrittenFound = line.Substring(0, found).TrimEnd().Length + " = ".Length + leftOperand.Trim().Length + 1;
 						line = line.Substring(0, found).TrimEnd() + " = " + leftOperand.Trim() + " " + operatorText + " " + line.Substring(found + 2).TrimStart();
+						found = rewrittenFound;
 					}
 					string rightOperand;
 					if (operatorText == "^")

@@ -1635,7 +1635,7 @@ internal static partial class CodeConverter
 														{
 															// A remaining "Date." member access is pointed at
 															// the framework type.
-															StringFunctions.ReplaceUnqualifiedWord(ref line, "Date.", "System.Convert.DateTime.", false);
+															StringFunctions.ReplaceUnqualifiedWord(ref line, "Date.", "System.DateTime.", false);
 														}
 
 														if (!isDeclarationHeader)

@@ -164,7 +164,7 @@ internal static partial class CodeConverter
 					// every longer closing form has failed to match.
 					if (StringFunctions.EqualsIgnoreCase(trimmed, Keywords.End))
 					{
-						line = StringFunctions.GetLeadingWhitespace(line) + "System.Environment.Exit(1)";
+						line = StringFunctions.GetLeadingWhitespace(line) + "System.Environment.Exit(0)";
 						return;
 					}
 				}

@@ -108,6 +108,14 @@ public class EngineRulesTests
 		Assert.Contains("ExitLabel1: ;", cs);
 	}
 
+	// End stops the program as a normal end, with exit code 0.
+	[Fact]
+	public void EndStatementExitsWithCodeZero()
+	{
+		string[] cs = Convert("Sub T()\n\tEnd\nEnd Sub");
+		Assert.Contains("System.Environment.Exit(0);", cs);
+	}
+
 	// On Error GoTo: a label set twice is one case of the catch's switch, and a method after a
 	// parameterized property is scanned to its own end, so it gets no try for a later handler.
 	[Fact]

@@ -109,7 +109,7 @@ static partial class _g1921 {
 																				// needsTerminator is left as the caller passed it,
 																				// because this output is a statement and not a
 																				// brace.
-																				line = _g1238.Copyright_LorriVik_g1245(line) + "System.Environment.Exit(1)";
+																				line = _g1238.Copyright_LorriVik_g1245(line) + "System.Environment.Exit(0)";
 																				return;
 																			}
 																		}

@@ -283,7 +283,7 @@ internal class z_a41
         else if (upStr == z_a292.z_a336.ToUpper())
         {
             z_a248.z_a273(ref line, z_a292.z_a336,
-                        "System.Environment.Exit(1)");
+                        "System.Environment.Exit(0)");
         }
         else if (upStr == z_a292.z_a419.ToUpper())
         {

@@ -289,9 +289,9 @@ internal static partial class LineFixups
 		int index = -1;
 		while ((index = StringFunctions.IndexOfInCode(line, IntDivMarker, index + 1, false, true)) > -1)
 		{
-			// A marker directly followed by '=' is the compound form. It is skipped here and left
-			// for RestoreIntegerDivision.
-			if (!(index + 1 < line.Length && StringFunctions.CharAt(line, index + 1) == '='))
+			// A marker followed by '=' is the compound form. It is skipped here and left for
+			// RestoreIntegerDivision.
+			if (!(index + IntDivMarker.Length < line.Length && StringFunctions.NextNonWhitespaceChar(line, index + IntDivMarker.Length) == '='))
 			{
 				string leftOperand = GlobalMembers.GetLastExpression(line, index, OperatorPrecedence.None).Trim();
 				if (leftOperand.Length > 0)
@@ -301,8 +301,8 @@ internal static partial class LineFixups
 					{
 						if (!TypeInference.IsIntegralExpression(leftOperand) || !TypeInference.IsIntegralExpression(rightOperand))
 						{
-							int leftStart = Extensions.LastIndexOfOrdinal(line, leftOperand, index);
-							int rightStart = Extensions.IndexOfOrdinal(line, rightOperand, index);
+							int leftStart = Extensions.LastIndexOfOrdinal(line, leftOperand, index - 1);
+							int rightStart = Extensions.IndexOfOrdinal(line, rightOperand, index + IntDivMarker.Length);
 							int rightEnd = rightStart + rightOperand.Length;
 							line = line.Insert(rightEnd, ")");
 							line = line.Insert(leftStart, "System.Math" + ".Truncate(");

@@ -233,7 +233,7 @@ internal static partial class LineRewriter
 		while ((indexOfTatIntegerDiv = StringFunctions.IndexOfInCode(statement, LineRewriter.DorbevoIntegerDivision, indexOfTatIntegerDiv + 1, false, true, false)) > -1)
 		{
 			// A marker followed by '=' is a compound assignment and is left alone.
-			if (indexOfTatIntegerDiv + 1 >= statement.Length || StringFunctions.NextNonWhitespaceChar(statement, indexOfTatIntegerDiv + 1) != '=')
+			if (indexOfTatIntegerDiv + LineRewriter.DorbevoIntegerDivision.Length >= statement.Length || StringFunctions.NextNonWhitespaceChar(statement, indexOfTatIntegerDiv + LineRewriter.DorbevoIntegerDivision.Length) != '=')
 			{
 				string leftOperand = GlobalMembers.GetLastExpression(statement, indexOfTatIntegerDiv, OperatorPrecedence.None).Trim();
 				if (leftOperand.Length > 0)
@@ -265,8 +265,8 @@ internal static partial class LineRewriter
 						bool rightIsDecimalOrFloatingPoint = !rightIsConvertible || originalRightType == PrimitiveType.Double || originalRightType == PrimitiveType.Float || originalRightType == PrimitiveType.Decimal;
 						if (leftIsDecimalOrFloatingPoint || rightIsDecimalOrFloatingPoint)
 						{
-							int start = Extensions.LastIndexOfOrdinal(statement, leftOperand, indexOfTatIntegerDiv);
-							int stop = Extensions.IndexOfOrdinal(statement, rightOperand, indexOfTatIntegerDiv);
+							int start = Extensions.LastIndexOfOrdinal(statement, leftOperand, indexOfTatIntegerDiv - 1);
+							int stop = Extensions.IndexOfOrdinal(statement, rightOperand, indexOfTatIntegerDiv + LineRewriter.DorbevoIntegerDivision.Length);
 							int end = stop + rightOperand.Length;
 							string replacement = (leftIsDecimalOrFloatingPoint ? "System.Convert.ToInt32(" + GlobalMembers.StripOuterParentheses(leftOperand) + ")" : leftOperand) + " " + LineRewriter.DorbevoIntegerDivision + " " + (rightIsDecimalOrFloatingPoint ? "System.Convert.ToInt32(" + GlobalMembers.StripOuterParentheses(rightOperand) + ")" : rightOperand);
 

@@ -108,6 +108,14 @@ public class EngineRulesTests
 		Assert.Contains("ExitLabel1: ;", cs);
 	}
 
+	// End stops the program as a normal end, with exit code 0.
+	[Fact]
+	public void EndStatementExitsWithCodeZero()
+	{
+		string[] cs = Convert("Sub T()\n\tEnd\nEnd Sub");
+		Assert.Contains("System.Environment.Exit(0);", cs);
+	}
+
 	// On Error GoTo: a label set twice is one case of the catch's switch, and a method after a
 	// parameterized property is scanned to its own end, so it gets no try for a later handler.
 	[Fact]
@@ -258,6 +266,24 @@ public class EngineRulesTests
 		string[] cs = Convert("Sub T(a As Integer, b As Integer)\n\tDim x As Integer = a \\ b\n\tDim d As Double = 7.5\n\tx = d \\ 2\nEnd Sub");
 		Assert.Contains("int x = a / b;", cs);
 		Assert.Contains("x = Convert.ToInt32(d) / 2;", cs);
+	}
+
+	// Integer division: an operand whose text is also in the division marker (b, D) is still
+	// found beside the operator, so the line is not garbled.
+	[Fact]
+	public void IntegerDivisionOperandsAreFoundBesideTheOperator()
+	{
+		string[] cs = Convert("Sub T(b As Integer)\n\tDim D As Double = 7.5\n\tDim x As Integer = 0\n\tx = D \\ b\nEnd Sub");
+		Assert.Contains("x = Convert.ToInt32(D) / b;", cs);
+	}
+
+	// Compound \= and ^= take the whole right side as the one operand: x ^= b + 1 is x ^ (b + 1).
+	[Fact]
+	public void CompoundIntegerDivisionAndPowerKeepTheRightSideTogether()
+	{
+		string[] cs = Convert("Sub T(b As Integer)\n\tDim x As Integer = 7\n\tDim y As Double = 2\n\tx \\= b + 1\n\ty ^= b + 1\nEnd Sub");
+		Assert.Contains("x = x / (b + 1);", cs);
+		Assert.Contains("y = Math.Pow(y, b + 1);", cs);
 	}
 
 	// Self-assignments fold into a compound operator only where the order of operations stays:

@@ -1174,7 +1174,8 @@ internal static class _g1497
 							if (opIndex > -1 && StringFunctions.IndexOfInCode(quickLine, Keywords.Operator + " \\", 0) == -1 && StringFunctions.IndexOfInCode(quickLine, Keywords.Operator + "\\", 0) == -1)
 							{
 								string rightPart2 = GlobalMembers.GetLastExpression(quickLine, opIndex, OperatorPrecedence.None).Trim();
-								StringFunctions.ReplaceAt(ref quickLine, opIndex, quickLine.Length - opIndex, " = " + rightPart2 + " \\ (" + quickLine.Substring(opIndex + "\\=".Length).Trim() + ")");
+								string divisor = quickLine.Substring(opIndex + "\\=".Length).Trim();
+								StringFunctions.ReplaceAt(ref quickLine, opIndex, quickLine.Length - opIndex, " = " + rightPart2 + " \\ " + (IdentifierHelper.IsSimpleIdentifier(divisor) || NumberUtilities.IsNumber(divisor) ? divisor : "(" + divisor + ")"));
 								StringFunctions.CollapseSpaces(ref quickLine);
 							}
 						}
@@ -1185,13 +1186,14 @@ internal static class _g1497
 							bool setStatement = StringFunctions.IndexOfInCode(quickLine, Keywords.Operator + " ^", 0) > -1 || StringFunctions.IndexOfInCode(quickLine, Keywords.Operator + "^", 0) > -1;
 							if (!setStatement)
 							{
-								// Same as above for "^=": "a ^= 2" becomes "a = a ^ (2)", and then
+								// Same as above for "^=": "a ^= b + 1" becomes "a = a ^ (b + 1)", and then
 								// '^' becomes a System.Math.Pow call.
 								int opIndex = StringFunctions.IndexOfInCode(quickLine, "^=", 0, false, true, false);
 								if (opIndex > -1)
 								{
 									string rightPart = GlobalMembers.GetLastExpression(quickLine, opIndex, OperatorPrecedence.None).Trim();
-									StringFunctions.ReplaceAt(ref quickLine, opIndex, quickLine.Length - opIndex, " = " + rightPart + " ^ (" + quickLine.Substring(opIndex + "^=".Length).Trim() + ")");
+									string exponent = quickLine.Substring(opIndex + "^=".Length).Trim();
+									StringFunctions.ReplaceAt(ref quickLine, opIndex, quickLine.Length - opIndex, " = " + rightPart + " ^ " + (IdentifierHelper.IsSimpleIdentifier(exponent) || NumberUtilities.IsNumber(exponent) ? exponent : "(" + exponent + ")"));
 									StringFunctions.CollapseSpaces(ref quickLine);
 								}
 								DorbevoObjectConversionAssistant.ConvertOperatorToCall(ref quickLine, "^", "System.Math.Pow", "", true, Keywords.Operator);

@@ -281,9 +281,10 @@ public class EngineRulesTests
 	[Fact]
 	public void CompoundIntegerDivisionAndPowerKeepTheRightSideTogether()
 	{
-		string[] cs = Convert("Sub T(b As Integer)\n\tDim x As Integer = 7\n\tDim y As Double = 2\n\tx \\= b + 1\n\ty ^= b + 1\nEnd Sub");
+		string[] cs = Convert("Sub T(b As Integer)\n\tDim x As Integer = 7\n\tDim y As Double = 2\n\tx \\= b + 1\n\ty ^= b + 1\n\tx \\= 2\nEnd Sub");
 		Assert.Contains("x = x / (b + 1);", cs);
 		Assert.Contains("y = Math.Pow(y, b + 1);", cs);
+		Assert.Contains("x = x / 2;", cs);
 	}
 
 	// Self-assignments fold into a compound operator only where the order of operations stays:

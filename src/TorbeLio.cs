@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 using System.Collections.Generic;
@@ -28,6 +29,32 @@ internal static class TorbeLio
 		internal Dictionary<string, List<KeyValuePair<string, string>>> HistoryProjectItems = new Dictionary<string, List<KeyValuePair<string, string>>>();
         internal Dictionary<string, string> ProjectHistoryTargetsAndStats = new Dictionary<string, string>();
         internal Dictionary<string, string> FolderHistoryTargetsAndStats = new Dictionary<string, string>();
+    }
+
+    // Admits only the types DorbevoStorage is written with, so a settings file from elsewhere
+    // cannot make the formatter build objects of any other type.
+    private sealed class DorbevoStorageBinder : SerializationBinder
+    {
+        private static readonly Type[] m_aStoredTypes = new Type[] {
+            typeof(DorbevoStorage), typeof(SnippetColorItem), typeof(List<string>),
+            typeof(KeyValuePair<string, string>), typeof(List<KeyValuePair<string, string>>),
+            typeof(Dictionary<string, string>), typeof(Dictionary<string, List<string>>), typeof(KeyValuePair<string, List<string>>),
+            typeof(Dictionary<SnippetColorItem, string>), typeof(KeyValuePair<SnippetColorItem, string>),
+            typeof(Dictionary<string, List<KeyValuePair<string, string>>>), typeof(KeyValuePair<string, List<KeyValuePair<string, string>>>),
+            typeof(Dictionary<string, Dictionary<string, List<string>>>), typeof(KeyValuePair<string, Dictionary<string, List<string>>>),
+            EqualityComparer<string>.Default.GetType(), EqualityComparer<SnippetColorItem>.Default.GetType() };
+
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            foreach (Type oType in m_aStoredTypes)
+            {
+                if (oType.FullName == typeName)
+                {
+                    return oType;
+                }
+            }
+            throw new SerializationException("Not a settings type: " + typeName);
+        }
     }
 
 	private static DorbevoStorage m_oDorbevoStorage = new DorbevoStorage();
@@ -104,7 +131,7 @@ internal static class TorbeLio
 		try
 		{
 			oStreamReader = new StreamReader(sSettingsFile, System.Text.Encoding.UTF8, true);
-			BinaryFormatter binaryFormatter = new BinaryFormatter();
+			BinaryFormatter binaryFormatter = new BinaryFormatter { Binder = new DorbevoStorageBinder() };
 			Stream stream = oStreamReader.BaseStream;
 			stream.Seek(0, SeekOrigin.Begin);
 			m_oDorbevoStorage = (DorbevoStorage)binaryFormatter.Deserialize(stream);

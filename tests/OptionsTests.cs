@@ -291,6 +291,32 @@ public class OptionsTests
 		ConverterOptions.UseNameof = true;
 	}
 
+	// A settings file is read back with the types the settings store writes (a colour is kept by
+	// an enum key) and with no other: an object of another type in the file is not built.
+	[Fact]
+	public void ASettingsFileIsReadWithTheStoredTypesOnly()
+	{
+		string file = Path.Combine(TempFolder(), "settings.dat");
+		TorbeLio.SetSnippetColor(SnippetColorItem.CommentItems, System.Drawing.Color.Olive);
+		SaveSettingsTo(file);
+		TorbeLio.SetColorToDefault(SnippetColorItem.CommentItems);
+		TorbeLio.CommandLineImportFromBackupFile(file);
+		Assert.Equal(System.Drawing.Color.Olive.ToArgb(), TorbeLio.GetSnippetColor(SnippetColorItem.CommentItems).ToArgb());
+		TorbeLio.SetColorToDefault(SnippetColorItem.CommentItems);
+
+		using (FileStream stream = File.Create(file))
+			new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(stream, new OtherObject());
+		TorbeLio.CommandLineImportFromBackupFile(file);
+		Assert.False(OtherObject.Built);
+	}
+
+	[Serializable]
+	class OtherObject : System.Runtime.Serialization.IDeserializationCallback
+	{
+		internal static bool Built;
+		public void OnDeserialization(object sender) => Built = true;
+	}
+
 	[Fact]
 	public void DefaultsApplyWhenNothingIsStored()
 	{

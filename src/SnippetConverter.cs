@@ -73,17 +73,17 @@ internal static class SnippetConverter
 			// would leak into this one.
 			ApplicationEvents.Initialize(); // Reset Syntax_Tree when converting separately
 
-			// Once the sample option is stored as true, every later conversion shows the sample
-			// output regardless of the source text.
-			if (Convert.ToBoolean(TorbeLio.GetOptionValue(SpecialText.SampleInput(), "false")))
+			// Once the sample option is stored as true, a later conversion of the sample input shows
+			// the sample output without switching sides again; other source text is converted.
+			if (AppUI.MainForm.OriginalFile == SpecialText.SampleInput() && Convert.ToBoolean(TorbeLio.GetOptionValue(SpecialText.SampleInput(), "false")))
 			{
 				AppUI.MainForm.DisplayConvertedCode(SpecialText.SampleOutput());
 				return;
 			}
 			else if (AppUI.MainForm.OriginalFile == SpecialText.SampleInput())
 			{
-				// Storing the option here makes the sample path above apply to all following
-				// conversions.
+				// Storing the option here makes the sample path above apply to following
+				// conversions of the sample input.
 				TorbeLio.SetOptionValue(SpecialText.SampleInput(), "true");
 				AppUI.MainForm.SwapSides(); // Switch sides
 				AppUI.MainForm.DisplayConvertedCode(SpecialText.SampleOutput());

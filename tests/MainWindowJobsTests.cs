@@ -123,6 +123,26 @@ public class MainWindowJobsTests : IDisposable
 		}
 	}
 
+	// With the option a converted sample input stores, a real snippet is still sent for conversion
+	// (behind the gate) instead of showing the sample output.
+	[Fact]
+	public void ARealSnippetAfterTheSampleIsSentForConversion()
+	{
+		TorbeLio.SetOptionValue(SpecialText.SampleInput(), "true");
+		try
+		{
+			using (var window = Window())
+			{
+				window.OriginalFile = "Public Class Widget\r\nEnd Class";
+				Assert.Equal(Notices.LimitsAltered(), Notice(() => Call(window, "cmdConvertSnippet_Click")));
+			}
+		}
+		finally
+		{
+			TorbeLio.RemoveOptionValue(SpecialText.SampleInput());
+		}
+	}
+
 	// An inserted file is shown in the source pane and sent for conversion (behind the gate).
 	[Fact]
 	public void AnInsertedFileIsShownAndSentForConversion()

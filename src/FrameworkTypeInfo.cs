@@ -330,14 +330,14 @@ internal static class FrameworkTypeInfo
             string AssemblyPath;
             for (AsmIndex = 0; AsmIndex < GacFolders.Length; AsmIndex++)
             {
-                // A 64-bit search looks in GAC_MSIL and GAC_32; a 32-bit search looks in GAC_MSIL
-                // and GAC_64.
-                if (is64Bit && GacFolders[AsmIndex] == "GAC_64")
+                // A 64-bit search looks in GAC_MSIL and GAC_64; a 32-bit search looks in GAC_MSIL
+                // and GAC_32.
+                if (is64Bit && GacFolders[AsmIndex] == "GAC_32")
                 {
                     continue;
                 }
 
-                if (!is64Bit && GacFolders[AsmIndex] == "GAC_32")
+                if (!is64Bit && GacFolders[AsmIndex] == "GAC_64")
                 {
                     continue;
                 }

@@ -516,6 +516,18 @@ public class ProjectTests
 		Assert.False(carryOn);
 	}
 
+	// A 64-bit search of a framework folder's GAC finds an assembly kept in GAC_64; a 32-bit one
+	// does not.
+	[Fact]
+	public void AGacSearchLooksInTheFolderOfItsBitness()
+	{
+		string folder = NewFolder(), version = Path.Combine(folder, "GAC_64", "GacProbe", "1.0.0.0__0123456789abcdef");
+		Directory.CreateDirectory(version);
+		File.Copy(typeof(Assert).Assembly.Location, Path.Combine(version, "GacProbe.dll"));
+		Assert.Null(FrameworkTypeInfo.FindGacAssembly("GacProbe", folder, "", false));
+		Assert.NotNull(FrameworkTypeInfo.FindGacAssembly("GacProbe", folder, "", true));
+	}
+
 	// Relative paths: between folders, from a project's items to their output, and between the
 	// source and target roots of a web site.
 	[Fact]

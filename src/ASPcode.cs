@@ -275,15 +275,18 @@ internal static class ASPcode
 						jsp.SearchStart = -1;
 					}
 					// SearchStart lets a line with several expressions be scanned again past the
-					// previous one; a start beyond the line resets it.
+					// previous one; a start beyond the line resets it. The earliest of the three
+					// markers is taken, so none before it is skipped by the next scan.
 					jsp.ExpressionStart = Extensions.IndexOfOrdinal(oneLine, "<%=", jsp.SearchStart + 1);
-					if (jsp.ExpressionStart == -1)
+					int colonStart = Extensions.IndexOfOrdinal(oneLine, "<%:", jsp.SearchStart + 1);
+					if (colonStart > -1 && (jsp.ExpressionStart == -1 || colonStart < jsp.ExpressionStart))
 					{
-						jsp.ExpressionStart = Extensions.IndexOfOrdinal(oneLine, "<%:", jsp.SearchStart + 1);
+						jsp.ExpressionStart = colonStart;
 					}
-					if (jsp.ExpressionStart == -1)
+					int bindStart = Extensions.IndexOfOrdinal(oneLine, "<%#", jsp.SearchStart + 1);
+					if (bindStart > -1 && (jsp.ExpressionStart == -1 || bindStart < jsp.ExpressionStart))
 					{
-						jsp.ExpressionStart = Extensions.IndexOfOrdinal(oneLine, "<%#", jsp.SearchStart + 1);
+						jsp.ExpressionStart = bindStart;
 					}
 				}
 

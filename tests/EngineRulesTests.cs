@@ -438,6 +438,16 @@ public class EngineRulesTests
 		Assert.Contains("using System.Text;", cs);
 	}
 
+	// Page text (the preprocess run a page's code goes through): the inline expressions of a line
+	// all convert, whichever marker comes first.
+	[Fact]
+	public void PageInlineExpressionsConvertInLineOrder()
+	{
+		LineConversion.ResetDefaultOptions();
+		string page = CodeConverter.ConvertCode("<p><%: Bar(Nothing) %> and <%= Foo(Nothing) %></p>", true, true, "");
+		Assert.Equal("<p><%:Bar(null)%> and <%=Foo(null)%></p>", page.Trim());
+	}
+
 	// TypeInference's first-commit ids (A numbering, the internal members of the B file in order):
 	// _g1021 is IsIntegralExpression, so an enum beside an integral operand of a bitwise or
 	// comparison operator is cast to int.

@@ -307,7 +307,11 @@ internal static class ASPcode
 					}
 					else
 					{
+						// No closer on this line: the line stays markup and no start is left for
+						// the next lines.
+						jsp.ExpressionStart = -1;
 						jsp.ExpressionEnd = -1;
+						multiLineCapture = true;
 					}
 				}
 

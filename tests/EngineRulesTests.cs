@@ -439,13 +439,16 @@ public class EngineRulesTests
 	}
 
 	// Page text (the preprocess run a page's code goes through): the inline expressions of a line
-	// all convert, whichever marker comes first.
+	// all convert, whichever marker comes first; an expression closed on a later line leaves its
+	// lines as markup and the next lines' expressions still convert.
 	[Fact]
 	public void PageInlineExpressionsConvertInLineOrder()
 	{
 		LineConversion.ResetDefaultOptions();
 		string page = CodeConverter.ConvertCode("<p><%: Bar(Nothing) %> and <%= Foo(Nothing) %></p>", true, true, "");
 		Assert.Equal("<p><%:Bar(null)%> and <%=Foo(null)%></p>", page.Trim());
+		page = CodeConverter.ConvertCode("<div class=\"wide\"><%= Foo(\"a\")\n%></div>\n<p><%= Bar(Nothing) %></p>", true, true, "");
+		Assert.Equal("<div class=\"wide\"><%= Foo(\"a\")\n%></div>\n<p><%=Bar(null)%></p>", page.Replace("\r", "").Trim());
 	}
 
 	// TypeInference's first-commit ids (A numbering, the internal members of the B file in order):

@@ -119,12 +119,14 @@ internal static class BracketHelper
             if (text[position] == '\"')
             {
                 // Jumps to the end of the string literal, so the loop's increment resumes just
-                // past it.
-                position = StringFunctions.IndexOfClosingQuote(text, position);
+                // past it. An unclosed literal holds the rest of the text, so no closer is found.
+                if ((position = StringFunctions.IndexOfClosingQuote(text, position)) == -1)
+                    return -1;
             }
             else if (text[position] == '\'')
             {
-                position = StringFunctions.IndexOfCharLiteralEnd(text, position);
+                if ((position = StringFunctions.IndexOfCharLiteralEnd(text, position)) == -1)
+                    return -1;
             }
             else if (text[position] == ')')
             {

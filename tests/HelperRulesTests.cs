@@ -47,4 +47,18 @@ public class HelperRulesTests
 		Assert.Equal(new[] { "a(1,2)", "\"x,y\"", "b" }, StringFunctions.SplitOutsideBrackets("a(1,2),\"x,y\",b", ',', false));
 		Assert.Equal(2, StringFunctions.CountOccurrences("a, b, \"c,\"", ",", false));
 	}
+
+	// A string or character literal left open ends the bracket scan (no closer after it, no
+	// bracket in it counted) instead of restarting the scan at 0 for ever.
+	[Fact]
+	public void AnUnclosedLiteralEndsTheBracketScan()
+	{
+		var scans = System.Threading.Tasks.Task.Run(() => new[]
+		{
+			BracketHelper.FindClosingParenthesis("g(x) + f(a, \"b)", 8),
+			BracketHelper.FindClosingParenthesis("f(a ' b)", 1),
+		});
+		Assert.True(scans.Wait(5000));
+		Assert.Equal(new[] { -1, -1 }, scans.Result);
+	}
 }

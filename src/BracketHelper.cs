@@ -431,9 +431,16 @@ internal static class BracketHelper
         for (int position = 0; position < index; position++)
         {
             if (text[position] == '\"')
-                position = StringFunctions.IndexOfClosingQuote(text, position);
+            {
+                // An unclosed literal holds the rest of the text, so no bracket after it counts.
+                if ((position = StringFunctions.IndexOfClosingQuote(text, position)) == -1)
+                    break;
+            }
             else if (text[position] == '\'')
-                position = StringFunctions.IndexOfCharLiteralEnd(text, position);
+            {
+                if ((position = StringFunctions.IndexOfCharLiteralEnd(text, position)) == -1)
+                    break;
+            }
             else if (text[position] == '(' || text[position] == '{' || text[position] == '[')
                 depth += 1;
             else if (text[position] == ')' || text[position] == '}' || text[position] == ']')
@@ -449,9 +456,16 @@ internal static class BracketHelper
         for (int position = 0; position < index; position++)
         {
             if (text[position] == '\"')
-                position = StringFunctions.IndexOfClosingQuote(text, position);
+            {
+                // An unclosed literal holds the rest of the text, so no bracket after it counts.
+                if ((position = StringFunctions.IndexOfClosingQuote(text, position)) == -1)
+                    break;
+            }
             else if (text[position] == '\'')
-                position = StringFunctions.IndexOfCharLiteralEnd(text, position);
+            {
+                if ((position = StringFunctions.IndexOfCharLiteralEnd(text, position)) == -1)
+                    break;
+            }
             else if (text[position] == '(')
                 depth += 1;
             else if (text[position] == ')')

@@ -57,8 +57,11 @@ public class HelperRulesTests
 		{
 			BracketHelper.FindClosingParenthesis("g(x) + f(a, \"b)", 8),
 			BracketHelper.FindClosingParenthesis("f(a ' b)", 1),
+			BracketHelper.GetNestingDepth("f(a, \"b [c", 10),
+			BracketHelper.GetParenthesisDepth("f(a, \"b (c", 10),
+			BracketHelper.GetParenthesisDepth("f(a ' b (c", 10),
 		});
 		Assert.True(scans.Wait(5000));
-		Assert.Equal(new[] { -1, -1 }, scans.Result);
+		Assert.Equal(new[] { -1, -1, 1, 1, 1 }, scans.Result);
 	}
 }

@@ -1856,6 +1856,7 @@ internal static class StatementConverter
                                 InferFromInitializer(fullLine, fullEquals, out inferredType, out inferredGeneric, out inferredArray);
                             }
                             InsertArrayCreation(ref fullLine, fullEquals + 1);
+                            trailingInitializer = fullLine.Substring(line.Length);
                         }
                     }
                 }

@@ -340,6 +340,15 @@ public class EngineRulesTests
 		Assert.Contains("x = s.Substring(0, 2);", cs);
 	}
 
+	// Declarations: a declaration without As whose array initializer is split off as trailing text
+	// gets the array creation of the initializer's rank.
+	[Fact]
+	public void ASplitOffArrayInitializerGetsItsArrayCreation()
+	{
+		string[] cs = Convert("Sub S()\n\tDim qzGrid(,) = {{1, 2}, {3, 4}}.Clone()\nEnd Sub");
+		Assert.Contains("var qzGrid = new[,]", cs);
+	}
+
 	// LINQ: a Group By without an element groups the range variable of its key.
 	[Fact]
 	public void GroupByWithoutElementGroupsTheRangeVariable()

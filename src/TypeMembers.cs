@@ -1998,10 +1998,9 @@ internal static class TypeMembers
 									{
 										if (sQualifier == null)
 										{
-											// Unlike the variable search, the qualifier type is
-											// resolved from the whole expression, not from the
-											// text before the dot.
-											sQualifier = TypeInference.GetExpressionTypeName(expression, false);
+											// As in the variable search, the qualifier type is
+											// resolved from the text before the dot.
+											sQualifier = TypeInference.GetExpressionTypeName(sPreDotQualifierOrLengthOfQualifiedName, false);
 										}
 										if (sQualifier.Length > 0 && TypeInference.TypeNamesMatch(sQualifier, candidate.QualifiedClassName))
 										{

@@ -582,6 +582,15 @@ public class EngineRulesTests
 		Assert.Contains("int qzX = qzT.qzX;", cs);
 	}
 
+	// A member of another object reached through a call or index ("a(0).b.c") is found by name
+	// with the type of the text before its dot.
+	[Fact]
+	public void AMemberBehindAnIndexedQualifierIsFound()
+	{
+		string[] cs = Convert("Class QzCell\nPublic qzValues() As Integer\nEnd Class\nClass QzRow\nPublic qzCell As QzCell\nEnd Class\nClass QzTable\nPrivate qzRows() As QzRow\nSub QzLast()\nDim qzX As Integer = UBound(qzRows(0).qzCell.qzValues)\nEnd Sub\nEnd Class");
+		Assert.Contains("int qzX = qzRows[0].qzCell.qzValues.GetUpperBound(0);", cs);
+	}
+
 	// mscorlib and System are read as the other framework assemblies are (ObjectManager queues
 	// them once): a framework method's ByRef parameter gives its argument an out.
 	[Fact]

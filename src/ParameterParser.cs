@@ -104,10 +104,10 @@ internal static class ParameterParser
 				{
 					// Two overloads can be called with the same argument count when the other's
 					// total count reaches this method's required count and the other needs no more
-					// arguments than this one does. For example, with this method needing 1 of 3
-					// and the other needing 2 of 2, the counts are 2 >= 1 and 2 > 1, so they do
-					// not overlap.
-					countsOverlap = other.ParameterCount >= method.RequiredParameterCount & !(other.RequiredParameterCount > method.RequiredParameterCount);
+					// arguments than this one takes. For example, with this method needing 1 of 3
+					// and the other needing 2 of 2, the counts are 2 >= 1 and 2 <= 3, so they
+					// overlap.
+					countsOverlap = other.ParameterCount >= method.RequiredParameterCount & !(other.RequiredParameterCount > method.ParameterCount);
 					if (countsOverlap && other.Name == method.Name)
 					{
 						for (index = 0;index < method.Parameters.Count;index++)

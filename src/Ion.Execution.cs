@@ -1728,7 +1728,7 @@ internal static class CodeDetailsPass
                                             if (hasKnownBase && knownBaseType.Length > 0)
                                             {
                                                 string knownBaseKey = GlobalMembers.GetLastMemberName(knownBaseType);
-                                                typeInfo.BaseClass = new TypeReference(knownBaseKey, knownBaseType, classFullName, "");
+                                                typeInfo.BaseClass = new TypeReference(knownBaseKey, knownBaseType, knownBaseType, "");
                                                 FrameworkTypeInfo.ProjectTypes._g124(knownBaseType, knownBaseKey, className, 0);
                                             }
                                             bool inModule = blockStack.Count > 0 ? blockStack.Peek().IsModule : false;

@@ -438,6 +438,24 @@ public class EngineRulesTests
 		Assert.Contains(cs, l => l.StartsWith("//CONVERTER NOTE: This member was renamed"));
 	}
 
+	// A partial class whose base comes from its XAML page records that base type as its base: a
+	// member renamed in the base is renamed when reached through the XAML class too.
+	[Fact]
+	public void AXamlClassReachesTheMembersOfItsBase()
+	{
+		var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
+		typeof(ProjectConvertor).GetMethod("CollectXamlClassInfo", flags).Invoke(null, new object[] { "<QzPage x:Class=\"QzXamlPage\"></QzPage>" });
+		try
+		{
+			string[] cs = Convert("Class QzPage\nPublic QzPage As Integer\nSub QzSet(qzP As QzXamlPage)\nqzP.QzPage = 1\nEnd Sub\nEnd Class\nPartial Class QzXamlPage\nEnd Class");
+			Assert.Contains("qzP.QzPage_Renamed = 1;", cs);
+		}
+		finally
+		{
+			((System.Collections.IList)typeof(ProjectConvertor).GetField("XamlClasses", flags).GetValue(null)).Clear();
+		}
+	}
+
 	// Imports become using directives: the prepass's record of handled namespaces is cleared before
 	// the main pass, which writes them.
 	[Fact]

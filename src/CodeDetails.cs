@@ -1913,7 +1913,7 @@ internal static class CodeDetails
                                         if (hasDesignerBase && designerBaseType.Length > 0)
                                         {
                                             string simpleBaseName = _g844._g863(designerBaseType);
-                                            typeInfo._g2302 = new _g1319(simpleBaseName, designerBaseType, fullName, "");
+                                            typeInfo._g2302 = new _g1319(simpleBaseName, designerBaseType, designerBaseType, "");
 
                                             Copyright_LorriVik_g230._g233._g117(designerBaseType, simpleBaseName, typeName);
                                         }

@@ -385,6 +385,15 @@ public class EngineRulesTests
 		Assert.Contains("x = s.Substring(0, 2);", cs);
 	}
 
+	// Declarations: a declaration without As whose array initializer is split off as trailing text
+	// gets the array creation of the initializer's rank.
+	[Fact]
+	public void ASplitOffArrayInitializerGetsItsArrayCreation()
+	{
+		string[] cs = Convert("Sub S()\n\tDim qzGrid(,) = {{1, 2}, {3, 4}}.Clone()\nEnd Sub");
+		Assert.Contains("var qzGrid = new[,]", cs);
+	}
+
 	// LINQ: a Group By without an element groups the range variable of its key.
 	[Fact]
 	public void GroupByWithoutElementGroupsTheRangeVariable()
@@ -472,6 +481,24 @@ public class EngineRulesTests
 		Assert.Contains("vbTab = \"x\";", cs);
 		Assert.Contains("TriState = 1;", cs);
 		Assert.Contains(cs, l => l.StartsWith("//CONVERTER NOTE: This member was renamed"));
+	}
+
+	// A partial class whose base comes from its XAML page records that base type as its base: a
+	// member renamed in the base is renamed when reached through the XAML class too.
+	[Fact]
+	public void AXamlClassReachesTheMembersOfItsBase()
+	{
+		var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
+		typeof(ProjectConvertor).GetMethod("CollectXamlClassInfo", flags).Invoke(null, new object[] { "<QzPage x:Class=\"QzXamlPage\"></QzPage>" });
+		try
+		{
+			string[] cs = Convert("Class QzPage\nPublic QzPage As Integer\nSub QzSet(qzP As QzXamlPage)\nqzP.QzPage = 1\nEnd Sub\nEnd Class\nPartial Class QzXamlPage\nEnd Class");
+			Assert.Contains("qzP.QzPage_Renamed = 1;", cs);
+		}
+		finally
+		{
+			((System.Collections.IList)typeof(ProjectConvertor).GetField("XamlClasses", flags).GetValue(null)).Clear();
+		}
 	}
 
 	// Imports become using directives: the prepass's record of handled namespaces is cleared before
@@ -629,6 +656,15 @@ public class EngineRulesTests
 		Assert.Contains("return qzParts.Count;", cs);
 		Assert.DoesNotContain(cs, l => l.Contains("tempCount"));
 		Assert.Contains("int qzX = qzT.qzX;", cs);
+	}
+
+	// A member of another object reached through a call or index ("a(0).b.c") is found by name
+	// with the type of the text before its dot.
+	[Fact]
+	public void AMemberBehindAnIndexedQualifierIsFound()
+	{
+		string[] cs = Convert("Class QzCell\nPublic qzValues() As Integer\nEnd Class\nClass QzRow\nPublic qzCell As QzCell\nEnd Class\nClass QzTable\nPrivate qzRows() As QzRow\nSub QzLast()\nDim qzX As Integer = UBound(qzRows(0).qzCell.qzValues)\nEnd Sub\nEnd Class");
+		Assert.Contains("int qzX = qzRows[0].qzCell.qzValues.GetUpperBound(0);", cs);
 	}
 
 	// mscorlib and System are read as the other framework assemblies are (ObjectManager queues

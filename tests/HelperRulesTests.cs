@@ -1,5 +1,5 @@
-// Held back until StringFunctions and BracketHelper join the build (they wait on App, SharedHelpers,
-// GlobalMembers, ConverterSettings and NumberUtilities); then rename this file to HelperRulesTests.cs.
+// Rules of the text helpers the engine rests on (StringFunctions, BracketHelper, CSharpMethods' scans),
+// each on a short input.
 using Xunit;
 
 public class HelperRulesTests

@@ -1679,16 +1679,16 @@ internal static class LinqQueryConverter
 												// Descending" (16 chars) keeps its first 6
 												// characters, "p.Name".
 												string orderKey = firstOrdering.Substring(0, firstOrdering.Length - Keywords.Descending.Length - 1);
-												orderByCalls = ".OrderByDescending(" + orderKey + " => " + orderKey + ")";
+												orderByCalls = ".OrderByDescending(" + IdentifierHelper.GetLeadingIdentifier(orderKey) + " => " + orderKey + ")";
 											}
 											else if (StringFunctions.EndsWithWord(firstOrdering, Keywords.Ascending))
 											{
 												string orderKey = firstOrdering.Substring(0, firstOrdering.Length - Keywords.Ascending.Length - 1);
-												orderByCalls = ".OrderBy(" + orderKey + " => " + orderKey + ")";
+												orderByCalls = ".OrderBy(" + IdentifierHelper.GetLeadingIdentifier(orderKey) + " => " + orderKey + ")";
 											}
 											else
 											{
-												orderByCalls = ".OrderBy(" + firstOrdering + " => " + firstOrdering + ")";
+												orderByCalls = ".OrderBy(" + IdentifierHelper.GetLeadingIdentifier(firstOrdering) + " => " + firstOrdering + ")";
 											}
 
 											for (int orderingIndex = 1; orderingIndex < orderingList.Length; orderingIndex++)
@@ -1697,16 +1697,16 @@ internal static class LinqQueryConverter
 												if (StringFunctions.EndsWithWord(ordering, Keywords.Descending))
 												{
 													string orderKey = ordering.Substring(0, ordering.Length - Keywords.Descending.Length - 1);
-													orderByCalls = orderByCalls + ".ThenByDescending(" + orderKey + " => " + orderKey + ")";
+													orderByCalls = orderByCalls + ".ThenByDescending(" + IdentifierHelper.GetLeadingIdentifier(orderKey) + " => " + orderKey + ")";
 												}
 												else if (StringFunctions.EndsWithWord(ordering, Keywords.Ascending))
 												{
 													string orderKey = ordering.Substring(0, ordering.Length - Keywords.Ascending.Length - 1);
-													orderByCalls = orderByCalls + ".ThenBy(" + orderKey + " => " + orderKey + ")";
+													orderByCalls = orderByCalls + ".ThenBy(" + IdentifierHelper.GetLeadingIdentifier(orderKey) + " => " + orderKey + ")";
 												}
 												else
 												{
-													orderByCalls = orderByCalls + ".ThenBy(" + ordering + " => " + ordering + ")";
+													orderByCalls = orderByCalls + ".ThenBy(" + IdentifierHelper.GetLeadingIdentifier(ordering) + " => " + ordering + ")";
 												}
 											}
 

@@ -1068,16 +1068,16 @@ internal static class _g1908
 												if (_g1238._g1251(firstVarname, _g2057._g2063))
 												{
 													string firstVarname2 = firstVarname.Substring(0, firstVarname.Length - _g2057._g2063.Length - 1);
-													orderByVariations = ".OrderByDescending(" + firstVarname2 + " => " + firstVarname2 + ")";
+													orderByVariations = ".OrderByDescending(" + _g446._g454(firstVarname2) + " => " + firstVarname2 + ")";
 												}
 												else if (_g1238._g1251(firstVarname, _g2057._g2059))
 												{
 													string firstVarname2 = firstVarname.Substring(0, firstVarname.Length - _g2057._g2059.Length - 1);
-													orderByVariations = ".OrderBy(" + firstVarname2 + " => " + firstVarname2 + ")";
+													orderByVariations = ".OrderBy(" + _g446._g454(firstVarname2) + " => " + firstVarname2 + ")";
 												}
 												else
 												{
-													orderByVariations = ".OrderBy(" + firstVarname + " => " + firstVarname + ")";
+													orderByVariations = ".OrderBy(" + _g446._g454(firstVarname) + " => " + firstVarname + ")";
 												}
 
 												for (int j = 1; j < distinctVars.Length; j++)
@@ -1086,16 +1086,16 @@ internal static class _g1908
 													if (_g1238._g1251(varname2, _g2057._g2063))
 													{
 														string varname3 = varname2.Substring(0, varname2.Length - _g2057._g2063.Length - 1);
-														orderByVariations = orderByVariations + ".ThenByDescending(" + varname3 + " => " + varname3 + ")";
+														orderByVariations = orderByVariations + ".ThenByDescending(" + _g446._g454(varname3) + " => " + varname3 + ")";
 													}
 													else if (_g1238._g1251(varname2, _g2057._g2059))
 													{
 														string varname3 = varname2.Substring(0, varname2.Length - _g2057._g2059.Length - 1);
-														orderByVariations = orderByVariations + ".ThenBy(" + varname3 + " => " + varname3 + ")";
+														orderByVariations = orderByVariations + ".ThenBy(" + _g446._g454(varname3) + " => " + varname3 + ")";
 													}
 													else
 													{
-														orderByVariations = orderByVariations + ".ThenBy(" + varname2 + " => " + varname2 + ")";
+														orderByVariations = orderByVariations + ".ThenBy(" + _g446._g454(varname2) + " => " + varname2 + ")";
 													}
 												}
 

@@ -695,4 +695,12 @@ public class EngineRulesTests
 		FormatOptions.PadParentheses = false;
 		Assert.Contains("string s = Foo().Trim( 'x' );", cs);
 	}
+
+	// LINQ: an Order By after Distinct becomes OrderBy/ThenBy calls whose lambda parameter is the
+	// key's leading name (the range variable), not the member path.
+	[Fact]
+	public void AnOrderByAfterDistinctTakesTheRangeVariable()
+	{
+		Assert.Contains("select qzD).Distinct().OrderByDescending(qzD => qzD.Name).ThenBy(qzD => qzD.Age);", Convert("Sub S()\n\tDim q = From qzD In qzPeople Distinct Order By qzD.Name Descending, qzD.Age\nEnd Sub"));
+	}
 }

@@ -2193,6 +2193,7 @@ namespace LorriVik_Inc_PseudoTranslator
 				{
 					String_Methods.Replace_String(ref c, "#Const", "#define", false);
 					Statement_Conversion.Fix_Directive_Operators(ref c);
+					Statement_Conversion.Fix_Undef(ref c);
 				}
 				else if (String_Methods.Ends_With(c.TrimEnd(), "= Nothing", true, false))
 				{

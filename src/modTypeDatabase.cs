@@ -684,13 +684,14 @@ internal class modTypeDatabase
 								{
 									parts[i] = parts[i].Trim();
 								}
-								// foundNamed is never reset between parameters. Once any named
-								// argument matches, later parameters with no named match add
-								// nothing but ", ".
+								// foundNamed is reset for each parameter, so a parameter with no
+								// named match takes the positional argument in its slot (a named
+								// one there leaves the slot empty).
 								bool foundNamed = false;
 								int parameterCount = method.ParameterCount;
 								for (int parameterIndex = 0; parameterIndex < parameterCount; parameterIndex = checked(parameterIndex + 1))
 								{
+									foundNamed = false;
 									string parameterName = method.ParameterNames[parameterIndex];
 									int namedCount = parts.Length;
 									for (int partIndex = 0; partIndex < namedCount; partIndex = checked(partIndex + 1))
@@ -711,7 +712,10 @@ internal class modTypeDatabase
 										{
 											break;
 										}
-										arguments += parts[parameterIndex];
+										if (parts[parameterIndex].IndexOf(":=") < 0)
+										{
+											arguments += parts[parameterIndex];
+										}
 									}
 									arguments += ", ";
 								}

@@ -1354,9 +1354,9 @@ internal static class FrameworkTypeInfo
 
             List<string> FormatArgs = new List<string>();
             int CurlyIndex = ParseIndex;
-            // The brace scan is not limited to StrEnd, so braces after the literal on the same
-            // code text are also read as holes.
-            while ((CurlyIndex = code.IndexOf('{', CurlyIndex + 1)) > -1)
+            // The brace scan stops at the literal's end, so braces after the literal (such as an
+            // initializer) are not read as holes.
+            while ((CurlyIndex = code.IndexOf('{', CurlyIndex + 1)) > -1 && CurlyIndex < StrEnd)
             {
                 // A doubled "{{" is an escaped literal brace; skipping both characters keeps it
                 // out of the argument numbering.
@@ -1407,6 +1407,9 @@ internal static class FrameworkTypeInfo
                 // the scan continues after it.
                 CloseCurlyIndex = code.IndexOf('}', CurlyIndex + 1);
                 CurlyIndex = CloseCurlyIndex;
+                // The hole may have held quotes or changed length, so the literal's end is found
+                // again from the hole's closing brace.
+                StrEnd = StringFunctions.IndexOfClosingQuote(code, CloseCurlyIndex);
                 FormatArgs.Add(StrBuilderParam);
             }
 

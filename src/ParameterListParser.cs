@@ -349,8 +349,9 @@ internal static class ParameterListParser
         if (StringFunctions.StartsWithWord(statement.Substring(openIndex), "(Of "))
         {
             closeIndex = BracketHelper.FindMatchingClose(statement, openIndex, BracketType.Round);
-            // No matching close, or nothing after it, means there is no parameter list.
-            if (closeIndex == -1 || closeIndex == statement.Length - 1)
+            // No matching close, or no '(' right after it (as with a following As clause), means
+            // there is no parameter list.
+            if (closeIndex == -1 || StringFunctions.NextNonWhitespaceChar(statement, closeIndex + 1) != '(')
             {
                 return;
             }

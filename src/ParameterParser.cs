@@ -307,9 +307,9 @@ internal static class ParameterParser
 		if (StringFunctions.StartsWith(declaration.Substring(openParen), "(Of "))
 		{
 			closeParen = BracketHelper.FindMatchingClose(declaration, openParen, BracketType.Round);
-			// If there is nothing after the "(Of ...)" group, the declaration has no parameter
-			// list and the outputs keep their empty defaults.
-			if (closeParen == -1 || closeParen == declaration.Length - 1)
+			// If no '(' follows the "(Of ...)" group (nothing, or an As clause), the declaration
+			// has no parameter list and the outputs keep their empty defaults.
+			if (closeParen == -1 || StringFunctions.NextNonWhitespaceChar(declaration, closeParen + 1) != '(')
 			{
 				return; //early exit
 			}

@@ -421,6 +421,12 @@ internal static class PropertyConversion
 			{
 				if (setterName.Length > 0)
 				{
+					// As in ConvertPropertyAccess, when the source is CSharpCode or LatestVersion an
+					// assignment inside curly braces, such as an object initializer, is left unchanged.
+					if ((_g1888._g1893 == Copyright_LorriVik_g1315.CSharpCode || _g1888._g1893 == Copyright_LorriVik_g1315.LatestVersion) && _g123._g131(line, propertyStart, _g122.Curly))
+					{
+						continue;
+					}
 					bool hadSemicolon;
 					// The trailing ';' is taken off before the setter is built, so it does not end
 					// up inside the call, and is put back afterwards.

@@ -695,4 +695,23 @@ public class EngineRulesTests
 		FormatOptions.PadParentheses = false;
 		Assert.Contains("string s = Foo().Trim( 'x' );", cs);
 	}
+
+	// Interpolated strings: only the holes inside the literal are read; braces after it (an
+	// array initializer, another literal) stay as they are.
+	[Fact]
+	public void BracesAfterAnInterpolatedStringAreNotHoles()
+	{
+		string[] cs = Convert("Sub QzShow(qzX As Integer)\nDim qzO As Object = Tuple.Create($\"v{qzX}\", New Integer() {5, 6})\nDim qzS As String = $\"v{qzX}\" & \"{w}\"\nEnd Sub");
+		Assert.Contains("object qzO = Tuple.Create($\"v{qzX}\", new int[] {5, 6});", cs);
+		Assert.Contains("string qzS = $\"v{qzX}\" + \"{w}\";", cs);
+	}
+
+	// Calls: a generic function declared without a parameter list (its As type has its own
+	// "(Of ...)") takes no arguments, so a call to it gets empty parentheses.
+	[Fact]
+	public void AGenericFunctionWithoutParametersIsCalledWithParentheses()
+	{
+		string[] cs = Convert("Class QzMaker\nFunction QzMake(Of T) As System.Collections.Generic.List(Of T)\nReturn Nothing\nEnd Function\nSub QzUse()\nDim qzL = QzMake(Of Integer)\nEnd Sub\nEnd Class");
+		Assert.Contains("var qzL = QzMake<int>();", cs);
+	}
 }

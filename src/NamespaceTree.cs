@@ -63,7 +63,9 @@ internal static class NamespaceTree
 				}
 			}
 
-			if (_namespaceItem != null && _namespaceItem.Count > 0)
+			// A table found for the key itself already holds its own entries, and adding to it
+			// while it is read would fail.
+			if (_namespaceItem != null && _namespaceItem.Count > 0 && _namespaceItem != _rootTable[key])
 			{
 				foreach (_g851 _item in _namespaceItem)
 				{

@@ -1125,9 +1125,8 @@ internal static class TypeMembers
 				isConstant = t1.IsConstant;
 				isProperty = t1.IsProperty;
 				isIndexer = t1._g1893;
-				// t1.Type is dereferenced without a null check, unlike the other variable paths
-				// that test Type first.
-				isIndexedNonArray = isIndexed && !(t1.Type.IsArray);
+				// A variable declared without a type has no Type and is no array.
+				isIndexedNonArray = isIndexed && !(t1.Type != null && t1.Type.IsArray);
 				return true;
 			}
 		}
@@ -1986,10 +1985,11 @@ internal static class TypeMembers
 								}
 								if (nameMatches)
 								{
-									// A static function in the by-name index matches regardless of
-									// qualifier. A module member needs the qualifier type to match
-									// its declaring class.
-									if (candidate.IsStatic || candidate.IsModuleMember && sQualifier != null && TypeInference.TypeNamesMatch(sQualifier, candidate.QualifiedClassName))
+									// A static function matches directly when its declaring class
+									// matches the qualifier text, as in the variable search. A
+									// module member needs the qualifier type to match its
+									// declaring class.
+									if (candidate.IsStatic && TypeInference.TypeNamesMatch(sPreDotQualifierOrLengthOfQualifiedName, candidate.QualifiedClassName) || candidate.IsModuleMember && sQualifier != null && TypeInference.TypeNamesMatch(sQualifier, candidate.QualifiedClassName))
 									{
 										functionLookupCache.Add(key, new FunctionLookupResult(candidate, prevExpressionIsType, isIndexed));
 										return candidate;
@@ -2385,9 +2385,9 @@ internal static class TypeMembers
 	/// </summary>
 	private static void CopyInheritedMembers(string baseTypeName, List<string> typeParameters, List<string> typeArguments, string className, bool isModule, string containerName, string namespaceName, Dictionary<string, List<FunctionDefinition>> functionsByClass, Dictionary<string, List<FunctionDefinition>> functionsByName, Dictionary<string, List<VariableDefinition>> variablesByClass, Dictionary<string, List<VariableDefinition>> variablesByName, Dictionary<string, List<MemberDefinition>> membersByClass, List<MemberDefinition> inheritedMembers)
 	{
-		// The existence check uses the number of type parameters. Callers that pass null look up
-		// the base as non-generic (arity 0).
-		int ctypeParams = (typeParameters == null ? 0 : typeParameters.Count);
+		// The existence check uses the number of type parameters. Callers that pass null (no
+		// substitution) look up the base at any arity.
+		int ctypeParams = (typeParameters == null ? -1 : typeParameters.Count);
 		if (!TypeExists(baseTypeName, ctypeParams))
 		{
 			return;

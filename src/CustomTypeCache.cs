@@ -1972,8 +1972,8 @@ internal static class CustomTypeCache {
 
 	private static void CopyInheritedMembers(string sTypeName, List<string> oTypeParameters, List<string> oTypeArguments, string sDefiningMethodName, bool vActiveMethodDefinitionPerformsClassExport, string sRootNamespace, string sContainerName, Dictionary<string, List<CustomField>> oFieldsByType, MemberNameIndex<CustomField> oFieldIndex, Dictionary<string, List<CustomProperty>> oPropertiesByType, MemberNameIndex<CustomProperty> oPropertyIndex, Dictionary<string, List<CustomMethod>> oMethodsByType, List<CustomMethod> oAddedMethods) {
 		// The source type must exist with as many type parameters as were supplied. With no
-		// parameters, only a non-generic type qualifies.
-		int iCandidateClassArgCount = (oTypeParameters == null ? 0 : oTypeParameters.Count);
+		// parameters (no substitution), a type of any arity qualifies.
+		int iCandidateClassArgCount = (oTypeParameters == null ? -1 : oTypeParameters.Count);
 		if (TypeExists(sTypeName, iCandidateClassArgCount) == false)
 			return;
 

@@ -385,7 +385,12 @@ internal static class ProjectFolderConversion
 											controlFullType = "System.Web.UI.WebControls." + controlType;
 										}
 										int idPos = StringFunctions.IndexOfUnqualifiedWord(pageText, "id=\"", typeStart + controlType.Length, false, false, false);
-										if (idPos > -1)
+										// Only an id inside this tag is its own: before the first '>'
+										// outside quotes that does not close a "<%" block.
+										int tagEnd = StringFunctions.IndexOfInCode(pageText, '>', typeStart);
+										while (tagEnd > 0 && pageText[tagEnd - 1] == '%')
+											tagEnd = StringFunctions.IndexOfInCode(pageText, '>', tagEnd + 1);
+										if (idPos > -1 && (tagEnd == -1 || idPos < tagEnd))
 										{
 											int idQuoteStart;
 

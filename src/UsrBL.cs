@@ -371,7 +371,12 @@ static class WebSiteConverter
 										else
                                             controlType = "System.Web.UI.WebControls." + tagName;
                                         int idIndex = StringHelper.FindAttribute(pageText, "id=\"", tagNameStart + tagName.Length, false, false);
-                                        if (idIndex > -1)
+                                        // Only an id inside this tag is its own: before the first '>'
+                                        // outside quotes that does not close a "<%" block.
+                                        int tagEnd = StringFunctions.IndexOfInCode(pageText, '>', tagNameStart);
+                                        while (tagEnd > 0 && pageText[tagEnd - 1] == '%')
+                                            tagEnd = StringFunctions.IndexOfInCode(pageText, '>', tagEnd + 1);
+                                        if (idIndex > -1 && (tagEnd == -1 || idIndex < tagEnd))
                                         {
                                             int idOpenQuote = QuickString.IndexOf(pageText, "\"", idIndex);
                                             int idCloseQuote = QuickString.IndexOf(pageText, "\"", idOpenQuote + 1);

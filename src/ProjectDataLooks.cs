@@ -161,10 +161,10 @@ internal class ListViewItemComparer : System.Collections.IComparer
 	}
 
 	/// <summary>
-	/// Same column toggles the order; a new column starts ascending, except onlyAsc, which sets
-	/// Descending in both branches.
+	/// Same column toggles the order; a new column starts ascending, except with descending, which
+	/// sets Descending in both branches (as the history list's SortByColumn).
 	/// </summary>
-	public void Sort(int newColumnIndex, bool onlyAsc, bool onlyDesc)
+	public void Sort(int newColumnIndex, bool descending, bool onlyDesc)
 	{
 		if (newColumnIndex == Column)
 		{
@@ -174,7 +174,7 @@ internal class ListViewItemComparer : System.Collections.IComparer
 			{
 				Order = System.Windows.Forms.SortOrder.Descending;
 			}
-			else if (onlyAsc)
+			else if (descending)
 			{
 				Order = System.Windows.Forms.SortOrder.Descending;
 			}
@@ -188,7 +188,7 @@ internal class ListViewItemComparer : System.Collections.IComparer
 			// Set the column number that is to be sorted; default to ascending.
 			Column = newColumnIndex;
 
-			if (onlyAsc)
+			if (descending)
 			{
 				Order = System.Windows.Forms.SortOrder.Descending;
 			}

@@ -695,4 +695,34 @@ public class EngineRulesTests
 		FormatOptions.PadParentheses = false;
 		Assert.Contains("string s = Foo().Trim( 'x' );", cs);
 	}
+
+	// A qualified member is looked up in the qualifier's class: a string property of another
+	// object is not taken for a namesake Shared Integer field of an unrelated class.
+	[Fact]
+	public void AQualifiedMemberIsNoNamesakeSharedMemberOfAnotherClass()
+	{
+		string[] cs = Convert("Class QzSharedA\nPublic Shared QzName As Integer\nEnd Class\nClass QzNamed\nPublic Property QzName As String\nEnd Class\nClass QzNameUser\nPrivate qzS As String\nSub QzRead(qzK As QzNamed)\nqzS = qzK.QzName\nqzS = QzSharedA.QzName\nEnd Sub\nEnd Class");
+		Assert.Contains("qzS = qzK.QzName;", cs);
+		Assert.Contains("qzS = QzSharedA.QzName.ToString();", cs);
+	}
+
+	// An interface inheriting a generic interface takes over its members.
+	[Fact]
+	public void AnInterfaceTakesTheMembersOfAGenericBaseInterface()
+	{
+		Convert("Interface QzGenBase(Of T)\nProperty QzValue As Integer\nEnd Interface\nInterface QzGenChild\nInherits QzGenBase(Of String)\nSub QzMore()\nEnd Interface");
+		var fields = (System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<VariableDefinition>>)typeof(GlobalVars).GetField("fieldsByClass", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+		Assert.Contains(fields["QzGenChild"], v => v.Name == "QzValue");
+	}
+
+	// A class's name table copied into itself (a class that names itself as its base) gains no
+	// entries and throws nothing.
+	[Fact]
+	public void AClassTableCopiedIntoItselfIsUnchanged()
+	{
+		Convert("Class QzSelfBase\nInherits QzSelfBase\nPublic Shared QzCount As Integer\nPublic Shared Sub QzGo()\nEnd Sub\nEnd Class");
+		System.Collections.Generic.List<_g851> entries;
+		Assert.True(NamespaceTree.TryGetNamespaces("QzSelfBase", out entries));
+		Assert.Equal(new[] { "QzCount", "QzGo" }, entries.Select(e => e._g267).OrderBy(n => n).ToArray());
+	}
 }

@@ -617,4 +617,29 @@ public class ProjectTests
 			ForgetHistory(source);
 		}
 	}
+
+	// A page's server controls are recorded for its class with their own types: the id of a
+	// control after a control tag that has no id keeps its own type, and an id after a binding
+	// expression ("<%# ... %>") in its tag is still its tag's.
+	[Fact]
+	public void APageControlIdKeepsItsOwnControlType()
+	{
+		string source = NewFolder(), target = NewFolder();
+		File.WriteAllText(Path.Combine(source, "Default.aspx"), "<%@ Page Language=\"VB\" CodeFile=\"Default.aspx.vb\" Inherits=\"QzPageIds\" %>\r\n"
+			+ "<asp:Label runat=\"server\" Text=\"Name\" />\r\n<asp:TextBox ID=\"qzName\" runat=\"server\" />\r\n"
+			+ "<asp:Literal Text='<%# Eval(\"A\") %>' ID=\"qzBound\" runat=\"server\" />\r\n");
+		File.WriteAllText(Path.Combine(source, "Default.aspx.vb"), "Partial Class QzPageIds\r\n    Inherits System.Web.UI.Page\r\nEnd Class\r\n");
+		try
+		{
+			using (frmMain window = Window())
+				Run(() => ProjectFolderConversion.ConvertWebSiteFolder(source, target, source, target));
+			var members = (Dictionary<string, List<FunctionDefinition>>)typeof(GlobalVars).GetField("membersByClass", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+			Assert.Equal(new[] { "System.Web.UI.WebControls.TextBox" }, members["QzPageIds"].Where(m => m.Name == "qzName").Select(m => m.ReturnType.Text));
+			Assert.Equal(new[] { "System.Web.UI.WebControls.Literal" }, members["QzPageIds"].Where(m => m.Name == "qzBound").Select(m => m.ReturnType.Text));
+		}
+		finally
+		{
+			ForgetHistory(source);
+		}
+	}
 }

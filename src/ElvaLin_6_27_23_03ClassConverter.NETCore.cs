@@ -1841,14 +1841,22 @@ internal static class TypeInference
 										}
 									}
 										
-									// A char operand met after no numeric operand makes the result
-									// a string. For example, c + "x" or c & d.
+									// A char operand joined by '+' or '&' after no numeric operand
+									// makes the result a string. For example, c + "x" or c & d.
+									// Otherwise a char takes part in arithmetic as an integral
+									// value, as in c - 'a' or 1 + c.
 									if(operandType == PrimitiveType.Char)
 									{
-										typeName = GetTypeName(PrimitiveType.String);
+										if((binaryOperator == '+' || binaryOperator == '&') && !hasDouble && !hasFloat && !hasDecimal && integralType == PrimitiveType.None)
+										{
+											typeName = GetTypeName(PrimitiveType.String);
 
-										expressionTypeCache.Add(cacheKey, new ExpressionTypeParts(typeName, "", ""));
-										return true;
+											expressionTypeCache.Add(cacheKey, new ExpressionTypeParts(typeName, "", ""));
+											return true;
+										}
+
+										WidenIntegralType(operandType, ref integralType);
+										continue;
 									}
 									
 									// A first operand of a non-numeric, non-string type (such as a

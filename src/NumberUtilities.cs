@@ -1074,13 +1074,15 @@ internal static class NumberUtilities
                     // endIndex is 2.
                     string strippedTextBeforeIndex = GetTrailingNumber(text.Substring(0, i + 1));
                     int endIndex = (i + 1) - strippedTextBeforeIndex.Length;
-                    if (endIndex > 0)
+                    if (endIndex >= 0)
                     {
                         // A number preceded by '_' is part of an identifier or a separated
-                        // literal, so its suffix is left alone.
-                        if (text[endIndex - 1] != '_')
+                        // literal, so its suffix is left alone. A number at the start of the text
+                        // has nothing before it; there, text that starts like an identifier (such
+                        // as "ab12", read back over its hex letters) counts as following one.
+                        if (endIndex == 0 || text[endIndex - 1] != '_')
                         {
-                            bool preCharIsSpace = IdentifierHelper.IsIdentifierLetter(text[endIndex - 1]);
+                            bool preCharIsSpace = endIndex > 0 ? IdentifierHelper.IsIdentifierLetter(text[endIndex - 1]) : IdentifierHelper.IsIdentifierStart(text[0]);
                             bool is0x = (Extensions.StartsWithOrdinal(strippedTextBeforeIndex, "0x") || Extensions.StartsWithOrdinal(strippedTextBeforeIndex, "0X"));
                             // In a 0x literal a suffix that is itself a hex digit (such as "D" or
                             // "F") is part of the number. It must not be stripped.
@@ -1312,32 +1314,32 @@ internal static class NumberUtilities
     }
 
     /// <summary>
-    /// Longer suffixes are checked first so that "ULL" is not cut as "L". Uses _g1332.g1345 for the
-    /// end match, which may or may not ignore case.
+    /// Longer suffixes are checked first so that "ULL" is not cut as "L". The end match ignores case
+    /// and needs no word boundary, as the suffix follows the digits directly.
     /// </summary>
     internal static void RemoveIntegerSuffix(ref string value)
     {
-        if (StringFunctions.EndsWithWord(value, "ULL"))
+        if (StringFunctions.EndsWithWord(value, "ULL", true, false))
             value = value.Remove(value.Length - 3);
-        else if (StringFunctions.EndsWithWord(value, "LU"))
+        else if (StringFunctions.EndsWithWord(value, "LU", true, false))
             value = value.Remove(value.Length - 2);
-        else if (StringFunctions.EndsWithWord(value, "UL"))
+        else if (StringFunctions.EndsWithWord(value, "UL", true, false))
             value = value.Remove(value.Length - 2);
-        else if (StringFunctions.EndsWithWord(value, "UI"))
+        else if (StringFunctions.EndsWithWord(value, "UI", true, false))
             value = value.Remove(value.Length - 2);
-        else if (StringFunctions.EndsWithWord(value, "US"))
+        else if (StringFunctions.EndsWithWord(value, "US", true, false))
             value = value.Remove(value.Length - 2);
-        else if (StringFunctions.EndsWithWord(value, "UB"))
+        else if (StringFunctions.EndsWithWord(value, "UB", true, false))
             value = value.Remove(value.Length - 2);
-        else if (StringFunctions.EndsWithWord(value, "SB"))
+        else if (StringFunctions.EndsWithWord(value, "SB", true, false))
             value = value.Remove(value.Length - 2);
-        else if (StringFunctions.EndsWithWord(value, "LL"))
+        else if (StringFunctions.EndsWithWord(value, "LL", true, false))
             value = value.Remove(value.Length - 2);
-        else if (StringFunctions.EndsWithWord(value, "L"))
+        else if (StringFunctions.EndsWithWord(value, "L", true, false))
             value = value.Remove(value.Length - 1);
-        else if (StringFunctions.EndsWithWord(value, "U"))
+        else if (StringFunctions.EndsWithWord(value, "U", true, false))
             value = value.Remove(value.Length - 1);
-        else if (StringFunctions.EndsWithWord(value, "I"))
+        else if (StringFunctions.EndsWithWord(value, "I", true, false))
             value = value.Remove(value.Length - 1);
     }
 
@@ -1618,8 +1620,8 @@ internal static class NumberUtilities
     }
 
     /// <summary>
-    /// C-style octal is checked for its leading 0 prefix, digit set and length. Values longer than
-    /// 3 characters or equal to "0" are rejected.
+    /// C-style octal is checked for its leading 0 prefix and digit set, at any length. A value
+    /// equal to "0" is rejected.
     /// </summary>
     internal static bool IsCOctalLiteral(string value)
     {
@@ -1633,8 +1635,6 @@ internal static class NumberUtilities
 
             value = RemoveSeparators(value);
             if (value[0] != '0')
-                return false;
-            if (value.Length > 3)
                 return false;
             if (StringFunctions.ContainsCharNotIn(value, Oct))
                 return false;
@@ -1672,35 +1672,36 @@ internal static class NumberUtilities
             if (Hex.IndexOf(value[i]) == -1 && value[i] != '_')
                 return i - startIndex - 1;
         }
-        return value.Length - startIndex - 2;
+        return value.Length - startIndex - 1;
     }
 
     /// <summary>
     /// An explicit suffix decides the type first, with rules per source language. For C++, "L" maps
-    /// to Int and "UL" to UnsignedInt. Otherwise values of at least 10 characters are parsed as hex
-    /// and widened past int as needed. Shorter values, or those that fail to parse, default to Int.
+    /// to Int and "U" or "UL" to UnsignedInt; VB's '&amp;' type character maps to Long. Otherwise
+    /// values of at least 10 characters are parsed as hex, digit separators removed, and widened
+    /// past int as needed. Shorter values, or those that fail to parse, default to Int.
     /// </summary>
     internal static PrimitiveType GetHexLiteralType(string value, CodeLanguage language, out bool isExplicitlyTyped)
     {
         isExplicitlyTyped = false;
         if (language == CodeLanguage.CPlusCode)
         {
-            if (StringFunctions.EndsWithWord(value, "ULL"))
+            if (StringFunctions.EndsWithWord(value, "ULL", true, false))
             {
                 isExplicitlyTyped = true;
                 return PrimitiveType.UnsignedLong;
             }
-            else if (StringFunctions.EndsWithWord(value, "LL"))
+            else if (StringFunctions.EndsWithWord(value, "LL", true, false))
             {
                 isExplicitlyTyped = true;
                 return PrimitiveType.Long;
             }
-            else if (StringFunctions.EndsWithWord(value, "UL") || StringFunctions.EndsWithWord(value, "LU"))
+            else if (StringFunctions.EndsWithWord(value, "UL", true, false) || StringFunctions.EndsWithWord(value, "LU", true, false) || StringFunctions.EndsWithWord(value, "U", true, false))
             {
                 isExplicitlyTyped = true;
                 return PrimitiveType.UnsignedInt;
             }
-            else if (StringFunctions.EndsWithWord(value, "L"))
+            else if (StringFunctions.EndsWithWord(value, "L", true, false))
             {
                 isExplicitlyTyped = true;
                 return PrimitiveType.Int;
@@ -1708,17 +1709,17 @@ internal static class NumberUtilities
         }
         else if (language == CodeLanguage.CSharpCode)
         {
-            if (StringFunctions.EndsWithWord(value, "UL") || StringFunctions.EndsWithWord(value, "LU"))
+            if (StringFunctions.EndsWithWord(value, "UL", true, false) || StringFunctions.EndsWithWord(value, "LU", true, false))
             {
                 isExplicitlyTyped = true;
                 return PrimitiveType.UnsignedLong;
             }
-            else if (StringFunctions.EndsWithWord(value, "L"))
+            else if (StringFunctions.EndsWithWord(value, "L", true, false))
             {
                 isExplicitlyTyped = true;
                 return PrimitiveType.Long;
             }
-            else if (StringFunctions.EndsWithWord(value, "U"))
+            else if (StringFunctions.EndsWithWord(value, "U", true, false))
             {
                 isExplicitlyTyped = true;
                 return PrimitiveType.UnsignedInt;
@@ -1726,32 +1727,32 @@ internal static class NumberUtilities
         }
         else if (language == CodeLanguage.VBCode)
         {
-            if (StringFunctions.EndsWithWord(value, "UB"))
+            if (StringFunctions.EndsWithWord(value, "UB", true, false))
             {
                 isExplicitlyTyped = true;
                 return PrimitiveType.Byte;
             }
-            else if (StringFunctions.EndsWithWord(value, "SB"))
+            else if (StringFunctions.EndsWithWord(value, "SB", true, false))
             {
                 isExplicitlyTyped = true;
                 return PrimitiveType.SByte;
             }
-            else if (StringFunctions.EndsWithWord(value, "UL"))
+            else if (StringFunctions.EndsWithWord(value, "UL", true, false))
             {
                 isExplicitlyTyped = true;
                 return PrimitiveType.UnsignedLong;
             }
-            else if (StringFunctions.EndsWithWord(value, "L"))
+            else if (StringFunctions.EndsWithWord(value, "L", true, false) || Extensions.EndsWith(value, '&'))
             {
                 isExplicitlyTyped = true;
                 return PrimitiveType.Long;
             }
-            else if (StringFunctions.EndsWithWord(value, "UI"))
+            else if (StringFunctions.EndsWithWord(value, "UI", true, false))
             {
                 isExplicitlyTyped = true;
                 return PrimitiveType.UnsignedInt;
             }
-            else if (StringFunctions.EndsWithWord(value, "I"))
+            else if (StringFunctions.EndsWithWord(value, "I", true, false))
             {
                 isExplicitlyTyped = true;
                 return PrimitiveType.Int;
@@ -1759,7 +1760,7 @@ internal static class NumberUtilities
         }
         else if (language == CodeLanguage.JavaCode)
         {
-            if (StringFunctions.EndsWithWord(value, "L"))
+            if (StringFunctions.EndsWithWord(value, "L", true, false))
             {
                 isExplicitlyTyped = true;
                 return PrimitiveType.Long;
@@ -1774,7 +1775,7 @@ internal static class NumberUtilities
             {
                 if (Extensions.StartsWithOrdinal(value, "0x") || Extensions.StartsWithOrdinal(value, "0X") || Extensions.StartsWithOrdinal(value, "&H") || Extensions.StartsWithOrdinal(value, "&h"))
                     value = value.Substring(2);
-                ulong tempUInt64 = System.Convert.ToUInt64(value, 16);
+                ulong tempUInt64 = System.Convert.ToUInt64(RemoveSeparators(value), 16);
                 if (tempUInt64 > int.MaxValue)
                 {
                     if (tempUInt64 <= uint.MaxValue)

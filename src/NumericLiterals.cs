@@ -1140,11 +1140,13 @@ internal static class NumericLiterals
                 {
                     localValue = GetTrailingNumber(value.Substring(0, currDelimiterIndex + 1));
                     startDelimiterIndex = currDelimiterIndex + 1 - localValue.Length;
-                    // A match at the start of the string, or one that follows an underscore, is
-                    // left alone.
-                    if (startDelimiterIndex > 0 && value[startDelimiterIndex - 1] != '_')
+                    // A match that follows an underscore is left alone. A match at the start of
+                    // the string has nothing before it; there, text that starts like an
+                    // identifier (such as "ab12", read back over its hex letters) counts as
+                    // following one.
+                    if (startDelimiterIndex == 0 || value[startDelimiterIndex - 1] != '_')
                     {
-                        numberPreceeding = _g446._g449(value[startDelimiterIndex - 1]);
+                        numberPreceeding = startDelimiterIndex > 0 ? _g446._g449(value[startDelimiterIndex - 1]) : IdentifierHelper.IsIdentifierStart(value[0]);
                         isHex = _g1228._g1232(localValue, "0x") || _g1228._g1232(localValue, "0X");
                         // When the number is hex and the suffix starts with a hex letter (e.g. "D"
                         // or "F"), that letter is part of the number, so it is not replaced.
@@ -1652,7 +1654,7 @@ internal static class NumericLiterals
     }
 
     /// <summary>
-    /// Rejects "0" alone. Three characters is the most allowed: "017" passes, "0177" does not.
+    /// Rejects "0" alone. Any length is allowed: "017" and "0177" both pass.
     /// </summary>
     internal static bool IsCStyleOctalLiteral(string value)
     {
@@ -1667,9 +1669,6 @@ internal static class NumericLiterals
             value = RemoveDigitSeparators(value);
 
             if (value[0] != '0')
-                return false;
-
-            if (value.Length > 3)
                 return false;
 
             if (_g1238.ElvaLin_g1260(value, OctalDigits))
@@ -1718,8 +1717,9 @@ internal static class NumericLiterals
     }
 
     /// <summary>
-    /// Suffix rules depend on the language. For example, C++ "L" maps to Int and "UL" to
-    /// UnsignedInt, while C# "L" maps to Long. Unsuffixed values of ten or more characters are read
+    /// Suffix rules depend on the language. For example, C++ "L" maps to Int and "U" or "UL" to
+    /// UnsignedInt, while C# "L" and Visual Basic '&amp;' map to Long. Unsuffixed values of ten or
+    /// more characters, digit separators removed, are read
     /// as hex when they carry a hex prefix, else as decimal, to find the smallest type above int:
     /// "0xFFFFFFFF" gives UnsignedInt. Convert throws
     /// on non-hex text, and that exception is swallowed, giving Int.
@@ -1740,7 +1740,7 @@ internal static class NumericLiterals
                 isConstant = true;
                 return _g899.Long;
             }
-            else if (_g1238._g1251(value, "UL", true, false) || _g1238._g1251(value, "LU", true, false))
+            else if (_g1238._g1251(value, "UL", true, false) || _g1238._g1251(value, "LU", true, false) || value.EndsWith("U", StringComparison.OrdinalIgnoreCase))
             {
                 isConstant = true;
                 return _g899.UnsignedInt;
@@ -1786,7 +1786,7 @@ internal static class NumericLiterals
                 isConstant = true;
                 return _g899.UnsignedLong;
             }
-            else if (_g1238._g1251(value, "L", true, false))
+            else if (_g1238._g1251(value, "L", true, false) || value.EndsWith("&", StringComparison.Ordinal))
             {
                 isConstant = true;
                 return _g899.Long;
@@ -1822,7 +1822,7 @@ internal static class NumericLiterals
                     fromBase = 16;
                 }
 
-                ulong intValue = Convert.ToUInt64(value, fromBase);
+                ulong intValue = Convert.ToUInt64(RemoveDigitSeparators(value), fromBase);
                 if (intValue > Int32.MaxValue)
                 {
                     if (intValue <= UInt32.MaxValue)

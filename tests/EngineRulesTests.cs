@@ -695,4 +695,27 @@ public class EngineRulesTests
 		FormatOptions.PadParentheses = false;
 		Assert.Contains("string s = Foo().Trim( 'x' );", cs);
 	}
+
+	// Hex literals: one wider than the target type is cast to it, also with digit separators or a
+	// type character.
+	[Fact]
+	public void WideHexLiteralsAreCastToTheirTarget()
+	{
+		Assert.Contains("int qzMask = unchecked((int)0xFFFF_FFFF);", Convert("Sub S()\nDim qzMask As Integer = &HFFFF_FFFF\nEnd Sub"));
+		Assert.Contains("QzLowByte = (int)0xFFL,", Convert("Enum QzHexMask\nQzLowByte = &HFFL\nQzNextByte = &HFF00\nEnd Enum"));
+	}
+
+	// Expression types: arithmetic on a char gives a number; only '+' or '&' starting from a char
+	// gives a string.
+	[Fact]
+	public void CharArithmeticIsNumeric()
+	{
+		string typeName, genericPart, arrayPart;
+		Assert.True(TypeInference.TryGetExpressionType("'q' - 'a'", true, out typeName, out genericPart, out arrayPart));
+		Assert.Equal("int", typeName);
+		Assert.True(TypeInference.TryGetExpressionType("2 + 'q'", true, out typeName, out genericPart, out arrayPart));
+		Assert.Equal("int", typeName);
+		Assert.True(TypeInference.TryGetExpressionType("'q' + \"x\"", true, out typeName, out genericPart, out arrayPart));
+		Assert.Equal("string", typeName);
+	}
 }

@@ -40,9 +40,7 @@ internal static class BracketHelper
 
         if (BracketType.Round.Equals(bracketType))
         {
-            // The loop stops at position 1, so a bracket at index 0 is never reported as the
-            // enclosing one.
-            for (int position = index - 1; position > 0; position--)
+            for (int position = index - 1; position >= 0; position--)
             {
                 if (text[position] == '(')
                 {
@@ -58,7 +56,7 @@ internal static class BracketHelper
         }
         else if (BracketType.Curly.Equals(bracketType))
         {
-            for (int position = index - 1; position > 0; position--)
+            for (int position = index - 1; position >= 0; position--)
             {
                 if (text[position] == '{')
                 {
@@ -74,7 +72,7 @@ internal static class BracketHelper
         }
         else if (BracketType.Square.Equals(bracketType))
         {
-            for (int position = index - 1; position > 0; position--)
+            for (int position = index - 1; position >= 0; position--)
             {
                 if (text[position] == '[')
                 {
@@ -90,7 +88,7 @@ internal static class BracketHelper
         }
         else if (BracketType.Angle.Equals(bracketType))
         {
-            for (int position = index - 1; position > 0; position--)
+            for (int position = index - 1; position >= 0; position--)
             {
                 if (text[position] == '<')
                 {
@@ -286,7 +284,7 @@ internal static class BracketHelper
                 closeChar = '>';
                 break;
             default:
-                return closeIndex;
+                return openIndex;
         }
         bool searching = true;
         while (searching)
@@ -489,7 +487,7 @@ internal static class BracketHelper
             {
                 closeCount -= 1;
                 if (closeCount == 0)
-                    break;
+                    return position;
             }
             else if (text[position] == '\"')
             {
@@ -517,7 +515,7 @@ internal static class BracketHelper
                     break;
             }
         }
-        return position;
+        return -1;
     }
     [System.Diagnostics.DebuggerStepThrough]
     internal static int FindChainedClose(string text, int openIndex, BracketType bracketType, int maxGroups, out int groupCount)

@@ -73,4 +73,15 @@ public class HelperRulesTests
 		Assert.True(scans.Wait(5000));
 		Assert.Equal(new[] { -1, -1, 1, 1, 1 }, scans.Result);
 	}
+
+	// Bracket searches: an opener at index 0 can enclose, the chain-open search gives a curly
+	// opener, and a text with no unmatched closer gives -1.
+	[Fact]
+	public void BracketSearchesReachIndexZeroAndReportNoMatch()
+	{
+		Assert.Equal(0, BracketHelper.FindEnclosingOpenBracket("(a, b)", 3, BracketType.Round));
+		Assert.Equal(1, BracketHelper.FindMatchingOpenOfChain("x{a}", 3, BracketType.Curly));
+		Assert.Equal(-1, BracketHelper.FindUnmatchedClose("(a)", 1));
+		Assert.Equal(5, BracketHelper.FindUnmatchedClose("(a) b)", 1));
+	}
 }

@@ -268,12 +268,13 @@ internal static partial class LineRewriter
 							int start = Extensions.LastIndexOfOrdinal(statement, leftOperand, indexOfTatIntegerDiv - 1);
 							int stop = Extensions.IndexOfOrdinal(statement, rightOperand, indexOfTatIntegerDiv + LineRewriter.DorbevoIntegerDivision.Length);
 							int end = stop + rightOperand.Length;
-							string replacement = (leftIsDecimalOrFloatingPoint ? "System.Convert.ToInt32(" + GlobalMembers.StripOuterParentheses(leftOperand) + ")" : leftOperand) + " " + LineRewriter.DorbevoIntegerDivision + " " + (rightIsDecimalOrFloatingPoint ? "System.Convert.ToInt32(" + GlobalMembers.StripOuterParentheses(rightOperand) + ")" : rightOperand);
+							string leftReplacement = leftIsDecimalOrFloatingPoint ? "System.Convert.ToInt32(" + GlobalMembers.StripOuterParentheses(leftOperand) + ")" : leftOperand;
+							string replacement = leftReplacement + " " + LineRewriter.DorbevoIntegerDivision + " " + (rightIsDecimalOrFloatingPoint ? "System.Convert.ToInt32(" + GlobalMembers.StripOuterParentheses(rightOperand) + ")" : rightOperand);
 
 							StringFunctions.ReplaceAt(ref statement, start, end - start, replacement);
-							// After the replacement changes the statement's length, the search
-							// resumes from the next marker instead of the loop advancing by one.
-							indexOfTatIntegerDiv = StringFunctions.IndexOfInCode(statement, LineRewriter.DorbevoIntegerDivision, indexOfTatIntegerDiv + 1, false, true, false);
+							// The replacement may move this marker, so the loop's next search starts
+							// just past the marker's new place.
+							indexOfTatIntegerDiv = start + leftReplacement.Length + 1;
 						}
 					}
 				}

@@ -695,4 +695,13 @@ public class EngineRulesTests
 		FormatOptions.PadParentheses = false;
 		Assert.Contains("string s = Foo().Trim( 'x' );", cs);
 	}
+
+	// Integer division: each division in a statement is converted, also after one whose left
+	// operand stayed as it was.
+	[Fact]
+	public void EveryIntegerDivisionInAStatementIsConverted()
+	{
+		string[] cs = Convert("Sub T(b As Integer)\n\tDim d As Double = 7.5\n\tDim x As Integer = 0\n\tx = b \\ d + b \\ d\nEnd Sub");
+		Assert.Contains("x = b / Convert.ToInt32(d) + b / Convert.ToInt32(d);", cs);
+	}
 }

@@ -775,4 +775,13 @@ public class EngineRulesTests
 		Assert.True(TypeInference.TryGetExpressionType("'q' + \"x\"", true, out typeName, out genericPart, out arrayPart));
 		Assert.Equal("string", typeName);
 	}
+
+	// Integer division: each division in a statement is converted, also after one whose left
+	// operand stayed as it was.
+	[Fact]
+	public void EveryIntegerDivisionInAStatementIsConverted()
+	{
+		string[] cs = Convert("Sub T(b As Integer)\n\tDim d As Double = 7.5\n\tDim x As Integer = 0\n\tx = b \\ d + b \\ d\nEnd Sub");
+		Assert.Contains("x = b / Convert.ToInt32(d) + b / Convert.ToInt32(d);", cs);
+	}
 }
